@@ -1,0 +1,633 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows;
+using System.Windows.Media;
+using System.Xml;
+using System.Windows.Documents;
+using System.Windows.Media.Effects;
+using System.Windows.Markup;
+using GarreLix.UIControls;
+using System.ComponentModel;
+using System.Runtime.Serialization;
+
+namespace GarreLix.Documents.Settings
+{
+    using Properties;
+
+    #region For BlockUIContainerProperties
+
+    /// <summary>
+    /// The block container settings.
+    /// </summary>
+    [PropertyGridExpand]
+    [DataContract(Name = "BlockUIContainerSettings")]
+    public class BlockContainerSettings : BlockSettings
+    {
+        /// <summary>
+        /// The Title.
+        /// </summary>
+        public override string Title
+        {
+            get { return Resources.BlockUIContainer; }
+        }
+
+        /// <summary>
+        /// Gets or sets the horizontal scrolling.
+        /// </summary>
+        [PropertyGridMember(Category = "[res:]Layout/[res:]Scrolling", DisplayName = "[res:]Horizontal", Type = "true,false")]
+        [DataMember(Name = "HorizontalScroll")]
+        public Nullable<bool> HorizontalScroll
+        {
+            get { return horizScroll; }
+            set { horizScroll = value; }
+        }
+        Nullable<bool> horizScroll = null;
+
+        /// <summary>
+        /// Gets or sets the vertical scrolling.
+        /// </summary>
+        [PropertyGridMember(Category = "[res:]Layout/[res:]Scrolling", DisplayName = "[res:]Vertical", Type = "true,false")]
+        [DataMember(Name = "VerticalScroll")]
+        public Nullable<bool> VerticalScroll
+        {
+            get { return vertScroll; }
+            set { vertScroll = value; }
+        }
+        Nullable<bool> vertScroll = null;
+
+        /// <summary>
+        /// Gets or sets the width of this instance.
+        /// </summary>
+        [PropertyGridMember(Category = "[res:]Layout/[res:]Size", DisplayName = "[res:]Width")]
+        [DataMember(Name = "Width")]
+        public Nullable<double> Width
+        {
+            get { return width; }
+            set { width = value; }
+        }
+        Nullable<double> width = null;
+
+        /// <summary>
+        /// Gets or sets the height of this instance.
+        /// </summary>
+        [PropertyGridMember(Category = "[res:]Layout/[res:]Size", DisplayName = "[res:]Height")]
+        [DataMember(Name = "Height")]
+        public Nullable<double> Height
+        {
+            get { return height; }
+            set { height = value; }
+        }
+        Nullable<double> height = null;
+
+        /// <summary>
+        /// The add namespaces.
+        /// </summary>
+        [PropertyGridMember(Category = "[res:]XNameSpace", DisplayName = "[res:]List", Displayable = true, IsEnumerable = true)]
+        [PropertyGridList(PageSize = 5)]
+        [DataMember(Name = "XNameSpaces")]
+        public EditableList<ItemWrapper<XNameSpaceSettings>> XNameSpaces
+        {
+            get
+            {
+                if (_XNameSpaces == null)
+                    _XNameSpaces = new EditableList<ItemWrapper<XNameSpaceSettings>>();
+                return _XNameSpaces;
+            }
+            set
+            {
+                _XNameSpaces = value;
+            }
+        } EditableList<ItemWrapper<XNameSpaceSettings>> _XNameSpaces = null;
+
+        /// <summary>
+        /// The CreateCopy.
+        /// </summary>
+        /// <returns>The return value.</returns>
+        public override DocumentSettings CreateCopy()
+        {
+            BlockContainerSettings another = new BlockContainerSettings();
+            another.Clone(this);
+            return another;
+        }
+
+        /// <summary>
+        /// The clone.
+        /// </summary>
+        /// <param name="toBeCloned">The toBeCloned.</param>
+        public override void Clone(DocumentSettings toBeCloned)
+        {
+            base.Clone(toBeCloned);
+            if (toBeCloned is BlockContainerSettings)
+            {
+                BlockContainerSettings orig = toBeCloned as BlockContainerSettings;
+                if (orig._XNameSpaces != null)
+                {
+                    XNameSpaceSettings nsPres;
+                    foreach (ItemWrapper<XNameSpaceSettings> d in orig.XNameSpaces)
+                    {
+                        nsPres = new XNameSpaceSettings();
+                        nsPres.URI = d.Item.URI;
+                        nsPres.Prefix = d.Item.Prefix;
+                        nsPres.ElementName = d.Item.ElementName;
+                        nsPres.TypeName = d.Item.TypeName;
+                        XNameSpaces.Add(new ItemWrapper<XNameSpaceSettings>(nsPres, d.Checked));
+                    }
+                }
+                HorizontalScroll = (toBeCloned as BlockContainerSettings).HorizontalScroll;
+                VerticalScroll = (toBeCloned as BlockContainerSettings).VerticalScroll;
+                Width = (toBeCloned as BlockContainerSettings).Width;
+                Height = (toBeCloned as BlockContainerSettings).Height;
+            }
+        }
+
+        /// <summary>
+        /// The IsEquivalentTo.
+        /// </summary>
+        /// <param name="toBeCommpared">The toBeCommpared.</param>
+        /// <returns>The return value.</returns>
+        public override bool IsEquivalentTo(DocumentSettings toBeCommpared)
+        {
+            if (!base.IsEquivalentTo(toBeCommpared))
+                return false;
+            if (!(toBeCommpared is BlockContainerSettings))
+                return false;
+            BlockContainerSettings orig = toBeCommpared as BlockContainerSettings;
+            if (XNameSpaces.Count != orig.XNameSpaces.Count)
+                return false;
+            XNameSpaceSettings nsCur, nsOrig;
+            for (int c = 0; c < XNameSpaces.Count; c++ )
+            {
+                nsCur = XNameSpaces[c].Item;
+                nsOrig = orig.XNameSpaces[c].Item;
+                if (!(nsCur.IsEquivalentTo(nsOrig)))
+                    return false;
+            }
+            return (HorizontalScroll == orig.HorizontalScroll &&
+                VerticalScroll == orig.VerticalScroll &&
+                Width == orig.Width && Height == orig.Height);
+        }
+    }
+
+    #endregion //BlockUIContainerSettings
+
+    #region MatrixTransform
+
+    /// <summary>
+    /// The MatrixTransform.
+    /// </summary>
+    [PropertyGridExpand]
+    [DataContract(Name = "MatrixTransformParams")]
+    public class MatrixSettings : TransformParams
+    {
+        /// <summary>
+        /// The Title.
+        /// </summary>
+        public override string Title
+        {
+            get { return Resources.TransformGroups_MatrixTransform; }
+        }
+
+        #region Brush properties
+
+        /// <summary>
+        /// Gets or sets the matrix.
+        /// </summary>
+        [PropertyGridMember(Category = "[res:]Parameters_", DisplayName = "[res:]Matrix", TypeConverterStandardValues = true)]
+        [DataMember(Name = "Matrix")]
+        public Nullable<Matrix> Matrix
+        {
+            get
+            {
+                return _Matrix;
+            }
+            set
+            {
+                _Matrix = value;
+            }
+        }
+        Nullable<Matrix> _Matrix = null;
+
+        #endregion
+
+        /// <summary>
+        /// The Copy.
+        /// </summary>
+        /// <returns>The return value.</returns>
+        public override PropertyContainer Copy()
+        {
+            return new MatrixSettings() { _Matrix = Matrix };
+        }
+
+        /// <summary>
+        /// Creates an instance and set value to its properties.
+        /// </summary>
+        /// <returns>Returns the created instance.</returns>
+        public override Transform Create()
+        {
+            return new MatrixTransform()
+            {
+                Matrix = (Matrix.HasValue) ? Matrix.Value : Transform.Identity.Value,
+            };
+        }
+    }
+    #endregion //MatrixTransform
+
+    #region DrawingBrushProperties
+
+    /// <summary>
+    /// The drawing brush settings.
+    /// </summary>
+    [DataContract(Name = "DrawingBrushProperties")]
+    [PropertyGridExpand]
+    public class DrawingBrushSettings : PropertyContainer
+    {
+        /// <summary>
+        /// The Title.
+        /// </summary>
+        public override string Title
+        {
+            get { return Resources.BrushesCategoryDrawingBrushes_DrawingBrush; }
+        }
+
+        #region Brush properties
+        string _DrawingXML = "";
+        /// <summary>
+        /// Gets or sets the drawing XAML text.
+        /// </summary>
+        [DataMember(Name = "Drawing")]
+        [PropertyGridMember(Category = "[res:]Parameters_", DisplayName = "[res:]Drawing", TypeConverterStandardValues = true)]
+        public string Drawing
+        {
+            get
+            {
+                return _DrawingXML;
+            }
+            set
+            {
+                _DrawingXML = value;
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// The Copy.
+        /// </summary>
+        /// <returns>The return value.</returns>
+        public override PropertyContainer Copy()
+        {
+            return new DrawingBrushSettings() { Drawing = Drawing };
+        }
+
+        /// <summary>
+        /// Creates an instance and set value to its properties.
+        /// </summary>
+        /// <returns>Returns the created instance.</returns>
+        public DrawingBrush Create()
+        {
+            if (String.IsNullOrEmpty(Drawing))
+                return null;
+            XmlParserContext ctx = new XmlParserContext(null, null, null, XmlSpace.Default);
+            try
+            {
+                DrawingBrush brush = new DrawingBrush();
+                XmlTextReader reader = new XmlTextReader(Drawing, XmlNodeType.Element, ctx);
+                reader.DtdProcessing = DtdProcessing.Prohibit;
+                brush.Drawing = XamlReader.Load(reader) as Drawing;
+                return brush;
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.Write(ex.Message);
+                return null;
+            }
+        }
+    }
+
+    #endregion //DrawingBrushProperties
+
+    #region BevelBitmapEffect
+
+    /// <summary>
+    /// The BevelBitmapEffect.
+    /// </summary>
+    [PropertyGridExpand]
+    [DataContract(Name = "BevelBitmapEffectProperties")]
+    public class BevelEffectSettings : EffectSettings
+    {
+        /// <summary>
+        /// The Title.
+        /// </summary>
+        public override string Title
+        {
+            get { return Resources.BevelBitmapEffect; }
+        }
+
+        #region Brush properties
+
+        /// <summary>
+        /// Gets or sets the BevelWidth.
+        /// </summary>
+        [PropertyGridMember(Category = "[res:]Parameters_", DisplayName = "BevelWidth")]
+        [DataMember(Name = "BevelWidth")]
+        public Nullable<double> BevelWidth
+        {
+            get
+            {
+                return _BevelWidth;
+            }
+            set
+            {
+                _BevelWidth = value;
+            }
+        }
+        Nullable<double> _BevelWidth = null;
+
+        /// <summary>
+        /// Gets or sets the Relief.
+        /// </summary>
+        [PropertyGridMember(Category = "[res:]Parameters_", DisplayName = "Relief")]
+        [DataMember(Name = "Relief")]
+        public Nullable<double> Relief
+        {
+            get
+            {
+                return _Relief;
+            }
+            set
+            {
+                _Relief = value;
+            }
+        }
+        Nullable<double> _Relief = null;
+
+        /// <summary>
+        /// Gets or sets the LightAngle.
+        /// </summary>
+        [PropertyGridMember(Category = "[res:]Parameters_", DisplayName = "LightAngle")]
+        [DataMember(Name = "LightAngle")]
+        public Nullable<double> LightAngle
+        {
+            get
+            {
+                return _LightAngle;
+            }
+            set
+            {
+                _LightAngle = value;
+            }
+        }
+        Nullable<double> _LightAngle = null;
+
+        /// <summary>
+        /// Gets or sets the Smoothness.
+        /// </summary>
+        [DataMember(Name = "Smoothness")]
+        [PropertyGridMember(Category = "[res:]Parameters_", DisplayName = "Smoothness")]
+        public Nullable<double> Smoothness
+        {
+            get
+            {
+                return _Smoothness;
+            }
+            set
+            {
+                _Smoothness = value;
+            }
+        }
+        Nullable<double> _Smoothness = null;
+
+        /// <summary>
+        /// Gets or sets the EdgeProfile.
+        /// </summary>
+        [DataMember(Name = "EdgeProfile")]
+        [PropertyGridMember(Category = "[res:]Parameters_", DisplayName = "EdgeProfile", Type = "Linear,CurvedIn,CurvedOut,BulgedUp")]
+        public Nullable<EdgeProfile> EdgeProfile
+        {
+            get
+            {
+                return _EdgeProfile;
+            }
+            set
+            {
+                _EdgeProfile = value;
+            }
+        }
+        Nullable<EdgeProfile> _EdgeProfile = null;
+        #endregion
+
+        /// <summary>
+        /// The Copy.
+        /// </summary>
+        /// <returns>The return value.</returns>
+        public override PropertyContainer Copy()
+        {
+            return new BevelEffectSettings()
+            {
+                Order = Order,
+                BevelWidth = BevelWidth,
+                Relief = Relief,
+                LightAngle = LightAngle,
+                Smoothness = Smoothness,
+                EdgeProfile = EdgeProfile
+            };
+        }
+
+        public override BitmapEffect Create()
+        {
+            BevelBitmapEffect bitmapEffect = new BevelBitmapEffect();
+            if (BevelWidth.HasValue)
+                bitmapEffect.BevelWidth = BevelWidth.Value;
+            if (EdgeProfile.HasValue)
+                bitmapEffect.EdgeProfile = EdgeProfile.Value;
+            if (LightAngle.HasValue)
+                bitmapEffect.LightAngle = LightAngle.Value;
+            if (Relief.HasValue)
+                bitmapEffect.Relief = Relief.Value;
+            if (Smoothness.HasValue)
+                bitmapEffect.Smoothness = Smoothness.Value;
+            return bitmapEffect;
+        }
+    }
+
+    #endregion //BevelBitmapEffect
+
+    #region EllipseGeometryProperties
+
+    /// <summary>
+    /// The ellipse geometry settings.
+    /// </summary>
+    [PropertyGridExpand]
+    [DataContract(Name = "EllipseGeometryProperties")]
+    public class EllipseGeometrySettings : GeometryProperties
+    {
+        /// <summary>
+        /// The DisplayName2.
+        /// </summary>
+        public override string DisplayName2
+        {
+            get { return Resources.Geometries_EllipseGeometry; }
+        }
+
+        #region Brush properties
+
+        /// <summary>
+        /// Gets or sets the horizontal radius.
+        /// </summary>
+        [DataMember(Name = "RadiusX")]
+        [PropertyGridMember(Category = "[res:]Parameters_", DisplayName = "[res:]RadiusX")]
+        public Nullable<double> RadiusX
+        {
+            get
+            {
+                return _RadiusX;
+            }
+            set
+            {
+                _RadiusX = value;
+            }
+        }
+        Nullable<double> _RadiusX = null;
+
+        /// <summary>
+        /// Gets or sets the vertical radius.
+        /// </summary>
+        [PropertyGridMember(Category = "[res:]Parameters_", DisplayName = "[res:]RadiusY")]
+        [DataMember(Name = "RadiusY")]
+        public Nullable<double> RadiusY
+        {
+            get
+            {
+                return _RadiusY;
+            }
+            set
+            {
+                _RadiusY = value;
+            }
+        }
+        Nullable<double> _RadiusY = null;
+
+        /// <summary>
+        /// Gets or sets the center.
+        /// </summary>
+        [PropertyGridMember(Category = "[res:]Parameters_", DisplayName = "[res:]Center")]
+        [DataMember(Name = "Center")]
+        public Nullable<Point> Center
+        {
+            get
+            {
+                return _Center;
+            }
+            set
+            {
+                _Center = value;
+            }
+        }
+        Nullable<Point> _Center = null;
+
+        #endregion
+
+        /// <summary>
+        /// The Copy.
+        /// </summary>
+        /// <returns>The return value.</returns>
+        public override PropertyContainer Copy()
+        {
+            return new EllipseGeometrySettings()
+            {
+                Center = Center,
+                RadiusX = RadiusX,
+                RadiusY = RadiusY,
+            };
+        }
+
+        /// <summary>
+        /// Creates an instance and set value to its properties.
+        /// </summary>
+        /// <returns>Returns the created instance.</returns>
+        public override Geometry Create()
+        {
+            EllipseGeometry geometry = new EllipseGeometry();
+            if (Center.HasValue)
+                geometry.Center = Center.Value;
+            else
+                geometry.Center = new Point(0.0, 0.0);
+            geometry.RadiusX = (RadiusX.HasValue) ? RadiusX.Value : 1.0;
+            geometry.RadiusY = (RadiusY.HasValue) ? RadiusY.Value : 1.0;
+            if (CombinedTransform != null)
+                geometry.Transform = (Transform)CombinedTransform;
+            return geometry;
+        }
+    }
+
+    #endregion
+
+    #region Misc Pres settings
+
+    /// <summary>
+    /// The AuthorSettings.
+    /// </summary>
+    [PropertyGridExpand]
+    [DataContract(Name = "AuthorSettings")]
+    public class AuthorSettings : ContentPartSettings
+    {
+        /// <summary>
+        /// The Title.
+        /// </summary>
+        public override string Title
+        {
+            get { return Resources.Authors; }
+        }
+
+        /// <summary>
+        /// The CreateCopy.
+        /// </summary>
+        /// <returns>The return value.</returns>
+        public override DocumentSettings CreateCopy()
+        {
+            AuthorSettings another = new AuthorSettings();
+            another.Clone(this);
+            return another;
+        }
+    }
+
+    /// <summary>
+    /// The AbstractSettings.
+    /// </summary>
+    [DataContract(Name = "AbstractSettings")]
+    [PropertyGridExpand]
+    public class AbstractSettings : ContentPartSettings
+    {
+        /// <summary>
+        /// The Title.
+        /// </summary>
+        public override String Title
+        {
+            get { return Resources.Abstract; }
+        }
+        /// <summary>
+        /// The Write.
+        /// </summary>
+        /// <param name="writer">The writer.</param>
+        /// <param name="toSave">The toSave.</param>
+        public override void Write(TextWriter writer, Dictionary<string, bool> toSave)
+        {
+            base.Write(writer, toSave);
+        }
+
+        /// <summary>
+        /// The CreateCopy.
+        /// </summary>
+        /// <returns>The return value.</returns>
+        public override DocumentSettings CreateCopy()
+        {
+            AbstractSettings another = new AbstractSettings();
+            another.Clone(this);
+            return another;
+        }
+    }
+
+    #endregion //Pres settings
+}

@@ -1,0 +1,11 @@
+using System.Windows;
+using Documents.Utility;
+
+namespace GarreLix.Documents.Models
+{
+    /// <summary>
+    /// Returns a string from value and context; ChecksumAction returns nothing.
+    /// </summary>
+    public delegate string ChecksumFunc(string value, string context);
+    public delegate void ChecksumAction(string value, string Domain);
+}

@@ -1,0 +1,46 @@
+using System;
+using GarreLix.FileSystem.UI.FileSystemVShellDB;
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	/// <summary>
+	/// Pairs a record kind with a predicate over FilterValue. Predicate is null when the
+	/// constructor is given null, and it can also be reassigned freely.
+	/// </summary>
+	public class FilterRule
+	{
+		private RecordKind kind = RecordKind.Unknown;
+		public Func<FilterValue, bool> Predicate = null;
+		/// <summary>
+		/// Defaults to false unless the three-argument constructor is used.
+		/// </summary>
+		public bool AllowEmpty = false;
+
+		public FilterRule(RecordKind type, Func<FilterValue, bool> 
+		       predicate)
+		{
+			kind = type;
+			Predicate = predicate;
+		}
+		public FilterRule(RecordKind type, Func<FilterValue, bool> 
+		       predicate, 
+		       bool allowEmpty)
+		{
+			kind = type;
+			Predicate = predicate;
+			AllowEmpty = allowEmpty;
+		}
+
+		public RecordKind Kind
+		{
+			get
+			{
+				return kind;
+			}
+
+			set
+			{
+				kind = value;
+			}
+		}
+	}
+}

@@ -1,0 +1,1137 @@
+#pragma warning disable 1591
+
+namespace GarreLix.FileSystem.Data.FileSystemVShellDB
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Linq;
+	using System.Linq.Expressions;
+	using System;
+
+	public partial class FileSystemVShellDataContext : System.Data.Linq.DataContext
+	{
+		
+		private System.Collections.Concurrent.ConcurrentBag<CachedPage> CachedPageBag;
+		
+		public System.Collections.Concurrent.ConcurrentDictionary<string, CachedPage> CachedPages;
+
+		private System.Collections.Concurrent.ConcurrentBag<Document2> DocumentBag;
+
+		private System.Collections.Concurrent.ConcurrentBag<Folder2> FolderBag;
+		
+		private object FolderLock;
+
+		public bool FolderLoaded2;
+
+		public bool FolderMerged;
+
+		public System.Collections.Concurrent.ConcurrentDictionary<string, Folder2> FoldersByKey;
+
+		public bool AttachmentTableMerged;
+		
+		private System.Collections.Concurrent.ConcurrentBag<Attachment> AttachmentBag;
+		
+		private System.Collections.Concurrent.ConcurrentBag<ChangeItem25> ShareBag;
+
+		private object ShareLock;
+
+		public bool ShareLoaded;
+
+		public System.Collections.Concurrent.ConcurrentDictionary<string, ChangeItem25> SharesByKey;
+		
+		private System.Collections.Concurrent.ConcurrentBag<EntityItem15> PermissionBag;
+
+		private System.Collections.Concurrent.ConcurrentBag<QueryRow58> UserBag;
+		
+		private object UserLock;
+
+		public bool UserLoaded;
+
+		public System.Collections.Concurrent.ConcurrentDictionary<string, QueryRow58> UsersByKey;
+
+		private System.Collections.Concurrent.ConcurrentBag<RecordType43> SessionBag;
+
+		private System.Collections.Concurrent.ConcurrentBag<Group> GroupBag;
+		
+		private object GroupLock;
+
+		public bool GroupLoaded;
+
+		public System.Collections.Concurrent.ConcurrentDictionary<string, Group> GroupsByKey;
+		
+		private System.Collections.Concurrent.ConcurrentBag<TableRecord03> TagBag;
+		
+		private System.Collections.Concurrent.ConcurrentBag<EntityItem06> VolumeBag;
+		
+		private object VolumeLock;
+
+		public bool VolumeLoaded;
+
+		public bool VolumeMerged;
+
+		public System.Collections.Concurrent.ConcurrentDictionary<string, EntityItem06> VolumesByKey;
+
+		public bool VolumeTableMerged;
+		
+		private System.Collections.Concurrent.ConcurrentBag<TableRecord05> VolumeMountBag;
+		
+		private System.Collections.Concurrent.ConcurrentBag<QueryRow61> RoleBag;
+		
+		private object RoleLock;
+
+		public bool RoleLoaded;
+
+		private System.Collections.Concurrent.ConcurrentBag<AuditLog> AuditBag;
+
+		/// <summary>
+		/// Adds a cached page unless a live page with the same PageKey is already present. A page
+		/// whose stored entry has IsDeleted set counts as absent, so it can be replaced. The key
+		/// must not be null, because ConcurrentDictionary rejects null keys with
+		/// ArgumentNullException.
+		/// </summary>
+		public void AddCachedPage(CachedPage entity)
+		{
+			CachedPage item;
+			// Monitor.Enter sets this flag only once the lock is actually held, so the finally
+			// block releases only a lock that was taken.
+			var __lc = false;
+			try
+			{ 
+				// The lock is taken on the current bag object rather than a separate lock field,
+				// so the bag must be non-null before the first add. The key check and both inserts
+				// run under one lock, so two callers adding the same key through this method
+				// cannot both pass the check.
+				System.Threading.Monitor.Enter(CachedPageBag, ref __lc);
+				// Worked case: key "p1" is stored with IsDeleted true and a new "p1" arrives. The
+				// check passes, the bag then holds both objects, and the dictionary points only at
+				// the new one.
+				if (!CachedPages.TryGetValue(entity.PageKey, out item) || item.IsDeleted)
+				{
+					// The bag only grows. A replaced deleted entry stays in it, so counting the
+					// bag can exceed the dictionary count for the same keys.
+					CachedPageBag.Add(entity);
+					// AddOrUpdate overwrites a deleted entry under the same key. A plain TryAdd
+					// would fail once the key exists, even when the old entry is deleted.
+					CachedPages.AddOrUpdate(entity.PageKey, entity, (k, v) => entity);
+				}
+			}
+			finally
+			{
+				if (__lc) System.Threading.Monitor.Exit(CachedPageBag);
+			}
+		}
+
+		/// <summary>
+		/// The bag is created on first read. The null check is not locked, so two first readers can
+		/// each create a bag and one of the two instances is lost.
+		/// </summary>
+		public System.Collections.Concurrent.ConcurrentBag<Document2> Documents
+		{
+			get
+			{
+				if(DocumentBag == null)
+					DocumentBag = new System.Collections.Concurrent.ConcurrentBag<Document2>();
+				return DocumentBag; 
+			}
+		}
+		
+		/// <summary>
+		/// Each read asks the context for its table. No merge or caching is applied for documents.
+		/// </summary>
+		public System.Data.Linq.Table<Document2> DocumentTable
+		{
+			get
+			{
+				var item = this.GetTable<Document2>();
+				return item;
+			}
+		}
+
+
+		/// <summary>
+		/// On first read this loads folders into the current bag. Later reads return the bag as it
+		/// stands.
+		/// </summary>
+		public System.Collections.Concurrent.ConcurrentBag<Folder2> Folders
+		{
+			get
+			{
+				if ((FolderLoaded2 == false))
+				{
+					var __lc = false;
+					try
+					{
+						System.Threading.Monitor.Enter(FolderLock, ref __lc);
+						// The flag is set before loading starts. A read of Folders made during
+						// LoadFolders on the same thread re-enters the monitor and skips loading a
+						// second time. If loading throws, the flag stays true and no retry happens
+						// on later reads.
+						FolderLoaded2 = true;
+						this.LoadFolders(FolderBag);
+					}
+					finally
+					{
+						if (__lc) System.Threading.Monitor.Exit(FolderLock);
+					}
+				}
+				return FolderBag;
+			}
+			// Assigning null clears the cache, but only when it has been loaded. Assigning a
+			// collection replaces the bag, and the merge runs only on the first such assignment.
+			set
+			{
+				var __lc = false;
+				try
+				{
+					System.Threading.Monitor.Enter(FolderLock, ref __lc);
+					if ((value == null))
+					{
+						// Resetting the flag lets the next read load again. The key dictionary is
+						// replaced together with the bag so lookups cannot find entries that are
+						// no longer in the bag.
+						if (FolderLoaded2)
+						{
+							FolderLoaded2 = false;
+							FolderBag = new System.Collections.Concurrent.ConcurrentBag<Folder2>();
+							FoldersByKey = new System.Collections.Concurrent.ConcurrentDictionary<string, Folder2>();
+						}
+					}
+					else
+					{
+						// After this assignment, callers of AddFolder lock on the new bag
+						// instance. A caller still holding the old bag locks a different object.
+						FolderBag = value;
+						// FolderMerged is never cleared in this class, so the merge happens at
+						// most once for the life of this context, even after a null reset.
+						if ((FolderMerged == false))
+						{
+							FolderMerged = true;
+							// The bag is passed by ref, so MergeFolders may replace the FolderBag
+							// field itself.
+							MergeFolders(ref FolderBag);
+						}
+					}
+				}
+				finally
+				{
+					if (__lc) System.Threading.Monitor.Exit(FolderLock);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Same rule as AddCachedPage, keyed by FolderKey. A folder is added only if no entry with
+		/// that key exists or the stored one has IsDeleted set.
+		/// </summary>
+		public void AddFolder(Folder2 entity)
+		{
+			Folder2 item;
+			var __lc = false;
+			try
+			{ 
+				// FolderBag must be non-null here. Locking the bag ties this method to whichever
+				// bag instance is current at the moment of the call.
+				System.Threading.Monitor.Enter(FolderBag, ref __lc);
+				// A deleted folder with the same key is superseded. The dictionary then points at
+				// the new folder, while the bag keeps both.
+				if (!FoldersByKey.TryGetValue(entity.FolderKey, out item) || item.IsDeleted)
+				{
+					FolderBag.Add(entity);
+					FoldersByKey.AddOrUpdate(entity.FolderKey, entity, (k, v) => entity);
+				}
+			}
+			finally
+			{
+				if (__lc) System.Threading.Monitor.Exit(FolderBag);
+			}
+		}
+
+		/// <summary>
+		/// Created lazily on first read, with no lock.
+		/// </summary>
+		public System.Collections.Concurrent.ConcurrentBag<Attachment> Attachments
+		{
+			get
+			{
+				if (AttachmentBag == null)
+					AttachmentBag = new System.Collections.Concurrent.ConcurrentBag<Attachment>();
+				return AttachmentBag; 
+			}
+		}
+		
+		/// <summary>
+		/// Returns the attachment table and runs MergeFolders on it once per context, the first
+		/// time this property is read.
+		/// </summary>
+		public System.Data.Linq.Table<Attachment> AttachmentTable
+		{
+			get
+			{
+				var items = this.GetTable<Attachment>();
+				if ((AttachmentTableMerged == false))
+				{
+					// The flag is set before the merge and without a lock. A merge that throws is
+					// not retried, and two threads reading at once can both see false.
+					AttachmentTableMerged = true;
+					MergeFolders(items);
+				}
+				return items;
+			}
+		}
+
+		/// <summary>
+		/// Unlike Folders and Volumes, the first read only marks shares as loaded and fetches
+		/// nothing. The returned bag is whatever was last assigned and may be null.
+		/// </summary>
+		public System.Collections.Concurrent.ConcurrentBag<ChangeItem25> Shares
+		{
+			get
+			{
+				if ((ShareLoaded == false))
+				{
+					var __lc = false;
+					try
+					{
+						System.Threading.Monitor.Enter(ShareLock, ref __lc);
+						ShareLoaded = true;
+					}
+					finally
+					{
+						if (__lc) System.Threading.Monitor.Exit(ShareLock);
+					}
+				}
+				return ShareBag;
+			}
+			set
+			{
+				var __lc = false;
+				try
+				{
+					System.Threading.Monitor.Enter(ShareLock, ref __lc);
+					// Null resets the share bag and its key dictionary, but only when loaded. A
+					// non-null value replaces the bag with no merge step.
+					if ((value == null))
+					{
+						if (ShareLoaded)
+						{
+							ShareLoaded = false;
+							ShareBag = new System.Collections.Concurrent.ConcurrentBag<ChangeItem25>();
+							SharesByKey = new System.Collections.Concurrent.ConcurrentDictionary<string, ChangeItem25>();
+						}
+					}
+					else
+					{
+						ShareBag = value;
+					}
+				}
+				finally
+				{
+					if (__lc) System.Threading.Monitor.Exit(ShareLock);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Adds a share unless a live entry with the same ShareKey exists. Deleted entries are
+		/// replaced in the dictionary and kept in the bag.
+		/// </summary>
+		public void AddShare(ChangeItem25 entity)
+		{
+			ChangeItem25 item;
+			var __lc = false;
+			try
+			{ 
+				// ShareBag must have been assigned or reset before this call, because
+				// Monitor.Enter rejects a null object.
+				System.Threading.Monitor.Enter(ShareBag, ref __lc);
+				if (!SharesByKey.TryGetValue(entity.ShareKey, out item) || item.IsDeleted)
+				{
+					ShareBag.Add(entity);
+					SharesByKey.AddOrUpdate(entity.ShareKey, entity, (k, v) => entity);
+				}
+			}
+			finally
+			{
+				if (__lc) System.Threading.Monitor.Exit(ShareBag);
+			}
+		}
+
+
+		/// <summary>
+		/// Created lazily on first read, with no lock.
+		/// </summary>
+		public System.Collections.Concurrent.ConcurrentBag<EntityItem15> Permissions
+		{
+			get
+			{
+				if(PermissionBag == null)
+					PermissionBag = new System.Collections.Concurrent.ConcurrentBag<EntityItem15>();
+				return PermissionBag; 
+			}
+		}
+		
+		public System.Data.Linq.Table<EntityItem15> PermissionTable
+		{
+			get
+			{
+				var item = this.GetTable<EntityItem15>();
+				return item;
+			}
+		}
+
+
+
+		/// <summary>
+		/// The first read only marks users as loaded, with no fetch. The bag may still be null
+		/// until it is assigned or reset.
+		/// </summary>
+		public System.Collections.Concurrent.ConcurrentBag<QueryRow58> Users
+		{
+			get
+			{
+				if ((UserLoaded == false))
+				{
+					var __lc = false;
+					try
+					{
+						System.Threading.Monitor.Enter(UserLock, ref __lc);
+						UserLoaded = true;
+					}
+					finally
+					{
+						if (__lc) System.Threading.Monitor.Exit(UserLock);
+					}
+				}
+				return UserBag;
+			}
+			set
+			{
+				var __lc = false;
+				try
+				{
+					System.Threading.Monitor.Enter(UserLock, ref __lc);
+					// A null reset rebuilds both the bag and UsersByKey, so the two stay
+					// consistent. A non-null value replaces only the bag and leaves UsersByKey as
+					// it is.
+					if ((value == null))
+					{
+						if (UserLoaded)
+						{
+							UserLoaded = false;
+							UserBag = new System.Collections.Concurrent.ConcurrentBag<QueryRow58>();
+							UsersByKey = new System.Collections.Concurrent.ConcurrentDictionary<string, QueryRow58>();
+						}
+					}
+					else
+					{
+						UserBag = value;
+					}
+				}
+				finally
+				{
+					if (__lc) System.Threading.Monitor.Exit(UserLock);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Adds a user unless a live entry with the same UserKey exists. The key must be non-null
+		/// for the dictionary lookup.
+		/// </summary>
+		public void AddUser(QueryRow58 entity)
+		{
+			QueryRow58 item;
+			var __lc = false;
+			try
+			{ 
+				// The lock is held on the current UserBag. Replacing the bag through the setter
+				// changes which object later adds lock on.
+				System.Threading.Monitor.Enter(UserBag, ref __lc);
+				if (!UsersByKey.TryGetValue(entity.UserKey, out item) || item.IsDeleted)
+				{
+					UserBag.Add(entity);
+					UsersByKey.AddOrUpdate(entity.UserKey, entity, (k, v) => entity);
+				}
+			}
+			finally
+			{
+				if (__lc) System.Threading.Monitor.Exit(UserBag);
+			}
+		}
+
+
+		/// <summary>
+		/// Created lazily on first read, with no lock.
+		/// </summary>
+		public System.Collections.Concurrent.ConcurrentBag<RecordType43> Sessions
+		{
+			get
+			{
+				if(SessionBag == null)
+					SessionBag = new System.Collections.Concurrent.ConcurrentBag<RecordType43>();
+				return SessionBag; 
+			}
+		}
+		
+		public System.Data.Linq.Table<RecordType43> SessionTable
+		{
+			get
+			{
+				var item = this.GetTable<RecordType43>();
+				return item;
+			}
+		}
+
+
+
+		/// <summary>
+		/// The first read sets GroupLoaded without loading. The bag returned may be null until
+		/// assigned.
+		/// </summary>
+		public System.Collections.Concurrent.ConcurrentBag<Group> Groups
+		{
+			get
+			{
+				if ((GroupLoaded == false))
+				{
+					var __lc = false;
+					try
+					{
+						System.Threading.Monitor.Enter(GroupLock, ref __lc);
+						GroupLoaded = true;
+					}
+					finally
+					{
+						if (__lc) System.Threading.Monitor.Exit(GroupLock);
+					}
+				}
+				return GroupBag;
+			}
+			set
+			{
+				var __lc = false;
+				try
+				{
+					System.Threading.Monitor.Enter(GroupLock, ref __lc);
+					// Null clears groups and GroupsByKey together when loaded. A collection
+					// replaces the bag only.
+					if ((value == null))
+					{
+						if (GroupLoaded)
+						{
+							GroupLoaded = false;
+							GroupBag = new System.Collections.Concurrent.ConcurrentBag<Group>();
+							GroupsByKey = new System.Collections.Concurrent.ConcurrentDictionary<string, Group>();
+						}
+					}
+					else
+					{
+						GroupBag = value;
+					}
+				}
+				finally
+				{
+					if (__lc) System.Threading.Monitor.Exit(GroupLock);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Adds a group unless a live entry with the same GroupKey exists. An entry with IsDeleted
+		/// set is treated as missing and is overwritten in the dictionary.
+		/// </summary>
+		public void AddGroup(Group entity)
+		{
+			Group item;
+			var __lc = false;
+			try
+			{ 
+				System.Threading.Monitor.Enter(GroupBag, ref __lc);
+				if (!GroupsByKey.TryGetValue(entity.GroupKey, out item) || item.IsDeleted)
+				{
+					GroupBag.Add(entity);
+					GroupsByKey.AddOrUpdate(entity.GroupKey, entity, (k, v) => entity);
+				}
+			}
+			finally
+			{
+				if (__lc) System.Threading.Monitor.Exit(GroupBag);
+			}
+		}
+
+		/// <summary>
+		/// Created lazily on first read, with no lock.
+		/// </summary>
+		public System.Collections.Concurrent.ConcurrentBag<TableRecord03> Tags
+		{
+			get
+			{
+				if(TagBag == null)
+					TagBag = new System.Collections.Concurrent.ConcurrentBag<TableRecord03>();
+				return TagBag; 
+			}
+		}
+		
+		public System.Data.Linq.Table<TableRecord03> TagTable
+		{
+			get
+			{
+				var items = this.GetTable<TableRecord03>();
+				return items;
+			}
+		}
+
+		/// <summary>
+		/// On first read this loads volumes into the current bag. The flag is set before loading,
+		/// so a failed load is not retried.
+		/// </summary>
+		public System.Collections.Concurrent.ConcurrentBag<EntityItem06> Volumes
+		{
+			get
+			{
+				if ((VolumeLoaded == false))
+				{
+					var __lc = false;
+					try
+					{
+						System.Threading.Monitor.Enter(VolumeLock, ref __lc);
+						VolumeLoaded = true;
+						this.LoadVolumes(VolumeBag);
+					}
+					finally
+					{
+						if (__lc) System.Threading.Monitor.Exit(VolumeLock);
+					}
+				}
+				return VolumeBag;
+			}
+			set
+			{
+				var __lc = false;
+				try
+				{
+					System.Threading.Monitor.Enter(VolumeLock, ref __lc);
+					if ((value == null))
+					{
+						if (VolumeLoaded)
+						{
+							VolumeLoaded = false;
+							VolumeBag = new System.Collections.Concurrent.ConcurrentBag<EntityItem06>();
+							VolumesByKey = new System.Collections.Concurrent.ConcurrentDictionary<string, EntityItem06>();
+						}
+					}
+					else
+					{
+						// The new bag is merged only on the first assignment. VolumeMerged is
+						// never cleared here, so later assignments are stored unmerged.
+						VolumeBag = value;
+						if ((VolumeMerged == false))
+						{
+							VolumeMerged = true;
+							// Passed by ref, so MergeVolumes can swap the VolumeBag field for
+							// another instance.
+							MergeVolumes(ref VolumeBag);
+						}
+					}
+				}
+				finally
+				{
+					if (__lc) System.Threading.Monitor.Exit(VolumeLock);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Adds a volume unless a live entry with the same VolumeKey exists. The bag and the
+		/// dictionary change together under the bag's lock.
+		/// </summary>
+		public void AddVolume(EntityItem06 entity)
+		{
+			EntityItem06 item;
+			var __lc = false;
+			try
+			{ 
+				System.Threading.Monitor.Enter(VolumeBag, ref __lc);
+				if (!VolumesByKey.TryGetValue(entity.VolumeKey, out item) || item.IsDeleted)
+				{
+					VolumeBag.Add(entity);
+					VolumesByKey.AddOrUpdate(entity.VolumeKey, entity, (k, v) => entity);
+				}
+			}
+			finally
+			{
+				if (__lc) System.Threading.Monitor.Exit(VolumeBag);
+			}
+		}
+
+		/// <summary>
+		/// Created lazily on first read, with no lock.
+		/// </summary>
+		public System.Collections.Concurrent.ConcurrentBag<TableRecord05> VolumeMounts
+		{
+			get
+			{
+				if(VolumeMountBag == null)
+					VolumeMountBag = new System.Collections.Concurrent.ConcurrentBag<TableRecord05>();
+				return VolumeMountBag; 
+			}
+		}
+		
+		/// <summary>
+		/// Returns the volume mount table and runs MergeVolumes on it once per context, on first
+		/// access.
+		/// </summary>
+		public System.Data.Linq.Table<TableRecord05> VolumeMountTable
+		{
+			get
+			{
+				var items = this.GetTable<TableRecord05>();
+				if ((VolumeTableMerged == false))
+				{
+					VolumeTableMerged = true;
+					MergeVolumes(items);
+				}
+				return items;
+			}
+		}
+
+		/// <summary>
+		/// The first read only sets RoleLoaded. Roles have no key dictionary, so a reset replaces
+		/// just the bag.
+		/// </summary>
+		public System.Collections.Concurrent.ConcurrentBag<QueryRow61> Roles
+		{
+			get
+			{
+				if ((RoleLoaded == false))
+				{
+					var __lc = false;
+					try
+					{
+						System.Threading.Monitor.Enter(RoleLock, ref __lc);
+						RoleLoaded = true;
+					}
+					finally
+					{
+						if (__lc) System.Threading.Monitor.Exit(RoleLock);
+					}
+				}
+				return RoleBag;
+			}
+			set
+			{
+				var __lc = false;
+				try
+				{
+					System.Threading.Monitor.Enter(RoleLock, ref __lc);
+					if ((value == null))
+					{
+						if (RoleLoaded)
+						{
+							RoleLoaded = false;
+							RoleBag = new System.Collections.Concurrent.ConcurrentBag<QueryRow61>();
+						}
+					}
+					else
+					{
+						RoleBag = value;
+					}
+				}
+				finally
+				{
+					if (__lc) System.Threading.Monitor.Exit(RoleLock);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Adds a role only if the bag does not already contain an equal object. Equality here is
+		/// the default Equals of QueryRow61, not a key.
+		/// </summary>
+		public void AddRoleIfMissing(QueryRow61 entity)
+		{
+			var __lc = false;
+			try
+			{ 
+				System.Threading.Monitor.Enter(RoleBag, ref __lc);
+				// Contains scans the whole bag, so each call costs time in proportion to the
+				// number of roles. Holding the lock keeps the check and the add as one step for
+				// callers of this method.
+				if (!RoleBag.Contains(entity))
+					RoleBag.Add(entity);
+			}
+			finally
+			{
+				if (__lc) System.Threading.Monitor.Exit(RoleBag);
+			}
+		}
+
+
+
+		/// <summary>
+		/// Created lazily on first read, with no lock.
+		/// </summary>
+		public System.Collections.Concurrent.ConcurrentBag<AuditLog> AuditLogs
+		{
+			get
+			{
+				if(AuditBag == null)
+					AuditBag = new System.Collections.Concurrent.ConcurrentBag<AuditLog>();
+				return AuditBag; 
+			}
+		}
+		
+		public System.Data.Linq.Table<AuditLog> AuditLogTable
+		{
+			get
+			{
+				var item = this.GetTable<AuditLog>();
+				return item;
+			}
+		}
+
+		/// <summary>
+		/// These fields are static, so once assigned they are shared by every context instance.
+		/// Each starts null.
+		/// </summary>
+		private static EntityRecord001 CompiledQuery001 = null;
+		private static EntityRecord002 CompiledQuery002 = null;
+		private static ListValidatingHandler CompiledQuery003 = null;
+		private static ListChangingHandler CompiledQuery004 = null;
+		private static EntityRecord005 CompiledQuery005 = null;
+		private static EntityRecord006 CompiledQuery006 = null;
+		private static EntityRecord007 CompiledQuery007 = null;
+		private static BatchHandler03 CompiledQuery008 = null;
+		private static ListBroadcastingHandler CompiledQuery009 = null;
+		private static RefListUpdatingHandler CompiledQuery010 = null;
+		private static EntityRecord011 CompiledQuery011 = null;
+		private static EntityHandler15 CompiledQuery012 = null;
+		private static ListAuditingHandler CompiledQuery013 = null;
+		private static ListSplittingHandler CompiledQuery014 = null;
+		private static EntityRecord015 CompiledQuery015 = null;
+		private static EntityHandler14 CompiledQuery016 = null;
+		private static EntityRecord017 CompiledQuery017 = null;
+		private static ListMirroringHandler CompiledQuery018 = null;
+		private static ListBridgingHandler CompiledQuery019 = null;
+		private static RefBatchHandler05 CompiledQuery020 = null;
+		private static EntityRecord021 CompiledQuery021 = null;
+		private static EntityHandler08 CompiledQuery022 = null;
+		private static BatchHandler01 CompiledQuery023 = null;
+		private static BatchHandler17 CompiledQuery024 = null;
+		private static RefBatchHandler01 CompiledQuery025 = null;
+		private static ContextEventHandler03 CompiledQuery026 = null;
+		private static EntityHandler12 CompiledQuery027 = null;
+		private static ListEnrichingHandler CompiledQuery028 = null;
+		private static ListRemovingHandler CompiledQuery029 = null;
+		private static RefListHydratingHandler CompiledQuery030 = null;
+		private static EntityHandler01 CompiledQuery031 = null;
+		private static ContextEventHandler09 CompiledQuery032 = null;
+		private static TableCommittingHandler CompiledQuery033 = null;
+		private static BagChangeHandler CompiledQuery034 = null;
+		private static ContextEventHandler12 CompiledQuery035 = null;
+		private static ListFlushingHandler CompiledQuery036 = null;
+		private static ContextEventHandler14 CompiledQuery037 = null;
+		private static RefListReplayingHandler CompiledQuery038 = null;
+		private static ContextEventHandler16 CompiledQuery039 = null;
+		private static ContextEventHandler17 CompiledQuery040 = null;
+		private static TableChangeHandler CompiledQuery041 = null;
+		private static ContextEventHandler19 CompiledQuery042 = null;
+		private static ContextEventHandler20 CompiledQuery043 = null;
+		private static ListSamplingHandler CompiledQuery044 = null;
+		private static ListSubscriptionHandler CompiledQuery045 = null;
+		private static RefListSerializingHandler CompiledQuery046 = null;
+		private static EntityHandler26 CompiledQuery047 = null;
+		private static EntityHandler09 CompiledQuery048 = null;
+		private static BatchHandler08 CompiledQuery049 = null;
+		private static BatchHandler18 CompiledQuery050 = null;
+		private static RefListBatchingHandler CompiledQuery051 = null;
+		private static EntityHandler04 CompiledQuery052 = null;
+		private static ContextEventHandler30 CompiledQuery053 = null;
+		private static ListRefreshingHandler CompiledQuery054 = null;
+		private static ListSequencingHandler CompiledQuery055 = null;
+		private static RefListSavingHandler CompiledQuery056 = null;
+		private static EntityHandler16 CompiledQuery057 = null;
+		private static ContextEventHandler35 CompiledQuery058 = null;
+		private static ContextEventHandler36 CompiledQuery059 = null;
+		private static ContextEventHandler37 CompiledQuery060 = null;
+		private static ContextEventHandler38 CompiledQuery061 = null;
+		private static ListBatchingHandler CompiledQuery062 = null;
+		private static ListAggregatingHandler CompiledQuery063 = null;
+		private static RefListPublishingHandler CompiledQuery064 = null;
+		private static ContextEventHandler42 CompiledQuery065 = null;
+		private static ConfigurationChangedHandler CompiledQuery066 = null;
+		private static ListQueueingHandler CompiledQuery067 = null;
+		private static BatchHandler16 CompiledQuery068 = null;
+		private static RefListCompensatingHandler CompiledQuery069 = null;
+		private static EntityRecord070 CompiledQuery070 = null;
+		private static DirectoryCreatedHandler CompiledQuery071 = null;
+		private static BatchHandler14 CompiledQuery072 = null;
+		private static BatchHandler21 CompiledQuery073 = null;
+		private static RefListChangedHandler CompiledQuery074 = null;
+		private static EntityRecord075 CompiledQuery075 = null;
+		private static EntityRecord076 CompiledQuery076 = null;
+		private static ListJoiningHandler CompiledQuery077 = null;
+		private static ListRollbackHandler CompiledQuery078 = null;
+		private static RefListChangingHandler CompiledQuery079 = null;
+		private static EntityRecord080 CompiledQuery080 = null;
+		private static EntityRecord081 CompiledQuery081 = null;
+		private static ListGroupingHandler CompiledQuery082 = null;
+		private static ListPersistingHandler CompiledQuery083 = null;
+		private static RefListPersistingHandler CompiledQuery084 = null;
+		private static BackupFailedHandler CompiledQuery085 = null;
+		private static EntityHandler06 CompiledQuery086 = null;
+		private static BatchHandler11 CompiledQuery087 = null;
+		private static ListRetryingHandler CompiledQuery088 = null;
+		private static RefListSnapshotHandler CompiledQuery089 = null;
+		private static EntityRecord090 CompiledQuery090 = null;
+		private static EntityHandler18 CompiledQuery091 = null;
+		private static ListSynchronizingHandler CompiledQuery092 = null;
+		private static ListThrottlingHandler CompiledQuery093 = null;
+		private static RefListWatchingHandler CompiledQuery094 = null;
+		private static EntityRecord095 CompiledQuery095 = null;
+		private static EntityRecord096 CompiledQuery096 = null;
+		private static ListInsertingHandler CompiledQuery097 = null;
+		private static BatchHandler09 CompiledQuery098 = null;
+		private static RefBatchHandler02 CompiledQuery099 = null;
+		private static EntityRecord100 CompiledQuery100 = null;
+		private static EntityRecord101 CompiledQuery101 = null;
+		private static BatchHandler22 CompiledQuery102 = null;
+		private static ListSavingHandler CompiledQuery103 = null;
+		private static RefListCopyingHandler CompiledQuery104 = null;
+		private static ChecksumVerifiedHandler CompiledQuery105 = null;
+		private static EntityRecord106 CompiledQuery106 = null;
+		private static BatchHandler06 CompiledQuery107 = null;
+		private static RefListStreamingHandler CompiledQuery108 = null;
+		private static RefListUnsubscribingHandler CompiledQuery109 = null;
+		private static DataEventHandler03 CompiledQuery110 = null;
+		private static EntityHandler17 CompiledQuery111 = null;
+		private static ListDeduplicatingHandler CompiledQuery112 = null;
+		private static ListTaggingHandler CompiledQuery113 = null;
+		private static RefBatchHandler10 CompiledQuery114 = null;
+		private static DataEventHandler08 CompiledQuery115 = null;
+		private static DataEventHandler09 CompiledQuery116 = null;
+		private static ListBufferingHandler CompiledQuery117 = null;
+		private static ListCompensatingHandler CompiledQuery118 = null;
+		private static RefBatchHandler07 CompiledQuery119 = null;
+		private static DataEventHandler13 CompiledQuery120 = null;
+		private static DataEventHandler14 CompiledQuery121 = null;
+		private static ListImportingHandler CompiledQuery122 = null;
+		private static ListPartitioningHandler CompiledQuery123 = null;
+		private static RefListReadingHandler CompiledQuery124 = null;
+		private static DataEventHandler18 CompiledQuery125 = null;
+		private static EntityHandler23 CompiledQuery126 = null;
+		private static ListForwardingHandler CompiledQuery127 = null;
+		private static ListSnapshottingHandler CompiledQuery128 = null;
+		private static RefListSplittingHandler CompiledQuery129 = null;
+		private static DataEventHandler23 CompiledQuery130 = null;
+		private static DataEventHandler24 CompiledQuery131 = null;
+		private static ListLoadedHandler CompiledQuery132 = null;
+		private static ListDraftingHandler CompiledQuery133 = null;
+		private static DataEventHandler27 CompiledQuery134 = null;
+		private static DataEventHandler28 CompiledQuery135 = null;
+		private static DataEventHandler29 CompiledQuery136 = null;
+		private static ListReplayingHandler CompiledQuery137 = null;
+		private static ListReadingHandler CompiledQuery138 = null;
+		private static RefBatchHandler04 CompiledQuery139 = null;
+		private static DataEventHandler33 CompiledQuery140 = null;
+		private static DataEventHandler34 CompiledQuery141 = null;
+		private static ListTrackingHandler CompiledQuery142 = null;
+		private static ListUnsubscribingHandler CompiledQuery143 = null;
+		private static RefListAggregatingHandler CompiledQuery144 = null;
+		private static DataEventHandler38 CompiledQuery145 = null;
+		private static DataEventHandler39 CompiledQuery146 = null;
+		private static ListGatheringHandler CompiledQuery147 = null;
+		private static ListRefreshingSecondaryHandler CompiledQuery148 = null;
+		private static RefListFlushingHandler CompiledQuery149 = null;
+		private static EntityRecord150 CompiledQuery150 = null;
+		private static EntityRecord151 CompiledQuery151 = null;
+		private static ListSnapshotHandler CompiledQuery152 = null;
+		private static BatchHandler20 CompiledQuery153 = null;
+		private static RefBatchHandler06 CompiledQuery154 = null;
+		private static EntityRecord155 CompiledQuery155 = null;
+		private static EntityRecord156 CompiledQuery156 = null;
+		private static ListReconcilingHandler CompiledQuery157 = null;
+		private static EntityRecord158 CompiledQuery158 = null;
+		private static RefListMirroringHandler CompiledQuery159 = null;
+		private static EntityHandler20 CompiledQuery160 = null;
+		private static EntityRecord161 CompiledQuery161 = null;
+		private static ListAllocatingHandler CompiledQuery162 = null;
+		private static ListMappingHandler CompiledQuery163 = null;
+		private static RefListInsertingHandler CompiledQuery164 = null;
+		private static DeviceChangedHandler CompiledQuery165 = null;
+		private static EntityRecord166 CompiledQuery166 = null;
+		private static ListDeletingHandler CompiledQuery167 = null;
+		private static ListNotifyingHandler CompiledQuery168 = null;
+		private static RefBatchHandler03 CompiledQuery169 = null;
+		private static EntityRecord170 CompiledQuery170 = null;
+		private static BucketChangedHandler CompiledQuery171 = null;
+		private static ListStreamingHandler CompiledQuery172 = null;
+		private static ListFilteringHandler CompiledQuery173 = null;
+		private static RefListGroupingHandler CompiledQuery174 = null;
+		private static EntityRecord175 CompiledQuery175 = null;
+		private static EntityHandler03 CompiledQuery176 = null;
+		private static ListRankingHandler CompiledQuery177 = null;
+		private static BatchHandler05 CompiledQuery178 = null;
+		private static RefListForwardingHandler CompiledQuery179 = null;
+		private static EntityRecord180 CompiledQuery180 = null;
+		private static AlertChangedHandler CompiledQuery181 = null;
+		private static ListCachingHandler CompiledQuery182 = null;
+		private static ListScheduledHandler CompiledQuery183 = null;
+		private static RefListPagingHandler CompiledQuery184 = null;
+		private static BlockChangedHandler CompiledQuery185 = null;
+		private static EntityHandler02 CompiledQuery186 = null;
+		private static EntityRecord187 CompiledQuery187 = null;
+		private static ListRelatingHandler CompiledQuery188 = null;
+		private static RefBatchHandler11 CompiledQuery189 = null;
+		private static DriverChangedHandler CompiledQuery190 = null;
+		private static EntityRecord191 CompiledQuery191 = null;
+		private static ListUpdatingHandler CompiledQuery192 = null;
+		private static ListMovingHandler CompiledQuery193 = null;
+		private static RefListMergingHandler CompiledQuery194 = null;
+		private static EntityRecord195 CompiledQuery195 = null;
+		private static EntityRecord196 CompiledQuery196 = null;
+		private static ListReorderingHandler CompiledQuery197 = null;
+		private static ListCommittingHandler CompiledQuery198 = null;
+		private static RefListSeedingHandler CompiledQuery199 = null;
+		private static EntityRecord200 CompiledQuery200 = null;
+		private static EntityRecord201 CompiledQuery201 = null;
+		private static ListChangedHandler CompiledQuery202 = null;
+		private static ListSerializingHandler CompiledQuery203 = null;
+		private static EntityRecord204 CompiledQuery204 = null;
+		private static EntityHandler11 CompiledQuery205 = null;
+		private static EntityRecord206 CompiledQuery206 = null;
+		private static ListExportingHandler CompiledQuery207 = null;
+		private static ListWatchingHandler CompiledQuery208 = null;
+		private static RefListWatchingSecondaryHandler CompiledQuery209 = null;
+		private static EntityRecord210 CompiledQuery210 = null;
+		private static EntityRecord211 CompiledQuery211 = null;
+		private static EntityRecord212 CompiledQuery212 = null;
+		private static EntityRecord213 CompiledQuery213 = null;
+		private static EntityRecord214 CompiledQuery214 = null;
+		private static ListFilteringByKeyHandler CompiledQuery215 = null;
+		private static ListTransformingHandler CompiledQuery216 = null;
+		private static RefListNotifyingHandler CompiledQuery217 = null;
+		private static BackupStartedHandler CompiledQuery218 = null;
+		private static EntityHandler21 CompiledQuery219 = null;
+		private static BatchHandler10 CompiledQuery220 = null;
+		private static ListLockingHandler CompiledQuery221 = null;
+		private static RefListExportingHandler CompiledQuery222 = null;
+		private static EntityRecord223 CompiledQuery223 = null;
+		private static EntityRecord224 CompiledQuery224 = null;
+		private static BatchHandler02 CompiledQuery225 = null;
+		private static ListAnnotatingHandler CompiledQuery226 = null;
+		private static RefListBufferingHandler CompiledQuery227 = null;
+		private static EntityHandler13 CompiledQuery228 = null;
+		private static EntityRecord229 CompiledQuery229 = null;
+		private static ListCoalescingHandler CompiledQuery230 = null;
+		private static CommentDeletedHandler CompiledQuery231 = null;
+		private static RefListProjectingHandler CompiledQuery232 = null;
+		private static CacheClearedHandler CompiledQuery233 = null;
+		private static EntityRecord234 CompiledQuery234 = null;
+		private static ListIndexingHandler CompiledQuery235 = null;
+		private static EntityRecord236 CompiledQuery236 = null;
+		private static RefBatchHandler08 CompiledQuery237 = null;
+		private static EntityRecord238 CompiledQuery238 = null;
+		private static EntityRecord239 CompiledQuery239 = null;
+		private static ListScoringHandler CompiledQuery240 = null;
+		private static ListProjectingHandler CompiledQuery241 = null;
+		private static RefListLoadingHandler CompiledQuery242 = null;
+		private static EntityRecord243 CompiledQuery243 = null;
+		private static EntityRecord244 CompiledQuery244 = null;
+		private static BatchHandler15 CompiledQuery245 = null;
+		private static ListRoutingHandler CompiledQuery246 = null;
+		private static RefListLockingHandler CompiledQuery247 = null;
+		private static EntityRecord248 CompiledQuery248 = null;
+		private static EntityHandler25 CompiledQuery249 = null;
+		private static ListRecordingHandler CompiledQuery250 = null;
+		private static AttributesChangedHandler CompiledQuery251 = null;
+		private static RefListRecordingHandler CompiledQuery252 = null;
+		private static ContentChangedHandler CompiledQuery253 = null;
+		private static EntityRecord254 CompiledQuery254 = null;
+		private static EntityRecord255 CompiledQuery255 = null;
+		private static ListDistinctHandler CompiledQuery256 = null;
+		private static RefListJoiningHandler CompiledQuery257 = null;
+		private static EntityHandler22 CompiledQuery258 = null;
+		private static EntityRecord259 CompiledQuery259 = null;
+		private static ListAddingHandler CompiledQuery260 = null;
+		private static ListRestoringHandler CompiledQuery261 = null;
+		private static RefListArchivingHandler CompiledQuery262 = null;
+		private static EntityRecord263 CompiledQuery263 = null;
+		private static EntityRecord264 CompiledQuery264 = null;
+		private static ListSortingHandler CompiledQuery265 = null;
+		private static EntityRecord266 CompiledQuery266 = null;
+		private static RefListAuditingHandler CompiledQuery267 = null;
+		private static EntityRecord268 CompiledQuery268 = null;
+		private static EntityRecord269 CompiledQuery269 = null;
+		private static BatchHandler07 CompiledQuery270 = null;
+		private static BatchHandler04 CompiledQuery271 = null;
+		private static RefListRoutingHandler CompiledQuery272 = null;
+		private static EntityHandler24 CompiledQuery273 = null;
+		private static CommandExecutedHandler CompiledQuery274 = null;
+		private static CommandFailedHandler CompiledQuery275 = null;
+		private static EntityRecord276 CompiledQuery276 = null;
+		private static EntityRecord277 CompiledQuery277 = null;
+		private static ListFingerprintingHandler CompiledQuery278 = null;
+		private static ListReplacingHandler CompiledQuery279 = null;
+		private static RefListValidatingHandler CompiledQuery280 = null;
+		private static EntityHandler05 CompiledQuery281 = null;
+		private static EntityRecord282 CompiledQuery282 = null;
+		private static BatchHandler12 CompiledQuery283 = null;
+		private static BatchHandler13 CompiledQuery284 = null;
+		private static RefListDeduplicatingHandler CompiledQuery285 = null;
+		private static AuditChangedHandler CompiledQuery286 = null;
+		private static EntityHandler10 CompiledQuery287 = null;
+		private static BatchHandler19 CompiledQuery288 = null;
+		private static ListHydratingHandler CompiledQuery289 = null;
+		private static RefListDispatchingHandler CompiledQuery290 = null;
+		private static ArchiveChangedHandler CompiledQuery291 = null;
+		private static EntityRecord292 CompiledQuery292 = null;
+		private static TableRollingBackHandler CompiledQuery293 = null;
+		private static EntityRecord294 CompiledQuery294 = null;
+		private static EntityRecord295 CompiledQuery295 = null;
+		private static ListRollingBackHandler CompiledQuery296 = null;
+		private static ListPagingHandler CompiledQuery297 = null;
+		private static RefListRetryingHandler CompiledQuery298 = null;
+		private static EntityRecord299 CompiledQuery299 = null;
+		private static EntityHandler19 CompiledQuery300 = null;
+		private static BatchHandler23 CompiledQuery301 = null;
+		private static ListArchivingHandler CompiledQuery302 = null;
+		private static RefBatchHandler09 CompiledQuery303 = null;
+		private static EntityRecord304 CompiledQuery304 = null;
+		private static EntityRecord305 CompiledQuery305 = null;
+		private static ListCopyingHandler CompiledQuery306 = null;
+		private static ListAcknowledgingHandler CompiledQuery307 = null;
+		private static RefListValidatingSaveHandler CompiledQuery308 = null;
+		private static EntityRecord309 CompiledQuery309 = null;
+		private static EntityRecord310 CompiledQuery310 = null;
+		private static ListSeedingHandler CompiledQuery311 = null;
+		private static ListPublishingHandler CompiledQuery312 = null;
+		private static RefListSortingHandler CompiledQuery313 = null;
+		private static EntityHandler07 CompiledQuery314 = null;
+		private static EntityRecord315 CompiledQuery315 = null;
+		private static TableValidatingHandler CompiledQuery316 = null;
+		private static AlertRaisedHandler CompiledQuery317 = null;
+		private static EntityRecord318 CompiledQuery318 = null;
+		private static ListMergingHandler CompiledQuery319 = null;
+		private static ListDispatchingHandler CompiledQuery320 = null;
+		private static RefListCheckpointHandler CompiledQuery321 = null;
+		private static BatchCommittedHandler CompiledQuery322 = null;
+		private static EntityRecord323 CompiledQuery323 = null;
+		private static ListCorrelatingHandler CompiledQuery324 = null;
+		private static ListCheckpointHandler CompiledQuery325 = null;
+		private static RefListFilteringHandler CompiledQuery326 = null;
+
+
+		/// <summary>
+		/// One attribute-based mapping source is shared by all instances, so mapping metadata is
+		/// built once per process rather than per context.
+		/// </summary>
+		static System.Data.Linq.Mapping.MappingSource mappingSource = new System.Data.Linq.Mapping.AttributeMappingSource();
+		/// <summary>
+		/// A public static lock object shared across all contexts. Anything locking on it
+		/// serializes with every other user of this class.
+		/// </summary>
+		public static object SyncRoot = new object();
+	}
+	#pragma warning restore 1591
+}

@@ -1,0 +1,29 @@
+namespace GarreLix.FileSystem.VShell.DataProviders
+{
+    using GarreLix.FileSystem.Data.FileSystemVShellDB;
+    using GarreLix.FileSystem.VShell.Libraries;
+    using FileSystemVShell.Data;
+    using System.Collections.Generic;
+    using System.Data.Linq;
+    using System.Windows;
+
+    /// <summary>
+    /// Stub provider: both sync methods ignore the change action and entity collections, never
+    /// touch the database, and always report success.
+    /// </summary>
+    public class AssociationDataProvider : AssociationProviderBase
+    {
+
+        public override void SyncAssociations(ChangeAction changeAction, EntitySet<AssociatedEntity> entities, List<AssociatedEntity> entityList, ref SyncResult result)
+        {
+            // Overwrites any incoming result, so callers always see Succeeded.
+            result = SyncResult.Succeeded;
+        }
+
+        public override void SyncAssociationsByRef(ChangeAction changeAction, ref EntitySet<AssociatedEntity> entities, List<AssociatedEntity> entityList, ref SyncResult result)
+        {
+            result = SyncResult.Succeeded;
+        }
+    }
+
+}

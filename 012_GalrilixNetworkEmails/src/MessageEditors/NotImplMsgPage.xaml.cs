@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using HtmlProcessLib;
+
+namespace Galrilix.Network.Emails.MessageEditors
+{
+    /// <summary>
+    /// Interaction logic for NotImplMsgPage.xaml
+    /// </summary>
+    public partial class NotImplementedMessagePage : Page
+    {
+        /// <summary>
+        /// Placeholder page whose XAML holds only an empty Grid.
+        /// </summary>
+        public NotImplementedMessagePage ()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace GarreLix.Resources.Encoders
+{
+    /// <summary>
+    /// Use AES to decrypt byte[] and then decompress it
+    /// </summary>
+    public class AesGzipDecodeStep : DecoderChain<AesCipher, DecoderChain<GzipCodec, EncodingTerminal>>
+    {
+        public AesGzipDecodeStep()
+        {
+            DecoderChain<GzipCodec, EncodingTerminal> resEncoder1 = new DecoderChain<GzipCodec, EncodingTerminal>();
+            SetNext(resEncoder1);
+        }
+    }
+}

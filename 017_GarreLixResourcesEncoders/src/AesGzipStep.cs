@@ -1,0 +1,14 @@
+namespace GarreLix.Resources.Encoders
+{
+    /// <summary>
+    /// compress byte[] into byte[] and then encrypt it into byte[] again
+    /// </summary>
+    public class AesGzipStep : EncoderChain<AesCipher, EncoderChain<GzipCodec, EncodingTerminal>>
+    {
+        public AesGzipStep()
+        {
+            EncoderChain<GzipCodec, EncodingTerminal> resEncoder1 = new EncoderChain<GzipCodec, EncodingTerminal>();
+            SetNext(resEncoder1);
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+
+namespace GarreLix.Resources.Encoders
+{
+    /// <summary>
+    /// Convert Base64 string to byte[]
+    /// </summary>
+    public class Base64Decoder : TextToBytesCodec
+    {
+        public override string ID
+        {
+            get { return "BASE64"; }
+        }
+
+        public Base64Decoder()
+        {
+        }
+
+        public override bool Encode(CryptoKey key, string text, out byte[] data)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override bool Decode(CryptoKey key, string text, out byte[] data)
+        {
+            data = Convert.FromBase64String(text);
+            if (Result != null) Result.data = data;
+            return true;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace GarreLix.Resources.Encoders
+{
+    /// <summary>
+    /// Convert a Base64 string to byte[] and decompress it
+    /// </summary>
+    public class Base64GzipDecoder : DecoderChain<Base64Decoder, DecoderChain<GzipCodec, EncodingTerminal>>
+    {
+        public Base64GzipDecoder()
+        {
+            DecoderChain<GzipCodec, EncodingTerminal> resEncoder1 = new DecoderChain<GzipCodec, EncodingTerminal>();
+            SetNext(resEncoder1);
+        }
+    }
+}

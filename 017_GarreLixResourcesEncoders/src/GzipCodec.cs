@@ -1,0 +1,55 @@
+using System;
+using System.Linq;
+
+namespace GarreLix.Resources.Encoders
+{
+    /// <summary>
+    /// A GZIP Compressor
+    /// </summary>
+    public class GzipCodec : BytesToBytesCodec
+    {
+        public override string ID
+        {
+            get { return "GZIP"; }
+        }
+
+        public override bool Encode(CryptoKey key, byte[] data, out byte[] compressed)
+        {
+            System.IO.MemoryStream ms = new System.IO.MemoryStream();
+            System.IO.Compression.GZipStream gzip = new System.IO.Compression.GZipStream(ms, System.IO.Compression.CompressionMode.Compress);
+
+            gzip.Write(data, 0, data.Length);
+            gzip.Close();
+
+            compressed = ms.ToArray();
+            if (Result != null) Result.data = compressed;
+            return true;
+        }
+
+        public override bool Decode(CryptoKey key, byte[] compressed, out byte[] data)
+        {
+            System.IO.MemoryStream ms = new System.IO.MemoryStream(compressed);
+            System.IO.Compression.GZipStream unzip = new System.IO.Compression.GZipStream(ms, System.IO.Compression.CompressionMode.Decompress);
+
+            System.IO.MemoryStream bufferMs = new System.IO.MemoryStream();
+            int read = 0;
+            const int chunk = 100;
+            byte[] buffer = new byte[chunk];
+            ms.Position = 0;
+            while (true)
+            {
+                int tmp = unzip.Read(buffer, 0, chunk);
+                if (tmp == 0)
+                    break;
+                read += tmp;
+                bufferMs.Write(buffer, 0, tmp);
+            }
+
+            data = new byte[bufferMs.Length];
+            unzip.Close();
+            Buffer.BlockCopy(bufferMs.GetBuffer(), 0, data, 0, data.Length);
+            if (Result != null) Result.data = data;
+            return true;
+        }
+    }
+}

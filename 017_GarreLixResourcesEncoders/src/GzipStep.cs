@@ -1,0 +1,12 @@
+namespace GarreLix.Resources.Encoders
+{
+    /// <summary>
+    /// GZIP compression step
+    /// </summary>
+    public class GzipStep : EncoderChain<GzipCodec, EncodingTerminal>
+    {
+        public GzipStep()
+        {
+        }
+    }
+}

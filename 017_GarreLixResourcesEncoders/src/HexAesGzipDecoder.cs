@@ -1,0 +1,15 @@
+namespace GarreLix.Resources.Encoders
+{
+    /// <summary>
+    /// HEX string to byte[], use AES to decrypt data and then decompress it
+    /// </summary>
+    public class HexAesGzipDecoder : DecoderChain<HexDecoder, DecoderChain<AesCipher, DecoderChain<GzipCodec, EncodingTerminal>>>
+    {
+        public HexAesGzipDecoder()
+        {
+            DecoderChain<GzipCodec, EncodingTerminal> resEncoder1 = new DecoderChain<GzipCodec, EncodingTerminal>();
+            DecoderChain<AesCipher, DecoderChain<GzipCodec, EncodingTerminal>> resEncoder2 = new DecoderChain<AesCipher, DecoderChain<GzipCodec, EncodingTerminal>>(resEncoder1);
+            SetNext(resEncoder2);
+        }
+    }
+}

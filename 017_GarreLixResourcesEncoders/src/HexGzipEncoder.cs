@@ -1,0 +1,14 @@
+namespace GarreLix.Resources.Encoders
+{
+    /// <summary>
+    /// Compress byte[] data and convert it to HEX string
+    /// </summary>
+    public class HexGzipEncoder : EncoderChain<HexEncoder, EncoderChain<GzipCodec, EncodingTerminal>>
+    {
+        public HexGzipEncoder()
+        {
+            EncoderChain<GzipCodec, EncodingTerminal> resEncoder1 = new EncoderChain<GzipCodec, EncodingTerminal>();
+            SetNext(resEncoder1);
+        }
+    }
+}

@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using System.Reflection;
+
+namespace GarreLix.Serialization.Xml
+{
+    public class XmlTypeNode : CompositeNode
+    {
+        XmlObjectReference reference = null;
+        public override NodeItem ID
+        {
+            get
+            {
+                return reference;
+            }
+            set
+            {
+                reference = value as XmlObjectReference;
+            }
+        }
+        public override bool ReadFrom(System.IO.Stream data)
+        {
+            XmlReader reader = XmlDataSerializer.Readers[data];
+            if (reader.IsEmptyElement) return false;
+            if (reader.Name == "ets") reader.ReadToDescendant("t");
+            else if (reader.NodeType == XmlNodeType.EndElement)
+            {
+                while (reader.NodeType == XmlNodeType.EndElement) reader.ReadEndElement();
+                if (reader.Name != "t") return false;
+            }
+            else if (!reader.ReadToNextSibling("t"))
+            {
+                return false;
+            }
+
+            ID = Parent.ReadObjectId();
+
+            ID.ReadFrom(data);
+
+            reader.MoveToAttribute("n");
+            Name = reader.Value;
+
+            if (reader.MoveToAttribute("b"))
+            {
+                NodeItem baseId = Parent.ReadObjectId();
+                (baseId as XmlObjectReference).id = uint.Parse(reader.Value);
+                Parent2 = Parent.ObjectNodes[baseId];
+
+                Parent2.Children.Add(this);
+            }
+
+            bool init = false;
+            Type resolved = Parent.ResolveType(Name, ref init);
+
+            if(!resolved.IsGenericTypeDefinition)
+            {
+                ObjectType = resolved;
+                reader.MoveToElement();
+                reader.ReadToDescendant("vs");
+            }
+            else
+            {
+                reader.MoveToElement();
+                reader.ReadToDescendant("ps");
+                reader.ReadToDescendant("p");
+                List<Type> paramTypes = new List<Type>();
+                do
+                {
+                    for (int i = 0; i < reader.AttributeCount; i++)
+                    {
+                        reader.MoveToAttribute(i);
+                        if (reader.Name == "tn") paramTypes.Add(Type.GetType(reader.Value));
+                        else if (reader.Name == "t")
+                        {
+                            XmlObjectReference paramId = Parent.ReadObjectId() as XmlObjectReference;
+                            paramId.id = uint.Parse(reader.Value);
+                            paramTypes.Add(Parent.ObjectNodes[paramId].ObjectType);
+                        }
+                    }
+                }
+                while(reader.ReadToNextSibling("p"));
+
+                ObjectType = resolved.MakeGenericType(paramTypes.ToArray());
+                while (reader.NodeType == XmlNodeType.EndElement) reader.ReadEndElement();
+            }
+
+            string vs = reader.ReadString();
+            
+            string[] ss = vs.Split('|');
+
+            List<MemberDescriptor> tempVm = new List<MemberDescriptor>();
+
+            foreach (string s in ss)
+            {
+                if (s.Trim() == "") continue;
+                bool ignored = false;
+                MemberInfo member = FindMember(s, ObjectType, ref ignored);
+                if (member is PropertyInfo)
+                {
+                    PropertyMemberDescriptor rec = new PropertyMemberDescriptor();
+                    rec.name = s;
+                    rec.Property = member as PropertyInfo;
+                    if (ignored) rec.Status = ValueCategory.Ignored;
+                    else rec.Status = ValueCategory.Default;
+                    rec.parentObj = this;
+                    rec.Initialize();
+                    tempVm.Add(rec);
+                }
+                else if (member is FieldInfo)
+                {
+                    FieldMemberDescriptor field = new FieldMemberDescriptor();
+                    field.name = s;
+                    field.Field = member as FieldInfo;
+                    if (ignored) field.Status = ValueCategory.Ignored;
+                    else field.Status = ValueCategory.Default;
+                    field.parentObj = this;
+                    field.Initialize();
+                    tempVm.Add(field);
+                }
+                else
+                {
+                    MemberDescriptor v = new MemberDescriptor();
+                    v.name = s;
+                    v.Status = ValueCategory.Sequence;
+                    v.parentObj = this;
+                    tempVm.Add(v);
+                }
+            }
+
+            Entries = tempVm.OrderBy(d => d.name).ToArray();
+
+            reader.ReadEndElement();
+
+            List<DataMember> dataMembers = new List<DataMember>();
+
+            if (reader.NodeType != XmlNodeType.EndElement)
+            {
+                reader.ReadStartElement("os");
+                string ends = reader.ReadString();
+                string[] ends2 = ends.Split('|');
+                if (!reader.IsEmptyElement)
+                {
+
+                    foreach (string s in ends2)
+                    {
+                        if (s.Trim() == "") continue;
+                        bool ignored = false;
+                        MemberInfo member = FindMember(s, ObjectType, ref ignored);
+                        if (member is PropertyInfo)
+                        {
+                            ObjectPropertyMember rec = new ObjectPropertyMember();
+                            rec.name = s;
+                            rec.Property = member as PropertyInfo;
+                            if (ignored) rec.Status = ValueCategory.Ignored;
+                            else rec.Status = ValueCategory.Default;
+                            rec.parentObj = this;
+                            dataMembers.Add(rec);
+                        }
+                        else if (member is FieldInfo)
+                        {
+                            FieldDataMember field = new FieldDataMember();
+                            field.name = s;
+                            field.Field = member as FieldInfo;
+                            if (ignored) field.Status = ValueCategory.Ignored;
+                            else field.Status = ValueCategory.Default;
+                            field.parentObj = this;
+                            dataMembers.Add(field);
+                        }
+                        else
+                        {
+                            DataMember v = new DataMember();
+                            v.name = s;
+                            v.Status = ValueCategory.Sequence;
+                            v.parentObj = this;
+                            dataMembers.Add(v);
+                        }
+
+                    }
+                }
+            }
+            Members = dataMembers.OrderBy(d => d.name).ToArray();
+
+
+            Parent.ObjectNodes.Add(ID, this);
+
+            return true;
+        }
+        public override void WriteTo(System.IO.Stream data)
+        {
+            XmlWriter writer = XmlDataSerializer.Writers[data];
+
+            writer.WriteStartElement("t");
+
+            ID.WriteTo(data);
+
+            writer.WriteAttributeString("n", Name);
+            if (Parent2 != null) writer.WriteAttributeString("b", Parent2.ID.ToString());
+            if (Annotations != null)
+            {
+                writer.WriteStartElement("ps");
+                foreach (WeakValueHolder pfix in Annotations)
+                {
+                    writer.WriteStartElement("p");
+                    if(pfix.type != null) writer.WriteAttributeString("tn", pfix.type.FullName);
+                    else writer.WriteAttributeString("t", pfix.Source.ID.ToString());
+                    
+                    writer.WriteEndElement();
+                }
+                writer.WriteEndElement();
+            }
+            writer.WriteStartElement("vs");
+            string valstr = "";
+            for (int i = 0; i < Entries.Length; i++)
+            {
+                MemberDescriptor val = Entries[i];
+                valstr += val.name;
+                if (i < Entries.Length - 1) valstr += "|";
+            }
+            writer.WriteString(valstr);
+            writer.WriteEndElement();
+
+            if (Members.Length > 0)
+            {
+                writer.WriteStartElement("os");
+                valstr = "";
+                for (int i = 0; i < Members.Length; i++)
+                {
+                    DataMember val = Members[i];
+                    valstr += val.name;
+                    if (i < Members.Length - 1) valstr += "|";
+                }
+                if (valstr != "") writer.WriteString(valstr);
+                writer.WriteEndElement();
+            }
+
+            writer.WriteEndElement();
+        }
+    }
+}

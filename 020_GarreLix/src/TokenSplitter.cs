@@ -1,0 +1,782 @@
+using System;
+using System.Collections;
+using System.IO;
+
+namespace GarreLix
+{
+   /// <summary>
+   /// Splits text into tokens at breakers and separators, keeping quoted, bracketed and comment
+   /// groups whole. State persists across Tokenize calls until Reset.
+   /// </summary>
+   public class TokenSplitter
+   {
+      #region Inner type: PendingKind
+      private enum PendingKind
+      {
+	 None,
+	 SlashSeen,
+	 Pending,
+      }
+
+      #endregion
+
+      #region Inner type: ParseState
+
+      public enum ParseState
+      {
+	 Normal,
+	 InDoubleQuote,
+	 InSingleQuote,
+	 InParen,
+	 InBracket,
+	 InBrace,
+	 InAngle,
+	 Reserved7,
+	 Reserved8,
+	 Reserved9,
+	 Reserved10,
+	 InBlockComment,
+	 InLineComment,
+	 Marked,
+      }
+
+      #endregion
+
+      /// <summary>
+      /// Returned by ReadChar at end of stream; ProcessChar treats it like a newline.
+      /// </summary>
+      private const char EndOfInput=(char)26;
+      private string breakers;
+      private char groupStartChar = '\x0';
+      private char linesJoiner = '\x0';
+      private int groupStartIndex = 0;
+      private Hashtable depths = new Hashtable();
+      /// <summary>
+      /// '=' starts excluded, so Marked is reachable only after remove_excluded_block('=').
+      /// </summary>
+      private string excludedBlocks = "=";
+      private ArrayList separators=new ArrayList();
+      private string errorMessage = "";
+      private char previousChar=' ';
+      private bool nestedDoubleQuote;
+      private bool nestedSingleQuote;
+      private bool nestedBlockComment;
+      private bool nestedLineComment;
+      private ParseState state;
+      private bool verbatim;
+      private bool atSeen;
+      private string commentMarker = "";
+
+      private PendingKind pending;
+
+      /// <summary>
+      /// Has a side effect: clears verbatim when no nested group is open and the state is not
+      /// InDoubleQuote.
+      /// </summary>
+      public bool IsQuoted
+      {
+	 get
+	 {
+	    if (!IsInNestedGroup() && state!=ParseState.InDoubleQuote)
+	       verbatim = false;
+	    return verbatim;
+	 }
+      }
+
+      public ParseState State => state;
+
+      public TokenSplitter()
+      {
+	 breakers=" \t\r\n";
+      }
+
+      public void OnReset()
+      {
+      }
+
+      /// <summary>
+      /// depths and previousChar are kept; each opener resets its own depth to 1.
+      /// </summary>
+      public void Reset()
+      {
+	 state=ParseState.Normal;
+	 pending=PendingKind.None;
+	 errorMessage="";
+	 commentMarker="";
+	 nestedDoubleQuote=false;
+	 nestedSingleQuote=false;
+	 nestedBlockComment=false;
+	 nestedLineComment=false;
+	 verbatim=false;
+      }
+
+      public void set_breakers(string charset)
+      {
+	 breakers=charset;
+      }
+
+      public void set_excluded_blocks(string charset)
+      {
+	 var array=new ArrayList();
+	 for (int index=0; index<charset.Length; ++index) {
+	    if (excludedBlocks.IndexOf(charset[index])==-1)
+	       array.Add(charset[index]);
+	 }
+
+	 foreach (char ch in array)
+	    excludedBlocks+=ch;
+      }
+
+      /// <summary>
+      /// num advances only past kept characters, so all occurrences go, e.g. "=&lt;=" minus '='
+      /// leaves "&lt;".
+      /// </summary>
+      public void remove_excluded_block(char ch)
+      {
+	 int num=0;
+	 int length=excludedBlocks.Length;
+	 for (int index=0; index<length; ++index) {
+	    if (excludedBlocks[num]==ch)
+	       excludedBlocks=excludedBlocks.Remove(num, 1);
+	    else
+	       ++num;
+	 }
+      }
+
+      public void add_breaker(char ch)
+      {
+	 breakers+=ch;
+      }
+
+      public void remove_breaker(char ch)
+      {
+	 int num=breakers.IndexOf(ch);
+	 if (num==-1)
+	    return;
+	 breakers=breakers.Remove(num, 1);
+      }
+
+      public void set_separators(string[] sep_set)
+      {
+	 separators=new ArrayList(sep_set);
+	 // Descending order tries "==" before its prefix "=", so the longest separator wins.
+	 separators.Sort();
+	 separators.Reverse();
+      }
+
+      public void set_separators(string separator)
+      {
+	 // Duplicates are not checked; remove_separators drops one copy per call.
+	 separators.Add(separator);
+	 separators.Sort();
+	 separators.Reverse();
+      }
+
+      public void remove_separators(string separator)
+      {
+	 separators.Remove(separator);
+	 separators.Sort();
+	 separators.Reverse();
+      }
+
+      public void set_lines_joiner(char ch)
+      {
+	 linesJoiner=ch;
+      }
+
+      private bool IsBreaker(char ch)
+      {
+	 for (int index=0; index<breakers.Length; ++index) {
+	    if (breakers[index]==ch)
+	       return true;
+	 }
+
+	 return false;
+      }
+
+      /// <summary>
+      /// On a match position is left on the separator's last character, e.g. "==" at 3 leaves 4; a
+      /// separator never matches past the end of s.
+      /// </summary>
+      private bool MatchSeparator(string s, ref int position, ref string separator)
+      {
+	 foreach (string str in separators) {
+	    bool flag=true;
+	    int length=str.Length;
+	    for (int index=0; index<length; ++index) {
+	       flag=s[position+index]==str[index];
+	       if (!flag)
+		  break;
+	       int num=length-1;
+	       if (position+index==s.Length-1&&index<num) {
+		  flag=false;
+		  break;
+	       }
+	    }
+
+	    if (flag) {
+	       position=position+(str.Length-1);
+	       separator=str;
+	       return true;
+	    }
+	 }
+
+	 return false;
+      }
+
+      public bool IsExcluded(char ch)
+      {
+	 for (int index=0; index<excludedBlocks.Length; ++index) {
+	    if (ch==excludedBlocks[index])
+	       return true;
+	 }
+
+	 return false;
+      }
+
+      /// <summary>
+      /// text needs a non-breaker character. Strips one outer pair after trimming breakers, e.g. "
+      /// (a b) " becomes "a b".
+      /// </summary>
+      public bool TryUnwrap(ref string text, char openChar)
+      {
+	 int num=0;
+	 char ch1 = text[0];
+	 while (IsBreaker(ch1))
+	    ch1 = text[++num];
+	 if (ch1 != openChar)
+	    return false;
+	 string separator = "";
+	 if (MatchSeparator(text, ref num, ref separator))
+	    return false;
+	 char ch2;
+	 switch (ch1) {
+	    case '(':
+	       ch2 = ')';
+	       break;
+	    case '<':
+	       ch2 = '>';
+	       break;
+	    case '[':
+	       ch2 = ']';
+	       break;
+	    case '{':
+	       ch2 = '}';
+	       break;
+	    default:
+	       return false;
+	 }
+
+	 int index=text.Length-1;
+	 char ch3 = text[index];
+	 while (IsBreaker(ch3))
+	    ch3 = text[--index];
+	 if (ch3 != ch2) return false;
+
+	 text=text.Substring(num+1, index-num-1);
+	 return true;
+      }
+
+      private bool IsInNestedGroup()
+      {
+	 if (!nestedSingleQuote&&!nestedDoubleQuote&&!nestedBlockComment)
+	    return nestedLineComment;
+	 return true;
+      }
+
+      private char ReadChar(Stream stream)
+      {
+	 int num=stream.ReadByte();
+	 if (num==-1)
+	    return EndOfInput;
+	 return (char) num;
+      }
+
+      /// <summary>
+      /// Reads until the buffer tokenizes with no open group; tokens of every pass accumulate, so
+      /// from Normal state "dummy" is the first token.
+      /// </summary>
+      public string[] ReadInputLines(
+	 Stream stream, ref bool endOfStream,
+	 ref string error, bool silent)
+      {
+	 bool flag1=false;
+	 string s="dummy ";
+	 error="";
+	 var arrayList1=new ArrayList();
+	 char ch1 = ReadChar(stream);
+	 while (true) {
+	    if (ch1 != linesJoiner && ch1 != EndOfInput)
+	       s+=ch1;
+	    // The joiner holds only while spaces or tabs follow it.
+	    if (ch1 == linesJoiner)
+	       flag1=true;
+	    else if (flag1&&ch1!=' '&&ch1!='\t')
+	       flag1=false;
+	    // An unjoined newline, or end of input, triggers tokenizing; any other character keeps
+	    // reading.
+	    if (ch1 != '\n' || flag1) {
+	       ch1=ReadChar(stream);
+	       if (ch1 != EndOfInput) {
+		  if (flag1) {
+		     // Whitespace through the first newline after a joiner collapses to one space,
+		     // continuing the line.
+		     while (ch1==' '||ch1=='\t'||ch1=='\r'||ch1=='\n') {
+			if (ch1=='\n') {
+			   s+=' ';
+			   if (!silent)
+			      Console.Out.Write("continue..> ");
+			   ch1=ReadChar(stream);
+			   break;
+			}
+			ch1=ReadChar(stream);
+		     }
+		     flag1=false;
+		  }
+		  continue;
+	       }
+	    }
+	    int num1=-1;
+	    string remainder="";
+	    if (Tokenize(s, arrayList1, ref remainder, ref num1)) {
+	       endOfStream=ch1==EndOfInput;
+	       break;
+	    }
+	    // Only the open group's text carries into the next pass, with state restarted at Normal;
+	    // silent mode at end of input stops with an error.
+	    if (!silent||ch1!=EndOfInput) {
+	       if (!silent)
+		  Console.Out.Write("continue..> ");
+	       s=remainder;
+	       state=ParseState.Normal;
+	       ch1=ReadChar(stream);
+	    } else {
+	       endOfStream=true;
+	       error="The input expression is not closed! The remainder is: "+remainder;
+	       break;
+	    }
+	 }
+	 return (string[]) arrayList1.ToArray(typeof (string));
+      }
+
+      /// <summary>
+      /// An unclosed group's text becomes the last token; TryGetError reports its start position.
+      /// </summary>
+      public void Tokenize(string input, ArrayList tokens)
+      {
+	 string remainder = "";
+	 int position = 0;
+	 Tokenize(input, tokens, ref remainder, ref position);
+	 if (state==ParseState.Normal||remainder.Length<=0)
+	    return;
+	 string rest = input.Substring(position);
+	 errorMessage=string.Concat(new object[] {
+	    "An expression group is not closed starting at: ", position,
+	    ". The rest <", rest, "> are treated as the last token ..." });
+	 tokens.Add(remainder);
+      }
+
+      /// <summary>
+      /// Returns false while a group is open: remainder holds its partial text, position its start,
+      /// tokens what was completed.
+      /// </summary>
+      public bool Tokenize(string input, ArrayList tokens,
+			    ref string remainder, ref int position)
+      {
+	 int length = input.Length;
+	 string @string = "";
+	 errorMessage="";
+	 int num1 = 0;
+	 bool flag1 = false;
+	 bool flag2 = false;
+	 while (num1<length&&IsBreaker(input[num1]))
+	    ++num1;
+	 int num2 = num1;
+	 while (num2<length) {
+	    char ch = input[num2];
+	    // Inside quotes a backslash, or in verbatim strings a doubled '"', is dropped and the next
+	    // character bypasses ProcessChar.
+	    if (!flag1&&(nestedDoubleQuote||nestedSingleQuote||state==ParseState.InDoubleQuote||
+		  state==ParseState.InSingleQuote)) {
+	       if (!IsQuoted&&ch=='\\' ||
+		   IsQuoted&&ch=='"' && num2 < length - 1 && input[num2+1]=='"') {
+		  flag1=true;
+		  ++num2;
+		  continue;
+	       }
+	    }
+	    bool stateChanged = false;
+	    string separator = "";
+	    // ProcessChar returns false once back at top level, so a closing character is handled here
+	    // as text.
+	    if (flag1||!ProcessChar(ch, num2, ref stateChanged)) {
+	       if (!IsBreaker(ch)) {
+		  // flag2 marks a token that began with a quote; both quotes are dropped, so "a b" gives a
+		  // b and "" an empty token.
+		  if (!stateChanged||stateChanged&&(!flag2||ch!='"'&&ch!='\'')) {
+		     if (MatchSeparator(input, ref num2, ref separator)) {
+			if (@string.Trim()!="")
+			{
+			   tokens.Add(@string);
+			   @string="";
+			}
+			tokens.Add(separator);
+			flag2=false;
+			++num2;
+			for (;
+			     num2<length&&IsBreaker(input[num2]);
+			     ++num2)
+			   ;
+			--num2;
+		     } else {
+			@string=@string+ch;
+		     }
+		  }
+	       } else {
+		  if (flag2 || @string.Trim()!="") {
+		     tokens.Add(@string);
+		     @string="";
+		     flag2=false;
+		  }
+		  ++num2;
+		  for (; num2<length&&IsBreaker(input[num2]);
+		       ++num2)
+		     ;
+		  --num2;
+	       }
+	    } else {
+	       // Inside a group breakers and separators are plain text.
+	       var flag3=@string.Trim()=="";
+	       if (!stateChanged||stateChanged&&(!flag3||ch!='"'&&ch!='\'')) {
+		  @string=@string+ch;
+	       }
+	       if (stateChanged)
+		  flag2=flag3&&(ch=='"'||ch=='\'');
+	    }
+	    flag1=false;
+	    ++num2;
+	 }
+
+	 if (state!=ParseState.Normal) {
+	    remainder=@string;
+	    position=groupStartIndex;
+	    return false;
+	 }
+
+	 if (@string.Trim()!="")
+	 {
+	    tokens.Add(@string);
+	 }
+	 remainder="";
+	 position=length;
+	 return true;
+      }
+
+      public string[] Tokenize(string s, ref bool complete, ref string remainder,
+				ref int position)
+      {
+	 var arrayList=new ArrayList();
+	 complete=Tokenize(s, arrayList, ref remainder, ref position);
+	 return (string[]) arrayList.ToArray(typeof (string));
+      }
+
+      public bool TryGetError(ref string error)
+      {
+	 error=errorMessage;
+	 return state==ParseState.Normal;
+      }
+
+      /// <summary>
+      /// Returns whether a group is open after ch. Only one group kind is tracked; other brackets
+      /// inside it are text, while nested quotes and comments shield brackets within them.
+      /// </summary>
+      public bool ProcessChar(
+	 char ch, int index,
+	 ref bool stateChanged)
+      {
+	 ParseState previousState = state;
+	 switch (ch) {
+	    // Ends line comments but not a nested quote or block comment.
+	    case '\n':
+	    case EndOfInput:
+	       atSeen=false;
+	       if (IsInNestedGroup()&&!nestedLineComment)
+		  break;
+	       if (state==ParseState.InLineComment)
+		  state=ParseState.Normal;
+	       else if (nestedLineComment)
+		  nestedLineComment=false;
+	       break;
+	    case '"':
+	       pending=PendingKind.None;
+	       if (state==ParseState.Normal) {
+		  groupStartIndex=index;
+		  groupStartChar=ch;
+		  state=ParseState.InDoubleQuote;
+		  if (atSeen) {
+		     verbatim=true;
+		     atSeen=false;
+		  }
+	       } else if (state==ParseState.InDoubleQuote) {
+		  state=ParseState.Normal;
+		  verbatim=false;
+	       } else if (state!=ParseState.Normal&&
+		   state!=ParseState.InBlockComment&&state!=ParseState.InLineComment&&!nestedSingleQuote&&!nestedBlockComment&&!nestedLineComment) {
+		  nestedDoubleQuote=!nestedDoubleQuote;
+		  if (atSeen&&nestedDoubleQuote) {
+		     verbatim=true;
+		     atSeen=false;
+		  } else if (!nestedDoubleQuote)
+		     verbatim=false;
+	       }
+	       break;
+	    case '\'':
+	       atSeen=false;
+	       pending=PendingKind.None;
+	       if (state==ParseState.Normal) {
+		  groupStartIndex=index;
+		  groupStartChar=ch;
+		  state=ParseState.InSingleQuote;
+	       } else if (state==ParseState.InSingleQuote)
+		  state=ParseState.Normal;
+	       else if (state!=ParseState.Normal&&
+		   state!=ParseState.InBlockComment&&state!=ParseState.InLineComment&&!nestedDoubleQuote&&!nestedBlockComment&&!nestedLineComment) {
+		  nestedSingleQuote=!nestedSingleQuote;
+	       }
+	       break;
+	    case '(':
+	       atSeen=false;
+	       if (IsInNestedGroup())
+		  break;
+	       pending=PendingKind.None;
+	       if (state==ParseState.Marked)
+		  state=ParseState.Normal;
+	       if (state==ParseState.Normal) {
+		  groupStartIndex=index;
+		  groupStartChar=ch;
+		  state=ParseState.InParen;
+		  // depths counts same-kind nesting, e.g. "((a)b)" goes 1, 2, 1, 0.
+		  depths[state]=1;
+	       } else if (state==ParseState.InParen) {
+		  int num=(int) depths[state];
+		  depths[state]=num + 1;
+	       }
+	       break;
+	    case ')':
+	       atSeen=false;
+	       if (IsInNestedGroup())
+		  break;
+	       pending=PendingKind.None;
+	       if (state==ParseState.InParen&&depths[state]!=null) {
+		  int num = (int) depths[state] - 1;
+		  depths[state]=num;
+		  if (num==0)
+		     state=ParseState.Normal;
+	       }
+	       break;
+	    case '[':
+	       atSeen=false;
+	       if (IsInNestedGroup())
+		  break;
+	       pending=PendingKind.None;
+	       if (state==ParseState.Normal) {
+		  groupStartIndex=index;
+		  groupStartChar=ch;
+		  state=ParseState.InBracket;
+		  depths[state]=1;
+	       } else if (state==ParseState.InBracket) {
+		  int num=(int) depths[state];
+		  depths[state]=num + 1;
+	       }
+	       break;
+	    case ']':
+	       atSeen=false;
+	       if (IsInNestedGroup())
+		  break;
+	       pending=PendingKind.None;
+	       if (state==ParseState.InBracket&&depths[state]!=null) {
+		  int num = (int) depths[state] - 1;
+		  depths[state]=num;
+		  if (num==0)
+		     state=ParseState.Normal;
+	       }
+	       break;
+	    case '{':
+	       atSeen=false;
+	       if (IsInNestedGroup())
+		  break;
+	       pending=PendingKind.None;
+	       if (state==ParseState.Normal) {
+		  groupStartIndex=index;
+		  groupStartChar=ch;
+		  state=ParseState.InBrace;
+		  depths[state]=1;
+	       } else if (state==ParseState.InBrace) {
+		  int num=(int) depths[state];
+		  depths[state]=num + 1;
+	       }
+	       break;
+	    case '}':
+	       atSeen=false;
+	       if (IsInNestedGroup())
+		  break;
+	       pending=PendingKind.None;
+	       if (state==ParseState.InBrace&&depths[state]!=null) {
+		  int num = (int) depths[state] - 1;
+		  depths[state]=num;
+		  if (num==0)
+		     state=ParseState.Normal;
+	       }
+	       break;
+	    case '<':
+	       atSeen=false;
+	       if (IsInNestedGroup())
+		  break;
+	       pending=PendingKind.None;
+	       // An excluded '<' stays text.
+	       if (!IsExcluded(ch)) {
+		  if (state==ParseState.Normal) {
+		     groupStartIndex=index;
+		     groupStartChar=ch;
+		     state=ParseState.InAngle;
+		     depths[state]=1;
+		  } else if (state==ParseState.InAngle) {
+		     int num=(int) depths[state];
+		     depths[state]=num + 1;
+		  }
+	       }
+	       break;
+	    case '>':
+	       atSeen=false;
+	       if (IsInNestedGroup())
+		  break;
+	       pending=PendingKind.None;
+	       if (state==ParseState.InAngle&&depths[state]!=null) {
+		  int num = (int) depths[state] - 1;
+		  depths[state]=num;
+		  if (num==0)
+		     state=ParseState.Normal;
+	       }
+	       break;
+	    case '/':
+	       atSeen=false;
+	       if (IsInNestedGroup()&&!nestedBlockComment)
+		  break;
+	       if (state==ParseState.Normal) {
+		  if (pending==PendingKind.None) {
+		     pending=PendingKind.SlashSeen;
+		     commentMarker="/";
+		  } else if (pending==PendingKind.SlashSeen) {
+		     pending=PendingKind.None;
+		     state=ParseState.InLineComment;
+		     groupStartIndex=index-1;
+		     groupStartChar=ch;
+		  }
+	       } else if (state==ParseState.InBlockComment) {
+		  if (pending==PendingKind.SlashSeen&&commentMarker=="*") {
+		     int depth = (int) depths[state] - 1;
+		     depths[state]=depth;
+		     if (depth==0)
+			state=ParseState.Normal;
+		     pending=PendingKind.None;
+		  } else if (pending==PendingKind.None) {
+		     pending=PendingKind.SlashSeen;
+		     commentMarker="/";
+		  }
+	       } else {
+		  if (pending==PendingKind.None) {
+		     pending=PendingKind.SlashSeen;
+		     commentMarker="/";
+		  } else if (pending==PendingKind.SlashSeen) {
+		     if (nestedBlockComment)
+			nestedBlockComment=false;
+		     else
+			nestedLineComment=true;
+		     pending=PendingKind.None;
+		  }
+	       }
+	       break;
+	    case '*':
+	       atSeen=false;
+	       if (IsInNestedGroup()&&!nestedBlockComment)
+		  break;
+	       if (state==ParseState.Normal) {
+		  if (pending==PendingKind.SlashSeen) {
+		     pending=PendingKind.None;
+		     state=ParseState.InBlockComment;
+		     groupStartIndex=index-1;
+		     groupStartChar=ch;
+		     depths[state]=1;
+		  }
+	       } else if (state==ParseState.InBlockComment) {
+		  if (pending==PendingKind.None) {
+		     pending=PendingKind.SlashSeen;
+		     commentMarker="*";
+		  } else if (pending==PendingKind.SlashSeen&&commentMarker=="/") {
+		     int depth = (int) depths[state] + 1;
+		     depths[state]=depth;
+		     pending=PendingKind.None;
+		  }
+	       } else {
+		  if (pending==PendingKind.SlashSeen) {
+		     pending=PendingKind.None;
+		     nestedBlockComment=true;
+		  } else if (nestedBlockComment) {
+		     pending=PendingKind.SlashSeen;
+		     commentMarker="*";
+		  }
+	       }
+	       break;
+	    case '=':
+	       atSeen=false;
+	       if (IsInNestedGroup())
+		  break;
+	       // Pending marks a lone '='; "==", "!=", "<=" and ">=" do not count. The next '@' or
+	       // plain character turns Normal into Marked, kept until ',', ';' or '('.
+	       if (!IsExcluded(ch)&&pending!=PendingKind.Pending&&
+		   previousChar!='!'&&previousChar!='<'&&
+		   previousChar!='>')
+		  pending=PendingKind.Pending;
+	       else
+		  pending=PendingKind.None;
+	       break;
+	    case ',':
+	    case ';':
+	       atSeen=false;
+	       if (IsInNestedGroup())
+		  break;
+	       pending=PendingKind.None;
+	       if (state==ParseState.Marked&&!nestedDoubleQuote)
+		  state=ParseState.Normal;
+	       break;
+	    case '@':
+	       if (!IsInNestedGroup()||state==ParseState.Normal)
+		  atSeen=true;
+	       if (pending==PendingKind.Pending) {
+		  if (state==ParseState.Normal) {
+		     state=ParseState.Marked;
+		     groupStartIndex=index-1;
+		     groupStartChar=ch;
+		  }
+	       }
+	       pending=PendingKind.None;
+	       break;
+	    default:
+	       atSeen=false;
+	       if (pending==PendingKind.Pending) {
+		  if (state==ParseState.Normal) {
+		     state=ParseState.Marked;
+		     groupStartIndex=index-1;
+		     groupStartChar=ch;
+		  }
+	       }
+	       pending=PendingKind.None;
+	       break;
+	 }
+
+	 previousChar=ch;
+	 stateChanged=previousState!=state;
+	 return state != ParseState.Normal;
+      }
+   }
+}
