@@ -27,6 +27,10 @@ namespace GarreLix.Net.Protocols.Ftp
 			this.LastWriteTimeUtc = this.LastWriteTime.ToUniversalTime();
 		}
 
+		// A listed entry has no local path: its times are kept here rather than written to a file.
+		public new DateTime LastWriteTime { get; set; }
+		public new DateTime LastWriteTimeUtc { get; set; }
+
 		public FtpItem Item
 		{
 			get { return reference == null ? null : reference.Target as FtpItem; }
