@@ -95,7 +95,7 @@ namespace GarreLix.Documents.Mime
 	{
 		HttpListenerRequest req = ctx.Request;
 		HttpListenerResponse resp = ctx.Response;
-		string path = InstallPath + rel_url.Replace("/", @"\");
+		string path = InstallPath + rel_url.Replace('/', Path.DirectorySeparatorChar);
 		if (!File.Exists(path))
 			resp.StatusCode = (int)404;
 		else
@@ -111,7 +111,7 @@ namespace GarreLix.Documents.Mime
 					if (content_type.StartsWith("text/"))
 						content_type += "; charset=utf-8";
 					resp.ContentType = content_type;
-					SendData(ctx, path, false);
+					SendData(ctx, path, CurrentGetUrl == rel_url);
 					if (content_type.StartsWith("text/html"))
 						CurrentGetUrl = rel_url;
 					found = true;
