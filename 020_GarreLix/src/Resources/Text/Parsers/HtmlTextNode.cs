@@ -3,7 +3,7 @@ namespace GarreLix.Resources.Text.Parsers
 	///<summary>
 	///Summary for HtmlTextNode.
 	///</summary>
-	public class HtmlTextNode : HtmlNode
+	public class HtmlTextNode : GarreLix.Html.Parsers.HtmlNode_
 	{
 		///<summary>
 		///Constructor
@@ -46,9 +46,9 @@ namespace GarreLix.Resources.Text.Parsers
     {
       get
       {
-        if (IsInRawContext)
+        if (IsRaw || IsInRawContext)
         {
-          // Inside raw content the text goes out exactly as stored.
+          // Raw text (a comment) and text inside raw content go out exactly as stored.
           return Text;
         }
         else
