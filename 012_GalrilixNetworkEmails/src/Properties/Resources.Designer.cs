@@ -1620,5 +1620,47 @@ namespace Galrilix.Network.Emails.Properties {
                 return ResourceManager.GetString("__1954279348", resourceCulture);
             }
         }
+        
+        public static string __1031989945 {
+            get {
+                return ResourceManager.GetString("__1031989945", resourceCulture);
+            }
+        }
+        
+        public static string _236551909 {
+            get {
+                return ResourceManager.GetString("_236551909", resourceCulture);
+            }
+        }
+        
+        public static string __1697875805 {
+            get {
+                return ResourceManager.GetString("__1697875805", resourceCulture);
+            }
+        }
+        
+        public static string __1778646312 {
+            get {
+                return ResourceManager.GetString("__1778646312", resourceCulture);
+            }
+        }
+        
+        public static string InCurrentFolder {
+            get {
+                return ResourceManager.GetString("InCurrentFolder", resourceCulture);
+            }
+        }
+        
+        public static string InDrafts {
+            get {
+                return ResourceManager.GetString("InDrafts", resourceCulture);
+            }
+        }
+        
+        public static string InInbox {
+            get {
+                return ResourceManager.GetString("InInbox", resourceCulture);
+            }
+        }
     }
 }

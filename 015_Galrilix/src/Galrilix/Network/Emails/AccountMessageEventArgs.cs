@@ -1,4 +1,5 @@
 using System;
+using Extra.Mail;
 
 namespace Galrilix.Network.Emails {
 	/// <summary>Event data about a message of an account.</summary>
@@ -9,7 +10,7 @@ namespace Galrilix.Network.Emails {
 		/// </summary>
 		/// <param name="account">the account.</param>
 		/// <param name="message">the message.</param>
-		public AccountMessageEventArgs(MailAccount account, PopMessage message) {
+		public AccountMessageEventArgs(MailOperation account, PopMessage message) {
 			this.Message = message;
 			this.Account = account;
 			// ThreadId records the managed thread that created these event data, not the thread
@@ -23,7 +24,7 @@ namespace Galrilix.Network.Emails {
 
 		/// <summary>Gets the account.</summary>
 		/// <value>the account.</value>
-		public MailAccount Account { get; private set; }
+		public MailOperation Account { get; private set; }
 		public int ThreadId { get; set; }
 	}
 }

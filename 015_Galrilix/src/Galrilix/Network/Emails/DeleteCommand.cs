@@ -7,6 +7,6 @@ namespace Galrilix.Network.Emails {
 		/// <summary>
 		/// A null or non-int argument throws on the cast.
 		/// </summary>
-		protected override string BuildCommand(object argument) => Client.Retrieve((int)argument);
+		protected override string BuildCommand(object argument) => Client.Delete((int)argument);
 	}
 }

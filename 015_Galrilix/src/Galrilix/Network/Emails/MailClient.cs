@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.IO;
 using System.Linq;
+using Extra.Mail;
 namespace Galrilix.Network.Emails
 {
 	/// <summary>
@@ -251,7 +252,7 @@ namespace Galrilix.Network.Emails
                       {
                           try
                           {
-                              session.Delete.Execute();
+                              session.Quit.Execute();
                               System.Threading.Thread.Sleep(300);
                               session.Dispose();
                               connection.Dispose();
@@ -299,7 +300,7 @@ namespace Galrilix.Network.Emails
                 workerMutex.ReleaseMutex();
             }
 
-            public void RunCommandAsync(MailAccount command, FolderScope scope, PopMessage[] messages)
+            public void RunCommandAsync(MailOperation command, FolderScope scope, PopMessage[] messages)
             {
                 if (IsReady == false)
                 {
@@ -315,7 +316,7 @@ namespace Galrilix.Network.Emails
 
                 workerMutex.WaitOne();
                 commandWorker.RunWorkerAsync(
-                    new System.Tuple<MailAccount, FolderScope, PopMessage[]>(
+                    new System.Tuple<MailOperation, FolderScope, PopMessage[]>(
                         command, scope, messages)
                         );
                 workerMutex.ReleaseMutex();
@@ -419,7 +420,7 @@ namespace Galrilix.Network.Emails
                     }
                 }
 
-                protected void OnCommandCompleted(MailAccount command, PopMessage message)
+                protected void OnCommandCompleted(MailOperation command, PopMessage message)
                 {
                     if (CommandCompleted != null) CommandCompleted(this, new AccountMessageEventArgs(command, message));
                 }
@@ -538,9 +539,9 @@ namespace Galrilix.Network.Emails
                         SortedDictionary<int, MessageListEntry> missingList = new SortedDictionary<int, MessageListEntry>();
 
                         {
-                            // Trailing backslashes are trimmed so the separator is not doubled.
-                            // Both "C:\Mail" and "C:\Mail\" give "C:\Mail\Inbox".
-                            inboxPath = StoragePath.TrimEnd('\\') + @"\Inbox";
+                            // Path.Combine adds a separator only where there is none, so
+                            // both "C:\Mail" and "C:\Mail\" give "C:\Mail\Inbox".
+                            inboxPath = Path.Combine(StoragePath, "Inbox");
                             // True when the inbox folder already exists. Only then are local files
                             // compared. Otherwise every message counts as missing and the folder
                             // is created before the first write.
@@ -614,7 +615,7 @@ namespace Galrilix.Network.Emails
                             // This runs only with DeleteOnFetch, after the message has been
                             // fetched and announced, and before its file is written.
                             if (DeleteOnFetch)
-                                session.Retrieve.Execute(kv.Key);
+                                session.Delete.Execute(kv.Key);
 
                             actualWork++;
                             if (ProgressCallback != null)
@@ -678,7 +679,7 @@ namespace Galrilix.Network.Emails
                     // This is the tuple built by RunCommandAsync. Item1 is the command, Item2 the
                     // default scope and Item3 the messages. An empty array gives a total of 0 and
                     // no busy callbacks.
-                    var args = e.Argument as Tuple<MailAccount, FolderScope, PopMessage[]>;
+                    var args = e.Argument as Tuple<MailOperation, FolderScope, PopMessage[]>;
                     errorReported = false;
 
                     TotalCallback?.Invoke(args.Item3.Length);
@@ -703,7 +704,7 @@ namespace Galrilix.Network.Emails
 
                         switch (args.Item1)
                         {
-                            case MailAccount.Delete:
+                            case MailOperation.Delete:
                                 {
                                     // The server step runs only for server or all scopes, and only
                                     // for messages whose IsBusy is true. A failure raises Error
@@ -714,7 +715,7 @@ namespace Galrilix.Network.Emails
                                     {
                                         try
                                         {
-                                            session.Retrieve.Execute(message.Index);
+                                            session.Delete.Execute(message.Index);
                                         }
                                         catch (Exception ex)
                                         {
@@ -735,7 +736,7 @@ namespace Galrilix.Network.Emails
                                     {
                                         // File.Delete does not throw when the file is already
                                         // gone, so deleting a message that was never saved passes.
-                                        deletePath = GetMessagePath(StoragePath.TrimEnd('\\') + @"\Inbox", message.Uid);
+                                        deletePath = GetMessagePath(Path.Combine(StoragePath, "Inbox"), message.Uid);
                                         if (deletePath != null)
                                             File.Delete(deletePath);
                                     }
@@ -868,7 +869,7 @@ namespace Galrilix.Network.Emails
                     if (uid != null && uid.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
                         return null;
 
-                    return inboxPath + @"\" + uid + ".eml";
+                    return Path.Combine(inboxPath, uid + ".eml");
                 }
 
             #endregion

@@ -17,14 +17,14 @@ namespace Galrilix.Network.Emails {
 		public bool IsDisposed { get; set; }
 
 		internal NoOpCommand NoOp { get; private set; }
-		internal PassCommand User { get; private set; }
-		internal UserCommand UserLogin { get; private set; }
+		internal UserCommand User { get; private set; }
+		internal PassCommand UserLogin { get; private set; }
 		internal StatCommand Stat { get; private set; }
 		internal TopCommand Top { get; private set; }
-		internal DeleteCommand2 Delete { get; private set; }
+		internal DeleteCommand Delete { get; private set; }
 		internal ListCommand List { get; private set; }
 		internal IndexCommand Uidl { get; private set; }
-		internal DeleteCommand Retrieve { get; private set; }
+		internal DeleteCommand2 Quit { get; private set; }
 
 		/// <summary>Initializes a new instance of the <see cref="Pop3Session" /> class.</summary>
 		/// <param name="mailClient">the mail client that receives the log.</param>
@@ -35,18 +35,18 @@ namespace Galrilix.Network.Emails {
 			this.mailClient = mailClient;
 			this.connection = connection;
 			NoOp = new NoOpCommand(this.connection);
-			User = new PassCommand(this.connection);
-			UserLogin = new UserCommand(this.connection);
+			User = new UserCommand(this.connection);
+			UserLogin = new PassCommand(this.connection);
 			Stat = new StatCommand(this.connection);
 			Top = new TopCommand(this.connection);
-			Delete = new DeleteCommand2(this.connection);
+			Delete = new DeleteCommand(this.connection);
 			List = new ListCommand(this.connection);
 			Uidl = new IndexCommand(this.connection);
-			Retrieve = new DeleteCommand(this.connection);
+			Quit = new DeleteCommand2(this.connection);
 			// Forwards every command's traffic to the mail client's log, with IsResponse false for
 			// sent lines and true for replies. The handlers stay attached for the session's
 			// lifetime.
-			new PopCommand[] { NoOp, User, UserLogin, Stat, Top, Delete, List, Uidl, Retrieve }
+			new PopCommand[] { NoOp, User, UserLogin, Stat, Top, Delete, List, Uidl, Quit }
 				.ToList().ForEach(pc => pc.ResponseReceived += (sender, e) => this.mailClient.RaiseLog(e.Text, e.IsResponse));
 		}
 
