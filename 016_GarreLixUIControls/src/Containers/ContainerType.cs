@@ -355,7 +355,7 @@ namespace GarreLix.UIControls.Containers
             }
         }
         private System.Collections.Generic.Dictionary<string, string> metadata = new System.Collections.Generic.Dictionary<string, string>();
-        public System.Collections.Generic.Dictionary<string, string> Metadata
+        public System.Collections.Generic.Dictionary<string, string> Attributes
         {
             get
             {
@@ -366,7 +366,7 @@ namespace GarreLix.UIControls.Containers
                 metadata = value;
             }
         }
-        public FieldType Kind
+        public FieldType FieldType
         {
             get
             {
@@ -436,8 +436,8 @@ namespace GarreLix.UIControls.Containers
             {
             }
         }
-        private ItemCategory target;
-        public ItemCategory Target
+        private PropertySheet target;
+        public PropertySheet Target
         {
             get => target;
             set => target = value;
@@ -452,7 +452,7 @@ namespace GarreLix.UIControls.Containers
         /// Writes the object straight to Target, then refreshes the text. Setting ValueProperty
         /// runs its callback, which sends that text back through the Value setter.
         /// </summary>
-        public void ApplyValue(object value)
+        public void SetValue(object value)
         {
             Property.SetValue(Target, value, null);
             if (Property.PropertyType != typeof(bool))

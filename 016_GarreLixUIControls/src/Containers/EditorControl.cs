@@ -148,13 +148,13 @@ namespace GarreLix.UIControls.Containers
 
         public Dictionary<string, string> Attributes
         {
-            get { return Set.Host.Metadata; }
+            get { return Set.Host.Attributes; }
             set { }
         }
 
-        public FieldType EditorKind
+        public FieldType FieldType
         {
-            get { return Set.Host.Kind; }
+            get { return Set.Host.FieldType; }
             set { }
         }
 
@@ -364,7 +364,7 @@ namespace GarreLix.UIControls.Containers
         /// <summary>
         /// gettingのプロパティの形式でのデータを保持する
         /// </summary>
-        public void WriteValue(object value)
+        public void SetValue(object value)
         {
             // Writes the object into Source first, then refreshes the text from it.
             Property.SetValue(Source, value, null);

@@ -5,10 +5,10 @@ using System.Reflection;
 
 namespace GarreLix.UIControls.Containers
 {
-    public delegate void BindingChangedHandler(object sender, TargetDataEventArgs e);
-    public delegate void BindingCheckHandler(object sender, ValueChangedArgs e);
-    public delegate void BindingAppliedHandler(object sender, ValidatingEventArgs e);
-    public delegate void BindingResolvedHandler(object sender, ValueChangedEventArgs e);
+    public delegate void BindingChangedHandler(object sender, PropertyGridRequestEventArgs e);
+    public delegate void BindingCheckHandler(object sender, ListItemEventArgs e);
+    public delegate void BindingAppliedHandler(object sender, PropertyGridNameEventArgs e);
+    public delegate void BindingResolvedHandler(object sender, PropertyGridValueChangedEventArgs e);
 
     /// <summary>
     /// Links an editor field to an object property; Value carries the field's text, while SetValue

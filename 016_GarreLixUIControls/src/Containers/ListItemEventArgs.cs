@@ -9,7 +9,7 @@ namespace GarreLix.UIControls.Containers
         private List<ListItem> _values;
         private bool _isSelected = false;
         private bool _isHandled = false;
-        private ItemCategory _category;
+        private PropertySheet _category;
         private string _name;
 
 
@@ -40,7 +40,7 @@ namespace GarreLix.UIControls.Containers
             set { this._id = value; }
         }
 
-        public ItemCategory Category
+        public PropertySheet Category
         {
             get { return this._category; }
             set { this._category = value; }

@@ -93,7 +93,7 @@ namespace GarreLix.UIControls.PropertyGrid
                         // the entry hidden.
                         container.SelectOnMatch = member.ChoiceSource != null;
                         container.IsVisible = (member.Kind != FieldType.Unknown);
-                        container.Kind = member.Kind;
+                        container.FieldType = member.Kind;
 
                         if (container.SelectOnMatch)
                         {
@@ -151,7 +151,7 @@ namespace GarreLix.UIControls.PropertyGrid
                         }
 
                         if (member.Metadata != null)
-                            container.Metadata = member.Metadata;
+                            container.Attributes = member.Metadata;
 
                         // The default is applied only when TryAssignChanged accepts it. This
                         // happens before the property is read back into Content.
