@@ -55,5 +55,10 @@ namespace GarreLix.UIControls
         /// Gets or sets a value indicating whether the total shows or not.
         /// </summary>
         public bool ShowTotal { get => showTotal; set => showTotal = value; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether elements may be added.
+        /// </summary>
+        public bool CanAdd { get; set; } = true;
     }
 }

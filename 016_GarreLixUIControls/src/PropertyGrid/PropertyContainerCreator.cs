@@ -331,9 +331,10 @@ namespace GarreLix.UIControls.PropertyGrid
         {
             //このプロパティは、一つのジェネリック型をもち、且つPropertySheetListItem<>に対する型をもたなくてはならない。
             if (container.Property.PropertyType.GetGenericArguments().Length != 1) return;
-            // The list element type must be a constructed PropertySheetListItem<T>. Any other list
-            // type gets no paged data.
-            if (container.Property.PropertyType.GetGenericArguments()[0].GetGenericTypeDefinition() != typeof(PropertySheetListItem<>)) return;
+            // The list element type must be a constructed PropertySheetListItem<T> or derive from
+            // one (ItemWrapper<T>, DecorationItem<T>). Any other list type gets no paged data.
+            var elementType = container.Property.PropertyType.GetGenericArguments()[0];
+            if (!elementType.IsGenericType || !typeof(PropertySheetListItem<>).MakeGenericType(elementType.GetGenericArguments()[0]).IsAssignableFrom(elementType)) return;
 
             FieldInfo pagedListField = null;
 
