@@ -93,7 +93,7 @@ namespace GarreLix.UIControls.PropertyGrid
                         // the entry hidden.
                         container.SelectOnMatch = member.ChoiceSource != null;
                         container.IsVisible = (member.Kind != FieldType.Unknown);
-                        container.Kind = member.Kind;
+                        container.FieldType = member.Kind;
 
                         if (container.SelectOnMatch)
                         {
@@ -151,7 +151,7 @@ namespace GarreLix.UIControls.PropertyGrid
                         }
 
                         if (member.Metadata != null)
-                            container.Metadata = member.Metadata;
+                            container.Attributes = member.Metadata;
 
                         // The default is applied only when TryAssignChanged accepts it. This
                         // happens before the property is read back into Content.
@@ -331,9 +331,10 @@ namespace GarreLix.UIControls.PropertyGrid
         {
             //このプロパティは、一つのジェネリック型をもち、且つPropertySheetListItem<>に対する型をもたなくてはならない。
             if (container.Property.PropertyType.GetGenericArguments().Length != 1) return;
-            // The list element type must be a constructed PropertySheetListItem<T>. Any other list
-            // type gets no paged data.
-            if (container.Property.PropertyType.GetGenericArguments()[0].GetGenericTypeDefinition() != typeof(PropertySheetListItem<>)) return;
+            // The list element type must be a constructed PropertySheetListItem<T> or derive from
+            // one (ItemWrapper<T>, DecorationItem<T>). Any other list type gets no paged data.
+            var elementType = container.Property.PropertyType.GetGenericArguments()[0];
+            if (!elementType.IsGenericType || !typeof(PropertySheetListItem<>).MakeGenericType(elementType.GetGenericArguments()[0]).IsAssignableFrom(elementType)) return;
 
             FieldInfo pagedListField = null;
 
