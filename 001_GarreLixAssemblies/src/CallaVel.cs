@@ -131,7 +131,7 @@ namespace GarreLix.Assemblies
                   else if (attribute is ExcludeAssemblyAttribute) has_category_attribute = false;
                   else if (attribute is GuidAttribute) module_definition.ID = (attribute as GuidAttribute).Value;
                }
-               if (has_category_attribute) continue;
+               if (!has_category_attribute) continue;
                // Assemblies without a GuidAttribute get a fresh id on every scan, so their ID is
                // not stable between runs.
                if (module_definition.ID == null) module_definition.ID = Guid.NewGuid().ToString();

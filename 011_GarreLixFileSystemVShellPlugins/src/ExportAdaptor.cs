@@ -87,15 +87,15 @@ namespace GarreLix.FileSystem.VShell.Plugins
         {
             pipeline = new VShellFileProcessPipeline();
             pipeline.Host = this;
-            pipeline.Processors = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<ProcessInstruction, IVShellFileNodeProcessor>>();
+            pipeline._enumProcessHandlers = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<ProcessInstruction, IVShellFileNodeProcessor>>();
 
             foreach (var iter in Jobs.OrderBy(d => d.Order))
             {
                 // ProcID must match exactly one probed processor type; SingleOrDefault throws when
                 // there is more than one.
-                var handler = (from a in HandlerImplAssbs.SelectMany(a => a.Types, (a, t) => new { a, t })
-                               where a.t.ID == iter.ProcID && a.t.Instance is IVShellFileNodeProcessor
-                               select a.t.Instance as IVShellFileNodeProcessor).SingleOrDefault();                
+                var handler = (from a in HandlerImplAssbs.SelectMany(a => a.Descriptors, (a, t) => new { a, t })
+                               where a.t.ID == iter.ProcID && a.t.RemoteInstance is IVShellFileNodeProcessor
+                               select a.t.RemoteInstance as IVShellFileNodeProcessor).SingleOrDefault();                
 
                 handler.ID = iter.ProcID;
                 handler.ErrorMsg = null;
@@ -107,7 +107,7 @@ namespace GarreLix.FileSystem.VShell.Plugins
                     ErrorMsg = string.Format(Properties.Resources.ContextExprErrorFmt, handler.Name);
                     return false;              
                 }
-                pipeline.Processors.Add(new System.Collections.Generic.KeyValuePair<ProcessInstruction,IVShellFileNodeProcessor>(iter,handler));
+                pipeline._enumProcessHandlers.Add(new System.Collections.Generic.KeyValuePair<ProcessInstruction,IVShellFileNodeProcessor>(iter,handler));
                 
             }
             // Going through the setter also clears the pipeline's message before startup.
@@ -124,11 +124,11 @@ namespace GarreLix.FileSystem.VShell.Plugins
         /// Keeps one domain per plug-in folder and reuses it on later probes. A missing folder
         /// gives an empty array with errorMsg null.
         /// </summary>
-        public AssemblyRecord[] ProbeFileHandlers(string PluginBaseDir, out string errorMsg)
+        public AssemblyEntry[] ProbeFileHandlers(string PluginBaseDir, out string errorMsg)
         {
             errorMsg = null;
             if (!Directory.Exists(PluginBaseDir))
-                return new AssemblyRecord[0];
+                return new AssemblyEntry[0];
             try
             {
                 AppDomain domain;
@@ -146,8 +146,8 @@ namespace GarreLix.FileSystem.VShell.Plugins
                 }
                 // Probing runs inside the plug-in domain, so plug-in assemblies are loaded there
                 // and not into this domain.
-                AssemblyFinder finder = (AssemblyFinder)domain.CreateInstanceAndUnwrap("CGWAttributes", "GarreLix.Assemblies.AssemblyFinder");
-                AssemblyRecord[] found = finder.ProbeAssemblies(PluginBaseDir, typeof(IVShellFileNodeProcessor).AssemblyQualifiedName);
+                AssemblyScanner finder = (AssemblyScanner)domain.CreateInstanceAndUnwrap("CGWAttributes", "GarreLix.Assemblies.AssemblyScanner");
+                AssemblyEntry[] found = finder.GetAssemblies(PluginBaseDir, typeof(IVShellFileNodeProcessor).AssemblyQualifiedName);
                 foreach (var asm in found)
                 {
                     // Keyed by full path, e.g. "C:\p" + "\" + "sub\" + "a.dll" gives
@@ -179,7 +179,7 @@ namespace GarreLix.FileSystem.VShell.Plugins
                 // Collects the whole exception chain, outermost first, and returns an empty array.
                 for (; ex != null; ex = ex.InnerException)
                     errorMsg += ex.GetType().FullName + "\r\n" + ex.Message + "\r\n" + ex.StackTrace + "\r\n";
-                return new AssemblyRecord[0];
+                return new AssemblyEntry[0];
             }
         }
 
@@ -277,7 +277,7 @@ namespace GarreLix.FileSystem.VShell.Plugins
         private Assembly curr_a;
         private string errorMsg = null;
         private bool IsShutdown = false;
-        private List<AssemblyRecord> HandlerImplAssbs = new List<AssemblyRecord>();
+        private List<AssemblyEntry> HandlerImplAssbs = new List<AssemblyEntry>();
         private Dictionary<string, string> pdic = new Dictionary<string, string>();
         private Dictionary<string, AppDomain> exeDomains = new Dictionary<string, AppDomain>();
         private VShellFileProcessPipeline pipeline = null;

@@ -27,6 +27,7 @@ namespace GarreLix.FileSystem.VShell.Plugins
         FileBatchHandler BatchProcessed { get; set; }
         FileSysNodeSetInfo BatchInfo { get; set; }
         FileSysNodeRecord[] NodesInfo { get; set; }
+        string ExecutionTrace { get; set; }
         #endregion
         #region Methods 
         void BatchEnter(FileSysNodeSetInfo batch);

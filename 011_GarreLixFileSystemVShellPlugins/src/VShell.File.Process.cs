@@ -207,6 +207,8 @@ namespace GarreLix.FileSystem.VShell.Plugins
             get { return _summary; }
             set { _summary = value; }
         }
+        public string Description { get; set; }
+        public string ErrorMsg { get; set; }
         string _cfgTemplUI;
         public string GUIConfigTemplate
         {

@@ -138,21 +138,21 @@ namespace GarreLix.FileSystem.VShell.Dialogs
                 Brush rectcol;
                 switch (Status)
                 {
-                    case PipelineStatus.Done:
+                    case PipelineStatus.Completed:
                         // Brushes are created once on first use and then shared by every cell with
                         // that status.
                         if (Green == null) Green = new SolidColorBrush(Color.FromArgb(153, 0, 255, 0));
                         rectcol = Green;
                         break;
-                    case PipelineStatus.Processing:
+                    case PipelineStatus.Inprogress:
                         if (Yellow == null) Yellow = new SolidColorBrush(Colors.Yellow);
                         rectcol = Yellow;
                         break;
-                    case PipelineStatus.Error:
+                    case PipelineStatus.Exception:
                         if (Red == null) Red = new SolidColorBrush(Color.FromArgb(153, 255, 0, 0));
                         rectcol = Red;
                         break;
-                    case PipelineStatus.Queued:
+                    case PipelineStatus.New:
                         if (Blue == null) Blue = new SolidColorBrush(Color.FromArgb(153, 0, 0, 255));
                         rectcol = Blue;
                         break;

@@ -385,7 +385,7 @@ namespace GarreLix.FileSystem.VShell.Models
 			record.ID = record.IsFolder ? (Item as FilePathTag).FolderId : (Item as FileNode).FileId;
 			record.Name = FullName;
 			record.Mime = record.IsFolder ? "" : (Item as FileNode).MimeType;
-			record.Status = PipelineStatus.Pending;
+			record.Status = PipelineStatus.New;
 			return record;
 		}
 
@@ -714,7 +714,7 @@ namespace GarreLix.FileSystem.VShell.Models
 				if (value != null)
 					Status = value.Status;
 				else
-					Status = PipelineStatus.None;
+					Status = PipelineStatus.Unknown;
 			}
 		}
 
@@ -1813,7 +1813,7 @@ namespace GarreLix.FileSystem.VShell.Models
 				(d, e) => { (d as VShellNode).IsChecked = (bool)e.NewValue; }));
 
 		public static readonly DependencyProperty StatusProperty =
-			DependencyProperty.Register("Status", typeof(PipelineStatus), typeof(VShellNode), new UIPropertyMetadata(PipelineStatus.None));
+			DependencyProperty.Register("Status", typeof(PipelineStatus), typeof(VShellNode), new UIPropertyMetadata(PipelineStatus.Unknown));
 
 		public static readonly DependencyProperty IsHiddenProperty =
 			DependencyProperty.Register("IsHidden", typeof(bool), typeof(VShellNode), new UIPropertyMetadata(true));

@@ -70,13 +70,13 @@ namespace GarreLix.FileSystem.VShell.Plugins
  }
 
  [Serializable]
- public enum PipelineStatus { Unknown, First, Next, Done, Skipped, Processing, Failed }
+ public enum PipelineStatus { Unknown, New, Inprogress, Completed, Exception }
 
  [Serializable]
  public enum QueryValueType { BackupVersion }
 
  /// <summary>
- /// A new record starts with Status First, empty OutputMaps and Logs, and IsReturnOut false. The
+ /// A new record starts with Status New, empty OutputMaps and Logs, and IsReturnOut false. The
  /// setters accept null, which replaces these defaults.
  /// </summary>
  [Serializable]
@@ -142,7 +142,7 @@ namespace GarreLix.FileSystem.VShell.Plugins
   private List<FileNodeMap> _outputMaps = new List<FileNodeMap>();
   private Dictionary<string, List<ProcessLog>> _logs = new Dictionary<string, List<ProcessLog>>();
   private bool _isRetheaded = false;
-  PipelineStatus _status = PipelineStatus.First;
+  PipelineStatus _status = PipelineStatus.New;
  }
  #endregion
 }
