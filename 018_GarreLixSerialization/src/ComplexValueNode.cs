@@ -36,7 +36,7 @@ namespace GarreLix.Serialization
         {
             get
             {
-                return MemberRef.DataType;
+                return MemberRef.ValueType;
             }
             set
             {
@@ -48,14 +48,14 @@ namespace GarreLix.Serialization
         {
             get
             {
-                return MemberRef.MemberType;
+                return MemberRef.ContainerType;
             }
         }
         public Type ElementType
         {
             get
             {
-                return MemberRef.ElementType;
+                return MemberRef.KeyType;
             }
 
         }

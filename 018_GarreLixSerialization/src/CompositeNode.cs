@@ -57,7 +57,7 @@ namespace GarreLix.Serialization
                 IsSerializable = id.IsSerializable;
                 ID = id;
 
-                if (IsSerializable || !id.IsReference)
+                if (IsSerializable || !id.IsRegistered)
                 {
                     ObjectType = t;
                     var entries = new List<MemberDescriptor>();

@@ -208,7 +208,7 @@ namespace GarreLix.Serialization
         /// <summary>
         /// Both node dictionaries are rebuilt with this comparer in ResetState.
         /// </summary>
-        protected IdentityComparer<NodeItem> idComparer = new IdentityComparer<NodeItem>();
+        protected KeyComparer<NodeItem> idComparer = new KeyComparer<NodeItem>();
 
         internal Dictionary<NodeItem, CompositeNode> ObjectNodes { get; set; }
         internal Dictionary<NodeItem, ObjectNode> ValueNodes { get; set; }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace GarreLix.Serialization
 {
-    public class KeyComparer<T> : IEqualityComparer<T> where T : ObjectNode
+    public class KeyComparer<T> : IEqualityComparer<T> where T : NodeItem
     {
         public bool Equals(T x, T y)
         {

@@ -152,7 +152,7 @@ namespace GarreLix.Serialization
                     CompositeNode[] hierarchy = GetTypeHierarchy(type);
                     Descriptor = hierarchy[hierarchy.Length - 1];
                     if (type.IsEnum) EnumName = Enum.GetName(type, obj);
-                    else if (mode == DataExportMode.Auto || mode == DataExportMode.Duplicate)
+                    else if (mode == DataExportMode.None || mode == DataExportMode.Duplicate)
                     {
                         List<ComplexValueNode> members = new List<ComplexValueNode>();
                         List<NodeItem> references = new List<NodeItem>();

@@ -38,7 +38,7 @@ namespace GarreLix.Serialization
     public interface IExportOptions
     {
         DataExportMode ExportMode { get; set; }
-        System.String Name { get; set; }
+        System.String ExportFileName { get; set; }
     }
 
     public enum ValueCategory
@@ -47,7 +47,9 @@ namespace GarreLix.Serialization
         Scalar,
         Enumeration,
         Sequence,
-        SequenceValue
+        SequenceValue,
+        Default,
+        Ignored
     }
 
     /// <summary>

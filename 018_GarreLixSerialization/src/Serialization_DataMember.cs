@@ -12,7 +12,7 @@ namespace GarreLix.Serialization
         private
             string key;
         public
-            string Key
+            string Name
         {
             get => key;
             set => key = value;

@@ -39,7 +39,165 @@ namespace GarreLix.Serialization.ValueConverters
 				else if (type == typeof(decimal)) return decimal.Parse(value);
 				else if (type == typeof(DateTime)) return DateTime.Parse(value);
 				else if (type == typeof(Guid)) return new Guid(value);
-				else if (type == typeof(System.Drawing.Color))
+				else if (WindowsTypeNames.Contains(type.FullName)) return ConvertFromWindowsString(type, value, out handled);
+				else if (type == typeof(System.Uri))
+				{
+					var c = new System.UriTypeConverter();
+					return c.ConvertFromString(value);
+				}
+
+				else if (type.IsEnum)
+				{
+					// Case-sensitive, and it accepts numeric text or comma-joined flag names as
+					// Enum.Parse does. An unknown name throws and is reported through the catch.
+					return Enum.Parse(type, value);
+				}
+				else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>))
+				{
+					// For Nullable<T> this yields null, so empty text gives a null value with
+					// handled true.
+					var instance = Activator.CreateInstance(type);
+					if (!string.IsNullOrEmpty(value))
+					{
+						var nullable = type.GetGenericArguments()[0];
+						// If the inner parse fails, handled stays false and null is returned.
+						var ret = ConvertFromString(nullable, value, out handled);
+						if (handled)
+							instance = ret;
+					}
+					return instance;
+				}
+
+				else
+				{
+					var hasParseFunction = false;
+					// Fallback: the first public static Parse(string) whose return type is exactly
+					// this type. Its exceptions land in the catch below.
+					foreach (var method in type.GetMethods())
+					{
+						if (method.Name == "Parse" && method.GetParameters().Length == 1 && method.GetParameters()[0].ParameterType == typeof(string) &&
+							method.ReturnType == type)
+						{
+							hasParseFunction = true;
+							Debug.Write("Type of {" + type.Name + "} should be moved to the explicit list since it has a valid Parse method.");
+							return method.Invoke(null, new object[] { value });
+						}
+					}
+					if (!hasParseFunction)
+					{
+						handled = false;
+						System.Diagnostics.Debug.WriteLine(string.Format("Do not know how to parse a string representing Type [{0}], value expression {1}.", type.FullName, value));
+					}
+				}
+			}
+			catch
+			{
+				System.Diagnostics.Debug.WriteLine(string.Format("A string expression '{0}' representing Type [{1}] is invalid.", value, type.FullName));
+				handled = false;
+			}
+			// Reached only by branches that did not return, such as a colour string that matched
+			// nothing or a type with no Parse method. Every successful parse has already returned.
+			handled = false;
+			return null;
+		}
+
+		/// <summary>
+		/// Turns a value into the text form ConvertFromString reads back. When ignoreGenericTypes
+		/// is true, known types yield "" but handled stays true. handled is false only when the
+		/// type is not recognised.
+		/// </summary>
+		public static string Serialize(Type type, object value, ref bool handled, bool ignoreGenericTypes = false)
+		{
+			handled = true;
+			// A null value always gives "" unless ignoreGenericTypes is set. In that case null
+			// continues into the branches below.
+			if (value == null && !ignoreGenericTypes) return "";
+			if (ignoreGenericTypes && type.IsGenericParameter) return "";
+
+			if (type == typeof(bool) || type == typeof(int) || type == typeof(uint) || type == typeof(short) || type == typeof(ushort) ||
+				type == typeof(long) || type == typeof(ulong) || type == typeof(float) || type == typeof(double) || type == typeof(decimal))
+				return ignoreGenericTypes ? "" : value.ToString();
+			else if (type == typeof(DateTime)) return ignoreGenericTypes ? "" : ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
+			else if (type == typeof(string)) return ignoreGenericTypes ? "" : (value as string);
+			else if (WindowsTypeNames.Contains(type.FullName)) return SerializeWindowsType(type, value, ref handled, ignoreGenericTypes);
+			else if (type == typeof(Guid)) return ignoreGenericTypes ? "" : ((Guid)value).ToString();
+
+			else if (type == typeof(System.Uri))
+			{
+				var c = new System.UriTypeConverter();
+				return ignoreGenericTypes ? "" : c.ConvertToString(value);
+			}
+
+			else if (type.IsEnum)
+				return ignoreGenericTypes ? "" : value.ToString();
+			else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>))
+			{
+				if (ignoreGenericTypes) return "";
+
+				object nv = null;
+				var nullable = type.GetGenericArguments()[0];
+				// A boxed Nullable<T> holding a value boxes as T itself, so this path covers the
+				// usual case.
+				if (value.GetType() == nullable)
+				{
+					nv = value;
+				}
+				else
+				{
+					var match = false;
+
+					foreach (var p in type.GetProperties())
+					{
+						if (p.Name == "HasValue")
+						{
+							match = (bool)p.GetValue(value, null);
+							break;
+						}
+					}
+					if (!match) return "";
+					foreach (var p in type.GetProperties())
+					{
+						if (p.Name == "Value")
+						{
+							nv = (bool)p.GetValue(value, null);
+							break;
+						}
+					}
+				}
+				// Delegates to the underlying type, so int? 5 is written as "5" and a null value
+				// as "".
+				return nv != null ? Serialize(nullable, nv, ref handled, ignoreGenericTypes) : "";
+			}
+			else
+			{
+				// Fallback: a public Serialize method taking exactly this type and returning
+				// string, invoked as static.
+				foreach (var method in type.GetMethods())
+				{
+					if (method.Name == "Serialize" && method.GetParameters().Length == 1 && method.GetParameters()[0].ParameterType == type && method.ReturnType == typeof(string))
+					{
+						return ignoreGenericTypes ? "" : method.Invoke(null, new object[] { value }) as string;
+					}
+				}
+				handled = false;
+				System.Diagnostics.Debug.WriteLine(string.Format("Do not know how to serialize a object representing Type [{0}], value expression {1}.", type.FullName, value));
+				return "";
+			}
+		}
+
+		// The System.Drawing and WPF types that ConvertFromString and Serialize hand on to the two
+		// methods below. Those branches were moved into methods of their own because Mono compiles a
+		// method as a whole and has no PresentationCore, so that the other branches run there.
+		static readonly HashSet<string> WindowsTypeNames = new HashSet<string> { "System.Drawing.Color", "System.Drawing.FontFamily",
+			"System.Windows.Media.Color", "System.Windows.Media.FontFamily", "System.Windows.Thickness", "System.Windows.Media.Brush",
+			"System.Windows.FontStyle", "System.Windows.FontWeight", "System.Windows.FontStretch", "System.Windows.FigureLength",
+			"System.Windows.GridLength", "System.Windows.Media.DashStyle", "System.Windows.Point", "System.Windows.Media.PointCollection",
+			"System.Windows.Size", "System.Windows.Media.Matrix" };
+
+		static object ConvertFromWindowsString(Type type, string value, out bool handled)
+		{
+			handled = true;
+				if (type == typeof(System.Drawing.Color))
 				{
 					// An empty or null string gives the empty Color, which matches Serialize
 					// writing "" for an empty Color, so the pair round-trips.
@@ -232,89 +390,14 @@ namespace GarreLix.Serialization.ValueConverters
 					}
 					return matrix;
 				}
-				else if (type == typeof(System.Uri))
-				{
-					var c = new System.UriTypeConverter();
-					return c.ConvertFromString(value);
-				}
-
-				else if (type.IsEnum)
-				{
-					// Case-sensitive, and it accepts numeric text or comma-joined flag names as
-					// Enum.Parse does. An unknown name throws and is reported through the catch.
-					return Enum.Parse(type, value);
-				}
-				else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>))
-				{
-					// For Nullable<T> this yields null, so empty text gives a null value with
-					// handled true.
-					var instance = Activator.CreateInstance(type);
-					if (!string.IsNullOrEmpty(value))
-					{
-						var nullable = type.GetGenericArguments()[0];
-						// If the inner parse fails, handled stays false and null is returned.
-						var ret = ConvertFromString(nullable, value, out handled);
-						if (handled)
-							instance = ret;
-					}
-					return instance;
-				}
-
-				else
-				{
-					var hasParseFunction = false;
-					// Fallback: the first public static Parse(string) whose return type is exactly
-					// this type. Its exceptions land in the catch below.
-					foreach (var method in type.GetMethods())
-					{
-						if (method.Name == "Parse" && method.GetParameters().Length == 1 && method.GetParameters()[0].ParameterType == typeof(string) &&
-							method.ReturnType == type)
-						{
-							hasParseFunction = true;
-							Debug.Write("Type of {" + type.Name + "} should be moved to the explicit list since it has a valid Parse method.");
-							return method.Invoke(null, new object[] { value });
-						}
-					}
-					if (!hasParseFunction)
-					{
-						handled = false;
-						System.Diagnostics.Debug.WriteLine(string.Format("Do not know how to parse a string representing Type [{0}], value expression {1}.", type.FullName, value));
-					}
-				}
-			}
-			catch
-			{
-				System.Diagnostics.Debug.WriteLine(string.Format("A string expression '{0}' representing Type [{1}] is invalid.", value, type.FullName));
-				handled = false;
-			}
-			// Reached only by branches that did not return, such as a colour string that matched
-			// nothing or a type with no Parse method. Every successful parse has already returned.
 			handled = false;
 			return null;
 		}
 
-		/// <summary>
-		/// Turns a value into the text form ConvertFromString reads back. When ignoreGenericTypes
-		/// is true, known types yield "" but handled stays true. handled is false only when the
-		/// type is not recognised.
-		/// </summary>
-		public static string Serialize(Type type, object value, ref bool handled, bool ignoreGenericTypes = false)
+		static string SerializeWindowsType(Type type, object value, ref bool handled, bool ignoreGenericTypes)
 		{
-			handled = true;
-			// A null value always gives "" unless ignoreGenericTypes is set. In that case null
-			// continues into the branches below.
-			if (value == null && !ignoreGenericTypes) return "";
-			if (ignoreGenericTypes && type.IsGenericParameter) return "";
-
-			if (type == typeof(bool) || type == typeof(int) || type == typeof(uint) || type == typeof(short) || type == typeof(ushort) ||
-				type == typeof(long) || type == typeof(ulong) || type == typeof(float) || type == typeof(double) || type == typeof(decimal))
-				return ignoreGenericTypes ? "" : value.ToString();
-			else if (type == typeof(DateTime)) return ignoreGenericTypes ? "" : ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
-			else if (type == typeof(string)) return ignoreGenericTypes ? "" : (value as string);
-			else if (type == typeof(System.Drawing.FontFamily)) return ignoreGenericTypes ? "" : (value as System.Drawing.FontFamily).Name;
+			if (type == typeof(System.Drawing.FontFamily)) return ignoreGenericTypes ? "" : (value as System.Drawing.FontFamily).Name;
 			else if (type == typeof(System.Windows.Media.FontFamily)) return ignoreGenericTypes ? "" : (value as System.Windows.Media.FontFamily).Source;
-			else if (type == typeof(Guid)) return ignoreGenericTypes ? "" : ((Guid)value).ToString();
-
 			else if (type == typeof(System.Windows.Media.Color))
 			{
 				if (ignoreGenericTypes) return "";
@@ -444,67 +527,8 @@ namespace GarreLix.Serialization.ValueConverters
 				r += matrix.OffsetX + " " + matrix.OffsetY + " 1\r\n";
 				return r;
 			}
-			else if (type == typeof(System.Uri))
-			{
-				var c = new System.UriTypeConverter();
-				return ignoreGenericTypes ? "" : c.ConvertToString(value);
-			}
-
-			else if (type.IsEnum)
-				return ignoreGenericTypes ? "" : value.ToString();
-			else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>))
-			{
-				if (ignoreGenericTypes) return "";
-
-				object nv = null;
-				var nullable = type.GetGenericArguments()[0];
-				// A boxed Nullable<T> holding a value boxes as T itself, so this path covers the
-				// usual case.
-				if (value.GetType() == nullable)
-				{
-					nv = value;
-				}
-				else
-				{
-					var match = false;
-
-					foreach (var p in type.GetProperties())
-					{
-						if (p.Name == "HasValue")
-						{
-							match = (bool)p.GetValue(value, null);
-							break;
-						}
-					}
-					if (!match) return "";
-					foreach (var p in type.GetProperties())
-					{
-						if (p.Name == "Value")
-						{
-							nv = (bool)p.GetValue(value, null);
-							break;
-						}
-					}
-				}
-				// Delegates to the underlying type, so int? 5 is written as "5" and a null value
-				// as "".
-				return nv != null ? Serialize(nullable, nv, ref handled, ignoreGenericTypes) : "";
-			}
-			else
-			{
-				// Fallback: a public Serialize method taking exactly this type and returning
-				// string, invoked as static.
-				foreach (var method in type.GetMethods())
-				{
-					if (method.Name == "Serialize" && method.GetParameters().Length == 1 && method.GetParameters()[0].ParameterType == type && method.ReturnType == typeof(string))
-					{
-						return ignoreGenericTypes ? "" : method.Invoke(null, new object[] { value }) as string;
-					}
-				}
-				handled = false;
-				System.Diagnostics.Debug.WriteLine(string.Format("Do not know how to serialize a object representing Type [{0}], value expression {1}.", type.FullName, value));
-				return "";
-			}
+			handled = false;
+			return "";
 		}
 
 		/// <summary>
@@ -540,7 +564,10 @@ namespace GarreLix.Serialization.ValueConverters
 			return s;
 		}
 
-		static Dictionary<string, System.Windows.Media.SolidColorBrush> solidColorBrushMap = null;
+		// Kept in a nested class, so that TypeStringConverter itself loads where PresentationCore is
+		// missing (Mono) and its other branches can run there.
+		static Dictionary<string, System.Windows.Media.SolidColorBrush> solidColorBrushMap { get { return BrushMap.Value; } set { BrushMap.Value = value; } }
+		static class BrushMap { internal static Dictionary<string, System.Windows.Media.SolidColorBrush> Value = null; }
 		/// <summary>
 		/// Built on first use and then reused. Keys are case-sensitive names of the WPF Brushes.
 		/// Both color parse and serialize go through this map, so a name added here changes how

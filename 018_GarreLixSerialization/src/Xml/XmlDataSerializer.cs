@@ -44,7 +44,7 @@ namespace GarreLix.Serialization.Xml
         }
         public override ComplexValueNode CreateMemberNode() 
         {
-            ComplexValueNode value = new EntryPairNode();
+            ComplexValueNode value = new XmlValueSerializer();
             AttachMemberNode(value);
             return value; 
         }

@@ -47,7 +47,7 @@ namespace GarreLix.Serialization.Xml
             reader.MoveToAttribute("t");
 
             NodeItem typeId = Parent.ReadObjectId();
-            (typeId as XmlObjectReference).Number = UInt32.Parse(reader.Value);
+            (typeId as XmlObjectReference).Index = UInt32.Parse(reader.Value);
             Descriptor = Parent.ObjectNodes[typeId];
             Boolean isDeduplicated = Descriptor.ObjectType.GetInterfaces().Where(d => d == typeof(IExportOptions)).Any();
             ElementName = Descriptor.Name;
@@ -121,7 +121,7 @@ namespace GarreLix.Serialization.Xml
                         foreach (String indstr in indices)
                         {
                             XmlObjectReference dummyStr = Parent.ReadObjectId() as XmlObjectReference;
-                            if (indstr.Trim() != "") dummyStr.Number = UInt32.Parse(indstr);
+                            if (indstr.Trim() != "") dummyStr.Index = UInt32.Parse(indstr);
                             dummyStr.MemberIndex = index;
                             exps.Add(dummyStr);
                             index++;
@@ -193,7 +193,7 @@ namespace GarreLix.Serialization.Xml
                     for (index = 0; index < MemberReferences.Length; index++)
                     {
                         if (!MemberReferences[index].IsNull)
-                            con += (MemberReferences[index] as XmlObjectReference).Number;
+                            con += (MemberReferences[index] as XmlObjectReference).Index;
                         if (index < MemberReferences.Length - 1) con += "|";
                     }
                     if (con != "") writer.WriteString(con);

@@ -45,7 +45,7 @@ namespace GarreLix.Serialization.Xml
             if (reader.MoveToAttribute("b"))
             {
                 NodeItem baseId = Parent.ReadObjectId();
-                (baseId as XmlObjectReference).id = uint.Parse(reader.Value);
+                (baseId as XmlObjectReference).Index = uint.Parse(reader.Value);
                 Parent2 = Parent.ObjectNodes[baseId];
 
                 Parent2.Children.Add(this);
@@ -75,7 +75,7 @@ namespace GarreLix.Serialization.Xml
                         else if (reader.Name == "t")
                         {
                             XmlObjectReference paramId = Parent.ReadObjectId() as XmlObjectReference;
-                            paramId.id = uint.Parse(reader.Value);
+                            paramId.Index = uint.Parse(reader.Value);
                             paramTypes.Add(Parent.ObjectNodes[paramId].ObjectType);
                         }
                     }
@@ -100,36 +100,36 @@ namespace GarreLix.Serialization.Xml
                 if (member is PropertyInfo)
                 {
                     PropertyMemberDescriptor rec = new PropertyMemberDescriptor();
-                    rec.name = s;
+                    rec.Name = s;
                     rec.Property = member as PropertyInfo;
                     if (ignored) rec.Status = ValueCategory.Ignored;
                     else rec.Status = ValueCategory.Default;
-                    rec.parentObj = this;
+                    rec.Owner = this;
                     rec.Initialize();
                     tempVm.Add(rec);
                 }
                 else if (member is FieldInfo)
                 {
                     FieldMemberDescriptor field = new FieldMemberDescriptor();
-                    field.name = s;
+                    field.Name = s;
                     field.Field = member as FieldInfo;
                     if (ignored) field.Status = ValueCategory.Ignored;
                     else field.Status = ValueCategory.Default;
-                    field.parentObj = this;
+                    field.Owner = this;
                     field.Initialize();
                     tempVm.Add(field);
                 }
                 else
                 {
                     MemberDescriptor v = new MemberDescriptor();
-                    v.name = s;
+                    v.Name = s;
                     v.Status = ValueCategory.Sequence;
-                    v.parentObj = this;
+                    v.Owner = this;
                     tempVm.Add(v);
                 }
             }
 
-            Entries = tempVm.OrderBy(d => d.name).ToArray();
+            Entries = tempVm.OrderBy(d => d.Name).ToArray();
 
             reader.ReadEndElement();
 
@@ -151,36 +151,36 @@ namespace GarreLix.Serialization.Xml
                         if (member is PropertyInfo)
                         {
                             ObjectPropertyMember rec = new ObjectPropertyMember();
-                            rec.name = s;
+                            rec.Name = s;
                             rec.Property = member as PropertyInfo;
                             if (ignored) rec.Status = ValueCategory.Ignored;
                             else rec.Status = ValueCategory.Default;
-                            rec.parentObj = this;
+                            rec.Owner = this;
                             dataMembers.Add(rec);
                         }
                         else if (member is FieldInfo)
                         {
                             FieldDataMember field = new FieldDataMember();
-                            field.name = s;
+                            field.Name = s;
                             field.Field = member as FieldInfo;
                             if (ignored) field.Status = ValueCategory.Ignored;
                             else field.Status = ValueCategory.Default;
-                            field.parentObj = this;
+                            field.Owner = this;
                             dataMembers.Add(field);
                         }
                         else
                         {
                             DataMember v = new DataMember();
-                            v.name = s;
+                            v.Name = s;
                             v.Status = ValueCategory.Sequence;
-                            v.parentObj = this;
+                            v.Owner = this;
                             dataMembers.Add(v);
                         }
 
                     }
                 }
             }
-            Members = dataMembers.OrderBy(d => d.name).ToArray();
+            Members = dataMembers.OrderBy(d => d.Name).ToArray();
 
 
             Parent.ObjectNodes.Add(ID, this);
@@ -215,7 +215,7 @@ namespace GarreLix.Serialization.Xml
             for (int i = 0; i < Entries.Length; i++)
             {
                 MemberDescriptor val = Entries[i];
-                valstr += val.name;
+                valstr += val.Name;
                 if (i < Entries.Length - 1) valstr += "|";
             }
             writer.WriteString(valstr);
@@ -228,7 +228,7 @@ namespace GarreLix.Serialization.Xml
                 for (int i = 0; i < Members.Length; i++)
                 {
                     DataMember val = Members[i];
-                    valstr += val.name;
+                    valstr += val.Name;
                     if (i < Members.Length - 1) valstr += "|";
                 }
                 if (valstr != "") writer.WriteString(valstr);

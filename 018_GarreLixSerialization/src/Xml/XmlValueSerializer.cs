@@ -23,7 +23,7 @@ namespace GarreLix.Serialization.Xml
         /// returns false, leaving the reader on that node.
         /// </summary>
         public override
-            bool TryDeserialize(Stream pStream)
+            bool ReadFrom(Stream pStream)
         {
             XmlReader lXmlReader = XmlDataSerializer.Readers[pStream];
 
@@ -96,10 +96,10 @@ namespace GarreLix.Serialization.Xml
                         do
                         {
                             pXmlReader.MoveToAttribute("e");
-                            lReference = SerializationContext.ReadObjectId() as XmlObjectReference;
+                            lReference = Parent.ReadObjectId() as XmlObjectReference;
                             // uint.Parse throws on a negative or missing id. WriteTo skips null
                             // references, so every "o" element carries a real id.
-                            lReference.Id = uint.Parse(pXmlReader.Value);
+                            lReference.Index = uint.Parse(pXmlReader.Value);
                             lReferences.Add((NodeItem)lReference);
                             pXmlReader.MoveToElement();
                         } while (pXmlReader.ReadToNextSibling("o"));
@@ -139,12 +139,12 @@ namespace GarreLix.Serialization.Xml
                     {
                         do
                         {
-                            lReference = SerializationContext.ReadObjectId() as XmlObjectReference;
+                            lReference = Parent.ReadObjectId() as XmlObjectReference;
                             pXmlReader.MoveToAttribute("e");
                             lIndex = int.Parse(pXmlReader.Value);
                             // The writer stores -1 for a null value, so a negative index yields a
                             // null entry.
-                            if (lIndex > -1) lReference.Id = (uint)lIndex;
+                            if (lIndex > -1) lReference.Index = (uint)lIndex;
                             else lReference = null;
                             pXmlReader.MoveToElement();
 
@@ -166,18 +166,18 @@ namespace GarreLix.Serialization.Xml
                     {
                         do
                         {
-                            XmlObjectReference lKeyReference = SerializationContext.ReadObjectId() as XmlObjectReference;
-                            lReference = SerializationContext.ReadObjectId() as XmlObjectReference;
+                            XmlObjectReference lKeyReference = Parent.ReadObjectId() as XmlObjectReference;
+                            lReference = Parent.ReadObjectId() as XmlObjectReference;
 
                             pXmlReader.MoveToAttribute("k");
                             lIndex = int.Parse(pXmlReader.Value);
                             // Key ids must be non-negative. Only the value id may be -1 for a null
                             // value.
-                            lKeyReference.Id = uint.Parse(pXmlReader.Value);
+                            lKeyReference.Index = uint.Parse(pXmlReader.Value);
 
                             pXmlReader.MoveToAttribute("e");
                             lIndex = int.Parse(pXmlReader.Value);
-                            if (lIndex > -1) lReference.Id = uint.Parse(pXmlReader.Value);
+                            if (lIndex > -1) lReference.Index = uint.Parse(pXmlReader.Value);
                             else lReference = null;
 
                             lComplexEntries.Add(new KeyValuePair<NodeItem, NodeItem>((NodeItem)lKeyReference, (NodeItem)lReference));
@@ -235,7 +235,7 @@ namespace GarreLix.Serialization.Xml
             // The outer "v" is always written. For a null value it stays empty, which
             // TryDeserialize reads back as null.
             lXmlWriter.WriteStartElement("v");
-            if (!isNull)
+            if (!IsNull)
             {
                 switch (Kind)
                 {
@@ -262,7 +262,7 @@ namespace GarreLix.Serialization.Xml
                             if (lReference != null)
                             {
                                 lXmlWriter.WriteStartElement("o");
-                                lXmlWriter.WriteAttributeString("e", lReference.Id.ToString());
+                                lXmlWriter.WriteAttributeString("e", lReference.Index.ToString());
                                 lXmlWriter.WriteEndElement();
                             }
                         }
@@ -291,7 +291,7 @@ namespace GarreLix.Serialization.Xml
                             lXmlWriter.WriteStartElement("e");
                             // -1 stands for a null value, and ReadContent maps it back to a null
                             // entry.
-                            lXmlWriter.WriteAttributeString("e", lPair.Value == null ? "-1" : (lPair.Value as XmlObjectReference).Id.ToString());
+                            lXmlWriter.WriteAttributeString("e", lPair.Value == null ? "-1" : (lPair.Value as XmlObjectReference).Index.ToString());
 
                             lXmlWriter.WriteStartElement("k");
                             WriteValue(lXmlWriter, ElementType, lPair.Key);
@@ -305,8 +305,8 @@ namespace GarreLix.Serialization.Xml
                         foreach (KeyValuePair<NodeItem, NodeItem> lPair in complexEntries)
                         {
                             lXmlWriter.WriteStartElement("e");
-                            lXmlWriter.WriteAttributeString("k", (lPair.Key as XmlObjectReference).Id.ToString());
-                            lXmlWriter.WriteAttributeString("e", lPair.Value == null ? "-1" : (lPair.Value as XmlObjectReference).Id.ToString());
+                            lXmlWriter.WriteAttributeString("k", (lPair.Key as XmlObjectReference).Index.ToString());
+                            lXmlWriter.WriteAttributeString("e", lPair.Value == null ? "-1" : (lPair.Value as XmlObjectReference).Index.ToString());
                             lXmlWriter.WriteEndElement();
                         }
                         break;
@@ -315,7 +315,7 @@ namespace GarreLix.Serialization.Xml
             lXmlWriter.WriteEndElement();
         }
 
-        private static
+        internal static
             void WriteValue(XmlWriter pXmlWriter, Type pType, object pValue)
         {
             if (pType == typeof(string) || pType == typeof(StringBuilder))
@@ -344,5 +344,8 @@ namespace GarreLix.Serialization.Xml
         public
             XmlValueSerializer()
         {}
+
+        private
+            bool parseFailed = false;
     }
 }

@@ -3,7 +3,7 @@ using System.Reflection;
 
 namespace GarreLix.Serialization
 {
-    public class FieldValueMember : ValueMember
+    public class FieldMemberDescriptor : MemberDescriptor
     {
         private FieldInfo field = null;
         private string value = null;

@@ -6,18 +6,8 @@ using GarreLix.Serialization.ValueConverters;
 
 namespace GarreLix.Serialization
 {
-    public class ValueMember
+    public class MemberDescriptor : DataMember
     {
-        public string Name { get; set; }  // name
-
-        private WeakReference ownerReference = null;
-        public ContractDescriptor Owner { // parent
-            get { return ownerReference == null ? null : ownerReference.Target as ContractDescriptor; }
-            set { ownerReference = new WeakReference(value); }
-        }
-
-        public ExportState Status = ExportState.Unknown;
-
         #region Analyze and Create Delegates
 
         protected virtual Type GetMemberType() { return null; }
@@ -25,9 +15,9 @@ namespace GarreLix.Serialization
         public System.Type ValueType = null;
         public System.Type ContainerType = null;
         public System.Type KeyType = null;
-        public SerializationKind Kind = SerializationKind.Unknown;
+        public ValueKind Kind = ValueKind.Unknown;
 
-        public void Analyze()
+        public void Initialize()
         {
             //////////////////////////////////////////////
             // Analyze Types
@@ -43,16 +33,16 @@ namespace GarreLix.Serialization
                 treatAsScalar = false;
                 this.ContainerType = memberType;
                 this.ValueType = memberType.GetElementType();
-                DataContractAttribute contract = ContractResolver.GetDataContract(ValueType);
+                DataContractAttribute contract = SerializerBase.GetDataContract(ValueType);
                 if (contract != null)
-                    this.Kind = SerializationKind.Vector;
+                    this.Kind = ValueKind.Vector;
                 else
                 {
-                    bool isSimple = ContractResolver.IsSimpleType(ValueType);
-                    if (!isSimple) ValueConverter.Serialize(ValueType, null, ref isSimple, true);
+                    bool isSimple = SerializerBase.HasValueSerializer(ValueType);
+                    if (!isSimple) TypeStringConverter.Serialize(ValueType, null, ref isSimple, true);
 
                     if (isSimple)
-                        this.Kind = SerializationKind.VectorValue;
+                        this.Kind = ValueKind.VectorValue;
                     else
                         throw new UnsupportedTypeException();
                 }
@@ -80,28 +70,28 @@ namespace GarreLix.Serialization
                         this.ValueType = memberType.GetGenericArguments()[1];
                         bool isSimple = true;
 
-                        DataContractAttribute contract = ContractResolver.GetDataContract(this.KeyType);
+                        DataContractAttribute contract = SerializerBase.GetDataContract(this.KeyType);
                         if (contract != null)
                         {
-                            this.Kind = SerializationKind.CompltexDictionary;
+                            this.Kind = ValueKind.CompltexDictionary;
                         }
                         else
                         {
-                            isSimple = ContractResolver.IsSimpleType(this.KeyType);
-                            if (!isSimple) ValueConverter.Serialize(this.KeyType, null, ref isSimple, true);
+                            isSimple = SerializerBase.HasValueSerializer(this.KeyType);
+                            if (!isSimple) TypeStringConverter.Serialize(this.KeyType, null, ref isSimple, true);
 
                             if (isSimple)
                             {
-                                contract = ContractResolver.GetDataContract(this.ValueType);
+                                contract = SerializerBase.GetDataContract(this.ValueType);
                                 if (contract != null)
-                                    this.Kind = SerializationKind.SimpleDictionary;
+                                    this.Kind = ValueKind.SimpleDictionary;
                                 else
                                 {
-                                    isSimple = ContractResolver.IsSimpleType(this.ValueType);
-                                    if (!isSimple) ValueConverter.Serialize(this.ValueType, null, ref isSimple, true);
+                                    isSimple = SerializerBase.HasValueSerializer(this.ValueType);
+                                    if (!isSimple) TypeStringConverter.Serialize(this.ValueType, null, ref isSimple, true);
 
                                     if (isSimple)
-                                        this.Kind = SerializationKind.SimpleValueDictionary;
+                                        this.Kind = ValueKind.SimpleValueDictionary;
                                     else
                                         throw new UnsupportedTypeException();
                                 }
@@ -115,16 +105,16 @@ namespace GarreLix.Serialization
                     {
                         this.ContainerType = memberType;
                         this.ValueType = memberType.GetGenericArguments()[0];
-                        DataContractAttribute contract = ContractResolver.GetDataContract(this.ValueType);
+                        DataContractAttribute contract = SerializerBase.GetDataContract(this.ValueType);
                         if (contract != null)
-                            this.Kind = SerializationKind.Vector;
+                            this.Kind = ValueKind.Vector;
                         else
                         {
-                            bool isSimple = ContractResolver.IsSimpleType(ValueType);
-                            if (!isSimple) ValueConverter.Serialize(ValueType, null, ref isSimple, true);
+                            bool isSimple = SerializerBase.HasValueSerializer(ValueType);
+                            if (!isSimple) TypeStringConverter.Serialize(ValueType, null, ref isSimple, true);
 
                             if (isSimple)
-                                this.Kind = SerializationKind.VectorValue;
+                                this.Kind = ValueKind.VectorValue;
                             else
                                 throw new UnsupportedTypeException();
                         }
@@ -138,12 +128,12 @@ namespace GarreLix.Serialization
 
             if (treatAsScalar)
             {
-                bool isSimple = ContractResolver.IsSimpleType(memberType);
-                if(!isSimple) ValueConverter.Serialize(memberType, null, ref isSimple, true);
+                bool isSimple = SerializerBase.HasValueSerializer(memberType);
+                if(!isSimple) TypeStringConverter.Serialize(memberType, null, ref isSimple, true);
                 
                 if (isSimple)
                 {
-                    this.Kind = SerializationKind.Scalar;
+                    this.Kind = ValueKind.Scalar;
                     this.ValueType = memberType;
                 }
                 else

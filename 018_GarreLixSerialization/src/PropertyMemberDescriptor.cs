@@ -3,7 +3,7 @@ using System.Reflection;
 
 namespace GarreLix.Serialization
 {
-    public class PropertyValueMember : ValueMember
+    public class PropertyMemberDescriptor : MemberDescriptor
     {
         private PropertyInfo property = null;
 
