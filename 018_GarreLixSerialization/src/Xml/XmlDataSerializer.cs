@@ -237,7 +237,7 @@ namespace GarreLix.Serialization.Xml
         public override void ReadSimpleEntry(Stream stream, out Tuple<ValueNode,NodeItem> entry)
         {
             var reader = Readers[stream];
-            if (itemIndex == 0) reader.ReadToDescendant("r");
+            if (itemIndex == 0) { if (!reader.ReadToDescendant("r")) { entry = null; return; } }
             else
             {
                 if (!reader.ReadToNextSibling("r"))
@@ -262,7 +262,7 @@ namespace GarreLix.Serialization.Xml
         public override void ReadComplexEntry(Stream stream, out Tuple<NodeItem,NodeItem> entry)
         {
             var reader = Readers[stream];
-            if (itemIndex == 0) reader.ReadToDescendant("r");
+            if (itemIndex == 0) { if (!reader.ReadToDescendant("r")) { entry = null; return; } }
             else
             {
                 if (!reader.ReadToNextSibling("r"))

@@ -43,6 +43,18 @@ namespace GarreLix.Tests.Serialization
 
     public class XmlDataSerializerTests
     {
+        static byte[] Write(object graph)
+        {
+            var ms = new MemoryStream();
+            Assert.Equal(SerializeStatus.OK, new XmlDataSerializer().Serialize(ms, graph));
+            return ms.ToArray();
+        }
+
+        static object Read(byte[] data)
+        {
+            return new XmlDataSerializer().Deserialize(new MemoryStream(data));
+        }
+
         static SerTestPerson MakePerson()
         {
             var home = new SerTestPlace { City = "Oslo", Zip = 150 };
@@ -75,10 +87,87 @@ namespace GarreLix.Tests.Serialization
         [Fact]
         public void ObjectGraphRoundTripsWithSharedReferences()
         {
+            AssertPerson(Read(Write(MakePerson())) as SerTestPerson);
+        }
+    
+        [Fact]
+        public void GzipWrappedListRoundTripsAndKeepsRepeatedElementsOne()
+        {
+            var a = new SerTestPlace { City = "A", Zip = 1 };
             var ms = new MemoryStream();
-            Assert.Equal(SerializeStatus.OK, new XmlDataSerializer().Serialize(ms, MakePerson()));
-            var back = new XmlDataSerializer().Deserialize(new MemoryStream(ms.ToArray())) as SerTestPerson;
-            AssertPerson(back);
+            using (var zip = new GZipStream(ms, CompressionMode.Compress, true))
+                Assert.Equal(SerializeStatus.OK, new XmlDataSerializer().Serialize(zip, new List<SerTestPlace> { a, new SerTestPlace { City = "B" }, a }));
+            ms.Position = 0;
+            var back = new XmlDataSerializer().Deserialize(new GZipStream(ms, CompressionMode.Decompress)) as List<SerTestPlace>;
+            Assert.Equal(3, back.Count);
+            Assert.Equal("B", back[1].City);
+            Assert.Same(back[0], back[2]);
+        }
+
+        [Fact]
+        public void ArrayAndDictionaryRootsRoundTrip()
+        {
+            var p = new SerTestPlace { City = "P", Zip = 7 };
+            var array = Read(Write(new[] { p, new SerTestPlace { City = "Q" } })) as SerTestPlace[];
+            Assert.Equal(new[] { "P", "Q" }, new[] { array[0].City, array[1].City });
+
+            var simple = Read(Write(new Dictionary<int, SerTestPlace> { { 3, p }, { 4, p } })) as Dictionary<int, SerTestPlace>;
+            Assert.Equal(7, simple[3].Zip);
+            Assert.Same(simple[3], simple[4]);
+            Assert.Empty(Read(Write(new Dictionary<int, SerTestPlace>())) as Dictionary<int, SerTestPlace>);
+
+            var complex = Read(Write(new Dictionary<SerTestPlace, SerTestPlace> { { p, new SerTestPlace { City = "V" } } })) as Dictionary<SerTestPlace, SerTestPlace>;
+            var entry = Assert.Single(complex);
+            Assert.Equal("P", entry.Key.City);
+            Assert.Equal("V", entry.Value.City);
+        }
+
+        [Fact]
+        public void UnserializableTypesAreReported()
+        {
+            Assert.Equal(SerializeStatus.UnMarked, new XmlDataSerializer().Serialize(new MemoryStream(), new StringBuilder()));
+            Assert.Equal(SerializeStatus.UnMarked, new XmlDataSerializer().Serialize(new MemoryStream(), new List<string> { "x" }));
+            Assert.Equal(SerializeStatus.ValueSerializerUnknown, new XmlDataSerializer().Serialize(new MemoryStream(), new Dictionary<object, SerTestPlace>()));
+            Assert.Throws<SerializationStateException>(() => new XmlDataSerializer().Serialize(new MemoryStream(), new SerTestBroken()));
+        }
+
+        [Fact]
+        public void BrokenDocumentsEndInTheSerializerExceptions()
+        {
+            string xml = Encoding.UTF8.GetString(Write(new SerTestPlace { City = "C", Zip = 5 }));
+            Assert.Throws<UnknownContainerException>(() => Read(Encoding.UTF8.GetBytes(xml.Replace("<v>5</v>", "<v>five</v>"))));
+            Assert.Throws<UnknownContainerException>(() => Read(Encoding.UTF8.GetBytes(xml.Replace("entry_kind=\"Scalar\"", "entry_kind=\"Unknown\""))));
+            string twin = Encoding.UTF8.GetString(Write(new TwinA.SerTestTwin()));
+            Assert.Throws<AmbiguousTypeException>(() => Read(Encoding.UTF8.GetBytes(twin)));
+        }
+
+        [Fact]
+        public void DocumentReadersReachTheSerializerThroughTheirNames()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                using (var fs = File.Create(path))
+                    new XmlDataSerializer().Serialize(fs, new SerTestPlace { City = "Doc", Zip = 9 });
+                var serializer = new XmlDocumentSerializer();
+                var viaDocument = ((IDocumentDeserializer)serializer).Deserialize(File.OpenRead(path), -1L) as SerTestPlace;
+                var viaSerializer = ((ISerializer)serializer).Deserialize(File.OpenRead(path), -1L) as SerTestPlace;
+                Assert.Equal("Doc", viaDocument.City);
+                Assert.Equal(9, viaSerializer.Zip);
+            }
+            finally { File.Delete(path); }
         }
     }
+}
+
+namespace GarreLix.Tests.Serialization.TwinA
+{
+    [DataContract(Name = "SerTestTwin")]
+    public class SerTestTwin { [DataMember] public int N; }
+}
+
+namespace GarreLix.Tests.Serialization.TwinB
+{
+    [DataContract(Name = "SerTestTwin")]
+    public class SerTestTwin { [DataMember] public int N; }
 }
