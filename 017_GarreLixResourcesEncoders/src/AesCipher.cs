@@ -10,7 +10,7 @@ namespace GarreLix.Resources.Encoders
     /// Use AES (currently defined as RijndaelManaged) to encrypt/decrypt.
     /// Set the BlockSize == 256 bits
     /// </summary>
-    public class AesCipher : BytesToBytesCodec
+    public class AesCipher : BinaryToBinaryEncoder
     {
         private Dictionary<string, RijndaelManaged> cipherCache = new Dictionary<string, RijndaelManaged>();
 
@@ -19,25 +19,25 @@ namespace GarreLix.Resources.Encoders
             get { return "AES"; }
         }
 
-        public override bool Encode(CryptoKey key, byte[] data, out byte[] encrypted)
+        public override bool Encode(CipherKey key, byte[] data, out byte[] encrypted)
         {
             ICryptoTransform encryptor = GetCipher(key).CreateEncryptor();
             // Encrypt the data array using the encryptor from the Key.
             encrypted = encryptor.TransformFinalBlock(data, 0, data.Length);
-            if (Result != null) Result.data = encrypted;
+            if (Options != null) Options.data = encrypted;
             return true;
         }
 
-        public override bool Decode(CryptoKey key, byte[] encrypted, out byte[] data)
+        public override bool Decode(CipherKey key, byte[] encrypted, out byte[] data)
         {
             ICryptoTransform decryptor = GetCipher(key).CreateDecryptor();
             // Decrypt the data array using the decryptor from the Key.
             data = decryptor.TransformFinalBlock(encrypted, 0, encrypted.Length);
-            if (Result != null) Result.data = data;
+            if (Options != null) Options.data = data;
             return true;
         }
 
-        private RijndaelManaged GetCipher(CryptoKey key)
+        private RijndaelManaged GetCipher(CipherKey key)
         {
             SecretKey apiKey = key as SecretKey;
 

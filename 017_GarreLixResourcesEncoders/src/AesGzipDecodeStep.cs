@@ -8,7 +8,7 @@ namespace GarreLix.Resources.Encoders
         public AesGzipDecodeStep()
         {
             DecoderChain<GzipCodec, EncodingTerminal> resEncoder1 = new DecoderChain<GzipCodec, EncodingTerminal>();
-            SetNext(resEncoder1);
+            SetInnerEncoder(resEncoder1);
         }
     }
 }

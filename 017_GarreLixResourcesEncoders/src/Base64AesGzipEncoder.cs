@@ -9,7 +9,7 @@ namespace GarreLix.Resources.Encoders
         {
             EncoderChain<GzipCodec, EncodingTerminal> resEncoder1 = new EncoderChain<GzipCodec, EncodingTerminal>();
             EncoderChain<AesCipher, EncoderChain<GzipCodec, EncodingTerminal>> resEncoder2 = new EncoderChain<AesCipher, EncoderChain<GzipCodec, EncodingTerminal>>(resEncoder1);
-            SetNext(resEncoder2);
+            SetInnerEncoder(resEncoder2);
         }
     }
 }

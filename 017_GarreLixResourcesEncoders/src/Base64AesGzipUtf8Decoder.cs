@@ -12,7 +12,7 @@ namespace GarreLix.Resources.Encoders
             DecoderChain<Utf8Decoder, EncodingTerminal> resEncoder1 = new DecoderChain<Utf8Decoder, EncodingTerminal>();
             DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>> resEncoder2 = new DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>(resEncoder1);
             DecoderChain<AesCipher, DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>> resEncoder3 = new DecoderChain<AesCipher, DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>>(resEncoder2);
-            SetNext(resEncoder3);
+            SetInnerEncoder(resEncoder3);
         }
 
         public Base64AesGzipUtf8Decoder(System.Text.Encoding encoding)
@@ -21,7 +21,7 @@ namespace GarreLix.Resources.Encoders
             DecoderChain<Utf8Decoder, EncodingTerminal> resEncoder1 = new DecoderChain<Utf8Decoder, EncodingTerminal>(encoding1);
             DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>> resEncoder2 = new DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>(resEncoder1);
             DecoderChain<AesCipher, DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>> resEncoder3 = new DecoderChain<AesCipher, DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>>(resEncoder2);
-            SetNext(resEncoder3);
+            SetInnerEncoder(resEncoder3);
         }
 
         public override EncodingStep CreateNext()

@@ -12,7 +12,7 @@ namespace GarreLix.Resources.Encoders
             EncoderChain<Utf8TextEncoder, EncodingTerminal> resEncoder1 = new EncoderChain<Utf8TextEncoder, EncodingTerminal>();
             EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>> resEncoder2 = new EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>(resEncoder1);
             EncoderChain<AesCipher, EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>> resEncoder3 = new EncoderChain<AesCipher, EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>>(resEncoder2);
-            SetNext(resEncoder3);
+            SetInnerEncoder(resEncoder3);
         }
 
         public Base64AesGzipUtf8Encoder(System.Text.Encoding encoding)
@@ -21,7 +21,7 @@ namespace GarreLix.Resources.Encoders
             EncoderChain<Utf8TextEncoder, EncodingTerminal> resEncoder1 = new EncoderChain<Utf8TextEncoder, EncodingTerminal>(encoding1);
             EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>> resEncoder2 = new EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>(resEncoder1);
             EncoderChain<AesCipher, EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>> resEncoder3 = new EncoderChain<AesCipher, EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>>(resEncoder2);
-            SetNext(resEncoder3);
+            SetInnerEncoder(resEncoder3);
         }
 
         public override EncodingStep CreateNext()

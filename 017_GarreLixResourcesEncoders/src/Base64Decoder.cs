@@ -5,7 +5,7 @@ namespace GarreLix.Resources.Encoders
     /// <summary>
     /// Convert Base64 string to byte[]
     /// </summary>
-    public class Base64Decoder : TextToBytesCodec
+    public class Base64Decoder : TextToBinaryEncoder
     {
         public override string ID
         {
@@ -16,15 +16,15 @@ namespace GarreLix.Resources.Encoders
         {
         }
 
-        public override bool Encode(CryptoKey key, string text, out byte[] data)
+        public override bool Encode(CipherKey key, string text, out byte[] data)
         {
             throw new NotSupportedException();
         }
 
-        public override bool Decode(CryptoKey key, string text, out byte[] data)
+        public override bool Decode(CipherKey key, string text, out byte[] data)
         {
             data = Convert.FromBase64String(text);
-            if (Result != null) Result.data = data;
+            if (Options != null) Options.data = data;
             return true;
         }
     }

@@ -5,7 +5,7 @@ namespace GarreLix.Resources.Encoders
     /// <summary>
     /// Convert byte[] data to Base64 string
     /// </summary>
-    public class Base64Encoder : BytesToTextCodec
+    public class Base64Encoder : BinaryToTextEncoder
     {
         public override string ID
         {
@@ -17,14 +17,14 @@ namespace GarreLix.Resources.Encoders
 
         }
 
-        public override bool Encode(CryptoKey key, byte[] data, out string text)
+        public override bool Encode(CipherKey key, byte[] data, out string text)
         {
             text = Convert.ToBase64String(data);
-            if (Result != null) Result.data = text;
+            if (Options != null) Options.data = text;
             return true;
         }
 
-        public override bool Decode(CryptoKey key, byte[] data, out string text)
+        public override bool Decode(CipherKey key, byte[] data, out string text)
         {
             throw new NotSupportedException();
         }

@@ -10,7 +10,7 @@ namespace GarreLix.Resources.Encoders
         public Base64GzipDecoder()
         {
             DecoderChain<GzipCodec, EncodingTerminal> resEncoder1 = new DecoderChain<GzipCodec, EncodingTerminal>();
-            SetNext(resEncoder1);
+            SetInnerEncoder(resEncoder1);
         }
     }
 }

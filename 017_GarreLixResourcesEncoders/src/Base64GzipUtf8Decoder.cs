@@ -11,7 +11,7 @@ namespace GarreLix.Resources.Encoders
         {
             DecoderChain<Utf8Decoder, EncodingTerminal> resEncoder1 = new DecoderChain<Utf8Decoder, EncodingTerminal>();
             DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>> resEncoder2 = new DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>(resEncoder1);
-            SetNext(resEncoder2);
+            SetInnerEncoder(resEncoder2);
         }
 
         public Base64GzipUtf8Decoder(System.Text.Encoding encoding)
@@ -19,7 +19,7 @@ namespace GarreLix.Resources.Encoders
             Utf8Decoder encoding1 = new Utf8Decoder(encoding);
             DecoderChain<Utf8Decoder, EncodingTerminal> resEncoder1 = new DecoderChain<Utf8Decoder, EncodingTerminal>(encoding1);
             DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>> resEncoder2 = new DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>(resEncoder1);
-            SetNext(resEncoder2);
+            SetInnerEncoder(resEncoder2);
         }
 
         public override EncodingStep CreateNext()

@@ -11,7 +11,7 @@ namespace GarreLix.Resources.Encoders
         {
             EncoderChain<Utf8TextEncoder, EncodingTerminal> resEncoder1 = new EncoderChain<Utf8TextEncoder, EncodingTerminal>();
             EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>> resEncoder2 = new EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>(resEncoder1);
-            SetNext(resEncoder2);
+            SetInnerEncoder(resEncoder2);
         }
 
         public Base64GzipUtf8Encoder(System.Text.Encoding encoding)
@@ -19,7 +19,7 @@ namespace GarreLix.Resources.Encoders
             Utf8TextEncoder encoding1 = new Utf8TextEncoder(encoding);
             EncoderChain<Utf8TextEncoder, EncodingTerminal> resEncoder1 = new EncoderChain<Utf8TextEncoder, EncodingTerminal>(encoding1);
             EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>> resEncoder2 = new EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>(resEncoder1);
-            SetNext(resEncoder2);
+            SetInnerEncoder(resEncoder2);
         }
 
         public override EncodingStep CreateNext()

@@ -6,14 +6,14 @@ namespace GarreLix.Resources.Encoders
     /// <summary>
     /// A GZIP Compressor
     /// </summary>
-    public class GzipCodec : BytesToBytesCodec
+    public class GzipCodec : BinaryToBinaryEncoder
     {
         public override string ID
         {
             get { return "GZIP"; }
         }
 
-        public override bool Encode(CryptoKey key, byte[] data, out byte[] compressed)
+        public override bool Encode(CipherKey key, byte[] data, out byte[] compressed)
         {
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             System.IO.Compression.GZipStream gzip = new System.IO.Compression.GZipStream(ms, System.IO.Compression.CompressionMode.Compress);
@@ -22,11 +22,11 @@ namespace GarreLix.Resources.Encoders
             gzip.Close();
 
             compressed = ms.ToArray();
-            if (Result != null) Result.data = compressed;
+            if (Options != null) Options.data = compressed;
             return true;
         }
 
-        public override bool Decode(CryptoKey key, byte[] compressed, out byte[] data)
+        public override bool Decode(CipherKey key, byte[] compressed, out byte[] data)
         {
             System.IO.MemoryStream ms = new System.IO.MemoryStream(compressed);
             System.IO.Compression.GZipStream unzip = new System.IO.Compression.GZipStream(ms, System.IO.Compression.CompressionMode.Decompress);
@@ -48,7 +48,7 @@ namespace GarreLix.Resources.Encoders
             data = new byte[bufferMs.Length];
             unzip.Close();
             Buffer.BlockCopy(bufferMs.GetBuffer(), 0, data, 0, data.Length);
-            if (Result != null) Result.data = data;
+            if (Options != null) Options.data = data;
             return true;
         }
     }

@@ -10,14 +10,14 @@ namespace GarreLix.Resources.Encoders
         public GzipUtf8Decoder()
         {
             DecoderChain<Utf8Decoder, EncodingTerminal> resEncoder1 = new DecoderChain<Utf8Decoder, EncodingTerminal>();
-            SetNext(resEncoder1);
+            SetInnerEncoder(resEncoder1);
         }
 
         public GzipUtf8Decoder(System.Text.Encoding encoding)
         {
             Utf8Decoder encoding1 = new Utf8Decoder(encoding);
             DecoderChain<Utf8Decoder, EncodingTerminal> resEncoder1 = new DecoderChain<Utf8Decoder, EncodingTerminal>(encoding1);
-            SetNext(resEncoder1);
+            SetInnerEncoder(resEncoder1);
         }
     }
 }

@@ -11,14 +11,14 @@ namespace GarreLix.Resources.Encoders
         public GzipUtf8Encoder()
         {
             EncoderChain<Utf8TextEncoder, EncodingTerminal> resEncoder1 = new EncoderChain<Utf8TextEncoder, EncodingTerminal>();
-            SetNext(resEncoder1);
+            SetInnerEncoder(resEncoder1);
         }
 
         public GzipUtf8Encoder(System.Text.Encoding encoding)
         {
             Utf8TextEncoder encoding1 = new Utf8TextEncoder(encoding);
             EncoderChain<Utf8TextEncoder, EncodingTerminal> resEncoder1 = new EncoderChain<Utf8TextEncoder, EncodingTerminal>(encoding1);
-            SetNext(resEncoder1);
+            SetInnerEncoder(resEncoder1);
         }
     }
 }

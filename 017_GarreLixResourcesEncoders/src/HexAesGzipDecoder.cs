@@ -9,7 +9,7 @@ namespace GarreLix.Resources.Encoders
         {
             DecoderChain<GzipCodec, EncodingTerminal> resEncoder1 = new DecoderChain<GzipCodec, EncodingTerminal>();
             DecoderChain<AesCipher, DecoderChain<GzipCodec, EncodingTerminal>> resEncoder2 = new DecoderChain<AesCipher, DecoderChain<GzipCodec, EncodingTerminal>>(resEncoder1);
-            SetNext(resEncoder2);
+            SetInnerEncoder(resEncoder2);
         }
     }
 }

@@ -5,7 +5,7 @@ namespace GarreLix.Resources.Encoders
     /// <summary>
     /// Convert HEX string to byte[]
     /// </summary>
-    public class HexDecoder : TextToBytesCodec
+    public class HexDecoder : TextToBinaryEncoder
     {
         public override string ID
         {
@@ -16,12 +16,12 @@ namespace GarreLix.Resources.Encoders
         {
         }
 
-        public override bool Encode(CryptoKey key, string text, out byte[] data)
+        public override bool Encode(CipherKey key, string text, out byte[] data)
         {
             throw new NotSupportedException();
         }
 
-        public override bool Decode(CryptoKey key, string text, out byte[] data)
+        public override bool Decode(CipherKey key, string text, out byte[] data)
         {
             int stripe = text.StartsWith("0x") ? 2 : 0; // remove leading 0x
             data = new byte[(text.Length - stripe) / 2]; // each byte is presented with 2 chars

@@ -6,7 +6,7 @@ namespace GarreLix.Resources.Encoders
     /// <summary>
     /// Convert byte[] data to HEX string
     /// </summary>
-    public class HexEncoder : BytesToTextCodec
+    public class HexEncoder : BinaryToTextEncoder
     {
         public override string ID
         {
@@ -18,7 +18,7 @@ namespace GarreLix.Resources.Encoders
 
         }
 
-        public override bool Encode(CryptoKey key, byte[] data, out string text)
+        public override bool Encode(CipherKey key, byte[] data, out string text)
         {
             StringBuilder sb = new StringBuilder("0x");
             for (int i = 0; i < data.Length; i++) sb.Append(data[i] < 0x10 ? "0" + data[i].ToString("x") : data[i].ToString("x"));
@@ -27,7 +27,7 @@ namespace GarreLix.Resources.Encoders
             return true;
         }
 
-        public override bool Decode(CryptoKey key, byte[] data, out string text)
+        public override bool Decode(CipherKey key, byte[] data, out string text)
         {
             throw new NotSupportedException();
         }

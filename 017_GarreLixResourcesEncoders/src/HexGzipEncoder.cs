@@ -8,7 +8,7 @@ namespace GarreLix.Resources.Encoders
         public HexGzipEncoder()
         {
             EncoderChain<GzipCodec, EncodingTerminal> resEncoder1 = new EncoderChain<GzipCodec, EncodingTerminal>();
-            SetNext(resEncoder1);
+            SetInnerEncoder(resEncoder1);
         }
     }
 }

@@ -1,6 +1,6 @@
 namespace GarreLix.Resources.Encoders
 {
-    public class SecretKey : CryptoKey
+    public class SecretKey : CipherKey
     {
         public string Passphrase = "____RANDOM_A____";
 

@@ -6,7 +6,7 @@ namespace GarreLix.Resources.Encoders
     /// <summary>
     /// Convert byte[] to a string with UTF-8 (or the given) encoding
     /// </summary>
-    public class Utf8Decoder : BytesToTextCodec
+    public class Utf8Decoder : BinaryToTextEncoder
     {
         private System.Text.Encoding encoding;
 
@@ -25,15 +25,15 @@ namespace GarreLix.Resources.Encoders
             this.encoding = encoding;
         }
 
-        public override bool Encode(CryptoKey key, byte[] data, out string text)
+        public override bool Encode(CipherKey key, byte[] data, out string text)
         {
             throw new NotSupportedException();
         }
 
-        public override bool Decode(CryptoKey key, byte[] data, out string text)
+        public override bool Decode(CipherKey key, byte[] data, out string text)
         {
             text = encoding.GetString(data);
-            if (Result != null) Result.data = text;
+            if (Options != null) Options.data = text;
             return true;
         }
     }

@@ -6,7 +6,7 @@ namespace GarreLix.Resources.Encoders
     /// <summary>
     /// Convert string to byte[] array with UTF8 encoding
     /// </summary>
-    public class Utf8TextEncoder : TextToBytesCodec
+    public class Utf8TextEncoder : TextToBinaryEncoder
     {
         private Encoding encoding;
 
@@ -25,14 +25,14 @@ namespace GarreLix.Resources.Encoders
             this.encoding = encoding;
         }
 
-        public override bool Encode(CryptoKey key, string text, out byte[] data)
+        public override bool Encode(CipherKey key, string text, out byte[] data)
         {
             data = encoding.GetBytes(text);
-            if (Result != null) Result.data = data;
+            if (Options != null) Options.data = data;
             return true;
         }
 
-        public override bool Decode(CryptoKey key, string text, out byte[] data)
+        public override bool Decode(CipherKey key, string text, out byte[] data)
         {
             throw new NotSupportedException();
         }

@@ -684,7 +684,7 @@ namespace GarreLix.Resources.Encoders
     /// </summary>
     /// <typeparam name="TEncoder">the type of the wrapped encoder</typeparam>
     /// <typeparam name="TChained">the type of the inner chained encoder</typeparam>
-    public abstract class EncoderWrapper<TEncoder, TChained> : IChainedEncoder, IEncoder
+    public abstract class EncoderWrapper<TEncoder, TChained> : EncodingStep, IChainedEncoder, IEncoder
         where TEncoder : class, IEncoder, new()
         where TChained : class, IChainedEncoder
     {

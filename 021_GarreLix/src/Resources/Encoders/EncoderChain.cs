@@ -9,7 +9,7 @@ namespace GarreLix.Resources.Encoders
 	/// Decodes with the transformer first, then passes its output to InnerEncoder, the rest of the
 	/// chain. Direction is always Decoding.
 	/// </summary>
-	public class EncoderChain<T, C> : EncoderWrapper<T, C> where T : class, IEncoder, new()
+	public class DecoderChain<T, C> : EncoderWrapper<T, C> where T : class, IEncoder, new()
 	                                                       where C : class, IChainedEncoder
 	{
 		protected T transformer;
@@ -59,16 +59,16 @@ namespace GarreLix.Resources.Encoders
 
 		private C p = default(C);
 
-		public EncoderChain()
+		public DecoderChain()
 		{
 		}
 
-		public EncoderChain(T encoder)
+		public DecoderChain(T encoder)
 		{
 			this.transformer = encoder;
 		}
 
-		public EncoderChain(C chain)
+		public DecoderChain(C chain)
 		{
 			InnerEncoder = chain;
 		}
@@ -77,7 +77,7 @@ namespace GarreLix.Resources.Encoders
 		/// The transformer must output what the chain's first stage takes. The InnerEncoder setter
 		/// then checks the chain's input format and direction as well.
 		/// </summary>
-		public EncoderChain(T encoder, C chain)
+		public DecoderChain(T encoder, C chain)
 		{
 			this.transformer = encoder;
 			if (this.transformer.OutputFormat != chain.Inner.InputFormat)
@@ -267,6 +267,19 @@ namespace GarreLix.Resources.Encoders
 				}
 				p = value;
 			}
+		}
+
+		/// <summary>
+		/// A decoder chain only decodes; the encoder chains run the other direction.
+		/// </summary>
+		public override bool Encode(CipherKey key, string text, out string encoded) { throw new NotSupportedException(); }
+		public override bool Encode(CipherKey key, string text, out byte[] encoded) { throw new NotSupportedException(); }
+		public override bool Encode(CipherKey key, byte[] data, out string encoded) { throw new NotSupportedException(); }
+		public override bool Encode(CipherKey key, byte[] data, out byte[] encoded) { throw new NotSupportedException(); }
+
+		public override IChainedEncoder Clone()
+		{
+			return (IChainedEncoder)MemberwiseClone();
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace GarreLix.Resources.Encoders
     /// Text or byte encoding transformation. Can be standalone or be based on
     /// another type or transformation (a.k.a. chaining).
     /// </summary>
-    public class TransformChain<T, C> : EncoderWrapper<T, C>
+    public class EncoderChain<T, C> : EncoderWrapper<T, C>
         where T : class, IEncoder, new()
         where C : class, IChainedEncoder
     {
@@ -231,15 +231,15 @@ namespace GarreLix.Resources.Encoders
         }
 
 
-        public TransformChain() { }
+        public EncoderChain() { }
 
-        public TransformChain(T encoder)
+        public EncoderChain(T encoder)
         {
             transformer = encoder;
         }
 
 
-        public TransformChain(C chain)
+        public EncoderChain(C chain)
         {
             InnerEncoder = chain;
         }
@@ -248,7 +248,7 @@ namespace GarreLix.Resources.Encoders
         /// The format is checked against chain.Inner rather than against the chain itself. The
         /// InnerEncoder setter then checks chain.OutputFormat and direction as well.
         /// </summary>
-        public TransformChain(T encoder, C chain)
+        public EncoderChain(T encoder, C chain)
         {
             transformer = encoder;
             if (transformer.InputFormat != chain.Inner.OutputFormat)
@@ -314,6 +314,19 @@ namespace GarreLix.Resources.Encoders
 
                 innerEncoder = value;
             }
+        }
+
+        /// <summary>
+        /// An encoder chain only encodes; the decoder chains run the other direction.
+        /// </summary>
+        public override bool Decode(CipherKey key, string encoded, out string text) { throw new NotSupportedException(); }
+        public override bool Decode(CipherKey key, byte[] encoded, out string text) { throw new NotSupportedException(); }
+        public override bool Decode(CipherKey key, string encoded, out byte[] data) { throw new NotSupportedException(); }
+        public override bool Decode(CipherKey key, byte[] encoded, out byte[] data) { throw new NotSupportedException(); }
+
+        public override IChainedEncoder Clone()
+        {
+            return (IChainedEncoder)MemberwiseClone();
         }
     }
 }
