@@ -26,7 +26,7 @@ namespace GarreLix.Resources.Shared
                     if (Encoder == null)
                     {
                         byte[] temp;
-                        if (value.Encode(EncryptionKey, RawBytes, out temp))
+                        if (value.Encode(Key, RawBytes, out temp))
                             RawBytes = temp;
                     }
                 }
@@ -86,7 +86,7 @@ namespace GarreLix.Resources.Shared
                 if (Decoder != null && EncodedBytes != null && EncodedBytes.Length > 0)
                 {
                     byte[] temp;
-                    if (Decoder.Decode(EncryptionKey, EncodedBytes, out temp))
+                    if (Decoder.Decode(Key, EncodedBytes, out temp))
                         return temp;
                 }
                 return EncodedBytes;
@@ -97,7 +97,7 @@ namespace GarreLix.Resources.Shared
                 if (Encoder != null && value != null && value.Length > 0)
                 {
                     byte[] temp;
-                    if (Encoder.Encode(EncryptionKey, value, out temp))
+                    if (Encoder.Encode(Key, value, out temp))
                         EncodedBytes = temp;
                     else
                         EncodedBytes = null;
@@ -153,7 +153,7 @@ namespace GarreLix.Resources.Shared
                 this.RawBytes = this.Data;
                 Encoder = null;
                 Decoder = null;
-                EncryptionKey = null;
+                Key = null;
             }
         }
 

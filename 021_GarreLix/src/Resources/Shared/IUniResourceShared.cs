@@ -216,7 +216,11 @@ namespace GarreLix.Resources.Shared
 		Left			= 2,
 		Right			= 3,
 		Justify	= 4,
-		Fill		= 5
+		Fill		= 5,
+		// The joins of ResourceChainControl (Left and Right above serve there too).
+		Inner		= 6,
+		Union		= 7,
+		Exclude	= 8
 	}
 	
 	/// <summary>
@@ -251,7 +255,9 @@ namespace GarreLix.Resources.Shared
 		TextChanged,
 		Added,
 		Renamed,
-		Deleted
+		Deleted,
+		DescriptionChanged,
+		Disassociated
 	}
 
 	/// <summary>

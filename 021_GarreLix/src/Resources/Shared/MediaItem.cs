@@ -27,7 +27,7 @@ namespace GarreLix.Resources.Shared
                         byte[] temp;
                         // If encoding fails, the raw bytes stay as they are, yet the encoder is
                         // still attached.
-                        if (value.Encode(EncryptionKey, RawBytes, out temp))
+                        if (value.Encode(Key, RawBytes, out temp))
                             RawBytes = temp;
                     }
                 }
@@ -89,7 +89,7 @@ namespace GarreLix.Resources.Shared
                 if (Decoder != null && EncodedBytes != null && EncodedBytes.Length > 0)
                 {
                     byte[] temp;
-                    if (Decoder.Decode(EncryptionKey, EncodedBytes, out temp))
+                    if (Decoder.Decode(Key, EncodedBytes, out temp))
                         return temp;
                 }
                 return EncodedBytes;
@@ -101,7 +101,7 @@ namespace GarreLix.Resources.Shared
                 if (Encoder != null && value != null && value.Length > 0)
                 {
                     byte[] temp;
-                    if (Encoder.Encode(EncryptionKey, value, out temp))
+                    if (Encoder.Encode(Key, value, out temp))
                         EncodedBytes = temp;
                     else
                         EncodedBytes = null;
@@ -162,7 +162,7 @@ namespace GarreLix.Resources.Shared
                 this.RawBytes = this.Data;
                 Encoder = null;
                 Decoder = null;
-                EncryptionKey = null;
+                Key = null;
             }
         }
 

@@ -9,8 +9,8 @@ namespace GarreLix.Resources.Shared
     /// serialized through a base reference.
     /// </summary>
     [Serializable]
-	[System.Xml.Serialization.XmlInclude ( typeof ( UniResourceExceptions ) ) ]
-		[System.Xml.Serialization.SoapInclude ( typeof(UniResourceExceptions) )]
+	[System.Xml.Serialization.XmlInclude ( typeof ( SharedResourceError ) ) ]
+		[System.Xml.Serialization.SoapInclude ( typeof(SharedResourceError) )]
 	[System.Xml.Serialization.XmlInclude ( typeof ( ErrorLog ) ) ]
 		[System.Xml.Serialization.SoapInclude ( typeof(ErrorLog) )]
     [System.Xml.Serialization.XmlInclude(typeof(ResourceGroup))]
