@@ -157,6 +157,11 @@ namespace GarreLix.Code.Globalization
         public DateTime Timestamp;
 
         /// <summary>
+        /// The number kept beside the code in the reader's culture list (UICultures.data).
+        /// </summary>
+        public long __2089201813;
+
+        /// <summary>
         /// The CompareTo method
         /// </summary>
         /// <param name="obj">the entry to compare with</param>

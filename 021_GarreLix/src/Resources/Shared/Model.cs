@@ -412,6 +412,7 @@ namespace GarreLix.Resources.Shared
 			// A backslash in the last position has nothing to escape and is kept.
 			while (i != -1 && i < str.Length - 1)
 			{
+				a = 0;
 				char c = str[i + 1];
 				string replace = "";
 				switch (c)
@@ -440,7 +441,7 @@ namespace GarreLix.Resources.Shared
 				{
 					str = str.Remove(i, 2);
 					str = str.Insert(i, replace);
-					a += 2 - replace.Length;
+					a = 2 - replace.Length;
 				}
 				i = str.IndexOf('\\', i - a + 2);
 			}
