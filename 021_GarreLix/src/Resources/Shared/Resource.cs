@@ -422,7 +422,7 @@ namespace GarreLix.Resources.Shared
     /// The class of text content.
     /// </summary>
     [Serializable]
-    public class TextItem : ContentBase
+    public partial class TextItem : ContentBase
     {
         #region Text
         /// <summary>
