@@ -4,6 +4,7 @@ using Xunit;
 
 namespace GarreLix.Tests
 {
+   [Collection("HtmlParser.QueryParamValue")]
    public class HtmlParserTests
    {
       [Fact]
