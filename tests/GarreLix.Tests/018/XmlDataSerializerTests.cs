@@ -50,9 +50,13 @@ namespace GarreLix.Tests.Serialization
             return ms.ToArray();
         }
 
+        // Reading scans every loaded assembly for the contract names unless DefaultAssembly is set; under
+        // Mono the test domain also holds assemblies whose WPF types can't load, so the reads name this one.
+        static readonly System.Reflection.Assembly TestTypes = typeof(XmlDataSerializerTests).Assembly;
+
         static object Read(byte[] data)
         {
-            return new XmlDataSerializer().Deserialize(new MemoryStream(data));
+            return new XmlDataSerializer { DefaultAssembly = TestTypes }.Deserialize(new MemoryStream(data));
         }
 
         static SerTestPerson MakePerson()
@@ -98,7 +102,7 @@ namespace GarreLix.Tests.Serialization
             using (var zip = new GZipStream(ms, CompressionMode.Compress, true))
                 Assert.Equal(SerializeStatus.OK, new XmlDataSerializer().Serialize(zip, new List<SerTestPlace> { a, new SerTestPlace { City = "B" }, a }));
             ms.Position = 0;
-            var back = new XmlDataSerializer().Deserialize(new GZipStream(ms, CompressionMode.Decompress)) as List<SerTestPlace>;
+            var back = new XmlDataSerializer { DefaultAssembly = TestTypes }.Deserialize(new GZipStream(ms, CompressionMode.Decompress)) as List<SerTestPlace>;
             Assert.Equal(3, back.Count);
             Assert.Equal("B", back[1].City);
             Assert.Same(back[0], back[2]);
@@ -149,7 +153,7 @@ namespace GarreLix.Tests.Serialization
             {
                 using (var fs = File.Create(path))
                     new XmlDataSerializer().Serialize(fs, new SerTestPlace { City = "Doc", Zip = 9 });
-                var serializer = new XmlDocumentSerializer();
+                var serializer = new XmlDocumentSerializer { DefaultAssembly = TestTypes };
                 var viaDocument = ((IDocumentDeserializer)serializer).Deserialize(File.OpenRead(path), -1L) as SerTestPlace;
                 var viaSerializer = ((ISerializer)serializer).Deserialize(File.OpenRead(path), -1L) as SerTestPlace;
                 Assert.Equal("Doc", viaDocument.City);
