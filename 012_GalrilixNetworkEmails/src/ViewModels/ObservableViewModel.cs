@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Net.Sockets;
 using System.Windows;
-using AppDataShared;
 
 namespace Galrilix.Network.Emails.ViewModels
 {
