@@ -11,6 +11,7 @@ using System.Windows;
 using GarreLix.FileSystem.VShell;
 using GarreLix.FileSystem.VShell.Interfaces;
 using Extra.Mail;
+using Galrilix.Network.Emails;
 using Pop3Downloader.ViewModels;
 
 namespace Pop3Downloader
@@ -31,7 +32,7 @@ namespace Pop3Downloader
         /// <summary>
         /// Requires the constructor to have composed a reader; otherwise EmailReader is null.
         /// </summary>
-        public MailItem CurrentMail { set 
+        public PopMessage CurrentMail { set 
                                             {
                                                 this.DataContext = value;
                                                 EmailReader.SourceUri = new Uri(InitUri);

@@ -54,9 +54,9 @@ namespace Pop3Downloader
                 vm.Tags = new ObservableCollection<string>();
                 // Forces exactly one trailing backslash so the Substring below strips root and
                 // separator, e.g. root "C:\Mail" and entry "C:\Mail\Work" give "Work".
-                string rootdir = vm.Settings.RootDirectory.TrimEnd(new char[] {'\\'}) + "\\";
+                string rootdir = vm.Settings.RootStorePath.TrimEnd(new char[] {'\\'}) + "\\";
 
-                string[] dirs = System.IO.Directory.GetDirectories(vm.Settings.RootDirectory);
+                string[] dirs = System.IO.Directory.GetDirectories(vm.Settings.RootStorePath);
                 foreach (string s in dirs)
                 {
                     string newd = s.Substring(rootdir.Length);
@@ -221,7 +221,7 @@ namespace Pop3Downloader
             string pt;
             while (true)
             {
-                pt = sourcevm.Settings.RootDirectory.TrimEnd(new char []{'\\'}) + "\\" + suggestename;
+                pt = sourcevm.Settings.RootStorePath.TrimEnd(new char []{'\\'}) + "\\" + suggestename;
                 if (System.IO.Directory.Exists(pt)) {suggestename = sourcevm.Title + "_" + i.ToString (); ++i;}
                 else break;
             }

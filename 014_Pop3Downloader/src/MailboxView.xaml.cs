@@ -1,6 +1,7 @@
 using System.Windows.Controls;
 using System.Windows.Input;
 using Extra.Mail;
+using Galrilix.Network.Emails;
 using Pop3Downloader.ViewModels;
 
 namespace Pop3Downloader
@@ -16,7 +17,7 @@ namespace Pop3Downloader
         {
             if (e.AddedItems != null && e.AddedItems.Count > 0)
             {
-                MailItem item = e.AddedItems[0] as MailItem;
+                PopMessage item = e.AddedItems[0] as PopMessage;
                 (this.DataContext as MailAccountViewModel).ShowMessageWindow(item);
             }
         }

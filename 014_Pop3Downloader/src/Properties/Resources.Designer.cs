@@ -776,5 +776,23 @@ namespace Pop3Downloader.Properties {
                 return ResourceManager.GetString("_646948982", resourceCulture);
             }
         }
+        
+        public static string MainWindowTitle {
+            get {
+                return ResourceManager.GetString("MainWindowTitle", resourceCulture);
+            }
+        }
+        
+        public static string MailboxFilesFilter {
+            get {
+                return ResourceManager.GetString("MailboxFilesFilter", resourceCulture);
+            }
+        }
+        
+        public static string SelectStoreFolderDescription {
+            get {
+                return ResourceManager.GetString("SelectStoreFolderDescription", resourceCulture);
+            }
+        }
     }
 }

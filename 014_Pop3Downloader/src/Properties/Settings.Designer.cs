@@ -198,5 +198,89 @@ namespace Pop3Downloader.Properties {
                 this["_1680441448"] = value;
             }
         }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("<?xml version=\"1.0\" encoding=\"utf-16\"?>\r\n<mailboxes />")]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Xml.XmlDocument MailboxesDocument {
+            get {
+                return ((global::System.Xml.XmlDocument)(this["MailboxesDocument"]));
+            }
+            set {
+                this["MailboxesDocument"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("15")]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public int AutoClosePassphraseMinutes {
+            get {
+                return ((int)(this["AutoClosePassphraseMinutes"]));
+            }
+            set {
+                this["AutoClosePassphraseMinutes"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public bool AutoHideTopBar {
+            get {
+                return ((bool)(this["AutoHideTopBar"]));
+            }
+            set {
+                this["AutoHideTopBar"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string DocumentHostSettings {
+            get {
+                return ((string)(this["DocumentHostSettings"]));
+            }
+            set {
+                this["DocumentHostSettings"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public bool RememberMailboxes {
+            get {
+                return ((bool)(this["RememberMailboxes"]));
+            }
+            set {
+                this["RememberMailboxes"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public double TabHeaderAngle {
+            get {
+                return ((double)(this["TabHeaderAngle"]));
+            }
+            set {
+                this["TabHeaderAngle"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("1")]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ZoomFactor {
+            get {
+                return ((string)(this["ZoomFactor"]));
+            }
+            set {
+                this["ZoomFactor"] = value;
+            }
+        }
     }
 }

@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Controls.Primitives;
 using Extra.Mail;
+using Galrilix.Network.Emails;
 
 namespace RubberBand {
     /// <summary>
@@ -127,7 +128,7 @@ namespace RubberBand {
                     {
                         // Selection is written to the bound MailItem, not to the ListBoxItem, so
                         // each item must be a MailItem.
-                        MailItem mail = item as MailItem;
+                        PopMessage mail = item as PopMessage;
                         Point listboxItemPosition = listboxItem.TransformToAncestor(AdornedElement).Transform(new Point(0, 0));
                        
                         // Rect accepts corners in any order, so dragging up or to the left gives

@@ -1,5 +1,6 @@
 using GarreLix.Services.AppInfo.Models;
 using Extra.Mail;
+using Galrilix.Network.Emails;
 using Microsoft.Win32;
 using NS.MVVM;
 using Pop3Downloader.Properties;
@@ -31,6 +32,7 @@ namespace Pop3Downloader.ViewModels
     {
         MailClient client = new MailClient();
         bool isLoading = false;
+        bool backgroundMode = false;
         Dispatcher dispatcher;
 
         public MailClient Client { get { return client; } }
@@ -39,16 +41,16 @@ namespace Pop3Downloader.ViewModels
         {
             client.Connected += OnClientConnected;
             client.Disconnected += OnClientDisconnected;
-            client.Activity += OnClientActivity;
-            client.MailboxStats += OnMailboxStats;
+            client.Log += OnClientActivity;
+            client.ListLoaded += OnMailboxStats;
             client.MessageReceived += OnMessageReceived;
-            client.MessageRemoved += OnMessageRemoved;
-            client.FileDiscovered += OnFileDiscovered;
-            client.MessageFetched += OnMessageFetched;
-            client.MessageUpdated += OnMessageUpdated;
-            client.OperationCompleted += OnOperationCompleted;
-            client.MailboxFound += OnMailboxFound;
-            client.NewMailboxFound += OnNewMailboxFound;
+            client.CommandCompleted += OnMessageRemoved;
+            client.MessageCached += OnFileDiscovered;
+            client.MessageDownloaded += OnMessageFetched;
+            client.Progress += OnMessageUpdated;
+            client.Error += OnOperationCompleted;
+            client.Log += OnMailboxFound;
+            client.Trace += OnNewMailboxFound;
             // The Exit subscription keeps this instance reachable until the application exits,
             // when the client is disposed.
             Application.Current.Exit += OnApplicationExit;
@@ -541,6 +543,8 @@ namespace Pop3Downloader.ViewModels
         #endregion
         #region Access
         public string ExtraInfo = null;
+        /// <summary>The mailbox folder as it was when MailboxDialog opened.</summary>
+        public string InitialMailboxDir { get; set; }
 
         /// <summary>
         /// Joins with exactly one backslash: "C:\Mail\" and "\Work" give "C:\Mail\Work".
@@ -703,7 +707,7 @@ namespace Pop3Downloader.ViewModels
                     OnPropertyChanged("DownloadState");
                     // Entering state 1 while logged in builds the inbox pager once. PendingSession
                     // is cleared first so LoadPendingMessages rescans instead of returning early.
-                    if (value == 1 && client.IsLoggedIn && InboxSession == null)
+                    if (value == 1 && client.IsConnected && InboxSession == null)
                     {
                         InboxSession = new MailPager();
                         InboxSession.SetMails(InboxMessages);
@@ -894,7 +898,7 @@ namespace Pop3Downloader.ViewModels
                 // Files already listed in InboxMessages under that name are skipped.
                 string fileBaseName = file.FullName.Substring(file.FullName.LastIndexOf('\\') + 1);
                 fileBaseName = fileBaseName.Substring(0, fileBaseName.LastIndexOf('.'));
-                if (InboxMessages.Where(d => d.FileBaseName == fileBaseName).Any())
+                if (InboxMessages.Where(d => d.Uid == fileBaseName).Any())
                     // If it exists, ignore it.
                     continue;
                 // Open mail and load
@@ -923,9 +927,8 @@ namespace Pop3Downloader.ViewModels
                 // The trailing "." line is the end marker of a POP3 multi-line response, the form
                 // ParseHeaders is given here and in OnFileDiscovered.
                 headers += "\r\n.\r\n";
-                MailItem mail = MailClient.ParseHeaders(headers);
-                mail.IsDownloaded = false;
-                mail.FileBaseName = fileBaseName;
+                PopMessage mail = MailClient.ParseMessage(headers);
+                mail.Uid = fileBaseName;
                 mail.OpenAction = ShowMessageWindow;
                 PendingMessages.Add(mail);
                 // The pager is rebuilt after each added file, so the last one holds all of them.
@@ -962,25 +965,25 @@ namespace Pop3Downloader.ViewModels
         }
 
         #region Mail Search Scope
-        private List<MailFolder> folders = null;
-        public List<MailFolder> Folders
+        private List<FolderItem> folders = null;
+        public List<FolderItem> Folders
         {
             get
             {
                 if (folders == null)
                 {
-                    folders = MailItem.GetFolders();
+                    folders = PopMessage.DefaultFolders();
                     CurrentFolder = folders[0];
                 }
                 return folders;
             }
         }
 
-        MailFolder currentFolder;
-        public MailFolder CurrentFolder { get => currentFolder; set => currentFolder = value; }
+        FolderItem currentFolder;
+        public FolderItem CurrentFolder { get => currentFolder; set => currentFolder = value; }
 
-        public ObservableCollection<MailItem> FetchedMessages { get { return fetchedMessages; } }
-        ObservableCollection<MailItem> fetchedMessages = new ObservableCollection<MailItem>();
+        public ObservableCollection<PopMessage> FetchedMessages { get { return fetchedMessages; } }
+        ObservableCollection<PopMessage> fetchedMessages = new ObservableCollection<PopMessage>();
         MailPager inboxSession = null;
         public MailPager InboxSession
         {
@@ -997,14 +1000,14 @@ namespace Pop3Downloader.ViewModels
                 }
             }
         }
-        public ObservableCollection<MailItem> InboxMessages
+        public ObservableCollection<PopMessage> InboxMessages
         {
             get
             {
                 return inboxMessages;
             }
         }
-        ObservableCollection<MailItem> inboxMessages = new ObservableCollection<MailItem>();
+        ObservableCollection<PopMessage> inboxMessages = new ObservableCollection<PopMessage>();
         MailPager pendingSession = null;
         public MailPager PendingSession
         {
@@ -1021,14 +1024,14 @@ namespace Pop3Downloader.ViewModels
                 }
             }
         }
-        public ObservableCollection<MailItem> PendingMessages
+        public ObservableCollection<PopMessage> PendingMessages
         {
             get
             {
                 return pendingMessages;
             }
         }
-        ObservableCollection<MailItem> pendingMessages = new ObservableCollection<MailItem>();
+        ObservableCollection<PopMessage> pendingMessages = new ObservableCollection<PopMessage>();
         #endregion
         #region DeleteCmd
         class MailboxItem
@@ -1161,37 +1164,37 @@ namespace Pop3Downloader.ViewModels
             get
             {
                 if (startFetchCommand == null)
-                    return new RelayCommand(StartFetch, () => { return client.IsLoggedIn && !client.IsBusy; });
+                    return new RelayCommand(StartFetch, () => { return client.IsConnected && !client.IsBusy; });
                 return startFetchCommand;
             }
         }
         private void StartFetch()
         {
-            if (client.IsBusy || !client.IsLoggedIn)
+            if (client.IsBusy || !client.IsConnected)
                 return;
             try
             {
                 // The client reports progress from its own thread. These callbacks marshal through
                 // the dispatcher captured in Download and update the inbox pager.
-                client.OnProgress = count => dispatcher.Invoke(new Action<int>(val => InboxSession.SelectedCount = val), count);
-                client.OnTotal = count => dispatcher.Invoke(new Action<int>(val => InboxSession.TotalCount = val), count);
+                client.ProgressCallback = count => dispatcher.Invoke(new Action<int>(val => InboxSession.SelectedCount = val), count);
+                client.TotalCallback = count => dispatcher.Invoke(new Action<int>(val => InboxSession.TotalCount = val), count);
                 StatusMessage = Resources.__132965260;
-                List<MailItem> selected = new List<MailItem>();
+                List<PopMessage> selected = new List<PopMessage>();
                 // Only checked mails are fetched.
-                foreach (MailItem mail in InboxMessages)
-                    if (mail.IsChecked) selected.Add(mail);
+                foreach (PopMessage mail in InboxMessages)
+                    if (mail.IsSelected) selected.Add(mail);
                 IsFetching = true;
                 // Tells OnOperationCompleted to refill the inbox pages from InboxMessages.
                 refreshAfterFetch = true;
                 InboxSession.TotalCount = 0;
                 Settings.WaitCursor = Cursors.Wait;
-                client.Fetch(FetchMode.Download, CurrentFolder.Scope, selected.ToArray());
+                client.FetchListAsync();
             }
             catch (InvalidOperationException ex)
             {
                 StatusMessage = string.Format(Resources.__788277540, ex.Message);
             }
-            catch (MailException ex)
+            catch (MailOperationException ex)
             {
                 StatusMessage = string.Format(Resources._1657914149, ex.Message);
             }
@@ -1204,7 +1207,7 @@ namespace Pop3Downloader.ViewModels
             get
             {
                 if (syncCommand == null)
-                    return new RelayCommand(() => { if (client.CanSync()) client.Sync(); }, () => { return client.CanSync(); });
+                    return new RelayCommand(() => { if (client.IsReady && !client.IsBusy) client.RunCommandAsync(MailOperation.Delete, FolderScope.All, InboxMessages.Where(m => m.IsSelected).ToArray()); }, () => { return client.IsReady && !client.IsBusy; });
                 return syncCommand;
             }
         }
@@ -1222,11 +1225,11 @@ namespace Pop3Downloader.ViewModels
         }
         public bool CanCancel()
         {
-            return client.IsWorking();
+            return client.IsBusy;
         }
         public void Cancel()
         {
-            if (client.IsWorking())
+            if (client.IsBusy)
                 client.Cancel();
         }
         #endregion
@@ -1245,11 +1248,11 @@ namespace Pop3Downloader.ViewModels
         {
             int flags;
             // Requires Windows to report an Internet connection and the client to be idle.
-            return MailboxViewModel.InternetGetConnectedState(out flags, 0) && !client.IsWorking();
+            return MailboxViewModel.InternetGetConnectedState(out flags, 0) && !client.IsBusy;
         }
         public void Download()
         {
-            if (client.IsWorking())
+            if (client.IsBusy)
                 return;
             // -1 means no batch is under way, so a single download counts as a batch of one.
             if (Settings.pendingCount == -1)
@@ -1280,18 +1283,16 @@ namespace Pop3Downloader.ViewModels
             client.Port = Port;
             client.UserName = UserName;
             client.Password = Password;
-            client.UseSsl = UseSsl;
-            client.IsReadOnly = false;
-            client.Timeout = Timeout;
-            client.SimulateUser = SimulateUser;
-            client.OnProgress = count => { ProgressCount = count; };
-            client.OnTotal = count => { ProgressTotal = count; };
-            client.OnRunning = running => { IsRunning = running; };
+            client.UseSecure = UseSsl;
+            client.SimulateDelay = SimulateUser;
+            client.ProgressCallback = count => { ProgressCount = count; };
+            client.TotalCallback = count => { ProgressTotal = count; };
+            client.BusyCallback = running => { IsRunning = running; };
             // Falls back to Title when no folder is set.
             string folder = !String.IsNullOrEmpty(MailboxDir) ? MailboxDir : Title;
             string path = Settings.RootStorePath.TrimEnd('\\') + "\\" + folder.TrimStart('\\');
             if (Directory.Exists(path))
-                client.MailboxDir = path;
+                client.StoragePath = path;
             else
             {
                 // Creates the folder one segment at a time, skipping empty ones: "\A\\B" gives
@@ -1306,7 +1307,7 @@ namespace Pop3Downloader.ViewModels
                         path += "\\" + part;
                         if (!Directory.Exists(path)) Directory.CreateDirectory(path);
                     }
-                    client.MailboxDir = path;
+                    client.StoragePath = path;
                 }
                 catch
                 {
@@ -1322,13 +1323,13 @@ namespace Pop3Downloader.ViewModels
                 InboxMessages.Clear();
                 mailboxItems.Clear();
                 Settings.WaitCursor = Cursors.Wait;
-                client.Start();
+                client.FetchListAsync();
             }
             catch (InvalidOperationException ex)
             {
                 StatusMessage = string.Format(Resources.__788277540, ex.Message);
             }
-            catch (MailException ex)
+            catch (MailOperationException ex)
             {
                 StatusMessage = string.Format(Resources._1657914149, ex.Message);
             }
@@ -1356,7 +1357,7 @@ namespace Pop3Downloader.ViewModels
                     // Runs on a thread-pool thread through the delegate's BeginInvoke so the sync
                     // does not block the UI thread. IsFetching is cleared again by the completed
                     // and disconnected handlers.
-                    Action sync = () => { client.BackgroundMode = true; client.RunSync(true, false); };
+                    Action sync = () => { backgroundMode = true; client.FetchListAsync(); };
                     IsFetching = true; sync.BeginInvoke(null, null);
                 }, () => IsConnected);
                 return backgroundSyncCommand;
@@ -1377,7 +1378,7 @@ namespace Pop3Downloader.ViewModels
             SaveFileDialog saveDialog = new SaveFileDialog() { FileName = attachment.Name };
             if (saveDialog.ShowDialog() == true)
             {
-                AttachmentStore.Save(attachment, saveDialog.FileName);
+                attachment.Save(saveDialog.FileName);
             }
         }
         #region View DeleteDic
@@ -1412,7 +1413,7 @@ namespace Pop3Downloader.ViewModels
         /// Filled from the client's event thread and read in OnMessageUpdated, hence the lock on
         /// SyncRoot.
         /// </summary>
-        Dictionary<int, MailItem> fetchedById = new Dictionary<int, MailItem>();
+        Dictionary<int, PopMessage> fetchedById = new Dictionary<int, PopMessage>();
         object SyncRoot = new object();
 
         ICommand applyActionCommand = null;
@@ -1433,9 +1434,9 @@ namespace Pop3Downloader.ViewModels
             // exit path below.
             canApplyAction = false;
             StatusMessage = Resources.__132965260;
-            List<MailItem> selected = new List<MailItem>();
-            foreach (MailItem mail in PendingMessages)
-                if (mail.IsChecked) selected.Add(mail);
+            List<PopMessage> selected = new List<PopMessage>();
+            foreach (PopMessage mail in PendingMessages)
+                if (mail.IsSelected) selected.Add(mail);
             PendingSession.SelectedCount = selected.Count;
             PendingSession.TotalCount = 0;
             string inboxPath = Settings.RootStorePath.TrimEnd('\\') + "\\" + MailboxDir.Trim('\\') + "\\Inbox";
@@ -1455,22 +1456,22 @@ namespace Pop3Downloader.ViewModels
                 }
                 targetPath = folderDialog.SelectedPath.TrimEnd('\\');
             }
-            foreach (MailItem mail in selected)
+            foreach (PopMessage mail in selected)
             {
                 if (SelectedAction == Resources.__508842377) // Удалить
-                    File.Delete(inboxPath + "\\" + mail.FileBaseName + ".eml");
+                    File.Delete(inboxPath + "\\" + mail.Uid + ".eml");
 
                 else if (SelectedAction == Resources.__233050902) // Переместить
                 {
                     // If a file of the same name already exists in the target, it is left
                     // untouched.
-                    if (!File.Exists(targetPath + "\\" + mail.FileBaseName + ".eml"))
-                        File.Move(inboxPath + "\\" + mail.FileBaseName + ".eml", targetPath + "\\" + mail.FileBaseName + ".eml");
+                    if (!File.Exists(targetPath + "\\" + mail.Uid + ".eml"))
+                        File.Move(inboxPath + "\\" + mail.Uid + ".eml", targetPath + "\\" + mail.Uid + ".eml");
                 }
                 else if (SelectedAction == Resources.__1304056769) // Копировать
                 {
-                    if (!File.Exists(targetPath + "\\" + mail.FileBaseName + ".eml"))
-                        File.Copy(inboxPath + "\\" + mail.FileBaseName + ".eml", targetPath + "\\" + mail.FileBaseName + ".eml");
+                    if (!File.Exists(targetPath + "\\" + mail.Uid + ".eml"))
+                        File.Copy(inboxPath + "\\" + mail.Uid + ".eml", targetPath + "\\" + mail.Uid + ".eml");
                 }
                 // The selected page keeps its own Mails collection, so the mail is removed there
                 // as well as from PendingMessages.
@@ -1506,7 +1507,7 @@ namespace Pop3Downloader.ViewModels
             Settings.StopMonitorIfIdle();
             dispatcher.Invoke(new Action(() =>
             {
-                if (client.BackgroundMode) StatusMessage = Resources._60312438;
+                if (backgroundMode) StatusMessage = Resources._60312438;
                 else StatusMessage = Resources._679934426;
                 // A requested reconnect returns the view to state 1 and consumes the flag.
                 // Otherwise the view goes back to state 0.
@@ -1528,30 +1529,30 @@ namespace Pop3Downloader.ViewModels
         {
             client.Dispose();
         }
-        private void OnNewMailboxFound(object sender, MailboxEventArgs e)
+        private void OnNewMailboxFound(object sender, StatusEventArgs e)
         {
             dispatcher.Invoke(new Action(() =>
             {
-                mailboxItems.Add(new MailboxItem() { DisplayName = e.DisplayName, IsNew = true });
+                mailboxItems.Add(new MailboxItem() { DisplayName = e.Text, IsNew = true });
             }));
         }
-        private void OnMailboxFound(object sender, MailboxEventArgs e)
+        private void OnMailboxFound(object sender, StatusEventArgs e)
         {
             dispatcher.Invoke(new Action(() =>
             {
-                mailboxItems.Add(new MailboxItem() { DisplayName = e.DisplayName });
+                mailboxItems.Add(new MailboxItem() { DisplayName = e.Text });
             }));
         }
-        private void OnOperationCompleted(object sender, OperationCompletedEventArgs e)
+        private void OnOperationCompleted(object sender, FailureEventArgs e)
         {
             dispatcher.Invoke(new Action(() =>
             {
-                if (e.HasError)
+                if (e.HasException)
                 {
-                    if (e.Exception is MailException)
+                    if (e.Exception is MailOperationException)
                     {
-                        var mailError = e.Exception as MailException;
-                        StatusMessage = mailError.IsAuthenticationError ? Resources.__1347756587 : string.Format(Resources._1657914149, mailError.Message);
+                        var mailError = e.Exception as MailOperationException;
+                        StatusMessage = !mailError.OperationInProgress && !mailError.Cancelled ? Resources.__1347756587 : string.Format(Resources._1657914149, mailError.Message);
                     }
                     else if (e.Exception is SocketException)
                     {
@@ -1601,11 +1602,11 @@ namespace Pop3Downloader.ViewModels
                 Settings.OnMailboxCompleted();
             }));
         }
-        private void OnMessageFetched(object sender, MessageReceivedEventArgs e)
+        private void OnMessageFetched(object sender, NewMessageEventArgs e)
         {
             var item = e.Message;
 
-            lock (SyncRoot) fetchedById[e.MessageNumber] = item;
+            lock (SyncRoot) fetchedById[item.Index] = item;
             dispatcher.Invoke(new Action(() =>
             {
                 item.OpenAction = ShowMessageWindow;
@@ -1614,7 +1615,7 @@ namespace Pop3Downloader.ViewModels
             }));
         }
 
-        public void ShowMessageWindow(MailItem item)
+        public void ShowMessageWindow(PopMessage item)
         {
             // One viewer window, held in Settings.SiteSource, is reused for every message opened
             // through the same Settings.
@@ -1624,22 +1625,22 @@ namespace Pop3Downloader.ViewModels
                 ViewerWindow.Owner = Settings.OwnerWindow;
             }
             ViewerWindow.Title = string.Format(Resources.__256974543, Title);
-            ViewerWindow.FilePath = Settings.RootStorePath.TrimEnd('\\') + "\\" + MailboxDir.Trim('\\') + "\\Inbox\\" + item.FileBaseName + ".eml";
-            ViewerWindow.Mail = item;
+            ViewerWindow.InitUri = Settings.RootStorePath.TrimEnd('\\') + "\\" + MailboxDir.Trim('\\') + "\\Inbox\\" + item.Uid + ".eml";
+            ViewerWindow.CurrentMail = item;
             ViewerWindow.Show();
         }
 
-        private void OnMessageUpdated(object sender, MailItemUpdatedEventArgs e)
+        private void OnMessageUpdated(object sender, ProgressEventArgs e)
         {
-            MailItem mail;
-            lock (SyncRoot) if (!fetchedById.TryGetValue(e.MessageNumber, out mail))
+            PopMessage mail;
+            lock (SyncRoot) if (!fetchedById.TryGetValue(e.Total, out mail))
                     return;
             // Only messages seen through MessageFetched receive content updates; others are
             // ignored.
-            dispatcher.Invoke(new Action<MailItem, MailItemUpdatedEventArgs>((m, args) => m.Content = args.Content), mail, e);
+            dispatcher.Invoke(new Action<PopMessage, ProgressEventArgs>((m, args) => m.Progress = args.Fraction), mail, e);
         }
 
-        private void OnMessageReceived(object sender, MessageReceivedEventArgs e)
+        private void OnMessageReceived(object sender, NewMessageEventArgs e)
         {
             var item = e.Message;
             dispatcher.Invoke(new Action(() =>
@@ -1648,11 +1649,11 @@ namespace Pop3Downloader.ViewModels
                 InboxMessages.Insert(0, item);
             }));
         }
-        private void OnFileDiscovered(object sender, FileDiscoveredEventArgs e)
+        private void OnFileDiscovered(object sender, MessageInfoEventArgs e)
         {
             // Parses headers on the raising thread the same way as LoadPendingMessages and
             // marshals only the list update. A file with no lines is ignored.
-            var reader = new StreamReader(e.FilePath);
+            var reader = new StreamReader(e.Subject);
             string headers = "";
             string line = reader.ReadLine();
             if (line == null)
@@ -1668,19 +1669,18 @@ namespace Pop3Downloader.ViewModels
             }
             reader.Close();
             headers += "\r\n.\r\n";
-            MailItem item = MailClient.ParseHeaders(headers);
-            item.IsDownloaded = false;
+            PopMessage item = MailClient.ParseMessage(headers);
             item.Index = e.Index;
-            item.FileBaseName = e.FileBaseName;
+            item.Uid = e.Uid;
             dispatcher.Invoke(new Action(() =>
             {
                 item.OpenAction = ShowMessageWindow;
                 InboxMessages.Add(item);
             }));
         }
-        private void OnMessageRemoved(object sender, MessageRemovedEventArgs e)
+        private void OnMessageRemoved(object sender, AccountMessageEventArgs e)
         {
-            dispatcher.Invoke(new Action<MailItem>(item =>
+            dispatcher.Invoke(new Action<PopMessage>(item =>
             {
                 InboxMessages.Remove(item);
                 // The selected page keeps its own Mails collection, so the mail is removed there
@@ -1692,7 +1692,7 @@ namespace Pop3Downloader.ViewModels
             }), e.Message);
         }
 
-        private void OnMailboxStats(object sender, MailboxStatsEventArgs e)
+        private void OnMailboxStats(object sender, ListEventArgs e)
         {
             ProgressSummary = string.Format(Resources.__639023607, e.Count, e.Size);
         }

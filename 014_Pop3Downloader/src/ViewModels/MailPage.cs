@@ -5,6 +5,7 @@ using System.Windows;
 
 using System.Collections.ObjectModel;
 using Extra.Mail;
+using Galrilix.Network.Emails;
 
 namespace Pop3Downloader.ViewModels
 {
@@ -68,11 +69,11 @@ namespace Pop3Downloader.ViewModels
         #endregion
 
         #region Mails
-        private ObservableCollection<MailItem> mails = null;
-        public ObservableCollection<MailItem> Mails
+        private ObservableCollection<PopMessage> mails = null;
+        public ObservableCollection<PopMessage> Mails
         {
             // Created on first read, so Mails returns null only if null was assigned.
-            get { if (mails == null) mails = new ObservableCollection<MailItem>(); return mails; }
+            get { if (mails == null) mails = new ObservableCollection<PopMessage>(); return mails; }
             set { mails = value; }
         }
         #endregion
@@ -359,7 +360,7 @@ namespace Pop3Downloader.ViewModels
                                 // on other pages stay as they are.
                                 foreach (var loItem in this.SelectedPage.Mails)
                                 {
-                                    loItem.IsChecked = true;
+                                    loItem.IsSelected = true;
                                 }
                             },
                             () =>
@@ -381,7 +382,7 @@ namespace Pop3Downloader.ViewModels
                             {
                                 foreach (var loItem in this.SelectedPage.Mails)
                                 {
-                                    loItem.IsChecked = false;
+                                    loItem.IsSelected = false;
                                 }
                             },
                             () =>
@@ -403,7 +404,7 @@ namespace Pop3Downloader.ViewModels
                             {
                                 foreach (var loItem in this.SelectedPage.Mails)
                                 {
-                                    loItem.IsChecked = !loItem.IsChecked;
+                                    loItem.IsSelected = !loItem.IsSelected;
                                 }
                             },
                             () =>
@@ -414,7 +415,7 @@ namespace Pop3Downloader.ViewModels
         }
         #endregion
 
-        public void SetMails(IEnumerable<MailItem> mails)
+        public void SetMails(IEnumerable<PopMessage> mails)
         {
             // Reset to -1 first so that setting 0 at the end counts as a change and rebuilds the
             // window. The setter ignores an unchanged value.
@@ -452,11 +453,11 @@ namespace Pop3Downloader.ViewModels
 
         /// <summary>
         /// Adds or subtracts one per call, so the count stays right only if each change of
-        /// IsChecked is reported exactly once.
+        /// IsSelected is reported exactly once.
         /// </summary>
-        private void OnMailSelectionChanged(MailItem mail)
+        private void OnMailSelectionChanged(PopMessage mail)
         {
-            if (mail.IsChecked)
+            if (mail.IsSelected)
                 this.SelectedCount = this.SelectedCount + 1;
             else
                 this.SelectedCount = this.SelectedCount - 1;

@@ -36,7 +36,7 @@ namespace Pop3Downloader.ViewModels
 
         public DocumentViewHost DocumentHost = new DocumentViewHost();
 
-        public SiteSettingsSource SiteSource = null;
+        public MailViewerWindow SiteSource = null;
 
         public const string MailboxFileExtension = ".mailboxes";
         public const string KnownSitesFileName = "KnownSites.conf";
@@ -1317,7 +1317,7 @@ namespace Pop3Downloader.ViewModels
             }
             if (_mboxConsole != null)
             {
-                _mboxConsole._mustClose = true; _mboxConsole.Close();
+                _mboxConsole.AllowClose = true; _mboxConsole.Close();
             }
 
             if (_trayIcon != null)
@@ -1523,7 +1523,7 @@ namespace Pop3Downloader.ViewModels
                             {
                                 try
                                 {
-                                    m.Client.Cancel(true, true);
+                                    m.Client.Disconnect(true, true);
                                 }
                                 catch { }
                             });
