@@ -369,12 +369,9 @@ namespace Pop3Downloader.ViewModels
             {
                 if (!String.IsNullOrEmpty(encryptedPassword))
                 {
-                    byte[] encrypted = FromHex(encryptedPassword);
-
-                    byte[] decrypted = Settings.Cipher.CreateDecryptor().TransformFinalBlock(encrypted, 0, encrypted.Length);
                     // Goes through the Password setter, so its unlock check and re-encryption
                     // apply here as well.
-                    Password = System.Text.Encoding.UTF8.GetString(decrypted);
+                    Password = MailboxCrypto.DecryptPassword(Settings.Cipher, encryptedPassword);
                 }
                 else
                     if (!keepCurrent) Password = "";
@@ -393,34 +390,11 @@ namespace Pop3Downloader.ViewModels
             {
                 if (!String.IsNullOrEmpty(Password) && RememberPassword)
                 {
-                    var plain = System.Text.Encoding.UTF8.GetBytes(Password);
-
-                    var encrypted = Settings.Cipher.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length);
-                    encryptedPassword = ToHex(encrypted);
+                    encryptedPassword = MailboxCrypto.EncryptPassword(Settings.Cipher, Password);
                 }
                 else
                     encryptedPassword = null;
             }
-        }
-        /// <summary>
-        /// Two upper-case hex digits per byte: {0x0A, 0xFF} gives "0AFF".
-        /// </summary>
-        string ToHex(byte[] data)
-        {
-            string hex = "";
-            foreach (byte b in data) hex += b.ToString("X2");
-            return hex;
-        }
-        /// <summary>
-        /// Reverses ToHex: "0AFF" gives {0x0A, 0xFF}. An odd trailing character is ignored, and a
-        /// non-hex pair makes byte.Parse throw FormatException.
-        /// </summary>
-        byte[] FromHex(string hex)
-        {
-            byte[] data = new byte[hex.Length / 2];
-            for (int i = 0; i < hex.Length / 2; i++)
-                data[i] = byte.Parse(hex.Substring(2 * i, 2), System.Globalization.NumberStyles.AllowHexSpecifier);
-            return data;
         }
         private bool rememberPassword = false;
         public bool RememberPassword

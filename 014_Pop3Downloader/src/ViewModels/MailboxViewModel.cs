@@ -359,18 +359,7 @@ namespace Pop3Downloader.ViewModels
 
         internal void InitializeCipher()
         {
-            SHA256Managed sha = new SHA256Managed();
-
-            byte[] _IV = sha.ComputeHash(Encoding.ASCII.GetBytes("www.vendor-site.example"));
-            byte[] _key = sha.ComputeHash(Encoding.ASCII.GetBytes(_mainPasswordText));
-
-
-            _rijndaelManagedProvider = new RijndaelManaged();
-            _rijndaelManagedProvider.BlockSize = 256;
-            _rijndaelManagedProvider.IV = _IV;
-            _rijndaelManagedProvider.Key = _key;
-            _rijndaelManagedProvider.Mode = System.Security.Cryptography.CipherMode.CBC;
-            _rijndaelManagedProvider.Padding = PaddingMode.PKCS7;
+            _rijndaelManagedProvider = MailboxCrypto.InitializeCipher(_mainPasswordText);
         }
 
         internal string PassphraseHash
@@ -666,24 +655,7 @@ namespace Pop3Downloader.ViewModels
         {
             try
             {
-                FileStream fs = new FileStream(_fileName, FileMode.Open, FileAccess.Read);
-
-                ICryptoTransform ct = Cipher.CreateDecryptor();
-
-                byte[] decoded = new byte[fs.Length];
-
-                fs.Read(decoded, 0, decoded.Length);
-                fs.Close();
-
-                var buff = ct.TransformFinalBlock(decoded, 0, decoded.Length);
-
-                System.IO.MemoryStream ms = new MemoryStream(buff);
-                ms.Position = 0;
-
-                XmlDocument xmlDocument = new XmlDocument();
-                xmlDocument.XmlResolver = null;
-
-                xmlDocument.Load(ms);
+                XmlDocument xmlDocument = MailboxCrypto.LoadEncrypted(Cipher, _fileName);
 
                 LoadXmlConfiguration(xmlDocument);
 
@@ -763,20 +735,9 @@ namespace Pop3Downloader.ViewModels
 
         private void SaveEncryptedProcedure(string _fileName)
         {
-            ICryptoTransform ct = Cipher.CreateEncryptor();
-
             XmlDocument xmlDocument = BuildSettingsDocument();
 
-            System.IO.MemoryStream ms = new MemoryStream();
-            xmlDocument.Save(ms);
-            ms.Position = 0;
-
-            byte[] encodedFile = ct.TransformFinalBlock(ms.GetBuffer(), 0, (int)ms.Length);
-
-            FileStream fs = new FileStream(_fileName, FileMode.Create, FileAccess.Write);
-
-            fs.Write(encodedFile, 0, encodedFile.Length);
-            fs.Close();
+            MailboxCrypto.SaveEncrypted(Cipher, xmlDocument, _fileName);
         }
 
         private bool SaveClickAllowed()
@@ -1212,19 +1173,7 @@ namespace Pop3Downloader.ViewModels
 
         public String ComputePassphraseHash(string _passphrase_text)
         {
-            if (String.IsNullOrEmpty(_passphrase_text))
-                return "";
-
-            SHA256Managed hasher = new SHA256Managed();
-
-            byte[] crptBytesPassphrase = hasher.ComputeHash(Encoding.ASCII.GetBytes(_passphrase_text));
-
-            string hash = "";
-
-            foreach (byte __byte in crptBytesPassphrase)
-                hash += __byte.ToString("X2");
-
-            return hash;
+            return MailboxCrypto.ComputePassphraseHash(_passphrase_text);
         }
         private ICommand _mainWindowPresetClick;
         /// <summary>
