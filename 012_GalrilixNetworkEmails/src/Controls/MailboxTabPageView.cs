@@ -1,4 +1,3 @@
-using FileListViewLib;
 using Microsoft.Windows.Controls;
 using System.IO.Compression;
 using System.Net.NetworkInformation;
@@ -11,7 +10,6 @@ using Microsoft.Win32;
 using WPFUI = Microsoft.Windows.Controls;
 using System.Security.Permissions;
 
-using DataStreams = Galrilix.Network.Emails.DataStreams;
 using System.Windows.Media.Effects;
 namespace Galrilix.Network.Emails.Controls
 {

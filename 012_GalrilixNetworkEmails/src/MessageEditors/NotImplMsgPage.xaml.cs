@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using HtmlProcessLib;
 
 namespace Galrilix.Network.Emails.MessageEditors
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LumiSoft.Net.SMTP.Client;
-using LumiSoft.Net.IO;
 using System.IO;
 using LumiSoft.Net;
 using System.Windows;
@@ -101,7 +100,7 @@ namespace Galrilix.Network.Emails.Services
             this._20160809WHNetSMTPClientSession = new LumiSoft.Net.SMTP.Client.SmtpClientEx();
             this._20160809WHNetSMTPClientSession.ProgressHandler = new Action<object, PartOfMessage_EventArgs>(OnProgress);
             // With no dispatcher given, Application.Current must exist, or this line throws.
-            this._dispatcher = dispatcher == null ? Application.Current.Dispatcher : dispatcher;
+            this._dispatcher = dispatcher == null ? ApplicationDispatcher() : dispatcher;
 
             this._error = new ArrayList();
             this._TotalSMTPSenderThreadPool = new Hashtable();
@@ -120,6 +119,8 @@ namespace Galrilix.Network.Emails.Services
                 this._strLocalHostName = "UNKNOWN";
             }
         }
+        // Kept in a method of its own, so that a caller that hands in a dispatcher never loads PresentationFramework.
+        private static Dispatcher ApplicationDispatcher() { return Application.Current.Dispatcher; }
         #endregion
 
         #region gets session log and sends it to log event handler
