@@ -1662,5 +1662,402 @@ namespace Galrilix.Network.Emails.Properties {
                 return ResourceManager.GetString("InInbox", resourceCulture);
             }
         }
+    
+        
+        public static string AboutWebsiteProduct {
+            get {
+                return ResourceManager.GetString("AboutWebsiteProduct", resourceCulture);
+            }
+        }
+        
+        public static string ApplicationError {
+            get {
+                return ResourceManager.GetString("ApplicationError", resourceCulture);
+            }
+        }
+        
+        public static string DefaultFolderName {
+            get {
+                return ResourceManager.GetString("DefaultFolderName", resourceCulture);
+            }
+        }
+        
+        public static string Feedback {
+            get {
+                return ResourceManager.GetString("Feedback", resourceCulture);
+            }
+        }
+        
+        public static string ImageFileFilter {
+            get {
+                return ResourceManager.GetString("ImageFileFilter", resourceCulture);
+            }
+        }
+        
+        public static string MailWriterWindow_Window_Closing_1_Press_back_to_save_draft {
+            get {
+                return ResourceManager.GetString("MailWriterWindow_Window_Closing_1_Press_back_to_save_draft", resourceCulture);
+            }
+        }
+        
+        public static string MailWriterWindow_Window_Closing_1_Press_cancel_to_cancel_the_operation {
+            get {
+                return ResourceManager.GetString("MailWriterWindow_Window_Closing_1_Press_cancel_to_cancel_the_operation", resourceCulture);
+            }
+        }
+        
+        public static string MailWriterWindow_Window_Closing_1_prime_untitled {
+            get {
+                return ResourceManager.GetString("MailWriterWindow_Window_Closing_1_prime_untitled", resourceCulture);
+            }
+        }
+        
+        public static string Messages {
+            get {
+                return ResourceManager.GetString("Messages", resourceCulture);
+            }
+        }
+        
+        public static string NewFolderDefaultText {
+            get {
+                return ResourceManager.GetString("NewFolderDefaultText", resourceCulture);
+            }
+        }
+        
+        public static string StyleSheetFilter {
+            get {
+                return ResourceManager.GetString("StyleSheetFilter", resourceCulture);
+            }
+        }
+        
+        public static string ToolTip_fwdEnvelopeType_EmbedMessage {
+            get {
+                return ResourceManager.GetString("ToolTip_fwdEnvelopeType_EmbedMessage", resourceCulture);
+            }
+        }
+        
+        public static string ToolTip_fwdEnvelopeType_SubMessage {
+            get {
+                return ResourceManager.GetString("ToolTip_fwdEnvelopeType_SubMessage", resourceCulture);
+            }
+        }
+        
+        public static string ToolTip_includeReplyContent_AnythingInOld {
+            get {
+                return ResourceManager.GetString("ToolTip_includeReplyContent_AnythingInOld", resourceCulture);
+            }
+        }
+        
+        public static string ToolTip_includeReplyContent_NothingInOld {
+            get {
+                return ResourceManager.GetString("ToolTip_includeReplyContent_NothingInOld", resourceCulture);
+            }
+        }
+        
+        public static string ToolTip_includeReplyContent_TextInfoInOld {
+            get {
+                return ResourceManager.GetString("ToolTip_includeReplyContent_TextInfoInOld", resourceCulture);
+            }
+        }
+        
+        public static string UnnamedCSS {
+            get {
+                return ResourceManager.GetString("UnnamedCSS", resourceCulture);
+            }
+        }
+        
+        public static string UpdateProductWebsite {
+            get {
+                return ResourceManager.GetString("UpdateProductWebsite", resourceCulture);
+            }
+        }
+        
+        public static string ViewTypeBreakDownByFolder {
+            get {
+                return ResourceManager.GetString("ViewTypeBreakDownByFolder", resourceCulture);
+            }
+        }
+        
+        public static string ViewTypeDataBase {
+            get {
+                return ResourceManager.GetString("ViewTypeDataBase", resourceCulture);
+            }
+        }
+        
+        public static string ViewTypeGroupByFolder {
+            get {
+                return ResourceManager.GetString("ViewTypeGroupByFolder", resourceCulture);
+            }
+        }
+        
+        public static string _1001968355 {
+            get {
+                return ResourceManager.GetString("_1001968355", resourceCulture);
+            }
+        }
+        
+        public static string _1107004426 {
+            get {
+                return ResourceManager.GetString("_1107004426", resourceCulture);
+            }
+        }
+        
+        public static string _1480278608 {
+            get {
+                return ResourceManager.GetString("_1480278608", resourceCulture);
+            }
+        }
+        
+        public static string _1533227210 {
+            get {
+                return ResourceManager.GetString("_1533227210", resourceCulture);
+            }
+        }
+        
+        public static string _1973027820 {
+            get {
+                return ResourceManager.GetString("_1973027820", resourceCulture);
+            }
+        }
+        
+        public static string _715814724 {
+            get {
+                return ResourceManager.GetString("_715814724", resourceCulture);
+            }
+        }
+        
+        public static string _77495298 {
+            get {
+                return ResourceManager.GetString("_77495298", resourceCulture);
+            }
+        }
+        
+        public static string __1018251932 {
+            get {
+                return ResourceManager.GetString("__1018251932", resourceCulture);
+            }
+        }
+        
+        public static string __1062674687 {
+            get {
+                return ResourceManager.GetString("__1062674687", resourceCulture);
+            }
+        }
+        
+        public static string __1303463507 {
+            get {
+                return ResourceManager.GetString("__1303463507", resourceCulture);
+            }
+        }
+        
+        public static string __1483939900 {
+            get {
+                return ResourceManager.GetString("__1483939900", resourceCulture);
+            }
+        }
+        
+        public static string __1530817492 {
+            get {
+                return ResourceManager.GetString("__1530817492", resourceCulture);
+            }
+        }
+        
+        public static string __1552657508 {
+            get {
+                return ResourceManager.GetString("__1552657508", resourceCulture);
+            }
+        }
+        
+        public static string __164270602 {
+            get {
+                return ResourceManager.GetString("__164270602", resourceCulture);
+            }
+        }
+        
+        public static string __1707872916 {
+            get {
+                return ResourceManager.GetString("__1707872916", resourceCulture);
+            }
+        }
+        
+        public static string __283488231 {
+            get {
+                return ResourceManager.GetString("__283488231", resourceCulture);
+            }
+        }
+        
+        public static string __295899542 {
+            get {
+                return ResourceManager.GetString("__295899542", resourceCulture);
+            }
+        }
+        
+        public static string __46064807 {
+            get {
+                return ResourceManager.GetString("__46064807", resourceCulture);
+            }
+        }
+        
+        public static string __618248941 {
+            get {
+                return ResourceManager.GetString("__618248941", resourceCulture);
+            }
+        }
+        
+        public static string __778102591 {
+            get {
+                return ResourceManager.GetString("__778102591", resourceCulture);
+            }
+        }
+        
+        public static string __958129520 {
+            get {
+                return ResourceManager.GetString("__958129520", resourceCulture);
+            }
+        }
+        
+        public static string __9968687 {
+            get {
+                return ResourceManager.GetString("__9968687", resourceCulture);
+            }
+        }
+        
+        public static string batName {
+            get {
+                return ResourceManager.GetString("batName", resourceCulture);
+            }
+        }
+        
+        public static string blurb_thankyou {
+            get {
+                return ResourceManager.GetString("blurb_thankyou", resourceCulture);
+            }
+        }
+        
+        public static string blurb_write_in {
+            get {
+                return ResourceManager.GetString("blurb_write_in", resourceCulture);
+            }
+        }
+        
+        public static string caption_fmz_error {
+            get {
+                return ResourceManager.GetString("caption_fmz_error", resourceCulture);
+            }
+        }
+        
+        public static string caption_letter_of_nomination {
+            get {
+                return ResourceManager.GetString("caption_letter_of_nomination", resourceCulture);
+            }
+        }
+        
+        public static string caption_thankyou {
+            get {
+                return ResourceManager.GetString("caption_thankyou", resourceCulture);
+            }
+        }
+        
+        public static string hiddenblurb_thankyou {
+            get {
+                return ResourceManager.GetString("hiddenblurb_thankyou", resourceCulture);
+            }
+        }
+        
+        public static string label_batNewName {
+            get {
+                return ResourceManager.GetString("label_batNewName", resourceCulture);
+            }
+        }
+        
+        public static string label_emailPriority_High {
+            get {
+                return ResourceManager.GetString("label_emailPriority_High", resourceCulture);
+            }
+        }
+        
+        public static string label_emailPriority_Highest {
+            get {
+                return ResourceManager.GetString("label_emailPriority_Highest", resourceCulture);
+            }
+        }
+        
+        public static string label_emailPriority_Low {
+            get {
+                return ResourceManager.GetString("label_emailPriority_Low", resourceCulture);
+            }
+        }
+        
+        public static string label_emailPriority_Lowest {
+            get {
+                return ResourceManager.GetString("label_emailPriority_Lowest", resourceCulture);
+            }
+        }
+        
+        public static string label_emailPriority_Normal {
+            get {
+                return ResourceManager.GetString("label_emailPriority_Normal", resourceCulture);
+            }
+        }
+        
+        public static string label_fwdEnvelopeType_EmbedMessage {
+            get {
+                return ResourceManager.GetString("label_fwdEnvelopeType_EmbedMessage", resourceCulture);
+            }
+        }
+        
+        public static string label_fwdEnvelopeType_SubMessage {
+            get {
+                return ResourceManager.GetString("label_fwdEnvelopeType_SubMessage", resourceCulture);
+            }
+        }
+        
+        public static string label_includeReplyContent_AnythingInOld {
+            get {
+                return ResourceManager.GetString("label_includeReplyContent_AnythingInOld", resourceCulture);
+            }
+        }
+        
+        public static string label_includeReplyContent_NothingInOld {
+            get {
+                return ResourceManager.GetString("label_includeReplyContent_NothingInOld", resourceCulture);
+            }
+        }
+        
+        public static string label_includeReplyContent_TextInfoInOld {
+            get {
+                return ResourceManager.GetString("label_includeReplyContent_TextInfoInOld", resourceCulture);
+            }
+        }
+        
+        public static string label_signatureType_AudioMessage {
+            get {
+                return ResourceManager.GetString("label_signatureType_AudioMessage", resourceCulture);
+            }
+        }
+        
+        public static string label_signatureType_ImageLibrary {
+            get {
+                return ResourceManager.GetString("label_signatureType_ImageLibrary", resourceCulture);
+            }
+        }
+        
+        public static string label_signatureType_PlainTextMessage {
+            get {
+                return ResourceManager.GetString("label_signatureType_PlainTextMessage", resourceCulture);
+            }
+        }
+        
+        public static string label_signatureType_RichTextMessage {
+            get {
+                return ResourceManager.GetString("label_signatureType_RichTextMessage", resourceCulture);
+            }
+        }
+        
+        public static string label_signatureType_VideoMessage {
+            get {
+                return ResourceManager.GetString("label_signatureType_VideoMessage", resourceCulture);
+            }
+        }
     }
 }
