@@ -1,7 +1,6 @@
 // The mail view models name their option enums and option items twice: MessageViewModel.2.cs and
 // ModelView_Functions.cs hold them under one set of names, the other files call them by a second set.
 // These aliases point the second names at the declared types.
-global using ComposeMode = Galrilix.Network.Emails.ViewModels.MessageTemplateKind;
 global using MessageEditMode = Galrilix.Network.Emails.ViewModels.ComposeAction;
 global using ReplyType = Galrilix.Network.Emails.ViewModels.OldContentMode;
 global using ForwardType = Galrilix.Network.Emails.ViewModels.MessageEmbedMode;
@@ -9,7 +8,6 @@ global using OptionKind = Galrilix.Network.Emails.ViewModels.ImportanceLevel;
 global using EditorKind = Galrilix.Network.Emails.ViewModels.MessageContentType;
 global using SendStatus = Galrilix.Network.Emails.ViewModels.JobState;
 global using EditState = Galrilix.Network.Emails.ViewModels.EditorMode;
-global using ViewLayout = Galrilix.Network.Emails.ViewModels.MailViewMode;
 global using AddressUsage = Galrilix.Network.Emails.ViewModels.PriorityLevel;
 
 namespace Galrilix.Network.Emails.ViewModels

@@ -23,7 +23,7 @@ namespace Galrilix.Network.Emails.ViewModels
         EmbedMessage = 1
     }
     public enum ComposeAction { NewMessage, ReplyMessage, ForwardMessage };
-    public enum MessageTemplateKind { MessageTempl, MessageDraft };
+    public enum ComposeMode { MessageTempl, MessageDraft };
     /// <summary>
     /// Unknown is 0, the default; the number grows as importance falls, so Highest &lt; Lowest.
     /// </summary>
@@ -46,7 +46,7 @@ namespace Galrilix.Network.Emails.ViewModels
     {
         Stopped, Progressing, Success, Failed
     }
-    public enum MailViewMode
+    public enum ViewLayout
     {
         FlatListView, CategorizedView, CombinedView
     }
