@@ -84,8 +84,8 @@ namespace Pop3Downloader
                     // Malformed template XML throws here and stops the rest of the load.
                     xmo.LoadXml(editionservice.XmlConfiguration);
                     _mailbox.LoadConnectionAttributes(xmo.DocumentElement);
-                    if (editionservice.Thumbnail != null)
-                        _mailbox.LoadThumbnail(editionservice.Thumbnail);
+                    if (editionservice.LogoData != null)
+                        _mailbox.LoadThumbnail(editionservice.LogoData);
                     items.Add(_mailbox);
                 }
               

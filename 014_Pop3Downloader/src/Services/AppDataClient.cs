@@ -123,7 +123,7 @@ namespace Pop3Downloader.Services
                 }
 
                 // show error and return
-                MessageBox.Show(GetExceptionString(err));
+                ShowError(err);
                 // Null means neither the service nor local XML was available.
                 return null;
             }
@@ -189,11 +189,19 @@ namespace Pop3Downloader.Services
                 }
 
                 // show error and return
-                MessageBox.Show(GetExceptionString(err));
+                ShowError(err);
                 return null;
             }
         }
         
+        /// <summary>
+        /// The WPF message box stands in a method of its own, so that the offline path also runs where WPF is missing.
+        /// </summary>
+        void ShowError(Exception err)
+        {
+            MessageBox.Show(GetExceptionString(err));
+        }
+
         /// <summary>
         /// Walks the InnerException chain, outermost first, writing type, message, stack trace and
         /// source for each.

@@ -1359,8 +1359,8 @@ namespace Pop3Downloader.ViewModels
 
                     mbv.LoadConnectionAttributes(__doc.DocumentElement);
 
-                    if (siteConf.Thumbnail != null)
-                        mbv.LoadThumbnail(siteConf.Thumbnail);
+                    if (siteConf.LogoData != null)
+                        mbv.LoadThumbnail(siteConf.LogoData);
 
                     mbv.IsWellKnownSite = true;
 
