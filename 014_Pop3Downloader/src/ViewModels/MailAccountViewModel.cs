@@ -1162,6 +1162,8 @@ namespace Pop3Downloader.ViewModels
                 refreshAfterFetch = true;
                 InboxSession.TotalCount = 0;
                 Settings.WaitCursor = Cursors.Wait;
+                // The list pass fetches every message still missing and reports the inbox again.
+                InboxMessages.Clear();
                 client.FetchListAsync();
             }
             catch (InvalidOperationException ex)
