@@ -170,7 +170,7 @@ namespace GarreLix.Documents {
 		/// <summary>
 		/// Text shown for these settings in the user interface, read from the resources each time.
 		/// </summary>
-		public override string DisplayText {
+		public override string DisplayName {
             get {
                 return Properties.Resources._1683069806;
             }
@@ -180,9 +180,9 @@ namespace GarreLix.Documents {
 		/// Styles has no DataMember attribute, so the data contract serializer neither writes nor
 		/// reads it. After deserialization it is rebuilt empty on first access.
 		/// </summary>
-		public Dictionary<int, Style> Styles {
+		public Dictionary<int, StyleResources> Styles {
             get {
-                if (this.styles == null) this.styles = new Dictionary<int, Style>();
+                if (this.styles == null) this.styles = new Dictionary<int, StyleResources>();
                 return this.styles;
             }
             set {
@@ -212,7 +212,7 @@ namespace GarreLix.Documents {
         /// type's default and not -1.
         /// </summary>
         public int Position = -1;
-        private Dictionary<int, Style> styles = null;
+        private Dictionary<int, StyleResources> styles = null;
 		#endregion
 
 		#region Public methods
@@ -238,7 +238,7 @@ namespace GarreLix.Documents {
                 documentSettings.Sections =
                     new DecorationList<DecorationItem<Settings.SectionSettings>>();
                 foreach (DecorationItem<Settings.SectionSettings> item in this.Sections) {
-                    documentSettings.Sections.Add(item.Clone());
+                    documentSettings.Sections.Add(item.Duplicate());
                 }
             }
             if (this.LogicalSection != null)
@@ -264,9 +264,9 @@ namespace GarreLix.Documents {
             // Each Style value is cloned under the same integer key, so the copy keeps its
             // key-to-style mapping without sharing the style objects.
             if (this.Styles != null) {
-                documentSettings.Styles = new Dictionary<int, Style>();
-                foreach (KeyValuePair<int, Style> item in this.Styles)
-                    documentSettings.Styles.Add(item.Key, item.Value.Clone());
+                documentSettings.Styles = new Dictionary<int, StyleResources>();
+                foreach (KeyValuePair<int, StyleResources> item in this.Styles)
+                    documentSettings.Styles.Add(item.Key, item.Value.Duplicate());
             }
             return documentSettings;
         }

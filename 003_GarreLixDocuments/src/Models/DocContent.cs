@@ -49,12 +49,12 @@ namespace GarreLix.Documents.Models
         [DataMember(Name = "PropertiesWrap")]
         public GarreLix.Documents.Settings.PropertySettingsHost PropertiesWrap = null;
         /// <summary>
-        /// Weak, so content never keeps its DocumentModel alive. Reads null before an owner is set
+        /// Weak, so content never keeps its Document alive. Reads null before an owner is set
         /// or once the owner is collected.
         /// </summary>
-        public DocumentModel Owner
+        public Document Owner
         {
-            get { return ownerRef == null ? null : ownerRef.Target as DocumentModel; }
+            get { return ownerRef == null ? null : ownerRef.Target as Document; }
             set { ownerRef = new WeakReference(value); }
         }
         private WeakReference ownerRef = null;

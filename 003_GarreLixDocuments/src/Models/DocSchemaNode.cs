@@ -20,7 +20,7 @@ namespace GarreLix.Documents.Models
     [KnownType(typeof(FigureSettings))]
     [KnownType(typeof(FloaterSettings))]
     [KnownType(typeof(SettingsItem03))]
-    [KnownType(typeof(ElementSettings))]
+    [KnownType(typeof(InlineSettings))]
     [KnownType(typeof(SettingsItem05))]
     [KnownType(typeof(ListSettings))]
     [KnownType(typeof(SettingsItem07))]
@@ -179,11 +179,11 @@ namespace GarreLix.Documents.Models
             }
         }
         /// <summary>
-        /// Weak reference, so the node does not keep its DocumentModel alive.
+        /// Weak reference, so the node does not keep its Document alive.
         /// </summary>
-        public DocumentModel Owner
+        public Document Owner
         {
-            get { return ownerRef == null ? null : ownerRef.Target as DocumentModel; }
+            get { return ownerRef == null ? null : ownerRef.Target as Document; }
             set { ownerRef = new WeakReference(value); }
         }
 

@@ -54,7 +54,7 @@ namespace GarreLix.Documents.Models
         /// <summary>
         /// Gets or sets the effective export format.
         /// </summary>
-        public ExportFormat EffectiveExportFormat
+        public GarreLix.Serialization.DataExportMode EffectiveExportFormat
         {
             get
             {
@@ -75,7 +75,7 @@ namespace GarreLix.Documents.Models
         /// Gets or sets the ExportKind.
         /// </summary>
         [DataMember(Name = "_ExportKind")]
-        public ExportFormat? ExportKind
+        public GarreLix.Serialization.DataExportMode? ExportKind
         {
             get
             {
@@ -86,7 +86,7 @@ namespace GarreLix.Documents.Models
                 _ExportKindN = value;
             }
         }
-        ExportFormat? _ExportKindN;
+        GarreLix.Serialization.DataExportMode? _ExportKindN;
 
         /// <summary>
         /// Gets or sets the effective branchout name.

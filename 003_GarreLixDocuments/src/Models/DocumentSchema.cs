@@ -14,12 +14,12 @@ namespace GarreLix.Documents.Models
         /// <summary>
         /// The document header
         /// </summary>
-        private DocumentHeader header;
+        private DocumentScheme header;
 
         /// <summary>
         /// The document header
         /// </summary>
-        public DocumentHeader Header
+        public DocumentScheme Header
         {
             get { return this.header; }
             set { this.header = value; }

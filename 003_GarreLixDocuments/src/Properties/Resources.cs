@@ -9,7 +9,7 @@ namespace GarreLix.Documents.Properties {
 	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
 	[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
 	[global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-	public class Resources {
+	public partial class Resources {
 
 		/// <summary>
 		/// Stays null until ResourceManager is first read, so no resource lookup happens before a

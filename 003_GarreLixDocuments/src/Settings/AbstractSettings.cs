@@ -13,7 +13,7 @@ namespace GarreLix.Documents.Settings
 	public class AbstractSettings : LogicSectionSettings
 	{
 		#region Constants
-		public override string DisplayText
+		public override string DisplayName
 		{
 			get
 			{

@@ -38,7 +38,7 @@ namespace GarreLix.Documents.Settings
         /// </summary>
         private ThicknessConverter thicknessConverter = new ThicknessConverter() ;
 
-        public override string Title
+        public override string DisplayName
         {
             get
             {
@@ -141,9 +141,9 @@ namespace GarreLix.Documents.Settings
         /// Compares every layout value, counting null as equal only to null. BorderBrush uses Color
         /// equality, so an empty color only equals another empty color.
         /// </summary>
-        public override bool IsSameSettings(DocumentSettings other)
+        public override bool IsSameAs(TextSettings other)
         {
-            if (!base.IsSameSettings(other))
+            if (!base.IsSameAs(other))
                 return false;
             if (!(other is AnchoredBlockSettings))
                 return false;
@@ -172,7 +172,7 @@ namespace GarreLix.Documents.Settings
             return false;
         }
 
-        public override DocumentSettings CreateCopy()
+        public override TextSettings CloneTextSettings()
         {
             var htmlSettings = new AnchoredBlockSettings();
 
@@ -181,7 +181,7 @@ namespace GarreLix.Documents.Settings
             return htmlSettings;
         }
 
-        public override void Clone(DocumentSettings source)
+        public override void Clone(TextSettings source)
         {
             base.Clone(source);
 
@@ -250,7 +250,7 @@ namespace GarreLix.Documents.Settings
             {
                 if (!processed.ContainsKey("BorderBrush") || processed["BorderBrush"] == false)
                 {
-                    writer.Write(@"BorderBrush=""" + ColorFormatter.ToHtml(borderBrush) + @""" ");
+                    writer.Write(@"BorderBrush=""" + GarreLix.UIControls.Data.ResourceValueConverter.ToHtmlColor(borderBrush) + @""" ");
                     processed["BorderBrush"] = true;
                 }
             }
@@ -350,9 +350,9 @@ namespace GarreLix.Documents.Settings
         /// Inline properties are applied by the base class first. The block layout values below
         /// apply only when the element is an AnchoredBlock.
         /// </summary>
-        public override void ApplyToElement(TextElement element, Dictionary<string, bool> processed)
+        public override void ApplyTo(TextElement element, Dictionary<string, bool> processed)
         {
-            base.ApplyToElement(element, processed);
+            base.ApplyTo(element, processed);
 
             if ( element is AnchoredBlock)
             {
@@ -472,9 +472,9 @@ namespace GarreLix.Documents.Settings
         /// Values equal to the WPF defaults become null: a zero Thickness, Left alignment,
         /// BlockLineHeight stacking, and a line height of 0 or NaN, where NaN means automatic.
         /// </summary>
-        public override void ReadFromElement(TextElement element)
+        public override void LoadFrom(TextElement element)
         {
-            base.ReadFromElement(element);
+            base.LoadFrom(element);
 
             if (element is AnchoredBlock)
             {

@@ -16,7 +16,7 @@ namespace GarreLix.Documents.Settings
 	public class ArticleSettings : BlockSettings
 	{
 		#region Constants
-		public override string DisplayText
+		public override string DisplayName
 		{
 			get
 			{
@@ -213,7 +213,7 @@ namespace GarreLix.Documents.Settings
 			IsNullable=true,
 			IsExpandable=true)]
 		[DataMemberAttribute(Name="FrontBGDrawingBrush")]
-		public DrawingBrushProperties FrontDrawingBrush{get;set;}
+		public DrawingBrushSettings FrontDrawingBrush{get;set;}
 		
 		System.Nullable<System.Windows.Media.Color> bodyBackground = null;
 		[DataMemberAttribute(Name="BodyBackground")]
@@ -259,7 +259,7 @@ namespace GarreLix.Documents.Settings
 			IsNullable=true,
 			IsExpandable=true)]
 		[DataMemberAttribute(Name="BodyBGDrawingBrush")]
-		public DrawingBrushProperties DrawingBrush {get;set;}
+		public DrawingBrushSettings DrawingBrush {get;set;}
 		#endregion Constants
 		
 		#region DynamicCode
@@ -353,11 +353,11 @@ namespace GarreLix.Documents.Settings
 					foreach(DecorationItem<AssemblyNamespaceSettings> o in a.NamespaceList)
 					{
 						AssemblyNamespaceSettings ns = new GarreLix.Documents.Settings.AssemblyNamespaceSettings();
-						ns.Alias = o.Item.Alias;
-						ns.AssemblyName = o.Item.AssemblyName;
-						ns.NameSpace = o.Item.NameSpace;
-						ns.TypeName = o.Item.TypeName;
-						this.NamespaceList.Add(new DecorationItem<AssemblyNamespaceSettings>(ns, o.Decoration));
+						ns.Alias = o.Value.Alias;
+						ns.AssemblyName = o.Value.AssemblyName;
+						ns.NameSpace = o.Value.NameSpace;
+						ns.TypeName = o.Value.TypeName;
+						this.NamespaceList.Add(new DecorationItem<AssemblyNamespaceSettings>(ns, o.ToolTip));
 					}
 				}
 			}
@@ -382,8 +382,8 @@ namespace GarreLix.Documents.Settings
 			
 			for(int i = 0; i < this.NamespaceList.Count; i++)
 			{
-				AssemblyNamespaceSettings v2 = this.NamespaceList[i].Item;
-				AssemblyNamespaceSettings v1 = s.NamespaceList[i].Item;
+				AssemblyNamespaceSettings v2 = this.NamespaceList[i].Value;
+				AssemblyNamespaceSettings v1 = s.NamespaceList[i].Value;
 				if(v2.ValueEquals(v1) == false)
 				   return false;
 			}

@@ -16,7 +16,7 @@ namespace GarreLix.Documents.Settings
 		private string typeName;
 
 		#region Constants
-		public override string DisplayName19
+		public override string DisplayName
 		{
 			get
 			{
@@ -81,7 +81,7 @@ namespace GarreLix.Documents.Settings
 		/// also be added here, in ValueEquals and in ArticleSettings.Clone, which copies the same
 		/// four fields by hand.
 		/// </summary>
-		public override SettingsBase Duplicate()
+		public override SettingsBase Clone()
 		{
 			var r = new AssemblyNamespaceSettings();
 			r.Alias = this.Alias;

@@ -9,7 +9,7 @@ namespace GarreLix.Documents.Settings
     [PropertyGridExpand]
     public class AuthorSettings : LogicSectionSettings
     {
-        public override string DisplayText
+        public override string DisplayName
         {
             get { return global::GarreLix.Documents.Properties.Resources.Authors; }
         }

@@ -23,7 +23,7 @@ namespace GarreLix.Documents.Settings
     [PropertyGridExpand]
     public class BlockSettings : TextSettings
     {
-        public override string DisplayText { get { return GarreLix.Documents.Properties.Resources.Block; } }
+        public override string DisplayName { get { return GarreLix.Documents.Properties.Resources.Block; } }
 #region Fields
         /// <summary>
         /// Backing fields start out null, so a new instance sets nothing and leaves every block
@@ -251,7 +251,7 @@ namespace GarreLix.Documents.Settings
             if (!(BorderBrush.IsEmpty) && (!_allowedProperty.ContainsKey("BorderBrush") || !_allowedProperty["BorderBrush"]))
             {
                 // Written as a hex colour string and read back with ColorTranslator.FromHtml.
-                xmlDoc.Write("BorderBrush=\"" + GarreLix.UIControls.Data.ColorConverterHelper.GetHexString(separatedFieldBorderBrush) + "\" ");
+                xmlDoc.Write("BorderBrush=\"" + GarreLix.UIControls.Data.ResourceValueConverter.ToHtmlColor(separatedFieldBorderBrush) + "\" ");
                 _allowedProperty["BorderBrush"] = true;
             }
             else if (!_allowedProperty.ContainsKey("BorderBrush")) _allowedProperty["BorderBrush"] = false;

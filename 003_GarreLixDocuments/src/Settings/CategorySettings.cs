@@ -15,7 +15,7 @@ namespace GarreLix.Documents.Settings
     [PropertyGridExpand]
     public class CategorySettings : BlockSettings
     {
-        public override string DisplayText
+        public override string DisplayName
         {
             get
             {

@@ -15,7 +15,7 @@ namespace GarreLix.Documents.Settings
 	public class ContentTypeSettings : PropertyContainer
 	{
 
-		public override string DisplayName16
+		public override string DisplayName
 		{
 			get { return Documents.Properties.Resources.__226493593; }
 		}

@@ -28,7 +28,7 @@ namespace GarreLix.Documents.Settings
         /// <summary>
         /// The Title.
         /// </summary>
-        public override string Title
+        public override string DisplayName
         {
             get { return Resources.BlockUIContainer; }
         }
@@ -87,25 +87,25 @@ namespace GarreLix.Documents.Settings
         [PropertyGridMember(Category = "[res:]XNameSpace", DisplayName = "[res:]List", Displayable = true, IsEnumerable = true)]
         [PropertyGridList(PageSize = 5)]
         [DataMember(Name = "XNameSpaces")]
-        public EditableList<ItemWrapper<XNameSpaceSettings>> XNameSpaces
+        public EditableList<ItemWrapper<GarreLix.Xml.XNameSpace>> XNameSpaces
         {
             get
             {
                 if (_XNameSpaces == null)
-                    _XNameSpaces = new EditableList<ItemWrapper<XNameSpaceSettings>>();
+                    _XNameSpaces = new EditableList<ItemWrapper<GarreLix.Xml.XNameSpace>>();
                 return _XNameSpaces;
             }
             set
             {
                 _XNameSpaces = value;
             }
-        } EditableList<ItemWrapper<XNameSpaceSettings>> _XNameSpaces = null;
+        } EditableList<ItemWrapper<GarreLix.Xml.XNameSpace>> _XNameSpaces = null;
 
         /// <summary>
-        /// The CreateCopy.
+        /// The CloneTextSettings.
         /// </summary>
         /// <returns>The return value.</returns>
-        public override DocumentSettings CreateCopy()
+        public override TextSettings CloneTextSettings()
         {
             BlockContainerSettings another = new BlockContainerSettings();
             another.Clone(this);
@@ -116,7 +116,7 @@ namespace GarreLix.Documents.Settings
         /// The clone.
         /// </summary>
         /// <param name="toBeCloned">The toBeCloned.</param>
-        public override void Clone(DocumentSettings toBeCloned)
+        public override void Clone(TextSettings toBeCloned)
         {
             base.Clone(toBeCloned);
             if (toBeCloned is BlockContainerSettings)
@@ -124,15 +124,15 @@ namespace GarreLix.Documents.Settings
                 BlockContainerSettings orig = toBeCloned as BlockContainerSettings;
                 if (orig._XNameSpaces != null)
                 {
-                    XNameSpaceSettings nsPres;
-                    foreach (ItemWrapper<XNameSpaceSettings> d in orig.XNameSpaces)
+                    GarreLix.Xml.XNameSpace nsPres;
+                    foreach (ItemWrapper<GarreLix.Xml.XNameSpace> d in orig.XNameSpaces)
                     {
-                        nsPres = new XNameSpaceSettings();
-                        nsPres.URI = d.Item.URI;
-                        nsPres.Prefix = d.Item.Prefix;
-                        nsPres.ElementName = d.Item.ElementName;
-                        nsPres.TypeName = d.Item.TypeName;
-                        XNameSpaces.Add(new ItemWrapper<XNameSpaceSettings>(nsPres, d.Checked));
+                        nsPres = new GarreLix.Xml.XNameSpace();
+                        nsPres.URI = d.Value.URI;
+                        nsPres.Prefix = d.Value.Prefix;
+                        nsPres.ElementName = d.Value.ElementName;
+                        nsPres.TypeName = d.Value.TypeName;
+                        XNameSpaces.Add(new ItemWrapper<GarreLix.Xml.XNameSpace>(nsPres, d.ToolTip));
                     }
                 }
                 HorizontalScroll = (toBeCloned as BlockContainerSettings).HorizontalScroll;
@@ -143,25 +143,25 @@ namespace GarreLix.Documents.Settings
         }
 
         /// <summary>
-        /// The IsEquivalentTo.
+        /// The IsSameAs.
         /// </summary>
         /// <param name="toBeCommpared">The toBeCommpared.</param>
         /// <returns>The return value.</returns>
-        public override bool IsEquivalentTo(DocumentSettings toBeCommpared)
+        public override bool IsSameAs(TextSettings toBeCommpared)
         {
-            if (!base.IsEquivalentTo(toBeCommpared))
+            if (!base.IsSameAs(toBeCommpared))
                 return false;
             if (!(toBeCommpared is BlockContainerSettings))
                 return false;
             BlockContainerSettings orig = toBeCommpared as BlockContainerSettings;
             if (XNameSpaces.Count != orig.XNameSpaces.Count)
                 return false;
-            XNameSpaceSettings nsCur, nsOrig;
+            GarreLix.Xml.XNameSpace nsCur, nsOrig;
             for (int c = 0; c < XNameSpaces.Count; c++ )
             {
-                nsCur = XNameSpaces[c].Item;
-                nsOrig = orig.XNameSpaces[c].Item;
-                if (!(nsCur.IsEquivalentTo(nsOrig)))
+                nsCur = XNameSpaces[c].Value;
+                nsOrig = orig.XNameSpaces[c].Value;
+                if (!(nsCur.IsSameAs(nsOrig)))
                     return false;
             }
             return (HorizontalScroll == orig.HorizontalScroll &&
@@ -184,7 +184,7 @@ namespace GarreLix.Documents.Settings
         /// <summary>
         /// The Title.
         /// </summary>
-        public override string Title
+        public override string DisplayName
         {
             get { return Resources.TransformGroups_MatrixTransform; }
         }
@@ -215,7 +215,7 @@ namespace GarreLix.Documents.Settings
         /// The Copy.
         /// </summary>
         /// <returns>The return value.</returns>
-        public override PropertyContainer Copy()
+        public override SettingsBase Clone()
         {
             return new MatrixSettings() { _Matrix = Matrix };
         }
@@ -246,7 +246,7 @@ namespace GarreLix.Documents.Settings
         /// <summary>
         /// The Title.
         /// </summary>
-        public override string Title
+        public override string DisplayName
         {
             get { return Resources.BrushesCategoryDrawingBrushes_DrawingBrush; }
         }
@@ -276,7 +276,7 @@ namespace GarreLix.Documents.Settings
         /// The Copy.
         /// </summary>
         /// <returns>The return value.</returns>
-        public override PropertyContainer Copy()
+        public override PropertyContainer Clone()
         {
             return new DrawingBrushSettings() { Drawing = Drawing };
         }
@@ -315,12 +315,12 @@ namespace GarreLix.Documents.Settings
     /// </summary>
     [PropertyGridExpand]
     [DataContract(Name = "BevelBitmapEffectProperties")]
-    public class BevelEffectSettings : EffectSettings
+    public class BevelEffectSettings : BitmapEffectProperties
     {
         /// <summary>
         /// The Title.
         /// </summary>
-        public override string Title
+        public override string DisplayName
         {
             get { return Resources.BevelBitmapEffect; }
         }
@@ -422,7 +422,7 @@ namespace GarreLix.Documents.Settings
         /// The Copy.
         /// </summary>
         /// <returns>The return value.</returns>
-        public override PropertyContainer Copy()
+        public override SettingsBase Clone()
         {
             return new BevelEffectSettings()
             {
@@ -466,7 +466,7 @@ namespace GarreLix.Documents.Settings
         /// <summary>
         /// The DisplayName2.
         /// </summary>
-        public override string DisplayName2
+        public override string DisplayName
         {
             get { return Resources.Geometries_EllipseGeometry; }
         }
@@ -533,7 +533,7 @@ namespace GarreLix.Documents.Settings
         /// The Copy.
         /// </summary>
         /// <returns>The return value.</returns>
-        public override PropertyContainer Copy()
+        public override SettingsBase Clone()
         {
             return new EllipseGeometrySettings()
             {
@@ -571,21 +571,21 @@ namespace GarreLix.Documents.Settings
     /// </summary>
     [PropertyGridExpand]
     [DataContract(Name = "AuthorSettings")]
-    public class AuthorSettings : ContentPartSettings
+    public class AuthorSettings : LogicSectionSettings
     {
         /// <summary>
         /// The Title.
         /// </summary>
-        public override string Title
+        public override string DisplayName
         {
             get { return Resources.Authors; }
         }
 
         /// <summary>
-        /// The CreateCopy.
+        /// The CloneTextSettings.
         /// </summary>
         /// <returns>The return value.</returns>
-        public override DocumentSettings CreateCopy()
+        public override TextSettings CloneTextSettings()
         {
             AuthorSettings another = new AuthorSettings();
             another.Clone(this);
@@ -598,12 +598,12 @@ namespace GarreLix.Documents.Settings
     /// </summary>
     [DataContract(Name = "AbstractSettings")]
     [PropertyGridExpand]
-    public class AbstractSettings : ContentPartSettings
+    public class AbstractSettings : LogicSectionSettings
     {
         /// <summary>
         /// The Title.
         /// </summary>
-        public override String Title
+        public override string DisplayName
         {
             get { return Resources.Abstract; }
         }
@@ -612,16 +612,16 @@ namespace GarreLix.Documents.Settings
         /// </summary>
         /// <param name="writer">The writer.</param>
         /// <param name="toSave">The toSave.</param>
-        public override void Write(TextWriter writer, Dictionary<string, bool> toSave)
+        public override void WriteAttributes(TextWriter writer, Dictionary<string, bool> toSave)
         {
-            base.Write(writer, toSave);
+            base.WriteAttributes(writer, toSave);
         }
 
         /// <summary>
-        /// The CreateCopy.
+        /// The CloneTextSettings.
         /// </summary>
         /// <returns>The return value.</returns>
-        public override DocumentSettings CreateCopy()
+        public override TextSettings CloneTextSettings()
         {
             AbstractSettings another = new AbstractSettings();
             another.Clone(this);

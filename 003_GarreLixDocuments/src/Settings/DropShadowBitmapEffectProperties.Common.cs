@@ -14,7 +14,7 @@ namespace GarreLix.Documents.Settings
     [PropertyGridExpand()]
     public class DropShadowEffectSettings : BitmapEffectProperties
     {
-        public override string DisplayName10 { get { return Properties.Resources.DropShadow; } }
+        public override string DisplayName { get { return Properties.Resources.DropShadow; } }
 
         /// <summary>
         /// Order, which comes from the base class, is copied first together with all six shadow

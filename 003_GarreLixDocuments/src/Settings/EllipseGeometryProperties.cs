@@ -18,7 +18,7 @@ namespace GarreLix.Documents.Settings
 		/// <summary>
 		/// 类型名
 		/// </summary>
-		public override string DisplayName20
+		public override string DisplayName
 		{
 			get { return global::GarreLix.Documents.Properties.Resources._1647838760; }
 		}

@@ -26,7 +26,7 @@ namespace GarreLix.Documents.Settings
 
         private string heightExpr;
 
-        public override string DisplayName5 { get { return Documents.Properties.Resources.msgFigure; } }
+        public override string DisplayName { get { return Documents.Properties.Resources.msgFigure; } }
 
         [DataMember(Name = "HorizontalAnchor")]
         [PropertyGridMember(Category = "[res:]FigureLayout", DisplayName = "[res:]HorizontalAnchor", PossibleValues = "PageLeft,PageCenter,PageRight,ContentLeft,ContentCenter,ContentRight,ColumnLeft,ColumnCenter,ColumnRight")]
@@ -155,10 +155,10 @@ namespace GarreLix.Documents.Settings
         /// value. Set against unset counts as different. Width and Height go through their getters,
         /// so pending expressions get parsed here.
         /// </summary>
-        public override bool IsEquivalentTo(TextSettings obj)
+        public override bool IsSameAs(TextSettings obj)
         {
             // The base must agree first. Any other TextSettings type is never equivalent.
-            if (!base.IsEquivalentTo(obj) || !(obj is FigureSettings))
+            if (!base.IsSameAs(obj) || !(obj is FigureSettings))
                 return false;
             FigureSettings params1 = obj as FigureSettings;
             if (p_horizontalAnchor != null || params1.p_horizontalAnchor != null)
@@ -230,7 +230,7 @@ namespace GarreLix.Documents.Settings
             return true;
         }
 
-        public override TextSettings CreateCopy()
+        public override TextSettings CloneTextSettings()
         {
             FigureSettings obj = new FigureSettings();
             obj.Clone(this);

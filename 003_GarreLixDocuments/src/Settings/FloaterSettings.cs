@@ -9,6 +9,7 @@ using GarreLix.Documents.Properties;
 
 namespace GarreLix.Documents.Settings
 {
+    using Resources = GarreLix.Documents.Properties.Resources;
 	/// <summary>
 	/// Settings for a Floater block; null means the property is not set and is cleared or skipped
 	/// when written or applied.
@@ -17,7 +18,7 @@ namespace GarreLix.Documents.Settings
 	[System.Runtime.Serialization.DataContractAttribute(Name = "FloaterSettings")]
 	public class FloaterSettings : AnchoredBlockSettings
 	{
-		public override string DisplayName5 => Resources._1006862938;
+		public override string DisplayName => Resources._1006862938;
 
 		[GarreLix.UIControls.PropertyGridMember(Category = "[res:]FloaterLayout", DisplayName = "[res:]HorizontalAlignment", _394807251 = "Left,Center,Right,Stretch")]
 		[System.Runtime.Serialization.DataMemberAttribute(Name = "HorizontalAlignment")]
@@ -59,9 +60,9 @@ namespace GarreLix.Documents.Settings
 		/// Two nullable values match only when both are null or both hold equal values, so null and
 		/// Left, or null and 0, differ.
 		/// </summary>
-		public override bool IsEquivalentTo(TextSettings other)
+		public override bool IsSameAs(TextSettings other)
 		{
-			if (!base.IsEquivalentTo(other))
+			if (!base.IsSameAs(other))
 				return false;
 
 			if (!(other is FloaterSettings))
@@ -75,7 +76,7 @@ namespace GarreLix.Documents.Settings
 				(((!_width.HasValue) && (!floaterSettings.Width.HasValue)) ||
 				((_width.HasValue) && (floaterSettings.Width.HasValue) && (_width.Value == floaterSettings.Width.Value)));
 		}
-		public override TextSettings CreateCopy()
+		public override TextSettings CloneTextSettings()
 		{
 			FloaterSettings copy = new FloaterSettings();
 			copy.Clone(this);

@@ -25,7 +25,7 @@ namespace GarreLix.Documents.Settings
 	[PropertyGridExpand]
 	public class AnchoredBlockSettings : ElementSettings
 	{
-		public override string DisplayName5
+		public override string DisplayName
 		{
 			get
 			{
@@ -538,7 +538,7 @@ namespace GarreLix.Documents.Settings
 	[PropertyGridExpand]
 	public class PathFigureSettings : SettingsBase
 	{
-		public override string DisplayName12
+		public override string DisplayName
 		{
 			get
 			{
@@ -721,7 +721,7 @@ namespace GarreLix.Documents.Settings
 		/// The segment items are duplicated, not shared, so editing the copy's lists leaves this
 		/// figure unchanged.
 		/// </summary>
-		public override SettingsBase DeepCopy()
+		public override SettingsBase Clone()
 		{
 			PathFigureSettings s = new PathFigureSettings();
 			s.m_StartPoint = m_StartPoint;

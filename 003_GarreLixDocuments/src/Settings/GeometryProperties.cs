@@ -7,6 +7,7 @@ using WPM = System.Windows.Media;
 
 namespace GarreLix.Documents.Settings
 {
+    using Resources = GarreLix.Documents.Properties.Resources;
     /// <summary>
     /// Base for geometry settings. Each subclass builds its WPF Geometry in Create, and the
     /// optional transforms are combined by CombinedTransform.
@@ -21,7 +22,7 @@ namespace GarreLix.Documents.Settings
         ScaleTransformParams scale = null;
         TranslateTransformParams translate = null;
         SkewTransformSettings skew = null;
-        MatrixSpec matrix = null;
+        MatrixSettings matrix = null;
 
         #endregion
        
@@ -86,7 +87,7 @@ namespace GarreLix.Documents.Settings
             DisplayNameExpandable = true,
             ExpandMember = true)]
         [DataMember(Name = "Matrix")]
-        public MatrixSpec Matrix
+        public MatrixSettings Matrix
         {
             get { return matrix; }
             set { matrix = value; }

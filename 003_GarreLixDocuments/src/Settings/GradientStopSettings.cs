@@ -6,6 +6,7 @@ using GarreLix.Documents.Properties;
 
 namespace GarreLix.Documents.Settings
 {
+    using Resources = GarreLix.Documents.Properties.Resources;
 	/// <summary>
 	/// One gradient stop: a System.Drawing colour plus an optional offset.
 	/// </summary>
@@ -13,7 +14,7 @@ namespace GarreLix.Documents.Settings
 	[System.Runtime.Serialization.DataContractAttribute(Name = "GradientStopProperties")]
 	public class GradientStopSettings : GarreLix.UIControls.SettingsBase
 	{
-		public override string DisplayName16 => Resources._1970692020;
+		public override string DisplayName => Resources._1970692020;
 
 		[System.Runtime.Serialization.DataMemberAttribute(Name = "Color")]
 		[GarreLix.UIControls.PropertyGridMember(Category = "[res:]GradientStop_", DisplayName = "[res:]__861167050", __2115672374 = GarreLix.UIControls.PropertyEditorKind.__1553983573)]
@@ -56,7 +57,7 @@ namespace GarreLix.Documents.Settings
 		/// <summary>
 		/// Both members are value types, so this is a full independent copy.
 		/// </summary>
-		public override GarreLix.UIControls.SettingsBase Copy()
+		public override GarreLix.UIControls.SettingsBase Clone()
 		{
 			return new GradientStopSettings()
 			{

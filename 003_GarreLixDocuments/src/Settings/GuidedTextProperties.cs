@@ -585,7 +585,7 @@ namespace GarreLix.Documents.Settings
     [PropertyGridExpand]
     public class TextOnPathProperties : GuidedTextProperties
     {
-        public override string DisplayName18
+        public override string DisplayName
         {
             get { return global::GarreLix.Documents.Properties.Resources.__1370690071; }
         }

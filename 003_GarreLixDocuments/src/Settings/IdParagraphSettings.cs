@@ -13,10 +13,10 @@ namespace GarreLix.Documents.Settings {
 		Name="IDParagraphSettings" 
 		
 )]
-	public class IdParagraphSettings : CellParagraphSettings {
+	public class IdParagraphSettings : ParagraphSettings {
 		private string category = null;
 		private int number = 0;
-		public override string Title {
+		public override string DisplayName {
 			get {
 				return global::GarreLix.Documents.Properties.Resources.IdParagraph;
 			}
@@ -51,7 +51,7 @@ namespace GarreLix.Documents.Settings {
 		
 		/// <summary>
 		/// Number has no DataMember or PropertyGridMember, so it is not serialized or shown for
-		/// editing; it only survives CreateCopy and Clone.
+		/// editing; it only survives CloneTextSettings and Clone.
 		/// </summary>
 		public int Number {
 			get {
@@ -62,14 +62,14 @@ namespace GarreLix.Documents.Settings {
 			}
 		}
 	
-		public override DocumentSettings CreateCopy () {
+		public override TextSettings CloneTextSettings () {
 			IdParagraphSettings copy = new IdParagraphSettings ();
 			copy.Clone (this);
 			
 			return copy;
 		}
 		
-		public override void Clone (DocumentSettings source)
+		public override void Clone (TextSettings source)
 		{
 			base.Clone(source);
 			// Category and Number are copied only from another IdParagraphSettings; a plain

@@ -14,7 +14,7 @@ namespace GarreLix.Documents.Settings
     private string category;
     private int order;
 
-    public override string DisplayText
+    public override string DisplayName
     {
       get
       {

@@ -18,10 +18,10 @@ namespace GarreLix.Documents.Settings
     /// </summary>
     [DataContract(Name = "InlineSettings")]
     [PropertyGridExpand]
-    public class InlineSettings : DocumentSettings
+    public class InlineSettings : TextSettings
     {
         /// <summary>
-        /// Null means the element keeps its own baseline alignment. ReadFromElement also maps Top
+        /// Null means the element keeps its own baseline alignment. LoadFrom also maps Top
         /// back to null.
         /// </summary>
         private BaselineAlignment? baselineAlignment = null ;
@@ -31,17 +31,17 @@ namespace GarreLix.Documents.Settings
         /// </summary>
         private EditableList<ItemWrapper<string>> textDecorations = null;
         /// <summary>
-        /// Decorations built through VisualTextDecoration.Create. These are applied to elements but
+        /// Decorations built through TextDecorationProperties.Create. These are applied to elements but
         /// are not compared, copied or written as attributes by this class.
         /// </summary>
-        private EditableList<ItemWrapper<VisualTextDecoration>> visualTextDecorations = null;
+        private EditableList<ItemWrapper<TextDecorationProperties>> visualTextDecorations = null;
         /// <summary>
-        /// Null means the element keeps its own flow direction. ReadFromElement also maps
+        /// Null means the element keeps its own flow direction. LoadFrom also maps
         /// LeftToRight back to null.
         /// </summary>
         private FlowDirection? flowDirection = null ;
 
-        public override string Title
+        public override string DisplayName
         {
             get
             {
@@ -85,12 +85,12 @@ namespace GarreLix.Documents.Settings
         [PropertyGridMember(Category = "[res:]_1010154222/[res:]_820699564/[res:]Enhenced_", DisplayName = @"Collection", AllowAdd = true, AllowRemove = true)]
         [DataMember(Name = "VisualTextDecorations")]
         [PropertyGridList(PageSize = 10)]
-        public EditableList<ItemWrapper<VisualTextDecoration>> VisualTextDecorations
+        public EditableList<ItemWrapper<TextDecorationProperties>> VisualTextDecorations
         {
             get
             {
                 if (visualTextDecorations == null)
-                    visualTextDecorations = new EditableList<ItemWrapper<VisualTextDecoration>>();
+                    visualTextDecorations = new EditableList<ItemWrapper<TextDecorationProperties>>();
                 return visualTextDecorations;
             }
             set
@@ -118,9 +118,9 @@ namespace GarreLix.Documents.Settings
         /// only to null, and both decoration lists hold the same number of names.
         /// VisualTextDecorations is not compared.
         /// </summary>
-        public override bool IsSameSettings(DocumentSettings other)
+        public override bool IsSameAs(TextSettings other)
         {
-            if (!base.IsSameSettings(other))
+            if (!base.IsSameAs(other))
                 return false;
             if (!(other is InlineSettings))
                 return false;
@@ -154,7 +154,7 @@ namespace GarreLix.Documents.Settings
             return false;
         }
 
-        public override DocumentSettings CreateCopy()
+        public override TextSettings CloneTextSettings()
         {
             var htmlData = new InlineSettings();
 
@@ -165,7 +165,7 @@ namespace GarreLix.Documents.Settings
             return htmlData;
         }
 
-        public override void Clone(DocumentSettings source)
+        public override void Clone(TextSettings source)
         {
             base.Clone(source);
 
@@ -265,9 +265,9 @@ namespace GarreLix.Documents.Settings
         /// Applies the settings in the same first-wins order as WriteAttributes. A property is
         /// cleared only when no earlier settings object in the chain has touched it.
         /// </summary>
-        public override void ApplyToElement(TextElement element, Dictionary<string, bool> processed)
+        public override void ApplyTo(TextElement element, Dictionary<string, bool> processed)
         {
-            base.ApplyToElement(element, processed);
+            base.ApplyTo(element, processed);
 
             if (element is Inline)
             {
@@ -362,9 +362,9 @@ namespace GarreLix.Documents.Settings
         /// Captures the element's current values into this object. Values that match the WPF
         /// defaults become null, so later writing and applying leave them out.
         /// </summary>
-        public override void ReadFromElement(TextElement element)
+        public override void LoadFrom(TextElement element)
         {
-            base.ReadFromElement(element);
+            base.LoadFrom(element);
 
             if (element is Inline)
             {

@@ -19,7 +19,7 @@ namespace GarreLix.Documents.Settings
 		/// <summary>
 		/// 类型名
 		/// </summary>
-		public override string DisplayName21
+		public override string DisplayName
 		{
 			get { return global::GarreLix.Documents.Properties.Resources._377156944; }
 		}

@@ -5,6 +5,7 @@ using GarreLix.Documents.Properties;
 
 namespace GarreLix.Documents.Settings
 {
+    using Resources = GarreLix.Documents.Properties.Resources;
 	/// <summary>
 	/// Property-grid settings for a WPF LinearGradientBrush; null points mean the brush keeps its
 	/// own StartPoint and EndPoint.
@@ -13,7 +14,7 @@ namespace GarreLix.Documents.Settings
 	[System.Runtime.Serialization.DataContractAttribute(Name = "LinearGradientBrushProperties")]
 	public class LinearGradientBrushSettings : GradientBrushProperties
 	{
-		public override string DisplayName3 => Resources._1789033430;
+		public override string DisplayName => Resources._1789033430;
 
 		[GarreLix.UIControls.PropertyGridMember(Category = "[res:]LinearGradientBrush_", DisplayName = "[res:]_194560740")]
 		[System.Runtime.Serialization.DataMemberAttribute(Name = "StartPoint")]
@@ -54,7 +55,7 @@ namespace GarreLix.Documents.Settings
 		/// GradientStops is assigned, not duplicated, so the copy and the source share the same
 		/// stop collection and an edit to one shows in the other.
 		/// </summary>
-		public override GarreLix.UIControls.SettingsBase Copy()
+		public override GarreLix.UIControls.SettingsBase Clone()
 		{
 			return new LinearGradientBrushSettings()
 			{

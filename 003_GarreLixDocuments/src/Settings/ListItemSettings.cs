@@ -10,7 +10,7 @@ using int_nullable = System.Nullable<int>;
 using object_array = System.Object[];
 namespace GarreLix.Documents.Settings {
 		/// <summary>
-		/// Adds no members, so equality, attribute output and cloning come from DocumentSettings; a
+		/// Adds no members, so equality, attribute output and cloning come from TextSettings; a
 		/// copy keeps only what the base class holds.
 		/// </summary>
 		[PropertyGridExpand]
@@ -19,8 +19,8 @@ namespace GarreLix.Documents.Settings {
 		Name="ListItemSettings" 
 		
 )]
-	public class ListItemSettings : DocumentSettings {
-		public override string Title {
+	public class ListItemSettings : TextSettings {
+		public override string DisplayName {
 			get {
 				return global::GarreLix.Documents.Properties.Resources.ListItem;
 			}
@@ -35,7 +35,7 @@ namespace GarreLix.Documents.Settings {
 			base.WriteAttributes (writer, written);
 		}
 		
-		public override DocumentSettings CreateCopy () {
+		public override TextSettings CloneTextSettings () {
 			ListItemSettings copy = new ListItemSettings ();
 			copy.Clone (this);
 			

@@ -25,9 +25,9 @@ namespace GarreLix.Documents.Settings {
 		
 		private ListItemSettings alterItemSettings = null;
 		
-		private CellParagraphSettings itemParagraphSettings = null;
+		private ParagraphSettings itemParagraphSettings = null;
 		
-		public override string Title {
+		public override string DisplayName {
 			get {
 				return global::GarreLix.Documents.Properties.Resources.List;
 			}
@@ -181,7 +181,7 @@ namespace GarreLix.Documents.Settings {
 		IsReadOnly=true 
 		
 )]
-		public CellParagraphSettings ItemParagraphSettings {
+		public ParagraphSettings ItemParagraphSettings {
 			get {
 				return itemParagraphSettings;
 			}
@@ -190,8 +190,8 @@ namespace GarreLix.Documents.Settings {
 			}
 		}
 	
-		public override bool IsSameSettings (DocumentSettings settings) {
-			if (!base.IsSameSettings(settings)) {
+		public override bool IsSameAs (TextSettings settings) {
+			if (!base.IsSameAs(settings)) {
 				return false;
 			}
 			if (!(settings is ListSettings)) {
@@ -199,15 +199,15 @@ namespace GarreLix.Documents.Settings {
 			}
 			
 			// Each child settings object must be null on both sides, or non-null on both sides and
-			// equal by IsSameSettings; one null and one set counts as a difference.
+			// equal by IsSameAs; one null and one set counts as a difference.
 			ListSettings other = settings as ListSettings;
-			if ((ItemSettings != null) && (other.ItemSettings == null) || (ItemSettings == null) && (other.ItemSettings != null) || (ItemSettings != null) && (!ItemSettings.IsSameSettings(other.ItemSettings))) {
+			if ((ItemSettings != null) && (other.ItemSettings == null) || (ItemSettings == null) && (other.ItemSettings != null) || (ItemSettings != null) && (!ItemSettings.IsSameAs(other.ItemSettings))) {
 				return false;
 			}
-			if ((AlterItemSettings != null) && (other.AlterItemSettings == null) || (AlterItemSettings == null) && (other.AlterItemSettings != null) || (AlterItemSettings != null) && (!AlterItemSettings.IsSameSettings(other.AlterItemSettings))) {
+			if ((AlterItemSettings != null) && (other.AlterItemSettings == null) || (AlterItemSettings == null) && (other.AlterItemSettings != null) || (AlterItemSettings != null) && (!AlterItemSettings.IsSameAs(other.AlterItemSettings))) {
 				return false;
 			}
-			if ((ItemParagraphSettings != null) && (other.ItemParagraphSettings == null) || (ItemParagraphSettings == null) && (other.ItemParagraphSettings != null) || (ItemParagraphSettings != null) && (!ItemParagraphSettings.IsSameSettings(other.ItemParagraphSettings))) {
+			if ((ItemParagraphSettings != null) && (other.ItemParagraphSettings == null) || (ItemParagraphSettings == null) && (other.ItemParagraphSettings != null) || (ItemParagraphSettings != null) && (!ItemParagraphSettings.IsSameAs(other.ItemParagraphSettings))) {
 				return false;
 			}
 			// A null value and a set value differ, so an unset marker style never matches
@@ -225,7 +225,7 @@ namespace GarreLix.Documents.Settings {
 			return true;
 		}
 		
-		public override DocumentSettings CreateCopy () {
+		public override TextSettings CloneTextSettings () {
 			ListSettings copy = new ListSettings ();
 			copy.Clone (this);
 			
@@ -236,7 +236,7 @@ namespace GarreLix.Documents.Settings {
 		/// The base is copied first, then the list fields; a source of another type leaves the list
 		/// fields untouched.
 		/// </summary>
-		public override void Clone (DocumentSettings source)
+		public override void Clone (TextSettings source)
 		{
 			base.Clone(source);
 			if (source is ListSettings) {
@@ -253,7 +253,7 @@ namespace GarreLix.Documents.Settings {
 					AlterItemSettings.Clone(other.AlterItemSettings);
 				}
 				if (other.ItemParagraphSettings != null) {
-					ItemParagraphSettings = new CellParagraphSettings();
+					ItemParagraphSettings = new ParagraphSettings();
 					ItemParagraphSettings.Clone(other.ItemParagraphSettings);
 				}
 				MarkerStyle = other.MarkerStyle;
@@ -326,11 +326,11 @@ namespace GarreLix.Documents.Settings {
 		/// Uses the same written map rules as WriteAttributes, so a value set at an earlier level
 		/// is not overwritten here.
 		/// </summary>
-		public override void ApplyToElement(	
+		public override void ApplyTo(	
 			TextElement element
 			, Dictionary<string, bool> written) {
 			
-			base.ApplyToElement(element, written);
+			base.ApplyTo(element, written);
 			if (element is List) {
 				List list = element as List;
 				
@@ -363,11 +363,11 @@ namespace GarreLix.Documents.Settings {
 
 		/// <summary>
 		/// Values that match the defaults this method checks for are read back as null, so a later
-		/// ApplyToElement clears them instead of setting them.
+		/// ApplyTo clears them instead of setting them.
 		/// </summary>
-		public override void ReadFromElement(TextElement element)
+		public override void LoadFrom(TextElement element)
 		{
-			base.ReadFromElement(element);
+			base.LoadFrom(element);
 			if (element is List) {
 				List list = element as List;
 				

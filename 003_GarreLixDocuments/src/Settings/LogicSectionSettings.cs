@@ -18,7 +18,7 @@ namespace GarreLix.Documents.Settings
     private bool? hasTrailingParagraphBreakOnPaste = new bool?();
     private ParagraphSettings paragraphs;
 
-    public override string DisplayText
+    public override string DisplayName
     {
       get
       {

@@ -13,7 +13,7 @@ namespace GarreLix.Documents.Settings
     [PropertyGridExpand()]
     public class OuterGlowEffectSettings : BitmapEffectProperties
     {
-        public override string DisplayName4 { get { return Properties.Resources.OuterGlow; } }
+        public override string DisplayName { get { return Properties.Resources.OuterGlow; } }
 
         /// <summary>
         /// Order is copied along with the glow values, so a copy keeps the same position among the

@@ -20,14 +20,14 @@ namespace GarreLix.Documents.Settings
   public class ParagraphSettings : BlockSettings
   {
     private DecorationList<DecorationItem<string>> textDecorations = null;
-    private DecorationList<DecorationItem<VisualTextDecoration>> visualTextDecorations = null;
+    private DecorationList<DecorationItem<TextDecorationProperties>> visualTextDecorations = null;
     private double? textIndent = new double?();
     private int? minOrphanLines = new int?();
     private int? minWidowLines = new int?();
     private bool? keepWithNext = new bool?();
     private bool? keepTogether = new bool?();
 
-    public override string DisplayText
+    public override string DisplayName
     {
       get
       {
@@ -55,12 +55,12 @@ namespace GarreLix.Documents.Settings
     [PropertyGridMember(Category = "[res:]ParagraphLayout/[res:]__378109049/[res:]Enhenced_", DisplayName = "Collection", ExpandByDefault = true, IsExpandable = true)]
     [DataMember(Name = "VisualTextDecorations")]
     [PropertyGridList(PageSize = 10)]
-    public DecorationList<DecorationItem<VisualTextDecoration>> VisualTextDecorations
+    public DecorationList<DecorationItem<TextDecorationProperties>> VisualTextDecorations
     {
       get
       {
         if (this.visualTextDecorations == null)
-          this.visualTextDecorations = new DecorationList<DecorationItem<VisualTextDecoration>>();
+          this.visualTextDecorations = new DecorationList<DecorationItem<TextDecorationProperties>>();
         return this.visualTextDecorations;
       }
       set
@@ -323,7 +323,7 @@ namespace GarreLix.Documents.Settings
           {
             for (int index = 0; index < this.visualTextDecorations.Count; ++index)
             {
-              DecorationItem<VisualTextDecoration> item = this.visualTextDecorations[index];
+              DecorationItem<TextDecorationProperties> item = this.visualTextDecorations[index];
               paragraph.TextDecorations.Add(item.Value.Create());
             }
           }

@@ -17,7 +17,7 @@ namespace GarreLix.Documents.Settings
 	public class PathFigureSettings : PropertyContainer
 	{
 
-		public override string DisplayName10
+		public override string DisplayName
 		{
 			get { return Documents.Properties.Resources._1775728934; }
 		}
@@ -63,19 +63,19 @@ namespace GarreLix.Documents.Settings
 		/// </summary>
 		[DataMember(Name = "Arcs")]
 		[PropertyGridMember(Category = "[res:]Segments_", DisplayName = "[res:]Arcs", IsExpandable = true, ExpandByDefault = true)]
-		public GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<ArcSegmentSettings>> Arcs
+		public GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<ArcSegmentProperties>> Arcs
 		{
 			get
 			{
 				// The list is created on first read, so callers and the property grid never get
 				// null for any of the segment lists.
 				if (arcs == null)
-					arcs = new GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<ArcSegmentSettings>>();
+					arcs = new GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<ArcSegmentProperties>>();
 				return arcs;
 			}
 			set { arcs = value; }
 		}
-		private GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<ArcSegmentSettings>> arcs = null;
+		private GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<ArcSegmentProperties>> arcs = null;
 
 		/// <summary>
 		/// Кривые
@@ -99,17 +99,17 @@ namespace GarreLix.Documents.Settings
 		/// </summary>
 		[DataMember(Name = "Lines")]
 		[PropertyGridMember(Category = "[res:]Segments_", DisplayName = "[res:]Lines", IsExpandable = true, ExpandByDefault = true)]
-		public GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<LineSegmentSettings>> Lines
+		public GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<LineSegmentProperties>> Lines
 		{
 			get
 			{
 				if (lines == null)
-					lines = new GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<LineSegmentSettings>>();
+					lines = new GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<LineSegmentProperties>>();
 				return lines;
 			}
 			set { lines = value; }
 		}
-		private GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<LineSegmentSettings>> lines = null;
+		private GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<LineSegmentProperties>> lines = null;
 
 		/// <summary>
 		/// Наборы кривых
@@ -133,17 +133,17 @@ namespace GarreLix.Documents.Settings
 		/// </summary>
 		[DataMember(Name = "PolyLines")]
 		[PropertyGridMember(Category = "[res:]Segments_", DisplayName = "[res:]PolyLines", IsExpandable = true, ExpandByDefault = true)]
-		public GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<PolyLineSegmentSettings>> PolyLines
+		public GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<PolyLineSegmentProperties>> PolyLines
 		{
 			get
 			{
 				if (polyLines == null)
-					polyLines = new GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<PolyLineSegmentSettings>>();
+					polyLines = new GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<PolyLineSegmentProperties>>();
 				return polyLines;
 			}
 			set { polyLines = value; }
 		}
-		private GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<PolyLineSegmentSettings>> polyLines = null;
+		private GarreLix.UIControls.EditableList<GarreLix.UIControls.ItemWrapper<PolyLineSegmentProperties>> polyLines = null;
 
 		/// <summary>
 		/// Each segment is copied through its own Clone, so edits to the copy's segments leave this
@@ -185,17 +185,17 @@ namespace GarreLix.Documents.Settings
 				pathF.IsFilled = this.IsFilled.Value;
 			// Segments of all five kinds are pooled so they are placed by their Order value, not
 			// grouped by kind.
-			var segments = new List<PathSegmentSettings>();
+			var segments = new List<PathSegmentProperties>();
 			foreach (var seg in this.Arcs)
-				segments.Add(seg.Item);
+				segments.Add(seg.Value);
 			foreach (var seg in this.Beziers)
-				segments.Add(seg.Item);
+				segments.Add(seg.Value);
 			foreach (var seg in this.Lines)
-				segments.Add(seg.Item);
+				segments.Add(seg.Value);
 			foreach (var seg in this.PolyBeziers)
-				segments.Add(seg.Item);
+				segments.Add(seg.Value);
 			foreach (var seg in this.PolyLines)
-				segments.Add(seg.Item);
+				segments.Add(seg.Value);
 			// OrderBy is stable, so segments with equal Order keep the pooling sequence: arcs,
 			// beziers, lines, poly-beziers, then poly-lines. For example, two arcs with Order 2
 			// and a line with Order 1 come out as line, arc, arc.

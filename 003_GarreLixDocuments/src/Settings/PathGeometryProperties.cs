@@ -10,7 +10,7 @@ namespace GarreLix.Documents.Settings
     [System.Runtime.Serialization.DataContract(Name="PathGeometryProperties")]
     public class PathGeometryProperties : GeometryProperties
     {
-        public override string DisplayName2 { get { return Properties.Resources.PathGeometryProperties; } }
+        public override string DisplayName { get { return Properties.Resources.PathGeometryProperties; } }
 
         private System.Windows.Media.FillRule? fillRule = default(System.Windows.Media.FillRule?);
         [PropertyGridMember(Category="[res:]Parameters_", DisplayName = "[res:]FillRule", ValueConvertor = "EvenOdd,Nonzero")]
@@ -35,12 +35,12 @@ namespace GarreLix.Documents.Settings
         /// Copies the fill rule and each figure wrapper through the wrapper's own CreateCopy.
         /// Transform settings from the base class are not carried over.
         /// </summary>
-        public override GarreLix.UIControls.PropertyContainer CreateCopy()
+        public override GarreLix.UIControls.SettingsBase Clone()
         {
             PathGeometryProperties a = new PathGeometryProperties();
             a.FillRule = FillRule;
             foreach (ItemWrapper<PathFigureSettings> figure in Figures)
-                a.Figures.Add(figure.CreateCopy());
+                a.Figures.Add(figure.Clone());
             return a;
         }
 
@@ -55,7 +55,7 @@ namespace GarreLix.Documents.Settings
                 p.FillRule = FillRule.Value;
             foreach (ItemWrapper<PathFigureSettings> fig in Figures)
             {
-                System.Windows.Media.PathFigure f = fig.Item.Create();
+                System.Windows.Media.PathFigure f = fig.Value.Create();
                 p.Figures.Add(f);
             }
             if (CombinedTransform != null)

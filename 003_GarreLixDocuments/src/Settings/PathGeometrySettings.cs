@@ -6,14 +6,15 @@ using GarreLix.Documents.Properties;
 
 namespace GarreLix.Documents.Settings
 {
+    using Resources = GarreLix.Documents.Properties.Resources;
 	/// <summary>
 	/// Settings for a WPF PathGeometry built from a list of figure settings.
 	/// </summary>
 	[PropertyGridExpand]
 	[System.Runtime.Serialization.DataContractAttribute(Name = "PathGeometryProperties")]
-	public class PathGeometrySettings : GeometrySettings
+	public class PathGeometrySettings : GeometryProperties
 	{
-		public override string DisplayName15 => Resources.__2066862375;
+		public override string DisplayName => Resources.__2066862375;
 
 		[GarreLix.UIControls.PropertyGridMember(Category = "[res:]Parameters_", DisplayName = "[res:]FillRule", _394807251 = "EvenOdd,Nonzero")]
 		[System.Runtime.Serialization.DataMemberAttribute(Name = "FillRule")]
@@ -60,7 +61,7 @@ namespace GarreLix.Documents.Settings
 		/// Each figure item goes through _1492078262, so the copy gets its own items rather than
 		/// shared references.
 		/// </summary>
-		public override GarreLix.UIControls.SettingsBase Copy()
+		public override GarreLix.UIControls.SettingsBase Clone()
 		{
 			PathGeometrySettings copy = new PathGeometrySettings();
 			copy.FillRule = this.FillRule;

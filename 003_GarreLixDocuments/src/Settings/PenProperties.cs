@@ -7,6 +7,7 @@ using WpfMedia = System.Windows.Media;
 
 namespace GarreLix.Documents.Settings
 {
+    using Resources = GarreLix.Documents.Properties.Resources;
     /// <summary>
     /// Pen settings that build or update a WPF Pen. A non-empty solid Brush color takes precedence
     /// over the other brushes. Otherwise the first non-null one wins, in this order: linear
@@ -28,7 +29,7 @@ namespace GarreLix.Documents.Settings
         private LinearGradientBrushSettings linearGradientBrush = null;
         private RadialGradientBrushSettings radialGradientBrush = null;
         private ImageBrushProperties imageBrush = null;
-        private DrawingBrushProperties drawingBrush = null;
+        private DrawingBrushSettings drawingBrush = null;
         double? thickness = null;
         WpfMedia.DashStyle dashStyle = null;
         WpfMedia.PenLineCap? startLineCap = null;
@@ -95,7 +96,7 @@ namespace GarreLix.Documents.Settings
             DisplayNameExpandable = true,
             DisplayName = "[res:]DrawingBrush_")]
         [DataMember(Name = "DrawingBrush")]
-        public DrawingBrushProperties DrawingBrush
+        public DrawingBrushSettings DrawingBrush
         {
             get { return drawingBrush; }
             set { drawingBrush = value; }
@@ -178,7 +179,7 @@ namespace GarreLix.Documents.Settings
             else if (ImageBrush != null)
                 prop.ImageBrush = ImageBrush.Clone() as ImageBrushProperties;
             else if (DrawingBrush != null)
-                prop.DrawingBrush = DrawingBrush.Clone() as DrawingBrushProperties;
+                prop.DrawingBrush = DrawingBrush.Clone() as DrawingBrushSettings;
 
             prop.Thickness = this.Thickness;
             prop.StartLineCap = this.StartLineCap;

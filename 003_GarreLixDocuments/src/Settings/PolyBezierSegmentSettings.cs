@@ -3,14 +3,15 @@ using GarreLix.Documents.Properties;
 
 namespace GarreLix.Documents.Settings
 {
+    using Resources = GarreLix.Documents.Properties.Resources;
 	/// <summary>
 	/// Settings for a WPF PolyBezierSegment edited as a list of points.
 	/// </summary>
 	[PropertyGridExpand]
 	[System.Runtime.Serialization.DataContractAttribute(Name = "PolyBezierSegmentProperties")]
-	public class PolyBezierSegmentSettings : PathSegmentSettings
+	public class PolyBezierSegmentSettings : PathSegmentProperties
 	{
-		public override string DisplayName7 => Resources.__230049954;
+		public override string DisplayName => Resources.__230049954;
 
 		[GarreLix.UIControls.PropertyGridMember(Category = "[res:]PolyBezierSegmentParameters_", DisplayName = "[res:]Points", _678532433 = true)]
 		[System.Runtime.Serialization.DataMemberAttribute(Name = "Points")]
@@ -33,7 +34,7 @@ namespace GarreLix.Documents.Settings
 		/// Points are copied into a new PointCollection so edits to the copy never reach the
 		/// source; a null Points stays null in the copy.
 		/// </summary>
-		public override GarreLix.UIControls.SettingsBase Copy()
+		public override GarreLix.UIControls.SettingsBase Clone()
 		{
 			PolyBezierSegmentSettings copy = new PolyBezierSegmentSettings();
 			copy._1444846527 = this._1444846527;

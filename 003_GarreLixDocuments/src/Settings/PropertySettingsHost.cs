@@ -16,7 +16,7 @@ namespace GarreLix.Documents.Settings
 	[PropertyGridExpand]
 	public class PropertySettingsHost : SettingsBase
 	{
-		public override string __392762443
+		public override string DisplayName
 		{
 			get { return global::GarreLix.Documents.Properties.Resources.__1843778984; }
 		}
@@ -31,7 +31,7 @@ namespace GarreLix.Documents.Settings
 		Description = "[res:]ExportKindTip",
 		_394807251 = "None,Skip,BranchOut,Duplicate",
 		_1333487300 = false)]
-		public ExportKind? ExportKind
+		public GarreLix.Serialization.DataExportMode? ExportKind
 		{
 			get;
 			set;
@@ -174,13 +174,13 @@ namespace GarreLix.Documents.Settings
 		/// <summary>
 		/// Returns null when no model was assigned or after the model has been collected.
 		/// </summary>
-		public DocumentModel Model
+		public Document Model
 		{
 			get
 			{
 				return modelReference == null
 						? null
-						: modelReference.Target as DocumentModel;
+						: modelReference.Target as Document;
 			}
 			set
 			{

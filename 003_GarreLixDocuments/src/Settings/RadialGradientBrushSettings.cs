@@ -5,6 +5,7 @@ using GarreLix.Documents.Properties;
 
 namespace GarreLix.Documents.Settings
 {
+    using Resources = GarreLix.Documents.Properties.Resources;
 	/// <summary>
 	/// Property-grid settings for a WPF RadialGradientBrush; null fields leave the brush's own
 	/// values in place.
@@ -13,7 +14,7 @@ namespace GarreLix.Documents.Settings
 	[System.Runtime.Serialization.DataContractAttribute(Name = "RadialGradientBrushProperties")]
 	public class RadialGradientBrushSettings : GradientBrushProperties
 	{
-		public override string DisplayName3 => Resources.__1891836052;
+		public override string DisplayName => Resources.__1891836052;
 
 		[System.Runtime.Serialization.DataMemberAttribute(Name = "Center")]
 		[GarreLix.UIControls.PropertyGridMember(Category = "[res:]RadialGradientBrush_", DisplayName = "[res:]__1884905868")]
@@ -88,7 +89,7 @@ namespace GarreLix.Documents.Settings
 		/// GradientStops is passed by reference, so the copy shares the stop collection with the
 		/// source. The point and radius values are copied by value.
 		/// </summary>
-		public override GarreLix.UIControls.SettingsBase Copy()
+		public override GarreLix.UIControls.SettingsBase Clone()
 		{
 			return new RadialGradientBrushSettings()
 			{

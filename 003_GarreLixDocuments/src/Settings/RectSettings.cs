@@ -5,6 +5,7 @@ using GarreLix.Documents.Properties;
 
 namespace GarreLix.Documents.Settings
 {
+    using Resources = GarreLix.Documents.Properties.Resources;
     /// <summary>
     /// Rectangle settings where the single X, Y, Width and Height values take priority over the
     /// combined Location and Size.
@@ -119,7 +120,7 @@ namespace GarreLix.Documents.Settings
 
 		#region Copying
 
-		public override GarreLix.UIControls.SettingsBase Copy()
+		public override GarreLix.UIControls.SettingsBase Clone()
 		{
 			return new RectSettings()
 			{

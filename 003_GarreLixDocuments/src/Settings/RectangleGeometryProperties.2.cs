@@ -20,11 +20,11 @@ namespace GarreLix.Documents.Settings {
 		
 		private double_nullable radiusY = null;
 		
-		private RectValue rect = null;
+		private RectSettings rect = null;
 		/// <summary>
 		/// Display name shown for this geometry in the property grid.
 		/// </summary>
-		public override string DisplayName2 {
+		public override string DisplayName {
 			get {
 				return global::GarreLix.Documents.Properties.Resources.RectangleGeometry;
 			}
@@ -95,12 +95,12 @@ namespace GarreLix.Documents.Settings {
 		IsReadOnly=false 
 		
 )]
-		public RectValue Rect {
+		public RectSettings Rect {
 			// Created on first read, so Duplicate and Create never see a null Rect. A null set
 			// here is also replaced on the next read.
 			get {
 				if (rect == null) {
-					rect = new RectValue();
+					rect = new RectSettings();
 				}
 				
 				return rect;
@@ -115,10 +115,10 @@ namespace GarreLix.Documents.Settings {
 		/// The Rect is duplicated so the copy can be edited alone. The base container state,
 		/// including transforms, is not carried over.
 		/// </summary>
-		public override PropertyContainer Duplicate () {
+		public override SettingsBase Clone () {
 			
 			return new RectangleGeometryProperties() {
-					Rect = Rect.Duplicate() as RectValue, 
+					Rect = Rect.Clone() as RectSettings, 
 					RadiusX = RadiusX, 
 					RadiusY = RadiusY
 				};

@@ -13,7 +13,7 @@ namespace GarreLix.Documents.Settings
 	[PropertyGridExpand()]
 	public class ScaleSettings : TransformParams
 	{
-		public override string DisplayName7
+		public override string DisplayName
 		{
 			get
 			{
@@ -62,7 +62,7 @@ namespace GarreLix.Documents.Settings
 		/// <summary>
 		/// All values are nullable doubles, so the copy holds its own values.
 		/// </summary>
-		public override UIControls.PropertyContainer Clone()
+		public override SettingsBase Clone()
 		{
 			return new ScaleSettings()
 			{

@@ -14,7 +14,7 @@ namespace GarreLix.Documents.Settings
 	public class SkewSettings : TransformParams
 	{
 
-		public override string DisplayName5
+		public override string DisplayName
 		{
 			get { return Documents.Properties.Resources.__1799642064; }
 		}
@@ -60,7 +60,7 @@ namespace GarreLix.Documents.Settings
 		/// <summary>
 		/// All values are nullable doubles, so the copy holds its own values.
 		/// </summary>
-		public override UIControls.PropertyContainer Clone()
+		public override SettingsBase Clone()
 		{
 			return new SkewSettings()
 			{

@@ -19,7 +19,7 @@ namespace GarreLix.Documents.Settings
     /// </summary>
     public class SkewTransformSettings : TransformParams
     {
-        public override string DisplayName2 { get { return Properties.Resources.Skew; } }
+        public override string DisplayName { get { return Properties.Resources.Skew; } }
         
         /// <summary>
         /// Returns a copy

@@ -12,15 +12,16 @@ using System.Xml;
 
 namespace GarreLix.Documents.Settings
 {
+    using Resources = GarreLix.Documents.Properties.Resources;
     /// <summary>
     /// Each property pairs a DataMember name with an XML attribute name in WriteAttributes and
     /// ReadAttributes. Keep the two in step when renaming.
     /// </summary>
     [PropertyGridExpand]
     [DataContract(Name = "TableCellSettings")]
-    public class TableCellSettings : DocumentSettings
+    public class TableCellSettings : TextSettings
     {
-        public override string Description
+        public override string DisplayName
         {
             get
             {
@@ -154,10 +155,10 @@ namespace GarreLix.Documents.Settings
             }
         }
 
-        public override bool EqualsSettings(DocumentSettings other)
+        public override bool IsSameAs(TextSettings other)
         {
             bool result;
-            if (!base.EqualsSettings(other) || !(other is TableCellSettings))
+            if (!base.IsSameAs(other) || !(other is TableCellSettings))
             {
                 result = false;
             }
@@ -174,16 +175,16 @@ namespace GarreLix.Documents.Settings
             return result;
         }
 
-        public override DocumentSettings CreateCopy()
+        public override TextSettings CloneTextSettings()
         {
             TableCellSettings @object = new TableCellSettings();
             // The copy is filled through Clone, so a field added to this class must also be copied
-            // there to survive CreateCopy.
+            // there to survive CloneTextSettings.
             @object.Clone(this);
             return @object;
         }
 
-        public override void Clone(DocumentSettings source)
+        public override void Clone(TextSettings source)
         {
             base.Clone(source);
             // A source of another settings type copies only the base settings, and this type's
@@ -258,7 +259,7 @@ namespace GarreLix.Documents.Settings
             // fully transparent one, is written.
             if (!this.BorderBrush.IsEmpty && (!written.ContainsKey("BorderBrush") || !written["BorderBrush"]))
             {
-                writer.Write("BorderBrush=\"" + ColorFormatter._1093704964(this.borderBrush) + "\" ");
+                writer.Write("BorderBrush=\"" + GarreLix.UIControls.Data.ResourceValueConverter.ToHtmlColor(this.borderBrush) + "\" ");
                 written["BorderBrush"] = true;
             }
             else if (!written.ContainsKey("BorderBrush"))

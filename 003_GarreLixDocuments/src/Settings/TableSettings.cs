@@ -13,7 +13,7 @@ namespace GarreLix.Documents.Settings
     {
         private double? cellSpacing = default(double?);
         
-        public override string Description { get { return Properties.Resources.Table; } }
+        public override string DisplayName { get { return Properties.Resources.Table; } }
 
         [PropertyGridMember(Category="[res:]TableLayout", DisplayName="[res:]__1635170612")]
         [System.Runtime.Serialization.DataMember(Name = "CellSpacing")]
@@ -22,7 +22,7 @@ namespace GarreLix.Documents.Settings
         private ColumnSettings columnSettings;
         private ColumnSettings alterColumnSettings;
         private TableCellSettings cellSettings;
-        private CellParagraphSettings cellParagraphSettings;
+        private ParagraphSettings cellParagraphSettings;
         private RowSettings rowSettings;
         private RowSettings alterRowSettings;
 
@@ -40,7 +40,7 @@ namespace GarreLix.Documents.Settings
         
         [PropertyGridMember(Category="[res:]CellProperties", DisplayName = "[res:]ParagraphLayout", ShowChildren=true, AllowNull=true)]
         [System.Runtime.Serialization.DataMember(Name = "CellParagraphSettings")]
-        public CellParagraphSettings CellParagraphSettings { get { return cellParagraphSettings; } set { cellParagraphSettings = value; } }
+        public ParagraphSettings CellParagraphSettings { get { return cellParagraphSettings; } set { cellParagraphSettings = value; } }
         
         [PropertyGridMember(Category="[res:]RowProperties", DisplayName = "[res:]RowLayout", ShowChildren=true, AllowNull=true)]
         [System.Runtime.Serialization.DataMember(Name = "RowSettings")]
@@ -55,21 +55,21 @@ namespace GarreLix.Documents.Settings
         /// on both sides or equal on both. Column settings are copied by Clone but not compared
         /// here.
         /// </summary>
-        public override bool IsEqualTo(DocumentSettings other)
+        public override bool IsSameAs(TextSettings other)
         {
-            if (!base.IsEqualTo(other) || !(other is TableSettings))
+            if (!base.IsSameAs(other) || !(other is TableSettings))
                 return false;
 
             TableSettings d = other as TableSettings;
             // A null on one side and a value on the other counts as a difference; two nulls count
             // as equal.
-            if ((CellSettings != null || d.CellSettings != null) && ((CellSettings == null || d.CellSettings == null) || !CellSettings.EqualsSettings(d.CellSettings)))
+            if ((CellSettings != null || d.CellSettings != null) && ((CellSettings == null || d.CellSettings == null) || !CellSettings.IsSameAs(d.CellSettings)))
                 return false;
-            if ((CellParagraphSettings != null || d.CellParagraphSettings != null) && ((CellParagraphSettings == null || d.CellParagraphSettings == null) || !CellParagraphSettings.IsEqualTo(d.CellParagraphSettings)))
+            if ((CellParagraphSettings != null || d.CellParagraphSettings != null) && ((CellParagraphSettings == null || d.CellParagraphSettings == null) || !CellParagraphSettings.IsSameAs(d.CellParagraphSettings)))
                 return false;
-            if ((RowSettings != null || d.RowSettings != null) && ((RowSettings == null || d.RowSettings == null) || !RowSettings.IsEqualTo(d.RowSettings)))
+            if ((RowSettings != null || d.RowSettings != null) && ((RowSettings == null || d.RowSettings == null) || !RowSettings.IsSameAs(d.RowSettings)))
                 return false;
-            if ((AlterRowSettings != null || d.AlterRowSettings != null) && ((AlterRowSettings == null || d.AlterRowSettings == null) || !AlterRowSettings.IsEqualTo(d.AlterRowSettings)))
+            if ((AlterRowSettings != null || d.AlterRowSettings != null) && ((AlterRowSettings == null || d.AlterRowSettings == null) || !AlterRowSettings.IsSameAs(d.AlterRowSettings)))
                 return false;
             // Cell spacing is compared by exact double equality, so 1.0 and 1.0000001 differ.
             if ((cellSpacing != null || d.CellSpacing != null) && !(cellSpacing != null && d.CellSpacing != null && cellSpacing.Value == d.CellSpacing.Value))
@@ -77,7 +77,7 @@ namespace GarreLix.Documents.Settings
             return true;
         }
 
-        public override DocumentSettings CreateCopy()
+        public override TextSettings CloneTextSettings()
         {
             TableSettings d = new TableSettings();
             d.Clone(this);
@@ -89,7 +89,7 @@ namespace GarreLix.Documents.Settings
         /// source. A null in the source leaves the target's current value in place rather than
         /// clearing it.
         /// </summary>
-        public override void Clone(DocumentSettings source)
+        public override void Clone(TextSettings source)
         {
             base.Clone(source);
 
@@ -113,7 +113,7 @@ namespace GarreLix.Documents.Settings
                 }
                 if (d.CellParagraphSettings != null)
                 {
-                    CellParagraphSettings = new CellParagraphSettings();
+                    CellParagraphSettings = new ParagraphSettings();
                     CellParagraphSettings.Clone(d.CellParagraphSettings);
                 }
                 if (d.RowSettings != null)
@@ -173,9 +173,9 @@ namespace GarreLix.Documents.Settings
         /// value only when no earlier settings in the chain have claimed the property, so inherited
         /// or earlier values win.
         /// </summary>
-        public override void ApplyToElement(System.Windows.Documents.TextElement element, Dictionary<string, bool> written)
+        public override void ApplyTo(System.Windows.Documents.TextElement element, Dictionary<string, bool> written)
         {
-            base.ApplyToElement(element, written);
+            base.ApplyTo(element, written);
             if (element is System.Windows.Documents.Table)
             {
                 System.Windows.Documents.Table t = element as System.Windows.Documents.Table;
@@ -196,9 +196,9 @@ namespace GarreLix.Documents.Settings
         /// Zero and NaN spacing both load as null, so an explicit spacing of 0 cannot round-trip
         /// through an element.
         /// </summary>
-        public override void LoadFromElement(System.Windows.Documents.TextElement element)
+        public override void LoadFrom(System.Windows.Documents.TextElement element)
         {
-            base.LoadFromElement(element);
+            base.LoadFrom(element);
 
             if (element is System.Windows.Documents.Table)
             {

@@ -7,6 +7,7 @@ using WpfMedia = System.Windows.Media;
 
 namespace GarreLix.Documents.Settings
 {
+    using Resources = GarreLix.Documents.Properties.Resources;
     /// <summary>
     /// Settings for one text decoration. Create turns them into a WPF TextDecoration. Values left
     /// null keep the TextDecoration defaults, except Location, which falls back to Underline.

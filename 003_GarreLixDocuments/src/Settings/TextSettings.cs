@@ -20,7 +20,7 @@ namespace GarreLix.Documents.Settings
     [DataContract(Name = "TextSettings")]
     public class TextSettings : SettingsBase
     {
-        public override string DisplayText
+        public override string DisplayName
         {
             get { return Documents.Properties.Resources.Text; }
         }
@@ -30,11 +30,11 @@ namespace GarreLix.Documents.Settings
         /// </summary>
         WeakReference reference = null;
 
-        public DocumentModel OwnerDocument
+        public Document OwnerDocument
         {
             // The getter returns null when no document was set, when the document was collected,
-            // or when the object held is not a DocumentModel.
-            get { return reference == null ? null : reference.Target as DocumentModel; }
+            // or when the object held is not a Document.
+            get { return reference == null ? null : reference.Target as Document; }
             // Assigning null still creates a WeakReference, and its null target makes the getter
             // return null.
             set { reference = new WeakReference(value); }
@@ -242,7 +242,7 @@ namespace GarreLix.Documents.Settings
         /// <summary>
         /// This returns a TextSettings copy made through CloneTextSettings.
         /// </summary>
-        public override SettingsBase Duplicate()
+        public override SettingsBase Clone()
         {
             return CloneTextSettings();
         }
@@ -329,7 +329,7 @@ namespace GarreLix.Documents.Settings
             if (!Foreground.IsEmpty &&
                 (!setListInfos.ContainsKey("Foreground") || !setListInfos["Foreground"]))
             {
-                writer.Write("Foreground=\"" + Foreground.ToHtml() + "\" ");
+                writer.Write("Foreground=\"" + GarreLix.UIControls.Data.ResourceValueConverter.ToHtmlColor(Foreground) + "\" ");
                 setListInfos["Foreground"] = true;
             }
             else if (!setListInfos.ContainsKey("Foreground"))
@@ -339,7 +339,7 @@ namespace GarreLix.Documents.Settings
             if (!Background.IsEmpty &&
                 (!setListInfos.ContainsKey("Background") || !setListInfos["Background"]))
             {
-                writer.Write("Background=\"" + Background.ToHtml() + "\" ");
+                writer.Write("Background=\"" + GarreLix.UIControls.Data.ResourceValueConverter.ToHtmlColor(Background) + "\" ");
                 setListInfos["Background"] = true;
             }
             else if (!setListInfos.ContainsKey("Background"))

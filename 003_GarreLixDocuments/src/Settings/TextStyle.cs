@@ -218,7 +218,7 @@ namespace GarreLix.Documents.Settings
 
 		[PropertyGridMember(Category = "[res:]Layout/[res:]_426167468/[res:]Brushes_", DisplayName = "[res:]_838267625", Expandable = true, Creatable = true)]
 		[DataMember(Name = "FGDrawingBrush")]
-		public DrawingBrushProperties ForegroundDrawingBrush { get; set; }
+		public DrawingBrushSettings ForegroundDrawingBrush { get; set; }
 
 		private System.Drawing.Color _backgroundColor = new System.Drawing.Color();
 
@@ -261,7 +261,7 @@ namespace GarreLix.Documents.Settings
 
 		[PropertyGridMember(Category = "[res:]Layout/[res:]__184263195/[res:]Brushes_", DisplayName = "[res:]_838267625", Expandable = true, Creatable = true)]
 		[DataMember(Name = "BGDrawingBrush")]
-		public DrawingBrushProperties BackgroundDrawingBrush { get; set; }
+		public DrawingBrushSettings BackgroundDrawingBrush { get; set; }
 
 		#endregion //Layout
 
@@ -296,7 +296,7 @@ namespace GarreLix.Documents.Settings
 
 		[PropertyGridMember(Category = "[res:]Style/[res:]Outline/[res:]Fill_/[res:]Brushes_", DisplayName = "[res:]_838267625", Expandable = true, Creatable = true)]
 		[DataMember(Name = "OLDrawingBrush")]
-		public DrawingBrushProperties OutlineDrawingBrush { get; set; }
+		public DrawingBrushSettings OutlineDrawingBrush { get; set; }
 
 		#endregion //Outline
 
@@ -330,7 +330,7 @@ namespace GarreLix.Documents.Settings
 
 		[PropertyGridMember(Category = "[res:]Style/[res:]Highlight/[res:]Fill_/[res:]Brushes_", DisplayName = "[res:]_838267625", Expandable = true, Creatable = true)]
 		[DataMember(Name = "HLDrawingBrush")]
-		public DrawingBrushProperties HighlightDrawingBrush { get; set; }
+		public DrawingBrushSettings HighlightDrawingBrush { get; set; }
 
 		#endregion //Highlight
 
@@ -435,7 +435,7 @@ namespace GarreLix.Documents.Settings
 
 		[PropertyGridMember(Category = "[res:]Transform_/[res:]Group_", DisplayName = "[res:]Matrix", Expandable = true, Creatable = true)]
 		[DataMember(Name = "Matrix")]
-		public MatrixSpec Matrix { get; set; }
+		public MatrixSettings Matrix { get; set; }
 
 		#endregion //Group
 
@@ -515,7 +515,7 @@ namespace GarreLix.Documents.Settings
 
 
 
-		public override string DisplayName18
+		public override string DisplayName
 		{
 			get { return Documents.Properties.Resources.__1018659493; }
 		}

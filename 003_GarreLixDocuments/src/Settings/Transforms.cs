@@ -28,12 +28,12 @@ namespace GarreLix.Documents.Settings
             set { p_y = value; }
         }
 
-        public override string DisplayName11 { get { return Documents.Properties.Resources.msgTranslateTransform; } }
+        public override string DisplayName { get { return Documents.Properties.Resources.msgTranslateTransform; } }
 
         /// <summary>
         /// Nullable values are copied as they are, so an unset coordinate stays unset in the copy.
         /// </summary>
-        public override GarreLix.UIControls.SettingsBase Duplicate()
+        public override GarreLix.UIControls.SettingsBase Clone()
         {
             return new TranslateTransformParams { X = X, Y = Y };
         }
@@ -56,9 +56,9 @@ namespace GarreLix.Documents.Settings
     /// </summary>
     [DataContract(Name = "PolyLineSegmentProperties")]
     [PropertyGridExpand]
-    public class PolyLineSegmentProperties : PathSegmentSettings
+    public class PolyLineSegmentProperties : PathSegmentProperties
     {
-        public override string DisplayName14 { get { return Documents.Properties.Resources.msgPolyLineSegment; } }
+        public override string DisplayName { get { return Documents.Properties.Resources.msgPolyLineSegment; } }
 
         [PropertyGridMember(Category = "[res:]Layout", DisplayName="[res:]Points", IsPointsCollection = true)]
         [DataMember(Name = "Points")]
@@ -72,7 +72,7 @@ namespace GarreLix.Documents.Settings
         /// The copy gets its own PointCollection, so editing the copy's points leaves the source
         /// unchanged. A null collection stays null.
         /// </summary>
-        public override GarreLix.UIControls.SettingsBase Duplicate()
+        public override GarreLix.UIControls.SettingsBase Clone()
         {
             PolyLineSegmentProperties obj = new PolyLineSegmentProperties();
             if (Points != null)
@@ -101,9 +101,9 @@ namespace GarreLix.Documents.Settings
     /// </summary>
     [PropertyGridExpand]
     [DataContract(Name = "ArcSegmentProperties")]
-    public class ArcSegmentProperties : PathSegmentSettings
+    public class ArcSegmentProperties : PathSegmentProperties
     {
-        public override string DisplayName13 { get { return Documents.Properties.Resources.msgArcSegment; } }
+        public override string DisplayName { get { return Documents.Properties.Resources.msgArcSegment; } }
 
         [PropertyGridMember(Category = "[res:]ArcSegmentParameters_", DisplayName = "Point")]
         [DataMember(Name = "Point")]
@@ -148,7 +148,7 @@ namespace GarreLix.Documents.Settings
         /// <summary>
         /// Also carries IsSmoothJoin and IsStroked over from the base settings.
         /// </summary>
-        public override GarreLix.UIControls.SettingsBase Duplicate()
+        public override GarreLix.UIControls.SettingsBase Clone()
         {
             return new ArcSegmentProperties { Point = Point, Size = Size, RotationAngle = RotationAngle, IsLargeArc = IsLargeArc, SweepDirection = SweepDirection, IsSmoothJoin = IsSmoothJoin, IsStroked = IsStroked };
         }

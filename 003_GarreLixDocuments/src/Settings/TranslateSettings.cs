@@ -13,7 +13,7 @@ namespace GarreLix.Documents.Settings
     [DataContract(Name = "TranslateTransformParams")]
     public class TranslateSettings : TransformParams
     {
-        public override string Title
+        public override string DisplayName
         {
             get { return Properties.Resources._translateTransformParams; }
         }
@@ -35,7 +35,7 @@ namespace GarreLix.Documents.Settings
             set;
         }
 
-        public override PropertyContainer Clone()
+        public override SettingsBase Clone()
         {
             return new TranslateSettings() { TranslateX = this.TranslateX, TranslateY = this.TranslateY };
         }

@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+using GarreLix.Xml;
 
 namespace GarreLix.Documents.Settings {
     
@@ -37,7 +38,7 @@ namespace GarreLix.Documents.Settings {
 
         private System.Nullable<double> centerY = default(System.Nullable<double>);
         
-        public override string DisplayName9 {
+        public override string DisplayName {
             get {
                 string displayName = GarreLix.Documents.Properties.Resources.__1089776540;
                 return displayName;
@@ -77,7 +78,7 @@ namespace GarreLix.Documents.Settings {
             }
         }
         
-        public override GarreLix.UIControls.SettingsBase CopyValues() {
+        public override GarreLix.UIControls.SettingsBase Clone() {
             return new RotationTransformParams() {
                     Order = this.Order,
                     Angle = this.Angle,
@@ -109,7 +110,7 @@ namespace GarreLix.Documents.Settings {
         
         public abstract System.Windows.Media.Brush Create();
         
-        public override string DisplayName3 {
+        public override string DisplayName {
             get {
                 string displayName = GarreLix.Documents.Properties.Resources._1317561619;
                 return displayName;
@@ -154,7 +155,7 @@ namespace GarreLix.Documents.Settings {
 
         private System.Nullable<System.Windows.Media.AlignmentY> alignmentY = default(System.Nullable<System.Windows.Media.AlignmentY>);
         
-        public override string DisplayName3 {
+        public override string DisplayName {
             get {
                 string displayName = GarreLix.Documents.Properties.Resources.__410428583;
                 return displayName;
@@ -294,7 +295,7 @@ namespace GarreLix.Documents.Settings {
 
         private string imageSource = null;
         
-        public override string DisplayName3 {
+        public override string DisplayName {
             get {
                 string displayName = GarreLix.Documents.Properties.Resources._1575699451;
                 return displayName;
@@ -316,7 +317,7 @@ namespace GarreLix.Documents.Settings {
         /// The copy takes the same Viewport and Viewbox RectSettings instances, not new ones, so
         /// editing a rectangle on the copy also changes it on this object.
         /// </summary>
-        public override GarreLix.UIControls.SettingsBase CopyValues() {
+        public override GarreLix.UIControls.SettingsBase Clone() {
             ImageBrushProperties copy = new ImageBrushProperties();
             copy.Opacity = this.Opacity;
             copy.ImageSource = this.ImageSource;
@@ -435,7 +436,7 @@ namespace GarreLix.Documents.Settings {
 
         private System.Nullable<System.Windows.Media.Effects.EdgeProfile> edgeProfile = default(System.Nullable<System.Windows.Media.Effects.EdgeProfile>);
         
-        public override string DisplayName17 {
+        public override string DisplayName {
             get {
                 string displayName = GarreLix.Documents.Properties.Resources._255156067;
                 return displayName;
@@ -497,7 +498,7 @@ namespace GarreLix.Documents.Settings {
             }
         }
         
-        public override GarreLix.UIControls.SettingsBase CopyValues() {
+        public override GarreLix.UIControls.SettingsBase Clone() {
             return new BevelBitmapEffectProperties() {
                     Order = this.Order,
                     BevelWidth = this.BevelWidth,
@@ -534,11 +535,11 @@ namespace GarreLix.Documents.Settings {
     
     [System.Runtime.Serialization.DataContractAttribute(Name="IDHolderSettings")]
     [GarreLix.UIControls.PropertyGridExpandAttribute()]
-    public class IdHolderSettings : ElementSettings {
+    public class IdHolderSettings : InlineSettings {
 
         private string formatStr;
         
-        public override string DisplayName6 {
+        public override string DisplayName {
             get {
                 string displayName = GarreLix.Documents.Properties.Resources.__735536407;
                 return displayName;
@@ -560,8 +561,8 @@ namespace GarreLix.Documents.Settings {
         /// Returns true only when the base comparison passes, other is also an IdHolderSettings,
         /// and both format strings are equal by value, with two nulls counting as equal.
         /// </summary>
-        public override bool IsEquivalentTo(TextSettings other) {
-            if (((base.IsEquivalentTo(other) != true) 
+        public override bool IsSameAs(TextSettings other) {
+            if (((base.IsSameAs(other) != true) 
                         || ((other is IdHolderSettings) != true))) {
                 return false;
             }
@@ -569,7 +570,7 @@ namespace GarreLix.Documents.Settings {
             return (otherSettings.FormatStr == this.FormatStr);
         }
         
-        public override TextSettings Duplicate() {
+        public override TextSettings CloneTextSettings() {
             IdHolderSettings copy = new IdHolderSettings();
             copy.Clone(this);
             return copy;
@@ -598,7 +599,7 @@ namespace GarreLix.Documents.Settings {
         
         private GarreLix.UIControls.DecorationList<GarreLix.UIControls.DecorationItem<XNameSpace>> xNameSpaces = null;
         
-        public override string DisplayText {
+        public override string DisplayName {
             get {
                 string displayText = GarreLix.Documents.Properties.Resources.Section;
                 return displayText;
@@ -682,10 +683,10 @@ namespace GarreLix.Documents.Settings {
                         // XNameSpace instance with the source. The decoration value is passed
                         // through as it is.
                         XNameSpace nameSpace = new XNameSpace();
-                        nameSpace.Prefix = item.Item.Prefix;
-                        nameSpace.NameSpaceUri = item.Item.NameSpaceUri;
-                        nameSpace.Location = item.Item.Location;
-                        this.XNameSpaces.Add(new GarreLix.UIControls.DecorationItem<XNameSpace>(nameSpace, item.Decoration));
+                        nameSpace.Prefix = item.Value.Prefix;
+                        nameSpace.NameSpaceUri = item.Value.NameSpaceUri;
+                        nameSpace.Location = item.Value.Location;
+                        this.XNameSpaces.Add(new GarreLix.UIControls.DecorationItem<XNameSpace>(nameSpace, item.ToolTip));
                     }
                 }
             }
@@ -719,8 +720,8 @@ namespace GarreLix.Documents.Settings {
                 return false;
             }
             for (int i = 0; (i < this.XNameSpaces.Count); i = (i + 1)) {
-                XNameSpace thisNameSpace = this.XNameSpaces[i].Item;
-                XNameSpace otherNameSpace = otherSettings.XNameSpaces[i].Item;
+                XNameSpace thisNameSpace = this.XNameSpaces[i].Value;
+                XNameSpace otherNameSpace = otherSettings.XNameSpaces[i].Value;
                 if ((thisNameSpace.IsSameAs(otherNameSpace) != true)) {
                     return false;
                 }
@@ -745,7 +746,7 @@ namespace GarreLix.Documents.Settings {
 
         private System.Nullable<double> centerY = default(System.Nullable<double>);
         
-        public override string DisplayName8 {
+        public override string DisplayName {
             get {
                 string displayName = GarreLix.Documents.Properties.Resources.__364261928;
                 return displayName;
@@ -796,7 +797,7 @@ namespace GarreLix.Documents.Settings {
             }
         }
         
-        public override GarreLix.UIControls.SettingsBase CopyValues() {
+        public override GarreLix.UIControls.SettingsBase Clone() {
             return new ScaleTransformParams() {
                     Order = this.Order,
                     ScaleX = this.ScaleX,
@@ -830,7 +831,7 @@ namespace GarreLix.Documents.Settings {
         
         private GarreLix.UIControls.DecorationList<GarreLix.UIControls.DecorationItem<GradientStopSettings>> gradientStops = null;
         
-        public override string DisplayName3 {
+        public override string DisplayName {
             get {
                 string displayName = GarreLix.Documents.Properties.Resources._1094293635;
                 return displayName;
@@ -907,7 +908,7 @@ namespace GarreLix.Documents.Settings {
                 // check never meets a null list.
                 if ((this.GradientStops.Count > 0)) {
                     foreach (GarreLix.UIControls.DecorationItem<GradientStopSettings> item in this.GradientStops) {
-                        GradientStopSettings stopSettings = item.Item;
+                        GradientStopSettings stopSettings = item.Value;
                         System.Windows.Media.GradientStop stop = new System.Windows.Media.GradientStop();
                         // The stored color is copied channel by channel into a new WPF Color. An
                         // unset Offset becomes 0, so several stops without an offset all stack at
