@@ -37,8 +37,8 @@ namespace GarreLix.Documents.Settings
 		public override GarreLix.UIControls.SettingsBase Clone()
 		{
 			PolyBezierSegmentSettings copy = new PolyBezierSegmentSettings();
-			copy._1444846527 = this._1444846527;
-			copy.__1252598619 = this.__1252598619;
+			copy.IsStroked = this.IsStroked;
+			copy.IsSmoothJoin = this.IsSmoothJoin;
 
 			if (this.Points != null)
 			{
