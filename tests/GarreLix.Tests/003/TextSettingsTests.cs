@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+using GarreLix.Documents.Settings;
+using GarreLix.Tests.UIControls;
+using Xunit;
+
+namespace GarreLix.Tests.Documents
+{
+    /// <summary>
+    /// TextSettings holds WPF font types (PresentationCore), so these run on Windows only.
+    /// </summary>
+    public class TextSettingsTests
+    {
+        [WpfFact]
+        public void FirstSettingsWithAValueWriteEachAttributeAndTheAttributesReadBack()
+        {
+            var first = new TextSettings { FontSize = 12 };
+            var second = new TextSettings { FontSize = 10, FontWeight = System.Windows.FontWeights.Bold, Foreground = System.Drawing.Color.FromArgb(255, 0x12, 0x34, 0x56) };
+            var written = new Dictionary<string, bool>();
+            var writer = new StringWriter();
+
+            first.WriteAttributes(writer, written);
+            second.WriteAttributes(writer, written);
+
+            Assert.Equal("FontSize=\"12\" FontWeight=\"Bold\" Foreground=\"#123456\" ", writer.ToString());
+            Assert.Equal(7, written.Count);
+            Assert.False(written["FontFamily"]);
+            Assert.False(written["Background"]);
+
+            var doc = new XmlDocument();
+            doc.LoadXml("<Paragraph " + writer + "/>");
+            var read = new TextSettings();
+            read.ReadAttributes(doc.DocumentElement);
+            Assert.Equal(12, read.FontSize);
+            Assert.Equal(System.Windows.FontWeights.Bold, read.FontWeight);
+            Assert.Equal(0x123456, read.Foreground.ToArgb() & 0xFFFFFF);
+            Assert.True(read.Background.IsEmpty);
+        }
+    }
+}
