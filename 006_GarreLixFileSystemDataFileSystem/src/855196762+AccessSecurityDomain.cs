@@ -1,5 +1,6 @@
 using System;
 using System.Data.Linq;
+using System.Data.Linq.Mapping;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;

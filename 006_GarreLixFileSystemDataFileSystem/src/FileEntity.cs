@@ -10,7 +10,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 	/// Base record for one virtual file-system entry; derived classes supply the storage behind
 	/// each abstract property and the two parent links.
 	/// </summary>
-	public abstract class FileEntity : ChangeSender {
+	public abstract class FileEntity : ScriptibleEntity {
 		
 		public abstract event System.ComponentModel.PropertyChangedEventHandler
 			PropertyChanged
@@ -136,7 +136,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		    Parent
 		    { get; }
 
-		public abstract FileFolder
+		public abstract FileEntryBase
 		    ParentFolder
 		    { get; }
 		
@@ -194,7 +194,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		/// walking _2138347489, so a sender that leads back to this record returns at once instead
 		/// of recursing.
 		/// </summary>
-		public override void Invalidate() {
+		public override void ResetVisited() {
 			if (_476701443) {
 				this._476701443 = false;
 				this.__444245915 = 0;
@@ -203,6 +203,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 				}
 			}
 		}
+
+		// The change-flag names of this version stand for the visit flag, count, children and base-state copy.
+		public bool _476701443 { get { return IsVisited; } set { IsVisited = value; } }
+		public int __444245915 { get { return visitCount; } set { visitCount = value; } }
+		public ChangeSender[] _2138347489 { get { return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OfType<ChangeSender>(Children)); } }
+		protected void _251184924(ScriptibleEntity other) { CopyBaseStateTo(other); }
 
 		/// <summary>
 		/// Protected, so only derived record types can be created.

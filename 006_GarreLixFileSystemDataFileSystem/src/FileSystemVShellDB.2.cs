@@ -816,7 +816,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 				visitCount = (visitCount + 1);
 				if (((keepLinks == false) 
 							&& (visitCount == this.Parents.Length))) {
-					The.ClearParentLinks();
+					The.DetachFromParents();
 				}
 			}
 		}

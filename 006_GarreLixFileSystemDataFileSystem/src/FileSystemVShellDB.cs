@@ -522,7 +522,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     child.DetachFromParents();
                 }
             }
-            // Snapshot for the same reason as above, since ClearReferences runs during the loop.
+            // Snapshot for the same reason as above, since DetachFromParents runs during the loop.
             FolderEntry2[] copy2 = this.Items.ToArray();
             FolderEntry2[] reference2 = copy2;
             i1 = 0;
@@ -545,7 +545,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 if (((keepLinks == false) 
                             && (this.visitCount == this.Parents.Length)))
                 {
-                    child.ClearReferences();
+                    child.DetachFromParents();
                 }
             }
         }

@@ -3,7 +3,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
     /// <summary>
     /// Common record shape; concrete records supply the storage and change events.
     /// </summary>
-    public abstract class RecordBase : ChangeSender
+    public abstract class RecordBase : ScriptibleEntity
     {
         public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
 
@@ -87,12 +87,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             set;
         }
 
-        public abstract ReferenceOne PrimaryLink
+        public abstract CategoryBase PrimaryLink
         {
             get;
         }
 
-        public abstract ReferenceTwo SecondaryLink
+        public abstract KeyValueBase SecondaryLink
         {
             get;
         }
@@ -102,10 +102,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             get;
         }
 
-        public abstract ReferenceThree ExtraLink
+        public abstract AccessRecordBase ExtraLink
         {
             get;
         }
+
+        // FolderEntry2 keeps its child list under ChildReferences, because its Children is the child-entry association.
+        public override ScriptibleEntity[] Children { get { return ChildReferences; } set { ChildReferences = value; } }
+
+        public virtual ScriptibleEntity[] ChildReferences { get { return new ScriptibleEntity[0]; } set { } }
+
+        // The change-flag names of this version stand for the visit flag, count, children and base-state copy.
+        public bool IsChanged { get { return IsVisited; } set { IsVisited = value; } }
+        public int ChangeCount { get { return visitCount; } set { visitCount = value; } }
+        public ChangeSender[] ChangedChildren { get { return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OfType<ChangeSender>(Children)); } }
+        protected void CopyStateTo(ScriptibleEntity other) { CopyBaseStateTo(other); }
 
         public bool HasSameName(RecordBase other)
         {
@@ -137,7 +148,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             other.EndTicks = this.EndTicks;
         }
 
-        public override void ClearChangeFlags()
+        public override void ResetVisited()
         {
             // Children are reset only when this record is itself marked changed; a clean parent
             // never visits its children, so a changed child under a clean parent keeps its flags.

@@ -7,7 +7,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	public partial class FileSystemVShellDataContext : DataContext
 	{
-		static FileSystemVShellDataContext Instance;
 		static TableCommittingHandler CompiledQuery033;
 		static BagChangeHandler CompiledQuery034;
 		static ContextEventHandler12 CompiledQuery035;
@@ -26,12 +25,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		static ListBatchingHandler CompiledQuery062;
 		static ListAggregatingHandler CompiledQuery063;
 		static RefListPublishingHandler CompiledQuery064;
-		static EntityRecord212 CompiledQuery212;
-		static EntityRecord213 CompiledQuery213;
-		static EntityRecord214 CompiledQuery214;
-		static ListFilteringByKeyHandler CompiledQuery215;
-		static ListTransformingHandler CompiledQuery216;
-		static RefListNotifyingHandler CompiledQuery217;
 		static CommandFailedHandler CompiledQuery275;
 		static EntityRecord276 CompiledQuery276;
 		static EntityRecord277 CompiledQuery277;
@@ -55,19 +48,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		static EntityRecord315 CompiledQuery315;
 		static TableValidatingHandler CompiledQuery316;
 		static AlertRaisedHandler CompiledQuery317;
-		static EntityRecord318 CompiledQuery318;
-		static ListMergingHandler CompiledQuery319;
-		static ListDispatchingHandler CompiledQuery320;
-		static RefListCheckpointHandler CompiledQuery321;
-		static BatchCommittedHandler CompiledQuery322;
-		static EntityRecord323 CompiledQuery323;
-		static ListCorrelatingHandler CompiledQuery324;
-		static ListCheckpointHandler CompiledQuery325;
-		static RefListFilteringHandler CompiledQuery326;
 
 		#region Extensibility Method Definitions
 
-		public static void OnEntitiesSaving02(ChangeSender sender, global::System.Collections.Generic.List<global::QueryRow58> entities, string contextName, out bool handled)
+		public static void OnEntitiesSaving02(ChangeSender sender, global::System.Collections.Generic.List<QueryRow58> entities, string contextName, out bool handled)
 		{
 			// The list hook runs before any flags are cleared. A handler that reads
 			// IsEntityChanged therefore still sees which records were dirty. Moving the clearing
@@ -78,7 +62,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			// Flags are cleared whether or not a handler ran, so "handled" only reports that a
 			// delegate was registered. The list must not be null, or the LINQ filter throws
 			// ArgumentNullException before any record is touched.
-			foreach (global::QueryRow58 d in
+			foreach (QueryRow58 d in
 				from d in entities
 				where d.IsEntityChanged == true
 				select d)
@@ -91,13 +75,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// original one. Both that list and the caller's variable end up pointing at the same
 		/// replacement.
 		/// </summary>
-		public static void OnEntitiesSavingByRef02(ChangeSender sender, ref global::System.Collections.Generic.List<global::QueryRow58> entities, string contextName, out bool handled) {
+		public static void OnEntitiesSavingByRef02(ChangeSender sender, ref global::System.Collections.Generic.List<QueryRow58> entities, string contextName, out bool handled) {
 			handled = !object.ReferenceEquals(CompiledQuery308, null);
 			if (handled)
 				CompiledQuery308(sender, ref entities, contextName);
 			// The handler may have replaced the list, so it must not set it to null. A null here
 			// throws from the LINQ query after the handler has already run.
-			foreach (global::QueryRow58 d in
+			foreach (QueryRow58 d in
 				from d in entities
 				where d.IsEntityChanged == true
 				select d)
@@ -108,19 +92,19 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// Single-record hooks have no "handled" flag and clear no change flag. They only pass the
 		/// record on when a delegate is set, and a null record goes through unchecked.
 		/// </summary>
-		public static void OnEntitySaving02(global::Group entity)
+		public static void OnEntitySaving02(Group entity)
 		{
 			if (!object.ReferenceEquals(CompiledQuery309, null))
 				CompiledQuery309(entity);
 		}
 
-		public static void OnEntitySaving03(global::TableRecord03 entity)
+		public static void OnEntitySaving03(TableRecord03 entity)
 		{
 			if (!object.ReferenceEquals(CompiledQuery310, null))
 				CompiledQuery310(entity);
 		}
 
-		public static void OnEntitiesSaving03(ChangeSender sender, global::System.Collections.Generic.List<global::TableRecord03> entities, string contextName, out bool handled)
+		public static void OnEntitiesSaving03(ChangeSender sender, global::System.Collections.Generic.List<TableRecord03> entities, string contextName, out bool handled)
 		{
 			// Unlike the QueryRow58, Group, EntityItem06 and QueryRow61 variants, this one leaves
 			// IsEntityChanged alone. Records come back still marked as changed, and the handler is
@@ -134,37 +118,37 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// This does the same as OnEntitiesSaving02 but for Group records, and uses its own
 		/// delegate (CompiledQuery312). Clearing runs even when no delegate is registered.
 		/// </summary>
-		public static void OnEntitiesSaving02List(ChangeSender sender, global::System.Collections.Generic.List<global::Group> entities, string contextName, out bool handled)
+		public static void OnEntitiesSaving02List(ChangeSender sender, global::System.Collections.Generic.List<Group> entities, string contextName, out bool handled)
 		{
 			handled = !object.ReferenceEquals(CompiledQuery312, null);
 			if (handled)
 				CompiledQuery312(sender, entities, contextName);
-			foreach (global::Group d in
+			foreach (Group d in
 				from d in entities
 				where d.IsEntityChanged == true
 				select d)
 				d.IsEntityChanged = false;
 		}
 
-		public static void OnEntitiesSavingByRef02List(ChangeSender sender, ref global::System.Collections.Generic.List<global::Group> entities, string contextName, out bool handled)
+		public static void OnEntitiesSavingByRef02List(ChangeSender sender, ref global::System.Collections.Generic.List<Group> entities, string contextName, out bool handled)
 		{
 			handled = !object.ReferenceEquals(CompiledQuery313, null);
 			if (handled)
 				CompiledQuery313(sender, ref entities, contextName);
-			foreach (global::Group d in
+			foreach (Group d in
 				from d in entities
 				where d.IsEntityChanged == true
 				select d)
 				d.IsEntityChanged = false;
 		}
 
-		public static void OnEntitySaving04(global::EntityItem06 entity)
+		public static void OnEntitySaving04(EntityItem06 entity)
 		{
 			if (!object.ReferenceEquals(CompiledQuery314, null))
 				CompiledQuery314(entity);
 		}
 
-		public static void OnEntitySaving05(global::TableRecord05 entity)
+		public static void OnEntitySaving05(TableRecord05 entity)
 		{
 			if (!object.ReferenceEquals(CompiledQuery315, null))
 				CompiledQuery315(entity);
@@ -175,7 +159,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// MergeTableRecord04s. Setting it affects both paths. As in the TableRecord03 and AuditLog
 		/// variants, change flags are not cleared here.
 		/// </summary>
-		public static void OnEntitiesSaving05(ChangeSender sender, global::System.Collections.Generic.List<global::TableRecord05> entities, string contextName, out bool handled)
+		public static void OnEntitiesSaving05(ChangeSender sender, global::System.Collections.Generic.List<TableRecord05> entities, string contextName, out bool handled)
 		{
 			handled = !object.ReferenceEquals(CompiledQuery319, null);
 			if (handled)
@@ -186,12 +170,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// CompiledQuery320 is shared with LoadTableRecord04s. One registration serves both this
 		/// save hook and that load path.
 		/// </summary>
-		public static void OnEntitiesSaving04(ChangeSender sender, global::System.Collections.Generic.List<global::EntityItem06> entities, string contextName, out bool handled)
+		public static void OnEntitiesSaving04(ChangeSender sender, global::System.Collections.Generic.List<EntityItem06> entities, string contextName, out bool handled)
 		{
 			handled = !object.ReferenceEquals(CompiledQuery320, null);
 			if (handled)
 				CompiledQuery320(sender, entities, contextName);
-			foreach (global::EntityItem06 d in
+			foreach (EntityItem06 d in
 				from d in entities
 				where d.IsEntityChanged == true
 				select d)
@@ -202,25 +186,25 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// CompiledQuery321 is shared with the ref-bag form of MergeTableRecord04s. There it
 		/// receives a list that list may replace, and flags are cleared on the list it returns.
 		/// </summary>
-		public static void OnEntitiesSavingByRef04(ChangeSender sender, ref global::System.Collections.Generic.List<global::EntityItem06> entities, string contextName, out bool handled)
+		public static void OnEntitiesSavingByRef04(ChangeSender sender, ref global::System.Collections.Generic.List<EntityItem06> entities, string contextName, out bool handled)
 		{
 			handled = !object.ReferenceEquals(CompiledQuery321, null);
 			if (handled)
 				CompiledQuery321(sender, ref entities, contextName);
-			foreach (global::EntityItem06 d in
+			foreach (EntityItem06 d in
 				from d in entities
 				where d.IsEntityChanged == true
 				select d)
 				d.IsEntityChanged = false;
 		}
 
-		public static void OnEntitySaving06(global::QueryRow61 entity)
+		public static void OnEntitySaving06(QueryRow61 entity)
 		{
 			if (!object.ReferenceEquals(CompiledQuery322, null))
 				CompiledQuery322(entity);
 		}
 
-		public static void OnEntitySaving07(global::AuditLog entity)
+		public static void OnEntitySaving07(AuditLog entity)
 		{
 			if (!object.ReferenceEquals(CompiledQuery323, null))
 				CompiledQuery323(entity);
@@ -230,31 +214,31 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// AuditLog lists are passed on without clearing IsEntityChanged, the same as the
 		/// TableRecord03 and TableRecord05 lists.
 		/// </summary>
-		public static void OnEntitiesSaving07(ChangeSender sender, global::System.Collections.Generic.List<global::AuditLog> entities, string contextName, out bool handled)
+		public static void OnEntitiesSaving07(ChangeSender sender, global::System.Collections.Generic.List<AuditLog> entities, string contextName, out bool handled)
 		{
 			handled = !object.ReferenceEquals(CompiledQuery324, null);
 			if (handled)
 				CompiledQuery324(sender, entities, contextName);
 		}
 
-		public static void OnEntitiesSaving06(ChangeSender sender, global::System.Collections.Generic.List<global::QueryRow61> entities, string contextName, out bool handled)
+		public static void OnEntitiesSaving06(ChangeSender sender, global::System.Collections.Generic.List<QueryRow61> entities, string contextName, out bool handled)
 		{
 			handled = !object.ReferenceEquals(CompiledQuery325, null);
 			if (handled)
 				CompiledQuery325(sender, entities, contextName);
-			foreach (global::QueryRow61 d in
+			foreach (QueryRow61 d in
 				from d in entities
 				where d.IsEntityChanged == true
 				select d)
 				d.IsEntityChanged = false;
 		}
 
-		public static void OnEntitiesSavingByRef06(ChangeSender sender, ref global::System.Collections.Generic.List<global::QueryRow61> entities, string contextName, out bool handled)
+		public static void OnEntitiesSavingByRef06(ChangeSender sender, ref global::System.Collections.Generic.List<QueryRow61> entities, string contextName, out bool handled)
 		{
 			handled = !object.ReferenceEquals(CompiledQuery326, null);
 			if (handled)
 				CompiledQuery326(sender, ref entities, contextName);
-			foreach (global::QueryRow61 d in
+			foreach (QueryRow61 d in
 				from d in entities
 				where d.IsEntityChanged == true
 				select d)
@@ -279,27 +263,27 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// because LINQ to SQL finds context methods of this shape by signature for the entity
 		/// type.
 		/// </summary>
-		private void InsertTableRecord08(global::TableRecord08 instance) { }
-		private void UpdateTableRecord08(global::TableRecord08 instance) { }
-		private void DeleteTableRecord08(global::TableRecord08 instance) { }
-		private void InsertTableRecord09(global::ChangeItem05 instance) { }
-		private void UpdateTableRecord09(global::ChangeItem05 instance) { }
-		private void DeleteTableRecord09(global::ChangeItem05 instance) { }
-		private void InsertDrive(global::Drive instance) { }
-		private void UpdateDrive(global::Drive instance) { }
-		private void DeleteDrive(global::Drive instance) { }
-		private void InsertTableRecord11(global::TableRecord11 instance) { }
-		private void UpdateTableRecord11(global::TableRecord11 instance) { }
-		private void DeleteTableRecord11(global::TableRecord11 instance) { }
+		private void InsertTableRecord08(TableRecord08 instance) { }
+		private void UpdateTableRecord08(TableRecord08 instance) { }
+		private void DeleteTableRecord08(TableRecord08 instance) { }
+		private void InsertTableRecord09(ChangeItem05 instance) { }
+		private void UpdateTableRecord09(ChangeItem05 instance) { }
+		private void DeleteTableRecord09(ChangeItem05 instance) { }
+		private void InsertDrive(Drive instance) { }
+		private void UpdateDrive(Drive instance) { }
+		private void DeleteDrive(Drive instance) { }
+		private void InsertTableRecord11(TableRecord11 instance) { }
+		private void UpdateTableRecord11(TableRecord11 instance) { }
+		private void DeleteTableRecord11(TableRecord11 instance) { }
 		private void InsertDocumentRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.DocumentRecord instance) { }
 		private void UpdateDocumentRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.DocumentRecord instance) { }
 		private void DeleteDocumentRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.DocumentRecord instance) { }
-		private void InsertEntityItem09(global::EntityItem09 instance) { }
-		private void UpdateEntityItem09(global::EntityItem09 instance) { }
-		private void DeleteEntityItem09(global::EntityItem09 instance) { }
-		private void InsertTableRecord14(global::TableRecord14 instance) { }
-		private void UpdateTableRecord14(global::TableRecord14 instance) { }
-		private void DeleteTableRecord14(global::TableRecord14 instance) { }
+		private void InsertEntityItem09(EntityItem09 instance) { }
+		private void UpdateEntityItem09(EntityItem09 instance) { }
+		private void DeleteEntityItem09(EntityItem09 instance) { }
+		private void InsertTableRecord14(TableRecord14 instance) { }
+		private void UpdateTableRecord14(TableRecord14 instance) { }
+		private void DeleteTableRecord14(TableRecord14 instance) { }
 		
 		/// <summary>
 		/// Merge pattern, repeated for every table below. The first delegate reads the source and
@@ -308,8 +292,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// delegate is not called, so it never sees an empty list. With no first delegate,
 		/// "changed" stays empty and the method does nothing.
 		/// </summary>
-		private void MergeTableRecord14s(System.Data.Linq.Table<global::TableRecord14> table) {
-			var changed = new global::System.Collections.Generic.List<global::TableRecord14>();
+		private void MergeTableRecord14s(System.Data.Linq.Table<TableRecord14> table) {
+			var changed = new global::System.Collections.Generic.List<TableRecord14>();
 			// "result" starts as UnHandled and the first delegate may set it by reference. Nothing
 			// after the call reads it, so the outcome does not change what happens next.
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
@@ -332,8 +316,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// and not the table. The bag is only passed through; this method never reads or changes
 		/// it.
 		/// </summary>
-		private void LoadTableRecord14s(System.Collections.Concurrent.ConcurrentBag<global::EntityItem01> bag) {
-			var changed = new global::System.Collections.Generic.List<global::EntityItem01>();
+		private void LoadTableRecord14s(System.Collections.Concurrent.ConcurrentBag<EntityItem01> bag) {
+			var changed = new global::System.Collections.Generic.List<EntityItem01>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery034, null))
 				CompiledQuery034(bag, changed, ref result);
@@ -352,8 +336,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// on whatever list it returns. That list must not be null.
 		/// </summary>
 		private void MergeTableRecord14s(
-			ref System.Collections.Concurrent.ConcurrentBag<global::EntityItem01> bag) {
-			var changed = new global::System.Collections.Generic.List<global::EntityItem01>();
+			ref System.Collections.Concurrent.ConcurrentBag<EntityItem01> bag) {
+			var changed = new global::System.Collections.Generic.List<EntityItem01>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery035, null))
 				CompiledQuery035(ref bag, changed, ref result);
@@ -365,17 +349,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					v.IsEntityChanged = false;
 			}
 		}
-		private void InsertPolicy(global::Policy instance) { }
-		private void UpdatePolicy(global::Policy instance) { }
-		private void DeletePolicy(global::Policy instance) { }
+		private void InsertPolicy(Policy instance) { }
+		private void UpdatePolicy(Policy instance) { }
+		private void DeletePolicy(Policy instance) { }
 		
 		/// <summary>
 		/// This follows the same two-step pattern as MergeTableRecord14s, for Policy records.
 		/// CompiledQuery041 collects the records and CompiledQuery044 receives them only when at
 		/// least one was added.
 		/// </summary>
-		private void MergePolicies(System.Data.Linq.Table<global::Policy> table) {
-			var changed = new global::System.Collections.Generic.List<global::Policy>();
+		private void MergePolicies(System.Data.Linq.Table<Policy> table) {
+			var changed = new global::System.Collections.Generic.List<Policy>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery041, null))
 				CompiledQuery041(table, changed, ref result);
@@ -388,8 +372,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 
-		private void LoadPolicies(System.Collections.Concurrent.ConcurrentBag<global::QueryRow8> bag) {
-			var changed = new global::System.Collections.Generic.List<global::QueryRow8>();
+		private void LoadPolicies(System.Collections.Concurrent.ConcurrentBag<QueryRow8> bag) {
+			var changed = new global::System.Collections.Generic.List<QueryRow8>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery042, null))
 				CompiledQuery042(bag, changed, ref result);
@@ -407,8 +391,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// may replace the changed list before its flags are cleared.
 		/// </summary>
 		private void MergePolicies(
-			ref System.Collections.Concurrent.ConcurrentBag<global::QueryRow8> bag) {
-			var changed = new global::System.Collections.Generic.List<global::QueryRow8>();
+			ref System.Collections.Concurrent.ConcurrentBag<QueryRow8> bag) {
+			var changed = new global::System.Collections.Generic.List<QueryRow8>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery043, null))
 				CompiledQuery043(ref bag, changed, ref result);
@@ -420,22 +404,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					v.IsEntityChanged = false;
 			}
 		}
-		private void InsertTableRecord18(global::ChangeItem12 instance) { }
-		private void UpdateTableRecord18(global::ChangeItem12 instance) { }
-		private void DeleteTableRecord18(global::ChangeItem12 instance) { }
-		private void InsertTableRecord19(global::Label instance) { }
-		private void UpdateTableRecord19(global::Label instance) { }
-		private void DeleteTableRecord19(global::Label instance) { }
-		private void InsertTableRecord20(global::Mount instance) { }
-		private void UpdateTableRecord20(global::Mount instance) { }
-		private void DeleteTableRecord20(global::Mount instance) { }
+		private void InsertTableRecord18(ChangeItem12 instance) { }
+		private void UpdateTableRecord18(ChangeItem12 instance) { }
+		private void DeleteTableRecord18(ChangeItem12 instance) { }
+		private void InsertTableRecord19(Label instance) { }
+		private void UpdateTableRecord19(Label instance) { }
+		private void DeleteTableRecord19(Label instance) { }
+		private void InsertTableRecord20(Mount instance) { }
+		private void UpdateTableRecord20(Mount instance) { }
+		private void DeleteTableRecord20(Mount instance) { }
 		
 		/// <summary>
 		/// Mount table merge. CompiledQuery059 fills the list and CompiledQuery062 follows only for
 		/// a non-empty list.
 		/// </summary>
-		private void MergeTableRecord20s(System.Data.Linq.Table<global::Mount> table) {
-			var changed = new global::System.Collections.Generic.List<global::Mount>();
+		private void MergeTableRecord20s(System.Data.Linq.Table<Mount> table) {
+			var changed = new global::System.Collections.Generic.List<Mount>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery059, null))
 				CompiledQuery059(table, changed, ref result);
@@ -448,8 +432,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 
-		private void LoadTableRecord20s(System.Collections.Concurrent.ConcurrentBag<global::EntityItem12> bag) {
-			var changed = new global::System.Collections.Generic.List<global::EntityItem12>();
+		private void LoadTableRecord20s(System.Collections.Concurrent.ConcurrentBag<EntityItem12> bag) {
+			var changed = new global::System.Collections.Generic.List<EntityItem12>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery060, null))
 				CompiledQuery060(bag, changed, ref result);
@@ -467,8 +451,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// their delegates, in that order.
 		/// </summary>
 		private void MergeTableRecord20s(
-			ref System.Collections.Concurrent.ConcurrentBag<global::EntityItem12> bag) {
-			var changed = new global::System.Collections.Generic.List<global::EntityItem12>();
+			ref System.Collections.Concurrent.ConcurrentBag<EntityItem12> bag) {
+			var changed = new global::System.Collections.Generic.List<EntityItem12>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery061, null))
 				CompiledQuery061(ref bag, changed, ref result);
@@ -480,103 +464,103 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					v.IsEntityChanged = false;
 			}
 		}
-		private void InsertBlob(global::Blob instance) { }
-		private void UpdateBlob(global::Blob instance) { }
-		private void DeleteBlob(global::Blob instance) { }
-		private void InsertChangeItem18(global::ChangeItem18 instance) { }
-		private void UpdateChangeItem18(global::ChangeItem18 instance) { }
-		private void DeleteChangeItem18(global::ChangeItem18 instance) { }
-		private void InsertTableRecord24(global::Object instance) { }
-		private void UpdateTableRecord24(global::Object instance) { }
-		private void DeleteTableRecord24(global::Object instance) { }
+		private void InsertBlob(Blob instance) { }
+		private void UpdateBlob(Blob instance) { }
+		private void DeleteBlob(Blob instance) { }
+		private void InsertChangeItem18(ChangeItem18 instance) { }
+		private void UpdateChangeItem18(ChangeItem18 instance) { }
+		private void DeleteChangeItem18(ChangeItem18 instance) { }
+		private void InsertTableRecord24(FileBackup2 instance) { }
+		private void UpdateTableRecord24(FileBackup2 instance) { }
+		private void DeleteTableRecord24(FileBackup2 instance) { }
 		private void InsertTableRecord25(global::GarreLix.FileSystem.Data.FileSystemVShellDB.VersionRecord instance) { }
 		private void UpdateTableRecord25(global::GarreLix.FileSystem.Data.FileSystemVShellDB.VersionRecord instance) { }
 		private void DeleteTableRecord25(global::GarreLix.FileSystem.Data.FileSystemVShellDB.VersionRecord instance) { }
-		private void InsertEntityItem05(global::EntityItem05 instance) { }
-		private void UpdateEntityItem05(global::EntityItem05 instance) { }
-		private void DeleteEntityItem05(global::EntityItem05 instance) { }
-		private void InsertEntityItem14(global::EntityItem14 instance) { }
-		private void UpdateEntityItem14(global::EntityItem14 instance) { }
-		private void DeleteEntityItem14(global::EntityItem14 instance) { }
-		private void InsertTableRecord28(global::Record04 instance) { }
-		private void UpdateTableRecord28(global::Record04 instance) { }
-		private void DeleteTableRecord28(global::Record04 instance) { }
-		private void InsertTableRecord29(global::ChangeItem27 instance) { }
-		private void UpdateTableRecord29(global::ChangeItem27 instance) { }
-		private void DeleteTableRecord29(global::ChangeItem27 instance) { }
-		private void InsertChangeItem10(global::ChangeItem10 instance) { }
-		private void UpdateChangeItem10(global::ChangeItem10 instance) { }
-		private void DeleteChangeItem10(global::ChangeItem10 instance) { }
-		private void InsertEntityItem13(global::EntityItem13 instance) { }
-		private void UpdateEntityItem13(global::EntityItem13 instance) { }
-		private void DeleteEntityItem13(global::EntityItem13 instance) { }
-		private void InsertRecord12(global::Record12 instance) { }
-		private void UpdateRecord12(global::Record12 instance) { }
-		private void DeleteRecord12(global::Record12 instance) { }
-		private void InsertTableRecord33(global::Record14 instance) { }
-		private void UpdateTableRecord33(global::Record14 instance) { }
-		private void DeleteTableRecord33(global::Record14 instance) { }
-		private void InsertTableRecord34(global::EntityItem18 instance) { }
-		private void UpdateTableRecord34(global::EntityItem18 instance) { }
-		private void DeleteTableRecord34(global::EntityItem18 instance) { }
-		private void InsertTableRecord35(global::Record18 instance) { }
-		private void UpdateTableRecord35(global::Record18 instance) { }
-		private void DeleteTableRecord35(global::Record18 instance) { }
+		private void InsertEntityItem05(EntityItem05 instance) { }
+		private void UpdateEntityItem05(EntityItem05 instance) { }
+		private void DeleteEntityItem05(EntityItem05 instance) { }
+		private void InsertEntityItem14(EntityItem14 instance) { }
+		private void UpdateEntityItem14(EntityItem14 instance) { }
+		private void DeleteEntityItem14(EntityItem14 instance) { }
+		private void InsertTableRecord28(Record04 instance) { }
+		private void UpdateTableRecord28(Record04 instance) { }
+		private void DeleteTableRecord28(Record04 instance) { }
+		private void InsertTableRecord29(ChangeItem27 instance) { }
+		private void UpdateTableRecord29(ChangeItem27 instance) { }
+		private void DeleteTableRecord29(ChangeItem27 instance) { }
+		private void InsertChangeItem10(ChangeItem10 instance) { }
+		private void UpdateChangeItem10(ChangeItem10 instance) { }
+		private void DeleteChangeItem10(ChangeItem10 instance) { }
+		private void InsertEntityItem13(EntityItem13 instance) { }
+		private void UpdateEntityItem13(EntityItem13 instance) { }
+		private void DeleteEntityItem13(EntityItem13 instance) { }
+		private void InsertRecord12(Record12 instance) { }
+		private void UpdateRecord12(Record12 instance) { }
+		private void DeleteRecord12(Record12 instance) { }
+		private void InsertTableRecord33(Record14 instance) { }
+		private void UpdateTableRecord33(Record14 instance) { }
+		private void DeleteTableRecord33(Record14 instance) { }
+		private void InsertTableRecord34(EntityItem18 instance) { }
+		private void UpdateTableRecord34(EntityItem18 instance) { }
+		private void DeleteTableRecord34(EntityItem18 instance) { }
+		private void InsertTableRecord35(Record18 instance) { }
+		private void UpdateTableRecord35(Record18 instance) { }
+		private void DeleteTableRecord35(Record18 instance) { }
 		private void InsertTableRecord36(global::GarreLix.FileSystem.Data.FileSystemVShellDB.ShareRecord instance) { }
 		private void UpdateTableRecord36(global::GarreLix.FileSystem.Data.FileSystemVShellDB.ShareRecord instance) { }
 		private void DeleteTableRecord36(global::GarreLix.FileSystem.Data.FileSystemVShellDB.ShareRecord instance) { }
-		private void InsertTableRecord37(global::Record22 instance) { }
-		private void UpdateTableRecord37(global::Record22 instance) { }
-		private void DeleteTableRecord37(global::Record22 instance) { }
-		private void InsertRecord24(global::Record24 instance) { }
-		private void UpdateRecord24(global::Record24 instance) { }
-		private void DeleteRecord24(global::Record24 instance) { }
-		private void InsertRecord26(global::Record26 instance) { }
-		private void UpdateRecord26(global::Record26 instance) { }
-		private void DeleteRecord26(global::Record26 instance) { }
-		private void InsertRecord28(global::Record28 instance) { }
-		private void UpdateRecord28(global::Record28 instance) { }
-		private void DeleteRecord28(global::Record28 instance) { }
-		private void InsertRecord30(global::Record30 instance) { }
-		private void UpdateRecord30(global::Record30 instance) { }
-		private void DeleteRecord30(global::Record30 instance) { }
-		private void InsertRecord32(global::Record32 instance) { }
-		private void UpdateRecord32(global::Record32 instance) { }
-		private void DeleteRecord32(global::Record32 instance) { }
-		private void InsertTableRecord43(global::Record34 instance) { }
-		private void UpdateTableRecord43(global::Record34 instance) { }
-		private void DeleteTableRecord43(global::Record34 instance) { }
+		private void InsertTableRecord37(Record22 instance) { }
+		private void UpdateTableRecord37(Record22 instance) { }
+		private void DeleteTableRecord37(Record22 instance) { }
+		private void InsertRecord24(Record24 instance) { }
+		private void UpdateRecord24(Record24 instance) { }
+		private void DeleteRecord24(Record24 instance) { }
+		private void InsertRecord26(Record26 instance) { }
+		private void UpdateRecord26(Record26 instance) { }
+		private void DeleteRecord26(Record26 instance) { }
+		private void InsertRecord28(Record28 instance) { }
+		private void UpdateRecord28(Record28 instance) { }
+		private void DeleteRecord28(Record28 instance) { }
+		private void InsertRecord30(Record30 instance) { }
+		private void UpdateRecord30(Record30 instance) { }
+		private void DeleteRecord30(Record30 instance) { }
+		private void InsertRecord32(Record32 instance) { }
+		private void UpdateRecord32(Record32 instance) { }
+		private void DeleteRecord32(Record32 instance) { }
+		private void InsertTableRecord43(Record34 instance) { }
+		private void UpdateTableRecord43(Record34 instance) { }
+		private void DeleteTableRecord43(Record34 instance) { }
 		private void InsertTagRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.TagRecord instance) { }
 		private void UpdateTagRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.TagRecord instance) { }
 		private void DeleteTagRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.TagRecord instance) { }
-		private void InsertTableRecord45(global::Record38 instance) { }
-		private void UpdateTableRecord45(global::Record38 instance) { }
-		private void DeleteTableRecord45(global::Record38 instance) { }
-		private void InsertEntityItem02(global::EntityItem02 instance) { }
-		private void UpdateEntityItem02(global::EntityItem02 instance) { }
-		private void DeleteEntityItem02(global::EntityItem02 instance) { }
-		private void InsertTableRecord47(global::Record42 instance) { }
-		private void UpdateTableRecord47(global::Record42 instance) { }
-		private void DeleteTableRecord47(global::Record42 instance) { }
+		private void InsertTableRecord45(Record38 instance) { }
+		private void UpdateTableRecord45(Record38 instance) { }
+		private void DeleteTableRecord45(Record38 instance) { }
+		private void InsertEntityItem02(EntityItem02 instance) { }
+		private void UpdateEntityItem02(EntityItem02 instance) { }
+		private void DeleteEntityItem02(EntityItem02 instance) { }
+		private void InsertTableRecord47(Record42 instance) { }
+		private void UpdateTableRecord47(Record42 instance) { }
+		private void DeleteTableRecord47(Record42 instance) { }
 		private void InsertPermissionRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.PermissionRecord instance) { }
 		private void UpdatePermissionRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.PermissionRecord instance) { }
 		private void DeletePermissionRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.PermissionRecord instance) { }
-		private void InsertTableRecord49(global::FolderRecord instance) { }
-		private void UpdateTableRecord49(global::FolderRecord instance) { }
-		private void DeleteTableRecord49(global::FolderRecord instance) { }
-		private void InsertLinkRecord(global::LinkRecord instance) { }
-		private void UpdateLinkRecord(global::LinkRecord instance) { }
-		private void DeleteLinkRecord(global::LinkRecord instance) { }
-		private void InsertGroupRecord(global::GroupRecord instance) { }
-		private void UpdateGroupRecord(global::GroupRecord instance) { }
-		private void DeleteGroupRecord(global::GroupRecord instance) { }
+		private void InsertTableRecord49(FolderRecord instance) { }
+		private void UpdateTableRecord49(FolderRecord instance) { }
+		private void DeleteTableRecord49(FolderRecord instance) { }
+		private void InsertLinkRecord(LinkRecord instance) { }
+		private void UpdateLinkRecord(LinkRecord instance) { }
+		private void DeleteLinkRecord(LinkRecord instance) { }
+		private void InsertGroupRecord(GroupRecord instance) { }
+		private void UpdateGroupRecord(GroupRecord instance) { }
+		private void DeleteGroupRecord(GroupRecord instance) { }
 		
 		/// <summary>
 		/// GroupRecord table merge. CompiledQuery212 collects the records and CompiledQuery215
 		/// follows only for a non-empty list.
 		/// </summary>
-		private void MergeGroupRecords(System.Data.Linq.Table<global::GroupRecord> table) {
-			var changed = new global::System.Collections.Generic.List<global::GroupRecord>();
+		private void MergeGroupRecords(System.Data.Linq.Table<GroupRecord> table) {
+			var changed = new global::System.Collections.Generic.List<GroupRecord>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery212, null))
 				CompiledQuery212(table, changed, ref result);
@@ -589,8 +573,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 
-		private void LoadGroupRecords(System.Collections.Concurrent.ConcurrentBag<global::QueryRow41> bag) {
-			var changed = new global::System.Collections.Generic.List<global::QueryRow41>();
+		private void LoadGroupRecords(System.Collections.Concurrent.ConcurrentBag<QueryRow41> bag) {
+			var changed = new global::System.Collections.Generic.List<QueryRow41>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery213, null))
 				CompiledQuery213(bag, changed, ref result);
@@ -608,8 +592,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// "changed".
 		/// </summary>
 		private void MergeGroupRecords(
-			ref System.Collections.Concurrent.ConcurrentBag<global::QueryRow41> bag) {
-			var changed = new global::System.Collections.Generic.List<global::QueryRow41>();
+			ref System.Collections.Concurrent.ConcurrentBag<QueryRow41> bag) {
+			var changed = new global::System.Collections.Generic.List<QueryRow41>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery214, null))
 				CompiledQuery214(ref bag, changed, ref result);
@@ -621,49 +605,49 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					v.IsEntityChanged = false;
 			}
 		}
-		private void InsertTableRecord52(global::ChangeItem13 instance) { }
-		private void UpdateTableRecord52(global::ChangeItem13 instance) { }
-		private void DeleteTableRecord52(global::ChangeItem13 instance) { }
-		private void InsertChangeItem04(global::ChangeItem04 instance) { }
-		private void UpdateChangeItem04(global::ChangeItem04 instance) { }
-		private void DeleteChangeItem04(global::ChangeItem04 instance) { }
-		private void InsertTableRecord54(global::RecordType15 instance) { }
-		private void UpdateTableRecord54(global::RecordType15 instance) { }
-		private void DeleteTableRecord54(global::RecordType15 instance) { }
-		private void InsertTableRecord55(global::AuditRecord instance) { }
-		private void UpdateTableRecord55(global::AuditRecord instance) { }
-		private void DeleteTableRecord55(global::AuditRecord instance) { }
-		private void InsertTableRecord56(global::RecordType19 instance) { }
-		private void UpdateTableRecord56(global::RecordType19 instance) { }
-		private void DeleteTableRecord56(global::RecordType19 instance) { }
-		private void InsertTableRecord57(global::ChangeItem21 instance) { }
-		private void UpdateTableRecord57(global::ChangeItem21 instance) { }
-		private void DeleteTableRecord57(global::ChangeItem21 instance) { }
+		private void InsertTableRecord52(ChangeItem13 instance) { }
+		private void UpdateTableRecord52(ChangeItem13 instance) { }
+		private void DeleteTableRecord52(ChangeItem13 instance) { }
+		private void InsertChangeItem04(ChangeItem04 instance) { }
+		private void UpdateChangeItem04(ChangeItem04 instance) { }
+		private void DeleteChangeItem04(ChangeItem04 instance) { }
+		private void InsertTableRecord54(RecordType15 instance) { }
+		private void UpdateTableRecord54(RecordType15 instance) { }
+		private void DeleteTableRecord54(RecordType15 instance) { }
+		private void InsertTableRecord55(FileWebUrlIE instance) { }
+		private void UpdateTableRecord55(FileWebUrlIE instance) { }
+		private void DeleteTableRecord55(FileWebUrlIE instance) { }
+		private void InsertTableRecord56(RecordType19 instance) { }
+		private void UpdateTableRecord56(RecordType19 instance) { }
+		private void DeleteTableRecord56(RecordType19 instance) { }
+		private void InsertTableRecord57(ChangeItem21 instance) { }
+		private void UpdateTableRecord57(ChangeItem21 instance) { }
+		private void DeleteTableRecord57(ChangeItem21 instance) { }
 		private void InsertLockRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.LockRecord instance) { }
 		private void UpdateLockRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.LockRecord instance) { }
 		private void DeleteLockRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.LockRecord instance) { }
-		private void InsertRecordType25(global::RecordType25 instance) { }
-		private void UpdateRecordType25(global::RecordType25 instance) { }
-		private void DeleteRecordType25(global::RecordType25 instance) { }
-		private void InsertAuditRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord instance) { }
-		private void UpdateAuditRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord instance) { }
-		private void DeleteAuditRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord instance) { }
-		private void InsertNoteRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.NoteRecord instance) { }
-		private void UpdateNoteRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.NoteRecord instance) { }
-		private void DeleteNoteRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.NoteRecord instance) { }
-		private void InsertChangeItem11(global::ChangeItem11 instance) { }
-		private void UpdateChangeItem11(global::ChangeItem11 instance) { }
-		private void DeleteChangeItem11(global::ChangeItem11 instance) { }
-		private void InsertDeviceRecord(global::DeviceRecord instance) { }
-		private void UpdateDeviceRecord(global::DeviceRecord instance) { }
-		private void DeleteDeviceRecord(global::DeviceRecord instance) { }
+		private void InsertRecordType25(RecordType25 instance) { }
+		private void UpdateRecordType25(RecordType25 instance) { }
+		private void DeleteRecordType25(RecordType25 instance) { }
+		private void InsertAuditRecord(AuditRecord instance) { }
+		private void UpdateAuditRecord(AuditRecord instance) { }
+		private void DeleteAuditRecord(AuditRecord instance) { }
+		private void InsertNoteRecord(NoteRecord instance) { }
+		private void UpdateNoteRecord(NoteRecord instance) { }
+		private void DeleteNoteRecord(NoteRecord instance) { }
+		private void InsertChangeItem11(ChangeItem11 instance) { }
+		private void UpdateChangeItem11(ChangeItem11 instance) { }
+		private void DeleteChangeItem11(ChangeItem11 instance) { }
+		private void InsertDeviceRecord(DeviceRecord instance) { }
+		private void UpdateDeviceRecord(DeviceRecord instance) { }
+		private void DeleteDeviceRecord(DeviceRecord instance) { }
 		
 		/// <summary>
 		/// DeviceRecord table merge. CompiledQuery275 collects the records and CompiledQuery278
 		/// follows only for a non-empty list.
 		/// </summary>
-		private void MergeDeviceRecords(System.Data.Linq.Table<global::DeviceRecord> table) {
-			var changed = new global::System.Collections.Generic.List<global::DeviceRecord>();
+		private void MergeDeviceRecords(System.Data.Linq.Table<DeviceRecord> table) {
+			var changed = new global::System.Collections.Generic.List<DeviceRecord>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery275, null))
 				CompiledQuery275(table, changed, ref result);
@@ -676,8 +660,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 
-		private void LoadDeviceRecords(System.Collections.Concurrent.ConcurrentBag<global::ChangeRecord> bag) {
-			var changed = new global::System.Collections.Generic.List<global::ChangeRecord>();
+		private void LoadDeviceRecords(System.Collections.Concurrent.ConcurrentBag<ChangeRecord> bag) {
+			var changed = new global::System.Collections.Generic.List<ChangeRecord>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery276, null))
 				CompiledQuery276(bag, changed, ref result);
@@ -695,8 +679,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// may swap the changed list.
 		/// </summary>
 		private void MergeDeviceRecords(
-			ref System.Collections.Concurrent.ConcurrentBag<global::ChangeRecord> bag) {
-			var changed = new global::System.Collections.Generic.List<global::ChangeRecord>();
+			ref System.Collections.Concurrent.ConcurrentBag<ChangeRecord> bag) {
+			var changed = new global::System.Collections.Generic.List<ChangeRecord>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery277, null))
 				CompiledQuery277(ref bag, changed, ref result);
@@ -708,22 +692,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					v.IsEntityChanged = false;
 			}
 		}
-		private void InsertChangeItem16(global::ChangeItem16 instance) { }
-		private void UpdateChangeItem16(global::ChangeItem16 instance) { }
-		private void DeleteChangeItem16(global::ChangeItem16 instance) { }
-		private void InsertTableRecord65(global::Document2 instance) { }
-		private void UpdateTableRecord65(global::Document2 instance) { }
-		private void DeleteTableRecord65(global::Document2 instance) { }
-		private void InsertAttachment(global::Attachment instance) { }
-		private void UpdateAttachment(global::Attachment instance) { }
-		private void DeleteAttachment(global::Attachment instance) { }
+		private void InsertChangeItem16(ChangeItem16 instance) { }
+		private void UpdateChangeItem16(ChangeItem16 instance) { }
+		private void DeleteChangeItem16(ChangeItem16 instance) { }
+		private void InsertTableRecord65(Document2 instance) { }
+		private void UpdateTableRecord65(Document2 instance) { }
+		private void DeleteTableRecord65(Document2 instance) { }
+		private void InsertAttachment(Attachment instance) { }
+		private void UpdateAttachment(Attachment instance) { }
+		private void DeleteAttachment(Attachment instance) { }
 		
 		/// <summary>
 		/// Attachment table merge. CompiledQuery293 collects the records and CompiledQuery296
 		/// follows only for a non-empty list.
 		/// </summary>
-		private void MergeAttachments(System.Data.Linq.Table<global::Attachment> table) {
-			var changed = new global::System.Collections.Generic.List<global::Attachment>();
+		private void MergeAttachments(System.Data.Linq.Table<Attachment> table) {
+			var changed = new global::System.Collections.Generic.List<Attachment>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery293, null))
 				CompiledQuery293(table, changed, ref result);
@@ -736,8 +720,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 
-		private void LoadAttachments(System.Collections.Concurrent.ConcurrentBag<global::Folder2> bag) {
-			var changed = new global::System.Collections.Generic.List<global::Folder2>();
+		private void LoadAttachments(System.Collections.Concurrent.ConcurrentBag<Folder2> bag) {
+			var changed = new global::System.Collections.Generic.List<Folder2>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery294, null))
 				CompiledQuery294(bag, changed, ref result);
@@ -754,8 +738,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// Ref-bag form for Folder2. Flags are cleared on the list CompiledQuery298 returns.
 		/// </summary>
 		private void MergeAttachments(
-			ref System.Collections.Concurrent.ConcurrentBag<global::Folder2> bag) {
-			var changed = new global::System.Collections.Generic.List<global::Folder2>();
+			ref System.Collections.Concurrent.ConcurrentBag<Folder2> bag) {
+			var changed = new global::System.Collections.Generic.List<Folder2>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery295, null))
 				CompiledQuery295(ref bag, changed, ref result);
@@ -767,26 +751,26 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					v.IsEntityChanged = false;
 			}
 		}
-		private void InsertEntityItem15(global::EntityItem15 instance) { }
-		private void UpdateEntityItem15(global::EntityItem15 instance) { }
-		private void DeleteEntityItem15(global::EntityItem15 instance) { }
-		private void InsertTableRecord68(global::RecordType43 instance) { }
-		private void UpdateTableRecord68(global::RecordType43 instance) { }
-		private void DeleteTableRecord68(global::RecordType43 instance) { }
-		private void InsertTableRecord02(global::TableRecord03 instance) { }
-		private void UpdateTableRecord02(global::TableRecord03 instance) { }
-		private void DeleteTableRecord02(global::TableRecord03 instance) { }
-		private void InsertTableRecord04(global::TableRecord05 instance) { }
-		private void UpdateTableRecord04(global::TableRecord05 instance) { }
-		private void DeleteTableRecord04(global::TableRecord05 instance) { }
+		private void InsertEntityItem15(EntityItem15 instance) { }
+		private void UpdateEntityItem15(EntityItem15 instance) { }
+		private void DeleteEntityItem15(EntityItem15 instance) { }
+		private void InsertTableRecord68(RecordType43 instance) { }
+		private void UpdateTableRecord68(RecordType43 instance) { }
+		private void DeleteTableRecord68(RecordType43 instance) { }
+		private void InsertTableRecord02(TableRecord03 instance) { }
+		private void UpdateTableRecord02(TableRecord03 instance) { }
+		private void DeleteTableRecord02(TableRecord03 instance) { }
+		private void InsertTableRecord04(TableRecord05 instance) { }
+		private void UpdateTableRecord04(TableRecord05 instance) { }
+		private void DeleteTableRecord04(TableRecord05 instance) { }
 		
 		/// <summary>
 		/// TableRecord05 table merge. The follow-up delegate here is CompiledQuery319, the same one
 		/// OnEntitiesSaving05 calls. On this path it gets null for the sender and context name, and
 		/// the flags are cleared afterwards, which OnEntitiesSaving05 does not do.
 		/// </summary>
-		private void MergeTableRecord04s(System.Data.Linq.Table<global::TableRecord05> table) {
-			var changed = new global::System.Collections.Generic.List<global::TableRecord05>();
+		private void MergeTableRecord04s(System.Data.Linq.Table<TableRecord05> table) {
+			var changed = new global::System.Collections.Generic.List<TableRecord05>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery316, null))
 				CompiledQuery316(table, changed, ref result);
@@ -805,8 +789,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// The follow-up CompiledQuery320 is the same delegate OnEntitiesSaving04 uses. Here it
 		/// receives null sender and context values.
 		/// </summary>
-		private void LoadTableRecord04s(System.Collections.Concurrent.ConcurrentBag<global::EntityItem06> bag) {
-			var changed = new global::System.Collections.Generic.List<global::EntityItem06>();
+		private void LoadTableRecord04s(System.Collections.Concurrent.ConcurrentBag<EntityItem06> bag) {
+			var changed = new global::System.Collections.Generic.List<EntityItem06>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery317, null))
 				CompiledQuery317(bag, changed, ref result);
@@ -824,8 +808,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// flags are cleared on the list the delegate leaves behind.
 		/// </summary>
 		private void MergeTableRecord04s(
-			ref System.Collections.Concurrent.ConcurrentBag<global::EntityItem06> bag) {
-			var changed = new global::System.Collections.Generic.List<global::EntityItem06>();
+			ref System.Collections.Concurrent.ConcurrentBag<EntityItem06> bag) {
+			var changed = new global::System.Collections.Generic.List<EntityItem06>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery318, null))
 				CompiledQuery318(ref bag, changed, ref result);
@@ -837,9 +821,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					v.IsEntityChanged = false;
 			}
 		}
-		private void InsertTableRecord06(global::AuditLog instance) { }
-		private void UpdateTableRecord06(global::AuditLog instance) { }
-		private void DeleteTableRecord06(global::AuditLog instance) { }
+		private void InsertTableRecord06(AuditLog instance) { }
+		private void UpdateTableRecord06(AuditLog instance) { }
+		private void DeleteTableRecord06(AuditLog instance) { }
 		#endregion
 		
 

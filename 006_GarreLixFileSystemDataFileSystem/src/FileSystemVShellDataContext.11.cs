@@ -306,21 +306,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             }
         }
 
-        public ConcurrentBag<global::AuditRecord> AuditCache
+        public ConcurrentBag<FileWebUrlIE> AuditCache
         {
             get
             {
                 if (auditCache == null)
-                    auditCache = new ConcurrentBag<global::AuditRecord>();
+                    auditCache = new ConcurrentBag<FileWebUrlIE>();
                 return auditCache;
             }
         }
 
-        public Table<global::AuditRecord> AuditTable
+        public Table<FileWebUrlIE> AuditTable
         {
             get
             {
-                return this.GetTable<global::AuditRecord>();
+                return this.GetTable<FileWebUrlIE>();
             }
         }
 

@@ -11,77 +11,41 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public partial class FileSystemVShellDataContext : System.Data.Linq.DataContext
 	{
 		
-		private System.Collections.Concurrent.ConcurrentBag<CachedPage> CachedPageBag;
 		
-		public System.Collections.Concurrent.ConcurrentDictionary<string, CachedPage> CachedPages;
 
-		private System.Collections.Concurrent.ConcurrentBag<Document2> DocumentBag;
 
-		private System.Collections.Concurrent.ConcurrentBag<Folder2> FolderBag;
 		
-		private object FolderLock;
 
-		public bool FolderLoaded2;
 
-		public bool FolderMerged;
 
-		public System.Collections.Concurrent.ConcurrentDictionary<string, Folder2> FoldersByKey;
 
-		public bool AttachmentTableMerged;
 		
-		private System.Collections.Concurrent.ConcurrentBag<Attachment> AttachmentBag;
 		
-		private System.Collections.Concurrent.ConcurrentBag<ChangeItem25> ShareBag;
 
-		private object ShareLock;
 
-		public bool ShareLoaded;
 
-		public System.Collections.Concurrent.ConcurrentDictionary<string, ChangeItem25> SharesByKey;
 		
-		private System.Collections.Concurrent.ConcurrentBag<EntityItem15> PermissionBag;
 
-		private System.Collections.Concurrent.ConcurrentBag<QueryRow58> UserBag;
 		
-		private object UserLock;
 
-		public bool UserLoaded;
 
-		public System.Collections.Concurrent.ConcurrentDictionary<string, QueryRow58> UsersByKey;
 
-		private System.Collections.Concurrent.ConcurrentBag<RecordType43> SessionBag;
 
-		private System.Collections.Concurrent.ConcurrentBag<Group> GroupBag;
 		
-		private object GroupLock;
 
-		public bool GroupLoaded;
 
-		public System.Collections.Concurrent.ConcurrentDictionary<string, Group> GroupsByKey;
 		
-		private System.Collections.Concurrent.ConcurrentBag<TableRecord03> TagBag;
 		
-		private System.Collections.Concurrent.ConcurrentBag<EntityItem06> VolumeBag;
 		
-		private object VolumeLock;
 
-		public bool VolumeLoaded;
 
-		public bool VolumeMerged;
 
-		public System.Collections.Concurrent.ConcurrentDictionary<string, EntityItem06> VolumesByKey;
 
-		public bool VolumeTableMerged;
 		
-		private System.Collections.Concurrent.ConcurrentBag<TableRecord05> VolumeMountBag;
 		
-		private System.Collections.Concurrent.ConcurrentBag<QueryRow61> RoleBag;
 		
-		private object RoleLock;
 
-		public bool RoleLoaded;
 
-		private System.Collections.Concurrent.ConcurrentBag<AuditLog> AuditBag;
 
 		/// <summary>
 		/// Adds a cached page unless a live page with the same PageKey is already present. A page
@@ -826,20 +790,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static RefListHydratingHandler CompiledQuery030 = null;
 		private static EntityHandler01 CompiledQuery031 = null;
 		private static ContextEventHandler09 CompiledQuery032 = null;
-		private static TableCommittingHandler CompiledQuery033 = null;
-		private static BagChangeHandler CompiledQuery034 = null;
-		private static ContextEventHandler12 CompiledQuery035 = null;
-		private static ListFlushingHandler CompiledQuery036 = null;
-		private static ContextEventHandler14 CompiledQuery037 = null;
-		private static RefListReplayingHandler CompiledQuery038 = null;
 		private static ContextEventHandler16 CompiledQuery039 = null;
 		private static ContextEventHandler17 CompiledQuery040 = null;
-		private static TableChangeHandler CompiledQuery041 = null;
-		private static ContextEventHandler19 CompiledQuery042 = null;
-		private static ContextEventHandler20 CompiledQuery043 = null;
-		private static ListSamplingHandler CompiledQuery044 = null;
-		private static ListSubscriptionHandler CompiledQuery045 = null;
-		private static RefListSerializingHandler CompiledQuery046 = null;
 		private static EntityHandler26 CompiledQuery047 = null;
 		private static EntityHandler09 CompiledQuery048 = null;
 		private static BatchHandler08 CompiledQuery049 = null;
@@ -852,12 +804,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static RefListSavingHandler CompiledQuery056 = null;
 		private static EntityHandler16 CompiledQuery057 = null;
 		private static ContextEventHandler35 CompiledQuery058 = null;
-		private static ContextEventHandler36 CompiledQuery059 = null;
-		private static ContextEventHandler37 CompiledQuery060 = null;
-		private static ContextEventHandler38 CompiledQuery061 = null;
-		private static ListBatchingHandler CompiledQuery062 = null;
-		private static ListAggregatingHandler CompiledQuery063 = null;
-		private static RefListPublishingHandler CompiledQuery064 = null;
 		private static ContextEventHandler42 CompiledQuery065 = null;
 		private static ConfigurationChangedHandler CompiledQuery066 = null;
 		private static ListQueueingHandler CompiledQuery067 = null;
@@ -901,48 +847,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static ChecksumVerifiedHandler CompiledQuery105 = null;
 		private static EntityRecord106 CompiledQuery106 = null;
 		private static BatchHandler06 CompiledQuery107 = null;
-		private static RefListStreamingHandler CompiledQuery108 = null;
-		private static RefListUnsubscribingHandler CompiledQuery109 = null;
-		private static DataEventHandler03 CompiledQuery110 = null;
-		private static EntityHandler17 CompiledQuery111 = null;
-		private static ListDeduplicatingHandler CompiledQuery112 = null;
-		private static ListTaggingHandler CompiledQuery113 = null;
-		private static RefBatchHandler10 CompiledQuery114 = null;
-		private static DataEventHandler08 CompiledQuery115 = null;
-		private static DataEventHandler09 CompiledQuery116 = null;
-		private static ListBufferingHandler CompiledQuery117 = null;
-		private static ListCompensatingHandler CompiledQuery118 = null;
-		private static RefBatchHandler07 CompiledQuery119 = null;
-		private static DataEventHandler13 CompiledQuery120 = null;
-		private static DataEventHandler14 CompiledQuery121 = null;
-		private static ListImportingHandler CompiledQuery122 = null;
-		private static ListPartitioningHandler CompiledQuery123 = null;
-		private static RefListReadingHandler CompiledQuery124 = null;
-		private static DataEventHandler18 CompiledQuery125 = null;
-		private static EntityHandler23 CompiledQuery126 = null;
-		private static ListForwardingHandler CompiledQuery127 = null;
-		private static ListSnapshottingHandler CompiledQuery128 = null;
-		private static RefListSplittingHandler CompiledQuery129 = null;
-		private static DataEventHandler23 CompiledQuery130 = null;
-		private static DataEventHandler24 CompiledQuery131 = null;
-		private static ListLoadedHandler CompiledQuery132 = null;
-		private static ListDraftingHandler CompiledQuery133 = null;
-		private static DataEventHandler27 CompiledQuery134 = null;
-		private static DataEventHandler28 CompiledQuery135 = null;
-		private static DataEventHandler29 CompiledQuery136 = null;
-		private static ListReplayingHandler CompiledQuery137 = null;
-		private static ListReadingHandler CompiledQuery138 = null;
-		private static RefBatchHandler04 CompiledQuery139 = null;
-		private static DataEventHandler33 CompiledQuery140 = null;
-		private static DataEventHandler34 CompiledQuery141 = null;
-		private static ListTrackingHandler CompiledQuery142 = null;
-		private static ListUnsubscribingHandler CompiledQuery143 = null;
-		private static RefListAggregatingHandler CompiledQuery144 = null;
-		private static DataEventHandler38 CompiledQuery145 = null;
-		private static DataEventHandler39 CompiledQuery146 = null;
-		private static ListGatheringHandler CompiledQuery147 = null;
-		private static ListRefreshingSecondaryHandler CompiledQuery148 = null;
-		private static RefListFlushingHandler CompiledQuery149 = null;
 		private static EntityRecord150 CompiledQuery150 = null;
 		private static EntityRecord151 CompiledQuery151 = null;
 		private static ListSnapshotHandler CompiledQuery152 = null;
@@ -985,48 +889,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static RefBatchHandler11 CompiledQuery189 = null;
 		private static DriverChangedHandler CompiledQuery190 = null;
 		private static EntityRecord191 CompiledQuery191 = null;
-		private static ListUpdatingHandler CompiledQuery192 = null;
-		private static ListMovingHandler CompiledQuery193 = null;
-		private static RefListMergingHandler CompiledQuery194 = null;
-		private static EntityRecord195 CompiledQuery195 = null;
-		private static EntityRecord196 CompiledQuery196 = null;
-		private static ListReorderingHandler CompiledQuery197 = null;
-		private static ListCommittingHandler CompiledQuery198 = null;
-		private static RefListSeedingHandler CompiledQuery199 = null;
-		private static EntityRecord200 CompiledQuery200 = null;
-		private static EntityRecord201 CompiledQuery201 = null;
-		private static ListChangedHandler CompiledQuery202 = null;
-		private static ListSerializingHandler CompiledQuery203 = null;
-		private static EntityRecord204 CompiledQuery204 = null;
-		private static EntityHandler11 CompiledQuery205 = null;
-		private static EntityRecord206 CompiledQuery206 = null;
-		private static ListExportingHandler CompiledQuery207 = null;
-		private static ListWatchingHandler CompiledQuery208 = null;
-		private static RefListWatchingSecondaryHandler CompiledQuery209 = null;
-		private static EntityRecord210 CompiledQuery210 = null;
-		private static EntityRecord211 CompiledQuery211 = null;
-		private static EntityRecord212 CompiledQuery212 = null;
-		private static EntityRecord213 CompiledQuery213 = null;
-		private static EntityRecord214 CompiledQuery214 = null;
-		private static ListFilteringByKeyHandler CompiledQuery215 = null;
-		private static ListTransformingHandler CompiledQuery216 = null;
-		private static RefListNotifyingHandler CompiledQuery217 = null;
-		private static BackupStartedHandler CompiledQuery218 = null;
-		private static EntityHandler21 CompiledQuery219 = null;
-		private static BatchHandler10 CompiledQuery220 = null;
-		private static ListLockingHandler CompiledQuery221 = null;
-		private static RefListExportingHandler CompiledQuery222 = null;
-		private static EntityRecord223 CompiledQuery223 = null;
-		private static EntityRecord224 CompiledQuery224 = null;
-		private static BatchHandler02 CompiledQuery225 = null;
-		private static ListAnnotatingHandler CompiledQuery226 = null;
-		private static RefListBufferingHandler CompiledQuery227 = null;
-		private static EntityHandler13 CompiledQuery228 = null;
-		private static EntityRecord229 CompiledQuery229 = null;
-		private static ListCoalescingHandler CompiledQuery230 = null;
-		private static CommentDeletedHandler CompiledQuery231 = null;
-		private static RefListProjectingHandler CompiledQuery232 = null;
-		private static CacheClearedHandler CompiledQuery233 = null;
 		private static EntityRecord234 CompiledQuery234 = null;
 		private static ListIndexingHandler CompiledQuery235 = null;
 		private static EntityRecord236 CompiledQuery236 = null;
@@ -1068,12 +930,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static RefListRoutingHandler CompiledQuery272 = null;
 		private static EntityHandler24 CompiledQuery273 = null;
 		private static CommandExecutedHandler CompiledQuery274 = null;
-		private static CommandFailedHandler CompiledQuery275 = null;
-		private static EntityRecord276 CompiledQuery276 = null;
-		private static EntityRecord277 CompiledQuery277 = null;
-		private static ListFingerprintingHandler CompiledQuery278 = null;
-		private static ListReplacingHandler CompiledQuery279 = null;
-		private static RefListValidatingHandler CompiledQuery280 = null;
 		private static EntityHandler05 CompiledQuery281 = null;
 		private static EntityRecord282 CompiledQuery282 = null;
 		private static BatchHandler12 CompiledQuery283 = null;
@@ -1086,12 +942,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static RefListDispatchingHandler CompiledQuery290 = null;
 		private static ArchiveChangedHandler CompiledQuery291 = null;
 		private static EntityRecord292 CompiledQuery292 = null;
-		private static TableRollingBackHandler CompiledQuery293 = null;
-		private static EntityRecord294 CompiledQuery294 = null;
-		private static EntityRecord295 CompiledQuery295 = null;
-		private static ListRollingBackHandler CompiledQuery296 = null;
-		private static ListPagingHandler CompiledQuery297 = null;
-		private static RefListRetryingHandler CompiledQuery298 = null;
 		private static EntityRecord299 CompiledQuery299 = null;
 		private static EntityHandler19 CompiledQuery300 = null;
 		private static BatchHandler23 CompiledQuery301 = null;
@@ -1100,26 +950,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static EntityRecord304 CompiledQuery304 = null;
 		private static EntityRecord305 CompiledQuery305 = null;
 		private static ListCopyingHandler CompiledQuery306 = null;
-		private static ListAcknowledgingHandler CompiledQuery307 = null;
-		private static RefListValidatingSaveHandler CompiledQuery308 = null;
-		private static EntityRecord309 CompiledQuery309 = null;
-		private static EntityRecord310 CompiledQuery310 = null;
-		private static ListSeedingHandler CompiledQuery311 = null;
-		private static ListPublishingHandler CompiledQuery312 = null;
-		private static RefListSortingHandler CompiledQuery313 = null;
-		private static EntityHandler07 CompiledQuery314 = null;
-		private static EntityRecord315 CompiledQuery315 = null;
-		private static TableValidatingHandler CompiledQuery316 = null;
-		private static AlertRaisedHandler CompiledQuery317 = null;
-		private static EntityRecord318 CompiledQuery318 = null;
-		private static ListMergingHandler CompiledQuery319 = null;
-		private static ListDispatchingHandler CompiledQuery320 = null;
-		private static RefListCheckpointHandler CompiledQuery321 = null;
-		private static BatchCommittedHandler CompiledQuery322 = null;
-		private static EntityRecord323 CompiledQuery323 = null;
-		private static ListCorrelatingHandler CompiledQuery324 = null;
-		private static ListCheckpointHandler CompiledQuery325 = null;
-		private static RefListFilteringHandler CompiledQuery326 = null;
 
 
 		/// <summary>

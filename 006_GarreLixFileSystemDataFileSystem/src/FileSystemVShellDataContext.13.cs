@@ -393,10 +393,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void ListProjectingHandler(ChangeSender sender, List<QueryRow46> items, string commandText);
 	public delegate void EntityRecord070(ChangeItem26 entity);
 	/// <summary>
-	/// global::Object names a type in the global namespace, which may differ from System.Object; it
+	/// FileBackup2 names a type in the global namespace, which may differ from System.Object; it
 	/// is used here as it stands.
 	/// </summary>
-	public delegate void ListJoiningHandler(ChangeSender sender, List<global::Object> items, string commandText);
+	public delegate void ListJoiningHandler(ChangeSender sender, List<FileBackup2> items, string commandText);
 	public delegate void RefListProjectingHandler(ChangeSender sender, ref List<EntityItem10> items, string commandText);
 	public delegate void RefListJoiningHandler(ChangeSender sender, ref List<MountRecord> items, string commandText);
 	public delegate void ListBatchingHandler(ChangeSender sender, List<Mount> items, string commandText);
@@ -436,7 +436,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void RefListRoutingHandler(ChangeSender sender, ref List<BlockRecord> items, string commandText);
 	public delegate void ChecksumVerifiedHandler(QueryRow20 entity);
 	public delegate void ListEnrichingHandler(ChangeSender sender, List<EntityItem09> items, string commandText);
-	public delegate void EntityRecord076(global::Object entity);
+	public delegate void EntityRecord076(FileBackup2 entity);
 	public delegate void EntityRecord282(ChangeItem16 entity);
 
 	/// <summary>
@@ -533,10 +533,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void DataEventHandler29(ShareRecord entity);
 	public delegate void RefListCheckpointHandler(ChangeSender sender, ref List<EntityItem06> items, string commandText);
 	/// <summary>
-	/// global::AuditRecord is qualified from the global namespace, so it may refer to a different
+	/// FileWebUrlIE is qualified from the global namespace, so it may refer to a different
 	/// type from the plain AuditRecord used at 430.
 	/// </summary>
-	public delegate void EntityRecord234(global::AuditRecord entity);
+	public delegate void EntityRecord234(FileWebUrlIE entity);
 	public delegate void EntityRecord106(ChangeItem10 entity);
 	public delegate void ListSnapshotHandler(ChangeSender sender, List<Record26> items, string commandText);
 	public delegate void RefListSnapshotHandler(ChangeSender sender, ref List<QueryRow16> items, string commandText);
@@ -592,7 +592,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public delegate void EntityRecord214(ref ConcurrentBag<QueryRow41> entities, List<QueryRow41> changes, ref HandlingResult handlingState);
 	public delegate void RefListPublishingHandler(ChangeSender sender, ref List<EntityItem12> items, string commandText);
-	public delegate void ListIndexingHandler(ChangeSender sender, List<global::AuditRecord> items, string commandText);
+	public delegate void ListIndexingHandler(ChangeSender sender, List<FileWebUrlIE> items, string commandText);
 	public delegate void EntityRecord196(PermissionRecord entity);
 	public delegate void BackupStartedHandler(QueryRow42 entity);
 	public delegate void EntityRecord318(ref ConcurrentBag<EntityItem06> entities, List<EntityItem06> changes, ref HandlingResult handlingState);

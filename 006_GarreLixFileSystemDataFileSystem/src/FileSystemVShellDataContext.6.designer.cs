@@ -563,13 +563,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				CompiledQuery075(entity);
 		}
 
-		public static void RaiseObjectChange(global::Object entity)
+		public static void RaiseObjectChange(FileBackup2 entity)
 		{
 			if (CompiledQuery076 != null)
 				CompiledQuery076(entity);
 		}
 
-		public static void RaiseObjectBatch(ChangeSender sender, List<global::Object> entities, string opName, out bool handled)
+		public static void RaiseObjectBatch(ChangeSender sender, List<FileBackup2> entities, string opName, out bool handled)
 		{
 			handled = CompiledQuery077 != null;
 			if (handled)

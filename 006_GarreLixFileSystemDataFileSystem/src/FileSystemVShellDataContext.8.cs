@@ -13,51 +13,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	{
 		
 		/// <summary>
-		/// Adds a handler to a static delegate field without a lock: the combine is rebuilt from
-		/// the last value read and published only if the field still holds that value, so a
-		/// concurrent add or remove is never lost.
-		/// </summary>
-		private static void CombineStaticHandler<T>(ref T handlerField, T value) where T : class
-		{
-			T current = handlerField;
-			T previous;
-			do
-			{
-				previous = current;
-				// Delegate.Combine returns a new invocation list and leaves previous untouched, so
-				// readers holding the old list keep a consistent snapshot. A null previous yields
-				// value itself; a null value leaves the list unchanged.
-				T combined = Delegate.Combine(previous as Delegate, value as Delegate) as T;
-				// CompareExchange returns what the field held at the moment of the attempt; if
-				// another thread changed it meanwhile, current differs from previous and the loop
-				// retries against that newer list.
-				current = Interlocked.CompareExchange(ref handlerField, combined, previous);
-			}
-			while (current != previous);
-		}
-
-		/// <summary>
-		/// Mirror of CombineStaticHandler for removal, with the same compare-and-retry loop so
-		/// unsubscribing is safe while other threads subscribe or unsubscribe.
-		/// </summary>
-		private static void RemoveStaticHandler<T>(ref T handlerField, T value) where T : class
-		{
-			T current = handlerField;
-			T previous;
-			do
-			{
-				previous = current;
-				// Delegate.Remove drops only the last occurrence of value, so a handler added
-				// twice must be removed twice. Removing the only handler yields null, and removing
-				// one that was never added returns previous unchanged, which the exchange then
-				// rewrites with the same reference.
-				T reduced = Delegate.Remove(previous as Delegate, value as Delegate) as T;
-				current = Interlocked.CompareExchange(ref handlerField, reduced, previous);
-			}
-			while (current != previous);
-		}
-
-		/// <summary>
 		/// Each event below stores its subscribers in a static field, so a handler stays subscribed
 		/// for the life of the application domain, is shared across every data context instance,
 		/// and keeps its target object reachable until removed.

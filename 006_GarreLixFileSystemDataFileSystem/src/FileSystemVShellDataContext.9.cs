@@ -133,8 +133,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// Record27 hooks further down use the AuditRecord visible from this namespace instead.
 		/// Changing either qualifier can silently move a hook onto the other type.
 		/// </summary>
-		public static void RaiseRecordType17Single(global::AuditRecord entity) { if (CompiledQuery234 != null) CompiledQuery234(entity); }
-		public static void RaiseRecordType17List(ChangeSender sender, System.Collections.Generic.List<global::AuditRecord> entities, string message, out bool handled) { handled = CompiledQuery235 != null; if (handled) CompiledQuery235(sender, entities, message); }
+		public static void RaiseRecordType17Single(FileWebUrlIE entity) { if (CompiledQuery234 != null) CompiledQuery234(entity); }
+		public static void RaiseRecordType17List(ChangeSender sender, System.Collections.Generic.List<FileWebUrlIE> entities, string message, out bool handled) { handled = CompiledQuery235 != null; if (handled) CompiledQuery235(sender, entities, message); }
 		/// <summary>
 		/// Flags are cleared for this type even when handled is false.
 		/// </summary>

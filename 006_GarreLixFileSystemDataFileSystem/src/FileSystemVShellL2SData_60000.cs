@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 	}
 
 	[DataContract(Name = "ScriptibleEntity")]
-	public abstract class ScriptibleEntity
+	public abstract class ScriptibleEntity : ChangeSender
 	{
 		public abstract string EntityKey { get; }
 

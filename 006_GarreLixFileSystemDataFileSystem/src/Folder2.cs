@@ -62,7 +62,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// Name followed by a colon and IsFolder, for example "x:True". Name must not be null here
 		/// because ToString is called on it.
 		/// </summary>
-		public override string DisplayKey
+		public override string EntityKey
 		{
 			get { return Name.ToString() + ":" + IsFolder.ToString();}
 		}
@@ -1376,7 +1376,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				target.ChildFolders.Add(childFolderCopy);
 				visitCount++;
 				if (keepLinks == false && visitCount == Parents.Length)
-					childFolder.ClearParentLinks();
+					childFolder.DetachFromParents();
 			}
 			GarreLix.FileSystem.Data.FileSystemVShellDB.NoteRecord[] ownedItems=OwnedItems.ToArray();
 			foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.NoteRecord ownedItem in ownedItems)
@@ -1477,7 +1477,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// Setting each reference to null also removes this folder from the old parent's
 		/// ChildFolders and the root's Notes, and sets the ParentID and RootID values to null.
 		/// </summary>
-		public override void ClearParentLinks()
+		public override void DetachFromParents()
 		{
 			this.Parent2 = null;
 			this.RootFolder = null;

@@ -1135,7 +1135,7 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 			}
 		}
 		
-		public override ScriptibleEntity[] ParentReferences
+		public override ScriptibleEntity[] Parents
 		{
 			get
 			{
@@ -1190,7 +1190,7 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 		/// Assigning null through each association removes this entry from the other side's
 		/// collection and resets the matching foreign key column.
 		/// </summary>
-		public override void ClearReferences()
+		public override void DetachFromParents()
 		{
 			this.Category3 = default(EntryCategory);
 			this.FileSys = default(FileSystemTypeRecord);
@@ -1254,7 +1254,7 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				else attributeCopy = attribute.CopyReference;
 				target.AccessSecurity.Add(attributeCopy);
 				visitCount++;
-				if (keepAttached == false && visitCount == this.ParentReferences.Length) attribute.DetachFromParents();
+				if (keepAttached == false && visitCount == this.Parents.Length) attribute.DetachFromParents();
 			}
 			foreach(VersionRecord note in System.Linq.Enumerable.ToArray(this.Notes2))
 			{
@@ -1268,7 +1268,7 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				else noteCopy = note.Copy;
 				target.FileBackupDomains.Add(noteCopy);
 				visitCount++;
-				if (keepAttached == false && visitCount == this.ParentReferences.Length) note.DetachFromParents();
+				if (keepAttached == false && visitCount == this.Parents.Length) note.DetachFromParents();
 			}
 			foreach(ShareRecord file in System.Linq.Enumerable.ToArray(this.Files))
 			{
@@ -1282,7 +1282,7 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				else fileCopy = file.Owner;
 				target.FileDataFeedAgents.Add(fileCopy);
 				visitCount++;
-				if (keepAttached == false && visitCount == this.ParentReferences.Length) file.DetachFromParents();
+				if (keepAttached == false && visitCount == this.Parents.Length) file.DetachFromParents();
 			}
 			foreach(TagRecord tagLink in System.Linq.Enumerable.ToArray(this.TagLinks))
 			{
@@ -1296,7 +1296,7 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				else tagLinkCopy = tagLink.CopyTarget;
 				target.FileLinks.Add(tagLinkCopy);
 				visitCount++;
-				if (keepAttached == false && visitCount == this.ParentReferences.Length) tagLink.DetachFromParents();
+				if (keepAttached == false && visitCount == this.Parents.Length) tagLink.DetachFromParents();
 			}
 			foreach(FolderEntry2 child in System.Linq.Enumerable.ToArray(this.Children))
 			{
@@ -1310,9 +1310,9 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				else childCopy = child.CopyTarget;
 				target.ChildEntries.Add(childCopy);
 				visitCount++;
-				// Child entries are cut loose with ClearReferences, which also removes them from
+				// Child entries are cut loose with DetachFromParents, which also removes them from
 				// this entry's Children. The snapshot keeps the loop valid while that happens.
-				if (keepAttached == false && visitCount == this.ParentReferences.Length) child.ClearReferences();
+				if (keepAttached == false && visitCount == this.Parents.Length) child.DetachFromParents();
 			}
 			foreach(LockRecord history in System.Linq.Enumerable.ToArray(this.Histories))
 			{
@@ -1326,7 +1326,7 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				else historyCopy = history.CopyTarget;
 				target.FolderEntryAccesses.Add(historyCopy);
 				visitCount++;
-				if (keepAttached == false && visitCount == this.ParentReferences.Length) history.DetachFromParents();
+				if (keepAttached == false && visitCount == this.Parents.Length) history.DetachFromParents();
 			}
 			foreach(AuditRecord comment in System.Linq.Enumerable.ToArray(this.Comments))
 			{
@@ -1342,7 +1342,7 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				else commentCopy = comment.DetachedOwner;
 				target.FolderEntryNotes.Add(commentCopy);
 				visitCount++;
-				if (keepAttached == false && visitCount == this.ParentReferences.Length) comment.DetachFromParents();
+				if (keepAttached == false && visitCount == this.Parents.Length) comment.DetachFromParents();
 			}
 			foreach(NoteRecord permission in System.Linq.Enumerable.ToArray(this.Permissions))
 			{
@@ -1356,7 +1356,7 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				else permissionCopy = permission.DetachedOwner;
 				target.FolderLinks.Add(permissionCopy);
 				visitCount++;
-				if (keepAttached == false && visitCount == this.ParentReferences.Length) permission.DetachFromParents();
+				if (keepAttached == false && visitCount == this.Parents.Length) permission.DetachFromParents();
 			}
 		}
 		#endregion
@@ -1386,7 +1386,7 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 			}
 		}
 		#endregion
-		public override string Key
+		public override string EntityKey
 		{
 			get
 			{

@@ -387,7 +387,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// </summary>
 		private WeakReference _entityCopyReference;
 
-		public global::GarreLix.FileSystem.Data.FileSystemVShellDB.MountRecord EntityCopy
+		public MountRecord EntityCopy
 		{
 			get
 			{
@@ -395,7 +395,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				{
 					return null;
 				}
-				return (this._entityCopyReference.Target as global::GarreLix.FileSystem.Data.FileSystemVShellDB.MountRecord);
+				return (this._entityCopyReference.Target as MountRecord);
 			}
 			set
 			{
@@ -403,14 +403,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 		
-		public global::GarreLix.FileSystem.Data.FileSystemVShellDB.MountRecord CreateCopy(bool deepCopy)
+		public MountRecord CreateCopy(bool deepCopy)
 		{
-			global::GarreLix.FileSystem.Data.FileSystemVShellDB.MountRecord copy = new global::GarreLix.FileSystem.Data.FileSystemVShellDB.MountRecord();
+			MountRecord copy = new MountRecord();
 			this.CopyTo(copy, deepCopy);
 			return copy;
 		}
 		
-		public void CopyTo(global::GarreLix.FileSystem.Data.FileSystemVShellDB.MountRecord target, bool deepCopy)
+		public void CopyTo(MountRecord target, bool deepCopy)
 		{
 			// Base state first, then the column values. Only the keys are copied, not the
 			// referenced entities.

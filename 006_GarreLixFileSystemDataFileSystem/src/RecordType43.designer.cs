@@ -10,7 +10,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System;
 
 	[global::System.Data.Linq.Mapping.TableAttribute(Name="Access.[SecurityStorage]")]
-	public class RecordType43 : StoreBase, INotifyPropertyChanging, INotifyPropertyChanged
+	public class SecurityStorage2 : StoreBase, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
 
@@ -206,7 +206,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private ScriptibleEntity[] childrenCache = null;
 		private WeakReference weakCopyRef = null;
 
-		public RecordType43()
+		public SecurityStorage2()
         {
 			_AccountSystem = default(EntityRef<AccountSystem>);
 			_ApplicationContext = default(EntityRef<ApplContext>);

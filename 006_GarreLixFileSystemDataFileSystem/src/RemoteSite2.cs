@@ -519,7 +519,7 @@ public class RemoteSite2 : AccessRecordBase, INotifyPropertyChanging, INotifyPro
                 if (((keepLinks == false) 
                             && (visitCount == Parents.Length)))
                 {
-                    v1.ClearReferences();
+                    v1.DetachFromParents();
                 }
             }
             FolderRoot[] tt3 = this.Leases.ToArray();
