@@ -165,7 +165,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                         userLoaded = true;
                         // The flag is tested outside the lock and not re-tested inside it. Two
                         // first readers can both reach this call and load the same bag twice.
-                        LoadQueryRow41s(userItems);
+                        LoadGroupRecords(userItems);
                     }
                 }
                 return userItems;
@@ -196,7 +196,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                             userMerged = true;
                             // Passed by ref, so the merge may replace userItems with a different
                             // bag instance.
-                            MergeQueryRow41s(ref userItems);
+                            MergeGroupRecords(ref userItems);
                         }
                     }
                 }
@@ -242,7 +242,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     // The flag is set before the merge. A merge that throws will not run again,
                     // and the flag is not locked, so concurrent first reads can both merge.
                     groupTableMerged = true;
-                    MergeQueryRow41s(table);
+                    MergeGroupRecords(table);
                 }
                 return table;
             }
@@ -812,7 +812,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                         changeLoaded = true;
                         // The flag is set first, so a failed load leaves the cache empty but
                         // marked as loaded.
-                        LoadChangeRecords(changeItems);
+                        LoadDeviceRecords(changeItems);
                     }
                 }
                 return changeItems;
@@ -838,7 +838,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                         if (!changeMerged)
                         {
                             changeMerged = true;
-                            MergeChangeRecords(ref changeItems);
+                            MergeDeviceRecords(ref changeItems);
                         }
                     }
                 }
@@ -880,7 +880,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     deviceTableMerged = true;
                     // The change-record merge is applied once to the device table, under an
                     // unlocked one-time flag like the one in GroupTable.
-                    MergeChangeRecords(table);
+                    MergeDeviceRecords(table);
                 }
                 return table;
             }

@@ -131,7 +131,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						// second time. If loading throws, the flag stays true and no retry happens
 						// on later reads.
 						FolderLoaded2 = true;
-						this.LoadFolders(FolderBag);
+						this.LoadAttachments(FolderBag);
 					}
 					finally
 					{
@@ -172,7 +172,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 							FolderMerged = true;
 							// The bag is passed by ref, so MergeFolders may replace the FolderBag
 							// field itself.
-							MergeFolders(ref FolderBag);
+							MergeAttachments(ref FolderBag);
 						}
 					}
 				}
@@ -237,7 +237,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					// The flag is set before the merge and without a lock. A merge that throws is
 					// not retried, and two threads reading at once can both see false.
 					AttachmentTableMerged = true;
-					MergeFolders(items);
+					MergeAttachments(items);
 				}
 				return items;
 			}
@@ -560,7 +560,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					{
 						System.Threading.Monitor.Enter(VolumeLock, ref __lc);
 						VolumeLoaded = true;
-						this.LoadVolumes(VolumeBag);
+						this.LoadTableRecord04s(VolumeBag);
 					}
 					finally
 					{
@@ -594,7 +594,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 							VolumeMerged = true;
 							// Passed by ref, so MergeVolumes can swap the VolumeBag field for
 							// another instance.
-							MergeVolumes(ref VolumeBag);
+							MergeTableRecord04s(ref VolumeBag);
 						}
 					}
 				}
@@ -653,7 +653,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((VolumeTableMerged == false))
 				{
 					VolumeTableMerged = true;
-					MergeVolumes(items);
+					MergeTableRecord04s(items);
 				}
 				return items;
 			}
