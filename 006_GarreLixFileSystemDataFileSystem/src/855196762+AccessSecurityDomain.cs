@@ -655,13 +655,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private void attach_AccessAccounts(AccessAccountDomain2 entity)
 		{
 			this.OnPropertyChanging();
-			((AccessAccountDomain2)entity).Group = this;
+			((AccessAccountDomain2)entity).Account2 = this;
 		}
 		
 		private void detach_AccessAccounts(AccessAccountDomain2 entity)
 		{
 			this.OnPropertyChanging();
-			((AccessAccountDomain2)entity).Group = null;
+			((AccessAccountDomain2)entity).Account2 = null;
 		}
 
         public AccessAccount2[] Accounts
@@ -679,10 +679,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     {
                         // Only entries with an account that are not marked deleted are returned.
                         // When there are none, the array is empty rather than null.
-                        if (item.Account2 != null
+                        if (item.Group != null
                                         &&
                                         item.IsDeleted == false)
-                            accounts.Add(item.Account2);
+                            accounts.Add(item.Group);
                     }
                 }
                 return accounts.ToArray();
@@ -938,11 +938,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 if (!account.IsVisited)
                 {
                     accountCopy = account.CreateCopy(deepCopy);
-                    account.CopyCache = accountCopy;
+                    account.Snapshot = accountCopy;
                     account.IsVisited = true;
                 }
                 else
-                    accountCopy = account.CopyCache;
+                    accountCopy = account.Snapshot;
                 target.AccessAccounts.Add(accountCopy);
 
                 // In a shallow copy, the item is detached from its parents when this running count

@@ -251,12 +251,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if ((previousValue != null))
 					{
 						this._group.Entity = null;
-						previousValue.Entries.Remove(this);
+						previousValue.AccessDomains.Remove(this);
 					}
 					this._group.Entity = value;
 					if ((value != null))
 					{
-						value.Entries.Add(this);
+						value.AccessDomains.Add(this);
 						this._groupId.Value = value.Id;
 					}
 					else

@@ -567,7 +567,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         /// </summary>
         public override void DetachFromParents()
         {
-            this.File.FileStreams.Remove(this);
+            this.File.Shares.Remove(this);
             this.File = null;
         }
 		
@@ -1044,7 +1044,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         {
             this.OwnerGroup.FileNotes.Remove(this);
             this.OwnerGroup = null;
-            this.OwnerFile.FileNotes.Remove(this);
+            this.OwnerFile.Versions.Remove(this);
             this.OwnerFile = null;
         }
 			

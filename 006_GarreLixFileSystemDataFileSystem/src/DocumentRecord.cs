@@ -81,12 +81,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 				if (!entry.IsVisited)
 				{
 					copy = entry.CreateCopy(preserveLinks); 
-					entry.CachedCopy = copy;
+					entry.EntityCopy = copy;
 					entry.IsVisited = true;
 				}
 				else
 				{
-					copy = entry.CachedCopy;
+					copy = entry.EntityCopy;
 				}
 
 				target.FolderEntryAccesses.Add(copy);

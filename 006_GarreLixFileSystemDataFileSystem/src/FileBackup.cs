@@ -330,9 +330,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             // before the link is cleared. All three parents must be present when this is called.
             this.Entry.FileBackups.Remove(this);
             Entry = null;
-            this.Source.__2042209692.Remove(this);
+            this.Source.FileLinks.Remove(this);
             Source = null;
-            this.Target._1855498712.Remove(this);
+            this.Target.BackLinks.Remove(this);
             Target = null;
         }
 

@@ -150,12 +150,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if ((previousValue != null))
 					{
 						this._File.Entity = null;
-						previousValue.CustomVideoStreams.Remove(this);
+						previousValue.FileVideoFiles.Remove(this);
 					}
 					this._File.Entity = value;
 					if ((value != null))
 					{
-						value.CustomVideoStreams.Add(this);
+						value.FileVideoFiles.Add(this);
 						this._FileID = value.RecordId;
 					}
 					else
@@ -306,7 +306,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			CopyBaseStateTo(__TargetEntity);
 			// File must be set; a null File throws here.
 			File.CopyTo(__TargetEntity, __CopyAssociatedEntities);
-		    __TargetEntity.FileId = FileId;
+		    __TargetEntity.FileName = FileId;
 		    // Iterates a snapshot because DetachFromParents removes the handler from
 		    // VideoHandlers, which would break enumeration of the live set.
 		    foreach (var __Entity in VideoHandlers.ToArray())

@@ -369,7 +369,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         /// </summary>
         public void CopyToRecord(FileSystemVShellDataContext _dc, ShareRecord record, bool deep)
         {
-            this.CopyBaseTo(record);
+            this.CopyBaseStateTo(record);
 
             record.KeyName = this.KeyName;
             record.Path = this.Path;

@@ -65,7 +65,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			HandlingResult result = HandlingResult.UnHandled;
 			if ((this.ChangeHandler != null))
 			{
-				this.ChangeHandler.OnLoadEntitySet(this, entities, selected, ref result);
+				this.ChangeHandler.OnDetailAdding(this, entities, selected, ref result);
 			}
 			if ((selected.Count > 0))
 			{
@@ -84,7 +84,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			HandlingResult result = HandlingResult.UnHandled;
 			if ((this.ChangeHandler != null))
 			{
-				this.ChangeHandler.OnAssignEntitySet(this, ref entities, selected, ref result);
+				this.ChangeHandler.OnDetailAssigning(this, ref entities, selected, ref result);
 			}
 			if ((selected.Count > 0))
 			{

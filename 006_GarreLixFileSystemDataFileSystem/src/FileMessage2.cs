@@ -386,7 +386,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             __FileMessage.ParentFile = new PermissionRecord();
             __FileMessage.ParentFile.Checkpoints.Add(__FileMessage);
 
-            this.CopyToRecord(_dc, __FileMessage.ParentFile, deep);
+            this.CopyTo(_dc, __FileMessage.ParentFile, deep);
 
             // The record side spells some names differently: FileName goes to FileId, and GroupID,
             // OriginalMsgID and ReplyToMsgID go to GroupId, OriginalMsgId and ReplyToMsgId.

@@ -261,7 +261,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			List<FileBackup> cachedItems = targetSet.ToList();
 			HandlingResult actionType = HandlingResult.UnHandled;
 			
-			if (Handler != null) Handler.OnSavedFileBackupsAssigning(this, ref targetSet, cachedItems, ref actionType);
+			if (Handler != null) Handler.OnFileBackupsLoadedAssigning(this, ref targetSet, cachedItems, ref actionType);
             
 			if (HandlingResult.Handled != actionType)
 			{

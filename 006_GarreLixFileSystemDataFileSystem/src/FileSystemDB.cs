@@ -102,7 +102,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			// With no handler, result stays UnHandled and changes stays empty, so nothing is
 			// raised below.
 			if ((this.parentHandler != null))
-			this.parentHandler.ProcessMembersChanging(this, entities, changes, ref result);
+			this.parentHandler.OnLockRecordsLoading(this, entities, changes, ref result);
 			if ((result != HandlingResult.Handled))
 			{
 				global::System.Collections.Generic.List<LockRecord> current = new global::System.Collections.Generic.List<LockRecord>(entities);
@@ -397,12 +397,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!member.IsVisited)
 				{
 					tempEnity = member.CreateCopy(preserveParents);
-					member.Copy = tempEnity;
+					member.EntityCopy = tempEnity;
 					member.IsVisited = true;
 				}
 				else
 				{
-					tempEnity = member.Copy;
+					tempEnity = member.EntityCopy;
 				}
 				target.FolderEntries.Add(tempEnity);
 				this.visitCount = (this.visitCount + 1);

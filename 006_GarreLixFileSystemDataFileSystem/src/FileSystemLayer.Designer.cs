@@ -436,13 +436,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private void attach_MediaStreamNotes(FileVideoStream2 entity)
 		{
 			this.SendPropertyChanging();
-			entity.StoredFile = this;
+			entity.FileRoot = this;
 		}
 		
 		private void detach_MediaStreamNotes(FileVideoStream2 entity)
 		{
 			this.SendPropertyChanging();
-			entity.StoredFile = null;
+			entity.FileRoot = null;
 		}
 	}
 

@@ -767,13 +767,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		private void AttachOtherEntry(LockRecord entity)
 		{
 			this.SendPropertyChanging();
-			entity.Access = this;
+			entity.AccountRef = this;
 		}
 		
 		private void DetachOtherEntry(LockRecord entity)
 		{
 			this.SendPropertyChanging();
-			entity.Access = null;
+			entity.AccountRef = null;
 		}
 		
         /// <summary>

@@ -761,13 +761,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private void AttachExecutableHandler(FileExecutableHandler2 entity)
 		{
 			RaisePropertyChanging();
-			entity.Application = this;
+			entity.Application2 = this;
 		}
 
 		private void DetachExecutableHandler(FileExecutableHandler2 entity)
 		{
 			RaisePropertyChanging();
-			entity.Application = null;
+			entity.Application2 = null;
 		}
 
 		[DataMember(Name = "FileLibraryHandler")]
@@ -957,11 +957,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!item.IsVisited)
 				{
 					copy = item.CreateCopy(context, preserveLinks);
-					item.Copy = copy;
+					item.CopyRecord = copy;
 					item.IsVisited = true;
 				}
 				else
-					copy = item.Copy;
+					copy = item.CopyRecord;
 				target.Logs.Add(copy);
 				visitCount++;
 				if (!preserveLinks && visitCount == Parents.Length)
@@ -990,12 +990,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				FileExecutableHandler copy;
 				if (!item.IsVisited)
 				{
-					copy = item.CreateCopy(context, preserveLinks);
-					item.Copy = copy;
+					copy = item.CreateRecord(context, preserveLinks);
+					item.Snapshot = copy;
 					item.IsVisited = true;
 				}
 				else
-					copy = item.Copy;
+					copy = item.Snapshot;
 				target.Schedules.Add(copy);
 				visitCount++;
 				if (!preserveLinks && visitCount == Parents.Length)

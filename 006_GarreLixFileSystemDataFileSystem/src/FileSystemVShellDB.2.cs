@@ -812,7 +812,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 				} else {
 					Its = The.Copy;
 				}
-				target.Notes.Add(Its);
+				target.Folders.Add(Its);
 				visitCount = (visitCount + 1);
 				if (((keepLinks == false) 
 							&& (visitCount == this.Parents.Length))) {

@@ -87,7 +87,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 // A handler may supply entries through changes and set result to Handled to skip
                 // the database load. Any other result, including having no handler at all, falls
                 // through to the default load.
-                this.ChangeHandler.ProcessChildCategories(this, entities, changes, ref result);
+                this.ChangeHandler.HandleCategoriesChanging(this, entities, changes, ref result);
             }
             if ((result != HandlingResult.Handled))
             {
@@ -114,7 +114,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             HandlingResult result = HandlingResult.UnHandled;
             if ((this.ChangeHandler != null))
             {
-                this.ChangeHandler.ProcessItems(this, entities, changes, ref result);
+                this.ChangeHandler.HandleFolderEntriesChanging(this, entities, changes, ref result);
             }
             if ((result != HandlingResult.Handled))
             {

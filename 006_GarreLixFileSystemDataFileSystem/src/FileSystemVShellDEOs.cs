@@ -491,8 +491,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			this.FileEntry.CopyTo(target, keepSource);
 			target.FileName = this.FileId;
 			
-			target.Label = this.Label;
-			target.Category = this.Category;
+			target.ExeParameters = this.Label;
+			target.MetaInfo = this.Category;
 			DataProcApplication[] oldArray1 = this.Applications.ToArray();
 			// Children shared with other parents are cloned only once per pass: the first visit
 			// stores the clone in CloneTarget and later visits reuse it. The IsVisited flags stay

@@ -720,8 +720,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 
-		private void LoadAttachments(System.Collections.Concurrent.ConcurrentBag<Folder2> bag) {
-			var changed = new global::System.Collections.Generic.List<Folder2>();
+		private void LoadAttachments(System.Collections.Concurrent.ConcurrentBag<RemoteSite> bag) {
+			var changed = new global::System.Collections.Generic.List<RemoteSite>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery294, null))
 				CompiledQuery294(bag, changed, ref result);
@@ -738,8 +738,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// Ref-bag form for Folder2. Flags are cleared on the list CompiledQuery298 returns.
 		/// </summary>
 		private void MergeAttachments(
-			ref System.Collections.Concurrent.ConcurrentBag<Folder2> bag) {
-			var changed = new global::System.Collections.Generic.List<Folder2>();
+			ref System.Collections.Concurrent.ConcurrentBag<RemoteSite> bag) {
+			var changed = new global::System.Collections.Generic.List<RemoteSite>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery295, null))
 				CompiledQuery295(ref bag, changed, ref result);

@@ -121,10 +121,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (shareItems)
             {
                 EntityItem08 existing;
-                if (!shareIndex.TryGetValue(entity.RowId, out existing) || existing.IsDeleted)
+                if (!shareIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     shareItems.Add(entity);
-                    shareIndex.AddOrUpdate(entity.RowId, entity, scope.Resolve);
+                    shareIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -196,7 +196,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                             userMerged = true;
                             // Passed by ref, so the merge may replace userItems with a different
                             // bag instance.
-                            MergeGroupRecords(ref userItems);
+                            MergeGroupRecords(ref QueryRow41Bag);
                         }
                     }
                 }
@@ -210,10 +210,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (userItems)
             {
                 QueryRow41 existing;
-                if (!userIndex.TryGetValue(entity.RowKey, out existing) || existing.IsDeleted)
+                if (!userIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     userItems.Add(entity);
-                    userIndex.AddOrUpdate(entity.RowKey, entity, scope.Resolve);
+                    userIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -370,10 +370,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (quotaItems)
             {
                 QueryRow46 existing;
-                if (!quotaIndex.TryGetValue(entity.RecordKey, out existing) || existing.IsDeleted)
+                if (!quotaIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     quotaItems.Add(entity);
-                    quotaIndex.AddOrUpdate(entity.RecordKey, entity, scope.Resolve);
+                    quotaIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -437,10 +437,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (tagItems)
             {
                 Node existing;
-                if (!tagIndex.TryGetValue(entity.NodeId, out existing) || existing.IsDeleted)
+                if (!tagIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     tagItems.Add(entity);
-                    tagIndex.AddOrUpdate(entity.NodeId, entity, scope.Resolve);
+                    tagIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -504,10 +504,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (policyItems)
             {
                 ChildRecordSix existing;
-                if (!policyIndex.TryGetValue(entity.ItemId, out existing) || existing.IsDeleted)
+                if (!policyIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     policyItems.Add(entity);
-                    policyIndex.AddOrUpdate(entity.ItemId, entity, scope.Resolve);
+                    policyIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -571,10 +571,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (mountItems)
             {
                 MountRecord existing;
-                if (!mountIndex.TryGetValue(entity.ItemId, out existing) || existing.IsDeleted)
+                if (!mountIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     mountItems.Add(entity);
-                    mountIndex.AddOrUpdate(entity.ItemId, entity, scope.Resolve);
+                    mountIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -638,10 +638,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (permissionItems)
             {
                 ChildRecordSeven existing;
-                if (!permissionIndex.TryGetValue(entity.RowId, out existing) || existing.IsDeleted)
+                if (!permissionIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     permissionItems.Add(entity);
-                    permissionIndex.AddOrUpdate(entity.RowId, entity, scope.Resolve);
+                    permissionIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -705,10 +705,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (historyItems)
             {
                 ChildRecordEight existing;
-                if (!historyIndex.TryGetValue(entity.RecordId, out existing) || existing.IsDeleted)
+                if (!historyIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     historyItems.Add(entity);
-                    historyIndex.AddOrUpdate(entity.RecordId, entity, scope.Resolve);
+                    historyIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -772,10 +772,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (blockItems)
             {
                 BlockRecord existing;
-                if (!blockIndex.TryGetValue(entity.RowId, out existing) || existing.IsDeleted)
+                if (!blockIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     blockItems.Add(entity);
-                    blockIndex.AddOrUpdate(entity.RowId, entity, scope.Resolve);
+                    blockIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -838,7 +838,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                         if (!changeMerged)
                         {
                             changeMerged = true;
-                            MergeDeviceRecords(ref changeItems);
+                            MergeDeviceRecords(ref ChangeRecordBag);
                         }
                     }
                 }
@@ -852,10 +852,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (changeItems)
             {
                 ChangeRecord existing;
-                if (!changeIndex.TryGetValue(entity.ChangeId, out existing) || existing.IsDeleted)
+                if (!changeIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     changeItems.Add(entity);
-                    changeIndex.AddOrUpdate(entity.ChangeId, entity, scope.Resolve);
+                    changeIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -927,10 +927,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (configItems)
             {
                 ChangeItem17 existing;
-                if (!configIndex.TryGetValue(entity.ItemKey, out existing) || existing.IsDeleted)
+                if (!configIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     configItems.Add(entity);
-                    configIndex.AddOrUpdate(entity.ItemKey, entity, scope.Resolve);
+                    configIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }

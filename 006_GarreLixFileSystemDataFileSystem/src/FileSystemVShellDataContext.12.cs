@@ -69,14 +69,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				// Worked case: key "p1" is stored with IsDeleted true and a new "p1" arrives. The
 				// check passes, the bag then holds both objects, and the dictionary points only at
 				// the new one.
-				if (!CachedPages.TryGetValue(entity.PageKey, out item) || item.IsDeleted)
+				if (!CachedPages.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					// The bag only grows. A replaced deleted entry stays in it, so counting the
 					// bag can exceed the dictionary count for the same keys.
 					CachedPageBag.Add(entity);
 					// AddOrUpdate overwrites a deleted entry under the same key. A plain TryAdd
 					// would fail once the key exists, even when the old entry is deleted.
-					CachedPages.AddOrUpdate(entity.PageKey, entity, (k, v) => entity);
+					CachedPages.AddOrUpdate(entity.EntityKey, entity, (k, v) => entity);
 				}
 			}
 			finally
@@ -116,7 +116,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// On first read this loads folders into the current bag. Later reads return the bag as it
 		/// stands.
 		/// </summary>
-		public System.Collections.Concurrent.ConcurrentBag<Folder2> Folders
+		public System.Collections.Concurrent.ConcurrentBag<RemoteSite> Folders
 		{
 			get
 			{
@@ -156,8 +156,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						if (FolderLoaded2)
 						{
 							FolderLoaded2 = false;
-							FolderBag = new System.Collections.Concurrent.ConcurrentBag<Folder2>();
-							FoldersByKey = new System.Collections.Concurrent.ConcurrentDictionary<string, Folder2>();
+							FolderBag = new System.Collections.Concurrent.ConcurrentBag<RemoteSite>();
+							FoldersByKey = new System.Collections.Concurrent.ConcurrentDictionary<string, RemoteSite>();
 						}
 					}
 					else
@@ -187,9 +187,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// Same rule as AddCachedPage, keyed by FolderKey. A folder is added only if no entry with
 		/// that key exists or the stored one has IsDeleted set.
 		/// </summary>
-		public void AddFolder(Folder2 entity)
+		public void AddFolder(RemoteSite entity)
 		{
-			Folder2 item;
+			RemoteSite item;
 			var __lc = false;
 			try
 			{ 
@@ -198,10 +198,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				System.Threading.Monitor.Enter(FolderBag, ref __lc);
 				// A deleted folder with the same key is superseded. The dictionary then points at
 				// the new folder, while the bag keeps both.
-				if (!FoldersByKey.TryGetValue(entity.FolderKey, out item) || item.IsDeleted)
+				if (!FoldersByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					FolderBag.Add(entity);
-					FoldersByKey.AddOrUpdate(entity.FolderKey, entity, (k, v) => entity);
+					FoldersByKey.AddOrUpdate(entity.EntityKey, entity, (k, v) => entity);
 				}
 			}
 			finally
@@ -308,10 +308,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				// ShareBag must have been assigned or reset before this call, because
 				// Monitor.Enter rejects a null object.
 				System.Threading.Monitor.Enter(ShareBag, ref __lc);
-				if (!SharesByKey.TryGetValue(entity.ShareKey, out item) || item.IsDeleted)
+				if (!SharesByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					ShareBag.Add(entity);
-					SharesByKey.AddOrUpdate(entity.ShareKey, entity, (k, v) => entity);
+					SharesByKey.AddOrUpdate(entity.EntityKey, entity, (k, v) => entity);
 				}
 			}
 			finally
@@ -411,10 +411,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				// The lock is held on the current UserBag. Replacing the bag through the setter
 				// changes which object later adds lock on.
 				System.Threading.Monitor.Enter(UserBag, ref __lc);
-				if (!UsersByKey.TryGetValue(entity.UserKey, out item) || item.IsDeleted)
+				if (!UsersByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					UserBag.Add(entity);
-					UsersByKey.AddOrUpdate(entity.UserKey, entity, (k, v) => entity);
+					UsersByKey.AddOrUpdate(entity.EntityKey, entity, (k, v) => entity);
 				}
 			}
 			finally
@@ -511,10 +511,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			try
 			{ 
 				System.Threading.Monitor.Enter(GroupBag, ref __lc);
-				if (!GroupsByKey.TryGetValue(entity.GroupKey, out item) || item.IsDeleted)
+				if (!GroupsByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					GroupBag.Add(entity);
-					GroupsByKey.AddOrUpdate(entity.GroupKey, entity, (k, v) => entity);
+					GroupsByKey.AddOrUpdate(entity.EntityKey, entity, (k, v) => entity);
 				}
 			}
 			finally
@@ -616,10 +616,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			try
 			{ 
 				System.Threading.Monitor.Enter(VolumeBag, ref __lc);
-				if (!VolumesByKey.TryGetValue(entity.VolumeKey, out item) || item.IsDeleted)
+				if (!VolumesByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					VolumeBag.Add(entity);
-					VolumesByKey.AddOrUpdate(entity.VolumeKey, entity, (k, v) => entity);
+					VolumesByKey.AddOrUpdate(entity.EntityKey, entity, (k, v) => entity);
 				}
 			}
 			finally

@@ -205,9 +205,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private sealed class ValueHolder13
 		{
 			
-			public Folder2 Value;
+			public RemoteSite Value;
 			
-			public Folder2 Resolve(string key, Folder2 value)
+			public RemoteSite Resolve(string key, RemoteSite value)
 			{
 				return this.Value;
 			}
@@ -279,7 +279,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// changes the contents of the list changes the caller's list, because the list is passed by
 	/// reference as an object. It cannot hand back a different list.
 	/// </summary>
-	public delegate void ListChangingHandler(ChangeSender sender, List<Folder> items, string commandText);
+	public delegate void ListChangingHandler(ChangeSender sender, List<AccessAccount> items, string commandText);
 	public delegate void EntityRecord304(QueryRow58 entity);
 	/// <summary>
 	/// Change handlers with a HandlingResult ref let each subscriber report back through
@@ -356,13 +356,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void RefListSortingHandler(ChangeSender sender, ref List<Group> items, string commandText);
 	public delegate void RefListFilteringHandler(ChangeSender sender, ref List<QueryRow61> items, string commandText);
 	public delegate void EntityRecord101(ChangeItem27 entity);
-	public delegate void ListPagingHandler(ChangeSender sender, List<Folder2> items, string commandText);
+	public delegate void ListPagingHandler(ChangeSender sender, List<RemoteSite> items, string commandText);
 	public delegate void EntityRecord276(ConcurrentBag<ChangeRecord> entities, List<ChangeRecord> changes, ref HandlingResult handlingState);
 	/// <summary>
 	/// Both the bag and handlingState are ref, so a subscriber may replace the whole ConcurrentBag
 	/// as well as report a result.
 	/// </summary>
-	public delegate void EntityRecord295(ref ConcurrentBag<Folder2> entities, List<Folder2> changes, ref HandlingResult handlingState);
+	public delegate void EntityRecord295(ref ConcurrentBag<RemoteSite> entities, List<RemoteSite> changes, ref HandlingResult handlingState);
 	public delegate void EntityRecord015(ChangeSender sender, ref List<Permission> items, string commandText);
 	public delegate void EntityRecord158(ChangeSender sender, List<QueryRow30> items, string commandText);
 	public delegate void EntityRecord017(TableRecord11 entity);
@@ -484,7 +484,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	public delegate void EntityRecord150(ChangeItem15 entity);
-	public delegate void RefListRetryingHandler(ChangeSender sender, ref List<Folder2> items, string commandText);
+	public delegate void RefListRetryingHandler(ChangeSender sender, ref List<RemoteSite> items, string commandText);
 	public delegate void EntityRecord299(ChangeItem25 entity);
 	public delegate void ContextEventHandler20(ref ConcurrentBag<QueryRow8> entities, List<QueryRow8> changes, ref HandlingResult handlingState);
 	public delegate void EntityRecord305(RecordType43 entity);
@@ -494,7 +494,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void EntityRecord292(Attachment entity);
 	public delegate bool NodePredicate(Node item);
 	public delegate void RefListValidatingSaveHandler(ChangeSender sender, ref List<QueryRow58> items, string commandText);
-	public delegate void EntityRecord001(Folder entity);
+	public delegate void EntityRecord001(AccessAccount entity);
 	public delegate void ListReadingHandler(ChangeSender sender, List<ChangeItem07> items, string commandText);
 	public delegate void RefListReadingHandler(ChangeSender sender, ref List<QueryRow23> items, string commandText);
 	public delegate void DriverChangedHandler(QueryRow37 entity);
@@ -505,7 +505,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void EntityRecord212(Table<GroupRecord> entities, List<GroupRecord> changes, ref HandlingResult handlingState);
 	public delegate void ContextEventHandler37(ConcurrentBag<EntityItem12> entities, List<EntityItem12> changes, ref HandlingResult handlingState);
 	public delegate void RefListCompensatingHandler(ChangeSender sender, ref List<Cache> items, string commandText);
-	public delegate void ArchiveChangedHandler(Folder2 entity);
+	public delegate void ArchiveChangedHandler(RemoteSite entity);
 	public delegate void ListCoalescingHandler(ChangeSender sender, List<RecordType15> items, string commandText);
 	public delegate void ContextEventHandler17(Policy entity);
 	public delegate void ListFlushingHandler(ChangeSender sender, List<TableRecord14> items, string commandText);
@@ -597,7 +597,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void BackupStartedHandler(QueryRow42 entity);
 	public delegate void EntityRecord318(ref ConcurrentBag<EntityItem06> entities, List<EntityItem06> changes, ref HandlingResult handlingState);
 	public delegate void EntityRecord264(NoteRecord entity);
-	public delegate void EntityRecord005(ChangeSender sender, ref List<Folder> items, string commandText);
+	public delegate void EntityRecord005(ChangeSender sender, ref List<AccessAccount> items, string commandText);
 	public delegate void EntityRecord095(ChangeItem02 entity);
 	public delegate void DataEventHandler24(Record18 entity);
 	public delegate void ListQueueingHandler(ChangeSender sender, List<Blob> items, string commandText);
@@ -619,7 +619,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void EntityRecord211(GroupRecord entity);
 	public delegate void EntityRecord161(Record30 entity);
 	public delegate bool NodeMatchPredicate(Node item);
-	public delegate void EntityRecord294(ConcurrentBag<Folder2> entities, List<Folder2> changes, ref HandlingResult handlingState);
+	public delegate void EntityRecord294(ConcurrentBag<RemoteSite> entities, List<RemoteSite> changes, ref HandlingResult handlingState);
 	public delegate void ListAnnotatingHandler(ChangeSender sender, List<QueryRow43> items, string commandText);
 	public delegate void ListTaggingHandler(ChangeSender sender, List<ChangeItem28> items, string commandText);
 	public delegate void ListScoringHandler(ChangeSender sender, List<RecordType19> items, string commandText);

@@ -654,13 +654,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private void attach_Tags(ConfigEntry entity)
 		{
 			this.SendPropertyChanging();
-			entity.FileImage = this;
+			entity.Image = this;
 		}
 		
 		private void detach_Tags(ConfigEntry entity)
 		{
 			this.SendPropertyChanging();
-			entity.FileImage = null;
+			entity.Image = null;
 		}
 
         /// <summary>

@@ -64,7 +64,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			List<AccessAccount2> changes = new List<AccessAccount2>();
 			HandlingResult result = HandlingResult.UnHandled;
-			if (Loader != null) Loader.OnGroupLinksLoading(this, entities, changes, ref result);
+			if (Loader != null) Loader.OnAccessAccountsChanging(this, entities, changes, ref result);
 			if (result != HandlingResult.Handled)
 			{
 				List<AccessAccount2> loaded = new List<AccessAccount2>(entities);
@@ -81,7 +81,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			List<DocumentRecord> changes = new List<DocumentRecord>();
 			HandlingResult result = HandlingResult.UnHandled;
-			if (Loader != null) Loader.OnSessionsLoading(this, entities, changes, ref result);
+			if (Loader != null) Loader.OnDocumentRecordsChanging(this, entities, changes, ref result);
 			if (result != HandlingResult.Handled)
 			{
 				List<DocumentRecord> loaded = new List<DocumentRecord>(entities);
@@ -98,7 +98,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			List<FileNote> changes = new List<FileNote>();
 			HandlingResult result = HandlingResult.UnHandled;
-			if (Loader != null) Loader.OnTokensLoading(this, entities, changes, ref result);
+			if (Loader != null) Loader.OnFileNotesChanging(this, entities, changes, ref result);
 			if (result != HandlingResult.Handled)
 			{
 				List<FileNote> loaded = new List<FileNote>(entities);
@@ -115,7 +115,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			List<AuditRecord> changes = new List<AuditRecord>();
 			HandlingResult result = HandlingResult.UnHandled;
-			if (Loader != null) Loader.OnAuditsLoading(this, entities, changes, ref result);
+			if (Loader != null) Loader.OnAuditRecordsChanging(this, entities, changes, ref result);
 			if (result != HandlingResult.Handled)
 			{
 				List<AuditRecord> loaded = new List<AuditRecord>(entities);
@@ -132,7 +132,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			List<FolderNote> changes = new List<FolderNote>();
 			HandlingResult result = HandlingResult.UnHandled;
-			if (Loader != null) Loader.OnPermissionsLoading(this, entities, changes, ref result);
+			if (Loader != null) Loader.OnFolderNotesChanging(this, entities, changes, ref result);
 			if (result != HandlingResult.Handled)
 			{
 				List<FolderNote> loaded = new List<FolderNote>(entities);
@@ -149,7 +149,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			List<IdentityMap2> changes = new List<IdentityMap2>();
 			HandlingResult result = HandlingResult.UnHandled;
-			if (Loader != null) Loader.OnGrantsLoading(this, entities, changes, ref result);
+			if (Loader != null) Loader.OnIdentityMapsChanging(this, entities, changes, ref result);
 			if (result != HandlingResult.Handled)
 			{
 				List<IdentityMap2> loaded = new List<IdentityMap2>(entities);
@@ -166,7 +166,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			List<SecurityStorageLog2> changes = new List<SecurityStorageLog2>();
 			HandlingResult result = HandlingResult.UnHandled;
-			if (Loader != null) Loader.OnLogsLoading(this, entities, changes, ref result);
+			if (Loader != null) Loader.OnStorageLogsChanging(this, entities, changes, ref result);
 			if (result != HandlingResult.Handled)
 			{
 				List<SecurityStorageLog2> loaded = new List<SecurityStorageLog2>(entities);
@@ -423,13 +423,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private void AttachGroupLink(AccessAccount2 entity)
 		{
 			this.SendPropertyChanging();
-			entity.Accessor = this;
+			entity.SiteLink = this;
 		}
 		
 		private void DetachGroupLink(AccessAccount2 entity)
 		{
 			this.SendPropertyChanging();
-			entity.Accessor = null;
+			entity.SiteLink = null;
 		}
 		
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="__1549573708", Storage="sessions", OtherKey="Label", ThisKey="RecordKey")]
@@ -702,10 +702,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 if (!item.IsVisited)
                 {
                     copy = item.CreateCopy(deepCopy);
-                    item.CachedCopy = copy;
+                    item.Copy = copy;
                     item.IsVisited = true;
                 }
-                else copy = item.CachedCopy;
+                else copy = item.Copy;
                 target.AccessAccounts.Add(copy);
                 visitCount++;
                 if (!deepCopy && visitCount == Parents.Length) item.DetachFromParents();

@@ -11,9 +11,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	{
 		private static FileSystemVShellDataContext Instance;
 		
-		private static System.Func<Folder, bool> queryRow1Predicate;
+		private static System.Func<AccessAccount, bool> queryRow1Predicate;
 		
-		private static System.Func<Folder, bool> queryRow1PredicateAlt;
+		private static System.Func<AccessAccount, bool> queryRow1PredicateAlt;
 		
 		private static System.Func<Document, bool> queryRow2Predicate;
 		
@@ -231,9 +231,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		
 		private static System.Func<CachedPage, bool> queryRow55PredicateAlt;
 		
-		private static System.Func<Folder2, bool> queryRow56Predicate;
+		private static System.Func<RemoteSite, bool> queryRow56Predicate;
 		
-		private static System.Func<Folder2, bool> queryRow56PredicateAlt;
+		private static System.Func<RemoteSite, bool> queryRow56PredicateAlt;
 		
 		private static System.Func<ChangeItem25, bool> queryRow57Predicate;
 		

@@ -76,7 +76,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			remove { CompiledQuery326 -= value; }
 		}
 
-		public static void RaiseFolderChange(Folder entity)
+		public static void RaiseFolderChange(AccessAccount entity)
 		{
 			if (CompiledQuery001 != null)
 				CompiledQuery001(entity);
@@ -95,21 +95,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				CompiledQuery003(sender, entities, opName);
 		}
 
-		public static void RaiseFolderBatch(ChangeSender sender, List<Folder> entities, string opName, out bool handled)
+		public static void RaiseFolderBatch(ChangeSender sender, List<AccessAccount> entities, string opName, out bool handled)
 		{
 			handled = CompiledQuery004 != null;
 			if (handled)
 				CompiledQuery004(sender, entities, opName);
-			foreach (Folder e in entities.Where(d => d.IsEntityChanged))
+			foreach (AccessAccount e in entities.Where(d => d.IsEntityChanged))
 				e.IsEntityChanged = false;
 		}
 
-		public static void RaiseFolderBatchRef(ChangeSender sender, ref List<Folder> entities, string opName, out bool handled)
+		public static void RaiseFolderBatchRef(ChangeSender sender, ref List<AccessAccount> entities, string opName, out bool handled)
 		{
 			handled = CompiledQuery005 != null;
 			if (handled)
 				CompiledQuery005(sender, ref entities, opName);
-			foreach (Folder e in entities.Where(d => d.IsEntityChanged))
+			foreach (AccessAccount e in entities.Where(d => d.IsEntityChanged))
 				e.IsEntityChanged = false;
 		}
 

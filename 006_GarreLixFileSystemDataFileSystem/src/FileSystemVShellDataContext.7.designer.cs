@@ -16,11 +16,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public partial class FileSystemVShellDataContext : System.Data.Linq.DataContext
 	{
 		
-		private ConcurrentBag<Folder> FolderCacheBag = new ConcurrentBag<Folder>();
+		private ConcurrentBag<AccessAccount> FolderCacheBag = new ConcurrentBag<AccessAccount>();
 		private object FolderCacheLock = new object();
 		public bool FolderCacheLoaded = false;
 		public bool FolderCacheMerged = false;
-		public ConcurrentDictionary<string, Folder> FolderCacheByKey = new ConcurrentDictionary<string, Folder>();
+		public ConcurrentDictionary<string, AccessAccount> FolderCacheByKey = new ConcurrentDictionary<string, AccessAccount>();
 		private ConcurrentBag<TableRecord08> TableRecord08Bag = null;
 		private ConcurrentBag<Document> DocumentCacheBag = new ConcurrentBag<Document>();
 		private object DocumentCacheLock = new object();
@@ -254,11 +254,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool CachedPageMerged = false;
 		public ConcurrentDictionary<string, CachedPage> CachedPages = new ConcurrentDictionary<string, CachedPage>();
 		private ConcurrentBag<Document2> DocumentBag = null;
-		private ConcurrentBag<Folder2> FolderBag = new ConcurrentBag<Folder2>();
+		private ConcurrentBag<RemoteSite> FolderBag = new ConcurrentBag<RemoteSite>();
 		private object FolderLock = new object();
 		public bool FolderLoaded2 = false;
 		public bool FolderMerged = false;
-		public ConcurrentDictionary<string, Folder2> FoldersByKey = new ConcurrentDictionary<string, Folder2>();
+		public ConcurrentDictionary<string, RemoteSite> FoldersByKey = new ConcurrentDictionary<string, RemoteSite>();
 		public bool AttachmentTableMerged = false;
 		private ConcurrentBag<Attachment> AttachmentBag = null;
 		private ConcurrentBag<ChangeItem25> ShareBag = new ConcurrentBag<ChangeItem25>();

@@ -266,17 +266,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// If the handler sets entities to null, Where throws after dispatch.
 		/// </summary>
 		public static void RaiseRecordType36RefList(ChangeSender sender, ref System.Collections.Generic.List<CachedPage> entities, string message, out bool handled) { handled = CompiledQuery290 != null; if (handled) CompiledQuery290(sender, ref entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
-		public static void RaiseRecordType38Single(Folder2 entity) { if (CompiledQuery291 != null) CompiledQuery291(entity); }
+		public static void RaiseRecordType38Single(RemoteSite entity) { if (CompiledQuery291 != null) CompiledQuery291(entity); }
 		public static void RaiseRecordType39Single(Attachment entity) { if (CompiledQuery292 != null) CompiledQuery292(entity); }
 		public static void RaiseRecordType39List(ChangeSender sender, System.Collections.Generic.List<Attachment> entities, string message, out bool handled) { handled = CompiledQuery296 != null; if (handled) CompiledQuery296(sender, entities, message); }
 		/// <summary>
 		/// The reset loop runs regardless of handled.
 		/// </summary>
-		public static void RaiseRecordType38List(ChangeSender sender, System.Collections.Generic.List<Folder2> entities, string message, out bool handled) { handled = CompiledQuery297 != null; if (handled) CompiledQuery297(sender, entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
+		public static void RaiseRecordType38List(ChangeSender sender, System.Collections.Generic.List<RemoteSite> entities, string message, out bool handled) { handled = CompiledQuery297 != null; if (handled) CompiledQuery297(sender, entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
 		/// <summary>
 		/// The ref variant resets the list the handler leaves behind.
 		/// </summary>
-		public static void RaiseRecordType38RefList(ChangeSender sender, ref System.Collections.Generic.List<Folder2> entities, string message, out bool handled) { handled = CompiledQuery298 != null; if (handled) CompiledQuery298(sender, ref entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
+		public static void RaiseRecordType38RefList(ChangeSender sender, ref System.Collections.Generic.List<RemoteSite> entities, string message, out bool handled) { handled = CompiledQuery298 != null; if (handled) CompiledQuery298(sender, ref entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
 		public static void RaiseRecordType40Single(ChangeItem25 entity) { if (CompiledQuery299 != null) CompiledQuery299(entity); }
 		public static void RaiseRecordType41Single(EntityItem15 entity) { if (CompiledQuery300 != null) CompiledQuery300(entity); }
 		public static void RaiseRecordType41List(ChangeSender sender, System.Collections.Generic.List<EntityItem15> entities, string message, out bool handled) { handled = CompiledQuery301 != null; if (handled) CompiledQuery301(sender, entities, message); }

@@ -3,7 +3,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System.Collections.Generic;
 
 	/// <summary>
-	/// The Notify* raises that the entities of slots 17-37 call (RecordNN: NN even is the slot's [Table] class,
+	/// The Notify* raises that the entities of slots 17-37 call (RecordNN: NN even is the slot's [Table] class, as is NotifyRecords01,
 	/// NN odd its [DataContract] twin, slot = 16 + (NN + 1) / 2). Each raises the static event of that slot,
 	/// in the form of the RaiseRecordType* methods beside them.
 	/// </summary>
@@ -49,7 +49,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public static void NotifyRecord40(EntityItem02 entity) { if (CompiledQuery186 != null) CompiledQuery186(entity); }
 		public static void NotifyRecord41(QueryRow37 entity) { if (CompiledQuery190 != null) CompiledQuery190(entity); }
 		public static void NotifyRecord42(Record42 entity) { if (CompiledQuery191 != null) CompiledQuery191(entity); }
-		public static void NotifyRecords01(ChangeSender sender, List<Alert> entities, string message, out bool handled) { handled = CompiledQuery093 != null; if (handled) CompiledQuery093(sender, entities, message); }
+		public static void NotifyRecords01(ChangeSender sender, List<EntityItem14> entities, string message, out bool handled) { handled = CompiledQuery092 != null; if (handled) CompiledQuery092(sender, entities, message); }
 		public static void NotifyRecords04(ChangeSender sender, List<Record04> entities, string message, out bool handled) { handled = CompiledQuery097 != null; if (handled) CompiledQuery097(sender, entities, message); }
 		public static void NotifyRecords06(ChangeSender sender, List<ChangeItem27> entities, string message, out bool handled) { handled = CompiledQuery102 != null; if (handled) CompiledQuery102(sender, entities, message); }
 		public static void NotifyRecords08(ChangeSender sender, List<ChangeItem10> entities, string message, out bool handled) { handled = CompiledQuery107 != null; if (handled) CompiledQuery107(sender, entities, message); }

@@ -41,5 +41,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public Table<FileBackup2> _41885294 { get { return this.GetTable<FileBackup2>(); } }
 		public Table<VersionRecord> __1972481260 { get { return this.GetTable<VersionRecord>(); } }
 		public Table<AccountSystem> __1781053918 { get { return this.GetTable<AccountSystem>(); } }
+		public Table<FileLibraryHandler2> FileLibraryHandler { get { return this.GetTable<FileLibraryHandler2>(); } }
+		public Table<FileCustomDataHandler> FileCustomDataHandlers { get { return this.GetTable<FileCustomDataHandler>(); } }
+		public Table<WebUrlHandler> FileCustomWebUrlHandlers { get { return this.GetTable<WebUrlHandler>(); } }
+		public Table<AccessSecurityDomain> AccessSecurityDomains { get { return this.GetTable<AccessSecurityDomain>(); } }
 	}
 }

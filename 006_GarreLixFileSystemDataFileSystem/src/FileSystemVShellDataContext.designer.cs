@@ -439,7 +439,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				visitCount++;
 				if (!isScopePass && (this.visitCount == Parents.Length))
 				{
-					childFolderEntry.Detach();
+					childFolderEntry.DetachFromParents();
 				}
 			}
 			dataContext.GroupTable.Attach(entity);
@@ -621,9 +621,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public void CopyInto(FileSystemVShellDataContext dataContext, global::GarreLix.FileSystem.Data.FileSystemVShellDB.ConfigEntry entity, bool isScopePass)
 		{
 			base.CopyBaseStateTo(entity);
-			entity.ImageRecord = new global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileImage();
-			entity.ImageRecord.Tags.Add(entity);
-			base.CopyToRecord(dataContext, entity.ImageRecord, isScopePass);
+			entity.Image = new global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileImage();
+			entity.Image.Tags.Add(entity);
+			base.CopyToRecord(dataContext, entity.Image, isScopePass);
 		    entity.FileId = this.FileName;        
 		    entity.InfoPlaceholder = this.InfoPlaceHolder;
 			dataContext.RoleTable.Attach(entity);

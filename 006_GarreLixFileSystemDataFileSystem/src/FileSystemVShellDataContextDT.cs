@@ -561,7 +561,7 @@ using System;
 		public override void DetachFromParents() {
 			this.Store.FileBackups.Remove(this);
 			this.Store = null;
-			this.Folder.FileBackups.Remove(this);
+			this.Folder.FileBackupStores.Remove(this);
 			this.Folder = null;
 		}
 

@@ -570,7 +570,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             List<AccessSecurityRecord> changes = new List<AccessSecurityRecord>();
             HandlingResult result = HandlingResult.UnHandled;
             if (this.Handler != null)
-                this.Handler.LoadAccessSecurity(this, entities, changes, ref result);
+                this.Handler.OnAccessSecurityRecordsLoading(this, entities, changes, ref result);
 
             if (result != HandlingResult.Handled)
             {
@@ -597,7 +597,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             List<AccessSecurityRecord> changes = entities.ToList();
             HandlingResult result = HandlingResult.UnHandled;
             if (this.Handler != null)
-                this.Handler.AssignAccessSecurity(this, ref entities, changes, ref result);
+                this.Handler.OnAccessSecurityRecordsAssigning(this, ref entities, changes, ref result);
             if (result != HandlingResult.Handled)
             {
                 List<AccessSecurityRecord> existing = new List<AccessSecurityRecord>(entities);
@@ -621,7 +621,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             List<IdentityMap> changes = new List<IdentityMap>();
             HandlingResult result = HandlingResult.UnHandled;
             if (this.Handler != null)
-                this.Handler.LoadIdentityMap(this, entities, changes, ref result);
+                this.Handler.OnIdentityMapsLoading(this, entities, changes, ref result);
 
             if (result != HandlingResult.Handled)
             {
@@ -646,7 +646,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             List<IdentityMap> changes = entities.ToList();
             HandlingResult result = HandlingResult.UnHandled;
             if (this.Handler != null)
-                this.Handler.AssignIdentityMap(this, ref entities, changes, ref result);
+                this.Handler.OnIdentityMapsAssigning(this, ref entities, changes, ref result);
             if (result != HandlingResult.Handled)
             {
                 List<IdentityMap> existing = new List<IdentityMap>(entities);

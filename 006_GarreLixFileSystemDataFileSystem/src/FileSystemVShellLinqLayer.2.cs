@@ -331,7 +331,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
                         // handlers through the hook, so the targets come from fresh data.
                         handlersDirty = true;
                         foreach (FileCustomWebUrlHandler handler in FileCustomWebUrlHandlers) {
-                            if (((handler.File != null) && !handler.IsDeleted)) handlerTargets.Add(handler.File);
+                            if (((handler.Application != null) && !handler.IsDeleted)) handlerTargets.Add(handler.Application);
                         }
                     }
                     handlerTargetsDirty = false;

@@ -677,11 +677,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!entry.IsVisited)
 				{
                     entryCopy = entry.CreateCopy(keepAttached);
-					entry.Row = entryCopy;
+					entry.EntityCopy = entryCopy;
 					entry.IsVisited = true;
 				}
 				else
-					entryCopy = entry.Row;
+					entryCopy = entry.EntityCopy;
 				target.FolderEntries.Add(entryCopy);
 				visitCount++;
 				if (!keepAttached && visitCount == this.Parents.Length)
@@ -981,12 +981,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if ((previous != null))
 					{
 						this.domain.Entity = null;
-						previous.Domains.Remove(this);
+						previous.AccessAccounts.Remove(this);
 					}
 					this.domain.Entity = value;
 					if ((value != null))
 					{
-						value.Domains.Add(this);
+						value.AccessAccounts.Add(this);
 						this.folderName.Value = value.Id;
 					}
 					else

@@ -713,7 +713,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
             this.visitCount++;
 
             if (keepOriginal == false && this.visitCount == this.Parents.Length)
-                folder.Detach();
+                folder.DetachFromParents();
         }
 
 		// target is attached only after all of its children and items have been filled in.

@@ -637,20 +637,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			this.CopyBaseStateTo(record);
 			record.Owner2 = new global::GarreLix.FileSystem.Data.FileSystemVShellDB.PermissionRecord();
 			record.Owner2.Snapshots.Add(record);
-			CopyToRecord(dataContext, record.Owner2, preserveLinks);
-			record.FileName = this.FileName;
-			record.ImageTitle = this.ImageTitle;
-			record.ImageSubject = this.ImageSubject;
-			record.ImageTakenOn = this.ImageTakenOn;
-			record.ImageRating = this.ImageRating;
-			record.ImageUri = this.ImageUri;
-			record.ImageAuthor = this.ImageAuthor;
-			record.ImageComments = this.ImageComments;
-			record.ImageCopyright = this.ImageCopyright;
-			record.ImageData = this.ImageData;
-			record.ImageHeight = this.ImageHeight;
-			record.ImageKeywords = this.ImageKeywords;
-			record.ImageWidth = this.ImageWidth;
+			CopyTo(dataContext, record.Owner2, preserveLinks);
+			record.FileId = this.FileName;
+			record.Label = this.ImageTitle;
+			record.Location = this.ImageSubject;
+			record.Revision = this.ImageTakenOn;
+			record.Priority = this.ImageRating;
+			record.Checksum = this.ImageUri;
+			record.Description = this.ImageAuthor;
+			record.Caption = this.ImageComments;
+			record.Owner = this.ImageCopyright;
+			record.Payload = this.ImageData;
+			record.Size = this.ImageHeight;
+			record.Note = this.ImageKeywords;
+			record.Score = this.ImageWidth;
 			// Reading CustomImageHandlers may run the lazy load first. Copying to an array fixes
 			// which handlers get copied, even if the set changes while the loop runs.
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.CustomImageHandler[] handlers = System.Linq.Enumerable.ToArray(this.CustomImageHandlers);
@@ -670,7 +670,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				else
 					handlerCopy = handler.CopyRecord;
-				record.CustomImageHandlers.Add(handlerCopy);
+				record.Links.Add(handlerCopy);
 				this.visitCount = this.visitCount + 1;
 				// When links are not preserved, a handler is detached from its parents only once
 				// visitCount matches the number of this image's parents.
@@ -1055,16 +1055,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			record.Image = new global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileImage();
 			record.Image.Subtitles.Add(record);
 			CopyToRecord(dataContext, record.Image, preserveLinks);
-			record.FileName = this.FileName;
-			record.CameraModel = this.CameraModel;
-			record.CameraManufacturer = this.CameraManufacturer;
-			record.GPSAltitude = this.GPSAltitude;
-			record.GPSAltitudeRef = this.GPSAltitudeRef;
-			record.GPSLatitude = this.GPSLatitude;
-			record.GPSLatitudeRef = this.GPSLatitudeRef;
-			record.GPSLongitude = this.GPSLongitude;
-			record.GPSLongitudeRef = this.GPSLongitudeRef;
-			record.GPSTimeStamp = this.GPSTimeStamp;
+			record.FileId = this.FileName;
+			record.ImageTitle = this.CameraModel;
+			record.ImageSubject = this.CameraManufacturer;
+			record.ImageTakenOn = this.GPSAltitude;
+			record.ImageUri = this.GPSAltitudeRef;
+			record.ImageAuthor = this.GPSLatitude;
+			record.ImageComments = this.GPSLatitudeRef;
+			record.ImageCopyright = this.GPSLongitude;
+			record.ImageKeywords = this.GPSLongitudeRef;
+			record.ImageCaption = this.GPSTimeStamp;
 			dataContext.FileImageExifs.Attach(record);
 		}
 	}

@@ -83,7 +83,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             HandlingResult result = HandlingResult.UnHandled;
             if ((this.ChangeHandler != null))
             {
-                this.ChangeHandler.__589305270(this, entities, changes, ref result);
+                this.ChangeHandler.AttachRecords(this, entities, changes, ref result);
             }
             if ((changes.Count > 0))
             {
@@ -121,7 +121,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             HandlingResult result = HandlingResult.UnHandled;
             if ((this.ChangeHandler != null))
             {
-                this.ChangeHandler.__264542539(this, entities, changes, ref result);
+                this.ChangeHandler.AttachSecondary(this, entities, changes, ref result);
             }
             if ((changes.Count > 0))
             {
@@ -556,13 +556,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private void AttachGlobalIdentity(GlobalIdentity2 entity)
 		{
 			this.RaisePropertyChanging();
-			entity.__1933935310 = this;
+			entity.Account = this;
 		}
 		
 		private void DetachGlobalIdentity(GlobalIdentity2 entity)
 		{
 			this.RaisePropertyChanging();
-			entity.__1933935310 = null;
+			entity.Account = null;
 		}
 		
 		[global::System.Runtime.Serialization.DataMemberAttribute(Name="SecurityStorage")]
@@ -607,13 +607,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private void AttachSecurityStorage(SecurityStorage entity)
 		{
 			this.RaisePropertyChanging();
-			entity.__1933935310 = this;
+			entity.AccountSystem = this;
 		}
 		
 		private void DetachSecurityStorage(SecurityStorage entity)
 		{
 			this.RaisePropertyChanging();
-			entity.__1933935310 = null;
+			entity.AccountSystem = null;
 		}
 		
 		public override ScriptibleEntity[] Parents

@@ -721,7 +721,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			this.Source.FileLinks.Remove(this);
+			this.Source.Tags.Remove(this);
 			this.Source = null;
 			this.Target.FileLinks.Remove(this);
 			this.Target = null;

@@ -63,7 +63,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			List<WebUrlHandler> changes = new List<WebUrlHandler>();
 			HandlingResult handlingResult = HandlingResult.UnHandled;
 			if (ChangeNotifier != null)
-				ChangeNotifier.ProcessHandlers(this, entities, changes, ref handlingResult);
+				ChangeNotifier.FileWebUrlWebUrlHandlersLoading(this, entities, changes, ref handlingResult);
 			if (!(handlingResult == HandlingResult.Handled))
 			{
 				List<WebUrlHandler> loaded = new List<WebUrlHandler>(entities);
@@ -86,7 +86,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			List<WebUrlGraph> changes = new List<WebUrlGraph>();
 			HandlingResult handlingResult = HandlingResult.UnHandled;
 			if (ChangeNotifier != null)
-				ChangeNotifier.ProcessRelatedItems(this, entities, changes, ref handlingResult);
+				ChangeNotifier.FileWebUrlWebUrlGraphsLoading(this, entities, changes, ref handlingResult);
 			if (!(handlingResult == HandlingResult.Handled))
 			{
 				List<WebUrlGraph> loaded = new List<WebUrlGraph>(entities);
@@ -107,7 +107,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			List<WebUrlGraph> changes = new List<WebUrlGraph>();
 			HandlingResult handlingResult = HandlingResult.UnHandled;
 			if (ChangeNotifier != null)
-				ChangeNotifier.ProcessMirrors(this, entities, changes, ref handlingResult);
+				ChangeNotifier.FileWebUrlWebUrlGraphs2Loading(this, entities, changes, ref handlingResult);
 			if (!(handlingResult == HandlingResult.Handled))
 			{
 				List<WebUrlGraph> loaded = new List<WebUrlGraph>(entities);
@@ -128,7 +128,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			List<FileWebUrlIE> changes = new List<FileWebUrlIE>();
 			HandlingResult handlingResult = HandlingResult.UnHandled;
 			if (ChangeNotifier != null)
-				ChangeNotifier.ProcessIEUrls(this, entities, changes, ref handlingResult);
+				ChangeNotifier.FileWebUrlFileWebUrlIEsLoading(this, entities, changes, ref handlingResult);
 			if (!(handlingResult == HandlingResult.Handled))
 			{
 				List<FileWebUrlIE> loaded = new List<FileWebUrlIE>(entities);

@@ -1363,13 +1363,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private void AttachFileNode(FileNode entity)
 		{
       this.SendPropertyChanging();
-      entity.Folder = this;
+      entity.Directory = this;
     }
 
 		private void DetachFileNode(FileNode entity)
 		{
       this.SendPropertyChanging();
-      entity.Folder = null;
+      entity.Directory = null;
     }
 
 		[global::System.Runtime.Serialization.DataMemberAttribute(Name = "Ext_FileNode")]
@@ -1711,7 +1711,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
       this.ContainingFolder.ChildFolders.Remove(this);
       this.ContainingFolder = null;
-      this.RootFolder.ChildFolders.Remove(this);
+      this.RootFolder.Folders.Remove(this);
       this.RootFolder = null;
     }
 

@@ -1322,7 +1322,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				else
 					fileCopy = file.Copy;
-				target.Files.Add(fileCopy);
+				target.FileBackupStores.Add(fileCopy);
 				visitCount++;
 				if (keepLinks == false && visitCount == Parents.Length)
 					file.DetachFromParents();
@@ -1339,7 +1339,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				else
 					otherItemCopy = otherItem.Owner;
-				target.OtherItems.Add(otherItemCopy);
+				target.FileDataFeedAgents.Add(otherItemCopy);
 				visitCount++;
 				if (keepLinks == false && visitCount == Parents.Length)
 					otherItem.DetachFromParents();
@@ -1356,7 +1356,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				else
 					mappingCopy = mapping.CopyCache;
-				target.Mappings.Add(mappingCopy);
+				target.FileNodes.Add(mappingCopy);
 				visitCount++;
 				if (keepLinks == false && visitCount == Parents.Length)
 					mapping.DetachFromParents();
@@ -1390,7 +1390,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				else
 					ownedItemCopy = ownedItem.DetachedOwner;
-				target.OwnedItems.Add(ownedItemCopy);
+				target.FolderLinks.Add(ownedItemCopy);
 				visitCount++;
 				if (keepLinks == false && visitCount == Parents.Length)
 					ownedItem.DetachFromParents();
@@ -1407,7 +1407,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				else
 					extraItemCopy = extraItem.Original;
-				target.ExtraItems.Add(extraItemCopy);
+				target.FolderNotes.Add(extraItemCopy);
 				visitCount++;
 				if (keepLinks == false && visitCount == Parents.Length)
 					extraItem.DetachFromParents();

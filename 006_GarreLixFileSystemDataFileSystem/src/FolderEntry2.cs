@@ -1044,13 +1044,13 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 		private void AttachHistory(LockRecord entity)
 		{
 			this.SendPropertyChanging();
-			entity.Entry = this;
+			entity.FolderRef = this;
 		}
 		
 		private void DetachHistory(LockRecord entity)
 		{
 			this.SendPropertyChanging();
-			entity.Entry = null;
+			entity.FolderRef = null;
 		}
 		
 		private System.Data.Linq.EntitySet<AuditRecord> comments;
@@ -1320,10 +1320,10 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				if (history.IsVisited == false)
 				{
 				    historyCopy = history.CreateCopy(keepAttached);
-				    history.CopyTarget = historyCopy;
+				    history.EntityCopy = historyCopy;
 					history.IsVisited = true;
 				}
-				else historyCopy = history.CopyTarget;
+				else historyCopy = history.EntityCopy;
 				target.FolderEntryAccesses.Add(historyCopy);
 				visitCount++;
 				if (keepAttached == false && visitCount == this.Parents.Length) history.DetachFromParents();

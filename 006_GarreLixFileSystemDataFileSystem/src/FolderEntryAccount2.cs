@@ -246,12 +246,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						// Cleared before the old account drops this row, so a call back into this
 						// setter with null finds an equal, assigned value and does nothing.
 						this._entryRef.Entity = null;
-						previousValue.EntryLinks.Remove(this);
+						previousValue.FolderEntries.Remove(this);
 					}
 					this._entryRef.Entity = value;
 					if ((value != null))
 					{
-						value.EntryLinks.Add(this);
+						value.FolderEntries.Add(this);
 						this._accountId.Value = value.AccountID;
 					}
 					else

@@ -47,18 +47,18 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public EntitySet<FolderEntryAccount2> EntryLinks { get { return _entryLinks; } set { _entryLinks.Assign(value); } }
 
 		[Association(Name="Folder_FolderLink", Storage="_folder", ThisKey="FolderId", OtherKey="Name", IsForeignKey=true)]
-		public Folder2 Folder { get { return _folder.Entity; } set { _folder.Entity = value; } }
+		public Folder2 ParentFolder2 { get { return _folder.Entity; } set { _folder.Entity = value; } }
 
 		[Association(Name="FolderEntry_FolderLink", Storage="_entry", ThisKey="EntryId", OtherKey="Name", IsForeignKey=true)]
-		public FolderEntry2 Entry { get { return _entry.Entity; } set { _entry.Entity = value; } }
+		public FolderEntry2 OwnerEntry { get { return _entry.Entity; } set { _entry.Entity = value; } }
 
-		public override FileEntity ParentFolder { get { return Folder; } }
-		public override RecordBase ParentEntry { get { return Entry; } }
+		public override FileEntity ParentFolder { get { return ParentFolder2; } }
+		public override RecordBase ParentEntry { get { return OwnerEntry; } }
 		public override string EntityKey { get { return LinkId; } }
 
 		public override ScriptibleEntity[] Parents
 		{
-			get { var p = new List<ScriptibleEntity>(); if (Entry != null) p.Add(Entry); return p.ToArray(); }
+			get { var p = new List<ScriptibleEntity>(); if (ParentFolder2 != null) p.Add(ParentFolder2); if (OwnerEntry != null) p.Add(OwnerEntry); return p.ToArray(); }
 			set { }
 		}
 
@@ -70,8 +70,45 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			Folder = null;
-			Entry = null;
+			if (ParentFolder2 != null) ParentFolder2.OwnedItems.Remove(this);
+			if (OwnerEntry != null) OwnerEntry.Permissions.Remove(this);
+		}
+
+		/// <summary>
+		/// The [DataContract] copy of this row, kept weakly, so one traversal copies a row once.
+		/// </summary>
+		public FolderLink DetachedOwner
+		{
+			get { return _detachedOwner == null ? null : _detachedOwner.Target as FolderLink; }
+			set { _detachedOwner = new WeakReference(value); }
+		}
+		private WeakReference _detachedOwner;
+
+		/// <summary>
+		/// Copies this row and its account rows into a FolderLink; the rows are detached from their parents
+		/// once every parent has copied them, unless keepLinks is set.
+		/// </summary>
+		public FolderLink Detach(bool keepLinks)
+		{
+			var copy = new FolderLink();
+			CopyTo(copy);
+			foreach (FolderEntryAccount2 account in new List<FolderEntryAccount2>(EntryLinks))
+			{
+				FolderEntryAccount accountCopy;
+				if (!account.IsVisited)
+				{
+					accountCopy = account.CreateCopy(keepLinks);
+					account.EntityCopy = accountCopy;
+					account.IsVisited = true;
+				}
+				else
+					accountCopy = account.EntityCopy;
+				copy.FolderEntryAccounts.Add(accountCopy);
+				visitCount++;
+				if (!keepLinks && visitCount == Parents.Length)
+					account.DetachFromParents();
+			}
+			return copy;
 		}
 
 		private void Set(ref string field, string value, string name)
@@ -117,18 +154,18 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public override string Title { get { return _title; } set { Set(ref _title, value, "Title"); } }
 
 		[Association(Name="AccessIdentity_FolderEntryNote", Storage="_author", ThisKey="AuthorId", OtherKey="RecordKey", IsForeignKey=true)]
-		public Accessor Author { get { return _author.Entity; } set { _author.Entity = value; } }
+		public Accessor OwnerFolder { get { return _author.Entity; } set { _author.Entity = value; } }
 
 		[Association(Name="FolderEntry_FolderEntryNote", Storage="_entry", ThisKey="EntryId", OtherKey="Name", IsForeignKey=true)]
-		public FolderEntry2 Entry { get { return _entry.Entity; } set { _entry.Entity = value; } }
+		public FolderEntry2 OwnerEntry { get { return _entry.Entity; } set { _entry.Entity = value; } }
 
-		public override AccountRecordBase NoteLink { get { return Author; } }
-		public override RecordBase FolderLink { get { return Entry; } }
+		public override AccountRecordBase NoteLink { get { return OwnerFolder; } }
+		public override RecordBase FolderLink { get { return OwnerEntry; } }
 		public override string EntityKey { get { return NoteId; } }
 
 		public override ScriptibleEntity[] Parents
 		{
-			get { var p = new List<ScriptibleEntity>(); if (Author != null) p.Add(Author); if (Entry != null) p.Add(Entry); return p.ToArray(); }
+			get { var p = new List<ScriptibleEntity>(); if (OwnerFolder != null) p.Add(OwnerFolder); if (OwnerEntry != null) p.Add(OwnerEntry); return p.ToArray(); }
 			set { }
 		}
 
@@ -136,8 +173,25 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			Author = null;
-			Entry = null;
+			if (OwnerFolder != null) OwnerFolder.Audits.Remove(this);
+			if (OwnerEntry != null) OwnerEntry.Comments.Remove(this);
+		}
+
+		public FolderEntryNote DetachedOwner
+		{
+			get { return _detachedOwner == null ? null : _detachedOwner.Target as FolderEntryNote; }
+			set { _detachedOwner = new WeakReference(value); }
+		}
+		private WeakReference _detachedOwner;
+
+		/// <summary>
+		/// Copies this row into a FolderEntryNote (the row has no children).
+		/// </summary>
+		public FolderEntryNote Detach(bool keepLinks)
+		{
+			var copy = new FolderEntryNote();
+			CopyTo(copy);
+			return copy;
 		}
 
 		private void Set<T>(ref T field, T value, string name)

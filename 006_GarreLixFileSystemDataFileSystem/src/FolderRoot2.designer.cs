@@ -590,13 +590,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				Folder2 elementClone;
 				if (!element.IsVisited)
 				{
-					elementClone = element.CreateClone(dataContext, preserveLinks);
-					element.CachedClone = elementClone;
+					elementClone = element.CreateCopy(dataContext, preserveLinks);
+					element.Copy = elementClone;
 					element.IsVisited = true;
 				}
 				else
 				{
-					elementClone = element.CachedClone;
+					elementClone = element.Copy;
 				}
 				_object.Notes.Add(elementClone);
 				visitCount++;

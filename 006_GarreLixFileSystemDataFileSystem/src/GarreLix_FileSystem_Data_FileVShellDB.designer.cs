@@ -1211,7 +1211,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			this.CopyBaseStateTo(target);
 			this.File.CopyTo(target, deep);
-			target.FileId = this.FileId;
+			target.FileName = this.FileId;
 			target.MsgTo = this.MsgTo;
 			target.MsgCc = this.MsgCc;
 			target.MsgBcc = this.MsgBcc;

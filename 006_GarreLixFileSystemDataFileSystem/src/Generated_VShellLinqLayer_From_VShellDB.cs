@@ -361,11 +361,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 			// A new parent record is built and the target is added to its notes, so the relation
 			// is set from both sides before the inherited part is copied into it.
-			target.MediaStream = new FileMediaStream2();
+			target.FileRoot = new FileMediaStream2();
 			
-			target.MediaStream.MediaStreamNotes.Add(target);
+			target.FileRoot.MediaStreamNotes.Add(target);
 
-			this.CopyTo(context, target.MediaStream, retainLinks);
+			this.CopyTo(context, target.FileRoot, retainLinks);
 			
 			// Fields map by position: FileName to RecordId, VideoTitle to Description, VideoLength
 			// to Duration, then data rate, frame height, frame rate and frame width to the first
@@ -787,7 +787,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			// video fields are copied into it before its own key is set.
 			target.File = new FileVideoStream2();
 			
-			target.File.CustomVideoStreams.Add(target);
+			target.File.FileVideoFiles.Add(target);
 
 			this.CopyTo(context, target.File, retainLinks);
 			
@@ -805,14 +805,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 if (!_localRow.IsVisited)
                 {
                     // Create a new entity tree and assign
-                    _localCopyFile = _localRow.CreateRecord(context, retainLinks);
+                    _localCopyFile = _localRow.CreateCopy(context, retainLinks);
                     // The record is stored before IsVisited is set, so any later visit of this
                     // handler finds the copy and does not make a second one.
-                    _localRow.OwnerRecord = _localCopyFile;
+                    _localRow.CopyRecord = _localCopyFile;
                 _localRow.IsVisited = true;
                 }
                 else
-                    _localCopyFile = _localRow.OwnerRecord;
+                    _localCopyFile = _localRow.CopyRecord;
 
                 // Add to copy
                 target.VideoHandlers.Add(_localCopyFile);

@@ -69,7 +69,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			HandlingResult result = HandlingResult.UnHandled;
 			if ((parentContext != null))
 			{
-				parentContext.OnEntriesLoading(this, entities, loaded, ref result);
+				parentContext.HandleSitesChanging(this, entities, loaded, ref result);
 			}
 			if ((result != HandlingResult.Handled))
 			{
@@ -92,7 +92,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			HandlingResult result = HandlingResult.UnHandled;
 			if ((parentContext != null))
 			{
-				parentContext.OnAccessesLoading(this, entities, loaded, ref result);
+				parentContext.HandleStorageLogsChanging(this, entities, loaded, ref result);
 			}
 			if ((result != HandlingResult.Handled))
 			{
@@ -616,13 +616,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		void attach_Entries(SecurityDomain entity)
 		{
 			SendPropertyChanging();
-			entity.StorageEntity = this;
+			entity.ParentRecord = this;
 		}
 
 		void detach_Entries(SecurityDomain entity)
 		{
 			SendPropertyChanging();
-			entity.StorageEntity = null;
+			entity.ParentRecord = null;
 		}
 
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="__609906703", Storage="_Accesses", OtherKey="EntryPath", ThisKey="StoreId")]
@@ -762,12 +762,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((i1.IsVisited == false))
                 {
 					multiVersion1 = i1.CreateCopy(preserveLinks);
-					i1.CachedCopy = multiVersion1;
+					i1.CopyCache = multiVersion1;
 					i1.IsVisited = true;
 				}
 				else
                 {
-					multiVersion1 = i1.CachedCopy;
+					multiVersion1 = i1.CopyCache;
 				}
 				target.DomainRecords.Add(multiVersion1);
 				visitCount++;

@@ -597,7 +597,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				visitCount = (visitCount + 1);
 				if (((keepConnected == false) 
 							&& (visitCount == Parents.Length)))
-					entry.Detach();
+					entry.DetachFromParents();
 			}
 			FolderRoot2[] rootItems = System.Linq.Enumerable.ToArray(FolderRoots);
 			for (int i = 0; (i < rootItems.Length); i++)
@@ -606,12 +606,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				FolderRoot rootCopy;
 				if ((root.IsVisited == false))
 				{
-					rootCopy = root.CreateSnapshot(context, keepConnected);
-					root.Snapshot = rootCopy;
+					rootCopy = root.CreateClone(context, keepConnected);
+					root.CachedClone = rootCopy;
 					root.IsVisited = true;
 				}
 				else
-					rootCopy = root.Snapshot;
+					rootCopy = root.CachedClone;
 				target.Leases.Add(rootCopy);
 				visitCount = (visitCount + 1);
 				if (((keepConnected == false) 

@@ -352,13 +352,13 @@ public class RemoteSite2 : AccessRecordBase, INotifyPropertyChanging, INotifyPro
             // Changing is raised before the back-reference is set, so listeners see the entity
             // before the change. Setting Site keeps both ends of the association in step.
             this.SendPropertyChanging();
-            entity.Site = this;
+            entity.FolderLink = this;
         }
 
         private void detach_Rules(AccessAccount2 entity)
         {
             this.SendPropertyChanging();
-            entity.Site = null;
+            entity.FolderLink = null;
         }
 
 		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="_1403468123", Storage="_Bindings", OtherKey="Category", ThisKey="Code")]
@@ -496,8 +496,8 @@ public class RemoteSite2 : AccessRecordBase, INotifyPropertyChanging, INotifyPro
                 // An item shared by several sites is copied once; later visits reuse its
                 // CopyTarget. IsVisited is never reset here, so it must be cleared before another
                 // copy run, or stale targets are reused.
-                if ((v1.IsVisited == false)) { v2 = v1.CreateCopy(keepLinks); v1.CopyTarget = v2; v1.IsVisited = true; }
-                else { v2 = v1.CopyTarget; }
+                if ((v1.IsVisited == false)) { v2 = v1.CreateCopy(keepLinks); v1.Copy = v2; v1.IsVisited = true; }
+                else { v2 = v1.Copy; }
                 return25.AccessAccounts.Add(v2);
                 visitCount++;
                 // Without keepLinks, the source item is detached only when visitCount reaches

@@ -248,7 +248,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		private bool entriesAssigned = false;
 
-		private List<Folder> links = null;
+		private List<AccessAccount> links = null;
 
 		public bool LinksDirty = false;
 
@@ -473,7 +473,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			entity.ParentFolderRef = null;
 		}
 		
-		public List<Folder> Links 
+		public List<AccessAccount> Links 
         {
             get
             {
@@ -483,7 +483,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 // exist, the counts differ on every read and the list is rebuilt each time.
                 if (links == null || FolderEntryAccounts != null && FolderEntryAccounts.Count != links.Count || LinksDirty)
                 {
-                    links = new List<Folder>();
+                    links = new List<AccessAccount>();
                     // Marking the entries stale before enumerating makes the FolderEntryAccounts
                     // read below run the load hook again, so the list is built from freshly loaded
                     // accounts.
