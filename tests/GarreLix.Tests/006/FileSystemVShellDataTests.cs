@@ -1,0 +1,137 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+using Xunit;
+
+namespace GarreLix.Tests
+{
+   // No SQL Server can be had here: the mapping is read from the attributes, and the SQL that the provider
+   // builds goes to a RecordingConnection. The test project does not reference System.Data.Linq, so the
+   // DataContext members are reached by reflection.
+   public class FileSystemVShellDataTests
+   {
+      static object Get(object o, string name) { return o.GetType().GetProperty(name).GetValue(o, null); }
+      static object Call(object o, string name, params object[] args) { return o.GetType().GetMethods().First(m => m.Name == name && m.GetParameters().Length == args.Length && !m.IsGenericMethod).Invoke(o, args); }
+      static IEnumerable<object> Items(object o) { return ((IEnumerable)o).Cast<object>(); }
+
+      static object NewContext(RecordingConnection con) { return Activator.CreateInstance(typeof(FileSystemVShellDataContext), (System.Data.IDbConnection)con); }
+
+      static List<object> MappedTables()
+      {
+	 object context = Activator.CreateInstance(typeof(FileSystemVShellDataContext), "Data Source=localhost;Initial Catalog=FileSystemVShell;Integrated Security=True");
+	 return Items(Call(Get(context, "Mapping"), "GetTables")).ToList();
+      }
+
+      static string Bare(string name) { return name.Trim('[', ']'); }
+
+      [Fact]
+      public void MappingHoldsTheSixtyOneTablesOfBothSchemasWithKeysAndAssociations()
+      {
+	 var tables = MappedTables();
+
+	 var names = tables.Select(t => (string)Get(t, "TableName")).ToList();
+	 Assert.Equal(61, names.Distinct().Count());
+	 Assert.Equal(new[] { "Access", "FileSys" }, names.Select(n => n.Split('.')[0]).Distinct().OrderBy(s => s));
+	 Assert.Contains("FileSys.[FolderLink]", names);
+	 Assert.Contains("FileSys.[FolderEntryNote]", names);
+	 foreach (var t in tables)
+	 {
+	    var row = Get(t, "RowType");
+	    Assert.NotEmpty(Items(Get(row, "IdentityMembers")));
+	    foreach (var a in Items(Get(row, "Associations")))
+	       Assert.Equal(Items(Get(a, "ThisKey")).Count(), Items(Get(a, "OtherKey")).Count());
+	 }
+      }
+
+      [Fact]
+      public void SchemaScriptCreatesEveryMappedTableAndColumn()
+      {
+	 string script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FileSystemVShell.sql"));
+	 var blocks = Regex.Matches(script, @"CREATE TABLE \[(\w+)\]\.\[(\w+)\] \((.*?)\n\);", RegexOptions.Singleline).Cast<Match>()
+	    .ToDictionary(m => m.Groups[1].Value + "." + m.Groups[2].Value, m => m.Groups[3].Value);
+	 Assert.Contains("CREATE SCHEMA [Access];", script);
+	 Assert.Contains("CREATE SCHEMA [FileSys];", script);
+
+	 foreach (var t in MappedTables())
+	 {
+	    string[] name = ((string)Get(t, "TableName")).Split('.');
+	    string block;
+	    Assert.True(blocks.TryGetValue(name[0] + "." + Bare(name[1]), out block), "no CREATE TABLE for " + string.Join(".", name));
+	    foreach (var m in Items(Get(Get(t, "RowType"), "PersistentDataMembers")).Where(m => !(bool)Get(m, "IsAssociation")))
+	    {
+	       string column = Bare((string)Get(m, "MappedName"));
+	       Assert.Contains("[" + column + "] " + Get(m, "DbType"), block);
+	       if ((bool)Get(m, "IsPrimaryKey"))
+		  Assert.Matches(@"PRIMARY KEY \([^)]*\[" + column + @"\]", block);
+	    }
+	 }
+      }
+
+      [Fact]
+      public void FolderQueryIsTranslatedToSqlWithItsParameter()
+      {
+	 var con = new RecordingConnection();
+	 object context = NewContext(con);
+	 var folders = (IQueryable<Folder2>)typeof(FileSystemVShellDataContext).GetMethod("GetTable", Type.EmptyTypes).MakeGenericMethod(typeof(Folder2)).Invoke(context, null);
+	 string parent = "6f9619ff-8b86-d011-b42d-00c04fc964ff";
+
+	 var command = (System.Data.Common.DbCommand)Call(context, "GetCommand", folders.Where(f => f.Path == parent && f.IsFolder));
+
+	 Assert.Contains("FROM [FileSys].[Folder]", command.CommandText);
+	 Assert.Contains("[ParentID] = @p0", command.CommandText);
+	 Assert.Equal(new Guid(parent), command.Parameters[0].Value);
+	 Assert.Empty(con.Executed);
+      }
+
+      [Fact]
+      public void FlushSendsTheQueuedStatementsInOneCommandAndEmptiesTheQueue()
+      {
+	 ChangeSender.PendingStatements.Clear();
+	 var con = new RecordingConnection();
+	 object context = NewContext(con);
+	 var log = new StringWriter();
+	 context.GetType().GetProperty("Log").SetValue(context, log, null);
+	 var folder = new Folder2();
+	 var entry = new FolderEntry2();
+	 folder.Statement = "UPDATE [FileSys].[Folder] SET A = 1";
+	 entry.Statement = "UPDATE [FileSys].[FolderEntry] SET B = 2";
+	 folder.Statement = "UPDATE [FileSys].[Folder] SET A = 3";
+
+	 Assert.Equal(new ChangeSender[] { folder, entry }, ChangeSender.PendingStatements);
+	 Assert.True((bool)Call(context, "FlushPendingStatements"));
+
+	 Assert.Equal(new[] { "UPDATE [FileSys].[Folder] SET A = 3\r\nUPDATE [FileSys].[FolderEntry] SET B = 2\r\n" }, con.Executed);
+	 Assert.Empty(ChangeSender.PendingStatements);
+	 Assert.Null(folder.Statement);
+	 Assert.Contains("UPDATE [FileSys].[FolderEntry] SET B = 2", log.ToString());
+      }
+
+      [Fact]
+      public void FlushWithNothingQueuedSendsNothing()
+      {
+	 ChangeSender.PendingStatements.Clear();
+	 var con = new RecordingConnection();
+
+	 Assert.True((bool)Call(NewContext(con), "FlushPendingStatements"));
+	 Assert.Empty(con.Executed);
+      }
+
+      [Fact]
+      public void InvalidateClearsTheVisitMarksDownTheChildFolders()
+      {
+	 var parent = new Folder2();
+	 var child = new Folder2();
+	 ((IList)Get(parent, "ChildFolders")).Add(child);
+	 parent.IsVisited = child.IsVisited = true;
+
+	 parent.Invalidate();
+
+	 Assert.False(parent.IsVisited);
+	 Assert.False(child.IsVisited);
+      }
+   }
+}
