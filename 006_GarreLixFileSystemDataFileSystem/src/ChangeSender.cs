@@ -4,25 +4,19 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
 	/// <summary>
 	/// Root of every entity (ScriptibleEntity, and so FileEntity and RecordBase): what the DataContext's
-	/// Raise/Merge/Flush code reads on any sender. IsEntityChanged and _324679695 are the flags that the
-	/// merges and list raises clear. Setting a Statement queues the sender in PendingStatements, which
-	/// FileSystemVShellDataContext.FlushPendingStatements sends in one command and then clears.
+	/// Raise/Merge/Flush code reads on any sender. The entities queue themselves in ScriptibleEntity.AllEntities,
+	/// which is this PendingStatements list, when a setter builds an update script, and a sender's Statement is
+	/// its SQLScript; FileSystemVShellDataContext.FlushPendingStatements sends them in one command and then
+	/// clears both. IsEntityChanged and _324679695 are the flags that the merges and list raises clear.
 	/// </summary>
 	public abstract class ChangeSender
 	{
 		public static List<ChangeSender> PendingStatements = new List<ChangeSender>();
 
-		private string statement;
-
 		public string Statement
 		{
-			get { return statement; }
-			set
-			{
-				statement = value;
-				if (value != null && !PendingStatements.Contains(this))
-					PendingStatements.Add(this);
-			}
+			get { return ((ScriptibleEntity)this).SQLScript; }
+			set { ((ScriptibleEntity)this).SQLScript = value; }
 		}
 
 		public bool IsEntityChanged { get; set; }

@@ -110,7 +110,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		/// <summary>
 		/// Static, so it is shared by every entity in the process.
 		/// </summary>
-		public static List<ScriptibleEntity> AllEntities = new List<ScriptibleEntity>();
+		public static List<ChangeSender> AllEntities = ChangeSender.PendingStatements;
 	}
 	
 	public abstract class AccessAccountBase :  ScriptibleEntity

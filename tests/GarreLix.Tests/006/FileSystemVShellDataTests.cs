@@ -88,26 +88,27 @@ namespace GarreLix.Tests
       }
 
       [Fact]
-      public void FlushSendsTheQueuedStatementsInOneCommandAndEmptiesTheQueue()
+      public void ChangedFolderQueuesItsUpdateScriptAndFlushSendsItInOneCommand()
       {
 	 ChangeSender.PendingStatements.Clear();
 	 var con = new RecordingConnection();
 	 object context = NewContext(con);
 	 var log = new StringWriter();
 	 context.GetType().GetProperty("Log").SetValue(context, log, null);
-	 var folder = new Folder2();
-	 var entry = new FolderEntry2();
-	 folder.Statement = "UPDATE [FileSys].[Folder] SET A = 1";
-	 entry.Statement = "UPDATE [FileSys].[FolderEntry] SET B = 2";
-	 folder.Statement = "UPDATE [FileSys].[Folder] SET A = 3";
+	 var folder = new Folder2 { Name = "F1", Path = "P0", Description = "R0" };
+	 Assert.Empty(ChangeSender.PendingStatements);
 
-	 Assert.Equal(new ChangeSender[] { folder, entry }, ChangeSender.PendingStatements);
+	 folder.Path = "P'1";
+	 folder.Description = "R1";
+
+	 Assert.Equal(new ChangeSender[] { folder }, ChangeSender.PendingStatements);
 	 Assert.True((bool)Call(context, "FlushPendingStatements"));
 
-	 Assert.Equal(new[] { "UPDATE [FileSys].[Folder] SET A = 3\r\nUPDATE [FileSys].[FolderEntry] SET B = 2\r\n" }, con.Executed);
+	 Assert.Equal(new[] { "\r\nUpdate [FileSys].[Folder] Set ParentID=N'P''1'\r\nWhere FolderID=N'F1'\r\n\r\n"
+	    + "\r\nUpdate [FileSys].[Folder] Set RootID=N'R1'\r\nWhere FolderID=N'F1'\r\n\r\n\r\n" }, con.Executed);
 	 Assert.Empty(ChangeSender.PendingStatements);
 	 Assert.Null(folder.Statement);
-	 Assert.Contains("UPDATE [FileSys].[FolderEntry] SET B = 2", log.ToString());
+	 Assert.Contains("Set RootID=N'R1'", log.ToString());
       }
 
       [Fact]
