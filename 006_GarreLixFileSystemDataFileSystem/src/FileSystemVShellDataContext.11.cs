@@ -108,7 +108,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Follows the same rules as AttachFileRecord, keyed by RowId and guarded by locking the
+        /// Follows the same rules as AttachFileRecord, keyed by EntityKey and guarded by locking the
         /// current shareItems bag.
         /// </summary>
         public void AttachShareRecord(EntityItem08 entity)
@@ -148,7 +148,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Unlike most caches here, the first read fills the bag through LoadQueryRow41s while
+        /// Unlike most caches here, the first read fills the bag through LoadGroupRecords while
         /// holding userLock.
         /// </summary>
         public ConcurrentBag<QueryRow41> UserCache
@@ -359,9 +359,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// The same attach rule applies here, keyed by RecordKey. The other Attach methods below
-        /// follow it too, each with its own key: NodeId, ItemId, RowId, RecordId, ChangeId or
-        /// ItemKey.
+        /// The same attach rule applies here, keyed by EntityKey. The other Attach methods below
+        /// follow it too, each keyed by its record's EntityKey.
         /// </summary>
         public void AttachQuotaRecord(QueryRow46 entity)
         {
@@ -799,7 +798,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Loads lazily on first read like UserCache, through LoadChangeRecords under changeLock.
+        /// Loads lazily on first read like UserCache, through LoadDeviceRecords under changeLock.
         /// </summary>
         public ConcurrentBag<ChangeRecord> ChangeCache
         {
@@ -834,7 +833,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     {
                         changeItems = value;
                         // Merged once only. changeMerged outlives null resets, so only the first
-                        // assigned bag goes through MergeChangeRecords.
+                        // assigned bag goes through MergeDeviceRecords.
                         if (!changeMerged)
                         {
                             changeMerged = true;

@@ -48,7 +48,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 
 		/// <summary>
-		/// Adds a cached page unless a live page with the same PageKey is already present. A page
+		/// Adds a cached page unless a live page with the same EntityKey is already present. A page
 		/// whose stored entry has IsDeleted set counts as absent, so it can be replaced. The key
 		/// must not be null, because ConcurrentDictionary rejects null keys with
 		/// ArgumentNullException.
@@ -127,7 +127,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					{
 						System.Threading.Monitor.Enter(FolderLock, ref __lc);
 						// The flag is set before loading starts. A read of Folders made during
-						// LoadFolders on the same thread re-enters the monitor and skips loading a
+						// LoadAttachments on the same thread re-enters the monitor and skips loading a
 						// second time. If loading throws, the flag stays true and no retry happens
 						// on later reads.
 						FolderLoaded2 = true;
@@ -170,7 +170,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						if ((FolderMerged == false))
 						{
 							FolderMerged = true;
-							// The bag is passed by ref, so MergeFolders may replace the FolderBag
+							// The bag is passed by ref, so MergeAttachments may replace the FolderBag
 							// field itself.
 							MergeAttachments(ref FolderBag);
 						}
@@ -184,7 +184,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Same rule as AddCachedPage, keyed by FolderKey. A folder is added only if no entry with
+		/// Same rule as AddCachedPage, keyed by EntityKey. A folder is added only if no entry with
 		/// that key exists or the stored one has IsDeleted set.
 		/// </summary>
 		public void AddFolder(RemoteSite entity)
@@ -224,7 +224,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Returns the attachment table and runs MergeFolders on it once per context, the first
+		/// Returns the attachment table and runs MergeAttachments on it once per context, the first
 		/// time this property is read.
 		/// </summary>
 		public System.Data.Linq.Table<Attachment> AttachmentTable
@@ -296,7 +296,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Adds a share unless a live entry with the same ShareKey exists. Deleted entries are
+		/// Adds a share unless a live entry with the same EntityKey exists. Deleted entries are
 		/// replaced in the dictionary and kept in the bag.
 		/// </summary>
 		public void AddShare(ChangeItem25 entity)
@@ -399,7 +399,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Adds a user unless a live entry with the same UserKey exists. The key must be non-null
+		/// Adds a user unless a live entry with the same EntityKey exists. The key must be non-null
 		/// for the dictionary lookup.
 		/// </summary>
 		public void AddUser(QueryRow58 entity)
@@ -501,7 +501,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Adds a group unless a live entry with the same GroupKey exists. An entry with IsDeleted
+		/// Adds a group unless a live entry with the same EntityKey exists. An entry with IsDeleted
 		/// set is treated as missing and is overwritten in the dictionary.
 		/// </summary>
 		public void AddGroup(Group entity)
@@ -592,7 +592,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						if ((VolumeMerged == false))
 						{
 							VolumeMerged = true;
-							// Passed by ref, so MergeVolumes can swap the VolumeBag field for
+							// Passed by ref, so MergeTableRecord04s can swap the VolumeBag field for
 							// another instance.
 							MergeTableRecord04s(ref VolumeBag);
 						}
@@ -606,7 +606,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Adds a volume unless a live entry with the same VolumeKey exists. The bag and the
+		/// Adds a volume unless a live entry with the same EntityKey exists. The bag and the
 		/// dictionary change together under the bag's lock.
 		/// </summary>
 		public void AddVolume(EntityItem06 entity)
@@ -642,7 +642,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Returns the volume mount table and runs MergeVolumes on it once per context, on first
+		/// Returns the volume mount table and runs MergeTableRecord04s on it once per context, on first
 		/// access.
 		/// </summary>
 		public System.Data.Linq.Table<TableRecord05> VolumeMountTable
