@@ -11,80 +11,44 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public partial class FileSystemVShellDataContext : System.Data.Linq.DataContext
 	{
 		
-		private System.Collections.Concurrent.ConcurrentBag<CachedPage> CachedPageBag;
 		
-		public System.Collections.Concurrent.ConcurrentDictionary<string, CachedPage> CachedPages;
 
-		private System.Collections.Concurrent.ConcurrentBag<Document2> DocumentBag;
 
-		private System.Collections.Concurrent.ConcurrentBag<Folder2> FolderBag;
 		
-		private object FolderLock;
 
-		public bool FolderLoaded2;
 
-		public bool FolderMerged;
 
-		public System.Collections.Concurrent.ConcurrentDictionary<string, Folder2> FoldersByKey;
 
-		public bool AttachmentTableMerged;
 		
-		private System.Collections.Concurrent.ConcurrentBag<Attachment> AttachmentBag;
 		
-		private System.Collections.Concurrent.ConcurrentBag<ChangeItem25> ShareBag;
 
-		private object ShareLock;
 
-		public bool ShareLoaded;
 
-		public System.Collections.Concurrent.ConcurrentDictionary<string, ChangeItem25> SharesByKey;
 		
-		private System.Collections.Concurrent.ConcurrentBag<EntityItem15> PermissionBag;
 
-		private System.Collections.Concurrent.ConcurrentBag<QueryRow58> UserBag;
 		
-		private object UserLock;
 
-		public bool UserLoaded;
 
-		public System.Collections.Concurrent.ConcurrentDictionary<string, QueryRow58> UsersByKey;
 
-		private System.Collections.Concurrent.ConcurrentBag<RecordType43> SessionBag;
 
-		private System.Collections.Concurrent.ConcurrentBag<Group> GroupBag;
 		
-		private object GroupLock;
 
-		public bool GroupLoaded;
 
-		public System.Collections.Concurrent.ConcurrentDictionary<string, Group> GroupsByKey;
 		
-		private System.Collections.Concurrent.ConcurrentBag<TableRecord03> TagBag;
 		
-		private System.Collections.Concurrent.ConcurrentBag<EntityItem06> VolumeBag;
 		
-		private object VolumeLock;
 
-		public bool VolumeLoaded;
 
-		public bool VolumeMerged;
 
-		public System.Collections.Concurrent.ConcurrentDictionary<string, EntityItem06> VolumesByKey;
 
-		public bool VolumeTableMerged;
 		
-		private System.Collections.Concurrent.ConcurrentBag<TableRecord05> VolumeMountBag;
 		
-		private System.Collections.Concurrent.ConcurrentBag<QueryRow61> RoleBag;
 		
-		private object RoleLock;
 
-		public bool RoleLoaded;
 
-		private System.Collections.Concurrent.ConcurrentBag<AuditLog> AuditBag;
 
 		/// <summary>
-		/// Adds a cached page unless a live page with the same PageKey is already present. A page
+		/// Adds a cached page unless a live page with the same EntityKey is already present. A page
 		/// whose stored entry has IsDeleted set counts as absent, so it can be replaced. The key
 		/// must not be null, because ConcurrentDictionary rejects null keys with
 		/// ArgumentNullException.
@@ -105,14 +69,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				// Worked case: key "p1" is stored with IsDeleted true and a new "p1" arrives. The
 				// check passes, the bag then holds both objects, and the dictionary points only at
 				// the new one.
-				if (!CachedPages.TryGetValue(entity.PageKey, out item) || item.IsDeleted)
+				if (!CachedPages.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					// The bag only grows. A replaced deleted entry stays in it, so counting the
 					// bag can exceed the dictionary count for the same keys.
 					CachedPageBag.Add(entity);
 					// AddOrUpdate overwrites a deleted entry under the same key. A plain TryAdd
 					// would fail once the key exists, even when the old entry is deleted.
-					CachedPages.AddOrUpdate(entity.PageKey, entity, (k, v) => entity);
+					CachedPages.AddOrUpdate(entity.EntityKey, entity, (k, v) => entity);
 				}
 			}
 			finally
@@ -152,7 +116,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// On first read this loads folders into the current bag. Later reads return the bag as it
 		/// stands.
 		/// </summary>
-		public System.Collections.Concurrent.ConcurrentBag<Folder2> Folders
+		public System.Collections.Concurrent.ConcurrentBag<RemoteSite> Folders
 		{
 			get
 			{
@@ -163,11 +127,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					{
 						System.Threading.Monitor.Enter(FolderLock, ref __lc);
 						// The flag is set before loading starts. A read of Folders made during
-						// LoadFolders on the same thread re-enters the monitor and skips loading a
+						// LoadAttachments on the same thread re-enters the monitor and skips loading a
 						// second time. If loading throws, the flag stays true and no retry happens
 						// on later reads.
 						FolderLoaded2 = true;
-						this.LoadFolders(FolderBag);
+						this.LoadAttachments(FolderBag);
 					}
 					finally
 					{
@@ -192,8 +156,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						if (FolderLoaded2)
 						{
 							FolderLoaded2 = false;
-							FolderBag = new System.Collections.Concurrent.ConcurrentBag<Folder2>();
-							FoldersByKey = new System.Collections.Concurrent.ConcurrentDictionary<string, Folder2>();
+							FolderBag = new System.Collections.Concurrent.ConcurrentBag<RemoteSite>();
+							FoldersByKey = new System.Collections.Concurrent.ConcurrentDictionary<string, RemoteSite>();
 						}
 					}
 					else
@@ -206,9 +170,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						if ((FolderMerged == false))
 						{
 							FolderMerged = true;
-							// The bag is passed by ref, so MergeFolders may replace the FolderBag
+							// The bag is passed by ref, so MergeAttachments may replace the FolderBag
 							// field itself.
-							MergeFolders(ref FolderBag);
+							MergeAttachments(ref FolderBag);
 						}
 					}
 				}
@@ -220,12 +184,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Same rule as AddCachedPage, keyed by FolderKey. A folder is added only if no entry with
+		/// Same rule as AddCachedPage, keyed by EntityKey. A folder is added only if no entry with
 		/// that key exists or the stored one has IsDeleted set.
 		/// </summary>
-		public void AddFolder(Folder2 entity)
+		public void AddFolder(RemoteSite entity)
 		{
-			Folder2 item;
+			RemoteSite item;
 			var __lc = false;
 			try
 			{ 
@@ -234,10 +198,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				System.Threading.Monitor.Enter(FolderBag, ref __lc);
 				// A deleted folder with the same key is superseded. The dictionary then points at
 				// the new folder, while the bag keeps both.
-				if (!FoldersByKey.TryGetValue(entity.FolderKey, out item) || item.IsDeleted)
+				if (!FoldersByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					FolderBag.Add(entity);
-					FoldersByKey.AddOrUpdate(entity.FolderKey, entity, (k, v) => entity);
+					FoldersByKey.AddOrUpdate(entity.EntityKey, entity, (k, v) => entity);
 				}
 			}
 			finally
@@ -260,7 +224,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Returns the attachment table and runs MergeFolders on it once per context, the first
+		/// Returns the attachment table and runs MergeAttachments on it once per context, the first
 		/// time this property is read.
 		/// </summary>
 		public System.Data.Linq.Table<Attachment> AttachmentTable
@@ -273,7 +237,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					// The flag is set before the merge and without a lock. A merge that throws is
 					// not retried, and two threads reading at once can both see false.
 					AttachmentTableMerged = true;
-					MergeFolders(items);
+					MergeAttachments(items);
 				}
 				return items;
 			}
@@ -332,7 +296,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Adds a share unless a live entry with the same ShareKey exists. Deleted entries are
+		/// Adds a share unless a live entry with the same EntityKey exists. Deleted entries are
 		/// replaced in the dictionary and kept in the bag.
 		/// </summary>
 		public void AddShare(ChangeItem25 entity)
@@ -344,10 +308,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				// ShareBag must have been assigned or reset before this call, because
 				// Monitor.Enter rejects a null object.
 				System.Threading.Monitor.Enter(ShareBag, ref __lc);
-				if (!SharesByKey.TryGetValue(entity.ShareKey, out item) || item.IsDeleted)
+				if (!SharesByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					ShareBag.Add(entity);
-					SharesByKey.AddOrUpdate(entity.ShareKey, entity, (k, v) => entity);
+					SharesByKey.AddOrUpdate(entity.EntityKey, entity, (k, v) => entity);
 				}
 			}
 			finally
@@ -435,7 +399,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Adds a user unless a live entry with the same UserKey exists. The key must be non-null
+		/// Adds a user unless a live entry with the same EntityKey exists. The key must be non-null
 		/// for the dictionary lookup.
 		/// </summary>
 		public void AddUser(QueryRow58 entity)
@@ -447,10 +411,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				// The lock is held on the current UserBag. Replacing the bag through the setter
 				// changes which object later adds lock on.
 				System.Threading.Monitor.Enter(UserBag, ref __lc);
-				if (!UsersByKey.TryGetValue(entity.UserKey, out item) || item.IsDeleted)
+				if (!UsersByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					UserBag.Add(entity);
-					UsersByKey.AddOrUpdate(entity.UserKey, entity, (k, v) => entity);
+					UsersByKey.AddOrUpdate(entity.EntityKey, entity, (k, v) => entity);
 				}
 			}
 			finally
@@ -537,7 +501,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Adds a group unless a live entry with the same GroupKey exists. An entry with IsDeleted
+		/// Adds a group unless a live entry with the same EntityKey exists. An entry with IsDeleted
 		/// set is treated as missing and is overwritten in the dictionary.
 		/// </summary>
 		public void AddGroup(Group entity)
@@ -547,10 +511,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			try
 			{ 
 				System.Threading.Monitor.Enter(GroupBag, ref __lc);
-				if (!GroupsByKey.TryGetValue(entity.GroupKey, out item) || item.IsDeleted)
+				if (!GroupsByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					GroupBag.Add(entity);
-					GroupsByKey.AddOrUpdate(entity.GroupKey, entity, (k, v) => entity);
+					GroupsByKey.AddOrUpdate(entity.EntityKey, entity, (k, v) => entity);
 				}
 			}
 			finally
@@ -596,7 +560,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					{
 						System.Threading.Monitor.Enter(VolumeLock, ref __lc);
 						VolumeLoaded = true;
-						this.LoadVolumes(VolumeBag);
+						this.LoadTableRecord04s(VolumeBag);
 					}
 					finally
 					{
@@ -628,9 +592,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						if ((VolumeMerged == false))
 						{
 							VolumeMerged = true;
-							// Passed by ref, so MergeVolumes can swap the VolumeBag field for
+							// Passed by ref, so MergeTableRecord04s can swap the VolumeBag field for
 							// another instance.
-							MergeVolumes(ref VolumeBag);
+							MergeTableRecord04s(ref VolumeBag);
 						}
 					}
 				}
@@ -642,7 +606,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Adds a volume unless a live entry with the same VolumeKey exists. The bag and the
+		/// Adds a volume unless a live entry with the same EntityKey exists. The bag and the
 		/// dictionary change together under the bag's lock.
 		/// </summary>
 		public void AddVolume(EntityItem06 entity)
@@ -652,10 +616,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			try
 			{ 
 				System.Threading.Monitor.Enter(VolumeBag, ref __lc);
-				if (!VolumesByKey.TryGetValue(entity.VolumeKey, out item) || item.IsDeleted)
+				if (!VolumesByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					VolumeBag.Add(entity);
-					VolumesByKey.AddOrUpdate(entity.VolumeKey, entity, (k, v) => entity);
+					VolumesByKey.AddOrUpdate(entity.EntityKey, entity, (k, v) => entity);
 				}
 			}
 			finally
@@ -678,7 +642,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Returns the volume mount table and runs MergeVolumes on it once per context, on first
+		/// Returns the volume mount table and runs MergeTableRecord04s on it once per context, on first
 		/// access.
 		/// </summary>
 		public System.Data.Linq.Table<TableRecord05> VolumeMountTable
@@ -689,7 +653,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((VolumeTableMerged == false))
 				{
 					VolumeTableMerged = true;
-					MergeVolumes(items);
+					MergeTableRecord04s(items);
 				}
 				return items;
 			}
@@ -826,20 +790,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static RefListHydratingHandler CompiledQuery030 = null;
 		private static EntityHandler01 CompiledQuery031 = null;
 		private static ContextEventHandler09 CompiledQuery032 = null;
-		private static TableCommittingHandler CompiledQuery033 = null;
-		private static BagChangeHandler CompiledQuery034 = null;
-		private static ContextEventHandler12 CompiledQuery035 = null;
-		private static ListFlushingHandler CompiledQuery036 = null;
-		private static ContextEventHandler14 CompiledQuery037 = null;
-		private static RefListReplayingHandler CompiledQuery038 = null;
 		private static ContextEventHandler16 CompiledQuery039 = null;
 		private static ContextEventHandler17 CompiledQuery040 = null;
-		private static TableChangeHandler CompiledQuery041 = null;
-		private static ContextEventHandler19 CompiledQuery042 = null;
-		private static ContextEventHandler20 CompiledQuery043 = null;
-		private static ListSamplingHandler CompiledQuery044 = null;
-		private static ListSubscriptionHandler CompiledQuery045 = null;
-		private static RefListSerializingHandler CompiledQuery046 = null;
 		private static EntityHandler26 CompiledQuery047 = null;
 		private static EntityHandler09 CompiledQuery048 = null;
 		private static BatchHandler08 CompiledQuery049 = null;
@@ -852,12 +804,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static RefListSavingHandler CompiledQuery056 = null;
 		private static EntityHandler16 CompiledQuery057 = null;
 		private static ContextEventHandler35 CompiledQuery058 = null;
-		private static ContextEventHandler36 CompiledQuery059 = null;
-		private static ContextEventHandler37 CompiledQuery060 = null;
-		private static ContextEventHandler38 CompiledQuery061 = null;
-		private static ListBatchingHandler CompiledQuery062 = null;
-		private static ListAggregatingHandler CompiledQuery063 = null;
-		private static RefListPublishingHandler CompiledQuery064 = null;
 		private static ContextEventHandler42 CompiledQuery065 = null;
 		private static ConfigurationChangedHandler CompiledQuery066 = null;
 		private static ListQueueingHandler CompiledQuery067 = null;
@@ -901,48 +847,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static ChecksumVerifiedHandler CompiledQuery105 = null;
 		private static EntityRecord106 CompiledQuery106 = null;
 		private static BatchHandler06 CompiledQuery107 = null;
-		private static RefListStreamingHandler CompiledQuery108 = null;
-		private static RefListUnsubscribingHandler CompiledQuery109 = null;
-		private static DataEventHandler03 CompiledQuery110 = null;
-		private static EntityHandler17 CompiledQuery111 = null;
-		private static ListDeduplicatingHandler CompiledQuery112 = null;
-		private static ListTaggingHandler CompiledQuery113 = null;
-		private static RefBatchHandler10 CompiledQuery114 = null;
-		private static DataEventHandler08 CompiledQuery115 = null;
-		private static DataEventHandler09 CompiledQuery116 = null;
-		private static ListBufferingHandler CompiledQuery117 = null;
-		private static ListCompensatingHandler CompiledQuery118 = null;
-		private static RefBatchHandler07 CompiledQuery119 = null;
-		private static DataEventHandler13 CompiledQuery120 = null;
-		private static DataEventHandler14 CompiledQuery121 = null;
-		private static ListImportingHandler CompiledQuery122 = null;
-		private static ListPartitioningHandler CompiledQuery123 = null;
-		private static RefListReadingHandler CompiledQuery124 = null;
-		private static DataEventHandler18 CompiledQuery125 = null;
-		private static EntityHandler23 CompiledQuery126 = null;
-		private static ListForwardingHandler CompiledQuery127 = null;
-		private static ListSnapshottingHandler CompiledQuery128 = null;
-		private static RefListSplittingHandler CompiledQuery129 = null;
-		private static DataEventHandler23 CompiledQuery130 = null;
-		private static DataEventHandler24 CompiledQuery131 = null;
-		private static ListLoadedHandler CompiledQuery132 = null;
-		private static ListDraftingHandler CompiledQuery133 = null;
-		private static DataEventHandler27 CompiledQuery134 = null;
-		private static DataEventHandler28 CompiledQuery135 = null;
-		private static DataEventHandler29 CompiledQuery136 = null;
-		private static ListReplayingHandler CompiledQuery137 = null;
-		private static ListReadingHandler CompiledQuery138 = null;
-		private static RefBatchHandler04 CompiledQuery139 = null;
-		private static DataEventHandler33 CompiledQuery140 = null;
-		private static DataEventHandler34 CompiledQuery141 = null;
-		private static ListTrackingHandler CompiledQuery142 = null;
-		private static ListUnsubscribingHandler CompiledQuery143 = null;
-		private static RefListAggregatingHandler CompiledQuery144 = null;
-		private static DataEventHandler38 CompiledQuery145 = null;
-		private static DataEventHandler39 CompiledQuery146 = null;
-		private static ListGatheringHandler CompiledQuery147 = null;
-		private static ListRefreshingSecondaryHandler CompiledQuery148 = null;
-		private static RefListFlushingHandler CompiledQuery149 = null;
 		private static EntityRecord150 CompiledQuery150 = null;
 		private static EntityRecord151 CompiledQuery151 = null;
 		private static ListSnapshotHandler CompiledQuery152 = null;
@@ -985,48 +889,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static RefBatchHandler11 CompiledQuery189 = null;
 		private static DriverChangedHandler CompiledQuery190 = null;
 		private static EntityRecord191 CompiledQuery191 = null;
-		private static ListUpdatingHandler CompiledQuery192 = null;
-		private static ListMovingHandler CompiledQuery193 = null;
-		private static RefListMergingHandler CompiledQuery194 = null;
-		private static EntityRecord195 CompiledQuery195 = null;
-		private static EntityRecord196 CompiledQuery196 = null;
-		private static ListReorderingHandler CompiledQuery197 = null;
-		private static ListCommittingHandler CompiledQuery198 = null;
-		private static RefListSeedingHandler CompiledQuery199 = null;
-		private static EntityRecord200 CompiledQuery200 = null;
-		private static EntityRecord201 CompiledQuery201 = null;
-		private static ListChangedHandler CompiledQuery202 = null;
-		private static ListSerializingHandler CompiledQuery203 = null;
-		private static EntityRecord204 CompiledQuery204 = null;
-		private static EntityHandler11 CompiledQuery205 = null;
-		private static EntityRecord206 CompiledQuery206 = null;
-		private static ListExportingHandler CompiledQuery207 = null;
-		private static ListWatchingHandler CompiledQuery208 = null;
-		private static RefListWatchingSecondaryHandler CompiledQuery209 = null;
-		private static EntityRecord210 CompiledQuery210 = null;
-		private static EntityRecord211 CompiledQuery211 = null;
-		private static EntityRecord212 CompiledQuery212 = null;
-		private static EntityRecord213 CompiledQuery213 = null;
-		private static EntityRecord214 CompiledQuery214 = null;
-		private static ListFilteringByKeyHandler CompiledQuery215 = null;
-		private static ListTransformingHandler CompiledQuery216 = null;
-		private static RefListNotifyingHandler CompiledQuery217 = null;
-		private static BackupStartedHandler CompiledQuery218 = null;
-		private static EntityHandler21 CompiledQuery219 = null;
-		private static BatchHandler10 CompiledQuery220 = null;
-		private static ListLockingHandler CompiledQuery221 = null;
-		private static RefListExportingHandler CompiledQuery222 = null;
-		private static EntityRecord223 CompiledQuery223 = null;
-		private static EntityRecord224 CompiledQuery224 = null;
-		private static BatchHandler02 CompiledQuery225 = null;
-		private static ListAnnotatingHandler CompiledQuery226 = null;
-		private static RefListBufferingHandler CompiledQuery227 = null;
-		private static EntityHandler13 CompiledQuery228 = null;
-		private static EntityRecord229 CompiledQuery229 = null;
-		private static ListCoalescingHandler CompiledQuery230 = null;
-		private static CommentDeletedHandler CompiledQuery231 = null;
-		private static RefListProjectingHandler CompiledQuery232 = null;
-		private static CacheClearedHandler CompiledQuery233 = null;
 		private static EntityRecord234 CompiledQuery234 = null;
 		private static ListIndexingHandler CompiledQuery235 = null;
 		private static EntityRecord236 CompiledQuery236 = null;
@@ -1068,12 +930,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static RefListRoutingHandler CompiledQuery272 = null;
 		private static EntityHandler24 CompiledQuery273 = null;
 		private static CommandExecutedHandler CompiledQuery274 = null;
-		private static CommandFailedHandler CompiledQuery275 = null;
-		private static EntityRecord276 CompiledQuery276 = null;
-		private static EntityRecord277 CompiledQuery277 = null;
-		private static ListFingerprintingHandler CompiledQuery278 = null;
-		private static ListReplacingHandler CompiledQuery279 = null;
-		private static RefListValidatingHandler CompiledQuery280 = null;
 		private static EntityHandler05 CompiledQuery281 = null;
 		private static EntityRecord282 CompiledQuery282 = null;
 		private static BatchHandler12 CompiledQuery283 = null;
@@ -1086,12 +942,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static RefListDispatchingHandler CompiledQuery290 = null;
 		private static ArchiveChangedHandler CompiledQuery291 = null;
 		private static EntityRecord292 CompiledQuery292 = null;
-		private static TableRollingBackHandler CompiledQuery293 = null;
-		private static EntityRecord294 CompiledQuery294 = null;
-		private static EntityRecord295 CompiledQuery295 = null;
-		private static ListRollingBackHandler CompiledQuery296 = null;
-		private static ListPagingHandler CompiledQuery297 = null;
-		private static RefListRetryingHandler CompiledQuery298 = null;
 		private static EntityRecord299 CompiledQuery299 = null;
 		private static EntityHandler19 CompiledQuery300 = null;
 		private static BatchHandler23 CompiledQuery301 = null;
@@ -1100,26 +950,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static EntityRecord304 CompiledQuery304 = null;
 		private static EntityRecord305 CompiledQuery305 = null;
 		private static ListCopyingHandler CompiledQuery306 = null;
-		private static ListAcknowledgingHandler CompiledQuery307 = null;
-		private static RefListValidatingSaveHandler CompiledQuery308 = null;
-		private static EntityRecord309 CompiledQuery309 = null;
-		private static EntityRecord310 CompiledQuery310 = null;
-		private static ListSeedingHandler CompiledQuery311 = null;
-		private static ListPublishingHandler CompiledQuery312 = null;
-		private static RefListSortingHandler CompiledQuery313 = null;
-		private static EntityHandler07 CompiledQuery314 = null;
-		private static EntityRecord315 CompiledQuery315 = null;
-		private static TableValidatingHandler CompiledQuery316 = null;
-		private static AlertRaisedHandler CompiledQuery317 = null;
-		private static EntityRecord318 CompiledQuery318 = null;
-		private static ListMergingHandler CompiledQuery319 = null;
-		private static ListDispatchingHandler CompiledQuery320 = null;
-		private static RefListCheckpointHandler CompiledQuery321 = null;
-		private static BatchCommittedHandler CompiledQuery322 = null;
-		private static EntityRecord323 CompiledQuery323 = null;
-		private static ListCorrelatingHandler CompiledQuery324 = null;
-		private static ListCheckpointHandler CompiledQuery325 = null;
-		private static RefListFilteringHandler CompiledQuery326 = null;
 
 
 		/// <summary>

@@ -16,11 +16,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public partial class FileSystemVShellDataContext : System.Data.Linq.DataContext
 	{
 		
-		private ConcurrentBag<Folder> FolderCacheBag = new ConcurrentBag<Folder>();
+		private ConcurrentBag<AccessAccount> FolderCacheBag = new ConcurrentBag<AccessAccount>();
 		private object FolderCacheLock = new object();
 		public bool FolderCacheLoaded = false;
 		public bool FolderCacheMerged = false;
-		public ConcurrentDictionary<string, Folder> FolderCacheByKey = new ConcurrentDictionary<string, Folder>();
+		public ConcurrentDictionary<string, AccessAccount> FolderCacheByKey = new ConcurrentDictionary<string, AccessAccount>();
 		private ConcurrentBag<TableRecord08> TableRecord08Bag = null;
 		private ConcurrentBag<Document> DocumentCacheBag = new ConcurrentBag<Document>();
 		private object DocumentCacheLock = new object();
@@ -92,7 +92,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool QueryRow14Loaded = false;
 		public bool QueryRow14Merged = false;
 		public ConcurrentDictionary<string, QueryRow14> QueryRow14ByKey = new ConcurrentDictionary<string, QueryRow14>();
-		private ConcurrentBag<global::Object> ObjectBag = null;
+		private ConcurrentBag<FileBackup2> ObjectBag = null;
 		private ConcurrentBag<ChildRecordThree> ChildRecordThreeBag = new ConcurrentBag<ChildRecordThree>();
 		private object ChildRecordThreeLock = new object();
 		public bool ChildRecordThreeLoaded = false;
@@ -192,7 +192,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private ConcurrentBag<ChangeItem13> ChangeItem13Bag = null;
 		private ConcurrentBag<ChangeItem04> ChangeItem04Bag = null;
 		private ConcurrentBag<RecordType15> RecordType15Bag = null;
-		private ConcurrentBag<global::AuditRecord> AuditTrailBag = null;
+		private ConcurrentBag<FileWebUrlIE> AuditTrailBag = null;
 		private ConcurrentBag<QueryRow46> QueryRow46Bag = new ConcurrentBag<QueryRow46>();
 		private object QueryRow46Lock = new object();
 		public bool QueryRow46Loaded = false;
@@ -254,11 +254,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool CachedPageMerged = false;
 		public ConcurrentDictionary<string, CachedPage> CachedPages = new ConcurrentDictionary<string, CachedPage>();
 		private ConcurrentBag<Document2> DocumentBag = null;
-		private ConcurrentBag<Folder2> FolderBag = new ConcurrentBag<Folder2>();
+		private ConcurrentBag<RemoteSite> FolderBag = new ConcurrentBag<RemoteSite>();
 		private object FolderLock = new object();
 		public bool FolderLoaded2 = false;
 		public bool FolderMerged = false;
-		public ConcurrentDictionary<string, Folder2> FoldersByKey = new ConcurrentDictionary<string, Folder2>();
+		public ConcurrentDictionary<string, RemoteSite> FoldersByKey = new ConcurrentDictionary<string, RemoteSite>();
 		public bool AttachmentTableMerged = false;
 		private ConcurrentBag<Attachment> AttachmentBag = null;
 		private ConcurrentBag<ChangeItem25> ShareBag = new ConcurrentBag<ChangeItem25>();
@@ -372,7 +372,7 @@ if(LabelBag != null) LabelBag = new ConcurrentBag<Label>();
 if(MountBag != null) MountBag = new ConcurrentBag<Mount>();
 if(BlobBag != null) BlobBag = new ConcurrentBag<Blob>();
 if(ChangeItem18Bag != null) ChangeItem18Bag = new ConcurrentBag<ChangeItem18>();
-if(ObjectBag != null) ObjectBag = new ConcurrentBag<global::Object>();
+if(ObjectBag != null) ObjectBag = new ConcurrentBag<FileBackup2>();
 if(VersionRecordBag != null) VersionRecordBag = new ConcurrentBag<VersionRecord>();
 if(EntityItem05Bag != null) EntityItem05Bag = new ConcurrentBag<EntityItem05>();
 if(EntityItem14Bag != null) EntityItem14Bag = new ConcurrentBag<EntityItem14>();
@@ -403,7 +403,7 @@ if(GroupRecordBag != null) GroupRecordBag = new ConcurrentBag<GroupRecord>();
 if(ChangeItem13Bag != null) ChangeItem13Bag = new ConcurrentBag<ChangeItem13>();
 if(ChangeItem04Bag != null) ChangeItem04Bag = new ConcurrentBag<ChangeItem04>();
 if(RecordType15Bag != null) RecordType15Bag = new ConcurrentBag<RecordType15>();
-if(AuditTrailBag != null) AuditTrailBag = new ConcurrentBag<global::AuditRecord>();
+if(AuditTrailBag != null) AuditTrailBag = new ConcurrentBag<FileWebUrlIE>();
 if(RecordType19Bag != null) RecordType19Bag = new ConcurrentBag<RecordType19>();
 if(ChangeItem21Bag != null) ChangeItem21Bag = new ConcurrentBag<ChangeItem21>();
 if(LockRecordBag != null) LockRecordBag = new ConcurrentBag<LockRecord>();
