@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq.Expressions;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
-using GarreLix.FileSystem.Data.EntityKeyAttributes;
 using GarreLix.FileSystem.UI.FileSystemVShellDB.Resources;
 
 

@@ -5,13 +5,10 @@ using System.Linq;
 using System.Dynamic;
 using System.Windows;
 using flat0Type = System.String;
-using GarreLix.FileSystem.DB;
-using GarreLix.FileSystem.of_DB;
 using System.Linq.Expressions;
 using System.Xml.Serialization;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
-using GarreLix.FileSystem.of_DB.Controls;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     public partial class ColumnCatalog2 : DependencyObject, IPagedDocument

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using GarreLix;
-using GarreLix.FileSystem.DB;
 using GarreLix.FileSystem.UI;
 using System.Windows.Documents;
 

@@ -8,7 +8,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     using GarreLix.FileSystem.Data.FileSystemVShellDB;
     using System.Linq.Expressions;
     using Expression = System.Linq.Expressions.Expression;
-    using GarreLix.Core.UI.Framework;
 
     partial class CustomImageHandler
     {

@@ -10,7 +10,6 @@ using System.Linq.Expressions;
 using Expression = System.Linq.Expressions.Expression;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using GarreLix.FileSystem.Assembly.QueryBuilder;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {

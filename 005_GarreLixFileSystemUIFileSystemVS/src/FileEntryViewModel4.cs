@@ -3,7 +3,6 @@
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     using GarreLix.FileSystem.Data.FileSystemVShellDB;
-    using GarreLix.FileSystem.Linq.FileSystemVShellDB;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -7,7 +7,6 @@ using System.Data.Linq;
 using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
-using GarreLix.FileSystem.FileSystemVShellDB;
 using System.Data.Linq.Mapping;
 using Expression = System.Linq.Expressions.Expression;
 

@@ -12,7 +12,6 @@ using System.Windows.Media.Animation;
 using System.Xml.Serialization;
 using System.Data;
 using System.Data.Linq;
-using FileSystemVShellLinqLayer;
 
 #pragma warning disable 1591
 

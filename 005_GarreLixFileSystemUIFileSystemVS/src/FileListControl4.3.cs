@@ -1,6 +1,4 @@
 using System;
-using GarreLix.FileSystem.Common;
-using GarreLix.FileSystem.Linq;
 using System.Linq;
 using System.Windows;
 using System.Collections;
@@ -8,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using Expression = System.Linq.Expressions.Expression;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
-using GarreLix.FileSystem.Linq.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
-using GarreLix.FileSystem.linq.FileSystemVShellDB;
 using GarreLix.FileSystem.UI;
 using System.Linq.Expressions;
 using Expression = System.Linq.Expressions.Expression;

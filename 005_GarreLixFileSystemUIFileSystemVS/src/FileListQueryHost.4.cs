@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media.Animation;
 using System.Reflection;
-using GarreLix.Type;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {

@@ -12,9 +12,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	using System.Data.Linq.Mapping;
 	using System.Data;
 	using System.Collections;
-	using GarreLix.FileSystem.LinqToDB.FileSystemVShellDB;
-	using GarreLix.FileSystem.LinqToDB.FileSystemVShellDB.Linq;
-	using GarreLix.FileSystem.LinqToDB.FileSystemVShellDB.Mapping;
 
 
 	public partial class FileListQueryHost : DependencyObject, IPagedDocument

@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 
 using System.Windows;
 
-using GarreLix.FileSystem.VShell;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {

@@ -6,7 +6,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	using System.Linq.Expressions;
 	using System.Linq;
 	using System.Collections.Generic;
-	using GarreLix.FileSystem.LinqLayer.FileSystemVShellDB;
 	
 	
 	public partial class FileListView16 : System.Windows.DependencyObject, IPagedDocument {

@@ -5,7 +5,6 @@ using System.Data.Linq.Mapping;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using GarreLix.FileSystem.LinqLayer.FileSystemVShellDB;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 public partial class FileListView16  :  global::System.Windows.DependencyObject , IPagedDocument

@@ -12,7 +12,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	using System.Windows;
 	using System.Windows.Controls;
 	using GarreLix.FileSystem.Data.FileSystemVShellDB;
-	using System.Linq.Dynamic;
 	using System.Windows.Controls.Primitives;
 	using System.ComponentModel.Design;
 

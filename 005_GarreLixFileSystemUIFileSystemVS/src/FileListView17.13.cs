@@ -2,7 +2,6 @@
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-	using GarreLix.FileSystem.FileSystemVShellLinq;
 	using System;
 	using System.Data.Linq;
 	using System.Data.Linq.Mapping;

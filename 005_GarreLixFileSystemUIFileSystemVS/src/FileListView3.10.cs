@@ -6,14 +6,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using GarreLix.FileSystem.UI;
-using GarreLix.Library;
 using System.Linq.Expressions;
 using GarreLix.FileSystem.Data;
-using GarreLix.FileSystem.Data.Filters;
-using GarreLix.FileSystem.Data.Filters.StronglyTyped;
-using GarreLix.Library.Model;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
-using GarreLix.FileSystem.Data.FileSystemVShellLINQ;
 using Expression = System.Linq.Expressions.Expression;
 // file:RecycledFilter.cs
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB

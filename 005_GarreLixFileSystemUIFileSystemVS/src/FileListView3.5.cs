@@ -9,8 +9,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Linq.Expressions;
 using Expression = System.Linq.Expressions.Expression;
-using ShellLib;
-using GarreLix.FileSystem.UI.Automation;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
-using GarreLix.FileSystem.Linq.FileSystemVShellDB;
 using GarreLix.FileSystem.UI;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using System.Linq.Expressions;

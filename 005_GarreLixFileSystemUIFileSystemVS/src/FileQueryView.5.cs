@@ -1,4 +1,3 @@
-using GarreLix.Library;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GarreLix.FileSystem.LINQ.FileSystemVShellDB;
 using System.Windows.Media.Animation;
 using System.Windows;
 using System.Windows.Controls;

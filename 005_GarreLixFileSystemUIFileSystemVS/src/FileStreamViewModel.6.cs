@@ -3,9 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Linq;
-using GarreLix.FileSystem.Linq.FileSystemVShellDB;
 using GarreLix.FileSystem.UI;
-using GarreLix.FileSystem.Linq;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {

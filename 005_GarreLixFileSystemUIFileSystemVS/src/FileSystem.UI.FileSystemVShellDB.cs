@@ -7,7 +7,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	using System.Collections.Generic;
 	using System.Linq;
 	using System.Linq.Expressions;
-	using GarreLix.FileSystem.Linq.FileSystemVShellDB;
 	using System.Windows;
 	using System.Windows.Controls;
 	

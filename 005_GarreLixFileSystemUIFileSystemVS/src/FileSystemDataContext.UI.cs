@@ -12,17 +12,11 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using Microsoft.Windows.Controls;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
-using GarreLix.FileSystem.Data.Utility;
 using System.ComponentModel.DataAnnotations;
 using System.Windows.Media.Media3D;
 using System.Windows.Shell;
 using System.Reflection.Emit;
-using GarreLix.Builder.UI.BuilderUI;
-using GarreLix.Builder.UI.BuilderUI.BuilderProperties.CollectionElementBuilderDetails;
-using GarreLix.Builder.UI.Threading;
-using GarreLix.Builder.UI.BindingUtil;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Concurrent;
 

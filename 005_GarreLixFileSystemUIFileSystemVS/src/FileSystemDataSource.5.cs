@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
-using GarreLix.FileSystem.LinqLayer.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB 
 {

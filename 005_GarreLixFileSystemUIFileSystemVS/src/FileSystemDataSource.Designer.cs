@@ -8,9 +8,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	using System.Windows.Threading;
 	using System.Threading;
     using System.ComponentModel;
-	using GarreLix.Extensions;
-	using Gat.Controls;
-	using GarreLix.Commands;
 	using GarreLix.FileSystem.Data.FileSystemVShellDB;
 	
 	public partial class FileSystemDataSource : DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged

@@ -13,7 +13,6 @@ using System.Collections.ObjectModel;
 using System.Xml.Linq;
 
 using GarreLix;
-using GarreLix.UI;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB

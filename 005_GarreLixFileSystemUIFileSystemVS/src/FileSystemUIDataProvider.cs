@@ -12,7 +12,6 @@ using System.Windows.Controls;
 using System.Linq.Expressions;
 using Expression = System.Linq.Expressions.Expression;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
-using GarreLix.FileSystem.Data.FileSystemVShellDB.Providers;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class FileListView13 : DependencyObject, IPagedDocument

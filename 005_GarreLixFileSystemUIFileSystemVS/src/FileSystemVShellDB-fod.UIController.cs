@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using Expression = System.Linq.Expressions.Expression;
-using GarreLix.FileSystemVShell.Linq;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 

@@ -9,13 +9,10 @@ using System.Linq;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
-using GarreLix.FileSystem.View.FileSystemVShell;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
-using GarreLix.FileSystem.Controller.FileSystemVShell;
 using System.Windows.Markup;
 using System.Xml.Linq;
 using GarreLix.FileSystem.UI;
-using GarreLix.FileSystem.UI.FileSystemVShell;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {

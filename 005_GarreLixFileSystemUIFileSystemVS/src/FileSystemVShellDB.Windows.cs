@@ -11,7 +11,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	using global::System.Linq;
 
-	using global::GarreLix.FileSystem.LinqLayer.FileSystemVShellDB;
 
 	public partial class FileListView6 : global::System.Windows.DependencyObject, global::GarreLix.FileSystem.UI.FileSystemVShellDB.IPagedDocument
 	{

@@ -6,8 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Collections;
-using GarreLix.FileSystem.Linq;
-using GarreLix.FileSystem.Linq.FileSystemVShellDB;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.Data;
 using System.Linq.Expressions;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
-using GarreLix.FileSystem.Linq.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {

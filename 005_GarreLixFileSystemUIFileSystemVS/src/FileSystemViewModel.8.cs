@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Threading;
-using GarreLix.FileSystem.VShell.Linq;
 using System.Windows.Controls;
 using System.Linq;
 using System.ComponentModel;

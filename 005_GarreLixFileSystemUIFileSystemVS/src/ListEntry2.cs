@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
-using GarreLix.FileSystem.Linq.FileSystemVShellDB;
 using System.Threading;
 using System.Windows.Threading;
 using System.Windows;

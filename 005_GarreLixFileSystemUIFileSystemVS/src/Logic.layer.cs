@@ -11,8 +11,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	using System.Reflection;
 	using System.Windows;
 	using System.Windows.Controls;
-	using GarreLix.FileSystem.Linq;
-	using GarreLix.FileSystem.Linq.FileSystemVShellDB;
 	using GarreLix.FileSystem.Data;
 	using GarreLix.FileSystem.Data.FileSystemVShellDB;
 	

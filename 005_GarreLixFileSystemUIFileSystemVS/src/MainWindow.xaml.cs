@@ -1,4 +1,3 @@
-using GarreLix.FileSystem.ObjectSerializer;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
-using GarreLix.FileSystem.UI.LinqBaseAndJoins;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {

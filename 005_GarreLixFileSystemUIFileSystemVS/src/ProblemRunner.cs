@@ -1,4 +1,3 @@
-using GarreLix.FileSystem.DAL;
 using System.Linq.Expressions;
 using System.Windows.Input;
 

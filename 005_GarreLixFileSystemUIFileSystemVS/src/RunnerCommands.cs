@@ -2,7 +2,6 @@ using System.Data.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
-using GarreLix.FileSystem.VShell.LINQToSQL;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {

@@ -1,14 +1,8 @@
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
-using Microsoft.Windows.Controls;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using System.Windows.Input;
-using GarreLix.Builder.UI.BuilderUI;
-using GarreLix.Builder.UI.BuilderUI.BuilderProperties.CollectionElementBuilderDetails;
-using GarreLix.Builder.UI.Threading;
-using GarreLix.Builder.UI.BindingUtil;
 using System.Windows.Threading;
-using GarreLix.FileSystem.Data.Utility;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 { 

@@ -1,4 +1,3 @@
-using GarreLix.FileSystem.Common;
 using System.Windows;
 using System.Windows.Input;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB

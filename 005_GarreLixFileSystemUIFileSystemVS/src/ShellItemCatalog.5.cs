@@ -3,7 +3,6 @@ using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using System.Linq;
 using System.Windows;
-using GarreLix.FileSystem.VShellLinqLayer;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Collections.Generic;
 using System.Data.Linq;
 using GarreLix.FileSystem.UI;
-using GarreLix.FileSystem.VShell.DB;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     #region ImageSortColumns
