@@ -1,0 +1,116 @@
+using System;
+
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	/// <summary>
+	/// Base of the filter and formatter classes that copy a query definition: the clone forms, the filter-node factories and the keys that they override.
+	/// </summary>
+	public abstract class IQueryCopy
+	{
+		public virtual IQueryCopy Clone() { return (IQueryCopy)Activator.CreateInstance(GetType()); }
+		public virtual FilterExpression CreateFilter() { return default; }
+		public virtual IQueryCopy Copy() { return (IQueryCopy)MemberwiseClone(); }
+		public virtual IQueryCopy CloneQuery() { return (IQueryCopy)MemberwiseClone(); }
+		public virtual IQueryCopy CreateCopy() { return (IQueryCopy)Activator.CreateInstance(GetType()); }
+		public virtual string Key { get; set; }
+		public virtual string TypeKey { get; set; }
+		public virtual FilterExpression CreateNode() { return default; }
+		public virtual string DisplayName { get; set; }
+		public virtual string TypeName { get; set; }
+		protected virtual void BuildItems() { }
+		public virtual FilterExpression CreateQuery() { return default; }
+		public virtual string FilterKey { get; set; }
+		public virtual string FilterLabel { get; set; }
+		public virtual string Label { get; set; }
+		public virtual FilterExpression CreateKey() { return default; }
+		public virtual string ProviderName { get; set; }
+		public virtual string Kind { get; set; }
+		public virtual IQueryCopy CloneWithKeys() { return (IQueryCopy)MemberwiseClone(); }
+		public virtual string EntitySetName { get; set; }
+		public virtual string ItemTypeKey { get; set; }
+		public virtual string ProviderKey { get; set; }
+		public virtual string Category { get; set; }
+		public virtual string SourceName { get; set; }
+		public virtual string TemplateKey { get; set; }
+		public virtual string Name { get; set; }
+		public virtual string StepName { get; set; }
+		public virtual string StepKey { get; set; }
+		public virtual FilterExpression CreateRootTerm() { return default; }
+		public virtual string Tag { get; set; }
+		public virtual string BaseTypeKey { get; set; }
+		public virtual FilterExpression CreateRoot() { return default; }
+		public virtual string DisplayKey { get; set; }
+		public virtual string Title { get; set; }
+		public virtual string Code { get; set; }
+		public virtual string Description { get; set; }
+		public virtual FilterExpression CreateBuilder() { return default; }
+		public virtual FilterExpression CreateFilterBuilder() { return default; }
+		public virtual string Caption { get; set; }
+		public virtual string ProviderId { get; set; }
+		public virtual string CategoryName { get; set; }
+		public virtual string GroupName { get; set; }
+		public virtual string SourceKind { get; set; }
+		public virtual string SourceTag { get; set; }
+		public virtual IQueryCopy CloneSource() { return (IQueryCopy)MemberwiseClone(); }
+		public virtual string TermKey { get; set; }
+		public virtual string TermLabel { get; set; }
+		public virtual string GroupKey { get; set; }
+		public virtual string ConsumerName { get; set; }
+		public virtual string NameKey { get; set; }
+		public virtual FilterExpression CreateCriteria() { return default; }
+		public virtual string StyleKey { get; set; }
+		public virtual string KindName { get; set; }
+		public virtual string SourceKindName { get; set; }
+		public virtual FilterExpression CreateRootCondition() { return default; }
+		public virtual string UITypeName { get; set; }
+		public virtual string EntityName { get; set; }
+		public virtual string BaseEntityName { get; set; }
+		public virtual string Scope { get; set; }
+		public virtual string Alias { get; set; }
+		public virtual string EntityKey { get; set; }
+
+	}
+
+	/// <summary>
+	/// Query copies whose Clone forms hand back the narrower kinds below.
+	/// </summary>
+	public abstract class QueryState : IQueryCopy
+	{
+		public new virtual QueryState Clone() { return (QueryState)Activator.CreateInstance(GetType()); }
+		public new virtual QueryState CloneQuery() { return (QueryState)MemberwiseClone(); }
+		public new virtual QueryState CreateCopy() { return (QueryState)Activator.CreateInstance(GetType()); }
+	}
+
+	public abstract class IQueryState : IQueryCopy
+	{
+		public new virtual IQueryState Clone() { return (IQueryState)Activator.CreateInstance(GetType()); }
+		public new virtual IQueryState Copy() { return (IQueryState)MemberwiseClone(); }
+		public new virtual IQueryState CloneQuery() { return (IQueryState)MemberwiseClone(); }
+		public new virtual IQueryState CreateCopy() { return (IQueryState)Activator.CreateInstance(GetType()); }
+	}
+
+	public abstract class IFileQueryState : IQueryCopy
+	{
+		public new virtual IFileQueryState Clone() { return (IFileQueryState)Activator.CreateInstance(GetType()); }
+		public new virtual IFileQueryState CloneQuery() { return (IFileQueryState)MemberwiseClone(); }
+		public new virtual IFileQueryState CreateCopy() { return (IFileQueryState)Activator.CreateInstance(GetType()); }
+	}
+
+	public abstract class ISortCriteria : IQueryCopy
+	{
+		public new virtual ISortCriteria Clone() { return (ISortCriteria)Activator.CreateInstance(GetType()); }
+		public new virtual ISortCriteria CloneQuery() { return (ISortCriteria)MemberwiseClone(); }
+		public new virtual ISortCriteria CreateCopy() { return (ISortCriteria)Activator.CreateInstance(GetType()); }
+		public virtual ISortCriteria CloneSource() { return (ISortCriteria)MemberwiseClone(); }
+	}
+
+	public abstract class IQueryClone : IQueryCopy
+	{
+		public new virtual IQueryClone Clone() { return (IQueryClone)Activator.CreateInstance(GetType()); }
+	}
+
+	public abstract class IFileQuery : IQueryCopy
+	{
+		public new virtual IFileQuery Clone() { return (IFileQuery)Activator.CreateInstance(GetType()); }
+	}
+}

@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	/// <summary>
+	/// A link of a sort/column chain: Append adds this link's ordering to a sequence and hands back the link it ended on; the Apply* forms walk on through Next. The members are the ones that the column and sort classes override.
+	/// </summary>
+	public abstract class AppendResult
+	{
+		public virtual string Name { get; set; }
+		public virtual string Property { get; set; }
+		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out AppendResult p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
+		public virtual void Append<T>(ref IEnumerable<T> p0, out AppendResult p1, out bool p2) { Append<T>(ref p0, null, out p1, out p2); }
+		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out AppendResult p2, out bool p3) { p2 = this; p3 = true; }
+		public virtual AppendResult Next { get; set; }
+		public virtual AppendResult Clone() { return (AppendResult)Activator.CreateInstance(GetType()); }
+		public virtual AppendResult CreateNew() { return (AppendResult)Activator.CreateInstance(GetType()); }
+		protected virtual void BuildColumns() { }
+		public virtual void ApplyChain<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyChain<T>(ref p0, out p1); }
+		public virtual AppendResult CreateInstance() { return (AppendResult)Activator.CreateInstance(GetType()); }
+		public virtual AppendResult CreateEmpty() { return (AppendResult)Activator.CreateInstance(GetType()); }
+		public virtual void ApplySort<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplySort<T>(ref p0, out p1); }
+		public virtual void ApplyTo<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyTo<T>(ref p0, out p1); }
+		protected virtual void BuildItems() { }
+		protected virtual void BuildSteps() { }
+		protected virtual void BuildChildren() { }
+		public virtual void ApplyOrdering<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyOrdering<T>(ref p0, out p1); }
+		public virtual AppendResult CreateCopy() { return (AppendResult)Activator.CreateInstance(GetType()); }
+		protected virtual void BuildRules() { }
+		protected virtual void BuildCriteria() { }
+		public virtual void Apply<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.Apply<T>(ref p0, out p1); }
+		public virtual void AppendChain<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendChain<T>(ref p0, out p1); }
+		protected virtual void InitializeSteps() { }
+		protected virtual void InitializeItems() { }
+		public virtual void ApplySortChain<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplySortChain<T>(ref p0, out p1); }
+		protected virtual void BuildSortChain() { }
+		public virtual void ContinueSort<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ContinueSort<T>(ref p0, out p1); }
+		public virtual AppendResult CloneNode() { return (AppendResult)MemberwiseClone(); }
+		public virtual void Evaluate<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.Evaluate<T>(ref p0, out p1); }
+		protected virtual void BuildAlternatives() { }
+		public virtual void AppendAndContinue<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendAndContinue<T>(ref p0, out p1); }
+		protected virtual void Build() { }
+		public virtual void AppendAll<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendAll<T>(ref p0, out p1); }
+		protected virtual void BuildChain() { }
+		public virtual AppendResult Copy() { return (AppendResult)MemberwiseClone(); }
+		protected virtual void BuildFilters() { }
+		protected virtual void BuildColumnList() { }
+		protected virtual void InitializeRules() { }
+		protected virtual void InitializeColumns() { }
+		protected virtual void BuildSortSteps() { }
+		protected virtual void BuildNodes() { }
+		public virtual void ApplyToChain<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyToChain<T>(ref p0, out p1); }
+		public virtual AppendResult CreateFresh() { return (AppendResult)Activator.CreateInstance(GetType()); }
+		public virtual void ApplyNext<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyNext<T>(ref p0, out p1); }
+		public virtual AppendResult CreateBlank() { return (AppendResult)Activator.CreateInstance(GetType()); }
+		protected virtual void InitItems() { }
+		protected virtual void Initialize() { }
+		protected virtual void InitializeCriteria() { }
+		protected virtual void LoadRules() { }
+		public virtual void Traverse<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.Traverse<T>(ref p0, out p1); }
+		public virtual void Sort<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.Sort<T>(ref p0, out p1); }
+		public virtual void Walk<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.Walk<T>(ref p0, out p1); }
+		public virtual void ApplyFilter<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyFilter<T>(ref p0, out p1); }
+		public virtual void AppendContinously<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendContinously<T>(ref p0, out p1); }
+		public virtual AppendResult CloneRule() { return (AppendResult)MemberwiseClone(); }
+		protected virtual void BuildPropertyCriteria() { }
+		public virtual AppendResult CloneTakenOn() { return (AppendResult)MemberwiseClone(); }
+		protected virtual void BuildTakenOnCriteria() { }
+		public virtual AppendResult CloneUri() { return (AppendResult)MemberwiseClone(); }
+		protected virtual void BuildDescriptors() { }
+		public virtual void Filter<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.Filter<T>(ref p0, out p1); }
+		protected virtual void LoadChildren() { }
+		protected virtual void InitializeChain() { }
+		public virtual void SortRemaining<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.SortRemaining<T>(ref p0, out p1); }
+		protected virtual void BuildTagList() { }
+		protected virtual void BuildSortList() { }
+		protected virtual void InitializeChildren() { }
+		protected virtual void CreateChain() { }
+		public virtual void AppendAndChain<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendAndChain<T>(ref p0, out p1); }
+		public virtual AppendResult CloneRating() { return (AppendResult)MemberwiseClone(); }
+		protected virtual void BuildRatingCriteria() { }
+		public virtual AppendResult Duplicate() { return (AppendResult)MemberwiseClone(); }
+		public virtual AppendResult CopyState() { return (AppendResult)MemberwiseClone(); }
+		public virtual AppendResult CopyWithSet() { return (AppendResult)MemberwiseClone(); }
+		public virtual void AppendToChain<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendToChain<T>(ref p0, out p1); }
+		public virtual void AppendChained<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendChained<T>(ref p0, out p1); }
+		public virtual void AppendNext<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendNext<T>(ref p0, out p1); }
+		public virtual void ApplyAndAdvance<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyAndAdvance<T>(ref p0, out p1); }
+		public virtual void AppendThenNext<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendThenNext<T>(ref p0, out p1); }
+		public virtual AppendResult CloneStep() { return (AppendResult)MemberwiseClone(); }
+	}
+
+	/// <summary>
+	/// A chain link that marks a group boundary; the column builders look for it with "is GroupMarker".
+	/// </summary>
+	public abstract class GroupMarker : AppendResult
+	{
+	}
+
+	/// <summary>
+	/// A stage of a query chain, with the same Append/Next shape as AppendResult.
+	/// </summary>
+	public abstract class QueryStage
+	{
+		public virtual string Name { get; set; }
+		public virtual string Property { get; set; }
+		public virtual QueryStage Next { get; set; }
+		public virtual void Append<T>(ref IEnumerable<T> p0, out QueryStage p1, out bool p2) { Append<T>(ref p0, null, out p1, out p2); }
+		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out QueryStage p2, out bool p3) { p2 = this; p3 = true; }
+		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out QueryStage p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
+		protected virtual void BuildColumns() { }
+		public virtual QueryStage CreateCopy() { return (QueryStage)Activator.CreateInstance(GetType()); }
+		public virtual void ApplySortChain<T>(ref IEnumerable<T> p0, out bool p1) { QueryStage last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplySortChain<T>(ref p0, out p1); }
+		public virtual QueryStage Clone() { return (QueryStage)Activator.CreateInstance(GetType()); }
+		public virtual void ApplyChain<T>(ref IEnumerable<T> p0, out bool p1) { QueryStage last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyChain<T>(ref p0, out p1); }
+		protected virtual void BuildChain() { }
+		public virtual QueryStage CreateNew() { return (QueryStage)Activator.CreateInstance(GetType()); }
+		public virtual void ApplyAll<T>(ref IEnumerable<T> p0, out bool p1) { QueryStage last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyAll<T>(ref p0, out p1); }
+		protected virtual void BuildStages() { }
+		public virtual QueryStage CreateFresh() { return (QueryStage)Activator.CreateInstance(GetType()); }
+		public virtual void ApplyToNext<T>(ref IEnumerable<T> p0, out bool p1) { QueryStage last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyToNext<T>(ref p0, out p1); }
+	}
+
+	/// <summary>
+	/// A sort criterion of a chain, with the same Append/Next shape as AppendResult.
+	/// </summary>
+	public abstract class SortCriterion
+	{
+		public virtual SortCriterion Clone() { return (SortCriterion)Activator.CreateInstance(GetType()); }
+		public virtual string Name { get; set; }
+		public virtual string Property { get; set; }
+		public virtual SortCriterion Next { get; set; }
+		public virtual void Append<T>(ref IEnumerable<T> p0, out SortCriterion p1, out bool p2) { Append<T>(ref p0, null, out p1, out p2); }
+		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out SortCriterion p2, out bool p3) { p2 = this; p3 = true; }
+		public virtual void ApplyChain<T>(ref IEnumerable<T> p0, out bool p1) { SortCriterion last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyChain<T>(ref p0, out p1); }
+		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out SortCriterion p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
+		protected virtual void BuildRules() { }
+	}
+
+	/// <summary>
+	/// A sort rule of a chain, with the same Append/Next shape as AppendResult.
+	/// </summary>
+	public abstract class SortRule
+	{
+		public virtual SortRule Clone() { return (SortRule)Activator.CreateInstance(GetType()); }
+		public virtual string Name { get; set; }
+		public virtual string Property { get; set; }
+		public virtual SortRule Next { get; set; }
+		public virtual void ApplyTo<T>(ref IEnumerable<T> p0, out bool p1) { SortRule last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyTo<T>(ref p0, out p1); }
+		public virtual void Append<T>(ref IEnumerable<T> p0, out SortRule p1, out bool p2) { Append<T>(ref p0, null, out p1, out p2); }
+		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out SortRule p2, out bool p3) { p2 = this; p3 = true; }
+		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out SortRule p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
+		protected virtual void BuildRules() { }
+	}
+}
