@@ -30,6 +30,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			AllowEmpty = allowEmpty;
 		}
 
+		/// <summary>
+		/// A filter-text operator rule as QueryParser lists them: the operator text, its display word
+		/// and tip, and whether it is the default choice of a filter row (FilterCriterion).
+		/// </summary>
+		public string Options = null;
+		public string Word = null;
+		public string Tip = null;
+		public bool IsDefault = false;
+
+		public FilterRule(string options, string word, string tip, bool isDefault)
+		{
+			Options = options;
+			Word = word;
+			Tip = tip;
+			IsDefault = isDefault;
+		}
+
 		public RecordKind Kind
 		{
 			get

@@ -125,6 +125,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set => SetValue(TextProperty, value);
 		}
 
+		/// <summary>
+		/// The same text under the names that the query nodes (SearchNode, ComparisonNode) use.
+		/// </summary>
+		public string Value { get => Text; set => Text = value; }
+
+		public string __1154901450 { get => Text; set => Text = value; }
+
+		public bool __287199663 = false;
+
 		public static bool IsTracing = false;
 
 		private bool showComment = false;
@@ -137,6 +146,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get => (string)GetValue(CommentTextProperty);
 			set => SetValue(CommentTextProperty, value);
 		}
+
+		public string Comment { get => CommentText; set => CommentText = value; }
 
 		/// <summary>
 		/// 是否在显示文本中附带注释文本

@@ -1115,12 +1115,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           if (describe) {
             // A description already enclosed in parentheses is not wrapped in a second pair.
             if (description.StartsWith("(") && description.EndsWith(")")) description = string.Format(_notOperator.Format, description) ;
-            else description = string.Format(_notOperator.Format, string.Format(_braceOperator.Format, description)) ;
+            else description = string.Format(_notOperator.Format, string.Format(_braceOperator.Format, description, "")) ;
           }
         } else {
           result = body ;
           if (describe) {
-            if (IsOpenGroup) description = string.Format(_braceOperator.Format, description) ;
+            if (IsOpenGroup) description = string.Format(_braceOperator.Format, description, "") ;
           }
         }
         return result ;

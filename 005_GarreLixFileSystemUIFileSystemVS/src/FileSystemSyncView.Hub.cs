@@ -1,0 +1,13 @@
+using System.Reflection;
+
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	public partial class FileSystemSyncView
+	{
+		/// <summary>
+		/// The assembly whose embedded resources QueryParser.GetResourceString reads; the entry
+		/// assembly when the host sets none.
+		/// </summary>
+		public static Assembly ResourceAssembly;
+	}
+}
