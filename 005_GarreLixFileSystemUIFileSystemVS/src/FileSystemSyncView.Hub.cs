@@ -9,5 +9,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// assembly when the host sets none.
 		/// </summary>
 		public static Assembly ResourceAssembly;
+
+		/// <summary>
+		/// Set by a host that shows the pages itself; the view models make plain pages without it.
+		/// </summary>
+		public static PageHostFactory ViewFactory;
+
+		public static ChildViewSource ChildViewFactory;
 	}
 }
