@@ -727,7 +727,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 
 	#region FileRecordBase2
 
-	public abstract class FileRecordBase2 : ScriptibleEntity
+	public abstract class FileRecordBase2 : ScriptibleEntity, IFileEntry
     {
 		public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
 		public abstract event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
