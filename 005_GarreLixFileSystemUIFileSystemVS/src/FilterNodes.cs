@@ -17,34 +17,35 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// One grammar entry of a SearchNode: the keyword typed in the filter text (Keyword, also its
-	/// Name), the resource key of its comment (Key, FieldName), and the field node that a match
-	/// clones (Prototype). Link and bracket entries ("Ref.", "(", "!") have no prototype.
+	/// One grammar entry of a SearchNode: the keyword typed in the filter text (Keyword), its
+	/// resource key (Key, also Name and FieldName: the comment is GetResourceString(Name, Keyword)),
+	/// and the field node that a match clones (Prototype). Link and bracket entries ("Ref.", "(",
+	/// "!") have no prototype.
 	/// </summary>
 	public class FieldDescriptor
 	{
-		public FieldDescriptor(string key, string name) : this(key, name, null)
+		public FieldDescriptor(string key, string keyword) : this(key, keyword, null)
 		{
 		}
 
-		public FieldDescriptor(string key, string name, FieldMeta prototype)
+		public FieldDescriptor(string key, string keyword, FieldMeta prototype)
 		{
 			Key = key;
-			Name = name;
+			Keyword = keyword;
 			Prototype = prototype;
 		}
 
 		public string Key { get; set; }
+		public string Name => Key;
 		public string FieldName => Key;
-		public string Name { get; set; }
-		public string Keyword => Name;
+		public string Keyword { get; set; }
 		public FieldMeta Prototype { get; set; }
 		public string Description { get; set; }
 
 		/// <summary>
 		/// The localized name that may be typed instead of the keyword.
 		/// </summary>
-		public string Alias => string.IsNullOrEmpty(Key) ? Name : QueryParser.GetResourceString(Key, Name);
+		public string Alias => string.IsNullOrEmpty(Key) ? Keyword : QueryParser.GetResourceString(Key, Keyword);
 	}
 
 	/// <summary>
