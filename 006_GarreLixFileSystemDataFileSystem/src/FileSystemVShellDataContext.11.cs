@@ -108,7 +108,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Follows the same rules as AttachFileRecord, keyed by RowId and guarded by locking the
+        /// Follows the same rules as AttachFileRecord, keyed by EntityKey and guarded by locking the
         /// current shareItems bag.
         /// </summary>
         public void AttachShareRecord(EntityItem08 entity)
@@ -121,10 +121,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (shareItems)
             {
                 EntityItem08 existing;
-                if (!shareIndex.TryGetValue(entity.RowId, out existing) || existing.IsDeleted)
+                if (!shareIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     shareItems.Add(entity);
-                    shareIndex.AddOrUpdate(entity.RowId, entity, scope.Resolve);
+                    shareIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -148,7 +148,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Unlike most caches here, the first read fills the bag through LoadQueryRow41s while
+        /// Unlike most caches here, the first read fills the bag through LoadGroupRecords while
         /// holding userLock.
         /// </summary>
         public ConcurrentBag<QueryRow41> UserCache
@@ -165,7 +165,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                         userLoaded = true;
                         // The flag is tested outside the lock and not re-tested inside it. Two
                         // first readers can both reach this call and load the same bag twice.
-                        LoadQueryRow41s(userItems);
+                        LoadGroupRecords(userItems);
                     }
                 }
                 return userItems;
@@ -196,7 +196,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                             userMerged = true;
                             // Passed by ref, so the merge may replace userItems with a different
                             // bag instance.
-                            MergeQueryRow41s(ref userItems);
+                            MergeGroupRecords(ref QueryRow41Bag);
                         }
                     }
                 }
@@ -210,10 +210,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (userItems)
             {
                 QueryRow41 existing;
-                if (!userIndex.TryGetValue(entity.RowKey, out existing) || existing.IsDeleted)
+                if (!userIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     userItems.Add(entity);
-                    userIndex.AddOrUpdate(entity.RowKey, entity, scope.Resolve);
+                    userIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -242,7 +242,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     // The flag is set before the merge. A merge that throws will not run again,
                     // and the flag is not locked, so concurrent first reads can both merge.
                     groupTableMerged = true;
-                    MergeQueryRow41s(table);
+                    MergeGroupRecords(table);
                 }
                 return table;
             }
@@ -306,21 +306,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             }
         }
 
-        public ConcurrentBag<global::AuditRecord> AuditCache
+        public ConcurrentBag<FileWebUrlIE> AuditCache
         {
             get
             {
                 if (auditCache == null)
-                    auditCache = new ConcurrentBag<global::AuditRecord>();
+                    auditCache = new ConcurrentBag<FileWebUrlIE>();
                 return auditCache;
             }
         }
 
-        public Table<global::AuditRecord> AuditTable
+        public Table<FileWebUrlIE> AuditTable
         {
             get
             {
-                return this.GetTable<global::AuditRecord>();
+                return this.GetTable<FileWebUrlIE>();
             }
         }
 
@@ -359,9 +359,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// The same attach rule applies here, keyed by RecordKey. The other Attach methods below
-        /// follow it too, each with its own key: NodeId, ItemId, RowId, RecordId, ChangeId or
-        /// ItemKey.
+        /// The same attach rule applies here, keyed by EntityKey. The other Attach methods below
+        /// follow it too, each keyed by its record's EntityKey.
         /// </summary>
         public void AttachQuotaRecord(QueryRow46 entity)
         {
@@ -370,10 +369,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (quotaItems)
             {
                 QueryRow46 existing;
-                if (!quotaIndex.TryGetValue(entity.RecordKey, out existing) || existing.IsDeleted)
+                if (!quotaIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     quotaItems.Add(entity);
-                    quotaIndex.AddOrUpdate(entity.RecordKey, entity, scope.Resolve);
+                    quotaIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -437,10 +436,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (tagItems)
             {
                 Node existing;
-                if (!tagIndex.TryGetValue(entity.NodeId, out existing) || existing.IsDeleted)
+                if (!tagIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     tagItems.Add(entity);
-                    tagIndex.AddOrUpdate(entity.NodeId, entity, scope.Resolve);
+                    tagIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -504,10 +503,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (policyItems)
             {
                 ChildRecordSix existing;
-                if (!policyIndex.TryGetValue(entity.ItemId, out existing) || existing.IsDeleted)
+                if (!policyIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     policyItems.Add(entity);
-                    policyIndex.AddOrUpdate(entity.ItemId, entity, scope.Resolve);
+                    policyIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -571,10 +570,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (mountItems)
             {
                 MountRecord existing;
-                if (!mountIndex.TryGetValue(entity.ItemId, out existing) || existing.IsDeleted)
+                if (!mountIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     mountItems.Add(entity);
-                    mountIndex.AddOrUpdate(entity.ItemId, entity, scope.Resolve);
+                    mountIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -638,10 +637,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (permissionItems)
             {
                 ChildRecordSeven existing;
-                if (!permissionIndex.TryGetValue(entity.RowId, out existing) || existing.IsDeleted)
+                if (!permissionIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     permissionItems.Add(entity);
-                    permissionIndex.AddOrUpdate(entity.RowId, entity, scope.Resolve);
+                    permissionIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -705,10 +704,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (historyItems)
             {
                 ChildRecordEight existing;
-                if (!historyIndex.TryGetValue(entity.RecordId, out existing) || existing.IsDeleted)
+                if (!historyIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     historyItems.Add(entity);
-                    historyIndex.AddOrUpdate(entity.RecordId, entity, scope.Resolve);
+                    historyIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -772,10 +771,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (blockItems)
             {
                 BlockRecord existing;
-                if (!blockIndex.TryGetValue(entity.RowId, out existing) || existing.IsDeleted)
+                if (!blockIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     blockItems.Add(entity);
-                    blockIndex.AddOrUpdate(entity.RowId, entity, scope.Resolve);
+                    blockIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -799,7 +798,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Loads lazily on first read like UserCache, through LoadChangeRecords under changeLock.
+        /// Loads lazily on first read like UserCache, through LoadDeviceRecords under changeLock.
         /// </summary>
         public ConcurrentBag<ChangeRecord> ChangeCache
         {
@@ -812,7 +811,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                         changeLoaded = true;
                         // The flag is set first, so a failed load leaves the cache empty but
                         // marked as loaded.
-                        LoadChangeRecords(changeItems);
+                        LoadDeviceRecords(changeItems);
                     }
                 }
                 return changeItems;
@@ -834,11 +833,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     {
                         changeItems = value;
                         // Merged once only. changeMerged outlives null resets, so only the first
-                        // assigned bag goes through MergeChangeRecords.
+                        // assigned bag goes through MergeDeviceRecords.
                         if (!changeMerged)
                         {
                             changeMerged = true;
-                            MergeChangeRecords(ref changeItems);
+                            MergeDeviceRecords(ref ChangeRecordBag);
                         }
                     }
                 }
@@ -852,10 +851,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (changeItems)
             {
                 ChangeRecord existing;
-                if (!changeIndex.TryGetValue(entity.ChangeId, out existing) || existing.IsDeleted)
+                if (!changeIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     changeItems.Add(entity);
-                    changeIndex.AddOrUpdate(entity.ChangeId, entity, scope.Resolve);
+                    changeIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }
@@ -880,7 +879,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     deviceTableMerged = true;
                     // The change-record merge is applied once to the device table, under an
                     // unlocked one-time flag like the one in GroupTable.
-                    MergeChangeRecords(table);
+                    MergeDeviceRecords(table);
                 }
                 return table;
             }
@@ -927,10 +926,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             lock (configItems)
             {
                 ChangeItem17 existing;
-                if (!configIndex.TryGetValue(entity.ItemKey, out existing) || existing.IsDeleted)
+                if (!configIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     configItems.Add(entity);
-                    configIndex.AddOrUpdate(entity.ItemKey, entity, scope.Resolve);
+                    configIndex.AddOrUpdate(entity.EntityKey, entity, scope.Resolve);
                 }
             }
         }

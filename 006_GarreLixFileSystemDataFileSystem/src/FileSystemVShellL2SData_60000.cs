@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 	}
 
 	[DataContract(Name = "ScriptibleEntity")]
-	public abstract class ScriptibleEntity
+	public abstract class ScriptibleEntity : ChangeSender
 	{
 		public abstract string EntityKey { get; }
 
@@ -110,7 +110,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		/// <summary>
 		/// Static, so it is shared by every entity in the process.
 		/// </summary>
-		public static List<ScriptibleEntity> AllEntities = new List<ScriptibleEntity>();
+		public static List<ChangeSender> AllEntities = ChangeSender.PendingStatements;
 	}
 	
 	public abstract class AccessAccountBase :  ScriptibleEntity

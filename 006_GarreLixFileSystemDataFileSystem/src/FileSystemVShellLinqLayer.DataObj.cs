@@ -713,7 +713,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
             this.visitCount++;
 
             if (keepOriginal == false && this.visitCount == this.Parents.Length)
-                folder.Detach();
+                folder.DetachFromParents();
         }
 
 		// target is attached only after all of its children and items have been filled in.
@@ -727,7 +727,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 
 	#region FileRecordBase2
 
-	public abstract class FileRecordBase2 : ScriptibleEntity
+	public abstract class FileRecordBase2 : ScriptibleEntity, IFileEntry
     {
 		public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
 		public abstract event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;

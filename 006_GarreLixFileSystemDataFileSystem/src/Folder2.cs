@@ -62,7 +62,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// Name followed by a colon and IsFolder, for example "x:True". Name must not be null here
 		/// because ToString is called on it.
 		/// </summary>
-		public override string DisplayKey
+		public override string EntityKey
 		{
 			get { return Name.ToString() + ":" + IsFolder.ToString();}
 		}
@@ -1322,7 +1322,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				else
 					fileCopy = file.Copy;
-				target.Files.Add(fileCopy);
+				target.FileBackupStores.Add(fileCopy);
 				visitCount++;
 				if (keepLinks == false && visitCount == Parents.Length)
 					file.DetachFromParents();
@@ -1339,7 +1339,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				else
 					otherItemCopy = otherItem.Owner;
-				target.OtherItems.Add(otherItemCopy);
+				target.FileDataFeedAgents.Add(otherItemCopy);
 				visitCount++;
 				if (keepLinks == false && visitCount == Parents.Length)
 					otherItem.DetachFromParents();
@@ -1356,7 +1356,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				else
 					mappingCopy = mapping.CopyCache;
-				target.Mappings.Add(mappingCopy);
+				target.FileNodes.Add(mappingCopy);
 				visitCount++;
 				if (keepLinks == false && visitCount == Parents.Length)
 					mapping.DetachFromParents();
@@ -1376,7 +1376,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				target.ChildFolders.Add(childFolderCopy);
 				visitCount++;
 				if (keepLinks == false && visitCount == Parents.Length)
-					childFolder.ClearParentLinks();
+					childFolder.DetachFromParents();
 			}
 			GarreLix.FileSystem.Data.FileSystemVShellDB.NoteRecord[] ownedItems=OwnedItems.ToArray();
 			foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.NoteRecord ownedItem in ownedItems)
@@ -1390,7 +1390,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				else
 					ownedItemCopy = ownedItem.DetachedOwner;
-				target.OwnedItems.Add(ownedItemCopy);
+				target.FolderLinks.Add(ownedItemCopy);
 				visitCount++;
 				if (keepLinks == false && visitCount == Parents.Length)
 					ownedItem.DetachFromParents();
@@ -1407,7 +1407,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				else
 					extraItemCopy = extraItem.Original;
-				target.ExtraItems.Add(extraItemCopy);
+				target.FolderNotes.Add(extraItemCopy);
 				visitCount++;
 				if (keepLinks == false && visitCount == Parents.Length)
 					extraItem.DetachFromParents();
@@ -1477,7 +1477,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// Setting each reference to null also removes this folder from the old parent's
 		/// ChildFolders and the root's Notes, and sets the ParentID and RootID values to null.
 		/// </summary>
-		public override void ClearParentLinks()
+		public override void DetachFromParents()
 		{
 			this.Parent2 = null;
 			this.RootFolder = null;
