@@ -5,11 +5,6 @@ using System.Text;
 namespace GarreLix.Documents
 {
     /// <summary>
-    /// Outcome of DocumentScheme.Load.
-    /// </summary>
-    public enum ParseStatus { Success = 0, IOError, FileLocked }
-
-    /// <summary>
     /// The uncompressed header at the start of a .uds/.udsz file: the LCID of the document culture
     /// (Int32), its CultureCode (Int32) and the encrypted flag (Boolean), written little-endian as a
     /// BinaryWriter writes them. The serialized body follows it in the same stream.
@@ -19,26 +14,17 @@ namespace GarreLix.Documents
         public int LanguageId { get; set; }
         public int Language { get; set; }
         public bool IsEncrypted { get; set; }
-        public ParseStatus Status { get; set; }
 
         /// <summary>
         /// Reads exactly the header, so the stream is left at the start of the body.
         /// </summary>
         public void Load(Stream stream)
         {
-            try
+            using (BinaryReader reader = new BinaryReader(stream, Encoding.UTF8, true))
             {
-                using (BinaryReader reader = new BinaryReader(stream, Encoding.UTF8, true))
-                {
-                    LanguageId = reader.ReadInt32();
-                    Language = reader.ReadInt32();
-                    IsEncrypted = reader.ReadBoolean();
-                }
-                Status = ParseStatus.Success;
-            }
-            catch (IOException)
-            {
-                Status = ParseStatus.IOError;
+                LanguageId = reader.ReadInt32();
+                Language = reader.ReadInt32();
+                IsEncrypted = reader.ReadBoolean();
             }
         }
     }
