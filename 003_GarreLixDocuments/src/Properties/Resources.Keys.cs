@@ -988,5 +988,11 @@ namespace GarreLix.Documents.Properties {
 				return ResourceManager.GetString("penStyle", resourceCulture);
 			}
 		}
+	
+		public static string GuidingLine_ {
+			get {
+				return ResourceManager.GetString("GuidingLine_", resourceCulture);
+			}
+		}
 	}
 }

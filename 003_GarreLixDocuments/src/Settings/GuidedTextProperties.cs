@@ -590,12 +590,12 @@ namespace GarreLix.Documents.Settings
             get { return global::GarreLix.Documents.Properties.Resources.__1370690071; }
         }
 
-        private PathGeometrySettings pathGuide = null;
+        private PathGeometryProperties pathGuide = null;
 
         [PropertyGridMember(Category = "[res:]Geometry_/[res:]PathOption_", DisplayName = "[res:]GuidingPath_",
             _1678851412 = true, _1460910993 = true)]
         [System.Runtime.Serialization.DataMember(Name = "Path")]
-        public PathGeometrySettings PathGuide
+        public PathGeometryProperties PathGuide
         {
             get { return pathGuide; }
             set { pathGuide = value; }
