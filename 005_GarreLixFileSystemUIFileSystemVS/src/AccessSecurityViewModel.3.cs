@@ -238,17 +238,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public abstract partial class DataProvider<TItem> : AccessSecurityViewModel.DataProviderBase where TItem : DataRecord8
+        public abstract partial class DataProvider<ItemType> : AccessSecurityViewModel.DataProviderBase where ItemType : DataRecord8
         {
             /// <summary>
-            /// Static per closed generic type, so each TItem has its own pair of these.
+            /// Static per closed generic type, so each ItemType has its own pair of these.
             /// </summary>
-            private static Func<TItem, TItem> cachedSelector;
-            private static Func<TItem, TItem> cachedPredicate;
+            private static Func<ItemType, ItemType> cachedSelector;
+            private static Func<ItemType, ItemType> cachedPredicate;
 
-            public abstract IEnumerable<TItem> GetItems(DataRecord8 record, out bool found);
+            public abstract IEnumerable<ItemType> GetItems(DataRecord8 record, out bool found);
 
-            public IEnumerable<TItem> Source = null;
+            public IEnumerable<ItemType> Source = null;
 
             protected ParameterExpression RootParameter = null;
 
@@ -256,9 +256,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             protected FilterExpression LastKey = null;
 
-            protected Expression<Func<TItem, bool>> FilterExpression = null;
+            protected Expression<Func<ItemType, bool>> FilterExpression = null;
 
-            protected Func<TItem, bool> CompiledPredicate = null;
+            protected Func<ItemType, bool> CompiledPredicate = null;
 
             public string FilterPath = "";
 
@@ -272,7 +272,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // Only a queryable or a List counts as modifiable; any other enumerable, or a
                     // null Source, returns false.
-                    return this.Source is IQueryable<TItem> || this.Source is List<TItem>;
+                    return this.Source is IQueryable<ItemType> || this.Source is List<ItemType>;
                 }
             }
 
@@ -287,7 +287,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// entry is reused only when it was built with this same parameter object; otherwise it
             /// is rebuilt and overwritten in place.
             /// </summary>
-            protected virtual void BuildPredicate(DataRecord8 record, string[] Keys, ParameterExpression d, out Expression<Func<TItem, bool>> expression, out Func<TItem, bool> predicate, out bool found)
+            protected virtual void BuildPredicate(DataRecord8 record, string[] Keys, ParameterExpression d, out Expression<Func<ItemType, bool>> expression, out Func<ItemType, bool> predicate, out bool found)
             {
                 found = true;
                 expression = null;
@@ -305,7 +305,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     ArrayList entry = null;
                     // Entry layout is fixed: index 0 holds the expression, 1 the compiled delegate
                     // and 2 the parameter. Both the lookup and the refresh depend on this order.
-                    if (!AccessSecurityViewModel.DataProvider<TItem>.CompiledCache2.TryGetValue(key, out entry) || (entry[2] as ParameterExpression) != d)
+                    if (!AccessSecurityViewModel.DataProvider<ItemType>.CompiledCache2.TryGetValue(key, out entry) || (entry[2] as ParameterExpression) != d)
                     {
                         FilterExpression root = this.CreateNode();
                         FilterExpression parsed = this.ParseFilter(root, filterText);
@@ -318,7 +318,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ConstantExpression constant = Expression.Constant(record);
                             string text;
                             Expression body = parsed.ToExpression(d, constant, false, out text);
-                            expression = Expression.Lambda<Func<TItem, bool>>(body, new ParameterExpression[]
+                            expression = Expression.Lambda<Func<ItemType, bool>>(body, new ParameterExpression[]
                             {
                                 d
                             });
@@ -331,7 +331,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 entry.Add(expression);
                                 entry.Add(predicate);
                                 entry.Add(d);
-                                AccessSecurityViewModel.DataProvider<TItem>.CompiledCache2.Add(key, entry);
+                                AccessSecurityViewModel.DataProvider<ItemType>.CompiledCache2.Add(key, entry);
                                 return;
                             }
                             entry[0] = expression;
@@ -342,8 +342,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else
                     {
-                        expression = entry[0] as Expression<Func<TItem, bool>>;
-                        predicate = entry[1] as Func<TItem, bool>;
+                        expression = entry[0] as Expression<Func<ItemType, bool>>;
+                        predicate = entry[1] as Func<ItemType, bool>;
                     }
                 }
             }
@@ -359,7 +359,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 found = true;
                 // The value is read before the switch and dereferenced in the nullable cases, so a
                 // null path value throws there.
-                TItem value = this.GetPathValue(item, false);
+                ItemType value = this.GetPathValue(item, false);
                 switch (Name)
                 {
                     case "AccessID":
@@ -453,7 +453,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     isNested = false;
                 }
-                TItem value = this.GetPathValue(item, isNested);
+                ItemType value = this.GetPathValue(item, isNested);
                 // The parameter prefix is applied only at the outermost call; nested calls pass
                 // false.
                 string prefix = Prefix ? "_2049591891." : "";

@@ -9,7 +9,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class AudioColumns: DependencyObject,  IPagedDocument
 	{
-		public partial class FileSizeSortColumn<TItem>: AppendResult
+		public partial class FileSizeSortColumn<ItemType>: AppendResult
 		{
 			/// <summary>
 			/// Applies this column, then hands the same sequence to the next column in the chain.
@@ -51,8 +51,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       
       // A parameter cached by the overload that takes a parameter and source is reused, so this
       // lambda shares its parameter with the tree the caller is building. Without a cache a fresh
-      // parameter of type TItem is made.
-      var parameter = ((SortContext.CachedParameter) ?? (Expression.Parameter(typeof(TItem), "d")));
+      // parameter of type ItemType is made.
+      var parameter = ((SortContext.CachedParameter) ?? (Expression.Parameter(typeof(ItemType), "d")));
       
       MemberExpression member;
       // With a cached member source, the field is read from that expression (for example a nested
@@ -67,7 +67,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         member = Expression.PropertyOrField(SortContext.CachedMemberSource, "_1879619971");
       }
       // The cast gives null unless the lambda is exactly Func<T, String>. That needs T to match
-      // the parameter type (TItem, or the cached parameter's type) and the member to be a String.
+      // the parameter type (ItemType, or the cached parameter's type) and the member to be a String.
       // Otherwise Compile below throws a NullReferenceException.
       sortExpression = Expression.Lambda((Expression)member, new[]{parameter}) as Expression<Func<T, String>>;
       
@@ -204,23 +204,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// </summary>
     protected override void BuildColumns()
     {
-      List<AppendResult> columns = new List<AppendResult>(new AppendResult[]{new AudioColumns.ColumnKindA<TItem>(false, false, false, false), new AudioColumns.AlbumSortColumn<TItem>(true, false, false, true), new AudioColumns.AudioAlbumColumn<TItem>(true, false, false, true), new AudioColumns.AudioGenreColumn<TItem>(true, false, false, true), new AudioColumns.AuthorSortColumn<TItem>(true, false, false, true), new AudioColumns.LengthSortColumn<TItem>(true, true, false, true), new AudioColumns.NumericSortRule<TItem>(true, true, false, false), new AudioColumns.AlbumAuthorSortRule<TItem>(true, false, false, false), new AudioColumns.BitRateSortRule<TItem>(true, true, false, false)});
+      List<AppendResult> columns = new List<AppendResult>(new AppendResult[]{new AudioColumns.ColumnKindA<ItemType>(false, false, false, false), new AudioColumns.AlbumSortColumn<ItemType>(true, false, false, true), new AudioColumns.AudioAlbumColumn<ItemType>(true, false, false, true), new AudioColumns.AudioGenreColumn<ItemType>(true, false, false, true), new AudioColumns.AuthorSortColumn<ItemType>(true, false, false, true), new AudioColumns.LengthSortColumn<ItemType>(true, true, false, true), new AudioColumns.NumericSortRule<ItemType>(true, true, false, false), new AudioColumns.AlbumAuthorSortRule<ItemType>(true, false, false, false), new AudioColumns.BitRateSortRule<ItemType>(true, true, false, false)});
       // These columns are offered only once FileSystemSyncView is initialized. Each group is
       // checked separately, so every group sees the same flag value as the others within one
       // build.
       if(FileSystemSyncView.IsInitialized)
       {
-        columns.AddRange(new AppendResult[]{new AudioColumns.ColumnKindB<TItem>(true, false, false, false), new AudioColumns.ColumnKindC<TItem>(true, false, false, false), new AudioColumns.ColumnKindD<TItem>(true, true, false, false)});
+        columns.AddRange(new AppendResult[]{new AudioColumns.ColumnKindB<ItemType>(true, false, false, false), new AudioColumns.ColumnKindC<ItemType>(true, false, false, false), new AudioColumns.ColumnKindD<ItemType>(true, true, false, false)});
       }
       
       if(FileSystemSyncView.IsInitialized)
       {
-        columns.AddRange(new AppendResult[]{new AudioColumns.ColumnKindE<TItem>(false, false, false, true), new AudioColumns.ColumnKindF<TItem>(false, false, false, true), new AudioColumns.ArchiveRuleSet<TItem>(true, false, false, true), new AudioColumns.ColumnKindH<TItem>(true, true, true, false), new AudioColumns.ColumnKindI<TItem>(true, false, false, false), new AudioColumns.CacheRuleSet<TItem>(true, true, false, true), new AudioColumns.ColumnKindK<TItem>(false, false, true, false), new AudioColumns.ColumnKindL<TItem>(false, false, true, false), new AudioColumns.ColumnKindM<TItem>(false, false, false, false), new AudioColumns.ColumnKindN<TItem>(true, true, true, false), new AudioColumns.CodecSortColumn<TItem>(true, true, true, false), new AudioColumns.ColumnSetVariantC<TItem>(true, true, false, false), new AudioColumns.ColumnSetVariantD<TItem>(true, true, false, false), new AudioColumns.ColumnSetVariantE<TItem>(true, true, false, false), new AudioColumns.ColumnSetVariantF<TItem>(true, true, false, true)});
+        columns.AddRange(new AppendResult[]{new AudioColumns.ColumnKindE<ItemType>(false, false, false, true), new AudioColumns.ColumnKindF<ItemType>(false, false, false, true), new AudioColumns.ArchiveRuleSet<ItemType>(true, false, false, true), new AudioColumns.ColumnKindH<ItemType>(true, true, true, false), new AudioColumns.ColumnKindI<ItemType>(true, false, false, false), new AudioColumns.CacheRuleSet<ItemType>(true, true, false, true), new AudioColumns.ColumnKindK<ItemType>(false, false, true, false), new AudioColumns.ColumnKindL<ItemType>(false, false, true, false), new AudioColumns.ColumnKindM<ItemType>(false, false, false, false), new AudioColumns.ColumnKindN<ItemType>(true, true, true, false), new AudioColumns.CodecSortColumn<ItemType>(true, true, true, false), new AudioColumns.ColumnSetVariantC<ItemType>(true, true, false, false), new AudioColumns.ColumnSetVariantD<ItemType>(true, true, false, false), new AudioColumns.ColumnSetVariantE<ItemType>(true, true, false, false), new AudioColumns.ColumnSetVariantF<ItemType>(true, true, false, true)});
       }
       
       if(FileSystemSyncView.IsInitialized)
       {
-        columns.AddRange(new AppendResult[]{new AudioColumns.CloneableColumnSet<TItem>(false, false, false)});
+        columns.AddRange(new AppendResult[]{new AudioColumns.CloneableColumnSet<ItemType>(false, false, false)});
       }
       
       // When default sorting is allowed here, every offered column is re-enabled for default
@@ -569,7 +569,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     }
   }
   
-  public partial class ColumnKindF<TItem>: FileListView10.HiddenFilter<TItem>
+  public partial class ColumnKindF<ItemType>: FileListView10.HiddenFilter<ItemType>
   {
     public ColumnKindF():base()
     {
@@ -589,7 +589,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// </summary>
     public override AppendResult Clone()
     {
-      return new AudioColumns.ColumnKindF<TItem>();
+      return new AudioColumns.ColumnKindF<ItemType>();
     }
   }
 }

@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public partial class AudioColumns : DependencyObject,
 		IPagedDocument
 	{
-		public partial class DefaultRuleSet<TItem> : FileListView10.ArchiveFilter<TItem>
+		public partial class DefaultRuleSet<ItemType> : FileListView10.ArchiveFilter<ItemType>
 		{
 			/// <summary>
 			/// Rebuilds Items from scratch on each call. Items holds the four base entries, then
@@ -31,22 +31,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// the sync-view state. Without the sync view, Items has 4 entries, or 5 when a
 				// group marker is appended.
 				items = new List<AppendResult>(new AppendResult[] {
-					new AudioColumns.ColumnKindA<TItem>(
+					new AudioColumns.ColumnKindA<ItemType>(
 						#region Implementation Specific
 						false, false, false, false
 						#endregion
 					),
-					new AudioColumns.ColumnKindB<TItem>(
+					new AudioColumns.ColumnKindB<ItemType>(
 						#region Implementation Specific
 						true, false, false, false
 						#endregion
 					),
-					new AudioColumns.ColumnKindC<TItem>(
+					new AudioColumns.ColumnKindC<ItemType>(
 						#region Implementation Specific
 						true, false, false, false
 						#endregion
 					),
-					new AudioColumns.ColumnKindD<TItem>(
+					new AudioColumns.ColumnKindD<ItemType>(
 						#region Implementation Specific
 						true, true, false, false
 						#endregion
@@ -60,77 +60,77 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// built by ColumnKindN and CodecSortColumn each leave out their own type and
 					// so have fourteen.
 					items.AddRange(new AppendResult[] {
-						new AudioColumns.ColumnKindE<TItem>(
+						new AudioColumns.ColumnKindE<ItemType>(
 							#region Implementation Specific
 							false, false, false, true
 							#endregion
 						),
-						new AudioColumns.ColumnKindF<TItem>(
+						new AudioColumns.ColumnKindF<ItemType>(
 							#region Implementation Specific
 							false, false, false, true
 							#endregion
 						),
-						new AudioColumns.ArchiveRuleSet<TItem>(
+						new AudioColumns.ArchiveRuleSet<ItemType>(
 							#region Implementation Specific
 							true, false, false, true
 							#endregion
 						),
-						new AudioColumns.ColumnKindH<TItem>(
+						new AudioColumns.ColumnKindH<ItemType>(
 							#region Implementation Specific
 							true, true, true, false
 							#endregion
 						),
-						new AudioColumns.ColumnKindI<TItem>(
+						new AudioColumns.ColumnKindI<ItemType>(
 							#region Implementation Specific
 							true, false, false, false
 							#endregion
 						),
-						new AudioColumns.CacheRuleSet<TItem>(
+						new AudioColumns.CacheRuleSet<ItemType>(
 							#region Implementation Specific
 							true, true, false, true
 							#endregion
 						),
-						new AudioColumns.ColumnKindK<TItem>(
+						new AudioColumns.ColumnKindK<ItemType>(
 							#region Implementation Specific
 							false, false, true, false
 							#endregion
 						),
-						new AudioColumns.ColumnKindL<TItem>(
+						new AudioColumns.ColumnKindL<ItemType>(
 							#region Implementation Specific
 							false, false, true, false
 							#endregion
 						),
-						new AudioColumns.ColumnKindM<TItem>(
+						new AudioColumns.ColumnKindM<ItemType>(
 							#region Implementation Specific
 							false, false, false, false
 							#endregion
 						),
-						new AudioColumns.ColumnKindN<TItem>(
+						new AudioColumns.ColumnKindN<ItemType>(
 							#region Implementation Specific
 							true, true, true, false
 							#endregion
 						),
-						new AudioColumns.CodecSortColumn<TItem>(
+						new AudioColumns.CodecSortColumn<ItemType>(
 							#region Implementation Specific
 							true, true, true, false
 							#endregion
 						),
-						new AudioColumns.ColumnSetVariantC<TItem>(
+						new AudioColumns.ColumnSetVariantC<ItemType>(
 							#region Implementation Specific
 							true, true, false, false
 							#endregion
 						),
-						new AudioColumns.ColumnSetVariantD<TItem>(
+						new AudioColumns.ColumnSetVariantD<ItemType>(
 							#region Implementation Specific
 							true, true, false, false
 							#endregion
 						),
-						new AudioColumns.ColumnSetVariantE<TItem>(
+						new AudioColumns.ColumnSetVariantE<ItemType>(
 							#region Implementation Specific
 							true, true, false, false
 							#endregion
 						),
-						new AudioColumns.ColumnSetVariantF<TItem>(
+						new AudioColumns.ColumnSetVariantF<ItemType>(
 							#region Implementation Specific
 							true, true, false, true
 							#endregion
@@ -144,7 +144,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// CloneableColumnSet is the only entry built with the three-flag constructor.
 					items.AddRange(new AppendResult[] {
-						new AudioColumns.CloneableColumnSet<TItem>(
+						new AudioColumns.CloneableColumnSet<ItemType>(
 							#region Implementation Specific
 							false, false, false
 							#endregion
@@ -1844,7 +1844,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				this.Items = items.ToArray();
 			}
 		}
-		public partial class ColumnSetVariantA<TItem> : FileListView10.SystemFlagColumn<TItem>
+		public partial class ColumnSetVariantA<ItemType> : FileListView10.SystemFlagColumn<ItemType>
 		{
 			public ColumnSetVariantA()
 			{

@@ -272,7 +272,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this.Items = rules.ToArray();
             }
         }
-        public partial class FileIdSortRule<TItem> : AppendResult
+        public partial class FileIdSortRule<ItemType> : AppendResult
         {
             public FileIdSortRule()
             {
@@ -299,7 +299,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             public override AppendResult CreateInstance()
             {
-                return new ChainHost.FileIdSortRule<TItem>();
+                return new ChainHost.FileIdSortRule<ItemType>();
             }
             public override string Name
             {

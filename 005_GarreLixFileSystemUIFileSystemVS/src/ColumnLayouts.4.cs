@@ -5,7 +5,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class ColumnLayouts : System.Windows.DependencyObject, GarreLix.FileSystem.UI.FileSystemVShellDB.IPagedDocument
 	{
-		public partial class FolderDefaults<TItem> : FileListView10.HiddenFilter<TItem>
+		public partial class FolderDefaults<ItemType> : FileListView10.HiddenFilter<ItemType>
 		{
 			/// <summary>
 			/// Rebuilds Items from scratch in a fixed order: nine base entries, then the
@@ -18,41 +18,41 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				List<AppendResult> entries;
 				entries = new List<AppendResult>(new AppendResult[]
 					{
-						new ColumnLayouts.EmptyQuery<TItem>(false, false, false, false),
-						new ColumnLayouts.OpenCommand<TItem>(true, false, false, false),
-						new ColumnLayouts.SaveCommand<TItem>(true, false, false, false),
-						new ColumnLayouts.ExportCommand<TItem>(true, false, false, false),
-						new ColumnLayouts.ArchiveSetting<TItem>(true, true, false, false),
-						new ColumnLayouts.CacheSetting<TItem>(true, false, false, false),
-						new ColumnLayouts.LogSetting<TItem>(true, false, false, false),
-						new ColumnLayouts.RefreshCommand<TItem>(true, true, false, false),
-						new ColumnLayouts.HelpCommand<TItem>(true, true, false, false),
+						new ColumnLayouts.EmptyQuery<ItemType>(false, false, false, false),
+						new ColumnLayouts.OpenCommand<ItemType>(true, false, false, false),
+						new ColumnLayouts.SaveCommand<ItemType>(true, false, false, false),
+						new ColumnLayouts.ExportCommand<ItemType>(true, false, false, false),
+						new ColumnLayouts.ArchiveSetting<ItemType>(true, true, false, false),
+						new ColumnLayouts.CacheSetting<ItemType>(true, false, false, false),
+						new ColumnLayouts.LogSetting<ItemType>(true, false, false, false),
+						new ColumnLayouts.RefreshCommand<ItemType>(true, true, false, false),
+						new ColumnLayouts.HelpCommand<ItemType>(true, true, false, false),
 					});
 				// None of these entries appear until the view is initialised. FolderDefaults
 				// leaves its own type out of this list, and each sibling layout likewise leaves
 				// out its own type.
 				if (FileSystemSyncView.IsInitialized)
 					entries.AddRange(new AppendResult[]{
-						new ColumnLayouts.SettingsCommand<TItem>(false, false, false, true),
-						new ColumnLayouts.ArchiveDefaults<TItem>(true, false, false, true),
-						new ColumnLayouts.ExitCommand<TItem>(true, true, true, false),
-						new ColumnLayouts.LegacyDefaults<TItem>(true, false, false, false),
-						new ColumnLayouts.ReadOnlyDefaults<TItem>(true, true, false, true),
-						new ColumnLayouts.CopyCommand<TItem>(false, false, true, false),
-						new ColumnLayouts.AdvancedLayout<TItem>(false, false, true, false),
-						new ColumnLayouts.CompactLayout<TItem>(false, false, false, false),
-						new ColumnLayouts.ReportLayout<TItem>(true, true, true, false),
-						new ColumnLayouts.PrintLayout<TItem>(true, true, true, false),
-						new ColumnLayouts.ArchiveColumnLayout<TItem>(true, true, false, false),
-						new ColumnLayouts.BackupColumnLayout<TItem>(true, true, false, false),
-						new ColumnLayouts.CutCommand<TItem>(true, true, false, false),
-						new ColumnLayouts.ExtendedColumnLayout<TItem>(true, true, false, true),
+						new ColumnLayouts.SettingsCommand<ItemType>(false, false, false, true),
+						new ColumnLayouts.ArchiveDefaults<ItemType>(true, false, false, true),
+						new ColumnLayouts.ExitCommand<ItemType>(true, true, true, false),
+						new ColumnLayouts.LegacyDefaults<ItemType>(true, false, false, false),
+						new ColumnLayouts.ReadOnlyDefaults<ItemType>(true, true, false, true),
+						new ColumnLayouts.CopyCommand<ItemType>(false, false, true, false),
+						new ColumnLayouts.AdvancedLayout<ItemType>(false, false, true, false),
+						new ColumnLayouts.CompactLayout<ItemType>(false, false, false, false),
+						new ColumnLayouts.ReportLayout<ItemType>(true, true, true, false),
+						new ColumnLayouts.PrintLayout<ItemType>(true, true, true, false),
+						new ColumnLayouts.ArchiveColumnLayout<ItemType>(true, true, false, false),
+						new ColumnLayouts.BackupColumnLayout<ItemType>(true, true, false, false),
+						new ColumnLayouts.CutCommand<ItemType>(true, true, false, false),
+						new ColumnLayouts.ExtendedColumnLayout<ItemType>(true, true, false, true),
 					});
 				// As a separate step after the block above, CloneableColumn is always the last
 				// built entry when the view is initialised.
 				if (FileSystemSyncView.IsInitialized)
 					entries.AddRange(new AppendResult[]{
-						new ColumnLayouts.CloneableColumn<TItem>(false, false, false),
+						new ColumnLayouts.CloneableColumn<ItemType>(false, false, false),
 					});
 				// Runs only when this layout's own DisableDefaultSort is false. When it is true,
 				// the entries keep whatever their constructors set and no group marker is carried
@@ -640,7 +640,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 
-		public partial class AdvancedLayout<TItem> : FileListView10.CreatedSort<TItem>
+		public partial class AdvancedLayout<ItemType> : FileListView10.CreatedSort<ItemType>
 		{
 			public AdvancedLayout() {}
 			/// <summary>
@@ -653,7 +653,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// </summary>
 			public override AppendResult Clone()
 			{
-				return new ColumnLayouts.AdvancedLayout<TItem>();
+				return new ColumnLayouts.AdvancedLayout<ItemType>();
 			}
 		}
 	}

@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class DocumentPager : DependencyObject, IPagedDocument
 	{
-		public abstract partial class DataSource<TEntity> : QueryBase where TEntity : FileEntity
+		public abstract partial class DataSource<ItemType> : QueryBase where ItemType : FileEntity
 		{
 			/// <summary>
 			/// Sets FilterExpression, FilterText and FilterPredicate from the criteria, merged with
@@ -34,7 +34,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					)
 				{
 					storage = new System.Collections.ArrayList();
-				Expression<Func<TEntity, bool>> filterExpressionStrictOnSelf;
+				Expression<Func<ItemType, bool>> filterExpressionStrictOnSelf;
 
 					if (criteria != null)
 						{
@@ -42,9 +42,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							// CombinedFilter.Body can be joined into one lambda. A fresh parameter
 							// would leave the joined body pointing at an unbound parameter.
 							ParameterExpression parameterExp =  
-								CombinedFilter == null ? Expression.Parameter(typeof(TEntity), "d") : CombinedFilter.Parameters[0];
+								CombinedFilter == null ? Expression.Parameter(typeof(ItemType), "d") : CombinedFilter.Parameters[0];
 							var filter = criteria.ToExpression(parameterExp, out FilterText); 
-							filterExpressionStrictOnSelf = Expression.Lambda<Func<TEntity, bool>>(filter, parameterExp);
+							filterExpressionStrictOnSelf = Expression.Lambda<Func<ItemType, bool>>(filter, parameterExp);
 						}
 						else
 						{
@@ -66,7 +66,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 								Expression.Not(Expression.PropertyOrField(parameterExp, "IsHidden")),
 								CombinedFilter.Body
 								);
-							FilterExpression = Expression.Lambda<Func<TEntity, bool>>(
+							FilterExpression = Expression.Lambda<Func<ItemType, bool>>(
 								Expression.AndAlso(
 								binaryExpr, filterExpressionStrictOnSelf.Body), parameterExp);
 
@@ -79,7 +79,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 								Expression.Not(Expression.PropertyOrField(parameterExp, "IsHidden")),
 								CombinedFilter.Body
 								);
-							FilterExpression =  Expression.Lambda<Func<TEntity, bool>>(
+							FilterExpression =  Expression.Lambda<Func<ItemType, bool>>(
 								binaryExpr, parameterExp); 
 							FilterPredicate = FilterExpression.Compile();
 						}
@@ -99,9 +99,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					FilterExpression = storage[0] as Expression<Func<TEntity, bool>>;
+					FilterExpression = storage[0] as Expression<Func<ItemType, bool>>;
 					FilterText = storage[1] as string;
-					FilterPredicate = storage[2] as Func<TEntity, bool>;
+					FilterPredicate = storage[2] as Func<ItemType, bool>;
 				}
 				LastCriteria = criteria;
 			}
@@ -129,9 +129,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				if (CombinedFilter ==null)
 				{
-					parameterExp = Expression.Parameter(typeof(TEntity), "d");
+					parameterExp = Expression.Parameter(typeof(ItemType), "d");
 					filter = criteria.ToExpression(parameterExp, true, out lastlinqWhereOwnClause);
-					CombinedFilter = Expression.Lambda<Func<TEntity, bool>>(filter, parameterExp);
+					CombinedFilter = Expression.Lambda<Func<ItemType, bool>>(filter, parameterExp);
 					CombinedPredicate = CombinedFilter.Compile();
 				}
 				else
@@ -139,7 +139,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					parameterExp = CombinedFilter.Parameters[0];
 					filter = criteria.ToExpression(parameterExp, true, out lastlinqWhereOwnClause);
 					var andExp = Expression.AndAlso(CombinedFilter.Body, filter);
-					CombinedFilter = Expression.Lambda<Func<TEntity, bool>>(andExp, parameterExp);
+					CombinedFilter = Expression.Lambda<Func<ItemType, bool>>(andExp, parameterExp);
 					CombinedPredicate = CombinedFilter.Compile();
 				}
 				
@@ -159,12 +159,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					
 					FilterExpression == null
 					?
-					Source is IQueryable<TEntity> ?
+					Source is IQueryable<ItemType> ?
 Source.AsQueryable().Select(d => d).Count()
 : 
 Source.Select(d=>d).Count()
 					:
-					Source is IQueryable<TEntity> ?
+					Source is IQueryable<ItemType> ?
 Source.AsQueryable().Select(d => d).Where(FilterExpression).Count() : Source.Select(d=>d).Where(FilterPredicate).Count()
 					;
 }
@@ -176,44 +176,44 @@ catch(Exception e)
 
 }
 			}
-			public void InsertOnSubmit(TEntity _entity)
+			public void InsertOnSubmit(ItemType _entity)
 			{
 				if (IsQueryableSource)
 				{
 					// A Table only queues the insert until SubmitChanges. A List changes at once.
 					// Any other source type is left untouched.
-					if (Source is Table<TEntity>)
-						(Source as Table<TEntity>).InsertOnSubmit(_entity);
-					else if (Source is System.Collections.Generic.List<TEntity>)
-						(Source as System.Collections.Generic.List<TEntity>).Add(_entity);
+					if (Source is Table<ItemType>)
+						(Source as Table<ItemType>).InsertOnSubmit(_entity);
+					else if (Source is System.Collections.Generic.List<ItemType>)
+						(Source as System.Collections.Generic.List<ItemType>).Add(_entity);
 				}
 			}
-			public void DeleteOnSubmit17(TEntity _entity)
+			public void DeleteOnSubmit17(ItemType _entity)
 			{
 				if (IsQueryableSource)
 				{
-					if (Source is Table<TEntity>)
-						(Source as Table<TEntity>).DeleteOnSubmit(_entity);
-					else if (Source is System.Collections.Generic.List<TEntity>)
-						(Source as System.Collections.Generic.List<TEntity>).Remove(_entity);
+					if (Source is Table<ItemType>)
+						(Source as Table<ItemType>).DeleteOnSubmit(_entity);
+					else if (Source is System.Collections.Generic.List<ItemType>)
+						(Source as System.Collections.Generic.List<ItemType>).Remove(_entity);
 				}
 			}
-			public void AddToEntitySet(TEntity _entity)
+			public void AddToEntitySet(ItemType _entity)
 			{
-				if (Source is System.Data.Linq.EntitySet<TEntity>)
+				if (Source is System.Data.Linq.EntitySet<ItemType>)
 				{
-					var source = Source as System.Data.Linq.EntitySet<TEntity>;
+					var source = Source as System.Data.Linq.EntitySet<ItemType>;
 					// The set is modified only when its values are already loaded or assigned.
 					// Otherwise the call does nothing.
 					if (source.HasLoadedOrAssignedValues)
 						source.Add(_entity);
 				}
 			}
-			public void RemoveFromEntitySet(TEntity _entity)
+			public void RemoveFromEntitySet(ItemType _entity)
 			{
-				if (Source is System.Data.Linq.EntitySet<TEntity>)
+				if (Source is System.Data.Linq.EntitySet<ItemType>)
 				{
-					var source = Source as System.Data.Linq.EntitySet<TEntity>;
+					var source = Source as System.Data.Linq.EntitySet<ItemType>;
 					if (source.HasLoadedOrAssignedValues)
 						source.Remove(_entity);
 				}
@@ -224,7 +224,7 @@ catch(Exception e)
 			/// </summary>
 			public override FileEntity FindRecord(string label)
 			{
-			TEntity result = default (TEntity);
+			ItemType result = default (ItemType);
 			if (CombinedFilter == null)
 			{
 				// Without a combined filter, or for a non-queryable source, this returns null once
@@ -233,7 +233,7 @@ catch(Exception e)
 					return null;
 				result = Source.Where(d => d.Label == label && !d._IsPath).SingleOrDefault();
 			}
-			else if (Source is IQueryable<TEntity>)
+			else if (Source is IQueryable<ItemType>)
 				result = Source.AsQueryable().Where(d => d.Label == label && !d._IsPath).Where(CombinedFilter).SingleOrDefault();
 			else
 			{
@@ -246,13 +246,13 @@ catch(Exception e)
 
 			private static FilterExpression emptyCriteria = new ExtendedFileCriteria();
 			/// <summary>
-			/// These statics are shared by every instance with the same TEntity, so SetCriteria
+			/// These statics are shared by every instance with the same ItemType, so SetCriteria
 			/// affects all of them.
 			/// </summary>
 			protected static Dictionary<FilterExpression, System.Collections.ArrayList> CriteriaCache = new Dictionary<FilterExpression, System.Collections.ArrayList>();
 			protected static Dictionary<string, System.Collections.ArrayList> TextCache = new Dictionary<string, System.Collections.ArrayList>();
-			protected static Expression<Func<TEntity, bool>> CombinedFilter = null;
-			protected static Func<TEntity, bool> CombinedPredicate = null;
+			protected static Expression<Func<ItemType, bool>> CombinedFilter = null;
+			protected static Func<ItemType, bool> CombinedPredicate = null;
 		}
 		public class EmptyKeyFields<TEntity> : DataSource<TEntity> where TEntity : FileEntity
 		{

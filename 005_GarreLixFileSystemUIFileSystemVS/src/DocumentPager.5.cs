@@ -9,7 +9,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class DocumentPager : DependencyObject, IPagedDocument
 	{
-		public partial class ExtendedMenuItems<TItem> : FileListView10.ExtensionSort<TItem>
+		public partial class ExtendedMenuItems<ItemType> : FileListView10.ExtensionSort<ItemType>
 		{
 			/// <summary>
 			/// This returns a fresh default-constructed group. The flags passed to any constructor
@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// </summary>
 			public override AppendResult CreateCopy()
 			{
-				return new DocumentPager.ExtendedMenuItems<TItem>();
+				return new DocumentPager.ExtendedMenuItems<ItemType>();
 			}
 			/// <summary>
 			/// This builds the group's entries in a fixed order: ColumnFlags first, then the
@@ -28,7 +28,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				var items = new List<AppendResult>
 				{
-					new DocumentPager.ColumnFlags<TItem>(false, false, false, false),
+					new DocumentPager.ColumnFlags<ItemType>(false, false, false, false),
 				};
 			
 				// The sort sets and panes are offered only once the sync view is initialized.
@@ -37,20 +37,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					items.AddRange(new AppendResult[]
 					{
-						new DocumentPager.FileSortSetMinimal<TItem>(false, false, false, true), 
-						new DocumentPager.FileSortSetNamed<TItem>(false, false, false, true), 
-						new DocumentPager.FileSortSetExtended<TItem>(true, false, false, true), 
-						new DocumentPager.ReadOnlyMenuItems<TItem>(true, false, false, false), 
-						new DocumentPager.HiddenMenuItems<TItem>(true, true, false, true), 
-						new DocumentPager.ArchivedMenuItems<TItem>(false, false, true, false), 
-						new DocumentPager.SharedMenuItems<TItem>(false, false, true, false), 
-						new DocumentPager.TrashMenuItems<TItem>(false, false, false, false), 
-						new DocumentPager.FavoriteMenuItems<TItem>(true, true, true, false), 
-						new DocumentPager.ToolbarPane<TItem>(true, true, true, false), 
-						new DocumentPager.HistoryPane<TItem>(true, true, false, false), 
-						new DocumentPager.SummaryPane<TItem>(true, true, false, false), 
-						new DocumentPager.PropertiesPane<TItem>(true, true, false, false), 
-						new DocumentPager.FilterPane<TItem>(true, true, false, true), 
+						new DocumentPager.FileSortSetMinimal<ItemType>(false, false, false, true), 
+						new DocumentPager.FileSortSetNamed<ItemType>(false, false, false, true), 
+						new DocumentPager.FileSortSetExtended<ItemType>(true, false, false, true), 
+						new DocumentPager.ReadOnlyMenuItems<ItemType>(true, false, false, false), 
+						new DocumentPager.HiddenMenuItems<ItemType>(true, true, false, true), 
+						new DocumentPager.ArchivedMenuItems<ItemType>(false, false, true, false), 
+						new DocumentPager.SharedMenuItems<ItemType>(false, false, true, false), 
+						new DocumentPager.TrashMenuItems<ItemType>(false, false, false, false), 
+						new DocumentPager.FavoriteMenuItems<ItemType>(true, true, true, false), 
+						new DocumentPager.ToolbarPane<ItemType>(true, true, true, false), 
+						new DocumentPager.HistoryPane<ItemType>(true, true, false, false), 
+						new DocumentPager.SummaryPane<ItemType>(true, true, false, false), 
+						new DocumentPager.PropertiesPane<ItemType>(true, true, false, false), 
+						new DocumentPager.FilterPane<ItemType>(true, true, false, true), 
 					});
 				}
 			
@@ -60,7 +60,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					items.AddRange(new AppendResult[]
 					{
-						new DocumentPager.FooterPane<TItem>(false, false, false), 
+						new DocumentPager.FooterPane<ItemType>(false, false, false), 
 					});
 				}
 			

@@ -10,7 +10,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class FileColumns : DependencyObject, IPagedDocument
 	{
-		public partial class ColumnEntry01<TItem> : AppendResult {
+		public partial class ColumnEntry01<ItemType> : AppendResult {
 			/// <summary>
 			/// The list of columns offered for a secondary sort under this one. It never includes
 			/// the column itself, and for this column it starts empty instead of starting with
@@ -27,56 +27,56 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// isRequired, isNegated, so reordering the flags changes meaning without a compile
 				// error.
 				columns.AddRange(new AppendResult[]{
-				new ColumnEntry02<TItem>
+				new ColumnEntry02<ItemType>
 				(false, false, false, true), 
 
-				new ColumnEntry03<TItem>
+				new ColumnEntry03<ItemType>
 				(false, false, false, true), 
 
-				new ColumnEntry04<TItem>
+				new ColumnEntry04<ItemType>
 				(true, false, false, true), 
 
-				new ColumnEntry05<TItem>
+				new ColumnEntry05<ItemType>
 				(true, true, true, false), 
 
-				new ColumnEntry06<TItem>
+				new ColumnEntry06<ItemType>
 				(true, false, false, false), 
 
-				new CheckColumn<TItem>
+				new CheckColumn<ItemType>
 				(true, true, false, true), 
 
-				new ColumnEntry08<TItem>
+				new ColumnEntry08<ItemType>
 				(false, false, true, false), 
 
-				new ColumnEntry09<TItem>
+				new ColumnEntry09<ItemType>
 				(false, false, true, false), 
 
-				new ColumnEntry10<TItem>
+				new ColumnEntry10<ItemType>
 				(false, false, false, false), 
 
-				new ColumnEntry11<TItem>
+				new ColumnEntry11<ItemType>
 				(true, true, true, false), 
 
-				new ColumnEntry12<TItem>
+				new ColumnEntry12<ItemType>
 				(true, true, true, false), 
 
-				new SearchColumnLayout<TItem>
+				new SearchColumnLayout<ItemType>
 				(true, true, false, false), 
 
-				new MoveMenuItem<TItem>
+				new MoveMenuItem<ItemType>
 				(true, true, false, false), 
 
-				new FolderColumnLayout<TItem>
+				new FolderColumnLayout<ItemType>
 				(true, true, false, false), 
 
-				new ExportMenuItem<TItem>
+				new ExportMenuItem<ItemType>
 				(true, true, false, true)
 
 				});
 				}
 				if(FileSystemSyncView.IsInitialized) {
 				columns.AddRange(new AppendResult[]{
-				new ColumnEntry13<TItem>
+				new ColumnEntry13<ItemType>
 				(false, false, false)
 				});
 				}
@@ -969,7 +969,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 		
-		public partial class CheckColumn<TItem> : FileListView10.CreateTimeSort<TItem> {
+		public partial class CheckColumn<ItemType> : FileListView10.CreateTimeSort<ItemType> {
 			public CheckColumn() : base() { }
 
 			public CheckColumn(bool isFileAttribute, bool isSet, bool isNegated) : base(isFileAttribute, isSet, isNegated) { }
@@ -981,7 +981,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// one's flags.
 			/// </summary>
 			public override AppendResult Clone() { 
-				return new FileColumns.CheckColumn<TItem>(); 
+				return new FileColumns.CheckColumn<ItemType>(); 
 			}
 		}
 

@@ -13,68 +13,68 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
   public partial class FileColumns: DependencyObject ,IPagedDocument
   {
-    public partial class ExportMenuItem<TItem>: FileListView10.LastWriteRule<TItem> where TItem : _1026957267, global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyPropertyChanging, new()
+    public partial class ExportMenuItem<ItemType>: FileListView10.LastWriteRule<ItemType> where ItemType : _1026957267, global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyPropertyChanging, new()
     {
       protected override void BuildSteps()
       {
         // ColumnEntry01 is the only step present when the sync view is not initialized, and it
         // always comes first.
-        List<AppendResult> entries = new List<AppendResult>(new AppendResult[] {new ColumnEntry01<TItem>(false, false, false, false)});
+        List<AppendResult> entries = new List<AppendResult>(new AppendResult[] {new ColumnEntry01<ItemType>(false, false, false, false)});
         if(FileSystemSyncView.IsInitialized)
         {
-          entries.AddRange(new AppendResult[] {new ColumnEntry02<TItem>(
+          entries.AddRange(new AppendResult[] {new ColumnEntry02<ItemType>(
               false,
               false,
               false,
-              true),new ColumnEntry03<TItem>(
+              true),new ColumnEntry03<ItemType>(
               false,
               false,
               false,
-              true),new ColumnEntry04<TItem>(
+              true),new ColumnEntry04<ItemType>(
               true,
               false,
               false,
-              true),new ColumnEntry05<TItem>(
+              true),new ColumnEntry05<ItemType>(
               true,
               true,
               true,
-              false),new ColumnEntry06<TItem>(
-              true,
-              false,
-              false,
-              false),new CheckColumn<TItem>(
-              true,
+              false),new ColumnEntry06<ItemType>(
               true,
               false,
-              true),new ColumnEntry08<TItem>(
               false,
-              false,
-              true,
-              false),new ColumnEntry09<TItem>(
-              false,
-              false,
-              true,
-              false),new ColumnEntry10<TItem>(
-              false,
-              false,
-              false,
-              false),new ColumnEntry11<TItem>(
-              true,
-              true,
-              true,
-              false),new ColumnEntry12<TItem>(
-              true,
-              true,
-              true,
-              false),new SearchColumnLayout<TItem>(
+              false),new CheckColumn<ItemType>(
               true,
               true,
               false,
-              false),new MoveMenuItem<TItem>(
+              true),new ColumnEntry08<ItemType>(
+              false,
+              false,
+              true,
+              false),new ColumnEntry09<ItemType>(
+              false,
+              false,
+              true,
+              false),new ColumnEntry10<ItemType>(
+              false,
+              false,
+              false,
+              false),new ColumnEntry11<ItemType>(
+              true,
+              true,
+              true,
+              false),new ColumnEntry12<ItemType>(
+              true,
+              true,
+              true,
+              false),new SearchColumnLayout<ItemType>(
               true,
               true,
               false,
-              false),new FolderColumnLayout<TItem>(
+              false),new MoveMenuItem<ItemType>(
+              true,
+              true,
+              false,
+              false),new FolderColumnLayout<ItemType>(
               true,
               true,
               false,
@@ -84,7 +84,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         // follows FolderColumnLayout in the chain.
         if(FileSystemSyncView.IsInitialized)
         {
-          entries.AddRange(new AppendResult[] {new ColumnEntry13<TItem>(
+          entries.AddRange(new AppendResult[] {new ColumnEntry13<ItemType>(
               false,
               false,
               false)});

@@ -347,7 +347,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
-        public partial class FlagSortQuery<T> : QueryBase<T> where T : global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry{
+        public partial class FlagSortQuery<ItemType> : QueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry{
             
             /// <summary>
             /// FlagSortQuery shows only construction and cloning here. FileNames follows the same
@@ -363,7 +363,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             override 
             IQueryCopy Clone() {
         // The clone copies only FileNames and Parent into the new instance.
-        return new FlagSortQuery<T>(FileNames){
+        return new FlagSortQuery<ItemType>(FileNames){
                         Parent = Parent
                         };
             }

@@ -7,7 +7,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     using System.Linq;
     public partial class FileListControl
     {
-        public partial class FlagSortQuery<TEntity> : FileListControl.QueryBase<TEntity> where TEntity : IFileEntry
+        public partial class FlagSortQuery<ItemType> : FileListControl.QueryBase<ItemType> where ItemType : IFileEntry
         {
             /// <summary>
             /// Builds the list query in a fixed order. First the primary sort on the flag, then the
@@ -16,27 +16,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// steps changes the resulting sort. When succeeded comes back false the result is
             /// null, and callers must check the flag before using the sequence.
             /// </summary>
-            public override  System.Collections.Generic.IEnumerable<TEntity> Execute(IFileEntry entity, out System.Boolean succeeded)
+            public override  System.Collections.Generic.IEnumerable<ItemType> Execute(IFileEntry entity, out System.Boolean succeeded)
             {
-                System.Collections.Generic.IEnumerable<TEntity> items;
+                System.Collections.Generic.IEnumerable<ItemType> items;
                 System.Collections.Generic.IEnumerable<FileNode> selectedColumns;
                 FileNode[] orderedColumns;
                 System.Boolean alreadyOrdered;
                 AppendResult appendResult;
-                System.Linq.Expressions.Expression<System.Func<TEntity, System.Boolean>> filterExpression;
-                System.Func<TEntity, System.Boolean> combinedPredicate;
+                System.Linq.Expressions.Expression<System.Func<ItemType, System.Boolean>> filterExpression;
+                System.Func<ItemType, System.Boolean> combinedPredicate;
                 System.Linq.Expressions.ParameterExpression parameter;
                 System.Func<FileNode, System.Boolean> nameMatch = null;
-                System.Func<TEntity, System.Boolean> combined = null;
+                System.Func<ItemType, System.Boolean> combined = null;
                 succeeded = true;
                 if ((QueryContext.IsAscending))
                 {
-                    if ((Source is System.Linq.IQueryable<TEntity>))
+                    if ((Source is System.Linq.IQueryable<ItemType>))
                     {
                         // The query stays an IQueryable so that LINQ to SQL can translate the
                         // ordering into the database query instead of sorting rows in memory.
-                        System.Linq.IQueryable<TEntity> queryable = System.Linq.Queryable.AsQueryable<TEntity>(Source);
-                        System.Linq.Expressions.ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(TEntity), "d");
+                        System.Linq.IQueryable<ItemType> queryable = System.Linq.Queryable.AsQueryable<ItemType>(Source);
+                        System.Linq.Expressions.ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                         // The sort key is written as an expression tree, not a delegate, because a
                         // query provider can only translate expressions. The member is found
                         // through IFileEntry by its getter name, so renaming that property breaks
@@ -47,7 +47,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // The key is typed as bool? so the lambda matches the property's nullable
                         // type. In memory, the default comparer sorts ascending as null, then
                         // false, then true.
-                        items = System.Linq.Queryable.OrderBy(queryable, System.Linq.Expressions.Expression.Lambda<System.Func<TEntity, System.Nullable<System.Boolean>>>(keyAccess, parameters));
+                        items = System.Linq.Queryable.OrderBy(queryable, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Nullable<System.Boolean>>>(keyAccess, parameters));
                     }
                     else
                     {
@@ -55,25 +55,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // a FileRecord7. For any other element the "as" cast yields null, and
                         // reading the member through a null interface reference throws when the
                         // sequence is enumerated.
-                        items = System.Linq.Enumerable.OrderBy(Source, (TEntity d) => ((IFileEntry)(d as FileRecord7))._258222084);
+                        items = System.Linq.Enumerable.OrderBy(Source, (ItemType d) => ((IFileEntry)(d as FileRecord7))._258222084);
                     }
                 }
                 else
                 {
-                    if ((Source is System.Linq.IQueryable<TEntity>))
+                    if ((Source is System.Linq.IQueryable<ItemType>))
                     {
-                        System.Linq.IQueryable<TEntity> queryable = System.Linq.Queryable.AsQueryable<TEntity>(Source);
-                        System.Linq.Expressions.ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(TEntity), "d");
+                        System.Linq.IQueryable<ItemType> queryable = System.Linq.Queryable.AsQueryable<ItemType>(Source);
+                        System.Linq.Expressions.ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                         System.Linq.Expressions.MemberExpression keyAccess = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(FileRecord7)), typeof(IFileEntry).GetMethod("get__258222084", (System.Reflection.BindingFlags.NonPublic | (System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)), null, new System.Type[0], null));
                         System.Linq.Expressions.ParameterExpression[] parameters = new System.Linq.Expressions.ParameterExpression[1];
                         parameters[0] = param;
                         // Same key as the ascending branch. Only the direction differs, so both
                         // branches must change together.
-                        items = System.Linq.Queryable.OrderByDescending(queryable, System.Linq.Expressions.Expression.Lambda<System.Func<TEntity, System.Nullable<System.Boolean>>>(keyAccess, parameters));
+                        items = System.Linq.Queryable.OrderByDescending(queryable, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Nullable<System.Boolean>>>(keyAccess, parameters));
                     }
                     else
                     {
-                        items = System.Linq.Enumerable.OrderByDescending(Source, (TEntity d) => ((IFileEntry)(d as FileRecord7))._258222084);
+                        items = System.Linq.Enumerable.OrderByDescending(Source, (ItemType d) => ((IFileEntry)(d as FileRecord7))._258222084);
                     }
                 }
                 // Appending related sequences for local properties (that have not ignored.
@@ -81,7 +81,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // The key column's ordering runs after the primary flag sort, so it acts on
                     // the already ordered sequence. A failure here aborts the whole query.
-                    QueryContext.KeyColumn.Sorter.ApplyOrdering<TEntity>(ref items, out succeeded);
+                    QueryContext.KeyColumn.Sorter.ApplyOrdering<ItemType>(ref items, out succeeded);
                     if (!succeeded)
                     {
                         return null;
@@ -126,7 +126,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (!alreadyOrdered)
                         {
                             // Appended columns use the same direction as the primary sort.
-                            column.Sorter.Append<TEntity>(ref items, new System.Nullable<System.Boolean>(QueryContext.IsAscending), out appendResult, out succeeded);
+                            column.Sorter.Append<ItemType>(ref items, new System.Nullable<System.Boolean>(QueryContext.IsAscending), out appendResult, out succeeded);
                             if (!succeeded)
                             {
                                 return null;
@@ -135,7 +135,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                 }
                 filterExpression = null;
-                System.Func<TEntity, System.Boolean> predicate = null;
+                System.Func<ItemType, System.Boolean> predicate = null;
                 combinedPredicate = null;
                 if ((FilterExpression != null))
                 {
@@ -150,7 +150,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // Created once and kept, so later runs build criteria against the same
                         // parameter instance.
-                        DefaultParameter = System.Linq.Expressions.Expression.Parameter(typeof(TEntity), "d");
+                        DefaultParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                     }
                     parameter = DefaultParameter;
                 }
@@ -170,12 +170,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         System.Linq.Expressions.BinaryExpression conjunction = System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, FilterExpression.Body);
                         System.Linq.Expressions.ParameterExpression[] parameters = new System.Linq.Expressions.ParameterExpression[1];
                         parameters[0] = parameter;
-                        filterExpression = System.Linq.Expressions.Expression.Lambda<System.Func<TEntity, System.Boolean>>(conjunction, parameters);
+                        filterExpression = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Boolean>>(conjunction, parameters);
                         if ((combined == null))
                         {
                             // The delegate form of the same conjunction, used when filtering in
                             // memory. It short-circuits like the expression above.
-                            combined = (TEntity d) => (predicate(d) && FilterFunc(d));
+                            combined = (ItemType d) => (predicate(d) && FilterFunc(d));
                         }
                         combinedPredicate = combined;
                     }
@@ -192,15 +192,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // The filter comes after all orderings. An IQueryable gets the expression so
                     // the provider translates it, and anything else gets the delegate.
-                    if ((items is System.Linq.IQueryable<TEntity>))
+                    if ((items is System.Linq.IQueryable<ItemType>))
                     {
-                        items = System.Linq.Queryable.Where<TEntity>(System.Linq.Queryable.AsQueryable<TEntity>(items), filterExpression);
+                        items = System.Linq.Queryable.Where<ItemType>(System.Linq.Queryable.AsQueryable<ItemType>(items), filterExpression);
                     }
                     else
                     {
                         // The combined delegate is preferred when both filters exist. Otherwise
                         // predicate alone holds whichever single filter applies.
-                        items = System.Linq.Enumerable.Where<TEntity>(items, (combinedPredicate ?? predicate));
+                        items = System.Linq.Enumerable.Where<ItemType>(items, (combinedPredicate ?? predicate));
                     }
                 }
                 return items;
@@ -574,14 +574,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return items;
             }
         }
-        public partial class DateSortQuery<TEntity> : FileListControl.QueryBase<TEntity> where TEntity : IFileEntry
+        public partial class DateSortQuery<ItemType> : FileListControl.QueryBase<ItemType> where ItemType : IFileEntry
         {
             /// <summary>
             /// Holds a nullable DateTime key. In memory, an ascending sort places entries with no
             /// date first.
             /// </summary>
-            static System.Func<TEntity, System.Nullable<System.DateTime>> DateSortKeyCache;
-            static System.Func<TEntity, System.Nullable<System.DateTime>> DateSortKeyCacheAlt;
+            static System.Func<ItemType, System.Nullable<System.DateTime>> DateSortKeyCache;
+            static System.Func<ItemType, System.Nullable<System.DateTime>> DateSortKeyCacheAlt;
             protected  System.String[] NameFilters = null;
             public DateSortQuery(System.String[] names)
             {
@@ -590,7 +590,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             public override  GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy Clone()
             {
                 // The clone shares the NameFilters array and ParameterExpr with this instance.
-                return new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListControl.DateSortQuery<TEntity>(this.NameFilters)
+                return new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListControl.DateSortQuery<ItemType>(this.NameFilters)
                             {
                     ParameterExpr = this.ParameterExpr};
             }

@@ -18,47 +18,47 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		#region Comparer
 		
-		public partial class DateRangeQuery<TEntry> : FileListControl2.QueryBase<TEntry>
-		where TEntry : IFileEntry
+		public partial class DateRangeQuery<ItemType> : FileListControl2.QueryBase<ItemType>
+		where ItemType : IFileEntry
 		{
 			
 			/// <summary>
 			/// Sorts by the entry's date member, appends the successor chain and any named fields
 			/// not already ordered, then applies the filters.
 			/// </summary>
-			public override IEnumerable<TEntry> BuildQuery(IFileEntry entry, out bool success)
+			public override IEnumerable<ItemType> BuildQuery(IFileEntry entry, out bool success)
 			{
-				IEnumerable<TEntry> e;
+				IEnumerable<ItemType> e;
 				success = true;
 
 				if (QueryContext.IsAscending)
 				{
 					// The cast through FileRecord23 yields null for other entry types, so every
 					// item in Source is expected to be a FileRecord23.
-					if ((Source as IQueryable<TEntry>) == null)
+					if ((Source as IQueryable<ItemType>) == null)
 						e = Source.
 							OrderBy(
-							delegate(TEntry d)
+							delegate(ItemType d)
 							{
 								return ((IFileEntry)(d as FileRecord23))._380215588;
 							}
 						);
 					else
-						e = (Source as IQueryable<TEntry>)
+						e = (Source as IQueryable<ItemType>)
 							.OrderBy(d => ((IFileEntry)(d as FileRecord23))._380215588);
 				}
 				else
 				{
-					if ((Source as IQueryable<TEntry>) == null)
+					if ((Source as IQueryable<ItemType>) == null)
 						e = Source.
 							OrderByDescending(
-							delegate(TEntry d)
+							delegate(ItemType d)
 							{
 								return ((IFileEntry)(d as FileRecord23))._380215588;
 							}
 						);
 					else
-						e = (Source as IQueryable<TEntry>)
+						e = (Source as IQueryable<ItemType>)
 							.OrderByDescending(d => ((IFileEntry)(d as FileRecord23))._380215588);
 				}
 
@@ -132,9 +132,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 				}
 
-				Expression<Func<TEntry, bool>> filterExpression=null;
-				Func<TEntry, bool> filterPredicate=null;
-				Func<TEntry, bool> combinedPredicate=null;
+				Expression<Func<ItemType, bool>> filterExpression=null;
+				Func<ItemType, bool> filterPredicate=null;
+				Func<ItemType, bool> combinedPredicate=null;
 
 				// parameter declaration
 				ParameterExpression parameter;
@@ -143,7 +143,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else
 				{
 					if (DefaultParameter == null)
-						DefaultParameter = Expression.Parameter(typeof(TEntry), "d");
+						DefaultParameter = Expression.Parameter(typeof(ItemType), "d");
 					parameter = DefaultParameter;
 				}
 
@@ -162,7 +162,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (filterExpression != null)
 					{
-						filterExpression = Expression.Lambda<Func<TEntry, bool>>(
+						filterExpression = Expression.Lambda<Func<ItemType, bool>>(
 							Expression.AndAlso(
 								filterExpression.Body,
 								FilterExpression.Body
@@ -183,8 +183,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				
 				if (filterExpression != null)
 				{
-					if (e as IQueryable<TEntry> != null)
-						e = ((e as IQueryable<TEntry>)).
+					if (e as IQueryable<ItemType> != null)
+						e = ((e as IQueryable<ItemType>)).
 							Where(filterExpression);
 					else
 						e = e.
@@ -406,7 +406,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 
 		#region ThenBy或ThenByDescending
-		public partial class BannerEntry<TEntry> : AppendResult
+		public partial class BannerEntry<ItemType> : AppendResult
 		{
 
 			public BannerEntry()
@@ -437,7 +437,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public override AppendResult Copy()
 			{
 				// The copy does not carry over the flags set by the other constructors.
-				return new BannerEntry<TEntry>();
+				return new BannerEntry<ItemType>();
 			}
 			
 			public override string Name
@@ -514,7 +514,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Reusing the cached parameter keeps this key selector consistent with expressions
 				// built earlier against the same parameter.
 				ParameterExpression parameter = SortContext.CachedParameter == null ?
-					Expression.Parameter(typeof(TEntry), "d") :
+					Expression.Parameter(typeof(ItemType), "d") :
 					SortContext.CachedParameter;
 
 				Expression<Func<TItem, string>> keySelector;

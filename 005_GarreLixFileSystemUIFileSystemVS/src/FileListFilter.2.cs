@@ -10,27 +10,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     public partial class FileListFilter : System.Windows.DependencyObject, IPagedDocument
     {
         #region Inherited Hierarchy For FileQueryBase
-        public partial class AlternateQuery<TSource> : FileQueryBase<TSource> where TSource : IFileEntry
+        public partial class AlternateQuery<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
         {
             /// <summary>
             /// Sorts on PrimaryKey first so the current sort node and appended columns refine this
             /// order. Sets isPrepared to true so a method with no failing step reports success.
             /// </summary>
-            public override IEnumerable<TSource> Enumerate(IFileEntry viewSource, out bool isPrepared)
+            public override IEnumerable<ItemType> Enumerate(IFileEntry viewSource, out bool isPrepared)
             {
                 isPrepared = true;
-                IEnumerable<TSource> _myExp_ = null;
+                IEnumerable<ItemType> _myExp_ = null;
                 if (QueryContext.SortAscending)
                 {
                     // An IQueryable source keeps an expression tree that LINQ to SQL can
                     // translate. Any other source is ordered in memory with a compiled delegate.
-                    if (Source is IQueryable<TSource>)
+                    if (Source is IQueryable<ItemType>)
                         _myExp_ = Source.AsQueryable().OrderBy(d => (d as FileEntry2).PrimaryKey);
                     else _myExp_ = Source.OrderBy(d => (d as FileEntry2).PrimaryKey);
                 }
                 else
                 {
-                    if (Source is IQueryable<TSource>)
+                    if (Source is IQueryable<ItemType>)
                         _myExp_ = Source.AsQueryable().OrderByDescending(d => (d as FileEntry2).PrimaryKey);
                     else _myExp_ = Source.OrderByDescending(d => (d as FileEntry2).PrimaryKey);
                 }
@@ -39,7 +39,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // an empty list.
                 if (QueryContext.CurrentSortNode != null)
                 {
-                    QueryContext.CurrentSortNode.Sorter.ApplySort<TSource>(ref _myExp_, out isPrepared);
+                    QueryContext.CurrentSortNode.Sorter.ApplySort<ItemType>(ref _myExp_, out isPrepared);
                     if (!isPrepared)
                         return null;
                 }
@@ -72,16 +72,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             AppendResult result;
                             // Each Append works on the sequence built so far, so columns are added
                             // in the order AllNodes yields them.
-                            p.Sorter.Append<TSource>(ref _myExp_, QueryContext.SortAscending, out result, out isPrepared);
+                            p.Sorter.Append<ItemType>(ref _myExp_, QueryContext.SortAscending, out result, out isPrepared);
                             if (!isPrepared)
                                 return null;
                         }
                     }
                 }
 
-                Expression<Func<TSource, bool>> filterExpr = null;
-                Func<TSource, bool> predicate = null;
-                Func<TSource, bool> combined = null;
+                Expression<Func<ItemType, bool>> filterExpr = null;
+                Func<ItemType, bool> predicate = null;
+                Func<ItemType, bool> combined = null;
                 ParameterExpression pe;
                 // The predicate must share FilterExpression's parameter. AndAlso joins the two
                 // bodies below, and a body using another ParameterExpression would leave an
@@ -93,7 +93,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // The parameter is created once and kept, so later calls build predicates over
                     // the same ParameterExpression instance.
                     if (parameter == null)
-                        parameter = Expression.Parameter(typeof(TSource), "d");
+                        parameter = Expression.Parameter(typeof(ItemType), "d");
                     pe = parameter;
                 }
                 // BuildPredicate can give a null filterExpr when FilterNames adds no condition. In
@@ -107,7 +107,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // Both conditions must hold. The tree form serves queryables, and the
                         // delegate form does the same check for in-memory sequences.
-                        filterExpr = Expression.Lambda<Func<TSource, bool>>(Expression.AndAlso(filterExpr.Body, FilterExpression.Body), pe);
+                        filterExpr = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(filterExpr.Body, FilterExpression.Body), pe);
                         combined = d => predicate(d) && FilterPredicate(d);
                     }
                     else
@@ -124,7 +124,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // Where is applied after the ordering, and it keeps the order of the elements
                     // that pass.
-                    if (_myExp_ is IQueryable<TSource>)
+                    if (_myExp_ is IQueryable<ItemType>)
                         _myExp_ = _myExp_.AsQueryable().Where(filterExpr);
                     else _myExp_ = _myExp_.Where(combined != null ? combined : predicate);
                 }
@@ -379,7 +379,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             #endregion
         }
 
-        public partial class IntKeyQuery<TSource> : FileQueryBase<TSource> where TSource : IFileEntry
+        public partial class IntKeyQuery<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
         {
             protected string[] FilterNames = null;
 
@@ -393,7 +393,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// </summary>
             public override IQueryCopy Clone()
             {
-                return new IntKeyQuery<TSource>(FilterNames) { ParameterExpr = ParameterExpr };
+                return new IntKeyQuery<ItemType>(FilterNames) { ParameterExpr = ParameterExpr };
             }
         }
         #endregion

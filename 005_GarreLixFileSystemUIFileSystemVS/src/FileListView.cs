@@ -644,10 +644,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public partial class NameSortedFilter<TypeName> : FileQueryBase<TypeName> where TypeName : Data.FileSystemVShellDB.IFileEntry
+        public partial class NameSortedFilter<ItemType> : FileQueryBase<ItemType> where ItemType : Data.FileSystemVShellDB.IFileEntry
         {
-            private static Func<TypeName, string> keySelector = null;
-            private static Func<TypeName, string> nameSelector = null;
+            private static Func<ItemType, string> keySelector = null;
+            private static Func<ItemType, string> nameSelector = null;
             /// <summary>
             /// These are the name filters given at construction. Clone passes the same array on to
             /// the copy.
@@ -661,7 +661,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             public override IQueryCopy Clone()
             {
-                return new FileListView.NameSortedFilter<TypeName>(NameFilters) { ParameterExpr = ParameterExpr };
+                return new FileListView.NameSortedFilter<ItemType>(NameFilters) { ParameterExpr = ParameterExpr };
             }
         }
     }

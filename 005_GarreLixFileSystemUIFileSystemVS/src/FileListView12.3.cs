@@ -8,25 +8,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     public partial class FileListView12 : System.Windows.DependencyObject, IPagedDocument
     {
-        public partial class PrimarySortCriteria<TItem>
-            : FileListView12.FileQueryBase<TItem> where TItem : global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
+        public partial class PrimarySortCriteria<ItemType>
+            : FileListView12.FileQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
-            public override IEnumerable<TItem> QueryItems(
+            public override IEnumerable<ItemType> QueryItems(
                 global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry filterEntry, out bool succeeded)
             {
                 succeeded = true;
-                IEnumerable<TItem> items;
+                IEnumerable<ItemType> items;
                 // The direction is read once and reused for every appended column ordering below,
                 // so all columns sort the same way.
                 bool ascending = QueryContext._566407612;
-                if (Source is IQueryable<TItem>)
+                if (Source is IQueryable<ItemType>)
                 {
-                    var p = Expression.Parameter(typeof(TItem), "d");
+                    var p = Expression.Parameter(typeof(ItemType), "d");
                     // The key is built as an expression tree rather than a delegate so a LINQ to
                     // SQL provider can translate it into the query. The getter is looked up by
                     // name, including non-public ones, so renaming that property breaks this
                     // lookup without a compile error.
-                    var keySelector = Expression.Lambda<Func<TItem, string>>(
+                    var keySelector = Expression.Lambda<Func<ItemType, string>>(
                         Expression.Property(
                             Expression.TypeAs(p, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15)),
                             typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry9)
@@ -44,7 +44,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // The in-memory path reads the same member as the expression above, so both
                     // paths order by the same key.
-                    Func<TItem, string> key = d => ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry9)
+                    Func<ItemType, string> key = d => ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry9)
                         ((object)d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15)).__1473732534;
                     if (ascending)
                         items = Source.OrderBy(key);
@@ -57,7 +57,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // This runs before the per-column orderings, and it may replace the sequence
                     // through the ref argument. A failure here ends the query with null, and
                     // succeeded stays false.
-                    QueryContext._909329986._377027632.__1968430632<TItem>(ref items, out succeeded);
+                    QueryContext._909329986._377027632.__1968430632<ItemType>(ref items, out succeeded);
                     if (!succeeded)
                         return null;
                 }
@@ -88,16 +88,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // Each appended ordering works on the sequence produced so far. The
                             // order of the fields therefore sets the sort precedence after the
                             // primary key.
-                            f._377027632.Append<TItem>(ref items, ascending, out appendResult, out succeeded);
+                            f._377027632.Append<ItemType>(ref items, ascending, out appendResult, out succeeded);
                             if (!succeeded)
                                 return null;
                         }
                     }
                 }
 
-                Expression<Func<TItem, bool>> filterExpr = null;
-                Func<TItem, bool> predicate = null;
-                Func<TItem, bool> combined = null;
+                Expression<Func<ItemType, bool>> filterExpr = null;
+                Func<ItemType, bool> predicate = null;
+                Func<ItemType, bool> combined = null;
                 ParameterExpression param;
                 // The filter built below must use the same ParameterExpression as the stored
                 // lambda. If it did not, the AndAlso body would refer to a parameter the new
@@ -109,7 +109,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // The fallback parameter is cached on the instance, so repeated calls hand the
                     // same parameter to the filter builder.
                     if (_1860837233 == null)
-                        _1860837233 = Expression.Parameter(typeof(TItem), "d");
+                        _1860837233 = Expression.Parameter(typeof(ItemType), "d");
                     param = _1860837233;
                 }
 
@@ -122,7 +122,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (filterExpr != null)
                     {
-                        filterExpr = Expression.Lambda<Func<TItem, bool>>(
+                        filterExpr = Expression.Lambda<Func<ItemType, bool>>(
                             Expression.AndAlso(filterExpr.Body, __1510851633.Body), param);
                         // The delegate mirrors the AndAlso above, so in-memory filtering gives the
                         // same result as the translated query.
@@ -140,7 +140,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // A queryable sequence takes the expression so the filter stays in the
                     // provider query. Otherwise the delegate runs in memory, and the combined one
                     // is used when both filters exist.
-                    if (items is IQueryable<TItem>)
+                    if (items is IQueryable<ItemType>)
                         items = items.AsQueryable().Where(filterExpr);
                     else
                         items = items.Where(combined ?? predicate);
@@ -439,8 +439,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public partial class SizeSortCriteria<TItem>
-            : FileListView12.FileQueryBase<TItem> where TItem : global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
+        public partial class SizeSortCriteria<ItemType>
+            : FileListView12.FileQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
             /// <summary>
             /// Column names for this criteria. Null is allowed.
@@ -455,7 +455,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             public override IQueryCopy Clone()
             {
                 // The clone shares the column array and copies one member.
-                var l = new FileListView12.SizeSortCriteria<TItem>(FileNames)
+                var l = new FileListView12.SizeSortCriteria<ItemType>(FileNames)
                 {
                     __1768156952 = __1768156952
                 };

@@ -7,18 +7,18 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     public partial class FileListView12 : System.Windows.DependencyObject, IPagedDocument {
-        public partial class DefaultQuery<TItem> : FileQueryBase<TItem> where TItem : IFileEntry {
-            public override IEnumerable<TItem> BuildFileQuery(IFileEntry entry, out bool succeeded) {
-                IEnumerable<TItem> items;
-                Expression<Func<TItem, bool>> filter;
-                Func<TItem, bool> predicate;
-                Func<TItem, bool> combined = null;
+        public partial class DefaultQuery<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry {
+            public override IEnumerable<ItemType> BuildFileQuery(IFileEntry entry, out bool succeeded) {
+                IEnumerable<ItemType> items;
+                Expression<Func<ItemType, bool>> filter;
+                Func<ItemType, bool> predicate;
+                Func<ItemType, bool> combined = null;
                 ParameterExpression parameter;
                 succeeded = true;
                 if (QueryContext.SortAscending) {
-                    if (Source is IQueryable<TItem>) {
-                        IQueryable<TItem> query = Queryable.AsQueryable(Source);
-                        ParameterExpression keyParameter = Expression.Parameter(typeof(TItem), "d");
+                    if (Source is IQueryable<ItemType>) {
+                        IQueryable<ItemType> query = Queryable.AsQueryable(Source);
+                        ParameterExpression keyParameter = Expression.Parameter(typeof(ItemType), "d");
                         // The key is built as an expression tree, not a delegate, so the query
                         // provider can translate it. The item is cast with TypeAs to FileEntry15,
                         // and the getter is looked up on IFileEntry by name. If that getter is
@@ -28,23 +28,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         // The key type is bool?, so the sort has three groups. In LINQ to Objects,
                         // null sorts before false, and false sorts before true; a database
                         // provider applies its own null ordering.
-                        items = Queryable.OrderBy(query, Expression.Lambda<Func<TItem, bool?>>(key, keyParameter));
+                        items = Queryable.OrderBy(query, Expression.Lambda<Func<ItemType, bool?>>(key, keyParameter));
                     } else
-                        items = Enumerable.OrderBy(Source, (TItem d) => ((IFileEntry)((object)d as FileEntry15)).__1149270320);
+                        items = Enumerable.OrderBy(Source, (ItemType d) => ((IFileEntry)((object)d as FileEntry15)).__1149270320);
                 } else {
-                    if (Source is IQueryable<TItem>) {
-                        IQueryable<TItem> query = Queryable.AsQueryable(Source);
-                        ParameterExpression keyParameter = Expression.Parameter(typeof(TItem), "d");
+                    if (Source is IQueryable<ItemType>) {
+                        IQueryable<ItemType> query = Queryable.AsQueryable(Source);
+                        ParameterExpression keyParameter = Expression.Parameter(typeof(ItemType), "d");
                         MemberExpression key = Expression.Property(Expression.TypeAs(keyParameter, typeof(FileEntry15)), typeof(IFileEntry).GetMethod("get___1149270320", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null));
-                        items = Queryable.OrderByDescending(query, Expression.Lambda<Func<TItem, bool?>>(key, keyParameter));
+                        items = Queryable.OrderByDescending(query, Expression.Lambda<Func<ItemType, bool?>>(key, keyParameter));
                     } else
-                        items = Enumerable.OrderByDescending(Source, (TItem d) => ((IFileEntry)((object)d as FileEntry15)).__1149270320);
+                        items = Enumerable.OrderByDescending(Source, (ItemType d) => ((IFileEntry)((object)d as FileEntry15)).__1149270320);
                 }
                 if (QueryContext.ActiveNode != null) {
                     // The active node's handler runs before any selected nodes, so its step is the
                     // primary one after the base sort. It may replace items through ref. When it
                     // fails, null is returned and succeeded is left false.
-                    QueryContext.ActiveNode.Handler.ApplyTo<TItem>(ref items, out succeeded);
+                    QueryContext.ActiveNode.Handler.ApplyTo<ItemType>(ref items, out succeeded);
                     if (!succeeded)
                         return null;
                 }
@@ -74,7 +74,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             // The current sort direction is passed on so that appended steps
                             // follow it. appendResult is not read afterwards. On failure, null is
                             // returned and the steps appended so far are dropped.
-                            node.Handler.Append<TItem>(ref items, new bool?(QueryContext.SortAscending), out appendResult, out succeeded);
+                            node.Handler.Append<ItemType>(ref items, new bool?(QueryContext.SortAscending), out appendResult, out succeeded);
                             if (!succeeded)
                                 return null;
                         }
@@ -90,7 +90,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // The parameter is created once and kept in FilterParameter, so later calls
                     // build filters over the same ParameterExpression.
                     if (FilterParameter == null)
-                        FilterParameter = Expression.Parameter(typeof(TItem), "d");
+                        FilterParameter = Expression.Parameter(typeof(ItemType), "d");
                     parameter = FilterParameter;
                 }
                 // BuildFilter may leave filter null, which means no extra condition. In that case
@@ -102,7 +102,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (filter != null) {
                         // Both conditions are joined with AndAlso under one parameter, so a query
                         // provider sees a single predicate.
-                        filter = Expression.Lambda<Func<TItem, bool>>(Expression.AndAlso(filter.Body, FilterExpression.Body), parameter);
+                        filter = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(filter.Body, FilterExpression.Body), parameter);
                         // The in-memory path needs the same conjunction as a delegate. It is kept
                         // in combined so that predicate, which this lambda captures, is not
                         // replaced.
@@ -117,7 +117,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (filter != null) {
                     // The choice is made on items, not on Source, because the handlers may have
                     // turned a queryable sequence into an in-memory one.
-                    if (items is IQueryable<TItem>)
+                    if (items is IQueryable<ItemType>)
                         items = Queryable.Where(Queryable.AsQueryable(items), filter);
                     else
                         items = Enumerable.Where(items, combined ?? predicate);
@@ -319,14 +319,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return items;
             }
         }
-        public partial class FlagFilterQuery<TItem> : FileQueryBase<TItem> where TItem : IFileEntry {
+        public partial class FlagFilterQuery<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry {
             protected string[] FileNames = null;
             public FlagFilterQuery( string[] fileNames )
                     : base() {
                 FileNames = fileNames;
             }
             public override ISortCriteria CloneSource() {
-                return new FlagFilterQuery<TItem>(this.FileNames) { ParameterExpr = this.ParameterExpr };
+                return new FlagFilterQuery<ItemType>(this.FileNames) { ParameterExpr = this.ParameterExpr };
             }
         }
     }

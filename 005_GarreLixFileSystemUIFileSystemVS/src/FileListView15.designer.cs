@@ -13,13 +13,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	
 	public partial class FileListView15 : DependencyObject, IPagedDocument {
 		
-		public partial class NameFilter<T> : FileListView15.QueryBase<T> where T : IFileEntry {
+		public partial class NameFilter<ItemType> : FileListView15.QueryBase<ItemType> where ItemType : IFileEntry {
 			
-			public override IEnumerable<T> BuildQuery(IFileEntry entry, out bool FilterResult) {
+			public override IEnumerable<ItemType> BuildQuery(IFileEntry entry, out bool FilterResult) {
 				FilterResult = true;
-				IEnumerable<T> target;
+				IEnumerable<ItemType> target;
 				if ((QueryContext.IsAscending == true)) {
-					if ((Source is IQueryable<T>)) {
+					if ((Source is IQueryable<ItemType>)) {
 						target = Source.AsQueryable().OrderBy(d => (d as FileItem).FileName);
 					}
 					else {
@@ -27,7 +27,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 				}
 				else {
-					if ((Source is IQueryable<T>)) {
+					if ((Source is IQueryable<ItemType>)) {
 						target = Source.AsQueryable().OrderByDescending(d => (d as FileItem).FileName);
 					}
 					else {
@@ -65,16 +65,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						}
 					}
 				}
-				System.Linq.Expressions.Expression<Func<T, bool>> member_Expression = null;
-				Func<T, bool> _member_Expression = null;
-				Func<T, bool> inlineLambda = null;
+				System.Linq.Expressions.Expression<Func<ItemType, bool>> member_Expression = null;
+				Func<ItemType, bool> _member_Expression = null;
+				Func<ItemType, bool> inlineLambda = null;
 				System.Linq.Expressions.ParameterExpression inlineParameterAux;
 				if ((FilterExpression != null)) {
 					inlineParameterAux = FilterExpression.Parameters[0];
 				}
 				else {
 					if ((CachedParameter == null)) {
-						CachedParameter = System.Linq.Expressions.Expression.Parameter(typeof(T), "d");
+						CachedParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 					}
 					inlineParameterAux = CachedParameter;
 				}
@@ -86,8 +86,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if ((member_Expression != null)) {
 						System.Linq.Expressions.Expression inlineBody = System.Linq.Expressions.Expression.AndAlso(member_Expression.Body, FilterExpression.Body);
 						System.Linq.Expressions.ParameterExpression[] inlineParameters = new System.Linq.Expressions.ParameterExpression[] { inlineParameterAux };
-						member_Expression = System.Linq.Expressions.Expression.Lambda<Func<T, bool>>(inlineBody, inlineParameters);
-						Func<T, bool> inlineBody1 = d => (_member_Expression(d) && FilterLambda(d));
+						member_Expression = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(inlineBody, inlineParameters);
+						Func<ItemType, bool> inlineBody1 = d => (_member_Expression(d) && FilterLambda(d));
 							inlineLambda = inlineBody1;
 					}
 					else {
@@ -96,11 +96,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 				}
 				if ((member_Expression != null)) {
-					if ((target is  IQueryable<T>)) {
+					if ((target is  IQueryable<ItemType>)) {
 						target = target.AsQueryable().Where(member_Expression);
 					}
 					else {
-						target = target.Where(((Func<T, bool>)(inlineLambda != null ? inlineLambda : _member_Expression)));
+						target = target.Where(((Func<ItemType, bool>)(inlineLambda != null ? inlineLambda : _member_Expression)));
 					}
 				}
 				return target;
@@ -315,7 +315,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 		
-		public partial class NameSortQuery<T> : FileListView15.QueryBase<T> where T : IFileEntry {
+		public partial class NameSortQuery<ItemType> : FileListView15.QueryBase<ItemType> where ItemType : IFileEntry {
 			
 			protected string[] FilterNames;
 			
@@ -324,7 +324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			
 			public override QueryState Clone() {
-				return new NameSortQuery<T>(FilterNames) { ParameterExpr = ParameterExpr };
+				return new NameSortQuery<ItemType>(FilterNames) { ParameterExpr = ParameterExpr };
 			}
 		}
 	}

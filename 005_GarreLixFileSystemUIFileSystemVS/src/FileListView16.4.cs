@@ -340,8 +340,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			
 		} // FileIdSource10<T>
 		
-		public partial class FileIdSource11<T> : FileListView16.FileQueryBase<T>
-			where T : IFileEntry
+		public partial class FileIdSource11<ItemType> : FileListView16.FileQueryBase<ItemType>
+			where ItemType : IFileEntry
 		{
 			/// <summary>
 			/// Shares the same constructor and Clone contract as the other sources: the FilterNames
@@ -353,7 +353,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			
 			public override IQueryCopy Clone()
 			{ 
-				return new FileListView16.FileIdSource11<T>(FilterNames) { ParameterExpr = ParameterExpr };
+				return new FileListView16.FileIdSource11<ItemType>(FilterNames) { ParameterExpr = ParameterExpr };
 			}
 			
 		} // FileIdSource11<T>

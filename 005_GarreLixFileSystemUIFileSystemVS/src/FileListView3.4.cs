@@ -10,15 +10,15 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 public partial class FileListView3 : DependencyObject, IFileListView
 {
-    public partial class ListQueryBuilder<TItem> : QueryBase<TItem> where TItem : IFileEntry
+    public partial class ListQueryBuilder<ItemType> : QueryBase<ItemType> where ItemType : IFileEntry
     {
         /// <summary>
         /// Returns the sorted and filtered items for the entry. On any failed step it returns null
         /// and sets succeeded to false; otherwise succeeded stays true.
         /// </summary>
-        public override IEnumerable<TItem> Execute(IFileEntry entry, out bool succeeded)
+        public override IEnumerable<ItemType> Execute(IFileEntry entry, out bool succeeded)
         {
-            IEnumerable<TItem> e;
+            IEnumerable<ItemType> e;
             // Starts true so a run with no sort field, no extra fields and no filter still reports
             // success.
             succeeded = true;
@@ -27,23 +27,23 @@ public partial class FileListView3 : DependencyObject, IFileListView
             // in memory.
             if (QueryContext.SortAscending)
             {
-                if (Source is IQueryable<TItem>)
-                    e = Source.AsQueryable().OrderBy((TItem d) => ((IFileEntry)((object)d as FileEntry13)).Label);
+                if (Source is IQueryable<ItemType>)
+                    e = Source.AsQueryable().OrderBy((ItemType d) => ((IFileEntry)((object)d as FileEntry13)).Label);
                 else
-                    e = Source.OrderBy((TItem d) => ((IFileEntry)((object)d as FileEntry13)).Label);
+                    e = Source.OrderBy((ItemType d) => ((IFileEntry)((object)d as FileEntry13)).Label);
             }
             else
             {
-                if (Source is IQueryable<TItem>)
-                    e = Source.AsQueryable().OrderByDescending((TItem d) => ((IFileEntry)((object)d as FileEntry13)).Label);
+                if (Source is IQueryable<ItemType>)
+                    e = Source.AsQueryable().OrderByDescending((ItemType d) => ((IFileEntry)((object)d as FileEntry13)).Label);
                 else
-                    e = Source.OrderByDescending((TItem d) => ((IFileEntry)((object)d as FileEntry13)).Label);
+                    e = Source.OrderByDescending((ItemType d) => ((IFileEntry)((object)d as FileEntry13)).Label);
             }
             // The primary sort field is applied after the label ordering, and a failure returns
             // null with succeeded false.
             if (QueryContext.PrimarySortField != null)
             {
-                QueryContext.PrimarySortField.Sorter.ApplySort<TItem>(ref e, out succeeded);
+                QueryContext.PrimarySortField.Sorter.ApplySort<ItemType>(ref e, out succeeded);
                 if (!succeeded)
                     return null;
             }
@@ -75,15 +75,15 @@ public partial class FileListView3 : DependencyObject, IFileListView
                         AppendResult result;
                         // Extra keys follow the same direction as the main key. A failed append
                         // stops the whole query and returns null.
-                        field.Sorter.Append<TItem>(ref e, new bool?(QueryContext.SortAscending), out result, out succeeded);
+                        field.Sorter.Append<ItemType>(ref e, new bool?(QueryContext.SortAscending), out result, out succeeded);
                         if (!succeeded)
                             return null;
                     }
                 }
             }
-            Expression<Func<TItem, bool>> expression = null;
-            Func<TItem, bool> filter = null;
-            Func<TItem, bool> combined = null;
+            Expression<Func<ItemType, bool>> expression = null;
+            Func<ItemType, bool> filter = null;
+            Func<ItemType, bool> combined = null;
             ParameterExpression parameter;
             // The parameter is reused from FilterExpression whenever one is set. Otherwise one is
             // created once and cached in FilterParameter, so later runs build over the same
@@ -93,7 +93,7 @@ public partial class FileListView3 : DependencyObject, IFileListView
             else
             {
                 if (FilterParameter == null)
-                    FilterParameter = Expression.Parameter(typeof(TItem), "d");
+                    FilterParameter = Expression.Parameter(typeof(ItemType), "d");
                 parameter = FilterParameter;
             }
             // BuildFilter may leave expression null when there is nothing to filter on for the
@@ -111,11 +111,11 @@ public partial class FileListView3 : DependencyObject, IFileListView
                     // over a different parameter would fail when the expression is compiled or
                     // translated.
                     BinaryExpression body = Expression.AndAlso(expression.Body, FilterExpression.Body);
-                    expression = Expression.Lambda<Func<TItem, bool>>(body, new ParameterExpression[] { parameter });
+                    expression = Expression.Lambda<Func<ItemType, bool>>(body, new ParameterExpression[] { parameter });
                     // Delegate twin of the merged expression, used only when e is not queryable.
                     // Both sides must agree: an item passes only if the built filter and
                     // FilterFunc both accept it.
-                    combined = (TItem d) => filter(d) && FilterFunc(d);
+                    combined = (ItemType d) => filter(d) && FilterFunc(d);
                 }
                 else
                 {
@@ -132,7 +132,7 @@ public partial class FileListView3 : DependencyObject, IFileListView
                 // The queryable check is made on the sorted sequence, not on Source. A sorter that
                 // swaps e for an in-memory sequence sends the filter down the delegate path, and a
                 // queryable sort keeps the Where in the expression tree.
-                if (e is IQueryable<TItem>)
+                if (e is IQueryable<ItemType>)
                     e = e.AsQueryable().Where(expression);
                 else
                     e = e.Where(combined ?? filter);
@@ -360,7 +360,7 @@ this.FileNames = fileNames;
         }
     }
 
-    public partial class FilterOnlyQuery<TItem> : QueryBase<TItem> where TItem : IFileEntry
+    public partial class FilterOnlyQuery<ItemType> : QueryBase<ItemType> where ItemType : IFileEntry
     {
         /// <summary>
         /// Holds the field names used when building the filter; a null or empty array is stored as
@@ -376,7 +376,7 @@ this.FileNames = fileNames;
         /// </summary>
         public override FileQueryState Clone()
         {
-            return new FilterOnlyQuery<TItem>(this.FileNames) {ParameterExpr = this.ParameterExpr};
+            return new FilterOnlyQuery<ItemType>(this.FileNames) {ParameterExpr = this.ParameterExpr};
         }
     }
 }

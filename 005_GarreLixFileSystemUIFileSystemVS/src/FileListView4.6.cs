@@ -5,7 +5,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     public partial class FileListView4 : System.Windows.DependencyObject, IPagedDocument
     {
-        public partial class FlagFirstQuery<T> : FileListView4.FileQueryBase<T> where T : Data.FileSystemVShellDB.IFileEntry
+        public partial class FlagFirstQuery<ItemType> : FileListView4.FileQueryBase<ItemType> where ItemType : Data.FileSystemVShellDB.IFileEntry
         {
             /// <summary>
             /// Orders by one nullable flag, then appends the view's main sort, then the sorts for
@@ -13,10 +13,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// flag always stays the first key. The out flag b is false when any step fails, and
             /// the method then returns null instead of a partial sequence.
             /// </summary>
-            public override System.Collections.Generic.IEnumerable<T> Apply(Data.FileSystemVShellDB.IFileEntry entry, out bool b)
+            public override System.Collections.Generic.IEnumerable<ItemType> Apply(Data.FileSystemVShellDB.IFileEntry entry, out bool b)
             {
                 b = true;
-                System.Collections.Generic.IEnumerable<T> et;
+                System.Collections.Generic.IEnumerable<ItemType> et;
                 // The flag sort follows QueryContext.SortAscending, and the same direction is
                 // later passed to every appended column sort, so the whole chain runs one way.
                 if (QueryContext.SortAscending)
@@ -24,10 +24,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // A queryable source gets an expression tree so that LINQ to SQL can translate
                     // the ordering into the database query. Any other source is sorted in memory
                     // with a compiled lambda over the same member.
-                    if (Source is System.Linq.IQueryable<T>)
+                    if (Source is System.Linq.IQueryable<ItemType>)
                     {
-                        System.Linq.IQueryable<T> ip = System.Linq.Queryable.AsQueryable<T>(Source);
-                        System.Linq.Expressions.ParameterExpression jq = System.Linq.Expressions.Expression.Parameter(typeof(T), "d");
+                        System.Linq.IQueryable<ItemType> ip = System.Linq.Queryable.AsQueryable<ItemType>(Source);
+                        System.Linq.Expressions.ParameterExpression jq = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                         // The parameter is cast with TypeAs to FileEntry5 and the property is
                         // looked up through the interface getter by name, including non-public
                         // members. If that getter is renamed or removed, GetMethod returns null
@@ -37,24 +37,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         ls[0] = jq;
                         // The key type is bool?, so records whose flag is null sort before false
                         // and true when ascending.
-                        et = System.Linq.Queryable.OrderBy<T, System.Nullable<bool>>(ip, System.Linq.Expressions.Expression.Lambda<System.Func<T, System.Nullable<bool>>>(kr, ls));
+                        et = System.Linq.Queryable.OrderBy<ItemType, System.Nullable<bool>>(ip, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Nullable<bool>>>(kr, ls));
                     }
-                    else et = System.Linq.Enumerable.OrderBy<T, System.Nullable<bool>>(Source, (T d) => ((Data.FileSystemVShellDB.IFileEntry)((object)d as Data.FileSystemVShellDB.FileEntry5))._575200213);
+                    else et = System.Linq.Enumerable.OrderBy<ItemType, System.Nullable<bool>>(Source, (ItemType d) => ((Data.FileSystemVShellDB.IFileEntry)((object)d as Data.FileSystemVShellDB.FileEntry5))._575200213);
                 }
                 else
                 {
                     // Same as the ascending branch, only descending, so true comes first and null
                     // comes last.
-                    if (Source is System.Linq.IQueryable<T>)
+                    if (Source is System.Linq.IQueryable<ItemType>)
                     {
-                        System.Linq.IQueryable<T> uv = System.Linq.Queryable.AsQueryable<T>(Source);
-                        System.Linq.Expressions.ParameterExpression wx = System.Linq.Expressions.Expression.Parameter(typeof(T), "d");
+                        System.Linq.IQueryable<ItemType> uv = System.Linq.Queryable.AsQueryable<ItemType>(Source);
+                        System.Linq.Expressions.ParameterExpression wx = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                         System.Linq.Expressions.MemberExpression xy = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(wx, typeof(Data.FileSystemVShellDB.FileEntry5)), typeof(Data.FileSystemVShellDB.IFileEntry).GetMethod("get__575200213", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] { }, null));
                         System.Linq.Expressions.ParameterExpression[] yz = new System.Linq.Expressions.ParameterExpression[1];
                         yz[0] = wx;
-                        et = System.Linq.Queryable.OrderByDescending<T, System.Nullable<bool>>(uv, System.Linq.Expressions.Expression.Lambda<System.Func<T, System.Nullable<bool>>>(xy, yz));
+                        et = System.Linq.Queryable.OrderByDescending<ItemType, System.Nullable<bool>>(uv, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Nullable<bool>>>(xy, yz));
                     }
-                    else et = System.Linq.Enumerable.OrderByDescending<T, System.Nullable<bool>>(Source, (T d) => ((Data.FileSystemVShellDB.IFileEntry)((object)d as Data.FileSystemVShellDB.FileEntry5))._575200213);
+                    else et = System.Linq.Enumerable.OrderByDescending<ItemType, System.Nullable<bool>>(Source, (ItemType d) => ((Data.FileSystemVShellDB.IFileEntry)((object)d as Data.FileSystemVShellDB.FileEntry5))._575200213);
                 }
                 // The main sort is applied after the flag ordering so that it becomes a secondary
                 // key and does not replace the flag order.
@@ -62,7 +62,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // The sort chain may rewrite et in place through ref. A false b means the
                     // chain could not be applied.
-                    QueryContext.PrimarySort.Sorter.ApplyAppendChain<T>(ref et, out b);
+                    QueryContext.PrimarySort.Sorter.ApplyAppendChain<ItemType>(ref et, out b);
                     if (!b)
                     {
                         return null;
@@ -97,7 +97,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             AppendResult appendResult;
                             // The extra sort uses the same direction as the flag sort. The
                             // AppendResult value is not read here.
-                            g.Sorter.Append<T>(ref et, new System.Nullable<bool>(QueryContext.SortAscending), out appendResult, out b);
+                            g.Sorter.Append<ItemType>(ref et, new System.Nullable<bool>(QueryContext.SortAscending), out appendResult, out b);
                             if (!b)
                             {
                                 return null;
@@ -105,9 +105,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                     }
                 }
-                System.Linq.Expressions.Expression<System.Func<T, bool>> pr = null;
-                System.Func<T, bool> ps = null;
-                System.Func<T, bool> pt = null;
+                System.Linq.Expressions.Expression<System.Func<ItemType, bool>> pr = null;
+                System.Func<ItemType, bool> ps = null;
+                System.Func<ItemType, bool> pt = null;
                 System.Linq.Expressions.ParameterExpression pe;
                 // When an outer filter expression exists, its own parameter is reused, so the
                 // built body and that body refer to one parameter and can be joined with AndAlso
@@ -117,7 +117,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // The fallback parameter is created once and cached on the query, so later
                     // calls build filters over the same parameter object.
-                    if (FilterParameter == null) FilterParameter = System.Linq.Expressions.Expression.Parameter(typeof(T), "d");
+                    if (FilterParameter == null) FilterParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                     pe = FilterParameter;
                 }
                 // BuildFilter returns a tree pr for queryable sources and a delegate ps for
@@ -133,11 +133,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         System.Linq.Expressions.BinaryExpression uny = System.Linq.Expressions.Expression.AndAlso(pr.Body, FilterExpression.Body);
                         System.Linq.Expressions.ParameterExpression[] pmn = new System.Linq.Expressions.ParameterExpression[1];
                         pmn[0] = pe;
-                        pr = System.Linq.Expressions.Expression.Lambda<System.Func<T, bool>>(uny, pmn);
+                        pr = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(uny, pmn);
                         // This delegate mirrors the combined tree for in-memory sequences. It
                         // captures ps and FilterFunc, so both must be non-null whenever this path
                         // is taken.
-                        pt = (T pz) => ps.Invoke(pz) && FilterFunc.Invoke(pz);
+                        pt = (ItemType pz) => ps.Invoke(pz) && FilterFunc.Invoke(pz);
                     }
                     else
                     {
@@ -154,8 +154,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // have changed its kind. The tree is used only when et is still queryable, so
                     // it can be translated. Otherwise the combined delegate pt is preferred over
                     // ps.
-                    if (et is System.Linq.IQueryable<T>) et = System.Linq.Queryable.Where<T>(System.Linq.Queryable.AsQueryable<T>(et), pr);
-                    else et = System.Linq.Enumerable.Where<T>(et, pt != null ? pt : ps);
+                    if (et is System.Linq.IQueryable<ItemType>) et = System.Linq.Queryable.Where<ItemType>(System.Linq.Queryable.AsQueryable<ItemType>(et), pr);
+                    else et = System.Linq.Enumerable.Where<ItemType>(et, pt != null ? pt : ps);
                 }
                 // The result is deferred and nothing has been enumerated yet, so it reflects
                 // Source, QueryContext and the filters as they stand when it is enumerated.
@@ -420,7 +420,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public partial class BoolOrderedFileQuery<T> : FileListView4.FileQueryBase<T> where T : Data.FileSystemVShellDB.IFileEntry
+        public partial class BoolOrderedFileQuery<ItemType> : FileListView4.FileQueryBase<ItemType> where ItemType : Data.FileSystemVShellDB.IFileEntry
         {
             /// <summary>
             /// The names are kept as given. Null and empty are both allowed.
@@ -437,7 +437,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// </summary>
             public override IQueryState Copy()
             {
-                BoolOrderedFileQuery<T> r = new BoolOrderedFileQuery<T>(FilterNames);
+                BoolOrderedFileQuery<ItemType> r = new BoolOrderedFileQuery<ItemType>(FilterNames);
                 r.ParameterExpr = ParameterExpr;
                 return r;
             }

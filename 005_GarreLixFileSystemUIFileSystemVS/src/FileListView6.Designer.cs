@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class FileListView6 : DependencyObject, IPagedDocument
 	{
-		public partial class ColumnSet<T> : FileListView10.ChecksumSort<T>
+		public partial class ColumnSet<ItemType> : FileListView10.ChecksumSort<ItemType>
 		{
 			public ColumnSet(bool initialized, bool propagationComplete, bool hideCollapsed) : base(initialized, propagationComplete, hideCollapsed)
 			{
@@ -22,42 +22,42 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			public override AppendResult CreateNew()
 			{
-				return new ColumnSet<T>();
+				return new ColumnSet<ItemType>();
 			}
 			protected override void BuildColumns()
 			{
 				List<AppendResult> n = new List<AppendResult>
 				{
-					new FileIdColumn<T>(false, false, false, false),
-					new FolderItem<T>(true, false, false, false),
-					new FileItem<T>(true, false, false, false),
-					new ArchiveItem<T>(true, true, false, false)
+					new FileIdColumn<ItemType>(false, false, false, false),
+					new FolderItem<ItemType>(true, false, false, false),
+					new FileItem<ItemType>(true, false, false, false),
+					new ArchiveItem<ItemType>(true, true, false, false)
 				};
 				if (FileSystemSyncView.IsInitialized)
 				{
 					n.AddRange(new AppendResult[]
 					{
-						new DateColumn<T>(false, false, false, true),
-						new GroupedColumn<T>(false, false, false, true),
-						new PathColumn<T>(true, false, false, true),
-						new AttributesColumn<T>(true, true, true, false),
-						new CommentColumn<T>(true, false, false, false),
-						new ExportColumn<T>(true, true, false, true),
-						new ChecksumColumn<T>(false, false, true, false),
-						new CachedItem<T>(false, false, true, false),
-						new DebugToolbarLayout<T>(false, false, false, false),
-						new ArchiveToolbarLayout<T>(true, true, true, false),
-						new FlagColumn<T>(true, true, true, false),
-						new FlatLayout<T>(true, true, false, false),
-						new MaskedColumn<T>(true, true, false, false),
-						new AlternateColumnSet<T>(true, true, false, true)
+						new DateColumn<ItemType>(false, false, false, true),
+						new GroupedColumn<ItemType>(false, false, false, true),
+						new PathColumn<ItemType>(true, false, false, true),
+						new AttributesColumn<ItemType>(true, true, true, false),
+						new CommentColumn<ItemType>(true, false, false, false),
+						new ExportColumn<ItemType>(true, true, false, true),
+						new ChecksumColumn<ItemType>(false, false, true, false),
+						new CachedItem<ItemType>(false, false, true, false),
+						new DebugToolbarLayout<ItemType>(false, false, false, false),
+						new ArchiveToolbarLayout<ItemType>(true, true, true, false),
+						new FlagColumn<ItemType>(true, true, true, false),
+						new FlatLayout<ItemType>(true, true, false, false),
+						new MaskedColumn<ItemType>(true, true, false, false),
+						new AlternateColumnSet<ItemType>(true, true, false, true)
 					});
 				}
 				if (FileSystemSyncView.IsInitialized)
 				{
 					n.AddRange(new AppendResult[]
 					{
-						new ActionColumn<T>(false, false, false)
+						new ActionColumn<ItemType>(false, false, false)
 					});
 				}
 				if (!this.DisableDefaultSort)

@@ -9,25 +9,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     
     public partial class FileListView7 : System.Windows.DependencyObject, IPagedDocument {
         
-        public partial class ActiveFilter<T> : FileListView7.QueryBase<T> where T : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+        public partial class ActiveFilter<ItemType> : FileListView7.QueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
 
             /// <summary>
             /// Orders entries by CompressedProperty, then applies the parent sort, then the
             /// unloaded related sorts for FilterNames, then the column filters. Returns null with
             /// succeeded false if any step fails.
             /// </summary>
-            public override System.Collections.Generic.IEnumerable<T> Enumerate(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry, out bool succeeded) {
-                System.Collections.Generic.IEnumerable<T> Result;
+            public override System.Collections.Generic.IEnumerable<ItemType> Enumerate(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry, out bool succeeded) {
+                System.Collections.Generic.IEnumerable<ItemType> Result;
                 if (QueryContext.SortAscending) {
                     // The IQueryable check keeps the ordering inside the expression tree, so the
                     // provider can translate it. Other sources are sorted in memory by
                     // Enumerable.OrderBy.
-                    if (Source is System.Linq.IQueryable<T>)
+                    if (Source is System.Linq.IQueryable<ItemType>)
                         Result = Source.AsQueryable().OrderBy(x => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(x as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3)).CompressedProperty);
                     else
                         Result = Source.OrderBy(x => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(x as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3)).CompressedProperty);
                 } else {
-                    if (Source is System.Linq.IQueryable<T>)
+                    if (Source is System.Linq.IQueryable<ItemType>)
                         Result = Source.AsQueryable().OrderByDescending(x => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(x as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3)).CompressedProperty);
                     else
                         Result = Source.OrderByDescending(x => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(x as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3)).CompressedProperty);
@@ -39,9 +39,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (QueryContext.ParentNode != null) {
                     // ContinueSort may replace Result through the ref argument. If it fails, null
                     // is returned with succeeded left false, and no filters are applied.
-                    QueryContext.ParentNode.Sorter.ContinueSort<T>(ref Result, out succeeded);
+                    QueryContext.ParentNode.Sorter.ContinueSort<ItemType>(ref Result, out succeeded);
                     if (!succeeded)
-                        return (System.Collections.Generic.IEnumerable<T>)null;
+                        return (System.Collections.Generic.IEnumerable<ItemType>)null;
                 }
                 
                 // A null or empty name list skips the related sort steps entirely.
@@ -68,25 +68,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             AppendResult Value;
                             // Each appended sort uses the same direction as the primary ordering.
                             // For example, a descending query appends descending steps.
-                            foreignKey.Sorter.Append<T>(ref Result, new System.Nullable<bool>(QueryContext.SortAscending), out Value, out succeeded);
+                            foreignKey.Sorter.Append<ItemType>(ref Result, new System.Nullable<bool>(QueryContext.SortAscending), out Value, out succeeded);
                             
                             // The first failing Append stops the query. Steps appended before it
                             // are discarded along with Result.
                             if (!succeeded)
-                                return (System.Collections.Generic.IEnumerable<T>)null;
+                                return (System.Collections.Generic.IEnumerable<ItemType>)null;
                         }
                     }
                 }
                 
-                Expression<Func<T, bool>> Filter = null;
-                Func<T, bool> OuterFilter = null;
-                Func<T, bool> CombinedFilter = null;
+                Expression<Func<ItemType, bool>> Filter = null;
+                Func<ItemType, bool> OuterFilter = null;
+                Func<ItemType, bool> CombinedFilter = null;
                 
                 // When FilterExpression is set, its own parameter must be used, because its body
                 // is later joined with the built predicate's body and both must refer to the same
                 // ParameterExpression. Otherwise one parameter named "d" is created on first use
                 // and cached in the field, so later calls share it.
-                var Parameter = ((FilterExpression != null) ? FilterExpression.Parameters[0] : parameter ?? (parameter = Expression.Parameter(typeof(T), "d")));
+                var Parameter = ((FilterExpression != null) ? FilterExpression.Parameters[0] : parameter ?? (parameter = Expression.Parameter(typeof(ItemType), "d")));
                 BuildPredicate(entry, FilterNames, Parameter, out Filter, out OuterFilter, out succeeded);
                 // A failed predicate build ends the query with null, the same way sort failures
                 // do.
@@ -98,7 +98,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         // because BuildPredicate was given the same Parameter that
                         // FilterExpression.Body refers to.
                         var Body = Expression.AndAlso(Filter.Body, FilterExpression.Body);
-                        Filter = Expression.Lambda<Func<T, bool>>(Body, Parameter);
+                        Filter = Expression.Lambda<Func<ItemType, bool>>(Body, Parameter);
                         // This in-memory version mirrors the expression above for sources that are
                         // not IQueryable. OuterFilter and FilterPredicate are captured here and
                         // run only when the result is enumerated.
@@ -111,7 +111,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (Filter != null) {
                     // An IQueryable result takes the expression, so a provider such as LINQ to SQL
                     // can translate it. Any other sequence runs the compiled delegates in memory.
-                    if (Result is System.Linq.IQueryable<T>)
+                    if (Result is System.Linq.IQueryable<ItemType>)
                         Result = Result.AsQueryable().Where(Filter);
                     else
                         Result = Result.Where(CombinedFilter ?? OuterFilter);
@@ -336,7 +336,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
-        public partial class PlainFilter<T> : FileListView7.QueryBase<T> where T : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+        public partial class PlainFilter<ItemType> : FileListView7.QueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
             protected string[] FileNames = null;
             
             /// <summary>
@@ -350,7 +350,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// The clone shares FileNames and ParameterExpr with this instance.
             /// </summary>
             public override IQueryCopy Clone() {
-                return new PlainFilter<T>(this.FileNames) {
+                return new PlainFilter<ItemType>(this.FileNames) {
                     ParameterExpr = ParameterExpr
                 };
             }

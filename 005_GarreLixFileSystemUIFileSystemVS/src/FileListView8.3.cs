@@ -645,8 +645,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// <summary>
 		/// Provides type for file id filtered object querying.
 		/// </summary>
-		public partial class FileIdFilterQuery<TItem> : FileQueryBase<TItem>
-			where TItem : IFileEntry {
+		public partial class FileIdFilterQuery<ItemType> : FileQueryBase<ItemType>
+			where ItemType : IFileEntry {
 
 			protected string[] Columns = null;
 
@@ -657,7 +657,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 			}
 			public override QueryState Clone() {
-				return new FileIdFilterQuery<TItem>(Columns) { ParentQuery = ParentQuery };
+				return new FileIdFilterQuery<ItemType>(Columns) { ParentQuery = ParentQuery };
 			}
 		}
 		#endregion	

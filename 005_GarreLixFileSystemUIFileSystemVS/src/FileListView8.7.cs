@@ -5,7 +5,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     public partial class FileListView8 : System.Windows.DependencyObject, IPagedDocument
     {
         #region "Flag"
-        public partial class FlagSortQuery<T> : FileListView8.FileQueryBase<T> where T : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
+        public partial class FlagSortQuery<ItemType> : FileListView8.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
             #region "Query"
             /// <summary>
@@ -14,9 +14,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// IsFiltered false when any step reports false, so callers must check the flag before
             /// using the result.
             /// </summary>
-            public override System.Collections.Generic.IEnumerable<T> ApplyQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry root, out bool IsFiltered)
+            public override System.Collections.Generic.IEnumerable<ItemType> ApplyQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry root, out bool IsFiltered)
             {
-                System.Collections.Generic.IEnumerable<T> ret_ = null;
+                System.Collections.Generic.IEnumerable<ItemType> ret_ = null;
                 // Starts true so that when no partition, field or filter step runs, the sorted
                 // source comes back as filtered.
                 IsFiltered = true;
@@ -26,14 +26,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // An IQueryable source stays an expression tree, so LINQ to SQL can turn the
                     // sort into the database query. Any other source is sorted in memory with the
                     // same key.
-                    if (Source is System.Linq.IQueryable<T>)
+                    if (Source is System.Linq.IQueryable<ItemType>)
                         ret_ = Source.AsQueryable().OrderBy(d => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord13)).IsFolder);
                     else
                         ret_ = Source.OrderBy(d => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord13)).IsFolder);
                 }
                 else
                 {
-                    if (Source is System.Linq.IQueryable<T>)
+                    if (Source is System.Linq.IQueryable<ItemType>)
                         ret_ = Source.AsQueryable().OrderByDescending(d => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord13)).IsFolder);
                     else
                         ret_ = Source.OrderByDescending(d => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord13)).IsFolder);
@@ -45,10 +45,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // ApplyChain may replace ret_ through the ref parameter. Every later step
                     // works on that replaced sequence.
-                    QueryContext.PartitionNode.Column.ApplyChain<T>(ref ret_, out IsFiltered);
+                    QueryContext.PartitionNode.Column.ApplyChain<ItemType>(ref ret_, out IsFiltered);
                     // A step that reports false ends the whole query. Null is returned rather than
                     // a partial result.
-                    if (!IsFiltered) return (System.Collections.Generic.IEnumerable<T>)null;
+                    if (!IsFiltered) return (System.Collections.Generic.IEnumerable<ItemType>)null;
                 }
                 #endregion
                 #region "DataSet"
@@ -78,18 +78,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         AppendResult appresult;
                         // Append uses the same direction as the main sort and may replace ret_. If
                         // it reports false, the rest of the fields are abandoned.
-                        fi.Column.Append<T>(ref ret_, QueryContext.IsAscending, out appresult, out IsFiltered);
+                        fi.Column.Append<ItemType>(ref ret_, QueryContext.IsAscending, out appresult, out IsFiltered);
                         if (!IsFiltered)
                         {
-                            return (System.Collections.Generic.IEnumerable<T>)null;
+                            return (System.Collections.Generic.IEnumerable<ItemType>)null;
                         }
                     }
                 }
                 #endregion
                 #region "Where"
-                System.Linq.Expressions.Expression<System.Func<T, bool>> ret_where_ = null;
-                System.Func<T, bool> ret_where_func_ = null;
-                System.Func<T, bool> ret_where_both_ = null;
+                System.Linq.Expressions.Expression<System.Func<ItemType, bool>> ret_where_ = null;
+                System.Func<ItemType, bool> ret_where_func_ = null;
+                System.Func<ItemType, bool> ret_where_both_ = null;
                 System.Linq.Expressions.ParameterExpression ret_where_prmExp = null;
                 // The combined filter must use one parameter throughout. When FilterLinq exists,
                 // its own parameter is reused so that its body stays bound after the two bodies
@@ -101,13 +101,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Without FilterLinq, one parameter named "d" is created once and kept, so
                     // repeated calls build lambdas over the same parameter.
                     if (_ret_where_prmExp_ == null)
-                        _ret_where_prmExp_ = System.Linq.Expressions.Expression.Parameter(typeof(T), "d");
+                        _ret_where_prmExp_ = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                     ret_where_prmExp = _ret_where_prmExp_;
                 }
                 // whereParema fills both the expression form and the delegate form of the
                 // generated filter. A false flag aborts with null, like the earlier steps.
                 this.whereParema(root, fileNames, ret_where_prmExp, out ret_where_, out ret_where_func_, out IsFiltered);
-                if (!IsFiltered) return (System.Collections.Generic.IEnumerable<T>)null;
+                if (!IsFiltered) return (System.Collections.Generic.IEnumerable<ItemType>)null;
                 {
                     if (FilterLinq != null)
                     {
@@ -116,7 +116,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // The generated condition comes first and AndAlso short-circuits, so
                             // FilterLinq.Body is only evaluated for rows that pass it.
                             System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(ret_where_.Body, FilterLinq.Body);
-                            ret_where_ = System.Linq.Expressions.Expression.Lambda<System.Func<T, bool>>(body, ret_where_prmExp);
+                            ret_where_ = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(body, ret_where_prmExp);
                             // The in-memory counterpart of the joined expression keeps the same
                             // order: the generated delegate first, then FilterFunc.
                             ret_where_both_ = d => ret_where_func_(d) && FilterFunc(d);
@@ -130,7 +130,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // A queryable sequence gets the expression so the filter runs in the
                         // database. Any other sequence gets the delegate, preferring the joined
                         // one when both filters were present.
-                        if (ret_ is System.Linq.IQueryable<T>)
+                        if (ret_ is System.Linq.IQueryable<ItemType>)
                             ret_ = ret_.AsQueryable().Where(ret_where_);
                         else
                             ret_ = ret_.Where(ret_where_both_ != null ? ret_where_both_ : ret_where_func_);
@@ -416,7 +416,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         #endregion
         #region "FlagAscending"
-        public partial class FlagAscendingQuery<T> : FileListView8.FileQueryBase<T> where T : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
+        public partial class FlagAscendingQuery<ItemType> : FileListView8.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
             /// <summary>
             /// Holds the names given at construction by reference, without copying.
@@ -433,7 +433,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// </summary>
             public override QueryState Clone()
             {
-                return new FlagAscendingQuery<T>(nameFilter) { ParameterExpr = ParameterExpr };
+                return new FlagAscendingQuery<ItemType>(nameFilter) { ParameterExpr = ParameterExpr };
             }
         }
         #endregion

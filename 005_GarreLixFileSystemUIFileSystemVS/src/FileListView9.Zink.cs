@@ -7,14 +7,14 @@ using System.Collections.Generic;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     public partial class FileListView9 : System.Windows.DependencyObject, IPagedDocument {
         
-        public partial class CreateTimeFilter<TItem> : FileListView10.ExtensionSort<TItem> {
+        public partial class CreateTimeFilter<ItemType> : FileListView10.ExtensionSort<ItemType> {
             
             /// <summary>
             /// Returns a new instance built with the parameterless constructor, so none of the four
             /// option flags given to this instance are passed on to the copy.
             /// </summary>
             public override AppendResult CreateInstance() {
-                return new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.CreateTimeFilter<TItem>();
+                return new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.CreateTimeFilter<ItemType>();
             }
             
             /// <summary>
@@ -32,36 +32,36 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // fewer than four entries, even before the sync view is initialized.
                 items = new System.Collections.Generic.List<AppendResult>(
                     new AppendResult[] {
-                        new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.FileIdSortColumn<TItem>(false, false, false, false),
-                        new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.FileIdEqualityFilter<TItem>(true, false, false, false),
-                        new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.FileIdOrderFilter<TItem>(true, false, false, false),
-                        new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.FileIdGroupFilter<TItem>(true, true, false, false)});
+                        new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.FileIdSortColumn<ItemType>(false, false, false, false),
+                        new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.FileIdEqualityFilter<ItemType>(true, false, false, false),
+                        new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.FileIdOrderFilter<ItemType>(true, false, false, false),
+                        new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.FileIdGroupFilter<ItemType>(true, true, false, false)});
                 // This list names the sibling types of this file except CreateTimeFilter itself.
                 // The other builders that list it pass (true, true, true, false).
                 if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)) {
                     items.AddRange(
                         new AppendResult[] {
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.NameFilter<TItem>(false, false, false, true),
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.SizeFilter<TItem>(false, false, false, true),
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.ExtFilter<TItem>(true, false, false, true),
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.ReadOnlyToolbarCatalog<TItem>(true, false, false, false),
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.AdminToolbarCatalog<TItem>(true, true, false, true),
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.ReportToolbarCatalog<TItem>(false, false, true, false),
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.GroupFilter<TItem>(false, false, true, false),
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.MinimalToolbarCatalog<TItem>(false, false, false, false),
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.RangeFilter<TItem>(true, true, true, false),
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.ExtendedCommandSet<TItem>(true, true, true, false),
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.AuditColumnSet<TItem>(true, true, false, false),
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.CompactColumnSet<TItem>(true, true, false, false),
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.ReverseFilter<TItem>(true, true, false, false),
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.CountFilter<TItem>(true, true, false, true)});
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.NameFilter<ItemType>(false, false, false, true),
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.SizeFilter<ItemType>(false, false, false, true),
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.ExtFilter<ItemType>(true, false, false, true),
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.ReadOnlyToolbarCatalog<ItemType>(true, false, false, false),
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.AdminToolbarCatalog<ItemType>(true, true, false, true),
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.ReportToolbarCatalog<ItemType>(false, false, true, false),
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.GroupFilter<ItemType>(false, false, true, false),
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.MinimalToolbarCatalog<ItemType>(false, false, false, false),
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.RangeFilter<ItemType>(true, true, true, false),
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.ExtendedCommandSet<ItemType>(true, true, true, false),
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.AuditColumnSet<ItemType>(true, true, false, false),
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.CompactColumnSet<ItemType>(true, true, false, false),
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.ReverseFilter<ItemType>(true, true, false, false),
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.CountFilter<ItemType>(true, true, false, true)});
                 }
                 // RootFilter takes the three-flag constructor and is added after CountFilter, so
                 // it is the last built entry before any group marker.
                 if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)) {
                     items.AddRange(
                         new AppendResult[] {
-                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.RootFilter<TItem>(false, false, false)});
+                            new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.RootFilter<ItemType>(false, false, false)});
                 }
                 // Runs only while this instance's own DisableDefaultSort is false. When it is
                 // true, the entries keep the flag values their constructors gave them and no group
@@ -867,7 +867,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
 
-        public partial class DefaultCommandSet<TItem> : FileListView10.DefaultColumnSet<TItem> {
+        public partial class DefaultCommandSet<ItemType> : FileListView10.DefaultColumnSet<ItemType> {
 
             /// <summary>
             /// Parameterless constructor used by Clone; the options stay at the
@@ -893,7 +893,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// not carried over.
             /// </summary>
             public override AppendResult Clone() {
-                return new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.DefaultCommandSet<TItem>();
+                return new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView9.DefaultCommandSet<ItemType>();
             }
         }
     }

@@ -12,36 +12,36 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public partial class FileQueryView : System.Windows.DependencyObject, IPagedDocument
 	{
 
-		public partial class FlagSortedQuery<TEntry> : FileQueryBase<TEntry> where TEntry : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
+		public partial class FlagSortedQuery<ItemType> : FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
 
 #region overrides
-			public override IEnumerable<TEntry> BuildQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry, out bool success)
+			public override IEnumerable<ItemType> BuildQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry, out bool success)
 			{
-				IEnumerable<TEntry> result;
+				IEnumerable<ItemType> result;
 				bool f;
 				success = true;
                 if (QueryContext._566407612)
                 {
-					if (Source is IQueryable<TEntry>)
+					if (Source is IQueryable<ItemType>)
 					{
-						var query = ((IQueryable<TEntry>)Source).AsQueryable();
-						var p = Expression.Parameter(typeof(TEntry),"d");
+						var query = ((IQueryable<ItemType>)Source).AsQueryable();
+						var p = Expression.Parameter(typeof(ItemType),"d");
 						// The key is read through a TypeAs to FileRecord26 so the provider gets
 						// one expression tree it can translate. The lambda must use the same
 						// parameter object `p` that it declares.
-						result = query.OrderBy(Expression.Lambda<Func<TEntry,Nullable<bool>>>(
+						result = query.OrderBy(Expression.Lambda<Func<ItemType,Nullable<bool>>>(
 							Expression.Property(Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord26)),typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___945901087", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), p));
 					}	
 					else result = Source.OrderBy(d => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord26)).__945901087);
 				}
 				else
 				{
-					if (Source is IQueryable<TEntry>)
+					if (Source is IQueryable<ItemType>)
 					{
-						var query = ((IQueryable<TEntry>)Source).AsQueryable();
-						var p = Expression.Parameter(typeof(TEntry),"d");
-						result = query.OrderByDescending(Expression.Lambda<Func<TEntry,Nullable<bool>>>(
+						var query = ((IQueryable<ItemType>)Source).AsQueryable();
+						var p = Expression.Parameter(typeof(ItemType),"d");
+						result = query.OrderByDescending(Expression.Lambda<Func<ItemType,Nullable<bool>>>(
 							Expression.Property(Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord26)),typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___945901087", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), p));
 					}	
 					else result = Source.OrderByDescending(d => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord26)).__945901087);
@@ -50,7 +50,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// after the OrderBy/OrderByDescending step.
 				if (QueryContext._909329986!=null)
 				{
-					QueryContext._909329986._377027632.__1968430632<TEntry>(ref result, out success);
+					QueryContext._909329986._377027632.__1968430632<ItemType>(ref result, out success);
 					// On failure the method returns null with success false, so callers must check
 					// success before they use the result.
 					if (!success) return null;
@@ -79,13 +79,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (!f){
 							// The direction flag that picked OrderBy or OrderByDescending above is
 							// passed here as well, so appended columns sort the same way.
-							p._377027632.Append<TEntry>(ref result, new Nullable<bool>(QueryContext._566407612), out AppendResult appendResult, out success);
+							p._377027632.Append<ItemType>(ref result, new Nullable<bool>(QueryContext._566407612), out AppendResult appendResult, out success);
 							if (!success) return null;
 						}
 					}
 				}
-				Expression<Func<TEntry,bool>> filter = null;
-								var combined = default(Func<TEntry,bool>)
+				Expression<Func<ItemType,bool>> filter = null;
+								var combined = default(Func<ItemType,bool>)
 ;
 				var parameter = default(ParameterExpression);
 				// Expression.AndAlso below joins two bodies under one lambda. Both bodies must
@@ -95,7 +95,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					__1510851633!=null)
 					parameter = __1510851633.Parameters[0];
 				else
-					parameter = _1860837233 ?? (_1860837233 = Expression.Parameter(typeof(TEntry),"d"));
+					parameter = _1860837233 ?? (_1860837233 = Expression.Parameter(typeof(ItemType),"d"));
 				_147161953(entry, FilterNames, parameter, out filter, out var predicate, out success);
 				if (!success) return null;
 				if (
@@ -106,10 +106,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// The combined tree reuses the existing body unchanged. This only works
 						// because `parameter` came from that lambda.
 						var b = Expression.AndAlso(filter.Body, __1510851633.Body);
-						filter = Expression.Lambda<Func<TEntry,bool>>(b, parameter);
+						filter = Expression.Lambda<Func<ItemType,bool>>(b, parameter);
 						// The in-memory path needs the matching delegate pair, ANDed in the same
 						// order as the expression.
-						Func<TEntry,bool> both = d => predicate(d) && __1488656347(d);
+						Func<ItemType,bool> both = d => predicate(d) && __1488656347(d);
 ;
 						combined = both;
 					}
@@ -127,7 +127,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
                     // Queryable sources keep the expression so the provider can translate it.
                     // Other sources use the delegates instead.
-                    if (result is IQueryable<TEntry>) result = ((IQueryable<TEntry>)result).AsQueryable().Where(filter);
+                    if (result is IQueryable<ItemType>) result = ((IQueryable<ItemType>)result).AsQueryable().Where(filter);
 					else result = result.Where((combined ?? predicate));
 				}
 				return result;
@@ -374,7 +374,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		}
 
-		public partial class FlagQuery<TEntry> : FileQueryBase<TEntry> where TEntry : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
+		public partial class FlagQuery<ItemType> : FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
 
 			protected string[] FilterNames = null;
@@ -386,7 +386,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public override IQueryCopy Clone()
 			{
 				// The clone shares the FilterNames array with the original.
-				return new GarreLix.FileSystem.UI.FileSystemVShellDB.FileQueryView.FlagQuery<TEntry>(FilterNames){__1768156952=__1768156952};
+				return new GarreLix.FileSystem.UI.FileSystemVShellDB.FileQueryView.FlagQuery<ItemType>(FilterNames){__1768156952=__1768156952};
 			}
 
 #endregion

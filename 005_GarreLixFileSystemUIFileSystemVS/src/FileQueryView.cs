@@ -323,7 +323,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return result;
             }
         }
-        public partial class ExcludedEntryQuery<T> : FileQueryBase<T> where T : IFileEntry {
+        public partial class ExcludedEntryQuery<TItem> : FileQueryBase<TItem> where TItem : IFileEntry {
             /// <summary>
             /// Stores the name list. Clone shares it by reference.
             /// </summary>
@@ -332,7 +332,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 this.FilterNames = filterNames;
             }
             public override IQueryCopy Clone() {
-                ExcludedEntryQuery<T> copy = new ExcludedEntryQuery<T>(this.FilterNames);
+                ExcludedEntryQuery<TItem> copy = new ExcludedEntryQuery<TItem>(this.FilterNames);
                 copy.ParameterExpr = this.ParameterExpr;
                 return copy;
             }

@@ -21,24 +21,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 
         #region Methods
-		public partial class CompositeFilter<TThat> : AppendResult
+		public partial class CompositeFilter<ItemType> : AppendResult
 		{
             protected override void BuildSortChain()
 			{
 				// The two leading filters are created without default sort, and the two sort rules
 				// differ only in their second flag.
 				var Filters = new List<AppendResult>((new AppendResult[]{
-					new ApplicationFilter<TThat>(false, false, false, false),
-					new ApplicationIdFilter<TThat>(false, false, false, false),
-					new AssocWeightSortRule<TThat>(true, true, false, false),
-					new CmdLineParametersSortRule<TThat>(true, false, false, false)}));
+					new ApplicationFilter<ItemType>(false, false, false, false),
+					new ApplicationIdFilter<ItemType>(false, false, false, false),
+					new AssocWeightSortRule<ItemType>(true, true, false, false),
+					new CmdLineParametersSortRule<ItemType>(true, false, false, false)}));
 				// The two reference filters are appended only once the sync view is initialised,
 				// because their BuildSortChain creates query objects and loads their items.
 				if (FileSystemSyncView.IsInitialized)
 				{
 					Filters.AddRange((new AppendResult[]{
-						new ApplicationRefFilter<TThat>(false, false, false),
-						new RowFilter<TThat>(false, false, false)}));
+						new ApplicationRefFilter<ItemType>(false, false, false),
+						new RowFilter<ItemType>(false, false, false)}));
 				}
 				// When default sort is off for this composite, the filters keep the settings from
 				// their constructors and no group marker is added.

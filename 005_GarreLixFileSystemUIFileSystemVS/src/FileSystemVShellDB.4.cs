@@ -11,7 +11,7 @@ public partial class PagedFileView2:DependencyObject,IPagedDocument
 /// Default chain of sort criteria for a paged file view; the order of Items is the order in which
 /// criteria are offered.
 /// </summary>
-public class CompositeKeyOrderBehavior<ItemType>:AppendResult
+public partial class CompositeKeyOrderBehavior<ItemType>:AppendResult
 {
 /// <summary>
 /// When DisableDefaultSort is set, the criteria keep their own flags and no group marker is taken

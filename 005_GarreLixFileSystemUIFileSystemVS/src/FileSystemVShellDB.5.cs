@@ -13,17 +13,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public  partial class FileListView15: DependencyObject, IPagedDocument
 	{
 		#region public partial class PlainQuery<TItem>: QueryBase<TItem> where TItem: IFileEntry
-		public partial class PlainQuery<TItem>: QueryBase<TItem> where
-		TItem: IFileEntry
+		public partial class PlainQuery<ItemType>: QueryBase<ItemType> where
+		ItemType: IFileEntry
 		{
 			/// <summary>
 			/// Orders the source by PrimaryFlag, then by the sort node, then by each selected name
 			/// not already applied, and finally filters. Returns null with succeeded false as soon
 			/// as any step fails.
 			/// </summary>
-			public override IEnumerable<TItem> BuildQuery(IFileEntry entry, out bool succeeded)
+			public override IEnumerable<ItemType> BuildQuery(IFileEntry entry, out bool succeeded)
 			{
-				IEnumerable<TItem> ps;
+				IEnumerable<ItemType> ps;
 				succeeded = true;
 				#region Sort by the direct search property.
 				if (QueryContext.SortAscending)
@@ -32,16 +32,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// the expression tree. The plain path falls back to Enumerable.OrderBy. The
 					// cast to FileItem yields null for any other entry type, and reading the flag
 					// through it would then throw in memory.
-					if (Source is IQueryable<TItem>)
-						ps = (Source as IQueryable<TItem>)
+					if (Source is IQueryable<ItemType>)
+						ps = (Source as IQueryable<ItemType>)
 							.OrderBy(d => (d as FileItem).PrimaryFlag);
 					else
 						ps = Source.OrderBy(d => (d as FileItem).PrimaryFlag);
 				}
 				else
 				{
-					if (Source is IQueryable<TItem>)
-						ps = (Source as IQueryable<TItem>)
+					if (Source is IQueryable<ItemType>)
+						ps = (Source as IQueryable<ItemType>)
 							.OrderByDescending(d => (d as FileItem).PrimaryFlag);
 					else
 						ps = Source.OrderByDescending(d => (d as FileItem).PrimaryFlag);
@@ -51,7 +51,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// ThenBy, so the flag stays the primary key.
 				if (QueryContext.SortNode != null)
 				{
-					QueryContext.SortNode.Ordering.Apply<TItem>(
+					QueryContext.SortNode.Ordering.Apply<ItemType>(
 						ref ps, out succeeded);
 					if (!succeeded)
 						return null;
@@ -89,7 +89,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							// Each appended ordering uses the same direction as the flag ordering.
 							// The orderings follow the sequence of PropertyNodes, not the order of
 							// SelectedNames.
-							prop.Ordering.Append<TItem>(ref ps, QueryContext.SortAscending,
+							prop.Ordering.Append<ItemType>(ref ps, QueryContext.SortAscending,
 								out AppendResult result, out succeeded);
 							if (!succeeded)
 								return null;
@@ -98,14 +98,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				#endregion
 				#region Filter the search text to get retrieval node list.
-				Expression<Func<TItem, bool>> filter = null;
-				Func<TItem, bool> filterDelegate = null;
-				Func<TItem, bool> combinedDelegate = null;
+				Expression<Func<ItemType, bool>> filter = null;
+				Func<ItemType, bool> filterDelegate = null;
+				Func<ItemType, bool> combinedDelegate = null;
 				// The combined filter must reuse FilterExpression's own parameter, because AndAlso
 				// joins two bodies under one lambda. A body still bound to a different parameter
 				// would fail to compile or translate. DefaultParameter is created once and cached,
 				// so later builds share the same parameter.
-				var parameter = FilterExpression != null ? FilterExpression.Parameters[0] : DefaultParameter != null ? DefaultParameter : DefaultParameter = Expression.Parameter(typeof(TItem), "d");
+				var parameter = FilterExpression != null ? FilterExpression.Parameters[0] : DefaultParameter != null ? DefaultParameter : DefaultParameter = Expression.Parameter(typeof(ItemType), "d");
 				BuildFilter(entry,
 					SelectedNames, parameter, out filter, out filterDelegate, out succeeded);
 				if (!succeeded)
@@ -117,7 +117,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// Both bodies must refer to the same parameter object for this lambda to
 						// be valid.
 						var body = Expression.AndAlso(filter.Body, FilterExpression.Body);
-						filter = Expression.Lambda<Func<TItem, bool>>(body, parameter);
+						filter = Expression.Lambda<Func<ItemType, bool>>(body, parameter);
 						// This runs only on the in-memory path. It evaluates the search-text
 						// filter first and calls FilterDelegate only for items that pass.
 						combinedDelegate = d => filterDelegate(d) && FilterDelegate(d);
@@ -134,8 +134,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// A queryable source receives the expression tree so LINQ to SQL can translate
 					// it. Otherwise the compiled delegate filters the items in memory.
-					if (ps is IQueryable<TItem>)
-						ps = (ps as IQueryable<TItem>).Where(filter);
+					if (ps is IQueryable<ItemType>)
+						ps = (ps as IQueryable<ItemType>).Where(filter);
 					else
 						ps = ps.Where(combinedDelegate != null ?
 							combinedDelegate : filterDelegate);
@@ -394,8 +394,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		#endregion
 		#region public partial class BaseNameQuery<TItem>: QueryBase<TItem> where TItem: IFileEntry
-		public partial class BaseNameQuery<TItem>: QueryBase<TItem> where
-		TItem: IFileEntry
+		public partial class BaseNameQuery<ItemType>: QueryBase<ItemType> where
+		ItemType: IFileEntry
 		{
 			#region protected string[] SelectedNames = null;
 			/// <summary>
@@ -414,7 +414,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// The clone shares the same names array rather than copying it, and it carries
 				// ParameterExpr across.
-				return new BaseNameQuery<TItem>(SelectedNames) { ParameterExpr = ParameterExpr };
+				return new BaseNameQuery<ItemType>(SelectedNames) { ParameterExpr = ParameterExpr };
 			}
 		}
 		#endregion

@@ -6,7 +6,7 @@ public partial class ColumnCatalog2
 /// Column kind whose companion list is the ten base photo and file columns plus the
 /// feature-switched groups. The list never includes IsoColumn itself.
 /// </summary>
-public class IsoColumn<ItemType> : FileListView17.AuthorColumn<ItemType>
+public partial class IsoColumn<ItemType> : FileListView17.AuthorColumn<ItemType>
 {
 /// <summary>
 /// Rebuilds Items from scratch. Groups are appended in a fixed order: base columns, then the photo
@@ -539,7 +539,7 @@ Items = columns.ToArray();
 /// Declares only a parameterless constructor and overrides nothing, so its columns come entirely
 /// from SortChain.
 /// </summary>
-public class ToolbarItemEmpty<ItemType> : FileListView10.SortChain<ItemType>
+public partial class ToolbarItemEmpty<ItemType> : FileListView10.SortChain<ItemType>
 {
 public ToolbarItemEmpty()
 {

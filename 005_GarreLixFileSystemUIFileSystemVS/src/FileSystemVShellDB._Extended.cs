@@ -388,7 +388,7 @@ public override IEnumerable<TItem> Execute(IFileEntry entry, out Boolean succeed
 }	
 
 	}
-    public partial class NameSortQuery<TItem> : FileQueryView.FileQueryBase<TItem> where TItem : IFileEntry {
+    public partial class NameSortQuery<ItemType> : FileQueryView.FileQueryBase<ItemType> where ItemType : IFileEntry {
 
 protected  string[] FilterNames = null;
            public NameSortQuery(string[] names) {
@@ -398,7 +398,7 @@ protected  string[] FilterNames = null;
 /// The clone keeps the same FilterNames array reference and copies only __1768156952.
 /// </summary>
 public override IFileQueryState CloneQuery(){
-          var blank = new NameSortQuery<TItem>(this.FilterNames)
+          var blank = new NameSortQuery<ItemType>(this.FilterNames)
           {__1768156952=this.__1768156952};
 
           return  blank;

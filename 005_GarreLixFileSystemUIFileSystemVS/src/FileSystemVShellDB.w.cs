@@ -5,39 +5,39 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 		IPagedDocument{
 		/// <summary>Query that orders entries by their primary flag, applies the current table step, 
 		/// appends sorting for the named fields and applies the filter expression.</summary>
-		public partial class CopyableFileQuery<TItem>:
-			FileListView.FileQueryBase<TItem>
-		where TItem:IFileEntry{
+		public partial class CopyableFileQuery<ItemType>:
+			FileListView.FileQueryBase<ItemType>
+		where ItemType:IFileEntry{
 			/// <summary>Returns the ordered and filtered entries, or <c>null</c> when a step fails.</summary>
 			public
 			override
-			System.Collections.Generic.IEnumerable<TItem>
+			System.Collections.Generic.IEnumerable<ItemType>
 			Enumerate(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry,
 				out System.Boolean success) {
-				System.Collections.Generic.IEnumerable<TItem> entries;
+				System.Collections.Generic.IEnumerable<ItemType> entries;
 				System.Collections.Generic.IEnumerable<FileNode> selectedFields;
 				FileNode[] keyFields;
 				System.Boolean defaultField;
 				AppendResult userData;
-				System.Linq.Expressions.Expression<System.Func<TItem,System.Boolean>>
+				System.Linq.Expressions.Expression<System.Func<ItemType,System.Boolean>>
 					lambdaExpr;
-				System.Func<TItem, System.Boolean> filterFunc;
+				System.Func<ItemType, System.Boolean> filterFunc;
 				System.Linq.Expressions.ParameterExpression paramInstance;
 				success =
 					true;
 				System.Collections
 					.Generic
-					.IEnumerable<TItem> dt;
+					.IEnumerable<ItemType> dt;
 				if (
 					QueryContext.
 					IsAscending) {
 					// The flag sort goes on first, so the table step and the field sorts below all
 					// build on this ordering. A queryable source stays an expression tree for LINQ
 					// to SQL to translate; any other source is ordered in memory.
-					if (Source is System.Linq.IQueryable<TItem>)
+					if (Source is System.Linq.IQueryable<ItemType>)
 						entries =
-							System.Linq.Queryable.OrderBy<TItem,System.Nullable<System.Boolean>>(
-								System.Linq.Queryable.AsQueryable<TItem>(Source),
+							System.Linq.Queryable.OrderBy<ItemType,System.Nullable<System.Boolean>>(
+								System.Linq.Queryable.AsQueryable<ItemType>(Source),
 								d=>
 								((IFileEntry)
 								(d as
@@ -46,7 +46,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 								PrimaryFlag);
 					else
 						entries =
-							System.Linq.Enumerable.OrderBy<TItem,System.Nullable<System.Boolean>>(
+							System.Linq.Enumerable.OrderBy<ItemType,System.Nullable<System.Boolean>>(
 								Source,
 								d=>
 								((IFileEntry)
@@ -55,10 +55,10 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 								.
 								PrimaryFlag);
 				} else {
-					if (Source is System.Linq.IQueryable<TItem>)
+					if (Source is System.Linq.IQueryable<ItemType>)
 						entries =
-							System.Linq.Queryable.OrderByDescending<TItem,System.Nullable<System.Boolean>>(
-								System.Linq.Queryable.AsQueryable<TItem>(Source),
+							System.Linq.Queryable.OrderByDescending<ItemType,System.Nullable<System.Boolean>>(
+								System.Linq.Queryable.AsQueryable<ItemType>(Source),
 								d=>
 								((IFileEntry)
 								(d as
@@ -67,7 +67,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 								PrimaryFlag);
 					else
 						entries =
-							System.Linq.Enumerable.OrderByDescending<TItem,System.Nullable<System.Boolean>>(
+							System.Linq.Enumerable.OrderByDescending<ItemType,System.Nullable<System.Boolean>>(
 								Source,
 								d=>
 								((IFileEntry)
@@ -84,7 +84,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 					QueryContext.
 					CurrentTable.
 					Operator.
-					ApplyChain<TItem>(
+					ApplyChain<ItemType>(
 						ref
 						entries,
 						out
@@ -160,7 +160,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 								// failure returns null at once and leaves no partial result.
 								field.
 								Operator.
-								Append<TItem>(
+								Append<ItemType>(
 									ref
 									entries,
 									QueryContext.
@@ -180,7 +180,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 				}
 				lambdaExpr =
 					null;
-				System.Func<TItem,System.Boolean>
+				System.Func<ItemType,System.Boolean>
 					predicate =
 						null;
 				filterFunc =
@@ -202,7 +202,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 							Linq.
 							Expressions.
 							Expression.
-							Parameter(typeof(TItem),
+							Parameter(typeof(ItemType),
 							"d");
 					paramInstance =
 						parameter;
@@ -229,7 +229,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 						// equivalent.
 						System.Linq.Expressions.BinaryExpression
 						combined=System.Linq.Expressions.Expression.AndAlso(lambdaExpr.Body,FilterExpression.Body);
-						lambdaExpr=System.Linq.Expressions.Expression.Lambda<System.Func<TItem,System.Boolean>>(combined,paramInstance);
+						lambdaExpr=System.Linq.Expressions.Expression.Lambda<System.Func<ItemType,System.Boolean>>(combined,paramInstance);
 						filterFunc=(d=>
 						predicate.
 						Invoke
@@ -247,7 +247,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 				if(lambdaExpr!=null) {
 					// The in-memory path uses the combined delegate when both filters exist, and
 					// otherwise the single predicate.
-					if(entries is System.Linq.IQueryable<TItem>) entries=System.Linq.Queryable.Where<TItem>(System.Linq.Queryable.AsQueryable<TItem>(entries),lambdaExpr); else entries=System.Linq.Enumerable.Where<TItem>(entries,filterFunc??predicate);
+					if(entries is System.Linq.IQueryable<ItemType>) entries=System.Linq.Queryable.Where<ItemType>(System.Linq.Queryable.AsQueryable<ItemType>(entries),lambdaExpr); else entries=System.Linq.Enumerable.Where<ItemType>(entries,filterFunc??predicate);
 				}
 				dt=entries;
 			}
@@ -768,9 +768,9 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 		}
 		
 		/// <summary>Query over the named file fields.</summary>
-		public partial class EmptyFlagQuery<TItem>:
-			FileListView.FileQueryBase<TItem>
-		where TItem:IFileEntry{
+		public partial class EmptyFlagQuery<ItemType>:
+			FileListView.FileQueryBase<ItemType>
+		where ItemType:IFileEntry{
 			protected string[] FileNames = null;
 
 			public EmptyFlagQuery(string[] names) {
@@ -784,7 +784,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 			Clone() {
 				// The copy shares the same names array and carries over ParameterExpr.
 				return new
-					EmptyFlagQuery<TItem>(
+					EmptyFlagQuery<ItemType>(
 						FileNames){
 					ParameterExpr=
 							ParameterExpr

@@ -12,16 +12,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     FileSystemVShellView
     {
         // отдам ключ сортировки
-        public partial class BitrateSource<TItem>: FileQueryBase<TItem>
-            where TItem: GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
+        public partial class BitrateSource<ItemType>: FileQueryBase<ItemType>
+            where ItemType: GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
 			/// <summary>
 			/// Same steps as FlagSortQuery, but the primary sort key is BitRate. Returns null with
 			/// success false when any step fails.
 			/// </summary>
-			public override IEnumerable<TItem> Apply(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry  entry, out bool success)
+			public override IEnumerable<ItemType> Apply(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry  entry, out bool success)
             {
-				IEnumerable<TItem> result;
+				IEnumerable<ItemType> result;
 				IEnumerable<FileNode> selectedNodes;
 				result = Source;
 					
@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// The expression form keeps a LINQ to SQL query translatable. Plain sequences
 					// are sorted in memory.
-					if ( result is IQueryable<TItem> )
+					if ( result is IQueryable<ItemType> )
 					{
 						var sorted = 
 							result.AsQueryable().OrderBy(d=>((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry )(d as FileEntry12)).BitRate);
@@ -46,7 +46,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					if ( result is IQueryable<TItem> )
+					if ( result is IQueryable<ItemType> )
 					{
 						var sorted = 
 							result.AsQueryable().OrderByDescending(d=>((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry )(d as FileEntry12)).BitRate);
@@ -105,16 +105,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 				}
 				
-                Expression<Func<TItem, bool>> filterExpression = null;
-                Func<TItem, bool> predicate = null;
-                Func<TItem, bool> combinedPredicate = null;
+                Expression<Func<ItemType, bool>> filterExpression = null;
+                Func<ItemType, bool> predicate = null;
+                Func<ItemType, bool> combinedPredicate = null;
 				// Reusing the base filter's parameter lets its body be joined with the built body.
 				// Otherwise FilterParameter is created once and cached.
 				ParameterExpression parameter = BaseFilterExpression != null
 					? BaseFilterExpression.Parameters[0]
 					: FilterParameter != null
 						? FilterParameter
-						: FilterParameter = System.Linq.Expressions.Expression.Parameter(typeof(TItem), "d");
+						: FilterParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 				
                 BuildFilter(entry, SelectedNames, parameter, out filterExpression, out predicate, out success);
                 if ( !success ) return null;
@@ -124,7 +124,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if ( BaseFilterExpression != null )
 				if ( filterExpression != null )
 				{
-					filterExpression = System.Linq.Expressions.Expression.Lambda<Func<TItem, bool>>(System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, BaseFilterExpression.Body), parameter);
+					filterExpression = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, BaseFilterExpression.Body), parameter);
 					combinedPredicate = d => predicate(d) && BaseFilter(d);
 				}
 				else
@@ -136,10 +136,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if ( filterExpression != null )
 				{
 					// Expressions go to queryable sources, delegates to in-memory ones.
-					if ( result is IQueryable<TItem> )
-					result = (IQueryable<TItem>)((IQueryable<TItem>)result).Where(filterExpression);
+					if ( result is IQueryable<ItemType> )
+					result = (IQueryable<ItemType>)((IQueryable<ItemType>)result).Where(filterExpression);
 					else
-					result = (IEnumerable<TItem>)result.Where(combinedPredicate ?? predicate);
+					result = (IEnumerable<ItemType>)result.Where(combinedPredicate ?? predicate);
 				}
 				
 				return result;

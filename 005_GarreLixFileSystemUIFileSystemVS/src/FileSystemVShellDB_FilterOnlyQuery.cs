@@ -7,8 +7,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     FileSystemVShellView
     {
         // отдам ключ сортировки
-        public partial class FilterOnlyQuery<TItem>: FileQueryBase<TItem>
-            where TItem: GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
+        public partial class FilterOnlyQuery<ItemType>: FileQueryBase<ItemType>
+            where ItemType: GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
             /// <summary>
             /// Column names the filter is built for; Clone passes this same array to the copy.
@@ -25,7 +25,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// The copy keeps ParameterExpr, so filters it builds share the parameter of this
 				// query.
-				return new FilterOnlyQuery<TItem>(FilterNames){ParameterExpr=ParameterExpr};
+				return new FilterOnlyQuery<ItemType>(FilterNames){ParameterExpr=ParameterExpr};
 			}
         }
     }

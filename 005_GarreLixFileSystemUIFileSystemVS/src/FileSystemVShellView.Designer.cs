@@ -16,28 +16,28 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     public partial class FileSystemVShellView: DependencyObject, IPagedDocument
     {
-        public partial class FlagOneQuery<TSubject> : FileQueryBase<TSubject> where TSubject : IFileEntry
+        public partial class FlagOneQuery<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
         {
-            public override System.Collections.Generic.IEnumerable<TSubject> ApplyFilter(IFileEntry X, out bool handled)
+            public override System.Collections.Generic.IEnumerable<ItemType> ApplyFilter(IFileEntry X, out bool handled)
             {
                 var X_source = this.Source;
 
                 handled = true;
 
-                System.Collections.Generic.IEnumerable<TSubject> X_IQueryable;
+                System.Collections.Generic.IEnumerable<ItemType> X_IQueryable;
 
                 if (QueryContext.SortAscending)
                 {
-                    if (X_source is IQueryable<TSubject>)
+                    if (X_source is IQueryable<ItemType>)
                     {
-                        var X_preSourceIQueryable = (X_source as IQueryable<TSubject>);
-                        var X_param_d = Expression.Parameter(typeof(TSubject), "d");
+                        var X_preSourceIQueryable = (X_source as IQueryable<ItemType>);
+                        var X_param_d = Expression.Parameter(typeof(ItemType), "d");
 
                         X_IQueryable = System.Linq.Queryable.OrderBy
                         (
                         X_preSourceIQueryable,
 
-                Expression.Lambda<Func<TSubject, Nullable<bool>>>(
+                Expression.Lambda<Func<ItemType, Nullable<bool>>>(
                        Expression.Property(
                        Expression.TypeAs(X_param_d, typeof(FileEntry12)),
                        typeof(IFileEntry).GetMethod("get__258222084", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] { }, null)),
@@ -52,16 +52,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
-                    if (X_source is IQueryable<TSubject>)
+                    if (X_source is IQueryable<ItemType>)
                     {
-                        var X_preSourceIQueryable = (X_source as IQueryable<TSubject>);
-                        var X_param_d = Expression.Parameter(typeof(TSubject), "d");
+                        var X_preSourceIQueryable = (X_source as IQueryable<ItemType>);
+                        var X_param_d = Expression.Parameter(typeof(ItemType), "d");
 
                         X_IQueryable = System.Linq.Queryable.OrderByDescending
                         (
                         X_preSourceIQueryable,
 
-                Expression.Lambda<Func<TSubject, Nullable<bool>>>(
+                Expression.Lambda<Func<ItemType, Nullable<bool>>>(
                        Expression.Property(
                        Expression.TypeAs(X_param_d, typeof(FileEntry12)),
                        typeof(IFileEntry).GetMethod("get__258222084", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] { }, null)),
@@ -77,7 +77,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 if (QueryContext.SortColumn != null)
                 {
-                    QueryContext.SortColumn.Operations.ApplyTo<TSubject>(ref X_IQueryable, out handled);
+                    QueryContext.SortColumn.Operations.ApplyTo<ItemType>(ref X_IQueryable, out handled);
                     if (!handled)
                         return null;
                 }
@@ -110,23 +110,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (!X_isPreLoaded)
                         {
                             AppendResult _appendResult;
-                            X_childrenPI.Operations.Append<TSubject>(ref X_IQueryable, QueryContext.SortAscending, out _appendResult, out handled);
+                            X_childrenPI.Operations.Append<ItemType>(ref X_IQueryable, QueryContext.SortAscending, out _appendResult, out handled);
                             if (!handled)
                                 return null;
                         }
                     }
                 }
 
-                System.Linq.Expressions.Expression<Func<TSubject, Boolean>> X_expressionWhere = null;
-                Func<TSubject, bool> X_funcExpressionWhere = null;
-                Func<TSubject, bool> X_funcCombinedWhere = null;
+                System.Linq.Expressions.Expression<Func<ItemType, Boolean>> X_expressionWhere = null;
+                Func<ItemType, bool> X_funcExpressionWhere = null;
+                Func<ItemType, bool> X_funcCombinedWhere = null;
                 System.Linq.Expressions.ParameterExpression X_exparam_d;
                 if (this.Where != null)
                     X_exparam_d = this.Where.Parameters[0];
                 else
                 {
                     if (this._whereParameter == null)
-                        this._whereParameter = Expression.Parameter(typeof(TSubject), "d");
+                        this._whereParameter = Expression.Parameter(typeof(ItemType), "d");
                     X_exparam_d = this._whereParameter;
                 }
 
@@ -144,8 +144,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (X_expressionWhere != null)
                     {
                         var X_bodyBinary = Expression.AndAlso(X_expressionWhere.Body, this.Where.Body);
-                        X_expressionWhere = Expression.Lambda<Func<TSubject, bool>>(X_bodyBinary, X_exparam_d);
-                        X_funcCombinedWhere = (TSubject d)
+                        X_expressionWhere = Expression.Lambda<Func<ItemType, bool>>(X_bodyBinary, X_exparam_d);
+                        X_funcCombinedWhere = (ItemType d)
                             => X_funcExpressionWhere(d) && this.__funcWhere(d);
                     }
                     else
@@ -157,8 +157,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 if (X_expressionWhere != null)
                 {
-                    if (X_IQueryable is IQueryable<TSubject>)
-                        X_IQueryable = System.Linq.Queryable.Where(X_IQueryable as IQueryable<TSubject>, X_expressionWhere);
+                    if (X_IQueryable is IQueryable<ItemType>)
+                        X_IQueryable = System.Linq.Queryable.Where(X_IQueryable as IQueryable<ItemType>, X_expressionWhere);
                     else
                         X_IQueryable = System.Linq.Enumerable.Where(X_IQueryable, X_funcCombinedWhere ?? X_funcExpressionWhere);
                 }
@@ -498,7 +498,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public partial class DateQuery<TSubject> : FileQueryBase<TSubject> where TSubject : IFileEntry
+        public partial class DateQuery<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
         {
             protected string[] FileNames = null;
 
@@ -509,7 +509,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             public override IQueryCopy Clone()
             {
-                var result = new DateQuery<TSubject>(this.FileNames) { AggregatedNodeContainer = this.AggregatedNodeContainer };
+                var result = new DateQuery<ItemType>(this.FileNames) { AggregatedNodeContainer = this.AggregatedNodeContainer };
 
                 return result;
             }

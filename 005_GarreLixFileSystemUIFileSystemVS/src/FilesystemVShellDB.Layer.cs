@@ -187,7 +187,7 @@ Items = entries.ToArray();
 }
 }
 
-public partial class CompressedFolderItem<TItem> : FileListView10.CreateTimeSort<TItem>
+public partial class CompressedFolderItem<ItemType> : FileListView10.CreateTimeSort<ItemType>
 {
 /// <summary>
 /// CompressedFolderItem is left out of its own synchronised block, so that block has 14 entries
@@ -196,40 +196,40 @@ public partial class CompressedFolderItem<TItem> : FileListView10.CreateTimeSort
 protected override void InitializeSteps()
 {
 var entries = new List<AppendResult>(new AppendResult[]{
-        new BaseSortRuleA<TItem>(false, false, false, false)
-    ,   new AppTitleSorter<TItem>(true, false, false, true)
-    ,   new AppVersionSorter<TItem>(true, false, false, true)
-    ,   new BaseSortRuleD<TItem>(true, false, false, false)
-    ,   new BaseSortRuleE<TItem>(true, false, false, false)
-    ,   new DownloadsItem<TItem>(true, false, false, true)
-    ,   new AppRuntimeTypeRule<TItem>(true, false, false, true)
-    ,   new AppRuntimeVersionRule<TItem>(true, false, false, true)
-    ,   new SortableColumn<TItem>(true, false, false, true)
+        new BaseSortRuleA<ItemType>(false, false, false, false)
+    ,   new AppTitleSorter<ItemType>(true, false, false, true)
+    ,   new AppVersionSorter<ItemType>(true, false, false, true)
+    ,   new BaseSortRuleD<ItemType>(true, false, false, false)
+    ,   new BaseSortRuleE<ItemType>(true, false, false, false)
+    ,   new DownloadsItem<ItemType>(true, false, false, true)
+    ,   new AppRuntimeTypeRule<ItemType>(true, false, false, true)
+    ,   new AppRuntimeVersionRule<ItemType>(true, false, false, true)
+    ,   new SortableColumn<ItemType>(true, false, false, true)
 });
 if(FileSystemSyncView.IsInitialized)
 {
 entries.AddRange(new AppendResult[]{
-        new DetailColumnSet<TItem>(false, false, false, true)
-    ,   new CreatedColumn<TItem>(false, false, false, true)
-    ,   new AccessColumn<TItem>(true, false, false, true)
-    ,   new CompactColumnSet2<TItem>(true, true, true, false)
-    ,   new CountColumn<TItem>(true, false, false, false)
-    ,   new CompactMenuBuilder<TItem>(false, false, true, false)
-    ,   new DetailMenuBuilder<TItem>(false, false, true, false)
-    ,   new ExtendedSortRuleI<TItem>(false, false, false, false)
-    ,   new ExtendedSortRuleJ<TItem>(true, true, true, false)
-    ,   new DefaultCatalog<TItem>(true, true, true, false)
-    ,   new ExtendedColumnSet<TItem>(true, true, false, false)
-    ,   new CompactColumnSet<TItem>(true, true, false, false)
-    ,   new AdminItem<TItem>(true, true, false, false)
-    ,   new ExtendedSortRuleO<TItem>(true, true, false, true)
+        new DetailColumnSet<ItemType>(false, false, false, true)
+    ,   new CreatedColumn<ItemType>(false, false, false, true)
+    ,   new AccessColumn<ItemType>(true, false, false, true)
+    ,   new CompactColumnSet2<ItemType>(true, true, true, false)
+    ,   new CountColumn<ItemType>(true, false, false, false)
+    ,   new CompactMenuBuilder<ItemType>(false, false, true, false)
+    ,   new DetailMenuBuilder<ItemType>(false, false, true, false)
+    ,   new ExtendedSortRuleI<ItemType>(false, false, false, false)
+    ,   new ExtendedSortRuleJ<ItemType>(true, true, true, false)
+    ,   new DefaultCatalog<ItemType>(true, true, true, false)
+    ,   new ExtendedColumnSet<ItemType>(true, true, false, false)
+    ,   new CompactColumnSet<ItemType>(true, true, false, false)
+    ,   new AdminItem<ItemType>(true, true, false, false)
+    ,   new ExtendedSortRuleO<ItemType>(true, true, false, true)
 });
 }
 // This stays after the synchronised block so ExtendedSortRuleP keeps the last created position.
 if(FileSystemSyncView.IsInitialized)
 {
 entries.AddRange(new AppendResult[]{
-        new ExtendedSortRuleP<TItem>(false, false, false)
+        new ExtendedSortRuleP<ItemType>(false, false, false)
 });
 }
 if(!DisableDefaultSort)
@@ -634,14 +634,14 @@ Items = entries.ToArray();
 }
 }
 
-public partial class DefaultCatalog<TItem> : FileListView10.EncryptedSort<TItem>
+public partial class DefaultCatalog<ItemType> : FileListView10.EncryptedSort<ItemType>
 {
 public DefaultCatalog() { }
 public DefaultCatalog(Boolean optionA, Boolean optionB, Boolean optionC) : base(optionA, optionB, optionC) { }
 public DefaultCatalog(Boolean optionA, Boolean optionB, Boolean optionExtra, Boolean optionC) : base(optionA, optionB, optionExtra, optionC) { }
 public override AppendResult Clone()
 {
-return new DefaultCatalog<TItem>();
+return new DefaultCatalog<ItemType>();
 }
 }
 }

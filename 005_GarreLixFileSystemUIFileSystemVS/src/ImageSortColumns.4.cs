@@ -5,7 +5,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// the flag overloads of its siblings are not available on it. Its extended set holds all
         /// 16 types, and this class itself appears in no entry list in this file.
         /// </summary>
-        public class LegacyRecordColumns<ItemType>: global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView10.IsDirectorySort<ItemType> {
+        public partial class LegacyRecordColumns<ItemType>: global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView10.IsDirectorySort<ItemType> {
             /// <summary>
             /// Rebuilds Items from scratch on every call, with new instances for every entry, so
             /// state held by entries from an earlier call is dropped. Example: with the sync view
