@@ -11,7 +11,7 @@ namespace GarreLix.Documents {
     /// </summary>
     [DataContract(Name = "DocumentSettings")]
     [PropertyGridExpand]
-    public class DocumentSettings : SettingsBase {
+    public partial class DocumentSettings : SettingsBase {
         /// <summary>
         /// Static, so one value is shared by every DocumentSettings instance and is not part of the
         /// serialized data.

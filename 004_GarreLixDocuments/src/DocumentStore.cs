@@ -14,6 +14,7 @@ using GarreLix.Documents.Models;
 using GarreLix.Resources.Shared;
 using GarreLix.Serialization;
 using GarreLix.Serialization.Xml;
+using ResourceManager = System.Resources.ResourceManager;
 
 namespace GarreLix.Documents
 {
@@ -274,7 +275,7 @@ namespace GarreLix.Documents
     {
       if (v.NodeType.Kind == NodeKind2.Formula)
       {
-        var num = v.Numbering;
+        var num = v.IndexPath;
         string ret = "";
         foreach (int i in num)
           ret += i + ".";
@@ -307,9 +308,9 @@ namespace GarreLix.Documents
           if (!pi.bNew)
           {
             var page = new DocumentNode();
-            page.Container = new NodeContainer();
-            page.Container.AttachToContainer(component.Container);
-            ((ContentItem)page.Container.Content).ResID = page.Container.EffectiveSettings.ResID;
+            page.Item = new NodeContainer();
+            page.Item.AttachToContainer(component.Item);
+            page.Item.Content.PageKey = page.Item.EffectiveSettings.ResID;
 
             page.Load(info, pi);
             page.Order = order;
@@ -322,7 +323,7 @@ namespace GarreLix.Documents
         foreach(DocumentNode child in component.Children)
         {
           if (!child.bNew)
-            child.Initialize();
+            child.LoadLinks();
         }        
       }
 
@@ -337,9 +338,9 @@ namespace GarreLix.Documents
             if (pi.bNew)
             {
               var page = new DocumentNode();
-              page.PageId = (pi.ID);
-              page.Container = new NodeContainer();
-              page.Container = pi.Data.Node as NodeContainer;            
+              page.Id = (pi.ID);
+              page.Item = new NodeContainer();
+              page.Item = pi.Data.Node as NodeContainer;            
               page.bNew = true;
               page.Order = order;
               page.Parent = component;
@@ -380,13 +381,13 @@ namespace GarreLix.Documents
       foreach (DocumentNode child in CurrentPage.Children)
       {
         if (!child.bNew)
-          child.AssignNumber(elemenIndex);
+          child.AssignSequenceNumbers(elemenIndex);
       }
 
       foreach (DocumentNode child in CurrentPage.Children)
       {
         if (!child.bNew)
-          child.UpdateNumbering();
+          child.ResolveReferenceNumbers();
       }
     }
 
@@ -395,7 +396,7 @@ namespace GarreLix.Documents
       foreach (DocumentNode page in component.Children)
       {
         if (!page.bNew)
-          page.CollectNodes(NodesByKey);
+          page.ResolveReferences(NodesByKey);
       }
     }
 
@@ -495,7 +496,7 @@ namespace GarreLix.Documents
 
         foreach (var _settingFile in settingsFiles)
         {
-          StyleSettings dds = new StyleSettings();
+          StyleResources dds = new StyleResources();
           dds.Location = new Uri(_settingFile);
           var name = _settingFile.Substring(0, _settingFile.Length - (".udss" + sufix).Length);
           name = name.Substring(name.LastIndexOf('.') + 1);
@@ -506,7 +507,7 @@ namespace GarreLix.Documents
       }
 
       var _ci = new System.Globalization.CultureInfo(uiLanguae);
-      StyleSettings _ds = null;
+      StyleResources _ds = null;
       // If no profile matches the UI language exactly, the fallback applies only when a profile
       // for the document language exists. Otherwise _ds stays null and no style resources are set.
       if (!doc.Settings.Styles.TryGetValue(_ci.LCID, out _ds))
@@ -533,8 +534,8 @@ namespace GarreLix.Documents
       }
 
       //if found the profile, then use it.
-      if (_ds != null && _ds.Load(IsCompressed))
-        doc.Settings.StyleResources = _ds.StyleResources;
+      if (_ds != null && _ds.TryLoad(IsCompressed))
+        doc.Settings.ResourceTable = _ds.ResourceTable;
 
       // This may be the fallback culture rather than the requested one.
       doc.Settings.UiLCID = _ci.LCID;
@@ -551,10 +552,10 @@ namespace GarreLix.Documents
         _settings = doc.Settings;
 
         DocumentNode result = new DocumentNode();
-        result.Container = new NodeContainer(); 
-        result.Container.NodeType = new NodeTypeInfo();
-        result.Container.NodeType.Kind = NodeKind2.None;
-        result.Container.NodeSettings.DocumentId = doc.Id;
+        result.Item = new NodeContainer(); 
+        result.Item.NodeType = new NodeTypeInfo();
+        result.Item.NodeType.Kind = NodeKind2.None;
+        result.Item.Settings.DocumentId = doc.Id;
         result.SetValue(NodeContainer.HasIdProperty, true);
         BuildPageTree(null, doc, result);
         return result;

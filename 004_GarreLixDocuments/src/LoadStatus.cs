@@ -1,7 +1,8 @@
 namespace GarreLix.Documents
 {
     /// <summary>
-    /// Code0 is zero, so an unset LoadStatus field reads as Code0.
+    /// State of DocumentStore's load: NotInitialized until a document is loaded (CreateDocumentRoot
+    /// builds the tree only then), Error when the file is missing, Success once it is read.
     /// </summary>
-    public enum LoadStatus { Code0 = 0, Code1 = 1, Code2 = 2, Code3 = 3 }
+    public enum LoadStatus { NotInitialized = 0, Error = 1, Success = 2 }
 }

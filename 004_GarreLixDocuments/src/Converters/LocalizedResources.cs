@@ -5,8 +5,8 @@ namespace GarreLix.Documents.Converters
 {
     public class LocalizedResources
     {
-        public EncryptionKey Key { get; set; }
-        public IResourceDecoder Decoder { get; set; }
+        public CipherKey Key { get; set; }
+        public IChainedEncoder Decoder { get; set; }
         public ResourceManager ResourceStore { get; set; }
         /// <summary>
         /// A fixed id short-circuits to an empty string without touching the store. Otherwise a
@@ -16,14 +16,13 @@ namespace GarreLix.Documents.Converters
         public string GetString(string resid)
         {
             if (resid == "d98c1dd4-008f-04b2-e980-0998ecf8427e") return "";
-            // With no decoder, stored values are returned as-is. Otherwise the decoder must be a
-            // ResourceDecoder, or the cast throws.
+            // With no decoder, stored values are returned as-is.
             if (Decoder == null) return ResourceStore.GetString(resid);
             else
             {
                 var encoded = ResourceStore.GetString(resid);
                 string resValue = null;
-                if (((ResourceDecoder)Decoder).TryDecode(Key, encoded, ref resValue))
+                if (Decoder.Decode(Key, encoded, out resValue))
                 {
                     return resValue;
                 }
@@ -37,7 +36,7 @@ namespace GarreLix.Documents.Converters
             {
                 var encoded = ResourceStore.GetString(resid, culture);
                 string resValue = null;
-                if (((ResourceDecoder)Decoder).TryDecode(Key, encoded, ref resValue))
+                if (Decoder.Decode(Key, encoded, out resValue))
                 {
                     return resValue;
                 }
@@ -55,7 +54,7 @@ namespace GarreLix.Documents.Converters
             {
                 var encoded = ResourceStore.GetObject(resid) as byte[];
                 byte[] resValue = null;
-                if (((ResourceDecoder)Decoder).TryDecode(Key, encoded, ref resValue))
+                if (Decoder.Decode(Key, encoded, out resValue))
                 {
                     return resValue;
                 }
@@ -69,7 +68,7 @@ namespace GarreLix.Documents.Converters
             {
                 var encoded = ResourceStore.GetObject(resid, culture) as byte[];
                 byte[] resValue = null;
-                if (((ResourceDecoder)Decoder).TryDecode(Key, encoded, ref resValue))
+                if (Decoder.Decode(Key, encoded, out resValue))
                 {
                     return resValue;
                 }

@@ -161,7 +161,7 @@ namespace GarreLix.Documents.Models
         nodeType = value;
       }
     }
-    public GarreLix.Resources.Shared.ContentItem Content
+    public DocumentContent Content
     {
       get
       {
@@ -180,12 +180,12 @@ namespace GarreLix.Documents.Models
         content = value;
       }
     }
-    public List<GarreLix.Resources.Shared.ContentItem> ContentVariants
+    public List<DocumentContent> ContentVariants
     {
       get
       {
         if (contentVariants == null)
-          contentVariants = new List<GarreLix.Resources.Shared.ContentItem>();
+          contentVariants = new List<DocumentContent>();
         return contentVariants;
       }
       set { contentVariants = value; }
@@ -399,7 +399,7 @@ namespace GarreLix.Documents.Models
               Content = this.Content as BinaryContent;
             else
             {
-              GarreLix.Resources.Shared.ContentItem variant = ContentVariants
+              DocumentContent variant = ContentVariants
                 .Where(d => d.Lcid == ActiveCulture.CulInfo.LCID).SingleOrDefault();
               if (variant != null)
                 Content = variant as BinaryContent;
@@ -896,7 +896,7 @@ namespace GarreLix.Documents.Models
           if (!string.IsNullOrEmpty(NodeSettings.SettingsKey))
           {
             SettingsEntry Settings = null;
-            if (DocumentStore.CurrentSettings.Entries.TryGetValue(
+            if (DocumentStore.CurrentSettings.DataSources.TryGetValue(
                 NodeSettings.SettingsKey, out Settings))
             {
               return Settings.Properties;
@@ -949,8 +949,8 @@ namespace GarreLix.Documents.Models
     private ObservableCollection<NodeLink> notes = null;
     private string instanceId = null;
     private NodeKind nodeType = NodeKind.Unknown;
-    private GarreLix.Resources.Shared.ContentItem content = null;
-    public List<GarreLix.Resources.Shared.ContentItem> contentVariants = null;
+    private DocumentContent content = null;
+    public List<DocumentContent> contentVariants = null;
     private CultureItem activeCulture = null;
     private string contentId = "";
     private Dictionary<int, bool> syncedByLcid = new Dictionary<int, bool>();
@@ -1148,23 +1148,23 @@ namespace GarreLix.Documents.Models
       Container = container;
       // The culture, lookup key and codec are inherited from the container. Binary nodes get
       // clones of the encoder and decoder, while text nodes share the container's instances.
-      Content.Lcid = ((GarreLix.Resources.Shared.ContentItem)container.Content).Lcid;
-      Content.Culture = ((GarreLix.Resources.Shared.ContentItem)container.Content).Culture;
-      Content.LookupKey = ((GarreLix.Resources.Shared.ContentItem)container.Content).LookupKey;
+      Content.Lcid = ((DocumentContent)container.Content).Lcid;
+      Content.Culture = ((DocumentContent)container.Content).Culture;
+      Content.LookupKey = ((DocumentContent)container.Content).LookupKey;
 
       if (NodeType == NodeKind.TextNode)
       {
-        Content.Encoder = ((GarreLix.Resources.Shared.ContentItem)container.Content).Encoder;
-        Content.Decoder = ((GarreLix.Resources.Shared.ContentItem)container.Content).Decoder;
+        Content.Encoder = ((DocumentContent)container.Content).Encoder;
+        Content.Decoder = ((DocumentContent)container.Content).Decoder;
       }
       else
       {
         Content.Encoder =
-          ((GarreLix.Resources.Shared.ContentItem)container.Content).Encoder != null
-          ? ((GarreLix.Resources.Shared.ContentItem)container.Content).Encoder.Clone() : null;
+          ((DocumentContent)container.Content).Encoder != null
+          ? ((DocumentContent)container.Content).Encoder.Clone() : null;
         Content.Decoder =
-          ((GarreLix.Resources.Shared.ContentItem)container.Content).Decoder != null
-          ? ((GarreLix.Resources.Shared.ContentItem)container.Content).Decoder.Clone() : null;
+          ((DocumentContent)container.Content).Decoder != null
+          ? ((DocumentContent)container.Content).Decoder.Clone() : null;
       }
     }
     

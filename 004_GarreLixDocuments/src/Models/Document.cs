@@ -17,6 +17,12 @@ namespace GarreLix.Documents.Models
         [DataMember(Name = "CultureName")]
         public string CultureName { get; set; }
 
+        /// <summary>
+        /// The stored pages under the document root, in order.
+        /// </summary>
+        [DataMember(Name = "RootPage")]
+        public PageEntry[] RootPage { get; set; }
+
         [DataMember(Name = "Settings")]
         public DocumentSettings Settings { get; set; }
 

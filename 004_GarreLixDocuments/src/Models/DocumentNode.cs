@@ -13,7 +13,7 @@ using GarreLix.Documents.Converters;
 using GarreLix.Documents.Settings;
 using GarreLix.Resources.Shared;
 
-using SharedContentItem = GarreLix.Resources.Shared.ContentItem;
+using SharedContentItem = GarreLix.Documents.Models.DocumentContent;
 
 namespace GarreLix.Documents.Models
 {
@@ -134,6 +134,12 @@ namespace GarreLix.Documents.Models
 			{
 			}
 		}
+
+		/// <summary>
+		/// A page added since the document was saved (PageEntry.bNew); DocumentStore places it
+		/// after the stored pages and skips it when numbering and collecting.
+		/// </summary>
+		public bool bNew { get; set; }
 
 		public bool IsReference
 		{
@@ -1499,7 +1505,7 @@ namespace GarreLix.Documents.Models
 						ContentItem link = new ContentItem();
 						link.Id = ld.ID;
 						link.Item = new ContentNode();
-						link.Item.Id = ld.Data.ID;
+						link.Item.InstanceId = ld.Data.ID;
 						link.Item.NodeType = ld.Data.NodeType;
 						link.Order = lord;
 						link.Item.SetValue(ContentNode.MimeTypeProperty, ld.Data.MimeType);
@@ -1525,10 +1531,10 @@ namespace GarreLix.Documents.Models
 			{
 				LocalizedResources conv = DocumentStore.GetPageConverter(Item.DataBinding);
 				SharedContentItem content = (SharedContentItem)Item.Content;
-				if (content.ResourceKey != null || content.Decoder != null)
+				if (content.LookupKey != null || content.Decoder != null)
 				{
 					conv.Decoder = content.Decoder;
-					conv.Key = content.ResourceKey;
+					conv.Key = content.LookupKey;
 				}
 				// Without a localizer, the name comes from a resource key. Example: ContentId
 				// "intro" gives "RS_intro" unless file resources are used.
@@ -1642,10 +1648,10 @@ namespace GarreLix.Documents.Models
 			{
 				LocalizedResources conv = DocumentStore.GetPageConverter(Item.DataBinding);
 				SharedContentItem content = (SharedContentItem)Item.Content;
-				if (content.ResourceKey != null || content.Decoder != null)
+				if (content.LookupKey != null || content.Decoder != null)
 				{
 					conv.Decoder = content.Decoder;
-					conv.Key = content.ResourceKey;
+					conv.Key = content.LookupKey;
 				}
 				string ordResult;
 				if (DocumentStore.UseFileResources)

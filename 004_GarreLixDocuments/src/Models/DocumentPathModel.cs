@@ -4,15 +4,15 @@ using System.Windows;
 namespace GarreLix.Documents.Models {
 	public class DocumentPathModel : DependencyObject {
 		private NodeContainer document;
-		private DocumentPath path;
+		private DocumentPosition path;
 
 		public DocumentPathModel( NodeContainer container ) {
 			Document = container;
-			var node = container._477991066;
+			var node = container.FallbackWrap;
 			var nodes = node.FullPath;
 			// A fresh collection is built instead of reusing FullPath, so later adds and removes
 			// raise change notices for bound views.
-			Path = new DocumentPath();
+			Path = new DocumentPosition();
 			Path.Path = new ObservableCollection<DocumentNode>();
 			foreach (var item in nodes)
 				Path.Path.Add( item );
@@ -21,9 +21,9 @@ namespace GarreLix.Documents.Models {
 		public DocumentPathModel( ContentNode content ) {
 			// Both the document and the chain come from the owner's node, so the content's owner
 			// must not be null.
-			Document = content.Owner.__919687146._377027632;
-			var nodes = content.Owner.__919687146.FullPath;
-			Path = new DocumentPath();
+			Document = content.Owner.Owner.Item;
+			var nodes = content.Owner.Owner.FullPath;
+			Path = new DocumentPosition();
 			Path.Path = new ObservableCollection<DocumentNode>();
 			foreach (var item in nodes)
 				Path.Path.Add( item );
@@ -34,7 +34,7 @@ namespace GarreLix.Documents.Models {
 			set { document = value; }
 		}
 
-		public DocumentPath Path {
+		public DocumentPosition Path {
 			get { return path; }
 			set { path = value; }
 		}

@@ -55,9 +55,9 @@ namespace GarreLix.Documents.Models
         public bool SuppressUpdates = false;
         public TextContent Content = new TextContent();
         public PageDescriptor binding = null;
-        public List<ObservableCollection<DocumentNode>> ReferenceLists = new List<ObservableCollection<DocumentNode>>();
-        public List<ObservableCollection<ContentItem>> ContentLists = new List<ObservableCollection<ContentItem>>();
-        public CultureContext Culture = null;
+        public List<ObservableCollection<DocumentNode>> ChildListeners = new List<ObservableCollection<DocumentNode>>();
+        public List<ObservableCollection<ContentItem>> LinkListeners = new List<ObservableCollection<ContentItem>>();
+        public CultureContext Localizer = null;
         public bool IsModified
         {
             get { return Dispatcher.CheckAccess() ? (bool)GetValue(IsModifiedProperty) : (bool)Dispatcher.Invoke((Func<bool>)delegate { return (bool)GetValue(IsModifiedProperty); }); }
@@ -221,6 +221,7 @@ namespace GarreLix.Documents.Models
         /// value must not be null, since Host is set on it at once.
         /// </summary>
         public NodeData Data { get { return data; } set { data = value; data.Host = this; } }
+        public PageDescriptor EffectiveSettings { get { return DataBinding; } }
         public PageDescriptor DataBinding
         {
             get
@@ -306,7 +307,7 @@ namespace GarreLix.Documents.Models
         /// Makes the source the parent and copies only the five descriptive content fields. Text,
         /// ID and names are left as they are.
         /// </summary>
-        public void Copy(NodeContainer messageObjectProtocolDMItem)
+        public void AttachToContainer(NodeContainer messageObjectProtocolDMItem)
         {
             Parent = messageObjectProtocolDMItem;
             Content.Category = messageObjectProtocolDMItem.Content.Category;

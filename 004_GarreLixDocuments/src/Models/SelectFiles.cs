@@ -1,5 +1,4 @@
 using System.Windows;
-using Documents.Utility;
 
 namespace GarreLix.Documents.Models
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
-using Documents.Utility;
-using UniResource;
 
 namespace GarreLix.Documents.Models
 {
@@ -27,14 +25,14 @@ namespace GarreLix.Documents.Models
         /// </summary>
         public DocumentPosition(ContentItem content)
         {
-            foreach (var d in content.Parent.FullPath)
+            foreach (var d in content.Owner.FullPath)
                 Path.Add(d);
             SetValue(ActionProperty, content.Action);
             IsContent = true;
             // Counts the items before content in Links. If content is absent, s ends equal to the
             // item count.
             int s = 0;
-            foreach (var a in content.Parent.Links)
+            foreach (var a in content.Owner.Links)
             {
                 if (a == content) { break; }
                 ++s;
@@ -104,7 +102,7 @@ namespace GarreLix.Documents.Models
         /// <summary>
         /// Assignments are discarded; the title always comes from the item's metadata.
         /// </summary>
-        public string Title { get { if (IsContent) return Content.Item.Metadata.Title; else return LastNode.Item.Metadata.Title; } set { } }
+        public string Title { get { if (IsContent) return Content.Item.Title; else return LastNode.Item.DisplayName; } set { } }
         public long Position { get { if (!IsContent) return Path[Path.Count - 1].Revision; else return Path[Path.Count - 1].Links[ContentIndex].Revision; } }
     }
     
