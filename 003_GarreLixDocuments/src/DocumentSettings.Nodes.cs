@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using GarreLix.Documents.Models;
+using GarreLix.UIControls;
 
 namespace GarreLix.Documents
 {
@@ -30,20 +31,20 @@ namespace GarreLix.Documents
         private Dictionary<string, SettingsEntry> dataSources = null;
 
         [DataMember(Name = "Root_Configuration")]
-        public NodeProperties Root_Configuration { get; set; }
+        public SettingsBase Root_Configuration { get; set; }
         [DataMember(Name = "Document_Configuration")]
-        public NodeProperties Document_Configuration { get; set; }
+        public SettingsBase Document_Configuration { get; set; }
         [DataMember(Name = "Table_Configurations")]
         public List<TableConfiguration> Table_Configurations { get; set; }
         [DataMember(Name = "TR_Configuration")]
-        public NodeProperties TR_Configuration { get; set; }
+        public SettingsBase TR_Configuration { get; set; }
         [DataMember(Name = "Cell_Configuration")]
-        public NodeProperties Cell_Configuration { get; set; }
+        public SettingsBase Cell_Configuration { get; set; }
         [DataMember(Name = "Header_Configuration")]
-        public NodeProperties Header_Configuration { get; set; }
+        public SettingsBase Header_Configuration { get; set; }
         [DataMember(Name = "Footer_Configuration")]
-        public NodeProperties Footer_Configuration { get; set; }
+        public SettingsBase Footer_Configuration { get; set; }
         [DataMember(Name = "Field_Configuration")]
-        public NodeProperties Field_Configuration { get; set; }
+        public SettingsBase Field_Configuration { get; set; }
     }
 }

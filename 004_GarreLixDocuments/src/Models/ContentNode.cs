@@ -883,7 +883,7 @@ namespace GarreLix.Documents.Models
           document.RootNode = this;
       }
     }
-    public NodeProperties Properties
+    public SettingsBase Properties
     {
       get
       {
@@ -911,7 +911,7 @@ namespace GarreLix.Documents.Models
     /// The interface view exposes only the locally assigned properties, with no fallback to
     /// settings.
     /// </summary>
-    NodeProperties IContentNode.Properties
+    SettingsBase IContentNode.Properties
     {
       get
       {
@@ -967,7 +967,7 @@ namespace GarreLix.Documents.Models
     public PageDescriptor EffectiveSettingsCache = null;
     private ObservableCollection<ContentNode> linkedNodes = null;
     public bool IsUpdating = false;
-    private NodeProperties properties = null;
+    private SettingsBase properties = null;
     private NodeSettingsData nodeSettings = null;
     public CultureContext Localizer = null;
 
@@ -982,8 +982,8 @@ namespace GarreLix.Documents.Models
     /// Get properties for this node
     /// </summary>
     /// <param name="type">element type</param>
-    /// <returns>NodeProperties.</returns>
-    public NodeProperties GetPropertiesFor(Type type)
+    /// <returns>SettingsBase.</returns>
+    public SettingsBase GetPropertiesFor(Type type)
     {
       if (type == typeof(DefaultSettings))
         return new DefaultSettings();
@@ -1001,8 +1001,8 @@ namespace GarreLix.Documents.Models
     /// </summary>
     /// <param name="local">True if properties for this node were retrieved</param>
     /// <param name="from">If local is false, contains the node from which the properties were retrieved</param>
-    /// <returns>NodeProperties.</returns>
-    private NodeProperties GetProperties(out bool local, out NodeContainer from)
+    /// <returns>SettingsBase.</returns>
+    private SettingsBase GetProperties(out bool local, out NodeContainer from)
     {
       local = true;
       from = null;

@@ -27,7 +27,7 @@ namespace GarreLix.Documents.Models
         private bool? isPlaceholder = null;
         private bool propagationConfirmed = false;
         private string contentId = "";
-        private NodeProperties properties = null;
+        private SettingsBase properties = null;
         private WeakReference parent = null;
         private WeakReference wrap = null;
         private WeakReference fallbackWrap = null;
@@ -136,18 +136,18 @@ namespace GarreLix.Documents.Models
         /// Falls back to the scheme data source only when no local value is set. The explicit
         /// IContentNode version returns the field alone and does not set Host.
         /// </summary>
-        public NodeProperties Properties { get { if (properties != null) return properties; else { if (!string.IsNullOrEmpty(Settings.SchemeId)) { SettingsEntry msdocument = null; if (DocumentStore.CurrentSettings.DataSources.TryGetValue(Settings.SchemeId, out msdocument)) return msdocument.Properties; } return null; } } set { properties = value; if (properties != null && properties is ElementProperties) (properties as ElementProperties).Host = this; } }
-        NodeProperties IContentNode.Properties { get { return properties; } set { properties = value; } }
+        public SettingsBase Properties { get { if (properties != null) return properties; else { if (!string.IsNullOrEmpty(Settings.SchemeId)) { SettingsEntry msdocument = null; if (DocumentStore.CurrentSettings.DataSources.TryGetValue(Settings.SchemeId, out msdocument)) return msdocument.Properties; } return null; } } set { properties = value; if (properties != null && properties is ElementProperties) (properties as ElementProperties).Host = this; } }
+        SettingsBase IContentNode.Properties { get { return properties; } set { properties = value; } }
         /// <summary>
         /// Lookup order: own or scheme properties, then the nearest ancestor of the same kind, then
         /// the default for the kind. local is true only in the first case, and then from is this
         /// node.
         /// </summary>
-        public NodeProperties GetProperties(out bool local, out NodeContainer from)
+        public SettingsBase GetProperties(out bool local, out NodeContainer from)
         {
             local = false;
             from = null;
-            NodeProperties p = Properties;
+            SettingsBase p = Properties;
             if (p != null) { local = true; from = this; return p; }
             
             SettingsEntry msdocument = null;
@@ -296,7 +296,7 @@ namespace GarreLix.Documents.Models
             printItem.Icon.Source = printImg;
             menuRoot.Children.Add(printItem);
         }
-        public NodeProperties GetPropertiesFor(Type type)
+        public SettingsBase GetPropertiesFor(Type type)
         {
             return null;
         }

@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using GarreLix.Documents.Settings;
 using GarreLix.Resources.Encoders;
+using GarreLix.UIControls;
 using SharedContentItem = GarreLix.Documents.Models.DocumentContent;
 
 namespace GarreLix.Documents.Models
@@ -185,7 +186,7 @@ namespace GarreLix.Documents.Models
         [DataMember]
         public NodeKind2 NodeType { get; set; }
         [DataMember]
-        public NodeProperties Properties { get; set; }
+        public SettingsBase Properties { get; set; }
         [DataMember]
         public NodeSettingsData Settings { get; set; }
         [DataMember]
@@ -213,7 +214,7 @@ namespace GarreLix.Documents.Models
         [DataMember]
         public string MimeType { get; set; }
         [DataMember]
-        public NodeProperties Properties { get; set; }
+        public SettingsBase Properties { get; set; }
         [DataMember]
         public NodeSettingsData Settings { get; set; }
         [DataMember]
@@ -251,18 +252,11 @@ namespace GarreLix.Documents.Models
     }
 
     /// <summary>
-    /// Settings of a node kind, as the document settings and the scheme entries hand them out.
+    /// Node settings (SettingsBase, the settings sheets of the document) that know the container
+    /// they belong to.
     /// </summary>
     [DataContract]
-    public class NodeProperties
-    {
-    }
-
-    /// <summary>
-    /// Properties that know the container they belong to.
-    /// </summary>
-    [DataContract]
-    public class ElementProperties : NodeProperties
+    public abstract class ElementProperties : SettingsBase
     {
         public NodeContainer Host { get; set; }
     }
@@ -273,6 +267,8 @@ namespace GarreLix.Documents.Models
     [DataContract]
     public class FieldProperties : ElementProperties
     {
+        public override string DisplayName { get { return GetType().Name; } }
+
         [DataMember]
         public string Context { get; set; }
         [DataMember]
@@ -295,13 +291,15 @@ namespace GarreLix.Documents.Models
     }
 
     [DataContract]
-    public class DefaultSettings : NodeProperties
+    public class DefaultSettings : SettingsBase
     {
+        public override string DisplayName { get { return GetType().Name; } }
     }
 
     [DataContract]
-    public class ContainerSettings : NodeProperties
+    public class ContainerSettings : SettingsBase
     {
+        public override string DisplayName { get { return GetType().Name; } }
     }
 
     /// <summary>
@@ -311,7 +309,7 @@ namespace GarreLix.Documents.Models
     public class SettingsEntry
     {
         [DataMember]
-        public NodeProperties Properties { get; set; }
+        public SettingsBase Properties { get; set; }
     }
 
     /// <summary>
@@ -321,7 +319,7 @@ namespace GarreLix.Documents.Models
     public class TableConfiguration
     {
         [DataMember]
-        public NodeProperties Configuration { get; set; }
+        public SettingsBase Configuration { get; set; }
     }
 
     /// <summary>
@@ -329,7 +327,7 @@ namespace GarreLix.Documents.Models
     /// </summary>
     public interface IContentNode
     {
-        NodeProperties Properties { get; set; }
+        SettingsBase Properties { get; set; }
     }
 
     /// <summary>
