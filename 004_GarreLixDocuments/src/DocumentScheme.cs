@@ -16,16 +16,41 @@ namespace GarreLix.Documents
         public bool IsEncrypted { get; set; }
 
         /// <summary>
-        /// Reads exactly the header, so the stream is left at the start of the body.
+        /// How the last Load went; the reader shell (ReaderHost.OpenDocument) stops on IOError.
+        /// </summary>
+        public ParseStatus Status { get; set; }
+
+        /// <summary>
+        /// Reads exactly the header, so the stream is left at the start of the body. A short or
+        /// unreadable header sets Status to IOError instead of throwing.
         /// </summary>
         public void Load(Stream stream)
         {
-            using (BinaryReader reader = new BinaryReader(stream, Encoding.UTF8, true))
+            try
             {
-                LanguageId = reader.ReadInt32();
-                Language = reader.ReadInt32();
-                IsEncrypted = reader.ReadBoolean();
+                using (BinaryReader reader = new BinaryReader(stream, Encoding.UTF8, true))
+                {
+                    LanguageId = reader.ReadInt32();
+                    Language = reader.ReadInt32();
+                    IsEncrypted = reader.ReadBoolean();
+                }
+                Status = ParseStatus.Success;
+            }
+            catch (IOException)
+            {
+                Status = ParseStatus.IOError;
             }
         }
+    }
+
+    /// <summary>
+    /// Result of DocumentScheme.Load. ReaderHost.OpenDocument also tests FileLocked, which Load
+    /// itself never sets (the stream is already open when it runs).
+    /// </summary>
+    public enum ParseStatus
+    {
+        Success,
+        IOError,
+        FileLocked
     }
 }
