@@ -7,12 +7,16 @@ namespace GarreLix.Documents {
     using GarreLix.Documents.Models;
     using GarreLix.Documents.Properties;
     using GarreLix.UIControls;
+    using GarreLix.Code.Globalization;
     using Lucene.Net.Analysis;
     using Lucene.Net.Analysis.Standard;
     using Lucene.Net.Documents;
     using Lucene.Net.Index;
     using Lucene.Net.Search;
-    using Lucene.Net.QueryParsers;
+    using Lucene.Net.QueryParsers.Classic;
+    using Lucene.Net.Analysis.TokenAttributes;
+    using LuceneVersion = Lucene.Net.Util.LuceneVersion;
+    using FSDirectory = Lucene.Net.Store.FSDirectory;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -67,22 +71,22 @@ namespace GarreLix.Documents {
         }
 
         public CultureItem selectedCulture = null;
-        private List<SavedCulture> savedCultures = null;
-        public List<SavedCulture> SavedCultures {
+        private List<CultureEntry> savedCultures = null;
+        public List<CultureEntry> CultureEntrys {
             get {
                 // Before LoadSdkInfo has built cultureItems, the list that was assigned is handed
                 // back unchanged, so saving before load does not lose it.
                 if (cultureItems == null)
                     return savedCultures;
 
-                List<SavedCulture> si = new List<SavedCulture>();
-                SavedCulture ti;
+                List<CultureEntry> si = new List<CultureEntry>();
+                CultureEntry ti;
                 foreach (CultureItem s in cultureItems) {
-                    ti = new SavedCulture();
+                    ti = new CultureEntry();
                     ti.Code = s.CulInfo.Name;
                     // The last-used time is stored as ticks; LoadSdkInfo turns them back into a
                     // DateTime with new DateTime(ticks).
-                    ti.LastSelected = s.LastOperTime.Ticks;
+                    ti.__2089201813 = s.LastOperTime.Ticks;
                     si.Add(ti);
                 }
                 return si;
@@ -104,7 +108,7 @@ namespace GarreLix.Documents {
         private IndexReader indexReader = null;
         private IndexSearcher indexSearcher = null;
         private QueryParser queryParser = null;
-        private ObservableCollection<SearchHit> searchResults = new ObservableCollection<SearchHit>();
+        private ObservableCollection<SearchResultItem> searchResults = new ObservableCollection<SearchResultItem>();
         private EventHandler navigateHandler = null;
         private DispatcherTimer navigateTimer = null;
         private EventHandler refreshCultureHandler = null;
@@ -160,20 +164,20 @@ namespace GarreLix.Documents {
             // An already open reader is replaced, not closed, when a new index is loaded.
             if (Directory.Exists(sParent)) {
                 // 如果索引存在，加载
-                indexReader = IndexReader.Open(sParent);
+                indexReader = DirectoryReader.Open(FSDirectory.Open(sParent));
                 indexSearcher = new IndexSearcher(indexReader);
-                queryParser = new QueryParser("content", new StandardAnalyzer());
+                queryParser = new QueryParser(LuceneVersion.LUCENE_48, "content", new StandardAnalyzer(LuceneVersion.LUCENE_48));
             }
             else if (sAddataIndex!=null && Directory.Exists(sAddataIndex)) {
-                indexReader = IndexReader.Open(sAddataIndex);
+                indexReader = DirectoryReader.Open(FSDirectory.Open(sAddataIndex));
                 indexSearcher = new IndexSearcher(indexReader);
-                queryParser = new QueryParser("content", new StandardAnalyzer());
+                queryParser = new QueryParser(LuceneVersion.LUCENE_48, "content", new StandardAnalyzer(LuceneVersion.LUCENE_48));
             }
             else {
                 // With no index found, the old reader is closed and the parser cleared; OnSearch
                 // treats a null parser as "search not available for this culture".
                 if (queryParser!=null) {
-                    indexReader.Close();
+                    indexReader.Dispose();
                     indexSearcher = null;
                     queryParser = null;
                 }
@@ -181,7 +185,7 @@ namespace GarreLix.Documents {
         }
 
         public bool SelectNodeByPath(string resId) {
-            DocumentNode cnTarget = DocumentStore.CurrentPage.FindNodeByResId(resId);
+            DocumentNode cnTarget = DocumentStore.CurrentPage.FindById(resId);
             if (cnTarget != null) {
                 OnSelectedItemChanged(cnTarget);
                 return true;
@@ -203,7 +207,7 @@ namespace GarreLix.Documents {
             // With no saved list, every neutral culture plus each specific culture that has a
             // content folder is offered; otherwise only the saved codes are rebuilt, keeping their
             // last-used times.
-            if (SavedCultures == null || SavedCultures.Count == 0) {
+            if (CultureEntrys == null || CultureEntrys.Count == 0) {
                 
                 CultureInfo[] coCultures = CultureInfo.GetCultures(CultureTypes.NeutralCultures);
                 lsInfo = new List<CultureItem>();
@@ -233,11 +237,11 @@ namespace GarreLix.Documents {
                 }
             }
             else {
-                foreach (SavedCulture si in SavedCultures) {
+                foreach (CultureEntry si in CultureEntrys) {
                     CultureItem sci = new CultureItem(new CultureInfo(si.Code));
                     CultureItem s = sci;
                     s.HasSdkInfo = sDirs.Where(d => d.EndsWith("\\" + s.CulInfo.Name)).Count() > 0;
-                    s.LastOperTime = new DateTime(si.LastSelected);
+                    s.LastOperTime = new DateTime(si.__2089201813);
                     lsInfo.Add(s);
                 }
 
@@ -305,12 +309,12 @@ namespace GarreLix.Documents {
             // ancestor whose kind is not above Member, so the page shown is the member's page, not
             // a deeper node.
             if (target.NodeType.Kind != NodeKind2.MethodOverload && target.NodeType.Kind != NodeKind2.PropertySetter) {
-                while (target.NodeType.Kind > NodeKind2.Member) {
+                while (target.NodeType.Kind > NodeKind2.Page) {
                     target = target.Parent;
                 }
             }
 
-            target.CutOffChildren();
+            target.ExpandAncestors();
             target.IsSelected = true;
             UpdateCatalogNode(target, false);
 
@@ -326,21 +330,21 @@ namespace GarreLix.Documents {
         }
 
         private void OnNavigateToSignatures(object sender, EventArgs e) {
-            if (pendingNode != null && pendingNode.RenderedElement!=null) {
-                pendingNode.RenderedElement.BringIntoView();
+            if (pendingNode != null && pendingNode.Host!=null) {
+                pendingNode.Host.BringIntoView();
 
-                if (currentNode.ContentItems != null) {
+                if (currentNode.Links != null) {
                     int count = 0;
-                    foreach (ContentItem sri in currentNode.ContentItems) {
-                        HighlightSentence(sri.Data.Owner.Node, ref count);
-                        if (foundRanges != null && foundRanges.ContainsKey(sri.Data.Owner.Node))
-                            HighlightFoundRange(sri.Data.Owner.Node);
+                    foreach (ContentItem sri in currentNode.Links) {
+                        HighlightSentence(sri.FallbackWrap, ref count);
+                        if (foundRanges != null && foundRanges.ContainsKey(sri.FallbackWrap))
+                            HighlightFoundRange(sri.FallbackWrap);
                     }
                 }
 
                 // Clearing RenderedElement stops a later tick from scrolling to an element of a
                 // page that has since been replaced.
-                pendingNode.RenderedElement = null;
+                pendingNode.Host = null;
                 pendingNode = null;
             }
             // The handler is detached on every tick, so each timer fires once whether or not the
@@ -439,14 +443,14 @@ namespace GarreLix.Documents {
             CreateAnnotationService();
 
             pathList.ItemsSource = node.Path;
-            if (!(node.NodeType.Kind == NodeKind2.None || node.NodeType.Kind == NodeKind2.Unknown)) {
+            if (!(node.NodeType.Kind == NodeKind2.None || node.NodeType.Kind == NodeKind2.Undefined)) {
                 Block block;
                 try {
-                    block = generator.Generate(node, node.NodeType.Kind == NodeKind2.Namespace, bIsUserSel, out documentBackground);
+                    block = generator.Generate(node, node.NodeType.Kind == NodeKind2.Document, bIsUserSel, out documentBackground);
                 }
                 catch {
                     node.Refresh();
-                    block = generator.Generate(node, node.NodeType.Kind == NodeKind2.Namespace, bIsUserSel, out documentBackground);
+                    block = generator.Generate(node, node.NodeType.Kind == NodeKind2.Document, bIsUserSel, out documentBackground);
                 }
 
                 docReader.Document = new FlowDocument();
@@ -489,37 +493,41 @@ namespace GarreLix.Documents {
                 searchResults.Clear();
                 Query qo = queryParser.Parse(searchBox.Text);
                 queryTerms = new Hashtable();
-                qo.ExtractTerms(queryTerms);
+                HashSet<Term> terms = new HashSet<Term>();
+                qo.ExtractTerms(terms);
+                foreach (Term term in terms)
+                    queryTerms[term] = term;
 
-                Hits hits = indexSearcher.Search(qo);
-                List<SearchHit> lsRes = new List<SearchHit>();
+                // Every hit, as the old Hits collection gave them.
+                ScoreDoc[] hits = indexSearcher.Search(qo, Math.Max(1, indexReader.MaxDoc)).ScoreDocs;
+                List<SearchResultItem> lsRes = new List<SearchResultItem>();
                 int count = 0;
 
                 foundRanges = new Dictionary<DocumentNode, List<Tuple<Run, int, int>>>();
                 // One index hit may map to several tree nodes with the same resource id; each
                 // becomes its own result with the hit's score.
-                for (int cou = 0; cou < hits.Length() ; cou++) {
-                    string strResId = hits.Doc(cou).Get("resid");
-                    List<DocumentNode> lsNode = DocumentStore.CurrentPage.FindNodesByResId(strResId);
+                for (int cou = 0; cou < hits.Length ; cou++) {
+                    string strResId = indexSearcher.Doc(hits[cou].Doc).Get("resid");
+                    List<DocumentNode> lsNode = DocumentStore.CurrentPage.FindOwnersOfKey(strResId);
                     if (lsNode != null) {
                         foreach (DocumentNode cn in lsNode) {
-                            SearchHit ri = new SearchHit();
-                            ri.Node = cn;
-                            ri.Score = hits.Score(cou);
+                            SearchResultItem ri = new SearchResultItem();
+                            ri.Result = cn;
+                            ri.Score = hits[cou].Score;
                             lsRes.Add(ri);
 
                             List<Tuple<Run, int, int>> lri = new List<Tuple<Run, int, int>>();
                             // Each node gets one range list and is highlighted once, even when
                             // several hits point to it.
-                            if (!foundRanges.ContainsKey(ri.Node)) {
-                                foundRanges.Add(ri.Node, lri);
+                            if (!foundRanges.ContainsKey(ri.Result)) {
+                                foundRanges.Add(ri.Result, lri);
                                 HighlightSentence(cn, ref count);
                             }
                         }
                     }
                 }
 
-                foreach (SearchHit ri in lsRes.OrderByDescending(d=>d.Score)) {
+                foreach (SearchResultItem ri in lsRes.OrderByDescending(d=>d.Score)) {
                     searchResults.Add(ri);
                 }
 
@@ -541,28 +549,30 @@ namespace GarreLix.Documents {
         private bool HighlightSentence(DocumentNode node, ref int cou) {
             // Only nodes rendered as a loaded Run can be highlighted; the node must already have
             // an entry in foundRanges or the lookup throws.
-            if (node.RenderedElement != null && node.RenderedElement.IsLoaded && node.RenderedElement is Run) {
+            if (node.Host != null && node.Host.IsLoaded && node.Host is Run) {
                 List<Tuple<Run, int, int>> lsResult = foundRanges[node];
-                Run run = node.RenderedElement as Run;
+                Run run = node.Host as Run;
                 String text = run.Text;
 
                 foreach (DictionaryEntry di in queryTerms) {
                     StringReader sr = new StringReader(run.Text);
-                    StandardTokenizer sti = new StandardTokenizer(sr);
+                    StandardTokenizer sti = new StandardTokenizer(LuceneVersion.LUCENE_48, sr);
+                    ICharTermAttribute termText = sti.AddAttribute<ICharTermAttribute>();
+                    IOffsetAttribute offsets = sti.AddAttribute<IOffsetAttribute>();
                     Term t = di.Value as Term;
-                    string strEle = t.Text();
+                    string strEle = t.Text;
                     // The substring test is case sensitive but token matching below is not, so a
                     // term differing only in case from the text is skipped.
-                    if (run.Text.Contains(t.Text())) {
+                    if (run.Text.Contains(t.Text)) {
                         // 开始亮化
-                        Token to = sti.Next();
-                        while (to != null) {
-                            if (strEle.ToLower() == to.TermText().ToLower()) {
+                        sti.Reset();
+                        while (sti.IncrementToken()) {
+                            if (strEle.ToLower() == termText.ToString().ToLower()) {
                                 // 加入范围。注意offset在多次循环中，亮化会在后面的位置
-                                lsResult.Add(new Tuple<Run, int, int>(run, to.StartOffset(), to.EndOffset()));
+                                lsResult.Add(new Tuple<Run, int, int>(run, offsets.StartOffset, offsets.EndOffset));
 
-                                TextPointer tpRangeStart = run.ContentStart.GetPositionAtOffset(to.StartOffset());
-                                TextPointer tpRangeEnd = run.ContentStart.GetPositionAtOffset(to.EndOffset());
+                                TextPointer tpRangeStart = run.ContentStart.GetPositionAtOffset(offsets.StartOffset);
+                                TextPointer tpRangeEnd = run.ContentStart.GetPositionAtOffset(offsets.EndOffset);
 
                                 docReader.Selection.Select(tpRangeStart, tpRangeEnd);
                                 if(AnnotationService.CreateHighlightCommand.CanExecute(highlightBrush, docReader)) {
@@ -573,10 +583,10 @@ namespace GarreLix.Documents {
                                     catch { }
                                 }
                             }
-
-                            to = sti.Next();
                         }
+                        sti.End();
                     }
+                    sti.Dispose();
                 }
 
                 // The result reflects the running count passed in, not only matches found in this
@@ -595,19 +605,19 @@ namespace GarreLix.Documents {
 
         private void OnSelectSearch(object sender, SelectionChangedEventArgs e) {
             if (e.AddedItems != null && e.AddedItems.Count > 0) {
-                SearchHit ri = e.AddedItems[0] as SearchHit;
+                SearchResultItem ri = e.AddedItems[0] as SearchResultItem;
                 if (ri != null) {
                     // A result already on screen is scrolled to and rehighlighted; otherwise the
                     // node is selected, which renders its page first.
-                    if (ri.Node.RenderedElement != null && ri.IsLoaded) {
-                        pathList.ItemsSource = ri.Node.Path;
-                        ri.Node.RenderedElement.BringIntoView();
+                    if (ri.Result.Host != null && ri.IsLoaded) {
+                        pathList.ItemsSource = ri.Result.Path;
+                        ri.Result.Host.BringIntoView();
 
-                        if (foundRanges != null && foundRanges.ContainsKey(ri.Node))
-                            HighlightFoundRange(ri.Node);
+                        if (foundRanges != null && foundRanges.ContainsKey(ri.Result))
+                            HighlightFoundRange(ri.Result);
                     }
                     else {
-                        OnSelectedItemChanged(ri.Node);
+                        OnSelectedItemChanged(ri.Result);
                     }
                 }
             }
@@ -650,7 +660,7 @@ namespace GarreLix.Documents {
 
                 UpdateResourceCulInfo(sdkInfo.CulInfo);
                 if (rootNodes!=null) {
-                    MetadataStyleProvider sp;
+                    StyleResources sp;
                     CultureInfo culInfo = VersionCulInfo(sdkInfo.CulInfo);
                     // Style lookup tries the culture's LCID, then its parent's, then the active
                     // culture's. When the first try fails, the thread culture becomes the parent
@@ -672,17 +682,17 @@ namespace GarreLix.Documents {
 
                     // Content and table of contents are regenerated only when the style language
                     // really changes and the provider reports updated content.
-                    if (DocumentStore.CurrentSettings.StyleLcid != sdkInfo.CulInfo.LCID && sp.UpdatePreservedContent(DocumentStore.IsCompressed)) {
-                        DocumentStore.CurrentSettings.StyleTopSdkTicks = sp.StyleTopSdkTicks;
-                        DocumentStore.CurrentSettings.StyleLcid = sdkInfo.CulInfo.LCID;
+                    if (DocumentStore.CurrentSettings.UiLCID != sdkInfo.CulInfo.LCID && sp.TryLoad(DocumentStore.IsCompressed)) {
+                        DocumentStore.CurrentSettings.ResourceTable = sp.ResourceTable;
+                        DocumentStore.CurrentSettings.UiLCID = sdkInfo.CulInfo.LCID;
 
-                        DocumentStore.CurrentPage.MenuGenerateTOC();
+                        DocumentStore.CurrentPage.Refresh();
                     }
 
                     foreach (DocumentNode cn in rootNodes) {
                         // Locked root nodes keep their current display text.
                         if (!cn.IsLocked)
-                            cn.UpdateDisplayProperty(culInfo);
+                            cn.Localize(culInfo);
                     }
 
                     if (renderedNode != null) {
@@ -744,7 +754,7 @@ namespace GarreLix.Documents {
             // The print parameter must be a boxed int; bit 1 asks for samples, and it is only
             // honored for namespace pages.
             int nOption = (int)e.Parameter;
-            if (currentNode.NodeType.Kind == NodeKind2.Namespace)
+            if (currentNode.NodeType.Kind == NodeKind2.Document)
                 GotoDef((nOption & 1) == 1);
             else
                 GotoDef(false);
@@ -760,7 +770,7 @@ namespace GarreLix.Documents {
                 generator.Reset(currentNode);
                 Brush bFdBackground;
                 Block bSnippet;
-                if (currentNode.NodeType.Kind == NodeKind2.Namespace)
+                if (currentNode.NodeType.Kind == NodeKind2.Document)
                     bSnippet = generator.Generate(currentNode, bWithSamples, false, out bFdBackground);
                 else
                     bSnippet = generator.Generate(currentNode, false, false, out bFdBackground);
@@ -784,7 +794,7 @@ namespace GarreLix.Documents {
                 // The title joins every path entry but the last with "::", e.g. path A, B, C gives
                 // "A::B".
                 for (int i = 0; i < lsPath.Count - 1; i++) {
-                    strPath += lsPath[i].Data.Name;
+                    strPath += lsPath[i].Item.Name;
                     if (i < lsPath.Count - 2) strPath += "::";
                 }
 

@@ -543,7 +543,8 @@ namespace GarreLix.Documents
 
     /// <summary>
     /// Builds the root only while LoadStatus is NotInitialized; in any other state it returns null.
-    /// The document settings become CurrentSettings.
+    /// The document settings become CurrentSettings, and LoadStatus Success tells the reader shell
+    /// that the tree is there.
     /// </summary>
     public static DocumentNode CreateDocumentRoot(Document doc)
     {
@@ -558,6 +559,7 @@ namespace GarreLix.Documents
         result.Item.Settings.DocumentId = doc.Id;
         result.SetValue(NodeContainer.HasIdProperty, true);
         BuildPageTree(null, doc, result);
+        LoadStatus = LoadStatus.Success;
         return result;
       }
       else

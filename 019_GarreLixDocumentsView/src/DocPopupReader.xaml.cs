@@ -32,11 +32,11 @@ namespace GarreLix.Documents.View
 					DocumentNode V = value;
 					// Climbs from the target to its nearest section ancestor, so that a whole
 					// section is rendered. Node kinds numbered 6 or lower are shown as they are.
-					while ((int)V.NodeType._400711385 > 6 && V.NodeType._400711385 != NodeKind.Section)
+					while ((int)V.NodeType.Kind > 6 && V.NodeType.Kind != NodeKind2.Group)
 						V = V.Parent;
 
-                    V.__1693727799();
-					V.__926730421 = true;
+                    V.Prepare();
+					V.IsRoot = true;
 					ShowNode(V, false);
 				}
 			}
@@ -80,7 +80,7 @@ namespace GarreLix.Documents.View
 		}
         private bool NavigateTo(string address, bool showOverlay)
 		{
-            DocumentNode node = __1256364767.__754472318._1813721139(address);
+            DocumentNode node = DocumentStore.CurrentPage.FindById(address);
 
 			if (node != null)
 				CurrentNode = node;
@@ -197,18 +197,18 @@ namespace GarreLix.Documents.View
 		{
 			if (!suspendRendering)
 			{
-				blockGenerator.__702366588 = Host;
+				blockGenerator.GeneratorOwner = Host;
 				System.Windows.Documents.Block blk;
                 // If generation fails, the node is refreshed once and generated again. A second
                 // failure propagates to the caller.
                 try
                 {
-                    blk = blockGenerator.Generate(node, node.NodeType._400711385 == NodeKind.Document, highlight, ref documentBackground);
+                    blk = blockGenerator.Generate(node, node.NodeType.Kind == NodeKind2.Document, highlight, out documentBackground);
                 }
                 catch
                 {
                     node.Refresh();
-                    blk = blockGenerator.Generate(node, node.NodeType._400711385 == NodeKind.Document, highlight, ref documentBackground);
+                    blk = blockGenerator.Generate(node, node.NodeType.Kind == NodeKind2.Document, highlight, out documentBackground);
                 }
 
 				// A new FlowDocument is built on every render, and the background comes from the

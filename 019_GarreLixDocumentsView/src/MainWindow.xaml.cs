@@ -33,10 +33,10 @@ namespace GarreLix.Documents.View
 		{
             Host = host;
             InitializeComponent();
-            readerView.__1376564335 = Host.Cultures;
+            readerView.SavedCultures = Host.Cultures;
         }
         public string DocumentPath { set { } }
-        public bool NavigateTo(string address) { return readerView.__1302321988(address); }
+        public bool NavigateTo(string address) { return readerView.SelectNodeByPath(address); }
         #region private bool forceClose = false;
         private bool forceClose = false;
         #endregion
@@ -71,10 +71,10 @@ namespace GarreLix.Documents.View
                 readerView.IsEnabled = true;
                 // The node and document are handed over only when the load state is Done. After an
                 // error the reader is still re-enabled, but it gets no content.
-                if (__1256364767.__1494786561 == _701750286.Done)
+                if (DocumentStore.LoadStatus == LoadStatus.Success)
                 {
-                    readerView.__702366588 = Host;
-                    readerView.__1063133908 = Host.CurrentNode._1163304794;
+                    readerView.GeneratorOwner = Host;
+                    readerView.RootNodes = Host.CurrentNode.Children;
                     readerView.Doc = Host.Doc;
                 }
             }
@@ -86,8 +86,8 @@ namespace GarreLix.Documents.View
         /// </summary>
         private void Window_Closed(object sender, EventArgs e)//Closed
         {
-            Host.Cultures = readerView.__1376564335;
-            Host.CultureName = readerView.__1795290848 == null ? null : readerView.__1795290848.CulInfo.Name;
+            Host.Cultures = readerView.SavedCultures;
+            Host.CultureName = readerView.selectedCulture == null ? null : readerView.selectedCulture.CulInfo.Name;
             Host.SaveCultures();
         }
 
@@ -120,12 +120,12 @@ namespace GarreLix.Documents.View
             }
         }
         #endregion
-        public bool NavigateTo(string address) { return readerView.__1302321988(address); }
+        public bool NavigateTo(string address) { return readerView.SelectNodeByPath(address); }
         public void SaveCultures()
         {
-            Host.Cultures = readerView.__1376564335;
+            Host.Cultures = readerView.SavedCultures;
             // Unlike the window, this assumes a culture is selected. A null selection throws here.
-            Host.CultureName = readerView.__1795290848.CulInfo.Name;
+            Host.CultureName = readerView.selectedCulture.CulInfo.Name;
             Host.SaveCultures();
         }
 
@@ -142,8 +142,8 @@ namespace GarreLix.Documents.View
             // culture name.
             Host.CultureName = System.Threading.Thread.CurrentThread.CurrentUICulture.Name;
             InitializeComponent();
-            readerView.__1795290848 = new CultureHolder(System.Threading.Thread.CurrentThread.CurrentUICulture);
-            readerView.__1376564335 = Host.Cultures;
+            readerView.selectedCulture = new CultureItem(System.Threading.Thread.CurrentThread.CurrentUICulture);
+            readerView.SavedCultures = Host.Cultures;
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
@@ -168,10 +168,10 @@ namespace GarreLix.Documents.View
             {
                 Cursor = Cursors.Arrow;
                 readerView.IsEnabled = true;
-                readerView.__702366588 = Host;
+                readerView.GeneratorOwner = Host;
                 // There is no check on the load state here, so a failed load leaves CurrentNode
                 // null and this line throws.
-                readerView.__1063133908 = Host.CurrentNode._1163304794;
+                readerView.RootNodes = Host.CurrentNode.Children;
                 readerView.Doc = Host.Doc;
 
                 documentLoaded = true;

@@ -147,6 +147,11 @@ namespace GarreLix.Documents.Models
 			set { _isReference = value; }
 		}
 
+		/// <summary>
+		/// A locked node keeps its display text when the reader switches culture (DocSchemaView).
+		/// </summary>
+		public bool IsLocked { get; set; }
+
 		public bool IsSelected
 		{
 			get { return (bool)GetValue(IsSelectedProperty); }

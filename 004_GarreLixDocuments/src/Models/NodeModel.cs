@@ -21,7 +21,10 @@ namespace GarreLix.Documents.Models
     public enum NodeKind2
     {
         Undefined, None, Root, Folder, SubFolder, Document, Page, Group, Content, Header, Footer,
-        Table, TabularPart, TabularRow, Cell, Field, FieldRun, FieldCounter, FieldReference, Formula
+        Table, TabularPart, TabularRow, Cell, Field, FieldRun, FieldCounter, FieldReference, Formula,
+        // Kinds the reader view shows on their own page instead of their parent's (DocSchemaView);
+        // no container offers them as children.
+        MethodOverload, PropertySetter
     }
 
     /// <summary>
@@ -76,7 +79,7 @@ namespace GarreLix.Documents.Models
         public static IEnumerable<NodeTypeInfo> Default_Header_Fields()
         {
             return Enum.GetValues(typeof(NodeKind2)).Cast<NodeKind2>()
-                .Where(k => k != NodeKind2.Footer && k != NodeKind2.TabularRow && k != NodeKind2.Cell)
+                .Where(k => k != NodeKind2.Footer && k != NodeKind2.TabularRow && k != NodeKind2.Cell && k < NodeKind2.MethodOverload)
                 .Select(k => new NodeTypeInfo(k));
         }
 
@@ -360,6 +363,10 @@ namespace GarreLix.Documents.Models
         public CultureInfo CulInfo { get; set; }
         public string DisplayName { get { return CulInfo.DisplayName; } }
         public bool IsLocalized { get; set; }
+        /// <summary>Whether the document folder holds content in this culture (DocSchemaView lists those first).</summary>
+        public bool HasSdkInfo { get; set; }
+        /// <summary>When the reader last switched to this culture; kept as ticks in the saved culture list.</summary>
+        public DateTime LastOperTime { get; set; }
     }
 
     /// <summary>

@@ -12,10 +12,10 @@ namespace GarreLix.Documents.Models
             {
                 // Falls back to the node type's name when the node has no name of its own; the
                 // setter is empty and assignments are ignored.
-                if (String.IsNullOrEmpty(Result.Data.Name))
+                if (String.IsNullOrEmpty(Result.Item.Name))
                     return Result.NodeType.Name;
                 else
-                    return Result.Data.Name;
+                    return Result.Item.Name;
             }
             set
             {
@@ -26,12 +26,12 @@ namespace GarreLix.Documents.Models
         /// <summary>
         /// Name and IsLoaded dereference Result, so it must be set before either is read.
         /// </summary>
-        public static readonly DependencyProperty ResultProperty = DependencyProperty.Register("Result", typeof(DocumentNode2), typeof(SearchResultItem), new UIPropertyMetadata(null));
+        public static readonly DependencyProperty ResultProperty = DependencyProperty.Register("Result", typeof(DocumentNode), typeof(SearchResultItem), new UIPropertyMetadata(null));
 
         
-        public DocumentNode2 Result
+        public DocumentNode Result
         {
-            get { return (DocumentNode2)GetValue(ResultProperty); }
+            get { return (DocumentNode)GetValue(ResultProperty); }
             set { SetValue(ResultProperty, value); }
         }
         
@@ -55,9 +55,9 @@ namespace GarreLix.Documents.Models
             {
                 // A result whose viewer has not been created counts as not loaded; the setter is
                 // empty and ignored.
-                if (Result.Viewer == null)
+                if (Result.Host == null)
                     return false;
-                return Result.Viewer.IsLoaded;
+                return Result.Host.IsLoaded;
             }
             set
             {
