@@ -90,5 +90,29 @@ namespace GarreLix.Tests.Documents
             Assert.Equal(LoadStatus.Error, DocumentStore.LoadStatus);
             DocumentStore.LoadStatus = LoadStatus.NotInitialized;
         }
+
+        /// <summary>
+        /// The reader shell checks a document's header before it loads it: a whole header leaves
+        /// the stream at the body, a cut one gives IOError instead of an exception.
+        /// </summary>
+        [Fact]
+        public void TheHeaderStopsAtTheBodyAndACutHeaderGivesIOError()
+        {
+            var ms = new MemoryStream();
+            using (var w = new BinaryWriter(ms, System.Text.Encoding.UTF8, true))
+            {
+                w.Write(1031); w.Write(7); w.Write(false); w.Write((byte)42);
+            }
+            ms.Position = 0;
+            var scheme = new DocumentScheme();
+            scheme.Load(ms);
+            Assert.Equal(ParseStatus.Success, scheme.Status);
+            Assert.Equal(1031, scheme.LanguageId);
+            Assert.Equal(42, ms.ReadByte());
+
+            var cut = new DocumentScheme();
+            cut.Load(new MemoryStream(new byte[] { 1, 2, 3 }));
+            Assert.Equal(ParseStatus.IOError, cut.Status);
+        }
     }
 }
