@@ -585,17 +585,17 @@ namespace GarreLix.Documents.Settings
     [PropertyGridExpand]
     public class TextOnPathProperties : GuidedTextProperties
     {
-        public override string DisplayName18
+        public override string DisplayName
         {
             get { return global::GarreLix.Documents.Properties.Resources.__1370690071; }
         }
 
-        private PathGeometrySettings pathGuide = null;
+        private PathGeometryProperties pathGuide = null;
 
         [PropertyGridMember(Category = "[res:]Geometry_/[res:]PathOption_", DisplayName = "[res:]GuidingPath_",
             _1678851412 = true, _1460910993 = true)]
         [System.Runtime.Serialization.DataMember(Name = "Path")]
-        public PathGeometrySettings PathGuide
+        public PathGeometryProperties PathGuide
         {
             get { return pathGuide; }
             set { pathGuide = value; }
