@@ -1266,7 +1266,7 @@ namespace Pop3Downloader.ViewModels
             }
             if (_mboxConsole != null)
             {
-                _mboxConsole.AllowClose = true; _mboxConsole.Close();
+                _mboxConsole.ForceClose = true; _mboxConsole.Close();
             }
 
             if (_trayIcon != null)
