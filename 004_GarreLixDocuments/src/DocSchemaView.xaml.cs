@@ -72,7 +72,7 @@ namespace GarreLix.Documents {
 
         public CultureItem selectedCulture = null;
         private List<CultureEntry> savedCultures = null;
-        public List<CultureEntry> CultureEntrys {
+        public List<CultureEntry> SavedCultures {
             get {
                 // Before LoadSdkInfo has built cultureItems, the list that was assigned is handed
                 // back unchanged, so saving before load does not lose it.
@@ -207,7 +207,7 @@ namespace GarreLix.Documents {
             // With no saved list, every neutral culture plus each specific culture that has a
             // content folder is offered; otherwise only the saved codes are rebuilt, keeping their
             // last-used times.
-            if (CultureEntrys == null || CultureEntrys.Count == 0) {
+            if (SavedCultures == null || SavedCultures.Count == 0) {
                 
                 CultureInfo[] coCultures = CultureInfo.GetCultures(CultureTypes.NeutralCultures);
                 lsInfo = new List<CultureItem>();
@@ -237,7 +237,7 @@ namespace GarreLix.Documents {
                 }
             }
             else {
-                foreach (CultureEntry si in CultureEntrys) {
+                foreach (CultureEntry si in SavedCultures) {
                     CultureItem sci = new CultureItem(new CultureInfo(si.Code));
                     CultureItem s = sci;
                     s.HasSdkInfo = sDirs.Where(d => d.EndsWith("\\" + s.CulInfo.Name)).Count() > 0;

@@ -9,13 +9,16 @@ namespace MIL.Html
 	/// <summary>Parses an HTML fragment into a tree of nodes.</summary>
 	public class Parser
 	{
-		/// <summary>The root of the parsed fragment; its children are the top-level nodes.</summary>
+		/// <summary>
+		/// The root above the parsed fragment: its one child (root[0]) holds the fragment's
+		/// top-level nodes, so root[0].InnerHtml is the whole fragment as XML.
+		/// </summary>
 		public Node Parse(string html)
 		{
 			HtmlDocument doc = new HtmlDocument();
 			doc.OptionFixNestedTags = true;
 			doc.OptionAutoCloseOnEnd = true;
-			doc.LoadHtml(html);
+			doc.LoadHtml("<fragment>" + html + "</fragment>");
 			return new Node(doc.DocumentNode);
 		}
 	}

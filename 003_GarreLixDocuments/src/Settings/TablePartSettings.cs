@@ -41,5 +41,18 @@ namespace GarreLix.Documents.Settings
             copy.Clone(this);
             return copy;
         }
+
+        /// <summary>
+        /// A table column is no TextElement: of the text settings it takes the background, first
+        /// setting wins as in TextSettings.ApplyTo.
+        /// </summary>
+        public void ApplyTo(System.Windows.Documents.TableColumn column, System.Collections.Generic.Dictionary<string, bool> written)
+        {
+            if (!Background.IsEmpty && (!written.ContainsKey("Background") || !written["Background"]))
+            {
+                column.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(Background.A, Background.R, Background.G, Background.B));
+                written["Background"] = true;
+            }
+        }
     }
 }

@@ -65,16 +65,16 @@ namespace GarreLix.Documents.Converters
             }
             #endregion
 
-            #region Load from DocumentImage
+            #region Load from ContentNode
             {
-                if (value is DocumentImage)
+                if (value is ContentNode)
                 {
                     var convert = new ImageSourceConverter();
-                    // This DocumentImage is remembered so ConvertBack can write into it.
-                    // ConvertBack always uses the last DocumentImage this instance converted.
-                    _imageFileInfo = value as DocumentImage;
+                    // This ContentNode is remembered so ConvertBack can write into it.
+                    // ConvertBack always uses the last ContentNode this instance converted.
+                    _imageFileInfo = value as ContentNode;
 
-                    if (!_imageFileInfo.IsFile)
+                    if (!_imageFileInfo.IsExternal)
                     {
                         try
                         {
@@ -93,9 +93,8 @@ namespace GarreLix.Documents.Converters
                     {
                         try
                         {
-                            // The path and name are joined as they are, so FilePath must already
-                            // end with a separator.
-                            Uri uri = new Uri(_imageFileInfo.FilePath + _imageFileInfo.FileName);
+                            // SourceUri is the file or URI the node settings name.
+                            Uri uri = new Uri(_imageFileInfo.SourceUri);
 
                             // Only local file URIs are checked for existence. Other URIs are
                             // handed to BitmapImage unchecked.
@@ -125,12 +124,12 @@ namespace GarreLix.Documents.Converters
             return null;
         }
 
-        DocumentImage _imageFileInfo = null;
+        ContentNode _imageFileInfo = null;
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // File-backed pictures are returned unchanged. Only pictures held as bytes are
             // re-encoded.
-            if (_imageFileInfo != null && !_imageFileInfo.IsFile)
+            if (_imageFileInfo != null && !_imageFileInfo.IsExternal)
             {
                 BitmapEncoder encoder;
                 var extension = _imageFileInfo.MimeType;
@@ -168,7 +167,7 @@ namespace GarreLix.Documents.Converters
 
                 // Writing through SetValue replaces Data on the dependency property, so anything
                 // bound to it sees the new bytes.
-                _imageFileInfo.SetValue(DocumentImage.DataProperty, stream.ToArray());
+                _imageFileInfo.SetValue(ContentNode.DataProperty, stream.ToArray());
             }
             return _imageFileInfo;
         }

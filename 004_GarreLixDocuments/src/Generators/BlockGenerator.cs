@@ -20,6 +20,7 @@ using MIL.Html;
 using GarreLix.Documents.Models;
 using GarreLix.Documents.Settings;
 using GarreLix.Documents.Converters;
+using GarreLix.Xml;
 
 namespace GarreLix.Documents.Generators
 {
@@ -61,20 +62,20 @@ namespace GarreLix.Documents.Generators
 		private DispatcherTimer _autoSeekTimer = null;
 		private Run _autoSeekTarget = null;
 		private bool _noAutoShows = false;
-		private List<StyleSource> _propertyList = new List<StyleSource>();
-		private SectionSettings _pDefault = null;
+		private List<TextSettings> _propertyList = new List<TextSettings>();
+		private ArticleSettings _pDefault = null;
 		private bool _isInMarkupElement = false;
-		private Stack<ScopedStyle> _articlePropertyStack = new Stack<ScopedStyle>();
-		private Stack<HeaderStyle> _pPropertyStack = new Stack<HeaderStyle>();
-		private Stack<FooterStyle> _propertyStack = new Stack<FooterStyle>();
+		private Stack<ParagraphSettings> _articlePropertyStack = new Stack<ParagraphSettings>();
+		private Stack<BlockSettings> _pPropertyStack = new Stack<BlockSettings>();
+		private Stack<LogicSectionSettings> _propertyStack = new Stack<LogicSectionSettings>();
 
 		#region 外部アクセスメソッド
-        public Block Generate(DocumentNode2 topNode, bool isEditMode, out Brush Background)
+        public Block Generate(DocumentNode topNode, bool isEditMode, out Brush Background)
         {
 			return this.Generate(topNode, isEditMode, true, out Background);
         }
 
-        public Block Generate(DocumentNode2 topNode, bool isEditMode, bool noAutoShows, out Brush Background)
+        public Block Generate(DocumentNode topNode, bool isEditMode, bool noAutoShows, out Brush Background)
         {
 			this._isInMarkupElement = isEditMode;
 			this.ScrollTarget = null;
@@ -87,9 +88,9 @@ namespace GarreLix.Documents.Generators
 			else
 			{
 				if (isEditMode)
-					Background = this._pDefault.SourceBackground;
+					Background = this._pDefault.FrontBrush;
 				else
-					Background = this._pDefault.TargetBackground;
+					Background = this._pDefault.BackgroundBrush;
 			}
 
 			Mouse.SetCursor(Cursors.Wait);
@@ -99,70 +100,70 @@ namespace GarreLix.Documents.Generators
 			return block;
         }
 
-		public void Reset(DocumentNode2 topNode)
+		public void Reset(DocumentNode topNode)
 		{
-			topNode._generatedBlockElement = null;
-			foreach (DocumentNode2 n in topNode.Children)
+			topNode.Host = null;
+			foreach (DocumentNode n in topNode.Children)
 				this.Reset(n);
 		}
 		#endregion
 
 		#region ルックアップテーブルなどの初期設定
-        private void InitializeLookupTable(DocumentNode2 topNode)
+        private void InitializeLookupTable(DocumentNode topNode)
         {
 			if (this._propertyList.Count > 0)
 				this._propertyList.Clear();
 
-			DocumentNode2 workNode = topNode;
-            List<HeaderStyle> propertyList = new List<HeaderStyle>();
-			List<ScopedStyle> articlePropertyList = new List<ScopedStyle>();
-			List<FooterStyle> blockquotePropertyList = new List<FooterStyle>();
+			DocumentNode workNode = topNode;
+            List<BlockSettings> propertyList = new List<BlockSettings>();
+			List<ParagraphSettings> articlePropertyList = new List<ParagraphSettings>();
+			List<LogicSectionSettings> blockquotePropertyList = new List<LogicSectionSettings>();
 
-			while (workNode.NodeType.Kind > NodeKind.Root)
+			while (workNode.NodeType.Kind > NodeKind2.Root)
 			{
-				if (workNode != topNode && workNode.Content.Properties != null)
+				if (workNode != topNode && workNode.Item.Properties != null)
 				{
-					this._propertyList.Add(workNode.Content.Properties as StyleSource);
+					this._propertyList.Add(workNode.Item.Properties as TextSettings);
 
-					if (workNode.NodeType.Kind == NodeKind.Article)
+					if (workNode.NodeType.Kind == NodeKind2.Article)
 					{
-						FooterStyle art = workNode.Content.Properties as FooterStyle;
-						if (art != null && art.Scope != null)
-							articlePropertyList.Add(art.Scope);
+						LogicSectionSettings art = workNode.Item.Properties as LogicSectionSettings;
+						if (art != null && art.Paragraphs != null)
+							articlePropertyList.Add(art.Paragraphs);
 					}
-					else if (workNode.NodeType.Kind == NodeKind.Heading)
+					else if (workNode.NodeType.Kind == NodeKind2.Heading)
 					{
-						QuoteSettings blk = workNode.Content.Properties as QuoteSettings;
+						SectionSettings blk = workNode.Item.Properties as SectionSettings;
 						if (blk != null)
 						{
-							if (blk.Header != null)
-								propertyList.Add(blk.Header);
-							if (blk.Footer != null)
-								blockquotePropertyList.Add(blk.Footer);
+							if (blk.Title != null)
+								propertyList.Add(blk.Title);
+							if (blk.Body != null)
+								blockquotePropertyList.Add(blk.Body);
 						}
 					}
 				}
 				workNode = workNode.Parent;
 			}
 
-			if (workNode.NodeType.Kind == NodeKind.Root)
+			if (workNode.NodeType.Kind == NodeKind2.Root)
 			{
-				SectionSettings rt = workNode.Content.Properties as SectionSettings;
+				ArticleSettings rt = workNode.Item.Properties as ArticleSettings;
 				if (rt != null)
 				{
-					if (rt.Footer != null)
+					if (rt.Body != null)
 					{
-						this._propertyList.Add(rt.Footer);
-						if (rt.Footer.Scope != null)
-							articlePropertyList.Add(rt.Footer.Scope);
+						this._propertyList.Add(rt.Body);
+						if (rt.Body.Paragraphs != null)
+							articlePropertyList.Add(rt.Body.Paragraphs);
 					}
-					if (rt.Quote != null)
+					if (rt.Section != null)
 					{
-						this._propertyList.Add(rt.Quote);
-						if (rt.Quote.Header != null)
-							propertyList.Add(rt.Quote.Header);
-						if (rt.Quote.Footer != null)
-							blockquotePropertyList.Add(rt.Quote.Footer);
+						this._propertyList.Add(rt.Section);
+						if (rt.Section.Title != null)
+							propertyList.Add(rt.Section.Title);
+						if (rt.Section.Body != null)
+							blockquotePropertyList.Add(rt.Section.Body);
 					}
 					this._propertyList.Add(rt);
 				}
@@ -171,31 +172,31 @@ namespace GarreLix.Documents.Generators
 			else
 				this._pDefault = null;
 
-			this._articlePropertyStack = new Stack<ScopedStyle>(articlePropertyList);
-            this._pPropertyStack = new Stack<HeaderStyle>(propertyList);
-            this._propertyStack = new Stack<FooterStyle>(blockquotePropertyList);
+			this._articlePropertyStack = new Stack<ParagraphSettings>(articlePropertyList);
+            this._pPropertyStack = new Stack<BlockSettings>(propertyList);
+            this._propertyStack = new Stack<LogicSectionSettings>(blockquotePropertyList);
         }
         #endregion
 
 		#region Block要素の生成
-        private Block ToBlock(DocumentNode2 workNode)
+        private Block ToBlock(DocumentNode workNode)
         {
 			NumberingHelper.DoEvents(this.UiDispatcher);
 
 			switch (workNode.NodeType.Kind)
 			{
-				case NodeKind.Root:
+				case NodeKind2.Root:
 				{
-					if (workNode._generatedBlockElement == null || this._isInMarkupElement)
+					if (workNode.Host == null || this._isInMarkupElement)
 					{
 						Dictionary<string, bool> sCache = new Dictionary<string, bool>();
 						Dictionary<string, bool> pCache = new Dictionary<string, bool>();
 						Dictionary<string, bool> cCache = new Dictionary<string, bool>();
 
-						SectionSettings rt = workNode.Content.Properties as SectionSettings;
+						ArticleSettings rt = workNode.Item.Properties as ArticleSettings;
 						Section sc = new Section();
 						sc.Tag = workNode;
-						workNode._generatedBlockElement = sc;
+						workNode.Host = sc;
 						if (rt != null)
                             rt.ApplyTo(sc, sCache);
 
@@ -204,27 +205,27 @@ namespace GarreLix.Documents.Generators
 							sCache.Clear();
 
 							Section rootDiv = new Section();
-							if (rt != null && rt.EditStyle != null)
+							if (rt != null && rt.Header != null)
 							{
-								rt.EditStyle.ApplyTo(rootDiv, sCache);
-								if (rt.EditStyle.Scope != null)
-									this._articlePropertyStack.Push(rt.EditStyle.Scope);
+								rt.Header.ApplyTo(rootDiv, sCache);
+								if (rt.Header.Paragraphs != null)
+									this._articlePropertyStack.Push(rt.Header.Paragraphs);
 							}
 							Paragraph p = new Paragraph();
 
 							if (rt != null)
 							{
-								if (rt.Header != null)
-									rt.Header.ApplyTo(p, pCache);
+								if (rt.Title != null)
+									rt.Title.ApplyTo(p, pCache);
 							}
 
 							Run r = new Run();
-							r.Text = workNode.Content.Name;
+							r.Text = workNode.Item.Name;
 							p.Inlines.Add(r);
 							rootDiv.Blocks.Add(p);
 
-							var bNodes = ( from d in workNode.Children where !NodeTemplate.IsStructural(d) select d );
-							foreach (DocumentNode2 n in bNodes)
+							var bNodes = ( from d in workNode.Children where !NodeTypeInfo.IsStructural(d) select d );
+							foreach (DocumentNode n in bNodes)
 							{
 								Block blk = this.ToBlock(n);
 								if (blk != null)
@@ -233,25 +234,25 @@ namespace GarreLix.Documents.Generators
 
 							sc.Blocks.Add(rootDiv);
 
-							if (rt != null && rt.EditStyle != null && rt.EditStyle.Scope != null)
-								this._articlePropertyStack.Push(rt.EditStyle.Scope);
+							if (rt != null && rt.Header != null && rt.Header.Paragraphs != null)
+								this._articlePropertyStack.Push(rt.Header.Paragraphs);
 						}
 						else
 						{
-							if (rt != null && rt.Footer != null)
+							if (rt != null && rt.Body != null)
 							{
 								Section sc2 = new Section();
 								sc.Blocks.Add(sc2);
 
-								rt.Footer.ApplyTo(sc2, sCache);
-								if (rt.Footer.Scope != null)
-									this._articlePropertyStack.Push(rt.Footer.Scope);
+								rt.Body.ApplyTo(sc2, sCache);
+								if (rt.Body.Paragraphs != null)
+									this._articlePropertyStack.Push(rt.Body.Paragraphs);
 								sc = sc2;
 							}
 
-							IEnumerable<DocumentNode2> bNodes = ( from d in workNode.Children where NodeTemplate.IsStructural(d) select d );
+							IEnumerable<DocumentNode> bNodes = ( from d in workNode.Children where NodeTypeInfo.IsStructural(d) select d );
                             List<Block> blist = new List<Block>();
-							foreach (DocumentNode2 n in bNodes)
+							foreach (DocumentNode n in bNodes)
 							{
 								Block blk = this.ToBlock(n);
 								if (blk != null)
@@ -259,7 +260,7 @@ namespace GarreLix.Documents.Generators
 							}
 							sc.Blocks.AddRange(blist);
 
-							if (rt != null && rt.Footer != null && rt.Footer.Scope != null)
+							if (rt != null && rt.Body != null && rt.Body.Paragraphs != null)
 								this._articlePropertyStack.Pop();
 						}
 
@@ -270,24 +271,24 @@ namespace GarreLix.Documents.Generators
 						//
 						// 作られた部分は再利用する
 						//
-						Section sc = workNode._generatedBlockElement as Section;
-						SectionSettings rt = workNode.Content.Properties as SectionSettings;
-						if (rt != null && rt.Footer != null)
+						Section sc = workNode.Host as Section;
+						ArticleSettings rt = workNode.Item.Properties as ArticleSettings;
+						if (rt != null && rt.Body != null)
 						{
 							var rtDummy = sc.Blocks.GetEnumerator();
 							rtDummy.MoveNext();
 							sc = rtDummy.Current as Section;
-							if (rt.Footer.Scope != null)
+							if (rt.Body.Paragraphs != null)
 							{
-								this._articlePropertyStack.Push(rt.Footer.Scope);
+								this._articlePropertyStack.Push(rt.Body.Paragraphs);
                             }
 						}
 
 						sc.Blocks.Clear();
 
-						var bNodes = ( from d in workNode.Children where NodeTemplate.IsStructural(d) select d );
+						var bNodes = ( from d in workNode.Children where NodeTypeInfo.IsStructural(d) select d );
                         List<Block> blist = new List<Block>();
-                        foreach (DocumentNode2 n in bNodes)
+                        foreach (DocumentNode n in bNodes)
                         {
                             Block blk = this.ToBlock(n);
                             if (blk != null)
@@ -295,7 +296,7 @@ namespace GarreLix.Documents.Generators
                         }
                         sc.Blocks.AddRange(blist);
 
-						if (rt != null && rt.Footer != null && rt.Footer.Scope != null)
+						if (rt != null && rt.Body != null && rt.Body.Paragraphs != null)
 						{
 							this._articlePropertyStack.Pop();
 						}
@@ -304,93 +305,93 @@ namespace GarreLix.Documents.Generators
 					}
 				}
 
-				case NodeKind.Block:
+				case NodeKind2.Block:
 				{
-					ParagraphSettings ps = workNode.Content.Properties as ParagraphSettings;
+					LogicSectionSettings ps = workNode.Item.Properties as LogicSectionSettings;
 					Section csc = new Section();
 					csc.Tag = workNode;
-					workNode._generatedBlockElement = csc;
+					workNode.Host = csc;
 
 					if (ps != null)
 					{
 						Dictionary<string, bool> pCache = new Dictionary<string, bool>();
 						ps.ApplyTo(csc, pCache);
-						if (ps.Scope != null)
-							this._articlePropertyStack.Push(ps.Scope);
+						if (ps.Paragraphs != null)
+							this._articlePropertyStack.Push(ps.Paragraphs);
 					}
 
-					foreach (DocumentNode2 n in workNode.Children)
+					foreach (DocumentNode n in workNode.Children)
 					{
 						Block blk = this.ToBlock(n);
 						if (blk != null)
 							csc.Blocks.Add(blk);
 					}
 
-					if (ps != null && ps.Scope != null)
+					if (ps != null && ps.Paragraphs != null)
 						this._articlePropertyStack.Pop();
 
 					return csc;
 				}
 
-				case NodeKind.Heading:
+				case NodeKind2.Heading:
 				{
-					QuoteSettings c = workNode.Content.Properties as QuoteSettings;
+					SectionSettings c = workNode.Item.Properties as SectionSettings;
 					Dictionary<string, bool> iCache = new Dictionary<string, bool>();
 					Dictionary<string, bool> pCache = new Dictionary<string, bool>();
 					Dictionary<string, bool> fCache = new Dictionary<string, bool>();
 
 					Section iSctn = new Section();
 					iSctn.Tag = workNode;
-					workNode._generatedBlockElement = iSctn;
+					workNode.Host = iSctn;
 					if (c != null)
 						c.ApplyTo(iSctn, iCache);
 
-					DocumentNode2 parent = workNode.Parent;
-					while (parent != null && parent.Content.NodeType.Kind == NodeKind.Heading)
+					DocumentNode parent = workNode.Parent;
+					while (parent != null && parent.Item.NodeType.Kind == NodeKind2.Heading)
 						parent = parent.Parent;
 
-					if (parent != null && parent.NodeType.Kind == NodeKind.Root)
+					if (parent != null && parent.NodeType.Kind == NodeKind2.Root)
 					{
-						if (parent.Content.Properties != null && (parent.Content.Properties as SectionSettings).Quote != null)
+						if (parent.Item.Properties != null && (parent.Item.Properties as ArticleSettings).Section != null)
 						{
-							QuoteSettings rootQuote = (parent.Content.Properties as SectionSettings).Quote;
+							SectionSettings rootQuote = (parent.Item.Properties as ArticleSettings).Section;
 							rootQuote.ApplyTo(iSctn, iCache);
 						}
 					}
 
 					if (this._propertyList.Count > 0)
 					{
-						foreach (StyleSource b in this._propertyList)
+						foreach (TextSettings b in this._propertyList)
 							b.ApplyTo(iSctn, iCache);
 						this._propertyList.Clear();
 					}
 
 					Paragraph hp = new Paragraph();
 					hp.Tag = workNode;
-					if (c != null && c.Header != null)
-						this._pPropertyStack.Push(c.Header);
-					foreach (HeaderStyle prop in this._pPropertyStack.ToArray())
+					if (c != null && c.Title != null)
+						this._pPropertyStack.Push(c.Title);
+					foreach (BlockSettings prop in this._pPropertyStack.ToArray())
 						prop.ApplyTo(hp, pCache);
 
 					iSctn.Blocks.Add(hp);
 
 					Run r = new Run();
 					r.Tag = workNode;
-					r.Text = NumberingHelper.GetNumber(workNode) + ") " + workNode.Content.Name;
+					r.Text = NumberingHelper.GetNumber(workNode) + ") " + workNode.Item.Name;
 					hp.Inlines.Add(r);
 
-					if (c != null && c.Footer != null)
-						this._propertyStack.Push(c.Footer);
+					if (c != null && c.Body != null)
+						this._propertyStack.Push(c.Body);
 
 					if (this._propertyStack.Count > 0)
 					{
 						Section fSctn = new Section();
 						fSctn.Tag = workNode;
-						foreach (FooterStyle prop in this._propertyStack.ToArray())
+						foreach (LogicSectionSettings prop in this._propertyStack.ToArray())
 							prop.ApplyTo(fSctn, fCache);
 
 						List<Block> blist = new List<Block>();
-						foreach (DocumentNode2 n in workNode.Children)
+						foreach (DocumentNode n in workNode.Children)
 						{
 							Block blk = this.ToBlock(n);
 							if (blk != null)
@@ -402,7 +403,7 @@ namespace GarreLix.Documents.Generators
 					else
 					{
 						List<Block> blist = new List<Block>();
-						foreach (DocumentNode2 n in workNode.Children)
+						foreach (DocumentNode n in workNode.Children)
 						{
 							Block blk = this.ToBlock(n);
 							if (blk != null)
@@ -411,64 +412,64 @@ namespace GarreLix.Documents.Generators
 						iSctn.Blocks.AddRange(blist);
 					}
 
-					if (c != null && c.Header != null)
+					if (c != null && c.Title != null)
 						this._pPropertyStack.Pop();
-					if (c != null && c.Footer != null)
+					if (c != null && c.Body != null)
 						this._propertyStack.Pop();
 
 					return iSctn;
 				}
 
-				case NodeKind.Article:
-				case NodeKind.ArticleBody:
+				case NodeKind2.Article:
+				case NodeKind2.ArticleBody:
 				{
-					if (workNode._generatedBlockElement == null)
+					if (workNode.Host == null)
 					{
 						Section aSctn = new Section();
 						aSctn.Tag = workNode;
-						workNode._generatedBlockElement = aSctn;
+						workNode.Host = aSctn;
 
 						Dictionary<string, bool> aCache = new Dictionary<string, bool>();
-						FooterStyle fs = workNode.Content.Properties as FooterStyle;
+						LogicSectionSettings fs = workNode.Item.Properties as LogicSectionSettings;
 						if (fs != null)
 							fs.ApplyTo(aSctn, aCache);
 
-						DocumentNode2 parent = workNode.Parent;
-						while (parent != null && parent.Content.NodeType.Kind == NodeKind.Article)
+						DocumentNode parent = workNode.Parent;
+						while (parent != null && parent.Item.NodeType.Kind == NodeKind2.Article)
 							parent = parent.Parent;
 
-						while (parent != null && parent.NodeType.Kind == NodeKind.Heading)
+						while (parent != null && parent.NodeType.Kind == NodeKind2.Heading)
 						{
-							if (parent.Content.Properties != null && (parent.Content.Properties as QuoteSettings).Footer != null)
-								(parent.Content.Properties as QuoteSettings).Footer.ApplyTo(aSctn, aCache);
+							if (parent.Item.Properties != null && (parent.Item.Properties as SectionSettings).Body != null)
+								(parent.Item.Properties as SectionSettings).Body.ApplyTo(aSctn, aCache);
 							parent = parent.Parent;
 						}
 
-						if (parent != null && parent.NodeType.Kind == NodeKind.Root)
+						if (parent != null && parent.NodeType.Kind == NodeKind2.Root)
 						{
-							SectionSettings rt = parent.Content.Properties as SectionSettings;
-							if (parent.Content.Properties != null && rt.Quote != null)
+							ArticleSettings rt = parent.Item.Properties as ArticleSettings;
+							if (parent.Item.Properties != null && rt.Section != null)
 							{
-								QuoteSettings rootQuote = rt.Quote;
-								if (rootQuote.Footer != null)
-									rootQuote.Footer.ApplyTo(aSctn, aCache);
+								SectionSettings rootQuote = rt.Section;
+								if (rootQuote.Body != null)
+									rootQuote.Body.ApplyTo(aSctn, aCache);
 							}
-							if (parent.Content.Properties != null && rt.Footer != null)
-								rt.Footer.ApplyTo(aSctn, aCache);
+							if (parent.Item.Properties != null && rt.Body != null)
+								rt.Body.ApplyTo(aSctn, aCache);
 						}
 
 						if (this._propertyList.Count > 0)
 						{
-							foreach (StyleSource b in this._propertyList)
+							foreach (TextSettings b in this._propertyList)
 								b.ApplyTo(aSctn, aCache);
 							this._propertyList.Clear();
 						}
 
-						if (fs != null && fs.Scope != null)
-							this._articlePropertyStack.Push(fs.Scope);
+						if (fs != null && fs.Paragraphs != null)
+							this._articlePropertyStack.Push(fs.Paragraphs);
 
 						List<Block> blist = new List<Block>();
-						foreach (DocumentNode2 n in workNode.Children)
+						foreach (DocumentNode n in workNode.Children)
 						{
 							Block blk = this.ToBlock(n);
 							if (blk != null)
@@ -476,7 +477,7 @@ namespace GarreLix.Documents.Generators
 						}
 						aSctn.Blocks.AddRange(blist);
 
-						if (fs != null && fs.Scope != null)
+						if (fs != null && fs.Paragraphs != null)
 							this._articlePropertyStack.Pop();
 
 						return aSctn;
@@ -486,14 +487,14 @@ namespace GarreLix.Documents.Generators
 						//
 						// 作られた部分は再利用する
 						//
-						Section aSctn = workNode._generatedBlockElement as Section;
-						FooterStyle fs = workNode.Content.Properties as FooterStyle;
-						if (fs != null && fs.Scope != null)
-							this._articlePropertyStack.Push(fs.Scope);
+						Section aSctn = workNode.Host as Section;
+						LogicSectionSettings fs = workNode.Item.Properties as LogicSectionSettings;
+						if (fs != null && fs.Paragraphs != null)
+							this._articlePropertyStack.Push(fs.Paragraphs);
 
 						List<Block> blist = new List<Block>();
 						aSctn.Blocks.Clear();
-						foreach (DocumentNode2 n in workNode.Children)
+						foreach (DocumentNode n in workNode.Children)
 						{
 							Block blk = this.ToBlock(n);
 							if (blk != null)
@@ -501,47 +502,47 @@ namespace GarreLix.Documents.Generators
 						}
 						aSctn.Blocks.AddRange(blist);
 
-						if (fs != null && fs.Scope != null)
+						if (fs != null && fs.Paragraphs != null)
 							this._articlePropertyStack.Pop();
 
 						return aSctn;
 					}
 				}
 
-				case NodeKind.Paragraph:
-				case NodeKind.ParagraphBody:
+				case NodeKind2.Paragraph:
+				case NodeKind2.ParagraphBody:
 				{
-					if (workNode._generatedBlockElement == null)
+					if (workNode.Host == null)
 					{
 						Paragraph p = new Paragraph();
 						p.Tag = workNode;
-						workNode._generatedBlockElement = p;
+						workNode.Host = p;
 
 						Dictionary<string, bool> pCache = new Dictionary<string, bool>();
-						if (workNode.Content.Properties != null)
-							(workNode.Content.Properties as StyleSource).ApplyTo(p, pCache);
+						if (workNode.Item.Properties != null)
+							(workNode.Item.Properties as TextSettings).ApplyTo(p, pCache);
 
-						DocumentNode2 parent = workNode.Parent;
-						List<ScopedStyle> extList = new List<ScopedStyle>();
-						DocumentNode2 scopeNode;
+						DocumentNode parent = workNode.Parent;
+						List<ParagraphSettings> extList = new List<ParagraphSettings>();
+						DocumentNode scopeNode;
 						this.GetExtendedRunProperty(parent, extList, out scopeNode);
-						foreach (ScopedStyle prop in extList)
+						foreach (ParagraphSettings prop in extList)
 							prop.ApplyTo(p, pCache);
 
-						foreach (ScopedStyle prop in this._articlePropertyStack.ToArray())
+						foreach (ParagraphSettings prop in this._articlePropertyStack.ToArray())
 							prop.ApplyTo(p, pCache);
 
 						if (this._propertyList.Count > 0)
 						{
-							foreach (StyleSource b in this._propertyList)
+							foreach (TextSettings b in this._propertyList)
 								b.ApplyTo(p, pCache);
 							this._propertyList.Clear();
 						}
 
 						List<Inline> inlines = new List<Inline>();
-						foreach (DocumentNode2 n in workNode.Children)
+						foreach (DocumentNode n in workNode.Children)
 						{
-							if (n.NodeType.Kind != NodeKind.Text)
+							if (n.NodeType.Kind != NodeKind2.Text)
 							{
 								Inline ilin = this.BuildInline(n);
 								if (ilin != null)
@@ -560,12 +561,12 @@ namespace GarreLix.Documents.Generators
 						// 作られた部分は再利用する
 						//
 						List<Inline> inlines = new List<Inline>();
-						Paragraph p = workNode._generatedBlockElement as Paragraph;
+						Paragraph p = workNode.Host as Paragraph;
 						p.Inlines.Clear();
 
-						foreach (DocumentNode2 n in workNode.Children)
+						foreach (DocumentNode n in workNode.Children)
 						{
-							if (n.NodeType.Kind != NodeKind.Text)
+							if (n.NodeType.Kind != NodeKind2.Text)
 							{
 								Inline ilin = this.BuildInline(n);
 								if (ilin != null)
@@ -580,33 +581,33 @@ namespace GarreLix.Documents.Generators
 					}
 				}
 
-				case NodeKind.List:
+				case NodeKind2.List:
 				{
 					List list = new List();
 					List<ListItem> itemList = new List<ListItem>();
-					DocumentNode2 wNode = workNode;
+					DocumentNode wNode = workNode;
 					list.Tag = wNode;
-					workNode._generatedBlockElement = list;
-					OrderedMarkerStyle listProp = null;
-					OrderedMarkerStyle markerProps = null;
-					if (wNode.Content.Properties != null)
+					workNode.Host = list;
+					ListItemSettings listProp = null;
+					ListItemSettings markerProps = null;
+					if (wNode.Item.Properties != null)
 					{
 						Dictionary<string, bool> listCache = new Dictionary<string, bool>();
-						ListSettings lList = wNode.Content.Properties as ListSettings;
+						ListSettings lList = wNode.Item.Properties as ListSettings;
 						lList.ApplyTo(list, listCache);
-                        listProp = lList.ItemStyle;
-						markerProps = lList.AltItemStyle;
+                        listProp = lList.ItemSettings;
+						markerProps = lList.AlterItemSettings;
 					}
 					int delOrd = 0;
-					foreach (DocumentNode2 n in wNode.Children)
+					foreach (DocumentNode n in wNode.Children)
 					{
-						DocumentNode2 liWNode = n;
+						DocumentNode liWNode = n;
 						ListItem li = new ListItem();
 						li.Tag = liWNode;
-						liWNode._generatedBlockElement = li;
+						liWNode.Host = li;
 						Dictionary<string, bool> itemCache = new Dictionary<string, bool>();
-						if (liWNode.Content.Properties != null)
-							(liWNode.Content.Properties as StyleSource).ApplyTo(li, itemCache);
+						if (liWNode.Item.Properties != null)
+							(liWNode.Item.Properties as TextSettings).ApplyTo(li, itemCache);
 						if (listProp != null && (markerProps == null || (delOrd % 2 == 0)))
 							listProp.ApplyTo(li, itemCache);
 						if (markerProps != null && delOrd % 2 != 0)
@@ -628,32 +629,32 @@ namespace GarreLix.Documents.Generators
 					return list;
 				}
 
-				case NodeKind.Table:
+				case NodeKind2.Table:
 
 					return this.BlockToTable(workNode);
 
-				case NodeKind.Media:
+				case NodeKind2.Media:
 				{
-					if (workNode._generatedBlockElement == null)
+					if (workNode.Host == null)
 					{
 					    BlockUIContainer container = new BlockUIContainer();
 					    container.Tag = workNode;
-					    workNode._generatedBlockElement = container;
+					    workNode.Host = container;
 
 					    NameTable nt = new NameTable();
 					    XmlNamespaceManager nsmgr = new XmlNamespaceManager(nt);
 					    nsmgr.AddNamespace(string.Empty, "http://schemas.microsoft.com/winfx/2006/xaml/presentation");
 					    nsmgr.AddNamespace("x", "http://schemas.microsoft.com/winfx/2006/xaml");
-					    List<ControlDescriptor> controlList = new List<ControlDescriptor>();
+					    List<XNameSpace> controlList = new List<XNameSpace>();
 
-					    MediaSettings mp = workNode.Content.Properties as MediaSettings;
+					    BlockContainerSettings mp = workNode.Item.Properties as BlockContainerSettings;
 					    if (mp != null)
 					    {
-					        foreach (ItemWrapper<ControlDescriptor> ctrl in (List<ItemWrapper<ControlDescriptor>>)mp.Controls)
+					        foreach (ItemWrapper<XNameSpace> ctrl in (List<ItemWrapper<XNameSpace>>)mp.XNameSpaces)
 					        {
-					            string str = @"clr-namespace:" + ctrl.Item.Namespace + @";assembly=" + ctrl.Item.Assembly;
-					            nsmgr.AddNamespace(ctrl.Item.Prefix, str);
-					            controlList.Add(ctrl.Item);
+					            string str = @"clr-namespace:" + ctrl.Value.NameSpaceUri + @";assembly=" + ctrl.Value.Location;
+					            nsmgr.AddNamespace(ctrl.Value.Prefix, str);
+					            controlList.Add(ctrl.Value);
 					        }
 
 					        Dictionary<string, bool> pCache = new Dictionary<string, bool>();
@@ -665,16 +666,16 @@ namespace GarreLix.Documents.Generators
 					    StackPanel contents = new StackPanel();
 					    if (mp != null)
 					    {
-					        if (mp.HasScrollBarHorizontal.HasValue || mp.HasScrollBarVertical.HasValue)
+					        if (mp.HorizontalScroll.HasValue || mp.VerticalScroll.HasValue)
 					        {
 					            ScrollViewer sv = new ScrollViewer();
 					            container.Child = sv;
 
-					            if (mp.HasScrollBarHorizontal.HasValue && mp.HasScrollBarHorizontal.Value)
+					            if (mp.HorizontalScroll.HasValue && mp.HorizontalScroll.Value)
 					                sv.HorizontalScrollBarVisibility = ScrollBarVisibility.Auto;
 					            else
 					                sv.HorizontalScrollBarVisibility = ScrollBarVisibility.Hidden;
-					            if (mp.HasScrollBarVertical.HasValue && mp.HasScrollBarVertical.Value)
+					            if (mp.VerticalScroll.HasValue && mp.VerticalScroll.Value)
 					                sv.VerticalScrollBarVisibility = ScrollBarVisibility.Auto;
 					            else
 					                sv.VerticalScrollBarVisibility = ScrollBarVisibility.Hidden;
@@ -698,17 +699,17 @@ namespace GarreLix.Documents.Generators
 					    else
 					        container.Child = contents;
 
-					    foreach (ContentItem media in workNode._wBooks)
+					    foreach (ContentItem media in workNode.Links)
 					    {
-					        if (!media.LinkedContents._isLoadSucceeded)
-					            media.LinkedContents.ReLoadXml();
+					        if (!media.Item.IsLoaded)
+					            media.Item.Refresh();
 
 					        DockPanel dock = new DockPanel();
 					        UIElement uiElement = null;
 
-					        if (media.LinkedContents._contentType.StartsWith("text/"))
+					        if (media.Item.MimeType.StartsWith("text/"))
 					        {
-					            XmlTextReader xtr = new XmlTextReader(media.LinkedContents.Text, XmlNodeType.Element, cxt);
+					            XmlTextReader xtr = new XmlTextReader(media.Item.Text, XmlNodeType.Element, cxt);
 					            xtr.DtdProcessing = DtdProcessing.Prohibit;
 					            xtr.XmlResolver = null;
 					            try
@@ -717,15 +718,15 @@ namespace GarreLix.Documents.Generators
 					            }
 					            catch {}
 					        }
-					        else if (media.LinkedContents._contentType.StartsWith("image/"))
+					        else if (media.Item.MimeType.StartsWith("image/"))
 					        {
 					            uiElement = CreateImage(controlList, media);
 					        }
-					        else if (media.LinkedContents._contentType.StartsWith("audio/"))
+					        else if (media.Item.MimeType.StartsWith("audio/"))
 					        {
 					            uiElement = CreateAudio(controlList, media);
 					        }
-					        else if (media.LinkedContents._contentType.StartsWith("video/"))
+					        else if (media.Item.MimeType.StartsWith("video/"))
 					        {
 					            uiElement = CreateVideo(controlList, media);
 					        }
@@ -738,31 +739,31 @@ namespace GarreLix.Documents.Generators
 					    return container;
 					}
 					else
-					    return workNode._generatedBlockElement as BlockUIContainer;
+					    return workNode.Host as BlockUIContainer;
 				}
 
-				case NodeKind.Title:
+				case NodeKind2.Title:
 				{
 					Dictionary<string, bool> sCache = new Dictionary<string, bool>();
 					Dictionary<string, bool> pCache = new Dictionary<string, bool>();
-					DocumentSettings ds = workNode.Content.Properties as DocumentSettings;
+					CategorySettings ds = workNode.Item.Properties as CategorySettings;
 					Section tSctn = new Section();
 					Paragraph tp = new Paragraph();
 					tSctn.Tag = workNode;
-					workNode._generatedBlockElement = tSctn;
+					workNode.Host = tSctn;
 					if (ds != null)
 					{
 						ds.ApplyTo(tSctn, sCache);
-						if (ds.Scope != null)
-							ds.Scope.ApplyTo(tp, pCache);
+						if (ds.Title != null)
+							ds.Title.ApplyTo(tp, pCache);
 					}
 
 					Run r = new Run();
-					r.Text = workNode.Content.Name;
+					r.Text = workNode.Item.Name;
 					tp.Inlines.Add(r);
 					tSctn.Blocks.Add(tp);
 
-					foreach (DocumentNode2 n in workNode.Children)
+					foreach (DocumentNode n in workNode.Children)
 					{
 						Block blk = this.ToBlock(n);
 						if (blk != null)
@@ -772,49 +773,49 @@ namespace GarreLix.Documents.Generators
 					return tSctn;
 				}
 
-				case NodeKind.Caption:
+				case NodeKind2.Caption:
 				{
 					Paragraph cp = new Paragraph();
 					cp.Tag = workNode;
-					workNode._generatedBlockElement = cp;
+					workNode.Host = cp;
 
-					if (workNode.Content.Properties != null)
+					if (workNode.Item.Properties != null)
 					{ 
 						Dictionary<string, bool> pCache = new Dictionary<string, bool>();
-						(workNode.Content.Properties as StyleSource).ApplyTo(cp, pCache);
+						(workNode.Item.Properties as TextSettings).ApplyTo(cp, pCache);
                     }
 
 					Run r = new Run();
-					r.Text = workNode.Content.Name;
+					r.Text = workNode.Item.Name;
 					cp.Inlines.Add(r);
 
 					return cp;
 				}
 
-				case NodeKind.Label:
+				case NodeKind2.Label:
 				{
 					Paragraph cp = new Paragraph();
 					cp.Tag = workNode;
-					workNode._generatedBlockElement = cp;
+					workNode.Host = cp;
 
-					if (workNode.Content.Properties != null)
+					if (workNode.Item.Properties != null)
 					{ 
 						Dictionary<string, bool> pCache = new Dictionary<string, bool>();
-						(workNode.Content.Properties as StyleSource).ApplyTo(cp, pCache);
+						(workNode.Item.Properties as TextSettings).ApplyTo(cp, pCache);
                     }
 
 					Run r = new Run();
-					r.Text = workNode.Content.Name;
+					r.Text = workNode.Item.Name;
 					cp.Inlines.Add(r);
 
-					if (workNode._wBooks.Count > 0)
+					if (workNode.Links.Count > 0)
 					{
 						Run textRun = new Run();
-						textRun.Text = workNode._wBooks[0].LinkedContents.Text;
+						textRun.Text = workNode.Links[0].Item.Text;
 						cp.Inlines.Add(textRun);
 					}
 
-					foreach (DocumentNode2 d in workNode.Children)
+					foreach (DocumentNode d in workNode.Children)
 					{
 						Inline ilin = this.BuildInline(d);
 						if (ilin != null)
@@ -856,24 +857,24 @@ namespace GarreLix.Documents.Generators
                 xml = xml.Replace("\r\n", " ");
         }
 
-        private Inline[] ToInlines(DocumentNode2 workNode)
+        private Inline[] ToInlines(DocumentNode workNode)
         {
 			List<Inline> inlineList = new List<Inline>();
             
-			foreach (ContentItem wBook in workNode._wBooks)
+			foreach (ContentItem wBook in workNode.Links)
 			{
-				if (!wBook.LinkedContents._isLoadSucceeded)
-					wBook.LinkedContents.ReLoadXml();
+				if (!wBook.Item.IsLoaded)
+					wBook.Item.Refresh();
 
-				if (!wBook.LinkedContents._contentType.StartsWith("text/"))
+				if (!wBook.Item.MimeType.StartsWith("text/"))
 					continue;
 
-				TextSettings prop = workNode.Content.Properties as TextSettings;
+				TextSettings prop = workNode.Item.Properties as TextSettings;
 
 				Regex eol = new Regex(@"\s{2,}", RegexOptions.Singleline);
 
-				string[] lines = wBook.LinkedContents.Text.Split('\n');
-				bool spaceAdd = (wBook.LinkedContents.Text.EndsWith(" ") || wBook.LinkedContents.Text.EndsWith("\t"));
+				string[] lines = wBook.Item.Text.Split('\n');
+				bool spaceAdd = (wBook.Item.Text.EndsWith(" ") || wBook.Item.Text.EndsWith("\t"));
 				string text = "";
 
 				for (int ind = 0; ind < lines.Length; ind++)
@@ -959,88 +960,88 @@ namespace GarreLix.Documents.Generators
 			return inlineList.ToArray();
         }
 
-        private Table BlockToTable(DocumentNode2 workNode)
+        private Table BlockToTable(DocumentNode workNode)
         {
 			NumberingHelper.DoEvents(this.UiDispatcher);
 
             Dictionary<string, bool> cache = new Dictionary<string, bool>();
-            TableStyle tProp = null;
-            TableStyle tbProp = null;
+            RowSettings tProp = null;
+            RowSettings tbProp = null;
 
             Table table = new Table();
 	        table.Tag = workNode;
-	        workNode._generatedBlockElement = table;
+	        workNode.Host = table;
 
             TableSettings tMgmtProp = null; 
-            if (workNode.Content.Properties != null)
+            if (workNode.Item.Properties != null)
             {
-                tMgmtProp = workNode.Content.Properties as TableSettings;
+                tMgmtProp = workNode.Item.Properties as TableSettings;
                 tMgmtProp.ApplyTo(table, cache);
-                tProp = tMgmtProp.BaseStyle;
-                tbProp = tMgmtProp.AltStyle;
+                tProp = tMgmtProp.RowSettings;
+                tbProp = tMgmtProp.AlterRowSettings;
             }
 
-            IEnumerable<DocumentNode2> bNodes = ( from d in workNode.Children where d.NodeType.Kind == NodeKind.TableColumn select d );
+            IEnumerable<DocumentNode> bNodes = ( from d in workNode.Children where d.NodeType.Kind == NodeKind2.TableColumn select d );
                 
             if (bNodes.Count() > 0)
             {
                 int rCount = 0;
-                foreach (DocumentNode2 n in bNodes)
+                foreach (DocumentNode n in bNodes)
                 {
                     TableColumn tc = new TableColumn();
                     tc.Tag = n;
-                    n._generatedBlockElement = tc;
+                    n.Host = tc;
                     cache = new Dictionary<string, bool>();
-                    if (n.Content.Properties != null)
-                        (n.Content.Properties as ColumnSettings).ApplyTo(tc, cache);
+                    if (n.Item.Properties != null)
+                        (n.Item.Properties as ColumnSettings).ApplyTo(tc, cache);
 
                     if (tMgmtProp != null)
                     {
-                        if (tMgmtProp.AltColumn == null || (rCount % 2) == 0)
+                        if (tMgmtProp.AlterColumnSettings == null || (rCount % 2) == 0)
                         {
-                            if (tMgmtProp.BaseColumn != null)
-                                tMgmtProp.BaseColumn.ApplyTo(tc, cache);
+                            if (tMgmtProp.ColumnSettings != null)
+                                tMgmtProp.ColumnSettings.ApplyTo(tc, cache);
                         }
                         else
-                            tMgmtProp.AltColumn.ApplyTo(tc, cache);
+                            tMgmtProp.AlterColumnSettings.ApplyTo(tc, cache);
                     }
                     table.Columns.Add(tc);
                     rCount++;
                 }
             }
 
-            bNodes = ( from d in workNode.Children where d.NodeType.Kind == NodeKind.TableRowGroup select d );
+            bNodes = ( from d in workNode.Children where d.NodeType.Kind == NodeKind2.TableRowGroup select d );
 
             if (bNodes.Count() > 0)
             {
-                foreach (DocumentNode2 n1 in bNodes)
+                foreach (DocumentNode n1 in bNodes)
                 {
                     int rCount = 0;
                     TableRowGroup trg = new TableRowGroup();
                     trg.Tag = n1;
-                    n1._generatedBlockElement = trg;
+                    n1.Host = trg;
 
-                    TableStyle baseRow = null;
-                    TableStyle altRow = null;
-                    if (n1.Content.Properties != null)
+                    RowSettings baseRow = null;
+                    RowSettings altRow = null;
+                    if (n1.Item.Properties != null)
                     {
                         cache = new Dictionary<string, bool>();
-                        RowGroupSettings tbBodProp = n1.Content.Properties as RowGroupSettings;
+                        TableSettings tbBodProp = n1.Item.Properties as TableSettings;
                         tbBodProp.ApplyTo(trg, cache);
-                        baseRow = tbBodProp.BaseStyle;
-                        altRow = tbBodProp.AltStyle;
+                        baseRow = tbBodProp.RowSettings;
+                        altRow = tbBodProp.AlterRowSettings;
                         if (altRow != null)
                             rCount = 0;
                     }
 
-                    foreach (DocumentNode2 n2 in n1.Children)
+                    foreach (DocumentNode n2 in n1.Children)
                     {
                         TableRow row = new TableRow();
                         row.Tag = n2;
-                        n2._generatedBlockElement = row;
+                        n2.Host = row;
                         cache = new Dictionary<string, bool>();
-                        if (n2.Content.Properties != null)
-                            (n2.Content.Properties as TableStyle).ApplyTo(row, cache);
+                        if (n2.Item.Properties != null)
+                            (n2.Item.Properties as RowSettings).ApplyTo(row, cache);
 
                         if (altRow == null || (rCount % 2) == 0)
                         {
@@ -1070,19 +1071,19 @@ namespace GarreLix.Documents.Generators
 			return table;
 		}
 
-        private TableCell ToTableCell(DocumentNode2 workNode)
+        private TableCell ToTableCell(DocumentNode workNode)
         {
 			NumberingHelper.DoEvents(this.UiDispatcher);
 
             TableCell cell = new TableCell();
             cell.Tag = workNode;
-            workNode._generatedBlockElement = cell;
+            workNode.Host = cell;
 
             Dictionary<string, bool> cache = new Dictionary<string, bool>();
-            if (workNode.Content.Properties != null)
-                (workNode.Content.Properties as CellSettings).ApplyTo(cell, cache);
+            if (workNode.Item.Properties != null)
+                (workNode.Item.Properties as TableCellSettings).ApplyTo(cell, cache);
 
-            List<CellSettings> deletedProperties1 = this.CreateParagraphProperty(workNode);
+            List<TableCellSettings> deletedProperties1 = this.CreateParagraphProperty(workNode);
             foreach (var prop in deletedProperties1)
                 prop.ApplyTo(cell, cache);
 
@@ -1095,9 +1096,9 @@ namespace GarreLix.Documents.Generators
             return cell;
         }
 
-        private UIElement CreateImage(List<ControlDescriptor> controlList, ContentItem wBook)
+        private UIElement CreateImage(List<XNameSpace> controlList, ContentItem wBook)
         {
-			ControlDescriptor imageNamespace = ( from d in controlList where d.Prefix.ToLower() == "media" select d).SingleOrDefault();
+			XNameSpace imageNamespace = ( from d in controlList where d.Prefix.ToLower() == "media" select d).SingleOrDefault();
 
 			UIElement uiElement = null;
 
@@ -1107,14 +1108,14 @@ namespace GarreLix.Documents.Generators
 					uiElement = new Image() as UIElement;
 				else
 					uiElement = Activator.CreateInstance(
-						imageNamespace.Assembly, imageNamespace.Namespace + "." + 
+						imageNamespace.Location, imageNamespace.NameSpaceUri + "." + 
 						(String.IsNullOrEmpty(imageNamespace.TypeName) ? "_1936378360" : imageNamespace.TypeName)
 					).Unwrap() as UIElement;
 
-				if (!wBook.LinkedContents._isExternalSource)
+				if (!wBook.Item.IsExternal)
 				{
-					string dir = wBook.LinkedContents._librarySource._tbLocalContentPath;
-					string contentName = wBook.LinkedContents.Content.Name;
+					string dir = wBook.Item.LocalPath;
+					string contentName = wBook.Item.Content.Name;
 
 					if (_localRootProperty == null)
 						_localRootProperty = this.ViewModel.GetType().GetProperty("__1660972005");
@@ -1150,9 +1151,9 @@ namespace GarreLix.Documents.Generators
 						string root = _externalRootProperty.GetValue(this.ViewModel, null) as string;
 						bool isValid = false;
 						Uri exSourceUri = null;
-						if (!string.IsNullOrEmpty(wBook.LinkedContents._tbExternalContentUri))
+						if (!string.IsNullOrEmpty(wBook.Item.SourceUri))
 						{
-							string source = Uri.EscapeDataString(wBook.LinkedContents._tbExternalContentUri);
+							string source = Uri.EscapeDataString(wBook.Item.SourceUri);
 							MediaUriConverter converter = new MediaUriConverter();
 							exSourceUri = converter.Convert(root, typeof(ImageSource), source, null) as Uri;
 							if (exSourceUri.IsFile)
@@ -1195,7 +1196,7 @@ namespace GarreLix.Documents.Generators
             return uiElement;
         }
 
-        private UIElement CreateAudio(List<ControlDescriptor> controlList, ContentItem wBook)
+        private UIElement CreateAudio(List<XNameSpace> controlList, ContentItem wBook)
         {
 			UIElement uiElement = null;
 
@@ -1206,10 +1207,10 @@ namespace GarreLix.Documents.Generators
 
 				if (_audioRootProperty != null)
 				{
-					ControlDescriptor mediaInfo = (from d in controlList where d.Prefix.ToLower() == "conv" || d.Prefix.ToLower() == "linkconv" select d).Take(1).SingleOrDefault();
-					ControlDescriptor controlInfo = ( from d in controlList where d.Prefix.ToLower() == "media" select d).SingleOrDefault();
+					XNameSpace mediaInfo = (from d in controlList where d.Prefix.ToLower() == "conv" || d.Prefix.ToLower() == "linkconv" select d).Take(1).SingleOrDefault();
+					XNameSpace controlInfo = ( from d in controlList where d.Prefix.ToLower() == "media" select d).SingleOrDefault();
 
-					string sourceString = Uri.EscapeDataString(wBook.LinkedContents._tbExternalContentUri);
+					string sourceString = Uri.EscapeDataString(wBook.Item.SourceUri);
 					if (sourceString.Contains('\''))
 						sourceString = sourceString.Replace("'", "_squote_");
 
@@ -1222,7 +1223,7 @@ namespace GarreLix.Documents.Generators
 					else
 					{
 						uiElement = Activator.CreateInstance(
-							controlInfo.Assembly, controlInfo.Namespace + "." +
+							controlInfo.Location, controlInfo.NameSpaceUri + "." +
 							(String.IsNullOrEmpty(controlInfo.TypeName) ? "_1936378360" : controlInfo.TypeName)
 						).Unwrap() as UIElement;
 
@@ -1234,7 +1235,7 @@ namespace GarreLix.Documents.Generators
             return uiElement;
         }
 
-        private UIElement CreateVideo(List<ControlDescriptor> controlList, ContentItem wBook)
+        private UIElement CreateVideo(List<XNameSpace> controlList, ContentItem wBook)
         {
 			UIElement uiElement = null;
 
@@ -1245,10 +1246,10 @@ namespace GarreLix.Documents.Generators
 
 				if (_videoRootProperty != null)
 				{
-					ControlDescriptor mediaInfo = (from d in controlList where d.Prefix.ToLower() == "conv" || d.Prefix.ToLower() == "linkconv" select d).Take(1).SingleOrDefault();
-					ControlDescriptor controlInfo = (from d in controlList where d.Prefix.ToLower() == "media" select d).SingleOrDefault();
+					XNameSpace mediaInfo = (from d in controlList where d.Prefix.ToLower() == "conv" || d.Prefix.ToLower() == "linkconv" select d).Take(1).SingleOrDefault();
+					XNameSpace controlInfo = (from d in controlList where d.Prefix.ToLower() == "media" select d).SingleOrDefault();
 
-					string sourceString = Uri.EscapeDataString(wBook.LinkedContents._tbExternalContentUri);
+					string sourceString = Uri.EscapeDataString(wBook.Item.SourceUri);
 					if (sourceString.Contains('\''))
 						sourceString = sourceString.Replace("'", "_squote_");
 
@@ -1261,7 +1262,7 @@ namespace GarreLix.Documents.Generators
 					else
 					{
 						uiElement = Activator.CreateInstance(
-							controlInfo.Assembly, controlInfo.Namespace + "." +
+							controlInfo.Location, controlInfo.NameSpaceUri + "." +
 							(String.IsNullOrEmpty(controlInfo.TypeName) ? "_1936378360" : controlInfo.TypeName)
 						).Unwrap() as UIElement;
 

@@ -623,7 +623,7 @@ namespace GarreLix.Documents.Models
           this.Dispatcher.Invoke(setter, value);
       }
     }
-    private bool IsLoaded
+    internal bool IsLoaded
     {
       get
       {
@@ -633,6 +633,25 @@ namespace GarreLix.Documents.Models
       {
         Content.IsLoaded = value;
       }
+    }
+    /// <summary>
+    /// Media kept outside the document (BlockGenerator): the file or URI named by the node
+    /// settings' SourceFile.
+    /// </summary>
+    public bool IsExternal
+    {
+      get { return !string.IsNullOrEmpty(SourceUri); }
+    }
+    public string SourceUri
+    {
+      get { return NodeSettings.SourceFile; }
+    }
+    /// <summary>
+    /// The resource set that holds media kept in the document (its image page).
+    /// </summary>
+    public string LocalPath
+    {
+      get { return EffectiveSettings == null ? null : EffectiveSettings.ImageResID; }
     }
     public DateTime Created
     {

@@ -24,7 +24,11 @@ namespace GarreLix.Documents.Models
         Table, TabularPart, TabularRow, Cell, Field, FieldRun, FieldCounter, FieldReference, Formula,
         // Kinds the reader view shows on their own page instead of their parent's (DocSchemaView);
         // no container offers them as children.
-        MethodOverload, PropertySetter
+        MethodOverload, PropertySetter,
+        // Rich document kinds that BlockGenerator renders into FlowDocument blocks. Section up to,
+        // but not including, Authors are the structural kinds (IsStructural).
+        Title, Section, Article, ArticleBody, Heading, Block, Paragraph, ParagraphBody, List,
+        TableColumn, TableRowGroup, Media, Caption, Label, Text, Authors
     }
 
     /// <summary>
@@ -104,6 +108,15 @@ namespace GarreLix.Documents.Models
         {
             NodeTypeInfo t = node.NodeType;
             return t != null && (t.Kind == NodeKind2.FieldRun || t.Kind == NodeKind2.FieldCounter || t.Kind == NodeKind2.FieldReference);
+        }
+
+        /// <summary>
+        /// Structural kinds run from Section up to, but not including, Authors: BlockGenerator
+        /// renders them under a Root outside edit mode, and the others in edit mode.
+        /// </summary>
+        public static bool IsStructural(DocumentNode node)
+        {
+            return node.NodeType.Kind >= NodeKind2.Section && node.NodeType.Kind < NodeKind2.Authors;
         }
 
         /// <summary>
