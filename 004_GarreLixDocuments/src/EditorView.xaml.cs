@@ -20,7 +20,7 @@ namespace GarreLix.Documents
                 if (value != null)
                 {
                     var topNode = value;
-                    while ((int)topNode.NodeType.Kind > (int)NodeKind2.TCELL && topNode.NodeType.Kind != NodeKind2.MTB) topNode = topNode.Parent;
+                    while ((int)topNode.NodeType.Kind > (int)NodeKind2.Page && topNode.NodeType.Kind != NodeKind2.Group) topNode = topNode.Parent;
                     // The top node is prepared and marked as root before rendering, since ShowNode
                     // generates from it immediately.
                     topNode.Prepare();
@@ -96,12 +96,12 @@ namespace GarreLix.Documents
                 Block block;
                 try
                 {
-                    block = generator.Generate(node, node.NodeType.Kind == NodeKind2.SCHEMA, fullView, out documentBackground);
+                    block = generator.Generate(node, node.NodeType.Kind == NodeKind2.Document, fullView, out documentBackground);
                 }
                 catch
                 {
                     node.Refresh();
-                    block = generator.Generate(node, node.NodeType.Kind == NodeKind2.SCHEMA, fullView, out documentBackground);
+                    block = generator.Generate(node, node.NodeType.Kind == NodeKind2.Document, fullView, out documentBackground);
                 }
                 documentViewer.Document = new FlowDocument();
                 documentViewer.Document.Background = documentBackground;

@@ -35,8 +35,8 @@ namespace GarreLix.Documents.View
 					while ((int)V.NodeType.Kind > 6 && V.NodeType.Kind != NodeKind2.Group)
 						V = V.Parent;
 
-                    V.ExpandAncestors();
-					V.IsSelected = true;
+                    V.Prepare();
+					V.IsRoot = true;
 					ShowNode(V, false);
 				}
 			}

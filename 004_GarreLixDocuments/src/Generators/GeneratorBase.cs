@@ -27,16 +27,11 @@ namespace GarreLix.Documents.Generators
 	public static class NumberingHelper
 	{
 		/// <summary>
-		/// Runs the dispatcher's pending work down to Background priority; nothing is done without a
-		/// dispatcher, or from another thread.
+		/// Runs the dispatcher's pending work down to Background priority (DocumentStore.FlushDispatcher).
 		/// </summary>
 		public static void DoEvents(Dispatcher dispatcher)
 		{
-			if (dispatcher == null || !dispatcher.CheckAccess())
-				return;
-			DispatcherFrame frame = new DispatcherFrame();
-			dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(delegate { frame.Continue = false; }));
-			Dispatcher.PushFrame(frame);
+			DocumentStore.FlushDispatcher(dispatcher);
 		}
 
 		/// <summary>

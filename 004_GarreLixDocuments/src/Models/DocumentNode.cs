@@ -1200,6 +1200,23 @@ namespace GarreLix.Documents.Models
 		}
 
 		/// <summary>
+		/// Readies the subtree for a rendering of its own (SchemaDocumentWindow, PopupReaderWindow):
+		/// the blocks generated for another view are dropped, since an element stands in one
+		/// document only.
+		/// </summary>
+		public void Prepare()
+		{
+			Host = null;
+			foreach (DocumentNode n in Children)
+				n.Prepare();
+		}
+
+		/// <summary>
+		/// Set on the node that a window of its own renders from.
+		/// </summary>
+		public bool IsRoot { get; set; }
+
+		/// <summary>
 		/// Ancestors that are not yet expanded are expanded outermost first.
 		/// </summary>
 		public void ExpandAncestors()
