@@ -121,7 +121,7 @@ namespace GarreLix.Documents.Generators
 
 			while (workNode.NodeType.Kind > NodeKind2.Root)
 			{
-				if (workNode != topNode && workNode.Item.Properties != null)
+				if (workNode != topNode && workNode.Item.Properties is TextSettings)
 				{
 					this._propertyList.Add(workNode.Item.Properties as TextSettings);
 
