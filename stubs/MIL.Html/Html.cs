@@ -54,9 +54,31 @@ namespace MIL.Html
 				using (XmlWriter writer = XmlWriter.Create(text, settings))
 				{
 					foreach (HtmlNode child in node.ChildNodes)
-						child.WriteTo(writer);
+						Write(child, writer);
 				}
 				return text.ToString();
+			}
+		}
+
+		/// <summary>
+		/// Elements with their attributes and text, entities resolved (the writer escapes what XML
+		/// needs); comments are left out.
+		/// </summary>
+		private static void Write(HtmlNode node, XmlWriter writer)
+		{
+			switch (node.NodeType)
+			{
+				case HtmlNodeType.Element:
+					writer.WriteStartElement(node.Name);
+					foreach (HtmlAttribute attribute in node.Attributes)
+						writer.WriteAttributeString(attribute.Name, HtmlEntity.DeEntitize(attribute.Value));
+					foreach (HtmlNode child in node.ChildNodes)
+						Write(child, writer);
+					writer.WriteEndElement();
+					break;
+				case HtmlNodeType.Text:
+					writer.WriteString(HtmlEntity.DeEntitize(((HtmlTextNode)node).Text));
+					break;
 			}
 		}
 	}

@@ -24,45 +24,45 @@ namespace GarreLix.Documents.Generators
 		/// <summary>
 		/// The content of the element the reader stands on (HTML read as XML): text as Runs,
 		/// b/strong, i/em and u as Bold, Italic and Underline, a as a Hyperlink to its href, br as a
-		/// LineBreak, any other element as a Span. The settings go on the top-level inlines; the
-		/// reader is left after the element's end.
+		/// LineBreak, any other element as a Span. The settings go on the top-level inlines.
 		/// </summary>
 		private Inline[] ToInline(XmlReader reader, TextSettings prop, int depth)
 		{
 			List<Inline> inlines = new List<Inline>();
-			if (reader.IsEmptyElement)
+			if (!reader.IsEmptyElement)
 			{
 				reader.Read();
-				return inlines.ToArray();
-			}
-			reader.Read();
-			while (!reader.EOF && reader.NodeType != XmlNodeType.EndElement)
-			{
-				Inline inline = null;
-				switch (reader.NodeType)
+				while (!reader.EOF && reader.NodeType != XmlNodeType.EndElement)
 				{
-					case XmlNodeType.Text:
-					case XmlNodeType.CDATA:
-					case XmlNodeType.Whitespace:
-					case XmlNodeType.SignificantWhitespace:
-						inline = new Run(reader.Value);
-						reader.Read();
-						break;
-					case XmlNodeType.Element:
-						inline = this.ToSpan(reader, depth + 1);
-						break;
-					default:
-						reader.Read();
-						break;
-				}
-				if (inline != null)
-				{
-					if (prop != null)
-						prop.ApplyTo(inline, new Dictionary<string, bool>());
-					inlines.Add(inline);
+					Inline inline = null;
+					switch (reader.NodeType)
+					{
+						case XmlNodeType.Text:
+						case XmlNodeType.CDATA:
+						case XmlNodeType.Whitespace:
+						case XmlNodeType.SignificantWhitespace:
+							inline = new Run(reader.Value);
+							reader.Read();
+							break;
+						case XmlNodeType.Element:
+							inline = this.ToSpan(reader, depth + 1);
+							break;
+						default:
+							reader.Read();
+							break;
+					}
+					if (inline != null)
+					{
+						if (prop != null)
+							prop.ApplyTo(inline, new Dictionary<string, bool>());
+						inlines.Add(inline);
+					}
 				}
 			}
-			reader.Read();
+			// A nested element's end is passed so that its parent reads on; the top element is the
+			// last one read (a second top-level paragraph would be a second XML root).
+			if (depth > 0)
+				reader.Read();
 			return inlines.ToArray();
 		}
 
