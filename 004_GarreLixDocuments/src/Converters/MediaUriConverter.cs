@@ -6,7 +6,8 @@ namespace GarreLix.Documents.Converters
 {
 	/// <summary>
 	/// The URI of a media file: the parameter is the escaped file name or URI ("'" written as
-	/// "_squote_"), the value the root folder that a relative name is taken from.
+	/// "_squote_"), the value the escaped root folder that a relative name is taken from
+	/// (ReaderHost.ImagesUri, AudiosUri, VideosUri).
 	/// </summary>
 	public class MediaUriConverter : IValueConverter
 	{
@@ -16,7 +17,7 @@ namespace GarreLix.Documents.Converters
 			Uri uri;
 			if (Uri.TryCreate(source, UriKind.Absolute, out uri))
 				return uri;
-			string root = value as string ?? "";
+			string root = Uri.UnescapeDataString(value as string ?? "");
 			return new Uri(Path.GetFullPath(Path.Combine(root, source)));
 		}
 

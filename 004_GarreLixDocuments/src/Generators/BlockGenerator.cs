@@ -1118,7 +1118,7 @@ namespace GarreLix.Documents.Generators
 					string contentName = wBook.Item.Content.Name;
 
 					if (_localRootProperty == null)
-						_localRootProperty = this.ViewModel.GetType().GetProperty("__1660972005");
+						_localRootProperty = this.ViewModel.GetType().GetProperty("ResourceBaseUri");
 
 					if (_localRootProperty != null)
 					{
@@ -1144,7 +1144,7 @@ namespace GarreLix.Documents.Generators
 				else
 				{
 					if (_externalRootProperty == null)
-						_externalRootProperty = this.ViewModel.GetType().GetProperty("__124706258");
+						_externalRootProperty = this.ViewModel.GetType().GetProperty("ImagesUri");
 
 					if (_externalRootProperty != null)
 					{
@@ -1203,7 +1203,7 @@ namespace GarreLix.Documents.Generators
 			if (this.ViewModel != null)
 			{
 				if (_audioRootProperty == null)
-					_audioRootProperty = this.ViewModel.GetType().GetProperty("_855706321");
+					_audioRootProperty = this.ViewModel.GetType().GetProperty("AudiosUri");
 
 				if (_audioRootProperty != null)
 				{
@@ -1242,7 +1242,7 @@ namespace GarreLix.Documents.Generators
 			if (this.ViewModel != null)
 			{
 				if (_videoRootProperty == null)
-					_videoRootProperty = this.ViewModel.GetType().GetProperty("__695709196");
+					_videoRootProperty = this.ViewModel.GetType().GetProperty("VideosUri");
 
 				if (_videoRootProperty != null)
 				{
