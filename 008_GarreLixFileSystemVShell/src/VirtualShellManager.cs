@@ -245,7 +245,7 @@ namespace GarreLix.FileSystem.VShell
             FileSystemContextBase.FileProcessed = new FileProcessRecordHandler(ProcessFileRecord);
             FileSystemContextBase.FileProcessFailed = new FileProcessRecordHandler(record =>
             {
-                PluginHost.Processor.Fail(record);
+                PluginLoader.processor.Fail(record);
             });
             FileSystemContextBase.ReloadRootSet = new ReloadRootSetHandler(kind =>
             {
@@ -408,7 +408,7 @@ namespace GarreLix.FileSystem.VShell
 
         private static void ProcessFileRecord(FileSysNodeRecord record)
         {
-            PluginHost.Processor.Process(record);
+            PluginLoader.processor.Process(record);
         }
 
         public static void Load()
@@ -588,7 +588,7 @@ namespace GarreLix.FileSystem.VShell
                                         ReloadRootSet(false);
                                         RefreshCategories((x) =>
                                         {
-                                            PluginHost.Start();
+                                            PluginLoader.LoadPlugins();
                                         });
 
                                     }
@@ -1635,7 +1635,7 @@ namespace GarreLix.FileSystem.VShell
             Settings.Default.Save();
             DataProviders.RegistryDataStore.Close(!SuppressPrompts);
 
-            PluginHost.Shutdown();
+            PluginLoader.Shutdown();
 
             loadStarted = false;
         }

@@ -175,16 +175,16 @@ collectionChangedHandler;
     SelectedEntry = null;
     ObservableCollection<PluginTemplate> entries = null;
     NotifyCollectionChangedEventHandler collectionChangedHandler = null;
-	public PluginGroup(GarreLix.Assemblies.FileHandlerInfo data) {
+	public PluginGroup(GarreLix.Assemblies.AssemblyEntry data) {
       ID = data.ID;
       Name = data.Title;
-      Summary = data.Caption;
+      Summary = data.Summary;
       BaseDir = data.BaseDir;
       RelativeDir = data.RelativeDir;
       // This must come before the Entries loop below. Otherwise the lazy getter would subscribe a
       // null handler, and the added templates would never get their Group.
       collectionChangedHandler = new NotifyCollectionChangedEventHandler(OnEntriesChanged);
-      foreach (var d in data.PluginEntries)
+      foreach (var d in data.Descriptors)
         Entries.Add(new PluginTemplate(d));
     }
     private void OnEntriesChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) {
@@ -334,26 +334,26 @@ collectionChangedHandler;
 
     #region --- Data ---
 
-    public GarreLix.Assemblies.PluginEntryData Data { get; set; }
+    public GarreLix.Assemblies.PluginDescriptor Data { get; set; }
     #endregion
 
     protected bool isSequential = false;
     public PluginTemplate() {
     }
-    public PluginTemplate(GarreLix.Assemblies.PluginEntryData data) {
+    public PluginTemplate(GarreLix.Assemblies.PluginDescriptor data) {
       // When Extension is null or not an IVShellExtension, every translation below is skipped.
       // Name, Summary and TypeName then keep the raw data values, ContextExprTemplate stays "" and
       // isSequential stays false.
-      var extension = data.Extension as GarreLix.FileSystem.VShell.Plugins.IVShellExtension;
+      var extension = data.RemoteInstance as GarreLix.FileSystem.VShell.Plugins.IVShellExtension;
       #region --- ID ---
       ID = data.ID;
       #endregion
 
-      var text = data.DisplayName;
+      var text = data.Name;
 
       (extension as GarreLix.FileSystem.VShell.Plugins.IVShellExtension)?.TranslateString(ref text);
       Name = text;
-      text = data.DisplayText;
+      text = data.Summary;
       (extension as GarreLix.FileSystem.VShell.Plugins.IVShellExtension)?.TranslateString(ref text);
       Summary = text;
 		var typeName = data.TypeName;
@@ -382,9 +382,9 @@ collectionChangedHandler;
 				if (Data != null) {
         x.Data = Data.Clone();
         // The copy shares this template's extension instance instead of holding a separate one.
-        x.Data.Extension = Data.Extension;
-        if (x.Data.Extension is GarreLix.FileSystem.VShell.Plugins.IVShellExtension){
-         GarreLix.FileSystem.VShell.Plugins.IVShellExtension ext = (x.Data.Extension as GarreLix.FileSystem.VShell.Plugins.IVShellExtension);
+        x.Data.RemoteInstance = Data.RemoteInstance;
+        if (x.Data.RemoteInstance is GarreLix.FileSystem.VShell.Plugins.IVShellExtension){
+         GarreLix.FileSystem.VShell.Plugins.IVShellExtension ext = (x.Data.RemoteInstance as GarreLix.FileSystem.VShell.Plugins.IVShellExtension);
         var f = ext.LoadContext(baseDir, fullPath);
         // LoadContext returns a nullable bool, so a null result counts as failure and the template
         // expression is kept. ContextExpr is read straight after the call because the shared

@@ -14,8 +14,8 @@ namespace GarreLix.FileSystem.VShell.Plugins
         public static __317154315 processor = new __317154315();
         public static FileProcessingHandlers handlers = new FileProcessingHandlers();
 
-        public static System.Collections.Generic.List<FileHandlerInfo> loadedHandlers
-            = new System.Collections.Generic.List<FileHandlerInfo>();
+        public static System.Collections.Generic.List<AssemblyEntry> loadedHandlers
+            = new System.Collections.Generic.List<AssemblyEntry>();
         public static System.Collections.Generic.Dictionary<string, bool> loadedDirectories
             = new System.Collections.Generic.Dictionary<string,bool>();
         internal static List<string> probedDirectories 
