@@ -2,7 +2,6 @@ using System.Windows;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using System.Windows.Controls;
 using GarreLix.FileSystem.VShell.Dialogs;
-using GarreLix.FileSystem.VShell.Windows;
 using GarreLix.FileSystem.Data;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 
