@@ -26,7 +26,7 @@ namespace Galrilix.Network.Emails
             }
         }
 
-        public MailMessage Message
+        public PopMessage Message
         {
             set
             {

@@ -33,7 +33,7 @@ namespace Galrilix.Network.Emails
             // Only the first added item opens; a pure deselection adds nothing and opens nothing.
             if (e.AddedItems != null && e.AddedItems.Count > 0)
             {
-                MailMessage curMail = e.AddedItems[0] as MailMessage;
+                PopMessage curMail = e.AddedItems[0] as PopMessage;
                 (this.DataContext as ViewModels.MailAccount).OpenMessage(curMail);
             }
         }

@@ -19,7 +19,7 @@ namespace Galrilix.Network.Emails
             // Clearing the selection adds nothing, so the double-click reset opens no message.
             if (e.AddedItems != null && e.AddedItems.Count > 0)
             {
-                MailMessage curMail = e.AddedItems[0] as MailMessage;
+                PopMessage curMail = e.AddedItems[0] as PopMessage;
                 (this.DataContext as ViewModels.MailAccount).OpenMessage(curMail);
             }
         }

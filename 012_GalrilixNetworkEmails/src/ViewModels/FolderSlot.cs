@@ -57,13 +57,13 @@ namespace Galrilix.Network.Emails.ViewModels
             }
         }
 
-        ObservableCollection<MailMessage> messages = null;
-        public ObservableCollection<MailMessage> Messages
+        ObservableCollection<PopMessage> messages = null;
+        public ObservableCollection<PopMessage> Messages
         {
             get
             {
                 if (messages == null)
-                    messages = new ObservableCollection<MailMessage>();
+                    messages = new ObservableCollection<PopMessage>();
 
                 return messages;
             }

@@ -16,6 +16,7 @@ using System.Windows.Threading;
 using System.Xml;
 using Microsoft.Win32;
 using NS.MVVM;
+using Extra.Mail;
 using LumiSoft.Net.Mime;
 using GarreLix.Html.Parsers;
 using Galrilix.Network.Emails.Properties;
@@ -104,7 +105,7 @@ namespace Galrilix.Network.Emails.ViewModels
     bool remoteSyncDone = false;
     int messageFormatIndex = -1;
     CultureInfo markupCulture = null;
-    MailMessage currentMessage = null;
+    PopMessage currentMessage = null;
     bool noNameWarning = false;
 
     public DateTime LastActivity;
@@ -114,7 +115,7 @@ namespace Galrilix.Network.Emails.ViewModels
     /// <summary>
     /// Keyed by the client's message number and accessed only under SyncRoot.
     /// </summary>
-    Dictionary<int, MailMessage> receivedMessages = new Dictionary<int, MailMessage>();
+    Dictionary<int, PopMessage> receivedMessages = new Dictionary<int, PopMessage>();
     object SyncRoot = new object();
 
     #endregion
@@ -176,18 +177,18 @@ namespace Galrilix.Network.Emails.ViewModels
 
     void Initialize()
     {
-      client.Started += new EventHandler<EventArgs>(OnStarted);
-      client.Finished += new EventHandler<EventArgs>(OnFinished);
-      client.Progress += new EventHandler<EventArgs>(OnProgress);
-      client.MailboxStatusReceived += new EventHandler<MailboxStatusEventArgs>(OnMailboxStatus);
-      client.MessageImported += new EventHandler<MessageEventArgs>(OnMessageImported);
-      client.MessageProcessed += new EventHandler<MessageRemovedArgs>(OnMessageProcessed);
-      client.MessageDataReceived += new EventHandler<MessageDataEventArgs>(OnMessageDataReceived);
-      client.MessageReceived += new EventHandler<MessageEventArgs>(OnMessageReceived);
-      client.MessageStatusChanged += new EventHandler<MessageStatusEventArgs>(OnMessageStatusChanged);
-      client.SendCompleted += new EventHandler<SendCompletedArgs>(OnSendCompleted);
-      client.FolderRemoved += new EventHandler<FolderChangedArgs>(OnFolderRemoved);
-      client.FolderAdded += new EventHandler<FolderChangedArgs>(OnFolderAdded);
+      client.Connected += new EventHandler<EventArgs>(OnStarted);
+      client.Disconnected += new EventHandler<EventArgs>(OnFinished);
+      client.Progress += new EventHandler<ProgressEventArgs>(OnProgress);
+      client.ListLoaded += new EventHandler<ListEventArgs>(OnMailboxStatus);
+      client.MessageDownloaded += new EventHandler<NewMessageEventArgs>(OnMessageImported);
+      client.CommandCompleted += new EventHandler<AccountMessageEventArgs>(OnMessageProcessed);
+      client.MessageCached += new EventHandler<MessageInfoEventArgs>(OnMessageDataReceived);
+      client.MessageReceived += new EventHandler<NewMessageEventArgs>(OnMessageReceived);
+      client.Progress += new EventHandler<ProgressEventArgs>(OnMessageStatusChanged);
+      client.Error += new EventHandler<FailureEventArgs>(OnSendCompleted);
+      client.Log += new EventHandler<StatusEventArgs>(OnFolderRemoved);
+      client.Trace += new EventHandler<StatusEventArgs>(OnFolderAdded);
 
       // Application keeps a reference to this account until the application exits, and the client
       // is disposed then.
@@ -384,15 +385,15 @@ namespace Galrilix.Network.Emails.ViewModels
 
           fldr.IsInbox = true;
           fldr.IsSelected = true;
-          fldr.Title = Galrilix.Network.Emails.Properties.Resources.__1465291265;
+          fldr.Name = Galrilix.Network.Emails.Properties.Resources.__1465291265;
         }
         else if (fldr.Key == "Sent")
         {
           fldr.IsReceiving = false;
-          fldr.Title = Galrilix.Network.Emails.Properties.Resources.__95267632;
+          fldr.Name = Galrilix.Network.Emails.Properties.Resources.__95267632;
         }
         else
-          fldr.Title = fldr.Key;
+          fldr.Name = fldr.Key;
       }
     }
 
@@ -710,24 +711,24 @@ namespace Galrilix.Network.Emails.ViewModels
               {
                 message.ReplyAction = outgoingSettings.ExecuteReply;
                 message.ForwardAction = outgoingSettings.ExecuteForward;
-                message.CanReplyFunc = OutgoingSettings.CanReply;
-                message.CanForwardFunc = OutgoingSettings.CanForward;
+                message.CanReply = OutgoingSettings.CanReply;
+                message.CanForward = OutgoingSettings.CanForward;
               }
 
               foreach (var message in InboxFolder.SecondaryMessages)
               {
                 message.ReplyAction = outgoingSettings.ExecuteReply;
                 message.ForwardAction = outgoingSettings.ExecuteForward;
-                message.CanReplyFunc = OutgoingSettings.CanReply;
-                message.CanForwardFunc = OutgoingSettings.CanForward;
+                message.CanReply = OutgoingSettings.CanReply;
+                message.CanForward = OutgoingSettings.CanForward;
               }
 
               foreach (var message in InboxFolder.PrimaryMessages)
               {
                 message.ReplyAction = outgoingSettings.ExecuteReply;
                 message.ForwardAction = outgoingSettings.ExecuteForward;
-                message.CanReplyFunc = OutgoingSettings.CanReply;
-                message.CanForwardFunc = OutgoingSettings.CanForward;
+                message.CanReply = OutgoingSettings.CanReply;
+                message.CanForward = OutgoingSettings.CanForward;
               }
             }
             // BuildMessage compares CurrentViewModel with ParentViewModel to detect sending
@@ -1267,15 +1268,15 @@ namespace Galrilix.Network.Emails.ViewModels
           {
             if (client.IsConnected)
             {
-              if (InboxFolder.PagedMessages == null)
+              if (InboxFolder.SecondaryPages == null)
               {
-                InboxFolder.PagedMessages = new PagedViewModel();
-                InboxFolder.PagedMessages.LoadMessages(InboxFolder.SecondaryMessages);
-                InboxFolder.SearchResults = null;
+                InboxFolder.SecondaryPages = new PagedViewModel();
+                InboxFolder.SecondaryPages.LoadMessages(InboxFolder.SecondaryMessages);
+                InboxFolder.PrimaryPages = null;
                 InboxFolder.LoadMessagesAsync();
               }
             }
-            else if (InboxFolder.SearchResults == null)
+            else if (InboxFolder.PrimaryPages == null)
               InboxFolder.LoadMessagesAsync();
           }
         }
@@ -1442,7 +1443,7 @@ namespace Galrilix.Network.Emails.ViewModels
       }
     }
 
-    public MailMessage CurrentMessage
+    public PopMessage CurrentMessage
     {
       get { return currentMessage; }
       set
@@ -2047,7 +2048,7 @@ namespace Galrilix.Network.Emails.ViewModels
         HtmlNodeCollection nodes;
         // A signature is wrapped in a div. The div uses the signature's inline style when one is
         // set, and the "___clsSignature___" class otherwise.
-        if (ComposeState.Signature == null || string.IsNullOrWhiteSpace(ComposeState.Signature.Content))
+        if (ComposeState.Signature == null || string.IsNullOrWhiteSpace(ComposeState.Signature.Text))
           nodes = parser.Parse(ComposeState.HtmlBody);
         else
         {
@@ -2056,7 +2057,7 @@ namespace Galrilix.Network.Emails.ViewModels
             body += "\r\n<div class=\"___clsSignature___\">\r\n";
           else
             body = body + "\r\n<div style=\"" + ComposeState.Signature.Style + "\">\r\n";
-          body += ComposeState.Signature.Content;
+          body += ComposeState.Signature.Text;
           body += "\r\n</div>\r\n";
           nodes = parser.Parse(body);
         }
@@ -2122,7 +2123,7 @@ namespace Galrilix.Network.Emails.ViewModels
     {
       if (ComposeState.CssGroup != null)
       {
-        foreach (TemplateReference css in ComposeState.CssGroup.References)
+        foreach (TemplateReference css in ComposeState.CssGroup.Rules)
         {
           string reference = css.Reference.ToLower();
           if (reference.StartsWith("http://") || reference.StartsWith("/local/html/") || reference.StartsWith("css/"))
@@ -2643,7 +2644,7 @@ namespace Galrilix.Network.Emails.ViewModels
         ComposeState.Mode = data.EditMode;
         var msgid = data.RefId;
 
-        MailMessage msg = null;
+        PopMessage msg = null;
         // Example: RefPath "\Inbox\Sub" gives ["Inbox", "Sub"].
         var fldr = FindFolder(data.RefPath.Trim('\\').Split('\\').Where(d => !string.IsNullOrEmpty(d)).ToList());
 
@@ -2678,7 +2679,7 @@ namespace Galrilix.Network.Emails.ViewModels
               header += "\r\n" +
                         ".\r\n";
 
-              msg = MailClient.ParseHeaders(header);
+              msg = MailClient.ParseMessage(header);
 
               msg.IsPartial = false;
               msg.MessageId = msgid;
@@ -2709,6 +2710,9 @@ namespace Galrilix.Network.Emails.ViewModels
       IsSessionActive = true;
     }
 
+    // Set by ForceSyncCommand, cleared when a receive starts; OnFinished reports it.
+    bool IsCancelled;
+
     void OnFinished(object sender, EventArgs e)
     {
       IsBusy = false;
@@ -2719,7 +2723,7 @@ namespace Galrilix.Network.Emails.ViewModels
       UiDispatcher.Invoke((Action)(
         delegate
         {
-          if (client.IsCancelled)
+          if (IsCancelled)
             StatusText = Resources._60312438;
           else
             StatusText = Resources._679934426;
@@ -2751,7 +2755,7 @@ namespace Galrilix.Network.Emails.ViewModels
     /// <summary>
     /// Added folders are logged as errors; removed folders as plain entries.
     /// </summary>
-    void OnFolderAdded(object sender, FolderChangedArgs e)
+    void OnFolderAdded(object sender, StatusEventArgs e)
     {
       UiDispatcher.Invoke((Action)(
         () =>
@@ -2761,7 +2765,7 @@ namespace Galrilix.Network.Emails.ViewModels
       ), null);
     }
 
-    void OnFolderRemoved(object sender, FolderChangedArgs e)
+    void OnFolderRemoved(object sender, StatusEventArgs e)
     {
       UiDispatcher.Invoke((Action)(
         () =>
@@ -2771,18 +2775,18 @@ namespace Galrilix.Network.Emails.ViewModels
       ), null);
     }
 
-    void OnSendCompleted(object sender, SendCompletedArgs e)
+    void OnSendCompleted(object sender, FailureEventArgs e)
     {
       UiDispatcher.Invoke((Action)(
           () =>
           {
-            if (e.HasError)
+            if (e.HasException)
             {
-              if (e.Exception is MailClientException)
+              if (e.Exception is MailOperationException)
               {
-                var clientError = e.Exception as MailClientException;
+                var clientError = e.Exception as MailOperationException;
 
-                StatusText = clientError.IsLoginFailure ? Resources.__1347756587 : string.Format(Resources._1657914149, clientError.Message);
+                StatusText = !client.IsConnected ? Resources.__1347756587 : string.Format(Resources._1657914149, clientError.Message);
               }
               else if (e.Exception is System.Net.Sockets.SocketException)
               {
@@ -2810,18 +2814,18 @@ namespace Galrilix.Network.Emails.ViewModels
             {
               if (refreshPending)
               {
-                InboxFolder.PagedMessages.LoadMessages(InboxFolder.SecondaryMessages);
+                InboxFolder.SecondaryPages.LoadMessages(InboxFolder.SecondaryMessages);
                 refreshPending = false;
-                InboxFolder.PagedMessages.SelectedCount = 0;
-                InboxFolder.SearchResults = null;
+                InboxFolder.SecondaryPages.SelectedCount = 0;
+                InboxFolder.PrimaryPages = null;
                 if (AutoDownloadMode == 1)
                   InboxFolder.LoadMessagesAsync();
               }
-              else if (InboxFolder.PagedMessages == null)
+              else if (InboxFolder.SecondaryPages == null)
               {
-                InboxFolder.PagedMessages = new PagedViewModel();
-                InboxFolder.PagedMessages.LoadMessages(InboxFolder.SecondaryMessages);
-                InboxFolder.SearchResults = null;
+                InboxFolder.SecondaryPages = new PagedViewModel();
+                InboxFolder.SecondaryPages.LoadMessages(InboxFolder.SecondaryMessages);
+                InboxFolder.PrimaryPages = null;
                 if (AutoDownloadMode == 1)
                   InboxFolder.LoadMessagesAsync();
               }
@@ -2836,7 +2840,7 @@ namespace Galrilix.Network.Emails.ViewModels
           }), null);
     }
 
-    void OnMailboxStatus(object sender, MailboxStatusEventArgs e)
+    void OnMailboxStatus(object sender, ListEventArgs e)
     {
       MailboxStatus = String.Format(Resources.__639023607, e.Count, e.Size);
     }
@@ -2849,7 +2853,7 @@ namespace Galrilix.Network.Emails.ViewModels
     /// known as incoming. Each sighting increments RefCount and adds any new display name as an
     /// alias.
     /// </summary>
-    public void IndexRecipients(MailMessage message)
+    public void IndexRecipients(PopMessage message)
     {
       if (Mailbox.addressBookLoaded)
         Mailbox.addressBookLoaded = false;
@@ -3019,13 +3023,13 @@ namespace Galrilix.Network.Emails.ViewModels
     /// The message number is recorded under SyncRoot because OnMessageStatusChanged reads the same
     /// dictionary from client events. Collection changes are marshaled to the UI thread.
     /// </summary>
-    private void OnMessageReceived(object sender, MessageEventArgs e)
+    private void OnMessageReceived(object sender, NewMessageEventArgs e)
     {
-      MailMessage message = e.Message;
+      PopMessage message = e.Message;
 
       lock (SyncRoot)
       {
-        this.receivedMessages[e.MessageNumber] = message;
+        this.receivedMessages[message.Index] = message;
       }
 
       UiDispatcher.Invoke(
@@ -3039,8 +3043,8 @@ namespace Galrilix.Network.Emails.ViewModels
           {
             message.ReplyAction = OutgoingSettings.ExecuteReply;
             message.ForwardAction = OutgoingSettings.ExecuteForward;
-            message.CanReplyFunc = OutgoingSettings.CanReply;
-            message.CanForwardFunc = OutgoingSettings.CanForward;
+            message.CanReply = OutgoingSettings.CanReply;
+            message.CanForward = OutgoingSettings.CanForward;
           }
 
           // Newest messages go to the top.
@@ -3061,7 +3065,7 @@ namespace Galrilix.Network.Emails.ViewModels
     /// One reader window is shared through Mailbox.PanelState. Its Body is the message's .eml path
     /// inside the inbox folder.
     /// </summary>
-    public void OpenMessage(MailMessage message)
+    public void OpenMessage(PopMessage message)
     {
       if (message == null) return;
 
@@ -3087,21 +3091,21 @@ namespace Galrilix.Network.Emails.ViewModels
     /// <summary>
     /// Status changes for numbers never seen are ignored.
     /// </summary>
-    private void OnMessageStatusChanged(object sender, MessageStatusEventArgs e)
+    private void OnMessageStatusChanged(object sender, ProgressEventArgs e)
     {
-      MailMessage message;
+      PopMessage message;
 
       lock (SyncRoot)
       {
-        if (!this.receivedMessages.TryGetValue(e.MessageNumber, out message))
+        if (!this.receivedMessages.TryGetValue(e.Total, out message))
           return;
       }
 
       UiDispatcher.Invoke(
-        (Action<MailMessage, MessageStatusEventArgs>)
-        delegate(MailMessage msg, MessageStatusEventArgs args)
+        (Action<PopMessage, ProgressEventArgs>)
+        delegate(PopMessage msg, ProgressEventArgs args)
         {
-          msg.Status = args.Status;
+          msg.Progress = args.Fraction;
         }, message, e);
     }
 
@@ -3110,13 +3114,13 @@ namespace Galrilix.Network.Emails.ViewModels
     /// The number is recorded even when the message is null, so later status events for it find a
     /// null entry.
     /// </summary>
-    void OnMessageImported(object sender, MessageEventArgs e)
+    void OnMessageImported(object sender, NewMessageEventArgs e)
     {
-      MailMessage message = e.Message;
+      PopMessage message = e.Message;
 
       lock (SyncRoot)
       {
-        this.receivedMessages[e.MessageNumber] = message;
+        this.receivedMessages[message.Index] = message;
       }
 
       if (message == null)
@@ -3129,7 +3133,7 @@ namespace Galrilix.Network.Emails.ViewModels
             message.IsActive = true;
             // FolderPath may use either separator: "Inbox/Sub" and "Inbox\Sub" both give ["Inbox",
             // "Sub"].
-            MailboxFolder folder = FindFolder(e.FolderPath.Split("\\/".ToCharArray()).ToList());
+            MailboxFolder folder = FindFolder(e.Folder.Split("\\/".ToCharArray()).ToList());
             folder.SecondaryMessages.Insert(0, message);
           }), null);
     }
@@ -3140,9 +3144,9 @@ namespace Galrilix.Network.Emails.ViewModels
     /// stops at the first blank line after them. A placeholder already in PrimaryMessages with the
     /// same ID is reused and moved; otherwise a new message is parsed from the headers.
     /// </summary>
-    void OnMessageDataReceived(object sender, MessageDataEventArgs e)
+    void OnMessageDataReceived(object sender, MessageInfoEventArgs e)
     {
-      StreamReader streamReader = new StreamReader(e.DataSource);
+      StreamReader streamReader = new StreamReader(e.Subject);
 
       string str = "";
       string line = streamReader.ReadLine();
@@ -3161,21 +3165,21 @@ namespace Galrilix.Network.Emails.ViewModels
 
       streamReader.Close();
 
-      var root = this.FindFolder(e.FolderPath.Split("\\/".ToCharArray()).ToList());
+      var root = this.FindFolder(e.Folder.Split("\\/".ToCharArray()).ToList());
 
       // The header block is closed with a lone "." line, the same form ImportMessageData passes to
       // MailClient.ParseHeaders.
       str += "\r\n" +
              ".\r\n";
 
-      MailMessage message = root.PrimaryMessages.Where(fff => fff.MessageId == e.MessageId).SingleOrDefault();
+      PopMessage message = root.PrimaryMessages.Where(fff => fff.MessageId == e.Uid).SingleOrDefault();
 
       if (message == null)
       {
-        message = MailClient.ParseHeaders(str);
+        message = MailClient.ParseMessage(str);
         message.IsPartial = false;
         message.Index = e.Index;
-        message.MessageId = e.MessageId;
+        message.MessageId = e.Uid;
       }
       else
         root.PrimaryMessages.Remove(message);
@@ -3192,8 +3196,8 @@ namespace Galrilix.Network.Emails.ViewModels
             {
               message.ReplyAction = OutgoingSettings.ExecuteReply;
               message.ForwardAction = OutgoingSettings.ExecuteForward;
-              message.CanReplyFunc = OutgoingSettings.CanReply;
-              message.CanForwardFunc = OutgoingSettings.CanForward;
+              message.CanReply = OutgoingSettings.CanReply;
+              message.CanForward = OutgoingSettings.CanForward;
             }
 
             // A message ID already present in SecondaryMessages is neither added again nor indexed
@@ -3208,40 +3212,40 @@ namespace Galrilix.Network.Emails.ViewModels
     }
 
     /// <summary>
-    /// Only FINISHED results change the lists. In the global scope, the message is removed from
-    /// every inbox list, which requires PagedMessages to be set. In the only-me scope, the message
+    /// Only completed deletes change the lists. In the global scope, the message is removed from
+    /// every inbox list, which requires SecondaryPages to be set. In the only-me scope, the message
     /// is just marked inactive.
     /// </summary>
-    private void OnMessageProcessed(object sender, MessageRemovedArgs e)
+    private void OnMessageProcessed(object sender, AccountMessageEventArgs e)
     {
-      UiDispatcher.Invoke((Action<MessageRemovedArgs>)(
+      UiDispatcher.Invoke((Action<AccountMessageEventArgs>)(
         (args) =>
         {
-          MailMessage message = args.Message;
-          OperationResult result = args.Result;
+          PopMessage message = args.Message;
+          MailOperation result = args.Account;
 
-          if (result != OperationResult.FINISHED)
+          if (result != MailOperation.Delete)
             return;
 
-          if (CurrentContext.Scope == MessageScope.Global ||
-            (args.Message.Context != null && args.Message.Context.Scope == MessageScope.Global))
+          if (CurrentContext.Scope == FolderScope.All ||
+            (args.Message.Folder != null && args.Message.Folder.Scope == FolderScope.All))
           {
             InboxFolder.SecondaryMessages.Remove(message);
-            if (InboxFolder.PagedMessages.SelectedPage.Messages.Contains(message))
-              InboxFolder.PagedMessages.SelectedPage.Messages.Remove(message);
+            if (InboxFolder.SecondaryPages.SelectedPage.Messages.Contains(message))
+              InboxFolder.SecondaryPages.SelectedPage.Messages.Remove(message);
 
             if (InboxFolder.Messages.Contains(message))
               InboxFolder.Messages.Remove(message);
             if (InboxFolder.PrimaryMessages.Contains(message))
               InboxFolder.PrimaryMessages.Remove(message);
 
-            if (InboxFolder.SearchResults != null && InboxFolder.SearchResults.SelectedPage.Messages.Contains(message))
-              InboxFolder.SearchResults.SelectedPage.Messages.Remove(message);
+            if (InboxFolder.PrimaryPages != null && InboxFolder.PrimaryPages.SelectedPage.Messages.Contains(message))
+              InboxFolder.PrimaryPages.SelectedPage.Messages.Remove(message);
           }
           else
           {
-            if (CurrentContext.Scope == MessageScope.OnlyMe ||
-              (args.Message.Context != null && args.Message.Context.Scope == MessageScope.OnlyMe))
+            if (CurrentContext.Scope == FolderScope.Local ||
+              (args.Message.Folder != null && args.Message.Folder.Scope == FolderScope.Local))
               message.IsActive = false;
           }
         }), e);
@@ -3276,6 +3280,9 @@ namespace Galrilix.Network.Emails.ViewModels
       }
     }
 
+    /// <summary>One of SpecialFolderNames: what the folders' TransferCommand does with the selected messages.</summary>
+    public string TransferAction { get; set; }
+
     public string[] SpecialFolderNames
     {
       get
@@ -3302,25 +3309,25 @@ namespace Galrilix.Network.Emails.ViewModels
       }
     }
 
-    List<MessageContext> contexts = null;
+    List<FolderItem> contexts = null;
     /// <summary>
     /// The first read also sets CurrentContext to the first context. Until then, CurrentContext is
     /// null.
     /// </summary>
-    public List<MessageContext> Contexts
+    public List<FolderItem> Contexts
     {
       get
       {
         if (contexts == null)
         {
-          contexts = MailMessage.GetContexts();
+          contexts = PopMessage.DefaultFolders();
           CurrentContext = contexts[0];
         }
         return contexts;
       }
     }
 
-    public MessageContext CurrentContext { get; set; }
+    public FolderItem CurrentContext { get; set; }
 
 
     ObservableCollection<CultureInfo> cultures = null;
@@ -3596,10 +3603,10 @@ namespace Galrilix.Network.Emails.ViewModels
         return cancelCommand ?? new RelayCommand(
           () =>
           {
-            if (client.IsWorking())
-              client.Abort();
+            if (client.IsCommandBusy())
+              client.CancelCommand();
           },
-          () => IsReceivable && client.IsWorking());
+          () => IsReceivable && client.IsCommandBusy());
       }
     }
     ICommand cancelCommand = null;
@@ -3615,12 +3622,12 @@ namespace Galrilix.Network.Emails.ViewModels
 
     public bool CanCancel()
     {
-      return IsReceivable && client.IsRunning();
+      return IsReceivable && client.IsListBusy();
     }
 
     public void Cancel()
     {
-      if (client.IsRunning())
+      if (client.IsListBusy())
         client.Cancel();
     }
 
@@ -3643,7 +3650,7 @@ namespace Galrilix.Network.Emails.ViewModels
         return false;
 
       int flags;
-      if (!MailboxViewModel.InternetGetConnectedState(out flags, 0) || client.IsRunning() || IsBusy)
+      if (!MailboxViewModel.InternetGetConnectedState(out flags, 0) || client.IsListBusy() || IsBusy)
         return false;
 
       foreach (MailboxFolder folder in Folders)
@@ -3661,7 +3668,7 @@ namespace Galrilix.Network.Emails.ViewModels
     /// </summary>
     public void SyncMailbox()
     {
-      if (client.IsRunning())
+      if (client.IsListBusy())
         return;
 
       // pendingCheckCount of -1 means no check round is in progress, so this starts a round of
@@ -3692,19 +3699,17 @@ namespace Galrilix.Network.Emails.ViewModels
       Contacts.Clear();
       TotalCount = 0;
       if (InboxFolder != null)
-        InboxFolder.PagedMessages = null;
+        InboxFolder.SecondaryPages = null;
 
       client.Host = Host;
       client.Port = Port;
       client.UserName = UserName;
       client.Password = Password;
-      client.UseSsl = UseSsl;
-      client.KeepConnection = false;
-      client.TimeoutSeconds = TimeoutSeconds;
-      client.SimulateUser = SimulateUser;
-      client.ReceivedCountChanged = (count) => { DownloadedCount = count; };
-      client.TotalCountChanged = (count) => { TotalCount = count; };
-      client.AuthenticatingChanged = (authenticating) => { IsAuthenticating = authenticating; };
+      client.UseSecure = UseSsl;
+      client.SimulateDelay = SimulateUser;
+      client.ProgressCallback = (count) => { DownloadedCount = count; };
+      client.TotalCallback = (count) => { TotalCount = count; };
+      client.BusyCallback = (authenticating) => { IsAuthenticating = authenticating; };
 
       // Falls back to Title when MailboxDir is empty. Missing levels are created one by one:
       // "Acct\Mail" creates Root\Acct and then Root\Acct\Mail. If creation fails, StoragePath
@@ -3744,13 +3749,14 @@ namespace Galrilix.Network.Emails.ViewModels
         }
         LogEntries.Clear();
         Mailbox.WaitCursor = Cursors.Wait;
-        client.Receive();
+        IsCancelled = false;
+        client.FetchListAsync();
       }
       catch (System.InvalidOperationException ex)
       {
         StatusText = String.Format(Galrilix.Network.Emails.Properties.Resources.__788277540, ex.Message);
       }
-      catch (MailClientException ex)
+      catch (MailOperationException ex)
       {
         StatusText = String.Format(Galrilix.Network.Emails.Properties.Resources._1657914149, ex.Message);
       }
@@ -3767,31 +3773,31 @@ namespace Galrilix.Network.Emails.ViewModels
 
       try
       {
-        client.ReceivedCountChanged = (count) => UiDispatcher.Invoke((Action<int>)((val) => InboxFolder.PagedMessages.SelectedCount = val), count);
-        client.TotalCountChanged = (count) => UiDispatcher.Invoke((Action<int>)((val) => InboxFolder.PagedMessages.HighlightedCount = val), count);
+        client.ProgressCallback = (count) => UiDispatcher.Invoke((Action<int>)((val) => InboxFolder.SecondaryPages.SelectedCount = val), count);
+        client.TotalCallback = (count) => UiDispatcher.Invoke((Action<int>)((val) => InboxFolder.SecondaryPages.HighlightedCount = val), count);
 
         this.StatusText = Resources.__132965260;
 
         // A message is sent when it is selected and is either in the global scope or still active.
         // Its own context decides the scope, or CurrentContext when it has none.
-        MailMessage[] messages =
+        PopMessage[] messages =
           this.InboxFolder.SecondaryMessages.Where(fff => fff.IsSelected
-                  && ((fff.Context == null ? CurrentContext.Scope : fff.Context.Scope) == MessageScope.Global || fff.IsActive))
+                  && ((fff.Folder == null ? CurrentContext.Scope : fff.Folder.Scope) == FolderScope.All || fff.IsActive))
           .ToArray();
 
         IsBusy = true;
         // refreshPending makes OnSendCompleted reload the pages from SecondaryMessages.
         refreshPending = true;
 
-        InboxFolder.PagedMessages.HighlightedCount = 0;
+        InboxFolder.SecondaryPages.HighlightedCount = 0;
         Mailbox.WaitCursor = Cursors.Wait;
-        client.Send(OperationResult.FINISHED, this.CurrentContext.Scope, messages);
+        client.RunCommandAsync(MailOperation.Delete, this.CurrentContext.Scope, messages);
       }
       catch (System.InvalidOperationException ex)
       {
         StatusText = String.Format(Galrilix.Network.Emails.Properties.Resources.__788277540, ex.Message);
       }
-      catch (MailClientException ex)
+      catch (MailOperationException ex)
       {
         StatusText = String.Format(Galrilix.Network.Emails.Properties.Resources._1657914149, ex.Message);
       }
@@ -3821,8 +3827,8 @@ namespace Galrilix.Network.Emails.ViewModels
           {
             Action act = () =>
             {
-              client.IsCancelled = true;
-              client.ForceSync(true, false);
+              IsCancelled = true;
+              client.Disconnect(true, false);
             };
             IsBusy = true;
             // ForceSync runs on a pool thread; IsCancelled is set before it starts.
@@ -3839,7 +3845,7 @@ namespace Galrilix.Network.Emails.ViewModels
       {
         return rebuildIndexCommand ?? new RelayCommand(RebuildIndex, () =>
         {
-          return InboxFolder != null && InboxFolder.SearchResults == null && InboxFolder.IsLoading == false;
+          return InboxFolder != null && InboxFolder.PrimaryPages == null && InboxFolder.IsLoading == false;
         });
       }
     }
@@ -3871,7 +3877,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
       if (dlg.ShowDialog().GetValueOrDefault())
       {
-        AttachmentHelper.Save(attach, dlg.FileName);
+        AttachmentExtensions.Save(attach, dlg.FileName);
       }
     }
 

@@ -32,6 +32,11 @@ namespace Galrilix.Network.Emails.ViewModels
             }
         }
 
+        /// <summary>The account's Inbox; SyncMailbox and SendOutbox run on it.</summary>
+        public bool IsInbox { get; set; }
+        /// <summary>False for Sent: nothing is received into it.</summary>
+        public bool IsReceiving { get; set; } = true;
+
         string name = "";
         public string Name
         {
@@ -192,8 +197,8 @@ namespace Galrilix.Network.Emails.ViewModels
             }
         }
 
-        ObservableCollection<MailMessage> messages = new ObservableCollection<MailMessage>();
-        public ObservableCollection<MailMessage> Messages
+        ObservableCollection<PopMessage> messages = new ObservableCollection<PopMessage>();
+        public ObservableCollection<PopMessage> Messages
         {
             get { return messages; }
         }
@@ -211,8 +216,8 @@ namespace Galrilix.Network.Emails.ViewModels
             }
         }
 
-        ObservableCollection<MailMessage> secondaryMessages = new ObservableCollection<MailMessage>();
-        public ObservableCollection<MailMessage> SecondaryMessages
+        ObservableCollection<PopMessage> secondaryMessages = new ObservableCollection<PopMessage>();
+        public ObservableCollection<PopMessage> SecondaryMessages
         {
             get { return secondaryMessages; }
         }
@@ -246,8 +251,8 @@ namespace Galrilix.Network.Emails.ViewModels
             }
         }
 
-        ObservableCollection<MailMessage> primaryMessages = new ObservableCollection<MailMessage>();
-        public ObservableCollection<MailMessage> PrimaryMessages
+        ObservableCollection<PopMessage> primaryMessages = new ObservableCollection<PopMessage>();
+        public ObservableCollection<PopMessage> PrimaryMessages
         {
             get { return primaryMessages; }
         }
@@ -287,7 +292,7 @@ namespace Galrilix.Network.Emails.ViewModels
             Children.Clear();
 
             // Example: RootDir "\mail", MailboxDir "\box\" and FullPath "A\B" give "mail\box\A\B".
-            string dir = Account.Host.RootDir.TrimStart('\\') + "\\" + Account.MailboxDir.Trim('\\') + "\\" + FullPath;
+            string dir = Account.Mailbox.RootStorePath.TrimStart('\\') + "\\" + Account.MailboxDir.Trim('\\') + "\\" + FullPath;
             string[] subdirs = Directory.GetDirectories(dir);
             foreach (string subdir in subdirs)
             {
@@ -323,11 +328,11 @@ namespace Galrilix.Network.Emails.ViewModels
 
             PrimaryMessages.Clear();
 
-            string dir = Account.Host.RootDir.TrimStart('\\') + "\\" + Account.MailboxDir.Trim('\\') + "\\" + FullPath;
+            string dir = Account.Mailbox.RootStorePath.TrimStart('\\') + "\\" + Account.MailboxDir.Trim('\\') + "\\" + FullPath;
 
             Action<string> scan;
-            List<MailMessage> results = new List<MailMessage>();
-            Account.Host.Cursor = Cursors.Wait;
+            List<PopMessage> results = new List<PopMessage>();
+            Account.Mailbox.WaitCursor = Cursors.Wait;
             // Runs on a thread-pool thread through the delegate's BeginInvoke. Only this thread
             // fills results until the callback reads it.
             scan = (string dir2) =>
@@ -345,7 +350,7 @@ namespace Galrilix.Network.Emails.ViewModels
                     fileName = fileName.Substring(0, fileName.LastIndexOf('.'));
 
                     // SingleOrDefault throws if two secondary messages share the same FileId.
-                    MailMessage existing = SecondaryMessages.Where(d => d.FileId == fileName).SingleOrDefault();
+                    PopMessage existing = SecondaryMessages.Where(d => d.FileId == fileName).SingleOrDefault();
                     if (existing != null)
                     {
                         if (existing.IsLocked)
@@ -391,15 +396,15 @@ namespace Galrilix.Network.Emails.ViewModels
                         // Closes the header text with a blank line and a line holding a single dot
                         // before it is parsed.
                         text += "\r\n.\r\n";
-                        MailMessage msg2 = MailClient.Parse(text);
+                        PopMessage msg2 = MailClient.ParseMessage(text);
                         msg2.IsModified = false;
                         msg2.FileId = fileName;
                         msg2.OpenAction = Account.OpenMessage;
                         // Reply and forward are wired only when outgoing settings exist.
                         if (Account.OutgoingSettings != null)
                         {
-                            msg2.ReplyAction = Account.OutgoingSettings.Reply;
-                            msg2.ForwardAction = Account.OutgoingSettings.Forward;
+                            msg2.ReplyAction = Account.OutgoingSettings.ExecuteReply;
+                            msg2.ForwardAction = Account.OutgoingSettings.ExecuteForward;
                             msg2.CanReply = Account.OutgoingSettings.CanReply;
                             msg2.CanForward = Account.OutgoingSettings.CanForward;
                         }
@@ -416,11 +421,11 @@ namespace Galrilix.Network.Emails.ViewModels
                 // changed only inside this dispatcher call.
                 Account.UiDispatcher.Invoke(new Action(() =>
                 {
-                    foreach (MailMessage m in results)
+                    foreach (PopMessage m in results)
                     {
                         // A message already in SecondaryMessages is reused, so both lists share
                         // one instance per FileId.
-                        MailMessage m2 = SecondaryMessages.Where(d => d.FileId == m.FileId).SingleOrDefault();
+                        PopMessage m2 = SecondaryMessages.Where(d => d.FileId == m.FileId).SingleOrDefault();
                         if (m2 == null)
                         {
                             PrimaryMessages.Add(m);
@@ -441,8 +446,8 @@ namespace Galrilix.Network.Emails.ViewModels
 
                     IsLoading = false;
                     Account.IsBusy = false;
-                    Account.Host.Refresh();
-                    Account.Host.Cursor = Cursors.Arrow;
+                    CommandManager.InvalidateRequerySuggested();
+                    Account.Mailbox.WaitCursor = Cursors.Arrow;
 
                 }), new object[0]);
 
@@ -460,8 +465,8 @@ namespace Galrilix.Network.Emails.ViewModels
             Account.StatusText = Resources.__132965260;
 
             // A snapshot is taken because PrimaryMessages is changed inside the loop below.
-            List<MailMessage> msgs = new List<MailMessage>();
-            foreach (MailMessage d in PrimaryMessages)
+            List<PopMessage> msgs = new List<PopMessage>();
+            foreach (PopMessage d in PrimaryMessages)
                 if (d.IsSelected)
                     msgs.Add(d);
 
@@ -470,7 +475,7 @@ namespace Galrilix.Network.Emails.ViewModels
             PrimaryPages.SelectedCount = msgs.Count;
             PrimaryPages.HighlightedCount = 0;
 
-            string dir = Account.Host.RootDir.TrimStart('\\') + "\\" + Account.MailboxDir.Trim('\\') + "\\" + FullPath;
+            string dir = Account.Mailbox.RootStorePath.TrimStart('\\') + "\\" + Account.MailboxDir.Trim('\\') + "\\" + FullPath;
 
             string destFolder = "";
             if (Account.TransferAction == Resources.__1304056769 || Account.TransferAction == Resources.__233050902)
@@ -488,7 +493,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
                 destFolder = ofd.SelectedPath.TrimEnd('\\');
             }
-            foreach (MailMessage m in msgs)
+            foreach (PopMessage m in msgs)
             {
                 if (Account.TransferAction == Resources.__508842377)
                 {

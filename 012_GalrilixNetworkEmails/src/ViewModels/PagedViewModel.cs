@@ -54,7 +54,7 @@ namespace Galrilix.Network.Emails.ViewModels {
 						curgrp.IsSelected = true;
 						//steal the items in the list for reformat
 						foreach (FolderSlot g in Pages) {
-							foreach (MailMessage i in g.Messages) {
+							foreach (PopMessage i in g.Messages) {
 								// A new page starts only when another message arrives after the
 								// current one is full, so 45 messages in groups of 20 give pages
 								// of 20, 20 and 5, with no empty page at the end.
@@ -198,7 +198,7 @@ namespace Galrilix.Network.Emails.ViewModels {
 				// Acts only on the messages of the selected page, not on every page.
 				return selectAllCommand ?? new RelayCommand(
 					delegate() {
-						foreach (MailMessage n in SelectedPage.Messages) {
+						foreach (PopMessage n in SelectedPage.Messages) {
 							n.IsSelected = true;
 						}
 					}
@@ -213,7 +213,7 @@ namespace Galrilix.Network.Emails.ViewModels {
 			get {
 				return deselectAllCommand ?? new RelayCommand(
 					delegate() {
-						foreach (MailMessage n in SelectedPage.Messages) {
+						foreach (PopMessage n in SelectedPage.Messages) {
 							n.IsSelected = false;
 						}
 					}
@@ -228,7 +228,7 @@ namespace Galrilix.Network.Emails.ViewModels {
 			get {
 				return toggleSelectionCommand ?? new RelayCommand(
 					delegate() {
-						foreach (MailMessage n in SelectedPage.Messages) {
+						foreach (PopMessage n in SelectedPage.Messages) {
 							n.IsSelected = !n.IsSelected;
 						}
 					}
@@ -239,7 +239,7 @@ namespace Galrilix.Network.Emails.ViewModels {
 		#endregion
 		#endregion
 		#region === Data Service ===
-		public void LoadMessages(IEnumerable<MailMessage> messages) {
+		public void LoadMessages(IEnumerable<PopMessage> messages) {
 			// Setting -1 first makes the final assignment of 0 a real change, so the view is
 			// refilled even when StartIndex was already 0.
 			StartIndex = -1; // stop the list update.
@@ -256,7 +256,7 @@ namespace Galrilix.Network.Emails.ViewModels {
 							   orderby x.Date descending
 							   select x) {
 				// Hooked on every message so selection changes reach SelectedCount.
-				na.SelectionChangedHandler = OnMessageSelectionChanged;
+				na.SelectionChanged = OnMessageSelectionChanged;
 				if (j == GroupSize) {
 					curgrp = new FolderSlot();
 					curgrp.Index = grpide++;
@@ -274,7 +274,7 @@ namespace Galrilix.Network.Emails.ViewModels {
 		/// Record selection, that increse or decrease the number of selected item.
 		/// </summary>
 		/// <param name="message">The message to examine.</param>
-		private void OnMessageSelectionChanged(MailMessage message) {
+		private void OnMessageSelectionChanged(PopMessage message) {
 			// Each call moves the count by one in the direction of the message's new state.
 			if (message.IsSelected)
 				SelectedCount += 1;

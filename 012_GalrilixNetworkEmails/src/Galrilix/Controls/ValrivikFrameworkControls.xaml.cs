@@ -116,7 +116,7 @@ namespace Galrilix.Controls
                 {
                     if (listbox.ItemContainerGenerator.ContainerFromItem(item) is ListBoxItem listBoxItem)
                     {
-                        var email = item as Network.Emails.MailMessage;
+                        var email = item as Network.Emails.PopMessage;
                         // Converts the item's top-left into the adorned element's coordinates, the
                         // same space as the mouse points.
                         var ListboxItemRect = listBoxItem.TransformToAncestor(AdornedElement).Transform(new Point(0, 0));

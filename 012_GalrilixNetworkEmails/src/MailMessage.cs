@@ -1,0 +1,27 @@
+using System;
+
+namespace Galrilix.Network.Emails
+{
+    /// <summary>
+    /// The mail program's message: 015's PopMessage derives from it and adds the POP3 state; this
+    /// base holds what the program's lists, reader and writer keep beside it.
+    /// </summary>
+    public class MailMessage : System.Net.Mail.MailMessage
+    {
+        /// <summary>The file name (without .eml) in the folder; the POP3 UID for downloaded mail.</summary>
+        public string MessageId { get; set; }
+        /// <summary>The .eml file the message was read from.</summary>
+        public string FileId { get; set; }
+        /// <summary>False once the message was removed from this account's view only.</summary>
+        public bool IsActive { get; set; }
+        /// <summary>Only the headers are known.</summary>
+        public bool IsPartial { get; set; }
+        public bool IsModified { get; set; }
+        /// <summary>Open elsewhere (reader or writer): a folder rescan leaves it as it is.</summary>
+        public bool IsLocked { get; set; }
+        public LumiSoft.Net.Mime.Mime MimeMessage { get; set; }
+
+        public Action<PopMessage> ForwardAction = null;
+        public Func<PopMessage, bool> CanForward = null;
+    }
+}
