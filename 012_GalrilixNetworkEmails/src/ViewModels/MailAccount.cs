@@ -1309,6 +1309,9 @@ namespace Galrilix.Network.Emails.ViewModels
       }
     }
 
+    /// <summary>Set by the mailbox monitor when it closes an idle session.</summary>
+    public bool IsDisconnecting { get; set; }
+
     public bool IsSessionActive
     {
       get { return isSessionActive; }

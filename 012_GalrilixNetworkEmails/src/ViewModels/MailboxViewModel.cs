@@ -390,7 +390,7 @@ namespace Galrilix.Network.Emails.ViewModels
       foreach (XmlNode n in mails)
       {
         MailAccount b = new MailAccount() ;
-        b.Owner = this;
+        b.Mailbox = this;
 
         tempList.Add(b);
         b.LoadFromXml(n);
@@ -712,8 +712,8 @@ namespace Galrilix.Network.Emails.ViewModels
 
               if (account.InboxFolder != null)
               {
-                account.InboxFolder.CachedIndex = null;
-                account.InboxFolder.CachedMessages = null;
+                account.InboxFolder.PrimaryPages = null;
+                account.InboxFolder.SecondaryPages = null;
               }
             }
 
@@ -1019,7 +1019,7 @@ namespace Galrilix.Network.Emails.ViewModels
       if (e.NewItems != null)
       {
         foreach (MailAccount account in e.NewItems)
-          account.Owner = this;
+          account.Mailbox = this;
       }
     }
 
@@ -1387,7 +1387,7 @@ namespace Galrilix.Network.Emails.ViewModels
       if (!InternetGetConnectedState(out Description, 0))
         return false;
 
-      if (!IsRootStoreValid || PrimaryMailbox == null || PrimaryMailbox.InboxFolder == null || PrimaryMailbox.InboxFolder.IsLocked)
+      if (!IsRootStoreValid || PrimaryMailbox == null || PrimaryMailbox.InboxFolder == null || PrimaryMailbox.InboxFolder.IsLoading)
         return false;
 
       foreach (MailAccount account in Items)
@@ -1609,17 +1609,16 @@ namespace Galrilix.Network.Emails.ViewModels
 
     private void ChangePassphrase()
     {
-      ChangeMasterKeyDialog dlg = new ChangeMasterKeyDialog();
+      NewMasterKeyDialog dlg = new NewMasterKeyDialog();
 
-      dlg.ViewModel = this;
       dlg.DataContext = this;
 
       suspendAutoUnload = true;
       var result = dlg.ShowDialog();
 
-      if ( result.GetValueOrDefault() && passphrase != dlg.NewPassword )
+      if ( result.GetValueOrDefault() && passphrase != dlg.ConfirmedPassword )
       {
-        passphrase = dlg.NewPassword;
+        passphrase = dlg.ConfirmedPassword;
         PassphraseHash = HashPassphrase(passphrase);
 
         DeriveCipherKey();
@@ -1801,8 +1800,8 @@ namespace Galrilix.Network.Emails.ViewModels
           foreach (ServiceSiteSettings settings in site.SiteSettings)
           {
             MailAccount account = new MailAccount();
-            account.Owner              = this;
-            account.SiteSettingsId     = settings.ID;
+            account.Mailbox            = this;
+            account.SettingsId         = settings.ID;
             account.Title              = settings.SuggestedName;
             account.EditionName        = settings.EditionName;
             account.ServiceDescription = settings.ServiceDescription;
@@ -1936,7 +1935,7 @@ namespace Galrilix.Network.Emails.ViewModels
         {
           cl = mailboxes.ToArray();
         }
-        return ! cl.Where(d => d.IsConnected).Any();
+        return ! cl.Where(d => d.IsSessionActive).Any();
       }
     }
 
@@ -1968,7 +1967,7 @@ namespace Galrilix.Network.Emails.ViewModels
           cl = Items.Where(d => !(d is FixedFolder)).ToArray();
         }
 
-        foreach (MailAccount account in cl.Where(d => d.IsConnected))
+        foreach (MailAccount account in cl.Where(d => d.IsSessionActive))
         {
           if ((DateTime.Now - account.LastActivity) > TimeSpan.FromMinutes(account.SessionExpireMinutes))
           {
@@ -2017,7 +2016,7 @@ namespace Galrilix.Network.Emails.ViewModels
         passphrase = null;
         foreach (MailAccount account in mailboxList)
         {
-          if (account.IsSystemItem)
+          if (account.IsWellKnownSite)
             continue;
 
           account.ClearPassword();
@@ -2028,7 +2027,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
     internal void DisconnectMailboxes(MailAccount[] mailboxList)
     {
-      foreach (MailAccount account in mailboxList.Where(d => d.IsConnected))
+      foreach (MailAccount account in mailboxList.Where(d => d.IsSessionActive))
       {
         if (! account.Client.IsBusy)
         {

@@ -158,11 +158,11 @@ namespace Galrilix.Network.Emails.ViewModels
               case EditorKind.PlainTextMessage:
                 // SingleOrDefault throws if two text signatures share the Id, and yields null if
                 // the remembered one is gone.
-                if(!string.IsNullOrEmpty(TextSignatureText)) Signature = Account.AggregatorData.Signatures.Where(d => d.Kind == SignatureFormat.TextSig && d.Id == TextSignatureText).SingleOrDefault();
+                if(!string.IsNullOrEmpty(TextSignatureText)) Signature = Account.Mailbox.Signatures.Where(d => d.Kind == SignatureFormat.TextSig && d.Id == TextSignatureText).SingleOrDefault();
                 else Signature = null;
                 break;
               case EditorKind.RichTextMessage:
-                if(!string.IsNullOrEmpty(HtmlSignatureText)) Signature = Account.AggregatorData.Signatures.Where(d => d.Kind == SignatureFormat.HtmlSig && d.Id == HtmlSignatureText).SingleOrDefault();
+                if(!string.IsNullOrEmpty(HtmlSignatureText)) Signature = Account.Mailbox.Signatures.Where(d => d.Kind == SignatureFormat.HtmlSig && d.Id == HtmlSignatureText).SingleOrDefault();
                 else Signature = null;
                 break;
               default:
@@ -409,7 +409,7 @@ namespace Galrilix.Network.Emails.ViewModels
     {
       get
       {
-        var val = from d in Account.AggregatorData.Signatures
+        var val = from d in Account.Mailbox.Signatures
                   where d.Kind == SignatureFormat.TextSig
                   select d;
         TemplatePart[] ret = val.ToArray();
@@ -424,7 +424,7 @@ namespace Galrilix.Network.Emails.ViewModels
     {
       get
       {
-        var val = from d in Account.AggregatorData.Signatures
+        var val = from d in Account.Mailbox.Signatures
                   where d.Kind == SignatureFormat.HtmlSig
                   select d;
                 
@@ -438,7 +438,7 @@ namespace Galrilix.Network.Emails.ViewModels
     {
       get
       {
-        var val = from d in Account.AggregatorData.CssGroups
+        var val = from d in Account.Mailbox.StylesheetGroups
                   select d;
         StyleSheetViewModel[] ret = val.ToArray();
         // Same as the signature lists: a fresh array on each read, with Owner set to this editor.
@@ -571,7 +571,7 @@ namespace Galrilix.Network.Emails.ViewModels
         // A saved group whose Name matches one in the account is replaced by that shared instance,
         // so edits reach the account list. Otherwise the loaded copy is used on its own. More than
         // one match throws.
-        var cssLink = (from d in Account.AggregatorData.CssGroups
+        var cssLink = (from d in Account.Mailbox.StylesheetGroups
                        where d.Name == csslinkData.Name
                        select d).SingleOrDefault();
         if(cssLink != null) CssGroup = cssLink;
@@ -584,7 +584,7 @@ namespace Galrilix.Network.Emails.ViewModels
         var signLinkData = new TemplatePart();
         signLinkData.LoadFromXml(signLink);
         // Matched by Kind and Name. More than one match throws; no match keeps the loaded copy.
-        var signitre = (from d in Account.AggregatorData.Signatures
+        var signitre = (from d in Account.Mailbox.Signatures
                         where d.Kind == signLinkData.Kind && d.Name == signLinkData.Name
                         select d).SingleOrDefault();
         if(signitre != null) Signature = signitre;
@@ -911,15 +911,15 @@ namespace Galrilix.Network.Emails.ViewModels
       SendState = SendStatus.Stopped;
       Progress = 0;
       CanEdit = true;
-      Account.FromRecipients.ClearAll();
-      Account.ToRecipients.ClearAll();
-      Account.CcRecipients.ClearAll();
-      Account.BccRecipients.ClearAll();
-      Account.ReplyRecipients.ClearAll();
+      Account.FromRecipients.Contacts.Clear();
+      Account.ToRecipients.Contacts.Clear();
+      Account.CcRecipients.Contacts.Clear();
+      Account.BccRecipients.Contacts.Clear();
+      Account.ReplyRecipients.Contacts.Clear();
       if(Account.OutgoingSettings != null && !dontclearCollections)
       {
-        Account.OutgoingSettings.Address = "";
-        Account.OutgoingSettings.EmailAddress = "";
+        Account.OutgoingSettings.SenderDisplayName = "";
+        Account.OutgoingSettings.SenderAddress = "";
       }
     } // void Reset()
 
@@ -959,7 +959,7 @@ namespace Galrilix.Network.Emails.ViewModels
       TemplatePart sign = new TemplatePart();
       sign.Name = Resources.batName;
       sign.Kind = type;
-      Account.AggregatorData.Signatures.Add(sign);
+      Account.Mailbox.Signatures.Add(sign);
 
       // The list for the new signature's format is refreshed before it is selected, so a bound
       // selector already holds the item when Signature is set.
@@ -985,7 +985,7 @@ namespace Galrilix.Network.Emails.ViewModels
     /// </summary>
     private void DelSignature(TemplatePart element)
     {
-      Account.AggregatorData.Signatures.Remove(element);
+      Account.Mailbox.Signatures.Remove(element);
 
       switch(element.Kind)
       {
@@ -1006,7 +1006,7 @@ namespace Galrilix.Network.Emails.ViewModels
     {
       StyleSheetViewModel csslink = new StyleSheetViewModel();
       csslink.Name = Resources.label_batNewName;
-      Account.AggregatorData.CssGroups.Add(csslink);
+      Account.Mailbox.StylesheetGroups.Add(csslink);
       this.RaisePropertyChanged("CssGroups");
     } // void AddCss
 
@@ -1015,7 +1015,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
     private void DeleteCss(StyleSheetViewModel cssGrp)
     {
-      Account.AggregatorData.CssGroups.Remove(cssGrp);
+      Account.Mailbox.StylesheetGroups.Remove(cssGrp);
       this.RaisePropertyChanged("CssGroups");
       // Compared by reference, so only the removed instance itself clears the selection.
       if(object.ReferenceEquals(cssGrp, this.CssGroup)) CssGroup = null;
