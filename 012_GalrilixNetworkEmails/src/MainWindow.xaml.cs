@@ -239,11 +239,11 @@ namespace Galrilix.Network.Emails
 
         private void Skin1_Click(object sender, RoutedEventArgs e)
         {
-            this.ViewModelMain.ChangeBaseSkin("035fe2658679dc4da48b12f6c6365488");
+            this.ViewModelMain.DocumentView.ChangeBaseSkin("035fe2658679dc4da48b12f6c6365488");
         }
         private void Skin2_Click(object sender, RoutedEventArgs e)
         {
-            this.ViewModelMain.ChangeBaseSkin("b8c281f298488b4cb481c302da71f0f5");
+            this.ViewModelMain.DocumentView.ChangeBaseSkin("b8c281f298488b4cb481c302da71f0f5");
         }
 
         private void SetUpdateSelection(MenuItem item)

@@ -35,7 +35,7 @@ namespace Galrilix.Network.Emails.Views {
                 // account keeps the current state.
                 if (item.IsReceivable)
                     detailGrid.Visibility = Visibility.Visible;
-                pageTransition.SlideAndFadeOutThenIn(tabPageView);
+                pageTransition.ShowPage(tabPageView);
             }
         }
 
