@@ -46,15 +46,15 @@ namespace Galrilix.Network.Emails
             mailbox.OriginalMailboxDir = mailbox.MailboxDir;
             vm.CopyFrom(mailbox);
 
-            if (mailbox.IsNew)
+            if (mailbox.FolderMissing)
             {
                 // The path is forced to end in exactly one backslash, so Substring leaves the bare
                 // folder name. For example, "C:\Settings" becomes "C:\Settings\", and
                 // "C:\Settings\Work" yields "Work".
-                var path = mailbox.ApplicationController.ClientSettingsPath.TrimEnd(new char[] { '\\' }) + "\\";
+                var path = MailboxViewModel.AppDataFolder.TrimEnd(new char[] { '\\' }) + "\\";
                 mailbox.folderMailconfigTemplates = new ObservableCollection<string>();
 
-                var dirs = Directory.GetDirectories(mailbox.ApplicationController.ClientSettingsPath);
+                var dirs = Directory.GetDirectories(MailboxViewModel.AppDataFolder);
                 foreach (var dir in dirs)
                 {
                     var d = dir.Substring(path.Length);
@@ -63,7 +63,7 @@ namespace Galrilix.Network.Emails
                 }
             }
 
-            if (mailbox.IncludeOnlineProfiles)
+            if (mailbox.NeedsConfiguration)
             {
                 var collection = new List<MailAccount>();
                 // Highest DomainWeight first, then domain, suggested name and edition
@@ -71,8 +71,8 @@ namespace Galrilix.Network.Emails
                 foreach (var site in AllSiteSettings.OrderByDescending(d => d.SiteRef.DomainWeight).ThenBy(d => d.SiteRef.DomainName).ThenBy(d => d.SuggestedName).ThenBy(d => d.EditionName))
                 {
                     var item = new MailAccount();
-                    item.ApplicationController = mailbox.ApplicationController;
-                    item.RemoteServiceKey = site.ID;
+                    item.Mailbox = mailbox.Mailbox;
+                    item.SettingsId = site.ID;
                     item.Title = site.SuggestedName;
                     item.EditionName = site.EditionName;
                     item.ServiceDescription = site.ServiceDescription;
@@ -100,17 +100,17 @@ namespace Galrilix.Network.Emails
 
             // The remote lookup runs only for an unsynced, ordinary account whose host contains a
             // dot.
-            if (!mailbox.RemoteSyncDone && !mailbox.IncludeOnlineProfiles && !mailbox.IsWellKnownSite && mailbox.Host.IndexOf('.') != -1)
+            if (!mailbox.RemoteSyncDone && !mailbox.NeedsConfiguration && !mailbox.IsWellKnownSite && mailbox.Host.IndexOf('.') != -1)
             {
-                if (mailbox.RemoteServiceKey != null)
+                if (mailbox.SettingsId != null)
                 {
-                    if (mailbox.RemoteServiceKey.Trim() == string.Empty)
+                    if (mailbox.SettingsId.Trim() == string.Empty)
                     {
                         bool found = false;
                         // Everything after the first dot of the host. For example,
                         // "mail.example.com" gives "example.com".
                         string domain = mailbox.Host.Substring(mailbox.Host.IndexOf('.') + 1);
-                        var itm = mailbox.ApplicationController.GetSiteCache();
+                        var itm = mailbox.Mailbox.LoadSiteConfig();
                         if (itm != null && itm.Sites != null)
                         {
                             // The domain matches a cached site when it equals the site's domain or
@@ -120,11 +120,11 @@ namespace Galrilix.Network.Emails
                                 var allsettings = itm.Sites.SelectMany(x => x.SiteSettings, (x, d) => new { site = x, setting = d });
                                 // SingleOrDefault throws if more than one cached setting has this
                                 // ID.
-                                var unlocked = allsettings.Where(a => a.setting.ID.ToLower() == mailbox.DefaultServiceKey.ToLower()).Select(a => a.setting).SingleOrDefault();
+                                var unlocked = allsettings.Where(a => a.setting.ID.ToLower() == mailbox.DomainName.ToLower()).Select(a => a.setting).SingleOrDefault();
                                 if (unlocked != null)
                                 {
                                     found = true;
-                                    mailbox.RemoteServiceKey = mailbox.DefaultServiceKey;
+                                    mailbox.SettingsId = mailbox.DomainName;
                                     mailbox.RemoteSyncDone = true;
                                 }
                             }
@@ -135,13 +135,13 @@ namespace Galrilix.Network.Emails
                             // return makes Callback1 run only after that call finishes.
                             Action syncSetting = new Action(() =>
                             {
-                                bool? allow = mailbox.ApplicationController.EmailSender.AllowRemoteSync(mailbox.DefaultServiceKey);
+                                bool? allow = mailbox.Mailbox.siteConfigService.AllowRemoteSync(mailbox.DomainName);
                                 if (allow.HasValue)
                                 {
                                     if (allow.Value)
-                                        mailbox.RemoteServiceKey = mailbox.RemoteServiceKey;
+                                        mailbox.SettingsId = mailbox.SettingsId;
                                     else
-                                        mailbox.RemoteServiceKey = null;
+                                        mailbox.SettingsId = null;
                                 }
                             });
                             syncSetting.BeginInvoke(new AsyncCallback(Callback1), null);
@@ -166,7 +166,7 @@ namespace Galrilix.Network.Emails
             {
                 var vm = this.DataContext as MailAccount;
 
-                if (!string.IsNullOrEmpty(vm.RemoteServiceKey))
+                if (!string.IsNullOrEmpty(vm.SettingsId))
                 {
                     if (!vm.RemoteSyncDone)
                         vm.RemoteSyncDone = true;
@@ -184,7 +184,7 @@ namespace Galrilix.Network.Emails
                     newconfig.MailboxDir = newconfig.UserName;
             }
 
-            if (newconfig.IncludeOnlineProfiles)
+            if (newconfig.NeedsConfiguration)
             {
                 if (newconfig.IsReceivable)
                 {
@@ -198,7 +198,7 @@ namespace Galrilix.Network.Emails
                         if (!System.IO.Directory.Exists(dir))
                             System.IO.Directory.CreateDirectory(dir);
                         // The account stops acting as a profile picker once its folder exists.
-                        newconfig.IncludeOnlineProfiles = false;
+                        newconfig.NeedsConfiguration = false;
 
                         newconfig.EnsureFolders();
                     }
@@ -206,9 +206,9 @@ namespace Galrilix.Network.Emails
                         ok = false;
                 }
                 else
-                    newconfig.IncludeOnlineProfiles = false;
+                    newconfig.NeedsConfiguration = false;
             }
-            else if (newconfig.IsNew && newconfig.IsReceivable)
+            else if (newconfig.FolderMissing && newconfig.IsReceivable)
             {
                 if (!string.IsNullOrEmpty(newconfig.UserName) && !string.IsNullOrEmpty(newconfig.EncryptedPassword))
                 {
@@ -224,14 +224,14 @@ namespace Galrilix.Network.Emails
                         if (result == MessageBoxResult.Yes)
                         {
                             System.IO.Directory.CreateDirectory(dir);
-                            newconfig.IsNew = false;
+                            newconfig.FolderMissing = false;
                             ok = true;
 
                             newconfig.EnsureFolders();
                         }
                     }
                     else
-                        newconfig.IsNew = false;
+                        newconfig.FolderMissing = false;
                 }
             }
 
@@ -267,7 +267,7 @@ namespace Galrilix.Network.Emails
             {
                 var config = this.newConfig;
                 // RemoteServiceKey is used when set, otherwise DefaultServiceKey.
-                siteConfig = config.ApplicationController.EmailSender.GetSiteSetting((string.IsNullOrEmpty(config.RemoteServiceKey) ? config.DefaultServiceKey : config.RemoteServiceKey));
+                siteConfig = config.Mailbox.siteConfigService.GetSiteSetting((string.IsNullOrEmpty(config.SettingsId) ? config.DomainName : config.SettingsId));
             });
             test.BeginInvoke(new AsyncCallback(Callback2), null);
         }
@@ -286,7 +286,7 @@ namespace Galrilix.Network.Emails
                 {
                     var site = siteConfig;
                     var vm = new MailAccount();
-                    vm.RemoteServiceKey = site.ID;
+                    vm.SettingsId = site.ID;
                     vm.Title = site.SuggestedName;
                     vm.EditionName = site.EditionName;
                     vm.ServiceDescription = site.ServiceDescription;
@@ -351,7 +351,7 @@ namespace Galrilix.Network.Emails
         {
             var mailbox = this.DataContext as MailAccount;
 
-            if (!mailbox.IncludeOnlineProfiles)
+            if (!mailbox.NeedsConfiguration)
                 return;
 
             // ItemsPresent is saved before CopyFrom and written back afterwards, so picking a
@@ -373,7 +373,7 @@ namespace Galrilix.Network.Emails
             {
                 var confl = false;
 
-                foreach (var s in mailbox.ApplicationController.Items)
+                foreach (var s in mailbox.Mailbox.Items)
                 {
                     if (s.CanEdit)
                         continue;

@@ -1312,6 +1312,11 @@ namespace Galrilix.Network.Emails.ViewModels
     /// <summary>Set by the mailbox monitor when it closes an idle session.</summary>
     public bool IsDisconnecting { get; set; }
 
+    // Kept by MailboxDialog while it edits the account.
+    public bool ItemsPresent { get; set; }
+    public string OriginalMailboxDir { get; set; }
+    public ObservableCollection<string> folderMailconfigTemplates = null;
+
     public bool IsSessionActive
     {
       get { return isSessionActive; }

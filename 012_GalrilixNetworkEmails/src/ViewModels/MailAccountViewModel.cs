@@ -158,6 +158,12 @@ namespace Galrilix.Network.Emails.ViewModels
             CurrentViewModel = other.CurrentViewModel;
         }
 
+        /// <summary>Tells the bindings that the settings changed after an edit.</summary>
+        public void UpdateCanSend()
+        {
+            RaisePropertyChanged("IsConfigured");
+        }
+
         public bool CanReply(PopMessage message)
         {
             return message != null && IsConfigured;
