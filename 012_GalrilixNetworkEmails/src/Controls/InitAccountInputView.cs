@@ -45,7 +45,7 @@ namespace Galrilix.Network.Emails.Controls
             {
                 Account.IsWellKnownSite = false;
                 Account.RemoteSyncDone = true;
-                Account.IsSetupPending = false;
+                Account.NeedsConfiguration = false;
 
                 // With no mailbox folder name given, the user name is used as the folder name.
                 if (string.IsNullOrEmpty(Account.MailboxDir)) Account.MailboxDir = Account.UserName;
@@ -66,12 +66,12 @@ namespace Galrilix.Network.Emails.Controls
                     // A known server matches on host and user name, both ignoring case. An empty
                     // user name falls back to the owner's. For example, "IMAP.X" with "Bob"
                     // matches "imap.x" with "bob".
-                    for (int f = 0; f < Account.AppSettings.KnownServers.Count; f++)
+                    for (int f = 0; f < Account.Mailbox.SmtpSettings.Count; f++)
                     {
-                        var userName1 = string.IsNullOrEmpty(Account.AppSettings.KnownServers[f].UserName) ? Account.AppSettings.KnownServers[f].Owner.UserName : Account.AppSettings.KnownServers[f].UserName;
-                        var userName2 = string.IsNullOrEmpty(Account.IncomingSettings.UserName) ? Account.IncomingSettings.Owner.UserName : Account.IncomingSettings.UserName;
+                        var userName1 = string.IsNullOrEmpty(Account.Mailbox.SmtpSettings[f].UserName) ? Account.Mailbox.SmtpSettings[f].ParentViewModel.UserName : Account.Mailbox.SmtpSettings[f].UserName;
+                        var userName2 = string.IsNullOrEmpty(Account.IncomingSettings.UserName) ? Account.IncomingSettings.ParentViewModel.UserName : Account.IncomingSettings.UserName;
 
-                        if (Account.AppSettings.KnownServers[f].Host.ToLower() == Account.IncomingSettings.Host.ToLower() &&
+                        if (Account.Mailbox.SmtpSettings[f].Host.ToLower() == Account.IncomingSettings.Host.ToLower() &&
                             userName1.ToLower() == userName2.ToLower())
                         {
                             currentIndex = f;
@@ -81,8 +81,8 @@ namespace Galrilix.Network.Emails.Controls
 
                     // The first match is replaced, otherwise the server is appended, so confirming
                     // again does not add a duplicate.
-                    if (currentIndex != -1) Account.AppSettings.KnownServers[currentIndex] = Account.IncomingSettings;
-                    else Account.AppSettings.KnownServers.Add(Account.IncomingSettings);
+                    if (currentIndex != -1) Account.Mailbox.SmtpSettings[currentIndex] = Account.IncomingSettings;
+                    else Account.Mailbox.SmtpSettings.Add(Account.IncomingSettings);
 
                     if (Account.IsReceivable)
                     {

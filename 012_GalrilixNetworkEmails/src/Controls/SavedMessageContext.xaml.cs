@@ -211,7 +211,7 @@ namespace Galrilix.Network.Emails.Controls
 					selectedTreeItem = null;
 				}
 
-				head.Account.ClearCurrentExcept(head);
+				head.Account.UpdateSelection(head);
 			}
 		}
 
@@ -302,7 +302,7 @@ namespace Galrilix.Network.Emails.Controls
 					if (cntext.SourceObject is MailboxViewModel)
 						xdoc = (cntext.SourceObject as MailboxViewModel).TemplateDocument;
 					else if (cntext.SourceObject is MailAccount)
-						xdoc = (cntext.SourceObject as MailAccount).MessageDocument;
+						xdoc = (cntext.SourceObject as MailAccount).MessageDatabase;
 
 					MailAccount xmail = email as MailAccount;
 
@@ -393,7 +393,7 @@ namespace Galrilix.Network.Emails.Controls
 					if (cntext.SourceObject is MailboxViewModel)
 						xdoc = (cntext.SourceObject as MailboxViewModel).TemplateDocument;
 					else if (cntext.SourceObject is MailAccount)
-						xdoc = (cntext.SourceObject as MailAccount).MessageDocument;
+						xdoc = (cntext.SourceObject as MailAccount).MessageDatabase;
 
 					MailAccount xmail = email as MailAccount;
 

@@ -88,6 +88,21 @@ namespace Galrilix.Network.Emails.ViewModels
             }
         }
 
+        bool isDropTarget = false;
+        /// <summary>True while a matching message is dragged over the folder.</summary>
+        public bool IsDropTarget
+        {
+            get { return isDropTarget; }
+            set
+            {
+                if (isDropTarget == value)
+                    return;
+
+                isDropTarget = value;
+                RaisePropertyChanged("IsDropTarget");
+            }
+        }
+
         bool isCurrent = false;
         public bool IsCurrent
         {

@@ -34,6 +34,14 @@ namespace Galrilix.Network.Emails.ViewModels
             get { return !string.IsNullOrEmpty(Host); }
         }
 
+        /// <summary>Set by Validate: a server and a port that a socket can take.</summary>
+        public bool IsValid { get; private set; }
+
+        public void Validate()
+        {
+            IsValid = IsConfigured && Port > 0 && Port <= 65535;
+        }
+
         /// <summary>Host, port and SSL, as a known site's configuration gives them.</summary>
         public void LoadConnectionSettings(XmlNode node)
         {
