@@ -53,12 +53,12 @@ namespace Galrilix.Network.Emails
                             case "btnSave":
                                 if (vm != null)
                                 {
-                                    var doc = vm.StandardDraft;
+                                    var doc = vm.MessageDatabase;
                                     var csr = vm.ExportMessageData(doc);
                                     // The draft takes whatever name was typed when Save is
                                     // pressed.
                                     csr.Name = draftname;
-                                    vm.DraftMessage.DocCursors.Add(csr);
+                                    vm.DraftMessage.Messages.Add(csr);
 
                                 }
 

@@ -94,7 +94,7 @@ namespace Galrilix.Network.Emails.Controls
             get { return sourceUri; }
             set { sourceUri = value; }
         }
-        public EmailMessage Message
+        public PopMessage Message
         {
             set
             {
@@ -102,12 +102,12 @@ namespace Galrilix.Network.Emails.Controls
                 // Loads from SourceUri when the message has no parsed entity or a source is given,
                 // so SourceUri must then hold a valid URI. The parsed entity is copied back onto
                 // the message, or null if it is not a LumiSoft Mime.
-                if (value.MimeEntity == null || !string.IsNullOrEmpty(SourceUri))
+                if (value.MimeMessage == null || !string.IsNullOrEmpty(SourceUri))
                 {
                     Reader.SourceUri = new Uri(SourceUri);
-                    value.MimeEntity = Reader.MessageEntity as LumiSoft.Net.Mime.Mime;
+                    value.MimeMessage = Reader.MessageEntity as LumiSoft.Net.Mime.Mime;
                 }
-                else Reader.MessageEntity = value.MimeEntity;
+                else Reader.MessageEntity = value.MimeMessage;
             }
         }
 

@@ -37,12 +37,12 @@ namespace Galrilix.Network.Emails.Controls
                 // Sets the back-reference on the outgoing settings before the account is used for
                 // composing.
                 if (account.OutgoingSettings != null)
-                    account.OutgoingSettings.Account = account;
+                    account.OutgoingSettings.CurrentViewModel = account;
                 // -1 means no format is selected; defaulting to 0 gives the format ComboBox a
                 // selection.
                 if (account.MessageFormatIndex == -1)
                     account.MessageFormatIndex = 0;
-                SetEditMode(account.ComposeState.EditMode);
+                SetEditMode(account.ComposeState.Mode);
             }
         }
 
@@ -122,10 +122,10 @@ namespace Galrilix.Network.Emails.Controls
             {
                 MailAccount account = CurrentAccount;
                 // Passes null when there is no current message to build on.
-                LumiSoft.Net.Mime.Mime mime = account.BuildMime(account.CurrentMessage == null ? null : account.CurrentMessage.MimeContent);
+                LumiSoft.Net.Mime.Mime mime = account.BuildMessage(account.CurrentMessage == null ? null : account.CurrentMessage.MimeMessage);
                 if (mime == null)
                     return;
-                DraftMessage draft = new DraftMessage();
+                PopMessage draft = new PopMessage();
                 if (mime.MainEntity.From != null)
                 {
                     // Only the first From address is shown in the preview.
@@ -151,7 +151,7 @@ namespace Galrilix.Network.Emails.Controls
                     AddAddresses(mime.MainEntity.Bcc, draft.Bcc);
                 if (mime.MainEntity.ReplyTo != null && mime.MainEntity.ReplyTo.Count > 0)
                     AddAddresses(mime.MainEntity.ReplyTo, draft.ReplyToList);
-                draft.MimeContent = mime;
+                draft.MimeMessage = mime;
                 DraftHostControl.Message = draft;
             }
             lastTabIndex = MessageTabs.SelectedIndex;
@@ -203,7 +203,7 @@ namespace Galrilix.Network.Emails.Controls
                 CurrentAccount.ImportMessageData(item);
                 // Importing can change the edit mode, so the option panels are refreshed
                 // afterwards.
-                SetEditMode(CurrentAccount.ComposeState.EditMode);
+                SetEditMode(CurrentAccount.ComposeState.Mode);
             }
         }
     }

@@ -14,6 +14,9 @@ namespace Galrilix.Network.Emails.ViewModels
     {
         string encryptedPassword = null;
 
+        /// <summary>Set once the message being written was kept; the writer then closes without asking.</summary>
+        public bool isDirty = false;
+
         public MailAccount ParentViewModel { get; set; }
         public MailAccount CurrentViewModel { get; set; }
         public PopMessage CurrentMessage { get; set; }

@@ -23,6 +23,8 @@ namespace Galrilix.Network.Emails.ViewModels
     /// Raises no change notification, so bindings to Mode do not refresh when it is set.
     /// </summary>
     public MessageEditMode Mode { get { return mode; } set { mode = value; } }
+    /// <summary>Set by the writer page: a reply starts without the original's attachments.</summary>
+    public bool IncludeAttachments { get; set; } = true;
 		public EditState EditState { get { return editState; } set { if(editState != value) { editState = value; RaisePropertyChanged("EditState"); } } }
 		public string Subject { get { return subject; } set { if(subject != value) { subject = value; RaisePropertyChanged("Subject"); } } }
 
