@@ -12,8 +12,6 @@ namespace Galrilix.Network.Emails
         public string MessageId { get; set; }
         /// <summary>The .eml file the message was read from.</summary>
         public string FileId { get; set; }
-        /// <summary>False once the message was removed from this account's view only.</summary>
-        public bool IsActive { get; set; }
         /// <summary>Only the headers are known.</summary>
         public bool IsPartial { get; set; }
         public bool IsModified { get; set; }

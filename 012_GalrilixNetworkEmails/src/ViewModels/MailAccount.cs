@@ -3044,7 +3044,7 @@ namespace Galrilix.Network.Emails.ViewModels
         (Action)(
         () =>
         {
-          message.IsActive = true;
+          message.IsBusy = true;
           message.OpenAction = OpenMessage;
 
           if (OutgoingSettings != null)
@@ -3138,7 +3138,7 @@ namespace Galrilix.Network.Emails.ViewModels
         (Action)(
           () =>
           {
-            message.IsActive = true;
+            message.IsBusy = true;
             // FolderPath may use either separator: "Inbox/Sub" and "Inbox\Sub" both give ["Inbox",
             // "Sub"].
             MailboxFolder folder = FindFolder(e.Folder.Split("\\/".ToCharArray()).ToList());
@@ -3196,7 +3196,7 @@ namespace Galrilix.Network.Emails.ViewModels
         (Action)(
           () =>
           {
-            message.IsActive = true;
+            message.IsBusy = true;
 
             message.OpenAction = OpenMessage;
 
@@ -3254,7 +3254,7 @@ namespace Galrilix.Network.Emails.ViewModels
           {
             if (CurrentContext.Scope == FolderScope.Local ||
               (args.Message.Folder != null && args.Message.Folder.Scope == FolderScope.Local))
-              message.IsActive = false;
+              message.IsBusy = false;
           }
         }), e);
     }
@@ -3790,7 +3790,7 @@ namespace Galrilix.Network.Emails.ViewModels
         // Its own context decides the scope, or CurrentContext when it has none.
         PopMessage[] messages =
           this.InboxFolder.SecondaryMessages.Where(fff => fff.IsSelected
-                  && ((fff.Folder == null ? CurrentContext.Scope : fff.Folder.Scope) == FolderScope.All || fff.IsActive))
+                  && ((fff.Folder == null ? CurrentContext.Scope : fff.Folder.Scope) == FolderScope.All || fff.IsBusy))
           .ToArray();
 
         IsBusy = true;
