@@ -27,7 +27,7 @@ namespace GarreLix.Documents.Models
         private bool? isPlaceholder = null;
         private bool propagationConfirmed = false;
         private string contentId = "";
-        private NodeProperties properties = null;
+        private SettingsBase properties = null;
         private WeakReference parent = null;
         private WeakReference wrap = null;
         private WeakReference fallbackWrap = null;
@@ -55,9 +55,9 @@ namespace GarreLix.Documents.Models
         public bool SuppressUpdates = false;
         public TextContent Content = new TextContent();
         public PageDescriptor binding = null;
-        public List<ObservableCollection<DocumentNode>> ReferenceLists = new List<ObservableCollection<DocumentNode>>();
-        public List<ObservableCollection<ContentItem>> ContentLists = new List<ObservableCollection<ContentItem>>();
-        public CultureContext Culture = null;
+        public List<ObservableCollection<DocumentNode>> ChildListeners = new List<ObservableCollection<DocumentNode>>();
+        public List<ObservableCollection<ContentItem>> LinkListeners = new List<ObservableCollection<ContentItem>>();
+        public CultureContext Localizer = null;
         public bool IsModified
         {
             get { return Dispatcher.CheckAccess() ? (bool)GetValue(IsModifiedProperty) : (bool)Dispatcher.Invoke((Func<bool>)delegate { return (bool)GetValue(IsModifiedProperty); }); }
@@ -136,18 +136,18 @@ namespace GarreLix.Documents.Models
         /// Falls back to the scheme data source only when no local value is set. The explicit
         /// IContentNode version returns the field alone and does not set Host.
         /// </summary>
-        public NodeProperties Properties { get { if (properties != null) return properties; else { if (!string.IsNullOrEmpty(Settings.SchemeId)) { SettingsEntry msdocument = null; if (DocumentStore.CurrentSettings.DataSources.TryGetValue(Settings.SchemeId, out msdocument)) return msdocument.Properties; } return null; } } set { properties = value; if (properties != null && properties is ElementProperties) (properties as ElementProperties).Host = this; } }
-        NodeProperties IContentNode.Properties { get { return properties; } set { properties = value; } }
+        public SettingsBase Properties { get { if (properties != null) return properties; else { if (!string.IsNullOrEmpty(Settings.SchemeId)) { SettingsEntry msdocument = null; if (DocumentStore.CurrentSettings.DataSources.TryGetValue(Settings.SchemeId, out msdocument)) return msdocument.Properties; } return null; } } set { properties = value; if (properties != null && properties is ElementProperties) (properties as ElementProperties).Host = this; } }
+        SettingsBase IContentNode.Properties { get { return properties; } set { properties = value; } }
         /// <summary>
         /// Lookup order: own or scheme properties, then the nearest ancestor of the same kind, then
         /// the default for the kind. local is true only in the first case, and then from is this
         /// node.
         /// </summary>
-        public NodeProperties GetProperties(out bool local, out NodeContainer from)
+        public SettingsBase GetProperties(out bool local, out NodeContainer from)
         {
             local = false;
             from = null;
-            NodeProperties p = Properties;
+            SettingsBase p = Properties;
             if (p != null) { local = true; from = this; return p; }
             
             SettingsEntry msdocument = null;
@@ -221,6 +221,7 @@ namespace GarreLix.Documents.Models
         /// value must not be null, since Host is set on it at once.
         /// </summary>
         public NodeData Data { get { return data; } set { data = value; data.Host = this; } }
+        public PageDescriptor EffectiveSettings { get { return DataBinding; } }
         public PageDescriptor DataBinding
         {
             get
@@ -295,7 +296,7 @@ namespace GarreLix.Documents.Models
             printItem.Icon.Source = printImg;
             menuRoot.Children.Add(printItem);
         }
-        public NodeProperties GetPropertiesFor(Type type)
+        public SettingsBase GetPropertiesFor(Type type)
         {
             return null;
         }
@@ -306,7 +307,7 @@ namespace GarreLix.Documents.Models
         /// Makes the source the parent and copies only the five descriptive content fields. Text,
         /// ID and names are left as they are.
         /// </summary>
-        public void Copy(NodeContainer messageObjectProtocolDMItem)
+        public void AttachToContainer(NodeContainer messageObjectProtocolDMItem)
         {
             Parent = messageObjectProtocolDMItem;
             Content.Category = messageObjectProtocolDMItem.Content.Category;
