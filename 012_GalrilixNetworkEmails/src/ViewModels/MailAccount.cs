@@ -997,9 +997,7 @@ namespace Galrilix.Network.Emails.ViewModels
       {
         if (!string.IsNullOrEmpty(encryptedPassword))
         {
-          byte[] buf = FromHexString(encryptedPassword);
-          var plain = Mailbox.Cipher.CreateDecryptor().TransformFinalBlock(buf, 0, buf.Length);
-          Password = Encoding.UTF8.GetString(plain);
+          Password = MailboxCrypto.DecryptPassword(Mailbox.Cipher, encryptedPassword);
         }
         else if (!keepIfEmpty)
           Password = "";
@@ -1024,9 +1022,7 @@ namespace Galrilix.Network.Emails.ViewModels
       {
         if (!string.IsNullOrEmpty(Password) && RememberPassword)
         {
-          byte[] buf = Encoding.UTF8.GetBytes(Password);
-          var cipherText = Mailbox.Cipher.CreateEncryptor().TransformFinalBlock(buf, 0, buf.Length);
-          encryptedPassword = ToHexString(cipherText);
+          encryptedPassword = MailboxCrypto.EncryptPassword(Mailbox.Cipher, Password);
         }
         else
           encryptedPassword = null;
@@ -1049,31 +1045,6 @@ namespace Galrilix.Network.Emails.ViewModels
       }
     }
 
-    /// <summary>
-    /// Two uppercase hex digits per byte, for example { 0x0A, 0xFF } becomes "0AFF". FromHexString
-    /// reverses it.
-    /// </summary>
-    internal String ToHexString(Byte[] bytes)
-    {
-      string res = "";
-      foreach (var bt in bytes)
-        res += bt.ToString("X2");
-
-      return res;
-    }
-
-    /// <summary>
-    /// A trailing odd character is ignored: "0AF" gives { 0x0A }. A pair that is not hex throws
-    /// FormatException.
-    /// </summary>
-    internal Byte[] FromHexString(String hex)
-    {
-      Byte[] foo = new Byte[hex.Length / 2];
-      for (int i = 0; i < (hex.Length / 2); i++)
-        foo[i] = Byte.Parse(hex.Substring(2 * i, 2), NumberStyles.AllowHexSpecifier);
-
-      return foo;
-    }
 
     /// <summary>
     /// Turning this on outside loading, when no passphrase exists yet, resets the mailbox and asks

@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using System.Xml;
 
 namespace Galrilix.Network.Emails.ViewModels
@@ -122,9 +121,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
             if (!string.IsNullOrEmpty(Password) && ParentViewModel.RememberPassword)
             {
-                byte[] buf = Encoding.UTF8.GetBytes(Password);
-                var cipherText = ParentViewModel.Mailbox.Cipher.CreateEncryptor().TransformFinalBlock(buf, 0, buf.Length);
-                encryptedPassword = ParentViewModel.ToHexString(cipherText);
+                encryptedPassword = MailboxCrypto.EncryptPassword(ParentViewModel.Mailbox.Cipher, Password);
             }
             else
                 encryptedPassword = null;
@@ -134,9 +131,7 @@ namespace Galrilix.Network.Emails.ViewModels
         {
             if (!string.IsNullOrEmpty(encryptedPassword))
             {
-                byte[] buf = ParentViewModel.FromHexString(encryptedPassword);
-                var plain = ParentViewModel.Mailbox.Cipher.CreateDecryptor().TransformFinalBlock(buf, 0, buf.Length);
-                Password = Encoding.UTF8.GetString(plain);
+                Password = MailboxCrypto.DecryptPassword(ParentViewModel.Mailbox.Cipher, encryptedPassword);
             }
             else if (!keepIfEmpty)
                 Password = "";

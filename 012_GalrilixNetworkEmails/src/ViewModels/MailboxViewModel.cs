@@ -656,17 +656,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
     internal void DeriveCipherKey()
     {
-      SHA256Managed sha = new SHA256Managed();
-      byte[] ivBytes = sha.ComputeHash(ASCIIEncoding.ASCII.GetBytes("www.vendor.example"));
-
-      byte[] keyBytes = sha.ComputeHash(ASCIIEncoding.ASCII.GetBytes(passphrase));
-
-      cipher = new RijndaelManaged();
-      cipher.BlockSize   = 256 ;
-      cipher.IV          = ivBytes ;
-      cipher.Key         = keyBytes ;
-      cipher.Mode        = System.Security.Cryptography.CipherMode.CBC;
-      cipher.Padding     = PaddingMode.PKCS7;
+      cipher = MailboxCrypto.DeriveCipherKey(passphrase);
     }
 
     internal string PassphraseHash
@@ -1102,17 +1092,7 @@ namespace Galrilix.Network.Emails.ViewModels
     {
       try
       {
-        FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-        ICryptoTransform decryptor = Cipher.CreateDecryptor();
-        byte[] dataCrypted = new byte[fs.Length];
-        fs.Read(dataCrypted, 0, dataCrypted.Length);
-        fs.Close();
-
-        MemoryStream target = new MemoryStream(decryptor.TransformFinalBlock(dataCrypted , 0 , dataCrypted.Length));
-        target.Position = 0;
-
-        XmlDocument      dst_doc = new XmlDocument();
-        dst_doc.Load(target);
+        XmlDocument      dst_doc = MailboxCrypto.ReadEncryptedConfig(Cipher, fileName);
 
         LoadConfig(dst_doc, !string.IsNullOrEmpty(RootStorePath) && Directory.Exists(RootStorePath));
 
@@ -1182,21 +1162,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
     private void WriteEncryptedConfig(string fileName)
     {
-      ICryptoTransform encryptor = Cipher.CreateEncryptor();
-
-      XmlDocument doc = BuildConfigDocument();
-
-      MemoryStream stream = new MemoryStream();
-      doc.Save(stream);
-      stream.Position = 0;
-
-      // copy all the content
-      byte[] encrypted = encryptor.TransformFinalBlock(stream.GetBuffer(), 0, (int)stream.Length);
-
-
-      FileStream fs = new FileStream(fileName, FileMode.Create, FileAccess.Write);
-      fs.Write(encrypted, 0, encrypted.Length);
-      fs.Close();
+      MailboxCrypto.WriteEncryptedConfig(Cipher, BuildConfigDocument(), fileName);
     }
 
 
@@ -1628,19 +1594,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
     public string HashPassphrase(string phrase)
     {
-      if ( string.IsNullOrEmpty(phrase) )
-        return "";
-
-      SHA256Managed      sha = new SHA256Managed();
-      byte[] hashBytes = sha.ComputeHash(ASCIIEncoding.ASCII.GetBytes(phrase));
-
-      string result = "";
-      for ( int i=0; i<hashBytes.Length; ++i )
-      {
-        byte val = hashBytes[i];
-        result += val.ToString("X2");
-      }
-      return result;
+      return MailboxCrypto.HashPassphrase(phrase);
     }
 
     public ICommand OpenDocumentCommand
