@@ -9,13 +9,16 @@ namespace MIL.Html
 	/// <summary>Parses an HTML fragment into a tree of nodes.</summary>
 	public class Parser
 	{
-		/// <summary>The root of the parsed fragment; its children are the top-level nodes.</summary>
+		/// <summary>
+		/// The root above the parsed fragment: its one child (root[0]) holds the fragment's
+		/// top-level nodes, so root[0].InnerHtml is the whole fragment as XML.
+		/// </summary>
 		public Node Parse(string html)
 		{
 			HtmlDocument doc = new HtmlDocument();
 			doc.OptionFixNestedTags = true;
 			doc.OptionAutoCloseOnEnd = true;
-			doc.LoadHtml(html);
+			doc.LoadHtml("<fragment>" + html + "</fragment>");
 			return new Node(doc.DocumentNode);
 		}
 	}
@@ -51,9 +54,31 @@ namespace MIL.Html
 				using (XmlWriter writer = XmlWriter.Create(text, settings))
 				{
 					foreach (HtmlNode child in node.ChildNodes)
-						child.WriteTo(writer);
+						Write(child, writer);
 				}
 				return text.ToString();
+			}
+		}
+
+		/// <summary>
+		/// Elements with their attributes and text, entities resolved (the writer escapes what XML
+		/// needs); comments are left out.
+		/// </summary>
+		private static void Write(HtmlNode node, XmlWriter writer)
+		{
+			switch (node.NodeType)
+			{
+				case HtmlNodeType.Element:
+					writer.WriteStartElement(node.Name);
+					foreach (HtmlAttribute attribute in node.Attributes)
+						writer.WriteAttributeString(attribute.Name, HtmlEntity.DeEntitize(attribute.Value));
+					foreach (HtmlNode child in node.ChildNodes)
+						Write(child, writer);
+					writer.WriteEndElement();
+					break;
+				case HtmlNodeType.Text:
+					writer.WriteString(HtmlEntity.DeEntitize(((HtmlTextNode)node).Text));
+					break;
 			}
 		}
 	}
