@@ -8,7 +8,7 @@ using Xunit;
 namespace GarreLix.Tests
 {
    /// <summary>012's master key: passphrase hash, stored account passwords and encrypted mailbox-set files (MailboxCrypto).</summary>
-   public class MailboxCryptoTests
+   public class MasterKeyCryptoTests
    {
       [Fact]
       public void PassphraseHashIsUpperHexSha256AndEmptyForNoPassphrase()
