@@ -204,7 +204,7 @@ namespace Galrilix.Network.Emails.ViewModels
     private ICommand    changePassphraseCommand = null;
     private ICommand       openDocumentCommand = null;
 
-    private DocumentViewer documentViewer = null;
+    private PopupReaderWindow documentViewer = null;
 
     private GarreLix.Documents.View.MainWindow documentWindow = null;
 
@@ -1606,7 +1606,7 @@ namespace Galrilix.Network.Emails.ViewModels
     {
       if (documentViewer == null)
       {
-        documentViewer = new DocumentViewer();
+        documentViewer = new PopupReaderWindow();
         documentViewer.Host = DocumentView;
       }
 
@@ -1622,14 +1622,14 @@ namespace Galrilix.Network.Emails.ViewModels
       }
 
       if ( background != null )
-        documentViewer.BackgroundBrush = background;
+        documentViewer.PanelBackground = background;
 
       // pass the same font size
       double fontSize = double.Parse(Properties.Settings.Default.__1539026370);
-      documentViewer.ViewSettings.FontSize = fontSize;
+      documentViewer.FontSize = fontSize;
 
       documentViewer.Show();
-      documentViewer.LoadDocument(documentPath);
+      documentViewer.NavigateTo(documentPath);
       documentViewer.Focus();
     }
 
@@ -1681,7 +1681,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
       if ( documentViewer != null )
       {
-        documentViewer.ForceClose = true;
+        documentViewer.IsClosingAllowed = true;
         documentViewer.Close();
       }
 
