@@ -204,7 +204,7 @@ namespace Galrilix.Network.Emails.ViewModels
     private ICommand    changePassphraseCommand = null;
     private ICommand       openDocumentCommand = null;
 
-    private DocumentViewer documentViewer = null;
+    private PopupReaderWindow documentViewer = null;
 
     private GarreLix.Documents.View.MainWindow documentWindow = null;
 
@@ -390,7 +390,7 @@ namespace Galrilix.Network.Emails.ViewModels
       foreach (XmlNode n in mails)
       {
         MailAccount b = new MailAccount() ;
-        b.Owner = this;
+        b.Mailbox = this;
 
         tempList.Add(b);
         b.LoadFromXml(n);
@@ -656,17 +656,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
     internal void DeriveCipherKey()
     {
-      SHA256Managed sha = new SHA256Managed();
-      byte[] ivBytes = sha.ComputeHash(ASCIIEncoding.ASCII.GetBytes("www.vendor.example"));
-
-      byte[] keyBytes = sha.ComputeHash(ASCIIEncoding.ASCII.GetBytes(passphrase));
-
-      cipher = new RijndaelManaged();
-      cipher.BlockSize   = 256 ;
-      cipher.IV          = ivBytes ;
-      cipher.Key         = keyBytes ;
-      cipher.Mode        = System.Security.Cryptography.CipherMode.CBC;
-      cipher.Padding     = PaddingMode.PKCS7;
+      cipher = MailboxCrypto.DeriveCipherKey(passphrase);
     }
 
     internal string PassphraseHash
@@ -712,8 +702,8 @@ namespace Galrilix.Network.Emails.ViewModels
 
               if (account.InboxFolder != null)
               {
-                account.InboxFolder.CachedIndex = null;
-                account.InboxFolder.CachedMessages = null;
+                account.InboxFolder.PrimaryPages = null;
+                account.InboxFolder.SecondaryPages = null;
               }
             }
 
@@ -1019,7 +1009,7 @@ namespace Galrilix.Network.Emails.ViewModels
       if (e.NewItems != null)
       {
         foreach (MailAccount account in e.NewItems)
-          account.Owner = this;
+          account.Mailbox = this;
       }
     }
 
@@ -1102,17 +1092,7 @@ namespace Galrilix.Network.Emails.ViewModels
     {
       try
       {
-        FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-        ICryptoTransform decryptor = Cipher.CreateDecryptor();
-        byte[] dataCrypted = new byte[fs.Length];
-        fs.Read(dataCrypted, 0, dataCrypted.Length);
-        fs.Close();
-
-        MemoryStream target = new MemoryStream(decryptor.TransformFinalBlock(dataCrypted , 0 , dataCrypted.Length));
-        target.Position = 0;
-
-        XmlDocument      dst_doc = new XmlDocument();
-        dst_doc.Load(target);
+        XmlDocument      dst_doc = MailboxCrypto.ReadEncryptedConfig(Cipher, fileName);
 
         LoadConfig(dst_doc, !string.IsNullOrEmpty(RootStorePath) && Directory.Exists(RootStorePath));
 
@@ -1182,21 +1162,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
     private void WriteEncryptedConfig(string fileName)
     {
-      ICryptoTransform encryptor = Cipher.CreateEncryptor();
-
-      XmlDocument doc = BuildConfigDocument();
-
-      MemoryStream stream = new MemoryStream();
-      doc.Save(stream);
-      stream.Position = 0;
-
-      // copy all the content
-      byte[] encrypted = encryptor.TransformFinalBlock(stream.GetBuffer(), 0, (int)stream.Length);
-
-
-      FileStream fs = new FileStream(fileName, FileMode.Create, FileAccess.Write);
-      fs.Write(encrypted, 0, encrypted.Length);
-      fs.Close();
+      MailboxCrypto.WriteEncryptedConfig(Cipher, BuildConfigDocument(), fileName);
     }
 
 
@@ -1387,7 +1353,7 @@ namespace Galrilix.Network.Emails.ViewModels
       if (!InternetGetConnectedState(out Description, 0))
         return false;
 
-      if (!IsRootStoreValid || PrimaryMailbox == null || PrimaryMailbox.InboxFolder == null || PrimaryMailbox.InboxFolder.IsLocked)
+      if (!IsRootStoreValid || PrimaryMailbox == null || PrimaryMailbox.InboxFolder == null || PrimaryMailbox.InboxFolder.IsLoading)
         return false;
 
       foreach (MailAccount account in Items)
@@ -1609,17 +1575,16 @@ namespace Galrilix.Network.Emails.ViewModels
 
     private void ChangePassphrase()
     {
-      ChangeMasterKeyDialog dlg = new ChangeMasterKeyDialog();
+      NewMasterKeyDialog dlg = new NewMasterKeyDialog();
 
-      dlg.ViewModel = this;
       dlg.DataContext = this;
 
       suspendAutoUnload = true;
       var result = dlg.ShowDialog();
 
-      if ( result.GetValueOrDefault() && passphrase != dlg.NewPassword )
+      if ( result.GetValueOrDefault() && passphrase != dlg.ConfirmedPassword )
       {
-        passphrase = dlg.NewPassword;
+        passphrase = dlg.ConfirmedPassword;
         PassphraseHash = HashPassphrase(passphrase);
 
         DeriveCipherKey();
@@ -1629,19 +1594,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
     public string HashPassphrase(string phrase)
     {
-      if ( string.IsNullOrEmpty(phrase) )
-        return "";
-
-      SHA256Managed      sha = new SHA256Managed();
-      byte[] hashBytes = sha.ComputeHash(ASCIIEncoding.ASCII.GetBytes(phrase));
-
-      string result = "";
-      for ( int i=0; i<hashBytes.Length; ++i )
-      {
-        byte val = hashBytes[i];
-        result += val.ToString("X2");
-      }
-      return result;
+      return MailboxCrypto.HashPassphrase(phrase);
     }
 
     public ICommand OpenDocumentCommand
@@ -1653,7 +1606,7 @@ namespace Galrilix.Network.Emails.ViewModels
     {
       if (documentViewer == null)
       {
-        documentViewer = new DocumentViewer();
+        documentViewer = new PopupReaderWindow();
         documentViewer.Host = DocumentView;
       }
 
@@ -1669,14 +1622,14 @@ namespace Galrilix.Network.Emails.ViewModels
       }
 
       if ( background != null )
-        documentViewer.BackgroundBrush = background;
+        documentViewer.PanelBackground = background;
 
       // pass the same font size
       double fontSize = double.Parse(Properties.Settings.Default.__1539026370);
-      documentViewer.ViewSettings.FontSize = fontSize;
+      documentViewer.FontSize = fontSize;
 
       documentViewer.Show();
-      documentViewer.LoadDocument(documentPath);
+      documentViewer.NavigateTo(documentPath);
       documentViewer.Focus();
     }
 
@@ -1728,7 +1681,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
       if ( documentViewer != null )
       {
-        documentViewer.ForceClose = true;
+        documentViewer.IsClosingAllowed = true;
         documentViewer.Close();
       }
 
@@ -1801,8 +1754,8 @@ namespace Galrilix.Network.Emails.ViewModels
           foreach (ServiceSiteSettings settings in site.SiteSettings)
           {
             MailAccount account = new MailAccount();
-            account.Owner              = this;
-            account.SiteSettingsId     = settings.ID;
+            account.Mailbox            = this;
+            account.SettingsId         = settings.ID;
             account.Title              = settings.SuggestedName;
             account.EditionName        = settings.EditionName;
             account.ServiceDescription = settings.ServiceDescription;
@@ -1936,7 +1889,7 @@ namespace Galrilix.Network.Emails.ViewModels
         {
           cl = mailboxes.ToArray();
         }
-        return ! cl.Where(d => d.IsConnected).Any();
+        return ! cl.Where(d => d.IsSessionActive).Any();
       }
     }
 
@@ -1968,7 +1921,7 @@ namespace Galrilix.Network.Emails.ViewModels
           cl = Items.Where(d => !(d is FixedFolder)).ToArray();
         }
 
-        foreach (MailAccount account in cl.Where(d => d.IsConnected))
+        foreach (MailAccount account in cl.Where(d => d.IsSessionActive))
         {
           if ((DateTime.Now - account.LastActivity) > TimeSpan.FromMinutes(account.SessionExpireMinutes))
           {
@@ -2017,7 +1970,7 @@ namespace Galrilix.Network.Emails.ViewModels
         passphrase = null;
         foreach (MailAccount account in mailboxList)
         {
-          if (account.IsSystemItem)
+          if (account.IsWellKnownSite)
             continue;
 
           account.ClearPassword();
@@ -2028,7 +1981,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
     internal void DisconnectMailboxes(MailAccount[] mailboxList)
     {
-      foreach (MailAccount account in mailboxList.Where(d => d.IsConnected))
+      foreach (MailAccount account in mailboxList.Where(d => d.IsSessionActive))
       {
         if (! account.Client.IsBusy)
         {
