@@ -83,6 +83,10 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB
         {
             return new __1337078629();
         }
+
+        string IHtmlXamlAttribRoot.ElementName { get { return __1140677059; } set { __1140677059 = value; } }
+        bool IHtmlXamlAttribRoot.IsPersisted { get { return _1566901990; } set { _1566901990 = value; } }
+        IHtmlXamlAttribRoot IHtmlXamlAttribRoot.ShallowCopy() { return __1360680120(); }
     }
     public class __537101049 : DependencyObject, IHtmlXamlAttrib
     {
@@ -139,5 +143,10 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB
         {
             return new __537101049();
         }
+
+        string IHtmlXamlAttrib.Name { get { return _1805308616; } set { _1805308616 = value; } }
+        string IHtmlXamlAttrib.Value { get { return _368927215; } set { _368927215 = value; } }
+        bool IHtmlXamlAttrib.IsPersisted { get { return _1566901990; } set { _1566901990 = value; } }
+        IHtmlXamlAttrib IHtmlXamlAttrib.ShallowCopy() { return __1360680120(); }
     }
 }
