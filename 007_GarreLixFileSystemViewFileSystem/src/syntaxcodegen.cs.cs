@@ -1488,6 +1488,6 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB {
         /// <summary>
         /// Defaults to true.
         /// </summary>
-        public static readonly DependencyProperty IsValidProperty = DependencyProperty.Register("IsValid", typeof(bool), typeof(SyntaxInputBox), new UIPropertyMetadata(true));
+        public static readonly DependencyProperty IsValidProperty = DependencyProperty.Register("IsValid", typeof(bool), typeof(SyntaxCodeGen), new UIPropertyMetadata(true));
     }
 }
