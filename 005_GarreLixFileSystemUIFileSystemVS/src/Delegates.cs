@@ -45,10 +45,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public delegate void ExportHandler(object sender, FileItem2 item);
 	public delegate void ImportHandler(object sender, FileItem17 item);
 	public delegate void ConfigChangedHandler(object sender, ConfigArgs item);
-	/// <summary>
-	/// Receives an assigned value, whether it is valid, and the tokens it came from.
-	/// </summary>
-	public delegate void ValueAssignedHandler(object value, bool isValid, List<QueryToken> tokens);
 	public delegate void LoadFailedHandler(object sender, FileEntry8 item);
 	public delegate void PrintHandler(object sender, FolderUpdate item);
 	/// <summary>
@@ -91,8 +87,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public delegate void VerifyHandler(object sender, FileItem2 item);
 	public delegate void LogHandler(object sender, FileItem6 item);
 	public delegate void PropertyHandler(object sender, EntryWrapper item);
-	public delegate void TokenHandler(QueryToken token);
-	public delegate object ValueResolver(string name);
 	public delegate void MergeHandler(object sender, ItemSavedArgs item);
 	public delegate void SplitHandler(object sender, FileRecord3 item);
 	public delegate void QueueHandler(object sender, FileItem5 item);
@@ -123,34 +117,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public delegate void AsyncInvoker(IAsyncResult ar, AsyncCallback cb);
 	public delegate void StyleHandler(object sender, TreeItem item);
 	public delegate void FontHandler(object sender, FolderListingItem item);
-	/// <summary>
-	/// The same as ValueAssignedHandler, with the affected node passed first.
-	/// </summary>
-	public delegate void NodeValueHandler(FilterExpression node, object value, bool isValid, List<QueryToken> tokens);
 	public delegate void ColorHandler(object sender, FileItem item);
 	public delegate void BorderHandler(object sender, FileItemView item);
 	public delegate void ShadingHandler(object sender, Item2 item);
 	public delegate void MarginHandler(object sender, FileItem9 item);
 	public delegate void PaddingHandler(object sender, FileItem10 item);
 	public delegate void AlignHandler(object sender, DocumentItem item);
-	public delegate void NodeHandler(FilterExpression node);
 	public delegate void SpacingHandler(object sender, FileItem8 item);
 	public delegate void IndentLevelHandler(object sender, FileItem3 item);
 	public delegate void OutlineHandler(object sender, ListEntry item);
 	public delegate void ShapeHandler(object sender, FileItemView item);
 	public delegate void TableHandler(object sender, EntryWrapper item);
-	/// <summary>
-	/// Has the same shape as FilterExpression.ParseToken and ParseTokenAt.
-	/// </summary>
-	public delegate bool SearchHandler(int position, string text, QueryToken token, out int end, out List<QueryToken> tokens, out int count);
 	public delegate void ColumnHandler(object sender, ListItem2 item);
 	public delegate void RowHandler(object sender, ListItem item);
 	public delegate void CellHandler(object sender, EncryptedItem item);
 	public delegate void MergeCellHandler(object sender, FileItem2 item);
-	/// <summary>
-	/// Returns the child names for a node, given a source object.
-	/// </summary>
-	public delegate string[] ChildNamesResolver(object source, FilterExpression node);
 	public delegate void ImageHandler(object sender, FolderLink item);
 	public delegate void FigureHandler(object sender, BookmarkArgs item);
 	public delegate void CaptionHandler(object sender, LinkChangeRecord item);

@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Windows;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
@@ -16,5 +17,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public static PageHostFactory ViewFactory;
 
 		public static ChildViewSource ChildViewFactory;
+
+		private static bool isInitialized;
+
+		private StringPredicate savedHandler;
+
+		private ErrorFilter refreshedHandler;
+
+		public static readonly DependencyProperty __962484600Property = DependencyProperty.Register("IsActive", typeof(bool), typeof(FileSystemSyncView), new UIPropertyMetadata(false));
 	}
 }

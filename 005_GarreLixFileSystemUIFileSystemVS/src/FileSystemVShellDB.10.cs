@@ -73,103 +73,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	public delegate void ItemSubmittedHandler(object sender, ActionArg item);
 
-	/// <summary>
-	/// Every member carries an explicit number, so reordering or renaming members leaves the
-	/// integer values unchanged. Unknown is 0 and so is the default of an uninitialised field.
-	/// Other is 87, one past Value86; adding a kind before it without renumbering would make two
-	/// names share a value.
-	/// </summary>
-	public enum RecordKind : int
-	{
-		Unknown = 0,
-		Value1 = 1,
-		Value2 = 2,
-		Value3 = 3,
-		Value4 = 4,
-		Value5 = 5,
-		Value6 = 6,
-		Value7 = 7,
-		Value8 = 8,
-		Value9 = 9,
-		Value10 = 10,
-		Value11 = 11,
-		Value12 = 12,
-		Value13 = 13,
-		Value14 = 14,
-		Value15 = 15,
-		Value16 = 16,
-		Value17 = 17,
-		Value18 = 18,
-		Value19 = 19,
-		Value20 = 20,
-		Value21 = 21,
-		Value22 = 22,
-		Value23 = 23,
-		Value24 = 24,
-		Value25 = 25,
-		Value26 = 26,
-		Value27 = 27,
-		Value28 = 28,
-		Value29 = 29,
-		Value30 = 30,
-		Value31 = 31,
-		Value32 = 32,
-		Value33 = 33,
-		Value34 = 34,
-		Value35 = 35,
-		Value36 = 36,
-		Value37 = 37,
-		Value38 = 38,
-		Value39 = 39,
-		Value40 = 40,
-		Value41 = 41,
-		Value42 = 42,
-		Value43 = 43,
-		Value44 = 44,
-		Value45 = 45,
-		Value46 = 46,
-		Value47 = 47,
-		Value48 = 48,
-		Value49 = 49,
-		Value50 = 50,
-		Value51 = 51,
-		Value52 = 52,
-		Value53 = 53,
-		Value54 = 54,
-		Value55 = 55,
-		Value56 = 56,
-		Value57 = 57,
-		Value58 = 58,
-		Value59 = 59,
-		Value60 = 60,
-		Value61 = 61,
-		Value62 = 62,
-		Value63 = 63,
-		Value64 = 64,
-		Value65 = 65,
-		Value66 = 66,
-		Value67 = 67,
-		Value68 = 68,
-		Value69 = 69,
-		Value70 = 70,
-		Value71 = 71,
-		Value72 = 72,
-		Value73 = 73,
-		Value74 = 74,
-		Value75 = 75,
-		Value76 = 76,
-		Value77 = 77,
-		Value78 = 78,
-		Value79 = 79,
-		Value80 = 80,
-		Value81 = 81,
-		Value82 = 82,
-		Value83 = 83,
-		Value84 = 84,
-		Value85 = 85,
-		Value86 = 86,
-		Other = 87,
-	}
 
 	public delegate void ItemQueuedHandler(object sender, FileItem7 item);
 
@@ -177,7 +80,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	public delegate void ItemAuditHandler(object sender, ItemPairEventArgs e);
 
-	public delegate bool StringPredicate(string value);
 
 	public delegate void ItemRejectedHandler(object sender, FileEntry9 item);
 
@@ -217,11 +119,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	public delegate void ItemMergedHandler(object sender, ArchiveItem item);
 
-	/// <summary>
-	/// The result is a bool. If several handlers are combined into one multicast delegate, invoking
-	/// it returns only the last handler's answer and the earlier results are lost.
-	/// </summary>
-	public delegate bool ErrorFilter(System.Exception exception, string context);
 
 	public delegate void ItemSentHandler(object sender, FileChangeWrapper item);
 
@@ -276,27 +173,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	public delegate void ItemEscalatedHandler(object sender, TagEntryDto item);
 
-	/// <summary>
-	/// A source of pages. IsLoaded has a setter, so callers can change it independently of
-	/// LoadPages. GetPages returns an array, which the caller can modify in place.
-	/// </summary>
-	public interface IPageSource
-	{
-		int PageCount
-		{
-			get;
-		}
-
-		bool IsLoaded
-		{
-			get;
-			set;
-		}
-
-		void LoadPages();
-
-		IDocumentEntity[] GetPages();
-	}
 
 	public delegate void ItemAssignedHandler(object sender, FileItem10 item);
 
@@ -320,7 +196,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	public delegate void ItemUnpinnedHandler(object sender, FileItem17 item);
 
-	public delegate void ResultCallback(FilterExpression filter);
 
 	public delegate void ItemAcceptedHandler(object sender, FileItem15 item);
 
