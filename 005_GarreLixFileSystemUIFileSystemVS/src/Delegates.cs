@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public delegate void ResultFoundHandler(object sender, ExportedItemArgs item);
 	public delegate void DocumentHandler(IDocumentEntity entity);
 	public delegate void SearchCompletedHandler(object sender, FilterItem item);
-	public delegate void ErrorRaisedHandler(object sender, ErrorArgs item);
+	public delegate void ErrorRaisedHandler(object sender, FileEntryViewModel3 item);
 	public delegate void ProgressHandler(object sender, Answer item);
 	public delegate void FileOpenedHandler(object sender, DbItem item);
 	public delegate void FileClosedHandler(object sender, FileClosedArgs item);
@@ -24,7 +24,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public delegate void LinkResolvedHandler(object sender, StoreItem item);
 	public delegate void SelectionChangedHandler(object sender, FileEntry8 item);
 	public delegate void ViewChangedHandler(object sender, ItemRecord item);
-	public delegate void ErrorNotifyHandler(object sender, ErrorArgs item);
+	public delegate void ErrorNotifyHandler(object sender, FileEntryViewModel3 item);
 	public delegate string TextFormatter(object obj, string format);
 	public delegate void ContentLoadedHandler(object sender, AttachmentLink item);
 	public delegate void CacheFlushedHandler(object sender, FileEntry4 item);

@@ -1,0 +1,242 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Threading;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	/// <summary>
+	/// An item of FolderLinkView's pages (FileListModel2) over one FileSelection record: its place and
+	/// source, the flags that the view's submit, revert and page loads set and read, the values that the
+	/// page's sort columns read, and the change flags that the loaders set (FolderLinkView names them
+	/// Record, IsModified and HasChanges, FileFilterCatalog names them Data, IsReleased and IsRefreshing).
+	/// </summary>
+	public class BindingArgs : IDocumentEntity
+	{
+		private List<WeakReference> observers = new List<WeakReference>();
+		private PageHost[] filters = null;
+
+		public BindingArgs()
+		{
+		}
+
+		public BindingArgs(FileSelection record)
+		{
+			Record = record;
+		}
+
+		public static BindingArgs Create(bool withoutEntity)
+		{
+			return new BindingArgs();
+		}
+
+		public static bool HasChanges { get; set; }
+		public static bool IsRefreshing { get { return HasChanges; } set { HasChanges = value; } }
+
+		public FileSelection Record { get; set; }
+		public FileSelection Data { get { return Record; } set { Record = value; } }
+
+		/// <summary>
+		/// The record's key, by which FolderLinkView caches the pinned items.
+		/// </summary>
+		public string Id { get { return Record == null ? null : Record._1154551507.ToString(); } }
+
+		public FileListModel2 page { get; set; }
+		public FolderLinkView.SourceBase Source { get; set; }
+		public ContentMode State { get; set; }
+		public bool IsPinned { get; set; }
+		public bool IsHidden { get; set; }
+		public bool IsVisible { get; set; }
+		public bool IsDeleted { get; set; }
+		public bool IsModified { get; set; }
+		public bool IsReleased { get { return IsModified; } set { IsModified = value; } }
+		public string FileName { get; set; }
+		public long FileSize { get; set; }
+		public string FileType { get; set; }
+		public DateTime? ModifiedDate { get; set; }
+
+		public void Prepare()
+		{
+		}
+
+		public void Attach()
+		{
+		}
+
+		public void Detach()
+		{
+		}
+
+		public void Refresh()
+		{
+		}
+
+		public event PropertyChangingEventHandler PropertyChanging;
+		public event PropertyChangedEventHandler PropertyChanged;
+		public List<WeakReference> Observers { get { return observers; } set { } }
+		public IPagedDocument Document { get { return null; } }
+		public string Identifier { get { return GetType().Name; } }
+		public string DisplayName { get { return FileName ?? string.Empty; } }
+		public bool IsReadOnly2 { get { return false; } }
+		RecordBase IDocumentEntity.Record { get { return Record as RecordBase; } }
+		public IDocumentEntity[] Children { get { return new IDocumentEntity[0]; } }
+		public IDocumentEntity[] Siblings { get { return new IDocumentEntity[0]; } }
+		public PageHost[] Filters { get { if (filters == null) filters = new PageHost[0]; return filters; } set { if (value == null) filters = null; } }
+		public IPageSource[] Search(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IAsyncResult BeginSearch(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IPageSource[] Lookup(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IPageSource[] Resolve(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IAsyncResult BeginResolve(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IPageSource[] Find(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IPageSource[] FindByName(string filter) { return new IPageSource[0]; }
+		public IPageSource[] FindByPath(string filter) { return new IPageSource[0]; }
+		public IDocumentEntity[] Select(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
+		public IAsyncResult BeginSelect(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IDocumentEntity[] Collect(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
+		public void Save(RecordKind[] kinds = null) { }
+		public void Commit() { }
+		public void Discard() { }
+	}
+
+	/// <summary>
+	/// An item of FileGridView's pages (SortableItemViewModel) over one FileRecord. The two pieces of
+	/// FileGridView name the same state differently: the record is Record (FileGridView.cs), DataObject
+	/// (FileGridView.2.cs) or Entity (FileSystemSyncView's loader); an item that is kept across reloads is
+	/// IsRemoved or IsPinned, one marked for removal IsMarkedForDeletion or IsDeleted, and a changed one
+	/// IsChanged / HasChanges or IsUpdated / HasUpdates.
+	/// </summary>
+	public class DeclinedItemArgs : IDocumentEntity
+	{
+		private List<WeakReference> observers = new List<WeakReference>();
+		private PageHost[] filters = null;
+
+		public DeclinedItemArgs()
+		{
+		}
+
+		public DeclinedItemArgs(FileRecord record)
+		{
+			Record = record;
+		}
+
+		/// <summary>
+		/// The loader only asks for an item without a record and sets Entity itself.
+		/// </summary>
+		public static DeclinedItemArgs CreateInstance(bool withoutEntity)
+		{
+			return new DeclinedItemArgs();
+		}
+
+		public static bool HasChanges { get; set; }
+		public static bool HasUpdates { get { return HasChanges; } set { HasChanges = value; } }
+
+		public FileRecord Record { get; set; }
+		public FileRecord DataObject { get { return Record; } set { Record = value; } }
+		public FileRecord Entity { get { return Record; } set { Record = value; } }
+
+		/// <summary>
+		/// The record's key, by which FileGridView caches the pinned items.
+		/// </summary>
+		public string FileId { get { return Record == null ? null : Record.FileId.ToString(); } }
+
+		public SortableItemViewModel page { get; set; }
+		public FileGridView.QueryProvider Provider { get; set; }
+		public ContentMode State { get; set; }
+		public bool IsPersisted { get; set; }
+		public bool IsPinned { get; set; }
+		public bool IsRemoved { get { return IsPinned; } set { IsPinned = value; } }
+		public bool IsDeleted { get; set; }
+		public bool IsMarkedForDeletion { get { return IsDeleted; } set { IsDeleted = value; } }
+		public bool IsChanged { get; set; }
+		public bool IsUpdated { get { return IsChanged; } set { IsChanged = value; } }
+		public bool IsIncluded { get; set; }
+		public bool IsMarked { get; set; }
+		public string Name { get; set; }
+		public string Path { get; set; }
+		public long Size { get; set; }
+
+		public void Attach()
+		{
+		}
+
+		public void Detach()
+		{
+		}
+
+		public event PropertyChangingEventHandler PropertyChanging;
+		public event PropertyChangedEventHandler PropertyChanged;
+		public List<WeakReference> Observers { get { return observers; } set { } }
+		public IPagedDocument Document { get { return null; } }
+		public string Identifier { get { return GetType().Name; } }
+		public string DisplayName { get { return Name ?? string.Empty; } }
+		public bool IsReadOnly2 { get { return false; } }
+		public bool IsHidden { get { return false; } }
+		RecordBase IDocumentEntity.Record { get { return Record as RecordBase; } }
+		public IDocumentEntity[] Children { get { return new IDocumentEntity[0]; } }
+		public IDocumentEntity[] Siblings { get { return new IDocumentEntity[0]; } }
+		public PageHost[] Filters { get { if (filters == null) filters = new PageHost[0]; return filters; } set { if (value == null) filters = null; } }
+		public IPageSource[] Search(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IAsyncResult BeginSearch(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IPageSource[] Lookup(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IPageSource[] Resolve(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IAsyncResult BeginResolve(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IPageSource[] Find(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IPageSource[] FindByName(string filter) { return new IPageSource[0]; }
+		public IPageSource[] FindByPath(string filter) { return new IPageSource[0]; }
+		public IDocumentEntity[] Select(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
+		public IAsyncResult BeginSelect(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IDocumentEntity[] Collect(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
+		public void Save(RecordKind[] kinds = null) { }
+		public void Commit() { }
+		public void Discard() { }
+	}
+
+	/// <summary>
+	/// The item of FileListView7's pages (SortableList) over a FileEntry3 record, the kind that
+	/// FileListView17.CreateItem makes for it (as ExecutableItem is for FileEntry15): its page and source,
+	/// the flags that the view's submit, revert and page loads set and read, and the values that the page's
+	/// filter and sort read. Caption, ViewMode and IsDirty are FileItemView's registered properties.
+	/// </summary>
+	public class ColumnEntry : EncryptedItem
+	{
+		public ColumnEntry(IFileEntry entity) : base(entity)
+		{
+		}
+
+		public new SortableList page { get; set; }
+		public FileListView10.ColumnFilter Source { get; set; }
+		public bool IsSaved { get; set; }
+		public bool IsPinned { get; set; }
+		public bool IsChanged { get; set; }
+		public bool IsMarked { get; set; }
+		public bool IsActive { get; set; }
+		public string SortKey { get; set; }
+
+		public string Caption
+		{
+			get { return (string)GetValue(CaptionProperty); }
+			set { SetValue(CaptionProperty, value); }
+		}
+
+		public ContentMode ViewMode
+		{
+			get { return (ContentMode)GetValue(ViewModeProperty); }
+			set { SetValue(ViewModeProperty, value); }
+		}
+
+		public bool IsDirty
+		{
+			get { return (bool)GetValue(IsDirtyProperty); }
+			set { SetValue(IsDirtyProperty, value); }
+		}
+
+		public void Attach()
+		{
+		}
+
+		public void Detach()
+		{
+		}
+	}
+}

@@ -1,0 +1,447 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Threading;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	/// <summary>
+	/// Base of the item view models ItemRecord and ListingItem (ShellItemModel lists them, AppCommands runs on
+	/// them): the record it wraps, the change notifications and the child-set lookups of IDocumentEntity that
+	/// they override. An item with no child sets of its own finds nothing, as the other item view models do.
+	/// </summary>
+	public class ActionArg : DependencyObject, IDocumentEntity
+	{
+		private IFileEntry entity = null;
+		private List<WeakReference> observers = new List<WeakReference>();
+		private PageHost[] filters = null;
+
+		public virtual IFileEntry Entity
+		{
+			get { return entity; }
+			set { entity = value; OnEntityChanged(value); }
+		}
+
+		public virtual string DisplayName
+		{
+			get { return entity == null ? string.Empty : entity.FileName; }
+		}
+
+		public override string ToString()
+		{
+			return DisplayName;
+		}
+
+		public string Identifier
+		{
+			get { return GetType().Name; }
+		}
+
+		public bool IsHidden
+		{
+			get { return false; }
+		}
+
+		public RecordBase Record
+		{
+			get { return Entity as RecordBase; }
+		}
+
+		/// <summary>
+		/// Assignments are ignored: each item keeps the list it was created with.
+		/// </summary>
+		public List<WeakReference> Observers
+		{
+			get { return observers; }
+			set { }
+		}
+
+		public IPagedDocument Document
+		{
+			get { return null; }
+		}
+
+		public bool IsInitializing { get; set; }
+		public bool IsVisible { get; set; }
+		public bool IsEditable { get; set; }
+
+		protected virtual void OnEntityChanged(IFileEntry value)
+		{
+		}
+
+		public virtual event PropertyChangingEventHandler PropertyChanging;
+		public virtual event PropertyChangedEventHandler PropertyChanged;
+
+		protected virtual void OnPropertyChanging()
+		{
+			if (PropertyChanging != null) PropertyChanging(this, new PropertyChangingEventArgs(string.Empty));
+		}
+
+		protected virtual void OnPropertyChanged(string propertyName)
+		{
+			if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+		}
+
+		/// <summary>
+		/// Hands on a change of the wrapped record with the record as sender.
+		/// </summary>
+		protected virtual void RaisePropertyChanged(IFileEntry entity, PropertyChangedEventArgs e)
+		{
+			if (PropertyChanged != null) PropertyChanged(entity, e);
+		}
+
+		public virtual void Activate()
+		{
+		}
+
+		public virtual void Deactivate()
+		{
+		}
+
+		public void Load()
+		{
+		}
+
+		public void Unload()
+		{
+		}
+
+		public void RefreshView()
+		{
+		}
+
+		public virtual void Save(RecordKind[] kinds = null)
+		{
+		}
+
+		public virtual void Discard()
+		{
+		}
+
+		public void Commit()
+		{
+		}
+
+		protected virtual IDocumentEntity[] BaseChildren
+		{
+			get { return null; }
+		}
+
+		public IDocumentEntity[] Children
+		{
+			get { return BaseChildren ?? new IDocumentEntity[0]; }
+		}
+
+		public virtual bool IsReadOnly2
+		{
+			get { return false; }
+		}
+
+		public virtual IDocumentEntity[] Siblings
+		{
+			get { return new IDocumentEntity[0]; }
+		}
+
+		/// <summary>
+		/// Made once as an empty list; only null is taken, and it has the list made again.
+		/// </summary>
+		public virtual PageHost[] Filters
+		{
+			get
+			{
+				if (filters == null) filters = new PageHost[0];
+				return filters;
+			}
+			set
+			{
+				if (value == null) filters = null;
+			}
+		}
+
+		public virtual IDocumentEntity[] Select(PageHost view, string name, bool Refresh) { return new IDocumentEntity[0]; }
+		public virtual IAsyncResult BeginSelect(PageHost view, string name, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public virtual IDocumentEntity[] Collect(PageHost view, string name, bool Refresh) { return new IDocumentEntity[0]; }
+		public virtual IPageSource[] Search(PageHost view, string name, bool Refresh) { return new IPageSource[0]; }
+		public virtual IAsyncResult BeginSearch(PageHost view, string name, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public virtual IPageSource[] Lookup(PageHost view, string name, bool Refresh) { return new IPageSource[0]; }
+		public virtual IPageSource[] Resolve(PageHost view, string name, bool Refresh) { return new IPageSource[0]; }
+		public virtual IAsyncResult BeginResolve(PageHost view, string name, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public virtual IPageSource[] Find(PageHost view, string name, bool Refresh) { return new IPageSource[0]; }
+		public virtual IPageSource[] FindByName(string name) { return new IPageSource[0]; }
+		public virtual IPageSource[] FindByPath(string name) { return new IPageSource[0]; }
+	}
+
+	/// <summary>
+	/// An item of SortableItemList17 (CommonElements.cs): the flags and values that its filter and its five
+	/// sort columns read, and the hooks that it calls when the item joins, leaves or is refreshed. It has no
+	/// child sets.
+	/// </summary>
+	public class ExportedItemArgs : IDocumentEntity
+	{
+		private List<WeakReference> observers = new List<WeakReference>();
+		private PageHost[] filters = null;
+
+		public bool __1267499714 { get; set; }
+		public bool _1103362735 { get; set; }
+		public string __189434894 { get; set; }
+		public string __390303800 { get; set; }
+		public double? __1486825202 { get; set; }
+		public string __433524127 { get; set; }
+		public bool? _889596124 { get; set; }
+
+		public void _1760415547()
+		{
+		}
+
+		public void _1022521303()
+		{
+		}
+
+		public void _2118510386()
+		{
+		}
+
+		public event PropertyChangingEventHandler PropertyChanging;
+		public event PropertyChangedEventHandler PropertyChanged;
+		public List<WeakReference> Observers { get { return observers; } set { } }
+		public IPagedDocument Document { get { return null; } }
+		public string Identifier { get { return GetType().Name; } }
+		public string DisplayName { get { return __189434894 ?? string.Empty; } }
+		public bool IsReadOnly2 { get { return false; } }
+		public bool IsHidden { get { return false; } }
+		public RecordBase Record { get { return null; } }
+		public IDocumentEntity[] Children { get { return new IDocumentEntity[0]; } }
+		public IDocumentEntity[] Siblings { get { return new IDocumentEntity[0]; } }
+		public PageHost[] Filters { get { if (filters == null) filters = new PageHost[0]; return filters; } set { if (value == null) filters = null; } }
+		public IPageSource[] Search(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IAsyncResult BeginSearch(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IPageSource[] Lookup(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IPageSource[] Resolve(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IAsyncResult BeginResolve(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IPageSource[] Find(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IPageSource[] FindByName(string filter) { return new IPageSource[0]; }
+		public IPageSource[] FindByPath(string filter) { return new IPageSource[0]; }
+		public IDocumentEntity[] Select(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
+		public IAsyncResult BeginSelect(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IDocumentEntity[] Collect(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
+		public void Save(RecordKind[] kinds = null) { }
+		public void Commit() { }
+		public void Discard() { }
+	}
+
+	/// <summary>
+	/// An item of SortableItemList12 over one loaded record (FileSystemSyncView hands the loaded ones in): the
+	/// values its eight sort columns read (the record's own where RecordBase carries them), and the
+	/// update flags that the loader sets on records that were already shown.
+	/// </summary>
+	public class BookmarkArgs : IDocumentEntity
+	{
+		private List<WeakReference> observers = new List<WeakReference>();
+		private PageHost[] filters = null;
+
+		public BookmarkArgs()
+		{
+		}
+
+		public BookmarkArgs(RecordBase entity)
+		{
+			Entity = entity;
+		}
+
+		/// <summary>
+		/// The loader only asks for an item without a record and sets Entity itself.
+		/// </summary>
+		public static BookmarkArgs CreateInstance(bool withoutEntity)
+		{
+			return new BookmarkArgs();
+		}
+
+		public static bool HasUpdates { get; set; }
+
+		public RecordBase Entity { get; set; }
+		public bool IsUpdated { get; set; }
+		public bool IsPinned { get; set; }
+		public bool InMainView { get; set; }
+		public string Name { get { return Entity == null ? null : Entity.Name; } }
+		public string Label { get { return Entity == null ? null : Entity.Label; } }
+		public string Owner { get { return Entity == null ? null : Entity.Owner; } }
+		public double? Score { get { return Entity == null ? null : Entity.Score; } }
+		public string Code { get; set; }
+		public long? Size { get; set; }
+		public DateTime? Date { get; set; }
+		public double? Weight { get; set; }
+
+		public void SetIndexed()
+		{
+		}
+
+		public void Reset()
+		{
+		}
+
+		public void Refresh()
+		{
+		}
+
+		public event PropertyChangingEventHandler PropertyChanging;
+		public event PropertyChangedEventHandler PropertyChanged;
+		public List<WeakReference> Observers { get { return observers; } set { } }
+		public IPagedDocument Document { get { return null; } }
+		public string Identifier { get { return GetType().Name; } }
+		public string DisplayName { get { return Name ?? string.Empty; } }
+		public bool IsReadOnly2 { get { return false; } }
+		public bool IsHidden { get { return false; } }
+		public RecordBase Record { get { return Entity; } }
+		public IDocumentEntity[] Children { get { return new IDocumentEntity[0]; } }
+		public IDocumentEntity[] Siblings { get { return new IDocumentEntity[0]; } }
+		public PageHost[] Filters { get { if (filters == null) filters = new PageHost[0]; return filters; } set { if (value == null) filters = null; } }
+		public IPageSource[] Search(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IAsyncResult BeginSearch(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IPageSource[] Lookup(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IPageSource[] Resolve(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IAsyncResult BeginResolve(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IPageSource[] Find(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IPageSource[] FindByName(string filter) { return new IPageSource[0]; }
+		public IPageSource[] FindByPath(string filter) { return new IPageSource[0]; }
+		public IDocumentEntity[] Select(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
+		public IAsyncResult BeginSelect(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IDocumentEntity[] Collect(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
+		public void Save(RecordKind[] kinds = null) { }
+		public void Commit() { }
+		public void Discard() { }
+	}
+
+	/// <summary>
+	/// An item of SortableItemList8 over one loaded record (FileSystemSyncView hands the loaded ones in): the
+	/// values its filter and sort columns read, the hooks it calls, and the update flags that the loader
+	/// sets on records that were already shown.
+	/// </summary>
+	public class FileClosedArgs : IDocumentEntity
+	{
+		private List<WeakReference> observers = new List<WeakReference>();
+		private PageHost[] filters = null;
+
+		public FileClosedArgs()
+		{
+		}
+
+		public FileClosedArgs(RecordBase entity)
+		{
+			Entity = entity;
+		}
+
+		/// <summary>
+		/// The loader only asks for an item without a record and sets Entity itself.
+		/// </summary>
+		public static FileClosedArgs CreateInstance(bool withoutEntity)
+		{
+			return new FileClosedArgs();
+		}
+
+		public static bool HasUpdates { get; set; }
+
+		public RecordBase Entity { get; set; }
+		public bool IsUpdated { get; set; }
+		public bool IsToEntriePath { get; set; }
+		public bool _blnIsDirectory { get; set; }
+		public bool _blnIsReadonly { get; set; }
+		public string _strFileSystemVShellExeName { get; set; }
+		public string FileSystemVShellExePath { get; set; }
+		public string _strFileSystemVShellExeDeclarationDescription { get; set; }
+		public string _strFileSystemVShellExeSize { get; set; }
+		public DateTime _datFileSystemVShellExeModified { get; set; }
+		public int _intFileSystemVShellExeNumber { get; set; }
+		public string _strWhat { get; set; }
+		public string _strWhere { get; set; }
+
+		public void _OnItemAdded()
+		{
+		}
+
+		public void _OnItemRemoved()
+		{
+		}
+
+		public void _OnReExecute()
+		{
+		}
+
+		public event PropertyChangingEventHandler PropertyChanging;
+		public event PropertyChangedEventHandler PropertyChanged;
+		public List<WeakReference> Observers { get { return observers; } set { } }
+		public IPagedDocument Document { get { return null; } }
+		public string Identifier { get { return GetType().Name; } }
+		public string DisplayName { get { return _strFileSystemVShellExeName ?? string.Empty; } }
+		public bool IsReadOnly2 { get { return false; } }
+		public bool IsHidden { get { return false; } }
+		public RecordBase Record { get { return Entity; } }
+		public IDocumentEntity[] Children { get { return new IDocumentEntity[0]; } }
+		public IDocumentEntity[] Siblings { get { return new IDocumentEntity[0]; } }
+		public PageHost[] Filters { get { if (filters == null) filters = new PageHost[0]; return filters; } set { if (value == null) filters = null; } }
+		public IPageSource[] Search(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IAsyncResult BeginSearch(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IPageSource[] Lookup(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IPageSource[] Resolve(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IAsyncResult BeginResolve(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IPageSource[] Find(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
+		public IPageSource[] FindByName(string filter) { return new IPageSource[0]; }
+		public IPageSource[] FindByPath(string filter) { return new IPageSource[0]; }
+		public IDocumentEntity[] Select(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
+		public IAsyncResult BeginSelect(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
+		public IDocumentEntity[] Collect(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
+		public void Save(RecordKind[] kinds = null) { }
+		public void Commit() { }
+		public void Discard() { }
+	}
+
+	/// <summary>
+	/// A folder row that FileFilterCatalog hands to FileSystemSyncView.FolderCatalog: new ones are made
+	/// empty and given their record through Data; ones already shown are marked released, and the static
+	/// IsRefreshing then tells the catalog that rows changed.
+	/// </summary>
+	public class ReferencedItemArgs
+	{
+		public ReferencedItemArgs()
+		{
+		}
+
+		public ReferencedItemArgs(RecordBase data)
+		{
+			Data = data;
+		}
+
+		public static ReferencedItemArgs Create(bool withoutEntity)
+		{
+			return new ReferencedItemArgs();
+		}
+
+		public static bool IsRefreshing { get; set; }
+
+		public RecordBase Data { get; set; }
+		public bool IsReleased { get; set; }
+	}
+
+	/// <summary>
+	/// A category as FolderNode.Category holds it: the record behind it.
+	/// </summary>
+	public class ConfigArgs
+	{
+		public RecordBase Entity { get; set; }
+	}
+
+	/// <summary>
+	/// The item of ShellCommands14 and of ItemSavedHandler / MergeHandler; nothing reads a member of it.
+	/// </summary>
+	public class ItemSavedArgs
+	{
+	}
+
+	/// <summary>
+	/// The item of ShellCommands10 and of ItemDeletedHandler / ItemShownHandler; nothing reads a member of it.
+	/// </summary>
+	public class ItemDeletedArgs
+	{
+	}
+}
