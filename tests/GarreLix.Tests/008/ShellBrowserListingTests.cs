@@ -1,0 +1,48 @@
+using System.IO;
+using System.Linq;
+using GarreLix.FileSystem.VShell;
+using Xunit;
+
+namespace GarreLix.Tests
+{
+   /// <summary>
+   /// What ShellBrowser lists (the mail programs' file browser): the level-0 folders that the specs carry, under
+   /// ROOTDIR, with their files, and the folders below them only when MAXLEVELS. The window itself is WPF; its
+   /// listing is not.
+   /// </summary>
+   public class ShellBrowserListingTests
+   {
+      [Fact]
+      public void Level0FoldersWithTheirFilesAndTheLevelsBelowOnlyWhenAsked()
+      {
+	 string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+	 Directory.CreateDirectory(Path.Combine(root, "acc1", "Inbox", "Old"));
+	 File.WriteAllText(Path.Combine(root, "top.txt"), "");
+	 File.WriteAllText(Path.Combine(root, "acc1", "Inbox", "a.eml"), "");
+	 File.WriteAllText(Path.Combine(root, "acc1", "Inbox", "Old", "b.eml"), "");
+	 try
+	 {
+	    // As EmailFileBrowser builds them: a text item with no paths, then the root and the accounts' folders.
+	    var specs = new[] {
+	       new ShellCommandSpec(ShellOperation.stringval, null),
+	       new ShellCommandSpec(ShellOperation.connectionstringId, new ShellPathArgs(new[] { root, "acc1", "gone" })),
+	    };
+
+	    var flat = ShellFolderItem.Load(root, specs, false);
+	    Assert.Equal(new[] { Path.GetFileName(root), "acc1" }, flat.Select(i => i.Name));
+	    Assert.Equal(new[] { "top.txt" }, flat[0].Files.Select(f => f.Name));
+	    Assert.Empty(flat[1].Folders);
+
+	    var deep = ShellFolderItem.Load(root, specs, true);
+	    var inbox = deep[1].Folders.Single();
+	    Assert.Equal("Inbox", inbox.Name);
+	    Assert.Equal(new[] { "a.eml" }, inbox.Files.Select(f => f.Name));
+	    Assert.Equal(Path.Combine(root, "acc1", "Inbox", "Old", "b.eml"), inbox.Folders.Single().Files.Single().FullPath);
+	 }
+	 finally
+	 {
+	    Directory.Delete(root, true);
+	 }
+      }
+   }
+}
