@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Windows.Threading;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
@@ -12,11 +9,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// page's sort columns read, and the change flags that the loaders set (FolderLinkView names them
 	/// Record, IsModified and HasChanges, FileFilterCatalog names them Data, IsReleased and IsRefreshing).
 	/// </summary>
-	public class BindingArgs : IDocumentEntity
+	public class BindingArgs : RecordItemBase, IDocumentEntity
 	{
-		private List<WeakReference> observers = new List<WeakReference>();
-		private PageHost[] filters = null;
-
 		public BindingArgs()
 		{
 		}
@@ -34,7 +28,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public static bool HasChanges { get; set; }
 		public static bool IsRefreshing { get { return HasChanges; } set { HasChanges = value; } }
 
-		public FileSelection Record { get; set; }
+		public new FileSelection Record { get; set; }
 		public FileSelection Data { get { return Record; } set { Record = value; } }
 
 		/// <summary>
@@ -46,7 +40,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public FolderLinkView.SourceBase Source { get; set; }
 		public ContentMode State { get; set; }
 		public bool IsPinned { get; set; }
-		public bool IsHidden { get; set; }
 		public bool IsVisible { get; set; }
 		public bool IsDeleted { get; set; }
 		public bool IsModified { get; set; }
@@ -72,31 +65,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 		}
 
-		public event PropertyChangingEventHandler PropertyChanging;
-		public event PropertyChangedEventHandler PropertyChanged;
-		public List<WeakReference> Observers { get { return observers; } set { } }
-		public IPagedDocument Document { get { return null; } }
-		public string Identifier { get { return GetType().Name; } }
-		public string DisplayName { get { return FileName ?? string.Empty; } }
-		public bool IsReadOnly2 { get { return false; } }
+		public override string DisplayName { get { return FileName ?? string.Empty; } }
 		RecordBase IDocumentEntity.Record { get { return Record as RecordBase; } }
-		public IDocumentEntity[] Children { get { return new IDocumentEntity[0]; } }
-		public IDocumentEntity[] Siblings { get { return new IDocumentEntity[0]; } }
-		public PageHost[] Filters { get { if (filters == null) filters = new PageHost[0]; return filters; } set { if (value == null) filters = null; } }
-		public IPageSource[] Search(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IAsyncResult BeginSearch(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
-		public IPageSource[] Lookup(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IPageSource[] Resolve(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IAsyncResult BeginResolve(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
-		public IPageSource[] Find(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IPageSource[] FindByName(string filter) { return new IPageSource[0]; }
-		public IPageSource[] FindByPath(string filter) { return new IPageSource[0]; }
-		public IDocumentEntity[] Select(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
-		public IAsyncResult BeginSelect(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
-		public IDocumentEntity[] Collect(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
-		public void Save(RecordKind[] kinds = null) { }
-		public void Commit() { }
-		public void Discard() { }
 	}
 
 	/// <summary>
@@ -106,11 +76,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// IsRemoved or IsPinned, one marked for removal IsMarkedForDeletion or IsDeleted, and a changed one
 	/// IsChanged / HasChanges or IsUpdated / HasUpdates.
 	/// </summary>
-	public class DeclinedItemArgs : IDocumentEntity
+	public class DeclinedItemArgs : RecordItemBase, IDocumentEntity
 	{
-		private List<WeakReference> observers = new List<WeakReference>();
-		private PageHost[] filters = null;
-
 		public DeclinedItemArgs()
 		{
 		}
@@ -131,7 +98,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public static bool HasChanges { get; set; }
 		public static bool HasUpdates { get { return HasChanges; } set { HasChanges = value; } }
 
-		public FileRecord Record { get; set; }
+		public new FileRecord Record { get; set; }
 		public FileRecord DataObject { get { return Record; } set { Record = value; } }
 		public FileRecord Entity { get { return Record; } set { Record = value; } }
 
@@ -164,32 +131,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 		}
 
-		public event PropertyChangingEventHandler PropertyChanging;
-		public event PropertyChangedEventHandler PropertyChanged;
-		public List<WeakReference> Observers { get { return observers; } set { } }
-		public IPagedDocument Document { get { return null; } }
-		public string Identifier { get { return GetType().Name; } }
-		public string DisplayName { get { return Name ?? string.Empty; } }
-		public bool IsReadOnly2 { get { return false; } }
-		public bool IsHidden { get { return false; } }
+		public override string DisplayName { get { return Name ?? string.Empty; } }
 		RecordBase IDocumentEntity.Record { get { return Record as RecordBase; } }
-		public IDocumentEntity[] Children { get { return new IDocumentEntity[0]; } }
-		public IDocumentEntity[] Siblings { get { return new IDocumentEntity[0]; } }
-		public PageHost[] Filters { get { if (filters == null) filters = new PageHost[0]; return filters; } set { if (value == null) filters = null; } }
-		public IPageSource[] Search(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IAsyncResult BeginSearch(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
-		public IPageSource[] Lookup(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IPageSource[] Resolve(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IAsyncResult BeginResolve(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
-		public IPageSource[] Find(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IPageSource[] FindByName(string filter) { return new IPageSource[0]; }
-		public IPageSource[] FindByPath(string filter) { return new IPageSource[0]; }
-		public IDocumentEntity[] Select(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
-		public IAsyncResult BeginSelect(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
-		public IDocumentEntity[] Collect(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
-		public void Save(RecordKind[] kinds = null) { }
-		public void Commit() { }
-		public void Discard() { }
 	}
 
 	/// <summary>

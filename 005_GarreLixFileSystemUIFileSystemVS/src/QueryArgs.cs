@@ -174,44 +174,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An item of SortableItemList17 (CommonElements.cs): the flags and values that its filter and its five
-	/// sort columns read, and the hooks that it calls when the item joins, leaves or is refreshed. It has no
-	/// child sets.
+	/// The IDocumentEntity side of the items over one loaded record (ExportedItemArgs, BookmarkArgs,
+	/// FileClosedArgs, BindingArgs, DeclinedItemArgs): they have no child sets, so their lookups find nothing,
+	/// as the other item view models' do.
 	/// </summary>
-	public class ExportedItemArgs : IDocumentEntity
+	public abstract class RecordItemBase : IDocumentEntity
 	{
 		private List<WeakReference> observers = new List<WeakReference>();
 		private PageHost[] filters = null;
-
-		public bool __1267499714 { get; set; }
-		public bool _1103362735 { get; set; }
-		public string __189434894 { get; set; }
-		public string __390303800 { get; set; }
-		public double? __1486825202 { get; set; }
-		public string __433524127 { get; set; }
-		public bool? _889596124 { get; set; }
-
-		public void _1760415547()
-		{
-		}
-
-		public void _1022521303()
-		{
-		}
-
-		public void _2118510386()
-		{
-		}
 
 		public event PropertyChangingEventHandler PropertyChanging;
 		public event PropertyChangedEventHandler PropertyChanged;
 		public List<WeakReference> Observers { get { return observers; } set { } }
 		public IPagedDocument Document { get { return null; } }
 		public string Identifier { get { return GetType().Name; } }
-		public string DisplayName { get { return __189434894 ?? string.Empty; } }
+		public abstract string DisplayName { get; }
 		public bool IsReadOnly2 { get { return false; } }
-		public bool IsHidden { get { return false; } }
-		public RecordBase Record { get { return null; } }
+		public bool IsHidden { get; set; }
+		public virtual RecordBase Record { get { return null; } }
 		public IDocumentEntity[] Children { get { return new IDocumentEntity[0]; } }
 		public IDocumentEntity[] Siblings { get { return new IDocumentEntity[0]; } }
 		public PageHost[] Filters { get { if (filters == null) filters = new PageHost[0]; return filters; } set { if (value == null) filters = null; } }
@@ -232,15 +212,42 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
+	/// An item of SortableItemList17 (CommonElements.cs): the flags and values that its filter and its five
+	/// sort columns read, and the hooks that it calls when the item joins, leaves or is refreshed. It has no
+	/// child sets.
+	/// </summary>
+	public class ExportedItemArgs : RecordItemBase
+	{
+		public bool __1267499714 { get; set; }
+		public bool _1103362735 { get; set; }
+		public string __189434894 { get; set; }
+		public string __390303800 { get; set; }
+		public double? __1486825202 { get; set; }
+		public string __433524127 { get; set; }
+		public bool? _889596124 { get; set; }
+
+		public void _1760415547()
+		{
+		}
+
+		public void _1022521303()
+		{
+		}
+
+		public void _2118510386()
+		{
+		}
+
+		public override string DisplayName { get { return __189434894 ?? string.Empty; } }
+	}
+
+	/// <summary>
 	/// An item of SortableItemList12 over one loaded record (FileSystemSyncView hands the loaded ones in): the
 	/// values its eight sort columns read (the record's own where RecordBase carries them), and the
 	/// update flags that the loader sets on records that were already shown.
 	/// </summary>
-	public class BookmarkArgs : IDocumentEntity
+	public class BookmarkArgs : RecordItemBase
 	{
-		private List<WeakReference> observers = new List<WeakReference>();
-		private PageHost[] filters = null;
-
 		public BookmarkArgs()
 		{
 		}
@@ -285,32 +292,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 		}
 
-		public event PropertyChangingEventHandler PropertyChanging;
-		public event PropertyChangedEventHandler PropertyChanged;
-		public List<WeakReference> Observers { get { return observers; } set { } }
-		public IPagedDocument Document { get { return null; } }
-		public string Identifier { get { return GetType().Name; } }
-		public string DisplayName { get { return Name ?? string.Empty; } }
-		public bool IsReadOnly2 { get { return false; } }
-		public bool IsHidden { get { return false; } }
-		public RecordBase Record { get { return Entity; } }
-		public IDocumentEntity[] Children { get { return new IDocumentEntity[0]; } }
-		public IDocumentEntity[] Siblings { get { return new IDocumentEntity[0]; } }
-		public PageHost[] Filters { get { if (filters == null) filters = new PageHost[0]; return filters; } set { if (value == null) filters = null; } }
-		public IPageSource[] Search(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IAsyncResult BeginSearch(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
-		public IPageSource[] Lookup(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IPageSource[] Resolve(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IAsyncResult BeginResolve(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
-		public IPageSource[] Find(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IPageSource[] FindByName(string filter) { return new IPageSource[0]; }
-		public IPageSource[] FindByPath(string filter) { return new IPageSource[0]; }
-		public IDocumentEntity[] Select(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
-		public IAsyncResult BeginSelect(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
-		public IDocumentEntity[] Collect(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
-		public void Save(RecordKind[] kinds = null) { }
-		public void Commit() { }
-		public void Discard() { }
+		public override string DisplayName { get { return Name ?? string.Empty; } }
+		public override RecordBase Record { get { return Entity; } }
 	}
 
 	/// <summary>
@@ -318,11 +301,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// values its filter and sort columns read, the hooks it calls, and the update flags that the loader
 	/// sets on records that were already shown.
 	/// </summary>
-	public class FileClosedArgs : IDocumentEntity
+	public class FileClosedArgs : RecordItemBase
 	{
-		private List<WeakReference> observers = new List<WeakReference>();
-		private PageHost[] filters = null;
-
 		public FileClosedArgs()
 		{
 		}
@@ -368,32 +348,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 		}
 
-		public event PropertyChangingEventHandler PropertyChanging;
-		public event PropertyChangedEventHandler PropertyChanged;
-		public List<WeakReference> Observers { get { return observers; } set { } }
-		public IPagedDocument Document { get { return null; } }
-		public string Identifier { get { return GetType().Name; } }
-		public string DisplayName { get { return _strFileSystemVShellExeName ?? string.Empty; } }
-		public bool IsReadOnly2 { get { return false; } }
-		public bool IsHidden { get { return false; } }
-		public RecordBase Record { get { return Entity; } }
-		public IDocumentEntity[] Children { get { return new IDocumentEntity[0]; } }
-		public IDocumentEntity[] Siblings { get { return new IDocumentEntity[0]; } }
-		public PageHost[] Filters { get { if (filters == null) filters = new PageHost[0]; return filters; } set { if (value == null) filters = null; } }
-		public IPageSource[] Search(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IAsyncResult BeginSearch(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
-		public IPageSource[] Lookup(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IPageSource[] Resolve(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IAsyncResult BeginResolve(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
-		public IPageSource[] Find(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
-		public IPageSource[] FindByName(string filter) { return new IPageSource[0]; }
-		public IPageSource[] FindByPath(string filter) { return new IPageSource[0]; }
-		public IDocumentEntity[] Select(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
-		public IAsyncResult BeginSelect(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
-		public IDocumentEntity[] Collect(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
-		public void Save(RecordKind[] kinds = null) { }
-		public void Commit() { }
-		public void Discard() { }
+		public override string DisplayName { get { return _strFileSystemVShellExeName ?? string.Empty; } }
+		public override RecordBase Record { get { return Entity; } }
 	}
 
 	/// <summary>
