@@ -240,4 +240,63 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string FileKey { get { return AssocId; } }
 		public bool _52993035 { get { return _f_52993035; } set { if (_f_52993035 != value) { NotifyPropertyChanging(); _f_52993035 = value; NotifyPropertyChanged("_52993035"); } } }
 	}
+
+	/// <summary>A row of Access.AccessAccountDomain as FileSystemNodeViewModel and FileSystemFilterRoot read it before the
+	/// hub is initialized: its columns under their hidden descriptor names and the node's content lock.</summary>
+	[Table(Name="Access.[AccessAccountDomain]")]
+	public class FileRecord27 : AccessAccountDomain2
+	{
+		[Column(Name="[AssocID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public override string EntryId { get { return base.EntryId; } set { base.EntryId = value; } }
+		[Column(Name="[AccountID]", DbType="UniqueIdentifier NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public override string AccountID { get { return base.AccountID; } set { base.AccountID = value; } }
+		[Column(Name="[GroupID]", DbType="UniqueIdentifier NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public override string FolderName { get { return base.FolderName; } set { base.FolderName = value; } }
+		[Column(Name="[Available]", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public override bool IsHidden { get { return base.IsHidden; } set { base.IsHidden = value; } }
+		[Column(Name="[AcountData]", DbType="Text NULL", UpdateCheck=UpdateCheck.Never)]
+		public override string Description { get { return base.Description; } set { base.Description = value; } }
+		[Column(Name="[EncodingType]", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public override string Path { get { return base.Path; } set { base.Path = value; } }
+
+		private bool _isContentLocked;
+
+		public string __661386167 { get { return EntryId; } set { if (EntryId != value) { EntryId = value; RaisePropertyChanged("__661386167"); } } }
+		public bool __1970626025 { get { return IsHidden; } set { if (IsHidden != value) { IsHidden = value; RaisePropertyChanged("__1970626025"); } } }
+		public string _1499394777 { get { return Path; } set { if (Path != value) { Path = value; RaisePropertyChanged("_1499394777"); } } }
+		public bool IsContentLocked { get { return _isContentLocked; } set { if (_isContentLocked != value) { RaisePropertyChanging(); _isContentLocked = value; RaisePropertyChanged("IsContentLocked"); } } }
+	}
+
+	/// <summary>An account domain (Access.AccessAccountDomain, the [DataContract] AccessAccountDomain) as
+	/// FileSystemNodeViewModel and FileSystemFilterRoot read it once the hub is initialized.</summary>
+	public class FileRecordV2 : AccessAccountDomain
+	{
+		private bool _isContentLocked;
+
+		public string __661386167 { get { return EntryId; } set { if (EntryId != value) { EntryId = value; RaisePropertyChanged("__661386167"); } } }
+		public bool __1970626025 { get { return IsHidden; } set { if (IsHidden != value) { IsHidden = value; RaisePropertyChanged("__1970626025"); } } }
+		public string _1499394777 { get { return Path; } set { if (Path != value) { Path = value; RaisePropertyChanged("_1499394777"); } } }
+		public bool IsContentLocked { get { return _isContentLocked; } set { if (_isContentLocked != value) { RaisePropertyChanging(); _isContentLocked = value; RaisePropertyChanged("IsContentLocked"); } } }
+	}
+
+	/// <summary>A row of Access.IdentityMap as FileItem3, FileListControl3 and AssociationFilter read it: its columns under
+	/// their hidden descriptor names and the item's update mark.</summary>
+	[Table(Name="Access.[IdentityMap]")]
+	public class FileRecord6 : IdentityMap2
+	{
+		[Column(Name="[AssocID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public override string AssocId { get { return base.AssocId; } set { base.AssocId = value; } }
+		[Column(Name="[GlobalID]", DbType="UniqueIdentifier NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public override string GlobalId { get { return base.GlobalId; } set { base.GlobalId = value; } }
+		[Column(Name="[LocalID]", DbType="UniqueIdentifier NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public override string LocalId { get { return base.LocalId; } set { base.LocalId = value; } }
+		[Column(Name="[Note]", DbType="NVarChar(2500) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public override string Note { get { return base.Note; } set { base.Note = value; } }
+
+		private bool _isUpdating;
+
+		public string __661386167 { get { return AssocId; } set { if (AssocId != value) { AssocId = value; RaisePropertyChanged("__661386167"); } } }
+		public string _1307441159 { get { return Note; } set { if (Note != value) { Note = value; RaisePropertyChanged("_1307441159"); } } }
+		public bool IsUpdating { get { return _isUpdating; } set { if (_isUpdating != value) { RaisePropertyChanging(); _isUpdating = value; RaisePropertyChanged("IsUpdating"); } } }
+	}
 }

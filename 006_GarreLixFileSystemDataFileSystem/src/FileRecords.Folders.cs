@@ -11,8 +11,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	// (FileRecord25, CacheItem) and the folder root (FileRecord21). Hidden names are those that 005's field
 	// descriptors and column switches give the columns.
 
-	/// <summary>A folder (FileSys.Folder, the [DataContract] Folder) as the UI layer's folder sources read it once the hub
-	/// is initialized.</summary>
+	/// <summary>A folder (FileSys.Folder, the [DataContract] Folder) as the UI layer's folder sources and FileSystemDataSource
+	/// read it once the hub is initialized: the folder's files and related lists that the source fills, and the marks
+	/// that make it fill them again.</summary>
 	public class ItemContainer : Folder, FileRecord18
 	{
 		private bool? _flag1;
@@ -36,6 +37,31 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private DateTime? _date;
 		private bool _f_52993035;
 		private bool _isEnabled;
+		private FileRecord21 _linkedItem;
+		private List<FileNode> _items;
+		private List<FileNode> _fileNodes;
+		private List<FileNode> _extFileNodes;
+		private List<Folder> _folders;
+		private List<FolderLink> _folderLinks;
+		private List<FolderNote2> _folderNotes;
+		private List<FileBackupStore2> _fileBackupStores;
+		private List<FileDataFeedAgent> _fileDataFeedAgents;
+		private List<FolderEntry> _entries;
+		private bool _isFileBackupStoresModified;
+		private bool _isFileDataFeedAgentsModified;
+		private bool _isFileNodesModified;
+		private bool _isExtFileNodesModified;
+		private bool _isFoldersModified;
+		private bool _isFolderLinksModified;
+		private bool _isFolderNotesModified;
+		private bool _refreshFileDataFeedAgents;
+		private bool _refreshFileNodes;
+		private bool _refreshExtFileNodes;
+		private bool _refreshFolders;
+		private bool _refreshFolderLinks;
+		private bool _refreshFolderNotes;
+		private bool _refreshEntries;
+		private bool _entriesChanged;
 
 		public string _935924381 { get { return Name; } set { if (Name != value) { Name = value; SendPropertyChanged("_935924381"); } } }
 		public string _1271614141 { get { return Path; } set { if (Path != value) { Path = value; SendPropertyChanged("_1271614141"); } } }
@@ -90,6 +116,32 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool IsEnabled { get { return _isEnabled; } set { if (_isEnabled != value) { SendPropertyChanging(); _isEnabled = value; SendPropertyChanged("IsEnabled"); } } }
 		public FileEntity _1243042837 { get { return Parent; } }
 		public FileEntryBase _1140664790 { get { return ParentFolder; } }
+		public FileEntity Link { get { return Parent; } }
+		public FileRecord21 LinkedItem { get { return _linkedItem; } set { if (_linkedItem != value) { SendPropertyChanging(); _linkedItem = value; SendPropertyChanged("LinkedItem"); } } }
+		public List<FileNode> Items { get { return _items; } set { if (_items != value) { SendPropertyChanging(); _items = value; SendPropertyChanged("Items"); } } }
+		public List<FileNode> FileNodes { get { return _fileNodes; } set { if (_fileNodes != value) { SendPropertyChanging(); _fileNodes = value; SendPropertyChanged("FileNodes"); } } }
+		public List<FileNode> ExtFileNodes { get { return _extFileNodes; } set { if (_extFileNodes != value) { SendPropertyChanging(); _extFileNodes = value; SendPropertyChanged("ExtFileNodes"); } } }
+		public List<Folder> Folders { get { return _folders; } set { if (_folders != value) { SendPropertyChanging(); _folders = value; SendPropertyChanged("Folders"); } } }
+		public List<FolderLink> FolderLinks { get { return _folderLinks; } set { if (_folderLinks != value) { SendPropertyChanging(); _folderLinks = value; SendPropertyChanged("FolderLinks"); } } }
+		public List<FolderNote2> FolderNotes { get { return _folderNotes; } set { if (_folderNotes != value) { SendPropertyChanging(); _folderNotes = value; SendPropertyChanged("FolderNotes"); } } }
+		public List<FileBackupStore2> FileBackupStores { get { return _fileBackupStores; } set { if (_fileBackupStores != value) { SendPropertyChanging(); _fileBackupStores = value; SendPropertyChanged("FileBackupStores"); } } }
+		public List<FileDataFeedAgent> FileDataFeedAgents { get { return _fileDataFeedAgents; } set { if (_fileDataFeedAgents != value) { SendPropertyChanging(); _fileDataFeedAgents = value; SendPropertyChanged("FileDataFeedAgents"); } } }
+		public List<FolderEntry> Entries { get { return _entries; } set { if (_entries != value) { SendPropertyChanging(); _entries = value; SendPropertyChanged("Entries"); } } }
+		public bool IsFileBackupStoresModified { get { return _isFileBackupStoresModified; } set { if (_isFileBackupStoresModified != value) { SendPropertyChanging(); _isFileBackupStoresModified = value; SendPropertyChanged("IsFileBackupStoresModified"); } } }
+		public bool IsFileDataFeedAgentsModified { get { return _isFileDataFeedAgentsModified; } set { if (_isFileDataFeedAgentsModified != value) { SendPropertyChanging(); _isFileDataFeedAgentsModified = value; SendPropertyChanged("IsFileDataFeedAgentsModified"); } } }
+		public bool IsFileNodesModified { get { return _isFileNodesModified; } set { if (_isFileNodesModified != value) { SendPropertyChanging(); _isFileNodesModified = value; SendPropertyChanged("IsFileNodesModified"); } } }
+		public bool IsExtFileNodesModified { get { return _isExtFileNodesModified; } set { if (_isExtFileNodesModified != value) { SendPropertyChanging(); _isExtFileNodesModified = value; SendPropertyChanged("IsExtFileNodesModified"); } } }
+		public bool IsFoldersModified { get { return _isFoldersModified; } set { if (_isFoldersModified != value) { SendPropertyChanging(); _isFoldersModified = value; SendPropertyChanged("IsFoldersModified"); } } }
+		public bool IsFolderLinksModified { get { return _isFolderLinksModified; } set { if (_isFolderLinksModified != value) { SendPropertyChanging(); _isFolderLinksModified = value; SendPropertyChanged("IsFolderLinksModified"); } } }
+		public bool IsFolderNotesModified { get { return _isFolderNotesModified; } set { if (_isFolderNotesModified != value) { SendPropertyChanging(); _isFolderNotesModified = value; SendPropertyChanged("IsFolderNotesModified"); } } }
+		public bool RefreshFileDataFeedAgents { get { return _refreshFileDataFeedAgents; } set { if (_refreshFileDataFeedAgents != value) { SendPropertyChanging(); _refreshFileDataFeedAgents = value; SendPropertyChanged("RefreshFileDataFeedAgents"); } } }
+		public bool RefreshFileNodes { get { return _refreshFileNodes; } set { if (_refreshFileNodes != value) { SendPropertyChanging(); _refreshFileNodes = value; SendPropertyChanged("RefreshFileNodes"); } } }
+		public bool RefreshExtFileNodes { get { return _refreshExtFileNodes; } set { if (_refreshExtFileNodes != value) { SendPropertyChanging(); _refreshExtFileNodes = value; SendPropertyChanged("RefreshExtFileNodes"); } } }
+		public bool RefreshFolders { get { return _refreshFolders; } set { if (_refreshFolders != value) { SendPropertyChanging(); _refreshFolders = value; SendPropertyChanged("RefreshFolders"); } } }
+		public bool RefreshFolderLinks { get { return _refreshFolderLinks; } set { if (_refreshFolderLinks != value) { SendPropertyChanging(); _refreshFolderLinks = value; SendPropertyChanged("RefreshFolderLinks"); } } }
+		public bool RefreshFolderNotes { get { return _refreshFolderNotes; } set { if (_refreshFolderNotes != value) { SendPropertyChanging(); _refreshFolderNotes = value; SendPropertyChanged("RefreshFolderNotes"); } } }
+		public bool RefreshEntries { get { return _refreshEntries; } set { if (_refreshEntries != value) { SendPropertyChanging(); _refreshEntries = value; SendPropertyChanged("RefreshEntries"); } } }
+		public bool EntriesChanged { get { return _entriesChanged; } set { if (_entriesChanged != value) { SendPropertyChanging(); _entriesChanged = value; SendPropertyChanged("EntriesChanged"); } } }
 	}
 
 	/// <summary>A folder row (FileSys.Folder, the [Table] Folder2) as the UI layer's folder sources and FileSystemDataSource
@@ -118,6 +170,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private DateTime? _date;
 		private bool _f_52993035;
 		private bool _isEnabled;
+		private bool _isFileBackupStoresLoaded;
+		private bool _isFileDataFeedAgentsLoaded;
+		private bool _isFileNodesLoaded;
+		private bool _isExtFileNodesLoaded;
+		private bool _isFoldersLoaded;
+		private bool _isFolderLinksLoaded;
+		private bool _isFolderNotesLoaded;
+		private bool _fileDataFeedAgentsLoaded;
+		private bool _fileNodesLoaded;
+		private bool _extFileNodesLoaded;
+		private bool _foldersLoaded;
+		private bool _folderLinksLoaded;
+		private bool _folderNotesLoaded;
+		private bool _entriesChanged;
+		private bool _refreshEntries;
 
 		public string _935924381 { get { return Name; } set { if (Name != value) { Name = value; OnPropertyChanged("_935924381"); } } }
 		public string _1271614141 { get { return Path; } set { if (Path != value) { Path = value; OnPropertyChanged("_1271614141"); } } }
@@ -180,6 +247,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public EntitySet<NoteRecord> FolderLinks { get { return OwnedItems; } set { OwnedItems = value; } }
 		public EntitySet<FolderEntry2> Entries { get { return ActiveTargets; } }
 		public EntitySet<FolderNote> FolderNotes { get { return ExtraItems; } set { ExtraItems = value; } }
+		public FileEntity Link { get { return Parent; } }
+		public bool IsFileBackupStoresLoaded { get { return _isFileBackupStoresLoaded; } set { if (_isFileBackupStoresLoaded != value) { OnPropertyChanging(); _isFileBackupStoresLoaded = value; OnPropertyChanged("IsFileBackupStoresLoaded"); } } }
+		public bool IsFileDataFeedAgentsLoaded { get { return _isFileDataFeedAgentsLoaded; } set { if (_isFileDataFeedAgentsLoaded != value) { OnPropertyChanging(); _isFileDataFeedAgentsLoaded = value; OnPropertyChanged("IsFileDataFeedAgentsLoaded"); } } }
+		public bool IsFileNodesLoaded { get { return _isFileNodesLoaded; } set { if (_isFileNodesLoaded != value) { OnPropertyChanging(); _isFileNodesLoaded = value; OnPropertyChanged("IsFileNodesLoaded"); } } }
+		public bool IsExtFileNodesLoaded { get { return _isExtFileNodesLoaded; } set { if (_isExtFileNodesLoaded != value) { OnPropertyChanging(); _isExtFileNodesLoaded = value; OnPropertyChanged("IsExtFileNodesLoaded"); } } }
+		public bool IsFoldersLoaded { get { return _isFoldersLoaded; } set { if (_isFoldersLoaded != value) { OnPropertyChanging(); _isFoldersLoaded = value; OnPropertyChanged("IsFoldersLoaded"); } } }
+		public bool IsFolderLinksLoaded { get { return _isFolderLinksLoaded; } set { if (_isFolderLinksLoaded != value) { OnPropertyChanging(); _isFolderLinksLoaded = value; OnPropertyChanged("IsFolderLinksLoaded"); } } }
+		public bool IsFolderNotesLoaded { get { return _isFolderNotesLoaded; } set { if (_isFolderNotesLoaded != value) { OnPropertyChanging(); _isFolderNotesLoaded = value; OnPropertyChanged("IsFolderNotesLoaded"); } } }
+		public bool FileDataFeedAgentsLoaded { get { return _fileDataFeedAgentsLoaded; } set { if (_fileDataFeedAgentsLoaded != value) { OnPropertyChanging(); _fileDataFeedAgentsLoaded = value; OnPropertyChanged("FileDataFeedAgentsLoaded"); } } }
+		public bool FileNodesLoaded { get { return _fileNodesLoaded; } set { if (_fileNodesLoaded != value) { OnPropertyChanging(); _fileNodesLoaded = value; OnPropertyChanged("FileNodesLoaded"); } } }
+		public bool ExtFileNodesLoaded { get { return _extFileNodesLoaded; } set { if (_extFileNodesLoaded != value) { OnPropertyChanging(); _extFileNodesLoaded = value; OnPropertyChanged("ExtFileNodesLoaded"); } } }
+		public bool FoldersLoaded { get { return _foldersLoaded; } set { if (_foldersLoaded != value) { OnPropertyChanging(); _foldersLoaded = value; OnPropertyChanged("FoldersLoaded"); } } }
+		public bool FolderLinksLoaded { get { return _folderLinksLoaded; } set { if (_folderLinksLoaded != value) { OnPropertyChanging(); _folderLinksLoaded = value; OnPropertyChanged("FolderLinksLoaded"); } } }
+		public bool FolderNotesLoaded { get { return _folderNotesLoaded; } set { if (_folderNotesLoaded != value) { OnPropertyChanging(); _folderNotesLoaded = value; OnPropertyChanged("FolderNotesLoaded"); } } }
+		public bool EntriesChanged { get { return _entriesChanged; } set { if (_entriesChanged != value) { OnPropertyChanging(); _entriesChanged = value; OnPropertyChanged("EntriesChanged"); } } }
+		public bool RefreshEntries { get { return _refreshEntries; } set { if (_refreshEntries != value) { OnPropertyChanging(); _refreshEntries = value; OnPropertyChanged("RefreshEntries"); } } }
 	}
 
 	/// <summary>A folder entry row (FileSys.FolderEntry, the [Table] FolderEntry2) as FileSystemViewModel reads it before the
