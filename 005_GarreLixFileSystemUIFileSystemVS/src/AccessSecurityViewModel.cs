@@ -860,5 +860,128 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             this.removedItems.Add(item);
         }
+        
+        List<System.WeakReference> IPagedDocument.Observers {
+            get {
+                return Listeners;
+            }
+            set {
+                Listeners = value;
+            }
+        }
+        
+        int IPagedDocument.CurrentPageIndex {
+            get {
+                return ItemsPerPage;
+            }
+            set {
+                ItemsPerPage = value;
+            }
+        }
+        
+        int IPagedDocument.ItemCount {
+            get {
+                return TotalRows;
+            }
+        }
+        
+        bool IPagedDocument.CanUndo {
+            get {
+                return CanGoNext;
+            }
+        }
+        
+        bool IPagedDocument.CanRedo {
+            get {
+                return CanGoPrevious;
+            }
+        }
+        
+        FileNode IPagedDocument.CurrentItem {
+            get {
+                return RootNode;
+            }
+            set {
+                RootNode = value;
+            }
+        }
+        
+        IOrderedEnumerable<FileNode> IPagedDocument.SortedItems {
+            get {
+                return OrderedNodes;
+            }
+        }
+        
+        bool IPagedDocument.IsDirty {
+            get {
+                return IsReadOnly;
+            }
+        }
+        
+        FilterCriterion[] IPagedDocument.Slots {
+            get {
+                return Actions;
+            }
+        }
+        
+        FilterExpression IPagedDocument.Mode {
+            get {
+                return CurrentFilter;
+            }
+            set {
+                CurrentFilter = value;
+            }
+        }
+        
+        string IPagedDocument.GetKeyFor(FilterExpression filter) {
+            return SelectAndGetText(filter);
+        }
+        
+        System.Action IPagedDocument.Changed {
+            get {
+                return RefreshRequested;
+            }
+            set {
+                RefreshRequested = value;
+            }
+        }
+        
+        FileNode IPagedDocument.FindItem(string key) {
+            return GetPageByKey(key);
+        }
+        
+        void IPagedDocument.Reload() {
+            RefreshPages();
+        }
+        
+        void IPagedDocument.AddPage(IPageSource page) {
+            LoadPageItems(page);
+        }
+        
+        void IPagedDocument.Flush() {
+            ResetCurrent();
+        }
+        
+        IDocumentEntity[] IPagedDocument.GetDocuments() {
+            return GetLoadedItems();
+        }
+        
+        IPageSource[] IPagedDocument.GetAllPages() {
+            return GetPages();
+        }
+        
+        IPageSource IPagedDocument.LastPage {
+            get {
+                return ActivePage;
+            }
+        }
+        
+        void IPagedDocument.LoadRecords(RecordBase[] records) {
+            ApplyItems(records);
+        }
+        
+        void IPagedDocument.SetAutoSave(bool enabled) {
+            Reset(enabled);
+        }
     }
 }

@@ -1034,6 +1034,31 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set { FolderPath = value; }
 		}
 
+		void IPagedDocument.AddPage(IPageSource page)
+		{
+			LoadPageItems(page);
+		}
+
+		IPageSource[] IPagedDocument.GetAllPages()
+		{
+			return GetPages();
+		}
+
+		IDocumentEntity[] IPagedDocument.GetDocuments()
+		{
+			return TakeItems();
+		}
+
+		IPageSource IPagedDocument.LastPage
+		{
+			get { return CurrentCategory; }
+		}
+
+		void IPagedDocument.SetAutoSave(bool enabled)
+		{
+			ClearCache(enabled);
+		}
+
 		#endregion IPagedDocument
 	}
 }

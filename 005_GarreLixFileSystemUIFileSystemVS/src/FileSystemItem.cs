@@ -446,14 +446,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
         }
         protected IDocumentEntity[] ExtraChildren { get { return null; } }
-        private ChildView[] filters = null;
-        public ChildView[] Filters
+        private PageHost[] filters = null;
+        public PageHost[] Filters
         {
             get
             {
                 if (filters == null)
                 {
-                    filters = new ChildView[] { };
+                    filters = new PageHost[] { };
                 }
                 return filters;
             }
@@ -465,43 +465,43 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     filters = null;
             }
         }
-        public IDocumentEntity[] Select(ChildView view, string filter, bool Refresh)
+        public IDocumentEntity[] Select(PageHost view, string filter, bool Refresh)
         {
             return new IDocumentEntity[] { };
 
         }
-        public IAsyncResult BeginSelect(ChildView view, string filter, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state)
+        public IAsyncResult BeginSelect(PageHost view, string filter, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state)
         {
             return null;
         }
-        public IDocumentEntity[] Collect(ChildView view, string filter, bool Refresh)
+        public IDocumentEntity[] Collect(PageHost view, string filter, bool Refresh)
         {
             return new IDocumentEntity[] { };
 
         }
         public bool IsReadOnly2 { get { return false; } }
         public IDocumentEntity[] Siblings { get { return new IDocumentEntity[] { }; } }
-        public IPageSource[] Search(ChildView view, string filter, bool Refresh)
+        public IPageSource[] Search(PageHost view, string filter, bool Refresh)
         {
             return new IPageSource[] { };
         }
-        public IAsyncResult BeginSearch(ChildView view, string filter, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state)
+        public IAsyncResult BeginSearch(PageHost view, string filter, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state)
         {
             return null;
         }
-        public IPageSource[] Lookup(ChildView view, string filter, bool Refresh)
+        public IPageSource[] Lookup(PageHost view, string filter, bool Refresh)
         {
             return new IPageSource[] { };
         }
-        public IPageSource[] Resolve(ChildView view, string filter, bool Refresh)
+        public IPageSource[] Resolve(PageHost view, string filter, bool Refresh)
         {
             return new IPageSource[] { };
         }
-        public IAsyncResult BeginResolve(ChildView view, string filter, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state)
+        public IAsyncResult BeginResolve(PageHost view, string filter, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state)
         {
             return null;
         }
-        public IPageSource[] Find(ChildView view, string filter, bool Refresh)
+        public IPageSource[] Find(PageHost view, string filter, bool Refresh)
         {
             return new IPageSource[] { };
         }

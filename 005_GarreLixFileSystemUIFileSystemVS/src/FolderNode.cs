@@ -1604,19 +1604,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get {
 				if(filters == null) {
 				List<ChildView> items = new List<ChildView>();
-				ChildView view = FileSystemSyncView.ViewFactory == null ? new ChildView() : FileSystemSyncView.ViewFactory.Create();
+				ChildView view = FileSystemSyncView.ChildViewFactory == null ? new ChildView() : FileSystemSyncView.ChildViewFactory.Create();
 				view.SourceKind = RecordKind.Value6;
 				view.TargetKind = RecordKind.Value6;
 				view.Identifier = "AccessSecurityDomains";
 				view.IsLoaded = false;
 				items.Add(view);
-				view = FileSystemSyncView.ViewFactory == null ? new ChildView() : FileSystemSyncView.ViewFactory.Create();
+				view = FileSystemSyncView.ChildViewFactory == null ? new ChildView() : FileSystemSyncView.ChildViewFactory.Create();
 				view.SourceKind = RecordKind.Value48;
 				view.TargetKind = RecordKind.Value48;
 				view.Identifier = "FolderEntryAccesss";
 				view.IsLoaded = false;
 				items.Add(view);
-				view = FileSystemSyncView.ViewFactory == null ? new ChildView() : FileSystemSyncView.ViewFactory.Create();
+				view = FileSystemSyncView.ChildViewFactory == null ? new ChildView() : FileSystemSyncView.ChildViewFactory.Create();
 				// This view's source and target kinds differ, unlike the other two.
 				view.SourceKind = RecordKind.Value65;
 				view.TargetKind = RecordKind.Value57;
@@ -1989,6 +1989,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 			return new IPageSource[0];
 		}
+		/// <summary>
+		/// IDocumentEntity takes the views as PageHost: they are the ChildViews that Filters hands out.
+		/// </summary>
+		PageHost[] IDocumentEntity.Filters {
+			get { return Filters; }
+			set { if (value == null) Filters = null; }
+		}
+		IDocumentEntity[] IDocumentEntity.Select(PageHost view, string name, bool Refresh) { return Select(view as ChildView, name, Refresh); }
+		IAsyncResult IDocumentEntity.BeginSelect(PageHost view, string name, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return BeginSelect(view as ChildView, name, Refresh, dispatcher, callback, state); }
+		IDocumentEntity[] IDocumentEntity.Collect(PageHost view, string name, bool Refresh) { return Collect(view as ChildView, name, Refresh); }
+		IPageSource[] IDocumentEntity.Search(PageHost view, string name, bool Refresh) { return Search(view as ChildView, name, Refresh); }
+		IAsyncResult IDocumentEntity.BeginSearch(PageHost view, string name, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return BeginSearch(view as ChildView, name, Refresh, dispatcher, callback, state); }
+		IPageSource[] IDocumentEntity.Lookup(PageHost view, string name, bool Refresh) { return Lookup(view as ChildView, name, Refresh); }
+		IPageSource[] IDocumentEntity.Resolve(PageHost view, string name, bool Refresh) { return Resolve(view as ChildView, name, Refresh); }
+		IAsyncResult IDocumentEntity.BeginResolve(PageHost view, string name, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return BeginResolve(view as ChildView, name, Refresh, dispatcher, callback, state); }
+		IPageSource[] IDocumentEntity.Find(PageHost view, string name, bool Refresh) { return Find(view as ChildView, name, Refresh); }
 		/// <summary>
 		/// Moves each window forward by one PageWindow. When the list cannot move, ran stays true
 		/// and an empty array comes back. Null comes back only when the shift itself reports that

@@ -878,8 +878,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 
-		GarreLix.FileSystem.UI.FileSystemVShellDB.ChildView[] filters = null;
-		public GarreLix.FileSystem.UI.FileSystemVShellDB.ChildView[] Filters
+		GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost[] filters = null;
+		public GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost[] Filters
 		{
 			get
 			{
@@ -887,7 +887,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// new empty one.
 				if (filters == null)
 				{
-					filters = new GarreLix.FileSystem.UI.FileSystemVShellDB.ChildView[0];
+					filters = new GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost[0];
 				}
 				return filters;
 			}
@@ -898,47 +898,47 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 
-		public GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity[] Select(GarreLix.FileSystem.UI.FileSystemVShellDB.ChildView view, string filter, bool Refresh)
+		public GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity[] Select(GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost view, string filter, bool Refresh)
 		{
 			return new GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity[0];
 		}
 
-		public System.IAsyncResult BeginSelect(GarreLix.FileSystem.UI.FileSystemVShellDB.ChildView view, string filter, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, System.AsyncCallback callback, object state)
+		public System.IAsyncResult BeginSelect(GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost view, string filter, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, System.AsyncCallback callback, object state)
 		{
 			return null;
 		}
 
-		public GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity[] Collect(GarreLix.FileSystem.UI.FileSystemVShellDB.ChildView view, string filter, bool Refresh)
+		public GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity[] Collect(GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost view, string filter, bool Refresh)
 		{
 			return new GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity[0];
 		}
 
-		public GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource[] Search(GarreLix.FileSystem.UI.FileSystemVShellDB.ChildView view, string filter, bool Refresh)
+		public GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource[] Search(GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost view, string filter, bool Refresh)
 		{
 			return new GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource[0];
 		}
 
-		public System.IAsyncResult BeginSearch(GarreLix.FileSystem.UI.FileSystemVShellDB.ChildView view, string filter, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, System.AsyncCallback callback, object state)
+		public System.IAsyncResult BeginSearch(GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost view, string filter, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, System.AsyncCallback callback, object state)
 		{
 			return null;
 		}
 
-		public GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource[] Lookup(GarreLix.FileSystem.UI.FileSystemVShellDB.ChildView view, string filter, bool Refresh)
+		public GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource[] Lookup(GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost view, string filter, bool Refresh)
 		{
 			return new GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource[0];
 		}
 
-		public GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource[] Resolve(GarreLix.FileSystem.UI.FileSystemVShellDB.ChildView view, string filter, bool Refresh)
+		public GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource[] Resolve(GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost view, string filter, bool Refresh)
 		{
 			return new GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource[0];
 		}
 
-		public System.IAsyncResult BeginResolve(GarreLix.FileSystem.UI.FileSystemVShellDB.ChildView view, string filter, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, System.AsyncCallback callback, object state)
+		public System.IAsyncResult BeginResolve(GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost view, string filter, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, System.AsyncCallback callback, object state)
 		{
 			return null;
 		}
 
-		public GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource[] Find(GarreLix.FileSystem.UI.FileSystemVShellDB.ChildView view, string filter, bool Refresh)
+		public GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource[] Find(GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost view, string filter, bool Refresh)
 		{
 			return new GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource[0];
 		}

@@ -209,7 +209,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     fileRecord = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord7;
                     if (fileRecord != null)
                         fileRecord.PropertyChanged += _delChanged;
-                    SetEntity(fileRecord);
+                    OnEntityChanged(fileRecord);
                 }
             }
         }
@@ -221,9 +221,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// IsInitializing and FileItemView.suppressNotifications, which the property setters raise
         /// after a real edit.
         /// </summary>
-        protected override void SetEntity(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry value)
+        protected override void OnEntityChanged(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry value)
         {
-            base.SetEntity(value);
+            base.OnEntityChanged(value);
 
             // Assigned here as well, so SetEntity leaves fileRecord consistent even when it is
             // called without going through the Entity setter.
@@ -354,7 +354,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Listeners always receive the shared empty-name args, whatever property is about to
         /// change.
         /// </summary>
-        protected override void RaisePropertyChanging()
+        protected override void OnPropertyChanging()
         {
             if (propertyChanging != null)
                 propertyChanging(this, emptyChangingArgs);
@@ -364,7 +364,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Raised with this item as sender; forwarded record changes use the record as sender
         /// instead.
         /// </summary>
-        protected override void RaisePropertyChanged(string propertyName)
+        protected override void OnPropertyChanged(string propertyName)
         {
             if (propertyChanged != null)
                 propertyChanged(this, new PropertyChangedEventArgs(propertyName));
@@ -390,8 +390,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // Base handling runs first, then this class's dispatch updates the five mirrored
             // properties.
-            base.DispatchEntityPropertyChanged(entity, e);
-            DispatchEntityPropertyChanged(entity, e);
+            base.RaisePropertyChanged(entity, e);
+            RaisePropertyChanged(entity, e);
 
         }
 
@@ -400,7 +400,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// then forwards the event with the record as sender. Property names other than the five
         /// are only forwarded.
         /// </summary>
-        protected override void DispatchEntityPropertyChanged(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry Item2, PropertyChangedEventArgs e)
+        protected override void RaisePropertyChanged(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry Item2, PropertyChangedEventArgs e)
         {
             SendOrPostCallback d = delegate(object v)
             {
@@ -492,11 +492,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             return item;
         }
 
-        public override void OnLoaded()
+        public override void Activate()
         {
         }
 
-        public override void OnUnloaded()
+        public override void Deactivate()
         {
         }
 
@@ -1712,11 +1712,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         }
 
-        protected override IDocumentEntity[] AdditionalItems
+        protected override IDocumentEntity[] BaseChildren
         {
             get
             {
-                return base.AdditionalItems;
+                return base.BaseChildren;
             }
         }
 
@@ -1764,7 +1764,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        ChildView[] filters = null;
+        PageHost[] filters = null;
 
         /// <summary>
         /// Built once and cached: the base filters plus one inactive view per list. Each Identifier
@@ -1773,28 +1773,28 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// not initialized at first access, and the cache is not rebuilt when that state changes.
         /// The setter accepts only null, which forces a rebuild.
         /// </summary>
-        public override ChildView[] Filters
+        public override PageHost[] Filters
         {
             get
             {
                 if (filters == null)
                 {
-                    var list = new List<ChildView>(base.Filters);
-                    // Views come from ViewFactory when one is set, otherwise plain ChildView
+                    var list = new List<PageHost>(base.Filters);
+                    // Views come from ChildViewFactory when one is set, otherwise plain ChildView
                     // instances.
-                    ChildView view = FileSystemSyncView.ViewFactory == null ? new ChildView() : FileSystemSyncView.ViewFactory.Create();
+                    ChildView view = FileSystemSyncView.ChildViewFactory == null ? new ChildView() : FileSystemSyncView.ChildViewFactory.Create();
                     view.SourceKind = RecordKind.Value25;
                     view.TargetKind = RecordKind.Value25;
                     view.Identifier = "FileCustomWebUrlHandlers";
                     view.IsActive = false;
                     list.Add(view);
-                    view = FileSystemSyncView.ViewFactory == null ? new ChildView() : FileSystemSyncView.ViewFactory.Create();
+                    view = FileSystemSyncView.ChildViewFactory == null ? new ChildView() : FileSystemSyncView.ChildViewFactory.Create();
                     view.SourceKind = RecordKind.Value61;
                     view.TargetKind = RecordKind.Value61;
                     view.Identifier = "WebUrlGraph_FileIDs";
                     view.IsActive = false;
                     list.Add(view);
-                    view = FileSystemSyncView.ViewFactory == null ? new ChildView() : FileSystemSyncView.ViewFactory.Create();
+                    view = FileSystemSyncView.ChildViewFactory == null ? new ChildView() : FileSystemSyncView.ChildViewFactory.Create();
                     view.SourceKind = RecordKind.Value61;
                     view.TargetKind = RecordKind.Value61;
                     view.Identifier = "WebUrlGraph_ReferenceIDs";
@@ -1802,14 +1802,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     list.Add(view);
                     if (!FileSystemSyncView.IsInitialized)
                     {
-                        view = FileSystemSyncView.ViewFactory == null ? new ChildView() : FileSystemSyncView.ViewFactory.Create();
+                        view = FileSystemSyncView.ChildViewFactory == null ? new ChildView() : FileSystemSyncView.ChildViewFactory.Create();
                         view.SourceKind = RecordKind.Value45;
                         view.TargetKind = RecordKind.Value45;
                         view.Identifier = "FileWebUrlIEs";
                         view.IsActive = false;
                         list.Add(view);
                     }
-                    view = FileSystemSyncView.ViewFactory == null ? new ChildView() : FileSystemSyncView.ViewFactory.Create();
+                    view = FileSystemSyncView.ChildViewFactory == null ? new ChildView() : FileSystemSyncView.ChildViewFactory.Create();
                     view.SourceKind = RecordKind.Value71;
                     // FileHandlers and HyperLinks use different source and target kinds; the other
                     // lists use one kind for both.
@@ -1817,7 +1817,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     view.Identifier = "FileHandlers";
                     view.IsActive = false;
                     list.Add(view);
-                    view = FileSystemSyncView.ViewFactory == null ? new ChildView() : FileSystemSyncView.ViewFactory.Create();
+                    view = FileSystemSyncView.ChildViewFactory == null ? new ChildView() : FileSystemSyncView.ChildViewFactory.Create();
                     view.SourceKind = RecordKind.Value86;
                     view.TargetKind = RecordKind.Value44;
                     view.Identifier = "HyperLinks";
@@ -1842,8 +1842,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// OnDataLoaded on the page's document; FileHandlers and HyperLinks are not. Other names go
         /// to the base.
         /// </summary>
-        public override IDocumentEntity[] Select(ChildView view, string name, bool Refresh)
+        public override IDocumentEntity[] Select(PageHost host, string name, bool Refresh)
         {
+            ChildView view = host as ChildView;
             switch (name)
             {
                 case "FileCustomWebUrlHandlers":
@@ -1943,8 +1944,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// the sync view is initialized. It also returns null when a cached view satisfies the
         /// request, in which case callback has already run.
         /// </summary>
-        public override System.IAsyncResult BeginSelect(ChildView view, string name, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, System.AsyncCallback callback, object state)
+        public override System.IAsyncResult BeginSelect(PageHost host, string name, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, System.AsyncCallback callback, object state)
         {
+            ChildView view = host as ChildView;
             switch (name)
             {
                 case "FileCustomWebUrlHandlers":
@@ -2005,8 +2007,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// OnSourceChanged. A list not loaded yet is loaded by its property getter with the default
         /// paging, not the view's.
         /// </summary>
-        public override IDocumentEntity[] Collect(ChildView view, string name, bool Refresh)
+        public override IDocumentEntity[] Collect(PageHost host, string name, bool Refresh)
         {
+            ChildView view = host as ChildView;
             switch (name)
             {
                 case "FileCustomWebUrlHandlers":
@@ -2070,8 +2073,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Same flow as Select, but returns pages rather than documents: GetPages for PageResults,
         /// all pages for the other lists.
         /// </summary>
-        public override IPageSource[] Search(ChildView view, string name, bool Refresh)
+        public override IPageSource[] Search(PageHost host, string name, bool Refresh)
         {
+            ChildView view = host as ChildView;
             switch (name)
             {
                 case "FileCustomWebUrlHandlers":
@@ -2160,8 +2164,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Same steps as BeginSelect; the names, resets and null returns match.
         /// </summary>
-        public override System.IAsyncResult BeginSearch(ChildView view, string name, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, System.AsyncCallback callback, object state)
+        public override System.IAsyncResult BeginSearch(PageHost host, string name, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, System.AsyncCallback callback, object state)
         {
+            ChildView view = host as ChildView;
             switch (name)
             {
                 case "FileCustomWebUrlHandlers":
@@ -2221,8 +2226,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Page-returning counterpart of Collect: no reload, no Refresh handling and no
         /// OnSourceChanged.
         /// </summary>
-        public override IPageSource[] Lookup(ChildView view, string name, bool Refresh)
+        public override IPageSource[] Lookup(PageHost host, string name, bool Refresh)
         {
+            ChildView view = host as ChildView;
             switch (name)
             {
                 case "FileCustomWebUrlHandlers":
@@ -2286,8 +2292,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Like Search, but returns only the windowed pages: GetPendingPages for PageResults,
         /// GetDisplayPages for FileWebUrlIes, GetPagesWindow for the rest.
         /// </summary>
-        public override IPageSource[] Resolve(ChildView view, string name, bool Refresh)
+        public override IPageSource[] Resolve(PageHost host, string name, bool Refresh)
         {
+            ChildView view = host as ChildView;
             switch (name)
             {
                 case "FileCustomWebUrlHandlers":
@@ -2376,8 +2383,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Same steps as BeginSelect; the names, resets and null returns match.
         /// </summary>
-        public override System.IAsyncResult BeginResolve(ChildView view, string name, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, System.AsyncCallback callback, object state)
+        public override System.IAsyncResult BeginResolve(PageHost host, string name, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, System.AsyncCallback callback, object state)
         {
+            ChildView view = host as ChildView;
             switch (name)
             {
                 case "FileCustomWebUrlHandlers":
@@ -2436,8 +2444,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Windowed-page counterpart of Lookup, read from the cached views without reloading.
         /// </summary>
-        public override IPageSource[] Find(ChildView view, string name, bool Refresh)
+        public override IPageSource[] Find(PageHost host, string name, bool Refresh)
         {
+            ChildView view = host as ChildView;
             switch (name)
             {
                 case "FileCustomWebUrlHandlers":

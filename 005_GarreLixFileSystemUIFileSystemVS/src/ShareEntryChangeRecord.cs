@@ -1854,6 +1854,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			return new IPageSource[] { };
 		}
+		/// <summary>
+		/// IDocumentEntity takes the views as PageHost: they are the ChildViews that Filters hands out.
+		/// </summary>
+		PageHost[] IDocumentEntity.Filters {
+			get { return Filters; }
+			set { if (value == null) Filters = null; }
+		}
+		IDocumentEntity[] IDocumentEntity.Select(PageHost view, string name, bool Refresh) { return Select(view as ChildView, name, Refresh); }
+		IAsyncResult IDocumentEntity.BeginSelect(PageHost view, string name, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return BeginSelect(view as ChildView, name, Refresh, dispatcher, callback, state); }
+		IDocumentEntity[] IDocumentEntity.Collect(PageHost view, string name, bool Refresh) { return Collect(view as ChildView, name, Refresh); }
+		IPageSource[] IDocumentEntity.Search(PageHost view, string name, bool Refresh) { return Search(view as ChildView, name, Refresh); }
+		IAsyncResult IDocumentEntity.BeginSearch(PageHost view, string name, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return BeginSearch(view as ChildView, name, Refresh, dispatcher, callback, state); }
+		IPageSource[] IDocumentEntity.Lookup(PageHost view, string name, bool Refresh) { return Lookup(view as ChildView, name, Refresh); }
+		IPageSource[] IDocumentEntity.Resolve(PageHost view, string name, bool Refresh) { return Resolve(view as ChildView, name, Refresh); }
+		IAsyncResult IDocumentEntity.BeginResolve(PageHost view, string name, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return BeginResolve(view as ChildView, name, Refresh, dispatcher, callback, state); }
+		IPageSource[] IDocumentEntity.Find(PageHost view, string name, bool Refresh) { return Find(view as ChildView, name, Refresh); }
 
 		public virtual IPageSource[] FindByName(string name)
 		{

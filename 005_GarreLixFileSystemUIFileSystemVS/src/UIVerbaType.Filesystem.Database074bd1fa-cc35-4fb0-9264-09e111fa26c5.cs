@@ -677,11 +677,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 		}
 
-		ChildView[] filters = null;
-		public ChildView[] Filters {
+		PageHost[] filters = null;
+		public PageHost[] Filters {
 			get {
 				if (filters == null) {
-					filters = new ChildView[]
+					filters = new PageHost[]
 					{
 					};
 				}
@@ -694,44 +694,44 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 		}
 
-		public IDocumentEntity[] Select(ChildView view, string query, bool Refresh) {
+		public IDocumentEntity[] Select(PageHost view, string query, bool Refresh) {
 			var _ = new IDocumentEntity[0];
 			return _;
 		}
 
-		public IAsyncResult BeginSelect(ChildView view, string query, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state){
+		public IAsyncResult BeginSelect(PageHost view, string query, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state){
 			return null;
 		}
 
-		public IDocumentEntity[] Collect(ChildView view, string query, bool Refresh) {
+		public IDocumentEntity[] Collect(PageHost view, string query, bool Refresh) {
 			var _ = new IDocumentEntity[0];
 			return _;
 		}
 
-		public IPageSource[] Search(ChildView view, string query, bool Refresh) {
+		public IPageSource[] Search(PageHost view, string query, bool Refresh) {
 			var _ = new IPageSource[0];
 			return _;
 		}
 
-		public IAsyncResult BeginSearch(ChildView view, string query, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state){
+		public IAsyncResult BeginSearch(PageHost view, string query, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state){
 			return null;
 		}
 
-		public IPageSource[] Lookup(ChildView view, string query, bool Refresh) {
+		public IPageSource[] Lookup(PageHost view, string query, bool Refresh) {
 			var _ = new IPageSource[0];
 			return _;
 		}
 
-		public IAsyncResult BeginResolve(ChildView view, string query, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state){
+		public IAsyncResult BeginResolve(PageHost view, string query, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state){
 			return null;
 		}
 
-		public IPageSource[] Resolve(ChildView view, string query, bool Refresh) {
+		public IPageSource[] Resolve(PageHost view, string query, bool Refresh) {
 			var _ = new IPageSource[0];
 			return _;
 		}
 
-		public IPageSource[] Find(ChildView view, string query, bool Refresh) {
+		public IPageSource[] Find(PageHost view, string query, bool Refresh) {
 			var _ = new IPageSource[0];
 			return _;
 		}
