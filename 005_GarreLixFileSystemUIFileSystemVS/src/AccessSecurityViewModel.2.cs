@@ -131,7 +131,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 string filterText = null;
 
                 if (!FileSystemSyncView.IsInitialized)
-                    filterText = DataProvider<FileItem2>.CompileFilter(value);
+                    filterText = DataProvider<Data.FileSystemVShellDB.FileItem2>.CompileFilter(value);
                 else
                     filterText = DataProvider<FolderItem2>.CompileFilter(value);
 
@@ -280,7 +280,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
 
             if (!(FileSystemSyncView.IsInitialized))
-                PolicyDataSource.AddToEntitySet(node.Record as FileItem2);
+                PolicyDataSource.AddToEntitySet(node.Record as Data.FileSystemVShellDB.FileItem2);
             else
                 DataSource.AddToEntitySet(node.Record as FolderItem2);
         }
@@ -288,7 +288,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void RemoveSourceKey(FolderNode node)
         {
             if (!FileSystemSyncView.IsInitialized)
-                PolicyDataSource.RemoveFromEntitySet(node.Record as FileItem2);
+                PolicyDataSource.RemoveFromEntitySet(node.Record as Data.FileSystemVShellDB.FileItem2);
             else
                 DataSource.RemoveFromEntitySet(node.Record as FolderItem2);
         }
@@ -551,14 +551,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 List<DataRecord8> records = new List<DataRecord8>();
                 if (!(FileSystemSyncView.IsInitialized))
                 {
-                    IEnumerable<FileItem2> fileItems = PolicyDataSource.GetItems(lastRecord, out success);
+                    IEnumerable<Data.FileSystemVShellDB.FileItem2> fileItems = PolicyDataSource.GetItems(lastRecord, out success);
                     // A failed read returns true ("not at end") with success false; callers loop
                     // on "!endReached && success", so they stop without marking the end reached.
                     if(!success) return true;
 
                     fileItems = fileItems.Where(d => !d.IsDeleted).Take(ItemsPerPage);
 
-                    foreach (FileItem2 fileItem in fileItems)
+                    foreach (Data.FileSystemVShellDB.FileItem2 fileItem in fileItems)
                         records.Add((DataRecord8)fileItem);
                 }
                 else
@@ -670,7 +670,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 if (!FileSystemSyncView.IsInitialized)
                 {
-                    IEnumerable<FileItem2> fileItems = PolicyDataSource.GetItems(lastRecord, out success);
+                    IEnumerable<Data.FileSystemVShellDB.FileItem2> fileItems = PolicyDataSource.GetItems(lastRecord, out success);
                     // Failure returns true so endReached stays false and a later call can try
                     // again; success false makes the caller stop now.
                     if(!success) return true;
@@ -685,7 +685,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // LoadPageItems runs it; the foreach below runs it once here too, just to
                     // count and find the last record.
                     page.FileRecords = fileItems;
-                    foreach (FileItem2 fileItem in fileItems)
+                    foreach (Data.FileSystemVShellDB.FileItem2 fileItem in fileItems)
                     {
                         lastRecord = (DataRecord8)fileItem;
                         recordCount++;
@@ -767,7 +767,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Without probed records the page stays loaded and empty.
                 if (group.FileRecords == null) return;
-                foreach (FileItem2 fileItem in group.FileRecords)
+                foreach (Data.FileSystemVShellDB.FileItem2 fileItem in group.FileRecords)
                     records.Add((DataRecord8)fileItem);
             }
             else

@@ -85,7 +85,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// All four visibility helpers below share one rule: a record is shown unless it is marked
         /// deleted.
         /// </summary>
-        private static bool IsFileVisible(FileItem2 d)
+        private static bool IsFileVisible(Data.FileSystemVShellDB.FileItem2 d)
         {
             return !((RecordBase)d).IsDeleted;
         }
@@ -95,7 +95,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             return !((RecordBase)d).IsDeleted;
         }
 
-        private static bool CanShowFile(FileItem2 d)
+        private static bool CanShowFile(Data.FileSystemVShellDB.FileItem2 d)
         {
             return !((RecordBase)d).IsDeleted;
         }
@@ -539,7 +539,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // The static IsInitialized flag decides whether the value is read as a
                         // folder or as a file item. If the value is not of the chosen type, the
                         // as-cast yields null and the member access throws.
-                        if ((FileSystemSyncView.IsInitialized ? (object)(value as FolderItem2)._679058750 : (object)(value as FileItem2)._679058750) == null)
+                        if ((FileSystemSyncView.IsInitialized ? (object)(value as FolderItem2)._679058750 : (object)(value as Data.FileSystemVShellDB.FileItem2)._679058750) == null)
                         {
                             isMember = false;
                             inner = "null";
@@ -560,7 +560,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         depth++;
                         field.Child.DataSource.Path = this.Path + "_1300151266.";
-                        if ((FileSystemSyncView.IsInitialized ? (object)(value as FolderItem2)._1300151266 : (object)(value as FileItem2)._1300151266) == null)
+                        if ((FileSystemSyncView.IsInitialized ? (object)(value as FolderItem2)._1300151266 : (object)(value as Data.FileSystemVShellDB.FileItem2)._1300151266) == null)
                         {
                             isMember = false;
                             inner = "null";
@@ -579,7 +579,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         depth++;
                         field.Child.DataSource.Path = this.Path + "_1919860472.";
-                        if ((FileSystemSyncView.IsInitialized ? (object)(value as FolderItem2)._1919860472 : (object)(value as FileItem2)._1919860472) == null)
+                        if ((FileSystemSyncView.IsInitialized ? (object)(value as FolderItem2)._1919860472 : (object)(value as Data.FileSystemVShellDB.FileItem2)._1919860472) == null)
                         {
                             isMember = false;
                             inner = "null";

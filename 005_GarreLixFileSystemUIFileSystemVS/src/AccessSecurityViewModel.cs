@@ -50,7 +50,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         private FilterCriterion[] columns = null;
         
-        private IEnumerable<FileItem2> standardItems = null;
+        private IEnumerable<Data.FileSystemVShellDB.FileItem2> standardItems = null;
         
         private IEnumerable<FolderItem2> foreignItems = null;
         
@@ -370,11 +370,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
-        public AccessSecurityViewModel.DataProvider<FileItem2> PolicyDataSource {
+        public AccessSecurityViewModel.DataProvider<Data.FileSystemVShellDB.FileItem2> PolicyDataSource {
             get {
-                AccessSecurityViewModel.DataProvider<FileItem2> provider = ((this.rootNode != null) 
-                            ? (this.rootNode.DataSource as AccessSecurityViewModel.DataProvider<FileItem2>) 
-                            : (this.OrderedNodes.First().DataSource as AccessSecurityViewModel.DataProvider<FileItem2>));
+                AccessSecurityViewModel.DataProvider<Data.FileSystemVShellDB.FileItem2> provider = ((this.rootNode != null) 
+                            ? (this.rootNode.DataSource as AccessSecurityViewModel.DataProvider<Data.FileSystemVShellDB.FileItem2>) 
+                            : (this.OrderedNodes.First().DataSource as AccessSecurityViewModel.DataProvider<Data.FileSystemVShellDB.FileItem2>));
                 if ((this.CurrentRecords != null)) {
                     provider.Source = this.CurrentRecords;
                 }
@@ -387,9 +387,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         public void BuildColumns(bool includeSummary = false) {
             // FileSystemSyncView.IsInitialized picks the item type: FolderItem2 columns when it is
-            // true, FileItem2 columns when it is false. The same flag picks DataSource or
+            // true, Data.FileSystemVShellDB.FileItem2 columns when it is false. The same flag picks DataSource or
             // PolicyDataSource everywhere else. The last constructor argument is the column's
-            // Weight, so the ID column (4) sorts after the others. The FileItem2 branch never adds
+            // Weight, so the ID column (4) sorts after the others. The Data.FileSystemVShellDB.FileItem2 branch never adds
             // the group, role, scope, right or summary columns, so includeSummary has no effect
             // there.
             nodes = new List<FileNode>();
@@ -421,19 +421,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
             }
             else {
-                node = new FileNode(new AccessSecurityViewModel.NoneSource<FileItem2>(new string[0]), new AccessSecurityViewModel.DefaultColumn<FileItem2>(false, false, false), 0);
+                node = new FileNode(new AccessSecurityViewModel.NoneSource<Data.FileSystemVShellDB.FileItem2>(new string[0]), new AccessSecurityViewModel.DefaultColumn<Data.FileSystemVShellDB.FileItem2>(false, false, false), 0);
                 defaultNodes.Add(node);
-                node = new FileNode(new AccessSecurityViewModel.AccessIdSource<FileItem2>(new string[] {
-                                    "AccessID"}), new AccessSecurityViewModel.AccessIdVisual<FileItem2>(false, false, false), 4);
+                node = new FileNode(new AccessSecurityViewModel.AccessIdSource<Data.FileSystemVShellDB.FileItem2>(new string[] {
+                                    "AccessID"}), new AccessSecurityViewModel.AccessIdVisual<Data.FileSystemVShellDB.FileItem2>(false, false, false), 4);
                 nodes.Add(node);
-                node = new FileNode(new AccessSecurityViewModel.AccessNameSource<FileItem2>(new string[] {
-                                    "AccessID"}), new AccessSecurityViewModel.AccessNameVisual<FileItem2>(false, false, false), 5, true);
+                node = new FileNode(new AccessSecurityViewModel.AccessNameSource<Data.FileSystemVShellDB.FileItem2>(new string[] {
+                                    "AccessID"}), new AccessSecurityViewModel.AccessNameVisual<Data.FileSystemVShellDB.FileItem2>(false, false, false), 5, true);
                 nodes.Add(node);
-                node = new FileNode(new AccessSecurityViewModel.AccessLevelSource<FileItem2>(new string[] {
-                                    "AccessID"}), new AccessSecurityViewModel.AccessLevelVisual<FileItem2>(false, false, false), 6);
+                node = new FileNode(new AccessSecurityViewModel.AccessLevelSource<Data.FileSystemVShellDB.FileItem2>(new string[] {
+                                    "AccessID"}), new AccessSecurityViewModel.AccessLevelVisual<Data.FileSystemVShellDB.FileItem2>(false, false, false), 6);
                 nodes.Add(node);
-                node = new FileNode(new AccessSecurityViewModel.AccessOwnerSource<FileItem2>(new string[] {
-                                    "AccessID"}), new AccessSecurityViewModel.AccessOwnerVisual<FileItem2>(true, false, false), 8);
+                node = new FileNode(new AccessSecurityViewModel.AccessOwnerSource<Data.FileSystemVShellDB.FileItem2>(new string[] {
+                                    "AccessID"}), new AccessSecurityViewModel.AccessOwnerVisual<Data.FileSystemVShellDB.FileItem2>(true, false, false), 8);
                 nodes.Add(node);
             }
         }
@@ -547,7 +547,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// <summary>
         /// Gets or sets the current data source.
         /// </summary>
-        public IEnumerable<FileItem2> CurrentRecords {
+        public IEnumerable<Data.FileSystemVShellDB.FileItem2> CurrentRecords {
             get {
                 return this.standardItems;
             }
@@ -588,7 +588,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     item.SaveOriginals();
                     if ((item.IsSubmitted == false)) {
                         if ((FileSystemSyncView.IsInitialized == false)) {
-                            this.PolicyDataSource.InsertOnSubmit((item.Entity as FileItem2));
+                            this.PolicyDataSource.InsertOnSubmit((item.Entity as Data.FileSystemVShellDB.FileItem2));
                         }
                         else {
                             this.DataSource.InsertOnSubmit((item.Entity as FolderItem2));
@@ -606,7 +606,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     FolderNode item = removed;
                     if ((item.IsSubmitted == true)) {
                         if ((FileSystemSyncView.IsInitialized == false)) {
-                            this.PolicyDataSource.DeleteOnSubmit8((item.Entity as FileItem2));
+                            this.PolicyDataSource.DeleteOnSubmit8((item.Entity as Data.FileSystemVShellDB.FileItem2));
                         }
                         else {
                             this.DataSource.DeleteOnSubmit8((item.Entity as FolderItem2));

@@ -7,7 +7,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public partial class FileSystemSyncView : System.Windows.DependencyObject {	
-		partial void SyncFileItems(
+		private void SyncFileItems(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioEntity> records,
 			string setName
@@ -62,7 +62,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// holds one marked deleted. For example, a batch with Ids 5 and 7, where 5 is already held
 		/// and live, shows and registers only 7.
 		/// </summary>
-		partial void SyncFileRecords(
+		private void SyncFileRecords(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord24> records,
 			string setName
@@ -98,7 +98,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// This partial hook does nothing, so replacing the list through the ref parameter has no
 		/// effect here.
 		/// </summary>
-		partial void OnFileItemsReplaced(
+		private void OnFileItemsReplaced(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			ref System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord24> records,
 			string setName
@@ -108,7 +108,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// This follows the same two passes as SyncFileItems: unpinned records are added to the
 		/// active group, and pinned records are sent as flagged updates.
 		/// </summary>
-		partial void SyncFolderItems(
+		private void SyncFolderItems(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem> records,
 			string setName
@@ -147,7 +147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// This uses the same register-if-absent-or-deleted rule as SyncFileRecords, applied to the
 		/// FileEntry14 set.
 		/// </summary>
-		partial void SyncFolderRecords(
+		private void SyncFolderRecords(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14> records,
 			string setName
@@ -173,7 +173,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			FolderEntryWriter.NotifyItemsChanged( items.ToArray() );
 		}
 
-		partial void OnFolderRecordsReplaced(
+		private void OnFolderRecordsReplaced(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			ref System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14> records,
 			string setName
@@ -182,7 +182,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// <summary>
 		/// This uses the same add-then-update sequence, applied to the FolderEntryWriter view.
 		/// </summary>
-		partial void SyncFolderEntries(
+		private void SyncFolderEntries(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry> records,
 			string setName
@@ -219,7 +219,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// <summary>
 		/// This uses the same register-if-absent-or-deleted rule, applied to ForeignRecord.
 		/// </summary>
-		partial void SyncShareRecords(
+		private void SyncShareRecords(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.ForeignRecord> records,
 			string setName
@@ -244,7 +244,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			ShareRecordWriter.NotifyItemsChanged( items.ToArray() );
 		}
 
-		partial void OnShareRecordsReplaced(
+		private void OnShareRecordsReplaced(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			ref System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.ForeignRecord> records,
 			string setName
@@ -254,7 +254,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// This uses the same add-then-update sequence. Here the lazily created group is kept in
 		/// CurrentPage rather than ActiveGroup.
 		/// </summary>
-		partial void SyncShareItems(
+		private void SyncShareItems(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord28> records,
 			string setName
@@ -292,7 +292,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// This uses the same add-then-update sequence. The group is created on LinkItemRoot, while
 		/// the items themselves go through LinkRecordWriter.
 		/// </summary>
-		partial void SyncLinkItems(
+		private void SyncLinkItems(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.LinkItem2> records,
 			string setName
@@ -330,7 +330,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// This uses the same register-if-absent-or-deleted rule, applied to ApplicationRecord2.
 		/// The resulting items are reported through TagRecordWriter.
 		/// </summary>
-		partial void SyncLinkRecords(
+		private void SyncLinkRecords(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord2> records,
 			string setName
@@ -355,7 +355,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			TagRecordWriter.NotifyChanged( items.ToArray() );
 		}
 
-		partial void OnLinkRecordsReplaced(
+		private void OnLinkRecordsReplaced(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			ref System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord2> records,
 			string setName
@@ -365,7 +365,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// This uses the same add-then-update sequence, applied to TagRecordWriter. Adds go through
 		/// AddEntries and updates through NotifyChanged.
 		/// </summary>
-		partial void SyncTagItems(
+		private void SyncTagItems(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord> records,
 			string setName
@@ -404,7 +404,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// RecordKey rather than querying by Id. A record counts as new when its key is absent or
 		/// the held record is marked deleted.
 		/// </summary>
-		partial void SyncTagRecords(
+		private void SyncTagRecords(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.AgentRecord> records,
 			string setName
@@ -436,7 +436,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			TagEntryWriter.NotifyItemsChanged( items.ToArray() );
 		}
 
-		partial void OnTagRecordsReplaced(
+		private void OnTagRecordsReplaced(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			ref System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.AgentRecord> records,
 			string setName
@@ -446,7 +446,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// This uses the same add-then-update sequence, applied to TagEntryWriter for AccessRole
 		/// records.
 		/// </summary>
-		partial void SyncTagEntries(
+		private void SyncTagEntries(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
 			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.AccessRole> records,
 			string setName

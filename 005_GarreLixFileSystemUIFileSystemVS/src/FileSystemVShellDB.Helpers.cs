@@ -1,8 +1,8 @@
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 
-using Data = GarreLix.FileSystem.UI.FileSystemVShellDB.FileChangeRecord;
-
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
+    using Data = GarreLix.FileSystem.UI.FileSystemVShellDB.FileChangeRecord;
+
     /// <summary>
     /// Command set for file change records; the constructors are private, so instances can be made
     /// only from inside this class.

@@ -57,11 +57,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// _flagNothing is false. The setter returns early for the same instance, so the change
         /// handler is never attached twice. Only a FileRecord13 is stored and subscribed.
         /// </summary>
-        public override IFileEntry Entity { get { if (_entity == null && _flagNothing == false) { IFileEntry tmpEntity = EntityLoader.EntityDataSelect(_idEntity); if (tmpEntity != null) Entity = tmpEntity; } return _entity; } set { if (value == _entity) return; if (_entity != null) _entity.PropertyChanged -= _delChanged; if (value is FileRecord13) { _entity = value as FileRecord13; if (_entity != null) _entity.PropertyChanged += _delChanged; SetEntity(_entity); } } }
+        public override IFileEntry Entity { get { if (_entity == null && _flagNothing == false) { IFileEntry tmpEntity = EntityLoader.EntityDataSelect(_idEntity); if (tmpEntity != null) Entity = tmpEntity; } return _entity; } set { if (value == _entity) return; if (_entity != null) _entity.PropertyChanged -= _delChanged; if (value is FileRecord13) { _entity = value as FileRecord13; if (_entity != null) _entity.PropertyChanged += _delChanged; OnEntityChanged(_entity); } } }
 
-        protected override void SetEntity(IFileEntry value)
+        protected override void OnEntityChanged(IFileEntry value)
         {
-            base.SetEntity(value);
+            base.OnEntityChanged(value);
             if (_entity != null)
             {
                 SendOrPostCallback callback = new SendOrPostCallback(delegate(object v)
@@ -146,14 +146,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        protected override void RaisePropertyChanging()
+        protected override void OnPropertyChanging()
         {
             // Every raise reuses one shared args instance with an empty property name, which WPF
             // treats as all properties changing.
             if (_propertyChanging != null) _propertyChanging(this, _args);
         }
 
-        protected override void RaisePropertyChanged(string propertyName)
+        protected override void OnPropertyChanged(string propertyName)
         {
             if (_propertyChanged != null) _propertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
@@ -169,15 +169,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             else
             {
-                base.DispatchEntityPropertyChanged(myEntity, e);
-                this.DispatchEntityPropertyChanged(myEntity, e);
+                base.RaisePropertyChanged(myEntity, e);
+                this.RaisePropertyChanged(myEntity, e);
             }
         }
 
         /// <summary>
         /// Subscribers receive the entity as sender, not this item.
         /// </summary>
-        protected override void DispatchEntityPropertyChanged(IFileEntry myEntity, PropertyChangedEventArgs e)
+        protected override void RaisePropertyChanged(IFileEntry myEntity, PropertyChangedEventArgs e)
         {
             SendOrPostCallback callback = new SendOrPostCallback(delegate(object v)
             {
@@ -216,8 +216,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             return newRecord;
         }
 
-        public override void OnLoaded() { }
-        public override void OnUnloaded() { }
+        public override void Activate() { }
+        public override void Deactivate() { }
     }
 
     public class RecordCommands : CommandBase<FolderListingItem>
