@@ -441,6 +441,22 @@ namespace GarreLix.FileSystem.VShell.Plugins
                         // are not sent again.
                         _actor.Value.Process(_pendingList.ToArray(), batch);                        
                         
+                        // copy status: a handler that the scanner made in the plug-in domain changes
+                        // copies of the records, so its records take the place of the pipeline's,
+                        // in NodesInfo and in the pending list, before they are checked below.
+                        foreach(FileSysNodeRecord _node in _actor.Value.NodesInfo)
+                        {
+                        	// Matched by ID; a record the handler returns with an unknown ID is
+                        	// dropped. A null NodesInfo from the handler throws here and ends up in
+                        	// the catch below.
+                        	for(int k=0; k < NodesInfo.Length; k++)
+                        	{
+                        		if(_node.ID == NodesInfo[k].ID) NodesInfo[k] = _node;
+                        	}
+                        	int p = _pendingList.FindIndex(n => n.ID == _node.ID);
+                        	if(p != -1) _pendingList[p] = _node;
+                        }
+
                         foreach(FileSysNodeRecord _node in _pendingList)
                         {
                             if(_node.Status==PipelineStatus.Completed)
@@ -468,18 +484,6 @@ namespace GarreLix.FileSystem.VShell.Plugins
                     }
                     
                     _actor.Value.BatchExit(batch);
-                    
-                    // copy status
-                    foreach(FileSysNodeRecord _node in _actor.Value.NodesInfo)
-                    {
-                    	// Matched by ID; a record the handler returns with an unknown ID is
-                    	// dropped. A null NodesInfo from the handler throws here and ends up in
-                    	// the catch below.
-                    	for(j=0; j < NodesInfo.Length; j++)
-                    	{
-                    		if(_node.ID == NodesInfo[j].ID) NodesInfo[j] = _node;
-                    	}
-                    }
                 }
                 catch (Exception ex)
                 {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace GarreLix.Tests
 {
-   public class ExportAdaptorTests
+   public partial class ExportAdaptorTests
    {
       // A processor that rejects records named *.bad, refuses the context "deny" and throws on "boom".
       const string Processor = @"
@@ -15,7 +15,7 @@ using System; using GarreLix.FileSystem.VShell.Plugins;
 public class Rejecter : MarshalByRefObject, IVShellFileNodeProcessor
 {
    public string ID { get; set; }
-   public string Name { get { return ""Rejecter""; } set { } }
+   public virtual string Name { get { return ""Rejecter""; } set { } }
    public string Summary { get { return ""rejects *.bad""; } set { } }
    public string Description { get; set; }
    public string ContextExprTemplate { get { return """"; } }
@@ -41,7 +41,7 @@ public class Rejecter : MarshalByRefObject, IVShellFileNodeProcessor
    public string ExecutionTrace { get; set; }
    public void BatchEnter(FileSysNodeSetInfo batch) { }
    public void BatchExit(FileSysNodeSetInfo batch) { }
-   public void Process(FileSysNodeRecord[] files, FileSysNodeSetInfo batch)
+   public virtual void Process(FileSysNodeRecord[] files, FileSysNodeSetInfo batch)
    {
       foreach (var f in files)
       {
@@ -55,10 +55,10 @@ public class Rejecter : MarshalByRefObject, IVShellFileNodeProcessor
 
       // The adaptor runs in its own domain, as the shell's plug-in host creates it, and probes a
       // temporary folder holding the compiled processor.
-      static ExportAdaptor StartAdaptor(out AppDomain host, out string procId)
+      static ExportAdaptor StartAdaptor(string source, out AppDomain host, out PluginDescriptor[] plugins)
       {
 	 string dir = PluginCompiler.NewDir();
-	 PluginCompiler.Compile(Path.Combine(dir, "rejecter" + Guid.NewGuid().ToString("N") + ".dll"), Processor, "FileSysVShellAdaptor.dll", "CGWAttributes.dll");
+	 PluginCompiler.Compile(Path.Combine(dir, "rejecter" + Guid.NewGuid().ToString("N") + ".dll"), source, "FileSysVShellAdaptor.dll", "CGWAttributes.dll");
 	 // A plug-in folder holds the contract assemblies its plug-ins were built against (copied
 	 // beside them); the probing domain loads them from there.
 	 foreach (string contract in new[] { "FileSysVShellAdaptor.dll", "CGWAttributes.dll" })
@@ -69,7 +69,15 @@ public class Rejecter : MarshalByRefObject, IVShellFileNodeProcessor
 	 string error;
 	 AssemblyEntry[] found = adaptor.ProbeFileHandlers(dir, out error);
 	 Assert.True(error == null, error);
-	 PluginDescriptor plugin = Assert.Single(Assert.Single(found).Descriptors);
+	 plugins = Assert.Single(found).Descriptors;
+	 return adaptor;
+      }
+
+      static ExportAdaptor StartAdaptor(out AppDomain host, out string procId)
+      {
+	 PluginDescriptor[] plugins;
+	 ExportAdaptor adaptor = StartAdaptor(Processor, out host, out plugins);
+	 PluginDescriptor plugin = Assert.Single(plugins);
 	 Assert.Equal("Rejecter", plugin.Name);
 	 procId = plugin.ID;
 	 return adaptor;
