@@ -16,21 +16,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get
 			{
                // Every accessor follows the same pattern. A managed entry reads through to its
-               // backing entity, which is looked up by entityId and attached lazily on first use.
+               // backing entity, which is looked up by entityKey and attached lazily on first use.
                // An unmanaged entry, or a managed one whose entity cannot be found, falls back to
                // the dependency property value.
                DispatcherOperationCallback dispatcherOperationCallback = delegate(object v)
                    {
-                       if (isManaged)
+                       if (IsLazyLoaded)
                        {
-                           if (managedObject == null)
+                           if (this.entity == null)
                            {
-                               var entity = entityContext.__1354163301(entityId);
+                               var entity = DataContext.FindEntity(entityKey);
                                if (entity != null)
                                    Source = entity;
                            }
-                           if (managedObject != null)
-                               return managedObject.Rank;
+                           if (this.entity != null)
+                               return this.entity.Rank;
                        }
                        return (int)GetValue(RankProperty);
                    };
@@ -55,17 +55,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // found, the value is dropped and is not written to the dependency property.
                 var d = new System.Threading.SendOrPostCallback((v) =>
                 {
-                    if (isManaged)
+                    if (IsLazyLoaded)
                     {
-                        if (managedObject == null)
+                        if (this.entity == null)
                         {
-                            var entity = entityContext.__1354163301(entityId);
+                            var entity = DataContext.FindEntity(entityKey);
                             if (entity != null)
                                 Source = entity;
                         }
-                        if (managedObject != null)
+                        if (this.entity != null)
                         {
-                            managedObject.Rank = (int)v;
+                            this.entity.Rank = (int)v;
                         }
                     }
                     else
@@ -84,16 +84,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				DispatcherOperationCallback dispatcherOperationCallback = delegate(object v)
                     {
-                        if (isManaged)
+                        if (IsLazyLoaded)
                         {
-                            if (managedObject == null)
+                            if (this.entity == null)
                             {
-                                var entity = entityContext.__1354163301(entityId);
+                                var entity = DataContext.FindEntity(entityKey);
                                 if (entity != null)
                                     Source = entity;
                             }
-                            if (managedObject != null)
-                                return managedObject.Subject;
+                            if (this.entity != null)
+                                return this.entity.Subject;
                         }
                         return (string)GetValue(SubjectProperty);
                     };
@@ -112,17 +112,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
                 var d = new System.Threading.SendOrPostCallback((v) =>
                 {
-                    if (isManaged)
+                    if (IsLazyLoaded)
                     {
-                        if (managedObject == null)
+                        if (this.entity == null)
                         {
-                            var entity = entityContext.__1354163301(entityId);
+                            var entity = DataContext.FindEntity(entityKey);
                             if (entity != null)
                                 Source = entity;
                         }
-                        if (managedObject != null)
+                        if (this.entity != null)
                         {
-                            managedObject.Subject = (string)v;
+                            this.entity.Subject = (string)v;
                         }
                     }
                     else
@@ -141,18 +141,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
                DispatcherOperationCallback dispatcherOperationCallback = delegate(object v)
                    {
-                       if (isManaged)
+                       if (IsLazyLoaded)
                        {
-                           if (managedObject == null)
+                           if (this.entity == null)
                            {
-                               var entity = entityContext.__1354163301(entityId);
+                               var entity = DataContext.FindEntity(entityKey);
                                if (entity != null)
                                    Source = entity;
                            }
                            // Dates read from the entity are given UTC kind without conversion; the
                            // clock value stays the same and only Kind changes.
-                           if (managedObject != null)
-                               return NormalizeKind(managedObject.Modified, true);
+                           if (this.entity != null)
+                               return NormalizeKind(this.entity.Modified, true);
                        }
                        return (DateTime?)GetValue(ModifiedDateProperty);
                    };
@@ -171,19 +171,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
                 var d = new System.Threading.SendOrPostCallback((v) =>
                 {
-                    if (isManaged)
+                    if (IsLazyLoaded)
                     {
-                        if (managedObject == null)
+                        if (this.entity == null)
                         {
-                            var entity = entityContext.__1354163301(entityId);
+                            var entity = DataContext.FindEntity(entityKey);
                             if (entity != null)
                                 Source = entity;
                         }
-                        if (managedObject != null)
+                        if (this.entity != null)
                         {
                            // The value is stored with whatever Kind it has; only reads are
                            // normalized.
-                           managedObject.Modified = (DateTime?)v;
+                           this.entity.Modified = (DateTime?)v;
                         }
                     }
                     else
@@ -202,16 +202,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				DispatcherOperationCallback dispatcherOperationCallback = delegate(object v)
                     {
-                  if (isManaged)
+                  if (IsLazyLoaded)
                   {
-                      if (managedObject == null)
+                      if (this.entity == null)
                       {
-                          var entity = entityContext.__1354163301(entityId);
+                          var entity = DataContext.FindEntity(entityKey);
                           if (entity != null)
                               Source = entity;
                       }
-						if (managedObject != null)
-							return managedObject.Description;
+						if (this.entity != null)
+							return this.entity.Description;
 					}
 					return (string)GetValue(LocationProperty);
                     };
@@ -230,17 +230,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
                 var d = new System.Threading.SendOrPostCallback((v) =>
                 {
-                    if (isManaged)
+                    if (IsLazyLoaded)
                     {
-                        if (managedObject == null)
+                        if (this.entity == null)
                         {
-                            var entity = entityContext.__1354163301(entityId);
+                            var entity = DataContext.FindEntity(entityKey);
                             if (entity != null)
                                 Source = entity;
                         }
-                        if (managedObject != null)
+                        if (this.entity != null)
                         {
-                            managedObject.Description = (string)v;
+                            this.entity.Description = (string)v;
                         }
                     }
                     else
@@ -259,16 +259,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
                DispatcherOperationCallback dispatcherOperationCallback = delegate(object v)
                    {
-                       if (isManaged)
+                       if (IsLazyLoaded)
                        {
-                           if (managedObject == null)
+                           if (this.entity == null)
                            {
-                               var entity = entityContext.__1354163301(entityId);
+                               var entity = DataContext.FindEntity(entityKey);
                                if (entity != null)
                                    Source = entity;
                            }
-                           if (managedObject != null)
-                               return managedObject.Score;
+                           if (this.entity != null)
+                               return this.entity.Score;
                        }
                        return (double?)GetValue(ScoreProperty);
                    };
@@ -287,17 +287,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
                 var d = new System.Threading.SendOrPostCallback((v) =>
                 {
-                    if (isManaged)
+                    if (IsLazyLoaded)
                     {
-                        if (managedObject == null)
+                        if (this.entity == null)
                         {
-                            var entity = entityContext.__1354163301(entityId);
+                            var entity = DataContext.FindEntity(entityKey);
                             if (entity != null)
                                 Source = entity;
                         }
-                        if (managedObject != null)
+                        if (this.entity != null)
                         {
-                            managedObject.Score = (double?)v;
+                            this.entity.Score = (double?)v;
                         }
                     }
                     else
@@ -316,16 +316,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
                DispatcherOperationCallback dispatcherOperationCallback = delegate(object v)
                    {
-                       if (isManaged)
+                       if (IsLazyLoaded)
                        {
-                           if (managedObject == null)
+                           if (this.entity == null)
                            {
-                               var entity = entityContext.__1354163301(entityId);
+                               var entity = DataContext.FindEntity(entityKey);
                                if (entity != null)
                                    Source = entity;
                            }
-                           if (managedObject != null)
-                               return managedObject.Length;
+                           if (this.entity != null)
+                               return this.entity.Length;
                        }
                        return (long?)GetValue(LengthProperty);
                    };
@@ -344,17 +344,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
                 var d = new System.Threading.SendOrPostCallback((v) =>
                 {
-                    if (isManaged)
+                    if (IsLazyLoaded)
                     {
-                        if (managedObject == null)
+                        if (this.entity == null)
                         {
-                            var entity = entityContext.__1354163301(entityId);
+                            var entity = DataContext.FindEntity(entityKey);
                             if (entity != null)
                                 Source = entity;
                         }
-                        if (managedObject != null)
+                        if (this.entity != null)
                         {
-                            managedObject.Length = (long?)v;
+                            this.entity.Length = (long?)v;
                         }
                     }
                     else
@@ -373,16 +373,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
                DispatcherOperationCallback dispatcherOperationCallback = delegate(object v)
                    {
-                       if (isManaged)
+                       if (IsLazyLoaded)
                        {
-                           if (managedObject == null)
+                           if (this.entity == null)
                            {
-                               var entity = entityContext.__1354163301(entityId);
+                               var entity = DataContext.FindEntity(entityKey);
                                if (entity != null)
                                    Source = entity;
                            }
-                           if (managedObject != null)
-                               return managedObject.AllocatedSize;
+                           if (this.entity != null)
+                               return this.entity.AllocatedSize;
                        }
                        return (long?)GetValue(AllocatedSizeProperty);
                    };
@@ -401,17 +401,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
                 var d = new System.Threading.SendOrPostCallback((v) =>
                     {
-                        if (isManaged)
+                        if (IsLazyLoaded)
                         {
-                            if (managedObject == null)
+                            if (this.entity == null)
                             {
-                                var entity = entityContext.__1354163301(entityId);
+                                var entity = DataContext.FindEntity(entityKey);
                                 if (entity != null)
                                     Source = entity;
                             }
-                            if (managedObject != null)
+                            if (this.entity != null)
                             {
-                                managedObject.AllocatedSize = (long?)v;
+                                this.entity.AllocatedSize = (long?)v;
                             }
                         }
                         else

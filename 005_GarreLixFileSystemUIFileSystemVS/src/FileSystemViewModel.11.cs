@@ -837,7 +837,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private sealed partial class RefreshContext
 		{
-			public FileSystemViewModel Owner;
+			public FileSystemViewModel acrg;
 			/// <summary>
 			/// RequestedIndex plays the role that RowIndex plays in the loader classes. The
 			/// remaining fields carry the same paging, refresh and callback data.

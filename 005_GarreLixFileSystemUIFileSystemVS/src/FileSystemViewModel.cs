@@ -135,8 +135,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		
 		public FileListView11 Page 
 		{
-			get { return currentPage; }
-			set { currentPage = value; }
+			get { return page; }
+			set { page = value; }
 		}
 		
 		public ContentMode Mode
@@ -171,7 +171,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 		
-		private FileListView11 currentPage = null;
+		private FileListView11 page = null;
 		
 		public object Tag = null;
 		private bool isDirty = false;
@@ -236,68 +236,68 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		
 		private PropertyChangedEventHandler _delChanged = null;
 		
-		private FileItem10 fileItem = null;
-		private FolderLink folderLink = null;
-		private FileSystemViewModel relatedViewModel = null;
-		private AttachmentLink attachmentLink = null;
-		private Dispatcher ownerDispatcher = null;
-		private AccessSecurityViewModel accessSecurity = null;
-		private bool accessSecurityLoaded = false;
-		private AccessSecurityViewModel accessSecurity2 = null;
-		private bool accessSecurity2Loaded = false;
-		private FileListView10 fileListView10 = null;
-		private bool fileListView10Loaded = false;
-		private ColumnSort columnSort = null;
-		private bool columnSortLoaded = false;
-		private DataFeedAgent dataFeedAgent = null;
-		private bool dataFeedAgentLoaded = false;
-		private FileLinkList fileLinkList = null;
-		private bool fileLinkListLoaded = false;
-		private FileListView10 fileListView10b = null;
-		private bool fileListView10bLoaded = false;
-		private EntryQueryView entryQueryView = null;
-		private bool entryQueryViewLoaded = false;
-		private FolderEntryAccessList folderEntryAccessList = null;
-		private bool folderEntryAccessListLoaded = false;
-		private FolderEntryNotePage folderEntryNotePage = null;
-		private bool folderEntryNotePageLoaded = false;
-		private FolderLinkView folderLinkView = null;
-		private bool folderLinkViewLoaded = false;
-		private FileFilterCatalog fileFilterCatalog = null;
-		private bool fileFilterCatalogLoaded = false;
-		private FileQueryView fileQueryView = null;
-		private bool fileQueryViewLoaded = false;
-		private FileColumns fileColumns = null;
-		private bool fileColumnsLoaded = false;
-		private FileListView17 fileListView17 = null;
-		private bool fileListView17Loaded = false;
-		private FileListView9 fileListView9 = null;
-		private bool fileListView9Loaded = false;
-		private FileListView16 fileListView16 = null;
-		private bool fileListView16Loaded = false;
-		private FileListView3 fileListView3 = null;
-		private bool fileListView3Loaded = false;
-		private FileListControl2 fileListControl2 = null;
-		private bool fileListControl2Loaded = false;
-		private FileListView4 fileListView4 = null;
-		private bool fileListView4Loaded = false;
-		private FileListView13 fileListView13 = null;
-		private bool fileListView13Loaded = false;
-		private FileListControl fileListControl = null;
-		private bool fileListControlLoaded = false;
-		private FileListView8 fileListView8 = null;
-		private bool fileListView8Loaded = false;
-		private FileListView12 fileListView12 = null;
-		private bool fileListView12Loaded = false;
-		private FileListView7 fileListView7 = null;
-		private bool fileListView7Loaded = false;
-		private FileListView fileListView = null;
-		private bool fileListViewLoaded = false;
-		private FileListView6 fileListView6 = null;
-		private bool fileListView6Loaded = false;
-		private FileSystemVShellView fileSystemVShellView = null;
-		private bool fileSystemVShellViewLoaded = false;
-		private FileListView15 fileListView15 = null;
+		private FileItem10 filesCache = null;
+		private FolderLink folders2Cache = null;
+		private FileSystemViewModel parentCache = null;
+		private AttachmentLink attachmentsCache = null;
+		private Dispatcher dispatcher = null;
+		private AccessSecurityViewModel accessSecurities = null;
+		private bool pagedQueryLoaded = false;
+		private AccessSecurityViewModel extAccessSecurityCache = null;
+		private bool pagedQueryRefreshed = false;
+		private FileListView10 extFolderFileCache = null;
+		private bool itemQueryLoaded = false;
+		private ColumnSort fileBackupDomainsCache = null;
+		private bool nodeQueryLoaded = false;
+		private DataFeedAgent fileDataFeedAgentsCache = null;
+		private bool summaryQueryLoaded = false;
+		private FileLinkList fileLinksCache = null;
+		private bool detailQueryLoaded = false;
+		private FileListView10 itemRefreshValue = null;
+		private bool itemRefreshLoaded = false;
+		private EntryQueryView folderEntriesCache = null;
+		private bool historyQueryLoaded = false;
+		private FolderEntryAccessList auditQueryValue = null;
+		private bool auditQueryLoaded = false;
+		private FolderEntryNotePage folderEntryNotesCache = null;
+		private bool reportQueryLoaded = false;
+		private FolderLinkView folderLinksCache = null;
+		private bool listLoaded = false;
+		private FileFilterCatalog treeState = null;
+		private bool treeLoaded = false;
+		private FileQueryView applicationCache = null;
+		private bool itemsLoaded = false;
+		private FileColumns browseableCache = null;
+		private bool gridLoaded = false;
+		private FileListView17 extFileImages = null;
+		private bool filterLoaded = false;
+		private FileListView9 extFileMediaStreams = null;
+		private bool sortLoaded = false;
+		private FileListView16 extFileMessages = null;
+		private bool groupLoaded = false;
+		private FileListView3 executableCache = null;
+		private bool pagerLoaded = false;
+		private FileListControl2 cache = null;
+		private bool cacheRefreshed = false;
+		private FileListView4 customAppDataCache = null;
+		private bool settingsRefreshed = false;
+		private FileListView13 countsCache = null;
+		private bool countsRefreshed = false;
+		private FileListControl extFileWebUrls = null;
+		private bool recordsRefreshed = false;
+		private FileListView8 extFileWebUrlIEs = null;
+		private bool summaryRefreshed = false;
+		private FileListView12 detailCache = null;
+		private bool detailRefreshed = false;
+		private FileListView7 extFileVectorGraphics = null;
+		private bool historyRefreshed = false;
+		private FileListView audioStreamCache = null;
+		private bool statusRefreshed = false;
+		private FileListView6 auditCache = null;
+		private bool pageStateLoaded = false;
+		private FileSystemVShellView customAudioStreamCache = null;
+		private bool fileStateLoaded = false;
+		private FileListView15 customVideoStreamCache = null;
 		private bool fileListView15Loaded = false;
 		private FileListFilter fileListFilter = null;
 		private bool fileListFilterLoaded = false;
