@@ -45,7 +45,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     extAccessSecurityCache = null;
-                   LoadExtAccessSecurities(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   UpdateExtAccessSecurities(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = ExtAccessSecurities;
                      aDATATable  =   ExtAccessSecurities.GetLoadedItems();
                      if (page!=null) page.CurrentFolder.Deactivate();return aDATATable;
@@ -53,7 +53,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     extFolderFileCache = null;
-                   LoadExtFolderFileNodes(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   UpdateExtFolderFileNodes(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = ExtFolderFileNodes;
                      aDATATable  =   ExtFolderFileNodes.GetDocuments();
                      if (page!=null) page.CurrentFolder.Deactivate();return aDATATable;
@@ -61,7 +61,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     fileBackupDomainsCache = null;
-                   LoadFileBackupDomains(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   UpdateFileBackupDomains(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = FileBackupDomains;
                      aDATATable  =   FileBackupDomains.GetDocuments();
                      if (page!=null) page.CurrentFolder.Deactivate();return aDATATable;
@@ -69,7 +69,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     fileDataFeedAgentsCache = null;
-                   LoadFileDataFeedAgents(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   UpdateFileDataFeedAgents(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = FileDataFeedAgents;
                      aDATATable  =   FileDataFeedAgents.GetDocuments();
                      if (page!=null) page.CurrentFolder.Deactivate();return aDATATable;
@@ -77,7 +77,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     fileLinksCache = null;
-                   LoadFileLinks(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   UpdateFileLinks(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = FileLinks;
                      aDATATable  =   FileLinks.GetDocuments();
                      if (page!=null) page.CurrentFolder.Deactivate();return aDATATable;
@@ -85,7 +85,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     folderEntriesCache = null;
-                   LoadFolderEntries(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   UpdateFolderEntries(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = FolderEntries;
                      aDATATable  =   FolderEntries.GetDocuments();
                      if (page!=null) page.CurrentFolder.Deactivate();return aDATATable;
@@ -93,7 +93,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     auditQueryValue = null;
-                   LoadFolderEntryAccesses(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   UpdateFolderEntryAccesses(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = FolderEntryAccesses;
                      aDATATable  =   FolderEntryAccesses.GetDocuments();
                      if (page!=null) page.CurrentFolder.Deactivate();return aDATATable;
@@ -101,7 +101,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     folderEntryNotesCache = null;
-                   LoadFolderEntryNotes(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   UpdateFolderEntryNotes(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = FolderEntryNotes;
                      aDATATable  =   FolderEntryNotes.GetDocuments();
                      if (page!=null) page.CurrentFolder.Deactivate();return aDATATable;
@@ -127,7 +127,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     applicationCache = null;
-                   LoadExtFileApplications(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   LoadItems(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = ExtFileApplications;
                      aDATATable  =   ExtFileApplications.GetDocuments();
                      if (page!=null) page.CurrentFolder.Deactivate();return aDATATable;
@@ -143,7 +143,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     browseableCache = null;
-                   LoadExtFileBrowseables(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   LoadGrid(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = ExtFileBrowseables;
                      aDATATable  =   ExtFileBrowseables.GetDocuments();
                      if (page!=null) page.CurrentFolder.Deactivate();return aDATATable;
@@ -155,7 +155,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     extFileImages = null;
-                   LoadExtFileImages(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   LoadFilter(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = ExtFileImages;
                      aDATATable  =   ExtFileImages.GetDocuments();
                      if (page!=null) page.CurrentFolder.Deactivate();return aDATATable;
@@ -167,7 +167,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     extFileMediaStreams = null;
-                   LoadExtFileMediaStreams(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   LoadSort(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = ExtFileMediaStreams;
                      aDATATable  =   ExtFileMediaStreams.GetDocuments();
                      if (page!=null) page.CurrentFolder.Deactivate();return aDATATable;
@@ -179,7 +179,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     extFileMessages = null;
-                   LoadExtFileMessages(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   LoadGroup(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = ExtFileMessages;
                      aDATATable  =   ExtFileMessages.GetDocuments();
                      if (page!=null) page.CurrentFolder.Deactivate();return aDATATable;
@@ -191,7 +191,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     executableCache = null;
-                   LoadExtFileExecutables(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   LoadPager(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = ExtFileExecutables;
                      // This table is read through GetChangedRecords, not GetDocuments like its
                      // neighbours. The array returned is whatever that method yields for the page
@@ -349,7 +349,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             case "Files":
                      if (Refresh)
                     Files2 = null;
-                   LoadFiles(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   UpdateFiles2(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = Files2;
                     // The array comes from Files2, the same field that was cleared and reloaded
                     // above, not from a separately named property.
@@ -357,7 +357,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             case "Folders":
                      if (Refresh)
                     Folders = null;
-                   LoadFolders(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
+                   LoadTree(ViewTable.PageIndex,ViewTable.PageSize,Refresh);
                      if (ViewTable!=null) ViewTable.Table = Folders;
                      IDocumentEntity[] aFoldersTable        =               Folders.GetDocuments(); return aFoldersTable;
 
@@ -395,47 +395,47 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     extAccessSecurityCache = null;
-                     return BeginLoadExtAccessSecurities(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginUpdateExtAccessSecurities(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
             case "Ext_Folder_FileNodes":
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     extFolderFileCache = null;
-                     return BeginLoadExtFolderFileNodes(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginUpdateExtFolderFileNodes(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
             case "FileBackupDomains":
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     fileBackupDomainsCache = null;
-                     return BeginLoadFileBackupDomains(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginUpdateFileBackupDomains(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
             case "FileDataFeedAgents":
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     fileDataFeedAgentsCache = null;
-                     return BeginLoadFileDataFeedAgents(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginUpdateFileDataFeedAgents(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
             case "FileLinks":
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     fileLinksCache = null;
-                     return BeginLoadFileLinks(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginUpdateFileLinks(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
             case "FolderEntrys":
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     folderEntriesCache = null;
-                     return BeginLoadFolderEntries(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginUpdateFolderEntries(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
             case "FolderEntryAccesss":
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     auditQueryValue = null;
-                     return BeginLoadFolderEntryAccesses(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginUpdateFolderEntryAccesses(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
             case "FolderEntryNotes":
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     folderEntryNotesCache = null;
-                     return BeginLoadFolderEntryNotes(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginUpdateFolderEntryNotes(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
             case "FolderLinks":
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     folderLinksCache = null;
-                     return BeginLoadFolderLinks(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginLoadList(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
             case "Ext_FileApplications":
      // The same flag gate applies as in Select. When the flag is off, the result is null and no
      // callback is scheduled. A caller waiting on callback would wait forever, so it must check
@@ -445,7 +445,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     applicationCache = null;
-                     return BeginLoadExtFileApplications(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginLoadItems(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
                 }
                return null;
             case "Ext_FileBrowseables":
@@ -454,7 +454,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     browseableCache = null;
-                     return BeginLoadExtFileBrowseables(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginLoadGrid(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
                 }
                return null;
             case "Ext_FileImages":
@@ -463,7 +463,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     extFileImages = null;
-                     return BeginLoadExtFileImages(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginLoadFilter(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
                 }
                return null;
             case "Ext_FileMediaStreams":
@@ -472,7 +472,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     extFileMediaStreams = null;
-                     return BeginLoadExtFileMediaStreams(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginLoadSort(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
                 }
                return null;
             case "Ext_FileMessages":
@@ -481,7 +481,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     extFileMessages = null;
-                     return BeginLoadExtFileMessages(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginLoadGroup(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
                 }
                return null;
             case "Ext_FileExecutables":
@@ -490,7 +490,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      if (page!=null) page.CurrentFolder.Activate();
                      if (Refresh)
                     executableCache = null;
-                     return BeginLoadExtFileExecutables(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginLoadPager(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
                 }
                return null;
             case "Ext_FileLibrarys":
@@ -611,11 +611,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             case "Files":
                      if (Refresh)
                     Files2 = null;
-                     return BeginLoadFiles(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginUpdateFiles2(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
             case "Folders":
                      if (Refresh)
                     Folders = null;
-                     return BeginLoadFolders(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
+                     return BeginLoadTree(ViewTable.PageIndex,ViewTable.PageSize,Refresh,dispatcher,callback,state);
 
          }
          // An unknown name gives null here, where Select gives an empty array. Unknown and

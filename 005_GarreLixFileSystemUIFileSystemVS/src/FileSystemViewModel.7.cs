@@ -484,7 +484,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						extAccessSecurityCache = null;
 					}
-					LoadExtAccessSecurities(host.PageIndex, host.PageSize, Refresh);
+					UpdateExtAccessSecurities(host.PageIndex, host.PageSize, Refresh);
 					if (host != null)
 					{
 						host.DataSource = ExtAccessSecurities;
@@ -504,7 +504,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						extFolderFileCache = null;
 					}
-					LoadExtFolderFileNodes(host.PageIndex, host.PageSize, Refresh);
+					UpdateExtFolderFileNodes(host.PageIndex, host.PageSize, Refresh);
 					if (host != null)
 					{
 						host.DataSource = ExtFolderFileNodes;
@@ -524,7 +524,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						fileBackupDomainsCache = null;
 					}
-					LoadFileBackupDomains(host.PageIndex, host.PageSize, Refresh);
+					UpdateFileBackupDomains(host.PageIndex, host.PageSize, Refresh);
 					if (host != null)
 					{
 						host.DataSource = FileBackupDomains;
@@ -544,7 +544,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						fileDataFeedAgentsCache = null;
 					}
-					LoadFileDataFeedAgents(host.PageIndex, host.PageSize, Refresh);
+					UpdateFileDataFeedAgents(host.PageIndex, host.PageSize, Refresh);
 					if (host != null)
 					{
 						host.DataSource = FileDataFeedAgents;
@@ -564,7 +564,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						fileLinksCache = null;
 					}
-					LoadFileLinks(host.PageIndex, host.PageSize, Refresh);
+					UpdateFileLinks(host.PageIndex, host.PageSize, Refresh);
 					if (host != null)
 					{
 						host.DataSource = FileLinks;
@@ -584,7 +584,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						folderEntriesCache = null;
 					}
-					LoadFolderEntries(host.PageIndex, host.PageSize, Refresh);
+					UpdateFolderEntries(host.PageIndex, host.PageSize, Refresh);
 					if (host != null)
 					{
 						host.DataSource = FolderEntries;
@@ -605,7 +605,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						auditQueryValue = null;
 					}
-					LoadFolderEntryAccesses(host.PageIndex, host.PageSize, Refresh);
+					UpdateFolderEntryAccesses(host.PageIndex, host.PageSize, Refresh);
 					if (host != null)
 					{
 						host.DataSource = FolderEntryAccesses;
@@ -625,7 +625,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						folderEntryNotesCache = null;
 					}
-					LoadFolderEntryNotes(host.PageIndex, host.PageSize, Refresh);
+					UpdateFolderEntryNotes(host.PageIndex, host.PageSize, Refresh);
 					if (host != null)
 					{
 						host.DataSource = FolderEntryNotes;
@@ -675,7 +675,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							applicationCache = null;
 						}
-						LoadExtFileApplications(host.PageIndex, host.PageSize, Refresh);
+						LoadItems(host.PageIndex, host.PageSize, Refresh);
 						if (host != null)
 						{
 							host.DataSource = ExtFileApplications;
@@ -699,7 +699,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							browseableCache = null;
 						}
-						LoadExtFileBrowseables(host.PageIndex, host.PageSize, Refresh);
+						LoadGrid(host.PageIndex, host.PageSize, Refresh);
 						if (host != null)
 						{
 							host.DataSource = ExtFileBrowseables;
@@ -723,7 +723,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							extFileImages = null;
 						}
-						LoadExtFileImages(host.PageIndex, host.PageSize, Refresh);
+						LoadFilter(host.PageIndex, host.PageSize, Refresh);
 						if (host != null)
 						{
 							host.DataSource = ExtFileImages;
@@ -747,7 +747,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							extFileMediaStreams = null;
 						}
-						LoadExtFileMediaStreams(host.PageIndex, host.PageSize, Refresh);
+						LoadSort(host.PageIndex, host.PageSize, Refresh);
 						if (host != null)
 						{
 							host.DataSource = ExtFileMediaStreams;
@@ -771,7 +771,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							extFileMessages = null;
 						}
-						LoadExtFileMessages(host.PageIndex, host.PageSize, Refresh);
+						LoadGroup(host.PageIndex, host.PageSize, Refresh);
 						if (host != null)
 						{
 							host.DataSource = ExtFileMessages;
@@ -798,7 +798,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							executableCache = null;
 						}
-						LoadExtFileExecutables(host.PageIndex, host.PageSize, Refresh);
+						LoadPager(host.PageIndex, host.PageSize, Refresh);
 						if (host != null)
 						{
 							host.DataSource = ExtFileExecutables;
@@ -1113,7 +1113,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						Files2 = null;
 					}
-					LoadFiles(host.PageIndex, host.PageSize, Refresh);
+					UpdateFiles2(host.PageIndex, host.PageSize, Refresh);
 					if (host != null)
 					{
 						host.DataSource = Files2;
@@ -1124,7 +1124,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						Folders = null;
 					}
-					LoadFolders(host.PageIndex, host.PageSize, Refresh);
+					LoadTree(host.PageIndex, host.PageSize, Refresh);
 					if (host != null)
 					{
 						host.DataSource = Folders;

@@ -44,55 +44,55 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) extAccessSecurityCache = null;
-                        return BeginLoadExtAccessSecurities(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginUpdateExtAccessSecurities(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                 case "Ext_Folder_FileNodes":
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) extFolderFileCache = null;
-                        return BeginLoadExtFolderFileNodes(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginUpdateExtFolderFileNodes(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                 case "FileBackupDomains":
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) fileBackupDomainsCache = null;
-                        return BeginLoadFileBackupDomains(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginUpdateFileBackupDomains(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                 case "FileDataFeedAgents":
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) fileDataFeedAgentsCache = null;
-                        return BeginLoadFileDataFeedAgents(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginUpdateFileDataFeedAgents(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                 case "FileLinks":
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) fileLinksCache = null;
-                        return BeginLoadFileLinks(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginUpdateFileLinks(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                 case "FolderEntrys":
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) folderEntriesCache = null;
-                        return BeginLoadFolderEntries(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginUpdateFolderEntries(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                 case "FolderEntryAccesss":
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) auditQueryValue = null;
-                        return BeginLoadFolderEntryAccesses(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginUpdateFolderEntryAccesses(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                 case "FolderEntryNotes":
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) folderEntryNotesCache = null;
-                        return BeginLoadFolderEntryNotes(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginUpdateFolderEntryNotes(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                 case "FolderLinks":
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) folderLinksCache = null;
-                        return BeginLoadFolderLinks(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginLoadList(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                 // From here on, every "Ext_File..." set is loaded only after FileSystemSyncView
                 // reports that it is initialized. Otherwise nothing is touched, so neither
@@ -102,7 +102,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) applicationCache = null;
-                        return BeginLoadExtFileApplications(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginLoadItems(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                     else return null;
                 case "Ext_FileBrowseables":
@@ -110,7 +110,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) browseableCache = null;
-                        return BeginLoadExtFileBrowseables(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginLoadGrid(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                     else return null;
                 case "Ext_FileImages":
@@ -118,7 +118,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) extFileImages = null;
-                        return BeginLoadExtFileImages(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginLoadFilter(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                     else return null;
                 case "Ext_FileMediaStreams":
@@ -126,7 +126,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) extFileMediaStreams = null;
-                        return BeginLoadExtFileMediaStreams(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginLoadSort(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                     else return null;
                 case "Ext_FileMessages":
@@ -134,7 +134,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) extFileMessages = null;
-                        return BeginLoadExtFileMessages(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginLoadGroup(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                     else return null;
                 case "Ext_FileExecutables":
@@ -142,7 +142,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (page != null) page.CurrentFolder.Initialize();
                         if (Refresh) executableCache = null;
-                        return BeginLoadExtFileExecutables(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginLoadPager(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                     else return null;
                 case "Ext_FileLibrarys":
@@ -249,12 +249,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 case "Files":
                     {
                         if (Refresh) Files2 = null;
-                        return BeginLoadFiles(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginUpdateFiles2(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
                 case "Folders":
                     {
                         if (Refresh) Folders = null;
-                        return BeginLoadFolders(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
+                        return BeginLoadTree(view.PageIndex, view.PageSize, Refresh, dispatcher, callback, state);
                     }
             }
             // This is reached only for names with no case. Returning null means no load was

@@ -108,6 +108,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		
 		/// <summary>
+		/// The bound record as the change handlers read it; unlike Source it is not looked up by key.
+		/// </summary>
+		public GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource Entity
+		{
+			get {return entity;}
+		}
+		
+		/// <summary>
 		/// Observers are tracked through weak references so this model does not keep them alive.
 		/// </summary>
 		private List<WeakReference> observerRefs = new List<WeakReference>();
@@ -298,10 +306,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private FileSystemVShellView customAudioStreamCache = null;
 		private bool fileStateLoaded = false;
 		private FileListView15 customVideoStreamCache = null;
-		private bool fileListView15Loaded = false;
-		private FileListFilter fileListFilter = null;
-		private bool fileListFilterLoaded = false;
-		private PageHost[] pageHosts = null;
+		private bool folderEntryStateLoaded = false;
+		private FileListFilter eMailCache = null;
+		private bool folderStateLoaded = false;
+		private PageHost[] tableDefinitions = null;
 		
 		#region Connections
 

@@ -43,7 +43,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			case "Ext_AccessSecuritys":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) extAccessSecurityCache = null;
-				LoadExtAccessSecurities(providerContext.PageIndex, providerContext.PageSize, Refresh);
+				UpdateExtAccessSecurities(providerContext.PageIndex, providerContext.PageSize, Refresh);
 				if (providerContext != null) providerContext.Source = ExtAccessSecurities;
 				pages = ExtAccessSecurities.GetVisiblePages();
 				if (Page != null) Page.CurrentFolder.Deactivate();
@@ -53,7 +53,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			case "Ext_Folder_FileNodes":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) extFolderFileCache = null;
-				LoadExtFolderFileNodes(providerContext.PageIndex, providerContext.PageSize, Refresh);
+				UpdateExtFolderFileNodes(providerContext.PageIndex, providerContext.PageSize, Refresh);
 				if (providerContext != null) providerContext.Source = ExtFolderFileNodes;
 				pages = ExtFolderFileNodes.GetVisiblePages();
 				if (Page != null) Page.CurrentFolder.Deactivate();
@@ -63,7 +63,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			case "FileBackupDomains":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) fileBackupDomainsCache = null;
-				LoadFileBackupDomains(providerContext.PageIndex, providerContext.PageSize, Refresh);
+				UpdateFileBackupDomains(providerContext.PageIndex, providerContext.PageSize, Refresh);
 				if (providerContext != null) providerContext.Source = FileBackupDomains;
 				pages = FileBackupDomains.GetVisiblePages();
 				if (Page != null) Page.CurrentFolder.Deactivate();
@@ -73,7 +73,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			case "FileDataFeedAgents":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) fileDataFeedAgentsCache = null;
-				LoadFileDataFeedAgents(providerContext.PageIndex, providerContext.PageSize, Refresh);
+				UpdateFileDataFeedAgents(providerContext.PageIndex, providerContext.PageSize, Refresh);
 				if (providerContext != null) providerContext.Source = FileDataFeedAgents;
 				pages = FileDataFeedAgents.GetVisiblePages();
 				if (Page != null) Page.CurrentFolder.Deactivate();
@@ -83,7 +83,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			case "FileLinks":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) fileLinksCache = null;
-				LoadFileLinks(providerContext.PageIndex, providerContext.PageSize, Refresh);
+				UpdateFileLinks(providerContext.PageIndex, providerContext.PageSize, Refresh);
 				if (providerContext != null) providerContext.Source = FileLinks;
 				pages = FileLinks.GetVisiblePages();
 				if (Page != null) Page.CurrentFolder.Deactivate();
@@ -93,7 +93,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			case "FolderEntrys":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) folderEntriesCache = null;
-				LoadFolderEntries(providerContext.PageIndex, providerContext.PageSize, Refresh);
+				UpdateFolderEntries(providerContext.PageIndex, providerContext.PageSize, Refresh);
 				if (providerContext != null) providerContext.Source = FolderEntries;
 				pages = FolderEntries.GetVisiblePages();
 				if (Page != null) Page.CurrentFolder.Deactivate();
@@ -105,7 +105,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The field cleared on Refresh for this table is auditQueryValue. Its name differs
 				// from the table name, so the two must be kept paired by hand.
 				if (Refresh) auditQueryValue = null;
-				LoadFolderEntryAccesses(providerContext.PageIndex, providerContext.PageSize, Refresh);
+				UpdateFolderEntryAccesses(providerContext.PageIndex, providerContext.PageSize, Refresh);
 				if (providerContext != null) providerContext.Source = FolderEntryAccesses;
 				pages = FolderEntryAccesses.GetVisiblePages();
 				if (Page != null) Page.CurrentFolder.Deactivate();
@@ -115,7 +115,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			case "FolderEntryNotes":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) folderEntryNotesCache = null;
-				LoadFolderEntryNotes(providerContext.PageIndex, providerContext.PageSize, Refresh);
+				UpdateFolderEntryNotes(providerContext.PageIndex, providerContext.PageSize, Refresh);
 				if (providerContext != null) providerContext.Source = FolderEntryNotes;
 				pages = FolderEntryNotes.GetVisiblePages();
 				if (Page != null) Page.CurrentFolder.Deactivate();
@@ -141,7 +141,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FileSystemSyncView.IsInitialized) {
 					if (Page != null) Page.CurrentFolder.Activate();
 					if (Refresh) applicationCache = null;
-					LoadExtFileApplications(providerContext.PageIndex, providerContext.PageSize, Refresh);
+					LoadItems(providerContext.PageIndex, providerContext.PageSize, Refresh);
 					if (providerContext != null) providerContext.Source = ExtFileApplications;
 					pages = ExtFileApplications.GetVisiblePages();
 					if (Page != null) Page.CurrentFolder.Deactivate();
@@ -154,7 +154,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FileSystemSyncView.IsInitialized) {
 					if (Page != null) Page.CurrentFolder.Activate();
 					if (Refresh) browseableCache = null;
-					LoadExtFileBrowseables(providerContext.PageIndex, providerContext.PageSize, Refresh);
+					LoadGrid(providerContext.PageIndex, providerContext.PageSize, Refresh);
 					if (providerContext != null) providerContext.Source = ExtFileBrowseables;
 					pages = ExtFileBrowseables.GetVisiblePages();
 					if (Page != null) Page.CurrentFolder.Deactivate();
@@ -167,7 +167,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FileSystemSyncView.IsInitialized) {
 					if (Page != null) Page.CurrentFolder.Activate();
 					if (Refresh) extFileImages = null;
-					LoadExtFileImages(providerContext.PageIndex, providerContext.PageSize, Refresh);
+					LoadFilter(providerContext.PageIndex, providerContext.PageSize, Refresh);
 					if (providerContext != null) providerContext.Source = ExtFileImages;
 					// This table returns GetSelectedPages, not GetVisiblePages, so the caller may
 					// receive a different subset of pages than for the other tables.
@@ -182,7 +182,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FileSystemSyncView.IsInitialized) {
 					if (Page != null) Page.CurrentFolder.Activate();
 					if (Refresh) extFileMediaStreams = null;
-					LoadExtFileMediaStreams(providerContext.PageIndex, providerContext.PageSize, Refresh);
+					LoadSort(providerContext.PageIndex, providerContext.PageSize, Refresh);
 					if (providerContext != null) providerContext.Source = ExtFileMediaStreams;
 					pages = ExtFileMediaStreams.GetVisiblePages();
 					if (Page != null) Page.CurrentFolder.Deactivate();
@@ -195,7 +195,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FileSystemSyncView.IsInitialized) {
 					if (Page != null) Page.CurrentFolder.Activate();
 					if (Refresh) extFileMessages = null;
-					LoadExtFileMessages(providerContext.PageIndex, providerContext.PageSize, Refresh);
+					LoadGroup(providerContext.PageIndex, providerContext.PageSize, Refresh);
 					if (providerContext != null) providerContext.Source = ExtFileMessages;
 					// This table returns GetWindowPages instead of GetVisiblePages.
 					pages = ExtFileMessages.GetWindowPages();
@@ -209,7 +209,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FileSystemSyncView.IsInitialized) {
 					if (Page != null) Page.CurrentFolder.Activate();
 					if (Refresh) executableCache = null;
-					LoadExtFileExecutables(providerContext.PageIndex, providerContext.PageSize, Refresh);
+					LoadPager(providerContext.PageIndex, providerContext.PageSize, Refresh);
 					if (providerContext != null) providerContext.Source = ExtFileExecutables;
 					// This table returns GetLoadedPages instead of GetVisiblePages.
 					pages = ExtFileExecutables.GetLoadedPages();
@@ -388,14 +388,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Files2 is a property here, not a field. Setting it to null may raise change
 				// notifications before the reload happens.
 				if (Refresh) Files2 = null;
-				LoadFiles(providerContext.PageIndex, providerContext.PageSize, Refresh);
+				UpdateFiles2(providerContext.PageIndex, providerContext.PageSize, Refresh);
 				if (providerContext != null) providerContext.Source = Files2;
 				return Files2.GetVisiblePages();
 			#endregion
 			#region case "Folders":
 			case "Folders":
 				if (Refresh) Folders = null;
-				LoadFolders(providerContext.PageIndex, providerContext.PageSize, Refresh);
+				LoadTree(providerContext.PageIndex, providerContext.PageSize, Refresh);
 				if (providerContext != null) providerContext.Source = Folders;
 				// Folders returns GetLoadedPages, while Files returns GetVisiblePages.
 				return Folders.GetLoadedPages();
@@ -431,49 +431,49 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			case "Ext_AccessSecuritys":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) extAccessSecurityCache = null;
-				return BeginLoadExtAccessSecurities(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+				return BeginUpdateExtAccessSecurities(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 			#endregion
 			#region case "Ext_Folder_FileNodes":
 			case "Ext_Folder_FileNodes":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) extFolderFileCache = null;
-				return BeginLoadExtFolderFileNodes(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+				return BeginUpdateExtFolderFileNodes(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 			#endregion
 			#region case "FileBackupDomains":
 			case "FileBackupDomains":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) fileBackupDomainsCache = null;
-				return BeginLoadFileBackupDomains(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+				return BeginUpdateFileBackupDomains(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 			#endregion
 			#region case "FileDataFeedAgents":
 			case "FileDataFeedAgents":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) fileDataFeedAgentsCache = null;
-				return BeginLoadFileDataFeedAgents(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+				return BeginUpdateFileDataFeedAgents(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 			#endregion
 			#region case "FileLinks":
 			case "FileLinks":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) fileLinksCache = null;
-				return BeginLoadFileLinks(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+				return BeginUpdateFileLinks(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 			#endregion
 			#region case "FolderEntrys":
 			case "FolderEntrys":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) folderEntriesCache = null;
-				return BeginLoadFolderEntries(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+				return BeginUpdateFolderEntries(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 			#endregion
 			#region case "FolderEntryAccesss":
 			case "FolderEntryAccesss":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) auditQueryValue = null;
-				return BeginLoadFolderEntryAccesses(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+				return BeginUpdateFolderEntryAccesses(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 			#endregion
 			#region case "FolderEntryNotes":
 			case "FolderEntryNotes":
 				if (Page != null) Page.CurrentFolder.Activate();
 				if (Refresh) folderEntryNotesCache = null;
-				return BeginLoadFolderEntryNotes(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+				return BeginUpdateFolderEntryNotes(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 			#endregion
 			#region case "FolderLinks":
 			case "FolderLinks":
@@ -481,7 +481,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (Refresh) folderLinksCache = null;
 				// Here the loader is BeginLoadFolderLinks. The synchronous path uses
 				// ApplyListState for the same table.
-				return BeginLoadFolderLinks(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+				return BeginLoadList(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 			#endregion
 			#region case "Ext_FileApplications":
 			case "Ext_FileApplications":
@@ -491,7 +491,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FileSystemSyncView.IsInitialized) {
 					if (Page != null) Page.CurrentFolder.Activate();
 					if (Refresh) applicationCache = null;
-					return BeginLoadExtFileApplications(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+					return BeginLoadItems(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 				}
 				return null;
 			#endregion
@@ -500,7 +500,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FileSystemSyncView.IsInitialized) {
 					if (Page != null) Page.CurrentFolder.Activate();
 					if (Refresh) browseableCache = null;
-					return BeginLoadExtFileBrowseables(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+					return BeginLoadGrid(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 				}
 				return null;
 			#endregion
@@ -509,7 +509,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FileSystemSyncView.IsInitialized) {
 					if (Page != null) Page.CurrentFolder.Activate();
 					if (Refresh) extFileImages = null;
-					return BeginLoadExtFileImages(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+					return BeginLoadFilter(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 				}
 				return null;
 			#endregion
@@ -518,7 +518,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FileSystemSyncView.IsInitialized) {
 					if (Page != null) Page.CurrentFolder.Activate();
 					if (Refresh) extFileMediaStreams = null;
-					return BeginLoadExtFileMediaStreams(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+					return BeginLoadSort(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 				}
 				return null;
 			#endregion
@@ -527,7 +527,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FileSystemSyncView.IsInitialized) {
 					if (Page != null) Page.CurrentFolder.Activate();
 					if (Refresh) extFileMessages = null;
-					return BeginLoadExtFileMessages(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+					return BeginLoadGroup(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 				}
 				return null;
 			#endregion
@@ -536,7 +536,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FileSystemSyncView.IsInitialized) {
 					if (Page != null) Page.CurrentFolder.Activate();
 					if (Refresh) executableCache = null;
-					return BeginLoadExtFileExecutables(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+					return BeginLoadPager(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 				}
 				return null;
 			#endregion
@@ -654,12 +654,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Files and Folders start loading without activating the current folder, matching
 				// Resolve.
 				if (Refresh) Files2 = null;
-				return BeginLoadFiles(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+				return BeginUpdateFiles2(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 			#endregion
 			#region case "Folders":
 			case "Folders":
 				if (Refresh) Folders = null;
-				return BeginLoadFolders(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
+				return BeginLoadTree(providerContext.PageIndex, providerContext.PageSize, Refresh, dispatcher, callback, state);
 			#endregion
 			// The asynchronous path returns null for an unknown name, while the synchronous path
 			// returns an empty array. Callers of BeginResolve must check for null before waiting
