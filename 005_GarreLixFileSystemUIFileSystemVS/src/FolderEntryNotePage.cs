@@ -530,11 +530,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					item.Validate();
 					if (item.IsHidden == false) {
 						if (!FileSystemSyncView.IsInitialized)
-							FolderProvider.InsertOnSubmit(item.Entity as ItemDetail2);
+							FolderProvider.InsertOnSubmit(item.Source as ItemDetail2);
 						else
-							NoteProvider.InsertOnSubmit(item.Entity as ItemSummary2);
+							NoteProvider.InsertOnSubmit(item.Source as ItemSummary2);
 						item.IsHidden = true;
-						item.DisplayMode = ContentMode.Compact;
+						item.Mode = ContentMode.Compact;
 					}
 				}
 			}
@@ -548,15 +548,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					Row item = i;
 					if (item.IsHidden) {
 						if (!FileSystemSyncView.IsInitialized)
-							FolderProvider.DeleteOnSubmit(item.Entity as ItemDetail2);
+							FolderProvider.DeleteOnSubmit(item.Source as ItemDetail2);
 						else
-							NoteProvider.DeleteOnSubmit(item.Entity as ItemSummary2);
+							NoteProvider.DeleteOnSubmit(item.Source as ItemSummary2);
 					}
 				}
 				removedRows = null;
 			}
 			FileSystemSyncView.ChangesSaved = true;
-			Row.HasChanges = false;
+			Row.HasPendingChanges = false;
 		}
 
 		public void ClearPendingRows() {
@@ -605,7 +605,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				page.SecondaryFilteredItems.Where(d => !d.IsHidden).ToArray())
 					page.SecondaryFilteredItems.Remove(item);
 			}
-			Row.HasChanges = false;
+			Row.HasPendingChanges = false;
 		}
 
 		public System.Boolean HasPendingChanges {
@@ -654,15 +654,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (!item.IsPinned) {
 						if (pendingRows.Where(d => d.Key == item.Key).Count() == 0) {
 							if (!FileSystemSyncView.IsInitialized)
-								item.Provider = FolderProvider;
-							else item.Provider = NoteProvider;
+								item.DataContext = FolderProvider;
+							else item.DataContext = NoteProvider;
 							pendingRows.Add(item);
 						}
 					} else
 						if (!trackedRows.TryGetValue(item.Key.ToString(), out tracked))
 						trackedRows.Add(item.Key.ToString(), item);
 					else
-						tracked.Entity = item.Entity;
+						tracked.Source = item.Source;
 				}
 			} else {
 				foreach (Row item in newRows) {
@@ -671,15 +671,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (!item.IsPinned) {
 						if (CurrentPage.Items.Where(d => d.Key == item.Key).Count() == 0) {
 							if (!FileSystemSyncView.IsInitialized)
-								item.Provider = FolderProvider;
-							else item.Provider = NoteProvider;
+								item.DataContext = FolderProvider;
+							else item.DataContext = NoteProvider;
 							CurrentPage.Items.Add(item);
 						}
 					} else if (!trackedRows.TryGetValue(item.Key.ToString(), out tracked)) {
 						trackedRows.Add(item.Key.ToString(), item);
 						CurrentPage.Items.Add(item);
 					} else
-						tracked.Entity = item.Entity;
+						tracked.Source = item.Source;
 				}
 			}
 		}
@@ -691,16 +691,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		public void RegisterRows(Row[] newRows) {
 			foreach (Row row in newRows) {
-				ItemOptions entity = row.Entity;
+				ItemOptions entity = row.Source;
 				if (trackedRows.ContainsKey(entity._73495553.ToString()))
 					trackedRows[entity._73495553.ToString()] = row;
 				else trackedRows.Add(entity._73495553.ToString(), row);
 				if (!FileSystemSyncView.IsInitialized)
-					row.Provider = FolderProvider;
-				else row.Provider = NoteProvider;
-				bool added = ((RecordBase)row.Entity).Change == ChangeKind.Added;
-				bool updated = ((RecordBase)row.Entity).Change == ChangeKind.Updated;
-				bool deleted = ((RecordBase)row.Entity).Change == ChangeKind.Deleted;
+					row.DataContext = FolderProvider;
+				else row.DataContext = NoteProvider;
+				bool added = ((RecordBase)row.Source).Change == ChangeKind.Added;
+				bool updated = ((RecordBase)row.Source).Change == ChangeKind.Updated;
+				bool deleted = ((RecordBase)row.Source).Change == ChangeKind.Deleted;
 				if (added || updated || deleted) {
 					foreach (WeakReference trw in Observers) {
 						if (!trw.IsAlive || trw.Target == null) continue;
@@ -750,7 +750,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				else
 					if (!trackedRows.TryGetValue(summary._73495553.ToString(), out v)) return;
 				v.IsChanged = true;
-				Row.HasChanges = true;
+				Row.HasPendingChanges = true;
 				loaded.Add(v);
 			}
 			RegisterRows(loaded.ToArray());
@@ -890,7 +890,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					// remove associations to the tracked items
 					foreach (Row j in i.Items) {
 						if (!pendingRows.Contains(j))
-							j.Entity = null;
+							j.Source = null;
 					}
 				}
 			}
@@ -939,17 +939,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public void
 		AttachToParent(Row row) {
 			if (!FileSystemSyncView.IsInitialized)
-				FolderProvider.AttachToSet(row.Entity as ItemDetail2);
+				FolderProvider.AttachToSet(row.Source as ItemDetail2);
 			else
-				NoteProvider.AttachToSet(row.Entity as ItemSummary2);
+				NoteProvider.AttachToSet(row.Source as ItemSummary2);
 		}
 
 		public void
 		DetachFromParent(Row row) {
 			if (!FileSystemSyncView.IsInitialized)
-				FolderProvider.DetachFromSet(row.Entity as ItemDetail2);
+				FolderProvider.DetachFromSet(row.Source as ItemDetail2);
 			else
-				NoteProvider.DetachFromSet(row.Entity as ItemSummary2);
+				NoteProvider.DetachFromSet(row.Source as ItemSummary2);
 		}
 
 		/// <summary>
@@ -1177,7 +1177,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// The last row of the last cached page, kept in HoverItem, is the keyset anchor for
 			// the next query.
 			if (pages != null && pages.Count > 0)
-				lastField = pages[pages.Count - 1].HoverItem.Entity;
+				lastField = pages[pages.Count - 1].HoverItem.Source;
 			int i;
 			for (i = 0; i < loadBatchSize; i++) {
 				List<ItemOptions> current = new List<ItemOptions>();
@@ -1235,14 +1235,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					// trackedRows.
 					if (((RecordBase)t).IsPinned) {
 						if (trackedRows.TryGetValue(t._73495553.ToString(), out field))
-							field.Entity = t;
+							field.Source = t;
 						else
 						{ field = new Row(t); trackedRows.Add(t._73495553.ToString(), field); }
 					} else field = new Row(t);
 					field.page = newPage;
 					if (!FileSystemSyncView.IsInitialized)
-						field.Provider = FolderProvider;
-					else field.Provider = NoteProvider;
+						field.DataContext = FolderProvider;
+					else field.DataContext = NoteProvider;
 					// Rows marked deleted stay tracked but are not shown on the page.
 					if (!field.IsDeleted)
 						newPage.Items.Add(field);
@@ -1379,14 +1379,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			foreach (ItemOptions t in current) {
 				if (((RecordBase)t).IsPinned) {
 					if (trackedRows.TryGetValue(t._73495553.ToString(), out field))
-						field.Entity = t;
+						field.Source = t;
 					else
 					{ field = new Row(t); trackedRows.Add(t._73495553.ToString(), field); }
 				} else field = new Row(t);
 				field.page = newPage;
 				if (!FileSystemSyncView.IsInitialized)
-					field.Provider = FolderProvider;
-				else field.Provider = NoteProvider;
+					field.DataContext = FolderProvider;
+				else field.DataContext = NoteProvider;
 				if (!field.IsDeleted)
 					newPage.Items.Add(field);
 			}
@@ -1415,8 +1415,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			if (table != null) {
 				ItemOptions field = table.FindByKey(key);
 				if (field != null)
-					item.Entity = field;
-				item.Provider = table;
+					item.Source = field;
+				item.DataContext = table;
 			}
 		}
 
@@ -1431,12 +1431,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			if (field != null) {
 				Row item;
 				if (trackedRows.TryGetValue(field._73495553.ToString(), out item))
-					item.Entity = field;
+					item.Source = field;
 				else {
 					item = new Row(field);
 					trackedRows.Add(field._73495553.ToString(), item);
 				}
-				item.Provider = table;
+				item.DataContext = table;
 				return item;
 			} else return null;
 		}
