@@ -155,15 +155,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Fixed-value resolver for ChangeRecord. The key and the incoming value are ignored and
+		/// Fixed-value resolver for FolderRoot2. The key and the incoming value are ignored and
 		/// Value is always returned.
 		/// </summary>
 		private sealed class AttachChangeScope
 		{
 			
-			public ChangeRecord Value;
+			public FolderRoot2 Value;
 			
-			public ChangeRecord Resolve(string key, ChangeRecord value)
+			public FolderRoot2 Resolve(string key, FolderRoot2 value)
 			{
 				return this.Value;
 			}
@@ -342,11 +342,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void BlockChangedHandler(ChangeItem29 entity);
 	public delegate void DataEventHandler09(Record12 entity);
 	public delegate void ListValidatingHandler(ChangeSender sender, List<TableRecord08> items, string commandText);
-	public delegate void RefListValidatingHandler(ChangeSender sender, ref List<ChangeRecord> items, string commandText);
+	public delegate void RefListValidatingHandler(ChangeSender sender, ref List<FolderRoot2> items, string commandText);
 	public delegate void EntityRecord263(ChildRecordEight entity);
 	public delegate void ListMergingHandler(ChangeSender sender, List<TableRecord05> items, string commandText);
 	public delegate void ListSynchronizingHandler(ChangeSender sender, List<EntityItem14> items, string commandText);
-	public delegate void ListReplacingHandler(ChangeSender sender, List<ChangeRecord> items, string commandText);
+	public delegate void ListReplacingHandler(ChangeSender sender, List<FolderRoot2> items, string commandText);
 	public delegate void ContextEventHandler16(QueryRow8 entity);
 	public delegate void EntityRecord254(RecordType25 entity);
 	public delegate void ListFilteringHandler(ChangeSender sender, List<QueryRow33> items, string commandText);
@@ -357,7 +357,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void RefListFilteringHandler(ChangeSender sender, ref List<QueryRow61> items, string commandText);
 	public delegate void EntityRecord101(ChangeItem27 entity);
 	public delegate void ListPagingHandler(ChangeSender sender, List<RemoteSite> items, string commandText);
-	public delegate void EntityRecord276(ConcurrentBag<ChangeRecord> entities, List<ChangeRecord> changes, ref HandlingResult handlingState);
+	public delegate void EntityRecord276(ConcurrentBag<FolderRoot2> entities, List<FolderRoot2> changes, ref HandlingResult handlingState);
 	/// <summary>
 	/// Both the bag and handlingState are ref, so a subscriber may replace the whole ConcurrentBag
 	/// as well as report a result.
@@ -370,7 +370,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void ListCachingHandler(ChangeSender sender, List<Record38> items, string commandText);
 	public delegate void EntityRecord006(Document entity);
 	public delegate void ListExportingHandler(ChangeSender sender, List<LinkRecord> items, string commandText);
-	public delegate void EntityRecord277(ref ConcurrentBag<ChangeRecord> entities, List<ChangeRecord> changes, ref HandlingResult handlingState);
+	public delegate void EntityRecord277(ref ConcurrentBag<FolderRoot2> entities, List<FolderRoot2> changes, ref HandlingResult handlingState);
 	public delegate void EntityRecord224(ChangeItem04 entity);
 	public delegate void EntityRecord206(LinkRecord entity);
 	public delegate void ConfigurationChangedHandler(Blob entity);
@@ -456,6 +456,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// opposed to Handled.
 		/// </summary>
 		ContinueHandling = 2,
+		/// <summary>
+		/// The names the data providers (009) report under: None is UnHandled; Success, Succeeded,
+		/// Succesfull and Completed mean the provider synced the set, which is Handled; Updated
+		/// means the sync changed the set's members.
+		/// </summary>
+		None = UnHandled,
+		Success = Handled,
+		Succeeded = Handled,
+		Succesfull = Handled,
+		Completed = Handled,
+		Updated = 3,
 	}
 
 	public delegate void DataEventHandler34(Record22 entity);

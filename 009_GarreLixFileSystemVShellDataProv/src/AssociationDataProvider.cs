@@ -1,8 +1,6 @@
 namespace GarreLix.FileSystem.VShell.DataProviders
 {
     using GarreLix.FileSystem.Data.FileSystemVShellDB;
-    using GarreLix.FileSystem.VShell.Libraries;
-    using FileSystemVShell.Data;
     using System.Collections.Generic;
     using System.Data.Linq;
     using System.Windows;
@@ -14,15 +12,15 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     public class AssociationDataProvider : AssociationProviderBase
     {
 
-        public override void SyncAssociations(ChangeAction changeAction, EntitySet<AssociatedEntity> entities, List<AssociatedEntity> entityList, ref SyncResult result)
+        public override void SyncAssociations(ChangeAction changeAction, EntitySet<AssociatedEntity> entities, List<AssociatedEntity> entityList, ref HandlingResult result)
         {
             // Overwrites any incoming result, so callers always see Succeeded.
-            result = SyncResult.Succeeded;
+            result = HandlingResult.Succeeded;
         }
 
-        public override void SyncAssociationsByRef(ChangeAction changeAction, ref EntitySet<AssociatedEntity> entities, List<AssociatedEntity> entityList, ref SyncResult result)
+        public override void SyncAssociationsByRef(ChangeAction changeAction, ref EntitySet<AssociatedEntity> entities, List<AssociatedEntity> entityList, ref HandlingResult result)
         {
-            result = SyncResult.Succeeded;
+            result = HandlingResult.Succeeded;
         }
     }
 

@@ -7,12 +7,6 @@ using ExpLib = System.Diagnostics.Debug;
 using PermissionItem = System.Int32;
 using ValuePair = System.Collections.Generic.KeyValuePair<System.Int32, System.String>;
 
-using GarreLix.FileSystem.ProtocolAccess;
-using GarreLix.VirtualShell.UtilityBase.FileContIdent;
-using GarreLix.Win32.AccessGrant;
-using GarreLix.FileSystem.PlatformProtection;
-using GarreLix.FileSystem.Structures;
-using GarreLix.LinqProvider;
 using GarreLix.FileSystem.VShell.DataProviders;
 
 namespace GarreLix.FileSystem.VShell.DataProviders
@@ -21,7 +15,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     /// Authentication result; the base encoder type holds the source and key, and Status starts as
     /// the default AuthStatus value.
     /// </summary>
-    public class AuthResult : EncSpace.ResourceEncoderBase
+    public class AuthResult : EncSpace.SecretKey
     {
         public AuthStatus Status = default(AuthStatus);
         public AuthResult() : base()

@@ -23,7 +23,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// Update module data
         /// </summary>
         public override void SyncFolders(FolderGroup module, EntitySet<FolderItem> currentFolders,
-            List<FolderItem> newFolders, ref SyncResult groupInformation)
+            List<FolderItem> newFolders, ref HandlingResult groupInformation)
         {
             // Every record starts as stale; a record leaves this list only when a source resolves
             // to it, and whatever is left at the end is marked deleted.
@@ -217,7 +217,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 newFolders.Add(currentFolder);
 
             }
-            groupInformation = SyncResult.Completed;
+            groupInformation = HandlingResult.Completed;
         }
     }
 

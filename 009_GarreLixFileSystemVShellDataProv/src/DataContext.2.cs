@@ -7,13 +7,9 @@ using System.Xml;
 using System.Collections.Concurrent;
 using System.Diagnostics.CodeAnalysis;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
-using GarreLix.FileSystem.VSTransactions;
 
-using FileSystemVShellShared;
 using System.IO;
 using System.Resources;
-using GarreLix.FileSystem.Security;
-using GarreLix.FileSystem.Collections.Generic;
 
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell.DataProviders.Properties;
@@ -42,17 +38,17 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			switch (kind)
 			{
 				case RootEnums.RootKind.ProfileFolder:
-					storage.RootKindTitle = Resources.ResourceString03;
+					storage.RootKindTitle = Properties.Resources.ResourceString03;
 					RootLocations.FolderKind folderKind;
 					if (Enum.TryParse(storage.RootEntry, out folderKind))
 					{
 						switch (folderKind)
 						{
 							case RootLocations.FolderKind.Roaming:
-								storage.RootEntryTitle = Resources.ResourceString06;
+								storage.RootEntryTitle = Properties.Resources.ResourceString06;
 								break;
 							case RootLocations.FolderKind.Local:
-								storage.RootEntryTitle = Resources.ResourceString05;
+								storage.RootEntryTitle = Properties.Resources.ResourceString05;
 								break;
 							default:
 								storage.RootEntryTitle = storage.RootEntry;
@@ -63,13 +59,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 						storage.RootEntryTitle = storage.RootEntry;
 					break;
 				case RootEnums.RootKind.SpecialFolder:
-					storage.RootKindTitle = Resources.ResourceString61;
+					storage.RootKindTitle = Properties.Resources.ResourceString61;
 					// The entry is wrapped in double underscores before mapping it to a resource
 					// key.
-					storage.RootEntryTitle = Resources.ResourceManager.GetString(MapSpecialFolderId("__" + storage.RootEntry + "__"));
+					storage.RootEntryTitle = Properties.Resources.ResourceManager.GetString(MapSpecialFolderId("__" + storage.RootEntry + "__"));
 					break;
 				case RootEnums.RootKind.VirtualFolder:
-					storage.RootKindTitle = Resources.ResourceString65;
+					storage.RootKindTitle = Properties.Resources.ResourceString65;
 					// Builds a slash-joined path from the folder up through its ancestor folders;
 					// e.g. folder "b" under folder "a" gives "a/b".
 					if (CategoryDocument != null)
@@ -93,11 +89,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 						storage.RootEntryTitle = storage.RootEntry;
 					break;
 				case RootEnums.RootKind.LocalDirectory:
-					storage.RootKindTitle = Resources.ResourceString22;
+					storage.RootKindTitle = Properties.Resources.ResourceString22;
 					storage.RootEntryTitle = storage.RootEntry;
 					break;
 				case RootEnums.RootKind.NetworkShare:
-					storage.RootKindTitle = Resources.ResourceString56;
+					storage.RootKindTitle = Properties.Resources.ResourceString56;
 					storage.RootEntryTitle = storage.RootEntry;
 					break;
 				default:
@@ -265,7 +261,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				storage.IsFound = true;
 				if (storage.AllocFailed)
 					storage.AllocFailed = false;
-				DataProviderStore.AppendLogItem(storage, LogEnums.LogLevel.Info, Resources.ResourceString54);
+				DataProviderStore.AppendLogItem(storage, LogEnums.LogLevel.Info, Properties.Resources.ResourceString54);
 			}
 			else if (File.Exists(storage.TempFile))
 			{
@@ -278,11 +274,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				FileSystemVShellHelpers.SetDocument(storage, document);
 
 				storage.IsFound = true;
-				DataProviderStore.AppendLogItem(storage, LogEnums.LogLevel.Warning, Resources.ResourceString53);
+				DataProviderStore.AppendLogItem(storage, LogEnums.LogLevel.Warning, Properties.Resources.ResourceString53);
 			}
 			else if (storage.AllocFailed == false)
 			{
-				DataProviderStore.AppendLogItem(storage, LogEnums.LogLevel.Error, Resources.ResourceString52);
+				DataProviderStore.AppendLogItem(storage, LogEnums.LogLevel.Error, Properties.Resources.ResourceString52);
 
 				storage.IsFound = false;
 				storage.AllocFailed = true;
@@ -465,7 +461,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		/// the root document under SyncRoot. Returns null when no store_ref matches, or the deleted
 		/// entry itself.
 		/// </summary>
-		public static DataItem GetStorage(EntityBase owner, string storageId)
+		public static DataItem GetStorage(ScriptibleEntity owner, string storageId)
 		{
 			DataItem storage = null;
 			lock (SyncRoot)

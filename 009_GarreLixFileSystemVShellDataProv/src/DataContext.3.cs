@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     {
         #region MEthods
 
-        public static Domain GetOrCreateDomainChain(EntityBase dataContext, XmlNode domainNode)
+        public static Domain GetOrCreateDomainChain(ScriptibleEntity dataContext, XmlNode domainNode)
         {
             // The lock keeps two callers from creating and saving the same domain chain twice.
             lock (SyncRoot)
@@ -70,7 +70,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             }
         }
 
-        public static DomainEntity GetCurrentAccount(EntityBase dataContext)
+        public static DomainEntity GetCurrentAccount(ScriptibleEntity dataContext)
         {
             // Returns null, rather than searching, when the entry store is not ready or no current
             // account id is set.
@@ -148,7 +148,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// Looks an account up by the id built by ComputePrincipalId, creating and saving it from
         /// the local machine accounts when it is not cached or is marked for refresh.
         /// </summary>
-        public static DomainEntity GetAccountByName(EntityBase dataContext, string id)
+        public static DomainEntity GetAccountByName(ScriptibleEntity dataContext, string id)
         {
             DomainEntity currAccessor = null;
             if (!FileSystemVShellDataContext.EntryStore._loadedAccessorsById.TryGetValue(id, out currAccessor) ||
@@ -201,7 +201,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             return currAccessor;
         }
 
-        public static DriveEntry GetOrCreateVolume(EntityBase dataContext, XmlNode storeNode)
+        public static DriveEntry GetOrCreateVolume(ScriptibleEntity dataContext, XmlNode storeNode)
         {
             string storeId = storeNode.Attributes["id"].Value;
             DriveEntry store;
@@ -231,8 +231,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     _storeProviderId = storeId,
                     _storeProviderName = "RemoteVirtual",
                     _virtualPathSeparator = pathSep,
-                    _isStoreGlobal = Nullable.Equals(((ItemBase)storeProvider._account)._isGlobal, true) ? true : false,
-                    _unitId = ((ItemBase)storeProvider._account)._globalUnitId ?? -1,
+                    _isStoreGlobal = Nullable.Equals(storeProvider._account._isGlobal, true) ? true : false,
+                    _unitId = storeProvider._account._globalUnitId ?? -1,
                     _fs = GetStoreFs(storeNode),
                     _storeAccountId = parentAccountId,
                     _storeAccount = FileSystemVShellDataContext.EntryStore._loadedLookupsById[parentAccountId],
@@ -245,7 +245,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             return store;
         }
 
-        public static AccountEntity GetOrCreateAccount(EntityBase dataContext, XmlNode accountNode)
+        public static AccountEntity GetOrCreateAccount(ScriptibleEntity dataContext, XmlNode accountNode)
         {
             string id = accountNode.Attributes["id"].Value;
             AccountEntity account = null;
@@ -272,7 +272,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             return account;
         }
 
-        public static AssociatedEntity GetOrCreateFile(EntityBase dataContext, XmlNode fileNode)
+        public static AssociatedEntity GetOrCreateFile(ScriptibleEntity dataContext, XmlNode fileNode)
         {
             DomainEntity currAccessor = GetCurrentAccount(dataContext);
             // Without a resolved current account no file is created and null is returned.
@@ -319,7 +319,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             else return null;
         }
 
-        public static DomainInfo GetOrCreateShare(EntityBase dataContext, XmlNode shareNode)
+        public static DomainInfo GetOrCreateShare(ScriptibleEntity dataContext, XmlNode shareNode)
         {
             lock (SyncRoot)
             {
@@ -361,7 +361,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     // encloses the share.
                     share._folderId = ((FileEntry)container)._entryId;
                     share._container = container;
-                    share._accountId = ((ItemBase)account)._accountId;
+                    share._accountId = account._accountId;
                     share._account = account;
                     share._basePath = shareNode.Attributes["base_path"].Value;
                     ProviderExtensions.SetPrimaryNode(share, shareNode);

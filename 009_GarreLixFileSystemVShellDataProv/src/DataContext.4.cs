@@ -241,7 +241,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// creates the missing folders top-down so each new one can point at the parent created
         /// just before it.
         /// </summary>
-        public static FolderRecord BuildFolderChain(EntityBase db, XmlNode node)
+        public static FolderRecord BuildFolderChain(ScriptibleEntity db, XmlNode node)
         {
             Stack<XmlNode> st = new Stack<XmlNode>();
             st.Push(node);
@@ -320,7 +320,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// The type node sits two levels below its folder node; the folder chain is built first so
         /// the host can carry its folder id.
         /// </summary>
-        public static FolderGroup GetOrCreateHost(EntityBase db, XmlNode node)
+        public static FolderGroup GetOrCreateHost(ScriptibleEntity db, XmlNode node)
         {
             var build = new NodeBuildState();
             build.typeNode = node;
@@ -353,7 +353,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// The remote domain is read before any check, so an unknown parent id throws even when the
         /// folder record already exists.
         /// </summary>
-        public static FolderRecord GetOrCreateFolder(EntityBase db, XmlNode node)
+        public static FolderRecord GetOrCreateFolder(ScriptibleEntity db, XmlNode node)
         {
             var id = node.Attributes["id"].Value;
             var parentId = node.ParentNode.Attributes["id"].Value;
@@ -384,7 +384,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// Builds the parent folder chain only when a new container is needed, so an existing
         /// container never touches its parent's record.
         /// </summary>
-        public static ContainerEntry GetOrCreateLeaf(EntityBase db, XmlNode node)
+        public static ContainerEntry GetOrCreateLeaf(ScriptibleEntity db, XmlNode node)
         {
             var id = node.Attributes["id"].Value;
             ContainerEntry rec;

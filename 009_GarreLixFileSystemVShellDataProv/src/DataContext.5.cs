@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
 		/// program not yet in the entry store is created, stored and related to entity. Programs
 		/// whose path does not exist, or that have no default list, are skipped.
 		/// </summary>
-		private static GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry[] FindDefaultApplications(GarreLix.FileSystem.Data.FileSystemVShellDB.EntityBase entity, string fileExtension) {
+		private static GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry[] FindDefaultApplications(GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity entity, string fileExtension) {
 			System.Xml.XmlNodeList appNodes = ConfigDocument.DocumentElement.SelectNodes("data_proc_applications/application");
 			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry> apps = new System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry>();
 			foreach(System.Xml.XmlNode appNode in appNodes) {
@@ -121,7 +121,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
 						appInfo.AppPath = appPath;
 						appInfo.LookupInfo = suiteInfo;
 						GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore.AddEntry(appInfo);
-						GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.AddRelatedEntities(request as GarreLix.FileSystem.Data.FileSystemVShellDB.EntityBase, new System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry>(new GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry[] {appInfo}), "__481689859", out var added);
+						GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.AddRelatedEntities(request as GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity, new System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry>(new GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry[] {appInfo}), "__481689859", out var added);
 					}
 					apps.Add(appInfo);
 				}
@@ -170,7 +170,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
 						appInfo.AppPath = appPath;
 						appInfo.LookupInfo = suiteInfo;
 						GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore.AddEntry(appInfo);
-						GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.AddRelatedEntities(request as GarreLix.FileSystem.Data.FileSystemVShellDB.EntityBase, new System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry>(new GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry[] {appInfo}), "__481689859", out var added);
+						GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.AddRelatedEntities(request as GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity, new System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry>(new GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry[] {appInfo}), "__481689859", out var added);
 					}
 					apps.Add(appInfo);
 				}
@@ -182,7 +182,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
 		/// store. Each new item gets a fresh GUID as its id. Existing items are left untouched, and
 		/// result is always set to Success.
 		/// </summary>
-		public static void RegisterMediaTypes(System.Collections.Concurrent.ConcurrentBag<GarreLix.FileSystem.Data.FileSystemVShellDB.ITypedItem> existingItems, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.ITypedItem> newItems, ref GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult result) {
+		public static void RegisterMediaTypes(System.Collections.Concurrent.ConcurrentBag<GarreLix.FileSystem.Data.FileSystemVShellDB.ITypedItem> existingItems, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.ITypedItem> newItems, ref GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result) {
 			foreach(string stype in GarreLix.FileSystem.UI.FileSystemVShellDB.MediaTypeStrings.All) {
 				// At most one stored media type may carry a given name, since SingleOrDefault
 				// throws on duplicates.
@@ -196,9 +196,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
 					newItems.Add(typeInfo);
 				}
 			}
-			result = GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult.Success;
+			result = GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.Success;
 		}
-		public static void RegisterContentTypes(System.Collections.Concurrent.ConcurrentBag<GarreLix.FileSystem.Data.FileSystemVShellDB.ContentTypeEntry> existingItems, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.ContentTypeEntry> newItems, ref GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult result) {
+		public static void RegisterContentTypes(System.Collections.Concurrent.ConcurrentBag<GarreLix.FileSystem.Data.FileSystemVShellDB.ContentTypeEntry> existingItems, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.ContentTypeEntry> newItems, ref GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result) {
 			// Adds a new entry for every content type string that is missing from the store or
 			// marked deleted. Each new entry gets a fresh GUID. A deleted entry is not revived; a
 			// separate new entry is created beside it.
@@ -216,7 +216,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
 				}
 			}
 			// Success is set even when nothing was added.
-			result = GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult.Success;
+			result = GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.Success;
 		}
 	}
 }

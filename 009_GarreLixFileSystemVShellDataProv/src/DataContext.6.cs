@@ -16,7 +16,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 	public partial class DataContext
 	{
 		public static void BuildFolderItems( ConcurrentBag<ChildRecord> allfolders , List<ChildRecord> changedfolders ,
-			ref SyncResult refreshcontrol )
+			ref HandlingResult refreshcontrol )
 		{
 			// Records still in this list at the end had no matching source and are marked deleted,
 			// so every match below must remove its record from it.
@@ -177,11 +177,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			}
 
 			// Set only after every missing record has been flagged.
-			refreshcontrol = SyncResult.Success;
+			refreshcontrol = HandlingResult.Success;
 		}
 
 		public static void LoadRemoteSites( ConcurrentBag<ParentLookup> allremotesites , List<ParentLookup> changedremotesites ,
-			ref SyncResult refreshcontrol )
+			ref HandlingResult refreshcontrol )
 		{
 			if( RootDocument != null )
 			{
@@ -217,11 +217,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				}
 			}
 
-			refreshcontrol = SyncResult.Success;
+			refreshcontrol = HandlingResult.Success;
 		}
 
 		public static void LoadAccessTypes( ConcurrentBag<AccessTypeEntry> allaccesstypes ,
-			List<AccessTypeEntry> changedaccesstypes , ref SyncResult refreshcontrol )
+			List<AccessTypeEntry> changedaccesstypes , ref HandlingResult refreshcontrol )
 		{
 			// Each known access type name gets a stored entry; entries are added but never marked
 			// deleted here.
@@ -241,11 +241,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				}
 			}
 
-			refreshcontrol = SyncResult.Success;
+			refreshcontrol = HandlingResult.Success;
 		}
 
 		public static void LoadSecurityTypes( ConcurrentBag<ChangeAction> allsecuritytypes ,
-			List<ChangeAction> changedsecuritytypes , ref SyncResult refreshcontrol )
+			List<ChangeAction> changedsecuritytypes , ref HandlingResult refreshcontrol )
 		{
 			// Security types follow the same pattern as access types, with the same IsChanged
 			// false on new entries.
@@ -265,7 +265,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		}
 
 		public static void LoadDrivesAndShares( ConcurrentBag<DriveEntry> allnamepathspairs ,
-			List<DriveEntry> changednamepaths , ref SyncResult refreshcontrol )
+			List<DriveEntry> changednamepaths , ref HandlingResult refreshcontrol )
 		{
 			// Drive letters are sorted so records are visited in a fixed order.
 			string[] thiscomputerdisks = Directory.GetLogicalDrives().OrderBy( d => d ).ToArray();
@@ -337,7 +337,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				}
 			}
 
-			refreshcontrol = SyncResult.Success;
+			refreshcontrol = HandlingResult.Success;
 		}
 	}
 }

@@ -28,7 +28,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static MD5 HashAlgorithm = new MD5CryptoServiceProvider();
         internal static bool IsDirty = false;
 
-        public static void SyncDrives(Table<DriveEntity> table, List<DriveEntity> changed, ref SyncResult result)
+        public static void SyncDrives(Table<DriveEntity> table, List<DriveEntity> changed, ref HandlingResult result)
         {
             // Drive roots are sorted ordinally by their own string, so entries are visited and
             // added to the changed list in a stable order, for example "C:\" before "D:\".
@@ -70,14 +70,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             }
             // result is always set to Success here; a failure inside the loop surfaces as an
             // exception, not as a result value.
-            result = SyncResult.Success;
+            result = HandlingResult.Success;
         }
 
         /// <summary>
         /// Ensures exactly one folder named "Special_Folders" exists, looking in the table and then
         /// in the entry store before creating one.
         /// </summary>
-        public static void EnsureSpecialFolders(Table<FolderEntity> table, List<FolderEntity> changed, ref SyncResult result)
+        public static void EnsureSpecialFolders(Table<FolderEntity> table, List<FolderEntity> changed, ref HandlingResult result)
         {
             FolderEntity folder = table.Where(d => d.__1953985417 == "Special_Folders").SingleOrDefault();
             if (folder == null)
@@ -95,7 +95,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             }
             // result is Success whether the folder was found or created; only a creation adds to
             // the changed list.
-            result = SyncResult.Success;
+            result = HandlingResult.Success;
         }
 
         /// <summary>

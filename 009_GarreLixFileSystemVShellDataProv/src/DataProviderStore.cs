@@ -184,7 +184,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// </summary>
         public static void ApplyStorageBinding(ContentTypeEntry entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (viewModeProvider == null)
                 viewModeProvider = new ViewModeProvider();
             entry.DataProvider = viewModeProvider;
@@ -192,7 +192,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyFolderBinding(ITypedItem entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (nullResourceProvider == null)
                 nullResourceProvider = new NullResourceSyncProvider();
             entry.DataProvider = nullResourceProvider;
@@ -200,7 +200,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyFileBinding(AppEntry entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (applicationSync == null)
                 applicationSync = new ApplicationXmlSync();
             // Each call adds the handler again, so binding one entity twice delivers each of its
@@ -213,7 +213,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyParentLookupBinding(ParentLookup entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (parentLookupSync == null)
                 parentLookupSync = new VShellSyncProvider();
             if (parentLookupChangedHandler == null)
@@ -224,7 +224,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyAccessTypeBinding(AccessTypeEntry entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (securityProvider == null)
                 securityProvider = new SecurityDataProvider();
             entry.DataProvider = securityProvider;
@@ -232,7 +232,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyChangeActionBinding(ChangeAction entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (associationProvider == null)
                 associationProvider = new AssociationDataProvider();
             entry.DataProvider = associationProvider;
@@ -240,7 +240,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyDataItemBinding(DataItem entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (dataItemProvider == null)
                 dataItemProvider = new VShellDataProvider2();
             if (dataItemChangedHandler == null)
@@ -254,7 +254,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// </summary>
         public static void ApplyLogItemBinding(LogItem entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (logItemChangedHandler == null)
                 logItemChangedHandler = new PropertyChangedEventHandler(DataContext.OnLogSettingsChanged);
             entry.PropertyChanged += logItemChangedHandler;
@@ -262,7 +262,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyDomainBinding(Domain entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (domainProvider == null)
                 domainProvider = new DomainSyncProvider();
             if (domainChangedHandler == null)
@@ -273,7 +273,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyAccountEntityBinding(AccountEntity entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (accountEntityProvider == null)
                 accountEntityProvider = new SiteZoneSyncProvider();
             if (accountEntityChangedHandler == null)
@@ -284,7 +284,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyAssociatedEntityBinding(AssociatedEntity entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (associatedEntityProvider == null)
                 associatedEntityProvider = new SiteAccessSyncProvider();
             if (associatedEntityChangedHandler == null)
@@ -295,7 +295,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplySiteContextBinding(SiteContext entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (siteContextProvider == null)
                 siteContextProvider = new NullSiteSyncProvider();
             entry.DataProvider = siteContextProvider;
@@ -303,7 +303,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyDomainEntityBinding(DomainEntity entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (domainEntityProvider == null)
                 domainEntityProvider = new VShellAccessDataProvider();
             entry.DataProvider = domainEntityProvider;
@@ -311,7 +311,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyRoleBinding(IRole entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (roleProvider == null)
                 roleProvider = new RelatedItemsSync();
             entry.DataProvider = roleProvider;
@@ -319,7 +319,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyAccountRecordBinding(AccountRecord entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (accountRecordChangedHandler == null)
                 accountRecordChangedHandler = new PropertyChangedEventHandler(DataContext.OnFileSystemItemChanged);
             entry.PropertyChanged += accountRecordChangedHandler;
@@ -327,7 +327,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyDomainRecordBinding(DomainRecord entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (domainRecordChangedHandler == null)
                 domainRecordChangedHandler = new PropertyChangedEventHandler(DataContext.OnFolderItemChanged);
             entry.PropertyChanged += domainRecordChangedHandler;
@@ -335,7 +335,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyDriveEntryBinding(DriveEntry entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (driveProvider == null)
                 driveProvider = new VShellNodeSynchronizer();
             if (driveChangedHandler == null)
@@ -346,7 +346,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyFileRecordBinding(FileRecord entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             // ProgressNotifier is copied only when the provider is created. Later changes to
             // FileSystemContextBase.ProgressNotifier do not reach it.
             if (FileProvider == null)
@@ -359,7 +359,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyContainerEntryBinding(ContainerEntry entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (containerProvider == null)
                 containerProvider = new VDiskXmlSyncProvider();
             if (containerChangedHandler == null)
@@ -370,7 +370,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyDomainInfoBinding(DomainInfo entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (domainInfoChangedHandler == null)
                 domainInfoChangedHandler = new PropertyChangedEventHandler(DataContext.OnStoragePropertyChanged);
             entry.PropertyChanged += domainInfoChangedHandler;
@@ -378,7 +378,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyRefItemBinding(RefItem entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (refItemChangedHandler == null)
                 refItemChangedHandler = new PropertyChangedEventHandler(DataContext.OnRefIdChanged);
             entry.PropertyChanged += refItemChangedHandler;
@@ -386,7 +386,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyChangeSourceBinding(ChangeSourceContext entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (ChangeSourceProvider == null)
                 ChangeSourceProvider = new VShellDataProvider3();
             entry.DataProvider = ChangeSourceProvider;
@@ -394,7 +394,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyLookupResultBinding(LookupResult entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (lookupResultProvider == null)
                 lookupResultProvider = new VShellApplicationProvider();
             entry.DataProvider = lookupResultProvider;
@@ -402,7 +402,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyItemSourceBinding(ItemSourceContext entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (itemSourceProvider == null)
                 itemSourceProvider = new EntitySyncProvider();
             entry.DataProvider = itemSourceProvider;
@@ -410,7 +410,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyFolderNodeSelectorBinding(FolderNodeSelector entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (folderSelectorProvider == null)
                 folderSelectorProvider = new ShareSyncProvider();
             entry.DataProvider = folderSelectorProvider;
@@ -418,7 +418,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyShareNodeSelectorBinding(ShareNodeSelector entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             // Share and folder node selectors share one provider instance.
             if (folderSelectorProvider == null)
                 folderSelectorProvider = new ShareSyncProvider();
@@ -427,7 +427,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyItemNodeSelectorBinding(ItemNodeSelector entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (itemSelectorProvider == null)
                 itemSelectorProvider = new ItemSelectorProvider();
             entry.DataProvider = itemSelectorProvider;
@@ -435,7 +435,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplySubItemNodeSelectorBinding(SubItemNodeSelector entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             // Sub-item and item node selectors share one provider instance.
             if (itemSelectorProvider == null)
                 itemSelectorProvider = new ItemSelectorProvider();
@@ -444,7 +444,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyFileNodeSelectorBinding(FileNodeSelector entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (fileSelectorProvider == null)
                 fileSelectorProvider = new ZoneSyncProvider();
             entry.DataProvider = fileSelectorProvider;
@@ -452,7 +452,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyAudioRequestBinding(AudioRequestContext entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (audioRequestProvider == null)
                 audioRequestProvider = new VShellEntitySyncProvider();
             entry.DataProvider = audioRequestProvider;
@@ -460,7 +460,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyVideoRequestBinding(VideoRequestContext entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (videoRequestProvider == null)
                 videoRequestProvider = new VShellFolderDataProvider();
             entry.DataProvider = videoRequestProvider;
@@ -468,7 +468,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyChildRecordBinding(ChildRecord entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (childRecordProvider == null)
                 childRecordProvider = new FolderDataProvider();
             entry.DataProvider = childRecordProvider;
@@ -476,7 +476,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyFolderRecordBinding(FolderRecord entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (folderRecordProvider == null)
                 folderRecordProvider = new VShellDataProvider();
             entry.DataProvider = folderRecordProvider;
@@ -487,7 +487,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyFolderGroupBinding(FolderGroup entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (FolderGroupProvider == null)
                 FolderGroupProvider = new ContainerDataProvider();
             entry.DataProvider = FolderGroupProvider;
@@ -495,7 +495,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyFolderItemBinding(FolderItem entry)
         {
-            ((EntityBase)entry).IsBound = true;
+            ((ScriptibleEntity)entry).IsBound = true;
             if (FolderItemProvider == null)
                 FolderItemProvider = new NodeLookupSyncHandler();
             entry.DataProvider = FolderItemProvider;
@@ -581,10 +581,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             {
                 StreamReader reader = new StreamReader(FileSystemContextBase.AppDomainPath + "\\" + xConfigFileFormat, Encoding.UTF8);
                 DataContext.ConfigDocument = new XmlDocument();
-                SecureXmlDecoder fd = new SecureXmlDecoder();
-                ResourceEncoderBase e = new ResourceEncoderBase(xEncoderKey, xPassPhrase);
+                Base64AesGzipUtf8Decoder fd = new Base64AesGzipUtf8Decoder();
+                SecretKey e = new SecretKey(xPassPhrase, xEncoderKey);
                 string decodedText = null;
-                ((EncoderBase<DecodeStep, DecodeChain<EncodeLink, DecodeChain<EncodeLinkB, DecodeChain<DecodeLink, EncodeTail>>>>)fd).Decode((EncoderContext)e, reader.ReadToEnd(), ref decodedText);
+                ((EncoderWrapper<Base64Decoder, DecoderChain<AesCipher, DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>>>)fd).Decode((CipherKey)e, reader.ReadToEnd(), out decodedText);
                 reader.Close();
                 StringReader strReadr = new StringReader(decodedText);
                 DataContext.ConfigDocument.Load(strReadr);
@@ -673,10 +673,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     node.Flush();
                     node.Close();
 
-                    SecureXmlEncoder fd = new SecureXmlEncoder();
-                    ResourceEncoderBase e = new ResourceEncoderBase(xEncoderKey, xPassPhrase);
+                    Base64AesGzipUtf8Encoder fd = new Base64AesGzipUtf8Encoder();
+                    SecretKey e = new SecretKey(xPassPhrase, xEncoderKey);
                     string encodedText = null;
-                    ((EncoderBase<EncodeStep, EncodeChain<EncodeLink, EncodeChain<EncodeLinkB, EncodeChain<EncodeLinkC, EncodeTail>>>>)fd).Encode((EncoderContext)e, sb.ToString(), ref encodedText);
+                    ((EncoderWrapper<Base64Encoder, EncoderChain<AesCipher, EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>>>)fd).Encode((CipherKey)e, sb.ToString(), out encodedText);
                     StreamWriter strWriter = new StreamWriter(FileSystemContextBase.AppDomainPath + "\\" + xConfigFileFormat);
                     strWriter.Write(encodedText);
                     strWriter.Close();
@@ -1096,14 +1096,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static void AddAccountToDomain(Domain domain, AccountEntity account)
         {
             ConfigDocuments r_context = FileSystemVShellHelpers.GetDocumentForNode(domain);
-            XmlNode __865653210 = r_context.MainDocument.DocumentElement.SelectSingleNode("//domain[@id='" + ((DomainRecordBase)domain).DomainId + @"']");
+            XmlNode __865653210 = r_context.MainDocument.DocumentElement.SelectSingleNode("//domain[@id='" + domain.DomainId + @"']");
             XmlNode lo_account = r_context.MainDocument.CreateElement("account");
             __865653210.AppendChild(lo_account);
             XmlAttribute lo_newAttr = r_context.MainDocument.CreateAttribute(@"id");
             lo_newAttr.Value = Guid.NewGuid().ToString();
             lo_account.Attributes.Append(lo_newAttr);
             lo_newAttr = r_context.MainDocument.CreateAttribute(@"refId");
-            lo_newAttr.Value = ((ItemBase)account).RefId;
+            lo_newAttr.Value = account.RefId;
             lo_account.Attributes.Append(lo_newAttr);
             lo_newAttr = r_context.MainDocument.CreateAttribute(@"available");
             lo_newAttr.Value = @"true";
@@ -1120,7 +1120,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static void AddAccountToDomain(Domain domain, AccountRecord account)
         {
             ConfigDocuments r_context = FileSystemVShellHelpers.GetDocumentForNode(domain);
-            XmlNode _4899828 = r_context.MainDocument.DocumentElement.SelectSingleNode("//domain[@id='" + ((DomainRecordBase)domain).DomainId + @"']");
+            XmlNode _4899828 = r_context.MainDocument.DocumentElement.SelectSingleNode("//domain[@id='" + domain.DomainId + @"']");
             XmlNode lo_account = r_context.MainDocument.CreateElement("account");
             _4899828.AppendChild(lo_account);
             XmlAttribute lo_newAttr = r_context.MainDocument.CreateAttribute(@"id");
@@ -1148,7 +1148,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static void RemoveAccountFromDomain(Domain domain, AccountRecord account)
         {
             ConfigDocuments r_context = FileSystemVShellHelpers.GetDocumentForNode(domain);
-            XmlNode _4899828 = r_context.MainDocument.DocumentElement.SelectSingleNode("//domain[@id='" + ((DomainRecordBase)domain).DomainId + @"']");
+            XmlNode _4899828 = r_context.MainDocument.DocumentElement.SelectSingleNode("//domain[@id='" + domain.DomainId + @"']");
             XmlNode lo_account = (_4899828.SelectSingleNode(@"account[@id='" + ((AccountEntry)account).EntryId + @"']"));
             _4899828.RemoveChild(lo_account);
             r_context.IsLoaded = true;
@@ -1160,7 +1160,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static void AddAccessToDomain(Domain domain, AssociatedEntity access)
         {
             ConfigDocuments r_context = FileSystemVShellHelpers.GetDocumentForNode(domain);
-            XmlNode __865653210 = r_context.MainDocument.DocumentElement.SelectSingleNode("//domain[@id='" + ((DomainRecordBase)domain).DomainId + @"']");
+            XmlNode __865653210 = r_context.MainDocument.DocumentElement.SelectSingleNode("//domain[@id='" + domain.DomainId + @"']");
             XmlNode lo_account = r_context.MainDocument.CreateElement("access");
             __865653210.AppendChild(lo_account);
             XmlAttribute lo_newAttr = r_context.MainDocument.CreateAttribute(@"id");
@@ -1184,7 +1184,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static void AddAccessToDomain(Domain domain, DomainRecord access)
         {
             ConfigDocuments r_context = FileSystemVShellHelpers.GetDocumentForNode(domain);
-            XmlNode __865653210 = r_context.MainDocument.DocumentElement.SelectSingleNode("//domain[@id='" + ((DomainRecordBase)domain).DomainId + @"']");
+            XmlNode __865653210 = r_context.MainDocument.DocumentElement.SelectSingleNode("//domain[@id='" + domain.DomainId + @"']");
             XmlNode lo_account = r_context.MainDocument.CreateElement("access");
             __865653210.AppendChild(lo_account);
             XmlAttribute lo_newAttr = r_context.MainDocument.CreateAttribute(@"id");
@@ -1212,7 +1212,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static void RemoveAccessFromDomain(Domain domain, DomainRecord access)
         {
             ConfigDocuments r_context = FileSystemVShellHelpers.GetDocumentForNode(domain);
-            XmlNode _4899828 = r_context.MainDocument.DocumentElement.SelectSingleNode("//domain[@id='" + ((DomainRecordBase)domain).DomainId + @"']");
+            XmlNode _4899828 = r_context.MainDocument.DocumentElement.SelectSingleNode("//domain[@id='" + domain.DomainId + @"']");
             XmlNode lo_account = (_4899828.SelectSingleNode(@"access[@id='" + ((DomainEntry)access).EntryId + @"']"));
             _4899828.RemoveChild(lo_account);
             r_context.IsLoaded = true;
@@ -2197,7 +2197,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// <summary>
         /// Adds a new note item to the notes node of the entity.
         /// </summary>
-        public static void AddAnnotation(EntityBase volatileEntry, EntityKind kind)
+        public static void AddAnnotation(ScriptibleEntity volatileEntry, EntityKind kind)
         {
             // Precondition: kind is Files, NestedFiles, Folder or VirtualFolder. For any other
             // kind GetNotesNode returns null, and AddNoteItem then throws.
@@ -2212,7 +2212,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// Finds or creates an entity's notes node under its category. Files and folders are keyed
         /// by lowercased path, virtual folders by VirtualId as is.
         /// </summary>
-        private static XmlNode GetNotesNode(EntityBase __1864385725, EntityKind kind)
+        private static XmlNode GetNotesNode(ScriptibleEntity __1864385725, EntityKind kind)
         {
             XmlNode lo_root;
             XmlNode lo_notes;
@@ -2335,7 +2335,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// Deletes the stored note node of the entity.
         /// </summary>
         /// <returns>True on success.</returns>
-        public static bool RemoveNotes(EntityBase volatileEntry, EntityKind kind)
+        public static bool RemoveNotes(ScriptibleEntity volatileEntry, EntityKind kind)
         {
             // VirtualFolderNote and unknown kinds find no node, so the method returns false for
             // them.
@@ -2643,7 +2643,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 }
                 // Only sets that received an entry are told to update.
                 if (entry != null)
-                    set.Node.UpdateItems(new EntityBase[] { entry });
+                    set.Node.UpdateItems(new ScriptibleEntity[] { entry });
             }
         }
 
@@ -2671,9 +2671,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     isTracked = LoadFolderFilterFile(epath, "__cgwdb.2", records);
                 FileEntryDataProvider.FileIdRecord record = null;
                 entry = new ChangeSourceContext();
-                ((EntityBase)entry).Change = EntityChange.Added;
-                ((EntityBase)entry).IsTracked = isTracked;
-                ((EntityBase)entry).IsTransient = true;
+                ((ScriptibleEntity)entry).Change = EntityChange.Added;
+                ((ScriptibleEntity)entry).IsTracked = isTracked;
+                ((ScriptibleEntity)entry).IsTransient = true;
                 ((FileFields)entry).IsUnchanged = true;
                 ((FileFields)entry).RootId = ((EntryDetails)folder).RootId;
                 DataContext.FillFileRecord(entry, info);
@@ -2746,7 +2746,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             List<ChangeSourceContext> entries = FileSystemVShellDataContext.EntryStore.Files.Where(d => ItemPathExtensions.Path(d).ToLower() == lowerPath).ToList();
             foreach (ChangeSourceContext entry in entries)
             {
-                ((EntityBase)entry).Change = EntityChange.Updated;
+                ((ScriptibleEntity)entry).Change = EntityChange.Updated;
                 DataContext.RefreshFileRecord(entry, info);
                 foreach (EntitySet set in watcher.Subscribers.Select(d => d.Target as EntitySet))
                 {
@@ -2754,7 +2754,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     EntityKind kind = provider.GetEntityKind(contentType, extension);
                     if (kind != set.MemberKind && !kinds.Contains(kind))
                         continue;
-                    set.Node.UpdateItems(new EntityBase[] { entry });
+                    set.Node.UpdateItems(new ScriptibleEntity[] { entry });
                 }
             }
         }
@@ -2776,15 +2776,15 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             List<ChangeSourceContext> entries = FileSystemVShellDataContext.EntryStore.Files.Where(d => ItemPathExtensions.Path(d).ToLower() == lowerPath).ToList();
             foreach (ChangeSourceContext entry in entries)
             {
-                ((EntityBase)entry).Change = EntityChange.Removed;
-                ((EntityBase)entry).IsDeleted = true;
+                ((ScriptibleEntity)entry).Change = EntityChange.Removed;
+                ((ScriptibleEntity)entry).IsDeleted = true;
                 foreach (EntitySet set in watcher.Subscribers.Select(d => d.Target as EntitySet))
                 {
                     EntityKind[] kinds = ViewApi.GetSpecializations(set.MemberKind);
                     EntityKind kind = provider.GetEntityKind(contentType, extension);
                     if (kind != set.MemberKind && !kinds.Contains(kind))
                         continue;
-                    set.Node.UpdateItems(new EntityBase[] { entry });
+                    set.Node.UpdateItems(new ScriptibleEntity[] { entry });
                 }
             }
         }

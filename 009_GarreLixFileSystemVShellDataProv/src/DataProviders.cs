@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
     public class VShellAccessDataProvider : GarreLix.FileSystem.Data.FileSystemVShellDB.AccessProviderBase
     {
-        public override void SyncAccessTokens(FileSystemVShellDB.DomainEntity context, System.Data.Linq.EntitySet<FileSystemVShellDB.AssociatedEntity> entities, System.Collections.Generic.List<FileSystemVShellDB.AssociatedEntity>  changes, ref FileSystemVShellDB.SyncResult result)
+        public override void SyncAccessTokens(FileSystemVShellDB.DomainEntity context, System.Data.Linq.EntitySet<FileSystemVShellDB.AssociatedEntity> entities, System.Collections.Generic.List<FileSystemVShellDB.AssociatedEntity>  changes, ref FileSystemVShellDB.HandlingResult result)
         {
             // All reads of the shared document and entry store happen under this lock.
             lock (DataContext.SyncRoot)
@@ -106,11 +106,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 }
 
                 // This value is reported whether or not the guarded sync ran.
-                result = (FileSystemVShellDB.SyncResult)1;
+                result = (FileSystemVShellDB.HandlingResult)1;
             }
         }
 
-        public override void SyncAccounts(FileSystemVShellDB.DomainEntity context, System.Data.Linq.EntitySet<FileSystemVShellDB.AccountEntity> entities, System.Collections.Generic.List<FileSystemVShellDB.AccountEntity> changes, ref FileSystemVShellDB.SyncResult result)
+        public override void SyncAccounts(FileSystemVShellDB.DomainEntity context, System.Data.Linq.EntitySet<FileSystemVShellDB.AccountEntity> entities, System.Collections.Generic.List<FileSystemVShellDB.AccountEntity> changes, ref FileSystemVShellDB.HandlingResult result)
         {
             // All reads of the shared document and entry store happen under this lock.
             lock (DataContext.SyncRoot)
@@ -181,7 +181,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 }
 
                 // This value is reported whether or not the guarded sync ran.
-                result = (FileSystemVShellDB.SyncResult)1;
+                result = (FileSystemVShellDB.HandlingResult)1;
             }
         }
 
@@ -189,34 +189,34 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// These sets are not synced here. Each one just reports the same result value as the
         /// synced sets.
         /// </summary>
-        public override void SkipSyncSet1(FileSystemVShellDB.DomainEntity context, System.Data.Linq.EntitySet<FileSystemVShellDB.LogItem> entities, System.Collections.Generic.List<FileSystemVShellDB.LogItem>  changes, ref FileSystemVShellDB.SyncResult result)
+        public override void SkipSyncSet1(FileSystemVShellDB.DomainEntity context, System.Data.Linq.EntitySet<FileSystemVShellDB.LogItem> entities, System.Collections.Generic.List<FileSystemVShellDB.LogItem>  changes, ref FileSystemVShellDB.HandlingResult result)
         {
 
-            result = (FileSystemVShellDB.SyncResult)1;
+            result = (FileSystemVShellDB.HandlingResult)1;
         }
 
-        public override void SkipSyncSet2(FileSystemVShellDB.DomainEntity context, System.Data.Linq.EntitySet<FileSystemVShellDB.ZoneEntity> entities, System.Collections.Generic.List<FileSystemVShellDB.ZoneEntity>  changes, ref FileSystemVShellDB.SyncResult result)
+        public override void SkipSyncSet2(FileSystemVShellDB.DomainEntity context, System.Data.Linq.EntitySet<FileSystemVShellDB.ZoneEntity> entities, System.Collections.Generic.List<FileSystemVShellDB.ZoneEntity>  changes, ref FileSystemVShellDB.HandlingResult result)
         {
 
-            result = (FileSystemVShellDB.SyncResult)1;
+            result = (FileSystemVShellDB.HandlingResult)1;
         }
 
-        public override void SkipSyncSet3(FileSystemVShellDB.DomainEntity context, System.Data.Linq.EntitySet<FileSystemVShellDB.NoteItem> entities, System.Collections.Generic.List<FileSystemVShellDB.NoteItem>  changes, ref FileSystemVShellDB.SyncResult result)
+        public override void SkipSyncSet3(FileSystemVShellDB.DomainEntity context, System.Data.Linq.EntitySet<FileSystemVShellDB.NoteItem> entities, System.Collections.Generic.List<FileSystemVShellDB.NoteItem>  changes, ref FileSystemVShellDB.HandlingResult result)
         {
 
-            result = (FileSystemVShellDB.SyncResult)1;
+            result = (FileSystemVShellDB.HandlingResult)1;
         }
 
-        public override void SkipSyncSet4(FileSystemVShellDB.DomainEntity context, System.Data.Linq.EntitySet<FileSystemVShellDB.ChecklistNoteBase> entities, System.Collections.Generic.List<FileSystemVShellDB.ChecklistNoteBase> changes, ref FileSystemVShellDB.SyncResult result)
+        public override void SkipSyncSet4(FileSystemVShellDB.DomainEntity context, System.Data.Linq.EntitySet<FileSystemVShellDB.ChecklistNoteBase> entities, System.Collections.Generic.List<FileSystemVShellDB.ChecklistNoteBase> changes, ref FileSystemVShellDB.HandlingResult result)
         {
 
-            result = (FileSystemVShellDB.SyncResult)1;
+            result = (FileSystemVShellDB.HandlingResult)1;
         }
 
-        public override void SkipSyncSet5(FileSystemVShellDB.DomainEntity context, System.Data.Linq.EntitySet<FileSystemVShellDB.NoteDataItem> entities, System.Collections.Generic.List<FileSystemVShellDB.NoteDataItem>  changes, ref FileSystemVShellDB.SyncResult result)
+        public override void SkipSyncSet5(FileSystemVShellDB.DomainEntity context, System.Data.Linq.EntitySet<FileSystemVShellDB.NoteDataItem> entities, System.Collections.Generic.List<FileSystemVShellDB.NoteDataItem>  changes, ref FileSystemVShellDB.HandlingResult result)
         {
 
-            result = (FileSystemVShellDB.SyncResult)1;
+            result = (FileSystemVShellDB.HandlingResult)1;
         }
     }
 
@@ -229,7 +229,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// applications no longer returned are marked deleted. Unlike the access provider, this
         /// method takes no lock.
         /// </summary>
-        override public void SyncFolders(FileSystemVShellDB.VideoRequestContext context, EntitySet<FileSystemVShellDB.NoteTagLink> entities, System.Collections.Generic.List<FileSystemVShellDB.NoteTagLink> changes, ref FileSystemVShellDB.SyncResult result)
+        override public void SyncFolders(FileSystemVShellDB.VideoRequestContext context, EntitySet<FileSystemVShellDB.NoteTagLink> entities, System.Collections.Generic.List<FileSystemVShellDB.NoteTagLink> changes, ref FileSystemVShellDB.HandlingResult result)
         {
             System.Collections.Generic.List<FileSystemVShellDB.NoteTagLink> remaining = new List<NoteTagLink>(entities);
 
@@ -293,7 +293,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 changes.Add(staleLink);
             }
 
-            result = (FileSystemVShellDB.SyncResult)1;
+            result = (FileSystemVShellDB.HandlingResult)1;
 
             return;
         }
@@ -301,41 +301,41 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// <summary>
         /// Folder references are not synced. The method only sets the result.
         /// </summary>
-        override public void SkipSyncFolderRefs(FileSystemVShellDB.VideoRequestContext context, ref EntitySet<FileSystemVShellDB.NoteTagLink> entities, System.Collections.Generic.List<FileSystemVShellDB.NoteTagLink>  changes, ref FileSystemVShellDB.SyncResult result)
-        { result = (FileSystemVShellDB.SyncResult)1; }
+        override public void SkipSyncFolderRefs(FileSystemVShellDB.VideoRequestContext context, ref EntitySet<FileSystemVShellDB.NoteTagLink> entities, System.Collections.Generic.List<FileSystemVShellDB.NoteTagLink>  changes, ref FileSystemVShellDB.HandlingResult result)
+        { result = (FileSystemVShellDB.HandlingResult)1; }
 
         /// <summary>
         /// The remaining sync work is passed to innerProvider unchanged, including the ref entity
         /// sets.
         /// </summary>
-        override public void DelegateSyncItems1(FileSystemVShellDB.ChangeSourceContext context, EntitySet<FileSystemVShellDB.BackupEntry> entities, System.Collections.Generic.List<FileSystemVShellDB.BackupEntry>  changes, ref FileSystemVShellDB.SyncResult result)
+        override public void DelegateSyncItems1(FileSystemVShellDB.ChangeSourceContext context, EntitySet<FileSystemVShellDB.BackupEntry> entities, System.Collections.Generic.List<FileSystemVShellDB.BackupEntry>  changes, ref FileSystemVShellDB.HandlingResult result)
         { innerProvider.PrepareFileNodes(context, entities, changes, ref result); }
 
-        override public void DelegateSyncItemsByRef1(FileSystemVShellDB.ChangeSourceContext context, ref EntitySet<FileSystemVShellDB.BackupEntry> entities, System.Collections.Generic.List<FileSystemVShellDB.BackupEntry>  changes, ref FileSystemVShellDB.SyncResult result)
+        override public void DelegateSyncItemsByRef1(FileSystemVShellDB.ChangeSourceContext context, ref EntitySet<FileSystemVShellDB.BackupEntry> entities, System.Collections.Generic.List<FileSystemVShellDB.BackupEntry>  changes, ref FileSystemVShellDB.HandlingResult result)
         { innerProvider.PrepareFileNodesByRef(context, ref entities, changes, ref result); }
 
-        override public void DelegateSyncItems2(FileSystemVShellDB.ChangeSourceContext context, EntitySet<FileSystemVShellDB.BackupEntry> entities, System.Collections.Generic.List<FileSystemVShellDB.BackupEntry>  changes, ref FileSystemVShellDB.SyncResult result)
+        override public void DelegateSyncItems2(FileSystemVShellDB.ChangeSourceContext context, EntitySet<FileSystemVShellDB.BackupEntry> entities, System.Collections.Generic.List<FileSystemVShellDB.BackupEntry>  changes, ref FileSystemVShellDB.HandlingResult result)
         { innerProvider.SyncBackupFolderEntries(context, entities, changes, ref result); }
 
-        override public void DelegateSyncItemsByRef2(FileSystemVShellDB.ChangeSourceContext context, ref EntitySet<FileSystemVShellDB.BackupEntry> entities, System.Collections.Generic.List<FileSystemVShellDB.BackupEntry>  changes, ref FileSystemVShellDB.SyncResult result)
+        override public void DelegateSyncItemsByRef2(FileSystemVShellDB.ChangeSourceContext context, ref EntitySet<FileSystemVShellDB.BackupEntry> entities, System.Collections.Generic.List<FileSystemVShellDB.BackupEntry>  changes, ref FileSystemVShellDB.HandlingResult result)
         { innerProvider.SyncBackupFolderEntriesByRef(context, ref entities, changes, ref result); }
 
-        override public void DelegateSyncItems3(FileSystemVShellDB.ChangeSourceContext context, EntitySet<FileSystemVShellDB.ChangeCategory> entities, System.Collections.Generic.List<FileSystemVShellDB.ChangeCategory>  changes, ref FileSystemVShellDB.SyncResult result)
+        override public void DelegateSyncItems3(FileSystemVShellDB.ChangeSourceContext context, EntitySet<FileSystemVShellDB.ChangeCategory> entities, System.Collections.Generic.List<FileSystemVShellDB.ChangeCategory>  changes, ref FileSystemVShellDB.HandlingResult result)
         { innerProvider.SkipFolderSync(context, entities, changes, ref result); }
 
-        override public void DelegateSyncItemsByRef3(FileSystemVShellDB.ChangeSourceContext context, ref EntitySet<FileSystemVShellDB.ChangeCategory> entities, System.Collections.Generic.List<FileSystemVShellDB.ChangeCategory>  changes, ref FileSystemVShellDB.SyncResult result)
+        override public void DelegateSyncItemsByRef3(FileSystemVShellDB.ChangeSourceContext context, ref EntitySet<FileSystemVShellDB.ChangeCategory> entities, System.Collections.Generic.List<FileSystemVShellDB.ChangeCategory>  changes, ref FileSystemVShellDB.HandlingResult result)
         { innerProvider.SkipFolderSyncByRef(context, ref entities, changes, ref result); }
 
-        override public void DelegateSyncItems4(FileSystemVShellDB.ChangeSourceContext context, EntitySet<FileSystemVShellDB.ChangeRecord> entities, System.Collections.Generic.List<FileSystemVShellDB.ChangeRecord>  changes, ref FileSystemVShellDB.SyncResult result)
+        override public void DelegateSyncItems4(FileSystemVShellDB.ChangeSourceContext context, EntitySet<FileSystemVShellDB.ChangeRecord> entities, System.Collections.Generic.List<FileSystemVShellDB.ChangeRecord>  changes, ref FileSystemVShellDB.HandlingResult result)
         { innerProvider.SyncFileEntries(context, entities, changes, ref result); }
 
-        override public void DelegateSyncItemsByRef4(FileSystemVShellDB.ChangeSourceContext context, ref EntitySet<FileSystemVShellDB.ChangeRecord> entities, System.Collections.Generic.List<FileSystemVShellDB.ChangeRecord>  changes, ref FileSystemVShellDB.SyncResult result)
+        override public void DelegateSyncItemsByRef4(FileSystemVShellDB.ChangeSourceContext context, ref EntitySet<FileSystemVShellDB.ChangeRecord> entities, System.Collections.Generic.List<FileSystemVShellDB.ChangeRecord>  changes, ref FileSystemVShellDB.HandlingResult result)
         { innerProvider.SyncFileEntriesByRef(context, ref entities, changes, ref result); }
 
-        override public void DelegateSyncItems5(FileSystemVShellDB.ChangeSourceContext context, EntitySet<FileSystemVShellDB.NoteItem> entities, System.Collections.Generic.List<FileSystemVShellDB.NoteItem>  changes, ref FileSystemVShellDB.SyncResult result)
+        override public void DelegateSyncItems5(FileSystemVShellDB.ChangeSourceContext context, EntitySet<FileSystemVShellDB.NoteItem> entities, System.Collections.Generic.List<FileSystemVShellDB.NoteItem>  changes, ref FileSystemVShellDB.HandlingResult result)
         { innerProvider.SyncNoteItems(context, entities, changes, ref result); }
 
-        override public void DelegateSyncItemsByRef5(FileSystemVShellDB.ChangeSourceContext context, ref EntitySet<FileSystemVShellDB.NoteItem> entities, System.Collections.Generic.List<FileSystemVShellDB.NoteItem>  changes, ref FileSystemVShellDB.SyncResult result)
+        override public void DelegateSyncItemsByRef5(FileSystemVShellDB.ChangeSourceContext context, ref EntitySet<FileSystemVShellDB.NoteItem> entities, System.Collections.Generic.List<FileSystemVShellDB.NoteItem>  changes, ref FileSystemVShellDB.HandlingResult result)
         { innerProvider.SyncNoteItemsByRef(context, ref entities, changes, ref result); }
 
         /// <summary>

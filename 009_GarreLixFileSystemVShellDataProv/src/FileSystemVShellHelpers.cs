@@ -313,22 +313,22 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                         string encData = null;
                         data = "<dataroot>\r\n   <usersec password=\"abc\"></usersec>\r\n   <note></note>\r\n</dataroot>";
-                        new SecureXmlEncoder().Encode(sec, data, ref encData);
+                        new Base64AesGzipUtf8Encoder().Encode(sec, data, out encData);
                         accessArea.EncryptedData = encData;
-                        var dec = new SecureXmlDecoder();
+                        var dec = new Base64AesGzipUtf8Decoder();
                         // The template is encoded into EncryptedData and then decoded back into
                         // data. From here on, data holds the decoded text, which is parsed below.
-                        dec.Decode(sec, accessArea.EncryptedData, ref data);
+                        dec.Decode(sec, accessArea.EncryptedData, out data);
 
                     }
                     else if (accessArea.Owner == AccessLevel.EncodingType.AccountDefault.ToString())
                     {
                         string encData = null;
                         data = "<dataroot>\r\n   <usersec password=\"abc\"></usersec>\r\n   <note></note>\r\n</dataroot>";
-                        new BinaryEncoder().Encode(null, data, ref encData);
+                        new Base64GzipUtf8Encoder().Encode(null, data, out encData);
                         accessArea.EncryptedData = encData;
-                        var dec = new BinaryDecoder();
-                        dec.Decode(null, accessArea.EncryptedData, ref data);
+                        var dec = new Base64GzipUtf8Decoder();
+                        dec.Decode(null, accessArea.EncryptedData, out data);
                     }
                     else return false;
 
@@ -433,11 +433,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     {
                         continue;
                     }
-                    new SecureXmlEncoder().Encode(sec, header, ref Data);
+                    new Base64AesGzipUtf8Encoder().Encode(sec, header, out Data);
                 }
                 else if (security_area.Owner == AccessLevel.EncodingType.AccountDefault.ToString())
                 {
-                    new BinaryEncoder().Encode(null, header, ref Data);
+                    new Base64GzipUtf8Encoder().Encode(null, header, out Data);
                 }
                 else
                 {
@@ -479,12 +479,12 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     {
                         continue;
                     }
-                    new XmlWriter2().Encode(sec, root.BinaryData.ToArray(), ref Data);
+                    new Base64AesGzipEncoder().Encode(sec, root.BinaryData.ToArray(), out Data);
 
                 }
                 else if (security_area.Owner == AccessLevel.EncodingType.AccountDefault.ToString())
                 {
-                    new BinaryWriter().Encode(null, root.BinaryData.ToArray(), ref Data);
+                    new Base64GzipEncoder().Encode(null, root.BinaryData.ToArray(), out Data);
                 }
                 else
                 {

@@ -5,7 +5,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
     public class FileSystemVShellProvider : GarreLix.FileSystem.Data.FileSystemVShellDB.VShellProviderBase
     {
-        public override void SyncDirectories(GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem folder, System.Data.Linq.EntitySet<GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem> existing, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem> changed, ref GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult status)
+        public override void SyncDirectories(GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem folder, System.Data.Linq.EntitySet<GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem> existing, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem> changed, ref GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult status)
         {
             // Working copy of the existing records; each match found on disk is removed, so what
             // is left at the end is the records with no matching subfolder. Adding to existing
@@ -97,10 +97,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             }
 
             // Completed is set unconditionally, including when the listing failed.
-            status = GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult.Completed;
+            status = GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.Completed;
         }
 
-        public override void SyncFiles(GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem folder, System.Data.Linq.EntitySet<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4> existing, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4> changed, ref GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult status)
+        public override void SyncFiles(GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem folder, System.Data.Linq.EntitySet<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4> existing, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4> changed, ref GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult status)
         {
             var remaining = new System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4>(existing);
 
@@ -162,9 +162,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
             }
 
-            status = GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult.Completed;
+            status = GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.Completed;
         }
-        public override void SyncSpecialFolders(GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem folder, System.Data.Linq.EntitySet<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderAccess> existing, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderAccess> changed, ref GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult status)
+        public override void SyncSpecialFolders(GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem folder, System.Data.Linq.EntitySet<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderAccess> existing, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderAccess> changed, ref GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult status)
         {
             var remaining = new System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderAccess>(existing);
 
@@ -279,12 +279,12 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 changed.Add(virtitem);
             }
 
-            status = GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult.Completed;
+            status = GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.Completed;
         }
-        public override void SyncLinks(GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem folder, System.Data.Linq.EntitySet<GarreLix.FileSystem.Data.FileSystemVShellDB.LinkRecord> existing, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.LinkRecord> changed, ref GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult status)
+        public override void SyncLinks(GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem folder, System.Data.Linq.EntitySet<GarreLix.FileSystem.Data.FileSystemVShellDB.LinkRecord> existing, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.LinkRecord> changed, ref GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult status)
         {
         }
-        public override void SyncAttributes(GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem folder, System.Data.Linq.EntitySet<GarreLix.FileSystem.Data.FileSystemVShellDB.AttributeRecord> existing, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.AttributeRecord> changed, ref GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult status)
+        public override void SyncAttributes(GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem folder, System.Data.Linq.EntitySet<GarreLix.FileSystem.Data.FileSystemVShellDB.AttributeRecord> existing, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.AttributeRecord> changed, ref GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult status)
         {
         }
     }

@@ -19,7 +19,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// Entries that were created anew and entries found stale both end up in shellFolders;
         /// stale ones are told apart by having Refresh set to true.
         /// </summary>
-        public override void SyncFolders(ChildRecord fileSystemVShellDataProvider, EntitySet<FolderRecord> childFolders, List<FolderRecord> shellFolders, ref SyncResult updateDataType)
+        public override void SyncFolders(ChildRecord fileSystemVShellDataProvider, EntitySet<FolderRecord> childFolders, List<FolderRecord> shellFolders, ref HandlingResult updateDataType)
         {
             // Every child that no branch below claims stays in this copy and is flagged as stale
             // at the end, so each branch must remove every entry it keeps.
@@ -319,7 +319,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             }
 
             // This is reported as Updated even when nothing changed.
-            updateDataType = SyncResult.Updated;
+            updateDataType = HandlingResult.Updated;
         }
     }
 }

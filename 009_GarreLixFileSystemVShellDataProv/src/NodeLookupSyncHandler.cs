@@ -8,13 +8,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 	{
 		public override void SyncNodeEntries
 		(FolderItem folder, EntitySet<BackupEntry> entries,
-  List<BackupEntry> changed, ref SyncResult result)
+  List<BackupEntry> changed, ref HandlingResult result)
 		{
 			XmlNode node =
 					ProviderExtensions.GetPrimaryNode(folder);
 			// The primary node is looked up but nothing is changed; the sync always reports
 			// success.
-			result = SyncResult.Success;
+			result = HandlingResult.Success;
 		}
 	}
 }

@@ -12,14 +12,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     /// </summary>
     public class NullResourceSyncProvider : ResourceSyncProviderBase
 {
-	public override void ResetVDiskSet(ITypedItem item, EntitySet<FolderGroup> entities, List<FolderGroup> changes, ref SyncResult result)
+	public override void ResetVDiskSet(ITypedItem item, EntitySet<FolderGroup> entities, List<FolderGroup> changes, ref HandlingResult result)
 	{
-		result = SyncResult.Completed;
+		result = HandlingResult.Completed;
 	}
 
-	public override void ResetZoneSet(ITypedItem item, EntitySet<FolderRecord> entities, List<FolderRecord> changes, ref SyncResult result)
+	public override void ResetZoneSet(ITypedItem item, EntitySet<FolderRecord> entities, List<FolderRecord> changes, ref HandlingResult result)
 	{
-		result = SyncResult.Completed;
+		result = HandlingResult.Completed;
 	}
     }
 }

@@ -12,14 +12,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     /// </summary>
     public class NullSiteSyncProvider : VDiskSyncProviderBase
 {
-	public override void SyncSiteVDisks(SiteContext site, System.Data.Linq.EntitySet<AssociatedEntity> entities, List<AssociatedEntity> changes, ref SyncResult result)
+	public override void SyncSiteVDisks(SiteContext site, System.Data.Linq.EntitySet<AssociatedEntity> entities, List<AssociatedEntity> changes, ref HandlingResult result)
 	{
-		result = SyncResult.Completed;
+		result = HandlingResult.Completed;
 	}
 
-	public override void SyncSiteZones(SiteContext site, System.Data.Linq.EntitySet<ZoneEntity> entities, List<ZoneEntity> changes, ref SyncResult result)
+	public override void SyncSiteZones(SiteContext site, System.Data.Linq.EntitySet<ZoneEntity> entities, List<ZoneEntity> changes, ref HandlingResult result)
 	{
-		result = SyncResult.Completed;
+		result = HandlingResult.Completed;
 	}
     }
 }

@@ -19,7 +19,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     /// </summary>
     public class FolderSyncProvider : FolderProviderBase
     {
-        public override void LoadFolders(FolderEntity2 User, EntitySet<FolderAccess> AccessControlEntryCollection, List<FolderAccess> pendingInserts, ref SyncResult status)
+        public override void LoadFolders(FolderEntity2 User, EntitySet<FolderAccess> AccessControlEntryCollection, List<FolderAccess> pendingInserts, ref HandlingResult status)
         {
             // Starts as a copy of every existing entry; entries still matched are removed from it,
             // and whatever remains at the end is marked deleted.
@@ -169,7 +169,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 pendingInserts.Add(deletedEntry);
             }
 
-            status = SyncResult.Succesfull;
+            status = HandlingResult.Succesfull;
         }
     }
 }
@@ -181,7 +181,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     /// </summary>
     public class ViewModeProvider : ViewProviderBase
     {
-        public override void LoadViewModes(ContentTypeEntry User, EntitySet<ViewEntry> PersistedEnFileSystemCollection, List<ViewEntry> pendingInserts, ref SyncResult status)
+        public override void LoadViewModes(ContentTypeEntry User, EntitySet<ViewEntry> PersistedEnFileSystemCollection, List<ViewEntry> pendingInserts, ref HandlingResult status)
         {
             List<ViewEntry> deletedList = new List<ViewEntry>(PersistedEnFileSystemCollection);
             // Every new entry is linked to the first stored content type; if none exists, line 191
@@ -218,10 +218,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             switch (resKey)
                             {
                                 case RootLocations.FolderKind.Personal:
-                                    PersistedEnFileSystemEntry.Display = Resources.ResourceString06;
+                                    PersistedEnFileSystemEntry.Display = Properties.Resources.ResourceString06;
                                     break;
                                 case RootLocations.FolderKind.Shared:
-                                    PersistedEnFileSystemEntry.Display = Resources.ResourceString05;
+                                    PersistedEnFileSystemEntry.Display = Properties.Resources.ResourceString05;
                                     break;
                                 default:
                                     PersistedEnFileSystemEntry.Display = PersistedEnFileSystemEntry.Value;
@@ -246,7 +246,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 deletedEntry.IsDeleted = true;
                 pendingInserts.Add(deletedEntry);
             }
-            status = SyncResult.Succesfull;
+            status = HandlingResult.Succesfull;
         }
     }
 }

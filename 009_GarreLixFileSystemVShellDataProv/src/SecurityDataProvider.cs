@@ -5,13 +5,10 @@ using System.Data.Linq;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using System.Xml;
-using GarreLix.FileSystem.Data.FileSystemVShellAppModels;
-using GarreLix.FileSystem.UI.FileSystemVShellAppCommandButtons;
 using System.Collections.ObjectModel;
 using System.DirectoryServices.AccountManagement;
 using System.Security.Principal;
 using System.Windows;
-using GarreLix.FileSystem.UI.FileSystemVShellAppModels;
 namespace GarreLix.FileSystem.VShell.DataProviders
 {
 	/// <summary>
@@ -28,9 +25,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			AccessTypeEntry owner,
 			EntitySet<SiteContext> entities,
 			List<SiteContext> changes,
-			ref SyncResult result)
+			ref HandlingResult result)
 		{
-			result = SyncResult.Success;
+			result = HandlingResult.Success;
 		}
 		/// <summary>
 		/// Matches store_ref nodes to entities by id. Nothing changes when no root document is
@@ -40,7 +37,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			AccessTypeEntry owner,
 			EntitySet<DataItem> entities,
 			List<DataItem> changes,
-			ref SyncResult result)
+			ref HandlingResult result)
 		{
 			if (DataContext.RootDocument != null) {
 				var storeRefs = DataContext.RootDocument.DocumentElement.SelectNodes("security_storages/store_ref");
@@ -81,7 +78,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 					changes.Add(item);
 				}
 			}
-			result = SyncResult.Success;
+			result = HandlingResult.Success;
 		}
 		/// <summary>
 		/// Reconciles local machine accounts, keyed by a computed principal id, and fills the
@@ -91,7 +88,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			AccessTypeEntry owner,
 			EntitySet<DomainEntity> entities,
 			List<DomainEntity> changes,
-			ref SyncResult result)
+			ref HandlingResult result)
 		{
 			if (FileSystemContextBase.AppRunContext.LocalUserNames == null)
 				FileSystemContextBase.AppRunContext.LocalUserNames = new ObservableCollection<string>();
@@ -150,7 +147,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 					changes.Add(item);
 				}
 			}
-			result = SyncResult.Success;
+			result = HandlingResult.Success;
 		}
 		/// <summary>
 		/// Makes sure exactly one role entity exists for each built-in role name. Roles not in that
@@ -160,7 +157,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			AccessTypeEntry owner,
 			EntitySet<IRole> entities,
 			List<IRole> changes,
-			ref SyncResult result)
+			ref HandlingResult result)
 		{
 			var remaining = new List<IRole>(entities);
 			foreach (var role in SecurityRoles.RoleNames) {
@@ -194,7 +191,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				item.IsDeleted = true;
 				changes.Add(item);
 			}
-			result = SyncResult.Success;
+			result = HandlingResult.Success;
 		}
 	}
 }

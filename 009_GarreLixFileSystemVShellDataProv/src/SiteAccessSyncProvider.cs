@@ -27,7 +27,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// Matches existing records by folder id plus the site's OwnerId. SingleOrDefault throws if
         /// two live or deleted records share that pair.
         /// </summary>
-        public override void SyncSiteZoneAccesses(AssociatedEntity site, EntitySet<RefItem> accesses, List<RefItem> changes, ref SyncResult result)
+        public override void SyncSiteZoneAccesses(AssociatedEntity site, EntitySet<RefItem> accesses, List<RefItem> changes, ref HandlingResult result)
         {
             // Holds the context lock for the whole pass so the shared XML document and EntryStore
             // caches stay consistent while being read and extended.
@@ -107,7 +107,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     changes.Add(item);
                 }
 
-                result = SyncResult.Success;
+                result = HandlingResult.Success;
             }
         }
 
@@ -115,7 +115,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// Records here are matched by the access node's own id, not by folder. Only stores that
         /// are enabled are scanned.
         /// </summary>
-        public override void SyncStorageAccesses(AssociatedEntity site, EntitySet<DomainRecord> accesses, List<DomainRecord> changes, ref SyncResult result)
+        public override void SyncStorageAccesses(AssociatedEntity site, EntitySet<DomainRecord> accesses, List<DomainRecord> changes, ref HandlingResult result)
         {
             lock (DataContext.SyncRoot)
             {
@@ -191,7 +191,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     changes.Add(record);
                 }
 
-                result = SyncResult.Success;
+                result = HandlingResult.Success;
             }
         }
     }

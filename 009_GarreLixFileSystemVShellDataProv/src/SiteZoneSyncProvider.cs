@@ -7,7 +7,6 @@ using System.Xml;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using System.ComponentModel;
 using System.Threading;
-using GarreLix.FileSystem.UI.FileSystemVShellAppModels;
 namespace GarreLix.FileSystem.VShell.DataProviders
 {
 	/// <summary>
@@ -69,7 +68,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			AccountEntity owner,
 			EntitySet<DomainInfo> entities,
 			List<DomainInfo> changes,
-			ref SyncResult result)
+			ref HandlingResult result)
 		{
 			lock (DataContext.SyncRoot) {
 				var accountNode = FileSystemVShellHelpers.GetXmlNode(owner);
@@ -123,7 +122,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 					}
 				}
 			}
-			result = SyncResult.Success;
+			result = HandlingResult.Success;
 		}
 		/// <summary>
 		/// Reconciles account references across all enabled storage documents. Disabled or
@@ -133,7 +132,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			AccountEntity owner,
 			EntitySet<AccountRecord> entities,
 			List<AccountRecord> changes,
-			ref SyncResult result)
+			ref HandlingResult result)
 		{
 			// The lock is released after collecting documents and taken again for the matching
 			// pass. Other threads may change data in between.
@@ -194,7 +193,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 					changes.Add(item);
 				}
 			}
-			result = SyncResult.Success;
+			result = HandlingResult.Success;
 		}
 		/// <summary>
 		/// Builds an XPath string literal for any value. Example: it's becomes

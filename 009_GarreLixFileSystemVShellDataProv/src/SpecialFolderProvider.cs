@@ -9,7 +9,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
         /// Keeps exactly one entry per Environment.SpecialFolder name under the owner; entries
         /// whose name matches none are flagged deleted.
         /// </summary>
-        public override void SyncSpecialFolders(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntity owner,global::System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntity2> items,global::System.Collections.Generic.List<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntity2> changes,ref global::GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult result) {
+        public override void SyncSpecialFolders(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntity owner,global::System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntity2> items,global::System.Collections.Generic.List<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntity2> changes,ref global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result) {
             var remaining=new global::System.Collections.Generic.List<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntity2>(items);
             // GetNames lists each enum name, including names that share a value, so each yields
             // its own entry.

@@ -54,7 +54,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 	/// Runs under the data context lock, so the XML walk and the entity set edits happen as one
 	/// unit.
 	/// </summary>
-	public override void SyncVDiskEntities(ContainerEntry container, EntitySet<DomainInfo> entities, List<DomainInfo> changes, ref SyncResult result)
+	public override void SyncVDiskEntities(ContainerEntry container, EntitySet<DomainInfo> entities, List<DomainInfo> changes, ref HandlingResult result)
 	{
 		lock (DataContext.SyncRoot)
 		{
@@ -122,7 +122,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 						remaining.Remove(d);
 				}
 			}
-			result = SyncResult.Completed;
+			result = HandlingResult.Completed;
 		}
 	}
     }

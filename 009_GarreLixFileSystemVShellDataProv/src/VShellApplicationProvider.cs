@@ -10,7 +10,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 {
 public class VShellApplicationProvider:ProviderBase
 {
-public override void SyncApplications(LookupResult scope,EntitySet<AppEntry> entities,List<AppEntry> changes,ref SyncResult result)
+public override void SyncApplications(LookupResult scope,EntitySet<AppEntry> entities,List<AppEntry> changes,ref HandlingResult result)
 {
 // Entries still in this list after the loop are ones no live config application matched; they get
 // marked deleted below.
@@ -68,13 +68,13 @@ entities.Add(entry);}else remaining.Remove(entry);}
 foreach(var leftover in remaining)
 {var entry=leftover;entry.IsDeleted=true;
 changes.Add(entry);}
-result=SyncResult.Success;
+result=HandlingResult.Success;
 }
-public override void SkipApplicationSync(LookupResult scope,ref EntitySet<AppEntry> entities,List<AppEntry> changes,ref SyncResult result)
+public override void SkipApplicationSync(LookupResult scope,ref EntitySet<AppEntry> entities,List<AppEntry> changes,ref HandlingResult result)
 {
-result=SyncResult.Success;
+result=HandlingResult.Success;
 }
-public override void SyncApplicationFiles(LookupResult scope,EntitySet<FileRecord3> entities,List<FileRecord3> changes,ref SyncResult result)
+public override void SyncApplicationFiles(LookupResult scope,EntitySet<FileRecord3> entities,List<FileRecord3> changes,ref HandlingResult result)
 {
 var remaining=new List<FileRecord3>(entities);
 foreach(var app in DataContext.GetChildren(scope))
@@ -102,23 +102,23 @@ else remaining.Remove(record);
 }
 foreach(var leftover in remaining)
 {leftover.IsDeleted=true;changes.Add(leftover);}
-result=SyncResult.Success;}
-public override void SkipApplicationFileSync(LookupResult scope,ref EntitySet<FileRecord3> entities,List<FileRecord3> changes,ref SyncResult result)
+result=HandlingResult.Success;}
+public override void SkipApplicationFileSync(LookupResult scope,ref EntitySet<FileRecord3> entities,List<FileRecord3> changes,ref HandlingResult result)
 {
-result=SyncResult.Success;
+result=HandlingResult.Success;
 }
 /// <summary>
 /// All location, link, tag and state steps are handed straight to this provider.
 /// </summary>
 private VShellDataProvider3 innerProvider=new VShellDataProvider3();
-public override void ForwardLoadLocations(ChangeSourceContext scope,EntitySet<BackupEntry> entities,List<BackupEntry> changes,ref SyncResult result){innerProvider.PrepareFileNodes(scope,entities,changes,ref result);}
-public override void ForwardRefreshLocations(ChangeSourceContext scope,ref EntitySet<BackupEntry> entities,List<BackupEntry> changes,ref SyncResult result){innerProvider.RefreshFileNodes(scope,ref entities,changes,ref result);}
-public override void ForwardStoreLocations(ChangeSourceContext scope,EntitySet<BackupEntry> entities,List<BackupEntry> changes,ref SyncResult result){innerProvider.SyncBackupFolderEntries(scope,entities,changes,ref result);}
-public override void ForwardUpdateLocations(ChangeSourceContext scope,ref EntitySet<BackupEntry> entities,List<BackupEntry> changes,ref SyncResult result){innerProvider.UpdateBackupFolderEntries(scope,ref entities,changes,ref result);}
-public override void ForwardLoadLinks(ChangeSourceContext scope,EntitySet<ChangeCategory> entities,List<ChangeCategory> changes,ref SyncResult result){innerProvider.SkipFolderSync(scope,entities,changes,ref result);}
-public override void ForwardUpdateLinks(ChangeSourceContext scope,ref EntitySet<ChangeCategory> entities,List<ChangeCategory> changes,ref SyncResult result){innerProvider.SkipFolderUpdate(scope,ref entities,changes,ref result);}
-public override void ForwardLoadTags(ChangeSourceContext scope,EntitySet<ChangeRecord> entities,List<ChangeRecord> changes,ref SyncResult result){innerProvider.SyncFileEntries(scope,entities,changes,ref result);}
-public override void ForwardUpdateTags(ChangeSourceContext scope,ref EntitySet<ChangeRecord> entities,List<ChangeRecord> changes,ref SyncResult result){innerProvider.UpdateFileEntries(scope,ref entities,changes,ref result);}
-public override void ForwardLoadStates(ChangeSourceContext scope,EntitySet<NoteItem> entities,List<NoteItem> changes,ref SyncResult result){innerProvider.SyncNoteItems(scope,entities,changes,ref result);}
-public override void ForwardUpdateStates(ChangeSourceContext scope,ref EntitySet<NoteItem> entities,List<NoteItem> changes,ref SyncResult result){innerProvider.UpdateNoteItems(scope,ref entities,changes,ref result);}
+public override void ForwardLoadLocations(ChangeSourceContext scope,EntitySet<BackupEntry> entities,List<BackupEntry> changes,ref HandlingResult result){innerProvider.PrepareFileNodes(scope,entities,changes,ref result);}
+public override void ForwardRefreshLocations(ChangeSourceContext scope,ref EntitySet<BackupEntry> entities,List<BackupEntry> changes,ref HandlingResult result){innerProvider.PrepareFileNodesByRef(scope,ref entities,changes,ref result);}
+public override void ForwardStoreLocations(ChangeSourceContext scope,EntitySet<BackupEntry> entities,List<BackupEntry> changes,ref HandlingResult result){innerProvider.SyncBackupFolderEntries(scope,entities,changes,ref result);}
+public override void ForwardUpdateLocations(ChangeSourceContext scope,ref EntitySet<BackupEntry> entities,List<BackupEntry> changes,ref HandlingResult result){innerProvider.SyncBackupFolderEntriesByRef(scope,ref entities,changes,ref result);}
+public override void ForwardLoadLinks(ChangeSourceContext scope,EntitySet<ChangeCategory> entities,List<ChangeCategory> changes,ref HandlingResult result){innerProvider.SkipFolderSync(scope,entities,changes,ref result);}
+public override void ForwardUpdateLinks(ChangeSourceContext scope,ref EntitySet<ChangeCategory> entities,List<ChangeCategory> changes,ref HandlingResult result){innerProvider.SkipFolderSyncByRef(scope,ref entities,changes,ref result);}
+public override void ForwardLoadTags(ChangeSourceContext scope,EntitySet<ChangeRecord> entities,List<ChangeRecord> changes,ref HandlingResult result){innerProvider.SyncFileEntries(scope,entities,changes,ref result);}
+public override void ForwardUpdateTags(ChangeSourceContext scope,ref EntitySet<ChangeRecord> entities,List<ChangeRecord> changes,ref HandlingResult result){innerProvider.SyncFileEntriesByRef(scope,ref entities,changes,ref result);}
+public override void ForwardLoadStates(ChangeSourceContext scope,EntitySet<NoteItem> entities,List<NoteItem> changes,ref HandlingResult result){innerProvider.SyncNoteItems(scope,entities,changes,ref result);}
+public override void ForwardUpdateStates(ChangeSourceContext scope,ref EntitySet<NoteItem> entities,List<NoteItem> changes,ref HandlingResult result){innerProvider.SyncNoteItemsByRef(scope,ref entities,changes,ref result);}
 }}

@@ -30,7 +30,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
             // Changes raised while the entity is being populated from XML are ignored, so that
             // loading does not write straight back into the XML it came from.
-            if (((EntityBase)folder).IsInitializing)
+            if (((ScriptibleEntity)folder).IsInitializing)
             {
                 return;
             }
@@ -158,7 +158,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             }
         }
 
-        public override void LoadChildFolders(FolderRecord node, EntitySet<FolderRecord> entities, List<FolderRecord> added, ref SyncResult result)
+        public override void LoadChildFolders(FolderRecord node, EntitySet<FolderRecord> entities, List<FolderRecord> added, ref HandlingResult result)
         {
             Action syncZones = () =>
                 {
@@ -185,7 +185,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                             FolderRecord child = entities.Where(f => ((FolderRecordBase)f).FolderId == id).SingleOrDefault();
 
-                            if (child == null || ((EntityBase)child).IsDeleted)
+                            if (child == null || ((ScriptibleEntity)child).IsDeleted)
                             {
                                 bool isAttached = child != null;
                                 if (isAttached)
@@ -200,11 +200,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                 // deleted.
                                 if (isAttached ||
                                     !FileSystemVShellDataContext.EntryStore.FoldersById.TryGetValue(id, out child) ||
-                                    ((EntityBase)child).IsDeleted)
+                                    ((ScriptibleEntity)child).IsDeleted)
                                 {
                                     //Create new instance
                                     child = new FolderRecord();
-                                    ((EntityBase)child).IsAttached = true;
+                                    ((ScriptibleEntity)child).IsAttached = true;
 
                                     ((FolderRecordBase)child).FolderId = id;
                                     ((FolderRecordBase)child).ParentFolderId = ((FolderRecordBase)node).FolderId;
@@ -227,16 +227,16 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                             // A child taken from FoldersById may carry a stale deleted flag, so
                             // the flag is cleared whichever branch produced it.
-                            if (((EntityBase)child).IsDeleted)
+                            if (((ScriptibleEntity)child).IsDeleted)
                             {
-                                ((EntityBase)child).IsDeleted = false;
+                                ((ScriptibleEntity)child).IsDeleted = false;
                             }
                         }
 
                         //remove non-exist items
                         foreach (FolderRecord item in missing)
                         {
-                            ((EntityBase)item).IsDeleted = true;
+                            ((ScriptibleEntity)item).IsDeleted = true;
                             added.Add(item);
                         }
                     }
@@ -256,7 +256,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 }
             }
 
-            result = SyncResult.Completed;
+            result = HandlingResult.Completed;
         }
 
         private Dictionary<FolderRecord, bool> loadingFolders = new Dictionary<FolderRecord, bool>();
@@ -264,7 +264,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public override void LoadSourceFiles(FolderRecord node,
             EntitySet<ChangeCategory> entities,
             List<ChangeCategory> added,
-            ref SyncResult result)
+            ref HandlingResult result)
         {
             var missing = new List<ChangeCategory>(entities);
 
@@ -322,7 +322,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     entities.Where(c => ((SourceRecordBase)c).FileKey == ((FileFields)source).FileKey &&
                             ((SourceRecordBase)c).FolderId == ((FolderRecordBase)node).FolderId).SingleOrDefault();
 
-                if (entry == null || ((EntityBase)entry).IsDeleted)
+                if (entry == null || ((ScriptibleEntity)entry).IsDeleted)
                 {
                     var isAttached = entry != null;
                     if (isAttached)
@@ -334,16 +334,16 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     {
                         entry =
                             FileSystemVShellDataContext.EntryStore.SourceFiles.Where(c => ((SourceRecordBase)c).FileKey == ((FileFields)source).FileKey &&
-                                    ((SourceRecordBase)c).FolderId == ((FolderRecordBase)node).FolderId && !((EntityBase)c).IsDeleted).SingleOrDefault();
+                                    ((SourceRecordBase)c).FolderId == ((FolderRecordBase)node).FolderId && !((ScriptibleEntity)c).IsDeleted).SingleOrDefault();
                     }
 
-                    if (entry == null || ((EntityBase)entry).IsDeleted)
+                    if (entry == null || ((ScriptibleEntity)entry).IsDeleted)
                     {
                         //Create new instance
                         entry = new ChangeCategory();
 
-                        ((EntityBase)entry).IsLoaded = true;
-                        ((EntityBase)entry).IsAttached = true;
+                        ((ScriptibleEntity)entry).IsLoaded = true;
+                        ((ScriptibleEntity)entry).IsAttached = true;
 
                         ((SourceRecordBase)entry).EntryId = Guid.NewGuid().ToString();
 
@@ -369,17 +369,17 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             //remove non-exist items
             foreach (ChangeCategory item in missing)
             {
-                ((EntityBase)item).IsDeleted = true;
+                ((ScriptibleEntity)item).IsDeleted = true;
                 added.Add(item);
             }
 
-            result = SyncResult.Completed;
+            result = HandlingResult.Completed;
         }
 
         public override void LoadRootFolders(FolderRecord node,
             EntitySet<ContainerEntry> entities,
             List<ContainerEntry> added,
-            ref SyncResult result)
+            ref HandlingResult result)
         {
             //to avoid recursion because of file system watcher changes
             lock (DataContext.SyncRoot)
@@ -389,7 +389,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 // resyncing.
                 if (loadingFolders.ContainsKey(node))
                 {
-                    result = SyncResult.Completed;
+                    result = HandlingResult.Completed;
                     return;
                 }
 
@@ -550,7 +550,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     entities.Where(c => (folder == null && ((FileEntry)c).PathKey == null || folder != null && ((FileEntry)c).PathKey == ((EntryDetails)folder).PathKey)
                         && ((FileEntry)c).FolderId == ((FolderRecordBase)node).FolderId).SingleOrDefault() : entities.Where(c => ((FileEntry)c).EntryId == id).SingleOrDefault();
 
-                if (entry == null || ((EntityBase)entry).IsDeleted)
+                if (entry == null || ((ScriptibleEntity)entry).IsDeleted)
                 {
                     var isAttached = entry != null;
                     if (isAttached)
@@ -564,7 +564,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         {
                             entry =
                                 FileSystemVShellDataContext.EntryStore.Containers.Where(c => (folder == null && ((FileEntry)c).PathKey == null || folder != null && ((FileEntry)c).PathKey == ((EntryDetails)folder).PathKey)
-                                    && ((FileEntry)c).FolderId == ((FolderRecordBase)node).FolderId && !((EntityBase)c).IsDeleted).SingleOrDefault();
+                                    && ((FileEntry)c).FolderId == ((FolderRecordBase)node).FolderId && !((ScriptibleEntity)c).IsDeleted).SingleOrDefault();
                         }
                         else if (!FileSystemVShellDataContext.EntryStore.ContainersById.TryGetValue(id, out entry))
                         {
@@ -572,13 +572,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         }
                     }
 
-                    if (entry == null || ((EntityBase)entry).IsDeleted)
+                    if (entry == null || ((ScriptibleEntity)entry).IsDeleted)
                     {
                         //Create new instance
                         entry = new ContainerEntry();
 
-                        ((EntityBase)entry).IsLoaded = true;
-                        ((EntityBase)entry).IsAttached = true;
+                        ((ScriptibleEntity)entry).IsLoaded = true;
+                        ((ScriptibleEntity)entry).IsAttached = true;
 
                         if (domainNode != null)
                         {
@@ -619,17 +619,17 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             //remove non-exist items
             foreach (ContainerEntry item in missing)
             {
-                ((EntityBase)item).IsDeleted = true;
+                ((ScriptibleEntity)item).IsDeleted = true;
                 added.Add(item);
             }
 
-            result = SyncResult.Completed;
+            result = HandlingResult.Completed;
         }
 
         public override void LoadBackupStores(FolderRecord node,
             EntitySet<FolderGroup> entities,
             List<FolderGroup> added,
-            ref SyncResult result)
+            ref HandlingResult result)
         {
             if (ProviderExtensions.GetPrimaryNode(node) == null)
                 return;
@@ -645,7 +645,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     entities.Where(g => ((HostRecordBase)g).DomainId == id &&
                             ((HostRecordBase)g).FolderId == ((FolderRecordBase)node).FolderId).SingleOrDefault();
 
-                if (store == null || ((EntityBase)store).IsDeleted)
+                if (store == null || ((ScriptibleEntity)store).IsDeleted)
                 {
                     var isAttached = store != null;
                     if (isAttached)
@@ -657,7 +657,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     {
                         store =
                             FileSystemVShellDataContext.EntryStore.FolderGroups.Where(g => ((HostRecordBase)g).DomainId == id &&
-                                    ((HostRecordBase)g).FolderId == ((FolderRecordBase)node).FolderId && !((EntityBase)g).IsDeleted).SingleOrDefault();
+                                    ((HostRecordBase)g).FolderId == ((FolderRecordBase)node).FolderId && !((ScriptibleEntity)g).IsDeleted).SingleOrDefault();
                     }
 
                     // Unlike the other loaders, an attached but deleted store found here is
@@ -668,8 +668,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         //Create new instance
                         store = new FolderGroup();
 
-                        ((EntityBase)store).IsLoaded = true;
-                        ((EntityBase)store).IsAttached = true;
+                        ((ScriptibleEntity)store).IsLoaded = true;
+                        ((ScriptibleEntity)store).IsAttached = true;
 
                         ((HostRecordBase)store).DomainId = id;
 
@@ -699,16 +699,16 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             //remove non-exist items
             foreach (FolderGroup item in missing)
             {
-                ((EntityBase)item).IsDeleted = true;
+                ((ScriptibleEntity)item).IsDeleted = true;
                 added.Add(item);
             }
 
-            result = SyncResult.Completed;
+            result = HandlingResult.Completed;
         }
 
         public override void LoadVirtualFolders(FolderRecord node,
             EntitySet<ChecklistNoteBase>
-            entities, List<ChecklistNoteBase> added, ref SyncResult result)
+            entities, List<ChecklistNoteBase> added, ref HandlingResult result)
         {
             // The lookup result is cached in these fields. Once the category is found to be
             // missing, later calls return straight away until the provider is recreated.
@@ -743,7 +743,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             entities.Where(n => ((ChecklistNote)n).ItemId == id)
                             .SingleOrDefault();
 
-                        if (note == null || ((EntityBase)note).IsDeleted)
+                        if (note == null || ((ScriptibleEntity)note).IsDeleted)
                         {
                             var itemRemoved = note != null;
                             if (itemRemoved)
@@ -757,14 +757,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             // stands.
                             if (itemRemoved ||
                                 !FileSystemVShellDataContext.EntryStore.NotesById.TryGetValue(id, out note) ||
-                                ((EntityBase)note).IsDeleted)
+                                ((ScriptibleEntity)note).IsDeleted)
                             {
                                 //Create new instance
                                 note =
                                     new ChecklistNoteBase();
 
-                                ((EntityBase)note).IsAttached = true;
-                                ((EntityBase)note).IsLoaded = true;
+                                ((ScriptibleEntity)note).IsAttached = true;
+                                ((ScriptibleEntity)note).IsLoaded = true;
 
                                 NoteXmlMapper.ReadNoteFromXml(itemNode, note);
 
@@ -779,7 +779,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                     TryGetValue(((ChecklistNote)note).OwnerName,
                                     out account))
                                 {
-                                    account = DataContext.GetAccountByName((EntityBase)node, ((ChecklistNote)note).OwnerName);
+                                    account = DataContext.GetAccountByName((ScriptibleEntity)node, ((ChecklistNote)note).OwnerName);
                                 }
 
                                 note.Owner = account;
@@ -796,9 +796,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             missing.Remove(note);
                             // This branch only runs for a note that is not deleted, so the flag
                             // check here never changes anything.
-                            if (((EntityBase)note).IsDeleted)
+                            if (((ScriptibleEntity)note).IsDeleted)
                             {
-                                ((EntityBase)note).IsDeleted = false;
+                                ((ScriptibleEntity)note).IsDeleted = false;
                             }
                         }
                     }
@@ -806,11 +806,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     //remove non-exist items
                     foreach (ChecklistNoteBase item in missing)
                     {
-                        ((EntityBase)item).IsDeleted = true;
+                        ((ScriptibleEntity)item).IsDeleted = true;
                         added.Add(item);
                     }
 
-                    result = SyncResult.Completed;
+                    result = HandlingResult.Completed;
                 }
             }
         }
@@ -818,7 +818,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public override void LoadAccesses(FolderRecord node,
             EntitySet<RefItem> entities,
             List<RefItem> added,
-            ref SyncResult result)
+            ref HandlingResult result)
         {
             var element = ProviderExtensions.GetPrimaryNode(node);
             if (element != null)
@@ -834,7 +834,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                     // A token that is missing or deleted is rebuilt from the access_token element
                     // whose id matches refId, found anywhere under access_security.
-                    if (!FileSystemVShellDataContext.EntryStore.AccessTokensById.TryGetValue(refId, out token) || ((EntityBase)token).IsDeleted)
+                    if (!FileSystemVShellDataContext.EntryStore.AccessTokensById.TryGetValue(refId, out token) || ((ScriptibleEntity)token).IsDeleted)
                     {
                         var securityNode = DataContext.RootDocument.DocumentElement.SelectSingleNode("access_security");
                         var tokenNode = FindByAttribute(securityNode, ".//access_token", "id", refId);
@@ -845,7 +845,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     = entities.Where(r => ((IAccess)r).FolderId == ((FolderRecordBase)node).FolderId &&
                             ((IAccess)r).TokenId == ((BinaryBase)token).TokenId).SingleOrDefault();
 
-                    if (access == null || ((EntityBase)access).IsDeleted)
+                    if (access == null || ((ScriptibleEntity)access).IsDeleted)
                     {
                         var isAttached = access != null;
                         if (isAttached)
@@ -859,7 +859,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             FileSystemVShellDataContext.EntryStore.Accesses.
                             Where(r => ((IAccess)r).FolderId == ((FolderRecordBase)node).FolderId &&
                                     ((IAccess)r).TokenId == ((BinaryBase)token).TokenId &&
-                                    !((EntityBase)r).IsDeleted).SingleOrDefault();
+                                    !((ScriptibleEntity)r).IsDeleted).SingleOrDefault();
                         }
 
                         if (access == null)
@@ -876,8 +876,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                 new RefItem();
 
                             ((IAccess)access).AccessId = Guid.NewGuid().ToString();
-                            ((EntityBase)access).IsLoaded = true;
-                            ((EntityBase)access).IsAttached = true;
+                            ((ScriptibleEntity)access).IsLoaded = true;
+                            ((ScriptibleEntity)access).IsAttached = true;
                             ((IAccess)access).FolderId = ((FolderRecordBase)node).FolderId;
                             access.Folder = node;
 
@@ -905,12 +905,12 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 }
             }
 
-            result = SyncResult.Completed;
+            result = HandlingResult.Completed;
         }
 
         public override void LoadAccessTokens(FolderRecord node,
             EntitySet<AssociatedEntity>
-            entities, List<AssociatedEntity> added, ref SyncResult result)
+            entities, List<AssociatedEntity> added, ref HandlingResult result)
         {
             LoadAccessTokensCore(node, entities, added,
                 true, ref result);
@@ -919,7 +919,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         private void LoadAccessTokensCore(FolderRecord node,
             EntitySet<AssociatedEntity>
             entities, List<AssociatedEntity> added,
-            bool removeMissing, ref SyncResult result)
+            bool removeMissing, ref HandlingResult result)
         {
             var element = ProviderExtensions.GetPrimaryNode(node);
             if (element != null)
@@ -940,7 +940,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         entities.Where(t => ((BinaryBase)t).TokenId == id)
                         .SingleOrDefault();
 
-                    if (token == null || ((EntityBase)token).IsDeleted)
+                    if (token == null || ((ScriptibleEntity)token).IsDeleted)
                     {
                         var itemRemoved = token != null;
                         if (itemRemoved)
@@ -951,7 +951,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                         if (itemRemoved ||
                             !FileSystemVShellDataContext.EntryStore.AccessTokensById.TryGetValue(id, out token) ||
-                            ((EntityBase)token).IsDeleted)
+                            ((ScriptibleEntity)token).IsDeleted)
                         {
                             //Create new instance
                             token =
@@ -986,17 +986,17 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     //remove non-exist items
                     foreach (AssociatedEntity item in missing)
                     {
-                        ((EntityBase)item).IsDeleted = true;
+                        ((ScriptibleEntity)item).IsDeleted = true;
                         added.Add(item);
                     }
                 }
             }
 
-            result = SyncResult.Completed;
+            result = HandlingResult.Completed;
         }
 
         public override void LoadAccessTokensForNode(FolderRecord node,
-            EntitySet<AssociatedEntity> entities, List<AssociatedEntity> added, ref SyncResult result)
+            EntitySet<AssociatedEntity> entities, List<AssociatedEntity> added, ref HandlingResult result)
         {
             LoadAccessTokensRecursive(node, node, entities, added,
                 ref result);
@@ -1006,7 +1006,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             FolderRecord node,
             EntitySet<AssociatedEntity> entities,
             List<AssociatedEntity> added,
-            ref SyncResult result)
+            ref HandlingResult result)
         {
             LoadAccessTokensCore(node, entities, added,
                 false, ref result);
@@ -1024,13 +1024,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 LoadAccessTokensRecursive(root, child, entities, added, ref result);
             }
 
-            result = SyncResult.Completed;
+            result = HandlingResult.Completed;
         }
 
         public override void LoadVirtualFolderContents(FolderRecord node,
             EntitySet<ChangeSourceContext> entities,
             List<ChangeSourceContext> added,
-            ref SyncResult result)
+            ref HandlingResult result)
         {
             var kindOwner = node;
             var kind = node.NodeKind;
@@ -1061,7 +1061,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 Parallel.ForEach<FileRecord, LoadBatch>(files, () => new LoadBatch(),
                     (file, loopState, batch) =>
                         {
-                            SyncResult loadResult = SyncResult.None;
+                            HandlingResult loadResult = HandlingResult.None;
                             file.Provider.LoadContents(file, entities, batch.Folders,
                                 ref loadResult);
 
@@ -1132,13 +1132,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     //remove non-exist items
                     foreach (ChangeSourceContext item in missing)
                     {
-                        ((EntityBase)item).IsDeleted = true;
+                        ((ScriptibleEntity)item).IsDeleted = true;
                         added.Add(item);
                     }
                 }
             }
 
-            result = SyncResult.Completed;
+            result = HandlingResult.Completed;
         }
 
         private void CollectTopLevelFiles(List<FileRecord> source, List<FileRecord> topLevel)
@@ -1219,9 +1219,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         }
 
         public override void LoadUnsupported(FolderRecord node,
-            EntitySet<UnsupportedEntry> entities, List<UnsupportedEntry> added, ref SyncResult result)
+            EntitySet<UnsupportedEntry> entities, List<UnsupportedEntry> added, ref HandlingResult result)
         {
-            result = SyncResult.Completed;
+            result = HandlingResult.Completed;
         }
 
         private AutoResetEvent exitEvent = null;

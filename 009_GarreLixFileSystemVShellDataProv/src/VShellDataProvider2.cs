@@ -313,7 +313,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		/// Reconciles the owner's domains with the "domain" nodes of the main document: unknown or
 		/// deleted ids are rebuilt from XML, and in-memory domains with no node are marked deleted.
 		/// </summary>
-		public override void MergeDomains(DataItem owner, EntitySet<Domain> items, List<Domain> changes, ref SyncResult result)
+		public override void MergeDomains(DataItem owner, EntitySet<Domain> items, List<Domain> changes, ref HandlingResult result)
 		{
 			ConfigDocuments docs = null;
 			int i = 0;
@@ -398,14 +398,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			}
 				
 			// Completed is reported even when no document was found and nothing was merged.
-			result = SyncResult.Completed;
+			result = HandlingResult.Completed;
 		}
 		
 		/// <summary>
 		/// Reconciles the owner's log items with the "logitem" nodes of the backup document,
 		/// following the same rules as the domain merge but without waiting for the document.
 		/// </summary>
-		public override void MergeLogItems(DataItem owner, EntitySet<LogItem> items, List<LogItem> changes, ref SyncResult result)
+		public override void MergeLogItems(DataItem owner, EntitySet<LogItem> items, List<LogItem> changes, ref HandlingResult result)
 		{
 			List<LogItem> remaining;
 			
@@ -470,7 +470,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				}
 			}
 			
-			result = SyncResult.Completed;
+			result = HandlingResult.Completed;
 		}
 		
 		
@@ -487,23 +487,23 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		
 
 		
-		public override void MergeFirstItems(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4 owner, EntitySet<AuxRecordOne> items, List<AuxRecordOne> changes, ref SyncResult result)
+		public override void MergeFirstItems(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4 owner, EntitySet<AuxRecordOne> items, List<AuxRecordOne> changes, ref HandlingResult result)
 		{
 			
 		}
 		
-		public override void MergeSecondItems(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4 owner, EntitySet<AuxRecordTwo> items, List<AuxRecordTwo> changes, ref SyncResult result)
+		public override void MergeSecondItems(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4 owner, EntitySet<AuxRecordTwo> items, List<AuxRecordTwo> changes, ref HandlingResult result)
 		{
 			
 		}
 
 		
-		public override void MergeThirdItems(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4 owner, EntitySet<AuxRecordThree> items, List<AuxRecordThree> changes, ref SyncResult result)
+		public override void MergeThirdItems(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4 owner, EntitySet<AuxRecordThree> items, List<AuxRecordThree> changes, ref HandlingResult result)
 		{
 			
 		}
 		
-		public override void MergeFourthItems(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4 owner, EntitySet<AuxRecordThree> items, List<AuxRecordThree> changes, ref SyncResult result)
+		public override void MergeFourthItems(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4 owner, EntitySet<AuxRecordThree> items, List<AuxRecordThree> changes, ref HandlingResult result)
 		{
 			
 		}

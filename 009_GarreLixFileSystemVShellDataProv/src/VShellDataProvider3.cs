@@ -21,7 +21,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         private XmlNode _filesCategory = null;
         private bool _noFilesCategory = false;
 
-        public override void SyncNoteItems(ChangeSourceContext node, EntitySet<NoteItem> items, List<NoteItem> changes, ref SyncResult result)
+        public override void SyncNoteItems(ChangeSourceContext node, EntitySet<NoteItem> items, List<NoteItem> changes, ref HandlingResult result)
         {
             // Once the files category is known to be missing, every later call returns at once.
             // The lookup is never retried for this provider instance.
@@ -83,7 +83,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                 // The pending account store is tried first, and the data context
                                 // only when the account is not there.
                                 if (!FileSystemVShellDataContext.EntryStore.Accounts.TryGetValue(note.AccountName, out account))
-                                    account = DataContext.GetAccountByName((EntityBase)node, note.AccountName);
+                                    account = DataContext.GetAccountByName((ScriptibleEntity)node, note.AccountName);
                                 note.Account = account;
                                 
                                 LinkNodeExtensions.SetNode(note, itemNode);
@@ -112,28 +112,28 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                     // Completed is set only when a notes element was found. Otherwise result keeps
                     // the caller's value.
-                    result = SyncResult.Completed;
+                    result = HandlingResult.Completed;
                 }
             }
         }
 
-        public override void SkipFolderSync(ChangeSourceContext node, EntitySet<ChangeCategory> items, List<ChangeCategory> changes, ref SyncResult result)
+        public override void SkipFolderSync(ChangeSourceContext node, EntitySet<ChangeCategory> items, List<ChangeCategory> changes, ref HandlingResult result)
         {
             // Folder categories are left as they are, and the sync is reported as done.
-            result = SyncResult.Completed;
+            result = HandlingResult.Completed;
         }
 
-        public override void PrepareFileNodes(ChangeSourceContext node, EntitySet<BackupEntry> items, List<BackupEntry> changes, ref SyncResult result)
+        public override void PrepareFileNodes(ChangeSourceContext node, EntitySet<BackupEntry> items, List<BackupEntry> changes, ref HandlingResult result)
         {
             // The lock result is not acted on. The step is always reported as completed.
             if (ItemPathExtensions.RunLocked(node, null, false))
             {
             }
 
-            result = SyncResult.Completed;
+            result = HandlingResult.Completed;
         }
 
-        public override void SyncBackupFolderEntries(ChangeSourceContext node, EntitySet<BackupEntry> items, List<BackupEntry> changes, ref SyncResult result)
+        public override void SyncBackupFolderEntries(ChangeSourceContext node, EntitySet<BackupEntry> items, List<BackupEntry> changes, ref HandlingResult result)
         {
             if (ItemPathExtensions.RunLocked(node, null, false))
             {
@@ -317,7 +317,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 }
             }
 
-            result = SyncResult.Completed;
+            result = HandlingResult.Completed;
         }
 
         /// <summary>
@@ -447,12 +447,12 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// <summary>
         /// Builds one change record per revision type returned for the file.
         /// </summary>
-        public override void SyncFileEntries(ChangeSourceContext node, EntitySet<ChangeRecord> items, List<ChangeRecord> changes, ref SyncResult result)
+        public override void SyncFileEntries(ChangeSourceContext node, EntitySet<ChangeRecord> items, List<ChangeRecord> changes, ref HandlingResult result)
         {
             // Without auto-save no revisions are listed, and the sync is reported as done.
             if (!DataContext.AutoSave)
             {
-                result = SyncResult.Completed;
+                result = HandlingResult.Completed;
                 return;
             }
 
@@ -461,7 +461,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             // Only nodes under a root whose drive type is Versioned have revisions listed.
             if (root.Drive.DriveType != FileSystemNodeKinds.RootKind.Versioned.ToString())
             {
-                result = SyncResult.Completed;
+                result = HandlingResult.Completed;
             }
             else
             {
@@ -522,7 +522,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     changes.Add(d);
                 }
 
-                result = SyncResult.Completed;
+                result = HandlingResult.Completed;
             }
         }
     }

@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     /// </summary>
     public class VShellDriveProvider : DataProviderBase
     {
-        public override void ResolveDriveEntry(DriveEntity source, EntitySet<DirectoryItem> entries, List<DirectoryItem> changed, ref SyncResult result)
+        public override void ResolveDriveEntry(DriveEntity source, EntitySet<DirectoryItem> entries, List<DirectoryItem> changed, ref HandlingResult result)
         {
             DriveInfo drive = new DriveInfo(source.__1554702445);
 
@@ -60,7 +60,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     changed.Add(entries[0]);
             }
             // Success is set on every path that returns normally.
-            result = SyncResult.Success;
+            result = HandlingResult.Success;
         }
     }
 }

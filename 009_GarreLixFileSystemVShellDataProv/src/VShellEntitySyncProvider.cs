@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GarreLix.FileSystem.VShell.COMInterop;
-using GarreLix.FileSystem.Helper;
-using GarreLix.FileSystem.VShell.FileSystemManagement;
 using System.Data.Linq;
 using System.Collections.Concurrent;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
@@ -17,7 +14,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             ,EntitySet<FileRecord2>
             existing,List<FileRecord2
             >changes,ref 
-            SyncResult result)
+            HandlingResult result)
         {
             // A copy, so entries can be struck off while the loop adds to and removes from the
             // real set; whatever is left at the end had no matching application.
@@ -43,7 +40,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 }
                 #endregion //ExecuteFindNamedObject
                 // A deleted entry counts as missing and gets replaced rather than revived.
-                if (existingRecord==null || ((EntityBase)existingRecord).IsDeleted) //IsDeleted
+                if (existingRecord==null || ((ScriptibleEntity)existingRecord).IsDeleted) //IsDeleted
                 {
                     bool found= !(existingRecord==null);
                     if (found)
@@ -70,12 +67,12 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     }
 
                     // Deleted entries from the pool are treated like a miss as well.
-                    if (existingRecord==null || ((EntityBase)existingRecord).IsDeleted) //deleted
+                    if (existingRecord==null || ((ScriptibleEntity)existingRecord).IsDeleted) //deleted
                     {
                         existingRecord=
                             new FileRecord2();
-                        ((EntityBase)existingRecord).IsNew=true;
-                        ((EntityBase)existingRecord).IsDirty=true;
+                        ((ScriptibleEntity)existingRecord).IsNew=true;
+                        ((ScriptibleEntity)existingRecord).IsDirty=true;
                         ((FileMetadata)existingRecord).OwnerId=((FileFields)context).OwnerId;
                         ((FileMetadata)existingRecord).ApplicationId=((ApplicationInfo)application).Id;
                         ((FileMetadata)existingRecord).Progress=(double?)0.00;
@@ -97,11 +94,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             // deletions. With no applications, every entry ends up here.
             foreach (var orphan in remaining)
             {
-                ((EntityBase)orphan).IsDeleted= true;
+                ((ScriptibleEntity)orphan).IsDeleted= true;
                 changes.Add(orphan);
             }
             // Reports Updated even when nothing matched or changed.
-            result = SyncResult.Updated;
+            result = HandlingResult.Updated;
             #endregion // IterationLooper2
 		}
         public override void SkipFileSync(
@@ -109,11 +106,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             ,ref EntitySet<FileRecord2
             >existing,List<FileRecord2
             >changes,ref 
-            SyncResult result
+            HandlingResult result
             )
         {
 		    // Leaves both lists untouched but still reports Updated.
-		    result = SyncResult.Updated;
+		    result = HandlingResult.Updated;
 		}
         /// <summary>
         /// Each folder, share, tag and note method passes its arguments unchanged to the inner
@@ -121,68 +118,68 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// </summary>
         public override void SynchronizeFolders( ChangeSourceContext context,
 			EntitySet<BackupEntry> existing, List<BackupEntry> changes,
-            ref SyncResult  result)  
+            ref HandlingResult  result)  
         {
 			innerProvider.PrepareFileNodes(context,existing,changes,ref result);
 		}
         public override void SynchronizeFoldersByRef(
             ChangeSourceContext context,
             ref EntitySet<BackupEntry>existing,List<BackupEntry>changes,
-            ref SyncResult result)
+            ref HandlingResult result)
         {
-			innerProvider.SynchronizeFoldersByRef(context,ref existing,changes,ref result);
+			innerProvider.PrepareFileNodesByRef(context,ref existing,changes,ref result);
 		}
         public override void SynchronizeFolderItems( ChangeSourceContext context,
 			EntitySet<BackupEntry> existing, List<BackupEntry> changes,
-            ref SyncResult  result)  
+            ref HandlingResult  result)  
         {
 			innerProvider.SyncBackupFolderEntries(context,existing,changes,ref result);
 		}
         public override void SynchronizeFolderItemsByRef(
             ChangeSourceContext context,
             ref EntitySet<BackupEntry>existing,List<BackupEntry>changes,
-            ref SyncResult result)
+            ref HandlingResult result)
         {
-			innerProvider.SynchronizeFolderItemsByRef(context,ref existing,changes,ref result);
+			innerProvider.SyncBackupFolderEntriesByRef(context,ref existing,changes,ref result);
 		}
         public override void SynchronizeShares( ChangeSourceContext context,
 			EntitySet<ChangeCategory> existing, List<ChangeCategory> changes,
-            ref SyncResult  result)  
+            ref HandlingResult  result)  
         {
 			innerProvider.SkipFolderSync(context,existing,changes,ref result);
 		}
         public override void SynchronizeSharesByRef(
             ChangeSourceContext context,
             ref EntitySet<ChangeCategory>existing,List<ChangeCategory>changes,
-            ref SyncResult result)
+            ref HandlingResult result)
         {
-			innerProvider.SynchronizeSharesByRef(context,ref existing,changes,ref result);
+			innerProvider.SkipFolderSyncByRef(context,ref existing,changes,ref result);
 		}
         public override void SynchronizeTags( ChangeSourceContext context,
 			EntitySet<ChangeRecord> existing, List<ChangeRecord> changes,
-            ref SyncResult  result)  
+            ref HandlingResult  result)  
         {
 			innerProvider.SyncFileEntries(context,existing,changes,ref result);
 		}
         public override void SynchronizeTagsByRef(
             ChangeSourceContext context,
             ref EntitySet<ChangeRecord>existing,List<ChangeRecord>changes,
-            ref SyncResult result)
+            ref HandlingResult result)
         {
-			innerProvider.SynchronizeTagsByRef(context,ref existing,changes,ref result);
+			innerProvider.SyncFileEntriesByRef(context,ref existing,changes,ref result);
 		}
         public override void SynchronizeNotes( ChangeSourceContext context,
 			EntitySet<NoteItem> existing, List<NoteItem> changes,
-            ref SyncResult  result)  
+            ref HandlingResult  result)  
         {
 			innerProvider.SyncNoteItems(context,existing,changes,ref result);
 		}
         public override void SynchronizeNotesByRef(
             ChangeSourceContext context,
             ref EntitySet<NoteItem>existing,List<NoteItem>changes,
-            ref SyncResult result)
+            ref HandlingResult result)
         {
-			innerProvider.SynchronizeNotesByRef(context,ref existing,changes,ref result);
+			innerProvider.SyncNoteItemsByRef(context,ref existing,changes,ref result);
 		}
         private VShellDataProvider3 innerProvider=new VShellDataProvider3();
     }

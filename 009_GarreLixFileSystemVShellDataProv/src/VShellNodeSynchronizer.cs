@@ -89,7 +89,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		}
 		public override void SyncDirectoryEntries
 		(DriveEntry drive, EntitySet<FileRecord> entries,
-  List<FileRecord> changed, ref SyncResult result)
+  List<FileRecord> changed, ref HandlingResult result)
 		{
 			// Disabled drives skip all entry work but still report success.
 			if (drive._420817314)
@@ -149,7 +149,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 					changed.Add(folder);
 				}
 			}
-			result = SyncResult.Success;
+			result = HandlingResult.Success;
 		}
 	}
 }

@@ -82,7 +82,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
         /// Reconciles accounts under the parent's "accounts/account" nodes; items not matched by
         /// any node end up flagged deleted in changes.
         /// </summary>
-        public override void SyncAccounts(global::GarreLix.FileSystem.Data.FileSystemVShellDB.ParentLookup parent,global::System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccountEntity> items,global::System.Collections.Generic.List<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccountEntity> changes,ref global::GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult result) {
+        public override void SyncAccounts(global::GarreLix.FileSystem.Data.FileSystemVShellDB.ParentLookup parent,global::System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccountEntity> items,global::System.Collections.Generic.List<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccountEntity> changes,ref global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result) {
             // Held for the whole pass so the shared EntryStore lookups and the items set are not
             // changed mid-reconcile by another sync.
             lock(DataContext.SyncRoot) {
@@ -96,7 +96,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
                     if(!global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore.DomainsByAccount.TryGetValue(accountId,out domain) || domain.IsDeleted) {
                         domain = DataContext.GetCurrentAccount(parent);
                         if(domain == null) {
-                            result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult.Succeeded;
+                            result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.Succeeded;
                             return;
                         }
                     }
@@ -145,14 +145,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
                         changes.Add(deleted);
                     }
                 }
-                result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult.Succeeded;
+                result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.Succeeded;
             }
         }
         /// <summary>
         /// Same reconcile pattern as SyncAccounts, over direct "site_zone" children and without an
         /// owner filter.
         /// </summary>
-        public override void SyncSiteZones(global::GarreLix.FileSystem.Data.FileSystemVShellDB.ParentLookup parent,global::System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderRecord> items,global::System.Collections.Generic.List<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderRecord> changes,ref global::GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult result) {
+        public override void SyncSiteZones(global::GarreLix.FileSystem.Data.FileSystemVShellDB.ParentLookup parent,global::System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderRecord> items,global::System.Collections.Generic.List<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderRecord> changes,ref global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result) {
             lock(DataContext.SyncRoot) {
                 global::System.Xml.XmlNode parentNode=FileSystemVShellHelpers.GetXmlNode(parent);
                 if(parentNode!=null) {
@@ -193,14 +193,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
                         changes.Add(deleted);
                     }
                 }
-                result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult.Succeeded;
+                result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.Succeeded;
             }
         }
         /// <summary>
         /// Unlike the other syncs, there is no null check on the parent node here, so a parent
         /// without one fails.
         /// </summary>
-        public override void SyncVdisks(global::GarreLix.FileSystem.Data.FileSystemVShellDB.ParentLookup parent,global::System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.DriveEntry> items,global::System.Collections.Generic.List<global::GarreLix.FileSystem.Data.FileSystemVShellDB.DriveEntry> changes,ref global::GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult result) {
+        public override void SyncVdisks(global::GarreLix.FileSystem.Data.FileSystemVShellDB.ParentLookup parent,global::System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.DriveEntry> items,global::System.Collections.Generic.List<global::GarreLix.FileSystem.Data.FileSystemVShellDB.DriveEntry> changes,ref global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result) {
             lock(DataContext.SyncRoot) {
                 global::System.Xml.XmlNodeList driveNodes=FileSystemVShellHelpers.GetXmlNode(parent).SelectNodes("site_zone/domain/vdisk");
                 global::System.Collections.Generic.List<global::GarreLix.FileSystem.Data.FileSystemVShellDB.DriveEntry> remaining=new global::System.Collections.Generic.List<global::GarreLix.FileSystem.Data.FileSystemVShellDB.DriveEntry>(items);
@@ -253,7 +253,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
                     deleted.IsDeleted = true;
                     changes.Add(deleted);
                 }
-                result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.SyncResult.Succeeded;
+                result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.Succeeded;
             }
         }
 	}

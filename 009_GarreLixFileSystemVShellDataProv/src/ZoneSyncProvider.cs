@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     public class ZoneSyncProvider : ZoneSyncProviderBase
 {
 	VShellDataProvider3 folderProvider = new VShellDataProvider3();
-public override void SyncZoneEntities(FileNodeSelector selector, EntitySet<FileExtensionRule> entities, List<FileExtensionRule> changes, ref SyncResult result)
+public override void SyncZoneEntities(FileNodeSelector selector, EntitySet<FileExtensionRule> entities, List<FileExtensionRule> changes, ref HandlingResult result)
 	{
 		List<FileExtensionRule> remaining = new List<FileExtensionRule>(entities);
 		foreach (AppEntry app in DataContext.GetChildren(selector))
@@ -63,65 +63,65 @@ public override void SyncZoneEntities(FileNodeSelector selector, EntitySet<FileE
 			d.IsDeleted = true;
 			changes.Add(d);
 		}
-		result = SyncResult.Completed;
+		result = HandlingResult.Completed;
 	}
 
 	/// <summary>
 	/// Clearing is a no-op; the entity set is left as passed in.
 	/// </summary>
-	public override void ClearZoneEntities(FileNodeSelector selector, ref EntitySet<FileExtensionRule> entities, List<FileExtensionRule> changes, ref SyncResult result)
+	public override void ClearZoneEntities(FileNodeSelector selector, ref EntitySet<FileExtensionRule> entities, List<FileExtensionRule> changes, ref HandlingResult result)
 	{
-		result = SyncResult.Completed;
+		result = HandlingResult.Completed;
 	}
 
-	public override void ApplyResourceSync(ChangeSourceContext source, EntitySet<BackupEntry> entities, List<BackupEntry> changes, ref SyncResult result)
+	public override void ApplyResourceSync(ChangeSourceContext source, EntitySet<BackupEntry> entities, List<BackupEntry> changes, ref HandlingResult result)
 	{
 		folderProvider.PrepareFileNodes(source, entities, changes, ref result);
 	}
 
-	public override void ApplyResourceSyncByRef(ChangeSourceContext source, ref EntitySet<BackupEntry> entities, List<BackupEntry> changes, ref SyncResult result)
+	public override void ApplyResourceSyncByRef(ChangeSourceContext source, ref EntitySet<BackupEntry> entities, List<BackupEntry> changes, ref HandlingResult result)
 	{
-		folderProvider.ApplyResourceSyncByRef(source, ref entities, changes, ref result);
+		folderProvider.PrepareFileNodesByRef(source, ref entities, changes, ref result);
 	}
 
-	public override void ApplyResourceDelete(ChangeSourceContext source, EntitySet<BackupEntry> entities, List<BackupEntry> changes, ref SyncResult result)
+	public override void ApplyResourceDelete(ChangeSourceContext source, EntitySet<BackupEntry> entities, List<BackupEntry> changes, ref HandlingResult result)
 	{
 		folderProvider.SyncBackupFolderEntries(source, entities, changes, ref result);
 	}
 
-	public override void ApplyResourceDeleteByRef(ChangeSourceContext source, ref EntitySet<BackupEntry> entities, List<BackupEntry> changes, ref SyncResult result)
+	public override void ApplyResourceDeleteByRef(ChangeSourceContext source, ref EntitySet<BackupEntry> entities, List<BackupEntry> changes, ref HandlingResult result)
 	{
-		folderProvider.ApplyResourceDeleteByRef(source, ref entities, changes, ref result);
+		folderProvider.SyncBackupFolderEntriesByRef(source, ref entities, changes, ref result);
 	}
 
-	public override void ApplyChildSync(ChangeSourceContext source, EntitySet<ChangeCategory> entities, List<ChangeCategory> changes, ref SyncResult result)
+	public override void ApplyChildSync(ChangeSourceContext source, EntitySet<ChangeCategory> entities, List<ChangeCategory> changes, ref HandlingResult result)
 	{
 		folderProvider.SkipFolderSync(source, entities, changes, ref result);
 	}
 
-	public override void ApplyChildSyncByRef(ChangeSourceContext source, ref EntitySet<ChangeCategory> entities, List<ChangeCategory> changes, ref SyncResult result)
+	public override void ApplyChildSyncByRef(ChangeSourceContext source, ref EntitySet<ChangeCategory> entities, List<ChangeCategory> changes, ref HandlingResult result)
 	{
-		folderProvider.ApplyChildSyncByRef(source, ref entities, changes, ref result);
+		folderProvider.SkipFolderSyncByRef(source, ref entities, changes, ref result);
 	}
 
-	public override void ApplyLinkSync(ChangeSourceContext source, EntitySet<ChangeRecord> entities, List<ChangeRecord> changes, ref SyncResult result)
+	public override void ApplyLinkSync(ChangeSourceContext source, EntitySet<ChangeRecord> entities, List<ChangeRecord> changes, ref HandlingResult result)
 	{
 		folderProvider.SyncFileEntries(source, entities, changes, ref result);
 	}
 
-	public override void ApplyLinkSyncByRef(ChangeSourceContext source, ref EntitySet<ChangeRecord> entities, List<ChangeRecord> changes, ref SyncResult result)
+	public override void ApplyLinkSyncByRef(ChangeSourceContext source, ref EntitySet<ChangeRecord> entities, List<ChangeRecord> changes, ref HandlingResult result)
 	{
-		folderProvider.ApplyLinkSyncByRef(source, ref entities, changes, ref result);
+		folderProvider.SyncFileEntriesByRef(source, ref entities, changes, ref result);
 	}
 
-	public override void ApplyGroupSync(ChangeSourceContext source, EntitySet<NoteItem> entities, List<NoteItem> changes, ref SyncResult result)
+	public override void ApplyGroupSync(ChangeSourceContext source, EntitySet<NoteItem> entities, List<NoteItem> changes, ref HandlingResult result)
 	{
 		folderProvider.SyncNoteItems(source, entities, changes, ref result);
 	}
 
-	public override void ApplyGroupSyncByRef(ChangeSourceContext source, ref EntitySet<NoteItem> entities, List<NoteItem> changes, ref SyncResult result)
+	public override void ApplyGroupSyncByRef(ChangeSourceContext source, ref EntitySet<NoteItem> entities, List<NoteItem> changes, ref HandlingResult result)
 	{
-		folderProvider.ApplyGroupSyncByRef(source, ref entities, changes, ref result);
+		folderProvider.SyncNoteItemsByRef(source, ref entities, changes, ref result);
 	}
     }
 }

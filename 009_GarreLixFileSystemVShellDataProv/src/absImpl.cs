@@ -21,39 +21,39 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     /// Reports the preview as handled and leaves the entity, the entity set and the change list
     /// unchanged. The other preview overrides in this class behave the same way.
     /// </summary>
-    public override void PreviewAddNoteLink(Data.FileSystemVShellDB.AppEntry entity, System.Data.Linq.EntitySet<Data.FileSystemVShellDB.FileRecord2> entities , List<Data.FileSystemVShellDB.FileRecord2> changes, ref Data.FileSystemVShellDB.SyncResult result)
+    public override void PreviewAddNoteLink(Data.FileSystemVShellDB.AppEntry entity, System.Data.Linq.EntitySet<Data.FileSystemVShellDB.FileRecord2> entities , List<Data.FileSystemVShellDB.FileRecord2> changes, ref Data.FileSystemVShellDB.HandlingResult result)
     {
-      result = Data.FileSystemVShellDB.SyncResult.Handled;
+      result = Data.FileSystemVShellDB.HandlingResult.Handled;
     }
 
     
-    public override void PreviewRemoveNoteLink(Data.FileSystemVShellDB.AppEntry entity, ref System.Data.Linq.EntitySet<Data.FileSystemVShellDB.FileRecord2> entities , List<Data.FileSystemVShellDB.FileRecord2> changes, ref Data.FileSystemVShellDB.SyncResult result)
+    public override void PreviewRemoveNoteLink(Data.FileSystemVShellDB.AppEntry entity, ref System.Data.Linq.EntitySet<Data.FileSystemVShellDB.FileRecord2> entities , List<Data.FileSystemVShellDB.FileRecord2> changes, ref Data.FileSystemVShellDB.HandlingResult result)
     {
-      result = Data.FileSystemVShellDB.SyncResult.Handled;
+      result = Data.FileSystemVShellDB.HandlingResult.Handled;
     }
 
     
-    public override void PreviewAddNoteTagLink(Data.FileSystemVShellDB.AppEntry entity, System.Data.Linq.EntitySet<Data.FileSystemVShellDB.NoteTagLink> entities , List<Data.FileSystemVShellDB.NoteTagLink> changes, ref Data.FileSystemVShellDB.SyncResult result)
+    public override void PreviewAddNoteTagLink(Data.FileSystemVShellDB.AppEntry entity, System.Data.Linq.EntitySet<Data.FileSystemVShellDB.NoteTagLink> entities , List<Data.FileSystemVShellDB.NoteTagLink> changes, ref Data.FileSystemVShellDB.HandlingResult result)
     {
-      result = Data.FileSystemVShellDB.SyncResult.Handled;
+      result = Data.FileSystemVShellDB.HandlingResult.Handled;
     }
 
     
-    public override void PreviewRemoveNoteTagLink(Data.FileSystemVShellDB.AppEntry entity, ref System.Data.Linq.EntitySet<Data.FileSystemVShellDB.NoteTagLink> entities , List<Data.FileSystemVShellDB.NoteTagLink> changes, ref Data.FileSystemVShellDB.SyncResult result)
+    public override void PreviewRemoveNoteTagLink(Data.FileSystemVShellDB.AppEntry entity, ref System.Data.Linq.EntitySet<Data.FileSystemVShellDB.NoteTagLink> entities , List<Data.FileSystemVShellDB.NoteTagLink> changes, ref Data.FileSystemVShellDB.HandlingResult result)
     {
-      result = Data.FileSystemVShellDB.SyncResult.Handled;
+      result = Data.FileSystemVShellDB.HandlingResult.Handled;
     }
 
     
-    public override void PreviewAddFileExtensionRule(Data.FileSystemVShellDB.AppEntry entity, System.Data.Linq.EntitySet<Data.FileSystemVShellDB.FileExtensionRule> entities , List<Data.FileSystemVShellDB.FileExtensionRule> changes, ref Data.FileSystemVShellDB.SyncResult result)
+    public override void PreviewAddFileExtensionRule(Data.FileSystemVShellDB.AppEntry entity, System.Data.Linq.EntitySet<Data.FileSystemVShellDB.FileExtensionRule> entities , List<Data.FileSystemVShellDB.FileExtensionRule> changes, ref Data.FileSystemVShellDB.HandlingResult result)
     {
-      result = Data.FileSystemVShellDB.SyncResult.Handled;
+      result = Data.FileSystemVShellDB.HandlingResult.Handled;
     }
 
     
-    public override void PreviewRemoveFileExtensionRule(Data.FileSystemVShellDB.AppEntry entity, ref System.Data.Linq.EntitySet<Data.FileSystemVShellDB.FileExtensionRule> entities , List<Data.FileSystemVShellDB.FileExtensionRule> changes, ref Data.FileSystemVShellDB.SyncResult result)
+    public override void PreviewRemoveFileExtensionRule(Data.FileSystemVShellDB.AppEntry entity, ref System.Data.Linq.EntitySet<Data.FileSystemVShellDB.FileExtensionRule> entities , List<Data.FileSystemVShellDB.FileExtensionRule> changes, ref Data.FileSystemVShellDB.HandlingResult result)
     {
-      result = Data.FileSystemVShellDB.SyncResult.Handled;
+      result = Data.FileSystemVShellDB.HandlingResult.Handled;
     }
     
     /// <summary>
@@ -65,7 +65,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
       Data.FileSystemVShellDB.AppEntry entry = sender as Data.FileSystemVShellDB.AppEntry;
       // Property changes raised while the entity is still being filled are skipped. Otherwise
       // loading would write the same values back and mark the store as changed.
-      if ( ((Data.FileSystemVShellDB.EntityBase) entry).IsInitializing)
+      if ( ((Data.FileSystemVShellDB.ScriptibleEntity) entry).IsInitializing)
         return;
       string propertyName = e.PropertyName;
 
@@ -141,9 +141,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
   public class RelatedItemsSync: Data.FileSystemVShellDB.RelatedItemsProviderBase 
   {
     
-    public override void PreviewAddRelatedRecord(Data.FileSystemVShellDB.IRole entity, System.Data.Linq.EntitySet<Data.FileSystemVShellDB.RefItem> entities , List<Data.FileSystemVShellDB.RefItem> changes, ref Data.FileSystemVShellDB.SyncResult result)
+    public override void PreviewAddRelatedRecord(Data.FileSystemVShellDB.IRole entity, System.Data.Linq.EntitySet<Data.FileSystemVShellDB.RefItem> entities , List<Data.FileSystemVShellDB.RefItem> changes, ref Data.FileSystemVShellDB.HandlingResult result)
     {
-      result = Data.FileSystemVShellDB.SyncResult.Handled;
+      result = Data.FileSystemVShellDB.HandlingResult.Handled;
     }
   }
     
