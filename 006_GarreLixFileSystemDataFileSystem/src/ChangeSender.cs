@@ -9,7 +9,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// its SQLScript; FileSystemVShellDataContext.FlushPendingStatements sends them in one command and then
 	/// clears both. IsEntityChanged and _324679695 are the flags that the merges and list raises clear.
 	/// </summary>
-	public abstract class ChangeSender
+	public abstract partial class ChangeSender
 	{
 		public static List<ChangeSender> PendingStatements = new List<ChangeSender>();
 

@@ -660,8 +660,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 
-		private void LoadDeviceRecords(System.Collections.Concurrent.ConcurrentBag<ChangeRecord> bag) {
-			var changed = new global::System.Collections.Generic.List<ChangeRecord>();
+		private void LoadDeviceRecords(System.Collections.Concurrent.ConcurrentBag<FolderRoot2> bag) {
+			var changed = new global::System.Collections.Generic.List<FolderRoot2>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery276, null))
 				CompiledQuery276(bag, changed, ref result);
@@ -675,12 +675,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Ref-bag form for ChangeRecord. CompiledQuery277 may swap the bag, and CompiledQuery280
+		/// Ref-bag form for FolderRoot2. CompiledQuery277 may swap the bag, and CompiledQuery280
 		/// may swap the changed list.
 		/// </summary>
 		private void MergeDeviceRecords(
-			ref System.Collections.Concurrent.ConcurrentBag<ChangeRecord> bag) {
-			var changed = new global::System.Collections.Generic.List<ChangeRecord>();
+			ref System.Collections.Concurrent.ConcurrentBag<FolderRoot2> bag) {
+			var changed = new global::System.Collections.Generic.List<FolderRoot2>();
 			global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult result = global::GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.UnHandled;
 			if (!object.ReferenceEquals(CompiledQuery277, null))
 				CompiledQuery277(ref bag, changed, ref result);

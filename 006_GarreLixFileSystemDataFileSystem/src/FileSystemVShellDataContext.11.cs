@@ -800,7 +800,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         /// <summary>
         /// Loads lazily on first read like UserCache, through LoadDeviceRecords under changeLock.
         /// </summary>
-        public ConcurrentBag<ChangeRecord> ChangeCache
+        public ConcurrentBag<FolderRoot2> ChangeCache
         {
             get
             {
@@ -825,8 +825,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                         if (changeLoaded)
                         {
                             changeLoaded = false;
-                            changeItems = new ConcurrentBag<ChangeRecord>();
-                            changeIndex = new ConcurrentDictionary<string, ChangeRecord>();
+                            changeItems = new ConcurrentBag<FolderRoot2>();
+                            changeIndex = new ConcurrentDictionary<string, FolderRoot2>();
                         }
                     }
                     else
@@ -844,13 +844,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             }
         }
 
-        public void AttachChangeRecord(ChangeRecord entity)
+        public void AttachChangeRecord(FolderRoot2 entity)
         {
             AttachChangeScope scope = new AttachChangeScope();
             scope.Value = entity;
             lock (changeItems)
             {
-                ChangeRecord existing;
+                FolderRoot2 existing;
                 if (!changeIndex.TryGetValue(entity.EntityKey, out existing) || existing.IsDeleted)
                 {
                     changeItems.Add(entity);

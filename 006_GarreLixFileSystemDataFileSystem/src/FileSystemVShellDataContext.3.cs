@@ -219,9 +219,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		
 		private static System.Func<BlockRecord, bool> queryRow52PredicateAlt;
 		
-		private static System.Func<ChangeRecord, bool> queryRow53Predicate;
+		private static System.Func<FolderRoot2, bool> queryRow53Predicate;
 		
-		private static System.Func<ChangeRecord, bool> queryRow53PredicateAlt;
+		private static System.Func<FolderRoot2, bool> queryRow53PredicateAlt;
 		
 		private static System.Func<ChangeItem17, bool> queryRow54Predicate;
 		

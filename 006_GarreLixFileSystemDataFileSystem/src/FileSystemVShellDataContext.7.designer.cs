@@ -235,11 +235,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool BlockRecordMerged = false;
 		public ConcurrentDictionary<string, BlockRecord> BlockRecordsByKey = new ConcurrentDictionary<string, BlockRecord>();
 		private ConcurrentBag<ChangeItem11> ChangeItem11Bag = null;
-		private ConcurrentBag<ChangeRecord> ChangeRecordBag = new ConcurrentBag<ChangeRecord>();
+		private ConcurrentBag<FolderRoot2> ChangeRecordBag = new ConcurrentBag<FolderRoot2>();
 		private object ChangeRecordLock = new object();
 		public bool ChangeRecordLoaded = false;
 		public bool ChangeRecordMerged = false;
-		public ConcurrentDictionary<string, ChangeRecord> ChangeRecordsByKey = new ConcurrentDictionary<string, ChangeRecord>();
+		public ConcurrentDictionary<string, FolderRoot2> ChangeRecordsByKey = new ConcurrentDictionary<string, FolderRoot2>();
 		public bool ChangeRecordTableMerged = false;
 		private ConcurrentBag<DeviceRecord> DeviceRecordBag = null;
 		private ConcurrentBag<ChangeItem17> ChangeItem17Bag = new ConcurrentBag<ChangeItem17>();

@@ -233,17 +233,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// Ref variant with the same post-handler reset.
 		/// </summary>
 		public static void RaiseRecordType30RefList(ChangeSender sender, ref System.Collections.Generic.List<BlockRecord> entities, string message, out bool handled) { handled = CompiledQuery272 != null; if (handled) CompiledQuery272(sender, ref entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
-		public static void RaiseRecordType32Single(ChangeRecord entity) { if (CompiledQuery273 != null) CompiledQuery273(entity); }
+		public static void RaiseRecordType32Single(FolderRoot2 entity) { if (CompiledQuery273 != null) CompiledQuery273(entity); }
 		public static void RaiseRecordType33Single(DeviceRecord entity) { if (CompiledQuery274 != null) CompiledQuery274(entity); }
 		public static void RaiseRecordType33List(ChangeSender sender, System.Collections.Generic.List<DeviceRecord> entities, string message, out bool handled) { handled = CompiledQuery278 != null; if (handled) CompiledQuery278(sender, entities, message); }
 		/// <summary>
 		/// Only records whose flag is true are written, which limits changes to the flagged rows.
 		/// </summary>
-		public static void RaiseRecordType32List(ChangeSender sender, System.Collections.Generic.List<ChangeRecord> entities, string message, out bool handled) { handled = CompiledQuery279 != null; if (handled) CompiledQuery279(sender, entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
+		public static void RaiseRecordType32List(ChangeSender sender, System.Collections.Generic.List<FolderRoot2> entities, string message, out bool handled) { handled = CompiledQuery279 != null; if (handled) CompiledQuery279(sender, entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
 		/// <summary>
 		/// A replaced list is what gets reset, not the original.
 		/// </summary>
-		public static void RaiseRecordType32RefList(ChangeSender sender, ref System.Collections.Generic.List<ChangeRecord> entities, string message, out bool handled) { handled = CompiledQuery280 != null; if (handled) CompiledQuery280(sender, ref entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
+		public static void RaiseRecordType32RefList(ChangeSender sender, ref System.Collections.Generic.List<FolderRoot2> entities, string message, out bool handled) { handled = CompiledQuery280 != null; if (handled) CompiledQuery280(sender, ref entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
 		public static void RaiseRecordType34Single(ChangeItem17 entity) { if (CompiledQuery281 != null) CompiledQuery281(entity); }
 		public static void RaiseRecordType35Single(ChangeItem16 entity) { if (CompiledQuery282 != null) CompiledQuery282(entity); }
 		public static void RaiseRecordType35List(ChangeSender sender, System.Collections.Generic.List<ChangeItem16> entities, string message, out bool handled) { handled = CompiledQuery283 != null; if (handled) CompiledQuery283(sender, entities, message); }

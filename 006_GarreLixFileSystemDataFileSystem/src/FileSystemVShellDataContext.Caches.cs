@@ -13,8 +13,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private ConcurrentBag<BlockRecord> blockItems { get { return BlockRecordBag; } set { BlockRecordBag = value; } }
 		private bool blockLoaded { get { return BlockRecordLoaded; } set { BlockRecordLoaded = value; } }
 		private object blockLock { get { return BlockRecordLock; } set { BlockRecordLock = value; } }
-		private ConcurrentDictionary<string, ChangeRecord> changeIndex { get { return ChangeRecordsByKey; } set { ChangeRecordsByKey = value; } }
-		private ConcurrentBag<ChangeRecord> changeItems { get { return ChangeRecordBag; } set { ChangeRecordBag = value; } }
+		private ConcurrentDictionary<string, FolderRoot2> changeIndex { get { return ChangeRecordsByKey; } set { ChangeRecordsByKey = value; } }
+		private ConcurrentBag<FolderRoot2> changeItems { get { return ChangeRecordBag; } set { ChangeRecordBag = value; } }
 		private bool changeLoaded { get { return ChangeRecordLoaded; } set { ChangeRecordLoaded = value; } }
 		private object changeLock { get { return ChangeRecordLock; } set { ChangeRecordLock = value; } }
 		private bool changeMerged { get { return ChangeRecordMerged; } set { ChangeRecordMerged = value; } }

@@ -29,7 +29,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void EntityHandler21(ChangeItem13 entity);
 	public delegate void EntityHandler22(ChildRecordSeven entity);
 	public delegate void EntityHandler23(EntityItem18 entity);
-	public delegate void EntityHandler24(ChangeRecord entity);
+	public delegate void EntityHandler24(FolderRoot2 entity);
 	public delegate void EntityHandler25(LockRecord entity);
 	public delegate void EntityHandler26(ChangeItem23 entity);
 	public delegate void BatchHandler01(ChangeSender sender, List<DocumentRecord> items, string commandText);

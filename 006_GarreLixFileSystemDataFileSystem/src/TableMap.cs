@@ -95,7 +95,6 @@ global using ChildRecordEight = GarreLix.FileSystem.Data.FileSystemVShellDB.Fold
 global using ChangeItem11 = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderNote;
 global using BlockRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderNote2;
 global using DeviceRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderRoot;
-global using ChangeRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderRoot2;
 global using ChangeItem16 = GarreLix.FileSystem.Data.FileSystemVShellDB.GlobalIdentity;
 global using ChangeItem17 = GarreLix.FileSystem.Data.FileSystemVShellDB.GlobalIdentity2;
 global using Document2 = GarreLix.FileSystem.Data.FileSystemVShellDB.IdentityMap2;
