@@ -885,7 +885,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 updates.Add(updatedItem);
             }
             if (updates.Count > 0)
-                FileSystemSyncView.FolderChanges.NotifyItemsChanged(updates.ToArray());
+                FileSystemSyncView.FolderChanges.NotifyItemsUpdated(updates.ToArray());
         }
         private void OnEntriesLoading(RecordBase sender, ref System.Collections.Generic.List<ItemEntry> entries, string source)
         {
@@ -921,7 +921,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 updates.Add(updatedItem);
             }
             if (updates.Count > 0)
-                FileSystemSyncView.FolderChanges.NotifyItemsChanged(updates.ToArray());
+                FileSystemSyncView.FolderChanges.NotifyItemsUpdated(updates.ToArray());
         }
         #region Sources
 

@@ -100,13 +100,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 		
-		public FolderPager.EntryContainer Owner
+		public FolderPager.EntryProvider Provider
 		{
 			get
 			{
 				// Held weakly so the item does not keep its container alive. The result is null if
 				// no owner was set or the owner was collected.
-				return (_ownerRef == null) ? null : _ownerRef.Target as FolderPager.EntryContainer;
+				return (_ownerRef == null) ? null : _ownerRef.Target as FolderPager.EntryProvider;
 			}
 			set
 			{
@@ -296,7 +296,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (((_entity == null) 
 							&& (_clearing == false)))
 				{
-					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Owner.LoadEntity(_nameKey);
+					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
 					if ((value != null))
 					{
 						Entity =  value;
@@ -410,7 +410,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if ((_entity == null))
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Owner.LoadEntity(_nameKey);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
 							if ((value != null))
 							{
 								Entity =  value;
@@ -450,7 +450,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if ((_entity == null))
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Owner.LoadEntity(_nameKey);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
 							if ((value != null))
 							{
 								Entity =  value;
@@ -488,7 +488,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if ((_entity == null))
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Owner.LoadEntity(_nameKey);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
 							if ((value != null))
 							{
 								Entity =  value;
@@ -526,7 +526,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if ((_entity == null))
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Owner.LoadEntity(_nameKey);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
 							if ((value != null))
 							{
 								Entity =  value;

@@ -1222,7 +1222,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 FileItem14.HasChanges = true;
                 items.Add(item);
             }
-            if (items.Count > 0) FileSystemSyncView.ActiveView.ApplyItems(items.ToArray());
+            if (items.Count > 0) FileSystemSyncView.LinkView.ApplyItems(items.ToArray());
         }
 
         private void OnRecordsChanging(RecordBase sender, ref List<FileEntry11> records, string key)
@@ -1249,7 +1249,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (items.Count > 0)
             {
-                FileSystemSyncView.ActiveView.AddItems(items.ToArray());
+                FileSystemSyncView.LinkView.AddItems(items.ToArray());
                 items.Clear();
             }
 
