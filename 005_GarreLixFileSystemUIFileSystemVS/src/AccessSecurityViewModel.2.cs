@@ -618,9 +618,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     node.page = page;
                     if (!(FileSystemSyncView.IsInitialized))
-                        node.Source = PolicyDataSource;
+                        node.ContextReference = PolicyDataSource;
                     else
-                        node.Source = DataSource;
+                        node.ContextReference = DataSource;
                                         
                     if (!node.IsDeleted) page.Items.Add(node);
                 }
@@ -802,9 +802,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 node.page = group;
                 if (!(FileSystemSyncView.IsInitialized))
-                    node.Source = PolicyDataSource;
+                    node.ContextReference = PolicyDataSource;
                 else
-                    node.Source = DataSource;
+                    node.ContextReference = DataSource;
 
                 if (!node.IsDeleted) group.Items.Add(node);
             }
@@ -849,7 +849,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // A key that resolves to nothing keeps the old record but still rebinds the
                 // source.
                 if (record != null) item.Record = record;
-                item.Source = provider;
+                item.ContextReference = provider;
             }
         }
         public FolderNode GetItemByKey(string key)
@@ -874,7 +874,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     node = new FolderNode(record);
                     filterCache.Add(record.Key.ToString(), node);
                 }
-                node.Source = provider;
+                node.ContextReference = provider;
                 return node;
             }
             else

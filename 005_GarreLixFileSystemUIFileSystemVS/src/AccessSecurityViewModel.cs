@@ -733,10 +733,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         ObservableCollection<FolderNode> currentPageList = this.pendingItems;
                         if ((System.Linq.Enumerable.Count<FolderNode>(System.Linq.Enumerable.Where<FolderNode>(currentPageList, i => (i.Key == newValue.Key))) == 0)) {
                             if ((FileSystemSyncView.IsInitialized == false)) {
-                                newValue.Provider = this.PolicyDataSource;
+                                newValue.ContextReference = this.PolicyDataSource;
                             }
                             else {
-                                newValue.Provider = this.DataSource;
+                                newValue.ContextReference = this.DataSource;
                             }
                             this.pendingItems.Add(newValue);
                         }
@@ -763,10 +763,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         ObservableCollection<FolderNode> currentPageList = this.CurrentGroup.Items;
                         if ((System.Linq.Enumerable.Count<FolderNode>(System.Linq.Enumerable.Where<FolderNode>(currentPageList, i => (i.Key == newValue.Key))) == 0)) {
                             if ((FileSystemSyncView.IsInitialized == false)) {
-                                newValue.Provider = this.PolicyDataSource;
+                                newValue.ContextReference = this.PolicyDataSource;
                             }
                             else {
-                                newValue.Provider = this.DataSource;
+                                newValue.ContextReference = this.DataSource;
                             }
                             this.CurrentGroup.Items.Add(newValue);
                         }
@@ -798,10 +798,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     filterCache.Add(key.Key.ToString(), item);
                 }
                 if ((FileSystemSyncView.IsInitialized == false)) {
-                    item.Provider = this.PolicyDataSource;
+                    item.ContextReference = this.PolicyDataSource;
                 }
                 else {
-                    item.Provider = this.DataSource;
+                    item.ContextReference = this.DataSource;
                 }
                 bool insChg = ((RecordBase)(item.Entity)).ChangeType 
                             == ChangeKind.Added;

@@ -431,9 +431,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				entry.page = currentpage;
 				
 				if (!FileSystemSyncView.IsInitialized)
-					entry.Provider = FileSource;
+					entry.Repository = FileSource;
 				else
-					entry.Provider = ApplicationSource;
+					entry.Repository = ApplicationSource;
 				
 				if (!entry.IsDeleted)
 					currentpage.Items.Add(entry);
@@ -468,7 +468,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if (st != null)
 					item.Record = st;
 				
-				item.Provider = source;
+				item.Repository = source;
 			}
 		}
 		
@@ -492,7 +492,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					itemCache.Add(dt.Name2.ToString() + ":" + dt.Label.ToString(), entry);
 				}
 				
-				entry.Provider = source;
+				entry.Repository = source;
 				return entry;
 			}
 			else
@@ -897,9 +897,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						entry.page = page;
 						
 						if (!FileSystemSyncView.IsInitialized)
-							entry.Provider = FileSource;
+							entry.Repository = FileSource;
 						else
-							entry.Provider = ApplicationSource;
+							entry.Repository = ApplicationSource;
 						
 						if (!entry.IsDeleted)
 							page.Items.Add(entry);

@@ -164,11 +164,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (!editedItem.IsHidden)
                     {
                         if (!FileSystemSyncView.IsInitialized)
-                            FileStoreSource.InsertOnSubmit(editedItem.Data as ItemDetail);
+                            FileStoreSource.InsertOnSubmit(editedItem.Entity as ItemDetail);
                         else
-                            DbStoreSource.InsertOnSubmit(editedItem.Data as ItemTag);
+                            DbStoreSource.InsertOnSubmit(editedItem.Entity as ItemTag);
                         editedItem.IsHidden = true;
-                        editedItem.State = ContentMode.Compact;
+                        editedItem.ViewMode = ContentMode.Compact;
                     }
                 }
             }
@@ -181,9 +181,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (editedItem.IsHidden)
                     {
                         if (!FileSystemSyncView.IsInitialized)
-                            FileStoreSource.DeleteOnSubmit(editedItem.Data as ItemDetail);
+                            FileStoreSource.DeleteOnSubmit(editedItem.Entity as ItemDetail);
                         else
-                            DbStoreSource.DeleteOnSubmit(editedItem.Data as ItemTag);
+                            DbStoreSource.DeleteOnSubmit(editedItem.Entity as ItemTag);
                     }
                 }
                 deletedItems = null;
@@ -301,9 +301,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (addedItems.Where(d => d._1422317499 == newItem._1422317499).Count() == 0)
                         {
                             if (!FileSystemSyncView.IsInitialized)
-                                newItem.QuerySource = FileStoreSource;
+                                newItem.ParentContextValue = FileStoreSource;
                             else
-                                newItem.QuerySource = DbStoreSource;
+                                newItem.ParentContextValue = DbStoreSource;
                             addedItems.Add(newItem);
                         }
                     }
@@ -313,7 +313,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (!itemCache.TryGetValue(newItem._1422317499.ToString(), out cached))
                             itemCache.Add(newItem._1422317499.ToString(), newItem);
                         else
-                            cached.Data = newItem.Data;
+                            cached.Entity = newItem.Entity;
                     }
                 }
             }
@@ -330,9 +330,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (CurrentPage.Items.Where(d => d._1422317499 == newItem._1422317499).Count() == 0)
                         {
                             if (!FileSystemSyncView.IsInitialized)
-                                newItem.QuerySource = FileStoreSource;
+                                newItem.ParentContextValue = FileStoreSource;
                             else
-                                newItem.QuerySource = DbStoreSource;
+                                newItem.ParentContextValue = DbStoreSource;
                             CurrentPage.Items.Add(newItem);
                         }
                     }
@@ -345,7 +345,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             CurrentPage.Items.Add(newItem);
                         }
                         else
-                            cached.Data = newItem.Data;
+                            cached.Entity = newItem.Entity;
                     }
                 }
             }
@@ -355,18 +355,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ItemSummary data;
             foreach (FileItem8 changedItem in items)
             {
-                data = changedItem.Data;
+                data = changedItem.Entity;
                 if (itemCache.ContainsKey(data._1422317499.ToString()))
                     itemCache[data._1422317499.ToString()] = changedItem;
                 else
                     itemCache.Add(data._1422317499.ToString(), changedItem);
                 if (!FileSystemSyncView.IsInitialized)
-                    changedItem.QuerySource = FileStoreSource;
+                    changedItem.ParentContextValue = FileStoreSource;
                 else
-                    changedItem.QuerySource = DbStoreSource;
-                bool inserted = ((RecordBase)changedItem.Data).Kind == ChangeKind.Inserted;
-                bool updated = ((RecordBase)changedItem.Data).Kind == ChangeKind.Updated;
-                bool deleted = ((RecordBase)changedItem.Data).Kind == ChangeKind.Deleted;
+                    changedItem.ParentContextValue = DbStoreSource;
+                bool inserted = ((RecordBase)changedItem.Entity).Kind == ChangeKind.Inserted;
+                bool updated = ((RecordBase)changedItem.Entity).Kind == ChangeKind.Updated;
+                bool deleted = ((RecordBase)changedItem.Entity).Kind == ChangeKind.Deleted;
                 if (inserted || updated || deleted)
                 {
                     foreach (WeakReference observer in Observers)

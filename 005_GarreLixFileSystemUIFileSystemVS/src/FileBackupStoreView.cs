@@ -338,7 +338,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         item = pageItem;
                         if (!addedItems.Contains(item))
-                            item.Data = null;
+                            item.Entity = null;
                     }
                 }
             }
@@ -377,16 +377,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void DeleteItem(FileItem8 item)
         {
             if (!FileSystemSyncView.IsInitialized)
-                FileStoreSource.AddToEntitySet(item.Data as ItemDetail);
+                FileStoreSource.AddToEntitySet(item.Entity as ItemDetail);
             else
-                DbStoreSource.AddToEntitySet(item.Data as ItemTag);
+                DbStoreSource.AddToEntitySet(item.Entity as ItemTag);
         }
         public void RestoreItem(FileItem8 item)
         {
             if (!FileSystemSyncView.IsInitialized)
-                FileStoreSource.RemoveFromEntitySet(item.Data as ItemDetail);
+                FileStoreSource.RemoveFromEntitySet(item.Entity as ItemDetail);
             else
-                DbStoreSource.RemoveFromEntitySet(item.Data as ItemTag);
+                DbStoreSource.RemoveFromEntitySet(item.Entity as ItemTag);
         }
         public IDocumentEntity[] GetDocuments()
         {
@@ -599,7 +599,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 ItemSummary lastItem = null;
                 if (pages != null && pages.Count > 0)
-                    lastItem = pages[pages.Count - 1].PendingItem.Data;
+                    lastItem = pages[pages.Count - 1].PendingItem.Entity;
                 int fetched;
                 for (fetched = 0; fetched < pagesPerFetch; fetched++)
                 {
@@ -648,7 +648,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             if (((RecordBase)item).IsPinned)
                             {
                                 if (itemCache.TryGetValue(item._1422317499.ToString(), out result))
-                                    result.Data = item;
+                                    result.Entity = item;
                                 else
                                 {
                                     result = new FileItem8(item);
@@ -658,9 +658,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             else result = new FileItem8(item);
                             result.page = page;
                             if (!FileSystemSyncView.IsInitialized)
-                                result.QuerySource = FileStoreSource;
+                                result.ParentContextValue = FileStoreSource;
                             else
-                                result.QuerySource = DbStoreSource;
+                                result.ParentContextValue = DbStoreSource;
                             if (!result._52993035)
                                 page.Items.Add(result);
                         }
@@ -782,7 +782,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (((RecordBase)item).IsPinned)
                 {
                     if (itemCache.TryGetValue(item._1422317499.ToString(), out result))
-                        result.Data = item;
+                        result.Entity = item;
                     else
                     {
                         result = new FileItem8(item);
@@ -792,9 +792,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else result = new FileItem8(item);
                 result.page = list;
                 if (!FileSystemSyncView.IsInitialized)
-                    result.QuerySource = FileStoreSource;
+                    result.ParentContextValue = FileStoreSource;
                 else
-                    result.QuerySource = DbStoreSource;
+                    result.ParentContextValue = DbStoreSource;
                 if (!result._52993035)
                     list.Items.Add(result);
             }
@@ -824,8 +824,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 ItemSummary found = store.FindById(id);
                 if (found != null)
-                    item.Data = found;
-                item.QuerySource = store;
+                    item.Entity = found;
+                item.ParentContextValue = store;
             }
         }
         public FileItem8 FindStoreItem(string id)
@@ -840,13 +840,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 FileItem8 result;
                 if (itemCache.TryGetValue(found._1422317499.ToString(), out result))
-                    result.Data = found;
+                    result.Entity = found;
                 else
                 {
                     result = new FileItem8(found);
                     itemCache.Add(found._1422317499.ToString(), result);
                 }
-                result.QuerySource = store;
+                result.ParentContextValue = store;
                 return result;
             }
             else return null;

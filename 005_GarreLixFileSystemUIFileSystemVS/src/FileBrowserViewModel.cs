@@ -839,7 +839,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord item = entry;
                         item.EndEdit();
                         if (!item.IsPersisted) {
-                            this.DataTable.InsertOnSubmit(item.Data as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18);
+                            this.DataTable.InsertOnSubmit(item.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18);
                             item.IsPersisted = true;
                             item.State = GarreLix.FileSystem.UI.FileSystemVShellDB.ContentMode.Compact;
                         }
@@ -856,7 +856,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // A queued removal becomes a database delete only if the item was persisted.
                     // Items that were never saved simply vanish when the list is cleared.
                     if (item.IsPersisted) {
-                        this.DataTable.DeleteOnSubmit4(item.Data as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18);
+                        this.DataTable.DeleteOnSubmit4(item.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18);
                     }
                 }
                 this.pendingRemovals = null;
@@ -1021,7 +1021,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             this.itemCache.Add(match.item.Key.ToString(), match.item);
                         }
                         else {
-                            cached.Data = match.item.Data;
+                            cached.Entity = match.item.Data;
                         }
                     }
                 }
@@ -1052,7 +1052,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             this.ActiveGroup.Items.Add(match.item);
                         }
                         else {
-                            cached.Data = match.item.Data;
+                            cached.Entity = match.item.Data;
                         }
                     }
                 }
@@ -1063,7 +1063,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public void UpdateItems(GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord[] items) {
             foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord entry in 
                         items) {
-                GarreLix.FileSystem.Data.FileSystemVShellDB.ShareInfoB data = entry.Data;
+                GarreLix.FileSystem.Data.FileSystemVShellDB.ShareInfoB data = entry.Entity;
                 // itemCache always holds the latest entry per key string. Later lookups by key get
                 // this instance, replacing the previous one.
                 if (this.itemCache.ContainsKey(data.Key.ToString())) {
@@ -1073,9 +1073,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     this.itemCache.Add(data.Key.ToString(), entry);
                 }
                 entry.Table = this.DataTable;
-                bool added = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entry.Data).Kind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added);
-                bool modified = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entry.Data).Kind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Modified);
-                bool deleted = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entry.Data).Kind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Deleted);
+                bool added = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entry.Entity).Kind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added);
+                bool modified = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entry.Entity).Kind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Modified);
+                bool deleted = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entry.Entity).Kind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Deleted);
                 if ((((added || modified) 
                             || deleted))) {
                     // Only live, loaded ChildView observers are notified. Dead weak references are

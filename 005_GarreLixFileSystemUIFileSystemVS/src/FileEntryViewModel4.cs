@@ -1311,7 +1311,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // The cached folder node is reused until its own record asks for a refresh. After
                 // that it is reloaded by this file's FileId.
-                if (((_folderNode != null) && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(_folderNode.Entity)).IsRefreshRequired))
+                if (((_folderNode != null) && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(_folderNode.DataContext)).IsRefreshRequired))
                 {
                     return _folderNode;
                 }
@@ -1326,7 +1326,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
 				// The record link is written only while FileSystemSyncView is not initialized, and
 				// in that case value must be non-null. The cached node is replaced in either case.
-				if (FileSystemSyncView.IsInitialized==false)((Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemRecord)).FolderNode = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8;
+				if (FileSystemSyncView.IsInitialized==false)((Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemRecord)).FolderNode = value.DataContext as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8;
                 _folderNode = value;
             }
         }

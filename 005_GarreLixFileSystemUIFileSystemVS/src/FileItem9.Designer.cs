@@ -607,7 +607,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItemViewModel childNode = null;
         public global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItemViewModel ChildNode {
             get {
-                if ((childNode != null) && !((global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)childNode.Entity).NeedsRefresh)
+                if ((childNode != null) && !((global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)childNode.DataContext).NeedsRefresh)
                     return childNode;
                 this.childNode = global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.ShareSink.FindEntry(this.FileId);
                 return this.childNode;
@@ -615,7 +615,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             set {
                 if (!global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
                     (Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry).ChildNode = 
-                        value.Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8;
+                        value.DataContext as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8;
                 this.childNode = value;
             }
         }

@@ -634,7 +634,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// the queue holds each key at most once.
 						if (0 == addQueue.Where(queued => queued.Record.Key.Matches(item.Record.Key)).Count())
 						{
-							item.Owner = FileSource;
+							item.EntryProvider = FileSource;
 							addQueue.Add(item);
 						}
 					}
@@ -658,7 +658,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (0 == CurrentPage.Items.Where(queued => queued.Record.Key.Matches(item.Record.Key)).Count())
 						{
-							item.Owner = FileSource;
+							item.EntryProvider = FileSource;
 							CurrentPage.Items.Add(item);
 						}
 					}
@@ -691,9 +691,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					itemIndex.Add(record.Name2 + ":" + record.Label, item);
 
 				if (!FileSystemSyncView.IsInitialized)
-					item.Owner = ApplicationSource;
+					item.EntryProvider = ApplicationSource;
 				else
-					item.Owner = FileSource;
+					item.EntryProvider = FileSource;
 
 				bool inserted = ((RecordBase)item.Record).Kind == ChangeKind.Inserted;
 				bool updated = ((RecordBase)item.Record).Kind == ChangeKind.Updated;

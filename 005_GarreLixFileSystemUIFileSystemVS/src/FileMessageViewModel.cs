@@ -802,7 +802,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // right away, so a second save does not insert them again.
                     if (!e.IsPersisted)
                     {
-                        Provider.InsertOnSubmit(e.Data as FileEntry6);
+                        Provider.InsertOnSubmit(e.Entity as FileEntry6);
                         e.IsPersisted = true;
                         e.State = ContentMode.Compact;
                     }
@@ -816,7 +816,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     FileItem4 e = item;
                     // Pending deletions are sent only for items that exist in the store;
                     // never-saved items are just dropped.
-                    if (e.IsPersisted) Provider.DeleteOnSubmit10(e.Data as FileEntry6);
+                    if (e.IsPersisted) Provider.DeleteOnSubmit10(e.Entity as FileEntry6);
                 }
                 pendingItems = null;
             }

@@ -443,9 +443,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					d.EndEdit();
 					if (!d.IsHidden) {
 						if (!FileSystemSyncView.IsInitialized)
-							NodeDataSource.InsertOnSubmit(d.Data as FileNode2);
+							NodeDataSource.InsertOnSubmit(d.Entity as FileNode2);
 						else
-							StreamDataSource.InsertOnSubmit(d.Data as FileInfoItem);
+							StreamDataSource.InsertOnSubmit(d.Entity as FileInfoItem);
 
 						d.IsHidden = true;
 						d.State = ContentMode.Compact;
@@ -460,9 +460,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					FileEntryViewModel d = deleted;
 					if (d.IsHidden) {
 						if (!FileSystemSyncView.IsInitialized)
-							NodeDataSource.DeleteOnSubmit(d.Data as FileNode2);
+							NodeDataSource.DeleteOnSubmit(d.Entity as FileNode2);
 						else
-							StreamDataSource.DeleteOnSubmit(d.Data as FileInfoItem);
+							StreamDataSource.DeleteOnSubmit(d.Entity as FileInfoItem);
 					}
 				}
 				deletedItems = null;
@@ -587,9 +587,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (!d.IsPinned) {
 						if (pinnedItems.Where(other => other._297584970 == d._297584970).Count() == 0) {
 							if (!FileSystemSyncView.IsInitialized)
-								d.DataSource = NodeDataSource;
+								d.Context = NodeDataSource;
 							else
-								d.DataSource = StreamDataSource;
+								d.Context = StreamDataSource;
 							pinnedItems.Add(d);
 						}
 					} else {
@@ -597,7 +597,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						if (!filterCache.TryGetValue(d._297584970.ToString(), out existing))
 							filterCache.Add(d._297584970.ToString(), d);
 						else
-							existing.Data = d.Data;
+							existing.Entity = d.Entity;
 					}
 				}
 			} else {
@@ -608,9 +608,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (!d.IsPinned) {
 						if (CurrentPage.Items.Where(other => other._297584970 == d._297584970).Count() == 0) {
 							if (!FileSystemSyncView.IsInitialized)
-								d.DataSource = NodeDataSource;
+								d.Context = NodeDataSource;
 							else
-								d.DataSource = StreamDataSource;
+								d.Context = StreamDataSource;
 							CurrentPage.Items.Add(d);
 						}
 					} else {
@@ -619,7 +619,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							filterCache.Add(d._297584970.ToString(), d);
 							CurrentPage.Items.Add(d);
 						} else
-							existing.Data = d.Data;
+							existing.Entity = d.Entity;
 					}
 				}
 			}
@@ -634,19 +634,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public void NotifyPages(FileEntryViewModel[] items) {
 			foreach (FileEntryViewModel item in items) {
 				FileEntryViewModel d = item;
-				FileEntry entry = d.Data;
+				FileEntry entry = d.Entity;
 				if (filterCache.ContainsKey(entry._297584970.ToString()))
 					filterCache[entry._297584970.ToString()] = d;
 				else
 					filterCache.Add(entry._297584970.ToString(), d);
 
 				if (!FileSystemSyncView.IsInitialized)
-					d.DataSource = NodeDataSource;
+					d.Context = NodeDataSource;
 				else
-					d.DataSource = StreamDataSource;
-				bool added = ((RecordBase)d.Data).ChangeState == ChangeKind.Added;
-				bool updated = ((RecordBase)d.Data).ChangeState == ChangeKind.Updated;
-				bool deleted = ((RecordBase)d.Data).ChangeState == ChangeKind.Deleted;
+					d.Context = StreamDataSource;
+				bool added = ((RecordBase)d.Entity).ChangeState == ChangeKind.Added;
+				bool updated = ((RecordBase)d.Entity).ChangeState == ChangeKind.Updated;
+				bool deleted = ((RecordBase)d.Entity).ChangeState == ChangeKind.Deleted;
 				if (added || updated || deleted) {
 					foreach (WeakReference reference in Observers) {
 						if (!reference.IsAlive || reference.Target == null) continue;
@@ -822,7 +822,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					foreach (FileEntryViewModel d in page.Items) {
 						FileEntryViewModel d1 = d;
 						if (!pinnedItems.Contains(d1))
-							d1.Data = null;
+							d1.Entity = null;
 					}
 				}
 			}
@@ -865,15 +865,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		#region Item Reference Operations
 		public void DeleteItem(FileEntryViewModel item) {
 			if (!FileSystemSyncView.IsInitialized)
-				NodeDataSource.AddToSet(item.Data as FileNode2);
+				NodeDataSource.AddToSet(item.Entity as FileNode2);
 			else
-				StreamDataSource.AddToSet(item.Data as FileInfoItem);
+				StreamDataSource.AddToSet(item.Entity as FileInfoItem);
 		}
 		public void UndeleteItem(FileEntryViewModel item) {
 			if (!FileSystemSyncView.IsInitialized)
-				NodeDataSource.RemoveFromSet(item.Data as FileNode2);
+				NodeDataSource.RemoveFromSet(item.Entity as FileNode2);
 			else
-				StreamDataSource.RemoveFromSet(item.Data as FileInfoItem);
+				StreamDataSource.RemoveFromSet(item.Entity as FileInfoItem);
 		}
 		#endregion
 		
@@ -1152,7 +1152,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					// survives reloads. Other records get a new view model on every load.
 					if (((RecordBase)d).IsPinned) {
 						if (filterCache.TryGetValue(d._297584970.ToString(), out entry))
-							entry.Data = d;
+							entry.Entity = d;
 						else {
 							entry = new FileEntryViewModel(d);
 							filterCache.Add(d._297584970.ToString(), entry);
@@ -1163,9 +1163,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					entry.page = newPage;
 
 					if (!FileSystemSyncView.IsInitialized)
-						entry.DataSource = NodeDataSource;
+						entry.Context = NodeDataSource;
 					else
-						entry.DataSource = StreamDataSource;
+						entry.Context = StreamDataSource;
 					// View models already flagged deleted stay out of the page, even though their
 					// record passed the IsDeleted filter.
 					if (!entry.IsDeleted) newPage.Items.Add(entry);
@@ -1324,7 +1324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				FileEntryViewModel entry;
 				if (((RecordBase)d).IsPinned) {
 					if (filterCache.TryGetValue(d._297584970.ToString(), out entry))
-						entry.Data = d;
+						entry.Entity = d;
 					else {
 						entry = new FileEntryViewModel(d);
 						filterCache.Add(d._297584970.ToString(), entry);
@@ -1335,9 +1335,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				entry.page = target;
 
 				if (!FileSystemSyncView.IsInitialized)
-					entry.DataSource = NodeDataSource;
+					entry.Context = NodeDataSource;
 				else
-					entry.DataSource = StreamDataSource;
+					entry.Context = StreamDataSource;
 				if (!entry.IsDeleted) target.Items.Add(entry);
 			}
 			// FirstItem and LastItem come from the items actually shown, so entries dropped as
@@ -1370,8 +1370,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				source = StreamDataSource;
 			if (source != null) {
 				FileEntry found = source.FindByKey(key);
-				if (found != null) item.Data = found;
-				item.DataSource = source;
+				if (found != null) item.Entity = found;
+				item.Context = source;
 			}
 		}
 
@@ -1391,12 +1391,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			if (found != null) {
 				FileEntryViewModel entry;
 				if (filterCache.TryGetValue(found._297584970.ToString(), out entry))
-					entry.Data = found;
+					entry.Entity = found;
 				else {
 					entry = new FileEntryViewModel(found);
 					filterCache.Add(found._297584970.ToString(), entry);
 				}
-				entry.DataSource = source;
+				entry.Context = source;
 				return entry;
 			}
 			return null;

@@ -410,7 +410,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Kept until the cached node's record reports NeedsRefresh, then looked up again
                 // by FileId.
-                if (proxyNode != null && !((RecordBase)proxyNode.Entity).NeedsRefresh)
+                if (proxyNode != null && !((RecordBase)proxyNode.DataContext).NeedsRefresh)
                     return proxyNode;
                 else
                 {
@@ -423,7 +423,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Before initialization the link is also stored on the record, not just cached
                 // here.
                 if (!FileSystemSyncView.IsInitialized)
-                    (Entity as DataRecord5).ProxyNode = value.Entity as FileEntry8;
+                    (Entity as DataRecord5).ProxyNode = value.DataContext as FileEntry8;
                 proxyNode = value;
             }
         }

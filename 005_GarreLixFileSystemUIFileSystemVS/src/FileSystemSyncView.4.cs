@@ -26,7 +26,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// the two paths.
 			foreach( var d in records.Where( d => !d.IsPinned ) ){
 				var item = GarreLix.FileSystem.UI.FileSystemVShellDB.FileItemDto.Create( true );
-				item.Data = 		d;
+				item.Entity = 		d;
 				items.Add( item );
 				
 			}
@@ -120,7 +120,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			var items = new System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.ListItem2>();
 			foreach( var d in records.Where( d => !d.IsPinned ) ){
 				var item = GarreLix.FileSystem.UI.FileSystemVShellDB.ListItem2.Create( true );
-				item.Data = d;
+				item.Entity = d;
 				items.Add( item );
 				
 			}
@@ -194,7 +194,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			var items = new System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6>();
 			foreach( var d in records.Where( d => !d.IsPinned ) ){
 				var item = GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6.Create( true );
-				item.Data = d;
+				item.Entity = d;
 				items.Add( item );
 				
 			}
@@ -266,7 +266,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			var items = new System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem2>();
 			foreach( var d in records.Where( d => !d.IsPinned ) ){
 				var item = GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem2.Create( true );
-				item.Data = d;
+				item.Entity = d;
 				items.Add( item );
 				
 			}
@@ -377,7 +377,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			var items = new System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.FileEntry6>();
 			foreach( var d in records.Where( d => !d.IsPinned ) ){
 				var item = GarreLix.FileSystem.UI.FileSystemVShellDB.FileEntry6.Create( true );
-				item.Data = d;
+				item.Entity = d;
 				items.Add( item );
 				
 			}

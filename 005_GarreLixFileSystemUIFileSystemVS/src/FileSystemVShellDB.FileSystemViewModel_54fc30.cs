@@ -463,7 +463,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
                // The cached link is reused until its source record reports IsModified; it is then
                // looked up again by key. A null key gives null and leaves the old cache in place.
-               if (filesCache != null && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)filesCache.Source).IsModified)
+               if (filesCache != null && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)filesCache.Entity).IsModified)
                    return filesCache;
                 else
                 {
@@ -483,9 +483,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set
 			{
                 if (FileSystemSyncView.IsInitialized == false)
-                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord25)Source).Files = value.Source as GarreLix.FileSystem.Data.FileSystemVShellDB.CategoryLegacyRecord;
+                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord25)Source).Files = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.CategoryLegacyRecord;
                 else
-                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.CacheItem)Source).Files = value.Source as GarreLix.FileSystem.Data.FileSystemVShellDB.CategoryRecord;
+                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.CacheItem)Source).Files = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.CategoryRecord;
                 filesCache = value;
 			}
 		}
@@ -495,7 +495,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get
 			{
                 // This uses the same cache rule as Files, keyed by Owner.
-                if (folders2Cache != null && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)folders2Cache.Source).IsModified)
+                if (folders2Cache != null && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)folders2Cache.Entity).IsModified)
                     return folders2Cache;
                 else
                 {
@@ -512,9 +512,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set
 			{
                 if (FileSystemSyncView.IsInitialized == false)
-                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord25)Source).Folders2 = value.Source as GarreLix.FileSystem.Data.FileSystemVShellDB.ApiTokenEntry;
+                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord25)Source).Folders2 = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ApiTokenEntry;
                 else
-                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.CacheItem)Source).Folders2 = value.Source as GarreLix.FileSystem.Data.FileSystemVShellDB.FileSysTypeRecord;
+                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.CacheItem)Source).Folders2 = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileSysTypeRecord;
                 folders2Cache = value;
 			}
 		}

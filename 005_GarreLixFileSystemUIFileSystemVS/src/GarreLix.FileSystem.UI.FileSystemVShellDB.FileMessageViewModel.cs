@@ -147,7 +147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 else {
                     FileMessageViewModel.itemsByKey.Add(record.Label.ToString(), item);
                 }
-                item.DataSource = this.Provider;
+                item.WeakEntity = this.Provider;
                 bool inserted = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(item.Record)).Change == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Insert);
                 bool updated = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(item.Record)).Change == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Update);
                 bool deleted = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(item.Record)).Change == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Delete);
@@ -715,7 +715,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             item = FileMessageViewModel.WrapRecord(record);
                         }
                         item.page = page;
-                        item.DataSource = this.Provider;
+                        item.WeakEntity = this.Provider;
                         // Hidden items, such as pending deleted ones, are wrapped and cached but
                         // left off the page.
                         if ((item.IsHidden == false)) {
@@ -859,7 +859,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     item = FileMessageViewModel.WrapRecord(record);
                 }
                 item.page = target;
-                item.DataSource = this.Provider;
+                item.WeakEntity = this.Provider;
                 if ((item.IsHidden == false)) {
                     target.Items.Add(item);
                 }
@@ -898,7 +898,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((record != null)) {
                     item.Record = record;
                 }
-                item.DataSource = provider;
+                item.WeakEntity = provider;
             }
         }
         
@@ -921,7 +921,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     item = FileMessageViewModel.WrapRecord(record);
                     FileMessageViewModel.itemsByKey.Add(record.Label.ToString(), item);
                 }
-                item.DataSource = provider;
+                item.WeakEntity = provider;
                 return item;
             }
             return null;

@@ -611,16 +611,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get {
 				// The cached handler is used until its own entity is flagged NeedsRefresh. After
 				// that it is resolved again from TaskTree by ApplicationId.
-				if (fileHandler != null && !fileHandler.BackingEntity.NeedsRefresh) return fileHandler; else {
+				if (fileHandler != null && !fileHandler.Entity.NeedsRefresh) return fileHandler; else {
 					fileHandler = FileSystemSyncView.TaskTree.FindItem(ApplicationId);
 					return fileHandler;
 				}
 			}
 			set {
 				if (!FileSystemSyncView.IsInitialized)
-					(BackingEntity as FileRecord28).FileHandler = value.BackingEntity as FileRecord8;
+					(BackingEntity as FileRecord28).FileHandler = value.Entity as FileRecord8;
 				else
-					(BackingEntity as ForeignRecord).FileHandler = value.BackingEntity as ApplicationRecord;
+					(BackingEntity as ForeignRecord).FileHandler = value.Entity as ApplicationRecord;
 				fileHandler = value;
 			}
 		}
