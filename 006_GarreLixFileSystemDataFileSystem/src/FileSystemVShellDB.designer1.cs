@@ -3,7 +3,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
     /// <summary>
     /// Common record shape; concrete records supply the storage and change events.
     /// </summary>
-    public abstract class RecordBase : ScriptibleEntity
+    public abstract partial class RecordBase : ScriptibleEntity
     {
         public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
 

@@ -9,7 +9,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[global::System.Data.Linq.Mapping.DatabaseAttribute(Name="FileSystemVShell")]
 	public partial class FileSystemVShellDataContext : System.Data.Linq.DataContext
 	{
-		private static FileSystemVShellDataContext Instance;
+		public static FileSystemVShellDataContext Instance;
 		
 		private static System.Func<AccessAccount, bool> queryRow1Predicate;
 		

@@ -727,10 +727,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 
 	#region FileRecordBase2
 
-	public abstract class FileRecordBase2 : ScriptibleEntity, IFileEntry
+	public abstract partial class FileRecordBase2 : RecordBase, IFileEntry
     {
-		public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
-		public abstract event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public abstract override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+		public abstract override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
 		public abstract string FileName { get; set; }
 
@@ -746,7 +746,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 
 		public abstract System.Nullable<bool> IsArchived { get; set; }
 
-		public abstract string Comment { get; set; }
+		public abstract override string Comment { get; set; }
 
 		public abstract System.Nullable<System.DateTime> CreatedDate { get; set; }
 
@@ -756,7 +756,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 
 		public abstract bool IsReadOnly { get; set; }
 
-		public abstract int Priority { get; set; }
+		public abstract override int Priority { get; set; }
 
 		public abstract System.Nullable<bool> IsShared { get; set; }
 

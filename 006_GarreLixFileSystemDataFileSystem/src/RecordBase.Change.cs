@@ -1,0 +1,100 @@
+namespace GarreLix.FileSystem.Data.FileSystemVShellDB
+{
+	/// <summary>
+	/// The change state that the context keeps on each record and that the UI layer (005) reads through a
+	/// RecordBase cast, and the flags its views set on a record around their own writes.
+	/// </summary>
+	public abstract partial class RecordBase
+	{
+		private ChangeKind change;
+		private bool isPinned;
+		private bool isDeferred;
+		private bool isUpdating;
+		private bool isUpdatingFromUI;
+		private bool isStale;
+		private bool needsRefresh;
+		private bool isModified;
+		private bool isInitializing;
+		private bool isCommitted;
+		private bool isHiddenRecord;
+
+		/// <summary>
+		/// Set by FileSystemVShellDataContext.SubmitChanges to Added, Modified or Deleted for each record it
+		/// writes, before the insert, update and delete events carry the record.
+		/// </summary>
+		public ChangeKind Change { get { return change; } set { change = value; } }
+
+		public ChangeKind ChangeType { get { return Change; } set { Change = value; } }
+
+		public ChangeKind ChangeState { get { return Change; } set { Change = value; } }
+
+		public ChangeKind Kind { get { return Change; } set { Change = value; } }
+
+		public ChangeKind State { get { return Change; } set { Change = value; } }
+
+		/// <summary>
+		/// True once SubmitChanges has written the record to the database.
+		/// </summary>
+		public bool IsCommitted { get { return isCommitted; } set { isCommitted = value; } }
+
+		/// <summary>
+		/// A pinned record is one a view holds on to: the change handlers pass pinned records on as
+		/// additions and the others as updates.
+		/// </summary>
+		public bool IsPinned { get { return isPinned; } set { isPinned = value; } }
+
+		/// <summary>
+		/// Raised by a view while it writes its own value into the record, so that its PropertyChanged
+		/// handler forwards the change and does not mirror it back.
+		/// </summary>
+		public bool IsDeferred { get { return isDeferred; } set { isDeferred = value; } }
+
+		public bool IsUpdating { get { return isUpdating; } set { isUpdating = value; } }
+
+		public bool IsUpdatingFromUI { get { return isUpdatingFromUI; } set { isUpdatingFromUI = value; } }
+
+		public bool IsInitializing { get { return isInitializing; } set { isInitializing = value; } }
+
+		/// <summary>
+		/// Marks a record whose cached view must be built again on the next lookup.
+		/// </summary>
+		public bool IsStale { get { return isStale; } set { isStale = value; } }
+
+		public bool NeedsRefresh { get { return needsRefresh; } set { needsRefresh = value; } }
+
+		public bool IsModified { get { return isModified; } set { isModified = value; } }
+
+		/// <summary>
+		/// A hidden record is left out of the pages that list records.
+		/// </summary>
+		public bool IsHidden { get { return isHiddenRecord; } set { isHiddenRecord = value; } }
+
+		/// <summary>
+		/// The record's identity: its EntityKey.
+		/// </summary>
+		public string Id { get { return EntityKey; } }
+
+		public RecordKey Key { get { return new RecordKey(EntityKey); } }
+
+		/// <summary>
+		/// The pair under which the views file a record: the record it refers to and its own key.
+		/// </summary>
+		public string AppKey { get { return Reference; } }
+
+		public string FileKey { get { return EntityKey; } }
+
+		/// <summary>
+		/// A record's key as the views compare it: two keys match when their EntityKeys are equal.
+		/// </summary>
+		public sealed class RecordKey
+		{
+			private readonly string value;
+
+			public RecordKey(string value) { this.value = value; }
+
+			public bool Matches(RecordKey other) { return other != null && string.Equals(value, other.value); }
+
+			public override string ToString() { return value; }
+		}
+	}
+}
