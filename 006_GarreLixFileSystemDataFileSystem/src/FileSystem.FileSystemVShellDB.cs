@@ -88,7 +88,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			remove { CompiledQuery285 -= value; }
 		}
 		
-		public static event AuditChangedHandler AuditChanged
+		public static event IdentityMapChangedHandler IdentityMapChanged
 		{
 			add { CompiledQuery286 += value; }
 			remove { CompiledQuery286 -= value; }
@@ -112,7 +112,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			remove { CompiledQuery289 -= value; }
 		}
 		
-		public static event RefListDispatchingHandler BackupChanged
+		public static event RefListDispatchingHandler IdentityMapsChanged
 		{
 			add { CompiledQuery290 += value; }
 			remove { CompiledQuery290 -= value; }
@@ -202,7 +202,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			remove { CompiledQuery304 -= value; }
 		}
 		
-		public static event EntityRecord305 RoleChanged
+		public static event EntityRecord305 SecurityStorageChanged
 		{
 			add { CompiledQuery305 += value; }
 			remove { CompiledQuery305 -= value; }

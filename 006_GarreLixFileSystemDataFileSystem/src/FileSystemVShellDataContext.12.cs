@@ -660,20 +660,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// The first read only sets RoleLoaded. Roles have no key dictionary, so a reset replaces
+		/// The first read only sets RoleBagLoaded. Roles have no key dictionary, so a reset replaces
 		/// just the bag.
 		/// </summary>
 		public System.Collections.Concurrent.ConcurrentBag<QueryRow61> Roles
 		{
 			get
 			{
-				if ((RoleLoaded == false))
+				if ((RoleBagLoaded == false))
 				{
 					var __lc = false;
 					try
 					{
 						System.Threading.Monitor.Enter(RoleLock, ref __lc);
-						RoleLoaded = true;
+						RoleBagLoaded = true;
 					}
 					finally
 					{
@@ -690,9 +690,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					System.Threading.Monitor.Enter(RoleLock, ref __lc);
 					if ((value == null))
 					{
-						if (RoleLoaded)
+						if (RoleBagLoaded)
 						{
-							RoleLoaded = false;
+							RoleBagLoaded = false;
 							RoleBag = new System.Collections.Concurrent.ConcurrentBag<QueryRow61>();
 						}
 					}
@@ -878,7 +878,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static BatchHandler05 CompiledQuery178 = null;
 		private static RefListForwardingHandler CompiledQuery179 = null;
 		private static EntityRecord180 CompiledQuery180 = null;
-		private static AlertChangedHandler CompiledQuery181 = null;
+		private static MediaStreamChangedHandler CompiledQuery181 = null;
 		private static ListCachingHandler CompiledQuery182 = null;
 		private static ListScheduledHandler CompiledQuery183 = null;
 		private static RefListPagingHandler CompiledQuery184 = null;
@@ -935,7 +935,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private static BatchHandler12 CompiledQuery283 = null;
 		private static BatchHandler13 CompiledQuery284 = null;
 		private static RefListDeduplicatingHandler CompiledQuery285 = null;
-		private static AuditChangedHandler CompiledQuery286 = null;
+		private static IdentityMapChangedHandler CompiledQuery286 = null;
 		private static EntityHandler10 CompiledQuery287 = null;
 		private static BatchHandler19 CompiledQuery288 = null;
 		private static ListHydratingHandler CompiledQuery289 = null;

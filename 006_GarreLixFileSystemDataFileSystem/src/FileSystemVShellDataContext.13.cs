@@ -401,7 +401,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void RefListJoiningHandler(ChangeSender sender, ref List<MountRecord> items, string commandText);
 	public delegate void ListBatchingHandler(ChangeSender sender, List<Mount> items, string commandText);
 	public delegate void ListDispatchingHandler(ChangeSender sender, List<EntityItem06> items, string commandText);
-	public delegate void AuditChangedHandler(CachedPage entity);
+	public delegate void IdentityMapChangedHandler(CachedPage entity);
 	public delegate void EntityRecord011(Permission entity);
 	public delegate void EntityRecord200(FileRecord entity);
 	public delegate void RefListBatchingHandler(ChangeSender sender, ref List<ChangeItem23> items, string commandText);
@@ -589,7 +589,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void RefListWatchingHandler(ChangeSender sender, ref List<Alert> items, string commandText);
 	public delegate void RefListLockingHandler(ChangeSender sender, ref List<Node> items, string commandText);
 	public delegate void DataEventHandler23(QueryRow25 entity);
-	public delegate void AlertChangedHandler(Record38 entity);
+	public delegate void MediaStreamChangedHandler(Record38 entity);
 	public delegate void TableRollingBackHandler(Table<Attachment> entities, List<Attachment> changes, ref HandlingResult handlingState);
 	public delegate void EntityRecord223(QueryRow43 entity);
 	public delegate void TableValidatingHandler(Table<TableRecord05> entities, List<TableRecord05> changes, ref HandlingResult handlingState);

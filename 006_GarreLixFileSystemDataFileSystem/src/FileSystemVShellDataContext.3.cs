@@ -619,7 +619,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 		
-		public static event EntityRecord015 FileUpdated
+		public static event EntityRecord015 AccessIdentitiesUpdated
 		{
 			add
 			{
@@ -645,7 +645,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 		
-		public static event EntityHandler14 FileLoaded
+		public static event EntityHandler14 AccessRoleLoaded
 		{
 			add
 			{
@@ -775,7 +775,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 		
-		public static event EntityRecord021 FolderUpdated
+		public static event EntityRecord021 AccessSecurityUpdated
 		{
 			add
 			{

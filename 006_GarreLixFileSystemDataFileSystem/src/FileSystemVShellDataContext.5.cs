@@ -69,7 +69,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			remove { RemoveHandler(ref CompiledQuery067, value); }
 		}
 
-		public static event BatchHandler16 FileDeleted
+		public static event BatchHandler16 FileApplicationsDeleted
 		{
 			add { CombineHandler(ref CompiledQuery068, value); }
 			remove { RemoveHandler(ref CompiledQuery068, value); }

@@ -68,7 +68,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 			remove { RemoveStaticHandler(ref CompiledQuery151, value); }
 		}
 		
-		public static event ListSnapshotHandler ShareChanged {
+		public static event ListSnapshotHandler ExecutableHandlersChanged {
 			add { CombineStaticHandler(ref CompiledQuery152, value); }
 			remove { RemoveStaticHandler(ref CompiledQuery152, value); }
 		}
@@ -178,7 +178,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 			remove { RemoveStaticHandler(ref CompiledQuery173, value); }
 		}
 		
-		public static event RefListGroupingHandler UserChanged {
+		public static event RefListGroupingHandler LibraryHandlersChanged {
 			add { CombineStaticHandler(ref CompiledQuery174, value); }
 			remove { RemoveStaticHandler(ref CompiledQuery174, value); }
 		}
@@ -213,7 +213,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 			remove { RemoveStaticHandler(ref CompiledQuery180, value); }
 		}
 		
-		public static event AlertChangedHandler AlertChanged {
+		public static event MediaStreamChangedHandler MediaStreamChanged {
 			add { CombineStaticHandler(ref CompiledQuery181, value); }
 			remove { RemoveStaticHandler(ref CompiledQuery181, value); }
 		}

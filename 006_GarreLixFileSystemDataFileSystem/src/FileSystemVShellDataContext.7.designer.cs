@@ -172,7 +172,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private ConcurrentBag<PermissionRecord> PermissionRecordBag = null;
 		private ConcurrentBag<FileRecord> FileRecordBag = new ConcurrentBag<FileRecord>();
 		private object FileRecordLock = new object();
-		public bool FileRecordLoaded = false;
+		public bool FileRecordBagLoaded = false;
 		public bool FileRecordMerged = false;
 		public ConcurrentDictionary<string, FileRecord> FileRecordsByKey = new ConcurrentDictionary<string, FileRecord>();
 		private ConcurrentBag<FolderRecord> FolderRecordBag = null;
@@ -288,7 +288,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private ConcurrentBag<TableRecord05> VolumeMountBag = null;
 		private ConcurrentBag<QueryRow61> RoleBag = new ConcurrentBag<QueryRow61>();
 		private object RoleLock = new object();
-		public bool RoleLoaded = false;
+		public bool RoleBagLoaded = false;
 		public bool RoleMerged = false;
 		private ConcurrentBag<AuditLog> AuditBag = null;
 		/// <summary>

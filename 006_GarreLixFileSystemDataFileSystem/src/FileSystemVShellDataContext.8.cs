@@ -79,7 +79,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			remove { RemoveStaticHandler(ref CompiledQuery243, value); }
 		}
 
-		public static event EntityRecord244 FolderDeleted
+		public static event EntityRecord244 FolderEntryDeleted
 		{
 			add { CombineStaticHandler(ref CompiledQuery244, value); }
 			remove { RemoveStaticHandler(ref CompiledQuery244, value); }
@@ -227,7 +227,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			remove { RemoveStaticHandler(ref CompiledQuery267, value); }
 		}
 
-		public static event EntityRecord268 QuotaChanged
+		public static event EntityRecord268 FolderNoteChanged
 		{
 			add { CombineStaticHandler(ref CompiledQuery268, value); }
 			remove { RemoveStaticHandler(ref CompiledQuery268, value); }

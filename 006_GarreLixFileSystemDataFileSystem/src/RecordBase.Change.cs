@@ -60,6 +60,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// </summary>
 		public bool IsStale { get { return isStale; } set { isStale = value; } }
 
+		/// <summary>
+		/// IsStale under the name the views register it with (DependencyProperty "_52993035" of IsStale).
+		/// </summary>
+		public bool _52993035 { get { return IsStale; } set { IsStale = value; } }
+
 		public bool NeedsRefresh { get { return needsRefresh; } set { needsRefresh = value; } }
 
 		public bool IsModified { get { return isModified; } set { isModified = value; } }
