@@ -9,7 +9,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[global::System.Data.Linq.Mapping.DatabaseAttribute(Name="FileSystemVShell")]
 	public partial class FileSystemVShellDataContext : System.Data.Linq.DataContext
 	{
-		private static FileSystemVShellDataContext Instance;
+		public static FileSystemVShellDataContext Instance;
 		
 		private static System.Func<AccessAccount, bool> queryRow1Predicate;
 		
@@ -619,7 +619,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 		
-		public static event EntityRecord015 FileUpdated
+		public static event EntityRecord015 AccessIdentitiesUpdated
 		{
 			add
 			{
@@ -645,7 +645,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 		
-		public static event EntityHandler14 FileLoaded
+		public static event EntityHandler14 AccessRoleLoaded
 		{
 			add
 			{
@@ -775,7 +775,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 		
-		public static event EntityRecord021 FolderUpdated
+		public static event EntityRecord021 AccessSecurityUpdated
 		{
 			add
 			{
