@@ -6,7 +6,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// Base of the filter and formatter classes that copy a query definition: the clone forms, the filter-node factories and the keys that they override.
 	/// </summary>
-	public abstract class IQueryCopy
+	public abstract partial class IQueryCopy
 	{
 		public virtual IQueryCopy Clone() { return (IQueryCopy)Activator.CreateInstance(GetType()); }
 		public virtual FilterExpression CreateFilter() { return default; }

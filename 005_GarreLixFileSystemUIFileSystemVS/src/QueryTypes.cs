@@ -7,7 +7,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// A link of a sort/column chain: Append adds this link's ordering to a sequence and hands back the link it ended on; the Apply* forms walk on through Next. The members are the ones that the column and sort classes override.
 	/// </summary>
-	public abstract class AppendResult
+	public abstract class AppendResult : ColumnStep<AppendResult>
 	{
 		public virtual string Name { get; set; }
 		public virtual string Property { get; set; }
@@ -17,13 +17,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual AppendResult Next { get; set; }
 		public virtual AppendResult Clone() { return (AppendResult)Activator.CreateInstance(GetType()); }
 		public virtual AppendResult CreateNew() { return (AppendResult)Activator.CreateInstance(GetType()); }
-		protected virtual void BuildColumns() { }
 		public virtual void ApplyChain<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyChain<T>(ref p0, out p1); }
 		public virtual AppendResult CreateInstance() { return (AppendResult)Activator.CreateInstance(GetType()); }
 		public virtual AppendResult CreateEmpty() { return (AppendResult)Activator.CreateInstance(GetType()); }
 		public virtual void ApplySort<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplySort<T>(ref p0, out p1); }
 		public virtual void ApplyTo<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyTo<T>(ref p0, out p1); }
-		protected virtual void BuildItems() { }
 		protected virtual void BuildSteps() { }
 		protected virtual void BuildChildren() { }
 		public virtual void ApplyOrdering<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyOrdering<T>(ref p0, out p1); }
@@ -90,6 +88,63 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual void ApplyAndAdvance<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyAndAdvance<T>(ref p0, out p1); }
 		public virtual void AppendThenNext<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendThenNext<T>(ref p0, out p1); }
 		public virtual AppendResult CloneStep() { return (AppendResult)MemberwiseClone(); }
+
+		/// <summary>
+		/// Builds the steps that may follow this one under whichever build hook the step's family
+		/// overrides: the column hook, then the other names, until one has set Items.
+		/// </summary>
+		protected override void BuildItems()
+		{
+			System.Action[] hooks = { BuildColumns, BuildSteps, BuildChildren, BuildRules, BuildCriteria, InitializeSteps, InitializeItems, BuildSortChain, BuildAlternatives, Build, BuildChain, BuildFilters, BuildColumnList, InitializeRules, InitializeColumns, BuildSortSteps, BuildNodes, InitItems, Initialize, InitializeCriteria, LoadRules, BuildPropertyCriteria, BuildTakenOnCriteria, BuildDescriptors, LoadChildren, InitializeChain, BuildTagList, BuildSortList, InitializeChildren, CreateChain, BuildRatingCriteria };
+			foreach (System.Action hook in hooks)
+			{
+				hook();
+				if (ItemsBuilt) return;
+			}
+		}
+
+		// The link after the step an Append ended on, under the families' names.
+		public AppendResult Successor { get { return Next; } set { Next = value; } }
+		public AppendResult NextInChain { get { return Next; } set { Next = value; } }
+		public AppendResult Child { get { return Next; } set { Next = value; } }
+		public AppendResult NextStep { get { return Next; } set { Next = value; } }
+		public AppendResult Continuation { get { return Next; } set { Next = value; } }
+		public AppendResult Linked { get { return Next; } set { Next = value; } }
+		public AppendResult LinkedNode { get { return Next; } set { Next = value; } }
+		public AppendResult NextNode { get { return Next; } set { Next = value; } }
+		public AppendResult NextSort { get { return Next; } set { Next = value; } }
+		public AppendResult ChainNext { get { return Next; } set { Next = value; } }
+		public AppendResult Chained { get { return Next; } set { Next = value; } }
+		public AppendResult ChainedResult { get { return Next; } set { Next = value; } }
+		public AppendResult ChainedSort { get { return Next; } set { Next = value; } }
+		public AppendResult NextResult { get { return Next; } set { Next = value; } }
+		public AppendResult NextLink { get { return Next; } set { Next = value; } }
+		public AppendResult NextStage { get { return Next; } set { Next = value; } }
+		public AppendResult NextRule { get { return Next; } set { Next = value; } }
+		public AppendResult NextCriterion { get { return Next; } set { Next = value; } }
+		public AppendResult NextFilter { get { return Next; } set { Next = value; } }
+		public AppendResult NextChain { get { return Next; } set { Next = value; } }
+		public AppendResult NextOrdering { get { return Next; } set { Next = value; } }
+		public AppendResult Chain { get { return Next; } set { Next = value; } }
+		public AppendResult Tail { get { return Next; } set { Next = value; } }
+		public AppendResult ThenBy { get { return Next; } set { Next = value; } }
+		public AppendResult SortColumn { get { return Next; } set { Next = value; } }
+		public AppendResult SortNode { get { return Next; } set { Next = value; } }
+		public AppendResult _Next { get { return Next; } set { Next = value; } }
+		public AppendResult _909329986 { get { return Next; } set { Next = value; } }
+
+		// The column set this step belongs to, and its steps, under the families' names.
+		public AppendResult SortSource { get { return ColumnSource; } set { ColumnSource = value; } }
+		public AppendResult Owner { get { return ColumnSource; } set { ColumnSource = value; } }
+		public AppendResult Parent { get { return ColumnSource; } set { ColumnSource = value; } }
+		public AppendResult ParentNode { get { return ColumnSource; } set { ColumnSource = value; } }
+		public AppendResult Prev { get { return ColumnSource; } set { ColumnSource = value; } }
+		public AppendResult Previous { get { return ColumnSource; } set { ColumnSource = value; } }
+		public AppendResult _426120368 { get { return ColumnSource; } set { ColumnSource = value; } }
+		public IEnumerable<AppendResult> Criteria { get { return Columns; } }
+		public SortContext Context { get { return SortContext; } set { SortContext = value; } }
+
+		public virtual void __1968430632<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.__1968430632<T>(ref p0, out p1); }
 	}
 
 	/// <summary>
@@ -102,15 +157,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// A stage of a query chain, with the same Append/Next shape as AppendResult.
 	/// </summary>
-	public abstract class QueryStage
+	public abstract class QueryStage : ColumnStep<QueryStage>
 	{
 		public virtual string Name { get; set; }
 		public virtual string Property { get; set; }
 		public virtual QueryStage Next { get; set; }
+		public QueryStage NextInChain { get { return Next; } set { Next = value; } }
+		public QueryStage NextStage { get { return Next; } set { Next = value; } }
+		public QueryStage Continuation { get { return Next; } set { Next = value; } }
 		public virtual void Append<T>(ref IEnumerable<T> p0, out QueryStage p1, out bool p2) { Append<T>(ref p0, null, out p1, out p2); }
 		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out QueryStage p2, out bool p3) { p2 = this; p3 = true; }
 		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out QueryStage p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
-		protected virtual void BuildColumns() { }
 		public virtual QueryStage CreateCopy() { return (QueryStage)Activator.CreateInstance(GetType()); }
 		public virtual void ApplySortChain<T>(ref IEnumerable<T> p0, out bool p1) { QueryStage last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplySortChain<T>(ref p0, out p1); }
 		public virtual QueryStage Clone() { return (QueryStage)Activator.CreateInstance(GetType()); }
@@ -119,6 +176,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual QueryStage CreateNew() { return (QueryStage)Activator.CreateInstance(GetType()); }
 		public virtual void ApplyAll<T>(ref IEnumerable<T> p0, out bool p1) { QueryStage last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyAll<T>(ref p0, out p1); }
 		protected virtual void BuildStages() { }
+
+		protected override void BuildItems()
+		{
+			BuildColumns();
+			if (!ItemsBuilt) BuildChain();
+			if (!ItemsBuilt) BuildStages();
+		}
 		public virtual QueryStage CreateFresh() { return (QueryStage)Activator.CreateInstance(GetType()); }
 		public virtual void ApplyToNext<T>(ref IEnumerable<T> p0, out bool p1) { QueryStage last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyToNext<T>(ref p0, out p1); }
 	}
@@ -126,17 +190,29 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// A sort criterion of a chain, with the same Append/Next shape as AppendResult.
 	/// </summary>
-	public abstract class SortCriterion
+	public abstract class SortCriterion : ColumnStep<SortCriterion>
 	{
 		public virtual SortCriterion Clone() { return (SortCriterion)Activator.CreateInstance(GetType()); }
 		public virtual string Name { get; set; }
 		public virtual string Property { get; set; }
 		public virtual SortCriterion Next { get; set; }
+		public SortCriterion Successor { get { return Next; } set { Next = value; } }
+		public SortCriterion Subsequent { get { return Next; } set { Next = value; } }
+		public SortCriterion ThenBy { get { return Next; } set { Next = value; } }
+		public SortCriterion NextInChain { get { return Next; } set { Next = value; } }
+		public SortCriterion NextFilter { get { return Next; } set { Next = value; } }
+		public SortCriterion Continuation { get { return Next; } set { Next = value; } }
 		public virtual void Append<T>(ref IEnumerable<T> p0, out SortCriterion p1, out bool p2) { Append<T>(ref p0, null, out p1, out p2); }
 		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out SortCriterion p2, out bool p3) { p2 = this; p3 = true; }
 		public virtual void ApplyChain<T>(ref IEnumerable<T> p0, out bool p1) { SortCriterion last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyChain<T>(ref p0, out p1); }
 		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out SortCriterion p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
 		protected virtual void BuildRules() { }
+
+		protected override void BuildItems()
+		{
+			BuildColumns();
+			if (!ItemsBuilt) BuildRules();
+		}
 	}
 
 	/// <summary>
@@ -148,6 +224,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual string Name { get; set; }
 		public virtual string Property { get; set; }
 		public virtual SortRule Next { get; set; }
+		public SortRule Successor { get { return Next; } set { Next = value; } }
+		public bool DisableDefaultSort { get; set; } = true;
 		public virtual void ApplyTo<T>(ref IEnumerable<T> p0, out bool p1) { SortRule last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyTo<T>(ref p0, out p1); }
 		public virtual void Append<T>(ref IEnumerable<T> p0, out SortRule p1, out bool p2) { Append<T>(ref p0, null, out p1, out p2); }
 		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out SortRule p2, out bool p3) { p2 = this; p3 = true; }

@@ -1,0 +1,132 @@
+using System.Collections.Generic;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	/// <summary>
+	/// What every query copy shares with the queries built on it: the member-path prefix (Path) that a
+	/// reference column extends before it hands a node on, the query context the queries read their
+	/// direction and column nodes from, and the key filter: the filter text that selects the records
+	/// belonging to an entity, one "Name == member" term per key column with the member text from the
+	/// copy's own member-path form, parsed into the filter root that the copy creates. Each family
+	/// calls these under its own names.
+	/// </summary>
+	public abstract partial class IQueryCopy
+	{
+		private string path = "";
+		private QueryContext queryContext;
+
+		private delegate string MemberPathForm(RecordBase item, string name, ref int depth, ref bool isProperty, out bool isPath, out bool succeeded);
+
+		public string Path
+		{
+			get { return path; }
+			set { path = value ?? ""; }
+		}
+
+		/// <summary>
+		/// Made on first use, so a query that no view has handed a context runs ascending with no
+		/// column nodes.
+		/// </summary>
+		public QueryContext QueryContext
+		{
+			get { return queryContext ?? (queryContext = new QueryContext()); }
+			set { queryContext = value; }
+		}
+
+		public QueryContext Context { get { return QueryContext; } set { QueryContext = value; } }
+
+		/// <summary>
+		/// The member text of item's named column under the first member-path form that this copy's
+		/// family overrides (the base forms report failure); isPath is false when the text is the
+		/// value itself rather than a member path.
+		/// </summary>
+		protected string ResolveMemberText(RecordBase item, string name, out bool isPath, out bool succeeded)
+		{
+			MemberPathForm[] forms = { Match, BuildClause, BuildCondition, BuildExpression, BuildFilterClause, BuildFilterString, BuildMemberPath,
+				BuildPath, Describe, Evaluate, Format, FormatColumn, FormatField, FormatMember, GetExpression, GetFieldPath, GetMemberPath, GetMemberText,
+				GetPath, GetPropertyPath, GetSqlValue, RenderClause, RenderField, RenderFilter, RenderTerm, Resolve, ResolveFieldPath, ToSqlClause,
+				ToSqlText, Translate, TranslateName };
+			foreach (MemberPathForm form in forms)
+			{
+				int depth = 0;
+				bool isProperty = false;
+				string text = form(item, name, ref depth, ref isProperty, out isPath, out succeeded);
+				if (succeeded) return text;
+			}
+			isPath = false;
+			succeeded = false;
+			return null;
+		}
+
+		/// <summary>
+		/// The filter text that selects the records whose key columns equal entity's; a key column this
+		/// copy can't resolve fails it. A null member value asks for "is null".
+		/// </summary>
+		public string GetKeyText(object entity, string[] keys, out bool succeeded)
+		{
+			succeeded = true;
+			List<string> terms = new List<string>();
+			if (keys == null) return "";
+			foreach (string key in keys)
+			{
+				bool isPath;
+				string text = ResolveMemberText(entity as RecordBase, key, out isPath, out succeeded);
+				if (!succeeded) return null;
+				terms.Add(!isPath && text == "null" ? key + " is null" : key + " == " + text);
+			}
+			return string.Join(" && ", terms);
+		}
+
+		public string BuildKeyText(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, out succeeded); }
+		public string BuildKeyString(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, out succeeded); }
+		public string GetKeyString(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, out succeeded); }
+		public string GetKeyValues(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, out succeeded); }
+		public string __1691419486(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, out succeeded); }
+
+		/// <summary>
+		/// The filter root this copy's family creates, under whichever factory the family overrides.
+		/// </summary>
+		protected FilterExpression CreateFilterRoot()
+		{
+			return CreateNode() ?? CreateQuery() ?? CreateFilter() ?? CreateRoot() ?? CreateRootTerm() ?? CreateKey() ?? CreateCriteria()
+				?? CreateRootCondition() ?? CreateBuilder() ?? CreateFilterBuilder();
+		}
+
+		/// <summary>
+		/// Parses text into root itself (QueryParser.ParseQuery parses into a new node of root's
+		/// kind) and hands root back, or null when the text is empty or doesn't parse.
+		/// </summary>
+		public FilterExpression ParseCriteria(FilterExpression root, string text)
+		{
+			if (root == null || string.IsNullOrEmpty(text)) return null;
+			FilterExpression current = root;
+			int position = 0;
+			int length = 0;
+			QueryParser.SkipWhitespace(position, text, null, ref length);
+			position += length;
+			QueryToken.Mode = QueryToken.ParseMode.Strict;
+			try
+			{
+				while (position < text.Length)
+				{
+					List<QueryToken> tokens;
+					int consumed;
+					if (!current.ParseToken(position, text, null, out length, out tokens, out consumed)) return null;
+					position = tokens[tokens.Count - 1].Offset + length;
+					current = tokens[0].Successor;
+				}
+				return current == root ? root : null;
+			}
+			catch
+			{
+				return null;
+			}
+		}
+
+		public FilterExpression ResolveNode(FilterExpression root, string text) { return ParseCriteria(root, text); }
+		public FilterExpression ParseFilter(FilterExpression root, string text) { return ParseCriteria(root, text); }
+		public FilterExpression ParseInto(FilterExpression root, string text) { return ParseCriteria(root, text); }
+		public FilterExpression __1214604026(FilterExpression root, string text) { return ParseCriteria(root, text); }
+	}
+}
