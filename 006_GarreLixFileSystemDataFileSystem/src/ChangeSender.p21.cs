@@ -24,6 +24,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public bool IsLoaded { get; set; }
 
+		/// <summary>
+		/// True while a provider fills the entity's sets; its change handlers write nothing back then.
+		/// </summary>
+		public bool IsLoading { get; set; }
+
+		/// <summary>
+		/// The entity was filled from its source.
+		/// </summary>
+		public bool IsInitialized { get; set; }
+
+		/// <summary>
+		/// The entity differs from its source and is to be written back.
+		/// </summary>
+		public bool IsChanged { get; set; }
+
 		public bool IsAttached { get; set; }
 
 		/// <summary>

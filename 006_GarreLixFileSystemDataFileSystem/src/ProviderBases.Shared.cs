@@ -679,10 +679,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// Hooks of VShellNodeSynchronizer (009) for the sets it fills.
+	/// Hooks of VShellNodeSynchronizer and FileEntryDataProvider (009) for the sets they fill.
 	/// </summary>
 	public abstract class ISyncHandler
 	{
+		public virtual void LoadContents(FileRecord owner, EntitySet<ChangeSourceContext> entities, List<ChangeSourceContext> changes, ref HandlingResult result)
+		{
+		}
+
 		public virtual void SyncDirectoryEntries(DriveEntry owner, EntitySet<FileRecord> entities, List<FileRecord> changes, ref HandlingResult result)
 		{
 		}

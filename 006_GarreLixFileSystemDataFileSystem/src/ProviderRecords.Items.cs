@@ -85,6 +85,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public DriveEntity _1140664790 { get; set; }
 		public bool IsModified { get; set; }
 		public bool IsPendingInsert { get; set; }
+		public bool IsBackupFolder { get; set; }
 		public bool _1103362735 { get; set; }
 		public bool __1267499714 { get; set; }
 	}
@@ -171,33 +172,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// Links a file entry to a folder record that holds it.
-	/// </summary>
-	public class ChangeCategory : SourceRecordBase
-	{
-		public override string EntityKey { get { return EntryId; } }
-	}
-
-	/// <summary>
-	/// A note of a file entry or folder, read from the annotations document.
-	/// </summary>
-	public class NoteItem : ProviderRecord
-	{
-		public override string EntityKey { get { return NoteId ?? ID; } }
-		public string NoteId { get; set; }
-		public string ID { get; set; }
-		public string AuthorID { get; set; }
-		public string Title { get; set; }
-		public string Content { get; set; }
-		public string _1307441159 { get; set; }
-		public DateTime CreatedTime { get; set; }
-		public DateTime LastModified { get; set; }
-		public DateTime __284759458 { get; set; }
-		public object CustomData { get; set; }
-		public bool IsModified { get; set; }
-	}
-
-	/// <summary>
 	/// A note of an access domain's checklist.
 	/// </summary>
 	public abstract class ChecklistNote : ProviderRecord
@@ -205,23 +179,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string FolderId { get; set; }
 		public string ItemId { get; set; }
 		public string OwnerName { get; set; }
-	}
-
-	/// <summary>
-	/// A checklist note read from the annotations document.
-	/// </summary>
-	public class ChecklistNoteBase : ChecklistNote
-	{
-		public override string EntityKey { get { return ID; } }
-		public string ID { get; set; }
-		public string AuthorID { get; set; }
-		public string Title { get; set; }
-		public string Content { get; set; }
-		public string _1307441159 { get; set; }
-		public DateTime CreatedTime { get; set; }
-		public DateTime LastModified { get; set; }
-		public DateTime __284759458 { get; set; }
-		public object CustomData { get; set; }
 	}
 
 	/// <summary>
@@ -248,14 +205,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	{
 		public string NodeId { get; set; }
 		public string AppId { get; set; }
-	}
-
-	/// <summary>
-	/// An extension an application handles for an application file.
-	/// </summary>
-	public class FileExtensionRule : IZoneFields
-	{
-		public override string EntityKey { get { return NodeId + "|" + AppId; } }
 	}
 
 	/// <summary>
@@ -465,6 +414,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		string ID { get; set; }
 		string AppId { get; set; }
 		string Extensions { get; set; }
+		string _247287060 { get; set; }
+		string __1507389540 { get; set; }
+		string _611387507 { get; set; }
+		string _421478588 { get; set; }
 	}
 
 	/// <summary>

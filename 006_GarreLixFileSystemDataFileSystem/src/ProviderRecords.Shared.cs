@@ -212,6 +212,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
+	/// Links a file entry to a folder record that holds it.
+	/// </summary>
+	public class ChangeCategory : SourceRecordBase
+	{
+		public FolderRecord Folder { get; set; }
+		public ChangeSourceContext SourceFile { get; set; }
+		public override string EntityKey { get { return EntryId; } }
+	}
+
+	/// <summary>
 	/// A revision of a file as the revision provider lists it.
 	/// </summary>
 	public class ChangeRecord : ProviderRecord
@@ -225,6 +235,48 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public long? Size { get; set; }
 		public ChangeSourceContext Owner { get; set; }
 		public bool IsModified { get; set; }
+	}
+
+	/// <summary>
+	/// A note of a file entry or folder, read from the annotations document.
+	/// </summary>
+	public class NoteItem : ProviderRecord
+	{
+		public string NodeID { get; set; }
+		public string AccountName { get; set; }
+		public DomainEntity Account { get; set; }
+		public ChangeSourceContext Owner { get; set; }
+		public override string EntityKey { get { return NoteId ?? ID; } }
+		public string NoteId { get; set; }
+		public string ID { get; set; }
+		public string AuthorID { get; set; }
+		public string Title { get; set; }
+		public string Content { get; set; }
+		public string _1307441159 { get; set; }
+		public DateTime CreatedTime { get; set; }
+		public DateTime LastModified { get; set; }
+		public DateTime __284759458 { get; set; }
+		public object CustomData { get; set; }
+		public bool IsModified { get; set; }
+	}
+
+	/// <summary>
+	/// A checklist note read from the annotations document.
+	/// </summary>
+	public class ChecklistNoteBase : ChecklistNote
+	{
+		public FolderRecord Folder { get; set; }
+		public DomainEntity Owner { get; set; }
+		public override string EntityKey { get { return ID; } }
+		public string ID { get; set; }
+		public string AuthorID { get; set; }
+		public string Title { get; set; }
+		public string Content { get; set; }
+		public string _1307441159 { get; set; }
+		public DateTime CreatedTime { get; set; }
+		public DateTime LastModified { get; set; }
+		public DateTime __284759458 { get; set; }
+		public object CustomData { get; set; }
 	}
 
 	/// <summary>
@@ -243,6 +295,19 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
+	/// An extension an application handles for an application file.
+	/// </summary>
+	public class FileExtensionRule : IZoneFields
+	{
+		public AppEntry Application { get; set; }
+		public FileNodeSelector Selector { get; set; }
+		public bool IsDefault { get; set; }
+		public bool IsModified { get; set; }
+		public double Weight { get; set; }
+		public override string EntityKey { get { return NodeId + "|" + AppId; } }
+	}
+
+	/// <summary>
 	/// An application of an application file's sync items.
 	/// </summary>
 	public class SyncItem : SyncItemState
@@ -258,6 +323,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public class DomainEntity : AccessRecord
 	{
+		public string AccessTypeId { get { return accessTypeIdField; } set { Set(ref accessTypeIdField, value); } }
+		private string accessTypeIdField;
+		public AccessTypeEntry AccessType { get { return accessTypeField; } set { Set(ref accessTypeField, value); } }
+		private AccessTypeEntry accessTypeField;
 		public override string EntityKey { get { return AccountId ?? PrincipalId; } }
 		public AccessProviderBase DataProvider { get; set; }
 		public string PrincipalId { get { return principalIdField; } set { Set(ref principalIdField, value); } }
@@ -276,6 +345,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool? _isMemberOfLocalAdministratorsField;
 		public bool? _isCurrentUserMemberOfAdministrators { get { return _isCurrentUserMemberOfAdministratorsField; } set { Set(ref _isCurrentUserMemberOfAdministratorsField, value); } }
 		private bool? _isCurrentUserMemberOfAdministratorsField;
+		public bool? IsAdministrator { get { return isAdministratorField; } set { Set(ref isAdministratorField, value); } }
+		private bool? isAdministratorField;
+		public bool? IsCurrentUser { get { return isCurrentUserField; } set { Set(ref isCurrentUserField, value); } }
+		private bool? isCurrentUserField;
+		public bool? IsElevated { get { return isElevatedField; } set { Set(ref isElevatedField, value); } }
+		private bool? isElevatedField;
 		public bool _isNew { get; set; }
 		public bool _toBeSaved { get; set; }
 		public bool _toBeRefreshed { get; set; }
@@ -288,6 +363,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public class AccountRecord : AccountEntry
 	{
+		public string AccountId { get { return accountIdField; } set { Set(ref accountIdField, value); } }
+		private string accountIdField;
+		public string DomainId { get { return domainIdField; } set { Set(ref domainIdField, value); } }
+		private string domainIdField;
+		public AccountEntity Account { get { return accountField; } set { Set(ref accountField, value); } }
+		private AccountEntity accountField;
 		public override string EntityKey { get { return Id; } }
 		public string Id { get { return idField; } set { Set(ref idField, value); } }
 		private string idField;
@@ -314,6 +395,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public class AccountEntity : ProviderRecord
 	{
+		public string __167441585 { get { return __167441585Field; } set { Set(ref __167441585Field, value); } }
+		private string __167441585Field;
 		public override string EntityKey { get { return Id; } }
 		public SiteZoneProviderBase DataProvider { get; set; }
 		public string Id { get { return idField; } set { Set(ref idField, value); } }
@@ -362,18 +445,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private ParentLookup siteField;
 		public ParentLookup Parent { get { return parentField; } set { Set(ref parentField, value); } }
 		private ParentLookup parentField;
-		public Domain DomainEntry { get { return domainEntryField; } set { Set(ref domainEntryField, value); } }
-		private Domain domainEntryField;
-		public DataItem _storeAccount { get { return _storeAccountField; } set { Set(ref _storeAccountField, value); } }
-		private DataItem _storeAccountField;
+		public DomainEntity DomainEntry { get { return domainEntryField; } set { Set(ref domainEntryField, value); } }
+		private DomainEntity domainEntryField;
+		public ParentLookup _storeAccount { get { return _storeAccountField; } set { Set(ref _storeAccountField, value); } }
+		private ParentLookup _storeAccountField;
 		public bool _toBeRefreshed { get; set; }
 		public object Data { get; set; }
 		private EntitySet<AccountRecord> accountRecords = new EntitySet<AccountRecord>();
 		private bool accountRecordsLoaded;
 		public EntitySet<AccountRecord> AccountRecords { get { if (FirstRead(ref accountRecordsLoaded, DataProvider)) DataProvider.SyncAccountRefs(this, accountRecords, new List<AccountRecord>(), ref syncResult); return accountRecords; } }
-		private EntitySet<DomainInfo> domains = new EntitySet<DomainInfo>();
-		private bool domainsLoaded;
-		public EntitySet<DomainInfo> Domains { get { if (FirstRead(ref domainsLoaded, DataProvider)) DataProvider.SyncVDisks(this, domains, new List<DomainInfo>(), ref syncResult); return domains; } }
+		private EntitySet<Domain> domains = new EntitySet<Domain>();
+		public EntitySet<Domain> Domains { get { return domains; } }
 	}
 
 	/// <summary>
@@ -389,8 +471,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private string _accesstypeField;
 		public string AssociatedType { get { return associatedTypeField; } set { Set(ref associatedTypeField, value); } }
 		private string associatedTypeField;
-		public bool IsChanged { get { return isChangedField; } set { Set(ref isChangedField, value); } }
-		private bool isChangedField;
 		public object Data { get; set; }
 	}
 
@@ -409,8 +489,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private string _securitytypeField;
 		public string ServiceType { get { return serviceTypeField; } set { Set(ref serviceTypeField, value); } }
 		private string serviceTypeField;
-		public bool IsChanged { get { return isChangedField; } set { Set(ref isChangedField, value); } }
-		private bool isChangedField;
 	}
 
 	/// <summary>
@@ -419,6 +497,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public class Domain : ProviderRecord
 	{
+		public string OwnerNodeId { get { return ownerNodeIdField; } set { Set(ref ownerNodeIdField, value); } }
+		private string ownerNodeIdField;
+		public string ParentDomainId { get { return parentDomainIdField; } set { Set(ref parentDomainIdField, value); } }
+		private string parentDomainIdField;
+		public DataItem OwnerNode { get { return ownerNodeField; } set { Set(ref ownerNodeField, value); } }
+		private DataItem ownerNodeField;
+		public FolderRecord RootFolder { get { return rootFolderField; } set { Set(ref rootFolderField, value); } }
+		private FolderRecord rootFolderField;
 		public override string EntityKey { get { return Id; } }
 		public object DataProvider { get; set; }
 		public string Id { get { return idField; } set { Set(ref idField, value); } }
@@ -429,14 +515,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private string nameField;
 		public string UserName { get { return userNameField; } set { Set(ref userNameField, value); } }
 		private string userNameField;
-		public string Data { get { return dataField; } set { Set(ref dataField, value); } }
-		private string dataField;
 		public string _id { get { return _idField; } set { Set(ref _idField, value); } }
 		private string _idField;
 		public string _parentDomainId { get { return _parentDomainIdField; } set { Set(ref _parentDomainIdField, value); } }
 		private string _parentDomainIdField;
 		public string _storeId { get { return _storeIdField; } set { Set(ref _storeIdField, value); } }
 		private string _storeIdField;
+		public object Data { get { return dataField; } set { Set(ref dataField, value); } }
+		private object dataField;
 		public int? ExpiresAfter { get { return expiresAfterField; } set { Set(ref expiresAfterField, value); } }
 		private int? expiresAfterField;
 		public int? SessionTimeout { get { return sessionTimeoutField; } set { Set(ref sessionTimeoutField, value); } }
@@ -475,11 +561,24 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public class DomainInfo : DirectoryProps
 	{
+		public string Id { get { return idField; } set { Set(ref idField, value); } }
+		private string idField;
+		public string AccountId { get { return accountIdField; } set { Set(ref accountIdField, value); } }
+		private string accountIdField;
+		public string BasePath { get { return basePathField; } set { Set(ref basePathField, value); } }
+		private string basePathField;
+		public string ContainerId { get { return containerIdField; } set { Set(ref containerIdField, value); } }
+		private string containerIdField;
+		public string EntryId { get { return entryIdField; } set { Set(ref entryIdField, value); } }
+		private string entryIdField;
+		public string OwnerId { get { return ownerIdField; } set { Set(ref ownerIdField, value); } }
+		private string ownerIdField;
+		public AccountEntity Account { get { return accountField; } set { Set(ref accountField, value); } }
+		private AccountEntity accountField;
+		public bool IsModified { get; set; }
 		public override string EntityKey { get { return ItemId ?? _shareId; } }
 		public string ItemId { get { return itemIdField; } set { Set(ref itemIdField, value); } }
 		private string itemIdField;
-		public string GroupKey { get { return groupKeyField; } set { Set(ref groupKeyField, value); } }
-		private string groupKeyField;
 		public string _462153490 { get { return _462153490Field; } set { Set(ref _462153490Field, value); } }
 		private string _462153490Field;
 		public string __167441585 { get { return __167441585Field; } set { Set(ref __167441585Field, value); } }
@@ -496,6 +595,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private AccountEntity _586863989Field;
 		public AccountEntity _account { get { return _accountField; } set { Set(ref _accountField, value); } }
 		private AccountEntity _accountField;
+		public AccountEntity GroupKey { get { return groupKeyField; } set { Set(ref groupKeyField, value); } }
+		private AccountEntity groupKeyField;
 		public ContainerEntry Container { get { return containerField; } set { Set(ref containerField, value); } }
 		private ContainerEntry containerField;
 		public ContainerEntry _container { get { return _containerField; } set { Set(ref _containerField, value); } }
@@ -522,8 +623,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private string ownerIdField;
 		public string _1903819935 { get { return _1903819935Field; } set { Set(ref _1903819935Field, value); } }
 		private string _1903819935Field;
-		public bool IsChanged { get { return isChangedField; } set { Set(ref isChangedField, value); } }
-		private bool isChangedField;
 		public FolderRecord Folder { get { return folderField; } set { Set(ref folderField, value); } }
 		private FolderRecord folderField;
 		public IRole Role { get { return roleField; } set { Set(ref roleField, value); } }
@@ -542,6 +641,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public class IRole : Role
 	{
+		public string TypeId { get { return typeIdField; } set { Set(ref typeIdField, value); } }
+		private string typeIdField;
+		public AccessTypeEntry AccessType { get { return accessTypeField; } set { Set(ref accessTypeField, value); } }
+		private AccessTypeEntry accessTypeField;
 		public override string EntityKey { get { return RoleId; } }
 		public RelatedItemsProviderBase DataProvider { get; set; }
 	}
@@ -551,6 +654,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public class LogItem : ProviderRecord
 	{
+		public string OwnerNodeId { get { return ownerNodeIdField; } set { Set(ref ownerNodeIdField, value); } }
+		private string ownerNodeIdField;
+		public DataItem OwnerNode { get { return ownerNodeField; } set { Set(ref ownerNodeField, value); } }
+		private DataItem ownerNodeField;
+		public DomainEntity Entity { get { return entityField; } set { Set(ref entityField, value); } }
+		private DomainEntity entityField;
 		public override string EntityKey { get { return Id ?? LogId; } }
 		public string Id { get { return idField; } set { Set(ref idField, value); } }
 		private string idField;
@@ -560,12 +669,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private string levelField;
 		public string LoggerId { get { return loggerIdField; } set { Set(ref loggerIdField, value); } }
 		private string loggerIdField;
-		public string Data { get { return dataField; } set { Set(ref dataField, value); } }
-		private string dataField;
 		public string _1967059228 { get { return _1967059228Field; } set { Set(ref _1967059228Field, value); } }
 		private string _1967059228Field;
 		public string __1971752838 { get { return __1971752838Field; } set { Set(ref __1971752838Field, value); } }
 		private string __1971752838Field;
+		public object Data { get { return dataField; } set { Set(ref dataField, value); } }
+		private object dataField;
 		public DateTime Timestamp { get { return timestampField; } set { Set(ref timestampField, value); } }
 		private DateTime timestampField;
 		public DateTime _773579376 { get { return _773579376Field; } set { Set(ref _773579376Field, value); } }
@@ -589,6 +698,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public class ParentLookup : ConnectionSettings
 	{
+		private EntitySet<DriveEntry> drives = new EntitySet<DriveEntry>();
+		private bool drivesLoaded;
+		public EntitySet<DriveEntry> Drives { get { if (FirstRead(ref drivesLoaded, DataProvider)) DataProvider.SyncVdisks(this, drives, new List<DriveEntry>(), ref syncResult); return drives; } }
 		public override string EntityKey { get { return id; } }
 		public VShellSyncBase DataProvider { get; set; }
 		public string id { get { return _idField; } set { Set(ref _idField, value); } }
@@ -609,8 +721,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private int? _protocol_NumberField;
 		public int? Port { get { return portField; } set { Set(ref portField, value); } }
 		private int? portField;
-		public bool IsChanged { get { return isChangedField; } set { Set(ref isChangedField, value); } }
-		private bool isChangedField;
 		public object Data { get; set; }
 	}
 
@@ -620,6 +730,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public class AssociatedEntity : BinaryBase
 	{
+		public string _1903819935 { get { return _1903819935Field; } set { Set(ref _1903819935Field, value); } }
+		private string _1903819935Field;
 		public override string EntityKey { get { return Id; } }
 		public ProviderBase2 DataProvider { get; set; }
 		public string Id { get { return idField; } set { Set(ref idField, value); } }
@@ -714,14 +826,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private string _storeProviderNameField;
 		public string _virtualPathSeparator { get { return _virtualPathSeparatorField; } set { Set(ref _virtualPathSeparatorField, value); } }
 		private string _virtualPathSeparatorField;
-		public long Capacity { get { return capacityField; } set { Set(ref capacityField, value); } }
-		private long capacityField;
+		public long? Capacity { get { return capacityField; } set { Set(ref capacityField, value); } }
+		private long? capacityField;
 		public long _unitId { get { return _unitIdField; } set { Set(ref _unitIdField, value); } }
 		private long _unitIdField;
 		public bool? IsReadOnly { get { return isReadOnlyField; } set { Set(ref isReadOnlyField, value); } }
 		private bool? isReadOnlyField;
-		public bool IsChanged { get { return isChangedField; } set { Set(ref isChangedField, value); } }
-		private bool isChangedField;
 		public bool IsFromConfig { get { return isFromConfigField; } set { Set(ref isFromConfigField, value); } }
 		private bool isFromConfigField;
 		public bool isnetworkdrive { get { return _isnetworkdriveField; } set { Set(ref _isnetworkdriveField, value); } }
@@ -770,8 +880,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private string dataGroupNameField;
 		public string __190550969 { get { return __190550969Field; } set { Set(ref __190550969Field, value); } }
 		private string __190550969Field;
-		public bool IsChanged { get { return isChangedField; } set { Set(ref isChangedField, value); } }
-		private bool isChangedField;
 		public bool _52993035 { get { return _52993035Field; } set { Set(ref _52993035Field, value); } }
 		private bool _52993035Field;
 		public object _450225586 { get; set; }
@@ -793,6 +901,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public class ContainerEntry : FileEntry
 	{
+		public FolderRecord Folder { get { return folderField; } set { Set(ref folderField, value); } }
+		private FolderRecord folderField;
 		public NodeSyncHandlerBase DataProvider { get; set; }
 		public string id { get { return _idField; } set { Set(ref _idField, value); } }
 		private string _idField;

@@ -118,6 +118,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// Bytes of the files below the folder, once counted.
 		/// </summary>
 		long? TotalSize { get; set; }
+
+		/// <summary>
+		/// The folder is (below) a backup folder of its store.
+		/// </summary>
+		bool IsBackupFolder { get; set; }
 	}
 
 	/// <summary>

@@ -3,6 +3,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     using GarreLix.FileSystem.Data.FileSystemVShellDB;
     using System.Collections.Generic;
     using System.Data.Linq;
+    using ChangeAction = GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeAction;
     using System.Windows;
 
     /// <summary>

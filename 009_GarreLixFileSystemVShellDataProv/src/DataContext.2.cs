@@ -443,9 +443,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
 			if (node.Attributes["encoding_type"] != null)
 			{
-				AccessMode.StorageEncodingType encodingType;
+				AccessLevel.EncodingType encodingType;
 				if (!Enum.TryParse(node.Attributes["encoding_type"].Value, out encodingType))
-					encodingType = AccessMode.StorageEncodingType.Base64;
+					encodingType = AccessLevel.EncodingType.Base64;
 				entry.EncodingName = encodingType.ToString();
 			}
 			else

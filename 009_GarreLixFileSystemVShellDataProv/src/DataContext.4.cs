@@ -60,7 +60,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     {
                         try
                         {
-                            var dsVFS = new Dictionary<string, FolderFilterCache.FolderEntry>();
+                            var dsVFS = new Dictionary<string, FileEntryDataProvider.FileIdRecord>();
                             var initFolderPath = VirtualFolderExtensions.Path(state.folder);
                             var existFolderPath = DataProviderStore.LoadFolderFilterFile(initFolderPath, PrimaryManifestName, dsVFS);
 
@@ -76,12 +76,12 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             fldNext.parent = state.folder;
 
                             FillFileEntry(fldNext, dirNext);
-                            FolderFilterCache.FolderEntry existFolder = null;
+                            FileEntryDataProvider.FileIdRecord existFolder = null;
                             var autoID = true;
                             if (existFolderPath)
                             {
                                 autoID = !dsVFS.TryGetValue(fldNext.virtualPath, out existFolder);
-                                if (!autoID) existFolder.wasExists = true;
+                                if (!autoID) existFolder.Visited = true;
                             }
                             if (!autoID)
                                 fldNext.id = existFolder.id;
@@ -104,11 +104,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             // read from the manifest are already there.
                             if (autoID && (existFolderPath || isRemote))
                             {
-                                var entry = new FolderFilterCache.FolderEntry();
+                                var entry = new FileEntryDataProvider.FileIdRecord();
                                 entry.name = fldNext.virtualPath;
                                 entry.id = fldNext.id;
-                                entry.lastWrite = dirNext.LastWriteTimeUtc.Ticks;
-                                entry.wasExists = true;
+                                entry.LastWriteTicks = dirNext.LastWriteTimeUtc.Ticks;
+                                entry.Visited = true;
                                 dsVFS.Add(entry.name, entry);
                             }
 
@@ -173,7 +173,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 {
                     try
                     {
-                        var dsVFS = new Dictionary<string, FolderFilterCache.FolderEntry>();
+                        var dsVFS = new Dictionary<string, FileEntryDataProvider.FileIdRecord>();
                         var initFolderPath = VirtualFolderExtensions.Path(scan.folder);
                         var existFolderPath = DataProviderStore.LoadFolderFilterFile(initFolderPath, SecondaryManifestName, dsVFS);
 
@@ -193,14 +193,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                         // The cache may hand back a different instance, so every later assignment
                         // goes to the merged record.
-                        file = DataProviderStore.FileCache.Merge(file, existFolderPath);
+                        file = new FileEntryDataProvider().Attach(file, existFolderPath);
 
-                        FolderFilterCache.FolderEntry existFolder = null;
+                        FileEntryDataProvider.FileIdRecord existFolder = null;
                         var autoID = true;
                         if (existFolderPath)
                         {
                             autoID = !dsVFS.TryGetValue(match.name + match.owner, out existFolder);
-                            if (!autoID) existFolder.wasExists = true;
+                            if (!autoID) existFolder.Visited = true;
                         }
 
                         if (!autoID)
@@ -217,7 +217,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         // equals the one stored in the manifest; for local folders it is set to
                         // null.
                         if (existFolderPath && !autoID)
-                            file.exists = (isRemote ? (fileInfo.LastWriteTimeUtc.Ticks == existFolder.lastWrite) : (bool?)null);
+                            file.exists = (isRemote ? (fileInfo.LastWriteTimeUtc.Ticks == existFolder.LastWriteTicks) : (bool?)null);
 
                         FolderFilterCache.Register(file);
 

@@ -49,7 +49,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
 						// attributes must be present, or this throws.
 						if(suiteInfo.Id != appNode.Attributes["id"].Value){
 							appNode.Attributes["id"].Value = suiteInfo.Id;
-							DataProviderStore.IsConfigModified = true;
+							DataProviderStore.SettingsDirty2 = true;
 						}
 						appInfo.Name = appNode.Attributes["name"].Value;
 						// A missing or empty version is stored as null, never as an empty string.
@@ -104,7 +104,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
 						appInfo.AppId = suiteInfo.Id;
 						if(suiteInfo.Id != appNode.Attributes["id"].Value){
 							appNode.Attributes["id"].Value = suiteInfo.Id;
-							DataProviderStore.IsConfigModified = true;
+							DataProviderStore.SettingsDirty2 = true;
 						}
 						appInfo.Name = appNode.Attributes["name"].Value;
 						if(appNode.Attributes["version"] != null && !string.IsNullOrEmpty(appNode.Attributes["version"].Value))
@@ -153,7 +153,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
 						appInfo.AppId = suiteInfo.Id;
 						if(suiteInfo.Id != appNode.Attributes["id"].Value){
 							appNode.Attributes["id"].Value = suiteInfo.Id;
-							DataProviderStore.IsConfigModified = true;
+							DataProviderStore.SettingsDirty2 = true;
 						}
 						appInfo.Name = appNode.Attributes["name"].Value;
 						if(appNode.Attributes["version"] != null && !string.IsNullOrEmpty(appNode.Attributes["version"].Value))

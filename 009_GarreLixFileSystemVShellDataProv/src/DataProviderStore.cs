@@ -568,7 +568,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             {
                 string errors;
                 ParameterExpression d = System.Linq.Expressions.Expression.Parameter(typeof(ChangeSourceContext), "d");
-                System.Linq.Expressions.Expression exprBody = FilterSettings.FileFilter.BuildExpression(d, false, out errors);
+                System.Linq.Expressions.Expression exprBody = FilterSettings.FileFilter.ToExpression(d, false, out errors);
                 FileEntryDataProvider.FilterExpression = System.Linq.Expressions.Expression.Lambda<Func<ChangeSourceContext, bool>>(exprBody, new ParameterExpression[] { d });
                 FileEntryDataProvider.FilterPredicate = FileEntryDataProvider.FilterExpression.Compile();
             }
@@ -613,24 +613,24 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             }
             else DataContext.RootDocument = null;
 
-            if (File.Exists(FileSystemContextBase.DatabasePath + "\\VirtualFolderSystem.vfs"))
+            if (File.Exists(DataContext.DatabasePath + "\\VirtualFolderSystem.vfs"))
             {
                 DataContext.CategoryDocument = new XmlDocument();
-                DataContext.CategoryDocument.Load(FileSystemContextBase.DatabasePath + "\\VirtualFolderSystem.vfs");
+                DataContext.CategoryDocument.Load(DataContext.DatabasePath + "\\VirtualFolderSystem.vfs");
             }
             else DataContext.CategoryDocument = null;
 
-            if (File.Exists(FileSystemContextBase.DatabasePath + "\\FileSystemAnnotations.xml"))
+            if (File.Exists(DataContext.DatabasePath + "\\FileSystemAnnotations.xml"))
             {
                 DataContext.FoldersXml = new XmlDocument();
-                DataContext.FoldersXml.Load(FileSystemContextBase.DatabasePath + "\\FileSystemAnnotations.xml");
+                DataContext.FoldersXml.Load(DataContext.DatabasePath + "\\FileSystemAnnotations.xml");
             }
             else DataContext.FoldersXml = null;
 
-            if (File.Exists(FileSystemContextBase.DatabasePath + "\\FileSystemHistories.xdb"))
+            if (File.Exists(DataContext.DatabasePath + "\\FileSystemHistories.xdb"))
             {
                 DataContext.LogXml = new XmlDocument();
-                DataContext.LogXml.Load(FileSystemContextBase.DatabasePath + "\\FileSystemHistories.xdb");
+                DataContext.LogXml.Load(DataContext.DatabasePath + "\\FileSystemHistories.xdb");
             }
             else DataContext.LogXml = null;
 
@@ -1559,7 +1559,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             // The StreamWriter overwrites the file in UTF-8.
             if (SettingsDirty)
             {
-                XmlTextWriter node = new XmlTextWriter(new StreamWriter(FileSystemContextBase.DatabasePath + "\\AccountSystemSettings.xdb"));
+                XmlTextWriter node = new XmlTextWriter(new StreamWriter(FileSystemContextBase.MobileAppDataPath + "\\AccountSystemSettings.xdb"));
                 node.Indentation = 4;
                 node.Formatting = System.Xml.Formatting.Indented;
                 WriteDocument(DataContext.RootDocument, node, true);
@@ -1580,15 +1580,15 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             {
                 if (DataContext.CategoryDocument != null)
                 {
-                    XmlTextWriter node = new XmlTextWriter(new StreamWriter(FileSystemContextBase.DatabasePath + "\\VirtualFolderSystem.vfs"));
+                    XmlTextWriter node = new XmlTextWriter(new StreamWriter(DataContext.DatabasePath + "\\VirtualFolderSystem.vfs"));
                     node.Indentation = 4;
                     node.Formatting = System.Xml.Formatting.Indented;
                     WriteDocument(DataContext.CategoryDocument, node, true);
                     node.Flush();
                     node.Close();
                 }
-                else if (File.Exists(FileSystemContextBase.DatabasePath + "\\VirtualFolderSystem.vfs"))
-                    File.Delete(FileSystemContextBase.DatabasePath + "\\VirtualFolderSystem.vfs");
+                else if (File.Exists(DataContext.DatabasePath + "\\VirtualFolderSystem.vfs"))
+                    File.Delete(DataContext.DatabasePath + "\\VirtualFolderSystem.vfs");
             }
         }
 
@@ -1610,7 +1610,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         {
             if (FilterHistoriesDirty)
             {
-                XmlTextWriter node = new XmlTextWriter(new StreamWriter(FileSystemContextBase.MobileAppDataPath + "\\FileSystemHistories.xdb"));
+                XmlTextWriter node = new XmlTextWriter(new StreamWriter(DataContext.DatabasePath + "\\FileSystemHistories.xdb"));
                 node.Indentation = 4;
                 node.Formatting = System.Xml.Formatting.Indented;
                 WriteDocument(DataContext.LogXml, node, true);
@@ -2375,7 +2375,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             {
                 if (DataContext.FoldersXml != null)
                 {
-                    XmlTextWriter node = new XmlTextWriter(new StreamWriter(FileSystemContextBase.DatabasePath + "\\FileSystemAnnotations.xml"));
+                    XmlTextWriter node = new XmlTextWriter(new StreamWriter(DataContext.DatabasePath + "\\FileSystemAnnotations.xml"));
                     node.Indentation = 4;
                     node.Formatting = System.Xml.Formatting.Indented;
                     WriteDocument(DataContext.FoldersXml, node, true);

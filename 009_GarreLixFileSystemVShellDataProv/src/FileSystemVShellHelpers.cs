@@ -61,7 +61,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     FileSystemContextBase.AuthRequest(frmArgs);
                     // On cancel, nothing is cached and the domain stays unauthorized, so the next
                     // call prompts again.
-                    if (frmArgs.Status == AuthStatus.Cancel) return null;
+                    if (frmArgs.Status == AuthStatus.UserCancel) return null;
                     var itm = new AuthResult(frmArgs.UserName, frmArgs.Password);
                     itm.Status = frmArgs.Status;
                     // There is one cached result per domain Id. A new prompt replaces whatever an
@@ -396,8 +396,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     }
                     // Unlike the account variant, this checks only that the owner is a known
                     // encoding type. Nothing is decoded here.
-                    if (accessArea.Owner != AccessMode.StorageEncodingType.Windows.ToString()
-                        && accessArea.Owner != AccessMode.StorageEncodingType.AccountDefault.ToString())
+                    if (accessArea.Owner != AccessLevel.EncodingType.Windows.ToString()
+                        && accessArea.Owner != AccessLevel.EncodingType.AccountDefault.ToString())
                         return false;
 
                     root.IsInitializing = false;

@@ -139,7 +139,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     // in removals and are flagged deleted.
                     if (!store.IsEnabled.HasValue || !store.IsEnabled.Value) continue;
 
-                    XmlNode xDoc = FileSystemVShellHelpers.GetDocument(store).RuntimeXmlDocument.DocumentElement;
+                    XmlNode xDoc = FileSystemVShellHelpers.GetDocument(store).MainDocument.DocumentElement;
                     XmlNodeList domainAccessNodes = xDoc.SelectNodes("//domain/access[@refId='" + id + "']");
 
                     foreach (XmlNode node in domainAccessNodes)

@@ -150,7 +150,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 					storage = DataContext.GetStorage(owner, storeId);
 				var documentNode = storage as DocumentNode;
 				if (!documentNode.IsEnabled.HasValue || !documentNode.IsEnabled.Value) continue;
-				documents.Add(storage, FileSystemVShellHelpers.GetDocument(storage).Document);
+				documents.Add(storage, FileSystemVShellHelpers.GetDocument(storage).MainDocument);
 			}
 			Monitor.Exit(DataContext.SyncRoot);
 			lock (DataContext.SyncRoot) {

@@ -40,7 +40,7 @@ entry.AppID=appId;
 // flag marks the document as changed.
 if(appId!=appNode.Attributes["id"].Value)
 {appNode.Attributes["id"].Value=appId;
-DataProviderStore.ConfigChanged=true;}
+DataProviderStore.SettingsDirty2=true;}
 entry.Name=appNode.Attributes["name"].Value;
 if(appNode.Attributes["version"]!=null&&!string.IsNullOrEmpty(appNode.Attributes["version"].Value))
 entry.Version=appNode.Attributes["version"].Value;

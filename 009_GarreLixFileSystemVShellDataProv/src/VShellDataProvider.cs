@@ -9,6 +9,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
+using ChangeAction = GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeAction;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.VShell.DataProviders

@@ -192,7 +192,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 					{
 						{
 							attribExpr = currentExpr.Attributes["active"];
-							if (attribExpr != null && DataContext.AttributeMatches(attribExpr, d.@_975546977))
+							if (attribExpr != null && DataContext.GetIsTrueAttributeValue(attribExpr, d.@_975546977))
 								break;
 							if (attribExpr == null)
 							{
@@ -211,7 +211,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 					{
 						{
 							attribExpr = currentExpr.Attributes["update_pending"];
-							if (attribExpr != null && DataContext.AttributeMatches(attribExpr, d.@__1712461958))
+							if (attribExpr != null && DataContext.GetIsTrueAttributeValue(attribExpr, d.@__1712461958))
 								break;
 							if (attribExpr == null)
 							{
@@ -228,7 +228,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 					{
 						{
 							attribExpr = currentExpr.Attributes["alloc_failed"];
-							if (attribExpr != null && DataContext.AttributeMatches(attribExpr, d.@_2084052876))
+							if (attribExpr != null && DataContext.GetIsTrueAttributeValue(attribExpr, d.@_2084052876))
 								break;
 							if (attribExpr == null)
 							{
@@ -245,7 +245,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 					{
 						{
 							attribExpr = currentExpr.Attributes["default"];
-							if (attribExpr != null && DataContext.AttributeMatches(attribExpr, d.@_1005881434))
+							if (attribExpr != null && DataContext.GetIsTrueAttributeValue(attribExpr, d.@_1005881434))
 								break;
 							if (attribExpr == null)
 							{

@@ -331,9 +331,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 var record = new FileSysNodeRecord();
                 record.ID = node.NodeID;
                 record.IsFolder = false;
-                record.Status = PipelineStatus.UpdateUI;
+                record.Status = PipelineStatus.Inprogress;
 
-                FileSystemContextBase.UpdateStarting.Invoke(record);
+                FileSystemContextBase.ProcessStarted.Invoke(record);
 
                 //get the parent node that contains the Backup_Folders tag
                 var n = node.Folder;
@@ -415,8 +415,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                     if (dirs_are_the_file)
                                     {
                                         //notify update complete
-                                        record.Status = PipelineStatus.UpdateComplete;
-                                        FileSystemContextBase.UpdateCompleted.Invoke(record);
+                                        record.Status = PipelineStatus.Completed;
+                                        FileSystemContextBase.ProcessFinished.Invoke(record);
                                         return;
                                     }
 
@@ -438,8 +438,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 }
 
                 //notify update complete
-                record.Status = PipelineStatus.UpdateComplete;
-                FileSystemContextBase.UpdateCompleted.Invoke(record);
+                record.Status = PipelineStatus.Completed;
+                FileSystemContextBase.ProcessFinished.Invoke(record);
 
             }
         }

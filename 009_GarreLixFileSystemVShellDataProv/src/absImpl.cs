@@ -82,7 +82,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
           if ( ((Data.FileSystemVShellDB.ApplicationInfo) entry)._247287060 != dataNode.Attributes["name"].Value)
           {
             dataNode.Attributes["name"].Value = ((Data.FileSystemVShellDB.ApplicationInfo) entry)._247287060;
-            DataProviderStore.DataChanged = true;
+            DataProviderStore.SettingsDirty2 = true;
           }
           break;
         case "__1507389540": // Version 
@@ -90,7 +90,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
           if (((Data.FileSystemVShellDB.ApplicationInfo)entry).__1507389540 != dataNode.Attributes["version"].Value)
           {
             dataNode.Attributes["version"].Value = ((Data.FileSystemVShellDB.ApplicationInfo) entry).__1507389540;
-            DataProviderStore.DataChanged = true;
+            DataProviderStore.SettingsDirty2 = true;
           }
           break;
         case "_611387507":  // Edition
@@ -98,7 +98,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
           if (((Data.FileSystemVShellDB.ApplicationInfo)entry)._611387507 != dataNode.Attributes["edition"].Value)
           {
             dataNode.Attributes["edition"].Value = ((Data.FileSystemVShellDB.ApplicationInfo) entry)._611387507;
-            DataProviderStore.DataChanged = true;
+            DataProviderStore.SettingsDirty2 = true;
           }
           break;
         case "_421478588":  // FileExtensions
@@ -124,7 +124,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
               // The trimmed slice is stored, so surrounding spaces in the entity string never
               // reach the XML.
               node.InnerText = appExtensions[k].Trim();
-              DataProviderStore.DataChanged = true;
+              DataProviderStore.SettingsDirty2 = true;
             }
           }
           break;

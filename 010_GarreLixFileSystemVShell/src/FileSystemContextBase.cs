@@ -17,15 +17,14 @@ using GarreLix.FileSystem.VShell.Plugins;
 using GarreLix.FileSystem.VShell.Properties;
 using GarreLix.FileSystem.UI;
 using GarreLix.FileSystem.Data;
-using GarreLix.FileSystem.Structure;
 
 namespace GarreLix.FileSystem.VShell
 {
- public enum DBRollbackSubgraph { Unknown, STORAGESYS }
+ public enum DBRollbackSubgraph { Unknown, STORAGESYS, AccountSettings }
  public delegate void SecurityDomainChangedHandler(GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityDomain sdomain);
  public delegate void LoadingSubsetStatusHandler(object sender, bool isLoaded);
 
- public class FileSystemContextBase
+ public partial class FileSystemContextBase
  {
   #region "Loading Infra-structure"
 
@@ -49,19 +48,7 @@ namespace GarreLix.FileSystem.VShell
   public static Action<AsyncCallback> LoadVirtualFoldersDel = null;
   public static ListSecurityStorageHandler SecurityStorageFind = null;
 
-  public static readonly RoutedEvent FileNodeProgressEvent =
-    EventManager.RegisterRoutedEvent(
-      "FileNodeProgressEvent", RoutingStrategy.Bubble, typeof(FileNodeProgressRoutedEventHandler),
-      typeof(FileSystemContextBase));
-
-  public static readonly RoutedEvent FileSysOpReadyEvent =
-    EventManager.RegisterRoutedEvent(
-      "FileSysOpReadyEvent", RoutingStrategy.Bubble, typeof(FileSysOpReadyRoutedEventHandler),
-      typeof(FileSystemContextBase));
-
-  public static Dispatcher UIRenderDispatcher;
-
-  public static GarreLix.FileSystem.UI.FileSystemVShellDB.CryptedDriveCollection StorageCloudSet = null;
+  public static Dispatcher UIDispatcher;
 
   private static string _appDataPath = null;
 
@@ -227,9 +214,9 @@ namespace GarreLix.FileSystem.VShell
   #region "Security Processing"
 
   public static bool ShowSVNFolder = false;
-  private static GarreLix.FileSystem.Data.FileSystemVShellDB.AccessAccountIdentity _currAccessor = null;
+  private static GarreLix.FileSystem.Data.FileSystemVShellDB.DomainEntity _currAccessor = null;
 
-  public static GarreLix.FileSystem.Data.FileSystemVShellDB.AccessAccountIdentity CurrAccessor
+  public static GarreLix.FileSystem.Data.FileSystemVShellDB.DomainEntity CurrAccessor
   {
    get
    {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GarreLix.FileSystem.VShell.Plugins;
-using GarreLix.FileSystem.Structure;
 
 namespace GarreLix.FileSystem.VShell
 {
@@ -17,19 +16,19 @@ namespace GarreLix.FileSystem.VShell
  /// Returns a three-state result plus the chosen account through out. C# requires handlers to
  /// assign the out value on every return path.
  /// </summary>
- public delegate System.Nullable<bool> SelectAccessAccountDomainHandler(List<GarreLix.FileSystem.Data.FileSystemVShellDB.LogOnAccount> domainstores, out string accessAccount);
- public delegate System.Nullable<bool> SelectAccessSecurityDomainHandler(List<GarreLix.FileSystem.Data.FileSystemVShellDB.LogOnSecurityDomain> secDomainstores, out string accessAccount);
- public delegate GarreLix.FileSystem.Data.FileSystemVShellDB.AccessAccountIdentity LoadAccessIdentityHandler(GarreLix.FileSystem.Data.FileSystemVShellDB.VShellAppDataContext maincntx);
+ public delegate System.Nullable<bool> SelectAccessAccountDomainHandler(List<GarreLix.FileSystem.Data.FileSystemVShellDB.AccountRecord> domainstores, out string accessAccount);
+ public delegate System.Nullable<bool> SelectAccessSecurityDomainHandler(List<GarreLix.FileSystem.Data.FileSystemVShellDB.DomainRecord> secDomainstores, out string accessAccount);
+ public delegate GarreLix.FileSystem.Data.FileSystemVShellDB.DomainEntity LoadAccessIdentityHandler(GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity maincntx);
  /// <summary>
  /// Call sites invoking through this delegate type get true for relayName when they omit it.
  /// </summary>
- public delegate void ComplexPathParsingHandler(GarreLix.FileSystem.Data.FileSystemVShellDB.VirtNodeStructure rawObj,
-  System.Action<GarreLix.FileSystem.Data.FileSystemVShellDB.VirtNodeStructure, string, string> processor,
-  System.Action<GarreLix.FileSystem.Data.FileSystemVShellDB.VirtNodeStructure> endApplier, bool relayName = true);
+ public delegate void ComplexPathParsingHandler(GarreLix.FileSystem.Data.FileSystemVShellDB.DataItem rawObj,
+  System.Action<GarreLix.FileSystem.Data.FileSystemVShellDB.DataItem, string, string> processor,
+  System.Action<GarreLix.FileSystem.Data.FileSystemVShellDB.DataItem> endApplier, bool relayName = true);
 
  public delegate void PartialRollbackDatabaseHandler(DBRollbackSubgraph groupKey);
- public delegate void ReloadRootSetHandler(GarreLix.FileSystem.UI.FileSystemVShellDB.PositionPathSet rootSet);
+ public delegate void ReloadRootSetHandler(GarreLix.FileSystem.VShell.DataProviders.ReloadRootSetKinds rootSet);
  public delegate void FileProcessRecordHandler(FileSysNodeRecord vrec);
 
- public delegate IEnumerable<GarreLix.FileSystem.UI.FileSystemVShellDB.SecurityStorage> ListSecurityStorageHandler();
+ public delegate IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorage> ListSecurityStorageHandler();
 }

@@ -7,8 +7,6 @@ using System.Windows.Controls;
 using GarreLix.FileSystem.VShell.Plugins;
 using WinForms = System.Windows.Forms;
 using GarreLix.FileSystem.UI;
-using GarreLix.FileSystem.Structure;
-using GarreLix.FileSystem.VShell.ViewModels;
 
 namespace GarreLix.FileSystem.VShell.Models
 {

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Linq;
+using System.IO;
+using System.Linq;
+using System.Linq.Expressions;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.VShell.DataProviders
+{
+	/// <summary>
+	/// Provider of the folder records: fills a folder's file entries from the disk. A folder that
+	/// keeps a tracking file (.vfsdb\__cgwdb.2) gives its files the ids that file holds, so an entry
+	/// keeps its id across scans; files the compiled file filter rejects stay out.
+	/// </summary>
+	public class FileEntryDataProvider : ISyncHandler
+	{
+		/// <summary>
+		/// A line of a folder's tracking file: name|id|ticks|changed|visited.
+		/// </summary>
+		public class FileIdRecord
+		{
+			public string name;
+			public string id;
+			public long LastWriteTicks;
+			public bool Changed;
+			public bool Visited;
+			/// <summary>
+			/// Read from an older four-part line; the next save writes it in five parts.
+			/// </summary>
+			public bool NeedsUpgrade;
+		}
+
+		/// <summary>
+		/// The file filter (FilterSettings.FileFilter) as a predicate over file entries, compiled once
+		/// by DataProviderStore.InitializeProviders.
+		/// </summary>
+		public static Expression<Func<ChangeSourceContext, bool>> FilterExpression = null;
+		public static Func<ChangeSourceContext, bool> FilterPredicate = null;
+
+		/// <summary>
+		/// Copied from FileSystemContextBase.ProgressNotifier when DataProviderStore creates the
+		/// shared provider.
+		/// </summary>
+		public FileNodeProgressRoutedEventHandler ProgressNotifier = null;
+
+		/// <summary>
+		/// Every file of the folder gets an entry in entities; new entries and entries whose file
+		/// changed go to changes, entries whose file is gone are marked deleted and go there too.
+		/// The folder's TotalSize becomes the sum of its files' sizes.
+		/// </summary>
+		public override void LoadContents(FileRecord folder, EntitySet<ChangeSourceContext> entities, List<ChangeSourceContext> changes, ref HandlingResult result)
+		{
+			string path = VirtualFolderExtensions.Path(folder);
+			List<ChangeSourceContext> remaining = new List<ChangeSourceContext>(entities.Where(d => d.Folder == folder));
+			Dictionary<string, FileIdRecord> records = new Dictionary<string, FileIdRecord>();
+			bool isTracked;
+			lock (DataContext.SyncRoot)
+				isTracked = DataProviderStore.LoadFolderFilterFile(path, DataContext.SecondaryManifestName, records);
+			string[] files;
+			try
+			{
+				files = Directory.GetFiles(path);
+			}
+			catch
+			{
+				files = new string[0];
+			}
+			long totalSize = 0;
+			foreach (string file in files)
+			{
+				FileInfo info = new FileInfo(file);
+				ChangeSourceContext entry = remaining.Where(d => d.Name + d.Extension == info.Name).FirstOrDefault();
+				if (entry == null)
+				{
+					entry = new ChangeSourceContext();
+					entry.IsNew = true;
+					entry.Folder = folder;
+					DataContext.FillFileRecord(entry, info);
+					FileIdRecord record;
+					if (isTracked && records.TryGetValue(info.Name, out record))
+					{
+						record.Visited = true;
+						entry.FileId = record.id;
+						entry.IsUnchanged = info.LastWriteTimeUtc.Ticks == record.LastWriteTicks;
+					}
+					else
+						entry.FileId = Guid.NewGuid().ToString();
+					if (FilterPredicate != null && !FilterPredicate(entry))
+						continue;
+					entry = Attach(entry, isTracked);
+					entities.Add(entry);
+					changes.Add(entry);
+				}
+				else
+				{
+					remaining.Remove(entry);
+					if (DataContext.RefreshFileRecord(entry, info))
+						changes.Add(entry);
+				}
+				totalSize += entry.Length;
+			}
+			foreach (ChangeSourceContext gone in remaining)
+			{
+				gone.IsDeleted = true;
+				changes.Add(gone);
+			}
+			((EntryDetails)folder).TotalSize = totalSize;
+			result = HandlingResult.Completed;
+		}
+
+		/// <summary>
+		/// Hands back the entry the entry store already holds for the same file (folder, name and
+		/// extension), or the new one when it holds none.
+		/// </summary>
+		public ChangeSourceContext Attach(ChangeSourceContext entry, bool isTracked)
+		{
+			ChangeSourceContext existing = FileSystemVShellDataContext.EntryStore.Files.Where(d => !d.IsDeleted && d.Folder == entry.Folder && d.Name == entry.Name && d.Extension == entry.Extension).FirstOrDefault();
+			if (existing == null)
+				return entry;
+			existing.IsTracked = isTracked;
+			return existing;
+		}
+	}
+}
