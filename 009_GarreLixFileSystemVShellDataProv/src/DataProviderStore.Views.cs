@@ -855,7 +855,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     isTracked = LoadFolderFilterFile(epath, "__cgwdb.2", records);
                 FileEntryDataProvider.FileIdRecord record = null;
                 entry = new ChangeSourceContext();
-                ((ScriptibleEntity)entry).Change = EntityChange.Added;
+                ((ScriptibleEntity)entry).Change = ChangeKind.Added;
                 ((ScriptibleEntity)entry).IsTracked = isTracked;
                 ((ScriptibleEntity)entry).IsTransient = true;
                 ((FileFields)entry).IsUnchanged = true;
@@ -930,7 +930,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             List<ChangeSourceContext> entries = FileSystemVShellDataContext.EntryStore.Files.Where(d => ItemPathExtensions.Path(d).ToLower() == lowerPath).ToList();
             foreach (ChangeSourceContext entry in entries)
             {
-                ((ScriptibleEntity)entry).Change = EntityChange.Updated;
+                ((ScriptibleEntity)entry).Change = ChangeKind.Updated;
                 DataContext.RefreshFileRecord(entry, info);
                 foreach (EntitySet set in watcher.Subscribers.Select(d => d.Target as EntitySet))
                 {
@@ -960,7 +960,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             List<ChangeSourceContext> entries = FileSystemVShellDataContext.EntryStore.Files.Where(d => ItemPathExtensions.Path(d).ToLower() == lowerPath).ToList();
             foreach (ChangeSourceContext entry in entries)
             {
-                ((ScriptibleEntity)entry).Change = EntityChange.Removed;
+                ((ScriptibleEntity)entry).Change = ChangeKind.Removed;
                 ((ScriptibleEntity)entry).IsDeleted = true;
                 foreach (EntitySet set in watcher.Subscribers.Select(d => d.Target as EntitySet))
                 {
