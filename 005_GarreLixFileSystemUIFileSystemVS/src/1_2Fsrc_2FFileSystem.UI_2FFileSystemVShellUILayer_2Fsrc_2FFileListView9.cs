@@ -9,6 +9,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class FileListView9 : DependencyObject, IPagedDocument
 	{
+#if false // repeat: FileListView9.cs holds the fuller CommitChanges (inserts and deletes through DataSource)
 		public void CommitChanges(bool force)
 		{
 			// Nothing is committed while sync is off and the source is read-only.
@@ -54,6 +55,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// Re-enables notifications that LoadRecords turned off.
 			FileItemView.suppressNotifications = false;
 		}
+#endif
 
 		public bool HasNewItems
 		{
@@ -270,11 +272,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 
+#if false // repeat of FileListView9.cs's IPagedDocument.Mode
 		FilterExpression IPagedDocument.Mode
 		{
 			get { return CurrentFilter; }
 			set { CurrentFilter = value; }
 		}
+#endif
 
 		public static FilterExpression ActiveFilter
 		{
@@ -346,10 +350,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			SetValue(PageCountProperty, count / PageSize + (count % PageSize > 0 ? 1 : 0));
 		}
 
+#if false // repeat: FileListView9.cs's ApplyFilter builds the filter from the columns and is the one its column handler calls
 		public void ApplyFilter()
 		{
 			DataSource.ApplyFilter(PendingFilter);
 		}
+#endif
 
 		#region Paging
 

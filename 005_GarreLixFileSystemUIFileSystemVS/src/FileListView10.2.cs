@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	using System.Xml.Serialization;
 	using Expression = System.Linq.Expressions.Expression;
 	public partial class FileListView10: System.Windows.DependencyObject , IPagedDocument {/*inherits System.Windows.DependencyObject*/
-		public abstract partial class FileQueryBase<ItemType>: FileListView10.ColumnFilter where ItemType: class, GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+		public abstract partial class FileQueryBase<ItemType>: FileListView10.ColumnFilter where ItemType: GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
 			/// <summary>
 			/// Maps the column named by _using to either a member path or a formatted literal
 			/// value. pathMode is set true for every recognised column except FolderRef, which
@@ -378,7 +378,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// empty or blank Path returns item itself cast to ItemType.
 			/// </summary>
 			protected ItemType ResolveItem(GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase item, bool last) {
-				if (Path.Trim() == "") return item as ItemType;
+				if (Path.Trim() == "") return item is ItemType entry ? entry : default(ItemType);
 				string[] StrArray =Path.TrimEnd('.').Split('.');
 				object o =item;
 				// With last set only the final segment is read, directly on item, skipping the
@@ -395,7 +395,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 				// Returns null when the walked value is not an ItemType; a missing member name
 				// throws earlier because GetProperty returns null.
-				return o as ItemType;				
+				return o is ItemType found ? found : default(ItemType);				
 			}
 #endregion
 
@@ -540,14 +540,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					// (queued until submit) or a plain list; other source types are ignored
 					// silently.
 					if (IsEditable) {
-						if (Source is Table<ItemType>) (Source as Table<ItemType>).InsertOnSubmit(entity);
+						if (Source is ITable) (Source as ITable).InsertOnSubmit(entity);
 						else
 						 if (Source is List<ItemType>) (Source as List<ItemType>).Add(entity);
 					}
 				}
 				public void DeleteOnSubmit3 (ItemType entity) {
 					if (IsEditable) {
-						if (Source is Table<ItemType>) (Source as Table<ItemType>).DeleteOnSubmit(entity);
+						if (Source is ITable) (Source as ITable).DeleteOnSubmit(entity);
 						else
 						 if (Source is List<ItemType>) (Source as List<ItemType>).Remove(entity);
 					}
@@ -555,16 +555,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				public void AddIfLoaded (ItemType entity) {
 					// Only touches an EntitySet that has already been loaded or assigned, so
 					// adding or removing does not force a load of the set.
-					if (Source is EntitySet<ItemType>) { 
-						EntitySet<ItemType> es =(Source as EntitySet<ItemType>);
-						if (es.HasLoadedOrAssignedValues) es.Add (entity);
-					}
+					if (IsLoadedEntitySet(Source)) ((IList)Source).Add (entity);
 				}
 				public void RemoveIfLoaded (ItemType entity) {
-					if (Source is EntitySet<ItemType>) { 
-						EntitySet<ItemType> es =(Source as EntitySet<ItemType>);
-						if (es.HasLoadedOrAssignedValues) es.Remove(entity);
-					}
+					if (IsLoadedEntitySet(Source)) ((IList)Source).Remove(entity);
 				}
 		}
 	}

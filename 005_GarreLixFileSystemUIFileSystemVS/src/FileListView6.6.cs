@@ -85,7 +85,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							// Each matching column is appended with the view's overall direction
 							// rather than its own default.
-							column.Sorter.Append(ref result, QueryContext.IsAscending, out GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn appended,out ok);
+							column.Sorter.Append(ref result, QueryContext.IsAscending, out AppendResult appended,out ok);
 							if(!ok)
 							{
 								{
@@ -212,7 +212,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 				}
 				
-				QueryContext.Sorter.Append(ref result, QueryContext.IsAscending, out GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn appended,out ok);
+				QueryContext.Sorter.Append(ref result, QueryContext.IsAscending, out AppendResult appended,out ok);
 				if(!ok)
 				{
 					{
@@ -238,7 +238,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					foreach(var column in FileNames)
 					{
-						column.Sorter.Append(ref result, QueryContext.IsAscending, out GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn columnAppended,out ok);
+						column.Sorter.Append(ref result, QueryContext.IsAscending, out AppendResult columnAppended,out ok);
 						if(!ok)
 						{
 							{
@@ -313,7 +313,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 		public class FileIdColumn<ItemType>
-			: GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn
+			: AppendResult
 		{
 			public FileIdColumn()
 			{
@@ -335,7 +335,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// The clone is built with the parameterless constructor, so the attribute, set,
 			/// required and negated flags are not copied to it.
 			/// </summary>
-			public override GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn Clone()
+			public override AppendResult Clone()
 			{
 				return new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.FileIdColumn<ItemType>();
 			}
@@ -353,13 +353,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// <summary>
 			/// Next always reads null and ignores writes; chaining goes through Successor instead.
 			/// </summary>
-			public override GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn Next
+			public override AppendResult Next
 			{
 				get { return null; }set { }
 			}
 			public override void AppendChain<TEntity>(ref IEnumerable<TEntity> Enum,out Boolean ok)
 			{
-				GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn appended;
+				AppendResult appended;
 				this.Append(ref Enum,out appended,out ok);
 				// appended is always this column and ok is always true from Append here, so the
 				// successor chain is followed recursively until a column has no Successor.
@@ -368,11 +368,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					appended.Successor.AppendChain(ref Enum,out ok);
 				}
 			}
-			public override void Append<TEntity>(ref IEnumerable<TEntity> Enum,out GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn appended,out Boolean ok)
+			public override void Append<TEntity>(ref IEnumerable<TEntity> Enum,out AppendResult appended,out Boolean ok)
 			{
 				Append(ref Enum,null,out appended,out ok);
 			}
-			public override void Append<TEntity>(ref IEnumerable<TEntity> Enum, Nullable<Boolean> ascendingOverride,out GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn appended,out Boolean ok)
+			public override void Append<TEntity>(ref IEnumerable<TEntity> Enum, Nullable<Boolean> ascendingOverride,out AppendResult appended,out Boolean ok)
 			{
 				ok = true;
 				appended = this;
@@ -407,7 +407,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					Enum=ascending?Enum.OrderBy(comparer):Enum.OrderByDescending(comparer);
 				}
 			}
-			public override void Append<TEntity>(ParameterExpression parameter,Expression memberSource, ref IEnumerable<TEntity> Enum, Nullable<Boolean> ascendingOverride,out GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn appended,out Boolean ok)
+			public override void Append<TEntity>(ParameterExpression parameter,Expression memberSource, ref IEnumerable<TEntity> Enum, Nullable<Boolean> ascendingOverride,out AppendResult appended,out Boolean ok)
 			{
 				ok = true;
 				appended = this;
@@ -443,7 +443,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// </summary>
 			protected override void BuildColumns()
 			{
-				var columns = new List<GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn>(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn[]
+				var columns = new List<AppendResult>(new AppendResult[]
 				{
 					new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.IconColumn<ItemType>(true,false,false,true),
 					new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.ThumbnailColumn<ItemType>(true,true,false,false),
@@ -454,7 +454,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				});
 				if(FileSystemSyncView.IsInitialized)
 				{
-					columns.AddRange(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn[]
+					columns.AddRange(new AppendResult[]
 					{
 						new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.FolderItem<ItemType>(true,false,false,false),
 						new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.FileItem<ItemType>(true,false,false,false),
@@ -463,7 +463,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				if(FileSystemSyncView.IsInitialized)
 				{
-					columns.AddRange(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn[]
+					columns.AddRange(new AppendResult[]
 					{
 						new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.DateColumn<ItemType>(false,false,false,true),
 						new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.GroupedColumn<ItemType>(false,false,false,true),
@@ -484,7 +484,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				if(FileSystemSyncView.IsInitialized)
 				{
-					columns.AddRange(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn[]
+					columns.AddRange(new AppendResult[]
 					{
 						new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.ActionColumn<ItemType>(false,false,false)
 					});
@@ -515,7 +515,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 		public partial class IconColumn<ItemType>
-			: GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn
+			: AppendResult
 		{
 			public IconColumn()
 			{
@@ -533,7 +533,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IsRequired=isRequired;
 				IsNegated=isNegated;
 			}
-			public override GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn Clone()
+			public override AppendResult Clone()
 			{
 				return new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.IconColumn<ItemType>();
 			}
@@ -548,24 +548,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				get { return "_773793236"; }
 			}
-			public override GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn Next
+			public override AppendResult Next
 			{
 				get { return null; }set { }
 			}
 			public override void AppendChain<TEntity>(ref IEnumerable<TEntity> Enum,out Boolean ok)
 			{
-				GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn appended;
+				AppendResult appended;
 				this.Append(ref Enum,out appended,out ok);
 				if(appended.Successor!=null && ok)
 				{
 					appended.Successor.AppendChain(ref Enum,out ok);
 				}
 			}
-			public override void Append<TEntity>(ref IEnumerable<TEntity> Enum,out GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn appended,out Boolean ok)
+			public override void Append<TEntity>(ref IEnumerable<TEntity> Enum,out AppendResult appended,out Boolean ok)
 			{
 				Append(ref Enum,null,out appended,out ok);
 			}
-			public override void Append<TEntity>(ref IEnumerable<TEntity> Enum, Nullable<Boolean> ascendingOverride,out GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.SortableColumn appended,out Boolean ok)
+			public override void Append<TEntity>(ref IEnumerable<TEntity> Enum, Nullable<Boolean> ascendingOverride,out AppendResult appended,out Boolean ok)
 			{
 				ok = true;
 				appended = this;
