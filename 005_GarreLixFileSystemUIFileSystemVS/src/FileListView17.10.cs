@@ -133,7 +133,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				this.NameFilter=names;
 			}
-			public override IFileQuery Clone()
+			public override IQueryCopy Clone()
 			{
 				// The clone shares the same NameFilter array and ParameterExpr rather than copying
 				// them.
@@ -225,7 +225,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				this.NameFilter=names;
 			}
-			public override IFileQuery Clone()
+			public override IQueryCopy Clone()
 			{
 				return new FileListView17.CreatedDateQuery<ItemType>(this.NameFilter){ParameterExpr=this.ParameterExpr};
 			}
@@ -316,7 +316,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				this.Criteria=nodes;
 			}
-			public override IFileQuery Clone()
+			public override IQueryCopy Clone()
 			{
 				return new FileListView17.ItemListQuery<ItemType>(this.Criteria){ParameterExpr=this.ParameterExpr};
 			}

@@ -409,7 +409,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				columnNames = names;
 			}
 
-			public override IFileQuery Clone()
+			public override IQueryCopy Clone()
 			{
 				return new OrderedFilter<ItemType>(columnNames) { ParameterExpr = ParameterExpr };
 			}
@@ -520,7 +520,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FilterNames = names;
 			}
 
-			public override IFileQuery Clone()
+			public override IQueryCopy Clone()
 			{
 				return new NameListFilter<ItemType>(FilterNames) { ParameterExpr = ParameterExpr };
 			}

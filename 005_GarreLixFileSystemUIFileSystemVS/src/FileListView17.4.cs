@@ -131,7 +131,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// The clone shares the same Names array and ParameterExpr. It does not copy them, so
 			/// changing the array affects both queries.
 			/// </summary>
-			public override  IFileQuery Clone() {
+			public override  IQueryCopy Clone() {
 				return new FileListView17.SizeSortQuery<ItemType>(Names){
 					ParameterExpr = ParameterExpr
 				};
@@ -231,7 +231,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// <summary>
 			/// The clone shares Names and ParameterExpr with the original.
 			/// </summary>
-			public override  IFileQuery Clone() {
+			public override  IQueryCopy Clone() {
 				return new FileListView17.KeySortQuery<ItemType>(Names){
 					ParameterExpr = ParameterExpr
 				};
@@ -331,7 +331,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// <summary>
 			/// The clone shares the same array and ParameterExpr with the original.
 			/// </summary>
-			public override  IFileQuery Clone() {
+			public override  IQueryCopy Clone() {
 				return new FileListView17.BoolSortQuery<ItemType>(FileNames){
 					ParameterExpr = ParameterExpr
 				};

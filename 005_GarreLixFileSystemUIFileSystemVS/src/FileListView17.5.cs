@@ -187,7 +187,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// Only FileNames and ParameterExpr carry over. The copy shares the same FileNames
             /// array rather than a duplicate, so edits to it affect both queries.
             /// </summary>
-            public override IFileQuery Clone()
+            public override IQueryCopy Clone()
             {
                 FlagSortQuery<ItemType> copy;
                 copy = new FlagSortQuery<ItemType>(FileNames);
@@ -337,7 +337,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <summary>
             /// Copies only FileNames and ParameterExpr. The array instance is shared with the copy.
             /// </summary>
-            public override IFileQuery Clone()
+            public override IQueryCopy Clone()
             {
                 NameSortQuery<ItemType> copy;
                 copy = new NameSortQuery<ItemType>(FileNames);
@@ -481,7 +481,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <summary>
             /// Carries only FileNames and ParameterExpr. The array is shared with the copy.
             /// </summary>
-            public override IFileQuery Clone()
+            public override IQueryCopy Clone()
             {
                 DateSortQuery<ItemType> copy;
                 copy = new DateSortQuery<ItemType>(FileNames);

@@ -119,7 +119,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             public NullableFlagSortedQuery(System.String[] names) {
                 NameFilter = names;
             }
-            public override IFileQuery Clone() {
+            public override IQueryCopy Clone() {
                 // The clone shares the same NameFilter array and ParameterExpr as this instance.
                 return new NullableFlagSortedQuery<ItemType>(NameFilter) { ParameterExpr = ParameterExpr };
             }
@@ -217,7 +217,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             public FlagSortedQuery(System.String[] names) {
                 NameFilter = names;
             }
-            public override IFileQuery Clone() {
+            public override IQueryCopy Clone() {
                 // The clone shares NameFilter and ParameterExpr with this instance.
                 return new FlagSortedQuery<ItemType>(NameFilter) { ParameterExpr = ParameterExpr };
             }
@@ -311,7 +311,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             public CloneableQuery(System.String[] names) {
                 NameFilter = names;
             }
-            public override IFileQuery Clone() {
+            public override IQueryCopy Clone() {
                 // The clone carries the same NameFilter array and ParameterExpr.
                 return new CloneableQuery<ItemType>(NameFilter) { ParameterExpr = ParameterExpr };
             }

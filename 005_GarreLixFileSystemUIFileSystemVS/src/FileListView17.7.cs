@@ -200,7 +200,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The caller's array is stored as given, not copied.
                 RequestedNames=names;
             }
-            public override IFileQuery Clone()
+            public override IQueryCopy Clone()
             {
                  // The clone shares the RequestedNames array and ParameterExpr with this instance.
                  // Changing the array's contents affects both.
@@ -356,7 +356,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 RequestedNames=names;
             }
 
-            public override IFileQuery Clone()
+            public override IQueryCopy Clone()
             {
                  // The clone shares the RequestedNames array and ParameterExpr with this instance.
                  return new FlagOrderedQuery<ItemType>(RequestedNames){ParameterExpr=ParameterExpr};
@@ -513,7 +513,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 FilterNames=names;
             }
 
-            public override IFileQuery Clone()
+            public override IQueryCopy Clone()
             {
                  // The clone shares FilterNames and ParameterExpr with this instance.
                  return new OrderedNameFilterQuery<ItemType>(FilterNames){ParameterExpr=ParameterExpr};

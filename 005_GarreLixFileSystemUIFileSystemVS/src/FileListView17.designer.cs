@@ -100,7 +100,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FilterNames = names; 
 			}
 
-			public override IFileQuery Clone()
+			public override IQueryCopy Clone()
 			{
 				return new FileListView17.ColumnTwoQuery<ItemType>(FilterNames){ParameterExpr = ParameterExpr};
 			}
@@ -199,7 +199,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FilterNames = names; 
 			}
 
-			public override IFileQuery Clone()
+			public override IQueryCopy Clone()
 			{
 				return new FileListView17.ColumnThreeQuery<ItemType>(FilterNames){ParameterExpr = ParameterExpr};
 			}
@@ -298,7 +298,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FileNames = names; 
 			}
 
-			public override IFileQuery Clone()
+			public override IQueryCopy Clone()
 			{
 				return new FileListView17.ColumnFourQuery<ItemType>(FileNames){ParameterExpr = ParameterExpr};
 			}

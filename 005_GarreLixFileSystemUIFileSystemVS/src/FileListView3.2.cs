@@ -875,9 +875,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                return new FileListView3.NestedItemEnumerator(-2) { 
-                    Owner=this
-                };
+                foreach (DocumentPage2 page in this.pages)
+                    foreach (ArchiveItem item in page.Items)
+                        yield return item;
             }
         }
 

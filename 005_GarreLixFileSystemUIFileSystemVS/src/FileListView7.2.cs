@@ -608,9 +608,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                FileListView7.ItemEnumerator enumerator = new FileListView7.ItemEnumerator(-2);
-                enumerator.owner = this;
-                return enumerator;
+                foreach (SortableList page in this.pageList)
+                    foreach (ColumnEntry item in page.Items)
+                        yield return item;
             }
         }
 

@@ -13,7 +13,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	
 	public partial class FileListView8 : DependencyObject, IPagedDocument
 	{
-		partial void OnFilterChanged(FilterCriterion criterion)
+		private void OnFilterChanged(FilterCriterion criterion)
 		{
 			DateTime parsedDate;
 			String[] parts;

@@ -134,7 +134,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// The clone shares the FilterNames array rather than copying it, so changing an
             /// element affects both queries.
             /// </summary>
-            public override IFileQuery Clone() {
+            public override IQueryCopy Clone() {
                 return new OrderedNameFilterQueryAlt<ItemType>(FilterNames) {
                     ParameterExpr = this.ParameterExpr
                 };
@@ -231,7 +231,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// <summary>
             /// The FilterNames array is shared with the clone, not copied.
             /// </summary>
-            public override IFileQuery Clone() {
+            public override IQueryCopy Clone() {
                 return new OrderedNameFilterQueryThird<ItemType>(FilterNames) {
                     ParameterExpr = this.ParameterExpr
                 };
@@ -327,7 +327,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// <summary>
             /// The clone shares the FileNames array and copies ParameterExpr.
             /// </summary>
-            public override IFileQuery Clone() {
+            public override IQueryCopy Clone() {
                 return new ByFlagFirstQuery<ItemType>(FileNames) {
                     ParameterExpr = this.ParameterExpr
                 };
