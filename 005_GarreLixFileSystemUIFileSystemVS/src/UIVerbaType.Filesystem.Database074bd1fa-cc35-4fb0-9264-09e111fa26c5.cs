@@ -611,16 +611,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get {
 				// The cached handler is used until its own entity is flagged NeedsRefresh. After
 				// that it is resolved again from TaskTree by ApplicationId.
-				if (fileHandler != null && !fileHandler.BackingEntity.NeedsRefresh) return fileHandler; else {
+				if (fileHandler != null && !fileHandler.Entity.NeedsRefresh) return fileHandler; else {
 					fileHandler = FileSystemSyncView.TaskTree.FindItem(ApplicationId);
 					return fileHandler;
 				}
 			}
 			set {
 				if (!FileSystemSyncView.IsInitialized)
-					(BackingEntity as FileRecord28).FileHandler = value.BackingEntity as FileRecord8;
+					(BackingEntity as FileRecord28).FileHandler = value.Entity as FileRecord8;
 				else
-					(BackingEntity as ForeignRecord).FileHandler = value.BackingEntity as ApplicationRecord;
+					(BackingEntity as ForeignRecord).FileHandler = value.Entity as ApplicationRecord;
 				fileHandler = value;
 			}
 		}
@@ -677,11 +677,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 		}
 
-		ChildView[] filters = null;
-		public ChildView[] Filters {
+		PageHost[] filters = null;
+		public PageHost[] Filters {
 			get {
 				if (filters == null) {
-					filters = new ChildView[]
+					filters = new PageHost[]
 					{
 					};
 				}
@@ -694,44 +694,44 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 		}
 
-		public IDocumentEntity[] Select(ChildView view, string query, bool Refresh) {
+		public IDocumentEntity[] Select(PageHost view, string query, bool Refresh) {
 			var _ = new IDocumentEntity[0];
 			return _;
 		}
 
-		public IAsyncResult BeginSelect(ChildView view, string query, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state){
+		public IAsyncResult BeginSelect(PageHost view, string query, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state){
 			return null;
 		}
 
-		public IDocumentEntity[] Collect(ChildView view, string query, bool Refresh) {
+		public IDocumentEntity[] Collect(PageHost view, string query, bool Refresh) {
 			var _ = new IDocumentEntity[0];
 			return _;
 		}
 
-		public IPageSource[] Search(ChildView view, string query, bool Refresh) {
+		public IPageSource[] Search(PageHost view, string query, bool Refresh) {
 			var _ = new IPageSource[0];
 			return _;
 		}
 
-		public IAsyncResult BeginSearch(ChildView view, string query, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state){
+		public IAsyncResult BeginSearch(PageHost view, string query, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state){
 			return null;
 		}
 
-		public IPageSource[] Lookup(ChildView view, string query, bool Refresh) {
+		public IPageSource[] Lookup(PageHost view, string query, bool Refresh) {
 			var _ = new IPageSource[0];
 			return _;
 		}
 
-		public IAsyncResult BeginResolve(ChildView view, string query, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state){
+		public IAsyncResult BeginResolve(PageHost view, string query, bool Refresh, System.Windows.Threading.Dispatcher dispatcher, AsyncCallback callback, Object state){
 			return null;
 		}
 
-		public IPageSource[] Resolve(ChildView view, string query, bool Refresh) {
+		public IPageSource[] Resolve(PageHost view, string query, bool Refresh) {
 			var _ = new IPageSource[0];
 			return _;
 		}
 
-		public IPageSource[] Find(ChildView view, string query, bool Refresh) {
+		public IPageSource[] Find(PageHost view, string query, bool Refresh) {
 			var _ = new IPageSource[0];
 			return _;
 		}
