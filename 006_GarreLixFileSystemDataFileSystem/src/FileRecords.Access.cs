@@ -101,10 +101,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		[Column(Name="[LogMsg]", DbType="NVarChar(2500) NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public override string Notes { get { return base.Notes; } set { base.Notes = value; } }
 
+		private ChangeKind _change;
+
 		public string _2081337549 { get { return EntryId; } set { if (EntryId != value) { EntryId = value; RaisePropertyChanged("_2081337549"); } } }
 		public DateTime _773579376 { get { return LastModified; } set { if (LastModified != value) { LastModified = value; RaisePropertyChanged("_773579376"); } } }
 		public string _1967059228 { get { return Description; } set { if (Description != value) { Description = value; RaisePropertyChanged("_1967059228"); } } }
 		public string __1971752838 { get { return Notes; } set { if (Notes != value) { Notes = value; RaisePropertyChanged("__1971752838"); } } }
+		public ChangeKind Change { get { return _change; } set { if (_change != value) { RaisePropertyChanging(); _change = value; RaisePropertyChanged("Change"); } } }
 	}
 
 	/// <summary>A row of Access.SecurityStorage as SecurityStorageViewModel reads it: its columns under their hidden

@@ -24,18 +24,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// and FileBrowserViewModel read it; the hidden names are those of its field descriptors (FileID, ContentUri).</summary>
 	public class FileRecord31 : FileBrowseable2
 	{
-		public string __390303800 { get { return FileName; } set { if (FileName != value) { FileName = value; RaisePropertyChanged("__390303800"); } } }
 		public string __411199474 { get { return ContentUri; } set { if (ContentUri != value) { ContentUri = value; RaisePropertyChanged("__411199474"); } } }
 	}
 
 	/// <summary>A web link (FileSys.FileWebUrl, the [DataContract] FileWebUrl) as ListingItem and FileListControl read it:
 	/// its five related lists and their reload flags under ListingItem's names, its columns under the hidden names
-	/// that FileListControl's column switch gives them, and the listing's title, author, category and description.</summary>
+	/// that FileListControl's column switch gives them, and the listing's title and author.</summary>
 	public class FileRecord7 : FileWebUrl
 	{
 		private string _author;
-		private string _category;
-		private string _description;
 
 		public EntitySet<FileCustomWebUrlHandler> PageResults { get { return FileCustomWebUrlHandlers; } set { FileCustomWebUrlHandlers = value; } }
 		public List<ApplicationEntity> FileHandlers { get { return HandlerTargets; } set { HandlerTargets = value; } }
@@ -54,13 +51,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public DateTime? __1976995655 { get { return AddDate; } set { if (AddDate != value) { AddDate = value; RaisePropertyChanged("__1976995655"); } } }
 		public string Title { get { return LinkTitle; } set { if (LinkTitle != value) { LinkTitle = value; RaisePropertyChanged("Title"); } } }
 		public string Author { get { return _author; } set { if (_author != value) { RaisePropertyChanging(); _author = value; RaisePropertyChanged("Author"); } } }
-		public string Category { get { return _category; } set { if (_category != value) { RaisePropertyChanging(); _category = value; RaisePropertyChanged("Category"); } } }
-		public string Description { get { return _description; } set { if (_description != value) { RaisePropertyChanging(); _description = value; RaisePropertyChanged("Description"); } } }
 	}
 
 	/// <summary>An application file (FileSys.FileApplication, the [DataContract] FileApplication) as ItemEntry and
 	/// FileQueryView read it: the eight application columns under their hidden descriptor names, under ItemEntry's
-	/// names (in column order) and as the second and third sort keys, and the file's extension, path and size.</summary>
+	/// names (in column order) and as the second and third sort keys, and the file's extension and path.</summary>
 	public class FileRecord26 : FileApplication
 	{
 		public string __616637907 { get { return AppTitle; } set { if (AppTitle != value) { AppTitle = value; RaisePropertyChanged("__616637907"); } } }
@@ -71,7 +66,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string _709795905 { get { return AppRuntimeType; } set { if (AppRuntimeType != value) { AppRuntimeType = value; RaisePropertyChanged("_709795905"); } } }
 		public string __28005136 { get { return AppRuntimeVersion; } set { if (AppRuntimeVersion != value) { AppRuntimeVersion = value; RaisePropertyChanged("__28005136"); } } }
 		public string __577856699 { get { return AppTargetFramework; } set { if (AppTargetFramework != value) { AppTargetFramework = value; RaisePropertyChanged("__577856699"); } } }
-		public string __390303800 { get { return FileName; } set { if (FileName != value) { FileName = value; RaisePropertyChanged("__390303800"); } } }
 		public string Caption3 { get { return AppTitle; } set { if (AppTitle != value) { AppTitle = value; RaisePropertyChanged("Caption3"); } } }
 		public string Summary { get { return AppVersion; } set { if (AppVersion != value) { AppVersion = value; RaisePropertyChanged("Summary"); } } }
 		public string Path3 { get { return AppCopyright; } set { if (AppCopyright != value) { AppCopyright = value; RaisePropertyChanged("Path3"); } } }
@@ -84,7 +78,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string TertiaryKey { get { return AppVersion; } set { if (AppVersion != value) { AppVersion = value; RaisePropertyChanged("TertiaryKey"); } } }
 		public string Extension { get { return FileOwner; } set { if (FileOwner != value) { FileOwner = value; RaisePropertyChanged("Extension"); } } }
 		public string Path { get { return FilePath; } set { if (FilePath != value) { FilePath = value; RaisePropertyChanged("Path"); } } }
-		public long Size { get { return FileSize; } set { if (FileSize != value) { FileSize = value; RaisePropertyChanged("Size"); } } }
 	}
 
 	/// <summary>A library file (FileSys.FileLibrary, the [DataContract] FileLibrary2) as the UI layer's FileRecord3 and
@@ -100,7 +93,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public List<ApplicationEntity> Handlers { get { return FileRecords; } set { FileRecords = value; } }
 		public bool NeedsFileReload { get { return FileRecordsStale; } set { FileRecordsStale = value; } }
 		public string __423359324 { get { return MetaInfo; } set { if (MetaInfo != value) { MetaInfo = value; RaisePropertyChanged("__423359324"); } } }
-		public string __390303800 { get { return FileName; } set { if (FileName != value) { FileName = value; RaisePropertyChanged("__390303800"); } } }
 		public DateTime? LastModified { get { return ModifiedDate; } set { if (ModifiedDate != value) { ModifiedDate = value; RaisePropertyChanged("LastModified"); } } }
 		public bool? IsChecked { get { return _isChecked; } set { if (_isChecked != value) { RaisePropertyChanging(); _isChecked = value; RaisePropertyChanged("IsChecked"); } } }
 		public bool IsEditable2 { get { return _isEditable2; } set { if (_isEditable2 != value) { RaisePropertyChanging(); _isEditable2 = value; RaisePropertyChanged("IsEditable2"); } } }
@@ -121,20 +113,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string __187430618 { get { return MsgFromAlias; } set { if (MsgFromAlias != value) { MsgFromAlias = value; RaisePropertyChanged("__187430618"); } } }
 		public string __301142522 { get { return MsgSubject; } set { if (MsgSubject != value) { MsgSubject = value; RaisePropertyChanged("__301142522"); } } }
 		public DateTime? __702496624 { get { return SendDateTime; } set { if (SendDateTime != value) { SendDateTime = value; RaisePropertyChanged("__702496624"); } } }
-		public string __390303800 { get { return FileName; } set { if (FileName != value) { FileName = value; RaisePropertyChanged("__390303800"); } } }
 		public string DateText { get { return SendDateTime == null ? null : SendDateTime.Value.ToString(); } }
 		public string SizeText { get { return FileSize.ToString(); } }
 	}
 
 	/// <summary>A mail file (FileSys.FileEMail, the [DataContract] FileEMail) as ShellDatabaseView and Item2 read it: its
-	/// columns as the second to fourth sort keys and under their hidden descriptor names, and the view's reload,
-	/// deferral and skip marks.</summary>
+	/// columns as the second to fourth sort keys and under their hidden descriptor names.</summary>
 	public class FileRecord30 : FileEMail
 	{
-		private bool _needsRefresh;
-		private bool _isDeferred;
-		private bool _f_52993035;
-
 		public string FileId { get { return FileName; } set { if (FileName != value) { FileName = value; RaisePropertyChanged("FileId"); } } }
 		public string SecondKey { get { return MsgTo; } set { if (MsgTo != value) { MsgTo = value; RaisePropertyChanged("SecondKey"); } } }
 		public string ThirdKey { get { return MsgCc; } set { if (MsgCc != value) { MsgCc = value; RaisePropertyChanged("ThirdKey"); } } }
@@ -143,9 +129,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string _1198777124 { get { return MsgCc; } set { if (MsgCc != value) { MsgCc = value; RaisePropertyChanged("_1198777124"); } } }
 		public string _1593787413 { get { return MsgBcc; } set { if (MsgBcc != value) { MsgBcc = value; RaisePropertyChanged("_1593787413"); } } }
 		public int? __1340673056 { get { return MsgPriority; } set { if (MsgPriority != value) { MsgPriority = value; RaisePropertyChanged("__1340673056"); } } }
-		public bool NeedsRefresh { get { return _needsRefresh; } set { if (_needsRefresh != value) { RaisePropertyChanging(); _needsRefresh = value; RaisePropertyChanged("NeedsRefresh"); } } }
-		public bool IsDeferred { get { return _isDeferred; } set { if (_isDeferred != value) { RaisePropertyChanging(); _isDeferred = value; RaisePropertyChanged("IsDeferred"); } } }
-		public bool _52993035 { get { return _f_52993035; } set { if (_f_52993035 != value) { RaisePropertyChanging(); _f_52993035 = value; RaisePropertyChanged("_52993035"); } } }
 	}
 
 	/// <summary>The FileEMail record as the hub and Item2 load it, with the file's extension, description and revision.</summary>

@@ -12,8 +12,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	// descriptors and column switches give the columns.
 
 	/// <summary>A folder (FileSys.Folder, the [DataContract] Folder) as the UI layer's folder sources and FileSystemDataSource
-	/// read it once the hub is initialized: the folder's files and related lists that the source fills, and the marks
-	/// that make it fill them again.</summary>
+	/// read it once the hub is initialized: its related sets and the marks that make them load again (the Stale
+	/// flags) under the source's names.</summary>
 	public class ItemContainer : Folder, FileRecord18
 	{
 		private bool? _flag1;
@@ -38,30 +38,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool _f_52993035;
 		private bool _isEnabled;
 		private FileRecord21 _linkedItem;
-		private List<FileNode> _items;
-		private List<FileNode> _fileNodes;
-		private List<FileNode> _extFileNodes;
-		private List<Folder> _folders;
-		private List<FolderLink> _folderLinks;
-		private List<FolderNote2> _folderNotes;
-		private List<FileBackupStore2> _fileBackupStores;
-		private List<FileDataFeedAgent> _fileDataFeedAgents;
-		private List<FolderEntry> _entries;
-		private bool _isFileBackupStoresModified;
-		private bool _isFileDataFeedAgentsModified;
-		private bool _isFileNodesModified;
-		private bool _isExtFileNodesModified;
-		private bool _isFoldersModified;
-		private bool _isFolderLinksModified;
-		private bool _isFolderNotesModified;
-		private bool _refreshFileDataFeedAgents;
-		private bool _refreshFileNodes;
-		private bool _refreshExtFileNodes;
-		private bool _refreshFolders;
-		private bool _refreshFolderLinks;
-		private bool _refreshFolderNotes;
-		private bool _refreshEntries;
-		private bool _entriesChanged;
+		private ChangeKind _changeState;
 
 		public string _935924381 { get { return Name; } set { if (Name != value) { Name = value; SendPropertyChanged("_935924381"); } } }
 		public string _1271614141 { get { return Path; } set { if (Path != value) { Path = value; SendPropertyChanged("_1271614141"); } } }
@@ -118,30 +95,25 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public FileEntryBase _1140664790 { get { return ParentFolder; } }
 		public FileEntity Link { get { return Parent; } }
 		public FileRecord21 LinkedItem { get { return _linkedItem; } set { if (_linkedItem != value) { SendPropertyChanging(); _linkedItem = value; SendPropertyChanged("LinkedItem"); } } }
-		public List<FileNode> Items { get { return _items; } set { if (_items != value) { SendPropertyChanging(); _items = value; SendPropertyChanged("Items"); } } }
-		public List<FileNode> FileNodes { get { return _fileNodes; } set { if (_fileNodes != value) { SendPropertyChanging(); _fileNodes = value; SendPropertyChanged("FileNodes"); } } }
-		public List<FileNode> ExtFileNodes { get { return _extFileNodes; } set { if (_extFileNodes != value) { SendPropertyChanging(); _extFileNodes = value; SendPropertyChanged("ExtFileNodes"); } } }
-		public List<Folder> Folders { get { return _folders; } set { if (_folders != value) { SendPropertyChanging(); _folders = value; SendPropertyChanged("Folders"); } } }
-		public List<FolderLink> FolderLinks { get { return _folderLinks; } set { if (_folderLinks != value) { SendPropertyChanging(); _folderLinks = value; SendPropertyChanged("FolderLinks"); } } }
-		public List<FolderNote2> FolderNotes { get { return _folderNotes; } set { if (_folderNotes != value) { SendPropertyChanging(); _folderNotes = value; SendPropertyChanged("FolderNotes"); } } }
-		public List<FileBackupStore2> FileBackupStores { get { return _fileBackupStores; } set { if (_fileBackupStores != value) { SendPropertyChanging(); _fileBackupStores = value; SendPropertyChanged("FileBackupStores"); } } }
-		public List<FileDataFeedAgent> FileDataFeedAgents { get { return _fileDataFeedAgents; } set { if (_fileDataFeedAgents != value) { SendPropertyChanging(); _fileDataFeedAgents = value; SendPropertyChanged("FileDataFeedAgents"); } } }
-		public List<FolderEntry> Entries { get { return _entries; } set { if (_entries != value) { SendPropertyChanging(); _entries = value; SendPropertyChanged("Entries"); } } }
-		public bool IsFileBackupStoresModified { get { return _isFileBackupStoresModified; } set { if (_isFileBackupStoresModified != value) { SendPropertyChanging(); _isFileBackupStoresModified = value; SendPropertyChanged("IsFileBackupStoresModified"); } } }
-		public bool IsFileDataFeedAgentsModified { get { return _isFileDataFeedAgentsModified; } set { if (_isFileDataFeedAgentsModified != value) { SendPropertyChanging(); _isFileDataFeedAgentsModified = value; SendPropertyChanged("IsFileDataFeedAgentsModified"); } } }
-		public bool IsFileNodesModified { get { return _isFileNodesModified; } set { if (_isFileNodesModified != value) { SendPropertyChanging(); _isFileNodesModified = value; SendPropertyChanged("IsFileNodesModified"); } } }
-		public bool IsExtFileNodesModified { get { return _isExtFileNodesModified; } set { if (_isExtFileNodesModified != value) { SendPropertyChanging(); _isExtFileNodesModified = value; SendPropertyChanged("IsExtFileNodesModified"); } } }
-		public bool IsFoldersModified { get { return _isFoldersModified; } set { if (_isFoldersModified != value) { SendPropertyChanging(); _isFoldersModified = value; SendPropertyChanged("IsFoldersModified"); } } }
-		public bool IsFolderLinksModified { get { return _isFolderLinksModified; } set { if (_isFolderLinksModified != value) { SendPropertyChanging(); _isFolderLinksModified = value; SendPropertyChanged("IsFolderLinksModified"); } } }
-		public bool IsFolderNotesModified { get { return _isFolderNotesModified; } set { if (_isFolderNotesModified != value) { SendPropertyChanging(); _isFolderNotesModified = value; SendPropertyChanged("IsFolderNotesModified"); } } }
-		public bool RefreshFileDataFeedAgents { get { return _refreshFileDataFeedAgents; } set { if (_refreshFileDataFeedAgents != value) { SendPropertyChanging(); _refreshFileDataFeedAgents = value; SendPropertyChanged("RefreshFileDataFeedAgents"); } } }
-		public bool RefreshFileNodes { get { return _refreshFileNodes; } set { if (_refreshFileNodes != value) { SendPropertyChanging(); _refreshFileNodes = value; SendPropertyChanged("RefreshFileNodes"); } } }
-		public bool RefreshExtFileNodes { get { return _refreshExtFileNodes; } set { if (_refreshExtFileNodes != value) { SendPropertyChanging(); _refreshExtFileNodes = value; SendPropertyChanged("RefreshExtFileNodes"); } } }
-		public bool RefreshFolders { get { return _refreshFolders; } set { if (_refreshFolders != value) { SendPropertyChanging(); _refreshFolders = value; SendPropertyChanged("RefreshFolders"); } } }
-		public bool RefreshFolderLinks { get { return _refreshFolderLinks; } set { if (_refreshFolderLinks != value) { SendPropertyChanging(); _refreshFolderLinks = value; SendPropertyChanged("RefreshFolderLinks"); } } }
-		public bool RefreshFolderNotes { get { return _refreshFolderNotes; } set { if (_refreshFolderNotes != value) { SendPropertyChanging(); _refreshFolderNotes = value; SendPropertyChanged("RefreshFolderNotes"); } } }
-		public bool RefreshEntries { get { return _refreshEntries; } set { if (_refreshEntries != value) { SendPropertyChanging(); _refreshEntries = value; SendPropertyChanged("RefreshEntries"); } } }
-		public bool EntriesChanged { get { return _entriesChanged; } set { if (_entriesChanged != value) { SendPropertyChanging(); _entriesChanged = value; SendPropertyChanged("EntriesChanged"); } } }
+		public ChangeKind ChangeState { get { return _changeState; } set { if (_changeState != value) { SendPropertyChanging(); _changeState = value; SendPropertyChanged("ChangeState"); } } }
+		public EntitySet<FileNode> Items { get { return FileNodes; } }
+		public EntitySet<Folder> Folders { get { return ChildFolders; } set { ChildFolders = value; } }
+		public List<FolderEntry> Entries { get { return LinkedFolderEntries; } set { LinkedFolderEntries = value; } }
+		public bool IsFileBackupStoresModified { get { return FileBackupStoresStale; } set { FileBackupStoresStale = value; } }
+		public bool IsFileDataFeedAgentsModified { get { return FileDataFeedAgentsStale; } set { FileDataFeedAgentsStale = value; } }
+		public bool IsFileNodesModified { get { return FileNodesStale; } set { FileNodesStale = value; } }
+		public bool IsExtFileNodesModified { get { return ExtFileNodesStale; } set { ExtFileNodesStale = value; } }
+		public bool IsFoldersModified { get { return ChildFoldersStale; } set { ChildFoldersStale = value; } }
+		public bool IsFolderLinksModified { get { return FolderLinksStale; } set { FolderLinksStale = value; } }
+		public bool IsFolderNotesModified { get { return FolderNotesStale; } set { FolderNotesStale = value; } }
+		public bool RefreshFileDataFeedAgents { get { return FileDataFeedAgentsStale; } set { FileDataFeedAgentsStale = value; } }
+		public bool RefreshFileNodes { get { return FileNodesStale; } set { FileNodesStale = value; } }
+		public bool RefreshExtFileNodes { get { return ExtFileNodesStale; } set { ExtFileNodesStale = value; } }
+		public bool RefreshFolders { get { return ChildFoldersStale; } set { ChildFoldersStale = value; } }
+		public bool RefreshFolderLinks { get { return FolderLinksStale; } set { FolderLinksStale = value; } }
+		public bool RefreshFolderNotes { get { return FolderNotesStale; } set { FolderNotesStale = value; } }
+		public bool RefreshEntries { get { return LinkedFolderEntriesStale; } set { LinkedFolderEntriesStale = value; } }
+		public bool EntriesChanged { get { return LinkedFolderEntriesStale; } set { LinkedFolderEntriesStale = value; } }
 	}
 
 	/// <summary>A folder row (FileSys.Folder, the [Table] Folder2) as the UI layer's folder sources and FileSystemDataSource

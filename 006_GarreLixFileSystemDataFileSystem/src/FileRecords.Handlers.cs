@@ -245,11 +245,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		[Column(Name="[AppVersion]", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public override string AppVersion { get { return base.AppVersion; } set { base.AppVersion = value; } }
 
+		private ChangeKind _kind;
 		private bool _hidden;
 		private bool _hasCustomTitle;
 		private bool _isDescriptionLoaded;
 
 		public string Id { get { return ApplId; } set { if (ApplId != value) { ApplId = value; SendPropertyChanged("Id"); } } }
+		public ChangeKind Kind { get { return _kind; } set { if (_kind != value) { SendPropertyChanging(); _kind = value; SendPropertyChanged("Kind"); } } }
 		public bool Hidden { get { return _hidden; } set { if (_hidden != value) { SendPropertyChanging(); _hidden = value; SendPropertyChanged("Hidden"); } } }
 		public bool HasCustomTitle { get { return _hasCustomTitle; } set { if (_hasCustomTitle != value) { SendPropertyChanging(); _hasCustomTitle = value; SendPropertyChanged("HasCustomTitle"); } } }
 		public bool IsDescriptionLoaded { get { return _isDescriptionLoaded; } set { if (_isDescriptionLoaded != value) { SendPropertyChanging(); _isDescriptionLoaded = value; SendPropertyChanged("IsDescriptionLoaded"); } } }
