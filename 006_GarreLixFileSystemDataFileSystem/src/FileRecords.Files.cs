@@ -258,7 +258,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string Location { get { return _location; } set { if (_location != value) { SendPropertyChanging(); _location = value; SendPropertyChanged("Location"); } } }
 	}
 
-	/// <summary>A row of FileSys.FileImageExif as FileEntryViewModel4 shows it: its nine text columns, in column order.</summary>
+	/// <summary>A row of FileSys.FileImageExif as FileEntryViewModel4 shows it (its nine text columns, in column order) and
+	/// as ColumnCatalog2 and FileListPanel sort it (its first and second columns).</summary>
 	[Table(Name="FileSys.[FileImageExif]")]
 	public class FileRecord20 : FileImageExif
 	{
@@ -292,5 +293,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string DetailText7 { get { return ImageCopyright; } set { if (ImageCopyright != value) { ImageCopyright = value; NotifyPropertyChanged("DetailText7"); } } }
 		public string DetailText8 { get { return ImageKeywords; } set { if (ImageKeywords != value) { ImageKeywords = value; NotifyPropertyChanged("DetailText8"); } } }
 		public string DetailText9 { get { return ImageCaption; } set { if (ImageCaption != value) { ImageCaption = value; NotifyPropertyChanged("DetailText9"); } } }
+		public string PrimarySortKey { get { return FileId; } set { if (FileId != value) { FileId = value; NotifyPropertyChanged("PrimarySortKey"); } } }
+		public string SecondarySortKey { get { return ImageTitle; } set { if (ImageTitle != value) { ImageTitle = value; NotifyPropertyChanged("SecondarySortKey"); } } }
 	}
 }
