@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         /// already indexed. A new record goes in only when the key is absent or the indexed copy
         /// has IsDeleted set, so a live duplicate is silently dropped.
         /// </summary>
-        public void AttachFileRecord(FileRecord entity)
+        public void AttachFileRecord(FileDataStream entity)
         {
             AttachItemScope scope = new AttachItemScope();
             scope.Entity = entity;
@@ -21,7 +21,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             // the same key in between would otherwise see no entry and add a second copy.
             lock (fileItems)
             {
-                FileRecord existing;
+                FileDataStream existing;
                 // A deleted copy counts as missing. The old instance stays in the bag, because a
                 // ConcurrentBag cannot remove a chosen item, so the bag can hold more entries than
                 // the index for one key.

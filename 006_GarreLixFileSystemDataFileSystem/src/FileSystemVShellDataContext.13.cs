@@ -403,7 +403,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void ListDispatchingHandler(ChangeSender sender, List<EntityItem06> items, string commandText);
 	public delegate void IdentityMapChangedHandler(CachedPage entity);
 	public delegate void EntityRecord011(Permission entity);
-	public delegate void EntityRecord200(FileRecord entity);
+	public delegate void EntityRecord200(FileDataStream entity);
 	public delegate void RefListBatchingHandler(ChangeSender sender, ref List<ChangeItem23> items, string commandText);
 	public delegate void EntityRecord081(VersionRecord entity);
 	public delegate void ListBufferingHandler(ChangeSender sender, List<Record12> items, string commandText);
@@ -580,7 +580,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void EntityRecord195(ChildRecordTwo entity);
 	public delegate void CommandExecutedHandler(DeviceRecord entity);
 	public delegate void EntityRecord175(ChangeItem09 entity);
-	public delegate void EntityRecord204(ChangeSender sender, ref List<FileRecord> items, string commandText);
+	public delegate void EntityRecord204(ChangeSender sender, ref List<FileDataStream> items, string commandText);
 	public delegate void ListLockingHandler(ChangeSender sender, List<QueryRow42> items, string commandText);
 	/// <summary>
 	/// Table-based change handler for TableRecord14. The outcome is reported through handlingState.
@@ -618,7 +618,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void RefListHydratingHandler(ChangeSender sender, ref List<Link> items, string commandText);
 	public delegate void EntityRecord170(QueryRow33 entity);
 	public delegate void ContextEventHandler38(ref ConcurrentBag<EntityItem12> entities, List<EntityItem12> changes, ref HandlingResult handlingState);
-	public delegate void ListSerializingHandler(ChangeSender sender, List<FileRecord> items, string commandText);
+	public delegate void ListSerializingHandler(ChangeSender sender, List<FileDataStream> items, string commandText);
 	public delegate void RefListSerializingHandler(ChangeSender sender, ref List<QueryRow8> items, string commandText);
 	public delegate void EntityRecord210(QueryRow41 entity);
 	public delegate void EntityRecord248(ChildRecordSix entity);

@@ -163,9 +163,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		
 		private static System.Func<ChildRecordTwo, bool> queryRow38PredicateAlt;
 		
-		private static System.Func<FileRecord, bool> queryRow39Predicate;
+		private static System.Func<FileDataStream, bool> queryRow39Predicate;
 		
-		private static System.Func<FileRecord, bool> queryRow39PredicateAlt;
+		private static System.Func<FileDataStream, bool> queryRow39PredicateAlt;
 		
 		private static System.Func<EntityItem08, bool> queryRow40Predicate;
 		

@@ -170,11 +170,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool ChildRecordTwoMerged = false;
 		public ConcurrentDictionary<string, ChildRecordTwo> ChildRecordTwoByKey = new ConcurrentDictionary<string, ChildRecordTwo>();
 		private ConcurrentBag<PermissionRecord> PermissionRecordBag = null;
-		private ConcurrentBag<FileRecord> FileRecordBag = new ConcurrentBag<FileRecord>();
+		private ConcurrentBag<FileDataStream> FileRecordBag = new ConcurrentBag<FileDataStream>();
 		private object FileRecordLock = new object();
 		public bool FileRecordBagLoaded = false;
 		public bool FileRecordMerged = false;
-		public ConcurrentDictionary<string, FileRecord> FileRecordsByKey = new ConcurrentDictionary<string, FileRecord>();
+		public ConcurrentDictionary<string, FileDataStream> FileRecordsByKey = new ConcurrentDictionary<string, FileDataStream>();
 		private ConcurrentBag<FolderRecord> FolderRecordBag = null;
 		private ConcurrentBag<EntityItem08> EntityItem08Bag = new ConcurrentBag<EntityItem08>();
 		private object EntityItem08Lock = new object();

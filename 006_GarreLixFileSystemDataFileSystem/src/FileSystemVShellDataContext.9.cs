@@ -42,7 +42,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// three records with flags true, false, true come out as false, false, false.
 		/// </summary>
 		public static void RaiseRecordType02RefList(ChangeSender sender, ref System.Collections.Generic.List<ChildRecordTwo> entities, string message, out bool handled) { handled = CompiledQuery199 != null; if (handled) CompiledQuery199(sender, ref entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
-		public static void RaiseRecordType04Single(FileRecord entity) { if (CompiledQuery200 != null) CompiledQuery200(entity); }
+		public static void RaiseRecordType04Single(FileDataStream entity) { if (CompiledQuery200 != null) CompiledQuery200(entity); }
 		public static void RaiseRecordType05Single(FolderRecord entity) { if (CompiledQuery201 != null) CompiledQuery201(entity); }
 		/// <summary>
 		/// No flag reset here, so flag state after the call depends on the handler alone.
@@ -53,12 +53,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// present, not that it succeeded. If the handler throws, the reset loop is skipped and
 		/// flagged records stay flagged.
 		/// </summary>
-		public static void RaiseRecordType04List(ChangeSender sender, System.Collections.Generic.List<FileRecord> entities, string message, out bool handled) { handled = CompiledQuery203 != null; if (handled) CompiledQuery203(sender, entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
+		public static void RaiseRecordType04List(ChangeSender sender, System.Collections.Generic.List<FileDataStream> entities, string message, out bool handled) { handled = CompiledQuery203 != null; if (handled) CompiledQuery203(sender, entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
 		/// <summary>
 		/// The ref form lets a handler swap in a new list that the caller then sees. The reset
 		/// applies only to that returned list.
 		/// </summary>
-		public static void RaiseRecordType04RefList(ChangeSender sender, ref System.Collections.Generic.List<FileRecord> entities, string message, out bool handled) { handled = CompiledQuery204 != null; if (handled) CompiledQuery204(sender, ref entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
+		public static void RaiseRecordType04RefList(ChangeSender sender, ref System.Collections.Generic.List<FileDataStream> entities, string message, out bool handled) { handled = CompiledQuery204 != null; if (handled) CompiledQuery204(sender, ref entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
 		public static void RaiseRecordType06Single(EntityItem08 entity) { if (CompiledQuery205 != null) CompiledQuery205(entity); }
 		public static void RaiseRecordType07Single(LinkRecord entity) { if (CompiledQuery206 != null) CompiledQuery206(entity); }
 		public static void RaiseRecordType07List(ChangeSender sender, System.Collections.Generic.List<LinkRecord> entities, string message, out bool handled) { handled = CompiledQuery207 != null; if (handled) CompiledQuery207(sender, entities, message); }

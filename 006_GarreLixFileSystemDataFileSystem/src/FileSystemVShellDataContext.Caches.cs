@@ -27,8 +27,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private object configLock { get { return ChangeItem17Lock; } set { ChangeItem17Lock = value; } }
 		private ConcurrentBag<DeviceRecord> deviceCache { get { return DeviceRecordBag; } set { DeviceRecordBag = value; } }
 		private bool deviceTableMerged { get { return ChangeRecordTableMerged; } set { ChangeRecordTableMerged = value; } }
-		private ConcurrentDictionary<string, FileRecord> fileIndex { get { return FileRecordsByKey; } set { FileRecordsByKey = value; } }
-		private ConcurrentBag<FileRecord> fileItems { get { return FileRecordBag; } set { FileRecordBag = value; } }
+		private ConcurrentDictionary<string, FileDataStream> fileIndex { get { return FileRecordsByKey; } set { FileRecordsByKey = value; } }
+		private ConcurrentBag<FileDataStream> fileItems { get { return FileRecordBag; } set { FileRecordBag = value; } }
 		private ConcurrentBag<FolderRecord> folderCache { get { return FolderRecordBag; } set { FolderRecordBag = value; } }
 		private ConcurrentBag<GroupRecord> groupCache { get { return GroupRecordBag; } set { GroupRecordBag = value; } }
 		private bool groupTableMerged { get { return QueryRow41TableMerged; } set { QueryRow41TableMerged = value; } }
@@ -82,9 +82,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// </summary>
 		private sealed class AttachItemScope
 		{
-			public FileRecord Entity;
+			public FileDataStream Entity;
 
-			public FileRecord KeepEntity18(string key, FileRecord value)
+			public FileDataStream KeepEntity18(string key, FileDataStream value)
 			{
 				return this.Entity;
 			}

@@ -71,7 +71,6 @@ global using Record42 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileMicrosof
 global using QueryRow37 = GarreLix.FileSystem.Data.FileSystemVShellDB.OfficeFile;
 global using ChildRecordTwo = GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode;
 global using FolderRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileNodeDataStream;
-global using FileRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileDataStream;
 global using LinkRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileNote;
 global using EntityItem08 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileNote2;
 global using GroupRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemTypeRecord;
