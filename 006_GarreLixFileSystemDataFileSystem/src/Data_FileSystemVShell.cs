@@ -211,7 +211,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 	}
 
-    public abstract class FileStreamBase : ScriptibleEntity
+    public abstract partial class FileStreamBase : ScriptibleEntity
 	{
         public abstract event PropertyChangingEventHandler PropertyChanging;
 

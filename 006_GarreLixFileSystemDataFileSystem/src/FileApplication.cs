@@ -423,7 +423,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 	}
 	
 	[global::System.Runtime.Serialization.DataContractAttribute(Name="FileMediaStream")]
-	public class FileMediaStream : FileNode, INotifyPropertyChanging, INotifyPropertyChanged {
+	public partial class FileMediaStream : FileNode, INotifyPropertyChanging, INotifyPropertyChanged {
 		
 		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
 		

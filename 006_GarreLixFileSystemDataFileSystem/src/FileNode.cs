@@ -16,7 +16,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// itself into a PermissionRecord.
 	/// </summary>
 	[DataContract (Name = "FileNode")]
-	public class FileNode : FileRecordBase2, INotifyPropertyChanging, INotifyPropertyChanged
+	public partial class FileNode : FileRecordBase2, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		
 		/// <summary>

@@ -1,0 +1,197 @@
+namespace GarreLix.FileSystem.Data.FileSystemVShellDB
+{
+	using System;
+	using System.Collections.Generic;
+	using System.ComponentModel;
+	using System.Data.Linq;
+
+	// The file kinds that the UI layer (005) reads as the [Table]-mapped record of their table. Each
+	// numbered name derives from that record; a hidden member name is the column that the filters'
+	// FieldDescriptor2 gives it, read through the record's property of that column.
+
+	/// <summary>
+	/// An image record (FileImage, [FileImage]): its custom image handlers, its exif records and its
+	/// vector graphics, each with its loaded flag, and the applications of its handlers.
+	/// </summary>
+	public partial class FileEntry8 : FileImage
+	{
+		public EntitySet<FileCustomImageHandler> CustomImageHandlers { get { return this.Links; } set { this.Links = value; } }
+		public bool CustomHandlersLoaded { get { return this.linksLoaded; } set { this.linksLoaded = value; } }
+		public EntitySet<DataProcApplication> FileHandlers { get { return this.LinkedImages; } }
+		public bool NeedsFileReload { get { return !this.linksLoaded; } set { this.linksLoaded = !value; } }
+		public EntitySet<FileImageExif> ImageExifs { get { return this.Subtitles; } set { this.Subtitles = value; } }
+		public bool ExifsLoaded { get { return this.subtitlesLoaded; } set { this.subtitlesLoaded = value; } }
+		public EntitySet<ConfigEntry> VectorGraphics { get { return this.Tags; } set { this.Tags = value; } }
+		public bool VectorGraphicsLoaded { get { return this.tagsLoaded; } set { this.tagsLoaded = value; } }
+
+		/// <summary>The file node the image belongs to.</summary>
+		public PermissionRecord HandlerGroup { get { return this.Owner2; } set { this.Owner2 = value; } }
+
+		/// <summary>FileID.</summary>
+		public string __390303800 { get { return this.FileId; } set { this.FileId = value; } }
+
+		/// <summary>ImageTitle.</summary>
+		public string __1473732534 { get { return this.Label; } set { this.Label = value; } }
+
+		/// <summary>ImageSubject.</summary>
+		public string __2032496829 { get { return this.Location; } set { this.Location = value; } }
+
+		/// <summary>ImageTakenOn.</summary>
+		public string _1588596689 { get { return this.Revision; } set { this.Revision = value; } }
+
+		/// <summary>ImageRating.</summary>
+		public Nullable<double> _424662796 { get { return this.Priority; } set { this.Priority = value; } }
+
+		/// <summary>ImageUri.</summary>
+		public string __1287650592 { get { return this.Checksum; } set { this.Checksum = value; } }
+
+		/// <summary>ImageAuthor.</summary>
+		public string _1935100339 { get { return this.Description; } set { this.Description = value; } }
+
+		/// <summary>ImageComments.</summary>
+		public string _1999647381 { get { return this.Caption; } set { this.Caption = value; } }
+
+		/// <summary>ImageCopyright.</summary>
+		public string __766415880 { get { return this.Owner; } set { this.Owner = value; } }
+
+		/// <summary>ImageHeight.</summary>
+		public Nullable<double> __1567855178 { get { return this.Size; } set { this.Size = value; } }
+
+		/// <summary>ImageKeywords.</summary>
+		public string _1176270169 { get { return this.Note; } set { this.Note = value; } }
+
+		/// <summary>ImageWidth.</summary>
+		public Nullable<double> _629840058 { get { return this.Score; } set { this.Score = value; } }
+	}
+
+	/// <summary>A message record (FileMessage, [FileMessage]).</summary>
+	public partial class FileEntry6 : FileMessage
+	{
+		/// <summary>FileID.</summary>
+		public string __390303800 { get { return this.FileId; } set { this.FileId = value; } }
+
+		/// <summary>MessageUri.</summary>
+		public string __1123658831 { get { return this.MessageUri; } set { this.MessageUri = value; } }
+
+		/// <summary>MsgFromAlias.</summary>
+		public string __187430618 { get { return this.MsgFromAlias; } set { this.MsgFromAlias = value; } }
+
+		/// <summary>MsgFrom.</summary>
+		public string __1212549068 { get { return this.MsgFrom; } set { this.MsgFrom = value; } }
+
+		/// <summary>MsgSubject.</summary>
+		public string __301142522 { get { return this.MsgSubject; } set { this.MsgSubject = value; } }
+
+		/// <summary>GroupID.</summary>
+		public string _865653210 { get { return this.GroupId; } set { this.GroupId = value; } }
+
+		/// <summary>OriginalMsgID.</summary>
+		public string _332149393 { get { return this.OriginalMsgId; } set { this.OriginalMsgId = value; } }
+
+		/// <summary>ReplyToMsgID.</summary>
+		public string _2141031626 { get { return this.ReplyToMsgId; } set { this.ReplyToMsgId = value; } }
+
+		/// <summary>MsgSender.</summary>
+		public string _1924989523 { get { return this.MsgSender; } set { this.MsgSender = value; } }
+	}
+
+	/// <summary>
+	/// A browseable file record (FileBrowseable, [FileBrowseable]): its FileID and ContentUri, the file node
+	/// it belongs to, and the custom app data, Office and web URL records of the file, each with its
+	/// loaded flag.
+	/// </summary>
+	public partial class FileEntry18 : FileBrowseable
+	{
+		public string FileID { get { return this.Key; } set { this.Key = value; } }
+		public string FileTitle { get { return this.SecondaryKey; } set { this.SecondaryKey = value; } }
+		public PermissionRecord Node { get { return this.Parent; } set { this.Parent = value; } }
+		public EntitySet<FileCustomAppData2> FileItems { get { return this.CustomAppDataItems; } set { this.CustomAppDataItems = value; } }
+		public bool IsFileItemsLoaded { get { return this.customAppDataLoaded; } set { this.customAppDataLoaded = value; } }
+		public EntitySet<FileMicrosoftOffice> OfficeItems { get { return this.FileTags; } set { this.FileTags = value; } }
+		public bool IsOfficeItemsLoaded { get { return this.fileTagsLoaded; } set { this.fileTagsLoaded = value; } }
+		public EntitySet<FileWebUrl2> WebUrlItems { get { return this.FileHistories; } set { this.FileHistories = value; } }
+		public bool IsWebUrlItemsLoaded { get { return this.fileHistoryLoaded; } set { this.fileHistoryLoaded = value; } }
+
+		/// <summary>FileID.</summary>
+		public string __390303800 { get { return this.Key; } set { this.Key = value; } }
+
+		/// <summary>ContentUri.</summary>
+		public string __411199474 { get { return this.SecondaryKey; } set { this.SecondaryKey = value; } }
+	}
+
+	/// <summary>A Microsoft Office file record (FileMicrosoftOffice, [FileMicrosoftOffice]).</summary>
+	public partial class FolderEntry5 : FileMicrosoftOffice
+	{
+		public string Id { get { return this.FileId; } }
+
+		/// <summary>FileID.</summary>
+		public string __390303800 { get { return this.FileId; } set { this.FileId = value; } }
+
+		/// <summary>IsXmlBased.</summary>
+		public Nullable<bool> __528715903 { get { return this.IsFavorite; } set { this.IsFavorite = value; } }
+	}
+
+	/// <summary>
+	/// An image file's custom handler (FileCustomImageHandler, [FileCustomImageHandler]). Its Id is its
+	/// key, "ApplicationID:FileID".
+	/// </summary>
+	public partial class FileEntry14 : FileCustomImageHandler
+	{
+		public string Id { get { return this.EntityKey; } }
+		public string Label { get { return this.FileId; } set { this.FileId = value; } }
+		public string Name2 { get { return this.ApplicationId; } set { this.ApplicationId = value; } }
+		public string Path2 { get { return this.CmdLineParameters; } set { this.CmdLineParameters = value; } }
+	}
+
+	/// <summary>
+	/// A file's data stream as the UI layer's entry views read it: both stream records (FileDataStream and
+	/// the mapped FileNodeDataStream) are one. Its fields are the stream's columns in table order.
+	/// </summary>
+	public interface FileEntry : INotifyPropertyChanged
+	{
+		string LookupKey { get; set; }
+		string Path { get; set; }
+		long Size { get; set; }
+		string Title { get; set; }
+		int Rank { get; set; }
+		string Subtitle { get; set; }
+	}
+
+	public abstract partial class FileStreamBase : FileEntry
+	{
+		public string LookupKey { get { return this.StreamId; } set { this.StreamId = value; } }
+		public string Path { get { return this.FileId; } set { this.FileId = value; } }
+		public string Title { get { return this.TypeName; } set { this.TypeName = value; } }
+		public int Rank { get { return this.TypeId; } set { this.TypeId = value; } }
+		public string Subtitle { get { return this.Name; } set { this.Name = value; } }
+
+		/// <summary>StreamID.</summary>
+		public string _297584970 { get { return this.StreamId; } set { this.StreamId = value; } }
+
+		/// <summary>FileStreamSize.</summary>
+		public long __1818024172 { get { return this.Size; } set { this.Size = value; } }
+
+		/// <summary>FileStreamType.</summary>
+		public string __799481467 { get { return this.TypeName; } set { this.TypeName = value; } }
+
+		/// <summary>FileStreamTypeID.</summary>
+		public int _85229932 { get { return this.TypeId; } set { this.TypeId = value; } }
+
+		/// <summary>FileStreamName.</summary>
+		public string _764908781 { get { return this.Name; } set { this.Name = value; } }
+	}
+
+	/// <summary>A file's data stream record (FileNodeDataStream, [FileNodeDataStream]).</summary>
+	public partial class FileNode2 : FileNodeDataStream
+	{
+		/// <summary>The file node the stream belongs to.</summary>
+		public PermissionRecord Icon { get { return this.ParentFileNode; } set { this.ParentFileNode = value; } }
+	}
+
+	/// <summary>A file's data stream (FileDataStream).</summary>
+	public partial class FileInfoItem : FileDataStream
+	{
+		/// <summary>The file the stream belongs to.</summary>
+		public FileSystemItem Icon { get { return this.File; } set { this.File = (FileNode)value; } }
+	}
+}

@@ -1,0 +1,427 @@
+namespace GarreLix.FileSystem.Data.FileSystemVShellDB
+{
+	using System;
+	using System.Collections.Generic;
+	using System.Data.Linq;
+
+	// The access and folder records as the UI layer (005) names them. The UI reads each table through two
+	// names: one for the [Table]-mapped record (its sets carry a loaded flag, cleared to load again) while
+	// the sync view is not initialized, one for the DataContract twin (its sets carry a stale flag, set to
+	// load again) once it is. Each name derives from the record it reads; a hidden member name is the
+	// column that the filters' FieldDescriptor2 gives it.
+
+	/// <summary>
+	/// An access security record (DocumentRecord, [AccessSecurity]): its accessor, container, global
+	/// identity and security system, its domains, their groups, its folder-entry accesses and their
+	/// entries, in that order as the folder view reads them.
+	/// </summary>
+	public partial class FileItem2 : DocumentRecord
+	{
+		/// <summary>Set by the folder view while it holds an unsaved KeyData value.</summary>
+		public bool IsBinaryDirty = false;
+
+		/// <summary>Set by the folder view while it holds an unsaved SessionState value.</summary>
+		public bool IsReferenceDirty = false;
+
+		public Accessor Domains { get { return this.SystemRecordRef; } set { this.SystemRecordRef = value; } }
+		public FolderEntry2 Parent { get { return this.Container; } set { this.Container = value; } }
+		public GlobalIdentity Folder { get { return this.GlobalRecordRef; } set { this.GlobalRecordRef = value; } }
+		public new SecuritySystem Category { get { return this.SystemParent; } set { this.SystemParent = value; } }
+		public EntitySet<AccessSecurityDomain> DomainItems { get { return this.Entries; } }
+		public bool DomainItemsLoaded { get { return this.entriesLoaded; } set { this.entriesLoaded = value; } }
+		public EntitySet<SecurityDomain> SecDomainItems { get { return this.SharedEntries; } }
+		public bool SecDomainItemsStale { get { return this.isPendingEntries; } set { this.isPendingEntries = value; } }
+		public EntitySet<LockRecord> FolderEntryItems { get { return this.OtherEntries; } set { this.OtherEntries = value; } }
+		public bool FolderEntryItemsLoaded { get { return this.otherEntriesLoaded; } set { this.otherEntriesLoaded = value; } }
+		public FolderEntry2[] CategoryItems { get { return this.Containers; } }
+		public bool CategoryItemsStale { get { return this.isOtherEntriesAllowed; } set { this.isOtherEntriesAllowed = value; } }
+
+		/// <summary>The accessor link.</summary>
+		public Accessor _679058750 { get { return this.SystemRecordRef; } set { this.SystemRecordRef = value; } }
+
+		/// <summary>The global identity link.</summary>
+		public GlobalIdentity _1919860472 { get { return this.GlobalRecordRef; } set { this.GlobalRecordRef = value; } }
+
+		/// <summary>The container (folder entry) link.</summary>
+		public FolderEntry2 _1300151266 { get { return this.Container; } set { this.Container = value; } }
+	}
+
+	/// <summary>The DataContract twin of FileItem2 (AccessSecurityRecord).</summary>
+	public partial class FolderItem2 : AccessSecurityRecord
+	{
+		/// <summary>Set by the folder view while it holds an unsaved KeyData value.</summary>
+		public bool IsBinaryDirty = false;
+
+		/// <summary>Set by the folder view while it holds an unsaved SessionState value.</summary>
+		public bool IsReferenceDirty = false;
+
+		public AccessIdentity Domains { get { return this.Container; } set { this.Container = value; } }
+		public FolderEntry Parent { get { return base.Folder; } set { base.Folder = value; } }
+		public new GlobalIdentity2 Folder { get { return this.Accessor; } set { this.Accessor = value; } }
+		public new SecuritySystem2 Category { get { return this.Session; } set { this.Session = value; } }
+		public EntitySet<AccessSecurityDomain2> DomainItems { get { return this.AccessSecurityDomains; } set { this.AccessSecurityDomains = value; } }
+		public bool DomainItemsStale { get { return this.AccessSecurityDomainsStale; } set { this.AccessSecurityDomainsStale = value; } }
+		public List<SecurityDomain2> SecDomainItems { get { return this.Subjects; } set { this.Subjects = value; } }
+		public bool SecDomainItemsStale { get { return this.isPendingSubjects; } set { this.isPendingSubjects = value; } }
+		public EntitySet<FolderEntryAccess> FolderEntryItems { get { return this.FolderEntryAccesses; } set { this.FolderEntryAccesses = value; } }
+		public bool FolderEntryItemsStale { get { return this.FolderEntryAccessesStale; } set { this.FolderEntryAccessesStale = value; } }
+		public FolderEntry[] CategoryItems { get { return this.Folders; } set { this.Folders = value; } }
+		public bool CategoryItemsStale { get { return this.isPendingFolders; } set { this.isPendingFolders = value; } }
+
+		/// <summary>The accessor link.</summary>
+		public AccessIdentity _679058750 { get { return this.Container; } set { this.Container = value; } }
+
+		/// <summary>The global identity link.</summary>
+		public GlobalIdentity2 _1919860472 { get { return this.Accessor; } set { this.Accessor = value; } }
+
+		/// <summary>The container (folder entry) link.</summary>
+		public FolderEntry _1300151266 { get { return base.Folder; } set { base.Folder = value; } }
+	}
+
+	/// <summary>
+	/// A security domain (SecurityDomain, [SecurityDomain]): its parent domain, its storage, its account
+	/// domains, their accounts, its access security domains, their groups and its child domains.
+	/// </summary>
+	public partial class FolderEntry3 : SecurityDomain
+	{
+		/// <summary>Set while the domain list shows the domain through its filter.</summary>
+		public bool IsFilterActive = false;
+
+		public new SecurityDomain Parent { get { return this.ParentSecurityDomain; } set { this.ParentSecurityDomain = value; } }
+		public SecurityStorage2 Next { get { return this.ParentRecord; } set { this.ParentRecord = value; } }
+		public EntitySet<AccessAccountDomain2> AccountDomains { get { return this.AccessAccounts; } set { this.AccessAccounts = value; } }
+		public bool IsAccountDomainsLoaded { get { return this.accessAccountsLoaded; } set { this.accessAccountsLoaded = value; } }
+		public AccessAccount2[] AccountDomainItems { get { return this.Accounts; } }
+		public bool RefreshAccountDomainItems { get { return this.AccountsDirty; } set { this.AccountsDirty = value; } }
+		public EntitySet<AccessAccountDomain2> ExtAccountDomains { get { return this.ExtAccessAccounts; } set { this.ExtAccessAccounts = value; } }
+		public bool IsExtAccountDomainsLoaded { get { return this.extAccessAccountsLoaded; } set { this.extAccessAccountsLoaded = value; } }
+		public EntitySet<AccessSecurityDomain> AccessSecurityDomains { get { return this.AccessDomains; } set { this.AccessDomains = value; } }
+		public bool IsAccessSecurityDomainsLoaded { get { return this.accessDomainsLoaded; } set { this.accessDomainsLoaded = value; } }
+		public DocumentRecord[] RoleDomains { get { return this.Groups; } }
+		public bool RefreshRoleDomains { get { return this.GroupsDirty; } set { this.GroupsDirty = value; } }
+		public EntitySet<AccessSecurityDomain> ExtSecurityDomains { get { return this.ExtAccessDomains; } set { this.ExtAccessDomains = value; } }
+		public bool IsExtSecurityDomainsLoaded { get { return this.extAccessDomainsLoaded; } set { this.extAccessDomainsLoaded = value; } }
+		public EntitySet<SecurityDomain> SecurityDomains { get { return this.DomainChildren; } set { this.DomainChildren = value; } }
+		public bool IsSecurityDomainsLoaded { get { return this.domainChildrenLoaded; } set { this.domainChildrenLoaded = value; } }
+
+		/// <summary>GroupID.</summary>
+		public string _865653210 { get { return this.Id; } set { this.Id = value; } }
+
+		/// <summary>InheritParentKey.</summary>
+		public bool __203576630 { get { return this.IsEnabled; } set { this.IsEnabled = value; } }
+
+		/// <summary>IsDataRecovered.</summary>
+		public bool __538537694 { get { return this.IsLocked; } set { this.IsLocked = value; } }
+
+		/// <summary>NameOfUser.</summary>
+		public string _1002456835 { get { return this.Name; } set { this.Name = value; } }
+
+		/// <summary>DomainLabel.</summary>
+		public string __67752258 { get { return this.Description; } set { this.Description = value; } }
+
+		/// <summary>IsDefaultDomain.</summary>
+		public Nullable<bool> __1615371091 { get { return this.IsTrusted; } set { this.IsTrusted = value; } }
+
+		/// <summary>LastKeyLoaded.</summary>
+		public Nullable<DateTime> __1425929487 { get { return this.LastModified; } set { this.LastModified = value; } }
+
+		/// <summary>PwdString.</summary>
+		public string __1687683897 { get { return this.Comment; } set { this.Comment = value; } }
+
+		/// <summary>SessionExpireTime.</summary>
+		public Nullable<int> _1322469778 { get { return this.Port; } set { this.Port = value; } }
+
+		/// <summary>The parent domain (UpperRef).</summary>
+		public SecurityDomain _1243042837 { get { return this.ParentSecurityDomain; } set { this.ParentSecurityDomain = value; } }
+
+		/// <summary>The storage (SecurityStorageRef).</summary>
+		public SecurityStorage2 _219928317 { get { return this.ParentRecord; } set { this.ParentRecord = value; } }
+	}
+
+	/// <summary>The DataContract twin of FolderEntry3 (SecurityDomain2).</summary>
+	public partial class FileEntry16 : SecurityDomain2
+	{
+		/// <summary>Set while the domain list shows the domain through its filter.</summary>
+		public bool IsFilterActive = false;
+
+		public new SecurityDomain2 Parent { get { return this.ParentSecurityDomain; } set { this.ParentSecurityDomain = value; } }
+		public SecurityStorage Next { get { return this.ParentRecord; } set { this.ParentRecord = value; } }
+		public EntitySet<AccessAccountDomain> AccountDomains { get { return this.AccessAccounts; } set { this.AccessAccounts = value; } }
+		public bool RefreshAccountDomains { get { return this.AccessAccountsStale; } set { this.AccessAccountsStale = value; } }
+		public AccessAccount[] AccountDomainItems { get { return this.Accounts; } }
+		public bool RefreshAccountDomainItems { get { return this.AccountsDirty; } set { this.AccountsDirty = value; } }
+		public EntitySet<AccessAccountDomain> ExtAccountDomains { get { return this.ExtAccessAccounts; } set { this.ExtAccessAccounts = value; } }
+		public bool RefreshExtAccountDomains { get { return this.ExtAccessAccountsStale; } set { this.ExtAccessAccountsStale = value; } }
+		public EntitySet<AccessSecurityDomain2> AccessSecurityDomains { get { return this.AccessDomains; } set { this.AccessDomains = value; } }
+		public bool RefreshAccessSecurityDomains { get { return this.AccessDomainsStale; } set { this.AccessDomainsStale = value; } }
+		public AccessSecurityRecord[] RoleDomains { get { return this.Groups; } }
+		public bool RefreshRoleDomains { get { return this.GroupsDirty; } set { this.GroupsDirty = value; } }
+		public EntitySet<AccessSecurityDomain2> ExtSecurityDomains { get { return this.ExtAccessDomains; } set { this.ExtAccessDomains = value; } }
+		public bool RefreshExtSecurityDomains { get { return this.ExtAccessDomainsStale; } set { this.ExtAccessDomainsStale = value; } }
+		public EntitySet<SecurityDomain2> SecurityDomains { get { return this.DomainChildren; } set { this.DomainChildren = value; } }
+		public bool RefreshSecurityDomains { get { return this.DomainChildrenStale; } set { this.DomainChildrenStale = value; } }
+
+		/// <summary>GroupID.</summary>
+		public string _865653210 { get { return this.Id; } set { this.Id = value; } }
+
+		/// <summary>InheritParentKey.</summary>
+		public bool __203576630 { get { return this.IsEnabled; } set { this.IsEnabled = value; } }
+
+		/// <summary>IsDataRecovered.</summary>
+		public bool __538537694 { get { return this.IsLocked; } set { this.IsLocked = value; } }
+
+		/// <summary>NameOfUser.</summary>
+		public string _1002456835 { get { return this.Name; } set { this.Name = value; } }
+
+		/// <summary>DomainLabel.</summary>
+		public string __67752258 { get { return this.Description; } set { this.Description = value; } }
+
+		/// <summary>IsDefaultDomain.</summary>
+		public Nullable<bool> __1615371091 { get { return this.IsTrusted; } set { this.IsTrusted = value; } }
+
+		/// <summary>LastKeyLoaded.</summary>
+		public Nullable<DateTime> __1425929487 { get { return this.LastModified; } set { this.LastModified = value; } }
+
+		/// <summary>PwdString.</summary>
+		public string __1687683897 { get { return this.Comment; } set { this.Comment = value; } }
+
+		/// <summary>SessionExpireTime.</summary>
+		public Nullable<int> _1322469778 { get { return this.Port; } set { this.Port = value; } }
+
+		/// <summary>The parent domain (UpperRef).</summary>
+		public SecurityDomain2 _1243042837 { get { return this.ParentSecurityDomain; } set { this.ParentSecurityDomain = value; } }
+
+		/// <summary>The storage (SecurityStorageRef).</summary>
+		public SecurityStorage _219928317 { get { return this.ParentRecord; } set { this.ParentRecord = value; } }
+	}
+
+	/// <summary>A security storage log entry (SecurityStorageLog).</summary>
+	public partial class FolderRecord3 : SecurityStorageLog
+	{
+		/// <summary>LogID.</summary>
+		public string _2081337549 { get { return this.EntryId; } set { this.EntryId = value; } }
+
+		/// <summary>LogDateTime.</summary>
+		public DateTime _773579376 { get { return this.LastModified; } set { this.LastModified = value; } }
+
+		/// <summary>LogLevel.</summary>
+		public string _1967059228 { get { return this.Description; } set { this.Description = value; } }
+
+		/// <summary>LogMsg.</summary>
+		public string __1971752838 { get { return this.Notes; } set { this.Notes = value; } }
+	}
+
+	/// <summary>A file system root (FolderRoot2).</summary>
+	public partial class FolderRecord2 : FolderRoot2
+	{
+		/// <summary>RootID.</summary>
+		public string _2038906551 { get { return this.EntryId; } set { this.EntryId = value; } }
+
+		/// <summary>AvailableSpace.</summary>
+		public long _430396452 { get { return this.Size; } set { this.Size = value; } }
+
+		/// <summary>FreeSpace.</summary>
+		public long __136334446 { get { return this.Length; } set { this.Length = value; } }
+
+		/// <summary>PathSeparator.</summary>
+		public string _337662738 { get { return this.FileName; } set { this.FileName = value; } }
+
+		/// <summary>RootFormat.</summary>
+		public string _45053195 { get { return this.FilePath; } set { this.FilePath = value; } }
+
+		/// <summary>RootIsReady.</summary>
+		public bool _420817314 { get { return this.IsEncrypted; } set { this.IsEncrypted = value; } }
+
+		/// <summary>RootName.</summary>
+		public string __1554702445 { get { return this.MimeType; } set { this.MimeType = value; } }
+
+		/// <summary>RootSize.</summary>
+		public long _1093615574 { get { return this.Version; } set { this.Version = value; } }
+
+		/// <summary>RootType.</summary>
+		public string _766767337 { get { return this.Checksum; } set { this.Checksum = value; } }
+
+		/// <summary>RootLabel.</summary>
+		public string __298866115 { get { return this.Description; } set { this.Description = value; } }
+
+		/// <summary>RootPath.</summary>
+		public string _1058252998 { get { return this.Signature; } set { this.Signature = value; } }
+	}
+
+	/// <summary>An access account (AccessAccount2, [AccessAccount]), as a folder entry account's parent.</summary>
+	public partial class FolderNode : AccessAccount2
+	{
+	}
+
+	/// <summary>
+	/// A folder entry's account (FolderEntryAccount2, [FolderEntryAccount]): its account and its folder link.
+	/// </summary>
+	public partial class LegacyFolderRecord : FolderEntryAccount2
+	{
+		public AccessAccount2 Parent { get { return this.EntryRef; } set { this.EntryRef = value; } }
+		public NoteRecord PageRoot { get { return this.ParentFolderRef; } set { this.ParentFolderRef = value; } }
+
+		/// <summary>AssocID.</summary>
+		public string __661386167 { get { return this.AssocId; } set { this.AssocId = value; } }
+
+		/// <summary>BasePath.</summary>
+		public string _462153490 { get { return this.BasePath; } set { this.BasePath = value; } }
+	}
+
+	/// <summary>The DataContract twin of LegacyFolderRecord (FolderEntryAccount).</summary>
+	public partial class FileEntry11 : FolderEntryAccount
+	{
+		public AccessAccount Parent { get { return this.EntryRef; } set { this.EntryRef = value; } }
+		public FolderLink PageRoot { get { return this.ParentFolderRef; } set { this.ParentFolderRef = value; } }
+
+		/// <summary>AssocID.</summary>
+		public string __661386167 { get { return this.AssocId; } set { this.AssocId = value; } }
+
+		/// <summary>BasePath.</summary>
+		public string _462153490 { get { return this.BasePath; } set { this.BasePath = value; } }
+	}
+
+	/// <summary>
+	/// A folder link (NoteRecord, [FolderLink]): its folder entry, its folder, its entry accounts and the
+	/// accounts they lead to, built as FolderLink builds its Links.
+	/// </summary>
+	public partial class FileSortOption : NoteRecord
+	{
+		private List<AccessAccount2> accounts = null;
+
+		/// <summary>Cleared by the link view to have the entry accounts read again.</summary>
+		public bool __418787038 = false;
+
+		/// <summary>Set to have the accounts built again on the next read.</summary>
+		public bool __683777774 = false;
+
+		/// <summary>The folder entry link.</summary>
+		public FolderEntry2 _1300151266 { get { return this.OwnerEntry; } set { this.OwnerEntry = value; } }
+
+		/// <summary>The folder link.</summary>
+		public Folder2 _232470418 { get { return this.ParentFolder2; } set { this.ParentFolder2 = value; } }
+
+		/// <summary>LinkID.</summary>
+		public string _1154551507 { get { return this.LinkId; } set { this.LinkId = value; } }
+
+		/// <summary>The link's entry accounts.</summary>
+		public EntitySet<FolderEntryAccount2> __671906469 { get { return this.EntryLinks; } set { this.EntryLinks = value; } }
+
+		/// <summary>
+		/// The accounts of the link's entry accounts, deleted ones and ones without an account left out.
+		/// </summary>
+		public List<AccessAccount2> _488660640
+		{
+			get
+			{
+				if (this.accounts == null || this.__683777774)
+				{
+					this.accounts = new List<AccessAccount2>();
+					foreach (FolderEntryAccount2 child in this.EntryLinks)
+					{
+						if (child.EntryRef != null && !child.IsDeleted)
+							this.accounts.Add(child.EntryRef);
+					}
+					this.__683777774 = false;
+				}
+				return this.accounts;
+			}
+			set
+			{
+				if (value == null)
+					this.accounts = null;
+			}
+		}
+	}
+
+	/// <summary>The DataContract twin of FileSortOption (FolderLink).</summary>
+	public partial class FileFilterOption : FolderLink
+	{
+		/// <summary>The folder entry link.</summary>
+		public FolderEntry _1300151266 { get { return this.Entry; } set { this.Entry = value; } }
+
+		/// <summary>The folder link.</summary>
+		public Folder _232470418 { get { return this.Folder; } set { this.Folder = value; } }
+
+		/// <summary>LinkID.</summary>
+		public string _1154551507 { get { return this.LinkId; } set { this.LinkId = value; } }
+
+		public EntitySet<FolderEntryAccount> __671906469 { get { return this.FolderEntryAccounts; } set { this.FolderEntryAccounts = value; } }
+		public bool _480706126 { get { return this.EntriesStale; } set { this.EntriesStale = value; } }
+		public List<AccessAccount> _488660640 { get { return this.Links; } set { this.Links = value; } }
+		public bool __683777774 { get { return this.LinksDirty; } set { this.LinksDirty = value; } }
+	}
+
+	/// <summary>
+	/// An access account (AccessAccount) as the account lists query it: its AccountID, AccountName,
+	/// AccountQuota, IsLoggedIn and NameOfUser under the names the lists sort and filter by.
+	/// </summary>
+	public partial class FileEntity2 : AccessAccount
+	{
+		/// <summary>AccountID.</summary>
+		public string __167441585 { get { return this.AccountID; } set { this.AccountID = value; } }
+
+		/// <summary>AccountName.</summary>
+		public string __841572702 { get { return this.AccountName; } set { this.AccountName = value; } }
+
+		/// <summary>AccountQuota.</summary>
+		public Nullable<long> _1828660823 { get { return this.AccountQuota; } set { this.AccountQuota = value; } }
+
+		/// <summary>IsLoggedIn.</summary>
+		public Nullable<bool> __1722053398 { get { return this.IsLoggedIn; } set { this.IsLoggedIn = value; } }
+
+		/// <summary>NameOfUser.</summary>
+		public string _1002456835 { get { return this.NameOfUser; } set { this.NameOfUser = value; } }
+	}
+
+	/// <summary>
+	/// A security storage (SecurityStorage). Its storage view model reads its sixteen columns in table
+	/// order under these names: Key = StoreID, Description = AccntSysID, Path = ApplCntxtID,
+	/// IsVisible = AllocationFailed, IsReadOnly = IsStoreActive, IsSecure = IsUpdatePending,
+	/// Domain = StoreEntry, PrimaryName = StoreEntryDisplay, Category = StoreEntryKind,
+	/// Scope = StoreEntryKindDispl, SecondaryName = StoreName, IsAllowed = IsDefaultStore,
+	/// IsDenied = IsStoreAvailable, Source = StorePath, Target = StoreRoot, Note = TempFilePath.
+	/// </summary>
+	public partial class FileEntry17 : SecurityStorage
+	{
+		public string Key { get { return this.StoreId; } set { this.StoreId = value; } }
+		public string Description { get { return this.AccountSystemId; } set { this.AccountSystemId = value; } }
+		public string Path { get { return this.ApplicationContextId; } set { this.ApplicationContextId = value; } }
+		public bool IsVisible { get { return this.AllocationFailed; } set { this.AllocationFailed = value; } }
+		public new bool IsReadOnly { get { return this.IsStoreActive; } set { this.IsStoreActive = value; } }
+		public bool IsSecure { get { return this.IsUpdatePending; } set { this.IsUpdatePending = value; } }
+		public string Domain { get { return this.StoreEntry; } set { this.StoreEntry = value; } }
+		public string PrimaryName { get { return this.StoreEntryDisplay; } set { this.StoreEntryDisplay = value; } }
+		public string Category { get { return this.StoreEntryKind; } set { this.StoreEntryKind = value; } }
+		public string Scope { get { return this.StoreEntryKindDisplay; } set { this.StoreEntryKindDisplay = value; } }
+		public string SecondaryName { get { return this.StoreName; } set { this.StoreName = value; } }
+		public Nullable<bool> IsAllowed { get { return this.IsDefaultStore; } set { this.IsDefaultStore = value; } }
+		public Nullable<bool> IsDenied { get { return this.IsStoreAvailable; } set { this.IsStoreAvailable = value; } }
+		public string Source { get { return this.StorePath; } set { this.StorePath = value; } }
+		public string Target { get { return this.StoreRoot; } set { this.StoreRoot = value; } }
+		public string Note { get { return this.TempFilePath; } set { this.TempFilePath = value; } }
+	}
+
+	/// <summary>
+	/// A backup store (FileBackupStore2) as the data providers (009) sync it into its backup domain:
+	/// SourceId = StoreID, GroupId = DomainID, FolderId = FolderID, IsActive = IsStoreActive and
+	/// RootPrefix = RootName (FileBackupStore2's StoreId, DomainId, StoreName, IsDefault, StoreKind).
+	/// </summary>
+	public partial class FolderItem : FileBackupStore2
+	{
+		public string SourceId { get { return this.StoreId; } set { this.StoreId = value; } }
+		public string GroupId { get { return this.DomainId; } set { this.DomainId = value; } }
+		public string FolderId { get { return this.StoreName; } set { this.StoreName = value; } }
+		public bool IsActive { get { return this.IsDefault; } set { this.IsDefault = value; } }
+		public string RootPrefix { get { return this.StoreKind; } set { this.StoreKind = value; } }
+		public FileBackupDomain Group { get { return this.Store; } set { this.Store = value; } }
+
+		/// <summary>The configuration node the store was read from (DataProviderExtends' primary node).</summary>
+		public object CustomData { get; set; }
+	}
+
+	/// <summary>A folder entry (FolderEntry) as the folder catalogue lists it.</summary>
+	public partial class FolderData : FolderEntry
+	{
+	}
+}
