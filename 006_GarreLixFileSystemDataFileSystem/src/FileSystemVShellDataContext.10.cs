@@ -545,9 +545,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private void InsertPermissionRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.PermissionRecord instance) { }
 		private void UpdatePermissionRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.PermissionRecord instance) { }
 		private void DeletePermissionRecord(global::GarreLix.FileSystem.Data.FileSystemVShellDB.PermissionRecord instance) { }
-		private void InsertTableRecord49(FolderRecord instance) { }
-		private void UpdateTableRecord49(FolderRecord instance) { }
-		private void DeleteTableRecord49(FolderRecord instance) { }
+		private void InsertTableRecord49(FileNodeDataStream instance) { }
+		private void UpdateTableRecord49(FileNodeDataStream instance) { }
+		private void DeleteTableRecord49(FileNodeDataStream instance) { }
 		private void InsertLinkRecord(LinkRecord instance) { }
 		private void UpdateLinkRecord(LinkRecord instance) { }
 		private void DeleteLinkRecord(LinkRecord instance) { }

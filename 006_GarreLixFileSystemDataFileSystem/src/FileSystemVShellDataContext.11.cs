@@ -41,21 +41,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         /// reading at once can each create a bag and one of them may keep a bag the field no longer
         /// holds.
         /// </summary>
-        public ConcurrentBag<FolderRecord> FolderCache
+        public ConcurrentBag<FileNodeDataStream> FolderCache
         {
             get
             {
                 if (folderCache == null)
-                    folderCache = new ConcurrentBag<FolderRecord>();
+                    folderCache = new ConcurrentBag<FileNodeDataStream>();
                 return folderCache;
             }
         }
 
-        public Table<FolderRecord> FolderTable
+        public Table<FileNodeDataStream> FolderTable
         {
             get
             {
-                return this.GetTable<FolderRecord>();
+                return this.GetTable<FileNodeDataStream>();
             }
         }
 

@@ -287,7 +287,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// swapped; only its contents can change.
 	/// </summary>
 	public delegate void EntityRecord213(ConcurrentBag<QueryRow41> entities, List<QueryRow41> changes, ref HandlingResult handlingState);
-	public delegate void ListChangedHandler(ChangeSender sender, List<FolderRecord> items, string commandText);
+	public delegate void ListChangedHandler(ChangeSender sender, List<FileNodeDataStream> items, string commandText);
 	/// <summary>
 	/// In the ref-list form, a subscriber may assign a new list to items, and the caller sees that
 	/// new list after the call. A subscriber that sets items to null leaves the caller holding
@@ -388,7 +388,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void EntityRecord007(ChangeItem05 entity);
 	public delegate void ListReorderingHandler(ChangeSender sender, List<PermissionRecord> items, string commandText);
 	public delegate void ListFilteringByKeyHandler(ChangeSender sender, List<GroupRecord> items, string commandText);
-	public delegate void EntityRecord201(FolderRecord entity);
+	public delegate void EntityRecord201(FileNodeDataStream entity);
 	public delegate void ListTransformingHandler(ChangeSender sender, List<QueryRow41> items, string commandText);
 	public delegate void ListProjectingHandler(ChangeSender sender, List<QueryRow46> items, string commandText);
 	public delegate void EntityRecord070(ChangeItem26 entity);

@@ -175,7 +175,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool FileRecordBagLoaded = false;
 		public bool FileRecordMerged = false;
 		public ConcurrentDictionary<string, FileRecord> FileRecordsByKey = new ConcurrentDictionary<string, FileRecord>();
-		private ConcurrentBag<FolderRecord> FolderRecordBag = null;
+		private ConcurrentBag<FileNodeDataStream> FolderRecordBag = null;
 		private ConcurrentBag<EntityItem08> EntityItem08Bag = new ConcurrentBag<EntityItem08>();
 		private object EntityItem08Lock = new object();
 		public bool EntityItem08Loaded = false;
@@ -397,7 +397,7 @@ if(Record38Bag != null) Record38Bag = new ConcurrentBag<Record38>();
 if(EntityItem02Bag != null) EntityItem02Bag = new ConcurrentBag<EntityItem02>();
 if(Record42Bag != null) Record42Bag = new ConcurrentBag<Record42>();
 if(PermissionRecordBag != null) PermissionRecordBag = new ConcurrentBag<PermissionRecord>();
-if(FolderRecordBag != null) FolderRecordBag = new ConcurrentBag<FolderRecord>();
+if(FolderRecordBag != null) FolderRecordBag = new ConcurrentBag<FileNodeDataStream>();
 if(LinkRecordBag != null) LinkRecordBag = new ConcurrentBag<LinkRecord>();
 if(GroupRecordBag != null) GroupRecordBag = new ConcurrentBag<GroupRecord>();
 if(ChangeItem13Bag != null) ChangeItem13Bag = new ConcurrentBag<ChangeItem13>();

@@ -43,11 +43,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// </summary>
 		public static void RaiseRecordType02RefList(ChangeSender sender, ref System.Collections.Generic.List<ChildRecordTwo> entities, string message, out bool handled) { handled = CompiledQuery199 != null; if (handled) CompiledQuery199(sender, ref entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
 		public static void RaiseRecordType04Single(FileRecord entity) { if (CompiledQuery200 != null) CompiledQuery200(entity); }
-		public static void RaiseRecordType05Single(FolderRecord entity) { if (CompiledQuery201 != null) CompiledQuery201(entity); }
+		public static void RaiseRecordType05Single(FileNodeDataStream entity) { if (CompiledQuery201 != null) CompiledQuery201(entity); }
 		/// <summary>
 		/// No flag reset here, so flag state after the call depends on the handler alone.
 		/// </summary>
-		public static void RaiseRecordType05List(ChangeSender sender, System.Collections.Generic.List<FolderRecord> entities, string message, out bool handled) { handled = CompiledQuery202 != null; if (handled) CompiledQuery202(sender, entities, message); }
+		public static void RaiseRecordType05List(ChangeSender sender, System.Collections.Generic.List<FileNodeDataStream> entities, string message, out bool handled) { handled = CompiledQuery202 != null; if (handled) CompiledQuery202(sender, entities, message); }
 		/// <summary>
 		/// handled is assigned before the handler runs, so the out value only says a handler was
 		/// present, not that it succeeded. If the handler throws, the reset loop is skipped and

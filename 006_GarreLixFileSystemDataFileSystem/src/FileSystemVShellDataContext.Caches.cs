@@ -29,7 +29,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool deviceTableMerged { get { return ChangeRecordTableMerged; } set { ChangeRecordTableMerged = value; } }
 		private ConcurrentDictionary<string, FileRecord> fileIndex { get { return FileRecordsByKey; } set { FileRecordsByKey = value; } }
 		private ConcurrentBag<FileRecord> fileItems { get { return FileRecordBag; } set { FileRecordBag = value; } }
-		private ConcurrentBag<FolderRecord> folderCache { get { return FolderRecordBag; } set { FolderRecordBag = value; } }
+		private ConcurrentBag<FileNodeDataStream> folderCache { get { return FolderRecordBag; } set { FolderRecordBag = value; } }
 		private ConcurrentBag<GroupRecord> groupCache { get { return GroupRecordBag; } set { GroupRecordBag = value; } }
 		private bool groupTableMerged { get { return QueryRow41TableMerged; } set { QueryRow41TableMerged = value; } }
 		private ConcurrentDictionary<string, ChildRecordEight> historyIndex { get { return ChildRecordEightByKey; } set { ChildRecordEightByKey = value; } }
