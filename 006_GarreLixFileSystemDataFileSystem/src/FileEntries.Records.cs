@@ -93,6 +93,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>MsgSender.</summary>
 		public string _1924989523 { get { return this.MsgSender; } set { this.MsgSender = value; } }
+
+		/// <summary>ReceivedDateTime.</summary>
+		public Nullable<DateTime> __130370852 { get { return this.ReceivedDateTime; } set { this.ReceivedDateTime = value; } }
+
+		/// <summary>SendDateTime.</summary>
+		public Nullable<DateTime> __702496624 { get { return this.SendDateTime; } set { this.SendDateTime = value; } }
 	}
 
 	/// <summary>

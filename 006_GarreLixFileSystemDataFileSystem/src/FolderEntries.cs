@@ -45,6 +45,24 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>The container (folder entry) link.</summary>
 		public FolderEntry2 _1300151266 { get { return this.Container; } set { this.Container = value; } }
+
+		/// <summary>AccessID.</summary>
+		public string _1903819935 { get { return this.RecordId; } set { this.RecordId = value; } }
+
+		/// <summary>ControlType.</summary>
+		public string _1400332094 { get { return this.Title; } set { this.Title = value; } }
+
+		/// <summary>IsDataRecovered.</summary>
+		public bool __538537694 { get { return this.IsActive; } set { this.IsActive = value; } }
+
+		/// <summary>TokenName.</summary>
+		public string __1804580148 { get { return base.Category; } set { base.Category = value; } }
+
+		/// <summary>SessionState.</summary>
+		public string _1578177539 { get { return this.Reference; } set { this.Reference = value; } }
+
+		/// <summary>UserNote.</summary>
+		public string __429632376 { get { return this.Version; } set { this.Version = value; } }
 	}
 
 	/// <summary>The DataContract twin of FileItem2 (AccessSecurityRecord).</summary>
@@ -77,6 +95,24 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>The container (folder entry) link.</summary>
 		public FolderEntry _1300151266 { get { return base.Folder; } set { base.Folder = value; } }
+
+		/// <summary>AccessID.</summary>
+		public string _1903819935 { get { return this.RecordId; } set { this.RecordId = value; } }
+
+		/// <summary>ControlType.</summary>
+		public string _1400332094 { get { return this.Title; } set { this.Title = value; } }
+
+		/// <summary>IsDataRecovered.</summary>
+		public bool __538537694 { get { return this.IsActive; } set { this.IsActive = value; } }
+
+		/// <summary>TokenName.</summary>
+		public string __1804580148 { get { return base.Category; } set { base.Category = value; } }
+
+		/// <summary>SessionState.</summary>
+		public string _1578177539 { get { return this.Reference; } set { this.Reference = value; } }
+
+		/// <summary>UserNote.</summary>
+		public string __429632376 { get { return this.Version; } set { this.Version = value; } }
 	}
 
 	/// <summary>
@@ -247,11 +283,40 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>RootPath.</summary>
 		public string _1058252998 { get { return this.Signature; } set { this.Signature = value; } }
+
+		/// <summary>The remote site the root lies on (RemoteSiteRef).</summary>
+		public RemoteSite __421688089 { get { return this.Site; } set { this.Site = value; } }
 	}
 
-	/// <summary>An access account (AccessAccount2, [AccessAccount]), as a folder entry account's parent.</summary>
+	/// <summary>
+	/// An access account (AccessAccount2, [AccessAccount]), as a folder entry account's parent and as the
+	/// account filters read it.
+	/// </summary>
 	public partial class FolderNode : AccessAccount2
 	{
+		/// <summary>AccountID.</summary>
+		public string __167441585 { get { return this.AccountID; } set { this.AccountID = value; } }
+
+		/// <summary>IsDataRecovered.</summary>
+		public bool __538537694 { get { return this.IsDataRecovered; } set { this.IsDataRecovered = value; } }
+
+		/// <summary>AccountName.</summary>
+		public string __841572702 { get { return this.AccountName; } set { this.AccountName = value; } }
+
+		/// <summary>AccountNote.</summary>
+		public string __1494479457 { get { return this.AccountNote; } set { this.AccountNote = value; } }
+
+		/// <summary>AccountQuota.</summary>
+		public Nullable<long> _1828660823 { get { return this.AccountQuota; } set { this.AccountQuota = value; } }
+
+		/// <summary>IsLoggedIn.</summary>
+		public Nullable<bool> __1722053398 { get { return this.IsLoggedIn; } set { this.IsLoggedIn = value; } }
+
+		/// <summary>NameOfUser.</summary>
+		public string _1002456835 { get { return this.NameOfUser; } set { this.NameOfUser = value; } }
+
+		/// <summary>PwdString.</summary>
+		public string __1687683897 { get { return this.PwdString; } set { this.PwdString = value; } }
 	}
 
 	/// <summary>
