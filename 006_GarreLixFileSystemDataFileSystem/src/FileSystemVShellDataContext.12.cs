@@ -131,14 +131,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						// second time. If loading throws, the flag stays true and no retry happens
 						// on later reads.
 						FolderLoaded2 = true;
-						this.LoadAttachments(FolderBag);
+						this.LoadAttachments(FolderSiteBag);
 					}
 					finally
 					{
 						if (__lc) System.Threading.Monitor.Exit(FolderLock);
 					}
 				}
-				return FolderBag;
+				return FolderSiteBag;
 			}
 			// Assigning null clears the cache, but only when it has been loaded. Assigning a
 			// collection replaces the bag, and the merge runs only on the first such assignment.
@@ -156,7 +156,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						if (FolderLoaded2)
 						{
 							FolderLoaded2 = false;
-							FolderBag = new System.Collections.Concurrent.ConcurrentBag<RemoteSite>();
+							FolderSiteBag = new System.Collections.Concurrent.ConcurrentBag<RemoteSite>();
 							FoldersByKey = new System.Collections.Concurrent.ConcurrentDictionary<string, RemoteSite>();
 						}
 					}
@@ -164,15 +164,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					{
 						// After this assignment, callers of AddFolder lock on the new bag
 						// instance. A caller still holding the old bag locks a different object.
-						FolderBag = value;
+						FolderSiteBag = value;
 						// FolderMerged is never cleared in this class, so the merge happens at
 						// most once for the life of this context, even after a null reset.
 						if ((FolderMerged == false))
 						{
 							FolderMerged = true;
-							// The bag is passed by ref, so MergeAttachments may replace the FolderBag
+							// The bag is passed by ref, so MergeAttachments may replace the FolderSiteBag
 							// field itself.
-							MergeAttachments(ref FolderBag);
+							MergeAttachments(ref FolderSiteBag);
 						}
 					}
 				}
@@ -193,20 +193,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			var __lc = false;
 			try
 			{ 
-				// FolderBag must be non-null here. Locking the bag ties this method to whichever
+				// FolderSiteBag must be non-null here. Locking the bag ties this method to whichever
 				// bag instance is current at the moment of the call.
-				System.Threading.Monitor.Enter(FolderBag, ref __lc);
+				System.Threading.Monitor.Enter(FolderSiteBag, ref __lc);
 				// A deleted folder with the same key is superseded. The dictionary then points at
 				// the new folder, while the bag keeps both.
 				if (!FoldersByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
-					FolderBag.Add(entity);
+					FolderSiteBag.Add(entity);
 					FoldersByKey.AddOrUpdate(entity.EntityKey, entity, (k, v) => entity);
 				}
 			}
 			finally
 			{
-				if (__lc) System.Threading.Monitor.Exit(FolderBag);
+				if (__lc) System.Threading.Monitor.Exit(FolderSiteBag);
 			}
 		}
 
@@ -530,9 +530,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				if(TagBag == null)
-					TagBag = new System.Collections.Concurrent.ConcurrentBag<TableRecord03>();
-				return TagBag; 
+				if(TagsBag == null)
+					TagsBag = new System.Collections.Concurrent.ConcurrentBag<TableRecord03>();
+				return TagsBag; 
 			}
 		}
 		

@@ -254,7 +254,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool CachedPageMerged = false;
 		public ConcurrentDictionary<string, CachedPage> CachedPages = new ConcurrentDictionary<string, CachedPage>();
 		private ConcurrentBag<Document2> DocumentBag = null;
-		private ConcurrentBag<RemoteSite> FolderBag = new ConcurrentBag<RemoteSite>();
+		private ConcurrentBag<RemoteSite> FolderSiteBag = new ConcurrentBag<RemoteSite>();
 		private object FolderLock = new object();
 		public bool FolderLoaded2 = false;
 		public bool FolderMerged = false;
@@ -278,7 +278,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool GroupLoaded = false;
 		public bool GroupMerged = false;
 		public ConcurrentDictionary<string, Group> GroupsByKey = new ConcurrentDictionary<string, Group>();
-		private ConcurrentBag<TableRecord03> TagBag = null;
+		private ConcurrentBag<TableRecord03> TagsBag = null;
 		private ConcurrentBag<EntityItem06> VolumeBag = new ConcurrentBag<EntityItem06>();
 		private object VolumeLock = new object();
 		public bool VolumeLoaded = false;
@@ -417,7 +417,7 @@ if(DocumentBag != null) DocumentBag = new ConcurrentBag<Document2>();
 if(AttachmentBag != null) AttachmentBag = new ConcurrentBag<Attachment>();
 if(PermissionBag != null) PermissionBag = new ConcurrentBag<EntityItem15>();
 if(SessionBag != null) SessionBag = new ConcurrentBag<RecordType43>();
-if(TagBag != null) TagBag = new ConcurrentBag<TableRecord03>();
+if(TagsBag != null) TagsBag = new ConcurrentBag<TableRecord03>();
 if(VolumeMountBag != null) VolumeMountBag = new ConcurrentBag<TableRecord05>();
 if(AuditBag != null) AuditBag = new ConcurrentBag<AuditLog>();
 		}

@@ -72,6 +72,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// </summary>
 		public static int RaiseContextEvent(ContextEventKind kind, RecordBase sender, IEnumerable records, string setName)
 		{
+			object list = records;
+			return RaiseContextEventByRef(kind, sender, ref list, setName);
+		}
+
+		/// <summary>
+		/// RaiseContextEvent for records that the listeners may replace: a listener that takes its list by
+		/// ref may hand back another list, which then stands for the records of its type in what the next
+		/// listener gets and in what is returned through records.
+		/// </summary>
+		public static int RaiseContextEventByRef(ContextEventKind kind, RecordBase sender, ref object records, string setName)
+		{
 			Delegate[] listeners;
 			lock (eventListeners)
 			{
@@ -79,29 +90,37 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!eventListeners.TryGetValue(kind, out list) || list.Count == 0) return 0;
 				listeners = list.ToArray();
 			}
-			object[] all = records == null ? new object[0] : records.Cast<object>().Where(r => r != null).ToArray();
+			List<object> all = records is IEnumerable ? ((IEnumerable)records).Cast<object>().Where(r => r != null).ToList() : new List<object>();
 			int called = 0;
 			foreach (Delegate listener in listeners)
 			{
 				ParameterInfo[] parameters = listener.GetType().GetMethod("Invoke").GetParameters();
 				if (parameters.Length == 1)
 				{
-					foreach (object record in all.Where(r => parameters[0].ParameterType.IsInstanceOfType(r)))
+					foreach (object record in all.Where(r => parameters[0].ParameterType.IsInstanceOfType(r)).ToList())
 					{
 						listener.DynamicInvoke(record);
 						called++;
 					}
 					continue;
 				}
-				if (parameters.Length != 3) continue;
-				Type listType = parameters[1].ParameterType.IsByRef ? parameters[1].ParameterType.GetElementType() : parameters[1].ParameterType;
+				if (parameters.Length != 3 || !parameters[0].ParameterType.IsAssignableFrom(typeof(RecordBase))) continue;
+				bool byRef = parameters[1].ParameterType.IsByRef;
+				Type listType = byRef ? parameters[1].ParameterType.GetElementType() : parameters[1].ParameterType;
 				Type itemType = listType.IsGenericType ? listType.GetGenericArguments()[0] : typeof(object);
 				IList items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(itemType));
 				foreach (object record in all.Where(r => itemType.IsInstanceOfType(r)))
 					items.Add(record);
 				if (items.Count == 0) continue;
-				listener.DynamicInvoke(sender, items, setName);
+				object[] arguments = new object[] { sender, items, setName };
+				listener.DynamicInvoke(arguments);
 				called++;
+				if (byRef && !ReferenceEquals(arguments[1], items))
+				{
+					all = all.Where(r => !itemType.IsInstanceOfType(r)).ToList();
+					if (arguments[1] != null) all.AddRange(((IEnumerable)arguments[1]).Cast<object>().Where(r => r != null));
+					records = all;
+				}
 			}
 			return called;
 		}
