@@ -13,6 +13,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool linksLoaded;
 		private bool trackChanges;
 		private bool isModified;
+		private bool isSynchronized;
 
 		/// <summary>
 		/// The context the program works on: the current one, else a new one on the connection string of the
@@ -67,5 +68,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool TrackChanges { get { return trackChanges; } set { trackChanges = value; } }
 
 		public bool LinksLoaded { get { return linksLoaded; } set { linksLoaded = value; } }
+
+		public bool IsSynchronized { get { return isSynchronized; } set { isSynchronized = value; } }
 	}
 }

@@ -17,6 +17,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool isInitializing;
 		private bool isCommitted;
 		private bool isHiddenRecord;
+		private bool canEdit = true;
+		private bool canSave = true;
+		private bool isDirty;
 
 		/// <summary>
 		/// Set by FileSystemVShellDataContext.SubmitChanges to Added, Modified or Deleted for each record it
@@ -68,6 +71,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool NeedsRefresh { get { return needsRefresh; } set { needsRefresh = value; } }
 
 		public bool IsModified { get { return isModified; } set { isModified = value; } }
+
+		/// <summary>
+		/// A view's marks on the record it edits: whether it may be edited and saved, and whether it holds
+		/// edits not yet written back.
+		/// </summary>
+		public bool CanEdit { get { return canEdit; } set { canEdit = value; } }
+
+		public bool CanSave { get { return canSave; } set { canSave = value; } }
+
+		public bool IsDirty { get { return isDirty; } set { isDirty = value; } }
 
 		/// <summary>
 		/// A hidden record is left out of the pages that list records.

@@ -1,0 +1,78 @@
+namespace GarreLix.FileSystem.Data.FileSystemVShellDB
+{
+	using System;
+	using System.ComponentModel;
+
+	/// <summary>
+	/// A role record as the role pages (005's PagedRecordView, FileEntry9) page, look up and show it: the role
+	/// records of both layouts (AccessRoleRecord, LegacyAccessRoleRecord) are handed around as it.
+	/// </summary>
+	public interface StorageContext : INotifyPropertyChanged
+	{
+		string RoleId { get; }
+		string RoleName { get; }
+		string RoleDescription { get; }
+		bool IsDeleted { get; }
+	}
+
+	/// <summary>
+	/// The record a page of 005's SortableFileList2 continues from.
+	/// </summary>
+	public interface StorageContext2
+	{
+	}
+
+	/// <summary>
+	/// A catalogued entry as the entry queries (005's EntryQueryView, FileListView8) sort and filter it, under
+	/// the names the filter language pairs with the columns: the folder entry's DisplayOrder (__2045281002),
+	/// EntryLabel (_860114865), LastVisit (_380215588), SchemaUri (_1800041906), TimeOfStay (_2055796050),
+	/// TotalBytes (_1368088964) and Score, and the file's FileSize (__446967716), FileExt (__1301504490) and
+	/// HasBackup (_1216886533).
+	/// </summary>
+	public interface DataSource : INotifyPropertyChanged
+	{
+		string Key { get; }
+		string Code { get; }
+		bool IsDeleted { get; }
+		Nullable<double> Score { get; }
+		int __2045281002 { get; }
+		string _860114865 { get; }
+		Nullable<DateTime> _380215588 { get; }
+		string _1800041906 { get; }
+		Nullable<long> _2055796050 { get; }
+		Nullable<long> _1368088964 { get; }
+		long __446967716 { get; }
+		string __1301504490 { get; }
+		Nullable<bool> _1216886533 { get; }
+	}
+
+	/// <summary>
+	/// An application entry as the change lists (005's FileChangeWrapper, FileItem13, FileListPanel) show and
+	/// sort it: its texts, its application key and the keys it is sorted by.
+	/// </summary>
+	public interface FileChangeItem : INotifyPropertyChanged
+	{
+		string ID { get; }
+		string Key { get; }
+		string Name { get; }
+		string Title { get; }
+		string Subtitle { get; }
+		string Description { get; }
+		string Comment { get; }
+		string Extra { get; }
+		string Category { get; }
+		string Publisher { get; }
+		string Version { get; }
+		string AppEdition { get; }
+		string AppVersion { get; }
+		string ApplID { get; }
+		string TaskKey { get; }
+		string SortKey { get; }
+		string SecondarySortKey { get; }
+		string FieldValue { get; }
+		string PathValue { get; }
+		string __1507389540 { get; }
+		string _611387507 { get; }
+		bool IsDeleted { get; }
+	}
+}
