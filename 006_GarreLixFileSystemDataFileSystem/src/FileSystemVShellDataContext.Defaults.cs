@@ -14,6 +14,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool trackChanges;
 		private bool isModified;
 		private bool isSynchronized;
+		private bool _1826042461Flag;
+		private bool _1217211577Flag;
 
 		/// <summary>
 		/// The context the program works on: the current one, else a new one on the connection string of the
@@ -70,5 +72,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool LinksLoaded { get { return linksLoaded; } set { linksLoaded = value; } }
 
 		public bool IsSynchronized { get { return isSynchronized; } set { isSynchronized = value; } }
+
+		/// <summary>
+		/// The changes-pending marks of the library and shell views' record sets (_1661449052, __935952786).
+		/// </summary>
+		public bool _1826042461 { get { return _1826042461Flag; } set { _1826042461Flag = value; } }
+
+		public bool _1217211577 { get { return _1217211577Flag; } set { _1217211577Flag = value; } }
 	}
 }

@@ -302,5 +302,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>The FileSystemItem records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
 		public ConcurrentBag<FileSystemItem> LoadedItems { get { return Store<FileSystemItem>().Read(this); } set { Store<FileSystemItem>().Reset(value); } }
+
+		/// <summary>The FileSystemItem records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
+		public ConcurrentBag<FileSystemItem> _477664875 { get { return Store<FileSystemItem>().Read(this); } set { Store<FileSystemItem>().Reset(value); } }
+
+		/// <summary>The ItemContainer records the context holds, by EntityKey.</summary>
+		public ConcurrentDictionary<string, ItemContainer> _329788840 { get { return Store<ItemContainer>().Index; } }
+
+		/// <summary>The RecordEntry records the context holds, by EntityKey.</summary>
+		public ConcurrentDictionary<string, RecordEntry> _1878876537 { get { return Store<RecordEntry>().Index; } }
+
+		/// <summary>The ApplicationRecord2 records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
+		public ConcurrentBag<ApplicationRecord2> __935952786 { get { return Store<ApplicationRecord2>().Read(this); } set { Store<ApplicationRecord2>().Reset(value); } }
 	}
 }

@@ -20,6 +20,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool canEdit = true;
 		private bool canSave = true;
 		private bool isDirty;
+		private bool canRead = true;
+		private bool isDbBacked;
+		private bool isLazyLoaded;
+		private bool needsSave;
 
 		/// <summary>
 		/// Set by FileSystemVShellDataContext.SubmitChanges to Added, Modified or Deleted for each record it
@@ -64,9 +68,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool IsStale { get { return isStale; } set { isStale = value; } }
 
 		/// <summary>
-		/// IsStale under the name the views register it with (DependencyProperty "_52993035" of IsStale).
+		/// IsStale under the names the views register it with (DependencyProperty "_52993035" of IsStale and IsReloadRequired).
 		/// </summary>
 		public bool _52993035 { get { return IsStale; } set { IsStale = value; } }
+
+		public bool IsReloadRequired { get { return IsStale; } set { IsStale = value; } }
 
 		public bool NeedsRefresh { get { return needsRefresh; } set { needsRefresh = value; } }
 
@@ -81,6 +87,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool CanSave { get { return canSave; } set { canSave = value; } }
 
 		public bool IsDirty { get { return isDirty; } set { isDirty = value; } }
+
+		public bool CanRead { get { return canRead; } set { canRead = value; } }
+
+		public bool NeedsSave { get { return needsSave; } set { needsSave = value; } }
+
+		/// <summary>
+		/// Marks a record that came from the database, and one whose related sets load on first read.
+		/// </summary>
+		public bool IsDbBacked { get { return isDbBacked; } set { isDbBacked = value; } }
+
+		public bool IsLazyLoaded { get { return isLazyLoaded; } set { isLazyLoaded = value; } }
 
 		/// <summary>
 		/// A hidden record is left out of the pages that list records.
