@@ -192,6 +192,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Takes a ApplicationRecord record into the context's set and index, unless a live record with its key is there; raises ImportChanged.</summary>
 		public void AttachTaskEntry(ApplicationRecord record) { Store<ApplicationRecord>().Add(record); }
 
+		/// <summary>The ApplicationRecord records the context holds, by EntityKey.</summary>
+		public ConcurrentDictionary<string, ApplicationRecord> CachedRecords { get { return Store<ApplicationRecord>().Index; } }
+
 		/// <summary>The CategoryRecord records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
 		public ConcurrentBag<CategoryRecord> NoteEntries { get { return Store<CategoryRecord>().Read(this); } set { Store<CategoryRecord>().Reset(value); } }
 
