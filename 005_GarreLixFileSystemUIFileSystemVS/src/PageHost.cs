@@ -1,10 +1,13 @@
+using System.Collections.ObjectModel;
+
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
 	/// The view side of one page of records: the paging settings and kinds that the view models read
-	/// when they load a page, the documents they hand it, and the item notifications they send it.
-	/// FileSystemSyncView.ViewFactory makes them; without a factory the view models make this plain
-	/// one, whose notifications do nothing.
+	/// when they load a page, the documents they hand it, and the items they notify it of (added,
+	/// changed, removed, selected), which it keeps in Items. FileSystemSyncView.ViewFactory makes
+	/// them (a host that shows the pages hands in its own kind); without a factory the view models
+	/// make this plain one.
 	/// </summary>
 	public class PageHost
 	{
@@ -72,25 +75,87 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool IsDynamic { get; set; }
 		public bool _1154576520 { get; set; }
 
+		public bool IsEditable { get; set; }
+		public bool IsRequired { get; set; }
+		public bool IsDisplayed { get; set; }
+		public bool IsAlive { get; set; }
+		public bool IsIntermediate { get; set; }
+		public bool __1753194499 { get; set; }
+		public RecordKind ContentKind { get; set; }
+		public RecordKind RelationKind { get; set; }
+		public RecordKind DataKind { get; set; }
+		public RecordKind ParentKind { get; set; }
+		public RecordKind BaseKind { get; set; }
+		public string Caption { get; set; }
+
+		/// <summary>
+		/// The page the host shows now, which the views hand their changed items to.
+		/// </summary>
+		public ChildView CurrentPage { get; set; }
+
+		public ChildView ActivePage { get { return CurrentPage; } set { CurrentPage = value; } }
+		public ChildView ParentPage { get { return CurrentPage; } set { CurrentPage = value; } }
+		public ChildView TargetPage { get { return CurrentPage; } set { CurrentPage = value; } }
+		public ChildView OpenPage { get { return CurrentPage; } set { CurrentPage = value; } }
+		public ChildView CurrentPageBlock { get { return CurrentPage; } set { CurrentPage = value; } }
+		public ChildView CurrentCategory { get { return CurrentPage; } set { CurrentPage = value; } }
+		public ChildView ActiveGroup { get { return CurrentPage; } set { CurrentPage = value; } }
+		public ChildView _188929966 { get { return CurrentPage; } set { CurrentPage = value; } }
+
+		/// <summary>
+		/// The items on the page and the one the views last selected.
+		/// </summary>
+		public ObservableCollection<object> Items { get; } = new ObservableCollection<object>();
+		public object SelectedItem { get; set; }
+
 		public virtual void AddItem(object item)
 		{
+			if (!Items.Contains(item)) Items.Add(item);
 		}
 
-		public virtual void RemoveItem(object item)
+		/// <summary>
+		/// An added item comes onto the page; a changed one that is on it is put back in its place,
+		/// so that the page shows it anew.
+		/// </summary>
+		public virtual void AddItem(object item, bool added, bool modified)
 		{
-		}
-
-		public virtual void RemoveEntry(object entry)
-		{
-		}
-
-		public virtual void RemoveRow(object row)
-		{
+			if (added) AddItem(item);
+			else if (modified) RefreshItem(item);
 		}
 
 		public virtual void RefreshItem(object item)
 		{
+			int index = Items.IndexOf(item);
+			if (index >= 0) Items[index] = item;
 		}
+
+		public virtual void RemoveItem(object item)
+		{
+			Items.Remove(item);
+			if (Equals(SelectedItem, item)) SelectedItem = null;
+		}
+
+		public virtual void SelectItem(object item)
+		{
+			SelectedItem = item;
+		}
+
+		// The notifications under the families' names.
+		public void UpdateItem(object item, bool added, bool modified) { AddItem(item, added, modified); }
+		public void ApplyChange(object item, bool added, bool modified) { AddItem(item, added, modified); }
+		public void NotifyChange(object item, bool added, bool modified) { AddItem(item, added, modified); }
+		public void OnEntryChanged(object item, bool added, bool modified) { AddItem(item, added, modified); }
+		public void Refresh(object item, bool added, bool modified) { AddItem(item, added, modified); }
+		public void _738477377(object item, bool added, bool modified) { AddItem(item, added, modified); }
+		public void UpdateItem(object item) { RefreshItem(item); }
+		public void refreshItemAtPage(object item) { RefreshItem(item); }
+		public void RemoveEntry(object item) { RemoveItem(item); }
+		public void RemoveRow(object item) { RemoveItem(item); }
+		public void RemoveRecord(object item) { RemoveItem(item); }
+		public void OnItemRemoved(object item) { RemoveItem(item); }
+		public void OnEntryRemoved(object item) { RemoveItem(item); }
+		public void NotifyRemoved(object item) { RemoveItem(item); }
+		public void _1890302938(object item) { RemoveItem(item); }
 	}
 
 	/// <summary>
@@ -134,5 +199,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			return new ChildView();
 		}
+	}
+
+	/// <summary>
+	/// The paged document under the name FileListView3's pieces give it.
+	/// </summary>
+	public interface IFileListView : IPagedDocument
+	{
 	}
 }

@@ -182,4 +182,35 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 		}
 	}
+
+	/// <summary>
+	/// An item of ColumnLayouts' pages (DataPage) over one DataEntry record: its page and the query
+	/// it was found through, the flags that the view's submit, revert and page loads set and read,
+	/// and the key (the record's label) by which the view keeps its pinned items. AnyModified tells
+	/// the view that some item changed since the last commit.
+	/// </summary>
+	public class PageItem : RecordItemBase
+	{
+		public PageItem(DataEntry entity)
+		{
+			Entity = entity;
+		}
+
+		public static bool AnyModified { get; set; }
+
+		public DataEntry Entity { get; set; }
+		public DataEntry Entry { get { return Entity; } set { Entity = value; } }
+		public string Key { get { return Entity == null ? null : Entity.Label.ToString(); } }
+		public DataPage page { get; set; }
+		public ColumnLayouts.FilteredQuery<DataRecord5> Finder { get; set; }
+		public ColumnLayouts.FilteredQuery<DataRecord5> Query { get { return Finder; } set { Finder = value; } }
+		public ContentMode State { get; set; }
+		public bool IsPersisted { get; set; }
+		public bool IsDetached { get; set; }
+		public bool IsMarkedForDeletion { get; set; }
+		public bool IsRefreshed { get; set; }
+
+		public override string DisplayName { get { return Key ?? string.Empty; } }
+		public override RecordBase Record { get { return Entity as RecordBase; } }
+	}
 }

@@ -285,7 +285,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// and a query that overrides none yields its source, ordered by the context's sort chain and
 	/// filtered.
 	/// </summary>
-	public abstract class QueryBase<ItemType> : IQueryCopy where ItemType : IFileEntry
+	public abstract class QueryBase<ItemType> : IQueryCopy
 	{
 		private static readonly string[] EntryPoints = { "Enumerate", "BuildQuery", "Execute", "ApplyQuery", "Apply", "ApplyFilter", "QueryFiles", "Query", "BuildFileQuery", "ExecuteQuery", "QueryItems", "GetFilteredItems", "Evaluate", "BuildSortedQuery", "BuildFilteredSequence", "ApplyTo", "ApplyOrderingAndFilter", "ApplyOrderAndFilter", "ApplyFilters", "QuerySelected", "QueryBySize", "QueryByModified", "QueryByCreated", "BuildFolderQuery", "BuildDocumentQuery" };
 		private static readonly Dictionary<Type, MethodInfo> overridden = new Dictionary<Type, MethodInfo>();
@@ -626,11 +626,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// The name most families give the query base; it is QueryBase.
+	/// The names most families and the column catalog give the query base; they are QueryBase.
 	/// </summary>
-	public abstract class FileQueryBase<ItemType> : QueryBase<ItemType> where ItemType : IFileEntry
+	public abstract class FileQueryBase<ItemType> : QueryBase<ItemType>
 	{
 		protected FileQueryBase()
+		{
+		}
+	}
+
+	public abstract class QueryOperatorBase<ItemType> : QueryBase<ItemType>
+	{
+		protected QueryOperatorBase()
 		{
 		}
 	}

@@ -212,4 +212,37 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		public new virtual IFileQuery Clone() { return (IFileQuery)Activator.CreateInstance(GetType()); }
 	}
+
+	/// <summary>
+	/// Further query-copy kinds, each the Clone type of the filters and sources that derive from it.
+	/// </summary>
+	public abstract class FilterClone : IQueryCopy
+	{
+		public new virtual FilterClone Clone() { return (FilterClone)Activator.CreateInstance(GetType()); }
+	}
+
+	public abstract class QueryNode : IQueryCopy
+	{
+		public new virtual QueryNode Clone() { return (QueryNode)Activator.CreateInstance(GetType()); }
+	}
+
+	public abstract class QueryCopy : IQueryCopy
+	{
+		public new virtual QueryCopy Clone() { return (QueryCopy)Activator.CreateInstance(GetType()); }
+	}
+
+	public abstract class QueryTemplate : IQueryCopy
+	{
+		public new virtual QueryTemplate Clone() { return (QueryTemplate)Activator.CreateInstance(GetType()); }
+	}
+
+	public abstract class FileQueryState : IQueryCopy
+	{
+		public new virtual FileQueryState Clone() { return (FileQueryState)Activator.CreateInstance(GetType()); }
+	}
+
+	public abstract class IColumnBinding : IQueryCopy
+	{
+		public new virtual IColumnBinding Clone() { return (IColumnBinding)Activator.CreateInstance(GetType()); }
+	}
 }

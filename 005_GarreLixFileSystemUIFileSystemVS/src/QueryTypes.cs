@@ -7,8 +7,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// A link of a sort/column chain: Append adds this link's ordering to a sequence and hands back the link it ended on; the Apply* forms walk on through Next. The members are the ones that the column and sort classes override.
 	/// </summary>
-	public abstract class AppendResult : ColumnStep<AppendResult>
+	public abstract class AppendResult : ColumnStep<AppendResult>, IMenuItem
 	{
+		public bool IsLocked { get; set; }
 		public virtual string Name { get; set; }
 		public virtual string Property { get; set; }
 		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out AppendResult p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
@@ -231,5 +232,51 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out SortRule p2, out bool p3) { p2 = this; p3 = true; }
 		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out SortRule p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
 		protected virtual void BuildRules() { }
+	}
+
+	/// <summary>
+	/// A sort step under the name the column catalog gives its steps; it is an AppendResult.
+	/// </summary>
+	public abstract class SortableColumn : AppendResult
+	{
+	}
+
+	/// <summary>
+	/// The group marker under the name the column sorting classes look for.
+	/// </summary>
+	public abstract class SortMarker : GroupMarker
+	{
+	}
+
+	/// <summary>
+	/// A column option of a sort chain, with the same Append/Next shape as AppendResult; its chain
+	/// goes on through Successor.
+	/// </summary>
+	public abstract class IColumnOptions : ColumnStep<IColumnOptions>
+	{
+		public virtual IColumnOptions Clone() { return (IColumnOptions)Activator.CreateInstance(GetType()); }
+		public virtual string Name { get; set; }
+		public virtual string Property { get; set; }
+		public virtual IColumnOptions Next { get; set; }
+		public IColumnOptions Successor { get { return Next; } set { Next = value; } }
+		public virtual void Append<T>(ref IEnumerable<T> p0, out IColumnOptions p1, out bool p2) { Append<T>(ref p0, null, out p1, out p2); }
+		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out IColumnOptions p2, out bool p3) { p2 = this; p3 = true; }
+		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out IColumnOptions p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
+		public virtual void ApplyTo<T>(ref IEnumerable<T> p0, out bool p1) { IColumnOptions last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyTo<T>(ref p0, out p1); }
+		protected virtual void BuildCriteria() { }
+
+		protected override void BuildItems()
+		{
+			BuildColumns();
+			if (!ItemsBuilt) BuildCriteria();
+		}
+	}
+
+	/// <summary>
+	/// A column step as the menu lists it: a locked entry stays out of the menu's unlocked block.
+	/// </summary>
+	public interface IMenuItem
+	{
+		bool IsLocked { get; set; }
 	}
 }

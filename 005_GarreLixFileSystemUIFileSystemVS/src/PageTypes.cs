@@ -1,0 +1,126 @@
+using System.Collections;
+using System.Collections.ObjectModel;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	/// <summary>
+	/// FileListView8's page: its view, the entries waiting to be committed, removed or filtered,
+	/// the records it was loaded from and the entry the next page starts after.
+	/// </summary>
+	public class DocumentPage : RecordPage<FolderListingItem>
+	{
+		public FileListView8 Document { get; set; }
+		public FileListView8 Owner { get { return Document; } set { Document = value; } }
+		public FontHandler Format { get; set; }
+		public ObservableCollection<FolderListingItem> PendingItems { get; set; }
+		public ObservableCollection<FolderListingItem> RemovedItems { get; set; }
+		public ObservableCollection<FolderListingItem> FilterItems { get; set; }
+		public IEnumerable PageData { get; set; }
+		public IFileEntry LastEntry { get; set; }
+		public int SortColumnIndex { get; set; }
+		public int SortIndex { get { return SortColumnIndex; } set { SortColumnIndex = value; } }
+		public PageFlag[] SortDirections { get { return SortFlags; } set { SortFlags = value; } }
+		public FolderListingItem FirstPageItem { get { return FirstItem; } set { FirstItem = value; } }
+		public FolderListingItem LastPageItem { get { return LastItem; } set { LastItem = value; } }
+	}
+
+	/// <summary>
+	/// FileListView3's page.
+	/// </summary>
+	public class DocumentPage2 : RecordPage<ArchiveItem>
+	{
+		public FileListView3 Owner { get; set; }
+		public SignHandler Selection { get; set; }
+		public ObservableCollection<ArchiveItem> AddedItems { get; set; }
+		public ObservableCollection<ArchiveItem> SelectedItems { get; set; }
+		public ObservableCollection<ArchiveItem> ChangedItems { get; set; }
+		public IEnumerable PendingRecords { get; set; }
+		public IFileEntry LastRecord { get; set; }
+		public int SortColumn { get; set; }
+		public int PageOffset { get { return SortColumn; } set { SortColumn = value; } }
+		public int __181858359 { get { return PageCount; } set { PageCount = value; } }
+	}
+
+	/// <summary>
+	/// ColumnLayouts' page.
+	/// </summary>
+	public class DataPage : RecordPage<PageItem>
+	{
+		public IPagedDocument Document { get; set; }
+		public IPagedDocument Host { get { return Document; } set { Document = value; } }
+		public object Context { get; set; }
+		public ObservableCollection<PageItem> PendingItems { get; set; }
+		public ObservableCollection<PageItem> VisibleItems { get; set; }
+		public ObservableCollection<PageItem> ExtraItems { get; set; }
+		public IEnumerable PendingRecords { get; set; }
+		public DataEntry LastEntry { get; set; }
+		public int NodeLevel { get; set; }
+	}
+
+	/// <summary>
+	/// FileMessageViewModel's page.
+	/// </summary>
+	public class VirtualPage : RecordPage<FileItem4>
+	{
+		public FileMessageViewModel Document { get; set; }
+		public SelectHandler Loader { get; set; }
+		public ObservableCollection<FileItem4> PageItems { get; set; }
+		public ObservableCollection<FileItem4> AddedItems { get; set; }
+		public ObservableCollection<FileItem4> RemovedItems { get; set; }
+		public IEnumerable Entries { get; set; }
+		public FileRecord14 LastRecord { get; set; }
+		public int SortIndex { get; set; }
+	}
+
+	/// <summary>
+	/// FileListControl's page, whose sort directions are SortDirection values.
+	/// </summary>
+	public class ListingPage : RecordPage<ListingItem>
+	{
+		public enum SortDirection
+		{
+			Ascending,
+			Descending
+		}
+
+		public FileListControl Document { get; set; }
+		public FileListControl Owner { get { return Document; } set { Document = value; } }
+		public object Context { get; set; }
+		public ObservableCollection<ListingItem> SharedItems { get; set; }
+		public IEnumerable PendingResult { get; set; }
+		public IFileEntry LastEntry { get; set; }
+		public int ColumnIndex { get; set; }
+		public SortDirection[] SortDirections { get; set; } = new SortDirection[7];
+	}
+
+	/// <summary>
+	/// FileFilterCatalog's page, which the folder items (FileSystemDataSource) it holds read their
+	/// view from.
+	/// </summary>
+	public class PageContext : RecordPage<FileSystemDataSource>
+	{
+		public FileFilterCatalog Document { get; set; }
+		public ItemSyncedHandler ActiveSession { get; set; }
+		public ObservableCollection<FileSystemDataSource> AddedItems { get; set; }
+		public ObservableCollection<FileSystemDataSource> ChangedItems { get; set; }
+		public FileRecord18 LastRecord { get; set; }
+		public int SortKey { get; set; }
+	}
+
+	/// <summary>
+	/// The page of the backup domains' view that the backup items hold as their Host.
+	/// </summary>
+	public class ShellPage : RecordPage<IDocumentEntity>
+	{
+		public IPagedDocument Document { get; set; }
+	}
+
+	/// <summary>
+	/// The page of the security storages' view.
+	/// </summary>
+	public class SortGroup : RecordPage<IDocumentEntity>
+	{
+		public IPagedDocument Document { get; set; }
+	}
+}
