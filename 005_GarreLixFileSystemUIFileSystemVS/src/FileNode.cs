@@ -117,6 +117,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IQueryCopy ForeignSource { get { return Query; } set { Query = value; } }
 		public IQueryCopy FileDataSource { get { return Query; } set { Query = value; } }
 		public IQueryCopy __1131323166 { get { return Query; } set { Query = value; } }
+		public IQueryCopy FileLoader { get { return Query; } set { Query = value; } }
+		public IQueryCopy FolderTable { get { return Query; } set { Query = value; } }
+		public IQueryCopy PrimaryDataSource { get { return Query; } set { Query = value; } }
+		public IQueryCopy Builder { get { return Query; } set { Query = value; } }
 
 		// The sort link, under the families' names.
 		public AppendResult ItemAppender { get { return Sorter; } set { Sorter = value; } }
@@ -159,6 +163,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public AppendResult addFilter { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult _OperationSet { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult _377027632 { get { return Sorter; } set { Sorter = value; } }
+		public AppendResult SortBehavior { get { return Sorter; } set { Sorter = value; } }
+		public AppendResult Applier { get { return Sorter; } set { Sorter = value; } }
+		public AppendResult Definition { get { return Sorter; } set { Sorter = value; } }
+		public AppendResult QueryIDUnsafe { get { return Sorter; } set { Sorter = value; } }
+		public AppendResult _OwnerColumn { get { return Sorter; } set { Sorter = value; } }
 
 		// The node's number, under the families' names.
 		public int Index { get { return Priority; } set { Priority = value; } }
@@ -240,6 +249,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool _HasDependencies { get { return IsGroup; } set { IsGroup = value; } }
 		public bool _UseNullMethod { get { return IsGroup; } set { IsGroup = value; } }
 		public bool _213761316 { get { return IsGroup; } set { IsGroup = value; } }
+		public bool IsAutoField { get { return IsGroup; } set { IsGroup = value; } }
+		public bool IsSystem { get { return IsGroup; } set { IsGroup = value; } }
+		public bool Inherited { get { return IsGroup; } set { IsGroup = value; } }
+		public bool IsInherited { get { return IsGroup; } set { IsGroup = value; } }
+		public bool IsAggregated { get { return IsGroup; } set { IsGroup = value; } }
+		public bool IsIgnoreForSaveMode { get { return IsGroup; } set { IsGroup = value; } }
+		public bool IsPublic { get { return IsGroup; } set { IsGroup = value; } }
+		public bool IsSkipped { get { return IsGroup; } set { IsGroup = value; } }
+		public bool IsUnsortable { get { return IsGroup; } set { IsGroup = value; } }
+		public bool Readonly { get { return IsGroup; } set { IsGroup = value; } }
+		public bool UseLast { get { return IsGroup; } set { IsGroup = value; } }
+		public bool IsIndirect { get { return IsGroup; } set { IsGroup = value; } }
+		public bool LookupOnly { get { return IsGroup; } set { IsGroup = value; } }
+		public bool _IsAlwaysHidden { get { return IsGroup; } set { IsGroup = value; } }
 
 		// The parent, under the families' names.
 		public FileNode ParentNode { get { return Parent; } set { Parent = value; } }
@@ -278,6 +301,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public FileNode _IndexProperty { get { return Parent; } set { Parent = value; } }
 		public FileNode _NullLayerMethodsCollection { get { return Parent; } set { Parent = value; } }
 		public FileNode _426120368 { get { return Parent; } set { Parent = value; } }
+		public FileNode Mapped { get { return Parent; } set { Parent = value; } }
+		public FileNode TableField { get { return Parent; } set { Parent = value; } }
+		public FileNode HelperPropertySource { get { return Parent; } set { Parent = value; } }
+		public FileNode AssociatedNode { get { return Parent; } set { Parent = value; } }
+		public FileNode ParentRule { get { return Parent; } set { Parent = value; } }
+		public FileNode Parents { get { return Parent; } set { Parent = value; } }
+		public FileNode AccessObject { get { return Parent; } set { Parent = value; } }
+		public FileNode _Parent { get { return Parent; } set { Parent = value; } }
 
 		// The linked node, under the families' names.
 		public FileNode ChildNode { get { return Child; } set { Child = value; } }

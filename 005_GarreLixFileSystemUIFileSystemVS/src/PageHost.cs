@@ -147,7 +147,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void OnEntryChanged(object item, bool added, bool modified) { AddItem(item, added, modified); }
 		public void Refresh(object item, bool added, bool modified) { AddItem(item, added, modified); }
 		public void _738477377(object item, bool added, bool modified) { AddItem(item, added, modified); }
+		public void ApplyItemChange(object item, bool added, bool modified) { AddItem(item, added, modified); }
+		public void OnItemChanged(object item, bool added, bool modified) { AddItem(item, added, modified); }
+		public void NotifyChanged(object item, bool added, bool modified) { AddItem(item, added, modified); }
+		public void UpdateRow(object item, bool added, bool modified) { AddItem(item, added, modified); }
+		public void CommitItem(object item, bool added, bool modified) { AddItem(item, added, modified); }
 		public void UpdateItem(object item) { RefreshItem(item); }
+
+		public void ensureItemAtPage(object item, bool added, bool deleted)
+		{
+			if (added) AddItem(item);
+			else if (deleted) RemoveItem(item);
+		}
+
 		public void refreshItemAtPage(object item) { RefreshItem(item); }
 		public void RemoveEntry(object item) { RemoveItem(item); }
 		public void RemoveRow(object item) { RemoveItem(item); }

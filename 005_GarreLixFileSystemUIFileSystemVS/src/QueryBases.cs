@@ -33,6 +33,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public System.Linq.Expressions.Expression WhereResult { get { return CachedMemberSource; } set { CachedMemberSource = value; } }
 		public System.Linq.Expressions.Expression CompiledExpression { get { return CachedMemberSource; } set { CachedMemberSource = value; } }
 		public System.Linq.Expressions.Expression _1422758704 { get { return CachedMemberSource; } set { CachedMemberSource = value; } }
+		public System.Linq.Expressions.Expression Predicate { get { return CachedMemberSource; } set { CachedMemberSource = value; } }
 	}
 
 	/// <summary>
@@ -418,6 +419,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FilterExpression = (Expression<Func<ItemType, bool>>)compiled[0];
 			FilterPredicate = (Func<ItemType, bool>)compiled[1];
 			FilterPath = (string)compiled[2];
+		}
+
+		/// <summary>
+		/// The filter, applied to a sequence of this query's items.
+		/// </summary>
+		public override void Apply<T>(ref IEnumerable<T> items, out bool succeeded)
+		{
+			succeeded = true;
+			if (FilterExpression == null || !(items is IEnumerable<ItemType>)) return;
+			IEnumerable<ItemType> typed = (IEnumerable<ItemType>)items;
+			typed = typed is IQueryable<ItemType> ? ((IQueryable<ItemType>)typed).Where(FilterExpression) : typed.Where(FilterPredicate);
+			items = (IEnumerable<T>)typed;
 		}
 
 		public void RemoveFilter(FilterExpression filter)

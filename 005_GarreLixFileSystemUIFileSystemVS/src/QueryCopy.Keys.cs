@@ -37,6 +37,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public QueryContext Context { get { return QueryContext; } set { QueryContext = value; } }
 
 		/// <summary>
+		/// Cleared by a view that takes the copy out of its node's resolution.
+		/// </summary>
+		public bool IsEnabled { get; set; } = true;
+
+		/// <summary>
+		/// Applies the copy's own filter to items, as a step of a node's chain; a copy that holds no
+		/// filter leaves them as they are. The query bases apply theirs.
+		/// </summary>
+		public virtual void Apply<T>(ref IEnumerable<T> items, out bool succeeded)
+		{
+			succeeded = true;
+		}
+
+		public void ApplyDesignationFilter<T>(ref IEnumerable<T> items, out bool succeeded) { Apply<T>(ref items, out succeeded); }
+		public void OrderMaterializeData<T>(ref IEnumerable<T> items, out bool succeeded) { Apply<T>(ref items, out succeeded); }
+
+		/// <summary>
 		/// The member text of item's named column under the first member-path form that this copy's
 		/// family overrides (the base forms report failure); isPath is false when the text is the
 		/// value itself rather than a member path.
@@ -46,7 +63,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			MemberPathForm[] forms = { Match, BuildClause, BuildCondition, BuildExpression, BuildFilterClause, BuildFilterString, BuildMemberPath,
 				BuildPath, Describe, Evaluate, Format, FormatColumn, FormatField, FormatMember, GetExpression, GetFieldPath, GetMemberPath, GetMemberText,
 				GetPath, GetPropertyPath, GetSqlValue, RenderClause, RenderField, RenderFilter, RenderTerm, Resolve, ResolveFieldPath, ToSqlClause,
-				ToSqlText, Translate, TranslateName };
+				ToSqlText, Translate, TranslateName, BuildFilterPath, GetBindingPath, ResolveField, ResolveWithPrefix };
 			foreach (MemberPathForm form in forms)
 			{
 				int depth = 0;

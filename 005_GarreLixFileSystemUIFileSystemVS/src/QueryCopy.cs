@@ -74,6 +74,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// name, a column node, or a node with a prefix flag. The base resolves nothing.
 		/// </summary>
 		public virtual System.Linq.Expressions.ParameterExpression ParameterExpr { get; set; }
+		public virtual string BuildFilterPath(RecordBase item, string name, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string BuildFilterPath(RecordBase item, FileNode node, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string BuildFilterPath(RecordBase item, FileNode node, bool prefix, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string GetBindingPath(RecordBase item, string name, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string GetBindingPath(RecordBase item, FileNode node, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string GetBindingPath(RecordBase item, FileNode node, bool prefix, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string ResolveField(RecordBase item, string name, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string ResolveField(RecordBase item, FileNode node, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string ResolveField(RecordBase item, FileNode node, bool prefix, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string ResolveWithPrefix(RecordBase item, string name, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string ResolveWithPrefix(RecordBase item, FileNode node, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string ResolveWithPrefix(RecordBase item, FileNode node, bool prefix, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
 		public virtual string BuildClause(RecordBase item, string name, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
 		public virtual string BuildClause(RecordBase item, FileNode node, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
 		public virtual string BuildClause(RecordBase item, FileNode node, bool prefix, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }

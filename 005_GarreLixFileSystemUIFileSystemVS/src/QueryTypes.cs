@@ -146,6 +146,28 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public SortContext Context { get { return SortContext; } set { SortContext = value; } }
 
 		public virtual void __1968430632<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.__1968430632<T>(ref p0, out p1); }
+		public virtual void ApplyAppendChain<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyAppendChain<T>(ref p0, out p1); }
+		public virtual void ApplyOrder<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyOrder<T>(ref p0, out p1); }
+		public virtual void Advance<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.Advance<T>(ref p0, out p1); }
+		public virtual void ApplyAll<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyAll<T>(ref p0, out p1); }
+		public virtual void SortInPlace<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.SortInPlace<T>(ref p0, out p1); }
+		public virtual void ExpressionFilter<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ExpressionFilter<T>(ref p0, out p1); }
+		public virtual void DoAppendOrder<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.DoAppendOrder<T>(ref p0, out p1); }
+		public virtual void AppenDynamicLINQkWhereClause<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppenDynamicLINQkWhereClause<T>(ref p0, out p1); }
+		public virtual void AppendWithRecursive<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendWithRecursive<T>(ref p0, out p1); }
+		public virtual void ApplyByRollback<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyByRollback<T>(ref p0, out p1); }
+		public virtual void FilterDataSource<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.FilterDataSource<T>(ref p0, out p1); }
+		public virtual void ApplyNestedSort<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyNestedSort<T>(ref p0, out p1); }
+		public virtual void Execute<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.Execute<T>(ref p0, out p1); }
+		public virtual void Resolve<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.Resolve<T>(ref p0, out p1); }
+		public virtual void AppendRecursive<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendRecursive<T>(ref p0, out p1); }
+		public virtual void AppendRemaining<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendRemaining<T>(ref p0, out p1); }
+		public virtual void ContinueOrdering<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ContinueOrdering<T>(ref p0, out p1); }
+		public virtual void FindNext<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.FindNext<T>(ref p0, out p1); }
+		public virtual void SearchNext<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.SearchNext<T>(ref p0, out p1); }
+		public virtual AppendResult CloneWithSet() { return (AppendResult)MemberwiseClone(); }
+		public AppendResult Index { get { return Next; } set { Next = value; } }
+		public bool IsComposite { get { return IsGroupOnly; } set { IsGroupOnly = value; } }
 	}
 
 	/// <summary>
@@ -207,6 +229,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out SortCriterion p2, out bool p3) { p2 = this; p3 = true; }
 		public virtual void ApplyChain<T>(ref IEnumerable<T> p0, out bool p1) { SortCriterion last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyChain<T>(ref p0, out p1); }
 		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out SortCriterion p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
+		public virtual void ApplyTo<T>(ref IEnumerable<T> p0, out bool p1) { SortCriterion last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyTo<T>(ref p0, out p1); }
+		public virtual void ApplySort<T>(ref IEnumerable<T> p0, out bool p1) { SortCriterion last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplySort<T>(ref p0, out p1); }
+		public virtual void AppendChain<T>(ref IEnumerable<T> p0, out bool p1) { SortCriterion last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendChain<T>(ref p0, out p1); }
 		protected virtual void BuildRules() { }
 
 		protected override void BuildItems()
