@@ -18,7 +18,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>
 		/// True while the entity is filled from its source; the providers' change handlers write
-		/// nothing back then.
+		/// nothing back then. RecordBase's records keep theirs here too.
 		/// </summary>
 		public bool IsInitializing { get; set; }
 

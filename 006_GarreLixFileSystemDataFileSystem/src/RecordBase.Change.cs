@@ -14,7 +14,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool isStale;
 		private bool needsRefresh;
 		private bool isModified;
-		private bool isInitializing;
 		private bool isCommitted;
 		private bool isHiddenRecord;
 
@@ -52,8 +51,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool IsUpdating { get { return isUpdating; } set { isUpdating = value; } }
 
 		public bool IsUpdatingFromUI { get { return isUpdatingFromUI; } set { isUpdatingFromUI = value; } }
-
-		public bool IsInitializing { get { return isInitializing; } set { isInitializing = value; } }
 
 		/// <summary>
 		/// Marks a record whose cached view must be built again on the next lookup.
