@@ -673,7 +673,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     // Any exception in serializing, encoding or writing ends up here. The message
                     // box appears only when showErrors is set.
                     if (showErrors)
-                        MessageBox.Show(Properties.Resources.ResourceString34, Properties.Resources.ResourceString67);
+                        ShowSaveConfigError();
                 }
             }
 
@@ -728,6 +728,15 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             FileSystemVShellDataContext.RefItemLoaded -= ApplyRefItemBinding;
             FileSystemVShellDataContext.FolderGroupLoaded -= ApplyFolderGroupBinding;
             FileSystemVShellDataContext.FolderItemLoaded -= ApplyFolderItemBinding;
+        }
+
+        /// <summary>
+        /// Kept out of SaveConfig, so that only a failed save with showErrors loads WPF's
+        /// PresentationFramework (Mono has none).
+        /// </summary>
+        static void ShowSaveConfigError()
+        {
+                        MessageBox.Show(Properties.Resources.ResourceString34, Properties.Resources.ResourceString67);
         }
 
         #region Sites and Accounts
