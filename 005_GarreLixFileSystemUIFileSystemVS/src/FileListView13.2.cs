@@ -216,11 +216,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return;
 			}
 			List<FileEntry3> items = new List<FileEntry3>();
-			FileEntry4 file;
+			Data.FileSystemVShellDB.FileEntry4 file;
 			FileEntry3 item;
 			foreach (var f in records)
 			{
-				file = (FileEntry4)f;
+				file = (Data.FileSystemVShellDB.FileEntry4)f;
 				// Added records get a fresh FileEntry3. Other records must already be in the cache
 				// by caption; the first miss ends the whole call, so no notification is sent even
 				// for records already processed.
@@ -269,7 +269,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set {
 				rootFilter = value;
 				string summary = null;
-				summary = FileListView10.FileQueryBase<FileEntry4>.BuildCombinedFilter(value);
+				summary = FileListView10.FileQueryBase<Data.FileSystemVShellDB.FileEntry4>.BuildCombinedFilter(value);
 				if (string.IsNullOrEmpty(BreadcrumbPath))
 					BreadcrumbPath = summary;
 				else
@@ -387,10 +387,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get { return currentGroup; }
 		}
 		public void AddItem(FileEntry3 item) {
-			DataSource.AddIfLoaded(item.DataContext as FileEntry4);
+			DataSource.AddIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry4);
 		}
 		public void RemoveItem(FileEntry3 item) {
-			DataSource.RemoveIfLoaded(item.DataContext as FileEntry4);
+			DataSource.RemoveIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry4);
 		}
 		/// <summary>
 		/// Loads pages until the loader reports there is nothing more to fetch. allowSorting
@@ -569,7 +569,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			for (j = 0; j < pageGap; j++)
 			{
 				List<IFileEntry> Find = new List<IFileEntry>();
-				IEnumerable<FileEntry4> values = DataSource.Enumerate(candidate, out isListed);
+				IEnumerable<Data.FileSystemVShellDB.FileEntry4> values = DataSource.Enumerate(candidate, out isListed);
 				if (false == isListed) return true;
 				values = values.Take(CurrentPageIndex);
 				foreach (var r in values) Find.Add(r);
@@ -641,7 +641,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				int count = 0;
 				MicrosoftOfficeItem _Page = CreatePage();
-				IEnumerable<FileEntry4> values = DataSource.Enumerate(candidate, out isListed);
+				IEnumerable<Data.FileSystemVShellDB.FileEntry4> values = DataSource.Enumerate(candidate, out isListed);
 				if (false == isListed) return true;
 				values = values.Take(CurrentPageIndex);
 				// Take is deferred, so Records still holds the query; it is enumerated again in
@@ -689,7 +689,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			_Page.IsLoaded = true;
 			List<IFileEntry> Find = new List<IFileEntry>();
 			if (_Page.Records == null) return;
-			foreach (FileEntry4 f in _Page.Records)
+			foreach (Data.FileSystemVShellDB.FileEntry4 f in _Page.Records)
 				Find.Add(f);
 			FileEntry3 item;
 			foreach (IFileEntry r in Find)

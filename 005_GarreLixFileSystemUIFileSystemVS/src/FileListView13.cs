@@ -65,7 +65,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         private IEnumerable<FolderEntry5> sourceEntries = null;
         
-        private IEnumerable<FileEntry4> sourceRecords = null;
+        private IEnumerable<Data.FileSystemVShellDB.FileEntry4> sourceRecords = null;
         #endregion
         #region Predefined Table.BindingList Properties
         
@@ -180,19 +180,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// Each read resets the query's Source. When SourceRecords is set, the query uses it.
         /// Otherwise it uses every catalogue item that is a FileEntry4.
         /// </summary>
-        public FileQueryBase<FileEntry4> DataSource {
+        public FileQueryBase<Data.FileSystemVShellDB.FileEntry4> DataSource {
             get {
                 // With no current node, the query comes from the node with the highest Order
                 // value. After a default build that node is the all-columns node, with Order 17.
-                FileQueryBase<FileEntry4> query = rootNode != null
-                    ? rootNode.DataSource as FileQueryBase<FileEntry4>
-                    : SortedItems.First().DataSource as FileQueryBase<FileEntry4>;
+                FileQueryBase<Data.FileSystemVShellDB.FileEntry4> query = rootNode != null
+                    ? rootNode.DataSource as FileQueryBase<Data.FileSystemVShellDB.FileEntry4>
+                    : SortedItems.First().DataSource as FileQueryBase<Data.FileSystemVShellDB.FileEntry4>;
                 if (SourceRecords != null)
                     query.Source = SourceRecords;
                 else
                     query.Source = FileSystemVShellDataContext.Instance.FileSystemItems.AsEnumerable()
-                        .Where(d => d is FileEntry4)
-                        .Select(d => d as FileEntry4);
+                        .Where(d => d is Data.FileSystemVShellDB.FileEntry4)
+                        .Select(d => d as Data.FileSystemVShellDB.FileEntry4);
                 return query;
             }
         }
@@ -206,28 +206,28 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             List<FileNode> baseNodes = new List<FileNode>();
             // baseNodes holds a single node and is used only as the input to the all-columns node
             // and the chained node.
-            baseNodes.Add(new FileNode(new NameOrderedQuery<FileEntry4>(new string[0]), new FileIdSort<FileEntry4>(false, false, false), 0));
-            nodeList.Add(new FileNode(new NameQuery<FileEntry4>(new[] { "FileID" }), new NameBehavior<FileEntry4>(true, true, false), 0, true));
-            nodeList.Add(new FileNode(new DefaultOrderedQuery<FileEntry4>(new[] { "FileID" }), new ExtendedSortSet<FileEntry4>(false, false, true), 2));
-            nodeList.Add(new FileNode(new ExtQuery<FileEntry4>(new[] { "FileID" }), new ExtBehavior<FileEntry4>(false, false, true), 3));
-            nodeList.Add(new FileNode(new CreatedQuery<FileEntry4>(new[] { "FileID" }), new CreatedBehavior<FileEntry4>(true, false, true), 4));
-            nodeList.Add(new FileNode(new FlagSortedQuery<FileEntry4>(new[] { "FileID" }), new ModifiedBehavior<FileEntry4>(true, true, false), 5, true));
-            nodeList.Add(new FileNode(new IdQuery<FileEntry4>(new[] { "FileID" }), new IdBehavior<FileEntry4>(true, false, false), 6));
-            nodeList.Add(new FileNode(new DateSortedQuery<FileEntry4>(new[] { "FileID" }), new OwnerBehavior<FileEntry4>(true, true, true), 7));
-            nodeList.Add(new FileNode(new BoolSortedQuery<FileEntry4>(new[] { "FileID" }), new PathBehavior<FileEntry4>(false, false, false), 8, true));
-            nodeList.Add(new FileNode(new NameFilterQuery<FileEntry4>(new[] { "FileID" }), new ShellHistoryItems<FileEntry4>(false, false, false), 9, true));
-            nodeList.Add(new FileNode(new IndexSortFilter<FileEntry4>(new[] { "FileID" }), new ShellTrashItems<FileEntry4>(false, false, false), 10));
-            nodeList.Add(new FileNode(new NameFilterSortQuery<FileEntry4>(new[] { "FileID" }), new ArchiveMenuRules<FileEntry4>(true, true, false), 11, true));
-            nodeList.Add(new FileNode(new StarSortQuery<FileEntry4>(new[] { "FileID" }), new PreviewMenuRules<FileEntry4>(true, true, false), 12, true));
-            nodeList.Add(new FileNode(new DateFileQuery<FileEntry4>(new[] { "FileID" }), new OrderBehavior<FileEntry4>(true, true, false), 13));
-            nodeList.Add(new FileNode(new LimitQuery<FileEntry4>(new[] { "FileID" }), new ExtendedShellColumns<FileEntry4>(true, true, false), 14));
-            nodeList.Add(new FileNode(new DateModifiedSortedSource<FileEntry4>(new[] { "FileID" }), new OffsetBehavior<FileEntry4>(true, true, false), 15));
-            nodeList.Add(new FileNode(new DateCreatedSortedSource<FileEntry4>(new[] { "FileID" }), new FilteredShellColumns<FileEntry4>(true, true, true), 16));
-            nodeList.Add(new FileNode(new AllColumnsQuery<FileEntry4>(baseNodes.ToArray()), new AllColumnsBehavior<FileEntry4>(false, false, false), 17));
+            baseNodes.Add(new FileNode(new NameOrderedQuery<Data.FileSystemVShellDB.FileEntry4>(new string[0]), new FileIdSort<Data.FileSystemVShellDB.FileEntry4>(false, false, false), 0));
+            nodeList.Add(new FileNode(new NameQuery<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new NameBehavior<Data.FileSystemVShellDB.FileEntry4>(true, true, false), 0, true));
+            nodeList.Add(new FileNode(new DefaultOrderedQuery<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new ExtendedSortSet<Data.FileSystemVShellDB.FileEntry4>(false, false, true), 2));
+            nodeList.Add(new FileNode(new ExtQuery<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new ExtBehavior<Data.FileSystemVShellDB.FileEntry4>(false, false, true), 3));
+            nodeList.Add(new FileNode(new CreatedQuery<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new CreatedBehavior<Data.FileSystemVShellDB.FileEntry4>(true, false, true), 4));
+            nodeList.Add(new FileNode(new FlagSortedQuery<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new ModifiedBehavior<Data.FileSystemVShellDB.FileEntry4>(true, true, false), 5, true));
+            nodeList.Add(new FileNode(new IdQuery<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new IdBehavior<Data.FileSystemVShellDB.FileEntry4>(true, false, false), 6));
+            nodeList.Add(new FileNode(new DateSortedQuery<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new OwnerBehavior<Data.FileSystemVShellDB.FileEntry4>(true, true, true), 7));
+            nodeList.Add(new FileNode(new BoolSortedQuery<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new PathBehavior<Data.FileSystemVShellDB.FileEntry4>(false, false, false), 8, true));
+            nodeList.Add(new FileNode(new NameFilterQuery<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new ShellHistoryItems<Data.FileSystemVShellDB.FileEntry4>(false, false, false), 9, true));
+            nodeList.Add(new FileNode(new IndexSortFilter<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new ShellTrashItems<Data.FileSystemVShellDB.FileEntry4>(false, false, false), 10));
+            nodeList.Add(new FileNode(new NameFilterSortQuery<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new ArchiveMenuRules<Data.FileSystemVShellDB.FileEntry4>(true, true, false), 11, true));
+            nodeList.Add(new FileNode(new StarSortQuery<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new PreviewMenuRules<Data.FileSystemVShellDB.FileEntry4>(true, true, false), 12, true));
+            nodeList.Add(new FileNode(new DateFileQuery<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new OrderBehavior<Data.FileSystemVShellDB.FileEntry4>(true, true, false), 13));
+            nodeList.Add(new FileNode(new LimitQuery<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new ExtendedShellColumns<Data.FileSystemVShellDB.FileEntry4>(true, true, false), 14));
+            nodeList.Add(new FileNode(new DateModifiedSortedSource<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new OffsetBehavior<Data.FileSystemVShellDB.FileEntry4>(true, true, false), 15));
+            nodeList.Add(new FileNode(new DateCreatedSortedSource<Data.FileSystemVShellDB.FileEntry4>(new[] { "FileID" }), new FilteredShellColumns<Data.FileSystemVShellDB.FileEntry4>(true, true, true), 16));
+            nodeList.Add(new FileNode(new AllColumnsQuery<Data.FileSystemVShellDB.FileEntry4>(baseNodes.ToArray()), new AllColumnsBehavior<Data.FileSystemVShellDB.FileEntry4>(false, false, false), 17));
             // The chained node gets Order 18 and so becomes the first of SortedItems when it is
             // included.
             if (includeCurrentTable)
-                nodeList.Add(new FileNode(new ChainedQueryAdapter(baseNodes.ToArray()), new CurrentTableColumn<FileEntry4>(), 18));
+                nodeList.Add(new FileNode(new ChainedQueryAdapter(baseNodes.ToArray()), new CurrentTableColumn<Data.FileSystemVShellDB.FileEntry4>(), 18));
         }
         #endregion
         #region Schema Binding Properties
@@ -576,7 +576,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         public IEnumerable<FolderEntry5> SourceItems { get => sourceEntries; set => sourceEntries = value; }
         
-        public IEnumerable<FileEntry4> SourceRecords { get => sourceRecords; set => sourceRecords = value; }
+        public IEnumerable<Data.FileSystemVShellDB.FileEntry4> SourceRecords { get => sourceRecords; set => sourceRecords = value; }
         #endregion
         #region Buffered Access
         
@@ -594,7 +594,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // Only entries that have not been saved yet are queued for insert. They are
                     // marked as persisted at once, so a second commit does not insert them again.
                     if (!item.IsPersisted) {
-                        DataSource.InsertOnSubmit(item.DataContext as FileEntry4);
+                        DataSource.InsertOnSubmit(item.DataContext as Data.FileSystemVShellDB.FileEntry4);
                         item.IsPersisted = true;
                         item.ViewMode = ContentMode.Compact;
                     }
@@ -609,7 +609,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     var item = pending;
                     // Only persisted items are queued for delete, because unsaved ones were never
                     // in the store.
-                    if (item.IsPersisted) DataSource.DeleteOnSubmit(item.DataContext as FileEntry4);
+                    if (item.IsPersisted) DataSource.DeleteOnSubmit(item.DataContext as Data.FileSystemVShellDB.FileEntry4);
                 }
                 pendingItems = null;
             }

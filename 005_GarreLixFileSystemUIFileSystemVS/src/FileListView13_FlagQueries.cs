@@ -34,7 +34,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 IEnumerable<ItemType> result = null;
                 succeeded = true;
                 //.............Applying sorting conditions...
-                IEnumerable<ItemType> items = QueryContext._566407612 ? (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((IFileEntry)(d as FileEntry4))._685334087) : Source.OrderBy(d => ((IFileEntry)(d as FileEntry4))._685334087)) : (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileEntry4))._685334087) : Source.OrderByDescending(d => ((IFileEntry)(d as FileEntry4))._685334087));
+                IEnumerable<ItemType> items = QueryContext._566407612 ? (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4))._685334087) : Source.OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4))._685334087)) : (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4))._685334087) : Source.OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4))._685334087));
                 if (QueryContext._909329986 != null)
                 {
                     //...Applying context sorting...
@@ -144,7 +144,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 IEnumerable<ItemType> result = null;
                 succeeded = true;
                 //.............Applying sorting conditions...
-                IEnumerable<ItemType> items = QueryContext._566407612 ? (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((IFileEntry)(d as FileEntry4))._575200213) : Source.OrderBy(d => ((IFileEntry)(d as FileEntry4))._575200213)) : (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileEntry4))._575200213) : Source.OrderByDescending(d => ((IFileEntry)(d as FileEntry4))._575200213));
+                IEnumerable<ItemType> items = QueryContext._566407612 ? (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4))._575200213) : Source.OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4))._575200213)) : (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4))._575200213) : Source.OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4))._575200213));
                 if (QueryContext._909329986 != null)
                 {
                     //...Applying context sorting...
@@ -246,7 +246,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 IEnumerable<ItemType> result = null;
                 succeeded = true;
                 //.............Applying sorting conditions...
-                IEnumerable<ItemType> items = QueryContext._566407612 ? (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((IFileEntry)(d as FileEntry4))._258222084) : Source.OrderBy(d => ((IFileEntry)(d as FileEntry4))._258222084)) : (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileEntry4))._258222084) : Source.OrderByDescending(d => ((IFileEntry)(d as FileEntry4))._258222084));
+                IEnumerable<ItemType> items = QueryContext._566407612 ? (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4))._258222084) : Source.OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4))._258222084)) : (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4))._258222084) : Source.OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4))._258222084));
                 if (QueryContext._909329986 != null)
                 {
                     //...Applying context sorting...

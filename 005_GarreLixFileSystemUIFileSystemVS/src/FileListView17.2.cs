@@ -40,7 +40,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
-        public IEnumerable<FileEntry9> DataSource {
+        public IEnumerable<Data.FileSystemVShellDB.FileEntry9> DataSource {
             get {
                 return pageSource;
             }
@@ -67,7 +67,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // Only new items are queued for insert. Marking them persisted keeps a second
                     // submit from inserting them again.
                     if ((item.IsPersisted == false)) {
-                        Lookup.InsertOnSubmit(item.DataContext as FileEntry9);
+                        Lookup.InsertOnSubmit(item.DataContext as Data.FileSystemVShellDB.FileEntry9);
                         item.IsPersisted = true;
                         item.ViewMode = ContentMode.Compact;
                     }
@@ -82,7 +82,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // Items that were never stored have nothing to delete, so they are only
                     // dropped from the removal list.
                     if (item.IsPersisted) {
-                        Lookup.DeleteOnSubmit3(item.DataContext as FileEntry9);
+                        Lookup.DeleteOnSubmit3(item.DataContext as Data.FileSystemVShellDB.FileEntry9);
                     }
                 }
                 pageFilters = null;
@@ -323,9 +323,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return;
             }
             List<EncryptedItem> changed = new List<EncryptedItem>();
-            FileEntry9 entry;
+            Data.FileSystemVShellDB.FileEntry9 entry;
             EncryptedItem item;
-            foreach (FileEntry9 record in records) {
+            foreach (Data.FileSystemVShellDB.FileEntry9 record in records) {
                 entry = record;
                 if (entry.ChangeType == ChangeKind.Added) {
                     item = CreateItem(entry);
@@ -383,7 +383,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The static title grows with each source that is set: each new description is
                 // joined to the previous one with the AND format. This state is shared by every
                 // instance.
-                string description = FileListView10.FileQueryBase<FileEntry9>.BuildCombinedFilter(value);
+                string description = FileListView10.FileQueryBase<Data.FileSystemVShellDB.FileEntry9>.BuildCombinedFilter(value);
                 if (string.IsNullOrEmpty(TitleText)) {
                     TitleText = description;
                 }
@@ -509,10 +509,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         public void RemoveRecord(EncryptedItem item) {
-            Lookup.AddIfLoaded(item.DataContext as FileEntry9);
+            Lookup.AddIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry9);
         }
         public void AddRecord(EncryptedItem item) {
-            Lookup.RemoveIfLoaded(item.DataContext as FileEntry9);
+            Lookup.RemoveIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry9);
         }
         public IDocumentEntity[] GetDocuments() {
             if (((sortSource == null) 
@@ -759,7 +759,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             IFileEntry lastEntry;
             int scanned;
             List<IFileEntry> entries;
-            IEnumerable<FileEntry9> query;
+            IEnumerable<Data.FileSystemVShellDB.FileEntry9> query;
             ImageItem page;
             EncryptedItem item;
             if ((pages.Count == PageCount)) {
@@ -787,7 +787,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     return true;
                 }
                 query = query.Take(CurrentPageIndex);
-                foreach (FileEntry9 record in query) {
+                foreach (Data.FileSystemVShellDB.FileEntry9 record in query) {
                     entries.Add(record);
                 }
                 if ((entries.Count == 0)) {
@@ -869,7 +869,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             Int32 scanned;
             Int32 count;
             ImageItem page;
-            IEnumerable<FileEntry9> query;
+            IEnumerable<Data.FileSystemVShellDB.FileEntry9> query;
             if ((this.pages.Count == this.PageCount)) {
                 return false;
             }
@@ -898,7 +898,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // Items are left empty here and filled later by AddPage(IPageSource), when the
                 // page is first shown.
                 page.Records = query;
-                foreach (FileEntry9 record in query) {
+                foreach (Data.FileSystemVShellDB.FileEntry9 record in query) {
                     lastEntry = record;
                     count = (count + 1);
                 }
@@ -948,7 +948,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((loaded.Records == null)) {
                 return;
             }
-            foreach (FileEntry9 record in loaded.Records) {
+            foreach (Data.FileSystemVShellDB.FileEntry9 record in loaded.Records) {
                 entries.Add(record);
             }
             EncryptedItem item;

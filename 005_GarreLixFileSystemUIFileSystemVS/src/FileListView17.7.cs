@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // The lookup asks for the parameterless IFileEntry getter and applies it
                         // to the entry cast as FileEntry9, so LINQ to SQL can turn the whole
                         // lambda into a server-side ORDER BY instead of running it in memory.
-                        var memberExpression1=System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter1,typeof(FileEntry9)),typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_IsReadOnly",System.Reflection.BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance,null,new Type[]{},null));
+                        var memberExpression1=System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter1,typeof(Data.FileSystemVShellDB.FileEntry9)),typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_IsReadOnly",System.Reflection.BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance,null,new Type[]{},null));
                        // Ascending on a bool puts false before true, so writable entries come
                        // first and read-only ones last. Descending reverses that.
                        result=System.Linq.Queryable.OrderBy<ItemType,bool>(source,System.Linq.Expressions.Expression.Lambda<Func<ItemType,bool>>(memberExpression1,parameter1));
@@ -53,7 +53,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         System.Linq.IQueryable<ItemType> source=Queryable.AsQueryable<ItemType>(Source);
                         var parameter1=System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");
-                        var memberExpression1=System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter1,typeof(FileEntry9)),typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_IsReadOnly",System.Reflection.BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance,null,new Type[]{},null));
+                        var memberExpression1=System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter1,typeof(Data.FileSystemVShellDB.FileEntry9)),typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_IsReadOnly",System.Reflection.BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance,null,new Type[]{},null));
                        result=System.Linq.Queryable.OrderByDescending<ItemType,bool>(source,System.Linq.Expressions.Expression.Lambda<Func<ItemType,bool>>(memberExpression1,parameter1));
                     }
                     else
@@ -217,7 +217,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         System.Linq.IQueryable<ItemType> source=Queryable.AsQueryable<ItemType>(Source);
                         var parameter1=System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");
-                        var memberExpression1=System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter1,typeof(FileEntry9)),typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_SortKey",System.Reflection.BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance,null,new Type[]{},null));
+                        var memberExpression1=System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter1,typeof(Data.FileSystemVShellDB.FileEntry9)),typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_SortKey",System.Reflection.BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance,null,new Type[]{},null));
                        // Ascending puts the lowest SortKey first.
                        result=System.Linq.Queryable.OrderBy<ItemType,int>(source,System.Linq.Expressions.Expression.Lambda<Func<ItemType,int>>(memberExpression1,parameter1));
                     }
@@ -232,7 +232,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         System.Linq.IQueryable<ItemType> source=Queryable.AsQueryable<ItemType>(Source);
                         var parameter1=System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");
-                        var memberExpression1=System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter1,typeof(FileEntry9)),typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_SortKey",System.Reflection.BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance,null,new Type[]{},null));
+                        var memberExpression1=System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter1,typeof(Data.FileSystemVShellDB.FileEntry9)),typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_SortKey",System.Reflection.BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance,null,new Type[]{},null));
                        result=System.Linq.Queryable.OrderByDescending<ItemType,int>(source,System.Linq.Expressions.Expression.Lambda<Func<ItemType,int>>(memberExpression1,parameter1));
                     }
                     else
@@ -372,7 +372,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         System.Linq.IQueryable<ItemType> source=Queryable.AsQueryable<ItemType>(Source);
                         var parameter1=System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");
-                        var memberExpression1=System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter1,typeof(FileEntry9)),typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_ArchiveProperty",System.Reflection.BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance,null,new Type[]{},null));
+                        var memberExpression1=System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter1,typeof(Data.FileSystemVShellDB.FileEntry9)),typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_ArchiveProperty",System.Reflection.BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance,null,new Type[]{},null));
                        // The key is Boolean?, so entries without a value take part in the
                        // ordering. In memory the default comparer puts null before false, and
                        // false before true, when ascending.
@@ -389,7 +389,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         System.Linq.IQueryable<ItemType> source=Queryable.AsQueryable<ItemType>(Source);
                         var parameter1=System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");
-                        var memberExpression1=System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter1,typeof(FileEntry9)),typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_ArchiveProperty",System.Reflection.BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance,null,new Type[]{},null));
+                        var memberExpression1=System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter1,typeof(Data.FileSystemVShellDB.FileEntry9)),typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_ArchiveProperty",System.Reflection.BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance,null,new Type[]{},null));
                        result=System.Linq.Queryable.OrderByDescending<ItemType,Boolean?>(source,System.Linq.Expressions.Expression.Lambda<Func<ItemType,Boolean?>>(memberExpression1,parameter1));
                     }
                     else

@@ -23,15 +23,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     QueryContext.SortAscending ?
                     (Source is System.Linq.IQueryable<ItemType>)
                       ?
-                      (IEnumerable<ItemType>)(Source as System.Linq.IQueryable<ItemType>).OrderBy(d => (d as FileEntry9).IsContentTypeFolder)
+                      (IEnumerable<ItemType>)(Source as System.Linq.IQueryable<ItemType>).OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry9).IsContentTypeFolder)
                       :
-                      Source.OrderBy(d => (d as FileEntry9).IsContentTypeFolder)
+                      Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry9).IsContentTypeFolder)
                     :
                        (Source is System.Linq.IQueryable<ItemType>)
                       ?
-                      (IEnumerable<ItemType>)(Source as System.Linq.IQueryable<ItemType>).OrderByDescending(d => (d as FileEntry9).IsContentTypeFolder)
+                      (IEnumerable<ItemType>)(Source as System.Linq.IQueryable<ItemType>).OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry9).IsContentTypeFolder)
                       :
-                      Source.OrderByDescending(d => (d as FileEntry9).IsContentTypeFolder)
+                      Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry9).IsContentTypeFolder)
                     );
                 if (QueryContext.LeadingNode != null)
                 {
@@ -165,15 +165,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     QueryContext.SortAscending ?
                     (Source is System.Linq.IQueryable<ItemType>)
                       ?
-                      (IEnumerable<ItemType>)(Source as System.Linq.IQueryable<ItemType>).OrderBy(d => (d as FileEntry9).IsMarked)
+                      (IEnumerable<ItemType>)(Source as System.Linq.IQueryable<ItemType>).OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry9).IsMarked)
                       :
-                      Source.OrderBy(d => (d as FileEntry9).IsMarked)
+                      Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry9).IsMarked)
                     :
                        (Source is System.Linq.IQueryable<ItemType>)
                       ?
-                      (IEnumerable<ItemType>)(Source as System.Linq.IQueryable<ItemType>).OrderByDescending(d => (d as FileEntry9).IsMarked)
+                      (IEnumerable<ItemType>)(Source as System.Linq.IQueryable<ItemType>).OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry9).IsMarked)
                       :
-                      Source.OrderByDescending(d => (d as FileEntry9).IsMarked)
+                      Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry9).IsMarked)
                     );
                 if (QueryContext.LeadingNode != null)
                 {
@@ -292,15 +292,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     QueryContext.SortAscending ?
                     (Source is System.Linq.IQueryable<ItemType>)
                       ?
-                      (IEnumerable<ItemType>)(Source as System.Linq.IQueryable<ItemType>).OrderBy(d => (d as FileEntry9).LastAccessTime)
+                      (IEnumerable<ItemType>)(Source as System.Linq.IQueryable<ItemType>).OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry9).LastAccessTime)
                       :
-                      Source.OrderBy(d => (d as FileEntry9).LastAccessTime)
+                      Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry9).LastAccessTime)
                     :
                        (Source is System.Linq.IQueryable<ItemType>)
                       ?
-                      (IEnumerable<ItemType>)(Source as System.Linq.IQueryable<ItemType>).OrderByDescending(d => (d as FileEntry9).LastAccessTime)
+                      (IEnumerable<ItemType>)(Source as System.Linq.IQueryable<ItemType>).OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry9).LastAccessTime)
                       :
-                      Source.OrderByDescending(d => (d as FileEntry9).LastAccessTime)
+                      Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry9).LastAccessTime)
                     );
                 if (QueryContext.LeadingNode != null)
                 {

@@ -50,7 +50,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private IEnumerable<FileEntry8> sortSource = null;
 
-        private IEnumerable<FileEntry9> pageSource = null;
+        private IEnumerable<Data.FileSystemVShellDB.FileEntry9> pageSource = null;
 
         private ObservableCollection<EncryptedItem> pendingItems = null;
 
@@ -102,84 +102,84 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // an array to the ItemListQuery node, and to the PassThroughFilter node when one is
             // added.
             List<FileNode> d = new List<FileNode>();
-            FileNode typeParam = new FileNode(new OrderedFilter<FileEntry9>(), new FileIdSort<FileEntry9>(false, false, false), 0);
+            FileNode typeParam = new FileNode(new OrderedFilter<Data.FileSystemVShellDB.FileEntry9>(), new FileIdSort<Data.FileSystemVShellDB.FileEntry9>(false, false, false), 0);
             d.Add(typeParam);
 
-            typeParam = new FileNode(new NameListFilter<FileEntry9>("FileID"), new ImageTitleSort<FileEntry9>(true, false, false), 0);
+            typeParam = new FileNode(new NameListFilter<Data.FileSystemVShellDB.FileEntry9>("FileID"), new ImageTitleSort<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 0);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new SecondKeyQuery<FileEntry9>("FileID"), new DateSortColumn<FileEntry9>(true, false, false), 1);
+            typeParam = new FileNode(new SecondKeyQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new DateSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 1);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new ThirdKeyQuery<FileEntry9>("FileID"), new TakenOnSortCriterion<FileEntry9>(true, false, false), 2);
+            typeParam = new FileNode(new ThirdKeyQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new TakenOnSortCriterion<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 2);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new NullableDoubleQuery<FileEntry9>("FileID"), new RatingSortColumn<FileEntry9>(true, true, false), 3);
+            typeParam = new FileNode(new NullableDoubleQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new RatingSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 3);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new AuthorQuery<FileEntry9>("FileID"), new AuthorColumn<FileEntry9>(true, false, false), 4);
+            typeParam = new FileNode(new AuthorQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new AuthorColumn<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 4);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new AuthorSortQuery<FileEntry9>("FileID"), new AuthorSortColumn<FileEntry9>(true, false, false), 6);
+            typeParam = new FileNode(new AuthorSortQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new AuthorSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 6);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new DoubleQuery<FileEntry9>("FileID"), new DoubleSortColumn<FileEntry9>(true, true, false), 8);
+            typeParam = new FileNode(new DoubleQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new DoubleSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 8);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new ImageWidthQuery<FileEntry9>("FileID"), new ImageWidthColumn<FileEntry9>(true, true, false), 10);
+            typeParam = new FileNode(new ImageWidthQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new ImageWidthColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 10);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new NameSortQuery2<FileEntry9>("FileID"), new KeywordSortColumn<FileEntry9>(false, false, true), 12);
+            typeParam = new FileNode(new NameSortQuery2<Data.FileSystemVShellDB.FileEntry9>("FileID"), new KeywordSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, true), 12);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new SizeSortQuery<FileEntry9>("FileID"), new ArtistSortColumn<FileEntry9>(false, false, true), 13);
+            typeParam = new FileNode(new SizeSortQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new ArtistSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, true), 13);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new KeySortQuery<FileEntry9>("FileID"), new AlbumSortColumn<FileEntry9>(true, false, true), 14);
+            typeParam = new FileNode(new KeySortQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new AlbumSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, false, true), 14);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new BoolSortQuery<FileEntry9>("FileID"), new YearSortColumn<FileEntry9>(true, true, false), 15, true);
+            typeParam = new FileNode(new BoolSortQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new YearSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 15, true);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new NameSortQuery<FileEntry9>("FileID"), new CompactMenu<FileEntry9>(true, false, false), 16);
+            typeParam = new FileNode(new NameSortQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new CompactMenu<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 16);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new DateSortQuery<FileEntry9>("FileID"), new CreatedSortColumn<FileEntry9>(true, true, true), 17);
+            typeParam = new FileNode(new DateSortQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new CreatedSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, true), 17);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new FlagSortedQuery<FileEntry9>("FileID"), new DurationSortColumn<FileEntry9>(false, false, false), 18, true);
+            typeParam = new FileNode(new FlagSortedQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new DurationSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, false), 18, true);
             allRecords.Add(typeParam);
 
 
-            typeParam = new FileNode(new CloneableQuery<FileEntry9>("FileID"), new BitrateSortColumn<FileEntry9>(false, false, false), 19, true);
+            typeParam = new FileNode(new CloneableQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new BitrateSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, false), 19, true);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new PriorityOrderedQuery<FileEntry9>("FileID"), new HeightSortColumn<FileEntry9>(false, false, false), 20);
+            typeParam = new FileNode(new PriorityOrderedQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new HeightSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, false), 20);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new OrderedNameFilterQuery<FileEntry9>("FileID"), new ChannelSortColumn<FileEntry9>(true, true, false), 21, true);
+            typeParam = new FileNode(new OrderedNameFilterQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new ChannelSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 21, true);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new OrderedNameFilterQueryThird<FileEntry9>("FileID"), new LengthSortColumn<FileEntry9>(true, true, false), 22, true);
+            typeParam = new FileNode(new OrderedNameFilterQueryThird<Data.FileSystemVShellDB.FileEntry9>("FileID"), new LengthSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 22, true);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new ModifiedItemsQuery<FileEntry9>("FileID"), new ColorSortColumn<FileEntry9>(true, true, false), 23);
+            typeParam = new FileNode(new ModifiedItemsQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new ColorSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 23);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new NameFilteredSizeQuery<FileEntry9>("FileID"), new TagSortColumn<FileEntry9>(true, true, false), 24);
+            typeParam = new FileNode(new NameFilteredSizeQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new TagSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 24);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new ModifiedDateQuery<FileEntry9>("FileID"), new GenreSortColumn<FileEntry9>(true, true, false), 25);
+            typeParam = new FileNode(new ModifiedDateQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new GenreSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 25);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new CreatedDateQuery<FileEntry9>("FileID"), new ReadOnlyTableLayout<FileEntry9>(true, true, true), 26);
+            typeParam = new FileNode(new CreatedDateQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new ReadOnlyTableLayout<Data.FileSystemVShellDB.FileEntry9>(true, true, true), 26);
             allRecords.Add(typeParam);
 
-            allRecords.Add(new FileNode(new ItemListQuery<FileEntry9>(d.ToArray()), new SettableColumn<FileEntry9>(false, false, false), 27));
+            allRecords.Add(new FileNode(new ItemListQuery<Data.FileSystemVShellDB.FileEntry9>(d.ToArray()), new SettableColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, false), 27));
 
             // The pass-through node is appended last, so it never shifts the indices that the
             // column getters rely on.
-            if(withPassThrough) allRecords.Add(new FileNode(new PassThroughFilter(d.ToArray()), new CurrentTableColumn<FileEntry9>(), 28));
+            if(withPassThrough) allRecords.Add(new FileNode(new PassThroughFilter(d.ToArray()), new CurrentTableColumn<Data.FileSystemVShellDB.FileEntry9>(), 28));
         }
 
         private FilterCriterion fileNameColumn = null;
@@ -732,16 +732,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// 取得目前項目所使用的查詢。
         /// </summary>
-        public FileListView17.QueryBase<FileEntry9> Lookup
+        public FileListView17.QueryBase<Data.FileSystemVShellDB.FileEntry9> Lookup
         {
             get
             {
                 // With no current node, the query comes from the highest-Order record. If the
                 // node's query is not a QueryBase<FileEntry9>, the cast gives null and setting
                 // Source throws.
-                FileListView17.QueryBase<FileEntry9> query = rootNode != null ? rootNode.Query as FileListView17.QueryBase<FileEntry9> : SortedItems.First().Query as FileListView17.QueryBase<FileEntry9>;
+                FileListView17.QueryBase<Data.FileSystemVShellDB.FileEntry9> query = rootNode != null ? rootNode.Query as FileListView17.QueryBase<Data.FileSystemVShellDB.FileEntry9> : SortedItems.First().Query as FileListView17.QueryBase<Data.FileSystemVShellDB.FileEntry9>;
                 if (DataSource != null) query.Source = DataSource;
-                else query.Source = FileSystemVShellDataContext.Current.LoadedItems.Where(d => d is FileEntry9).Select(d => d as FileEntry9);
+                else query.Source = FileSystemVShellDataContext.Current.LoadedItems.Where(d => d is Data.FileSystemVShellDB.FileEntry9).Select(d => d as Data.FileSystemVShellDB.FileEntry9);
                 return query;
             }
         }

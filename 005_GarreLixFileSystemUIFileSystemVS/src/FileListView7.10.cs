@@ -35,16 +35,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                      // SQL can run it in the database. A plain IEnumerable is sorted in memory
                      // instead.
                      if (Source as System.Linq.IQueryable<ItemType>!=null)
-                         result = ((System.Linq.IQueryable<ItemType>)Source).OrderBy(d => ((IFileEntry)(d as FileEntry3)).PrimaryFlag);
+                         result = ((System.Linq.IQueryable<ItemType>)Source).OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).PrimaryFlag);
                      else
-                         result = Source.OrderBy(d => ((IFileEntry)(d as FileEntry3)).PrimaryFlag);
+                         result = Source.OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).PrimaryFlag);
                 }
                 else
                 {
                     if (Source as System.Linq.IQueryable<ItemType>!=null)
-                         result = ((System.Linq.IQueryable<ItemType>)Source).OrderByDescending(d => ((IFileEntry)(d as FileEntry3)).PrimaryFlag);
+                         result = ((System.Linq.IQueryable<ItemType>)Source).OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).PrimaryFlag);
                     else
-                        result = Source.OrderByDescending(d => ((IFileEntry)(d as FileEntry3)).PrimaryFlag);
+                        result = Source.OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).PrimaryFlag);
                 };
 
                 // The current sort node is applied right after the flag ordering. The extra named
@@ -182,16 +182,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (QueryContext.SortAscending)
                 {
                      if (Source as System.Linq.IQueryable<ItemType>!=null)
-                         result = ((System.Linq.IQueryable<ItemType>)Source).OrderBy(d => ((IFileEntry)(d as FileEntry3)).SecondaryFlag);
+                         result = ((System.Linq.IQueryable<ItemType>)Source).OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).SecondaryFlag);
                      else
-                         result = Source.OrderBy(d => ((IFileEntry)(d as FileEntry3)).SecondaryFlag);
+                         result = Source.OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).SecondaryFlag);
                 }
                 else
                 {
                     if (Source as System.Linq.IQueryable<ItemType>!=null)
-                         result = ((System.Linq.IQueryable<ItemType>)Source).OrderByDescending(d => ((IFileEntry)(d as FileEntry3)).SecondaryFlag);
+                         result = ((System.Linq.IQueryable<ItemType>)Source).OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).SecondaryFlag);
                     else
-                        result = Source.OrderByDescending(d => ((IFileEntry)(d as FileEntry3)).SecondaryFlag);
+                        result = Source.OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).SecondaryFlag);
                 };
 
                 // The current sort node goes first, before any named columns are appended.
@@ -298,16 +298,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (QueryContext.SortAscending)
                 {
                      if (Source as System.Linq.IQueryable<ItemType>!=null)
-                         result = ((System.Linq.IQueryable<ItemType>)Source).OrderBy(d => ((IFileEntry)(d as FileEntry3)).TertiaryFlag);
+                         result = ((System.Linq.IQueryable<ItemType>)Source).OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).TertiaryFlag);
                      else
-                         result = Source.OrderBy(d => ((IFileEntry)(d as FileEntry3)).TertiaryFlag);
+                         result = Source.OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).TertiaryFlag);
                 }
                 else
                 {
                     if (Source as System.Linq.IQueryable<ItemType>!=null)
-                         result = ((System.Linq.IQueryable<ItemType>)Source).OrderByDescending(d => ((IFileEntry)(d as FileEntry3)).TertiaryFlag);
+                         result = ((System.Linq.IQueryable<ItemType>)Source).OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).TertiaryFlag);
                     else
-                        result = Source.OrderByDescending(d => ((IFileEntry)(d as FileEntry3)).TertiaryFlag);
+                        result = Source.OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).TertiaryFlag);
                 };
 
                 // The current sort node is applied before the named columns.

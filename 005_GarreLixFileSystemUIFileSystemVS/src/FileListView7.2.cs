@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // the same record twice.
                         if (!item.IsSaved)
                         {
-                            this.Binding.InsertOnSubmit(item.DataContext as FileEntry3);
+                            this.Binding.InsertOnSubmit(item.DataContext as Data.FileSystemVShellDB.FileEntry3);
                             item.IsSaved = true;
                             item.ViewMode = ContentMode.Compact;
                         }
@@ -51,7 +51,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (removed.IsSaved)
                     {
-                        this.Binding.DeleteOnSubmit3(removed.DataContext as FileEntry3);
+                        this.Binding.DeleteOnSubmit3(removed.DataContext as Data.FileSystemVShellDB.FileEntry3);
                     }
                 }
                 this.removedItems = null;
@@ -331,7 +331,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             else
             {
                 List<ColumnEntry> list = new List<ColumnEntry>();
-                foreach (FileEntry3 entry in records)
+                foreach (Data.FileSystemVShellDB.FileEntry3 entry in records)
                 {
                     ColumnEntry item = null;
                     if (((RecordBase) entry).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added)
@@ -405,7 +405,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 FileListView7.cachedRule = value;
                 string filterText = null;
-                filterText = FileListView10.FileQueryBase<FileEntry3>.BuildCombinedFilter(value);
+                filterText = FileListView10.FileQueryBase<Data.FileSystemVShellDB.FileEntry3>.BuildCombinedFilter(value);
                 if (string.IsNullOrEmpty(FileListView7.Title10))
                 {
                     FileListView7.Title10 = filterText;
@@ -569,12 +569,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public void DeleteItem(ColumnEntry item)
         {
-            this.Binding.AddIfLoaded(item.DataContext as FileEntry3);
+            this.Binding.AddIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry3);
         }
 
         public void InsertItem(ColumnEntry item)
         {
-            this.Binding.RemoveIfLoaded(item.DataContext as FileEntry3);
+            this.Binding.RemoveIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry3);
         }
 
         /// <summary>
@@ -880,7 +880,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             while (loaded < this.maxPages)
             {
                 List<IFileEntry> entries = new List<IFileEntry>();
-                IEnumerable<FileEntry3> query = this.Binding.Enumerate(last, out succeeded);
+                IEnumerable<Data.FileSystemVShellDB.FileEntry3> query = this.Binding.Enumerate(last, out succeeded);
                 if (!succeeded)
                 {
                     // A failed enumeration returns true, meaning "not finished". Callers also
@@ -890,8 +890,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 // Each query result is cut to CurrentPageIndex entries, the same page size that
                 // Refresh divides by.
-                query = query.Take<FileEntry3>(this.CurrentPageIndex);
-                foreach (FileEntry3 entry in query)
+                query = query.Take<Data.FileSystemVShellDB.FileEntry3>(this.CurrentPageIndex);
+                foreach (Data.FileSystemVShellDB.FileEntry3 entry in query)
                 {
                     entries.Add(entry);
                 }
@@ -1008,21 +1008,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 int count = 0;
                 SortableList page = this.CreatePage();
-                IEnumerable<FileEntry3> query = this.Binding.Enumerate(last, out succeeded);
+                IEnumerable<Data.FileSystemVShellDB.FileEntry3> query = this.Binding.Enumerate(last, out succeeded);
                 if (!succeeded)
                 {
                     return true;
                 }
-                query = query.Take<FileEntry3>(this.CurrentPageIndex);
+                query = query.Take<Data.FileSystemVShellDB.FileEntry3>(this.CurrentPageIndex);
                 // FirstOrDefault runs the query once to test for emptiness, and the foreach below
                 // runs it a second time. The page keeps the query unevaluated in FilterSource, and
                 // AddPage(IPageSource) evaluates it again when the page is shown.
-                if (query.FirstOrDefault<FileEntry3>() == null)
+                if (query.FirstOrDefault<Data.FileSystemVShellDB.FileEntry3>() == null)
                 {
                     return false;
                 }
                 page.FilterSource = query;
-                foreach (FileEntry3 entry in query)
+                foreach (Data.FileSystemVShellDB.FileEntry3 entry in query)
                 {
                     last = entry;
                     count++;
@@ -1085,7 +1085,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             List<IFileEntry> entries = new List<IFileEntry>();
             if (list.FilterSource != null)
             {
-                foreach (FileEntry3 source in list.FilterSource)
+                foreach (Data.FileSystemVShellDB.FileEntry3 source in list.FilterSource)
                 {
                     entries.Add(source);
                 }

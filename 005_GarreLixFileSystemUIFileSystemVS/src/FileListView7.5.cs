@@ -31,16 +31,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// LINQ to SQL can translate the ordering; the other branch sorts in
 						// memory.
 						if(Source is IQueryable<ItemType>)
-							e=(Source as IQueryable<ItemType>).OrderBy(d=>(d as FileEntry3).FileName);
+							e=(Source as IQueryable<ItemType>).OrderBy(d=>(d as Data.FileSystemVShellDB.FileEntry3).FileName);
 						else
-							e=Source.OrderBy(d=>(d as FileEntry3).FileName);
+							e=Source.OrderBy(d=>(d as Data.FileSystemVShellDB.FileEntry3).FileName);
 					}
 					else
 					{
 						if(Source is IQueryable<ItemType>)
-							e=(Source as IQueryable<ItemType>).OrderByDescending(d=>(d as FileEntry3).FileName);
+							e=(Source as IQueryable<ItemType>).OrderByDescending(d=>(d as Data.FileSystemVShellDB.FileEntry3).FileName);
 						else
-							e=Source.OrderByDescending(d=>(d as FileEntry3).FileName);
+							e=Source.OrderByDescending(d=>(d as Data.FileSystemVShellDB.FileEntry3).FileName);
 					}
 				}
 				if(QueryContext.CurrentSortNode!=null)
@@ -166,16 +166,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if(QueryContext.SortAscending)
 					{
 						if(Source is IQueryable<ItemType>)
-							e=(Source as IQueryable<ItemType>).OrderBy(d=>(d as FileEntry3).FileSize);
+							e=(Source as IQueryable<ItemType>).OrderBy(d=>(d as Data.FileSystemVShellDB.FileEntry3).FileSize);
 						else
-							e=Source.OrderBy(d=>(d as FileEntry3).FileSize);
+							e=Source.OrderBy(d=>(d as Data.FileSystemVShellDB.FileEntry3).FileSize);
 					}
 					else
 					{
 						if(Source is IQueryable<ItemType>)
-							e=(Source as IQueryable<ItemType>).OrderByDescending(d=>(d as FileEntry3).FileSize);
+							e=(Source as IQueryable<ItemType>).OrderByDescending(d=>(d as Data.FileSystemVShellDB.FileEntry3).FileSize);
 						else
-							e=Source.OrderByDescending(d=>(d as FileEntry3).FileSize);
+							e=Source.OrderByDescending(d=>(d as Data.FileSystemVShellDB.FileEntry3).FileSize);
 					}
 				}
 				if(QueryContext.CurrentSortNode!=null)
@@ -278,16 +278,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if(QueryContext.SortAscending)
 					{
 						if(Source is IQueryable<ItemType>)
-							e=(Source as IQueryable<ItemType>).OrderBy(d=>(d as FileEntry3).FilePath);
+							e=(Source as IQueryable<ItemType>).OrderBy(d=>(d as Data.FileSystemVShellDB.FileEntry3).FilePath);
 						else
-							e=Source.OrderBy(d=>(d as FileEntry3).FilePath);
+							e=Source.OrderBy(d=>(d as Data.FileSystemVShellDB.FileEntry3).FilePath);
 					}
 					else
 					{
 						if(Source is IQueryable<ItemType>)
-							e=(Source as IQueryable<ItemType>).OrderByDescending(d=>(d as FileEntry3).FilePath);
+							e=(Source as IQueryable<ItemType>).OrderByDescending(d=>(d as Data.FileSystemVShellDB.FileEntry3).FilePath);
 						else
-							e=Source.OrderByDescending(d=>(d as FileEntry3).FilePath);
+							e=Source.OrderByDescending(d=>(d as Data.FileSystemVShellDB.FileEntry3).FilePath);
 					}
 				}
 				if(QueryContext.CurrentSortNode!=null)

@@ -22,16 +22,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (QueryContext.IsAscending)
 				{
 					if (Source is IQueryable<ItemType>)
-						results = Source.AsQueryable().OrderBy(d => ((IFileEntry)(d as FileEntry3)).PrimaryFlag);
+						results = Source.AsQueryable().OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).PrimaryFlag);
 					else
-						results = Source.OrderBy(d => ((IFileEntry)(d as FileEntry3)).PrimaryFlag);
+						results = Source.OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).PrimaryFlag);
 				}
 				else
 				{
 					if (Source is IQueryable<ItemType>)
-						results = Source.AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileEntry3)).PrimaryFlag);
+						results = Source.AsQueryable().OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).PrimaryFlag);
 					else
-						results = Source.OrderByDescending(d => ((IFileEntry)(d as FileEntry3)).PrimaryFlag);
+						results = Source.OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).PrimaryFlag);
 				}
 				if (QueryContext.CurrentNode != null)
 				{
@@ -142,16 +142,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (QueryContext.IsAscending)
 				{
 					if (Source is IQueryable<ItemType>)
-						results = Source.AsQueryable().OrderBy(d => ((IFileEntry)(d as FileEntry3)).SecondaryFlag);
+						results = Source.AsQueryable().OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).SecondaryFlag);
 					else
-						results = Source.OrderBy(d => ((IFileEntry)(d as FileEntry3)).SecondaryFlag);
+						results = Source.OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).SecondaryFlag);
 				}
 				else
 				{
 					if (Source is IQueryable<ItemType>)
-						results = Source.AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileEntry3)).SecondaryFlag);
+						results = Source.AsQueryable().OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).SecondaryFlag);
 					else
-						results = Source.OrderByDescending(d => ((IFileEntry)(d as FileEntry3)).SecondaryFlag);
+						results = Source.OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).SecondaryFlag);
 				}
 				if (QueryContext.CurrentNode != null)
 				{
@@ -234,16 +234,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (QueryContext.IsAscending)
 				{
 					if (Source is IQueryable<ItemType>)
-						results = Source.AsQueryable().OrderBy(d => ((IFileEntry)(d as FileEntry3)).DisplayName);
+						results = Source.AsQueryable().OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).DisplayName);
 					else
-						results = Source.OrderBy(d => ((IFileEntry)(d as FileEntry3)).DisplayName);
+						results = Source.OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).DisplayName);
 				}
 				else
 				{
 					if (Source is IQueryable<ItemType>)
-						results = Source.AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileEntry3)).DisplayName);
+						results = Source.AsQueryable().OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).DisplayName);
 					else
-						results = Source.OrderByDescending(d => ((IFileEntry)(d as FileEntry3)).DisplayName);
+						results = Source.OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).DisplayName);
 				}
 				if (QueryContext.CurrentNode != null)
 				{

@@ -32,7 +32,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private FilterCriterion lastWriteColumn = null;
         private FilterCriterion[] columnArray = null;
         private IEnumerable<DataRecord5> rowSource = null;
-        private IEnumerable<FileEntry3> entitySource = null;
+        private IEnumerable<Data.FileSystemVShellDB.FileEntry3> entitySource = null;
         private ObservableCollection<ColumnEntry> addedItems = null;
         private ObservableCollection<ColumnEntry> removedItems = null;
         public FilterExpression root = null;
@@ -275,20 +275,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public QueryBase<FileEntry3> Binding
+        public QueryBase<Data.FileSystemVShellDB.FileEntry3> Binding
         {
             get
             {
                 // With no current item, the query comes from the highest-priority node. The source
                 // is reassigned on every read, so setting DataItems takes effect on the next
                 // access.
-                QueryBase<FileEntry3> query = rootNode != null
-                    ? rootNode.Binding as QueryBase<FileEntry3>
-                    : SortedItems.First().Binding as QueryBase<FileEntry3>;
+                QueryBase<Data.FileSystemVShellDB.FileEntry3> query = rootNode != null
+                    ? rootNode.Binding as QueryBase<Data.FileSystemVShellDB.FileEntry3>
+                    : SortedItems.First().Binding as QueryBase<Data.FileSystemVShellDB.FileEntry3>;
                 if (DataItems != null)
                     query.Source = DataItems;
                 else
-                    query.Source = FileSystemVShellDataContext.Instance.FileSystemItems.Where(d => d is FileEntry3).Select(d => d as FileEntry3);
+                    query.Source = FileSystemVShellDataContext.Instance.FileSystemItems.Where(d => d is Data.FileSystemVShellDB.FileEntry3).Select(d => d as Data.FileSystemVShellDB.FileEntry3);
                 return query;
             }
         }
@@ -300,61 +300,61 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // passed to the builder and match-all nodes at the end.
             List<FileNode> baseNodes = new List<FileNode>();
             FileNode node;
-            node = new FileNode(new IdFilter<FileEntry3>(new string[0]), new FileIdSorter<FileEntry3>(false, false, false), 0);
+            node = new FileNode(new IdFilter<Data.FileSystemVShellDB.FileEntry3>(new string[0]), new FileIdSorter<Data.FileSystemVShellDB.FileEntry3>(false, false, false), 0);
             baseNodes.Add(node);
-            node = new FileNode(new InfoFilter<FileEntry3>(new string[] { "FileID" }), new InfoPlaceholderSorter<FileEntry3>(true, false, false), 0);
+            node = new FileNode(new InfoFilter<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new InfoPlaceholderSorter<Data.FileSystemVShellDB.FileEntry3>(true, false, false), 0);
             nodeList.Add(node);
-            node = new FileNode(new DefaultFilter<FileEntry3>(new string[] { "FileID" }), new FileColumnSet<FileEntry3>(true, false, false), 1);
+            node = new FileNode(new DefaultFilter<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new FileColumnSet<Data.FileSystemVShellDB.FileEntry3>(true, false, false), 1);
             nodeList.Add(node);
-            node = new FileNode(new SecondarySortQuery<FileEntry3>(new string[] { "FileID" }), new DateColumn<FileEntry3>(true, false, false), 2);
+            node = new FileNode(new SecondarySortQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new DateColumn<Data.FileSystemVShellDB.FileEntry3>(true, false, false), 2);
             nodeList.Add(node);
-            node = new FileNode(new TertiarySortQuery<FileEntry3>(new string[] { "FileID" }), new ShellSizeField<FileEntry3>(true, false, false), 3);
+            node = new FileNode(new TertiarySortQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new ShellSizeField<Data.FileSystemVShellDB.FileEntry3>(true, false, false), 3);
             nodeList.Add(node);
-            node = new FileNode(new NumericFilterQuery<FileEntry3>(new string[] { "FileID" }), new OwnerColumn<FileEntry3>(true, true, false), 4);
+            node = new FileNode(new NumericFilterQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new OwnerColumn<Data.FileSystemVShellDB.FileEntry3>(true, true, false), 4);
             nodeList.Add(node);
-            node = new FileNode(new TextSortedQuery<FileEntry3>(new string[] { "FileID" }), new AttributesColumn<FileEntry3>(true, false, false), 5);
+            node = new FileNode(new TextSortedQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new AttributesColumn<Data.FileSystemVShellDB.FileEntry3>(true, false, false), 5);
             nodeList.Add(node);
-            node = new FileNode(new NameQuery2<FileEntry3>(new string[] { "FileID" }), new PathColumn<FileEntry3>(true, false, false), 7);
+            node = new FileNode(new NameQuery2<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new PathColumn<Data.FileSystemVShellDB.FileEntry3>(true, false, false), 7);
             nodeList.Add(node);
-            node = new FileNode(new SizeQuery<FileEntry3>(new string[] { "FileID" }), new ShellPathField<FileEntry3>(true, true, false), 9);
+            node = new FileNode(new SizeQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new ShellPathField<Data.FileSystemVShellDB.FileEntry3>(true, true, false), 9);
             nodeList.Add(node);
-            node = new FileNode(new ScoreQuery<FileEntry3>(new string[] { "FileID" }), new ShellTagField<FileEntry3>(true, true, false), 11);
+            node = new FileNode(new ScoreQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new ShellTagField<Data.FileSystemVShellDB.FileEntry3>(true, true, false), 11);
             nodeList.Add(node);
-            node = new FileNode(new LabelQuery<FileEntry3>(new string[] { "FileID" }), new DocumentCommandSet<FileEntry3>(false, false, true), 13);
+            node = new FileNode(new LabelQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new DocumentCommandSet<Data.FileSystemVShellDB.FileEntry3>(false, false, true), 13);
             nodeList.Add(node);
-            node = new FileNode(new SizeSortedQuery<FileEntry3>(new string[] { "FileID" }), new HiddenSizeColumn<FileEntry3>(false, false, true), 14);
+            node = new FileNode(new SizeSortedQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new HiddenSizeColumn<Data.FileSystemVShellDB.FileEntry3>(false, false, true), 14);
             nodeList.Add(node);
-            node = new FileNode(new PathSortedQuery<FileEntry3>(new string[] { "FileID" }), new HiddenDateColumn<FileEntry3>(true, false, true), 15);
+            node = new FileNode(new PathSortedQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new HiddenDateColumn<Data.FileSystemVShellDB.FileEntry3>(true, false, true), 15);
             nodeList.Add(node);
-            node = new FileNode(new FlagSortedQuery<FileEntry3>(new string[] { "FileID" }), new SolutionCommandSet<FileEntry3>(true, true, false), 16, true);
+            node = new FileNode(new FlagSortedQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new SolutionCommandSet<Data.FileSystemVShellDB.FileEntry3>(true, true, false), 16, true);
             nodeList.Add(node);
-            node = new FileNode(new NameQuery<FileEntry3>(new string[] { "FileID" }), new CodeCommandSet<FileEntry3>(true, false, false), 17);
+            node = new FileNode(new NameQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new CodeCommandSet<Data.FileSystemVShellDB.FileEntry3>(true, false, false), 17);
             nodeList.Add(node);
-            node = new FileNode(new DateQuery<FileEntry3>(new string[] { "FileID" }), new DesignerCommandSet<FileEntry3>(true, true, true), 18);
+            node = new FileNode(new DateQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new DesignerCommandSet<Data.FileSystemVShellDB.FileEntry3>(true, true, true), 18);
             nodeList.Add(node);
-            node = new FileNode(new FileListByFlagQuery<FileEntry3>(new string[] { "FileID" }), new ChecksumColumn<FileEntry3>(false, false, false), 19, true);
+            node = new FileNode(new FileListByFlagQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new ChecksumColumn<Data.FileSystemVShellDB.FileEntry3>(false, false, false), 19, true);
             nodeList.Add(node);
-            node = new FileNode(new FileListFilterOnlyQuery<FileEntry3>(new string[] { "FileID" }), new CatalogVariantA<FileEntry3>(false, false, false), 20, true);
+            node = new FileNode(new FileListFilterOnlyQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new CatalogVariantA<Data.FileSystemVShellDB.FileEntry3>(false, false, false), 20, true);
             nodeList.Add(node);
-            node = new FileNode(new PriorityOrderedQuery<FileEntry3>(new string[] { "FileID" }), new CatalogVariantB<FileEntry3>(false, false, false), 21);
+            node = new FileNode(new PriorityOrderedQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new CatalogVariantB<Data.FileSystemVShellDB.FileEntry3>(false, false, false), 21);
             nodeList.Add(node);
-            node = new FileNode(new ActiveFilter<FileEntry3>(new string[] { "FileID" }), new CatalogVariantD<FileEntry3>(true, true, false), 22, true);
+            node = new FileNode(new ActiveFilter<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new CatalogVariantD<Data.FileSystemVShellDB.FileEntry3>(true, true, false), 22, true);
             nodeList.Add(node);
-            node = new FileNode(new DeletedFilter<FileEntry3>(new string[] { "FileID" }), new CatalogVariantF<FileEntry3>(true, true, false), 23, true);
+            node = new FileNode(new DeletedFilter<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new CatalogVariantF<Data.FileSystemVShellDB.FileEntry3>(true, true, false), 23, true);
             nodeList.Add(node);
-            node = new FileNode(new ExtendedQueryA<FileEntry3>(new string[] { "FileID" }), new DetailViewBuilder<FileEntry3>(true, true, false), 24);
+            node = new FileNode(new ExtendedQueryA<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new DetailViewBuilder<Data.FileSystemVShellDB.FileEntry3>(true, true, false), 24);
             nodeList.Add(node);
-            node = new FileNode(new ExtendedQueryB<FileEntry3>(new string[] { "FileID" }), new PreviewViewBuilder<FileEntry3>(true, true, false), 25);
+            node = new FileNode(new ExtendedQueryB<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new PreviewViewBuilder<Data.FileSystemVShellDB.FileEntry3>(true, true, false), 25);
             nodeList.Add(node);
-            node = new FileNode(new ExtendedQueryC<FileEntry3>(new string[] { "FileID" }), new DefaultColumnSet<FileEntry3>(true, true, false), 26);
+            node = new FileNode(new ExtendedQueryC<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new DefaultColumnSet<Data.FileSystemVShellDB.FileEntry3>(true, true, false), 26);
             nodeList.Add(node);
-            node = new FileNode(new LastWriteQuery<FileEntry3>(new string[] { "FileID" }), new ArchiveColumn<FileEntry3>(true, true, true), 27);
+            node = new FileNode(new LastWriteQuery<Data.FileSystemVShellDB.FileEntry3>(new string[] { "FileID" }), new ArchiveColumn<Data.FileSystemVShellDB.FileEntry3>(true, true, true), 27);
             nodeList.Add(node);
             // This entry is always added after the fixed list. The current-table node is only
             // added when requested.
-            nodeList.Add(new FileNode(new QueryBuilder<FileEntry3>(baseNodes.ToArray()), new ExtraColumn<FileEntry3>(false, false, false), 28));
+            nodeList.Add(new FileNode(new QueryBuilder<Data.FileSystemVShellDB.FileEntry3>(baseNodes.ToArray()), new ExtraColumn<Data.FileSystemVShellDB.FileEntry3>(false, false, false), 28));
             if (includeCurrentTable)
-                nodeList.Add(new FileNode(new MatchAllClause(baseNodes.ToArray()), new CurrentTableColumn<FileEntry3>(), 29));
+                nodeList.Add(new FileNode(new MatchAllClause(baseNodes.ToArray()), new CurrentTableColumn<Data.FileSystemVShellDB.FileEntry3>(), 29));
         }
 
         /// <summary>
@@ -686,7 +686,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set { rowSource = value; }
         }
 
-        public IEnumerable<FileEntry3> DataItems
+        public IEnumerable<Data.FileSystemVShellDB.FileEntry3> DataItems
         {
             get { return entitySource; }
             set { entitySource = value; }

@@ -72,7 +72,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // the expression works only when that getter is valid on the cast result. Built as an
             // expression tree, not a delegate, so a database provider can translate the sort
             // instead of pulling rows into memory.
-            keyExpr = Expression.Property(Expression.TypeAs(keyParam, typeof(FileEntry3)), typeof(FileEntry9).GetMethod("get__424662796", (BindingFlags.Public | (BindingFlags.NonPublic | BindingFlags.Instance)), null, new Type[] { }, null));
+            keyExpr = Expression.Property(Expression.TypeAs(keyParam, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(FileEntry9).GetMethod("get__424662796", (BindingFlags.Public | (BindingFlags.NonPublic | BindingFlags.Instance)), null, new Type[] { }, null));
             parameters = new ParameterExpression[1];
             parameters[0] = keyParam;
             items = query.OrderBy(Expression.Lambda<Func<ItemType, System.Nullable<double>>>(keyExpr, parameters));
@@ -83,7 +83,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
               // The in-memory path reads the same property as the expression path, so both give
               // the same order; an item that is not a FileEntry3 makes the cast yield null and
               // throws here.
-              return ((d as FileEntry3)._424662796);
+              return ((d as Data.FileSystemVShellDB.FileEntry3)._424662796);
             }));
 
         }
@@ -95,7 +95,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             query = (Source as IQueryable<ItemType>);
             keyParam = Expression.Parameter(typeof(ItemType), "d");
             MemberExpression keyExpr;
-            keyExpr = Expression.Property(Expression.TypeAs(keyParam, typeof(FileEntry3)), typeof(FileEntry9).GetMethod("get__424662796", (BindingFlags.Public | (BindingFlags.NonPublic | BindingFlags.Instance)), null, new Type[] { }, null));
+            keyExpr = Expression.Property(Expression.TypeAs(keyParam, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(FileEntry9).GetMethod("get__424662796", (BindingFlags.Public | (BindingFlags.NonPublic | BindingFlags.Instance)), null, new Type[] { }, null));
             parameters = new ParameterExpression[1];
             parameters[0] = keyParam;
             items = query.OrderByDescending(Expression.Lambda<Func<ItemType, System.Nullable<double>>>(keyExpr, parameters));
@@ -103,7 +103,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           else
             items = Source.OrderByDescending(new Func<ItemType, System.Nullable<double>>(delegate (ItemType d)
             {
-              return ((d as FileEntry3)._424662796);
+              return ((d as Data.FileSystemVShellDB.FileEntry3)._424662796);
             }));
 
         }
@@ -316,7 +316,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             MemberExpression keyExpr;
             // Sorting a string key on a query leaves the comparison rules to the provider, so
             // order may differ from the in-memory path, which uses the default string comparer.
-            keyExpr = Expression.Property(Expression.TypeAs(keyParam, typeof(FileEntry3)), typeof(FileEntry9).GetMethod("get___1287650592", (BindingFlags.Public | (BindingFlags.NonPublic | BindingFlags.Instance)), null, new Type[] { }, null));
+            keyExpr = Expression.Property(Expression.TypeAs(keyParam, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(FileEntry9).GetMethod("get___1287650592", (BindingFlags.Public | (BindingFlags.NonPublic | BindingFlags.Instance)), null, new Type[] { }, null));
             parameters = new ParameterExpression[1];
             parameters[0] = keyParam;
             items = query.OrderBy(Expression.Lambda<Func<ItemType, string>>(keyExpr, parameters));
@@ -324,7 +324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           else
             items = Source.OrderBy(new Func<ItemType, string>(delegate (ItemType d)
             {
-              return ((d as FileEntry3).__1287650592);
+              return ((d as Data.FileSystemVShellDB.FileEntry3).__1287650592);
             }));
 
         }
@@ -336,7 +336,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             query = (Source as IQueryable<ItemType>);
             keyParam = Expression.Parameter(typeof(ItemType), "d");
             MemberExpression keyExpr;
-            keyExpr = Expression.Property(Expression.TypeAs(keyParam, typeof(FileEntry3)), typeof(FileEntry9).GetMethod("get___1287650592", (BindingFlags.Public | (BindingFlags.NonPublic | BindingFlags.Instance)), null, new Type[] { }, null));
+            keyExpr = Expression.Property(Expression.TypeAs(keyParam, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(FileEntry9).GetMethod("get___1287650592", (BindingFlags.Public | (BindingFlags.NonPublic | BindingFlags.Instance)), null, new Type[] { }, null));
             parameters = new ParameterExpression[1];
             parameters[0] = keyParam;
             items = query.OrderByDescending(Expression.Lambda<Func<ItemType, string>>(keyExpr, parameters));
@@ -344,7 +344,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           else
             items = Source.OrderByDescending(new Func<ItemType, string>(delegate (ItemType d)
             {
-              return ((d as FileEntry3).__1287650592);
+              return ((d as Data.FileSystemVShellDB.FileEntry3).__1287650592);
             }));
 
         }
@@ -520,7 +520,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             query = (Source as IQueryable<ItemType>);
             keyParam = Expression.Parameter(typeof(ItemType), "d");
             MemberExpression keyExpr;
-            keyExpr = Expression.Property(Expression.TypeAs(keyParam, typeof(FileEntry3)), typeof(FileEntry9).GetMethod("get__1935100339", (BindingFlags.Public | (BindingFlags.NonPublic | BindingFlags.Instance)), null, new Type[] { }, null));
+            keyExpr = Expression.Property(Expression.TypeAs(keyParam, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(FileEntry9).GetMethod("get__1935100339", (BindingFlags.Public | (BindingFlags.NonPublic | BindingFlags.Instance)), null, new Type[] { }, null));
             parameters = new ParameterExpression[1];
             parameters[0] = keyParam;
             items = query.OrderBy(Expression.Lambda<Func<ItemType, string>>(keyExpr, parameters));
@@ -528,7 +528,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           else
             items = Source.OrderBy(new Func<ItemType, string>(delegate (ItemType d)
             {
-              return ((d as FileEntry3)._1935100339);
+              return ((d as Data.FileSystemVShellDB.FileEntry3)._1935100339);
             }));
 
         }
@@ -540,7 +540,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             query = (Source as IQueryable<ItemType>);
             keyParam = Expression.Parameter(typeof(ItemType), "d");
             MemberExpression keyExpr;
-            keyExpr = Expression.Property(Expression.TypeAs(keyParam, typeof(FileEntry3)), typeof(FileEntry9).GetMethod("get__1935100339", (BindingFlags.Public | (BindingFlags.NonPublic | BindingFlags.Instance)), null, new Type[] { }, null));
+            keyExpr = Expression.Property(Expression.TypeAs(keyParam, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(FileEntry9).GetMethod("get__1935100339", (BindingFlags.Public | (BindingFlags.NonPublic | BindingFlags.Instance)), null, new Type[] { }, null));
             parameters = new ParameterExpression[1];
             parameters[0] = keyParam;
             items = query.OrderByDescending(Expression.Lambda<Func<ItemType, string>>(keyExpr, parameters));
@@ -548,7 +548,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           else
             items = Source.OrderByDescending(new Func<ItemType, string>(delegate (ItemType d)
             {
-              return ((d as FileEntry3)._1935100339);
+              return ((d as Data.FileSystemVShellDB.FileEntry3)._1935100339);
             }));
 
         }

@@ -55,10 +55,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// The sort key is built as an expression tree, not a lambda, so LINQ to SQL
 					// can translate the property getter into the query. TypeAs yields null for
 					// items that are not FileEntry4.
-					result = Queryable.OrderBy(vTemp, Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(Expression.TypeAs(pp, typeof(FileEntry4)), typeof(IFileEntry).GetMethod("get___1947635438", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), new[] { pp }));
+					result = Queryable.OrderBy(vTemp, Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(Expression.TypeAs(pp, typeof(Data.FileSystemVShellDB.FileEntry4)), typeof(IFileEntry).GetMethod("get___1947635438", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), new[] { pp }));
 				}
 				else
-					result = Enumerable.OrderBy(Source, d => (d as FileEntry4).__1947635438);
+					result = Enumerable.OrderBy(Source, d => (d as Data.FileSystemVShellDB.FileEntry4).__1947635438);
 			}
 			else 
 			{
@@ -66,10 +66,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					IQueryable<ItemType> vTemp = Queryable.AsQueryable<ItemType>(Source);
 					ParameterExpression pp = Expression.Parameter(typeof(ItemType), "d");
-					result = Queryable.OrderByDescending(vTemp, Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(Expression.TypeAs(pp, typeof(FileEntry4)), typeof(IFileEntry).GetMethod("get___1947635438", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), new[] { pp }));
+					result = Queryable.OrderByDescending(vTemp, Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(Expression.TypeAs(pp, typeof(Data.FileSystemVShellDB.FileEntry4)), typeof(IFileEntry).GetMethod("get___1947635438", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), new[] { pp }));
 				}
 				else
-					result = Enumerable.OrderByDescending(Source, d => (d as FileEntry4).__1947635438);
+					result = Enumerable.OrderByDescending(Source, d => (d as Data.FileSystemVShellDB.FileEntry4).__1947635438);
 			}
 
 
@@ -205,10 +205,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					ParameterExpression pp = Expression.Parameter(typeof(ItemType), "d");
 					// Expression form so the database can order by the attribute; bool? puts null
 					// values in the provider's order.
-					result = Queryable.OrderBy(vTemp, Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(Expression.TypeAs(pp, typeof(FileEntry4)), typeof(IFileEntry).GetMethod("get__226531243", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), new[] { pp }));
+					result = Queryable.OrderBy(vTemp, Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(Expression.TypeAs(pp, typeof(Data.FileSystemVShellDB.FileEntry4)), typeof(IFileEntry).GetMethod("get__226531243", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), new[] { pp }));
 				}
 				else
-					result = Enumerable.OrderBy(Source, d => (d as FileEntry4)._226531243);
+					result = Enumerable.OrderBy(Source, d => (d as Data.FileSystemVShellDB.FileEntry4)._226531243);
 			}
 			else 
 			{
@@ -216,10 +216,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					IQueryable<ItemType> vTemp = Queryable.AsQueryable<ItemType>(Source);
 					ParameterExpression pp = Expression.Parameter(typeof(ItemType), "d");
-					result = Queryable.OrderByDescending(vTemp, Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(Expression.TypeAs(pp, typeof(FileEntry4)), typeof(IFileEntry).GetMethod("get__226531243", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), new[] { pp }));
+					result = Queryable.OrderByDescending(vTemp, Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(Expression.TypeAs(pp, typeof(Data.FileSystemVShellDB.FileEntry4)), typeof(IFileEntry).GetMethod("get__226531243", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), new[] { pp }));
 				}
 				else
-					result = Enumerable.OrderByDescending(Source, d => (d as FileEntry4)._226531243);
+					result = Enumerable.OrderByDescending(Source, d => (d as Data.FileSystemVShellDB.FileEntry4)._226531243);
 			}
 
 
@@ -326,10 +326,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					ParameterExpression pp = Expression.Parameter(typeof(ItemType), "d");
 					// Expression tree keeps the sort translatable to SQL; the getter is looked up
 					// on IFileEntry by name at run time.
-					result = Queryable.OrderBy(vTemp, Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(Expression.TypeAs(pp, typeof(FileEntry4)), typeof(IFileEntry).GetMethod("get___208263238", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), new[] { pp }));
+					result = Queryable.OrderBy(vTemp, Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(Expression.TypeAs(pp, typeof(Data.FileSystemVShellDB.FileEntry4)), typeof(IFileEntry).GetMethod("get___208263238", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), new[] { pp }));
 				}
 				else
-					result = Enumerable.OrderBy(Source, d => (d as FileEntry4).__208263238);
+					result = Enumerable.OrderBy(Source, d => (d as Data.FileSystemVShellDB.FileEntry4).__208263238);
 			}
 			else 
 			{
@@ -337,10 +337,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					IQueryable<ItemType> vTemp = Queryable.AsQueryable<ItemType>(Source);
 					ParameterExpression pp = Expression.Parameter(typeof(ItemType), "d");
-					result = Queryable.OrderByDescending(vTemp, Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(Expression.TypeAs(pp, typeof(FileEntry4)), typeof(IFileEntry).GetMethod("get___208263238", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), new[] { pp }));
+					result = Queryable.OrderByDescending(vTemp, Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(Expression.TypeAs(pp, typeof(Data.FileSystemVShellDB.FileEntry4)), typeof(IFileEntry).GetMethod("get___208263238", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), new[] { pp }));
 				}
 				else
-					result = Enumerable.OrderByDescending(Source, d => (d as FileEntry4).__208263238);
+					result = Enumerable.OrderByDescending(Source, d => (d as Data.FileSystemVShellDB.FileEntry4).__208263238);
 			}
 
 

@@ -37,14 +37,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           // only makes both branches of the conditional share a type. An item that is not a
           // FileEntry4 becomes null through "as", so the property access on it is not guarded.
           results = Source is IQueryable<ItemType> 
-                         ? (IEnumerable<ItemType>)(from d in (Source as IQueryable<ItemType>) orderby ((IFileEntry)(d as FileEntry4)).CompressedProperty ascending select d)
-                         : (from d in Source orderby ((IFileEntry)(d as FileEntry4)).CompressedProperty ascending select d);
+                         ? (IEnumerable<ItemType>)(from d in (Source as IQueryable<ItemType>) orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4)).CompressedProperty ascending select d)
+                         : (from d in Source orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4)).CompressedProperty ascending select d);
         }
         else
         {
           results = Source is IQueryable<ItemType>
-                         ? (IEnumerable<ItemType>)(from d in (Source as IQueryable<ItemType>) orderby((IFileEntry)(d as FileEntry4)).CompressedProperty descending select d)
-                         : (from d in Source orderby((IFileEntry)(d as FileEntry4)).CompressedProperty descending select d);
+                         ? (IEnumerable<ItemType>)(from d in (Source as IQueryable<ItemType>) orderby((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4)).CompressedProperty descending select d)
+                         : (from d in Source orderby((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4)).CompressedProperty descending select d);
         }
                           
         if (QueryContext.ScopeNode != null)
@@ -195,14 +195,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           // The ordering is applied first, so the later Where keeps the order. Appended namespace
           // entries are placed by Append using the sort direction that is passed to it.
           results = Source is IQueryable<ItemType> 
-                         ? (IEnumerable<ItemType>)(from d in (Source as IQueryable<ItemType>) orderby ((IFileEntry)(d as FileEntry4)).DeviceProperty ascending select d)
-                         : (from d in Source orderby ((IFileEntry)(d as FileEntry4)).DeviceProperty ascending select d);
+                         ? (IEnumerable<ItemType>)(from d in (Source as IQueryable<ItemType>) orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4)).DeviceProperty ascending select d)
+                         : (from d in Source orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4)).DeviceProperty ascending select d);
         }
         else
         {
           results = Source is IQueryable<ItemType>
-                         ? (IEnumerable<ItemType>)(from d in (Source as IQueryable<ItemType>) orderby((IFileEntry)(d as FileEntry4)).DeviceProperty descending select d)
-                         : (from d in Source orderby((IFileEntry)(d as FileEntry4)).DeviceProperty descending select d);
+                         ? (IEnumerable<ItemType>)(from d in (Source as IQueryable<ItemType>) orderby((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4)).DeviceProperty descending select d)
+                         : (from d in Source orderby((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4)).DeviceProperty descending select d);
         }
                           
         if (QueryContext.ScopeNode != null)
@@ -323,14 +323,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           // As in the other queries, the queryable branch keeps the ordering translatable, and a
           // non-FileEntry4 item becomes null at the property access.
           results = Source is IQueryable<ItemType> 
-                         ? (IEnumerable<ItemType>)(from d in (Source as IQueryable<ItemType>) orderby ((IFileEntry)(d as FileEntry4)).StarredProperty ascending select d)
-                         : (from d in Source orderby ((IFileEntry)(d as FileEntry4)).StarredProperty ascending select d);
+                         ? (IEnumerable<ItemType>)(from d in (Source as IQueryable<ItemType>) orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4)).StarredProperty ascending select d)
+                         : (from d in Source orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4)).StarredProperty ascending select d);
         }
         else
         {
           results = Source is IQueryable<ItemType>
-                         ? (IEnumerable<ItemType>)(from d in (Source as IQueryable<ItemType>) orderby((IFileEntry)(d as FileEntry4)).StarredProperty descending select d)
-                         : (from d in Source orderby((IFileEntry)(d as FileEntry4)).StarredProperty descending select d);
+                         ? (IEnumerable<ItemType>)(from d in (Source as IQueryable<ItemType>) orderby((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4)).StarredProperty descending select d)
+                         : (from d in Source orderby((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry4)).StarredProperty descending select d);
         }
                           
         if (QueryContext.ScopeNode != null)

@@ -43,7 +43,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // GetGetMethod throws. The lambda type below must match the property type
                         // (DateTime? here), or Expression.Lambda throws ArgumentException.
                         MemberExpression dt = System.Linq.Expressions.Expression.Property(
-                            System.Linq.Expressions.Expression.TypeAs(pe, typeof(FileEntry3)), typeof(IFileEntry).GetProperty("__1124629653").GetGetMethod()
+                            System.Linq.Expressions.Expression.TypeAs(pe, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(IFileEntry).GetProperty("__1124629653").GetGetMethod()
                             );
                         result = result_IQ.OrderBy(System.Linq.Expressions.Expression.Lambda<Func<ItemType, DateTime?>>(dt, pe));
                     }
@@ -51,7 +51,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // Every item must be a FileEntry3. For any other type the cast yields null
                         // and the property read throws NullReferenceException. In memory, entries
                         // with a null date sort before all dates when ascending.
-                        result = Source.OrderBy(d => ((IFileEntry)(d as FileEntry3)).__1124629653);
+                        result = Source.OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).__1124629653);
                     }
                 }
                 else {                        
@@ -60,12 +60,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         ParameterExpression pe = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 
                         MemberExpression dt = System.Linq.Expressions.Expression.Property(
-                            System.Linq.Expressions.Expression.TypeAs(pe, typeof(FileEntry3)), typeof(IFileEntry).GetProperty("__1124629653").GetGetMethod()
+                            System.Linq.Expressions.Expression.TypeAs(pe, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(IFileEntry).GetProperty("__1124629653").GetGetMethod()
                             );
                         result = result_IQ.OrderByDescending(System.Linq.Expressions.Expression.Lambda<Func<ItemType, DateTime?>>(dt, pe));
                     }
                     else {
-                        result = Source.OrderByDescending(d => ((IFileEntry)(d as FileEntry3)).__1124629653);
+                        result = Source.OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).__1124629653);
                     }
                 }
                 // The further sort rule rewrites result in place. It runs before folders are
@@ -205,13 +205,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // The lambda below must be Func<ItemType, Boolean?> to match this
                         // property's type.
                         MemberExpression dt = System.Linq.Expressions.Expression.Property(
-                            System.Linq.Expressions.Expression.TypeAs(pe, typeof(FileEntry3)), typeof(IFileEntry).GetProperty("__1539410377").GetGetMethod()
+                            System.Linq.Expressions.Expression.TypeAs(pe, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(IFileEntry).GetProperty("__1539410377").GetGetMethod()
                             );
                         result = result_IQ.OrderBy(System.Linq.Expressions.Expression.Lambda<Func<ItemType, Boolean?>>(dt, pe));
                     }
                     else {
                         // Items that are not FileEntry3 make this throw NullReferenceException.
-                        result = Source.OrderBy(d => ((IFileEntry)(d as FileEntry3)).__1539410377);
+                        result = Source.OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).__1539410377);
                     }
                 }
                 else {
@@ -220,12 +220,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         ParameterExpression pe = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 
                         MemberExpression dt = System.Linq.Expressions.Expression.Property(
-                            System.Linq.Expressions.Expression.TypeAs(pe, typeof(FileEntry3)), typeof(IFileEntry).GetProperty("__1539410377").GetGetMethod()
+                            System.Linq.Expressions.Expression.TypeAs(pe, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(IFileEntry).GetProperty("__1539410377").GetGetMethod()
                             );
                         result = result_IQ.OrderByDescending(System.Linq.Expressions.Expression.Lambda<Func<ItemType, Boolean?>>(dt, pe));
                     }
                     else {
-                        result = Source.OrderByDescending(d => ((IFileEntry)(d as FileEntry3)).__1539410377);
+                        result = Source.OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3)).__1539410377);
                     }
                 }
                 if (QueryContext._909329986 != null) {
@@ -335,13 +335,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // The lambda below must be Func<ItemType, Boolean>, because this property
                         // is not nullable.
                         MemberExpression dt = System.Linq.Expressions.Expression.Property(
-                            System.Linq.Expressions.Expression.TypeAs(pe, typeof(FileEntry3)), typeof(IFileEntry).GetProperty("_1278711427").GetGetMethod()
+                            System.Linq.Expressions.Expression.TypeAs(pe, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(IFileEntry).GetProperty("_1278711427").GetGetMethod()
                             );
                         result = result_IQ.OrderBy(System.Linq.Expressions.Expression.Lambda<Func<ItemType, Boolean>>(dt, pe));
                     }
                     else {
                         // Items that are not FileEntry3 make this throw NullReferenceException.
-                        result = Source.OrderBy(d => ((IFileEntry)(d as FileEntry3))._1278711427);
+                        result = Source.OrderBy(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3))._1278711427);
                     }
                 }
                 else {
@@ -350,12 +350,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         ParameterExpression pe = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 
                         MemberExpression dt = System.Linq.Expressions.Expression.Property(
-                            System.Linq.Expressions.Expression.TypeAs(pe, typeof(FileEntry3)), typeof(IFileEntry).GetProperty("_1278711427").GetGetMethod()
+                            System.Linq.Expressions.Expression.TypeAs(pe, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(IFileEntry).GetProperty("_1278711427").GetGetMethod()
                             );
                         result = result_IQ.OrderByDescending(System.Linq.Expressions.Expression.Lambda<Func<ItemType, Boolean>>(dt, pe));
                     }
                     else {
-                        result = Source.OrderByDescending(d => ((IFileEntry)(d as FileEntry3))._1278711427);
+                        result = Source.OrderByDescending(d => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry3))._1278711427);
                     }
                 }
                 if (QueryContext._909329986 != null) {

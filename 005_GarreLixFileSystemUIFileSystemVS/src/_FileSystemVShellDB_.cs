@@ -27,12 +27,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         // sees a plain property access it can translate. A compiled delegate here
                         // would force in-memory evaluation.
                         var key = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(arg,typeof(
-                        FileEntry9)),typeof(IFileEntry).GetMethod("get_CompressedProperty",System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,null,new System.Type[] {},null));
+                        Data.FileSystemVShellDB.FileEntry9)),typeof(IFileEntry).GetMethod("get_CompressedProperty",System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,null,new System.Type[] {},null));
                         // The key type is bool?, so ascending puts false before true. In LINQ to
                         // Objects a null key sorts ahead of both: for keys {true, null, false} the
                         // order is null, false, true.
                         result = System.Linq.Queryable.OrderBy(query,System.Linq.Expressions.Expression.Lambda<System.Func<ItemType,bool?>>(key,new System.Linq.Expressions.ParameterExpression[] {arg}));
-                    } else result = System.Linq.Enumerable.OrderBy(Source,(ItemType d) => ((IFileEntry)(d as FileEntry9)).CompressedProperty);
+                    } else result = System.Linq.Enumerable.OrderBy(Source,(ItemType d) => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry9)).CompressedProperty);
                 } else {
                     // This mirrors the ascending branch with OrderByDescending: true comes before
                     // false, and in LINQ to Objects a null key comes last.
@@ -40,9 +40,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         var query = System.Linq.Queryable.AsQueryable(Source);
                         var arg = System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");
                         var key = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(arg,typeof(
-                        FileEntry9)),typeof(IFileEntry).GetMethod("get_CompressedProperty",System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,null,new System.Type[] {},null));
+                        Data.FileSystemVShellDB.FileEntry9)),typeof(IFileEntry).GetMethod("get_CompressedProperty",System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,null,new System.Type[] {},null));
                         result = System.Linq.Queryable.OrderByDescending(query,System.Linq.Expressions.Expression.Lambda<System.Func<ItemType,bool?>>(key,new System.Linq.Expressions.ParameterExpression[] {arg}));
-                    } else result = System.Linq.Enumerable.OrderByDescending(Source,(ItemType d) => ((IFileEntry)(d as FileEntry9)).CompressedProperty);
+                    } else result = System.Linq.Enumerable.OrderByDescending(Source,(ItemType d) => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry9)).CompressedProperty);
                 }
                 // The primary sort is applied to the already ordered result. The order it gets
                 // depends on ApplySort, which receives result by ref.
@@ -156,17 +156,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         var query = System.Linq.Queryable.AsQueryable(Source);
                         var arg = System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");
                         var key = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(arg,typeof(
-                        FileEntry9)),typeof(IFileEntry).GetMethod("get_DeviceProperty",System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,null,new System.Type[] {},null));
+                        Data.FileSystemVShellDB.FileEntry9)),typeof(IFileEntry).GetMethod("get_DeviceProperty",System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,null,new System.Type[] {},null));
                         result = System.Linq.Queryable.OrderBy(query,System.Linq.Expressions.Expression.Lambda<System.Func<ItemType,bool?>>(key,new System.Linq.Expressions.ParameterExpression[] {arg}));
-                    } else result = System.Linq.Enumerable.OrderBy(Source,(ItemType d) => ((IFileEntry)(d as FileEntry9)).DeviceProperty);
+                    } else result = System.Linq.Enumerable.OrderBy(Source,(ItemType d) => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry9)).DeviceProperty);
                 } else {
                     if (Source is System.Linq.IQueryable<ItemType>) {
                         var query = System.Linq.Queryable.AsQueryable(Source);
                         var arg = System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");
                         var key = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(arg,typeof(
-                        FileEntry9)),typeof(IFileEntry).GetMethod("get_DeviceProperty",System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,null,new System.Type[] {},null));
+                        Data.FileSystemVShellDB.FileEntry9)),typeof(IFileEntry).GetMethod("get_DeviceProperty",System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,null,new System.Type[] {},null));
                         result = System.Linq.Queryable.OrderByDescending(query,System.Linq.Expressions.Expression.Lambda<System.Func<ItemType,bool?>>(key,new System.Linq.Expressions.ParameterExpression[] {arg}));
-                    } else result = System.Linq.Enumerable.OrderByDescending(Source,(ItemType d) => ((IFileEntry)(d as FileEntry9)).DeviceProperty);
+                    } else result = System.Linq.Enumerable.OrderByDescending(Source,(ItemType d) => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry9)).DeviceProperty);
                 }
                 if (QueryContext.PrimaryColumn != null) {
                     QueryContext.PrimaryColumn.Sorter.ApplySort(ref result, out ok);
@@ -252,17 +252,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         var query = System.Linq.Queryable.AsQueryable(Source);
                         var arg = System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");
                         var key = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(arg,typeof(
-                        FileEntry9)),typeof(IFileEntry).GetMethod("get___1455719150",System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,null,new System.Type[] {},null));
+                        Data.FileSystemVShellDB.FileEntry9)),typeof(IFileEntry).GetMethod("get___1455719150",System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,null,new System.Type[] {},null));
                         result = System.Linq.Queryable.OrderBy(query,System.Linq.Expressions.Expression.Lambda<System.Func<ItemType,bool?>>(key,new System.Linq.Expressions.ParameterExpression[] {arg}));
-                    } else result = System.Linq.Enumerable.OrderBy(Source,(ItemType d) => ((IFileEntry)(d as FileEntry9)).__1455719150);
+                    } else result = System.Linq.Enumerable.OrderBy(Source,(ItemType d) => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry9)).__1455719150);
                 } else {
                     if (Source is System.Linq.IQueryable<ItemType>) {
                         var query = System.Linq.Queryable.AsQueryable(Source);
                         var arg = System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");
                         var key = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(arg,typeof(
-                        FileEntry9)),typeof(IFileEntry).GetMethod("get___1455719150",System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,null,new System.Type[] {},null));
+                        Data.FileSystemVShellDB.FileEntry9)),typeof(IFileEntry).GetMethod("get___1455719150",System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,null,new System.Type[] {},null));
                         result = System.Linq.Queryable.OrderByDescending(query,System.Linq.Expressions.Expression.Lambda<System.Func<ItemType,bool?>>(key,new System.Linq.Expressions.ParameterExpression[] {arg}));
-                    } else result = System.Linq.Enumerable.OrderByDescending(Source,(ItemType d) => ((IFileEntry)(d as FileEntry9)).__1455719150);
+                    } else result = System.Linq.Enumerable.OrderByDescending(Source,(ItemType d) => ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry9)).__1455719150);
                 }
                 if (QueryContext.PrimaryColumn != null) {
                     QueryContext.PrimaryColumn.Sorter.ApplySort(ref result, out ok);

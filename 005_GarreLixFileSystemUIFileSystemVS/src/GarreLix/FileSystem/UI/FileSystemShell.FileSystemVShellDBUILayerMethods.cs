@@ -38,11 +38,11 @@ namespace GarreLix.FileSystem.UI
 						if(Source is IQueryable<ItemType>)
 						{
 							IQueryable<ItemType> source_temp = Source.AsQueryable();
-							temp_SourceIEmumerable = source_temp.OrderBy(d => (d as FileEntry3).__766415880);
+							temp_SourceIEmumerable = source_temp.OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry3).__766415880);
 						}
 						else
 						{
-							temp_SourceIEmumerable = Source.OrderBy(d => (d as FileEntry3).__766415880);
+							temp_SourceIEmumerable = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry3).__766415880);
 						}
 					}
 					else
@@ -50,11 +50,11 @@ namespace GarreLix.FileSystem.UI
 						if(Source is IQueryable<ItemType>)
 						{
 							IQueryable<ItemType> source_temp = Source.AsQueryable();
-							temp_SourceIEmumerable = source_temp.OrderByDescending(d => (d as FileEntry3).__766415880);
+							temp_SourceIEmumerable = source_temp.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry3).__766415880);
 						}
 						else
 						{
-							temp_SourceIEmumerable = Source.OrderByDescending(d => (d as FileEntry3).__766415880);
+							temp_SourceIEmumerable = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry3).__766415880);
 						}
 					}
 					// This filter runs on the already sorted sequence and may replace it through
@@ -218,14 +218,14 @@ namespace GarreLix.FileSystem.UI
 							// by reflection. The cast to Expression<Func<ItemType, double?>> holds
 							// only if that property is a nullable double.
 							ParameterExpression parameter_Expression = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-							MemberExpression memberexp = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter_Expression, typeof(FileEntry3)), typeof(FileEntry9).GetMethod("get___1567855178", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance, null, new System.Type[] {  }, null));
+							MemberExpression memberexp = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter_Expression, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(FileEntry9).GetMethod("get___1567855178", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance, null, new System.Type[] {  }, null));
 							temp_SourceIEmumerable = source_temp.OrderBy<ItemType,System.Nullable<double>>((System.Linq.Expressions.Expression<System.Func<ItemType,System.Nullable<double>>>)(System.Linq.Expressions.Expression.Lambda(memberexp, new System.Linq.Expressions.ParameterExpression[]{parameter_Expression})));
 						}
 						else
 						{
 							// In memory, an entry that is not a FileEntry3 makes the cast yield
 							// null, and reading the field then throws.
-							temp_SourceIEmumerable = Source.OrderBy(d => (d as FileEntry3).__1567855178);
+							temp_SourceIEmumerable = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry3).__1567855178);
 						}
 					}
 					else
@@ -234,12 +234,12 @@ namespace GarreLix.FileSystem.UI
 						{
 							IQueryable<ItemType> source_temp = Source.AsQueryable();
 							ParameterExpression parameter_Expression = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-							MemberExpression memberexp = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter_Expression, typeof(FileEntry3)), typeof(FileEntry9).GetMethod("get___1567855178", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance, null, new System.Type[] {  }, null));
+							MemberExpression memberexp = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter_Expression, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(FileEntry9).GetMethod("get___1567855178", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance, null, new System.Type[] {  }, null));
 							temp_SourceIEmumerable = source_temp.OrderByDescending<ItemType,System.Nullable<double>>((System.Linq.Expressions.Expression<System.Func<ItemType,System.Nullable<double>>>)(System.Linq.Expressions.Expression.Lambda(memberexp, new System.Linq.Expressions.ParameterExpression[]{parameter_Expression})));
 						}
 						else
 						{
-							temp_SourceIEmumerable = Source.OrderByDescending(d => (d as FileEntry3).__1567855178);
+							temp_SourceIEmumerable = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry3).__1567855178);
 						}
 					}
 					if(QueryContext._CurrentColumnMethodsArrayDictionary != null)
@@ -372,12 +372,12 @@ namespace GarreLix.FileSystem.UI
 							// Built the same way as the size key, so the property behind this
 							// getter must also be a nullable double, or the cast fails at run
 							// time.
-							MemberExpression memberexp = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter_Expression, typeof(FileEntry3)), typeof(FileEntry9).GetMethod("get__629840058", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance, null, new System.Type[] {  }, null));
+							MemberExpression memberexp = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter_Expression, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(FileEntry9).GetMethod("get__629840058", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance, null, new System.Type[] {  }, null));
 							temp_SourceIEmumerable = source_temp.OrderBy<ItemType,System.Nullable<double>>((System.Linq.Expressions.Expression<System.Func<ItemType,System.Nullable<double>>>)(System.Linq.Expressions.Expression.Lambda(memberexp, new System.Linq.Expressions.ParameterExpression[]{parameter_Expression})));
 						}
 						else
 						{
-							temp_SourceIEmumerable = Source.OrderBy(d => (d as FileEntry3)._629840058);
+							temp_SourceIEmumerable = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry3)._629840058);
 						}
 					}
 					else
@@ -386,12 +386,12 @@ namespace GarreLix.FileSystem.UI
 						{
 							IQueryable<ItemType> source_temp = Source.AsQueryable();
 							ParameterExpression parameter_Expression = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-							MemberExpression memberexp = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter_Expression, typeof(FileEntry3)), typeof(FileEntry9).GetMethod("get__629840058", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance, null, new System.Type[] {  }, null));
+							MemberExpression memberexp = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter_Expression, typeof(Data.FileSystemVShellDB.FileEntry3)), typeof(FileEntry9).GetMethod("get__629840058", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance, null, new System.Type[] {  }, null));
 							temp_SourceIEmumerable = source_temp.OrderByDescending<ItemType,System.Nullable<double>>((System.Linq.Expressions.Expression<System.Func<ItemType,System.Nullable<double>>>)(System.Linq.Expressions.Expression.Lambda(memberexp, new System.Linq.Expressions.ParameterExpression[]{parameter_Expression})));
 						}
 						else
 						{
-							temp_SourceIEmumerable = Source.OrderByDescending(d => (d as FileEntry3)._629840058);
+							temp_SourceIEmumerable = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry3)._629840058);
 						}
 					}
 					if(QueryContext._CurrentColumnMethodsArrayDictionary != null)
