@@ -765,14 +765,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			itemCache.Clear();
 		}
 
-		public partial class ChainedQueryAdapter : FilterSnapshot
+		public partial class ChainedQueryAdapter : IQueryCopy
 		{
 			public override string TableName { get { return "__1255615041"; } }
 			public override string Key { get { return "__1255615041"; } }
 			public override FilterExpression CreateItemCollection() { return null; }
 			private FileNode[] _nodes = null;
 			public ChainedQueryAdapter(FileNode[] nodes) { _nodes = nodes; }
-			public override FilterSnapshot Clone() { return new ChainedQueryAdapter(_nodes) { Parameter = Parameter }; }
+			public override IQueryCopy Clone() { return new ChainedQueryAdapter(_nodes) { Parameter = Parameter }; }
 			public override string ResolveField(RecordBase item, string Name, ref int pCount, ref bool _bIsLoadComplite, out bool isSave, out bool boolsIsList) {
 				boolsIsList = true;
 				isSave = true;

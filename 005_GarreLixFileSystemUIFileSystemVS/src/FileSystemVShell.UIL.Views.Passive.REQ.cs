@@ -27,7 +27,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     /// The clone shares the same fieldNames array and copies Options; no other
                     /// state is carried over.
                     /// </summary>
-                    public override FilterSnapshot Clone() { return new FileListView13.NameOrderedQuery<ItemType>(fieldNames) { Options = Options }; }
+                    public override IQueryCopy Clone() { return new FileListView13.NameOrderedQuery<ItemType>(fieldNames) { Options = Options }; }
 
                     public override System.Collections.Generic.IEnumerable<ItemType> Apply(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry PreComputedResultantScope, out Boolean __passableAfterPostSearchingOperationToParentLevel)
                     {
@@ -142,7 +142,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     protected string[] fieldNames = null;
                     public NameQuery(string[] fieldNames) { this.fieldNames = fieldNames; }
 
-                    public override FilterSnapshot Clone() { return new FileListView13.NameQuery<ItemType>(fieldNames) { Options = Options }; }
+                    public override IQueryCopy Clone() { return new FileListView13.NameQuery<ItemType>(fieldNames) { Options = Options }; }
 
                     public override System.Collections.Generic.IEnumerable<ItemType> Apply(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry PreComputedResultantScope, out Boolean __passableAfterPostSearchingOperationToParentLevel)
                     {
@@ -225,7 +225,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     protected string[] fieldNames = null;
                     public CategoryOrderedQuery(string[] fieldNames) { this.fieldNames = fieldNames; }
 
-                    public override FilterSnapshot Clone() { return new FileListView13.CategoryOrderedQuery<ItemType>(fieldNames) { Options = Options }; }
+                    public override IQueryCopy Clone() { return new FileListView13.CategoryOrderedQuery<ItemType>(fieldNames) { Options = Options }; }
 
                     public override System.Collections.Generic.IEnumerable<ItemType> Apply(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry PreComputedResultantScope, out Boolean __passableAfterPostSearchingOperationToParentLevel)
                     {
@@ -312,7 +312,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     /// <summary>
                     /// The clone shares the SelectedNames array rather than copying it.
                     /// </summary>
-                    public override FilterSnapshot Clone() { return new FileListView13.DefaultOrderedQuery<ItemType>(SelectedNames) { Options = Options }; }
+                    public override IQueryCopy Clone() { return new FileListView13.DefaultOrderedQuery<ItemType>(SelectedNames) { Options = Options }; }
                 }
     }
 }

@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     using GarreLix.FileSystem.Data.FileSystemVShellDB;
     public partial class FileListView13 : System.Windows.DependencyObject, IPagedDocument
     {
-        public partial class ChainedQueryAdapter : FilterSnapshot
+        public partial class ChainedQueryAdapter : IQueryCopy
         {
             /// <summary>
             /// Counts this adapter as one more sort criterion, then hands resolution to the data

@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Windows;
 using Expression = System.Linq.Expressions.Expression;
 
-using GarreLix.FileSystem.Data;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 
 
