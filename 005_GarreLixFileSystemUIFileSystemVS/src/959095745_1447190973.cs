@@ -128,7 +128,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FileNames = fileNames;
 			}
 
-			public override QueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				// The clone shares the same FileNames array; only __1768156952 is copied besides
 				// it.
@@ -235,7 +235,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SelectedFiles = selectedFiles;
 			}
 
-			public override QueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				// The clone shares the SelectedFiles array reference with the original.
 				return new FileIdArrayQuery<ItemType>(SelectedFiles)

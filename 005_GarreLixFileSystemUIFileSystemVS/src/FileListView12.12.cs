@@ -236,7 +236,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             #endregion
 
             #region Clone
-            public override ISortCriteria CloneQuery() { 
+            public override IQueryCopy CloneQuery() { 
             // The clone shares the same name array and parameter expression with the original, so
             // both build filters over the same parameter.
             return new FileListView12.ChangeTimeSortQuery<ItemType>(fileNames) {ParameterExpr = ParameterExpr}; }
@@ -413,7 +413,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             #endregion
 
             #region Clone
-            public override ISortCriteria CloneQuery() { 
+            public override IQueryCopy CloneQuery() { 
             return new FileListView12.WriteTimeSortQuery<ItemType>(fileNames) {ParameterExpr = ParameterExpr}; }
             #endregion
 
@@ -595,7 +595,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             #endregion
 
             #region Clone
-            public override ISortCriteria CloneQuery() { 
+            public override IQueryCopy CloneQuery() { 
             return new FileListView12.FileItemQuery<ItemType>(columns) {ParameterExpr = ParameterExpr}; }
             #endregion
         }

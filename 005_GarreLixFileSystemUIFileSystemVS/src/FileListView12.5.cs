@@ -26,7 +26,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// <summary>
 			/// The copy shares the names array and Settings with this query.
 			/// </summary>
-			public override QueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				return new LabelOrderedQuery<ItemType>(selectedNames)
 				{
@@ -44,7 +44,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FileNames = names;
 			}
 
-			public override QueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				return new RankOrderedQuery<ItemType>(FileNames)
 				{
@@ -185,7 +185,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FileNames = names;
 			}
 
-			public override QueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				return new SizeOrderedQuery<ItemType>(FileNames)
 				{

@@ -139,7 +139,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // nodes a later call appends.
                 FileNames = fileNames;
             }
-            public override ISortCriteria CloneSource() {
+            public override IQueryCopy CloneSource() {
                 // The copy shares the FileNames array and ParameterExpr. Other state, such as
                 // FilterParameter, is not carried over and is rebuilt on the copy's first call.
                 return new NameFilteredFileSourceB<TItem>(this.FileNames) { ParameterExpr = this.ParameterExpr };
@@ -236,7 +236,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     : base() {
                 FileNames = fileNames;
             }
-            public override ISortCriteria CloneSource() {
+            public override IQueryCopy CloneSource() {
                 return new NameFilteredFileSourceC<TItem>(this.FileNames) { ParameterExpr = this.ParameterExpr };
             }
             public override IEnumerable<TItem> BuildFileQuery(IFileEntry entry, out bool succeeded) {
@@ -325,7 +325,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     : base() {
                 FileNames = fileNames;
             }
-            public override ISortCriteria CloneSource() {
+            public override IQueryCopy CloneSource() {
                 return new FlagFilterQuery<ItemType>(this.FileNames) { ParameterExpr = this.ParameterExpr };
             }
         }

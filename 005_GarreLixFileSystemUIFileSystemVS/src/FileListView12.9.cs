@@ -176,7 +176,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// The copy keeps the filter names and the shared ParameterExpr, so its trees can be
 			/// joined with this query's trees.
 			/// </summary>
-			public override ISortCriteria Clone()
+			public override IQueryCopy Clone()
 			{
 				return new FileListView12.ExcludedFlagQuery<ItemType>(FilterNames) {ParameterExpr =  ParameterExpr, };
 			}
@@ -301,7 +301,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				FilterNames = fileNames;
 			}
-			public override ISortCriteria Clone()
+			public override IQueryCopy Clone()
 			{
 				return new FileListView12.ArchivedFlagQuery<ItemType>(FilterNames) {ParameterExpr =  ParameterExpr, };
 			}
@@ -426,7 +426,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				FileNames = fileNames;
 			}
-			public override ISortCriteria Clone()
+			public override IQueryCopy Clone()
 			{
 				return new FileListView12.PinnedOrderQuery<ItemType>(FileNames) {ParameterExpr =  ParameterExpr, };
 			}

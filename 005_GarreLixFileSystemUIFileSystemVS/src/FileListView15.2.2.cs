@@ -173,7 +173,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             protected string[] Names = null;
 
             public DateSortQuery( string[] names ) { Names = names; }
-            public override QueryState Clone(  ) { return new DateSortQuery<ItemType>(Names){ ParameterExpr = ParameterExpr }; }
+            public override IQueryCopy Clone(  ) { return new DateSortQuery<ItemType>(Names){ ParameterExpr = ParameterExpr }; }
 
             /// <summary>
             /// Same sequence of stages as the name sort, but keyed on a nullable date; entries with
@@ -314,7 +314,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             protected string[] Names = null;
 
             public FlagSortQuery( string[] names ) { Names = names; }
-            public override QueryState Clone(  ) { return new FlagSortQuery<ItemType>(Names){ ParameterExpr = ParameterExpr }; }
+            public override IQueryCopy Clone(  ) { return new FlagSortQuery<ItemType>(Names){ ParameterExpr = ParameterExpr }; }
 
             /// <summary>
             /// Same stages as the other sorts, keyed on a nullable bool; null sorts before false,

@@ -156,7 +156,7 @@ public partial class FileListView15
         {
              FilterNames = filterNames;
         }
-        public override QueryState CloneQuery()
+        public override IQueryCopy CloneQuery()
         {
             // The clone shares the FilterNames array and ParameterExpr with this query rather than
             // copying them.
@@ -272,7 +272,7 @@ public partial class FileListView15
         {
              FilterNames = filterNames;
         }
-        public override QueryState CloneQuery()
+        public override IQueryCopy CloneQuery()
         {
             // As with the name query, the clone shares FilterNames and ParameterExpr.
             return new FileListView15.TimestampSortQuery<ItemType>(FilterNames) { ParameterExpr = ParameterExpr };
@@ -384,7 +384,7 @@ public partial class FileListView15
         {
              FilterNames = filterNames;
         }
-        public override QueryState CloneQuery()
+        public override IQueryCopy CloneQuery()
         {
             // The clone shares the same FilterNames array.
             return new FileListView15.NameFilter<ItemType>(FilterNames) { ParameterExpr = ParameterExpr };

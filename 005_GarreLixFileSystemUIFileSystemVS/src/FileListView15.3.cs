@@ -16,7 +16,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// A null or empty array is accepted as given.
             /// </summary>
             public FlaggedFirstView( string[] names ) { NameFilter = names; }
-            public override QueryState Clone(  ) { return new FlaggedFirstView<ItemType>(NameFilter){ ParameterExpr = ParameterExpr }; }
+            public override IQueryCopy Clone(  ) { return new FlaggedFirstView<ItemType>(NameFilter){ ParameterExpr = ParameterExpr }; }
         }
     }
 

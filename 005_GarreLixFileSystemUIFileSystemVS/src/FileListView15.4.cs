@@ -186,7 +186,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// The clone shares the same name array and parameter expression. It does not copy
             /// them.
             /// </summary>
-            public override QueryState Clone()
+            public override IQueryCopy Clone()
             {
                 return new ReadOnlyFirstView<ItemType>(NameFilter)
                 {
@@ -343,7 +343,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <summary>
             /// The clone shares the name array and parameter expression with the original.
             /// </summary>
-            public override QueryState Clone()
+            public override IQueryCopy Clone()
             {
                 return new RankedView<ItemType>(NameFilter)
                 {
@@ -499,7 +499,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// The clone copies the array reference and the parameter expression, so changes to the
             /// array show up in both queries.
             /// </summary>
-            public override QueryState Clone()
+            public override IQueryCopy Clone()
             {
                 return new NameFilterQuery<ItemType>(NameFilter)
                 {

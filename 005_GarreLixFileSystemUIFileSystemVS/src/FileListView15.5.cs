@@ -180,7 +180,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this.SelectedNames = selectedNames;
             }
 
-            public override QueryState Clone()
+            public override IQueryCopy Clone()
             {
                 // Clone carries over only SelectedNames and ParameterExpr. The clone shares the
                 // same names array.
@@ -330,7 +330,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this.SelectedNames = selectedNames;
             }
 
-            public override QueryState Clone()
+            public override IQueryCopy Clone()
             {
                 // Clone carries over only SelectedNames and ParameterExpr, sharing the same array.
                 return new FlagOrderedQuery<ItemType>(this.SelectedNames) { ParameterExpr = this.ParameterExpr };
@@ -480,7 +480,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this.SelectedNames = selectedNames;
             }
 
-            public override QueryState Clone()
+            public override IQueryCopy Clone()
             {
                 // Clone carries over only SelectedNames and ParameterExpr, sharing the same array.
                 return new PlainQuery<ItemType>(this.SelectedNames) { ParameterExpr = this.ParameterExpr };

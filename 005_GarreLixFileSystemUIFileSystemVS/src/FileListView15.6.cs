@@ -188,7 +188,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// The clone shares the same name array and parameter expression rather than copying
             /// them, so a change to the array's elements shows in both queries.
             /// </summary>
-            public override QueryState Clone() {
+            public override IQueryCopy Clone() {
                 return new FileListView15.ProfileNameQuery<ItemType>(this.SelectedNames) { ParameterExpr = this.ParameterExpr };
             }
             
@@ -326,7 +326,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// <summary>
             /// The clone keeps the same name array instance and parameter expression.
             /// </summary>
-            public override QueryState Clone() {
+            public override IQueryCopy Clone() {
                 return new FileListView15.ServerNameQuery<ItemType>(this.SelectedNames) { ParameterExpr = this.ParameterExpr };
             }
             
@@ -459,7 +459,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 this.FilterNames = filterNames;
             }
             
-            public override QueryState Clone() {
+            public override IQueryCopy Clone() {
                 // The clone passes on the same name array and parameter expression without
                 // copying.
                 return new FileListView15.PrimaryFlagOrderQuery<ItemType>(this.FilterNames) { ParameterExpr = this.ParameterExpr };

@@ -151,7 +151,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// The FilterNames array is shared with the copy, not duplicated, so changing its
             /// elements affects both instances.
             /// </summary>
-            public override QueryState Clone()  {
+            public override IQueryCopy Clone()  {
                 return new SecondaryFlagOrderQuery<ItemType>(this.FilterNames) {
                         __1768156952 = this.__1768156952
                     };
@@ -276,7 +276,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// Only FilterNames and this one field are carried over to the copy. The array itself
             /// is shared.
             /// </summary>
-            public override QueryState Clone()  {
+            public override IQueryCopy Clone()  {
                 return new TertiaryFlagOrderQuery<ItemType>(this.FilterNames) {
                         __1768156952 = this.__1768156952
                     };
@@ -397,7 +397,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// <summary>
             /// The copy shares the FilterNames array with this instance.
             /// </summary>
-            public override QueryState Clone()  {
+            public override IQueryCopy Clone()  {
                 return new DateCreatedQuery<ItemType>(this.FilterNames) {
                         __1768156952 = this.__1768156952
                     };

@@ -149,7 +149,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// <summary>
 			/// The clone shares the same Columns array rather than a copy.
 			/// </summary>
-			public override QueryState Clone( ) { return new FileListView15.SelectionQuery<ItemType>(this.Columns){ParameterExpr = ParameterExpr};  }
+			public override IQueryCopy Clone( ) { return new FileListView15.SelectionQuery<ItemType>(this.Columns){ParameterExpr = ParameterExpr};  }
 
 			public override IEnumerable<ItemType> Query(IFileEntry entry, out Boolean succeeded)
 			{

@@ -135,7 +135,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 Names= names;
             }
 
-            public override QueryState Clone() {
+            public override IQueryCopy Clone() {
                 // The clone shares the Names array with the original instead of copying it.
                 return new ExtensionSortedItems<ItemType>(Names) { ParameterExpr= ParameterExpr };
             }
@@ -241,7 +241,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 Names= names;
             }
 
-            public override QueryState Clone() {
+            public override IQueryCopy Clone() {
                 return new TypeSortedItems<ItemType>(Names) { ParameterExpr= ParameterExpr };
             }
 
@@ -339,7 +339,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 FilterNames= names;
             }
 
-            public override QueryState Clone() {
+            public override IQueryCopy Clone() {
                 return new DoubleSortQuery<ItemType>(FilterNames) { ParameterExpr= ParameterExpr };
             }
         }

@@ -115,7 +115,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FilterNames = filterNames;
 			}
 			
-			public override QueryState Clone() {
+			public override IQueryCopy Clone() {
 				return new FlagFilter<T>(FilterNames) { ParameterExpr = ParameterExpr };
 			}
 			
@@ -219,7 +219,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FilterNames = filterNames;
 			}
 			
-			public override QueryState Clone() {
+			public override IQueryCopy Clone() {
 				return new StateFilter<T>(FilterNames) { ParameterExpr = ParameterExpr };
 			}
 			
@@ -323,7 +323,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FilterNames = filterNames;
 			}
 			
-			public override QueryState Clone() {
+			public override IQueryCopy Clone() {
 				return new NameSortQuery<ItemType>(FilterNames) { ParameterExpr = ParameterExpr };
 			}
 		}

@@ -148,7 +148,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// The copy shares the same NameFilters array and ParameterExpr. Changing the array's
             /// elements affects both the original and the clone.
             /// </summary>
-            public override IQueryState Clone()
+            public override IQueryCopy Clone()
             {
                 return new FileListView4.NullableFlagSortedFileQuery<ItemType>(NameFilters) { ParameterExpr = ParameterExpr };
             }
@@ -265,7 +265,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <summary>
             /// The copy shares NameFilters and ParameterExpr with the original.
             /// </summary>
-            public override IQueryState Clone()
+            public override IQueryCopy Clone()
             {
                 return new FileListView4.FlagSortedFileQuery<ItemType>(NameFilters) { ParameterExpr = ParameterExpr };
             }
@@ -377,7 +377,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <summary>
             /// The copy shares FileNames and ParameterExpr with the original.
             /// </summary>
-            public override IQueryState Clone()
+            public override IQueryCopy Clone()
             {
                 return new FileListView4.ReadOnlySortQuery<ItemType>(FileNames) { ParameterExpr = ParameterExpr };
             }

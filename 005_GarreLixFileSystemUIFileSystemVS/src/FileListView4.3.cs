@@ -205,7 +205,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// Only FileNames and ParameterExpr are carried over. Anything else on the clone is
             /// whatever its constructor leaves. The FileNames array is shared, not copied.
             /// </summary>
-            public override IQueryState CloneQuery()
+            public override IQueryCopy CloneQuery()
             {
                 var _dt=default(IQueryState);
 
@@ -359,7 +359,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// Same rule as IndexSortQuery.CloneQuery: only FileNames and ParameterExpr are carried
             /// over, and the array is shared.
             /// </summary>
-            public override IQueryState CloneQuery()
+            public override IQueryCopy CloneQuery()
             {
                 var _dt=default(IQueryState);
 
@@ -509,7 +509,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// Same rule as the other clones: only FileNames and ParameterExpr are carried over,
             /// and the array is shared.
             /// </summary>
-            public override IQueryState CloneQuery()
+            public override IQueryCopy CloneQuery()
             {
                 var _dt=default(IQueryState);
 

@@ -180,7 +180,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// The copy shares the NameFilter array and ParameterExpr by reference, so changing the
             /// array later affects both queries.
             /// </summary>
-            public override IQueryState Copy()
+            public override IQueryCopy Copy()
             {
                 SecondFlagFirstQuery<T> r = new SecondFlagFirstQuery<T>(NameFilter);
                 r.ParameterExpr = ParameterExpr;
@@ -308,7 +308,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// As with the other copies, NameFilter and ParameterExpr are shared by reference and
             /// not duplicated.
             /// </summary>
-            public override IQueryState Copy()
+            public override IQueryCopy Copy()
             {
                 ThirdFlagFirstQuery<T> r = new ThirdFlagFirstQuery<T>(NameFilter);
                 r.ParameterExpr = ParameterExpr;
@@ -435,7 +435,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <summary>
             /// This copies only the names and ParameterExpr, and both are shared by reference.
             /// </summary>
-            public override IQueryState Copy()
+            public override IQueryCopy Copy()
             {
                 BoolOrderedFileQuery<ItemType> r = new BoolOrderedFileQuery<ItemType>(FilterNames);
                 r.ParameterExpr = ParameterExpr;

@@ -191,7 +191,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
          {
             this.NameFilters = names;
          }
-         public override IQueryState Clone()
+         public override IQueryCopy Clone()
          {
             // The clone shares the same NameFilters array, so later changes to that array show in
             // both instances. ParameterExpr is carried over as well.
@@ -342,7 +342,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
          {
             this.NameFilters = names;
          }
-         public override IQueryState Clone()
+         public override IQueryCopy Clone()
          {
             // The NameFilters array is shared with the clone, not copied.
             return new FileListView4.ByTimestampQuery<ItemType>(this.NameFilters) { ParameterExpr = this.ParameterExpr };
@@ -494,7 +494,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
          {
             this.NameFilters = names;
          }
-         public override IQueryState Clone()
+         public override IQueryCopy Clone()
          {
             // The clone shares the same FileNode array and ParameterExpr instance.
             return new FileListView4.FilteredQuery<ItemType>(this.NameFilters) { ParameterExpr = this.ParameterExpr };

@@ -228,7 +228,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// A new view is made over the same names array, which is shared rather than
             /// duplicated, and carries over ParameterExpr.
             /// </summary>
-            public override IQueryState CreateCopy()
+            public override IQueryCopy CreateCopy()
             {
                 var copy = new FileListView4.SortByNumberKeyView<ItemType>(this.NumberSortNames);
                 copy.ParameterExpr = this.ParameterExpr;
@@ -415,7 +415,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <summary>
             /// The copy shares the names array and ParameterExpr with this view.
             /// </summary>
-            public override IQueryState CreateCopy()
+            public override IQueryCopy CreateCopy()
             {
                 var copy = new FileListView4.SortBySecondaryTextKeyView<ItemType>(this.SecondaryTextSortNames);
                 copy.ParameterExpr = this.ParameterExpr;
@@ -601,7 +601,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <summary>
             /// The copy keeps the same names array and ParameterExpr.
             /// </summary>
-            public override IQueryState CreateCopy()
+            public override IQueryCopy CreateCopy()
             {
                 var copy = new FileListView4.NullableBoolOrderQuery<ItemType>(this.FlagSortNames);
                 copy.ParameterExpr = this.ParameterExpr;

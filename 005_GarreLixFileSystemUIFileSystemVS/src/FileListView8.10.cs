@@ -124,7 +124,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// The clone shares the FileNames array and ParameterExpr with the original, so
 			/// changing either through one instance affects the other.
 			/// </summary>
-			public override QueryState CloneQuery()
+			public override IQueryCopy CloneQuery()
 			{
 				var tmp = new DateSortedQuery<ItemType>(FileNames);
 				tmp.ParameterExpr = ParameterExpr;
@@ -212,7 +212,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				FileNames = fileNames;
 			}
-			public override QueryState CloneQuery()
+			public override IQueryCopy CloneQuery()
 			{
 				var tmp = new FileIdFolderQuery<ItemType>(FileNames);
 				tmp.ParameterExpr = ParameterExpr;
@@ -297,7 +297,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				FileNames = fileNames;
 			}
-			public override QueryState CloneQuery()
+			public override IQueryCopy CloneQuery()
 			{
 				var tmp = new CreatedDateSort<ItemType>(FileNames);
 				tmp.ParameterExpr = ParameterExpr;

@@ -413,7 +413,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 
 			
-			public override QueryState Clone() {
+			public override IQueryCopy Clone() {
 				return new EmptyColumnQuery<TItem>(Columns) { ParentQuery = ParentQuery };
 			}
 
@@ -541,7 +541,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 			}
 			
-			public override QueryState Clone() {
+			public override IQueryCopy Clone() {
 				return new DateKeyQuery<TItem>(Columns) { ParentQuery = ParentQuery };
 			}
 
@@ -656,7 +656,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Columns = columns;
 
 			}
-			public override QueryState Clone() {
+			public override IQueryCopy Clone() {
 				return new FileIdFilterQuery<ItemType>(Columns) { ParentQuery = ParentQuery };
 			}
 		}

@@ -173,7 +173,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// The clone shares the same NameFilter array and ParameterExpr. Only the query object
             /// itself is new.
             /// </summary>
-            public override QueryState CloneQuery()
+            public override IQueryCopy CloneQuery()
             {
                 return new FileIdSearchQuery<ItemType>(NameFilter) { ParameterExpr = ParameterExpr };
             }
@@ -293,7 +293,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <summary>
             /// The clone shares the NameFilter array and ParameterExpr with this instance.
             /// </summary>
-            public override QueryState CloneQuery()
+            public override IQueryCopy CloneQuery()
             {
                 return new FileIdGroupQuery<ItemType>(NameFilter) { ParameterExpr = ParameterExpr };
             }
@@ -409,7 +409,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <summary>
             /// The clone shares the FileNames array and ParameterExpr with this instance.
             /// </summary>
-            public override QueryState CloneQuery()
+            public override IQueryCopy CloneQuery()
             {
                 return new FileIdLinkQuery<ItemType>(FileNames) { ParameterExpr = ParameterExpr };
             }

@@ -163,7 +163,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// The clone shares the same FileNames array and ParameterExpr, so changing the array
             /// affects both.
             /// </summary>
-            public override QueryState Clone() {
+            public override IQueryCopy Clone() {
                 return new FileListView8.KindQuery<ItemType>(FileNames) {
                     ParameterExpr = ParameterExpr};
             }
@@ -291,7 +291,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// <summary>
             /// Shares FileNames and ParameterExpr with the original.
             /// </summary>
-            public override QueryState Clone() {
+            public override IQueryCopy Clone() {
                 return new FileListView8.DateQuery<ItemType>(FileNames) {
                     ParameterExpr = ParameterExpr};
             }
@@ -415,7 +415,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// <summary>
             /// The clone keeps the same FileNames array reference and ParameterExpr.
             /// </summary>
-            public override QueryState Clone() {
+            public override IQueryCopy Clone() {
                 return new FileListView8.FileIdExtQuery<ItemType>(FileNames) {
                     ParameterExpr = ParameterExpr};
             }

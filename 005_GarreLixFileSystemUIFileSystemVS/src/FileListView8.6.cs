@@ -130,7 +130,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				fileNames = names;
 			}
 			
-			public override QueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				// The clone shares the same names array and parameter expression as the original.
 				return new FileIdDateQuery<ItemType>(fileNames){ParameterExpr = ParameterExpr};
@@ -217,7 +217,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				fileNames = names;
 			}
 			
-			public override QueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				// The clone shares the same names array and parameter expression as the original.
 				return new FileIdTitleQuery<ItemType>(fileNames){ParameterExpr = ParameterExpr};
@@ -302,7 +302,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				fileNames = names;
 			}
 			
-			public override QueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				// The clone shares the same names array and parameter expression as the original.
 				return new FlagSortQuery<ItemType>(fileNames){ParameterExpr = ParameterExpr};

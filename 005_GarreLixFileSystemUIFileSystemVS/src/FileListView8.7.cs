@@ -165,7 +165,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// The clone shares the same names array and carries over ParameterExpr, so it builds
             /// filters over the same parameter.
             /// </summary>
-            public override QueryState Clone()
+            public override IQueryCopy Clone()
             {
                 return new FileIdPathQuery<T>(selectedNames) { ParameterExpr = ParameterExpr };
             }
@@ -300,7 +300,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <summary>
             /// The clone shares the names array and ParameterExpr with this instance.
             /// </summary>
-            public override QueryState Clone()
+            public override IQueryCopy Clone()
             {
                 return new DateSortQuery<T>(selectedNames) { ParameterExpr = ParameterExpr };
             }
@@ -431,7 +431,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <summary>
             /// The clone shares nameFilter and ParameterExpr with this instance.
             /// </summary>
-            public override QueryState Clone()
+            public override IQueryCopy Clone()
             {
                 return new FlagAscendingQuery<ItemType>(nameFilter) { ParameterExpr = ParameterExpr };
             }

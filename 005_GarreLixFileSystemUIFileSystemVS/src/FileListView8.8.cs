@@ -129,7 +129,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// The clone shares the same Names array reference, so changes to its elements show in
             /// both queries.
             /// </summary>
-            public override QueryState Clone() {
+            public override IQueryCopy Clone() {
                 return new FileListView8.BoolSortedQuery<ItemType>(Names) { ParameterExpr = ParameterExpr };
             }
 
@@ -236,7 +236,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// <summary>
             /// Names is passed by reference, and ParameterExpr is carried over to the clone.
             /// </summary>
-            public override QueryState Clone() {
+            public override IQueryCopy Clone() {
                 return new FileListView8.FileIdVersionQuery<ItemType>(Names) { ParameterExpr = ParameterExpr };
             }
 
@@ -338,7 +338,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 Names = names;
             }
 
-            public override QueryState Clone() {
+            public override IQueryCopy Clone() {
                 return new FileListView8.DescriptorQueryOne<ItemType>(Names) { ParameterExpr = ParameterExpr };
             }
         }

@@ -196,7 +196,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       }
 
 
-      public override QueryState Clone()
+      public override IQueryCopy Clone()
       {
         // The clone shares the same names array and ParameterExpr instance with this object, so
         // changes to the array are visible to both.
@@ -220,7 +220,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       }
 
 
-      public override QueryState Clone()
+      public override IQueryCopy Clone()
       {
         // The clone shares the same names array and ParameterExpr instance with this object.
         return new DescriptorQueryTwo<ItemType>(SelectedNames) { ParameterExpr = ParameterExpr };
@@ -362,7 +362,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       }
 
 
-      public override QueryState Clone()
+      public override IQueryCopy Clone()
       {
         // The clone shares the same names array and ParameterExpr instance with this object.
         return new DescriptorQueryThree<ItemType>(SelectedNames) { ParameterExpr = ParameterExpr };

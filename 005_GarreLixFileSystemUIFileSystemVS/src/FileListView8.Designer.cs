@@ -108,7 +108,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this.RequestedNames = names;
             }
 
-            public override QueryState Clone()
+            public override IQueryCopy Clone()
             {
                 global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView8.SecondaryKeyQuery<ItemType> result =
                     new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView8.SecondaryKeyQuery<ItemType>(this.RequestedNames);
@@ -212,7 +212,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this.RequestedNames = names;
             }
 
-            public override QueryState Clone()
+            public override IQueryCopy Clone()
             {
                 global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView8.TertiaryKeyQuery<ItemType> result =
                     new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView8.TertiaryKeyQuery<ItemType>(this.RequestedNames);
@@ -316,7 +316,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this.FileNames = names;
             }
 
-            public override QueryState Clone()
+            public override IQueryCopy Clone()
             {
                 global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView8.FlagSortedQuery<ItemType> result =
                     new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView8.FlagSortedQuery<ItemType>(this.FileNames);

@@ -162,7 +162,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				filterNames = names;
 			}
 			#endregion
-			public override QueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				// The clone shares the same names array rather than copying it, and it carries
 				// ParameterExpr across.
@@ -286,7 +286,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				filterNames = names;
 			}
 			#endregion
-			public override QueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				// The clone shares the same names array rather than copying it, and it carries
 				// ParameterExpr across.
@@ -410,7 +410,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SelectedNames = names;
 			}
 			#endregion
-			public override QueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				// The clone shares the same names array rather than copying it, and it carries
 				// ParameterExpr across.

@@ -176,7 +176,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// The clone shares the same RequestedNames array instance and carries over
 			/// ParameterExpr.
 			/// </summary>
-			public override QueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				return new SecondarySortQuery<ItemType>(RequestedNames) { ParameterExpr = ParameterExpr };
 			}
@@ -320,7 +320,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// <summary>
 			/// The clone shares the RequestedNames array and carries over ParameterExpr.
 			/// </summary>
-			public override QueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				return new TertiarySortQuery<ItemType>(RequestedNames) { ParameterExpr = ParameterExpr };
 			}
@@ -456,7 +456,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// <summary>
 			/// The clone shares RequestedNames and keeps ParameterExpr.
 			/// </summary>
-			public override QueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				return new PlainQuery<ItemType>(RequestedNames) { ParameterExpr = ParameterExpr };
 			}

@@ -176,7 +176,7 @@ namespace GarreLix.FileSystem.UI
         /// The copy shares the same names array and ParameterExpr instance with this object, so
         /// changing the array contents affects both.
         /// </summary>
-        public override ISortCriteria CreateCopy()
+        public override IQueryCopy CreateCopy()
         {
           return new FileListView12.NullableBoolOrderedFilter<ItemType>(fileNames){ParameterExpr = ParameterExpr};
         }
@@ -317,7 +317,7 @@ namespace GarreLix.FileSystem.UI
         /// <summary>
         /// The copy shares the names array and ParameterExpr with this object.
         /// </summary>
-        public override ISortCriteria CreateCopy()
+        public override IQueryCopy CreateCopy()
         {
           return new FileListView12.BoolOrderedFilter<ItemType>(fileNames){ParameterExpr = ParameterExpr};
         }
@@ -450,7 +450,7 @@ namespace GarreLix.FileSystem.UI
           fileNames = names;
         }
 
-        public override ISortCriteria CreateCopy()
+        public override IQueryCopy CreateCopy()
         {
           // The copy shares the names array and ParameterExpr with this object.
           return new FileListView12.NameFilter<ItemType>(fileNames){ParameterExpr = ParameterExpr};

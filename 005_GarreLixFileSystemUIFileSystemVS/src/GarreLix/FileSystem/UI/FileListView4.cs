@@ -215,7 +215,7 @@ namespace GarreLix.FileSystem.UI
                 /// The clone shares the same names array, not a copy, and carries over
                 /// ParameterExpr. Any other state has to be set again by the caller.
                 /// </summary>
-                public override IQueryState Clone()
+                public override IQueryCopy Clone()
                 {
                     return new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView4.SecondaryFlagOrderQuery<ItemType>(nameFilter)
                                                                                         {ParameterExpr = ParameterExpr
@@ -358,7 +358,7 @@ namespace GarreLix.FileSystem.UI
                 {
                     nameFilter = names;
                 }
-                public override IQueryState Clone()
+                public override IQueryCopy Clone()
                 {
                     return new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView4.StringOrderQuery<ItemType>(nameFilter)
                                                                                         {ParameterExpr = ParameterExpr
@@ -503,7 +503,7 @@ namespace GarreLix.FileSystem.UI
                 /// Like the other Clone methods, this passes on the same NameFilters array and
                 /// ParameterExpr.
                 /// </summary>
-                public override IQueryState Clone()
+                public override IQueryCopy Clone()
                 {
                     return new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView4.DateOrderQuery<ItemType>(NameFilters)
                                                                                         {ParameterExpr = ParameterExpr

@@ -155,7 +155,7 @@ namespace GarreLix.FileSystem.UI
 				/// The copy shares the same name array, not a duplicate, so changing its elements
 				/// affects both queries.
 				/// </summary>
-				public override QueryState CreateCopy()
+				public override IQueryCopy CreateCopy()
 				{
 					return new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView8.BoolAscendingQuery<ItemType>(nameFilter)
 					{
@@ -268,7 +268,7 @@ namespace GarreLix.FileSystem.UI
 				/// <summary>
 				/// The copy shares the same name array as this query.
 				/// </summary>
-				public override QueryState CreateCopy()
+				public override IQueryCopy CreateCopy()
 				{
 					return new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView8.FileIdHashQuery<ItemType>(nameFilter)
 					{
@@ -381,7 +381,7 @@ namespace GarreLix.FileSystem.UI
 				/// <summary>
 				/// The copy shares the same Names array as this query.
 				/// </summary>
-				public override QueryState CreateCopy()
+				public override IQueryCopy CreateCopy()
 				{
 					return new GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView8.FileIdOwnerQuery<ItemType>(Names)
 					{
