@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		/// <summary>
 		/// The caches and the combined filter that FileListView10.cs and FileListView10.2.cs read, the record
-		/// lookup that ColumnFilter asks for, and the key-text parse of BuildPredicate.
+		/// lookup that ColumnFilter asks for.
 		/// </summary>
 		public abstract partial class FileQueryBase<ItemType>
 		{
@@ -55,29 +55,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (Source is IQueryable<ItemType>)
 					return Source.AsQueryable().Where(d => d.Label == label).Where(FilterExpression).SingleOrDefault();
 				return Source.Where(d => d.Label == label).Where(FilterPredicate).SingleOrDefault();
-			}
-
-			/// <summary>
-			/// Parses the key text into the filter tree that starts at root, token by token as the views parse
-			/// their filter text. Hands back the node the parse ended on (root itself for a complete filter),
-			/// or null when a token fails.
-			/// </summary>
-			protected FilterExpression ResolveNode(FilterExpression root, string keyText)
-			{
-				FilterExpression current = root;
-				List<QueryToken> parsed;
-				QueryToken rootToken = new RootToken();
-				int position = 0, consumed = 0, errorPosition;
-				QueryParser.SkipWhitespace(0, keyText, null, true, ref consumed);
-				position += consumed;
-				while (position < keyText.Length && current != null)
-				{
-					if (!current.ParseToken(position, keyText, rootToken, out consumed, out parsed, out errorPosition))
-						return null;
-					position = parsed[parsed.Count - 1].Offset + consumed;
-					current = parsed[0].Successor;
-				}
-				return current;
 			}
 
 			/// <summary>

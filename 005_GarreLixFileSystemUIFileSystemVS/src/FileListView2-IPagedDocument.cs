@@ -920,7 +920,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             var source = Source3;
             if (source != null)
             {
-			    var d = source.FindEntity(label);
+			    var d = source.FindDirectory(label);
 			    if (d != null)
                     item.Entity = d;
 
@@ -935,7 +935,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (source == null)
                 return null;
             
-			var d = source.FindEntity(label);
+			var d = source.FindDirectory(label);
 			if (d != null)
 			{
 				StoreItem item;
