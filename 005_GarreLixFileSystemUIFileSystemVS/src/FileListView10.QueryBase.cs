@@ -68,5 +68,30 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return (bool)source.GetType().GetProperty("HasLoadedOrAssignedValues").GetValue(source, null);
 			}
 		}
+
+		/// <summary>
+		/// The part of PrimaryFlagOrder that FileListView10.3.cs reads and no file held, as its siblings
+		/// SecondFlagOrder and TertiaryFlagOrder hold theirs: the key delegates, made once per ItemType, and
+		/// the filter names.
+		/// </summary>
+		public partial class PrimaryFlagOrder<ItemType>
+		{
+			private static Func<ItemType, bool?> ascKeySelector;
+			private static Func<ItemType, bool?> descKeySelector;
+			protected string[] FilterNames = null;
+
+			public PrimaryFlagOrder(string[] filterNames)
+			{
+				FilterNames = filterNames;
+			}
+
+			/// <summary>
+			/// The copy shares the filter names and ParameterExpr.
+			/// </summary>
+			public override IQueryCopy CreateCopy()
+			{
+				return new PrimaryFlagOrder<ItemType>(FilterNames) { ParameterExpr = ParameterExpr };
+			}
+		}
 	}
 }

@@ -97,7 +97,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			// Nothing is submitted when the sync view is not initialized and the data source
 			// reports no pending changes.
-			if (!FileSystemSyncView.IsInitialized && !DataSource.HasPendingChanges) return;
+			if (!FileSystemSyncView.IsInitialized && !DataSource.IsEditable) return;
 
 			foreach (ItemGroup _Page in pageList)
 			{
@@ -126,7 +126,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// Only items already committed are removed from the data source; queued items
 					// that were never inserted are simply dropped with the cache.
 					if (_Item.IsCommitted)
-						DataSource.RemoveOnSubmit(_Item.DataContext as FileRecord29);
+						DataSource.DeleteOnSubmit3(_Item.DataContext as FileRecord29);
 				}
 				itemCache = null;
 			}
@@ -162,7 +162,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public void RollbackChanges(bool setChecked)
 		{
-			if (!FileSystemSyncView.IsInitialized && !DataSource.HasPendingChanges) return;
+			if (!FileSystemSyncView.IsInitialized && !DataSource.IsEditable) return;
 
 			if (itemCache != null)
 			{
@@ -389,8 +389,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		#region query
 		public string Title
 		{
-			get { return DataSource.SearchText; }
-			set { DataSource.SearchText = value; }
+			get { return DataSource.FilterPath; }
+			set { DataSource.FilterPath = value; }
 		}
 
 		public FilterExpression Mode
@@ -461,8 +461,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void Reload(FilterExpression filter)
 		{
 			ResetPages();
-			DataSource.ApplyQuery(filter);
-			recordCount = DataSource.CountRows();
+			DataSource.ApplyFilter(filter);
+			recordCount = DataSource.CountItems();
 			int _Count = recordCount;
 			// An unfiltered empty source still gets one empty page, so the page count becomes 1
 			// instead of 0.
@@ -483,7 +483,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void RefreshTable()
 		{
-			DataSource.ApplyQuery(DefaultFilter);
+			DataSource.ApplyFilter(DefaultFilter);
 		}
 		#endregion
 
@@ -556,7 +556,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void DeleteItem(FilterItem item)
 		{
-			DataSource.DeleteOnSubmit(item.DataContext as FileRecord29);
+			DataSource.DeleteOnSubmit3(item.DataContext as FileRecord29);
 		}
 
 		public void InsertItem(FilterItem item)
@@ -781,7 +781,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			while (_Loaded < maxPages)
 			{
 				List<IFileEntry> _Entries = new List<IFileEntry>();
-				IEnumerable<FileRecord29> _Records = DataSource.FetchAfter(_Last, out completed);
+				IEnumerable<FileRecord29> _Records = DataSource.Enumerate(_Last, out completed);
 				// An incomplete fetch returns true with completed set to false, and callers stop
 				// loading at that point.
 				if (!completed) return true;
