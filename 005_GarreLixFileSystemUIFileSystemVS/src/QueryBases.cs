@@ -33,6 +33,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public System.Linq.Expressions.Expression WhereResult { get { return CachedMemberSource; } set { CachedMemberSource = value; } }
 		public System.Linq.Expressions.Expression CompiledExpression { get { return CachedMemberSource; } set { CachedMemberSource = value; } }
 		public System.Linq.Expressions.Expression _1422758704 { get { return CachedMemberSource; } set { CachedMemberSource = value; } }
+		public System.Linq.Expressions.Expression Predicate { get { return CachedMemberSource; } set { CachedMemberSource = value; } }
 	}
 
 	/// <summary>
@@ -285,7 +286,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// and a query that overrides none yields its source, ordered by the context's sort chain and
 	/// filtered.
 	/// </summary>
-	public abstract class QueryBase<ItemType> : IQueryCopy where ItemType : IFileEntry
+	public abstract class QueryBase<ItemType> : IQueryCopy
 	{
 		private static readonly string[] EntryPoints = { "Enumerate", "BuildQuery", "Execute", "ApplyQuery", "Apply", "ApplyFilter", "QueryFiles", "Query", "BuildFileQuery", "ExecuteQuery", "QueryItems", "GetFilteredItems", "Evaluate", "BuildSortedQuery", "BuildFilteredSequence", "ApplyTo", "ApplyOrderingAndFilter", "ApplyOrderAndFilter", "ApplyFilters", "QuerySelected", "QueryBySize", "QueryByModified", "QueryByCreated", "BuildFolderQuery", "BuildDocumentQuery" };
 		private static readonly Dictionary<Type, MethodInfo> overridden = new Dictionary<Type, MethodInfo>();
@@ -418,6 +419,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FilterExpression = (Expression<Func<ItemType, bool>>)compiled[0];
 			FilterPredicate = (Func<ItemType, bool>)compiled[1];
 			FilterPath = (string)compiled[2];
+		}
+
+		/// <summary>
+		/// The filter, applied to a sequence of this query's items.
+		/// </summary>
+		public override void Apply<T>(ref IEnumerable<T> items, out bool succeeded)
+		{
+			succeeded = true;
+			if (FilterExpression == null || !(items is IEnumerable<ItemType>)) return;
+			IEnumerable<ItemType> typed = (IEnumerable<ItemType>)items;
+			typed = typed is IQueryable<ItemType> ? ((IQueryable<ItemType>)typed).Where(FilterExpression) : typed.Where(FilterPredicate);
+			items = (IEnumerable<T>)typed;
 		}
 
 		public void RemoveFilter(FilterExpression filter)
@@ -626,11 +639,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// The name most families give the query base; it is QueryBase.
+	/// The names most families and the column catalog give the query base; they are QueryBase.
 	/// </summary>
-	public abstract class FileQueryBase<ItemType> : QueryBase<ItemType> where ItemType : IFileEntry
+	public abstract class FileQueryBase<ItemType> : QueryBase<ItemType>
 	{
 		protected FileQueryBase()
+		{
+		}
+	}
+
+	public abstract class QueryOperatorBase<ItemType> : QueryBase<ItemType>
+	{
+		protected QueryOperatorBase()
 		{
 		}
 	}

@@ -74,6 +74,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// name, a column node, or a node with a prefix flag. The base resolves nothing.
 		/// </summary>
 		public virtual System.Linq.Expressions.ParameterExpression ParameterExpr { get; set; }
+		public virtual string BuildFilterPath(RecordBase item, string name, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string BuildFilterPath(RecordBase item, FileNode node, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string BuildFilterPath(RecordBase item, FileNode node, bool prefix, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string GetBindingPath(RecordBase item, string name, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string GetBindingPath(RecordBase item, FileNode node, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string GetBindingPath(RecordBase item, FileNode node, bool prefix, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string ResolveField(RecordBase item, string name, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string ResolveField(RecordBase item, FileNode node, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string ResolveField(RecordBase item, FileNode node, bool prefix, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string ResolveWithPrefix(RecordBase item, string name, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string ResolveWithPrefix(RecordBase item, FileNode node, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
+		public virtual string ResolveWithPrefix(RecordBase item, FileNode node, bool prefix, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
 		public virtual string BuildClause(RecordBase item, string name, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
 		public virtual string BuildClause(RecordBase item, FileNode node, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
 		public virtual string BuildClause(RecordBase item, FileNode node, bool prefix, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
@@ -211,5 +223,38 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public abstract class IFileQuery : IQueryCopy
 	{
 		public new virtual IFileQuery Clone() { return (IFileQuery)Activator.CreateInstance(GetType()); }
+	}
+
+	/// <summary>
+	/// Further query-copy kinds, each the Clone type of the filters and sources that derive from it.
+	/// </summary>
+	public abstract class FilterClone : IQueryCopy
+	{
+		public new virtual FilterClone Clone() { return (FilterClone)Activator.CreateInstance(GetType()); }
+	}
+
+	public abstract class QueryNode : IQueryCopy
+	{
+		public new virtual QueryNode Clone() { return (QueryNode)Activator.CreateInstance(GetType()); }
+	}
+
+	public abstract class QueryCopy : IQueryCopy
+	{
+		public new virtual QueryCopy Clone() { return (QueryCopy)Activator.CreateInstance(GetType()); }
+	}
+
+	public abstract class QueryTemplate : IQueryCopy
+	{
+		public new virtual QueryTemplate Clone() { return (QueryTemplate)Activator.CreateInstance(GetType()); }
+	}
+
+	public abstract class FileQueryState : IQueryCopy
+	{
+		public new virtual FileQueryState Clone() { return (FileQueryState)Activator.CreateInstance(GetType()); }
+	}
+
+	public abstract class IColumnBinding : IQueryCopy
+	{
+		public new virtual IColumnBinding Clone() { return (IColumnBinding)Activator.CreateInstance(GetType()); }
 	}
 }

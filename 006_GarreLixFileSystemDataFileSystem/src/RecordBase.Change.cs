@@ -14,9 +14,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool isStale;
 		private bool needsRefresh;
 		private bool isModified;
-		private bool isInitializing;
 		private bool isCommitted;
 		private bool isHiddenRecord;
+		private bool canEdit = true;
+		private bool canSave = true;
+		private bool isDirty;
+		private bool canRead = true;
+		private bool isDbBacked;
+		private bool isLazyLoaded;
+		private bool needsSave;
 
 		/// <summary>
 		/// Set by FileSystemVShellDataContext.SubmitChanges to Added, Modified or Deleted for each record it
@@ -53,21 +59,42 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public bool IsUpdatingFromUI { get { return isUpdatingFromUI; } set { isUpdatingFromUI = value; } }
 
-		public bool IsInitializing { get { return isInitializing; } set { isInitializing = value; } }
-
 		/// <summary>
 		/// Marks a record whose cached view must be built again on the next lookup.
 		/// </summary>
 		public bool IsStale { get { return isStale; } set { isStale = value; } }
 
 		/// <summary>
-		/// IsStale under the name the views register it with (DependencyProperty "_52993035" of IsStale).
+		/// IsStale under the names the views register it with (DependencyProperty "_52993035" of IsStale and IsReloadRequired).
 		/// </summary>
 		public bool _52993035 { get { return IsStale; } set { IsStale = value; } }
+
+		public bool IsReloadRequired { get { return IsStale; } set { IsStale = value; } }
 
 		public bool NeedsRefresh { get { return needsRefresh; } set { needsRefresh = value; } }
 
 		public bool IsModified { get { return isModified; } set { isModified = value; } }
+
+		/// <summary>
+		/// A view's marks on the record it edits: whether it may be edited and saved, and whether it holds
+		/// edits not yet written back.
+		/// </summary>
+		public bool CanEdit { get { return canEdit; } set { canEdit = value; } }
+
+		public bool CanSave { get { return canSave; } set { canSave = value; } }
+
+		public bool IsDirty { get { return isDirty; } set { isDirty = value; } }
+
+		public bool CanRead { get { return canRead; } set { canRead = value; } }
+
+		public bool NeedsSave { get { return needsSave; } set { needsSave = value; } }
+
+		/// <summary>
+		/// Marks a record that came from the database, and one whose related sets load on first read.
+		/// </summary>
+		public bool IsDbBacked { get { return isDbBacked; } set { isDbBacked = value; } }
+
+		public bool IsLazyLoaded { get { return isLazyLoaded; } set { isLazyLoaded = value; } }
 
 		/// <summary>
 		/// A hidden record is left out of the pages that list records.
