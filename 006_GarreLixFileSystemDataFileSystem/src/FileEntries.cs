@@ -111,6 +111,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		string NameKey { get; }
 		string SecondKey { get; }
 		string ThirdKey { get; }
+		bool IsContentTypeFolder { get; }
 		string __1473732534 { get; set; }
 		string __2032496829 { get; set; }
 		string _1588596689 { get; set; }
@@ -129,6 +130,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string NameKey { get { return this.ImageTitle; } }
 		public string SecondKey { get { return this.ImageSubject; } }
 		public string ThirdKey { get { return this.ImageTakenOn; } }
+
+		/// <summary>Whether the file is a directory (the IsDirectory column).</summary>
+		public bool IsContentTypeFolder { get { return this.IsDirectory == true; } }
 
 		/// <summary>ImageTitle.</summary>
 		public string __1473732534 { get { return this.ImageTitle; } set { this.ImageTitle = value; } }
