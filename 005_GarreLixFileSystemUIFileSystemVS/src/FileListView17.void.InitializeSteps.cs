@@ -4,7 +4,7 @@ using System.Data.Linq.Mapping;
 using System.Data.Linq;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     public partial class FileListView17 {
-        public partial class DefaultMenu<ItemType> : FileListView10.SortChain<ItemType> where ItemType : IPagedDocument, new() {
+        public partial class DefaultMenu<ItemType> : FileListView10.SortChain<ItemType> {
             /// <summary>
             /// Builds the column list. There are 9 base columns, then 15 extended columns and 1
             /// settable column when FileSystemSyncView.IsInitialized is true. That gives 9 or 25
@@ -47,7 +47,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// A column-list variant whose extended columns are DefaultMenu's with CompactMenu itself
         /// left out.
         /// </summary>
-        public class CompactMenu<ItemType> : FileListView10.ArchiveFilter2<ItemType> where ItemType : IPagedDocument, new() {
+        public class CompactMenu<ItemType> : FileListView10.ArchiveFilter2<ItemType> {
             public CompactMenu() { }
             /// <summary>
             /// The three-flag form forwards to the three-flag base constructor, and no optionC is
@@ -92,7 +92,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// A column-list variant whose extended columns are DefaultMenu's with CreatedSortColumn
         /// left out.
         /// </summary>
-        public class CreatedSortColumn<ItemType> : FileListView10.CreateTimeSort<ItemType> where ItemType : IPagedDocument, new() {
+        public class CreatedSortColumn<ItemType> : FileListView10.CreateTimeSort<ItemType> {
             public CreatedSortColumn() { }
             public CreatedSortColumn(bool optionA, bool optionB, bool optionD) : base(optionA, optionB, optionD) { }
             public CreatedSortColumn(bool optionA, bool optionB, bool optionC, bool optionD) : base(optionA, optionB, optionC, optionD) { }
@@ -132,7 +132,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// A column-list variant whose extended columns match DefaultMenu's in full, including all
         /// six variants.
         /// </summary>
-        public class AdvancedMenu<ItemType> : FileListView10.IsDirectorySort<ItemType> where ItemType : IPagedDocument, new() {
+        public class AdvancedMenu<ItemType> : FileListView10.IsDirectorySort<ItemType> {
             public AdvancedMenu() { }
             public AdvancedMenu(bool optionA, bool optionB, bool optionD) : base(optionA, optionB, optionD) { }
             public AdvancedMenu(bool optionA, bool optionB, bool optionC, bool optionD) : base(optionA, optionB, optionC, optionD) { }
@@ -173,7 +173,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// A column-list variant whose extended columns are DefaultMenu's with DurationSortColumn
         /// left out.
         /// </summary>
-        public class DurationSortColumn<ItemType> : FileListView10.FileExistsFilter<ItemType> where ItemType : IPagedDocument, new() {
+        public class DurationSortColumn<ItemType> : FileListView10.FileExistsFilter<ItemType> {
             public DurationSortColumn() { }
             public DurationSortColumn(bool optionA, bool optionB, bool optionD) : base(optionA, optionB, optionD) { }
             public DurationSortColumn(bool optionA, bool optionB, bool optionC, bool optionD) : base(optionA, optionB, optionC, optionD) { }
@@ -213,7 +213,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// A column-list variant whose extended columns are DefaultMenu's with BitrateSortColumn
         /// left out.
         /// </summary>
-        public class BitrateSortColumn<ItemType> : FileListView10.CreatedSort<ItemType> where ItemType : IPagedDocument, new() {
+        public class BitrateSortColumn<ItemType> : FileListView10.CreatedSort<ItemType> {
             public BitrateSortColumn() { }
             public BitrateSortColumn(bool optionA, bool optionB, bool optionD) : base(optionA, optionB, optionD) { }
             public BitrateSortColumn(bool optionA, bool optionB, bool optionC, bool optionD) : base(optionA, optionB, optionC, optionD) { }
@@ -253,7 +253,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// A column-list variant whose extended columns are DefaultMenu's with HeightSortColumn
         /// left out.
         /// </summary>
-        public class HeightSortColumn<ItemType> : FileListView10.AccessedSort<ItemType> where ItemType : IPagedDocument, new() {
+        public class HeightSortColumn<ItemType> : FileListView10.AccessedSort<ItemType> {
             public HeightSortColumn() { }
             public HeightSortColumn(bool optionA, bool optionB, bool optionD) : base(optionA, optionB, optionD) { }
             public HeightSortColumn(bool optionA, bool optionB, bool optionC, bool optionD) : base(optionA, optionB, optionC, optionD) { }
@@ -292,7 +292,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// <summary>
         /// A column-list variant whose extended columns match DefaultMenu's in full.
         /// </summary>
-        public class ViewMenu<ItemType> : FileListView10.ArchiveFilter<ItemType> where ItemType : IPagedDocument, new() {
+        public class ViewMenu<ItemType> : FileListView10.ArchiveFilter<ItemType> {
             public ViewMenu() { }
             public ViewMenu(bool optionA, bool optionB, bool optionD) : base(optionA, optionB, optionD) { }
             public ViewMenu(bool optionA, bool optionB, bool optionC, bool optionD) : base(optionA, optionB, optionC, optionD) { }
@@ -331,7 +331,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// A column-list variant whose extended columns are DefaultMenu's with ChannelSortColumn
         /// left out.
         /// </summary>
-        public class ChannelSortColumn<ItemType> : FileListView10.AttributeSort<ItemType> where ItemType : IPagedDocument, new() {
+        public class ChannelSortColumn<ItemType> : FileListView10.AttributeSort<ItemType> {
             public ChannelSortColumn() { }
             public ChannelSortColumn(bool optionA, bool optionB, bool optionD) : base(optionA, optionB, optionD) { }
             public ChannelSortColumn(bool optionA, bool optionB, bool optionC, bool optionD) : base(optionA, optionB, optionC, optionD) { }
@@ -367,7 +367,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 Items = columns.ToArray();
             }
         }
-        public partial class MinimalMenu<ItemType> : FileListView10.DefaultColumnSet<ItemType> where ItemType : IPagedDocument, new() {
+        public partial class MinimalMenu<ItemType> : FileListView10.DefaultColumnSet<ItemType> {
             public MinimalMenu() { }
         }
     }

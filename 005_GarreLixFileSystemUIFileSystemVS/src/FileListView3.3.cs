@@ -206,7 +206,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 FileNames = names;
             }
             #region clone
-            public override FileQueryState Clone()
+            public override IQueryCopy Clone()
             {
                 return new FileListView3.ListQueryBuilder<ItemType>(FileNames)
                 {

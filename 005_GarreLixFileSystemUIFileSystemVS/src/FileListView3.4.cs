@@ -156,7 +156,7 @@ this.FileNames = fileNames;
         /// The copy shares the FileNames array and ParameterExpr with this instance rather than
         /// duplicating them.
         /// </summary>
-        public override FileQueryState Clone()
+        public override IQueryCopy Clone()
         {
             return new SecondarySortQuery<TItem>(this.FileNames) {ParameterExpr = this.ParameterExpr};
         }
@@ -266,7 +266,7 @@ this.FileNames = fileNames;
         /// <summary>
         /// The copy shares the FileNames array and ParameterExpr with this instance.
         /// </summary>
-        public override FileQueryState Clone()
+        public override IQueryCopy Clone()
         {
             return new TertiarySortQuery<TItem>(this.FileNames) {ParameterExpr = this.ParameterExpr};
         }
@@ -374,7 +374,7 @@ this.FileNames = fileNames;
         /// <summary>
         /// The copy shares the FileNames array and ParameterExpr with this instance.
         /// </summary>
-        public override FileQueryState Clone()
+        public override IQueryCopy Clone()
         {
             return new FilterOnlyQuery<ItemType>(this.FileNames) {ParameterExpr = this.ParameterExpr};
         }

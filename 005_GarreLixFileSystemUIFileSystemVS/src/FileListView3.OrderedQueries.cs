@@ -132,7 +132,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// The clone shares the same FileNames array and ParameterExpr, so changing an element
 			/// of either array affects both queries.
 			/// </summary>
-			public override FileQueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				return new FileListView3.NullableBoolOrderedQuery<ItemType>(FileNames){ParameterExpr = ParameterExpr};
 			}
@@ -219,7 +219,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				FileNames=names;
 			}
-			public override FileQueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				return new FileListView3.BoolOrderedQuery<ItemType>(FileNames){ParameterExpr = ParameterExpr};
 			}
@@ -303,7 +303,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				FileNames=names;
 			}
-			public override FileQueryState Clone()
+			public override IQueryCopy Clone()
 			{
 				return new FileListView3.CopyableQuery2<ItemType>(FileNames){ParameterExpr = ParameterExpr};
 			}
