@@ -168,6 +168,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public AppendResult Definition { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult QueryIDUnsafe { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult _OwnerColumn { get { return Sorter; } set { Sorter = value; } }
+		public AppendResult _FTPData { get { return Sorter; } set { Sorter = value; } }
 
 		// The node's number, under the families' names.
 		public int Index { get { return Priority; } set { Priority = value; } }

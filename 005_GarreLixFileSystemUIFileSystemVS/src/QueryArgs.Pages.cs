@@ -206,6 +206,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public ColumnLayouts.FilteredQuery<DataRecord5> Query { get { return Finder; } set { Finder = value; } }
 		public ContentMode State { get; set; }
 		public bool IsPersisted { get; set; }
+		public bool IsPinned { get; set; }
 		public bool IsDetached { get; set; }
 		public bool IsMarkedForDeletion { get; set; }
 		public bool IsRefreshed { get; set; }

@@ -165,6 +165,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual void ContinueOrdering<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ContinueOrdering<T>(ref p0, out p1); }
 		public virtual void FindNext<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.FindNext<T>(ref p0, out p1); }
 		public virtual void SearchNext<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.SearchNext<T>(ref p0, out p1); }
+		public virtual void _ApplyFTPSkipTake<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next._ApplyFTPSkipTake<T>(ref p0, out p1); }
 		public virtual AppendResult CloneWithSet() { return (AppendResult)MemberwiseClone(); }
 		public AppendResult Index { get { return Next; } set { Next = value; } }
 		public bool IsComposite { get { return IsGroupOnly; } set { IsGroupOnly = value; } }
@@ -244,19 +245,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// A sort rule of a chain, with the same Append/Next shape as AppendResult.
 	/// </summary>
-	public abstract class SortRule
+	public abstract class SortRule : ColumnStep<SortRule>
 	{
 		public virtual SortRule Clone() { return (SortRule)Activator.CreateInstance(GetType()); }
 		public virtual string Name { get; set; }
 		public virtual string Property { get; set; }
 		public virtual SortRule Next { get; set; }
 		public SortRule Successor { get { return Next; } set { Next = value; } }
-		public bool DisableDefaultSort { get; set; } = true;
 		public virtual void ApplyTo<T>(ref IEnumerable<T> p0, out bool p1) { SortRule last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyTo<T>(ref p0, out p1); }
 		public virtual void Append<T>(ref IEnumerable<T> p0, out SortRule p1, out bool p2) { Append<T>(ref p0, null, out p1, out p2); }
 		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out SortRule p2, out bool p3) { p2 = this; p3 = true; }
 		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out SortRule p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
 		protected virtual void BuildRules() { }
+
+		protected override void BuildItems()
+		{
+			BuildColumns();
+			if (!ItemsBuilt) BuildRules();
+		}
 	}
 
 	/// <summary>
