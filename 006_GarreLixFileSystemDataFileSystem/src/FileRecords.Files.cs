@@ -143,15 +143,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>A media file (FileSys.FileMediaStream, the [DataContract] FileMediaStream) as FileGridView's queries and its
-	/// pages (SortableItemViewModel, DeclinedItemArgs) read it: its FileID and its columns under their hidden descriptor
-	/// names. (Inside 006 the name stood for the slot-39 placeholder, FileDataStream; those uses now name that class.)</summary>
+	/// pages (SortableItemViewModel, DeclinedItemArgs) read it, with its FileID as FileId. Inside 006 the name stood
+	/// for the slot-39 placeholder, FileDataStream; those uses now name that class.</summary>
 	public class FileRecord : FileMediaStream
 	{
 		public string FileId { get { return FileName; } set { if (FileName != value) { FileName = value; RaisePropertyChanged("FileId"); } } }
-		public string __1393520307 { get { return MediaUri; } set { if (MediaUri != value) { MediaUri = value; RaisePropertyChanged("__1393520307"); } } }
-		public string __147452562 { get { return MediaCopyright; } set { if (MediaCopyright != value) { MediaCopyright = value; RaisePropertyChanged("__147452562"); } } }
-		public string _1679200658 { get { return MediaDescription; } set { if (MediaDescription != value) { MediaDescription = value; RaisePropertyChanged("_1679200658"); } } }
-		public double? __592675569 { get { return MediaRating; } set { if (MediaRating != value) { MediaRating = value; RaisePropertyChanged("__592675569"); } } }
 	}
 
 	/// <summary>An audio file (FileSys.FileAudioStream, the [DataContract] FileAudioStream2) as ListItem and AudioColumns
