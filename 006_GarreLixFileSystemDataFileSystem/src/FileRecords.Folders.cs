@@ -238,10 +238,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>A folder entry row (FileSys.FolderEntry, the [Table] FolderEntry2) as FileSystemViewModel reads it before the
-	/// hub is initialized: its columns under their hidden descriptor names and its parent entry (UpperRef). Like
-	/// Folder2, FolderEntry2's setters queue update scripts, so it does not map the table again.</summary>
+	/// hub is initialized: its columns under their hidden descriptor names, its parent entry (UpperRef), its related
+	/// sets and references under the view model's names, and their load flags under those names and under the hidden
+	/// names the view model's Save/Discard give them. Like Folder2, FolderEntry2's setters queue update scripts, so
+	/// it does not map the table again.</summary>
 	public class FileRecord25 : FolderEntry2
 	{
+		private bool _f_723439887;
+
 		public string _1416302395 { get { return Name; } set { if (Name != value) { Name = value; SendPropertyChanged("_1416302395"); } } }
 		public string _1537474387 { get { return Comment; } set { if (Comment != value) { Comment = value; SendPropertyChanged("_1537474387"); } } }
 		public int __2045281002 { get { return Priority; } set { if (Priority != value) { Priority = value; SendPropertyChanged("__2045281002"); } } }
@@ -251,11 +255,63 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public long? _2055796050 { get { return StartTicks; } set { if (StartTicks != value) { StartTicks = value; SendPropertyChanged("_2055796050"); } } }
 		public long? _1368088964 { get { return EndTicks; } set { if (EndTicks != value) { EndTicks = value; SendPropertyChanged("_1368088964"); } } }
 		public FileRecord25 _1243042837 { get { return Parent as FileRecord25; } }
+		public EntitySet<DocumentRecord> AccessSecurities { get { return Attributes; } set { Attributes = value; } }
+		public EntitySet<DocumentRecord> ExtAccessSecurities { get { return SecondaryAttributes; } set { SecondaryAttributes = value; } }
+		public EntitySet<PermissionRecord> ExtFolderFileNodes { get { return Tags; } set { Tags = value; } }
+		public EntitySet<VersionRecord> FileBackupDomains { get { return Notes2; } set { Notes2 = value; } }
+		public EntitySet<ShareRecord> FileDataFeedAgents { get { return base.Files; } set { base.Files = value; } }
+		public EntitySet<TagRecord> FileLinks { get { return TagLinks; } set { TagLinks = value; } }
+		public EntitySet<FolderEntry2> FolderEntries { get { return Children; } set { Children = value; } }
+		public EntitySet<LockRecord> FolderEntryAccesses { get { return Histories; } set { Histories = value; } }
+		public EntitySet<AuditRecord> FolderEntryNotes { get { return Comments; } set { Comments = value; } }
+		public EntitySet<AuditRecord> __1458246842 { get { return Comments; } set { Comments = value; } }
+		public EntitySet<NoteRecord> FolderLinks { get { return Permissions; } set { Permissions = value; } }
+		public EntitySet<NoteRecord> _1112710522 { get { return Permissions; } set { Permissions = value; } }
+		public bool _1052898402 { get { return AttributesLoaded; } set { AttributesLoaded = value; } }
+		public bool __906868827 { get { return SecondaryAttributesLoaded; } set { SecondaryAttributesLoaded = value; } }
+		public bool _2136090175 { get { return NotesLoaded; } set { NotesLoaded = value; } }
+		public bool __1815651200 { get { return FilesLoaded; } set { FilesLoaded = value; } }
+		public bool _1135149590 { get { return TagLinksLoaded; } set { TagLinksLoaded = value; } }
+		public bool __1994674963 { get { return ChildrenLoaded; } set { ChildrenLoaded = value; } }
+		public bool __1768575747 { get { return HistoriesLoaded; } set { HistoriesLoaded = value; } }
+		public bool __481666274 { get { return CommentsLoaded; } set { CommentsLoaded = value; } }
+		public bool __975240863 { get { return PermissionsLoaded; } set { PermissionsLoaded = value; } }
+		public bool AccessSecuritiesLoaded { get { return AttributesLoaded; } set { AttributesLoaded = value; } }
+		public bool ExtAccessSecuritiesLoaded { get { return SecondaryAttributesLoaded; } set { SecondaryAttributesLoaded = value; } }
+		public bool FileBackupDomainsLoaded { get { return NotesLoaded; } set { NotesLoaded = value; } }
+		public bool FileDataFeedAgentsLoaded { get { return FilesLoaded; } set { FilesLoaded = value; } }
+		public bool FileLinksLoaded { get { return TagLinksLoaded; } set { TagLinksLoaded = value; } }
+		public bool FolderEntriesLoaded { get { return ChildrenLoaded; } set { ChildrenLoaded = value; } }
+		public bool FolderEntryAccessesLoaded { get { return HistoriesLoaded; } set { HistoriesLoaded = value; } }
+		public bool FolderEntryNotesLoaded { get { return CommentsLoaded; } set { CommentsLoaded = value; } }
+		public bool FolderLinksLoaded { get { return PermissionsLoaded; } set { PermissionsLoaded = value; } }
+		public bool IsAccessSecuritiesLoaded { get { return AttributesLoaded; } set { AttributesLoaded = value; } }
+		public bool IsExtAccessSecuritiesLoaded { get { return SecondaryAttributesLoaded; } set { SecondaryAttributesLoaded = value; } }
+		public bool IsFileBackupDomainsLoaded { get { return NotesLoaded; } set { NotesLoaded = value; } }
+		public bool IsFileDataFeedAgentsLoaded { get { return FilesLoaded; } set { FilesLoaded = value; } }
+		public bool IsFileLinksLoaded { get { return TagLinksLoaded; } set { TagLinksLoaded = value; } }
+		public bool IsFolderEntriesLoaded { get { return ChildrenLoaded; } set { ChildrenLoaded = value; } }
+		public bool IsFolderEntryAccessesLoaded { get { return HistoriesLoaded; } set { HistoriesLoaded = value; } }
+		public bool IsFolderEntryNotesLoaded { get { return CommentsLoaded; } set { CommentsLoaded = value; } }
+		public bool IsFolderLinksLoaded { get { return PermissionsLoaded; } set { PermissionsLoaded = value; } }
+		public bool __599072114 { get { return !LinkedTagsStale; } set { LinkedTagsStale = !value; } }
+		public bool ExtFolderFileNodesLoaded { get { return !LinkedTagsStale; } set { LinkedTagsStale = !value; } }
+		public bool IsExtFolderFileNodesLoaded { get { return !LinkedTagsStale; } set { LinkedTagsStale = !value; } }
+		public bool _2121858366 { get { return LinkedTagsStale; } set { LinkedTagsStale = value; } }
+		public bool Files2Invalidated { get { return LinkedTagsStale; } set { LinkedTagsStale = value; } }
+		public bool Files2RefreshRequested { get { return LinkedTagsStale; } set { LinkedTagsStale = value; } }
+		public EntitySet<PermissionRecord> Files2 { get { return LinkedTags; } }
+		public bool _723439887 { get { return _f_723439887; } set { if (_f_723439887 != value) { SendPropertyChanging(); _f_723439887 = value; SendPropertyChanged("_723439887"); } } }
+		public bool RefreshFolders { get { return _723439887; } set { _723439887 = value; } }
+		public EntryCategory Files { get { return Category3; } set { Category3 = value; } }
+		public FileSystemTypeRecord Folders2 { get { return FileSys; } set { FileSys = value; } }
+		public RemoteSite2 Attachments { get { return Site; } set { Site = value; } }
 	}
 
 	/// <summary>A folder entry (FileSys.FolderEntry, the [DataContract] FolderEntry) as FileSystemViewModel and
 	/// EntryQueryView read it from the context's cache: its columns under their hidden descriptor names, its parent
-	/// entry (UpperRef) and its related sets under the view model's names.</summary>
+	/// entry (UpperRef), its related sets and references under the view model's names, and their Stale flags under
+	/// the view model's names and under the hidden names its Save/Discard give them.</summary>
 	public class CacheItem : FolderEntry
 	{
 		public string _1416302395 { get { return Name; } set { if (Name != value) { Name = value; RaisePropertyChanged("_1416302395"); } } }
@@ -267,12 +323,58 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public long? _2055796050 { get { return StartTicks; } set { if (StartTicks != value) { StartTicks = value; RaisePropertyChanged("_2055796050"); } } }
 		public long? _1368088964 { get { return EndTicks; } set { if (EndTicks != value) { EndTicks = value; RaisePropertyChanged("_1368088964"); } } }
 		public CacheItem _1243042837 { get { return ParentFolder as CacheItem; } }
-		public EntitySet<FolderEntry> FolderEntries { get { return ChildEntries; } set { ChildEntries = value; } }
+		public IEnumerable<FileSystemItem> _907939417 { get { return FileNodes; } }
+		public FolderEntry Parent { get { return ParentFolder; } set { ParentFolder = value; } }
+		public CategoryEntry Files { get { return Site; } set { Site = value; } }
+		public FileSystemFolder Folders2 { get { return Category2; } set { Category2 = value; } }
+		public RemoteSite Attachments { get { return Drive; } set { Drive = value; } }
 		public EntitySet<AccessSecurityRecord> AccessSecurities { get { return AccessSecurity; } set { AccessSecurity = value; } }
 		public EntitySet<AccessSecurityRecord> ExtAccessSecurities { get { return ExtAccessSecurity; } set { ExtAccessSecurity = value; } }
+		public EntitySet<FileNode> ExtFolderFileNodes { get { return FileNodes; } set { FileNodes = value; } }
+		public List<FileNode> Files2 { get { return LinkedFileNodes; } set { LinkedFileNodes = value; } }
+		public EntitySet<FolderEntry> FolderEntries { get { return ChildEntries; } set { ChildEntries = value; } }
 		public List<Folder> Folders { get { return LinkedFolders; } set { LinkedFolders = value; } }
-		public List<FileNode> ExtFolderFileNodes { get { return LinkedFileNodes; } set { LinkedFileNodes = value; } }
-		public FolderEntry Parent { get { return ParentFolder; } set { ParentFolder = value; } }
+		public EntitySet<FolderEntryNote> __1458246842 { get { return FolderEntryNotes; } set { FolderEntryNotes = value; } }
+		public EntitySet<FolderLink> _1112710522 { get { return FolderLinks; } set { FolderLinks = value; } }
+		public List<Folder> _1168290737 { get { return LinkedFolders; } set { LinkedFolders = value; } }
+		public bool __1483826873 { get { return AccessSecurityStale; } set { AccessSecurityStale = value; } }
+		public bool __1273091285 { get { return ExtAccessSecurityStale; } set { ExtAccessSecurityStale = value; } }
+		public bool __113528139 { get { return FileNodesStale; } set { FileNodesStale = value; } }
+		public bool _2121858366 { get { return LinkedFoldersStale; } set { LinkedFoldersStale = value; } }
+		public bool __1954004946 { get { return FileBackupDomainsStale; } set { FileBackupDomainsStale = value; } }
+		public bool _198904090 { get { return FileDataFeedAgentsStale; } set { FileDataFeedAgentsStale = value; } }
+		public bool _1058227790 { get { return FileLinksStale; } set { FileLinksStale = value; } }
+		public bool _1365696553 { get { return ChildEntriesStale; } set { ChildEntriesStale = value; } }
+		public bool _1023578900 { get { return FolderEntryAccessesStale; } set { FolderEntryAccessesStale = value; } }
+		public bool __1789991430 { get { return FolderEntryNotesStale; } set { FolderEntryNotesStale = value; } }
+		public bool _778785651 { get { return FolderLinksStale; } set { FolderLinksStale = value; } }
+		public bool _723439887 { get { return LinkedFolderListStale; } set { LinkedFolderListStale = value; } }
+		public bool AccessSecuritiesInvalidated { get { return AccessSecurityStale; } set { AccessSecurityStale = value; } }
+		public bool ExtAccessSecuritiesInvalidated { get { return ExtAccessSecurityStale; } set { ExtAccessSecurityStale = value; } }
+		public bool ExtFolderFileNodesInvalidated { get { return FileNodesStale; } set { FileNodesStale = value; } }
+		public bool Files2Invalidated { get { return LinkedFoldersStale; } set { LinkedFoldersStale = value; } }
+		public bool FileBackupDomainsInvalidated { get { return FileBackupDomainsStale; } set { FileBackupDomainsStale = value; } }
+		public bool FileDataFeedAgentsInvalidated { get { return FileDataFeedAgentsStale; } set { FileDataFeedAgentsStale = value; } }
+		public bool FileLinksInvalidated { get { return FileLinksStale; } set { FileLinksStale = value; } }
+		public bool FolderEntriesInvalidated { get { return ChildEntriesStale; } set { ChildEntriesStale = value; } }
+		public bool FolderEntryAccessesInvalidated { get { return FolderEntryAccessesStale; } set { FolderEntryAccessesStale = value; } }
+		public bool FolderEntryNotesInvalidated { get { return FolderEntryNotesStale; } set { FolderEntryNotesStale = value; } }
+		public bool FolderLinksInvalidated { get { return FolderLinksStale; } set { FolderLinksStale = value; } }
+		public bool FoldersInvalidated { get { return LinkedFolderListStale; } set { LinkedFolderListStale = value; } }
+		public bool AccessSecuritiesRefreshRequested { get { return AccessSecurityStale; } set { AccessSecurityStale = value; } }
+		public bool ExtAccessSecuritiesRefreshRequested { get { return ExtAccessSecurityStale; } set { ExtAccessSecurityStale = value; } }
+		public bool ExtFolderFileNodesRefreshRequested { get { return FileNodesStale; } set { FileNodesStale = value; } }
+		public bool Files2RefreshRequested { get { return LinkedFoldersStale; } set { LinkedFoldersStale = value; } }
+		public bool FileBackupDomainsRefreshRequested { get { return FileBackupDomainsStale; } set { FileBackupDomainsStale = value; } }
+		public bool FileDataFeedAgentsRefreshRequested { get { return FileDataFeedAgentsStale; } set { FileDataFeedAgentsStale = value; } }
+		public bool FileLinksRefreshRequested { get { return FileLinksStale; } set { FileLinksStale = value; } }
+		public bool FolderEntriesRefreshRequested { get { return ChildEntriesStale; } set { ChildEntriesStale = value; } }
+		public bool FolderEntryAccessesRefreshRequested { get { return FolderEntryAccessesStale; } set { FolderEntryAccessesStale = value; } }
+		public bool FolderEntryNotesRefreshRequested { get { return FolderEntryNotesStale; } set { FolderEntryNotesStale = value; } }
+		public bool FolderLinksRefreshRequested { get { return FolderLinksStale; } set { FolderLinksStale = value; } }
+		public bool FoldersRefreshRequested { get { return LinkedFolderListStale; } set { LinkedFolderListStale = value; } }
+		public bool RefreshFolderLinks { get { return FolderLinksStale; } set { FolderLinksStale = value; } }
+		public bool RefreshFolders { get { return LinkedFolderListStale; } set { LinkedFolderListStale = value; } }
 	}
 
 	/// <summary>A row of FileSys.FolderRoot as FileSystemRootFilter and FileSystemDataSource read it: its columns under the
