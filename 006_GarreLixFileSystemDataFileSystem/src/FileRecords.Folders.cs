@@ -301,6 +301,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool Files2Invalidated { get { return LinkedTagsStale; } set { LinkedTagsStale = value; } }
 		public bool Files2RefreshRequested { get { return LinkedTagsStale; } set { LinkedTagsStale = value; } }
 		public EntitySet<PermissionRecord> Files2 { get { return LinkedTags; } }
+		public EntitySet<Folder2> Folders { get { return LinkedPermissions; } }
+		public EntitySet<Folder2> _1168290737 { get { return LinkedPermissions; } }
 		public bool _723439887 { get { return _f_723439887; } set { if (_f_723439887 != value) { SendPropertyChanging(); _f_723439887 = value; SendPropertyChanged("_723439887"); } } }
 		public bool RefreshFolders { get { return _723439887; } set { _723439887 = value; } }
 		public EntryCategory Files { get { return Category3; } set { Category3 = value; } }
