@@ -150,6 +150,32 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public System.Nullable<System.DateTime> UpdatedOn { get { return ExpiryDate; } }
 
 		public System.Nullable<System.DateTime> _1879829469 { get { return ExpiryDate; } }
+
+		public string __1325259344 { get { return FileType; } }
+
+		public long __446967716 { get { return FileSize; } }
+
+		public string __1301504490 { get { return FileOwner; } }
+
+		public string _1826570197 { get { return Comment; } }
+
+		public int __1911286021 { get { return Priority; } }
+
+		public System.Nullable<bool> _1216886533 { get { return IsHidden; } }
+
+		public System.Nullable<bool> __945901087 { get { return IsArchived; } }
+
+		public System.Nullable<bool> _226531243 { get { return IsEncrypted; } }
+
+		public System.Nullable<bool> _1349288798 { get { return IsExported; } }
+
+		public System.Nullable<bool> _1614066864 { get { return IsImported; } }
+
+		public System.Nullable<bool> __834638788 { get { return IsShared; } }
+
+		public System.Nullable<bool> __1149270320 { get { return IsLocked; } }
+
+		public System.Nullable<bool> _1906627346 { get { return IsPinned; } }
 		#endregion
 
 		#region IFileEntry: the views' marks on an entry

@@ -69,6 +69,19 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		Nullable<DateTime> LastWrite { get; }
 		Nullable<DateTime> UpdatedOn { get; }
 		Nullable<DateTime> _1879829469 { get; }
+		string __1325259344 { get; }
+		long __446967716 { get; }
+		string __1301504490 { get; }
+		string _1826570197 { get; }
+		int __1911286021 { get; }
+		Nullable<bool> _1216886533 { get; }
+		Nullable<bool> __945901087 { get; }
+		Nullable<bool> _226531243 { get; }
+		Nullable<bool> _1349288798 { get; }
+		Nullable<bool> _1614066864 { get; }
+		Nullable<bool> __834638788 { get; }
+		Nullable<bool> __1149270320 { get; }
+		Nullable<bool> _1906627346 { get; }
 
 		bool IsSelected { get; }
 		bool IsExpanded { get; }

@@ -23,7 +23,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A catalogued entry as the entry queries (005's EntryQueryView, FileListView8) sort and filter it, under
+	/// A catalogued entry as the entry queries (005's EntryQueryView, FileListView8) sort and filter it and
+	/// the file system view model (FileSystemViewModel) shows and edits it, under
 	/// the names the filter language pairs with the columns: the folder entry's DisplayOrder (__2045281002),
 	/// EntryLabel (_860114865), LastVisit (_380215588), SchemaUri (_1800041906), TimeOfStay (_2055796050),
 	/// TotalBytes (_1368088964) and Score, and the file's FileSize (__446967716), FileExt (__1301504490) and
@@ -44,6 +45,24 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		long __446967716 { get; }
 		string __1301504490 { get; }
 		Nullable<bool> _1216886533 { get; }
+		string Id { get; }
+		string ItemId { get; }
+		string Name { get; set; }
+		string Caption { get; set; }
+		string Path { get; set; }
+		string Owner { get; set; }
+		string Description { get; set; }
+		string Description2 { get; set; }
+		string Comment { get; set; }
+		string Subject { get; set; }
+		int Rank { get; set; }
+		Nullable<DateTime> Modified { get; set; }
+		Nullable<long> Length { get; set; }
+		Nullable<long> AllocatedSize { get; set; }
+		bool IsCached { get; set; }
+		bool NeedsRefresh { get; set; }
+		bool NeedsReload { get; set; }
+		bool IsAvailable { get; set; }
 	}
 
 	/// <summary>
