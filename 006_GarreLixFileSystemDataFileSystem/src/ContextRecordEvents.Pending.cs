@@ -12,54 +12,28 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void FileInsertedHandler(RecordBase sender, List<ApplicationRecord2> items, string setName);
 	public delegate void FileUpdatedHandler(RecordBase sender, ref List<ApplicationRecord2> items, string setName);
 	public delegate void FileDeletedHandler(RecordBase sender, List<DirectoryRecord> items, string setName);
-	public delegate void DataInsertedHandler(RecordBase sender, ref List<FileRecord16> items, string setName);
 	public delegate void DataUpdatedHandler(RecordBase sender, List<ApplicationEntry> items, string setName);
-	public delegate void AlertChangedHandler(RecordBase sender, List<FileRecord16> items, string setName);
-	public delegate void ShareChangedHandler(RecordBase sender, List<FileRecord24> items, string setName);
-	public delegate void UserChangedHandler(RecordBase sender, ref List<FileRecord24> items, string setName);
-	public delegate void RoleChangedHandler(RecordBase sender, List<FolderItem> items, string setName);
 	public delegate void AuditChangedHandler(RecordBase sender, List<ForeignRecord> items, string setName);
 	public delegate void QuotaChangedHandler(RecordBase sender, ref List<ForeignRecord> items, string setName);
-	public delegate void BackupChangedHandler(RecordBase sender, List<FileRecord28> items, string setName);
 	public delegate void FileLoader(RecordBase sender, List<ColumnDescriptor> items, string setName);
 	public delegate void ExportChangedHandler(RecordBase sender, ref List<ColumnDescriptor> items, string setName);
-	public delegate void FileImageLoader(RecordBase sender, List<FileEntry14> items, string setName);
-	public delegate void FileImageSorter(RecordBase sender, ref List<FileEntry14> items, string setName);
 	public delegate void DataChangedHandler(RecordBase sender, List<ApplicationRecord> items, string setName);
 	public delegate void DataRefreshHandler(RecordBase sender, ref List<ApplicationRecord> items, string setName);
-	public delegate void DataSavedHandler(RecordBase sender, List<FileRecord8> items, string setName);
 	public delegate void EntriesChangedHandler(RecordBase sender, List<EntryChangeArgs> items, string setName);
 	public delegate void EntriesLoadedHandler(RecordBase sender, List<ItemEntry> items, string setName);
 	public delegate void EntriesLoadingHandler(RecordBase sender, ref List<ItemEntry> items, string setName);
-	public delegate void FileChangeHandler(RecordBase sender, List<FileRecord4> items, string setName);
 	public delegate void AssocChangeHandler(RecordBase sender, List<AssocRecord> items, string setName);
 	public delegate void AssocUpdateHandler(RecordBase sender, ref List<AssocRecord> items, string setName);
-	public delegate void CacheItemsLoadedHandler(RecordBase sender, List<CacheItem> items, string setName);
-	public delegate void CacheItemsLoadingHandler(RecordBase sender, ref List<CacheItem> items, string setName);
-	public delegate void FolderNodesChangedHandler(RecordBase sender, List<FolderNode> items, string setName);
-	public delegate void FolderRecords2ChangedHandler(RecordBase sender, List<FolderRecord2> items, string setName);
-	public delegate void FileRecords21LoadedHandler(RecordBase sender, List<FileRecord21> items, string setName);
-	public delegate void FileRecords21LoadingHandler(RecordBase sender, ref List<FileRecord21> items, string setName);
-	public delegate void FileRecords25ChangedHandler(RecordBase sender, List<FileRecord25> items, string setName);
-	public delegate void ForeignRecordsChangedEventHandler(RecordBase sender, List<LegacyFolderRecord> items, string setName);
-	public delegate void RecordsChangedEventHandler(RecordBase sender, List<FileEntry11> items, string setName);
-	public delegate void RecordsChangingEventHandler(RecordBase sender, ref List<FileEntry11> items, string setName);
 	public delegate void SourceItemsChangedHandler(RecordBase sender, List<EntryRecord> items, string setName);
 	public delegate void SourceItemsChangingHandler(RecordBase sender, ref List<EntryRecord> items, string setName);
 	public delegate void MixedItemsChangedHandler(RecordBase sender, List<DocumentItem> items, string setName);
 	public delegate void SourcePagesChangedHandler(RecordBase sender, List<AssocRecord> items, string setName);
 	public delegate void SourcePagesChangingHandler(RecordBase sender, ref List<AssocRecord> items, string setName);
-	public delegate void RefreshPagesHandler(RecordBase sender, List<FileRecord4> items, string setName);
-	public delegate void QuotaStore(RecordBase sender, List<FileSortOption> items, string setName);
 	public delegate void TrashStore(RecordBase sender, List<FolderItem3> items, string setName);
 	public delegate void SyncStore(RecordBase sender, ref List<FolderItem3> items, string setName);
-	public delegate void BackupStore(RecordBase sender, List<FolderData> items, string setName);
 
 	public partial class FileSystemVShellDataContext
 	{
-		/// <summary>Raised with the FileRecord16 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event AlertChangedHandler AlertChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
 		/// <summary>Raised with the AssocRecord records after SubmitChanges has written them (inserted, updated or deleted).</summary>
 		public static event AssocChangeHandler AssocChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
 
@@ -68,15 +42,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>Raised with the ForeignRecord records after SubmitChanges has written them (inserted, updated or deleted).</summary>
 		public static event AuditChangedHandler AuditChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
-		/// <summary>Raised with the FileRecord28 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event BackupChangedHandler BackupChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
-		/// <summary>Raised with the CacheItem records once a record set of the context has loaded them.</summary>
-		public static event CacheItemsLoadedHandler CacheItemsLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
-
-		/// <summary>Raised with the CacheItem records while a record set of the context loads them from their table, before it holds them.</summary>
-		public static event CacheItemsLoadingHandler CacheItemsLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
 
 		/// <summary>Raised with the ArchiveRecord records after SubmitChanges has deleted them.</summary>
 		public static event ContextDeleteHandler ContextDeleted { add { Listen(ContextEventKind.Deleted, value); } remove { Unlisten(ContextEventKind.Deleted, value); } }
@@ -90,14 +55,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the ApplicationRecord records after SubmitChanges has written them (inserted, updated or deleted).</summary>
 		public static event DataChangedHandler DataChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
 
-		/// <summary>Raised with the FileRecord16 records after SubmitChanges has inserted them.</summary>
-		public static event DataInsertedHandler DataInserted { add { Listen(ContextEventKind.Inserted, value); } remove { Unlisten(ContextEventKind.Inserted, value); } }
-
 		/// <summary>Raised with the ApplicationRecord records when a dropped record set of the context is read again and has reloaded them.</summary>
 		public static event DataRefreshHandler DataRefreshed { add { Listen(ContextEventKind.Refreshed, value); } remove { Unlisten(ContextEventKind.Refreshed, value); } }
-
-		/// <summary>Raised with the FileRecord8 records after SubmitChanges has saved them.</summary>
-		public static event DataSavedHandler DataSaved { add { Listen(ContextEventKind.Saved, value); } remove { Unlisten(ContextEventKind.Saved, value); } }
 
 		/// <summary>Raised with the ApplicationEntry records after SubmitChanges has updated them.</summary>
 		public static event DataUpdatedHandler DataUpdated { add { Listen(ContextEventKind.Updated, value); } remove { Unlisten(ContextEventKind.Updated, value); } }
@@ -129,26 +88,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the DirectoryRecord records after SubmitChanges has deleted them.</summary>
 		public static event FileDeletedHandler FileDeleted { add { Listen(ContextEventKind.Deleted, value); } remove { Unlisten(ContextEventKind.Deleted, value); } }
 
-		/// <summary>Raised with the FileRecord16 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event AlertChangedHandler FileExecutableChangedEvent { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
 		/// <summary>Raised with the ApplicationRecord records before SubmitChanges writes them.</summary>
 		public static event DataChangedHandler FileExecutableChangingEvent { add { Listen(ContextEventKind.Changing, value); } remove { Unlisten(ContextEventKind.Changing, value); } }
 
-		/// <summary>Raised with the FileRecord8 records after SubmitChanges has deleted them.</summary>
-		public static event DataSavedHandler FileExecutableDeletedEvent { add { Listen(ContextEventKind.Deleted, value); } remove { Unlisten(ContextEventKind.Deleted, value); } }
-
-		/// <summary>Raised with the FileRecord16 records after SubmitChanges has updated them.</summary>
-		public static event DataInsertedHandler FileExecutableMovedEvent { add { Listen(ContextEventKind.Updated, value); } remove { Unlisten(ContextEventKind.Updated, value); } }
-
 		/// <summary>Raised with the ApplicationRecord records after SubmitChanges has updated them.</summary>
 		public static event DataRefreshHandler FileExecutableRenamedEvent { add { Listen(ContextEventKind.Updated, value); } remove { Unlisten(ContextEventKind.Updated, value); } }
-
-		/// <summary>Raised with the FileEntry14 records while a record set of the context loads them from their table, before it holds them.</summary>
-		public static event FileImageLoader FileImageLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
-
-		/// <summary>Raised with the FileEntry14 records while a record set of the context loads them, to be put in order before it holds them.</summary>
-		public static event FileImageSorter FileImageSorting { add { Listen(ContextEventKind.Sorting, value); } remove { Unlisten(ContextEventKind.Sorting, value); } }
 
 		/// <summary>Raised with the ApplicationRecord2 records after SubmitChanges has inserted them.</summary>
 		public static event FileInsertedHandler FileInserted { add { Listen(ContextEventKind.Inserted, value); } remove { Unlisten(ContextEventKind.Inserted, value); } }
@@ -159,38 +103,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the ColumnDescriptor records while a record set of the context loads them from their table, before it holds them.</summary>
 		public static event FileLoader FileLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
 
-		/// <summary>Raised with the FileRecord21 records once a record set of the context has loaded them.</summary>
-		public static event FileRecords21LoadedHandler FileRecords21Loaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
-
-		/// <summary>Raised with the FileRecord21 records while a record set of the context loads them from their table, before it holds them.</summary>
-		public static event FileRecords21LoadingHandler FileRecords21Loading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
-
-		/// <summary>Raised with the FileRecord25 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event FileRecords25ChangedHandler FileRecords25Changed { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
 		/// <summary>Raised with the ApplicationEntry records before SubmitChanges writes them.</summary>
 		public static event DataUpdatedHandler FileSlicesChangingEvent { add { Listen(ContextEventKind.Changing, value); } remove { Unlisten(ContextEventKind.Changing, value); } }
 
 		/// <summary>Raised with the ApplicationRecord2 records after SubmitChanges has updated them.</summary>
 		public static event FileUpdatedHandler FileUpdated { add { Listen(ContextEventKind.Updated, value); } remove { Unlisten(ContextEventKind.Updated, value); } }
-
-		/// <summary>Raised with the FileRecord4 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event FileChangeHandler FilesChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
-		/// <summary>Raised with the FolderNode records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event FolderNodesChangedHandler FolderNodesChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
-		/// <summary>Raised with the FolderRecord2 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event FolderRecords2ChangedHandler FolderRecords2Changed { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
-		/// <summary>Raised with the LegacyFolderRecord records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event ForeignRecordsChangedEventHandler ForeignRecordsChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
-		/// <summary>Raised with the FileEntry14 records while a record set of the context loads them from their table, before it holds them.</summary>
-		public static event FileImageLoader ImageLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
-
-		/// <summary>Raised with the FileEntry14 records while a record set of the context loads them, to be put in order before it holds them.</summary>
-		public static event FileImageSorter ImagesSorting { add { Listen(ContextEventKind.Sorting, value); } remove { Unlisten(ContextEventKind.Sorting, value); } }
 
 		/// <summary>Raised with the EntryRecord records after SubmitChanges has written them (inserted, updated or deleted).</summary>
 		public static event SourceItemsChangedHandler ItemsChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
@@ -207,17 +124,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the AssocRecord records before SubmitChanges writes them.</summary>
 		public static event SourcePagesChangingHandler PagesChanging { add { Listen(ContextEventKind.Changing, value); } remove { Unlisten(ContextEventKind.Changing, value); } }
 
-		/// <summary>Raised with the FileRecord4 records when a dropped record set of the context is read again and has reloaded them.</summary>
-		public static event RefreshPagesHandler PagesRefresh { add { Listen(ContextEventKind.Refreshed, value); } remove { Unlisten(ContextEventKind.Refreshed, value); } }
-
 		/// <summary>Raised with the ForeignRecord records after SubmitChanges has written them (inserted, updated or deleted).</summary>
 		public static event QuotaChangedHandler QuotaChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
-		/// <summary>Raised with the FileEntry11 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event RecordsChangedEventHandler RecordsChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
-		/// <summary>Raised with the FileEntry11 records before SubmitChanges writes them.</summary>
-		public static event RecordsChangingEventHandler RecordsChanging { add { Listen(ContextEventKind.Changing, value); } remove { Unlisten(ContextEventKind.Changing, value); } }
 
 		/// <summary>Raised with the ArchiveRecord records after SubmitChanges has deleted them.</summary>
 		public static event ContextDeleteHandler RecordsDeleted { add { Listen(ContextEventKind.Deleted, value); } remove { Unlisten(ContextEventKind.Deleted, value); } }
@@ -228,34 +136,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the DataRecord3 records when a dropped record set of the context is read again and has reloaded them.</summary>
 		public static event ContextRefreshHandler RecordsRefreshed { add { Listen(ContextEventKind.Refreshed, value); } remove { Unlisten(ContextEventKind.Refreshed, value); } }
 
-		/// <summary>Raised with the FolderItem records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event RoleChangedHandler RoleChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
-		/// <summary>Raised with the FolderItem records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event RoleChangedHandler RolesChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
-		/// <summary>Raised with the FileRecord24 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event ShareChangedHandler ShareChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
-		/// <summary>Raised with the FileRecord24 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event ShareChangedHandler SharesChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
-		/// <summary>Raised with the FileRecord24 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event UserChangedHandler UserChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
-		/// <summary>Raised with the FileRecord24 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
-		public static event UserChangedHandler UsersChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
-
-		/// <summary>Raised with the FileSortOption records when a record set of the context is first read and has loaded them.</summary>
-		public static event QuotaStore QuotaSourceRequested { add { Listen(ContextEventKind.Requested, value); } remove { Unlisten(ContextEventKind.Requested, value); } }
-
 		/// <summary>Raised with the FolderItem3 records when a record set of the context is first read and has loaded them.</summary>
 		public static event TrashStore TrashSourceRequested { add { Listen(ContextEventKind.Requested, value); } remove { Unlisten(ContextEventKind.Requested, value); } }
 
 		/// <summary>Raised with the FolderItem3 records when a record set of the context is first read and has loaded them.</summary>
 		public static event SyncStore SyncSourceRequested { add { Listen(ContextEventKind.Requested, value); } remove { Unlisten(ContextEventKind.Requested, value); } }
-
-		/// <summary>Raised with the FolderData records when a record set of the context is first read and has loaded them.</summary>
-		public static event BackupStore BackupSourceRequested { add { Listen(ContextEventKind.Requested, value); } remove { Unlisten(ContextEventKind.Requested, value); } }
 	}
 }

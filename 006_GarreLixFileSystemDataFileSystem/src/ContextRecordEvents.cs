@@ -6,10 +6,31 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	// records of its list's type (sender: the record whose set it is, null for SubmitChanges; setName: the
 	// table of the records). A listener that takes the list by ref may change it. When each one is raised:
 	// FileSystemVShellDataContext.Events.cs (SubmitChanges) and .RecordSets.cs (loads, refreshes, adds, removes).
+	public delegate void DataInsertedHandler(RecordBase sender, ref List<FileRecord16> items, string setName);
+	public delegate void AlertChangedHandler(RecordBase sender, List<FileRecord16> items, string setName);
+	public delegate void ShareChangedHandler(RecordBase sender, List<FileRecord24> items, string setName);
+	public delegate void UserChangedHandler(RecordBase sender, ref List<FileRecord24> items, string setName);
+	public delegate void RoleChangedHandler(RecordBase sender, List<FolderItem> items, string setName);
+	public delegate void BackupChangedHandler(RecordBase sender, List<FileRecord28> items, string setName);
 	public delegate void ImportChangedHandler(RecordBase sender, List<AuditRecord> items, string setName);
+	public delegate void FileImageLoader(RecordBase sender, List<FileEntry14> items, string setName);
+	public delegate void FileImageSorter(RecordBase sender, ref List<FileEntry14> items, string setName);
 	public delegate void DeleteHandler(RecordBase sender, List<FolderEntry> items, string setName);
+	public delegate void DataSavedHandler(RecordBase sender, List<FileRecord8> items, string setName);
+	public delegate void FileChangeHandler(RecordBase sender, List<FileRecord4> items, string setName);
+	public delegate void CacheItemsLoadedHandler(RecordBase sender, List<CacheItem> items, string setName);
+	public delegate void CacheItemsLoadingHandler(RecordBase sender, ref List<CacheItem> items, string setName);
 	public delegate void FileNodesLoadedHandler(RecordBase sender, List<FileNode> items, string setName);
 	public delegate void FileNodesLoadingHandler(RecordBase sender, ref List<FileNode> items, string setName);
+	public delegate void FolderNodesChangedHandler(RecordBase sender, List<FolderNode> items, string setName);
+	public delegate void FolderRecords2ChangedHandler(RecordBase sender, List<FolderRecord2> items, string setName);
+	public delegate void FileRecords21LoadedHandler(RecordBase sender, List<FileRecord21> items, string setName);
+	public delegate void FileRecords21LoadingHandler(RecordBase sender, ref List<FileRecord21> items, string setName);
+	public delegate void FileRecords25ChangedHandler(RecordBase sender, List<FileRecord25> items, string setName);
+	public delegate void ForeignRecordsChangedEventHandler(RecordBase sender, List<LegacyFolderRecord> items, string setName);
+	public delegate void RecordsChangedEventHandler(RecordBase sender, List<FileEntry11> items, string setName);
+	public delegate void RecordsChangingEventHandler(RecordBase sender, ref List<FileEntry11> items, string setName);
+	public delegate void RefreshPagesHandler(RecordBase sender, List<FileRecord4> items, string setName);
 	public delegate void FolderInsertedHandler(RecordBase sender, List<Folder2> items, string setName);
 	public delegate void FolderUpdatedHandler(RecordBase sender, ref List<Folder2> items, string setName);
 	public delegate void FolderDeletedHandler(RecordBase sender, List<Folder2> items, string setName);
@@ -27,20 +48,67 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void LinkStore(RecordBase sender, List<RecordBase> items, string setName);
 	public delegate void UserStore(RecordBase sender, List<RecordBase> items, string setName);
 	public delegate void GroupStore(RecordBase sender, ref List<RecordBase> items, string setName);
+	public delegate void QuotaStore(RecordBase sender, List<FileSortOption> items, string setName);
+	public delegate void BackupStore(RecordBase sender, List<FolderData> items, string setName);
 
 	public partial class FileSystemVShellDataContext
 	{
+		/// <summary>Raised with the FileRecord16 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event AlertChangedHandler AlertChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
+
+		/// <summary>Raised with the FileRecord28 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event BackupChangedHandler BackupChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
+
+		/// <summary>Raised with the CacheItem records once a record set of the context has loaded them.</summary>
+		public static event CacheItemsLoadedHandler CacheItemsLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
+
+		/// <summary>Raised with the CacheItem records while a record set of the context loads them from their table, before it holds them.</summary>
+		public static event CacheItemsLoadingHandler CacheItemsLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
+
+		/// <summary>Raised with the FileRecord16 records after SubmitChanges has inserted them.</summary>
+		public static event DataInsertedHandler DataInserted { add { Listen(ContextEventKind.Inserted, value); } remove { Unlisten(ContextEventKind.Inserted, value); } }
+
+		/// <summary>Raised with the FileRecord8 records after SubmitChanges has saved them.</summary>
+		public static event DataSavedHandler DataSaved { add { Listen(ContextEventKind.Saved, value); } remove { Unlisten(ContextEventKind.Saved, value); } }
+
 		/// <summary>Raised with the FolderEntry records before SubmitChanges deletes them.</summary>
 		public static event DeleteHandler Deleting { add { Listen(ContextEventKind.Deleting, value); } remove { Unlisten(ContextEventKind.Deleting, value); } }
 
 		/// <summary>Raised with the FolderEntry records before SubmitChanges deletes them.</summary>
 		public static event DeleteHandler EntryDeleting { add { Listen(ContextEventKind.Deleting, value); } remove { Unlisten(ContextEventKind.Deleting, value); } }
 
+		/// <summary>Raised with the FileRecord16 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event AlertChangedHandler FileExecutableChangedEvent { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
+
+		/// <summary>Raised with the FileRecord8 records after SubmitChanges has deleted them.</summary>
+		public static event DataSavedHandler FileExecutableDeletedEvent { add { Listen(ContextEventKind.Deleted, value); } remove { Unlisten(ContextEventKind.Deleted, value); } }
+
+		/// <summary>Raised with the FileRecord16 records after SubmitChanges has updated them.</summary>
+		public static event DataInsertedHandler FileExecutableMovedEvent { add { Listen(ContextEventKind.Updated, value); } remove { Unlisten(ContextEventKind.Updated, value); } }
+
+		/// <summary>Raised with the FileEntry14 records while a record set of the context loads them from their table, before it holds them.</summary>
+		public static event FileImageLoader FileImageLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
+
+		/// <summary>Raised with the FileEntry14 records while a record set of the context loads them, to be put in order before it holds them.</summary>
+		public static event FileImageSorter FileImageSorting { add { Listen(ContextEventKind.Sorting, value); } remove { Unlisten(ContextEventKind.Sorting, value); } }
+
 		/// <summary>Raised with the FileNode records once a record set of the context has loaded them.</summary>
 		public static event FileNodesLoadedHandler FileNodesLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 
 		/// <summary>Raised with the FileNode records while a record set of the context loads them from their table, before it holds them.</summary>
 		public static event FileNodesLoadingHandler FileNodesLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
+
+		/// <summary>Raised with the FileRecord21 records once a record set of the context has loaded them.</summary>
+		public static event FileRecords21LoadedHandler FileRecords21Loaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
+
+		/// <summary>Raised with the FileRecord21 records while a record set of the context loads them from their table, before it holds them.</summary>
+		public static event FileRecords21LoadingHandler FileRecords21Loading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
+
+		/// <summary>Raised with the FileRecord25 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event FileRecords25ChangedHandler FileRecords25Changed { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
+
+		/// <summary>Raised with the FileRecord4 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event FileChangeHandler FilesChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
 
 		/// <summary>Raised with the Folder2 records after SubmitChanges has deleted them.</summary>
 		public static event FolderDeletedHandler FolderDeleted { add { Listen(ContextEventKind.Deleted, value); } remove { Unlisten(ContextEventKind.Deleted, value); } }
@@ -51,8 +119,50 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the Folder2 records after SubmitChanges has updated them.</summary>
 		public static event FolderUpdatedHandler FolderUpdated { add { Listen(ContextEventKind.Updated, value); } remove { Unlisten(ContextEventKind.Updated, value); } }
 
+		/// <summary>Raised with the FolderNode records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event FolderNodesChangedHandler FolderNodesChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
+
+		/// <summary>Raised with the FolderRecord2 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event FolderRecords2ChangedHandler FolderRecords2Changed { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
+
+		/// <summary>Raised with the LegacyFolderRecord records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event ForeignRecordsChangedEventHandler ForeignRecordsChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
+
+		/// <summary>Raised with the FileEntry14 records while a record set of the context loads them from their table, before it holds them.</summary>
+		public static event FileImageLoader ImageLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
+
+		/// <summary>Raised with the FileEntry14 records while a record set of the context loads them, to be put in order before it holds them.</summary>
+		public static event FileImageSorter ImagesSorting { add { Listen(ContextEventKind.Sorting, value); } remove { Unlisten(ContextEventKind.Sorting, value); } }
+
 		/// <summary>Raised with the AuditRecord records when they are taken into a record set of the context.</summary>
 		public static event ImportChangedHandler ImportChanged { add { Listen(ContextEventKind.Imported, value); } remove { Unlisten(ContextEventKind.Imported, value); } }
+
+		/// <summary>Raised with the FileRecord4 records when a dropped record set of the context is read again and has reloaded them.</summary>
+		public static event RefreshPagesHandler PagesRefresh { add { Listen(ContextEventKind.Refreshed, value); } remove { Unlisten(ContextEventKind.Refreshed, value); } }
+
+		/// <summary>Raised with the FileEntry11 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event RecordsChangedEventHandler RecordsChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
+
+		/// <summary>Raised with the FileEntry11 records before SubmitChanges writes them.</summary>
+		public static event RecordsChangingEventHandler RecordsChanging { add { Listen(ContextEventKind.Changing, value); } remove { Unlisten(ContextEventKind.Changing, value); } }
+
+		/// <summary>Raised with the FolderItem records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event RoleChangedHandler RoleChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
+
+		/// <summary>Raised with the FolderItem records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event RoleChangedHandler RolesChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
+
+		/// <summary>Raised with the FileRecord24 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event ShareChangedHandler ShareChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
+
+		/// <summary>Raised with the FileRecord24 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event ShareChangedHandler SharesChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
+
+		/// <summary>Raised with the FileRecord24 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event UserChangedHandler UserChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
+
+		/// <summary>Raised with the FileRecord24 records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		public static event UserChangedHandler UsersChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
 
 		/// <summary>Raised with the RecordBase records when a record set of the context is first read and has loaded them.</summary>
 		public static event FolderStore FolderSourceRequested { add { Listen(ContextEventKind.Requested, value); } remove { Unlisten(ContextEventKind.Requested, value); } }
@@ -95,5 +205,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>Raised with the RecordBase records when a record set of the context is first read and has loaded them.</summary>
 		public static event GroupStore GroupSourceRequested { add { Listen(ContextEventKind.Requested, value); } remove { Unlisten(ContextEventKind.Requested, value); } }
+
+		/// <summary>Raised with the FileSortOption records when a record set of the context is first read and has loaded them.</summary>
+		public static event QuotaStore QuotaSourceRequested { add { Listen(ContextEventKind.Requested, value); } remove { Unlisten(ContextEventKind.Requested, value); } }
+
+		/// <summary>Raised with the FolderData records when a record set of the context is first read and has loaded them.</summary>
+		public static event BackupStore BackupSourceRequested { add { Listen(ContextEventKind.Requested, value); } remove { Unlisten(ContextEventKind.Requested, value); } }
 	}
 }

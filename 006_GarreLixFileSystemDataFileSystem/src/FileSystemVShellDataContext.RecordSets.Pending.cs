@@ -6,26 +6,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	// set loads, what it raises).
 	public partial class FileSystemVShellDataContext
 	{
-		/// <summary>The FileRecord16 records as a query source: their table (the store's set when no table maps them).</summary>
-		public System.Collections.Generic.IEnumerable<FileRecord16> FileRecords { get { return Source<FileRecord16>(); } }
-
-		/// <summary>Takes a FileRecord16 record into the context's set and index, unless a live record with its key is there; raises ImportChanged.</summary>
-		public void AddFileRecord(FileRecord16 record) { Store<FileRecord16>().Add(record); }
-
-		/// <summary>The FileRecord16 records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<FileRecord16> ArchivedRecords { get { return Store<FileRecord16>().Read(this); } set { Store<FileRecord16>().Reset(value); } }
-
 		/// <summary>The DirectoryRecord records as a query source: their table (the store's set when no table maps them).</summary>
 		public System.Collections.Generic.IEnumerable<DirectoryRecord> DirectoryRecords { get { return Source<DirectoryRecord>(); } }
 
 		/// <summary>The DataRecord5 records as a query source: their table (the store's set when no table maps them).</summary>
 		public System.Collections.Generic.IEnumerable<DataRecord5> Files { get { return Source<DataRecord5>(); } }
-
-		/// <summary>The FileEntry18 records as a query source: their table (the store's set when no table maps them).</summary>
-		public System.Collections.Generic.IEnumerable<FileEntry18> FileEntries { get { return Source<FileEntry18>(); } }
-
-		/// <summary>The ActiveRecord records as a query source: their table (the store's set when no table maps them).</summary>
-		public System.Collections.Generic.IEnumerable<ActiveRecord> Records { get { return Source<ActiveRecord>(); } }
 
 		/// <summary>The DataRecord3 records as a query source: their table (the store's set when no table maps them).</summary>
 		public System.Collections.Generic.IEnumerable<DataRecord3> DataRecords { get { return Source<DataRecord3>(); } }
@@ -60,9 +45,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>The FileChange records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
 		public ConcurrentBag<FileChange> FileChanges { get { return Store<FileChange>().Read(this); } set { Store<FileChange>().Reset(value); } }
 
-		/// <summary>The FileItem2 records as a query source: their table (the store's set when no table maps them).</summary>
-		public System.Collections.Generic.IEnumerable<FileItem2> FileItems { get { return Source<FileItem2>(); } }
-
 		/// <summary>The ItemDetail2 records as a query source: their table (the store's set when no table maps them).</summary>
 		public System.Collections.Generic.IEnumerable<ItemDetail2> FolderNotes { get { return Source<ItemDetail2>(); } }
 
@@ -81,9 +63,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>The PolicyEntry records as a query source: their table (the store's set when no table maps them).</summary>
 		public System.Collections.Generic.IEnumerable<PolicyEntry> PolicyEntries { get { return Source<PolicyEntry>(); } }
 
-		/// <summary>The FolderRecord3 records as a query source: their table (the store's set when no table maps them).</summary>
-		public System.Collections.Generic.IEnumerable<FolderRecord3> SecurityStorageLogs { get { return Source<FolderRecord3>(); } }
-
 		/// <summary>The ForeignRecord records as a query source: their table (the store's set when no table maps them).</summary>
 		public System.Collections.Generic.IEnumerable<ForeignRecord> ForeignRecords { get { return Source<ForeignRecord>(); } }
 
@@ -101,21 +80,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>The AudioRecordAlt records as a query source: their table (the store's set when no table maps them).</summary>
 		public System.Collections.Generic.IEnumerable<AudioRecordAlt> __2058703425 { get { return Source<AudioRecordAlt>(); } }
-
-		/// <summary>The FileRecord24 records as a query source: their table (the store's set when no table maps them).</summary>
-		public System.Collections.Generic.IEnumerable<FileRecord24> FileRecord24Set { get { return Source<FileRecord24>(); } }
-
-		/// <summary>Takes a FileRecord24 record into the context's set and index, unless a live record with its key is there; raises ImportChanged.</summary>
-		public void AddFileRecord24(FileRecord24 record) { Store<FileRecord24>().Add(record); }
-
-		/// <summary>The FileEntry14 records as a query source: their table (the store's set when no table maps them).</summary>
-		public System.Collections.Generic.IEnumerable<FileEntry14> FileEntry14Set { get { return Source<FileEntry14>(); } }
-
-		/// <summary>Takes a FileEntry14 record into the context's set and index, unless a live record with its key is there; raises ImportChanged.</summary>
-		public void AddFileEntry14(FileEntry14 record) { Store<FileEntry14>().Add(record); }
-
-		/// <summary>The FileEntry14 records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<FileEntry14> PendingRecords { get { return Store<FileEntry14>().Read(this); } set { Store<FileEntry14>().Reset(value); } }
 
 		/// <summary>The AgentRecord records as a query source: their table (the store's set when no table maps them).</summary>
 		public System.Collections.Generic.IEnumerable<AgentRecord> AgentRecordSet { get { return Source<AgentRecord>(); } }
@@ -158,15 +122,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>Takes a LinkItem record into the context's set and index, unless a live record with its key is there; raises ImportChanged.</summary>
 		public void AttachLinkEntry(LinkItem record) { Store<LinkItem>().Add(record); }
-
-		/// <summary>The FileRecord19 records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<FileRecord19> PrinterEntries { get { return Store<FileRecord19>().Read(this); } set { Store<FileRecord19>().Reset(value); } }
-
-		/// <summary>The FileRecord19 records the context holds, by EntityKey.</summary>
-		public ConcurrentDictionary<string, FileRecord19> PrinterEntryIndex { get { return Store<FileRecord19>().Index; } }
-
-		/// <summary>Takes a FileRecord19 record into the context's set and index, unless a live record with its key is there; raises ImportChanged.</summary>
-		public void AttachPrinterEntry(FileRecord19 record) { Store<FileRecord19>().Add(record); }
 
 		/// <summary>The AppEntryRecord records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
 		public ConcurrentBag<AppEntryRecord> MailEntries { get { return Store<AppEntryRecord>().Read(this); } set { Store<AppEntryRecord>().Reset(value); } }
@@ -252,12 +207,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Takes the ArchiveRecord record with this record's key out of the context's index; raises ExportChanged.</summary>
 		public void RemoveArchiveRecord(ArchiveRecord record) { Store<ArchiveRecord>().Remove(RecordStore<ArchiveRecord>.KeyOf(record)); }
 
-		/// <summary>The FileFilterOption records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<FileFilterOption> Links { get { return Store<FileFilterOption>().Read(this); } set { Store<FileFilterOption>().Reset(value); } }
-
-		/// <summary>The FileFilterOption records the context holds, by EntityKey.</summary>
-		public ConcurrentDictionary<string, FileFilterOption> LinkIndex { get { return Store<FileFilterOption>().Index; } }
-
 		/// <summary>The AccessRoleRecord records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
 		public ConcurrentBag<AccessRoleRecord> RoleBuffer { get { return Store<AccessRoleRecord>().Read(this); } set { Store<AccessRoleRecord>().Reset(value); } }
 
@@ -270,47 +219,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>The RemoteSiteRecord records the context holds, by EntityKey.</summary>
 		public ConcurrentDictionary<string, RemoteSiteRecord> SiteIndex { get { return Store<RemoteSiteRecord>().Index; } }
 
-		/// <summary>The FileRecord5 records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<FileRecord5> LogCache { get { return Store<FileRecord5>().Read(this); } set { Store<FileRecord5>().Reset(value); } }
-
-		/// <summary>The FileRecord5 records the context holds, by EntityKey.</summary>
-		public ConcurrentDictionary<string, FileRecord5> LogIndex { get { return Store<FileRecord5>().Index; } }
-
 		/// <summary>The ItemSummary2 records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
 		public ConcurrentBag<ItemSummary2> NoteSummaries { get { return Store<ItemSummary2>().Read(this); } set { Store<ItemSummary2>().Reset(value); } }
 
 		/// <summary>The ItemSummary2 records the context holds, by EntityKey.</summary>
 		public ConcurrentDictionary<string, ItemSummary2> NoteIndex { get { return Store<ItemSummary2>().Index; } }
-
-		/// <summary>The FileInfoItem records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<FileInfoItem> FileStreams { get { return Store<FileInfoItem>().Read(this); } set { Store<FileInfoItem>().Reset(value); } }
-
-		/// <summary>The CacheItem records the context holds, by EntityKey.</summary>
-		public ConcurrentDictionary<string, CacheItem> ItemCache { get { return Store<CacheItem>().Index; } }
-
-		/// <summary>The FolderItem2 records the context holds, by EntityKey.</summary>
-		public ConcurrentDictionary<string, FolderItem2> ItemIndex { get { return Store<FolderItem2>().Index; } }
-
-		/// <summary>The FolderItem2 records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<FolderItem2> FolderItems { get { return Store<FolderItem2>().Read(this); } set { Store<FolderItem2>().Reset(value); } }
-
-		/// <summary>The FileSystemItem records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<FileSystemItem> AllItems { get { return Store<FileSystemItem>().Read(this); } set { Store<FileSystemItem>().Reset(value); } }
-
-		/// <summary>The FileSystemItem records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<FileSystemItem> Items { get { return Store<FileSystemItem>().Read(this); } set { Store<FileSystemItem>().Reset(value); } }
-
-		/// <summary>The FileSystemItem records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<FileSystemItem> FileSystemItems { get { return Store<FileSystemItem>().Read(this); } set { Store<FileSystemItem>().Reset(value); } }
-
-		/// <summary>The FileSystemItem records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<FileSystemItem> LoadedItems { get { return Store<FileSystemItem>().Read(this); } set { Store<FileSystemItem>().Reset(value); } }
-
-		/// <summary>The FileSystemItem records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<FileSystemItem> _477664875 { get { return Store<FileSystemItem>().Read(this); } set { Store<FileSystemItem>().Reset(value); } }
-
-		/// <summary>The ItemContainer records the context holds, by EntityKey.</summary>
-		public ConcurrentDictionary<string, ItemContainer> _329788840 { get { return Store<ItemContainer>().Index; } }
 
 		/// <summary>The RecordEntry records the context holds, by EntityKey.</summary>
 		public ConcurrentDictionary<string, RecordEntry> _1878876537 { get { return Store<RecordEntry>().Index; } }
