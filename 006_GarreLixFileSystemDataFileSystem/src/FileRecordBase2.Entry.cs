@@ -19,7 +19,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private long? startTicks;
 		private long? endTicks;
 		private bool isSelected;
-		private bool isExpanded;
 		private bool? isMarked;
 		private bool flagEnabled;
 		private bool? starred;
@@ -176,6 +175,30 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public System.Nullable<bool> __1149270320 { get { return IsLocked; } }
 
 		public System.Nullable<bool> _1906627346 { get { return IsPinned; } }
+
+		public System.Nullable<System.DateTime> CreationTime { get { return CreatedDate; } }
+
+		public System.Nullable<System.DateTime> LastWriteTime { get { return ExpiryDate; } }
+
+		public System.Nullable<System.DateTime> ModifyingTime { get { return ExpiryDate; } }
+
+		public System.Nullable<System.DateTime> DateModified { get { return ExpiryDate; } }
+
+		public System.Nullable<System.DateTime> LastAccessTime { get { return ModifiedDate; } }
+
+		public System.Nullable<System.DateTime> DateTimeAccessed { get { return ModifiedDate; } }
+
+		public System.Nullable<System.DateTime> AccessDate { get { return ModifiedDate; } }
+
+		public long FileSizeByte { get { return FileSize; } }
+
+		public System.Nullable<bool> IsFolder { get { return IsSystem; } }
+
+		public string ItemName { get { return FileType; } }
+
+		public System.Nullable<bool> Starred { get { return StarredProperty; } }
+
+		public System.Nullable<bool> IsStarred { get { return StarredProperty; } }
 		#endregion
 
 		#region IFileEntry: the views' marks on an entry
@@ -184,8 +207,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// of the table: they live on the record while it is loaded.
 		/// </summary>
 		public bool IsSelected { get { return isSelected; } set { isSelected = value; } }
-
-		public bool IsExpanded { get { return isExpanded; } set { isExpanded = value; } }
 
 		public System.Nullable<bool> IsMarked { get { return isMarked; } set { isMarked = value; } }
 
@@ -202,6 +223,79 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public System.Nullable<bool> ThirdFlag { get { return thirdFlag; } set { thirdFlag = value; } }
 
 		public System.Nullable<bool> FourthFlag { get { return fourthFlag; } set { fourthFlag = value; } }
+
+		/// <summary>
+		/// The sort and filter keys the other views' queries read through IFileEntry that are not columns of
+		/// the FileNode table (dates, flags and values of other entry kinds): a file record holds what a view
+		/// sets in them while it is loaded; unset, each is its type's default.
+		/// </summary>
+		private readonly System.Collections.Generic.Dictionary<string, object> viewValues = new System.Collections.Generic.Dictionary<string, object>();
+
+		private T ViewValue<T>(string name)
+		{
+			object value;
+			return viewValues.TryGetValue(name, out value) && value is T ? (T)value : default(T);
+		}
+
+		public System.Nullable<System.DateTime> EntryDate { get { return ViewValue<System.Nullable<System.DateTime>>("EntryDate"); } set { viewValues["EntryDate"] = value; } }
+
+		public System.Nullable<System.DateTime> ItemDate { get { return ViewValue<System.Nullable<System.DateTime>>("ItemDate"); } set { viewValues["ItemDate"] = value; } }
+
+		public System.Nullable<System.DateTime> SortDate { get { return ViewValue<System.Nullable<System.DateTime>>("SortDate"); } set { viewValues["SortDate"] = value; } }
+
+		public System.Nullable<System.DateTime> AltSortDate { get { return ViewValue<System.Nullable<System.DateTime>>("AltSortDate"); } set { viewValues["AltSortDate"] = value; } }
+
+		public System.Nullable<System.DateTime> ChannelDate { get { return ViewValue<System.Nullable<System.DateTime>>("ChannelDate"); } set { viewValues["ChannelDate"] = value; } }
+
+		public bool Flag { get { return ViewValue<bool>("Flag"); } set { viewValues["Flag"] = value; } }
+
+		public System.Nullable<bool> FirstFlag { get { return ViewValue<System.Nullable<bool>>("FirstFlag"); } set { viewValues["FirstFlag"] = value; } }
+
+		public System.Nullable<bool> SecondFlag { get { return ViewValue<System.Nullable<bool>>("SecondFlag"); } set { viewValues["SecondFlag"] = value; } }
+
+		public System.Nullable<bool> FlagValue { get { return ViewValue<System.Nullable<bool>>("FlagValue"); } set { viewValues["FlagValue"] = value; } }
+
+		public System.Nullable<bool> FlagProperty { get { return ViewValue<System.Nullable<bool>>("FlagProperty"); } set { viewValues["FlagProperty"] = value; } }
+
+		public System.Nullable<bool> Flagged { get { return ViewValue<System.Nullable<bool>>("Flagged"); } set { viewValues["Flagged"] = value; } }
+
+		public System.Nullable<bool> IsFlagged { get { return ViewValue<System.Nullable<bool>>("IsFlagged"); } set { viewValues["IsFlagged"] = value; } }
+
+		public System.Nullable<bool> NullableFlag { get { return ViewValue<System.Nullable<bool>>("NullableFlag"); } set { viewValues["NullableFlag"] = value; } }
+
+		public System.Nullable<bool> OptionalFlag { get { return ViewValue<System.Nullable<bool>>("OptionalFlag"); } set { viewValues["OptionalFlag"] = value; } }
+
+		public System.Nullable<bool> StateValue { get { return ViewValue<System.Nullable<bool>>("StateValue"); } set { viewValues["StateValue"] = value; } }
+
+		public System.Nullable<bool> Filtered { get { return ViewValue<System.Nullable<bool>>("Filtered"); } set { viewValues["Filtered"] = value; } }
+
+		public System.Nullable<bool> Disabled { get { return ViewValue<System.Nullable<bool>>("Disabled"); } set { viewValues["Disabled"] = value; } }
+
+		public System.Nullable<bool> DeletedProperty { get { return ViewValue<System.Nullable<bool>>("DeletedProperty"); } set { viewValues["DeletedProperty"] = value; } }
+
+		public System.Nullable<bool> IsUser { get { return ViewValue<System.Nullable<bool>>("IsUser"); } set { viewValues["IsUser"] = value; } }
+
+		public System.Nullable<bool> NotVariableWorkingDirectory { get { return ViewValue<System.Nullable<bool>>("NotVariableWorkingDirectory"); } set { viewValues["NotVariableWorkingDirectory"] = value; } }
+
+		public System.Nullable<int> IntegerValue { get { return ViewValue<System.Nullable<int>>("IntegerValue"); } set { viewValues["IntegerValue"] = value; } }
+
+		public System.Nullable<int> BitRate { get { return ViewValue<System.Nullable<int>>("BitRate"); } set { viewValues["BitRate"] = value; } }
+
+		public System.Nullable<long> LongValue { get { return ViewValue<System.Nullable<long>>("LongValue"); } set { viewValues["LongValue"] = value; } }
+
+		public System.Nullable<long> TAMANOPLANTILLA { get { return ViewValue<System.Nullable<long>>("TAMANOPLANTILLA"); } set { viewValues["TAMANOPLANTILLA"] = value; } }
+
+		public string StringValue { get { return ViewValue<string>("StringValue"); } set { viewValues["StringValue"] = value; } }
+
+		public string TextValue { get { return ViewValue<string>("TextValue"); } set { viewValues["TextValue"] = value; } }
+
+		public string TertiaryProperty { get { return ViewValue<string>("TertiaryProperty"); } set { viewValues["TertiaryProperty"] = value; } }
+
+		public string FilesDataVersion { get { return ViewValue<string>("FilesDataVersion"); } set { viewValues["FilesDataVersion"] = value; } }
+
+		public string PLANTILLA { get { return ViewValue<string>("PLANTILLA"); } set { viewValues["PLANTILLA"] = value; } }
+
+		public string NOMBREPLANTILLA { get { return ViewValue<string>("NOMBREPLANTILLA"); } set { viewValues["NOMBREPLANTILLA"] = value; } }
 		#endregion
 	}
 }

@@ -82,6 +82,49 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		Nullable<bool> __834638788 { get; }
 		Nullable<bool> __1149270320 { get; }
 		Nullable<bool> _1906627346 { get; }
+		Nullable<DateTime> CreationTime { get; }
+		Nullable<DateTime> LastWriteTime { get; }
+		Nullable<DateTime> ModifyingTime { get; }
+		Nullable<DateTime> DateModified { get; }
+		Nullable<DateTime> LastAccessTime { get; }
+		Nullable<DateTime> DateTimeAccessed { get; }
+		Nullable<DateTime> AccessDate { get; }
+		long FileSizeByte { get; }
+		Nullable<bool> IsFolder { get; }
+		string ItemName { get; }
+		Nullable<bool> Starred { get; }
+		Nullable<bool> IsStarred { get; }
+		Nullable<DateTime> EntryDate { get; }
+		Nullable<DateTime> ItemDate { get; }
+		Nullable<DateTime> SortDate { get; }
+		Nullable<DateTime> AltSortDate { get; }
+		Nullable<DateTime> ChannelDate { get; }
+		bool Flag { get; }
+		Nullable<bool> FirstFlag { get; }
+		Nullable<bool> SecondFlag { get; }
+		Nullable<bool> FlagValue { get; }
+		Nullable<bool> FlagProperty { get; }
+		Nullable<bool> Flagged { get; }
+		Nullable<bool> IsFlagged { get; }
+		Nullable<bool> NullableFlag { get; }
+		Nullable<bool> OptionalFlag { get; }
+		Nullable<bool> StateValue { get; }
+		Nullable<bool> Filtered { get; }
+		Nullable<bool> Disabled { get; }
+		Nullable<bool> DeletedProperty { get; }
+		Nullable<bool> IsUser { get; }
+		Nullable<bool> NotVariableWorkingDirectory { get; }
+		Nullable<int> IntegerValue { get; }
+		Nullable<int> BitRate { get; }
+		Nullable<long> LongValue { get; }
+		Nullable<long> TAMANOPLANTILLA { get; }
+		string StringValue { get; }
+		string TextValue { get; }
+		string TertiaryProperty { get; }
+		string FilesDataVersion { get; }
+		string PLANTILLA { get; }
+		string NOMBREPLANTILLA { get; }
+		string Name { get; }
 
 		bool IsSelected { get; }
 		bool IsExpanded { get; }

@@ -23,6 +23,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool isDbBacked;
 		private bool isLazyLoaded;
 		private bool needsSave;
+		private bool isSyncing;
+		private bool isExpanded;
+		private bool isVisible = true;
+		private bool isPublished = true;
+		private bool isHidden10;
 
 		/// <summary>
 		/// Set by FileSystemVShellDataContext.SubmitChanges to Added, Modified or Deleted for each record it
@@ -37,6 +42,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public ChangeKind Kind { get { return Change; } set { Change = value; } }
 
 		public ChangeKind State { get { return Change; } set { Change = value; } }
+
+		public ChangeKind RecordState { get { return Change; } set { Change = value; } }
 
 		/// <summary>
 		/// True once SubmitChanges has written the record to the database.
@@ -58,6 +65,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool IsUpdating { get { return isUpdating; } set { isUpdating = value; } }
 
 		public bool IsUpdatingFromUI { get { return isUpdatingFromUI; } set { isUpdatingFromUI = value; } }
+
+		/// <summary>
+		/// Raised by the data source views (005's FileSystemDataSource) around their own writes; their change
+		/// handler reads it as IsSynchronous.
+		/// </summary>
+		public bool IsSyncing { get { return isSyncing; } set { isSyncing = value; } }
+
+		public bool IsSynchronous { get { return IsSyncing; } set { IsSyncing = value; } }
 
 		/// <summary>
 		/// Marks a record whose cached view must be built again on the next lookup.
@@ -95,6 +110,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool IsDbBacked { get { return isDbBacked; } set { isDbBacked = value; } }
 
 		public bool IsLazyLoaded { get { return isLazyLoaded; } set { isLazyLoaded = value; } }
+
+		/// <summary>
+		/// How the views show the record: expanded, visible, published, or hidden from the data source pages.
+		/// </summary>
+		public bool IsExpanded { get { return isExpanded; } set { isExpanded = value; } }
+
+		public bool IsVisible { get { return isVisible; } set { isVisible = value; } }
+
+		public bool IsPublished { get { return isPublished; } set { isPublished = value; } }
+
+		public bool IsHidden10 { get { return isHidden10; } set { isHidden10 = value; } }
 
 		/// <summary>
 		/// A hidden record is left out of the pages that list records.
