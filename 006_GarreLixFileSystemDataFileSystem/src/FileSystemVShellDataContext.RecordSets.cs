@@ -111,12 +111,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			T removed;
 			if (key == null || !index.TryRemove(key, out removed)) return null;
+			RecordBase record = removed as RecordBase;
+			if (record != null) record.IsCached = false;
 			FileSystemVShellDataContext.RaiseContextEvent(ContextEventKind.Exported, null, new[] { removed }, FileSystemVShellDataContext.SetNameOfType(typeof(T)));
 			return removed;
 		}
 
 		private void Put(T record)
 		{
+			RecordBase cached = record as RecordBase;
+			if (cached != null) cached.IsCached = true;
 			bag.Add(record);
 			index[KeyOf(record)] = record;
 		}

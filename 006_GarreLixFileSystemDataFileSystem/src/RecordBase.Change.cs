@@ -28,6 +28,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool isVisible = true;
 		private bool isPublished = true;
 		private bool isHidden10;
+		private bool isCached;
 
 		/// <summary>
 		/// Set by FileSystemVShellDataContext.SubmitChanges to Added, Modified or Deleted for each record it
@@ -121,6 +122,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool IsPublished { get { return isPublished; } set { isPublished = value; } }
 
 		public bool IsHidden10 { get { return isHidden10; } set { isHidden10 = value; } }
+
+		/// <summary>
+		/// True while a record set of the context holds the record (RecordStore sets and clears it).
+		/// </summary>
+		public bool IsCached { get { return isCached; } set { isCached = value; } }
 
 		/// <summary>
 		/// A hidden record is left out of the pages that list records.

@@ -92,6 +92,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		string PathValue { get; }
 		string __1507389540 { get; }
 		string _611387507 { get; }
+		string Id { get; }
+		string ItemId { get; }
 		bool IsDeleted { get; }
+		bool IsCached { get; }
+		bool NeedsRefresh { get; }
+		bool NeedsReload { get; }
 	}
 }
