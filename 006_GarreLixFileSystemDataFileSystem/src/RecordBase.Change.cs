@@ -134,9 +134,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool IsHidden { get { return isHiddenRecord; } set { isHiddenRecord = value; } }
 
 		/// <summary>
-		/// The record's identity: its EntityKey.
+		/// The record's identity (as Id and as ItemId): its EntityKey.
 		/// </summary>
 		public string Id { get { return EntityKey; } }
+
+		public string ItemId { get { return EntityKey; } }
 
 		public RecordKey Key { get { return new RecordKey(EntityKey); } }
 
