@@ -15,7 +15,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<AssociatedEntity> _loadedAssociatedById { get { return Set<AssociatedEntity>("Associated"); } }
 		public StoreSet<AccessTypeEntry> AccessTypes { get { return Set<AccessTypeEntry>("AccessTypes"); } }
 		public StoreSet<AccessTypeEntry> _accessTypes { get { return Set<AccessTypeEntry>("AccessTypes"); } }
-		public StoreSet<AccessRecord> Accesses { get { return Set<AccessRecord>("Accesses"); } }
 		public StoreSet<DomainEntity> AccountDomains { get { return Set<DomainEntity>("Accessors"); } }
 		public StoreSet<DomainEntity> DomainsByAccount { get { return Set<DomainEntity>("Accessors"); } }
 		public StoreSet<DomainEntity> _loadedAccessorsById { get { return Set<DomainEntity>("Accessors"); } }
@@ -29,21 +28,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<ChangeAction> ChangeActions { get { return Set<ChangeAction>("ChangeActions"); } }
 		public StoreSet<ChangeAction> _changeActions { get { return Set<ChangeAction>("ChangeActions"); } }
 		public StoreSet<ChangeAction> SecurityTypes { get { return Set<ChangeAction>("ChangeActions"); } }
-		public StoreSet<DirectoryItem> ChangedDirectories { get { return Set<DirectoryItem>("ChangedDirectories"); } }
-		public StoreSet<DriveEntity> ChangedDrives { get { return Set<DriveEntity>("ChangedDrives"); } }
-		public StoreSet<FolderAccess> ChangedFolderAccesses { get { return Set<FolderAccess>("ChangedFolderAccesses"); } }
-		public StoreSet<ViewEntry> ChangedViewEntries { get { return Set<ViewEntry>("ChangedViewEntries"); } }
 		public StoreSet<ContainerEntry> ContainerEntries { get { return Set<ContainerEntry>("Containers"); } }
 		public StoreSet<ContainerEntry> ContainersById { get { return Set<ContainerEntry>("Containers"); } }
 		public StoreSet<ContainerEntry> _loadedContainersById { get { return Set<ContainerEntry>("Containers"); } }
 		public StoreSet<ContainerEntry> containerDict { get { return Set<ContainerEntry>("Containers"); } }
 		public StoreSet<ContainerEntry> Containers { get { return Set<ContainerEntry>("Containers"); } }
-		public StoreSet<ContentTypeEntry> ContentTypes { get { return Set<ContentTypeEntry>("ContentTypes"); } }
-		public StoreSet<FileRecord> DeletedFolders { get { return Set<FileRecord>("DeletedFolders"); } }
-		public StoreSet<DirectoryItem> Directories { get { return Set<DirectoryItem>("Directories"); } }
-		public StoreSet<DirectoryItem> _1122529738 { get { return Set<DirectoryItem>("Directories"); } }
-		public StoreSet<DirectoryItem> _515565006 { get { return Set<DirectoryItem>("PendingDirectoryItems"); } }
-		public StoreSet<DirectoryItem> PendingDirectories { get { return Set<DirectoryItem>("PendingDirectories"); } }
 		public StoreSet<DomainRecord> DomainAccesses { get { return Set<DomainRecord>("DomainAccesses"); } }
 		public StoreSet<DomainInfo> DomainInfos { get { return Set<DomainInfo>("DomainInfos"); } }
 		public StoreSet<DomainInfo> _loadedSharesById { get { return Set<DomainInfo>("DomainInfos"); } }
@@ -54,34 +43,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<DriveEntry> _loadedDrivesById { get { return Set<DriveEntry>("DriveEntries"); } }
 		public StoreSet<DriveEntry> _drives { get { return Set<DriveEntry>("DriveEntries"); } }
 		public StoreSet<DriveEntry> VDisks { get { return Set<DriveEntry>("DriveEntries"); } }
-		public StoreSet<DriveEntity> Drives { get { return Set<DriveEntity>("Drives"); } }
-		public StoreSet<DriveEntity> _1907021144 { get { return Set<DriveEntity>("Drives"); } }
 		public StoreSet<FileExtensionRule> ExtensionRules { get { return Set<FileExtensionRule>("ExtensionRules"); } }
 		public StoreSet<ChangeRecord> FileEntries { get { return Set<ChangeRecord>("FileEntries"); } }
-		public StoreSet<FileRecord> FileRecords { get { return Set<FileRecord>("FileRecords"); } }
-		public StoreSet<FileRecord> fileRecords { get { return Set<FileRecord>("FileRecords"); } }
 		public StoreSet<ChangeSourceContext> Files { get { return Set<ChangeSourceContext>("Files"); } }
 		public StoreSet<ChangeSourceContext> changeSources { get { return Set<ChangeSourceContext>("Files"); } }
-		public StoreSet<FolderAccess> FolderAccesses { get { return Set<FolderAccess>("FolderAccesses"); } }
-		public StoreSet<FolderAccess> PendingFolderAccesses { get { return Set<FolderAccess>("PendingFolderAccesses"); } }
 		public StoreSet<FolderGroup> FolderGroups { get { return Set<FolderGroup>("FolderGroups"); } }
 		public StoreSet<FolderGroup> hostDict { get { return Set<FolderGroup>("FolderGroups"); } }
-		public StoreSet<FolderItem> FolderItems { get { return Set<FolderItem>("FolderItems"); } }
-		public StoreSet<FolderItem> FolderItemsById { get { return Set<FolderItem>("FolderItems"); } }
-		public StoreSet<FolderRecord> Folders { get { return Set<FolderRecord>("Folders"); } }
-		public StoreSet<FolderRecord> FoldersById { get { return Set<FolderRecord>("Folders"); } }
-		public StoreSet<FolderRecord> _loadedFoldersById { get { return Set<FolderRecord>("Folders"); } }
-		public StoreSet<FolderRecord> folderDict { get { return Set<FolderRecord>("Folders"); } }
-		public StoreSet<FolderRecord> SiteZones { get { return Set<FolderRecord>("Folders"); } }
 		public StoreSet<LogItem> LogItems { get { return Set<LogItem>("LogItems"); } }
 		public StoreSet<ITypedItem> MediaTypes { get { return Set<ITypedItem>("MediaTypes"); } }
 		public StoreSet<NoteItem> Notes { get { return Set<NoteItem>("Notes"); } }
 		public StoreSet<NoteItem> NotesById { get { return Set<NoteItem>("Notes"); } }
-		public StoreSet<FolderEntity> PendingFolders { get { return Set<FolderEntity>("PendingFolders"); } }
-		public StoreSet<FolderEntity> _1930385227 { get { return Set<FolderEntity>("SpecialFolderTypes"); } }
-		public StoreSet<FolderEntity2> PendingSpecialFolders { get { return Set<FolderEntity2>("PendingSpecialFolders"); } }
-		public StoreSet<FolderEntity2> SpecialFolders { get { return Set<FolderEntity2>("SpecialFolders"); } }
-		public StoreSet<FolderEntity2> SpecialFolderTable { get { return Set<FolderEntity2>("SpecialFolders"); } }
 		public StoreSet<ParentLookup> RemoteSites { get { return Set<ParentLookup>("Sites"); } }
 		public StoreSet<ParentLookup> Sites { get { return Set<ParentLookup>("Sites"); } }
 		public StoreSet<ParentLookup> _loadedLookupsById { get { return Set<ParentLookup>("Sites"); } }
@@ -101,14 +72,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public void AddContainer(ContainerEntry record) { Set<ContainerEntry>("Containers").Add(record); }
 		public void AddDomain(Domain record) { Set<Domain>("Domains").Add(record); }
 		public void AddEntry(AppEntry record) { Set<AppEntry>("AppEntries").Add(record); }
-		public void AddFileRecord(FileRecord record) { Set<FileRecord>("FileRecords").Add(record); }
-		public void AddFolder(FolderRecord record) { Set<FolderRecord>("Folders").Add(record); }
 		public void AddHost(FolderGroup record) { Set<FolderGroup>("FolderGroups").Add(record); }
 		public void AddShare(DomainInfo record) { Set<DomainInfo>("DomainInfos").Add(record); }
 		public void AddStorage(DataItem record) { Set<DataItem>("Storages").Add(record); }
 
 		public ConcurrentBag<ShareItem> ShareItemBag { get { return Bag<ShareItem>("ShareItemBag"); } }
 		public ConcurrentBag<SyncItem> SyncItemBag { get { return Bag<SyncItem>("SyncItemBag"); } }
-		public ConcurrentBag<FileRecord2> PendingRecords { get { return Bag<FileRecord2>("PendingRecords"); } }
 	}
 }

@@ -9,21 +9,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public delegate void StoreLoadingHandler<T>(ConcurrentBag<T> all, List<T> changed, ref SyncResult result);
 
-	/// <summary>
-	/// Takes one record that a store set has loaded.
-	/// </summary>
-	public delegate void RecordLoadedHandler<T>(T entry);
-
 	public delegate void DomainEntityLoadedHandler(DomainEntity entry);
 
-	// The events and announcements of the data providers (009): *Loading hands a store set's bag to the
-	// provider that fills it, *Loaded each record it loaded; Submit*/Save* announce records written by the
-	// providers (the Saved moment), Attach*/Add* records taken into a set (the Imported moment).
+	// The data providers' events and announcements over records not built yet (FileSystemVShellDataContext.Providers.cs).
 	public partial class FileSystemVShellDataContext
 	{
 		public static event RecordLoadedHandler<ITypedItem> TypedItemLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<AppEntry> AppEntryLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
-		public static event RecordLoadedHandler<ContentTypeEntry> ContentTypeEntryLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<ParentLookup> ParentLookupLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<AccessTypeEntry> AccessTypeEntryLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<ChangeAction> ChangeActionLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
@@ -37,7 +29,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public static event RecordLoadedHandler<SiteContext> SiteContextLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<IRole> RoleLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<DriveEntry> DriveEntryLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
-		public static event RecordLoadedHandler<FileRecord> FileRecordLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<ChangeSourceContext> ChangeSourceLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<LookupResult> LookupResultLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<ItemSourceContext> ItemSourceLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
@@ -50,11 +41,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public static event RecordLoadedHandler<VideoRequestContext> VideoRequestLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<ContainerEntry> ContainerEntryLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<ChildRecord> ChildRecordLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
-		public static event RecordLoadedHandler<FolderRecord> FolderRecordLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<DomainInfo> DomainInfoLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<RefItem> RefItemLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<FolderGroup> FolderGroupLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
-		public static event RecordLoadedHandler<FolderItem> FolderItemLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event DomainEntityLoadedHandler DomainEntityLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 
 		public static event StoreLoadingHandler<ITypedItem> MediaTypesLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
@@ -65,21 +54,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public static event StoreLoadingHandler<DriveEntry> DrivesLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
 		public static event StoreLoadingHandler<ChildRecord> FolderItemsLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
 
-		public static void SubmitFolders(ScriptibleEntity sender, List<FolderRecord> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SubmitHosts(ScriptibleEntity sender, List<FolderGroup> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SubmitContainers(ScriptibleEntity sender, List<ContainerEntry> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SubmitChangeSources(ScriptibleEntity sender, List<ChangeSourceContext> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
-		public static void SubmitFileRecords(ScriptibleEntity sender, List<FileRecord> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SaveAccounts(ScriptibleEntity sender, List<AccountEntity> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SaveAssociated(ScriptibleEntity sender, List<AssociatedEntity> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SaveShares(ScriptibleEntity sender, List<DomainInfo> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SaveDomains(ScriptibleEntity sender, List<Domain> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SaveAccessors(ScriptibleEntity sender, List<DomainEntity> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void AttachEntities(ScriptibleEntity sender, List<DataItem> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Imported, sender as RecordBase, records, setName) > 0; }
-		public static void AttachSpecialFolders(ScriptibleEntity sender, List<FolderEntity2> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Imported, sender as RecordBase, records, setName) > 0; }
-		public static void AttachFolderTypes(ScriptibleEntity sender, List<FolderEntity> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Imported, sender as RecordBase, records, setName) > 0; }
 		public static void AddRelatedEntities(ScriptibleEntity sender, List<AppEntry> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Imported, sender as RecordBase, records, setName) > 0; }
-		public static void AddDirectoriesToSet(ScriptibleEntity sender, List<DirectoryItem> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Imported, sender as RecordBase, records, setName) > 0; }
-		public static void AddDrivesToSet(ScriptibleEntity sender, List<DriveEntity> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Imported, sender as RecordBase, records, setName) > 0; }
 	}
 }

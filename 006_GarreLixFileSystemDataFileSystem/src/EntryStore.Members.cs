@@ -1,0 +1,48 @@
+namespace GarreLix.FileSystem.Data.FileSystemVShellDB
+{
+	using System.Collections.Concurrent;
+
+	/// <summary>
+	/// The data providers' (009) in-memory store of the shell's records (FileSystemVShellDataContext.EntryStore):
+	/// one StoreSet per kind of record, reached under the several names the providers use for it (Folders,
+	/// FoldersById, folderDict ... are one set), the working lists of records pending, changed or deleted in
+	/// a scan, and the Add methods that take a record into its set.
+	/// </summary>
+	public sealed partial class ContextEntryStore
+	{
+		public StoreSet<AccessRecord> Accesses { get { return Set<AccessRecord>("Accesses"); } }
+		public StoreSet<DirectoryItem> ChangedDirectories { get { return Set<DirectoryItem>("ChangedDirectories"); } }
+		public StoreSet<DriveEntity> ChangedDrives { get { return Set<DriveEntity>("ChangedDrives"); } }
+		public StoreSet<FolderAccess> ChangedFolderAccesses { get { return Set<FolderAccess>("ChangedFolderAccesses"); } }
+		public StoreSet<ViewEntry> ChangedViewEntries { get { return Set<ViewEntry>("ChangedViewEntries"); } }
+		public StoreSet<ContentTypeEntry> ContentTypes { get { return Set<ContentTypeEntry>("ContentTypes"); } }
+		public StoreSet<FileRecord> DeletedFolders { get { return Set<FileRecord>("DeletedFolders"); } }
+		public StoreSet<DirectoryItem> Directories { get { return Set<DirectoryItem>("Directories"); } }
+		public StoreSet<DirectoryItem> _1122529738 { get { return Set<DirectoryItem>("Directories"); } }
+		public StoreSet<DirectoryItem> _515565006 { get { return Set<DirectoryItem>("PendingDirectoryItems"); } }
+		public StoreSet<DirectoryItem> PendingDirectories { get { return Set<DirectoryItem>("PendingDirectories"); } }
+		public StoreSet<DriveEntity> Drives { get { return Set<DriveEntity>("Drives"); } }
+		public StoreSet<DriveEntity> _1907021144 { get { return Set<DriveEntity>("Drives"); } }
+		public StoreSet<FileRecord> FileRecords { get { return Set<FileRecord>("FileRecords"); } }
+		public StoreSet<FileRecord> fileRecords { get { return Set<FileRecord>("FileRecords"); } }
+		public StoreSet<FolderAccess> FolderAccesses { get { return Set<FolderAccess>("FolderAccesses"); } }
+		public StoreSet<FolderAccess> PendingFolderAccesses { get { return Set<FolderAccess>("PendingFolderAccesses"); } }
+		public StoreSet<FolderItem> FolderItems { get { return Set<FolderItem>("FolderItems"); } }
+		public StoreSet<FolderItem> FolderItemsById { get { return Set<FolderItem>("FolderItems"); } }
+		public StoreSet<FolderRecord> Folders { get { return Set<FolderRecord>("Folders"); } }
+		public StoreSet<FolderRecord> FoldersById { get { return Set<FolderRecord>("Folders"); } }
+		public StoreSet<FolderRecord> _loadedFoldersById { get { return Set<FolderRecord>("Folders"); } }
+		public StoreSet<FolderRecord> folderDict { get { return Set<FolderRecord>("Folders"); } }
+		public StoreSet<FolderRecord> SiteZones { get { return Set<FolderRecord>("Folders"); } }
+		public StoreSet<FolderEntity> PendingFolders { get { return Set<FolderEntity>("PendingFolders"); } }
+		public StoreSet<FolderEntity> _1930385227 { get { return Set<FolderEntity>("SpecialFolderTypes"); } }
+		public StoreSet<FolderEntity2> PendingSpecialFolders { get { return Set<FolderEntity2>("PendingSpecialFolders"); } }
+		public StoreSet<FolderEntity2> SpecialFolders { get { return Set<FolderEntity2>("SpecialFolders"); } }
+		public StoreSet<FolderEntity2> SpecialFolderTable { get { return Set<FolderEntity2>("SpecialFolders"); } }
+
+		public void AddFileRecord(FileRecord record) { Set<FileRecord>("FileRecords").Add(record); }
+		public void AddFolder(FolderRecord record) { Set<FolderRecord>("Folders").Add(record); }
+
+		public ConcurrentBag<FileRecord2> PendingRecords { get { return Bag<FileRecord2>("PendingRecords"); } }
+	}
+}
