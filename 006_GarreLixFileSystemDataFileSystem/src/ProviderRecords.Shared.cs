@@ -899,8 +899,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A site domain (domain of a site zone): its name and path, with its virtual disks.
 	/// </summary>
-	public class ContainerEntry : FileEntry
+	public class ContainerEntry : ProviderRecord
 	{
+		public override string EntityKey { get { return EntryId ?? id; } }
 		public FolderRecord Folder { get { return folderField; } set { Set(ref folderField, value); } }
 		private FolderRecord folderField;
 		public NodeSyncHandlerBase DataProvider { get; set; }
@@ -914,6 +915,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private string _folderIdField;
 		public string EntryId { get { return entryIdField; } set { Set(ref entryIdField, value); } }
 		private string entryIdField;
+		public string Name { get { return nameField; } set { Set(ref nameField, value); } }
+		private string nameField;
+		public string Path { get { return pathField; } set { Set(ref pathField, value); } }
+		private string pathField;
+		public string PathKey { get { return pathKeyField; } set { Set(ref pathKeyField, value); } }
+		private string pathKeyField;
+		public string FolderId { get { return folderIdField; } set { Set(ref folderIdField, value); } }
+		private string folderIdField;
+		public string _762236904 { get { return _762236904Field; } set { Set(ref _762236904Field, value); } }
+		private string _762236904Field;
+		public string __1306930412 { get { return __1306930412Field; } set { Set(ref __1306930412Field, value); } }
+		private string __1306930412Field;
+		public string _entryId { get { return _entryIdField; } set { Set(ref _entryIdField, value); } }
+		private string _entryIdField;
 		public bool deleted { get { return _deletedField; } set { Set(ref _deletedField, value); } }
 		private bool _deletedField;
 		public bool readOnly { get { return _readOnlyField; } set { Set(ref _readOnlyField, value); } }
@@ -927,5 +942,48 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private EntitySet<DomainInfo> domains = new EntitySet<DomainInfo>();
 		private bool domainsLoaded;
 		public EntitySet<DomainInfo> Domains { get { if (FirstRead(ref domainsLoaded, DataProvider)) DataProvider.SyncVDiskEntities(this, domains, new List<DomainInfo>(), ref syncResult); return domains; } }
+	}
+
+	/// <summary>
+	/// A backup store host of a folder record: the backup folders (FolderItem) it keeps.
+	/// </summary>
+	public class FolderGroup : ProviderRecord, HostRecordBase
+	{
+		public override string EntityKey { get { return GroupId ?? id; } }
+		public VShellProviderBase2 DataProvider { get; set; }
+		public string GroupId { get { return groupIdField; } set { Set(ref groupIdField, value); } }
+		private string groupIdField;
+		public string id { get { return _idField; } set { Set(ref _idField, value); } }
+		private string _idField;
+		public string folderId { get { return _folderIdField; } set { Set(ref _folderIdField, value); } }
+		private string _folderIdField;
+		public string hostName { get { return _hostNameField; } set { Set(ref _hostNameField, value); } }
+		private string _hostNameField;
+		public string typeName { get { return _typeNameField; } set { Set(ref _typeNameField, value); } }
+		private string _typeNameField;
+		public string DomainId { get { return domainIdField; } set { Set(ref domainIdField, value); } }
+		private string domainIdField;
+		public string FolderId { get { return folderIdField; } set { Set(ref folderIdField, value); } }
+		private string folderIdField;
+		public string HostName { get { return hostNameField; } set { Set(ref hostNameField, value); } }
+		private string hostNameField;
+		public string StoreType { get { return storeTypeField; } set { Set(ref storeTypeField, value); } }
+		private string storeTypeField;
+		public bool deleted { get { return _deletedField; } set { Set(ref _deletedField, value); } }
+		private bool _deletedField;
+		public bool readOnly { get { return _readOnlyField; } set { Set(ref _readOnlyField, value); } }
+		private bool _readOnlyField;
+		public bool deviceIndependent { get { return _deviceIndependentField; } set { Set(ref _deviceIndependentField, value); } }
+		private bool _deviceIndependentField;
+		public FolderRecord RootFolder { get { return rootFolderField; } set { Set(ref rootFolderField, value); } }
+		private FolderRecord rootFolderField;
+		public FolderRecord folder { get { return _folderField; } set { Set(ref _folderField, value); } }
+		private FolderRecord _folderField;
+		public FolderRecord Folder { get { return folderField; } set { Set(ref folderField, value); } }
+		private FolderRecord folderField;
+		public object CustomData { get; set; }
+		private EntitySet<FolderItem> items = new EntitySet<FolderItem>();
+		private bool itemsLoaded;
+		public EntitySet<FolderItem> Items { get { if (FirstRead(ref itemsLoaded, DataProvider)) DataProvider.SyncFolders(this, items, new List<FolderItem>(), ref syncResult); return items; } }
 	}
 }

@@ -359,7 +359,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     share._toBeSaved = true;
                     // The share's folder id comes from the container element that directly
                     // encloses the share.
-                    share._folderId = ((FileEntry)container)._entryId;
+                    share._folderId = container._entryId;
                     share._container = container;
                     share._accountId = account._accountId;
                     share._account = account;

@@ -32,17 +32,17 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				node = VirtualFolderExtensions.GetPrimaryNode((ContainerEntry)sender);
 				// The attribute is only written, and the settings only marked dirty, when the
 				// value really differs, so a repeated identical value causes no save.
-				if (node.Attributes["name"].Value != ((FileEntry)sender)._762236904)
+				if (node.Attributes["name"].Value != ((ContainerEntry)sender)._762236904)
 				{
-					node.Attributes["name"].Value = ((FileEntry)sender)._762236904;
+					node.Attributes["name"].Value = ((ContainerEntry)sender)._762236904;
 					DataProviderStore.SettingsDirty = true;
 				}
 				break;
 			case "__1306930412":
 				node = VirtualFolderExtensions.GetPrimaryNode((ContainerEntry)sender);
-				if (node.Attributes["path"].Value != ((FileEntry)sender).__1306930412)
+				if (node.Attributes["path"].Value != ((ContainerEntry)sender).__1306930412)
 				{
-					node.Attributes["path"].Value = ((FileEntry)sender).__1306930412;
+					node.Attributes["path"].Value = ((ContainerEntry)sender).__1306930412;
 					DataProviderStore.SettingsDirty = true;
 				}
 				break;

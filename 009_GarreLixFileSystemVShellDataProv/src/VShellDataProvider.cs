@@ -467,7 +467,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                 {
                                     foreach (ContainerEntry container in childFolder.Containers)
                                     {
-                                        var basePath = ((FileEntry)container).Path;
+                                        var basePath = container.Path;
 
                                         foreach (DomainInfo domain in container.Domains)
                                         {
@@ -548,8 +548,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 // On the path-based branch, a null folder matches entries whose PathKey is null,
                 // so unresolved folders still pair with an existing entry under this node.
                 var entry = domainNode == null ?
-                    entities.Where(c => (folder == null && ((FileEntry)c).PathKey == null || folder != null && ((FileEntry)c).PathKey == ((EntryDetails)folder).PathKey)
-                        && ((FileEntry)c).FolderId == ((FolderRecordBase)node).FolderId).SingleOrDefault() : entities.Where(c => ((FileEntry)c).EntryId == id).SingleOrDefault();
+                    entities.Where(c => (folder == null && c.PathKey == null || folder != null && c.PathKey == ((EntryDetails)folder).PathKey)
+                        && c.FolderId == ((FolderRecordBase)node).FolderId).SingleOrDefault() : entities.Where(c => c.EntryId == id).SingleOrDefault();
 
                 if (entry == null || ((ScriptibleEntity)entry).IsDeleted)
                 {
@@ -564,8 +564,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         if (domainNode == null)
                         {
                             entry =
-                                FileSystemVShellDataContext.EntryStore.Containers.Where(c => (folder == null && ((FileEntry)c).PathKey == null || folder != null && ((FileEntry)c).PathKey == ((EntryDetails)folder).PathKey)
-                                    && ((FileEntry)c).FolderId == ((FolderRecordBase)node).FolderId && !((ScriptibleEntity)c).IsDeleted).SingleOrDefault();
+                                FileSystemVShellDataContext.EntryStore.Containers.Where(c => (folder == null && c.PathKey == null || folder != null && c.PathKey == ((EntryDetails)folder).PathKey)
+                                    && c.FolderId == ((FolderRecordBase)node).FolderId && !((ScriptibleEntity)c).IsDeleted).SingleOrDefault();
                         }
                         else if (!FileSystemVShellDataContext.EntryStore.ContainersById.TryGetValue(id, out entry))
                         {
@@ -583,23 +583,23 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                         if (domainNode != null)
                         {
-                            ((FileEntry)entry).EntryId = id;
-                            ((FileEntry)entry).Name = domainNode.Attributes["name"].Value;
-                            ((FileEntry)entry).Path = domainNode.Attributes["path"].Value;
+                            entry.EntryId = id;
+                            entry.Name = domainNode.Attributes["name"].Value;
+                            entry.Path = domainNode.Attributes["path"].Value;
                         }
                         else
                         {
-                            ((FileEntry)entry).EntryId = Guid.NewGuid().ToString();
+                            entry.EntryId = Guid.NewGuid().ToString();
                         }
 
                         if (folder != null)
                         {
-                            ((FileEntry)entry).PathKey = ((EntryDetails)folder).PathKey;
+                            entry.PathKey = ((EntryDetails)folder).PathKey;
 
                             entry.Directory = folder;
                         }
 
-                        ((FileEntry)entry).FolderId = ((FolderRecordBase)node).FolderId;
+                        entry.FolderId = ((FolderRecordBase)node).FolderId;
 
                         entry.Folder = node;
 
