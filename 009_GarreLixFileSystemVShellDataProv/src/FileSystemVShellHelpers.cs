@@ -19,7 +19,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// </summary>
         static List<SecurityIdentifier> lstIdentityReferences = new List<SecurityIdentifier>();
         public static Dictionary<AccountEntity, List<DriveEntry>> GroupsByNode = new Dictionary<AccountEntity, List<DriveEntry>>();
-        public static Dictionary<AccountEntity, ProtocolHandler> ProtocolsByNode = new Dictionary<AccountEntity, ProtocolHandler>();
+        public static Dictionary<AccountEntity, IProtocolConnection> ProtocolsByNode = new Dictionary<AccountEntity, IProtocolConnection>();
 
         public static SecurityIdentifier GetSecurityIdentifier(this DomainEntity f)
         {
@@ -247,18 +247,18 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 return new DriveEntry[0];
         }
 
-        public static ProtocolHandler GetProtocol(this AccountEntity f)
+        public static IProtocolConnection GetProtocol(this AccountEntity f)
         {
-            ProtocolHandler svc;
+            IProtocolConnection svc;
             if (ProtocolsByNode.TryGetValue(f, out svc))
                 return svc;
             else
                 return null;
         }
 
-        public static void SetProtocol(this AccountEntity f, ProtocolHandler value)
+        public static void SetProtocol(this AccountEntity f, IProtocolConnection value)
         {
-            ProtocolHandler svc;
+            IProtocolConnection svc;
             // The dictionary is written only when the handler is new for this entity or differs
             // from the stored one.
             if (!ProtocolsByNode.TryGetValue(f, out svc))
