@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		/// <summary>
 		/// The caches and the combined filter that FileListView10.cs and FileListView10.2.cs read, the record
-		/// lookup that ColumnFilter asks for, and the key-text parse of BuildPredicate.
+		/// lookup that ColumnFilter asks for.
 		/// </summary>
 		public abstract partial class FileQueryBase<ItemType>
 		{
@@ -58,29 +58,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 
 			/// <summary>
-			/// Parses the key text into the filter tree that starts at root, token by token as the views parse
-			/// their filter text. Hands back the node the parse ended on (root itself for a complete filter),
-			/// or null when a token fails.
-			/// </summary>
-			protected FilterExpression ResolveNode(FilterExpression root, string keyText)
-			{
-				FilterExpression current = root;
-				List<QueryToken> parsed;
-				QueryToken rootToken = new RootToken();
-				int position = 0, consumed = 0, errorPosition;
-				QueryParser.SkipWhitespace(0, keyText, null, true, ref consumed);
-				position += consumed;
-				while (position < keyText.Length && current != null)
-				{
-					if (!current.ParseToken(position, keyText, rootToken, out consumed, out parsed, out errorPosition))
-						return null;
-					position = parsed[parsed.Count - 1].Offset + consumed;
-					current = parsed[0].Successor;
-				}
-				return current;
-			}
-
-			/// <summary>
 			/// AddIfLoaded and RemoveIfLoaded touch Source only when it is an EntitySet that has loaded or
 			/// assigned values, so that they never force the set to load.
 			/// </summary>
@@ -89,6 +66,31 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (source == null || !source.GetType().IsGenericType || source.GetType().GetGenericTypeDefinition() != typeof(EntitySet<>))
 					return false;
 				return (bool)source.GetType().GetProperty("HasLoadedOrAssignedValues").GetValue(source, null);
+			}
+		}
+
+		/// <summary>
+		/// The part of PrimaryFlagOrder that FileListView10.3.cs reads and no file held, as its siblings
+		/// SecondFlagOrder and TertiaryFlagOrder hold theirs: the key delegates, made once per ItemType, and
+		/// the filter names.
+		/// </summary>
+		public partial class PrimaryFlagOrder<ItemType>
+		{
+			private static Func<ItemType, bool?> ascKeySelector;
+			private static Func<ItemType, bool?> descKeySelector;
+			protected string[] FilterNames = null;
+
+			public PrimaryFlagOrder(string[] filterNames)
+			{
+				FilterNames = filterNames;
+			}
+
+			/// <summary>
+			/// The copy shares the filter names and ParameterExpr.
+			/// </summary>
+			public override IQueryCopy CreateCopy()
+			{
+				return new PrimaryFlagOrder<ItemType>(FilterNames) { ParameterExpr = ParameterExpr };
 			}
 		}
 	}
