@@ -13,9 +13,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>Provides sorting by Id value.</summary>
         /// <typeparam name="ItemType">Entity type.</typeparam>
         public partial class IdSortedQuery<ItemType> : CachedEntitySource<ItemType>
-            where ItemType : DataSource {
+            where ItemType : class, DataSource {
 
-            public override IEnumerable<ItemType> Apply(DataSource dataSource, out bool succeeded) {
+            public override IEnumerable<ItemType> Execute(DataSource dataSource, out bool succeeded) {
                 IEnumerable<ItemType> sorted;
                 Func<FileNode, bool> isSelected = null;
                 Func<ItemType, bool> combined = null;
@@ -107,10 +107,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (DefaultParameter == null) DefaultParameter = Expression.Parameter(typeof(ItemType), "d");
                     parameter = DefaultParameter;
                 }
-                // BuildFilterExpression gives two matching forms of the column filter: an
+                // BuildFilter gives two matching forms of the column filter: an
                 // expression tree for queries and a delegate, stored in closure.filter, for
                 // in-memory lists. Either may come back null when there is nothing to filter.
-                BuildFilterExpression(dataSource, IndexFilterNames, parameter, out filterExpression, out closure.filter, out succeeded);
+                BuildFilter(dataSource, IndexFilterNames, parameter, out filterExpression, out closure.filter, out succeeded);
                 if (!succeeded) return null;
 
                 // Four cases. Both filters joined with AndAlso; only the column filter; only
@@ -168,7 +168,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             /// <summary>
-            /// This class holds state for the Matches delegate. filter is set inside Apply before
+            /// This class holds state for the Matches delegate. filter is set inside Execute before
             /// Matches can be used, and owner gives access to FilterPredicate.
             /// </summary>
             internal sealed class IdQueryClosure {
@@ -185,7 +185,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>Provides sorting by name value.</summary>
         /// <typeparam name="ItemType">Entity type.</typeparam>
         public class NameSortedQuery<ItemType> : CachedEntitySource<ItemType>
-            where ItemType : DataSource {
+            where ItemType : class, DataSource {
             /// <summary>
             /// These static fields are shared by all instances with the same ItemType and are
             /// filled in lazily on first use.
@@ -207,7 +207,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return new NameSortedQuery<ItemType>(selectedNames) { ParameterExpr = ParameterExpr };
             }
 
-            public override IEnumerable<ItemType> Apply(DataSource dataSource, out bool succeeded) {
+            public override IEnumerable<ItemType> Execute(DataSource dataSource, out bool succeeded) {
                 IEnumerable<ItemType> sorted;
                 Func<FileNode, bool> isSelected = null;
                 Func<ItemType, bool> combined = null;
@@ -277,7 +277,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 // The filter is built from selectedNames, the same names that chose the extra sort
                 // columns.
-                BuildFilterExpression(dataSource, selectedNames, parameter, out filterExpression, out closure.filter, out succeeded);
+                BuildFilter(dataSource, selectedNames, parameter, out filterExpression, out closure.filter, out succeeded);
                 if (!succeeded) return null;
 
                 if (FilterExpression != null) {
@@ -324,7 +324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>Provides sorting by modification time.</summary>
         /// <typeparam name="ItemType">Entity type.</typeparam>
         public class ModifiedSortedQuery<ItemType> : CachedEntitySource<ItemType>
-            where ItemType : DataSource {
+            where ItemType : class, DataSource {
             /// <summary>
             /// The keys are DateTime?, so entries with no modification time still sort. LINQ puts
             /// nulls first in ascending order and last in descending order.
@@ -344,7 +344,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return new ModifiedSortedQuery<ItemType>(selectedNames) { ParameterExpr = ParameterExpr };
             }
 
-            public override IEnumerable<ItemType> Apply(DataSource dataSource, out bool succeeded) {
+            public override IEnumerable<ItemType> Execute(DataSource dataSource, out bool succeeded) {
                 IEnumerable<ItemType> sorted;
                 Func<FileNode, bool> isSelected = null;
                 Func<ItemType, bool> combined = null;
@@ -409,7 +409,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (DefaultParameter == null) DefaultParameter = Expression.Parameter(typeof(ItemType), "d");
                     parameter = DefaultParameter;
                 }
-                BuildFilterExpression(dataSource, selectedNames, parameter, out filterExpression, out closure.filter, out succeeded);
+                BuildFilter(dataSource, selectedNames, parameter, out filterExpression, out closure.filter, out succeeded);
                 if (!succeeded) return null;
 
                 // This step joins the filters the same way as the other sorters, and the closure's
@@ -458,7 +458,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>Provides sorting by path value.</summary>
         /// <typeparam name="ItemType">Entity type.</typeparam>
         public partial class FilterQuery<ItemType> : CachedEntitySource<ItemType>
-            where ItemType : DataSource {
+            where ItemType : class, DataSource {
             /// <summary>
             /// These are cached path keys, shared per ItemType, just like the name and time keys.
             /// </summary>
@@ -478,7 +478,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return new FilterQuery<ItemType>(selectedNames) { ParameterExpr = ParameterExpr };
             }
 
-            public override IEnumerable<ItemType> Apply(DataSource dataSource, out bool succeeded) {
+            public override IEnumerable<ItemType> Execute(DataSource dataSource, out bool succeeded) {
                 IEnumerable<ItemType> sorted;
                 Func<FileNode, bool> isSelected = null;
                 Func<ItemType, bool> combined = null;
@@ -548,7 +548,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (DefaultParameter == null) DefaultParameter = Expression.Parameter(typeof(ItemType), "d");
                     parameter = DefaultParameter;
                 }
-                BuildFilterExpression(dataSource, selectedNames, parameter, out filterExpression, out closure.filter, out succeeded);
+                BuildFilter(dataSource, selectedNames, parameter, out filterExpression, out closure.filter, out succeeded);
                 if (!succeeded) return null;
 
                 if (FilterExpression != null) {

@@ -18,7 +18,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// applies the name filter and the user's filter. Execute returns null with success false
         /// as soon as any step fails.
         /// </summary>
-        public class ScoreSortQuery<ItemType> : EntryQueryView.CachedEntitySource<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
+        public class ScoreSortQuery<ItemType> : EntryQueryView.CachedEntitySource<ItemType> where ItemType : class, global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
         {
 
             /// <summary>
@@ -197,7 +197,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// This has the same pipeline as ScoreSortQuery, but the primary sort uses the nullable
         /// long field _2055796050.
         /// </summary>
-        public class LongSortQuery<ItemType> : EntryQueryView.CachedEntitySource<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
+        public class LongSortQuery<ItemType> : EntryQueryView.CachedEntitySource<ItemType> where ItemType : class, global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
         {
 
             protected string[] SelectedNames = null;
@@ -347,7 +347,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// This has the same pipeline as ScoreSortQuery, but the primary sort uses the nullable
         /// long field _1368088964.
         /// </summary>
-        public class SecondarySortQuery<ItemType> : EntryQueryView.CachedEntitySource<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
+        public class SecondarySortQuery<ItemType> : EntryQueryView.CachedEntitySource<ItemType> where ItemType : class, global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
         {
 
             protected string[] SelectedNames = null;
@@ -494,7 +494,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// No primary sort field is used here. The column on QueryContext supplies the first sort,
         /// and SelectedNames holds nodes rather than names.
         /// </summary>
-        public class ProjectionQuery<ItemType> : EntryQueryView.CachedEntitySource<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
+        public class ProjectionQuery<ItemType> : EntryQueryView.CachedEntitySource<ItemType> where ItemType : class, global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
         {
 
             public override string Caption

@@ -9,7 +9,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	#region source class : EntryQueryView
     public partial class EntryQueryView : System.Windows.DependencyObject, IPagedDocument {
         #region source class : CachedEntitySource
-        public abstract partial class CachedEntitySource<ItemType> : SourceBase where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
+        public abstract partial class CachedEntitySource<ItemType> : SourceBase where ItemType : class, GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
         {
             private static FilterExpression DefaultKey = new EntryFilter();
             /// <summary>
@@ -183,21 +183,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         #endregion
         #region source class : AscendingNameSource
-        public class AscendingNameSource<ItemType> : CachedEntitySource<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
+        public class AscendingNameSource<ItemType> : CachedEntitySource<ItemType> where ItemType : class, GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
         {
             protected string[] FilterNames = null;
             public AscendingNameSource(string[] filterNames)
             {
                 FilterNames = filterNames;
             }
-            public override IQueryCopy CloneNameSource()
+            public override IQueryCopy Clone()
             {
                 // The copy shares the filter field names array and the parameter expression with
                 // the original rather than duplicating them.
                 return new AscendingNameSource<ItemType>(FilterNames){ParameterExpr=ParameterExpr};
             }
 
-            public override IEnumerable<ItemType> ApplyNameOrderAndFilters(GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource parent, out bool succeeded)
+            public override IEnumerable<ItemType> Execute(GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource parent, out bool succeeded)
             {
                 IEnumerable<ItemType> ordered;
                 succeeded = true;
@@ -300,19 +300,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         #endregion
         #region source class : DescendingCodeSource
-        public class DescendingCodeSource<ItemType> : CachedEntitySource<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
+        public class DescendingCodeSource<ItemType> : CachedEntitySource<ItemType> where ItemType : class, GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
         {
             protected string[] CodeFilterNames = null;
             public DescendingCodeSource(string[] filterNames)
             {
                 CodeFilterNames = filterNames;
             }
-            public override IQueryCopy CloneCodeSource()
+            public override IQueryCopy Clone()
             {
                 return new DescendingCodeSource<ItemType>(CodeFilterNames){ParameterExpr=ParameterExpr};
             }
 
-            public override IEnumerable<ItemType> ApplyCodeOrderAndFilters(GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource parent, out bool succeeded)
+            public override IEnumerable<ItemType> Execute(GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource parent, out bool succeeded)
             {
                 IEnumerable<ItemType> ordered;
                 succeeded = true;
@@ -400,14 +400,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         #endregion
         #region source class : IdSortedQuery
-        public partial class IdSortedQuery<ItemType> : CachedEntitySource<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
+        public partial class IdSortedQuery<ItemType> : CachedEntitySource<ItemType> where ItemType : class, GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
         {
             protected string[] IndexFilterNames = null;
             public IdSortedQuery(string[] filterNames)
             {
                 IndexFilterNames = filterNames;
             }
-            public override IQueryCopy CloneIndexedSource()
+            public override IQueryCopy Clone()
             {
                 // The copy keeps the same index filter names array and parameter expression.
                 return new IdSortedQuery<ItemType>(IndexFilterNames){ParameterExpr=ParameterExpr};

@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.UI
   {
     public partial class EntryQueryView : System.Windows.DependencyObject, IPagedDocument
     {
-      public class PrimaryRecordQuery<ItemType> : CachedEntitySource<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
+      public class PrimaryRecordQuery<ItemType> : CachedEntitySource<ItemType> where ItemType : class, GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
       {
         public override string StepName { get { return "__1162393496"; } }
         public override string StepKey { get { return "_1508652526"; } }
@@ -44,7 +44,7 @@ namespace GarreLix.FileSystem.UI
         /// <param name="dataSource">Контекст работы с данными.</param>
         /// <param name="succeeded">Признак успешного выполнения операции.</param>
         /// <returns>Отфильтрованный перечень данных.</returns>
-        public override IEnumerable<ItemType> ApplyQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource dataSource,
+        public override IEnumerable<ItemType> Execute(GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource dataSource,
           out bool succeeded)
         {
           IEnumerable<ItemType> items;
@@ -146,7 +146,7 @@ namespace GarreLix.FileSystem.UI
         }
       }
 
-      public class SecondaryRecordQuery<ItemType> : CachedEntitySource<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
+      public class SecondaryRecordQuery<ItemType> : CachedEntitySource<ItemType> where ItemType : class, GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
       {
         public override string StepName { get { return "_1508652526"; } }
         public override string StepKey { get { return "_1508652526"; } }
@@ -173,7 +173,7 @@ namespace GarreLix.FileSystem.UI
         /// <param name="dataSource">Контекст работы с данными.</param>
         /// <param name="succeeded">Признак успешного выполнения операции.</param>
         /// <returns>Отфильтрованный перечень данных.</returns>
-        public override IEnumerable<ItemType> ApplyQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource dataSource,
+        public override IEnumerable<ItemType> Execute(GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource dataSource,
           out bool succeeded)
         {
           IEnumerable<ItemType> items;
@@ -250,7 +250,7 @@ namespace GarreLix.FileSystem.UI
         }
       }
 
-      public class ArchivedRecordQuery<ItemType> : CachedEntitySource<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
+      public class ArchivedRecordQuery<ItemType> : CachedEntitySource<ItemType> where ItemType : class, GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource
       {
         public override string StepName { get { return "_1563915653"; } }
         public override string StepKey { get { return "_1508652526"; } }
@@ -277,7 +277,7 @@ namespace GarreLix.FileSystem.UI
         /// <param name="dataSource">Контекст работы с данными.</param>
         /// <param name="succeeded">Признак успешного выполнения операции.</param>
         /// <returns>Отфильтрованный перечень данных.</returns>
-        public override IEnumerable<ItemType> ApplyQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource dataSource,
+        public override IEnumerable<ItemType> Execute(GarreLix.FileSystem.Data.FileSystemVShellDB.DataSource dataSource,
           out bool succeeded)
         {
           IEnumerable<ItemType> items;
