@@ -169,11 +169,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			NotifyChanges(nodes.ToArray());
 		}
 
+#if false // Repeated member: AppInfoGrid.cs holds Title over TitleProperty, which the constructor sets.
 		public string Title
 		{
 			get { return RecordTable.FilterText; }
 			set { RecordTable.FilterText = value; }
 		}
+#endif
 
 		public FilterExpression CurrentQuery
 		{
@@ -754,7 +756,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		private static Dictionary<string, FileChangeRecord> recordCache = new Dictionary<string, FileChangeRecord>();
 
-		public abstract class DataSource : QueryNode
+		public abstract class DataSource : IQueryCopy
 		{
 			public abstract FileRecord15 FindByName(string label);
 
