@@ -260,19 +260,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         /// <summary>
         /// Without Refresh an existing host is returned untouched, even if pageSize or pageIndex
-        /// differ. BlockSize is kept equal to PageSize. The reload flag must be set before Source
-        /// is read, so the record hands over a freshly loaded list.
+        /// differ. PageStep is kept equal to PageWindowSize. The reload flag must be set before the handler rows
+        /// are read, so the record hands over a freshly loaded list.
         /// </summary>
         public void LoadCustomHandlers(int pageSize, int pageIndex, bool Refresh) {
             if (!Refresh && _customHandlers != null) return;
             if (_customHandlers == null) _customHandlers = new ReferenceChainHost();
-            if (!(_customHandlers.PageSize == pageSize)) {
-                _customHandlers.PageSize = pageSize;
-                _customHandlers.BlockSize = pageSize;
+            if (!(_customHandlers.PageWindowSize == pageSize)) {
+                _customHandlers.PageWindowSize = pageSize;
+                _customHandlers.PageStep = pageSize;
             }
             if (!(_customHandlers.CurrentPageIndex == pageIndex)) _customHandlers.CurrentPageIndex = pageIndex;
             if (Refresh) (Entity as FileEntry5).NeedsCustomReload = true;
-            _customHandlers.Source = (Entity as FileEntry5).CustomHandlers;
+            _customHandlers.FileRecords = (Entity as FileEntry5).CustomHandlers;
             _customHandlers.Reload();
         }
         public IAsyncResult BeginLoadCustomHandlers(Dispatcher dispatcher, AsyncCallback callback, object state) {
@@ -302,13 +302,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // thread. The caller blocks until that is done, and the remaining settings are
                     // applied from the worker thread under the lock.
                     dispatcher.Invoke((Action) (() => _customHandlers = new ReferenceChainHost()), null);
-                    if (!(_customHandlers.PageSize == pageSize)) {
-                        _customHandlers.PageSize = pageSize;
-                        _customHandlers.BlockSize = pageSize;
+                    if (!(_customHandlers.PageWindowSize == pageSize)) {
+                        _customHandlers.PageWindowSize = pageSize;
+                        _customHandlers.PageStep = pageSize;
                     }
                     if (!(_customHandlers.CurrentPageIndex == pageIndex)) _customHandlers.CurrentPageIndex = pageIndex;
                     if (Refresh) (Entity as FileEntry5).NeedsCustomReload = true;
-                    _customHandlers.Source = (Entity as FileEntry5).CustomHandlers;
+                    _customHandlers.FileRecords = (Entity as FileEntry5).CustomHandlers;
                 }
             };
             AsyncCallback d1 = delegate(System.IAsyncResult ar) {
@@ -584,7 +584,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (Refresh) _customHandlers = null;
                     LoadCustomHandlers(view.PageSize, view.CurrentPageIndex, Refresh);
                     if (view != null) view.PagedDocument = CustomHandlers;
-                    var resolved = CustomHandlers.GetResolvedPages();
+                    var resolved = CustomHandlers.GetSelectedPages();
                     if (page != null) page.Options.EndUpdate();
                     return resolved;
                 case "FileHandlers":
@@ -617,7 +617,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public override IPageSource[] Find(PageHost view, String name, bool Refresh) {
             switch (name) { case "FileCustomDataHandlers":
                     if (view != null) view.PagedDocument = CustomHandlers;
-                    var resolved = CustomHandlers.GetResolvedPages();
+                    var resolved = CustomHandlers.GetSelectedPages();
                     if (page != null) page.Options.EndUpdate();
                     return resolved;
                 case "FileHandlers":
@@ -636,7 +636,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public override IPageSource[] FindByName(String name) {
             Boolean ok = true; switch (name) { case "FileCustomDataHandlers":
                     List<IPageSource> items = new List<IPageSource>();
-                    if (CustomHandlers.CanUndo) { CustomHandlers.ShiftPage(CustomHandlers.PageSize, out ok); if (ok) { foreach (SortableItemsViewModel item in CustomHandlers.CurrentItems) { IPageSource source = item; items.Add(source); } }; }
+                    if (CustomHandlers.CanUndo) { CustomHandlers.LoadRange(CustomHandlers.PageWindowSize, out ok); if (ok) { foreach (SortableItemsViewModel item in CustomHandlers.AllPages) { IPageSource source = item; items.Add(source); } }; }
                     return (ok ? items.ToArray() : null);
                 case "FileHandlers":
                     List<IPageSource> fileItems = new List<IPageSource>();
@@ -653,7 +653,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public override IPageSource[] FindByPath(String name) {
             Boolean ok = true; switch (name) { case "FileCustomDataHandlers":
                     List<IPageSource> items = new List<IPageSource>();
-                    if (CustomHandlers.CanRedo) { CustomHandlers.ShiftPage(-CustomHandlers.PageSize, out ok); if (ok) { foreach (SortableItemsViewModel item in CustomHandlers.CurrentItems) { IPageSource source = item; items.Add(source); } }; }
+                    if (CustomHandlers.CanRedo) { CustomHandlers.LoadRange(-CustomHandlers.PageWindowSize, out ok); if (ok) { foreach (SortableItemsViewModel item in CustomHandlers.AllPages) { IPageSource source = item; items.Add(source); } }; }
                     return (ok ? items.ToArray() : null);
                 case "FileHandlers":
                     List<IPageSource> fileItems = new List<IPageSource>();

@@ -954,6 +954,33 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
+		/// Hooks the item to its record again, so the record's changes reach it (a page calls this when
+		/// the item enters one of its views).
+		/// </summary>
+		public void Attach()
+		{
+			if (entity == null) return;
+			entity.PropertyChanged -= _delChanged;
+			entity.PropertyChanged += _delChanged;
+		}
+
+		/// <summary>
+		/// Unhooks the item from its record (a page calls this when the item leaves its list).
+		/// </summary>
+		public void Detach()
+		{
+			if (entity != null) entity.PropertyChanged -= _delChanged;
+		}
+
+		/// <summary>
+		/// Copies the record's values into the item again.
+		/// </summary>
+		public void Refresh()
+		{
+			BindEntity(Entity);
+		}
+
+		/// <summary>
 		/// Marks the record stale, so IsStale reads of it now report true.
 		/// </summary>
 		public void Commit()

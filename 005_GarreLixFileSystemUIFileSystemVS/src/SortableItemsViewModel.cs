@@ -333,7 +333,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 				        OrderBy(
 				            (ListItem2 d) => {
 				                return 
-				                    d.Name;
+				                    d.FileId;
 				            });
 			} else { 
 				sorted = 
@@ -343,7 +343,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 				        OrderByDescending(
 				            (ListItem2 d) => {
 				                return 
-				                    d.Name;
+				                    d.FileId;
 				            });
 			}
 			break;
@@ -359,7 +359,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 				        OrderBy(
 				            (ListItem2 d) => {
 				                return 
-				                    d.Column1;
+				                    d.ApplicationId;
 				            });
 			} else { 
 				sorted = 
@@ -369,7 +369,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 				        OrderByDescending(
 				            (ListItem2 d) => {
 				                return 
-				                    d.Column1;
+				                    d.ApplicationId;
 				            });
 			}
 			break;
@@ -385,7 +385,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 				        OrderBy(
 				            (ListItem2 d) => {
 				                return 
-				                    d.Size;
+				                    d.Weight;
 				            });
 			} else { 
 				sorted = 
@@ -395,7 +395,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 				        OrderByDescending(
 				            (ListItem2 d) => {
 				                return 
-				                    d.Size;
+				                    d.Weight;
 				            });
 			}
 			break;
@@ -411,7 +411,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 				        OrderBy(
 				            (ListItem2 d) => {
 				                return 
-				                    d.Column3;
+				                    d.Note;
 				            });
 			} else { 
 				sorted = 
@@ -421,7 +421,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 				        OrderByDescending(
 				            (ListItem2 d) => {
 				                return 
-				                    d.Column3;
+				                    d.Note;
 				            });
 			}
 			break;
@@ -532,71 +532,71 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 			ListItem2 d)
 		{
 			return 
-			    (UseSecondary && !d.IsContainer) || 
-			    (!UseSecondary && (d.IsContainer || d.IsIncluded));
+			    (UseSecondary && !d.IsActive) || 
+			    (!UseSecondary && (d.IsActive || d.AutoLoad));
 		}
 		public bool AcceptNameDescending (
 			ListItem2 d)
 		{
 			return 
-			    (UseSecondary && !d.IsContainer) || 
-			    (!UseSecondary && (d.IsContainer || d.IsIncluded));
+			    (UseSecondary && !d.IsActive) || 
+			    (!UseSecondary && (d.IsActive || d.AutoLoad));
 		}
 		public bool AcceptColumn1Ascending (
 			ListItem2 d)
 		{
 			return 
-			    (UseSecondary && !d.IsContainer) || 
-			    (!UseSecondary && (d.IsContainer || d.IsIncluded));
+			    (UseSecondary && !d.IsActive) || 
+			    (!UseSecondary && (d.IsActive || d.AutoLoad));
 		}
 		public bool AcceptColumn1Descending (
 			ListItem2 d)
 		{
 			return 
-			    (UseSecondary && !d.IsContainer) || 
-			    (!UseSecondary && (d.IsContainer || d.IsIncluded));
+			    (UseSecondary && !d.IsActive) || 
+			    (!UseSecondary && (d.IsActive || d.AutoLoad));
 		}
 		public bool AcceptSizeAscending (
 			ListItem2 d)
 		{
 			return 
-			    (UseSecondary && !d.IsContainer) || 
-			    (!UseSecondary && (d.IsContainer || d.IsIncluded));
+			    (UseSecondary && !d.IsActive) || 
+			    (!UseSecondary && (d.IsActive || d.AutoLoad));
 		}
 		public bool AcceptSizeDescending (
 			ListItem2 d)
 		{
 			return 
-			    (UseSecondary && !d.IsContainer) || 
-			    (!UseSecondary && (d.IsContainer || d.IsIncluded));
+			    (UseSecondary && !d.IsActive) || 
+			    (!UseSecondary && (d.IsActive || d.AutoLoad));
 		}
 		public bool AcceptColumn3Ascending (
 			ListItem2 d)
 		{
 			return 
-			    (UseSecondary && !d.IsContainer) || 
-			    (!UseSecondary && (d.IsContainer || d.IsIncluded));
+			    (UseSecondary && !d.IsActive) || 
+			    (!UseSecondary && (d.IsActive || d.AutoLoad));
 		}
 		public bool AcceptColumn3Descending (
 			ListItem2 d)
 		{
 			return 
-			    (UseSecondary && !d.IsContainer) || 
-			    (!UseSecondary && (d.IsContainer || d.IsIncluded));
+			    (UseSecondary && !d.IsActive) || 
+			    (!UseSecondary && (d.IsActive || d.AutoLoad));
 		}
 		public bool AcceptFlagAscending (
 			ListItem2 d)
 		{
 			return 
-			    (UseSecondary && !d.IsContainer) || 
-			    (!UseSecondary && (d.IsContainer || d.IsIncluded));
+			    (UseSecondary && !d.IsActive) || 
+			    (!UseSecondary && (d.IsActive || d.AutoLoad));
 		}
 		public bool AcceptFlagDescending (
 			ListItem2 d)
 		{
 			return 
-			    (UseSecondary && !d.IsContainer) || 
-			    (!UseSecondary && (d.IsContainer || d.IsIncluded));
+			    (UseSecondary && !d.IsActive) || 
+			    (!UseSecondary && (d.IsActive || d.AutoLoad));
 		}
 	}
 	public enum SortDirection : int {
