@@ -40,14 +40,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 				}
 				ok = true;
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.SortNode != null) {
-					global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.SortNode.Filter.ApplyChain<ItemType>(ref result, out ok);
+				if(QueryContext.SortNode != null) {
+					QueryContext.SortNode.Filter.ApplyChain<ItemType>(ref result, out ok);
 					if(ok == false)
 						return null;
 				}
 				if(CloneFilterNames != null && CloneFilterNames.Length > 0) {
-					var nodes = System.Linq.Enumerable.Where(global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.Nodes, candidate => CloneFilterNames.Contains(candidate.Name));
-					var applied = global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.AppliedNodes;
+					var nodes = System.Linq.Enumerable.Where(QueryContext.Nodes, candidate => CloneFilterNames.Contains(candidate.Name));
+					var applied = QueryContext.AppliedNodes;
 					foreach(var node in nodes) {
 						if(node.IsDisabled || (node.Parent != null && node.Parent.IsDisabled))
 							continue;
@@ -147,14 +147,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 				}
 				ok = true;
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.SortNode != null) {
-					global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.SortNode.Filter.ApplyChain<ItemType>(ref result, out ok);
+				if(QueryContext.SortNode != null) {
+					QueryContext.SortNode.Filter.ApplyChain<ItemType>(ref result, out ok);
 					if(ok == false)
 						return null;
 				}
 				if(this.filterNames != null && this.filterNames.Length > 0) {
-					var nodes = System.Linq.Enumerable.Where(global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.Nodes, candidate => this.filterNames.Contains(candidate.Name));
-					var applied = global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.AppliedNodes;
+					var nodes = System.Linq.Enumerable.Where(QueryContext.Nodes, candidate => this.filterNames.Contains(candidate.Name));
+					var applied = QueryContext.AppliedNodes;
 					foreach(var node in nodes) {
 						if(node.IsDisabled || (node.Parent != null && node.Parent.IsDisabled))
 							continue;
@@ -254,14 +254,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 				}
 				ok = true;
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.SortNode != null) {
-					global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.SortNode.Filter.ApplyChain<ItemType>(ref result, out ok);
+				if(QueryContext.SortNode != null) {
+					QueryContext.SortNode.Filter.ApplyChain<ItemType>(ref result, out ok);
 					if(ok == false)
 						return null;
 				}
 				if(this.filterNames != null && this.filterNames.Length > 0) {
-					var nodes = System.Linq.Enumerable.Where(global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.Nodes, candidate => this.filterNames.Contains(candidate.Name));
-					var applied = global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.AppliedNodes;
+					var nodes = System.Linq.Enumerable.Where(QueryContext.Nodes, candidate => this.filterNames.Contains(candidate.Name));
+					var applied = QueryContext.AppliedNodes;
 					foreach(var node in nodes) {
 						if(node.IsDisabled || (node.Parent != null && node.Parent.IsDisabled))
 							continue;
@@ -361,14 +361,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 				}
 				ok = true;
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.SortNode != null) {
-					global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.SortNode.Filter.ApplyChain<ItemType>(ref result, out ok);
+				if(QueryContext.SortNode != null) {
+					QueryContext.SortNode.Filter.ApplyChain<ItemType>(ref result, out ok);
 					if(ok == false)
 						return null;
 				}
 				if(this.SelectedNames != null && this.SelectedNames.Length > 0) {
-					var nodes = System.Linq.Enumerable.Where(global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.Nodes, candidate => this.SelectedNames.Contains(candidate.Name));
-					var applied = global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.AppliedNodes;
+					var nodes = System.Linq.Enumerable.Where(QueryContext.Nodes, candidate => this.SelectedNames.Contains(candidate.Name));
+					var applied = QueryContext.AppliedNodes;
 					foreach(var node in nodes) {
 						if(node.IsDisabled || (node.Parent != null && node.Parent.IsDisabled))
 							continue;

@@ -21,12 +21,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // A parameter already stored in SortContext is reused, so every key selector in
                 // one chain is rooted in the same ParameterExpression. A new "d" parameter is made
                 // only when nothing is stored yet.
-                global::System.Linq.Expressions.ParameterExpression parameter = global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter == null ? global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d") : global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter;
+                global::System.Linq.Expressions.ParameterExpression parameter = SortContext.CachedParameter == null ? global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter;
                 // The member is read from the stored source expression when there is one, so it
                 // may be a nested path rather than the item itself. That source must be built on
                 // the same parameter used below; otherwise the lambda refers to a parameter
                 // missing from its list, and Compile throws.
-                global::System.Linq.Expressions.Expression memberSource = global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource == null ? (global::System.Linq.Expressions.Expression)parameter : global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource;
+                global::System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource == null ? (global::System.Linq.Expressions.Expression)parameter : SortContext.CachedMemberSource;
                 // The `as` cast yields null when T is not the parameter's type or "Label" is not a
                 // string. Compile on the next line then throws a NullReferenceException, so T must
                 // match ItemType and the member type must match exactly. PropertyOrField throws
@@ -97,7 +97,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // Only the parameter is stored, not `source`. Later steps on the first overload
                 // still read CachedMemberSource as it was, so the two must be kept consistent by
                 // whoever sets them.
-                global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter = ParameterExpr;
+                SortContext.CachedParameter = ParameterExpr;
                 // `source` must be built on ParameterExpr. The `as` cast gives null, and Compile
                 // throws, if the lambda type does not match Func<T, string>.
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.String>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(source, "Label"), new global::System.Linq.Expressions.ParameterExpression[] {
@@ -279,8 +279,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 proceed = true;
                 last = this;
                 global::System.Boolean ascending = ascendingOverride.HasValue ? ascendingOverride.Value : this.DefaultAscending;
-                global::System.Linq.Expressions.ParameterExpression parameter = global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter == null ? global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d") : global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter;
-                global::System.Linq.Expressions.Expression memberSource = global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource == null ? (global::System.Linq.Expressions.Expression)parameter : global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource;
+                global::System.Linq.Expressions.ParameterExpression parameter = SortContext.CachedParameter == null ? global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter;
+                global::System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource == null ? (global::System.Linq.Expressions.Expression)parameter : SortContext.CachedMemberSource;
                 // The cast requires "Size" to be exactly double?. A plain double member would make
                 // the cast fail and Compile throw.
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Double>>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(memberSource, "Size"), new global::System.Linq.Expressions.ParameterExpression[] {
@@ -332,7 +332,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 proceed = true;
                 last = this;
                 global::System.Boolean ascending = ascendingOverride.HasValue ? ascendingOverride.Value : this.DefaultAscending;
-                global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter = ParameterExpr;
+                SortContext.CachedParameter = ParameterExpr;
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Double>>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(source, "Size"), new global::System.Linq.Expressions.ParameterExpression[] {
                                 ParameterExpr}) as global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Double>>>;
                 global::System.Func<T, global::System.Nullable<global::System.Double>> compiledKey = keySelector.Compile();
@@ -487,8 +487,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 proceed = true;
                 last = this;
                 global::System.Boolean ascending = ascendingOverride.HasValue ? ascendingOverride.Value : this.DefaultAscending;
-                global::System.Linq.Expressions.ParameterExpression parameter = global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter == null ? global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d") : global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter;
-                global::System.Linq.Expressions.Expression memberSource = global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource == null ? (global::System.Linq.Expressions.Expression)parameter : global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource;
+                global::System.Linq.Expressions.ParameterExpression parameter = SortContext.CachedParameter == null ? global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter;
+                global::System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource == null ? (global::System.Linq.Expressions.Expression)parameter : SortContext.CachedMemberSource;
                 // "Path2" must be a string member of the item or the stored source, or the cast
                 // gives null and Compile throws.
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.String>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(memberSource, "Path2"), new global::System.Linq.Expressions.ParameterExpression[] {
@@ -540,7 +540,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 proceed = true;
                 last = this;
                 global::System.Boolean ascending = ascendingOverride.HasValue ? ascendingOverride.Value : this.DefaultAscending;
-                global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter = ParameterExpr;
+                SortContext.CachedParameter = ParameterExpr;
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.String>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(source, "Path2"), new global::System.Linq.Expressions.ParameterExpression[] {
                                 ParameterExpr}) as global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.String>>;
                 global::System.Func<T, global::System.String> compiledKey = keySelector.Compile();
@@ -699,8 +699,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 proceed = true;
                 last = this;
                 global::System.Boolean ascending = ascendingOverride.HasValue ? ascendingOverride.Value : this.DefaultAscending;
-                global::System.Linq.Expressions.ParameterExpression parameter = global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter == null ? global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d") : global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter;
-                global::System.Linq.Expressions.Expression memberSource = global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource == null ? (global::System.Linq.Expressions.Expression)parameter : global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource;
+                global::System.Linq.Expressions.ParameterExpression parameter = SortContext.CachedParameter == null ? global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter;
+                global::System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource == null ? (global::System.Linq.Expressions.Expression)parameter : SortContext.CachedMemberSource;
                 // "IsSelected" must be exactly bool?. A plain bool member makes the `as` cast
                 // yield null and Compile throw.
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Boolean>>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(memberSource, "IsSelected"), new global::System.Linq.Expressions.ParameterExpression[] {
@@ -752,7 +752,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 proceed = true;
                 last = this;
                 global::System.Boolean ascending = ascendingOverride.HasValue ? ascendingOverride.Value : this.DefaultAscending;
-                global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter = ParameterExpr;
+                SortContext.CachedParameter = ParameterExpr;
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Boolean>>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(source, "IsSelected"), new global::System.Linq.Expressions.ParameterExpression[] {
                                 ParameterExpr}) as global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Boolean>>>;
                 global::System.Func<T, global::System.Nullable<global::System.Boolean>> compiledKey = keySelector.Compile();

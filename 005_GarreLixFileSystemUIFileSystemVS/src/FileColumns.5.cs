@@ -24,7 +24,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // IQueryable, so the provider performs the sort and the later filter can still be
                 // translated.
                 global::System.Collections.Generic.IEnumerable<ItemType> result = (
-                global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.SortAscending ?
+                QueryContext.SortAscending ?
                 (Source is global::System.Linq.IQueryable<ItemType> ?
                   (global::System.Collections.Generic.IEnumerable<ItemType>)((global::System.Linq.IQueryable<ItemType>)Source).AsQueryable().OrderBy(
                   (d) => ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31))._1614066864)
@@ -40,9 +40,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The active column's ordering runs after the primary ordering. On failure the
                 // method returns null with succeeded false, so callers must test succeeded before
                 // using the result.
-                if (global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.ActiveNode != null)
+                if (QueryContext.ActiveNode != null)
                 {
-                    global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.ActiveNode.Column.Apply(ref result, out succeeded);
+                    QueryContext.ActiveNode.Column.Apply(ref result, out succeeded);
                     if (!succeeded)
                         return null;
                 }
@@ -51,7 +51,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // or when an excluded node has the same name. The first failing Append ends the
                 // call with null.
                 if (requestedNames != null && requestedNames.Length > 0)
-                { global::GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult appendResult; foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode node in global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.Nodes.Where((d) => requestedNames.Contains(d.Name))) { if (node.IsDisabled || (node.Parent != null && node.Parent.IsDisabled)) continue;bool excluded = false;global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] excludedNodes = global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.ExcludedNodes;foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode other in excludedNodes) { if (other.Name == node.Name) {excluded = true;break;} }if (!excluded) node.Column.Append(ref result, global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.SortAscending, out appendResult, out succeeded);if (!succeeded)return null; } 
+                { global::GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult appendResult; foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode node in QueryContext.Nodes.Where((d) => requestedNames.Contains(d.Name))) { if (node.IsDisabled || (node.Parent != null && node.Parent.IsDisabled)) continue;bool excluded = false;global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] excludedNodes = QueryContext.ExcludedNodes;foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode other in excludedNodes) { if (other.Name == node.Name) {excluded = true;break;} }if (!excluded) node.Column.Append(ref result, QueryContext.SortAscending, out appendResult, out succeeded);if (!succeeded)return null; } 
                 }
                 global::System.Linq.Expressions.Expression<global::System.Func<ItemType      , bool>> expression = null;
                 global::System.Func<ItemType , bool> predicate = null;
@@ -116,7 +116,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // This starts as true; only a failing step below turns it false.
                 succeeded = true;
                 global::System.Collections.Generic.IEnumerable<ItemType> result = (
-                global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.SortAscending ?
+                QueryContext.SortAscending ?
                 (Source is global::System.Linq.IQueryable<ItemType> ?
                   (global::System.Collections.Generic.IEnumerable<ItemType>)((global::System.Linq.IQueryable<ItemType>)Source).AsQueryable().OrderBy(
                   (d) => ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).__2089201813)
@@ -130,9 +130,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  Source.OrderByDescending((ItemType d) => ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).__2089201813)))
                 ));
                 // Runs after the primary date ordering; a failure returns null.
-                if (global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.ActiveNode != null)
+                if (QueryContext.ActiveNode != null)
                 {
-                    global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.ActiveNode.Column.Apply(ref result, out succeeded);
+                    QueryContext.ActiveNode.Column.Apply(ref result, out succeeded);
                     if (!succeeded)
                         return null;
                 }
@@ -140,7 +140,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // excluded node by name are skipped; the others append their ordering, and any
                 // failure returns null.
                 if (requestedNames != null && requestedNames.Length > 0)
-                { global::GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult appendResult; foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode node in global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.Nodes.Where((d) => requestedNames.Contains(d.Name))) { if (node.IsDisabled || (node.Parent != null && node.Parent.IsDisabled)) continue;bool excluded = false;global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] excludedNodes = global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.ExcludedNodes;foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode other in excludedNodes) { if (other.Name == node.Name) {excluded = true;break;} }if (!excluded) node.Column.Append(ref result, global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.SortAscending, out appendResult, out succeeded);if (!succeeded)return null; } 
+                { global::GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult appendResult; foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode node in QueryContext.Nodes.Where((d) => requestedNames.Contains(d.Name))) { if (node.IsDisabled || (node.Parent != null && node.Parent.IsDisabled)) continue;bool excluded = false;global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] excludedNodes = QueryContext.ExcludedNodes;foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode other in excludedNodes) { if (other.Name == node.Name) {excluded = true;break;} }if (!excluded) node.Column.Append(ref result, QueryContext.SortAscending, out appendResult, out succeeded);if (!succeeded)return null; } 
                 }
                 global::System.Linq.Expressions.Expression<global::System.Func<ItemType      , bool>> expression = null;
                 global::System.Func<ItemType , bool> predicate = null;
@@ -198,7 +198,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // This starts as true; only a failing step below turns it false.
                 succeeded = true;
                 global::System.Collections.Generic.IEnumerable<ItemType> result = (
-                global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.SortAscending ?
+                QueryContext.SortAscending ?
                 (Source is global::System.Linq.IQueryable<ItemType> ?
                   (global::System.Collections.Generic.IEnumerable<ItemType>)((global::System.Linq.IQueryable<ItemType>)Source).AsQueryable().OrderBy(
                   (d) => ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).__1918805074)
@@ -212,16 +212,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  Source.OrderByDescending((ItemType d) => ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).__1918805074)))
                 ));
                 // Runs after the primary size ordering; a failure returns null.
-                if (global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.ActiveNode != null)
+                if (QueryContext.ActiveNode != null)
                 {
-                    global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.ActiveNode.Column.Apply(ref result, out succeeded);
+                    QueryContext.ActiveNode.Column.Apply(ref result, out succeeded);
                     if (!succeeded)
                         return null;
                 }
                 // Same rules as the other queries: disabled, parent-disabled and name-excluded
                 // columns are skipped, and the first failed Append returns null.
                 if (requestedNames != null && requestedNames.Length > 0)
-                { global::GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult appendResult; foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode node in global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.Nodes.Where((d) => requestedNames.Contains(d.Name))) { if (node.IsDisabled || (node.Parent != null && node.Parent.IsDisabled)) continue;bool excluded = false;global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] excludedNodes = global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.ExcludedNodes;foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode other in excludedNodes) { if (other.Name == node.Name) {excluded = true;break;} }if (!excluded) node.Column.Append(ref result, global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.SortAscending, out appendResult, out succeeded);if (!succeeded)return null; } 
+                { global::GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult appendResult; foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode node in QueryContext.Nodes.Where((d) => requestedNames.Contains(d.Name))) { if (node.IsDisabled || (node.Parent != null && node.Parent.IsDisabled)) continue;bool excluded = false;global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] excludedNodes = QueryContext.ExcludedNodes;foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode other in excludedNodes) { if (other.Name == node.Name) {excluded = true;break;} }if (!excluded) node.Column.Append(ref result, QueryContext.SortAscending, out appendResult, out succeeded);if (!succeeded)return null; } 
                 }
                 global::System.Linq.Expressions.Expression<global::System.Func<ItemType      , bool>> expression = null;
                 global::System.Func<ItemType , bool> predicate = null;

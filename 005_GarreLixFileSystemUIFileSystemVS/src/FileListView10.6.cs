@@ -400,8 +400,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// when they are set. A key built here then shares the parameter object with
 				// expressions built elsewhere, and may read the property off an enclosing
 				// expression instead of the item itself.
-				System.Linq.Expressions.ParameterExpression itemParameter = global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter ?? System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-				System.Linq.Expressions.Expression memberSource = global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource ?? itemParameter;
+				System.Linq.Expressions.ParameterExpression itemParameter = SortContext.CachedParameter ?? System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
+				System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource ?? itemParameter;
 				// Precondition: TElement must be the type the parameter was created for, and the
 				// member must be a string. Otherwise the "as" cast yields null, and Compile
 				// throws.
@@ -453,7 +453,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				// This writes the shared static CachedParameter as a side effect. Later calls to
 				// the parameterless Append overload pick it up until something else overwrites it.
-				global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter = parameter;
+				SortContext.CachedParameter = parameter;
 				// Here the caller's parameter and member source are used directly rather than the
 				// cached values. The same string and type preconditions as the other overload
 				// apply.
@@ -620,8 +620,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				succeeded = true;
 				result = this;
 				global::System.Boolean IsAsc = ascending.HasValue ? ascending.Value : DefaultAscending;
-				System.Linq.Expressions.ParameterExpression itemParameter = global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter ?? System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-				System.Linq.Expressions.Expression memberSource = global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource ?? itemParameter;
+				System.Linq.Expressions.ParameterExpression itemParameter = SortContext.CachedParameter ?? System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
+				System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource ?? itemParameter;
 				System.Linq.Expressions.Expression<System.Func<TElement, string>> keyExpression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1325259344"), itemParameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				var keySelector = keyExpression.Compile();
 				if (Enum is global::System.Linq.IOrderedQueryable<TElement>)
@@ -663,7 +663,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// This overwrites the shared CachedParameter just as BasicFilter does, so
 				// whichever filter ran last decides the parameter that later parameterless calls
 				// will use.
-				global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter = parameter;
+				SortContext.CachedParameter = parameter;
 				System.Linq.Expressions.Expression<System.Func<TElement, string>> keyExpression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1325259344"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				var keySelector = keyExpression.Compile();
 				if (Enum is global::System.Linq.IOrderedQueryable<TElement>)

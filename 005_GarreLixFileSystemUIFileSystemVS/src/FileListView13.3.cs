@@ -22,7 +22,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // This context flag picks the direction: true sorts ascending, false sorts
                 // descending. The same flag is passed to every appended node below, so all added
                 // sort orders run in the same direction as the primary one.
-                if (GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._566407612) {
+                if (QueryContext._566407612) {
                     // A source that is IQueryable gets an expression tree, so LINQ to SQL can
                     // translate the sort into the database query. Any other source is sorted in
                     // memory with a delegate.
@@ -64,8 +64,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
                 // This optional step can rewrite the result through the ref argument. When it
                 // reports failure, the whole build stops and returns null.
-                if ((GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._909329986 != null)) {
-                    GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._909329986._377027632.__1968430632(ref result, out succeeded);
+                if ((QueryContext._909329986 != null)) {
+                    QueryContext._909329986._377027632.__1968430632(ref result, out succeeded);
                     if ((succeeded == false)) {
                         return null;
                     }
@@ -74,8 +74,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // array adds none and leaves the primary sort alone.
                 if (((this.SelectedNames != null) 
                             && (this.SelectedNames.Length > 0))) {
-                    nodes = GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._976691184;
-                    excludedNodes = GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.__1125584296;
+                    nodes = QueryContext._976691184;
+                    excludedNodes = QueryContext.__1125584296;
                     // Nodes are picked by whether their Name appears in SelectedNames. Each node
                     // is visited once, in the order of the context's node list, even if its name
                     // appears twice in the array. That list order, not the array order, decides
@@ -103,7 +103,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             // Append can replace result through the ref argument. Any failure
                             // aborts the build and returns null, discarding the sorts already
                             // added.
-                            node._377027632.Append(ref result, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._566407612, out appendResult, out succeeded);
+                            node._377027632.Append(ref result, QueryContext._566407612, out appendResult, out succeeded);
                             if ((succeeded == false)) {
                                 return null;
                             }
@@ -203,7 +203,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 succeeded = true;
                 // True sorts ascending, false sorts descending. The flag also sets the direction
                 // of every appended node sort.
-                if (GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._566407612) {
+                if (QueryContext._566407612) {
                     if ((Source is global::System.Linq.IQueryable<ItemType>)) {
                         global::System.Linq.IQueryable<ItemType> queryable = global::System.Linq.Queryable.AsQueryable(Source);
                         global::System.Linq.Expressions.ParameterExpression parameter = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
@@ -233,8 +233,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         });
                     }
                 }
-                if ((GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._909329986 != null)) {
-                    GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._909329986._377027632.__1968430632(ref result, out succeeded);
+                if ((QueryContext._909329986 != null)) {
+                    QueryContext._909329986._377027632.__1968430632(ref result, out succeeded);
                     if ((succeeded == false)) {
                         return null;
                     }
@@ -242,8 +242,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // Only a non-empty searchTerms array adds node sort orders.
                 if (((this.searchTerms != null) 
                             && (this.searchTerms.Length > 0))) {
-                    nodes = GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._976691184;
-                    excludedNodes = GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.__1125584296;
+                    nodes = QueryContext._976691184;
+                    excludedNodes = QueryContext.__1125584296;
                     foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode node in global::System.Linq.Enumerable.Where(nodes, delegate (GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode d) {
                                 return global::System.Linq.Enumerable.Contains(this.searchTerms, d.Name);
                             })) {
@@ -262,7 +262,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             }
                         }
                         if ((alreadyExcluded == false)) {
-                            node._377027632.Append(ref result, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._566407612, out appendResult, out succeeded);
+                            node._377027632.Append(ref result, QueryContext._566407612, out appendResult, out succeeded);
                             if ((succeeded == false)) {
                                 return null;
                             }
@@ -345,7 +345,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 global::System.Func<ItemType, bool> combinedPredicate = null;
                 succeeded = true;
                 // The context flag sets the direction here and for every appended node sort.
-                if (GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._566407612) {
+                if (QueryContext._566407612) {
                     if ((Source is global::System.Linq.IQueryable<ItemType>)) {
                         global::System.Linq.IQueryable<ItemType> queryable = global::System.Linq.Queryable.AsQueryable(Source);
                         global::System.Linq.Expressions.ParameterExpression parameter = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
@@ -377,8 +377,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         });
                     }
                 }
-                if ((GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._909329986 != null)) {
-                    GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._909329986._377027632.__1968430632(ref result, out succeeded);
+                if ((QueryContext._909329986 != null)) {
+                    QueryContext._909329986._377027632.__1968430632(ref result, out succeeded);
                     if ((succeeded == false)) {
                         return null;
                     }
@@ -386,8 +386,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // A null or empty searchTerms array adds no node sort orders.
                 if (((this.searchTerms != null) 
                             && (this.searchTerms.Length > 0))) {
-                    nodes = GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._976691184;
-                    excludedNodes = GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.__1125584296;
+                    nodes = QueryContext._976691184;
+                    excludedNodes = QueryContext.__1125584296;
                     foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode node in global::System.Linq.Enumerable.Where(nodes, delegate (GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode d) {
                                 return global::System.Linq.Enumerable.Contains(this.searchTerms, d.Name);
                             })) {
@@ -404,7 +404,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             }
                         }
                         if ((alreadyExcluded == false)) {
-                            node._377027632.Append(ref result, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext._566407612, out appendResult, out succeeded);
+                            node._377027632.Append(ref result, QueryContext._566407612, out appendResult, out succeeded);
                             if ((succeeded == false)) {
                                 return null;
                             }

@@ -44,9 +44,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 				if (((FilterNames != null) 
 							&& (FilterNames.Length > 0))) {
-					global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] allNodes = global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.AllNodes;
+					global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] allNodes = QueryContext.AllNodes;
 					global::System.Collections.Generic.IEnumerable<global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode> selectedNodes = global::System.Linq.Enumerable.Where(allNodes, ((global::System.Func<global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode, bool>)((d) => global::System.Linq.Enumerable.Contains(FilterNames, d.Name))));
-					global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] appliedNodes = global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.AppliedNodes;
+					global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] appliedNodes = QueryContext.AppliedNodes;
 					foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode node in selectedNodes) {
 						if ((node.IsPrimary 
 									|| ((node.Parent != null) && node.Parent.IsPrimary))) {
@@ -160,9 +160,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 				if (((FilterNames != null) 
 							&& (FilterNames.Length > 0))) {
-					global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] allNodes = global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.AllNodes;
+					global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] allNodes = QueryContext.AllNodes;
 					global::System.Collections.Generic.IEnumerable<global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode> selectedNodes = global::System.Linq.Enumerable.Where(allNodes, ((global::System.Func<global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode, bool>)((d) => global::System.Linq.Enumerable.Contains(FilterNames, d.Name))));
-					global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] appliedNodes = global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.AppliedNodes;
+					global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] appliedNodes = QueryContext.AppliedNodes;
 					foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode node in selectedNodes) {
 						if ((node.IsPrimary 
 									|| ((node.Parent != null) && node.Parent.IsPrimary))) {
@@ -276,9 +276,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 				if (((FilterNames != null) 
 							&& (FilterNames.Length > 0))) {
-					global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] allNodes = global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.AllNodes;
+					global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] allNodes = QueryContext.AllNodes;
 					global::System.Collections.Generic.IEnumerable<global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode> selectedNodes = global::System.Linq.Enumerable.Where(allNodes, ((global::System.Func<global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode, bool>)((d) => global::System.Linq.Enumerable.Contains(FilterNames, d.Name))));
-					global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] appliedNodes = global::GarreLix.FileSystem.UI.FileSystemVShellDB.QueryContext.AppliedNodes;
+					global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode[] appliedNodes = QueryContext.AppliedNodes;
 					foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode node in selectedNodes) {
 						if ((node.IsPrimary 
 									|| ((node.Parent != null) && node.Parent.IsPrimary))) {

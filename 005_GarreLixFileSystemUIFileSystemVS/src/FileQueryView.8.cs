@@ -116,13 +116,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The parameter stored in SortContext is reused so that every column in one chain
 				// shares a single ParameterExpression. A fresh "d" parameter is built only when
 				// nothing has been stored yet.
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter == null){parameter=System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");}
-				else parameter=global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter;
+				if(SortContext.CachedParameter == null){parameter=System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");}
+				else parameter=SortContext.CachedParameter;
 				// The lambda's parameter is typed as ItemType, so the "as" cast only succeeds when
 				// TElement is ItemType and the member is typed string. In any other case
 				// keySelector is null and the Compile call below throws.
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource == null)keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(parameter, "_22386139"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
-				else keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource, "_22386139"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
+				if(SortContext.CachedMemberSource == null)keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(parameter, "_22386139"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
+				else keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "_22386139"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				// The delegate is only used on the in-memory branches. It is compiled before the
 				// type tests, so a null keySelector fails here on every path, including database
 				// queries.
@@ -161,7 +161,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// This overwrites the shared SortContext parameter for every later Append call
 				// that takes no parameter, across all columns. It stays set after this call
 				// returns.
-				global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter
+				SortContext.CachedParameter
 				= parameter;
 				// The key is read from the given source expression, not from the parameter itself,
 				// so callers can sort on a member reached through another expression. Source must
@@ -264,12 +264,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				result=(this);
 				global::System.Boolean sortAscending=ascending.HasValue?ascending.Value:DefaultAscending;
 				System.Linq.Expressions.Expression<System.Func<TElement, string>> keySelector;
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter == null){parameter=System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");}
-				else parameter=global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter;
+				if(SortContext.CachedParameter == null){parameter=System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");}
+				else parameter=SortContext.CachedParameter;
 				// The "as" cast yields null unless TElement is ItemType and the member is a
 				// string, and Compile below then throws.
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource == null)keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(parameter, "__1995697734"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
-				else keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource, "__1995697734"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
+				if(SortContext.CachedMemberSource == null)keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(parameter, "__1995697734"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
+				else keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "__1995697734"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				System.Func<TElement, string> keyFunction = keySelector.Compile();
 				// Ordered types are checked first so that a chained column adds a tie-breaker
 				// instead of restarting the order.
@@ -302,7 +302,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				global::System.Boolean sortAscending=ascending.HasValue?ascending.Value:DefaultAscending;
 				// This stores the parameter in shared SortContext state, which every later
 				// parameterless Append call reuses.
-				global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter
+				SortContext.CachedParameter
 				= parameter;
 				System.Linq.Expressions.Expression<System.Func<TElement, string>>keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "__1995697734"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				System.Func<TElement, string> keyFunction = keySelector.Compile();
@@ -404,12 +404,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Linq.Expressions.Expression<System.Func<TElement, string>> keySelector;
 				// The cached parameter from an earlier Append with an explicit parameter takes
 				// priority over a new "d" parameter.
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter == null){parameter=System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");}
-				else parameter=global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter;
+				if(SortContext.CachedParameter == null){parameter=System.Linq.Expressions.Expression.Parameter(typeof(ItemType),"d");}
+				else parameter=SortContext.CachedParameter;
 				// With a cached member source, the key is read from that expression, which must be
 				// built on the same parameter.
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource == null)keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(parameter, "_709795905"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
-				else keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource, "_709795905"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
+				if(SortContext.CachedMemberSource == null)keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(parameter, "_709795905"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
+				else keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "_709795905"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				System.Func<TElement, string> keyFunction = keySelector.Compile();
 				// The dispatch order matters here: ThenBy is used only when an earlier key already
 				// exists, so the earlier order is kept.
@@ -442,7 +442,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				global::System.Boolean sortAscending=ascending.HasValue?ascending.Value:DefaultAscending;
 				// The parameter is written to static state here, and that value outlives this
 				// call.
-				global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter
+				SortContext.CachedParameter
 				= parameter;
 				// The source expression must produce an object that has this member and must be
 				// built on this parameter, or the lambda cannot be built or compiled.

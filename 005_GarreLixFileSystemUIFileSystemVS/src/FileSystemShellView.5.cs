@@ -20,15 +20,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// that lambdas built across the chain share one ParameterExpression. Without one
 				// stored, a fresh parameter typed as ItemType is made, while the lambda is typed
 				// over TElement.
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter==null) parameter=global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"); else parameter=global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter;
+				if(SortContext.CachedParameter==null) parameter=global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"); else parameter=SortContext.CachedParameter;
 				global::System.Func<TElement, string> keySelector;
 				// When SortContext.CachedMemberSource is set, "Label" is read from that
 				// expression, not from the parameter. This lets the key come from a nested member
 				// while the lambda still takes the item.
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource==null)
+				if(SortContext.CachedMemberSource==null)
 					keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(parameter, "Label"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>>;
 				else
-					keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource, "Label"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>>;
+					keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "Label"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>>;
 				// The compiled delegate serves only the in-memory branches. The queryable branches
 				// pass the expression tree itself, so the query provider can translate it.
 				keySelector = (keyExpression).Compile();
@@ -60,7 +60,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				proceed=true;
 				result=this;
 				bool ascending=sortAscending.HasValue?sortAscending.Value:DefaultAscending;
-				global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter=parameter;
+				SortContext.CachedParameter=parameter;
 				// The key is read from the given instance, which may be a member path under the
 				// parameter, while the lambda's only parameter stays the given one.
 				global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>> keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(instance, "Label"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>>;
@@ -220,12 +220,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				bool ascending=sortAscending.HasValue?sortAscending.Value:DefaultAscending;
 				global::System.Linq.Expressions.Expression<global::System.Func<TElement, double?>> keyExpression;
 				global::System.Linq.Expressions.ParameterExpression parameter;
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter==null) parameter=global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"); else parameter=global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter;
+				if(SortContext.CachedParameter==null) parameter=global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"); else parameter=SortContext.CachedParameter;
 				global::System.Func<TElement, double?> keySelector;
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource==null)
+				if(SortContext.CachedMemberSource==null)
 					keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(parameter, "Size"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, double?>>;
 				else
-					keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource, "Size"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, double?>>;
+					keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "Size"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, double?>>;
 				keySelector = (keyExpression).Compile();
 				// Ordered types are tested before their base types so an existing ordering is
 				// extended, not replaced.
@@ -249,7 +249,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				proceed=true;
 				result=this;
 				bool ascending=sortAscending.HasValue?sortAscending.Value:DefaultAscending;
-				global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter=parameter;
+				SortContext.CachedParameter=parameter;
 				global::System.Linq.Expressions.Expression<global::System.Func<TElement, double?>> keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(instance, "Size"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, double?>>;
 				global::System.Func<TElement, double?> keySelector = (keyExpression).Compile();
 				if(Enum is global::System.Linq.IOrderedQueryable<TElement>) {
@@ -388,12 +388,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				global::System.Linq.Expressions.ParameterExpression parameter;
 				// A cached parameter wins over a new one, so the lambda matches the parameter
 				// other steps used.
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter==null) parameter=global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"); else parameter=global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter;
+				if(SortContext.CachedParameter==null) parameter=global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"); else parameter=SortContext.CachedParameter;
 				global::System.Func<TElement, string> keySelector;
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource==null)
+				if(SortContext.CachedMemberSource==null)
 					keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(parameter, "Path2"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>>;
 				else
-					keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource, "Path2"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>>;
+					keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "Path2"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>>;
 				keySelector = (keyExpression).Compile();
 				// Ordered query first, so ThenBy keeps the earlier keys. A plain query gets a
 				// fresh OrderBy.
@@ -417,7 +417,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				proceed=true;
 				result=this;
 				bool ascending=sortAscending.HasValue?sortAscending.Value:DefaultAscending;
-				global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter=parameter;
+				SortContext.CachedParameter=parameter;
 				global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>> keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(instance, "Path2"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>>;
 				global::System.Func<TElement, string> keySelector = (keyExpression).Compile();
 				if(Enum is global::System.Linq.IOrderedQueryable<TElement>) {
@@ -554,12 +554,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				global::System.Linq.Expressions.ParameterExpression parameter;
 				// Reuses the shared parameter when one is cached, so this lambda and earlier ones
 				// take the same parameter.
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter==null) parameter=global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"); else parameter=global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter;
+				if(SortContext.CachedParameter==null) parameter=global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"); else parameter=SortContext.CachedParameter;
 				global::System.Func<TElement, bool?> keySelector;
-				if(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource==null)
+				if(SortContext.CachedMemberSource==null)
 					keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(parameter, "IsSelected"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, bool?>>;
 				else
-					keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedMemberSource, "IsSelected"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, bool?>>;
+					keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "IsSelected"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, bool?>>;
 				keySelector = (keyExpression).Compile();
 				// Ordered-before-unordered test order keeps earlier sort keys primary.
 				if(Enum is global::System.Linq.IOrderedQueryable<TElement>) {
@@ -581,7 +581,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				proceed=true;
 				result=this;
 				bool ascending=sortAscending.HasValue?sortAscending.Value:DefaultAscending;
-				global::GarreLix.FileSystem.UI.FileSystemVShellDB.SortContext.CachedParameter=parameter;
+				SortContext.CachedParameter=parameter;
 				global::System.Linq.Expressions.Expression<global::System.Func<TElement, bool?>> keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(instance, "IsSelected"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, bool?>>;
 				global::System.Func<TElement, bool?> keySelector = (keyExpression).Compile();
 				// Queryable branches take the expression, and enumerable branches take the

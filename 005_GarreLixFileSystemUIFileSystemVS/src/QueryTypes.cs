@@ -1,3 +1,11 @@
+// The chain link stands under several names in the families' pieces (partial pieces of one class
+// name it differently, and steps of one chain hand each other on under either name); they are all
+// AppendResult.
+global using SortCriterion = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
+global using QueryStage = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
+global using SortRule = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
+global using IColumnOptions = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
+global using SortableColumn = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -89,6 +97,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual void ApplyAndAdvance<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyAndAdvance<T>(ref p0, out p1); }
 		public virtual void AppendThenNext<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendThenNext<T>(ref p0, out p1); }
 		public virtual AppendResult CloneStep() { return (AppendResult)MemberwiseClone(); }
+		protected virtual void BuildStages() { }
+		protected virtual void BuildEntries() { }
+		protected virtual void BuildItemList() { }
+		protected virtual void InitializeNodes() { }
+		protected virtual void BuildSortColumns() { }
+		protected virtual void BuildSortNodes() { }
+		protected virtual void BuildOrders() { }
+		protected virtual void BuildEmpty() { }
+		protected virtual void BuildFolderRules() { }
+		protected virtual void BuildFileRules() { }
+		protected virtual void BuildArchiveRules() { }
+		protected virtual void BuildSecureFolderRules() { }
+		public virtual AppendResult CreateClone() { return (AppendResult)Activator.CreateInstance(GetType()); }
+		public virtual AppendResult CreateVariant() { return (AppendResult)Activator.CreateInstance(GetType()); }
+		public virtual AppendResult CreateNode() { return (AppendResult)Activator.CreateInstance(GetType()); }
+		public virtual AppendResult CloneFileRules() { return (AppendResult)Activator.CreateInstance(GetType()); }
+		public virtual AppendResult CloneArchiveRules() { return (AppendResult)Activator.CreateInstance(GetType()); }
+		public virtual AppendResult CloneSecureFolderRules() { return (AppendResult)Activator.CreateInstance(GetType()); }
+		public virtual AppendResult CloneNetworkRules() { return (AppendResult)Activator.CreateInstance(GetType()); }
+		public virtual void Propagate<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.Propagate<T>(ref p0, out p1); }
+		public virtual void ApplyToNext<T>(ref IEnumerable<T> p0, out bool p1) { AppendResult last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyToNext<T>(ref p0, out p1); }
 
 		/// <summary>
 		/// Builds the steps that may follow this one under whichever build hook the step's family
@@ -96,7 +125,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		protected override void BuildItems()
 		{
-			System.Action[] hooks = { BuildColumns, BuildSteps, BuildChildren, BuildRules, BuildCriteria, InitializeSteps, InitializeItems, BuildSortChain, BuildAlternatives, Build, BuildChain, BuildFilters, BuildColumnList, InitializeRules, InitializeColumns, BuildSortSteps, BuildNodes, InitItems, Initialize, InitializeCriteria, LoadRules, BuildPropertyCriteria, BuildTakenOnCriteria, BuildDescriptors, LoadChildren, InitializeChain, BuildTagList, BuildSortList, InitializeChildren, CreateChain, BuildRatingCriteria };
+			System.Action[] hooks = { BuildColumns, BuildSteps, BuildStages, BuildChildren, BuildRules, BuildCriteria, InitializeSteps, InitializeItems, BuildSortChain, BuildAlternatives, Build, BuildChain, BuildFilters, BuildColumnList, InitializeRules, InitializeColumns, BuildSortSteps, BuildNodes, InitItems, Initialize, InitializeCriteria, LoadRules, BuildPropertyCriteria, BuildTakenOnCriteria, BuildDescriptors, LoadChildren, InitializeChain, BuildTagList, BuildSortList, InitializeChildren, CreateChain, BuildRatingCriteria, BuildEntries, BuildItemList, InitializeNodes, BuildSortColumns, BuildSortNodes, BuildOrders, BuildEmpty, BuildFolderRules, BuildFileRules, BuildArchiveRules, BuildSecureFolderRules };
 			foreach (System.Action hook in hooks)
 			{
 				hook();
@@ -106,6 +135,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		// The link after the step an Append ended on, under the families' names.
 		public AppendResult Successor { get { return Next; } set { Next = value; } }
+		public AppendResult Subsequent { get { return Next; } set { Next = value; } }
 		public AppendResult NextInChain { get { return Next; } set { Next = value; } }
 		public AppendResult Child { get { return Next; } set { Next = value; } }
 		public AppendResult NextStep { get { return Next; } set { Next = value; } }
@@ -173,103 +203,43 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	/// <summary>
 	/// A chain link that marks a group boundary; the column builders look for it with "is GroupMarker".
+	/// A marker has a fixed key (none in the base), which each family gives under its own name; the
+	/// other names read Key unless the family's marker gives its own.
 	/// </summary>
 	public abstract class GroupMarker : AppendResult
 	{
-	}
-
-	/// <summary>
-	/// A stage of a query chain, with the same Append/Next shape as AppendResult.
-	/// </summary>
-	public abstract class QueryStage : ColumnStep<QueryStage>
-	{
-		public virtual string Name { get; set; }
-		public virtual string Property { get; set; }
-		public virtual QueryStage Next { get; set; }
-		public QueryStage NextInChain { get { return Next; } set { Next = value; } }
-		public QueryStage NextStage { get { return Next; } set { Next = value; } }
-		public QueryStage Continuation { get { return Next; } set { Next = value; } }
-		public virtual void Append<T>(ref IEnumerable<T> p0, out QueryStage p1, out bool p2) { Append<T>(ref p0, null, out p1, out p2); }
-		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out QueryStage p2, out bool p3) { p2 = this; p3 = true; }
-		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out QueryStage p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
-		public virtual QueryStage CreateCopy() { return (QueryStage)Activator.CreateInstance(GetType()); }
-		public virtual void ApplySortChain<T>(ref IEnumerable<T> p0, out bool p1) { QueryStage last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplySortChain<T>(ref p0, out p1); }
-		public virtual QueryStage Clone() { return (QueryStage)Activator.CreateInstance(GetType()); }
-		public virtual void ApplyChain<T>(ref IEnumerable<T> p0, out bool p1) { QueryStage last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyChain<T>(ref p0, out p1); }
-		protected virtual void BuildChain() { }
-		public virtual QueryStage CreateNew() { return (QueryStage)Activator.CreateInstance(GetType()); }
-		public virtual void ApplyAll<T>(ref IEnumerable<T> p0, out bool p1) { QueryStage last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyAll<T>(ref p0, out p1); }
-		protected virtual void BuildStages() { }
-
-		protected override void BuildItems()
-		{
-			BuildColumns();
-			if (!ItemsBuilt) BuildChain();
-			if (!ItemsBuilt) BuildStages();
-		}
-		public virtual QueryStage CreateFresh() { return (QueryStage)Activator.CreateInstance(GetType()); }
-		public virtual void ApplyToNext<T>(ref IEnumerable<T> p0, out bool p1) { QueryStage last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyToNext<T>(ref p0, out p1); }
-	}
-
-	/// <summary>
-	/// A sort criterion of a chain, with the same Append/Next shape as AppendResult.
-	/// </summary>
-	public abstract class SortCriterion : ColumnStep<SortCriterion>
-	{
-		public virtual SortCriterion Clone() { return (SortCriterion)Activator.CreateInstance(GetType()); }
-		public virtual string Name { get; set; }
-		public virtual string Property { get; set; }
-		public virtual SortCriterion Next { get; set; }
-		public SortCriterion Successor { get { return Next; } set { Next = value; } }
-		public SortCriterion Subsequent { get { return Next; } set { Next = value; } }
-		public SortCriterion ThenBy { get { return Next; } set { Next = value; } }
-		public SortCriterion NextInChain { get { return Next; } set { Next = value; } }
-		public SortCriterion NextFilter { get { return Next; } set { Next = value; } }
-		public SortCriterion Continuation { get { return Next; } set { Next = value; } }
-		public virtual void Append<T>(ref IEnumerable<T> p0, out SortCriterion p1, out bool p2) { Append<T>(ref p0, null, out p1, out p2); }
-		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out SortCriterion p2, out bool p3) { p2 = this; p3 = true; }
-		public virtual void ApplyChain<T>(ref IEnumerable<T> p0, out bool p1) { SortCriterion last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyChain<T>(ref p0, out p1); }
-		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out SortCriterion p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
-		public virtual void ApplyTo<T>(ref IEnumerable<T> p0, out bool p1) { SortCriterion last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyTo<T>(ref p0, out p1); }
-		public virtual void ApplySort<T>(ref IEnumerable<T> p0, out bool p1) { SortCriterion last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplySort<T>(ref p0, out p1); }
-		public virtual void AppendChain<T>(ref IEnumerable<T> p0, out bool p1) { SortCriterion last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.AppendChain<T>(ref p0, out p1); }
-		protected virtual void BuildRules() { }
-
-		protected override void BuildItems()
-		{
-			BuildColumns();
-			if (!ItemsBuilt) BuildRules();
-		}
-	}
-
-	/// <summary>
-	/// A sort rule of a chain, with the same Append/Next shape as AppendResult.
-	/// </summary>
-	public abstract class SortRule : ColumnStep<SortRule>
-	{
-		public virtual SortRule Clone() { return (SortRule)Activator.CreateInstance(GetType()); }
-		public virtual string Name { get; set; }
-		public virtual string Property { get; set; }
-		public virtual SortRule Next { get; set; }
-		public SortRule Successor { get { return Next; } set { Next = value; } }
-		public virtual void ApplyTo<T>(ref IEnumerable<T> p0, out bool p1) { SortRule last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyTo<T>(ref p0, out p1); }
-		public virtual void Append<T>(ref IEnumerable<T> p0, out SortRule p1, out bool p2) { Append<T>(ref p0, null, out p1, out p2); }
-		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out SortRule p2, out bool p3) { p2 = this; p3 = true; }
-		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out SortRule p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
-		protected virtual void BuildRules() { }
-
-		protected override void BuildItems()
-		{
-			BuildColumns();
-			if (!ItemsBuilt) BuildRules();
-		}
-	}
-
-	/// <summary>
-	/// A sort step under the name the column catalog gives its steps; it is an AppendResult.
-	/// </summary>
-	public abstract class SortableColumn : AppendResult
-	{
+		public virtual string Key { get { return null; } }
+		public virtual string TableKey { get { return Key; } }
+		public virtual string Identifier { get { return Key; } }
+		public virtual string TypeKey { get { return Key; } }
+		public virtual string Kind { get { return Key; } }
+		public virtual string NodeKey { get { return Key; } }
+		public virtual string Tag { get { return Key; } }
+		public virtual string RuleKey { get { return Key; } }
+		public virtual string FilterKey { get { return Key; } }
+		public virtual string SourceKey { get { return Key; } }
+		public virtual string TableName { get { return Key; } }
+		public virtual string KindCode { get { return Key; } }
+		public virtual string FilterKind { get { return Key; } }
+		public virtual string SourceName { get { return Key; } }
+		public virtual string Label { get { return Key; } }
+		public virtual string Category { get { return Key; } }
+		public virtual string KeyName { get { return Key; } }
+		public virtual string Caption { get { return Key; } }
+		public virtual string ProviderName { get { return Key; } }
+		public virtual string QueryKey { get { return Key; } }
+		public virtual string TableTypeCode { get { return Key; } }
+		public virtual string LookupKey { get { return Key; } }
+		public virtual string DisplayKind { get { return Key; } }
+		public virtual string ColumnKey { get { return Key; } }
+		public virtual string TemplateKey { get { return Key; } }
+		public virtual string KindName { get { return Key; } }
+		public virtual string TypeName { get { return Key; } }
+		public virtual string EntityName { get { return Key; } }
+		public virtual string EntitySetName { get { return Key; } }
+		public virtual string ColumnKind { get { return Key; } }
+		public virtual string DisplayGroup { get { return Key; } }
+		public virtual string Identity { get { return Key; } }
 	}
 
 	/// <summary>
@@ -277,30 +247,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// </summary>
 	public abstract class SortMarker : GroupMarker
 	{
-	}
-
-	/// <summary>
-	/// A column option of a sort chain, with the same Append/Next shape as AppendResult; its chain
-	/// goes on through Successor.
-	/// </summary>
-	public abstract class IColumnOptions : ColumnStep<IColumnOptions>
-	{
-		public virtual IColumnOptions Clone() { return (IColumnOptions)Activator.CreateInstance(GetType()); }
-		public virtual string Name { get; set; }
-		public virtual string Property { get; set; }
-		public virtual IColumnOptions Next { get; set; }
-		public IColumnOptions Successor { get { return Next; } set { Next = value; } }
-		public virtual void Append<T>(ref IEnumerable<T> p0, out IColumnOptions p1, out bool p2) { Append<T>(ref p0, null, out p1, out p2); }
-		public virtual void Append<T>(ref IEnumerable<T> p0, bool? p1, out IColumnOptions p2, out bool p3) { p2 = this; p3 = true; }
-		public virtual void Append<T>(ParameterExpression p0, Expression p1, ref IEnumerable<T> p2, bool? p3, out IColumnOptions p4, out bool p5) { Append<T>(ref p2, p3, out p4, out p5); }
-		public virtual void ApplyTo<T>(ref IEnumerable<T> p0, out bool p1) { IColumnOptions last; Append<T>(ref p0, out last, out p1); if (p1 && last != null && last.Next != null) last.Next.ApplyTo<T>(ref p0, out p1); }
-		protected virtual void BuildCriteria() { }
-
-		protected override void BuildItems()
-		{
-			BuildColumns();
-			if (!ItemsBuilt) BuildCriteria();
-		}
 	}
 
 	/// <summary>
