@@ -42,6 +42,68 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			protected static Func<ItemType, bool> CombinedPredicate = null;
 
 			/// <summary>
+			/// The pipeline of the views' queries (FileListView16.FileIdSource9, FileListView17.SecondKeyQuery): order Source by key in the
+			/// context's direction, then by the context's sort column, append the named columns not yet
+			/// ordered on, and keep the records that pass the key filter built for entry and the applied
+			/// filter. Null with ok false when a step fails.
+			/// </summary>
+			protected IEnumerable<ItemType> EnumerateOrdered<TKey>(IFileEntry entry, string[] names, Expression<Func<ItemType, TKey>> key, out bool ok)
+			{
+				IEnumerable<ItemType> result;
+				ok = true;
+				if (Source is IQueryable<ItemType>)
+					result = QueryContext.IsAscending ? ((IQueryable<ItemType>)Source).OrderBy(key) : ((IQueryable<ItemType>)Source).OrderByDescending(key);
+				else
+					result = QueryContext.IsAscending ? Source.OrderBy(key.Compile()) : Source.OrderByDescending(key.Compile());
+
+				if (QueryContext.SortColumn != null)
+				{
+					QueryContext.SortColumn.Sorter.ApplyChain<ItemType>(ref result, out ok);
+					if (!ok) return null;
+				}
+
+				if (names != null && names.Length > 0)
+				{
+					FileNode[] ordered = QueryContext.OrderedColumns;
+					foreach (FileNode column in QueryContext.AllColumns.Where(d => names.Contains(d.Name)))
+					{
+						if (column.IsExcluded || (column.Parent != null && column.Parent.IsExcluded))
+							continue;
+						if (ordered.Any(d => d.Name == column.Name))
+							continue;
+						AppendResult last;
+						column.Sorter.Append<ItemType>(ref result, QueryContext.IsAscending, out last, out ok);
+						if (!ok) return null;
+					}
+				}
+
+				Expression<Func<ItemType, bool>> filterExpression;
+				Func<ItemType, bool> filter;
+				ParameterExpression filterParameter = FilterExpression != null ? FilterExpression.Parameters[0] : (parameter ?? (parameter = Expression.Parameter(typeof(ItemType), "d")));
+				BuildPredicate(entry, names, filterParameter, out filterExpression, out filter, out ok);
+				if (!ok) return null;
+
+				if (FilterExpression != null)
+				{
+					if (filterExpression != null)
+					{
+						Func<ItemType, bool> keyFilter = filter;
+						filterExpression = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(filterExpression.Body, FilterExpression.Body), filterParameter);
+						filter = d => keyFilter(d) && FilterPredicate(d);
+					}
+					else
+					{
+						filterExpression = FilterExpression;
+						filter = FilterPredicate;
+					}
+				}
+
+				if (filterExpression != null)
+					result = result is IQueryable<ItemType> ? ((IQueryable<ItemType>)result).Where(filterExpression) : result.Where(filter);
+				return result;
+			}
+
+			/// <summary>
 			/// The record of Source with the given label that passes the applied filter: the expression for a
 			/// query source, the compiled predicate in memory. SingleOrDefault throws when two records share
 			/// the label.

@@ -51,10 +51,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private static FilterExpression rootFilter = null;
 		/// <summary>
 		/// Static cache keyed by Caption text, shared across instances and pages, so a pinned
-		/// record keeps one FileEntry3 object across reloads and only its DataContext is swapped.
+		/// record keeps one AudioItem object across reloads and only its DataContext is swapped.
 		/// Two records with the same caption share one entry.
 		/// </summary>
-		private static Dictionary<string, FileEntry3> itemCache = new Dictionary<string, FileEntry3>();
+		private static Dictionary<string, AudioItem> itemCache = new Dictionary<string, AudioItem>();
 
 		public bool HasItems {
 			get {
@@ -72,13 +72,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// Returns added items from every page, then addedEntries. An item found in both is skipped
 		/// in the page pass so it appears only once.
 		/// </summary>
-		public FileEntry3[] GetAllItems() {
-			List<FileEntry3> findItems = new List<FileEntry3>();
-			FileEntry3 item;
+		public AudioItem[] GetAllItems() {
+			List<AudioItem> findItems = new List<AudioItem>();
+			AudioItem item;
 			foreach (MicrosoftOfficeItem p in allPages)
 			{
 				if (p.AddedItems == null) continue;
-				foreach (FileEntry3 x in p.AddedItems)
+				foreach (AudioItem x in p.AddedItems)
 				{
 					item = x;
 					if (addedEntries == null || !addedEntries.Contains(item))
@@ -88,7 +88,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (addedEntries != null)
 			{
 				// Changed
-				foreach (FileEntry3 x in addedEntries)
+				foreach (AudioItem x in addedEntries)
 				{
 					item = x;
 					findItems.Add(item);
@@ -100,16 +100,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// With no active page, unpinned items are staged in addedEntries, and ActivePage later
 		/// moves them onto the page. Pinned items only go into the shared cache and are not staged.
 		/// </summary>
-		public void AddItems(FileEntry3[] pItems) {
-			FileEntry3 existing;
+		public void AddItems(AudioItem[] pItems) {
+			AudioItem existing;
 			if (ActivePage == null)
 			{
 				AddFilter filter = new AddFilter();
-				Func<FileEntry3, bool> matches = filter.MatchesId;
-				foreach (FileEntry3 x in pItems)
+				Func<AudioItem, bool> matches = filter.MatchesId;
+				foreach (AudioItem x in pItems)
 				{
 					filter.Target = x;
-					if (addedEntries == null) addedEntries = new ObservableCollection<FileEntry3>();
+					if (addedEntries == null) addedEntries = new ObservableCollection<AudioItem>();
 					if (!filter.Target.IsPinned)
 					{
 						// A duplicate test through the filter's MatchesId, so the same input item
@@ -133,11 +133,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return;
 			}
 			AddFilterAlt filterAlt = new AddFilterAlt();
-			Func<FileEntry3, bool> matchesAlt = filterAlt.MatchesIdAlt;
-			foreach (FileEntry3 x in pItems)
+			Func<AudioItem, bool> matchesAlt = filterAlt.MatchesIdAlt;
+			foreach (AudioItem x in pItems)
 			{
 				filterAlt.Target = x;
-				if (ActivePage.Items == null) ActivePage.Items = new ObservableCollection<FileEntry3>();
+				if (ActivePage.Items == null) ActivePage.Items = new ObservableCollection<AudioItem>();
 				if (!filterAlt.Target.IsPinned)
 				{
 					if (ActivePage.Items.Where(matchesAlt).Count() == 0)
@@ -166,7 +166,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// live, loaded PageHost's loaded active page, and Deleted items to the host itself. Items
 		/// in any other state only update the cache.
 		/// </summary>
-		public void NotifyItemsChanged(FileEntry3[] pItems) {
+		public void NotifyItemsChanged(AudioItem[] pItems) {
 			IFileEntry _item;
 			foreach (var item in pItems)
 			{
@@ -199,11 +199,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool HasPendingItems {
 			get { return pendingItems != null && pendingItems.Count > 0; }
 		}
-		public void AddPendingItem(FileEntry3 Item) {
+		public void AddPendingItem(AudioItem Item) {
 			// A deleted item is marked dirty, and the page loaders leave dirty items off pages.
 			if (Item.IsDeleted) Item.IsDirty = true;
 			if (pendingItems == null)
-				pendingItems = new ObservableCollection<FileEntry3>();
+				pendingItems = new ObservableCollection<AudioItem>();
 			pendingItems.Add(Item);
 		}
 		/// <summary>
@@ -215,17 +215,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Dispatcher.Invoke(new Action<RecordBase[]>(LoadRecords), new object[] { records });
 				return;
 			}
-			List<FileEntry3> items = new List<FileEntry3>();
+			List<AudioItem> items = new List<AudioItem>();
 			Data.FileSystemVShellDB.FileEntry4 file;
-			FileEntry3 item;
+			AudioItem item;
 			foreach (var f in records)
 			{
 				file = (Data.FileSystemVShellDB.FileEntry4)f;
-				// Added records get a fresh FileEntry3. Other records must already be in the cache
+				// Added records get a fresh AudioItem. Other records must already be in the cache
 				// by caption; the first miss ends the whole call, so no notification is sent even
 				// for records already processed.
 				if (file.State == ChangeKind.Added)
-					item = new FileEntry3(file);
+					item = new AudioItem(file);
 				else if (!itemCache.TryGetValue(file.Caption.ToString(), out item))
 					return;
 				item.IsChanged = true;
@@ -311,8 +311,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				MicrosoftOfficeItem page = new MicrosoftOfficeItem();
 				page.PageCount = 0;
 				allPages.Add(page);
-				page.Items = new ObservableCollection<FileEntry3>();
-				page.ChangedItems = new ObservableCollection<FileEntry3>();
+				page.Items = new ObservableCollection<AudioItem>();
+				page.ChangedItems = new ObservableCollection<AudioItem>();
 				count = 1;
 			}
 			// True when every record fits on a single page.
@@ -331,20 +331,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			MicrosoftOfficeItem.Reset();
 			if (!FileSystemSyncView.IsInitialized)
 			{
-				if (addedEntries == null) addedEntries = new ObservableCollection<FileEntry3>();
+				if (addedEntries == null) addedEntries = new ObservableCollection<AudioItem>();
 				else addedEntries.Clear();
-				FileEntry3[] unpinned;
-				FileEntry3 item;
+				AudioItem[] unpinned;
+				AudioItem item;
 				foreach (MicrosoftOfficeItem p in allPages)
 				{
 					unpinned = p.Items.Where(o => !o.IsPinned).ToArray();
-					foreach (FileEntry3 x in unpinned)
+					foreach (AudioItem x in unpinned)
 					{
 						item = x;
 						if (!addedEntries.Contains(item))
 							addedEntries.Add(item);
 					}
-					foreach (FileEntry3 x in p.Items)
+					foreach (AudioItem x in p.Items)
 					{
 						item = x;
 						if (!addedEntries.Contains(item))
@@ -372,7 +372,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (addedEntries != null)
 					{
-						foreach (FileEntry3 item in addedEntries)
+						foreach (AudioItem item in addedEntries)
 						{
 							if (!value.Items.Contains(item))
 								value.Items.Add(item);
@@ -386,10 +386,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IPageSource LastPage {
 			get { return currentGroup; }
 		}
-		public void AddItem(FileEntry3 item) {
+		public void AddItem(AudioItem item) {
 			DataSource.AddIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry4);
 		}
-		public void RemoveItem(FileEntry3 item) {
+		public void RemoveItem(AudioItem item) {
 			DataSource.RemoveIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry4);
 		}
 		/// <summary>
@@ -399,7 +399,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public IDocumentEntity[] GetDocuments() {
 			if (sourceEntries == null && sourceRecords == null) return new IDocumentEntity[0];
-			List<FileEntry3> items = new List<FileEntry3>();
+			List<AudioItem> items = new List<AudioItem>();
 			bool isListed = true;
 			while (!allowSorting && isListed) allowSorting = !TryLoadPages(out isListed);
 			if (isListed)
@@ -410,11 +410,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			else
 				return null;
 		}
-		public IEnumerable<FileEntry3> ItemEnumerable {
+		public IEnumerable<AudioItem> ItemEnumerable {
 			get {
-				GroupItemIterator iterator = new GroupItemIterator(-2);
-				iterator.owner = this;
-				return iterator;
+				foreach (MicrosoftOfficeItem page in allPages)
+					foreach (AudioItem item in page.Items)
+						yield return item;
 			}
 		}
 		public IPageSource[] GetAllPages() {
@@ -467,8 +467,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					MicrosoftOfficeItem page = new MicrosoftOfficeItem();
 					page.PageCount = 0;
 					allPages.Add(page);
-					page.Items = new ObservableCollection<FileEntry3>();
-					page.ChangedItems = new ObservableCollection<FileEntry3>();
+					page.Items = new ObservableCollection<AudioItem>();
+					page.ChangedItems = new ObservableCollection<AudioItem>();
 					currentPages.Add(page);
 				}
 				return pNumberItems;
@@ -539,8 +539,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					MicrosoftOfficeItem page = new MicrosoftOfficeItem();
 					page.PageCount = 0;
 					allPages.Add(page);
-					page.Items = new ObservableCollection<FileEntry3>();
-					page.ChangedItems = new ObservableCollection<FileEntry3>();
+					page.Items = new ObservableCollection<AudioItem>();
+					page.ChangedItems = new ObservableCollection<AudioItem>();
 					currentPages.Add(page);
 				}
 				return;
@@ -582,10 +582,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				_Page.Sides[RootCount] = IsReadOnly ? MicrosoftOfficeItem.PageSide.Ascending : MicrosoftOfficeItem.PageSide.Descending;
 				_Page.Source = Source;
 				_Page.Document = this;
-				_Page.LastItem = new FileEntry3(candidate);
-				_Page.FirstItem = new FileEntry3(Find[0]);
-				_Page.Items = new ObservableCollection<FileEntry3>();
-				FileEntry3 item;
+				_Page.LastItem = new AudioItem(candidate);
+				_Page.FirstItem = new AudioItem(Find[0]);
+				_Page.Items = new ObservableCollection<AudioItem>();
+				AudioItem item;
 				foreach (var f in Find)
 				{
 					if (((RecordBase)f).IsPinned)
@@ -594,12 +594,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							item.DataContext = f;
 						else
 						{
-							item = new FileEntry3(f);
+							item = new AudioItem(f);
 							itemCache.Add(f.Caption.ToString(), item);
 						}
 					}
 					else
-						item = new FileEntry3(f);
+						item = new AudioItem(f);
 					item.page = _Page;
 					item.Table = DataSource;
 					// Dirty items are not shown, but they stay in the cache.
@@ -609,7 +609,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (_Page.PageCount == 0 && addedEntries != null)
 				{
 					_Page.AddedItems = addedEntries;
-					foreach (FileEntry3 r in addedEntries)
+					foreach (AudioItem r in addedEntries)
 						if (false == r.IsDirty && false == _Page.Items.Contains(r))
 							_Page.Items.Add(r);
 				}
@@ -672,7 +672,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				page.Sides[RootCount] = IsReadOnly ? MicrosoftOfficeItem.PageSide.Ascending : MicrosoftOfficeItem.PageSide.Descending;
 				page.Source = Source;
 				page.Document = this;
-				page.Items = new ObservableCollection<FileEntry3>();
+				page.Items = new ObservableCollection<AudioItem>();
 				allPages.Add(page);
 				return;
 			}
@@ -691,7 +691,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (_Page.Records == null) return;
 			foreach (Data.FileSystemVShellDB.FileEntry4 f in _Page.Records)
 				Find.Add(f);
-			FileEntry3 item;
+			AudioItem item;
 			foreach (IFileEntry r in Find)
 			{
 				if (((RecordBase)r).IsPinned)
@@ -700,12 +700,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						item.DataContext = r;
 					else
 					{
-						item = new FileEntry3(r);
+						item = new AudioItem(r);
 						itemCache.Add(r.Caption.ToString(), item);
 					}
 				}
 				else
-					item = new FileEntry3(r);
+					item = new AudioItem(r);
 
 				item.page = _Page;
 				item.Table = DataSource;
@@ -720,7 +720,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (_Page.PageCount == 0 && addedEntries != null)
 			{
 				_Page.AddedItems = addedEntries;
-				foreach (FileEntry3 r in addedEntries)
+				foreach (AudioItem r in addedEntries)
 				{
 					item = r;
 					if (false == item.IsDirty && false == _Page.Items.Contains(item))
@@ -728,7 +728,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 			}
 		}
-		public void SetItemEntry(FileEntry3 item, string pfc) {
+		public void SetItemEntry(AudioItem item, string pfc) {
 			FileListView10.ColumnFilter db = DataSource;
 			if (db != null)
 			{
@@ -737,19 +737,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				item.Table = db;
 			}
 		}
-		public FileEntry3 FindOrCreateItem(string pfc) {
+		public AudioItem FindOrCreateItem(string pfc) {
 			FileListView10.ColumnFilter db = DataSource;
 			if (db == null)
 				return null;
 			IFileEntry f = db.FindRecord(pfc);
 			if (f != null)
 			{
-				FileEntry3 item;
+				AudioItem item;
 				if (itemCache.TryGetValue(f.Caption.ToString(), out item))
 					item.DataContext = f;
 				else
 				{
-					item = new FileEntry3(f);
+					item = new AudioItem(f);
 					itemCache.Add(f.Caption.ToString(), item);
 				}
 				item.Table = db;

@@ -588,9 +588,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				NestedItemIterator _Iterator = new NestedItemIterator(-2);
-				_Iterator.Owner = this;
-				return _Iterator;
+				foreach (ItemGroup _Page in pageList)
+					foreach (FilterItem _Item in _Page.Items)
+						yield return _Item;
 			}
 		}
 

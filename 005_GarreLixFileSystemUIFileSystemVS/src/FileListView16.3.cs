@@ -307,7 +307,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public abstract class FileQueryBase<ItemType> : FileListView10.FileQueryBase<ItemType> where ItemType : IFileEntry
+        public abstract partial class FileQueryBase<ItemType> : FileListView10.FileQueryBase<ItemType> where ItemType : IFileEntry
         {
             public override string FilterKey { get { return "_312054355"; } }
 

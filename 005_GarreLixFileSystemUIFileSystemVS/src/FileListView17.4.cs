@@ -1,3 +1,4 @@
+using System.Linq;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public partial class FileListView17 : System.Windows.DependencyObject, IPagedDocument {
 		public partial class

@@ -102,77 +102,77 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // an array to the ItemListQuery node, and to the PassThroughFilter node when one is
             // added.
             List<FileNode> d = new List<FileNode>();
-            FileNode typeParam = new FileNode(new OrderedFilter<Data.FileSystemVShellDB.FileEntry9>(), new FileIdSort<Data.FileSystemVShellDB.FileEntry9>(false, false, false), 0);
+            FileNode typeParam = new FileNode(new OrderedFilter<Data.FileSystemVShellDB.FileEntry9>(new string[0]), new FileIdSort<Data.FileSystemVShellDB.FileEntry9>(false, false, false), 0);
             d.Add(typeParam);
 
-            typeParam = new FileNode(new NameListFilter<Data.FileSystemVShellDB.FileEntry9>("FileID"), new ImageTitleSort<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 0);
+            typeParam = new FileNode(new NameListFilter<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new ImageTitleSort<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 0);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new SecondKeyQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new DateSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 1);
+            typeParam = new FileNode(new SecondKeyQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new DateSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 1);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new ThirdKeyQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new TakenOnSortCriterion<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 2);
+            typeParam = new FileNode(new ThirdKeyQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new TakenOnSortCriterion<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 2);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new NullableDoubleQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new RatingSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 3);
+            typeParam = new FileNode(new NullableDoubleQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new RatingSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 3);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new AuthorQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new AuthorColumn<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 4);
+            typeParam = new FileNode(new AuthorQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new AuthorColumn<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 4);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new AuthorSortQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new AuthorSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 6);
+            typeParam = new FileNode(new AuthorSortQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new AuthorSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 6);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new DoubleQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new DoubleSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 8);
+            typeParam = new FileNode(new DoubleQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new DoubleSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 8);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new ImageWidthQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new ImageWidthColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 10);
+            typeParam = new FileNode(new ImageWidthQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new ImageWidthColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 10);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new NameSortQuery2<Data.FileSystemVShellDB.FileEntry9>("FileID"), new KeywordSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, true), 12);
+            typeParam = new FileNode(new NameSortQuery2<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new KeywordSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, true), 12);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new SizeSortQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new ArtistSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, true), 13);
+            typeParam = new FileNode(new SizeSortQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new ArtistSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, true), 13);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new KeySortQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new AlbumSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, false, true), 14);
+            typeParam = new FileNode(new KeySortQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new AlbumSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, false, true), 14);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new BoolSortQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new YearSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 15, true);
+            typeParam = new FileNode(new BoolSortQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new YearSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 15, true);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new NameSortQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new CompactMenu<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 16);
+            typeParam = new FileNode(new NameSortQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new CompactMenu<Data.FileSystemVShellDB.FileEntry9>(true, false, false), 16);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new DateSortQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new CreatedSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, true), 17);
+            typeParam = new FileNode(new DateSortQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new CreatedSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, true), 17);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new FlagSortedQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new DurationSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, false), 18, true);
+            typeParam = new FileNode(new FlagSortedQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new DurationSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, false), 18, true);
             allRecords.Add(typeParam);
 
 
-            typeParam = new FileNode(new CloneableQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new BitrateSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, false), 19, true);
+            typeParam = new FileNode(new CloneableQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new BitrateSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, false), 19, true);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new PriorityOrderedQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new HeightSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, false), 20);
+            typeParam = new FileNode(new PriorityOrderedQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new HeightSortColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, false), 20);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new OrderedNameFilterQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new ChannelSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 21, true);
+            typeParam = new FileNode(new OrderedNameFilterQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new ChannelSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 21, true);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new OrderedNameFilterQueryThird<Data.FileSystemVShellDB.FileEntry9>("FileID"), new LengthSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 22, true);
+            typeParam = new FileNode(new OrderedNameFilterQueryThird<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new LengthSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 22, true);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new ModifiedItemsQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new ColorSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 23);
+            typeParam = new FileNode(new ModifiedItemsQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new ColorSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 23);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new NameFilteredSizeQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new TagSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 24);
+            typeParam = new FileNode(new NameFilteredSizeQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new TagSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 24);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new ModifiedDateQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new GenreSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 25);
+            typeParam = new FileNode(new ModifiedDateQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new GenreSortColumn<Data.FileSystemVShellDB.FileEntry9>(true, true, false), 25);
             allRecords.Add(typeParam);
 
-            typeParam = new FileNode(new CreatedDateQuery<Data.FileSystemVShellDB.FileEntry9>("FileID"), new ReadOnlyTableLayout<Data.FileSystemVShellDB.FileEntry9>(true, true, true), 26);
+            typeParam = new FileNode(new CreatedDateQuery<Data.FileSystemVShellDB.FileEntry9>(new string[] { "FileID" }), new ReadOnlyTableLayout<Data.FileSystemVShellDB.FileEntry9>(true, true, true), 26);
             allRecords.Add(typeParam);
 
             allRecords.Add(new FileNode(new ItemListQuery<Data.FileSystemVShellDB.FileEntry9>(d.ToArray()), new SettableColumn<Data.FileSystemVShellDB.FileEntry9>(false, false, false), 27));

@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+using System.Linq;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	partial class FileListView17 : System.Windows.DependencyObject, IPagedDocument

@@ -99,7 +99,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
         
-        public abstract class QueryBase<ItemType> : FileQueryView.FileQueryBase<ItemType>
+        public abstract partial class QueryBase<ItemType> : FileQueryView.FileQueryBase<ItemType>
             where ItemType : IFileEntry
         {
             #region Simple Bindings

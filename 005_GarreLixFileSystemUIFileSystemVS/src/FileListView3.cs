@@ -562,7 +562,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // row, when requested, follows at index 24.
             rowNodes.Add(new FileNode(new FilteredQuery<FileEntry13>(keyNodes.ToArray()),
                 new SettableColumn<FileEntry13>(false, false, false), 26));
-            if (includeCurrentTable) rowNodes.Add(new FileNode(new __914704397(keyNodes.ToArray()),
+            if (includeCurrentTable) rowNodes.Add(new FileNode(new ArrayProvider(keyNodes.ToArray()),
                 new CurrentTableNode<FileEntry13>(), 27));
         }
         /// <summary>

@@ -345,7 +345,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 
 			public override FilterExpression CreateTemplate() {
-				return new EmptySortKey();
+				return new ExpressionBuilder();
 			}
 
             public override string Format(RecordBase item, string Name, ref int callDepth, ref bool isKeyMember, out bool isValid, out bool succeeded) {
