@@ -36,7 +36,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// check success before enumerating. Nothing is run here: the result stays a deferred
             /// query until it is enumerated.
             /// </summary>
-            public override IEnumerable<ItemType> Evaluate(FileEntry17 entry, out bool success)
+            public override IEnumerable<ItemType> BuildQuery(FileEntry17 entry, out bool success)
             {
                 IEnumerable<ItemType> result;
                 // _566407612 picks ascending when true and descending when false. The same flag is
@@ -164,7 +164,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// When success is false the return is null or default, so callers must check success
             /// before using the result.
             /// </summary>
-            public override IEnumerable<ItemType> Evaluate(FileEntry17 entry, out bool success)
+            public override IEnumerable<ItemType> BuildQuery(FileEntry17 entry, out bool success)
             {
                 IEnumerable<ItemType> result;
                 // The IQueryable branch keeps the sort translatable, and _566407612 sets the
@@ -265,7 +265,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <summary>
             /// Callers must check success, because a failed step returns null or default.
             /// </summary>
-            public override IEnumerable<ItemType> Evaluate(FileEntry17 entry, out bool success)
+            public override IEnumerable<ItemType> BuildQuery(FileEntry17 entry, out bool success)
             {
                 IEnumerable<ItemType> result;
                 // The flag sets the direction here and for every appended column. The IQueryable
@@ -366,7 +366,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <summary>
             /// Callers must check success, because a failed step returns null or default.
             /// </summary>
-            public override IEnumerable<ItemType> Evaluate(FileEntry17 entry, out bool success)
+            public override IEnumerable<ItemType> BuildQuery(FileEntry17 entry, out bool success)
             {
                 IEnumerable<ItemType> result;
                 // The flag sets the direction here and for every appended column. The IQueryable

@@ -33,7 +33,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return new NameSortQuery2<ItemType>(selectedNames) { ParameterExpr = ParameterExpr };
             }
 
-            public override IEnumerable<ItemType> Execute(C.FileEntry17 entry, out bool ok)
+            public override IEnumerable<ItemType> BuildQuery(C.FileEntry17 entry, out bool ok)
             {
                 ok = true;
                 IEnumerable<ItemType> result;
@@ -158,7 +158,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return new FlagSortQuery<ItemType>(selectedNames) { ParameterExpr = ParameterExpr };
             }
 
-            public override IEnumerable<ItemType> Execute(C.FileEntry17 entry, out bool ok)
+            public override IEnumerable<ItemType> BuildQuery(C.FileEntry17 entry, out bool ok)
             {
                 ok = true;
                 IEnumerable<ItemType> result;
@@ -263,7 +263,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return new SecondFlagSortQuery<ItemType>(selectedNames) { ParameterExpr = ParameterExpr };
             }
 
-            public override IEnumerable<ItemType> Execute(C.FileEntry17 entry, out bool ok)
+            public override IEnumerable<ItemType> BuildQuery(C.FileEntry17 entry, out bool ok)
             {
                 ok = true;
                 IEnumerable<ItemType> result;

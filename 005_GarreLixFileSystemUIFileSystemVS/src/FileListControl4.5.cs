@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// filter last. Any step that reports failure makes the method return null, never a
             /// partly built query.
             /// </summary>
-            public override System.Collections.Generic.IEnumerable<ItemType> Apply(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 entry, out bool succeeded)
+            public override System.Collections.Generic.IEnumerable<ItemType> BuildQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 entry, out bool succeeded)
             {
                 System.Collections.Generic.IEnumerable<ItemType> d;
                 // Only a value of exactly true sorts ascending; any other value takes the
@@ -133,7 +133,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// Order: sort, then continuation, then the stages of selected nodes, then the filter.
             /// A failure at any step returns null.
             /// </summary>
-            public override System.Collections.Generic.IEnumerable<ItemType> Apply(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 entry, out bool succeeded)
+            public override System.Collections.Generic.IEnumerable<ItemType> BuildQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 entry, out bool succeeded)
             {
                 System.Collections.Generic.IEnumerable<ItemType> d;
                 if (QueryContext.SortAscending == true)
@@ -223,7 +223,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// Order: sort, then continuation, then the stages of selected nodes, then the filter.
             /// A failure at any step returns null.
             /// </summary>
-            public override System.Collections.Generic.IEnumerable<ItemType> Apply(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 entry, out bool succeeded)
+            public override System.Collections.Generic.IEnumerable<ItemType> BuildQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 entry, out bool succeeded)
             {
                 System.Collections.Generic.IEnumerable<ItemType> d;
                 if (QueryContext.SortAscending == true)
@@ -315,7 +315,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// continuation, then each selected column's stage, then the filter. A failure at any
             /// step returns null.
             /// </summary>
-            public override System.Collections.Generic.IEnumerable<ItemType> Apply(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 entry, out bool succeeded)
+            public override System.Collections.Generic.IEnumerable<ItemType> BuildQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 entry, out bool succeeded)
             {
                 System.Collections.Generic.IEnumerable<ItemType> d;
                 // Both branches give the same identity projection. A queryable source stays an
