@@ -21,13 +21,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class DataSourceView : DependencyObject, IPagedDocument
 	{
-		#region Public Properties
-		public string Prefix { get; set; }
-		public string Name { get; set; }
-		public string Url { get; set; }
-		public int PageCount { get; set; }
-		public bool Descending { get; set; }
-		#endregion //Public Properties
 		#region Public Fields
 		public static readonly DependencyProperty PrefixProperty =
 		   DependencyProperty.Register("Prefix", typeof(string), typeof(DataSourceView), new UIPropertyMetadata(null));
@@ -327,10 +320,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				return new EntityFilterExpression();
 			}
-			private static FilterExpression emptyKey;
-			protected static Dictionary<FilterExpression, ArrayList> CacheByKey;
-			protected static Dictionary<string, ArrayList> CacheByName;
-			protected static Expression<Func<ItemType, bool>> CachedFilterExpression;
 			public abstract IEnumerable<ItemType> QueryRecords(DataItem entity, out bool success);
 			protected virtual void BuildKeyFilter(DataItem entity, string[] Keys, ParameterExpression param, out Expression<Func<ItemType, bool>> lambda, out Func<ItemType, bool> predicate, out bool success)
 			{

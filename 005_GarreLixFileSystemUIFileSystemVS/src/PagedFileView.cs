@@ -16,7 +16,7 @@ using Expression = System.Linq.Expressions.Expression;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-    public class PagedFileView : DependencyObject, IPagedDocument
+    public partial class PagedFileView : DependencyObject, IPagedDocument
     {
         private int pageSize = 10;
         /// <summary>
