@@ -59,11 +59,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// method runs. If it is not yet initialized, only the first columns are offered.
 				if (FileSystemSyncView.IsInitialized)
 				{
-					list.AddRange(new AppendResult[]{new DocumentPager.FileSortSetMinimal<ItemType>(false, false, false, true), new DocumentPager.FileSortSetNamed<ItemType>(false, false, false, true), new DocumentPager.FileSortSetExtended<ItemType>(true, false, false, true), new DocumentPager.ExtendedMenuItems<ItemType>(true, true, true, false), new DocumentPager.ReadOnlyMenuItems<ItemType>(true, false, false, false), new DocumentPager.HiddenMenuItems<ItemType>(true, true, false, true), new DocumentPager.ArchivedMenuItems<ItemType>(false, false, true, false), new DocumentPager.SharedMenuItems<ItemType>(false, false, true, false), new DocumentPager.TrashMenuItems<ItemType>(false, false, false, false), new DocumentPager.FavoriteMenuItems<ItemType>(true, true, true, false), new DocumentPager.ToolbarPane<ItemType>(true, true, true, false), new DocumentPager.HistoryPane<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnA<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnB<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnC<ItemType>(true, true, false, true)});
+					list.AddRange(new AppendResult[]{new DocumentPager.FileSortSetMinimal<ItemType>(false, false, false, true), new DocumentPager.FileSortSetNamed<ItemType>(false, false, false, true), new DocumentPager.FileSortSetExtended<ItemType>(true, false, false, true), new DocumentPager.ExtendedMenuItems<ItemType>(true, true, true, false), new DocumentPager.ReadOnlyMenuItems<ItemType>(true, false, false, false), new DocumentPager.HiddenMenuItems<ItemType>(true, true, false, true), new DocumentPager.ArchivedMenuItems<ItemType>(false, false, true, false), new DocumentPager.SharedMenuItems<ItemType>(false, false, true, false), new DocumentPager.TrashMenuItems<ItemType>(false, false, false, false), new DocumentPager.FavoriteMenuItems<ItemType>(true, true, true, false), new DocumentPager.ToolbarPane<ItemType>(true, true, true, false), new DocumentPager.HistoryPane<ItemType>(true, true, false, false), new DocumentPager.SummaryPane<ItemType>(true, true, false, false), new DocumentPager.PropertiesPane<ItemType>(true, true, false, false), new DocumentPager.FilterPane<ItemType>(true, true, false, true)});
 				}
 				if (FileSystemSyncView.IsInitialized)
 				{
-					list.AddRange( new AppendResult[]{new DocumentPager.TrailingColumn<ItemType>(false, false, false)});
+					list.AddRange( new AppendResult[]{new DocumentPager.FooterPane<ItemType>(false, false, false)});
 				}
 				// The column entries are freshly constructed, and they get DisableDefaultSort set
 				// to false only when this set does not disable default sorting. Otherwise they
@@ -231,11 +231,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				list = new List<AppendResult>(new AppendResult[]{new DocumentPager.SortFlags<ItemType>(true, true, true, false)});
 				if (FileSystemSyncView.IsInitialized)
 				{
-					list.AddRange(new AppendResult[]{new DocumentPager.FileSortSetMinimal<ItemType>(false, false, false, true), new DocumentPager.FileSortSetNamed<ItemType>(false, false, false, true), new DocumentPager.FileSortSetExtended<ItemType>(true, false, false, true), new DocumentPager.ExtendedMenuItems<ItemType>(true, true, true, false), new DocumentPager.ReadOnlyMenuItems<ItemType>(true, false, false, false), new DocumentPager.HiddenMenuItems<ItemType>(true, true, false, true), new DocumentPager.ArchivedMenuItems<ItemType>(false, false, true, false), new DocumentPager.SharedMenuItems<ItemType>(false, false, true, false), new DocumentPager.TrashMenuItems<ItemType>(false, false, false, false), new DocumentPager.FavoriteMenuItems<ItemType>(true, true, true, false), new DocumentPager.ToolbarPane<ItemType>(true, true, true, false), new DocumentPager.HistoryPane<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnA<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnB<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnC<ItemType>(true, true, false, true)});
+					list.AddRange(new AppendResult[]{new DocumentPager.FileSortSetMinimal<ItemType>(false, false, false, true), new DocumentPager.FileSortSetNamed<ItemType>(false, false, false, true), new DocumentPager.FileSortSetExtended<ItemType>(true, false, false, true), new DocumentPager.ExtendedMenuItems<ItemType>(true, true, true, false), new DocumentPager.ReadOnlyMenuItems<ItemType>(true, false, false, false), new DocumentPager.HiddenMenuItems<ItemType>(true, true, false, true), new DocumentPager.ArchivedMenuItems<ItemType>(false, false, true, false), new DocumentPager.SharedMenuItems<ItemType>(false, false, true, false), new DocumentPager.TrashMenuItems<ItemType>(false, false, false, false), new DocumentPager.FavoriteMenuItems<ItemType>(true, true, true, false), new DocumentPager.ToolbarPane<ItemType>(true, true, true, false), new DocumentPager.HistoryPane<ItemType>(true, true, false, false), new DocumentPager.SummaryPane<ItemType>(true, true, false, false), new DocumentPager.PropertiesPane<ItemType>(true, true, false, false), new DocumentPager.FilterPane<ItemType>(true, true, false, true)});
 				}
 				if (FileSystemSyncView.IsInitialized)
 				{
-					list.AddRange( new AppendResult[]{new DocumentPager.TrailingColumn<ItemType>(false, false, false)});
+					list.AddRange( new AppendResult[]{new DocumentPager.FooterPane<ItemType>(false, false, false)});
 				}
 				if (!DisableDefaultSort)
 				{
@@ -403,11 +403,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				list = new List<AppendResult>(new AppendResult[]{new DocumentPager.ColumnFlags<ItemType>(false, false, false, false)});
 				if (FileSystemSyncView.IsInitialized)
 				{
-					list.AddRange(new AppendResult[]{new DocumentPager.FileSortSetMinimal<ItemType>(false, false, false, true), new DocumentPager.FileSortSetNamed<ItemType>(false, false, false, true), new DocumentPager.FileSortSetExtended<ItemType>(true, false, false, true), new DocumentPager.ExtendedMenuItems<ItemType>(true, true, true, false), new DocumentPager.ReadOnlyMenuItems<ItemType>(true, false, false, false), new DocumentPager.HiddenMenuItems<ItemType>(true, true, false, true), new DocumentPager.ArchivedMenuItems<ItemType>(false, false, true, false), new DocumentPager.SharedMenuItems<ItemType>(false, false, true, false), new DocumentPager.TrashMenuItems<ItemType>(false, false, false, false), new DocumentPager.FavoriteMenuItems<ItemType>(true, true, true, false), new DocumentPager.ToolbarPane<ItemType>(true, true, true, false), new DocumentPager.HistoryPane<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnA<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnB<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnC<ItemType>(true, true, false, true)});
+					list.AddRange(new AppendResult[]{new DocumentPager.FileSortSetMinimal<ItemType>(false, false, false, true), new DocumentPager.FileSortSetNamed<ItemType>(false, false, false, true), new DocumentPager.FileSortSetExtended<ItemType>(true, false, false, true), new DocumentPager.ExtendedMenuItems<ItemType>(true, true, true, false), new DocumentPager.ReadOnlyMenuItems<ItemType>(true, false, false, false), new DocumentPager.HiddenMenuItems<ItemType>(true, true, false, true), new DocumentPager.ArchivedMenuItems<ItemType>(false, false, true, false), new DocumentPager.SharedMenuItems<ItemType>(false, false, true, false), new DocumentPager.TrashMenuItems<ItemType>(false, false, false, false), new DocumentPager.FavoriteMenuItems<ItemType>(true, true, true, false), new DocumentPager.ToolbarPane<ItemType>(true, true, true, false), new DocumentPager.HistoryPane<ItemType>(true, true, false, false), new DocumentPager.SummaryPane<ItemType>(true, true, false, false), new DocumentPager.PropertiesPane<ItemType>(true, true, false, false), new DocumentPager.FilterPane<ItemType>(true, true, false, true)});
 				}
 				if (FileSystemSyncView.IsInitialized)
 				{
-					list.AddRange( new AppendResult[]{new DocumentPager.TrailingColumn<ItemType>(false, false, false)});
+					list.AddRange( new AppendResult[]{new DocumentPager.FooterPane<ItemType>(false, false, false)});
 				}
 				if (!DisableDefaultSort)
 				{
@@ -470,11 +470,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				list = new List<AppendResult>(new AppendResult[]{new DocumentPager.ColumnFlags<ItemType>(false, false, false, false)});
 				if (FileSystemSyncView.IsInitialized)
 				{
-					list.AddRange(new AppendResult[]{new DocumentPager.FileSortSetNamed<ItemType>(false, false, false, true), new DocumentPager.FileSortSetExtended<ItemType>(true, false, false, true), new DocumentPager.ExtendedMenuItems<ItemType>(true, true, true, false), new DocumentPager.ReadOnlyMenuItems<ItemType>(true, false, false, false), new DocumentPager.HiddenMenuItems<ItemType>(true, true, false, true), new DocumentPager.ArchivedMenuItems<ItemType>(false, false, true, false), new DocumentPager.SharedMenuItems<ItemType>(false, false, true, false), new DocumentPager.TrashMenuItems<ItemType>(false, false, false, false), new DocumentPager.FavoriteMenuItems<ItemType>(true, true, true, false), new DocumentPager.ToolbarPane<ItemType>(true, true, true, false), new DocumentPager.HistoryPane<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnA<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnB<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnC<ItemType>(true, true, false, true)});
+					list.AddRange(new AppendResult[]{new DocumentPager.FileSortSetNamed<ItemType>(false, false, false, true), new DocumentPager.FileSortSetExtended<ItemType>(true, false, false, true), new DocumentPager.ExtendedMenuItems<ItemType>(true, true, true, false), new DocumentPager.ReadOnlyMenuItems<ItemType>(true, false, false, false), new DocumentPager.HiddenMenuItems<ItemType>(true, true, false, true), new DocumentPager.ArchivedMenuItems<ItemType>(false, false, true, false), new DocumentPager.SharedMenuItems<ItemType>(false, false, true, false), new DocumentPager.TrashMenuItems<ItemType>(false, false, false, false), new DocumentPager.FavoriteMenuItems<ItemType>(true, true, true, false), new DocumentPager.ToolbarPane<ItemType>(true, true, true, false), new DocumentPager.HistoryPane<ItemType>(true, true, false, false), new DocumentPager.SummaryPane<ItemType>(true, true, false, false), new DocumentPager.PropertiesPane<ItemType>(true, true, false, false), new DocumentPager.FilterPane<ItemType>(true, true, false, true)});
 				}
 				if (FileSystemSyncView.IsInitialized)
 				{
-					list.AddRange( new AppendResult[]{new DocumentPager.TrailingColumn<ItemType>(false, false, false)});
+					list.AddRange( new AppendResult[]{new DocumentPager.FooterPane<ItemType>(false, false, false)});
 				}
 				if (!DisableDefaultSort)
 				{
@@ -537,11 +537,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				list = new List<AppendResult>(new AppendResult[]{new DocumentPager.ColumnFlags<ItemType>(false, false, false, false)});
 				if (FileSystemSyncView.IsInitialized)
 				{
-					list.AddRange(new AppendResult[]{new DocumentPager.FileSortSetMinimal<ItemType>(false, false, false, true), new DocumentPager.FileSortSetNamed<ItemType>(false, false, false, true), new DocumentPager.ExtendedMenuItems<ItemType>(true, true, true, false), new DocumentPager.ReadOnlyMenuItems<ItemType>(true, false, false, false), new DocumentPager.HiddenMenuItems<ItemType>(true, true, false, true), new DocumentPager.ArchivedMenuItems<ItemType>(false, false, true, false), new DocumentPager.SharedMenuItems<ItemType>(false, false, true, false), new DocumentPager.TrashMenuItems<ItemType>(false, false, false, false), new DocumentPager.FavoriteMenuItems<ItemType>(true, true, true, false), new DocumentPager.ToolbarPane<ItemType>(true, true, true, false), new DocumentPager.HistoryPane<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnA<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnB<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnC<ItemType>(true, true, false, true)});
+					list.AddRange(new AppendResult[]{new DocumentPager.FileSortSetMinimal<ItemType>(false, false, false, true), new DocumentPager.FileSortSetNamed<ItemType>(false, false, false, true), new DocumentPager.ExtendedMenuItems<ItemType>(true, true, true, false), new DocumentPager.ReadOnlyMenuItems<ItemType>(true, false, false, false), new DocumentPager.HiddenMenuItems<ItemType>(true, true, false, true), new DocumentPager.ArchivedMenuItems<ItemType>(false, false, true, false), new DocumentPager.SharedMenuItems<ItemType>(false, false, true, false), new DocumentPager.TrashMenuItems<ItemType>(false, false, false, false), new DocumentPager.FavoriteMenuItems<ItemType>(true, true, true, false), new DocumentPager.ToolbarPane<ItemType>(true, true, true, false), new DocumentPager.HistoryPane<ItemType>(true, true, false, false), new DocumentPager.SummaryPane<ItemType>(true, true, false, false), new DocumentPager.PropertiesPane<ItemType>(true, true, false, false), new DocumentPager.FilterPane<ItemType>(true, true, false, true)});
 				}
 				if (FileSystemSyncView.IsInitialized)
 				{
-					list.AddRange( new AppendResult[]{new DocumentPager.TrailingColumn<ItemType>(false, false, false)});
+					list.AddRange( new AppendResult[]{new DocumentPager.FooterPane<ItemType>(false, false, false)});
 				}
 				if (!DisableDefaultSort)
 				{
@@ -604,11 +604,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				list = new List<AppendResult>(new AppendResult[]{new DocumentPager.ColumnFlags<ItemType>(false, false, false, false)});
 				if (FileSystemSyncView.IsInitialized)
 				{
-					list.AddRange(new AppendResult[]{new DocumentPager.FileSortSetMinimal<ItemType>(false, false, false, true), new DocumentPager.FileSortSetExtended<ItemType>(true, false, false, true), new DocumentPager.ExtendedMenuItems<ItemType>(true, true, true, false), new DocumentPager.ReadOnlyMenuItems<ItemType>(true, false, false, false), new DocumentPager.HiddenMenuItems<ItemType>(true, true, false, true), new DocumentPager.ArchivedMenuItems<ItemType>(false, false, true, false), new DocumentPager.SharedMenuItems<ItemType>(false, false, true, false), new DocumentPager.TrashMenuItems<ItemType>(false, false, false, false), new DocumentPager.FavoriteMenuItems<ItemType>(true, true, true, false), new DocumentPager.ToolbarPane<ItemType>(true, true, true, false), new DocumentPager.HistoryPane<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnA<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnB<ItemType>(true, true, false, false), new DocumentPager.AuxiliaryColumnC<ItemType>(true, true, false, true)});
+					list.AddRange(new AppendResult[]{new DocumentPager.FileSortSetMinimal<ItemType>(false, false, false, true), new DocumentPager.FileSortSetExtended<ItemType>(true, false, false, true), new DocumentPager.ExtendedMenuItems<ItemType>(true, true, true, false), new DocumentPager.ReadOnlyMenuItems<ItemType>(true, false, false, false), new DocumentPager.HiddenMenuItems<ItemType>(true, true, false, true), new DocumentPager.ArchivedMenuItems<ItemType>(false, false, true, false), new DocumentPager.SharedMenuItems<ItemType>(false, false, true, false), new DocumentPager.TrashMenuItems<ItemType>(false, false, false, false), new DocumentPager.FavoriteMenuItems<ItemType>(true, true, true, false), new DocumentPager.ToolbarPane<ItemType>(true, true, true, false), new DocumentPager.HistoryPane<ItemType>(true, true, false, false), new DocumentPager.SummaryPane<ItemType>(true, true, false, false), new DocumentPager.PropertiesPane<ItemType>(true, true, false, false), new DocumentPager.FilterPane<ItemType>(true, true, false, true)});
 				}
 				if (FileSystemSyncView.IsInitialized)
 				{
-					list.AddRange( new AppendResult[]{new DocumentPager.TrailingColumn<ItemType>(false, false, false)});
+					list.AddRange( new AppendResult[]{new DocumentPager.FooterPane<ItemType>(false, false, false)});
 				}
 				if (!DisableDefaultSort)
 				{

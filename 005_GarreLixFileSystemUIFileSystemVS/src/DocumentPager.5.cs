@@ -78,9 +78,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// fixed entries.
 					if (ColumnSource != null)
 						foreach (AppendResult item in ColumnSource.Columns)
-							if (item is ExtensionItem)
+							if (item is GroupMarker)
 							{
-								// Only the first ExtensionItem in column order is taken. The break
+								// Only the first GroupMarker in column order is taken. The break
 								// stops the scan, so at most one is appended even if several
 								// columns qualify.
 								items.Add(item);
@@ -176,7 +176,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// adds nothing.
 					if (ColumnSource != null)
 						foreach (AppendResult item in ColumnSource.Columns)
-							if (item is ExtensionItem)
+							if (item is GroupMarker)
 							{
 								items.Add(item);
 								break;
@@ -260,10 +260,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					foreach (var item in items)
 						item.DisableDefaultSort = false;
 			
-					// At most one ExtensionItem is appended, the first found.
+					// At most one GroupMarker is appended, the first found.
 					if (ColumnSource != null)
 						foreach (AppendResult item in ColumnSource.Columns)
-							if (item is ExtensionItem)
+							if (item is GroupMarker)
 							{
 								items.Add(item);
 								break;
@@ -347,7 +347,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// A null ColumnSource means no extension entry is added.
 					if (ColumnSource != null)
 						foreach (AppendResult item in ColumnSource.Columns)
-							if (item is ExtensionItem)
+							if (item is GroupMarker)
 							{
 								items.Add(item);
 								break;
@@ -429,10 +429,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					foreach (var item in items)
 						item.DisableDefaultSort = false;
 			
-					// Only the first ExtensionItem is appended, because of the break.
+					// Only the first GroupMarker is appended, because of the break.
 					if (ColumnSource != null)
 						foreach (AppendResult item in ColumnSource.Columns)
-							if (item is ExtensionItem)
+							if (item is GroupMarker)
 							{
 								items.Add(item);
 								break;
@@ -515,7 +515,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// A null ColumnSource skips the extension entry.
 					if (ColumnSource != null)
 						foreach (AppendResult item in ColumnSource.Columns)
-							if (item is ExtensionItem)
+							if (item is GroupMarker)
 							{
 								items.Add(item);
 								break;
@@ -595,11 +595,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					foreach (var item in items)
 						item.DisableDefaultSort = false;
 			
-					// At most one extension entry is added, the first ExtensionItem in column
+					// At most one extension entry is added, the first GroupMarker in column
 					// order.
 					if (ColumnSource != null)
 						foreach (AppendResult item in ColumnSource.Columns)
-							if (item is ExtensionItem)
+							if (item is GroupMarker)
 							{
 								items.Add(item);
 								break;
@@ -682,7 +682,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// A null ColumnSource means no extension entry is added.
 					if (ColumnSource != null)
 						foreach (AppendResult item in ColumnSource.Columns)
-							if (item is ExtensionItem)
+							if (item is GroupMarker)
 							{
 								items.Add(item);
 								break;
@@ -764,10 +764,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					foreach (var item in items)
 						item.DisableDefaultSort = false;
 			
-					// Only the first ExtensionItem is taken.
+					// Only the first GroupMarker is taken.
 					if (ColumnSource != null)
 						foreach (AppendResult item in ColumnSource.Columns)
-							if (item is ExtensionItem)
+							if (item is GroupMarker)
 							{
 								items.Add(item);
 								break;
@@ -850,7 +850,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// A null ColumnSource skips the extension scan.
 					if (ColumnSource != null)
 						foreach (AppendResult item in ColumnSource.Columns)
-							if (item is ExtensionItem)
+							if (item is GroupMarker)
 							{
 								items.Add(item);
 								break;

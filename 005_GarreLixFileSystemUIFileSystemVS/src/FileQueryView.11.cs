@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             /// <summary>
             /// Builds the entries in a fixed order: nine base entries, the sync-only group,
-            /// ExtraNode, then at most one ExtensionItem. Every layout below repeats these steps,
+            /// ExtraNode, then at most one GroupMarker. Every layout below repeats these steps,
             /// differing only in which layouts appear in the sync group, so an order change here
             /// has to be made in each of them.
             /// </summary>
@@ -73,7 +73,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if(!DisableDefaultSort) {
                     foreach (AppendResult item in BaseList) {
                         // This loop runs before the extension column is added, so it clears
-                        // DisableDefaultSort on the built-in entries only. An ExtensionItem taken
+                        // DisableDefaultSort on the built-in entries only. An GroupMarker taken
                         // from ColumnSource keeps whatever value it already had.
                         CurrentClassName = item; CurrentClassName.DisableDefaultSort = false;
                     }
@@ -82,10 +82,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if(ColumnSource != null) {
                         foreach(AppendResult item in ColumnSource.Columns) {
                             CurrentClassName = item;
-                            // Only the first ExtensionItem in ColumnSource.Columns is appended,
+                            // Only the first GroupMarker in ColumnSource.Columns is appended,
                             // and the break keeps it to at most one even when the source holds
-                            // several. A source with no ExtensionItem adds nothing.
-                            if(CurrentClassName is ExtensionItem) {
+                            // several. A source with no GroupMarker adds nothing.
+                            if(CurrentClassName is GroupMarker) {
                                 // Adding here is allowed because the loop walks
                                 // ColumnSource.Columns, not BaseList. Adding to a List<T> while
                                 // enumerating that same list would throw
@@ -97,7 +97,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                 }
                 // ToArray copies the list in order, so later changes to BaseList do not reach
-                // Items. With sync ready and one ExtensionItem in the source, this layout gets 9 +
+                // Items. With sync ready and one GroupMarker in the source, this layout gets 9 +
                 // 14 + 1 + 1 = 25 entries. Before sync is ready it gets 9, or 10 with the
                 // extension.
                 Items = BaseList.ToArray();
@@ -181,9 +181,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if(ColumnSource != null) {
                         foreach(AppendResult item in ColumnSource.Columns) {
                             CurrentClassName = item;
-                            // As in DefaultLayout, at most one ExtensionItem is taken, and it is
+                            // As in DefaultLayout, at most one GroupMarker is taken, and it is
                             // always the first one found.
-                            if(CurrentClassName is ExtensionItem) {
+                            if(CurrentClassName is GroupMarker) {
                                 BaseList.Add(CurrentClassName);
                                 break;
                             }
@@ -268,9 +268,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if(ColumnSource != null) {
                         foreach(AppendResult item in ColumnSource.Columns) {
                             CurrentClassName = item;
-                            // As in DefaultLayout, at most one ExtensionItem is taken, and it is
+                            // As in DefaultLayout, at most one GroupMarker is taken, and it is
                             // always the first one found.
-                            if(CurrentClassName is ExtensionItem) {
+                            if(CurrentClassName is GroupMarker) {
                                 BaseList.Add(CurrentClassName);
                                 break;
                             }
@@ -348,7 +348,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if(ColumnSource != null) {
                         foreach(AppendResult item in ColumnSource.Columns) {
                             CurrentClassName = item;
-                            if(CurrentClassName is ExtensionItem) {
+                            if(CurrentClassName is GroupMarker) {
                                 BaseList.Add(CurrentClassName);
                                 break;
                             }
@@ -430,7 +430,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if(ColumnSource != null) {
                         foreach(AppendResult item in ColumnSource.Columns) {
                             CurrentClassName = item;
-                            if(CurrentClassName is ExtensionItem) {
+                            if(CurrentClassName is GroupMarker) {
                                 BaseList.Add(CurrentClassName);
                                 break;
                             }
@@ -507,7 +507,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if(ColumnSource != null) {
                         foreach(AppendResult item in ColumnSource.Columns) {
                             CurrentClassName = item;
-                            if(CurrentClassName is ExtensionItem) {
+                            if(CurrentClassName is GroupMarker) {
                                 BaseList.Add(CurrentClassName);
                                 break;
                             }
@@ -604,7 +604,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if(ColumnSource != null) {
                         foreach(AppendResult item in ColumnSource.Columns) {
                             CurrentClassName = item;
-                            if(CurrentClassName is ExtensionItem) {
+                            if(CurrentClassName is GroupMarker) {
                                 BaseList.Add(CurrentClassName);
                                 break;
                             }
@@ -681,7 +681,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if(ColumnSource != null) {
                         foreach(AppendResult item in ColumnSource.Columns) {
                             CurrentClassName = item;
-                            if(CurrentClassName is ExtensionItem) {
+                            if(CurrentClassName is GroupMarker) {
                                 BaseList.Add(CurrentClassName);
                                 break;
                             }

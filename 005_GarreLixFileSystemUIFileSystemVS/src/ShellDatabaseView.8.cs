@@ -49,7 +49,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					new HistoryMenuItem<ItemType>(true,true,false,true),
 					});if (FileSystemSyncView.IsInitialized) list.AddRange(new AppendResult[] { 
 					new DebugMenuItem<ItemType>(false,false,false),
-					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is ExtensionItem){list.Add(entry);break;}} Items = list.ToArray();}}
+					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is GroupMarker){list.Add(entry);break;}} Items = list.ToArray();}}
 		/// <summary>
 		/// ExplorerLayout is a rule offered by other views and also a view that builds its own rule
 		/// list.
@@ -106,7 +106,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					new HistoryMenuItem<ItemType>(true,true,false,true),
 					});if (FileSystemSyncView.IsInitialized) list.AddRange(new AppendResult[] { 
 					new DebugMenuItem<ItemType>(false,false,false),
-					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is ExtensionItem){list.Add(entry);break;}} Items = list.ToArray();}}
+					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is GroupMarker){list.Add(entry);break;}} Items = list.ToArray();}}
 		/// <summary>
 		/// DetailsPane builds a rule list but is never offered as a rule by any view here.
 		/// </summary>
@@ -153,7 +153,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					new HistoryMenuItem<ItemType>(true,true,false,true),
 					});if (FileSystemSyncView.IsInitialized) list.AddRange(new AppendResult[] { 
 					new DebugMenuItem<ItemType>(false,false,false),
-					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is ExtensionItem){list.Add(entry);break;}} Items = list.ToArray();}}
+					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is GroupMarker){list.Add(entry);break;}} Items = list.ToArray();}}
 		/// <summary>
 		/// RemoteItem is offered as a flag-gated rule, and it also builds its own list.
 		/// </summary>
@@ -198,7 +198,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					new HistoryMenuItem<ItemType>(true,true,false,true),
 					});if (FileSystemSyncView.IsInitialized) list.AddRange(new AppendResult[] { 
 					new DebugMenuItem<ItemType>(false,false,false),
-					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is ExtensionItem){list.Add(entry);break;}} Items = list.ToArray();}}
+					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is GroupMarker){list.Add(entry);break;}} Items = list.ToArray();}}
 		/// <summary>
 		/// EncryptedItem is offered as a flag-gated rule, and it also builds its own list.
 		/// </summary>
@@ -243,7 +243,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					new HistoryMenuItem<ItemType>(true,true,false,true),
 					});if (FileSystemSyncView.IsInitialized) list.AddRange(new AppendResult[] { 
 					new DebugMenuItem<ItemType>(false,false,false),
-					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is ExtensionItem){list.Add(entry);break;}} Items = list.ToArray();}}
+					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is GroupMarker){list.Add(entry);break;}} Items = list.ToArray();}}
 		public partial class PrimaryLayout<ItemType>: FileListView10.DefaultColumnSet<ItemType>
  		{
 			/// <summary>
@@ -302,7 +302,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					new HistoryMenuItem<ItemType>(true,true,false,true),
 					});if (FileSystemSyncView.IsInitialized) list.AddRange(new AppendResult[] { 
 					new DebugMenuItem<ItemType>(false,false,false),
-					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is ExtensionItem){list.Add(entry);break;}} Items = list.ToArray();}}
+					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is GroupMarker){list.Add(entry);break;}} Items = list.ToArray();}}
 		/// <summary>
 		/// LockMenuItem is offered as a flag-gated rule, and it also builds its own list.
 		/// </summary>
@@ -347,7 +347,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					new HistoryMenuItem<ItemType>(true,true,false,true),
 					});if (FileSystemSyncView.IsInitialized) list.AddRange(new AppendResult[] { 
 					new DebugMenuItem<ItemType>(false,false,false),
-					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is ExtensionItem){list.Add(entry);break;}} Items = list.ToArray();}}
+					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is GroupMarker){list.Add(entry);break;}} Items = list.ToArray();}}
 		/// <summary>
 		/// ArchiveListView builds a rule list but is never offered as a rule by any view here.
 		/// </summary>
@@ -393,7 +393,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					new HistoryMenuItem<ItemType>(true,true,false,true),
 					});if (FileSystemSyncView.IsInitialized) list.AddRange(new AppendResult[] { 
 					new DebugMenuItem<ItemType>(false,false,false),
-					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is ExtensionItem){list.Add(entry);break;}} Items = list.ToArray();}}
+					});if (!DisableDefaultSort) { foreach (var entry in list) entry.DisableDefaultSort = false; if (ColumnSource !=null)foreach (var entry in ColumnSource.Columns) if (entry is GroupMarker){list.Add(entry);break;}} Items = list.ToArray();}}
     }
 }
 #pragma warning restore 1591
