@@ -3,15 +3,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     public partial class FileListControl2 : DependencyObject, IPagedDocument {
         public partial class DefaultColumnSet<ItemType> : FileListView10.IsDirectorySort<ItemType> {
             /// <summary>
-            /// Builds Children in a fixed order. First come the nine standard entries. Then, when
+            /// Builds Items in a fixed order. First come the nine standard entries. Then, when
             /// FileSystemSyncView.IsInitialized, the extended block and ColumnSpec20 follow. Last,
-            /// if the set is unlocked, comes the first separator of ExtensionSource. Position in
-            /// Children follows this order, so reordering the assignments reorders the list.
+            /// if the set is unlocked, comes the first separator of ColumnSource. Position in
+            /// Items follows this order, so reordering the assignments reorders the list.
             /// </summary>
             protected override void InitializeChain() {
-                System.Collections.Generic.List<IMenuItem> items;
-                IMenuItem item;
-                IMenuItem[] entries = new IMenuItem[9];
+                System.Collections.Generic.List<AppendResult> items;
+                AppendResult item;
+                AppendResult[] entries = new AppendResult[9];
                 // Every set in this file opens with these nine standard entries, using the same
                 // types and flags. A change to one list has to be repeated in each set to keep
                 // them alike.
@@ -24,15 +24,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 entries[6] = new FileListControl2.ColumnSpec07<ItemType>(true, false, false, true);
                 entries[7] = new FileListControl2.ColumnSpec08<ItemType>(true, false, false, true);
                 entries[8] = new FileListControl2.ColumnSpec09<ItemType>(true, false, false, true);
-                items = new System.Collections.Generic.List<IMenuItem>(entries);
+                items = new System.Collections.Generic.List<AppendResult>(entries);
                 if ((FileSystemSyncView.IsInitialized)) {
                     // extended refers to the same list as items, not a copy, so AddRange grows
                     // items in place.
-                    System.Collections.Generic.List<IMenuItem> extended = items;
+                    System.Collections.Generic.List<AppendResult> extended = items;
                     // There are 15 slots, one per assignment below (indices 0 to 14). A slot left
                     // unassigned stays null and would reach the unlock loop. An index past 14
                     // throws IndexOutOfRangeException.
-                    entries = new IMenuItem[15];
+                    entries = new AppendResult[15];
                     entries[0] = new FileListControl2.ButtonEntry<ItemType>(false, false, false, true);
                     entries[1] = new FileListControl2.AuthorColumn<ItemType>(false, false, false, true);
                     entries[2] = new FileListControl2.ColumnSpec12<ItemType>(true, false, false, true);
@@ -56,8 +56,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((FileSystemSyncView.IsInitialized)) {
                     // trailing is another name for items, so ColumnSpec20 lands at the end of the
                     // same list.
-                    System.Collections.Generic.List<IMenuItem> trailing = items;
-                    entries = new IMenuItem[1];
+                    System.Collections.Generic.List<AppendResult> trailing = items;
+                    entries = new AppendResult[1];
                     entries[0] = new FileListControl2.ColumnSpec20<ItemType>(false, false, false);
                     trailing.AddRange(entries);
                 }
@@ -65,22 +65,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // keeps the lock state its constructor gave it, and no separator is appended.
                 if ((IsLocked == false)) {
                     // This loop runs before the separator is added. The separator taken from
-                    // ExtensionSource therefore keeps its own IsLocked value and is not unlocked
+                    // ColumnSource therefore keeps its own IsLocked value and is not unlocked
                     // here.
-                    foreach (IMenuItem entry in items) {
+                    foreach (AppendResult entry in items) {
                         item = entry;
                         item.IsLocked = false;
                     }
-                    // With no ExtensionSource, the set ends after its own entries.
-                    if ((ExtensionSource != null)) {
-                        foreach (IMenuItem candidate in ExtensionSource.MenuItems) {
+                    // With no ColumnSource, the set ends after its own entries.
+                    if ((ColumnSource != null)) {
+                        foreach (AppendResult candidate in ColumnSource.Columns) {
                             item = candidate;
-                            // Only the first ISeparatorItem is taken. The break ends the scan, so
+                            // Only the first GroupMarker is taken. The break ends the scan, so
                             // later separators and every non-separator item of the source are
                             // ignored. If the source holds no separator, nothing is appended.
-                            if ((item is ISeparatorItem)) {
+                            if ((item is GroupMarker)) {
                                 // The added item is the same instance held in
-                                // ExtensionSource.MenuItems. This set and the source share it
+                                // ColumnSource.Columns. This set and the source share it
                                 // rather than each owning a copy.
                                 items.Add(item);
                                 break;
@@ -88,11 +88,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         }
                     }
                 }
-                // Children is assigned once, after every step, from a snapshot array, so later
+                // Items is assigned once, after every step, from a snapshot array, so later
                 // changes to items do not reach it. With the sync view initialized and a separator
                 // found, this gives 9 + 15 + 1 + 1 = 26 entries. Without the sync view it gives 9,
                 // or 10 with a separator.
-                Children = items.ToArray();
+                Items = items.ToArray();
             }
         }
         
@@ -121,14 +121,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// built are not carried over, and no entries are copied, so the result starts from the
             /// base defaults.
             /// </summary>
-            public override IMenuItem Clone() {
+            public override AppendResult Clone() {
                 return new FileListControl2.CompactColumnSet<ItemType>();
             }
             
             protected override void InitializeChain() {
-                System.Collections.Generic.List<IMenuItem> items;
-                IMenuItem item;
-                IMenuItem[] entries = new IMenuItem[9];
+                System.Collections.Generic.List<AppendResult> items;
+                AppendResult item;
+                AppendResult[] entries = new AppendResult[9];
                 entries[0] = new FileListControl2.BannerEntry<ItemType>(false, false, false, false);
                 entries[1] = new FileListControl2.ColumnSpec02<ItemType>(true, false, false, true);
                 entries[2] = new FileListControl2.ColumnSpec03<ItemType>(true, false, false, true);
@@ -138,15 +138,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 entries[6] = new FileListControl2.ColumnSpec07<ItemType>(true, false, false, true);
                 entries[7] = new FileListControl2.ColumnSpec08<ItemType>(true, false, false, true);
                 entries[8] = new FileListControl2.ColumnSpec09<ItemType>(true, false, false, true);
-                items = new System.Collections.Generic.List<IMenuItem>(entries);
+                items = new System.Collections.Generic.List<AppendResult>(entries);
                 if ((FileSystemSyncView.IsInitialized)) {
-                    System.Collections.Generic.List<IMenuItem> extended = items;
+                    System.Collections.Generic.List<AppendResult> extended = items;
                     // CompactColumnSet leaves its own type out of this extended block, so the
                     // block holds 14 entries where DefaultColumnSet has 15. Each set in this file
                     // drops only its own type. If you add an entry, grow the array length to
                     // match: an unfilled slot stays null, and the unlock loop below would throw on
                     // it.
-                    entries = new IMenuItem[14];
+                    entries = new AppendResult[14];
                     entries[0] = new FileListControl2.ButtonEntry<ItemType>(false, false, false, true);
                     entries[1] = new FileListControl2.AuthorColumn<ItemType>(false, false, false, true);
                     entries[2] = new FileListControl2.ColumnSpec12<ItemType>(true, false, false, true);
@@ -164,20 +164,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     extended.AddRange(entries);
                 }
                 if ((FileSystemSyncView.IsInitialized)) {
-                    System.Collections.Generic.List<IMenuItem> trailing = items;
-                    entries = new IMenuItem[1];
+                    System.Collections.Generic.List<AppendResult> trailing = items;
+                    entries = new AppendResult[1];
                     entries[0] = new FileListControl2.ColumnSpec20<ItemType>(false, false, false);
                     trailing.AddRange(entries);
                 }
                 if ((IsLocked == false)) {
-                    foreach (IMenuItem entry in items) {
+                    foreach (AppendResult entry in items) {
                         item = entry;
                         item.IsLocked = false;
                     }
-                    if ((ExtensionSource != null)) {
-                        foreach (IMenuItem candidate in ExtensionSource.MenuItems) {
+                    if ((ColumnSource != null)) {
+                        foreach (AppendResult candidate in ColumnSource.Columns) {
                             item = candidate;
-                            if ((item is ISeparatorItem)) {
+                            if ((item is GroupMarker)) {
                                 items.Add(item);
                                 break;
                             }
@@ -186,7 +186,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
                 // Here the count is 9 + 14 + 1 = 24 with the sync view initialized, or 25 when a
                 // separator is appended. Without the sync view it is 9 or 10.
-                Children = items.ToArray();
+                Items = items.ToArray();
             }
         }
         
@@ -210,14 +210,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// A fresh DetailColumnSet from the parameterless constructor. Flags and children of
             /// this instance do not pass to it.
             /// </summary>
-            public override IMenuItem Clone() {
+            public override AppendResult Clone() {
                 return new FileListControl2.DetailColumnSet<ItemType>();
             }
             
             protected override void InitializeChain() {
-                System.Collections.Generic.List<IMenuItem> items;
-                IMenuItem item;
-                IMenuItem[] entries = new IMenuItem[9];
+                System.Collections.Generic.List<AppendResult> items;
+                AppendResult item;
+                AppendResult[] entries = new AppendResult[9];
                 entries[0] = new FileListControl2.BannerEntry<ItemType>(false, false, false, false);
                 entries[1] = new FileListControl2.ColumnSpec02<ItemType>(true, false, false, true);
                 entries[2] = new FileListControl2.ColumnSpec03<ItemType>(true, false, false, true);
@@ -227,13 +227,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 entries[6] = new FileListControl2.ColumnSpec07<ItemType>(true, false, false, true);
                 entries[7] = new FileListControl2.ColumnSpec08<ItemType>(true, false, false, true);
                 entries[8] = new FileListControl2.ColumnSpec09<ItemType>(true, false, false, true);
-                items = new System.Collections.Generic.List<IMenuItem>(entries);
+                items = new System.Collections.Generic.List<AppendResult>(entries);
                 if ((FileSystemSyncView.IsInitialized)) {
-                    System.Collections.Generic.List<IMenuItem> extended = items;
+                    System.Collections.Generic.List<AppendResult> extended = items;
                     // DetailColumnSet is the one type left out here, which is why the length is
                     // 14. Index 6 is CompactColumnSet and index 7 goes straight to
                     // ExtendedColumnSet.
-                    entries = new IMenuItem[14];
+                    entries = new AppendResult[14];
                     entries[0] = new FileListControl2.ButtonEntry<ItemType>(false, false, false, true);
                     entries[1] = new FileListControl2.AuthorColumn<ItemType>(false, false, false, true);
                     entries[2] = new FileListControl2.ColumnSpec12<ItemType>(true, false, false, true);
@@ -251,27 +251,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     extended.AddRange(entries);
                 }
                 if ((FileSystemSyncView.IsInitialized)) {
-                    System.Collections.Generic.List<IMenuItem> trailing = items;
-                    entries = new IMenuItem[1];
+                    System.Collections.Generic.List<AppendResult> trailing = items;
+                    entries = new AppendResult[1];
                     entries[0] = new FileListControl2.ColumnSpec20<ItemType>(false, false, false);
                     trailing.AddRange(entries);
                 }
                 if ((IsLocked == false)) {
-                    foreach (IMenuItem entry in items) {
+                    foreach (AppendResult entry in items) {
                         item = entry;
                         item.IsLocked = false;
                     }
-                    if ((ExtensionSource != null)) {
-                        foreach (IMenuItem candidate in ExtensionSource.MenuItems) {
+                    if ((ColumnSource != null)) {
+                        foreach (AppendResult candidate in ColumnSource.Columns) {
                             item = candidate;
-                            if ((item is ISeparatorItem)) {
+                            if ((item is GroupMarker)) {
                                 items.Add(item);
                                 break;
                             }
                         }
                     }
                 }
-                Children = items.ToArray();
+                Items = items.ToArray();
             }
         }
         
@@ -294,7 +294,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// <summary>
             /// Returns a new ExtendedColumnSet with default flags, not a copy of this one.
             /// </summary>
-            public override IMenuItem Clone() {
+            public override AppendResult Clone() {
                 return new FileListControl2.ExtendedColumnSet<ItemType>();
             }
             
@@ -303,9 +303,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// is the dropped type.
             /// </summary>
             protected override void BuildFilters() {
-                System.Collections.Generic.List<IMenuItem> items;
-                IMenuItem item;
-                IMenuItem[] entries = new IMenuItem[9];
+                System.Collections.Generic.List<AppendResult> items;
+                AppendResult item;
+                AppendResult[] entries = new AppendResult[9];
                 entries[0] = new FileListControl2.BannerEntry<ItemType>(false, false, false, false);
                 entries[1] = new FileListControl2.ColumnSpec02<ItemType>(true, false, false, true);
                 entries[2] = new FileListControl2.ColumnSpec03<ItemType>(true, false, false, true);
@@ -315,13 +315,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 entries[6] = new FileListControl2.ColumnSpec07<ItemType>(true, false, false, true);
                 entries[7] = new FileListControl2.ColumnSpec08<ItemType>(true, false, false, true);
                 entries[8] = new FileListControl2.ColumnSpec09<ItemType>(true, false, false, true);
-                items = new System.Collections.Generic.List<IMenuItem>(entries);
+                items = new System.Collections.Generic.List<AppendResult>(entries);
                 if ((FileSystemSyncView.IsInitialized)) {
-                    System.Collections.Generic.List<IMenuItem> extended = items;
+                    System.Collections.Generic.List<AppendResult> extended = items;
                     // ExtendedColumnSet is absent from its own list. Indices 6 and 7 are the
                     // compact and detail sets, and CountColumn moves up to index 8, so the array
                     // holds 14.
-                    entries = new IMenuItem[14];
+                    entries = new AppendResult[14];
                     entries[0] = new FileListControl2.ButtonEntry<ItemType>(false, false, false, true);
                     entries[1] = new FileListControl2.AuthorColumn<ItemType>(false, false, false, true);
                     entries[2] = new FileListControl2.ColumnSpec12<ItemType>(true, false, false, true);
@@ -339,27 +339,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     extended.AddRange(entries);
                 }
                 if ((FileSystemSyncView.IsInitialized)) {
-                    System.Collections.Generic.List<IMenuItem> trailing = items;
-                    entries = new IMenuItem[1];
+                    System.Collections.Generic.List<AppendResult> trailing = items;
+                    entries = new AppendResult[1];
                     entries[0] = new FileListControl2.ColumnSpec20<ItemType>(false, false, false);
                     trailing.AddRange(entries);
                 }
                 if ((IsLocked == false)) {
-                    foreach (IMenuItem entry in items) {
+                    foreach (AppendResult entry in items) {
                         item = entry;
                         item.IsLocked = false;
                     }
-                    if ((ExtensionSource != null)) {
-                        foreach (IMenuItem candidate in ExtensionSource.MenuItems) {
+                    if ((ColumnSource != null)) {
+                        foreach (AppendResult candidate in ColumnSource.Columns) {
                             item = candidate;
-                            if ((item is ISeparatorItem)) {
+                            if ((item is GroupMarker)) {
                                 items.Add(item);
                                 break;
                             }
                         }
                     }
                 }
-                Children = items.ToArray();
+                Items = items.ToArray();
             }
         }
         
@@ -383,7 +383,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// Returns a fresh FullColumnSet. The flags passed to the three- or four-flag
             /// constructors are not kept.
             /// </summary>
-            public override IMenuItem Clone() {
+            public override AppendResult Clone() {
                 return new FileListControl2.FullColumnSet<ItemType>();
             }
             
@@ -392,9 +392,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// separator.
             /// </summary>
             protected override void BuildFilters() {
-                System.Collections.Generic.List<IMenuItem> items;
-                IMenuItem item;
-                IMenuItem[] entries = new IMenuItem[9];
+                System.Collections.Generic.List<AppendResult> items;
+                AppendResult item;
+                AppendResult[] entries = new AppendResult[9];
                 entries[0] = new FileListControl2.BannerEntry<ItemType>(false, false, false, false);
                 entries[1] = new FileListControl2.ColumnSpec02<ItemType>(true, false, false, true);
                 entries[2] = new FileListControl2.ColumnSpec03<ItemType>(true, false, false, true);
@@ -404,12 +404,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 entries[6] = new FileListControl2.ColumnSpec07<ItemType>(true, false, false, true);
                 entries[7] = new FileListControl2.ColumnSpec08<ItemType>(true, false, false, true);
                 entries[8] = new FileListControl2.ColumnSpec09<ItemType>(true, false, false, true);
-                items = new System.Collections.Generic.List<IMenuItem>(entries);
+                items = new System.Collections.Generic.List<AppendResult>(entries);
                 if ((FileSystemSyncView.IsInitialized)) {
-                    System.Collections.Generic.List<IMenuItem> extended = items;
+                    System.Collections.Generic.List<AppendResult> extended = items;
                     // FullColumnSet is not one of the extended types, so nothing is dropped and
                     // the block keeps all 15 entries, as in DefaultColumnSet and PreviewColumnSet.
-                    entries = new IMenuItem[15];
+                    entries = new AppendResult[15];
                     entries[0] = new FileListControl2.ButtonEntry<ItemType>(false, false, false, true);
                     entries[1] = new FileListControl2.AuthorColumn<ItemType>(false, false, false, true);
                     entries[2] = new FileListControl2.ColumnSpec12<ItemType>(true, false, false, true);
@@ -428,27 +428,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     extended.AddRange(entries);
                 }
                 if ((FileSystemSyncView.IsInitialized)) {
-                    System.Collections.Generic.List<IMenuItem> trailing = items;
-                    entries = new IMenuItem[1];
+                    System.Collections.Generic.List<AppendResult> trailing = items;
+                    entries = new AppendResult[1];
                     entries[0] = new FileListControl2.ColumnSpec20<ItemType>(false, false, false);
                     trailing.AddRange(entries);
                 }
                 if ((IsLocked == false)) {
-                    foreach (IMenuItem entry in items) {
+                    foreach (AppendResult entry in items) {
                         item = entry;
                         item.IsLocked = false;
                     }
-                    if ((ExtensionSource != null)) {
-                        foreach (IMenuItem candidate in ExtensionSource.MenuItems) {
+                    if ((ColumnSource != null)) {
+                        foreach (AppendResult candidate in ColumnSource.Columns) {
                             item = candidate;
-                            if ((item is ISeparatorItem)) {
+                            if ((item is GroupMarker)) {
                                 items.Add(item);
                                 break;
                             }
                         }
                     }
                 }
-                Children = items.ToArray();
+                Items = items.ToArray();
             }
         }
         
@@ -471,14 +471,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// <summary>
             /// A new CountColumn from default flags, not a copy of this instance.
             /// </summary>
-            public override IMenuItem Clone() {
+            public override AppendResult Clone() {
                 return new FileListControl2.CountColumn<ItemType>();
             }
             
             protected override void BuildFilters() {
-                System.Collections.Generic.List<IMenuItem> items;
-                IMenuItem item;
-                IMenuItem[] entries = new IMenuItem[9];
+                System.Collections.Generic.List<AppendResult> items;
+                AppendResult item;
+                AppendResult[] entries = new AppendResult[9];
                 entries[0] = new FileListControl2.BannerEntry<ItemType>(false, false, false, false);
                 entries[1] = new FileListControl2.ColumnSpec02<ItemType>(true, false, false, true);
                 entries[2] = new FileListControl2.ColumnSpec03<ItemType>(true, false, false, true);
@@ -488,12 +488,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 entries[6] = new FileListControl2.ColumnSpec07<ItemType>(true, false, false, true);
                 entries[7] = new FileListControl2.ColumnSpec08<ItemType>(true, false, false, true);
                 entries[8] = new FileListControl2.ColumnSpec09<ItemType>(true, false, false, true);
-                items = new System.Collections.Generic.List<IMenuItem>(entries);
+                items = new System.Collections.Generic.List<AppendResult>(entries);
                 if ((FileSystemSyncView.IsInitialized)) {
-                    System.Collections.Generic.List<IMenuItem> extended = items;
+                    System.Collections.Generic.List<AppendResult> extended = items;
                     // CountColumn skips its own type. ActionEntry therefore moves down to index 9
                     // and the array shrinks to 14.
-                    entries = new IMenuItem[14];
+                    entries = new AppendResult[14];
                     entries[0] = new FileListControl2.ButtonEntry<ItemType>(false, false, false, true);
                     entries[1] = new FileListControl2.AuthorColumn<ItemType>(false, false, false, true);
                     entries[2] = new FileListControl2.ColumnSpec12<ItemType>(true, false, false, true);
@@ -511,27 +511,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     extended.AddRange(entries);
                 }
                 if ((FileSystemSyncView.IsInitialized)) {
-                    System.Collections.Generic.List<IMenuItem> trailing = items;
-                    entries = new IMenuItem[1];
+                    System.Collections.Generic.List<AppendResult> trailing = items;
+                    entries = new AppendResult[1];
                     entries[0] = new FileListControl2.ColumnSpec20<ItemType>(false, false, false);
                     trailing.AddRange(entries);
                 }
                 if ((IsLocked == false)) {
-                    foreach (IMenuItem entry in items) {
+                    foreach (AppendResult entry in items) {
                         item = entry;
                         item.IsLocked = false;
                     }
-                    if ((ExtensionSource != null)) {
-                        foreach (IMenuItem candidate in ExtensionSource.MenuItems) {
+                    if ((ColumnSource != null)) {
+                        foreach (AppendResult candidate in ColumnSource.Columns) {
                             item = candidate;
-                            if ((item is ISeparatorItem)) {
+                            if ((item is GroupMarker)) {
                                 items.Add(item);
                                 break;
                             }
                         }
                     }
                 }
-                Children = items.ToArray();
+                Items = items.ToArray();
             }
         }
         
@@ -556,7 +556,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// Gives a new PreviewColumnSet. Constructor flags and children of this one are not
             /// copied.
             /// </summary>
-            public override IMenuItem Clone() {
+            public override AppendResult Clone() {
                 return new FileListControl2.PreviewColumnSet<ItemType>();
             }
             
@@ -565,9 +565,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// extended entries are kept.
             /// </summary>
             protected override void BuildColumns() {
-                System.Collections.Generic.List<IMenuItem> items;
-                IMenuItem item;
-                IMenuItem[] entries = new IMenuItem[9];
+                System.Collections.Generic.List<AppendResult> items;
+                AppendResult item;
+                AppendResult[] entries = new AppendResult[9];
                 entries[0] = new FileListControl2.BannerEntry<ItemType>(false, false, false, false);
                 entries[1] = new FileListControl2.ColumnSpec02<ItemType>(true, false, false, true);
                 entries[2] = new FileListControl2.ColumnSpec03<ItemType>(true, false, false, true);
@@ -577,12 +577,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 entries[6] = new FileListControl2.ColumnSpec07<ItemType>(true, false, false, true);
                 entries[7] = new FileListControl2.ColumnSpec08<ItemType>(true, false, false, true);
                 entries[8] = new FileListControl2.ColumnSpec09<ItemType>(true, false, false, true);
-                items = new System.Collections.Generic.List<IMenuItem>(entries);
+                items = new System.Collections.Generic.List<AppendResult>(entries);
                 if ((FileSystemSyncView.IsInitialized)) {
-                    System.Collections.Generic.List<IMenuItem> extended = items;
+                    System.Collections.Generic.List<AppendResult> extended = items;
                     // PreviewColumnSet is not among these types either, so the full 15 are listed
                     // at the same indices as in DefaultColumnSet.
-                    entries = new IMenuItem[15];
+                    entries = new AppendResult[15];
                     entries[0] = new FileListControl2.ButtonEntry<ItemType>(false, false, false, true);
                     entries[1] = new FileListControl2.AuthorColumn<ItemType>(false, false, false, true);
                     entries[2] = new FileListControl2.ColumnSpec12<ItemType>(true, false, false, true);
@@ -601,27 +601,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     extended.AddRange(entries);
                 }
                 if ((FileSystemSyncView.IsInitialized)) {
-                    System.Collections.Generic.List<IMenuItem> trailing = items;
-                    entries = new IMenuItem[1];
+                    System.Collections.Generic.List<AppendResult> trailing = items;
+                    entries = new AppendResult[1];
                     entries[0] = new FileListControl2.ColumnSpec20<ItemType>(false, false, false);
                     trailing.AddRange(entries);
                 }
                 if ((IsLocked == false)) {
-                    foreach (IMenuItem entry in items) {
+                    foreach (AppendResult entry in items) {
                         item = entry;
                         item.IsLocked = false;
                     }
-                    if ((ExtensionSource != null)) {
-                        foreach (IMenuItem candidate in ExtensionSource.MenuItems) {
+                    if ((ColumnSource != null)) {
+                        foreach (AppendResult candidate in ColumnSource.Columns) {
                             item = candidate;
-                            if ((item is ISeparatorItem)) {
+                            if ((item is GroupMarker)) {
                                 items.Add(item);
                                 break;
                             }
                         }
                     }
                 }
-                Children = items.ToArray();
+                Items = items.ToArray();
             }
         }
         
@@ -645,18 +645,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// Returns a fresh ActionEntry with default flags. Nothing of this instance is carried
             /// over.
             /// </summary>
-            public override IMenuItem Clone() {
+            public override AppendResult Clone() {
                 return new FileListControl2.ActionEntry<ItemType>();
             }
             
             /// <summary>
             /// 9 standard entries, 14 extended, ColumnSpec20, then at most one shared separator
-            /// from ExtensionSource.
+            /// from ColumnSource.
             /// </summary>
             protected override void BuildColumns() {
-                System.Collections.Generic.List<IMenuItem> items;
-                IMenuItem item;
-                IMenuItem[] entries = new IMenuItem[9];
+                System.Collections.Generic.List<AppendResult> items;
+                AppendResult item;
+                AppendResult[] entries = new AppendResult[9];
                 entries[0] = new FileListControl2.BannerEntry<ItemType>(false, false, false, false);
                 entries[1] = new FileListControl2.ColumnSpec02<ItemType>(true, false, false, true);
                 entries[2] = new FileListControl2.ColumnSpec03<ItemType>(true, false, false, true);
@@ -666,12 +666,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 entries[6] = new FileListControl2.ColumnSpec07<ItemType>(true, false, false, true);
                 entries[7] = new FileListControl2.ColumnSpec08<ItemType>(true, false, false, true);
                 entries[8] = new FileListControl2.ColumnSpec09<ItemType>(true, false, false, true);
-                items = new System.Collections.Generic.List<IMenuItem>(entries);
+                items = new System.Collections.Generic.List<AppendResult>(entries);
                 if ((FileSystemSyncView.IsInitialized)) {
-                    System.Collections.Generic.List<IMenuItem> extended = items;
+                    System.Collections.Generic.List<AppendResult> extended = items;
                     // ActionEntry is omitted from its own list. ArchiveColumnSet takes index 10
                     // and the array holds 14.
-                    entries = new IMenuItem[14];
+                    entries = new AppendResult[14];
                     entries[0] = new FileListControl2.ButtonEntry<ItemType>(false, false, false, true);
                     entries[1] = new FileListControl2.AuthorColumn<ItemType>(false, false, false, true);
                     entries[2] = new FileListControl2.ColumnSpec12<ItemType>(true, false, false, true);
@@ -689,27 +689,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     extended.AddRange(entries);
                 }
                 if ((FileSystemSyncView.IsInitialized)) {
-                    System.Collections.Generic.List<IMenuItem> trailing = items;
-                    entries = new IMenuItem[1];
+                    System.Collections.Generic.List<AppendResult> trailing = items;
+                    entries = new AppendResult[1];
                     entries[0] = new FileListControl2.ColumnSpec20<ItemType>(false, false, false);
                     trailing.AddRange(entries);
                 }
                 if ((IsLocked == false)) {
-                    foreach (IMenuItem entry in items) {
+                    foreach (AppendResult entry in items) {
                         item = entry;
                         item.IsLocked = false;
                     }
-                    if ((ExtensionSource != null)) {
-                        foreach (IMenuItem candidate in ExtensionSource.MenuItems) {
+                    if ((ColumnSource != null)) {
+                        foreach (AppendResult candidate in ColumnSource.Columns) {
                             item = candidate;
-                            if ((item is ISeparatorItem)) {
+                            if ((item is GroupMarker)) {
                                 items.Add(item);
                                 break;
                             }
                         }
                     }
                 }
-                Children = items.ToArray();
+                Items = items.ToArray();
             }
         }
         
@@ -733,7 +733,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// Creates an empty EntryCatalogBase through the parameterless constructor. Flags given
             /// to the other constructors do not pass to the copy.
             /// </summary>
-            public override IMenuItem Clone() {
+            public override AppendResult Clone() {
                 return new FileListControl2.EntryCatalogBase<ItemType>();
             }
         }
