@@ -548,9 +548,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private void InsertTableRecord49(FolderRecord instance) { }
 		private void UpdateTableRecord49(FolderRecord instance) { }
 		private void DeleteTableRecord49(FolderRecord instance) { }
-		private void InsertLinkRecord(LinkRecord instance) { }
-		private void UpdateLinkRecord(LinkRecord instance) { }
-		private void DeleteLinkRecord(LinkRecord instance) { }
+		private void InsertLinkRecord(FileNote instance) { }
+		private void UpdateLinkRecord(FileNote instance) { }
+		private void DeleteLinkRecord(FileNote instance) { }
 		private void InsertGroupRecord(GroupRecord instance) { }
 		private void UpdateGroupRecord(GroupRecord instance) { }
 		private void DeleteGroupRecord(GroupRecord instance) { }

@@ -129,21 +129,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             }
         }
 
-        public ConcurrentBag<LinkRecord> LinkCache
+        public ConcurrentBag<FileNote> LinkCache
         {
             get
             {
                 if (linkCache == null)
-                    linkCache = new ConcurrentBag<LinkRecord>();
+                    linkCache = new ConcurrentBag<FileNote>();
                 return linkCache;
             }
         }
 
-        public Table<LinkRecord> LinkTable
+        public Table<FileNote> LinkTable
         {
             get
             {
-                return this.GetTable<LinkRecord>();
+                return this.GetTable<FileNote>();
             }
         }
 

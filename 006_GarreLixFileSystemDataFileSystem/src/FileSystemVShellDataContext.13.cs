@@ -369,10 +369,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void RefListPagingHandler(ChangeSender sender, ref List<QueryRow35> items, string commandText);
 	public delegate void ListCachingHandler(ChangeSender sender, List<Record38> items, string commandText);
 	public delegate void EntityRecord006(Document entity);
-	public delegate void ListExportingHandler(ChangeSender sender, List<LinkRecord> items, string commandText);
+	public delegate void ListExportingHandler(ChangeSender sender, List<FileNote> items, string commandText);
 	public delegate void EntityRecord277(ref ConcurrentBag<ChangeRecord> entities, List<ChangeRecord> changes, ref HandlingResult handlingState);
 	public delegate void EntityRecord224(ChangeItem04 entity);
-	public delegate void EntityRecord206(LinkRecord entity);
+	public delegate void EntityRecord206(FileNote entity);
 	public delegate void ConfigurationChangedHandler(Blob entity);
 	public delegate void RefListExportingHandler(ChangeSender sender, ref List<QueryRow42> items, string commandText);
 	public delegate void RefListGroupingHandler(ChangeSender sender, ref List<QueryRow33> items, string commandText);

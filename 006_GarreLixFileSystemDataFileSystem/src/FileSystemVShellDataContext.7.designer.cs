@@ -181,7 +181,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool EntityItem08Loaded = false;
 		public bool EntityItem08Merged = false;
 		public ConcurrentDictionary<string, EntityItem08> EntityItem08ByKey = new ConcurrentDictionary<string, EntityItem08>();
-		private ConcurrentBag<LinkRecord> LinkRecordBag = null;
+		private ConcurrentBag<FileNote> LinkRecordBag = null;
 		private ConcurrentBag<QueryRow41> QueryRow41Bag = new ConcurrentBag<QueryRow41>();
 		private object QueryRow41Lock = new object();
 		public bool QueryRow41Loaded = false;
@@ -398,7 +398,7 @@ if(EntityItem02Bag != null) EntityItem02Bag = new ConcurrentBag<EntityItem02>();
 if(Record42Bag != null) Record42Bag = new ConcurrentBag<Record42>();
 if(PermissionRecordBag != null) PermissionRecordBag = new ConcurrentBag<PermissionRecord>();
 if(FolderRecordBag != null) FolderRecordBag = new ConcurrentBag<FolderRecord>();
-if(LinkRecordBag != null) LinkRecordBag = new ConcurrentBag<LinkRecord>();
+if(LinkRecordBag != null) LinkRecordBag = new ConcurrentBag<FileNote>();
 if(GroupRecordBag != null) GroupRecordBag = new ConcurrentBag<GroupRecord>();
 if(ChangeItem13Bag != null) ChangeItem13Bag = new ConcurrentBag<ChangeItem13>();
 if(ChangeItem04Bag != null) ChangeItem04Bag = new ConcurrentBag<ChangeItem04>();

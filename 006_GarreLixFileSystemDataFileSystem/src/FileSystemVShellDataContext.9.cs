@@ -60,8 +60,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// </summary>
 		public static void RaiseRecordType04RefList(ChangeSender sender, ref System.Collections.Generic.List<FileRecord> entities, string message, out bool handled) { handled = CompiledQuery204 != null; if (handled) CompiledQuery204(sender, ref entities, message); foreach (var item in entities.Where(d => d._324679695 == true).ToList()) { item._324679695 = false; } }
 		public static void RaiseRecordType06Single(EntityItem08 entity) { if (CompiledQuery205 != null) CompiledQuery205(entity); }
-		public static void RaiseRecordType07Single(LinkRecord entity) { if (CompiledQuery206 != null) CompiledQuery206(entity); }
-		public static void RaiseRecordType07List(ChangeSender sender, System.Collections.Generic.List<LinkRecord> entities, string message, out bool handled) { handled = CompiledQuery207 != null; if (handled) CompiledQuery207(sender, entities, message); }
+		public static void RaiseRecordType07Single(FileNote entity) { if (CompiledQuery206 != null) CompiledQuery206(entity); }
+		public static void RaiseRecordType07List(ChangeSender sender, System.Collections.Generic.List<FileNote> entities, string message, out bool handled) { handled = CompiledQuery207 != null; if (handled) CompiledQuery207(sender, entities, message); }
 		/// <summary>
 		/// The reset loop runs even on an empty list, and then it simply does nothing.
 		/// </summary>

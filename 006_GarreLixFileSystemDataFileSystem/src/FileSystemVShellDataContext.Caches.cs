@@ -36,7 +36,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private ConcurrentBag<ChildRecordEight> historyItems { get { return ChildRecordEightBag; } set { ChildRecordEightBag = value; } }
 		private bool historyLoaded { get { return ChildRecordEightLoaded; } set { ChildRecordEightLoaded = value; } }
 		private object historyLock { get { return ChildRecordEightLock; } set { ChildRecordEightLock = value; } }
-		private ConcurrentBag<LinkRecord> linkCache { get { return LinkRecordBag; } set { LinkRecordBag = value; } }
+		private ConcurrentBag<FileNote> linkCache { get { return LinkRecordBag; } set { LinkRecordBag = value; } }
 		private ConcurrentBag<ChangeItem21> lockCache { get { return ChangeItem21Bag; } set { ChangeItem21Bag = value; } }
 		private ConcurrentDictionary<string, MountRecord> mountIndex { get { return MountRecordsByKey; } set { MountRecordsByKey = value; } }
 		private ConcurrentBag<MountRecord> mountItems { get { return MountRecordBag; } set { MountRecordBag = value; } }

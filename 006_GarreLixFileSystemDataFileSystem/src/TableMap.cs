@@ -72,7 +72,7 @@ global using QueryRow37 = GarreLix.FileSystem.Data.FileSystemVShellDB.OfficeFile
 global using ChildRecordTwo = GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode;
 global using FolderRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileNodeDataStream;
 global using FileRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileDataStream;
-global using LinkRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileNote;
+// Slot FileNote (LinkRecord in the first commit) is named FileNote where it is used: LinkRecord is the UI layer's account-system record (DataRecords.Tables.cs).
 global using EntityItem08 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileNote2;
 global using GroupRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemTypeRecord;
 global using QueryRow41 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemFolder;

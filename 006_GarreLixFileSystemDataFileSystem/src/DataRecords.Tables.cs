@@ -1,0 +1,2715 @@
+// The UI layer's (005) records of the data namespace that 006 holds under no other name, written from their
+// callers. A record that the filters query names its table's columns under the property names the filters
+// give them (FieldDescriptor2 and the like), so its [Column] members are those names.
+namespace GarreLix.FileSystem.Data.FileSystemVShellDB
+{
+	using System;
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+
+	/// <summary>
+	/// A file-system type row (table FileSys.FileSysType) as the UI layer reads it; ApiTokenEntry and
+	/// FileSysTypeRecord are its two forms.
+	/// </summary>
+	public abstract class TokenRecord : TableRecord
+	{
+	}
+
+	/// <summary>
+	/// A file-system type with the backup domains and folder entries of its type.
+	/// </summary>
+	[Table(Name="FileSys.[FileSysType]")]
+	public class ApiTokenEntry : TokenRecord
+	{
+		private string _41793214Value;
+		[Column(Name="[FileSysID]", Storage="_41793214Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string _41793214
+		{
+			get { return this._41793214Value; }
+			set { this.SetValue(ref this._41793214Value, value, "_41793214"); }
+		}
+
+		private string __2031318514Value;
+		[Column(Name="[FileSysType]", Storage="__2031318514Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __2031318514
+		{
+			get { return this.__2031318514Value; }
+			set { this.SetValue(ref this.__2031318514Value, value, "__2031318514"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this._41793214; }
+		}
+
+		private bool domainsLoaded;
+		public bool DomainsLoaded
+		{
+			get { return this.domainsLoaded; }
+			set { this.SetValue(ref this.domainsLoaded, value, "DomainsLoaded"); }
+		}
+
+		private bool entriesLoaded;
+		public bool EntriesLoaded
+		{
+			get { return this.entriesLoaded; }
+			set { this.SetValue(ref this.entriesLoaded, value, "EntriesLoaded"); }
+		}
+	}
+
+	/// <summary>
+	/// The other form of a file-system type row; its sets are marked stale rather than unloaded.
+	/// </summary>
+	[Table(Name="FileSys.[FileSysType]")]
+	public class FileSysTypeRecord : TokenRecord
+	{
+		private string _41793214Value;
+		[Column(Name="[FileSysID]", Storage="_41793214Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string _41793214
+		{
+			get { return this._41793214Value; }
+			set { this.SetValue(ref this._41793214Value, value, "_41793214"); }
+		}
+
+		private string __2031318514Value;
+		[Column(Name="[FileSysType]", Storage="__2031318514Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __2031318514
+		{
+			get { return this.__2031318514Value; }
+			set { this.SetValue(ref this.__2031318514Value, value, "__2031318514"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this._41793214; }
+		}
+
+		private bool domainsStale;
+		public bool DomainsStale
+		{
+			get { return this.domainsStale; }
+			set { this.SetValue(ref this.domainsStale, value, "DomainsStale"); }
+		}
+
+		private bool entriesStale;
+		public bool EntriesStale
+		{
+			get { return this.entriesStale; }
+			set { this.SetValue(ref this.entriesStale, value, "EntriesStale"); }
+		}
+	}
+
+	/// <summary>
+	/// An account-system row (table Access.AccountSystem) as a link node shows it; ShareItem and LinkItem
+	/// are its two forms. LinkKey is the key the data context indexes it by.
+	/// </summary>
+	public abstract class LinkRecord : TableRecord
+	{
+		private string linkKey;
+		public string LinkKey
+		{
+			get { return this.linkKey; }
+			set { this.SetValue(ref this.linkKey, value, "LinkKey"); }
+		}
+	}
+
+	/// <summary>
+	/// An account system (Access.AccountSystem) in the form the legacy views read.
+	/// </summary>
+	[Table(Name="Access.[AccountSystem]")]
+	public class ShareItem : LinkRecord
+	{
+		private string _1892118731Value;
+		[Column(Name="[AccountSysID]", Storage="_1892118731Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string _1892118731
+		{
+			get { return this._1892118731Value; }
+			set { this.SetValue(ref this._1892118731Value, value, "_1892118731"); }
+		}
+
+		private string __413039810Value;
+		[Column(Name="[SystemName]", Storage="__413039810Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __413039810
+		{
+			get { return this.__413039810Value; }
+			set { this.SetValue(ref this.__413039810Value, value, "__413039810"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this._1892118731; }
+		}
+	}
+
+	/// <summary>
+	/// An account system (Access.AccountSystem) in the form the current views read.
+	/// </summary>
+	[Table(Name="Access.[AccountSystem]")]
+	public class LinkItem : LinkRecord
+	{
+		private string _1892118731Value;
+		[Column(Name="[AccountSysID]", Storage="_1892118731Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string _1892118731
+		{
+			get { return this._1892118731Value; }
+			set { this.SetValue(ref this._1892118731Value, value, "_1892118731"); }
+		}
+
+		private string __413039810Value;
+		[Column(Name="[SystemName]", Storage="__413039810Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __413039810
+		{
+			get { return this.__413039810Value; }
+			set { this.SetValue(ref this.__413039810Value, value, "__413039810"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this._1892118731; }
+		}
+	}
+
+	/// <summary>
+	/// An access role (Access.AccessRole) with the account system it belongs to.
+	/// </summary>
+	[Table(Name="Access.[AccessRole]")]
+	public class AccessRoleRecord : TableRecord
+	{
+		private string _1755032781Value;
+		[Column(Name="[RoleID]", Storage="_1755032781Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string _1755032781
+		{
+			get { return this._1755032781Value; }
+			set { this.SetValue(ref this._1755032781Value, value, "_1755032781"); }
+		}
+
+		private string _2061209350Value;
+		[Column(Name="[RoleName]", Storage="_2061209350Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _2061209350
+		{
+			get { return this._2061209350Value; }
+			set { this.SetValue(ref this._2061209350Value, value, "_2061209350"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this._1755032781; }
+		}
+
+		private string roleId;
+		public string RoleId
+		{
+			get { return this.roleId; }
+			set { this.SetValue(ref this.roleId, value, "RoleId"); }
+		}
+
+		private LinkItem roleSet;
+		public LinkItem RoleSet
+		{
+			get { return this.roleSet; }
+			set { this.SetValue(ref this.roleSet, value, "RoleSet"); }
+		}
+
+		private bool entriesStale;
+		public bool EntriesStale
+		{
+			get { return this.entriesStale; }
+			set { this.SetValue(ref this.entriesStale, value, "EntriesStale"); }
+		}
+	}
+
+	/// <summary>
+	/// The legacy form of an access role row (Access.AccessRole).
+	/// </summary>
+	[Table(Name="Access.[AccessRole]")]
+	public class LegacyAccessRoleRecord : TableRecord
+	{
+		private string _1755032781Value;
+		[Column(Name="[RoleID]", Storage="_1755032781Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string _1755032781
+		{
+			get { return this._1755032781Value; }
+			set { this.SetValue(ref this._1755032781Value, value, "_1755032781"); }
+		}
+
+		private string _2061209350Value;
+		[Column(Name="[RoleName]", Storage="_2061209350Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _2061209350
+		{
+			get { return this._2061209350Value; }
+			set { this.SetValue(ref this._2061209350Value, value, "_2061209350"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this._1755032781; }
+		}
+
+		private ShareItem roleSet;
+		public ShareItem RoleSet
+		{
+			get { return this.roleSet; }
+			set { this.SetValue(ref this.roleSet, value, "RoleSet"); }
+		}
+
+		private bool entriesLoaded;
+		public bool EntriesLoaded
+		{
+			get { return this.entriesLoaded; }
+			set { this.SetValue(ref this.entriesLoaded, value, "EntriesLoaded"); }
+		}
+	}
+
+	/// <summary>
+	/// A remote site (Access.RemoteSite).
+	/// </summary>
+	[Table(Name="Access.[RemoteSite]")]
+	public class RemoteSiteRecord : TableRecord
+	{
+		private string __146044633Value;
+		[Column(Name="[SiteID]", Storage="__146044633Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string __146044633
+		{
+			get { return this.__146044633Value; }
+			set { this.SetValue(ref this.__146044633Value, value, "__146044633"); }
+		}
+
+		private string _1892205282Value;
+		[Column(Name="[SiteName]", Storage="_1892205282Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _1892205282
+		{
+			get { return this._1892205282Value; }
+			set { this.SetValue(ref this._1892205282Value, value, "_1892205282"); }
+		}
+
+		private string _738640145Value;
+		[Column(Name="[DomainNameOrIP]", Storage="_738640145Value", DbType="NVarChar(120) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _738640145
+		{
+			get { return this._738640145Value; }
+			set { this.SetValue(ref this._738640145Value, value, "_738640145"); }
+		}
+
+		private string __732929687Value;
+		[Column(Name="[ProtocolType]", Storage="__732929687Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __732929687
+		{
+			get { return this.__732929687Value; }
+			set { this.SetValue(ref this.__732929687Value, value, "__732929687"); }
+		}
+
+		private Nullable<int> _527734837Value;
+		[Column(Name="[PortNumber]", Storage="_527734837Value", DbType="Int NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<int> _527734837
+		{
+			get { return this._527734837Value; }
+			set { this.SetValue(ref this._527734837Value, value, "_527734837"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__146044633; }
+		}
+	}
+
+	/// <summary>
+	/// The legacy form of a remote site row (Access.RemoteSite).
+	/// </summary>
+	[Table(Name="Access.[RemoteSite]")]
+	public class LegacyRemoteSiteRecord : TableRecord
+	{
+		private string __146044633Value;
+		[Column(Name="[SiteID]", Storage="__146044633Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string __146044633
+		{
+			get { return this.__146044633Value; }
+			set { this.SetValue(ref this.__146044633Value, value, "__146044633"); }
+		}
+
+		private string _1892205282Value;
+		[Column(Name="[SiteName]", Storage="_1892205282Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _1892205282
+		{
+			get { return this._1892205282Value; }
+			set { this.SetValue(ref this._1892205282Value, value, "_1892205282"); }
+		}
+
+		private string _738640145Value;
+		[Column(Name="[DomainNameOrIP]", Storage="_738640145Value", DbType="NVarChar(120) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _738640145
+		{
+			get { return this._738640145Value; }
+			set { this.SetValue(ref this._738640145Value, value, "_738640145"); }
+		}
+
+		private string __732929687Value;
+		[Column(Name="[ProtocolType]", Storage="__732929687Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __732929687
+		{
+			get { return this.__732929687Value; }
+			set { this.SetValue(ref this.__732929687Value, value, "__732929687"); }
+		}
+
+		private Nullable<int> _527734837Value;
+		[Column(Name="[PortNumber]", Storage="_527734837Value", DbType="Int NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<int> _527734837
+		{
+			get { return this._527734837Value; }
+			set { this.SetValue(ref this._527734837Value, value, "_527734837"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__146044633; }
+		}
+	}
+
+	/// <summary>
+	/// A security storage (Access.SecurityStorage) as the data providers (009) load it from the
+	/// configuration: its root entry and kind with their titles, paths and state flags.
+	/// </summary>
+	[Table(Name="Access.[SecurityStorage]")]
+	public class DataItem : TableRecord
+	{
+		private string _1422317499Value;
+		[Column(Name="[StoreID]", Storage="_1422317499Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string _1422317499
+		{
+			get { return this._1422317499Value; }
+			set { this.SetValue(ref this._1422317499Value, value, "_1422317499"); }
+		}
+
+		private string __1178241997Value;
+		[Column(Name="[StoreName]", Storage="__1178241997Value", DbType="NVarChar(70) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1178241997
+		{
+			get { return this.__1178241997Value; }
+			set { this.SetValue(ref this.__1178241997Value, value, "__1178241997"); }
+		}
+
+		private string __1297394259Value;
+		[Column(Name="[StoreEntry]", Storage="__1297394259Value", DbType="NVarChar(100) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1297394259
+		{
+			get { return this.__1297394259Value; }
+			set { this.SetValue(ref this.__1297394259Value, value, "__1297394259"); }
+		}
+
+		private string _1202491489Value;
+		[Column(Name="[StorePath]", Storage="_1202491489Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _1202491489
+		{
+			get { return this._1202491489Value; }
+			set { this.SetValue(ref this._1202491489Value, value, "_1202491489"); }
+		}
+
+		private string _2055482249Value;
+		[Column(Name="[StoreRoot]", Storage="_2055482249Value", DbType="NVarChar(100) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _2055482249
+		{
+			get { return this._2055482249Value; }
+			set { this.SetValue(ref this._2055482249Value, value, "_2055482249"); }
+		}
+
+		private string __1867468190Value;
+		[Column(Name="[TempFilePath]", Storage="__1867468190Value", DbType="NVarChar(120) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1867468190
+		{
+			get { return this.__1867468190Value; }
+			set { this.SetValue(ref this.__1867468190Value, value, "__1867468190"); }
+		}
+
+		private bool _2084052876Value;
+		[Column(Name="[AllocationFailed]", Storage="_2084052876Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public bool _2084052876
+		{
+			get { return this._2084052876Value; }
+			set { this.SetValue(ref this._2084052876Value, value, "_2084052876"); }
+		}
+
+		private bool _975546977Value;
+		[Column(Name="[IsStoreActive]", Storage="_975546977Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public bool _975546977
+		{
+			get { return this._975546977Value; }
+			set { this.SetValue(ref this._975546977Value, value, "_975546977"); }
+		}
+
+		private bool __1712461958Value;
+		[Column(Name="[IsUpdatePending]", Storage="__1712461958Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public bool __1712461958
+		{
+			get { return this.__1712461958Value; }
+			set { this.SetValue(ref this.__1712461958Value, value, "__1712461958"); }
+		}
+
+		private Nullable<bool> _1005881434Value;
+		[Column(Name="[IsDefaultStore]", Storage="_1005881434Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<bool> _1005881434
+		{
+			get { return this._1005881434Value; }
+			set { this.SetValue(ref this._1005881434Value, value, "_1005881434"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this._1422317499; }
+		}
+
+		private string storeId;
+		public string StoreId
+		{
+			get { return this.storeId; }
+			set { this.SetValue(ref this.storeId, value, "StoreId"); }
+		}
+
+		private string storePath;
+		public string StorePath
+		{
+			get { return this.storePath; }
+			set { this.SetValue(ref this.storePath, value, "StorePath"); }
+		}
+
+		private string rootEntry;
+		public string RootEntry
+		{
+			get { return this.rootEntry; }
+			set { this.SetValue(ref this.rootEntry, value, "RootEntry"); }
+		}
+
+		private string rootEntryTitle;
+		public string RootEntryTitle
+		{
+			get { return this.rootEntryTitle; }
+			set { this.SetValue(ref this.rootEntryTitle, value, "RootEntryTitle"); }
+		}
+
+		private string rootKindName;
+		public string RootKindName
+		{
+			get { return this.rootKindName; }
+			set { this.SetValue(ref this.rootKindName, value, "RootKindName"); }
+		}
+
+		private string rootKindTitle;
+		public string RootKindTitle
+		{
+			get { return this.rootKindTitle; }
+			set { this.SetValue(ref this.rootKindTitle, value, "RootKindTitle"); }
+		}
+
+		private string rootSelect;
+		public string RootSelect
+		{
+			get { return this.rootSelect; }
+			set { this.SetValue(ref this.rootSelect, value, "RootSelect"); }
+		}
+
+		private string tempFile;
+		public string TempFile
+		{
+			get { return this.tempFile; }
+			set { this.SetValue(ref this.tempFile, value, "TempFile"); }
+		}
+
+		private string documentKey;
+		public string DocumentKey
+		{
+			get { return this.documentKey; }
+			set { this.SetValue(ref this.documentKey, value, "DocumentKey"); }
+		}
+
+		private object data;
+		public object Data
+		{
+			get { return this.data; }
+			set { this.SetValue(ref this.data, value, "Data"); }
+		}
+
+		private bool allocFailed;
+		public bool AllocFailed
+		{
+			get { return this.allocFailed; }
+			set { this.SetValue(ref this.allocFailed, value, "AllocFailed"); }
+		}
+
+		private bool isDefault;
+		public bool IsDefault
+		{
+			get { return this.isDefault; }
+			set { this.SetValue(ref this.isDefault, value, "IsDefault"); }
+		}
+
+		private bool isFound;
+		public bool IsFound
+		{
+			get { return this.isFound; }
+			set { this.SetValue(ref this.isFound, value, "IsFound"); }
+		}
+
+		private bool isInitialized;
+		public bool IsInitialized
+		{
+			get { return this.isInitialized; }
+			set { this.SetValue(ref this.isInitialized, value, "IsInitialized"); }
+		}
+
+		private bool isLoading;
+		public bool IsLoading
+		{
+			get { return this.isLoading; }
+			set { this.SetValue(ref this.isLoading, value, "IsLoading"); }
+		}
+
+		private bool updatePending;
+		public bool UpdatePending
+		{
+			get { return this.updatePending; }
+			set { this.SetValue(ref this.updatePending, value, "UpdatePending"); }
+		}
+
+		private Nullable<bool> usesFileStore;
+		public Nullable<bool> UsesFileStore
+		{
+			get { return this.usesFileStore; }
+			set { this.SetValue(ref this.usesFileStore, value, "UsesFileStore"); }
+		}
+	}
+
+	/// <summary>
+	/// A security storage row in the form the data source views (005) page through.
+	/// </summary>
+	public class PolicyEntry : DataItem
+	{
+	}
+
+	/// <summary>
+	/// A security storage (Access.SecurityStorage) in the form the storage view models read, with the
+	/// change flags of its domain and log sets.
+	/// </summary>
+	[Table(Name="Access.[SecurityStorage]")]
+	public class RecordEntry : TableRecord
+	{
+		private string _1422317499Value;
+		[Column(Name="[StoreID]", Storage="_1422317499Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string _1422317499
+		{
+			get { return this._1422317499Value; }
+			set { this.SetValue(ref this._1422317499Value, value, "_1422317499"); }
+		}
+
+		private string __1178241997Value;
+		[Column(Name="[StoreName]", Storage="__1178241997Value", DbType="NVarChar(70) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1178241997
+		{
+			get { return this.__1178241997Value; }
+			set { this.SetValue(ref this.__1178241997Value, value, "__1178241997"); }
+		}
+
+		private string __1297394259Value;
+		[Column(Name="[StoreEntry]", Storage="__1297394259Value", DbType="NVarChar(100) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1297394259
+		{
+			get { return this.__1297394259Value; }
+			set { this.SetValue(ref this.__1297394259Value, value, "__1297394259"); }
+		}
+
+		private string __1718638501Value;
+		[Column(Name="[StoreEntryDisplay]", Storage="__1718638501Value", DbType="NVarChar(100) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1718638501
+		{
+			get { return this.__1718638501Value; }
+			set { this.SetValue(ref this.__1718638501Value, value, "__1718638501"); }
+		}
+
+		private string __99687594Value;
+		[Column(Name="[StoreEntryKindDispl]", Storage="__99687594Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __99687594
+		{
+			get { return this.__99687594Value; }
+			set { this.SetValue(ref this.__99687594Value, value, "__99687594"); }
+		}
+
+		private string _1202491489Value;
+		[Column(Name="[StorePath]", Storage="_1202491489Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _1202491489
+		{
+			get { return this._1202491489Value; }
+			set { this.SetValue(ref this._1202491489Value, value, "_1202491489"); }
+		}
+
+		private string _2055482249Value;
+		[Column(Name="[StoreRoot]", Storage="_2055482249Value", DbType="NVarChar(100) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _2055482249
+		{
+			get { return this._2055482249Value; }
+			set { this.SetValue(ref this._2055482249Value, value, "_2055482249"); }
+		}
+
+		private string __1867468190Value;
+		[Column(Name="[TempFilePath]", Storage="__1867468190Value", DbType="NVarChar(120) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1867468190
+		{
+			get { return this.__1867468190Value; }
+			set { this.SetValue(ref this.__1867468190Value, value, "__1867468190"); }
+		}
+
+		private bool _2084052876Value;
+		[Column(Name="[AllocationFailed]", Storage="_2084052876Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public bool _2084052876
+		{
+			get { return this._2084052876Value; }
+			set { this.SetValue(ref this._2084052876Value, value, "_2084052876"); }
+		}
+
+		private bool _975546977Value;
+		[Column(Name="[IsStoreActive]", Storage="_975546977Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public bool _975546977
+		{
+			get { return this._975546977Value; }
+			set { this.SetValue(ref this._975546977Value, value, "_975546977"); }
+		}
+
+		private bool __1712461958Value;
+		[Column(Name="[IsUpdatePending]", Storage="__1712461958Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public bool __1712461958
+		{
+			get { return this.__1712461958Value; }
+			set { this.SetValue(ref this.__1712461958Value, value, "__1712461958"); }
+		}
+
+		private Nullable<bool> _1005881434Value;
+		[Column(Name="[IsDefaultStore]", Storage="_1005881434Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<bool> _1005881434
+		{
+			get { return this._1005881434Value; }
+			set { this.SetValue(ref this._1005881434Value, value, "_1005881434"); }
+		}
+
+		private Nullable<bool> __737663749Value;
+		[Column(Name="[IsStoreAvailable]", Storage="__737663749Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<bool> __737663749
+		{
+			get { return this.__737663749Value; }
+			set { this.SetValue(ref this.__737663749Value, value, "__737663749"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this._1422317499; }
+		}
+
+		private LinkItem association;
+		public LinkItem Association
+		{
+			get { return this.association; }
+			set { this.SetValue(ref this.association, value, "Association"); }
+		}
+
+		private bool domainEntriesChanged;
+		public bool DomainEntriesChanged
+		{
+			get { return this.domainEntriesChanged; }
+			set { this.SetValue(ref this.domainEntriesChanged, value, "DomainEntriesChanged"); }
+		}
+
+		private bool storageLogEntriesChanged;
+		public bool StorageLogEntriesChanged
+		{
+			get { return this.storageLogEntriesChanged; }
+			set { this.SetValue(ref this.storageLogEntriesChanged, value, "StorageLogEntriesChanged"); }
+		}
+	}
+
+	/// <summary>
+	/// A backup store row (table FileSys.FileBackupStore) as its list items show it: key, caption, summary
+	/// and note. ItemTag and ItemDetail are its two forms.
+	/// </summary>
+	public abstract class ItemSummary : TableRecord
+	{
+		private string _1422317499Value;
+		[Column(Name="[StoreID]", Storage="_1422317499Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string _1422317499
+		{
+			get { return this._1422317499Value; }
+			set { this.SetValue(ref this._1422317499Value, value, "_1422317499"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this._1422317499; }
+		}
+
+		private string caption;
+		public string Caption
+		{
+			get { return this.caption; }
+			set { this.SetValue(ref this.caption, value, "Caption"); }
+		}
+
+		private string summary;
+		public string Summary
+		{
+			get { return this.summary; }
+			set { this.SetValue(ref this.summary, value, "Summary"); }
+		}
+
+		private string note;
+		public string Note
+		{
+			get { return this.note; }
+			set { this.SetValue(ref this.note, value, "Note"); }
+		}
+	}
+
+	/// <summary>
+	/// A backup store (FileSys.FileBackupStore) in the form the legacy views read.
+	/// </summary>
+	[Table(Name="FileSys.[FileBackupStore]")]
+	public class ItemTag : ItemSummary
+	{
+		private bool _975546977Value;
+		[Column(Name="[IsStoreActive]", Storage="_975546977Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public bool _975546977
+		{
+			get { return this._975546977Value; }
+			set { this.SetValue(ref this._975546977Value, value, "_975546977"); }
+		}
+
+		private string __1554702445Value;
+		[Column(Name="[RootName]", Storage="__1554702445Value", DbType="NVarChar(80) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1554702445
+		{
+			get { return this.__1554702445Value; }
+			set { this.SetValue(ref this.__1554702445Value, value, "__1554702445"); }
+		}
+
+		private string summaryId;
+		public string SummaryId
+		{
+			get { return this.summaryId; }
+			set { this.SetValue(ref this.summaryId, value, "SummaryId"); }
+		}
+
+		private DomainRecord backupFiles;
+		public DomainRecord BackupFiles
+		{
+			get { return this.backupFiles; }
+			set { this.SetValue(ref this.backupFiles, value, "BackupFiles"); }
+		}
+
+		private bool entriesInvalid;
+		public bool EntriesInvalid
+		{
+			get { return this.entriesInvalid; }
+			set { this.SetValue(ref this.entriesInvalid, value, "EntriesInvalid"); }
+		}
+	}
+
+	/// <summary>
+	/// A backup store (FileSys.FileBackupStore) in the form the current views read.
+	/// </summary>
+	[Table(Name="FileSys.[FileBackupStore]")]
+	public class ItemDetail : ItemSummary
+	{
+		private bool _975546977Value;
+		[Column(Name="[IsStoreActive]", Storage="_975546977Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public bool _975546977
+		{
+			get { return this._975546977Value; }
+			set { this.SetValue(ref this._975546977Value, value, "_975546977"); }
+		}
+
+		private string __1554702445Value;
+		[Column(Name="[RootName]", Storage="__1554702445Value", DbType="NVarChar(80) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1554702445
+		{
+			get { return this.__1554702445Value; }
+			set { this.SetValue(ref this.__1554702445Value, value, "__1554702445"); }
+		}
+
+		private DomainRecordAlt backupFiles;
+		public DomainRecordAlt BackupFiles
+		{
+			get { return this.backupFiles; }
+			set { this.SetValue(ref this.backupFiles, value, "BackupFiles"); }
+		}
+
+		private bool entriesLoaded;
+		public bool EntriesLoaded
+		{
+			get { return this.entriesLoaded; }
+			set { this.SetValue(ref this.entriesLoaded, value, "EntriesLoaded"); }
+		}
+	}
+
+	/// <summary>
+	/// A backup of a file (FileSys.FileBackup): its id, version and date.
+	/// </summary>
+	[Table(Name="FileSys.[FileBackup]")]
+	public class ItemEntry : TableRecord
+	{
+		private string _266192267Value;
+		[Column(Name="[BackupID]", Storage="_266192267Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string _266192267
+		{
+			get { return this._266192267Value; }
+			set { this.SetValue(ref this._266192267Value, value, "_266192267"); }
+		}
+
+		private string _932990359Value;
+		[Column(Name="[VersionInfo]", Storage="_932990359Value", DbType="NVarChar(80) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _932990359
+		{
+			get { return this._932990359Value; }
+			set { this.SetValue(ref this._932990359Value, value, "_932990359"); }
+		}
+
+		private DateTime __197663716Value;
+		[Column(Name="[BackupDate]", Storage="__197663716Value", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public DateTime __197663716
+		{
+			get { return this.__197663716Value; }
+			set { this.SetValue(ref this.__197663716Value, value, "__197663716"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this._266192267; }
+		}
+
+		private string itemId;
+		public string ItemId
+		{
+			get { return this.itemId; }
+			set { this.SetValue(ref this.itemId, value, "ItemId"); }
+		}
+	}
+
+	/// <summary>
+	/// A backup domain (FileSys.FileBackupDomain) with its file-system type, as the data providers read
+	/// it from the encoded configuration.
+	/// </summary>
+	[Table(Name="FileSys.[FileBackupDomain]")]
+	public class DomainRecord : TableRecord
+	{
+		private string __1649851302Value;
+		[Column(Name="[DomainID]", Storage="__1649851302Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string __1649851302
+		{
+			get { return this.__1649851302Value; }
+			set { this.SetValue(ref this.__1649851302Value, value, "__1649851302"); }
+		}
+
+		private string _2121520402Value;
+		[Column(Name="[DomainName]", Storage="_2121520402Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _2121520402
+		{
+			get { return this._2121520402Value; }
+			set { this.SetValue(ref this._2121520402Value, value, "_2121520402"); }
+		}
+
+		private string __450944012Value;
+		[Column(Name="[DomainType]", Storage="__450944012Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __450944012
+		{
+			get { return this.__450944012Value; }
+			set { this.SetValue(ref this.__450944012Value, value, "__450944012"); }
+		}
+
+		private string _1499394777Value;
+		[Column(Name="[EncodingType]", Storage="_1499394777Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _1499394777
+		{
+			get { return this._1499394777Value; }
+			set { this.SetValue(ref this._1499394777Value, value, "_1499394777"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__1649851302; }
+		}
+
+		private FileSysTypeRecord _2053307170Value;
+		public FileSysTypeRecord _2053307170
+		{
+			get { return this._2053307170Value; }
+			set { this.SetValue(ref this._2053307170Value, value, "_2053307170"); }
+		}
+
+		private string iD;
+		public string ID
+		{
+			get { return this.iD; }
+			set { this.SetValue(ref this.iD, value, "ID"); }
+		}
+
+		private string linkId;
+		public string LinkId
+		{
+			get { return this.linkId; }
+			set { this.SetValue(ref this.linkId, value, "LinkId"); }
+		}
+
+		private string encodingName;
+		public string EncodingName
+		{
+			get { return this.encodingName; }
+			set { this.SetValue(ref this.encodingName, value, "EncodingName"); }
+		}
+
+		private bool isInitialized;
+		public bool IsInitialized
+		{
+			get { return this.isInitialized; }
+			set { this.SetValue(ref this.isInitialized, value, "IsInitialized"); }
+		}
+
+		private object data;
+		public object Data
+		{
+			get { return this.data; }
+			set { this.SetValue(ref this.data, value, "Data"); }
+		}
+	}
+
+	/// <summary>
+	/// The other form of a backup domain row (FileSys.FileBackupDomain).
+	/// </summary>
+	[Table(Name="FileSys.[FileBackupDomain]")]
+	public class DomainRecordAlt : TableRecord
+	{
+		private string __1649851302Value;
+		[Column(Name="[DomainID]", Storage="__1649851302Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string __1649851302
+		{
+			get { return this.__1649851302Value; }
+			set { this.SetValue(ref this.__1649851302Value, value, "__1649851302"); }
+		}
+
+		private string _2121520402Value;
+		[Column(Name="[DomainName]", Storage="_2121520402Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _2121520402
+		{
+			get { return this._2121520402Value; }
+			set { this.SetValue(ref this._2121520402Value, value, "_2121520402"); }
+		}
+
+		private string __450944012Value;
+		[Column(Name="[DomainType]", Storage="__450944012Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __450944012
+		{
+			get { return this.__450944012Value; }
+			set { this.SetValue(ref this.__450944012Value, value, "__450944012"); }
+		}
+
+		private string _1499394777Value;
+		[Column(Name="[EncodingType]", Storage="_1499394777Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _1499394777
+		{
+			get { return this._1499394777Value; }
+			set { this.SetValue(ref this._1499394777Value, value, "_1499394777"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__1649851302; }
+		}
+
+		private ApiTokenEntry _2053307170Value;
+		public ApiTokenEntry _2053307170
+		{
+			get { return this._2053307170Value; }
+			set { this.SetValue(ref this._2053307170Value, value, "_2053307170"); }
+		}
+	}
+
+	/// <summary>
+	/// A catalogued file as its item view model shows it: name, extension, location, caption, summary,
+	/// keywords, size, image size and thumbnail.
+	/// </summary>
+	public class ShareEntity : TableRecord
+	{
+		private string fileName;
+		public string FileName
+		{
+			get { return this.fileName; }
+			set { this.SetValue(ref this.fileName, value, "FileName"); }
+		}
+
+		private string extension;
+		public string Extension
+		{
+			get { return this.extension; }
+			set { this.SetValue(ref this.extension, value, "Extension"); }
+		}
+
+		private string location;
+		public string Location
+		{
+			get { return this.location; }
+			set { this.SetValue(ref this.location, value, "Location"); }
+		}
+
+		private string caption;
+		public string Caption
+		{
+			get { return this.caption; }
+			set { this.SetValue(ref this.caption, value, "Caption"); }
+		}
+
+		private string summary;
+		public string Summary
+		{
+			get { return this.summary; }
+			set { this.SetValue(ref this.summary, value, "Summary"); }
+		}
+
+		private string keywords;
+		public string Keywords
+		{
+			get { return this.keywords; }
+			set { this.SetValue(ref this.keywords, value, "Keywords"); }
+		}
+
+		private string secondaryKey;
+		public string SecondaryKey
+		{
+			get { return this.secondaryKey; }
+			set { this.SetValue(ref this.secondaryKey, value, "SecondaryKey"); }
+		}
+
+		private Nullable<double> size;
+		public Nullable<double> Size
+		{
+			get { return this.size; }
+			set { this.SetValue(ref this.size, value, "Size"); }
+		}
+
+		private Nullable<double> width;
+		public Nullable<double> Width
+		{
+			get { return this.width; }
+			set { this.SetValue(ref this.width, value, "Width"); }
+		}
+
+		private Nullable<double> height;
+		public Nullable<double> Height
+		{
+			get { return this.height; }
+			set { this.SetValue(ref this.height, value, "Height"); }
+		}
+
+		private Binary thumbnail;
+		public Binary Thumbnail
+		{
+			get { return this.thumbnail; }
+			set { this.SetValue(ref this.thumbnail, value, "Thumbnail"); }
+		}
+	}
+
+	/// <summary>
+	/// A file share entry keyed by its file id.
+	/// </summary>
+	public class ShareInfoB : TableRecord
+	{
+		private string __390303800Value;
+		public string __390303800
+		{
+			get { return this.__390303800Value; }
+			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+		}
+
+		private string fileID;
+		public string FileID
+		{
+			get { return this.fileID; }
+			set { this.SetValue(ref this.fileID, value, "FileID"); }
+		}
+	}
+
+	/// <summary>
+	/// A file's info row keyed by FileId with its value; DataRecord5 is the vector-graphics form.
+	/// </summary>
+	public abstract class DataEntry : TableRecord
+	{
+		private string fileId;
+		public string FileId
+		{
+			get { return this.fileId; }
+			set { this.SetValue(ref this.fileId, value, "FileId"); }
+		}
+
+		private string value;
+		public string Value
+		{
+			get { return this.value; }
+			set { this.SetValue(ref this.value, value, "Value"); }
+		}
+	}
+
+	/// <summary>
+	/// A vector-graphics file row (FileSys.FileVectorGraphics).
+	/// </summary>
+	[Table(Name="FileSys.[FileVectorGraphics]")]
+	public class DataRecord5 : DataEntry
+	{
+		private string __390303800Value;
+		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string __390303800
+		{
+			get { return this.__390303800Value; }
+			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+		}
+
+		private string __1673830117Value;
+		[Column(Name="[InfoPlaceHolder]", Storage="__1673830117Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1673830117
+		{
+			get { return this.__1673830117Value; }
+			set { this.SetValue(ref this.__1673830117Value, value, "__1673830117"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__390303800; }
+		}
+	}
+
+	/// <summary>
+	/// A video stream row (table FileSys.FileVideoStream) keyed by its file id; CertificateEntry holds its
+	/// columns.
+	/// </summary>
+	public abstract class CertificateRecord : TableRecord
+	{
+		private string __390303800Value;
+		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string __390303800
+		{
+			get { return this.__390303800Value; }
+			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__390303800; }
+		}
+	}
+
+	/// <summary>
+	/// A video stream (FileSys.FileVideoStream): title, length, data rate, frame size and rate.
+	/// </summary>
+	[Table(Name="FileSys.[FileVideoStream]")]
+	public class CertificateEntry : CertificateRecord
+	{
+		private string _773793236Value;
+		[Column(Name="[VideoTitle]", Storage="_773793236Value", DbType="NVarChar(80) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _773793236
+		{
+			get { return this._773793236Value; }
+			set { this.SetValue(ref this._773793236Value, value, "_773793236"); }
+		}
+
+		private Nullable<TimeSpan> _1675596880Value;
+		[Column(Name="[VideoLength]", Storage="_1675596880Value", DbType="Time NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<TimeSpan> _1675596880
+		{
+			get { return this._1675596880Value; }
+			set { this.SetValue(ref this._1675596880Value, value, "_1675596880"); }
+		}
+
+		private Nullable<int> __1467036747Value;
+		[Column(Name="[VideoDataRate]", Storage="__1467036747Value", DbType="Int NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<int> __1467036747
+		{
+			get { return this.__1467036747Value; }
+			set { this.SetValue(ref this.__1467036747Value, value, "__1467036747"); }
+		}
+
+		private Nullable<int> _310031648Value;
+		[Column(Name="[VideoFrameHeight]", Storage="_310031648Value", DbType="Int NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<int> _310031648
+		{
+			get { return this._310031648Value; }
+			set { this.SetValue(ref this._310031648Value, value, "_310031648"); }
+		}
+
+		private Nullable<int> __1437866590Value;
+		[Column(Name="[VideoFrameWidth]", Storage="__1437866590Value", DbType="Int NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<int> __1437866590
+		{
+			get { return this.__1437866590Value; }
+			set { this.SetValue(ref this.__1437866590Value, value, "__1437866590"); }
+		}
+
+		private Nullable<int> __1495611533Value;
+		[Column(Name="[VideoFrameRate]", Storage="__1495611533Value", DbType="Int NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<int> __1495611533
+		{
+			get { return this.__1495611533Value; }
+			set { this.SetValue(ref this.__1495611533Value, value, "__1495611533"); }
+		}
+	}
+
+	/// <summary>
+	/// An executable file row (table FileSys.FileExecutable) as the store items read it; DirectoryRecord2
+	/// is its form with columns and handler lists.
+	/// </summary>
+	public abstract class DirectoryEntity : TableRecord
+	{
+	}
+
+	/// <summary>
+	/// An executable file (FileSys.FileExecutable): parameters, meta info, titles and the load flags of its
+	/// handler lists. Its Label is the file id.
+	/// </summary>
+	[Table(Name="FileSys.[FileExecutable]")]
+	public class DirectoryRecord2 : DirectoryEntity
+	{
+		[Column(Name="[FileID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public override string Label
+		{
+			get { return base.Label; }
+			set { base.Label = value; }
+		}
+
+		private string _1420770185Value;
+		[Column(Name="[ExeParameters]", Storage="_1420770185Value", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _1420770185
+		{
+			get { return this._1420770185Value; }
+			set { this.SetValue(ref this._1420770185Value, value, "_1420770185"); }
+		}
+
+		private string __423359324Value;
+		[Column(Name="[MetaInfo]", Storage="__423359324Value", DbType="NVarChar(2500) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __423359324
+		{
+			get { return this.__423359324Value; }
+			set { this.SetValue(ref this.__423359324Value, value, "__423359324"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.Label; }
+		}
+
+		private string title;
+		public string Title
+		{
+			get { return this.title; }
+			set { this.SetValue(ref this.title, value, "Title"); }
+		}
+
+		private string subtitle;
+		public string Subtitle
+		{
+			get { return this.subtitle; }
+			set { this.SetValue(ref this.subtitle, value, "Subtitle"); }
+		}
+
+		private bool syncTitle;
+		public bool SyncTitle
+		{
+			get { return this.syncTitle; }
+			set { this.SetValue(ref this.syncTitle, value, "SyncTitle"); }
+		}
+
+		private bool syncSubtitle;
+		public bool SyncSubtitle
+		{
+			get { return this.syncSubtitle; }
+			set { this.SetValue(ref this.syncSubtitle, value, "SyncSubtitle"); }
+		}
+
+		private ApplicationRecordAlt proxy;
+		public ApplicationRecordAlt Proxy
+		{
+			get { return this.proxy; }
+			set { this.SetValue(ref this.proxy, value, "Proxy"); }
+		}
+
+		private bool isDataProcListLoaded;
+		public bool IsDataProcListLoaded
+		{
+			get { return this.isDataProcListLoaded; }
+			set { this.SetValue(ref this.isDataProcListLoaded, value, "IsDataProcListLoaded"); }
+		}
+
+		private bool isExecutableListLoaded;
+		public bool IsExecutableListLoaded
+		{
+			get { return this.isExecutableListLoaded; }
+			set { this.SetValue(ref this.isExecutableListLoaded, value, "IsExecutableListLoaded"); }
+		}
+
+		private bool needsFileReload;
+		public bool NeedsFileReload
+		{
+			get { return this.needsFileReload; }
+			set { this.SetValue(ref this.needsFileReload, value, "NeedsFileReload"); }
+		}
+	}
+
+	/// <summary>
+	/// A page entry as the page change view reads it: display path, location and selection.
+	/// </summary>
+	public abstract class PageRecord : TableRecord
+	{
+		private string displayPath;
+		public string DisplayPath
+		{
+			get { return this.displayPath; }
+			set { this.SetValue(ref this.displayPath, value, "DisplayPath"); }
+		}
+
+		private string location;
+		public string Location
+		{
+			get { return this.location; }
+			set { this.SetValue(ref this.location, value, "Location"); }
+		}
+
+		private bool isSelected;
+		public bool IsSelected
+		{
+			get { return this.isSelected; }
+			set { this.SetValue(ref this.isSelected, value, "IsSelected"); }
+		}
+	}
+
+	/// <summary>
+	/// A folder entry's access grant (FileSys.FolderEntryAccess) with its role.
+	/// </summary>
+	[Table(Name="FileSys.[FolderEntryAccess]")]
+	public class AssocRecord : PageRecord
+	{
+		private string __661386167Value;
+		[Column(Name="[AssocID]", Storage="__661386167Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string __661386167
+		{
+			get { return this.__661386167Value; }
+			set { this.SetValue(ref this.__661386167Value, value, "__661386167"); }
+		}
+
+		private bool __1502042647Value;
+		[Column(Name="[IsNotDisabled]", Storage="__1502042647Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public bool __1502042647
+		{
+			get { return this.__1502042647Value; }
+			set { this.SetValue(ref this.__1502042647Value, value, "__1502042647"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__661386167; }
+		}
+
+		private AccessRoleRecord __2045809573Value;
+		public AccessRoleRecord __2045809573
+		{
+			get { return this.__2045809573Value; }
+			set { this.SetValue(ref this.__2045809573Value, value, "__2045809573"); }
+		}
+
+		private LegacyAccessRoleRecord parentItem;
+		public LegacyAccessRoleRecord ParentItem
+		{
+			get { return this.parentItem; }
+			set { this.SetValue(ref this.parentItem, value, "ParentItem"); }
+		}
+	}
+
+	/// <summary>
+	/// A mail node's record: title, subtitle, path and the keys it is indexed by. AppEntryRecord and
+	/// AppEntryLegacyRecord are its two forms.
+	/// </summary>
+	public abstract class MailRecord : TableRecord
+	{
+		private string mailKey;
+		public string MailKey
+		{
+			get { return this.mailKey; }
+			set { this.SetValue(ref this.mailKey, value, "MailKey"); }
+		}
+
+		private string _1302352103Value;
+		public string _1302352103
+		{
+			get { return this._1302352103Value; }
+			set { this.SetValue(ref this._1302352103Value, value, "_1302352103"); }
+		}
+
+		private string title;
+		public string Title
+		{
+			get { return this.title; }
+			set { this.SetValue(ref this.title, value, "Title"); }
+		}
+
+		private string subtitle;
+		public string Subtitle
+		{
+			get { return this.subtitle; }
+			set { this.SetValue(ref this.subtitle, value, "Subtitle"); }
+		}
+
+		private string path;
+		public string Path
+		{
+			get { return this.path; }
+			set { this.SetValue(ref this.path, value, "Path"); }
+		}
+	}
+
+	/// <summary>
+	/// A mail node record in the form the current views read.
+	/// </summary>
+	public class AppEntryRecord : MailRecord
+	{
+	}
+
+	/// <summary>
+	/// A mail node record in the form the legacy views read.
+	/// </summary>
+	public class AppEntryLegacyRecord : MailRecord
+	{
+	}
+
+	/// <summary>
+	/// A printer node's record: its key, label and caption.
+	/// </summary>
+	public class PrinterRecord : TableRecord
+	{
+		private string printerKey;
+		public string PrinterKey
+		{
+			get { return this.printerKey; }
+			set { this.SetValue(ref this.printerKey, value, "PrinterKey"); }
+		}
+
+		private string _1529132875Value;
+		public string _1529132875
+		{
+			get { return this._1529132875Value; }
+			set { this.SetValue(ref this._1529132875Value, value, "_1529132875"); }
+		}
+
+		private string __347377997Value;
+		public string __347377997
+		{
+			get { return this.__347377997Value; }
+			set { this.SetValue(ref this.__347377997Value, value, "__347377997"); }
+		}
+	}
+
+	/// <summary>
+	/// A folder node's record: code, title, subtitle, note and payload.
+	/// </summary>
+	public class DataRecord8 : TableRecord
+	{
+		private string code;
+		public string Code
+		{
+			get { return this.code; }
+			set { this.SetValue(ref this.code, value, "Code"); }
+		}
+
+		private string title;
+		public string Title
+		{
+			get { return this.title; }
+			set { this.SetValue(ref this.title, value, "Title"); }
+		}
+
+		private string subtitle;
+		public string Subtitle
+		{
+			get { return this.subtitle; }
+			set { this.SetValue(ref this.subtitle, value, "Subtitle"); }
+		}
+
+		private string note;
+		public string Note
+		{
+			get { return this.note; }
+			set { this.SetValue(ref this.note, value, "Note"); }
+		}
+
+		private Binary payload;
+		public Binary Payload
+		{
+			get { return this.payload; }
+			set { this.SetValue(ref this.payload, value, "Payload"); }
+		}
+
+		private string _1903819935Value;
+		public string _1903819935
+		{
+			get { return this._1903819935Value; }
+			set { this.SetValue(ref this._1903819935Value, value, "_1903819935"); }
+		}
+	}
+
+	/// <summary>
+	/// A folder entry note (table FileSys.FolderEntryNote) as its row view reads it: ids, title, text and
+	/// last change. ItemSummary2 and ItemDetail2 are its two forms.
+	/// </summary>
+	public abstract class ItemOptions : TableRecord
+	{
+		private string noteId;
+		public string NoteId
+		{
+			get { return this.noteId; }
+			set { this.SetValue(ref this.noteId, value, "NoteId"); }
+		}
+
+		private string _73495553Value;
+		public string _73495553
+		{
+			get { return this._73495553Value; }
+			set { this.SetValue(ref this._73495553Value, value, "_73495553"); }
+		}
+
+		private string entryId;
+		public string EntryId
+		{
+			get { return this.entryId; }
+			set { this.SetValue(ref this.entryId, value, "EntryId"); }
+		}
+
+		private string identityId;
+		public string IdentityId
+		{
+			get { return this.identityId; }
+			set { this.SetValue(ref this.identityId, value, "IdentityId"); }
+		}
+
+		private string title;
+		public string Title
+		{
+			get { return this.title; }
+			set { this.SetValue(ref this.title, value, "Title"); }
+		}
+
+		private string noteText;
+		public string NoteText
+		{
+			get { return this.noteText; }
+			set { this.SetValue(ref this.noteText, value, "NoteText"); }
+		}
+
+		private Nullable<DateTime> lastModified;
+		public Nullable<DateTime> LastModified
+		{
+			get { return this.lastModified; }
+			set { this.SetValue(ref this.lastModified, value, "LastModified"); }
+		}
+	}
+
+	/// <summary>
+	/// A folder entry note in the form the current views read, with its author.
+	/// </summary>
+	public class ItemSummary2 : ItemOptions
+	{
+		private AccessIdentityRecordPrimary _679058750Value;
+		public AccessIdentityRecordPrimary _679058750
+		{
+			get { return this._679058750Value; }
+			set { this.SetValue(ref this._679058750Value, value, "_679058750"); }
+		}
+	}
+
+	/// <summary>
+	/// A folder entry note in the form the legacy views read, with its author.
+	/// </summary>
+	public class ItemDetail2 : ItemOptions
+	{
+		private AccessIdentityRecordSecondary _679058750Value;
+		public AccessIdentityRecordSecondary _679058750
+		{
+			get { return this._679058750Value; }
+			set { this.SetValue(ref this._679058750Value, value, "_679058750"); }
+		}
+	}
+
+	/// <summary>
+	/// The folder entry records (FolderEntry2) as the shell item catalog and tree items read them.
+	/// </summary>
+	public abstract class LinkEntity : RecordBase
+	{
+	}
+
+	/// <summary>
+	/// A thumbnail handler record of a web-url file.
+	/// </summary>
+	public class LinkItem2 : TableRecord
+	{
+	}
+
+	/// <summary>
+	/// A file handler row (application, file, weight, parameters, admin flag) as the file items read it:
+	/// Name2 is the application, Label the file, Path2 the parameters, Size the weight and IsSelected the
+	/// admin flag. DataRecord3 and ArchiveRecord are its two forms.
+	/// </summary>
+	public abstract class DataRecord : TableRecord
+	{
+		private string applicationID;
+		public string ApplicationID
+		{
+			get { return this.applicationID; }
+			set { this.SetValue(ref this.applicationID, value, "ApplicationID"); }
+		}
+
+		private string fileID;
+		public string FileID
+		{
+			get { return this.fileID; }
+			set { this.SetValue(ref this.fileID, value, "FileID"); }
+		}
+
+		private string name2;
+		public string Name2
+		{
+			get { return this.name2; }
+			set { this.SetValue(ref this.name2, value, "Name2"); }
+		}
+
+		private string path2;
+		public string Path2
+		{
+			get { return this.path2; }
+			set { this.SetValue(ref this.path2, value, "Path2"); }
+		}
+
+		private Nullable<double> size;
+		public Nullable<double> Size
+		{
+			get { return this.size; }
+			set { this.SetValue(ref this.size, value, "Size"); }
+		}
+
+		private Nullable<bool> isSelected;
+		public Nullable<bool> IsSelected
+		{
+			get { return this.isSelected; }
+			set { this.SetValue(ref this.isSelected, value, "IsSelected"); }
+		}
+	}
+
+	/// <summary>
+	/// A file handler row in the form the legacy views read.
+	/// </summary>
+	public class DataRecord3 : DataRecord
+	{
+		private string __189434894Value;
+		public string __189434894
+		{
+			get { return this.__189434894Value; }
+			set { this.SetValue(ref this.__189434894Value, value, "__189434894"); }
+		}
+
+		private string __390303800Value;
+		public string __390303800
+		{
+			get { return this.__390303800Value; }
+			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+		}
+
+		private Nullable<double> __1486825202Value;
+		public Nullable<double> __1486825202
+		{
+			get { return this.__1486825202Value; }
+			set { this.SetValue(ref this.__1486825202Value, value, "__1486825202"); }
+		}
+
+		private string __433524127Value;
+		public string __433524127
+		{
+			get { return this.__433524127Value; }
+			set { this.SetValue(ref this.__433524127Value, value, "__433524127"); }
+		}
+
+		private Nullable<bool> _889596124Value;
+		public Nullable<bool> _889596124
+		{
+			get { return this._889596124Value; }
+			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
+		}
+
+		private AudioEntity folderNode;
+		public AudioEntity FolderNode
+		{
+			get { return this.folderNode; }
+			set { this.SetValue(ref this.folderNode, value, "FolderNode"); }
+		}
+	}
+
+	/// <summary>
+	/// A file handler row in the form the current views read.
+	/// </summary>
+	public class ArchiveRecord : DataRecord
+	{
+		private string __189434894Value;
+		public string __189434894
+		{
+			get { return this.__189434894Value; }
+			set { this.SetValue(ref this.__189434894Value, value, "__189434894"); }
+		}
+
+		private string __390303800Value;
+		public string __390303800
+		{
+			get { return this.__390303800Value; }
+			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+		}
+
+		private Nullable<double> __1486825202Value;
+		public Nullable<double> __1486825202
+		{
+			get { return this.__1486825202Value; }
+			set { this.SetValue(ref this.__1486825202Value, value, "__1486825202"); }
+		}
+
+		private string __433524127Value;
+		public string __433524127
+		{
+			get { return this.__433524127Value; }
+			set { this.SetValue(ref this.__433524127Value, value, "__433524127"); }
+		}
+
+		private Nullable<bool> _889596124Value;
+		public Nullable<bool> _889596124
+		{
+			get { return this._889596124Value; }
+			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
+		}
+
+		private ApplicationRecord fileNode;
+		public ApplicationRecord FileNode
+		{
+			get { return this.fileNode; }
+			set { this.SetValue(ref this.fileNode, value, "FileNode"); }
+		}
+	}
+
+	/// <summary>
+	/// A file handler row as the file entry models read it (see DataRecord); AppId and FileId are its keys.
+	/// </summary>
+	public abstract class DataRecord2 : TableRecord
+	{
+		private string appId;
+		public string AppId
+		{
+			get { return this.appId; }
+			set { this.SetValue(ref this.appId, value, "AppId"); }
+		}
+
+		private string fileId;
+		public string FileId
+		{
+			get { return this.fileId; }
+			set { this.SetValue(ref this.fileId, value, "FileId"); }
+		}
+
+		private string name2;
+		public string Name2
+		{
+			get { return this.name2; }
+			set { this.SetValue(ref this.name2, value, "Name2"); }
+		}
+
+		private string path2;
+		public string Path2
+		{
+			get { return this.path2; }
+			set { this.SetValue(ref this.path2, value, "Path2"); }
+		}
+
+		private Nullable<double> size;
+		public Nullable<double> Size
+		{
+			get { return this.size; }
+			set { this.SetValue(ref this.size, value, "Size"); }
+		}
+
+		private Nullable<bool> isSelected;
+		public Nullable<bool> IsSelected
+		{
+			get { return this.isSelected; }
+			set { this.SetValue(ref this.isSelected, value, "IsSelected"); }
+		}
+	}
+
+	/// <summary>
+	/// A file handler row with the executable it runs.
+	/// </summary>
+	public class ApplicationEntry : DataRecord2
+	{
+		private DirectoryRecord2 directoryChild;
+		public DirectoryRecord2 DirectoryChild
+		{
+			get { return this.directoryChild; }
+			set { this.SetValue(ref this.directoryChild, value, "DirectoryChild"); }
+		}
+	}
+
+	/// <summary>
+	/// An application's file handler row as the file items and the data providers read it (see
+	/// DataRecord for Name2/Path2/Size/IsSelected), with the application and file ids it is keyed by.
+	/// </summary>
+	public class AppEntry : TableRecord
+	{
+		private string appID;
+		public string AppID
+		{
+			get { return this.appID; }
+			set { this.SetValue(ref this.appID, value, "AppID"); }
+		}
+
+		private string appId;
+		public string AppId
+		{
+			get { return this.appId; }
+			set { this.SetValue(ref this.appId, value, "AppId"); }
+		}
+
+		private string applicationId;
+		public string ApplicationId
+		{
+			get { return this.applicationId; }
+			set { this.SetValue(ref this.applicationId, value, "ApplicationId"); }
+		}
+
+		private string fileId;
+		public string FileId
+		{
+			get { return this.fileId; }
+			set { this.SetValue(ref this.fileId, value, "FileId"); }
+		}
+
+		private string filePath;
+		public string FilePath
+		{
+			get { return this.filePath; }
+			set { this.SetValue(ref this.filePath, value, "FilePath"); }
+		}
+
+		private string _795657202Value;
+		public string _795657202
+		{
+			get { return this._795657202Value; }
+			set { this.SetValue(ref this._795657202Value, value, "_795657202"); }
+		}
+
+		private string name2;
+		public string Name2
+		{
+			get { return this.name2; }
+			set { this.SetValue(ref this.name2, value, "Name2"); }
+		}
+
+		private string path2;
+		public string Path2
+		{
+			get { return this.path2; }
+			set { this.SetValue(ref this.path2, value, "Path2"); }
+		}
+
+		private Nullable<double> size;
+		public Nullable<double> Size
+		{
+			get { return this.size; }
+			set { this.SetValue(ref this.size, value, "Size"); }
+		}
+
+		private Nullable<bool> isSelected;
+		public Nullable<bool> IsSelected
+		{
+			get { return this.isSelected; }
+			set { this.SetValue(ref this.isSelected, value, "IsSelected"); }
+		}
+	}
+
+	/// <summary>
+	/// A file handler row with the application records it links to.
+	/// </summary>
+	public class ForeignRecord : AppEntry
+	{
+		private ApplicationRecord fileHandler;
+		public ApplicationRecord FileHandler
+		{
+			get { return this.fileHandler; }
+			set { this.SetValue(ref this.fileHandler, value, "FileHandler"); }
+		}
+
+		private ApplicationRecord fileNodeValue;
+		public ApplicationRecord FileNodeValue
+		{
+			get { return this.fileNodeValue; }
+			set { this.SetValue(ref this.fileNodeValue, value, "FileNodeValue"); }
+		}
+	}
+
+	/// <summary>
+	/// A data-processing application with the reload flags of its handler sets.
+	/// </summary>
+	public class ApplicationRecord : TableRecord
+	{
+		private bool hidden;
+		public bool Hidden
+		{
+			get { return this.hidden; }
+			set { this.SetValue(ref this.hidden, value, "Hidden"); }
+		}
+
+		private bool hasCustomTitle;
+		public bool HasCustomTitle
+		{
+			get { return this.hasCustomTitle; }
+			set { this.SetValue(ref this.hasCustomTitle, value, "HasCustomTitle"); }
+		}
+
+		private bool isDescriptionLoaded;
+		public bool IsDescriptionLoaded
+		{
+			get { return this.isDescriptionLoaded; }
+			set { this.SetValue(ref this.isDescriptionLoaded, value, "IsDescriptionLoaded"); }
+		}
+
+		private bool needsAudioReload;
+		public bool NeedsAudioReload
+		{
+			get { return this.needsAudioReload; }
+			set { this.SetValue(ref this.needsAudioReload, value, "NeedsAudioReload"); }
+		}
+
+		private bool needsCustomReload;
+		public bool NeedsCustomReload
+		{
+			get { return this.needsCustomReload; }
+			set { this.SetValue(ref this.needsCustomReload, value, "NeedsCustomReload"); }
+		}
+
+		private bool needsImageReload;
+		public bool NeedsImageReload
+		{
+			get { return this.needsImageReload; }
+			set { this.SetValue(ref this.needsImageReload, value, "NeedsImageReload"); }
+		}
+
+		private bool needsVideoReload;
+		public bool NeedsVideoReload
+		{
+			get { return this.needsVideoReload; }
+			set { this.SetValue(ref this.needsVideoReload, value, "NeedsVideoReload"); }
+		}
+
+		private bool needsWebUrlReload;
+		public bool NeedsWebUrlReload
+		{
+			get { return this.needsWebUrlReload; }
+			set { this.SetValue(ref this.needsWebUrlReload, value, "NeedsWebUrlReload"); }
+		}
+
+		private bool needsExecutableReload;
+		public bool NeedsExecutableReload
+		{
+			get { return this.needsExecutableReload; }
+			set { this.SetValue(ref this.needsExecutableReload, value, "NeedsExecutableReload"); }
+		}
+
+		private bool needsLibraryReload;
+		public bool NeedsLibraryReload
+		{
+			get { return this.needsLibraryReload; }
+			set { this.SetValue(ref this.needsLibraryReload, value, "NeedsLibraryReload"); }
+		}
+	}
+
+	/// <summary>
+	/// A file handler row with its application.
+	/// </summary>
+	public class ApplicationRecord2 : TableRecord
+	{
+		private string __189434894Value;
+		public string __189434894
+		{
+			get { return this.__189434894Value; }
+			set { this.SetValue(ref this.__189434894Value, value, "__189434894"); }
+		}
+
+		private string __390303800Value;
+		public string __390303800
+		{
+			get { return this.__390303800Value; }
+			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+		}
+
+		private Nullable<double> __1486825202Value;
+		public Nullable<double> __1486825202
+		{
+			get { return this.__1486825202Value; }
+			set { this.SetValue(ref this.__1486825202Value, value, "__1486825202"); }
+		}
+
+		private string __433524127Value;
+		public string __433524127
+		{
+			get { return this.__433524127Value; }
+			set { this.SetValue(ref this.__433524127Value, value, "__433524127"); }
+		}
+
+		private Nullable<bool> _889596124Value;
+		public Nullable<bool> _889596124
+		{
+			get { return this._889596124Value; }
+			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
+		}
+
+		private ApplicationRecord applicationNodeValue;
+		public ApplicationRecord ApplicationNodeValue
+		{
+			get { return this.applicationNodeValue; }
+			set { this.SetValue(ref this.applicationNodeValue, value, "ApplicationNodeValue"); }
+		}
+
+		private ApplicationRecord linkedEntry;
+		public ApplicationRecord LinkedEntry
+		{
+			get { return this.linkedEntry; }
+			set { this.SetValue(ref this.linkedEntry, value, "LinkedEntry"); }
+		}
+	}
+
+	/// <summary>
+	/// A file handler row with the policy entry of its file.
+	/// </summary>
+	public class DirectoryRecord : TableRecord
+	{
+		private string __189434894Value;
+		public string __189434894
+		{
+			get { return this.__189434894Value; }
+			set { this.SetValue(ref this.__189434894Value, value, "__189434894"); }
+		}
+
+		private string __390303800Value;
+		public string __390303800
+		{
+			get { return this.__390303800Value; }
+			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+		}
+
+		private Nullable<double> __1486825202Value;
+		public Nullable<double> __1486825202
+		{
+			get { return this.__1486825202Value; }
+			set { this.SetValue(ref this.__1486825202Value, value, "__1486825202"); }
+		}
+
+		private string __433524127Value;
+		public string __433524127
+		{
+			get { return this.__433524127Value; }
+			set { this.SetValue(ref this.__433524127Value, value, "__433524127"); }
+		}
+
+		private Nullable<bool> _889596124Value;
+		public Nullable<bool> _889596124
+		{
+			get { return this._889596124Value; }
+			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
+		}
+
+		private PolicyEntry fileNodeValue;
+		public PolicyEntry FileNodeValue
+		{
+			get { return this.fileNodeValue; }
+			set { this.SetValue(ref this.fileNodeValue, value, "FileNodeValue"); }
+		}
+	}
+
+	/// <summary>
+	/// A file handler row with the application it belongs to.
+	/// </summary>
+	public class ColumnDescriptor : TableRecord
+	{
+		private string __189434894Value;
+		public string __189434894
+		{
+			get { return this.__189434894Value; }
+			set { this.SetValue(ref this.__189434894Value, value, "__189434894"); }
+		}
+
+		private string __390303800Value;
+		public string __390303800
+		{
+			get { return this.__390303800Value; }
+			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+		}
+
+		private Nullable<double> __1486825202Value;
+		public Nullable<double> __1486825202
+		{
+			get { return this.__1486825202Value; }
+			set { this.SetValue(ref this.__1486825202Value, value, "__1486825202"); }
+		}
+
+		private string __433524127Value;
+		public string __433524127
+		{
+			get { return this.__433524127Value; }
+			set { this.SetValue(ref this.__433524127Value, value, "__433524127"); }
+		}
+
+		private Nullable<bool> _889596124Value;
+		public Nullable<bool> _889596124
+		{
+			get { return this._889596124Value; }
+			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
+		}
+
+		private ApplicationRecord currentFileNode;
+		public ApplicationRecord CurrentFileNode
+		{
+			get { return this.currentFileNode; }
+			set { this.SetValue(ref this.currentFileNode, value, "CurrentFileNode"); }
+		}
+	}
+
+	/// <summary>
+	/// An application file (FileSys.FileApplication): title, version, copyright, description, producer and
+	/// runtime, with the load flags of its item and library sets.
+	/// </summary>
+	[Table(Name="FileSys.[FileApplication]")]
+	public class ApplicationRecordAlt : TableRecord
+	{
+		private string __390303800Value;
+		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string __390303800
+		{
+			get { return this.__390303800Value; }
+			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+		}
+
+		private string __616637907Value;
+		[Column(Name="[AppTitleStr]", Storage="__616637907Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __616637907
+		{
+			get { return this.__616637907Value; }
+			set { this.SetValue(ref this.__616637907Value, value, "__616637907"); }
+		}
+
+		private string __1507389540Value;
+		[Column(Name="[AppVersion]", Storage="__1507389540Value", DbType="NVarChar(100) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1507389540
+		{
+			get { return this.__1507389540Value; }
+			set { this.SetValue(ref this.__1507389540Value, value, "__1507389540"); }
+		}
+
+		private string __285682996Value;
+		[Column(Name="[AppCopyright]", Storage="__285682996Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __285682996
+		{
+			get { return this.__285682996Value; }
+			set { this.SetValue(ref this.__285682996Value, value, "__285682996"); }
+		}
+
+		private string _22386139Value;
+		[Column(Name="[AppDescription]", Storage="_22386139Value", DbType="NVarChar(2500) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _22386139
+		{
+			get { return this._22386139Value; }
+			set { this.SetValue(ref this._22386139Value, value, "_22386139"); }
+		}
+
+		private string __1995697734Value;
+		[Column(Name="[AppProducer]", Storage="__1995697734Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1995697734
+		{
+			get { return this.__1995697734Value; }
+			set { this.SetValue(ref this.__1995697734Value, value, "__1995697734"); }
+		}
+
+		private string _709795905Value;
+		[Column(Name="[AppRuntimeType]", Storage="_709795905Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _709795905
+		{
+			get { return this._709795905Value; }
+			set { this.SetValue(ref this._709795905Value, value, "_709795905"); }
+		}
+
+		private string __28005136Value;
+		[Column(Name="[AppRuntimeVersion]", Storage="__28005136Value", DbType="NVarChar(100) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __28005136
+		{
+			get { return this.__28005136Value; }
+			set { this.SetValue(ref this.__28005136Value, value, "__28005136"); }
+		}
+
+		private string __577856699Value;
+		[Column(Name="[AppTargetFramework]", Storage="__577856699Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __577856699
+		{
+			get { return this.__577856699Value; }
+			set { this.SetValue(ref this.__577856699Value, value, "__577856699"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__390303800; }
+		}
+
+		private AccessKeyEntry folder;
+		public AccessKeyEntry Folder
+		{
+			get { return this.folder; }
+			set { this.SetValue(ref this.folder, value, "Folder"); }
+		}
+
+		private bool itemsLoaded;
+		public bool ItemsLoaded
+		{
+			get { return this.itemsLoaded; }
+			set { this.SetValue(ref this.itemsLoaded, value, "ItemsLoaded"); }
+		}
+
+		private bool librariesLoaded;
+		public bool LibrariesLoaded
+		{
+			get { return this.librariesLoaded; }
+			set { this.SetValue(ref this.librariesLoaded, value, "LibrariesLoaded"); }
+		}
+	}
+
+	/// <summary>
+	/// An audio stream (FileSys.FileAudioStream) in the form the list items read, with its media streams.
+	/// </summary>
+	[Table(Name="FileSys.[FileAudioStream]")]
+	public class AudioRecordAlt : TableRecord
+	{
+		private string __390303800Value;
+		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string __390303800
+		{
+			get { return this.__390303800Value; }
+			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+		}
+
+		private string __2101080005Value;
+		[Column(Name="[AudioTitle]", Storage="__2101080005Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __2101080005
+		{
+			get { return this.__2101080005Value; }
+			set { this.SetValue(ref this.__2101080005Value, value, "__2101080005"); }
+		}
+
+		private string __41956771Value;
+		[Column(Name="[AudioAlbum]", Storage="__41956771Value", DbType="NVarChar(80) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __41956771
+		{
+			get { return this.__41956771Value; }
+			set { this.SetValue(ref this.__41956771Value, value, "__41956771"); }
+		}
+
+		private string __733666463Value;
+		[Column(Name="[AudioGenre]", Storage="__733666463Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __733666463
+		{
+			get { return this.__733666463Value; }
+			set { this.SetValue(ref this.__733666463Value, value, "__733666463"); }
+		}
+
+		private string _588733331Value;
+		[Column(Name="[AudioAuthor]", Storage="_588733331Value", DbType="NVarChar(100) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _588733331
+		{
+			get { return this._588733331Value; }
+			set { this.SetValue(ref this._588733331Value, value, "_588733331"); }
+		}
+
+		private Nullable<TimeSpan> __1564892966Value;
+		[Column(Name="[AudioLength]", Storage="__1564892966Value", DbType="Time NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<TimeSpan> __1564892966
+		{
+			get { return this.__1564892966Value; }
+			set { this.SetValue(ref this.__1564892966Value, value, "__1564892966"); }
+		}
+
+		private Nullable<int> _1405470689Value;
+		[Column(Name="[AduioTrackNumber]", Storage="_1405470689Value", DbType="Int NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<int> _1405470689
+		{
+			get { return this._1405470689Value; }
+			set { this.SetValue(ref this._1405470689Value, value, "_1405470689"); }
+		}
+
+		private string __1968144817Value;
+		[Column(Name="[AudioAlbumAuthor]", Storage="__1968144817Value", DbType="NVarChar(100) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1968144817
+		{
+			get { return this.__1968144817Value; }
+			set { this.SetValue(ref this.__1968144817Value, value, "__1968144817"); }
+		}
+
+		private Nullable<int> __2001715417Value;
+		[Column(Name="[AudioBitRate]", Storage="__2001715417Value", DbType="Int NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<int> __2001715417
+		{
+			get { return this.__2001715417Value; }
+			set { this.SetValue(ref this.__2001715417Value, value, "__2001715417"); }
+		}
+
+		private string _1879619971Value;
+		[Column(Name="[AudioYear]", Storage="_1879619971Value", DbType="NVarChar(20) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _1879619971
+		{
+			get { return this._1879619971Value; }
+			set { this.SetValue(ref this._1879619971Value, value, "_1879619971"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__390303800; }
+		}
+
+		private bool cacheThumbnails;
+		public bool CacheThumbnails
+		{
+			get { return this.cacheThumbnails; }
+			set { this.SetValue(ref this.cacheThumbnails, value, "CacheThumbnails"); }
+		}
+
+		private DataRecord4 streams;
+		public DataRecord4 Streams
+		{
+			get { return this.streams; }
+			set { this.SetValue(ref this.streams, value, "Streams"); }
+		}
+
+		private bool streamsLoaded;
+		public bool StreamsLoaded
+		{
+			get { return this.streamsLoaded; }
+			set { this.SetValue(ref this.streamsLoaded, value, "StreamsLoaded"); }
+		}
+	}
+
+	/// <summary>
+	/// An audio file's page set record keyed by its file id, with the audio stream it shows.
+	/// </summary>
+	public class AudioEntity : TableRecord
+	{
+		private string __390303800Value;
+		public string __390303800
+		{
+			get { return this.__390303800Value; }
+			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__390303800; }
+		}
+
+		private AudioRecordAlt currentNode;
+		public AudioRecordAlt CurrentNode
+		{
+			get { return this.currentNode; }
+			set { this.SetValue(ref this.currentNode, value, "CurrentNode"); }
+		}
+
+		private bool isPagesLoaded;
+		public bool IsPagesLoaded
+		{
+			get { return this.isPagesLoaded; }
+			set { this.SetValue(ref this.isPagesLoaded, value, "IsPagesLoaded"); }
+		}
+
+		private bool needsFileReload;
+		public bool NeedsFileReload
+		{
+			get { return this.needsFileReload; }
+			set { this.SetValue(ref this.needsFileReload, value, "NeedsFileReload"); }
+		}
+	}
+
+	/// <summary>
+	/// A media stream (FileSys.FileMediaStream): uri, copyright, description and rating.
+	/// </summary>
+	[Table(Name="FileSys.[FileMediaStream]")]
+	public class DataRecord4 : TableRecord
+	{
+		private string __390303800Value;
+		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string __390303800
+		{
+			get { return this.__390303800Value; }
+			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+		}
+
+		private string __1393520307Value;
+		[Column(Name="[MediaUri]", Storage="__1393520307Value", DbType="NVarChar(150) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1393520307
+		{
+			get { return this.__1393520307Value; }
+			set { this.SetValue(ref this.__1393520307Value, value, "__1393520307"); }
+		}
+
+		private string __147452562Value;
+		[Column(Name="[MediaCopyright]", Storage="__147452562Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __147452562
+		{
+			get { return this.__147452562Value; }
+			set { this.SetValue(ref this.__147452562Value, value, "__147452562"); }
+		}
+
+		private string _1679200658Value;
+		[Column(Name="[MediaDescription]", Storage="_1679200658Value", DbType="NVarChar(1500) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _1679200658
+		{
+			get { return this._1679200658Value; }
+			set { this.SetValue(ref this._1679200658Value, value, "_1679200658"); }
+		}
+
+		private Nullable<double> __592675569Value;
+		[Column(Name="[MediaRating]", Storage="__592675569Value", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<double> __592675569
+		{
+			get { return this.__592675569Value; }
+			set { this.SetValue(ref this.__592675569Value, value, "__592675569"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__390303800; }
+		}
+	}
+
+	/// <summary>
+	/// An image's Exif data (FileSys.FileImageExif): camera and GPS position.
+	/// </summary>
+	[Table(Name="FileSys.[FileImageExif]")]
+	public class ItemRecord : TableRecord
+	{
+		private string __390303800Value;
+		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string __390303800
+		{
+			get { return this.__390303800Value; }
+			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+		}
+
+		private string __1907284182Value;
+		[Column(Name="[CameraModel]", Storage="__1907284182Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1907284182
+		{
+			get { return this.__1907284182Value; }
+			set { this.SetValue(ref this.__1907284182Value, value, "__1907284182"); }
+		}
+
+		private string __1572714342Value;
+		[Column(Name="[CameraManufacturer]", Storage="__1572714342Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1572714342
+		{
+			get { return this.__1572714342Value; }
+			set { this.SetValue(ref this.__1572714342Value, value, "__1572714342"); }
+		}
+
+		private string _1335598681Value;
+		[Column(Name="[GPSAltitude]", Storage="_1335598681Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _1335598681
+		{
+			get { return this._1335598681Value; }
+			set { this.SetValue(ref this._1335598681Value, value, "_1335598681"); }
+		}
+
+		private string _1356778624Value;
+		[Column(Name="[GPSAltitudeRef]", Storage="_1356778624Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _1356778624
+		{
+			get { return this._1356778624Value; }
+			set { this.SetValue(ref this._1356778624Value, value, "_1356778624"); }
+		}
+
+		private string _2040888423Value;
+		[Column(Name="[GPSLatitude]", Storage="_2040888423Value", DbType="NVarChar(80) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _2040888423
+		{
+			get { return this._2040888423Value; }
+			set { this.SetValue(ref this._2040888423Value, value, "_2040888423"); }
+		}
+
+		private string __918808099Value;
+		[Column(Name="[GPSLatitudeRef]", Storage="__918808099Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __918808099
+		{
+			get { return this.__918808099Value; }
+			set { this.SetValue(ref this.__918808099Value, value, "__918808099"); }
+		}
+
+		private string _1473782113Value;
+		[Column(Name="[GPSLongitude]", Storage="_1473782113Value", DbType="NVarChar(80) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _1473782113
+		{
+			get { return this._1473782113Value; }
+			set { this.SetValue(ref this._1473782113Value, value, "_1473782113"); }
+		}
+
+		private string _1382514936Value;
+		[Column(Name="[GPSLongitudeRef]", Storage="_1382514936Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _1382514936
+		{
+			get { return this._1382514936Value; }
+			set { this.SetValue(ref this._1382514936Value, value, "_1382514936"); }
+		}
+
+		private string _1764067788Value;
+		[Column(Name="[GPSTimeStamp]", Storage="_1764067788Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string _1764067788
+		{
+			get { return this._1764067788Value; }
+			set { this.SetValue(ref this._1764067788Value, value, "_1764067788"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__390303800; }
+		}
+	}
+
+	/// <summary>
+	/// An access domain row (association id, encoding, availability) as the sortable grid shows it:
+	/// primary or shared, attached to the grid while it is shown.
+	/// </summary>
+	public class DocumentItem : TableRecord
+	{
+		private string __661386167Value;
+		public string __661386167
+		{
+			get { return this.__661386167Value; }
+			set { this.SetValue(ref this.__661386167Value, value, "__661386167"); }
+		}
+
+		private string _1499394777Value;
+		public string _1499394777
+		{
+			get { return this._1499394777Value; }
+			set { this.SetValue(ref this._1499394777Value, value, "_1499394777"); }
+		}
+
+		private bool __1970626025Value;
+		public bool __1970626025
+		{
+			get { return this.__1970626025Value; }
+			set { this.SetValue(ref this.__1970626025Value, value, "__1970626025"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__661386167; }
+		}
+
+		private bool isPrimaryItem;
+		public bool IsPrimaryItem
+		{
+			get { return this.isPrimaryItem; }
+			set { this.SetValue(ref this.isPrimaryItem, value, "IsPrimaryItem"); }
+		}
+
+		private bool isSharedItem;
+		public bool IsSharedItem
+		{
+			get { return this.isSharedItem; }
+			set { this.SetValue(ref this.isSharedItem, value, "IsSharedItem"); }
+		}
+	}
+
+	/// <summary>
+	/// An access domain row (association id, encoding, availability).
+	/// </summary>
+	public class EntryRecord : TableRecord
+	{
+		private string __661386167Value;
+		public string __661386167
+		{
+			get { return this.__661386167Value; }
+			set { this.SetValue(ref this.__661386167Value, value, "__661386167"); }
+		}
+
+		private string _1499394777Value;
+		public string _1499394777
+		{
+			get { return this._1499394777Value; }
+			set { this.SetValue(ref this._1499394777Value, value, "_1499394777"); }
+		}
+
+		private bool __1970626025Value;
+		public bool __1970626025
+		{
+			get { return this.__1970626025Value; }
+			set { this.SetValue(ref this.__1970626025Value, value, "__1970626025"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__661386167; }
+		}
+	}
+
+	/// <summary>
+	/// An entry category with its parent and the reload flags of its entry sets.
+	/// </summary>
+	public class CategoryRecord : TableRecord
+	{
+		private CategoryRecord parent;
+		public CategoryRecord Parent
+		{
+			get { return this.parent; }
+			set { this.SetValue(ref this.parent, value, "Parent"); }
+		}
+
+		private bool reloadEntries;
+		public bool ReloadEntries
+		{
+			get { return this.reloadEntries; }
+			set { this.SetValue(ref this.reloadEntries, value, "ReloadEntries"); }
+		}
+
+		private bool reloadFolderEntries;
+		public bool ReloadFolderEntries
+		{
+			get { return this.reloadFolderEntries; }
+			set { this.SetValue(ref this.reloadFolderEntries, value, "ReloadFolderEntries"); }
+		}
+	}
+
+	/// <summary>
+	/// The legacy form of an entry category, with its parent and the load flags of its entry sets.
+	/// </summary>
+	public class CategoryLegacyRecord : TableRecord
+	{
+		private CategoryLegacyRecord parent;
+		public CategoryLegacyRecord Parent
+		{
+			get { return this.parent; }
+			set { this.SetValue(ref this.parent, value, "Parent"); }
+		}
+
+		private bool entriesLoaded;
+		public bool EntriesLoaded
+		{
+			get { return this.entriesLoaded; }
+			set { this.SetValue(ref this.entriesLoaded, value, "EntriesLoaded"); }
+		}
+
+		private bool folderEntriesLoaded;
+		public bool FolderEntriesLoaded
+		{
+			get { return this.folderEntriesLoaded; }
+			set { this.SetValue(ref this.folderEntriesLoaded, value, "FolderEntriesLoaded"); }
+		}
+	}
+}
