@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// the filters give its columns. Each of them is the FileNode field whose data member is that column.
 	/// </summary>
 	[Table(Name="FileSys.[FileNode]")]
-	public class AccessKeyEntry : FileNode
+	public partial class AccessKeyEntry : FileNode
 	{
 		[Column(Name="[FileID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __390303800
@@ -217,7 +217,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// column), its key and the dates and flag the lists order by.
 	/// </summary>
 	[Table(Name="FileSys.[FileAudioStream]")]
-	public class AudioRecord : FileAudioStream2
+	public partial class AudioRecord : FileAudioStream2
 	{
 		[Column(Name="[FileID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __390303800
@@ -381,7 +381,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// names the filter gives its columns.
 	/// </summary>
 	[Table(Name="Access.[SecuritySystem]")]
-	public class SecuritySystemRecord : SecuritySystem2
+	public partial class SecuritySystemRecord : SecuritySystem2
 	{
 		[Column(Name="[SecSysID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __2122194233
@@ -403,7 +403,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// the property names the filter gives its columns, with its account system.
 	/// </summary>
 	[Table(Name="Access.[GlobalIdentity]")]
-	public class ColumnInfo : GlobalIdentity2
+	public partial class ColumnInfo : GlobalIdentity2
 	{
 		[Column(Name="[GlobalID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __477368715
@@ -453,7 +453,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// The legacy form of ColumnInfo: a global identity with its account system as a ShareItem.
 	/// </summary>
 	[Table(Name="Access.[GlobalIdentity]")]
-	public class GroupInfo : GlobalIdentity2
+	public partial class GroupInfo : GlobalIdentity2
 	{
 		[Column(Name="[GlobalID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __477368715
@@ -504,7 +504,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// property names the filters give its columns, with its account system.
 	/// </summary>
 	[Table(Name="Access.[AccessIdentity]")]
-	public class AccessIdentityRecordPrimary : AccessIdentity
+	public partial class AccessIdentityRecordPrimary : AccessIdentity
 	{
 		[Column(Name="[IdentityID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _518406885
@@ -561,7 +561,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// The legacy form of AccessIdentityRecordPrimary, with its account system as a ShareItem.
 	/// </summary>
 	[Table(Name="Access.[AccessIdentity]")]
-	public class AccessIdentityRecordSecondary : AccessIdentity
+	public partial class AccessIdentityRecordSecondary : AccessIdentity
 	{
 		[Column(Name="[IdentityID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _518406885
@@ -619,7 +619,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// filter gives its columns, with its author.
 	/// </summary>
 	[Table(Name="FileSys.[FileNote]")]
-	public class DataRecord6 : FileNote2
+	public partial class DataRecord6 : FileNote2
 	{
 		[Column(Name="[NoteID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _73495553
@@ -669,7 +669,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// The legacy form of DataRecord6, with its author as an AccessIdentityRecordSecondary.
 	/// </summary>
 	[Table(Name="FileSys.[FileNote]")]
-	public class CredentialEntry : FileNote2
+	public partial class CredentialEntry : FileNote2
 	{
 		[Column(Name="[NoteID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _73495553
@@ -720,7 +720,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// the property names the filter gives its columns; RecordKey is its id, by which the context indexes it.
 	/// </summary>
 	[Table(Name="FileSys.[FileDataFeedAgent]")]
-	public class AgentRecord : FileDataFeedAgent
+	public partial class AgentRecord : FileDataFeedAgent
 	{
 		[Column(Name="[AgentID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __294199029

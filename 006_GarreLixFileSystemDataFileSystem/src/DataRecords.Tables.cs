@@ -11,7 +11,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A file-system type row (table FileSys.FileSysType) as the UI layer reads it; ApiTokenEntry and
 	/// FileSysTypeRecord are its two forms.
 	/// </summary>
-	public abstract class TokenRecord : TableRecord
+	public abstract partial class TokenRecord : TableRecord
 	{
 	}
 
@@ -19,8 +19,36 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A file-system type with the backup domains and folder entries of its type.
 	/// </summary>
 	[Table(Name="FileSys.[FileSysType]")]
-	public class ApiTokenEntry : TokenRecord
+	public partial class ApiTokenEntry : TokenRecord
 	{
+		private EntitySet<DomainRecordAlt> domains;
+		public EntitySet<DomainRecordAlt> Domains
+		{
+			get
+			{
+				if (this.domains == null)
+				{
+					this.domains = new EntitySet<DomainRecordAlt>();
+				}
+				return this.domains;
+			}
+			set { this.SetValue(ref this.domains, value, "Domains"); }
+		}
+
+		private EntitySet<FolderEntry2> entries;
+		public EntitySet<FolderEntry2> Entries
+		{
+			get
+			{
+				if (this.entries == null)
+				{
+					this.entries = new EntitySet<FolderEntry2>();
+				}
+				return this.entries;
+			}
+			set { this.SetValue(ref this.entries, value, "Entries"); }
+		}
+
 		private string _41793214Value;
 		[Column(Name="[FileSysID]", Storage="_41793214Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _41793214
@@ -61,8 +89,36 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// The other form of a file-system type row; its sets are marked stale rather than unloaded.
 	/// </summary>
 	[Table(Name="FileSys.[FileSysType]")]
-	public class FileSysTypeRecord : TokenRecord
+	public partial class FileSysTypeRecord : TokenRecord
 	{
+		private EntitySet<DomainRecord> domains;
+		public EntitySet<DomainRecord> Domains
+		{
+			get
+			{
+				if (this.domains == null)
+				{
+					this.domains = new EntitySet<DomainRecord>();
+				}
+				return this.domains;
+			}
+			set { this.SetValue(ref this.domains, value, "Domains"); }
+		}
+
+		private EntitySet<FolderEntry> entries;
+		public EntitySet<FolderEntry> Entries
+		{
+			get
+			{
+				if (this.entries == null)
+				{
+					this.entries = new EntitySet<FolderEntry>();
+				}
+				return this.entries;
+			}
+			set { this.SetValue(ref this.entries, value, "Entries"); }
+		}
+
 		private string _41793214Value;
 		[Column(Name="[FileSysID]", Storage="_41793214Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _41793214
@@ -103,8 +159,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// An account-system row (table Access.AccountSystem) as a link node shows it; ShareItem and LinkItem
 	/// are its two forms. LinkKey is the key the data context indexes it by.
 	/// </summary>
-	public abstract class LinkRecord : TableRecord
+	public abstract partial class LinkRecord : TableRecord
 	{
+		private string title;
+		public string Title
+		{
+			get { return this.title; }
+			set { this.SetValue(ref this.title, value, "Title"); }
+		}
+
 		private string linkKey;
 		public string LinkKey
 		{
@@ -117,8 +180,92 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// An account system (Access.AccountSystem) in the form the legacy views read.
 	/// </summary>
 	[Table(Name="Access.[AccountSystem]")]
-	public class ShareItem : LinkRecord
+	public partial class ShareItem : LinkRecord
 	{
+		private EntitySet<AccessIdentityRecordSecondary> accessIdentities;
+		public EntitySet<AccessIdentityRecordSecondary> AccessIdentities
+		{
+			get
+			{
+				if (this.accessIdentities == null)
+				{
+					this.accessIdentities = new EntitySet<AccessIdentityRecordSecondary>();
+				}
+				return this.accessIdentities;
+			}
+			set { this.SetValue(ref this.accessIdentities, value, "AccessIdentities"); }
+		}
+
+		private bool accessIdentitiesLoaded;
+		public bool AccessIdentitiesLoaded
+		{
+			get { return this.accessIdentitiesLoaded; }
+			set { this.SetValue(ref this.accessIdentitiesLoaded, value, "AccessIdentitiesLoaded"); }
+		}
+
+		private EntitySet<LegacyAccessRoleRecord> accessRoles;
+		public EntitySet<LegacyAccessRoleRecord> AccessRoles
+		{
+			get
+			{
+				if (this.accessRoles == null)
+				{
+					this.accessRoles = new EntitySet<LegacyAccessRoleRecord>();
+				}
+				return this.accessRoles;
+			}
+			set { this.SetValue(ref this.accessRoles, value, "AccessRoles"); }
+		}
+
+		private bool accessRolesLoaded;
+		public bool AccessRolesLoaded
+		{
+			get { return this.accessRolesLoaded; }
+			set { this.SetValue(ref this.accessRolesLoaded, value, "AccessRolesLoaded"); }
+		}
+
+		private EntitySet<GroupInfo> globalIdentities;
+		public EntitySet<GroupInfo> GlobalIdentities
+		{
+			get
+			{
+				if (this.globalIdentities == null)
+				{
+					this.globalIdentities = new EntitySet<GroupInfo>();
+				}
+				return this.globalIdentities;
+			}
+			set { this.SetValue(ref this.globalIdentities, value, "GlobalIdentities"); }
+		}
+
+		private bool globalIdentitiesLoaded;
+		public bool GlobalIdentitiesLoaded
+		{
+			get { return this.globalIdentitiesLoaded; }
+			set { this.SetValue(ref this.globalIdentitiesLoaded, value, "GlobalIdentitiesLoaded"); }
+		}
+
+		private EntitySet<DataItem> securityStorages;
+		public EntitySet<DataItem> SecurityStorages
+		{
+			get
+			{
+				if (this.securityStorages == null)
+				{
+					this.securityStorages = new EntitySet<DataItem>();
+				}
+				return this.securityStorages;
+			}
+			set { this.SetValue(ref this.securityStorages, value, "SecurityStorages"); }
+		}
+
+		private bool securityStoragesLoaded;
+		public bool SecurityStoragesLoaded
+		{
+			get { return this.securityStoragesLoaded; }
+			set { this.SetValue(ref this.securityStoragesLoaded, value, "SecurityStoragesLoaded"); }
+		}
+
 		private string _1892118731Value;
 		[Column(Name="[AccountSysID]", Storage="_1892118731Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _1892118731
@@ -145,8 +292,92 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// An account system (Access.AccountSystem) in the form the current views read.
 	/// </summary>
 	[Table(Name="Access.[AccountSystem]")]
-	public class LinkItem : LinkRecord
+	public partial class LinkItem : LinkRecord
 	{
+		private EntitySet<AccessIdentityRecordPrimary> accessIdentities;
+		public EntitySet<AccessIdentityRecordPrimary> AccessIdentities
+		{
+			get
+			{
+				if (this.accessIdentities == null)
+				{
+					this.accessIdentities = new EntitySet<AccessIdentityRecordPrimary>();
+				}
+				return this.accessIdentities;
+			}
+			set { this.SetValue(ref this.accessIdentities, value, "AccessIdentities"); }
+		}
+
+		private bool reloadAccessIdentities;
+		public bool ReloadAccessIdentities
+		{
+			get { return this.reloadAccessIdentities; }
+			set { this.SetValue(ref this.reloadAccessIdentities, value, "ReloadAccessIdentities"); }
+		}
+
+		private EntitySet<AccessRoleRecord> accessRoles;
+		public EntitySet<AccessRoleRecord> AccessRoles
+		{
+			get
+			{
+				if (this.accessRoles == null)
+				{
+					this.accessRoles = new EntitySet<AccessRoleRecord>();
+				}
+				return this.accessRoles;
+			}
+			set { this.SetValue(ref this.accessRoles, value, "AccessRoles"); }
+		}
+
+		private bool reloadAccessRoles;
+		public bool ReloadAccessRoles
+		{
+			get { return this.reloadAccessRoles; }
+			set { this.SetValue(ref this.reloadAccessRoles, value, "ReloadAccessRoles"); }
+		}
+
+		private EntitySet<ColumnInfo> globalIdentities;
+		public EntitySet<ColumnInfo> GlobalIdentities
+		{
+			get
+			{
+				if (this.globalIdentities == null)
+				{
+					this.globalIdentities = new EntitySet<ColumnInfo>();
+				}
+				return this.globalIdentities;
+			}
+			set { this.SetValue(ref this.globalIdentities, value, "GlobalIdentities"); }
+		}
+
+		private bool reloadGlobalIdentities;
+		public bool ReloadGlobalIdentities
+		{
+			get { return this.reloadGlobalIdentities; }
+			set { this.SetValue(ref this.reloadGlobalIdentities, value, "ReloadGlobalIdentities"); }
+		}
+
+		private EntitySet<RecordEntry> securityStorages;
+		public EntitySet<RecordEntry> SecurityStorages
+		{
+			get
+			{
+				if (this.securityStorages == null)
+				{
+					this.securityStorages = new EntitySet<RecordEntry>();
+				}
+				return this.securityStorages;
+			}
+			set { this.SetValue(ref this.securityStorages, value, "SecurityStorages"); }
+		}
+
+		private bool reloadSecurityStorages;
+		public bool ReloadSecurityStorages
+		{
+			get { return this.reloadSecurityStorages; }
+			set { this.SetValue(ref this.reloadSecurityStorages, value, "ReloadSecurityStorages"); }
+		}
+
 		private string _1892118731Value;
 		[Column(Name="[AccountSysID]", Storage="_1892118731Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _1892118731
@@ -173,8 +404,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// An access role (Access.AccessRole) with the account system it belongs to.
 	/// </summary>
 	[Table(Name="Access.[AccessRole]")]
-	public class AccessRoleRecord : TableRecord
+	public partial class AccessRoleRecord : TableRecord
 	{
+		private EntitySet<AssocRecord> entries;
+		public EntitySet<AssocRecord> Entries
+		{
+			get
+			{
+				if (this.entries == null)
+				{
+					this.entries = new EntitySet<AssocRecord>();
+				}
+				return this.entries;
+			}
+			set { this.SetValue(ref this.entries, value, "Entries"); }
+		}
+
 		private string _1755032781Value;
 		[Column(Name="[RoleID]", Storage="_1755032781Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _1755032781
@@ -222,7 +467,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// The legacy form of an access role row (Access.AccessRole).
 	/// </summary>
 	[Table(Name="Access.[AccessRole]")]
-	public class LegacyAccessRoleRecord : TableRecord
+	public partial class LegacyAccessRoleRecord : TableRecord
 	{
 		private string _1755032781Value;
 		[Column(Name="[RoleID]", Storage="_1755032781Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -264,7 +509,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A remote site (Access.RemoteSite).
 	/// </summary>
 	[Table(Name="Access.[RemoteSite]")]
-	public class RemoteSiteRecord : TableRecord
+	public partial class RemoteSiteRecord : TableRecord
 	{
 		private string __146044633Value;
 		[Column(Name="[SiteID]", Storage="__146044633Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -316,7 +561,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// The legacy form of a remote site row (Access.RemoteSite).
 	/// </summary>
 	[Table(Name="Access.[RemoteSite]")]
-	public class LegacyRemoteSiteRecord : TableRecord
+	public partial class LegacyRemoteSiteRecord : TableRecord
 	{
 		private string __146044633Value;
 		[Column(Name="[SiteID]", Storage="__146044633Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -369,7 +614,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// configuration: its root entry and kind with their titles, paths and state flags.
 	/// </summary>
 	[Table(Name="Access.[SecurityStorage]")]
-	public class DataItem : TableRecord
+	public partial class DataItem : TableRecord
 	{
 		private string _1422317499Value;
 		[Column(Name="[StoreID]", Storage="_1422317499Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -579,7 +824,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A security storage row in the form the data source views (005) page through.
 	/// </summary>
-	public class PolicyEntry : DataItem
+	public partial class PolicyEntry : DataItem
 	{
 	}
 
@@ -588,7 +833,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// change flags of its domain and log sets.
 	/// </summary>
 	[Table(Name="Access.[SecurityStorage]")]
-	public class RecordEntry : TableRecord
+	public partial class RecordEntry : TableRecord
 	{
 		private string _1422317499Value;
 		[Column(Name="[StoreID]", Storage="_1422317499Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -725,7 +970,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A backup store row (table FileSys.FileBackupStore) as its list items show it: key, caption, summary
 	/// and note. ItemTag and ItemDetail are its two forms.
 	/// </summary>
-	public abstract class ItemSummary : TableRecord
+	public abstract partial class ItemSummary : TableRecord
 	{
 		private string _1422317499Value;
 		[Column(Name="[StoreID]", Storage="_1422317499Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -766,8 +1011,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A backup store (FileSys.FileBackupStore) in the form the legacy views read.
 	/// </summary>
 	[Table(Name="FileSys.[FileBackupStore]")]
-	public class ItemTag : ItemSummary
+	public partial class ItemTag : ItemSummary
 	{
+		private EntitySet<ItemEntry> entries;
+		public EntitySet<ItemEntry> Entries
+		{
+			get
+			{
+				if (this.entries == null)
+				{
+					this.entries = new EntitySet<ItemEntry>();
+				}
+				return this.entries;
+			}
+			set { this.SetValue(ref this.entries, value, "Entries"); }
+		}
+
 		private bool _975546977Value;
 		[Column(Name="[IsStoreActive]", Storage="_975546977Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public bool _975546977
@@ -810,7 +1069,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A backup store (FileSys.FileBackupStore) in the form the current views read.
 	/// </summary>
 	[Table(Name="FileSys.[FileBackupStore]")]
-	public class ItemDetail : ItemSummary
+	public partial class ItemDetail : ItemSummary
 	{
 		private bool _975546977Value;
 		[Column(Name="[IsStoreActive]", Storage="_975546977Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
@@ -847,7 +1106,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A backup of a file (FileSys.FileBackup): its id, version and date.
 	/// </summary>
 	[Table(Name="FileSys.[FileBackup]")]
-	public class ItemEntry : TableRecord
+	public partial class ItemEntry : TableRecord
 	{
 		private string _266192267Value;
 		[Column(Name="[BackupID]", Storage="_266192267Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -891,7 +1150,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// it from the encoded configuration.
 	/// </summary>
 	[Table(Name="FileSys.[FileBackupDomain]")]
-	public class DomainRecord : TableRecord
+	public partial class DomainRecord : TableRecord
 	{
 		private string __1649851302Value;
 		[Column(Name="[DomainID]", Storage="__1649851302Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -977,7 +1236,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// The other form of a backup domain row (FileSys.FileBackupDomain).
 	/// </summary>
 	[Table(Name="FileSys.[FileBackupDomain]")]
-	public class DomainRecordAlt : TableRecord
+	public partial class DomainRecordAlt : TableRecord
 	{
 		private string __1649851302Value;
 		[Column(Name="[DomainID]", Storage="__1649851302Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -1028,7 +1287,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A catalogued file as its item view model shows it: name, extension, location, caption, summary,
 	/// keywords, size, image size and thumbnail.
 	/// </summary>
-	public class ShareEntity : TableRecord
+	public partial class ShareEntity : TableRecord
 	{
 		private string fileName;
 		public string FileName
@@ -1111,7 +1370,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A file share entry keyed by its file id.
 	/// </summary>
-	public class ShareInfoB : TableRecord
+	public partial class ShareInfoB : TableRecord
 	{
 		private string __390303800Value;
 		public string __390303800
@@ -1131,7 +1390,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A file's info row keyed by FileId with its value; DataRecord5 is the vector-graphics form.
 	/// </summary>
-	public abstract class DataEntry : TableRecord
+	public abstract partial class DataEntry : TableRecord
 	{
 		private string fileId;
 		public string FileId
@@ -1152,7 +1411,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A vector-graphics file row (FileSys.FileVectorGraphics).
 	/// </summary>
 	[Table(Name="FileSys.[FileVectorGraphics]")]
-	public class DataRecord5 : DataEntry
+	public partial class DataRecord5 : DataEntry
 	{
 		private string __390303800Value;
 		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -1180,7 +1439,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A video stream row (table FileSys.FileVideoStream) keyed by its file id; CertificateEntry holds its
 	/// columns.
 	/// </summary>
-	public abstract class CertificateRecord : TableRecord
+	public abstract partial class CertificateRecord : TableRecord
 	{
 		private string __390303800Value;
 		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -1200,7 +1459,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A video stream (FileSys.FileVideoStream): title, length, data rate, frame size and rate.
 	/// </summary>
 	[Table(Name="FileSys.[FileVideoStream]")]
-	public class CertificateEntry : CertificateRecord
+	public partial class CertificateEntry : CertificateRecord
 	{
 		private string _773793236Value;
 		[Column(Name="[VideoTitle]", Storage="_773793236Value", DbType="NVarChar(80) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
@@ -1255,7 +1514,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// An executable file row (table FileSys.FileExecutable) as the store items read it; DirectoryRecord2
 	/// is its form with columns and handler lists.
 	/// </summary>
-	public abstract class DirectoryEntity : TableRecord
+	public abstract partial class DirectoryEntity : TableRecord
 	{
 	}
 
@@ -1264,8 +1523,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// handler lists. Its Label is the file id.
 	/// </summary>
 	[Table(Name="FileSys.[FileExecutable]")]
-	public class DirectoryRecord2 : DirectoryEntity
+	public partial class DirectoryRecord2 : DirectoryEntity
 	{
+		private EntitySet<ApplicationEntry> handlerList;
+		public EntitySet<ApplicationEntry> HandlerList
+		{
+			get
+			{
+				if (this.handlerList == null)
+				{
+					this.handlerList = new EntitySet<ApplicationEntry>();
+				}
+				return this.handlerList;
+			}
+			set { this.SetValue(ref this.handlerList, value, "HandlerList"); }
+		}
+
 		[Column(Name="[FileID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string Label
 		{
@@ -1354,7 +1627,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A page entry as the page change view reads it: display path, location and selection.
 	/// </summary>
-	public abstract class PageRecord : TableRecord
+	public abstract partial class PageRecord : TableRecord
 	{
 		private string displayPath;
 		public string DisplayPath
@@ -1382,7 +1655,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A folder entry's access grant (FileSys.FolderEntryAccess) with its role.
 	/// </summary>
 	[Table(Name="FileSys.[FolderEntryAccess]")]
-	public class AssocRecord : PageRecord
+	public partial class AssocRecord : PageRecord
 	{
 		private string __661386167Value;
 		[Column(Name="[AssocID]", Storage="__661386167Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -1424,7 +1697,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A mail node's record: title, subtitle, path and the keys it is indexed by. AppEntryRecord and
 	/// AppEntryLegacyRecord are its two forms.
 	/// </summary>
-	public abstract class MailRecord : TableRecord
+	public abstract partial class MailRecord : TableRecord
 	{
 		private string mailKey;
 		public string MailKey
@@ -1465,21 +1738,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A mail node record in the form the current views read.
 	/// </summary>
-	public class AppEntryRecord : MailRecord
+	public partial class AppEntryRecord : MailRecord
 	{
 	}
 
 	/// <summary>
 	/// A mail node record in the form the legacy views read.
 	/// </summary>
-	public class AppEntryLegacyRecord : MailRecord
+	public partial class AppEntryLegacyRecord : MailRecord
 	{
 	}
 
 	/// <summary>
 	/// A printer node's record: its key, label and caption.
 	/// </summary>
-	public class PrinterRecord : TableRecord
+	public partial class PrinterRecord : TableRecord
 	{
 		private string printerKey;
 		public string PrinterKey
@@ -1506,7 +1779,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A folder node's record: code, title, subtitle, note and payload.
 	/// </summary>
-	public class DataRecord8 : TableRecord
+	public partial class DataRecord8 : TableRecord
 	{
 		private string code;
 		public string Code
@@ -1555,8 +1828,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A folder entry note (table FileSys.FolderEntryNote) as its row view reads it: ids, title, text and
 	/// last change. ItemSummary2 and ItemDetail2 are its two forms.
 	/// </summary>
-	public abstract class ItemOptions : TableRecord
+	public abstract partial class ItemOptions : TableRecord
 	{
+		private bool isNoteLoaded;
+		public bool IsNoteLoaded
+		{
+			get { return this.isNoteLoaded; }
+			set { this.SetValue(ref this.isNoteLoaded, value, "IsNoteLoaded"); }
+		}
+
 		private string noteId;
 		public string NoteId
 		{
@@ -1610,8 +1890,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A folder entry note in the form the current views read, with its author.
 	/// </summary>
-	public class ItemSummary2 : ItemOptions
+	public partial class ItemSummary2 : ItemOptions
 	{
+		private AccessIdentityRecordPrimary accessIdentity;
+		public AccessIdentityRecordPrimary AccessIdentity
+		{
+			get { return this.accessIdentity; }
+			set { this.SetValue(ref this.accessIdentity, value, "AccessIdentity"); }
+		}
+
 		private AccessIdentityRecordPrimary _679058750Value;
 		public AccessIdentityRecordPrimary _679058750
 		{
@@ -1623,8 +1910,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A folder entry note in the form the legacy views read, with its author.
 	/// </summary>
-	public class ItemDetail2 : ItemOptions
+	public partial class ItemDetail2 : ItemOptions
 	{
+		private AccessIdentityRecordSecondary accessIdentity;
+		public AccessIdentityRecordSecondary AccessIdentity
+		{
+			get { return this.accessIdentity; }
+			set { this.SetValue(ref this.accessIdentity, value, "AccessIdentity"); }
+		}
+
 		private AccessIdentityRecordSecondary _679058750Value;
 		public AccessIdentityRecordSecondary _679058750
 		{
@@ -1636,14 +1930,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// The folder entry records (FolderEntry2) as the shell item catalog and tree items read them.
 	/// </summary>
-	public abstract class LinkEntity : RecordBase
+	public abstract partial class LinkEntity : RecordBase
 	{
 	}
 
 	/// <summary>
 	/// A thumbnail handler record of a web-url file.
 	/// </summary>
-	public class LinkItem2 : TableRecord
+	public partial class LinkItem2 : TableRecord
 	{
 	}
 
@@ -1652,7 +1946,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// Name2 is the application, Label the file, Path2 the parameters, Size the weight and IsSelected the
 	/// admin flag. DataRecord3 and ArchiveRecord are its two forms.
 	/// </summary>
-	public abstract class DataRecord : TableRecord
+	public abstract partial class DataRecord : TableRecord
 	{
 		private string applicationID;
 		public string ApplicationID
@@ -1698,11 +1992,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A file handler row in the form the legacy views read.
+	/// An audio handler row (FileSys.FileCustomAudioHandler) in the form the legacy views read, with its audio
+	/// file.
 	/// </summary>
-	public class DataRecord3 : DataRecord
+	[Table(Name="FileSys.[FileCustomAudioHandler]")]
+	public partial class DataRecord3 : DataRecord
 	{
 		private string __189434894Value;
+		[Column(Name="[ApplicationID]", Storage="__189434894Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __189434894
 		{
 			get { return this.__189434894Value; }
@@ -1710,6 +2007,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private string __390303800Value;
+		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __390303800
 		{
 			get { return this.__390303800Value; }
@@ -1717,6 +2015,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private Nullable<double> __1486825202Value;
+		[Column(Name="[AssocWeight]", Storage="__1486825202Value", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public Nullable<double> __1486825202
 		{
 			get { return this.__1486825202Value; }
@@ -1724,6 +2023,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private string __433524127Value;
+		[Column(Name="[CmdLineParameters]", Storage="__433524127Value", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __433524127
 		{
 			get { return this.__433524127Value; }
@@ -1731,10 +2031,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private Nullable<bool> _889596124Value;
+		[Column(Name="[RunAsAdmin]", Storage="_889596124Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public Nullable<bool> _889596124
 		{
 			get { return this._889596124Value; }
 			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__189434894 + ":" + this.__390303800; }
 		}
 
 		private AudioEntity folderNode;
@@ -1746,11 +2052,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A file handler row in the form the current views read.
+	/// An audio handler row (FileSys.FileCustomAudioHandler) in the form the current views read, with its
+	/// application.
 	/// </summary>
-	public class ArchiveRecord : DataRecord
+	[Table(Name="FileSys.[FileCustomAudioHandler]")]
+	public partial class ArchiveRecord : DataRecord
 	{
 		private string __189434894Value;
+		[Column(Name="[ApplicationID]", Storage="__189434894Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __189434894
 		{
 			get { return this.__189434894Value; }
@@ -1758,6 +2067,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private string __390303800Value;
+		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __390303800
 		{
 			get { return this.__390303800Value; }
@@ -1765,6 +2075,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private Nullable<double> __1486825202Value;
+		[Column(Name="[AssocWeight]", Storage="__1486825202Value", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public Nullable<double> __1486825202
 		{
 			get { return this.__1486825202Value; }
@@ -1772,6 +2083,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private string __433524127Value;
+		[Column(Name="[CmdLineParameters]", Storage="__433524127Value", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __433524127
 		{
 			get { return this.__433524127Value; }
@@ -1779,10 +2091,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private Nullable<bool> _889596124Value;
+		[Column(Name="[RunAsAdmin]", Storage="_889596124Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public Nullable<bool> _889596124
 		{
 			get { return this._889596124Value; }
 			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__189434894 + ":" + this.__390303800; }
 		}
 
 		private ApplicationRecord fileNode;
@@ -1796,7 +2114,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A file handler row as the file entry models read it (see DataRecord); AppId and FileId are its keys.
 	/// </summary>
-	public abstract class DataRecord2 : TableRecord
+	public abstract partial class DataRecord2 : TableRecord
 	{
 		private string appId;
 		public string AppId
@@ -1844,7 +2162,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A file handler row with the executable it runs.
 	/// </summary>
-	public class ApplicationEntry : DataRecord2
+	public partial class ApplicationEntry : DataRecord2
 	{
 		private DirectoryRecord2 directoryChild;
 		public DirectoryRecord2 DirectoryChild
@@ -1858,8 +2176,43 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// An application's file handler row as the file items and the data providers read it (see
 	/// DataRecord for Name2/Path2/Size/IsSelected), with the application and file ids it is keyed by.
 	/// </summary>
-	public class AppEntry : TableRecord
+	public partial class AppEntry : TableRecord
 	{
+		private bool isNewEntity;
+		public bool IsNewEntity
+		{
+			get { return this.isNewEntity; }
+			set { this.SetValue(ref this.isNewEntity, value, "IsNewEntity"); }
+		}
+
+		private string version;
+		public string Version
+		{
+			get { return this.version; }
+			set { this.SetValue(ref this.version, value, "Version"); }
+		}
+
+		private string edition;
+		public string Edition
+		{
+			get { return this.edition; }
+			set { this.SetValue(ref this.edition, value, "Edition"); }
+		}
+
+		private string extensions;
+		public string Extensions
+		{
+			get { return this.extensions; }
+			set { this.SetValue(ref this.extensions, value, "Extensions"); }
+		}
+
+		private string appPath;
+		public string AppPath
+		{
+			get { return this.appPath; }
+			set { this.SetValue(ref this.appPath, value, "AppPath"); }
+		}
+
 		private string appID;
 		public string AppID
 		{
@@ -1934,7 +2287,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A file handler row with the application records it links to.
 	/// </summary>
-	public class ForeignRecord : AppEntry
+	public partial class ForeignRecord : AppEntry
 	{
 		private ApplicationRecord fileHandler;
 		public ApplicationRecord FileHandler
@@ -1952,10 +2305,66 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A data-processing application with the reload flags of its handler sets.
+	/// A data-processing application with its handler sets and their reload flags.
 	/// </summary>
-	public class ApplicationRecord : TableRecord
+	public partial class ApplicationRecord : TableRecord
 	{
+		private EntitySet<ArchiveRecord> fileCustomAudioHandlers;
+		public EntitySet<ArchiveRecord> FileCustomAudioHandlers
+		{
+			get
+			{
+				if (this.fileCustomAudioHandlers == null)
+				{
+					this.fileCustomAudioHandlers = new EntitySet<ArchiveRecord>();
+				}
+				return this.fileCustomAudioHandlers;
+			}
+			set { this.SetValue(ref this.fileCustomAudioHandlers, value, "FileCustomAudioHandlers"); }
+		}
+
+		private EntitySet<ForeignRecord> fileCustomVideoHandlers;
+		public EntitySet<ForeignRecord> FileCustomVideoHandlers
+		{
+			get
+			{
+				if (this.fileCustomVideoHandlers == null)
+				{
+					this.fileCustomVideoHandlers = new EntitySet<ForeignRecord>();
+				}
+				return this.fileCustomVideoHandlers;
+			}
+			set { this.SetValue(ref this.fileCustomVideoHandlers, value, "FileCustomVideoHandlers"); }
+		}
+
+		private EntitySet<ApplicationRecord2> fileCustomWebUrlHandlers;
+		public EntitySet<ApplicationRecord2> FileCustomWebUrlHandlers
+		{
+			get
+			{
+				if (this.fileCustomWebUrlHandlers == null)
+				{
+					this.fileCustomWebUrlHandlers = new EntitySet<ApplicationRecord2>();
+				}
+				return this.fileCustomWebUrlHandlers;
+			}
+			set { this.SetValue(ref this.fileCustomWebUrlHandlers, value, "FileCustomWebUrlHandlers"); }
+		}
+
+		private EntitySet<ColumnDescriptor> fileLibraryHandlers;
+		public EntitySet<ColumnDescriptor> FileLibraryHandlers
+		{
+			get
+			{
+				if (this.fileLibraryHandlers == null)
+				{
+					this.fileLibraryHandlers = new EntitySet<ColumnDescriptor>();
+				}
+				return this.fileLibraryHandlers;
+			}
+			set { this.SetValue(ref this.fileLibraryHandlers, value, "FileLibraryHandlers"); }
+		}
+
 		private bool hidden;
 		public bool Hidden
 		{
@@ -2028,11 +2437,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A file handler row with its application.
+	/// A web-url handler row (FileSys.FileCustomWebUrlHandler) with its application.
 	/// </summary>
-	public class ApplicationRecord2 : TableRecord
+	[Table(Name="FileSys.[FileCustomWebUrlHandler]")]
+	public partial class ApplicationRecord2 : TableRecord
 	{
 		private string __189434894Value;
+		[Column(Name="[ApplicationID]", Storage="__189434894Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __189434894
 		{
 			get { return this.__189434894Value; }
@@ -2040,6 +2451,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private string __390303800Value;
+		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __390303800
 		{
 			get { return this.__390303800Value; }
@@ -2047,6 +2459,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private Nullable<double> __1486825202Value;
+		[Column(Name="[AssocWeight]", Storage="__1486825202Value", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public Nullable<double> __1486825202
 		{
 			get { return this.__1486825202Value; }
@@ -2054,6 +2467,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private string __433524127Value;
+		[Column(Name="[CmdLineParameters]", Storage="__433524127Value", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __433524127
 		{
 			get { return this.__433524127Value; }
@@ -2061,10 +2475,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private Nullable<bool> _889596124Value;
+		[Column(Name="[RunAsAdmin]", Storage="_889596124Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public Nullable<bool> _889596124
 		{
 			get { return this._889596124Value; }
 			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__189434894 + ":" + this.__390303800; }
 		}
 
 		private ApplicationRecord applicationNodeValue;
@@ -2083,11 +2503,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A file handler row with the policy entry of its file.
+	/// The other form of a web-url handler row (FileSys.FileCustomWebUrlHandler).
 	/// </summary>
-	public class DirectoryRecord : TableRecord
+	[Table(Name="FileSys.[FileCustomWebUrlHandler]")]
+	public partial class DirectoryRecord : TableRecord
 	{
 		private string __189434894Value;
+		[Column(Name="[ApplicationID]", Storage="__189434894Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __189434894
 		{
 			get { return this.__189434894Value; }
@@ -2095,6 +2517,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private string __390303800Value;
+		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __390303800
 		{
 			get { return this.__390303800Value; }
@@ -2102,6 +2525,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private Nullable<double> __1486825202Value;
+		[Column(Name="[AssocWeight]", Storage="__1486825202Value", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public Nullable<double> __1486825202
 		{
 			get { return this.__1486825202Value; }
@@ -2109,6 +2533,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private string __433524127Value;
+		[Column(Name="[CmdLineParameters]", Storage="__433524127Value", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __433524127
 		{
 			get { return this.__433524127Value; }
@@ -2116,10 +2541,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private Nullable<bool> _889596124Value;
+		[Column(Name="[RunAsAdmin]", Storage="_889596124Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public Nullable<bool> _889596124
 		{
 			get { return this._889596124Value; }
 			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__189434894 + ":" + this.__390303800; }
 		}
 
 		private PolicyEntry fileNodeValue;
@@ -2131,11 +2562,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A file handler row with the application it belongs to.
+	/// A library handler row (FileSys.FileLibraryHandler) with the application it belongs to.
 	/// </summary>
-	public class ColumnDescriptor : TableRecord
+	[Table(Name="FileSys.[FileLibraryHandler]")]
+	public partial class ColumnDescriptor : TableRecord
 	{
 		private string __189434894Value;
+		[Column(Name="[ApplicationID]", Storage="__189434894Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __189434894
 		{
 			get { return this.__189434894Value; }
@@ -2143,6 +2576,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private string __390303800Value;
+		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __390303800
 		{
 			get { return this.__390303800Value; }
@@ -2150,6 +2584,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private Nullable<double> __1486825202Value;
+		[Column(Name="[AssocWeight]", Storage="__1486825202Value", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public Nullable<double> __1486825202
 		{
 			get { return this.__1486825202Value; }
@@ -2157,6 +2592,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private string __433524127Value;
+		[Column(Name="[CmdLineParameters]", Storage="__433524127Value", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __433524127
 		{
 			get { return this.__433524127Value; }
@@ -2164,10 +2600,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private Nullable<bool> _889596124Value;
+		[Column(Name="[RunAsAdmin]", Storage="_889596124Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public Nullable<bool> _889596124
 		{
 			get { return this._889596124Value; }
 			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__189434894 + ":" + this.__390303800; }
 		}
 
 		private ApplicationRecord currentFileNode;
@@ -2183,8 +2625,36 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// runtime, with the load flags of its item and library sets.
 	/// </summary>
 	[Table(Name="FileSys.[FileApplication]")]
-	public class ApplicationRecordAlt : TableRecord
+	public partial class ApplicationRecordAlt : TableRecord
 	{
+		private EntitySet<DirectoryRecord2> items;
+		public EntitySet<DirectoryRecord2> Items
+		{
+			get
+			{
+				if (this.items == null)
+				{
+					this.items = new EntitySet<DirectoryRecord2>();
+				}
+				return this.items;
+			}
+			set { this.SetValue(ref this.items, value, "Items"); }
+		}
+
+		private EntitySet<FolderEntry2> libraries;
+		public EntitySet<FolderEntry2> Libraries
+		{
+			get
+			{
+				if (this.libraries == null)
+				{
+					this.libraries = new EntitySet<FolderEntry2>();
+				}
+				return this.libraries;
+			}
+			set { this.SetValue(ref this.libraries, value, "Libraries"); }
+		}
+
 		private string __390303800Value;
 		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __390303800
@@ -2288,8 +2758,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// An audio stream (FileSys.FileAudioStream) in the form the list items read, with its media streams.
 	/// </summary>
 	[Table(Name="FileSys.[FileAudioStream]")]
-	public class AudioRecordAlt : TableRecord
+	public partial class AudioRecordAlt : TableRecord
 	{
+		private EntitySet<AudioEntity> window;
+		public EntitySet<AudioEntity> Window
+		{
+			get
+			{
+				if (this.window == null)
+				{
+					this.window = new EntitySet<AudioEntity>();
+				}
+				return this.window;
+			}
+			set { this.SetValue(ref this.window, value, "Window"); }
+		}
+
 		private string __390303800Value;
 		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __390303800
@@ -2400,7 +2884,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// An audio file's page set record keyed by its file id, with the audio stream it shows.
 	/// </summary>
-	public class AudioEntity : TableRecord
+	public partial class AudioEntity : TableRecord
 	{
 		private string __390303800Value;
 		public string __390303800
@@ -2440,7 +2924,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A media stream (FileSys.FileMediaStream): uri, copyright, description and rating.
 	/// </summary>
 	[Table(Name="FileSys.[FileMediaStream]")]
-	public class DataRecord4 : TableRecord
+	public partial class DataRecord4 : TableRecord
 	{
 		private string __390303800Value;
 		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -2492,7 +2976,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// An image's Exif data (FileSys.FileImageExif): camera and GPS position.
 	/// </summary>
 	[Table(Name="FileSys.[FileImageExif]")]
-	public class ItemRecord : TableRecord
+	public partial class ItemRecord : TableRecord
 	{
 		private string __390303800Value;
 		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -2584,7 +3068,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// An access domain row (association id, encoding, availability) as the sortable grid shows it:
 	/// primary or shared, attached to the grid while it is shown.
 	/// </summary>
-	public class DocumentItem : TableRecord
+	public partial class DocumentItem : TableRecord
 	{
 		private string __661386167Value;
 		public string __661386167
@@ -2630,7 +3114,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// An access domain row (association id, encoding, availability).
 	/// </summary>
-	public class EntryRecord : TableRecord
+	public partial class EntryRecord : TableRecord
 	{
 		private string __661386167Value;
 		public string __661386167
@@ -2662,8 +3146,36 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// An entry category with its parent and the reload flags of its entry sets.
 	/// </summary>
-	public class CategoryRecord : TableRecord
+	public partial class CategoryRecord : TableRecord
 	{
+		private EntitySet<CategoryRecord> entries;
+		public EntitySet<CategoryRecord> Entries
+		{
+			get
+			{
+				if (this.entries == null)
+				{
+					this.entries = new EntitySet<CategoryRecord>();
+				}
+				return this.entries;
+			}
+			set { this.SetValue(ref this.entries, value, "Entries"); }
+		}
+
+		private EntitySet<FolderEntry2> folderEntries;
+		public EntitySet<FolderEntry2> FolderEntries
+		{
+			get
+			{
+				if (this.folderEntries == null)
+				{
+					this.folderEntries = new EntitySet<FolderEntry2>();
+				}
+				return this.folderEntries;
+			}
+			set { this.SetValue(ref this.folderEntries, value, "FolderEntries"); }
+		}
+
 		private CategoryRecord parent;
 		public CategoryRecord Parent
 		{
@@ -2689,8 +3201,36 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// The legacy form of an entry category, with its parent and the load flags of its entry sets.
 	/// </summary>
-	public class CategoryLegacyRecord : TableRecord
+	public partial class CategoryLegacyRecord : TableRecord
 	{
+		private EntitySet<CategoryLegacyRecord> entries;
+		public EntitySet<CategoryLegacyRecord> Entries
+		{
+			get
+			{
+				if (this.entries == null)
+				{
+					this.entries = new EntitySet<CategoryLegacyRecord>();
+				}
+				return this.entries;
+			}
+			set { this.SetValue(ref this.entries, value, "Entries"); }
+		}
+
+		private EntitySet<FolderEntry> folderEntries;
+		public EntitySet<FolderEntry> FolderEntries
+		{
+			get
+			{
+				if (this.folderEntries == null)
+				{
+					this.folderEntries = new EntitySet<FolderEntry>();
+				}
+				return this.folderEntries;
+			}
+			set { this.SetValue(ref this.folderEntries, value, "FolderEntries"); }
+		}
+
 		private CategoryLegacyRecord parent;
 		public CategoryLegacyRecord Parent
 		{
