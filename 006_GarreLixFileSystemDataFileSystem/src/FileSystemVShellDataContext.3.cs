@@ -9,7 +9,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[global::System.Data.Linq.Mapping.DatabaseAttribute(Name="FileSystemVShell")]
 	public partial class FileSystemVShellDataContext : System.Data.Linq.DataContext
 	{
-		private static FileSystemVShellDataContext Instance;
+		public static FileSystemVShellDataContext Instance;
 		
 		private static System.Func<AccessAccount, bool> queryRow1Predicate;
 		
@@ -219,9 +219,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		
 		private static System.Func<BlockRecord, bool> queryRow52PredicateAlt;
 		
-		private static System.Func<ChangeRecord, bool> queryRow53Predicate;
+		private static System.Func<FolderRoot2, bool> queryRow53Predicate;
 		
-		private static System.Func<ChangeRecord, bool> queryRow53PredicateAlt;
+		private static System.Func<FolderRoot2, bool> queryRow53PredicateAlt;
 		
 		private static System.Func<ChangeItem17, bool> queryRow54Predicate;
 		
@@ -619,7 +619,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 		
-		public static event EntityRecord015 FileUpdated
+		public static event EntityRecord015 AccessIdentitiesUpdated
 		{
 			add
 			{
@@ -645,7 +645,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 		
-		public static event EntityHandler14 FileLoaded
+		public static event EntityHandler14 AccessRoleLoaded
 		{
 			add
 			{
@@ -775,7 +775,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 		
-		public static event EntityRecord021 FolderUpdated
+		public static event EntityRecord021 AccessSecurityUpdated
 		{
 			add
 			{

@@ -172,7 +172,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private ConcurrentBag<PermissionRecord> PermissionRecordBag = null;
 		private ConcurrentBag<FileRecord> FileRecordBag = new ConcurrentBag<FileRecord>();
 		private object FileRecordLock = new object();
-		public bool FileRecordLoaded = false;
+		public bool FileRecordBagLoaded = false;
 		public bool FileRecordMerged = false;
 		public ConcurrentDictionary<string, FileRecord> FileRecordsByKey = new ConcurrentDictionary<string, FileRecord>();
 		private ConcurrentBag<FolderRecord> FolderRecordBag = null;
@@ -235,11 +235,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool BlockRecordMerged = false;
 		public ConcurrentDictionary<string, BlockRecord> BlockRecordsByKey = new ConcurrentDictionary<string, BlockRecord>();
 		private ConcurrentBag<ChangeItem11> ChangeItem11Bag = null;
-		private ConcurrentBag<ChangeRecord> ChangeRecordBag = new ConcurrentBag<ChangeRecord>();
+		private ConcurrentBag<FolderRoot2> ChangeRecordBag = new ConcurrentBag<FolderRoot2>();
 		private object ChangeRecordLock = new object();
 		public bool ChangeRecordLoaded = false;
 		public bool ChangeRecordMerged = false;
-		public ConcurrentDictionary<string, ChangeRecord> ChangeRecordsByKey = new ConcurrentDictionary<string, ChangeRecord>();
+		public ConcurrentDictionary<string, FolderRoot2> ChangeRecordsByKey = new ConcurrentDictionary<string, FolderRoot2>();
 		public bool ChangeRecordTableMerged = false;
 		private ConcurrentBag<DeviceRecord> DeviceRecordBag = null;
 		private ConcurrentBag<ChangeItem17> ChangeItem17Bag = new ConcurrentBag<ChangeItem17>();
@@ -288,7 +288,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private ConcurrentBag<TableRecord05> VolumeMountBag = null;
 		private ConcurrentBag<QueryRow61> RoleBag = new ConcurrentBag<QueryRow61>();
 		private object RoleLock = new object();
-		public bool RoleLoaded = false;
+		public bool RoleBagLoaded = false;
 		public bool RoleMerged = false;
 		private ConcurrentBag<AuditLog> AuditBag = null;
 		/// <summary>
