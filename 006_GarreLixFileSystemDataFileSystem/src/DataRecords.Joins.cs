@@ -295,7 +295,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this.TrackNumber = value; }
 		}
 
-		public string Key
+		public new string Key
 		{
 			get { return this.FileName; }
 		}

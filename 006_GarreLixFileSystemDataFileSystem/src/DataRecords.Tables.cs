@@ -819,6 +819,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			get { return this.usesFileStore; }
 			set { this.SetValue(ref this.usesFileStore, value, "UsesFileStore"); }
 		}
+
+		private Nullable<bool> isEnabled;
+		public new Nullable<bool> IsEnabled
+		{
+			get { return this.isEnabled; }
+			set { this.SetValue(ref this.isEnabled, value, "IsEnabled"); }
+		}
 	}
 
 	/// <summary>
@@ -1931,6 +1938,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// The folder entry records (FolderEntry2) as the shell item catalog and tree items read them.
 	/// </summary>
 	public abstract partial class LinkEntity : RecordBase
+	{
+	}
+
+	/// <summary>
+	/// A volume as the site pager's items show it.
+	/// </summary>
+	public partial class VolumeInfo : TableRecord
 	{
 	}
 
@@ -3065,8 +3079,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An access domain row (association id, encoding, availability) as the sortable grid shows it:
-	/// primary or shared, attached to the grid while it is shown.
+	/// An access domain row (association id, encoding, availability).
 	/// </summary>
 	public partial class DocumentItem : TableRecord
 	{
@@ -3094,20 +3107,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public override string EntityKey
 		{
 			get { return this.__661386167; }
-		}
-
-		private bool isPrimaryItem;
-		public bool IsPrimaryItem
-		{
-			get { return this.isPrimaryItem; }
-			set { this.SetValue(ref this.isPrimaryItem, value, "IsPrimaryItem"); }
-		}
-
-		private bool isSharedItem;
-		public bool IsSharedItem
-		{
-			get { return this.isSharedItem; }
-			set { this.SetValue(ref this.isSharedItem, value, "IsSharedItem"); }
 		}
 	}
 
