@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public partial class AccessKeyEntry : FileNode
 	{
 		[Column(Name="[FileID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __390303800
+		public new string __390303800
 		{
 			get { return this.FileName; }
 			set { this.FileName = value; }
@@ -64,21 +64,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		[Column(Name="[CreateTime]", DbType="DateTime NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<DateTime> __1124629653
+		public new Nullable<DateTime> __1124629653
 		{
 			get { return this.CreatedDate; }
 			set { this.CreatedDate = value; }
 		}
 
 		[Column(Name="[IsDirectory]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> __1539410377
+		public new Nullable<bool> __1539410377
 		{
 			get { return this.IsSystem; }
 			set { this.IsSystem = value; }
 		}
 
 		[Column(Name="[FileExists]", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public bool _1278711427
+		public new bool _1278711427
 		{
 			get { return this.IsFavorite; }
 			set { this.IsFavorite = value; }
@@ -120,7 +120,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		[Column(Name="[IsEncrypted]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> __1455719150
+		public new Nullable<bool> __1455719150
 		{
 			get { return this.IsIndexed; }
 			set { this.IsIndexed = value; }
@@ -134,35 +134,35 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		[Column(Name="[IsNormal]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> __1947635438
+		public new Nullable<bool> __1947635438
 		{
 			get { return this.IsCompressed; }
 			set { this.IsCompressed = value; }
 		}
 
 		[Column(Name="[IsNotContentIndexed]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> __208263238
+		public new Nullable<bool> __208263238
 		{
 			get { return this.IsSynced; }
 			set { this.IsSynced = value; }
 		}
 
 		[Column(Name="[IsOffline]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> _575200213
+		public new Nullable<bool> _575200213
 		{
 			get { return this.IsBackedUp; }
 			set { this.IsBackedUp = value; }
 		}
 
 		[Column(Name="[IsReparsePoint]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> _685334087
+		public new Nullable<bool> _685334087
 		{
 			get { return this.IsVerified; }
 			set { this.IsVerified = value; }
 		}
 
 		[Column(Name="[IsSparseFile]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> _258222084
+		public new Nullable<bool> _258222084
 		{
 			get { return this.IsTrashed; }
 			set { this.IsTrashed = value; }
@@ -183,28 +183,28 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		[Column(Name="[LastAccess]", DbType="DateTime NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<DateTime> __2089201813
+		public new Nullable<DateTime> __2089201813
 		{
 			get { return this.ModifiedDate; }
 			set { this.ModifiedDate = value; }
 		}
 
 		[Column(Name="[LastStay]", DbType="BigInt NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<long> __1918805074
+		public new Nullable<long> __1918805074
 		{
 			get { return this.Revision; }
 			set { this.Revision = value; }
 		}
 
 		[Column(Name="[LastVisit]", DbType="DateTime NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<DateTime> _380215588
+		public new Nullable<DateTime> _380215588
 		{
 			get { return this.AccessedDate; }
 			set { this.AccessedDate = value; }
 		}
 
 		[Column(Name="[LastWrite]", DbType="DateTime NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<DateTime> _1879829469
+		public new Nullable<DateTime> _1879829469
 		{
 			get { return this.ExpiryDate; }
 			set { this.ExpiryDate = value; }
@@ -214,13 +214,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// An audio stream file (FileSys.FileAudioStream) as the audio lists sort and filter it: FileAudioStream2
 	/// under the property names the filters give its columns (each the field whose data member is that
-	/// column), its key and the dates and flag the lists order by.
+	/// column), and the date, flag and artwork the lists show.
 	/// </summary>
 	[Table(Name="FileSys.[FileAudioStream]")]
 	public partial class AudioRecord : FileAudioStream2
 	{
 		[Column(Name="[FileID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __390303800
+		public new string __390303800
 		{
 			get { return this.FileName; }
 			set { this.FileName = value; }
@@ -295,11 +295,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this.TrackNumber = value; }
 		}
 
-		public new string Key
-		{
-			get { return this.FileName; }
-		}
-
 		private Binary __2101075771Value;
 		public Binary __2101075771
 		{
@@ -341,21 +336,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					this.RaisePropertyChanging();
 					this.date = value;
 					this.RaisePropertyChanged("Date");
-				}
-			}
-		}
-
-		private Nullable<DateTime> firstDate;
-		public Nullable<DateTime> FirstDate
-		{
-			get { return this.firstDate; }
-			set
-			{
-				if (!System.Collections.Generic.EqualityComparer<Nullable<DateTime>>.Default.Equals(this.firstDate, value))
-				{
-					this.RaisePropertyChanging();
-					this.firstDate = value;
-					this.RaisePropertyChanged("FirstDate");
 				}
 			}
 		}

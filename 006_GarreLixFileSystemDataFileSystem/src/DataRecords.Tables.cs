@@ -13,6 +13,26 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public abstract partial class TokenRecord : TableRecord
 	{
+		private string _41793214Value;
+		[Column(Name="[FileSysID]", Storage="_41793214Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string _41793214
+		{
+			get { return this._41793214Value; }
+			set { this.SetValue(ref this._41793214Value, value, "_41793214"); }
+		}
+
+		private string __2031318514Value;
+		[Column(Name="[FileSysType]", Storage="__2031318514Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __2031318514
+		{
+			get { return this.__2031318514Value; }
+			set { this.SetValue(ref this.__2031318514Value, value, "__2031318514"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this._41793214; }
+		}
 	}
 
 	/// <summary>
@@ -47,27 +67,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				return this.entries;
 			}
 			set { this.SetValue(ref this.entries, value, "Entries"); }
-		}
-
-		private string _41793214Value;
-		[Column(Name="[FileSysID]", Storage="_41793214Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string _41793214
-		{
-			get { return this._41793214Value; }
-			set { this.SetValue(ref this._41793214Value, value, "_41793214"); }
-		}
-
-		private string __2031318514Value;
-		[Column(Name="[FileSysType]", Storage="__2031318514Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __2031318514
-		{
-			get { return this.__2031318514Value; }
-			set { this.SetValue(ref this.__2031318514Value, value, "__2031318514"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this._41793214; }
 		}
 
 		private bool domainsLoaded;
@@ -119,27 +118,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this.SetValue(ref this.entries, value, "Entries"); }
 		}
 
-		private string _41793214Value;
-		[Column(Name="[FileSysID]", Storage="_41793214Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string _41793214
-		{
-			get { return this._41793214Value; }
-			set { this.SetValue(ref this._41793214Value, value, "_41793214"); }
-		}
-
-		private string __2031318514Value;
-		[Column(Name="[FileSysType]", Storage="__2031318514Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __2031318514
-		{
-			get { return this.__2031318514Value; }
-			set { this.SetValue(ref this.__2031318514Value, value, "__2031318514"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this._41793214; }
-		}
-
 		private bool domainsStale;
 		public bool DomainsStale
 		{
@@ -161,6 +139,27 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public abstract partial class LinkRecord : TableRecord
 	{
+		private string _1892118731Value;
+		[Column(Name="[AccountSysID]", Storage="_1892118731Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string _1892118731
+		{
+			get { return this._1892118731Value; }
+			set { this.SetValue(ref this._1892118731Value, value, "_1892118731"); }
+		}
+
+		private string __413039810Value;
+		[Column(Name="[SystemName]", Storage="__413039810Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __413039810
+		{
+			get { return this.__413039810Value; }
+			set { this.SetValue(ref this.__413039810Value, value, "__413039810"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this._1892118731; }
+		}
+
 		private string title;
 		public string Title
 		{
@@ -265,27 +264,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			get { return this.securityStoragesLoaded; }
 			set { this.SetValue(ref this.securityStoragesLoaded, value, "SecurityStoragesLoaded"); }
 		}
-
-		private string _1892118731Value;
-		[Column(Name="[AccountSysID]", Storage="_1892118731Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string _1892118731
-		{
-			get { return this._1892118731Value; }
-			set { this.SetValue(ref this._1892118731Value, value, "_1892118731"); }
-		}
-
-		private string __413039810Value;
-		[Column(Name="[SystemName]", Storage="__413039810Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __413039810
-		{
-			get { return this.__413039810Value; }
-			set { this.SetValue(ref this.__413039810Value, value, "__413039810"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this._1892118731; }
-		}
 	}
 
 	/// <summary>
@@ -376,27 +354,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get { return this.reloadSecurityStorages; }
 			set { this.SetValue(ref this.reloadSecurityStorages, value, "ReloadSecurityStorages"); }
-		}
-
-		private string _1892118731Value;
-		[Column(Name="[AccountSysID]", Storage="_1892118731Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string _1892118731
-		{
-			get { return this._1892118731Value; }
-			set { this.SetValue(ref this._1892118731Value, value, "_1892118731"); }
-		}
-
-		private string __413039810Value;
-		[Column(Name="[SystemName]", Storage="__413039810Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __413039810
-		{
-			get { return this.__413039810Value; }
-			set { this.SetValue(ref this.__413039810Value, value, "__413039810"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this._1892118731; }
 		}
 	}
 
@@ -708,11 +665,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this.SetValue(ref this.storeId, value, "StoreId"); }
 		}
 
-		private string storePath;
 		public string StorePath
 		{
-			get { return this.storePath; }
-			set { this.SetValue(ref this.storePath, value, "StorePath"); }
+			get { return this._1202491489; }
+			set { this._1202491489 = value; }
 		}
 
 		private string rootEntry;
@@ -987,6 +943,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this.SetValue(ref this._1422317499Value, value, "_1422317499"); }
 		}
 
+		private bool _975546977Value;
+		[Column(Name="[IsStoreActive]", Storage="_975546977Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public bool _975546977
+		{
+			get { return this._975546977Value; }
+			set { this.SetValue(ref this._975546977Value, value, "_975546977"); }
+		}
+
+		private string __1554702445Value;
+		[Column(Name="[RootName]", Storage="__1554702445Value", DbType="NVarChar(80) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __1554702445
+		{
+			get { return this.__1554702445Value; }
+			set { this.SetValue(ref this.__1554702445Value, value, "__1554702445"); }
+		}
+
 		public override string EntityKey
 		{
 			get { return this._1422317499; }
@@ -1034,22 +1006,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this.SetValue(ref this.entries, value, "Entries"); }
 		}
 
-		private bool _975546977Value;
-		[Column(Name="[IsStoreActive]", Storage="_975546977Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public bool _975546977
-		{
-			get { return this._975546977Value; }
-			set { this.SetValue(ref this._975546977Value, value, "_975546977"); }
-		}
-
-		private string __1554702445Value;
-		[Column(Name="[RootName]", Storage="__1554702445Value", DbType="NVarChar(80) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __1554702445
-		{
-			get { return this.__1554702445Value; }
-			set { this.SetValue(ref this.__1554702445Value, value, "__1554702445"); }
-		}
-
 		private string summaryId;
 		public string SummaryId
 		{
@@ -1078,22 +1034,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileBackupStore]")]
 	public partial class ItemDetail : ItemSummary
 	{
-		private bool _975546977Value;
-		[Column(Name="[IsStoreActive]", Storage="_975546977Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public bool _975546977
-		{
-			get { return this._975546977Value; }
-			set { this.SetValue(ref this._975546977Value, value, "_975546977"); }
-		}
-
-		private string __1554702445Value;
-		[Column(Name="[RootName]", Storage="__1554702445Value", DbType="NVarChar(80) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __1554702445
-		{
-			get { return this.__1554702445Value; }
-			set { this.SetValue(ref this.__1554702445Value, value, "__1554702445"); }
-		}
-
 		private DomainRecordAlt backupFiles;
 		public DomainRecordAlt BackupFiles
 		{
@@ -1386,11 +1326,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
 		}
 
-		private string fileID;
 		public string FileID
 		{
-			get { return this.fileID; }
-			set { this.SetValue(ref this.fileID, value, "FileID"); }
+			get { return this.__390303800; }
+			set { this.__390303800 = value; }
 		}
 	}
 
@@ -1956,24 +1895,66 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A file handler row (application, file, weight, parameters, admin flag) as the file items read it:
-	/// Name2 is the application, Label the file, Path2 the parameters, Size the weight and IsSelected the
-	/// admin flag. DataRecord3 and ArchiveRecord are its two forms.
+	/// An audio handler row (table FileSys.FileCustomAudioHandler) as the file items read it, with its
+	/// application and file ids under their column names. DataRecord3 and ArchiveRecord are its two forms.
 	/// </summary>
 	public abstract partial class DataRecord : TableRecord
 	{
-		private string applicationID;
-		public string ApplicationID
+		private string __189434894Value;
+		[Column(Name="[ApplicationID]", Storage="__189434894Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string __189434894
 		{
-			get { return this.applicationID; }
-			set { this.SetValue(ref this.applicationID, value, "ApplicationID"); }
+			get { return this.__189434894Value; }
+			set { this.SetValue(ref this.__189434894Value, value, "__189434894"); }
 		}
 
-		private string fileID;
+		private string __390303800Value;
+		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string __390303800
+		{
+			get { return this.__390303800Value; }
+			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+		}
+
+		private Nullable<double> __1486825202Value;
+		[Column(Name="[AssocWeight]", Storage="__1486825202Value", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<double> __1486825202
+		{
+			get { return this.__1486825202Value; }
+			set { this.SetValue(ref this.__1486825202Value, value, "__1486825202"); }
+		}
+
+		private string __433524127Value;
+		[Column(Name="[CmdLineParameters]", Storage="__433524127Value", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __433524127
+		{
+			get { return this.__433524127Value; }
+			set { this.SetValue(ref this.__433524127Value, value, "__433524127"); }
+		}
+
+		private Nullable<bool> _889596124Value;
+		[Column(Name="[RunAsAdmin]", Storage="_889596124Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<bool> _889596124
+		{
+			get { return this._889596124Value; }
+			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.__189434894 + ":" + this.__390303800; }
+		}
+
+		public string ApplicationID
+		{
+			get { return this.__189434894; }
+			set { this.__189434894 = value; }
+		}
+
 		public string FileID
 		{
-			get { return this.fileID; }
-			set { this.SetValue(ref this.fileID, value, "FileID"); }
+			get { return this.__390303800; }
+			set { this.__390303800 = value; }
 		}
 
 		private string name2;
@@ -2012,51 +1993,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileCustomAudioHandler]")]
 	public partial class DataRecord3 : DataRecord
 	{
-		private string __189434894Value;
-		[Column(Name="[ApplicationID]", Storage="__189434894Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __189434894
-		{
-			get { return this.__189434894Value; }
-			set { this.SetValue(ref this.__189434894Value, value, "__189434894"); }
-		}
-
-		private string __390303800Value;
-		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __390303800
-		{
-			get { return this.__390303800Value; }
-			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
-		}
-
-		private Nullable<double> __1486825202Value;
-		[Column(Name="[AssocWeight]", Storage="__1486825202Value", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<double> __1486825202
-		{
-			get { return this.__1486825202Value; }
-			set { this.SetValue(ref this.__1486825202Value, value, "__1486825202"); }
-		}
-
-		private string __433524127Value;
-		[Column(Name="[CmdLineParameters]", Storage="__433524127Value", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __433524127
-		{
-			get { return this.__433524127Value; }
-			set { this.SetValue(ref this.__433524127Value, value, "__433524127"); }
-		}
-
-		private Nullable<bool> _889596124Value;
-		[Column(Name="[RunAsAdmin]", Storage="_889596124Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> _889596124
-		{
-			get { return this._889596124Value; }
-			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this.__189434894 + ":" + this.__390303800; }
-		}
-
 		private AudioEntity folderNode;
 		public AudioEntity FolderNode
 		{
@@ -2072,51 +2008,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileCustomAudioHandler]")]
 	public partial class ArchiveRecord : DataRecord
 	{
-		private string __189434894Value;
-		[Column(Name="[ApplicationID]", Storage="__189434894Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __189434894
-		{
-			get { return this.__189434894Value; }
-			set { this.SetValue(ref this.__189434894Value, value, "__189434894"); }
-		}
-
-		private string __390303800Value;
-		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __390303800
-		{
-			get { return this.__390303800Value; }
-			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
-		}
-
-		private Nullable<double> __1486825202Value;
-		[Column(Name="[AssocWeight]", Storage="__1486825202Value", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<double> __1486825202
-		{
-			get { return this.__1486825202Value; }
-			set { this.SetValue(ref this.__1486825202Value, value, "__1486825202"); }
-		}
-
-		private string __433524127Value;
-		[Column(Name="[CmdLineParameters]", Storage="__433524127Value", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __433524127
-		{
-			get { return this.__433524127Value; }
-			set { this.SetValue(ref this.__433524127Value, value, "__433524127"); }
-		}
-
-		private Nullable<bool> _889596124Value;
-		[Column(Name="[RunAsAdmin]", Storage="_889596124Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> _889596124
-		{
-			get { return this._889596124Value; }
-			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this.__189434894 + ":" + this.__390303800; }
-		}
-
 		private ApplicationRecord fileNode;
 		public ApplicationRecord FileNode
 		{
@@ -2126,10 +2017,56 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A file handler row as the file entry models read it (see DataRecord); AppId and FileId are its keys.
+	/// An executable handler row (table FileSys.FileExecutableHandler) as the file entry models read it: the
+	/// application criteria name its columns Name2, Label, Path2, Size and IsSelected. AppId and FileId are
+	/// the keys the models file it under.
 	/// </summary>
 	public abstract partial class DataRecord2 : TableRecord
 	{
+		private string name2;
+		[Column(Name="[ApplicationID]", Storage="name2", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public string Name2
+		{
+			get { return this.name2; }
+			set { this.SetValue(ref this.name2, value, "Name2"); }
+		}
+
+		[Column(Name="[FileID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public override string Label
+		{
+			get { return base.Label; }
+			set { base.Label = value; }
+		}
+
+		private string path2;
+		[Column(Name="[CmdLineParameters]", Storage="path2", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string Path2
+		{
+			get { return this.path2; }
+			set { this.SetValue(ref this.path2, value, "Path2"); }
+		}
+
+		private Nullable<double> size;
+		[Column(Name="[AssocWeight]", Storage="size", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<double> Size
+		{
+			get { return this.size; }
+			set { this.SetValue(ref this.size, value, "Size"); }
+		}
+
+		private Nullable<bool> isSelected;
+		[Column(Name="[RunAsAdmin]", Storage="isSelected", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public Nullable<bool> IsSelected
+		{
+			get { return this.isSelected; }
+			set { this.SetValue(ref this.isSelected, value, "IsSelected"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.Name2 + ":" + this.Label; }
+		}
+
 		private string appId;
 		public string AppId
 		{
@@ -2143,39 +2080,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			get { return this.fileId; }
 			set { this.SetValue(ref this.fileId, value, "FileId"); }
 		}
-
-		private string name2;
-		public string Name2
-		{
-			get { return this.name2; }
-			set { this.SetValue(ref this.name2, value, "Name2"); }
-		}
-
-		private string path2;
-		public string Path2
-		{
-			get { return this.path2; }
-			set { this.SetValue(ref this.path2, value, "Path2"); }
-		}
-
-		private Nullable<double> size;
-		public Nullable<double> Size
-		{
-			get { return this.size; }
-			set { this.SetValue(ref this.size, value, "Size"); }
-		}
-
-		private Nullable<bool> isSelected;
-		public Nullable<bool> IsSelected
-		{
-			get { return this.isSelected; }
-			set { this.SetValue(ref this.isSelected, value, "IsSelected"); }
-		}
 	}
 
 	/// <summary>
-	/// A file handler row with the executable it runs.
+	/// An executable handler row (FileSys.FileExecutableHandler) with the executable it runs.
 	/// </summary>
+	[Table(Name="FileSys.[FileExecutableHandler]")]
 	public partial class ApplicationEntry : DataRecord2
 	{
 		private DirectoryRecord2 directoryChild;
