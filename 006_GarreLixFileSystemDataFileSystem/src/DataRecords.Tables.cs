@@ -2542,6 +2542,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			get { return this.currentFileNode; }
 			set { this.SetValue(ref this.currentFileNode, value, "CurrentFileNode"); }
 		}
+
+		private ApplicationRecord fileNode;
+		public ApplicationRecord FileNode
+		{
+			get { return this.fileNode; }
+			set { this.SetValue(ref this.fileNode, value, "FileNode"); }
+		}
 	}
 
 	/// <summary>
