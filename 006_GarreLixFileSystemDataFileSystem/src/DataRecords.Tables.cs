@@ -358,25 +358,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An access role (Access.AccessRole) with the account system it belongs to.
+	/// An access role (Access.AccessRole) with the account system it belongs to and its folder entry grants.
 	/// </summary>
 	[Table(Name="Access.[AccessRole]")]
-	public partial class AccessRoleRecord : TableRecord
+	public partial class AccessRoleRecord : TableRecord, StorageContext
 	{
-		private EntitySet<AssocRecord> entries;
-		public EntitySet<AssocRecord> Entries
-		{
-			get
-			{
-				if (this.entries == null)
-				{
-					this.entries = new EntitySet<AssocRecord>();
-				}
-				return this.entries;
-			}
-			set { this.SetValue(ref this.entries, value, "Entries"); }
-		}
-
 		private string _1755032781Value;
 		[Column(Name="[RoleID]", Storage="_1755032781Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _1755032781
@@ -398,11 +384,36 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			get { return this._1755032781; }
 		}
 
-		private string roleId;
 		public string RoleId
 		{
-			get { return this.roleId; }
-			set { this.SetValue(ref this.roleId, value, "RoleId"); }
+			get { return this._1755032781; }
+			set { this._1755032781 = value; }
+		}
+
+		public string RoleName
+		{
+			get { return this._2061209350; }
+			set { this._2061209350 = value; }
+		}
+
+		public string RoleDescription
+		{
+			get { return this.Description; }
+			set { this.Description = value; }
+		}
+
+		private EntitySet<AssocRecord> entries;
+		public EntitySet<AssocRecord> Entries
+		{
+			get
+			{
+				if (this.entries == null)
+				{
+					this.entries = new EntitySet<AssocRecord>();
+				}
+				return this.entries;
+			}
+			set { this.SetValue(ref this.entries, value, "Entries"); }
 		}
 
 		private LinkItem roleSet;
@@ -424,7 +435,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// The legacy form of an access role row (Access.AccessRole).
 	/// </summary>
 	[Table(Name="Access.[AccessRole]")]
-	public partial class LegacyAccessRoleRecord : TableRecord
+	public partial class LegacyAccessRoleRecord : TableRecord, StorageContext
 	{
 		private string _1755032781Value;
 		[Column(Name="[RoleID]", Storage="_1755032781Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -445,6 +456,38 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public override string EntityKey
 		{
 			get { return this._1755032781; }
+		}
+
+		public string RoleId
+		{
+			get { return this._1755032781; }
+			set { this._1755032781 = value; }
+		}
+
+		public string RoleName
+		{
+			get { return this._2061209350; }
+			set { this._2061209350 = value; }
+		}
+
+		public string RoleDescription
+		{
+			get { return this.Description; }
+			set { this.Description = value; }
+		}
+
+		private EntitySet<FileRecord4> entries;
+		public EntitySet<FileRecord4> Entries
+		{
+			get
+			{
+				if (this.entries == null)
+				{
+					this.entries = new EntitySet<FileRecord4>();
+				}
+				return this.entries;
+			}
+			set { this.SetValue(ref this.entries, value, "Entries"); }
 		}
 
 		private ShareItem roleSet;
@@ -792,140 +835,190 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A security storage (Access.SecurityStorage) in the form the storage view models read, with the
-	/// change flags of its domain and log sets.
+	/// A security storage (Access.SecurityStorage) in the form the storage view models read: FileEntry17
+	/// (SecurityStorage) under the property names the resource descriptors give its columns, with its domains,
+	/// log entries, root and the change flags of its sets.
 	/// </summary>
 	[Table(Name="Access.[SecurityStorage]")]
-	public partial class RecordEntry : TableRecord
+	public partial class RecordEntry : FileEntry17
 	{
-		private string _1422317499Value;
-		[Column(Name="[StoreID]", Storage="_1422317499Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		[Column(Name="[StoreID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _1422317499
 		{
-			get { return this._1422317499Value; }
-			set { this.SetValue(ref this._1422317499Value, value, "_1422317499"); }
+			get { return this.StoreId; }
+			set { this.StoreId = value; }
 		}
 
-		private string __1178241997Value;
-		[Column(Name="[StoreName]", Storage="__1178241997Value", DbType="NVarChar(70) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[StoreName]", DbType="NVarChar(70) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __1178241997
 		{
-			get { return this.__1178241997Value; }
-			set { this.SetValue(ref this.__1178241997Value, value, "__1178241997"); }
+			get { return this.StoreName; }
+			set { this.StoreName = value; }
 		}
 
-		private string __1297394259Value;
-		[Column(Name="[StoreEntry]", Storage="__1297394259Value", DbType="NVarChar(100) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[StoreEntry]", DbType="NVarChar(100) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __1297394259
 		{
-			get { return this.__1297394259Value; }
-			set { this.SetValue(ref this.__1297394259Value, value, "__1297394259"); }
+			get { return this.StoreEntry; }
+			set { this.StoreEntry = value; }
 		}
 
-		private string __1718638501Value;
-		[Column(Name="[StoreEntryDisplay]", Storage="__1718638501Value", DbType="NVarChar(100) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[StoreEntryDisplay]", DbType="NVarChar(100) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __1718638501
 		{
-			get { return this.__1718638501Value; }
-			set { this.SetValue(ref this.__1718638501Value, value, "__1718638501"); }
+			get { return this.StoreEntryDisplay; }
+			set { this.StoreEntryDisplay = value; }
 		}
 
-		private string __99687594Value;
-		[Column(Name="[StoreEntryKindDispl]", Storage="__99687594Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[StoreEntryKindDispl]", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __99687594
 		{
-			get { return this.__99687594Value; }
-			set { this.SetValue(ref this.__99687594Value, value, "__99687594"); }
+			get { return this.StoreEntryKindDisplay; }
+			set { this.StoreEntryKindDisplay = value; }
 		}
 
-		private string _1202491489Value;
-		[Column(Name="[StorePath]", Storage="_1202491489Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[StorePath]", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string _1202491489
 		{
-			get { return this._1202491489Value; }
-			set { this.SetValue(ref this._1202491489Value, value, "_1202491489"); }
+			get { return this.StorePath; }
+			set { this.StorePath = value; }
 		}
 
-		private string _2055482249Value;
-		[Column(Name="[StoreRoot]", Storage="_2055482249Value", DbType="NVarChar(100) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[StoreRoot]", DbType="NVarChar(100) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string _2055482249
 		{
-			get { return this._2055482249Value; }
-			set { this.SetValue(ref this._2055482249Value, value, "_2055482249"); }
+			get { return this.StoreRoot; }
+			set { this.StoreRoot = value; }
 		}
 
-		private string __1867468190Value;
-		[Column(Name="[TempFilePath]", Storage="__1867468190Value", DbType="NVarChar(120) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[TempFilePath]", DbType="NVarChar(120) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __1867468190
 		{
-			get { return this.__1867468190Value; }
-			set { this.SetValue(ref this.__1867468190Value, value, "__1867468190"); }
+			get { return this.TempFilePath; }
+			set { this.TempFilePath = value; }
 		}
 
-		private bool _2084052876Value;
-		[Column(Name="[AllocationFailed]", Storage="_2084052876Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[AllocationFailed]", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public bool _2084052876
 		{
-			get { return this._2084052876Value; }
-			set { this.SetValue(ref this._2084052876Value, value, "_2084052876"); }
+			get { return this.AllocationFailed; }
+			set { this.AllocationFailed = value; }
 		}
 
-		private bool _975546977Value;
-		[Column(Name="[IsStoreActive]", Storage="_975546977Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[IsStoreActive]", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public bool _975546977
 		{
-			get { return this._975546977Value; }
-			set { this.SetValue(ref this._975546977Value, value, "_975546977"); }
+			get { return this.IsStoreActive; }
+			set { this.IsStoreActive = value; }
 		}
 
-		private bool __1712461958Value;
-		[Column(Name="[IsUpdatePending]", Storage="__1712461958Value", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[IsUpdatePending]", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public bool __1712461958
 		{
-			get { return this.__1712461958Value; }
-			set { this.SetValue(ref this.__1712461958Value, value, "__1712461958"); }
+			get { return this.IsUpdatePending; }
+			set { this.IsUpdatePending = value; }
 		}
 
-		private Nullable<bool> _1005881434Value;
-		[Column(Name="[IsDefaultStore]", Storage="_1005881434Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[IsDefaultStore]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public Nullable<bool> _1005881434
 		{
-			get { return this._1005881434Value; }
-			set { this.SetValue(ref this._1005881434Value, value, "_1005881434"); }
+			get { return this.IsDefaultStore; }
+			set { this.IsDefaultStore = value; }
 		}
 
-		private Nullable<bool> __737663749Value;
-		[Column(Name="[IsStoreAvailable]", Storage="__737663749Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[IsStoreAvailable]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public Nullable<bool> __737663749
 		{
-			get { return this.__737663749Value; }
-			set { this.SetValue(ref this.__737663749Value, value, "__737663749"); }
+			get { return this.IsStoreAvailable; }
+			set { this.IsStoreAvailable = value; }
 		}
 
-		public override string EntityKey
+		public EntitySet<SecurityDomain2> DomainEntries
 		{
-			get { return this._1422317499; }
+			get { return this.DomainRecords; }
+			set { this.DomainRecords = value; }
+		}
+
+		private EntitySet<FileRecord5> storageLogEntries;
+		public EntitySet<FileRecord5> StorageLogEntries
+		{
+			get
+			{
+				if (this.storageLogEntries == null)
+				{
+					this.storageLogEntries = new EntitySet<FileRecord5>();
+				}
+				return this.storageLogEntries;
+			}
+			set
+			{
+				if (this.storageLogEntries != value)
+				{
+					this.OnPropertyChanging();
+					this.storageLogEntries = value;
+					this.OnPropertyChanged("StorageLogEntries");
+				}
+			}
 		}
 
 		private LinkItem association;
 		public LinkItem Association
 		{
 			get { return this.association; }
-			set { this.SetValue(ref this.association, value, "Association"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<LinkItem>.Default.Equals(this.association, value))
+				{
+					this.OnPropertyChanging();
+					this.association = value;
+					this.OnPropertyChanged("Association");
+				}
+			}
+		}
+
+		private FileRecord19 storageRoot;
+		public FileRecord19 StorageRoot
+		{
+			get { return this.storageRoot; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<FileRecord19>.Default.Equals(this.storageRoot, value))
+				{
+					this.OnPropertyChanging();
+					this.storageRoot = value;
+					this.OnPropertyChanged("StorageRoot");
+				}
+			}
 		}
 
 		private bool domainEntriesChanged;
 		public bool DomainEntriesChanged
 		{
 			get { return this.domainEntriesChanged; }
-			set { this.SetValue(ref this.domainEntriesChanged, value, "DomainEntriesChanged"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.domainEntriesChanged, value))
+				{
+					this.OnPropertyChanging();
+					this.domainEntriesChanged = value;
+					this.OnPropertyChanged("DomainEntriesChanged");
+				}
+			}
 		}
 
 		private bool storageLogEntriesChanged;
 		public bool StorageLogEntriesChanged
 		{
 			get { return this.storageLogEntriesChanged; }
-			set { this.SetValue(ref this.storageLogEntriesChanged, value, "StorageLogEntriesChanged"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.storageLogEntriesChanged, value))
+				{
+					this.OnPropertyChanging();
+					this.storageLogEntriesChanged = value;
+					this.OnPropertyChanged("StorageLogEntriesChanged");
+				}
+			}
 		}
 	}
 
@@ -992,6 +1085,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileBackupStore]")]
 	public partial class ItemTag : ItemSummary
 	{
+		private ItemContainer backupFolders;
+		public ItemContainer BackupFolders
+		{
+			get { return this.backupFolders; }
+			set { this.SetValue(ref this.backupFolders, value, "BackupFolders"); }
+		}
+
 		private EntitySet<ItemEntry> entries;
 		public EntitySet<ItemEntry> Entries
 		{
@@ -1034,6 +1134,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileBackupStore]")]
 	public partial class ItemDetail : ItemSummary
 	{
+		private ActiveRecord backupFolders;
+		public ActiveRecord BackupFolders
+		{
+			get { return this.backupFolders; }
+			set { this.SetValue(ref this.backupFolders, value, "BackupFolders"); }
+		}
+
 		private DomainRecordAlt backupFiles;
 		public DomainRecordAlt BackupFiles
 		{
@@ -1055,6 +1162,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileBackup]")]
 	public partial class ItemEntry : TableRecord
 	{
+		private FileSystemItem __926991476Value;
+		public FileSystemItem __926991476
+		{
+			get { return this.__926991476Value; }
+			set { this.SetValue(ref this.__926991476Value, value, "__926991476"); }
+		}
+
 		private string _266192267Value;
 		[Column(Name="[BackupID]", Storage="_266192267Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _266192267
@@ -1359,6 +1473,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileVectorGraphics]")]
 	public partial class DataRecord5 : DataEntry
 	{
+		private FileEntry8 proxyNode;
+		public FileEntry8 ProxyNode
+		{
+			get { return this.proxyNode; }
+			set { this.SetValue(ref this.proxyNode, value, "ProxyNode"); }
+		}
+
 		private string __390303800Value;
 		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __390303800
@@ -1471,6 +1592,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileExecutable]")]
 	public partial class DirectoryRecord2 : DirectoryEntity
 	{
+		private EntitySet<FileRecord8> dataProcList;
+		public EntitySet<FileRecord8> DataProcList
+		{
+			get
+			{
+				if (this.dataProcList == null)
+				{
+					this.dataProcList = new EntitySet<FileRecord8>();
+				}
+				return this.dataProcList;
+			}
+			set { this.SetValue(ref this.dataProcList, value, "DataProcList"); }
+		}
+
 		private EntitySet<ApplicationEntry> handlerList;
 		public EntitySet<ApplicationEntry> HandlerList
 		{
@@ -1603,6 +1738,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FolderEntryAccess]")]
 	public partial class AssocRecord : PageRecord
 	{
+		private FileRecord25 aliasItem;
+		public FileRecord25 AliasItem
+		{
+			get { return this.aliasItem; }
+			set { this.SetValue(ref this.aliasItem, value, "AliasItem"); }
+		}
+
+		private FileItem2 pathItem;
+		public FileItem2 PathItem
+		{
+			get { return this.pathItem; }
+			set { this.SetValue(ref this.pathItem, value, "PathItem"); }
+		}
+
 		private string __661386167Value;
 		[Column(Name="[AssocID]", Storage="__661386167Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __661386167
@@ -1686,6 +1835,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public partial class AppEntryRecord : MailRecord
 	{
+		private FileRecord19 link;
+		public FileRecord19 Link
+		{
+			get { return this.link; }
+			set { this.SetValue(ref this.link, value, "Link"); }
+		}
 	}
 
 	/// <summary>
@@ -1693,6 +1848,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public partial class AppEntryLegacyRecord : MailRecord
 	{
+		private FolderRecord link;
+		public FolderRecord Link
+		{
+			get { return this.link; }
+			set { this.SetValue(ref this.link, value, "Link"); }
+		}
 	}
 
 	/// <summary>
@@ -1838,6 +1999,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public partial class ItemSummary2 : ItemOptions
 	{
+		private CacheItem folderEntry;
+		public CacheItem FolderEntry
+		{
+			get { return this.folderEntry; }
+			set { this.SetValue(ref this.folderEntry, value, "FolderEntry"); }
+		}
+
 		private AccessIdentityRecordPrimary accessIdentity;
 		public AccessIdentityRecordPrimary AccessIdentity
 		{
@@ -1858,6 +2026,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public partial class ItemDetail2 : ItemOptions
 	{
+		private FileRecord25 folderEntry;
+		public FileRecord25 FolderEntry
+		{
+			get { return this.folderEntry; }
+			set { this.SetValue(ref this.folderEntry, value, "FolderEntry"); }
+		}
+
 		private AccessIdentityRecordSecondary accessIdentity;
 		public AccessIdentityRecordSecondary AccessIdentity
 		{
@@ -1993,6 +2168,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileCustomAudioHandler]")]
 	public partial class DataRecord3 : DataRecord
 	{
+		private FileRecord8 fileNode;
+		public FileRecord8 FileNode
+		{
+			get { return this.fileNode; }
+			set { this.SetValue(ref this.fileNode, value, "FileNode"); }
+		}
+
 		private AudioEntity folderNode;
 		public AudioEntity FolderNode
 		{
@@ -2088,6 +2270,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileExecutableHandler]")]
 	public partial class ApplicationEntry : DataRecord2
 	{
+		private FileRecord8 fileChild;
+		public FileRecord8 FileChild
+		{
+			get { return this.fileChild; }
+			set { this.SetValue(ref this.fileChild, value, "FileChild"); }
+		}
+
 		private DirectoryRecord2 directoryChild;
 		public DirectoryRecord2 DirectoryChild
 		{
@@ -2213,6 +2402,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public partial class ForeignRecord : AppEntry
 	{
+		private FileItem textNodeValue;
+		public FileItem TextNodeValue
+		{
+			get { return this.textNodeValue; }
+			set { this.SetValue(ref this.textNodeValue, value, "TextNodeValue"); }
+		}
+
 		private ApplicationRecord fileHandler;
 		public ApplicationRecord FileHandler
 		{
@@ -2229,10 +2425,138 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A data-processing application with its handler sets and their reload flags.
+	/// A data-processing application as the change lists show it (FileChangeItem): its texts and keys, its
+	/// handler sets with their reload flags and its archive entry.
 	/// </summary>
-	public partial class ApplicationRecord : TableRecord
+	public partial class ApplicationRecord : TableRecord, FileChangeItem
 	{
+		private string applID;
+		public string ApplID
+		{
+			get { return this.applID; }
+			set { this.SetValue(ref this.applID, value, "ApplID"); }
+		}
+
+		private string appEdition;
+		public string AppEdition
+		{
+			get { return this.appEdition; }
+			set { this.SetValue(ref this.appEdition, value, "AppEdition"); }
+		}
+
+		private string appVersion;
+		public string AppVersion
+		{
+			get { return this.appVersion; }
+			set { this.SetValue(ref this.appVersion, value, "AppVersion"); }
+		}
+
+		private string __1507389540Value;
+		public string __1507389540
+		{
+			get { return this.__1507389540Value; }
+			set { this.SetValue(ref this.__1507389540Value, value, "__1507389540"); }
+		}
+
+		private string _611387507Value;
+		public string _611387507
+		{
+			get { return this._611387507Value; }
+			set { this.SetValue(ref this._611387507Value, value, "_611387507"); }
+		}
+
+		private string title;
+		public string Title
+		{
+			get { return this.title; }
+			set { this.SetValue(ref this.title, value, "Title"); }
+		}
+
+		private string subtitle;
+		public string Subtitle
+		{
+			get { return this.subtitle; }
+			set { this.SetValue(ref this.subtitle, value, "Subtitle"); }
+		}
+
+		private string extra;
+		public string Extra
+		{
+			get { return this.extra; }
+			set { this.SetValue(ref this.extra, value, "Extra"); }
+		}
+
+		private string publisher;
+		public string Publisher
+		{
+			get { return this.publisher; }
+			set { this.SetValue(ref this.publisher, value, "Publisher"); }
+		}
+
+		private string version;
+		public string Version
+		{
+			get { return this.version; }
+			set { this.SetValue(ref this.version, value, "Version"); }
+		}
+
+		private string taskKey;
+		public string TaskKey
+		{
+			get { return this.taskKey; }
+			set { this.SetValue(ref this.taskKey, value, "TaskKey"); }
+		}
+
+		private string sortKey;
+		public string SortKey
+		{
+			get { return this.sortKey; }
+			set { this.SetValue(ref this.sortKey, value, "SortKey"); }
+		}
+
+		private string secondarySortKey;
+		public string SecondarySortKey
+		{
+			get { return this.secondarySortKey; }
+			set { this.SetValue(ref this.secondarySortKey, value, "SecondarySortKey"); }
+		}
+
+		private string fieldValue;
+		public string FieldValue
+		{
+			get { return this.fieldValue; }
+			set { this.SetValue(ref this.fieldValue, value, "FieldValue"); }
+		}
+
+		private string pathValue;
+		public string PathValue
+		{
+			get { return this.pathValue; }
+			set { this.SetValue(ref this.pathValue, value, "PathValue"); }
+		}
+
+		public override string EntityKey
+		{
+			get { return this.ApplID; }
+		}
+
+		string FileChangeItem.ID
+		{
+			get { return this.EntityKey; }
+		}
+
+		string FileChangeItem.Key
+		{
+			get { return this.EntityKey; }
+		}
+
+		private FileEntry13 archive;
+		public FileEntry13 Archive
+		{
+			get { return this.archive; }
+			set { this.SetValue(ref this.archive, value, "Archive"); }
+		}
+
 		private EntitySet<ArchiveRecord> fileCustomAudioHandlers;
 		public EntitySet<ArchiveRecord> FileCustomAudioHandlers
 		{
@@ -2245,6 +2569,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				return this.fileCustomAudioHandlers;
 			}
 			set { this.SetValue(ref this.fileCustomAudioHandlers, value, "FileCustomAudioHandlers"); }
+		}
+
+		private EntitySet<FileEntry14> fileCustomImageHandlers;
+		public EntitySet<FileEntry14> FileCustomImageHandlers
+		{
+			get
+			{
+				if (this.fileCustomImageHandlers == null)
+				{
+					this.fileCustomImageHandlers = new EntitySet<FileEntry14>();
+				}
+				return this.fileCustomImageHandlers;
+			}
+			set { this.SetValue(ref this.fileCustomImageHandlers, value, "FileCustomImageHandlers"); }
 		}
 
 		private EntitySet<ForeignRecord> fileCustomVideoHandlers;
@@ -2273,6 +2611,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				return this.fileCustomWebUrlHandlers;
 			}
 			set { this.SetValue(ref this.fileCustomWebUrlHandlers, value, "FileCustomWebUrlHandlers"); }
+		}
+
+		private EntitySet<FileRecord16> fileExecutableHandlers;
+		public EntitySet<FileRecord16> FileExecutableHandlers
+		{
+			get
+			{
+				if (this.fileExecutableHandlers == null)
+				{
+					this.fileExecutableHandlers = new EntitySet<FileRecord16>();
+				}
+				return this.fileExecutableHandlers;
+			}
+			set { this.SetValue(ref this.fileExecutableHandlers, value, "FileExecutableHandlers"); }
 		}
 
 		private EntitySet<ColumnDescriptor> fileLibraryHandlers;
@@ -2361,203 +2713,185 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A web-url handler row (FileSys.FileCustomWebUrlHandler) with its application.
+	/// A web-url handler row (FileSys.FileCustomWebUrlHandler, FileRecord10) with its application and the web url
+	/// and entries it links to.
 	/// </summary>
 	[Table(Name="FileSys.[FileCustomWebUrlHandler]")]
-	public partial class ApplicationRecord2 : TableRecord
+	public partial class ApplicationRecord2 : FileRecord10
 	{
-		private string __189434894Value;
-		[Column(Name="[ApplicationID]", Storage="__189434894Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __189434894
-		{
-			get { return this.__189434894Value; }
-			set { this.SetValue(ref this.__189434894Value, value, "__189434894"); }
-		}
-
-		private string __390303800Value;
-		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __390303800
-		{
-			get { return this.__390303800Value; }
-			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
-		}
-
-		private Nullable<double> __1486825202Value;
-		[Column(Name="[AssocWeight]", Storage="__1486825202Value", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<double> __1486825202
-		{
-			get { return this.__1486825202Value; }
-			set { this.SetValue(ref this.__1486825202Value, value, "__1486825202"); }
-		}
-
-		private string __433524127Value;
-		[Column(Name="[CmdLineParameters]", Storage="__433524127Value", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __433524127
-		{
-			get { return this.__433524127Value; }
-			set { this.SetValue(ref this.__433524127Value, value, "__433524127"); }
-		}
-
-		private Nullable<bool> _889596124Value;
-		[Column(Name="[RunAsAdmin]", Storage="_889596124Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> _889596124
-		{
-			get { return this._889596124Value; }
-			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this.__189434894 + ":" + this.__390303800; }
-		}
-
 		private ApplicationRecord applicationNodeValue;
 		public ApplicationRecord ApplicationNodeValue
 		{
 			get { return this.applicationNodeValue; }
-			set { this.SetValue(ref this.applicationNodeValue, value, "ApplicationNodeValue"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<ApplicationRecord>.Default.Equals(this.applicationNodeValue, value))
+				{
+					this.SendPropertyChanging();
+					this.applicationNodeValue = value;
+					this.SendPropertyChanged("ApplicationNodeValue");
+				}
+			}
 		}
 
 		private ApplicationRecord linkedEntry;
 		public ApplicationRecord LinkedEntry
 		{
 			get { return this.linkedEntry; }
-			set { this.SetValue(ref this.linkedEntry, value, "LinkedEntry"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<ApplicationRecord>.Default.Equals(this.linkedEntry, value))
+				{
+					this.SendPropertyChanging();
+					this.linkedEntry = value;
+					this.SendPropertyChanged("LinkedEntry");
+				}
+			}
+		}
+
+		private FileRecord7 linkedItem;
+		public FileRecord7 LinkedItem
+		{
+			get { return this.linkedItem; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<FileRecord7>.Default.Equals(this.linkedItem, value))
+				{
+					this.SendPropertyChanging();
+					this.linkedItem = value;
+					this.SendPropertyChanged("LinkedItem");
+				}
+			}
 		}
 	}
 
 	/// <summary>
-	/// The other form of a web-url handler row (FileSys.FileCustomWebUrlHandler).
+	/// The other form of a web-url handler row (FileSys.FileCustomWebUrlHandler, FileRecord10), with the policy entry
+	/// of its file and the application records it links to.
 	/// </summary>
 	[Table(Name="FileSys.[FileCustomWebUrlHandler]")]
-	public partial class DirectoryRecord : TableRecord
+	public partial class DirectoryRecord : FileRecord10
 	{
-		private string __189434894Value;
-		[Column(Name="[ApplicationID]", Storage="__189434894Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __189434894
-		{
-			get { return this.__189434894Value; }
-			set { this.SetValue(ref this.__189434894Value, value, "__189434894"); }
-		}
-
-		private string __390303800Value;
-		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __390303800
-		{
-			get { return this.__390303800Value; }
-			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
-		}
-
-		private Nullable<double> __1486825202Value;
-		[Column(Name="[AssocWeight]", Storage="__1486825202Value", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<double> __1486825202
-		{
-			get { return this.__1486825202Value; }
-			set { this.SetValue(ref this.__1486825202Value, value, "__1486825202"); }
-		}
-
-		private string __433524127Value;
-		[Column(Name="[CmdLineParameters]", Storage="__433524127Value", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __433524127
-		{
-			get { return this.__433524127Value; }
-			set { this.SetValue(ref this.__433524127Value, value, "__433524127"); }
-		}
-
-		private Nullable<bool> _889596124Value;
-		[Column(Name="[RunAsAdmin]", Storage="_889596124Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> _889596124
-		{
-			get { return this._889596124Value; }
-			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this.__189434894 + ":" + this.__390303800; }
-		}
-
 		private PolicyEntry fileNodeValue;
 		public PolicyEntry FileNodeValue
 		{
 			get { return this.fileNodeValue; }
-			set { this.SetValue(ref this.fileNodeValue, value, "FileNodeValue"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<PolicyEntry>.Default.Equals(this.fileNodeValue, value))
+				{
+					this.SendPropertyChanging();
+					this.fileNodeValue = value;
+					this.SendPropertyChanged("FileNodeValue");
+				}
+			}
+		}
+
+		private FileRecord8 applicationNodeValue;
+		public FileRecord8 ApplicationNodeValue
+		{
+			get { return this.applicationNodeValue; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<FileRecord8>.Default.Equals(this.applicationNodeValue, value))
+				{
+					this.SendPropertyChanging();
+					this.applicationNodeValue = value;
+					this.SendPropertyChanged("ApplicationNodeValue");
+				}
+			}
+		}
+
+		private FileRecord8 linkedEntry;
+		public FileRecord8 LinkedEntry
+		{
+			get { return this.linkedEntry; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<FileRecord8>.Default.Equals(this.linkedEntry, value))
+				{
+					this.SendPropertyChanging();
+					this.linkedEntry = value;
+					this.SendPropertyChanged("LinkedEntry");
+				}
+			}
 		}
 	}
 
 	/// <summary>
-	/// A library handler row (FileSys.FileLibraryHandler) with the application it belongs to.
+	/// A library handler row (FileSys.FileLibraryHandler, FileRecord11) with its application and library.
 	/// </summary>
 	[Table(Name="FileSys.[FileLibraryHandler]")]
-	public partial class ColumnDescriptor : TableRecord
+	public partial class ColumnDescriptor : FileRecord11
 	{
-		private string __189434894Value;
-		[Column(Name="[ApplicationID]", Storage="__189434894Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __189434894
-		{
-			get { return this.__189434894Value; }
-			set { this.SetValue(ref this.__189434894Value, value, "__189434894"); }
-		}
-
-		private string __390303800Value;
-		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __390303800
-		{
-			get { return this.__390303800Value; }
-			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
-		}
-
-		private Nullable<double> __1486825202Value;
-		[Column(Name="[AssocWeight]", Storage="__1486825202Value", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<double> __1486825202
-		{
-			get { return this.__1486825202Value; }
-			set { this.SetValue(ref this.__1486825202Value, value, "__1486825202"); }
-		}
-
-		private string __433524127Value;
-		[Column(Name="[CmdLineParameters]", Storage="__433524127Value", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __433524127
-		{
-			get { return this.__433524127Value; }
-			set { this.SetValue(ref this.__433524127Value, value, "__433524127"); }
-		}
-
-		private Nullable<bool> _889596124Value;
-		[Column(Name="[RunAsAdmin]", Storage="_889596124Value", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> _889596124
-		{
-			get { return this._889596124Value; }
-			set { this.SetValue(ref this._889596124Value, value, "_889596124"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this.__189434894 + ":" + this.__390303800; }
-		}
-
 		private ApplicationRecord currentFileNode;
 		public ApplicationRecord CurrentFileNode
 		{
 			get { return this.currentFileNode; }
-			set { this.SetValue(ref this.currentFileNode, value, "CurrentFileNode"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<ApplicationRecord>.Default.Equals(this.currentFileNode, value))
+				{
+					this.SendPropertyChanging();
+					this.currentFileNode = value;
+					this.SendPropertyChanged("CurrentFileNode");
+				}
+			}
 		}
 
 		private ApplicationRecord fileNode;
 		public ApplicationRecord FileNode
 		{
 			get { return this.fileNode; }
-			set { this.SetValue(ref this.fileNode, value, "FileNode"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<ApplicationRecord>.Default.Equals(this.fileNode, value))
+				{
+					this.SendPropertyChanging();
+					this.fileNode = value;
+					this.SendPropertyChanged("FileNode");
+				}
+			}
+		}
+
+		private FileRecord23 folderNode;
+		public FileRecord23 FolderNode
+		{
+			get { return this.folderNode; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<FileRecord23>.Default.Equals(this.folderNode, value))
+				{
+					this.SendPropertyChanging();
+					this.folderNode = value;
+					this.SendPropertyChanged("FolderNode");
+				}
+			}
 		}
 	}
 
 	/// <summary>
-	/// An application file (FileSys.FileApplication): title, version, copyright, description, producer and
-	/// runtime, with the load flags of its item and library sets.
+	/// An application file (FileSys.FileApplication, FileRecord15) with its folder entry and the executables and
+	/// libraries it lists, and their load flags.
 	/// </summary>
 	[Table(Name="FileSys.[FileApplication]")]
-	public partial class ApplicationRecordAlt : TableRecord
+	public partial class ApplicationRecordAlt : FileRecord15
 	{
+		private AccessKeyEntry folder;
+		public AccessKeyEntry Folder
+		{
+			get { return this.folder; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<AccessKeyEntry>.Default.Equals(this.folder, value))
+				{
+					this.SendPropertyChanging();
+					this.folder = value;
+					this.SendPropertyChanged("Folder");
+				}
+			}
+		}
+
 		private EntitySet<DirectoryRecord2> items;
 		public EntitySet<DirectoryRecord2> Items
 		{
@@ -2569,7 +2903,30 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				return this.items;
 			}
-			set { this.SetValue(ref this.items, value, "Items"); }
+			set
+			{
+				if (this.items != value)
+				{
+					this.SendPropertyChanging();
+					this.items = value;
+					this.SendPropertyChanged("Items");
+				}
+			}
+		}
+
+		private bool itemsLoaded;
+		public bool ItemsLoaded
+		{
+			get { return this.itemsLoaded; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.itemsLoaded, value))
+				{
+					this.SendPropertyChanging();
+					this.itemsLoaded = value;
+					this.SendPropertyChanged("ItemsLoaded");
+				}
+			}
 		}
 
 		private EntitySet<FolderEntry2> libraries;
@@ -2583,114 +2940,156 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				return this.libraries;
 			}
-			set { this.SetValue(ref this.libraries, value, "Libraries"); }
-		}
-
-		private string __390303800Value;
-		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __390303800
-		{
-			get { return this.__390303800Value; }
-			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
-		}
-
-		private string __616637907Value;
-		[Column(Name="[AppTitleStr]", Storage="__616637907Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __616637907
-		{
-			get { return this.__616637907Value; }
-			set { this.SetValue(ref this.__616637907Value, value, "__616637907"); }
-		}
-
-		private string __1507389540Value;
-		[Column(Name="[AppVersion]", Storage="__1507389540Value", DbType="NVarChar(100) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __1507389540
-		{
-			get { return this.__1507389540Value; }
-			set { this.SetValue(ref this.__1507389540Value, value, "__1507389540"); }
-		}
-
-		private string __285682996Value;
-		[Column(Name="[AppCopyright]", Storage="__285682996Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __285682996
-		{
-			get { return this.__285682996Value; }
-			set { this.SetValue(ref this.__285682996Value, value, "__285682996"); }
-		}
-
-		private string _22386139Value;
-		[Column(Name="[AppDescription]", Storage="_22386139Value", DbType="NVarChar(2500) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string _22386139
-		{
-			get { return this._22386139Value; }
-			set { this.SetValue(ref this._22386139Value, value, "_22386139"); }
-		}
-
-		private string __1995697734Value;
-		[Column(Name="[AppProducer]", Storage="__1995697734Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __1995697734
-		{
-			get { return this.__1995697734Value; }
-			set { this.SetValue(ref this.__1995697734Value, value, "__1995697734"); }
-		}
-
-		private string _709795905Value;
-		[Column(Name="[AppRuntimeType]", Storage="_709795905Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string _709795905
-		{
-			get { return this._709795905Value; }
-			set { this.SetValue(ref this._709795905Value, value, "_709795905"); }
-		}
-
-		private string __28005136Value;
-		[Column(Name="[AppRuntimeVersion]", Storage="__28005136Value", DbType="NVarChar(100) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __28005136
-		{
-			get { return this.__28005136Value; }
-			set { this.SetValue(ref this.__28005136Value, value, "__28005136"); }
-		}
-
-		private string __577856699Value;
-		[Column(Name="[AppTargetFramework]", Storage="__577856699Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __577856699
-		{
-			get { return this.__577856699Value; }
-			set { this.SetValue(ref this.__577856699Value, value, "__577856699"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this.__390303800; }
-		}
-
-		private AccessKeyEntry folder;
-		public AccessKeyEntry Folder
-		{
-			get { return this.folder; }
-			set { this.SetValue(ref this.folder, value, "Folder"); }
-		}
-
-		private bool itemsLoaded;
-		public bool ItemsLoaded
-		{
-			get { return this.itemsLoaded; }
-			set { this.SetValue(ref this.itemsLoaded, value, "ItemsLoaded"); }
+			set
+			{
+				if (this.libraries != value)
+				{
+					this.SendPropertyChanging();
+					this.libraries = value;
+					this.SendPropertyChanged("Libraries");
+				}
+			}
 		}
 
 		private bool librariesLoaded;
 		public bool LibrariesLoaded
 		{
 			get { return this.librariesLoaded; }
-			set { this.SetValue(ref this.librariesLoaded, value, "LibrariesLoaded"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.librariesLoaded, value))
+				{
+					this.SendPropertyChanging();
+					this.librariesLoaded = value;
+					this.SendPropertyChanged("LibrariesLoaded");
+				}
+			}
 		}
 	}
 
 	/// <summary>
-	/// An audio stream (FileSys.FileAudioStream) in the form the list items read, with its media streams.
+	/// An audio stream (FileSys.FileAudioStream) in the form the list items read: FileRecord22 (FileAudioStream2) under
+	/// the property names the filters give its columns (each the field whose data member is that column), with
+	/// its media streams and the audio entities of its window.
 	/// </summary>
 	[Table(Name="FileSys.[FileAudioStream]")]
-	public partial class AudioRecordAlt : TableRecord
+	public partial class AudioRecordAlt : FileRecord22
 	{
+		[Column(Name="[FileID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public new string __390303800
+		{
+			get { return this.FileName; }
+			set { this.FileName = value; }
+		}
+
+		[Column(Name="[AudioTitle]", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __2101080005
+		{
+			get { return this.AudioTitle; }
+			set { this.AudioTitle = value; }
+		}
+
+		[Column(Name="[AudioAlbum]", DbType="NVarChar(80) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public string __41956771
+		{
+			get { return this.AudioAlbum; }
+			set { this.AudioAlbum = value; }
+		}
+
+		[Column(Name="[AudioGenre]", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public new string __733666463
+		{
+			get { return this.AudioGenre; }
+			set { this.AudioGenre = value; }
+		}
+
+		[Column(Name="[AudioAuthor]", DbType="NVarChar(100) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public new string _588733331
+		{
+			get { return this.AudioAuthor; }
+			set { this.AudioAuthor = value; }
+		}
+
+		[Column(Name="[AudioLength]", DbType="Time NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public new Nullable<TimeSpan> __1564892966
+		{
+			get { return this.AudioLength; }
+			set { this.AudioLength = value; }
+		}
+
+		[Column(Name="[AduioTrackNumber]", DbType="Int NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public new Nullable<int> _1405470689
+		{
+			get { return this.TrackNumber; }
+			set { this.TrackNumber = value; }
+		}
+
+		[Column(Name="[AudioAlbumAuthor]", DbType="NVarChar(100) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public new string __1968144817
+		{
+			get { return this.AudioAlbumAuthor; }
+			set { this.AudioAlbumAuthor = value; }
+		}
+
+		[Column(Name="[AudioBitRate]", DbType="Int NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public new Nullable<int> __2001715417
+		{
+			get { return this.AudioBitRate; }
+			set { this.AudioBitRate = value; }
+		}
+
+		[Column(Name="[AudioYear]", DbType="NVarChar(20) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public new string _1879619971
+		{
+			get { return this.AudioYear; }
+			set { this.AudioYear = value; }
+		}
+
+		private bool cacheThumbnails;
+		public bool CacheThumbnails
+		{
+			get { return this.cacheThumbnails; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.cacheThumbnails, value))
+				{
+					this.RaisePropertyChanging();
+					this.cacheThumbnails = value;
+					this.RaisePropertyChanged("CacheThumbnails");
+				}
+			}
+		}
+
+		private DataRecord4 streams;
+		public DataRecord4 Streams
+		{
+			get { return this.streams; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<DataRecord4>.Default.Equals(this.streams, value))
+				{
+					this.RaisePropertyChanging();
+					this.streams = value;
+					this.RaisePropertyChanged("Streams");
+				}
+			}
+		}
+
+		private bool streamsLoaded;
+		public bool StreamsLoaded
+		{
+			get { return this.streamsLoaded; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.streamsLoaded, value))
+				{
+					this.RaisePropertyChanging();
+					this.streamsLoaded = value;
+					this.RaisePropertyChanged("StreamsLoaded");
+				}
+			}
+		}
+
 		private EntitySet<AudioEntity> window;
 		public EntitySet<AudioEntity> Window
 		{
@@ -2702,152 +3101,74 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				return this.window;
 			}
-			set { this.SetValue(ref this.window, value, "Window"); }
-		}
-
-		private string __390303800Value;
-		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __390303800
-		{
-			get { return this.__390303800Value; }
-			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
-		}
-
-		private string __2101080005Value;
-		[Column(Name="[AudioTitle]", Storage="__2101080005Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __2101080005
-		{
-			get { return this.__2101080005Value; }
-			set { this.SetValue(ref this.__2101080005Value, value, "__2101080005"); }
-		}
-
-		private string __41956771Value;
-		[Column(Name="[AudioAlbum]", Storage="__41956771Value", DbType="NVarChar(80) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __41956771
-		{
-			get { return this.__41956771Value; }
-			set { this.SetValue(ref this.__41956771Value, value, "__41956771"); }
-		}
-
-		private string __733666463Value;
-		[Column(Name="[AudioGenre]", Storage="__733666463Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __733666463
-		{
-			get { return this.__733666463Value; }
-			set { this.SetValue(ref this.__733666463Value, value, "__733666463"); }
-		}
-
-		private string _588733331Value;
-		[Column(Name="[AudioAuthor]", Storage="_588733331Value", DbType="NVarChar(100) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string _588733331
-		{
-			get { return this._588733331Value; }
-			set { this.SetValue(ref this._588733331Value, value, "_588733331"); }
-		}
-
-		private Nullable<TimeSpan> __1564892966Value;
-		[Column(Name="[AudioLength]", Storage="__1564892966Value", DbType="Time NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<TimeSpan> __1564892966
-		{
-			get { return this.__1564892966Value; }
-			set { this.SetValue(ref this.__1564892966Value, value, "__1564892966"); }
-		}
-
-		private Nullable<int> _1405470689Value;
-		[Column(Name="[AduioTrackNumber]", Storage="_1405470689Value", DbType="Int NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<int> _1405470689
-		{
-			get { return this._1405470689Value; }
-			set { this.SetValue(ref this._1405470689Value, value, "_1405470689"); }
-		}
-
-		private string __1968144817Value;
-		[Column(Name="[AudioAlbumAuthor]", Storage="__1968144817Value", DbType="NVarChar(100) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __1968144817
-		{
-			get { return this.__1968144817Value; }
-			set { this.SetValue(ref this.__1968144817Value, value, "__1968144817"); }
-		}
-
-		private Nullable<int> __2001715417Value;
-		[Column(Name="[AudioBitRate]", Storage="__2001715417Value", DbType="Int NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<int> __2001715417
-		{
-			get { return this.__2001715417Value; }
-			set { this.SetValue(ref this.__2001715417Value, value, "__2001715417"); }
-		}
-
-		private string _1879619971Value;
-		[Column(Name="[AudioYear]", Storage="_1879619971Value", DbType="NVarChar(20) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string _1879619971
-		{
-			get { return this._1879619971Value; }
-			set { this.SetValue(ref this._1879619971Value, value, "_1879619971"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this.__390303800; }
-		}
-
-		private bool cacheThumbnails;
-		public bool CacheThumbnails
-		{
-			get { return this.cacheThumbnails; }
-			set { this.SetValue(ref this.cacheThumbnails, value, "CacheThumbnails"); }
-		}
-
-		private DataRecord4 streams;
-		public DataRecord4 Streams
-		{
-			get { return this.streams; }
-			set { this.SetValue(ref this.streams, value, "Streams"); }
-		}
-
-		private bool streamsLoaded;
-		public bool StreamsLoaded
-		{
-			get { return this.streamsLoaded; }
-			set { this.SetValue(ref this.streamsLoaded, value, "StreamsLoaded"); }
+			set
+			{
+				if (this.window != value)
+				{
+					this.RaisePropertyChanging();
+					this.window = value;
+					this.RaisePropertyChanged("Window");
+				}
+			}
 		}
 	}
 
 	/// <summary>
-	/// An audio file's page set record keyed by its file id, with the audio stream it shows.
+	/// An audio stream row (FileSys.FileAudioStream, FileRecord12) as an audio file's page set reads it: keyed by
+	/// its file id, with the audio stream it shows and the load flags of its pages.
 	/// </summary>
-	public partial class AudioEntity : TableRecord
+	[Table(Name="FileSys.[FileAudioStream]")]
+	public partial class AudioEntity : FileRecord12
 	{
-		private string __390303800Value;
 		public string __390303800
 		{
-			get { return this.__390303800Value; }
-			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this.__390303800; }
+			get { return this.FileId; }
+			set { this.FileId = value; }
 		}
 
 		private AudioRecordAlt currentNode;
 		public AudioRecordAlt CurrentNode
 		{
 			get { return this.currentNode; }
-			set { this.SetValue(ref this.currentNode, value, "CurrentNode"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<AudioRecordAlt>.Default.Equals(this.currentNode, value))
+				{
+					this.SendPropertyChanging();
+					this.currentNode = value;
+					this.SendPropertyChanged("CurrentNode");
+				}
+			}
 		}
 
 		private bool isPagesLoaded;
 		public bool IsPagesLoaded
 		{
 			get { return this.isPagesLoaded; }
-			set { this.SetValue(ref this.isPagesLoaded, value, "IsPagesLoaded"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isPagesLoaded, value))
+				{
+					this.SendPropertyChanging();
+					this.isPagesLoaded = value;
+					this.SendPropertyChanged("IsPagesLoaded");
+				}
+			}
 		}
 
 		private bool needsFileReload;
 		public bool NeedsFileReload
 		{
 			get { return this.needsFileReload; }
-			set { this.SetValue(ref this.needsFileReload, value, "NeedsFileReload"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.needsFileReload, value))
+				{
+					this.SendPropertyChanging();
+					this.needsFileReload = value;
+					this.SendPropertyChanged("NeedsFileReload");
+				}
+			}
 		}
 	}
 
@@ -2904,166 +3225,123 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An image's Exif data (FileSys.FileImageExif): camera and GPS position.
+	/// An image's Exif data (FileSys.FileImageExif, FileRecord20) under the property names the camera filter gives
+	/// its columns (each the FileImageExif field mapped to that column), with its file entry.
 	/// </summary>
 	[Table(Name="FileSys.[FileImageExif]")]
-	public partial class ItemRecord : TableRecord
+	public partial class ItemRecord : FileRecord20
 	{
-		private string __390303800Value;
-		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __390303800
 		{
-			get { return this.__390303800Value; }
-			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+			get { return this.FileId; }
+			set { this.FileId = value; }
 		}
 
-		private string __1907284182Value;
-		[Column(Name="[CameraModel]", Storage="__1907284182Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __1907284182
 		{
-			get { return this.__1907284182Value; }
-			set { this.SetValue(ref this.__1907284182Value, value, "__1907284182"); }
+			get { return this.ImageTitle; }
+			set { this.ImageTitle = value; }
 		}
 
-		private string __1572714342Value;
-		[Column(Name="[CameraManufacturer]", Storage="__1572714342Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __1572714342
 		{
-			get { return this.__1572714342Value; }
-			set { this.SetValue(ref this.__1572714342Value, value, "__1572714342"); }
+			get { return this.ImageSubject; }
+			set { this.ImageSubject = value; }
 		}
 
-		private string _1335598681Value;
-		[Column(Name="[GPSAltitude]", Storage="_1335598681Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string _1335598681
 		{
-			get { return this._1335598681Value; }
-			set { this.SetValue(ref this._1335598681Value, value, "_1335598681"); }
+			get { return this.ImageTakenOn; }
+			set { this.ImageTakenOn = value; }
 		}
 
-		private string _1356778624Value;
-		[Column(Name="[GPSAltitudeRef]", Storage="_1356778624Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string _1356778624
 		{
-			get { return this._1356778624Value; }
-			set { this.SetValue(ref this._1356778624Value, value, "_1356778624"); }
+			get { return this.ImageUri; }
+			set { this.ImageUri = value; }
 		}
 
-		private string _2040888423Value;
-		[Column(Name="[GPSLatitude]", Storage="_2040888423Value", DbType="NVarChar(80) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string _2040888423
 		{
-			get { return this._2040888423Value; }
-			set { this.SetValue(ref this._2040888423Value, value, "_2040888423"); }
+			get { return this.ImageAuthor; }
+			set { this.ImageAuthor = value; }
 		}
 
-		private string __918808099Value;
-		[Column(Name="[GPSLatitudeRef]", Storage="__918808099Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __918808099
 		{
-			get { return this.__918808099Value; }
-			set { this.SetValue(ref this.__918808099Value, value, "__918808099"); }
+			get { return this.ImageComments; }
+			set { this.ImageComments = value; }
 		}
 
-		private string _1473782113Value;
-		[Column(Name="[GPSLongitude]", Storage="_1473782113Value", DbType="NVarChar(80) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string _1473782113
 		{
-			get { return this._1473782113Value; }
-			set { this.SetValue(ref this._1473782113Value, value, "_1473782113"); }
+			get { return this.ImageCopyright; }
+			set { this.ImageCopyright = value; }
 		}
 
-		private string _1382514936Value;
-		[Column(Name="[GPSLongitudeRef]", Storage="_1382514936Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string _1382514936
 		{
-			get { return this._1382514936Value; }
-			set { this.SetValue(ref this._1382514936Value, value, "_1382514936"); }
+			get { return this.ImageKeywords; }
+			set { this.ImageKeywords = value; }
 		}
 
-		private string _1764067788Value;
-		[Column(Name="[GPSTimeStamp]", Storage="_1764067788Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string _1764067788
 		{
-			get { return this._1764067788Value; }
-			set { this.SetValue(ref this._1764067788Value, value, "_1764067788"); }
+			get { return this.ImageCaption; }
+			set { this.ImageCaption = value; }
 		}
 
-		public override string EntityKey
+		private FileEntry8 folderNode;
+		public FileEntry8 FolderNode
 		{
-			get { return this.__390303800; }
+			get { return this.folderNode; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<FileEntry8>.Default.Equals(this.folderNode, value))
+				{
+					this.NotifyPropertyChanging();
+					this.folderNode = value;
+					this.NotifyPropertyChanged("FolderNode");
+				}
+			}
 		}
 	}
 
 	/// <summary>
-	/// An access domain row (association id, encoding, availability).
+	/// An access domain row (FileRecord9, AccessSecurityDomain) in the form the current views read.
 	/// </summary>
-	public partial class DocumentItem : TableRecord
+	public partial class DocumentItem : FileRecord9
 	{
-		private string __661386167Value;
-		public string __661386167
-		{
-			get { return this.__661386167Value; }
-			set { this.SetValue(ref this.__661386167Value, value, "__661386167"); }
-		}
-
-		private string _1499394777Value;
-		public string _1499394777
-		{
-			get { return this._1499394777Value; }
-			set { this.SetValue(ref this._1499394777Value, value, "_1499394777"); }
-		}
-
-		private bool __1970626025Value;
-		public bool __1970626025
-		{
-			get { return this.__1970626025Value; }
-			set { this.SetValue(ref this.__1970626025Value, value, "__1970626025"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this.__661386167; }
-		}
 	}
 
 	/// <summary>
-	/// An access domain row (association id, encoding, availability).
+	/// An access domain row (FileRecord9, AccessSecurityDomain) in the form the legacy views read.
 	/// </summary>
-	public partial class EntryRecord : TableRecord
+	public partial class EntryRecord : FileRecord9
 	{
-		private string __661386167Value;
-		public string __661386167
-		{
-			get { return this.__661386167Value; }
-			set { this.SetValue(ref this.__661386167Value, value, "__661386167"); }
-		}
-
-		private string _1499394777Value;
-		public string _1499394777
-		{
-			get { return this._1499394777Value; }
-			set { this.SetValue(ref this._1499394777Value, value, "_1499394777"); }
-		}
-
-		private bool __1970626025Value;
-		public bool __1970626025
-		{
-			get { return this.__1970626025Value; }
-			set { this.SetValue(ref this.__1970626025Value, value, "__1970626025"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this.__661386167; }
-		}
 	}
 
 	/// <summary>
-	/// An entry category with its parent and the reload flags of its entry sets.
+	/// An entry category as the note list (FileOwner) shows it, with its parent, child categories and folder
+	/// entries and the reload flags of those sets.
 	/// </summary>
-	public partial class CategoryRecord : TableRecord
+	public partial class CategoryRecord : FileOwner
 	{
+		private CategoryRecord parent;
+		public CategoryRecord Parent
+		{
+			get { return this.parent; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<CategoryRecord>.Default.Equals(this.parent, value))
+				{
+					this.RaisePropertyChanging();
+					this.parent = value;
+					this.RaisePropertyChanged("Parent");
+				}
+			}
+		}
+
 		private EntitySet<CategoryRecord> entries;
 		public EntitySet<CategoryRecord> Entries
 		{
@@ -3075,7 +3353,30 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				return this.entries;
 			}
-			set { this.SetValue(ref this.entries, value, "Entries"); }
+			set
+			{
+				if (this.entries != value)
+				{
+					this.RaisePropertyChanging();
+					this.entries = value;
+					this.RaisePropertyChanged("Entries");
+				}
+			}
+		}
+
+		private bool reloadEntries;
+		public bool ReloadEntries
+		{
+			get { return this.reloadEntries; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.reloadEntries, value))
+				{
+					this.RaisePropertyChanging();
+					this.reloadEntries = value;
+					this.RaisePropertyChanged("ReloadEntries");
+				}
+			}
 		}
 
 		private EntitySet<FolderEntry2> folderEntries;
@@ -3089,36 +3390,53 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				return this.folderEntries;
 			}
-			set { this.SetValue(ref this.folderEntries, value, "FolderEntries"); }
-		}
-
-		private CategoryRecord parent;
-		public CategoryRecord Parent
-		{
-			get { return this.parent; }
-			set { this.SetValue(ref this.parent, value, "Parent"); }
-		}
-
-		private bool reloadEntries;
-		public bool ReloadEntries
-		{
-			get { return this.reloadEntries; }
-			set { this.SetValue(ref this.reloadEntries, value, "ReloadEntries"); }
+			set
+			{
+				if (this.folderEntries != value)
+				{
+					this.RaisePropertyChanging();
+					this.folderEntries = value;
+					this.RaisePropertyChanged("FolderEntries");
+				}
+			}
 		}
 
 		private bool reloadFolderEntries;
 		public bool ReloadFolderEntries
 		{
 			get { return this.reloadFolderEntries; }
-			set { this.SetValue(ref this.reloadFolderEntries, value, "ReloadFolderEntries"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.reloadFolderEntries, value))
+				{
+					this.RaisePropertyChanging();
+					this.reloadFolderEntries = value;
+					this.RaisePropertyChanged("ReloadFolderEntries");
+				}
+			}
 		}
 	}
 
 	/// <summary>
-	/// The legacy form of an entry category, with its parent and the load flags of its entry sets.
+	/// The legacy form of CategoryRecord, with the load flags of its sets.
 	/// </summary>
-	public partial class CategoryLegacyRecord : TableRecord
+	public partial class CategoryLegacyRecord : FileOwner
 	{
+		private CategoryLegacyRecord parent;
+		public CategoryLegacyRecord Parent
+		{
+			get { return this.parent; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<CategoryLegacyRecord>.Default.Equals(this.parent, value))
+				{
+					this.RaisePropertyChanging();
+					this.parent = value;
+					this.RaisePropertyChanged("Parent");
+				}
+			}
+		}
+
 		private EntitySet<CategoryLegacyRecord> entries;
 		public EntitySet<CategoryLegacyRecord> Entries
 		{
@@ -3130,7 +3448,30 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				return this.entries;
 			}
-			set { this.SetValue(ref this.entries, value, "Entries"); }
+			set
+			{
+				if (this.entries != value)
+				{
+					this.RaisePropertyChanging();
+					this.entries = value;
+					this.RaisePropertyChanged("Entries");
+				}
+			}
+		}
+
+		private bool entriesLoaded;
+		public bool EntriesLoaded
+		{
+			get { return this.entriesLoaded; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.entriesLoaded, value))
+				{
+					this.RaisePropertyChanging();
+					this.entriesLoaded = value;
+					this.RaisePropertyChanged("EntriesLoaded");
+				}
+			}
 		}
 
 		private EntitySet<FolderEntry> folderEntries;
@@ -3144,28 +3485,30 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				return this.folderEntries;
 			}
-			set { this.SetValue(ref this.folderEntries, value, "FolderEntries"); }
-		}
-
-		private CategoryLegacyRecord parent;
-		public CategoryLegacyRecord Parent
-		{
-			get { return this.parent; }
-			set { this.SetValue(ref this.parent, value, "Parent"); }
-		}
-
-		private bool entriesLoaded;
-		public bool EntriesLoaded
-		{
-			get { return this.entriesLoaded; }
-			set { this.SetValue(ref this.entriesLoaded, value, "EntriesLoaded"); }
+			set
+			{
+				if (this.folderEntries != value)
+				{
+					this.RaisePropertyChanging();
+					this.folderEntries = value;
+					this.RaisePropertyChanged("FolderEntries");
+				}
+			}
 		}
 
 		private bool folderEntriesLoaded;
 		public bool FolderEntriesLoaded
 		{
 			get { return this.folderEntriesLoaded; }
-			set { this.SetValue(ref this.folderEntriesLoaded, value, "FolderEntriesLoaded"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.folderEntriesLoaded, value))
+				{
+					this.RaisePropertyChanging();
+					this.folderEntriesLoaded = value;
+					this.RaisePropertyChanged("FolderEntriesLoaded");
+				}
+			}
 		}
 	}
 }
