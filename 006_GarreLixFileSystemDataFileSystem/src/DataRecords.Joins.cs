@@ -697,7 +697,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>
 	/// A data feed agent (FileSys.FileDataFeedAgent) as the agent filter queries it: FileDataFeedAgent under
-	/// the property names the filter gives its columns; RecordKey is its id, by which the context indexes it.
+	/// the property names the filter gives its columns, with its folder entry and folder; RecordKey is its id,
+	/// by which the context indexes it.
 	/// </summary>
 	[Table(Name="FileSys.[FileDataFeedAgent]")]
 	public partial class AgentRecord : FileDataFeedAgent
@@ -726,6 +727,36 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string RecordKey
 		{
 			get { return this.KeyName; }
+		}
+
+		private CacheItem _1300151266Value;
+		public CacheItem _1300151266
+		{
+			get { return this._1300151266Value; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<CacheItem>.Default.Equals(this._1300151266Value, value))
+				{
+					this.OnPropertyChanging();
+					this._1300151266Value = value;
+					this.OnPropertyChanged("_1300151266");
+				}
+			}
+		}
+
+		private ItemContainer _232470418Value;
+		public ItemContainer _232470418
+		{
+			get { return this._232470418Value; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<ItemContainer>.Default.Equals(this._232470418Value, value))
+				{
+					this.OnPropertyChanging();
+					this._232470418Value = value;
+					this.OnPropertyChanged("_232470418");
+				}
+			}
 		}
 	}
 }

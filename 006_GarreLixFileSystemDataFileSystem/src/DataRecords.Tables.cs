@@ -1345,109 +1345,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A catalogued file as its item view model shows it: name, extension, location, caption, summary,
-	/// keywords, size, image size and thumbnail.
-	/// </summary>
-	public partial class ShareEntity : TableRecord
-	{
-		private string fileName;
-		public string FileName
-		{
-			get { return this.fileName; }
-			set { this.SetValue(ref this.fileName, value, "FileName"); }
-		}
-
-		private string extension;
-		public string Extension
-		{
-			get { return this.extension; }
-			set { this.SetValue(ref this.extension, value, "Extension"); }
-		}
-
-		private string location;
-		public string Location
-		{
-			get { return this.location; }
-			set { this.SetValue(ref this.location, value, "Location"); }
-		}
-
-		private string caption;
-		public string Caption
-		{
-			get { return this.caption; }
-			set { this.SetValue(ref this.caption, value, "Caption"); }
-		}
-
-		private string summary;
-		public string Summary
-		{
-			get { return this.summary; }
-			set { this.SetValue(ref this.summary, value, "Summary"); }
-		}
-
-		private string keywords;
-		public string Keywords
-		{
-			get { return this.keywords; }
-			set { this.SetValue(ref this.keywords, value, "Keywords"); }
-		}
-
-		private string secondaryKey;
-		public string SecondaryKey
-		{
-			get { return this.secondaryKey; }
-			set { this.SetValue(ref this.secondaryKey, value, "SecondaryKey"); }
-		}
-
-		private Nullable<double> size;
-		public Nullable<double> Size
-		{
-			get { return this.size; }
-			set { this.SetValue(ref this.size, value, "Size"); }
-		}
-
-		private Nullable<double> width;
-		public Nullable<double> Width
-		{
-			get { return this.width; }
-			set { this.SetValue(ref this.width, value, "Width"); }
-		}
-
-		private Nullable<double> height;
-		public Nullable<double> Height
-		{
-			get { return this.height; }
-			set { this.SetValue(ref this.height, value, "Height"); }
-		}
-
-		private Binary thumbnail;
-		public Binary Thumbnail
-		{
-			get { return this.thumbnail; }
-			set { this.SetValue(ref this.thumbnail, value, "Thumbnail"); }
-		}
-	}
-
-	/// <summary>
-	/// A file share entry keyed by its file id.
-	/// </summary>
-	public partial class ShareInfoB : TableRecord
-	{
-		private string __390303800Value;
-		public string __390303800
-		{
-			get { return this.__390303800Value; }
-			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
-		}
-
-		public string FileID
-		{
-			get { return this.__390303800; }
-			set { this.__390303800 = value; }
-		}
-	}
-
-	/// <summary>
 	/// A file's info row keyed by FileId with its value; DataRecord5 is the vector-graphics form.
 	/// </summary>
 	public abstract partial class DataEntry : TableRecord
@@ -1592,6 +1489,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileExecutable]")]
 	public partial class DirectoryRecord2 : DirectoryEntity
 	{
+		private EntitySet<FileRecord16> executableList;
+		public EntitySet<FileRecord16> ExecutableList
+		{
+			get
+			{
+				if (this.executableList == null)
+				{
+					this.executableList = new EntitySet<FileRecord16>();
+				}
+				return this.executableList;
+			}
+			set { this.SetValue(ref this.executableList, value, "ExecutableList"); }
+		}
+
 		private EntitySet<FileRecord8> dataProcList;
 		public EntitySet<FileRecord8> DataProcList
 		{
@@ -1706,52 +1617,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A page entry as the page change view reads it: display path, location and selection.
-	/// </summary>
-	public abstract partial class PageRecord : TableRecord
-	{
-		private string displayPath;
-		public string DisplayPath
-		{
-			get { return this.displayPath; }
-			set { this.SetValue(ref this.displayPath, value, "DisplayPath"); }
-		}
-
-		private string location;
-		public string Location
-		{
-			get { return this.location; }
-			set { this.SetValue(ref this.location, value, "Location"); }
-		}
-
-		private bool isSelected;
-		public bool IsSelected
-		{
-			get { return this.isSelected; }
-			set { this.SetValue(ref this.isSelected, value, "IsSelected"); }
-		}
-	}
-
-	/// <summary>
-	/// A folder entry's access grant (FileSys.FolderEntryAccess) with its role.
+	/// A folder entry's access grant (FileSys.FolderEntryAccess) with its role, as the page change view shows it
+	/// (PageRecord).
 	/// </summary>
 	[Table(Name="FileSys.[FolderEntryAccess]")]
-	public partial class AssocRecord : PageRecord
+	public partial class AssocRecord : TableRecord, PageRecord
 	{
-		private FileRecord25 aliasItem;
-		public FileRecord25 AliasItem
-		{
-			get { return this.aliasItem; }
-			set { this.SetValue(ref this.aliasItem, value, "AliasItem"); }
-		}
-
-		private FileItem2 pathItem;
-		public FileItem2 PathItem
-		{
-			get { return this.pathItem; }
-			set { this.SetValue(ref this.pathItem, value, "PathItem"); }
-		}
-
 		private string __661386167Value;
 		[Column(Name="[AssocID]", Storage="__661386167Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string __661386167
@@ -1773,6 +1644,27 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			get { return this.__661386167; }
 		}
 
+		private string displayPath;
+		public string DisplayPath
+		{
+			get { return this.displayPath; }
+			set { this.SetValue(ref this.displayPath, value, "DisplayPath"); }
+		}
+
+		private string location;
+		public string Location
+		{
+			get { return this.location; }
+			set { this.SetValue(ref this.location, value, "Location"); }
+		}
+
+		private bool isSelected;
+		public bool IsSelected
+		{
+			get { return this.isSelected; }
+			set { this.SetValue(ref this.isSelected, value, "IsSelected"); }
+		}
+
 		private AccessRoleRecord __2045809573Value;
 		public AccessRoleRecord __2045809573
 		{
@@ -1785,6 +1677,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get { return this.parentItem; }
 			set { this.SetValue(ref this.parentItem, value, "ParentItem"); }
+		}
+
+		private FileRecord25 aliasItem;
+		public FileRecord25 AliasItem
+		{
+			get { return this.aliasItem; }
+			set { this.SetValue(ref this.aliasItem, value, "AliasItem"); }
+		}
+
+		private FileItem2 pathItem;
+		public FileItem2 PathItem
+		{
+			get { return this.pathItem; }
+			set { this.SetValue(ref this.pathItem, value, "PathItem"); }
 		}
 	}
 
@@ -1853,81 +1759,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get { return this.link; }
 			set { this.SetValue(ref this.link, value, "Link"); }
-		}
-	}
-
-	/// <summary>
-	/// A printer node's record: its key, label and caption.
-	/// </summary>
-	public partial class PrinterRecord : TableRecord
-	{
-		private string printerKey;
-		public string PrinterKey
-		{
-			get { return this.printerKey; }
-			set { this.SetValue(ref this.printerKey, value, "PrinterKey"); }
-		}
-
-		private string _1529132875Value;
-		public string _1529132875
-		{
-			get { return this._1529132875Value; }
-			set { this.SetValue(ref this._1529132875Value, value, "_1529132875"); }
-		}
-
-		private string __347377997Value;
-		public string __347377997
-		{
-			get { return this.__347377997Value; }
-			set { this.SetValue(ref this.__347377997Value, value, "__347377997"); }
-		}
-	}
-
-	/// <summary>
-	/// A folder node's record: code, title, subtitle, note and payload.
-	/// </summary>
-	public partial class DataRecord8 : TableRecord
-	{
-		private string code;
-		public string Code
-		{
-			get { return this.code; }
-			set { this.SetValue(ref this.code, value, "Code"); }
-		}
-
-		private string title;
-		public string Title
-		{
-			get { return this.title; }
-			set { this.SetValue(ref this.title, value, "Title"); }
-		}
-
-		private string subtitle;
-		public string Subtitle
-		{
-			get { return this.subtitle; }
-			set { this.SetValue(ref this.subtitle, value, "Subtitle"); }
-		}
-
-		private string note;
-		public string Note
-		{
-			get { return this.note; }
-			set { this.SetValue(ref this.note, value, "Note"); }
-		}
-
-		private Binary payload;
-		public Binary Payload
-		{
-			get { return this.payload; }
-			set { this.SetValue(ref this.payload, value, "Payload"); }
-		}
-
-		private string _1903819935Value;
-		public string _1903819935
-		{
-			get { return this._1903819935Value; }
-			set { this.SetValue(ref this._1903819935Value, value, "_1903819935"); }
 		}
 	}
 
@@ -2046,20 +1877,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			get { return this._679058750Value; }
 			set { this.SetValue(ref this._679058750Value, value, "_679058750"); }
 		}
-	}
-
-	/// <summary>
-	/// The folder entry records (FolderEntry2) as the shell item catalog and tree items read them.
-	/// </summary>
-	public abstract partial class LinkEntity : RecordBase
-	{
-	}
-
-	/// <summary>
-	/// A volume as the site pager's items show it.
-	/// </summary>
-	public partial class VolumeInfo : TableRecord
-	{
 	}
 
 	/// <summary>
@@ -2199,11 +2016,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An executable handler row (table FileSys.FileExecutableHandler) as the file entry models read it: the
-	/// application criteria name its columns Name2, Label, Path2, Size and IsSelected. AppId and FileId are
-	/// the keys the models file it under.
+	/// An executable handler row (FileSys.FileExecutableHandler) as the file entry models read it (DataRecord2),
+	/// under the names the application criteria give its columns, with the executable it runs.
 	/// </summary>
-	public abstract partial class DataRecord2 : TableRecord
+	[Table(Name="FileSys.[FileExecutableHandler]")]
+	public partial class ApplicationEntry : TableRecord, DataRecord2
 	{
 		private string name2;
 		[Column(Name="[ApplicationID]", Storage="name2", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
@@ -2262,14 +2079,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			get { return this.fileId; }
 			set { this.SetValue(ref this.fileId, value, "FileId"); }
 		}
-	}
 
-	/// <summary>
-	/// An executable handler row (FileSys.FileExecutableHandler) with the executable it runs.
-	/// </summary>
-	[Table(Name="FileSys.[FileExecutableHandler]")]
-	public partial class ApplicationEntry : DataRecord2
-	{
 		private FileRecord8 fileChild;
 		public FileRecord8 FileChild
 		{
@@ -2571,6 +2381,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this.SetValue(ref this.fileCustomAudioHandlers, value, "FileCustomAudioHandlers"); }
 		}
 
+		private EntitySet<FileRecordSource> fileCustomDataHandlers;
+		public EntitySet<FileRecordSource> FileCustomDataHandlers
+		{
+			get
+			{
+				if (this.fileCustomDataHandlers == null)
+				{
+					this.fileCustomDataHandlers = new EntitySet<FileRecordSource>();
+				}
+				return this.fileCustomDataHandlers;
+			}
+			set { this.SetValue(ref this.fileCustomDataHandlers, value, "FileCustomDataHandlers"); }
+		}
+
 		private EntitySet<FileEntry14> fileCustomImageHandlers;
 		public EntitySet<FileEntry14> FileCustomImageHandlers
 		{
@@ -2719,6 +2543,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileCustomWebUrlHandler]")]
 	public partial class ApplicationRecord2 : FileRecord10
 	{
+		public string Id
+		{
+			get { return this.EntityKey; }
+		}
+
 		private ApplicationRecord applicationNodeValue;
 		public ApplicationRecord ApplicationNodeValue
 		{
@@ -2772,6 +2601,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileCustomWebUrlHandler]")]
 	public partial class DirectoryRecord : FileRecord10
 	{
+		private bool isPinned;
+		public bool IsPinned
+		{
+			get { return this.isPinned; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isPinned, value))
+				{
+					this.SendPropertyChanging();
+					this.isPinned = value;
+					this.SendPropertyChanged("IsPinned");
+				}
+			}
+		}
+
 		private PolicyEntry fileNodeValue;
 		public PolicyEntry FileNodeValue
 		{
@@ -2824,6 +2668,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileLibraryHandler]")]
 	public partial class ColumnDescriptor : FileRecord11
 	{
+		private bool _52993035Value;
+		public bool _52993035
+		{
+			get { return this._52993035Value; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this._52993035Value, value))
+				{
+					this.SendPropertyChanging();
+					this._52993035Value = value;
+					this.SendPropertyChanged("_52993035");
+				}
+			}
+		}
+
 		private ApplicationRecord currentFileNode;
 		public ApplicationRecord CurrentFileNode
 		{
@@ -2877,6 +2736,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileApplication]")]
 	public partial class ApplicationRecordAlt : FileRecord15
 	{
+		private bool isPinned;
+		public bool IsPinned
+		{
+			get { return this.isPinned; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isPinned, value))
+				{
+					this.SendPropertyChanging();
+					this.isPinned = value;
+					this.SendPropertyChanged("IsPinned");
+				}
+			}
+		}
+
 		private AccessKeyEntry folder;
 		public AccessKeyEntry Folder
 		{
@@ -3120,6 +2994,28 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileAudioStream]")]
 	public partial class AudioEntity : FileRecord12
 	{
+		private EntitySet<DataRecord3> pages;
+		public EntitySet<DataRecord3> Pages
+		{
+			get
+			{
+				if (this.pages == null)
+				{
+					this.pages = new EntitySet<DataRecord3>();
+				}
+				return this.pages;
+			}
+			set
+			{
+				if (this.pages != value)
+				{
+					this.SendPropertyChanging();
+					this.pages = value;
+					this.SendPropertyChanged("Pages");
+				}
+			}
+		}
+
 		public string __390303800
 		{
 			get { return this.FileId; }
@@ -3231,6 +3127,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileImageExif]")]
 	public partial class ItemRecord : FileRecord20
 	{
+		private bool isPinned;
+		public bool IsPinned
+		{
+			get { return this.isPinned; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isPinned, value))
+				{
+					this.NotifyPropertyChanging();
+					this.isPinned = value;
+					this.NotifyPropertyChanged("IsPinned");
+				}
+			}
+		}
+
 		public string __390303800
 		{
 			get { return this.FileId; }
@@ -3312,6 +3223,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public partial class DocumentItem : FileRecord9
 	{
+		private bool isPinned;
+		public bool IsPinned
+		{
+			get { return this.isPinned; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isPinned, value))
+				{
+					this.NotifyPropertyChanging();
+					this.isPinned = value;
+					this.NotifyPropertyChanged("IsPinned");
+				}
+			}
+		}
 	}
 
 	/// <summary>

@@ -1,0 +1,125 @@
+namespace GarreLix.FileSystem.Data.FileSystemVShellDB
+{
+	using System;
+	using System.ComponentModel;
+	using System.Data.Linq;
+
+	// The UI layer's (005) names for records that it only reads through them: records of other tables and of
+	// both layouts (FileEntry8, FileRecord16, FolderItem2 ...) are handed around as them, so each is the shape the
+	// views read, as StorageContext and FileChangeItem are, and the records implement it.
+
+	/// <summary>
+	/// The folder entry records (FolderEntry2) as the shell item catalog and the tree items read them.
+	/// </summary>
+	public interface LinkEntity : INotifyPropertyChanged
+	{
+		RecordBase.RecordKey Key { get; }
+		bool IsDeferred { get; set; }
+		bool IsHidden { get; set; }
+		bool IsPinned { get; set; }
+		bool NeedsReload { get; set; }
+	}
+
+	/// <summary>
+	/// Join: LinkEntity is FolderEntry2.
+	/// </summary>
+	public partial class FolderEntry2 : LinkEntity
+	{
+	}
+
+	/// <summary>
+	/// A catalogued file (FileEntry8's image row) as its item view model shows and edits it.
+	/// </summary>
+	public interface ShareEntity : INotifyPropertyChanged
+	{
+		string FileName { get; set; }
+		string Extension { get; set; }
+		string Location { get; set; }
+		string Label { get; set; }
+		string Caption { get; set; }
+		string Summary { get; set; }
+		string Keywords { get; set; }
+		string Comment { get; set; }
+		string SecondaryKey { get; set; }
+		Nullable<double> Size { get; set; }
+		Nullable<double> Width { get; set; }
+		Nullable<double> Height { get; set; }
+		Binary Thumbnail { get; set; }
+	}
+
+	/// <summary>
+	/// A browseable file entry (FileEntry18) as the share entry views key and refresh it.
+	/// </summary>
+	public interface ShareInfoB : INotifyPropertyChanged
+	{
+		string Key { get; }
+		string FileID { get; set; }
+		string __390303800 { get; }
+		bool IsUpdatingFromView { get; }
+		bool NeedsRefresh { get; set; }
+	}
+
+	/// <summary>
+	/// An access record (FileItem2, FolderItem2) as the folder nodes of the access security view show it.
+	/// </summary>
+	public interface DataRecord8 : INotifyPropertyChanged
+	{
+		string Key { get; }
+		string Code { get; }
+		string Title { get; }
+		string Subtitle { get; }
+		string Note { get; }
+		Binary Payload { get; }
+		string _1903819935 { get; }
+		bool IsEnabled { get; }
+		bool IsPinned { get; }
+	}
+
+	/// <summary>
+	/// A printer node's record (FileRecord19, FolderRecord): its key, label and caption.
+	/// </summary>
+	public interface PrinterRecord : INotifyPropertyChanged
+	{
+		string PrinterKey { get; }
+		string _1529132875 { get; set; }
+		string __347377997 { get; }
+		bool IsStale { get; set; }
+		bool NeedsRefresh { get; }
+	}
+
+	/// <summary>
+	/// A volume record (FileRecord21) as the site pager's items take it.
+	/// </summary>
+	public interface VolumeInfo
+	{
+	}
+
+	/// <summary>
+	/// A folder entry grant (FileRecord4, AssocRecord) as the page change view shows and edits it.
+	/// </summary>
+	public interface PageRecord : INotifyPropertyChanged
+	{
+		string Name { get; set; }
+		string DisplayPath { get; set; }
+		string Location { get; set; }
+		string Comment { get; set; }
+		bool IsSelected { get; set; }
+	}
+
+	/// <summary>
+	/// An executable handler row (FileRecord16, ApplicationEntry) as the file entry models read it: the
+	/// application criteria name its columns Name2, Label, Path2, Size and IsSelected; AppId and FileId are the
+	/// keys the models file it under.
+	/// </summary>
+	public interface DataRecord2 : INotifyPropertyChanged
+	{
+		string Name2 { get; set; }
+		string Label { get; set; }
+		string Path2 { get; set; }
+		Nullable<double> Size { get; set; }
+		Nullable<bool> IsSelected { get; set; }
+		string AppId { get; }
+		string FileId { get; }
+		bool IsPinned { get; }
+	}
+}
