@@ -66,7 +66,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>A row of FileSys.ApplContext as PrinterNode reads it: its columns, its entries and storages under their
 	/// hidden names, and the marks that make them load again.</summary>
 	[Table(Name="FileSys.[ApplContext]")]
-	public class FileRecord19 : ApplContext
+	public partial class FileRecord19 : ApplContext
 	{
 		[Column(Name="[ContextID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string Code { get { return base.Code; } set { base.Code = value; } }
@@ -183,7 +183,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>A row of FileSys.FolderEntryAccess as PageChange and the access filters read it: its columns under their
 	/// hidden descriptor names.</summary>
 	[Table(Name="FileSys.[FolderEntryAccess]")]
-	public class FileRecord4 : LockRecord
+	public partial class FileRecord4 : LockRecord
 	{
 		[Column(Name="[AssocID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string AssocId { get { return base.AssocId; } set { base.AssocId = value; } }

@@ -126,7 +126,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>A row of FileSys.FileExecutableHandler, as FileSystemDataView, FileEntryModel and drMessageExpression read it.</summary>
 	[Table(Name="FileSys.[FileExecutableHandler]")]
-	public class FileRecord16 : FileExecutableHandler
+	public partial class FileRecord16 : FileExecutableHandler
 	{
 		[Column(Name="[ApplicationID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string ApplicationId { get { return base.ApplicationId; } set { base.ApplicationId = value; } }
