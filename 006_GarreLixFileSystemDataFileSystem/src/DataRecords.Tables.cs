@@ -2066,18 +2066,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			get { return this.Name2 + ":" + this.Label; }
 		}
 
-		private string appId;
 		public string AppId
 		{
-			get { return this.appId; }
-			set { this.SetValue(ref this.appId, value, "AppId"); }
+			get { return this.Name2; }
+			set { this.Name2 = value; }
 		}
 
-		private string fileId;
 		public string FileId
 		{
-			get { return this.fileId; }
-			set { this.SetValue(ref this.fileId, value, "FileId"); }
+			get { return this.Label; }
+			set { this.Label = value; }
 		}
 
 		private FileRecord8 fileChild;
