@@ -350,13 +350,59 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// FileItem2 as DataRecord8: its key, the folder node's subtitle, note and payload, and its marks.
+	/// FileItem2 as DataRecord8: its key, the folder node's name, description, comment, subtitle, note and
+	/// payload, and its marks.
 	/// </summary>
 	public partial class FileItem2 : DataRecord8
 	{
 		public string Key
 		{
 			get { return this.EntityKey; }
+		}
+
+		private string name;
+		public string Name
+		{
+			get { return this.name; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this.name, value))
+				{
+					this.SendPropertyChanging();
+					this.name = value;
+					this.SendPropertyChanged("Name");
+				}
+			}
+		}
+
+		private string description;
+		public string Description
+		{
+			get { return this.description; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this.description, value))
+				{
+					this.SendPropertyChanging();
+					this.description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+
+		private string comment;
+		public string Comment
+		{
+			get { return this.comment; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this.comment, value))
+				{
+					this.SendPropertyChanging();
+					this.comment = value;
+					this.SendPropertyChanged("Comment");
+				}
+			}
 		}
 
 		private string subtitle;
@@ -435,13 +481,59 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// FolderItem2 as DataRecord8: its key, the folder node's subtitle, note and payload, and its marks.
+	/// FolderItem2 as DataRecord8: its key, the folder node's name, description, comment, subtitle, note and
+	/// payload, and its marks.
 	/// </summary>
 	public partial class FolderItem2 : DataRecord8
 	{
 		public string Key
 		{
 			get { return this.EntityKey; }
+		}
+
+		private string name;
+		public string Name
+		{
+			get { return this.name; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this.name, value))
+				{
+					this.OnPropertyChanging();
+					this.name = value;
+					this.OnPropertyChanged("Name");
+				}
+			}
+		}
+
+		private string description;
+		public string Description
+		{
+			get { return this.description; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this.description, value))
+				{
+					this.OnPropertyChanging();
+					this.description = value;
+					this.OnPropertyChanged("Description");
+				}
+			}
+		}
+
+		private string comment;
+		public string Comment
+		{
+			get { return this.comment; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this.comment, value))
+				{
+					this.OnPropertyChanging();
+					this.comment = value;
+					this.OnPropertyChanged("Comment");
+				}
+			}
 		}
 
 		private string subtitle;

@@ -14,6 +14,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public interface LinkEntity : INotifyPropertyChanged
 	{
 		RecordBase.RecordKey Key { get; }
+		string Label { get; set; }
 		bool IsDeferred { get; set; }
 		bool IsHidden { get; set; }
 		bool IsPinned { get; set; }
@@ -65,6 +66,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public interface DataRecord8 : INotifyPropertyChanged
 	{
 		string Key { get; }
+		string Name { get; }
+		string Label { get; }
+		string Description { get; }
+		string Comment { get; }
+		string Reference { get; }
 		string Code { get; }
 		string Title { get; }
 		string Subtitle { get; }
