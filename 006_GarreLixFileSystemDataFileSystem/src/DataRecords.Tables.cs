@@ -2094,141 +2094,306 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An application's file handler row as the file items and the data providers read it (see
-	/// DataRecord for Name2/Path2/Size/IsSelected), with the application and file ids it is keyed by.
+	/// Join: a video handler row (FileSys.FileCustomVideoHandler) as the file items and the data providers read it,
+	/// on FileCustomVideoHandler: its columns under the names the application criteria give the handler rows
+	/// (Name2, Label, Path2, Size, IsSelected), the ids it is keyed by, the application entry the providers fill
+	/// from the configuration, and the marks the views keep on it. Its columns are re-stated so that it maps its
+	/// table itself.
 	/// </summary>
-	public partial class AppEntry : TableRecord
+	[Table(Name="FileSys.[FileCustomVideoHandler]")]
+	public partial class AppEntry : FileCustomVideoHandler
 	{
-		private bool isNewEntity;
-		public bool IsNewEntity
+		[Column(Name="[ApplicationID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public override string ApplicationId
 		{
-			get { return this.isNewEntity; }
-			set { this.SetValue(ref this.isNewEntity, value, "IsNewEntity"); }
+			get { return base.ApplicationId; }
+			set { base.ApplicationId = value; }
+		}
+
+		[Column(Name="[FileID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public override string FileId
+		{
+			get { return base.FileId; }
+			set { base.FileId = value; }
+		}
+
+		[Column(Name="[AssocWeight]", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public override Nullable<double> AssocWeight
+		{
+			get { return base.AssocWeight; }
+			set { base.AssocWeight = value; }
+		}
+
+		[Column(Name="[CmdLineParameters]", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public override string CmdLineParameters
+		{
+			get { return base.CmdLineParameters; }
+			set { base.CmdLineParameters = value; }
+		}
+
+		[Column(Name="[RunAsAdmin]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public override Nullable<bool> RunAsAdmin
+		{
+			get { return base.RunAsAdmin; }
+			set { base.RunAsAdmin = value; }
+		}
+
+		public string Name2
+		{
+			get { return this.ApplicationId; }
+			set { this.ApplicationId = value; }
+		}
+
+		public string Label
+		{
+			get { return this.FileId; }
+			set { this.FileId = value; }
+		}
+
+		public string Path2
+		{
+			get { return this.CmdLineParameters; }
+			set { this.CmdLineParameters = value; }
+		}
+
+		public Nullable<double> Size
+		{
+			get { return this.AssocWeight; }
+			set { this.AssocWeight = value; }
+		}
+
+		public Nullable<bool> IsSelected
+		{
+			get { return this.RunAsAdmin; }
+			set { this.RunAsAdmin = value; }
+		}
+
+		public string AppID
+		{
+			get { return this.ApplicationId; }
+			set { this.ApplicationId = value; }
+		}
+
+		public string AppId
+		{
+			get { return this.ApplicationId; }
+			set { this.ApplicationId = value; }
+		}
+
+		public string AppKey
+		{
+			get { return this.ApplicationId; }
+		}
+
+		public string FileKey
+		{
+			get { return this.FileId; }
+		}
+
+		private string name;
+		public string Name
+		{
+			get { return this.name; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this.name, value))
+				{
+					this.SendPropertyChanging();
+					this.name = value;
+					this.SendPropertyChanged("Name");
+				}
+			}
 		}
 
 		private string version;
 		public string Version
 		{
 			get { return this.version; }
-			set { this.SetValue(ref this.version, value, "Version"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this.version, value))
+				{
+					this.SendPropertyChanging();
+					this.version = value;
+					this.SendPropertyChanged("Version");
+				}
+			}
 		}
 
 		private string edition;
 		public string Edition
 		{
 			get { return this.edition; }
-			set { this.SetValue(ref this.edition, value, "Edition"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this.edition, value))
+				{
+					this.SendPropertyChanging();
+					this.edition = value;
+					this.SendPropertyChanged("Edition");
+				}
+			}
 		}
 
 		private string extensions;
 		public string Extensions
 		{
 			get { return this.extensions; }
-			set { this.SetValue(ref this.extensions, value, "Extensions"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this.extensions, value))
+				{
+					this.SendPropertyChanging();
+					this.extensions = value;
+					this.SendPropertyChanged("Extensions");
+				}
+			}
 		}
 
 		private string appPath;
 		public string AppPath
 		{
 			get { return this.appPath; }
-			set { this.SetValue(ref this.appPath, value, "AppPath"); }
-		}
-
-		private string appID;
-		public string AppID
-		{
-			get { return this.appID; }
-			set { this.SetValue(ref this.appID, value, "AppID"); }
-		}
-
-		private string appId;
-		public string AppId
-		{
-			get { return this.appId; }
-			set { this.SetValue(ref this.appId, value, "AppId"); }
-		}
-
-		private string applicationId;
-		public string ApplicationId
-		{
-			get { return this.applicationId; }
-			set { this.SetValue(ref this.applicationId, value, "ApplicationId"); }
-		}
-
-		private string fileId;
-		public string FileId
-		{
-			get { return this.fileId; }
-			set { this.SetValue(ref this.fileId, value, "FileId"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this.appPath, value))
+				{
+					this.SendPropertyChanging();
+					this.appPath = value;
+					this.SendPropertyChanged("AppPath");
+				}
+			}
 		}
 
 		private string filePath;
 		public string FilePath
 		{
 			get { return this.filePath; }
-			set { this.SetValue(ref this.filePath, value, "FilePath"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this.filePath, value))
+				{
+					this.SendPropertyChanging();
+					this.filePath = value;
+					this.SendPropertyChanged("FilePath");
+				}
+			}
 		}
 
 		private string _795657202Value;
 		public string _795657202
 		{
 			get { return this._795657202Value; }
-			set { this.SetValue(ref this._795657202Value, value, "_795657202"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this._795657202Value, value))
+				{
+					this.SendPropertyChanging();
+					this._795657202Value = value;
+					this.SendPropertyChanged("_795657202");
+				}
+			}
 		}
 
-		private string name2;
-		public string Name2
+		private bool isNewEntity;
+		public bool IsNewEntity
 		{
-			get { return this.name2; }
-			set { this.SetValue(ref this.name2, value, "Name2"); }
+			get { return this.isNewEntity; }
+			set { this.isNewEntity = value; }
 		}
 
-		private string path2;
-		public string Path2
+		private bool isPinned;
+		public bool IsPinned
 		{
-			get { return this.path2; }
-			set { this.SetValue(ref this.path2, value, "Path2"); }
+			get { return this.isPinned; }
+			set { this.isPinned = value; }
 		}
 
-		private Nullable<double> size;
-		public Nullable<double> Size
+		private bool isDeferred;
+		public bool IsDeferred
 		{
-			get { return this.size; }
-			set { this.SetValue(ref this.size, value, "Size"); }
+			get { return this.isDeferred; }
+			set { this.isDeferred = value; }
 		}
 
-		private Nullable<bool> isSelected;
-		public Nullable<bool> IsSelected
+		private bool isHidden;
+		public bool IsHidden
 		{
-			get { return this.isSelected; }
-			set { this.SetValue(ref this.isSelected, value, "IsSelected"); }
+			get { return this.isHidden; }
+			set { this.isHidden = value; }
+		}
+
+		private bool isStale;
+		public bool _52993035
+		{
+			get { return this.isStale; }
+			set { this.isStale = value; }
+		}
+
+		private bool needsRefresh;
+		public bool NeedsRefresh
+		{
+			get { return this.needsRefresh; }
+			set { this.needsRefresh = value; }
+		}
+
+		private bool needsReload;
+		public bool NeedsReload
+		{
+			get { return this.needsReload; }
+			set { this.needsReload = value; }
 		}
 	}
 
 	/// <summary>
-	/// A file handler row with the application records it links to.
+	/// A video handler row (FileSys.FileCustomVideoHandler) with the application records it links to.
 	/// </summary>
+	[Table(Name="FileSys.[FileCustomVideoHandler]")]
 	public partial class ForeignRecord : AppEntry
 	{
 		private FileItem textNodeValue;
 		public FileItem TextNodeValue
 		{
 			get { return this.textNodeValue; }
-			set { this.SetValue(ref this.textNodeValue, value, "TextNodeValue"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<FileItem>.Default.Equals(this.textNodeValue, value))
+				{
+					this.SendPropertyChanging();
+					this.textNodeValue = value;
+					this.SendPropertyChanged("TextNodeValue");
+				}
+			}
 		}
 
 		private ApplicationRecord fileHandler;
 		public ApplicationRecord FileHandler
 		{
 			get { return this.fileHandler; }
-			set { this.SetValue(ref this.fileHandler, value, "FileHandler"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<ApplicationRecord>.Default.Equals(this.fileHandler, value))
+				{
+					this.SendPropertyChanging();
+					this.fileHandler = value;
+					this.SendPropertyChanged("FileHandler");
+				}
+			}
 		}
 
 		private ApplicationRecord fileNodeValue;
 		public ApplicationRecord FileNodeValue
 		{
 			get { return this.fileNodeValue; }
-			set { this.SetValue(ref this.fileNodeValue, value, "FileNodeValue"); }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<ApplicationRecord>.Default.Equals(this.fileNodeValue, value))
+				{
+					this.SendPropertyChanging();
+					this.fileNodeValue = value;
+					this.SendPropertyChanged("FileNodeValue");
+				}
+			}
 		}
 	}
 

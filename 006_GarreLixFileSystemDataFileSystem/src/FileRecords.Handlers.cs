@@ -153,7 +153,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>A row of FileSys.FileCustomVideoHandler, as FileSystemQuery, FileSearchQueries and FileItem2 read it.</summary>
 	[Table(Name="FileSys.[FileCustomVideoHandler]")]
-	public class FileRecord28 : FileCustomVideoHandler
+	public class FileRecord28 : AppEntry
 	{
 		[Column(Name="[ApplicationID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string ApplicationId { get { return base.ApplicationId; } set { base.ApplicationId = value; } }
