@@ -450,21 +450,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 
-		private string _1903819935Value;
-		public string _1903819935
-		{
-			get { return this._1903819935Value; }
-			set
-			{
-				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this._1903819935Value, value))
-				{
-					this.SendPropertyChanging();
-					this._1903819935Value = value;
-					this.SendPropertyChanged("_1903819935");
-				}
-			}
-		}
-
 		private bool isEnabled;
 		public bool IsEnabled
 		{
@@ -577,21 +562,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					this.OnPropertyChanging();
 					this.payload = value;
 					this.OnPropertyChanged("Payload");
-				}
-			}
-		}
-
-		private string _1903819935Value;
-		public string _1903819935
-		{
-			get { return this._1903819935Value; }
-			set
-			{
-				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this._1903819935Value, value))
-				{
-					this.OnPropertyChanging();
-					this._1903819935Value = value;
-					this.OnPropertyChanged("_1903819935");
 				}
 			}
 		}

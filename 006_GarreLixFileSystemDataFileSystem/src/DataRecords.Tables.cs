@@ -3232,54 +3232,45 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A media stream (FileSys.FileMediaStream): uri, copyright, description and rating.
+	/// A media stream (FileSys.FileMediaStream) as the media criteria query it: FileRecord (FileMediaStream) under the
+	/// property names the filters give its columns (each the FileMediaStream field whose data member is that column).
 	/// </summary>
 	[Table(Name="FileSys.[FileMediaStream]")]
-	public partial class DataRecord4 : TableRecord
+	public partial class DataRecord4 : FileRecord
 	{
-		private string __390303800Value;
-		[Column(Name="[FileID]", Storage="__390303800Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __390303800
+		[Column(Name="[FileID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public new string __390303800
 		{
-			get { return this.__390303800Value; }
-			set { this.SetValue(ref this.__390303800Value, value, "__390303800"); }
+			get { return this.FileName; }
+			set { this.FileName = value; }
 		}
 
-		private string __1393520307Value;
-		[Column(Name="[MediaUri]", Storage="__1393520307Value", DbType="NVarChar(150) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[MediaUri]", DbType="NVarChar(150) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __1393520307
 		{
-			get { return this.__1393520307Value; }
-			set { this.SetValue(ref this.__1393520307Value, value, "__1393520307"); }
+			get { return this.MediaUri; }
+			set { this.MediaUri = value; }
 		}
 
-		private string __147452562Value;
-		[Column(Name="[MediaCopyright]", Storage="__147452562Value", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[MediaCopyright]", DbType="NVarChar(150) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string __147452562
 		{
-			get { return this.__147452562Value; }
-			set { this.SetValue(ref this.__147452562Value, value, "__147452562"); }
+			get { return this.MediaCopyright; }
+			set { this.MediaCopyright = value; }
 		}
 
-		private string _1679200658Value;
-		[Column(Name="[MediaDescription]", Storage="_1679200658Value", DbType="NVarChar(1500) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[MediaDescription]", DbType="NVarChar(1500) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public string _1679200658
 		{
-			get { return this._1679200658Value; }
-			set { this.SetValue(ref this._1679200658Value, value, "_1679200658"); }
+			get { return this.MediaDescription; }
+			set { this.MediaDescription = value; }
 		}
 
-		private Nullable<double> __592675569Value;
-		[Column(Name="[MediaRating]", Storage="__592675569Value", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		[Column(Name="[MediaRating]", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
 		public Nullable<double> __592675569
 		{
-			get { return this.__592675569Value; }
-			set { this.SetValue(ref this.__592675569Value, value, "__592675569"); }
-		}
-
-		public override string EntityKey
-		{
-			get { return this.__390303800; }
+			get { return this.MediaRating; }
+			set { this.MediaRating = value; }
 		}
 	}
 

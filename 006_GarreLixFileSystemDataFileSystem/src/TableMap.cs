@@ -71,7 +71,6 @@ global using Record42 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileMicrosof
 global using QueryRow37 = GarreLix.FileSystem.Data.FileSystemVShellDB.OfficeFile;
 global using ChildRecordTwo = GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode;
 global using FolderRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileNodeDataStream;
-global using FileRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileDataStream;
 // Slot FileNote (LinkRecord in the first commit) is named FileNote where it is used: LinkRecord is the UI layer's account-system record (DataRecords.Tables.cs).
 global using EntityItem08 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileNote2;
 global using GroupRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemTypeRecord;
