@@ -176,11 +176,47 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An account system (Access.AccountSystem) in the form the legacy views read.
+	/// An account system (Access.AccountSystem) in the form the legacy views read; the data providers file it as
+	/// the share item of an application (ShareItemState) with its node and application.
 	/// </summary>
 	[Table(Name="Access.[AccountSystem]")]
-	public partial class ShareItem : LinkRecord
+	public partial class ShareItem : LinkRecord, ShareItemState
 	{
+		private string nodeID;
+		public string NodeID
+		{
+			get { return this.nodeID; }
+			set { this.SetValue(ref this.nodeID, value, "NodeID"); }
+		}
+
+		private string appID;
+		public string AppID
+		{
+			get { return this.appID; }
+			set { this.SetValue(ref this.appID, value, "AppID"); }
+		}
+
+		private int weight;
+		public int Weight
+		{
+			get { return this.weight; }
+			set { this.SetValue(ref this.weight, value, "Weight"); }
+		}
+
+		private FileFields folderNode;
+		public FileFields FolderNode
+		{
+			get { return this.folderNode; }
+			set { this.SetValue(ref this.folderNode, value, "FolderNode"); }
+		}
+
+		private ApplicationInfo app;
+		public ApplicationInfo App
+		{
+			get { return this.app; }
+			set { this.SetValue(ref this.app, value, "App"); }
+		}
+
 		private EntitySet<AccessIdentityRecordSecondary> accessIdentities;
 		public EntitySet<AccessIdentityRecordSecondary> AccessIdentities
 		{
