@@ -9,7 +9,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>
 	/// A catalogued file (FileSys.FileNode) as the file filters query it: FileNode under the property names
-	/// the filters give its columns. Each of them is the FileNode field whose data member is that column.
+	/// the filters give its columns (each the FileNode field whose data member is that column), with the related
+	/// sets its item view loads and their load flags (Backups and Links are the FileBackup_FileID and FileLink
+	/// sets FileNode holds) and its current page.
 	/// </summary>
 	[Table(Name="FileSys.[FileNode]")]
 	public partial class AccessKeyEntry : FileNode
@@ -22,42 +24,42 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		[Column(Name="[NameOfFile]", DbType="NVarChar(120) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __1325259344
+		public new string __1325259344
 		{
 			get { return this.FileType; }
 			set { this.FileType = value; }
 		}
 
 		[Column(Name="[FileSize]", DbType="BigInt NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public long __446967716
+		public new long __446967716
 		{
 			get { return this.FileSize; }
 			set { this.FileSize = value; }
 		}
 
 		[Column(Name="[FileExt]", DbType="NVarChar(20) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __1301504490
+		public new string __1301504490
 		{
 			get { return this.FileOwner; }
 			set { this.FileOwner = value; }
 		}
 
 		[Column(Name="[HasBackup]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> _1216886533
+		public new Nullable<bool> _1216886533
 		{
 			get { return this.IsHidden; }
 			set { this.IsHidden = value; }
 		}
 
 		[Column(Name="[IsUptodate]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> __945901087
+		public new Nullable<bool> __945901087
 		{
 			get { return this.IsArchived; }
 			set { this.IsArchived = value; }
 		}
 
 		[Column(Name="[MimeType]", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string _1826570197
+		public new string _1826570197
 		{
 			get { return this.Comment; }
 			set { this.Comment = value; }
@@ -92,28 +94,28 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		[Column(Name="[VisitPriority]", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public int __1911286021
+		public new int __1911286021
 		{
 			get { return this.Priority; }
 			set { this.Priority = value; }
 		}
 
 		[Column(Name="[IsArchive]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> __834638788
+		public new Nullable<bool> __834638788
 		{
 			get { return this.IsShared; }
 			set { this.IsShared = value; }
 		}
 
 		[Column(Name="[IsCompressed]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> __1149270320
+		public new Nullable<bool> __1149270320
 		{
 			get { return this.IsLocked; }
 			set { this.IsLocked = value; }
 		}
 
 		[Column(Name="[IsDevice]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> _1906627346
+		public new Nullable<bool> _1906627346
 		{
 			get { return this.IsPinned; }
 			set { this.IsPinned = value; }
@@ -127,7 +129,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		[Column(Name="[IsHidden]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> _226531243
+		public new Nullable<bool> _226531243
 		{
 			get { return this.IsEncrypted; }
 			set { this.IsEncrypted = value; }
@@ -169,14 +171,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		[Column(Name="[IsSystem]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> _1349288798
+		public new Nullable<bool> _1349288798
 		{
 			get { return this.IsExported; }
 			set { this.IsExported = value; }
 		}
 
 		[Column(Name="[IsTemporary]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<bool> _1614066864
+		public new Nullable<bool> _1614066864
 		{
 			get { return this.IsImported; }
 			set { this.IsImported = value; }
@@ -208,6 +210,505 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get { return this.ExpiryDate; }
 			set { this.ExpiryDate = value; }
+		}
+
+		private EntitySet<EntryChangeArgs> fileIds;
+		public EntitySet<EntryChangeArgs> FileIds
+		{
+			get
+			{
+				if (this.fileIds == null)
+				{
+					this.fileIds = new EntitySet<EntryChangeArgs>();
+				}
+				return this.fileIds;
+			}
+			set
+			{
+				if (this.fileIds != value)
+				{
+					this.RaisePropertyChanging();
+					this.fileIds = value;
+					this.RaisePropertyChanged("FileIds");
+				}
+			}
+		}
+
+		private bool fileIdsLoaded;
+		public bool FileIdsLoaded
+		{
+			get { return this.fileIdsLoaded; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.fileIdsLoaded, value))
+				{
+					this.RaisePropertyChanging();
+					this.fileIdsLoaded = value;
+					this.RaisePropertyChanged("FileIdsLoaded");
+				}
+			}
+		}
+
+		public bool IsFileIdsLoaded
+		{
+			get { return this.FileIdsLoaded; }
+			set { this.FileIdsLoaded = value; }
+		}
+
+		public EntitySet<FileBackup> Backups
+		{
+			get { return this.FileLinks; }
+			set { this.FileLinks = value; }
+		}
+
+		private bool backupsStale;
+		public bool BackupsStale
+		{
+			get { return this.backupsStale; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.backupsStale, value))
+				{
+					this.RaisePropertyChanging();
+					this.backupsStale = value;
+					this.RaisePropertyChanged("BackupsStale");
+				}
+			}
+		}
+
+		public bool IsBackupsChanged
+		{
+			get { return this.BackupsStale; }
+			set { this.BackupsStale = value; }
+		}
+
+		private EntitySet<EntryChangeArgs> pages;
+		public EntitySet<EntryChangeArgs> Pages
+		{
+			get
+			{
+				if (this.pages == null)
+				{
+					this.pages = new EntitySet<EntryChangeArgs>();
+				}
+				return this.pages;
+			}
+			set
+			{
+				if (this.pages != value)
+				{
+					this.RaisePropertyChanging();
+					this.pages = value;
+					this.RaisePropertyChanged("Pages");
+				}
+			}
+		}
+
+		private bool pagesLoaded;
+		public bool PagesLoaded
+		{
+			get { return this.pagesLoaded; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.pagesLoaded, value))
+				{
+					this.RaisePropertyChanging();
+					this.pagesLoaded = value;
+					this.RaisePropertyChanged("PagesLoaded");
+				}
+			}
+		}
+
+		public bool IsPagesLoaded
+		{
+			get { return this.PagesLoaded; }
+			set { this.PagesLoaded = value; }
+		}
+
+		public EntitySet<FileLink> Links
+		{
+			get { return this.Tags; }
+			set { this.Tags = value; }
+		}
+
+		private bool linksLoaded;
+		public bool LinksLoaded
+		{
+			get { return this.linksLoaded; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.linksLoaded, value))
+				{
+					this.RaisePropertyChanging();
+					this.linksLoaded = value;
+					this.RaisePropertyChanged("LinksLoaded");
+				}
+			}
+		}
+
+		public bool IsLinksLoaded
+		{
+			get { return this.LinksLoaded; }
+			set { this.LinksLoaded = value; }
+		}
+
+		private EntitySet<DataSource> entries;
+		public EntitySet<DataSource> Entries
+		{
+			get
+			{
+				if (this.entries == null)
+				{
+					this.entries = new EntitySet<DataSource>();
+				}
+				return this.entries;
+			}
+			set
+			{
+				if (this.entries != value)
+				{
+					this.RaisePropertyChanging();
+					this.entries = value;
+					this.RaisePropertyChanged("Entries");
+				}
+			}
+		}
+
+		private bool entriesStale;
+		public bool EntriesStale
+		{
+			get { return this.entriesStale; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.entriesStale, value))
+				{
+					this.RaisePropertyChanging();
+					this.entriesStale = value;
+					this.RaisePropertyChanged("EntriesStale");
+				}
+			}
+		}
+
+		public bool IsEntriesChanged
+		{
+			get { return this.EntriesStale; }
+			set { this.EntriesStale = value; }
+		}
+
+		private EntitySet<FileNode2> dataStreams;
+		public EntitySet<FileNode2> DataStreams
+		{
+			get
+			{
+				if (this.dataStreams == null)
+				{
+					this.dataStreams = new EntitySet<FileNode2>();
+				}
+				return this.dataStreams;
+			}
+			set
+			{
+				if (this.dataStreams != value)
+				{
+					this.RaisePropertyChanging();
+					this.dataStreams = value;
+					this.RaisePropertyChanged("DataStreams");
+				}
+			}
+		}
+
+		private bool dataStreamsLoaded;
+		public bool DataStreamsLoaded
+		{
+			get { return this.dataStreamsLoaded; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.dataStreamsLoaded, value))
+				{
+					this.RaisePropertyChanging();
+					this.dataStreamsLoaded = value;
+					this.RaisePropertyChanged("DataStreamsLoaded");
+				}
+			}
+		}
+
+		public bool IsDataStreamsLoaded
+		{
+			get { return this.DataStreamsLoaded; }
+			set { this.DataStreamsLoaded = value; }
+		}
+
+		private EntitySet<CredentialEntry> notes;
+		public EntitySet<CredentialEntry> Notes
+		{
+			get
+			{
+				if (this.notes == null)
+				{
+					this.notes = new EntitySet<CredentialEntry>();
+				}
+				return this.notes;
+			}
+			set
+			{
+				if (this.notes != value)
+				{
+					this.RaisePropertyChanging();
+					this.notes = value;
+					this.RaisePropertyChanged("Notes");
+				}
+			}
+		}
+
+		private bool notesLoaded;
+		public bool NotesLoaded
+		{
+			get { return this.notesLoaded; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.notesLoaded, value))
+				{
+					this.RaisePropertyChanging();
+					this.notesLoaded = value;
+					this.RaisePropertyChanged("NotesLoaded");
+				}
+			}
+		}
+
+		public bool IsNotesLoaded
+		{
+			get { return this.NotesLoaded; }
+			set { this.NotesLoaded = value; }
+		}
+
+		private EntitySet<ApplicationRecordAlt> applications;
+		public EntitySet<ApplicationRecordAlt> Applications
+		{
+			get
+			{
+				if (this.applications == null)
+				{
+					this.applications = new EntitySet<ApplicationRecordAlt>();
+				}
+				return this.applications;
+			}
+			set
+			{
+				if (this.applications != value)
+				{
+					this.RaisePropertyChanging();
+					this.applications = value;
+					this.RaisePropertyChanged("Applications");
+				}
+			}
+		}
+
+		private bool applicationsLoaded;
+		public bool ApplicationsLoaded
+		{
+			get { return this.applicationsLoaded; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.applicationsLoaded, value))
+				{
+					this.RaisePropertyChanging();
+					this.applicationsLoaded = value;
+					this.RaisePropertyChanged("ApplicationsLoaded");
+				}
+			}
+		}
+
+		public bool IsApplicationsLoaded
+		{
+			get { return this.ApplicationsLoaded; }
+			set { this.ApplicationsLoaded = value; }
+		}
+
+		private EntitySet<FileEntry18> browseables;
+		public EntitySet<FileEntry18> Browseables
+		{
+			get
+			{
+				if (this.browseables == null)
+				{
+					this.browseables = new EntitySet<FileEntry18>();
+				}
+				return this.browseables;
+			}
+			set
+			{
+				if (this.browseables != value)
+				{
+					this.RaisePropertyChanging();
+					this.browseables = value;
+					this.RaisePropertyChanged("Browseables");
+				}
+			}
+		}
+
+		private bool browseablesLoaded;
+		public bool BrowseablesLoaded
+		{
+			get { return this.browseablesLoaded; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.browseablesLoaded, value))
+				{
+					this.RaisePropertyChanging();
+					this.browseablesLoaded = value;
+					this.RaisePropertyChanged("BrowseablesLoaded");
+				}
+			}
+		}
+
+		public bool IsBrowseablesLoaded
+		{
+			get { return this.BrowseablesLoaded; }
+			set { this.BrowseablesLoaded = value; }
+		}
+
+		private EntitySet<FileEntry8> images;
+		public EntitySet<FileEntry8> Images
+		{
+			get
+			{
+				if (this.images == null)
+				{
+					this.images = new EntitySet<FileEntry8>();
+				}
+				return this.images;
+			}
+			set
+			{
+				if (this.images != value)
+				{
+					this.RaisePropertyChanging();
+					this.images = value;
+					this.RaisePropertyChanged("Images");
+				}
+			}
+		}
+
+		private bool imagesLoaded;
+		public bool ImagesLoaded
+		{
+			get { return this.imagesLoaded; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.imagesLoaded, value))
+				{
+					this.RaisePropertyChanging();
+					this.imagesLoaded = value;
+					this.RaisePropertyChanged("ImagesLoaded");
+				}
+			}
+		}
+
+		public bool IsImagesLoaded
+		{
+			get { return this.ImagesLoaded; }
+			set { this.ImagesLoaded = value; }
+		}
+
+		private EntitySet<DataRecord4> mediaStreams;
+		public EntitySet<DataRecord4> MediaStreams
+		{
+			get
+			{
+				if (this.mediaStreams == null)
+				{
+					this.mediaStreams = new EntitySet<DataRecord4>();
+				}
+				return this.mediaStreams;
+			}
+			set
+			{
+				if (this.mediaStreams != value)
+				{
+					this.RaisePropertyChanging();
+					this.mediaStreams = value;
+					this.RaisePropertyChanged("MediaStreams");
+				}
+			}
+		}
+
+		private bool mediaStreamsLoaded;
+		public bool MediaStreamsLoaded
+		{
+			get { return this.mediaStreamsLoaded; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.mediaStreamsLoaded, value))
+				{
+					this.RaisePropertyChanging();
+					this.mediaStreamsLoaded = value;
+					this.RaisePropertyChanged("MediaStreamsLoaded");
+				}
+			}
+		}
+
+		public bool IsMediaStreamsLoaded
+		{
+			get { return this.MediaStreamsLoaded; }
+			set { this.MediaStreamsLoaded = value; }
+		}
+
+		private EntitySet<FileEntry6> histories;
+		public EntitySet<FileEntry6> Histories
+		{
+			get
+			{
+				if (this.histories == null)
+				{
+					this.histories = new EntitySet<FileEntry6>();
+				}
+				return this.histories;
+			}
+			set
+			{
+				if (this.histories != value)
+				{
+					this.RaisePropertyChanging();
+					this.histories = value;
+					this.RaisePropertyChanged("Histories");
+				}
+			}
+		}
+
+		private bool historiesLoaded;
+		public bool HistoriesLoaded
+		{
+			get { return this.historiesLoaded; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.historiesLoaded, value))
+				{
+					this.RaisePropertyChanging();
+					this.historiesLoaded = value;
+					this.RaisePropertyChanged("HistoriesLoaded");
+				}
+			}
+		}
+
+		public bool IsHistoriesLoaded
+		{
+			get { return this.HistoriesLoaded; }
+			set { this.HistoriesLoaded = value; }
+		}
+
+		private ActiveRecord currentPage;
+		public ActiveRecord CurrentPage
+		{
+			get { return this.currentPage; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<ActiveRecord>.Default.Equals(this.currentPage, value))
+				{
+					this.RaisePropertyChanging();
+					this.currentPage = value;
+					this.RaisePropertyChanged("CurrentPage");
+				}
+			}
 		}
 	}
 

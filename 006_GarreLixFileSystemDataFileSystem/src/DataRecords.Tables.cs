@@ -1170,6 +1170,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileBackupStore]")]
 	public partial class ItemDetail : ItemSummary
 	{
+		private EntitySet<EntryChangeArgs> entries;
+		public EntitySet<EntryChangeArgs> Entries
+		{
+			get
+			{
+				if (this.entries == null)
+				{
+					this.entries = new EntitySet<EntryChangeArgs>();
+				}
+				return this.entries;
+			}
+			set { this.SetValue(ref this.entries, value, "Entries"); }
+		}
+
 		private ActiveRecord backupFolders;
 		public ActiveRecord BackupFolders
 		{
@@ -2139,6 +2153,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileCustomVideoHandler]")]
 	public partial class AppEntry : FileCustomVideoHandler
 	{
+		public string Id
+		{
+			get { return this.EntityKey; }
+		}
+
 		[Column(Name="[ApplicationID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string ApplicationId
 		{
