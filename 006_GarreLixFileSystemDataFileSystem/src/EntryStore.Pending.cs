@@ -33,7 +33,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<ContainerEntry> _loadedContainersById { get { return Set<ContainerEntry>("Containers"); } }
 		public StoreSet<ContainerEntry> containerDict { get { return Set<ContainerEntry>("Containers"); } }
 		public StoreSet<ContainerEntry> Containers { get { return Set<ContainerEntry>("Containers"); } }
-		public StoreSet<FileRecord> DeletedFolders { get { return Set<FileRecord>("DeletedFolders"); } }
 		public StoreSet<DomainRecord> DomainAccesses { get { return Set<DomainRecord>("DomainAccesses"); } }
 		public StoreSet<DomainInfo> DomainInfos { get { return Set<DomainInfo>("DomainInfos"); } }
 		public StoreSet<DomainInfo> _loadedSharesById { get { return Set<DomainInfo>("DomainInfos"); } }
@@ -46,8 +45,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<DriveEntry> VDisks { get { return Set<DriveEntry>("DriveEntries"); } }
 		public StoreSet<FileExtensionRule> ExtensionRules { get { return Set<FileExtensionRule>("ExtensionRules"); } }
 		public StoreSet<ChangeRecord> FileEntries { get { return Set<ChangeRecord>("FileEntries"); } }
-		public StoreSet<FileRecord> FileRecords { get { return Set<FileRecord>("FileRecords"); } }
-		public StoreSet<FileRecord> fileRecords { get { return Set<FileRecord>("FileRecords"); } }
 		public StoreSet<ChangeSourceContext> Files { get { return Set<ChangeSourceContext>("Files"); } }
 		public StoreSet<ChangeSourceContext> changeSources { get { return Set<ChangeSourceContext>("Files"); } }
 		public StoreSet<FolderGroup> FolderGroups { get { return Set<FolderGroup>("FolderGroups"); } }
@@ -75,7 +72,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public void AddContainer(ContainerEntry record) { Set<ContainerEntry>("Containers").Add(record); }
 		public void AddDomain(Domain record) { Set<Domain>("Domains").Add(record); }
 		public void AddEntry(AppEntry record) { Set<AppEntry>("AppEntries").Add(record); }
-		public void AddFileRecord(FileRecord record) { Set<FileRecord>("FileRecords").Add(record); }
 		public void AddHost(FolderGroup record) { Set<FolderGroup>("FolderGroups").Add(record); }
 		public void AddShare(DomainInfo record) { Set<DomainInfo>("DomainInfos").Add(record); }
 		public void AddStorage(DataItem record) { Set<DataItem>("Storages").Add(record); }

@@ -7,7 +7,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A data provider's loader of one kind of record: it adds the records it has to all and lists in changed
 	/// the ones it added or changed (EntryStore: StoreSet's first use).
 	/// </summary>
-	public delegate void StoreLoadingHandler<T>(ConcurrentBag<T> all, List<T> changed, ref HandlingResult result);
+	public delegate void StoreLoadingHandler<T>(ConcurrentBag<T> all, List<T> changed, ref SyncResult result);
 
 	public delegate void DomainEntityLoadedHandler(DomainEntity entry);
 
@@ -29,7 +29,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public static event RecordLoadedHandler<SiteContext> SiteContextLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<IRole> RoleLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<DriveEntry> DriveEntryLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
-		public static event RecordLoadedHandler<FileRecord> FileRecordLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<ChangeSourceContext> ChangeSourceLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<LookupResult> LookupResultLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<ItemSourceContext> ItemSourceLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
@@ -58,7 +57,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public static void SubmitHosts(ScriptibleEntity sender, List<FolderGroup> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SubmitContainers(ScriptibleEntity sender, List<ContainerEntry> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SubmitChangeSources(ScriptibleEntity sender, List<ChangeSourceContext> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
-		public static void SubmitFileRecords(ScriptibleEntity sender, List<FileRecord> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SaveAccounts(ScriptibleEntity sender, List<AccountEntity> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SaveAssociated(ScriptibleEntity sender, List<AssociatedEntity> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SaveShares(ScriptibleEntity sender, List<DomainInfo> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
