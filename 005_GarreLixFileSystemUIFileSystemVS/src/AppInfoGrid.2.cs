@@ -353,9 +353,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				PageItemEnumerator enumerator = new PageItemEnumerator(-2);
-				enumerator.owner = this;
-				return enumerator;
+				foreach (SortableItemList3 page in groups)
+					foreach (FileChangeRecord item in page.Items)
+						yield return item;
 			}
 		}
 

@@ -355,9 +355,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public IEnumerable<ListItem> AllItems {
 			get {
-				NestedItemEnumerator enumerator = new NestedItemEnumerator(-2);
-				enumerator.Owner = this;
-				return enumerator;
+				foreach (SortableItemList2 page in groups)
+					foreach (ListItem item in page.Items)
+						yield return item;
 			}
 		}
 		public IPageSource[] GetAllPages() {

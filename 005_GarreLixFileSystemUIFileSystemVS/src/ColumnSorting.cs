@@ -234,9 +234,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				NestedItemEnumerator enumerator = new NestedItemEnumerator(-2);
-				enumerator.owner = this;
-				return enumerator;
+				foreach (FileListModel page in groups)
+					foreach (FileItem item in page.Items)
+						yield return item;
 			}
 		}
 

@@ -449,7 +449,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public class ChildTreeRule<ItemType> : AppendResult
 		{
 			private AppendResult nextColumn = null;
-			protected FolderRootCatalog catalog = null;
+			protected FileFilterCatalog catalog = null;
 			public ChildTreeRule()
 			{
 				IsGroupOnly = true;
@@ -549,7 +549,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			protected override void BuildSortChain()
 			{
-				catalog = new FolderRootCatalog();
+				catalog = new FileFilterCatalog();
 				catalog.LoadEntries(true);
 				var list = new List<AppendResult>();
 				foreach (FileNode node in catalog.SortedItems)

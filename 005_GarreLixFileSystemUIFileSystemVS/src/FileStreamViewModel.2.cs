@@ -317,9 +317,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         public IEnumerable<ChangeItem> PageItems {
             get {
-                FileStreamViewModel.NestedItemEnumerator d6 = new FileStreamViewModel.NestedItemEnumerator(-2);
-                d6.owner = this;
-                return d6;
+                foreach (FileSystemItem page in groups)
+                    foreach (ChangeItem item in page.Items)
+                        yield return item;
             }
         }
         

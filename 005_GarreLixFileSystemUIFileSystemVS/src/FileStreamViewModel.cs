@@ -1326,6 +1326,7 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
     {
         ClearFilters();
     }
+#if false // Repeated member: FileStreamViewModel.2.cs holds the same implementation.
     FilterExpression IPagedDocument.Mode
     {
         get
@@ -1339,6 +1340,7 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
         }
 
     }
+#endif
     bool IPagedDocument.CanUndo
     {
         get
@@ -1373,6 +1375,7 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
             return HasPrevious;
         }
     }
+#if false // Repeated member: FileStreamViewModel.2.cs holds the same implementation.
     int IPagedDocument.CurrentPageIndex
     {
         get
@@ -1386,6 +1389,7 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
         }
 
     }
+#endif
     Action IPagedDocument.Changed
     {
         get

@@ -389,7 +389,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                return new NestedItemEnumerator(-2) { owner = this };
+                foreach (var loadedPage in LoadedPages)
+                    foreach (FileItem15 item in loadedPage.Items)
+                        yield return item;
             }
         }
         
