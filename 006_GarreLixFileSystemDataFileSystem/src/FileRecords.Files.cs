@@ -142,6 +142,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public int? FileRevision { get { return _fileRevision; } set { if (_fileRevision != value) { RaisePropertyChanging(); _fileRevision = value; RaisePropertyChanged("FileRevision"); } } }
 	}
 
+	/// <summary>A media file (FileSys.FileMediaStream, the [DataContract] FileMediaStream) as FileGridView's queries and its
+	/// pages (SortableItemViewModel, DeclinedItemArgs) read it, with its FileID as FileId. Inside 006 the name stood
+	/// for the slot-39 placeholder, FileDataStream; those uses now name that class.</summary>
+	public class FileRecord : FileMediaStream
+	{
+		public string FileId { get { return FileName; } set { if (FileName != value) { FileName = value; RaisePropertyChanged("FileId"); } } }
+	}
+
 	/// <summary>An audio file (FileSys.FileAudioStream, the [DataContract] FileAudioStream2) as ListItem and AudioColumns
 	/// read it: its columns under the list's names, as the second and third sort keys and under their hidden
 	/// descriptor names.</summary>
@@ -258,7 +266,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string Location { get { return _location; } set { if (_location != value) { SendPropertyChanging(); _location = value; SendPropertyChanged("Location"); } } }
 	}
 
-	/// <summary>A row of FileSys.FileImageExif as FileEntryViewModel4 shows it: its nine text columns, in column order.</summary>
+	/// <summary>A row of FileSys.FileImageExif as FileEntryViewModel4 shows it (its nine text columns, in column order) and
+	/// as ColumnCatalog2 and FileListPanel sort it (its first and second columns).</summary>
 	[Table(Name="FileSys.[FileImageExif]")]
 	public class FileRecord20 : FileImageExif
 	{
@@ -292,5 +301,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string DetailText7 { get { return ImageCopyright; } set { if (ImageCopyright != value) { ImageCopyright = value; NotifyPropertyChanged("DetailText7"); } } }
 		public string DetailText8 { get { return ImageKeywords; } set { if (ImageKeywords != value) { ImageKeywords = value; NotifyPropertyChanged("DetailText8"); } } }
 		public string DetailText9 { get { return ImageCaption; } set { if (ImageCaption != value) { ImageCaption = value; NotifyPropertyChanged("DetailText9"); } } }
+		public string PrimarySortKey { get { return FileId; } set { if (FileId != value) { FileId = value; NotifyPropertyChanged("PrimarySortKey"); } } }
+		public string SecondarySortKey { get { return ImageTitle; } set { if (ImageTitle != value) { ImageTitle = value; NotifyPropertyChanged("SecondarySortKey"); } } }
 	}
 }
