@@ -756,7 +756,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		private static Dictionary<string, FileChangeRecord> recordCache = new Dictionary<string, FileChangeRecord>();
 
-		public abstract class DataSource : IQueryCopy
+		public abstract class DataSource : QueryNode
 		{
 			public abstract FileRecord15 FindByName(string label);
 
