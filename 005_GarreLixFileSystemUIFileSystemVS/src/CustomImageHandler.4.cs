@@ -560,7 +560,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             /// <summary>
             /// The criteria are listed in a fixed order. Application-state entries are added only
-            /// once AppState is initialized.
+            /// once FileSystemSyncView is initialized.
             /// </summary>
             protected override void BuildCriteria()
             {
@@ -571,7 +571,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     new CustomImageHandler.CmdLineParametersCriterion<ItemType>(true, false, false, false),
                     new CustomImageHandler.CompositeStep<ItemType>(true, true, true, false)
                 });
-                if (AppState.IsInitialized)
+                if (FileSystemSyncView.IsInitialized)
                 {
                     criteria.AddRange(new IColumnOptions[]
                     {

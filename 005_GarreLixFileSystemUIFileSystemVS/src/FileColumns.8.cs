@@ -13,7 +13,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
   public partial class FileColumns: DependencyObject ,IPagedDocument
   {
-    public partial class ExportMenuItem<ItemType>: FileListView10.LastWriteRule<ItemType> where ItemType : _1026957267, global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyPropertyChanging, new()
+    public partial class ExportMenuItem<ItemType>: FileListView10.LastWriteRule<ItemType>
     {
       protected override void BuildSteps()
       {
@@ -117,7 +117,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         Items=entries.ToArray();
       }
     }
-    public class ColumnEntry13<TItem>: FileListView10.ArchiveSort<TItem> where TItem : _1026957267, global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyPropertyChanging, new()
+    public class ColumnEntry13<TItem>: FileListView10.ArchiveSort<TItem>
     {
       public ColumnEntry13()
       {
@@ -141,7 +141,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// Pass-through GroupMarker that sends sequence building on to whichever step is assigned to
     /// Next.
     /// </summary>
-    public class CurrentTableFilter<TItem>:GroupMarker where TItem : _1026957267, global::System.ComponentModel.INotifyPropertyChanged, global::System.ComponentModel.INotifyPropertyChanging, new()
+    public class CurrentTableFilter<TItem>:GroupMarker
     {
       public override string FilterKey
       {
