@@ -203,7 +203,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             FolderListingItem newRecord = null;
             if (flagIsAmmendingState == false)
             {
-                if (FileSystemSyncView.IsInitialized == false) throw new Exception(Resources.idMsg9);
+                if (FileSystemSyncView.IsInitialized == false) throw new Exception(Resources.StringResources.idMsg9);
                 newRecord = new FolderListingItem(new FileRecord13());
                 newRecord.CanEdit = false;
                 newRecord.CanSave = false;

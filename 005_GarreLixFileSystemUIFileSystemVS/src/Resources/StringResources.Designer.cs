@@ -52,6 +52,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to idMsg9.
+        /// </summary>
+        public static string idMsg9 {
+            get {
+                return ResourceManager.GetString("idMsg9", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to ({0}).
         /// </summary>
         public static string HintQ {
