@@ -881,7 +881,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 updatedItem = new NodeUpdate((ItemInfo)entry);
                 updatedItem.IsUpdated = true;
-                NodeUpdate.ChangesPending = true;
+                NodeUpdate.IsModified = true;
                 updates.Add(updatedItem);
             }
             if (updates.Count > 0)
@@ -903,8 +903,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (EntryChangeArgs change in changes.Where(d => !((RecordBase)d).IsPinned))
             {
                 var addedChange = change;
-                var editedItem = NodeUpdate.CreateChild(true);
-                editedItem.Data = addedChange;
+                var editedItem = NodeUpdate.Create(true);
+                editedItem.Record = addedChange;
                 updates.Add(editedItem);
             }
             if (updates.Count > 0)
@@ -917,7 +917,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var updatedChange = change;
                 var updatedItem = new NodeUpdate((ItemInfo)updatedChange);
                 updatedItem.IsUpdated = true;
-                NodeUpdate.ChangesPending = true;
+                NodeUpdate.IsModified = true;
                 updates.Add(updatedItem);
             }
             if (updates.Count > 0)

@@ -186,8 +186,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (EntryChangeArgs Source_loopVariable in SourceEntitySetList.Where(d => ! d.IsPinned))
             {
                 Source = Source_loopVariable;
-                LinqInterfaceRecord = NodeUpdate.New(true);
-                LinqInterfaceRecord.Source = Source;
+                LinqInterfaceRecord = NodeUpdate.Create(true);
+                LinqInterfaceRecord.Record = Source;
                 ModifiedRecords.Add(LinqInterfaceRecord);
             }
             if (ModifiedRecords.Count > 0)
@@ -206,8 +206,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Pinned entries are cast to ItemInfo, the same type ApplyItemDeletes uses.
                 // Changes and deletes therefore produce the same NodeUpdate shape.
                 LinqInterfaceRecord = new NodeUpdate((ItemInfo)Source);
-                LinqInterfaceRecord.PropertyUpdatedForced = true;
-                NodeUpdate.PropertyUpdatedForcedSettedByDataContext = true;
+                LinqInterfaceRecord.IsUpdated = true;
+                NodeUpdate.IsModified = true;
                 ModifiedRecords.Add(LinqInterfaceRecord);
             }
             if (ModifiedRecords.Count > 0)
