@@ -1724,9 +1724,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (this.Items.CanUndo) {
                         this.Items.ShiftWindowSynchronized(this.Items.CurrentPageIndex2, out succeeded);
                         if (succeeded) {
-                            GarreLix.FileSystem.UI.FileSystemVShellDB.ExecutableItem2[] entries = this.Items.Entries;
+                            GarreLix.FileSystem.UI.FileSystemVShellDB.FileGroup[] entries = global::System.Linq.Enumerable.ToArray(this.Items.Entries);
                             for (int i = 0; (i < entries.Length); i = (i + 1)) {
-                                GarreLix.FileSystem.UI.FileSystemVShellDB.ExecutableItem2 gridobj = entries[i];
+                                GarreLix.FileSystem.UI.FileSystemVShellDB.FileGroup gridobj = entries[i];
                                 GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource kgridobj = gridobj;
                                 objs.Add(kgridobj);
                             }
@@ -1774,9 +1774,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (this.Items.CanRedo) {
                         this.Items.ShiftWindowSynchronized(-this.Items.CurrentPageIndex2, out succeeded);
                         if (succeeded) {
-                            GarreLix.FileSystem.UI.FileSystemVShellDB.ExecutableItem2[] entries = this.Items.Entries;
+                            GarreLix.FileSystem.UI.FileSystemVShellDB.FileGroup[] entries = global::System.Linq.Enumerable.ToArray(this.Items.Entries);
                             for (int i = 0; (i < entries.Length); i = (i + 1)) {
-                                GarreLix.FileSystem.UI.FileSystemVShellDB.ExecutableItem2 gridobj = entries[i];
+                                GarreLix.FileSystem.UI.FileSystemVShellDB.FileGroup gridobj = entries[i];
                                 GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource kgridobj = gridobj;
                                 objs.Add(kgridobj);
                             }

@@ -13,7 +13,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     #region class FileItem6
 
-    public class FileItem6 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+    public partial class FileItem6 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
         #region Properities
 

@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// properties belong to the thread that created it, so the field accessors marshal to that
 	/// dispatcher.
 	/// </summary>
-	public class FileItem13 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+	public partial class FileItem13 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
         #region Identifier
         /// <summary>

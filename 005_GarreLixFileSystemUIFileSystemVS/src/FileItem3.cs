@@ -19,7 +19,7 @@ using System.Xml.Serialization;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-	public class FileItem3 : DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
+	public partial class FileItem3 : DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
 	{
 		
 		

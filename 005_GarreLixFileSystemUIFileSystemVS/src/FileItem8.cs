@@ -16,7 +16,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     /// properties so the UI can bind to them, and it pages the record's backup entries through a
     /// BackupPageView. Every field read or write is marshalled onto this object's dispatcher.
     /// </summary>
-    public class FileItem8 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged {
+    public partial class FileItem8 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged {
         
         private const string FileBackupsName = "FileBackups";
         

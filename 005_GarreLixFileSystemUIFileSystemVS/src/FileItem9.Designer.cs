@@ -1,7 +1,7 @@
 using System.Linq;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
-    public class FileItem9 : global::System.Windows.DependencyObject, global::GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged {
+    public partial class FileItem9 : global::System.Windows.DependencyObject, global::GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged {
         protected static readonly global::System.Windows.DependencyPropertyKey IdentifierProperty = global::System.Windows.DependencyProperty.RegisterReadOnly(
             "Identifier", // Name of the property
             typeof(string),

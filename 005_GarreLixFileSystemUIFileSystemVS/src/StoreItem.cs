@@ -201,15 +201,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             get
             {
                 // Null when no page is attached.
-                return page != null ? page.PageLoadTracker : null;
+                return page != null ? page.Document : null;
             }
         }
 
         /// Вспомогательные поля данных для выполнения их своиства 'Get' и 'Set' аксессоров
-        private ExecutableItem2 pageItem = null;
+        private FileGroup pageItem = null;
 
         /// Возвращает и задает страницу объекта
-        public ExecutableItem2 page
+        public FileGroup page
         {
             get { return pageItem; }
             set { pageItem = value; }
@@ -1045,10 +1045,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             // The tracker's CurrentPageIndex2 is passed as the page size and CurrentPageIndex as
             // the maximum count. Without a page tracker, 20 and 50 are used.
-            if (page != null && page.PageLoadTracker != null)
+            if (page != null && page.Document != null)
             {
                 // Получить данные происходит на основании параметров page
-                EnsureDataProcList(page.PageLoadTracker.CurrentPageIndex2, page.PageLoadTracker.CurrentPageIndex, false);
+                EnsureDataProcList(page.Document.CurrentPageIndex2, page.Document.CurrentPageIndex, false);
             }
             else
             {
@@ -1101,10 +1101,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public IAsyncResult BeginLoadDataProcList(Dispatcher targetDispatcher, AsyncCallback callback, object asyncState)
         {
-            if (page != null && page.PageLoadTracker != null)
+            if (page != null && page.Document != null)
             {
                 // Получить данные происходит на основании параметров page
-                return BeginLoadDataProcList(page.PageLoadTracker.CurrentPageIndex2, page.PageLoadTracker.CurrentPageIndex, false, targetDispatcher, callback, asyncState);
+                return BeginLoadDataProcList(page.Document.CurrentPageIndex2, page.Document.CurrentPageIndex, false, targetDispatcher, callback, asyncState);
             }
             else
             {
@@ -1230,10 +1230,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void EnsureExecutableList()
         {
-            if (page != null && page.PageLoadTracker != null)
+            if (page != null && page.Document != null)
             {
                 // Получить данные происходит на основании параметров page
-                EnsureExecutableList(page.PageLoadTracker.CurrentPageIndex2, page.PageLoadTracker.CurrentPageIndex, false);
+                EnsureExecutableList(page.Document.CurrentPageIndex2, page.Document.CurrentPageIndex, false);
             }
             else
             {
@@ -1282,10 +1282,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public IAsyncResult BeginLoadExecutableList(Dispatcher targetDispatcher, AsyncCallback callback, object asyncState)
         {
-            if (page != null && page.PageLoadTracker != null)
+            if (page != null && page.Document != null)
             {
                 // Получить данные происходит на основании параметров page
-                return BeginLoadExecutableList(page.PageLoadTracker.CurrentPageIndex2, page.PageLoadTracker.CurrentPageIndex, false, targetDispatcher, callback, asyncState);
+                return BeginLoadExecutableList(page.Document.CurrentPageIndex2, page.Document.CurrentPageIndex, false, targetDispatcher, callback, asyncState);
             }
             else
             {
@@ -1396,10 +1396,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void EnsureHandlerList()
         {
-            if (page != null && page.PageLoadTracker != null)
+            if (page != null && page.Document != null)
             {
                 // Получить данные происходит на основании параметров page
-                EnsureHandlerList(page.PageLoadTracker.CurrentPageIndex2, page.PageLoadTracker.CurrentPageIndex, false);
+                EnsureHandlerList(page.Document.CurrentPageIndex2, page.Document.CurrentPageIndex, false);
             }
             else
             {
@@ -1450,10 +1450,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public IAsyncResult BeginLoadHandlerList(Dispatcher targetDispatcher, AsyncCallback callback, object asyncState)
         {
-            if (page != null && page.PageLoadTracker != null)
+            if (page != null && page.Document != null)
             {
                 // Получить данные происходит на основании параметров page
-                return BeginLoadHandlerList(page.PageLoadTracker.CurrentPageIndex2, page.PageLoadTracker.CurrentPageIndex, false, targetDispatcher, callback, asyncState);
+                return BeginLoadHandlerList(page.Document.CurrentPageIndex2, page.Document.CurrentPageIndex, false, targetDispatcher, callback, asyncState);
             }
             else
             {
@@ -1633,22 +1633,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 case "DataProcApplications":
                     {
-                        if (page != null) page.PageLoadTracker.SubscribeDataEvents(); // Снять замок обновлений
+                        if (page != null) page.Document.SubscribeDataEvents(); // Снять замок обновлений
                         if (Refresh) dataProcList = null;
                         EnsureDataProcList(host.PageSize, host.MaxCount, Refresh);
                         if (host != null) host.Source = DataProcList;
 						IDocumentEntity[] p = DataProcList.GetDocuments();
-                        if (page != null) page.PageLoadTracker.UnsubscribeDataEvents(); // Поставить замок обновлений
+                        if (page != null) page.Document.UnsubscribeDataEvents(); // Поставить замок обновлений
                         return p;
                     }
                 case "FileExecutableHandlers":
                     {
-                        if (page != null) page.PageLoadTracker.SubscribeDataEvents(); // Снять замок обновлений
+                        if (page != null) page.Document.SubscribeDataEvents(); // Снять замок обновлений
                         if (Refresh) executableList = null;
                         EnsureExecutableList(host.PageSize, host.MaxCount, Refresh);
                         if (host != null) host.Source = ExecutableList;
 						IDocumentEntity[] p = ExecutableList.GetDocuments();
-                        if (page != null) page.PageLoadTracker.UnsubscribeDataEvents(); // Поставить замок обновлений
+                        if (page != null) page.Document.UnsubscribeDataEvents(); // Поставить замок обновлений
                         return p;
                     }
                 // The handler branch leaves the page tracker's update lock untouched.
@@ -1682,13 +1682,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 case "DataProcApplications": 
                     {
-                        if (page != null) page.PageLoadTracker.SubscribeDataEvents(); // Снять замок обновлений
+                        if (page != null) page.Document.SubscribeDataEvents(); // Снять замок обновлений
                         if (Refresh) dataProcList = null;
                         return BeginLoadDataProcList(host.PageSize, host.MaxCount, Refresh, targetDispatcher, callback, asyncState);
                     }
                 case "FileExecutableHandlers": 
                     {
-                        if (page != null) page.PageLoadTracker.SubscribeDataEvents(); // Снять замок обновлений
+                        if (page != null) page.Document.SubscribeDataEvents(); // Снять замок обновлений
                         if (Refresh) executableList = null;
                         return BeginLoadExecutableList(host.PageSize, host.MaxCount, Refresh, targetDispatcher, callback, asyncState);
                     }
@@ -1713,14 +1713,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (host != null) host.Source = DataProcList;
 						IDocumentEntity[] p = DataProcList.GetDocuments();
-                        if (page != null) page.PageLoadTracker.UnsubscribeDataEvents(); // Поставить замок обновлений
+                        if (page != null) page.Document.UnsubscribeDataEvents(); // Поставить замок обновлений
                         return p;
                     }
                 case "FileExecutableHandlers":
                     {
                         if (host != null) host.Source = ExecutableList;
 						IDocumentEntity[] p = ExecutableList.GetDocuments();
-                        if (page != null) page.PageLoadTracker.UnsubscribeDataEvents(); // Поставить замок обновлений
+                        if (page != null) page.Document.UnsubscribeDataEvents(); // Поставить замок обновлений
                         return p;
                     }
                 case "FileHandlers":
@@ -1741,22 +1741,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 case "DataProcApplications":
                     {
-                        if (page != null) page.PageLoadTracker.SubscribeDataEvents(); // Снять замок обновлений
+                        if (page != null) page.Document.SubscribeDataEvents(); // Снять замок обновлений
                         if (Refresh) dataProcList = null;
                         EnsureDataProcList(host.PageSize, host.MaxCount, Refresh);
                         if (host != null) host.Source = DataProcList;
                         IPageSource[] p = DataProcList.GetAllPages();
-                        if (page != null) page.PageLoadTracker.UnsubscribeDataEvents(); // Поставить замок обновлений
+                        if (page != null) page.Document.UnsubscribeDataEvents(); // Поставить замок обновлений
                         return p;
                     }
                 case "FileExecutableHandlers":
                     {
-                        if (page != null) page.PageLoadTracker.SubscribeDataEvents(); // Снять замок обновлений
+                        if (page != null) page.Document.SubscribeDataEvents(); // Снять замок обновлений
                         if (Refresh) executableList = null;
                         EnsureExecutableList(host.PageSize, host.MaxCount, Refresh);
                         if (host != null) host.Source = ExecutableList;
                         IPageSource[] p = ExecutableList.GetAllPages();
-                        if (page != null) page.PageLoadTracker.UnsubscribeDataEvents(); // Поставить замок обновлений
+                        if (page != null) page.Document.UnsubscribeDataEvents(); // Поставить замок обновлений
                         return p;
                     }
                 case "FileHandlers":
@@ -1787,13 +1787,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 case "DataProcApplications": 
                     {
-                        if (page != null) page.PageLoadTracker.SubscribeDataEvents(); // Снять замок обновлений
+                        if (page != null) page.Document.SubscribeDataEvents(); // Снять замок обновлений
                         if (Refresh) dataProcList = null;
                         return BeginLoadDataProcList(host.PageSize, host.MaxCount, Refresh, targetDispatcher, callback, asyncState);
                     }
                 case "FileExecutableHandlers": 
                     {
-                        if (page != null) page.PageLoadTracker.SubscribeDataEvents(); // Снять замок обновлений
+                        if (page != null) page.Document.SubscribeDataEvents(); // Снять замок обновлений
                         if (Refresh) executableList = null;
                         return BeginLoadExecutableList(host.PageSize, host.MaxCount, Refresh, targetDispatcher, callback, asyncState);
                     }
@@ -1817,14 +1817,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (host != null) host.Source = DataProcList;
                         IPageSource[] p = DataProcList.GetAllPages();
-                        if (page != null) page.PageLoadTracker.UnsubscribeDataEvents(); // Поставить замок обновлений
+                        if (page != null) page.Document.UnsubscribeDataEvents(); // Поставить замок обновлений
                         return p;
                     }
                 case "FileExecutableHandlers":
                     {
                         if (host != null) host.Source = ExecutableList;
                         IPageSource[] p = ExecutableList.GetAllPages();
-                        if (page != null) page.PageLoadTracker.UnsubscribeDataEvents(); // Поставить замок обновлений
+                        if (page != null) page.Document.UnsubscribeDataEvents(); // Поставить замок обновлений
                         return p;
                     }
                 case "FileHandlers":
@@ -1845,22 +1845,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 case "DataProcApplications":
                     {
-                        if (page != null) page.PageLoadTracker.SubscribeDataEvents(); // Снять замок обновлений
+                        if (page != null) page.Document.SubscribeDataEvents(); // Снять замок обновлений
                         if (Refresh) dataProcList = null;
                         EnsureDataProcList(host.PageSize, host.MaxCount, Refresh);
                         if (host != null) host.Source = DataProcList;
                         IPageSource[] p = DataProcList.GetVisiblePages();
-                        if (page != null) page.PageLoadTracker.UnsubscribeDataEvents(); // Поставить замок обновлений
+                        if (page != null) page.Document.UnsubscribeDataEvents(); // Поставить замок обновлений
                         return p;
                     }
                 case "FileExecutableHandlers":
                     {
-                        if (page != null) page.PageLoadTracker.SubscribeDataEvents(); // Снять замок обновлений
+                        if (page != null) page.Document.SubscribeDataEvents(); // Снять замок обновлений
                         if (Refresh) executableList = null;
                         EnsureExecutableList(host.PageSize, host.MaxCount, Refresh);
                         if (host != null) host.Source = ExecutableList;
                         IPageSource[] p = ExecutableList.GetVisiblePages();
-                        if (page != null) page.PageLoadTracker.UnsubscribeDataEvents(); // Поставить замок обновлений
+                        if (page != null) page.Document.UnsubscribeDataEvents(); // Поставить замок обновлений
                         return p;
                     }
                 case "FileHandlers":
@@ -1891,13 +1891,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 case "DataProcApplications": 
                     {
-                        if (page != null) page.PageLoadTracker.SubscribeDataEvents(); // Снять замок обновлений
+                        if (page != null) page.Document.SubscribeDataEvents(); // Снять замок обновлений
                         if (Refresh) dataProcList = null;
                         return BeginLoadDataProcList(host.PageSize, host.MaxCount, Refresh, targetDispatcher, callback, asyncState);
                     }
                 case "FileExecutableHandlers": 
                     {
-                        if (page != null) page.PageLoadTracker.SubscribeDataEvents(); // Снять замок обновлений
+                        if (page != null) page.Document.SubscribeDataEvents(); // Снять замок обновлений
                         if (Refresh) executableList = null;
                         return BeginLoadExecutableList(host.PageSize, host.MaxCount, Refresh, targetDispatcher, callback, asyncState);
                     }
@@ -1921,14 +1921,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (host != null) host.Source = DataProcList;
                         IPageSource[] p = DataProcList.GetVisiblePages();
-                        if (page != null) page.PageLoadTracker.UnsubscribeDataEvents(); // Поставить замок обновлений
+                        if (page != null) page.Document.UnsubscribeDataEvents(); // Поставить замок обновлений
                         return p;
                     }
                 case "FileExecutableHandlers":
                     {
                         if (host != null) host.Source = ExecutableList;
                         IPageSource[] p = ExecutableList.GetVisiblePages();
-                        if (page != null) page.PageLoadTracker.UnsubscribeDataEvents(); // Поставить замок обновлений
+                        if (page != null) page.Document.UnsubscribeDataEvents(); // Поставить замок обновлений
                         return p;
                     }
                 case "FileHandlers":
