@@ -1,5 +1,5 @@
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
- 	public class EntryWrapper : System.Windows.DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged {
+ 	public partial class EntryWrapper : System.Windows.DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged {
  		public string Identifier {
  			get {
  				return (string)GetValue(IdentifierPropertyKey.DependencyProperty);

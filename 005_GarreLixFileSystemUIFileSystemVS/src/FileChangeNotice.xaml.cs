@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// in dependency properties, so every read or write of them goes through this object's
     /// Dispatcher.
     /// </summary>
-    public class FileChangeNotice : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+    public partial class FileChangeNotice : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
         public List<WeakReference> Observers {
             get {

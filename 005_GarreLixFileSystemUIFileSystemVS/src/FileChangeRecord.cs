@@ -8,7 +8,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     /// and the shared static AnyDirty. Executable and library lists are loaded lazily, in pages,
     /// and can also be loaded in the background.
     /// </summary>
-    public class FileChangeRecord : global::System.Windows.DependencyObject, GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged {
+    public partial class FileChangeRecord : global::System.Windows.DependencyObject, GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged {
         
         /// <summary>
         /// Read-only dependency property. Only code holding the protected key can change it, so

@@ -10,7 +10,7 @@ using System.Windows.Threading;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     /// <summary>Представляет одну запись в таблице FileEMail</summary>
-    public class Item2 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+    public partial class Item2 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
         #region Статические свойства и поля
         /// <summary>

@@ -55,4 +55,59 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void _1022521303() { Deactivate(); }
 		public void _2118510386() { BindEntity(entity); }
 	}
+
+	// The same two flags under the names other pages give them, on the items whose flags stand under
+	// other names.
+
+	public partial class FileItem3
+	{
+		public bool IsPrimary { get { return IsEnabled; } set { IsEnabled = value; } }
+		public bool ForcePrimary { get { return IsEntityBacked; } set { IsEntityBacked = value; } }
+	}
+
+	public partial class EntryWrapper
+	{
+		public bool IsMarked { get { return IsActive; } set { IsActive = value; } }
+		public bool IsShown { get { return IsLazyLoad; } set { IsLazyLoad = value; } }
+	}
+
+	public partial class ListEntry2
+	{
+		public bool IsChecked { get { return IsActive; } set { IsActive = value; } }
+	}
+
+	public partial class Item2
+	{
+		public bool ShowInPrimary { get { return IsVisible; } set { IsVisible = value; } }
+		public bool ShowInBoth { get { return UseDatabaseValues; } set { UseDatabaseValues = value; } }
+	}
+
+	// Items that hold no such pair: the flags read and write their record's IsHidden and IsPinned (with
+	// no record they read true and drop writes, as the other items' flags do).
+
+	public partial class ListItem
+	{
+		public bool __1267499714 { get { return Record == null || Record.IsHidden; } set { if (Record != null) Record.IsHidden = value; } }
+		public bool _1103362735 { get { return Record == null || Record.IsPinned; } set { if (Record != null) Record.IsPinned = value; } }
+		public bool IsActive { get { return __1267499714; } set { __1267499714 = value; } }
+		public bool Cancelling { get { return _1103362735; } set { _1103362735 = value; } }
+	}
+
+	public partial class MailNode
+	{
+		public bool __1267499714 { get { return Record == null || Record.IsHidden; } set { if (Record != null) Record.IsHidden = value; } }
+		public bool _1103362735 { get { return Record == null || Record.IsPinned; } set { if (Record != null) Record.IsPinned = value; } }
+	}
+
+	public partial class FileChangeRecord
+	{
+		public bool IsMatch { get { return Record == null || Record.IsHidden; } set { if (Record != null) Record.IsHidden = value; } }
+		public bool IsEmpty { get { return Record == null || Record.IsPinned; } set { if (Record != null) Record.IsPinned = value; } }
+	}
+
+	public partial class FileChangeNotice
+	{
+		public bool IsFolder { get { return Record == null || Record.IsHidden; } set { if (Record != null) Record.IsHidden = value; } }
+		public bool IsPinned { get { return Record == null || Record.IsPinned; } set { if (Record != null) Record.IsPinned = value; } }
+	}
 }

@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// List entry bound to one file record. Its values live in dependency properties, are mirrored
 	/// both ways with the record, and are touched only on the UI thread.
 	/// </summary>
-	public class ListEntry2 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+	public partial class ListEntry2 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		protected static readonly DependencyPropertyKey IdentifierProperty = DependencyProperty.RegisterReadOnly("Identifier", typeof(string), typeof(ListEntry2), new UIPropertyMetadata((object)"FileCustomWebUrlHandler"));
 		public string Identifier

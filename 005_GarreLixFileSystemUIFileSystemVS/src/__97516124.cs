@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	using System.Windows.Threading;
 
 	
-	public class MailNode : DependencyObject, 
+	public partial class MailNode : DependencyObject, 
 			IDocumentEntity, 
 			
 			INotifyPropertyChanging, 
