@@ -304,7 +304,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			var items = new System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.Candidate>();
 			foreach( var d in records.Where( d => !d.IsPinned ) ){
 				var item = GarreLix.FileSystem.UI.FileSystemVShellDB.Candidate.Create( true );
-				item.Data = d;
+				item.BackingEntity = d;
 				items.Add( item );
 				
 			}

@@ -110,4 +110,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool IsFolder { get { return Record == null || Record.IsHidden; } set { if (Record != null) Record.IsHidden = value; } }
 		public bool IsPinned { get { return Record == null || Record.IsPinned; } set { if (Record != null) Record.IsPinned = value; } }
 	}
+
+	public partial class FileSystemViewModel
+	{
+		public bool __1267499714 { get { return IsAvailable; } set { IsAvailable = value; } }
+		public bool _1103362735 { get { return IsLazyLoaded; } set { IsLazyLoaded = value; } }
+		public void _1760415547() { Refresh(); }
+		public void _1022521303() { Reset(); }
+		public void _2118510386() { BindEntity(entity); }
+	}
 }
