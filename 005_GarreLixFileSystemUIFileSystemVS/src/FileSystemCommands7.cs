@@ -7,7 +7,6 @@ using System.Linq.Expressions;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using stringId = System.UInt64;
-using i = GarreLix.FileSystem.LoxLayer.FileSystemVShellDB;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     /// <summary>
