@@ -1,3 +1,18 @@
+// The query copy stands under several names in the families (a query hands itself back from its
+// clone forms under its family's name, and the same copy is passed on under another); they are all
+// IQueryCopy.
+global using QueryState = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using IQueryState = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using IFileQueryState = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using ISortCriteria = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using IQueryClone = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using IFileQuery = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using FilterClone = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using QueryNode = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using QueryCopy = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using QueryTemplate = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using FileQueryState = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using IColumnBinding = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
 using System;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
@@ -180,81 +195,5 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual string TranslateName(RecordBase item, FileNode node, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
 		public virtual string TranslateName(RecordBase item, FileNode node, bool prefix, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
 
-	}
-
-	/// <summary>
-	/// Query copies whose Clone forms hand back the narrower kinds below.
-	/// </summary>
-	public abstract class QueryState : IQueryCopy
-	{
-		public new virtual QueryState Clone() { return (QueryState)Activator.CreateInstance(GetType()); }
-		public new virtual QueryState CloneQuery() { return (QueryState)MemberwiseClone(); }
-		public new virtual QueryState CreateCopy() { return (QueryState)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class IQueryState : IQueryCopy
-	{
-		public new virtual IQueryState Clone() { return (IQueryState)Activator.CreateInstance(GetType()); }
-		public new virtual IQueryState Copy() { return (IQueryState)MemberwiseClone(); }
-		public new virtual IQueryState CloneQuery() { return (IQueryState)MemberwiseClone(); }
-		public new virtual IQueryState CreateCopy() { return (IQueryState)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class IFileQueryState : IQueryCopy
-	{
-		public new virtual IFileQueryState Clone() { return (IFileQueryState)Activator.CreateInstance(GetType()); }
-		public new virtual IFileQueryState CloneQuery() { return (IFileQueryState)MemberwiseClone(); }
-		public new virtual IFileQueryState CreateCopy() { return (IFileQueryState)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class ISortCriteria : IQueryCopy
-	{
-		public new virtual ISortCriteria Clone() { return (ISortCriteria)Activator.CreateInstance(GetType()); }
-		public new virtual ISortCriteria CloneQuery() { return (ISortCriteria)MemberwiseClone(); }
-		public new virtual ISortCriteria CreateCopy() { return (ISortCriteria)Activator.CreateInstance(GetType()); }
-		public virtual ISortCriteria CloneSource() { return (ISortCriteria)MemberwiseClone(); }
-	}
-
-	public abstract class IQueryClone : IQueryCopy
-	{
-		public new virtual IQueryClone Clone() { return (IQueryClone)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class IFileQuery : IQueryCopy
-	{
-		public new virtual IFileQuery Clone() { return (IFileQuery)Activator.CreateInstance(GetType()); }
-	}
-
-	/// <summary>
-	/// Further query-copy kinds, each the Clone type of the filters and sources that derive from it.
-	/// </summary>
-	public abstract class FilterClone : IQueryCopy
-	{
-		public new virtual FilterClone Clone() { return (FilterClone)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class QueryNode : IQueryCopy
-	{
-		public new virtual QueryNode Clone() { return (QueryNode)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class QueryCopy : IQueryCopy
-	{
-		public new virtual QueryCopy Clone() { return (QueryCopy)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class QueryTemplate : IQueryCopy
-	{
-		public new virtual QueryTemplate Clone() { return (QueryTemplate)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class FileQueryState : IQueryCopy
-	{
-		public new virtual FileQueryState Clone() { return (FileQueryState)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class IColumnBinding : IQueryCopy
-	{
-		public new virtual IColumnBinding Clone() { return (IColumnBinding)Activator.CreateInstance(GetType()); }
 	}
 }
