@@ -1,3 +1,6 @@
+// AccessSecurityViewModel's sources name the column node SortField (its query lists are the
+// column node lists, and its member-path forms take the node).
+global using SortField = GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode;
 using System.Collections.Generic;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB

@@ -217,6 +217,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public virtual bool TryMatchNext(int position, string text, QueryToken previous, out int consumed, out List<QueryToken> tokens, out int errorPos)
 		{
+			return TryComplete(position, text, previous, out consumed, out tokens, out errorPos);
+		}
+
+		/// <summary>
+		/// The parse step of a term that derives from FieldMeta directly; the base takes nothing.
+		/// </summary>
+		public virtual bool TryComplete(int position, string text, QueryToken previous, out int consumed, out List<QueryToken> tokens, out int errorPos)
+		{
 			consumed = 0;
 			tokens = null;
 			errorPos = position;
@@ -268,10 +276,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		public string DisplayText { get; set; }
-		public bool IsHighlighted { get; set; }
-		public bool IsSelected { get; set; }
+		public virtual bool IsHighlighted { get; set; }
+		public virtual bool IsSelected { get; set; }
 		public bool IsExpanded { get; set; } = true;
-		public RootToken Context { get; set; }
+		public virtual RootToken Context { get; set; }
+
+		// The members under the names that the terms deriving from FieldMeta directly (and the
+		// wrappers that hand them on to the term they wrap) give them: the parse stage, the stage
+		// whose brush marks the value, the token position a term attaches at, the member name, the
+		// key flag and the operator list.
+		public virtual QueryToken.NodeKind MatchMode { get => __664371117; set => __664371117 = value; }
+		public virtual QueryToken.NodeKind WrappedMode { get => _1360417693; set => _1360417693 = value; }
+		public virtual int LevelLimit { get => __528019420; set => __528019420 = value; }
+		public virtual string FieldName { get => _661471647; set => _661471647 = value; }
+		public virtual string FieldKey { get => _661471647; set => _661471647 = value; }
+		public virtual bool IsKey { get => __4439084; set => __4439084 = value; }
+		public virtual ObservableCollection<FilterOperator> Items { get => Tokens; set => Tokens = value; }
+		public virtual ObservableCollection<FilterOperator> DefaultOptions { get => Tokens; set => Tokens = value; }
+		public virtual bool IsUnbound { get; set; }
+		public virtual FilterExpression ChildNode { get; set; }
 		public virtual ValueAssignedHandler PrimaryBrush { get; set; }
 		public virtual ValueAssignedHandler SecondaryBrush { get; set; }
 		public virtual TokenHandler Style { get; set; }
@@ -401,7 +424,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public Type EntityType { get => __709042917; set => __709042917 = value; }
 		public Type PropertyType { get => __1302903020; set => __1302903020 = value; }
-		public bool IsKey { get => __4439084; set => __4439084 = value; }
 		public FilterOperator SelectedOperator { get => __1909498472; set => __1909498472 = value; }
 		public QueryToken.NodeKind Mode { get => __664371117; set => __664371117 = value; }
 		public QueryToken.NodeKind CallbackKind { get => _1360417693; set => _1360417693 = value; }

@@ -288,7 +288,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// </summary>
 	public abstract class QueryBase<ItemType> : IQueryCopy
 	{
-		private static readonly string[] EntryPoints = { "Enumerate", "BuildQuery", "Execute", "ApplyQuery", "Apply", "ApplyFilter", "QueryFiles", "Query", "BuildFileQuery", "ExecuteQuery", "QueryItems", "GetFilteredItems", "Evaluate", "BuildSortedQuery", "BuildFilteredSequence", "ApplyTo", "ApplyOrderingAndFilter", "ApplyOrderAndFilter", "ApplyFilters", "QuerySelected", "QueryBySize", "QueryByModified", "QueryByCreated", "BuildFolderQuery", "BuildDocumentQuery" };
+		private static readonly string[] EntryPoints = { "Enumerate", "BuildQuery", "Execute", "ApplyQuery", "Apply", "ApplyFilter", "QueryFiles", "Query", "BuildFileQuery", "ExecuteQuery", "QueryItems", "GetFilteredItems", "Evaluate", "BuildSortedQuery", "BuildFilteredSequence", "ApplyTo", "ApplyOrderingAndFilter", "ApplyOrderAndFilter", "ApplyFilters", "QuerySelected", "QueryBySize", "QueryByModified", "QueryByCreated", "BuildFolderQuery", "BuildDocumentQuery", "GetItems", "Sort" };
 		private static readonly Dictionary<Type, MethodInfo> overridden = new Dictionary<Type, MethodInfo>();
 		private readonly Dictionary<FilterExpression, object[]> filters = new Dictionary<FilterExpression, object[]>();
 
@@ -582,6 +582,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual IEnumerable<ItemType> QueryByCreated(IFileEntry entry, out bool succeeded) { return Dispatch(entry, out succeeded); }
 		public virtual IEnumerable<ItemType> BuildFolderQuery(IFileEntry entry, out bool succeeded) { return Dispatch(entry, out succeeded); }
 		public virtual IEnumerable<ItemType> BuildDocumentQuery(IFileEntry entry, out bool succeeded) { return Dispatch(entry, out succeeded); }
+		public virtual IEnumerable<ItemType> GetItems(IFileEntry entry, out bool succeeded) { return Dispatch(entry, out succeeded); }
+		public virtual IEnumerable<ItemType> Sort(IFileEntry entry, out bool succeeded) { return Dispatch(entry, out succeeded); }
 
 		/// <summary>
 		/// Runs the entry point this query overrides, or, when it overrides none, its source ordered by

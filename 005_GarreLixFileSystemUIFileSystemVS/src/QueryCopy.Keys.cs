@@ -107,7 +107,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		protected FilterExpression CreateFilterRoot()
 		{
 			return CreateNode() ?? CreateQuery() ?? CreateFilter() ?? CreateRoot() ?? CreateRootTerm() ?? CreateKey() ?? CreateCriteria()
-				?? CreateRootCondition() ?? CreateBuilder() ?? CreateFilterBuilder();
+				?? CreateRootCondition() ?? CreateBuilder() ?? CreateFilterBuilder() ?? CreateExpression() ?? CreateFilterExpression() ?? CreateFilterSpec()
+				?? CreateTemplate() ?? CreateRule() ?? CreateDescriptor() ?? CreateItemCollection() ?? CreateSortKey() ?? NewCollection() ?? GetSource() ?? GetFolder();
 		}
 
 		/// <summary>

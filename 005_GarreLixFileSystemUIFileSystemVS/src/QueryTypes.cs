@@ -6,6 +6,7 @@ global using QueryStage = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult
 global using SortRule = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
 global using IColumnOptions = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
 global using SortableColumn = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
+global using IMenuItem = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -15,7 +16,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// A link of a sort/column chain: Append adds this link's ordering to a sequence and hands back the link it ended on; the Apply* forms walk on through Next. The members are the ones that the column and sort classes override.
 	/// </summary>
-	public abstract class AppendResult : ColumnStep<AppendResult>, IMenuItem
+	public abstract class AppendResult : ColumnStep<AppendResult>
 	{
 		public bool IsLocked { get; set; }
 		public virtual string Name { get; set; }
@@ -247,13 +248,5 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// </summary>
 	public abstract class SortMarker : GroupMarker
 	{
-	}
-
-	/// <summary>
-	/// A column step as the menu lists it: a locked entry stays out of the menu's unlocked block.
-	/// </summary>
-	public interface IMenuItem
-	{
-		bool IsLocked { get; set; }
 	}
 }
