@@ -88,24 +88,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual string TableName { get; set; }
 		public virtual string BaseTableName { get; set; }
 		public virtual string EntityTypeName { get; set; }
-		public virtual string QueryKey { get; set; }
-		public virtual string QueryLabel { get; set; }
 		public virtual string QueryId { get; set; }
 		public virtual string Text { get; set; }
 		public virtual string Keyword { get; set; }
 		public virtual string Symbol { get; set; }
 		public virtual string FormatKey { get; set; }
-		public virtual string Identity { get; set; }
 		public virtual string SortKey { get; set; }
 		public virtual string KeyName { get; set; }
-		public virtual string KeyProperty { get; set; }
 		public virtual FilterExpression GetSource() { return default; }
 		public virtual FilterExpression GetFolder() { return default; }
 		public virtual FilterExpression CreateTemplate() { return default; }
 		public virtual FilterExpression CreateRule() { return default; }
 		public virtual FilterExpression CreateItemCollection() { return default; }
 		public virtual FilterExpression CreateExpression() { return default; }
-		public virtual FilterExpression CreateFilterSpec() { return default; }
 		public virtual FilterExpression CreateFilterExpression() { return default; }
 		public virtual FilterExpression CreateDescriptor() { return default; }
 		public virtual FilterExpression CreateSortKey() { return default; }
@@ -113,7 +108,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual IQueryCopy CloneWithState() { return (IQueryCopy)MemberwiseClone(); }
 		public virtual IQueryCopy CloneFormatter() { return (IQueryCopy)MemberwiseClone(); }
 		public virtual IQueryCopy CloneWithSet() { return (IQueryCopy)MemberwiseClone(); }
-		public virtual IQueryCopy CloneCriteria() { return (IQueryCopy)MemberwiseClone(); }
 		public virtual IQueryCopy CloneFolderQuery() { return (IQueryCopy)MemberwiseClone(); }
 		public virtual IQueryCopy CloneDocumentQuery() { return (IQueryCopy)MemberwiseClone(); }
 		public virtual IQueryCopy CloneFolderListQuery() { return (IQueryCopy)MemberwiseClone(); }
