@@ -1,3 +1,18 @@
+// The query copy stands under several names in the families (a query hands itself back from its
+// clone forms under its family's name, and the same copy is passed on under another); they are all
+// IQueryCopy.
+global using QueryState = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using IQueryState = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using IFileQueryState = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using ISortCriteria = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using IQueryClone = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using IFileQuery = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using FilterClone = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using QueryNode = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using QueryCopy = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using QueryTemplate = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using FileQueryState = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
+global using IColumnBinding = GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy;
 using System;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
@@ -69,6 +84,34 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual string Scope { get; set; }
 		public virtual string Alias { get; set; }
 		public virtual string EntityKey { get; set; }
+		// The copy's keys, filter-node factories and clone forms under the other families' names.
+		public virtual string TableName { get; set; }
+		public virtual string BaseTableName { get; set; }
+		public virtual string EntityTypeName { get; set; }
+		public virtual string QueryId { get; set; }
+		public virtual string Text { get; set; }
+		public virtual string Keyword { get; set; }
+		public virtual string Symbol { get; set; }
+		public virtual string FormatKey { get; set; }
+		public virtual string SortKey { get; set; }
+		public virtual string KeyName { get; set; }
+		public virtual FilterExpression GetSource() { return default; }
+		public virtual FilterExpression GetFolder() { return default; }
+		public virtual FilterExpression CreateTemplate() { return default; }
+		public virtual FilterExpression CreateRule() { return default; }
+		public virtual FilterExpression CreateItemCollection() { return default; }
+		public virtual FilterExpression CreateExpression() { return default; }
+		public virtual FilterExpression CreateFilterExpression() { return default; }
+		public virtual FilterExpression CreateDescriptor() { return default; }
+		public virtual FilterExpression CreateSortKey() { return default; }
+		public virtual FilterExpression NewCollection() { return default; }
+		public virtual IQueryCopy CloneWithState() { return (IQueryCopy)MemberwiseClone(); }
+		public virtual IQueryCopy CloneFormatter() { return (IQueryCopy)MemberwiseClone(); }
+		public virtual IQueryCopy CloneWithSet() { return (IQueryCopy)MemberwiseClone(); }
+		public virtual IQueryCopy CloneFolderQuery() { return (IQueryCopy)MemberwiseClone(); }
+		public virtual IQueryCopy CloneDocumentQuery() { return (IQueryCopy)MemberwiseClone(); }
+		public virtual IQueryCopy CloneFolderListQuery() { return (IQueryCopy)MemberwiseClone(); }
+		public virtual IQueryCopy Duplicate() { return (IQueryCopy)MemberwiseClone(); }
 		/// <summary>
 		/// The member-path forms that the copies override, each under the names its family uses: a column
 		/// name, a column node, or a node with a prefix flag. The base resolves nothing.
@@ -180,81 +223,5 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual string TranslateName(RecordBase item, FileNode node, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
 		public virtual string TranslateName(RecordBase item, FileNode node, bool prefix, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { hasValue = false; succeeded = false; return null; }
 
-	}
-
-	/// <summary>
-	/// Query copies whose Clone forms hand back the narrower kinds below.
-	/// </summary>
-	public abstract class QueryState : IQueryCopy
-	{
-		public new virtual QueryState Clone() { return (QueryState)Activator.CreateInstance(GetType()); }
-		public new virtual QueryState CloneQuery() { return (QueryState)MemberwiseClone(); }
-		public new virtual QueryState CreateCopy() { return (QueryState)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class IQueryState : IQueryCopy
-	{
-		public new virtual IQueryState Clone() { return (IQueryState)Activator.CreateInstance(GetType()); }
-		public new virtual IQueryState Copy() { return (IQueryState)MemberwiseClone(); }
-		public new virtual IQueryState CloneQuery() { return (IQueryState)MemberwiseClone(); }
-		public new virtual IQueryState CreateCopy() { return (IQueryState)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class IFileQueryState : IQueryCopy
-	{
-		public new virtual IFileQueryState Clone() { return (IFileQueryState)Activator.CreateInstance(GetType()); }
-		public new virtual IFileQueryState CloneQuery() { return (IFileQueryState)MemberwiseClone(); }
-		public new virtual IFileQueryState CreateCopy() { return (IFileQueryState)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class ISortCriteria : IQueryCopy
-	{
-		public new virtual ISortCriteria Clone() { return (ISortCriteria)Activator.CreateInstance(GetType()); }
-		public new virtual ISortCriteria CloneQuery() { return (ISortCriteria)MemberwiseClone(); }
-		public new virtual ISortCriteria CreateCopy() { return (ISortCriteria)Activator.CreateInstance(GetType()); }
-		public virtual ISortCriteria CloneSource() { return (ISortCriteria)MemberwiseClone(); }
-	}
-
-	public abstract class IQueryClone : IQueryCopy
-	{
-		public new virtual IQueryClone Clone() { return (IQueryClone)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class IFileQuery : IQueryCopy
-	{
-		public new virtual IFileQuery Clone() { return (IFileQuery)Activator.CreateInstance(GetType()); }
-	}
-
-	/// <summary>
-	/// Further query-copy kinds, each the Clone type of the filters and sources that derive from it.
-	/// </summary>
-	public abstract class FilterClone : IQueryCopy
-	{
-		public new virtual FilterClone Clone() { return (FilterClone)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class QueryNode : IQueryCopy
-	{
-		public new virtual QueryNode Clone() { return (QueryNode)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class QueryCopy : IQueryCopy
-	{
-		public new virtual QueryCopy Clone() { return (QueryCopy)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class QueryTemplate : IQueryCopy
-	{
-		public new virtual QueryTemplate Clone() { return (QueryTemplate)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class FileQueryState : IQueryCopy
-	{
-		public new virtual FileQueryState Clone() { return (FileQueryState)Activator.CreateInstance(GetType()); }
-	}
-
-	public abstract class IColumnBinding : IQueryCopy
-	{
-		public new virtual IColumnBinding Clone() { return (IColumnBinding)Activator.CreateInstance(GetType()); }
 	}
 }
