@@ -107,6 +107,11 @@ namespace GarreLix.FileSystem.VShell.Plugins
         {
             if (pluginDomain != null)
                 AppDomain.Unload(pluginDomain);
+            // The next LoadPlugins (VirtualShellManager.Load after Shutdown) makes a new domain and
+            // adaptor and probes its folders again.
+            pluginDomain = null;
+            adaptor = null;
+            loadedDirectories.Clear();
         }
     }
 }

@@ -1,0 +1,18 @@
+using System;
+
+namespace GarreLix.FileSystem.VShell
+{
+    /// <summary>
+    /// The shell's settings hub of the PluginPaths generation (FileSelectionStrip.4, the node set
+    /// view, the browser launcher and the path parser read it). Holds the members the built files
+    /// call.
+    /// </summary>
+    public static class PluginPaths
+    {
+        /// <summary>
+        /// The folder PluginLoader.LoadPlugins() probes for plug-ins: Extensions\Batch under the
+        /// application base, the shell's batch-processor folder (VirtualShellManager.BatchFolder).
+        /// </summary>
+        public static string _1857978494 = AppDomain.CurrentDomain.BaseDirectory.TrimEnd() + "\\Extensions\\Batch";
+    }
+}
