@@ -72,7 +72,7 @@ namespace GarreLix.FileSystem.VShell.Plugins
                                 }
                                 if (!operation.HasContext)
                                 {
-                                    message = Resources.DissmissOperationNoContext;
+                                    message = Properties.Resources.DissmissOperationNoContext;
                                     return null;
                                 }
                                 // Target must be a VShellNode whose ActualData is a FilePathTag
@@ -104,7 +104,7 @@ namespace GarreLix.FileSystem.VShell.Plugins
                                 {
                                     if (string.IsNullOrEmpty(selector.Version))
                                     {
-                                        message = Resources.CancelThisOperationThereIsNoVersioningMechanism;
+                                        message = Properties.Resources.CancelThisOperationThereIsNoVersioningMechanism;
                                         return null;
                                     }
                                     else
@@ -112,7 +112,7 @@ namespace GarreLix.FileSystem.VShell.Plugins
                                 }
                                 else
                                 {
-                                    message = Resources.DissmissOperationByUserNoVersion;
+                                    message = Properties.Resources.DissmissOperationByUserNoVersion;
                                     return null;
                                 }
 

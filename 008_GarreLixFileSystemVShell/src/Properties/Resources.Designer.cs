@@ -4106,5 +4106,86 @@ namespace GarreLix.FileSystem.VShell.Properties
                 return ResourceManager.GetString("_226927499", resourceCulture);
             }
         }
+    
+
+        public static string Calc_file_dialog1
+        {
+            get
+            {
+                return ResourceManager.GetString("Calc_file_dialog1", resourceCulture);
+            }
+        }
+
+        public static string _FilterName_Default
+        {
+            get
+            {
+                return ResourceManager.GetString("_FilterName_Default", resourceCulture);
+            }
+        }
+
+        public static string _FilterName_Audio
+        {
+            get
+            {
+                return ResourceManager.GetString("_FilterName_Audio", resourceCulture);
+            }
+        }
+
+        public static string _FilterName_Video
+        {
+            get
+            {
+                return ResourceManager.GetString("_FilterName_Video", resourceCulture);
+            }
+        }
+
+        public static string _FilterValue_RulesUpdatedMsg
+        {
+            get
+            {
+                return ResourceManager.GetString("_FilterValue_RulesUpdatedMsg", resourceCulture);
+            }
+        }
+
+        public static string _Request_ChangeUserLevel
+        {
+            get
+            {
+                return ResourceManager.GetString("_Request_ChangeUserLevel", resourceCulture);
+            }
+        }
+
+        public static string _Request_ChangeUserLevelTitle
+        {
+            get
+            {
+                return ResourceManager.GetString("_Request_ChangeUserLevelTitle", resourceCulture);
+            }
+        }
+
+        public static string DissmissOperationNoContext
+        {
+            get
+            {
+                return ResourceManager.GetString("DissmissOperationNoContext", resourceCulture);
+            }
+        }
+
+        public static string DissmissOperationByUserNoVersion
+        {
+            get
+            {
+                return ResourceManager.GetString("DissmissOperationByUserNoVersion", resourceCulture);
+            }
+        }
+
+        public static string CancelThisOperationThereIsNoVersioningMechanism
+        {
+            get
+            {
+                return ResourceManager.GetString("CancelThisOperationThereIsNoVersioningMechanism", resourceCulture);
+            }
+        }
     }
 }
