@@ -237,13 +237,13 @@ namespace GarreLix.FileSystem.VShell
             ShellDataRoot.HostAssembly = Assembly.GetExecutingAssembly();
             FileSystemContextBase.SecurityDomainChanged = new SecurityDomainChangedHandler(OnSecurityDomainChanged);
             FileSystemContextBase.AuthRequest = new AuthenticationRequestHandler(HandleAuthRequest);
-            FileSystemContextBase.LoadLoadAccessIdentity = new LoadAccessIdentityHandler(DataProviders.DataContext.LoadAccessIdentity);
+            FileSystemContextBase.LoadLoadAccessIdentity = new LoadAccessIdentityHandler(DataProviders.DataContext.GetCurrentAccount);
             FileSystemContextBase.ParseCompltexPath = new ComplexPathParsingHandler(ParseComplexPath);
-            FileSystemContextBase.ListSecurityStorage = new ListSecurityStorageHandler(ListSecurityStores);
+            FileSystemContextBase.SecurityStorageFind = new ListSecurityStorageHandler(ListSecurityStores);
             FileSystemContextBase.SelectAccessAccountDomain = new SelectAccessAccountDomainHandler(SelectAccountDomain);
             FileSystemContextBase.SelectAccessSecurityDomain = new SelectAccessSecurityDomainHandler(SelectSecurityDomain);
-            FileSystemContextBase.FileProcessed = new FileProcessRecordHandler(ProcessFileRecord);
-            FileSystemContextBase.FileProcessFailed = new FileProcessRecordHandler(record =>
+            FileSystemContextBase.ProcessFinished = new FileProcessRecordHandler(ProcessFileRecord);
+            FileSystemContextBase.ProcessStarted = new FileProcessRecordHandler(record =>
             {
                 PluginLoader.processor.Fail(record);
             });
@@ -430,7 +430,7 @@ namespace GarreLix.FileSystem.VShell
             loadStarted = true;
 
             DataRoot = new ShellDataRoot();
-            DataProviders.RegistryDataStore.Attach(DataRoot);
+            DataProviders.DataProviderStore.InitializeProviders(DataRoot);
 
             ShellDataRoot.DefaultOperation = new Models.DispatchedOperation();
 
@@ -1112,8 +1112,8 @@ namespace GarreLix.FileSystem.VShell
             }
             else
             {
-                Data.FileSystemVShellDB.DriveRef drive = null;
-                segments = DataProviders.DataContext.SplitPath(path, ref drive);
+                Data.FileSystemVShellDB.DriveEntry drive = null;
+                segments = DataProviders.DataContext.ResolveVolumePath(path, out drive);
 
                 if (drive != null)
                     state.Store = DisplayItems.Where(d => ((d.Folder.Record as ShellSettings).DriveId == ((Data.FileSystemVShellDB.DriveRecord)drive).DriveId)).SingleOrDefault();
@@ -1347,7 +1347,7 @@ namespace GarreLix.FileSystem.VShell
         {
             var state = new Models.ChildResolveState();
 
-            var ids = DataProviders.RegistryDataStore.SplitId(id);
+            var ids = DataProviders.DataProviderStore.GetVirtualFolderIdChain(id);
             LoadChildrenStep(0, ids, category.Observers, state, callback);
         }
 
@@ -1563,7 +1563,7 @@ namespace GarreLix.FileSystem.VShell
 
                         // The in-memory state is cleared before the store rolls back, so later
                         // reloads read only the rolled-back data.
-                        DataProviders.RegistryDataStore.Rollback(subgraph);
+                        DataProviders.DataProviderStore.ReloadMobileAccounts(subgraph);
                         Data.FileSystemVShellDB.FileSystemVShellDataContext.Current.IsSynchronized = false;
 
 
@@ -1633,7 +1633,7 @@ namespace GarreLix.FileSystem.VShell
 
             DisplayItems.Clear();
             Settings.Default.Save();
-            DataProviders.RegistryDataStore.Close(!SuppressPrompts);
+            DataProviders.DataProviderStore.SaveConfig(!SuppressPrompts);
 
             PluginLoader.Shutdown();
 

@@ -57,7 +57,7 @@ namespace GarreLix.FileSystem.VShell.Controls
         {
             ProcessStartInfo psf = new ProcessStartInfo(ALContext.FullName);
             psf.Arguments = FileSystemContextBase.AppRunContext.CommandLineParams;
-            psf.WorkingDirectory = FileSystemContextBase.StartupPath;
+            psf.WorkingDirectory = FileSystemContextBase.AppDomainPath;
 
             if (RunAsAdminCheckBox.IsChecked.HasValue && RunAsAdminCheckBox.IsChecked.Value)
             {
@@ -157,12 +157,12 @@ namespace GarreLix.FileSystem.VShell.Controls
 
         private void LoadUsers(object sender, RoutedEventArgs e)
         {
-            if (FileSystemContextBase.AppRunContext.CurrentSelectedLANDomain == null)
+            if (FileSystemContextBase.AppRunContext.SelectedDomain == null)
             {
                 return;
             }
 
-            Models.LANDomain wCurrentDomain = FileSystemContextBase.AppRunContext.CurrentSelectedLANDomain;
+            Models.LANDomain wCurrentDomain = FileSystemContextBase.AppRunContext.SelectedDomain;
             FileSystemContextBase.AppRunContext.IsUsersLoaded = false;
             // Both the shared list and the domain's own list are cleared first, so a refresh
             // replaces rather than appends.
@@ -209,7 +209,7 @@ namespace GarreLix.FileSystem.VShell.Controls
                                 {
                                     // Reads the current selection again, so if it changed during
                                     // the connect, names are added to the newer domain.
-                                    Models.LANDomain d = FileSystemContextBase.AppRunContext.CurrentSelectedLANDomain;
+                                    Models.LANDomain d = FileSystemContextBase.AppRunContext.SelectedDomain;
                                     UserPrincipal u = new UserPrincipal(_princ);
                                     PrincipalSearcher searcher = new PrincipalSearcher(u);
                                     PrincipalSearchResult<Principal> userList = searcher.FindAll();

@@ -592,7 +592,7 @@ namespace GarreLix.FileSystem.VShell.Models
 								// load while one is running.
 								Mouse.OverrideCursor = Cursors.Wait;
 
-								folders.LoadAsync(FileSystemContextBase.UiDispatcher, ar =>
+								folders.LoadAsync(FileSystemContextBase.UIDispatcher, ar =>
 								{
 									_childItems.Clear();
 									foreach (VShellNode node in folders.Items)
@@ -1689,7 +1689,7 @@ namespace GarreLix.FileSystem.VShell.Models
 									{
 										_loadingChildren = true;
 
-										folders.LoadAsync(FileSystemContextBase.UiDispatcher, ar =>
+										folders.LoadAsync(FileSystemContextBase.UIDispatcher, ar =>
 										{
 											_childItems.Clear();
 											foreach (VShellNode node in folders.Items)
