@@ -29,6 +29,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public static SitePager RemoteSitePager;
 
 		/// <summary>
+		/// The applications' view (the DataProcApplication rows that FileChangeWrapper wraps, on
+		/// SortableItemList13 pages), where the items find their application again.
+		/// </summary>
+		public static ShellDataQuery TaskTree;
+
+		/// <summary>
 		/// The views whose items the file and listing entries find again by key (ShellItemCatalog's
 		/// TreeItem, FileListControl's ListingItem).
 		/// </summary>
