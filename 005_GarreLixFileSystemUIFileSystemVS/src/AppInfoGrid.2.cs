@@ -353,9 +353,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				PageItemEnumerator enumerator = new PageItemEnumerator(-2);
-				enumerator.owner = this;
-				return enumerator;
+				foreach (SortableItemList3 page in groups)
+					foreach (FileChangeRecord item in page.Items)
+						yield return item;
 			}
 		}
 
@@ -756,7 +756,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		private static Dictionary<string, FileChangeRecord> recordCache = new Dictionary<string, FileChangeRecord>();
 
-		public abstract class DataSource : IQueryCopy
+		public abstract class DataSource : QueryNode
 		{
 			public abstract FileRecord15 FindByName(string label);
 
