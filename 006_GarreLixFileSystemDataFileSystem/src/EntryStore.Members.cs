@@ -11,6 +11,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public sealed partial class ContextEntryStore
 	{
 		public StoreSet<AccessRecord> Accesses { get { return Set<AccessRecord>("Accesses"); } }
+		public StoreSet<AppEntry> AppEntries { get { return Set<AppEntry>("AppEntries"); } }
 		public StoreSet<DirectoryItem> ChangedDirectories { get { return Set<DirectoryItem>("ChangedDirectories"); } }
 		public StoreSet<DriveEntity> ChangedDrives { get { return Set<DriveEntity>("ChangedDrives"); } }
 		public StoreSet<FolderAccess> ChangedFolderAccesses { get { return Set<FolderAccess>("ChangedFolderAccesses"); } }
@@ -21,6 +22,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<DirectoryItem> _1122529738 { get { return Set<DirectoryItem>("Directories"); } }
 		public StoreSet<DirectoryItem> _515565006 { get { return Set<DirectoryItem>("PendingDirectoryItems"); } }
 		public StoreSet<DirectoryItem> PendingDirectories { get { return Set<DirectoryItem>("PendingDirectories"); } }
+		public StoreSet<DomainRecord> DomainAccesses { get { return Set<DomainRecord>("DomainAccesses"); } }
 		public StoreSet<DriveEntity> Drives { get { return Set<DriveEntity>("Drives"); } }
 		public StoreSet<DriveEntity> _1907021144 { get { return Set<DriveEntity>("Drives"); } }
 		public StoreSet<FileRecord> FileRecords { get { return Set<FileRecord>("FileRecords"); } }
@@ -39,10 +41,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<FolderEntity2> PendingSpecialFolders { get { return Set<FolderEntity2>("PendingSpecialFolders"); } }
 		public StoreSet<FolderEntity2> SpecialFolders { get { return Set<FolderEntity2>("SpecialFolders"); } }
 		public StoreSet<FolderEntity2> SpecialFolderTable { get { return Set<FolderEntity2>("SpecialFolders"); } }
+		public StoreSet<DataItem> Storages { get { return Set<DataItem>("Storages"); } }
 
+		public void AddEntry(AppEntry record) { Set<AppEntry>("AppEntries").Add(record); }
 		public void AddFileRecord(FileRecord record) { Set<FileRecord>("FileRecords").Add(record); }
 		public void AddFolder(FolderRecord record) { Set<FolderRecord>("Folders").Add(record); }
+		public void AddStorage(DataItem record) { Set<DataItem>("Storages").Add(record); }
 
+		public ConcurrentBag<ShareItem> ShareItemBag { get { return Bag<ShareItem>("ShareItemBag"); } }
 		public ConcurrentBag<FileRecord2> PendingRecords { get { return Bag<FileRecord2>("PendingRecords"); } }
 	}
 }

@@ -22,7 +22,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<AccountEntity> Accounts { get { return Set<AccountEntity>("Accounts"); } }
 		public StoreSet<AccountEntity> _loadedAccountsById { get { return Set<AccountEntity>("Accounts"); } }
 		public StoreSet<AccountRecord> AccountRecords { get { return Set<AccountRecord>("AccountRecords"); } }
-		public StoreSet<AppEntry> AppEntries { get { return Set<AppEntry>("AppEntries"); } }
 		public StoreSet<NoteTagLink> ApplicationLinks { get { return Set<NoteTagLink>("ApplicationLinks"); } }
 		public StoreSet<BackupEntry> Backups { get { return Set<BackupEntry>("Backups"); } }
 		public StoreSet<ChangeAction> ChangeActions { get { return Set<ChangeAction>("ChangeActions"); } }
@@ -33,7 +32,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<ContainerEntry> _loadedContainersById { get { return Set<ContainerEntry>("Containers"); } }
 		public StoreSet<ContainerEntry> containerDict { get { return Set<ContainerEntry>("Containers"); } }
 		public StoreSet<ContainerEntry> Containers { get { return Set<ContainerEntry>("Containers"); } }
-		public StoreSet<DomainRecord> DomainAccesses { get { return Set<DomainRecord>("DomainAccesses"); } }
 		public StoreSet<DomainInfo> DomainInfos { get { return Set<DomainInfo>("DomainInfos"); } }
 		public StoreSet<DomainInfo> _loadedSharesById { get { return Set<DomainInfo>("DomainInfos"); } }
 		public StoreSet<Domain> Domains { get { return Set<Domain>("Domains"); } }
@@ -59,7 +57,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<ParentLookup> remoteDomainDict { get { return Set<ParentLookup>("Sites"); } }
 		public StoreSet<IRole> Roles { get { return Set<IRole>("Roles"); } }
 		public StoreSet<ChangeCategory> SourceFiles { get { return Set<ChangeCategory>("SourceFiles"); } }
-		public StoreSet<DataItem> Storages { get { return Set<DataItem>("Storages"); } }
 		public StoreSet<RefItem> ZoneAccesses { get { return Set<RefItem>("ZoneAccesses"); } }
 		public StoreSet<ChildRecord> childRecords { get { return Set<ChildRecord>("ChildRecords"); } }
 		public StoreSet<ChildRecord> siteDict { get { return Set<ChildRecord>("ChildRecords"); } }
@@ -71,12 +68,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public void AddFile(ChangeSourceContext record) { Set<ChangeSourceContext>("Files").Add(record); }
 		public void AddContainer(ContainerEntry record) { Set<ContainerEntry>("Containers").Add(record); }
 		public void AddDomain(Domain record) { Set<Domain>("Domains").Add(record); }
-		public void AddEntry(AppEntry record) { Set<AppEntry>("AppEntries").Add(record); }
 		public void AddHost(FolderGroup record) { Set<FolderGroup>("FolderGroups").Add(record); }
 		public void AddShare(DomainInfo record) { Set<DomainInfo>("DomainInfos").Add(record); }
-		public void AddStorage(DataItem record) { Set<DataItem>("Storages").Add(record); }
 
-		public ConcurrentBag<ShareItem> ShareItemBag { get { return Bag<ShareItem>("ShareItemBag"); } }
 		public ConcurrentBag<SyncItem> SyncItemBag { get { return Bag<SyncItem>("SyncItemBag"); } }
 	}
 }

@@ -15,17 +15,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public partial class FileSystemVShellDataContext
 	{
 		public static event RecordLoadedHandler<ITypedItem> TypedItemLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
-		public static event RecordLoadedHandler<AppEntry> AppEntryLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<ParentLookup> ParentLookupLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<AccessTypeEntry> AccessTypeEntryLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<ChangeAction> ChangeActionLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
-		public static event RecordLoadedHandler<DataItem> DataItemLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<LogItem> LogItemLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<Domain> DomainLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<AccountEntity> AccountEntityLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<AssociatedEntity> AssociatedEntityLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<AccountRecord> AccountRecordLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
-		public static event RecordLoadedHandler<DomainRecord> DomainRecordLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<SiteContext> SiteContextLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<IRole> RoleLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<DriveEntry> DriveEntryLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
@@ -62,7 +59,5 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public static void SaveShares(ScriptibleEntity sender, List<DomainInfo> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SaveDomains(ScriptibleEntity sender, List<Domain> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void SaveAccessors(ScriptibleEntity sender, List<DomainEntity> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
-		public static void AttachEntities(ScriptibleEntity sender, List<DataItem> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Imported, sender as RecordBase, records, setName) > 0; }
-		public static void AddRelatedEntities(ScriptibleEntity sender, List<AppEntry> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Imported, sender as RecordBase, records, setName) > 0; }
 	}
 }
