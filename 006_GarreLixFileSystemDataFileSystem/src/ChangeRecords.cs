@@ -40,6 +40,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name = "FileSys.[WebUrlGraph]")]
 	public class FileChange : FileChangeSource
 	{
+		private FileRecord7 fileNode;
+		private FileRecord7 referenceNode;
+
+		/// <summary>
+		/// The web URL file the row starts from and the one it refers to: setting one sets the row's key.
+		/// </summary>
+		public FileRecord7 FileNode { get { return this.fileNode; } set { this.fileNode = value; if (value != null) this.FileId = value.EntityKey; } }
+
+		public FileRecord7 ReferenceNode { get { return this.referenceNode; } set { this.referenceNode = value; if (value != null) this.ReferenceId = value.EntityKey; } }
+
 		[Column(Name = "[FileID]", DbType = "UniqueIdentifier NOT NULL", CanBeNull = false, IsPrimaryKey = true)]
 		public override string FileId { get { return base.FileId; } set { base.FileId = value; } }
 
@@ -53,6 +63,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name = "FileSys.[WebUrlGraph]")]
 	public class FileItemChange : FileChangeSource
 	{
+		private PolicyEntry fileIdPath;
+		private PolicyEntry referenceIdPath;
+
+		/// <summary>
+		/// The entries the row starts from and refers to, as the entry view model picks them: setting one sets
+		/// the row's key.
+		/// </summary>
+		public PolicyEntry WebUrlFileIdPath { get { return this.fileIdPath; } set { this.fileIdPath = value; if (value != null) this.FileId = value.EntityKey; } }
+
+		public PolicyEntry WebUrlReferenceIdPath { get { return this.referenceIdPath; } set { this.referenceIdPath = value; if (value != null) this.ReferenceId = value.EntityKey; } }
+
 		[Column(Name = "[FileID]", DbType = "UniqueIdentifier NOT NULL", CanBeNull = false, IsPrimaryKey = true)]
 		public override string FileId { get { return base.FileId; } set { base.FileId = value; } }
 
@@ -170,6 +191,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public DateTime __197663716 { get { return this.BackupDate; } set { this.BackupDate = value; } }
 
 		public string _932990359 { get { return this.VersionInfo; } set { this.VersionInfo = value; } }
+
+		private FileSystemItem savedFile;
+
+		/// <summary>
+		/// The saved copy's file item (the FileNode_SavedFileID link, __926991476 in the filter language).
+		/// </summary>
+		public FileSystemItem __926991476 { get { return this.savedFile; } set { this.SetValue(ref this.savedFile, value, "__926991476"); } }
 
 		public override string EntityKey { get { return this.BackupId; } }
 	}

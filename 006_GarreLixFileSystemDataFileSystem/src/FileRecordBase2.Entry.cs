@@ -296,6 +296,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string PLANTILLA { get { return ViewValue<string>("PLANTILLA"); } set { viewValues["PLANTILLA"] = value; } }
 
 		public string NOMBREPLANTILLA { get { return ViewValue<string>("NOMBREPLANTILLA"); } set { viewValues["NOMBREPLANTILLA"] = value; } }
+
+		public System.Nullable<bool> FileFlag { get { return ViewValue<System.Nullable<bool>>("FileFlag"); } set { viewValues["FileFlag"] = value; } }
+
+		public System.Nullable<bool> BoolFlag { get { return ViewValue<System.Nullable<bool>>("BoolFlag"); } set { viewValues["BoolFlag"] = value; } }
+
+		public System.Nullable<System.DateTime> FileDate { get { return ViewValue<System.Nullable<System.DateTime>>("FileDate"); } set { viewValues["FileDate"] = value; } }
 		#endregion
 	}
 }

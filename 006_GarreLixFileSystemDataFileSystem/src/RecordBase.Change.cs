@@ -29,6 +29,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool isPublished = true;
 		private bool isHidden10;
 		private bool isCached;
+		private bool useEntityValues = true;
+		private bool isLocked;
+		private bool isShown = true;
+		private bool _1267499714Flag = true;
+		private bool _1103362735Flag;
+		private bool _766678623Flag;
 
 		/// <summary>
 		/// Set by FileSystemVShellDataContext.SubmitChanges to Added, Modified or Deleted for each record it
@@ -45,6 +51,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public ChangeKind State { get { return Change; } set { Change = value; } }
 
 		public ChangeKind RecordState { get { return Change; } set { Change = value; } }
+
+		public ChangeKind ChangeKind { get { return Change; } set { Change = value; } }
+
+		public ChangeKind LastChange { get { return Change; } set { Change = value; } }
+
+		public ChangeKind UpdateKind { get { return Change; } set { Change = value; } }
 
 		/// <summary>
 		/// True once SubmitChanges has written the record to the database.
@@ -76,6 +88,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool IsSynchronous { get { return IsSyncing; } set { IsSyncing = value; } }
 
 		/// <summary>
+		/// The printer nodes' (005's PrinterNode) flag raised around their own writes.
+		/// </summary>
+		public bool __766678623 { get { return _766678623Flag; } set { _766678623Flag = value; } }
+
+		/// <summary>
 		/// Marks a record whose cached view must be built again on the next lookup.
 		/// </summary>
 		public bool IsStale { get { return isStale; } set { isStale = value; } }
@@ -88,6 +105,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool IsReloadRequired { get { return IsStale; } set { IsStale = value; } }
 
 		public bool NeedsRefresh { get { return needsRefresh; } set { needsRefresh = value; } }
+
+		public bool IsRefreshRequired { get { return NeedsRefresh; } set { NeedsRefresh = value; } }
 
 		public bool IsModified { get { return isModified; } set { isModified = value; } }
 
@@ -127,6 +146,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// True while a record set of the context holds the record (RecordStore sets and clears it).
 		/// </summary>
 		public bool IsCached { get { return isCached; } set { isCached = value; } }
+
+		/// <summary>
+		/// The views' other marks: whether a view shows the record's own values, whether it is locked against
+		/// edits, shown, and the printer nodes' two marks.
+		/// </summary>
+		public bool UseEntityValues { get { return useEntityValues; } set { useEntityValues = value; } }
+
+		public bool IsLocked { get { return isLocked; } set { isLocked = value; } }
+
+		public bool IsShown { get { return isShown; } set { isShown = value; } }
+
+		public bool __1267499714 { get { return _1267499714Flag; } set { _1267499714Flag = value; } }
+
+		public bool _1103362735 { get { return _1103362735Flag; } set { _1103362735Flag = value; } }
 
 		/// <summary>
 		/// A hidden record is left out of the pages that list records.
