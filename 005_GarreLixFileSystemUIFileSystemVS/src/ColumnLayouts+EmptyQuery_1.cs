@@ -7,6 +7,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     {
         public partial class EmptyQuery<ItemType> : AppendResult
         {
+            /// <summary>
+            /// The constructor CreateInstance makes its fresh copies with.
+            /// </summary>
+            public EmptyQuery()
+            {
+            }
         }
     }
 }

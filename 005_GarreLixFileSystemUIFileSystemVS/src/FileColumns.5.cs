@@ -61,7 +61,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // different parameter objects would leave one of them unbound. When there is no
                 // FilterExpression, one parameter is created once and cached in defaultParameter
                 // for later calls.
-                global::System.Linq.Expressions.ParameterExpression parameter = ( this.FilterExpression != null ? FilterExpression.Parameters[0] : (defaultParameter ?? (defaultParameter = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))) );                this.CreateFilter(entry, requestedNames, parameter, out expression, out predicate, out succeeded);if (!succeeded)return null;
+                global::System.Linq.Expressions.ParameterExpression parameter = ( this.FilterExpression != null ? FilterExpression.Parameters[0] : (defaultParameter ?? (defaultParameter = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))) );                this.BuildPredicate(entry, requestedNames, parameter, out expression, out predicate, out succeeded);if (!succeeded)return null;
                 if (this.FilterExpression != null)
                 {
                     if (expression != null)
@@ -148,7 +148,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Same as in BoolQuery: the filter's parameter is shared so the AndAlso bodies
                 // bind to one ParameterExpression, and the fallback parameter is created once and
                 // cached.
-                global::System.Linq.Expressions.ParameterExpression parameter = ( this.FilterExpression != null ? FilterExpression.Parameters[0] : (defaultParameter ?? (defaultParameter = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))) );                this.CreateFilter(entry, requestedNames, parameter, out expression, out predicate, out succeeded);if (!succeeded)return null;
+                global::System.Linq.Expressions.ParameterExpression parameter = ( this.FilterExpression != null ? FilterExpression.Parameters[0] : (defaultParameter ?? (defaultParameter = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))) );                this.BuildPredicate(entry, requestedNames, parameter, out expression, out predicate, out succeeded);if (!succeeded)return null;
                 if (this.FilterExpression != null)
                 {
                     if (expression != null)
@@ -228,7 +228,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 global::System.Func<ItemType , bool> combined = null;
                 // The shared parameter keeps the joined lambda bound to a single
                 // ParameterExpression; defaultParameter is built on first use only.
-                global::System.Linq.Expressions.ParameterExpression parameter = ( this.FilterExpression != null ? FilterExpression.Parameters[0] : (defaultParameter ?? (defaultParameter = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))) );                this.CreateFilter(entry, requestedNames, parameter, out expression, out predicate, out succeeded);if (!succeeded)return null;
+                global::System.Linq.Expressions.ParameterExpression parameter = ( this.FilterExpression != null ? FilterExpression.Parameters[0] : (defaultParameter ?? (defaultParameter = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))) );                this.BuildPredicate(entry, requestedNames, parameter, out expression, out predicate, out succeeded);if (!succeeded)return null;
                 if (this.FilterExpression != null)
                 {
                     if (expression != null)

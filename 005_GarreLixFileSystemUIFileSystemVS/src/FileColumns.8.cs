@@ -133,7 +133,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       {
         // The base clone is assumed to be a ColumnEntry13; set is then copied by assignment.
         AppendResult copy=base.CloneWithSet();
-        ((copy as ColumnEntry13<TItem>).set=set);
+        (copy as ColumnEntry13<TItem>).set=set;
         return copy;
       }
     }

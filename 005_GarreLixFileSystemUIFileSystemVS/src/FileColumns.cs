@@ -144,10 +144,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             public 
             override 
             IQueryCopy Clone() {
-        // The clone shares the same FileNames array and Parent. Only these two are carried over
+        // The clone shares the same FileNames array and ParameterExpr. Only these two are carried over
         // into the new instance.
         return new NameSortedQuery<T>(FileNames){
-                        Parent = Parent
+                        ParameterExpr = ParameterExpr
                         };
             }
             public 
@@ -254,9 +254,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             public 
             override 
             IQueryCopy Clone() {
-        // As with the other queries, the clone shares FileNames and Parent with the original.
+        // As with the other queries, the clone shares FileNames and ParameterExpr with the original.
         return new FlagSortedQuery<T>(FileNames){
-                        Parent = Parent
+                        ParameterExpr = ParameterExpr
                         };
             }
             public 
@@ -362,9 +362,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             public 
             override 
             IQueryCopy Clone() {
-        // The clone copies only FileNames and Parent into the new instance.
+        // The clone copies only FileNames and ParameterExpr into the new instance.
         return new FlagSortQuery<ItemType>(FileNames){
-                        Parent = Parent
+                        ParameterExpr = ParameterExpr
                         };
             }
         }

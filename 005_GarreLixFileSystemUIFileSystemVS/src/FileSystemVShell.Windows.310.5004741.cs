@@ -403,8 +403,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				return x;
 			}
 			/// <summary>
-			/// Same pipeline keyed on the nullable Date. In-memory sorting uses DateKeyFor when
-			/// ascending and DateKeyOf when descending.
+			/// Same pipeline keyed on the nullable Date, in memory as in the query.
 			/// </summary>
 			public override System.Collections.Generic.IEnumerable<ItemType> EnumerateSource(
 						GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 filterRecord, out bool success) {
@@ -422,7 +421,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						d = System.Linq.Queryable.OrderBy<ItemType, System.DateTime?>(System.Linq.Queryable.AsQueryable<ItemType>(Source), r => r.Date);
 					}
 					else {
-						d = System.Linq.Enumerable.OrderBy<ItemType, System.DateTime?>(Source, DateKeyFor);
+						d = System.Linq.Enumerable.OrderBy<ItemType, System.DateTime?>(Source, r => r.Date);
 					}
 				}
 				else {
@@ -430,7 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						d = System.Linq.Queryable.OrderByDescending<ItemType, System.DateTime?>(System.Linq.Queryable.AsQueryable<ItemType>(Source), r => r.Date);
 					}
 					else {
-						d = System.Linq.Enumerable.OrderByDescending<ItemType, System.DateTime?>(Source, DateKeyOf);
+						d = System.Linq.Enumerable.OrderByDescending<ItemType, System.DateTime?>(Source, r => r.Date);
 					}
 				}
 				if (QueryContext.CurrentSortNode != null) {
@@ -441,7 +440,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// Hidden nodes, nodes under a hidden parent, and nodes matching an active node by
 				// name are skipped before columns are appended, as in the other types.
 				if (FilterNames != null && FilterNames.Length > 0) {
-					e = System.Linq.Enumerable.Where<FileNode>(QueryContext.AllNodes, MatchesNameFilter);
+					e = System.Linq.Enumerable.Where<FileNode>(QueryContext.AllNodes, n => System.Linq.Enumerable.Contains<string>(FilterNames, n.Name));
 					f = QueryContext.ActiveNodes;
 					foreach (FileNode o in e) {
 						if (o.IsHidden ||

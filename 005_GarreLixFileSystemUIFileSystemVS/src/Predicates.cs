@@ -372,8 +372,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public VShellDbFileFilter(bool detached) : 
                 base(true) {
             this.operands = new ObservableCollection<FieldDescriptor>();
-            // entityType is assigned after base construction and overrides whatever the base set.
-            this.entityType = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12);
+            // The base's record type is assigned after base construction and overrides whatever the base set.
+            this.dataEntityType = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12);
             FieldDescriptor operand;
             FieldDescriptor2 fileId = new FieldDescriptor2(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12), typeof(string), "__390303800", "FileID", false, false);
             fileId.ContainingNode = this;

@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public MessageCriteria2(bool detached) : 
 				base(true) {
 			fields = new System.Collections.ObjectModel.ObservableCollection<FieldDescriptor>();
-			RecordType = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry2);
+			dataEntityType = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry2);
 			FieldDescriptor item;
 			FieldDescriptor2 field = new FieldDescriptor2(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry2), typeof(string), "Label", "FileID", false, false);
 			field.ContainingNode = this;
@@ -240,7 +240,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public ExecutableCriteria(bool detached) : 
 				base(true) {
 			fields = new System.Collections.ObjectModel.ObservableCollection<FieldDescriptor>();
-			RecordType = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry13);
+			dataEntityType = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry13);
 			FieldDescriptor item;
 			FieldDescriptor2 field = new FieldDescriptor2(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry13), typeof(string), "Label", "FileID", false, false);
 			field.ContainingNode = this;
