@@ -78,7 +78,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			private static Func<ItemType, string> descendingKey;
 			protected string[] FilterNames = null;
 			
-			public OrderedFilterQuery(string[] filter)
+			public OrderedFilterQuery(params string[] filter)
 			{
 				FilterNames = filter;
 			}
@@ -241,7 +241,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			private static Func<ItemType, string> secondaryDescendingKey;
 			protected string[] SecondaryFilterNames = null;
 			
-			public SecondaryOrderedQuery(string[] filter)
+			public SecondaryOrderedQuery(params string[] filter)
 			{
 				SecondaryFilterNames = filter;
 			}
@@ -378,7 +378,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			private static Func<ItemType, string> tertiaryDescendingKey;
 			protected string[] TertiaryFilterNames = null;
 			
-			public TertiaryOrderedQuery(string[] filter)
+			public TertiaryOrderedQuery(params string[] filter)
 			{
 				TertiaryFilterNames = filter;
 			}
@@ -512,7 +512,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			private static Func<ItemType, string> cloneDescendingKey;
 			protected string[] CloneFilterNames = null;
 			
-			public CloneOnlyQuery(string[] filter)
+			public CloneOnlyQuery(params string[] filter)
 			{
 				CloneFilterNames = filter;
 			}

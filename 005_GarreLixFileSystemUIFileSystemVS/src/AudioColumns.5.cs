@@ -27,7 +27,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			protected String[] SelectedNames = null;
 
 			public
-			NameSortQuery(String[] names)
+			NameSortQuery(params String[] names)
 			{
 				SelectedNames = names;
 			}
@@ -187,7 +187,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			protected String[] SelectedNames = null;
 
 			public
-			NullableIntSortQuery(String[] names)
+			NullableIntSortQuery(params String[] names)
 			{
 				SelectedNames = names;
 			}
@@ -329,7 +329,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			protected String[] SelectedNames = null;
 
 			public
-			TextSortQuery(String[] names)
+			TextSortQuery(params String[] names)
 			{
 				SelectedNames = names;
 			}

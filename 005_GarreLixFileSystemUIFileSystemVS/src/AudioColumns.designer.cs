@@ -108,7 +108,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public class CodeSortedQuery<ItemType> : global::GarreLix.FileSystem.UI.FileSystemVShellDB.AudioColumns.ItemKeyHelper<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22 {
 			protected string[] filterNames = null;
 			
-			public CodeSortedQuery(string[] names) {
+			public CodeSortedQuery(params string[] names) {
 				this.filterNames = names;
 			}
 			
@@ -215,7 +215,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public class TimeSpanSortedQuery<ItemType> : global::GarreLix.FileSystem.UI.FileSystemVShellDB.AudioColumns.ItemKeyHelper<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22 {
 			protected string[] filterNames = null;
 			
-			public TimeSpanSortedQuery(string[] names) {
+			public TimeSpanSortedQuery(params string[] names) {
 				this.filterNames = names;
 			}
 			
@@ -322,7 +322,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public partial class CountSortedQuery<ItemType> : global::GarreLix.FileSystem.UI.FileSystemVShellDB.AudioColumns.ItemKeyHelper<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22 {
 			protected string[] SelectedNames = null;
 			
-			public CountSortedQuery(string[] names) {
+			public CountSortedQuery(params string[] names) {
 				this.SelectedNames = names;
 			}
 			
