@@ -552,7 +552,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// </summary>
             protected ItemType ResolveTarget(Data.FileSystemVShellDB.RecordBase item, bool @last)
             {
-                if (Path.Trim() == "") return item as ItemType;
+                if (Path.Trim() == "") return item is ItemType entry ? entry : default(ItemType);
                 
                 // Path carries a trailing dot, so it is trimmed before splitting. For example,
                 // "X.Y." becomes ["X", "Y"].
@@ -573,7 +573,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         current = pi.GetValue(current, null);
                     }
                 }
-                return current as ItemType;
+                return current is ItemType found ? found : default(ItemType);
             }
             public void SetFilter(FilterExpression filter)
             {
@@ -717,7 +717,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (CanEdit == true)
                 {
-                    if (Source is Table<ItemType>)  (Source as Table<ItemType>).InsertOnSubmit(item);
+                    if (Source is ITable)  (Source as ITable).InsertOnSubmit(item);
                     else if (Source is List<ItemType>) (Source as List<ItemType>).Add(item);
                 }
             }
@@ -729,7 +729,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (CanEdit == true)
                 {
-                    if (Source is Table<ItemType>) (Source as Table<ItemType>).DeleteOnSubmit(item);
+                    if (Source is ITable) (Source as ITable).DeleteOnSubmit(item);
                     else if (Source is List<ItemType>)  (Source as List<ItemType>).Remove(item);
                 }
             }
@@ -739,22 +739,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// </summary>
             public void AttachToSet(ItemType item)
             {
-                if (Source is EntitySet<ItemType>)
-                {
-                    EntitySet<ItemType> entitySet = Source as EntitySet<ItemType>;
-                    if(entitySet.HasLoadedOrAssignedValues) entitySet.Add(item);
-                }
+                if (IsLoadedEntitySet(Source)) ((System.Collections.IList)Source).Add(item);
             }
             /// <summary>
             /// Mirrors AttachToSet: a set that is neither loaded nor assigned is left untouched.
             /// </summary>
             public void RemoveFromSet(ItemType item)
             {
-                if (Source is EntitySet<ItemType>)
-                {
-                    EntitySet<ItemType> entitySet = Source as EntitySet<ItemType>;
-                    if (entitySet.HasLoadedOrAssignedValues) entitySet.Remove(item);
-                }
+                if (IsLoadedEntitySet(Source)) ((System.Collections.IList)Source).Remove(item);
             }
         }
     }

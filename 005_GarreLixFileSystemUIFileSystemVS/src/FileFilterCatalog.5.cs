@@ -28,7 +28,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					// On this cache path the global filter is checked with CompiledPredicate. The
 					// "as" cast yields null when the entry is not an ItemType, and that null is
 					// what CompiledPredicate receives.
-					if (GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.__399426139._329788840.TryGetValue(targetName, out e) && !e._52993035 && CompiledPredicate((object)e as ItemType))
+					if (GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.__399426139._329788840.TryGetValue(targetName, out e) && !e._52993035 && CompiledPredicate((object)e is ItemType typed ? typed : default(ItemType)))
 						return e;
 				} else
 					found = this.Source.Where<ItemType>(d => ((d._935924381 == targetName) && !d._52993035)).SingleOrDefault<ItemType>();

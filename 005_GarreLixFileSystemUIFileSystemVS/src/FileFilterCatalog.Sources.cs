@@ -20,6 +20,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 
 			/// <summary>
+			/// Whether the source is an EntitySet that holds its values already, so that adding or removing one
+			/// does not load the set (the records are no class type to name EntitySet&lt;ItemType&gt; with).
+			/// </summary>
+			private static bool IsLoadedEntitySet(object source)
+			{
+				if (source == null || !source.GetType().IsGenericType || source.GetType().GetGenericTypeDefinition() != typeof(System.Data.Linq.EntitySet<>))
+					return false;
+				return (bool)source.GetType().GetProperty("HasLoadedOrAssignedValues").GetValue(source, null);
+			}
+
+			/// <summary>
 			/// What the catalog's sources do after their first key: the current sort chain, the named columns
 			/// not sorted yet (in the order of QueryContext._976691184, skipping hidden ones), then the key
 			/// filter built from record joined to FilterExpression. Returns null on failure.
