@@ -207,7 +207,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IAsyncResult BeginSelect(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
 		public IDocumentEntity[] Collect(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
 		public void Save(RecordKind[] kinds = null) { }
-		public void Commit() { }
+		/// <summary>
+		/// The item's record is read afresh the next time it is shown, as the other item view models commit.
+		/// </summary>
+		public void Commit()
+		{
+			RecordBase record = ((IDocumentEntity)this).Record;
+			if (record != null) record.NeedsRefresh = true;
+		}
 		public void Discard() { }
 	}
 
