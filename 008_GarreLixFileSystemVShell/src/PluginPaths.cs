@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace GarreLix.FileSystem.VShell
 {
@@ -14,5 +15,10 @@ namespace GarreLix.FileSystem.VShell
         /// application base, the shell's batch-processor folder (VirtualShellManager.BatchFolder).
         /// </summary>
         public static string _1857978494 = AppDomain.CurrentDomain.BaseDirectory.TrimEnd() + "\\Extensions\\Batch";
+
+        /// <summary>
+        /// The roots of the folder tree, the first names a path is written with (VShellTextParser).
+        /// </summary>
+        public static ObservableCollection<Models.FolderNode> Roots = new ObservableCollection<Models.FolderNode>();
     }
 }

@@ -10,6 +10,9 @@ using System.Windows.Threading;
 using System.Xml.XPath;
 using GarreLix.FileSystem.VShell.Models;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
+using TreeItem = GarreLix.FileSystem.VShell.Models.TreeItem;
+using FolderNode = GarreLix.FileSystem.VShell.Models.FolderNode;
+using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
 
 namespace GarreLix.FileSystem.VShell.Parsers
 {
