@@ -17,6 +17,7 @@ namespace GarreLix.FileSystem.VShell {
     public partial class FileSelectionStrip : UserControl {
         #region designer
 
+#if false // repeat: __1035915911.cs holds the strip's copy (over VirtualShellManager)
         /// <summary>
         /// Each property's changed callback routes through the CLR setter, so values set by binding
         /// or style also reach PluginPaths, not just direct assignments.
@@ -25,6 +26,7 @@ namespace GarreLix.FileSystem.VShell {
             .Register("InitialDirectory", typeof(string), typeof(GarreLix.FileSystem.VShell.FileSelectionStrip), new UIPropertyMetadata("", new PropertyChangedCallback((d, e) => {
             (d as GarreLix.FileSystem.VShell.FileSelectionStrip).InitialDirectory = e.NewValue as string;
         })));
+#endif
 
         public static readonly DependencyProperty ShowFilesProperty = DependencyProperty
             .Register("ShowFiles", typeof(bool), typeof(GarreLix.FileSystem.VShell.FileSelectionStrip), new UIPropertyMetadata(false, new PropertyChangedCallback((d, e) => {
@@ -55,10 +57,12 @@ namespace GarreLix.FileSystem.VShell {
             (d as GarreLix.FileSystem.VShell.FileSelectionStrip).FilterPattern = e.NewValue as string;
         })));
 
+#if false // repeat: __1035915911.cs holds the strip's copy (over VirtualShellManager)
         public static readonly DependencyProperty SearchTextProperty = DependencyProperty
             .Register("SearchText", typeof(string), typeof(GarreLix.FileSystem.VShell.FileSelectionStrip), new UIPropertyMetadata(null, new PropertyChangedCallback((d, e) => {
             (d as GarreLix.FileSystem.VShell.FileSelectionStrip).SearchText = e.NewValue as string;
         })));
+#endif
 
         private SelectionChangedHandler folderChanged = null;
 
@@ -88,6 +92,7 @@ namespace GarreLix.FileSystem.VShell {
             }
         }
 
+#if false // repeat: __1035915911.cs holds the strip's copy (over VirtualShellManager)
         public string InitialDirectory {
             get {
                 return (string)this.GetValue(InitialDirectoryProperty);
@@ -100,6 +105,7 @@ namespace GarreLix.FileSystem.VShell {
                 PluginPaths.InitialDirectory = value;
             }
         }
+#endif
 
         public bool ShowFiles {
             get {
@@ -151,6 +157,7 @@ namespace GarreLix.FileSystem.VShell {
             }
         }
 
+#if false // repeat: __1035915911.cs holds the strip's copy (over VirtualShellManager)
         public string SearchText {
             get {
                 return (string)this.GetValue(SearchTextProperty);
@@ -160,27 +167,35 @@ namespace GarreLix.FileSystem.VShell {
                 PluginPaths.SearchText = value;
             }
         }
+#endif
 
         public void Navigate(string dir) {
             // Navigation goes straight to the list and raises no FolderChanged event here.
             this.fileList.Navigate(dir);
         }
 
+#if false // repeat: __1035915911.cs holds the strip's copy (over VirtualShellManager)
         public void Refresh() {
             // This only sets a flag; the list does the reload itself.
             this.fileList.NeedsRefresh = true;
         }
+#endif
 
+#if false // repeat: __1035915911.cs holds the strip's copy (over VirtualShellManager)
         private bool isLoaded = false;
+#endif
 
         #endregion
+#if false // repeat: __1035915911.cs holds the strip's copy (over VirtualShellManager)
         public FileSelectionStrip() {
             this.InitializeComponent();
             // The dispatcher is stored in a static, so with more than one strip the last one built
             // owns it.
             FileSystemContextBase.UIDispatcher = this.Dispatcher;
         }
+#endif
 
+#if false // repeat: __1035915911.cs holds the strip's copy (over VirtualShellManager)
         private void OnLoaded(object sender, RoutedEventArgs e) {
             // Loaded can fire again when the control is re-parented; the flag makes
             // PluginPaths.Load run once per instance.
@@ -189,6 +204,7 @@ namespace GarreLix.FileSystem.VShell {
                 PluginPaths.Load(true);
             }
         }
+#endif
 
         private void ApplyPendingItem(object sender, RoutedEventArgs e) {
             // The pending item is cleared after use so it is applied once, not again on later

@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Windows;
 using System.Windows.Threading;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 
@@ -11,9 +12,10 @@ namespace GarreLix.FileSystem.VShell.Models
     /// A node of the shell's folder tree over the disk, the model of the PluginPaths generation (the
     /// file selection strip, the path line editor and VShellTextParser walk it): a folder, or an
     /// entry of a folder's set. An entry's Kind is the set it belongs to and its Data tells its name
-    /// (PathContext for a file, NodeRecord for a folder).
+    /// (PathContext for a file, NodeRecord for a folder). A dependency object, as the strip's
+    /// selection events carry it as their element.
     /// </summary>
-    public class TreeItem
+    public class TreeItem : DependencyObject
     {
         private ObservableCollection<TreeItem> containers = null;
 
