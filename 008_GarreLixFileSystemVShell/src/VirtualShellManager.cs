@@ -1497,9 +1497,9 @@ namespace GarreLix.FileSystem.VShell
                 {
                     request.UserName = _f.UserName;
                     request.Password = _f.Password;
-                    request.Status = AuthStatus.Authenticated;
+                    request.Status = AuthStatus.AuthSuccess;
                 }
-                else request.Status = AuthStatus.NotAuthenticated;
+                else request.Status = AuthStatus.UserCancel;
             }
 
         }
