@@ -992,14 +992,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     foreach (AssocRecord table in records)
                     {
                         PageChange vm = new PageChange((PageRecord)table);
-                        vm.IsNew = true;
-                        PageChange.HasNewItems = true;
+                        vm.IsDirty = true;
+                        PageChange.IsGlobalDirty = true;
                         changes.Add(vm);
                     };
 
                     if (changes.Count > 0)
                     {
-                        FileSystemSyncView.PageTree.UpdateItems(changes.ToArray());
+                        FileSystemSyncView.Current.UpdateItems(changes.ToArray());
                     };
                 }, sender, records, source);
 

@@ -46,8 +46,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                                where !((RecordBase)d).IsPinned
                                                select d)
                 {
-                    PageChange item = PageChange.CreateChild(true);
-                    item.Record = record;
+                    PageChange item = PageChange.Create(true);
+                    item.Entity = record;
                     list.Add(item);
                 }
                 // The sync view is called only when there is something to add, so an all-pinned
@@ -66,10 +66,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // The cast to PageRecord is not checked here; a pinned record that is not a
                     // PageRecord throws InvalidCastException on this line.
                     PageChange item = new PageChange((PageRecord)record);
-                    item.IsUpdate = true;
+                    item.IsDirty = true;
                     // Raised for every pinned record; the static flag is set even if the later
                     // UpdateItems call fails.
-                    PageChange.HasPending = true;
+                    PageChange.IsGlobalDirty = true;
                     list.Add(item);
                 }
                 // Skipped when no pinned records were found, so UpdateItems never receives an

@@ -1027,7 +1027,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					// Without a page view state the defaults give WindowSize 20, PrefetchCount 20
+					// Without a page view state the defaults give PageWindow 20, PageStep 20
 					// and CurrentPageIndex 50.
 					this.EnsureEntries(20, 50, false);
 				}
@@ -1052,9 +1052,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							entries = new FolderEntryAccessList();
 						}
 
-					// The first argument sets both WindowSize and PrefetchCount, and the second
+					// The first argument sets both PageWindow and PageStep, and the second
 					// sets CurrentPageIndex.
-					if ((entries.WindowSize != pageIndex)) { entries.WindowSize = pageIndex; entries.PrefetchCount = pageIndex; }
+					if ((entries.PageWindow != pageIndex)) { entries.PageWindow = pageIndex; entries.PageStep = pageIndex; }
 					if ((entries.CurrentPageIndex != pageSize)) entries.CurrentPageIndex = pageSize;
 
 					if (FileSystemSyncView.IsInitialized == false)
@@ -1065,7 +1065,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							(Record4 as LegacyAccessRoleRecord).EntriesLoaded = false;
 						}
-					entries.AccountItems = (Record4 as LegacyAccessRoleRecord).Entries;
+					entries.CurrentRecords = (Record4 as LegacyAccessRoleRecord).Entries;
 					}
 					else
 					{
@@ -1073,7 +1073,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							(Record4 as AccessRoleRecord).EntriesStale = true;
 						}
-					entries.RoleEntities = (Record4 as AccessRoleRecord).Entries;
+					entries.CurrentEntities = (Record4 as AccessRoleRecord).Entries;
 					}
 
 					// Reload runs only after the record's entry collection has been bound to the
@@ -1145,7 +1145,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 												// until it exists.
 												dispatcher.Invoke((System.Action)(() => this.entries = new FolderEntryAccessList()));
 
-						if ((entries.WindowSize != pageIndex)) { entries.WindowSize = pageIndex; entries.PrefetchCount = pageIndex; }
+						if ((entries.PageWindow != pageIndex)) { entries.PageWindow = pageIndex; entries.PageStep = pageIndex; }
 						if ((entries.CurrentPageIndex != pageSize)) entries.CurrentPageIndex = pageSize;
 
 						if (FileSystemSyncView.IsInitialized == false)
@@ -1155,7 +1155,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 								(Record4 as LegacyAccessRoleRecord).EntriesLoaded = false;
 							}
 
-						entries.AccountItems = (Record4 as LegacyAccessRoleRecord).Entries;
+						entries.CurrentRecords = (Record4 as LegacyAccessRoleRecord).Entries;
 						}
 						else
 						{
@@ -1164,7 +1164,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 								(Record4 as AccessRoleRecord).EntriesStale = true;
 							}
 
-						entries.RoleEntities = (Record4 as AccessRoleRecord).Entries;
+						entries.CurrentEntities = (Record4 as AccessRoleRecord).Entries;
 						}
 												} // END LOCK
 										} // END ACTION
@@ -1462,7 +1462,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     this.EnsureEntries(pageHost.WindowSize, pageHost.CurrentPageIndex, Refresh);
                     if (pageHost != null) pageHost.PageSource = this.Entries;
-                    IPageSource[] result = this.Entries.GetLoadedPages();
+                    IPageSource[] result = this.Entries.GetVisiblePages();
                     if (Page != null) Page.ViewState.UnsubscribeDataChanges();
                     return result;
 
@@ -1502,7 +1502,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 case "FolderEntryAccesss":
                     if (pageHost != null) pageHost.PageSource = this.Entries;
-                    IPageSource[] result = this.Entries.GetLoadedPages();
+                    IPageSource[] result = this.Entries.GetVisiblePages();
                     if (Page != null) Page.ViewState.UnsubscribeDataChanges();
                     return result;
 
@@ -1531,11 +1531,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // array is empty.
                     if (this.Entries != null && this.Entries.CanUndo == true)
                     {
-                        this.Entries.MovePagesLocked(this.Entries.WindowSize, out loaded);
+                        this.Entries.ShiftWindowLocked(this.Entries.PageWindow, out loaded);
 
                         if (loaded == true)
                         {
-                            foreach (IPageSource item in this.Entries.LoadedPages)
+                            foreach (IPageSource item in this.Entries.VisiblePages)
                                 pages.Add(item);
                         }
 
@@ -1568,11 +1568,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // This mirrors FindByName, but moves back by one WindowSize when CanRedo
                         // allows it.
-                        this.Entries.MovePagesLocked(-this.Entries.WindowSize, out loaded);
+                        this.Entries.ShiftWindowLocked(-this.Entries.PageWindow, out loaded);
 
                         if (loaded == true)
                         {
-                            foreach (IPageSource item in this.Entries.LoadedPages)
+                            foreach (IPageSource item in this.Entries.VisiblePages)
                                 pages.Add(item);
                         }
 

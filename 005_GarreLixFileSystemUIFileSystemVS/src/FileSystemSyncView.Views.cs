@@ -40,5 +40,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public static ShellItemCatalog LinkSink;
 		public static FileListControl ListingTree;
+
+		/// <summary>
+		/// The folder entries' access grants (PageChange entries) that the access views hand their
+		/// changed entries to; FolderEntryAccessList.SetAutoSave puts a fresh one here.
+		/// </summary>
+		public static FolderEntryAccessList Current;
 	}
 }

@@ -314,7 +314,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					System.Collections.Generic.List<IPageSource> folderEntryAccessItems = new System.Collections.Generic.List<IPageSource>();
 					if (FolderEntryAccesses.CanRedo)
 					{
-						FolderEntryAccesses.ShiftWindowLocked(-FolderEntryAccesses.VisiblePageCount,out loaded);
+						FolderEntryAccesses.ShiftWindowLocked(-FolderEntryAccesses.PageWindow,out loaded);
 						if (loaded)
 						{
 							foreach (FolderEntryAccessItem e in FolderEntryAccesses.VisiblePages)

@@ -806,8 +806,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						Owner.auditQueryValue.PageWindow = RowIndex;
 						Owner.auditQueryValue.PageStep = RowIndex;
 					}
-					if (Owner.auditQueryValue.ItemsPerPage != ColumnIndex)
-						Owner.auditQueryValue.ItemsPerPage = ColumnIndex;
+					if (Owner.auditQueryValue.CurrentPageIndex != ColumnIndex)
+						Owner.auditQueryValue.CurrentPageIndex = ColumnIndex;
 					if (!FileSystemSyncView.IsInitialized)
 					{
 						if (Refresh)

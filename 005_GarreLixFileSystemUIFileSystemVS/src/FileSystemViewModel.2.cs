@@ -888,10 +888,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (auditQueryValue == null)
 				auditQueryValue = new FolderEntryAccessList();
 
-			if (auditQueryValue.VisiblePageCount != pageSize)
+			if (auditQueryValue.PageWindow != pageSize)
 			{
-				auditQueryValue.VisiblePageCount = pageSize;
-				auditQueryValue.LoadBatchSize = pageSize;
+				auditQueryValue.PageWindow = pageSize;
+				auditQueryValue.PageStep = pageSize;
 			}
 
 			if (auditQueryValue.CurrentPageIndex != startRowIndex)
@@ -900,13 +900,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (Refresh)
 					(Source as FileRecord25).IsFolderEntryAccessesLoaded = false;
-				auditQueryValue.RecordSource = (Source as FileRecord25).FolderEntryAccesses;
+				auditQueryValue.CurrentRecords = (Source as FileRecord25).FolderEntryAccesses;
 			}
 			else
 			{
 				if (Refresh)
 					(Source as CacheItem).FolderEntryAccessesRefreshRequested = true;
-				auditQueryValue.CacheSource = (Source as CacheItem).FolderEntryAccesses;
+				auditQueryValue.CurrentEntities = (Source as CacheItem).FolderEntryAccesses;
 			}
 
 			auditQueryValue.Reload();

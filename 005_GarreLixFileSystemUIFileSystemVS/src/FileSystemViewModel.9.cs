@@ -663,7 +663,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (this.FolderEntryAccesses.CanUndo)
                         {
                             {
-                                this.FolderEntryAccesses.ShiftWindowLocked(this.FolderEntryAccesses.VisiblePageCount, out loaded);
+                                this.FolderEntryAccesses.ShiftWindowLocked(this.FolderEntryAccesses.PageWindow, out loaded);
 
                                 if (loaded)
                                 {

@@ -1379,8 +1379,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					folderEntryItems.PageWindow = pageWindow;
 					folderEntryItems.PageStep = pageWindow;
 				}
-				if (!(folderEntryItems.ItemsPerPage == pageSize))
-					folderEntryItems.ItemsPerPage = pageSize;
+				if (!(folderEntryItems.CurrentPageIndex == pageSize))
+					folderEntryItems.CurrentPageIndex = pageSize;
 				if (!FileSystemSyncView.IsInitialized) {
 					if (Refresh)
 						(Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileItem2).FolderEntryItemsLoaded=false;
@@ -1390,7 +1390,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						(Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem2).FolderEntryItemsStale=true;
 					folderEntryItems.CurrentEntities = (Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem2).FolderEntryItems;
 				}
-				folderEntryItems.RefreshPages();
+				folderEntryItems.Reload();
 		}
 		#region AsyncEntityAccess
 		public IAsyncResult BeginLoadFolderEntryItems(Dispatcher dispatcher, AsyncCallback callback, object state) {
@@ -1430,8 +1430,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						folderEntryItems.PageWindow = pageWindow;
 						folderEntryItems.PageStep = pageWindow;
 					}
-					if (!(folderEntryItems.ItemsPerPage == pageSize))
-						folderEntryItems.ItemsPerPage = pageSize;
+					if (!(folderEntryItems.CurrentPageIndex == pageSize))
+						folderEntryItems.CurrentPageIndex = pageSize;
 					if (!FileSystemSyncView.IsInitialized) {
 						if (Refresh)
 							(Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileItem2).FolderEntryItemsLoaded = false;
@@ -1452,7 +1452,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				loadDispatcher.Invoke(new AsyncInvoker(EndLoadFolderEntryItems), new object[] { ar, callback});
 				return;
 			}
-			folderEntryItems.RefreshPages();
+			folderEntryItems.Reload();
 			if (callback != null)
 				callback(ar);
 		}
@@ -1667,7 +1667,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						view.ItemsPerPage, Refresh);
 					if (view != null)
 						view.DataSource = FolderEntryItems;
-					var result = FolderEntryItems.GetLoadedItems();
+					var result = FolderEntryItems.GetDocuments();
 					if (page != null)
 						page.Document.UnsubscribeContextEvents();
 					return result;
@@ -1747,7 +1747,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				case "FolderEntryAccesss": {
 					if (view != null)
 						view.DataSource = FolderEntryItems;
-					var result = FolderEntryItems.GetLoadedItems();
+					var result = FolderEntryItems.GetDocuments();
 					if (page != null)
 						page.Document.UnsubscribeContextEvents();
 					return result;
@@ -1788,7 +1788,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						view.ItemsPerPage, Refresh);
 					if (view != null)
 						view.DataSource = FolderEntryItems;
-					var result = FolderEntryItems.GetPages();
+					var result = FolderEntryItems.GetAllPages();
 					if (page != null)
 						page.Document.UnsubscribeContextEvents();
 					return result;
@@ -1861,7 +1861,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				case "FolderEntryAccesss": {
 					if (view != null)
 						view.DataSource = FolderEntryItems;
-					var result = FolderEntryItems.GetPages();
+					var result = FolderEntryItems.GetAllPages();
 					if (page != null)
 						page.Document.UnsubscribeContextEvents();
 					return result;
@@ -2027,10 +2027,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				case "FolderEntryAccesss": {
 					bool ran = true;
 					List<IPageSource> lst = new List<IPageSource>();
-					if (FolderEntryItems.CanGoNext) {
-						FolderEntryItems.LoadWindow(FolderEntryItems.PageWindow, out ran);
+					if (FolderEntryItems.CanUndo) {
+						FolderEntryItems.ShiftWindowLocked(FolderEntryItems.PageWindow, out ran);
 						if (ran)
-							foreach (FolderEntryAccessItem item in FolderEntryItems.SubGroups)
+							foreach (FolderEntryAccessItem item in FolderEntryItems.VisiblePages)
 								lst.Add(item);
 					}
 					return ran ? lst.ToArray() : null;
@@ -2070,10 +2070,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				case "FolderEntryAccesss": {
 					bool ran = true;
 					List<IPageSource> lst = new List<IPageSource>();
-					if (FolderEntryItems.CanGoPrevious) {
-						FolderEntryItems.LoadWindow(-FolderEntryItems.PageWindow, out ran);
+					if (FolderEntryItems.CanRedo) {
+						FolderEntryItems.ShiftWindowLocked(-FolderEntryItems.PageWindow, out ran);
 						if (ran)
-							foreach (FolderEntryAccessItem item in FolderEntryItems.SubGroups)
+							foreach (FolderEntryAccessItem item in FolderEntryItems.VisiblePages)
 								lst.Add(item);
 					}
 					return ran ? lst.ToArray() : null;

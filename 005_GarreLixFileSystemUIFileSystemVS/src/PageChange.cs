@@ -91,7 +91,7 @@ public class PageChange : DependencyObject
     {
         get
         {
-            return Entity;
+            return (GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity;
         }
     }
 

@@ -2549,12 +2549,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (var d in records)
             {
                 var item = new PageChange(d);
-                item.IsModified = true;
-                PageChange.HasChanges = true;
+                item.IsDirty = true;
+                PageChange.IsGlobalDirty = true;
                 list.Add(item);
             }
             if (list.Count > 0)
-                FileSystemSyncView.CurrentView.NotifyItemsChanged(list.ToArray());
+                FileSystemSyncView.Current.UpdateItems(list.ToArray());
         }
         private void OnAssocUpdated(RecordBase sender, ref List<AssocRecord> records, string setName)
         {
@@ -2576,25 +2576,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             var added = records.Where(d => !((RecordBase)d).IsPinned);
             foreach (var d in added)
             {
-                var item = PageChange.CreateChild(true);
+                var item = PageChange.Create(true);
                 item.Entity = d;
                 list.Add(item);
             }
             if (list.Count > 0)
             {
-                FileSystemSyncView.CurrentView.AddItems(list.ToArray());
+                FileSystemSyncView.Current.AddItems(list.ToArray());
                 list.Clear();
             }
             added = records.Where(d => ((RecordBase)d).IsPinned);
             foreach (var d in added)
             {
                 var item = new PageChange(d);
-                item.IsModified = true;
-                PageChange.HasChanges = true;
+                item.IsDirty = true;
+                PageChange.IsGlobalDirty = true;
                 list.Add(item);
             }
             if (list.Count > 0)
-                FileSystemSyncView.CurrentView.NotifyItemsChanged(list.ToArray());
+                FileSystemSyncView.Current.UpdateItems(list.ToArray());
         }
         /// <summary>
         /// The handlers are created once in the constructor, so unsubscribing removes the same
