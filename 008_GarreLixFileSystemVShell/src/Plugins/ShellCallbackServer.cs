@@ -72,7 +72,7 @@ namespace GarreLix.FileSystem.VShell.Plugins
                                 }
                                 if (!operation.HasContext)
                                 {
-                                    message = Properties.Resources.DissmissOperationNoContext;
+                                    message = VShell.Properties.Resources.DissmissOperationNoContext;
                                     return null;
                                 }
                                 // Target must be a VShellNode whose ActualData is a FilePathTag
@@ -104,7 +104,7 @@ namespace GarreLix.FileSystem.VShell.Plugins
                                 {
                                     if (string.IsNullOrEmpty(selector.Version))
                                     {
-                                        message = Properties.Resources.CancelThisOperationThereIsNoVersioningMechanism;
+                                        message = VShell.Properties.Resources.CancelThisOperationThereIsNoVersioningMechanism;
                                         return null;
                                     }
                                     else
@@ -112,7 +112,7 @@ namespace GarreLix.FileSystem.VShell.Plugins
                                 }
                                 else
                                 {
-                                    message = Properties.Resources.DissmissOperationByUserNoVersion;
+                                    message = VShell.Properties.Resources.DissmissOperationByUserNoVersion;
                                     return null;
                                 }
 
