@@ -60,7 +60,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public string Label { get { return Record == null ? null : Record.Label; } }
 		public string Category { get { return Record == null ? null : Record.Category; } }
 		public double? Size { get { return Record == null ? null : Record.Size; } }
-		public bool? IsChecked { get { return Record == null ? null : Record.IsSelected; } }
+		public bool IsChecked { get; set; }
 		public bool IsVisible { get { return Record != null && Record.IsVisible; } }
 
 		public void Attach()
@@ -184,5 +184,371 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public override string DisplayName { get { return Key ?? string.Empty; } }
 		public override RecordBase Record { get { return Source as RecordBase; } }
+	}
+
+	/// <summary>
+	/// An item of FileListViewModel2's pages over one executable handler row (DataRecord2: ApplicationEntry,
+	/// or FileRecord16), as FileSystemDataView, FileListView2/3 and the hub make it: the row under the
+	/// names they hand it in by, its page and the query it was loaded from, the flags that the view's
+	/// commit, revert and page loads set and read (the page's two view flags are the persisted and the
+	/// deleted flag under their hidden names), and the values its page sorts by: the row's columns under
+	/// their column names (ApplicationID, FileID, AssocWeight, CmdLineParameters, RunAsAdmin are the
+	/// row's Name2, Label, Size, Path2 and IsSelected). The statics tell the view that items were added,
+	/// changed or updated since its last commit.
+	/// </summary>
+	public class FileItem17 : RecordItemBase, IDocumentEntity
+	{
+		public FileItem17()
+		{
+		}
+
+		public FileItem17(DataRecord2 record)
+		{
+			Record = record;
+		}
+
+		/// <summary>
+		/// The loaders only ask for an item without a row and set the row themselves.
+		/// </summary>
+		public static FileItem17 CreateChild(bool withoutEntity)
+		{
+			return new FileItem17();
+		}
+
+		public static FileItem17 CreateForUpdate(bool withoutEntity) { return CreateChild(withoutEntity); }
+		public static FileItem17 CreateInstance(bool withoutEntity) { return CreateChild(withoutEntity); }
+
+		public static bool HasChanges { get; set; }
+		public static bool HasAddedItems { get; set; }
+		public static bool HasUpdates { get; set; }
+
+		public new DataRecord2 Record { get; set; }
+		public DataRecord2 Entity { get { return Record; } set { Record = value; } }
+		public FileListViewModel2 page { get; set; }
+		public IQueryCopy Provider { get; set; }
+		public IQueryCopy Source { get { return Provider; } set { Provider = value; } }
+		public ContentMode DisplayMode { get; set; }
+		public bool IsAdded { get; set; }
+		public bool IsChanged { get; set; }
+		public bool IsPersisted { get; set; }
+		public bool __1267499714 { get { return IsPersisted; } set { IsPersisted = value; } }
+		public bool IsDeleted { get; set; }
+		public bool _1103362735 { get { return IsDeleted; } set { IsDeleted = value; } }
+		public bool IsPendingDelete { get; set; }
+		public bool IsPinned { get; set; }
+		public bool IsRemoved { get; set; }
+		public bool IsUpdated { get; set; }
+		public bool InChangedList { get; set; }
+		public bool HasChangesPending { get; set; }
+
+		public string Id { get { return Record == null ? null : Record.AppId + ":" + Record.FileId; } }
+		public string AppId { get { return Record == null ? null : Record.AppId; } }
+		public string FileId { get { return Record == null ? null : Record.FileId; } }
+		public string __189434894 { get { return Record == null ? null : Record.Name2; } }
+		public string __390303800 { get { return Record == null ? null : Record.Label; } }
+		public double? __1486825202 { get { return Record == null ? null : Record.Size; } }
+		public string __433524127 { get { return Record == null ? null : Record.Path2; } }
+		public bool? _889596124 { get { return Record == null ? null : Record.IsSelected; } }
+
+		public void Prepare()
+		{
+		}
+
+		public void _1760415547()
+		{
+		}
+
+		public void _1022521303()
+		{
+		}
+
+		public void _2118510386()
+		{
+		}
+
+		public override string DisplayName { get { return Id ?? string.Empty; } }
+		RecordBase IDocumentEntity.Record { get { return Record as RecordBase; } }
+	}
+
+	/// <summary>
+	/// An item of SortableItemModel's pages over one column or group info row (ColumnInfo, or GroupInfo
+	/// before the sync view is on), as FileItem3 and FolderNode hand them out: the row, the two flags its
+	/// page splits the primary and secondary lists by, the values it sorts by (the item's own), and the
+	/// hooks its page calls when it joins, leaves or is refreshed.
+	/// </summary>
+	public class DbItem : RecordItemBase
+	{
+		public DbItem()
+		{
+		}
+
+		public DbItem(RecordBase entity)
+		{
+			Entity = entity;
+		}
+
+		public RecordBase Entity { get; set; }
+		public bool IsPrimary { get; set; }
+		public bool IsPinned { get; set; }
+		public string PrimaryName { get; set; }
+		public string Path { get; set; }
+		public long Size { get; set; }
+		public string TypeName { get; set; }
+
+		public void OnAttached()
+		{
+		}
+
+		public void OnDetached()
+		{
+		}
+
+		public void Refresh()
+		{
+		}
+
+		public override string DisplayName { get { return PrimaryName ?? (Entity == null ? string.Empty : Entity.Name); } }
+		public override RecordBase Record { get { return Entity; } }
+	}
+
+	/// <summary>
+	/// An item of PagedFileView's pages (SelectableItem) over one file metadata row (FileMetadata, or
+	/// FileIdOnlyRecord), as the view and the hub make it: the row under the names they hand it in by, its
+	/// page and the query it was loaded from, the flags that the view's commit, revert and page loads set
+	/// and read, and the hooks its page calls. The statics tell the view that items changed since its last
+	/// commit.
+	/// </summary>
+	public class FileItem5 : RecordItemBase
+	{
+		public FileItem5()
+		{
+		}
+
+		public FileItem5(RecordBase record)
+		{
+			Data = record;
+		}
+
+		/// <summary>
+		/// The loaders only ask for an item without a row and set the row themselves.
+		/// </summary>
+		public static FileItem5 New(bool withoutEntity)
+		{
+			return new FileItem5();
+		}
+
+		public static bool IsModified { get; set; }
+		public static bool PropertyUpdatedForcedSettedByDataContext { get; set; }
+
+		public RecordBase Data { get; set; }
+		public RecordBase Source { get { return Data; } set { Data = value; } }
+		public RecordBase Entity { get { return Data; } set { Data = value; } }
+		public string FileId { get { return Data == null ? null : Data.EntityKey; } }
+		public SelectableItem page { get; set; }
+		public IQueryCopy Provider { get; set; }
+		public ContentMode ChangeState { get; set; }
+		public bool IsChanged { get; set; }
+		public bool IsDeleted { get; set; }
+		public bool IsPinned { get; set; }
+		public bool PropertyUpdatedForced { get; set; }
+
+		/// <summary>
+		/// The item holds no edits of its own: its values are the row's.
+		/// </summary>
+		public void CommitEdit()
+		{
+		}
+
+		public void SetParent()
+		{
+		}
+
+		public void Unparent()
+		{
+		}
+
+		public void Refresh()
+		{
+		}
+
+		public override string DisplayName { get { return FileId ?? string.Empty; } }
+		public override RecordBase Record { get { return Data; } }
+	}
+
+	/// <summary>
+	/// An item of FileListView10's folder rows (UserControlStorable's pages) over one folder entry
+	/// (FolderEntry4, or CredentialEntry): the row, the flags the view sets, the values its page filters
+	/// and sorts by (the row's name, the item's own others), and the hooks its page calls.
+	/// SuppressNotifications is set while the view fills its rows.
+	/// </summary>
+	public class FileItem7 : RecordItemBase
+	{
+		public FileItem7()
+		{
+		}
+
+		public FileItem7(RecordBase entity)
+		{
+			Entity = entity;
+		}
+
+		/// <summary>
+		/// The view only asks for an item without a row and sets the row itself.
+		/// </summary>
+		public static FileItem7 CreateChild(bool withoutEntity)
+		{
+			return new FileItem7();
+		}
+
+		public static bool SuppressNotifications { get; set; }
+
+		public RecordBase Entity { get; set; }
+		public bool IsPersisted { get; set; }
+		public bool IsFolder { get; set; }
+		public bool IsShortcut { get; set; }
+		public string Name { get { return Entity == null ? null : Entity.Name; } }
+		public string FileType { get; set; }
+		public string Title { get; set; }
+		public System.DateTime? CreatedTime { get; set; }
+		public System.DateTime? LastModified { get; set; }
+
+		public void Attach()
+		{
+		}
+
+		public void Detach()
+		{
+		}
+
+		public void Refresh()
+		{
+		}
+
+		public override string DisplayName { get { return Name ?? string.Empty; } }
+		public override RecordBase Record { get { return Entity; } }
+	}
+
+	/// <summary>
+	/// An item of SortableItemList5's pages (FileSystemVShellDB.8.cs) over one file entry: the entry, the
+	/// two flags its page splits the primary and shared lists by, the values it sorts by (the entry's
+	/// name and size, the item's own others), and the hooks its page calls.
+	/// </summary>
+	public class ListEntry : RecordItemBase
+	{
+		public ListEntry()
+		{
+		}
+
+		public ListEntry(IFileEntry entity)
+		{
+			Entity = entity;
+		}
+
+		public IFileEntry Entity { get; set; }
+		public bool IsPrimary { get; set; }
+		public bool IsShared { get; set; }
+		public string Name { get { return Entity == null ? null : Entity.Name; } }
+		public long Size { get { return Entity == null ? 0 : Entity.Size; } }
+		public int Count { get; set; }
+		public System.DateTime? Date { get; set; }
+		public System.TimeSpan? Duration { get; set; }
+		public string Tag { get; set; }
+
+		public void Attach()
+		{
+		}
+
+		public void Detach()
+		{
+		}
+
+		public void Refresh()
+		{
+		}
+
+		public override string DisplayName { get { return Name ?? string.Empty; } }
+		public override RecordBase Record { get { return Entity as RecordBase; } }
+	}
+
+	/// <summary>
+	/// An item of SortedItemList's pages: the flags its page splits the directory and file lists by, the
+	/// values it sorts by, and the hooks its page calls when it joins, leaves or is refreshed.
+	/// </summary>
+	public class ListItem3 : RecordItemBase
+	{
+		public bool IsDirectory { get; set; }
+		public bool IsFile { get; set; }
+		public string OnlyOneID { get; set; }
+		public string LegalFileName { get; set; }
+		public int Count { get; set; }
+		public System.DateTime? CreationDate { get; set; }
+		public bool isReadOnlyFlag { get; set; }
+
+		public void AttachPropertyChangedEvent()
+		{
+		}
+
+		public void DetachPropertyChangedEvent()
+		{
+		}
+
+		public void ResetByPropertyChangedEvent()
+		{
+		}
+
+		public override string DisplayName { get { return LegalFileName ?? string.Empty; } }
+	}
+
+	/// <summary>
+	/// An item of SortableFileList2's pages over one agent or access role record (AgentRecord, AccessRole),
+	/// as the hub makes it: the record (Data), the flags the hub and the page set and read (its two view
+	/// flags under their hidden names), the values the page sorts by (the agent's columns where the record
+	/// is an agent, the item's own others), and the hooks its page calls. AnyFlagged tells the view that
+	/// flagged (pinned) items came in.
+	/// </summary>
+	public class TagEntryDto : RecordItemBase
+	{
+		public TagEntryDto()
+		{
+		}
+
+		public TagEntryDto(ScriptibleEntity record)
+		{
+			Data = record;
+		}
+
+		/// <summary>
+		/// The hub only asks for an item without a record and sets Data itself.
+		/// </summary>
+		public static TagEntryDto Create(bool withoutEntity)
+		{
+			return new TagEntryDto();
+		}
+
+		public static bool AnyFlagged { get; set; }
+
+		public ScriptibleEntity Data { get; set; }
+		public bool IsFlagged { get; set; }
+		public bool __1267499714 { get; set; }
+		public bool _1103362735 { get; set; }
+		public string _1309277598 { get; set; }
+		public string _935924381 { get; set; }
+		public string __163144513 { get { AgentRecord agent = Data as AgentRecord; return agent == null ? null : agent.__163144513; } }
+		public string _509432520 { get { AgentRecord agent = Data as AgentRecord; return agent == null ? null : agent._509432520; } }
+
+		public void _1760415547()
+		{
+		}
+
+		public void _1022521303()
+		{
+		}
+
+		public void _2118510386()
+		{
+		}
+
+		public override string DisplayName { get { return __163144513 ?? string.Empty; } }
+		public override RecordBase Record { get { return Data as RecordBase; } }
 	}
 }

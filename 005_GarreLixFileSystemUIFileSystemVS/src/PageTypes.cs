@@ -1,3 +1,6 @@
+// FileListView13's item is FileEntry3 in one piece of the view (its pages and the added list hold
+// FileEntry3) and AudioItem in the other (the same lists, read as AudioItem): one item, FileEntry3.
+global using AudioItem = GarreLix.FileSystem.UI.FileSystemVShellDB.FileEntry3;
 using System.Collections;
 using System.Collections.ObjectModel;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
@@ -120,6 +123,107 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// The page of the security storages' view.
 	/// </summary>
 	public class SortGroup : RecordPage<IDocumentEntity>
+	{
+		public IPagedDocument Document { get; set; }
+	}
+
+	/// <summary>
+	/// FileNodeDataStream's page: its view, the filter its items announce themselves to, the items added
+	/// and selected on it, the sort level and the direction of each level, the record the next page starts
+	/// after and the records it was loaded from (file nodes before the sync view is on, file infos after).
+	/// </summary>
+	public class DataStreamItem : RecordPage<FileEntryViewModel>
+	{
+		public enum SortDirection
+		{
+			Ascending,
+			Descending
+		}
+
+		public FileNodeDataStream Document { get; set; }
+		public ItemStartedHandler RootFilter { get; set; }
+		public ObservableCollection<FileEntryViewModel> AddedItems { get; set; }
+		public ObservableCollection<FileEntryViewModel> Selected { get; set; }
+		public int SortLevel { get; set; }
+		public SortDirection[] SortDirections { get; set; } = new SortDirection[7];
+		public FileEntry LastRecord { get; set; }
+		public System.Collections.Generic.IEnumerable<FileNode2> NodeQuery { get; set; }
+		public System.Collections.Generic.IEnumerable<FileInfoItem> StreamQuery { get; set; }
+	}
+
+	/// <summary>
+	/// FileListFilter's page of remote items: its view and folder, the entries it was loaded from, the
+	/// record the next page starts after, and which of the view's page slots shows it.
+	/// </summary>
+	public class EMailItem : RecordPage<RemoteItem>
+	{
+		public enum VisibilityState
+		{
+			Visible,
+			Hidden
+		}
+
+		public FileListFilter DataSource { get; set; }
+		public Folder Folder { get; set; }
+		public ObservableCollection<RemoteItem> ChildItems { get; set; }
+		public System.Collections.Generic.IEnumerable<FileEntry2> Entries { get; set; }
+		public IFileEntry PageKey { get; set; }
+		public int PageVisibleIndex { get; set; }
+		public VisibilityState[] PageVisibility { get; set; } = new VisibilityState[7];
+	}
+
+	/// <summary>
+	/// FileListView13's page: its view, the filter its items announce themselves to, the items added and
+	/// changed on it, its level and the side of each level, the record the next page starts after and the
+	/// records it was loaded from.
+	/// </summary>
+	public class MicrosoftOfficeItem : RecordPage<FileEntry3>
+	{
+		public enum PageSide
+		{
+			Ascending,
+			Descending
+		}
+
+		public FileListView13 Document { get; set; }
+		public ItemMappedHandler Source { get; set; }
+		public ObservableCollection<FileEntry3> AddedItems { get; set; }
+		public ObservableCollection<FileEntry3> Entries { get { return AddedItems; } set { AddedItems = value; } }
+		public ObservableCollection<FileEntry3> ChangedItems { get; set; }
+		public int Level { get; set; }
+		public PageSide[] Sides { get; set; } = new PageSide[7];
+		public IFileEntry LastEntry { get; set; }
+		public System.Collections.Generic.IEnumerable<Data.FileSystemVShellDB.FileEntry4> Records { get; set; }
+	}
+
+	/// <summary>
+	/// DocumentPager's page: its view and the handler its items announce themselves to, the items added
+	/// (and not yet submitted) and selected on it, which of the pager's slots shows it and the state of
+	/// each slot, the entity the next page starts after and the entities it was loaded from.
+	/// </summary>
+	public class FileGroup2 : RecordPage<FileItem2>
+	{
+		public enum PageSlotState
+		{
+			Idle,
+			Loading
+		}
+
+		public DocumentPager Document { get; set; }
+		public MergeCellHandler Context { get; set; }
+		public ObservableCollection<FileItem2> AddedItems { get; set; }
+		public ObservableCollection<FileItem2> NewItems { get { return AddedItems; } set { AddedItems = value; } }
+		public ObservableCollection<FileItem2> SelectedItems { get; set; }
+		public int SlotIndex { get; set; }
+		public PageSlotState[] SlotStates { get; set; } = new PageSlotState[7];
+		public FileEntity LastEntity { get; set; }
+		public System.Collections.Generic.IEnumerable<FileEntity> PendingEntities { get; set; }
+	}
+
+	/// <summary>
+	/// A page of the image EXIF views (FileListView12's FileImageExifs) that the hub's volume tree opens.
+	/// </summary>
+	public class ImageExifItem : RecordPage<IDocumentEntity>
 	{
 		public IPagedDocument Document { get; set; }
 	}
