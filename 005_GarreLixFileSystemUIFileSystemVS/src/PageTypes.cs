@@ -227,4 +227,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		public IPagedDocument Document { get; set; }
 	}
+
+	/// <summary>
+	/// The page of ViewHost, the account domains of a folder entry that ColumnEntry2 opens; its items
+	/// (FileSystemNodeViewModel) read their view through it.
+	/// </summary>
+	public class AccountDomain : RecordPage<FileSystemNodeViewModel>
+	{
+		public IPagedDocument Document { get; set; }
+	}
 }

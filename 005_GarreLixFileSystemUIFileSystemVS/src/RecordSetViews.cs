@@ -1,0 +1,224 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	/// <summary>
+	/// LinkNode's paged view of a share's or link's identities (SortableItemModel pages of DbItem items),
+	/// under the names LinkNode gives the record set (EntitySource, or GlobalIdSource before the sync
+	/// view is on) and the prefetch.
+	/// </summary>
+	public class PagedDataSource : RecordSetView<SortableItemModel, DbItem>
+	{
+		public IEnumerable EntitySource { get { return Source; } set { Source = value; } }
+		public IEnumerable GlobalIdSource { get { return Source; } set { Source = value; } }
+		public int PrefetchPages { get { return PrefetchCount; } set { PrefetchCount = value; } }
+
+		protected override SortableItemModel CreatePage(int index)
+		{
+			return new SortableItemModel { PageCount = index, State = this, Items = new ObservableCollection<DbItem>() };
+		}
+
+		protected override DbItem CreateItem(object record, SortableItemModel page)
+		{
+			return new DbItem(record as RecordBase);
+		}
+
+		protected override void AddItem(SortableItemModel page, DbItem item)
+		{
+			page.Items.Add(item);
+		}
+
+		protected override IEnumerable<DbItem> ItemsOf(SortableItemModel page)
+		{
+			return page.Items;
+		}
+	}
+
+	/// <summary>
+	/// ColumnEntry2's paged view of a folder entry's account domains (AccountDomain pages of
+	/// FileSystemNodeViewModel items), under the names ColumnEntry2 gives the record set (CurrentRecords
+	/// for the folder records, CurrentEntities for the file records), the prefetch and the window. Its
+	/// items find their record again by key through the view's ViewHostTarget.
+	/// </summary>
+	public class ViewHost : RecordSetView<AccountDomain, FileSystemNodeViewModel>
+	{
+		private readonly ViewHostTarget target;
+
+		public ViewHost()
+		{
+			target = new ViewHostTarget(this);
+		}
+
+		public IEnumerable CurrentRecords { get { return Source; } set { Source = value; } }
+		public IEnumerable CurrentEntities { get { return Source; } set { Source = value; } }
+		public int PrefetchDistance { get { return PrefetchCount; } set { PrefetchCount = value; } }
+
+		public IPageSource[] FetchWindowPages()
+		{
+			return GetWindowPages();
+		}
+
+		protected override AccountDomain CreatePage(int index)
+		{
+			return new AccountDomain { PageCount = index, Document = this };
+		}
+
+		protected override FileSystemNodeViewModel CreateItem(object record, AccountDomain page)
+		{
+			return new FileSystemNodeViewModel(record as FileSystemEntity) { page = page, ViewHostReference = target };
+		}
+
+		protected override void AddItem(AccountDomain page, FileSystemNodeViewModel item)
+		{
+			page.Items.Add(item);
+		}
+
+		protected override IEnumerable<FileSystemNodeViewModel> ItemsOf(AccountDomain page)
+		{
+			return page.Items;
+		}
+
+		/// <summary>
+		/// What an item holds of its view to load its record again by key.
+		/// </summary>
+		public class ViewHostTarget
+		{
+			private readonly ViewHost view;
+
+			public ViewHostTarget(ViewHost view)
+			{
+				this.view = view;
+			}
+
+			public FileSystemEntity LoadEntity(string key)
+			{
+				return view.FindRecord(key) as FileSystemEntity;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The paged view of a set of link changes (ShellItemGroup pages of LinkChangeRecord items) that
+	/// FileSystemViewModel, ObjectFileBackupDomain and FileBackupStoreView open, under their names for the
+	/// record set, the window (PageSize, VisiblePageCount, PageWindowSize), the prefetch (PageStep,
+	/// LoadBatchSize), the window's pages and the move. Its items find their record again by key through
+	/// the view's StoreLocator.
+	/// </summary>
+	public class ColumnSort : RecordSetView<ShellItemGroup, LinkChangeRecord>
+	{
+		private readonly StoreLocator locator;
+
+		public ColumnSort()
+		{
+			locator = new StoreLocator(this);
+		}
+
+		public IEnumerable CacheSource { get { return Source; } set { Source = value; } }
+		public IEnumerable CurrentEntities { get { return Source; } set { Source = value; } }
+		public IEnumerable CurrentRecords { get { return Source; } set { Source = value; } }
+		public IEnumerable RecordSource { get { return Source; } set { Source = value; } }
+		public IEnumerable EntitySource { get { return Source; } set { Source = value; } }
+		public int PageSize { get { return PageWindow; } set { PageWindow = value; } }
+		public int VisiblePageCount { get { return PageWindow; } set { PageWindow = value; } }
+		public int PageWindowSize { get { return PageWindow; } set { PageWindow = value; } }
+		public int PageStep { get { return PrefetchCount; } set { PrefetchCount = value; } }
+		public int LoadBatchSize { get { return PrefetchCount; } set { PrefetchCount = value; } }
+		public ObservableCollection<ShellItemGroup> CurrentItems { get { return WindowPages; } }
+		public ObservableCollection<ShellItemGroup> VisiblePages { get { return WindowPages; } }
+
+		public IPageSource[] GetVisiblePages() { return GetWindowPages(); }
+		public IPageSource[] GetPageItems() { return GetWindowPages(); }
+		public int MovePage(int count, out bool loaded) { return ShiftWindowLocked(count, out loaded); }
+
+		protected override ShellItemGroup CreatePage(int index)
+		{
+			return new ShellItemGroup { PageCount = index, Parent = this };
+		}
+
+		protected override LinkChangeRecord CreateItem(object record, ShellItemGroup page)
+		{
+			return new LinkChangeRecord(record as LinkInfo) { page = page, Locator = locator };
+		}
+
+		protected override void AddItem(ShellItemGroup page, LinkChangeRecord item)
+		{
+			page.Items.Add(item);
+		}
+
+		protected override IEnumerable<LinkChangeRecord> ItemsOf(ShellItemGroup page)
+		{
+			return page.Items;
+		}
+
+		/// <summary>
+		/// What an item holds of its view to load its record again by key.
+		/// </summary>
+		public class StoreLocator
+		{
+			private readonly ColumnSort view;
+
+			public StoreLocator(ColumnSort view)
+			{
+				this.view = view;
+			}
+
+			public LinkInfo FindByKey(string key)
+			{
+				return view.FindRecord(key) as LinkInfo;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The paged view whose pages are FileListControl3's (FileItem3 items over folder info records): its
+	/// items find their record again by its AssocId through the view's EntityCache.
+	/// </summary>
+	public class ViewState : RecordSetView<FileListControl3, FileItem3>
+	{
+		private readonly EntityCache cache = new EntityCache();
+
+		protected override FileListControl3 CreatePage(int index)
+		{
+			return new FileListControl3 { State = this };
+		}
+
+		protected override FileItem3 CreateItem(object record, FileListControl3 page)
+		{
+			FolderInfo info = record as FolderInfo;
+			cache.Add(info);
+			return new FileItem3(info) { Owner = cache };
+		}
+
+		protected override void AddItem(FileListControl3 page, FileItem3 item)
+		{
+			page.Items.Add(item);
+		}
+
+		protected override IEnumerable<FileItem3> ItemsOf(FileListControl3 page)
+		{
+			return page.Items;
+		}
+
+		/// <summary>
+		/// The folder info records the view has shown, by AssocId.
+		/// </summary>
+		public class EntityCache
+		{
+			private readonly Dictionary<string, FolderInfo> entities = new Dictionary<string, FolderInfo>();
+
+			public void Add(FolderInfo entity)
+			{
+				if (entity != null && entity.AssocId != null) entities[entity.AssocId] = entity;
+			}
+
+			public FolderInfo GetEntity(string assocId)
+			{
+				FolderInfo entity;
+				return assocId != null && entities.TryGetValue(assocId, out entity) ? entity : null;
+			}
+		}
+	}
+}
