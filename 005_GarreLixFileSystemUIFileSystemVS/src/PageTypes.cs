@@ -1,6 +1,3 @@
-// FileListView13's item is FileEntry3 in one piece of the view (its pages and the added list hold
-// FileEntry3) and AudioItem in the other (the same lists, read as AudioItem): one item, FileEntry3.
-global using AudioItem = GarreLix.FileSystem.UI.FileSystemVShellDB.FileEntry3;
 using System.Collections;
 using System.Collections.ObjectModel;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
@@ -173,30 +170,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// FileListView13's page: its view, the filter its items announce themselves to, the items added and
-	/// changed on it, its level and the side of each level, the record the next page starts after and the
-	/// records it was loaded from.
-	/// </summary>
-	public class MicrosoftOfficeItem : RecordPage<FileEntry3>
-	{
-		public enum PageSide
-		{
-			Ascending,
-			Descending
-		}
-
-		public FileListView13 Document { get; set; }
-		public ItemMappedHandler Source { get; set; }
-		public ObservableCollection<FileEntry3> AddedItems { get; set; }
-		public ObservableCollection<FileEntry3> Entries { get { return AddedItems; } set { AddedItems = value; } }
-		public ObservableCollection<FileEntry3> ChangedItems { get; set; }
-		public int Level { get; set; }
-		public PageSide[] Sides { get; set; } = new PageSide[7];
-		public IFileEntry LastEntry { get; set; }
-		public System.Collections.Generic.IEnumerable<Data.FileSystemVShellDB.FileEntry4> Records { get; set; }
-	}
-
-	/// <summary>
 	/// DocumentPager's page: its view and the handler its items announce themselves to, the items added
 	/// (and not yet submitted) and selected on it, which of the pager's slots shows it and the state of
 	/// each slot, the entity the next page starts after and the entities it was loaded from.
@@ -218,14 +191,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public PageSlotState[] SlotStates { get; set; } = new PageSlotState[7];
 		public FileEntity LastEntity { get; set; }
 		public System.Collections.Generic.IEnumerable<FileEntity> PendingEntities { get; set; }
-	}
-
-	/// <summary>
-	/// A page of the image EXIF views (FileListView12's FileImageExifs) that the hub's volume tree opens.
-	/// </summary>
-	public class ImageExifItem : RecordPage<IDocumentEntity>
-	{
-		public IPagedDocument Document { get; set; }
 	}
 
 	/// <summary>
