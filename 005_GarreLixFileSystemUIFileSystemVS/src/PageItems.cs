@@ -551,4 +551,184 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public override string DisplayName { get { return __163144513 ?? string.Empty; } }
 		public override RecordBase Record { get { return Data as RecordBase; } }
 	}
+
+	/// <summary>
+	/// An item of DataSourceView's pages (SortableItemList19) over one record of its sets (a DataItem such
+	/// as PolicyEntry, or a web url record), as the view and FileEntryViewModel3 hand it out: the record,
+	/// its page and the query it was loaded from, the flags that the view's submit, revert and page loads
+	/// set and read (its two view flags under their hidden names), the values its page sorts by (the
+	/// record's columns of those names), and the hooks its page calls. The statics tell the view that
+	/// items changed since its last commit.
+	/// </summary>
+	public class FileItem12 : RecordItemBase, IDocumentEntity
+	{
+		public FileItem12()
+		{
+		}
+
+		public FileItem12(RecordBase record)
+		{
+			Entity = record;
+		}
+
+		public static bool AnyChanged { get; set; }
+		public static bool HasModifications { get; set; }
+
+		public RecordBase Entity { get; set; }
+		public new RecordBase Record { get { return Entity; } set { Entity = value; } }
+		public string Id { get { return Entity == null ? null : Entity.Id; } }
+		public SortableItemList19 page { get; set; }
+		public IQueryCopy Source { get; set; }
+		public ContentMode State { get; set; }
+		public bool IsDeleted { get; set; }
+		public bool IsModified { get; set; }
+		public bool IsPinned { get; set; }
+		public bool IsRemoved { get; set; }
+		public bool IsSubmitted { get; set; }
+		public bool __1267499714 { get; set; }
+		public bool _1103362735 { get; set; }
+		public object __390303800 { get { return Column(Entity); } }
+		public object __1976995655 { get { return Column(Entity); } }
+		public object __2110921807 { get { return Column(Entity); } }
+		public object _2049225517 { get { return Column(Entity); } }
+		public object _922657072 { get { return Column(Entity); } }
+		public object _739430690 { get { return Column(Entity); } }
+
+		public void Prepare()
+		{
+		}
+
+		public void _1760415547()
+		{
+		}
+
+		public void _1022521303()
+		{
+		}
+
+		public void _2118510386()
+		{
+		}
+
+		public override string DisplayName { get { return Id ?? string.Empty; } }
+		RecordBase IDocumentEntity.Record { get { return Entity; } }
+	}
+
+	/// <summary>
+	/// An item of FileListView14's pages over one folder or volume record, as SitePager and
+	/// FileSystemDataSource hand it out: the record (Data, Source), the flags SitePager sets (its two view
+	/// flags under their hidden names), the values its page sorts by (the record's columns of those names)
+	/// and the hooks its page calls. IsInitialized tells the pager that items changed.
+	/// </summary>
+	public class FileItem16 : RecordItemBase
+	{
+		public FileItem16()
+		{
+		}
+
+		public FileItem16(object record)
+		{
+			Data = record;
+		}
+
+		/// <summary>
+		/// The pager only asks for an item without a record and sets Source itself.
+		/// </summary>
+		public static FileItem16 CreateChild(bool withoutEntity)
+		{
+			return new FileItem16();
+		}
+
+		public static bool IsInitialized { get; set; }
+
+		public object Data { get; set; }
+		public object Source { get { return Data; } set { Data = value; } }
+		public bool IsChanged { get; set; }
+		public bool __1267499714 { get; set; }
+		public bool _1103362735 { get; set; }
+		public object __146044633 { get { return Column(Data); } }
+		public object __136334446 { get { return Column(Data); } }
+		public object _430396452 { get { return Column(Data); } }
+		public object _337662738 { get { return Column(Data); } }
+		public object _45053195 { get { return Column(Data); } }
+		public object _420817314 { get { return Column(Data); } }
+		public object __1554702445 { get { return Column(Data); } }
+		public object _1093615574 { get { return Column(Data); } }
+		public object _766767337 { get { return Column(Data); } }
+		public object __298866115 { get { return Column(Data); } }
+		public object _1058252998 { get { return Column(Data); } }
+
+		public void _1760415547()
+		{
+		}
+
+		public void _1022521303()
+		{
+		}
+
+		public void _2118510386()
+		{
+		}
+
+		public override string DisplayName { get { return Data == null ? string.Empty : Data.ToString(); } }
+		public override RecordBase Record { get { return Data as RecordBase; } }
+	}
+
+	/// <summary>
+	/// An item of LogPager's pages (SortableFileList3) over one log record (FileFilter: FileRecord5, or
+	/// FolderRecord3 once the sync view is on): the record and its key (RecordId), its page and the query
+	/// it was loaded from, the flags that the pager's submit, revert and page loads set and read, the
+	/// values its page filters and sorts by (the item's own), and the hooks its page calls.
+	/// HasUnsavedChanges tells the pager that items changed since its last commit.
+	/// </summary>
+	public class FileItem11 : RecordItemBase, IDocumentEntity
+	{
+		public FileItem11()
+		{
+		}
+
+		public FileItem11(RecordBase record)
+		{
+			Record = record;
+		}
+
+		public static bool HasUnsavedChanges { get; set; }
+
+		public new RecordBase Record { get; set; }
+		public string RecordId { get { FileFilter log = Record as FileFilter; return log != null ? log._2081337549 : (Record == null ? null : Record.EntityKey); } }
+		public SortableFileList3 page { get; set; }
+		public IQueryCopy Source { get; set; }
+		public ContentMode ChangeState { get; set; }
+		public bool IsDeleted { get; set; }
+		public bool IsPinned { get; set; }
+		public bool IsUpdated { get; set; }
+		public bool IsFolder { get; set; }
+		public bool IsIncluded { get; set; }
+		public string Name { get { return Record == null ? null : Record.Name; } }
+		public string ItemType { get; set; }
+		public System.DateTime? LastModified { get; set; }
+		public long Size { get; set; }
+
+		/// <summary>
+		/// The item holds no edits of its own: its values are the record's.
+		/// </summary>
+		public void EndEdit()
+		{
+		}
+
+		public void OnAttached()
+		{
+		}
+
+		public void OnDetached()
+		{
+		}
+
+		public void Refresh()
+		{
+		}
+
+		public override string DisplayName { get { return Name ?? string.Empty; } }
+		RecordBase IDocumentEntity.Record { get { return Record; } }
+	}
 }

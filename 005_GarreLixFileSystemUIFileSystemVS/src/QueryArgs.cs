@@ -206,6 +206,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IDocumentEntity[] Select(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
 		public IAsyncResult BeginSelect(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
 		public IDocumentEntity[] Collect(PageHost view, string filter, bool Refresh) { return new IDocumentEntity[0]; }
+		/// <summary>
+		/// The value of record's member called name: the items' sort values are their record's columns,
+		/// under the names the pages sort by. Nothing when there is no record or it has no such member.
+		/// </summary>
+		protected static object Column(object record, [System.Runtime.CompilerServices.CallerMemberName] string name = null)
+		{
+			if (record == null || name == null) return null;
+			System.Reflection.PropertyInfo property = record.GetType().GetProperty(name);
+			return property == null ? null : property.GetValue(record, null);
+		}
+
 		public void Save(RecordKind[] kinds = null) { }
 		/// <summary>
 		/// The item's record is read afresh the next time it is shown, as the other item view models commit.
