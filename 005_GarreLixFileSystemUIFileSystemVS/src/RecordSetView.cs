@@ -198,6 +198,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					records = records.Where(d => type.IsInstanceOfType(d) && (bool)predicate.DynamicInvoke(d)).ToList();
 				}
 			}
+			OnChanged();
+		}
+
+		/// <summary>
+		/// Tells the observers (Changed) that the view's records changed.
+		/// </summary>
+		protected virtual void OnChanged()
+		{
 			if (Changed != null) Changed();
 		}
 

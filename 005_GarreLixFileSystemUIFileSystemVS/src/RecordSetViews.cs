@@ -221,4 +221,63 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 	}
+
+	/// <summary>
+	/// FileItem10's paged view of a category's entries (FileSystemNode pages of FileItem10 items), under
+	/// the names FileItem10 gives the record set (EntitySource, or LegacySource before the sync view is
+	/// on), the window (PageSize, with DefaultPageSize the prefetch) and the window's pages. A lookup
+	/// that runs between BeginUpdate and EndUpdate tells the view's observers of its change once, at the
+	/// end.
+	/// </summary>
+	public class NoteTreeModel : RecordSetView<FileSystemNode, FileItem10>
+	{
+		private int updating = 0;
+		private bool changedWhileUpdating = false;
+
+		public IEnumerable EntitySource { get { return Source; } set { Source = value; } }
+		public IEnumerable LegacySource { get { return Source; } set { Source = value; } }
+		public int PageSize { get { return PageWindow; } set { PageWindow = value; } }
+		public int DefaultPageSize { get { return PrefetchCount; } set { PrefetchCount = value; } }
+		public ObservableCollection<FileSystemNode> CurrentItems { get { return WindowPages; } }
+
+		public IPageSource[] GetLoadedPages() { return GetWindowPages(); }
+		public int ShiftPages(int count, out bool loaded) { return ShiftWindowLocked(count, out loaded); }
+
+		public void BeginUpdate()
+		{
+			if (updating++ == 0) changedWhileUpdating = false;
+		}
+
+		public void EndUpdate()
+		{
+			if (updating == 0 || --updating > 0) return;
+			if (changedWhileUpdating) base.OnChanged();
+		}
+
+		protected override void OnChanged()
+		{
+			if (updating > 0) changedWhileUpdating = true;
+			else base.OnChanged();
+		}
+
+		protected override FileSystemNode CreatePage(int index)
+		{
+			return new FileSystemNode { PageCount = index, ViewFilter = this, Items = new ObservableCollection<FileItem10>() };
+		}
+
+		protected override FileItem10 CreateItem(object record, FileSystemNode page)
+		{
+			return new FileItem10(record as FileOwner) { page = page };
+		}
+
+		protected override void AddItem(FileSystemNode page, FileItem10 item)
+		{
+			page.Items.Add(item);
+		}
+
+		protected override IEnumerable<FileItem10> ItemsOf(FileSystemNode page)
+		{
+			return page.Items;
+		}
+	}
 }
