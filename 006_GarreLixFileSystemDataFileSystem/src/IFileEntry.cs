@@ -136,5 +136,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		Nullable<bool> TertiaryFlag { get; }
 		Nullable<bool> ThirdFlag { get; }
 		Nullable<bool> FourthFlag { get; }
+		Nullable<bool> FileFlag { get; }
+		Nullable<bool> BoolFlag { get; }
+		Nullable<DateTime> FileDate { get; }
 	}
 }
