@@ -7,7 +7,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A data provider's loader of one kind of record: it adds the records it has to all and lists in changed
 	/// the ones it added or changed (EntryStore: StoreSet's first use).
 	/// </summary>
-	public delegate void StoreLoadingHandler<T>(ConcurrentBag<T> all, List<T> changed, ref SyncResult result);
+	public delegate void StoreLoadingHandler<T>(ConcurrentBag<T> all, List<T> changed, ref HandlingResult result);
 
 	public delegate void DomainEntityLoadedHandler(DomainEntity entry);
 
