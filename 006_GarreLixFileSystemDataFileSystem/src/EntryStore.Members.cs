@@ -10,21 +10,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public sealed partial class ContextEntryStore
 	{
-		public StoreSet<AccessRecord> Accesses { get { return Set<AccessRecord>("Accesses"); } }
+		public StoreSet<RefItem> Accesses { get { return Set<RefItem>("Accesses"); } }
 		public StoreSet<DirectoryItem> ChangedDirectories { get { return Set<DirectoryItem>("ChangedDirectories"); } }
-		public StoreSet<DriveEntity> ChangedDrives { get { return Set<DriveEntity>("ChangedDrives"); } }
+		public StoreSet<DriveEntry> ChangedDrives { get { return Set<DriveEntry>("ChangedDrives"); } }
 		public StoreSet<FolderAccess> ChangedFolderAccesses { get { return Set<FolderAccess>("ChangedFolderAccesses"); } }
 		public StoreSet<ViewEntry> ChangedViewEntries { get { return Set<ViewEntry>("ChangedViewEntries"); } }
 		public StoreSet<ContentTypeEntry> ContentTypes { get { return Set<ContentTypeEntry>("ContentTypes"); } }
-		public StoreSet<FileRecord> DeletedFolders { get { return Set<FileRecord>("DeletedFolders"); } }
+		public StoreSet<Folder> DeletedFolders { get { return Set<Folder>("DeletedFolders"); } }
 		public StoreSet<DirectoryItem> Directories { get { return Set<DirectoryItem>("Directories"); } }
 		public StoreSet<DirectoryItem> _1122529738 { get { return Set<DirectoryItem>("Directories"); } }
 		public StoreSet<DirectoryItem> _515565006 { get { return Set<DirectoryItem>("PendingDirectoryItems"); } }
 		public StoreSet<DirectoryItem> PendingDirectories { get { return Set<DirectoryItem>("PendingDirectories"); } }
-		public StoreSet<DriveEntity> Drives { get { return Set<DriveEntity>("Drives"); } }
-		public StoreSet<DriveEntity> _1907021144 { get { return Set<DriveEntity>("Drives"); } }
-		public StoreSet<FileRecord> FileRecords { get { return Set<FileRecord>("FileRecords"); } }
-		public StoreSet<FileRecord> fileRecords { get { return Set<FileRecord>("FileRecords"); } }
+		public StoreSet<DriveEntry> Drives { get { return Set<DriveEntry>("Drives"); } }
+		public StoreSet<DriveEntry> _1907021144 { get { return Set<DriveEntry>("Drives"); } }
+		public StoreSet<FileRecord16> FileRecords { get { return Set<FileRecord16>("FileHandlers"); } }
+		public StoreSet<Folder> fileRecords { get { return Set<Folder>("FileRecords"); } }
 		public StoreSet<FolderAccess> FolderAccesses { get { return Set<FolderAccess>("FolderAccesses"); } }
 		public StoreSet<FolderAccess> PendingFolderAccesses { get { return Set<FolderAccess>("PendingFolderAccesses"); } }
 		public StoreSet<FolderItem> FolderItems { get { return Set<FolderItem>("FolderItems"); } }
@@ -40,9 +40,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<FolderEntity2> SpecialFolders { get { return Set<FolderEntity2>("SpecialFolders"); } }
 		public StoreSet<FolderEntity2> SpecialFolderTable { get { return Set<FolderEntity2>("SpecialFolders"); } }
 
-		public void AddFileRecord(FileRecord record) { Set<FileRecord>("FileRecords").Add(record); }
+		public void AddFileRecord(Folder record) { Set<Folder>("FileRecords").Add(record); }
 		public void AddFolder(FolderRecord record) { Set<FolderRecord>("Folders").Add(record); }
 
-		public ConcurrentBag<FileRecord2> PendingRecords { get { return Bag<FileRecord2>("PendingRecords"); } }
+		public ConcurrentBag<FileMetadata> PendingRecords { get { return Bag<FileMetadata>("PendingRecords"); } }
 	}
 }

@@ -42,7 +42,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<DriveEntry> DrivesById { get { return Set<DriveEntry>("DriveEntries"); } }
 		public StoreSet<DriveEntry> _loadedDrivesById { get { return Set<DriveEntry>("DriveEntries"); } }
 		public StoreSet<DriveEntry> _drives { get { return Set<DriveEntry>("DriveEntries"); } }
-		public StoreSet<DriveEntry> VDisks { get { return Set<DriveEntry>("DriveEntries"); } }
+		public StoreSet<DomainInfo> VDisks { get { return Set<DomainInfo>("DomainInfos"); } }
 		public StoreSet<FileExtensionRule> ExtensionRules { get { return Set<FileExtensionRule>("ExtensionRules"); } }
 		public StoreSet<ChangeRecord> FileEntries { get { return Set<ChangeRecord>("FileEntries"); } }
 		public StoreSet<ChangeSourceContext> Files { get { return Set<ChangeSourceContext>("Files"); } }
@@ -52,7 +52,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<LogItem> LogItems { get { return Set<LogItem>("LogItems"); } }
 		public StoreSet<ITypedItem> MediaTypes { get { return Set<ITypedItem>("MediaTypes"); } }
 		public StoreSet<NoteItem> Notes { get { return Set<NoteItem>("Notes"); } }
-		public StoreSet<NoteItem> NotesById { get { return Set<NoteItem>("Notes"); } }
+		public StoreSet<ChecklistNoteBase> NotesById { get { return Set<ChecklistNoteBase>("FolderNotes"); } }
 		public StoreSet<ParentLookup> RemoteSites { get { return Set<ParentLookup>("Sites"); } }
 		public StoreSet<ParentLookup> Sites { get { return Set<ParentLookup>("Sites"); } }
 		public StoreSet<ParentLookup> _loadedLookupsById { get { return Set<ParentLookup>("Sites"); } }

@@ -13,14 +13,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public partial class FileSystemVShellDataContext
 	{
 		public static event RecordLoadedHandler<ContentTypeEntry> ContentTypeEntryLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
-		public static event RecordLoadedHandler<FileRecord> FileRecordLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
+		public static event RecordLoadedHandler<Folder> FileRecordLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<FolderRecord> FolderRecordLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static event RecordLoadedHandler<FolderItem> FolderItemLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 		public static void SubmitFolders(ScriptibleEntity sender, List<FolderRecord> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
-		public static void SubmitFileRecords(ScriptibleEntity sender, List<FileRecord> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
+		public static void SubmitFileRecords(ScriptibleEntity sender, List<Folder> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Saved, sender as RecordBase, records, setName) > 0; }
 		public static void AttachSpecialFolders(ScriptibleEntity sender, List<FolderEntity2> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Imported, sender as RecordBase, records, setName) > 0; }
 		public static void AttachFolderTypes(ScriptibleEntity sender, List<FolderEntity> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Imported, sender as RecordBase, records, setName) > 0; }
 		public static void AddDirectoriesToSet(ScriptibleEntity sender, List<DirectoryItem> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Imported, sender as RecordBase, records, setName) > 0; }
-		public static void AddDrivesToSet(ScriptibleEntity sender, List<DriveEntity> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Imported, sender as RecordBase, records, setName) > 0; }
+		public static void AddDrivesToSet(ScriptibleEntity sender, List<DriveEntry> records, string setName, out bool handled) { handled = RaiseContextEvent(ContextEventKind.Imported, sender as RecordBase, records, setName) > 0; }
 	}
 }

@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// notices before and after every tracked write, and it can be copied into a Folder2 snapshot.
 	/// </summary>
 	[global::System.Runtime.Serialization.DataContractAttribute(Name = "Folder")]
-	public class Folder : FileEntity, INotifyPropertyChanging, INotifyPropertyChanged
+	public partial class Folder : FileEntity, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		private PropertyChangingEventHandler _propertyChanging;
 		private PropertyChangedEventHandler _propertyChanged;

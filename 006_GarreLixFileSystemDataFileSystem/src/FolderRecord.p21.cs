@@ -20,19 +20,20 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool childFoldersLoaded, containersLoaded, groupsLoaded, filesLoaded;
 		private HandlingResult syncResult;
 
-		public DataProviderBase DataProvider { get; set; }
+		public new DataProviderBase DataProvider { get; set; }
 
-		public string Id { get { return FolderId; } set { FolderId = value; } }
-		public string FolderId { get { return folderIdValue; } set { if (folderIdValue != value) { SendPropertyChanging(); folderIdValue = value; SendPropertyChanged("FolderId"); } } }
+		/// <summary>A folder record is keyed by its own id, not by Folder's columns.</summary>
+		public override string EntityKey { get { return FolderId; } }
+		public new string Id { get { return FolderId; } set { FolderId = value; } }
+		public new string FolderId { get { return folderIdValue; } set { if (folderIdValue != value) { SendPropertyChanging(); folderIdValue = value; SendPropertyChanged("FolderId"); } } }
 		public string folderId { get { return FolderId; } set { FolderId = value; } }
 		public string RecordId { get { return FolderId; } set { FolderId = value; } }
 		public string _folderId { get { return FolderId; } set { FolderId = value; } }
 		public string VirtualId { get { return virtualIdValue ?? FolderId; } set { virtualIdValue = value; } }
-		public string ParentId { get; set; }
 		public string ParentFolderId { get { return ParentId; } set { ParentId = value; } }
-		public string parent_id { get { return ParentId; } set { ParentId = value; } }
 		public new FolderRecord Parent { get; set; }
-		public FolderRecord parent { get { return Parent; } set { Parent = value; } }
+		public new FolderRecord ParentFolder { get { return Parent; } set { Parent = value; } }
+		public new FolderRecord parent { get { return Parent; } set { Parent = value; } }
 		public string ApplicationId { get; set; }
 		public string OwnerId { get; set; }
 		public string DisplayName { get; set; }
@@ -53,20 +54,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool NewAdd { get; set; }
 		public bool Refresh { get; set; }
 		public bool IsFromConfig { get; set; }
-		public bool readOnly { get; set; }
-		public bool deviceIndependent { get; set; }
-		public bool deleted { get { return IsDeleted; } set { IsDeleted = value; } }
 		public bool _toBeRefreshed { get; set; }
-		public object CustomData { get; set; }
 
 		/// <summary>
 		/// The folders on the disk a virtual folder takes its files from, as the watchers and the
 		/// backup lookups read them.
 		/// </summary>
-		public List<FileRecord> Folders { get; set; }
-		public List<FileRecord> SourceFolders { get { return Folders; } set { Folders = value; } }
-		public List<FileRecord> LinkedFiles { get { return Folders; } set { Folders = value; } }
+		public new List<Folder> Folders { get; set; }
+		public List<Folder> SourceFolders { get { return Folders; } set { Folders = value; } }
+		public List<Folder> LinkedFiles { get { return Folders; } set { Folders = value; } }
 
+		/// <summary>
+		/// The remote instances a folder record stands in for, with where each keeps its containers;
+		/// null for a folder of this machine, whose sources are file URIs.
+		/// </summary>
+		public FolderStub Stub { get; set; }
 		public string name { get { return Name; } set { Name = value; } }
 
 		/// <summary>
@@ -77,7 +79,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string _1537474387 { get { return _1537474387Value; } set { if (_1537474387Value != value) { SendPropertyChanging(); _1537474387Value = value; SendPropertyChanged("_1537474387"); } } }
 
 		public new EntitySet<FolderRecord> ChildFolders { get { if (Loading(ref childFoldersLoaded)) DataProvider.LoadChildFolders(this, childFolders, new List<FolderRecord>(), ref syncResult); return childFolders; } }
-		public EntitySet<ChangeSourceContext> Files { get { if (Loading(ref filesLoaded)) DataProvider.LoadVirtualFolderContents(this, files, new List<ChangeSourceContext>(), ref syncResult); return files; } }
+		public new EntitySet<ChangeSourceContext> Files { get { if (Loading(ref filesLoaded)) DataProvider.LoadVirtualFolderContents(this, files, new List<ChangeSourceContext>(), ref syncResult); return files; } }
 		public EntitySet<ContainerEntry> Containers { get { if (Loading(ref containersLoaded)) DataProvider.LoadRootFolders(this, containers, new List<ContainerEntry>(), ref syncResult); return containers; } }
 		public EntitySet<FolderGroup> Groups { get { if (Loading(ref groupsLoaded)) DataProvider.LoadBackupStores(this, groups, new List<FolderGroup>(), ref syncResult); return groups; } }
 
@@ -91,5 +93,30 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			loaded = true;
 			return true;
 		}
+	}
+
+	/// <summary>The remote instances of a folder record (FolderRecord.Stub).</summary>
+	public class FolderStub
+	{
+		public List<FolderStubInstance> Instances = new List<FolderStubInstance>();
+	}
+
+	/// <summary>A remote instance: the places it keeps the folder's containers.</summary>
+	public class FolderStubInstance
+	{
+		public List<FolderStubContainer> Containers = new List<FolderStubContainer>();
+	}
+
+	/// <summary>A container of an instance: its local path and the domains below it.</summary>
+	public class FolderStubContainer
+	{
+		public string LocalPath;
+		public List<FolderStubDomain> Domains = new List<FolderStubDomain>();
+	}
+
+	/// <summary>A domain of a container: the sub folder it keeps its sources in (empty: none).</summary>
+	public class FolderStubDomain
+	{
+		public string SubFolder;
 	}
 }

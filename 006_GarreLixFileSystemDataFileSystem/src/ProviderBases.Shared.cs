@@ -389,7 +389,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 		}
 
-		public virtual void SyncFiles(DirectoryItem owner, EntitySet<FileRecord4> entities, List<FileRecord4> changes, ref HandlingResult result)
+		public virtual void SyncFiles(DirectoryItem owner, EntitySet<DirectoryFile> entities, List<DirectoryFile> changes, ref HandlingResult result)
 		{
 		}
 
@@ -489,11 +489,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 		}
 
-		public virtual void SyncApplicationFiles(LookupResult owner, EntitySet<FileRecord3> entities, List<FileRecord3> changes, ref HandlingResult result)
+		public virtual void SyncApplicationFiles(LookupResult owner, EntitySet<FileRecord16> entities, List<FileRecord16> changes, ref HandlingResult result)
 		{
 		}
 
-		public virtual void SkipApplicationFileSync(LookupResult owner, ref EntitySet<FileRecord3> entities, List<FileRecord3> changes, ref HandlingResult result)
+		public virtual void SkipApplicationFileSync(LookupResult owner, ref EntitySet<FileRecord16> entities, List<FileRecord16> changes, ref HandlingResult result)
 		{
 		}
 
@@ -583,7 +583,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 		}
 
-		public virtual void ResolveDriveEntry(DriveEntity owner, EntitySet<DirectoryItem> entities, List<DirectoryItem> changes, ref HandlingResult result)
+		public virtual void ResolveDriveEntry(DriveEntry owner, EntitySet<DirectoryItem> entities, List<DirectoryItem> changes, ref HandlingResult result)
 		{
 		}
 	}
@@ -629,11 +629,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public abstract class SyncProviderBase3
 	{
-		public virtual void SynchronizeFiles(AudioRequestContext owner, EntitySet<FileRecord2> entities, List<FileRecord2> changes, ref HandlingResult result)
+		public virtual void SynchronizeFiles(AudioRequestContext owner, EntitySet<FileMetadata> entities, List<FileMetadata> changes, ref HandlingResult result)
 		{
 		}
 
-		public virtual void SkipFileSync(AudioRequestContext owner, ref EntitySet<FileRecord2> entities, List<FileRecord2> changes, ref HandlingResult result)
+		public virtual void SkipFileSync(AudioRequestContext owner, ref EntitySet<FileMetadata> entities, List<FileMetadata> changes, ref HandlingResult result)
 		{
 		}
 
@@ -683,11 +683,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public abstract class ISyncHandler
 	{
-		public virtual void LoadContents(FileRecord owner, EntitySet<ChangeSourceContext> entities, List<ChangeSourceContext> changes, ref HandlingResult result)
+		public virtual void LoadContents(Folder owner, EntitySet<ChangeSourceContext> entities, List<ChangeSourceContext> changes, ref HandlingResult result)
 		{
 		}
 
-		public virtual void SyncDirectoryEntries(DriveEntry owner, EntitySet<FileRecord> entities, List<FileRecord> changes, ref HandlingResult result)
+		public virtual void SyncDirectoryEntries(DriveEntry owner, EntitySet<Folder> entities, List<Folder> changes, ref HandlingResult result)
 		{
 		}
 	}

@@ -25,25 +25,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A logical drive of the machine, with the folder records below its root.
-	/// </summary>
-	public class DriveEntity : DriveRecord
-	{
-		public override string EntityKey { get { return ID; } }
-		public string ID { get; set; }
-		public string RootPath { get; set; }
-		public string PathSeparator { get; set; }
-		public string _2038906551 { get; set; }
-		public string __1554702445 { get; set; }
-		public bool IsModified { get; set; }
-		public bool IsPendingInsert { get; set; }
-		public bool _1103362735 { get; set; }
-		public bool __1267499714 { get; set; }
-		private EntitySet<DirectoryItem> folders = new EntitySet<DirectoryItem>();
-		public EntitySet<DirectoryItem> Folders { get { return folders; } }
-	}
-
-	/// <summary>
 	/// A folder on a drive, filled by DataContext.FillFileEntry.
 	/// </summary>
 	public class DirectoryItem : ProviderRecord, EntryDetails
@@ -81,8 +62,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public DirectoryItem Parent { get; set; }
 		public DirectoryItem ParentFolder { get; set; }
 		public DirectoryItem ParentDirectory { get; set; }
-		public DriveEntity Drive { get; set; }
-		public DriveEntity _1140664790 { get; set; }
+		public DriveEntry Drive { get; set; }
+		public DriveEntry _1140664790 { get; set; }
 		public bool IsModified { get; set; }
 		public bool IsPendingInsert { get; set; }
 		public bool IsBackupFolder { get; set; }
@@ -109,8 +90,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string Name { get; set; }
 		public string TypeName { get; set; }
 		public string FolderTypeID { get; set; }
-		public string __190550969 { get; set; }
-		public string __1953985417 { get; set; }
+		public string __190550969 { get { return FolderTypeID; } set { FolderTypeID = value; } }
+		public string __1953985417 { get { return TypeName; } set { TypeName = value; } }
 		public bool _1103362735 { get; set; }
 		public bool __1267499714 { get; set; }
 	}
@@ -361,6 +342,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public ViewProviderBase DataProvider { get; set; }
 		public string UID { get { return uIDField; } set { Set(ref uIDField, value); } }
 		private string uIDField;
+		public string ConnectionId { get { return UID; } set { UID = value; } }
+		public bool IsModified { get; set; }
 		public string ConnectionString { get { return connectionStringField; } set { Set(ref connectionStringField, value); } }
 		private string connectionStringField;
 	}

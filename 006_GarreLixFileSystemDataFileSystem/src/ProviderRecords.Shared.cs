@@ -15,11 +15,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public class ChangeSourceContext : ProviderRecord, FileFields
 	{
 		public override string EntityKey { get { return FileId; } }
-		private FileRecord folderRecord;
+		private Folder folderRecord;
 		private string fileIdValue, nameValue, extensionValue;
-		public FileRecord Folder { get { return folderRecord; } set { Set(ref folderRecord, value); } }
-		public FileRecord folder { get { return Folder; } set { Folder = value; } }
-		public FileRecord Container { get { return Folder; } set { Folder = value; } }
+		public Folder Folder { get { return folderRecord; } set { Set(ref folderRecord, value); } }
+		public Folder folder { get { return Folder; } set { Folder = value; } }
+		public Folder Container { get { return Folder; } set { Folder = value; } }
 		public string FileId { get { return fileIdValue; } set { Set(ref fileIdValue, value); } }
 		public string id { get { return FileId; } set { FileId = value; } }
 		public string NodeID { get { return FileId; } set { FileId = value; } }
@@ -99,6 +99,19 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool deviceIndependent { get { return _deviceIndependentField; } set { Set(ref _deviceIndependentField, value); } }
 		private bool _deviceIndependentField;
 		public object CustomData { get; set; }
+	}
+
+	/// <summary>
+	/// A file of a disk folder (DirectoryItem) as FileSystemVShellProvider lists it: its folder under the names
+	/// Folder and Container, its id and its folder's id.
+	/// </summary>
+	public class DirectoryFile : ChangeSourceContext
+	{
+		private DirectoryItem directory;
+		public new DirectoryItem Folder { get { return directory; } set { Set(ref directory, value); } }
+		public new DirectoryItem Container { get { return Folder; } set { Folder = value; } }
+		public string FileID { get { return FileId; } set { FileId = value; } }
+		public string FolderID { get { return folder_id; } set { folder_id = value; } }
 	}
 
 	/// <summary>
@@ -374,8 +387,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private string idField;
 		public string ItemId { get { return itemIdField; } set { Set(ref itemIdField, value); } }
 		private string itemIdField;
-		public string Owner { get { return ownerField; } set { Set(ref ownerField, value); } }
-		private string ownerField;
+		/// <summary>How the area is encoded: the EncodingType that DataContext's reader stores in EncodingName.</summary>
+		public string Owner { get { return EncodingName; } set { EncodingName = value; } }
 		public string EncodingName { get { return encodingNameField; } set { Set(ref encodingNameField, value); } }
 		private string encodingNameField;
 		public string EncryptedData { get { return encryptedDataField; } set { Set(ref encryptedDataField, value); } }
@@ -701,6 +714,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private EntitySet<DriveEntry> drives = new EntitySet<DriveEntry>();
 		private bool drivesLoaded;
 		public EntitySet<DriveEntry> Drives { get { if (FirstRead(ref drivesLoaded, DataProvider)) DataProvider.SyncVdisks(this, drives, new List<DriveEntry>(), ref syncResult); return drives; } }
+		private EntitySet<FolderRecord> zones = new EntitySet<FolderRecord>();
+		private bool zonesLoaded;
+		/// <summary>The site's zones.</summary>
+		public EntitySet<FolderRecord> ChildFolders { get { if (FirstRead(ref zonesLoaded, DataProvider)) DataProvider.SyncSiteZones(this, zones, new List<FolderRecord>(), ref syncResult); return zones; } }
 		public override string EntityKey { get { return id; } }
 		public VShellSyncBase DataProvider { get; set; }
 		public string id { get { return _idField; } set { Set(ref _idField, value); } }
@@ -778,14 +795,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	{
 		public override string EntityKey { get { return id ?? DriveId; } }
 		public ISyncHandler DataProvider { get; set; }
+		public string ID { get { return id; } set { id = value; } }
 		public string id { get { return _idField; } set { Set(ref _idField, value); } }
 		private string _idField;
 		public string DriveId { get { return driveIdField; } set { Set(ref driveIdField, value); } }
 		private string driveIdField;
 		public string DiskId { get { return diskIdField; } set { Set(ref diskIdField, value); } }
 		private string diskIdField;
-		public string DrivePath { get { return drivePathField; } set { Set(ref drivePathField, value); } }
-		private string drivePathField;
+		public string DrivePath { get { return RootPath; } set { RootPath = value; } }
 		public string FolderUrl { get { return folderUrlField; } set { Set(ref folderUrlField, value); } }
 		private string folderUrlField;
 		public string Label { get { return labelField; } set { Set(ref labelField, value); } }
@@ -796,26 +813,24 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private string networkShareField;
 		public string OwnerId { get { return ownerIdField; } set { Set(ref ownerIdField, value); } }
 		private string ownerIdField;
+		/// <summary>The separator of its paths (dirSeparator, _virtualPathSeparator and rootpath name it too).</summary>
 		public string PathSeparator { get { return pathSeparatorField; } set { Set(ref pathSeparatorField, value); } }
 		private string pathSeparatorField;
+		/// <summary>The drive's or volume's root path (drivepath, DrivePath and _fs name it too).</summary>
 		public string RootPath { get { return rootPathField; } set { Set(ref rootPathField, value); } }
 		private string rootPathField;
-		public string drivepath { get { return _drivepathField; } set { Set(ref _drivepathField, value); } }
-		private string _drivepathField;
+		public string drivepath { get { return RootPath; } set { RootPath = value; } }
 		public string drivetype { get { return _drivetypeField; } set { Set(ref _drivetypeField, value); } }
 		private string _drivetypeField;
-		public string rootpath { get { return _rootpathField; } set { Set(ref _rootpathField, value); } }
-		private string _rootpathField;
-		public string dirSeparator { get { return _dirSeparatorField; } set { Set(ref _dirSeparatorField, value); } }
-		private string _dirSeparatorField;
+		public string rootpath { get { return PathSeparator; } set { PathSeparator = value; } }
+		public string dirSeparator { get { return PathSeparator; } set { PathSeparator = value; } }
 		public string _337662738 { get { return _337662738Field; } set { Set(ref _337662738Field, value); } }
 		private string _337662738Field;
 		public string __298866115 { get { return __298866115Field; } set { Set(ref __298866115Field, value); } }
 		private string __298866115Field;
 		public string _filePathIdx { get { return _filePathIdxField; } set { Set(ref _filePathIdxField, value); } }
 		private string _filePathIdxField;
-		public string _fs { get { return _fsField; } set { Set(ref _fsField, value); } }
-		private string _fsField;
+		public string _fs { get { return RootPath; } set { RootPath = value; } }
 		public string _fullPath { get { return _fullPathField; } set { Set(ref _fullPathField, value); } }
 		private string _fullPathField;
 		public string _storeAccountId { get { return _storeAccountIdField; } set { Set(ref _storeAccountIdField, value); } }
@@ -824,8 +839,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private string _storeProviderIdField;
 		public string _storeProviderName { get { return _storeProviderNameField; } set { Set(ref _storeProviderNameField, value); } }
 		private string _storeProviderNameField;
-		public string _virtualPathSeparator { get { return _virtualPathSeparatorField; } set { Set(ref _virtualPathSeparatorField, value); } }
-		private string _virtualPathSeparatorField;
+		public string _virtualPathSeparator { get { return PathSeparator; } set { PathSeparator = value; } }
 		public long? Capacity { get { return capacityField; } set { Set(ref capacityField, value); } }
 		private long? capacityField;
 		public long _unitId { get { return _unitIdField; } set { Set(ref _unitIdField, value); } }
@@ -854,9 +868,19 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool _toBeSaved { get; set; }
 		public bool _toBeRefreshed { get; set; }
 		public object CustomData { get; set; }
-		private EntitySet<FileRecord> componentsSet = new EntitySet<FileRecord>();
+		public string _2038906551 { get; set; }
+		public string __1554702445 { get; set; }
+		public bool IsModified { get; set; }
+		public bool IsPendingInsert { get; set; }
+		public bool _1103362735 { get; set; }
+		public bool __1267499714 { get; set; }
+
+		/// <summary>The folders of the drive as DirectoryItems, its root first.</summary>
+		private EntitySet<DirectoryItem> folders = new EntitySet<DirectoryItem>();
+		public EntitySet<DirectoryItem> Folders { get { return folders; } }
+		private EntitySet<Folder> componentsSet = new EntitySet<Folder>();
 		private bool componentsLoaded;
-		public EntitySet<FileRecord> components { get { if (FirstRead(ref componentsLoaded, DataProvider)) DataProvider.SyncDirectoryEntries(this, componentsSet, new List<FileRecord>(), ref syncResult); return componentsSet; } }
+		public EntitySet<Folder> components { get { if (FirstRead(ref componentsLoaded, DataProvider)) DataProvider.SyncDirectoryEntries(this, componentsSet, new List<Folder>(), ref syncResult); return componentsSet; } }
 	}
 
 	/// <summary>
@@ -894,6 +918,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public ResourceSyncProviderBase DataProvider { get; set; }
 		public string SourceType { get { return sourceTypeField; } set { Set(ref sourceTypeField, value); } }
 		private string sourceTypeField;
+		public string TypeName { get { return SourceType; } set { SourceType = value; } }
+		public string TypeId { get; set; }
+		public bool IsModified { get; set; }
 	}
 
 	/// <summary>
@@ -904,6 +931,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public override string EntityKey { get { return EntryId ?? id; } }
 		public FolderRecord Folder { get { return folderField; } set { Set(ref folderField, value); } }
 		private FolderRecord folderField;
+		/// <summary>The disk folder the domain's path resolves to.</summary>
+		public Folder Directory { get; set; }
 		public NodeSyncHandlerBase DataProvider { get; set; }
 		public string id { get { return _idField; } set { Set(ref _idField, value); } }
 		private string _idField;
@@ -945,45 +974,42 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A backup store host of a folder record: the backup folders (FolderItem) it keeps.
+	/// A backup store host of a folder record (a backup domain, FileSys.FileBackupDomain): the backup
+	/// folders (FolderItem) it keeps. Its id is the domain's DomainID, its folder's id the EntryID, its host
+	/// name the DomainName and its store type the DomainType.
 	/// </summary>
-	public class FolderGroup : ProviderRecord, HostRecordBase
+	public class FolderGroup : FileBackupDomain, HostRecordBase
 	{
-		public override string EntityKey { get { return GroupId ?? id; } }
-		public VShellProviderBase2 DataProvider { get; set; }
-		public string GroupId { get { return groupIdField; } set { Set(ref groupIdField, value); } }
-		private string groupIdField;
-		public string id { get { return _idField; } set { Set(ref _idField, value); } }
-		private string _idField;
-		public string folderId { get { return _folderIdField; } set { Set(ref _folderIdField, value); } }
-		private string _folderIdField;
-		public string hostName { get { return _hostNameField; } set { Set(ref _hostNameField, value); } }
-		private string _hostNameField;
-		public string typeName { get { return _typeNameField; } set { Set(ref _typeNameField, value); } }
-		private string _typeNameField;
-		public string DomainId { get { return domainIdField; } set { Set(ref domainIdField, value); } }
-		private string domainIdField;
-		public string FolderId { get { return folderIdField; } set { Set(ref folderIdField, value); } }
-		private string folderIdField;
-		public string HostName { get { return hostNameField; } set { Set(ref hostNameField, value); } }
-		private string hostNameField;
-		public string StoreType { get { return storeTypeField; } set { Set(ref storeTypeField, value); } }
-		private string storeTypeField;
-		public bool deleted { get { return _deletedField; } set { Set(ref _deletedField, value); } }
-		private bool _deletedField;
-		public bool readOnly { get { return _readOnlyField; } set { Set(ref _readOnlyField, value); } }
-		private bool _readOnlyField;
-		public bool deviceIndependent { get { return _deviceIndependentField; } set { Set(ref _deviceIndependentField, value); } }
-		private bool _deviceIndependentField;
-		public FolderRecord RootFolder { get { return rootFolderField; } set { Set(ref rootFolderField, value); } }
-		private FolderRecord rootFolderField;
-		public FolderRecord folder { get { return _folderField; } set { Set(ref _folderField, value); } }
-		private FolderRecord _folderField;
-		public FolderRecord Folder { get { return folderField; } set { Set(ref folderField, value); } }
-		private FolderRecord folderField;
-		public object CustomData { get; set; }
 		private EntitySet<FolderItem> items = new EntitySet<FolderItem>();
 		private bool itemsLoaded;
-		public EntitySet<FolderItem> Items { get { if (FirstRead(ref itemsLoaded, DataProvider)) DataProvider.SyncFolders(this, items, new List<FolderItem>(), ref syncResult); return items; } }
+		private HandlingResult syncResult;
+		public VShellProviderBase2 DataProvider { get; set; }
+		public string GroupId { get { return DomainId; } set { DomainId = value; } }
+		public string id { get { return DomainId; } set { DomainId = value; } }
+		public string folderId { get { return EntryId; } set { EntryId = value; } }
+		public string hostName { get { return DomainName; } set { DomainName = value; } }
+		public string typeName { get { return DomainType; } set { DomainType = value; } }
+		string HostRecordBase.FolderId { get { return EntryId; } set { EntryId = value; } }
+		string HostRecordBase.HostName { get { return DomainName; } set { DomainName = value; } }
+		string HostRecordBase.StoreType { get { return DomainType; } set { DomainType = value; } }
+		public bool deleted { get { return IsDeleted; } set { IsDeleted = value; } }
+		public bool readOnly { get; set; }
+		public bool deviceIndependent { get; set; }
+		public FolderRecord RootFolder { get; set; }
+		public FolderRecord Folder { get { return RootFolder; } set { RootFolder = value; } }
+		public FolderRecord folder { get { return RootFolder; } set { RootFolder = value; } }
+		public object CustomData { get; set; }
+		public EntitySet<FolderItem> Items
+		{
+			get
+			{
+				if (!itemsLoaded && DataProvider != null)
+				{
+					itemsLoaded = true;
+					DataProvider.SyncFolders(this, items, new List<FolderItem>(), ref syncResult);
+				}
+				return items;
+			}
+		}
 	}
 }

@@ -98,7 +98,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     continue;
 
                 var isParentMissing = false;
-                FileRecord vshellFolder = null;
+                Folder vshellFolder = null;
                 try
                 {
                     vshellFolder = DataContext.ResolveFolder(module.RootFolder, folder, ref isParentMissing);

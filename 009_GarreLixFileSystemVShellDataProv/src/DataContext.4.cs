@@ -4,7 +4,6 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     using System.Xml;
     using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
-    using GarreLix.Resources.Shared;
     using System.IO;
     using System;
     using System.Collections.Generic;
@@ -20,7 +19,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// or a failed step. The whole walk runs under SyncRoot, so two callers cannot create the
         /// same folder twice.
         /// </summary>
-        public static FileRecord ResolveFolder(FolderRecord db, string path, ref bool @readonly)
+        public static Folder ResolveFolder(FolderRecord db, string path, ref bool @readonly)
         {
             lock (SyncRoot)
             {
@@ -53,7 +52,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                     // SingleOrDefault throws if two records match the current component, so the
                     // store must hold at most one record per parent and name.
-                    FileRecord fldNext = FileSystemVShellDataContext.EntryStore.fileRecords.Where(matcher.MatchesPath).SingleOrDefault();
+                    Folder fldNext = FileSystemVShellDataContext.EntryStore.fileRecords.Where(matcher.MatchesPath).SingleOrDefault();
                     // A record marked deleted is treated as missing and a fresh record is built in
                     // its place.
                     if (fldNext == null || fldNext.deleted)
@@ -67,7 +66,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             var isRemote = VirtualFolderExtensions.RunLocked(state.folder, null, false);
                             var dirNext = new System.IO.DirectoryInfo(initFolderPath + (initFolderPath.EndsWith(sepChar) ? "" : sepChar) + comp);
 
-                            fldNext = new FileRecord();
+                            fldNext = new Folder();
                             // The record is read-only exactly when a manifest file was found for
                             // the parent folder.
                             fldNext.readOnly = existFolderPath;
@@ -115,7 +114,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             FileSystemVShellDataContext.EntryStore.AddFileRecord(fldNext);
 
                             bool submitted;
-                            FileSystemVShellDataContext.SubmitFileRecords(db, new List<FileRecord>(new[] { fldNext }), "__963080342", out submitted);
+                            FileSystemVShellDataContext.SubmitFileRecords(db, new List<Folder>(new[] { fldNext }), "__963080342", out submitted);
                         }
                         catch
                         {

@@ -28,7 +28,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static MD5 HashAlgorithm = new MD5CryptoServiceProvider();
         internal static bool IsDirty = false;
 
-        public static void SyncDrives(Table<DriveEntity> table, List<DriveEntity> changed, ref HandlingResult result)
+        public static void SyncDrives(Table<DriveEntry> table, List<DriveEntry> changed, ref HandlingResult result)
         {
             // Drive roots are sorted ordinally by their own string, so entries are visited and
             // added to the changed list in a stable order, for example "C:\" before "D:\".
@@ -39,13 +39,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 // The table is checked first, then the in-memory entry store, so a drive already
                 // added in this session but not yet submitted is not created twice;
                 // SingleOrDefault throws if either holds two rows for the same root.
-                DriveEntity entity = table.Where(d => d.__1554702445 == disks[i]).SingleOrDefault();
+                DriveEntry entity = table.Where(d => d.__1554702445 == disks[i]).SingleOrDefault();
                 if (entity == null)
                 {
                     entity = FileSystemVShellDataContext.EntryStore._1907021144.Where(d => d.__1554702445 == disks[i]).SingleOrDefault();
                     if (entity == null)
                     {
-                        entity = new DriveEntity();
+                        entity = new DriveEntry();
                         entity._1103362735 = false;
                         // The new row records whether it was queued for the database; when
                         // ShouldSubmit is false it lives only in the entry store and the changed
@@ -473,7 +473,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         private sealed class FolderSearchState
         {
             public string[] Paths;
-            public FileRecord folder;
+            public Folder folder;
         }
 
         private sealed class FolderPathMatcher
@@ -481,7 +481,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             public FolderSearchState searchState;
             public int index;
 
-            public bool MatchesPath(FileRecord d)
+            public bool MatchesPath(Folder d)
             {
                 return d._1271614141 == searchState.folder._935924381 && d.__1866732736 == searchState.Paths[index];
             }
@@ -489,7 +489,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private sealed class FileScanState
         {
-            public FileRecord folder;
+            public Folder folder;
         }
 
         private sealed class FileMatchState

@@ -111,7 +111,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		{
 			public DiskNameList DiskNameList;
 			public int DiskIndex;
-			public bool MatchesDiskName(DriveEntity d)
+			public bool MatchesDiskName(DriveEntry d)
 			{
 				return d.RootPath == DiskNameList.disks[DiskIndex];
 			}

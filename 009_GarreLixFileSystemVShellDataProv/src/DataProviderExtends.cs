@@ -84,10 +84,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// </summary>
         public static string Path(this CG.ChangeSourceContext context, out string separator)
         {
-            CG.FileRecord folder = context.Container;
+            CG.Folder folder = context.Container;
             // Throws if no ancestor has a Drive, because folder becomes null.
             while (folder.Drive == null)
-                folder = folder.ParentFolder;
+                folder = folder.ContainingFolder;
             separator =
                 string.IsNullOrEmpty(folder.Drive.PathSeparator) ? "\\"
                 : folder.Drive.PathSeparator;
@@ -95,13 +95,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 ((CG.FileFields)context).FileName + ((CG.FileFields)context).FileExtension;
         }
 
-        public static string Path(this CG.FileRecord4 item)
+        public static string Path(this CG.DirectoryFile item)
         {
             string separator;
             return Path(item, out separator);
         }
 
-        public static string Path(this CG.FileRecord4 item, out string separator)
+        public static string Path(this CG.DirectoryFile item, out string separator)
         {
             CG.DirectoryItem folder = item.Container;
             while (folder.Drive == null)
@@ -246,13 +246,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             return location;
         }
 
-        public static XmlNode GetPrimaryNode(this CG.FileRecord folder)
+        public static XmlNode GetPrimaryNode(this CG.Folder folder)
         {
             var dumbyObj = folder.CustomData as object[];
             return dumbyObj == null ? null : (dumbyObj[0] as WeakReference).Target as XmlNode;
         }
 
-        public static void SetPrimaryNode(this CG.FileRecord folder, XmlNode value)
+        public static void SetPrimaryNode(this CG.Folder folder, XmlNode value)
         {
             var dumbyObj = folder.CustomData as object[];
             if (dumbyObj == null)
@@ -263,13 +263,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             dumbyObj[0] = new WeakReference(value);
         }
 
-        public static XmlNode GetSecondaryNode(this CG.FileRecord folder)
+        public static XmlNode GetSecondaryNode(this CG.Folder folder)
         {
             var dumbyObj = folder.CustomData as object[];
             return dumbyObj == null ? null : (dumbyObj[1] as WeakReference).Target as XmlNode;
         }
 
-        public static void SetSecondaryNode(this CG.FileRecord folder, XmlNode value)
+        public static void SetSecondaryNode(this CG.Folder folder, XmlNode value)
         {
             var dumbyObj = folder.CustomData as object[];
             if (dumbyObj == null)
@@ -286,17 +286,17 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// set, is added with a single separator. Example: root "C:\" with children "a" and "b"
         /// gives "C:\a\b".
         /// </summary>
-        public static string Path(this CG.FileRecord folder, bool useLocation)
+        public static string Path(this CG.Folder folder, bool useLocation)
         {
-            CG.FileRecord rootFolder = folder;
-            while (rootFolder.ParentFolder != null)
-                rootFolder = rootFolder.ParentFolder;
+            CG.Folder rootFolder = folder;
+            while (rootFolder.ContainingFolder != null)
+                rootFolder = rootFolder.ContainingFolder;
             // The separator comes from the topmost folder's drive and falls back to "\\" when that
             // is empty. The topmost folder must have a Drive, or this throws.
             var separator =
                 string.IsNullOrEmpty(rootFolder.Drive.PathSeparator) ? "\\"
                 : rootFolder.Drive.PathSeparator;
-            var parentFolder = folder.ParentFolder;
+            var parentFolder = folder.ContainingFolder;
 
             string value;
             // A folder with no parent is the drive root and returns RootPath unchanged.
@@ -324,13 +324,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         else
                             value = temp + separator + value;
                     }
-                    parentFolder = parentFolder.ParentFolder;
+                    parentFolder = parentFolder.ContainingFolder;
                 }
             }
             return value;
         }
 
-        public static string Path(this CG.FileRecord folder)
+        public static string Path(this CG.Folder folder)
         {
             return Path(folder, false);
         }
@@ -339,13 +339,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// Returns the PathSeparator of the nearest drive, walking up as Path does. It may be null
         /// or empty, because the "\\" fallback is not applied here.
         /// </summary>
-        public static string GetRootName(this CG.FileRecord folder)
+        public static string GetRootName(this CG.Folder folder)
         {
             var current = folder;
             var fileSystem = current.Drive;
             while (fileSystem == null)
             {
-                current = current.ParentFolder;
+                current = current.ContainingFolder;
                 fileSystem = current.Drive;
             }
             return fileSystem.PathSeparator;
@@ -416,7 +416,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// between tries. Without a waitAction it waits up to 500 ms, then runs the check even if
         /// the lock was not taken.
         /// </summary>
-        public static bool RunLocked(this CG.FileRecord folder, Action waitAction, bool useTimeout = false)
+        public static bool RunLocked(this CG.Folder folder, Action waitAction, bool useTimeout = false)
         {
             Func<bool> validate = () =>
             {
@@ -428,7 +428,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     var isFound = false;
                     // The walk goes upward from the folder itself. The first ancestor with a
                     // backup child gets IsBackupFolder, and the starting folder is cached as true.
-                    for (var temp = folder; temp != null; temp = temp.ParentFolder)
+                    for (var temp = folder; temp != null; temp = temp.ContainingFolder)
                     {
                         if (temp.Folders == null) continue;
 
@@ -508,7 +508,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// Overwrites the cached answer for this folder under the same lock RunLocked uses, so
         /// later RunLocked calls return this value.
         /// </summary>
-        public static void SetBackupFlag(this CG.FileRecord folder, bool value)
+        public static void SetBackupFlag(this CG.Folder folder, bool value)
         {
             lock (syncRoot)
             {

@@ -53,7 +53,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static VShellNodeHolder[] GetFilterHistory(EntitySet _oSetOps)
         {
             if (_oSetOps.Parent.Node is FolderNode)
-                return GetFilterHistory((_oSetOps.Parent.Node as FolderNode).Item as FileRecord, _oSetOps.SetKind, _oSetOps.MemberKind, true);
+                return GetFilterHistory((_oSetOps.Parent.Node as FolderNode).Item as Folder, _oSetOps.SetKind, _oSetOps.MemberKind, true);
             else if (_oSetOps.Parent.Node is VirtualFolderNode)
                 return GetFilterHistory((_oSetOps.Parent.Node as VirtualFolderNode).Item as FolderRecord, _oSetOps.SetKind, _oSetOps.MemberKind, true);
             else
@@ -64,7 +64,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// Lists the saved filters of a folder: a default entry with no filter, then the records of
         /// the member kind and of its hierarchy kinds. Deleted records are left out.
         /// </summary>
-        private static VShellNodeHolder[] GetFilterHistory(FileRecord folder, EntityKind setKind, EntityKind memberKind, bool addDefault = true)
+        private static VShellNodeHolder[] GetFilterHistory(Folder folder, EntityKind setKind, EntityKind memberKind, bool addDefault = true)
         {
             List<VShellNodeHolder> fltList = new List<VShellNodeHolder>();
             if (addDefault)
@@ -219,7 +219,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static void SaveFilterHistory(EntitySet _oSetOps, VShellNodeHolder _2088358371)
         {
             if (_oSetOps.Parent.Node is FolderNode)
-                SaveFilterHistory((_oSetOps.Parent.Node as FolderNode).Item as FileRecord, _oSetOps.SetKind, _oSetOps.MemberKind, _2088358371);
+                SaveFilterHistory((_oSetOps.Parent.Node as FolderNode).Item as Folder, _oSetOps.SetKind, _oSetOps.MemberKind, _2088358371);
             else if (_oSetOps.Parent.Node is VirtualFolderNode)
                 SaveFilterHistory((_oSetOps.Parent.Node as VirtualFolderNode).Item as FolderRecord, _oSetOps.SetKind, _oSetOps.MemberKind, _2088358371);
         }
@@ -228,7 +228,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// Creates the histories document and the folder entry as needed. The path is stored
         /// lowercased.
         /// </summary>
-        private static void SaveFilterHistory(FileRecord folder, EntityKind setKind, EntityKind memberKind, VShellNodeHolder _2088358371)
+        private static void SaveFilterHistory(Folder folder, EntityKind setKind, EntityKind memberKind, VShellNodeHolder _2088358371)
         {
             if (DataContext.LogXml == null)
                 ResetFileSystemHistories();
@@ -377,12 +377,12 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static void RemoveFilterHistory(EntitySet _oSetOps, VShellNodeHolder _2088358371)
         {
             if (_oSetOps.Parent.Node is FolderNode)
-                RemoveFilterHistory((_oSetOps.Parent.Node as FolderNode).Item as FileRecord, _oSetOps.SetKind, _oSetOps.MemberKind, _2088358371);
+                RemoveFilterHistory((_oSetOps.Parent.Node as FolderNode).Item as Folder, _oSetOps.SetKind, _oSetOps.MemberKind, _2088358371);
             else if (_oSetOps.Parent.Node is VirtualFolderNode)
                 RemoveFilterHistory((_oSetOps.Parent.Node as VirtualFolderNode).Item as FolderRecord, _oSetOps.SetKind, _oSetOps.MemberKind, _2088358371);
         }
 
-        private static void RemoveFilterHistory(FileRecord folder, EntityKind setKind, EntityKind memberKind, VShellNodeHolder _2088358371)
+        private static void RemoveFilterHistory(Folder folder, EntityKind setKind, EntityKind memberKind, VShellNodeHolder _2088358371)
         {
             if (DataContext.LogXml == null)
                 return;
@@ -489,7 +489,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     return lo_notes;
 
                 case EntityKind.Folder:
-                    FileRecord _426599689 = __1864385725 as FileRecord;
+                    Folder _426599689 = __1864385725 as Folder;
                     lo_root = DataContext.FoldersXml.DocumentElement.SelectSingleNode(@"category[@name='folders']");
                     if (lo_root == null)
                     {
@@ -613,19 +613,19 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// </summary>
         public static void SetWatching(EntitySet set, bool forceRefresh, bool enable)
         {
-            FileRecord folder;
+            Folder folder;
             switch (set.SetKind)
             {
                 case EntityKind.Files:
-                    folder = (set.Parent.Node as FolderNode).Item as FileRecord;
+                    folder = (set.Parent.Node as FolderNode).Item as Folder;
                     WatchFolder(set, folder, enable, false);
                     break;
                 case EntityKind.NestedFiles:
-                    folder = (set.Parent.Node as FolderNode).Item as FileRecord;
+                    folder = (set.Parent.Node as FolderNode).Item as Folder;
                     WatchFolder(set, folder, enable, true);
                     break;
                 case EntityKind.VirtualFolderFiles:
-                    foreach (FileRecord source in ((set.Parent.Node as VirtualFolderNode).Item as FolderRecord).SourceFolders)
+                    foreach (Folder source in ((set.Parent.Node as VirtualFolderNode).Item as FolderRecord).SourceFolders)
                     {
                         folder = source;
                         WatchFolder(set, folder, enable, true);
@@ -636,7 +636,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             }
         }
 
-        private static void WatchFolder(EntitySet set, FileRecord folder, bool enable, bool recursive)
+        private static void WatchFolder(EntitySet set, Folder folder, bool enable, bool recursive)
         {
             string path = VirtualFolderExtensions.Path(folder);
             ContentWatcher watcher;
@@ -808,7 +808,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 // folder's Files.
                 if (set.Parent.SetKind == EntityKind.Folder)
                 {
-                    FileRecord folder = (set.Parent.Node as FolderNode).Item as FileRecord;
+                    Folder folder = (set.Parent.Node as FolderNode).Item as Folder;
                     entry = CreateFileEntry(info, provider, set);
                     if (entry != null)
                     {
@@ -846,7 +846,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 // Store folder paths are compared lowercased with trailing backslashes trimmed,
                 // against the file's directory lowercased. Example: a store path "D:\Music\"
                 // matches a file in "d:\music".
-                FileRecord folder = FileSystemVShellDataContext.EntryStore.Folders.Where(d => VirtualFolderExtensions.Path(d).ToLower().TrimEnd('\\') == epath.ToLower()).SingleOrDefault();
+                Folder folder = FileSystemVShellDataContext.EntryStore.Folders.Where(d => VirtualFolderExtensions.Path(d).ToLower().TrimEnd('\\') == epath.ToLower()).SingleOrDefault();
                 bool isBackup = VirtualFolderExtensions.RunLocked(folder, null, false);
                 bool isTracked;
                 // The tracking file is read and written under DataContext.SyncRoot, so two workers

@@ -327,7 +327,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             entry.DataProvider = driveProvider;
         }
 
-        private static void ApplyFileRecordBinding(FileRecord entry)
+        private static void ApplyFileRecordBinding(Folder entry)
         {
             ((ScriptibleEntity)entry).IsBound = true;
             // ProgressNotifier is copied only when the provider is created. Later changes to
@@ -1448,7 +1448,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// Ensures a backup category, a folder named by the second argument, a sources list and an
         /// empty backup_stores list. Repeated calls add no second ref for the same url.
         /// </summary>
-        public static void AddBackupSource(FileRecord folder, string __2020944981, AsyncCallback _866523342)
+        public static void AddBackupSource(Folder folder, string __2020944981, AsyncCallback _866523342)
         {
             XmlNode backup_vfolder;
             if (DataContext.CategoryDocument == null)

@@ -49,7 +49,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		/// changed go to changes, entries whose file is gone are marked deleted and go there too.
 		/// The folder's TotalSize becomes the sum of its files' sizes.
 		/// </summary>
-		public override void LoadContents(FileRecord folder, EntitySet<ChangeSourceContext> entities, List<ChangeSourceContext> changes, ref HandlingResult result)
+		public override void LoadContents(Folder folder, EntitySet<ChangeSourceContext> entities, List<ChangeSourceContext> changes, ref HandlingResult result)
 		{
 			string path = VirtualFolderExtensions.Path(folder);
 			List<ChangeSourceContext> remaining = new List<ChangeSourceContext>(entities.Where(d => d.Folder == folder));

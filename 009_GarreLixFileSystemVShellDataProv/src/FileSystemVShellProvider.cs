@@ -100,9 +100,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             status = GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.Completed;
         }
 
-        public override void SyncFiles(GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem folder, System.Data.Linq.EntitySet<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4> existing, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4> changed, ref GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult status)
+        public override void SyncFiles(GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem folder, System.Data.Linq.EntitySet<GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryFile> existing, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryFile> changed, ref GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult status)
         {
-            var remaining = new System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4>(existing);
+            var remaining = new System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryFile>(existing);
 
             string[] paths;
             try
@@ -124,7 +124,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                 if (info == null)
                 {
-                    info = new GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4();
+                    info = new GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryFile();
                     info.IsDirty = false;
                     info.IsPersisted = DataContext.ShouldSubmit;
                     info.FileID = System.Guid.NewGuid().ToString();
@@ -181,7 +181,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 // equals this folder's path are linked.
                 if (folderpath.ToLower() == VirtualFolderExtensions.Path(folder).ToLower())
                 {
-                    var folderType = GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore.Folders.SingleOrDefault(d => d.TypeName == "Special_Folders");
+                    var folderType = GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore._1930385227.SingleOrDefault(d => d.TypeName == "Special_Folders");
 
                     var isnew = false;
                     var typeMissing = folderType == null;
@@ -200,7 +200,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             folderType.TypeName = "Special_Folders";
 
                             if (folderType.IsPersisted)
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore.Folders.InsertOnSubmit(folderType);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore._1930385227.InsertOnSubmit(folderType);
 
                             GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore.PendingFolders.Add(folderType);
                             GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.AttachFolderTypes(folder, new System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntity>() { folderType }, null, out isnew);

@@ -83,7 +83,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             else
                                 shellFolder.DisplayText = shellFolder.Name;
 
-                            shellFolder.DataProvider = fileSystemVShellDataProvider;
+                            shellFolder.site = fileSystemVShellDataProvider;
 
                             shellFolders.Add(shellFolder);
                         }
@@ -139,7 +139,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             {
                                 shellFolder.DisplayText = fdr;
                             }
-                            shellFolder.DataProvider = fileSystemVShellDataProvider;
+                            shellFolder.site = fileSystemVShellDataProvider;
 
                             shellFolders.Add(shellFolder);
                         }
@@ -179,7 +179,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         shellFolder.ApplicationId = fileSystemVShellDataProvider.ApplicationId;
                         shellFolder.Name = fdr;
                         shellFolder.DisplayText = fdr;
-                        shellFolder.DataProvider = fileSystemVShellDataProvider;
+                        shellFolder.site = fileSystemVShellDataProvider;
 
                         shellFolders.Add(shellFolder);
                     }
@@ -245,7 +245,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                 shellFolder.ApplicationId = fileSystemVShellDataProvider.ApplicationId;
                                 shellFolder.Name = name;
                                 shellFolder.DisplayText = name;
-                                shellFolder.DataProvider = fileSystemVShellDataProvider;
+                                shellFolder.site = fileSystemVShellDataProvider;
                                 shellFolder.ModelElementTypeId = zoneType.ModelElementTypeId;
                                 shellFolder.ModelElementTypes = zoneType;
 
@@ -292,7 +292,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                 shellFolder.ApplicationId = fileSystemVShellDataProvider.ApplicationId;
                                 shellFolder.Name = node.Attributes["name"].Value;
                                 shellFolder.DisplayText = shellFolder.Name;
-                                shellFolder.DataProvider = fileSystemVShellDataProvider;
+                                shellFolder.site = fileSystemVShellDataProvider;
 
                                 ProviderExtensions.SetPrimaryNode(shellFolder, node);
 

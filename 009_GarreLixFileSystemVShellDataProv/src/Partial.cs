@@ -51,7 +51,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 // Each lookup checks the stored rows first, then records created earlier in this
                 // session that may not be submitted yet, so a path seen twice does not create
                 // duplicates.
-                DriveEntity drive = FileSystemVShellDataContext.EntryStore.Drives.Where(d => d.RootPath == PathParts[0] + "\\").SingleOrDefault();
+                DriveEntry drive = FileSystemVShellDataContext.EntryStore.Drives.Where(d => d.RootPath == PathParts[0] + "\\").SingleOrDefault();
                 if (drive == null)
                 {
                     drive = FileSystemVShellDataContext.EntryStore.ChangedDrives.Where(d => d.RootPath == PathParts[0] + "\\").SingleOrDefault();
@@ -62,7 +62,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         try
                         {
                             DriveInfo di = new DriveInfo(PathParts[0] + "\\");
-                            drive = new DriveEntity();
+                            drive = new DriveEntry();
                             drive.ID = System.Guid.NewGuid().ToString();
                             drive.IsModified = false;
                             // Records are only queued for database insertion when ShouldSubmit is
@@ -72,7 +72,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             FileSystemVShellDataContext.EntryStore.ChangedDrives.Add(drive);
                             if (DataContext.ShouldSubmit)
                                 FileSystemVShellDataContext.EntryStore.Drives.InsertOnSubmit(drive);
-                            FileSystemVShellDataContext.AddDrivesToSet(User, new List<DriveEntity> { drive }, null, out added);
+                            FileSystemVShellDataContext.AddDrivesToSet(User, new List<DriveEntry> { drive }, null, out added);
                             DirectoryItem root = new DirectoryItem();
                             root.IsModified = false;
                             root.IsPendingInsert = DataContext.ShouldSubmit;

@@ -223,4 +223,33 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			}
 		}
 	}
+
+	/// <summary>
+	/// The access types a security storage is kept under (DataContext.LoadAccessTypes makes one entry each;
+	/// a storage takes the first). The first commit names none: the one default, as the account systems'
+	/// default names are (005 LinkNode.DefaultNames).
+	/// </summary>
+	public static class AccessTypeNames
+	{
+		public static readonly string[] Names = new string[] { "Default" };
+	}
+
+	/// <summary>
+	/// The security types an access token is kept under (DataContext.LoadSecurityTypes makes one entry each;
+	/// a token takes the first). The first commit names none: the one default.
+	/// </summary>
+	public static class SecurityTypeNames
+	{
+		public static readonly string[] Names = new string[] { "Default" };
+	}
+
+	/// <summary>
+	/// The built-in roles of an access type (SecurityDataProvider.SyncRoleAccounts); an access of a folder
+	/// names its role by one of them. They are the access levels the role view offers (005
+	/// FileEntry9.AccessLevels).
+	/// </summary>
+	public static class SecurityRoles
+	{
+		public static readonly string[] RoleNames = new string[] { "Read", "Write", "All" };
+	}
 }

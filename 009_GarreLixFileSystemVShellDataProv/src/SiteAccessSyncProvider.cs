@@ -174,7 +174,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                 record.DomainId = fid;
                                 record.Domain = domain;
                                 record.OwnerId = site.OwnerId;
-                                record.Owner = site;
+                                record.Token = site;
                                 changes.Add(record);
                             }
 

@@ -74,9 +74,9 @@ public override void SkipApplicationSync(LookupResult scope,ref EntitySet<AppEnt
 {
 result=HandlingResult.Success;
 }
-public override void SyncApplicationFiles(LookupResult scope,EntitySet<FileRecord3> entities,List<FileRecord3> changes,ref HandlingResult result)
+public override void SyncApplicationFiles(LookupResult scope,EntitySet<FileRecord16> entities,List<FileRecord16> changes,ref HandlingResult result)
 {
-var remaining=new List<FileRecord3>(entities);
+var remaining=new List<FileRecord16>(entities);
 foreach(var app in DataContext.GetChildren(scope))
 {
 // At most one record may exist per FileID and ApplicationID pair, or SingleOrDefault throws.
@@ -87,7 +87,7 @@ if(record!=null){remaining.Remove(record);
 entities.Remove(record);}
 else{record=FileSystemVShellDataContext.EntryStore.FileRecords.Where(d=>d.FileID==scope.FileID&&d.ApplicationID==app.AppID).SingleOrDefault();}
 if(record==null||record.IsDeleted)
-{record=new FileRecord3();
+{record=new FileRecord16();
 record.IsNewEntity=true;
 record.IsEntityChanged=true;
 record.FileID=scope.FileID;
@@ -103,7 +103,7 @@ else remaining.Remove(record);
 foreach(var leftover in remaining)
 {leftover.IsDeleted=true;changes.Add(leftover);}
 result=HandlingResult.Success;}
-public override void SkipApplicationFileSync(LookupResult scope,ref EntitySet<FileRecord3> entities,List<FileRecord3> changes,ref HandlingResult result)
+public override void SkipApplicationFileSync(LookupResult scope,ref EntitySet<FileRecord16> entities,List<FileRecord16> changes,ref HandlingResult result)
 {
 result=HandlingResult.Success;
 }

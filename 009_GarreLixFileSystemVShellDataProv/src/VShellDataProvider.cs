@@ -514,7 +514,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 if (string.IsNullOrEmpty(path) || path.Trim() == "")
                     continue;
 
-                FileRecord folder = null;
+                Folder folder = null;
                 XmlNode domainNode;
 
                 // Domain ids are stored as paths on the Remote_Domains branch. A path that matches
@@ -776,7 +776,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                 DomainEntity account;
                                 // The owner is looked up first in the account cache and otherwise
                                 // resolved by name through the data context.
-                                if (!FileSystemVShellDataContext.EntryStore.Accounts.
+                                if (!FileSystemVShellDataContext.EntryStore.AccountDomains.
                                     TryGetValue(((ChecklistNote)note).OwnerName,
                                     out account))
                                 {
@@ -931,7 +931,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 // First() throws if the store has no change actions, and the indexer throws if the
                 // current account is not cached. Both are resolved before any token node is read.
                 ChangeAction action = FileSystemVShellDataContext.EntryStore.ChangeActions.First();
-                DomainEntity account = FileSystemVShellDataContext.EntryStore.Accounts[DataContext.CurrentAccountId];
+                DomainEntity account = FileSystemVShellDataContext.EntryStore.AccountDomains[DataContext.CurrentAccountId];
 
                 foreach (XmlNode tokenNode in tokenNodes)
                 {
@@ -1052,14 +1052,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 // running at the same time share whichever instance was created last.
                 exitEvent = new AutoResetEvent(false);
                 var syncRoot = new object();
-                var files = new List<FileRecord>();
+                var files = new List<Folder>();
 
                 CollectTopLevelFiles(node.LinkedFiles, files);
 
                 // Each worker collects into its own LoadBatch. The shared added list and
                 // totalBytes are touched only in the final per-worker delegate, and only under
                 // syncRoot, because List<T> and long addition are not thread-safe.
-                Parallel.ForEach<FileRecord, LoadBatch>(files, () => new LoadBatch(),
+                Parallel.ForEach<Folder, LoadBatch>(files, () => new LoadBatch(),
                     (file, loopState, batch) =>
                         {
                             HandlingResult loadResult = HandlingResult.None;
@@ -1142,10 +1142,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             result = HandlingResult.Completed;
         }
 
-        private void CollectTopLevelFiles(List<FileRecord> source, List<FileRecord> topLevel)
+        private void CollectTopLevelFiles(List<Folder> source, List<Folder> topLevel)
         {
-            List<FileRecord> distinct =
-                new List<FileRecord>();
+            List<Folder> distinct =
+                new List<Folder>();
 
             foreach (var file in source)
             {
@@ -1186,9 +1186,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             }
         }
 
-        private bool IsAncestorOf(FileRecord ancestor, FileRecord file)
+        private bool IsAncestorOf(Folder ancestor, Folder file)
         {
-            FileRecord parent = file.Parent;
+            Folder parent = file.ContainingFolder;
             while (parent != null)
             {
                 if (((EntryDetails)parent).PathKey == ((EntryDetails)ancestor).PathKey)
@@ -1196,7 +1196,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     return true;
                 }
 
-                parent = parent.Parent;
+                parent = parent.ContainingFolder;
             }
 
             return false;

@@ -16,7 +16,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     /// Sync provider that fills an item's note, backup and revision lists. Each sync method treats
     /// the entries it cannot match again as stale and marks them deleted.
     /// </summary>
-    public class VShellDataProvider3 : FileSystemBaseProvider
+    public partial class VShellDataProvider3 : FileSystemBaseProvider
     {
         private XmlNode _filesCategory = null;
         private bool _noFilesCategory = false;
@@ -82,7 +82,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                 DomainEntity account;
                                 // The pending account store is tried first, and the data context
                                 // only when the account is not there.
-                                if (!FileSystemVShellDataContext.EntryStore.Accounts.TryGetValue(note.AccountName, out account))
+                                if (!FileSystemVShellDataContext.EntryStore.AccountDomains.TryGetValue(note.AccountName, out account))
                                     account = DataContext.GetAccountByName((ScriptibleEntity)node, note.AccountName);
                                 note.Account = account;
                                 
@@ -152,7 +152,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 var found = false;
 
                 //search up the parents of the Backup_Folders tag
-                for (; !found && n != null; n = n.Parent)
+                for (; !found && n != null; n = n.ContainingFolder)
                 {
                     //try to get the Backup_Folders tag
                     backupTag = n.Tags.Where(new Func<FolderRecord, bool>(d => d.Kind.Name == "Backup_Folders")).SingleOrDefault();
@@ -344,7 +344,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 var found = false;
 
                 //search up the parents of the Backup_Folders tag
-                for (; !found && n != null; n = n.Parent)
+                for (; !found && n != null; n = n.ContainingFolder)
                 {
                     //try to get the Backup_Folders tag
                     backupTag = n.Tags.Where(new Func<FolderRecord, bool>(d => d.Kind.Name == "Backup_Folders")).SingleOrDefault();
@@ -441,88 +441,6 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 record.Status = PipelineStatus.Completed;
                 FileSystemContextBase.ProcessFinished.Invoke(record);
 
-            }
-        }
-
-        /// <summary>
-        /// Builds one change record per revision type returned for the file.
-        /// </summary>
-        public override void SyncFileEntries(ChangeSourceContext node, EntitySet<ChangeRecord> items, List<ChangeRecord> changes, ref HandlingResult result)
-        {
-            // Without auto-save no revisions are listed, and the sync is reported as done.
-            if (!DataContext.AutoSave)
-            {
-                result = HandlingResult.Completed;
-                return;
-            }
-
-            var root = node.Folder;
-            while (root.Parent != null) root = root.Parent;
-            // Only nodes under a root whose drive type is Versioned have revisions listed.
-            if (root.Drive.DriveType != FileSystemNodeKinds.RootKind.Versioned.ToString())
-            {
-                result = HandlingResult.Completed;
-            }
-            else
-            {
-                var staleItems = new List<ChangeRecord>(items);
-                var revisions = new List<BackupRevision>(RevisionProvider.GetRevisions(new FileInfo(ItemPathExtensions.Path(node))));
-
-                foreach (var revision in revisions)
-                {
-                    // Records are matched by file type alone. SingleOrDefault throws if two items
-                    // share a type.
-                    var d = items.Where(v => v.FileType == (int)revision.Type).SingleOrDefault();
-
-                    if (d == null || d.IsDeleted)
-                    {
-                        var x = false;
-                        if (x = (d != null))
-                        {
-                            items.Remove(d);
-                            staleItems.Remove(d);
-                        }
-
-                        //check if a concurrent save is trying to glue it back
-                        var pendingEntries = FileSystemVShellDataContext.EntryStore.FileEntries;
-                        // A non-deleted pending store record for the same node and type is reused
-                        // instead of creating a duplicate.
-                        d = pendingEntries.Where(v => v.NodeID == node.NodeID && v.FileType == (int)revision.Type && !v.IsDeleted).SingleOrDefault();
-                        if (d == null)
-                        {
-                            d = new ChangeRecord()
-                            {
-                                EntryId = Guid.NewGuid().ToString(),
-                                IsNew = true,
-                                IsModified = true,
-
-                                FileType = (int)revision.Type,
-                                TypeName = FileTypeNames.Items[(int)revision.Type - 1],
-                                Name = revision.Name,
-                                Size = revision.Size,
-
-                                NodeID = node.NodeID,
-                                Owner = node
-                            };
-                            changes.Add(d);
-                        }
-                        // Added whether it was reused or new. Only a new record goes into changes.
-                        items.Add(d);
-                    }
-                    else staleItems.Remove(d);
-
-                }
-
-                //purge the entries that are no longer valid
-                foreach (var staleItem in staleItems)
-                {
-                    var d = staleItem;
-
-                    d.IsDeleted = true;
-                    changes.Add(d);
-                }
-
-                result = HandlingResult.Completed;
             }
         }
     }

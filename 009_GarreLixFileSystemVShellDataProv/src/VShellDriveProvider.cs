@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     /// </summary>
     public class VShellDriveProvider : DataProviderBase
     {
-        public override void ResolveDriveEntry(DriveEntity source, EntitySet<DirectoryItem> entries, List<DirectoryItem> changed, ref HandlingResult result)
+        public override void ResolveDriveEntry(DriveEntry source, EntitySet<DirectoryItem> entries, List<DirectoryItem> changed, ref HandlingResult result)
         {
             DriveInfo drive = new DriveInfo(source.__1554702445);
 

@@ -11,20 +11,20 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     {
         public override void SynchronizeFiles(
             AudioRequestContext context
-            ,EntitySet<FileRecord2>
-            existing,List<FileRecord2
+            ,EntitySet<FileMetadata>
+            existing,List<FileMetadata
             >changes,ref 
             HandlingResult result)
         {
             // A copy, so entries can be struck off while the loop adds to and removes from the
             // real set; whatever is left at the end had no matching application.
-            List<FileRecord2
-                > remaining= new List<FileRecord2
+            List<FileMetadata
+                > remaining= new List<FileMetadata
                     >(
                     existing);
             // Reassigned on every pass, so a value from one application never carries over to the
             // next.
-            FileRecord2		existingRecord=null;
+            FileMetadata		existingRecord=null;
             #region IterationLooper2
 
             foreach (var application in DataContext.GetAudioApplications(context))
@@ -52,7 +52,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     }
                     else
                     {
-                        ConcurrentBag<FileRecord2
+                        ConcurrentBag<FileMetadata
                             > pending =FileSystemVShellDataContext.EntryStore.PendingRecords;
                         #region ExecuteFindNamedObject
                         {
@@ -70,7 +70,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     if (existingRecord==null || ((ScriptibleEntity)existingRecord).IsDeleted) //deleted
                     {
                         existingRecord=
-                            new FileRecord2();
+                            new FileMetadata();
                         ((ScriptibleEntity)existingRecord).IsNew=true;
                         ((ScriptibleEntity)existingRecord).IsDirty=true;
                         ((FileMetadata)existingRecord).OwnerId=((FileFields)context).OwnerId;
@@ -103,8 +103,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		}
         public override void SkipFileSync(
             AudioRequestContext context
-            ,ref EntitySet<FileRecord2
-            >existing,List<FileRecord2
+            ,ref EntitySet<FileMetadata
+            >existing,List<FileMetadata
             >changes,ref 
             HandlingResult result
             )

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
-using GarreLix.Resources.Shared;
 using System.Collections.Generic;
 using System.Data.Linq;
 using System.Linq;
@@ -88,19 +87,19 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			}
 		}
 		public override void SyncDirectoryEntries
-		(DriveEntry drive, EntitySet<FileRecord> entries,
-  List<FileRecord> changed, ref HandlingResult result)
+		(DriveEntry drive, EntitySet<Folder> entries,
+  List<Folder> changed, ref HandlingResult result)
 		{
 			// Disabled drives skip all entry work but still report success.
 			if (drive._420817314)
 			{
 				// Every entry still in this copy at the end is marked deleted, so the live root
 				// entry must be removed from it first.
-				List<FileRecord> exist = new List<FileRecord>(entries);
+				List<Folder> exist = new List<Folder>(entries);
 				System.IO.DirectoryInfo directory = new System.IO.DirectoryInfo(drive.RootPath);
 				// SingleOrDefault throws if more than one entry has this drive as parent.
-				FileRecord entry = entries.Where(d => d.Parent != null &&
-					d.Parent.RootPath == drive.RootPath).SingleOrDefault();
+				Folder entry = entries.Where(d => d.Drive != null &&
+					d.Drive.RootPath == drive.RootPath).SingleOrDefault();
 				if (entry == null || entry.IsDeleted)
 				{
 					bool f = entry != null;
@@ -113,15 +112,15 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 					{
 						// With no live entry, a previously deleted folder for this drive is reused
 						// if one exists.
-						entry = FileSystemVShellDataContext.EntryStore.DeletedFolders.Where(d => d.Parent != null && d.Parent.RootPath == drive.RootPath).SingleOrDefault();
+						entry = FileSystemVShellDataContext.EntryStore.DeletedFolders.Where(d => d.Drive != null && d.Drive.RootPath == drive.RootPath).SingleOrDefault();
 					}
 					if (entry == null || entry.IsDeleted)
 					{
-						entry = new FileRecord();
+						entry = new Folder();
 						entry.IsNew = true;
 						entry.IsRoot = true;
 						entry.DiskId = drive.DiskId;
-						entry.Parent = drive;
+						entry.Drive = drive;
 						byte[] hash = null;
 						// The Id is derived from the lowercased full path, so the same folder
 						// always gets the same Id regardless of case.

@@ -179,7 +179,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
                                 zone.ParentId = zoneNode.ParentNode.ParentNode.Attributes["id"].Value;
                                 zone.ParentFolder = global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore.FoldersById[zone.ParentId];
                                 zone.OwnerId = ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.ConnectionSettings)parent).OwnerId;
-                                zone.Parent = parent;
+                                zone.LookupRoot = parent;
                                 ProviderExtensions.SetPrimaryNode(zone,zoneNode);
                                 changes.Add(zone);
                             }
