@@ -11,6 +11,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public sealed partial class ContextEntryStore
 	{
 		public StoreSet<RefItem> Accesses { get { return Set<RefItem>("Accesses"); } }
+		public StoreSet<AppEntry> AppEntries { get { return Set<AppEntry>("AppEntries"); } }
 		public StoreSet<DirectoryItem> ChangedDirectories { get { return Set<DirectoryItem>("ChangedDirectories"); } }
 		public StoreSet<DriveEntry> ChangedDrives { get { return Set<DriveEntry>("ChangedDrives"); } }
 		public StoreSet<FolderAccess> ChangedFolderAccesses { get { return Set<FolderAccess>("ChangedFolderAccesses"); } }
@@ -21,6 +22,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<DirectoryItem> _1122529738 { get { return Set<DirectoryItem>("Directories"); } }
 		public StoreSet<DirectoryItem> _515565006 { get { return Set<DirectoryItem>("PendingDirectoryItems"); } }
 		public StoreSet<DirectoryItem> PendingDirectories { get { return Set<DirectoryItem>("PendingDirectories"); } }
+		public StoreSet<DomainRecord> DomainAccesses { get { return Set<DomainRecord>("DomainAccesses"); } }
 		public StoreSet<DriveEntry> Drives { get { return Set<DriveEntry>("Drives"); } }
 		public StoreSet<DriveEntry> _1907021144 { get { return Set<DriveEntry>("Drives"); } }
 		public StoreSet<FileRecord16> FileRecords { get { return Set<FileRecord16>("FileHandlers"); } }
@@ -39,10 +41,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public StoreSet<FolderEntity2> PendingSpecialFolders { get { return Set<FolderEntity2>("PendingSpecialFolders"); } }
 		public StoreSet<FolderEntity2> SpecialFolders { get { return Set<FolderEntity2>("SpecialFolders"); } }
 		public StoreSet<FolderEntity2> SpecialFolderTable { get { return Set<FolderEntity2>("SpecialFolders"); } }
+		public StoreSet<DataItem> Storages { get { return Set<DataItem>("Storages"); } }
 
+		public void AddEntry(AppEntry record) { Set<AppEntry>("AppEntries").Add(record); }
 		public void AddFileRecord(Folder record) { Set<Folder>("FileRecords").Add(record); }
 		public void AddFolder(FolderRecord record) { Set<FolderRecord>("Folders").Add(record); }
+		public void AddStorage(DataItem record) { Set<DataItem>("Storages").Add(record); }
 
+		public ConcurrentBag<ShareItem> ShareItemBag { get { return Bag<ShareItem>("ShareItemBag"); } }
 		public ConcurrentBag<FileMetadata> PendingRecords { get { return Bag<FileMetadata>("PendingRecords"); } }
 	}
 }
