@@ -9,8 +9,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// One set of the entry store: records by key (EntityKey), filled on first use by the listeners of the
 	/// context's Loading moment whose bag is of this record type (the data providers' *Loading handlers: they
-	/// add to the bag and list the records they changed), then raising Loaded for each changed record. When a
-	/// table maps the type, the rows of the current context's table come in with the first use as well.
+	/// list the records they made or changed, which the set takes in with the bag's), then raising Loaded for
+	/// each changed record. When a table maps the type, the rows of the current context's table come in with
+	/// the first use as well.
 	/// </summary>
 	public sealed class StoreSet<T> : IEnumerable<T> where T : class
 	{
@@ -95,7 +96,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						all.Add(row);
 				changed = new List<T>();
 				FileSystemVShellDataContext.RaiseStoreLoading(all, changed);
-				foreach (T record in all)
+				foreach (T record in all.Concat(changed))
 				{
 					string key = KeyOf(record);
 					if (key != null) records.TryAdd(key, record);

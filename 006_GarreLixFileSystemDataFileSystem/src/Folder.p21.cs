@@ -36,7 +36,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public DriveEntry Drive { get; set; }
 		public string DiskId { get; set; }
 		public bool IsRoot { get; set; }
-		public string Comment { get; set; }
+		/// <summary>The folder's name (FolderName) as the drive synchronizer blanks it on a drive's root folder.</summary>
+		public string Comment { get { return Checksum; } set { Checksum = value; } }
 		public bool readOnly { get; set; }
 		public bool deviceIndependent { get; set; }
 		public bool deleted { get { return IsDeleted; } set { IsDeleted = value; } }

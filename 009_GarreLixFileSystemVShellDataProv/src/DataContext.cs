@@ -33,7 +33,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		public const string SecondaryManifestName = "__cgwdb.2";
 		public const string TextIndicesName = "text-indices";
 
-		private static System.DirectoryServices.AccountManagement.PrincipalSearchResult<System.DirectoryServices.AccountManagement.Principal> cachedPrincipalResults;
+		// The principals found (a PrincipalSearchResult), kept as a plain sequence so that the class loads where
+		// System.DirectoryServices.AccountManagement is missing (Mono); only the account lookups read it.
+		private static System.Collections.IEnumerable cachedPrincipalResults;
 
 		public static bool EnumerateNetworkShares { get { return IsInitialized; } set { IsInitialized = value; } }
 		public static bool IsSearchEnabled { get { return IsLoaded; } set { IsLoaded = value; } }

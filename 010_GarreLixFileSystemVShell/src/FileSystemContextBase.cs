@@ -243,7 +243,9 @@ namespace GarreLix.FileSystem.VShell
   /// <summary>
   /// இந்த வேரியபிள், சிஸ்டம் சம்பந்தமான தகவல்கள் மற்றும் செயல்பாட்டுத் தகவல்களை, மென்பொருள் உள்ளே செயல்படும்போது சேமித்து வைக்கின்ற வேரியபிள் ஆகும்
   /// </summary>
-  public static ApplicationRunContext AppRunContext = new ApplicationRunContext();
+  public static ApplicationRunContext AppRunContext { get { return appRunContext ?? (appRunContext = new ApplicationRunContext()); } }
+  // Made on first use: its dependency properties need PresentationCore, which the providers' start does not (Mono has none).
+  static ApplicationRunContext appRunContext;
 
   #endregion
  }
