@@ -23,7 +23,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         ImageItem _page = null;
         PropertyChangedEventHandler _delChanged = null;
-        FileEntry9 _entity = null;
+        Data.FileSystemVShellDB.FileEntry9 _entity = null;
         bool _disableAttached = false;
         /// <summary>
         /// The key used to find the record again through ParentContextRef when the item is
@@ -94,9 +94,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Only FileEntry9 records are attached. Any other value, null included, unhooks
                 // the old record's handler but leaves _entity as it was.
-                if (value is FileEntry9)
+                if (value is Data.FileSystemVShellDB.FileEntry9)
                 {
-                    _entity = value as FileEntry9;
+                    _entity = value as Data.FileSystemVShellDB.FileEntry9;
                     if (_entity != null) _entity.PropertyChanged += this._delChanged;
                     OnEntityChanged(_entity);
                 }
@@ -108,7 +108,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             System.Threading.SendOrPostCallback setFields;
             base.OnEntityChanged(value);
 
-            this._entity = value as FileEntry9;
+            this._entity = value as Data.FileSystemVShellDB.FileEntry9;
 
             if (this._entity != null)
             {
@@ -429,7 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             EncryptedItem _this = null;
 
-            if (!withoutEntity) { if (!FileSystemSyncView.IsEnabled) throw new Exception(""); _this = new EncryptedItem(new FileEntry9()); _this.IsVisible = false; _this.IsEditable = false; } else _this = new EncryptedItem();
+            if (!withoutEntity) { if (!FileSystemSyncView.IsEnabled) throw new Exception(""); _this = new EncryptedItem(new Data.FileSystemVShellDB.FileImage2()); _this.IsVisible = false; _this.IsEditable = false; } else _this = new EncryptedItem();
 
             if (_this != null)
             {
@@ -1049,9 +1049,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             base.Save(kinds);
             if (kinds == null || kinds.Contains(RecordKind.Image))
-            { this._customImageHandlers = null; (this.DataContext as FileEntry9).NeedsImageHandlersReload = true; }
+            { this._customImageHandlers = null; (this.DataContext as Data.FileSystemVShellDB.FileEntry9).NeedsImageHandlersReload = true; }
             if (kinds == null || kinds.Contains(RecordKind.Handlers))
-            { this._handlers = null; (this.DataContext as FileEntry9).NeedsFileReload = true; }
+            { this._handlers = null; (this.DataContext as Data.FileSystemVShellDB.FileEntry9).NeedsFileReload = true; }
         }
 
         /// <summary>
@@ -1061,8 +1061,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public override void Discard()
         {
             base.Discard();
-            this._customImageHandlers = null; (this.DataContext as FileEntry9).CustomImageHandlers = null;
-            this._handlers = null; (this.DataContext as FileEntry9).Handlers = null;
+            this._customImageHandlers = null; (this.DataContext as Data.FileSystemVShellDB.FileEntry9).CustomImageHandlers = null;
+            this._handlers = null; (this.DataContext as Data.FileSystemVShellDB.FileEntry9).Handlers = null;
         }
 
         #region CustomImageHandlers
@@ -1101,8 +1101,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (this._customImageHandlers.CurrentPageIndex != pageIndex) this._customImageHandlers.CurrentPageIndex = pageIndex;
             // The reload flag is set before the collection is read from the record, so that read
             // sees fresh data.
-            if (Refresh) (this.DataContext as FileEntry9).NeedsImageHandlersReload = true;
-            this._customImageHandlers.FileEntries = (this.DataContext as FileEntry9).CustomImageHandlers;
+            if (Refresh) (this.DataContext as Data.FileSystemVShellDB.FileEntry9).NeedsImageHandlersReload = true;
+            this._customImageHandlers.FileEntries = (this.DataContext as Data.FileSystemVShellDB.FileEntry9).CustomImageHandlers;
             this._customImageHandlers.Reload();
         }
 
@@ -1149,8 +1149,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             this._customImageHandlers.CacheSize = pageSize;
                         }
                         if (this._customImageHandlers.CurrentPageIndex != pageIndex) this._customImageHandlers.CurrentPageIndex = pageIndex;
-                        if (Refresh) (this.DataContext as FileEntry9).NeedsImageHandlersReload = true;
-                        this._customImageHandlers.FileEntries = (this.DataContext as FileEntry9).CustomImageHandlers;
+                        if (Refresh) (this.DataContext as Data.FileSystemVShellDB.FileEntry9).NeedsImageHandlersReload = true;
+                        this._customImageHandlers.FileEntries = (this.DataContext as Data.FileSystemVShellDB.FileEntry9).CustomImageHandlers;
                     }
                 }
             });
@@ -1201,8 +1201,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this._handlers.CacheSize = pageSize;
             }
             if (this._handlers.CurrentPageIndex != pageIndex) this._handlers.CurrentPageIndex = pageIndex;
-            if (Refresh) (this.DataContext as FileEntry9).NeedsFileReload = true;
-            this._handlers.FileEntries = (this.DataContext as FileEntry9).Handlers;
+            if (Refresh) (this.DataContext as Data.FileSystemVShellDB.FileEntry9).NeedsFileReload = true;
+            this._handlers.FileEntries = (this.DataContext as Data.FileSystemVShellDB.FileEntry9).Handlers;
             this._handlers.Reload();
         }
 
@@ -1238,8 +1238,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             this._handlers.CacheSize = pageSize;
                         }
                         if (this._handlers.CurrentPageIndex != pageIndex) this._handlers.CurrentPageIndex = pageIndex;
-                        if (Refresh) (this.DataContext as FileEntry9).NeedsFileReload = true;
-                        this._handlers.FileEntries = (this.DataContext as FileEntry9).Handlers;
+                        if (Refresh) (this.DataContext as Data.FileSystemVShellDB.FileEntry9).NeedsFileReload = true;
+                        this._handlers.FileEntries = (this.DataContext as Data.FileSystemVShellDB.FileEntry9).Handlers;
                     }
                 }
             });

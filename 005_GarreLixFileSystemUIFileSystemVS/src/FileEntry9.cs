@@ -119,6 +119,43 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
+		/// The record, its query source and the shared change flag under the names the role pages
+		/// (PagedRecordView) use for them.
+		/// </summary>
+		public StorageContext Entity
+		{
+			get { return this.Record4; }
+			set { this.Record4 = value; }
+		}
+
+		public PagedRecordView.QuerySourceBase QuerySource
+		{
+			get { return this.Loader; }
+			set { this.Loader = value; }
+		}
+
+		public static bool HasChanges
+		{
+			get { return HasPendingChanges; }
+			set { HasPendingChanges = value; }
+		}
+
+		/// <summary>
+		/// The record's pinned and deleted flags, by which the role pages choose their items.
+		/// </summary>
+		public bool IsPinned
+		{
+			get { return this.Record4 != null && ((RecordBase)this.Record4).IsPinned; }
+			set { if (this.Record4 != null) ((RecordBase)this.Record4).IsPinned = value; }
+		}
+
+		public bool IsDeleted
+		{
+			get { return this.Record4 != null && ((RecordBase)this.Record4).IsDeleted; }
+			set { if (this.Record4 != null) ((RecordBase)this.Record4).IsDeleted = value; }
+		}
+
+		/// <summary>
 		/// Returns a string representation of this business object
 		/// </summary>
 		/// <returns>The string representation</returns>

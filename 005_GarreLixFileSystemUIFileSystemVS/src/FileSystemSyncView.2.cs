@@ -195,7 +195,7 @@ public partial class FileSystemSyncView : DependencyObject {
             foreach ( FileSystem.Data.FileSystemVShellDB.ShareItem d in entities.Where((Func<FileSystem.Data.FileSystemVShellDB.ShareItem, bool>)(d => !((FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsEntityChanged)) /* avoid changed objects, they're loaded below */)
             {
                FileSystem.Data.FileSystemVShellDB.ShareItem entity = d;
-               FileSystem.UI.FileSystemVShellDB.LinkNode o = FileSystem.UI.FileSystemVShellDB.LinkNode.CreateInstance(true);
+               FileSystem.UI.FileSystemVShellDB.LinkNode o = FileSystem.UI.FileSystemVShellDB.LinkNode.Create(true);
                o.Entity = entity;
                items.Add(o);
             }
@@ -212,8 +212,8 @@ public partial class FileSystemSyncView : DependencyObject {
             {
                FileSystem.Data.FileSystemVShellDB.ShareItem entity = changed;
                FileSystem.UI.FileSystemVShellDB.LinkNode o = new FileSystem.UI.FileSystemVShellDB.LinkNode((FileSystem.Data.FileSystemVShellDB.LinkRecord)entity);
-               o.IsReloaded = true;
-               FileSystem.UI.FileSystemVShellDB.LinkNode.ReloadPending = true;
+               o.IsDirty = true;
+               FileSystem.UI.FileSystemVShellDB.LinkNode.IsGlobalDirty = true;
                items.Add(o);
             }
          }

@@ -46,5 +46,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// changed entries to; FolderEntryAccessList.SetAutoSave puts a fresh one here.
 		/// </summary>
 		public static FolderEntryAccessList Current;
+
+		/// <summary>
+		/// The account systems (LinkNode entries), where the roles find their account system.
+		/// </summary>
+		public static AccountSystemRefCollection ShareTree;
 	}
 }

@@ -527,7 +527,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// rows not yet stored are added to the corresponding table now
 				foreach (Row i in page.SecondaryFilteredItems) {
 					Row item = i;
-					item.Validate();
+					item.PushToEntity();
 					if (item.IsHidden == false) {
 						if (!FileSystemSyncView.IsInitialized)
 							FolderProvider.InsertOnSubmit(item.Source as ItemDetail2);
@@ -652,15 +652,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				foreach (Row item in newRows) {
 					if (pendingRows == null) pendingRows = new ObservableCollection<Row>();
 					if (!item.IsPinned) {
-						if (pendingRows.Where(d => d.Key == item.Key).Count() == 0) {
+						if (pendingRows.Where(d => d.NoteId == item.NoteId).Count() == 0) {
 							if (!FileSystemSyncView.IsInitialized)
 								item.DataContext = FolderProvider;
 							else item.DataContext = NoteProvider;
 							pendingRows.Add(item);
 						}
 					} else
-						if (!trackedRows.TryGetValue(item.Key.ToString(), out tracked))
-						trackedRows.Add(item.Key.ToString(), item);
+						if (!trackedRows.TryGetValue(item.NoteId.ToString(), out tracked))
+						trackedRows.Add(item.NoteId.ToString(), item);
 					else
 						tracked.Source = item.Source;
 				}
@@ -669,14 +669,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (CurrentPage.Items == null)
 						CurrentPage.Items = new ObservableCollection<Row>();
 					if (!item.IsPinned) {
-						if (CurrentPage.Items.Where(d => d.Key == item.Key).Count() == 0) {
+						if (CurrentPage.Items.Where(d => d.NoteId == item.NoteId).Count() == 0) {
 							if (!FileSystemSyncView.IsInitialized)
 								item.DataContext = FolderProvider;
 							else item.DataContext = NoteProvider;
 							CurrentPage.Items.Add(item);
 						}
-					} else if (!trackedRows.TryGetValue(item.Key.ToString(), out tracked)) {
-						trackedRows.Add(item.Key.ToString(), item);
+					} else if (!trackedRows.TryGetValue(item.NoteId.ToString(), out tracked)) {
+						trackedRows.Add(item.NoteId.ToString(), item);
 						CurrentPage.Items.Add(item);
 					} else
 						tracked.Source = item.Source;
@@ -749,7 +749,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					v = new Row(summary);
 				else
 					if (!trackedRows.TryGetValue(summary._73495553.ToString(), out v)) return;
-				v.IsChanged = true;
+				v.IsDirty = true;
 				Row.HasPendingChanges = true;
 				loaded.Add(v);
 			}

@@ -123,19 +123,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             Items.Add(o);
             if (ItemAdded != null) ItemAdded(this, o);
           }
-          // Attach runs for rows added to any watched collection, Items included, but only while
+          // Refresh runs for rows added to any watched collection, Items included, but only while
           // the views are separate.
-          if (isOriginCollection) o.Attach();
+          if (isOriginCollection) o.Refresh();
         }
 
       if (e.OldItems != null)
         foreach (object i in e.OldItems) {
           o = (Row)i;
           if (isOriginCollection && !senderIsOriginCollection) Items.Remove(o);
-          // Detach runs only for rows removed from Items. A removal from a filtered view reaches
-          // Detach through the Items.Remove call above, which raises this handler again with Items
+          // Reset runs only for rows removed from Items. A removal from a filtered view reaches
+          // Reset through the Items.Remove call above, which raises this handler again with Items
           // as sender.
-          if (senderIsOriginCollection) o.Detach();
+          if (senderIsOriginCollection) o.Reset();
         }
     }
 
@@ -210,21 +210,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
           case 0:
             // The primary view takes rows that are primary or shared. The secondary view takes
             // rows that are not primary, so a shared row that is not primary appears in both.
-            if (direction == SortDirection.Ascending) e = Items.Where(d => (secondary && !d.IsPrimary) || (!secondary && (d.IsPrimary || d.IsShared))).OrderBy(d => d.Name); else e = Items.Where(d => (secondary && !d.IsPrimary) || (!secondary && (d.IsPrimary || d.IsShared))).OrderByDescending(d => d.Name);
+            if (direction == SortDirection.Ascending) e = Items.Where(d => (secondary && !d.IsAvailable) || (!secondary && (d.IsAvailable || d.IsLazyLoaded))).OrderBy(d => d.Name); else e = Items.Where(d => (secondary && !d.IsAvailable) || (!secondary && (d.IsAvailable || d.IsLazyLoaded))).OrderByDescending(d => d.Name);
             break;
           case 1:
-            if (direction == SortDirection.Ascending) e = Items.Where(d => (secondary && !d.IsPrimary) || (!secondary && (d.IsPrimary || d.IsShared))).OrderBy(d => d.Label); else e = Items.Where(d => (secondary && !d.IsPrimary) || (!secondary && (d.IsPrimary || d.IsShared))).OrderByDescending(d => d.Label);
+            if (direction == SortDirection.Ascending) e = Items.Where(d => (secondary && !d.IsAvailable) || (!secondary && (d.IsAvailable || d.IsLazyLoaded))).OrderBy(d => d.Label); else e = Items.Where(d => (secondary && !d.IsAvailable) || (!secondary && (d.IsAvailable || d.IsLazyLoaded))).OrderByDescending(d => d.Label);
             break;
           case 2:
-            if (direction == SortDirection.Ascending) e = Items.Where(d => (secondary && !d.IsPrimary) || (!secondary && (d.IsPrimary || d.IsShared))).OrderBy(d => d.Date); else e = Items.Where(d => (secondary && !d.IsPrimary) || (!secondary && (d.IsPrimary || d.IsShared))).OrderByDescending(d => d.Date);
+            if (direction == SortDirection.Ascending) e = Items.Where(d => (secondary && !d.IsAvailable) || (!secondary && (d.IsAvailable || d.IsLazyLoaded))).OrderBy(d => d.Date); else e = Items.Where(d => (secondary && !d.IsAvailable) || (!secondary && (d.IsAvailable || d.IsLazyLoaded))).OrderByDescending(d => d.Date);
             break;
           case 3:
-            if (direction == SortDirection.Ascending) e = Items.Where(d => (secondary && !d.IsPrimary) || (!secondary && (d.IsPrimary || d.IsShared))).OrderBy(d => d.Modified); else e = Items.Where(d => (secondary && !d.IsPrimary) || (!secondary && (d.IsPrimary || d.IsShared))).OrderByDescending(d => d.Modified);
+            if (direction == SortDirection.Ascending) e = Items.Where(d => (secondary && !d.IsAvailable) || (!secondary && (d.IsAvailable || d.IsLazyLoaded))).OrderBy(d => d.Modified); else e = Items.Where(d => (secondary && !d.IsAvailable) || (!secondary && (d.IsAvailable || d.IsLazyLoaded))).OrderByDescending(d => d.Modified);
             break;
           // Column 4 has no case and falls through to the unsorted default, matching
           // IsNotPinnedColumn.
           case 5:
-            if (direction == SortDirection.Ascending) e = Items.Where(d => (secondary && !d.IsPrimary) || (!secondary && (d.IsPrimary || d.IsShared))).OrderBy(d => d.Title); else e = Items.Where(d => (secondary && !d.IsPrimary) || (!secondary && (d.IsPrimary || d.IsShared))).OrderByDescending(d => d.Title);
+            if (direction == SortDirection.Ascending) e = Items.Where(d => (secondary && !d.IsAvailable) || (!secondary && (d.IsAvailable || d.IsLazyLoaded))).OrderBy(d => d.Title); else e = Items.Where(d => (secondary && !d.IsAvailable) || (!secondary && (d.IsAvailable || d.IsLazyLoaded))).OrderByDescending(d => d.Title);
             break;
           default:
             // This assigns the field directly and bypasses SetCollection, so no handler is moved.

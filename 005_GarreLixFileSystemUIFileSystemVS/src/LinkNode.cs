@@ -205,7 +205,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                     }
                                     if ((entity != null))
                                     {
-                                        return entity.Key;
+                                        return entity.EntityKey;
                                     }
                                 }
                                 return this.GetValue(KeyProperty);
@@ -222,7 +222,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                     }
                                     if ((entity != null))
                                     {
-                                        return entity.Key;
+                                        return entity.EntityKey;
                                     }
                                 }
                                 return this.GetValue(KeyProperty);
@@ -607,7 +607,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			// Copies the key back into the record. Key returns the record's own key while IsLoaded
 			// is true, and the bound KeyProperty value otherwise.
-			entity.Key = this.Key;
+			entity._1892118731 = this.Key;
 		}
 		
 		public bool IsDirty
@@ -712,8 +712,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// keyCache is stored here so the Entity getter can later fetch the record again by
 				// key.
 				update = new System.Threading.SendOrPostCallback((object v) => {
-                    this.SetValue(KeyProperty, entity.Key);
-                    keyCache = this.entity.Key;
+                    this.SetValue(KeyProperty, entity.EntityKey);
+                    keyCache = this.entity.EntityKey;
                     this.SetValue(TitleProperty, this.entity.Title);
                 });
 			}
@@ -852,10 +852,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         case "Key":
                             // Written only when different. keyCache moves with it, so a later
                             // reload of the record by key uses the current key.
-                            if (((string)(this.GetValue(KeyProperty))) != this.entity.Key)
+                            if (((string)(this.GetValue(KeyProperty))) != this.entity.EntityKey)
                             {
-                                this.SetValue(KeyProperty, this.entity.Key);
-                                this.keyCache = this.entity.Key;
+                                this.SetValue(KeyProperty, this.entity.EntityKey);
+                                this.keyCache = this.entity.EntityKey;
                             }
                             break;
                         case "Title":

@@ -2632,7 +2632,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (var item in page.ArchivedItems)
                 {
                     var v = item;
-                    v.UpdateState();
+                    v.CopyValuesToEntity();
                     if (!v.IsHidden)
                     {
                         if (!FileSystemSyncView.IsInitialized)
@@ -2640,7 +2640,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         else
                             RoleSource.InsertOnSubmit(v.Entity as AccessRoleRecord);
                         v.IsHidden = true;
-                        v.State = ContentMode.Inserted;
+                        v.CurrentAccessMode = ContentMode.Inserted;
                     }
                 }
             }

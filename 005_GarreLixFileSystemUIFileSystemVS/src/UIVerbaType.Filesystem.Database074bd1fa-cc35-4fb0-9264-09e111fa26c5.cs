@@ -129,6 +129,33 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			set { if (BackingEntity != null) BackingEntity.IsPinned = value; }
 		}
 
+		/// <summary>
+		/// The same flags, record, keys and hooks under the names the file queries (FileSystemQuery)
+		/// and their result pages (SortableItemSource) use: the stored flag is IsActive, the
+		/// hold flag ReadFromEntity, State is Mode, and the pages' container-state hooks are the
+		/// item's Refresh, Unload and rebind.
+		/// </summary>
+		public bool IsFileResultsShown { get { return IsActive; } set { IsActive = value; } }
+		public bool IsPersisted { get { return IsActive; } set { IsActive = value; } }
+		public bool matchPath { get { return ReadFromEntity; } set { ReadFromEntity = value; } }
+		public bool IsDiscarded { get { return ReadFromEntity; } set { ReadFromEntity = value; } }
+		public bool IsPinned { get { return ReadFromEntity; } set { ReadFromEntity = value; } }
+		public bool IsDeleted {
+			get { return BackingEntity != null && ((RecordBase)BackingEntity).IsDeleted; }
+			set { if (BackingEntity != null) ((RecordBase)BackingEntity).IsDeleted = value; }
+		}
+		public ContentMode State { get { return Mode; } set { Mode = value; } }
+		public static bool IsUpdated { get { return IsGlobalDirty; } set { IsGlobalDirty = value; } }
+		public AppEntry Entity { get { return BackingEntity; } set { BackingEntity = value; } }
+		public FileSystemQuery.EntryResolver Source { get { return Owner; } set { Owner = value; } }
+		public FileSystemQuery.EntryResolver DataSource { get { return Owner; } set { Owner = value; } }
+		public string AppKey { get { return ApplicationId; } }
+		public string FileKey { get { return FileId; } }
+		public void EndEdit() { CopyIdsToEntity(); }
+		public void RestoreContainerState() { Refresh(); }
+		public void SaveContainerState() { Unload(); }
+		public void RestoreChildContainerState() { RefreshFromEntity(currentEntity); }
+
 		public bool IsSelected {
 			get { return (bool)GetValue(IsSelectedProperty); }
 			set { SetValue(IsSelectedProperty, value); }

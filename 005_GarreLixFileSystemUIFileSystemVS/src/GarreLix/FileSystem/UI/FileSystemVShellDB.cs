@@ -131,6 +131,20 @@ namespace GarreLix.FileSystem.UI {
 				get {return Source != null ? ((DataFileSystemVShellDB.RecordBase)Source).IsLazyLoaded : true;}	
                 set { if (Source != null) ((DataFileSystemVShellDB.RecordBase)Source).IsLazyLoaded = value;}
 			}
+
+			/// <summary>
+			/// The record's pinned and deleted flags, by which the note page (FolderEntryNotePage)
+			/// chooses its rows.
+			/// </summary>
+			public bool IsPinned {
+				get {return Source != null && ((DataFileSystemVShellDB.RecordBase)Source).IsPinned;}
+				set { if (Source != null) ((DataFileSystemVShellDB.RecordBase)Source).IsPinned = value;}
+			}
+
+			public bool IsDeleted {
+				get {return Source != null && ((DataFileSystemVShellDB.RecordBase)Source).IsDeleted;}
+				set { if (Source != null) ((DataFileSystemVShellDB.RecordBase)Source).IsDeleted = value;}
+			}
             #endregion
                                 
 			#region IFileSystemVShellDB Dependency property wrapper
