@@ -90,6 +90,26 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		#endregion //DisplayMode
 		public bool IsHidden14 { get { return false; } }
 
+		/// <summary>
+		/// The record, its key, its query, the two record flags and the change flags under the names
+		/// the file list panel (FileListPanel) uses: the stored flag is IsVisible, the cached flag
+		/// UseLiveData.
+		/// </summary>
+		public GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem Data { get { return Entity; } set { Entity = value; } }
+		public string Id { get { return Name; } }
+		public FileListPanel.FilterBase Source { get { return EntityReference; } set { EntityReference = value; } }
+		public FileListPanel.FilterBase EntitySet { get { return EntityReference; } set { EntityReference = value; } }
+		public bool IsPersisted { get { return IsVisible; } set { IsVisible = value; } }
+		public bool IsCached { get { return UseLiveData; } set { UseLiveData = value; } }
+		public bool IsDeleted
+		{
+			get { return entity != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).IsDeleted; }
+			set { if (entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).IsDeleted = value; }
+		}
+		public bool IsChanged { get { return IsDirty; } set { IsDirty = value; } }
+		public static bool HasChanges { get { return SuppressNotifications; } set { SuppressNotifications = value; } }
+		public void UpdateRecord() { PushNameToEntity(); }
+
 		public void PushNameToEntity()
 		{
 			// Only differs from the record's own name when UseLiveData is false, since otherwise

@@ -107,6 +107,28 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
+        /// <summary>
+        /// The record, its query, the two record flags and the change flags under the names the
+        /// folder lists (FileListView2) use: the stored flag is IsEnabled, the pinned flag
+        /// IsEntityBacked, the shared change flag SavePending.
+        /// </summary>
+        public GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryEntity Entity { get { return Record3; } set { Record3 = value; } }
+        public GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryEntity Data { get { return Record3; } set { Record3 = value; } }
+        public FileListView2.SearchFilterBase Source { get { return EntityRepository; } set { EntityRepository = value; } }
+        public Boolean IsSaved { get { return IsEnabled; } set { IsEnabled = value; } }
+        public Boolean IsPersisted { get { return IsEnabled; } set { IsEnabled = value; } }
+        public Boolean IsPinned { get { return IsEntityBacked; } set { IsEntityBacked = value; } }
+        public Boolean IsDeleted
+        {
+            get { return Record3 != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Record3).IsDeleted; }
+            set { if (Record3 != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Record3).IsDeleted = value; }
+        }
+        public Boolean IsChanged { get { return PendingUpdate; } set { PendingUpdate = value; } }
+        public static Boolean HasChanges { get { return SavePending; } set { SavePending = value; } }
+        public static Boolean HasPendingChanges { get { return SavePending; } set { SavePending = value; } }
+        public ContentMode State { get { return Mode; } set { Mode = value; } }
+        public void EndEdit() { PushFileIdToRecord(); }
+
         public Boolean IsEnabled
         {
             get
