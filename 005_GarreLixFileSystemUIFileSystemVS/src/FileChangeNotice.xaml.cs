@@ -491,7 +491,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public ListingItem FileNode {
             get {
                 if (fileNode != null && !((Data.FileSystemVShellDB.RecordBase)fileNode.Entity).IsStale) return fileNode; else {
-                    fileNode = FileSystemSyncView.FileView.FindItem(FileId);
+                    fileNode = FileSystemSyncView.ListingTree.FindItem(FileId);
                     return fileNode;
                 }
             }
@@ -514,7 +514,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public ListingItem ReferenceNode {
             get {
                 if (referenceNode != null && !((Data.FileSystemVShellDB.RecordBase)referenceNode.Entity).IsStale) return referenceNode; else {
-                    referenceNode = FileSystemSyncView.FileView.FindItem(ReferenceId);
+                    referenceNode = FileSystemSyncView.ListingTree.FindItem(ReferenceId);
                     return referenceNode;
                 }
             }

@@ -30,7 +30,7 @@ public partial class FileSystemSyncView : DependencyObject {
             foreach ( FileSystem.Data.FileSystemVShellDB.FileItem2 d in entities.Where((Func<FileSystem.Data.FileSystemVShellDB.FileItem2, bool>)(d => !((FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsEntityChanged)) /* avoid changed objects, they're loaded below */)
             {
                FileSystem.Data.FileSystemVShellDB.FileItem2 entity = d;
-               FileSystem.UI.FileSystemVShellDB.FolderNode o = FileSystem.UI.FileSystemVShellDB.FolderNode.CreateInstance(true);
+               FileSystem.UI.FileSystemVShellDB.FolderNode o = FileSystem.UI.FileSystemVShellDB.FolderNode.Create(true);
                o.Entity = entity;
                items.Add(o);
             }
@@ -56,8 +56,8 @@ public partial class FileSystemSyncView : DependencyObject {
                FileSystem.UI.FileSystemVShellDB.FolderNode o = new FileSystem.UI.FileSystemVShellDB.FolderNode((FileSystem.Data.FileSystemVShellDB.DataRecord8)entity);
                // Marks this node as a replacement. The class-wide flag on the next line is set for
                // every replacement built here and is never reset in this view.
-               o.IsReloaded = true;
-               FileSystem.UI.FileSystemVShellDB.FolderNode.ReloadPending = true;
+               o.IsDirty = true;
+               FileSystem.UI.FileSystemVShellDB.FolderNode.AnyChangePending = true;
                items.Add(o);
             }
          }
@@ -265,7 +265,7 @@ public partial class FileSystemSyncView : DependencyObject {
             foreach ( FileSystem.Data.FileSystemVShellDB.FolderRecord d in entities.Where((Func<FileSystem.Data.FileSystemVShellDB.FolderRecord, bool>)(d => !((FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsEntityChanged)) /* avoid changed objects, they're loaded below */)
             {
                FileSystem.Data.FileSystemVShellDB.FolderRecord entity = d;
-               FileSystem.UI.FileSystemVShellDB.PrinterNode o = FileSystem.UI.FileSystemVShellDB.PrinterNode.CreateInstance(true);
+               FileSystem.UI.FileSystemVShellDB.PrinterNode o = FileSystem.UI.FileSystemVShellDB.PrinterNode.Create(true);
                o.Entity = entity;
                items.Add(o);
             }
@@ -282,8 +282,8 @@ public partial class FileSystemSyncView : DependencyObject {
             {
                FileSystem.Data.FileSystemVShellDB.FolderRecord entity = changed;
                FileSystem.UI.FileSystemVShellDB.PrinterNode o = new FileSystem.UI.FileSystemVShellDB.PrinterNode((FileSystem.Data.FileSystemVShellDB.PrinterRecord)entity);
-               o.IsReloaded = true;
-               FileSystem.UI.FileSystemVShellDB.PrinterNode.ReloadPending = true;
+               o.IsDirty = true;
+               FileSystem.UI.FileSystemVShellDB.PrinterNode.GlobalDirty = true;
                items.Add(o);
             }
          }
@@ -335,7 +335,7 @@ public partial class FileSystemSyncView : DependencyObject {
             foreach ( FileSystem.Data.FileSystemVShellDB.AppEntryLegacyRecord d in entities.Where((Func<FileSystem.Data.FileSystemVShellDB.AppEntryLegacyRecord, bool>)(d => !((FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsEntityChanged)) /* avoid changed objects, they're loaded below */)
             {
                FileSystem.Data.FileSystemVShellDB.AppEntryLegacyRecord entity = d;
-               FileSystem.UI.FileSystemVShellDB.MailNode o = FileSystem.UI.FileSystemVShellDB.MailNode.CreateInstance(true);
+               FileSystem.UI.FileSystemVShellDB.MailNode o = FileSystem.UI.FileSystemVShellDB.MailNode.Create(true);
                o.Entity = entity;
                items.Add(o);
             }
@@ -352,8 +352,8 @@ public partial class FileSystemSyncView : DependencyObject {
             {
                FileSystem.Data.FileSystemVShellDB.AppEntryLegacyRecord entity = changed;
                FileSystem.UI.FileSystemVShellDB.MailNode o = new FileSystem.UI.FileSystemVShellDB.MailNode((FileSystem.Data.FileSystemVShellDB.MailRecord)entity);
-               o.IsReloaded = true;
-               FileSystem.UI.FileSystemVShellDB.MailNode.ReloadPending = true;
+               o.IsDirty = true;
+               FileSystem.UI.FileSystemVShellDB.MailNode.AnyDirty = true;
                items.Add(o);
             }
          }
@@ -405,7 +405,7 @@ public partial class FileSystemSyncView : DependencyObject {
             foreach ( FileSystem.Data.FileSystemVShellDB.FileRecord8 d in entities.Where((Func<FileSystem.Data.FileSystemVShellDB.FileRecord8, bool>)(d => !((FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsEntityChanged)) /* avoid changed objects, they're loaded below */)
             {
                FileSystem.Data.FileSystemVShellDB.FileRecord8 entity = d;
-               FileSystem.UI.FileSystemVShellDB.FileChangeWrapper o = FileSystem.UI.FileSystemVShellDB.FileChangeWrapper.CreateInstance(true);
+               FileSystem.UI.FileSystemVShellDB.FileChangeWrapper o = FileSystem.UI.FileSystemVShellDB.FileChangeWrapper.Create(true);
                o.Entity = entity;
                items.Add(o);
             }
@@ -422,8 +422,8 @@ public partial class FileSystemSyncView : DependencyObject {
             {
                FileSystem.Data.FileSystemVShellDB.FileRecord8 entity = changed;
                FileSystem.UI.FileSystemVShellDB.FileChangeWrapper o = new FileSystem.UI.FileSystemVShellDB.FileChangeWrapper((FileSystem.Data.FileSystemVShellDB.FileChangeItem)entity);
-               o.IsReloaded = true;
-               FileSystem.UI.FileSystemVShellDB.FileChangeWrapper.ReloadPending = true;
+               o.IsModified = true;
+               FileSystem.UI.FileSystemVShellDB.FileChangeWrapper.AnyModified = true;
                items.Add(o);
             }
          }
@@ -475,7 +475,7 @@ public partial class FileSystemSyncView : DependencyObject {
             foreach ( FileSystem.Data.FileSystemVShellDB.CategoryLegacyRecord d in entities.Where((Func<FileSystem.Data.FileSystemVShellDB.CategoryLegacyRecord, bool>)(d => !((FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsEntityChanged)) /* avoid changed objects, they're loaded below */)
             {
                FileSystem.Data.FileSystemVShellDB.CategoryLegacyRecord entity = d;
-               FileSystem.UI.FileSystemVShellDB.FileItem10 o = FileSystem.UI.FileSystemVShellDB.FileItem10.CreateInstance(true);
+               FileSystem.UI.FileSystemVShellDB.FileItem10 o = FileSystem.UI.FileSystemVShellDB.FileItem10.Create(true);
                o.Entity = entity;
                items.Add(o);
             }
@@ -492,8 +492,8 @@ public partial class FileSystemSyncView : DependencyObject {
             {
                FileSystem.Data.FileSystemVShellDB.CategoryLegacyRecord entity = changed;
                FileSystem.UI.FileSystemVShellDB.FileItem10 o = new FileSystem.UI.FileSystemVShellDB.FileItem10((FileSystem.Data.FileSystemVShellDB.FileOwner)entity);
-               o.IsReloaded = true;
-               FileSystem.UI.FileSystemVShellDB.FileItem10.ReloadPending = true;
+               o.IsDirty = true;
+               FileSystem.UI.FileSystemVShellDB.FileItem10.PendingChanges = true;
                items.Add(o);
             }
          }

@@ -35,8 +35,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (ApplicationRecordAlt Source_loopVariable in SourceEntitySetList.Where(d => ! d.IsPinned))
             {
                 Source = Source_loopVariable;
-                LinqInterfaceRecord = FileChangeRecord.New(true);
-                LinqInterfaceRecord.Source = Source;
+                LinqInterfaceRecord = FileChangeRecord.Create(true);
+                LinqInterfaceRecord.Entity = Source;
                 ModifiedRecords.Add(LinqInterfaceRecord);
             }
             // The page is created only when at least one new row arrives. A batch of pure updates
@@ -61,11 +61,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Updates wrap the record through the cast constructor rather than through
                 // New(true). They therefore address an existing row instead of creating one.
                 LinqInterfaceRecord = new FileChangeRecord((FileRecord15)Source);
-                LinqInterfaceRecord.PropertyUpdatedForced = true;
+                LinqInterfaceRecord.IsDirty = true;
                 // This flag is static, so it applies to the whole FileChangeRecord type, not just
                 // this row. Once any pinned record is seen, it stays true after the method
                 // returns. The same pattern repeats in every change handler below.
-                FileChangeRecord.PropertyUpdatedForcedSettedByDataContext = true;
+                FileChangeRecord.AnyDirty = true;
                 ModifiedRecords.Add(LinqInterfaceRecord);
             }
             if (ModifiedRecords.Count > 0)
@@ -93,8 +93,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (AudioRecordAlt Source_loopVariable in SourceEntitySetList.Where(d => ! d.IsPinned))
             {
                 Source = Source_loopVariable;
-                LinqInterfaceRecord = ListItem.New(true);
-                LinqInterfaceRecord.Source = Source;
+                LinqInterfaceRecord = ListItem.Create(true);
+                LinqInterfaceRecord.Entity = Source;
                 ModifiedRecords.Add(LinqInterfaceRecord);
             }
             if (ModifiedRecords.Count > 0)
@@ -111,8 +111,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 Source = Source_loopVariable;
                 LinqInterfaceRecord = new ListItem((FileRecord22)Source);
-                LinqInterfaceRecord.PropertyUpdatedForced = true;
-                ListItem.PropertyUpdatedForcedSettedByDataContext = true;
+                LinqInterfaceRecord.IsDirty = true;
+                ListItem.HasPendingChanges = true;
                 ModifiedRecords.Add(LinqInterfaceRecord);
             }
             if (ModifiedRecords.Count > 0)
@@ -272,8 +272,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (DomainRecordAlt Source_loopVariable in SourceEntitySetList.Where(d => ! d.IsPinned))
             {
                 Source = Source_loopVariable;
-                LinqInterfaceRecord = LinkChangeRecord.New(true);
-                LinqInterfaceRecord.Source = Source;
+                LinqInterfaceRecord = LinkChangeRecord.Create(true);
+                LinqInterfaceRecord.Entity = Source;
                 ModifiedRecords.Add(LinqInterfaceRecord);
             }
             if (ModifiedRecords.Count > 0)
@@ -290,8 +290,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 Source = Source_loopVariable;
                 LinqInterfaceRecord = new LinkChangeRecord((LinkInfo)Source);
-                LinqInterfaceRecord.PropertyUpdatedForced = true;
-                LinkChangeRecord.PropertyUpdatedForcedSettedByDataContext = true;
+                LinqInterfaceRecord.IsDirty = true;
+                LinkChangeRecord.PendingSave = true;
                 ModifiedRecords.Add(LinqInterfaceRecord);
             }
             if (ModifiedRecords.Count > 0)
@@ -356,8 +356,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (ItemDetail Source_loopVariable in SourceEntitySetList.Where(d => ! d.IsPinned))
             {
                 Source = Source_loopVariable;
-                LinqInterfaceRecord = FileItem8.New(true);
-                LinqInterfaceRecord.Source = Source;
+                LinqInterfaceRecord = FileItem8.Create(true);
+                LinqInterfaceRecord.Entity = Source;
                 ModifiedRecords.Add(LinqInterfaceRecord);
             }
             if (ModifiedRecords.Count > 0)
@@ -374,8 +374,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 Source = Source_loopVariable;
                 LinqInterfaceRecord = new FileItem8((ItemSummary)Source);
-                LinqInterfaceRecord.PropertyUpdatedForced = true;
-                FileItem8.PropertyUpdatedForcedSettedByDataContext = true;
+                LinqInterfaceRecord.IsModified = true;
+                FileItem8.AnyModified = true;
                 ModifiedRecords.Add(LinqInterfaceRecord);
             }
             if (ModifiedRecords.Count > 0)
@@ -403,8 +403,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (FileEntry18 Source_loopVariable in SourceEntitySetList.Where(d => ! d.IsPinned))
             {
                 Source = Source_loopVariable;
-                LinqInterfaceRecord = ShareEntryChangeRecord.New(true);
-                LinqInterfaceRecord.Source = Source;
+                LinqInterfaceRecord = ShareEntryChangeRecord.Create(true);
+                LinqInterfaceRecord.Entity = Source;
                 ModifiedRecords.Add(LinqInterfaceRecord);
             }
             if (ModifiedRecords.Count > 0)
@@ -421,8 +421,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 Source = Source_loopVariable;
                 LinqInterfaceRecord = new ShareEntryChangeRecord((ShareInfoB)Source);
-                LinqInterfaceRecord.PropertyUpdatedForced = true;
-                ShareEntryChangeRecord.PropertyUpdatedForcedSettedByDataContext = true;
+                LinqInterfaceRecord.IsModified = true;
+                ShareEntryChangeRecord.GlobalModified = true;
                 ModifiedRecords.Add(LinqInterfaceRecord);
             }
             if (ModifiedRecords.Count > 0)

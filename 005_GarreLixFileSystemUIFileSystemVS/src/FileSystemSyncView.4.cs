@@ -45,10 +45,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		
 			foreach( var d in records.Where( d => d.IsPinned ) ){
 				var item = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileItemDto( d );
-				item.IsFlagged = true;
+				item.IsLoading = true;
 				// This static flag is only ever set to true here and is never reset. One pinned
 				// record in any batch leaves it set for every later batch.
-				GarreLix.FileSystem.UI.FileSystemVShellDB.FileItemDto.AnyFlagged = true;
+				GarreLix.FileSystem.UI.FileSystemVShellDB.FileItemDto.IsGlobalLoading = true;
 				items.Add( item );
 				
 			}
@@ -91,7 +91,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// The view is notified once per batch rather than once per record. An empty result
 			// sends nothing.
 			if( items.Count > 0 )
-			FileRecordWriter.NotifyItemsChanged( items.ToArray() );
+			FileRecordWriter.UpdateItems( items.ToArray() );
 		}
 
 		/// <summary>
@@ -128,20 +128,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// The group is created only when there are unpinned items to add.
 				if( FileRecordWriter.ActiveGroup == null ){
 					FileRecordWriter.ActiveGroup = new GarreLix.FileSystem.UI.FileSystemVShellDB.SortableItemsViewModel();
-					FileRecordWriter.Groups.Add( FileRecordWriter.ActiveGroup );
+					FileRecordWriter.Pages.Add( FileRecordWriter.ActiveGroup );
 				}
 				FileRecordWriter.AddItems( items.ToArray() );
 				items.Clear();
 			}
 			foreach( var d in records.Where( d => d.IsPinned ) ){
 				var item = new GarreLix.FileSystem.UI.FileSystemVShellDB.ListItem2( d );
-				item.IsFlagged = true;
-				GarreLix.FileSystem.UI.FileSystemVShellDB.ListItem2.AnyFlagged = true;
+				item.IsChanged = true;
+				GarreLix.FileSystem.UI.FileSystemVShellDB.ListItem2.AnyChanged = true;
 				items.Add( item );
 				
 			}
 			if( items.Count > 0 )
-			FileRecordWriter.NotifyItemsChanged( items.ToArray() );
+			FileRecordWriter.UpdateItems( items.ToArray() );
 		}
 		/// <summary>
 		/// This uses the same register-if-absent-or-deleted rule as SyncFileRecords, applied to the
@@ -208,8 +208,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 			foreach( var d in records.Where( d => d.IsPinned ) ){
 				var item = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6( d );
-				item.IsFlagged = true;
-				GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6.AnyFlagged = true;
+				item.IsDirty = true;
+				GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6.IsGlobalDirty = true;
 				items.Add( item );
 				
 			}
@@ -280,8 +280,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 			foreach( var d in records.Where( d => d.IsPinned ) ){
 				var item = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem2( d );
-				item.IsFlagged = true;
-				GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem2.AnyFlagged = true;
+				item.IsDirty = true;
+				GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem2.AnyDirty = true;
 				items.Add( item );
 				
 			}
@@ -391,8 +391,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 			foreach( var d in records.Where( d => d.IsPinned ) ){
 				var item = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileEntry6( d );
-				item.IsFlagged = true;
-				GarreLix.FileSystem.UI.FileSystemVShellDB.FileEntry6.AnyFlagged = true;
+				item.IsEntityChanged = true;
+				GarreLix.FileSystem.UI.FileSystemVShellDB.FileEntry6.HasAnyEntityDataChanged = true;
 				items.Add( item );
 				
 			}

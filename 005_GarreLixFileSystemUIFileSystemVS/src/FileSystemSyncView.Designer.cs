@@ -40,8 +40,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				record = entity;
 				item=new Item2(record);
 				
-				((GarreLix.FileSystem.UI.FileSystemVShellDB.Item2)item).IsUpdated=true;
-				Item2.HasUpdates=true;
+				((GarreLix.FileSystem.UI.FileSystemVShellDB.Item2)item).IsDirty=true;
+				Item2.HasPendingChanges=true;
 				
 				items.Add(item);
 			} if(items.Count>0)FolderSink.UpdateItems(items.ToArray());
@@ -61,7 +61,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			StoreItem item;
 			foreach(GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2 entity in records.Where(e => !e.IsPinned)) {
 				record = entity;
-				item=StoreItem.CreateInstance(true);
+				item=StoreItem.Create(true);
 				item.Entity=record;
 				items.Add(item);
 			} if(items.Count>0){
@@ -78,8 +78,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				record = entity;
 				item=new StoreItem(record);
 				
-				((GarreLix.FileSystem.UI.FileSystemVShellDB.StoreItem)item).IsUpdated=true;
-				StoreItem.HasUpdates=true;
+				((GarreLix.FileSystem.UI.FileSystemVShellDB.StoreItem)item).PendingUpdate=true;
+				StoreItem.SavePending=true;
 				
 				items.Add(item);
 			} if(items.Count>0)FileSink.UpdateItems(items.ToArray());
@@ -240,7 +240,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			TreeItem item;
 			foreach(GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry2 entity in records.Where(e => !e.IsPinned)) {
 				record = entity;
-				item=TreeItem.CreateInstance(true);
+				item=TreeItem.Create(true);
 				item.Entity=record;
 				items.Add(item);
 			} if(items.Count>0){
@@ -257,8 +257,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				record = entity;
 				item=new TreeItem(record);
 				
-				((GarreLix.FileSystem.UI.FileSystemVShellDB.TreeItem)item).IsUpdated=true;
-				TreeItem.HasUpdates=true;
+				((GarreLix.FileSystem.UI.FileSystemVShellDB.TreeItem)item).IsDirty=true;
+				TreeItem.IsGlobalDirty=true;
 				
 				items.Add(item);
 			} if(items.Count>0)LinkSink.UpdateItems(items.ToArray());
@@ -305,7 +305,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			EntryWrapper item;
 			foreach(GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord entity in records.Where(e => !e.IsPinned)) {
 				record = entity;
-				item=EntryWrapper.CreateInstance(true);
+				item=EntryWrapper.Create(true);
 				item.Entity=record;
 				items.Add(item);
 			} if(items.Count>0){
@@ -322,8 +322,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				record = entity;
 				item=new EntryWrapper(record);
 				
-				((GarreLix.FileSystem.UI.FileSystemVShellDB.EntryWrapper)item).IsUpdated=true;
-				EntryWrapper.HasUpdates=true;
+				((GarreLix.FileSystem.UI.FileSystemVShellDB.EntryWrapper)item).IsModified=true;
+				EntryWrapper.HasPendingChanges=true;
 				
 				items.Add(item);
 			} if(items.Count>0)TaskSink.NotifyChanged(items.ToArray());

@@ -51,5 +51,50 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// The account systems (LinkNode entries), where the roles find their account system.
 		/// </summary>
 		public static AccountSystemRefCollection ShareTree;
+
+		/// <summary>
+		/// The views the hub's record handlers hand their items to and the items find their relatives
+		/// in, each typed by the item it holds: FileChangeRecord rows (AppInfoGrid), ListItem rows
+		/// (AudioColumns), FileItemDto rows (AudioStreamViewModel), Item2 rows (ShellDatabaseView),
+		/// StoreItem rows (FileListView2), ArchiveItem rows (FileListView3), EncryptedItem rows
+		/// (FileListView17), ImageExifItem pages (FileListView12), FileRecord3 rows (FileListControl2),
+		/// ShareEntryChangeRecord rows (FileBrowserViewModel), ItemRecord rows (FileListView4),
+		/// FileItem5 rows (PagedFileView), FileEntry10 rows (FileListView15), ListItem2 rows
+		/// (ReferenceChainHost), FileItem4 rows (FileMessageViewModel), AttachmentLink rows
+		/// (SitePager), FileItem12 rows (DataSourceView), FileSystemDataSource rows (FileFilterCatalog),
+		/// FileEntryViewModel rows (FileNodeDataStream) and FileItemView rows (FileListView10).
+		/// </summary>
+		public static AppInfoGrid FileApplier;
+		public static AppInfoGrid FileChanges;
+		public static AudioColumns PartApplier;
+		public static AudioColumns PartChanges;
+		public static AudioStreamViewModel FileItemWriter;
+		public static AudioStreamViewModel FileItemRoot;
+		public static ShellDatabaseView FolderSink;
+		public static ShellDatabaseView FolderTree2;
+		public static FileListView2 FileSink;
+		public static FileListView3 FileTree2;
+		public static FileListView17 ShareTree2;
+		public static FileListView12 VolumeTree;
+		public static FileListView12 VolumeSink;
+		public static FileListControl2 LinkTree;
+		public static FileBrowserViewModel ShareEntryApplier;
+		public static FileBrowserViewModel ShareEntryChanges;
+		public static FileListView4 FolderEntryChanges;
+		public static PagedFileView FolderApplier;
+		public static FileListView15 LinkItemRoot;
+		public static ReferenceChainHost FileRecordWriter;
+		public static FileMessageViewModel DatabaseView;
+		public static SitePager __621734210;
+		public static DataSourceView NodeProvider;
+		public static FileFilterCatalog DataSourceApplier;
+		public static FileFilterCatalog ItemSource;
+		public static FileFilterCatalog __907535818;
+		public static FileNodeDataStream EntryList;
+		public static FileListView10 FileList;
+		public static FileListView10 FileMessages;
+		public static FileListView10 Folders;
+		public static FileListView10 HandlerGroups;
+		public static FileListView10 Icons;
 	}
 }

@@ -500,7 +500,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						// A host factory, when one is set, supplies each host, so callers can
 						// substitute their own PageHost type.
-						PageHost host = FileSystemSyncView.HostFactory == null ? new PageHost() : FileSystemSyncView.HostFactory.CreateHost();
+						PageHost host = FileSystemSyncView.ViewFactory == null ? new PageHost() : FileSystemSyncView.ViewFactory.Create();
 						host.Kind = kind;
 						host.BaseKind = baseKind;
 						host.Name = name;

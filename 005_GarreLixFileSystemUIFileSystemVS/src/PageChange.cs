@@ -716,7 +716,7 @@ public class PageChange : DependencyObject
 		// there is nothing to look up, and null is returned.
 		if (parentItem != null && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)parentItem.Record4).NeedsRefresh) return parentItem; if (Location == null) return null;
 			{
-				parentItem = FileSystemSyncView.FileEntries.FindByKey(Location);
+				parentItem = FileSystemSyncView.PendingView.FindByKey(Location);
 
 				return parentItem;
 			}

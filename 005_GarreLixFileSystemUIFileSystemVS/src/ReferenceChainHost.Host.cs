@@ -407,6 +407,63 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
+		/// The page new items go to; the hub makes one (and adds it to Pages) when there is none.
+		/// </summary>
+		public SortableItemsViewModel ActiveGroup { get; set; }
+
+		/// <summary>
+		/// New items (made from records the context hands over) go into ActiveGroup, or the last page.
+		/// </summary>
+		public void AddItems(ListItem2[] items)
+		{
+			if (!Dispatcher.CheckAccess())
+			{
+				Dispatcher.Invoke(new Action<ListItem2[]>(AddItems), new object[] { items });
+				return;
+			}
+			if (ActiveGroup == null && pages.Count == 0) Reload();
+			SortableItemsViewModel target = ActiveGroup ?? pages[pages.Count - 1];
+			if (target.Document == null) target.Document = this;
+			foreach (ListItem2 item in items)
+			{
+				item.Page = target;
+				item.Repository = repository;
+				if (!target.Items.Contains(item)) target.Items.Add(item);
+				if (item.Entity != null)
+				{
+					itemsByKey[string.Concat(item.Entity.ApplicationId, ":", item.Entity.FileId)] = item;
+					rows.Add(item.Entity);
+				}
+				itemTotal++;
+			}
+			if ((object)Changed != null) Changed();
+		}
+
+		/// <summary>
+		/// Changed items: a listed item with the same keys takes the item's record; one not listed
+		/// yet is added.
+		/// </summary>
+		public void UpdateItems(ListItem2[] items)
+		{
+			if (!Dispatcher.CheckAccess())
+			{
+				Dispatcher.Invoke(new Action<ListItem2[]>(UpdateItems), new object[] { items });
+				return;
+			}
+			List<ListItem2> added = new List<ListItem2>();
+			foreach (ListItem2 item in items)
+			{
+				ListItem2 listed;
+				if (item.Entity != null && itemsByKey.TryGetValue(string.Concat(item.Entity.ApplicationId, ":", item.Entity.FileId), out listed) && listed != item && pages.Any(p => p.Items.Contains(listed)))
+					listed.Entity = item.Entity;
+				else if (!pages.Any(p => p.Items.Contains(item)))
+					added.Add(item);
+			}
+			if (added.Count > 0) AddItems(added.ToArray());
+			else if ((object)Changed != null) Changed();
+		}
+
+		/// <summary>
 		/// Takes the records the context hands over: one already listed gets its record again, a
 		/// new one goes into the last page.
 		/// </summary>
