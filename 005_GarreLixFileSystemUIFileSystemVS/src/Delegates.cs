@@ -15,7 +15,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public delegate void DocumentHandler(IDocumentEntity entity);
 	public delegate void SearchCompletedHandler(object sender, FilterItem item);
 	public delegate void ErrorRaisedHandler(object sender, FileEntryViewModel3 item);
-	public delegate void ProgressHandler(object sender, Answer item);
 	public delegate void FileOpenedHandler(object sender, DbItem item);
 	public delegate void FileClosedHandler(object sender, FileClosedArgs item);
 	public delegate void StatusChangedHandler(object sender, EncryptedItem item);
@@ -57,7 +56,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public delegate void LockHandler(object sender, FileChangeRecord item);
 	public delegate void UnlockHandler(object sender, NodeUpdate item);
 	public delegate void ScrollHandler(object sender, PrinterNode item);
-	public delegate void ZoomHandler(object sender, ListItem3 item);
+	public delegate void ZoomHandler(object sender, FileEntryModel item);
 	public delegate void WindowResizedHandler(object sender, FileEntry4 item);
 	public delegate void ShareHandler(object sender, ColumnEntry2 item);
 	public delegate void CopyHandler(object sender, Candidate item);

@@ -575,6 +575,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 		}
 
+		/// <summary>
+		/// Reads the record's values into the model again (its list's RefreshItems).
+		/// </summary>
+		public void ResetByPropertyChangedEvent()
+		{
+			BindRecord(linkedEntity);
+		}
+
 		public void Flush()
 		{
 		}

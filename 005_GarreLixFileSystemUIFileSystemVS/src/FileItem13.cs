@@ -1325,16 +1325,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			if (!Refresh && executableHandlers != null) return;
 			if (executableHandlers == null) executableHandlers = new ItemStatus();
-			if(executableHandlers.PageIndex !=  pageSpan)
+			if(executableHandlers.PageWindow !=  pageSpan)
 			{
-				executableHandlers.PageIndex = pageSpan;
 				executableHandlers.PageWindow = pageSpan;
+				executableHandlers.PageStep = pageSpan;
 			}
 			if (executableHandlers.CurrentPageIndex != pageSize) executableHandlers.CurrentPageIndex = pageSize;
 			if (!FileSystemSyncView.IsInitialized)
 			{
 				if(Refresh)	(Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ExecutableHandlersLoaded = false;
-				executableHandlers.ItemSet = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ExecutableHandlers;
+				executableHandlers.CurrentRecords = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ExecutableHandlers;
 			}
 		}
 		public IAsyncResult BeginLoadExecutableHandlers(Dispatcher dispatcher, AsyncCallback callback, object state)
@@ -1370,16 +1370,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							return;
 						}
 						dispatcher.Invoke(new Action(() => executableHandlers = new ItemStatus()));
-						if (executableHandlers.PageIndex != pageSpan)
+						if (executableHandlers.PageWindow != pageSpan)
 						{
-							executableHandlers.PageIndex = pageSpan;
 							executableHandlers.PageWindow = pageSpan;
+							executableHandlers.PageStep = pageSpan;
 						}
 						if (executableHandlers.CurrentPageIndex != pageSize) executableHandlers.CurrentPageIndex = pageSize;
 						if (!FileSystemSyncView.IsInitialized)
 						{
 							if (Refresh) (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ExecutableHandlersLoaded = false;
-							executableHandlers.ItemSet = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ExecutableHandlers;
+							executableHandlers.CurrentRecords = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ExecutableHandlers;
 						}
 					} } );
 			return load.BeginInvoke((ar) => EndLoadExecutableHandlers(ar, callback), state);
@@ -2241,7 +2241,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (host != null)
 						host.Source = ExecutableHandlers;
 
-					var pages = ExecutableHandlers.GetActivePages();
+					var pages = ExecutableHandlers.GetVisiblePages();
 					if (Page != null)
 						Page.Filter.UnsubscribeFromContext();
 					return pages;
@@ -2398,7 +2398,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (host != null)
                 host.Source = ExecutableHandlers;
 
-                var pages = ExecutableHandlers.GetActivePages();
+                var pages = ExecutableHandlers.GetVisiblePages();
 
                 if (Page != null)
                 Page.Filter.UnsubscribeFromContext();
@@ -2503,9 +2503,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				pages = new List<IPageSource>();
 				if (ExecutableHandlers.CanUndo)
 				{
-					ExecutableHandlers.ShiftWindowLocked(ExecutableHandlers.PageIndex, out succeeded);
+					ExecutableHandlers.ShiftWindowLocked(ExecutableHandlers.PageWindow, out succeeded);
 					if (succeeded)
-						foreach (SortedItemList item in ExecutableHandlers.ActivePages)
+						foreach (SortedItemList item in ExecutableHandlers.VisiblePages)
 						{
 							IPageSource source = item;
 							pages.Add(source);
@@ -2610,9 +2610,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				pages = new List<IPageSource>();
 				if (ExecutableHandlers.CanRedo)
 				{
-					ExecutableHandlers.ShiftWindowLocked(-ExecutableHandlers.PageIndex, out succeeded);
+					ExecutableHandlers.ShiftWindowLocked(-ExecutableHandlers.PageWindow, out succeeded);
 					if (succeeded)
-						foreach (SortedItemList item in ExecutableHandlers.ActivePages)
+						foreach (SortedItemList item in ExecutableHandlers.VisiblePages)
 						{
 							IPageSource source = item;
 							pages.Add(source);

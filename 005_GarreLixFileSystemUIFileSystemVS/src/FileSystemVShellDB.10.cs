@@ -10,8 +10,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	public delegate void ItemCreatedHandler(object sender, PageChange item);
 
-	public delegate void ItemUpdatedHandler(object sender, Answer item);
-
 	public delegate void ItemDeletedHandler2(object sender, ListItem item);
 
 	public delegate void ItemLoadedHandler(object sender, Row item);
@@ -76,7 +74,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	public delegate void ItemQueuedHandler(object sender, FileItem7 item);
 
-	public delegate void ItemStoredHandler(object sender, ListItem3 item);
+	public delegate void ItemStoredHandler(object sender, FileEntryModel item);
 
 	public delegate void ItemAuditHandler(object sender, ItemPairEventArgs e);
 

@@ -7,12 +7,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     /// Both constructors are private, so instances can only be created from inside this class;
     /// screens use only the static command fields below.
     /// </summary>
-    public class ProblemRunner2 : CommandBase< ListItem3 > {
-        private ProblemRunner2( EntityHandler<ListItem3> exe, EntityFilter<ListItem3> prob ) : base( exe, prob ) { }
+    public class ProblemRunner2 : CommandBase< FileEntryModel > {
+        private ProblemRunner2( EntityHandler<FileEntryModel> exe, EntityFilter<FileEntryModel> prob ) : base( exe, prob ) { }
         /// <summary>
         /// Validators are passed to the base alongside the handler and filter.
         /// </summary>
-        private ProblemRunner2( EntityHandler<ListItem3> exe, EntityFilter<ListItem3> prob, EntityMatcher<ListItem3>[] validators ) : base( exe, prob, validators ) { }
+        private ProblemRunner2( EntityHandler<FileEntryModel> exe, EntityFilter<FileEntryModel> prob, EntityMatcher<FileEntryModel>[] validators ) : base( exe, prob, validators ) { }
         #endregion
         #region Commands
         /// <summary>

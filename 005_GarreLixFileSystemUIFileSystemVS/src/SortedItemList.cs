@@ -24,7 +24,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // delegate would not unsubscribe.
             myCollectionChangedEvent = new NotifyCollectionChangedEventHandler(SortedItemList_CollectionChanged);
             // Goes through the setter so the handler is attached to the root collection.
-            Items = new ObservableCollection<ListItem3>();
+            Items = new ObservableCollection<FileEntryModel>();
 
             // Each instance takes the next counter value, so the first list made after Reset gets
             // PageCount 0.
@@ -110,7 +110,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set { _status = value; }
         }
 
-        public ObservableCollection<ListItem3> Items
+        public ObservableCollection<FileEntryModel> Items
         {
             get
             {
@@ -124,7 +124,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         }
 
-        public ObservableCollection<ListItem3> SortedPrimary
+        public ObservableCollection<FileEntryModel> SortedPrimary
         {
             get
             {
@@ -136,7 +136,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SetListAndEventHandler(ref primaryItems, value);
             }
         }
-        public ObservableCollection<ListItem3> SortedSecondary
+        public ObservableCollection<FileEntryModel> SortedSecondary
         {
             get
             {
@@ -153,7 +153,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Moves the shared handler from the old collection to the new one; assigning the same
         /// instance again changes nothing, so the handler is never attached twice.
         /// </summary>
-        private void SetListAndEventHandler(ref ObservableCollection<ListItem3> targetItemList, ObservableCollection<ListItem3> newItemList)
+        private void SetListAndEventHandler(ref ObservableCollection<FileEntryModel> targetItemList, ObservableCollection<FileEntryModel> newItemList)
         {
             bool IsDifferentItemCollection = targetItemList != newItemList;
             if (targetItemList != null && IsDifferentItemCollection == true)
@@ -185,7 +185,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 foreach (object newItem in e.NewItems)
                 {
-                    ListItem3 item = (ListItem3)newItem;
+                    FileEntryModel item = (FileEntryModel)newItem;
                     if (IsDifferentItemCollection == true && IsRootCollection == false)
                     {
                         innerItems.Add(item);
@@ -195,7 +195,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                     }
                     if (IsDifferentItemCollection)
-                        item.AttachPropertyChangedEvent();
+                        item.Reload();
                 }
             }
 
@@ -203,12 +203,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 foreach (object oldItem in e.OldItems)
                 {
-                    ListItem3 item = (ListItem3)oldItem;
+                    FileEntryModel item = (FileEntryModel)oldItem;
                     if (IsDifferentItemCollection
                         && IsRootCollection == false) innerItems.Remove(item);
                     // Only removals from the root detach the item; removing it from a sorted copy
                     // leaves it wired while it remains in the root.
-                    if (IsRootCollection) item.DetachPropertyChangedEvent();
+                    if (IsRootCollection) item.Flush();
                 }
             }
         }
@@ -221,7 +221,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         ///     내부적으로 이벤트 핸들러를 첨부하고, 정렬된 리스트 원본을 유지하며, 정렬된 상태를 리턴합니다.
         /// </summary>
-        public ObservableCollection<ListItem3> GetSortedItems(bool IsUpdated)
+        public ObservableCollection<FileEntryModel> GetSortedItems(bool IsUpdated)
         {
             return GetSortedItems(IsUpdated, false);
         }
@@ -230,9 +230,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// With useSecondary only non-directory entries are kept; otherwise directories and files.
         /// Returns null when no column is sorted or the column has no case.
         /// </summary>
-        public ObservableCollection<ListItem3> GetSortedItems(bool IsUpdated, bool useSecondary)
+        public ObservableCollection<FileEntryModel> GetSortedItems(bool IsUpdated, bool useSecondary)
         {
-            IEnumerable<ListItem3> sortedItems = null;
+            IEnumerable<FileEntryModel> sortedItems = null;
             SortDirection curMode;
 
             // Unsorted: the chosen slot shares the root list, and null tells the caller no sorted
@@ -257,15 +257,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (curMode == SortDirection.Ascending)
                         {
                             sortedItems = from d in innerItems
-                                          where (useSecondary && !d.IsDirectory) || (!useSecondary && (d.IsDirectory || d.IsFile))
-                                          orderby d.OnlyOneID
+                                          where (useSecondary && !d.IsVisible) || (!useSecondary && (d.IsVisible || d.IsBound))
+                                          orderby d.Name2
                                           select d;
                         }
                         else
                         {
                             sortedItems = from d in innerItems
-                                          where (useSecondary && !d.IsDirectory) || (!useSecondary && (d.IsDirectory || d.IsFile))
-                                          orderby d.OnlyOneID descending
+                                          where (useSecondary && !d.IsVisible) || (!useSecondary && (d.IsVisible || d.IsBound))
+                                          orderby d.Name2 descending
                                           select d;
                         }
 
@@ -276,15 +276,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (curMode == SortDirection.Ascending)
                         {
                             sortedItems = from d in innerItems
-                                          where (useSecondary && !d.IsDirectory) || (!useSecondary && (d.IsDirectory || d.IsFile))
-                                          orderby d.LegalFileName
+                                          where (useSecondary && !d.IsVisible) || (!useSecondary && (d.IsVisible || d.IsBound))
+                                          orderby d.Label
                                           select d;
                         }
                         else
                         {
                             sortedItems = from d in innerItems
-                                          where (useSecondary && !d.IsDirectory) || (!useSecondary && (d.IsDirectory || d.IsFile))
-                                          orderby d.LegalFileName descending
+                                          where (useSecondary && !d.IsVisible) || (!useSecondary && (d.IsVisible || d.IsBound))
+                                          orderby d.Label descending
                                           select d;
                         }
                         break;
@@ -293,15 +293,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (curMode == SortDirection.Ascending)
                         {
                             sortedItems = from d in innerItems
-                                          where (useSecondary && !d.IsDirectory) || (!useSecondary && (d.IsDirectory || d.IsFile))
-                                          orderby d.Count
+                                          where (useSecondary && !d.IsVisible) || (!useSecondary && (d.IsVisible || d.IsBound))
+                                          orderby d.Size
                                           select d;
                         }
                         else
                         {
                             sortedItems = from d in innerItems
-                                          where (useSecondary && !d.IsDirectory) || (!useSecondary && (d.IsDirectory || d.IsFile))
-                                          orderby d.Count descending
+                                          where (useSecondary && !d.IsVisible) || (!useSecondary && (d.IsVisible || d.IsBound))
+                                          orderby d.Size descending
                                           select d;
                         }
                         break;
@@ -309,15 +309,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (curMode == SortDirection.Ascending)
                         {
                             sortedItems = from d in innerItems
-                                          where (useSecondary && !d.IsDirectory) || (!useSecondary && (d.IsDirectory || d.IsFile))
-                                          orderby d.CreationDate
+                                          where (useSecondary && !d.IsVisible) || (!useSecondary && (d.IsVisible || d.IsBound))
+                                          orderby d.Path2
                                           select d;
                         }
                         else
                         {
                             sortedItems = from d in innerItems
-                                          where (useSecondary && !d.IsDirectory) || (!useSecondary && (d.IsDirectory || d.IsFile))
-                                          orderby d.CreationDate descending
+                                          where (useSecondary && !d.IsVisible) || (!useSecondary && (d.IsVisible || d.IsBound))
+                                          orderby d.Path2 descending
                                           select d;
 
                         }
@@ -326,15 +326,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (curMode == SortDirection.Ascending)
                         {
                             sortedItems = from d in innerItems
-                                          where (useSecondary && !d.IsDirectory) || (!useSecondary && (d.IsDirectory || d.IsFile))
-                                          orderby d.isReadOnlyFlag
+                                          where (useSecondary && !d.IsVisible) || (!useSecondary && (d.IsVisible || d.IsBound))
+                                          orderby d.IsSelected
                                           select d;
                         }
                         else
                         {
                             sortedItems = from d in innerItems
-                                          where (useSecondary && !d.IsDirectory) || (!useSecondary && (d.IsDirectory || d.IsFile))
-                                          orderby d.isReadOnlyFlag descending
+                                          where (useSecondary && !d.IsVisible) || (!useSecondary && (d.IsVisible || d.IsBound))
+                                          orderby d.IsSelected descending
                                           select d;
                         }
                         break;
@@ -368,25 +368,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // The query is materialised into a fresh collection; assigning through the
                 // property moves the change handler onto it.
-                SortedPrimary = new ObservableCollection<ListItem3>(sortedItems.ToList<ListItem3>());
+                SortedPrimary = new ObservableCollection<FileEntryModel>(sortedItems.ToList<FileEntryModel>());
                 return primaryItems;
             }
             else
             {
-                SortedSecondary = new ObservableCollection<ListItem3>(sortedItems.ToList<ListItem3>());
+                SortedSecondary = new ObservableCollection<FileEntryModel>(sortedItems.ToList<FileEntryModel>());
                 return secondaryItems;
             }
         }
         public void RefreshItems()
         {
-            foreach (ListItem3 row in innerItems)
+            foreach (FileEntryModel row in innerItems)
             {
                 row.ResetByPropertyChangedEvent();
             }
         }
 
         public ZoomHandler ItemAdded = null;
-        public ListItem3 SelectedItem = null;
+        public FileEntryModel SelectedItem = null;
         public int SortColumnIndex = -1;
 
         public IEnumerable<FileRecord16> Records = null;
@@ -400,11 +400,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private SortDirection[] DescAscPropertyArray = new SortDirection[7];
         public SortDirection[] DefaultSortDirections = new SortDirection[7];
 
-        private ObservableCollection<ListItem3> innerItems = null;
-        private ObservableCollection<ListItem3> primaryItems = null;
-        private ObservableCollection<ListItem3> secondaryItems = null;
-        public ListItem3 ActiveItem = null;
-        public ListItem3 PendingItem = null;
+        private ObservableCollection<FileEntryModel> innerItems = null;
+        private ObservableCollection<FileEntryModel> primaryItems = null;
+        private ObservableCollection<FileEntryModel> secondaryItems = null;
+        public FileEntryModel ActiveItem = null;
+        public FileEntryModel PendingItem = null;
 
         NotifyCollectionChangedEventHandler myCollectionChangedEvent = null;
 

@@ -1283,10 +1283,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 executableList = new ItemStatus();
             }
-            if (executableList.MinPageSpan != pageSize)
+            if (executableList.PageWindow != pageSize)
             {
-                executableList.MinPageSpan = pageSize;
-                executableList.PagePadding = pageSize;
+                executableList.PageWindow = pageSize;
+                executableList.PageStep = pageSize;
             }
             if (executableList.CurrentPageIndex != maxCount)
             {
@@ -1298,7 +1298,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     (Record3 as GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2).IsExecutableListLoaded = false;
                 }
-                executableList.SecondaryItems = (Record3 as GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2).ExecutableList;
+                executableList.CurrentRecords = (Record3 as GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2).ExecutableList;
             }
         }
 
@@ -1355,10 +1355,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         executableList = new ItemStatus();
                     }));
-                    if (executableList.MinPageSpan != pageSize)
+                    if (executableList.PageWindow != pageSize)
                     {
-                        executableList.MinPageSpan = pageSize;
-                        executableList.PagePadding = pageSize;
+                        executableList.PageWindow = pageSize;
+                        executableList.PageStep = pageSize;
                     }
                     if (executableList.CurrentPageIndex != maxCount)
                     {
@@ -1370,7 +1370,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             (Record3 as GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2).IsExecutableListLoaded = false;
                         }
-                        executableList.SecondaryItems = (Record3 as GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2).ExecutableList;
+                        executableList.CurrentRecords = (Record3 as GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2).ExecutableList;
                     }
                 }
             };
@@ -1991,10 +1991,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         List<IPageSource> p = new List<IPageSource>();
                         if (ExecutableList.CanUndo == false) break;
 
-                        ExecutableList.ShiftWindowSynchronized(ExecutableList.MinPageSpan, out f);
+                        ExecutableList.ShiftWindowLocked(ExecutableList.PageWindow, out f);
                         if (f == false) return null;
 
-                        foreach (SortedItemList j in ExecutableList.PageIndexes)
+                        foreach (SortedItemList j in ExecutableList.VisiblePages)
                         { IPageSource q = j; p.Add(q); }
                         return p.ToArray();
                     }
@@ -2040,10 +2040,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         List<IPageSource> q = new List<IPageSource>();
                         if (ExecutableList.CanRedo == false) break;
 
-                        ExecutableList.ShiftWindowSynchronized(-ExecutableList.MinPageSpan, out p);
+                        ExecutableList.ShiftWindowLocked(-ExecutableList.PageWindow, out p);
                         if (p == false) return null;
 
-                        foreach (SortedItemList j in ExecutableList.PageIndexes)
+                        foreach (SortedItemList j in ExecutableList.VisiblePages)
                         { IPageSource r = j; q.Add(r); }
                         return q.ToArray();
                     }
