@@ -338,7 +338,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// shown again on the first page after the reload.
 				foreach (ItemListModel2 page in categoryList)
 				{
-					FileEntry3[] unpinned = page.Items.Where(d => !d.IsPinned).ToArray();
+					FileEntry3[] unpinned = page.Items.Where(d => !d.IsLoaded).ToArray();
 					foreach (FileEntry3 entry in unpinned)
 					{
 						if (!pendingItems.Contains(entry)) pendingItems.Add(entry);

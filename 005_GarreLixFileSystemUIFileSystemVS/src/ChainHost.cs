@@ -614,18 +614,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				foreach (FileEntry3 item in _grand.SecondaryView)
 				{
 					FileEntry3 column = item;
-					column.PrepareForSubmit();
+					column.CopyIdsToEntity();
 
 					// Only records not yet stored are queued. Setting IsPersisted prevents a
 					// second commit from inserting them again.
-					if (!column.IsPersisted)
+					if (!column.IsVisible)
 					{
 						if (!FileSystemSyncView.IsInitialized)
 							FileSource.InsertOnSubmit(column.Record as AuditRecord);
 						else
 							ApplicationSource.InsertOnSubmit(column.Record as ColumnDescriptor);
-						column.IsPersisted = true;
-						column.State = ContentMode.Compact;
+						column.IsVisible = true;
+						column.DisplayMode = ContentMode.Compact;
 					}
 				}
 			}
@@ -640,7 +640,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					FileEntry3 column = item;
 					// Entries that never reached the database have nothing to delete, so they are
 					// skipped.
-					if (column.IsPersisted)
+					if (column.IsVisible)
 					{
 						if (!FileSystemSyncView.IsInitialized)
 							FileSource.DeleteOnSubmit15(column.Record as AuditRecord);
@@ -652,7 +652,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 
 			FileSystemSyncView.ChangesSaved = true;
-			FileEntry3.HasChanges = false;
+			FileEntry3.IsGlobalModified = false;
 		}
 
 		/// <summary>
@@ -672,14 +672,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Matches are copied to an array first, because removing from a collection while
 				// enumerating it throws.
 				FileEntry3[] widths = (from _width in grand.Items
-									   where !_width.IsDetached && _width.IsPersisted
+									   where !_width.IsLoaded && _width.IsVisible
 									   select _width).ToArray();
 
 				foreach (FileEntry3 width in widths)
 				{
 					// Entries are marked detached before removal, so a later pass or AddItems
 					// treats them as detached.
-					width.IsDetached = true;
+					width.IsLoaded = true;
 					grand.Items.Remove(width);
 				}
 			}
@@ -695,7 +695,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				foreach (FileEntry3 item in deletedItems)
 				{
 					FileEntry3 width = item;
-					width.IsMarkedForDeletion = false;
+					width.IsDeleted = false;
 				}
 
 				deletedItems = null;
@@ -706,7 +706,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Persisted entries stay pending; only unsaved additions are removed. The array
 				// copy allows removal during the loop.
 				FileEntry3[] widths = (from _width in pendingItems
-									   where !_width.IsPersisted
+									   where !_width.IsVisible
 									   select _width).ToArray();
 
 				foreach (FileEntry3 item in widths)
@@ -720,7 +720,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (grand.SecondaryView == null || grand.SecondaryView.Count == 0) continue;
 				FileEntry3[] widths = (from _width in grand.SecondaryView
-									   where !_width.IsPersisted
+									   where !_width.IsVisible
 									   select _width).ToArray();
 
 				foreach (FileEntry3 item in widths)
@@ -730,7 +730,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 			}
 
-			FileEntry3.HasChanges = false;
+			FileEntry3.IsGlobalModified = false;
 		}
 
 		public FileEntry3[] GetAllItems()
@@ -776,12 +776,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					var item1 = item;
 
 					if (pendingItems == null) pendingItems = new ObservableCollection<FileEntry3>();
-					if (!item1.IsDetached)
+					if (!item1.IsLoaded)
 					{
 						// Duplicates are detected by Record reference, not by entry.
 						if (pendingItems.Where(width1 => width1.Record == item1.Record).Count() == 0)
 						{
-							item1.SourceTable = FileSource;
+							item1.Repository = FileSource;
 							pendingItems.Add(item1);
 						}
 					}
@@ -789,8 +789,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						// Detached entries are keyed "Name2:Label" in the cache. A repeat key
 						// updates the cached entry's Record instead of adding a second entry.
-						if (!itemCache.TryGetValue(item1.Name2.ToString() + ":" + item1.Label.ToString(), out item2))
-							itemCache.Add(item1.Name2.ToString() + ":" + item1.Label.ToString(), item1);
+						if (!itemCache.TryGetValue(item1.FileId.ToString() + ":" + item1.ApplicationId.ToString(), out item2))
+							itemCache.Add(item1.FileId.ToString() + ":" + item1.ApplicationId.ToString(), item1);
 						else
 						{
 							item2.Record = item1.Record;
@@ -805,11 +805,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					var item1 = item;
 
 					if (CurrentCategory.Items == null) CurrentCategory.Items = new ObservableCollection<FileEntry3>();
-					if (!item1.IsDetached)
+					if (!item1.IsLoaded)
 					{
 						if (CurrentCategory.Items.Where(width1 => width1.Record == item1.Record).Count() == 0)
 						{
-							item1.SourceTable = FileSource;
+							item1.Repository = FileSource;
 							CurrentCategory.Items.Add(item1);
 						}
 					}
@@ -817,9 +817,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						// With a category, a detached entry is also shown in the category, but
 						// only the first time its key is seen.
-						if (!itemCache.TryGetValue(item1.Name2.ToString() + ":" + item1.Label.ToString(), out item2))
+						if (!itemCache.TryGetValue(item1.FileId.ToString() + ":" + item1.ApplicationId.ToString(), out item2))
 						{
-							itemCache.Add(item1.Name2.ToString() + ":" + item1.Label.ToString(), item1);
+							itemCache.Add(item1.FileId.ToString() + ":" + item1.ApplicationId.ToString(), item1);
 							CurrentCategory.Items.Add(item1);
 						}
 						else
@@ -845,9 +845,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					itemCache.Add(entity.Name2.ToString() + ":" + entity.Label.ToString(), item1);
 
 				if (!FileSystemSyncView.IsInitialized)
-					item1.SourceTable = FileSource;
+					item1.Repository = FileSource;
 				else
-					item1.SourceTable = ApplicationSource;
+					item1.Repository = ApplicationSource;
 
 				bool added = ((RecordBase)item1.Record).Kind == ChangeKind.Added;
 				bool modified = ((RecordBase)item1.Record).Kind == ChangeKind.Modified;
@@ -881,7 +881,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			// An unsaved entry is still listed but not flagged. CommitInserts skips it because it
 			// is not persisted.
-			if (Item.IsPersisted) Item.IsMarkedForDeletion = true;
+			if (Item.IsVisible) Item.IsDeleted = true;
 			if (deletedItems == null) deletedItems = new ObservableCollection<FileEntry3>();
 			deletedItems.Add(Item);
 		}
@@ -915,8 +915,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// Added records have no cache entry yet, so a new entry wraps the record.
 					width = new FileEntry3((FileRecord11)entity);
 				}
-				width.IsChanged = true;
-				FileEntry3.HasChanges = true;
+				width.IsModified = true;
+				FileEntry3.IsGlobalModified = true;
 				widths.Add(width);
 			}
 

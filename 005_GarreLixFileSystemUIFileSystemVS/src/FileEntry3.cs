@@ -174,6 +174,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
+        /// <summary>
+        /// The record's deleted flag, by which the column host (ChainHost) chooses its entries.
+        /// </summary>
+        public bool IsDeleted
+        {
+            get { return this.Entity != null && ((RecordBase)this.Entity).IsDeleted; }
+            set { if (this.Entity != null) ((RecordBase)this.Entity).IsDeleted = value; }
+        }
+
         public bool IsLoaded
         {
             get

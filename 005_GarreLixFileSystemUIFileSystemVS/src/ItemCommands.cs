@@ -226,11 +226,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							this.ItemAdded(this, o);
 						}
 					}
-					// Attach runs for new items from any source while the view is separate from
+					// InitializeLayout runs for new items from any source while the view is separate from
 					// Items, so an item copied into Items from a view is attached once when the
 					// view raises and again when Items raises.
 					if (d) {
-						o.Attach();
+						o.InitializeLayout();
 					}
 				}
 			}
@@ -241,10 +241,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 								&& !f)) {
 						items.Remove(o);
 					}
-					// Detach runs only for removals raised by Items, so an item removed from a
+					// ReleaseLayout runs only for removals raised by Items, so an item removed from a
 					// view is detached once, when its removal reaches Items.
 					if (f) {
-						o.Detach();
+						o.ReleaseLayout();
 					}
 				}
 			}
@@ -296,14 +296,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                         (((includeHidden == true) 
                                                     && (d.IsVisible == false)) 
                                                     || ((includeHidden == false) 
-                                                    && (d.IsVisible || d.IsPinned)))), d => d.Label);
+                                                    && (d.IsVisible || d.IsLoaded)))), d => d.Label);
                         }
                         else {
                             e = System.Linq.Enumerable.OrderByDescending(System.Linq.Enumerable.Where(this.items, d => 
                                         (((includeHidden == true) 
                                                     && (d.IsVisible == false)) 
                                                     || ((includeHidden == false) 
-                                                    && (d.IsVisible || d.IsPinned)))), d => d.Label);
+                                                    && (d.IsVisible || d.IsLoaded)))), d => d.Label);
                         }
                         break;
                     case 1:
@@ -312,14 +312,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                         (((includeHidden == true) 
                                                     && (d.IsVisible == false)) 
                                                     || ((includeHidden == false) 
-                                                    && (d.IsVisible || d.IsPinned)))), d => d.Code);
+                                                    && (d.IsVisible || d.IsLoaded)))), d => d.Code);
                         }
                         else {
                             e = System.Linq.Enumerable.OrderByDescending(System.Linq.Enumerable.Where(this.items, d => 
                                         (((includeHidden == true) 
                                                     && (d.IsVisible == false)) 
                                                     || ((includeHidden == false) 
-                                                    && (d.IsVisible || d.IsPinned)))), d => d.Code);
+                                                    && (d.IsVisible || d.IsLoaded)))), d => d.Code);
                         }
                         break;
                     case 2:
@@ -328,14 +328,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                         (((includeHidden == true) 
                                                     && (d.IsVisible == false)) 
                                                     || ((includeHidden == false) 
-                                                    && (d.IsVisible || d.IsPinned)))), d => d.Size);
+                                                    && (d.IsVisible || d.IsLoaded)))), d => d.Size);
                         }
                         else {
                             e = System.Linq.Enumerable.OrderByDescending(System.Linq.Enumerable.Where(this.items, d => 
                                         (((includeHidden == true) 
                                                     && (d.IsVisible == false)) 
                                                     || ((includeHidden == false) 
-                                                    && (d.IsVisible || d.IsPinned)))), d => d.Size);
+                                                    && (d.IsVisible || d.IsLoaded)))), d => d.Size);
                         }
                         break;
                     case 3:
@@ -344,14 +344,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                         (((includeHidden == true) 
                                                     && (d.IsVisible == false)) 
                                                     || ((includeHidden == false) 
-                                                    && (d.IsVisible || d.IsPinned)))), d => d.Title);
+                                                    && (d.IsVisible || d.IsLoaded)))), d => d.Title);
                         }
                         else {
                             e = System.Linq.Enumerable.OrderByDescending(System.Linq.Enumerable.Where(this.items, d => 
                                         (((includeHidden == true) 
                                                     && (d.IsVisible == false)) 
                                                     || ((includeHidden == false) 
-                                                    && (d.IsVisible || d.IsPinned)))), d => d.Title);
+                                                    && (d.IsVisible || d.IsLoaded)))), d => d.Title);
                         }
                         break;
                     case 4:
@@ -360,14 +360,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                         (((includeHidden == true) 
                                                     && (d.IsVisible == false)) 
                                                     || ((includeHidden == false) 
-                                                    && (d.IsVisible || d.IsPinned)))), d => d.IsActive);
+                                                    && (d.IsVisible || d.IsLoaded)))), d => d.IsActive);
                         }
                         else {
                             e = System.Linq.Enumerable.OrderByDescending(System.Linq.Enumerable.Where(this.items, d => 
                                         (((includeHidden == true) 
                                                     && (d.IsVisible == false)) 
                                                     || ((includeHidden == false) 
-                                                    && (d.IsVisible || d.IsPinned)))), d => d.IsActive);
+                                                    && (d.IsVisible || d.IsLoaded)))), d => d.IsActive);
                         }
                         break;
                     // Columns 5 and 6 have direction slots but no sort key, so they fall back to
