@@ -449,8 +449,8 @@ else
 					Owner.statusesLoader.PageWindowSize = PageIndex;
 				}
 				
-				if (!(Owner.statusesLoader.PageSize == PageSize))
-					Owner.statusesLoader.PageSize = PageSize;
+				if (!(Owner.statusesLoader.CurrentPageIndex == PageSize))
+					Owner.statusesLoader.CurrentPageIndex = PageSize;
 				
 				if (!GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
 				{
