@@ -57,8 +57,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 newPage.IsLoaded = true;
                 newPage.PageCount = pages.Count;
                 lastEntry = entries[entries.Count - 1];
-                newPage.ColumnIndex = PageIndex;
-                newPage.SortDirections[PageIndex] = SortAscending ? ListingPage.SortDirection.Ascending : ListingPage.SortDirection.Descending;
+                newPage.ColumnIndex = RootIndex;
+                newPage.SortDirections[RootIndex] = SortAscending ? ListingPage.SortDirection.Ascending : ListingPage.SortDirection.Descending;
                 newPage.Context = Context;
                 newPage.Owner = this;
                 newPage.LastItem = CreateItem(lastEntry);
@@ -158,8 +158,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             else
             {
                 page.PageCount = pages.Count;
-                page.ColumnIndex = PageIndex;
-                page.SortDirections[PageIndex] = SortAscending ? ListingPage.SortDirection.Ascending : ListingPage.SortDirection.Descending;
+                page.ColumnIndex = RootIndex;
+                page.SortDirections[RootIndex] = SortAscending ? ListingPage.SortDirection.Ascending : ListingPage.SortDirection.Descending;
                 page.Context = Context;
                 page.Owner = this;
                 page.Items = new System.Collections.ObjectModel.ObservableCollection<ListingItem>();

@@ -139,7 +139,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void Flush()
         {
             // Notifications are suppressed while the columns are reset, so the individual
-            // assignments do not each trigger a filter rebuild through OnCriterionChanged. They
+            // assignments do not each trigger a filter rebuild through _2131482015. They
             // must be re-enabled before Mode is cleared.
             FilterCriterion.SuppressNotifications = true;
             AudioTitleColumn.FilterValue = "";
@@ -199,7 +199,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Validates typed values for the length, size and date columns before rebuilding. Text
         /// columns rebuild directly.
         /// </summary>
-        private void OnCriterionChanged(FilterCriterion sender)
+        private void _2131482015(FilterCriterion sender)
         {
             if(sender == (Object)audioTitleColumn)
             {
