@@ -291,9 +291,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // the bound record.
             _delChanged = new System.ComponentModel.PropertyChangedEventHandler(OnRecordPropertyChanged);
 
-            Details = new FileSystemDataSource.ItemOptionsView(this);
-            Attributes = new FileSystemDataSource.AttributesView(this);
-            Metadata = new FileSystemDataSource.MetadataView(this);            
+            Options = new FileSystemDataSource.ItemOptionsView(this);
+            Stats = new FileSystemDataSource.StatsView(this);
+            Sorting = new FileSystemDataSource.SortView(this);            
         }
         /// <summary>
         /// this() runs first, so _delChanged and the three views exist before the Data setter
@@ -379,8 +379,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                         
             });
                 // Dependency property values may only be set on the thread that owns this object.
-                // Invoke is synchronous, so every value is copied before Details, Attributes and
-                // Metadata get the record below.
+                // Invoke is synchronous, so every value is copied before Options, Stats and
+                // Sorting get the record below.
                 if (!this.Dispatcher.CheckAccess())
                     this.Dispatcher.Invoke(update, System.Windows.Threading.DispatcherPriority.Background, new object[1]);
                 else
@@ -416,9 +416,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             
             // These run on the calling thread after the synchronous dispatcher call has finished.
-            Details.Data = value;
-            Attributes.Data = value;
-            Metadata.Data = value;
+            Options.Data = value;
+            Stats.Data = value;
+            Sorting.Data = value;
             // IsModified is reset before IsRefreshing. Setting IsModified to false does not touch
             // IsRefreshing, so IsRefreshing must be cleared on its own.
             IsModified = false;

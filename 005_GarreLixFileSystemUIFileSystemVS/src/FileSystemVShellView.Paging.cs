@@ -184,6 +184,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
+		/// The folder item's relations move the window under this name; it is LoadRange, the locked move.
+		/// </summary>
+		public int ShiftPagesLocked(int count, out bool succeeded)
+		{
+			return LoadRange(count, out succeeded);
+		}
+
+		/// <summary>
 		/// Empties the shared item cache, as FileListView13's SetAutoSave does.
 		/// </summary>
 		public void SetAutoSave(bool enabled)
