@@ -48,7 +48,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		#endregion
 
 		#region Record
-		private IFileEntry entity = null;
+		private IFileEntry currentItem = null;
 		private bool clearing = false;
 		private bool hasChanges = false;
 		private WeakReference repositoryRef = null;
@@ -170,24 +170,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				if (entity == null && !clearing && Repository != null)
+				if (currentItem == null && !clearing && Repository != null)
 				{
 					IFileEntry found = Repository.FindRecord(EntryId);
 					if (found != null)
 						DataContext = found;
 				}
-				return entity;
+				return currentItem;
 			}
 			set
 			{
-				if (value == entity)
+				if (value == currentItem)
 					return;
-				if (entity != null)
-					entity.PropertyChanged -= entityChanged;
-				entity = value;
-				if (entity != null)
-					entity.PropertyChanged += entityChanged;
-				OnEntityChanged(entity);
+				if (currentItem != null)
+					currentItem.PropertyChanged -= entityChanged;
+				currentItem = value;
+				if (currentItem != null)
+					currentItem.PropertyChanged += entityChanged;
+				OnEntityChanged(currentItem);
 			}
 		}
 

@@ -61,7 +61,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			public override FilterExpression CreateFilter()
 			{
-				return new DefaultFilterBuilder();
+				return new AccountQueryNode();
 			}
 
 			/// <summary>

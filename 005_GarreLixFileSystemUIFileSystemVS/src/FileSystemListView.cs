@@ -25,7 +25,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// Static per closed generic type, so each ItemType gets its own instance, as with the
             /// caches and shared expression below.
             /// </summary>
-            private static FilterExpression EmptyKey = new DefaultFilterBuilder();
+            private static FilterExpression EmptyKey = new AccountQueryNode();
             #endregion EntityField_DuplexCheckKey
 
             #region Expressions and Delegates

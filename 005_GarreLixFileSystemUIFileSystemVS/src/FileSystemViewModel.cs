@@ -324,7 +324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// resetting values, so clearing cannot pull the record back in.
 				if (entity == null && !clearing)
 				{
-					var found = DataContext.FindEntity(entityKey);
+					var found = DataContext.FindByKey(entityKey);
 					if (found != null) Source = found;
 				}
 				return entity;
@@ -494,7 +494,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindEntity(entityKey);
+							var found = DataContext.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -520,7 +520,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindEntity(entityKey);
+							var found = DataContext.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -546,7 +546,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindEntity(entityKey);
+							var found = DataContext.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -572,7 +572,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindEntity(entityKey);
+							var found = DataContext.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -598,7 +598,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindEntity(entityKey);
+							var found = DataContext.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -635,7 +635,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindEntity(entityKey);
+							var found = DataContext.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						

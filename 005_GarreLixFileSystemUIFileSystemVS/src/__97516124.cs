@@ -125,7 +125,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		public GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord Entity {  get {
             if (this.entity == null && !this.clearing) {
-                GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.LoadEntity (this.entityKey);
+                GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
                 if (item != null) {
                     this.Entity = item;
                 }
@@ -371,7 +371,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		if (this.IsEntityBacked) { 
 		if (
                 this.entity == null) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.LoadEntity (this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
                     if (item != null) {
                         this.Entity = item;
                     }
@@ -393,7 +393,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		if (this.IsEntityBacked) { 
 		if (
                 this.entity == null) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.LoadEntity (this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
                     if (item != null) {
                         this.Entity = item;
                     }
@@ -415,7 +415,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		if (this.IsEntityBacked) { 
 		if (
                 this.entity == null) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.LoadEntity (this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
                     if (item != null) {
                         this.Entity = item;
                     }
@@ -446,7 +446,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		if (this.IsEntityBacked) { 
 		if (
                 this.entity == null) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.LoadEntity (this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
                     if (item != null) {
                         this.Entity = item;
                     }
