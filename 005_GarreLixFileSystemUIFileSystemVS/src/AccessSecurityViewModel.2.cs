@@ -67,8 +67,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (!(filterCache.TryGetValue(((DataRecord8)record).Key.ToString(), out node)))
                         return;
                 }
-                node.IsNew = true;
-                FolderNode.HasNewItems = true;
+                node.IsDirty = true;
+                FolderNode.AnyChangePending = true;
                 nodes.Add(node);
             }
             UpdateItems(nodes.ToArray());
@@ -216,7 +216,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // ToArray copies first so the selection is fixed before pendingItems changes;
                     // unpinned nodes are kept to be merged into the next first page.
-                    foreach (FolderNode unpinnedItem in group.Items.Where(d => !d.IsPinned).ToArray())
+                    foreach (FolderNode unpinnedItem in group.Items.Where(d => !d.IsLazy).ToArray())
                     {
                         FolderNode node = (FolderNode)unpinnedItem;
                         if (!pendingItems.Contains(node)) 

@@ -585,16 +585,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // IsSubmitted so a second submit does not insert it again.
                 foreach (FolderNode change in page.Changes) {
                     FolderNode item = change;
-                    item.SaveOriginals();
-                    if ((item.IsSubmitted == false)) {
+                    item.SaveToEntity();
+                    if ((item.IsAllowed == false)) {
                         if ((FileSystemSyncView.IsInitialized == false)) {
                             this.PolicyDataSource.InsertOnSubmit((item.Entity as Data.FileSystemVShellDB.FileItem2));
                         }
                         else {
                             this.DataSource.InsertOnSubmit((item.Entity as FolderItem2));
                         }
-                        item.IsSubmitted = true;
-                        item.State = ContentMode.Compact;
+                        item.IsAllowed = true;
+                        item.Kind = ContentMode.Compact;
                     }
                 }
             }
@@ -604,7 +604,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((this.removedItems != null)) {
                 foreach (FolderNode removed in this.removedItems) {
                     FolderNode item = removed;
-                    if ((item.IsSubmitted == true)) {
+                    if ((item.IsAllowed == true)) {
                         if ((FileSystemSyncView.IsInitialized == false)) {
                             this.PolicyDataSource.DeleteOnSubmit8((item.Entity as Data.FileSystemVShellDB.FileItem2));
                         }
@@ -616,7 +616,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 this.removedItems = null;
             }
             FileSystemSyncView.ChangesSaved = true;
-            FolderNode.Suspended = false;
+            FolderNode.AnyChangePending = false;
         }
         
         public void ClearPending() {
@@ -633,7 +633,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The selection is copied to an array before removing, because removing from
                 // page.Items while enumerating the query would invalidate the enumeration.
                 FolderNode[] submittedRows = System.Linq.Enumerable.ToArray<FolderNode>(System.Linq.Enumerable.Where<FolderNode>(page.Items, (FolderNode i) => ((i.IsDeleted == false) 
-                                && (i.IsSubmitted == true))));
+                                && (i.IsAllowed == true))));
                 foreach (FolderNode item in submittedRows) {
                     item.IsDeleted = true;
                     page.Items.Remove(item);
@@ -652,7 +652,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // Discarding restores the PendingDelete flags and forgets every removal.
             if ((this.removedItems != null)) {
                 foreach (FolderNode item in this.removedItems) {
-                    item.PendingDelete = false;
+                    item.IsDeleted = false;
                 }
                 this.removedItems = null;
             }
@@ -660,7 +660,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // Submitted rows stay in the pending and change lists. Only unsubmitted ones are
             // dropped.
             if ((this.pendingItems != null)) {
-                cleanedRows = System.Linq.Enumerable.ToArray<FolderNode>(System.Linq.Enumerable.Where<FolderNode>(this.pendingItems, (FolderNode i) => (i.IsSubmitted == false)));
+                cleanedRows = System.Linq.Enumerable.ToArray<FolderNode>(System.Linq.Enumerable.Where<FolderNode>(this.pendingItems, (FolderNode i) => (i.IsAllowed == false)));
                 foreach (FolderNode item in cleanedRows) {
                     this.pendingItems.Remove(item);
                 }
@@ -670,12 +670,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             || (page.Changes.Count == 0))) {
                     continue;
                 }
-                cleanedRows = System.Linq.Enumerable.ToArray<FolderNode>(System.Linq.Enumerable.Where<FolderNode>(page.Changes, (FolderNode i) => (i.IsSubmitted == false)));
+                cleanedRows = System.Linq.Enumerable.ToArray<FolderNode>(System.Linq.Enumerable.Where<FolderNode>(page.Changes, (FolderNode i) => (i.IsAllowed == false)));
                 foreach (FolderNode item in cleanedRows) {
                     page.Changes.Remove(item);
                 }
             }
-            FolderNode.Suspended = false;
+            FolderNode.AnyChangePending = false;
         }
         
         public bool HasPendingChanges {
@@ -731,7 +731,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     if ((newValue.IsDeleted == false)) {
                         ObservableCollection<FolderNode> currentPageList = this.pendingItems;
-                        if ((System.Linq.Enumerable.Count<FolderNode>(System.Linq.Enumerable.Where<FolderNode>(currentPageList, i => (i.Key == newValue.Key))) == 0)) {
+                        if ((System.Linq.Enumerable.Count<FolderNode>(System.Linq.Enumerable.Where<FolderNode>(currentPageList, i => (i.Name == newValue.Name))) == 0)) {
                             if ((FileSystemSyncView.IsInitialized == false)) {
                                 newValue.ContextReference = this.PolicyDataSource;
                             }
@@ -745,8 +745,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         // Rows marked deleted are merged into filterCache by key text. An existing
                         // cached row only takes the new entity. In the group branch, a newly
                         // cached deleted row is also added to the items.
-                        if ((filterCache.TryGetValue(newValue.Key.ToString(), out old) == false)) {
-                            filterCache.Add(newValue.Key.ToString(), newValue);
+                        if ((filterCache.TryGetValue(newValue.Name.ToString(), out old) == false)) {
+                            filterCache.Add(newValue.Name.ToString(), newValue);
                         }
                         else {
                             old.Entity = newValue.Entity;
@@ -761,7 +761,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     if ((newValue.IsDeleted == false)) {
                         ObservableCollection<FolderNode> currentPageList = this.CurrentGroup.Items;
-                        if ((System.Linq.Enumerable.Count<FolderNode>(System.Linq.Enumerable.Where<FolderNode>(currentPageList, i => (i.Key == newValue.Key))) == 0)) {
+                        if ((System.Linq.Enumerable.Count<FolderNode>(System.Linq.Enumerable.Where<FolderNode>(currentPageList, i => (i.Name == newValue.Name))) == 0)) {
                             if ((FileSystemSyncView.IsInitialized == false)) {
                                 newValue.ContextReference = this.PolicyDataSource;
                             }
@@ -772,8 +772,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         }
                     }
                     else {
-                        if ((filterCache.TryGetValue(newValue.Key.ToString(), out old) == false)) {
-                            filterCache.Add(newValue.Key.ToString(), newValue);
+                        if ((filterCache.TryGetValue(newValue.Name.ToString(), out old) == false)) {
+                            filterCache.Add(newValue.Name.ToString(), newValue);
                             this.CurrentGroup.Items.Add(newValue);
                         }
                         else {
@@ -852,8 +852,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public void MarkForRemoval(FolderNode item) {
             // Only submitted rows get PendingDelete. Every row is listed, and adding the same row
             // twice lists it twice.
-            if (item.IsSubmitted) {
-                item.PendingDelete = true;
+            if (item.IsAllowed) {
+                item.IsDeleted = true;
             }
             if ((this.removedItems == null)) {
                 this.removedItems = new ObservableCollection<FolderNode>();

@@ -94,7 +94,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  		/// Reads and writes the record's IsHidden flag; with no record it reports true and ignores
  		/// writes.
  		/// </summary>
- 		public bool IsActive {
+ 		/// <summary>
+		/// The record's deleted flag, by which the library view (FileLibraryViewModel) chooses its
+		/// entries.
+		/// </summary>
+		public bool IsDeleted {
+			get { return entity != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).IsDeleted; }
+			set { if (entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).IsDeleted = value; }
+		}
+		public bool IsActive {
  			get {
  				return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden : true;
  			}

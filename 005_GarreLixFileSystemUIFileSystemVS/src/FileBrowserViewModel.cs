@@ -837,11 +837,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord entry in 
                                 group.AlternateView) {
                         GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord item = entry;
-                        item.EndEdit();
-                        if (!item.IsPersisted) {
+                        item.SaveFileId();
+                        if (!item.IsShown) {
                             this.DataTable.InsertOnSubmit(item.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18);
-                            item.IsPersisted = true;
-                            item.State = GarreLix.FileSystem.UI.FileSystemVShellDB.ContentMode.Compact;
+                            item.IsShown = true;
+                            item.ViewModeValue = GarreLix.FileSystem.UI.FileSystemVShellDB.ContentMode.Compact;
                         }
                     }
                 }
@@ -855,7 +855,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord item = removal;
                     // A queued removal becomes a database delete only if the item was persisted.
                     // Items that were never saved simply vanish when the list is cleared.
-                    if (item.IsPersisted) {
+                    if (item.IsShown) {
                         this.DataTable.DeleteOnSubmit4(item.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18);
                     }
                 }
@@ -864,7 +864,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // These only queue inserts and deletes on the table and set static flags. Nothing here
             // submits the changes to the database.
             GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.ChangesSaved = true;
-            GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord.HasChanges = false;
+            GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord.GlobalModified = false;
         }
         
         // 方法 ClearStagedItems
@@ -882,9 +882,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.TreeNode group in groupItems) {
                 // Removes persisted, still-attached items from each group and marks them detached.
                 // The snapshot avoids changing group.Items during enumeration.
-                GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord[] stale = System.Linq.Enumerable.ToArray<GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord>(System.Linq.Enumerable.Where<GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord>(group.Items, ((GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord d) => (!d.IsDetached && d.IsPersisted))));
+                GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord[] stale = System.Linq.Enumerable.ToArray<GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord>(System.Linq.Enumerable.Where<GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord>(group.Items, ((GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord d) => (!d.IsEntityBacked && d.IsShown))));
                 foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord item in stale) {
-                    item.IsDetached = true;
+                    item.IsEntityBacked = true;
                     group.Items.Remove(item);
                 }
             }
@@ -902,7 +902,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((null != this.pendingRemovals)) {
                 foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord removal in 
                             this.pendingRemovals) {
-                    removal.IsMarkedForRemoval = false;
+                    removal.IsDeleted = false;
                 }
                 this.pendingRemovals = null;
             }
@@ -910,7 +910,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // Only unpersisted staged items are removed. Persisted ones stay in cachedItems.
                 // The matches are copied to an array first because removing items while
                 // enumerating an ObservableCollection throws.
-                GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord[] added = System.Linq.Enumerable.ToArray<GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord>(System.Linq.Enumerable.Where<GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord>(this.cachedItems, ((GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord d) => !d.IsPersisted)));
+                GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord[] added = System.Linq.Enumerable.ToArray<GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord>(System.Linq.Enumerable.Where<GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord>(this.cachedItems, ((GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord d) => !d.IsShown)));
                 foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord item in added) {
                     this.cachedItems.Remove(item);
                 }
@@ -923,13 +923,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 else {
                     // The snapshot to an array is needed for the same reason. Persisted entries in
                     // the view are kept.
-                    GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord[] added = System.Linq.Enumerable.ToArray<GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord>(System.Linq.Enumerable.Where<GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord>(group.AlternateView, ((GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord d) => !d.IsPersisted)));
+                    GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord[] added = System.Linq.Enumerable.ToArray<GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord>(System.Linq.Enumerable.Where<GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord>(group.AlternateView, ((GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord d) => !d.IsShown)));
                     foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord item in added) {
                         group.AlternateView.Remove(item);
                     }
                 }
             }
-            GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord.HasChanges = false;
+            GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord.GlobalModified = false;
         }
         
         // 成員 HasPendingItems
@@ -1072,7 +1072,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 else {
                     this.itemCache.Add(data.Key.ToString(), entry);
                 }
-                entry.Table = this.DataTable;
+                entry.Repository = this.DataTable;
                 bool added = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entry.Entity).Kind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added);
                 bool modified = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entry.Entity).Kind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Modified);
                 bool deleted = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entry.Entity).Kind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Deleted);
@@ -1117,8 +1117,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public void MarkForRemoval(GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord Item) {
             // Only persisted items are flagged for removal, but every item goes on the list. The
             // same item added twice is listed twice.
-            if (Item.IsPersisted) 
-                Item.IsMarkedForRemoval = true;
+            if (Item.IsShown) 
+                Item.IsDeleted = true;
 
             if ((this.pendingRemovals == null)) {
                 this.pendingRemovals = new System.Collections.ObjectModel.ObservableCollection<GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord>();
@@ -1151,9 +1151,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         return;
                     }
                 }
-                item.IsUpdated = true;
+                item.IsModified = true;
                 // This sets a static flag that marks changes for every instance.
-                GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord.HasChanges = true;
+                GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord.GlobalModified = true;
                 loaded.Add(item);
             }
             this.UpdateItems(loaded.ToArray());

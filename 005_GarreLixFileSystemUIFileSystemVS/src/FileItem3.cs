@@ -134,6 +134,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 		
+		/// <summary>
+		/// The record's deleted flag, by which the tree pager (FileTreePager) chooses its items.
+		/// </summary>
+		public bool IsDeleted
+		{
+			get { return boundEntity != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)boundEntity).IsDeleted; }
+			set { if (boundEntity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)boundEntity).IsDeleted = value; }
+		}
+
 		public bool IsEnabled
 		{
 			// Mirrors the entity's IsHidden flag. With no entity it reads true and writes are

@@ -287,7 +287,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 foreach (SortableItemCollection itemGroup in groups)
                 {
-                    EntryWrapper[] unpinned = itemGroup.Items.Where(d => !d.IsPinned).ToArray();
+                    EntryWrapper[] unpinned = itemGroup.Items.Where(d => !d.IsLazyLoad).ToArray();
                     foreach (EntryWrapper item in unpinned)
                     {
                         if (!addQueue.Contains(item)) addQueue.Add(item);

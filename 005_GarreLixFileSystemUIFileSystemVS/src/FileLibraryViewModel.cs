@@ -493,15 +493,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// AcceptChanges runs first, and every item is accepted, persisted or not.
 					// Setting IsPersisted stops a second commit from inserting the same record
 					// again.
-					item.AcceptChanges();
-					if (!item.IsPersisted)
+					item.PushKeysToEntity();
+					if (!item.IsActive)
 					{
 						if (!FileSystemSyncView.IsInitialized)
 							ApplicationSource.InsertOnSubmit(item.Record as AuditRecord);
 						else
 							FileSource.InsertOnSubmit(item.Record as ColumnDescriptor);
-						item.IsPersisted = true;
-						item.State = ContentMode.Compact;
+						item.IsActive = true;
+						item.Mode = ContentMode.Compact;
 					}
 				}
 			}
@@ -514,7 +514,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// Items that were never persisted are simply dropped with the queue. Only
 					// stored records are scheduled for removal.
-					if (item.IsPersisted)
+					if (item.IsActive)
 					{
 						if (!FileSystemSyncView.IsInitialized)
 							ApplicationSource.RemoveOnSubmit(item.Record as AuditRecord);
@@ -526,7 +526,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 
 			FileSystemSyncView.ChangesSaved = true;
-			EntryWrapper.HasChanges = false;
+			EntryWrapper.HasPendingChanges = false;
 		}
 
 		public void ClearAddQueue()
@@ -541,7 +541,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				addQueue.Clear();
 			foreach (var group in groups)
 			{
-				var visible = group.Items.Where(item => !item.IsHidden && item.IsPersisted).ToArray();
+				var visible = group.Items.Where(item => !item.IsHidden && item.IsActive).ToArray();
 				foreach (var item in visible)
 				{
 					item.IsHidden = true;
@@ -559,7 +559,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Pending-delete flags are cleared so that the cancelled removals show as normal
 				// again.
 				foreach (EntryWrapper item in removeQueue)
-					item.IsPendingDelete = false;
+					item.IsDeleted = false;
 				removeQueue = null;
 			}
 
@@ -567,7 +567,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (addQueue != null)
 			{
 				// Persisted items stay in the add queue; only new, unsaved ones are discarded.
-				pending = addQueue.Where(item => !item.IsPersisted).ToArray();
+				pending = addQueue.Where(item => !item.IsActive).ToArray();
 				foreach (EntryWrapper item in pending)
 					addQueue.Remove(item);
 			}
@@ -576,12 +576,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if ((null == group.SecondaryResults) || (0 == group.SecondaryResults.Count))
 					continue;
-				pending = group.SecondaryResults.Where(item => !item.IsPersisted).ToArray();
+				pending = group.SecondaryResults.Where(item => !item.IsActive).ToArray();
 				foreach (EntryWrapper item in pending)
 					group.SecondaryResults.Remove(item);
 			}
 
-			EntryWrapper.HasChanges = false;
+			EntryWrapper.HasPendingChanges = false;
 		}
 
 		public bool HasItems
@@ -642,8 +642,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						// Hidden items are indexed by "Name2:Label". A repeat only refreshes the
 						// Record on the existing entry.
-						if (!itemIndex.TryGetValue(item.Name2 + ":" + item.Label, out existing))
-							itemIndex.Add(item.Name2 + ":" + item.Label, item);
+						if (!itemIndex.TryGetValue(item.FileId + ":" + item.ApplicationId, out existing))
+							itemIndex.Add(item.FileId + ":" + item.ApplicationId, item);
 						else
 							existing.Record = item.Record;
 					}
@@ -666,9 +666,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						// On a page, a newly indexed hidden item is also shown. A repeat just
 						// updates the existing record.
-						if (!itemIndex.TryGetValue(item.Name2 + ":" + item.Label, out existing))
+						if (!itemIndex.TryGetValue(item.FileId + ":" + item.ApplicationId, out existing))
 						{
-							itemIndex.Add(item.Name2 + ":" + item.Label, item);
+							itemIndex.Add(item.FileId + ":" + item.ApplicationId, item);
 							CurrentPage.Items.Add(item);
 						}
 						else
@@ -733,8 +733,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			// Every item is queued, but only persisted items are marked for delete. Unsaved ones
 			// need no database removal.
-			if (Item.IsPersisted)
-				Item.IsPendingDelete = true;
+			if (Item.IsActive)
+				Item.IsDeleted = true;
 			if (null == removeQueue)
 				removeQueue = new ObservableCollection<EntryWrapper>();
 			removeQueue.Add(Item);
@@ -760,8 +760,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else if (!itemIndex.TryGetValue(((FileRecord11)record).Name2 + ":" + ((FileRecord11)record).Label, out item))
 					return;
 
-				item.IsChanged = true;
-				EntryWrapper.HasChanges = true;
+				item.IsModified = true;
+				EntryWrapper.HasPendingChanges = true;
 				changed.Add(item);
 			}
 			NotifyChanged(changed.ToArray());

@@ -436,7 +436,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     continue;
                 foreach (FileItem3 item in page.AlternateFilteredItems)
                 {
-                    item.EndEdit();
+                    item.CopyValuesToEntity();
                     if (!item.IsHidden)
                     {
                         if (!FileSystemSyncView.IsInitialized)
@@ -444,7 +444,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         else
                             FileRowSource.InsertOnSubmit(item.Entity as FileChange);
                         item.IsHidden = true;
-                        item.State = ContentMode.Compact;
+                        item.Mode = ContentMode.Compact;
                     }
                 }
             }
@@ -467,7 +467,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             // These flags are set even when no page had pending rows.
             FileSystemSyncView.ChangesSaved = true;
-            FileItem3.HasChanges = false;
+            FileItem3.AnyChanged = false;
         }
 
         public void ClearAddedItems()
@@ -485,10 +485,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 addedItems.Clear();
             foreach (VShellFileList page in pages)
             {
-                FileItem3[] removed = page.Items.Where(d => !d.IsPinned && d.IsHidden).ToArray();
+                FileItem3[] removed = page.Items.Where(d => !d.IsEntityBacked && d.IsHidden).ToArray();
                 foreach (FileItem3 item in removed)
                 {
-                    item.IsPinned = true;
+                    item.IsEntityBacked = true;
                     page.Items.Remove(item);
                 }
             }
@@ -520,7 +520,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (FileItem3 item in page.AlternateFilteredItems.Where(d => !d.IsHidden).ToArray())
                     page.AlternateFilteredItems.Remove(item);
             }
-            FileItem3.HasChanges = false;
+            FileItem3.AnyChanged = false;
         }
 
         public bool HasPendingChanges
@@ -579,7 +579,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (addedItems == null)
                         addedItems = new ObservableCollection<FileItem3>();
-                    if (!item.IsPinned)
+                    if (!item.IsEntityBacked)
                     {
                         if (addedItems.Count(d => d.Label == item.Label && d.ReferenceId == item.ReferenceId) == 0)
                         {
@@ -599,7 +599,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (CurrentPage.Items == null)
                         CurrentPage.Items = new ObservableCollection<FileItem3>();
-                    if (!item.IsPinned)
+                    if (!item.IsEntityBacked)
                     {
                         if (CurrentPage.Items.Count(d => d.Label == item.Label && d.ReferenceId == item.ReferenceId) == 0)
                         {
@@ -700,8 +700,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     item = new FileItem3(change);
                 else if (!itemCache.TryGetValue(CacheKey(change.Label, change._926144126), out item))
                     return;
-                item.IsUpdated = true;
-                FileItem3.HasChanges = true;
+                item.IsChanged = true;
+                FileItem3.AnyChanged = true;
                 items.Add(item);
             }
             NotifyRecordChanges(items.ToArray());
@@ -839,7 +839,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     addedItems.Clear();
                 foreach (VShellFileList page in pages)
                 {
-                    foreach (FileItem3 item in page.Items.Where(d => !d.IsPinned).ToArray())
+                    foreach (FileItem3 item in page.Items.Where(d => !d.IsEntityBacked).ToArray())
                     {
                         if (!addedItems.Contains(item))
                             addedItems.Add(item);

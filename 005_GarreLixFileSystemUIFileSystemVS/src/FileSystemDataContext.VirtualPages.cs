@@ -110,7 +110,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // Only unpinned items are carried over into cachedItems; ActiveGroup and the
                     // first page loaded later add them back.
-                    lEntities = page.Items.Where(x => x.IsPinned == false).ToArray();
+                    lEntities = page.Items.Where(x => x.IsEntityBacked == false).ToArray();
 
                     foreach (var e in lEntities)
                     {
@@ -514,7 +514,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     entity.page = page;
 
-                    entity.Query = DataTable;
+                    entity.Repository = DataTable;
 
                     if (entity.IsHidden == false) page.Items.Add(entity);
                 }
@@ -669,7 +669,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 entity.page = lPage;
 
-                entity.Query = DataTable;
+                entity.Repository = DataTable;
 
                 if (entity.IsHidden == false) lPage.Items.Add(entity);
             }
@@ -721,7 +721,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // still updated.
                 if (update != null) item.Record = update;
 
-                item.Query = lq;
+                item.Repository = lq;
             }
         }
 
@@ -745,7 +745,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     itemCache.Add(record.__390303800.ToString(), entity);
                 }
 
-                entity.Query = lq;
+                entity.Repository = lq;
 
                 return entity;
             }

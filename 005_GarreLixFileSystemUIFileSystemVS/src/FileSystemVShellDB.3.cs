@@ -224,7 +224,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		                    // twice: once for the view's event and once for the copy into Items.
 		                    if(viewsDiffer)
 		                    {
-		                        item.OnAdded();
+		                        item.Initialize();
 		                    }
 		                }
 		            }
@@ -242,7 +242,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		                    // view reaches this point again through the mirrored Items.Remove.
 		                    if(fromItems)
 		                    {
-		                        item.OnRemoved();
+		                        item.Shutdown();
 		                    }
 		                }
 		            }
@@ -292,14 +292,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					      if(direction == SortDirection.Ascending)
 					      {
 					          sorted = from d in items
-				              where ( isDescending && ! d.IsMarked) || (! isDescending && ( d.IsMarked || d.IsIncluded))
+				              where ( isDescending && ! d.AllowWrite) || (! isDescending && ( d.AllowWrite || d.ReadFromEntity))
 				              orderby  d.PrimaryText
 				              select d;
 					      }
 					      else
 					      {
 					          sorted = from d in items
-				              where ( isDescending && ! d.IsMarked) || (! isDescending && ( d.IsMarked || d.IsIncluded))
+				              where ( isDescending && ! d.AllowWrite) || (! isDescending && ( d.AllowWrite || d.ReadFromEntity))
 				              orderby d.PrimaryText descending
 				              select d;
 					      }
@@ -308,14 +308,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					      if(direction == SortDirection.Ascending)
 					      {
 					          sorted = from d in items
-				              where ( isDescending && ! d.IsMarked) || (! isDescending && ( d.IsMarked || d.IsIncluded))
+				              where ( isDescending && ! d.AllowWrite) || (! isDescending && ( d.AllowWrite || d.ReadFromEntity))
 				              orderby  d.SecondaryText
 				              select d;
 					      }
 					      else
 					      {
 					          sorted = from d in items
-				              where ( isDescending && ! d.IsMarked) || (! isDescending && ( d.IsMarked || d.IsIncluded))
+				              where ( isDescending && ! d.AllowWrite) || (! isDescending && ( d.AllowWrite || d.ReadFromEntity))
 				              orderby d.SecondaryText descending
 				              select d;
 					      }
@@ -324,14 +324,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					      if(direction == SortDirection.Ascending)
 					      {
 					          sorted = from d in items
-				              where ( isDescending && ! d.IsMarked) || (! isDescending && ( d.IsMarked || d.IsIncluded))
+				              where ( isDescending && ! d.AllowWrite) || (! isDescending && ( d.AllowWrite || d.ReadFromEntity))
 				              orderby  d.MeasureValue
 				              select d;
 					      }
 					      else
 					      {
 					          sorted = from d in items
-				              where ( isDescending && ! d.IsMarked) || (! isDescending && ( d.IsMarked || d.IsIncluded))
+				              where ( isDescending && ! d.AllowWrite) || (! isDescending && ( d.AllowWrite || d.ReadFromEntity))
 				              orderby d.MeasureValue descending
 				              select d;
 					      }
@@ -340,14 +340,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					      if(direction == SortDirection.Ascending)
 					      {
 					          sorted = from d in items
-				              where ( isDescending && ! d.IsMarked) || (! isDescending && ( d.IsMarked || d.IsIncluded))
+				              where ( isDescending && ! d.AllowWrite) || (! isDescending && ( d.AllowWrite || d.ReadFromEntity))
 				              orderby  d.TertiaryText
 				              select d;
 					      }
 					      else
 					      {
 					          sorted = from d in items
-				              where ( isDescending && ! d.IsMarked) || (! isDescending && ( d.IsMarked || d.IsIncluded))
+				              where ( isDescending && ! d.AllowWrite) || (! isDescending && ( d.AllowWrite || d.ReadFromEntity))
 				              orderby d.TertiaryText descending
 				              select d;
 					      }
@@ -356,14 +356,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					      if(direction == SortDirection.Ascending)
 					      {
 					          sorted = from d in items
-				              where ( isDescending && ! d.IsMarked) || (! isDescending && ( d.IsMarked || d.IsIncluded))
+				              where ( isDescending && ! d.AllowWrite) || (! isDescending && ( d.AllowWrite || d.ReadFromEntity))
 				              orderby  d.FlagValue
 				              select d;
 					      }
 					      else
 					      {
 					          sorted = from d in items
-				              where ( isDescending && ! d.IsMarked) || (! isDescending && ( d.IsMarked || d.IsIncluded))
+				              where ( isDescending && ! d.AllowWrite) || (! isDescending && ( d.AllowWrite || d.ReadFromEntity))
 				              orderby d.FlagValue descending
 				              select d;
 					      }

@@ -127,6 +127,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// Reads and writes the record's IsHidden flag. Without a record it reads true and writes
 		/// are dropped.
 		/// </summary>
+		/// <summary>
+		/// The record's deleted flag, by which the access view (AccessSecurityViewModel) chooses its
+		/// nodes.
+		/// </summary>
+		public bool IsDeleted {
+			get { return Entity != null && (Entity as RecordBase).IsDeleted; }
+			set { if (Entity != null) (Entity as RecordBase).IsDeleted = value; }
+		}
 		public bool IsAllowed {
 			get {
 				return Entity != null ? (Entity as RecordBase).

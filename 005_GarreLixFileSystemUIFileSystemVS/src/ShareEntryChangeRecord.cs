@@ -567,6 +567,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		#endregion
 
 		#region NavigatorType.ItemsSource.IsShown
+		/// <summary>
+		/// The record's deleted flag, by which the browser view (FileBrowserViewModel) chooses its
+		/// entries.
+		/// </summary>
+		public bool IsDeleted
+		{
+			get { return this.Entity != null && ((RecordBase)Entity).IsDeleted; }
+			set { if (this.Entity != null) ((RecordBase)Entity).IsDeleted = value; }
+		}
+
 		public bool IsShown
 		{
 			get
