@@ -160,7 +160,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (FileItem8 edited in page.SecondarySortedItems)
                 {
                     editedItem = edited;
-                    editedItem.PrepareForSubmit();
+                    editedItem.CopyValuesToEntity();
                     if (!editedItem.IsHidden)
                     {
                         if (!FileSystemSyncView.IsInitialized)
@@ -189,7 +189,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 deletedItems = null;
             }
             FileSystemSyncView.ChangesSaved = true;
-            FileItem8.ChangesPending = false;
+            FileItem8.AnyModified = false;
         }
         public bool HasPendingDeletes
         {
@@ -248,7 +248,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     page.SecondarySortedItems.Remove(item);
                 }
             }
-            FileItem8.ChangesPending = false;
+            FileItem8.AnyModified = false;
         }
         public bool HasChanges
         {
@@ -412,8 +412,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     item = new FileItem8((ItemSummary)tag);
                 else if (!itemCache.TryGetValue(((ItemSummary)tag)._1422317499.ToString(), out item))
                     return;
-                item.IsUpdated = true;
-                FileItem8.ChangesPending = true;
+                item.IsModified = true;
+                FileItem8.AnyModified = true;
                 updatedItems.Add(item);
             }
             this.NotifyItemChanges(updatedItems.ToArray());

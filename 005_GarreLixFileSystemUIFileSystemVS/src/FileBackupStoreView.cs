@@ -656,7 +656,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 }
                             }
                             else result = new FileItem8(item);
-                            result.page = page;
+                            result.Page = page;
                             if (!FileSystemSyncView.IsInitialized)
                                 result.ParentContextValue = FileStoreSource;
                             else
@@ -790,7 +790,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                 }
                 else result = new FileItem8(item);
-                result.page = list;
+                result.Page = list;
                 if (!FileSystemSyncView.IsInitialized)
                     result.ParentContextValue = FileStoreSource;
                 else

@@ -202,6 +202,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		
 		
 		
+		/// <summary>
+		/// The record's deleted flag, by which the data stream view (FileNodeDataStream) chooses its
+		/// entries.
+		/// </summary>
+		public bool IsDeleted
+		{
+			get { return Entity != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDeleted; }
+			set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDeleted = value; }
+		}
+
 		public bool IsExpanded
 		{
 			get

@@ -109,6 +109,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// IsPinned. With no entity, both read true and writes are dropped, so the field getters
         /// then try the record lookup.
         /// </summary>
+        /// <summary>
+        /// The record's deleted flag, by which the message view (FileMessageViewModel) chooses its items.
+        /// </summary>
+        public bool IsDeleted { get { return Entity != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDeleted; } set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDeleted = value; } }
         public bool IsActive { get { return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden : true; } set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden = value; } }
         public bool UseCache { get { return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsPinned : true; } set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsPinned = value; } }
 

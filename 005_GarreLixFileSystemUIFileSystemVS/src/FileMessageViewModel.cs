@@ -797,14 +797,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (item.PageItems == null || item.PageItems.Count == 0) continue;
                 foreach (FileItem4 e in item.PageItems)
                 {
-                    e.Prepare();
+                    e.CopyToEntity();
                     // Only items not yet persisted are inserted, and they are marked persisted
                     // right away, so a second save does not insert them again.
-                    if (!e.IsPersisted)
+                    if (!e.IsActive)
                     {
                         Provider.InsertOnSubmit(e.Entity as FileEntry6);
-                        e.IsPersisted = true;
-                        e.State = ContentMode.Compact;
+                        e.IsActive = true;
+                        e.ViewMode = ContentMode.Compact;
                     }
                 }
             }
@@ -816,12 +816,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     FileItem4 e = item;
                     // Pending deletions are sent only for items that exist in the store;
                     // never-saved items are just dropped.
-                    if (e.IsPersisted) Provider.DeleteOnSubmit10(e.Entity as FileEntry6);
+                    if (e.IsActive) Provider.DeleteOnSubmit10(e.Entity as FileEntry6);
                 }
                 pendingItems = null;
             }
             FileSystemSyncView.ChangesSaved = true;
-            FileItem4.IsModified = false;
+            FileItem4.SaveRequested = false;
         }
         public void ClearAddedItems()
         {
@@ -835,10 +835,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Persisted items still listed are flagged removed and taken out of their page;
                 // items not yet saved stay.
-                itemsToRemove = item.Items.Where(d => !d.IsRemoved && d.IsPersisted).ToArray();
+                itemsToRemove = item.Items.Where(d => !d.UseCache && d.IsActive).ToArray();
                 foreach (FileItem4 queryTableItem in itemsToRemove)
                 {
-                    queryTableItem.IsRemoved = true;
+                    queryTableItem.UseCache = true;
                     item.Items.Remove(queryTableItem);
                 }
             }
@@ -852,7 +852,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // Rollback unmarks pending deletions before discarding unsaved additions, both
                     // from the added list and from every page.
-                    item.IsMarkedForDelete = false;
+                    item.IsDeleted = false;
                 }
                 pendingItems = null;
             }
@@ -860,7 +860,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             FileItem4 ir;
             if (addedItems != null)
             {
-                itemsToRemove = addedItems.Where(d => !d.IsPersisted).ToArray();
+                itemsToRemove = addedItems.Where(d => !d.IsActive).ToArray();
                 foreach (FileItem4 queryTableItem in itemsToRemove)
                 {
                     ir = queryTableItem;
@@ -870,14 +870,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (VirtualPage item in groups)
             {
                 if (item.PageItems == null || item.PageItems.Count == 0) continue;
-                itemsToRemove = item.PageItems.Where(d => !d.IsPersisted).ToArray();
+                itemsToRemove = item.PageItems.Where(d => !d.IsActive).ToArray();
                 foreach (FileItem4 queryTableItem in itemsToRemove)
                 {
                     ir = queryTableItem;
                     item.PageItems.Remove(ir);
                 }
             }
-            FileItem4.IsModified = false;
+            FileItem4.SaveRequested = false;
         }
         public bool HasChanges
         {

@@ -440,7 +440,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if (page.AddedItems == null || page.AddedItems.Count == 0) continue;
 				foreach (FileEntryViewModel item in page.AddedItems) {
 					FileEntryViewModel d = item;
-					d.EndEdit();
+					d.PushToEntity();
 					if (!d.IsHidden) {
 						if (!FileSystemSyncView.IsInitialized)
 							NodeDataSource.InsertOnSubmit(d.Entity as FileNode2);
@@ -448,7 +448,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							StreamDataSource.InsertOnSubmit(d.Entity as FileInfoItem);
 
 						d.IsHidden = true;
-						d.State = ContentMode.Compact;
+						d.DisplayMode = ContentMode.Compact;
 					}
 				}
 			}
@@ -471,7 +471,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// For a Table source the changes are only queued here. The flags are cleared anyway,
 			// and the database sees the changes when the data context submits.
 			FileSystemSyncView.ChangesSaved = true;
-			FileEntryViewModel.HasChanges = false;
+			FileEntryViewModel.HasPendingChanges = false;
 		}
 
 		public void ClearAdded() {
@@ -489,7 +489,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			foreach (DataStreamItem page in pages) {
 				FileEntryViewModel[] gathered = page.Items.Where(d => !d.IsPinned && d.IsHidden).ToArray();
 				foreach (FileEntryViewModel d in gathered) {
-					d.IsPinned = true;
+					d.IsLoaded = true;
 					page.Items.Remove(d);
 				}
 			}
@@ -531,7 +531,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 			}
 
-			FileEntryViewModel.HasChanges = false;
+			FileEntryViewModel.HasPendingChanges = false;
 		}
 
 		/// <summary>
@@ -584,7 +584,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				foreach (FileEntryViewModel item in items) {
 					FileEntryViewModel d = item;
 					if (pinnedItems == null) pinnedItems = new ObservableCollection<FileEntryViewModel>();
-					if (!d.IsPinned) {
+					if (!d.IsLoaded) {
 						if (pinnedItems.Where(other => other._297584970 == d._297584970).Count() == 0) {
 							if (!FileSystemSyncView.IsInitialized)
 								d.Context = NodeDataSource;
@@ -605,7 +605,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					FileEntryViewModel d = item;
 					if (CurrentPage.Items == null)
 						CurrentPage.Items = new ObservableCollection<FileEntryViewModel>();
-					if (!d.IsPinned) {
+					if (!d.IsLoaded) {
 						if (CurrentPage.Items.Where(other => other._297584970 == d._297584970).Count() == 0) {
 							if (!FileSystemSyncView.IsInitialized)
 								d.Context = NodeDataSource;
@@ -699,8 +699,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					FileEntryViewModel d;
 					if (((RecordBase)file).ChangeState == ChangeKind.Added) d = new FileEntryViewModel((FileEntry)file);
 					else if (!filterCache.TryGetValue(((FileEntry)file)._297584970.ToString(), out d)) return;
-					d.IsImported = true;
-					FileEntryViewModel.HasChanges = true;
+					d.IsDirty = true;
+					FileEntryViewModel.HasPendingChanges = true;
 					gathered.Add(d);
 				}
 				NotifyPages(gathered.ToArray());

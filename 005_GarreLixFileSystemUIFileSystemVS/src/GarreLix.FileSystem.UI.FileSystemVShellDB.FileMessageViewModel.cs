@@ -221,10 +221,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             return;
                         }
                     }
-                    item.IsChanged = true;
+                    item.IsDirty = true;
                     // HasChanges is a static flag on FileItem4, so it is set for all items, not
                     // just this one.
-                    GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem4.HasChanges = true;
+                    GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem4.SaveRequested = true;
                     vs.Add(item);
                 }
                 this.UpdateItems(vs.ToArray());
@@ -355,7 +355,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
                 foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.VirtualPage page in this.groups) {
                     GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem4[] unpinned = System.Linq.Enumerable.ToArray<GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem4>(System.Linq.Enumerable.Where<GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem4>(page.Items, delegate(GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem4 item) {
-                                        return (item.IsPinned == false);
+                                        return (item.UseCache == false);
                                     }));
                     foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem4 entry in unpinned) {
                         GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem4 current = entry;
