@@ -90,6 +90,26 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		#endregion //DisplayMode
 		public bool IsHidden14 { get { return false; } }
 
+		/// <summary>
+		/// The record, its key, its query, the two record flags and the change flags under the names
+		/// the file list panel (FileListPanel) uses: the stored flag is IsVisible, the cached flag
+		/// UseLiveData.
+		/// </summary>
+		public GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem Data { get { return Entity; } set { Entity = value; } }
+		public string Id { get { return Name; } }
+		public FileListPanel.FilterBase Source { get { return EntityReference; } set { EntityReference = value; } }
+		public FileListPanel.FilterBase EntitySet { get { return EntityReference; } set { EntityReference = value; } }
+		public bool IsPersisted { get { return IsVisible; } set { IsVisible = value; } }
+		public bool IsCached { get { return UseLiveData; } set { UseLiveData = value; } }
+		public bool IsDeleted
+		{
+			get { return entity != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).IsDeleted; }
+			set { if (entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).IsDeleted = value; }
+		}
+		public bool IsChanged { get { return IsDirty; } set { IsDirty = value; } }
+		public static bool HasChanges { get { return SuppressNotifications; } set { SuppressNotifications = value; } }
+		public void UpdateRecord() { PushNameToEntity(); }
+
 		public void PushNameToEntity()
 		{
 			// Only differs from the record's own name when UseLiveData is false, since otherwise
@@ -1305,16 +1325,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			if (!Refresh && executableHandlers != null) return;
 			if (executableHandlers == null) executableHandlers = new ItemStatus();
-			if(executableHandlers.PageIndex !=  pageSpan)
+			if(executableHandlers.PageWindow !=  pageSpan)
 			{
-				executableHandlers.PageIndex = pageSpan;
 				executableHandlers.PageWindow = pageSpan;
+				executableHandlers.PageStep = pageSpan;
 			}
 			if (executableHandlers.CurrentPageIndex != pageSize) executableHandlers.CurrentPageIndex = pageSize;
 			if (!FileSystemSyncView.IsInitialized)
 			{
 				if(Refresh)	(Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ExecutableHandlersLoaded = false;
-				executableHandlers.ItemSet = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ExecutableHandlers;
+				executableHandlers.CurrentRecords = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ExecutableHandlers;
 			}
 		}
 		public IAsyncResult BeginLoadExecutableHandlers(Dispatcher dispatcher, AsyncCallback callback, object state)
@@ -1350,16 +1370,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							return;
 						}
 						dispatcher.Invoke(new Action(() => executableHandlers = new ItemStatus()));
-						if (executableHandlers.PageIndex != pageSpan)
+						if (executableHandlers.PageWindow != pageSpan)
 						{
-							executableHandlers.PageIndex = pageSpan;
 							executableHandlers.PageWindow = pageSpan;
+							executableHandlers.PageStep = pageSpan;
 						}
 						if (executableHandlers.CurrentPageIndex != pageSize) executableHandlers.CurrentPageIndex = pageSize;
 						if (!FileSystemSyncView.IsInitialized)
 						{
 							if (Refresh) (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ExecutableHandlersLoaded = false;
-							executableHandlers.ItemSet = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ExecutableHandlers;
+							executableHandlers.CurrentRecords = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ExecutableHandlers;
 						}
 					} } );
 			return load.BeginInvoke((ar) => EndLoadExecutableHandlers(ar, callback), state);
@@ -2221,7 +2241,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (host != null)
 						host.Source = ExecutableHandlers;
 
-					var pages = ExecutableHandlers.GetActivePages();
+					var pages = ExecutableHandlers.GetVisiblePages();
 					if (Page != null)
 						Page.Filter.UnsubscribeFromContext();
 					return pages;
@@ -2378,7 +2398,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (host != null)
                 host.Source = ExecutableHandlers;
 
-                var pages = ExecutableHandlers.GetActivePages();
+                var pages = ExecutableHandlers.GetVisiblePages();
 
                 if (Page != null)
                 Page.Filter.UnsubscribeFromContext();
@@ -2483,9 +2503,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				pages = new List<IPageSource>();
 				if (ExecutableHandlers.CanUndo)
 				{
-					ExecutableHandlers.ShiftWindowLocked(ExecutableHandlers.PageIndex, out succeeded);
+					ExecutableHandlers.ShiftWindowLocked(ExecutableHandlers.PageWindow, out succeeded);
 					if (succeeded)
-						foreach (SortedItemList item in ExecutableHandlers.ActivePages)
+						foreach (SortedItemList item in ExecutableHandlers.VisiblePages)
 						{
 							IPageSource source = item;
 							pages.Add(source);
@@ -2590,9 +2610,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				pages = new List<IPageSource>();
 				if (ExecutableHandlers.CanRedo)
 				{
-					ExecutableHandlers.ShiftWindowLocked(-ExecutableHandlers.PageIndex, out succeeded);
+					ExecutableHandlers.ShiftWindowLocked(-ExecutableHandlers.PageWindow, out succeeded);
 					if (succeeded)
-						foreach (SortedItemList item in ExecutableHandlers.ActivePages)
+						foreach (SortedItemList item in ExecutableHandlers.VisiblePages)
 						{
 							IPageSource source = item;
 							pages.Add(source);
