@@ -1,0 +1,54 @@
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	// Members of issue 18's views that their callers name otherwise than the views' files: each is the
+	// member named beside it, under the caller's name.
+
+	public partial class AudioStreamViewModel
+	{
+		/// <summary>
+		/// The window size (PageWindow), as the image file rows (FileItemDto) read it.
+		/// </summary>
+		public int PageIndex { get { return PageWindow; } set { PageWindow = value; } }
+
+		/// <summary>
+		/// The rows open and close the view around a load; as in the family's other views
+		/// (Activate/Deactivate), it has nothing to hold in between.
+		/// </summary>
+		public void OnActivated() { }
+		public void OnDeactivated() { }
+	}
+
+	public partial class AudioColumns
+	{
+		/// <summary>
+		/// The list items' brackets around a load, the view's Initialize and Shutdown.
+		/// </summary>
+		public void AttachContextHandlers() { Initialize(); }
+		public void DetachContextHandlers() { Shutdown(); }
+	}
+
+	public partial class CustomImageHandler
+	{
+		/// <summary>
+		/// The shared filter CurrentFilter reads and sets: the static currentFilter.
+		/// </summary>
+		private static FilterExpression __1339079389 { get { return currentFilter; } set { currentFilter = value; } }
+
+		/// <summary>
+		/// The hub's change entry points, NotifyItemsChanged.
+		/// </summary>
+		public void UpdateItems(FileItem6[] items) { NotifyItemsChanged(items); }
+		public void ApplyItemChanges(FileItem6[] items) { NotifyItemsChanged(items); }
+	}
+
+	public partial class FileSearchQueries
+	{
+		/// <summary>
+		/// The window pages and the locked window move, as the file handler wrappers (FileChangeWrapper)
+		/// call them; the hub's change entry point, NotifyItemsChanged.
+		/// </summary>
+		public IPageSource[] GetSelectedPages() { return GetWindowPages(); }
+		public int LoadRange(int count, out bool ok) { return MoveLoadedWindow(count, out ok); }
+		public void UpdateItems(FileItem2[] items) { NotifyItemsChanged(items); }
+	}
+}
