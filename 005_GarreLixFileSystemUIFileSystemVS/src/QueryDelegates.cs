@@ -29,7 +29,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	/// Other is 87, one past Value86; adding a kind before it without renumbering would make two
 	/// names share a value.
 	/// </summary>
-	public enum RecordKind : int
+	public enum __259562463 : int
 	{
 		Unknown = 0,
 		Value1 = 1,
