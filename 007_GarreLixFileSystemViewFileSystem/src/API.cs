@@ -59,8 +59,8 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB
                 result = UI.FileSystemVShellDB._1979174488.__467166085._1730369528();
                 result.__1753194499 = true;
                 result._342056737 = (UI.FileSystemVShellDB.__259562463)7;
-                // LoadSet fills only the per-group lists and result._693026815; it never adds to
-                // result._2132967262. UpdateSet reads the old entries from set._2132967262 alone.
+                // LoadSet fills the per-group lists, result._693026815 and result._2132967262 (the
+                // groups' entries in page order), where UpdateSet reads the old entries from.
                 result._693026815.Clear();
                 result.__1583061360 = UI.FileSystemVShellDB._1979174488._1511113532;
                 // _1511113532 is static and shared by every call for this kind. Its page buffer is
@@ -84,6 +84,7 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB
                         {
                             var entry = cate.__877720160(null, cate, item2);
                             cate._2132967262.Add(entry);
+                            result._2132967262.Add(entry);
                         }
                         result._693026815.Add(cate);
                     }
@@ -127,6 +128,7 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB
                         {
                             var entry = cate.__877720160(null, cate, item2);
                             cate._2132967262.Add(entry);
+                            result._2132967262.Add(entry);
                         }
                         result._693026815.Add(cate);
                     }
@@ -170,6 +172,7 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB
                         {
                             var entry = cate.__877720160(null, cate, item2);
                             cate._2132967262.Add(entry);
+                            result._2132967262.Add(entry);
                         }
                         result._693026815.Add(cate);
                     }
@@ -213,6 +216,7 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB
                         {
                             var entry = cate.__877720160(null, cate, item2);
                             cate._2132967262.Add(entry);
+                            result._2132967262.Add(entry);
                         }
                         result._693026815.Add(cate);
                     }
@@ -256,6 +260,7 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB
                         {
                             var entry = cate.__877720160(null, cate, item2);
                             cate._2132967262.Add(entry);
+                            result._2132967262.Add(entry);
                         }
                         result._693026815.Add(cate);
                     }
@@ -299,6 +304,7 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB
                         {
                             var entry = cate.__877720160(null, cate, item2);
                             cate._2132967262.Add(entry);
+                            result._2132967262.Add(entry);
                         }
                         result._693026815.Add(cate);
                     }
@@ -342,6 +348,7 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB
                         {
                             var entry = cate.__877720160(null, cate, item2);
                             cate._2132967262.Add(entry);
+                            result._2132967262.Add(entry);
                         }
                         result._693026815.Add(cate);
                     }
