@@ -139,7 +139,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					BuildView(out ok);
 					if (!ok) return;
 				}
-				page = view.Skip(position).Take(windowSize + 1).ToList();
+				// One past the window tells whether more follow; a query source pages in the database.
+				IQueryable<TRecord> query = view as IQueryable<TRecord>;
+				page = (query != null ? query.Skip(position).Take(windowSize + 1) : view.Skip(position).Take(windowSize + 1)).ToList();
 			}
 			catch (DbException)
 			{

@@ -6,7 +6,8 @@ using System.Data.SqlClient;
 namespace GarreLix.Tests
 {
    // Test stand-in for the SQL Server connection that can't be had here: it reports a SQL Server 2008 version,
-   // opens without a server, and records the text of every command the LINQ to SQL provider executes.
+   // opens without a server, and records the text of every command the LINQ to SQL provider executes; a query
+   // reads no rows.
    class RecordingConnection : DbConnection
    {
       public readonly List<string> Executed = new List<string>();
@@ -40,7 +41,7 @@ namespace GarreLix.Tests
 	 protected override DbParameter CreateDbParameter() { return parameters.CreateParameter(); }
 	 public override int ExecuteNonQuery() { owner.Executed.Add(CommandText); return 0; }
 	 public override object ExecuteScalar() { owner.Executed.Add(CommandText); return null; }
-	 protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) { throw new System.NotSupportedException(); }
+	 protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) { owner.Executed.Add(CommandText); return new DataTable().CreateDataReader(); }
 	 public override void Cancel() { }
 	 public override void Prepare() { }
       }

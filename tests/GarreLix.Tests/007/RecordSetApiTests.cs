@@ -54,6 +54,19 @@ namespace GarreLix.Tests.ViewLayer
       }
 
       [Fact]
+      public void AStoreOverItsTableReadsOneWindowAtATimeInTheDatabase()
+      {
+	 var con = new RecordingConnection();
+	 object context = Activator.CreateInstance(typeof(FileSystemVShellDataContext), (System.Data.IDbConnection)con);
+	 Store().Source = (IEnumerable<AccountSystem>)typeof(FileSystemVShellDataContext).GetMethod("GetTable", Type.EmptyTypes).MakeGenericMethod(typeof(AccountSystem)).Invoke(context, null);
+	 Assert.Empty(Load(window: 10)._2132967262);
+	 string query = Assert.Single(con.Executed);
+	 Assert.Contains("FROM [Access].[AccountSystem]", query);
+	 Assert.Contains("ORDER BY [t0].[SystemName]", query);
+	 Assert.Contains("BETWEEN @p0 + 1 AND @p0 + @p1", query);
+      }
+
+      [Fact]
       public void LoadSetChoosesTheSortEntryByIndexAndFallsBackToTheFirst()
       {
 	 var store = Store(Account("1", "a"), Account("2", "b"));
