@@ -107,6 +107,28 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
+        /// <summary>
+        /// The record, its query, the two record flags and the change flags under the names the
+        /// folder lists (FileListView2) use: the stored flag is IsEnabled, the pinned flag
+        /// IsEntityBacked, the shared change flag SavePending.
+        /// </summary>
+        public GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryEntity Entity { get { return Record3; } set { Record3 = value; } }
+        public GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryEntity Data { get { return Record3; } set { Record3 = value; } }
+        public FileListView2.SearchFilterBase Source { get { return EntityRepository; } set { EntityRepository = value; } }
+        public Boolean IsSaved { get { return IsEnabled; } set { IsEnabled = value; } }
+        public Boolean IsPersisted { get { return IsEnabled; } set { IsEnabled = value; } }
+        public Boolean IsPinned { get { return IsEntityBacked; } set { IsEntityBacked = value; } }
+        public Boolean IsDeleted
+        {
+            get { return Record3 != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Record3).IsDeleted; }
+            set { if (Record3 != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Record3).IsDeleted = value; }
+        }
+        public Boolean IsChanged { get { return PendingUpdate; } set { PendingUpdate = value; } }
+        public static Boolean HasChanges { get { return SavePending; } set { SavePending = value; } }
+        public static Boolean HasPendingChanges { get { return SavePending; } set { SavePending = value; } }
+        public ContentMode State { get { return Mode; } set { Mode = value; } }
+        public void EndEdit() { PushFileIdToRecord(); }
+
         public Boolean IsEnabled
         {
             get
@@ -1261,10 +1283,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 executableList = new ItemStatus();
             }
-            if (executableList.MinPageSpan != pageSize)
+            if (executableList.PageWindow != pageSize)
             {
-                executableList.MinPageSpan = pageSize;
-                executableList.PagePadding = pageSize;
+                executableList.PageWindow = pageSize;
+                executableList.PageStep = pageSize;
             }
             if (executableList.CurrentPageIndex != maxCount)
             {
@@ -1276,7 +1298,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     (Record3 as GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2).IsExecutableListLoaded = false;
                 }
-                executableList.SecondaryItems = (Record3 as GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2).ExecutableList;
+                executableList.CurrentRecords = (Record3 as GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2).ExecutableList;
             }
         }
 
@@ -1333,10 +1355,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         executableList = new ItemStatus();
                     }));
-                    if (executableList.MinPageSpan != pageSize)
+                    if (executableList.PageWindow != pageSize)
                     {
-                        executableList.MinPageSpan = pageSize;
-                        executableList.PagePadding = pageSize;
+                        executableList.PageWindow = pageSize;
+                        executableList.PageStep = pageSize;
                     }
                     if (executableList.CurrentPageIndex != maxCount)
                     {
@@ -1348,7 +1370,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             (Record3 as GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2).IsExecutableListLoaded = false;
                         }
-                        executableList.SecondaryItems = (Record3 as GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2).ExecutableList;
+                        executableList.CurrentRecords = (Record3 as GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2).ExecutableList;
                     }
                 }
             };
@@ -1969,10 +1991,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         List<IPageSource> p = new List<IPageSource>();
                         if (ExecutableList.CanUndo == false) break;
 
-                        ExecutableList.ShiftWindowSynchronized(ExecutableList.MinPageSpan, out f);
+                        ExecutableList.ShiftWindowLocked(ExecutableList.PageWindow, out f);
                         if (f == false) return null;
 
-                        foreach (SortedItemList j in ExecutableList.PageIndexes)
+                        foreach (SortedItemList j in ExecutableList.VisiblePages)
                         { IPageSource q = j; p.Add(q); }
                         return p.ToArray();
                     }
@@ -2018,10 +2040,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         List<IPageSource> q = new List<IPageSource>();
                         if (ExecutableList.CanRedo == false) break;
 
-                        ExecutableList.ShiftWindowSynchronized(-ExecutableList.MinPageSpan, out p);
+                        ExecutableList.ShiftWindowLocked(-ExecutableList.PageWindow, out p);
                         if (p == false) return null;
 
-                        foreach (SortedItemList j in ExecutableList.PageIndexes)
+                        foreach (SortedItemList j in ExecutableList.VisiblePages)
                         { IPageSource r = j; q.Add(r); }
                         return q.ToArray();
                     }
