@@ -43,19 +43,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// The mapped columns of a record type: each property that carries a column mapping (the most derived one
-		/// of a name), with its column's name.
+		/// The mapped columns of a record type: each property that carries a column mapping, with its column's
+		/// name; of the properties of one name, or mapped to one column, the most derived one.
 		/// </summary>
 		public static IEnumerable<KeyValuePair<PropertyInfo, string>> ColumnsOf(Type recordType)
 		{
 			HashSet<string> names = new HashSet<string>();
+			HashSet<string> columns = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 			for (Type type = recordType; type != null; type = type.BaseType)
 			{
 				foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 				{
 					ColumnAttribute mapping = (ColumnAttribute)Attribute.GetCustomAttribute(property, typeof(ColumnAttribute), true);
 					if (mapping == null || !names.Add(property.Name)) continue;
-					yield return new KeyValuePair<PropertyInfo, string>(property, (mapping.Name ?? property.Name).Trim('[', ']'));
+					string column = (mapping.Name ?? property.Name).Trim('[', ']');
+					if (columns.Add(column)) yield return new KeyValuePair<PropertyInfo, string>(property, column);
 				}
 			}
 		}
