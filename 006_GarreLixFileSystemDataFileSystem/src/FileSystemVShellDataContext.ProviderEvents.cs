@@ -11,7 +11,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	public delegate void DomainEntityLoadedHandler(DomainEntity entry);
 
-	// The data providers' events and announcements over records not built yet (FileSystemVShellDataContext.Providers.cs).
+	// The rest of the data providers' events and announcements (FileSystemVShellDataContext.Providers.cs).
 	public partial class FileSystemVShellDataContext
 	{
 		public static event RecordLoadedHandler<ITypedItem> TypedItemLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
