@@ -302,6 +302,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public System.Nullable<bool> BoolFlag { get { return ViewValue<System.Nullable<bool>>("BoolFlag"); } set { viewValues["BoolFlag"] = value; } }
 
 		public System.Nullable<System.DateTime> FileDate { get { return ViewValue<System.Nullable<System.DateTime>>("FileDate"); } set { viewValues["FileDate"] = value; } }
+
+		public string Checksum { get { return ViewValue<string>("Checksum"); } set { viewValues["Checksum"] = value; } }
 		#endregion
 	}
 }

@@ -139,5 +139,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		Nullable<bool> FileFlag { get; }
 		Nullable<bool> BoolFlag { get; }
 		Nullable<DateTime> FileDate { get; }
+		string Owner { get; set; }
+		string Checksum { get; set; }
 	}
 }

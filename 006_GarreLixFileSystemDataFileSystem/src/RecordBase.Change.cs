@@ -58,6 +58,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public ChangeKind UpdateKind { get { return Change; } set { Change = value; } }
 
+		public ChangeKind _1309817139 { get { return Change; } set { Change = value; } }
+
 		/// <summary>
 		/// True once SubmitChanges has written the record to the database.
 		/// </summary>

@@ -98,5 +98,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		bool IsCached { get; }
 		bool NeedsRefresh { get; }
 		bool NeedsReload { get; }
+		ChangeKind Kind { get; }
 	}
 }
