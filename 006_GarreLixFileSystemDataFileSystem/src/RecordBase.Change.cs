@@ -38,7 +38,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>
 		/// Set by FileSystemVShellDataContext.SubmitChanges to Added, Modified or Deleted for each record it
-		/// writes, before the insert, update and delete events carry the record.
+		/// writes, before the insert, update and delete events carry the record; the views read it under each of
+		/// the names that follow.
 		/// </summary>
 		public ChangeKind Change { get { return change; } set { change = value; } }
 
