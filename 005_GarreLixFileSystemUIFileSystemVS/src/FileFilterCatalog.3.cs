@@ -180,7 +180,7 @@ public static readonly RoutedCommand RefreshCommand = new RoutedCommand("Refresh
 
             private static Dictionary<string, FileSystemDataSource> itemCache2 = new Dictionary<string, FileSystemDataSource>();
 
-   public abstract class ColumnFilterBase : QueryCopy
+   public abstract partial class ColumnFilterBase : QueryCopy
   {
      public abstract FileRecord18 GetFilterTerm(string name);
 

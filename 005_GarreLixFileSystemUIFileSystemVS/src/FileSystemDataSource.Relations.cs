@@ -9,8 +9,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// The extended relations of the folder item that its selectors (Select, Search, Resolve, FindByName and
 	/// their Begin forms) name and no file held, in the shape of the ones FileSystemDataSource.2.designer.cs
 	/// holds: each takes the view of its plain counterpart and is loaded as that one is (the same paging
-	/// values), from the container's Items once the sync view is initialized, as the other extended
-	/// relations are.
+	/// values), once the sync view is initialized from the container's extended file nodes where the plain
+	/// relation reads its file nodes (as LoadOperation loads ExtFileEMails), else from the same Items.
 	/// </summary>
 	public partial class FileSystemDataSource
 	{
@@ -204,7 +204,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			if(FileSystemSyncView.IsInitialized)
 			{
-				this.extFileWebUrlIEs.FileEntries = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).Items where node is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord13  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord13);
+				this.extFileWebUrlIEs.FileEntries = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).ExtFileNodes where node is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord13  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord13);
 			}
 			this.extFileWebUrlIEs.Reload();
 		}
@@ -280,7 +280,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			if(FileSystemSyncView.IsInitialized)
 			{
-				this.extFileImageExifs.DataItems = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).Items where node is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15);
+				this.extFileImageExifs.DataItems = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).ExtFileNodes where node is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15);
 			}
 			this.extFileImageExifs.Reload();
 		}
@@ -356,7 +356,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			if(FileSystemSyncView.IsInitialized)
 			{
-				this.extFileVectorGraphics.DataItems = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).Items where node is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3);
+				this.extFileVectorGraphics.DataItems = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).ExtFileNodes where node is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3);
 			}
 			this.extFileVectorGraphics.Reload();
 		}
@@ -432,7 +432,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			if(FileSystemSyncView.IsInitialized)
 			{
-				this.extFileAudioStreams.DataItems = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).Items where node is GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecord  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecord);
+				this.extFileAudioStreams.DataItems = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).ExtFileNodes where node is GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecord  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecord);
 			}
 			this.extFileAudioStreams.Reload();
 		}
@@ -508,7 +508,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			if(FileSystemSyncView.IsInitialized)
 			{
-				this.extFileVideoStreams.DataItems = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).Items where node is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry10  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry10);
+				this.extFileVideoStreams.DataItems = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).ExtFileNodes where node is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry10  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry10);
 			}
 			this.extFileVideoStreams.Reload();
 		}
@@ -584,7 +584,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			if(FileSystemSyncView.IsInitialized)
 			{
-				this.extFileCustomAudioStreams.ItemSource = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).Items where node is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12);
+				this.extFileCustomAudioStreams.ItemSource = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).ExtFileNodes where node is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12);
 			}
 			this.extFileCustomAudioStreams.Reload();
 		}
@@ -660,7 +660,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			if(FileSystemSyncView.IsInitialized)
 			{
-				this.extFileCustomVideoStreams.DataItems = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).Items where node is GarreLix.FileSystem.Data.FileSystemVShellDB.FileItem  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.FileItem);
+				this.extFileCustomVideoStreams.DataItems = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).ExtFileNodes where node is GarreLix.FileSystem.Data.FileSystemVShellDB.FileItem  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.FileItem);
 			}
 			this.extFileCustomVideoStreams.Reload();
 		}
@@ -716,38 +716,44 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void LoadExtFileEMails()
 		{
 			if (page != null && page.Document != null)
-				LoadExtFileEMails(page.Document.Offset, page.Document.CurrentPageIndex, false);
+				LoadExtFileEMails(page.Document.PageIndex, page.Document.CurrentPageIndex, false);
 			else
 				LoadExtFileEMails(20, 50, false);
 		}
 
+		/// <summary>
+		/// The synchronous form of the load LoadOperation runs: the same page settings and the same
+		/// records, the container's extended file nodes that are mails.
+		/// </summary>
 		public void LoadExtFileEMails(int pageIndex, int pageSize, bool Refresh)
 		{
-			if(!Refresh && this.extFileEMails != null) return;
-			if(this.extFileEMails == null)  this.extFileEMails = new FileListFilter();
-			if(this.extFileEMails.Offset != pageIndex)
+			if (!Refresh && this.extFileEMails != null)
+				return;
+			if (this.extFileEMails == null)
+				this.extFileEMails = new FileListFilter();
+			if (this.extFileEMails.PageIndex != pageIndex)
 			{
-				this.extFileEMails.Offset = pageIndex;
-				this.extFileEMails.WindowSize = pageIndex;
+				this.extFileEMails.PageIndex = pageIndex;
+				this.extFileEMails.RequestedPage = pageIndex;
 			}
-			if(this.extFileEMails.CurrentPageIndex != pageSize)
-			{
+			if (this.extFileEMails.CurrentPageIndex != pageSize)
 				this.extFileEMails.CurrentPageIndex = pageSize;
-			}
-			if(FileSystemSyncView.IsInitialized)
-			{
-				this.extFileEMails.DataItems = from node in (Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).Items where node is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry2  select (node as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry2);
-			}
+			if (FileSystemSyncView.IsInitialized)
+				this.extFileEMails.FileEntries = (this.Data as ItemContainer).ExtFileNodes.Where(d => d is FileEntry2).Select(d => d as FileEntry2);
 			this.extFileEMails.Reload();
 		}
 
 		public IAsyncResult BeginLoadExtFileEMails(Dispatcher dispatcher, AsyncCallback callback, object state)
 		{
 			if (page != null && page.Document != null)
-				return BeginLoadExtFileEMails(page.Document.Offset, page.Document.CurrentPageIndex, false, dispatcher, callback, state);
+				return BeginLoadExtFileEMails(page.Document.PageIndex, page.Document.CurrentPageIndex, false, dispatcher, callback, state);
 			return BeginLoadExtFileEMails(20, 50, false, dispatcher, callback, state);
 		}
 
+		/// <summary>
+		/// Runs LoadOperation (FileSystemDataContext.UI.cs) off the caller's thread; CompleteLoad finishes it on
+		/// the dispatcher given here.
+		/// </summary>
 		public IAsyncResult BeginLoadExtFileEMails(int pageIndex, int pageSize, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state)
 		{
 			if (!Refresh && this.extFileEMails != null)
@@ -757,21 +763,40 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			this.dispatcher = dispatcher;
-			var v = new Action(() => LoadExtFileEMails(pageIndex, pageSize, Refresh));
-			return v.BeginInvoke(new AsyncCallback(r => OnExtFileEMailsLoaded(r, callback)), state);
+			LoadOperation operation = new LoadOperation { ackt = this, CurrentPage = pageIndex, PageCount = pageSize, Callback = callback, AsyncState = state, Dispatcher = dispatcher };
+			return new Action(operation.Run).BeginInvoke(operation.OnLoadCompleted, state);
 		}
 
-		public void OnExtFileEMailsLoaded(IAsyncResult result, AsyncCallback callback)
+		/// <summary>
+		/// Ends an extended mail load: marks it done (a pass that finds it done returns at once) and reloads
+		/// the view on the dispatcher.
+		/// </summary>
+		public void CompleteLoad(IAsyncResult result, AsyncCallback callback)
 		{
-			cacheRefreshed = true;
+			CancelRequested = true;
 			if (!this.dispatcher.CheckAccess())
-				this.dispatcher.Invoke(new AsyncInvoker(OnExtFileEMailsLoaded), result, callback);
+				this.dispatcher.Invoke(new AsyncInvoker(CompleteLoad), result, callback);
 			else
 			{
 				this.extFileEMails.Reload();
 				if (callback != null)
 					callback(result);
 			}
+		}
+
+		/// <summary>
+		/// Set when an extended mail load has ended; a load pass clears it before it starts.
+		/// </summary>
+		private bool CancelRequested = false;
+
+		private sealed partial class LoadOperation
+		{
+			public FileSystemDataSource ackt;
+			public int CurrentPage;
+			public int PageCount;
+			public AsyncCallback Callback;
+			public object AsyncState;
+			public Dispatcher Dispatcher;
 		}
 	}
 }
