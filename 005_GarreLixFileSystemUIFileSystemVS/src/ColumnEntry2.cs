@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     /// binding, CLR setters write back to the record and mark it dirty, and the related account and
     /// security-domain lists load as paged views, synchronously or in the background.
     /// </summary>
-    public class ColumnEntry2 : System.Windows.DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+    public partial class ColumnEntry2 : System.Windows.DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
         public string Identifier {
             get { return ((string)(GetValue(IdentifierProperty.DependencyProperty))); }

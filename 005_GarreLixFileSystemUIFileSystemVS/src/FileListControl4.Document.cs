@@ -1,3 +1,5 @@
+// FileListControl4's stage lists name the group marker of a column source TerminalStage.
+global using TerminalStage = GarreLix.FileSystem.UI.FileSystemVShellDB.GroupMarker;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

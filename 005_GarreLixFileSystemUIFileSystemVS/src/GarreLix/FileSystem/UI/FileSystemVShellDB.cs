@@ -19,7 +19,7 @@ namespace GarreLix.FileSystem.UI {
         /// <remarks>
         /// <para>A folder entry note about a file system entry located within the folder.</para>
         /// </remarks>
-        public class Row : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged {
+        public partial class Row : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged {
 
             #region Identifier property
             /// <summary>
