@@ -22,6 +22,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public MergeCellHandler Context { get; set; }
 		public ObservableCollection<FileItem2> SelectedItems { get; set; }
 		public ObservableCollection<FileItem2> AddedItems { get; set; }
+
+		/// <summary>
+		/// The page's items not yet stored, which the view commits: the page's second collection.
+		/// </summary>
+		public ObservableCollection<FileItem2> NewItems { get { return SelectedItems; } set { SelectedItems = value; } }
 		public int SlotIndex { get; set; }
 		public PageSlotState[] SlotStates { get; set; } = new PageSlotState[7];
 		public FileEntity LastEntity { get; set; }

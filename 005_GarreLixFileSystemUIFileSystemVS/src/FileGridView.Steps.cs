@@ -161,5 +161,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public override AppendResult CreateNew() { return new FileGridView.ArchiveToolbar<ItemType>(); }
 			protected override void BuildColumns() { Items = StepsWithout<ItemType>(GetType(), DisableDefaultSort, ColumnSource); }
 		}
+
+		/// <summary>
+		/// The parameterless form ColumnSortStep13's copy and the grid's step lists make it with, as its siblings
+		/// hold theirs.
+		/// </summary>
+		public partial class ColumnSortStep13<ItemType>
+		{
+			public ColumnSortStep13() { }
+		}
 	}
 }

@@ -352,5 +352,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			Reload();
 		}
+
+		/// <summary>
+		/// The part of PrimaryFlagQuery its file holds no line of, in the shape of its siblings (SecondaryFlagQuery
+		/// ...): the key column names it is made with, under the name its Execute reads them (_541433540), and
+		/// its copy.
+		/// </summary>
+		public partial class PrimaryFlagQuery<ItemType>
+		{
+			protected string[] _541433540 = null;
+
+			public PrimaryFlagQuery(string[] columnNames)
+			{
+				_541433540 = columnNames;
+			}
+
+			public override IQueryCopy Clone()
+			{
+				return new FileListControl.PrimaryFlagQuery<ItemType>(_541433540) { ParameterExpr = ParameterExpr };
+			}
+		}
 	}
 }

@@ -178,7 +178,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ArchivedProvider.RemoveFromEntitySet(item.Record as FileRecord16);
         }
 
-        private static Dictionary<string, FileItem17> itemLookup = new Dictionary<string, FileItem17>();
+        private Dictionary<string, FileItem17> itemLookup = new Dictionary<string, FileItem17>();
         #endregion
 
         #region Fill values

@@ -160,12 +160,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 
                 mainPredicate = null; mainPredicateFunc = null; combinedFunc = null;
-                // The main predicate and ParameterExpression's body must share one
+                // The main predicate and FilterExpression's body must share one
                 // ParameterExpression, because their bodies are joined under a single lambda
                 // below. A separate parameter would be left unbound and fail when the lambda is
                 // compiled or translated. _pe0 caches the fallback so repeated calls reuse the
                 // same parameter.
-                if (ParameterExpression != null) al = ParameterExpression.Parameters[0];
+                if (FilterExpression != null) al = FilterExpression.Parameters[0];
                 else if (_pe0 == null) al = _pe0 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"); else al = _pe0;
 
                 // The combined search filter is built last, after sorting and the column
@@ -176,7 +176,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                 {
                     // 處理主要查詢條件。
-                    if (ParameterExpression != null)
+                    if (FilterExpression != null)
                     {
                         if (mainPredicate != null)
                         {
@@ -185,7 +185,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             mainPredicate = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(
                                 System.Linq.Expressions.Expression.AndAlso(
                                     mainPredicate.Body,
-                                    ParameterExpression.Body),
+                                    FilterExpression.Body),
                                 al);
                             // Delegate form of the same AND, used only when the result is no
                             // longer queryable.
@@ -195,7 +195,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             // With no main predicate, the extra expression stands alone for both
                             // the expression and the delegate path.
-                            mainPredicate = ParameterExpression;
+                            mainPredicate = FilterExpression;
                             mainPredicateFunc = mainPredicatePredicate;
                         }
                     }
@@ -378,7 +378,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 mainPredicate = null; mainPredicateFunc = null; combinedFunc = null;
                 // This shares a parameter with ParameterExpression so the AndAlso below stays
                 // bound to one lambda parameter.
-                if (ParameterExpression != null) al = ParameterExpression.Parameters[0];
+                if (FilterExpression != null) al = FilterExpression.Parameters[0];
                 else if (_pe0 == null) al = _pe0 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"); else al = _pe0;
 
                 // A false result here turns the whole result into null.
@@ -387,20 +387,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                 {
                     // 處理主要查詢條件。
-                    if (ParameterExpression != null)
+                    if (FilterExpression != null)
                     {
                         if (mainPredicate != null)
                         {
                             mainPredicate = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(
                                 System.Linq.Expressions.Expression.AndAlso(
                                     mainPredicate.Body,
-                                    ParameterExpression.Body),
+                                    FilterExpression.Body),
                                 al);
                             combinedFunc = (d) => (mainPredicateFunc(d) && mainPredicatePredicate(d));   //且
                         }
                         else
                         {
-                            mainPredicate = ParameterExpression;
+                            mainPredicate = FilterExpression;
                             mainPredicateFunc = mainPredicatePredicate;
                         }
                     }
@@ -574,7 +574,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 mainPredicate = null; mainPredicateFunc = null; combinedFunc = null;
                 // One shared parameter is needed for both predicate bodies. _pe0 keeps it stable
                 // across calls.
-                if (ParameterExpression != null) al = ParameterExpression.Parameters[0];
+                if (FilterExpression != null) al = FilterExpression.Parameters[0];
                 else if (_pe0 == null) al = _pe0 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"); else al = _pe0;
 
                 // The filter names also narrow the search filter. A false result yields null.
@@ -583,20 +583,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                 {
                     // 處理主要查詢條件。
-                    if (ParameterExpression != null)
+                    if (FilterExpression != null)
                     {
                         if (mainPredicate != null)
                         {
                             mainPredicate = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(
                                 System.Linq.Expressions.Expression.AndAlso(
                                     mainPredicate.Body,
-                                    ParameterExpression.Body),
+                                    FilterExpression.Body),
                                 al);
                             combinedFunc = (d) => (mainPredicateFunc(d) && mainPredicatePredicate(d));   //且
                         }
                         else
                         {
-                            mainPredicate = ParameterExpression;
+                            mainPredicate = FilterExpression;
                             mainPredicateFunc = mainPredicatePredicate;
                         }
                     }

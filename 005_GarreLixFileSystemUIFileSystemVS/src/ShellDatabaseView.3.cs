@@ -439,10 +439,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 ItemType d = default(ItemType);
                 // Without a shared filter, a lookup on a non-queryable source is skipped entirely
-                // while the toggle is on.
+                // while the sync view is initialized.
                 if (sharedFilterExpression == null)
                 {
-                    if (FeatureToggles.IsEnabled)
+                    if (FileSystemSyncView.IsInitialized)
                         return null;
                     // Deleted items are skipped; more than one match for the label makes
                     // SingleOrDefault throw, none gives null.
@@ -459,7 +459,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else
                     {
-                        if (FeatureToggles.IsEnabled)
+                        if (FileSystemSyncView.IsInitialized)
                             return null;
                         d = Source.Where(f => f.Label == fileId && !f._52993035).SingleOrDefault();
                     }

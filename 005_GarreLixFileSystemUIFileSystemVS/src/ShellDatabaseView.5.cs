@@ -83,7 +83,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             /// <summary>
             /// Builds the list of sort rules this view offers in place of this one. The four base
-            /// rules come first, then the groups added under FeatureToggles.IsEnabled, in
+            /// rules come first, then the groups added under FileSystemSyncView.IsInitialized, in
             /// declaration order, which is the order shown to the user.
             /// </summary>
             protected override void BuildRules()
@@ -98,7 +98,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // All three groups check the same flag, so either every group is added or none is.
                 // With the flag off, only the four base rules remain, plus the end rule if one is
                 // found.
-                if (FeatureToggles.IsEnabled)
+                if (FileSystemSyncView.IsInitialized)
                 {
                     List<SortRule> target = rules;
                     SortRule[] additions = new SortRule[] {
@@ -112,7 +112,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         new ShellDatabaseView.ReducedItemSet<ItemType>(true, false, false, false)};
                     target.AddRange(additions);
                 }
-                if (FeatureToggles.IsEnabled)
+                if (FileSystemSyncView.IsInitialized)
                 {
                     List<SortRule> target = rules;
                     SortRule[] additions = new SortRule[] {
@@ -133,7 +133,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         new ShellDatabaseView.HistoryMenuItem<ItemType>(true, true, false, true)};
                     target.AddRange(additions);
                 }
-                if (FeatureToggles.IsEnabled)
+                if (FileSystemSyncView.IsInitialized)
                 {
                     List<SortRule> target = rules;
                     SortRule[] additions = new SortRule[] {
@@ -280,7 +280,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  new ShellDatabaseView.MsgToSort<ItemType>(true, false, false, true),
                  new ShellDatabaseView.HiddenItem<ItemType>(true, false, false, false),
                  new ShellDatabaseView.ElevatedItem<ItemType>(true, true, false, false)};
-                if (FeatureToggles.IsEnabled)
+                if (FileSystemSyncView.IsInitialized)
                 {
                     List<SortRule> target = rules;
                     SortRule[] additions = new SortRule[] {
@@ -294,7 +294,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         new ShellDatabaseView.ReducedItemSet<ItemType>(true, false, false, false)};
                     target.AddRange(additions);
                 }
-                if (FeatureToggles.IsEnabled)
+                if (FileSystemSyncView.IsInitialized)
                 {
                     List<SortRule> target = rules;
                     SortRule[] additions = new SortRule[] {
@@ -315,7 +315,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         new ShellDatabaseView.HistoryMenuItem<ItemType>(true, true, false, true)};
                     target.AddRange(additions);
                 }
-                if (FeatureToggles.IsEnabled)
+                if (FileSystemSyncView.IsInitialized)
                 {
                     List<SortRule> target = rules;
                     SortRule[] additions = new SortRule[] {
@@ -443,7 +443,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  new ShellDatabaseView.MsgToSort<ItemType>(true, false, false, true),
                  new ShellDatabaseView.HiddenItem<ItemType>(true, false, false, false),
                  new ShellDatabaseView.ActiveFieldRule<ItemType>(true, false, false, false)};
-                if (FeatureToggles.IsEnabled)
+                if (FileSystemSyncView.IsInitialized)
                 {
                     List<SortRule> target = rules;
                     SortRule[] additions = new SortRule[] {
@@ -457,7 +457,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         new ShellDatabaseView.ReducedItemSet<ItemType>(true, false, false, false)};
                     target.AddRange(additions);
                 }
-                if (FeatureToggles.IsEnabled)
+                if (FileSystemSyncView.IsInitialized)
                 {
                     List<SortRule> target = rules;
                     SortRule[] additions = new SortRule[] {
@@ -478,7 +478,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         new ShellDatabaseView.HistoryMenuItem<ItemType>(true, true, false, true)};
                     target.AddRange(additions);
                 }
-                if (FeatureToggles.IsEnabled)
+                if (FileSystemSyncView.IsInitialized)
                 {
                     List<SortRule> target = rules;
                     SortRule[] additions = new SortRule[] {
