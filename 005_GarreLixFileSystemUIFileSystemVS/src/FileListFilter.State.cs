@@ -79,6 +79,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int PageWindowSize { get { return __76946864; } set { __76946864 = value; } }
 		public int VisibleCount { get { return __76946864; } set { __76946864 = value; } }
 		public int InitialPageSize { get { return __76946864; } set { __76946864 = value; } }
+		public int RequestedPage { get { return __76946864; } set { __76946864 = value; } }
 
 		public List<WeakReference> Observers { get { return observers; } set { } }
 
@@ -120,6 +121,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IEnumerable<FileEntry2> DataItems { get { return entrySource; } set { entrySource = value; } }
 		public IEnumerable<FileEntry2> ItemsSource { get { return entrySource; } set { entrySource = value; } }
 		public IEnumerable<FileEntry2> ItemSource { get { return entrySource; } set { entrySource = value; } }
+		public IEnumerable<FileEntry2> FileEntries { get { return entrySource; } set { entrySource = value; } }
 
 		/// <summary>
 		/// The query of the current node (of the top node when none is current) over the entries; each
