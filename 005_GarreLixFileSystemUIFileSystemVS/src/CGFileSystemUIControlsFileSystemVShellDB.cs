@@ -178,7 +178,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public override IQueryCopy Clone()
 			{
 				// The clone shares the same FilterNames array and ParentQuery, not copies of them.
-				return new FileIdOrderSelector<ItemType>(this.FilterNames) { ParentQuery = this.ParentQuery };
+				return new FileIdOrderSelector<ItemType>(this.FilterNames) { ParameterExpr = this.ParameterExpr };
 			}
 			public override IEnumerable<ItemType> Enumerate(
 				GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry,
@@ -304,7 +304,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public override IQueryCopy Clone()
 			{
 				// The clone shares the same FilterNames array and ParentQuery.
-				return new FileIdGroupSelector<ItemType>(this.FilterNames) { ParentQuery = this.ParentQuery };
+				return new FileIdGroupSelector<ItemType>(this.FilterNames) { ParameterExpr = this.ParameterExpr };
 			}
 			public override IEnumerable<ItemType> Enumerate(
 				GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry,
@@ -427,7 +427,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public override IQueryCopy Clone()
 			{
 				// The clone shares the FilterNames array and ParentQuery with the source query.
-				return new ClonableFilterQuery<ItemType>(this.FilterNames) { ParentQuery = this.ParentQuery };
+				return new ClonableFilterQuery<ItemType>(this.FilterNames) { ParameterExpr = this.ParameterExpr };
 			}
 		}
 	}

@@ -8,7 +8,7 @@ using System.Windows.Threading;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-public  class FileEntry6:DependencyObject,IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
+public  partial class FileEntry6:DependencyObject,IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
 	{
 		public string Identifier
 		{

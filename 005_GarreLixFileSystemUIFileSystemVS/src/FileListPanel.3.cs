@@ -282,8 +282,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // The added handlers convert every item without looking at IsPinned; only the
                     // changed handlers split records by pin state.
                     UII = new ListItem2((FileRecordSource)item);
-                    UII.IsAdded = true;
-                    ListItem2.HasAddedItems = true;
+                    UII.IsChanged = true;
+                    ListItem2.AnyChanged = true;
                     UIitems.Add(UII);
                 }
                 if (UIitems.Count > 0)
@@ -314,7 +314,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // first, then additions for pinned ones.
                 foreach (var item in items.Where((FolderItem d) => ((RecordBase)d).IsPinned == false))
                 {
-                    ListItem2 UIitem = ListItem2.CreateForUpdate(true);
+                    ListItem2 UIitem = ListItem2.Create(true);
                     UIitem.Entity = item;
                     UIitems.Add(UIitem);
                 }
@@ -326,8 +326,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (var item in items.Where((FolderItem d) => ((RecordBase)d).IsPinned == true))
                 {
                     ListItem2 UII = new ListItem2((FileRecordSource)item);
-                    UII.IsAdded = true;
-                    ListItem2.HasAddedItems = true;
+                    UII.IsChanged = true;
+                    ListItem2.AnyChanged = true;
                     UIitems.Add(UII);
                 }
                 if (UIitems.Count > 0)
@@ -351,8 +351,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (FileEntry14 item in items)
                 {
                     UII = new FileItem6((FileRecord2)item);
-                    UII.IsAdded = true;
-                    FileItem6.HasAddedItems = true;
+                    UII.IsDirty = true;
+                    FileItem6.IsGlobalDirty = true;
                     UIitems.Add(UII);
                 }
                 if (UIitems.Count > 0)
@@ -382,7 +382,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 List<FileItem6> UIitems = new List<FileItem6>();
                 foreach (var item in items.Where((FolderEntry d) => ((RecordBase)d).IsPinned == false))
                 {
-                    FileItem6 UIitem = FileItem6.CreateForUpdate(true);
+                    FileItem6 UIitem = FileItem6.Create(true);
                     UIitem.Entity = item;
                     UIitems.Add(UIitem);
                 }
@@ -394,8 +394,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (var item in items.Where((FolderEntry d) => ((RecordBase)d).IsPinned == true))
                 {
                     FileItem6 UII = new FileItem6((FileRecord2)item);
-                    UII.IsAdded = true;
-                    FileItem6.HasAddedItems = true;
+                    UII.IsDirty = true;
+                    FileItem6.IsGlobalDirty = true;
                     UIitems.Add(UII);
                 }
                 if (UIitems.Count > 0)
@@ -419,8 +419,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (ForeignRecord item in items)
                 {
                     UII = new FileItem2((AppEntry)item);
-                    UII.IsAdded = true;
-                    FileItem2.HasAddedItems = true;
+                    UII.IsDirty = true;
+                    FileItem2.AnyDirty = true;
                     UIitems.Add(UII);
                 }
                 if (UIitems.Count > 0)
@@ -449,7 +449,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 List<FileItem2> UIitems = new List<FileItem2>();
                 foreach (var item in items.Where((FileRecord28 d) => ((RecordBase)d).IsPinned == false))
                 {
-                    FileItem2 UIitem = FileItem2.CreateForUpdate(true);
+                    FileItem2 UIitem = FileItem2.Create(true);
                     UIitem.Entity = item;
                     UIitems.Add(UIitem);
                 }
@@ -461,8 +461,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (var item in items.Where((FileRecord28 d) => ((RecordBase)d).IsPinned == true))
                 {
                     FileItem2 UII = new FileItem2((AppEntry)item);
-                    UII.IsAdded = true;
-                    FileItem2.HasAddedItems = true;
+                    UII.IsDirty = true;
+                    FileItem2.AnyDirty = true;
                     UIitems.Add(UII);
                 }
                 if (UIitems.Count > 0)
@@ -486,12 +486,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (var item in items)
                 {
                     UII = new FileEntry6((FileRecord10)item);
-                    UII.IsAdded = true;
-                    FileEntry6.HasAddedItems = true;
+                    UII.IsEntityChanged = true;
+                    FileEntry6.HasAnyEntityDataChanged = true;
                     UIitems.Add(UII);
                 }
                 if (UIitems.Count > 0)
-                    FileSystemSyncView.TagRecordWriter.AddItems(UIitems.ToArray());
+                    FileSystemSyncView.TagRecordWriter.NotifyChanged(UIitems.ToArray());
             }
         }
         private void OnLinksAdded(RecordBase sender, ref List<ApplicationRecord2> items, string setName)
@@ -516,24 +516,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 List<FileEntry6> UIitems = new List<FileEntry6>();
                 foreach (var item in items.Where((DirectoryRecord d) => ((RecordBase)d).IsPinned == false))
                 {
-                    FileEntry6 UIitem = FileEntry6.CreateForUpdate(true);
+                    FileEntry6 UIitem = FileEntry6.Create(true);
                     UIitem.Entity = item;
                     UIitems.Add(UIitem);
                 }
                 if (UIitems.Count > 0)
                 {
-                    FileSystemSyncView.TagRecordWriter.UpdateItems(UIitems.ToArray());
+                    FileSystemSyncView.TagRecordWriter.AddEntries(UIitems.ToArray());
                     UIitems.Clear();
                 }
                 foreach (var item in items.Where((DirectoryRecord d) => ((RecordBase)d).IsPinned == true))
                 {
                     FileEntry6 UII = new FileEntry6((FileRecord10)item);
-                    UII.IsAdded = true;
-                    FileEntry6.HasAddedItems = true;
+                    UII.IsEntityChanged = true;
+                    FileEntry6.HasAnyEntityDataChanged = true;
                     UIitems.Add(UII);
                 }
                 if (UIitems.Count > 0)
-                    FileSystemSyncView.TagRecordWriter.AddItems(UIitems.ToArray());
+                    FileSystemSyncView.TagRecordWriter.NotifyChanged(UIitems.ToArray());
             }
         }
         private void OnLocksAdded(RecordBase sender, List<FileRecord16> items, string setName)
@@ -620,8 +620,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (ColumnDescriptor item in items)
                 {
                     UII = new EntryWrapper((FileRecord11)item);
-                    UII.IsAdded = true;
-                    EntryWrapper.HasAddedItems = true;
+                    UII.IsModified = true;
+                    EntryWrapper.HasPendingChanges = true;
                     UIitems.Add(UII);
                 }
                 if (UIitems.Count > 0)

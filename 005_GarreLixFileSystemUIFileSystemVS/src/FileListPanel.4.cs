@@ -121,8 +121,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (var change in changes.Where(d => !d.IsPinned))
                 {
                     var item = change;
-                    EntryWrapper entry = EntryWrapper.CreateChild(true);
-                    entry.Record = item;
+                    EntryWrapper entry = EntryWrapper.Create(true);
+                    entry.Entity = item;
                     entries.Add(entry);
                 }
                 // AddItems is called only when at least one unpinned record exists. An empty or
@@ -138,14 +138,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     var item = change;
                     EntryWrapper entry = new EntryWrapper((FileRecord11)item);
-                    entry.IsChanged = true;
+                    entry.IsModified = true;
                     // This is a static flag on EntryWrapper. It is set for any pinned change and
                     // is never cleared here.
-                    EntryWrapper.HasChanges = true;
+                    EntryWrapper.HasPendingChanges = true;
                     entries.Add(entry);
                 }
                 if (entries.Count > 0)
-                    FileSystemSyncView.TaskSink.UpdateItems(entries.ToArray());
+                    FileSystemSyncView.TaskSink.NotifyChanged(entries.ToArray());
 
             }
         }

@@ -225,7 +225,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 rootItems.Add(page);
 
                 page.Items = new ObservableCollection<ListEntry2>();
-                page.PendingItems = new ObservableCollection<ListEntry2>();
+                page.UncheckedItems = new ObservableCollection<ListEntry2>();
 
 
                 // With no query and no rows, a single empty placeholder page is added, so total
@@ -262,7 +262,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // Unpinned entries from every page are staged so they can be carried into the
                     // next active or first page after the reset.
-                    var items = page.Items.Where(item => !item.IsPinned).ToArray();
+                    var items = page.Items.Where(item => !item.ReadFromEntity).ToArray();
                     foreach (var item in items)
                     {
                         var entry = item as ListEntry2;
@@ -277,7 +277,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         var entry = item as ListEntry2;
                         if (!StagedItems.Contains(entry))
-                            entry.Record = null;
+                            entry.Entity = null;
                     }
                 }
             }
@@ -448,7 +448,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     rootItems.Add(emptyPage);
 
                     emptyPage.Items = new ObservableCollection<ListEntry2>();
-                    emptyPage.PendingItems = new ObservableCollection<ListEntry2>();
+                    emptyPage.UncheckedItems = new ObservableCollection<ListEntry2>();
 
                     secondaryItems.Add(emptyPage);
                 }
@@ -558,7 +558,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         rootItems.Add(emptyPage);
 
                         emptyPage.Items = new ObservableCollection<ListEntry2>();
-                        emptyPage.PendingItems = new ObservableCollection<ListEntry2>();
+                        emptyPage.UncheckedItems = new ObservableCollection<ListEntry2>();
 
                         secondaryItems.Add(emptyPage);
                     }
@@ -578,7 +578,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             FileRecord10 lastRecord = null;
             if (rootItems != null && rootItems.Count > 0)
-                lastRecord = (rootItems[rootItems.Count - 1].LastItem as ListEntry2).Record;
+                lastRecord = (rootItems[rootItems.Count - 1].EndItem as ListEntry2).Entity;
 
             int loaded = 0;
             while (loaded < fetchPages)
@@ -630,12 +630,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 page.SortColumn = CurrentIndex;
                 // The IsLoading flag selects the sort direction recorded for the current column on
                 // each new page.
-                page.SortDirections[CurrentIndex] = IsLoading ? SortableItemList14.SortDirection.Ascending : SortableItemList14.SortDirection.Descending;
+                page.LastDirections[CurrentIndex] = IsLoading ? SortableItemList14.SortDirection.DefaultAscending : SortableItemList14.SortDirection.Descending;
 
-                page.DisplayOptions = DisplayOptions;
-                page.Document = this;
-                page.LastItem = new ListEntry2(lastRecord);
-                page.FirstItem = new ListEntry2(records[0]);
+                page.ItemAdded = DisplayOptions;
+                page.QueryHost = this;
+                page.EndItem = new ListEntry2(lastRecord);
+                page.StartItem = new ListEntry2(records[0]);
 
                 page.Items = new ObservableCollection<ListEntry2>();
                 foreach (FileRecord10 record in records)
@@ -650,7 +650,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (entriesByKey.TryGetValue(
                             record.Name2.ToString() + ":" +
                             record.Label.ToString(), out entry))
-                            entry.Record = record;
+                            entry.Entity = record;
                         else
                         {
                             entry = new ListEntry2(record);
@@ -661,12 +661,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     else
                         entry = new ListEntry2(record);
 
-                    entry.page = page;
+                    entry.Page = page;
 
                     if (!FileSystemSyncView.IsInitialized)
-                        entry.Provider = PrimaryStore;
+                        entry.ParentContext = PrimaryStore;
                     else
-                        entry.Provider = PrimaryDataSource;
+                        entry.ParentContext = PrimaryDataSource;
 
                     if (!entry.IsHidden)
                         page.Items.Add(entry);
@@ -676,7 +676,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // reset, without duplicates.
                 if (page.PageCount == 0 && StagedItems != null)
                 {
-                    page.CarriedItems = StagedItems;
+                    page.UncheckedItems = StagedItems;
                     foreach (ListEntry2 staged in StagedItems)
                     {
                         ListEntry2 entry = staged;
@@ -687,7 +687,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 rootItems.Add(page);
 
-                page.LastRecord = lastRecord;
+                page.CurrentFile = lastRecord;
 
                 loaded++;
                 // A page shorter than batchSize means the source is exhausted.
@@ -709,7 +709,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             FileRecord10 lastRecord = null;
             if (rootItems != null && rootItems.Count > 0)
-                lastRecord = rootItems[rootItems.Count - 1].LastRecord;
+                lastRecord = rootItems[rootItems.Count - 1].CurrentFile;
 
             int loaded = 0;
             while (loaded < fetchPages)
@@ -739,7 +739,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     // The page keeps the deferred records rather than entries; entries are made
                     // later, when the page is filled.
-                    page.PrimaryRecords = directories;
+                    page.Directories = directories;
 
                     foreach (DirectoryRecord directory in directories)
                     {
@@ -759,7 +759,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (applications.FirstOrDefault() == null)
                         return false;
 
-                    page.SecondaryRecords = applications;
+                    page.Applications = applications;
 
                     foreach (ApplicationRecord2 application in applications)
                     {
@@ -771,7 +771,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 AddPage(page);
 
-                page.LastRecord = lastRecord;
+                page.CurrentFile = lastRecord;
 
                 loaded++;
                 // A short batch means the source is exhausted.
@@ -803,11 +803,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 page.PageCount = rootItems.Count;
 
                 page.SortColumn = CurrentIndex;
-                page.SortDirections[CurrentIndex] =
-                    IsLoading ? SortableItemList14.SortDirection.Ascending : SortableItemList14.SortDirection.Descending;
+                page.LastDirections[CurrentIndex] =
+                    IsLoading ? SortableItemList14.SortDirection.DefaultAscending : SortableItemList14.SortDirection.Descending;
 
-                page.DisplayOptions = DisplayOptions;
-                page.Document = this;
+                page.ItemAdded = DisplayOptions;
+                page.QueryHost = this;
 
                 page.Items = new ObservableCollection<ListEntry2>();
 
@@ -825,18 +825,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             List<FileRecord10> records = new List<FileRecord10>();
             if (!FileSystemSyncView.IsInitialized)
             {
-                if (list.PrimaryRecords == null)
+                if (list.Directories == null)
                     return;
-                foreach (DirectoryRecord directory in list.PrimaryRecords)
+                foreach (DirectoryRecord directory in list.Directories)
                     records.Add(directory);
             }
             else
             {
-                if (list.SecondaryRecords == null)
+                if (list.Applications == null)
                     return;
                 try
                 {
-                    foreach (ApplicationRecord2 application in list.SecondaryRecords)
+                    foreach (ApplicationRecord2 application in list.Applications)
                         records.Add(application);
                 }
                 catch
@@ -852,7 +852,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (entriesByKey.TryGetValue(
                         record.Name2.ToString() + ":" +
                         record.Label.ToString(), out entry))
-                        entry.Record = record;
+                        entry.Entity = record;
                     else
                     {
                         entry = new ListEntry2(record);
@@ -863,12 +863,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                     entry = new ListEntry2(record);
 
-                entry.page = list;
+                entry.Page = list;
 
                 if (!FileSystemSyncView.IsInitialized)
-                    entry.Provider = PrimaryStore;
+                    entry.ParentContext = PrimaryStore;
                 else
-                    entry.Provider = PrimaryDataSource;
+                    entry.ParentContext = PrimaryDataSource;
 
                 if (!entry.IsHidden)
                     list.Items.Add(entry);
@@ -878,14 +878,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // records.
             if (list.Items.Count > 0)
             {
-                list.FirstItem = list.Items[0];
-                list.LastItem = list.Items[list.Items.Count - 1];
+                list.StartItem = list.Items[0];
+                list.EndItem = list.Items[list.Items.Count - 1];
             }
 
             // As in the eager loader, only page 0 takes over the staged entries.
             if (list.PageCount == 0 && StagedItems != null)
             {
-                list.CarriedItems = StagedItems;
+                list.UncheckedItems = StagedItems;
                 foreach (ListEntry2 staged in StagedItems)
                 {
                     ListEntry2 entry = staged;
@@ -913,8 +913,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // is set either way.
                 FileRecord10 record = source.FindSourceItem(name, label);
                 if (record != null)
-                    item.Record = record;
-                item.Provider = source;
+                    item.Entity = record;
+                item.ParentContext = source;
             }
         }
 
@@ -939,14 +939,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (entriesByKey.TryGetValue(
                     record.Name2.ToString() + ":" +
                     record.Label.ToString(), out entry))
-                    entry.Record = record;
+                    entry.Entity = record;
                 else
                 {
                     entry = new ListEntry2(record);
                     entriesByKey.Add(record.Name2.ToString() + ":" +
                         record.Label.ToString(), entry);
                 }
-                entry.Provider = source;
+                entry.ParentContext = source;
                 return entry;
             }
             return null;

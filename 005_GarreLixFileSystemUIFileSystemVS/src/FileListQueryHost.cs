@@ -577,11 +577,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // and every staged row, pending removal and pending flag stays as it was.
             foreach (SortableItemList14 page in rootItems)
             {
-                if (page.AddedItems == null || page.AddedItems.Count == 0) continue;
-                foreach (ListEntry2 i in page.AddedItems)
+                if (page.UncheckedItems == null || page.UncheckedItems.Count == 0) continue;
+                foreach (ListEntry2 i in page.UncheckedItems)
                 {
                     var d = i;
-                    d.Refresh();
+                    d.SyncIdentifiers();
 
                     // Only rows not yet submitted are queued, and each is then flagged as
                     // submitted. Because of this, calling CommitChanges again never inserts the
@@ -591,7 +591,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (FileSystemSyncView.IsInitialized == false) PrimaryStore.InsertOnSubmit((object)d.Record as DirectoryRecord);
                         else PrimaryDataSource.InsertOnSubmit((object)d.Record as ApplicationRecord2);
                         d.IsSubmitted = true;
-                        d.State = ContentMode.Compact;
+                        d.DisplayModeValue = ContentMode.Compact;
                     }
                 }
             }
@@ -619,7 +619,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // These flags are set even when no page had added rows and no removal was pending.
             FileSystemSyncView.ChangesSaved = true;
-            ListEntry2.AnyPending = false;
+            ListEntry2.AnyModified = false;
         }
 
         public void ClearStaged()
@@ -663,7 +663,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // Clear the deletion flag so the row shows as kept again. MarkForRemoval only
                     // sets this flag on submitted rows, so for other rows this changes nothing.
-                    k.IsMarkedForDeletion = false;
+                    k.IsActive = false;
                 }
                 pendingRemovals = null;
             }
@@ -684,20 +684,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             foreach (SortableItemList14 page in rootItems)
             {
-                if (page.AddedItems == null || page.AddedItems.Count == 0) continue;
+                if (page.UncheckedItems == null || page.UncheckedItems.Count == 0) continue;
 
                 // Same snapshot rule as above. Only unsubmitted rows are rolled back, and rows
                 // already inserted remain in AddedItems.
-                var m = (from p in page.AddedItems
+                var m = (from p in page.UncheckedItems
                          where !p.IsSubmitted
                          select p).ToArray();
                 foreach (ListEntry2 p in m)
                 {
-                    page.AddedItems.Remove(p);
+                    page.UncheckedItems.Remove(p);
                 }
             }
 
-            ListEntry2.AnyPending = false;
+            ListEntry2.AnyModified = false;
         }
 
         public bool HasChanges
@@ -711,7 +711,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // submitted. The list is not pruned after a commit.
                 foreach (SortableItemList14 page in rootItems)
                 {
-                    if (page.AddedItems == null || page.AddedItems.Count == 0) continue;
+                    if (page.UncheckedItems == null || page.UncheckedItems.Count == 0) continue;
                     return true;
                 }
                 return false;
@@ -725,8 +725,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // is listed once, in the staged part.
             foreach (SortableItemList14 page in rootItems)
             {
-                if (page.AddedItems == null) continue;
-                foreach (ListEntry2 o in page.AddedItems)
+                if (page.UncheckedItems == null) continue;
+                foreach (ListEntry2 o in page.UncheckedItems)
                 {
                     var p = o;
                     if (StagedItems == null || !StagedItems.Contains(p))
@@ -756,7 +756,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // duplicate pair is ignored, not replaced.
                         if (StagedItems.Where(z => z.ApplicationId == entry.ApplicationId && z.FileId == entry.FileId).Count() == 0)
                         {
-                            entry.DataSource = PrimaryStore;
+                            entry.ParentContext = PrimaryStore;
                             StagedItems.Add(entry);
                         }
                     }
@@ -772,7 +772,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         else
                         {
-                            existing.Record = entry.Record;
+                            existing.Entity = entry.Entity;
                         }
                     }
                 }
@@ -786,7 +786,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (ActivePage.Items.Where(z => z.ApplicationId == entry.ApplicationId && z.FileId == entry.FileId).Count() == 0)
                         {
-                            entry.DataSource = PrimaryStore;
+                            entry.ParentContext = PrimaryStore;
                             ActivePage.Items.Add(entry);
                         }
                     }
@@ -802,7 +802,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         else
                         {
-                            existing.Record = entry.Record;
+                            existing.Entity = entry.Entity;
                         }
                     }
                 }
@@ -817,7 +817,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (ListEntry2 entry in items)
             {
                 // Ensure Dictionary references are updated
-                record = entry.Record;
+                record = entry.Entity;
                 // Point the key at the latest entry object, so later lookups such as those in
                 // LoadRecords find the object the pages now hold. The key format matches AddItems.
                 if (entriesByKey.ContainsKey(record.ApplicationId.ToString() + ":" + record.FileId.ToString()))
@@ -826,8 +826,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     entriesByKey.Add(record.ApplicationId.ToString() + ":" + record.FileId.ToString(), entry);
 
                 // Update the data source
-                if (FileSystemSyncView.IsInitialized == false) entry.DataSource = PrimaryStore;
-                else entry.DataSource = PrimaryDataSource;
+                if (FileSystemSyncView.IsInitialized == false) entry.ParentContext = PrimaryStore;
+                else entry.ParentContext = PrimaryDataSource;
 
                 // Pass inserts, updates and deletes to the pages
                 inserted = ((RecordBase)entry.Record).
@@ -886,7 +886,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void MarkForRemoval(ListEntry2 Item)
         {
             if (Item.IsSubmitted)
-                Item.IsMarkedForDeletion = true;
+                Item.IsActive = true;
             if (pendingRemovals == null)
                 pendingRemovals = new System.Collections.ObjectModel.ObservableCollection<ListEntry2>();
             pendingRemovals.Add(Item);
@@ -913,9 +913,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else if (!entriesByKey.TryGetValue(((FileRecord10)p).ApplicationId.ToString() + ":" + ((FileRecord10)p).FileId.ToString(), out entry)) return;
                 // The flag marks the entry as changed before the data context reflects the change.
                 // The static AnyPending stays true until a commit or discard resets it.
-                entry.HasPendingChange =
+                entry.IsModified =
                     true; // there is a pending change, and the datacontext hasn't caught it as yet
-                ListEntry2.AnyPending = true;
+                ListEntry2.AnyModified = true;
 
                 i.Add(entry);
             }

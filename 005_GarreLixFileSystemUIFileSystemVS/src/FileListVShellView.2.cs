@@ -534,7 +534,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     else
                         entry = new FileEntry6(record);
                     
-                    entry.page = page;
+                    entry.Page = page;
                     
                     if(!FileSystemSyncView.IsInitialized)
                         entry.__175856770 = ApplicationTable;
@@ -733,7 +733,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                     entry = new FileEntry6(record);
                 
-                entry.page = list;
+                entry.Page = list;
                 
                 if(!FileSystemSyncView.IsInitialized)
                     entry.__175856770 = ApplicationTable;

@@ -44,5 +44,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// afterwards are new.
 		/// </summary>
 		void IPagedDocument.SetAutoSave(bool enabled) { entriesByKey.Clear(); }
+
+		/// <summary>
+		/// The lambda parameter of a source's key filter under the hidden name its key columns' copies carry
+		/// it by.
+		/// </summary>
+		public abstract partial class TableSource<ItemType>
+		{
+			public System.Linq.Expressions.ParameterExpression __1768156952 { get { return parameter; } set { parameter = value; } }
+		}
 	}
 }

@@ -500,22 +500,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             if (FileSystemSyncView.IsInitialized)
             {
-                node = new FileNode(new FileIdKeyColumn<ApplicationRecord2>("FileID"), new FileIdSortOptions<ApplicationRecord2>(false, false, false), 0);
+                node = new FileNode(new FileIdKeyColumn<ApplicationRecord2>(new string[] { "FileID" }), new FileIdSortOptions<ApplicationRecord2>(false, false, false), 0);
                 allNodes.Add(node);
                 keyNodes.Add(node);
 
-                node = new FileNode(new ApplicationIdKeyColumn<ApplicationRecord2>("ApplicationID"), new ApplicationIdSortOptions<ApplicationRecord2>(false, false, false), 1);
+                node = new FileNode(new ApplicationIdKeyColumn<ApplicationRecord2>(new string[] { "ApplicationID" }), new ApplicationIdSortOptions<ApplicationRecord2>(false, false, false), 1);
                 allNodes.Add(node);
                 keyNodes.Add(node);
 
-                node = new FileNode(new CompositeKeyColumn<ApplicationRecord2>("ApplicationID", "FileID"), new CompositeSortOptions<ApplicationRecord2>(true, true, false), 2);
+                node = new FileNode(new CompositeKeyColumn<ApplicationRecord2>(new string[] { "ApplicationID", "FileID" }), new CompositeSortOptions<ApplicationRecord2>(true, true, false), 2);
                 allNodes.Add(node);
 
-                node = new FileNode(new CompositeKeyAscendingColumn<ApplicationRecord2>("ApplicationID", "FileID"), new CompositeAscendingSortOptions<ApplicationRecord2>(true, false, false), 3);
+                node = new FileNode(new CompositeKeyAscendingColumn<ApplicationRecord2>(new string[] { "ApplicationID", "FileID" }), new CompositeAscendingSortOptions<ApplicationRecord2>(true, false, false), 3);
                 allNodes.Add(node);
 
                 // Only the descending composite node passes the extra true flag.
-                node = new FileNode(new CompositeKeyDescendingColumn<ApplicationRecord2>("ApplicationID", "FileID"), new CompositeDescendingSortOptions<ApplicationRecord2>(true, true, false), 4, true);
+                node = new FileNode(new CompositeKeyDescendingColumn<ApplicationRecord2>(new string[] { "ApplicationID", "FileID" }), new CompositeDescendingSortOptions<ApplicationRecord2>(true, true, false), 4, true);
                 allNodes.Add(node);
 
                 allNodes.Add(new FileNode(new FileRowSelection<ApplicationRecord2>(keyNodes.ToArray()), new FileRowSortOptions<ApplicationRecord2>(false, false, false), 5));
@@ -530,21 +530,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             else
             {
-                node = new FileNode(new FileIdKeyColumn<DirectoryRecord>("FileID"), new FileIdSortOptions<DirectoryRecord>(false, false, false), 0);
+                node = new FileNode(new FileIdKeyColumn<DirectoryRecord>(new string[] { "FileID" }), new FileIdSortOptions<DirectoryRecord>(false, false, false), 0);
                 allNodes.Add(node);
                 keyNodes.Add(node);
 
-                node = new FileNode(new ApplicationIdKeyColumn<DirectoryRecord>("ApplicationID"), new ApplicationIdSortOptions<DirectoryRecord>(false, false, false), 1);
+                node = new FileNode(new ApplicationIdKeyColumn<DirectoryRecord>(new string[] { "ApplicationID" }), new ApplicationIdSortOptions<DirectoryRecord>(false, false, false), 1);
                 allNodes.Add(node);
                 keyNodes.Add(node);
 
-                node = new FileNode(new CompositeKeyColumn<DirectoryRecord>("ApplicationID", "FileID"), new CompositeSortOptions<DirectoryRecord>(true, true, false), 2);
+                node = new FileNode(new CompositeKeyColumn<DirectoryRecord>(new string[] { "ApplicationID", "FileID" }), new CompositeSortOptions<DirectoryRecord>(true, true, false), 2);
                 allNodes.Add(node);
 
-                node = new FileNode(new CompositeKeyAscendingColumn<DirectoryRecord>("ApplicationID", "FileID"), new CompositeAscendingSortOptions<DirectoryRecord>(true, false, false), 3);
+                node = new FileNode(new CompositeKeyAscendingColumn<DirectoryRecord>(new string[] { "ApplicationID", "FileID" }), new CompositeAscendingSortOptions<DirectoryRecord>(true, false, false), 3);
                 allNodes.Add(node);
 
-                node = new FileNode(new CompositeKeyDescendingColumn<DirectoryRecord>("ApplicationID", "FileID"), new CompositeDescendingSortOptions<DirectoryRecord>(true, true, false), 4, true);
+                node = new FileNode(new CompositeKeyDescendingColumn<DirectoryRecord>(new string[] { "ApplicationID", "FileID" }), new CompositeDescendingSortOptions<DirectoryRecord>(true, true, false), 4, true);
                 allNodes.Add(node);
             }
         }
@@ -724,9 +724,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     var _item = item;
                     // The edit is committed before persistence is checked so that the record holds
                     // the latest values when it is queued for insert.
-                    _item.CommitEdit();
+                    _item.UpdateEntityKeys();
 
-                    if (!_item.IsPersisted)
+                    if (!_item.IsCommitted)
                     {
                         if (!FileSystemSyncView.IsInitialized)
                         {
@@ -739,8 +739,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                         // Marking the item persisted stops a second commit from inserting it
                         // again, and RollbackChanges will no longer remove it.
-                        _item.IsPersisted = true;
-                        _item.State = ContentMode.Compact;
+                        _item.IsCommitted = true;
+                        _item.ViewTypeCurrent = ContentMode.Compact;
                     }
                 }
             }
@@ -756,7 +756,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     var _item_ = _item;
                     // Removals of items that were never persisted need no store call and are
                     // simply dropped with the list.
-                    if (_item_.IsPersisted)
+                    if (_item_.IsCommitted)
                     {
                         if (!FileSystemSyncView.IsInitialized)
                         {
@@ -775,7 +775,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // The insert and remove calls above only queue changes; the submit flag is not used
             // here.
             FileSystemSyncView.ChangesSaved = true;
-            FileEntry6.HasUnsavedChanges = false;
+            FileEntry6.HasAnyEntityDataChanged = false;
         }
 
         public void ClearPendingAdds()
@@ -797,7 +797,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Persisted, still-attached items are detached and removed from each group. The
                 // ToArray snapshot allows removing from the collection while it is enumerated.
-                var del_items = section.Items.Where(d => !d.IsDetached && d.IsPersisted).ToArray();
+                var del_items = section.Items.Where(d => !d.IsDetached && d.IsCommitted).ToArray();
                 foreach (var del_item in del_items)
                 {
                     del_item.IsDetached = true;
@@ -821,7 +821,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (var _item in pendingRemovals)
                 {
                     // The deleted flag is cleared so the removed entries show again.
-                    _item.IsDeleted = false;
+                    _item.IsEntityHidden = false;
                 }
 
                 pendingRemovals = null;
@@ -830,7 +830,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (pendingAdds != null)
             {
                 // Only unpersisted pending adds are dropped; persisted ones stay in the list.
-                var _items = pendingAdds.Where(d => !d.IsPersisted).ToArray();
+                var _items = pendingAdds.Where(d => !d.IsCommitted).ToArray();
 
                 foreach (var item in _items)
                 {
@@ -846,7 +846,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     continue;
                 }
 
-                var _items = section.SecondarySortedItems.Where(d => !d.IsPersisted).ToArray();
+                var _items = section.SecondarySortedItems.Where(d => !d.IsCommitted).ToArray();
 
                 foreach (var item in _items)
                 {
@@ -855,7 +855,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
             }
 
-            FileEntry6.HasUnsavedChanges = false;
+            FileEntry6.HasAnyEntityDataChanged = false;
         }
 
         public bool HasPendingChanges
@@ -939,10 +939,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // Duplicates are matched on ApplicationID and FileID, so an entry with a
                         // key that is already queued is ignored.
-                        if (pendingAdds.Where(d => d.ApplicationID == item.ApplicationID &&
-                            d.FileID == item.FileID).Count() == 0)
+                        if (pendingAdds.Where(d => d.Name2 == item.Name2 &&
+                            d.Label == item.Label).Count() == 0)
                         {
-                            item.Table = FileLoader;
+                            item.EntityRepository = FileLoader;
                             pendingAdds.Add(item);
                         }
                     }
@@ -950,13 +950,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // The key map uses "ApplicationID:FileID", such as "7:42". On a repeat key
                         // only the record is swapped, keeping the existing entry object.
-                        if (!entriesByKey.TryGetValue(item.ApplicationID + ":" + item.FileID, out existing))
+                        if (!entriesByKey.TryGetValue(item.Name2 + ":" + item.Label, out existing))
                         {
-                            entriesByKey.Add(item.ApplicationID + ":" + item.FileID, item);
+                            entriesByKey.Add(item.Name2 + ":" + item.Label, item);
                         }
                         else
                         {
-                            existing.Record = item.Record;
+                            existing.Entity = item.Entity;
                         }
                     }
                 }
@@ -972,23 +972,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     if (!item.IsDetached)
                     {
-                        if (ActiveGroup.Items.Where(d => d.ApplicationID == item.ApplicationID &&
-                            d.FileID == item.FileID).Count() == 0)
+                        if (ActiveGroup.Items.Where(d => d.Name2 == item.Name2 &&
+                            d.Label == item.Label).Count() == 0)
                         {
-                            item.Table = FileLoader;
+                            item.EntityRepository = FileLoader;
                             ActiveGroup.Items.Add(item);
                         }
                     }
                     else
                     {
-                        if (!entriesByKey.TryGetValue(item.ApplicationID + ":" + item.FileID, out existing))
+                        if (!entriesByKey.TryGetValue(item.Name2 + ":" + item.Label, out existing))
                         {
-                            entriesByKey.Add(item.ApplicationID + ":" + item.FileID, item);
+                            entriesByKey.Add(item.Name2 + ":" + item.Label, item);
                             ActiveGroup.Items.Add(item);
                         }
                         else
                         {
-                            existing.Record = item.Record;
+                            existing.Entity = item.Entity;
                         }
                     }
                 }
@@ -1001,7 +1001,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             foreach (var _item in entries)
             {
-                record = _item.Record;
+                record = _item.Entity;
 
                 // The latest entry for the key replaces the old one in the map, so later status
                 // lookups resolve to it.
@@ -1016,11 +1016,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 if (!FileSystemSyncView.IsInitialized)
                 {
-                    _item.Table = ApplicationTable;
+                    _item.EntityRepository = ApplicationTable;
                 }
                 else
                 {
-                    _item.Table = FileLoader;
+                    _item.EntityRepository = FileLoader;
                 }
 
                 var added = _item.Record.ChangeState == ChangeKind.Added;
@@ -1069,9 +1069,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void MarkForRemoval(FileEntry6 Item)
         {
-            if (Item.IsPersisted)
+            if (Item.IsCommitted)
             {
-                Item.IsDeleted = true;
+                Item.IsEntityHidden = true;
             }
 
             if (pendingRemovals == null)
@@ -1117,8 +1117,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                 }
 
-                _item_host.IsChanged = true;
-                FileEntry6.HasUnsavedChanges = true;
+                _item_host.IsEntityChanged = true;
+                FileEntry6.HasAnyEntityDataChanged = true;
                 entries.Add(_item_host);
             }
 

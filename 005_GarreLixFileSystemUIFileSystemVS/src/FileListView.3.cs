@@ -237,7 +237,7 @@ if (whereExpr1 != null)
             {
                 return new BoolFlagOrdering<ItemType>(this.selectedNames)
                 {
-                    ParentQuery = this.ParentQuery
+                    ParameterExpr = this.ParameterExpr
                 };
             }
 
@@ -425,7 +425,7 @@ if (whereExpr1 != null)
             {
                 return new ReadOnlyOrdering<ItemType>(this.selectedNames)
                 {
-                    ParentQuery = this.ParentQuery
+                    ParameterExpr = this.ParameterExpr
                 };
             }
 
@@ -613,7 +613,7 @@ if (whereExpr1 != null)
             {
                 return new IntKeyOrdering<ItemType>(this.selectedNames)
                 {
-                    ParentQuery = this.ParentQuery
+                    ParameterExpr = this.ParameterExpr
                 };
             }
         }

@@ -247,7 +247,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 
 				// OrderBy
-				QueryContext.SortColumn.Append<ItemType>(ref TempEnum, QueryContext.IsAscending, out appended, out IsSucceed);
+				QueryContext.SortColumn.Sorter.Append<ItemType>(ref TempEnum, QueryContext.IsAscending, out appended, out IsSucceed);
 				if (!IsSucceed)
 					return null;
 

@@ -7,6 +7,28 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public partial class FileListView10
 	{
 		/// <summary>
+		/// The flag constructors that the menu and column kinds of every family derived from SortChain pass on
+		/// (as ColumnSortChain has them); the parameterless one leaves the flags at their defaults.
+		/// </summary>
+		public partial class SortChain<ItemType>
+		{
+			public SortChain() { }
+			public SortChain(bool isFileAttribute, bool isSet, bool isNegated)
+			{
+				IsFileAttribute = isFileAttribute;
+				IsSet = isSet;
+				IsNegated = isNegated;
+			}
+			public SortChain(bool isFileAttribute, bool isSet, bool isRequired, bool isNegated)
+			{
+				IsFileAttribute = isFileAttribute;
+				IsSet = isSet;
+				IsRequired = isRequired;
+				IsNegated = isNegated;
+			}
+		}
+
+		/// <summary>
 		/// The hidden-attribute column under the name that the column lists (BuildColumns/BuildItems) and PagedFileView use: HiddenSort.
 		/// </summary>
 		public class HiddenFilter<ItemType> : HiddenSort<ItemType>

@@ -271,7 +271,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				DateTime date;
 				if (string.IsNullOrWhiteSpace(column.FilterValue))
 					column.IsActive = true;
-				else if (column.SelectedRule == null || !column.SelectedRule.OperatorName.Contains("range"))
+				else if (column.SelectedRule == null || !column.SelectedRule.Options.Contains("range"))
 					column.IsActive = DateTime.TryParse(column.FilterValue, out date);
 				else
 				{

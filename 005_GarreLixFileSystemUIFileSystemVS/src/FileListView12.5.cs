@@ -154,14 +154,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							// The in-memory path needs a delegate matching the combined
 							// expression, so both filters are checked in order and the extra
 							// filter runs only when the name filter passes.
-							aa = d => nameFilter(d)&&   ExtraFilter(d);
+							aa = d => nameFilter(d)&&   ExtraFilterFunc(d);
 						}
 						else
 						{
 							// With no name filter, the extra filter alone becomes both the
 							// expression and the in-memory predicate.
 							li = ExtraFilterExpression;
-							nameFilter =  ExtraFilter;
+							nameFilter = ExtraFilterFunc;
 						}
 					}
 					if (li != null)
@@ -273,12 +273,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							li = System.Linq.Expressions.Expression.Lambda<Func<ItemType, System.Boolean>>(
 							System.Linq.Expressions.Expression.AndAlso(li.Body, ExtraFilterExpression.Body),pa);
-							aa = d => nameFilter(d)&&   ExtraFilter(d);
+							aa = d => nameFilter(d)&&   ExtraFilterFunc(d);
 						}
 						else
 						{
 							li = ExtraFilterExpression;
-							nameFilter =  ExtraFilter;
+							nameFilter = ExtraFilterFunc;
 						}
 					}
 					if (li != null)
@@ -375,12 +375,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						li = System.Linq.Expressions.Expression.Lambda<Func<ItemType, System.Boolean>>(
 						System.Linq.Expressions.Expression.AndAlso(li.Body, ExtraFilterExpression.Body),
 						pa);
-						aa = d => nameFilter(d) && ExtraFilter(d);
+						aa = d => nameFilter(d) && ExtraFilterFunc(d);
 					}
 					else
 					{
 						li = ExtraFilterExpression;
-						nameFilter = ExtraFilter;
+						nameFilter = ExtraFilterFunc;
 					}
 				}
 				if (li != null)

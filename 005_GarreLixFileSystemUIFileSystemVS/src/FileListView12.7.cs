@@ -94,7 +94,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // predicate body refer to the same ParameterExpression and can be joined below.
                 // Without one, a single DefaultParameter is created on first use and kept for
                 // later calls.
-                System.Linq.Expressions.ParameterExpression parameter = (Predicate == null) ? (DefaultParameter ?? (DefaultParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))) : Predicate.Parameters[0];
+                System.Linq.Expressions.ParameterExpression parameter = (FilterExpression == null) ? (DefaultParameter ?? (DefaultParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))) : FilterExpression.Parameters[0];
                 BuildCondition(
                     Instance,
                     fileNames,
@@ -107,7 +107,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if(ProcessingSucceed == false)
                     return null;
 
-                if(Predicate != null)
+                if(FilterExpression != null)
                 {
                     if(condition != null)
                     {
@@ -115,7 +115,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // combination only works because BuildCondition was given the predicate's
                         // parameter.
                         condition = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(
-                            System.Linq.Expressions.Expression.AndAlso(condition.Body, Predicate.Body),
+                            System.Linq.Expressions.Expression.AndAlso(condition.Body, FilterExpression.Body),
                             new System.Linq.Expressions.ParameterExpression[] { parameter });
                         // This delegate mirrors the combined expression for in-memory sequences.
                         // Both closures must agree with their expressions, or the two paths filter
@@ -126,7 +126,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // With no built condition, the predicate is used alone, both as expression
                         // and as delegate.
-                        condition = Predicate;
+                        condition = FilterExpression;
                         conditionClosure = Predicate_ConditionClosure;
                     }
                 }
@@ -239,7 +239,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Func<ItemType, bool> conditionApplied = null;;
                 // The predicate's parameter is shared so that its body can be combined with the
                 // built condition. Otherwise a cached default parameter is used.
-                System.Linq.Expressions.ParameterExpression parameter = (Predicate == null) ? (DefaultParameter ?? (DefaultParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))) : Predicate.Parameters[0];
+                System.Linq.Expressions.ParameterExpression parameter = (FilterExpression == null) ? (DefaultParameter ?? (DefaultParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))) : FilterExpression.Parameters[0];
                 BuildCondition(
                     Instance,
                     FieldsToLoad,
@@ -250,20 +250,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if(ProcessingSucceed == false)
                     return null;
 
-                if(Predicate != null)
+                if(FilterExpression != null)
                 {
                     if(condition != null)
                     {
                         // The two bodies are joined with AndAlso over the shared parameter.
                         condition = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(
-                            System.Linq.Expressions.Expression.AndAlso(condition.Body, Predicate.Body),
+                            System.Linq.Expressions.Expression.AndAlso(condition.Body, FilterExpression.Body),
                             new System.Linq.Expressions.ParameterExpression[] { parameter });
                         conditionApplied = d => conditionClosure(d) && Predicate_ConditionClosure(d);
                     }
                     else
                     {
                         // The predicate alone serves as the filter when no condition was built.
-                        condition = Predicate;
+                        condition = FilterExpression;
                         conditionClosure = Predicate_ConditionClosure;
                     }
                 }
@@ -368,7 +368,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Linq.Expressions.Expression<System.Func<ItemType, bool>> condition = null;;
                 System.Func<ItemType, bool> conditionApplied = null;;
                 // Reusing the predicate's parameter lets the two conditions share one lambda.
-                System.Linq.Expressions.ParameterExpression parameter = (Predicate == null) ? (DefaultParameter ?? (DefaultParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))) : Predicate.Parameters[0];
+                System.Linq.Expressions.ParameterExpression parameter = (FilterExpression == null) ? (DefaultParameter ?? (DefaultParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))) : FilterExpression.Parameters[0];
                 BuildCondition(
                     Instance,
                     FieldsToLoad,
@@ -379,20 +379,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if(ProcessingSucceed == false)
                     return null;
 
-                if(Predicate != null)
+                if(FilterExpression != null)
                 {
                     if(condition != null)
                     {
                         // The built condition and the predicate are combined into one lambda.
                         condition = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(
-                            System.Linq.Expressions.Expression.AndAlso(condition.Body, Predicate.Body),
+                            System.Linq.Expressions.Expression.AndAlso(condition.Body, FilterExpression.Body),
                             new System.Linq.Expressions.ParameterExpression[] { parameter });
                         conditionApplied = d => conditionClosure(d) && Predicate_ConditionClosure(d);
                     }
                     else
                     {
                         // The predicate alone is used when no condition was built.
-                        condition = Predicate;
+                        condition = FilterExpression;
                         conditionClosure = Predicate_ConditionClosure;
                     }
                 }

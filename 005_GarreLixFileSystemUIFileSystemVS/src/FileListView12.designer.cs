@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					foreach (var _Column in columns)
 					{
-						_Column.SortOrder.Append<ItemType>(ref _Source_, QueryContext.Ascending, out _UI_OrderBy, out __Valid);
+						_Column.Sorter.Append<ItemType>(ref _Source_, QueryContext.Ascending, out _UI_OrderBy, out __Valid);
 						if (!__Valid) return null;
 					}
 				}

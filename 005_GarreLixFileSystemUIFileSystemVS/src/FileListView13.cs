@@ -455,7 +455,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 long size;
                 // Without a range operator, the value must be empty or a single 64-bit integer.
                 // Otherwise the field is marked inactive.
-                if ((column.SelectedRule == null) || !column.SelectedRule.OperatorName.Contains("range")) {
+                if ((column.SelectedRule == null) || !column.SelectedRule.Options.Contains("range")) {
                     this.sizeColumn.IsActive = string.IsNullOrWhiteSpace(this.sizeColumn.FilterValue) || Int64.TryParse(this.sizeColumn.FilterValue, out size);
                 }
                 else {
@@ -500,7 +500,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.DateTime date;
                 // Follows the same rules as the size field, using DateTime parsing in place of
                 // integers.
-                if ((column.SelectedRule == null) || !column.SelectedRule.OperatorName.Contains("range")) {
+                if ((column.SelectedRule == null) || !column.SelectedRule.Options.Contains("range")) {
                     this.createdColumn.IsActive = string.IsNullOrWhiteSpace(this.createdColumn.FilterValue) || System.DateTime.TryParse(this.createdColumn.FilterValue, out date);
                 }
                 else {
@@ -536,7 +536,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.DateTime date;
                 // Follows the same validation as the creation-time field, applied to the
                 // modification-time field.
-                if ((column.SelectedRule == null) || !column.SelectedRule.OperatorName.Contains("range")) {
+                if ((column.SelectedRule == null) || !column.SelectedRule.Options.Contains("range")) {
                     this.modifiedColumn.IsActive = string.IsNullOrWhiteSpace(this.modifiedColumn.FilterValue) || System.DateTime.TryParse(this.modifiedColumn.FilterValue, out date);
                 }
                 else {

@@ -40,7 +40,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private void ValidateCriterion(FilterCriterion criterion, Func<string, bool> tryParse)
 		{
-			if (criterion.SelectedRule == null || !criterion.SelectedRule.Code.Contains("range"))
+			if (criterion.SelectedRule == null || !criterion.SelectedRule.Options.Contains("range"))
 			{
 				// For a non-range rule an empty value counts as valid, so clearing the field never
 				// marks the criterion as an error.

@@ -54,7 +54,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (!found)
                         {
                             AppendResult result;
-                            f.Provider.Append<ItemType>(ref r, QueryContext.Ordering, out result, out Proceed);
+                            f.Sorter.Append<ItemType>(ref r, QueryContext.Ordering, out result, out Proceed);
                             if (!Proceed) return null;
                         }
                     }
@@ -153,7 +153,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (!found)
                         {
                             AppendResult result;
-                            f.Provider.Append<ItemType>(ref r, QueryContext.Ordering, out result, out Proceed);
+                            f.Sorter.Append<ItemType>(ref r, QueryContext.Ordering, out result, out Proceed);
                             if (!Proceed) return null;
                         }
                     }
@@ -238,7 +238,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (!found)
                         {
                             AppendResult result;
-                            f.Provider.Append<ItemType>(ref r, QueryContext.Ordering, out result, out Proceed);
+                            f.Sorter.Append<ItemType>(ref r, QueryContext.Ordering, out result, out Proceed);
                             if (!Proceed) return null;
                         }
                     }

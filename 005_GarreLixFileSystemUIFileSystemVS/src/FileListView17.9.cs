@@ -70,7 +70,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             AppendResult appendResult;
                             // Append takes the sequence by ref and may replace it, so each matched
                             // node builds on the result of the previous one.
-                            vmEnumerator.Query.Append<ItemType>(ref eTEntity, QueryContext.SortAscending, out appendResult, out Continue);
+                            vmEnumerator.Sorter.Append<ItemType>(ref eTEntity, QueryContext.SortAscending, out appendResult, out Continue);
                             if (!Continue) return null;
                         }
                     }
@@ -204,7 +204,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (!isRemovedFunction)
                         {
                             AppendResult appendResult;
-                            vmEnumerator.Query.Append<ItemType>(ref eTEntity, QueryContext.SortAscending, out appendResult, out Continue);
+                            vmEnumerator.Sorter.Append<ItemType>(ref eTEntity, QueryContext.SortAscending, out appendResult, out Continue);
                             if (!Continue) return null;
                         }
                     }
@@ -330,7 +330,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (!isRemovedFunction)
                         {
                             AppendResult appendResult;
-                            vmEnumerator.Query.Append<ItemType>(ref eTEntity, QueryContext.SortAscending, out appendResult, out Continue);
+                            vmEnumerator.Sorter.Append<ItemType>(ref eTEntity, QueryContext.SortAscending, out appendResult, out Continue);
                             if (!Continue) return null;
                         }
                     }

@@ -447,7 +447,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Without a range rule, the size value must be empty or a single long. With a
                 // range rule it must be two longs separated by one comma. For example, "100,2000"
                 // is valid, while "100" or "1,2,3" marks the column inactive.
-                if (column.SelectedRule == null || !column.SelectedRule.Operators.Contains("range"))
+                if (column.SelectedRule == null || !column.SelectedRule.Options.Contains("range"))
                 {
                     long dummy;
                     fileSizeColumn.IsActive = string.IsNullOrWhiteSpace(fileSizeColumn.FilterValue) || long.TryParse(fileSizeColumn.FilterValue, out dummy);
@@ -488,7 +488,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             else if (column == createTimeColumn)
             {
-                if (column.SelectedRule == null || !column.SelectedRule.Operators.Contains("range"))
+                if (column.SelectedRule == null || !column.SelectedRule.Options.Contains("range"))
                 {
                     DateTime d;
                     // DateTime.TryParse uses the current culture, so which date texts are accepted
@@ -525,7 +525,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             else if (column == lastWriteColumn)
             {
-                if (column.SelectedRule == null || !column.SelectedRule.Operators.Contains("range"))
+                if (column.SelectedRule == null || !column.SelectedRule.Options.Contains("range"))
                 {
                     DateTime d;
                     lastWriteColumn.IsActive = string.IsNullOrWhiteSpace(lastWriteColumn.FilterValue) || DateTime.TryParse(lastWriteColumn.FilterValue, out d);

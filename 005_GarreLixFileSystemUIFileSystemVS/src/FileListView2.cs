@@ -662,7 +662,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// Non-range rules take one whole number; an empty value counts as valid so that
 				// clearing the box does not flag an error.
-				if (q.SelectedRule == null || !q.SelectedRule.OperatorName.Contains("range"))
+				if (q.SelectedRule == null || !q.SelectedRule.Options.Contains("range"))
 				{
 					long value;
 					this.fileSizeColumn.IsActive = string.IsNullOrWhiteSpace(fileSizeColumn.FilterValue) || long.TryParse(fileSizeColumn.FilterValue, out value);
@@ -705,7 +705,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// Dates follow the same rules as file size: one date for plain rules, two
 				// comma-separated dates for range rules, and empty is valid.
-				if (q.SelectedRule == null || !q.SelectedRule.OperatorName.Contains("range"))
+				if (q.SelectedRule == null || !q.SelectedRule.Options.Contains("range"))
 				{
 					DateTime value;
 					this.createTimeColumn.IsActive = string.IsNullOrWhiteSpace(createTimeColumn.FilterValue) || DateTime.TryParse(createTimeColumn.FilterValue, out value);
@@ -740,7 +740,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			else if (q == this.lastWriteColumn)
 			{
-				if (q.SelectedRule == null || !q.SelectedRule.OperatorName.Contains("range"))
+				if (q.SelectedRule == null || !q.SelectedRule.Options.Contains("range"))
 				{
 					DateTime value;
 					this.lastWriteColumn.IsActive = string.IsNullOrWhiteSpace(lastWriteColumn.FilterValue) || DateTime.TryParse(lastWriteColumn.FilterValue, out value);

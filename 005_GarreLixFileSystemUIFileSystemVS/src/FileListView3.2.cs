@@ -113,7 +113,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // Unless the selected operator name contains "range", the value must be empty
                     // or a single long. An empty value leaves the criterion active.
-                    if ((criterion.SelectedRule == null) || !criterion.SelectedRule.OperatorName.Contains("range"))
+                    if ((criterion.SelectedRule == null) || !criterion.SelectedRule.Options.Contains("range"))
                     {
                         this.sizeFilter.IsActive = string.IsNullOrWhiteSpace(this.sizeFilter.FilterValue) || long.TryParse(this.sizeFilter.FilterValue, out d);
                     }
@@ -167,7 +167,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Same rules as the size criterion, but each part is parsed with
                     // DateTime.TryParse, which uses the current culture. A comma inside one date
                     // text would therefore split it into extra parts and fail the two-part check.
-                    if ((criterion.SelectedRule == null) || !criterion.SelectedRule.OperatorName.Contains("range"))
+                    if ((criterion.SelectedRule == null) || !criterion.SelectedRule.Options.Contains("range"))
                     {
                         DateTime date;
                         this.dateFilter.IsActive = string.IsNullOrWhiteSpace(this.dateFilter.FilterValue) || DateTime.TryParse(this.dateFilter.FilterValue, out date);
@@ -211,7 +211,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // Same date rules as the creation-date criterion, applied to the last-write
                     // value.
-                    if ((criterion.SelectedRule == null) || !criterion.SelectedRule.OperatorName.Contains("range"))
+                    if ((criterion.SelectedRule == null) || !criterion.SelectedRule.Options.Contains("range"))
                     {
                         DateTime date;
                         this.modifiedDateFilter.IsActive = string.IsNullOrWhiteSpace(this.modifiedDateFilter.FilterValue) || DateTime.TryParse(this.modifiedDateFilter.FilterValue, out date);

@@ -109,14 +109,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // The in-memory path uses delegates, not the expression, so it needs
                             // its own combination. The && short-circuits, so ExtraFilter runs only
                             // for items that pass the name filter.
-                            combinedFilter = d => filter(d) && ExtraFilter(d);
+                            combinedFilter = d => filter(d) && ExtraFilterFunc(d);
                         }
                         else
                         {
                             // With no name filter, the extra filter is used alone, and its
                             // delegate takes the place of filter for the in-memory path.
                             filterExpression = ExtraFilterExpression;
-                            filter = ExtraFilter;
+                            filter = ExtraFilterFunc;
                         }
                     }
                     // When neither filter exists, the ordered sequence is returned unfiltered.
@@ -234,12 +234,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             filterExpression = combinedExpression;
                             // The delegate pairing mirrors the expression pairing for in-memory
                             // sources.
-                            combinedFilter = d => filter(d) && ExtraFilter(d);
+                            combinedFilter = d => filter(d) && ExtraFilterFunc(d);
                         }
                         else
                         {
                             filterExpression = ExtraFilterExpression;
-                            filter = ExtraFilter;
+                            filter = ExtraFilterFunc;
                         }
                     }
                     if (filterExpression != null)
@@ -347,12 +347,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             filterExpression = combinedExpression;
                             // The && short-circuits, so ExtraFilter runs only on items that pass
                             // the name filter.
-                            combinedFilter = d => filter(d) && ExtraFilter(d);
+                            combinedFilter = d => filter(d) && ExtraFilterFunc(d);
                         }
                         else
                         {
                             filterExpression = ExtraFilterExpression;
-                            filter = ExtraFilter;
+                            filter = ExtraFilterFunc;
                         }
                     }
                     if (filterExpression != null)

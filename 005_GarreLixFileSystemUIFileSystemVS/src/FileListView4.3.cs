@@ -146,7 +146,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                        // This delegate mirrors the combined expression for the in-memory path. It
                        // reads this.ExtraFilter on each call, so a later change to ExtraFilter
                        // affects sequences not yet enumerated.
-                       _predicate = d => filterPredicate(d) && this.ExtraFilter(d);
+                       _predicate = d => filterPredicate(d) && this.ExtraFilterFunc(d);
                     }
                     else
                     {
@@ -154,7 +154,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // null, so the in-memory path falls back to filterPredicate, which is now
                         // ExtraFilter.
                         _exp = this.ExtraFilterExpression;
-                        filterPredicate = this.ExtraFilter;
+                        filterPredicate = this.ExtraFilterFunc;
                     }
                 }
 
@@ -311,12 +311,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         _exp = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Boolean>>(System.Linq.Expressions.Expression.AndAlso(_exp.Body, this.ExtraFilterExpression.Body),
                             _exp.Parameters);
 
-                       _predicate = d => filterPredicate(d) && this.ExtraFilter(d);
+                       _predicate = d => filterPredicate(d) && this.ExtraFilterFunc(d);
                     }
                     else
                     {
                         _exp = this.ExtraFilterExpression;
-                        filterPredicate = this.ExtraFilter;
+                        filterPredicate = this.ExtraFilterFunc;
                     }
                 }
 
@@ -465,12 +465,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         _exp = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Boolean>>(System.Linq.Expressions.Expression.AndAlso(_exp.Body, this.ExtraFilterExpression.Body),
                             _exp.Parameters);
 
-                       _predicate = d => filterPredicate(d) && this.ExtraFilter(d);
+                       _predicate = d => filterPredicate(d) && this.ExtraFilterFunc(d);
                     }
                     else
                     {
                         _exp = this.ExtraFilterExpression;
-                        filterPredicate = this.ExtraFilter;
+                        filterPredicate = this.ExtraFilterFunc;
                     }
                 }
 

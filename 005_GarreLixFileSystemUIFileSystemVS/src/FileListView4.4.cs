@@ -126,12 +126,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							filterExpression = global::System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(body,  parameters);
 							// This is the in-memory form of the same AND. It is only set when both
 							// filters exist, and it short-circuits on predicate first.
-							combinedPredicate = new global::System.Func<ItemType, bool>(d => predicate(d) && ExtraFilter(d));
+							combinedPredicate = new global::System.Func<ItemType, bool>(d => predicate(d) && ExtraFilterFunc(d));
 						} else {
 							// With no filter from BuildFilter, the extra filter is used on its
 							// own, both as an expression and as a delegate.
 							filterExpression = ExtraFilterExpression;
-							predicate = ExtraFilter;
+							predicate = ExtraFilterFunc;
 						}
 					}
 					if (filterExpression != null) {
@@ -263,10 +263,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							filterExpression = global::System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(body,  parameters);
 							// The in-memory path evaluates predicate first and calls ExtraFilter
 							// only when it passes.
-							combinedPredicate = new global::System.Func<ItemType, bool>(d => predicate(d) && ExtraFilter(d));
+							combinedPredicate = new global::System.Func<ItemType, bool>(d => predicate(d) && ExtraFilterFunc(d));
 						} else {
 							filterExpression = ExtraFilterExpression;
-							predicate = ExtraFilter;
+							predicate = ExtraFilterFunc;
 						}
 					}
 					if (filterExpression != null) {
@@ -394,10 +394,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							filterExpression = global::System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(body,  parameters);
 							// The delegate equivalent, used when the sequence is no longer
 							// queryable.
-							combinedPredicate = new global::System.Func<ItemType, bool>(d => predicate(d) && ExtraFilter(d));
+							combinedPredicate = new global::System.Func<ItemType, bool>(d => predicate(d) && ExtraFilterFunc(d));
 						} else {
 							filterExpression = ExtraFilterExpression;
-							predicate = ExtraFilter;
+							predicate = ExtraFilterFunc;
 						}
 					}
 					if (filterExpression != null) {

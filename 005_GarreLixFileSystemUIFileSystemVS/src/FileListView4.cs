@@ -106,7 +106,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // ordering.
                 if ((QueryContext.PrimaryNode != null))
                 {
-                    QueryContext.PrimaryNode.Sorter.Prepend<ItemType>(ref result, out succeeded);
+                    QueryContext.PrimaryNode.Sorter.ApplyChain<ItemType>(ref result, out succeeded);
                     if ((succeeded == false)) { return null; }
                 }
                 if (((TextSortNames != null)
@@ -309,7 +309,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The primary node's key is placed ahead of the numeric base key.
                 if ((QueryContext.PrimaryNode != null))
                 {
-                    QueryContext.PrimaryNode.Sorter.Prepend<ItemType>(ref result, out succeeded);
+                    QueryContext.PrimaryNode.Sorter.ApplyChain<ItemType>(ref result, out succeeded);
                     if ((succeeded == false)) { return null; }
                 }
                 if (((NumberSortNames != null)
@@ -496,7 +496,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The primary node's ordering goes ahead of the secondary text key.
                 if ((QueryContext.PrimaryNode != null))
                 {
-                    QueryContext.PrimaryNode.Sorter.Prepend<ItemType>(ref result, out succeeded);
+                    QueryContext.PrimaryNode.Sorter.ApplyChain<ItemType>(ref result, out succeeded);
                     if ((succeeded == false)) { return null; }
                 }
                 if (((SecondaryTextSortNames != null)

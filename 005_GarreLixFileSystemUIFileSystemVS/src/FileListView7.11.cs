@@ -24,7 +24,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// IQueryable or iterator, never an ordered one, so the first sort step below
 				// starts with OrderBy instead of ThenBy on an ordering left on Source.
 				if (QueryContext.Ascending) Enum = ((Source is IQueryable<ItemType>) ? ((IQueryable<ItemType>)Source).AsQueryable().Select((ItemType d) => d) : Source.Select((ItemType d) => d)); else Enum = ((Source is IQueryable<ItemType>) ? ((IQueryable<ItemType>)Source).AsQueryable().Select((ItemType d) => d) : Source.Select((ItemType d) => d));
-				QueryContext.SortNode.Append<ItemType>(ref Enum, QueryContext.Ascending, out Node, out proceed);
+				QueryContext.SortNode.Sorter.Append<ItemType>(ref Enum, QueryContext.Ascending, out Node, out proceed);
 				// A step that clears proceed aborts the whole query, and the caller gets null
 				// rather than an empty sequence.
 				if (!proceed) return null;

@@ -576,7 +576,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             else if (column == fileSizeColumn)
             {
                 //数值范围条件处理
-                if (column.SelectedRule == null || !column.SelectedRule.OperatorKey.Contains("range"))
+                if (column.SelectedRule == null || !column.SelectedRule.Options.Contains("range"))
                 {
                     long size;
                     // An empty or blank value counts as valid, so clearing the box removes this
@@ -617,7 +617,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             else if (column == createTimeColumn)
             {
                 //日期范围条件处理
-                if (column.SelectedRule == null || !column.SelectedRule.OperatorKey.Contains("range"))
+                if (column.SelectedRule == null || !column.SelectedRule.Options.Contains("range"))
                 {
                     DateTime created;
                     createTimeColumn.IsActive = string.IsNullOrWhiteSpace(createTimeColumn.FilterValue) || DateTime.TryParse(createTimeColumn.FilterValue, out created);
@@ -645,7 +645,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             else if (column == lastWriteColumn)
             {
                 //日期范围条件处理
-                if (column.SelectedRule == null || !column.SelectedRule.OperatorKey.Contains("range"))
+                if (column.SelectedRule == null || !column.SelectedRule.Options.Contains("range"))
                 {
                     DateTime written;
                     lastWriteColumn.IsActive = string.IsNullOrWhiteSpace(lastWriteColumn.FilterValue) || DateTime.TryParse(lastWriteColumn.FilterValue, out written);

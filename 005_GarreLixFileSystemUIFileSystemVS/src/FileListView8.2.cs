@@ -27,7 +27,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// Without a range rule, the value must be empty or one date. With a range rule it
 				// must be two dates split by a comma, such as "2020-01-01,2020-12-31".
-				if(criterion.SelectedRule==null||!criterion.SelectedRule.Name.Contains("range"))
+				if(criterion.SelectedRule==null||!criterion.SelectedRule.Options.Contains("range"))
 				{
 					addDateField.IsActive=string.IsNullOrWhiteSpace(addDateField.FilterValue)||DateTime.TryParse(addDateField.FilterValue,out parsedDate);
 				}
@@ -81,7 +81,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// Same rules as the date fields, parsed as long. "10,20" is a valid range and "10"
 				// with a range rule is not.
-				if(criterion.SelectedRule==null||!criterion.SelectedRule.Name.Contains("range"))
+				if(criterion.SelectedRule==null||!criterion.SelectedRule.Options.Contains("range"))
 				{
 					amountFilter.IsActive=string.IsNullOrWhiteSpace(amountFilter.FilterValue)||long.TryParse(amountFilter.FilterValue,out parsedNumber);
 				}
@@ -121,7 +121,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			else if(criterion==createTimeField)
 			{
-				if(criterion.SelectedRule==null||!criterion.SelectedRule.Name.Contains("range"))
+				if(criterion.SelectedRule==null||!criterion.SelectedRule.Options.Contains("range"))
 				{
 					createTimeField.IsActive=string.IsNullOrWhiteSpace(createTimeField.FilterValue)||DateTime.TryParse(createTimeField.FilterValue,out parsedDate);
 				}
@@ -157,7 +157,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			else if(criterion==lastWriteField)
 			{
-				if(criterion.SelectedRule==null||!criterion.SelectedRule.Name.Contains("range"))
+				if(criterion.SelectedRule==null||!criterion.SelectedRule.Options.Contains("range"))
 				{
 					lastWriteField.IsActive=string.IsNullOrWhiteSpace(lastWriteField.FilterValue)||DateTime.TryParse(lastWriteField.FilterValue,out parsedDate);
 				}

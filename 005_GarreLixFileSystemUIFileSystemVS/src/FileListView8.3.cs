@@ -169,7 +169,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// the item keeps its old entry but still gets the new query.
 		/// </summary>
 		public void BindItemRecord(FolderListingItem item, string fileId) {
-			FileListView10.ColumnFilter filter = DataSource;
+			FileQueryBase<FileRecord13> filter = DataSource;
 			if (filter != null) {
 				IFileEntry entry = filter.FindRecord(fileId);
 				if (entry != null)
@@ -184,7 +184,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// or not the record is pinned.
 		/// </summary>
 		public FolderListingItem FindItem9(string fileId) {
-			FileListView10.ColumnFilter filter = DataSource;
+			FileQueryBase<FileRecord13> filter = DataSource;
 			if (filter == null)
 				return null;
 
@@ -297,7 +297,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 
 			public override QueryState Clone() {
-				return new FlatRowsQuery(columns) { ParentQuery = ParentQuery };
+				return new FlatRowsQuery(columns) { ParameterExpr = ParameterExpr };
 			}
 
 
@@ -326,7 +326,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// <summary>
 		/// Provides base type for file entry querying.
 		/// </summary>
-		public abstract class FileQueryBase<TItem> : FileListControl.QueryBase<TItem>
+		public abstract partial class FileQueryBase<TItem> : FileListControl.QueryBase<TItem>
 				where TItem : IFileEntry {
 
 			public override string Key {
@@ -352,7 +352,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 isValid = true;
                 succeeded = true;
 
-				TItem typedItem = GetTypedItem(item, false);
+				TItem typedItem = ResolveItem(item, false);
 
 				switch (Name)
 				{
@@ -375,7 +375,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 isValid = true;
                 succeeded = true;
 
-				TItem typedItem = GetTypedItem(item, node.Reference != null && node.Reference.IsExcluded);
+				TItem typedItem = ResolveItem(item, node.Reference != null && node.Reference.IsExcluded);
 				
 				switch (node.Name)
 				{
@@ -414,7 +414,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 			
 			public override IQueryCopy Clone() {
-				return new EmptyColumnQuery<TItem>(Columns) { ParentQuery = ParentQuery };
+				return new EmptyColumnQuery<TItem>(Columns) { ParameterExpr = ParameterExpr };
 			}
 
 			/// <summary>
@@ -542,7 +542,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 			
 			public override IQueryCopy Clone() {
-				return new DateKeyQuery<TItem>(Columns) { ParentQuery = ParentQuery };
+				return new DateKeyQuery<TItem>(Columns) { ParameterExpr = ParameterExpr };
 			}
 
 			/// <summary>
@@ -657,7 +657,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 			}
 			public override IQueryCopy Clone() {
-				return new FileIdFilterQuery<ItemType>(Columns) { ParentQuery = ParentQuery };
+				return new FileIdFilterQuery<ItemType>(Columns) { ParameterExpr = ParameterExpr };
 			}
 		}
 		#endregion	

@@ -94,8 +94,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The combined filter must use one parameter throughout. When FilterLinq exists,
                 // its own parameter is reused so that its body stays bound after the two bodies
                 // are joined.
-                if (FilterLinq != null)
-                    ret_where_prmExp = FilterLinq.Parameters[0];
+                if (FilterExpression != null)
+                    ret_where_prmExp = FilterExpression.Parameters[0];
                 else
                 {
                     // Without FilterLinq, one parameter named "d" is created once and kept, so
@@ -106,22 +106,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 // whereParema fills both the expression form and the delegate form of the
                 // generated filter. A false flag aborts with null, like the earlier steps.
-                this.whereParema(root, fileNames, ret_where_prmExp, out ret_where_, out ret_where_func_, out IsFiltered);
+                this.BuildPredicate(root, fileNames, ret_where_prmExp, out ret_where_, out ret_where_func_, out IsFiltered);
                 if (!IsFiltered) return (System.Collections.Generic.IEnumerable<ItemType>)null;
                 {
-                    if (FilterLinq != null)
+                    if (FilterExpression != null)
                     {
                         if (ret_where_ != null)
                         {
                             // The generated condition comes first and AndAlso short-circuits, so
                             // FilterLinq.Body is only evaluated for rows that pass it.
-                            System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(ret_where_.Body, FilterLinq.Body);
+                            System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(ret_where_.Body, FilterExpression.Body);
                             ret_where_ = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(body, ret_where_prmExp);
                             // The in-memory counterpart of the joined expression keeps the same
                             // order: the generated delegate first, then FilterFunc.
                             ret_where_both_ = d => ret_where_func_(d) && FilterFunc(d);
                         }
-                        else { ret_where_ = FilterLinq; ret_where_func_ = FilterFunc; }
+                        else { ret_where_ = FilterExpression; ret_where_func_ = FilterFunc; }
                     }
                     // When neither a generated filter nor FilterLinq exists, no Where is applied
                     // and the sorted sequence is returned as is.
@@ -242,28 +242,28 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Linq.Expressions.ParameterExpression ret_where_prmExp = null;
                 // FilterLinq's parameter is reused so the AndAlso body below refers to one
                 // parameter only.
-                if (FilterLinq != null)
-                    ret_where_prmExp = FilterLinq.Parameters[0];
+                if (FilterExpression != null)
+                    ret_where_prmExp = FilterExpression.Parameters[0];
                 else
                 {
                     if (_ret_where_prmExp_ == null)
                         _ret_where_prmExp_ = System.Linq.Expressions.Expression.Parameter(typeof(T), "d");
                     ret_where_prmExp = _ret_where_prmExp_;
                 }
-                this.whereParema(root, selectedNames, ret_where_prmExp, out ret_where_, out ret_where_func_, out IsFiltered);
+                this.BuildPredicate(root, selectedNames, ret_where_prmExp, out ret_where_, out ret_where_func_, out IsFiltered);
                 if (!IsFiltered) return (System.Collections.Generic.IEnumerable<T>)null;
                 {
-                    if (FilterLinq != null)
+                    if (FilterExpression != null)
                     {
                         if (ret_where_ != null)
                         {
-                            System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(ret_where_.Body, FilterLinq.Body);
+                            System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(ret_where_.Body, FilterExpression.Body);
                             ret_where_ = System.Linq.Expressions.Expression.Lambda<System.Func<T, bool>>(body, ret_where_prmExp);
                             // The generated delegate runs first, then FilterFunc, matching the
                             // order inside the joined expression.
                             ret_where_both_ = d => ret_where_func_(d) && FilterFunc(d);
                         }
-                        else { ret_where_ = FilterLinq; ret_where_func_ = FilterFunc; }
+                        else { ret_where_ = FilterExpression; ret_where_func_ = FilterFunc; }
                     }
                     if (ret_where_ != null)
                     {
@@ -375,28 +375,28 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Linq.Expressions.ParameterExpression ret_where_prmExp = null;
                 // FilterLinq's own parameter is reused so the joined lambda has one bound
                 // parameter.
-                if (FilterLinq != null)
-                    ret_where_prmExp = FilterLinq.Parameters[0];
+                if (FilterExpression != null)
+                    ret_where_prmExp = FilterExpression.Parameters[0];
                 else
                 {
                     if (_ret_where_prmExp_ == null)
                         _ret_where_prmExp_ = System.Linq.Expressions.Expression.Parameter(typeof(T), "d");
                     ret_where_prmExp = _ret_where_prmExp_;
                 }
-                this.whereParema(root, selectedNames, ret_where_prmExp, out ret_where_, out ret_where_func_, out IsFiltered);
+                this.BuildPredicate(root, selectedNames, ret_where_prmExp, out ret_where_, out ret_where_func_, out IsFiltered);
                 if (!IsFiltered) return (System.Collections.Generic.IEnumerable<T>)null;
                 {
-                    if (FilterLinq != null)
+                    if (FilterExpression != null)
                     {
                         if (ret_where_ != null)
                         {
                             // The generated condition comes first, and FilterLinq is only checked
                             // for rows that pass it.
-                            System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(ret_where_.Body, FilterLinq.Body);
+                            System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(ret_where_.Body, FilterExpression.Body);
                             ret_where_ = System.Linq.Expressions.Expression.Lambda<System.Func<T, bool>>(body, ret_where_prmExp);
                             ret_where_both_ = d => ret_where_func_(d) && FilterFunc(d);
                         }
-                        else { ret_where_ = FilterLinq; ret_where_func_ = FilterFunc; }
+                        else { ret_where_ = FilterExpression; ret_where_func_ = FilterFunc; }
                     }
                     if (ret_where_ != null)
                     {

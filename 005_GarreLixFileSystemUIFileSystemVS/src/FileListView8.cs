@@ -268,7 +268,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (FileEntries != null)
                     e.Source = FileEntries;
                 else {
-                    e.Source = FileSystemVShellDataContext.Instance.Items.Where((FileSystemItem d) => d is FileRecord13).Select((FileSystemItem d) => d as FileRecord13);
+                    e.Source = FileSystemVShellDataContext.Instance.Items.Where((Data.FileSystemVShellDB.FileSystemItem d) => d is FileRecord13).Select((Data.FileSystemVShellDB.FileSystemItem d) => d as FileRecord13);
                 }
                 return e;
             }
@@ -425,48 +425,48 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public void BuildColumns(bool includeFlatRows = false) {
             columnDefs = new List<FileNode>();
             List<FileNode> d = new List<FileNode>();
-            FileNode e = new FileNode(new EmptyColumnQuery<FileRecord13>(), new EmptyColumnOptions<FileRecord13>(false, false, false), 0);
+            FileNode e = new FileNode(new EmptyColumnQuery<FileRecord13>(new string[0]), new EmptyColumnOptions<FileRecord13>(false, false, false), 0);
             columnDefs.Add(e);
             d.Add(e);
-            e = new FileNode(new DateKeyQuery<FileRecord13>("FileID"), new FileIdSortableOptions<FileRecord13>(true, true, true), 1);
+            e = new FileNode(new DateKeyQuery<FileRecord13>(new string[] { "FileID" }), new FileIdSortableOptions<FileRecord13>(true, true, true), 1);
             columnDefs.Add(e);
-            e = new FileNode(new FileIdFilterQuery<FileRecord13>("FileID"), new FileIdFilterOptions<FileRecord13>(true, false, false), 2);
+            e = new FileNode(new FileIdFilterQuery<FileRecord13>(new string[] { "FileID" }), new FileIdFilterOptions<FileRecord13>(true, false, false), 2);
             columnDefs.Add(e);
-            e = new FileNode(new FileIdSearchQuery<FileRecord13>("FileID"), new EditMenuNode<FileRecord13>(true, false, true), 3);
+            e = new FileNode(new FileIdSearchQuery<FileRecord13>(new string[] { "FileID" }), new EditMenuNode<FileRecord13>(true, false, true), 3);
             columnDefs.Add(e);
-            e = new FileNode(new FileIdGroupQuery<FileRecord13>("FileID"), new FileIdGroupOptions<FileRecord13>(true, false, false), 4);
+            e = new FileNode(new FileIdGroupQuery<FileRecord13>(new string[] { "FileID" }), new FileIdGroupOptions<FileRecord13>(true, false, false), 4);
             columnDefs.Add(e);
-            e = new FileNode(new FileIdLinkQuery<FileRecord13>("FileID"), new FileIdLinkOptions<FileRecord13>(true, false, true), 5);
+            e = new FileNode(new FileIdLinkQuery<FileRecord13>(new string[] { "FileID" }), new FileIdLinkOptions<FileRecord13>(true, false, true), 5);
             columnDefs.Add(e);
-            e = new FileNode(new DateQuery<FileRecord13>("FileID"), new ContextMenuNode<FileRecord13>(false, false, true), 7);
+            e = new FileNode(new DateQuery<FileRecord13>(new string[] { "FileID" }), new ContextMenuNode<FileRecord13>(false, false, true), 7);
             columnDefs.Add(e);
-            e = new FileNode(new FileIdExtQuery<FileRecord13>("FileID"), new FileIdExtOptions<FileRecord13>(false, false, true), 8);
+            e = new FileNode(new FileIdExtQuery<FileRecord13>(new string[] { "FileID" }), new FileIdExtOptions<FileRecord13>(false, false, true), 8);
             columnDefs.Add(e);
-            e = new FileNode(new FileIdDateQuery<FileRecord13>("FileID"), new ExtensionMenuNode<FileRecord13>(true, false, true), 9);
+            e = new FileNode(new FileIdDateQuery<FileRecord13>(new string[] { "FileID" }), new ExtensionMenuNode<FileRecord13>(true, false, true), 9);
             columnDefs.Add(e);
-            e = new FileNode(new FileIdTitleQuery<FileRecord13>("FileID"), new ButtonItem<FileRecord13>(true, true, false), 10, true);
+            e = new FileNode(new FileIdTitleQuery<FileRecord13>(new string[] { "FileID" }), new ButtonItem<FileRecord13>(true, true, false), 10, true);
             columnDefs.Add(e);
-            e = new FileNode(new FileIdPathQuery<FileRecord13>("FileID"), new FileIdPathOptions<FileRecord13>(true, false, false), 11);
+            e = new FileNode(new FileIdPathQuery<FileRecord13>(new string[] { "FileID" }), new FileIdPathOptions<FileRecord13>(true, false, false), 11);
             columnDefs.Add(e);
-            e = new FileNode(new DateSortQuery<FileRecord13>("FileID"), new FileIdCreateOptions<FileRecord13>(true, true, true), 12);
+            e = new FileNode(new DateSortQuery<FileRecord13>(new string[] { "FileID" }), new FileIdCreateOptions<FileRecord13>(true, true, true), 12);
             columnDefs.Add(e);
-            e = new FileNode(new BoolAscendingQuery<FileRecord13>("FileID"), new FileIdWriteOptions<FileRecord13>(false, false, false), 13, true);
+            e = new FileNode(new BoolAscendingQuery<FileRecord13>(new string[] { "FileID" }), new FileIdWriteOptions<FileRecord13>(false, false, false), 13, true);
             columnDefs.Add(e);
-            e = new FileNode(new FileIdHashQuery<FileRecord13>("FileID"), new FileIdHashOptions<FileRecord13>(false, false, false), 14, true);
+            e = new FileNode(new FileIdHashQuery<FileRecord13>(new string[] { "FileID" }), new FileIdHashOptions<FileRecord13>(false, false, false), 14, true);
             columnDefs.Add(e);
-            e = new FileNode(new FileIdOwnerQuery<FileRecord13>("FileID"), new FileIdOwnerOptions<FileRecord13>(false, false, false), 15);
+            e = new FileNode(new FileIdOwnerQuery<FileRecord13>(new string[] { "FileID" }), new FileIdOwnerOptions<FileRecord13>(false, false, false), 15);
             columnDefs.Add(e);
-            e = new FileNode(new FileIdVersionQuery<FileRecord13>("FileID"), new FileIdVersionOptions<FileRecord13>(true, true, false), 16, true);
+            e = new FileNode(new FileIdVersionQuery<FileRecord13>(new string[] { "FileID" }), new FileIdVersionOptions<FileRecord13>(true, true, false), 16, true);
             columnDefs.Add(e);
-            e = new FileNode(new DescriptorQueryTwo<FileRecord13>("FileID"), new CompactItemSet<FileRecord13>(true, true, false), 17, true);
+            e = new FileNode(new DescriptorQueryTwo<FileRecord13>(new string[] { "FileID" }), new CompactItemSet<FileRecord13>(true, true, false), 17, true);
             columnDefs.Add(e);
-            e = new FileNode(new DateSortedQuery<FileRecord13>("FileID"), new FileIdTagOptions<FileRecord13>(true, true, false), 18);
+            e = new FileNode(new DateSortedQuery<FileRecord13>(new string[] { "FileID" }), new FileIdTagOptions<FileRecord13>(true, true, false), 18);
             columnDefs.Add(e);
-            e = new FileNode(new FileIdFolderQuery<FileRecord13>("FileID"), new FileIdFolderOptions<FileRecord13>(true, true, false), 19);
+            e = new FileNode(new FileIdFolderQuery<FileRecord13>(new string[] { "FileID" }), new FileIdFolderOptions<FileRecord13>(true, true, false), 19);
             columnDefs.Add(e);
-            e = new FileNode(new CreatedDateSort<FileRecord13>("FileID"), new ContextItem<FileRecord13>(true, true, false), 20);
+            e = new FileNode(new CreatedDateSort<FileRecord13>(new string[] { "FileID" }), new ContextItem<FileRecord13>(true, true, false), 20);
             columnDefs.Add(e);
-            e = new FileNode(new FileIdParentQuery<FileRecord13>("FileID"), new FileIdParentOptions<FileRecord13>(true, true, true), 21);
+            e = new FileNode(new FileIdParentQuery<FileRecord13>(new string[] { "FileID" }), new FileIdParentOptions<FileRecord13>(true, true, true), 21);
             columnDefs.Add(e);
             // The array column receives only the nodes collected in d, which here is just the
             // empty column at priority 0.

@@ -40,7 +40,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         // The context sort column goes first so it becomes the primary key. Each later Append
         // finds an ordered sequence and adds a ThenBy, so changing this order changes sort
         // precedence.
-        QueryContext.SortColumn.Append<ItemType>(ref items, QueryContext.IsAscending, out result, out success);
+        QueryContext.SortColumn.Sorter.Append<ItemType>(ref items, QueryContext.IsAscending, out result, out success);
         if(!success)
           return null;
         // A chained result is applied right after the primary column, before the per-column sorts,

@@ -76,7 +76,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // Each node's query is appended to s in the same direction as the
                             // primary sort. The first failure aborts the whole enumeration with
                             // null.
-                            g.Query.Append(ref s, QueryContext.IsAscending, out AppendResult b, out succeeded);
+                            g.Sorter.Append(ref s, QueryContext.IsAscending, out AppendResult b, out succeeded);
                             if (false == succeeded)
                                 return null;
                         }
@@ -203,7 +203,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         if (false == r)
                         {
-                            g.Query.Append(ref s, QueryContext.IsAscending, out AppendResult b, out succeeded);
+                            g.Sorter.Append(ref s, QueryContext.IsAscending, out AppendResult b, out succeeded);
                             if (false == succeeded)
                                 return null;
                         }
@@ -315,7 +315,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             // Appended queries follow the primary sort direction, and the first
                             // failure returns null.
-                            g.Query.Append(ref s, QueryContext.IsAscending, out AppendResult b, out succeeded);
+                            g.Sorter.Append(ref s, QueryContext.IsAscending, out AppendResult b, out succeeded);
                             if (false == succeeded)
                                 return null;
                         }

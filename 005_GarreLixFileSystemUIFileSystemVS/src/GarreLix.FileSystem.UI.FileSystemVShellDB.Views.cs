@@ -74,7 +74,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 
               // Entries are appended in the current sort direction. The first failed append stops
               // the whole build with null, and entries appended before it are dropped.
-              if (!used) {nsp.Query.Append<ItemType>(ref results, QueryContext.SortAscending, out appendResult, out success); if (!success) return null;}
+              if (!used) {nsp.Sorter.Append<ItemType>(ref results, QueryContext.SortAscending, out appendResult, out success); if (!success) return null;}
           }
         }
 
@@ -224,7 +224,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach(FileNode nsinuse in QueryContext.NodesInUse)
               if (nsinuse.Name == nsp.Name) {used = true; break;}
                 
-              if (!used) {nsp.Query.Append<ItemType>(ref results, QueryContext.SortAscending, out appendResult, out success); if (!success) return null;}
+              if (!used) {nsp.Sorter.Append<ItemType>(ref results, QueryContext.SortAscending, out appendResult, out success); if (!success) return null;}
           }
         }
 
@@ -353,7 +353,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach(FileNode nsinuse in QueryContext.NodesInUse)
               if (nsinuse.Name == nsp.Name) {used = true; break;}
                 
-              if (!used) {nsp.Query.Append<ItemType>(ref results, QueryContext.SortAscending, out appendResult, out success); if (!success) return null;}
+              if (!used) {nsp.Sorter.Append<ItemType>(ref results, QueryContext.SortAscending, out appendResult, out success); if (!success) return null;}
           }
         }
 

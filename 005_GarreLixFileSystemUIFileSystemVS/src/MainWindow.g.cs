@@ -84,12 +84,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (filterExpression != null)
                     {
                         filterExpression = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(filterExpression.Body, ExtraFilterExpression.Body), parameter);
-                        combined = d => predicate(d) && ExtraFilter(d);
+                        combined = d => predicate(d) && ExtraFilterFunc(d);
                     }
                     else
                     {
                         filterExpression = ExtraFilterExpression;
-                        predicate = ExtraFilter;
+                        predicate = ExtraFilterFunc;
                     }
                 }
                 if (filterExpression != null)
@@ -187,12 +187,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (filterExpression != null)
                     {
                         filterExpression = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(filterExpression.Body, ExtraFilterExpression.Body), parameter);
-                        combined = d => predicate(d) && ExtraFilter(d);
+                        combined = d => predicate(d) && ExtraFilterFunc(d);
                     }
                     else
                     {
                         filterExpression = ExtraFilterExpression;
-                        predicate = ExtraFilter;
+                        predicate = ExtraFilterFunc;
                     }
                 }
                 if (filterExpression != null)
@@ -290,12 +290,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (filterExpression != null)
                     {
                         filterExpression = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(filterExpression.Body, ExtraFilterExpression.Body), parameter);
-                        combined = d => predicate(d) && ExtraFilter(d);
+                        combined = d => predicate(d) && ExtraFilterFunc(d);
                     }
                     else
                     {
                         filterExpression = ExtraFilterExpression;
-                        predicate = ExtraFilter;
+                        predicate = ExtraFilterFunc;
                     }
                 }
                 if (filterExpression != null)

@@ -166,7 +166,7 @@ namespace GarreLix.FileSystem.UI
                             // This is the in-memory form of the same conjunction. It is picked on
                             // line 128 only when both filters exist. Otherwise predicate alone is
                             // used.
-                            combinedPredicate = (d => (predicate(d) && ExtraFilter(d)));
+                            combinedPredicate = (d => (predicate(d) && ExtraFilterFunc(d)));
                         }
                         else
                         {
@@ -174,7 +174,7 @@ namespace GarreLix.FileSystem.UI
                             // expression form and its delegate form. combinedPredicate stays null,
                             // so line 128 falls back to predicate.
                             filterExpression = ExtraFilterExpression;
-                            predicate = ExtraFilter;
+                            predicate = ExtraFilterFunc;
                         }
                     }
                     // With no filter of either kind, result is returned ordered but not filtered.
@@ -323,12 +323,12 @@ namespace GarreLix.FileSystem.UI
                             System.Linq.Expressions.ParameterExpression[] combinedParameters = new System.Linq.Expressions.ParameterExpression[1];
                             combinedParameters[0] = filterParameter;
                             filterExpression = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Boolean>>(combinedBody, combinedParameters);
-                            combinedPredicate = (d => (predicate(d) && ExtraFilter(d)));
+                            combinedPredicate = (d => (predicate(d) && ExtraFilterFunc(d)));
                         }
                         else
                         {
                             filterExpression = ExtraFilterExpression;
-                            predicate = ExtraFilter;
+                            predicate = ExtraFilterFunc;
                         }
                     }
                     // Expression form for queryable results and delegate form for in-memory ones,
@@ -469,12 +469,12 @@ namespace GarreLix.FileSystem.UI
                             System.Linq.Expressions.ParameterExpression[] combinedParameters = new System.Linq.Expressions.ParameterExpression[1];
                             combinedParameters[0] = filterParameter;
                             filterExpression = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Boolean>>(combinedBody, combinedParameters);
-                            combinedPredicate = (d => (predicate(d) && ExtraFilter(d)));
+                            combinedPredicate = (d => (predicate(d) && ExtraFilterFunc(d)));
                         }
                         else
                         {
                             filterExpression = ExtraFilterExpression;
-                            predicate = ExtraFilter;
+                            predicate = ExtraFilterFunc;
                         }
                     }
                     if ((filterExpression != null))

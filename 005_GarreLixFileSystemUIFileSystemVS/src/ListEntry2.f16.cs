@@ -1,0 +1,22 @@
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	/// <summary>
+	/// The two flags FileListQueryHost reads on its entries that this class did not hold: whether the
+	/// entry's record was handed to the store (its record's committed flag, as FileListVShellView's entries
+	/// read theirs; CommitChanges inserts only entries not yet submitted and deletes only submitted ones),
+	/// and whether the entry was taken off its page (RemoveRemovedItems sets it, AddItems keeps such an entry
+	/// in its key map only).
+	/// </summary>
+	public partial class ListEntry2
+	{
+		public bool IsSubmitted
+		{
+			get { return ((RecordBase)Entity).IsCommitted; }
+			set { ((RecordBase)Entity).IsCommitted = value; }
+		}
+
+		public bool IsRemoved { get; set; }
+	}
+}
