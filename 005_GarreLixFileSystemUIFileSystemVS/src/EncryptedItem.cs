@@ -1728,7 +1728,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         Exifs.LoadRange(Exifs.PrefetchCount, out outputpos);
                         if (outputpos)
-                            foreach (FileExif exif in Exifs.SelectedGroups) workflow.Add(exif);
+                            foreach (ImageExifItem exif in Exifs.SelectedGroups) workflow.Add(exif);
                     }
                     return outputpos ? workflow.ToArray() : null;
                 case @"FileVectorGraphics": if (FileSystemSyncView.IsEnabled) return null;
@@ -1781,7 +1781,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         Exifs.LoadRange(- Exifs.PrefetchCount, out outputpos);
                         if (outputpos)
-                            foreach (FileExif exif in Exifs.SelectedGroups) workflow.Add(exif);
+                            foreach (ImageExifItem exif in Exifs.SelectedGroups) workflow.Add(exif);
                     }
                     return outputpos ? workflow.ToArray() : null;
                 case @"FileVectorGraphics": if (FileSystemSyncView.IsEnabled) return null;

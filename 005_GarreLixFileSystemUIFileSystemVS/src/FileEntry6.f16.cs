@@ -7,7 +7,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// the record (Entity) and the provider it reloads from (EntityRepository) under the hidden names its
 	/// pages set them by, its record's stale flag, whether the entry is selected for AllItems, and the
 	/// detached flag that keeps an entry out of its group (AddItems puts a detached entry in the key map
-	/// only, RemoveDeleted detaches the persisted entries it takes out of their groups).
+	/// only, RemoveDeleted detaches the persisted entries it takes out of their groups) and its record's
+	/// deleted flag.
 	/// </summary>
 	public partial class FileEntry6
 	{
@@ -41,5 +42,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		public bool IsDetached { get; set; }
+
+		/// <summary>
+		/// The record's deleted flag: MarkForRemoval sets it on a persisted entry, RollbackChanges clears it.
+		/// </summary>
+		public bool IsDeleted
+		{
+			get { return Entity != null && Entity.IsDeleted; }
+			set { if (Entity != null) Entity.IsDeleted = value; }
+		}
 	}
 }

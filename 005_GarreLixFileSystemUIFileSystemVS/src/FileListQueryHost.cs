@@ -663,7 +663,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // Clear the deletion flag so the row shows as kept again. MarkForRemoval only
                     // sets this flag on submitted rows, so for other rows this changes nothing.
-                    k.IsActive = false;
+                    k.IsMarkedForDeletion = false;
                 }
                 pendingRemovals = null;
             }
@@ -886,7 +886,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void MarkForRemoval(ListEntry2 Item)
         {
             if (Item.IsSubmitted)
-                Item.IsActive = true;
+                Item.IsMarkedForDeletion = true;
             if (pendingRemovals == null)
                 pendingRemovals = new System.Collections.ObjectModel.ObservableCollection<ListEntry2>();
             pendingRemovals.Add(Item);

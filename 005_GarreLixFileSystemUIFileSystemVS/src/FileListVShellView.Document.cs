@@ -46,12 +46,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		void IPagedDocument.SetAutoSave(bool enabled) { entriesByKey.Clear(); }
 
 		/// <summary>
-		/// The lambda parameter of a source's key filter under the hidden name its key columns' copies carry
-		/// it by.
+		/// The member a source's copy carries over (the copy's lambda parameter, ParameterExpr), under the
+		/// hidden name its key columns' copies set it by.
 		/// </summary>
 		public abstract partial class TableSource<ItemType>
 		{
-			public System.Linq.Expressions.ParameterExpression __1768156952 { get { return parameter; } set { parameter = value; } }
+			public System.Linq.Expressions.ParameterExpression __1768156952 { get { return ParameterExpr; } set { ParameterExpr = value; } }
 		}
 	}
 }

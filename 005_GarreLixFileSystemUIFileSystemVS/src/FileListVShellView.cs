@@ -821,7 +821,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (var _item in pendingRemovals)
                 {
                     // The deleted flag is cleared so the removed entries show again.
-                    _item.IsEntityHidden = false;
+                    _item.IsDeleted = false;
                 }
 
                 pendingRemovals = null;
@@ -1071,7 +1071,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             if (Item.IsCommitted)
             {
-                Item.IsEntityHidden = true;
+                Item.IsDeleted = true;
             }
 
             if (pendingRemovals == null)

@@ -17,6 +17,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public abstract partial class FileQueryBase<ItemType>
 		{
 			/// <summary>
+			/// The applied filter, its compiled form, the cached lambda parameter and the key-filter builder under
+			/// the hidden names the queries built on this base (FileListView7's, through FileListView17.QueryBase)
+			/// read them by, and the member a query's copy carries over (the copy's parameter, ParameterExpr).
+			/// </summary>
+			public Expression<Func<ItemType, bool>> __1510851633 { get { return FilterExpression; } set { FilterExpression = value; } }
+			public Func<ItemType, bool> __1488656347 { get { return FilterPredicate; } set { FilterPredicate = value; } }
+			public ParameterExpression _1860837233 { get { return parameter; } set { parameter = value; } }
+			public ParameterExpression __1768156952 { get { return ParameterExpr; } set { ParameterExpr = value; } }
+
+			protected void _147161953(IFileEntry entity, string[] keys, ParameterExpression d, out Expression<Func<ItemType, bool>> expression, out Func<ItemType, bool> predicate, out bool isValid)
+			{
+				BuildPredicate(entity, keys, d, out expression, out predicate, out isValid);
+			}
+
+			/// <summary>
 			/// ApplyFilter caches a null filter under this node, since a dictionary key cannot be null.
 			/// </summary>
 			private static FilterExpression defaultKey = new FileFilterGroup();

@@ -228,7 +228,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					item = new AudioItem(file);
 				else if (!itemCache.TryGetValue(file.Caption.ToString(), out item))
 					return;
-				item.IsChanged = true;
+				item.IsEntityChanged = true;
 				FileItemView.suppressNotifications = true;
 				items.Add(item);
 			}
@@ -772,7 +772,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public override FilterExpression CreateItemCollection() { return null; }
 			private FileNode[] _nodes = null;
 			public ChainedQueryAdapter(FileNode[] nodes) { _nodes = nodes; }
-			public override IQueryCopy Clone() { return new ChainedQueryAdapter(_nodes) { Parameter = Parameter }; }
+			public override IQueryCopy Clone() { return new ChainedQueryAdapter(_nodes) { ParameterExpr = ParameterExpr }; }
 			public override string ResolveField(RecordBase item, string Name, ref int pCount, ref bool _bIsLoadComplite, out bool isSave, out bool boolsIsList) {
 				boolsIsList = true;
 				isSave = true;

@@ -118,8 +118,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // the two bodies with AndAlso would yield a lambda with an unbound parameter. When
                 // no predicate is set, a cached parameter is created once and reused on later
                 // builds.
-                global::System.Linq.Expressions.ParameterExpression filterParameter = ((this.PredicateLambdaExpressionMethod != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>)) 
-                            ? this.PredicateLambdaExpressionMethod.Parameters[0] : (_1860837233 
+                global::System.Linq.Expressions.ParameterExpression filterParameter = ((this.FilterExpression != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>)) 
+                            ? this.FilterExpression.Parameters[0] : (_1860837233 
                                 ?? (_1860837233 = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))));
                 // Builds the view's filter conditions as an expression and as a matching delegate.
                 // Failure stops the build and returns null.
@@ -130,21 +130,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // When both the view filter and the predicate exist, both are combined. The view
                 // filter runs first and short-circuits, so the predicate only sees items that
                 // already passed it.
-                if ((this.PredicateLambdaExpressionMethod != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>))) {
+                if ((this.FilterExpression != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>))) {
                     if ((filterExpression != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>))) {
-                        global::System.Linq.Expressions.BinaryExpression andBody = global::System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, this.PredicateLambdaExpressionMethod.Body);
+                        global::System.Linq.Expressions.BinaryExpression andBody = global::System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, this.FilterExpression.Body);
                         filterExpression = global::System.Linq.Expressions.Expression.Lambda<global::System.Func<ItemType, bool>>(andBody, new global::System.Linq.Expressions.ParameterExpression[] {
                                     filterParameter});
                         combined = delegate (ItemType d) {
-                            return (filter(d) && this.PredicateMethod(d));
+                            return (filter(d) && this.FilterPredicate(d));
                         };
                         combinedPredicate = combined;
                     }
                     else {
                         // When only the predicate exists, it serves alone as both the expression
                         // and the delegate.
-                        filterExpression = this.PredicateLambdaExpressionMethod;
-                        filter = this.PredicateMethod;
+                        filterExpression = this.FilterExpression;
+                        filter = this.FilterPredicate;
                     }
                 }
                 // No filter and no predicate means no Where at all, and the sorted result is
@@ -274,26 +274,26 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 global::System.Func<ItemType, bool> combined = null;
                 // This reuses the predicate's parameter so the AndAlso body stays bound to a
                 // single lambda parameter.
-                global::System.Linq.Expressions.ParameterExpression filterParameter = ((this.PredicateLambdaExpressionMethod != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>)) 
-                            ? this.PredicateLambdaExpressionMethod.Parameters[0] : (_1860837233 
+                global::System.Linq.Expressions.ParameterExpression filterParameter = ((this.FilterExpression != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>)) 
+                            ? this.FilterExpression.Parameters[0] : (_1860837233 
                                 ?? (_1860837233 = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))));
                 this._147161953(entry, this.searchTerms, filterParameter, out filterExpression, out filter, out succeeded);
                 if ((succeeded == false)) {
                     return null;
                 }
-                if ((this.PredicateLambdaExpressionMethod != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>))) {
+                if ((this.FilterExpression != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>))) {
                     if ((filterExpression != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>))) {
-                        global::System.Linq.Expressions.BinaryExpression andBody = global::System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, this.PredicateLambdaExpressionMethod.Body);
+                        global::System.Linq.Expressions.BinaryExpression andBody = global::System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, this.FilterExpression.Body);
                         filterExpression = global::System.Linq.Expressions.Expression.Lambda<global::System.Func<ItemType, bool>>(andBody, new global::System.Linq.Expressions.ParameterExpression[] {
                                     filterParameter});
                         combined = delegate (ItemType d) {
-                            return (filter(d) && this.PredicateMethod(d));
+                            return (filter(d) && this.FilterPredicate(d));
                         };
                         combinedPredicate = combined;
                     }
                     else {
-                        filterExpression = this.PredicateLambdaExpressionMethod;
-                        filter = this.PredicateMethod;
+                        filterExpression = this.FilterExpression;
+                        filter = this.FilterPredicate;
                     }
                 }
                 if ((filterExpression != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>))) {
@@ -416,26 +416,26 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 global::System.Func<ItemType, bool> combined = null;
                 // This reuses the predicate's parameter so the combined filter lambda has one
                 // bound parameter.
-                global::System.Linq.Expressions.ParameterExpression filterParameter = ((this.PredicateLambdaExpressionMethod != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>)) 
-                            ? this.PredicateLambdaExpressionMethod.Parameters[0] : (_1860837233 
+                global::System.Linq.Expressions.ParameterExpression filterParameter = ((this.FilterExpression != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>)) 
+                            ? this.FilterExpression.Parameters[0] : (_1860837233 
                                 ?? (_1860837233 = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"))));
                 this._147161953(entry, this.searchTerms, filterParameter, out filterExpression, out filter, out succeeded);
                 if ((succeeded == false)) {
                     return null;
                 }
-                if ((this.PredicateLambdaExpressionMethod != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>))) {
+                if ((this.FilterExpression != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>))) {
                     if ((filterExpression != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>))) {
-                        global::System.Linq.Expressions.BinaryExpression andBody = global::System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, this.PredicateLambdaExpressionMethod.Body);
+                        global::System.Linq.Expressions.BinaryExpression andBody = global::System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, this.FilterExpression.Body);
                         filterExpression = global::System.Linq.Expressions.Expression.Lambda<global::System.Func<ItemType, bool>>(andBody, new global::System.Linq.Expressions.ParameterExpression[] {
                                     filterParameter});
                         combined = delegate (ItemType d) {
-                            return (filter(d) && this.PredicateMethod(d));
+                            return (filter(d) && this.FilterPredicate(d));
                         };
                         combinedPredicate = combined;
                     }
                     else {
-                        filterExpression = this.PredicateLambdaExpressionMethod;
-                        filter = this.PredicateMethod;
+                        filterExpression = this.FilterExpression;
+                        filter = this.FilterPredicate;
                     }
                 }
                 if ((filterExpression != default(global::System.Linq.Expressions.Expression<global::System.Func<ItemType, bool>>))) {

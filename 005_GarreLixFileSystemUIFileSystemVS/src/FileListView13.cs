@@ -584,7 +584,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// Returns early only when the view is not initialised and the data source has no changes.
         /// </summary>
         public void CommitChanges(bool notify) {
-            if (!FileSystemSyncView.IsInitialized && !DataSource.HasChanges) return;
+            if (!FileSystemSyncView.IsInitialized && !DataSource.IsEditable) return;
 
             foreach (MicrosoftOfficeItem group in allPages) {
                 if (group.Entries == null || group.Entries.Count == 0) continue;
@@ -642,7 +642,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// persisted are removed from the added list and from every group.
         /// </summary>
         public void DiscardChanges(bool notify) {
-            if (!FileSystemSyncView.IsInitialized && !DataSource.HasChanges) return;
+            if (!FileSystemSyncView.IsInitialized && !DataSource.IsEditable) return;
 
             if (pendingItems != null) {
                 foreach (AudioItem item in pendingItems) {

@@ -34,19 +34,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // The cast with "as" yields null for an entry that is not a FileItem, and
                         // reading the member then throws when the query runs.
-                        items = ((IQueryable< ItemType >) Source).OrderBy( d => (d as FileItem)._1826570197 );
+                        items = ((IQueryable< ItemType >) Source).OrderBy( d => (d as Data.FileSystemVShellDB.FileItem)._1826570197 );
                     }
                     else
-                    { items = Source.OrderBy< ItemType, System.String >( d => (d as FileItem)._1826570197 ); }
+                    { items = Source.OrderBy< ItemType, System.String >( d => (d as Data.FileSystemVShellDB.FileItem)._1826570197 ); }
                 }
                 else
                 {
                     if ( Source is IQueryable< ItemType > )
                     {
-                        items = ((IQueryable< ItemType >) Source).OrderByDescending( d => (d as FileItem)._1826570197 );
+                        items = ((IQueryable< ItemType >) Source).OrderByDescending( d => (d as Data.FileSystemVShellDB.FileItem)._1826570197 );
                     }
                     else
-                    { items = Source.OrderByDescending< ItemType, System.String >( d => (d as FileItem)._1826570197 ); }
+                    { items = Source.OrderByDescending< ItemType, System.String >( d => (d as Data.FileSystemVShellDB.FileItem)._1826570197 ); }
                 }
 
                 // Group ordering is applied only when a group is set; a failure ends the whole
@@ -190,19 +190,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if ( Source is IQueryable< ItemType > )
                     {
-                        items = ((IQueryable< ItemType >) Source).OrderBy( d => (d as FileItem).__1124629653 );
+                        items = ((IQueryable< ItemType >) Source).OrderBy( d => (d as Data.FileSystemVShellDB.FileItem).__1124629653 );
                     }
                     else
-                    { items = Source.OrderBy< ItemType, System.Nullable< System.DateTime > >( d => (d as FileItem).__1124629653 ); }
+                    { items = Source.OrderBy< ItemType, System.Nullable< System.DateTime > >( d => (d as Data.FileSystemVShellDB.FileItem).__1124629653 ); }
                 }
                 else
                 {
                     if ( Source is IQueryable< ItemType > )
                     {
-                        items = ((IQueryable< ItemType >) Source).OrderByDescending( d => (d as FileItem).__1124629653 );
+                        items = ((IQueryable< ItemType >) Source).OrderByDescending( d => (d as Data.FileSystemVShellDB.FileItem).__1124629653 );
                     }
                     else
-                    { items = Source.OrderByDescending< ItemType, System.Nullable< System.DateTime > >( d => (d as FileItem).__1124629653 ); }
+                    { items = Source.OrderByDescending< ItemType, System.Nullable< System.DateTime > >( d => (d as Data.FileSystemVShellDB.FileItem).__1124629653 ); }
                 }
 
 
@@ -330,19 +330,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if ( Source is IQueryable< ItemType > )
                     {
-                        items = ((IQueryable< ItemType >) Source).OrderBy( d => (d as FileItem).__1539410377 );
+                        items = ((IQueryable< ItemType >) Source).OrderBy( d => (d as Data.FileSystemVShellDB.FileItem).__1539410377 );
                     }
                     else
-                    { items = Source.OrderBy< ItemType, System.Nullable< System.Boolean > >( d => (d as FileItem).__1539410377 ); }
+                    { items = Source.OrderBy< ItemType, System.Nullable< System.Boolean > >( d => (d as Data.FileSystemVShellDB.FileItem).__1539410377 ); }
                 }
                 else
                 {
                     if ( Source is IQueryable< ItemType > )
                     {
-                        items = ((IQueryable< ItemType >) Source).OrderByDescending( d => (d as FileItem).__1539410377 );
+                        items = ((IQueryable< ItemType >) Source).OrderByDescending( d => (d as Data.FileSystemVShellDB.FileItem).__1539410377 );
                     }
                     else
-                    { items = Source.OrderByDescending< ItemType, System.Nullable< System.Boolean > >( d => (d as FileItem).__1539410377 ); }
+                    { items = Source.OrderByDescending< ItemType, System.Nullable< System.Boolean > >( d => (d as Data.FileSystemVShellDB.FileItem).__1539410377 ); }
                 }
 
 

@@ -29,16 +29,16 @@ public partial class FileListView15
                 // branch orders in memory. The key is read through FileItem, so an item of another
                 // type makes the cast null and the key access throws.
                 if (Source is IQueryable<ItemType>)
-                    cur = Source.AsQueryable().OrderBy(d => (d as FileItem).SortValue);
+                    cur = Source.AsQueryable().OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).SortValue);
                 else
-                    cur = Source.OrderBy(d => (d as FileItem).SortValue);
+                    cur = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).SortValue);
             }
             else
             {
                 if (Source is IQueryable<ItemType>)
-                    cur = Source.AsQueryable().OrderByDescending(d => (d as FileItem).SortValue);
+                    cur = Source.AsQueryable().OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).SortValue);
                 else
-                    cur = Source.OrderByDescending(d => (d as FileItem).SortValue);
+                    cur = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).SortValue);
             }
             
             if(QueryContext.SortNode != null)
@@ -172,16 +172,16 @@ public partial class FileListView15
             if (QueryContext.Ascending == true)
             {
                 if (Source is IQueryable<ItemType>)
-                    cur = Source.AsQueryable().OrderBy(d => (d as FileItem).FileName);
+                    cur = Source.AsQueryable().OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).FileName);
                 else
-                    cur = Source.OrderBy(d => (d as FileItem).FileName);
+                    cur = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).FileName);
             }
             else
             {
                 if (Source is IQueryable<ItemType>)
-                    cur = Source.AsQueryable().OrderByDescending(d => (d as FileItem).FileName);
+                    cur = Source.AsQueryable().OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).FileName);
                 else
-                    cur = Source.OrderByDescending(d => (d as FileItem).FileName);
+                    cur = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).FileName);
             }
             
             if(QueryContext.SortNode != null)
@@ -284,16 +284,16 @@ public partial class FileListView15
             if (QueryContext.Ascending == true)
             {
                 if (Source is IQueryable<ItemType>)
-                    cur = Source.AsQueryable().OrderBy(d => (d as FileItem).Timestamp);
+                    cur = Source.AsQueryable().OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).Timestamp);
                 else
-                    cur = Source.OrderBy(d => (d as FileItem).Timestamp);
+                    cur = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).Timestamp);
             }
             else
             {
                 if (Source is IQueryable<ItemType>)
-                    cur = Source.AsQueryable().OrderByDescending(d => (d as FileItem).Timestamp);
+                    cur = Source.AsQueryable().OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).Timestamp);
                 else
-                    cur = Source.OrderByDescending(d => (d as FileItem).Timestamp);
+                    cur = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).Timestamp);
             }
             
             if(QueryContext.SortNode != null)

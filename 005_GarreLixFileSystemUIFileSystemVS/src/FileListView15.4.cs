@@ -29,22 +29,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // run it in the store. Any other source is sorted in memory.
                     if (Source is IQueryable<ItemType>)
                     {
-                        LINQ = Source.AsQueryable().OrderBy(d => (d as FileItem).IsFlagged);
+                        LINQ = Source.AsQueryable().OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).IsFlagged);
                     }
                     else
                     {
-                        LINQ = Source.OrderBy(d => (d as FileItem).IsFlagged);
+                        LINQ = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).IsFlagged);
                     }
                 }
                 else
                 {
                     if (Source is IQueryable<ItemType>)
                     {
-                        LINQ = Source.AsQueryable().OrderByDescending(d => (d as FileItem).IsFlagged);
+                        LINQ = Source.AsQueryable().OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).IsFlagged);
                     }
                     else
                     {
-                        LINQ = Source.OrderByDescending(d => (d as FileItem).IsFlagged);
+                        LINQ = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).IsFlagged);
                     }
                 }
                 // The override sorter runs on the sequence that is already ordered, so it sees the
@@ -205,22 +205,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // A queryable source stays translatable by LINQ to SQL; any other source
                         // is sorted in memory.
-                        LINQ = Source.AsQueryable().OrderBy(d => (d as FileItem).IsReadOnly);
+                        LINQ = Source.AsQueryable().OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).IsReadOnly);
                     }
                     else
                     {
-                        LINQ = Source.OrderBy(d => (d as FileItem).IsReadOnly);
+                        LINQ = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).IsReadOnly);
                     }
                 }
                 else
                 {
                     if (Source is IQueryable<ItemType>)
                     {
-                        LINQ = Source.AsQueryable().OrderByDescending(d => (d as FileItem).IsReadOnly);
+                        LINQ = Source.AsQueryable().OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).IsReadOnly);
                     }
                     else
                     {
-                        LINQ = Source.OrderByDescending(d => (d as FileItem).IsReadOnly);
+                        LINQ = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).IsReadOnly);
                     }
                 }
                 if (QueryContext.Overrides != null)
@@ -360,22 +360,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // A queryable source keeps the SortKey ordering translatable by LINQ to
                         // SQL.
-                        LINQ = Source.AsQueryable().OrderBy(d => (d as FileItem).SortKey);
+                        LINQ = Source.AsQueryable().OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).SortKey);
                     }
                     else
                     {
-                        LINQ = Source.OrderBy(d => (d as FileItem).SortKey);
+                        LINQ = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).SortKey);
                     }
                 }
                 else
                 {
                     if (Source is IQueryable<ItemType>)
                     {
-                        LINQ = Source.AsQueryable().OrderByDescending(d => (d as FileItem).SortKey);
+                        LINQ = Source.AsQueryable().OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).SortKey);
                     }
                     else
                     {
-                        LINQ = Source.OrderByDescending(d => (d as FileItem).SortKey);
+                        LINQ = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).SortKey);
                     }
                 }
                 if (QueryContext.Overrides != null)

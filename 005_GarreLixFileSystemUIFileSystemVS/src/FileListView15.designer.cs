@@ -20,18 +20,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IEnumerable<ItemType> target;
 				if ((QueryContext.IsAscending == true)) {
 					if ((Source is IQueryable<ItemType>)) {
-						target = Source.AsQueryable().OrderBy(d => (d as FileItem).FileName);
+						target = Source.AsQueryable().OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).FileName);
 					}
 					else {
-						target = Source.OrderBy(d => (d as FileItem).FileName);
+						target = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).FileName);
 					}
 				}
 				else {
 					if ((Source is IQueryable<ItemType>)) {
-						target = Source.AsQueryable().OrderByDescending(d => (d as FileItem).FileName);
+						target = Source.AsQueryable().OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).FileName);
 					}
 					else {
-						target = Source.OrderByDescending(d => (d as FileItem).FileName);
+						target = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).FileName);
 					}
 				}
 				if ((QueryContext.My != null)) {
@@ -78,7 +78,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					inlineParameterAux = CachedParameter;
 				}
-				this.BuildMemberFilter(entry, FilterNames, inlineParameterAux, out member_Expression, out _member_Expression, out FilterResult);
+				this.BuildPredicate(entry, FilterNames, inlineParameterAux, out member_Expression, out _member_Expression, out FilterResult);
 				if ((FilterResult == false)) {
 					return null;
 				}
@@ -124,18 +124,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IEnumerable<T> target;
 				if ((QueryContext.IsAscending == true)) {
 					if ((Source is IQueryable<T>)) {
-						target = Source.AsQueryable().OrderBy(d => (d as FileItem).Flag);
+						target = Source.AsQueryable().OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).Flag);
 					}
 					else {
-						target = Source.OrderBy(d => (d as FileItem).Flag);
+						target = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).Flag);
 					}
 				}
 				else {
 					if ((Source is IQueryable<T>)) {
-						target = Source.AsQueryable().OrderByDescending(d => (d as FileItem).Flag);
+						target = Source.AsQueryable().OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).Flag);
 					}
 					else {
-						target = Source.OrderByDescending(d => (d as FileItem).Flag);
+						target = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).Flag);
 					}
 				}
 				if ((QueryContext.My != null)) {
@@ -182,7 +182,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					inlineParameterAux = CachedParameter;
 				}
-				this.BuildMemberFilter(entry, FilterNames, inlineParameterAux, out member_Expression, out _member_Expression, out FilterResult);
+				this.BuildPredicate(entry, FilterNames, inlineParameterAux, out member_Expression, out _member_Expression, out FilterResult);
 				if ((FilterResult == false)) {
 					return null;
 				}
@@ -228,18 +228,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IEnumerable<T> target;
 				if ((QueryContext.IsAscending == true)) {
 					if ((Source is IQueryable<T>)) {
-						target = Source.AsQueryable().OrderBy(d => (d as FileItem).State);
+						target = Source.AsQueryable().OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).State);
 					}
 					else {
-						target = Source.OrderBy(d => (d as FileItem).State);
+						target = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).State);
 					}
 				}
 				else {
 					if ((Source is IQueryable<T>)) {
-						target = Source.AsQueryable().OrderByDescending(d => (d as FileItem).State);
+						target = Source.AsQueryable().OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).State);
 					}
 					else {
-						target = Source.OrderByDescending(d => (d as FileItem).State);
+						target = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).State);
 					}
 				}
 				if ((QueryContext.My != null)) {
@@ -286,7 +286,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					inlineParameterAux = CachedParameter;
 				}
-				this.BuildMemberFilter(entry, FilterNames, inlineParameterAux, out member_Expression, out _member_Expression, out FilterResult);
+				this.BuildPredicate(entry, FilterNames, inlineParameterAux, out member_Expression, out _member_Expression, out FilterResult);
 				if ((FilterResult == false)) {
 					return null;
 				}

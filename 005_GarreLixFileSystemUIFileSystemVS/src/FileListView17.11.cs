@@ -191,11 +191,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Reusing the cached parameter keeps this key built against the same
                 // ParameterExpression as other expressions from the lookup. A fresh parameter is
                 // made only when nothing is cached.
-                ParameterExpression param = (Lookup.CachedParameter == null ? Expression.Parameter(typeof(ItemType), "d") : Lookup.CachedParameter);
+                ParameterExpression param = (SortContext.CachedParameter == null ? Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter);
                 // The key selector is built over the element type. The `as` cast gives a typed
                 // lambda only when TElement is ItemType and the member is a string. Otherwise
                 // keySelector is null and Compile throws before any sorting happens.
-                Expression<Func<TElement, string>> keySelector = (Lookup.CachedMemberSource == null ? Expression.Lambda(Expression.PropertyOrField(param, "__390303800"), param) : Expression.Lambda(Expression.PropertyOrField(Lookup.CachedMemberSource, "__390303800"), param)) as Expression<Func<TElement, string>>;
+                Expression<Func<TElement, string>> keySelector = (SortContext.CachedMemberSource == null ? Expression.Lambda(Expression.PropertyOrField(param, "__390303800"), param) : Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__390303800"), param)) as Expression<Func<TElement, string>>;
                 Func<TElement, string> compiledKey = keySelector.Compile();
                 // Check IOrderedQueryable before IQueryable, because every ordered queryable is
                 // also a queryable. With the checks swapped, an earlier sort would be discarded by
@@ -246,7 +246,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 bool ascending = (sortAscending.HasValue ? sortAscending.Value : DefaultAscending);
                 // This overwrites the shared cached parameter. Later calls to the two-argument
                 // Append overloads on the lookup will build their keys against this parameter.
-                Lookup.CachedParameter = parameter;
+                SortContext.CachedParameter = parameter;
                 // The member is read from the given source expression, not from the parameter
                 // directly. The lambda is still bound to the given parameter, so source must be
                 // built from that same parameter.
@@ -414,8 +414,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 success = true;
                 result = this;
                 bool ascending = (sortAscending.HasValue ? sortAscending.Value : DefaultAscending);
-                ParameterExpression param = (Lookup.CachedParameter == null ? Expression.Parameter(typeof(ItemType), "d") : Lookup.CachedParameter);
-                Expression<Func<TElement, string>> keySelector = (Lookup.CachedMemberSource == null ? Expression.Lambda(Expression.PropertyOrField(param, "__1473732534"), param) : Expression.Lambda(Expression.PropertyOrField(Lookup.CachedMemberSource, "__1473732534"), param)) as Expression<Func<TElement, string>>;
+                ParameterExpression param = (SortContext.CachedParameter == null ? Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter);
+                Expression<Func<TElement, string>> keySelector = (SortContext.CachedMemberSource == null ? Expression.Lambda(Expression.PropertyOrField(param, "__1473732534"), param) : Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__1473732534"), param)) as Expression<Func<TElement, string>>;
                 Func<TElement, string> compiledKey = keySelector.Compile();
                 if (Enum is IOrderedQueryable<TElement>)
                 {
@@ -453,7 +453,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 success = true;
                 result = this;
                 bool ascending = (sortAscending.HasValue ? sortAscending.Value : DefaultAscending);
-                Lookup.CachedParameter = parameter;
+                SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "__1473732534"), parameter) as Expression<Func<TElement, string>>;
                 Func<TElement, string> compiledKey = keySelector.Compile();
                 if (Enum is IOrderedQueryable<TElement>)
@@ -607,8 +607,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 success = true;
                 result = this;
                 bool ascending = (sortAscending.HasValue ? sortAscending.Value : DefaultAscending);
-                ParameterExpression param = (Lookup.CachedParameter == null ? Expression.Parameter(typeof(ItemType), "d") : Lookup.CachedParameter);
-                Expression<Func<TElement, string>> keySelector = (Lookup.CachedMemberSource == null ? Expression.Lambda(Expression.PropertyOrField(param, "__2032496829"), param) : Expression.Lambda(Expression.PropertyOrField(Lookup.CachedMemberSource, "__2032496829"), param)) as Expression<Func<TElement, string>>;
+                ParameterExpression param = (SortContext.CachedParameter == null ? Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter);
+                Expression<Func<TElement, string>> keySelector = (SortContext.CachedMemberSource == null ? Expression.Lambda(Expression.PropertyOrField(param, "__2032496829"), param) : Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__2032496829"), param)) as Expression<Func<TElement, string>>;
                 Func<TElement, string> compiledKey = keySelector.Compile();
                 if (Enum is IOrderedQueryable<TElement>)
                 {

@@ -333,7 +333,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 else {
                     // An unknown key stops the whole batch. Changes already collected are then
                     // never applied, including earlier records in the same array.
-                    if ((this.itemsByKey.TryGetValue(entry.Key.ToString(), out item) == false)) {
+                    if ((itemsByKey.TryGetValue(entry.Key.ToString(), out item) == false)) {
                         return;
                     }
                 }

@@ -620,10 +620,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			foreach (var d in items)
 			{
 				var nd = new FileItem6(d);
-				nd.IsUpdated = true;
+				nd.IsDirty = true;
 				// The static flag is set once per changed record, so any non-empty batch leaves it
 				// true; an empty list leaves it untouched and pushes nothing.
-				FileItem6.HasUpdates = true;
+				FileItem6.IsGlobalDirty = true;
 				changedItems.Add(nd);
 			}
 			if (changedItems.Count > 0) FileSystemSyncView.FolderEntryWriter.ApplyItemChanges(changedItems.ToArray());
@@ -654,7 +654,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// true here.
 			foreach (var folder in from d in items where d.IsPinned == false select d)
 			{
-				var nd = FileItem6.CreateChild(true);
+				var nd = FileItem6.Create(true);
 				nd.Entry = folder;
 				changedItems.Add(nd);
 			}
@@ -668,8 +668,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			foreach (var folder in from d in items where d.IsPinned select d)
 			{
 				var nd = new FileItem6(folder);
-				nd.IsUpdated = true;
-				FileItem6.HasUpdates = true;
+				nd.IsDirty = true;
+				FileItem6.IsGlobalDirty = true;
 				changedItems.Add(nd);
 			}
 			if (changedItems.Count > 0) FileSystemSyncView.FolderEntryWriter.ApplyItemChanges(changedItems.ToArray());

@@ -69,7 +69,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 return new FileListView3.ArrayProvider(nodes)
                 {
-                    Parameter = Parameter
+                    ParameterExpr = ParameterExpr
 
                 };
             }
@@ -529,14 +529,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (var curList in items)
             {
                 var item = new FileChangeWrapper((FileChangeItem)curList);
-                item.InChangedList = true;
+                item.IsModified = true;
                 // HasChanges is static, so it marks changes for all wrappers.
-                FileChangeWrapper.HasChanges = true;
+                FileChangeWrapper.AnyModified = true;
 
                 list.Add(item);
             }
             if (list.Count > 0)
-                FileSystemSyncView.TaskTree.ApplyRecordChanges(list.ToArray());
+                FileSystemSyncView.TaskTree.UpdateItems(list.ToArray());
         }
 
         private void OnFilesAddingRef(
@@ -564,13 +564,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (var _cur in (from curList in items where !((RecordBase)curList).IsPinned select curList))
             {
                 var _curLst = _cur;
-                var item = FileChangeWrapper.CreateChild(true);
-                item.Record = _curLst;
+                var item = FileChangeWrapper.Create(true);
+                item.Entity = _curLst;
                 list.Add(item);
             }
             if (list.Count > 0)
             {
-                FileSystemSyncView.TaskTree.AddRecords(list.ToArray());
+                FileSystemSyncView.TaskTree.AddItems(list.ToArray());
                 // The list is cleared so it can be reused for the pinned batch without sending the
                 // first group again.
                 list.Clear();
@@ -580,13 +580,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 var _curLst = _curList;
                 var item = new FileChangeWrapper((FileChangeItem)_curLst);
-                item.InChangedList = true;
-                FileChangeWrapper.HasChanges = true;
+                item.IsModified = true;
+                FileChangeWrapper.AnyModified = true;
 
                 list.Add(item);
             }
             if (list.Count > 0)
-                FileSystemSyncView.TaskTree.ApplyRecordChanges(list.ToArray());
+                FileSystemSyncView.TaskTree.UpdateItems(list.ToArray());
         }
         #endregion
 
@@ -612,7 +612,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 list.Add(item);
             }
             if (list.Count > 0)
-                FileSystemSyncView.ArchiveTree.ApplyRecordChanges(list.ToArray());
+                FileSystemSyncView.ArchiveTree.UpdateItems(list.ToArray());
         }
 
         private void OnFoldersAddingRef(
@@ -646,7 +646,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (list.Count > 0)
             {
-                FileSystemSyncView.ArchiveTree.AddRecords(list.ToArray());
+                FileSystemSyncView.ArchiveTree.AddItems(list.ToArray());
                 list.Clear();
             }
 
@@ -660,7 +660,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 list.Add(item);
             }
             if (list.Count > 0)
-                FileSystemSyncView.ArchiveTree.ApplyRecordChanges(list.ToArray());
+                FileSystemSyncView.ArchiveTree.UpdateItems(list.ToArray());
         }
     }
 }

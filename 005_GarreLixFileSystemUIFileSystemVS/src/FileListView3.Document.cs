@@ -39,5 +39,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		IPageSource IPagedDocument.LastPage { get { return CurrentPage; } }
 		void IPagedDocument.LoadRecords(RecordBase[] records) { RefreshRecords(records); }
 		void IPagedDocument.SetAutoSave(bool enabled) { ClearCache(enabled); }
+
+		/// <summary>
+		/// The sixth of the record handlers the constructor makes (the data context's updated-records event,
+		/// DataUpdatedHandler): the one the view holds for that event's list kind is OnFoldersRemoved.
+		/// </summary>
+		private void __288064511(RecordBase sender, List<ApplicationEntry> items, string tableName)
+		{
+			OnFoldersRemoved(sender, items, tableName);
+		}
 	}
 }

@@ -77,6 +77,53 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 
+		public abstract partial class QueryBase<ItemType>
+		{
+			/// <summary>
+			/// The record of Source with the given label that passes the applied filter, which BindItem and
+			/// FindItem load an item's record by: the expression for a query source, the compiled predicate
+			/// in memory.
+			/// </summary>
+			public IFileEntry FindRecord(string label)
+			{
+				if (Source == null)
+					return null;
+				if (FilterExpression == null)
+					return Source.Where(d => d.Label == label).SingleOrDefault();
+				if (Source is IQueryable<ItemType>)
+					return Source.AsQueryable().Where(d => d.Label == label).Where(FilterExpression).SingleOrDefault();
+				return Source.Where(d => d.Label == label).Where(FilterPredicate).SingleOrDefault();
+			}
+
+			/// <summary>
+			/// The view hands its previous filter settings to its source before it replaces them: the
+			/// query drops the filter it compiled from them.
+			/// </summary>
+			public void __476859310(FilterExpression settings)
+			{
+				RemoveFilter(settings);
+			}
+		}
+
+		/// <summary>
+		/// The row query that BuildRows makes over the key rows: the nodes whose columns it appends after
+		/// the primary criterion and whose names its key filter takes.
+		/// </summary>
+		public partial class FilteredQuery<ItemType>
+		{
+			protected FileNode[] SortKeys = null;
+
+			public FilteredQuery(FileNode[] sortKeys)
+			{
+				SortKeys = sortKeys;
+			}
+
+			public override IQueryCopy Clone()
+			{
+				return new FilteredQuery<ItemType>(SortKeys) { ParameterExpr = ParameterExpr };
+			}
+		}
+
 		public class __1979695339<ItemType> : QueryBase<ItemType> where ItemType : IFileEntry
 		{
 			protected string[] Names = null;

@@ -153,14 +153,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The cached parameter is reused when present, so every column's lambda refers to
                 // one ParameterExpression. A query provider needs that to translate the combined
                 // ordering.
-                ParameterExpression parameter = DataSource.CachedParameter == null
+                ParameterExpression parameter = SortContext.CachedParameter == null
                     ? Expression.Parameter(typeof(ItemType), "d")
-                    : DataSource.CachedParameter;
+                    : SortContext.CachedParameter;
                 // With a cached member source, the property is read from that expression rather
                 // than straight from the parameter.
-                MemberExpression member = DataSource.CachedMemberSource == null
+                MemberExpression member = SortContext.CachedMemberSource == null
                     ? Expression.PropertyOrField(parameter, "_1679200658")
-                    : Expression.PropertyOrField(DataSource.CachedMemberSource, "_1679200658");
+                    : Expression.PropertyOrField(SortContext.CachedMemberSource, "_1679200658");
                 // The cast yields null unless TElement is ItemType and the property is a string.
                 // In that case the Compile call below throws, so callers must sort sequences of
                 // ItemType.
@@ -215,7 +215,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // The given parameter is stored in the cache so that columns applied after this
                 // one reuse it. The cache therefore changes as a side effect of this call.
-                DataSource.CachedParameter = parameter;
+                SortContext.CachedParameter = parameter;
                 // The property is read from the source expression passed in, which must have
                 // ItemType's string member. Otherwise the cast gives null and Compile throws.
                 Expression<Func<TElement, string>> between =
@@ -363,12 +363,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 hasNext = true; current = this;
                 bool isAscending = !ascending.HasValue ? DefaultAscending : ascending.Value;
 
-                ParameterExpression parameter = DataSource.CachedParameter == null
+                ParameterExpression parameter = SortContext.CachedParameter == null
                     ? Expression.Parameter(typeof(ItemType), "d")
-                    : DataSource.CachedParameter;
-                MemberExpression member = DataSource.CachedMemberSource == null
+                    : SortContext.CachedParameter;
+                MemberExpression member = SortContext.CachedMemberSource == null
                     ? Expression.PropertyOrField(parameter, "__592675569")
-                    : Expression.PropertyOrField(DataSource.CachedMemberSource, "__592675569");
+                    : Expression.PropertyOrField(SortContext.CachedMemberSource, "__592675569");
                 // The cast needs TElement to be ItemType and the property to be double?. With any
                 // other type it yields null, and Compile throws.
                 Expression<Func<TElement, double?>> between =
@@ -414,7 +414,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Stores the parameter for the columns that follow, so the whole chain shares one
                 // parameter.
-                DataSource.CachedParameter = parameter;
+                SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, double?>> between =
                     Expression.Lambda(Expression.PropertyOrField(source, "__592675569"), parameter) as Expression<Func<TElement, double?>>;
                 Func<TElement, double?> compiled =

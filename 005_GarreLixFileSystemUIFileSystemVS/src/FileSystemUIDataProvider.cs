@@ -154,7 +154,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// BuildFilters produces both an expression and a delegate for the same filter, so
 				// the query can be applied whether or not it is still an IQueryable. A failure
 				// here also yields null.
-				this.BuildFilters(entry, FilterNames, parameter, out expressionFilter, out addedFunccEditors, out succeeded);
+				this.BuildPredicate(entry, FilterNames, parameter, out expressionFilter, out addedFunccEditors, out succeeded);
 				if (succeeded == false)
 				{
 					return null;
@@ -352,7 +352,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					parameter = this.CachedParameter ?? (this.CachedParameter = Expression.Parameter(typeof(ItemType), "d"));
 				}
 				Func<ItemType, bool> addedFunccEditors = null;
-				this.BuildFilters(entry, FilterNames, parameter, out expressionFilter, out addedFunccEditors, out succeeded);
+				this.BuildPredicate(entry, FilterNames, parameter, out expressionFilter, out addedFunccEditors, out succeeded);
 				if (succeeded == false)
 				{
 					return null;
@@ -527,7 +527,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					parameter = this.CachedParameter ?? (this.CachedParameter = Expression.Parameter(typeof(ItemType), "d"));
 				}
 				Func<ItemType, bool> addedFunccEditors = null;
-				this.BuildFilters(entry, FilterNames, parameter, out expressionFilter, out addedFunccEditors, out succeeded);
+				this.BuildPredicate(entry, FilterNames, parameter, out expressionFilter, out addedFunccEditors, out succeeded);
 				if (succeeded == false)
 				{
 					return null;

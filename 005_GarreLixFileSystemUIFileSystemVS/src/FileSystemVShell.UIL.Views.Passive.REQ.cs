@@ -27,7 +27,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     /// The clone shares the same fieldNames array and copies Options; no other
                     /// state is carried over.
                     /// </summary>
-                    public override IQueryCopy Clone() { return new FileListView13.NameOrderedQuery<ItemType>(fieldNames) { Options = Options }; }
+                    public override IQueryCopy Clone() { return new FileListView13.NameOrderedQuery<ItemType>(fieldNames) { ParameterExpr = ParameterExpr }; }
 
                     public override System.Collections.Generic.IEnumerable<ItemType> Apply(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry PreComputedResultantScope, out Boolean __passableAfterPostSearchingOperationToParentLevel)
                     {
@@ -103,7 +103,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // Reuses the parameter of the existing search expression so both
                             // bodies can be combined under one lambda. Without one, it lazily
                             // creates SearchParameter once and caches it.
-                            if(ResultantSearchExpression != null) __passingPostSearchingParameterX = ResultantSearchExpression.Parameters[0]; else __passingPostSearchingParameterX = this.SearchParameter ?? (this.SearchParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"));
+                            if(ResultantSearchExpression != null) __passingPostSearchingParameterX = ResultantSearchExpression.Parameters[0]; else __passingPostSearchingParameterX = this.Parameter ?? (this.Parameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"));
                             PrepareSearchExpressions(PreComputedResultantScope, fieldNames, __passingPostSearchingParameterX, out __enquiryPostComputationalConjunctedSearchPredicateXExpression, out __postSearchingLacksConjunctingPredicateXExp, out  __passableAfterPostSearchingOperationToParentLevel);
                             if(!__passableAfterPostSearchingOperationToParentLevel) return null;
                             {
@@ -142,7 +142,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     protected string[] fieldNames = null;
                     public NameQuery(string[] fieldNames) { this.fieldNames = fieldNames; }
 
-                    public override IQueryCopy Clone() { return new FileListView13.NameQuery<ItemType>(fieldNames) { Options = Options }; }
+                    public override IQueryCopy Clone() { return new FileListView13.NameQuery<ItemType>(fieldNames) { ParameterExpr = ParameterExpr }; }
 
                     public override System.Collections.Generic.IEnumerable<ItemType> Apply(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry PreComputedResultantScope, out Boolean __passableAfterPostSearchingOperationToParentLevel)
                     {
@@ -196,7 +196,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             System.Func<ItemType, Boolean> __postSearchingLacksConjunctingPredicateXExp = null;
                             System.Func<ItemType, Boolean> __conjunctedPostSearchingPredicate = null;
                             System.Linq.Expressions.ParameterExpression __passingPostSearchingParameterX;
-                            if(ResultantSearchExpression != null) __passingPostSearchingParameterX = ResultantSearchExpression.Parameters[0]; else __passingPostSearchingParameterX = this.SearchParameter ?? (this.SearchParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"));
+                            if(ResultantSearchExpression != null) __passingPostSearchingParameterX = ResultantSearchExpression.Parameters[0]; else __passingPostSearchingParameterX = this.Parameter ?? (this.Parameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"));
                             PrepareSearchExpressions(PreComputedResultantScope, fieldNames, __passingPostSearchingParameterX, out __enquiryPostComputationalConjunctedSearchPredicateXExpression, out __postSearchingLacksConjunctingPredicateXExp, out  __passableAfterPostSearchingOperationToParentLevel);
                             if(!__passableAfterPostSearchingOperationToParentLevel) return null;
                             {
@@ -225,7 +225,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     protected string[] fieldNames = null;
                     public CategoryOrderedQuery(string[] fieldNames) { this.fieldNames = fieldNames; }
 
-                    public override IQueryCopy Clone() { return new FileListView13.CategoryOrderedQuery<ItemType>(fieldNames) { Options = Options }; }
+                    public override IQueryCopy Clone() { return new FileListView13.CategoryOrderedQuery<ItemType>(fieldNames) { ParameterExpr = ParameterExpr }; }
 
                     public override System.Collections.Generic.IEnumerable<ItemType> Apply(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry PreComputedResultantScope, out Boolean __passableAfterPostSearchingOperationToParentLevel)
                     {
@@ -281,7 +281,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             System.Func<ItemType, Boolean> __postSearchingLacksConjunctingPredicateXExp = null;
                             System.Func<ItemType, Boolean> __conjunctedPostSearchingPredicate = null;
                             System.Linq.Expressions.ParameterExpression __passingPostSearchingParameterX;
-                            if(ResultantSearchExpression != null) __passingPostSearchingParameterX = ResultantSearchExpression.Parameters[0]; else __passingPostSearchingParameterX = this.SearchParameter ?? (this.SearchParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"));
+                            if(ResultantSearchExpression != null) __passingPostSearchingParameterX = ResultantSearchExpression.Parameters[0]; else __passingPostSearchingParameterX = this.Parameter ?? (this.Parameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"));
                             PrepareSearchExpressions(PreComputedResultantScope, fieldNames, __passingPostSearchingParameterX, out __enquiryPostComputationalConjunctedSearchPredicateXExpression, out __postSearchingLacksConjunctingPredicateXExp, out  __passableAfterPostSearchingOperationToParentLevel);
                             if(!__passableAfterPostSearchingOperationToParentLevel) return null;
                             {
@@ -312,7 +312,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     /// <summary>
                     /// The clone shares the SelectedNames array rather than copying it.
                     /// </summary>
-                    public override IQueryCopy Clone() { return new FileListView13.DefaultOrderedQuery<ItemType>(SelectedNames) { Options = Options }; }
+                    public override IQueryCopy Clone() { return new FileListView13.DefaultOrderedQuery<ItemType>(SelectedNames) { ParameterExpr = ParameterExpr }; }
                 }
     }
 }

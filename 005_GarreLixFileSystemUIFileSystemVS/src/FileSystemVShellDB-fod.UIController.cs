@@ -328,8 +328,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         d = item;
                         d.DisableDefaultSort = false;
                     }
-                    if (parentPanel != null)
-                        foreach (AppendResult candidate in parentPanel.Criteria)
+                    if (ColumnSource != null)
+                        foreach (AppendResult candidate in ColumnSource.Columns)
                         {
                             d = candidate;
                             if (d is GroupMarker)
@@ -341,7 +341,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 // The result is cached as an array, so later changes to the local list have no
                 // effect on it.
-                cachedItems = columns.ToArray();
+                Items = columns.ToArray();
             }
         }
 
@@ -413,8 +413,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         d = item;
                         d.DisableDefaultSort = false;
                     }
-                    if (parentPanel != null)
-                        foreach (AppendResult candidate in parentPanel.Criteria)
+                    if (ColumnSource != null)
+                        foreach (AppendResult candidate in ColumnSource.Columns)
                         {
                             d = candidate;
                             if (d is GroupMarker)
@@ -424,7 +424,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             }
                         }
                 }
-                cachedItems = columns.ToArray();
+                Items = columns.ToArray();
             }
         }
 
@@ -495,8 +495,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         d = item;
                         d.DisableDefaultSort = false;
                     }
-                    if (parentPanel != null)
-                        foreach (AppendResult candidate in parentPanel.Criteria)
+                    if (ColumnSource != null)
+                        foreach (AppendResult candidate in ColumnSource.Columns)
                         {
                             d = candidate;
                             if (d is GroupMarker)
@@ -506,7 +506,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             }
                         }
                 }
-                cachedItems = columns.ToArray();
+                Items = columns.ToArray();
             }
         }
 
@@ -577,8 +577,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         d = item;
                         d.DisableDefaultSort = false;
                     }
-                    if (parentPanel != null)
-                        foreach (AppendResult candidate in parentPanel.Criteria)
+                    if (ColumnSource != null)
+                        foreach (AppendResult candidate in ColumnSource.Columns)
                         {
                             d = candidate;
                             if (d is GroupMarker)
@@ -588,7 +588,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             }
                         }
                 }
-                cachedItems = columns.ToArray();
+                Items = columns.ToArray();
             }
         }
 
@@ -663,8 +663,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         d = item;
                         d.DisableDefaultSort = false;
                     }
-                    if (parentPanel != null)
-                        foreach (AppendResult candidate in parentPanel.Criteria)
+                    if (ColumnSource != null)
+                        foreach (AppendResult candidate in ColumnSource.Columns)
                         {
                             d = candidate;
                             if (d is GroupMarker)
@@ -674,7 +674,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             }
                         }
                 }
-                cachedItems = columns.ToArray();
+                Items = columns.ToArray();
             }
         }
 

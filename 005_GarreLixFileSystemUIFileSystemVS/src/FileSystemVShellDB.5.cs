@@ -34,17 +34,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// through it would then throw in memory.
 					if (Source is IQueryable<ItemType>)
 						ps = (Source as IQueryable<ItemType>)
-							.OrderBy(d => (d as FileItem).PrimaryFlag);
+							.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).PrimaryFlag);
 					else
-						ps = Source.OrderBy(d => (d as FileItem).PrimaryFlag);
+						ps = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).PrimaryFlag);
 				}
 				else
 				{
 					if (Source is IQueryable<ItemType>)
 						ps = (Source as IQueryable<ItemType>)
-							.OrderByDescending(d => (d as FileItem).PrimaryFlag);
+							.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).PrimaryFlag);
 					else
-						ps = Source.OrderByDescending(d => (d as FileItem).PrimaryFlag);
+						ps = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).PrimaryFlag);
 				}
 				#region Apply the ordering of the current sort node.
 				// The sort node's ordering comes after the flag ordering. It is expected to add a
@@ -179,17 +179,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (Source is IQueryable<TItem>)
 						ps = (Source as IQueryable<TItem>)
-							.OrderBy(d => (d as FileItem).SecondaryFlag);
+							.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).SecondaryFlag);
 					else
-						ps = Source.OrderBy(d => (d as FileItem).SecondaryFlag);
+						ps = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).SecondaryFlag);
 				}
 				else
 				{
 					if (Source is IQueryable<TItem>)
 						ps = (Source as IQueryable<TItem>)
-							.OrderByDescending(d => (d as FileItem).SecondaryFlag);
+							.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).SecondaryFlag);
 					else
-						ps = Source.OrderByDescending(d => (d as FileItem).SecondaryFlag);
+						ps = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).SecondaryFlag);
 				}
 				#region Apply the ordering of the current sort node.
 				if (QueryContext.SortNode != null)
@@ -303,17 +303,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (Source is IQueryable<TItem>)
 						ps = (Source as IQueryable<TItem>)
-							.OrderBy(d => (d as FileItem).TertiaryFlag);
+							.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).TertiaryFlag);
 					else
-						ps = Source.OrderBy(d => (d as FileItem).TertiaryFlag);
+						ps = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileItem).TertiaryFlag);
 				}
 				else
 				{
 					if (Source is IQueryable<TItem>)
 						ps = (Source as IQueryable<TItem>)
-							.OrderByDescending(d => (d as FileItem).TertiaryFlag);
+							.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).TertiaryFlag);
 					else
-						ps = Source.OrderByDescending(d => (d as FileItem).TertiaryFlag);
+						ps = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileItem).TertiaryFlag);
 				}
 				#region Apply the ordering of the current sort node.
 				if (QueryContext.SortNode != null)

@@ -113,7 +113,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                                   // The base filter runs only for items that pass the
                                                   // built predicate, which matches the order of the
                                                   // AndAlso in the expression form.
-                                                  return predicate(d) && BaseFilter(d); 
+                                                  return predicate(d) && BaseFilterFunc(d); 
                                                 });
           }
           else
@@ -122,7 +122,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // delegate form.
             filterExpression =BaseFilterExpression;
 
-            predicate = BaseFilter;
+            predicate = BaseFilterFunc;
                                  
           }
         }
@@ -254,14 +254,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             combinedFilter = (Func<ItemType, bool>)
                             ((ItemType d) => 
                                                 { 
-                                                  return predicate(d) && BaseFilter(d); 
+                                                  return predicate(d) && BaseFilterFunc(d); 
                                                 });
           }
           else
           {
             filterExpression =BaseFilterExpression;
 
-            predicate = BaseFilter;
+            predicate = BaseFilterFunc;
                                  
           }
         }
@@ -381,14 +381,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             combinedFilter = (Func<ItemType, bool>)
                             ((ItemType d) => 
                                                 { 
-                                                  return predicate(d) && BaseFilter(d); 
+                                                  return predicate(d) && BaseFilterFunc(d); 
                                                 });
           }
           else
           {
             filterExpression =BaseFilterExpression;
 
-            predicate = BaseFilter;
+            predicate = BaseFilterFunc;
                                  
           }
         }
