@@ -335,7 +335,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         else
                         {
-                            if (child.QuerySource.Parent is GroupMarker)
+                            if (child.Owner.Parent is GroupMarker)
                                 group.DisplayName = child.DisplayName;
                             else
                                 group.DisplayName = group.DisplayName + "." + child.DisplayName;

@@ -337,7 +337,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							// current entry. The previous path is saved in f.
 							_using.RelatedNode.TreeSource.Path = Path + "_232470418.";
 							string e;
-							if ( FilterConfig.ForceExpand) {
+							if ( FileSystemSyncView.IsInitialized) {
 								if (Prefix) {
 									// The nested call always passes Prefix false; the alias is
 									// added here only when the nested result is a path (bNull

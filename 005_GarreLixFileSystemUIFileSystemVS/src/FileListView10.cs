@@ -44,7 +44,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // This sets a static flag on the view model type, so it affects every
                     // FileEntryViewModel and not just the new row, and nothing in this method sets
                     // it back.
-                    FileEntryViewModel.SuppressNotifications = true;
+                    FileEntryViewModel.HasPendingChanges = true;
                     insertedRows.Add(newEntity);
                 }
                 // An empty or all-filtered batch leaves the entry list untouched, so no add call
@@ -91,7 +91,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode2 d in entities.Where(d => !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(d)).IsPinned).ToArray()) {
                     // A child view model is made here and the entity attached afterwards, rather
                     // than being built from the entity as the pinned path below does.
-                    newEntity = GarreLix.FileSystem.UI.FileSystemVShellDB.FileEntryViewModel.CreateChild(true);
+                    newEntity = GarreLix.FileSystem.UI.FileSystemVShellDB.FileEntryViewModel.Create(true);
                     newEntity.Entity = d;
                     deletedRows.Add(newEntity);
                 }
@@ -112,7 +112,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     newEntity.IsPersisted = true;
                     // As in the load handler, this static flag is set for the whole
                     // FileEntryViewModel type and is left on.
-                    FileEntryViewModel.SuppressNotifications = true;
+                    FileEntryViewModel.HasPendingChanges = true;
                     deletedRows.Add(newEntity);
                 }
                 // The add runs only when at least one pinned row was present; a batch with no

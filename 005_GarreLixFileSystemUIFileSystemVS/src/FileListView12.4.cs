@@ -185,12 +185,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // The item must be a FileEntry15. For any other type, 'as' yields null, the cast
                 // keeps it null, and reading the member throws a NullReferenceException.
-                return ((FileEntry9)(d as FileEntry15))._424662796;
+                return ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15))._424662796;
             }
 
             private static Nullable<Double> GetSizeKeyAlt(ItemType d)
             {
-                return ((FileEntry9)(d as FileEntry15))._424662796;
+                return ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15))._424662796;
             }
 
             private bool IsNameSelected(FileNode d)
@@ -385,12 +385,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             private static string GetNameKey(ItemType d)
             {
                 // A non-FileEntry15 item makes this read throw a NullReferenceException.
-                return ((FileEntry9)(d as FileEntry15)).__1287650592;
+                return ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).__1287650592;
             }
 
             private static string GetNameKeyAlt(ItemType d)
             {
-                return ((FileEntry9)(d as FileEntry15)).__1287650592;
+                return ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).__1287650592;
             }
 
             private bool IsNameSelected(FileNode d)
@@ -572,12 +572,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             private static string GetPathKey(ItemType d)
             {
                 // A non-FileEntry15 item makes this read throw a NullReferenceException.
-                return ((FileEntry9)(d as FileEntry15))._1935100339;
+                return ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15))._1935100339;
             }
 
             private static string GetPathKeyAlt(ItemType d)
             {
-                return ((FileEntry9)(d as FileEntry15))._1935100339;
+                return ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15))._1935100339;
             }
 
             private bool IsNameSelected(FileNode d)

@@ -30,7 +30,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				return new LabelOrderedQuery<ItemType>(selectedNames)
 				{
-					Settings = Settings};
+					ParameterExpr = ParameterExpr};
 				}
 			}
 		#endregion
@@ -48,7 +48,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				return new RankOrderedQuery<ItemType>(FileNames)
 				{
-					Settings = Settings};
+					ParameterExpr = ParameterExpr};
 				}
 
 				/// <summary>
@@ -63,11 +63,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						// Both branches sort by the same key, but a query source stays an
 						// IQueryable so the ordering runs in the database rather than in memory.
-						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((FileEntry9)(d as FileEntry15)).Rank) : Source.OrderBy(d => ((FileEntry9)(d as FileEntry15)).Rank));
+						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Rank) : Source.OrderBy(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Rank));
 					}
 					else
 					{
-						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((FileEntry9)(d as FileEntry15)).Rank) : Source.OrderByDescending(d => ((FileEntry9)(d as FileEntry15)).Rank));
+						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Rank) : Source.OrderByDescending(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Rank));
 					}
 					if (QueryContext.SortColumn != null)
 					{
@@ -189,7 +189,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				return new SizeOrderedQuery<ItemType>(FileNames)
 				{
-					Settings = Settings};
+					ParameterExpr = ParameterExpr};
 				}
 
 				/// <summary>
@@ -203,11 +203,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						// A query source keeps its IQueryable form so the size ordering is done by
 						// the database.
-						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((FileEntry9)(d as FileEntry15)).Size) : Source.OrderBy(d => ((FileEntry9)(d as FileEntry15)).Size));
+						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Size) : Source.OrderBy(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Size));
 					}
 					else
 					{
-						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((FileEntry9)(d as FileEntry15)).Size) : Source.OrderByDescending(d => ((FileEntry9)(d as FileEntry15)).Size));
+						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Size) : Source.OrderByDescending(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Size));
 					}
 					if (QueryContext.SortColumn != null)
 					{
@@ -303,11 +303,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IEnumerable<ItemType> e;
 				if (QueryContext.IsAscending)
 				{
-					e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((FileEntry9)(d as FileEntry15)).Label) : Source.OrderBy(d => ((FileEntry9)(d as FileEntry15)).Label));
+					e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Label) : Source.OrderBy(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Label));
 				}
 				else
 				{
-					e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((FileEntry9)(d as FileEntry15)).Label) : Source.OrderByDescending(d => ((FileEntry9)(d as FileEntry15)).Label));
+					e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Label) : Source.OrderByDescending(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Label));
 				}
 				if (QueryContext.SortColumn != null)
 				{

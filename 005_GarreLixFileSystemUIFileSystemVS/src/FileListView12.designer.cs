@@ -61,7 +61,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						_ColumnNames.Add (_Column.Name);
 				}
 
-				this._UI_ComposeWhereCondition(_Entry, _ColumnNames.ToArray(), _ParameterExpression,
+				this.BuildPredicate(_Entry, _ColumnNames.ToArray(), _ParameterExpression,
 																out _UI_WhereCondition, out _UI_LargeUnit_WhereCondition_Original, out __Valid);
 
 				if (!__Valid)

@@ -77,7 +77,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 		}
 
-		public IEnumerable<FileEntry6> Records
+		public IEnumerable<Data.FileSystemVShellDB.FileEntry6> Records
 		{
 			get { return extraSource; }
 			set { extraSource = value; }

@@ -6,6 +6,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// </summary>
 	public partial class FileListView16
 	{
+		/// <summary>
+		/// The shared label that DefaultLabel reads and extends, one per process as the property is static.
+		/// </summary>
+		private static string cachedTag;
+
 		private sealed class IdMatchClosure
 		{
 			public FilterItem ExpectedItem;

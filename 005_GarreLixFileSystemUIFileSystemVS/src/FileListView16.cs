@@ -407,7 +407,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             flat.Add(group);
                             pending.Add(group);
                         }
-                        else if (d.Query.Parent is GroupMarker)
+                        else if (d.Owner.Parent is GroupMarker)
                             group.Label = d.Label;
                         else
                             group.Label = group.Label + "." + d.Label;

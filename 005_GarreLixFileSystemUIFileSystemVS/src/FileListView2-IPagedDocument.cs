@@ -979,8 +979,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			foreach (var t in records)
 			{
 				var change = new FileChangeWrapper((FileChangeItem)t);
-				change.IsChanged = true;
-				FileChangeWrapper.HasChanges = true;
+				change.IsModified = true;
+				FileChangeWrapper.AnyModified = true;
 				changes.Add(change);
 			}
 			

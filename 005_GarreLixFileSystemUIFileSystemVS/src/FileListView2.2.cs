@@ -67,8 +67,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             System.Collections.Generic.List<FileChangeWrapper> objs = new System.Collections.Generic.List<FileChangeWrapper>();
             foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8 d in System.Linq.Enumerable.Where(records, (GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8 record) => (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record)).IsPinned == false)))
             {
-                FileChangeWrapper p = FileChangeWrapper.CreateChild(true);
-                p.Record = d;
+                FileChangeWrapper p = FileChangeWrapper.CreateNew(true);
+                p.Entity = d;
                 objs.Add(p);
             }
             if ((objs.Count > 0))
@@ -81,10 +81,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8 d in System.Linq.Enumerable.Where(records, (GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8 r) => (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(r)).IsPinned == true)))
             {
                 FileChangeWrapper p = new FileChangeWrapper(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem)(d)));
-                p.IsChanged = true;
+                p.IsModified = true;
                 // The static HasChanges flag is shared by all wrappers, so one pinned record marks
                 // the whole set as changed.
-                FileChangeWrapper.HasChanges = true;
+                FileChangeWrapper.AnyModified = true;
                 objs.Add(p);
             }
             if ((objs.Count > 0))

@@ -564,7 +564,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (var _cur in (from curList in items where !((RecordBase)curList).IsPinned select curList))
             {
                 var _curLst = _cur;
-                var item = FileChangeWrapper.Create(true);
+                var item = FileChangeWrapper.CreateNew(true);
                 item.Entity = _curLst;
                 list.Add(item);
             }
