@@ -44,5 +44,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// afterwards are new.
 		/// </summary>
 		void IPagedDocument.SetAutoSave(bool enabled) { entriesByKey.Clear(); }
+
+		/// <summary>
+		/// The member a source's copy carries over (the copy's lambda parameter, ParameterExpr), under the
+		/// hidden name its key columns' copies set it by.
+		/// </summary>
+		public abstract partial class TableSource<ItemType>
+		{
+			public System.Linq.Expressions.ParameterExpression __1768156952 { get { return ParameterExpr; } set { ParameterExpr = value; } }
+		}
 	}
 }

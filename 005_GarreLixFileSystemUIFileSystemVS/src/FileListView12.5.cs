@@ -30,7 +30,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				return new LabelOrderedQuery<ItemType>(selectedNames)
 				{
-					Settings = Settings};
+					ParameterExpr = ParameterExpr};
 				}
 			}
 		#endregion
@@ -48,7 +48,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				return new RankOrderedQuery<ItemType>(FileNames)
 				{
-					Settings = Settings};
+					ParameterExpr = ParameterExpr};
 				}
 
 				/// <summary>
@@ -63,11 +63,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						// Both branches sort by the same key, but a query source stays an
 						// IQueryable so the ordering runs in the database rather than in memory.
-						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((FileEntry9)(d as FileEntry15)).Rank) : Source.OrderBy(d => ((FileEntry9)(d as FileEntry15)).Rank));
+						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Rank) : Source.OrderBy(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Rank));
 					}
 					else
 					{
-						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((FileEntry9)(d as FileEntry15)).Rank) : Source.OrderByDescending(d => ((FileEntry9)(d as FileEntry15)).Rank));
+						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Rank) : Source.OrderByDescending(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Rank));
 					}
 					if (QueryContext.SortColumn != null)
 					{
@@ -154,14 +154,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							// The in-memory path needs a delegate matching the combined
 							// expression, so both filters are checked in order and the extra
 							// filter runs only when the name filter passes.
-							aa = d => nameFilter(d)&&   ExtraFilter(d);
+							aa = d => nameFilter(d)&&   ExtraFilterFunc(d);
 						}
 						else
 						{
 							// With no name filter, the extra filter alone becomes both the
 							// expression and the in-memory predicate.
 							li = ExtraFilterExpression;
-							nameFilter =  ExtraFilter;
+							nameFilter = ExtraFilterFunc;
 						}
 					}
 					if (li != null)
@@ -189,7 +189,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				return new SizeOrderedQuery<ItemType>(FileNames)
 				{
-					Settings = Settings};
+					ParameterExpr = ParameterExpr};
 				}
 
 				/// <summary>
@@ -203,11 +203,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						// A query source keeps its IQueryable form so the size ordering is done by
 						// the database.
-						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((FileEntry9)(d as FileEntry15)).Size) : Source.OrderBy(d => ((FileEntry9)(d as FileEntry15)).Size));
+						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Size) : Source.OrderBy(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Size));
 					}
 					else
 					{
-						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((FileEntry9)(d as FileEntry15)).Size) : Source.OrderByDescending(d => ((FileEntry9)(d as FileEntry15)).Size));
+						e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Size) : Source.OrderByDescending(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Size));
 					}
 					if (QueryContext.SortColumn != null)
 					{
@@ -273,12 +273,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							li = System.Linq.Expressions.Expression.Lambda<Func<ItemType, System.Boolean>>(
 							System.Linq.Expressions.Expression.AndAlso(li.Body, ExtraFilterExpression.Body),pa);
-							aa = d => nameFilter(d)&&   ExtraFilter(d);
+							aa = d => nameFilter(d)&&   ExtraFilterFunc(d);
 						}
 						else
 						{
 							li = ExtraFilterExpression;
-							nameFilter =  ExtraFilter;
+							nameFilter = ExtraFilterFunc;
 						}
 					}
 					if (li != null)
@@ -303,11 +303,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IEnumerable<ItemType> e;
 				if (QueryContext.IsAscending)
 				{
-					e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((FileEntry9)(d as FileEntry15)).Label) : Source.OrderBy(d => ((FileEntry9)(d as FileEntry15)).Label));
+					e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderBy(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Label) : Source.OrderBy(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Label));
 				}
 				else
 				{
-					e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((FileEntry9)(d as FileEntry15)).Label) : Source.OrderByDescending(d => ((FileEntry9)(d as FileEntry15)).Label));
+					e = (Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)((IQueryable<ItemType>)Source).AsQueryable().OrderByDescending(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Label) : Source.OrderByDescending(d => ((Data.FileSystemVShellDB.FileEntry9)(d as FileEntry15)).Label));
 				}
 				if (QueryContext.SortColumn != null)
 				{
@@ -375,12 +375,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						li = System.Linq.Expressions.Expression.Lambda<Func<ItemType, System.Boolean>>(
 						System.Linq.Expressions.Expression.AndAlso(li.Body, ExtraFilterExpression.Body),
 						pa);
-						aa = d => nameFilter(d) && ExtraFilter(d);
+						aa = d => nameFilter(d) && ExtraFilterFunc(d);
 					}
 					else
 					{
 						li = ExtraFilterExpression;
-						nameFilter = ExtraFilter;
+						nameFilter = ExtraFilterFunc;
 					}
 				}
 				if (li != null)

@@ -74,7 +74,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 
               // Entries are appended in the current sort direction. The first failed append stops
               // the whole build with null, and entries appended before it are dropped.
-              if (!used) {nsp.Query.Append<ItemType>(ref results, QueryContext.SortAscending, out appendResult, out success); if (!success) return null;}
+              if (!used) {nsp.Sorter.Append<ItemType>(ref results, QueryContext.SortAscending, out appendResult, out success); if (!success) return null;}
           }
         }
 
@@ -113,7 +113,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                                   // The base filter runs only for items that pass the
                                                   // built predicate, which matches the order of the
                                                   // AndAlso in the expression form.
-                                                  return predicate(d) && BaseFilter(d); 
+                                                  return predicate(d) && BaseFilterFunc(d); 
                                                 });
           }
           else
@@ -122,7 +122,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // delegate form.
             filterExpression =BaseFilterExpression;
 
-            predicate = BaseFilter;
+            predicate = BaseFilterFunc;
                                  
           }
         }
@@ -224,7 +224,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach(FileNode nsinuse in QueryContext.NodesInUse)
               if (nsinuse.Name == nsp.Name) {used = true; break;}
                 
-              if (!used) {nsp.Query.Append<ItemType>(ref results, QueryContext.SortAscending, out appendResult, out success); if (!success) return null;}
+              if (!used) {nsp.Sorter.Append<ItemType>(ref results, QueryContext.SortAscending, out appendResult, out success); if (!success) return null;}
           }
         }
 
@@ -254,14 +254,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             combinedFilter = (Func<ItemType, bool>)
                             ((ItemType d) => 
                                                 { 
-                                                  return predicate(d) && BaseFilter(d); 
+                                                  return predicate(d) && BaseFilterFunc(d); 
                                                 });
           }
           else
           {
             filterExpression =BaseFilterExpression;
 
-            predicate = BaseFilter;
+            predicate = BaseFilterFunc;
                                  
           }
         }
@@ -353,7 +353,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach(FileNode nsinuse in QueryContext.NodesInUse)
               if (nsinuse.Name == nsp.Name) {used = true; break;}
                 
-              if (!used) {nsp.Query.Append<ItemType>(ref results, QueryContext.SortAscending, out appendResult, out success); if (!success) return null;}
+              if (!used) {nsp.Sorter.Append<ItemType>(ref results, QueryContext.SortAscending, out appendResult, out success); if (!success) return null;}
           }
         }
 
@@ -381,14 +381,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             combinedFilter = (Func<ItemType, bool>)
                             ((ItemType d) => 
                                                 { 
-                                                  return predicate(d) && BaseFilter(d); 
+                                                  return predicate(d) && BaseFilterFunc(d); 
                                                 });
           }
           else
           {
             filterExpression =BaseFilterExpression;
 
-            predicate = BaseFilter;
+            predicate = BaseFilterFunc;
                                  
           }
         }
