@@ -1047,12 +1047,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System.ComponentModel;
 	using System.Runtime.Serialization;
 
-	public abstract class EntryBase : ScriptibleEntity
+	public abstract class EntryBase : TableRecord
     {
 
-		public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+		public abstract override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
 
-		public abstract event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public abstract override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
 		public abstract string EntryId
 		{
@@ -1078,13 +1078,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set;
 		}
 		
-		public abstract string Description
+		public abstract override string Description
 		{
 			get;
 			set;
 		}
 		
-		public abstract string Notes
+		public abstract override string Notes
 		{
 			get;
 			set;

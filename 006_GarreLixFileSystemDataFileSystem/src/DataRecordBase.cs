@@ -7,11 +7,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// Shared fields of a folder data record. The link properties are read-only and supplied by
 	/// each concrete record.
 	/// </summary>
-	public abstract class DataRecordBase : ScriptibleEntity
+	public abstract class DataRecordBase : TableRecord
 	{
-		public abstract event PropertyChangingEventHandler PropertyChanging;
+		public abstract override event PropertyChangingEventHandler PropertyChanging;
 
-		public abstract event PropertyChangedEventHandler PropertyChanged;
+		public abstract override event PropertyChangedEventHandler PropertyChanged;
 
 		public abstract string RecordId
 		{
@@ -25,13 +25,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set;
 		}
 
-		public abstract string Label
+		public abstract override string Label
 		{
 			get;
 			set;
 		}
 
-		public abstract string Notes
+		public abstract override string Notes
 		{
 			get;
 			set;
@@ -55,7 +55,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set;
 		}
 
-		public abstract string Category
+		public abstract override string Category
 		{
 			get;
 			set;
@@ -67,7 +67,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set;
 		}
 
-		public abstract string Reference
+		public abstract override string Reference
 		{
 			get;
 			set;

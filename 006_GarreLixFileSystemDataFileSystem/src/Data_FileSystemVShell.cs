@@ -211,11 +211,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 	}
 
-    public abstract partial class FileStreamBase : ScriptibleEntity
+    public abstract partial class FileStreamBase : TableRecord
 	{
-        public abstract event PropertyChangingEventHandler PropertyChanging;
+        public abstract override event PropertyChangingEventHandler PropertyChanging;
 
-        public abstract event PropertyChangedEventHandler PropertyChanged;
+        public abstract override event PropertyChangedEventHandler PropertyChanged;
 
         public abstract string StreamId { get; set; }
 
@@ -227,7 +227,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
         public abstract int TypeId { get; set; }
 
-        public abstract string Name { get; set; }
+        public abstract override string Name { get; set; }
 
         public abstract FileRecordBase2 Parent { get; }
 
@@ -604,11 +604,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
     }
 
-    public abstract class NoteBase : ScriptibleEntity
+    public abstract class NoteBase : TableRecord
 	{
-        public abstract event PropertyChangingEventHandler PropertyChanging;
+        public abstract override event PropertyChangingEventHandler PropertyChanging;
 
-        public abstract event PropertyChangedEventHandler PropertyChanged;
+        public abstract override event PropertyChangedEventHandler PropertyChanged;
 
         public abstract string NoteId { get; set; }
 

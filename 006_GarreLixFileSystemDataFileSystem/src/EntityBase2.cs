@@ -9,11 +9,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// Base for link entities that carry an association, access and group id plus key data.
 	/// </summary>
-	public abstract class EntityBase2 : ScriptibleEntity
+	public abstract class EntityBase2 : TableRecord
 	{
-		public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+		public abstract override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
 
-		public abstract event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public abstract override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
 		public abstract string AssocId { get; set; }
 

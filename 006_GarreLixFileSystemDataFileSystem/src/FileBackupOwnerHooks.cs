@@ -33,11 +33,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public virtual void OnOwnerFileBackupsAssigning ( FileBackupStore2 entity , ref EntitySet<FileBackup> entities , List<FileBackup> changes, ref HandlingResult result ) {}
 	}
 
-	public abstract class StoreRecordBase : ScriptibleEntity {
+	public abstract class StoreRecordBase : TableRecord {
 
-		public abstract event PropertyChangingEventHandler PropertyChanging;
+		public abstract override event PropertyChangingEventHandler PropertyChanging;
 
-		public abstract event PropertyChangedEventHandler PropertyChanged;
+		public abstract override event PropertyChangedEventHandler PropertyChanged;
 		public abstract string StoreId {get;set;}
 		
 		public abstract string DomainId {get;set;}

@@ -453,12 +453,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
     }
   }
 
-	public abstract class MessageBase : ScriptibleEntity
+	public abstract class MessageBase : TableRecord
   {
 		#region Events
-		public abstract event PropertyChangingEventHandler PropertyChanging;
+		public abstract override event PropertyChangingEventHandler PropertyChanging;
 
-		public abstract event PropertyChangedEventHandler PropertyChanged;
+		public abstract override event PropertyChangedEventHandler PropertyChanged;
 		#endregion
     public abstract		string FileId {get;set;}
     
@@ -1049,12 +1049,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 	}
   
-	public abstract class FolderBase : ScriptibleEntity
+	public abstract class FolderBase : TableRecord
   {
 		#region Events
-		public abstract event PropertyChangingEventHandler PropertyChanging;
+		public abstract override event PropertyChangingEventHandler PropertyChanging;
 
-		public abstract event PropertyChangedEventHandler PropertyChanged;
+		public abstract override event PropertyChangedEventHandler PropertyChanged;
 		#endregion
     public abstract		string FileId {get;set;}
     

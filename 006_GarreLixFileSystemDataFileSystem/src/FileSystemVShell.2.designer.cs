@@ -11,11 +11,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System.ComponentModel;
 	using System;
 
-	public abstract class FolderEntryAccessBase : ScriptibleEntity
+	public abstract class FolderEntryAccessBase : TableRecord
 	{
 		
-		public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
-		public abstract event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public abstract override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+		public abstract override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 		public abstract string AssocId { get; set; }
 		public abstract string AccessId { get; set; }
 		public abstract string EntryId { get; set; }
@@ -426,11 +426,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 	}
 	
-	public abstract class FolderEntryAccountBase : ScriptibleEntity
+	public abstract class FolderEntryAccountBase : TableRecord
 	{
 		
-		public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
-		public abstract event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public abstract override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+		public abstract override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 		public abstract string AssocId { get; set; }
 		public abstract string AccountId { get; set; }
 		public abstract string EntryId { get; set; }
@@ -785,11 +785,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 	}
 
-	public abstract class FolderEntryNoteBase : ScriptibleEntity
+	public abstract class FolderEntryNoteBase : TableRecord
 	{
 		
-		public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
-		public abstract event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public abstract override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+		public abstract override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 		public abstract string NoteId { get; set; }
 		public abstract string EntryId { get; set; }
 		public abstract string AuthorId { get; set; }

@@ -1071,10 +1071,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		#endregion
 	}
 
-	public abstract class SecurityEntryBase : global::GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity
+	public abstract class SecurityEntryBase : TableRecord
 	{
-		public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
-		public abstract event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public abstract override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+		public abstract override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
 		public abstract string ApplId
 		{

@@ -645,10 +645,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
     /// Common shape of executable association rows. Identity is the pair of ApplicationId and
     /// FileId.
     /// </summary>
-    public abstract class ExecutableItemBase : ScriptibleEntity
+    public abstract class ExecutableItemBase : TableRecord
     {
-        public abstract event PropertyChangingEventHandler PropertyChanging;
-        public abstract event PropertyChangedEventHandler PropertyChanged;
+        public abstract override event PropertyChangingEventHandler PropertyChanging;
+        public abstract override event PropertyChangedEventHandler PropertyChanged;
 
         public abstract string ApplicationId { get; set; }
 

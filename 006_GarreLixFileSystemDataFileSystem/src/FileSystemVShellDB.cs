@@ -579,12 +579,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
     }
 
-    public abstract class AppInfoBase : ScriptibleEntity
+    public abstract class AppInfoBase : TableRecord
     {
         
-        public abstract event PropertyChangingEventHandler PropertyChanging;
+        public abstract override event PropertyChangingEventHandler PropertyChanging;
         
-        public abstract event PropertyChangedEventHandler PropertyChanged;
+        public abstract override event PropertyChangedEventHandler PropertyChanged;
         
         public abstract string FileId
         {

@@ -8,11 +8,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System.ComponentModel;
 	using System;
 
-	public abstract class FileHandler : ScriptibleEntity
+	public abstract class FileHandler : TableRecord
 	{
-        public abstract event PropertyChangingEventHandler PropertyChanging;
+        public abstract override event PropertyChangingEventHandler PropertyChanging;
 
-        public abstract event PropertyChangedEventHandler PropertyChanged;
+        public abstract override event PropertyChangedEventHandler PropertyChanged;
 		
 		public abstract string ApplicationId { get; set; }
 
@@ -450,11 +450,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 	}
 	
-    public abstract class VideoHandlerBase : ScriptibleEntity
+    public abstract class VideoHandlerBase : TableRecord
     {
-        public abstract event PropertyChangingEventHandler PropertyChanging;
+        public abstract override event PropertyChangingEventHandler PropertyChanging;
 
-        public abstract event PropertyChangedEventHandler PropertyChanged;
+        public abstract override event PropertyChangedEventHandler PropertyChanged;
 
 		public abstract string ApplicationId { get; set; }
 

@@ -794,7 +794,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
     /// <summary>
     /// Abstract shape for image records, with column-named properties and copy and visit helpers.
     /// </summary>
-    public abstract class FileImageBase : ScriptibleEntity
+    public abstract class FileImageBase : TableRecord
     {
         #region virtual
 
@@ -848,8 +848,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             get;
             set;
         }
-        public abstract event PropertyChangingEventHandler PropertyChanging;
-        public abstract event PropertyChangedEventHandler PropertyChanged;
+        public abstract override event PropertyChangingEventHandler PropertyChanging;
+        public abstract override event PropertyChangedEventHandler PropertyChanged;
         #endregion
 
         #region virtual_2

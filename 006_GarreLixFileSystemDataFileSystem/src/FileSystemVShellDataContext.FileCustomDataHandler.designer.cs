@@ -6,11 +6,11 @@ using System;
 
 namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
-	public abstract class FileCustomDataHandlerBase : ScriptibleEntity
+	public abstract class FileCustomDataHandlerBase : TableRecord
 	{
-		public abstract event PropertyChangingEventHandler PropertyChanging;
+		public abstract override event PropertyChangingEventHandler PropertyChanging;
 		
-		public abstract event PropertyChangedEventHandler PropertyChanged;
+		public abstract override event PropertyChangedEventHandler PropertyChanged;
 
 		public abstract string ApplicationId
 		{

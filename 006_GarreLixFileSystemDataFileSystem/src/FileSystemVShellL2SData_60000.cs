@@ -113,10 +113,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		public static List<ChangeSender> AllEntities = ChangeSender.PendingStatements;
 	}
 	
-	public abstract class AccessAccountBase :  ScriptibleEntity
+	public abstract class AccessAccountBase :  TableRecord
 	{
-		public abstract event PropertyChangingEventHandler PropertyChanging;
-		public abstract event PropertyChangedEventHandler PropertyChanged;
+		public abstract override event PropertyChangingEventHandler PropertyChanging;
+		public abstract override event PropertyChangedEventHandler PropertyChanged;
 
 		public abstract string AccountID { get; set; }
 

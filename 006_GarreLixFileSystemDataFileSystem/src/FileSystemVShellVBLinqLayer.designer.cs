@@ -811,15 +811,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         {}
 	}
 
-	public abstract class NamedEntity2 : ScriptibleEntity
+	public abstract class NamedEntity2 : TableRecord
 	{
 		
-		public abstract event global::System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
-        public abstract event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public abstract override event global::System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+        public abstract override event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 		
         public abstract string Code { get; set; }
 
-        public abstract string Label { get; set; }
+        public abstract override string Label { get; set; }
 
         /// <summary>
         /// Determines whether another instance has the same code as this instance.

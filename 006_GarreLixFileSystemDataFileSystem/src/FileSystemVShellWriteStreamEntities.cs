@@ -86,11 +86,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
     }
 
-    public abstract class IdentityRecordBase : ScriptibleEntity
+    public abstract class IdentityRecordBase : TableRecord
     {
-        public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+        public abstract override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
 
-        public abstract event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        public abstract override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
         /// Same comparison rules as HasSameCode, applied to AssocId.

@@ -11,11 +11,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System.ComponentModel;
 	using System;
 
-	public abstract class ApplicationEntityBase : ScriptibleEntity
+	public abstract class ApplicationEntityBase : TableRecord
 	{
-		public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+		public abstract override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
 
-		public abstract event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public abstract override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
 		public abstract string ApplicationID
 		{

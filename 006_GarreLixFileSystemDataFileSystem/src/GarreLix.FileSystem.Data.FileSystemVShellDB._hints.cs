@@ -1,9 +1,9 @@
 namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
-	public abstract class AudioFileBase : ScriptibleEntity
+	public abstract class AudioFileBase : TableRecord
 	{
-		public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
-		public abstract event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public abstract override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+		public abstract override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 		public abstract string FileId {get; set;}
 		public abstract string AudioTitle {get; set;}
 		public abstract string AudioAlbum {get; set;}

@@ -22,10 +22,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 	}
 	
-	public abstract class FolderLinkBase : ScriptibleEntity
+	public abstract class FolderLinkBase : TableRecord
 	{
-		public abstract event PropertyChangingEventHandler PropertyChanging;
-		public abstract event PropertyChangedEventHandler PropertyChanged;
+		public abstract override event PropertyChangingEventHandler PropertyChanging;
+		public abstract override event PropertyChangedEventHandler PropertyChanged;
 
 		public abstract String LinkId { get; set; }
 		public abstract String EntryId { get; set; }
