@@ -159,7 +159,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// _932990359 VersionInfo).
 	/// </summary>
 	[Table(Name = "FileSys.[FileBackup]")]
-	public class EntryChangeArgs : TableRecord
+	public partial class EntryChangeArgs : TableRecord
 	{
 		private string backupId;
 		private string fileId;

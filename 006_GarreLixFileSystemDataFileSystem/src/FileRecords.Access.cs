@@ -247,7 +247,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>A row of Access.AccessAccountDomain as FileSystemNodeViewModel and FileSystemFilterRoot read it before the
 	/// hub is initialized: its columns under their hidden descriptor names and the node's content lock.</summary>
 	[Table(Name="Access.[AccessAccountDomain]")]
-	public class FileRecord27 : AccessAccountDomain2
+	public partial class FileRecord27 : AccessAccountDomain2
 	{
 		[Column(Name="[AssocID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string EntryId { get { return base.EntryId; } set { base.EntryId = value; } }
@@ -272,7 +272,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>An account domain (Access.AccessAccountDomain, the [DataContract] AccessAccountDomain) as
 	/// FileSystemNodeViewModel and FileSystemFilterRoot read it once the hub is initialized.</summary>
-	public class FileRecordV2 : AccessAccountDomain
+	public partial class FileRecordV2 : AccessAccountDomain
 	{
 		private bool _isContentLocked;
 
@@ -285,7 +285,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>A row of Access.IdentityMap as FileItem3, FileListControl3 and AssociationFilter read it: its columns under
 	/// their hidden descriptor names and the item's update mark.</summary>
 	[Table(Name="Access.[IdentityMap]")]
-	public class FileRecord6 : IdentityMap2
+	public partial class FileRecord6 : IdentityMap2
 	{
 		[Column(Name="[AssocID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string AssocId { get { return base.AssocId; } set { base.AssocId = value; } }

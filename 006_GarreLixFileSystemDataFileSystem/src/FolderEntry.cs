@@ -11,7 +11,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	
 	[global::System.Runtime.Serialization.DataContractAttribute(Name="FolderEntry")]
-	public class FolderEntry : RecordBase, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
+	public class FolderEntry : FolderRowBase, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
 	{
 		
 		/// <summary>

@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// same type through ParentID, so the rows form a tree.
 	/// </summary>
 	[global::System.Data.Linq.Mapping.TableAttribute(Name="FileSys.[FolderEntry]")]
-	public partial class FolderEntry2 : RecordBase, INotifyPropertyChanging, INotifyPropertyChanged
+	public partial class FolderEntry2 : FolderRowBase, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
 		
