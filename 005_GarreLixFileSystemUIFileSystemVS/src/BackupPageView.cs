@@ -179,7 +179,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         private IEnumerable<EntryChangeArgs> fileRecords = null;
         
-        private IEnumerable<ItemEntry> backupRecords = null;
+        private IEnumerable<Data.FileSystemVShellDB.ItemEntry> backupRecords = null;
         
         private ObservableCollection<NodeUpdate> pendingItems = null;
         
@@ -230,27 +230,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The last argument is the priority. SortedItems orders by it descending, so the
                 // highest priority comes first and SortedItems.First() supplies the default sort
                 // context.
-                item = new FileNode(new NameOrderedSource<ItemEntry>(new string[0]), new BackupIdColumn<ItemEntry>(false, false, false), 0);
+                item = new FileNode(new NameOrderedSource<Data.FileSystemVShellDB.ItemEntry>(new string[0]), new BackupIdColumn<Data.FileSystemVShellDB.ItemEntry>(false, false, false), 0);
                 keyColumns.Add(item);
                 // The "BackupID" key name makes the date-ordered source append BackupID as a
                 // tie-breaker unless it is already in the chain. That gives keyset paging a total
                 // order when dates repeat.
-                item = new FileNode(new DateOrderedSource<ItemEntry>(new string[] {
-                                    "BackupID"}), new BackupDateColumn<ItemEntry>(false, false, true), 3);
+                item = new FileNode(new DateOrderedSource<Data.FileSystemVShellDB.ItemEntry>(new string[] {
+                                    "BackupID"}), new BackupDateColumn<Data.FileSystemVShellDB.ItemEntry>(false, false, true), 3);
                 this.columns.Add(item);
-                item = new FileNode(new VersionOrderedSource<ItemEntry>(new string[] {
-                                    "BackupID"}), new VersionInfoColumn<ItemEntry>(false, false, true), 4);
+                item = new FileNode(new VersionOrderedSource<Data.FileSystemVShellDB.ItemEntry>(new string[] {
+                                    "BackupID"}), new VersionInfoColumn<Data.FileSystemVShellDB.ItemEntry>(false, false, true), 4);
                 this.columns.Add(item);
                 // The linked columns receive a copy of the key columns so their sources can add
                 // BackupID after the linked sort keys.
-                this.columns.Add(new FileNode(new ProjectedSourceA<ItemEntry>(keyColumns.ToArray()), new FileBackupStoreRefColumn<ItemEntry>(false, false, false), 5));
-                this.columns.Add(new FileNode(new ProjectedSourceB<ItemEntry>(keyColumns.ToArray()), new FileNodeFileIdColumn<ItemEntry>(false, false, false), 6));
-                this.columns.Add(new FileNode(new ProjectedSourceC<ItemEntry>(keyColumns.ToArray()), new FileNodeSavedFileIdColumn<ItemEntry>(true, false, false), 7));
+                this.columns.Add(new FileNode(new ProjectedSourceA<Data.FileSystemVShellDB.ItemEntry>(keyColumns.ToArray()), new FileBackupStoreRefColumn<Data.FileSystemVShellDB.ItemEntry>(false, false, false), 5));
+                this.columns.Add(new FileNode(new ProjectedSourceB<Data.FileSystemVShellDB.ItemEntry>(keyColumns.ToArray()), new FileNodeFileIdColumn<Data.FileSystemVShellDB.ItemEntry>(false, false, false), 6));
+                this.columns.Add(new FileNode(new ProjectedSourceC<Data.FileSystemVShellDB.ItemEntry>(keyColumns.ToArray()), new FileNodeSavedFileIdColumn<Data.FileSystemVShellDB.ItemEntry>(true, false, false), 7));
                 if (withCurrentTable) {
                     // Only views that host this one as a linked table ask for the current-table
                     // marker. It sorts the linked rows from the root record rather than from a
                     // member path.
-                    this.columns.Add(new FileNode(new NullDataSource(keyColumns.ToArray()), new CurrentTableColumn<ItemEntry>(), 8));
+                    this.columns.Add(new FileNode(new NullDataSource(keyColumns.ToArray()), new CurrentTableColumn<Data.FileSystemVShellDB.ItemEntry>(), 8));
                 }
             }
             else {
@@ -504,7 +504,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
-        public IEnumerable<ItemEntry> BackupRecords {
+        public IEnumerable<Data.FileSystemVShellDB.ItemEntry> BackupRecords {
             get {
                 return this.backupRecords;
             }
@@ -542,7 +542,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             this.FileRecordSource.InsertOnSubmit((item.Record as EntryChangeArgs));
                         }
                         else {
-                            this.BackupRecordSource.InsertOnSubmit((item.Record as ItemEntry));
+                            this.BackupRecordSource.InsertOnSubmit((item.Record as Data.FileSystemVShellDB.ItemEntry));
                         }
                         item.IsHidden = true;
                         item.State = ContentMode.Compact;
@@ -562,7 +562,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             this.FileRecordSource.RemoveOnSubmit((item.Record as EntryChangeArgs));
                         }
                         else {
-                            this.BackupRecordSource.RemoveOnSubmit((item.Record as ItemEntry));
+                            this.BackupRecordSource.RemoveOnSubmit((item.Record as Data.FileSystemVShellDB.ItemEntry));
                         }
                     }
                 }
@@ -859,7 +859,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 List<NodeUpdate> list = new List<NodeUpdate>();
                 NodeUpdate item;
                 foreach (RecordBase record in records) {
-                    ItemEntry entry = (ItemEntry)record;
+                    Data.FileSystemVShellDB.ItemEntry entry = (Data.FileSystemVShellDB.ItemEntry)record;
                     if ((entry.ChangeState == ChangeKind.Added)) {
                         // Added records get a new node. Any other record must already have a node
                         // in the cache.
@@ -946,7 +946,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     text = DataSource<EntryChangeArgs>.CombineFilterText(value);
                 }
                 else {
-                    text = DataSource<ItemEntry>.CombineFilterText(value);
+                    text = DataSource<Data.FileSystemVShellDB.ItemEntry>.CombineFilterText(value);
                 }
                 if (string.IsNullOrEmpty(FilterText)) {
                     FilterText = text;
@@ -1111,7 +1111,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 this.FileRecordSource.AddToEntitySet((item.Record as EntryChangeArgs));
             }
             else {
-                this.BackupRecordSource.AddToEntitySet((item.Record as ItemEntry));
+                this.BackupRecordSource.AddToEntitySet((item.Record as Data.FileSystemVShellDB.ItemEntry));
             }
         }
         
@@ -1120,7 +1120,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 this.FileRecordSource.RemoveFromEntitySet((item.Record as EntryChangeArgs));
             }
             else {
-                this.BackupRecordSource.RemoveFromEntitySet((item.Record as ItemEntry));
+                this.BackupRecordSource.RemoveFromEntitySet((item.Record as Data.FileSystemVShellDB.ItemEntry));
             }
         }
         
@@ -1424,13 +1424,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
                 else {
-                    IEnumerable<ItemEntry> entries = this.BackupRecordSource.GetRecords(last, out ok);
+                    IEnumerable<Data.FileSystemVShellDB.ItemEntry> entries = this.BackupRecordSource.GetRecords(last, out ok);
                     if ((ok == false)) {
                         return true;
                     }
                     entries = entries.Where(d => (d._52993035 == false)).Take(this.CurrentPageIndex);
                     try {
-                        foreach (ItemEntry entry in entries) {
+                        foreach (Data.FileSystemVShellDB.ItemEntry entry in entries) {
                             records.Add(entry);
                         }
                     }
@@ -1553,7 +1553,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
                 else {
-                    IEnumerable<ItemEntry> entries = this.BackupRecordSource.GetRecords(last, out ok);
+                    IEnumerable<Data.FileSystemVShellDB.ItemEntry> entries = this.BackupRecordSource.GetRecords(last, out ok);
                     if ((ok == false)) {
                         return true;
                     }
@@ -1562,7 +1562,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         return false;
                     }
                     page.Entries = entries;
-                    foreach (ItemEntry entry in entries) {
+                    foreach (Data.FileSystemVShellDB.ItemEntry entry in entries) {
                         last = entry;
                         count++;
                     }
@@ -1633,7 +1633,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     return;
                 }
                 try {
-                    foreach (ItemEntry entry in target.Entries) {
+                    foreach (Data.FileSystemVShellDB.ItemEntry entry in target.Entries) {
                         records.Add(entry);
                     }
                 }
@@ -1945,10 +1945,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// attached to current data. With no current item, the context of the highest-priority
         /// column is used.
         /// </summary>
-        public DataSource<ItemEntry> BackupRecordSource {
+        public DataSource<Data.FileSystemVShellDB.ItemEntry> BackupRecordSource {
             get {
-                DataSource<ItemEntry> source = (((this.currentItem != null) 
-                            ? (this.currentItem.SortContext as DataSource<ItemEntry>) : (this.SortedItems.First().SortContext as DataSource<ItemEntry>)));
+                DataSource<Data.FileSystemVShellDB.ItemEntry> source = (((this.currentItem != null) 
+                            ? (this.currentItem.SortContext as DataSource<Data.FileSystemVShellDB.ItemEntry>) : (this.SortedItems.First().SortContext as DataSource<Data.FileSystemVShellDB.ItemEntry>)));
                 if ((this.BackupRecords != null)) {
                     source.Source = this.BackupRecords;
                 }
@@ -2392,7 +2392,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         if ((FileSystemSyncView.IsInitialized == false)) {
                             // A null link becomes the literal "null" and is not followed into the
                             // linked source.
-                            if ((((object)entity as ItemEntry).__926991476 == null)) {
+                            if ((((object)entity as Data.FileSystemVShellDB.ItemEntry).__926991476 == null)) {
                                 isField = false;
                                 linkedText = "null";
                             }
@@ -2687,7 +2687,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// </summary>
             public override ItemInfo FindRecord(string id) {
                 ItemType record = default(ItemType);
-                ItemEntry entry;
+                Data.FileSystemVShellDB.ItemEntry entry;
                 if ((DataSource<ItemType>.sharedFilterLambda == null)) {
                     if (FileSystemSyncView.IsInitialized) {
                         if ((FileSystemVShellDataContext.Instance.EntryIndex.TryGetValue(id, out entry) 

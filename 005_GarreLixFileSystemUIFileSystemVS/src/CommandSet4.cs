@@ -7,10 +7,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// Exposes three routed commands for document items; instances come only from inside this
     /// class, since both constructors are private.
     /// </summary>
-    public class CommandSet4 : CommandBase<DocumentItem>
+    public class CommandSet4 : CommandBase<FileItemView>
     {
-        private CommandSet4(EntityHandler<DocumentItem> exe, EntityFilter<DocumentItem> prob) : base(exe, prob) { }
-        private CommandSet4(EntityHandler<DocumentItem> exe, EntityFilter<DocumentItem> prob, EntityMatcher<DocumentItem>[] validators)
+        private CommandSet4(EntityHandler<FileItemView> exe, EntityFilter<FileItemView> prob) : base(exe, prob) { }
+        private CommandSet4(EntityHandler<FileItemView> exe, EntityFilter<FileItemView> prob, EntityMatcher<FileItemView>[] validators)
             : base(exe, prob, validators) { }
 
         /// <summary>

@@ -102,6 +102,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get { return entity != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).IsDeleted; }
 			set { if (entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).IsDeleted = value; }
 		}
+		/// <summary>
+		/// The record, its provider and its deleted flag under the names the library view
+		/// (FileLibraryViewModel) sets and reads them by.
+		/// </summary>
+		public GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 _960416491 {
+			get { return Entity; }
+			set { Entity = value; }
+		}
+		public FileLibraryViewModel.EntryProviderBase __175856770 {
+			get { return EntryProvider; }
+			set { EntryProvider = value; }
+		}
+		public bool _52993035 {
+			get { return IsDeleted; }
+			set { IsDeleted = value; }
+		}
 		public bool IsActive {
  			get {
  				return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden : true;

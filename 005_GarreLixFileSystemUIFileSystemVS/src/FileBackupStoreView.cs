@@ -867,17 +867,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             itemCache.Clear();
         }
-        private void OnEntriesLoaded(RecordBase sender, System.Collections.Generic.List<ItemEntry> entries, string source)
+        private void OnEntriesLoaded(RecordBase sender, System.Collections.Generic.List<Data.FileSystemVShellDB.ItemEntry> entries, string source)
         {
             if (source != "_1543464279") return;
             if (!Dispatcher.CheckAccess())
             {
-                Dispatcher.Invoke(new ListLoadedHandler<ItemEntry>(OnEntriesLoaded), sender, entries, source);
+                Dispatcher.Invoke(new ListLoadedHandler<Data.FileSystemVShellDB.ItemEntry>(OnEntriesLoaded), sender, entries, source);
                 return;
             }
             System.Collections.Generic.List<NodeUpdate> updates = new System.Collections.Generic.List<NodeUpdate>();
             NodeUpdate updatedItem;
-            foreach (ItemEntry entry in entries)
+            foreach (Data.FileSystemVShellDB.ItemEntry entry in entries)
             {
                 updatedItem = new NodeUpdate((ItemInfo)entry);
                 updatedItem.IsUpdated = true;
@@ -887,7 +887,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (updates.Count > 0)
                 FileSystemSyncView.FolderChanges.NotifyItemsUpdated(updates.ToArray());
         }
-        private void OnEntriesLoading(RecordBase sender, ref System.Collections.Generic.List<ItemEntry> entries, string source)
+        private void OnEntriesLoading(RecordBase sender, ref System.Collections.Generic.List<Data.FileSystemVShellDB.ItemEntry> entries, string source)
         {
             if (source != "_1543464279") return;
         }

@@ -84,7 +84,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public IEnumerable<EntryChangeArgs> EntryChanges { get; set; }
 
-		public IEnumerable<ItemEntry> Entries { get; set; }
+		public IEnumerable<Data.FileSystemVShellDB.ItemEntry> Entries { get; set; }
 
 		public ObservableCollection<NodeUpdate> Items
 		{

@@ -443,6 +443,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
+        /// <summary>
+        /// The store key and the record's deleted flag under the names the store view
+        /// (FileBackupStoreView) finds and marks its items by.
+        /// </summary>
+        public string _1422317499 {
+            get {
+                return Key;
+            }
+        }
+        
+        public bool _52993035 {
+            get {
+                return Entity != null && ((RecordBase)Entity).IsDeleted;
+            }
+            set {
+                if (Entity != null) ((RecordBase)Entity).IsDeleted = value;
+            }
+        }
+        
         public string Caption {
             get {
                 return (string)ReadValue(CaptionProperty, entity => entity.Caption);

@@ -269,13 +269,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (currentItem == null) return 0; else return currentItem.Index;
             }
         }
-        public CachedQuery<FileEntry6> Provider
+        public CachedQuery<Data.FileSystemVShellDB.FileEntry6> Provider
         {
             get
             {
                 // Falls back to the highest-Order node's context when nothing is selected; throws
                 // if the context is not a CachedQuery of FileEntry6.
-                CachedQuery<FileEntry6> provider = currentItem != null ? currentItem.SortContext as CachedQuery<FileEntry6> : SortedItems.First().SortContext as CachedQuery<FileEntry6>;
+                CachedQuery<Data.FileSystemVShellDB.FileEntry6> provider = currentItem != null ? currentItem.SortContext as CachedQuery<Data.FileSystemVShellDB.FileEntry6> : SortedItems.First().SortContext as CachedQuery<Data.FileSystemVShellDB.FileEntry6>;
                 // An explicitly set source wins over the shared data context's entries.
                 if (Source6 != null) provider.Source = Source6; else provider.Source = FileSystemSyncView.DataContext.FileEntries;
                 return provider;
@@ -300,7 +300,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private FilterCriterion createTimeColumn = null;
         private FilterCriterion lastWriteColumn = null;
         private FilterCriterion[] columns = null;
-        private IEnumerable<FileEntry6> entrySource = null;
+        private IEnumerable<Data.FileSystemVShellDB.FileEntry6> entrySource = null;
         private IEnumerable<FileRecord29> extraEntrySource = null;
         private ObservableCollection<FileItem4> addedItems = null;
         private ObservableCollection<FileItem4> pendingItems = null;
@@ -321,23 +321,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             allItems = new List<FileNode>();
             List<FileNode> collectionVirtMemberAccessTable = new List<FileNode>();
-            FileNode madc = new FileNode(new EmptySelector<FileEntry6>(new string[0]), new NoOperator<FileEntry6>(false, false, false), 0);
+            FileNode madc = new FileNode(new EmptySelector<Data.FileSystemVShellDB.FileEntry6>(new string[0]), new NoOperator<Data.FileSystemVShellDB.FileEntry6>(false, false, false), 0);
             collectionVirtMemberAccessTable.Add(madc);
-            madc = new FileNode(new FileIdSelector<FileEntry6>(new string[] { "FileID" }), new FileIdEqualsOperator<FileEntry6>(true, false, true), 0);
+            madc = new FileNode(new FileIdSelector<Data.FileSystemVShellDB.FileEntry6>(new string[] { "FileID" }), new FileIdEqualsOperator<Data.FileSystemVShellDB.FileEntry6>(true, false, true), 0);
             allItems.Add(madc);
-            madc = new FileNode(new FileIdNestedSelector<FileEntry6>(new string[] { "FileID" }), new FileIdNestedOperator<FileEntry6>(true, false, true), 1);
+            madc = new FileNode(new FileIdNestedSelector<Data.FileSystemVShellDB.FileEntry6>(new string[] { "FileID" }), new FileIdNestedOperator<Data.FileSystemVShellDB.FileEntry6>(true, false, true), 1);
             allItems.Add(madc);
-            madc = new FileNode(new FileIdGroupSelector<FileEntry6>(new string[] { "FileID" }), new FileIdGroupOperator<FileEntry6>(true, false, true), 2);
+            madc = new FileNode(new FileIdGroupSelector<Data.FileSystemVShellDB.FileEntry6>(new string[] { "FileID" }), new FileIdGroupOperator<Data.FileSystemVShellDB.FileEntry6>(true, false, true), 2);
             allItems.Add(madc);
-            madc = new FileNode(new FileIdFlagSelector<FileEntry6>(new string[] { "FileID" }), new FileIdFlagOperator<FileEntry6>(true, true, true), 3);
+            madc = new FileNode(new FileIdFlagSelector<Data.FileSystemVShellDB.FileEntry6>(new string[] { "FileID" }), new FileIdFlagOperator<Data.FileSystemVShellDB.FileEntry6>(true, true, true), 3);
             allItems.Add(madc);
-            madc = new FileNode(new FileIdRangeSelector<FileEntry6>(new string[] { "FileID" }), new FileIdRangeOperator<FileEntry6>(true, false, false), 4);
+            madc = new FileNode(new FileIdRangeSelector<Data.FileSystemVShellDB.FileEntry6>(new string[] { "FileID" }), new FileIdRangeOperator<Data.FileSystemVShellDB.FileEntry6>(true, false, false), 4);
             allItems.Add(madc);
-            madc = new FileNode(new FileIdSortSelector<FileEntry6>(new string[] { "FileID" }), new FileIdSortOperator<FileEntry6>(true, false, false), 5);
+            madc = new FileNode(new FileIdSortSelector<Data.FileSystemVShellDB.FileEntry6>(new string[] { "FileID" }), new FileIdSortOperator<Data.FileSystemVShellDB.FileEntry6>(true, false, false), 5);
             allItems.Add(madc);
-            madc = new FileNode(new FileIdCountSelector<FileEntry6>(new string[] { "FileID" }), new FileIdCountOperator<FileEntry6>(true, false, false), 6);
+            madc = new FileNode(new FileIdCountSelector<Data.FileSystemVShellDB.FileEntry6>(new string[] { "FileID" }), new FileIdCountOperator<Data.FileSystemVShellDB.FileEntry6>(true, false, false), 6);
             allItems.Add(madc);
-            madc = new FileNode(new FileIdLastSelector<FileEntry6>(new string[] { "FileID" }), new FileIdLastOperator<FileEntry6>(true, false, false), 7);
+            madc = new FileNode(new FileIdLastSelector<Data.FileSystemVShellDB.FileEntry6>(new string[] { "FileID" }), new FileIdLastOperator<Data.FileSystemVShellDB.FileEntry6>(true, false, false), 7);
             allItems.Add(madc);
         }
         public FilterCriterion MsgFromAlias
@@ -765,7 +765,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void Unload()
         {
         }
-        public IEnumerable<FileEntry6> Source6
+        public IEnumerable<Data.FileSystemVShellDB.FileEntry6> Source6
         {
             get
             {
@@ -802,7 +802,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // right away, so a second save does not insert them again.
                     if (!e.IsActive)
                     {
-                        Provider.InsertOnSubmit(e.Entity as FileEntry6);
+                        Provider.InsertOnSubmit(e.Entity as Data.FileSystemVShellDB.FileEntry6);
                         e.IsActive = true;
                         e.ViewMode = ContentMode.Compact;
                     }
@@ -816,7 +816,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     FileItem4 e = item;
                     // Pending deletions are sent only for items that exist in the store;
                     // never-saved items are just dropped.
-                    if (e.IsActive) Provider.DeleteOnSubmit10(e.Entity as FileEntry6);
+                    if (e.IsActive) Provider.DeleteOnSubmit10(e.Entity as Data.FileSystemVShellDB.FileEntry6);
                 }
                 pendingItems = null;
             }

@@ -634,7 +634,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public void NotifyPages(FileEntryViewModel[] items) {
 			foreach (FileEntryViewModel item in items) {
 				FileEntryViewModel d = item;
-				FileEntry entry = d.Entity;
+				Data.FileSystemVShellDB.FileEntry entry = d.Entity;
 				if (filterCache.ContainsKey(entry._297584970.ToString()))
 					filterCache[entry._297584970.ToString()] = d;
 				else
@@ -697,8 +697,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				foreach (RecordBase item in records) {
 					FileInfoItem file = (FileInfoItem)(object)item;
 					FileEntryViewModel d;
-					if (((RecordBase)file).ChangeState == ChangeKind.Added) d = new FileEntryViewModel((FileEntry)file);
-					else if (!filterCache.TryGetValue(((FileEntry)file)._297584970.ToString(), out d)) return;
+					if (((RecordBase)file).ChangeState == ChangeKind.Added) d = new FileEntryViewModel((Data.FileSystemVShellDB.FileEntry)file);
+					else if (!filterCache.TryGetValue(((Data.FileSystemVShellDB.FileEntry)file)._297584970.ToString(), out d)) return;
 					d.IsDirty = true;
 					FileEntryViewModel.HasPendingChanges = true;
 					gathered.Add(d);
@@ -1094,13 +1094,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// Paging continues from the last record of the last page. Fetch passes it to
 			// BuildKeyFilter, which builds a predicate relative to that record instead of skipping
 			// rows by offset.
-			FileEntry lastRecord = null;
+			Data.FileSystemVShellDB.FileEntry lastRecord = null;
 			if (pages != null && pages.Count > 0)
 				lastRecord = pages[pages.Count - 1].LastItem.Data;
 
 			for (int page = 0; page < pagesToLoad; page++) {
 
-				List<FileEntry> gathered = new List<FileEntry>();
+				List<Data.FileSystemVShellDB.FileEntry> gathered = new List<Data.FileSystemVShellDB.FileEntry>();
 
 				if (!FileSystemSyncView.IsInitialized) {
 
@@ -1143,9 +1143,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				newPage.LastItem = new FileEntryViewModel(lastRecord);
 				newPage.FirstItem = new FileEntryViewModel(gathered[0]);
 				newPage.Items = new ObservableCollection<FileEntryViewModel>();
-				foreach (FileEntry item in gathered) {
+				foreach (Data.FileSystemVShellDB.FileEntry item in gathered) {
 
-					FileEntry d = item;
+					Data.FileSystemVShellDB.FileEntry d = item;
 					FileEntryViewModel entry;
 					// Records with IsPinned reuse the view model kept in the static filterCache
 					// and only receive the fresh record. The same view model object therefore
@@ -1208,7 +1208,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 			// Counted pages keep their last record in LastRecord, because they have no LastItem
 			// until AddPage runs.
-			FileEntry lastRecord = null;
+			Data.FileSystemVShellDB.FileEntry lastRecord = null;
 			if (pages != null && pages.Count > 0)
 				lastRecord = pages[pages.Count - 1].LastRecord;
 
@@ -1301,7 +1301,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			DataStreamItem target = page as DataStreamItem;
 			target.IsLoaded = true;
 
-			List<FileEntry> gathered = new List<FileEntry>();
+			List<Data.FileSystemVShellDB.FileEntry> gathered = new List<Data.FileSystemVShellDB.FileEntry>();
 			if (!FileSystemSyncView.IsInitialized) {
 				if (target.NodeQuery == null) return;
 				foreach (FileNode2 item in target.NodeQuery) gathered.Add(item);
@@ -1319,8 +1319,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 			}
 
-			foreach (FileEntry item in gathered) {
-				FileEntry d = item;
+			foreach (Data.FileSystemVShellDB.FileEntry item in gathered) {
+				Data.FileSystemVShellDB.FileEntry d = item;
 				FileEntryViewModel entry;
 				if (((RecordBase)d).IsPinned) {
 					if (filterCache.TryGetValue(d._297584970.ToString(), out entry))
@@ -1369,7 +1369,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			else
 				source = StreamDataSource;
 			if (source != null) {
-				FileEntry found = source.FindByKey(key);
+				Data.FileSystemVShellDB.FileEntry found = source.FindByKey(key);
 				if (found != null) item.Entity = found;
 				item.Context = source;
 			}
@@ -1387,7 +1387,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			else
 				source = StreamDataSource;
 			if (source == null) return null;
-			FileEntry found = source.FindByKey(key);
+			Data.FileSystemVShellDB.FileEntry found = source.FindByKey(key);
 			if (found != null) {
 				FileEntryViewModel entry;
 				if (filterCache.TryGetValue(found._297584970.ToString(), out entry))
@@ -1452,7 +1452,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		#region Linq extension methods to repository data
 		#region DataSourceBase
 		public abstract class DataSourceBase : IQueryCopy {
-			public abstract FileEntry FindByKey(string key);
+			public abstract Data.FileSystemVShellDB.FileEntry FindByKey(string key);
 			public override string TypeKey {
 				get { return "__734527667"; }
 			}
@@ -1512,7 +1512,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// filterCache, keyFilterCache and the default filter are shared by every source of the
 		/// same item type, for example all DataSource&lt;FileInfoItem&gt; subclasses.
 		/// </summary>
-		public abstract class DataSource<ItemType> : DataSourceBase where ItemType : FileEntry {
+		public abstract class DataSource<ItemType> : DataSourceBase where ItemType : Data.FileSystemVShellDB.FileEntry {
 			#region Constructors
 			public DataSource() {
 			}
@@ -1533,7 +1533,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 			#endregion
 			#region Fetch
-			public abstract IEnumerable<ItemType> Fetch(FileEntry lastItem, out bool success);
+			public abstract IEnumerable<ItemType> Fetch(Data.FileSystemVShellDB.FileEntry lastItem, out bool success);
 			#endregion
 
 			#region Key filters
@@ -1552,7 +1552,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// string does not parse back into the root filter, no predicate is returned and
 			/// success stays true.
 			/// </summary>
-			protected virtual void BuildKeyFilter(FileEntry lastItem, string[] Keys, System.Linq.Expressions.ParameterExpression d, out System.Linq.Expressions.Expression<Func<ItemType, bool>> keyExpression, out Func<ItemType, bool> keyFunc, out bool success) {
+			protected virtual void BuildKeyFilter(Data.FileSystemVShellDB.FileEntry lastItem, string[] Keys, System.Linq.Expressions.ParameterExpression d, out System.Linq.Expressions.Expression<Func<ItemType, bool>> keyExpression, out Func<ItemType, bool> keyFunc, out bool success) {
 				success = true;
 				keyExpression = null;
 				keyFunc = null;
@@ -1969,7 +1969,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// StreamCache, so an uncached key gives null. SingleOrDefault throws if two live
 			/// records share a key.
 			/// </summary>
-			public override FileEntry FindByKey(string key)
+			public override Data.FileSystemVShellDB.FileEntry FindByKey(string key)
 			{
 				ItemType found = null;
 				if (defaultFilterExpression == null)
@@ -2015,7 +2015,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		#endregion
 		#region StreamIdSource
-		public class StreamIdSource<ItemType> : DataSource<ItemType> where ItemType : FileEntry {
+		public class StreamIdSource<ItemType> : DataSource<ItemType> where ItemType : Data.FileSystemVShellDB.FileEntry {
 			#region Constructors
 			protected string[] selectedNames = null;
 			public StreamIdSource(string[] names) {
@@ -2033,7 +2033,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// For an IQueryable the predicates are combined into one expression the provider can
 			/// translate; in memory the compiled delegates are used.
 			/// </summary>
-			public override IEnumerable<ItemType> Fetch(FileEntry lastItem, out bool success) {
+			public override IEnumerable<ItemType> Fetch(Data.FileSystemVShellDB.FileEntry lastItem, out bool success) {
 				IEnumerable<ItemType> result;
 				success = true;
 				if (QueryContext.Ascending) {
@@ -2111,7 +2111,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		#endregion
 		#region FileSizeSource
-		public class FileSizeSource<ItemType> : DataSource<ItemType> where ItemType : FileEntry {
+		public class FileSizeSource<ItemType> : DataSource<ItemType> where ItemType : Data.FileSystemVShellDB.FileEntry {
 			#region Constructors
 			protected string[] selectedNames = null;
 			public FileSizeSource(string[] names) {
@@ -2125,7 +2125,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// <summary>
 			/// Same steps as StreamIdSource.Fetch, with __1818024172 as a long sort key.
 			/// </summary>
-			public override IEnumerable<ItemType> Fetch(FileEntry lastItem, out bool success) {
+			public override IEnumerable<ItemType> Fetch(Data.FileSystemVShellDB.FileEntry lastItem, out bool success) {
                 IEnumerable<ItemType> result;
 				success = true;
 				if (QueryContext.Ascending) {
@@ -2203,7 +2203,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		#endregion
 		#region FileTypeSource
-		public class FileTypeSource<ItemType> : DataSource<ItemType> where ItemType : FileEntry {
+		public class FileTypeSource<ItemType> : DataSource<ItemType> where ItemType : Data.FileSystemVShellDB.FileEntry {
 			#region Constructors
 			protected string[] selectedNames = null;
 			public FileTypeSource(string[] names) {
@@ -2217,7 +2217,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// <summary>
 			/// Same steps as StreamIdSource.Fetch, with __799481467 as a string sort key.
 			/// </summary>
-			public override IEnumerable<ItemType> Fetch(FileEntry lastItem, out bool success) {
+			public override IEnumerable<ItemType> Fetch(Data.FileSystemVShellDB.FileEntry lastItem, out bool success) {
 				IEnumerable<ItemType> result;
 				success = true;
 				if (QueryContext.Ascending) {
@@ -2292,7 +2292,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		#endregion
 		#region FileTypeIdSource
-		public class FileTypeIdSource<ItemType> : DataSource<ItemType> where ItemType : FileEntry {
+		public class FileTypeIdSource<ItemType> : DataSource<ItemType> where ItemType : Data.FileSystemVShellDB.FileEntry {
 			#region Constructors
 			protected string[] selectedNames = null;
 			public FileTypeIdSource(string[] names) {
@@ -2306,7 +2306,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// <summary>
 			/// Same steps as StreamIdSource.Fetch, with _85229932 as an int sort key.
 			/// </summary>
-			public override IEnumerable<ItemType> Fetch(FileEntry lastItem, out bool success) {
+			public override IEnumerable<ItemType> Fetch(Data.FileSystemVShellDB.FileEntry lastItem, out bool success) {
 				IEnumerable<ItemType> result;
 				success = true;
 				if (QueryContext.Ascending) {
@@ -2381,7 +2381,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		#endregion
 		#region FileNameSource
-		public class FileNameSource<ItemType> : DataSource<ItemType> where ItemType : FileEntry {
+		public class FileNameSource<ItemType> : DataSource<ItemType> where ItemType : Data.FileSystemVShellDB.FileEntry {
 			#region Constructors
 			protected string[] selectedNames = null;
 			public FileNameSource(string[] names) {
@@ -2395,7 +2395,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// <summary>
 			/// Same steps as StreamIdSource.Fetch, with _764908781 as a string sort key.
 			/// </summary>
-			public override IEnumerable<ItemType> Fetch(FileEntry lastItem, out bool success) {
+			public override IEnumerable<ItemType> Fetch(Data.FileSystemVShellDB.FileEntry lastItem, out bool success) {
 				IEnumerable<ItemType> result;
 				success = true;
 				if (QueryContext.Ascending) {
@@ -2470,7 +2470,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		#endregion
 		#region ProjectionSource
-		public class ProjectionSource<ItemType> : DataSource<ItemType> where ItemType : FileEntry {
+		public class ProjectionSource<ItemType> : DataSource<ItemType> where ItemType : Data.FileSystemVShellDB.FileEntry {
 			#region Constructors
 			public override string TypeKey {
 				get { return "__67917807"; }
@@ -2491,7 +2491,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// Items pass through unchanged. Ordering comes from the QueryContext step chain and
 			/// then each key node, and the key filter is built from the key node names.
 			/// </summary>
-			public override IEnumerable<ItemType> Fetch(FileEntry lastItem, out bool success) {
+			public override IEnumerable<ItemType> Fetch(Data.FileSystemVShellDB.FileEntry lastItem, out bool success) {
                 IEnumerable<ItemType> result;
                 success = true;
                 if (QueryContext.Ascending)

@@ -123,11 +123,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Removes local entries only when the store no longer holds a live copy. That means the id
         /// is missing from ItemEntryIndex, or the entry found there is marked deleted.
         /// </summary>
-        private void ApplyItemDeletes(RecordBase sender, List<ItemEntry> SourceEntitySetList, string NameEntitySet)
+        private void ApplyItemDeletes(RecordBase sender, List<Data.FileSystemVShellDB.ItemEntry> SourceEntitySetList, string NameEntitySet)
         {
             if (! this.Dispatcher.CheckAccess())
             {
-                this.Dispatcher.Invoke(new ListLoadedHandler<ItemEntry>(this.ApplyItemDeletes), new object[] {
+                this.Dispatcher.Invoke(new ListLoadedHandler<Data.FileSystemVShellDB.ItemEntry>(this.ApplyItemDeletes), new object[] {
                             sender, 
                             SourceEntitySetList, 
                             NameEntitySet});
@@ -135,9 +135,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             // else...
             List<NodeUpdate> DeletedRecords = new List< NodeUpdate >();
-            ItemEntry Existing;
+            Data.FileSystemVShellDB.ItemEntry Existing;
             NodeUpdate LinqInterfaceRecord;
-            foreach (ItemEntry Source in SourceEntitySetList)
+            foreach (Data.FileSystemVShellDB.ItemEntry Source in SourceEntitySetList)
             {
                 // While ItemEntries is null, nothing is removed or reported, whatever the list
                 // holds. A live entry with the same id is kept, so a delete that arrives after a
@@ -161,7 +161,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// The handler takes the list by ref but leaves it and the store unchanged. Passing it
         /// where a delete handler is expected means those deletes never reach the view.
         /// </summary>
-        private void IgnoreItemDeletes(RecordBase sender, ref List<ItemEntry> SourceEntitySetList, string NameEntitySet)
+        private void IgnoreItemDeletes(RecordBase sender, ref List<Data.FileSystemVShellDB.ItemEntry> SourceEntitySetList, string NameEntitySet)
         {
         }
         
