@@ -238,7 +238,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public abstract partial class DataProvider<ItemType> : AccessSecurityViewModel.DataProviderBase where ItemType : DataRecord8
+        public abstract partial class DataProvider<ItemType> : AccessSecurityViewModel.DataProviderBase where ItemType : class, DataRecord8
         {
             /// <summary>
             /// Static per closed generic type, so each ItemType has its own pair of these.

@@ -20,7 +20,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 
 #region Classes
-        public abstract partial class DataProvider<ItemType> : DataProviderBase where ItemType : Data.FileSystemVShellDB.DataRecord8
+        public abstract partial class DataProvider<ItemType> : DataProviderBase where ItemType : class, Data.FileSystemVShellDB.DataRecord8
         {
             /// <summary>
             /// An empty or blank Path means the item itself is the target. With last set, only the
@@ -49,6 +49,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                 }
                 return arg as ItemType;
+            }
+
+            /// <summary>
+            /// The query context (direction, the node whose chain continues the order, the column
+            /// nodes) under the name the sources read it by.
+            /// </summary>
+            public QueryContext SortOptions { get { return QueryContext; } set { QueryContext = value; } }
+
+            /// <summary>
+            /// The filter text that selects the records whose key columns equal record's.
+            /// </summary>
+            protected string GetFilterKey(Data.FileSystemVShellDB.DataRecord8 record, string[] keys, out bool found)
+            {
+                return GetKeyText(record, keys, out found);
             }
 
             private static FilterExpression DefaultKey = new AccessFilter();
@@ -294,7 +308,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public class NoneSource<ItemType> : DataProvider<ItemType> where ItemType : Data.FileSystemVShellDB.DataRecord8 // order - desc/asc, clause
+        public class NoneSource<ItemType> : DataProvider<ItemType> where ItemType : class, Data.FileSystemVShellDB.DataRecord8 // order - desc/asc, clause
         {
             public NoneSource(string[] names)
             {
@@ -409,7 +423,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public partial class AccessIdSource<ItemType> : DataProvider<ItemType> where ItemType : Data.FileSystemVShellDB.DataRecord8
+        public partial class AccessIdSource<ItemType> : DataProvider<ItemType> where ItemType : class, Data.FileSystemVShellDB.DataRecord8
         {
             public AccessIdSource(string[] names)
             {
@@ -417,6 +431,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             protected string[] IncludedNames = null;
+
+            /// <summary>
+            /// The name selectors the in-memory sort reuses, made on first use (as the other sources'
+            /// selector pairs).
+            /// </summary>
+            private static Func<ItemType, string> ascendingNameSelector;
+            private static Func<ItemType, string> descendingNameSelector;
 
             public override IQueryCopy Clone() { return new AccessIdSource<ItemType>(IncludedNames) { ParameterExpr = ParameterExpr }; }
         }

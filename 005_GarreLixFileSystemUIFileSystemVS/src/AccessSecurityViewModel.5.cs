@@ -10,7 +10,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 public partial class AccessSecurityViewModel : DependencyObject, IPagedDocument
 {
 	public class AccessGroupSource<ItemType> : DataProvider<ItemType>
-		where ItemType : Data.FileSystemVShellDB.DataRecord8
+		where ItemType : class, Data.FileSystemVShellDB.DataRecord8
 	{
 		public override string Key
 		{
@@ -150,7 +150,7 @@ public partial class AccessSecurityViewModel : DependencyObject, IPagedDocument
 	/// four sources share one Label.
 	/// </summary>
 	public class AccessRoleSource<ItemType> : DataProvider<ItemType>
-		where ItemType : Data.FileSystemVShellDB.DataRecord8
+		where ItemType : class, Data.FileSystemVShellDB.DataRecord8
 	{
 		public override string Key
 		{
@@ -262,7 +262,7 @@ public partial class AccessSecurityViewModel : DependencyObject, IPagedDocument
 	/// Follows the same sort-then-filter sequence as AccessGroupSource and differs only in Key.
 	/// </summary>
 	public class AccessScopeSource<ItemType> : DataProvider<ItemType>
-		where ItemType : Data.FileSystemVShellDB.DataRecord8
+		where ItemType : class, Data.FileSystemVShellDB.DataRecord8
 	{
 		public override string Key
 		{
@@ -374,7 +374,7 @@ public partial class AccessSecurityViewModel : DependencyObject, IPagedDocument
 	/// Follows the same sort-then-filter sequence as AccessGroupSource and differs only in Key.
 	/// </summary>
 	public class AccessRightSource<ItemType> : DataProvider<ItemType>
-		where ItemType : Data.FileSystemVShellDB.DataRecord8
+		where ItemType : class, Data.FileSystemVShellDB.DataRecord8
 	{
 		public override string Key
 		{

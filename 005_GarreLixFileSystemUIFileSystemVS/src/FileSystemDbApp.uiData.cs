@@ -8,7 +8,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     public partial class AccessSecurityViewModel
     {
         #region AccessIdSource
-        public partial class AccessIdSource<ItemType> : DataProvider<ItemType> where ItemType : Data.FileSystemVShellDB.DataRecord8
+        public partial class AccessIdSource<ItemType> : DataProvider<ItemType> where ItemType : class, Data.FileSystemVShellDB.DataRecord8
         {
             public override IEnumerable<ItemType> GetItems(Data.FileSystemVShellDB.DataRecord8 filterRecord, out bool succeeded)
             {
@@ -190,7 +190,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Works like AccessIdSource but sorts first by the boolean __538537694. Since false sorts
         /// before true, ascending order lists false records first.
         /// </summary>
-        public class AccessNameSource<ItemType> : DataProvider<ItemType> where ItemType : Data.FileSystemVShellDB.DataRecord8
+        public class AccessNameSource<ItemType> : DataProvider<ItemType> where ItemType : class, Data.FileSystemVShellDB.DataRecord8
         {
             private static Func<ItemType, bool> ascendingFlagSelector;
             private static Func<ItemType, bool> descendingFlagSelector;
@@ -346,7 +346,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// are compared with the default comparer for the current culture; a database provider
         /// applies its own collation.
         /// </summary>
-        public class AccessLevelSource<ItemType> : DataProvider<ItemType> where ItemType : Data.FileSystemVShellDB.DataRecord8
+        public class AccessLevelSource<ItemType> : DataProvider<ItemType> where ItemType : class, Data.FileSystemVShellDB.DataRecord8
         {
             private static Func<ItemType, string> ascendingKeySelector;
             private static Func<ItemType, string> descendingKeySelector;
@@ -494,7 +494,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         #endregion
         #region AccessOwnerSource
-        public partial class AccessOwnerSource<ItemType> : DataProvider<ItemType> where ItemType : Data.FileSystemVShellDB.DataRecord8
+        public partial class AccessOwnerSource<ItemType> : DataProvider<ItemType> where ItemType : class, Data.FileSystemVShellDB.DataRecord8
         {
             /// <summary>
             /// Works like AccessIdSource but sorts first by _1578177539. The selectors are cached
@@ -593,9 +593,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         var body = System.Linq.Expressions.Expression.AndAlso(predicateExpression.Body, FilterExpression.
                             Body);
                         predicateExpression = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(body, parameter);
-                        // context.Matches must be defined on the other part of the partial class
-                        // CodePredicateContext, where it combines Predicate with
-                        // Owner.CompiledPredicate.
+                        // context.Matches combines Predicate with Owner.CompiledPredicate.
                         combinedPredicate = context.Matches;
                     }
                     else 
@@ -635,6 +633,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 public Func<ItemType, bool> Predicate;
                 public AccessOwnerSource<ItemType> Owner;
+
+                public bool Matches(ItemType d)
+                {
+                    return Predicate(d) && Owner.CompiledPredicate(d);
+                }
             }
         }
         #endregion

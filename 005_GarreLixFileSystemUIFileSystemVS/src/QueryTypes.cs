@@ -16,7 +16,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// A link of a sort/column chain: Append adds this link's ordering to a sequence and hands back the link it ended on; the Apply* forms walk on through Next. The members are the ones that the column and sort classes override.
 	/// </summary>
-	public abstract class AppendResult : ColumnStep<AppendResult>
+	public abstract partial class AppendResult : ColumnStep<AppendResult>
 	{
 		public bool IsLocked { get; set; }
 		public virtual string Name { get; set; }

@@ -1,0 +1,13 @@
+using System.Linq.Expressions;
+
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	public abstract partial class IQueryCopy
+	{
+		/// <summary>
+		/// The lambda parameter a copy's filters are built over, under the name the sources of the
+		/// access, column and catalog families copy it by when they clone.
+		/// </summary>
+		public ParameterExpression __1768156952 { get { return ParameterExpr; } set { ParameterExpr = value; } }
+	}
+}
