@@ -538,11 +538,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		{
 			get
 			{
-				// The iterator is created fresh on every read of the property.
-				NestedItemIterator iterator = new NestedItemIterator(-2);
-				iterator.Owner = this;
-				
-				return iterator;
+				foreach (ItemListModel2 page in categoryList)
+					foreach (FileEntry3 item in page.Items)
+						yield return item;
 			}
 		}
 		

@@ -13,7 +13,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// and "is not null" when HasOptions is set. It matches typed text in three stages (operator,
     /// literal, value) and then builds a LINQ expression with a readable description.
     /// </summary>
-    public class FieldCondition : BaseCondition
+    public class FieldCondition : FieldMeta
     {
         // Using a DependencyProperty as the backing store for FieldName.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty FieldNameProperty =

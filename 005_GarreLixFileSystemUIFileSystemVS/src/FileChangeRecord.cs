@@ -1062,14 +1062,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// libraries list, matching the kinds in Filters. Each selected list is dropped and its
         /// loaded flag cleared, so the next read fetches it again.
         /// </summary>
-        public virtual void Save(GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind[] kinds = null) {
+        public virtual void Save(RecordKind[] kinds = null) {
             if (((kinds == null) 
-                        || System.Linq.Enumerable.Contains(kinds, GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value28))) {
+                        || System.Linq.Enumerable.Contains(kinds, RecordKind.Value28))) {
                 this.items = null;
                 if (!(FileSystemSyncView.IsInitialized)) ((GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecordAlt)(this.Entity)).ItemsLoaded = false;
             }
             if (((kinds == null) 
-                        || System.Linq.Enumerable.Contains(kinds, GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value32))) {
+                        || System.Linq.Enumerable.Contains(kinds, RecordKind.Value32))) {
                 this.libraries = null;
                 if (!(FileSystemSyncView.IsInitialized)) ((GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecordAlt)(this.Entity)).LibrariesLoaded = false;
             }
@@ -1415,8 +1415,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         gridtree = ((FileSystemSyncView.ViewFactory == null) 
                                     ? new GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost()
                                     : FileSystemSyncView.ViewFactory.Create());
-                        gridtree.Kind = GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value28;
-                        gridtree.SourceKind = GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value28;
+                        gridtree.Kind = RecordKind.Value28;
+                        gridtree.SourceKind = RecordKind.Value28;
                         gridtree.Identifier = "FileExecutables";
                         gridtree.IsExpanded = false;
                         objs.Add(gridtree);
@@ -1425,8 +1425,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         gridtree = ((FileSystemSyncView.ViewFactory == null) 
                                     ? new GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost()
                                     : FileSystemSyncView.ViewFactory.Create());
-                        gridtree.Kind = GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value32;
-                        gridtree.SourceKind = GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value32;
+                        gridtree.Kind = RecordKind.Value32;
+                        gridtree.SourceKind = RecordKind.Value32;
                         gridtree.Identifier = "FileLibrarys";
                         gridtree.IsExpanded = false;
                         objs.Add(gridtree);

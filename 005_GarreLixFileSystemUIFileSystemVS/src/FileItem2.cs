@@ -809,7 +809,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public void Save(GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind[] kinds = null)
+        public void Save(RecordKind[] kinds = null)
         {
             
         }

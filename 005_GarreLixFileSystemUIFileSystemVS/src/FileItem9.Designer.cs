@@ -638,7 +638,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
 
-        public void Save(global::GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind[] kinds = null) {
+        public void Save(RecordKind[] kinds = null) {
         }
         
         public void Discard() {

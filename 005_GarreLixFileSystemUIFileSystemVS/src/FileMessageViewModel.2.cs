@@ -55,6 +55,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             public override FilterExpression CreateFilter() { return new MessageCriteria(); }
 
+            /// <summary>
+            /// The key filter text and its parse, under the names BuildFilter calls them by.
+            /// </summary>
+            protected string FormatKeys(FileRecord14 record, string[] keys, out bool succeeded) { return GetKeyText(record, keys, out succeeded); }
+            protected FilterExpression FindFilter(FilterExpression root, string text) { return ParseCriteria(root, text); }
+
             protected virtual void BuildFilter(FileRecord14 record, string[] Keys, ParameterExpression d,
                 out Expression<Func<ItemType, bool>> expression, out Func<ItemType, bool> compiled, out bool succeeded)
             {

@@ -62,9 +62,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// FileItem5 rows (PagedFileView), FileEntry10 rows (FileListView15), ListItem2 rows
 		/// (ReferenceChainHost), FileItem4 rows (FileMessageViewModel), AttachmentLink rows
 		/// (SitePager), FileItem12 rows (DataSourceView), FileSystemDataSource rows (FileFilterCatalog),
-		/// FileEntryViewModel rows (FileNodeDataStream) and FileItemView rows (FileListView10). FileApplier,
-		/// FileSink, FileRecordWriter and NodeProvider are in FileSystemSyncView.Stores.cs.
+		/// FileEntryViewModel rows (FileNodeDataStream) and FileItemView rows (FileListView10).
 		/// </summary>
+		public static AppInfoGrid FileApplier;
 		public static AppInfoGrid FileChanges;
 		public static AudioColumns PartApplier;
 		public static AudioColumns PartChanges;
@@ -72,6 +72,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public static AudioStreamViewModel FileItemRoot;
 		public static ShellDatabaseView FolderSink;
 		public static ShellDatabaseView FolderTree2;
+		public static FileListView2 FileSink;
 		public static FileListView3 FileTree2;
 		public static FileListView17 ShareTree2;
 		public static FileListView12 VolumeTree;
@@ -82,8 +83,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public static FileListView4 FolderEntryChanges;
 		public static PagedFileView FolderApplier;
 		public static FileListView15 LinkItemRoot;
+		public static ReferenceChainHost FileRecordWriter;
 		public static FileMessageViewModel DatabaseView;
 		public static SitePager __621734210;
+		public static DataSourceView NodeProvider;
 		public static FileFilterCatalog DataSourceApplier;
 		public static FileFilterCatalog ItemSource;
 		public static FileFilterCatalog __907535818;

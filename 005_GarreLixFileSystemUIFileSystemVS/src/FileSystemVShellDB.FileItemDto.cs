@@ -548,7 +548,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// while FileSystemSyncView is not initialized.
 		/// </summary>
 		public void Save(RecordKind[] kinds = null) {
-			if (((kinds == null) || System.Linq.Enumerable.Contains(kinds, GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value19))) {
+			if (((kinds == null) || System.Linq.Enumerable.Contains(kinds, RecordKind.Value19))) {
 				this.pages = null;
                 if ((FileSystemSyncView.IsInitialized == false))
                     ((GarreLix.FileSystem.Data.FileSystemVShellDB.AudioEntity)(this.Entity)).IsPagesLoaded = false;
@@ -918,7 +918,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					groups.Add(group);
 					group = ((FileSystemSyncView.ViewFactory == null) ? new PageHost() : FileSystemSyncView.ViewFactory.Create());
 					group.Kind = RecordKind.Value67;
-					group.ChildKind = GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value10;
+					group.ChildKind = RecordKind.Value10;
 					group.Identifier = "FileHandlers";
 					group.IsExpanded = false;
 					groups.Add(group);

@@ -309,7 +309,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         public void Reload(GarreLix.FileSystem.UI.FileSystemVShellDB.FilterExpression filter) {
             this.ClearPages();
-            this.Provider.ResetProvider(filter);
+            this.Provider.SetFilter(filter);
             resultCount = this.Provider.CountItems();
             int count = resultCount;
             // With no filter and no results, an empty placeholder page is added so views always
@@ -336,7 +336,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         
         public void ResetProvider() {
-            this.Provider.ResetProvider(this.CurrentSource);
+            this.Provider.SetFilter(this.CurrentSource);
         }
         
         /// <summary>
@@ -445,9 +445,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         public System.Collections.Generic.IEnumerable<GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem4> ItemStream {
             get {
-                ItemStreamEnumerator enumerator = new ItemStreamEnumerator(-2);
-                enumerator.Owner = this;
-                return enumerator;
+                foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.VirtualPage page in this.groups)
+                    foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem4 item in page.Items)
+                        yield return item;
             }
         }
         

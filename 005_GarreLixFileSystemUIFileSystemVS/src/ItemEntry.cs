@@ -745,7 +745,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 		}
 
-		public override void Save(GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind[] kinds = null) {
+		public override void Save(RecordKind[] kinds = null) {
 			base.Save(kinds);
 		}
 
@@ -1065,7 +1065,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						// Uses the shared ViewFactory when one is set, otherwise a plain PageHost.
 						// IsLoaded starts false so the list is fetched on demand.
 						c = ((object)GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.ViewFactory == null) ? new global::GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost() : GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.ViewFactory.Create();
-						c.SourceKind = GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value28;
+						c.SourceKind = RecordKind.Value28;
 						c.TargetKind = RecordKind.Value28;
 						// This name must match the "FileExecutables" case in Select, BeginSelect
 						// and the other lookups, or the request falls through to the base class.

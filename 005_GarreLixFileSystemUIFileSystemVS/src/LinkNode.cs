@@ -447,26 +447,26 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// is created.
 					PageHost theme = ((FileSystemSyncView.ViewFactory == null) 
 								? new PageHost() : FileSystemSyncView.ViewFactory.Create());
-					theme.SourceKind = GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value3;
-					theme.TargetKind = GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value3;
+					theme.SourceKind = RecordKind.Value3;
+					theme.TargetKind = RecordKind.Value3;
 					theme.Identifier = "AccessIdentitys";
 					theme.IsDefault = false;
 					themeList.Add(theme);
 					theme = ((FileSystemSyncView.ViewFactory == null) ? new PageHost() : FileSystemSyncView.ViewFactory.Create());
-					theme.SourceKind = GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value4;
-					theme.TargetKind = GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value4;
+					theme.SourceKind = RecordKind.Value4;
+					theme.TargetKind = RecordKind.Value4;
 					theme.Identifier = "AccessRoles";
 					theme.IsDefault = false;
 					themeList.Add(theme);
 					theme = ((FileSystemSyncView.ViewFactory == null) ? new PageHost() : FileSystemSyncView.ViewFactory.Create());
-					theme.SourceKind = GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value54;
-					theme.TargetKind = GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value54;
+					theme.SourceKind = RecordKind.Value54;
+					theme.TargetKind = RecordKind.Value54;
 					theme.Identifier = "GlobalIdentitys";
 					theme.IsDefault = false;
 					themeList.Add(theme);
 					theme = ((FileSystemSyncView.ViewFactory == null) ? new PageHost() : FileSystemSyncView.ViewFactory.Create());
-					theme.SourceKind = GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value58;
-					theme.TargetKind = GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind.Value58;
+					theme.SourceKind = RecordKind.Value58;
+					theme.TargetKind = RecordKind.Value58;
 					theme.Identifier = "SecurityStorages";
 					theme.IsDefault = false;
 					themeList.Add(theme);

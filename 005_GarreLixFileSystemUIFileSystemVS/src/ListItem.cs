@@ -1288,9 +1288,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// window is dropped so the next access to Window rebuilds it, and StreamsLoaded is cleared
         /// so it reloads from storage.
         /// </summary>
-        public virtual void Save(FileSystemVShellDB.RecordKind[] kinds = null)
+        public virtual void Save(RecordKind[] kinds = null)
         {
-            if (kinds == null || kinds.Contains(FileSystemVShellDB.RecordKind.Value20))
+            if (kinds == null || kinds.Contains(RecordKind.Value20))
             {
                 window = null;
                 if (FileSystemSyncView.IsInitialized == false) ((GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt)Entity).StreamsLoaded = false;
@@ -1545,8 +1545,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // Falls back to a plain PageHost when no ViewFactory is set.
                         var host = FileSystemSyncView.ViewFactory == null ? new PageHost() : FileSystemSyncView.ViewFactory.Create();
-                        host.Kind = FileSystemVShellDB.RecordKind.Value20;
-                        host.ParentKind = FileSystemVShellDB.RecordKind.Value20;
+                        host.Kind = RecordKind.Value20;
+                        host.ParentKind = RecordKind.Value20;
                         host.Name = "FileCustomAudioStreams";
                         host.IsDefault = false;
                         hosts.Add(host);

@@ -846,7 +846,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		#endregion
 
 		#region Document entity members
-		public void Save(GarreLix.FileSystem.UI.FileSystemVShellDB.RecordKind[] kinds = null)
+		public void Save(RecordKind[] kinds = null)
 		{
 		}
 
