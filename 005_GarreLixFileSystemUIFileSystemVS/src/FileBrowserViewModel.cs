@@ -1017,8 +1017,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord cached;
                         // In this branch a detached item is only cached, not added to any visible
                         // list. The active-group branch below also adds it to the group.
-                        if (!this.itemCache.TryGetValue(match.item.Key.ToString(), out cached)) {
-                            this.itemCache.Add(match.item.Key.ToString(), match.item);
+                        if (!itemCache.TryGetValue(match.item.Key.ToString(), out cached)) {
+                            itemCache.Add(match.item.Key.ToString(), match.item);
                         }
                         else {
                             cached.Entity = match.item.Data;
@@ -1047,8 +1047,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     else {
                         GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord cached;
-                        if (!this.itemCache.TryGetValue(match.item.Key.ToString(), out cached)) {
-                            this.itemCache.Add(match.item.Key.ToString(), match.item);
+                        if (!itemCache.TryGetValue(match.item.Key.ToString(), out cached)) {
+                            itemCache.Add(match.item.Key.ToString(), match.item);
                             this.ActiveGroup.Items.Add(match.item);
                         }
                         else {
@@ -1066,11 +1066,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 GarreLix.FileSystem.Data.FileSystemVShellDB.ShareInfoB data = entry.Entity;
                 // itemCache always holds the latest entry per key string. Later lookups by key get
                 // this instance, replacing the previous one.
-                if (this.itemCache.ContainsKey(data.Key.ToString())) {
-                    this.itemCache[data.Key.ToString()] = entry;
+                if (itemCache.ContainsKey(data.Key.ToString())) {
+                    itemCache[data.Key.ToString()] = entry;
                 }
                 else {
-                    this.itemCache.Add(data.Key.ToString(), entry);
+                    itemCache.Add(data.Key.ToString(), entry);
                 }
                 entry.Repository = this.DataTable;
                 bool added = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entry.Entity).Kind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added);
@@ -1144,10 +1144,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // one is missing, the method returns at once, so records after it and the
                 // UpdateItems call do not run.
                 if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entry).Kind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added)) {
-                    item = this.CreateItem(entry);
+                    item = CreateItem(entry);
                 }
                 else {
-                    if (!this.itemCache.TryGetValue(((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareInfoB)entry).Key.ToString(), out item)) {
+                    if (!itemCache.TryGetValue(((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareInfoB)entry).Key.ToString(), out item)) {
                         return;
                     }
                 }

@@ -167,7 +167,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // the properties are being cleared.
                 if (__entity == null && !_IsPropertiesLoading)
                 {
-                    LinqLayer.IFileEntry _entity = EntityLoader.LoadEntity(_id);
+                    LinqLayer.IFileEntry _entity = Repository.FindRecord(_id);
                     if (_entity != null)
                         DataContext = _entity;
                 }
@@ -222,7 +222,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // This flag is set while clearing because ClearValue runs the property
                     // callbacks, and those read DataContext. With __entity null, that getter would
-                    // otherwise call EntityLoader.LoadEntity and could attach a record halfway
+                    // otherwise call Repository.FindRecord and could attach a record halfway
                     // through the clear.
                     _IsPropertiesLoading = true;
                     ClearValue(FileEntry.FirstTextProperty);
@@ -453,7 +453,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             {
                                 if (__entity == null)
                                 {
-                                    LinqLayer.IFileEntry _entity = EntityLoader.LoadEntity(_id);
+                                    LinqLayer.IFileEntry _entity = Repository.FindRecord(_id);
                                     if (_entity != null)
                                         DataContext = _entity;
                                 }
@@ -505,7 +505,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             {
                                 if (__entity == null)
                                 {
-                                    LinqLayer.IFileEntry _entity = EntityLoader.LoadEntity(_id);
+                                    LinqLayer.IFileEntry _entity = Repository.FindRecord(_id);
                                     if (_entity != null)
                                         DataContext = _entity;
                                 }
@@ -552,7 +552,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             {
                                 if (__entity == null)
                                 {
-                                    LinqLayer.IFileEntry _entity = EntityLoader.LoadEntity(_id);
+                                    LinqLayer.IFileEntry _entity = Repository.FindRecord(_id);
                                     if (_entity != null)
                                         DataContext = _entity;
                                 }
@@ -600,7 +600,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             {
                                 if (__entity == null)
                                 {
-                                    LinqLayer.IFileEntry _entity = EntityLoader.LoadEntity(_id);
+                                    LinqLayer.IFileEntry _entity = Repository.FindRecord(_id);
                                     if (_entity != null)
                                         DataContext = _entity;
                                 }

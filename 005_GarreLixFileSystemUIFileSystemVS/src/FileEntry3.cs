@@ -83,6 +83,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public RecordBase Record
         {
             get { return this.Entity; }
+            set { this.Entity = value as FileRecord11; }
         }
 
         public ChainHost.FilterSourceBase Repository

@@ -294,7 +294,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			    // otherwise reload the entry being cleared.
 			    if(entity==null && !isClearing)
 			    {
-				    GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry found = Context.FindEntity(lookupKey);
+				    GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
 				    if(found != null)
                         Entity = found;
 			    }
@@ -578,7 +578,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindEntity(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -610,7 +610,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindEntity(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -642,7 +642,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindEntity(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -702,7 +702,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindEntity(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -761,7 +761,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindEntity(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -815,7 +815,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindEntity(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}

@@ -59,7 +59,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public List<WeakReference> Observers { get { return observers; } set { } }
 
-        public GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record { get { return Entity; } }
+        public GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record { get { return Entity; } set { Entity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14; } }
 
         /// <summary>
         /// The provider is held through a WeakReference, so this item does not keep it alive. The

@@ -15,9 +15,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				{ IsFileAttribute = isFileAttribute; IsSet = isSet; IsNegated = isNegated; };
 			}
-			public FileIdSort(Boolean isFileAttribute, Boolean isSet, Boolean isRequired, Boolean isNegated)
+			public FileIdSort(Boolean auto_renumber, Boolean include_full_path, Boolean include_implicit_hardlink_chain_steps, Boolean exclude_sys_last_checked)
 			{
-				{ IsFileAttribute = isFileAttribute; IsSet = isSet; IsRequired = isRequired; IsNegated = isNegated; };
+				{ IsFileAttribute = auto_renumber; IsSet = include_full_path; IsRequired = include_implicit_hardlink_chain_steps; IsNegated = exclude_sys_last_checked; };
 			}
 			/// <summary>
 			/// Returns a new instance from the default constructor, so IsFileAttribute, IsSet,
@@ -361,7 +361,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			public OpenMenuItem() : base() { }
 			public OpenMenuItem(Boolean isFileAttribute, Boolean isSet, Boolean isNegated) : base(isFileAttribute, isSet, isNegated) { }
-			public OpenMenuItem(Boolean isFileAttribute, Boolean isSet, Boolean isRequired, Boolean isNegated) : base(isFileAttribute, isSet, isRequired, isNegated) { }
+			public OpenMenuItem(Boolean auto_renumber, Boolean include_full_path, Boolean include_implicit_hardlink_chain_steps, Boolean exclude_sys_last_checked) : base(auto_renumber, include_full_path, include_implicit_hardlink_chain_steps, exclude_sys_last_checked) { }
 			/// <summary>
 			/// Overrides CreateEmpty, not Clone, so cloning falls to the base class.
 			/// </summary>
@@ -381,7 +381,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			public CopyMenuItem() : base() { }
 			public CopyMenuItem(Boolean isFileAttribute, Boolean isSet, Boolean isNegated) : base(isFileAttribute, isSet, isNegated) { }
-			public CopyMenuItem(Boolean isFileAttribute, Boolean isSet, Boolean isRequired, Boolean isNegated) : base(isFileAttribute, isSet, isRequired, isNegated) { }
+			public CopyMenuItem(Boolean auto_renumber, Boolean include_full_path, Boolean include_implicit_hardlink_chain_steps, Boolean exclude_sys_last_checked) : base(auto_renumber, include_full_path, include_implicit_hardlink_chain_steps, exclude_sys_last_checked) { }
 			/// <summary>
 			/// Returns a default instance; the constructor flags are not copied.
 			/// </summary>
@@ -401,7 +401,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			public PasteMenuItem() : base() { }
 			public PasteMenuItem(Boolean isFileAttribute, Boolean isSet, Boolean isNegated) : base(isFileAttribute, isSet, isNegated) { }
-			public PasteMenuItem(Boolean isFileAttribute, Boolean isSet, Boolean isRequired, Boolean isNegated) : base(isFileAttribute, isSet, isRequired, isNegated) { }
+			public PasteMenuItem(Boolean auto_renumber, Boolean include_full_path, Boolean include_implicit_hardlink_chain_steps, Boolean exclude_sys_last_checked) : base(auto_renumber, include_full_path, include_implicit_hardlink_chain_steps, exclude_sys_last_checked) { }
 			public override global::GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult Clone()
 			{
 				return new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileBrowserViewModel.PasteMenuItem<ItemType>();
@@ -417,7 +417,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			public RenameMenuItem() : base() { }
 			public RenameMenuItem(Boolean isFileAttribute, Boolean isSet, Boolean isNegated) : base(isFileAttribute, isSet, isNegated) { }
-			public RenameMenuItem(Boolean isFileAttribute, Boolean isSet, Boolean isRequired, Boolean isNegated) : base(isFileAttribute, isSet, isRequired, isNegated) { }
+			public RenameMenuItem(Boolean auto_renumber, Boolean include_full_path, Boolean include_implicit_hardlink_chain_steps, Boolean exclude_sys_last_checked) : base(auto_renumber, include_full_path, include_implicit_hardlink_chain_steps, exclude_sys_last_checked) { }
 			public override global::GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult Clone()
 			{
 				return new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileBrowserViewModel.RenameMenuItem<ItemType>();

@@ -52,6 +52,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		
 		public RecordBase Record {
 			get { return Entity; }
+			set { Entity = value as DataRecord8; }
 		}
 		
 		private WeakReference contextReference = null;

@@ -633,8 +633,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
             }
 
-            public ComputerMenuBuilder(bool enabled, bool visible, bool grouped, bool selected) : base(
-                enabled, visible, grouped, selected)
+            public ComputerMenuBuilder(bool auto_renumber, bool include_full_path, bool include_implicit_hardlink_chain_steps, bool exclude_sys_last_checked) : base(
+                auto_renumber, include_full_path, include_implicit_hardlink_chain_steps, exclude_sys_last_checked)
             {
             }
 
@@ -701,8 +701,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
             }
 
-            public ExtendedColumnSet(bool enabled, bool visible, bool grouped, bool selected) : base(
-                enabled, visible, grouped, selected)
+            public ExtendedColumnSet(bool auto_renumber, bool include_full_path, bool include_implicit_hardlink_chain_steps, bool exclude_sys_last_checked) : base(
+                auto_renumber, include_full_path, include_implicit_hardlink_chain_steps, exclude_sys_last_checked)
             {
             }
 

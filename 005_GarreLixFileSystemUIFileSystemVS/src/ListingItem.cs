@@ -150,9 +150,30 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         bool clearingValues = false;
         /// <summary>
-        /// Key handed to EntityLoader whenever a read finds no record bound.
+        /// Key handed to Query whenever a read finds no record bound.
         /// </summary>
         private string entityKey = null;
+
+        private WeakReference queryRef = null;
+
+        /// <summary>
+        /// The query the record was loaded from, which finds it again by key; the list (FileListControl)
+        /// sets it. Held weakly so that the item does not keep the query alive.
+        /// </summary>
+        public FileListView10.ColumnFilter Query
+        {
+            get { return queryRef == null ? null : queryRef.Target as FileListView10.ColumnFilter; }
+            set { queryRef = new WeakReference(value); }
+        }
+
+        /// <summary>
+        /// The record, under the name the list hands it over by.
+        /// </summary>
+        public GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry Entry
+        {
+            get { return Entity; }
+            set { Entity = value; }
+        }
 
         /// <summary>
         /// Builds an item with no record; Entity stays null until it is set or loaded by key.
@@ -185,7 +206,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (fileRecord == null && !clearingValues)
                 {
-                    var ent = EntityLoader.LoadEntity(entityKey);
+                    var ent = Query.FindRecord(entityKey);
                     if (ent != null)
                         Entity = ent;
                 }
@@ -517,7 +538,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = EntityLoader.LoadEntity(entityKey);
+                            var ent = Query.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }
@@ -576,7 +597,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = EntityLoader.LoadEntity(entityKey);
+                            var ent = Query.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }
@@ -629,7 +650,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = EntityLoader.LoadEntity(entityKey);
+                            var ent = Query.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }
@@ -682,7 +703,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = EntityLoader.LoadEntity(entityKey);
+                            var ent = Query.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }
@@ -735,7 +756,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = EntityLoader.LoadEntity(entityKey);
+                            var ent = Query.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }

@@ -51,7 +51,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// because the clear callbacks read DataContext.
 				if (this.fileEntry == null && !this.isClearing)
 				{
-					IFileEntry newValue = EntityLoader.Load(entityKey);
+					IFileEntry newValue = Repository.FindRecord(entityKey);
 					if (newValue != null)
 						this.DataContext = newValue;
 				}
@@ -278,7 +278,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.fileEntry == null)
 						{
-							IFileEntry nv = EntityLoader.Load(entityKey);
+							IFileEntry nv = Repository.FindRecord(entityKey);
 							if (nv != null)
 								this.DataContext = nv;
 						}
@@ -335,7 +335,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.fileEntry == null)
 						{
-							IFileEntry nv = EntityLoader.Load(entityKey);
+							IFileEntry nv = Repository.FindRecord(entityKey);
 							if (nv != null)
 								this.DataContext = nv;
 						}
@@ -389,7 +389,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.fileEntry == null)
 						{
-							IFileEntry nv = EntityLoader.Load(entityKey);
+							IFileEntry nv = Repository.FindRecord(entityKey);
 							if (nv != null)
 								this.DataContext = nv;
 						}
@@ -443,7 +443,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.fileEntry == null)
 						{
-							IFileEntry nv = EntityLoader.Load(entityKey);
+							IFileEntry nv = Repository.FindRecord(entityKey);
 							if (nv != null)
 								this.DataContext = nv;
 						}

@@ -461,6 +461,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				return this.Entity;
 			}
+			set
+			{
+				this.Entity = value as ShareInfoB;
+			}
 		}
 
 		public FileBrowserViewModel.QueryBase Repository

@@ -394,7 +394,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public PinMenuItem( bool option1, bool option2, bool option3 ): base( option1, option2, option3 )
 			{ }
 
-			public PinMenuItem( bool option1, bool option2, bool option3, bool option4 ): base( option1, option2, option3, option4 )
+			public PinMenuItem( bool auto_renumber, bool include_full_path, bool include_implicit_hardlink_chain_steps, bool exclude_sys_last_checked ): base( auto_renumber, include_full_path, include_implicit_hardlink_chain_steps, exclude_sys_last_checked )
 			{ }
 
 			public override AppendResult CreateNew()
@@ -468,7 +468,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public ArchivedColumnSet( bool option1, bool option2, bool option3 ): base( option1, option2, option3 )
 			{ }
 
-			public ArchivedColumnSet( bool option1, bool option2, bool option3, bool option4 ): base( option1, option2, option3, option4 )
+			public ArchivedColumnSet( bool auto_renumber, bool include_full_path, bool include_implicit_hardlink_chain_steps, bool exclude_sys_last_checked ): base( auto_renumber, include_full_path, include_implicit_hardlink_chain_steps, exclude_sys_last_checked )
 			{ }
 
 			public override AppendResult CreateNew()
@@ -539,7 +539,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public ExtraMenuItem()
 			{ }
 
-			public ExtraMenuItem( bool option1, bool option2, bool option3 ): base( option1, option2, option3 )
+			public ExtraMenuItem( bool file_name, bool full_path, bool exclude_sys_last_checked ): base( file_name, full_path, exclude_sys_last_checked )
 			{ }
 
 			public override AppendResult CreateNew()

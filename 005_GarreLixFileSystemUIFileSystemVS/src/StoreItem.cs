@@ -321,7 +321,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // suppressed while properties are being cleared.
                 if (entity == null && isClearing == false)
                 {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryEntity found = EntityRepository.FindEntity(entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryEntity found = EntityRepository.FindDirectory(entityKey);
                     if (found != null)
                     {
                         Record3 = found;
@@ -656,7 +656,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (entity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryEntity found = EntityRepository.FindEntity(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryEntity found = EntityRepository.FindDirectory(entityKey);
                             if (found != null)
                             {
                                 Record3 = found;

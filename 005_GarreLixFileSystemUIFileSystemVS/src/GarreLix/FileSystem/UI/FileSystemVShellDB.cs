@@ -186,7 +186,7 @@ namespace GarreLix.FileSystem.UI {
                     // note key. The isClearing check stops a load from starting while AttachEntity
                     // is clearing the fields.
                     if ((backingEntity == null) && !isClearing) {
-                        DataFileSystemVShellDB.ItemOptions entity = DataContext.LoadEntity(entityKey);
+                        DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
                         if (entity != null) Source = entity;
                     }
                     return backingEntity;
@@ -423,7 +423,7 @@ namespace GarreLix.FileSystem.UI {
                             // dependency-property value is returned.
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.LoadEntity(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return backingEntity.NoteId;
@@ -448,7 +448,7 @@ namespace GarreLix.FileSystem.UI {
                         DispatcherOperationCallback d = v => {
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.LoadEntity(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return backingEntity.EntryId;
@@ -471,7 +471,7 @@ namespace GarreLix.FileSystem.UI {
                         DispatcherOperationCallback d = v => {
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.LoadEntity(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return backingEntity.IdentityId;
@@ -494,7 +494,7 @@ namespace GarreLix.FileSystem.UI {
                         DispatcherOperationCallback d = v => {
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.LoadEntity(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return NormalizeKind(backingEntity.CreatedOn, true);
@@ -517,7 +517,7 @@ namespace GarreLix.FileSystem.UI {
                         DispatcherOperationCallback d = v => {
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.LoadEntity(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return NormalizeKind(backingEntity.LastModified, true);
@@ -872,7 +872,7 @@ FolderEntry
                 // Loading goes through the owner, whose attach also sets this view's record.
                 if(Owner.IsLazyLoaded) {
                                     if (backingEntity == null) {
-                    DataFileSystemVShellDB.ItemOptions entity = Owner.DataContext.LoadEntity(Owner.entityKey);
+                    DataFileSystemVShellDB.ItemOptions entity = Owner.DataContext.FindByKey(Owner.entityKey);
                                         if (entity != null) Owner.Source = entity;
                     }
                                         if(backingEntity != null) return backingEntity.Title;}
