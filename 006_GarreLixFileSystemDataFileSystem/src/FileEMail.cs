@@ -10,7 +10,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
     /// FileName storage, so through any reference FileName reads and writes this class's field.
     /// </summary>
     [global::System.Runtime.Serialization.DataContractAttribute(Name = "FileEMail")]
-	public class FileEMail : FileMessage2, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
+	public class FileEMail : FileRecord29, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
 	{
         private string _FileName;
 

@@ -65,7 +65,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>A message record (FileMessage, [FileMessage]).</summary>
-	public partial class FileEntry6 : FileMessage
+	public partial class FileEntry6 : FileRecord14
 	{
 		/// <summary>FileID.</summary>
 		public string __390303800 { get { return this.FileId; } set { this.FileId = value; } }

@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System;
 
 	[global::System.Runtime.Serialization.DataContractAttribute(Name="FileLibrary")]
-	public class FileLibrary2 : FileApplication, INotifyPropertyChanging, INotifyPropertyChanged
+	public class FileLibrary2 : FileRecord26, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
 

@@ -10,7 +10,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
     /// File Executable - EXE or program that processes/transforms this file only
     /// </summary>
     [global::System.Runtime.Serialization.DataContractAttribute(Name="FileExecutable")]
-    public class FileExecutable2 : FileApplication, INotifyPropertyChanging, INotifyPropertyChanged
+    public class FileExecutable2 : FileRecord26, INotifyPropertyChanging, INotifyPropertyChanged
     {
         private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
 

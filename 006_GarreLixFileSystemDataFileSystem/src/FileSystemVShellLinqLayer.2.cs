@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 	/// member's back-reference to this object.
 	/// </summary>
 	[global::System.Runtime.Serialization.DataContractAttribute(Name="FileWebUrl")]
-    public class FileWebUrl : FileBrowseable2, INotifyPropertyChanging, INotifyPropertyChanged {
+    public class FileWebUrl : FileRecord31, INotifyPropertyChanging, INotifyPropertyChanged {
         private string fileName;
 
         private System.Nullable<System.DateTime> addDate;
