@@ -59,14 +59,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int PageStep { get { return Window.PagesPerFetch; } set { Window.PagesPerFetch = value; } }
 
 		/// <summary>
-		/// The agents the view pages.
+		/// The agents the view pages: a folder record hands its ShareRecords, a container its FileDataFeedAgents,
+		/// both FileItemBase2.
 		/// </summary>
-		public IEnumerable<RecordBase> RecordSource { get { return Window.Source as IEnumerable<RecordBase>; } set { Window.SetSource(value); } }
-		public IEnumerable<RecordBase> CacheSource { get { return RecordSource; } set { RecordSource = value; } }
-		public IEnumerable<RecordBase> CurrentRecords { get { return RecordSource; } set { RecordSource = value; } }
-		public IEnumerable<RecordBase> CurrentEntities { get { return RecordSource; } set { RecordSource = value; } }
-		public IEnumerable<RecordBase> FileItemSource { get { return RecordSource; } set { RecordSource = value; } }
-		public IEnumerable<RecordBase> ItemSourceNodes { get { return RecordSource; } set { RecordSource = value; } }
+		public IEnumerable<FileItemBase2> RecordSource { get { return Window.Source as IEnumerable<FileItemBase2>; } set { Window.SetSource(value); } }
+		public IEnumerable<FileItemBase2> CacheSource { get { return RecordSource; } set { RecordSource = value; } }
+		public IEnumerable<FileItemBase2> CurrentRecords { get { return RecordSource; } set { RecordSource = value; } }
+		public IEnumerable<FileItemBase2> CurrentEntities { get { return RecordSource; } set { RecordSource = value; } }
+		public IEnumerable<FileItemBase2> FileItemSource { get { return RecordSource; } set { RecordSource = value; } }
+		public IEnumerable<FileItemBase2> ItemSourceNodes { get { return RecordSource; } set { RecordSource = value; } }
 
 		public List<WeakReference> Observers { get { return observers; } set { } }
 		public int ItemCount { get { return Window.ItemCount; } }

@@ -165,7 +165,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 									 if (((currentItem.FirstDate.HasValue != value.HasValue) 
 												|| ((value.HasValue && (currentItem.FirstDate.Value != value.Value)))))
 									{
-										currentItem.FirstDate = ConvertKind(value, false);
+										((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordBase2)currentItem).CreatedDate = ConvertKind(value, false);
 										Owner.IsEntityChanged = true;
 										suppressNotifications = true;
 									}
@@ -178,7 +178,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						if (((currentItem.FirstDate.HasValue != value.HasValue) 
 									|| ((value.HasValue && (currentItem.FirstDate.Value != value.Value)))))
 						{
-							currentItem.FirstDate = ConvertKind(value, false);
+							((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordBase2)currentItem).CreatedDate = ConvertKind(value, false);
 							Owner.IsEntityChanged = true;
 							suppressNotifications = true;
 						}
@@ -218,7 +218,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 									 if (((currentItem.UpdatedOn.HasValue != value.HasValue) 
 												|| ((value.HasValue && (currentItem.UpdatedOn.Value != value.Value)))))
 									{
-										currentItem.UpdatedOn = ConvertKind(value, false);
+										((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordBase2)currentItem).ExpiryDate = ConvertKind(value, false);
 										Owner.IsEntityChanged = true;
 										suppressNotifications = true;
 									}
@@ -231,7 +231,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						if (((currentItem.UpdatedOn.HasValue != value.HasValue) 
 									|| ((value.HasValue && (currentItem.UpdatedOn.Value != value.Value)))))
 						{
-							currentItem.UpdatedOn = ConvertKind(value, false);
+							((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordBase2)currentItem).ExpiryDate = ConvertKind(value, false);
 							Owner.IsEntityChanged = true;
 							suppressNotifications = true;
 						}
@@ -271,7 +271,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 									 if (((currentItem.CreatedOn.HasValue != value.HasValue) 
 												|| ((value.HasValue && (currentItem.CreatedOn.Value != value.Value)))))
 									{
-										currentItem.CreatedOn = ConvertKind(value, false);
+										((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordBase2)currentItem).CreatedOn = ConvertKind(value, false);
 										Owner.IsEntityChanged = true;
 										suppressNotifications = true;
 									}
@@ -284,7 +284,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						if (((currentItem.CreatedOn.HasValue != value.HasValue) 
 									|| ((value.HasValue && (currentItem.CreatedOn.Value != value.Value)))))
 						{
-							currentItem.CreatedOn = ConvertKind(value, false);
+							((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordBase2)currentItem).CreatedOn = ConvertKind(value, false);
 							Owner.IsEntityChanged = true;
 							suppressNotifications = true;
 						}
@@ -324,7 +324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 									 if (((currentItem.Length.HasValue != value.HasValue) 
 												|| ((value.HasValue && (currentItem.Length.Value != value.Value)))))
 									{
-										currentItem.Length = value;
+										((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordBase2)currentItem).FileSize = (long)value;
 										Owner.IsEntityChanged = true;
 										suppressNotifications = true;
 									}
@@ -337,7 +337,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						if (((currentItem.Length.HasValue != value.HasValue) 
 									|| ((value.HasValue && (currentItem.Length.Value != value.Value)))))
 						{
-							currentItem.Length = value;
+							((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordBase2)currentItem).FileSize = (long)value;
 							Owner.IsEntityChanged = true;
 							suppressNotifications = true;
 						}
@@ -557,7 +557,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 								{
 									if ((currentItem.SortKey != value))
 									{
-										currentItem.SortKey = value;
+										((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordBase2)currentItem).Priority = value;
 										Owner.IsEntityChanged = true;
 										suppressNotifications = true;
 									}
@@ -569,7 +569,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
 						if ((currentItem.SortKey != value))
 						{
-							currentItem.SortKey = value;
+							((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordBase2)currentItem).Priority = value;
 							Owner.IsEntityChanged = true;
 							suppressNotifications = true;
 						}

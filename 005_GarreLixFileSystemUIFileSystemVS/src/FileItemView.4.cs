@@ -29,8 +29,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Sets the nullable read-only flag. Here null counts as a distinct value, so null to false
-		/// is a change.
+		/// Sets the read-only flag from the nullable value. Here null counts as a distinct value, so null
+		/// to false is a change; the record's column (FileRecordBase2.IsReadOnly) holds no null, so writing
+		/// null throws.
 		/// </summary>
 		private sealed class NullableFlagSetter
 		{
@@ -44,10 +45,10 @@ public NullableFlagSetter()
 															// not. Second branch: both have values and they
 															// differ. Two nulls count as equal, so nothing is
 															// written.
-															if (((Owner.currentItem.IsReadOnly.HasValue != value.HasValue) || 
-               (value.HasValue && (Owner.currentItem.IsReadOnly.Value != value.Value))))
+															if (((((bool?)Owner.currentItem.IsReadOnly).HasValue != value.HasValue) || 
+               (value.HasValue && (Owner.currentItem.IsReadOnly != value.Value))))
 				{
-					Owner.currentItem.IsReadOnly = value;
+					((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordBase2)Owner.currentItem).IsReadOnly = (bool)value;
 					Owner.hasChanges = true;
 					FileItemView.suppressNotifications = true;
 				}
@@ -68,7 +69,7 @@ public OptionalFlagSetter()
 															if (((Owner.currentItem.IsHidden.HasValue != value.HasValue) || 
                (value.HasValue && (Owner.currentItem.IsHidden.Value != value.Value))))
 				{
-					Owner.currentItem.IsHidden = value;
+					((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordBase2)Owner.currentItem).IsHidden = value;
 					Owner.hasChanges = true;
 					FileItemView.suppressNotifications = true;
 				}

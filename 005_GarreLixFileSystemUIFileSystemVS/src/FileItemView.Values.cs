@@ -43,11 +43,46 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// The flags a page's views choose the item by: shown (not hidden) and pinned to live data.
+		/// The item views' (EncryptedItem, FilterItem, ItemEntry, FileEntry4, DirectoryItem, RemoteItem ...)
+		/// names for what the item holds: the read-through flag (IsPinned), the own change flag, which their
+		/// setters raise and OnEntityChanged clears, and the query the record is found again through
+		/// (Repository).
+		/// </summary>
+		public bool IsEditable
+		{
+			get { return IsPinned; }
+			set { IsPinned = value; }
+		}
+
+		public bool IsInitializing
+		{
+			get { return hasChanges; }
+			set { hasChanges = value; }
+		}
+
+		public FileListView10.ColumnFilter ParentContextRef
+		{
+			get { return Repository; }
+			set { Repository = value; }
+		}
+
+		/// <summary>
+		/// The item's stored flag, as the family's other items hold it (FileEntry3, FileEntryModel): the
+		/// record's IsHidden; with no record it reads true and drops writes. A new record's item starts
+		/// with it cleared.
+		/// </summary>
+		public bool IsVisible
+		{
+			get { return Record == null || Record.IsHidden; }
+			set { if (Record != null) Record.IsHidden = value; }
+		}
+
+		/// <summary>
+		/// The flags a page's views choose the item by: its stored flag and pinned to live data.
 		/// </summary>
 		public bool IsPrimary
 		{
-			get { return !IsHidden; }
+			get { return IsVisible; }
 		}
 
 		public bool IsShared

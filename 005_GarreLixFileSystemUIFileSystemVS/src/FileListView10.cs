@@ -300,7 +300,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// </summary>
         private static System.Collections.Generic.Dictionary<string, GarreLix.FileSystem.UI.FileSystemVShellDB.FileItemView> filterCache = new System.Collections.Generic.Dictionary<string, GarreLix.FileSystem.UI.FileSystemVShellDB.FileItemView>();
         
-        public abstract class ColumnFilter : IQueryCopy {
+        public abstract partial class ColumnFilter : IQueryCopy {
             
             /// <summary>
             /// Returns the record for the given name.
