@@ -2,7 +2,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     public partial class FileBrowserViewModel
     {
-        public abstract partial class EntityQuery<ItemType> : FileBrowserViewModel.QueryBase where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.ShareInfoB
+        public abstract partial class EntityQuery<ItemType> : FileBrowserViewModel.QueryBase where ItemType : class, GarreLix.FileSystem.Data.FileSystemVShellDB.ShareInfoB
         {
             /// <summary>
             /// Stands in for a null criteria so that the unfiltered case still gets a cache key,

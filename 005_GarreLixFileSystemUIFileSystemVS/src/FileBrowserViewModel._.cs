@@ -6,7 +6,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Same pipeline as PathQuery, except that the primary sort key is __411199474 instead of
         /// Label.
         /// </summary>
-        public class DescendingEntityQuery<ItemType> : FileBrowserViewModel.EntityQuery<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.ShareInfoB
+        public class DescendingEntityQuery<ItemType> : FileBrowserViewModel.EntityQuery<ItemType> where ItemType : class, GarreLix.FileSystem.Data.FileSystemVShellDB.ShareInfoB
         {
             protected string[] SelectedNames = null;
 

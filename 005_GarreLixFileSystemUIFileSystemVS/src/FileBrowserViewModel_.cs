@@ -6,7 +6,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// A query sorted first by Label, then by the context's sort node, then by any selected
         /// names not already active, and finally filtered.
         /// </summary>
-        public class PathQuery<ItemType> : FileBrowserViewModel.EntityQuery<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.ShareInfoB
+        public class PathQuery<ItemType> : FileBrowserViewModel.EntityQuery<ItemType> where ItemType : class, GarreLix.FileSystem.Data.FileSystemVShellDB.ShareInfoB
         {
             protected string[] SelectedNames = null;
 

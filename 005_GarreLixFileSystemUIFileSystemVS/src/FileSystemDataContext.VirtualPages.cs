@@ -818,7 +818,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public abstract partial class EntityQuery<ItemType> : QueryBase where ItemType : FS.ShareInfoB
+        public abstract partial class EntityQuery<ItemType> : QueryBase where ItemType : class, FS.ShareInfoB
         {
             private static Func<ItemType, ItemType> selectorCacheA;
 
