@@ -36,7 +36,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 else entries = Source.OrderByDescending(x => x.IsEnabled); }
                 // The context chain runs before the named columns, so its keys take precedence
                 // over them.
-                if (QueryContext.Chain != null) { QueryContext.Chain.SortRule.ApplyTo<ItemType>(ref entries, out success);
+                if (QueryContext.SortNode != null) { QueryContext.SortNode.SortRule.ApplyTo<ItemType>(ref entries, out success);
                     // On any failed step the method returns null instead of a partial sequence.
                     // Callers check success first.
                     if (!success) return null; }

@@ -284,13 +284,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		// The members under the names that the terms deriving from FieldMeta directly (and the
 		// wrappers that hand them on to the term they wrap) give them: the parse stage, the stage
 		// whose brush marks the value, the token position a term attaches at, the member name, the
-		// key flag and the operator list.
+		// key flag, the record and value types, the chosen operator, the null flag, the texts that
+		// only start an operator, and the operator list.
 		public virtual QueryToken.NodeKind MatchMode { get => __664371117; set => __664371117 = value; }
 		public virtual QueryToken.NodeKind WrappedMode { get => _1360417693; set => _1360417693 = value; }
 		public virtual int LevelLimit { get => __528019420; set => __528019420 = value; }
 		public virtual string FieldName { get => _661471647; set => _661471647 = value; }
 		public virtual string FieldKey { get => _661471647; set => _661471647 = value; }
 		public virtual bool IsKey { get => __4439084; set => __4439084 = value; }
+		public Type dataType { get => __709042917; set => __709042917 = value; }
+		public Type FieldType { get => __1302903020; set => __1302903020 = value; }
+		public FilterOperator SelectedOperator { get => __1909498472; set => __1909498472 = value; }
+		public virtual bool IsNullable { get => _1659957604; set => _1659957604 = value; }
+		protected static readonly string[] ReservedWords = _1826693005;
 		public virtual ObservableCollection<FilterOperator> Items { get => Tokens; set => Tokens = value; }
 		public virtual ObservableCollection<FilterOperator> DefaultOptions { get => Tokens; set => Tokens = value; }
 		public virtual bool IsUnbound { get; set; }
@@ -420,18 +426,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public abstract class FilterBase : FieldMeta
 	{
 		protected static readonly FilterOperator[] NullOperators = __651688714;
-		protected static readonly string[] ReservedWords = _1826693005;
 
 		public Type EntityType { get => __709042917; set => __709042917 = value; }
 		public Type PropertyType { get => __1302903020; set => __1302903020 = value; }
-		public FilterOperator SelectedOperator { get => __1909498472; set => __1909498472 = value; }
 		public QueryToken.NodeKind Mode { get => __664371117; set => __664371117 = value; }
 		public QueryToken.NodeKind CallbackKind { get => _1360417693; set => _1360417693 = value; }
 		public int InsertPosition { get => __528019420; set => __528019420 = value; }
 		public bool UseNormalization = false;
 
 		public virtual string PropertyName { get => _661471647; set => _661471647 = value; }
-		public virtual bool IsNullable { get => _1659957604; set => _1659957604 = value; }
 		public virtual ObservableCollection<FilterOperator> Operators { get => Tokens; set => Tokens = value; }
 
 		protected bool TryReadValue(int startIndex, string text, out int index, out string separator)

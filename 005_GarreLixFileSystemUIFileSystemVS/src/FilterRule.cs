@@ -39,6 +39,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public string Tip = null;
 		public bool IsDefault = false;
 
+		// The operator text, under the names the families' filter rows read it by.
+		public string OperatorName { get { return Options; } }
+		public string RuleName { get { return Options; } }
+		public string Name { get { return Options; } }
+		public string Operator { get { return Options; } }
+		public string OperatorKey { get { return Options; } }
+		public string __849864887 { get { return Options; } }
+		public string TypeName { get { return Options; } }
+		public string Operators { get { return Options; } }
+		public string Key { get { return Options; } }
+		public string Code { get { return Options; } }
+
 		public FilterRule(string options, string word, string tip, bool isDefault)
 		{
 			Options = options;

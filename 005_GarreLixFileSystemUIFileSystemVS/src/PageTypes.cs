@@ -109,19 +109,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// The page of the backup domains' view that the backup items hold as their Host.
+	/// The page of the file system types' view (FileSysTypeCatalog) that its FolderLink items hold as
+	/// their Host.
 	/// </summary>
-	public class ShellPage : RecordPage<IDocumentEntity>
+	public class ShellPage : RecordPage<FolderLink>
 	{
-		public IPagedDocument Document { get; set; }
+		public FileSysTypeCatalog Document { get; set; }
 	}
 
 	/// <summary>
-	/// The page of the security storages' view.
+	/// The page of the security storages' view (FileListControl4).
 	/// </summary>
 	public class SortGroup : RecordPage<IDocumentEntity>
 	{
-		public IPagedDocument Document { get; set; }
+		public FileListControl4 Document { get; set; }
 	}
 
 	/// <summary>

@@ -277,6 +277,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
+	/// The filter's compiled form, and the test of one item against it under the names the families
+	/// call it by (ExtraFilter(d), BaseFilter(d)): the same names read without a call are the filter's
+	/// expression (QueryBase), which hides these everywhere but in a call. No filter lets every item
+	/// through.
+	/// </summary>
+	public abstract class QueryFilterTest<ItemType> : IQueryCopy
+	{
+		public Func<ItemType, bool> FilterPredicate { get; set; }
+
+		public bool ExtraFilter(ItemType item)
+		{
+			return FilterPredicate == null || FilterPredicate(item);
+		}
+
+		public bool BaseFilter(ItemType item)
+		{
+			return ExtraFilter(item);
+		}
+	}
+
+	/// <summary>
 	/// The base of the nested queries: the source they are handed (an IQueryable for LINQ to SQL, so
 	/// that ordering and filtering go into the SQL, or any sequence in memory), the filter that
 	/// ApplyFilter compiles from a filter-language node, the key filter built for an entity, and the
@@ -286,7 +307,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// and a query that overrides none yields its source, ordered by the context's sort chain and
 	/// filtered.
 	/// </summary>
-	public abstract class QueryBase<ItemType> : IQueryCopy
+	public abstract class QueryBase<ItemType> : QueryFilterTest<ItemType>
 	{
 		private static readonly string[] EntryPoints = { "Enumerate", "BuildQuery", "Execute", "ApplyQuery", "Apply", "ApplyFilter", "QueryFiles", "Query", "BuildFileQuery", "ExecuteQuery", "QueryItems", "GetFilteredItems", "Evaluate", "BuildSortedQuery", "BuildFilteredSequence", "ApplyTo", "ApplyOrderingAndFilter", "ApplyOrderAndFilter", "ApplyFilters", "QuerySelected", "QueryBySize", "QueryByModified", "QueryByCreated", "BuildFolderQuery", "BuildDocumentQuery", "GetItems", "Sort" };
 		private static readonly Dictionary<Type, MethodInfo> overridden = new Dictionary<Type, MethodInfo>();
@@ -300,15 +321,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		public Expression<Func<ItemType, bool>> FilterExpression { get; set; }
-		public Func<ItemType, bool> FilterPredicate { get; set; }
 		public ParameterExpression Parameter { get { return ParameterExpr; } set { ParameterExpr = value; } }
 
 		// The filter, its compiled form and the lambda parameter, under the families' names.
 		public Expression<Func<ItemType, bool>> __1510851633 { get { return FilterExpression; } set { FilterExpression = value; } }
 		public Expression<Func<ItemType, bool>> ExtraFilterExpression { get { return FilterExpression; } set { FilterExpression = value; } }
-		public Expression<Func<ItemType, bool>> ExtraFilter { get { return FilterExpression; } set { FilterExpression = value; } }
+		public new Expression<Func<ItemType, bool>> ExtraFilter { get { return FilterExpression; } set { FilterExpression = value; } }
 		public Expression<Func<ItemType, bool>> BaseFilterExpression { get { return FilterExpression; } set { FilterExpression = value; } }
-		public Expression<Func<ItemType, bool>> BaseFilter { get { return FilterExpression; } set { FilterExpression = value; } }
+		public new Expression<Func<ItemType, bool>> BaseFilter { get { return FilterExpression; } set { FilterExpression = value; } }
 		public Expression<Func<ItemType, bool>> _FilterExpression { get { return FilterExpression; } set { FilterExpression = value; } }
 		public Expression<Func<ItemType, bool>> AdvancedFilterExpression { get { return FilterExpression; } set { FilterExpression = value; } }
 		public Expression<Func<ItemType, bool>> ExtraFilterExpr { get { return FilterExpression; } set { FilterExpression = value; } }

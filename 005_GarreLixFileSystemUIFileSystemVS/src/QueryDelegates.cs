@@ -119,6 +119,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		Value85 = 85,
 		Value86 = 86,
 		Other = 87,
+		// The kinds the item wrappers name (the lists their Save drops, the kinds they give the
+		// views they open), each a number of its own after Other.
+		All = 88,
+		Image = 89,
+		Handlers = 90,
+		Exifs = 91,
+		VectorGraphics = 92,
+		DataProcApplications = 93,
+		Audio = 94,
+		Data2 = 95,
+		Video = 96,
+		WebUrl = 97,
+		Executable = 98,
+		Library = 99,
+		StorageLogs = 100,
+		Domains = 101,
 	}
 	/// <summary>
 	/// A source of pages. IsLoaded has a setter, so callers can change it independently of

@@ -30,6 +30,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private int prefetchCount = 3;
 		private int loadedRecords = 0;
 		private bool allLoaded = false;
+		private int updating = 0;
+		private bool changedWhileUpdating = false;
 
 		protected RecordSetView()
 		{
@@ -47,7 +49,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		protected abstract void AddItem(TPage page, TItem item);
 
-		protected abstract IEnumerable<TItem> ItemsOf(TPage page);
+		protected abstract IList<TItem> ItemsOf(TPage page);
 
 		/// <summary>
 		/// The record set the view pages through; it is read on the next Reload.
@@ -202,11 +204,114 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Tells the observers (Changed) that the view's records changed.
+		/// Tells the observers (Changed) that the view's records changed; between BeginUpdate and
+		/// EndUpdate it tells them once, at the end.
 		/// </summary>
 		protected virtual void OnChanged()
 		{
-			if (Changed != null) Changed();
+			if (updating > 0) changedWhileUpdating = true;
+			else if (Changed != null) Changed();
+		}
+
+		public void BeginUpdate()
+		{
+			if (updating++ == 0) changedWhileUpdating = false;
+		}
+
+		public void EndUpdate()
+		{
+			if (updating == 0 || --updating > 0) return;
+			if (changedWhileUpdating) OnChanged();
+		}
+
+		/// <summary>
+		/// The view's column nodes: no file pairs the record set views' sort stages with columns, so
+		/// they build none (SortedItems stays empty).
+		/// </summary>
+		public void InitializeColumns(bool rebuild)
+		{
+		}
+
+		/// <summary>
+		/// The view's pages, to which a host may add a page of its own; items it hands in go to
+		/// CurrentGroup.
+		/// </summary>
+		public IList<TPage> Groups
+		{
+			get { return pages; }
+		}
+
+		public TPage CurrentGroup { get; set; }
+
+		/// <summary>
+		/// Items made elsewhere (a host's new records): they go onto CurrentGroup, or the last page, or
+		/// a new page when the view has none.
+		/// </summary>
+		public void AddItems(TItem[] items)
+		{
+			if (items == null || items.Length == 0) return;
+			TPage target = CurrentGroup ?? (pages.Count > 0 ? pages[pages.Count - 1] : null);
+			if (target == null)
+			{
+				target = CreatePage(pages.Count);
+				target.IsLoaded = true;
+				pages.Add(target);
+			}
+			foreach (TItem item in items)
+			{
+				if (ItemsOf(target).Contains(item)) continue;
+				AddItem(target, item);
+				if (item.Record != null) records.Add(item.Record);
+			}
+			OnChanged();
+		}
+
+		/// <summary>
+		/// Items of changed records: each takes the place of the listed item of the same record (by
+		/// key); one whose record isn't listed is added.
+		/// </summary>
+		public void UpdateItems(TItem[] items)
+		{
+			if (items == null || items.Length == 0) return;
+			List<TItem> added = new List<TItem>();
+			foreach (TItem item in items)
+			{
+				bool replaced = false;
+				string key = KeyOf(item);
+				foreach (TPage page in pages)
+				{
+					IList<TItem> listed = ItemsOf(page);
+					for (int index = 0; index < listed.Count && !replaced; index++)
+					{
+						if (listed[index] == item || (key != null && KeyOf(listed[index]) == key))
+						{
+							listed[index] = item;
+							replaced = true;
+						}
+					}
+					if (replaced) break;
+				}
+				if (!replaced) added.Add(item);
+			}
+			if (added.Count > 0) AddItems(added.ToArray());
+			else OnChanged();
+		}
+
+		/// <summary>
+		/// The loaded item whose record's key is key, or null.
+		/// </summary>
+		public TItem FindItemByKey(string key)
+		{
+			if (key == null) return null;
+			foreach (TPage page in pages)
+				foreach (TItem item in ItemsOf(page))
+					if (KeyOf(item) == key) return item;
+			return null;
+		}
+
+		private static string KeyOf(TItem item)
+		{
+			return item == null || item.Record == null ? null : item.Record.EntityKey;
 		}
 
 		/// <summary>

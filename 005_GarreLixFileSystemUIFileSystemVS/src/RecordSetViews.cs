@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			page.Items.Add(item);
 		}
 
-		protected override IEnumerable<DbItem> ItemsOf(SortableItemModel page)
+		protected override IList<DbItem> ItemsOf(SortableItemModel page)
 		{
 			return page.Items;
 		}
@@ -76,7 +76,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			page.Items.Add(item);
 		}
 
-		protected override IEnumerable<FileSystemNodeViewModel> ItemsOf(AccountDomain page)
+		protected override IList<FileSystemNodeViewModel> ItemsOf(AccountDomain page)
 		{
 			return page.Items;
 		}
@@ -148,7 +148,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			page.Items.Add(item);
 		}
 
-		protected override IEnumerable<LinkChangeRecord> ItemsOf(ShellItemGroup page)
+		protected override IList<LinkChangeRecord> ItemsOf(ShellItemGroup page)
 		{
 			return page.Items;
 		}
@@ -197,7 +197,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			page.Items.Add(item);
 		}
 
-		protected override IEnumerable<FileItem3> ItemsOf(FileListControl3 page)
+		protected override IList<FileItem3> ItemsOf(FileListControl3 page)
 		{
 			return page.Items;
 		}
@@ -231,9 +231,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// </summary>
 	public class NoteTreeModel : RecordSetView<FileSystemNode, FileItem10>
 	{
-		private int updating = 0;
-		private bool changedWhileUpdating = false;
-
 		public IEnumerable EntitySource { get { return Source; } set { Source = value; } }
 		public IEnumerable LegacySource { get { return Source; } set { Source = value; } }
 		public int PageSize { get { return PageWindow; } set { PageWindow = value; } }
@@ -242,23 +239,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public IPageSource[] GetLoadedPages() { return GetWindowPages(); }
 		public int ShiftPages(int count, out bool loaded) { return ShiftWindowLocked(count, out loaded); }
-
-		public void BeginUpdate()
-		{
-			if (updating++ == 0) changedWhileUpdating = false;
-		}
-
-		public void EndUpdate()
-		{
-			if (updating == 0 || --updating > 0) return;
-			if (changedWhileUpdating) base.OnChanged();
-		}
-
-		protected override void OnChanged()
-		{
-			if (updating > 0) changedWhileUpdating = true;
-			else base.OnChanged();
-		}
 
 		protected override FileSystemNode CreatePage(int index)
 		{
@@ -272,12 +252,91 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		protected override void AddItem(FileSystemNode page, FileItem10 item)
 		{
+			item.page = page;
 			page.Items.Add(item);
 		}
 
-		protected override IEnumerable<FileItem10> ItemsOf(FileSystemNode page)
+		public FileItem10 GetItemByKey(string key)
+		{
+			return FindItemByKey(key);
+		}
+
+		/// <summary>
+		/// The loaded item whose FullPath is path.
+		/// </summary>
+		public FileItem10 FindByFullPath(string path)
+		{
+			if (path == null) return null;
+			foreach (FileSystemNode page in Groups)
+				foreach (FileItem10 item in ItemsOf(page))
+					if (item.FullPath == path) return item;
+			return null;
+		}
+
+		protected override IList<FileItem10> ItemsOf(FileSystemNode page)
 		{
 			return page.Items;
+		}
+	}
+
+	/// <summary>
+	/// The paged view of the file system types (ApiTokenEntry records before the sync view is on,
+	/// FileSysTypeRecord after) as FolderLink items on ShellPage pages, under the names its items read it
+	/// by: the window (PageSize), the brackets around a load of an item's relations (BeginLoading,
+	/// EndLoading: the view tells its observers once, at the end), and the EntityFinder through which an
+	/// item that let its record go loads it again by key.
+	/// </summary>
+	public class FileSysTypeCatalog : RecordSetView<ShellPage, FolderLink>
+	{
+		private readonly EntityFinder finder;
+
+		public FileSysTypeCatalog()
+		{
+			finder = new EntityFinder(this);
+		}
+
+		public int PageSize { get { return PageWindow; } set { PageWindow = value; } }
+
+		public void BeginLoading() { BeginUpdate(); }
+		public void EndLoading() { EndUpdate(); }
+
+		protected override ShellPage CreatePage(int index)
+		{
+			return new ShellPage { PageCount = index, Document = this };
+		}
+
+		protected override FolderLink CreateItem(object record, ShellPage page)
+		{
+			return new FolderLink(record as TokenRecord) { Host = page, EntityFinderRef = finder };
+		}
+
+		protected override void AddItem(ShellPage page, FolderLink item)
+		{
+			item.Host = page;
+			page.Items.Add(item);
+		}
+
+		protected override IList<FolderLink> ItemsOf(ShellPage page)
+		{
+			return page.Items;
+		}
+
+		/// <summary>
+		/// What an item holds of its view to load its record again by key.
+		/// </summary>
+		public class EntityFinder
+		{
+			private readonly FileSysTypeCatalog view;
+
+			public EntityFinder(FileSysTypeCatalog view)
+			{
+				this.view = view;
+			}
+
+			public TokenRecord FindByKey(string key)
+			{
+				return view.FindRecord(key) as TokenRecord;
+			}
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace GarreLix.Tests
 	 protected override Rows CreatePage(int index) { return new Rows { Index = index }; }
 	 protected override Row CreateItem(object record, Rows page) { return new Row { Text = (string)record }; }
 	 protected override void AddItem(Rows page, Row item) { page.Items.Add(item); }
-	 protected override IEnumerable<Row> ItemsOf(Rows page) { return page.Items; }
+	 protected override IList<Row> ItemsOf(Rows page) { return page.Items; }
       }
 
       [Fact]
