@@ -30,6 +30,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			Query = query;
 			Sorter = sorter;
 			Priority = priority;
+			if (query != null && query.ColumnStep == null) query.ColumnStep = sorter;
 		}
 
 		public FileNode(IQueryCopy query, AppendResult sorter, int priority, bool isGroup)
@@ -124,6 +125,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IQueryCopy FolderTable { get { return Query; } set { Query = value; } }
 		public IQueryCopy PrimaryDataSource { get { return Query; } set { Query = value; } }
 		public IQueryCopy Builder { get { return Query; } set { Query = value; } }
+		public IQueryCopy Filter { get { return Query; } set { Query = value; } }
 
 		// The sort link, under the families' names.
 		public AppendResult ItemAppender { get { return Sorter; } set { Sorter = value; } }
@@ -150,7 +152,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public AppendResult Appender { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult Stage { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult Accessor { get { return Sorter; } set { Sorter = value; } }
-		public AppendResult Filter { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult QueryBuilder { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult AuxiliaryX { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult Methods { get { return Sorter; } set { Sorter = value; } }

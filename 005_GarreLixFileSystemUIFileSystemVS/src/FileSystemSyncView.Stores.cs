@@ -1,11 +1,13 @@
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
-	/// The view that the note items (FileItem10) find their relatives again through, by key, and that
-	/// the hub hands the note records' new and changed items to. A host sets it.
+	/// The views that items find their relatives again through, by key, and that the hub hands the
+	/// new and changed items of their records to: the note items (FileItem10, NoteTree) and the
+	/// application contexts (PrinterNode, PrinterTree). A host sets them.
 	/// </summary>
 	public partial class FileSystemSyncView
 	{
 		public static NoteTreeModel NoteTree;
+		public static ApplContextCollection PrinterTree;
 	}
 }

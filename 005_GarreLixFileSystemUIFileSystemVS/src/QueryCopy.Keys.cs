@@ -37,6 +37,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public QueryContext Context { get { return QueryContext; } set { QueryContext = value; } }
 
 		/// <summary>
+		/// The sort link of the column node this copy resolves (the node sets it when it is made with
+		/// both); Parent is that link's column set, which the flat column lists test for a group marker.
+		/// </summary>
+		public AppendResult ColumnStep { get; set; }
+
+		public AppendResult Parent
+		{
+			get { return ColumnStep == null ? null : ColumnStep.ColumnSource; }
+		}
+
+		/// <summary>
 		/// Cleared by a view that takes the copy out of its node's resolution.
 		/// </summary>
 		public bool IsEnabled { get; set; } = true;

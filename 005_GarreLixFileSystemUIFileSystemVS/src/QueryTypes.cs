@@ -7,6 +7,9 @@ global using SortRule = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
 global using IColumnOptions = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
 global using SortableColumn = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
 global using IMenuItem = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
+// ShellDatabaseView's rule lists end with the first group marker of their column set, which it names
+// SortEndRule.
+global using SortEndRule = GarreLix.FileSystem.UI.FileSystemVShellDB.GroupMarker;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -200,6 +203,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual AppendResult CloneWithSet() { return (AppendResult)MemberwiseClone(); }
 		public AppendResult Index { get { return Next; } set { Next = value; } }
 		public bool IsComposite { get { return IsGroupOnly; } set { IsGroupOnly = value; } }
+		public bool IsAggregated { get { return IsGroupOnly; } set { IsGroupOnly = value; } }
 	}
 
 	/// <summary>

@@ -174,8 +174,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		protected object FindRecord(string key)
 		{
+			return FindRecord(d => d is ScriptibleEntity && ((ScriptibleEntity)d).EntityKey == key);
+		}
+
+		/// <summary>
+		/// The first record of the set that match accepts.
+		/// </summary>
+		protected object FindRecord(Func<object, bool> match)
+		{
 			if (records.Count == 0 && source != null) records = source.Cast<object>().ToList();
-			return records.FirstOrDefault(d => d is ScriptibleEntity && ((ScriptibleEntity)d).EntityKey == key);
+			return records.FirstOrDefault(match);
 		}
 
 		/// <summary>

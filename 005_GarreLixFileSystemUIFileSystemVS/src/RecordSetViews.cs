@@ -104,8 +104,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// The paged view of a set of link changes (ShellItemGroup pages of LinkChangeRecord items) that
 	/// FileSystemViewModel, ObjectFileBackupDomain and FileBackupStoreView open, under their names for the
 	/// record set, the window (PageSize, VisiblePageCount, PageWindowSize), the prefetch (PageStep,
-	/// LoadBatchSize), the window's pages and the move. Its items find their record again by key through
-	/// the view's StoreLocator.
+	/// LoadBatchSize), the window's pages and the move, the column build (LoadEntries) and the brackets
+	/// its items put around a load of their relations (SubscribeEvents, UnsubscribeEvents: the view
+	/// tells its observers once, at the end). Its items find their record again by key through the
+	/// view's StoreLocator.
 	/// </summary>
 	public class ColumnSort : RecordSetView<ShellItemGroup, LinkChangeRecord>
 	{
@@ -132,6 +134,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IPageSource[] GetVisiblePages() { return GetWindowPages(); }
 		public IPageSource[] GetPageItems() { return GetWindowPages(); }
 		public int MovePage(int count, out bool loaded) { return ShiftWindowLocked(count, out loaded); }
+		public void LoadEntries(bool rebuild) { InitializeColumns(rebuild); }
+		public void SubscribeEvents() { BeginUpdate(); }
+		public void UnsubscribeEvents() { EndUpdate(); }
 
 		protected override ShellItemGroup CreatePage(int index)
 		{
@@ -336,6 +341,72 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public TokenRecord FindByKey(string key)
 			{
 				return view.FindRecord(key) as TokenRecord;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The paged view of the application contexts (PrinterNode items on SortableItemList18 pages), under
+	/// the names its items and callers give the window (CacheWindowPages), the column build (Load,
+	/// BuildNodes), the brackets around a load of an item's relations (OnLoadingStarted,
+	/// OnLoadingFinished: the view tells its observers once, at the end) and the lookups the hub's
+	/// PrinterTree answers (FindRow, LookupEntry: the loaded item of a key). Its items find their record
+	/// again by label through the view's ViewHost.
+	/// </summary>
+	public class ApplContextCollection : RecordSetView<SortableItemList18, PrinterNode>
+	{
+		private readonly ViewHost host;
+
+		public ApplContextCollection()
+		{
+			host = new ViewHost(this);
+		}
+
+		public int CacheWindowPages { get { return PageWindow; } set { PageWindow = value; } }
+
+		public void Load(bool rebuild) { InitializeColumns(rebuild); }
+		public void BuildNodes(bool rebuild) { InitializeColumns(rebuild); }
+		public void OnLoadingStarted() { BeginUpdate(); }
+		public void OnLoadingFinished() { EndUpdate(); }
+		public PrinterNode FindRow(string key) { return FindItemByKey(key); }
+		public PrinterNode LookupEntry(string key) { return FindItemByKey(key); }
+
+		protected override SortableItemList18 CreatePage(int index)
+		{
+			return new SortableItemList18 { PageCount = index, Owner = this, Items = new ObservableCollection<PrinterNode>() };
+		}
+
+		protected override PrinterNode CreateItem(object record, SortableItemList18 page)
+		{
+			return new PrinterNode(record as PrinterRecord) { page = page, Host = host };
+		}
+
+		protected override void AddItem(SortableItemList18 page, PrinterNode item)
+		{
+			item.page = page;
+			page.Items.Add(item);
+		}
+
+		protected override IList<PrinterNode> ItemsOf(SortableItemList18 page)
+		{
+			return page.Items;
+		}
+
+		/// <summary>
+		/// What an item holds of its view to load its record again by its label.
+		/// </summary>
+		public class ViewHost
+		{
+			private readonly ApplContextCollection view;
+
+			public ViewHost(ApplContextCollection view)
+			{
+				this.view = view;
+			}
+
+			public PrinterRecord __1354163301(string label)
+			{
+				return view.FindRecord(d => d is PrinterRecord && ((PrinterRecord)d)._1529132875 == label) as PrinterRecord;
 			}
 		}
 	}

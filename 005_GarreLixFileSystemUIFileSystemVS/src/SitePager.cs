@@ -1816,8 +1816,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         /// <summary>
         /// This is a filter that contributes nothing. Its string path overload returns an empty
-        /// path, and its column overloads delegate to the column's own sort query, adding one level
-        /// to depth.
+        /// path, and its column overloads delegate to the query of the node the column sorts through
+        /// (SortField), adding one level to depth.
         /// </summary>
         public class EmptyFilter : IQueryCopy
         {
@@ -1851,13 +1851,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             public override string BuildMemberPath(RecordBase item, FileNode column, ref int depth, ref bool isMember, out bool hasValue, out bool succeeded)
             {
                 depth = depth + 1;
-                return column.SortColumn.Query.BuildMemberPath(item, column.SortColumn, ref depth, ref isMember, out hasValue, out succeeded);
+                return column.SortField.Query.BuildMemberPath(item, column.SortField, ref depth, ref isMember, out hasValue, out succeeded);
             }
 
             public override string BuildMemberPath(RecordBase item, FileNode column, bool Prefix, ref int depth, ref bool isMember, out bool hasValue, out bool succeeded)
             {
                 depth = depth + 1;
-                return column.SortColumn.Query.BuildMemberPath(item, column.SortColumn, Prefix, ref depth, ref isMember, out hasValue, out succeeded);
+                return column.SortField.Query.BuildMemberPath(item, column.SortField, Prefix, ref depth, ref isMember, out hasValue, out succeeded);
             }
         }
 
