@@ -111,7 +111,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 column_used = true;
                 // A chained column resolves only the last step of Path when its chain ends here;
                 // otherwise the full path is walked from the item.
-                ItemType row = ResolveTarget(item, column.Parent != null ? column.Parent.IsLast : false);
+                ItemType row = ResolveTarget(item, column.Chain != null ? column.Chain.IsLast : false);
                 switch (column.Name)
                 {
                     case "ApplicationID":

@@ -73,6 +73,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set { pathNodes = value; }
 		}
 
+		/// <summary>
+		/// Appends the node's ordering through its sort link.
+		/// </summary>
+		public void Append<T>(ref IEnumerable<T> items, bool? ascending, out AppendResult last, out bool succeeded)
+		{
+			Sorter.Append<T>(ref items, ascending, out last, out succeeded);
+		}
+
 		public string Path { get; set; }
 		public string Description { get; set; }
 		public bool IsLast { get; set; }
@@ -125,7 +133,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IQueryCopy FolderTable { get { return Query; } set { Query = value; } }
 		public IQueryCopy PrimaryDataSource { get { return Query; } set { Query = value; } }
 		public IQueryCopy Builder { get { return Query; } set { Query = value; } }
-		public IQueryCopy Filter { get { return Query; } set { Query = value; } }
 
 		// The sort link, under the families' names.
 		public AppendResult ItemAppender { get { return Sorter; } set { Sorter = value; } }
@@ -152,6 +159,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public AppendResult Appender { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult Stage { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult Accessor { get { return Sorter; } set { Sorter = value; } }
+		public AppendResult Filter { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult QueryBuilder { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult AuxiliaryX { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult Methods { get { return Sorter; } set { Sorter = value; } }

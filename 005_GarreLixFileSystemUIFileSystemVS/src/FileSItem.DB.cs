@@ -1665,7 +1665,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (!onPath)
                     {
                         AppendResult result;
-                        node.SortKey.Append<ItemType>(ref query, QueryContext.Ascending, out result, out ok);
+                        node.Append<ItemType>(ref query, QueryContext.Ascending, out result, out ok);
                         if (!ok)
                             return;
                     }
@@ -2168,7 +2168,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (FileNode node in selectedNames)
                     {
-                        node.SortKey.Append<ItemType>(ref query, QueryContext.Ascending, out result, out ok);
+                        node.Append<ItemType>(ref query, QueryContext.Ascending, out result, out ok);
                         if (!ok)
                             return null;
                     }
@@ -2227,7 +2227,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (FileNode node in selectedNames)
                     {
-                        node.SortKey.Append<ItemType>(ref query, QueryContext.Ascending, out result, out ok);
+                        node.Append<ItemType>(ref query, QueryContext.Ascending, out result, out ok);
                         if (!ok)
                             return null;
                     }

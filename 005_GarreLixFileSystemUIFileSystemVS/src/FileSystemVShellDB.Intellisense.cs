@@ -36,7 +36,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				// Primary ordering. If an Append sets continueCommand to false, the method returns
 				// null rather than a partial query, so callers must treat null as "abort".
-				QueryContext.Ordering.Append<ItemType>( ref source, ( QueryContext.AccessToDB ), out tmpElement, out continueCommand );
+				QueryContext.SortNode.Append<ItemType>( ref source, ( QueryContext.AccessToDB ), out tmpElement, out continueCommand );
 
 				if( !continueCommand )
 				{

@@ -996,7 +996,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// </summary>
             public override string Match(GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase item, GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode node, ref int count, ref bool handled, out bool isMatch, out bool ok) {
                 count = (count + 1);
-                return node.Target.Filter.Match(item, node.Target, ref count, ref handled, out isMatch, out ok);
+                return node.Target.Query.Match(item, node.Target, ref count, ref handled, out isMatch, out ok);
             }
         }
     }

@@ -471,35 +471,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An item of SortedItemList's pages: the flags its page splits the directory and file lists by, the
-	/// values it sorts by, and the hooks its page calls when it joins, leaves or is refreshed.
-	/// </summary>
-	public class ListItem3 : RecordItemBase
-	{
-		public bool IsDirectory { get; set; }
-		public bool IsFile { get; set; }
-		public string OnlyOneID { get; set; }
-		public string LegalFileName { get; set; }
-		public int Count { get; set; }
-		public System.DateTime? CreationDate { get; set; }
-		public bool isReadOnlyFlag { get; set; }
-
-		public void AttachPropertyChangedEvent()
-		{
-		}
-
-		public void DetachPropertyChangedEvent()
-		{
-		}
-
-		public void ResetByPropertyChangedEvent()
-		{
-		}
-
-		public override string DisplayName { get { return LegalFileName ?? string.Empty; } }
-	}
-
-	/// <summary>
 	/// An item of SortableFileList2's pages over one agent or access role record (AgentRecord, AccessRole),
 	/// as the hub makes it: the record (Data), the flags the hub and the page set and read (its two view
 	/// flags under their hidden names), the values the page sorts by (the agent's columns where the record

@@ -1,3 +1,6 @@
+// EncryptedItem's exif view (FileListView12) has ImageExifItem pages, which EncryptedItem and
+// ExecutableItem name FileExif.
+global using FileExif = GarreLix.FileSystem.UI.FileSystemVShellDB.ImageExifItem;
 using System.Collections;
 using System.Collections.ObjectModel;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;

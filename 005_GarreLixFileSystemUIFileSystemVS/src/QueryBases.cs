@@ -321,7 +321,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		public Expression<Func<ItemType, bool>> FilterExpression { get; set; }
-		public ParameterExpression Parameter { get { return ParameterExpr; } set { ParameterExpr = value; } }
 
 		// The filter, its compiled form and the lambda parameter, under the families' names.
 		public Expression<Func<ItemType, bool>> __1510851633 { get { return FilterExpression; } set { FilterExpression = value; } }

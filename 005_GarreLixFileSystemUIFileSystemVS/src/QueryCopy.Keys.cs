@@ -37,6 +37,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public QueryContext Context { get { return QueryContext; } set { QueryContext = value; } }
 
 		/// <summary>
+		/// The lambda parameter the copy's filters are built over, under the name most copies hand on.
+		/// </summary>
+		public System.Linq.Expressions.ParameterExpression Parameter { get { return ParameterExpr; } set { ParameterExpr = value; } }
+
+		/// <summary>
 		/// The sort link of the column node this copy resolves (the node sets it when it is made with
 		/// both); Parent is that link's column set, which the flat column lists test for a group marker.
 		/// </summary>
@@ -45,6 +50,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public AppendResult Parent
 		{
 			get { return ColumnStep == null ? null : ColumnStep.ColumnSource; }
+		}
+
+		/// <summary>
+		/// Appends the ordering of the column this copy resolves, through its sort link; a copy that
+		/// resolves none leaves items as they are.
+		/// </summary>
+		public void Append<T>(ref IEnumerable<T> items, bool? ascending, out AppendResult last, out bool succeeded)
+		{
+			last = null;
+			succeeded = true;
+			if (ColumnStep != null) ColumnStep.Append<T>(ref items, ascending, out last, out succeeded);
 		}
 
 		/// <summary>

@@ -993,7 +993,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             public override string Match(RecordBase item, FileNode node, ref int index, ref bool handled, out bool found, out bool success)
             {
                 index++;
-                return node.Inner.Filter.Match(item, node.Inner, ref index, ref handled, out found, out success);
+                return node.Inner.Query.Match(item, node.Inner, ref index, ref handled, out found, out success);
             }
         }
     }
