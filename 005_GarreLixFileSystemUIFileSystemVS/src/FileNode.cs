@@ -30,6 +30,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			Query = query;
 			Sorter = sorter;
 			Priority = priority;
+			if (query != null && query.ColumnStep == null) query.ColumnStep = sorter;
 		}
 
 		public FileNode(IQueryCopy query, AppendResult sorter, int priority, bool isGroup)
@@ -70,6 +71,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return path.ToArray();
 			}
 			set { pathNodes = value; }
+		}
+
+		/// <summary>
+		/// Appends the node's ordering through its sort link.
+		/// </summary>
+		public void Append<T>(ref IEnumerable<T> items, bool? ascending, out AppendResult last, out bool succeeded)
+		{
+			Sorter.Append<T>(ref items, ascending, out last, out succeeded);
 		}
 
 		public string Path { get; set; }
