@@ -1986,6 +1986,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             
             public abstract ItemInfo FindRecord(string id);
             
+            /// <summary>
+            /// Parses the last record's key text into root (ParseCriteria); null when it doesn't parse.
+            /// </summary>
+            public FilterExpression ParseKey(FilterExpression root, string keyText) {
+                return this.ParseCriteria(root, keyText);
+            }
+            
             public override string TypeKey {
                 get {
                     return "__1522205008";
@@ -2064,7 +2071,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// after the last record. Queryable sources get expressions, so LINQ to SQL can translate
         /// them; in-memory sources get compiled delegates.
         /// </summary>
-        public abstract class DataSource<ItemType> : DataSourceBase where ItemType : ItemInfo {
+        public abstract class DataSource<ItemType> : DataSourceBase where ItemType : RecordBase, ItemInfo {
             
             public abstract IEnumerable<ItemType> GetRecords(ItemInfo last, out bool ok);
             
@@ -2741,7 +2748,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// Orders by _266192267, appends the named key columns that are not already in the sort
         /// chain, then restricts the result to the current filter and to the rows after last.
         /// </summary>
-        public class NameOrderedSource<ItemType> : DataSource<ItemType> where ItemType : ItemInfo {
+        public class NameOrderedSource<ItemType> : DataSource<ItemType> where ItemType : RecordBase, ItemInfo {
             
             protected string[] selectedNames = null;
             
@@ -2857,7 +2864,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
-        public class DateOrderedSource<ItemType> : DataSource<ItemType> where ItemType : ItemInfo {
+        public class DateOrderedSource<ItemType> : DataSource<ItemType> where ItemType : RecordBase, ItemInfo {
             
             protected string[] selectedNames = null;
             
@@ -2966,7 +2973,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
-        public class VersionOrderedSource<ItemType> : DataSource<ItemType> where ItemType : ItemInfo {
+        public class VersionOrderedSource<ItemType> : DataSource<ItemType> where ItemType : RecordBase, ItemInfo {
             
             protected string[] selectedNames = null;
             
@@ -3080,7 +3087,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// linked member and sorts by the linked record's keys, and then every key column is
         /// appended as a tie-breaker, even ones already in the chain.
         /// </summary>
-        public class ProjectedSourceA<ItemType> : DataSource<ItemType> where ItemType : ItemInfo {
+        public class ProjectedSourceA<ItemType> : DataSource<ItemType> where ItemType : RecordBase, ItemInfo {
             
             public override string TypeKey {
                 get {
@@ -3195,7 +3202,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// <summary>
         /// Same flow as ProjectedSourceA, used for the FileNode_FileID link.
         /// </summary>
-        public class ProjectedSourceB<ItemType> : DataSource<ItemType> where ItemType : ItemInfo {
+        public class ProjectedSourceB<ItemType> : DataSource<ItemType> where ItemType : RecordBase, ItemInfo {
             
             public override string TypeKey {
                 get {
@@ -3308,7 +3315,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// <summary>
         /// Same flow as ProjectedSourceA, used for the FileNode_SavedFileID link.
         /// </summary>
-        public class ProjectedSourceC<ItemType> : DataSource<ItemType> where ItemType : ItemInfo {
+        public class ProjectedSourceC<ItemType> : DataSource<ItemType> where ItemType : RecordBase, ItemInfo {
             
             public override string TypeKey {
                 get {
@@ -4108,7 +4115,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// </summary>
             protected override void BuildItems() {
                 this.view = new FileBackupStoreView();
-                this.view.LoadBackupColumns(true);
+                this.view.LoadEntries(true);
                 List<AppendResult> items = new List<AppendResult>();
                 foreach (FileNode node in this.view.SortedItems) {
                     items.Add(node.ItemAppender);

@@ -90,7 +90,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             List<ListItem> ModifiedRecords = new List< ListItem >();
             AudioRecordAlt Source;
             ListItem LinqInterfaceRecord;
-            foreach (AudioRecordAlt Source_loopVariable in SourceEntitySetList.Where(d => ! d.IsPinned))
+            foreach (AudioRecordAlt Source_loopVariable in SourceEntitySetList.Where(d => d.IsPinned != true))
             {
                 Source = Source_loopVariable;
                 LinqInterfaceRecord = ListItem.Create(true);
@@ -107,7 +107,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 PartApplier.AddSelectedItems(ModifiedRecords.ToArray());
                 ModifiedRecords.Clear();
             }
-            foreach (AudioRecordAlt Source_loopVariable in SourceEntitySetList.Where(d => d.IsPinned))
+            foreach (AudioRecordAlt Source_loopVariable in SourceEntitySetList.Where(d => d.IsPinned == true))
             {
                 Source = Source_loopVariable;
                 LinqInterfaceRecord = new ListItem((FileRecord22)Source);
@@ -447,7 +447,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             List<FileItem5> ModifiedRecords = new List< FileItem5 >();
             FileIdOnlyRecord Source;
             FileItem5 LinqInterfaceRecord;
-            foreach (FileIdOnlyRecord Source_loopVariable in SourceEntitySetList.Where(d => ! d.IsPinned))
+            foreach (FileIdOnlyRecord Source_loopVariable in SourceEntitySetList.Where(d => d.IsPinned != true))
             {
                 Source = Source_loopVariable;
                 LinqInterfaceRecord = FileItem5.New(true);
@@ -464,7 +464,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 FolderApplier.AddItems(ModifiedRecords.ToArray());
                 ModifiedRecords.Clear();
             }
-            foreach (FileIdOnlyRecord Source_loopVariable in SourceEntitySetList.Where(d => d.IsPinned))
+            foreach (FileIdOnlyRecord Source_loopVariable in SourceEntitySetList.Where(d => d.IsPinned == true))
             {
                 Source = Source_loopVariable;
                 LinqInterfaceRecord = new FileItem5((FileMetadata)Source);

@@ -21,7 +21,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			
 			GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord3 record;
 			Item2 item;
-			foreach(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord3 entity in records.Where(e => !e.IsPinned)) {
+			foreach(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord3 entity in records.Where(e => e.IsPinned != true)) {
 				record = entity;
 				item=Item2.CreateInstance(true);
 				item.Entity=record;
@@ -36,7 +36,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				items.Clear();
 			} 
 			
-			foreach(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord3 entity in records.Where(e => e.IsPinned)) {
+			foreach(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord3 entity in records.Where(e => e.IsPinned == true)) {
 				record = entity;
 				item=new Item2(record);
 				
@@ -404,7 +404,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			
 			GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord4 record;
 			DeclinedItemArgs item;
-			foreach(GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord4 entity in records.Where(e => !e.IsPinned)) {
+			foreach(GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord4 entity in records.Where(e => e.IsPinned != true)) {
 				record = entity;
 				item=DeclinedItemArgs.CreateInstance(true);
 				item.Entity=record;
@@ -419,7 +419,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				items.Clear();
 			} 
 			
-			foreach(GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord4 entity in records.Where(e => e.IsPinned)) {
+			foreach(GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord4 entity in records.Where(e => e.IsPinned == true)) {
 				record = entity;
 				item=new DeclinedItemArgs(record);
 				

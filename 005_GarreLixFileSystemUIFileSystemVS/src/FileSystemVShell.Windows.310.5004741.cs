@@ -300,18 +300,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				success = true;
 				if (QueryContext.IsAscending) {
 					if (Source is System.Linq.IQueryable<ItemType>) {
-						d = System.Linq.Queryable.OrderBy<ItemType, bool>(System.Linq.Queryable.AsQueryable<ItemType>(Source), r => r.Flag);
+						d = System.Linq.Queryable.OrderBy<ItemType, bool?>(System.Linq.Queryable.AsQueryable<ItemType>(Source), r => r.Flag);
 					}
 					else {
-						d = System.Linq.Enumerable.OrderBy<ItemType, bool>(Source, SelectFlagAscending);
+						d = System.Linq.Enumerable.OrderBy<ItemType, bool?>(Source, SelectFlagAscending);
 					}
 				}
 				else {
 					if (Source is System.Linq.IQueryable<ItemType>) {
-						d = System.Linq.Queryable.OrderByDescending<ItemType, bool>(System.Linq.Queryable.AsQueryable<ItemType>(Source), r => r.Flag);
+						d = System.Linq.Queryable.OrderByDescending<ItemType, bool?>(System.Linq.Queryable.AsQueryable<ItemType>(Source), r => r.Flag);
 					}
 					else {
-						d = System.Linq.Enumerable.OrderByDescending<ItemType, bool>(Source, SelectFlagDescending);
+						d = System.Linq.Enumerable.OrderByDescending<ItemType, bool?>(Source, SelectFlagDescending);
 					}
 				}
 				if (QueryContext.CurrentSortNode != null) {
@@ -371,13 +371,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// The two flag selectors are identical. OrderBy or OrderByDescending sets the
 			/// direction.
 			/// </summary>
-			private static bool SelectFlagAscending(ItemType d) {
-				bool dG;
+			private static bool? SelectFlagAscending(ItemType d) {
+				bool? dG;
 				dG=d.Flag;
 				return dG;
 			}
-			private static bool SelectFlagDescending(ItemType d) {
-				bool dG;
+			private static bool? SelectFlagDescending(ItemType d) {
+				bool? dG;
 				dG=d.Flag;
 				return dG;
 			}

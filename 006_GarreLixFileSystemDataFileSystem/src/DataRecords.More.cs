@@ -55,7 +55,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>
 	/// A file backup (FileSys.FileBackup: ItemEntry and EntryChangeArgs) as the backup pages list it: its
-	/// BackupID (_266192267), its change, and the pinned and stale marks the pages keep on it.
+	/// BackupID (_266192267), BackupDate (__197663716), VersionInfo (_932990359), SavedFileID (_310014389),
+	/// its change, and the pinned and stale marks the pages keep on it.
 	/// </summary>
 	public interface ItemInfo : INotifyPropertyChanged
 	{
@@ -63,6 +64,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		ChangeKind ChangeState { get; set; }
 		bool IsPinned { get; set; }
 		bool IsStale { get; set; }
+		DateTime __197663716 { get; set; }
+		string _932990359 { get; set; }
+		string _310014389 { get; set; }
 	}
 
 	public partial class ItemEntry : ItemInfo
