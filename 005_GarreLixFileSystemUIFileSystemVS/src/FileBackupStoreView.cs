@@ -928,6 +928,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public abstract class StoreQueryBase : IQueryCopy
         {
             public abstract ItemSummary FindById(string id);
+            /// <summary>
+            /// The row with this StoreID, under the name the store's items reload their row by.
+            /// </summary>
+            public ItemSummary GetByPrimaryKey(string id) { return FindById(id); }
             public override string TypeKey
             {
                 get { return "__249887607"; }

@@ -176,7 +176,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             protected string[] FilterNames = null;
 
-            public ApplicationIdFieldSource(string[] filterNames) { FilterNames = filterNames; }
+            public ApplicationIdFieldSource(params string[] filterNames) { FilterNames = filterNames; }
             /// <summary>
             /// The copy shares the FilterNames array and ParameterExpr with this instance and does
             /// not copy them.
@@ -317,7 +317,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             protected string[] FilterNames = null;
 
-            public CompositeKeySource(string[] filterNames) { FilterNames = filterNames; }
+            public CompositeKeySource(params string[] filterNames) { FilterNames = filterNames; }
             /// <summary>
             /// The copy shares FilterNames and ParameterExpr with the source instance.
             /// </summary>
@@ -450,7 +450,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             protected string[] FilterNames = null;
 
-            public AndFilter(string[] filterNames) { FilterNames = filterNames; }
+            public AndFilter(params string[] filterNames) { FilterNames = filterNames; }
             /// <summary>
             /// The copy shares FilterNames and ParameterExpr with the source instance.
             /// </summary>

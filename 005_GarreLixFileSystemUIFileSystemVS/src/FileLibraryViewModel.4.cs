@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
            
             protected string[] SelectedFields = null;
 
-            public CompositeKeyIndexSource(string[] selectedFields)
+            public CompositeKeyIndexSource(params string[] selectedFields)
             {
                 this.SelectedFields = selectedFields;
 

@@ -696,7 +696,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// Query with a list of column names.
 			/// </summary>
 			/// <param name="names">Column names.</param>
-			public FileIdFieldSource(string[] names)
+			public FileIdFieldSource(params string[] names)
 			{
 				FilterNames = names;
 			}

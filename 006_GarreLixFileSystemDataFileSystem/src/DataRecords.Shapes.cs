@@ -61,7 +61,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An access record (FileItem2, FolderItem2) as the folder nodes of the access security view show it.
+	/// An access record (FileItem2, FolderItem2) as the folder nodes of the access security view show it, and
+	/// its columns under the names the access sources' filters give them (AccessorID __786262904, GlobalID
+	/// __477368715, ContainerID _1462804541, ControlType _1400332094, IsDataRecovered __538537694, TokenName
+	/// __1804580148, KeyData _557062667, SessionState _1578177539, UserNote __429632376).
 	/// </summary>
 	public interface DataRecord8 : INotifyPropertyChanged
 	{
@@ -79,6 +82,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		string _1903819935 { get; }
 		bool IsEnabled { get; }
 		bool IsPinned { get; }
+		bool IsDeleted { get; }
+		string __786262904 { get; }
+		string __477368715 { get; }
+		string _1462804541 { get; }
+		string _1400332094 { get; }
+		bool __538537694 { get; }
+		string __1804580148 { get; }
+		Binary _557062667 { get; }
+		string _1578177539 { get; }
+		string __429632376 { get; }
 	}
 
 	/// <summary>
