@@ -544,7 +544,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             DataRecord8 lastRecord = null;
             // Paging is keyed on the last record of the previous page, so pages must be fetched in
             // order; here the record comes from the last page's LastItem node.
-            if (groups != null && groups.Count > 0) lastRecord = groups[groups.Count - 1].LastItem.Record;
+            if (groups != null && groups.Count > 0) lastRecord = groups[groups.Count - 1].LastItem.Entity;
 
             for (int i = 0; i < pagesPerFetch; i++)
             {
@@ -606,7 +606,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (record.IsPinned)
                     {
                         if (filterCache.TryGetValue(record.Key.ToString(), out node))
-                            node.Record = record;
+                            node.Entity = record;
                         else
                         {
                             node = new FolderNode(record);
@@ -790,7 +790,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (record.IsPinned)
                 {
                     if (filterCache.TryGetValue(record.Key.ToString(), out node))
-                        node.Record = record;
+                        node.Entity = record;
                     else
                     {
                         node = new FolderNode(record);
@@ -848,7 +848,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 DataRecord8 record = provider.ResolveTarget(key);
                 // A key that resolves to nothing keeps the old record but still rebinds the
                 // source.
-                if (record != null) item.Record = record;
+                if (record != null) item.Entity = record;
                 item.ContextReference = provider;
             }
         }
@@ -868,7 +868,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Resolved nodes share filterCache with pinned page items, so a key lookup and a
                 // page load return the same node.
                 if (filterCache.TryGetValue(record.Key.ToString(), out node))
-                    node.Record = record;
+                    node.Entity = record;
                 else
                 {
                     node = new FolderNode(record);

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	public partial class FileLibraryViewModel
+	{
+		/// <summary>
+		/// A file's handler rows, before the sync view is on (EntrySource) and once it is (AccountSource),
+		/// under the names the file wrappers hand them in by.
+		/// </summary>
+		public IEnumerable<AuditRecord> FileRecords { get { return EntrySource; } set { EntrySource = value; } }
+		public IEnumerable<ColumnDescriptor> FileEntries { get { return AccountSource; } set { AccountSource = value; } }
+
+		/// <summary>
+		/// The hub's new and changed handler wrappers (AddItems, NotifyChanged) under the names the
+		/// views that hand them on call.
+		/// </summary>
+		public void AddEntries(EntryWrapper[] items) { AddItems(items); }
+		public void NotifyEntriesChanged(EntryWrapper[] items) { NotifyChanged(items); }
+		public void UpdateItems(EntryWrapper[] items) { NotifyChanged(items); }
+	}
+}
