@@ -62,16 +62,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// FileItem5 rows (PagedFileView), FileEntry10 rows (FileListView15), ListItem2 rows
 		/// (ReferenceChainHost), FileItem4 rows (FileMessageViewModel), AttachmentLink rows
 		/// (SitePager), FileItem12 rows (DataSourceView), FileSystemDataSource rows (FileFilterCatalog),
-		/// FileEntryViewModel rows (FileNodeDataStream) and FileItemView rows (FileListView10).
+		/// FileEntryViewModel rows (FileNodeDataStream) and FileItemView rows (FileListView10). The page
+		/// holder beside an applier is the view whose pages the handler opens: FileListView's SortableFileList
+		/// (PartChanges), FileListFilter's EMailItem (FolderTree2), FileColumns' ShellItemModel
+		/// (ShareEntryChanges), FileListView4's StepSequencer (FolderEntryChanges).
 		/// </summary>
 		public static AppInfoGrid FileApplier;
 		public static AppInfoGrid FileChanges;
 		public static AudioColumns PartApplier;
-		public static AudioColumns PartChanges;
+		public static FileListView PartChanges;
 		public static AudioStreamViewModel FileItemWriter;
 		public static AudioStreamViewModel FileItemRoot;
 		public static ShellDatabaseView FolderSink;
-		public static ShellDatabaseView FolderTree2;
+		public static FileListFilter FolderTree2;
 		public static FileListView2 FileSink;
 		public static FileListView3 FileTree2;
 		public static FileListView17 ShareTree2;
@@ -79,7 +82,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public static FileListView12 VolumeSink;
 		public static FileListControl2 LinkTree;
 		public static FileBrowserViewModel ShareEntryApplier;
-		public static FileBrowserViewModel ShareEntryChanges;
+		public static FileColumns ShareEntryChanges;
 		public static FileListView4 FolderEntryChanges;
 		public static PagedFileView FolderApplier;
 		public static FileListView15 LinkItemRoot;
