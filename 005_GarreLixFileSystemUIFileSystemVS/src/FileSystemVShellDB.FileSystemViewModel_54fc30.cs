@@ -585,12 +585,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public string GetPath(string separator)
 		{
-			string result = GetNodeName(false);
+			string result = GetDisplayName(false);
 			// Each step reads Parent, which may look the parent up again when its cache is stale
 			// or modified.
 			for(FileSystemViewModel parent = Parent; parent != null; parent = parent.Parent)
 			{
-				result = parent.GetNodeName(false) + separator + result;
+				result = parent.GetDisplayName(false) + separator + result;
 			}
 			return result;
 		}

@@ -76,11 +76,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// <summary>
 			/// Filter and cast test the same type, so the projected sequence never holds nulls.
 			/// </summary>
-			private static bool IsFolderItem(FileSystemItem d)
+			private static bool IsFolderItem(Data.FileSystemVShellDB.FileSystemItem d)
 			{
 				return d is FileEntry12;
 			}
-			private static FileEntry12 AsFolderItem(FileSystemItem d)
+			private static FileEntry12 AsFolderItem(Data.FileSystemVShellDB.FileSystemItem d)
 			{
 				return d as FileEntry12;
 			}
@@ -139,11 +139,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				Owner.customVideoStreamCache = new FileListView15();
 			}
-			private static bool IsFileItem(FileSystemItem d)
+			private static bool IsFileItem(Data.FileSystemVShellDB.FileSystemItem d)
 			{
 				return d is FileItem;
 			}
-			private static FileItem AsFileItem(FileSystemItem d)
+			private static FileItem AsFileItem(Data.FileSystemVShellDB.FileSystemItem d)
 			{
 				return d as FileItem;
 			}
@@ -200,11 +200,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				Owner.eMailCache = new FileListFilter();
 			}
-			private static bool IsShareItem(FileSystemItem d)
+			private static bool IsShareItem(Data.FileSystemVShellDB.FileSystemItem d)
 			{
 				return d is FileEntry2;
 			}
-			private static FileEntry2 AsShareItem(FileSystemItem d)
+			private static FileEntry2 AsShareItem(Data.FileSystemVShellDB.FileSystemItem d)
 			{
 				return d as FileEntry2;
 			}

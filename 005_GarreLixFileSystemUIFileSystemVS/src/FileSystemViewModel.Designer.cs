@@ -11,7 +11,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public partial class FileSystemViewModel : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged {
 
 		private sealed partial class CacheRefreshOperation {
-			private static FileRecord23 CastToRootEntry(FileSystemItem d) => d as FileRecord23;
+			private static FileRecord23 CastToRootEntry(Data.FileSystemVShellDB.FileSystemItem d) => d as FileRecord23;
 		}
 
 		private sealed class FolderLoadContext {
@@ -53,8 +53,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Owner.customAppDataCache = new FileListView4();
 			}
 
-			private static bool IsFolderEntry(FileSystemItem d) => d is FileEntry5;
-			private static FileEntry5 AsFolderEntry(FileSystemItem d) => d as FileEntry5;
+			private static bool IsFolderEntry(Data.FileSystemVShellDB.FileSystemItem d) => d is FileEntry5;
+			private static FileEntry5 AsFolderEntry(Data.FileSystemVShellDB.FileSystemItem d) => d as FileEntry5;
 		}
 
 		private sealed class CountsRefreshOperation {
@@ -96,8 +96,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Owner.countsCache = new FileListView13();
 			}
 
-			private static bool IsFileEntry(FileSystemItem d) => d is FileEntry4;
-			private static FileEntry4 AsFileEntry(FileSystemItem d) => d as FileEntry4;
+			private static bool IsFileEntry(Data.FileSystemVShellDB.FileSystemItem d) => d is FileEntry4;
+			private static FileEntry4 AsFileEntry(Data.FileSystemVShellDB.FileSystemItem d) => d as FileEntry4;
 		}
 
 		private sealed class LinkLoadContext {
@@ -139,8 +139,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Owner.extFileWebUrls = new FileListControl();
 			}
 
-			private static bool IsLinkEntry(FileSystemItem d) => d is FileRecord7;
-			private static FileRecord7 AsLinkEntry(FileSystemItem d) => d as FileRecord7;
+			private static bool IsLinkEntry(Data.FileSystemVShellDB.FileSystemItem d) => d is FileRecord7;
+			private static FileRecord7 AsLinkEntry(Data.FileSystemVShellDB.FileSystemItem d) => d as FileRecord7;
 		}
 
 		private sealed class DriveLoadContext {
@@ -182,8 +182,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Owner.extFileWebUrlIEs = new FileListView8();
 			}
 
-			private static bool IsDriveEntry(FileSystemItem d) => d is FileRecord13;
-			private static FileRecord13 AsDriveEntry(FileSystemItem d) => d as FileRecord13;
+			private static bool IsDriveEntry(Data.FileSystemVShellDB.FileSystemItem d) => d is FileRecord13;
+			private static FileRecord13 AsDriveEntry(Data.FileSystemVShellDB.FileSystemItem d) => d as FileRecord13;
 		}
 
 		private sealed class ArchiveLoadContext {
@@ -225,8 +225,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Owner.detailCache = new FileListView12();
 			}
 
-			private static bool IsArchiveEntry(FileSystemItem d) => d is FileEntry15;
-			private static FileEntry15 AsArchiveEntry(FileSystemItem d) => d as FileEntry15;
+			private static bool IsArchiveEntry(Data.FileSystemVShellDB.FileSystemItem d) => d is FileEntry15;
+			private static FileEntry15 AsArchiveEntry(Data.FileSystemVShellDB.FileSystemItem d) => d as FileEntry15;
 		}
 
 		private sealed class HistoryRefreshOperation {
@@ -268,8 +268,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Owner.extFileVectorGraphics = new FileListView7();
 			}
 
-			private static bool IsImageEntry(FileSystemItem d) => d is FileEntry3;
-			private static FileEntry3 AsImageEntry(FileSystemItem d) => d as FileEntry3;
+			private static bool IsImageEntry(Data.FileSystemVShellDB.FileSystemItem d) => d is FileEntry3;
+			private static FileEntry3 AsImageEntry(Data.FileSystemVShellDB.FileSystemItem d) => d as FileEntry3;
 		}
 
 		private sealed class DocumentLoadContext {
@@ -311,8 +311,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Owner.audioStreamCache = new FileListView();
 			}
 
-			private static bool IsDocumentEntry(FileSystemItem d) => d is AudioRecord;
-			private static AudioRecord AsDocumentEntry(FileSystemItem d) => d as AudioRecord;
+			private static bool IsDocumentEntry(Data.FileSystemVShellDB.FileSystemItem d) => d is AudioRecord;
+			private static AudioRecord AsDocumentEntry(Data.FileSystemVShellDB.FileSystemItem d) => d as AudioRecord;
 		}
 
 		private sealed class MediaLoadContext {
@@ -354,8 +354,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Owner.auditCache = new FileListView6();
 			}
 
-			private static bool IsMediaEntry(FileSystemItem d) => d is FileEntry10;
-			private static FileEntry10 AsMediaEntry(FileSystemItem d) => d as FileEntry10;
+			private static bool IsMediaEntry(Data.FileSystemVShellDB.FileSystemItem d) => d is FileEntry10;
+			private static FileEntry10 AsMediaEntry(Data.FileSystemVShellDB.FileSystemItem d) => d as FileEntry10;
 		}
 
 		private sealed partial class FolderEntryAsyncState {
