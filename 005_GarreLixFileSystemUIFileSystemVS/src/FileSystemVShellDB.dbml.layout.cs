@@ -17,6 +17,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		
 		public partial class NameSortedQuery2<ItemType> : FileSystemVShellView.FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
+			/// <summary>
+			/// As in PathSource: Clone passes this same array instance on.
+			/// </summary>
+			protected string[] FilterNames = null;
+
+			public NameSortedQuery2(string[] filterNames)
+			{
+				FilterNames = filterNames;
+			}
+
+			public override IQueryCopy Clone()
+			{
+				return new FileSystemVShellView.NameSortedQuery2<ItemType>(FilterNames)
+				{
+					ParameterExpr = ParameterExpr
+				};
+			}
 
 			/// <summary>
 			/// Sorts Source by one record field in the direction set by QueryContext.SortAscending,
