@@ -278,9 +278,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	/// <summary>
 	/// The filter's compiled form, and the test of one item against it under the names the families
-	/// call it by (ExtraFilter(d), BaseFilter(d)): the same names read without a call are the filter's
-	/// expression (QueryBase), which hides these everywhere but in a call. No filter lets every item
-	/// through.
+	/// call it by (ExtraFilter(d), BaseFilter(d)): the same names read without a call are the filter
+	/// itself (QueryBase, a QueryFilter), which hides these everywhere but in a call. No filter lets
+	/// every item through.
 	/// </summary>
 	public abstract class QueryFilterTest<ItemType> : IQueryCopy
 	{
@@ -294,6 +294,51 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool BaseFilter(ItemType item)
 		{
 			return ExtraFilter(item);
+		}
+	}
+
+	/// <summary>
+	/// A query's filter as the families read it under ExtraFilter and BaseFilter: its expression (Body,
+	/// Parameters; it converts to the expression for a query source) and its compiled form (it converts
+	/// to the predicate for a sequence in memory). A query without a filter reads null.
+	/// </summary>
+	public sealed class QueryFilter<ItemType>
+	{
+		private QueryFilter(Expression<Func<ItemType, bool>> expression, Func<ItemType, bool> predicate)
+		{
+			Expression = expression;
+			Predicate = predicate ?? expression.Compile();
+		}
+
+		public Expression<Func<ItemType, bool>> Expression { get; private set; }
+		public Func<ItemType, bool> Predicate { get; private set; }
+		public System.Linq.Expressions.Expression Body { get { return Expression.Body; } }
+		public System.Collections.ObjectModel.ReadOnlyCollection<ParameterExpression> Parameters { get { return Expression.Parameters; } }
+
+		internal static QueryFilter<ItemType> Of(QueryBase<ItemType> query)
+		{
+			return query.FilterExpression == null ? null : new QueryFilter<ItemType>(query.FilterExpression, query.FilterPredicate);
+		}
+
+		internal static void Set(QueryBase<ItemType> query, QueryFilter<ItemType> filter)
+		{
+			query.FilterExpression = filter == null ? null : filter.Expression;
+			query.FilterPredicate = filter == null ? null : filter.Predicate;
+		}
+
+		public static implicit operator Expression<Func<ItemType, bool>>(QueryFilter<ItemType> filter)
+		{
+			return filter == null ? null : filter.Expression;
+		}
+
+		public static implicit operator Func<ItemType, bool>(QueryFilter<ItemType> filter)
+		{
+			return filter == null ? null : filter.Predicate;
+		}
+
+		public static implicit operator QueryFilter<ItemType>(Expression<Func<ItemType, bool>> expression)
+		{
+			return expression == null ? null : new QueryFilter<ItemType>(expression, null);
 		}
 	}
 
@@ -325,9 +370,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		// The filter, its compiled form and the lambda parameter, under the families' names.
 		public Expression<Func<ItemType, bool>> __1510851633 { get { return FilterExpression; } set { FilterExpression = value; } }
 		public Expression<Func<ItemType, bool>> ExtraFilterExpression { get { return FilterExpression; } set { FilterExpression = value; } }
-		public new Expression<Func<ItemType, bool>> ExtraFilter { get { return FilterExpression; } set { FilterExpression = value; } }
+		public new QueryFilter<ItemType> ExtraFilter { get { return QueryFilter<ItemType>.Of(this); } set { QueryFilter<ItemType>.Set(this, value); } }
 		public Expression<Func<ItemType, bool>> BaseFilterExpression { get { return FilterExpression; } set { FilterExpression = value; } }
-		public new Expression<Func<ItemType, bool>> BaseFilter { get { return FilterExpression; } set { FilterExpression = value; } }
+		public new QueryFilter<ItemType> BaseFilter { get { return QueryFilter<ItemType>.Of(this); } set { QueryFilter<ItemType>.Set(this, value); } }
 		public Expression<Func<ItemType, bool>> _FilterExpression { get { return FilterExpression; } set { FilterExpression = value; } }
 		public Expression<Func<ItemType, bool>> AdvancedFilterExpression { get { return FilterExpression; } set { FilterExpression = value; } }
 		public Expression<Func<ItemType, bool>> ExtraFilterExpr { get { return FilterExpression; } set { FilterExpression = value; } }
