@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					foreach (var _Column in columns)
 					{
-						_Column.SortOrder.Append<ItemType>(ref _Source_, QueryContext.Ascending, out _UI_OrderBy, out __Valid);
+						_Column.Sorter.Append<ItemType>(ref _Source_, QueryContext.Ascending, out _UI_OrderBy, out __Valid);
 						if (!__Valid) return null;
 					}
 				}
@@ -61,7 +61,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						_ColumnNames.Add (_Column.Name);
 				}
 
-				this._UI_ComposeWhereCondition(_Entry, _ColumnNames.ToArray(), _ParameterExpression,
+				this.BuildPredicate(_Entry, _ColumnNames.ToArray(), _ParameterExpression,
 																out _UI_WhereCondition, out _UI_LargeUnit_WhereCondition_Original, out __Valid);
 
 				if (!__Valid)

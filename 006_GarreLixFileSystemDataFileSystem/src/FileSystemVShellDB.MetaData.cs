@@ -10,7 +10,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
     /// File Executable - EXE or program that processes/transforms this file only
     /// </summary>
     [global::System.Runtime.Serialization.DataContractAttribute(Name="FileExecutable")]
-    public class FileExecutable2 : FileApplication, INotifyPropertyChanging, INotifyPropertyChanged
+    public class FileExecutable2 : FileRecord26, INotifyPropertyChanging, INotifyPropertyChanged
     {
         private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
 
@@ -645,10 +645,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
     /// Common shape of executable association rows. Identity is the pair of ApplicationId and
     /// FileId.
     /// </summary>
-    public abstract class ExecutableItemBase : ScriptibleEntity
+    public abstract class ExecutableItemBase : TableRecord
     {
-        public abstract event PropertyChangingEventHandler PropertyChanging;
-        public abstract event PropertyChangedEventHandler PropertyChanged;
+        public abstract override event PropertyChangingEventHandler PropertyChanging;
+        public abstract override event PropertyChangedEventHandler PropertyChanged;
 
         public abstract string ApplicationId { get; set; }
 
