@@ -531,4 +531,52 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 		}
 	}
+
+	/// <summary>
+	/// The filter root over web links (FileWebUrl2, as the "fileweburl" kind root _1913659182), the node that the
+	/// link views parse their field filters into and that "FileWebUrlRef." / "FileWebUrl_FileID." lead into, detached.
+	/// </summary>
+	public class FileWebUrlRefNode : __1613773853
+	{
+		public FileWebUrlRefNode() : this(false) { }
+		public FileWebUrlRefNode(bool isDetached) : base(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileWebUrl2), isDetached) { }
+	}
+
+	/// <summary>
+	/// The filter root over folders (Folder2, as the "folder" kind root __1645261588), the node that the folder
+	/// catalogs parse into and that "FolderRef." leads into, detached.
+	/// </summary>
+	public class FolderRefNode : __1613773853
+	{
+		public FolderRefNode() : this(false) { }
+		public FolderRefNode(bool isDetached) : base(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.Folder2), isDetached) { }
+	}
+
+	/// <summary>
+	/// The filter root over application entries (AppEntry, the records FileSearchQueries' and FileSystemQuery's
+	/// sources take), which their search text is parsed into.
+	/// </summary>
+	public class DefaultFilterKey : __1613773853
+	{
+		public DefaultFilterKey() : base(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry)) { }
+	}
+
+	/// <summary>
+	/// The filter root over image handlers (FileRecord2, the records CustomImageHandler's and PagedFileView2's
+	/// sources take), which their filter text is parsed into.
+	/// </summary>
+	public class FilterParserState : __1613773853
+	{
+		public FilterParserState() : base(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2)) { }
+	}
+
+	/// <summary>
+	/// The filter root over folder links (NoteRecord, as the "folderlink" kind root _263399443), the node that
+	/// FolderLinkView parses into and that "FolderLinkRef." leads into, detached.
+	/// </summary>
+	public class LinkFilter : __1613773853
+	{
+		public LinkFilter() : this(false) { }
+		public LinkFilter(bool isDetached) : base(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.NoteRecord), isDetached) { }
+	}
 }

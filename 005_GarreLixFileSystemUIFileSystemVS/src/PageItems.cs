@@ -702,4 +702,26 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public override string DisplayName { get { return Name ?? string.Empty; } }
 		RecordBase IDocumentEntity.Record { get { return Record; } }
 	}
+
+	/// <summary>
+	/// An item over one access identity record (AccessIdentityRecordPrimary, or AccessIdentityRecordSecondary
+	/// before the sync view is on), as the hub's identity lookups hand it to FileItem3, FolderNode and the file
+	/// view model: the record, which they write into their own record's identity link.
+	/// </summary>
+	public class EntityViewModel : RecordItemBase
+	{
+		public EntityViewModel()
+		{
+		}
+
+		public EntityViewModel(RecordBase entity)
+		{
+			CurrentEntity = entity;
+		}
+
+		public RecordBase CurrentEntity { get; set; }
+
+		public override string DisplayName { get { return CurrentEntity == null ? string.Empty : CurrentEntity.Name; } }
+		public override RecordBase Record { get { return CurrentEntity; } }
+	}
 }

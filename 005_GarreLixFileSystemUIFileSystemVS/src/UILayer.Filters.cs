@@ -17,6 +17,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private readonly ObservableCollection<FieldDescriptor> grammarItems = new ObservableCollection<FieldDescriptor>();
 
 		protected __1613773853(Type recordType)
+			: this(recordType, false)
+		{
+		}
+
+		/// <summary>
+		/// A detached root (a reference sub-filter a member-access operator leads into) has no "(" or "!" of its own.
+		/// </summary>
+		protected __1613773853(Type recordType, bool isDetached)
 		{
 			FieldDescriptor d;
 			foreach (KeyValuePair<PropertyInfo, string> column in ColumnsOf(recordType))
@@ -30,13 +38,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				};
 				grammarItems.Add(new FieldDescriptor(column.Key.Name, column.Value, descriptor));
 			}
+			Entries = new ObservableCollection<FieldDescriptor>();
+			IsDetached = isDetached;
+			if (isDetached) return;
 			d = new FieldDescriptor("(", "(", null);
 			d.Description = "Sub-expression";
 			grammarItems.Add(d);
 			d = new FieldDescriptor("!", "!", null);
 			d.Description = "Not";
 			grammarItems.Add(d);
-			Entries = new ObservableCollection<FieldDescriptor>();
 			d = new FieldDescriptor("(", "(", null);
 			d.Description = "Sub-expression";
 			Entries.Add(d);
