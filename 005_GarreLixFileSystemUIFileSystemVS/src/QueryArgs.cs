@@ -236,6 +236,26 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// </summary>
 	public class ExportedItemArgs : RecordItemBase
 	{
+		public ExportedItemArgs()
+		{
+		}
+
+		/// <summary>
+		/// The item over a data handler record (ItemFilter's pages): its flags and sort values are the record's.
+		/// </summary>
+		public ExportedItemArgs(RecordBase record)
+		{
+			Entity = record;
+			__1267499714 = Column(record, "__1267499714") as bool? ?? false;
+			_1103362735 = Column(record, "_1103362735") as bool? ?? false;
+			__189434894 = Column(record, "__189434894") as string;
+			__390303800 = Column(record, "__390303800") as string;
+			__1486825202 = Column(record, "__1486825202") as double?;
+			__433524127 = Column(record, "__433524127") as string;
+			_889596124 = Column(record, "_889596124") as bool?;
+		}
+
+		public RecordBase Entity { get; set; }
 		public bool __1267499714 { get; set; }
 		public bool _1103362735 { get; set; }
 		public string __189434894 { get; set; }
@@ -257,6 +277,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		public override string DisplayName { get { return __189434894 ?? string.Empty; } }
+		public override RecordBase Record { get { return Entity; } }
 	}
 
 	/// <summary>

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
@@ -407,6 +408,59 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public PrinterRecord __1354163301(string label)
 			{
 				return view.FindRecord(d => d is PrinterRecord && ((PrinterRecord)d)._1529132875 == label) as PrinterRecord;
+			}
+		}
+	}
+
+	/// <summary>
+	/// FileItem13's paged view of a file's data handlers (FileCustomDataHandler records) as SortableItemList17
+	/// pages of ExportedItemArgs items, under the names FileItem13 gives the record set (ItemSet), the window
+	/// (PageIndex) and the window's pages. A record view model that let its record go loads it again by its
+	/// keys through the view's FileContainer.
+	/// </summary>
+	public class ItemFilter : RecordSetView<SortableItemList17, ExportedItemArgs>
+	{
+		public IEnumerable ItemSet { get { return Source; } set { Source = value; } }
+		public int PageIndex { get { return PageWindow; } set { PageWindow = value; } }
+		public ObservableCollection<SortableItemList17> ActivePages { get { return WindowPages; } }
+
+		public IPageSource[] GetActivePages() { return GetWindowPages(); }
+
+		protected override SortableItemList17 CreatePage(int index)
+		{
+			return new SortableItemList17 { PageCount = index, Filter = this };
+		}
+
+		protected override ExportedItemArgs CreateItem(object record, SortableItemList17 page)
+		{
+			return new ExportedItemArgs(record as RecordBase);
+		}
+
+		protected override void AddItem(SortableItemList17 page, ExportedItemArgs item)
+		{
+			page.Items.Add(item);
+		}
+
+		protected override IList<ExportedItemArgs> ItemsOf(SortableItemList17 page)
+		{
+			return page.Items;
+		}
+
+		/// <summary>
+		/// What a record view model holds of its view to load its record again by its keys.
+		/// </summary>
+		public class FileContainer
+		{
+			private readonly ItemFilter view;
+
+			public FileContainer(ItemFilter view)
+			{
+				this.view = view;
+			}
+
+			public FileRecordSource LoadEntity(string fileId, string applicationId)
+			{
+				return view.FindRecord(r => r is FileRecordSource && ((FileRecordSource)r).FileId == fileId && ((FileRecordSource)r).ApplicationId == applicationId) as FileRecordSource;
 			}
 		}
 	}
