@@ -464,4 +464,41 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 	}
+
+	/// <summary>
+	/// FileItemView's paged view of a file's notes (FileItemList pages of FileItem7 items), under the names
+	/// FileItemView gives the record set (FileDataItems, or NoteDataItems once the sync view is on), the window
+	/// (CurrentPageIndex3, PageWindowSize), the window's pages and the move.
+	/// </summary>
+	public class FileNoteViewModel : RecordSetView<FileItemList, FileItem7>
+	{
+		public IEnumerable FileDataItems { get { return Source; } set { Source = value; } }
+		public IEnumerable NoteDataItems { get { return Source; } set { Source = value; } }
+		public int CurrentPageIndex3 { get { return PageWindow; } set { PageWindow = value; } }
+		public int PageWindowSize { get { return PageWindow; } set { PageWindow = value; } }
+		public ObservableCollection<FileItemList> VisiblePages { get { return WindowPages; } }
+
+		public IPageSource[] GetVisiblePages() { return GetWindowPages(); }
+		public int ShiftPagesLocked(int count, out bool loaded) { return ShiftWindowLocked(count, out loaded); }
+
+		protected override FileItemList CreatePage(int index)
+		{
+			return new FileItemList { PageCount = index, Document = this };
+		}
+
+		protected override FileItem7 CreateItem(object record, FileItemList page)
+		{
+			return new FileItem7(record as RecordBase);
+		}
+
+		protected override void AddItem(FileItemList page, FileItem7 item)
+		{
+			page.Items.Add(item);
+		}
+
+		protected override IList<FileItem7> ItemsOf(FileItemList page)
+		{
+			return page.Items;
+		}
+	}
 }
