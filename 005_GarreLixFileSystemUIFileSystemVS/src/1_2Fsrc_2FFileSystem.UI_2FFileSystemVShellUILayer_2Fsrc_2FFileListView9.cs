@@ -942,7 +942,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void AttachEntry(TempItem item, string caption)
 		{
-			FileListView10.ColumnFilter source = DataSource;
+			FileQueryBase<FileEntry7> source = DataSource;
 			if (source != null)
 			{
 				var entry = source.FindRecord(caption);
@@ -954,7 +954,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public TempItem GetItem(string caption)
 		{
-			FileListView10.ColumnFilter source = DataSource;
+			FileQueryBase<FileEntry7> source = DataSource;
 			if (source == null)
 				return null;
 			IFileEntry entry = source.FindRecord(caption);

@@ -239,7 +239,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return node.SubNode.FolderTable.Translate(item, node.SubNode, Prefix, ref depth, ref isMember, out hasValue, out ok);
             }
         }
-        public abstract partial class CachedQueryBase<ItemType> : FilterBase where ItemType : FileChangeItem
+        public abstract partial class CachedQueryBase<ItemType> : FilterBase where ItemType : RecordBase, FileChangeItem
         {
             /// <summary>
             /// The source may be a LINQ to SQL table, an entity set, a list or any other sequence.

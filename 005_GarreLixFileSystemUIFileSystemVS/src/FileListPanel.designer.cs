@@ -4,7 +4,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		#region Class Information
 		public partial class FourthQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType>
-			where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem
+			where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem
 		{
 			public override System.Collections.Generic.IEnumerable<ItemType> EnumerateSource(
 				GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem context, out bool succeeded)
@@ -139,7 +139,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		#endregion
 		#region Class Information
 		public class ExpandQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType>
-			where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem
+			where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem
 		{
 			private static System.Func<ItemType, string> secondaryAscendingKey;
 			private static System.Func<ItemType, string> secondaryDescendingKey;
@@ -289,7 +289,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		#endregion
 		#region Class Information
 		public class PassThroughQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType>
-			where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem
+			where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem
 		{
 			public override System.String CategoryName
 			{

@@ -2,7 +2,7 @@ using System.Linq;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 public partial class FileListPanel : System.Windows.DependencyObject, IPagedDocument {
-public abstract partial class CachedQueryBase<ItemType> : FileListPanel.FilterBase where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
+public abstract partial class CachedQueryBase<ItemType> : FileListPanel.FilterBase where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
 public override global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem ResolveEntity(string key) {
         ItemType d = null;
         // With no combined filter the cache can answer directly; with one, a cached hit must also
@@ -57,7 +57,7 @@ static protected System.Func<ItemType, bool> CombinedPredicate = default(System.
 /// Orders records by Key, then applies the sort node, the named node steps not yet applied, and the
 /// built filters, in that order.
 /// </summary>
-public class EmptyNodeQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
+public class EmptyNodeQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
 protected string[] filterNames = null;
 public  EmptyNodeQuery(string[] names) {
 filterNames = names;
@@ -177,7 +177,7 @@ combined = r => extraPredicate(r) && this.CurrentPredicate(r);
 /// <summary>
 /// Same pipeline as EmptyNodeQuery, but the base order is by FieldValue.
 /// </summary>
-public class FieldQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
+public class FieldQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
 protected string[] filterNames = null;
 public  FieldQuery(string[] names) {
 filterNames = names;
@@ -273,7 +273,7 @@ combined = r => extraPredicate(r) && this.CurrentPredicate(r);
 /// <summary>
 /// Same pipeline as EmptyNodeQuery, but the base order is by PathValue.
 /// </summary>
-public class PathQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
+public class PathQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
 protected string[] filterNames = null;
 public  PathQuery(string[] names) {
 filterNames = names;
@@ -364,7 +364,7 @@ combined = r => extraPredicate(r) && this.CurrentPredicate(r);
         return d;
     }
 }
-public partial class FourthQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
+public partial class FourthQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
 protected string[] Names = null;
 public  FourthQuery(string[] names) {
 Names = names;
