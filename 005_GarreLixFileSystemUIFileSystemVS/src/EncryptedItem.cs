@@ -12,7 +12,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     #region EncryptedItem — view model
-    public class EncryptedItem : FileItemView, IDocumentEntity, INotifyPropertyChanging,
+    public partial class EncryptedItem : FileItemView, IDocumentEntity, INotifyPropertyChanging,
         INotifyPropertyChanged
     {
         #region Inner Entity

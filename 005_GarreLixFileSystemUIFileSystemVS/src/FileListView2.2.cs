@@ -256,7 +256,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
         
-        public abstract partial class TableQuery<ItemType> : FileListView2.SearchFilterBase where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryEntity
+        public abstract partial class TableQuery<ItemType> : FileListView2.SearchFilterBase where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2
         {
             
             /// <summary>

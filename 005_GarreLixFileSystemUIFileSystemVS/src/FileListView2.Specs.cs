@@ -13,7 +13,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// </summary>
 	public partial class FileListView2
 	{
-		public class PathFilterSpec<ItemType> : TableQuery<ItemType> where ItemType : DirectoryEntity
+		public class PathFilterSpec<ItemType> : TableQuery<ItemType> where ItemType : DirectoryRecord2
 		{
 			protected string[] Keys = null;
 

@@ -17,13 +17,13 @@ public override global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeIt
             } else {
 // SingleOrDefault returns null when no live record has the key and throws if more than one does,
 // so keys are expected to be unique among live records.
-d = (from r in this.Source where (r.Key == key) && (!r.IsDeleted) select r).SingleOrDefault();
+d = (from r in this.Source where (((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem)r).Key == key) && (!r.IsDeleted) select r).SingleOrDefault();
             }
         } else {
             if (this.Source is System.Linq.IQueryable<ItemType> as1) {
 // A queryable source gets the key, not-deleted and combined filter conditions as one query, so a
 // record that fails the filter yields null rather than a wrong match.
-d = as1.Where(r => (r.Key == key) && (!r.IsDeleted)).Where(FileListPanel.CachedQueryBase<ItemType>.CombinedFilter).SingleOrDefault();
+d = as1.Where(r => (((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem)r).Key == key) && (!r.IsDeleted)).Where(FileListPanel.CachedQueryBase<ItemType>.CombinedFilter).SingleOrDefault();
             } else {
                 if (FileSystemSyncView.IsInitialized) {
                     // The "as ItemType" cast yields null for a cached record of another type, and
@@ -32,7 +32,7 @@ d = as1.Where(r => (r.Key == key) && (!r.IsDeleted)).Where(FileListPanel.CachedQ
                         return e;
                     }
                 } else {
-d = (from r in this.Source where (r.Key == key) && (!r.IsDeleted) select r).SingleOrDefault();
+d = (from r in this.Source where (((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem)r).Key == key) && (!r.IsDeleted) select r).SingleOrDefault();
                 }
             }
         }

@@ -20,7 +20,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// Wraps a FileRecord13 as a list item and passes the record's property changes on to this
     /// item's own PropertyChanged subscribers, on the item's dispatcher.
     /// </summary>
-    public class FolderListingItem : ListingItem, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+    public partial class FolderListingItem : ListingItem, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
         public override string DisplayName { get { return GetDisplayName(true); } }
 

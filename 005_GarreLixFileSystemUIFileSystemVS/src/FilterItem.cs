@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// <summary>
     /// Default implementation 
     /// </summary>
-    public class FilterItem : FileItemView, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+    public partial class FilterItem : FileItemView, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
         public override string DisplayName { get { return GetDisplayName(true); } }
 
