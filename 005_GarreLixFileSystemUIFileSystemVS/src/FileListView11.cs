@@ -8,7 +8,7 @@ using System.Collections;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-    public class FileListView11 : DependencyObject, IPageSource
+    public partial class FileListView11 : DependencyObject, IPageSource
     {
         public enum SortDirection { Ascending, Descending };
 

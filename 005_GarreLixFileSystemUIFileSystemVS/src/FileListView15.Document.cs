@@ -67,12 +67,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int PageIndex { get { return windowPages; } set { windowPages = value; } }
 		public int VisiblePageCount { get { return windowPages; } set { windowPages = value; } }
 		public int MinimumRows { get { return windowPages; } set { windowPages = value; } }
+		public int Offset { get { return windowPages; } set { windowPages = value; } }
 
 		/// <summary>
 		/// The number of pages one load fetches.
 		/// </summary>
 		public int PageWindowSize { get { return pageGap; } set { pageGap = value; } }
 		public int VisibleCount { get { return pageGap; } set { pageGap = value; } }
+		public int WindowSize { get { return pageGap; } set { pageGap = value; } }
 
 
 		public List<WeakReference> Observers { get { return subscribers; } set { } }
@@ -113,6 +115,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public IEnumerable<Data.FileSystemVShellDB.FileItem> ItemSource { get { return sourceRecords; } set { sourceRecords = value; } }
 		public IEnumerable<Data.FileSystemVShellDB.FileItem> ItemsSource { get { return sourceRecords; } set { sourceRecords = value; } }
+		public IEnumerable<Data.FileSystemVShellDB.FileItem> DataItems { get { return sourceRecords; } set { sourceRecords = value; } }
 
 		/// <summary>
 		/// The query of the current node (of the top node when none is current), over the view's records;
@@ -406,6 +409,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IPageSource LastPage { get { return currentGroup; } }
 
 		public ObservableCollection<SortableItemList15> LoadedPages { get { return allPages; } set { allPages = value; } }
+		public ObservableCollection<SortableItemList15> Groups { get { return allPages; } set { allPages = value; } }
+		public SortableItemList15 ActiveGroup { get { return currentGroup; } set { currentGroup = value; } }
 		public ObservableCollection<SortableItemList15> VisiblePages { get { return currentPages; } set { currentPages = value; } }
 
 

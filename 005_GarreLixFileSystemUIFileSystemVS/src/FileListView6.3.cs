@@ -31,14 +31,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// Items are kept as IQueryable when possible so that LINQ to SQL can translate
 					// the ordering to SQL. The else branch sorts in memory.
 					if (this.Source is IQueryable<ItemType>)
-						result = (from d in ((IQueryable<ItemType>)this.Source).AsQueryable() orderby ((IFileEntry)(d as FileEntry10))._1278711427 select d);
-					else result = (from d in this.Source orderby ((IFileEntry)(d as FileEntry10))._1278711427 select d);
+						result = (from d in ((IQueryable<ItemType>)this.Source).AsQueryable() orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry10))._1278711427 select d);
+					else result = (from d in this.Source orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry10))._1278711427 select d);
 				}
 				else
 				{
 					if (this.Source is IQueryable<ItemType>)
-						result = (from d in ((IQueryable<ItemType>)this.Source).AsQueryable() orderby ((IFileEntry)(d as FileEntry10))._1278711427 descending select d);
-					else result = (from d in this.Source orderby ((IFileEntry)(d as FileEntry10))._1278711427 descending select d);
+						result = (from d in ((IQueryable<ItemType>)this.Source).AsQueryable() orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry10))._1278711427 descending select d);
+					else result = (from d in this.Source orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry10))._1278711427 descending select d);
 				}
 				if (this.QueryContext._909329986 != null)
 				{
@@ -142,14 +142,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (this.QueryContext._566407612)
 				{
 					if (this.Source is IQueryable<ItemType>)
-						result = (from d in ((IQueryable<ItemType>)this.Source).AsQueryable() orderby ((IFileEntry)(d as FileEntry10)).IsReadOnly select d);
-					else result = (from d in this.Source orderby ((IFileEntry)(d as FileEntry10)).IsReadOnly select d);
+						result = (from d in ((IQueryable<ItemType>)this.Source).AsQueryable() orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry10)).IsReadOnly select d);
+					else result = (from d in this.Source orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry10)).IsReadOnly select d);
 				}
 				else
 				{
 					if (this.Source is IQueryable<ItemType>)
-						result = (from d in ((IQueryable<ItemType>)this.Source).AsQueryable() orderby ((IFileEntry)(d as FileEntry10)).IsReadOnly descending select d);
-					else result = (from d in this.Source orderby ((IFileEntry)(d as FileEntry10)).IsReadOnly descending select d);
+						result = (from d in ((IQueryable<ItemType>)this.Source).AsQueryable() orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry10)).IsReadOnly descending select d);
+					else result = (from d in this.Source orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry10)).IsReadOnly descending select d);
 				}
 				if (this.QueryContext._909329986 != null)
 				{
@@ -227,14 +227,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (this.QueryContext._566407612)
 				{
 					if (this.Source is IQueryable<ItemType>)
-						result = (from d in ((IQueryable<ItemType>)this.Source).AsQueryable() orderby ((IFileEntry)(d as FileEntry10)).SortKey select d);
-					else result = (from d in this.Source orderby ((IFileEntry)(d as FileEntry10)).SortKey select d);
+						result = (from d in ((IQueryable<ItemType>)this.Source).AsQueryable() orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry10)).SortKey select d);
+					else result = (from d in this.Source orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry10)).SortKey select d);
 				}
 				else
 				{
 					if (this.Source is IQueryable<ItemType>)
-						result = (from d in ((IQueryable<ItemType>)this.Source).AsQueryable() orderby ((IFileEntry)(d as FileEntry10)).SortKey descending select d);
-					else result = (from d in this.Source orderby ((IFileEntry)(d as FileEntry10)).SortKey descending select d);
+						result = (from d in ((IQueryable<ItemType>)this.Source).AsQueryable() orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry10)).SortKey descending select d);
+					else result = (from d in this.Source orderby ((IFileEntry)(d as Data.FileSystemVShellDB.FileEntry10)).SortKey descending select d);
 				}
 				if (this.QueryContext._909329986 != null)
 				{

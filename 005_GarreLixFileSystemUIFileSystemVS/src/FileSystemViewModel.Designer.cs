@@ -354,8 +354,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Owner.auditCache = new FileListView6();
 			}
 
-			private static bool IsMediaEntry(FileSystemItem d) => d is FileEntry10;
-			private static FileEntry10 AsMediaEntry(FileSystemItem d) => d as FileEntry10;
+			private static bool IsMediaEntry(FileSystemItem d) => d is Data.FileSystemVShellDB.FileEntry10;
+			private static Data.FileSystemVShellDB.FileEntry10 AsMediaEntry(FileSystemItem d) => d as Data.FileSystemVShellDB.FileEntry10;
 		}
 
 		private sealed partial class FolderEntryAsyncState {

@@ -98,4 +98,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			IsDirty = false;
 		}
 	}
+
+	/// <summary>FileListView6's item over a file entry; its record is the item's Entity.</summary>
+	public partial class ListEntry
+	{
+		public IFileEntry DataContext { get { return Entity; } set { Entity = value; } }
+		public SortableItemList5 page { get; set; }
+	}
 }

@@ -433,7 +433,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// two flags its page splits the primary and shared lists by, the values it sorts by (the entry's
 	/// name and size, the item's own others), and the hooks its page calls.
 	/// </summary>
-	public class ListEntry : RecordItemBase
+	public partial class ListEntry : RecordItemBase
 	{
 		public ListEntry()
 		{

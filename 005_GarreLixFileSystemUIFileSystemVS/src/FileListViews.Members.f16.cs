@@ -1,0 +1,61 @@
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	// The members the items, hubs and data sources call on the file list views under names these views did
+	// not hold. Each points at the view's member that does that work: the page sizes, the locked window
+	// shifts, the visible window and the reload. The load brackets (BeginUpdate/EndUpdate, BeginWait/EndWait,
+	// OnInitialized/OnDetached) are those the items put around a relation load on their page's view, as
+	// FileListView4 holds them: these views hold nothing back in between.
+
+	public partial class FileListView9
+	{
+		/// <summary>The records on a page, as IPagedDocument gives it.</summary>
+		public int CurrentPageIndex { get { return PageSize; } set { PageSize = value; } }
+
+		/// <summary>The window shift under the view's lock (LoadRange), under the names the hubs call.</summary>
+		public int ShiftPagesLocked(int count, out bool loaded) { return LoadRange(count, out loaded); }
+		public int ShiftWindowLocked(int count, out bool loaded) { return LoadRange(count, out loaded); }
+
+		/// <summary>Reloads the pages from the source the hub has just set.</summary>
+		public void Refresh() { Reload(); }
+
+		public void BeginWait() { }
+		public void EndWait() { }
+	}
+
+	public partial class FileListPanel
+	{
+		/// <summary>The window shift under the panel's lock (ShiftPages) and the visible window (GetWindowPages).</summary>
+		public int ShiftWindowSynchronized(int count, out bool isReady) { return ShiftPages(count, out isReady); }
+		public IPageSource[] GetVisiblePages() { return GetWindowPages(); }
+	}
+
+	public partial class FileListView16
+	{
+		/// <summary>The pages one load fetches (PagingThreshold), as the items pass it with CurrentPageIndex.</summary>
+		public int PageSize { get { return PagingThreshold; } set { PagingThreshold = value; } }
+
+		public void BeginUpdate() { }
+		public void EndUpdate() { }
+	}
+
+	public partial class FileListView17
+	{
+		/// <summary>The pages fetched ahead (VisiblePageCount), as the items pass it with CurrentPageIndex.</summary>
+		public int PrefetchCount { get { return VisiblePageCount; } set { VisiblePageCount = value; } }
+
+		public void OnInitialized() { }
+		public void OnDetached() { }
+	}
+
+	public partial class FileListView
+	{
+		public void BeginUpdate() { }
+		public void EndUpdate() { }
+	}
+
+	public partial class FileListView11
+	{
+		/// <summary>The page's view, whose paging its items' loads take.</summary>
+		public EntryQueryView Document { get { return CurrentFolder; } }
+	}
+}
