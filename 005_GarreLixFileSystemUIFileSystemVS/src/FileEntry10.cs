@@ -5,7 +5,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// FileListView15's item view over a FileItem record (SortableItemList15's items, the CommitHandler's
 	/// item): its page, its record, and what its page chooses, sorts and calls it by: the stored and live
-	/// flags (IsPrimary, IsShared), the record's key (EntryId, the FileID column), and the hooks for
+	/// flags (IsPrimary, IsShared), the record's key (EntryId, the FileID column, its row id), and the hooks for
 	/// entering a view, leaving the list and rebinding from the record (OnAttached, OnDetached, Refresh).
 	/// </summary>
 	public partial class FileEntry10 : FileItemView
@@ -24,6 +24,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool __1267499714 { get { return IsPrimary; } }
 		public bool _1103362735 { get { return IsShared; } }
 		public string __390303800 { get { return EntryId; } }
+		public string RowId { get { return EntryId; } }
 
 		public void _1760415547() { OnAttached(); }
 		public void _1022521303() { OnDetached(); }

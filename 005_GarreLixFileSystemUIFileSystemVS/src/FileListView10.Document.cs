@@ -71,6 +71,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int LoadBatchSize { get { return pageGap; } set { pageGap = value; } }
 		public int PageWindowSize { get { return pageGap; } set { pageGap = value; } }
 		public int PageStep { get { return pageGap; } set { pageGap = value; } }
+		public int PagesPerFetch { get { return pageGap; } set { pageGap = value; } }
 
 
 		public List<WeakReference> Observers { get { return subscribers; } set { } }
@@ -116,6 +117,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IEnumerable<Data.FileSystemVShellDB.FileSystemItem> RecordSource { get { return sourceRecords; } set { sourceRecords = value; } }
 		public IEnumerable<Data.FileSystemVShellDB.FileSystemItem> CurrentEntities { get { return sourceRecords; } set { sourceRecords = value; } }
 		public IEnumerable<Data.FileSystemVShellDB.FileSystemItem> CurrentRecords { get { return sourceRecords; } set { sourceRecords = value; } }
+		public IEnumerable<Data.FileSystemVShellDB.FileSystemItem> FileItemSource { get { return sourceRecords; } set { sourceRecords = value; } }
+		public IEnumerable<Data.FileSystemVShellDB.FileSystemItem> ItemSourceNodes { get { return sourceRecords; } set { sourceRecords = value; } }
 
 		/// <summary>
 		/// The query of the current node (of the top node when none is current), over the view's records;
@@ -598,6 +601,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			page.ItemAdded = Source;
 			page.ActiveFilter = this;
 		}
+
+		/// <summary>
+		/// The item for the record the query finds under the key: its cached item (given the record anew)
+		/// or a new one, kept in the cache and bound to the query; null without a query or a record.
+		/// </summary>
+		public FileItemView FindItemByKey(string key)
+		{
+			FileQueryBase<Data.FileSystemVShellDB.FileSystemItem> query = DataSource;
+			if (query == null) return null;
+			IFileEntry record = query.FindRecord(key);
+			if (record == null) return null;
+			FileItemView item;
+			if (itemCache.TryGetValue(record.Label, out item)) item.DataContext = record;
+			else itemCache.Add(record.Label, item = new FileItemView(record));
+			item.Repository = query;
+			return item;
+		}
+
+		public FileItemView FindItem5(string key) { return FindItemByKey(key); }
 
 		/// <summary>
 		/// Makes the page's items from its records (a pinned record keeps its cached item) and shows the

@@ -76,6 +76,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public int StartRecordNo { get { return pageGap; } set { pageGap = value; } }
 		public int WindowSize { get { return pageGap; } set { pageGap = value; } }
+		public int PageWindow { get { return pageGap; } set { pageGap = value; } }
 
 		public List<WeakReference> Observers { get { return subscribers; } set { } }
 
@@ -115,6 +116,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public IEnumerable<FileEntry5> Items { get { return sourceRecords; } set { sourceRecords = value; } }
 		public IEnumerable<FileEntry5> DataItems { get { return sourceRecords; } set { sourceRecords = value; } }
+		public IEnumerable<FileEntry5> ItemsSource { get { return sourceRecords; } set { sourceRecords = value; } }
 
 		/// <summary>
 		/// The query of the current node (of the top node when none is current), over the view's records;
@@ -432,6 +434,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IPageSource LastPage { get { return currentGroup; } }
 
 		public ObservableCollection<StepSequencer> LoadedPages { get { return allPages; } set { allPages = value; } }
+		public ObservableCollection<StepSequencer> Pages { get { return allPages; } set { allPages = value; } }
 		public ObservableCollection<StepSequencer> VisiblePages { get { return currentPages; } set { currentPages = value; } }
 
 		/// <summary>

@@ -28,11 +28,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // can translate the ORDER BY. Any other source is sorted in memory by a
                     // delegate. Either way the key reads FileEntry10, so items are expected to be
                     // that type.
-                    if (Source is IQueryable<ItemType>) e = (Source as IQueryable<ItemType>).AsQueryable().OrderBy((ItemType d) => (d as FileEntry10).FileName); else e = Source.OrderBy<ItemType, String>((ItemType d) => (d as FileEntry10).FileName);
+                    if (Source is IQueryable<ItemType>) e = (Source as IQueryable<ItemType>).AsQueryable().OrderBy((ItemType d) => (d as Data.FileSystemVShellDB.FileEntry10).FileName); else e = Source.OrderBy<ItemType, String>((ItemType d) => (d as Data.FileSystemVShellDB.FileEntry10).FileName);
                 }
                 else
                 {
-                    if (Source is IQueryable<ItemType>) e = (Source as IQueryable<ItemType>).AsQueryable().OrderByDescending((ItemType d) => (d as FileEntry10).FileName); else e = Source.OrderByDescending<ItemType, String>((ItemType d) => (d as FileEntry10).FileName);
+                    if (Source is IQueryable<ItemType>) e = (Source as IQueryable<ItemType>).AsQueryable().OrderByDescending((ItemType d) => (d as Data.FileSystemVShellDB.FileEntry10).FileName); else e = Source.OrderByDescending<ItemType, String>((ItemType d) => (d as Data.FileSystemVShellDB.FileEntry10).FileName);
                 }
                 if (QueryContext.PrimarySortNode != null)
                 {
@@ -147,11 +147,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 {
                     // The key is Boolean?. In memory, an ascending sort puts null first, then
                     // false, then true. In a database the order of nulls follows the server.
-                    if (Source is IQueryable<ItemType>) e = (Source as IQueryable<ItemType>).AsQueryable().OrderBy((ItemType d) => (d as FileEntry10).PrimaryFlag); else e = Source.OrderBy<ItemType, Boolean?>((ItemType d) => (d as FileEntry10).PrimaryFlag);
+                    if (Source is IQueryable<ItemType>) e = (Source as IQueryable<ItemType>).AsQueryable().OrderBy((ItemType d) => (d as Data.FileSystemVShellDB.FileEntry10).PrimaryFlag); else e = Source.OrderBy<ItemType, Boolean?>((ItemType d) => (d as Data.FileSystemVShellDB.FileEntry10).PrimaryFlag);
                 }
                 else
                 {
-                    if (Source is IQueryable<ItemType>) e = (Source as IQueryable<ItemType>).AsQueryable().OrderByDescending((ItemType d) => (d as FileEntry10).PrimaryFlag); else e = Source.OrderByDescending<ItemType, Boolean?>((ItemType d) => (d as FileEntry10).PrimaryFlag);
+                    if (Source is IQueryable<ItemType>) e = (Source as IQueryable<ItemType>).AsQueryable().OrderByDescending((ItemType d) => (d as Data.FileSystemVShellDB.FileEntry10).PrimaryFlag); else e = Source.OrderByDescending<ItemType, Boolean?>((ItemType d) => (d as Data.FileSystemVShellDB.FileEntry10).PrimaryFlag);
                 }
                 if (QueryContext.PrimarySortNode != null)
                 {
@@ -236,11 +236,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 Expression<Func<ItemType, Boolean>> x = null;
                 if (QueryContext.SortAscending)
                 {
-                    if (Source is IQueryable<ItemType>) e = (Source as IQueryable<ItemType>).AsQueryable().OrderBy((ItemType d) => (d as FileEntry10).SecondaryFlag); else e = Source.OrderBy<ItemType, Boolean?>((ItemType d) => (d as FileEntry10).SecondaryFlag);
+                    if (Source is IQueryable<ItemType>) e = (Source as IQueryable<ItemType>).AsQueryable().OrderBy((ItemType d) => (d as Data.FileSystemVShellDB.FileEntry10).SecondaryFlag); else e = Source.OrderBy<ItemType, Boolean?>((ItemType d) => (d as Data.FileSystemVShellDB.FileEntry10).SecondaryFlag);
                 }
                 else
                 {
-                    if (Source is IQueryable<ItemType>) e = (Source as IQueryable<ItemType>).AsQueryable().OrderByDescending((ItemType d) => (d as FileEntry10).SecondaryFlag); else e = Source.OrderByDescending<ItemType, Boolean?>((ItemType d) => (d as FileEntry10).SecondaryFlag);
+                    if (Source is IQueryable<ItemType>) e = (Source as IQueryable<ItemType>).AsQueryable().OrderByDescending((ItemType d) => (d as Data.FileSystemVShellDB.FileEntry10).SecondaryFlag); else e = Source.OrderByDescending<ItemType, Boolean?>((ItemType d) => (d as Data.FileSystemVShellDB.FileEntry10).SecondaryFlag);
                 }
                 if (QueryContext.PrimarySortNode != null)
                 {

@@ -30,16 +30,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	    			if (QueryContext._566407612)
 	    			{
 	    				if (Source is IQueryable<ItemType>)
-	    					result = Source.AsQueryable().OrderBy(d => (d as FileEntry10).__1455719150);
+	    					result = Source.AsQueryable().OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry10).__1455719150);
 	    				else
-	    					result = Source.OrderBy(d => (d as FileEntry10).__1455719150);
+	    					result = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry10).__1455719150);
 	    			}
 	    			else
 	    			{
 	    				if (Source is IQueryable<ItemType>)
-	    					result = Source.AsQueryable().OrderByDescending(d => (d as FileEntry10).__1455719150);
+	    					result = Source.AsQueryable().OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry10).__1455719150);
 	    				else
-	    					result = Source.OrderByDescending(d => (d as FileEntry10).__1455719150);
+	    					result = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry10).__1455719150);
 	    			}
 	    		}
 
@@ -157,16 +157,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	    			if (QueryContext._566407612)
 	    			{
 	    				if (Source is IQueryable<ItemType>)
-	    					result = Source.AsQueryable().OrderBy(d => (d as FileEntry10)._226531243);
+	    					result = Source.AsQueryable().OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry10)._226531243);
 	    				else
-	    					result = Source.OrderBy(d => (d as FileEntry10)._226531243);
+	    					result = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry10)._226531243);
 	    			}
 	    			else
 	    			{
 	    				if (Source is IQueryable<ItemType>)
-	    					result = Source.AsQueryable().OrderByDescending(d => (d as FileEntry10)._226531243);
+	    					result = Source.AsQueryable().OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry10)._226531243);
 	    				else
-	    					result = Source.OrderByDescending(d => (d as FileEntry10)._226531243);
+	    					result = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry10)._226531243);
 	    			}
 	    		}
 	    
@@ -264,16 +264,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	    			if (QueryContext._566407612)
 	    			{
 	    				if (Source is IQueryable<ItemType>)
-	    					result = Source.AsQueryable().OrderBy(d => (d as FileEntry10).__1947635438);
+	    					result = Source.AsQueryable().OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry10).__1947635438);
 	    				else
-	    					result = Source.OrderBy(d => (d as FileEntry10).__1947635438);
+	    					result = Source.OrderBy(d => (d as Data.FileSystemVShellDB.FileEntry10).__1947635438);
 	    			}
 	    			else
 	    			{
 	    				if (Source is IQueryable<ItemType>)
-	    					result = Source.AsQueryable().OrderByDescending(d => (d as FileEntry10).__1947635438);
+	    					result = Source.AsQueryable().OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry10).__1947635438);
 	    				else
-	    					result = Source.OrderByDescending(d => (d as FileEntry10).__1947635438);
+	    					result = Source.OrderByDescending(d => (d as Data.FileSystemVShellDB.FileEntry10).__1947635438);
 	    			}
 	    		}
 

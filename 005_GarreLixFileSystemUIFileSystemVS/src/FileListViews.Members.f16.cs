@@ -58,4 +58,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// <summary>The page's view, whose paging its items' loads take.</summary>
 		public EntryQueryView Document { get { return CurrentFolder; } }
 	}
+
+	public partial class FileListView2
+	{
+		/// <summary>The item for a record's label (FindItem7), under the names its items' lookups call.</summary>
+		public StoreItem FindItem2(string label) { return FindItem7(label); }
+		public StoreItem LoadByKey(string label) { return FindItem7(label); }
+	}
+
+	public partial class FileListView3
+	{
+		/// <summary>The archive item for a file id (FindItem), under the name FileChangeWrapper calls.</summary>
+		public ArchiveItem GetArchiveItem(string fileId) { return FindItem(fileId); }
+	}
+
+	public partial class FileListVShellView
+	{
+		/// <summary>New entries are added (AddEntries); changed ones are sent as updates (NotifyChanged).</summary>
+		public void AddItems(FileEntry6[] entries) { AddEntries(entries); }
+		public void UpdateItems(FileEntry6[] entries) { NotifyChanged(entries); }
+		public void UpdateEntries(FileEntry6[] entries) { NotifyChanged(entries); }
+	}
 }
