@@ -48,5 +48,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// DiscardChanges clears the mark.
 		/// </summary>
 		public bool IsDirty { get; set; }
+
+		/// <summary>
+		/// The view takes the item's edits into its record before it queues it: the item is clean again.
+		/// </summary>
+		public void ApplyChanges()
+		{
+			IsModified = false;
+		}
 	}
 }

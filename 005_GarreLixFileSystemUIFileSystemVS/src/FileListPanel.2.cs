@@ -977,7 +977,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					else item = new FileItem13(record);
 
-					item.page = page;
+					item.Page = page;
 
 					if (FileSystemSyncView.IsInitialized == false)
 						item.Source = FileTable;

@@ -77,7 +77,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else UBn = new FileItem13(_Item);
                 // The page is set on every view, including a cached one, so a shared view points
                 // at the most recently loaded page.
-                UBn.page = thispage;
+                UBn.Page = thispage;
                 if (FileSystemSyncView.IsInitialized == false)
                     UBn.EntitySet = FileTable;
                 else UBn.EntitySet = FolderTable;

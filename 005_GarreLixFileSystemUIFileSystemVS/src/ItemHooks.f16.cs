@@ -1,3 +1,5 @@
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	// The values the list models of the file list views (FileListModel3, VShellFileList, FileListView5) sort
@@ -7,6 +9,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	public partial class FileItem6
 	{
+		/// <summary>The record, under the name FileListView17's changed-folder batch sets it by.</summary>
+		public FileRecord2 Entry { get { return Entity; } set { Entity = value; } }
+
 		public void _1760415547() { BeginLoad(); }
 		public void _1022521303() { EndLoad(); }
 

@@ -20,7 +20,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public FileListView17.QueryBase<Data.FileSystemVShellDB.FileEntry9> Filter { get { return Source; } set { Source = value; } }
 		public bool IsPersisted { get; set; }
-		public bool HasChanges { get; set; }
+		public bool HasChanges { get { return IsModified; } set { IsModified = value; } }
 
 		public bool IsDirty
 		{
