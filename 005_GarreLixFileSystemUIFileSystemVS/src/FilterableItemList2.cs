@@ -52,7 +52,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public bool IsLoaded { get { return _isLoaded; } set { _isLoaded = value; } }
 
-        public ListOwner Parent { get { return _parent; } set { _parent = value; } }
+        public IPagedDocument Parent { get { return _parent; } set { _parent = value; } }
 
         public ObservableCollection<FileEntryViewModel3> Items { get { return _items; } set { SetCollection(ref _items, value); } }
         public ObservableCollection<FileEntryViewModel3> FilteredItems { get { return _filteredItems; } set { SetCollection(ref _filteredItems, value); } }
@@ -183,7 +183,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public ErrorRaisedHandler itemAdded = null;
         public FileEntryViewModel3 CurrentItem = null;
         public int SortIndex = -1;
-        private ListOwner _parent = null;
+        private IPagedDocument _parent = null;
         public IEnumerable<IFileQuerySource> Source = null;
         public FileEntity3 LookupData = null;
         private SortDirection[] _sortDirections = new SortDirection[1];

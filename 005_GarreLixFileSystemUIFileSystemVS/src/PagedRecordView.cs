@@ -1246,7 +1246,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public abstract class TableSource<ItemType> : QuerySourceBase where ItemType : StorageContext
+        public abstract class TableSource<ItemType> : QuerySourceBase where ItemType : TableRecord, StorageContext
         {
             private static FilterExpression defaultFilter = new RoleExpression();
             protected static Dictionary<FilterExpression, ArrayList> filterCache = new Dictionary<FilterExpression, ArrayList>();
@@ -1683,7 +1683,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private delegate void InsertPagesDelegate(int start, int count);
         private delegate void AddPageDelegate(FilterableItemList page);
 
-        public class AscendingKeySource<ItemType> : TableSource<ItemType> where ItemType : StorageContext
+        public class AscendingKeySource<ItemType> : TableSource<ItemType> where ItemType : TableRecord, StorageContext
         {
             protected string[] selectedNames = null;
             public AscendingKeySource(string[] names)
@@ -1795,7 +1795,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return list;
             }
         }
-        public class RoleNameSource<ItemType> : TableSource<ItemType> where ItemType : StorageContext
+        public class RoleNameSource<ItemType> : TableSource<ItemType> where ItemType : TableRecord, StorageContext
         {
             protected string[] selectedNames = null;
             public RoleNameSource(string[] names)
@@ -1899,7 +1899,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return list;
             }
         }
-        public class SelectAllSource<ItemType> : TableSource<ItemType> where ItemType : StorageContext
+        public class SelectAllSource<ItemType> : TableSource<ItemType> where ItemType : TableRecord, StorageContext
         {
             public override string EntitySetName {
                 get {

@@ -1,0 +1,18 @@
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	/// <summary>
+	/// The key filter of a query copy (QueryCopy.Keys.cs) under the names the pagers' sources call it by:
+	/// FolderPager's, SitePager's and LogPager's key text, and FolderPager's, SitePager's and PagedRecordView's
+	/// parse of it into the filter root.
+	/// </summary>
+	public abstract partial class IQueryCopy
+	{
+		public string GetKeyExpression(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, out succeeded); }
+		public string BuildKeyExpression(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, out succeeded); }
+		public string BuildKeyFilter(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, out succeeded); }
+
+		public FilterExpression ParseFilterText(FilterExpression root, string text) { return ParseCriteria(root, text); }
+		public FilterExpression Parse(FilterExpression root, string text) { return ParseCriteria(root, text); }
+		public FilterExpression ParseKeyFilter(FilterExpression root, string text) { return ParseCriteria(root, text); }
+	}
+}
