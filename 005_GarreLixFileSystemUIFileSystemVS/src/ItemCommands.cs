@@ -41,7 +41,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
     }
     
-    public class ItemListModel2 : DependencyObject, IPageSource {
+    public partial class ItemListModel2 : DependencyObject, IPageSource {
         
         public static readonly DependencyProperty PageCountProperty = DependencyProperty.Register("PageCount", typeof(int), typeof(ItemListModel2), new UIPropertyMetadata(0));
         

@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     using GarreLix.FileSystem.UI.FileSystemVShellDB.Resources;
     using Expression = System.Linq.Expressions.Expression;
 
-    public class PagedDataSource2 : DependencyObject, IPagedDocument {
+    public partial class PagedDataSource2 : DependencyObject, IPagedDocument {
         private ObservableCollection<SortableItemList16> pageList;
         private ObservableCollection<SortableItemList16> windowPages;
         private Action changed;

@@ -327,7 +327,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return query;
             }
         }
-        public ItemAddedHandlerField ItemAddedPlaceholder;
+        public QueueHandler ItemAddedPlaceholder;
         public QueueHandler ItemAdded = null;
         private FilterCriterion nameFilter = null;
         private FilterCriterion sizeFilter = null;

@@ -915,7 +915,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 new FileImageRefNode<ItemType>(false, false, false)});
                 }
                 // When the default sort is enabled, every criterion in the list is switched on.
-                // After that, at most one ExtraSortCriterion is added: the first one found in the
+                // After that, at most one GroupMarker is added: the first one found in the
                 // column source.
                 if ((DisableDefaultSort == false))
                 {
@@ -927,7 +927,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (SortCriterion _candidate in ColumnSource.Columns)
                         {
-                            if ((_candidate is ExtraSortCriterion))
+                            if ((_candidate is GroupMarker))
                             {
                                 _vals.Add(_candidate);
                                 break;

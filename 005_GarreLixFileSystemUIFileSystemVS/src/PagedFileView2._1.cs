@@ -397,7 +397,7 @@ Loads the next batch of pages together with their items.
 						}
 					} else
 						item = new FileItem9(record);
-					item.page = page;
+					item.Page = page;
 					if (!FileSystemSyncView.IsInitialized)
 						item.Locator = AppRecords;
 					else
@@ -541,7 +541,7 @@ Loads the items of a page placeholder.
 					}
 				} else
 					item = new FileItem9(record);
-				item.page = target;
+				item.Page = target;
 				if (!FileSystemSyncView.IsInitialized)
 					item.Locator = AppRecords;
 				else

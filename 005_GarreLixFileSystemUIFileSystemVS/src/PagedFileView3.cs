@@ -1273,7 +1273,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             else
                 item = new FileChangeNotice(record);
-            item.page = page;
+            item.Page = page;
             if (!FileSystemSyncView.IsInitialized)
                 item.Owner = ReferenceSource;
             else

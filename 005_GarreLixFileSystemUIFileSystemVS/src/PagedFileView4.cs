@@ -23,7 +23,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// AppEntryRecord or AppEntryLegacyRecord, depending on FileSystemSyncView.IsInitialized.
 	/// Nearly every method branches on that flag, so both branches must stay in step.
 	/// </summary>
-	public class PagedFileView4 : DependencyObject, IPagedDocument
+	public partial class PagedFileView4 : DependencyObject, IPagedDocument
 	{
 		private ObservableCollection<FileListViewModel> pages;
 		private ObservableCollection<FileListViewModel> visiblePages;
@@ -1119,7 +1119,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					else
 						item = new MailNode(record);
-					item.page = page;
+					item.Page = page;
 					if (!FileSystemSyncView.IsInitialized)
 						item.Source = ObjectSource;
 					else
@@ -1264,7 +1264,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 					item = new MailNode(record);
-				item.page = target;
+				item.Page = target;
 				if (!FileSystemSyncView.IsInitialized)
 					item.Source = ObjectSource;
 				else

@@ -14,7 +14,7 @@ using Expression = System.Linq.Expressions.Expression;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-    public class PagedRecordView : DependencyObject, IPagedDocument
+    public partial class PagedRecordView : DependencyObject, IPagedDocument
     {
         #region DependencyProperty
         public static readonly DependencyProperty CategoryProperty = DependencyProperty.Register("Category", typeof(string), typeof(PagedRecordView), new UIPropertyMetadata(null));
@@ -921,7 +921,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else
                         entry = new FileEntry9(d);
-                    entry.page = page;
+                    entry.Page = page;
                     if (!FileSystemSyncView.IsInitialized)
                         entry.QuerySource = AccountSource;
                     else
@@ -1086,7 +1086,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                     temp = new FileEntry9(item);
-                temp.page = list;
+                temp.Page = list;
                 if (!FileSystemSyncView.IsInitialized)
                     temp.QuerySource = AccountSource;
                 else

@@ -23,7 +23,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-    public class SitePager : DependencyObject, IPagedDocument
+    public partial class SitePager : DependencyObject, IPagedDocument
     {
         public enum ProtocolKind : int
         {

@@ -12,7 +12,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-    public class SortableFileList3 : DependencyObject, IPageSource
+    public partial class SortableFileList3 : DependencyObject, IPageSource
     {
         public static readonly DependencyProperty PageCountProperty = DependencyProperty.Register("PageCount", typeof(int), typeof(SortableFileList3), new UIPropertyMetadata(0));
         /// <summary>

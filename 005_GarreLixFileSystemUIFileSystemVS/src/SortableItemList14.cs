@@ -11,7 +11,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
   /// Each instance gets a zero-based number from a static counter, and it keeps a main Items
   /// collection plus sorted and unchecked views built from it.
   /// </summary>
-  public class SortableItemList14: DependencyObject,IPageSource {
+  public partial class SortableItemList14: DependencyObject,IPageSource {
     public static readonly DependencyProperty PageCountProperty
       = DependencyProperty.Register ("PageCount", typeof(int), typeof(SortableItemList14)
       , new UIPropertyMetadata (0));
