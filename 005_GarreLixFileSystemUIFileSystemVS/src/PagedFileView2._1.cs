@@ -913,11 +913,11 @@ Returns false if the source is an array.
 
 
 			/** <summary>
-Creates a filter that matches all records.
+Creates the filter root over image handlers (FilterParserState) that key text is parsed into; left empty, it matches all records.
 </summary>
 <returns>A new filter.</returns> **/
 			public override FilterExpression CreateFilter() {
-				return new MatchAllFilter();
+				return new FilterParserState();
 			}
 		}
 	}

@@ -2,8 +2,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
 	/// The key filter of a query copy (QueryCopy.Keys.cs) under the names the pagers' sources call it by:
-	/// FolderPager's, SitePager's and LogPager's key text, and FolderPager's, SitePager's and PagedRecordView's
-	/// parse of it into the filter root.
+	/// FolderPager's, SitePager's and LogPager's key text, and FolderPager's, SitePager's, PagedRecordView's and
+	/// PagedDataSource2's parse of it into the filter root.
 	/// </summary>
 	public abstract partial class IQueryCopy
 	{
@@ -14,5 +14,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public FilterExpression ParseFilterText(FilterExpression root, string text) { return ParseCriteria(root, text); }
 		public FilterExpression Parse(FilterExpression root, string text) { return ParseCriteria(root, text); }
 		public FilterExpression ParseKeyFilter(FilterExpression root, string text) { return ParseCriteria(root, text); }
+		public FilterExpression ParseCondition(FilterExpression root, string text) { return ParseCriteria(root, text); }
 	}
 }

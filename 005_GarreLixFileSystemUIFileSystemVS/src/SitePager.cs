@@ -1634,12 +1634,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Unpinned records arrive as new children and are added. Pinned records are forwarded as
         /// changes to existing items. The list is reused, so it is cleared between the two passes.
         /// </summary>
-        private void OnFolderNodesChanged(RecordBase sender, List<FolderNode> items, string tableName)
+        private void OnFolderNodesChanged(RecordBase sender, List<Data.FileSystemVShellDB.FolderNode> items, string tableName)
         {
             if (tableName != "_1840858387") return;
 
             if (!this.Dispatcher.CheckAccess())
-                this.Dispatcher.Invoke(new ListLoadedHandler<FolderNode>(OnFolderNodesChanged), sender, items, tableName);
+                this.Dispatcher.Invoke(new ListLoadedHandler<Data.FileSystemVShellDB.FolderNode>(OnFolderNodesChanged), sender, items, tableName);
             else
             {
                 var changed = new List<ListItem>();
