@@ -67,7 +67,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public IEnumerable<ColumnInfo> ColumnInfos = null;
 		public IEnumerable<GroupInfo> GroupInfos = null;
-		public ItemConfig Config = null;
+		public GlobalIdentity2 Config = null;
 
 		public bool IsLoaded {
 			get { return isLoaded; }
