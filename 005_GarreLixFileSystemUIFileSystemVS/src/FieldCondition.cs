@@ -60,7 +60,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             DependencyProperty.Register("DateValue", typeof(DateTime), typeof(FieldCondition), new UIPropertyMetadata(new DateTime()));
 
         /// <summary>
-        /// Created in both constructors, so the value stage and BuildExpression can rely on it
+        /// Created in both constructors, so the value stage and ToExpression can rely on it
         /// being set.
         /// </summary>
         private ConditionEvaluator filterControl;
@@ -89,7 +89,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private object nullValue = null;
 
         /// <summary>
-        /// Cached from the last BuildExpression call. It is rebuilt on every call, so it always
+        /// Cached from the last ToExpression call. It is rebuilt on every call, so it always
         /// refers to the most recent parameter.
         /// </summary>
         private MemberExpression memberAccess = null;
@@ -116,8 +116,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Used by CreateBlank. DataContextType, FieldName and FieldType stay unset, so
-        /// BuildExpression cannot run on this instance until they are filled in.
+        /// Used by CreateNode. DataContextType, FieldName and FieldType stay unset, so
+        /// ToExpression cannot run on this instance until they are filled in.
         /// </summary>
         public FieldCondition()
         {
@@ -167,7 +167,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             return c;
         }
 
-        public override FilterExpression CreateBlank()
+        public override FilterExpression CreateNode()
         {
             return new FieldCondition() { Context = this.Context };
         }
@@ -254,7 +254,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Consumes an operator or a value at offset and returns the tokens and the length used.
         /// errorPos is -1 on success and offset when the operator text is incomplete.
         /// </summary>
-        public override bool TryFilter(int offset, string text, QueryToken previous, out int length, out List<QueryToken> tokens, out int errorPos)
+        public override bool TryComplete(int offset, string text, QueryToken previous, out int length, out List<QueryToken> tokens, out int errorPos)
         {
             DisplayText = "";
             length = 0;
@@ -370,27 +370,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             return result;
         }
 
-        public override Expression BuildExpression(Expression p, out string expText)
+        public override Expression ToExpression(Expression p, out string expText)
         {
-            return BuildExpression(p, null, true, out expText);
+            return ToExpression(p, null, true, out expText);
         }
 
-        public override Expression BuildExpression(Expression p, bool includeText, out string expText)
+        public override Expression ToExpression(Expression p, bool includeText, out string expText)
         {
-            return BuildExpression(p, null, includeText, out expText);
+            return ToExpression(p, null, includeText, out expText);
         }
 
-        public override Expression BuildExpression(Expression p, Expression asso, out string expText)
+        public override Expression ToExpression(Expression p, Expression asso, out string expText)
         {
-            return BuildExpression(p, asso, true, out expText);
+            return ToExpression(p, asso, true, out expText);
         }
 
         /// <summary>
         /// Builds memberAccess from DataContextType.FieldName, and throws if the property does not
-        /// exist. Requires SelectedOperator to be set by TryFilter, otherwise the access throws
+        /// exist. Requires SelectedOperator to be set by TryComplete, otherwise the access throws
         /// NullReferenceException. An unknown symbol leaves the result null.
         /// </summary>
-        public override Expression BuildExpression(Expression p, Expression asso, bool includeText, out string expText)
+        public override Expression ToExpression(Expression p, Expression asso, bool includeText, out string expText)
         {
             System.Reflection.PropertyInfo pInfo = DataContextType.GetProperty(FieldName);
             memberAccess = Expression.MakeMemberAccess(p, pInfo);

@@ -165,7 +165,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// (stage Value) and hands the next token back to its containing node. The stage is the node's
 	/// TokenMode, set by AttachToken.
 	/// </summary>
-	public abstract class FieldMeta : DependencyObject, FilterExpression
+	public abstract partial class FieldMeta : DependencyObject, FilterExpression
 	{
 		/// <summary>
 		/// When set, a value without a following separator ends at the end of the text even outside
