@@ -231,6 +231,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             #endregion Public Methods
 
             #region Private Methods (3)
+            private static System.Func<ItemType, string> ascendingSelector;
+            private static System.Func<ItemType, string> descendingSelector;
+
 
             /// <summary>
             /// Used for in-memory sources only; the queryable path reads the same member through

@@ -373,7 +373,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // Skips leading whitespace and moves the cursor past it before the first token.
                 QueryParser.SkipWhitespace(0, d, (System.Collections.Generic.List<QueryToken>) null, true, ref v);
                 cb += v;
-                QueryToken.Mode = QueryToken.ParseMode.End;
+                QueryToken.Mode = QueryToken.ParseMode.Strict;
                 bool s = false;
                 int x;
                 // Parsing continues token by token until the text ends, a token fails, or no

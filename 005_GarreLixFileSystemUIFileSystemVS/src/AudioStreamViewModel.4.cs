@@ -185,6 +185,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return enumerable2;
             }
             
+            private static System.Func<ItemType, string> AscendingKeySelector;
+            private static System.Func<ItemType, string> DescendingKeySelector;
+
             private static string SelectFileIdAscending(ItemType d) {
                 string result = d.Label;
                 return result;

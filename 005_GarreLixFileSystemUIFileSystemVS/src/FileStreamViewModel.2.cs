@@ -947,7 +947,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
-        public abstract partial class FileQueryBase<ItemType> : FileStreamViewModel.EntryResolver where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.CertificateRecord {
+        public abstract partial class FileQueryBase<ItemType> : FileStreamViewModel.EntryResolver where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.CertificateEntry {
             
             public System.Collections.Generic.IEnumerable<ItemType> Source = null;
             

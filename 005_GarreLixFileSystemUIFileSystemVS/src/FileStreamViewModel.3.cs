@@ -26,7 +26,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Base class of the queries over a data source of records.
         /// </summary>
         /// <typeparam name="ItemType">A type derived from CertificateRecord corresponding to a table of the database.</typeparam>
-        public abstract partial class FileQueryBase<ItemType> : EntryResolver where ItemType: CertificateRecord
+        public abstract partial class FileQueryBase<ItemType> : EntryResolver where ItemType: CertificateEntry
         {
             /// <summary>
             /// Builds the member text for a named column; hasValue is false with "null" when the
@@ -580,7 +580,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         /// <typeparam name="ItemType">A type derived from CertificateRecord corresponding to a table of the database.</typeparam>
         [Serializable()]
-        public partial class CombinedFilterQuery<ItemType> : FileQueryBase<ItemType> where ItemType: CertificateRecord
+        public partial class CombinedFilterQuery<ItemType> : FileQueryBase<ItemType> where ItemType: CertificateEntry
         {
             protected string[] ColumnNames = null;
             

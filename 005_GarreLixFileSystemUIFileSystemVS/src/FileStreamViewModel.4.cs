@@ -8,11 +8,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     public partial class FileStreamViewModel
     {
         public partial class CombinedFilterQuery<ItemType> :
-            FileStreamViewModel.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.CertificateRecord
+            FileStreamViewModel.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.CertificateEntry
         {
         }
         public partial class BasicFileQuery<ItemType> :
-            FileStreamViewModel.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.CertificateRecord
+            FileStreamViewModel.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.CertificateEntry
         {
             /// <summary>
             /// Stored as given; null is allowed and disables grouping where it is read.
@@ -32,7 +32,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
         public class IntSortQuery<ItemType> :
-            FileStreamViewModel.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.CertificateRecord
+            FileStreamViewModel.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.CertificateEntry
         {
             protected string[] selectedNames = null;
             
@@ -166,7 +166,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
         public class TimeSpanSortQuery<ItemType> :
-            FileStreamViewModel.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.CertificateRecord
+            FileStreamViewModel.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.CertificateEntry
         {
             protected string[] selectedNames = null;
             
@@ -299,7 +299,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
         public class NameSortQuery<ItemType> :
-            FileStreamViewModel.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.CertificateRecord
+            FileStreamViewModel.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.CertificateEntry
         {
             protected string[] selectedNames = null;
             

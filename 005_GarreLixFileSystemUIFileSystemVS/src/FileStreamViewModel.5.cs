@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public partial class FileStreamViewModel
     {
         public partial class BasicFileQuery<ItemType>:FileQueryBase<ItemType>
-            where ItemType:CertificateRecord
+            where ItemType:CertificateEntry
         {
             public override IEnumerable<ItemType> QueryItems(CertificateRecord record,out bool success)
 			{
@@ -155,7 +155,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// Same pipeline as BasicFileQuery, with a different numeric key as the first ordering.
 		/// </summary>
 		public class SecondaryKeyOrderFilter<ItemType>:FileQueryBase<ItemType>
-            where ItemType:CertificateRecord
+            where ItemType:CertificateEntry
         {
             protected string[] requestedNames=null;
             public SecondaryKeyOrderFilter(string[] names)
@@ -286,7 +286,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// Same pipeline again, with yet another numeric key first.
 		/// </summary>
 		public class TertiaryKeyOrderFilter<ItemType>:FileQueryBase<ItemType>
-            where ItemType:CertificateRecord
+            where ItemType:CertificateEntry
         {
             protected string[] requestedNames=null;
             public TertiaryKeyOrderFilter(string[] names)

@@ -10,6 +10,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     public partial class FileSystemQuery : DependencyObject, IPagedDocument {
         public partial class CompositeKeyLookup<ItemType> : DataSourceBase<ItemType> where ItemType : AppEntry {
             internal sealed partial class FilterClosure {
+                public Func<ItemType, bool> Predicate;
+                public CompositeKeyLookup<ItemType> Owner;
                 public bool Matches(ItemType d) { return Predicate(d) && Owner.CompiledPredicate(d); }
             }
         }

@@ -467,7 +467,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryParser.SkipWhitespace(0, filterText, null, true, ref consumed);
                 position += consumed;
 
-                QueryToken.Mode = QueryToken.ParseMode.End;
+                QueryToken.Mode = QueryToken.ParseMode.Strict;
 
                 int lastIndex;
                 bool failed = false;

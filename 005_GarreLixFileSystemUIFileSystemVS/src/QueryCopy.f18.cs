@@ -23,5 +23,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// FileColumns' queries copy themselves under this name.
 		/// </summary>
 		public virtual IQueryCopy CloneCriteria() { return (IQueryCopy)MemberwiseClone(); }
+
+		/// <summary>
+		/// FileStreamViewModel's and AudioColumns' queries parse key text into their filter root under
+		/// these names (ParseCriteria).
+		/// </summary>
+		public FilterExpression MatchFilter(FilterExpression root, string text) { return ParseCriteria(root, text); }
+		public FilterExpression FindTerm(FilterExpression root, string text) { return ParseCriteria(root, text); }
 	}
 }
