@@ -159,7 +159,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             public override FilterExpression CreateCriteria()
             {
-                return new DefaultCriteria();
+                return new DefaultFilterKey();
             }
 
             protected virtual void BuildFilter(AppEntry entry, string[] Keys, System.Linq.Expressions.ParameterExpression d,

@@ -150,7 +150,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else
 				{
 					filterExpression = BaseFilterExpression;
-					predicate = BaseFilter;
+					predicate = d => BaseFilter(d);
 				}
 				
 				if ( filterExpression != null )
