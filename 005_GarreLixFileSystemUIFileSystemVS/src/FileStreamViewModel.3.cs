@@ -569,7 +569,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// Caches and CombinedFilter are static, so one copy exists per closed ItemType and is
             /// shared by every query instance of that type.
             /// </summary>
-            private static FilterExpression noFilterKey = new FilterRoot();
+            private static FilterExpression noFilterKey = new VideoFilter();
             protected static Dictionary<FilterExpression, ArrayList> FilterCache = new Dictionary<FilterExpression, ArrayList>();
             protected static Dictionary<string, ArrayList> NameCache = new Dictionary<string, ArrayList>();
             protected static Expression<Func<ItemType, bool>> CombinedFilter = null;

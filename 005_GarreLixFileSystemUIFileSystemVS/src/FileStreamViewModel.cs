@@ -686,7 +686,7 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
             // This drops the trailing " && " left by the last active column, and any other
             // trailing spaces or ampersands. For example, "A && B && " becomes "A && B".
             expression = expression.TrimEnd(" &".ToCharArray());
-            var root = new FilterRoot();
+            var root = new VideoFilter();
             FilterExpression current = root;
             var tokens = new List<QueryToken>();
             List<QueryToken> parsed = null;
