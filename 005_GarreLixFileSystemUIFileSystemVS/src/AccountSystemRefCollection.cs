@@ -333,6 +333,26 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
+		/// A node's load is bracketed by these on its page's collection: while subscribed, the
+		/// account system records a record set of the context loads (LinkSourceRequested) come in as
+		/// changed nodes. The event is static, so the count makes the last unsubscribe detach it.
+		/// </summary>
+		private int subscriptions = 0;
+		private LinkStore linkSource = null;
+
+		public void SubscribeEvents()
+		{
+			if (linkSource == null) linkSource = new LinkStore((sender, items, setName) => LoadRecords(items.ToArray()));
+			if (subscriptions++ == 0) FileSystemVShellDataContext.LinkSourceRequested += linkSource;
+		}
+
+		public void UnsubscribeEvents()
+		{
+			if (subscriptions == 0) return;
+			if (--subscriptions == 0) FileSystemVShellDataContext.LinkSourceRequested -= linkSource;
+		}
+
+		/// <summary>
 		/// With auto-save on, every node's key goes back into its record; either way the hub gets a
 		/// fresh collection, as the other views put a fresh one of theirs.
 		/// </summary>

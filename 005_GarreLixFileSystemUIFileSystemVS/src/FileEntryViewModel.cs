@@ -46,12 +46,39 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			return String.Format("{0}: {1}", (Title == null ? "" : Title.Trim()), (Subtitle == null ? "" : Subtitle.Trim()));
 		}
 
+		/// <summary>
+		/// The record's hidden flag, by which the data stream view (FileNodeDataStream) tells the
+		/// entries it has written (set on commit) from the ones still to insert; false without a
+		/// record, which drops writes.
+		/// </summary>
 		public bool IsHidden
 		{
 			get
 			{
-				return false;
+				return Entity != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden;
 			}
+			set
+			{
+				if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden = value;
+			}
+		}
+
+		/// <summary>
+		/// The record's pinned flag, by which the data stream view keeps an entry's view model over
+		/// reloads; without a record it reads true and drops writes, as the other flags do.
+		/// </summary>
+		public bool IsPinned
+		{
+			get { return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsPinned : true; }
+			set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsPinned = value; }
+		}
+
+		/// <summary>
+		/// The stream key (StreamID) under the name the data stream view's filters read it by.
+		/// </summary>
+		public string _297584970
+		{
+			get { return LookupKey; }
 		}
 		
 		

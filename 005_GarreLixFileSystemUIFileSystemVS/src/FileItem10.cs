@@ -10,7 +10,7 @@ using System.Windows.Threading;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-	public class FileItem10 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+	public partial class FileItem10 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
 		protected static readonly DependencyPropertyKey IdentifierProperty = DependencyProperty.RegisterReadOnly("Identifier", typeof(String), typeof(FileItem10), new UIPropertyMetadata("EntryCategory"));
 		public String Identifier

@@ -1096,7 +1096,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// rows by offset.
 			Data.FileSystemVShellDB.FileEntry lastRecord = null;
 			if (pages != null && pages.Count > 0)
-				lastRecord = pages[pages.Count - 1].LastItem.Data;
+				lastRecord = pages[pages.Count - 1].LastItem.Entity;
 
 			for (int page = 0; page < pagesToLoad; page++) {
 
@@ -1160,7 +1160,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					} else
 						entry = new FileEntryViewModel(d);
 
-					entry.page = newPage;
+					entry.Page = newPage;
 
 					if (!FileSystemSyncView.IsInitialized)
 						entry.Context = NodeDataSource;
@@ -1332,7 +1332,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				} else
 					entry = new FileEntryViewModel(d);
 
-				entry.page = target;
+				entry.Page = target;
 
 				if (!FileSystemSyncView.IsInitialized)
 					entry.Context = NodeDataSource;
@@ -1512,7 +1512,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// filterCache, keyFilterCache and the default filter are shared by every source of the
 		/// same item type, for example all DataSource&lt;FileInfoItem&gt; subclasses.
 		/// </summary>
-		public abstract class DataSource<ItemType> : DataSourceBase where ItemType : class, Data.FileSystemVShellDB.FileEntry {
+		public abstract class DataSource<ItemType> : DataSourceBase where ItemType : Data.FileSystemVShellDB.FileStreamBase {
 			#region Constructors
 			public DataSource() {
 			}
@@ -2015,7 +2015,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		#endregion
 		#region StreamIdSource
-		public class StreamIdSource<ItemType> : DataSource<ItemType> where ItemType : class, Data.FileSystemVShellDB.FileEntry {
+		public class StreamIdSource<ItemType> : DataSource<ItemType> where ItemType : Data.FileSystemVShellDB.FileStreamBase {
 			#region Constructors
 			protected string[] selectedNames = null;
 			public StreamIdSource(string[] names) {
@@ -2111,7 +2111,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		#endregion
 		#region FileSizeSource
-		public class FileSizeSource<ItemType> : DataSource<ItemType> where ItemType : class, Data.FileSystemVShellDB.FileEntry {
+		public class FileSizeSource<ItemType> : DataSource<ItemType> where ItemType : Data.FileSystemVShellDB.FileStreamBase {
 			#region Constructors
 			protected string[] selectedNames = null;
 			public FileSizeSource(string[] names) {
@@ -2203,7 +2203,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		#endregion
 		#region FileTypeSource
-		public class FileTypeSource<ItemType> : DataSource<ItemType> where ItemType : class, Data.FileSystemVShellDB.FileEntry {
+		public class FileTypeSource<ItemType> : DataSource<ItemType> where ItemType : Data.FileSystemVShellDB.FileStreamBase {
 			#region Constructors
 			protected string[] selectedNames = null;
 			public FileTypeSource(string[] names) {
@@ -2292,7 +2292,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		#endregion
 		#region FileTypeIdSource
-		public class FileTypeIdSource<ItemType> : DataSource<ItemType> where ItemType : class, Data.FileSystemVShellDB.FileEntry {
+		public class FileTypeIdSource<ItemType> : DataSource<ItemType> where ItemType : Data.FileSystemVShellDB.FileStreamBase {
 			#region Constructors
 			protected string[] selectedNames = null;
 			public FileTypeIdSource(string[] names) {
@@ -2381,7 +2381,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		#endregion
 		#region FileNameSource
-		public class FileNameSource<ItemType> : DataSource<ItemType> where ItemType : class, Data.FileSystemVShellDB.FileEntry {
+		public class FileNameSource<ItemType> : DataSource<ItemType> where ItemType : Data.FileSystemVShellDB.FileStreamBase {
 			#region Constructors
 			protected string[] selectedNames = null;
 			public FileNameSource(string[] names) {
@@ -2470,7 +2470,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		#endregion
 		#region ProjectionSource
-		public class ProjectionSource<ItemType> : DataSource<ItemType> where ItemType : class, Data.FileSystemVShellDB.FileEntry {
+		public class ProjectionSource<ItemType> : DataSource<ItemType> where ItemType : Data.FileSystemVShellDB.FileStreamBase {
 			#region Constructors
 			public override string TypeKey {
 				get { return "__67917807"; }

@@ -1347,7 +1347,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public abstract class QuerySource<ItemType> : SourceBase where ItemType : FileSelection
+        public abstract class QuerySource<ItemType> : SourceBase where ItemType : RecordBase, FileSelection
         {
             private static FilterExpression defaultFilterKey = new LinkFilter();
             protected static Dictionary<FilterExpression, ArrayList> filterCache = new Dictionary<FilterExpression, ArrayList>();
@@ -1843,7 +1843,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public class SortedByLinkIdSource<ItemType> : QuerySource<ItemType> where ItemType : FileSelection
+        public class SortedByLinkIdSource<ItemType> : QuerySource<ItemType> where ItemType : RecordBase, FileSelection
         {
             protected string[] selectedNames = null;
 
@@ -1865,7 +1865,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public class SortedByDomainPathSource<ItemType> : QuerySource<ItemType> where ItemType : FileSelection
+        public class SortedByDomainPathSource<ItemType> : QuerySource<ItemType> where ItemType : RecordBase, FileSelection
         {
             protected string[] selectedNames = null;
 
@@ -1887,7 +1887,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public class SortedByLinkLabelSource<ItemType> : QuerySource<ItemType> where ItemType : FileSelection
+        public class SortedByLinkLabelSource<ItemType> : QuerySource<ItemType> where ItemType : RecordBase, FileSelection
         {
             protected string[] selectedNames = null;
 
@@ -1909,7 +1909,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public class SelectedItemsSource<ItemType> : QuerySource<ItemType> where ItemType : FileSelection
+        public class SelectedItemsSource<ItemType> : QuerySource<ItemType> where ItemType : RecordBase, FileSelection
         {
             public override string Kind { get { return "_2012052030"; } }
             public override string Category { get { return "_730416038"; } }
@@ -1932,7 +1932,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public class SelectedFoldersSource<ItemType> : QuerySource<ItemType> where ItemType : FileSelection
+        public class SelectedFoldersSource<ItemType> : QuerySource<ItemType> where ItemType : RecordBase, FileSelection
         {
             public override string Kind { get { return "_1508652526"; } }
             public override string Category { get { return "_730416038"; } }

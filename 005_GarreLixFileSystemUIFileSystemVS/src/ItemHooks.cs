@@ -15,6 +15,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void _2118510386() { BindRecord(entity); }
 	}
 
+	// FileSystemNode's items: the visible flag is the record's IsHidden (with no record it reads true and
+	// drops writes, as the items below), the live-data flag its IsLazyLoaded; the node's name and date
+	// orders read the note's full path (the Path column, _1271614141) and its label (CategDisplay).
+	public partial class FileItem10
+	{
+		public bool __1267499714 { get { return Record == null || Record.IsHidden; } set { if (Record != null) Record.IsHidden = value; } }
+		public bool _1103362735 { get { return IsLazyLoaded; } set { IsLazyLoaded = value; } }
+		public string _1271614141 { get { return FullPath; } }
+		public string __343819060 { get { return Label; } }
+		public void _1760415547() { PrepareForUse(); }
+		public void _1022521303() { Release(); }
+		public void _2118510386() { AttachEntity(currentEntity); }
+	}
+
 	public partial class FileItem14
 	{
 		public bool __1267499714 { get { return CanRead; } set { CanRead = value; } }

@@ -147,7 +147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public ObservableCollection<FileEntryViewModel> Selected { get; set; }
 		public int SortLevel { get; set; }
 		public SortDirection[] SortDirections { get; set; } = new SortDirection[7];
-		public FileEntry LastRecord { get; set; }
+		public Data.FileSystemVShellDB.FileEntry LastRecord { get; set; }
 		public System.Collections.Generic.IEnumerable<FileNode2> NodeQuery { get; set; }
 		public System.Collections.Generic.IEnumerable<FileInfoItem> StreamQuery { get; set; }
 	}
