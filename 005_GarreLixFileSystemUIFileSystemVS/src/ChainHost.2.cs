@@ -428,7 +428,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				else
 					entry = new FileEntry3(item);
 				
-				entry.page = currentpage;
+				entry.Page = currentpage;
 				
 				if (!FileSystemSyncView.IsInitialized)
 					entry.Repository = FileSource;
@@ -892,7 +892,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						else
 							entry = new FileEntry3(record);
 						
-						entry.page = page;
+						entry.Page = page;
 						
 						if (!FileSystemSyncView.IsInitialized)
 							entry.Repository = FileSource;

@@ -565,7 +565,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             // With the sync view off, the value must be non-null, and its DataContext is linked to
             // the record's AccessKey. The cache is set either way.
-            set { if (!FileSystemSyncView.IsEnabled) ((FileEntry6)Entity).AccessKey = value.DataContext as AccessKeyEntry; cacheItem = value; }
+            set { if (!FileSystemSyncView.IsEnabled) ((Data.FileSystemVShellDB.FileEntry6)Entity).AccessKey = value.DataContext as AccessKeyEntry; cacheItem = value; }
         }
 
         private System.Windows.Threading.Dispatcher loadDispatcher = null;
@@ -597,7 +597,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 items = null; if (!FileSystemSyncView.IsEnabled)
                 {
-                    ((FileEntry6)Entity).IsLoaded
+                    ((Data.FileSystemVShellDB.FileEntry6)Entity).IsLoaded
                         = false;
                 }
             }
@@ -611,8 +611,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             items = null;
             if (!FileSystemSyncView.IsEnabled)
             {
-                ((FileEntry6)Entity).IsLoaded = false;
-                ((FileEntry6)Entity).Items.Clear();
+                ((Data.FileSystemVShellDB.FileEntry6)Entity).IsLoaded = false;
+                ((Data.FileSystemVShellDB.FileEntry6)Entity).Items.Clear();
             }
         }
 
@@ -660,8 +660,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (!FileSystemSyncView.IsEnabled)
             {
                 if (Refresh)
-                    ((FileEntry6)Entity).IsLoaded = false;
-                items.SourceRecords = ((FileEntry6)Entity).Items;
+                    ((Data.FileSystemVShellDB.FileEntry6)Entity).IsLoaded = false;
+                items.SourceRecords = ((Data.FileSystemVShellDB.FileEntry6)Entity).Items;
             }
         }
 
@@ -716,9 +716,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (!FileSystemSyncView.IsEnabled)
                     {
                         if (Refresh)
-                        ((FileEntry6)Entity).IsLoaded
+                        ((Data.FileSystemVShellDB.FileEntry6)Entity).IsLoaded
                             = false;
-                        items.SourceRecords = ((FileEntry6)Entity).Items;
+                        items.SourceRecords = ((Data.FileSystemVShellDB.FileEntry6)Entity).Items;
                     }
                 }
                 finally
@@ -1052,7 +1052,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public virtual void Commit()
         {
-            ((FileEntry6)Entity).IsCommitted
+            ((Data.FileSystemVShellDB.FileEntry6)Entity).IsCommitted
                 = true;
         }
     }

@@ -1157,10 +1157,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public override IPageSource[] FindByName(string setName)
         {
             bool succeeded = true;
+            List<IPageSource> TList = null;
             switch (setName)
             {
                 case "FileLibraryHandlers":
-                    var TList = new List<IPageSource>();
+                    TList = new List<IPageSource>();
 
                     if (!this.Libraries.CanUndo)
                         break;
@@ -1207,10 +1208,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public override IPageSource[] FindByPath(string setName)
         {
             bool succeeded = true;
+            List<IPageSource> TList = null;
             switch (setName)
             {
                 case "FileLibraryHandlers":
-                    var TList = new List<IPageSource>();
+                    TList = new List<IPageSource>();
 
                     if (!this.Libraries.CanRedo)
                         break;

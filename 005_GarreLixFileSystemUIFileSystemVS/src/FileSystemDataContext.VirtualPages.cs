@@ -512,7 +512,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else entity = CreateItem(item);
 
-                    entity.page = page;
+                    entity.Page = page;
 
                     entity.Repository = DataTable;
 
@@ -667,7 +667,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else entity = CreateItem(item);
 
-                entity.page = lPage;
+                entity.Page = lPage;
 
                 entity.Repository = DataTable;
 

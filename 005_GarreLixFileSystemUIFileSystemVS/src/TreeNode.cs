@@ -16,7 +16,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public static readonly DependencyProperty PageCountProperty = DependencyProperty.Register("PageCount", typeof(int), typeof(TreeNode), new UIPropertyMetadata(0));
 		public static readonly DependencyProperty DisplayNameProperty = DependencyProperty.Register("DisplayName", typeof(string), typeof(TreeNode), new UIPropertyMetadata(null));
 		public enum ExpandState: int {
-			Collapsed = 0, Expanded = 1
+			Collapsed = 0, Expanded = 1,
+			// The pages keep their sort direction per level in the same states (SortDescending reads
+			// Expanded as descending).
+			Ascending = Collapsed, Descending = Expanded
 		}
 
 
