@@ -29,6 +29,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void _2118510386() { AttachEntity(currentEntity); }
 	}
 
+	// StepSequencer's records: the hooks the sequencer calls when a record enters its visible list and when
+	// it leaves its list. As on the first commit's other items (FileItem10's PrepareForUse/Release,
+	// EntryWrapper's Activate/Deactivate), the record holds nothing to take up or let go of.
+	public partial class ItemRecord
+	{
+		public void OnAdded()
+		{
+		}
+
+		public void OnRemoved()
+		{
+		}
+	}
+
 	public partial class FileItem14
 	{
 		public bool __1267499714 { get { return CanRead; } set { CanRead = value; } }
