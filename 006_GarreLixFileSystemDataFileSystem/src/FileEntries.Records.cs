@@ -138,15 +138,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An image file's custom handler (FileCustomImageHandler, [FileCustomImageHandler]). Its Id is its
-	/// key, "ApplicationID:FileID".
+	/// An image file's custom handler (FileCustomImageHandler, [FileCustomImageHandler]) as the handler
+	/// lists read it: the FileRecord2 row (Label, Name2, Path2 ...) that 005's handler queries take. Its Id is
+	/// its key, "ApplicationID:FileID".
 	/// </summary>
-	public partial class FileEntry14 : FileCustomImageHandler
+	public partial class FileEntry14 : FileRecord2
 	{
 		public string Id { get { return this.EntityKey; } }
-		public string Label { get { return this.FileId; } set { this.FileId = value; } }
-		public string Name2 { get { return this.ApplicationId; } set { this.ApplicationId = value; } }
-		public string Path2 { get { return this.CmdLineParameters; } set { this.CmdLineParameters = value; } }
 	}
 
 	/// <summary>

@@ -94,7 +94,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// An image file (FileImage2); the exif and vector graphic kinds are read through it. NameKey, SecondKey
 	/// and ThirdKey are its first three text columns, the ones its lists sort by.
 	/// </summary>
-	public interface FileEntry9 : IFileEntry, INotifyPropertyChanged
+	public partial interface FileEntry9 : IFileEntry, INotifyPropertyChanged
 	{
 		string ImageTitle { get; set; }
 		string ImageSubject { get; set; }

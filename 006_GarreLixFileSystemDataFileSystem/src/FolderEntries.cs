@@ -320,18 +320,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A folder entry's account (FolderEntryAccount2, [FolderEntryAccount]): its account and its folder link.
+	/// A folder entry's account (FolderEntryAccount2, [FolderEntryAccount]): its account and its folder link,
+	/// on the FileRecord17 row (its key and base path under their hidden names) that 005's account queries take.
 	/// </summary>
-	public partial class LegacyFolderRecord : FolderEntryAccount2
+	public partial class LegacyFolderRecord : FileRecord17
 	{
 		public AccessAccount2 Parent { get { return this.EntryRef; } set { this.EntryRef = value; } }
 		public NoteRecord PageRoot { get { return this.ParentFolderRef; } set { this.ParentFolderRef = value; } }
-
-		/// <summary>AssocID.</summary>
-		public string __661386167 { get { return this.AssocId; } set { this.AssocId = value; } }
-
-		/// <summary>BasePath.</summary>
-		public string _462153490 { get { return this.BasePath; } set { this.BasePath = value; } }
 	}
 
 	/// <summary>The DataContract twin of LegacyFolderRecord (FolderEntryAccount).</summary>
