@@ -159,6 +159,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		string Title { get; set; }
 		int Rank { get; set; }
 		string Subtitle { get; set; }
+		/// <summary>StreamID, under the name the stream lists key their items by.</summary>
+		string _297584970 { get; set; }
 	}
 
 	public abstract partial class FileStreamBase : FileEntry

@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>A folder (FileSys.Folder, the [DataContract] Folder) as the UI layer's folder sources and FileSystemDataSource
 	/// read it once the hub is initialized: its related sets and the marks that make them load again (the Stale
 	/// flags) under the source's names.</summary>
-	public class ItemContainer : Folder, FileRecord18
+	public partial class ItemContainer : Folder, FileRecord18
 	{
 		private bool? _flag1;
 		private bool? _flag2;
@@ -119,7 +119,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>A folder row (FileSys.Folder, the [Table] Folder2) as the UI layer's folder sources and FileSystemDataSource
 	/// read it: the folder's eight related sets under the source's names. It does not map the table again, since
 	/// Folder2's setters queue update scripts, which a load through them would queue for every row read.</summary>
-	public class ActiveRecord : Folder2, FileRecord18
+	public partial class ActiveRecord : Folder2, FileRecord18
 	{
 		private bool? _flag1;
 		private bool? _flag2;
@@ -427,7 +427,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// whichever of the two folder rows it is (ItemContainer, ActiveRecord): the folder's columns under their hidden
 	/// names, the sort keys and the view's flags.
 	/// </summary>
-	public interface FileRecord18 : INotifyPropertyChanged
+	public partial interface FileRecord18 : INotifyPropertyChanged
 	{
 		long? CompressedSize { get; set; }
 		string Description { get; set; }
