@@ -10,7 +10,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 	/// Base record for one virtual file-system entry; derived classes supply the storage behind
 	/// each abstract property and the two parent links.
 	/// </summary>
-	public abstract class FileEntity : ScriptibleEntity {
+	public abstract partial class FileEntity : ScriptibleEntity {
 		
 		public abstract event System.ComponentModel.PropertyChangedEventHandler
 			PropertyChanged

@@ -230,7 +230,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>A row of FileSys.DataProcApplication (FileItem13, FileChangeWrapper, FileListPanel): the application with
 	/// its seven handler sets, under both names its views give them, and their load flags.</summary>
 	[Table(Name="FileSys.[DataProcApplication]")]
-	public class FileRecord8 : DataProcApplication
+	public partial class FileRecord8 : DataProcApplication
 	{
 		[Column(Name="[ApplID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string ApplId { get { return base.ApplId; } set { base.ApplId = value; } }
