@@ -14,11 +14,5 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// The same parameter under the name the backup store's sources copy it by when they clone.
 		/// </summary>
 		public ParameterExpression CachedParameter { get { return ParameterExpr; } set { ParameterExpr = value; } }
-
-		/// <summary>
-		/// The last record's key text parsed into the copy's filter root (ParseCriteria), under the
-		/// name the backup store's and the folder pager's key filters call it by.
-		/// </summary>
-		public FilterExpression ParseFilterText(FilterExpression root, string text) { return ParseCriteria(root, text); }
 	}
 }
