@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             FileSystemVShellDataContext.EntryDeleting -= counter;
         }
         
-        public IEnumerable<FileEntry8> Entries {
+        public IEnumerable<Data.FileSystemVShellDB.FileEntry8> Entries {
             get {
                 return sortSource;
             }

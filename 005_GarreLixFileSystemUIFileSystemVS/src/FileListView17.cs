@@ -48,7 +48,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private List<FileNode> allRecords = null;
 
-        private IEnumerable<FileEntry8> sortSource = null;
+        private IEnumerable<Data.FileSystemVShellDB.FileEntry8> sortSource = null;
 
         private IEnumerable<Data.FileSystemVShellDB.FileEntry9> pageSource = null;
 

@@ -423,7 +423,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Before initialization the link is also stored on the record, not just cached
                 // here.
                 if (!FileSystemSyncView.IsInitialized)
-                    (Entity as DataRecord5).ProxyNode = value.DataContext as FileEntry8;
+                    (Entity as DataRecord5).ProxyNode = value.DataContext as Data.FileSystemVShellDB.FileEntry8;
                 proxyNode = value;
             }
         }

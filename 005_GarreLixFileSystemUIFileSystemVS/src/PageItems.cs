@@ -724,4 +724,84 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public override string DisplayName { get { return CurrentEntity == null ? string.Empty : CurrentEntity.Name; } }
 		public override RecordBase Record { get { return CurrentEntity; } }
 	}
+
+	/// <summary>
+	/// An item of PagedDataSource2's pages (SortableItemList16) over one document entry row (DocumentItem, or
+	/// EntryRecord once the sync view is on), as the hub and the pager make it: the row (Record, Entity), its
+	/// page and the source it was loaded from (Provider), the key by which the pager keeps its pinned items (the
+	/// row's), the flags that the pager's commit, revert and page loads set and read, the page's sort values
+	/// (the row's) and the hooks the page calls when the item joins, leaves or is refreshed. The statics tell
+	/// the pager that items changed since its last commit.
+	/// </summary>
+	public class FileEntry8 : RecordItemBase, IDocumentEntity
+	{
+		public FileEntry8()
+		{
+		}
+
+		public FileEntry8(RecordBase record)
+		{
+			Record = record;
+		}
+
+		/// <summary>
+		/// An item without a row (the hub sets it), or with a new row of the current mode.
+		/// </summary>
+		public static FileEntry8 CreateInstance(bool empty)
+		{
+			if (empty) return new FileEntry8();
+			return new FileEntry8(FileSystemSyncView.IsInitialized ? (RecordBase)new EntryRecord() : new DocumentItem());
+		}
+
+		public static FileEntry8 CreateNode(bool empty)
+		{
+			return CreateInstance(empty);
+		}
+
+		public static bool HasChanges { get; set; }
+		public static bool HasNewItems { get { return HasChanges; } set { HasChanges = value; } }
+		public static bool ReloadPending { get { return HasChanges; } set { HasChanges = value; } }
+
+		public new RecordBase Record { get; set; }
+		public RecordBase Entity { get { return Record; } set { Record = value; } }
+		public SortableItemList16 page { get; set; }
+		public PagedDataSource2.DataSourceBase Provider { get; set; }
+		public string Key { get { return Column(Record, "__661386167") as string; } }
+		public ContentMode State { get; set; }
+		public bool IsPinned { get; set; }
+		public bool IsDeleted { get; set; }
+		public bool IsModified { get; set; }
+		public bool IsNew { get { return IsModified; } set { IsModified = value; } }
+		public bool IsReloaded { get { return IsModified; } set { IsModified = value; } }
+		public bool __1267499714 { get; set; }
+		public bool _1103362735 { get { return IsDeleted; } set { IsDeleted = value; } }
+
+		public object _1903819935 { get { return Column(Record); } }
+		public object _865653210 { get { return Column(Record); } }
+		public object _1499394777 { get { return Column(Record); } }
+		public object __1970626025 { get { return Column(Record); } }
+
+		/// <summary>
+		/// The item holds no edits of its own (its values are the row's), so there is nothing to write into the
+		/// row before it is inserted, nor to do when the item joins, leaves or is refreshed.
+		/// </summary>
+		public void Prepare()
+		{
+		}
+
+		public void _1760415547()
+		{
+		}
+
+		public void _1022521303()
+		{
+		}
+
+		public void _2118510386()
+		{
+		}
+
+		public override string DisplayName { get { return Record == null ? string.Empty : Record.Name; } }
+		RecordBase IDocumentEntity.Record { get { return Record; } }
+	}
 }
