@@ -580,7 +580,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     });
                 }
                 // Unless default sorting is disabled here, every criterion has default sorting
-                // re-enabled. Only the first SectionMarker from the column source is added, after
+                // re-enabled. Only the first GroupMarker from the column source is added, after
                 // all the other criteria.
                 if (!DisableDefaultSort)
                 {
@@ -590,7 +590,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (IColumnOptions column in ColumnSource.Columns)
                         {
-                            if (column is SectionMarker)
+                            if (column is GroupMarker)
                             {
                                 criteria.Add(column);
                                 break;

@@ -39,6 +39,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public void UpdateItems(FileItem6[] items) { NotifyItemsChanged(items); }
 		public void ApplyItemChanges(FileItem6[] items) { NotifyItemsChanged(items); }
+
+		public abstract partial class QuerySource<ItemType>
+		{
+			/// <summary>
+			/// The view sets its query on the source under this name: ReapplyQuery.
+			/// </summary>
+			public void ApplyQuery(FilterExpression filter) { ReapplyQuery(filter); }
+		}
 	}
 
 	public partial class FileSearchQueries
