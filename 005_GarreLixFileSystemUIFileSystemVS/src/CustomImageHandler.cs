@@ -423,7 +423,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // includeExport counts only in the synchronized branch; the FolderEntry set always
                 // has columns 0 to 4.
                 if ((includeExport == true)) {
-                    this.sortedItems.Add(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new ExportBinding(keyColumns.ToArray()), new CurrentTableStep<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14>(), 7));
+                    this.sortedItems.Add(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new ArrayProvider(keyColumns.ToArray()), new CurrentTableStep<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14>(), 7));
                 }
             }
             else {

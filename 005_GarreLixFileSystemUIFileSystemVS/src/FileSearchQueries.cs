@@ -246,7 +246,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The action column is added only on request and only for foreign records, with
                 // ordinal 7.
                 if (includeLanguage)
-                    nodes.Add(new FileNode(new ActionColumn(cacheProviders.ToArray()), new ActionFilter<ForeignRecord>(), 7));
+                    nodes.Add(new FileNode(new ArrayProvider(cacheProviders.ToArray()), new ActionFilter<ForeignRecord>(), 7));
             } else {
                 node = new FileNode(new FileIdColumn<FileRecord28>(new[] { "FileID" })
                     , new ApplicationFilter<FileRecord28>(false, false, false), 0);
