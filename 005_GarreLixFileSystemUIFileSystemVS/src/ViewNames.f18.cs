@@ -67,4 +67,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void RefreshPages() { ClearPages(); }
 		private void LoadPage(int count, out bool ok) { MoveLoadedWindow(count, out ok); }
 	}
+
+	public partial class FileFilterCatalog
+	{
+		public abstract partial class ColumnFilterBase
+		{
+			/// <summary>
+			/// The catalog's sources parse key text into their filter root under this name (ParseCriteria).
+			/// </summary>
+			protected FilterExpression ParseExpression(FilterExpression root, string text) { return ParseCriteria(root, text); }
+		}
+	}
 }
