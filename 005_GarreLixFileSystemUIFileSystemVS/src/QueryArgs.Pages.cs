@@ -1,3 +1,6 @@
+// ListItem's Streams is the item over its DataRecord4 row that the hub's PolicySink hands out
+// (DeclinedItemArgs), which it names StreamCollection.
+global using StreamCollection = GarreLix.FileSystem.UI.FileSystemVShellDB.DeclinedItemArgs;
 using System;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 

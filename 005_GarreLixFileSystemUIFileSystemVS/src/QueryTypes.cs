@@ -10,6 +10,9 @@ global using IMenuItem = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
 // ShellDatabaseView's rule lists end with the first group marker of their column set, which it names
 // SortEndRule.
 global using SortEndRule = GarreLix.FileSystem.UI.FileSystemVShellDB.GroupMarker;
+// FileSystemVShellView's column lists end with the first group marker of their column set, which it
+// names IShellSeparator.
+global using IShellSeparator = GarreLix.FileSystem.UI.FileSystemVShellDB.GroupMarker;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;

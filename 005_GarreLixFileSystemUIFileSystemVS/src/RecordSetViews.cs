@@ -501,4 +501,76 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			return page.Items;
 		}
 	}
+
+	/// <summary>
+	/// The paged view of the volumes (FileItem16 items over their folder or volume records on
+	/// FileListView14 pages, which hold it as their ParentContainer): the hub's VolumePager, to which
+	/// SitePager hands the items of new records (AddItems) and of changed ones (NotifyItemsChanged).
+	/// </summary>
+	public class _1198788709 : RecordSetView<FileListView14, FileItem16>
+	{
+		public void NotifyItemsChanged(FileItem16[] items)
+		{
+			UpdateItems(items);
+		}
+
+		protected override FileListView14 CreatePage(int index)
+		{
+			return new FileListView14 { PageCount = index, ParentContainer = this };
+		}
+
+		protected override FileItem16 CreateItem(object record, FileListView14 page)
+		{
+			return new FileItem16(record);
+		}
+
+		protected override void AddItem(FileListView14 page, FileItem16 item)
+		{
+			page.Items.Add(item);
+		}
+
+		protected override IList<FileItem16> ItemsOf(FileListView14 page)
+		{
+			return page.Items;
+		}
+	}
+
+	/// <summary>
+	/// The paged view of the stored file records (FileEntryViewModel3 items over FileEntity3 records on
+	/// FilterableItemList2 pages). It is its items' FileDataContext: an item that has no record yet
+	/// loads it from the view by its FileId.
+	/// </summary>
+	public class IePage : RecordSetView<FilterableItemList2, FileEntryViewModel3>, IePage.FileDataContext
+	{
+		public interface FileDataContext
+		{
+			FileEntity3 GetFileEntity(string fileId);
+		}
+
+		public FileEntity3 GetFileEntity(string fileId)
+		{
+			return FindRecord(d => d is FileEntity3 && ((FileEntity3)d).FileId == fileId) as FileEntity3;
+		}
+
+		protected override FilterableItemList2 CreatePage(int index)
+		{
+			return new FilterableItemList2 { PageCount = index, Parent = this };
+		}
+
+		protected override FileEntryViewModel3 CreateItem(object record, FilterableItemList2 page)
+		{
+			return new FileEntryViewModel3(record as FileEntity3) { DataContext = this };
+		}
+
+		protected override void AddItem(FilterableItemList2 page, FileEntryViewModel3 item)
+		{
+			item.page = page;
+			page.Items.Add(item);
+		}
+
+		protected override IList<FileEntryViewModel3> ItemsOf(FilterableItemList2 page)
+		{
+			return page.Items;
+		}
+	}
 }
