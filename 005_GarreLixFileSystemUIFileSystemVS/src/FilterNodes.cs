@@ -556,10 +556,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// The filter root over application entries (AppEntry, the records FileSearchQueries' and FileSystemQuery's
 	/// sources take), which their search text is parsed into.
 	/// </summary>
+#if false // repeat: DefaultFilterKey.cs (issue 18, whose views alone use it) holds the fuller root over AppEntry's columns
 	public class DefaultFilterKey : __1613773853
 	{
 		public DefaultFilterKey() : base(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry)) { }
 	}
+#endif
 
 	/// <summary>
 	/// The filter root over image handlers (FileRecord2, the records CustomImageHandler's and PagedFileView2's

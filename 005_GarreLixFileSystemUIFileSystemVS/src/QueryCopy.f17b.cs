@@ -2,8 +2,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
 	/// The key filter of a query copy (QueryCopy.Keys.cs) under the names the pagers' sources call it by:
-	/// FolderPager's, SitePager's and LogPager's key text, and FolderPager's, SitePager's, PagedRecordView's and
-	/// PagedDataSource2's parse of it into the filter root.
+	/// FolderPager's, SitePager's and LogPager's key text, and SitePager's, PagedRecordView's and PagedDataSource2's
+	/// parse of it into the filter root (FolderPager's ParseFilterText is in QueryCopy.f19.cs).
 	/// </summary>
 	public abstract partial class IQueryCopy
 	{
@@ -11,7 +11,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public string BuildKeyExpression(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, out succeeded); }
 		public string BuildKeyFilter(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, out succeeded); }
 
-		public FilterExpression ParseFilterText(FilterExpression root, string text) { return ParseCriteria(root, text); }
 		public FilterExpression Parse(FilterExpression root, string text) { return ParseCriteria(root, text); }
 		public FilterExpression ParseKeyFilter(FilterExpression root, string text) { return ParseCriteria(root, text); }
 		public FilterExpression ParseCondition(FilterExpression root, string text) { return ParseCriteria(root, text); }
