@@ -308,7 +308,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public enum ToggleState : int
 		{
 			Off = 0,
-			On = 1
+			On = 1,
+			// PagedFileView keeps each page's sort direction in the same states (a toggle turns
+			// ascending to descending as it turns Off to On).
+			Ascending = Off,
+			Descending = On
 		}
 		public IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.FileIdOnlyRecord> Records = null;
 		public GarreLix.FileSystem.Data.FileSystemVShellDB.FileMetadata Metadata = null;
