@@ -485,7 +485,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
                 int length = 0;
                 QueryParser.SkipWhitespace(0, filterText, null, true, ref length);
                 position += length;
-                QueryToken.Mode = QueryToken.ParseMode.End;
+                QueryToken.Mode = QueryToken.ParseMode.Strict;
                 bool failed = false;
                 int tokenIndex;
                 // Tokens are parsed one after another, each token naming the next expected node;

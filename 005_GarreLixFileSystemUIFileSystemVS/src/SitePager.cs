@@ -389,7 +389,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 int length = 0;
                 QueryParser.SkipWhitespace(0, text, (List<QueryToken>)null, true, ref length);
                 position += length;
-                QueryToken.Mode = QueryToken.ParseMode.End;
+                QueryToken.Mode = QueryToken.ParseMode.Strict;
                 int consumed;
                 bool failed = false;
                 while (position < text.Length && !failed && current != null)
