@@ -615,6 +615,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
+		/// The item for the record under the label: its cached item, or a new one for the record the view's
+		/// query holds under that label (kept in the cache); null when there is none.
+		/// </summary>
+		public FileEntry10 GetItem(string label)
+		{
+			FileEntry10 item;
+			if (itemCache.TryGetValue(label, out item)) return item;
+			Data.FileSystemVShellDB.FileItem record = DataSource.Source.FirstOrDefault(r => ((IFileEntry)r).Label == label);
+			if (record == null) return null;
+			itemCache.Add(label, item = new FileEntry10(record));
+			return item;
+		}
+
+		/// <summary>
 		/// Makes the page's items from its records (a pinned record keeps its cached item) and shows the
 		/// items kept from the old pages on the first page.
 		/// </summary>

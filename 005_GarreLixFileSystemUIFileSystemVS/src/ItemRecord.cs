@@ -18,7 +18,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// dispatcher thread and serves two paged child lists, "FileCustomDataHandlers" and
     /// "FileHandlers", to the paging views by name.
     /// </summary>
-    public class ItemRecord : ActionArg, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+    public partial class ItemRecord : ActionArg, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
         private StepSequencer _page = null;
         public StepSequencer page { get { return _page; } set { _page = value; } }

@@ -105,4 +105,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IFileEntry DataContext { get { return Entity; } set { Entity = value; } }
 		public SortableItemList5 page { get; set; }
 	}
+
+	/// <summary>FileListView4's item; its key is its record's label, under which the view caches it.</summary>
+	public partial class ItemRecord
+	{
+		public string Key { get { return Entity == null ? null : Entity.Label; } }
+	}
 }
