@@ -171,7 +171,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private FileListView15 owner = null;
 
-        public IEnumerable<FileItem> Records = null;
+        public IEnumerable<Data.FileSystemVShellDB.FileItem> Records = null;
 
         public IFileEntry Store = null;
 

@@ -81,13 +81,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
+        /// <summary>
+        /// Set by FileListView2 on a saved item while it waits in its pending list (its pages leave it
+        /// off), cleared when the pending list is dropped.
+        /// </summary>
         public Boolean IsHidden
         {
             get
             {
-                return false;
+                return isHidden;
+            }
+            set
+            {
+                isHidden = value;
             }
         }
+        private Boolean isHidden = false;
 
         public Boolean PendingUpdate
         {
