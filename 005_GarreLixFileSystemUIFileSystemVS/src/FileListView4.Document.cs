@@ -434,7 +434,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IPageSource LastPage { get { return currentGroup; } }
 
 		public ObservableCollection<StepSequencer> LoadedPages { get { return allPages; } set { allPages = value; } }
-		public ObservableCollection<StepSequencer> Pages { get { return allPages; } set { allPages = value; } }
 		public ObservableCollection<StepSequencer> VisiblePages { get { return currentPages; } set { currentPages = value; } }
 
 		/// <summary>

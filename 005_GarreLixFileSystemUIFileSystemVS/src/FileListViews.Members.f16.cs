@@ -2,9 +2,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	// The members the items, hubs and data sources call on the file list views under names these views did
 	// not hold. Each points at the view's member that does that work: the page sizes, the locked window
-	// shifts, the visible window and the reload. The load brackets (BeginUpdate/EndUpdate, BeginWait/EndWait,
-	// OnInitialized/OnDetached) are those the items put around a relation load on their page's view, as
-	// FileListView4 holds them: these views hold nothing back in between.
+	// shifts, the visible window and the reload. FileListView's load brackets (BeginUpdate/EndUpdate) are those its
+	// items put around a relation load on their page's view, as FileListView4, 9, 16 and 17 hold them: the
+	// view holds nothing back in between.
 
 	public partial class FileListView9
 	{
@@ -17,9 +17,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>Reloads the pages from the source the hub has just set.</summary>
 		public void Refresh() { Reload(); }
-
-		public void BeginWait() { }
-		public void EndWait() { }
 	}
 
 	public partial class FileListPanel
@@ -33,18 +30,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		/// <summary>The pages one load fetches (PagingThreshold), as the items pass it with CurrentPageIndex.</summary>
 		public int PageSize { get { return PagingThreshold; } set { PagingThreshold = value; } }
-
-		public void BeginUpdate() { }
-		public void EndUpdate() { }
 	}
 
 	public partial class FileListView17
 	{
 		/// <summary>The pages fetched ahead (VisiblePageCount), as the items pass it with CurrentPageIndex.</summary>
 		public int PrefetchCount { get { return VisiblePageCount; } set { VisiblePageCount = value; } }
-
-		public void OnInitialized() { }
-		public void OnDetached() { }
 	}
 
 	public partial class FileListView
