@@ -420,6 +420,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IPageSource LastPage { get { return currentGroup; } }
 
 		public ObservableCollection<ImageExifItem> LoadedPages { get { return allPages; } set { allPages = value; } }
+		public ObservableCollection<ImageExifItem> Pages { get { return allPages; } set { allPages = value; } }
+		public ImageExifItem ActivePage { get { return currentGroup; } set { currentGroup = value; } }
 		public ObservableCollection<ImageExifItem> VisiblePages { get { return currentPages; } set { currentPages = value; } }
 		public ObservableCollection<ImageExifItem> SelectedGroups { get { return currentPages; } set { currentPages = value; } }
 
