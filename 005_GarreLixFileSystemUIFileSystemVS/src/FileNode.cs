@@ -1,6 +1,9 @@
 // AccessSecurityViewModel's sources name the column node SortField (its query lists are the
 // column node lists, and its member-path forms take the node).
 global using SortField = GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode;
+// FileListControl4's filtered query names its column nodes SortKey (its SortKeys are the nodes it
+// sorts by, through their SortStage).
+global using SortKey = GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode;
 using System.Collections.Generic;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
@@ -136,6 +139,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		// The sort link, under the families' names.
 		public AppendResult ItemAppender { get { return Sorter; } set { Sorter = value; } }
+		public AppendResult SortStage { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult Behavior { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult SortRule { get { return Sorter; } set { Sorter = value; } }
 		public AppendResult Rule { get { return Sorter; } set { Sorter = value; } }
