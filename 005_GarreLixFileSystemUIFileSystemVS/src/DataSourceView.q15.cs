@@ -10,5 +10,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private delegate SortableItemList19 CreatePageDelegate();
 
 		private delegate void AddPageDelegate(SortableItemList19 page);
+
+		/// <summary>
+		/// The filter root of the view's security storage records (DataItem): their mapped columns.
+		/// </summary>
+		public class EntityFilterExpression : __1613773853
+		{
+			public EntityFilterExpression() : base(typeof(Data.FileSystemVShellDB.DataItem)) { }
+		}
 	}
 }

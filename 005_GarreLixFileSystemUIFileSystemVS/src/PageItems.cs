@@ -181,6 +181,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool IsChanged { get; set; }
 		public bool IsModified { get; set; }
 		public bool IsPinned { get; set; }
+		public ContentMode Mode { get; set; }
+
+		/// <summary>
+		/// The pager's save takes the item's changes in: it no longer counts as changed.
+		/// </summary>
+		public void AcceptChanges()
+		{
+			IsChanged = false;
+		}
 
 		public override string DisplayName { get { return Key ?? string.Empty; } }
 		public override RecordBase Record { get { return Source as RecordBase; } }

@@ -134,6 +134,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 		}
 
+		/// <summary>
+		/// The page's RefreshAll: the item shows its record's values as they are, so there is nothing to
+		/// read again.
+		/// </summary>
+		public void Refresh()
+		{
+		}
+
 		public override string DisplayName { get { return Name ?? string.Empty; } }
 		RecordBase IDocumentEntity.Record { get { return Record as RecordBase; } }
 	}
@@ -183,6 +191,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void Detach()
 		{
+		}
+
+		/// <summary>
+		/// The page's ResetAll: the item reads its record's values again (FileItemView's Refresh).
+		/// </summary>
+		public void Reset()
+		{
+			Refresh();
 		}
 	}
 
