@@ -271,9 +271,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             Collapsed = 0,
             Expanded = 1,
-            // The catalog's pages keep their sort direction per level in the same states.
-            Ascending = Collapsed,
-            Descending = Expanded,
         }
 
         public void LoadPages()

@@ -153,7 +153,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A file's data stream as the UI layer's entry views read it: both stream records (FileDataStream and
 	/// the mapped FileNodeDataStream) are one. Its fields are the stream's columns in table order.
 	/// </summary>
-	public partial interface FileEntry : INotifyPropertyChanged
+	public interface FileEntry : INotifyPropertyChanged
 	{
 		string LookupKey { get; set; }
 		string Path { get; set; }
