@@ -26,7 +26,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Base class of the queries over a data source of records.
         /// </summary>
         /// <typeparam name="ItemType">A type derived from CertificateRecord corresponding to a table of the database.</typeparam>
-        public abstract partial class FileQueryBase<ItemType> : EntryResolver where ItemType: CertificateRecord
+        public abstract partial class FileQueryBase<ItemType> : EntryResolver where ItemType: CertificateEntry
         {
             /// <summary>
             /// Builds the member text for a named column; hasValue is false with "null" when the
@@ -569,7 +569,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// Caches and CombinedFilter are static, so one copy exists per closed ItemType and is
             /// shared by every query instance of that type.
             /// </summary>
-            private static FilterExpression noFilterKey = new FilterRoot();
+            private static FilterExpression noFilterKey = new VideoFilter();
             protected static Dictionary<FilterExpression, ArrayList> FilterCache = new Dictionary<FilterExpression, ArrayList>();
             protected static Dictionary<string, ArrayList> NameCache = new Dictionary<string, ArrayList>();
             protected static Expression<Func<ItemType, bool>> CombinedFilter = null;
@@ -580,7 +580,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         /// <typeparam name="ItemType">A type derived from CertificateRecord corresponding to a table of the database.</typeparam>
         [Serializable()]
-        public partial class CombinedFilterQuery<ItemType> : FileQueryBase<ItemType> where ItemType: CertificateRecord
+        public partial class CombinedFilterQuery<ItemType> : FileQueryBase<ItemType> where ItemType: CertificateEntry
         {
             protected string[] ColumnNames = null;
             
