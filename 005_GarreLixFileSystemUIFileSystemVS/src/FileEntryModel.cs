@@ -87,7 +87,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				return Entity;
+				return Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase;
 			}
 		}
 

@@ -133,7 +133,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				return Entity;
+				return Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase;
 			}
 		}
 		

@@ -47,7 +47,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		#endregion //Observers
 		#region Record
 		public GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record
-		{ get { return Entity; } }
+		{ get { return Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase; } }
 		#endregion //Record
 		#region EntityReference
 		#region provider

@@ -60,7 +60,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		
 		public GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record
 		{
-			get	{ return Entity; }
+			get	{ return Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase; }
 		}
 		
 		public ViewState.EntityCache Owner

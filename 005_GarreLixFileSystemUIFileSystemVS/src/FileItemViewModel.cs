@@ -68,7 +68,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				return this.DataContext;
+				return this.DataContext as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase;
 			}
 		}
 		public ImageSortColumns.FileRepository Repository

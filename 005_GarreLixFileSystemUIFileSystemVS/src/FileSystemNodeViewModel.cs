@@ -888,7 +888,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				return Entity;
+				return Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase;
 			}
 		}
 

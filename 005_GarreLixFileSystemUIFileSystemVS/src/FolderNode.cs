@@ -51,7 +51,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		
 		public RecordBase Record {
-			get { return Entity; }
+			get { return Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase; }
 			set { Entity = value as DataRecord8; }
 		}
 		

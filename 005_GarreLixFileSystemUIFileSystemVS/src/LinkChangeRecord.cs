@@ -26,7 +26,7 @@ public bool IsHidden {get { return false;}}
 /// </summary>
 private  List <WeakReference> weakObservers =new  List <WeakReference>();
 public  List <WeakReference> Observers {get{return weakObservers;}set{}}
-public  RecordBase  Record {get { return Entity;}}
+public  RecordBase  Record {get { return Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase;}}
 private WeakReference locatorRef =null;
 /// <summary>
 /// Held weakly; once the locator is collected, this returns null.

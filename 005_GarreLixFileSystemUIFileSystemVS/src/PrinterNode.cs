@@ -275,7 +275,7 @@ public class PrinterNode: DependencyObject, IDocumentEntity, System.ComponentMod
 						/// The setter ignores its value, so the list instance never changes.
 						/// </summary>
 						public List<WeakReference> Observers { get { return observers; } set { } }
-                        public RecordBase Record { get { return Entity; } }
+                        public RecordBase Record { get { return Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase; } }
                         public ApplContextCollection.ViewHost Host 
                         { 
                             get 

@@ -459,7 +459,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				return this.Entity;
+				return this.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase;
 			}
 			set
 			{
