@@ -294,8 +294,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         stripped = QueryParser.TryStripSuffix(text, out searchText);
                         if (stripped)
                         {
-                            if (searchText == "") stripped = !this.ReservedWords.Contains(text);
-                            else stripped = !this.ReservedWords.Contains(searchText);
+                            if (searchText == "") stripped = !ReservedWords.Contains(text);
+                            else stripped = !ReservedWords.Contains(searchText);
                         }
 
                         searchText = stripped ? searchText : text;
