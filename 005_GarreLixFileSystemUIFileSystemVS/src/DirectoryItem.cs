@@ -6,7 +6,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     /// exposes two paged lists. Those lists are the custom audio handlers and the file handlers,
     /// each loaded synchronously or in the background.
     /// </summary>
-    public class DirectoryItem : FileEntry4, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged {
+    public partial class DirectoryItem : FileEntry4, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged {
         /// <summary>
         /// This shared instance is reused for every PropertyChanging event. The empty name means no
         /// single property is reported.

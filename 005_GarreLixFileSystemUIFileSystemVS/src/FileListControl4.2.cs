@@ -9,7 +9,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	partial class FileListControl4
 	{
-		public partial class NameSortQuery<ItemType> : FileListControl4.FilterStageBase<ItemType> where ItemType : FileEntry17
+		public partial class NameSortQuery<ItemType> : FileListControl4.FilterStageBase<ItemType> where ItemType : RecordEntry
 		{
 				/// <summary>
 				/// Orders Source by EntryName in the direction set by QueryContext. It then applies
@@ -137,7 +137,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// Sort stage that orders entries by Flag, then adds the chained sort and the filter in the
 		/// same steps as NameSortQuery.
 		/// </summary>
-		public class FlagSortQuery2<ItemType> : FileListControl4.FilterStageBase<ItemType> where ItemType : FileEntry17
+		public class FlagSortQuery2<ItemType> : FileListControl4.FilterStageBase<ItemType> where ItemType : RecordEntry
 		{
 			protected string[] FilterNames=null;
 			public FlagSortQuery2
@@ -249,7 +249,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// Sort stage that orders entries by SecondFlag. Apart from the key, its steps match
 		/// FlagSortQuery2.
 		/// </summary>
-		public class SecondFlagSortQuery2<ItemType> : FileListControl4.FilterStageBase<ItemType> where ItemType : FileEntry17
+		public class SecondFlagSortQuery2<ItemType> : FileListControl4.FilterStageBase<ItemType> where ItemType : RecordEntry
 		{
 			protected string[] FilterNames=null;
 			public SecondFlagSortQuery2
@@ -359,7 +359,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// Sort stage that orders entries by ThirdFlag. Apart from the key, its steps match
 		/// FlagSortQuery2.
 		/// </summary>
-		public class ThirdFlagSortQuery<ItemType> : FileListControl4.FilterStageBase<ItemType> where ItemType : FileEntry17
+		public class ThirdFlagSortQuery<ItemType> : FileListControl4.FilterStageBase<ItemType> where ItemType : RecordEntry
 		{
 			protected string[] FilterNames=null;
 			public ThirdFlagSortQuery

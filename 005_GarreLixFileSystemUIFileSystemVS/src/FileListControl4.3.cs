@@ -16,7 +16,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// columns, then the filters. The order of these steps sets the final ordering. Each later
         /// sort is appended through a ref to the result of the one before it.
         /// </summary>
-        public class FirstKeyQuery<ItemType>:FilterStageBase<ItemType> where ItemType : FileEntry17
+        public class FirstKeyQuery<ItemType>:FilterStageBase<ItemType> where ItemType : RecordEntry
         {
             public FirstKeyQuery(string[] filterNames)
             {
@@ -150,7 +150,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Same steps as FirstKeyQuery, with __1718638501 as the primary key.
         /// </summary>
-        public class SecondKeyQuery<ItemType>:FilterStageBase<ItemType> where ItemType : FileEntry17
+        public class SecondKeyQuery<ItemType>:FilterStageBase<ItemType> where ItemType : RecordEntry
         {
             public SecondKeyQuery(string[] filterNames)
             {
@@ -252,7 +252,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Same steps as FirstKeyQuery, with _1245751044 as the primary key.
         /// </summary>
-        public class ThirdKeyQuery<ItemType>:FilterStageBase<ItemType> where ItemType : FileEntry17
+        public class ThirdKeyQuery<ItemType>:FilterStageBase<ItemType> where ItemType : RecordEntry
         {
             public ThirdKeyQuery(string[] filterNames)
             {
@@ -350,7 +350,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             protected string[] FilterNames;
         }
-        public partial class FourthKeyQuery<ItemType>:FilterStageBase<ItemType> where ItemType : FileEntry17
+        public partial class FourthKeyQuery<ItemType>:FilterStageBase<ItemType> where ItemType : RecordEntry
         {
             /// <summary>
             /// Same steps as FirstKeyQuery, with __99687594 as the primary key.

@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// the current sort chain, extra selected columns and the combined filter. It handles both
         /// a database query (IQueryable) and an in-memory sequence.
         /// </summary>
-        public class NameSortQuery2<ItemType> : FilterStageBase<ItemType> where ItemType : C.FileEntry17
+        public class NameSortQuery2<ItemType> : FilterStageBase<ItemType> where ItemType : C.RecordEntry
         {
             protected string[] selectedNames = null;
 
@@ -44,7 +44,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // The key is built as an expression tree from the property getter so LINQ to
                     // SQL can translate it. Source is typed IEnumerable, so a plain lambda here
                     // would bind to Enumerable.OrderBy and sort the rows in memory instead.
-                    Expression<Func<ItemType, string>> key = Expression.Lambda<Func<ItemType, string>>(Expression.Property(keyParameter, typeof(C.FileEntry17).GetMethod("get___1178241997", global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance, null, new Type[] { }, null)), keyParameter);
+                    Expression<Func<ItemType, string>> key = Expression.Lambda<Func<ItemType, string>>(Expression.Property(keyParameter, typeof(C.RecordEntry).GetMethod("get___1178241997", global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance, null, new Type[] { }, null)), keyParameter);
                     result = QueryContext.SortAscending ? query.OrderBy(key) : query.OrderByDescending(key);
                 }
                 else
@@ -144,7 +144,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Same pipeline as NameSortQuery2, keyed on the nullable flag _1005881434. In memory, the
         /// default comparer puts null before false and true when ascending.
         /// </summary>
-        public class FlagSortQuery<ItemType> : FilterStageBase<ItemType> where ItemType : C.FileEntry17
+        public class FlagSortQuery<ItemType> : FilterStageBase<ItemType> where ItemType : C.RecordEntry
         {
             protected string[] selectedNames = null;
 
@@ -169,7 +169,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // A bool? key type is required because the getter returns a nullable flag.
                     // Expression.Lambda throws if the declared result type does not match the
                     // property type.
-                    Expression<Func<ItemType, bool?>> key = Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(keyParameter, typeof(C.FileEntry17).GetMethod("get__1005881434", global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance, null, new Type[] { }, null)), keyParameter);
+                    Expression<Func<ItemType, bool?>> key = Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(keyParameter, typeof(C.RecordEntry).GetMethod("get__1005881434", global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance, null, new Type[] { }, null)), keyParameter);
                     result = QueryContext.SortAscending ? query.OrderBy(key) : query.OrderByDescending(key);
                 }
                 else
@@ -249,7 +249,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Same pipeline again, keyed on the nullable flag __737663749.
         /// </summary>
-        public class SecondFlagSortQuery<ItemType> : FilterStageBase<ItemType> where ItemType : C.FileEntry17
+        public class SecondFlagSortQuery<ItemType> : FilterStageBase<ItemType> where ItemType : C.RecordEntry
         {
             protected string[] selectedNames = null;
 
@@ -273,7 +273,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     ParameterExpression keyParameter = Expression.Parameter(typeof(ItemType), "d");
                     // The key is built as a reflected getter expression so the ordering stays
                     // translatable for LINQ to SQL.
-                    Expression<Func<ItemType, bool?>> key = Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(keyParameter, typeof(C.FileEntry17).GetMethod("get___737663749", global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance, null, new Type[] { }, null)), keyParameter);
+                    Expression<Func<ItemType, bool?>> key = Expression.Lambda<Func<ItemType, bool?>>(Expression.Property(keyParameter, typeof(C.RecordEntry).GetMethod("get___737663749", global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance, null, new Type[] { }, null)), keyParameter);
                     result = QueryContext.SortAscending ? query.OrderBy(key) : query.OrderByDescending(key);
                 }
                 else
@@ -350,7 +350,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public partial class CopyQuery<ItemType> : FilterStageBase<ItemType> where ItemType : C.FileEntry17
+        public partial class CopyQuery<ItemType> : FilterStageBase<ItemType> where ItemType : C.RecordEntry
         {
             protected string[] selectedNames = null;
 

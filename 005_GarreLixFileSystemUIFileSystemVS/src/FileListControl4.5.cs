@@ -6,7 +6,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     public partial class FileListControl4 : System.Windows.DependencyObject,  GarreLix.FileSystem.UI.FileSystemVShellDB.IPagedDocument
     {
         #region Public Class CopyQuery
-        public partial class CopyQuery<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListControl4.FilterStageBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17
+        public partial class CopyQuery<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListControl4.FilterStageBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.RecordEntry
         {
             /// <summary>
             /// Builds this stage's query in a fixed order: sort by PrimarySortText, then the
@@ -116,7 +116,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Same pipeline as CopyQuery, but the first ordering is by SecondarySortText.
         /// </summary>
-        public class SecondarySortQuery<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListControl4.FilterStageBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17
+        public class SecondarySortQuery<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListControl4.FilterStageBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.RecordEntry
         {
             protected string[] selectedNames = null;
             public SecondarySortQuery(string[] names)
@@ -207,7 +207,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Same pipeline as CopyQuery, but the first ordering is by TertiarySortText.
         /// </summary>
-        public class TertiarySortQuery<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListControl4.FilterStageBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17
+        public class TertiarySortQuery<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListControl4.FilterStageBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.RecordEntry
         {
             protected string[] selectedNames = null;
             public TertiarySortQuery(string[] names)
@@ -296,7 +296,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// This stage applies no ordering of its own. Any ordering comes from the stages appended
         /// after it.
         /// </summary>
-        public class PassThroughQuery<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListControl4.FilterStageBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17
+        public class PassThroughQuery<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListControl4.FilterStageBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.RecordEntry
         {
             public override string Label { get { return "_335992329"; } }
             public override string Category { get { return "__60981764"; } }
@@ -382,7 +382,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         #endregion
         #region Public Class FilteredQuery
-        public partial class FilteredQuery<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListControl4.FilterStageBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17
+        public partial class FilteredQuery<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListControl4.FilterStageBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.RecordEntry
         {
             public override string Label { get { return "__599009805"; } }
             public override string Category { get { return "__60981764"; } }

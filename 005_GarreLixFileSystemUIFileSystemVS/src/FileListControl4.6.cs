@@ -6,7 +6,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     public partial class FileListControl4 : System.Windows.DependencyObject, IPagedDocument
     {
-        public partial class FilteredQuery<ItemType> : FilterStageBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17
+        public partial class FilteredQuery<ItemType> : FilterStageBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.RecordEntry
         {
             public override System.Collections.Generic.IEnumerable<ItemType> BuildQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 entry, out Boolean succeeded)
             {

@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
 				{
 
 						public abstract partial class FilterStageBase<ItemType>:FileListControl4.SourceBase
-				where ItemType:FileEntry17
+				where ItemType:RecordEntry
 				{
 
 						/// <summary>

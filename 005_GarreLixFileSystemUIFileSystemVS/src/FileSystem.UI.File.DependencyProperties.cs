@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     public partial class ShellItemCatalog : DependencyObject, IPagedDocument
     {
-        public partial class KeyedSourceQuery<ItemType> : SourceQuery<ItemType> where ItemType : LinkEntity
+        public partial class KeyedSourceQuery<ItemType> : SourceQuery<ItemType> where ItemType : RecordBase, LinkEntity
         {
             public override IEnumerable<ItemType> ReadItems(LinkEntity entity, out bool succeeded)
             {

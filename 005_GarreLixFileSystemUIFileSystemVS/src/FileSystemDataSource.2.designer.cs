@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			this.dispatcher = dispatcher;
-			var v = new Action(() => LoadFileEMails(pageIndex, pageSize, Refresh));
+			var v = new Action(() => LoadColumns(pageIndex, pageSize, Refresh));
 			return v.BeginInvoke(new AsyncCallback(r => OnFileEMailsLoaded(r, callback)), state);
 		}
 

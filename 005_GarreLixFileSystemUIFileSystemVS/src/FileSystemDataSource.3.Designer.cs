@@ -282,7 +282,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (!FileSystemSyncView.IsInitialized) return null;
                     if (page != null) page.Document.BeginLoading();
                     if (Refresh) extFileLibraries = null;
-                    LoadExtFileLibrarys(host.PageIndex, host.PageSize, Refresh);
+                    LoadExtFileLibraries(host.PageIndex, host.PageSize, Refresh);
                     if (host != null) host.CurrentSource = ExtFileLibraries;
                     pages = ExtFileLibraries.GetAllPages();
                     if (page != null) page.Document.EndLoading();

@@ -56,7 +56,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  loadAction =
                  	() =>
                  	{
-					LoadBrowseablesPage(pageIndex, pageSize, Refresh);
+					LoadBookmarks(pageIndex, pageSize, Refresh);
 					}
 					;
 
@@ -66,7 +66,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					uiDispatcher.Invoke(new Action(() => EndLoadFolders2(ar, callback)));
 				};
 
-			// Delegate BeginInvoke runs LoadBrowseablesPage on a thread-pool thread. When it
+			// Delegate BeginInvoke runs LoadBookmarks on a thread-pool thread. When it
 			// finishes, the completion blocks that pool thread in Invoke until EndLoadFolders2 has
 			// run on the UI thread, so the caller's callback always sees the reloaded list.
 			return loadAction.BeginInvoke(completion, state);

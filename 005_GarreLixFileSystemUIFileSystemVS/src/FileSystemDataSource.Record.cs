@@ -29,6 +29,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool IsPinned { get; set; }
 		public bool IsDataAvailable { get { return IsPinned; } }
 
+		/// <summary>
+		/// The record's stored flag and the item's change flag under the names CreateNew sets them by, as the
+		/// family's other items' CreateNew do (the stored flag and the pin cleared, the change flag raised).
+		/// </summary>
+		public bool IsDirty { get { return IsPublished; } set { IsPublished = value; } }
+		public bool IsNewEntity { get { return IsModified; } set { IsModified = value; } }
+
+		/// <summary>The item's name as GetFullPath joins it (FormatDisplayName).</summary>
+		private string GetDisplayName(bool full) { return FormatDisplayName(full); }
+
 		private FileSystemDataSource parent = null;
 		private FileItem16 linkedItem = null;
 

@@ -90,6 +90,35 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 
+		/// <summary>
+		/// The custom application data list (ExtFileCustomAppDatas) loaded off the UI thread, as the
+		/// other Ext lists are: a list already loaded completes at once unless Refresh.
+		/// </summary>
+		public IAsyncResult BeginLoadExtFileCustomAppDatas(int pageIndex, int pageSize, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state)
+		{
+			if (!Refresh && this.extFileCustomAppData != null)
+			{
+				if (callback != null)
+					callback(new CompletedAsyncResult() { AsyncState = state });
+				return null;
+			}
+			this.dispatcher = dispatcher;
+			var v = new Action(() => LoadExtFileCustomAppDatas(pageIndex, pageSize, Refresh));
+			return v.BeginInvoke(new AsyncCallback(r => OnExtFileCustomAppDatasLoaded(r, callback)), state);
+		}
+
+		public void OnExtFileCustomAppDatasLoaded(IAsyncResult result, AsyncCallback callback)
+		{
+			if (!this.dispatcher.CheckAccess())
+				this.dispatcher.Invoke(new AsyncInvoker(OnExtFileCustomAppDatasLoaded), result, callback);
+			else
+			{
+				this.extFileCustomAppData.Refresh();
+				if (callback != null)
+					callback(result);
+			}
+		}
+
 		public FileListControl ExtFileWebUrls
 		{
 			get

@@ -271,6 +271,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             Collapsed = 0,
             Expanded = 1,
+            // The catalog's sort directions: a toggled (Expanded) column sorts descending.
+            Ascending = Collapsed,
+            Descending = Expanded,
         }
 
         public void LoadPages()

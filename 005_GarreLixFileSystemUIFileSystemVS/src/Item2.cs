@@ -35,9 +35,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // FileId must not be null here, because Trim would throw.
             return string.Format("FileID = {0}", FileId.Trim());
         }
+        private bool isHidden = false;
         public bool IsHidden
         {
-            get { return false; }
+            get { return isHidden; }
+            set { isHidden = value; }
         }
         public List<WeakReference> Observers
         {
@@ -48,7 +50,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private List<WeakReference> observers = new List<WeakReference>();
 
-        public GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record { get { return Entity; } }
+        public GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 Record { get { return Entity; } set { Entity = value; } }
 
         /// <summary>
         /// Held weakly so this item does not keep the view alive. ParentView returns null once the

@@ -5,7 +5,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
 				{
 
 						public partial class NameSortQuery<ItemType>:FileListControl4.FilterStageBase<ItemType>
-				where ItemType:Data.FileSystemVShellDB.FileEntry17
+				where ItemType:Data.FileSystemVShellDB.RecordEntry
 				{
 						/// <summary>
 						/// Kept so that clones are built with the same names.

@@ -189,7 +189,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (var VARIABLE in records)
             {
                 Item2 math;
-                var record = VARIABLE as FileRecord3;
+                var record = VARIABLE as Data.FileSystemVShellDB.FileRecord3;
                 if (record.Kind == ChangeKind.Added)
                     math = new Item2(record);
                 else
@@ -246,6 +246,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         private static FilterExpression activeFolder = null;
+        private static string titleText = null;
         private static Dictionary<string, Item2> entriesByKey = new Dictionary<string, Item2>();
         public static FilterExpression ActiveFolder
         {
@@ -260,7 +261,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 activeFolder = value;
                 string Breadcrumb = null;
-                Breadcrumb = EntryCursor<FileRecord3>.AppendStaticFilter(value);
+                Breadcrumb = EntryCursor<Data.FileSystemVShellDB.FileRecord3>.AppendStaticFilter(value);
                 if (string.IsNullOrEmpty(WindowTitle))
                     WindowTitle = Breadcrumb;
                 else

@@ -123,7 +123,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public abstract class SourceQuery<ItemType> : DataSource where ItemType : LinkEntity
+        public abstract class SourceQuery<ItemType> : DataSource where ItemType : RecordBase, LinkEntity
         {
             public abstract IEnumerable<ItemType> ReadItems(LinkEntity entity, out bool handled);
 
@@ -541,7 +541,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public partial class KeyedSourceQuery<ItemType> : SourceQuery<ItemType> where ItemType : LinkEntity
+        public partial class KeyedSourceQuery<ItemType> : SourceQuery<ItemType> where ItemType : RecordBase, LinkEntity
         {
             protected string[] Keys = null;
 

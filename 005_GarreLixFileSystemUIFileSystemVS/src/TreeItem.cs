@@ -7,7 +7,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     /// Tree node that wraps a FolderEntry2, mirrors its Label and Title into dependency properties
     /// on its own dispatcher thread, and serves paged file and handler lists.
     /// </summary>
-    public class TreeItem : System.Windows.DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged {
+    public partial class TreeItem : System.Windows.DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged {
         /// <summary>
         /// Nothing in this class sets this read-only property, so it reads the registered default
         /// unless a derived type sets it through the key.
@@ -37,9 +37,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             return (((string)(System.String.Format(null, "FileID = {0}", this.FileIdentifier.Trim()))));
         }
         
+        private bool isHidden = false;
+
         public bool IsHidden {
             get {
-                return false;
+                return isHidden;
+            }
+            set {
+                isHidden = value;
             }
         }
         
@@ -90,7 +95,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
-        private TreeViewModel page = null;
+        internal TreeViewModel page = null;
         
         public TreeViewModel Page {
             get {

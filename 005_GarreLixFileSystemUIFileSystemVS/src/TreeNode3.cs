@@ -122,6 +122,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             Off = 0,
             On = 1,
+            // The page lists' sort directions: a toggled (On) column sorts descending.
+            Ascending = Off,
+            Descending = On,
         }
 
         /// <summary>
