@@ -41,7 +41,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			Url="FileWebUrl";
 			onFileInserted=new FileInsertedHandler(OnItemsChanged);
 			onFileUpdated=new FileUpdatedHandler(OnSelectionChanged);
-			onFileDeleted=new FileDeletedHandler(OnFileDeleted);
+			onFileDeleted=new FileDeletedHandler(OnDirectoryRecordsLoaded);
 			onFolderInserted=new FolderInsertedHandler(OnFolderInserted);
 			onFolderUpdated=new FolderUpdatedHandler(OnFolderUpdated);
 			onFolderDeleted=new FolderDeletedHandler(OnFolderDeleted);

@@ -2,8 +2,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
     /// <summary>
     /// The query, the flags and the commit step under the names the file view (FileSystemVShellView)
-    /// reads its items by, as FileItemView holds them: the stored flag IsVisible (the record's
-    /// IsHidden), the own change flag IsModified, the deleting flag the record's IsDeleted, and the
+    /// reads its items by, as FileItemView holds them: the read-through flag IsPinned, the own change flag IsModified, the deleting flag the record's IsDeleted, and the
     /// commit step that marks the record for saving (Commit).
     /// </summary>
     public partial class DirectoryItem {
@@ -11,7 +10,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// <summary>The view's query the item was listed through.</summary>
         public FileSystemVShellView.FileQueryBase<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12> Source { get; set; }
 
-        public bool IsPersisted { get { return IsVisible; } set { IsVisible = value; } }
         public bool IsChanged { get { return IsModified; } set { IsModified = value; } }
 
         public bool IsDirty {
@@ -19,8 +17,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             set { if (Record != null) Record.IsDeleted = value; }
         }
 
-        /// <summary>Set once the view has taken the item off its page.</summary>
-        public bool IsCommitted { get; set; }
+        /// <summary>
+        /// The read-through flag (IsPinned), under which AddItems indexes an item by its caption
+        /// rather than listing it again.
+        /// </summary>
+        public bool IsCommitted { get { return IsPinned; } set { IsPinned = value; } }
 
         public void PrepareCommit() { Commit(); }
     }

@@ -78,6 +78,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
+		/// The stored flag under the name the lists (FileSystemVShellView, FileListControl2) commit their
+		/// items by: an item not yet persisted is inserted on commit and then marked persisted.
+		/// </summary>
+		public bool IsPersisted
+		{
+			get { return IsVisible; }
+			set { IsVisible = value; }
+		}
+
+		/// <summary>
 		/// The flags a page's views choose the item by: its stored flag and pinned to live data.
 		/// </summary>
 		public bool IsPrimary

@@ -18,7 +18,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Both branches only wrap Source in an identity projection. This keeps IQueryable
                 // sources as queries, so the sorts and filters appended later are translated by
                 // the provider rather than run in memory.
-                if (QueryHelpers.SortAscending)
+                if (QueryContext.SortAscending)
                     MainQuery = Source is IQueryable<ItemType>
                         ? Source.AsQueryable<ItemType>().Select((System.Linq.Expressions.Expression<Func<ItemType, ItemType>>)(d => d))
                         : Source.Select(d => d);
@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // The helper sort stage always comes first. Every later key then becomes a ThenBy
                 // tie-breaker under it.
-                QueryHelpers.SortStage.Append(ref MainQuery, QueryHelpers.SortAscending, out stageResult, out succeeded);
+                QueryContext.Sorter.Append(ref MainQuery, QueryContext.SortAscending, out stageResult, out succeeded);
 
                 if (!succeeded)
                     return null;
@@ -49,9 +49,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // SortKeys are applied in array order. For example, keys A then B sort by A, and B
                 // only breaks ties among items with equal A values.
                 if (SortKeys != null && SortKeys.Length > 0)
-                    foreach (SortKey sortKey in SortKeys)
+                    foreach (FileNode sortKey in SortKeys)
                     {
-                        sortKey.SortStage.Append(ref MainQuery, QueryHelpers.SortAscending, out stageResult, out succeeded);
+                        sortKey.Sorter.Append(ref MainQuery, QueryContext.SortAscending, out stageResult, out succeeded);
 
                         if (!succeeded)
                             return null;
@@ -75,7 +75,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Collections.Generic.List<String> names = new System.Collections.Generic.List<string>();
 
                 if (SortKeys != null)
-                    foreach (SortKey sortKey in SortKeys)
+                    foreach (FileNode sortKey in SortKeys)
                         names.Add(sortKey.Name);
 
                 this.BuildFilter(entry, names.ToArray(), parameter, out filterExpression, out predicate, out succeeded);

@@ -111,6 +111,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				cached.Add(entry);
 				PathCriteriaCache[cacheKey] = cached;
 			}
+
+			/// <summary>The key filter under the name the key stages (FirstKeyQuery ... FourthKeyQuery) build it by.</summary>
+			protected void _147161953(FileEntry17 entry, string[] names, ParameterExpression parameter,
+				out Expression<Func<ItemType, bool>> expression, out Func<ItemType, bool> predicate, out bool succeeded)
+			{
+				BuildFilter(entry, names, parameter, out expression, out predicate, out succeeded);
+			}
 		}
 	}
 }

@@ -14,7 +14,7 @@ using GarreLix.FileSystem;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-    public class FileRecord3 : FileItemView, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+    public partial class FileRecord3 : FileItemView, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
         /// <summary>
         /// The full flag has no effect; the base display name is always returned.

@@ -25,8 +25,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set { if (Record != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Record).IsDeleted = value; }
         }
 
-        /// <summary>Set once the list has taken the item off its page.</summary>
-        public bool IsRemoved { get; set; }
+        /// <summary>
+        /// The pinned flag, under which the list takes a persisted item off its page, as the other
+        /// lists do (FileSystemVShellView's IsCommitted, FileListControl2's IsAccepted).
+        /// </summary>
+        public bool IsRemoved { get { return IsPinned; } set { IsPinned = value; } }
 
         public void AcceptChanges() { SyncFileIdToEntity(); }
     }

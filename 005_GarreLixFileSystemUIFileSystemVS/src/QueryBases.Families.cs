@@ -20,7 +20,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	public partial class FileSystemVShellView
 	{
-		public abstract class FileQueryBase<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileQueryBase<ItemType> where ItemType : IFileEntry
+		public abstract partial class FileQueryBase<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
 		}
 	}

@@ -22,10 +22,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             get { return Record != null && Record.IsDeleted; }
             set { if (Record != null) Record.IsDeleted = value; }
         }
-        public bool IsDeleting { get { return IsDeleted; } set { IsDeleted = value; } }
+        /// <summary>The deleting mark that keeps a queued item off its page (IsHidden).</summary>
+        public bool IsDeleting { get { return IsHidden; } set { IsHidden = value; } }
 
-        /// <summary>Set once the catalog has taken the item off its page.</summary>
-        public bool IsRemoved { get; set; }
+        /// <summary>
+        /// The pinned flag, under which the catalog takes a persisted item off its page, as the other
+        /// lists do (FileSystemVShellView's IsCommitted, FileListControl2's IsAccepted).
+        /// </summary>
+        public bool IsRemoved { get { return IsPinned; } set { IsPinned = value; } }
 
         public void EndEdit() { PushFileIdToEntity(); }
     }

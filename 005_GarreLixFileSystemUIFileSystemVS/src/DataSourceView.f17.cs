@@ -1,0 +1,31 @@
+using System;
+using System.Linq.Expressions;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	public partial class DataSourceView
+	{
+		/// <summary>The registered Url and Descending properties under the names the designer's accessors read.</summary>
+		public static System.Windows.DependencyProperty __1601966735Property { get { return UrlProperty; } }
+		public static System.Windows.DependencyProperty __711777139Property { get { return DescendingProperty; } }
+
+		/// <summary>
+		/// The source's key filter parts under the names its sorted sources (DataSourceView.3.cs) and its key
+		/// filter (BuildKeyFilter) call them by: the lambda parameter the filters are built over when there is
+		/// no filter to take it from, the key filter itself, and the key text and its parse (IQueryCopy's).
+		/// </summary>
+		public abstract partial class EntitySource<ItemType>
+		{
+			protected ParameterExpression _1860837233 { get { return parameter; } set { parameter = value; } }
+
+			protected void _147161953(DataItem entity, string[] keys, ParameterExpression param, out Expression<Func<ItemType, bool>> lambda, out Func<ItemType, bool> predicate, out bool success)
+			{
+				BuildKeyFilter(entity, keys, param, out lambda, out predicate, out success);
+			}
+
+			protected string GetKeyExpression(object entity, string[] keys, out bool success) { return GetKeyText(entity, keys, out success); }
+			protected FilterExpression ParseExpression(FilterExpression root, string text) { return ParseCriteria(root, text); }
+		}
+	}
+}
