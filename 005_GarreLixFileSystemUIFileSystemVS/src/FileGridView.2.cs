@@ -35,6 +35,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
+        private static string defaultName = null;
+
         public static string LastFormattedValue
         {
             get { return defaultName; }
