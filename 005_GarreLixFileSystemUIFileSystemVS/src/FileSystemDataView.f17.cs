@@ -1,0 +1,11 @@
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	public partial class FileSystemDataView
+	{
+		/// <summary>The dispatcher calls of the page window (GetNextIndex, FillWindow, CreatePage, AddPage).</summary>
+		private delegate int NextIndexHandler();
+		private delegate void AddPagesHandler(int start, int count);
+		private delegate FileListViewModel2 CreatePageHandler();
+		private delegate void AddPageHandler(FileListViewModel2 page);
+	}
+}
