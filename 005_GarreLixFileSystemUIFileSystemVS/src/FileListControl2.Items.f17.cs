@@ -5,6 +5,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class FileListControl2
 	{
+		/// <summary>The registered Description property under the name its accessors read.</summary>
+		public static System.Windows.DependencyProperty __1601966735Property { get { return DescriptionProperty; } }
+
 		/// <summary>
 		/// The lambda parameter a query's copy carries over, under the name the flag sorters (BoolFlagSorter,
 		/// ReadOnlySorter) copy it by.
@@ -12,6 +15,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public abstract partial class QueryBase<ItemType>
 		{
 			public System.Linq.Expressions.ParameterExpression NextQuery { get { return ParameterExpr; } set { ParameterExpr = value; } }
+		}
+
+		/// <summary>
+		/// The column names PrimaryKeyQuery sorts and filters by, given when the list builds its nodes, and
+		/// its copy, as the list's other queries (SecondaryKeyQuery) hold them.
+		/// </summary>
+		public partial class PrimaryKeyQuery<ItemType>
+		{
+			protected string[] nameFilters = null;
+
+			public PrimaryKeyQuery(string[] filters)
+			{
+				nameFilters = filters;
+			}
+
+			public override IQueryCopy Clone()
+			{
+				return new PrimaryKeyQuery<ItemType>(nameFilters) { ParameterExpr = this.ParameterExpr };
+			}
 		}
 
 		/// <summary>

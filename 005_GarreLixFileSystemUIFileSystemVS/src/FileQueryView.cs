@@ -106,20 +106,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         BinaryExpression both = Expression.AndAlso(filterExpression.Body, ExtraFilterExpression.Body);
                         filterExpression = Expression.Lambda<Func<T, bool>>(both, parameter);
                         // For in-memory lists, the same condition is evaluated by chaining the two
-                        // delegates. filter is checked first, and ExtraFilter runs only when
+                        // delegates. filter is checked first, and CompiledFilter runs only when
                         // filter returns true.
-                        combinedFilter = (T d) => filter(d) && ExtraFilter(d);
+                        combinedFilter = (T d) => filter(d) && CompiledFilter(d);
                     } else {
                         // With no name filter, the extra filter is used on its own, both as an
                         // expression and as a delegate.
                         filterExpression = ExtraFilterExpression;
-                        filter = ExtraFilter;
+                        filter = CompiledFilter;
                     }
                 }
                 if (filterExpression != null) {
                     // A query source keeps the expression so the filter becomes SQL. Any other
                     // source uses the delegate form. When the extra filter is present but the name
-                    // filter is not, filter now holds ExtraFilter, so the delegate is never null
+                    // filter is not, filter now holds CompiledFilter, so the delegate is never null
                     // here.
                     if (result is IQueryable<T>) result = Queryable.Where<T>(Queryable.AsQueryable<T>(result), filterExpression); else result = Enumerable.Where<T>(result, combinedFilter != null ? combinedFilter : filter);
                 }
@@ -219,10 +219,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (filterExpression != null) {
                         BinaryExpression both = Expression.AndAlso(filterExpression.Body, ExtraFilterExpression.Body);
                         filterExpression = Expression.Lambda<Func<T, bool>>(both, parameter);
-                        combinedFilter = (T d) => filter(d) && ExtraFilter(d);
+                        combinedFilter = (T d) => filter(d) && CompiledFilter(d);
                     } else {
                         filterExpression = ExtraFilterExpression;
-                        filter = ExtraFilter;
+                        filter = CompiledFilter;
                     }
                 }
                 if (filterExpression != null) {
@@ -311,10 +311,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (filterExpression != null) {
                         BinaryExpression both = Expression.AndAlso(filterExpression.Body, ExtraFilterExpression.Body);
                         filterExpression = Expression.Lambda<Func<T, bool>>(both, parameter);
-                        combinedFilter = (T d) => filter(d) && ExtraFilter(d);
+                        combinedFilter = (T d) => filter(d) && CompiledFilter(d);
                     } else {
                         filterExpression = ExtraFilterExpression;
-                        filter = ExtraFilter;
+                        filter = CompiledFilter;
                     }
                 }
                 if (filterExpression != null) {

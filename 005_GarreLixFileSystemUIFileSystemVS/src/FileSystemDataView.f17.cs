@@ -2,6 +2,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class FileSystemDataView
 	{
+		/// <summary>The registered HandlerName property under the name its accessors read.</summary>
+		public static System.Windows.DependencyProperty __1601966735Property { get { return HandlerNameProperty; } }
+
 		/// <summary>The dispatcher calls of the page window (GetNextIndex, FillWindow, CreatePage, AddPage).</summary>
 		private delegate int NextIndexHandler();
 		private delegate void AddPagesHandler(int start, int count);
