@@ -132,7 +132,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // and its delegate are both taken, so the query path and the in-memory
                         // path filter the same way.
                         whereExpression_p1 = this.ExtraFilterExpression;
-                        fastDelegateWhereExpression_p1 = this.ExtraFilter;
+                        fastDelegateWhereExpression_p1 = this.CompiledFilter;
                     }
                 }
 
@@ -263,7 +263,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     else
                     {
                         whereExpression_p1 = this.ExtraFilterExpression;
-                        fastDelegateWhereExpression_p1 = this.ExtraFilter;
+                        fastDelegateWhereExpression_p1 = this.CompiledFilter;
                     }
                 }
 
@@ -390,7 +390,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     else
                     {
                         whereExpression_p1 = this.ExtraFilterExpression;
-                        fastDelegateWhereExpression_p1 = this.ExtraFilter;
+                        fastDelegateWhereExpression_p1 = this.CompiledFilter;
                     }
                 }
 

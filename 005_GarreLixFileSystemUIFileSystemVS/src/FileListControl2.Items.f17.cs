@@ -5,8 +5,28 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class FileListControl2
 	{
-		/// <summary>The registered Description property under the name its accessors read.</summary>
+		/// <summary>The registered Description and IsAscending properties under the names their accessors read.</summary>
 		public static System.Windows.DependencyProperty __1601966735Property { get { return DescriptionProperty; } }
+		public static System.Windows.DependencyProperty __711777139Property { get { return IsAscendingProperty; } }
+
+		/// <summary>
+		/// The column names FlaggedItemQuery sorts and filters by, and its copy, as the list's other
+		/// queries (FilteredItemQuery) hold them.
+		/// </summary>
+		public partial class FlaggedItemQuery<ItemType>
+		{
+			protected string[] NameFilter = null;
+
+			public FlaggedItemQuery(string[] nameFilter)
+			{
+				NameFilter = nameFilter;
+			}
+
+			public override IQueryCopy Clone()
+			{
+				return new FlaggedItemQuery<ItemType>(NameFilter) { ParameterExpr = this.ParameterExpr };
+			}
+		}
 
 		/// <summary>
 		/// The lambda parameter a query's copy carries over, under the name the flag sorters (BoolFlagSorter,

@@ -16,7 +16,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// with completion on a dispatcher. Dependency property access is always marshalled to this
     /// item's Dispatcher, because WPF allows it only on the owning thread.
     /// </summary>
-    public class ListingItem : ActionArg, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+    public partial class ListingItem : ActionArg, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
         /// <summary>
         /// All five properties share this callback shape: the new UI value is written back into the
@@ -135,7 +135,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 page = value;
             }
         }
-        ListingPage page = null;
+        internal ListingPage page = null;
 
         /// <summary>
         /// Kept in a field so the same delegate instance is used to subscribe to and unsubscribe
