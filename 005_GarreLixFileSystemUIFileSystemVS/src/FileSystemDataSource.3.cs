@@ -146,8 +146,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					(from d in 
 						(Data as ItemContainer).Items					
 						where d
-						is FileEntry9
-						select d as FileEntry9);
+						is Data.FileSystemVShellDB.FileEntry9
+						select d as Data.FileSystemVShellDB.FileEntry9);
 		}
 
 		// Reload runs here even when the method is called from a background thread by the Begin
@@ -785,8 +785,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					(from d in 
 						(Data as ItemContainer).Items					
 						where d
-						is FileEntry4
-						select d as FileEntry4);
+						is Data.FileSystemVShellDB.FileEntry4
+						select d as Data.FileSystemVShellDB.FileEntry4);
 		}
 
 		fileMicrosoftOffices.Reload();

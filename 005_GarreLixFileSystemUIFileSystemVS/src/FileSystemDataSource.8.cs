@@ -73,11 +73,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       /// IsItem and AsItem pick out one item kind from the mixed FileNodes. Where drops every other
       /// kind, so AsItem never returns null inside this query.
       /// </summary>
-      private static bool IsItem(FileSystemItem d)
+      private static bool IsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
         return d is FileRecord31;
       }
-      private static FileRecord31 AsItem(FileSystemItem d)
+      private static FileRecord31 AsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
         return d as FileRecord31;
       }
@@ -141,13 +141,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       {
         Owner.fileImages = new FileListView17();
       }
-      private static bool IsItem(FileSystemItem d)
+      private static bool IsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
-        return d is FileEntry9;
+        return d is Data.FileSystemVShellDB.FileEntry9;
       }
-      private static FileEntry9 AsItem(FileSystemItem d)
+      private static Data.FileSystemVShellDB.FileEntry9 AsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
-        return d as FileEntry9;
+        return d as Data.FileSystemVShellDB.FileEntry9;
       }
     }
     /// <summary>
@@ -203,11 +203,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       {
         Owner.fileMediaStreams = new FileListView9();
       }
-      private static bool IsItem(FileSystemItem d)
+      private static bool IsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
         return d is FileEntry7;
       }
-      private static FileEntry7 AsItem(FileSystemItem d)
+      private static FileEntry7 AsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
         return d as FileEntry7;
       }
@@ -265,11 +265,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       {
         Owner.fileMessages = new FileListView16();
       }
-      private static bool IsItem(FileSystemItem d)
+      private static bool IsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
         return d is FileRecord29;
       }
-      private static FileRecord29 AsItem(FileSystemItem d)
+      private static FileRecord29 AsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
         return d as FileRecord29;
       }
@@ -325,11 +325,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       {
         Owner.fileExecutables = new FileListView3();
       }
-      private static bool IsItem(FileSystemItem d)
+      private static bool IsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
         return d is FileEntry13;
       }
-      private static FileEntry13 AsItem(FileSystemItem d)
+      private static FileEntry13 AsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
         return d as FileEntry13;
       }
@@ -385,11 +385,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       {
         Owner.fileLibraries = new FileListControl2();
       }
-      private static bool IsItem(FileSystemItem d)
+      private static bool IsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
         return d is FileRecord23;
       }
-      private static FileRecord23 AsItem(FileSystemItem d)
+      private static FileRecord23 AsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
         return d as FileRecord23;
       }
@@ -445,11 +445,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       {
         Owner.fileCustomAppData = new FileListView4();
       }
-      private static bool IsItem(FileSystemItem d)
+      private static bool IsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
         return d is FileEntry5;
       }
-      private static FileEntry5 AsItem(FileSystemItem d)
+      private static FileEntry5 AsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
         return d as FileEntry5;
       }
@@ -506,13 +506,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       {
         Owner.fileMicrosoftOffices = new FileListView13();
       }
-      private static bool IsItem(FileSystemItem d)
+      private static bool IsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
-        return d is FileEntry4;
+        return d is Data.FileSystemVShellDB.FileEntry4;
       }
-      private static FileEntry4 AsItem(FileSystemItem d)
+      private static Data.FileSystemVShellDB.FileEntry4 AsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
-        return d as FileEntry4;
+        return d as Data.FileSystemVShellDB.FileEntry4;
       }
     }
     private sealed partial class AccountsLoadState
@@ -552,7 +552,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           if (FileSystemSyncView.IsInitialized)
           {
             // IsItem has already filtered for FileRecord7, so the as-cast never yields null here.
-            Owner.fileWebUrls.ItemsSource = (Owner.Data as ItemContainer).FileNodes.Where(IsItem).Select((FileSystemItem d) => d as FileRecord7);
+            Owner.fileWebUrls.ItemsSource = (Owner.Data as ItemContainer).FileNodes.Where(IsItem).Select((Data.FileSystemVShellDB.FileSystemItem d) => d as FileRecord7);
           }
         }
         finally
@@ -572,7 +572,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       {
         Owner.fileWebUrls = new FileListControl();
       }
-      private static bool IsItem(FileSystemItem d)
+      private static bool IsItem(Data.FileSystemVShellDB.FileSystemItem d)
       {
         return d is FileRecord7;
       }

@@ -52,7 +52,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				extFileMicrosoftOffices.CurrentPageIndex = pageSize;
 			if (FileSystemSyncView.IsInitialized)
 			{
-				extFileMicrosoftOffices.SourceRecords = from d in (Data as ItemContainer).Items where d is FileEntry4 select d as FileEntry4;
+				extFileMicrosoftOffices.SourceRecords = from d in (Data as ItemContainer).Items where d is Data.FileSystemVShellDB.FileEntry4 select d as Data.FileSystemVShellDB.FileEntry4;
 			}
 			extFileMicrosoftOffices.Reload();
 		}
