@@ -204,7 +204,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
         }
 
-        public class BasicMenuItem<ItemType> : AppendResult {
+        public partial class BasicMenuItem<ItemType> : AppendResult {
 
             public BasicMenuItem() {
             }

@@ -6,6 +6,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public partial class FileSystemVShellView
 	{
 		/// <summary>
+		/// The lambda parts the column shares with its chain (its SortContext), under the name it keeps
+		/// its key parameter and member source in, as the other views' columns read theirs.
+		/// </summary>
+		public partial class BasicMenuItem<ItemType>
+		{
+			protected SortContext SourceTemplate { get { return SortContext; } }
+		}
+
+		/// <summary>
 		/// The match AddItems tests a page's or the pending rows' items with: the item already listed for
 		/// the same record, found by the caption the view indexes its items by (itemsByKey).
 		/// </summary>
