@@ -271,7 +271,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             Collapsed = 0,
             Expanded = 1,
-            // The catalog's sort directions: a toggled (Expanded) column sorts descending.
+            // The catalog's pages keep their sort direction per level in the same states.
             Ascending = Collapsed,
             Descending = Expanded,
         }

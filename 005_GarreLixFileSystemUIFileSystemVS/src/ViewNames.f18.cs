@@ -39,6 +39,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public void UpdateItems(FileItem6[] items) { NotifyItemsChanged(items); }
 		public void ApplyItemChanges(FileItem6[] items) { NotifyItemsChanged(items); }
+
+		public abstract partial class QuerySource<ItemType>
+		{
+			/// <summary>
+			/// The view sets its query on the source under this name: ReapplyQuery.
+			/// </summary>
+			public void ApplyQuery(FilterExpression filter) { ReapplyQuery(filter); }
+		}
 	}
 
 	public partial class FileSearchQueries
@@ -50,5 +58,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IPageSource[] GetSelectedPages() { return GetWindowPages(); }
 		public int LoadRange(int count, out bool ok) { return MoveLoadedWindow(count, out ok); }
 		public void UpdateItems(FileItem2[] items) { NotifyItemsChanged(items); }
+
+		/// <summary>
+		/// Mode's setter clears the loaded pages after the reload, as the family's other views do
+		/// (ResetPages/ClearPages); its group enumeration loads the next window as GetWindowPages does
+		/// (MoveLoadedWindow).
+		/// </summary>
+		public void RefreshPages() { ClearPages(); }
+		private void LoadPage(int count, out bool ok) { MoveLoadedWindow(count, out ok); }
+	}
+
+	public partial class FileFilterCatalog
+	{
+		public abstract partial class ColumnFilterBase
+		{
+			/// <summary>
+			/// The catalog's sources parse key text into their filter root under this name (ParseCriteria).
+			/// </summary>
+			protected FilterExpression ParseExpression(FilterExpression root, string text) { return ParseCriteria(root, text); }
+		}
 	}
 }
