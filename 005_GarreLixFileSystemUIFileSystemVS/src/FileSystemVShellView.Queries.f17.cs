@@ -27,28 +27,3 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 	}
 }
-
-namespace GarreLix.FileSystem.UI.FileSystemVShellDB
-{
-	public partial class FileSystemVShellView
-	{
-		/// <summary>
-		/// The column names that NameSortedQuery2 (FileSystemVShellDB.dbml.layout.cs) sorts and filters by,
-		/// given when the view builds its nodes, and its copy, as the view's other queries (PathSource) hold them.
-		/// </summary>
-		public partial class NameSortedQuery2<ItemType>
-		{
-			protected string[] FilterNames = null;
-
-			public NameSortedQuery2(string[] filterNames)
-			{
-				FilterNames = filterNames;
-			}
-
-			public override IQueryCopy Clone()
-			{
-				return new NameSortedQuery2<ItemType>(FilterNames) { ParameterExpr = ParameterExpr };
-			}
-		}
-	}
-}
