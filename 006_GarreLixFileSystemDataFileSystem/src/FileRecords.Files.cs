@@ -132,7 +132,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>The FileEMail record as the hub and Item2 load it, with the file's extension, description and revision.</summary>
-	public class FileRecord3 : FileRecord30
+	public partial class FileRecord3 : FileRecord30
 	{
 		private string _fileDescription;
 		private int? _fileRevision;

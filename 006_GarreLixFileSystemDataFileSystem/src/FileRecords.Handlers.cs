@@ -153,7 +153,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>A row of FileSys.FileCustomVideoHandler, as FileSystemQuery, FileSearchQueries and FileItem2 read it.</summary>
 	[Table(Name="FileSys.[FileCustomVideoHandler]")]
-	public class FileRecord28 : AppEntry
+	public partial class FileRecord28 : AppEntry
 	{
 		[Column(Name="[ApplicationID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string ApplicationId { get { return base.ApplicationId; } set { base.ApplicationId = value; } }
@@ -211,7 +211,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>The FileCustomDataHandler row as FileListPanel, PagedFileView and the hub load and list it; its Id is the
 	/// row's key ("ApplicationId:FileId").</summary>
 	[Table(Name="FileSys.[FileCustomDataHandler]")]
-	public class FileRecord24 : FileRecordSource
+	public partial class FileRecord24 : FileRecordSource
 	{
 		[Column(Name="[ApplicationID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string ApplicationId { get { return base.ApplicationId; } set { base.ApplicationId = value; } }
