@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// folder-entry access list through AccessRules on the first read.
 	/// </summary>
 	[DataContract(Name = "AccessRole")]
-	public class AccessRole : AccessRoleBase, INotifyPropertyChanging, INotifyPropertyChanged
+	public partial class AccessRole : AccessRoleBase, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		
 		/// <summary>
