@@ -2,7 +2,7 @@ using System.Linq;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 public partial class FileListPanel : System.Windows.DependencyObject, IPagedDocument {
-public abstract partial class CachedQueryBase<ItemType> : FileListPanel.FilterBase where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
+public abstract partial class CachedQueryBase<ItemType> : FileListPanel.FilterBase where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
 public override global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem ResolveEntity(string key) {
         ItemType d = null;
         // With no combined filter the cache can answer directly; with one, a cached hit must also
@@ -17,13 +17,13 @@ public override global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeIt
             } else {
 // SingleOrDefault returns null when no live record has the key and throws if more than one does,
 // so keys are expected to be unique among live records.
-d = (from r in this.Source where (r.Key == key) && (!r.IsDeleted) select r).SingleOrDefault();
+d = (from r in this.Source where (((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem)r).Key == key) && (!r.IsDeleted) select r).SingleOrDefault();
             }
         } else {
             if (this.Source is System.Linq.IQueryable<ItemType> as1) {
 // A queryable source gets the key, not-deleted and combined filter conditions as one query, so a
 // record that fails the filter yields null rather than a wrong match.
-d = as1.Where(r => (r.Key == key) && (!r.IsDeleted)).Where(FileListPanel.CachedQueryBase<ItemType>.CombinedFilter).SingleOrDefault();
+d = as1.Where(r => (((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem)r).Key == key) && (!r.IsDeleted)).Where(FileListPanel.CachedQueryBase<ItemType>.CombinedFilter).SingleOrDefault();
             } else {
                 if (FileSystemSyncView.IsInitialized) {
                     // The "as ItemType" cast yields null for a cached record of another type, and
@@ -32,7 +32,7 @@ d = as1.Where(r => (r.Key == key) && (!r.IsDeleted)).Where(FileListPanel.CachedQ
                         return e;
                     }
                 } else {
-d = (from r in this.Source where (r.Key == key) && (!r.IsDeleted) select r).SingleOrDefault();
+d = (from r in this.Source where (((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem)r).Key == key) && (!r.IsDeleted) select r).SingleOrDefault();
                 }
             }
         }
@@ -57,7 +57,7 @@ static protected System.Func<ItemType, bool> CombinedPredicate = default(System.
 /// Orders records by Key, then applies the sort node, the named node steps not yet applied, and the
 /// built filters, in that order.
 /// </summary>
-public class EmptyNodeQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
+public class EmptyNodeQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
 protected string[] filterNames = null;
 public  EmptyNodeQuery(string[] names) {
 filterNames = names;
@@ -177,7 +177,7 @@ combined = r => extraPredicate(r) && this.CurrentPredicate(r);
 /// <summary>
 /// Same pipeline as EmptyNodeQuery, but the base order is by FieldValue.
 /// </summary>
-public class FieldQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
+public class FieldQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
 protected string[] filterNames = null;
 public  FieldQuery(string[] names) {
 filterNames = names;
@@ -273,7 +273,7 @@ combined = r => extraPredicate(r) && this.CurrentPredicate(r);
 /// <summary>
 /// Same pipeline as EmptyNodeQuery, but the base order is by PathValue.
 /// </summary>
-public class PathQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
+public class PathQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
 protected string[] filterNames = null;
 public  PathQuery(string[] names) {
 filterNames = names;
@@ -364,7 +364,7 @@ combined = r => extraPredicate(r) && this.CurrentPredicate(r);
         return d;
     }
 }
-public partial class FourthQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
+public partial class FourthQuery<ItemType> : FileListPanel.CachedQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem {
 protected string[] Names = null;
 public  FourthQuery(string[] names) {
 Names = names;
