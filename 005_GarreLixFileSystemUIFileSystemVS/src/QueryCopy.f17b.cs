@@ -2,7 +2,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
 	/// The key filter of a query copy (QueryCopy.Keys.cs) under the names the pagers' sources call it by:
-	/// FolderPager's, SitePager's and LogPager's key text, and FolderPager's, SitePager's, PagedRecordView's and
+	/// FolderPager's, SitePager's and LogPager's key text, and FolderPager's (and the backup store's), SitePager's, PagedRecordView's and
 	/// PagedDataSource2's parse of it into the filter root.
 	/// </summary>
 	public abstract partial class IQueryCopy
