@@ -10,6 +10,8 @@ namespace GarreLix.Tests
 {
    // The context's record events, heard the way 005 and 009 subscribe to them. The test project does not
    // reference System.Data.Linq, so the context is driven by reflection; the recording connection answers.
+   // Every context sets the shared FileSystemVShellDataContext.Current: the classes that make one run one at a time.
+   [Collection("data context")]
    public class ContextEventTests
    {
       class RecordingTransaction : DbTransaction

@@ -7,6 +7,8 @@ namespace GarreLix.Tests
 {
    // The numbered records of the UI layer are the [Table] classes of their tables: a query for one of them is
    // built against that table and its columns (the SQL text goes to a RecordingConnection; no server here).
+   // Every context sets the shared FileSystemVShellDataContext.Current: the classes that make one run one at a time.
+   [Collection("data context")]
    public class FileRecordMappingTests
    {
       [Fact]

@@ -12,6 +12,8 @@ namespace GarreLix.Tests
    // No SQL Server can be had here: the mapping is read from the attributes, and the SQL that the provider
    // builds goes to a RecordingConnection. The test project does not reference System.Data.Linq, so the
    // DataContext members are reached by reflection.
+   // Every context sets the shared FileSystemVShellDataContext.Current: the classes that make one run one at a time.
+   [Collection("data context")]
    public class FileSystemVShellDataTests
    {
       static object Get(object o, string name) { return o.GetType().GetProperty(name).GetValue(o, null); }

@@ -7,6 +7,8 @@ namespace GarreLix.Tests
 {
    // The image's custom handlers, as its item view (005's EncryptedItem) reads them, are the image file's rows of
    // FileSys.FileCustomImageHandler in the current context's set (FileEntry14); another file's rows stay out.
+   // Every context sets the shared FileSystemVShellDataContext.Current: the classes that make one run one at a time.
+   [Collection("data context")]
    public class ImageHandlerTests
    {
       [Fact]

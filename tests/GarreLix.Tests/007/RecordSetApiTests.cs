@@ -13,6 +13,8 @@ namespace GarreLix.Tests.ViewLayer
 {
    // 007's API over the UI layer's stores (_1979174488). No SQL Server here: the account-system store (set kind 1)
    // is handed its records in memory. The stores are static, so these tests share one class and run one by one.
+   // Every context sets the shared FileSystemVShellDataContext.Current: the classes that make one run one at a time.
+   [Collection("data context")]
    public class RecordSetApiTests
    {
       static readonly __1916223759 AccountSystems = (__1916223759)1;

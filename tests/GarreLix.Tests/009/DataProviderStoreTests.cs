@@ -12,7 +12,7 @@ namespace GarreLix.Tests
    // The data providers' start (DataProviderStore.InitializeProviders) and save (SaveConfig): the
    // configuration, encrypted or plain, and the XML documents of the accounts, virtual folders,
    // annotations and histories. The providers' state is static, so these tests run one at a time.
-   [Collection("data providers")]
+   [Collection("data context")]
    public class DataProviderStoreTests : IDisposable
    {
       // InitializeProviders and SaveConfig join the program's folder and the file name with "\", so under

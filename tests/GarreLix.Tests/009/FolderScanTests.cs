@@ -13,7 +13,7 @@ namespace GarreLix.Tests
    // its drive's root folder (VShellNodeSynchronizer) and makes a folder record per level, the folder
    // provider (FileEntryDataProvider) lists each folder's files. The machine's drives use "\" (Windows
    // paths), so the tree's drive is one of the test's own with the platform's separator.
-   [Collection("data providers")]
+   [Collection("data context")]
    public class FolderScanTests : IDisposable
    {
       readonly string root = Path.Combine(Path.GetTempPath(), "p21scan-" + Guid.NewGuid().ToString("N"));
