@@ -56,7 +56,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  loadAction =
                  	() =>
                  	{
-					LoadBrowseablesPage(pageIndex, pageSize, Refresh);
+					LoadBookmarks(pageIndex, pageSize, Refresh);
 					}
 					;
 
@@ -66,7 +66,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					uiDispatcher.Invoke(new Action(() => EndLoadFolders2(ar, callback)));
 				};
 
-			// Delegate BeginInvoke runs LoadBrowseablesPage on a thread-pool thread. When it
+			// Delegate BeginInvoke runs LoadBookmarks on a thread-pool thread. When it
 			// finishes, the completion blocks that pool thread in Invoke until EndLoadFolders2 has
 			// run on the UI thread, so the caller's callback always sees the reloaded list.
 			return loadAction.BeginInvoke(completion, state);
@@ -146,8 +146,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					(from d in 
 						(Data as ItemContainer).Items					
 						where d
-						is FileEntry9
-						select d as FileEntry9);
+						is Data.FileSystemVShellDB.FileEntry9
+						select d as Data.FileSystemVShellDB.FileEntry9);
 		}
 
 		// Reload runs here even when the method is called from a background thread by the Begin
@@ -785,8 +785,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					(from d in 
 						(Data as ItemContainer).Items					
 						where d
-						is FileEntry4
-						select d as FileEntry4);
+						is Data.FileSystemVShellDB.FileEntry4
+						select d as Data.FileSystemVShellDB.FileEntry4);
 		}
 
 		fileMicrosoftOffices.Reload();

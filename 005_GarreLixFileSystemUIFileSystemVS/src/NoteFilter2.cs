@@ -1,4 +1,11 @@
-// FolderEntryNotePage's filter root over its note records is NoteFilter (the note fields NoteID,
-// CreateTime, LastModified ... over DataRecord6, or CredentialEntry before the sync view is on), which
-// it names NoteFilter2.
-global using NoteFilter2 = GarreLix.FileSystem.UI.FileSystemVShellDB.NoteFilter;
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	/// <summary>
+	/// The filter root over the folder entries' notes (ItemOptions: ItemSummary2 and ItemDetail2, the records
+	/// FolderEntryNotePage's query providers take), which its filter text is parsed into.
+	/// </summary>
+	public class NoteFilter2 : __1613773853
+	{
+		public NoteFilter2() : base(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.ItemOptions)) { }
+	}
+}
