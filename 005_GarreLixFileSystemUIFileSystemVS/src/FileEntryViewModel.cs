@@ -13,7 +13,7 @@ using System.Linq.Expressions;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-	public class FileEntryViewModel : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+	public partial class FileEntryViewModel : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
         
         public string Identifier

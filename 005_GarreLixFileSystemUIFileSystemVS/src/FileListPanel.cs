@@ -150,13 +150,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// reassigned on every read, so setting PrimaryItems takes effect on the next access.
 		/// </summary>
 		public CachedQueryBase<ApplicationRecord> FolderTable
-		{ get { CachedQueryBase<ApplicationRecord> selectField = rootNode != null ? rootNode.Source as CachedQueryBase<ApplicationRecord> : SortedItems.First().Source as CachedQueryBase<ApplicationRecord>; if (PrimaryItems != null) selectField.Source = PrimaryItems; else selectField.Source = FileSystemVShellDataContext.DefaultContext.ApplicationRecords; return selectField; } }
+		{ get { CachedQueryBase<ApplicationRecord> selectField = rootNode != null ? rootNode.Source as CachedQueryBase<ApplicationRecord> : SortedItems.First().Source as CachedQueryBase<ApplicationRecord>; if (PrimaryItems != null) selectField.Source = PrimaryItems; else selectField.Source = FileSystemVShellDataContext.DefaultContext.Source<ApplicationRecord>(); return selectField; } }
 		/// <summary>
 		/// Mirrors FolderTable for file records: SecondaryItems, when set, replaces the context's
-		/// FileRecords as the source.
+		/// FileRecord8 records as the source.
 		/// </summary>
 		public CachedQueryBase<FileRecord8> FileTable
-		{ get { CachedQueryBase<FileRecord8> selectField = rootNode != null ? rootNode.Source as CachedQueryBase<FileRecord8> : SortedItems.First().Source as CachedQueryBase<FileRecord8>; if (SecondaryItems != null) selectField.Source = SecondaryItems; else selectField.Source = FileSystemSyncView.DataContext.FileRecords; return selectField; } }
+		{ get { CachedQueryBase<FileRecord8> selectField = rootNode != null ? rootNode.Source as CachedQueryBase<FileRecord8> : SortedItems.First().Source as CachedQueryBase<FileRecord8>; if (SecondaryItems != null) selectField.Source = SecondaryItems; else selectField.Source = FileSystemSyncView.DataContext.Source<FileRecord8>(); return selectField; } }
 
 		public AttributeChangedHandler ActiveOptions = null;
 		IEnumerable<FileRecord8> fileSource = null;
@@ -246,7 +246,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		void ParseFilter()
 		{ String text = ""; if (!String.IsNullOrWhiteSpace(text)) { text = text.TrimEnd(" &".ToCharArray());
 				ApplicationNode prevReparseLast = new ApplicationNode(); FilterExpression Report = prevReparseLast; var groups = new List<QueryToken>(); List<QueryToken> preT = null; QueryToken write = new RootToken(); Int32 position = 0; int deltaPosition = 0; QueryParser.SkipWhitespace(0, text, null, true, ref deltaPosition);
-				position += deltaPosition; QueryToken.Mode = QueryToken.ParseMode.End; Boolean noRestart = false; int deltaP;
+				position += deltaPosition; QueryToken.Mode = QueryToken.ParseMode.Strict; Boolean noRestart = false; int deltaP;
 				while (position < text.Length && !noRestart && Report != null) { if (Report.ParseToken(position, text, write, out deltaPosition, out preT, out deltaP)) { groups.AddRange(preT); position = preT[preT.Count - 1].Offset + deltaPosition; Report = noRestart ? null : preT[0].Successor; } else { noRestart = true; prevReparseLast = null; } }
 				// The old Mode key is removed from whichever table matches the current layout
 				// before the new expression replaces it, so stale keys do not accumulate.

@@ -205,9 +205,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     if ((item.IsPinned == false)) {
                         // An unpinned item is added only when no pending item has the same
-                        // Caption.Id, so repeated adds do not duplicate it.
+                        // Caption, so repeated adds do not duplicate it.
                         if ((1
-                                    > this.pendingItems.Where((other => (other.Caption.Id == item.Caption.Id))).Count())) {
+                                    > this.pendingItems.Where((other => (other.Caption == item.Caption))).Count())) {
                             item.Source = this.Lookup;
                             pendingItems.Add(item);
                         }
@@ -231,7 +231,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     if ((item.IsPinned == false)) {
                         if ((1
-                                    > ParentPage.Items.Where((other => (other.Caption.Id == item.Caption.Id))).Count())) {
+                                    > ParentPage.Items.Where((other => (other.Caption == item.Caption))).Count())) {
                             item.Source = this.Lookup;
                             ParentPage.Items.Add(item);
                         }

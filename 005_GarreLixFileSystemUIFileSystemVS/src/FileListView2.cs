@@ -245,11 +245,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// if there are no nodes.
 				FileListView2.TableQuery<DirectoryRecord2> query = this.rootNode != null ? rootNode.Query as TableQuery<DirectoryRecord2> : this.SortedItems.First().Query as TableQuery<DirectoryRecord2>;
 				// An assigned DataSource takes priority; otherwise the query falls back to the
-				// shared DirectoryRecords table.
+				// context's DirectoryRecord2 records.
 				if (this.DataSource != null)
 					query.Source = this.DataSource;
 				else
-					query.Source = FileSystemSyncView.DataContext.DirectoryRecords;
+					query.Source = FileSystemSyncView.DataContext.Source<DirectoryRecord2>();
 				return query;
 			}
 		}

@@ -9,7 +9,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	#region Live Queried data collections
 	#region FileNodeDataStream
-	public class FileNodeDataStream : DependencyObject, IPagedDocument {
+	public partial class FileNodeDataStream : DependencyObject, IPagedDocument {
 		public static readonly RoutedCommand NextPageCommand = new RoutedCommand("__1525976745", typeof(FileNodeDataStream));
 		public static readonly RoutedCommand PreviousPageCommand = new RoutedCommand("__322813668", typeof(FileNodeDataStream));
 		public static readonly RoutedCommand FirstPageCommand = new RoutedCommand("_1273374442", typeof(FileNodeDataStream));

@@ -152,6 +152,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void NotifyChanged(object item, bool added, bool modified) { AddItem(item, added, modified); }
 		public void UpdateRow(object item, bool added, bool modified) { AddItem(item, added, modified); }
 		public void CommitItem(object item, bool added, bool modified) { AddItem(item, added, modified); }
+		public void RefreshItem(object item, bool added, bool modified) { AddItem(item, added, modified); }
 		public void UpdateItem(object item) { RefreshItem(item); }
 
 		public void ensureItemAtPage(object item, bool added, bool deleted)

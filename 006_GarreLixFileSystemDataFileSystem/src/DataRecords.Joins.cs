@@ -1100,7 +1100,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// filter gives its columns, with its author.
 	/// </summary>
 	[Table(Name="FileSys.[FileNote]")]
-	public partial class DataRecord6 : FileNote2
+	public partial class DataRecord6 : FolderEntry4
 	{
 		[Column(Name="[NoteID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _73495553
@@ -1150,7 +1150,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// The legacy form of DataRecord6, with its author as an AccessIdentityRecordSecondary.
 	/// </summary>
 	[Table(Name="FileSys.[FileNote]")]
-	public partial class CredentialEntry : FileNote2
+	public partial class CredentialEntry : FolderEntry4
 	{
 		[Column(Name="[NoteID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _73495553

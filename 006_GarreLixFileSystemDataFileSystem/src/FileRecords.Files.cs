@@ -12,9 +12,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	// derive from the [Table] class of their table and map it themselves (see FileRecords.Handlers.cs). Hidden names
 	// are those that 005's field descriptors and column switches give the columns.
 
-	/// <summary>A catalogued file (FileSys.FileNode, the [DataContract] FileNode) as FileListView8 and the file dialog
-	/// sort and create it: its date and size under the names those sorts read.</summary>
-	public class FileRecord13 : FileNode
+	/// <summary>A catalogued file (the [DataContract] FileBrowseable2) as FileListView8 and the file dialog sort and create
+	/// it: its date and size under the names those sorts read. The browseable and web-url records (FileRecord31,
+	/// FileRecord7) derive from it, as FileListView8's sorts cast its items to them.</summary>
+	public partial class FileRecord13 : FileBrowseable2
 	{
 		public DateTime? DateValue { get { return ModifiedDate; } set { if (ModifiedDate != value) { ModifiedDate = value; RaisePropertyChanged("DateValue"); } } }
 		public long SizeValue { get { return FileSize; } set { if (FileSize != value) { FileSize = value; RaisePropertyChanged("SizeValue"); } } }
@@ -22,7 +23,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>A browseable file (FileSys.FileBrowseable, the [DataContract] FileBrowseable2) as FileQueryNode, FileColumns
 	/// and FileBrowserViewModel read it; the hidden names are those of its field descriptors (FileID, ContentUri).</summary>
-	public class FileRecord31 : FileBrowseable2
+	public class FileRecord31 : FileRecord13
 	{
 		public string __411199474 { get { return ContentUri; } set { if (ContentUri != value) { ContentUri = value; RaisePropertyChanged("__411199474"); } } }
 	}

@@ -486,8 +486,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	{
 	}
 
-	/// <summary>A folder entry (FolderEntry2, [FolderEntry]) as the folder list's info rows get it.</summary>
-	public partial class FolderEntry4 : FolderEntry2
+	/// <summary>A note row (FileNote2) as the folder list's info rows get it: the common base of its two forms,
+	/// DataRecord6 and CredentialEntry, which FileListView10 wraps through this type.</summary>
+	public partial class FolderEntry4 : FileNote2
 	{
 	}
 
