@@ -7,8 +7,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// item): its page, its record, and what its page chooses, sorts and calls it by: the stored and live
 	/// flags (IsPrimary, IsShared), the record's key (EntryId, the FileID column, its row id), and the hooks for
 	/// entering a view, leaving the list and rebinding from the record (OnAttached, OnDetached, Refresh).
+	/// A TempItem, as FileListView9.CreateItem makes it for a FileItem record.
 	/// </summary>
-	public partial class FileEntry10 : FileItemView
+	public partial class FileEntry10 : TempItem
 	{
 		public FileEntry10()
 		{

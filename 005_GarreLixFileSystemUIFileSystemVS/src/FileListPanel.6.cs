@@ -92,7 +92,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
 
             /// <summary>
-            /// Each row's Query is gathered and disabled, so the items start out inactive until
+            /// Each row's sort link is gathered and its Query disabled, so the items start out inactive until
             /// something enables them.
             /// </summary>
             protected override void Initialize() {
@@ -100,7 +100,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 @set.BuildRows(true);
                 List<AppendResult> Pending = new List<AppendResult>();
                 foreach (FileNode item in @set.OrderedRows) {
-                    Pending.Add(item.Query);
+                    Pending.Add(item.Sorter);
                     item.Query.IsEnabled = false;
                 }
                 Items = Pending.ToArray();

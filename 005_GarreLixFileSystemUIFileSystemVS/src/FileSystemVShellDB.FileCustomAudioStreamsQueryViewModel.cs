@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// the FileCustomAudioStreams table. Property reads and writes from other threads are
 	/// marshalled to the dispatcher thread.
 	/// </summary>
-	public partial class FileEntry4 : FileItemView, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+	public partial class FileEntry4 : TempItem, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		public override string DisplayName
 		{

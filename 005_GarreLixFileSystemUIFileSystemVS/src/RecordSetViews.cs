@@ -470,7 +470,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// FileItemView gives the record set (FileDataItems, or NoteDataItems once the sync view is on), the window
 	/// (CurrentPageIndex3, PageWindowSize), the window's pages and the move.
 	/// </summary>
-	public class FileNoteViewModel : RecordSetView<FileItemList, FileItem7>
+	public partial class FileNoteViewModel : RecordSetView<FileItemList, FileItem7>
 	{
 		public IEnumerable FileDataItems { get { return Source; } set { Source = value; } }
 		public IEnumerable NoteDataItems { get { return Source; } set { Source = value; } }

@@ -9,5 +9,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string _2049225517 { get { FileWebUrl url = this as FileWebUrl; return url == null ? null : url.BaseUrl; } }
 		public string _922657072 { get { FileWebUrl url = this as FileWebUrl; return url == null ? null : url.ContentUrl; } }
 		public string __2110921807 { get { FileWebUrl url = this as FileWebUrl; return url == null ? null : url.IconUrl; } }
+
+		/// <summary>The file's last change, which FileListView8's date sort orders its web urls by.</summary>
+		public System.Nullable<System.DateTime> LastModified { get { return this.ModifiedDate; } }
 	}
 }
