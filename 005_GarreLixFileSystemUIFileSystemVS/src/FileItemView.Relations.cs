@@ -35,8 +35,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			else
 			{
 				if (Refresh)
-					(DataContext as FileSystemItem).IsDataStreamsChanged = true;
-				this.dataStreamsCache.StreamSource = (DataContext as FileSystemItem).DataStreams;
+					(DataContext as Data.FileSystemVShellDB.FileSystemItem).DataStreamsStale = true;
+				this.dataStreamsCache.StreamSource = (DataContext as Data.FileSystemVShellDB.FileSystemItem).DataStreams;
 			}
 			this.dataStreamsCache.Reload();
 		}
@@ -125,8 +125,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			else
 			{
 				if (Refresh)
-					(DataContext as FileSystemItem).IsNotesChanged = true;
-				this.notesCache.NoteDataItems = (DataContext as FileSystemItem).Notes;
+					(DataContext as Data.FileSystemVShellDB.FileSystemItem).NotesStale = true;
+				this.notesCache.NoteDataItems = (DataContext as Data.FileSystemVShellDB.FileSystemItem).Notes;
 			}
 			this.notesCache.Reload();
 		}

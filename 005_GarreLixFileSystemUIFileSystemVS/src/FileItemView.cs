@@ -120,7 +120,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if(!FileSystemSyncView.IsInitialized) {
                     (DataContext as AccessKeyEntry).IsFileIdsLoaded = false;
 				} else {
-                    (DataContext as FileSystemItem).IsFileIdsChanged = true;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).FileIdsStale = true;
                 }
 			}
             if ((kinds == null) || System.Linq.Enumerable.Contains(kinds,RecordKind.Value66)) {
@@ -128,7 +128,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if(!FileSystemSyncView.IsInitialized) {
                     (DataContext as AccessKeyEntry).IsBackupsChanged = true;
 				} else {
-                    (DataContext as FileSystemItem).IsBackupsChanged = true;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).BackupsStale = true;
                 }
 			}
             if ((kinds == null) || System.Linq.Enumerable.Contains(kinds,RecordKind.Value14)) {
@@ -136,7 +136,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if(!FileSystemSyncView.IsInitialized) {
                     (DataContext as AccessKeyEntry).IsPagesLoaded = false;
 				} else {
-                    (DataContext as FileSystemItem).IsPagesChanged = true;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).PagesStale = true;
                 }
 			}
             if ((kinds == null) || System.Linq.Enumerable.Contains(kinds,RecordKind.Value34)) {
@@ -144,7 +144,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if(!FileSystemSyncView.IsInitialized) {
                     (DataContext as AccessKeyEntry).IsLinksLoaded = false;
 				} else {
-                    (DataContext as FileSystemItem).IsLinksChanged = true;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).LinksStale = true;
                 }
 			}
             if ((kinds == null) || System.Linq.Enumerable.Contains(kinds,RecordKind.Value75)) {
@@ -152,7 +152,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if(!FileSystemSyncView.IsInitialized) {
                     (DataContext as AccessKeyEntry).IsEntriesChanged = true;
 				} else {
-                    (DataContext as FileSystemItem).IsEntriesChanged = true;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).EntriesStale = true;
                 }
 			}
 
@@ -161,7 +161,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if(!FileSystemSyncView.IsInitialized) {
                     (DataContext as AccessKeyEntry).IsDataStreamsLoaded = false;
 				} else {
-                    (DataContext as FileSystemItem).IsDataStreamsChanged = true;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).DataStreamsStale = true;
                 }
 			}
             if ((kinds == null) || System.Linq.Enumerable.Contains(kinds,RecordKind.Value40)) {
@@ -169,7 +169,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if(!FileSystemSyncView.IsInitialized) {
                     (DataContext as AccessKeyEntry).IsNotesLoaded = false;
 				} else {
-                    (DataContext as FileSystemItem).IsNotesChanged = true;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).NotesStale = true;
                 }
 			}
             // From here on, the lists only have a reload flag on AccessKeyEntry. After
@@ -221,7 +221,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     (DataContext as AccessKeyEntry).IsFileIdsLoaded = false;
                     (DataContext as AccessKeyEntry).FileIds.Clear();
 				} else {
-                    (DataContext as FileSystemItem).FileIds = null;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).FileIds = null;
                 }
                 // Before initialization, the backups source is only flagged as changed and is not
                 // cleared, unlike most other lists here.
@@ -230,21 +230,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     (DataContext as AccessKeyEntry).IsBackupsChanged = true;
 
 				} else {
-                    (DataContext as FileSystemItem).Backups = null;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).Backups = null;
                 }
                 this.pagesLoader = null;
                 if(!FileSystemSyncView.IsInitialized) {
                     (DataContext as AccessKeyEntry).IsPagesLoaded = false;
                     (DataContext as AccessKeyEntry).Pages.Clear();
 				} else {
-                    (DataContext as FileSystemItem).Pages = null;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).Pages = null;
                 }
                 this.linksCache = null;
                 if(!FileSystemSyncView.IsInitialized) {
                     (DataContext as AccessKeyEntry).IsLinksLoaded = false;
                     (DataContext as AccessKeyEntry).Links.Clear();
 				} else {
-                    (DataContext as FileSystemItem).Links = null;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).Links = null;
                 }
                 // Entries are likewise only flagged as changed before initialization, not cleared.
                 this.statusesLoader = null;
@@ -252,7 +252,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     (DataContext as AccessKeyEntry).IsEntriesChanged = true;
 
 				} else {
-                    (DataContext as FileSystemItem).Entries = null;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).EntriesStale = true;
                 }
 
                 this.dataStreamsCache = null;
@@ -260,14 +260,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     (DataContext as AccessKeyEntry).IsDataStreamsLoaded = false;
                     (DataContext as AccessKeyEntry).DataStreams.Clear();
 				} else {
-                    (DataContext as FileSystemItem).DataStreams = null;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).DataStreams = null;
                 }
                 this.notesCache = null;
                 if(!FileSystemSyncView.IsInitialized) {
                     (DataContext as AccessKeyEntry).IsNotesLoaded = false;
                     (DataContext as AccessKeyEntry).Notes.Clear();
 				} else {
-                    (DataContext as FileSystemItem).Notes = null;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).Notes = null;
                 }
                 // The lists from here on have no FileSystemItem counterpart, so after
                 // initialization only the local view is dropped.
@@ -350,8 +350,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this.fileIdsCache.FileRecords = (DataContext as AccessKeyEntry).FileIds;
 			} else {
                 if (Refresh)
-                    (DataContext as FileSystemItem).IsFileIdsChanged = true;
-                this.fileIdsCache.BackupRecords = (DataContext as FileSystemItem).FileIds;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).FileIdsStale = true;
+                this.fileIdsCache.BackupRecords = (DataContext as Data.FileSystemVShellDB.FileSystemItem).FileIds;
             }
             this.fileIdsCache.Reload();
 		}
@@ -463,8 +463,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this.commentsLoader.Records = (DataContext as AccessKeyEntry).Backups;
 			} else {
                 if (Refresh)
-                    (DataContext as FileSystemItem).IsBackupsChanged = true;
-                this.commentsLoader.SourceRecords = (DataContext as FileSystemItem).Backups;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).BackupsStale = true;
+                this.commentsLoader.SourceRecords = (DataContext as Data.FileSystemVShellDB.FileSystemItem).Backups;
             }
             this.commentsLoader.Reload();
 		}
@@ -558,8 +558,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this.pagesLoader.FileRecords = (DataContext as AccessKeyEntry).Pages;
 			} else {
                 if (Refresh)
-                    (DataContext as FileSystemItem).IsPagesChanged = true;
-                this.pagesLoader.BackupRecords = (DataContext as FileSystemItem).Pages;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).PagesStale = true;
+                this.pagesLoader.BackupRecords = (DataContext as Data.FileSystemVShellDB.FileSystemItem).Pages;
             }
             this.pagesLoader.Reload();
 		}
@@ -653,8 +653,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this.linksCache.Records = (DataContext as AccessKeyEntry).Links;
 			} else {
                 if (Refresh)
-                    (DataContext as FileSystemItem).IsLinksChanged = true;
-                this.linksCache.SourceRecords = (DataContext as FileSystemItem).Links;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).LinksStale = true;
+                this.linksCache.SourceRecords = (DataContext as Data.FileSystemVShellDB.FileSystemItem).Links;
             }
             this.linksCache.Reload();
 		}
@@ -746,8 +746,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this.statusesLoader.Records = (DataContext as AccessKeyEntry).Entries;
 			} else {
                 if (Refresh)
-                    (DataContext as FileSystemItem).IsEntriesChanged = true;
-                this.statusesLoader.SourceRecords = (DataContext as FileSystemItem).Entries;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).EntriesStale = true;
+                this.statusesLoader.SourceRecords = (DataContext as Data.FileSystemVShellDB.FileSystemItem).Entries;
             }
             this.statusesLoader.Reload();
 		}

@@ -27,7 +27,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	public partial class FileQueryView
 	{
-		public abstract class FileQueryBase<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileQueryBase<ItemType> where ItemType : IFileEntry
+		public abstract partial class FileQueryBase<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
 		}
 	}

@@ -211,7 +211,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// A marker has a fixed key (none in the base), which each family gives under its own name; the
 	/// other names read Key unless the family's marker gives its own.
 	/// </summary>
-	public abstract class GroupMarker : AppendResult
+	public abstract partial class GroupMarker : AppendResult
 	{
 		public virtual string Key { get { return null; } }
 		public virtual string TableKey { get { return Key; } }
