@@ -69,7 +69,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public delegate void PreviewHandler(object sender, StoreItem item);
 	public delegate void PasteHandler(object sender, NodeUpdate item);
 	public delegate void CutHandler(object sender, BookmarkArgs item);
-	public delegate void UndoHandler(object sender, DocumentItem item);
+	public delegate void UndoHandler(object sender, ItemEntry item);
 	public delegate void RedoHandler(object sender, FileChangeWrapper item);
 	public delegate void SelectHandler(object sender, FileItem4 item);
 	public delegate void FindHandler(object sender, AudioItem item);

@@ -31,6 +31,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             get {
                 return Entity;
             }
+            set {
+                Entity = value as Data.FileSystemVShellDB.FileChangeSource;
+            }
         }
 
         private WeakReference ownerRef = null;
@@ -98,7 +101,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public bool IsHidden {
             get {
-                return false;
+                return isHidden;
+            }
+            set {
+                isHidden = value;
             }
         }
 

@@ -38,6 +38,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
         public global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record {
             get { return this.Entity; }
+            set { this.Entity = value as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2; }
         }
 
         global::System.WeakReference parentReference = null;

@@ -38,7 +38,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			SortableGridModel page = new SortableGridModel();
 			page.PageCount = index;
 			page.ViewState = this;
-			page.Items = new ObservableCollection<DocumentItem>();
+			page.Items = new ObservableCollection<ItemEntry>();
 			return page;
 		}
 

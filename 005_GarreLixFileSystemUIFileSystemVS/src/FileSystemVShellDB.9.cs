@@ -76,7 +76,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				return false;
+				return _isHidden;
+			}
+			set
+			{
+				_isHidden = value;
 			}
 		}
 		
@@ -97,6 +101,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get
 			{
 				return Entity;
+			}
+			set
+			{
+				Entity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17;
 			}
 		}
 		

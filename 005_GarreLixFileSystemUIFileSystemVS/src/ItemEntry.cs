@@ -4,7 +4,7 @@ using System.Linq;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	
 	
-	public class ItemEntry : GarreLix.FileSystem.UI.FileSystemVShellDB.FileItemView, GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged {
+	public partial class ItemEntry : GarreLix.FileSystem.UI.FileSystemVShellDB.FileItemView, GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged {
 		
 		private static global::System.ComponentModel.PropertyChangingEventArgs emptyChangingArgs = new global::System.ComponentModel.PropertyChangingEventArgs(String.Empty);
 		

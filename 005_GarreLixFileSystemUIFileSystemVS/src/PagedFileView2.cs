@@ -587,7 +587,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// <param name="items">The changed items</param>
 		public void NotifyItemsChanged( FileItem9[] items ) {
 			foreach( var item in items ) {
-				FileRecord2 record = item.Record;
+				FileRecord2 record = item.Entity;
 				// The same colon joined key as in the add path, so later loads can find this item.
 				string key = record.FirstKey.ToString() + ":" + record.SecondKey.ToString();
 				if( itemsByKey.ContainsKey( key ) )

@@ -811,7 +811,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             foreach (FileChangeNotice item in items)
             {
-                FileChangeSource record = item.Record;
+                FileChangeSource record = item.Entity;
                 string key = ItemKey(record.Label, record.ReferenceId);
                 if (sharedItems.ContainsKey(key))
                     sharedItems[key] = item;

@@ -1,4 +1,6 @@
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
+// The grid's page items are ItemEntry (its page is this model); DocumentItem is their name here.
+using DocumentItem = GarreLix.FileSystem.UI.FileSystemVShellDB.ItemEntry;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;

@@ -26,7 +26,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		private string FormatDisplayName(bool full) {
 		return string.Format("{0}", this.Title.Trim()); }
 
-		public bool IsHidden { get { return false; } }
+		public bool IsHidden { get { return this.isHidden; } set { this.isHidden = value; } }
 
 
 		/// <summary>
@@ -39,7 +39,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 
 		public GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record { get { return this.
-				Entity;} }
+				Entity;} set { this.Entity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord; } }
 	private List<WeakReference> observers = new List<WeakReference>();
 
         /// <summary>
