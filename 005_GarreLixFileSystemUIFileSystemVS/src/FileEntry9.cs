@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// The UIElement that wraps an access role record.
 	/// </summary>
-	public class FileEntry9 : DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
+	public partial class FileEntry9 : DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
 	{
 		#region Core Functions
 
@@ -64,7 +64,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				return false;
+				return this.isHidden;
+			}
+			set
+			{
+				this.isHidden = value;
 			}
 		}
 
