@@ -15,7 +15,7 @@ using System.Windows.Threading;
 /// dependency properties on the UI thread. It lazily builds paged lists of the context's entries
 /// and security storages, either synchronously or through Begin/End pairs.
 /// </summary>
-public class PrinterNode: DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
+public partial class PrinterNode: DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
 {
 #region Variables    
     private List<WeakReference> observers = new List<WeakReference>();
