@@ -626,7 +626,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             bool added, modified, deleted;
             PageHost host;
             foreach (FileEntry8 item in items) {
-                record = item.Record;
+                record = item.Record as FileRecord9;
                 // The index is keyed by the record's __661386167 value as a string, and the newest
                 // entry replaces any older one under that key.
                 if (itemIndex.ContainsKey(record.__661386167.ToString())) {
@@ -1173,7 +1173,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The offset for the next query is the last record of the newest page. GetItems
                 // builds its key filter from it to continue after that record. A null offset means
                 // start from the first row.
-                last = pageList[pageList.Count - 1].PendingEntry.Record;
+                last = pageList[pageList.Count - 1].PendingEntry.Record as FileRecord9;
             }
             int loadedPages = 0;
             // Fetches up to prefetchDistance pages per call. With the defaults of 3 pages of 10

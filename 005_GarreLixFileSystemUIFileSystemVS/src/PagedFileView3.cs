@@ -1314,7 +1314,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // records after the last record of the last loaded page, so a new page continues where
             // the previous one stopped.
             if (pages != null && pages.Count > 0)
-                anchor = pages[pages.Count - 1].FocusedItem.Record;
+                anchor = pages[pages.Count - 1].FocusedItem.Entity;
             int loaded = 0;
             while (loaded < pagesPerLoad)
             {

@@ -605,7 +605,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			foreach (MailNode item in items)
 			{
-				MailRecord record = item.Record;
+				MailRecord record = item.Entity;
 				// The index keeps the newest node for the ID, replacing any earlier one, so later
 				// lookups return this node.
 				if (entryIndex.ContainsKey(record._1302352103.ToString()))
@@ -1061,7 +1061,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			MailRecord last = null;
 			// Keyset paging: the last record of the previous page is the lower bound for the next
 			// fetch.
-			if (pages != null && pages.Count > 0) last = pages[pages.Count - 1].FocusedItem.Record;
+			if (pages != null && pages.Count > 0) last = pages[pages.Count - 1].FocusedItem.Entity;
 			int loaded = 0;
 			while (loaded < pagesPerFetch)
 			{
