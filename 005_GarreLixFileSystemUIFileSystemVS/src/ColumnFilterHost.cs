@@ -10,7 +10,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	using System.Linq.Expressions;
 	using System;
 
-	public partial class ColumnFilterHost : System.Windows.DependencyObject, IPagedDocument
+	public partial class ColumnFilterHost : RecordSetView<PageInfo, DbItem>, IPagedDocument
 	{
 		public partial class StringSortRule<ItemType> : AppendResult
 		{
