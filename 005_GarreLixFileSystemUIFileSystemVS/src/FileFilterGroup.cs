@@ -619,10 +619,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                                 Value = p.Value;
                                 // Requires FileFilterGroup.FileTable. The constructor adds this
-                                // field only when FileTable is non-null, and the "as" cast yields
-                                // null if the template does not create a SearchNode2. The inner
+                                // field only when FileTable is non-null; the table's search node is
+                                // the template, and the "as" cast yields null if it does not create
+                                // a SearchNode2. The inner
                                 // node is labelled with FieldKey and owned by this field.
-                                innerNode = FileFilterGroup.FileTable.NodeTemplate.CreateNode() as SearchNode2;
+                                innerNode = FileFilterGroup.FileTable.SearchNode.CreateNode() as SearchNode2;
                                 innerNode.Label = FieldKey;
                                 innerNode.ContainingNode = this;
                                 innerNode.Origin = this;
