@@ -434,7 +434,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IPageSource LastPage { get { return currentGroup; } }
 
 		public ObservableCollection<StepSequencer> LoadedPages { get { return allPages; } set { allPages = value; } }
-		public ObservableCollection<StepSequencer> Pages { get { return allPages; } set { allPages = value; } }
 		public ObservableCollection<StepSequencer> VisiblePages { get { return currentPages; } set { currentPages = value; } }
 
 		/// <summary>
@@ -661,6 +660,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			page.previousStates[RootCount] = IsAscending ? StepSequencer.StepState.On : StepSequencer.StepState.Off;
 			page.ItemAdded = Source;
 			page.Options = this;
+		}
+
+		/// <summary>
+		/// The item for the record under the label: its cached item, or a new one for the record the view's
+		/// query holds under that label (kept in the cache); null when there is none.
+		/// </summary>
+		public ItemRecord Get(string label)
+		{
+			ItemRecord item;
+			if (itemCache.TryGetValue(label, out item)) return item;
+			FileEntry5 record = DataSource.Source.FirstOrDefault(r => ((IFileEntry)r).Label == label);
+			if (record == null) return null;
+			itemCache.Add(label, item = new ItemRecord(record));
+			return item;
 		}
 
 		/// <summary>
