@@ -94,7 +94,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// is refreshed. The page's sort values are the row's name and the item's own. The statics tell the
 	/// view that items changed since its last commit.
 	/// </summary>
-	public class ChangeItem : RecordItemBase
+	public partial class ChangeItem : RecordItemBase
 	{
 		public ChangeItem()
 		{
