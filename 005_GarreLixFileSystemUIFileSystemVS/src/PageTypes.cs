@@ -56,7 +56,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public ObservableCollection<PageItem> PendingItems { get; set; }
 		public ObservableCollection<PageItem> VisibleItems { get; set; }
 		public ObservableCollection<PageItem> ExtraItems { get; set; }
-		public IEnumerable PendingRecords { get; set; }
+		public System.Collections.Generic.IEnumerable<DataEntry> PendingRecords { get; set; }
 		public DataEntry LastEntry { get; set; }
 		public int NodeLevel { get; set; }
 	}

@@ -150,7 +150,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// Filter = GroupData, IsLocked = IsDefaultDomain, ExpiresOn = LastKeyLoaded, Comment = PwdString,
 	/// Priority = SessionExpireTime.
 	/// </summary>
-	public interface DataRecord7 : INotifyPropertyChanged
+	public partial interface DataRecord7 : INotifyPropertyChanged
 	{
 		string Name { get; set; }
 		string Code { get; set; }

@@ -1437,7 +1437,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		private string __1673830117Value;
 		[Column(Name="[InfoPlaceHolder]", Storage="__1673830117Value", DbType="NVarChar(50) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __1673830117
+		public override string __1673830117
 		{
 			get { return this.__1673830117Value; }
 			set { this.SetValue(ref this.__1673830117Value, value, "__1673830117"); }

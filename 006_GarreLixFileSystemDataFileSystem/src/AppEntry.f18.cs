@@ -1,0 +1,13 @@
+namespace GarreLix.FileSystem.Data.FileSystemVShellDB
+{
+	using System;
+
+	/// <summary>
+	/// The handler row's RunAsAdmin column under the name the search queries and the providers' sort rule
+	/// (CompositeDescendingSortOptions, "RunAsAdmin") order by.
+	/// </summary>
+	public partial class AppEntry
+	{
+		public Nullable<bool> _889596124 { get { return RunAsAdmin; } set { RunAsAdmin = value; } }
+	}
+}
