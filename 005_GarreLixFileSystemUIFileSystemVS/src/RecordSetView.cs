@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// item made for it on its page. The Mode filter narrows the records on the next Reload. The views
 	/// that derive from it give the page and item kinds and name these members their own way.
 	/// </summary>
-	public abstract class RecordSetView<TPage, TItem> : DependencyObject, IPagedDocument
+	public abstract partial class RecordSetView<TPage, TItem> : DependencyObject, IPagedDocument
 		where TPage : class, IPageSource
 		where TItem : class, IDocumentEntity
 	{
