@@ -65,14 +65,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// FileEntryViewModel rows (FileNodeDataStream) and FileItemView rows (FileListView10). The page
 		/// holder beside an applier is the view whose pages the handler opens: FileListView's SortableFileList
 		/// (PartChanges), FileListFilter's EMailItem (FolderTree2), FileColumns' ShellItemModel
-		/// (ShareEntryChanges), FileListView4's StepSequencer (FolderEntryChanges).
+		/// (ShareEntryChanges), FileListView4's StepSequencer (FolderEntryChanges), FileQueryView's SortableGridModel
+		/// (FileChanges), FileSystemVShellView's SortableListControl (FileItemRoot).
 		/// </summary>
 		public static AppInfoGrid FileApplier;
-		public static AppInfoGrid FileChanges;
+		public static FileQueryView FileChanges;
 		public static AudioColumns PartApplier;
 		public static FileListView PartChanges;
 		public static AudioStreamViewModel FileItemWriter;
-		public static AudioStreamViewModel FileItemRoot;
+		public static FileSystemVShellView FileItemRoot;
 		public static ShellDatabaseView FolderSink;
 		public static FileListFilter FolderTree2;
 		public static FileListView2 FileSink;
