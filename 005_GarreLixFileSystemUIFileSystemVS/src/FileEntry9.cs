@@ -945,7 +945,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					else
 					{
-						(Record4 as AccessRoleRecord).RoleSet = value.Entity as LinkItem;
+						(Record4 as AccessRoleRecord).RoleSet = value.Entity as Data.FileSystemVShellDB.LinkItem;
 					}
 
 				roleSet = value;

@@ -9,7 +9,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
 	/// The view of a record's links (FileSystemViewModel.FileLinks, FileItemView.Links), whose pages are
-	/// FileLinkPage: the link records its callers hand in, filtered by Mode and paged through
+	/// LinkItem: the link records its callers hand in, filtered by Mode and paged through
 	/// DocumentPageWindow, in the shape of FolderNoteList. A page holds its link records; no file names a
 	/// wrapper of them. The callers hand link sets of several record kinds (our choice: the records are
 	/// taken as objects). The paging values and the records stand under the several names the callers give
@@ -17,31 +17,31 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// </summary>
 	public class FileLinkList : DependencyObject, IPagedDocument
 	{
-		private DocumentPageWindow<FileLinkPage> window;
+		private DocumentPageWindow<LinkItem> window;
 		private List<WeakReference> observers = new List<WeakReference>();
 		private string title = "";
 		private FilterExpression mode = null;
 		private Action changed = null;
 		private FileNode currentItem = null;
 
-		private DocumentPageWindow<FileLinkPage> Window
+		private DocumentPageWindow<LinkItem> Window
 		{
 			get
 			{
-				if (window == null) window = new DocumentPageWindow<FileLinkPage>(this, CreatePage, FillPage);
+				if (window == null) window = new DocumentPageWindow<LinkItem>(this, CreatePage, FillPage);
 				return window;
 			}
 		}
 
-		private FileLinkPage CreatePage(int index)
+		private LinkItem CreatePage(int index)
 		{
-			FileLinkPage page = new FileLinkPage();
+			LinkItem page = new LinkItem();
 			page.PageCount = index;
 			page.Document = this;
 			return page;
 		}
 
-		private void FillPage(FileLinkPage page, List<object> records)
+		private void FillPage(LinkItem page, List<object> records)
 		{
 			page.Records = records;
 		}
@@ -78,8 +78,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public Action Changed { get { return changed; } set { changed = value; } }
 		public bool IsDirty { get { return false; } }
 
-		public ObservableCollection<FileLinkPage> Pages { get { return Window.Pages; } }
-		public ObservableCollection<FileLinkPage> VisiblePages { get { return Window.VisiblePages; } }
+		public ObservableCollection<LinkItem> Pages { get { return Window.Pages; } }
+		public ObservableCollection<LinkItem> VisiblePages { get { return Window.VisiblePages; } }
 
 		public FilterExpression Mode
 		{
@@ -105,11 +105,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void Reload(FilterExpression filter)
 		{
-			FileLinkPage.Reset();
+			LinkItem.Reset();
 			Window.Reload(filter);
 		}
 
-		public void AddPage(IPageSource page) { Window.Fill(page as FileLinkPage); }
+		public void AddPage(IPageSource page) { Window.Fill(page as LinkItem); }
 		public IPageSource GetPage(int index) { return Window.Pages[index]; }
 		public IPageSource LastPage { get { return Window.LastPage; } }
 		public IDocumentEntity[] GetDocuments() { return Window.GetDocuments(); }
@@ -146,9 +146,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// The page of the links' view: its view and the link records it holds.
+	/// The page of the link views: FileLinkList's pages hold their link records (Records) and its view
+	/// (Document); the hub's session sink (FolderUpdateList) puts its FolderUpdate items on them (Items).
+	/// The 006 record of that name is named Data.FileSystemVShellDB.LinkItem in 005.
 	/// </summary>
-	public class FileLinkPage : RecordPage<IDocumentEntity>
+	public class LinkItem : RecordPage<FolderUpdate>
 	{
 		public IPagedDocument Document { get; set; }
 		public IEnumerable<object> Records { get; set; }

@@ -88,7 +88,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 PropertyExpression field ;
 				if (FileSystemSyncView.IsInitialized){
-		 			field    =  new PropertyExpression(typeof (ColumnInfo),typeof (LinkItem),"__1933935310","AccountSystemRef",true,false );}
+		 			field    =  new PropertyExpression(typeof (ColumnInfo),typeof (Data.FileSystemVShellDB.LinkItem),"__1933935310","AccountSystemRef",true,false );}
 		 		else{
 		 			// The link type differs by mode: LinkItem with ColumnInfo, ShareItem with
 		 			// GroupInfo.

@@ -197,7 +197,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (FileSystemSyncView.IsInitialized)
                 refField = new PropertyExpression
                     (typeof(AccessIdentityRecordPrimary), // type that the field belongs to (i.e., entity type)
-                     typeof(LinkItem), // GetType().GetProperty("__1933935310").PropertyType
+                     typeof(Data.FileSystemVShellDB.LinkItem), // GetType().GetProperty("__1933935310").PropertyType
                      "__1933935310", // must be the CLR field name
                      "AccountSystemRef"
                      , true // build sub-expression
