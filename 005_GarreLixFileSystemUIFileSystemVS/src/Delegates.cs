@@ -29,7 +29,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public delegate void CacheFlushedHandler(object sender, FileEntry4 item);
 	public delegate void TokenReadHandler(object sender, PrinterNode item);
 	public delegate void AttributeChangedHandler(object sender, FileItem13 item);
-	public delegate void MarkupParsedHandler(object sender, FileItem3 item);
+	public delegate void MarkupParsedHandler(object sender, FileEntryViewModel2 item);
 	public delegate void RenderCompletedHandler(object sender, FileItem15 item);
 	public delegate void DataBoundHandler(object sender, BindingArgs item);
 	public delegate void ValidationHandler(object sender, LinkNode item);

@@ -318,8 +318,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private FilterCriterion[] slots = null;
         private IEnumerable<FileItemChange> fileRowSourceItems = null;
         private IEnumerable<FileChange> referenceRowSourceItems = null;
-        private ObservableCollection<FileItem3> addedItems = null;
-        private ObservableCollection<FileItem3> deletedItems = null;
+        private ObservableCollection<FileEntryViewModel2> addedItems = null;
+        private ObservableCollection<FileEntryViewModel2> deletedItems = null;
         public FilterExpression CurrentFilter = null;
         private bool singlePage = false;
         private VShellFileList currentPage = null;
@@ -434,7 +434,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (page.AlternateFilteredItems == null || page.AlternateFilteredItems.Count == 0)
                     continue;
-                foreach (FileItem3 item in page.AlternateFilteredItems)
+                foreach (FileEntryViewModel2 item in page.AlternateFilteredItems)
                 {
                     item.CopyValuesToEntity();
                     if (!item.IsHidden)
@@ -453,7 +453,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // with the list.
             if (deletedItems != null)
             {
-                foreach (FileItem3 item in deletedItems)
+                foreach (FileEntryViewModel2 item in deletedItems)
                 {
                     if (item.IsHidden)
                     {
@@ -467,7 +467,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             // These flags are set even when no page had pending rows.
             FileSystemSyncView.ChangesSaved = true;
-            FileItem3.AnyChanged = false;
+            FileEntryViewModel2.AnyChanged = false;
         }
 
         public void ClearAddedItems()
@@ -485,8 +485,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 addedItems.Clear();
             foreach (VShellFileList page in pages)
             {
-                FileItem3[] removed = page.Items.Where(d => !d.IsEntityBacked && d.IsHidden).ToArray();
-                foreach (FileItem3 item in removed)
+                FileEntryViewModel2[] removed = page.Items.Where(d => !d.IsEntityBacked && d.IsHidden).ToArray();
+                foreach (FileEntryViewModel2 item in removed)
                 {
                     item.IsEntityBacked = true;
                     page.Items.Remove(item);
@@ -503,24 +503,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (deletedItems != null)
             {
                 // Undoes delete marks and forgets the pending deletes.
-                foreach (FileItem3 item in deletedItems)
+                foreach (FileEntryViewModel2 item in deletedItems)
                     item.IsDeleted = false;
                 deletedItems = null;
             }
             if (addedItems != null)
             {
                 // Visible added rows are dropped; hidden ones (already submitted) stay.
-                foreach (FileItem3 item in addedItems.Where(d => !d.IsHidden).ToArray())
+                foreach (FileEntryViewModel2 item in addedItems.Where(d => !d.IsHidden).ToArray())
                     addedItems.Remove(item);
             }
             foreach (VShellFileList page in pages)
             {
                 if (page.AlternateFilteredItems == null || page.AlternateFilteredItems.Count == 0)
                     continue;
-                foreach (FileItem3 item in page.AlternateFilteredItems.Where(d => !d.IsHidden).ToArray())
+                foreach (FileEntryViewModel2 item in page.AlternateFilteredItems.Where(d => !d.IsHidden).ToArray())
                     page.AlternateFilteredItems.Remove(item);
             }
-            FileItem3.AnyChanged = false;
+            FileEntryViewModel2.AnyChanged = false;
         }
 
         public bool HasPendingChanges
@@ -544,14 +544,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Collects alternate-filtered rows from every page and then the added items. The Contains
         /// check keeps an item that is in both from appearing twice.
         /// </summary>
-        public FileItem3[] GetAllItems()
+        public FileEntryViewModel2[] GetAllItems()
         {
-            List<FileItem3> items = new List<FileItem3>();
+            List<FileEntryViewModel2> items = new List<FileEntryViewModel2>();
             foreach (VShellFileList page in pages)
             {
                 if (page.AlternateFilteredItems == null)
                     continue;
-                foreach (FileItem3 item in page.AlternateFilteredItems)
+                foreach (FileEntryViewModel2 item in page.AlternateFilteredItems)
                 {
                     if (addedItems == null || !addedItems.Contains(item))
                         items.Add(item);
@@ -559,7 +559,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (addedItems != null)
             {
-                foreach (FileItem3 item in addedItems)
+                foreach (FileEntryViewModel2 item in addedItems)
                     items.Add(item);
             }
             return items.ToArray();
@@ -569,16 +569,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Unpinned items are deduplicated by Label and ReferenceId. Pinned items go into the
         /// shared cache; if one is already cached, only its entity is refreshed.
         /// </summary>
-        public void AddItems(FileItem3[] items)
+        public void AddItems(FileEntryViewModel2[] items)
         {
-            FileItem3 cached;
+            FileEntryViewModel2 cached;
             // With no current page, new items wait in addedItems until a page becomes current.
             if (CurrentPage == null)
             {
-                foreach (FileItem3 item in items)
+                foreach (FileEntryViewModel2 item in items)
                 {
                     if (addedItems == null)
-                        addedItems = new ObservableCollection<FileItem3>();
+                        addedItems = new ObservableCollection<FileEntryViewModel2>();
                     if (!item.IsEntityBacked)
                     {
                         if (addedItems.Count(d => d.Label == item.Label && d.ReferenceId == item.ReferenceId) == 0)
@@ -595,10 +595,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             else
             {
-                foreach (FileItem3 item in items)
+                foreach (FileEntryViewModel2 item in items)
                 {
                     if (CurrentPage.Items == null)
-                        CurrentPage.Items = new ObservableCollection<FileItem3>();
+                        CurrentPage.Items = new ObservableCollection<FileEntryViewModel2>();
                     if (!item.IsEntityBacked)
                     {
                         if (CurrentPage.Items.Count(d => d.Label == item.Label && d.ReferenceId == item.ReferenceId) == 0)
@@ -622,9 +622,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Caches each item by label and reference key, binds it to the active source, and pushes
         /// add, modify or delete changes to live, active page hosts.
         /// </summary>
-        public void NotifyRecordChanges(FileItem3[] items)
+        public void NotifyRecordChanges(FileEntryViewModel2[] items)
         {
-            foreach (FileItem3 item in items)
+            foreach (FileEntryViewModel2 item in items)
             {
                 FileChangeSource entity = item.Entity;
                 itemCache[CacheKey(entity.Label, entity._926144126)] = item;
@@ -670,12 +670,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Every item is queued, but only hidden items are marked deleted. SubmitChanges later
         /// deletes only hidden ones.
         /// </summary>
-        public void MarkForDeletion(FileItem3 Item)
+        public void MarkForDeletion(FileEntryViewModel2 Item)
         {
             if (Item.IsHidden)
                 Item.IsDeleted = true;
             if (deletedItems == null)
-                deletedItems = new ObservableCollection<FileItem3>();
+                deletedItems = new ObservableCollection<FileEntryViewModel2>();
             deletedItems.Add(Item);
         }
 
@@ -689,19 +689,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Dispatcher.Invoke(new Action<RecordBase[]>(LoadRecords), new object[] { records });
                 return;
             }
-            List<FileItem3> items = new List<FileItem3>();
+            List<FileEntryViewModel2> items = new List<FileEntryViewModel2>();
             foreach (RecordBase record in records)
             {
                 FileItemChange change = (FileItemChange)record;
-                FileItem3 item;
+                FileEntryViewModel2 item;
                 // Added records get a new item. Other records must already be cached; the first
                 // one that is not cached ends the call, and none of the batch is notified.
                 if (((RecordBase)change).Kind == ChangeKind.Added)
-                    item = new FileItem3(change);
+                    item = new FileEntryViewModel2(change);
                 else if (!itemCache.TryGetValue(CacheKey(change.Label, change._926144126), out item))
                     return;
                 item.IsChanged = true;
-                FileItem3.AnyChanged = true;
+                FileEntryViewModel2.AnyChanged = true;
                 items.Add(item);
             }
             NotifyRecordChanges(items.ToArray());
@@ -834,17 +834,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (!FileSystemSyncView.IsInitialized)
             {
                 if (addedItems == null)
-                    addedItems = new ObservableCollection<FileItem3>();
+                    addedItems = new ObservableCollection<FileEntryViewModel2>();
                 else
                     addedItems.Clear();
                 foreach (VShellFileList page in pages)
                 {
-                    foreach (FileItem3 item in page.Items.Where(d => !d.IsEntityBacked).ToArray())
+                    foreach (FileEntryViewModel2 item in page.Items.Where(d => !d.IsEntityBacked).ToArray())
                     {
                         if (!addedItems.Contains(item))
                             addedItems.Add(item);
                     }
-                    foreach (FileItem3 item in page.Items)
+                    foreach (FileEntryViewModel2 item in page.Items)
                     {
                         if (!addedItems.Contains(item))
                             item.Entity = null;
@@ -878,7 +878,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (addedItems != null)
                     {
-                        foreach (FileItem3 item in addedItems)
+                        foreach (FileEntryViewModel2 item in addedItems)
                         {
                             if (!value.Items.Contains(item))
                                 value.Items.Add(item);
@@ -895,12 +895,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             get { return currentPage; }
         }
 
-        public void AddToEntitySet(FileItem3 item)
+        public void AddToEntitySet(FileEntryViewModel2 item)
         {
             ReferenceRowSource.AddToEntitySet(item.Entity as FileItemChange);
         }
 
-        public void RemoveFromEntitySet(FileItem3 item)
+        public void RemoveFromEntitySet(FileEntryViewModel2 item)
         {
             ReferenceRowSource.RemoveFromEntitySet(item.Entity as FileItemChange);
         }
@@ -913,7 +913,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             if (fileRowSourceItems == null && referenceRowSourceItems == null)
                 return new IDocumentEntity[0];
-            List<FileItem3> items = new List<FileItem3>();
+            List<FileEntryViewModel2> items = new List<FileEntryViewModel2>();
             bool ok = true;
             while (!allLoaded && ok)
                 allLoaded = !LoadMorePages(out ok);
@@ -928,7 +928,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Walks the data one window at a time from the first page. Clearing VisiblePages makes the
         /// next-page index start at 0; the walk stops early if loading fails.
         /// </summary>
-        public IEnumerable<FileItem3> AllItems
+        public IEnumerable<FileEntryViewModel2> AllItems
         {
             get
             {
@@ -941,7 +941,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         yield break;
                     foreach (VShellFileList page in VisiblePages)
                     {
-                        foreach (FileItem3 item in page.Items)
+                        foreach (FileEntryViewModel2 item in page.Items)
                             yield return item;
                     }
                 }
@@ -1058,8 +1058,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             VShellFileList page = new VShellFileList();
             page.PageCount = 0;
             pages.Add(page);
-            page.Items = new ObservableCollection<FileItem3>();
-            page.FilteredItems = new ObservableCollection<FileItem3>();
+            page.Items = new ObservableCollection<FileEntryViewModel2>();
+            page.FilteredItems = new ObservableCollection<FileEntryViewModel2>();
             return page;
         }
 
@@ -1153,9 +1153,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 page.PreviousSortDirections[RootLevel] = SortAscending ? VShellFileList.SortDirection.Ascending : VShellFileList.SortDirection.Descending;
                 page.ItemAdded = ItemAdded;
                 page.ViewState = this;
-                page.FocusedItem = new FileItem3(last);
-                page.AnchorItem = new FileItem3(records[0]);
-                page.Items = new ObservableCollection<FileItem3>();
+                page.FocusedItem = new FileEntryViewModel2(last);
+                page.AnchorItem = new FileEntryViewModel2(records[0]);
+                page.Items = new ObservableCollection<FileEntryViewModel2>();
                 AddRecordsToPage(page, records);
                 MergeAddedItems(page);
                 pages.Add(page);
@@ -1251,7 +1251,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             page.PreviousSortDirections[RootLevel] = SortAscending ? VShellFileList.SortDirection.Ascending : VShellFileList.SortDirection.Descending;
             page.ItemAdded = ItemAdded;
             page.ViewState = this;
-            page.Items = new ObservableCollection<FileItem3>();
+            page.Items = new ObservableCollection<FileEntryViewModel2>();
             pages.Add(page);
         }
 
@@ -1306,7 +1306,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             foreach (FileChangeSource record in records)
             {
-                FileItem3 item;
+                FileEntryViewModel2 item;
                 if (((RecordBase)record).IsPinned)
                 {
                     string key = CacheKey(record.Label, record._926144126);
@@ -1314,12 +1314,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         item.Entity = record;
                     else
                     {
-                        item = new FileItem3(record);
+                        item = new FileEntryViewModel2(record);
                         itemCache.Add(key, item);
                     }
                 }
                 else
-                    item = new FileItem3(record);
+                    item = new FileEntryViewModel2(record);
                 item.page = page;
                 if (!FileSystemSyncView.IsInitialized)
                     item.DataSource = ReferenceRowSource;
@@ -1339,7 +1339,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (page.PageCount == 0 && addedItems != null)
             {
                 page.AlternateFilteredItems = addedItems;
-                foreach (FileItem3 item in addedItems)
+                foreach (FileEntryViewModel2 item in addedItems)
                 {
                     if (!item.IsDeleted && !page.Items.Contains(item))
                         page.Items.Add(item);
@@ -1347,7 +1347,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public void BindItemKey(FileItem3 item, string label, string referenceId)
+        public void BindItemKey(FileEntryViewModel2 item, string label, string referenceId)
         {
             PageSourceBase source = null;
             if (!FileSystemSyncView.IsInitialized)
@@ -1367,7 +1367,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Returns null when no source is active or no single live row matches. A match reuses and
         /// refreshes its cached item.
         /// </summary>
-        public FileItem3 FindOrAddItem(string label, string referenceId)
+        public FileEntryViewModel2 FindOrAddItem(string label, string referenceId)
         {
             PageSourceBase source = null;
             if (!FileSystemSyncView.IsInitialized)
@@ -1379,13 +1379,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             FileChangeSource record = source.FindRecord(label, referenceId);
             if (record == null)
                 return null;
-            FileItem3 item;
+            FileEntryViewModel2 item;
             string key = CacheKey(record.Label, record._926144126);
             if (itemCache.TryGetValue(key, out item))
                 item.Entity = record;
             else
             {
-                item = new FileItem3(record);
+                item = new FileEntryViewModel2(record);
                 itemCache.Add(key, item);
             }
             item.DataSource = source;
@@ -1467,7 +1467,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Static: items are shared by every pager and persist until SetAutoSave clears them.
         /// </summary>
-        private static Dictionary<string, FileItem3> itemCache = new Dictionary<string, FileItem3>();
+        private static Dictionary<string, FileEntryViewModel2> itemCache = new Dictionary<string, FileEntryViewModel2>();
 
         public abstract class PageSourceBase : IQueryCopy
         {
@@ -2302,7 +2302,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 ok = true;
                 result = this;
                 bool isAscending = ascending.HasValue ? ascending.Value : DefaultAscending;
-                ApplyOrdering(ref Enum, BuildSortKey<ItemType, TItem>(Context, "Label"), isAscending);
+                FileTreePager.ApplyOrdering(ref Enum, BuildSortKey<ItemType, TItem>(Context, "Label"), isAscending);
             }
 
             public override void Append<TItem>(ParameterExpression parameter, Expression source, ref IEnumerable<TItem> Enum, bool? ascending, out AppendResult result, out bool ok)
@@ -2312,7 +2312,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 bool isAscending = ascending.HasValue ? ascending.Value : DefaultAscending;
                 Context.CachedParameter = parameter;
                 Expression<Func<TItem, string>> key = Expression.Lambda(Expression.PropertyOrField(source, "Label"), parameter) as Expression<Func<TItem, string>>;
-                ApplyOrdering(ref Enum, key, isAscending);
+                FileTreePager.ApplyOrdering(ref Enum, key, isAscending);
             }
 
             /// <summary>
@@ -2414,7 +2414,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 ok = true;
                 result = this;
                 bool isAscending = ascending.HasValue ? ascending.Value : DefaultAscending;
-                ApplyOrdering(ref Enum, BuildSortKey<ItemType, TItem>(Context, "_926144126"), isAscending);
+                FileTreePager.ApplyOrdering(ref Enum, BuildSortKey<ItemType, TItem>(Context, "_926144126"), isAscending);
             }
 
             public override void Append<TItem>(ParameterExpression parameter, Expression source, ref IEnumerable<TItem> Enum, bool? ascending, out AppendResult result, out bool ok)
@@ -2424,7 +2424,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 bool isAscending = ascending.HasValue ? ascending.Value : DefaultAscending;
                 Context.CachedParameter = parameter;
                 Expression<Func<TItem, string>> key = Expression.Lambda(Expression.PropertyOrField(source, "_926144126"), parameter) as Expression<Func<TItem, string>>;
-                ApplyOrdering(ref Enum, key, isAscending);
+                FileTreePager.ApplyOrdering(ref Enum, key, isAscending);
             }
 
             protected override void BuildAlternatives()
@@ -2522,7 +2522,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 ok = true;
                 result = this;
                 bool isAscending = ascending.HasValue ? ascending.Value : DefaultAscending;
-                ApplyOrdering(ref Enum, BuildSortKey<ItemType, TItem>(Context, "_2047283598"), isAscending);
+                FileTreePager.ApplyOrdering(ref Enum, BuildSortKey<ItemType, TItem>(Context, "_2047283598"), isAscending);
             }
 
             public override void Append<TItem>(ParameterExpression parameter, Expression source, ref IEnumerable<TItem> Enum, bool? ascending, out AppendResult result, out bool ok)
@@ -2532,7 +2532,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 bool isAscending = ascending.HasValue ? ascending.Value : DefaultAscending;
                 Context.CachedParameter = parameter;
                 Expression<Func<TItem, string>> key = Expression.Lambda(Expression.PropertyOrField(source, "_2047283598"), parameter) as Expression<Func<TItem, string>>;
-                ApplyOrdering(ref Enum, key, isAscending);
+                FileTreePager.ApplyOrdering(ref Enum, key, isAscending);
             }
 
             protected override void BuildAlternatives()

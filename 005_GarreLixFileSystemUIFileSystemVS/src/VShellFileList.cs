@@ -88,7 +88,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private GarreLix.FileSystem.UI.FileSystemVShellDB.FileTreePager viewState = null;
 
-		public FileItem3 CurrentItem = null;
+		public FileEntryViewModel2 CurrentItem = null;
 
 		public int sortColumn = -1;
 
@@ -106,7 +106,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public GarreLix.FileSystem.UI.FileSystemVShellDB.VShellFileList.SortDirection[] PreviousSortDirections = new GarreLix.FileSystem.UI.FileSystemVShellDB.VShellFileList.SortDirection[5];
 		private System.Collections.Specialized.NotifyCollectionChangedEventHandler collectionChangedHandler;
-		public System.Collections.ObjectModel.ObservableCollection<FileItem3> Items
+		public System.Collections.ObjectModel.ObservableCollection<FileEntryViewModel2> Items
 		{
 			set
 			{
@@ -115,7 +115,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			get { return items; }
 		}
-		public System.Collections.ObjectModel.ObservableCollection<FileItem3> FilteredItems
+		public System.Collections.ObjectModel.ObservableCollection<FileEntryViewModel2> FilteredItems
 		{
 			set
 			{
@@ -124,7 +124,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			get { return filteredItems; }
 		}
-		public System.Collections.ObjectModel.ObservableCollection<FileItem3> AlternateFilteredItems
+		public System.Collections.ObjectModel.ObservableCollection<FileEntryViewModel2> AlternateFilteredItems
 		{
 			set
 			{
@@ -134,8 +134,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get { return alternateFilteredItems; }
 		}
 
-		private void AttachCollection(ref System.Collections.ObjectModel.ObservableCollection<FileItem3> field,
-							  System.Collections.ObjectModel.ObservableCollection<FileItem3> newValue)
+		private void AttachCollection(ref System.Collections.ObjectModel.ObservableCollection<FileEntryViewModel2> field,
+							  System.Collections.ObjectModel.ObservableCollection<FileEntryViewModel2> newValue)
 		{
 			// Reassigning the same collection does nothing. This keeps the handler from being
 			// attached twice or dropped.
@@ -166,7 +166,7 @@ sender, items);
 			{
 				foreach (object newItem in e.NewItems)
 				{
-					FileItem3 item = (FileItem3)newItem;
+					FileEntryViewModel2 item = (FileEntryViewModel2)newItem;
 					if (diff && !sourceChanged)
 					{
 						items.Add(item);
@@ -181,7 +181,7 @@ sender, items);
 			{
 				foreach (object oldItem in e.OldItems)
 				{
-					FileItem3 removedItem = (FileItem3)oldItem;
+					FileEntryViewModel2 removedItem = (FileEntryViewModel2)oldItem;
 					if (diff && !sourceChanged)
 						items.Remove(removedItem);
 					// The removal call runs only for changes seen on items. A removal from a
@@ -200,19 +200,19 @@ sender, items);
             return true;
         }
 
-		private System.Collections.ObjectModel.ObservableCollection<FileItem3> items = null;
+		private System.Collections.ObjectModel.ObservableCollection<FileEntryViewModel2> items = null;
 
-		private System.Collections.ObjectModel.ObservableCollection<FileItem3> filteredItems = null;
+		private System.Collections.ObjectModel.ObservableCollection<FileEntryViewModel2> filteredItems = null;
 
-		private System.Collections.ObjectModel.ObservableCollection<FileItem3> alternateFilteredItems = null;
+		private System.Collections.ObjectModel.ObservableCollection<FileEntryViewModel2> alternateFilteredItems = null;
 
-		public FileItem3 AnchorItem = null;
-		public FileItem3 FocusedItem = null;
+		public FileEntryViewModel2 AnchorItem = null;
+		public FileEntryViewModel2 FocusedItem = null;
 
         public VShellFileList()
         {
             collectionChangedHandler = new System.Collections.Specialized.NotifyCollectionChangedEventHandler(OnCollectionChanged);
-            Items = new System.Collections.ObjectModel.ObservableCollection<FileItem3>();
+            Items = new System.Collections.ObjectModel.ObservableCollection<FileEntryViewModel2>();
             // Numbers instances in creation order starting at 0. After Reset the next instance
             // gets 0 again.
             PageCount = instanceCounter++;
@@ -238,17 +238,17 @@ sender, items);
 		/// <summary>
 		/// Sorts into the main filtered view.
 		/// </summary>
-		public System.Collections.ObjectModel.ObservableCollection<FileItem3> SortItems(bool toggle)
+		public System.Collections.ObjectModel.ObservableCollection<FileEntryViewModel2> SortItems(bool toggle)
 		{
 			return
 SortItems(toggle, false);
 		}
 
 		public System.Collections.ObjectModel.ObservableCollection
-		<FileItem3> SortItems(
+		<FileEntryViewModel2> SortItems(
 		bool toggle, bool useAlternate)
 		{
-			System.Collections.Generic.IEnumerable<FileItem3> result = null;
+			System.Collections.Generic.IEnumerable<FileEntryViewModel2> result = null;
 			if (sortColumn == -1)
 			{
 				// This assigns the field directly rather than going through the setter, so the
@@ -315,13 +315,13 @@ SortItems(toggle, false);
 					// this view. Assigning through the property moves the change handler to the
 					// new collection.
 					this.FilteredItems = new System.Collections.ObjectModel.ObservableCollection
-					<FileItem3>(result.ToList());
+					<FileEntryViewModel2>(result.ToList());
 					return filteredItems;
 				}
 				else
 				{
 					this.AlternateFilteredItems = new System.Collections.ObjectModel.ObservableCollection
-					<FileItem3>(result.ToList());
+					<FileEntryViewModel2>(result.ToList());
 					return alternateFilteredItems;
 				}
 			}
@@ -331,7 +331,7 @@ SortItems(toggle, false);
 
 		public void RefreshItems()
 		{
-			foreach (FileItem3 item in this.Items) item._2118510386();
+			foreach (FileEntryViewModel2 item in this.Items) item._2118510386();
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace GarreLix.FileSystem.UI
 {
 	namespace FileSystemVShellDB
 	{
-    public class FileEntryViewModel2 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+    public partial class FileEntryViewModel2 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
 		/// <summary>
 		/// A read-only property that nothing here sets, so it always holds its registered default.
@@ -38,8 +38,12 @@ namespace GarreLix.FileSystem.UI
 			return string.Format("FileID = {0}, ReferenceID = {1}", FileId.Trim() , ReferenceId.Trim() );
 		}
 
+		/// <summary>
+		/// The record's hidden flag, which the tree pager (FileTreePager) sets once the entry is submitted.
+		/// </summary>
 		public bool IsHidden { 
-			get { return false; }
+			get { return IsVisible; }
+			set { IsVisible = value; }
 		}
 
 		List<WeakReference> _observers = new List<WeakReference>();
