@@ -69,18 +69,18 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public interface DataRecord8 : INotifyPropertyChanged
 	{
 		string Key { get; }
-		string Name { get; }
-		string Label { get; }
-		string Description { get; }
-		string Comment { get; }
-		string Reference { get; }
-		string Code { get; }
-		string Title { get; }
-		string Subtitle { get; }
-		string Note { get; }
-		Binary Payload { get; }
+		string Name { get; set; }
+		string Label { get; set; }
+		string Description { get; set; }
+		string Comment { get; set; }
+		string Reference { get; set; }
+		string Code { get; set; }
+		string Title { get; set; }
+		string Subtitle { get; set; }
+		string Note { get; set; }
+		Binary Payload { get; set; }
 		string _1903819935 { get; }
-		bool IsEnabled { get; }
+		bool IsEnabled { get; set; }
 		bool IsPinned { get; }
 		bool IsDeleted { get; }
 		string __786262904 { get; }

@@ -9,9 +9,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public interface StorageContext : INotifyPropertyChanged
 	{
-		string RoleId { get; }
-		string RoleName { get; }
-		string RoleDescription { get; }
+		string RoleId { get; set; }
+		string RoleName { get; set; }
+		string RoleDescription { get; set; }
 		bool IsDeleted { get; }
 	}
 
