@@ -15,16 +15,5 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void NotifyUnloaded()
 		{
 		}
-
-		/// <summary>
-		/// The paging a relation page of an image item takes over from its filter (FileItemViewModel's
-		/// handler, exif and graphics pages): the pages it keeps (PageIndex) and the rows a page holds
-		/// (CurrentPageIndex), 20 and 50 as the item uses when it has no filter.
-		/// </summary>
-		public int PageIndex { get { return pageIndex; } set { pageIndex = value; } }
-		int pageIndex = 20;
-
-		public int CurrentPageIndex { get { return currentPageIndex; } set { currentPageIndex = value; } }
-		int currentPageIndex = 50;
 	}
 }
