@@ -17,12 +17,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public enum ContentMode {
 		Normal = 0,
 		Compact = 1,
-		// The mode an item takes once its record is queued for insert; some views name it Inserted.
-		Inserted = Compact,
 		Expanded = 2,
 		Collapsed = 3,
 		Hidden = 4,
 		Preview = 5,
+		// The mode a view gives an item once it is inserted; the other views set Compact there.
+		Inserted = Compact,
 	}
 	
 	/// <summary>
