@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     /// and ApplicationRecord when on. It also builds paged views of the record's seven handler
     /// lists, either synchronously or through Begin/End pairs completed on a given dispatcher.
     /// </summary>
-    public class FileChangeWrapper : DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged {
+    public partial class FileChangeWrapper : DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged {
         
         /// <summary>
         /// This class never sets the read-only key, so reads return the metadata default.

@@ -18,7 +18,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// dispatcher's thread. Related entries are loaded into a ShellDatabaseView either
     /// synchronously or on a worker thread.
     /// </summary>
-    public class FileItem4 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+    public partial class FileItem4 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
         private List<WeakReference> observers = new List<WeakReference>();
 

@@ -98,6 +98,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				return Entity;
 			}
+			set
+			{
+				Entity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17;
+			}
 		}
 		
 		public FolderPager.EntryProvider Provider

@@ -60,6 +60,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			Bracket = 5,
 
 			Strict = 6,
+
+			/// <summary>
+			/// The mode the filter parsers (FileListPanel, FileListView9, FileNodeDataStream) set before a
+			/// parse, under their name: the same mode as Strict, which the other parsers set there.
+			/// </summary>
+			End = Strict,
 		}
 
 		#endregion
