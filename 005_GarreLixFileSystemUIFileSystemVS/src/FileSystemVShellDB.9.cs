@@ -76,7 +76,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				return false;
+				return _isHidden;
+			}
+			set
+			{
+				_isHidden = value;
 			}
 		}
 		
