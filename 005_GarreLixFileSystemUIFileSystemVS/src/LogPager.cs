@@ -1066,7 +1066,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             foreach (FileItem11 row in rows)
             {
-                FileFilter record = row.Record;
+                FileFilter record = row.Record as FileFilter;
                 // The lookup is keyed by the record's key field as a string. An existing key is
                 // overwritten with the new row.
                 if (rowLookup.ContainsKey(record._2081337549.ToString()))
@@ -1589,7 +1589,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // PreviousItem holds the last record of the previous page. FetchRecords continues
                 // after it, so pages chain without overlapping.
-                last = pages[(pages.Count - 1)].PreviousItem.Record;
+                last = pages[(pages.Count - 1)].PreviousItem.Record as FileFilter;
             }
 
             int loaded = 0;

@@ -16,7 +16,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// do not match the column names.
 	/// </summary>
 	[global::System.Data.Linq.Mapping.TableAttribute(Name="Access.[SecurityStorageLog]")]
-	public class SecurityStorageLog2 : EntryBase, INotifyPropertyChanging, INotifyPropertyChanged
+	public class SecurityStorageLog2 : FileFilter, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		
 		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);

@@ -18,7 +18,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// names, so serialized data uses the contract names.
 	/// </summary>
 	[global::System.Runtime.Serialization.DataContractAttribute(Name="SecurityStorageLog")]
-	public  class SecurityStorageLog : EntryBase, INotifyPropertyChanging, INotifyPropertyChanged
+	public  class SecurityStorageLog : FileFilter, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		public System.Action<global::GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorageLog> Loader = null;
 		private bool isLoaded = false;
