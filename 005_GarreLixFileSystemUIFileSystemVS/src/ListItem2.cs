@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// <summary>
 	/// Wraps a data record so that it can be bound to and displayed by the UI layer.
     /// </summary>
-	public class ListItem2: System.Windows.DependencyObject, GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
+	public partial class ListItem2: System.Windows.DependencyObject, GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
     {
         // Dependency Properties
 		protected static readonly DependencyPropertyKey IdentifierProperty =  System.Windows.DependencyProperty.RegisterReadOnly(
