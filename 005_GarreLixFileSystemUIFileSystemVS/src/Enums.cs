@@ -17,11 +17,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public enum ContentMode {
 		Normal = 0,
 		Compact = 1,
-		Inserted = Compact,
 		Expanded = 2,
 		Collapsed = 3,
 		Hidden = 4,
 		Preview = 5,
+		// The mode a view gives an item once it is inserted; the other views set Compact there.
+		Inserted = Compact,
 	}
 	
 	/// <summary>

@@ -10,6 +10,9 @@ global using IMenuItem = GarreLix.FileSystem.UI.FileSystemVShellDB.AppendResult;
 // ShellDatabaseView's rule lists end with the first group marker of their column set, which it names
 // SortEndRule.
 global using SortEndRule = GarreLix.FileSystem.UI.FileSystemVShellDB.GroupMarker;
+// FileSystemVShellView's column lists end with the first group marker of their column set, which it
+// names IShellSeparator.
+global using IShellSeparator = GarreLix.FileSystem.UI.FileSystemVShellDB.GroupMarker;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -211,7 +214,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// A marker has a fixed key (none in the base), which each family gives under its own name; the
 	/// other names read Key unless the family's marker gives its own.
 	/// </summary>
-	public abstract class GroupMarker : AppendResult
+	public abstract partial class GroupMarker : AppendResult
 	{
 		public virtual string Key { get { return null; } }
 		public virtual string TableKey { get { return Key; } }
