@@ -2819,6 +2819,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileCustomWebUrlHandler]")]
 	public partial class DirectoryRecord : FileRecord10
 	{
+		private bool isPinned;
+		public bool IsPinned
+		{
+			get { return this.isPinned; }
+			set
+			{
+				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isPinned, value))
+				{
+					this.SendPropertyChanging();
+					this.isPinned = value;
+					this.SendPropertyChanged("IsPinned");
+				}
+			}
+		}
+
 		private PolicyEntry fileNodeValue;
 		public PolicyEntry FileNodeValue
 		{

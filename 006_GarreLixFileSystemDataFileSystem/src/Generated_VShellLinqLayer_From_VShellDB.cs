@@ -835,7 +835,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// Shared shape for handler links between an application and a file, identified by the
 	/// ApplicationId and FileId pair.
 	/// </summary>
-	public abstract class FileHandlerBase : TableRecord
+	public abstract class FileHandlerBase : ScriptibleEntity
 	{
 		public abstract event PropertyChangingEventHandler PropertyChanging;
 		public abstract event PropertyChangedEventHandler PropertyChanged;
