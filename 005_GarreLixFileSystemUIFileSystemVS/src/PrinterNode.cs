@@ -15,7 +15,7 @@ using System.Windows.Threading;
 /// dependency properties on the UI thread. It lazily builds paged lists of the context's entries
 /// and security storages, either synchronously or through Begin/End pairs.
 /// </summary>
-public class PrinterNode: DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
+public partial class PrinterNode: DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
 {
 #region Variables    
     private List<WeakReference> observers = new List<WeakReference>();
@@ -275,7 +275,7 @@ public class PrinterNode: DependencyObject, IDocumentEntity, System.ComponentMod
 						/// The setter ignores its value, so the list instance never changes.
 						/// </summary>
 						public List<WeakReference> Observers { get { return observers; } set { } }
-                        public RecordBase Record { get { return Entity; } }
+                        public RecordBase Record { get { return Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase; } }
                         public ApplContextCollection.ViewHost Host 
                         { 
                             get 
