@@ -21,6 +21,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		Collapsed = 3,
 		Hidden = 4,
 		Preview = 5,
+		// The mode a view gives an item once it is inserted; the other views set Compact there.
+		Inserted = Compact,
 	}
 	
 	/// <summary>
