@@ -213,13 +213,13 @@ public SizeOrderedFileQuery(string[] nameFilters)
 NameFilters = nameFilters;
 }
 /// <summary>
-/// The copy shares the NameFilters array and Options. The array itself is not copied, so changing
+/// The copy shares the NameFilters array and the parameter (ParameterExpr, as the family's other queries copy it). The array itself is not copied, so changing
 /// its contents affects both queries.
 /// </summary>
 public override IQueryCopy Clone()
 {
 return new FileListControl.SizeOrderedFileQuery<ItemType>(NameFilters)
-{Options=Options};
+{ParameterExpr=ParameterExpr};
 }
 public override IEnumerable<ItemType> Execute
 (GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry, out bool succeeded)
@@ -385,7 +385,7 @@ NameFilters = nameFilters;
 public override IQueryCopy Clone()
 {
 return new FileListControl.DateOrderedFileQuery<ItemType>(NameFilters)
-{Options=Options};
+{ParameterExpr=ParameterExpr};
 }
 public override IEnumerable<ItemType> Execute
 (GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry, out bool succeeded)
@@ -550,7 +550,7 @@ FilterNames = nameFilters;
 public override IQueryCopy Clone()
 {
 return new FileListControl.FilteredFileQuery<ItemType>(FilterNames)
-{Options=Options};
+{ParameterExpr=ParameterExpr};
 }
 }
 }}
