@@ -498,111 +498,26 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>
 	/// An entry of the note list that the file view binds: its name, full path, description and label, and
-	/// the key the context's note index holds it under. No table of FileSystemVShell.sql holds it; its
-	/// fields raise PropertyChanging before and PropertyChanged after a change, as FileNode's do.
+	/// the key the context's note index holds it under. No table of FileSystemVShell.sql holds it; it is a
+	/// TableRecord (name, description, label and the change events come from there), so the views can read
+	/// its change flags through a RecordBase cast as on the other records.
 	/// </summary>
-	public partial class FileOwner : INotifyPropertyChanging, INotifyPropertyChanged
+	public partial class FileOwner : TableRecord
 	{
-		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
-
-		private string _Name;
-
 		private string _FullPath;
 
-		private string _Description;
-
-		private string _Label;
-
 		private string _NoteKey;
-
-		public event PropertyChangingEventHandler PropertyChanging;
-
-		public event PropertyChangedEventHandler PropertyChanged;
-
-		protected virtual void RaisePropertyChanging()
-		{
-			if ((this.PropertyChanging != null))
-			{
-				this.PropertyChanging(this, emptyChangingEventArgs);
-			}
-		}
-
-		protected virtual void RaisePropertyChanged(string propertyName)
-		{
-			if ((this.PropertyChanged != null))
-			{
-				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-			}
-		}
-
-		public string Name
-		{
-			get { return this._Name; }
-			set
-			{
-				if ((this._Name != value))
-				{
-					this.RaisePropertyChanging();
-					this._Name = value;
-					this.RaisePropertyChanged("Name");
-				}
-			}
-		}
 
 		public string FullPath
 		{
 			get { return this._FullPath; }
-			set
-			{
-				if ((this._FullPath != value))
-				{
-					this.RaisePropertyChanging();
-					this._FullPath = value;
-					this.RaisePropertyChanged("FullPath");
-				}
-			}
-		}
-
-		public string Description
-		{
-			get { return this._Description; }
-			set
-			{
-				if ((this._Description != value))
-				{
-					this.RaisePropertyChanging();
-					this._Description = value;
-					this.RaisePropertyChanged("Description");
-				}
-			}
-		}
-
-		public string Label
-		{
-			get { return this._Label; }
-			set
-			{
-				if ((this._Label != value))
-				{
-					this.RaisePropertyChanging();
-					this._Label = value;
-					this.RaisePropertyChanged("Label");
-				}
-			}
+			set { this.SetValue(ref this._FullPath, value, "FullPath"); }
 		}
 
 		public string NoteKey
 		{
 			get { return this._NoteKey; }
-			set
-			{
-				if ((this._NoteKey != value))
-				{
-					this.RaisePropertyChanging();
-					this._NoteKey = value;
-					this.RaisePropertyChanged("NoteKey");
-				}
-			}
+			set { this.SetValue(ref this._NoteKey, value, "NoteKey"); }
 		}
 	}
 }
