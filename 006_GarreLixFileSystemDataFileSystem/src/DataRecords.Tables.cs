@@ -542,14 +542,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A remote site (Access.RemoteSite).
+	/// A remote site (Access.RemoteSite): an EntityBase, as the site pager takes its items, keyed by its SiteID.
 	/// </summary>
 	[Table(Name="Access.[RemoteSite]")]
-	public partial class RemoteSiteRecord : TableRecord
+	public partial class RemoteSiteRecord : EntityBase
 	{
 		private string __146044633Value;
 		[Column(Name="[SiteID]", Storage="__146044633Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __146044633
+		public override string __146044633
 		{
 			get { return this.__146044633Value; }
 			set { this.SetValue(ref this.__146044633Value, value, "__146044633"); }
@@ -585,6 +585,29 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get { return this._527734837Value; }
 			set { this.SetValue(ref this._527734837Value, value, "_527734837"); }
+		}
+
+		public override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging
+		{
+			add { ((TableRecord)this).PropertyChanging += value; }
+			remove { ((TableRecord)this).PropertyChanging -= value; }
+		}
+
+		public override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
+		{
+			add { ((TableRecord)this).PropertyChanged += value; }
+			remove { ((TableRecord)this).PropertyChanged -= value; }
+		}
+
+		public override string FileId
+		{
+			get { return this.__146044633; }
+			set { this.__146044633 = value; }
+		}
+
+		public override FileEntityBase2 Group
+		{
+			get { return null; }
 		}
 
 		public override string EntityKey
@@ -594,14 +617,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// The legacy form of a remote site row (Access.RemoteSite).
+	/// The legacy form of a remote site row (Access.RemoteSite): an EntityBase keyed by its SiteID, as above.
 	/// </summary>
 	[Table(Name="Access.[RemoteSite]")]
-	public partial class LegacyRemoteSiteRecord : TableRecord
+	public partial class LegacyRemoteSiteRecord : EntityBase
 	{
 		private string __146044633Value;
 		[Column(Name="[SiteID]", Storage="__146044633Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public string __146044633
+		public override string __146044633
 		{
 			get { return this.__146044633Value; }
 			set { this.SetValue(ref this.__146044633Value, value, "__146044633"); }
@@ -637,6 +660,29 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get { return this._527734837Value; }
 			set { this.SetValue(ref this._527734837Value, value, "_527734837"); }
+		}
+
+		public override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging
+		{
+			add { ((TableRecord)this).PropertyChanging += value; }
+			remove { ((TableRecord)this).PropertyChanging -= value; }
+		}
+
+		public override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
+		{
+			add { ((TableRecord)this).PropertyChanged += value; }
+			remove { ((TableRecord)this).PropertyChanged -= value; }
+		}
+
+		public override string FileId
+		{
+			get { return this.__146044633; }
+			set { this.__146044633 = value; }
+		}
+
+		public override FileEntityBase2 Group
+		{
+			get { return null; }
 		}
 
 		public override string EntityKey

@@ -9,7 +9,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// Base for rows keyed by a FileId string, with a copy-visit flag that is cleared down the
 	/// child tree.
 	/// </summary>
-	public abstract class EntityBase : ScriptibleEntity
+	public abstract partial class EntityBase : TableRecord
 	{
 		
 		public abstract event PropertyChangingEventHandler PropertyChanging;
