@@ -94,7 +94,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// is refreshed. The page's sort values are the row's name and the item's own. The statics tell the
 	/// view that items changed since its last commit.
 	/// </summary>
-	public class ChangeItem : RecordItemBase
+	public partial class ChangeItem : RecordItemBase
 	{
 		public ChangeItem()
 		{
@@ -181,6 +181,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool IsChanged { get; set; }
 		public bool IsModified { get; set; }
 		public bool IsPinned { get; set; }
+		public ContentMode Mode { get; set; }
+
+		/// <summary>
+		/// The pager's save takes the item's changes in: it no longer counts as changed.
+		/// </summary>
+		public void AcceptChanges()
+		{
+			IsChanged = false;
+		}
 
 		public override string DisplayName { get { return Key ?? string.Empty; } }
 		public override RecordBase Record { get { return Source as RecordBase; } }
