@@ -1,0 +1,13 @@
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	public partial class DataSourceView
+	{
+		/// <summary>
+		/// The filter root of the view's security storage records (DataItem): their mapped columns.
+		/// </summary>
+		public class EntityFilterExpression : __1613773853
+		{
+			public EntityFilterExpression() : base(typeof(Data.FileSystemVShellDB.DataItem)) { }
+		}
+	}
+}
