@@ -787,7 +787,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return node.Inner.SortContext.BuildCondition(item, node.Inner, Prefix, ref level, ref first, out handled, out success);
             }
         }
-        public abstract partial class DataSourceBinding<ItemType> : RecordFinder where ItemType : DataRecord2
+        public abstract partial class DataSourceBinding<ItemType> : RecordFinder where ItemType : Data.FileSystemVShellDB.RecordBase, DataRecord2
         {
             public IEnumerable<ItemType> Source = null;
             protected ParameterExpression parameter = null;

@@ -16,7 +16,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     public partial class FileSystemDataView : DependencyObject, IPagedDocument
     {
         public abstract partial class DataSourceBinding<ItemType> : RecordFinder
-            where ItemType : DataRecord2
+            where ItemType : Data.FileSystemVShellDB.RecordBase, DataRecord2
         {
             #region Static parameter caching
 
@@ -549,7 +549,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         }
 
-        public partial class FileIdKeyBinding<ItemType> : DataSourceBinding<ItemType> where ItemType : DataRecord2
+        public partial class FileIdKeyBinding<ItemType> : DataSourceBinding<ItemType> where ItemType : Data.FileSystemVShellDB.RecordBase, DataRecord2
         {
             private static Func<ItemType, string> NameAscKey;
             private static Func<ItemType, string> NameDescKey;

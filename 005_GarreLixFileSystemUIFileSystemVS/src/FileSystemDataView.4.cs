@@ -10,7 +10,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     public partial class FileSystemDataView
     {
-        public partial class FileIdKeyBinding<ItemType> : DataSourceBinding<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2
+        public partial class FileIdKeyBinding<ItemType> : DataSourceBinding<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2
         {
             /// <summary>
             /// Builds the view for the record: primary order by Name, then the active sort node,
@@ -152,7 +152,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Same pipeline as the name view, with Title as the primary sort field.
         /// </summary>
-        public class ApplicationIdKeyBinding<ItemType> : DataSourceBinding<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2
+        public class ApplicationIdKeyBinding<ItemType> : DataSourceBinding<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2
         {
             protected string[] SelectedColumns = null;
             public ApplicationIdKeyBinding(string[] selectedColumns)
@@ -265,7 +265,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Same pipeline, with Size as the primary sort field.
         /// </summary>
-        public class CompositeKeyBinding<ItemType> : DataSourceBinding<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2
+        public class CompositeKeyBinding<ItemType> : DataSourceBinding<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2
         {
             protected string[] SelectedColumns = null;
             public CompositeKeyBinding(string[] selectedColumns)
@@ -374,7 +374,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public partial class CompositeKeyRefresh<ItemType> : DataSourceBinding<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2
+        public partial class CompositeKeyRefresh<ItemType> : DataSourceBinding<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2
         {
             protected string[] SelectedColumns = null;
             public CompositeKeyRefresh(string[] selectedColumns)

@@ -246,7 +246,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				this.allItems.Add(new FileNode(new FileSystemDataView.ExportSelectionBinding<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16>(keyNodes.ToArray()), new FileSystemDataView.ExportKeyPolicy<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16>(false, false, false), 5));
 				this.allItems.Add(new FileNode(new FileSystemDataView.ExportRecordBinding<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16>(keyNodes.ToArray()), new FileSystemDataView.ExportKeyDeletePolicy<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16>(false, false, false), 6));
 				if (includeAllRecords) {
-					this.allItems.Add(new FileNode(new FileSystemDataView.AllRecordsKeyBinding(keyNodes.ToArray()), new FileSystemDataView.SelectionOnlyPolicy<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16>(), 7));
+					this.allItems.Add(new FileNode(new FileSystemDataView.ArrayProvider(keyNodes.ToArray()), new FileSystemDataView.SelectionOnlyPolicy<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16>(), 7));
 				}
 			}
 			else {

@@ -382,7 +382,7 @@ public partial class FileSystemShellView: DependencyObject, IPagedDocument
 			nodes.Add(new FileNode(new ColumnListQuery<ArchiveRecord>(keyNodes.ToArray()), new FileCustomAudioStreamRefNode<ArchiveRecord>(false, false, false), 6));
 
 			// The current-table node exists only in the archive branch and only on request.
-			if (includeCurrentTable) nodes.Add(new FileNode(new EmptyTranslator(keyNodes.ToArray()), new CurrentTableNode<ArchiveRecord>(), 7));
+			if (includeCurrentTable) nodes.Add(new FileNode(new ArrayProvider(keyNodes.ToArray()), new CurrentTableNode<ArchiveRecord>(), 7));
 		}
 		else
 		{
