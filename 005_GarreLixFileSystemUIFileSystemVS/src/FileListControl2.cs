@@ -438,7 +438,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 			// The current-table column, with Order 26, is added only on request. When present it
 			// is the highest Order and becomes the default for FileQuery.
-			if (includeCurrentTable) columns.Add(new FileNode(new CurrentTableQuery(tabStructure.ToArray()), new CurrentTableNode<FileRecord23>(), 26));
+			if (includeCurrentTable) columns.Add(new FileNode(new ArrayProvider(tabStructure.ToArray()), new CurrentTableNode<FileRecord23>(), 26));
 		}
 
 		/// <summary>

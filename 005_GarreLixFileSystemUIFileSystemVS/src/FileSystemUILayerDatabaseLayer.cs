@@ -271,6 +271,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             Collapsed = 0,
             Expanded = 1,
+            // The pages keep their sort direction per level in the same states (as TreeNode.ExpandState).
+            Ascending = Collapsed,
+            Descending = Expanded,
         }
 
         public void LoadPages()
