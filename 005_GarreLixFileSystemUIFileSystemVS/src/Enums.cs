@@ -17,8 +17,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public enum ContentMode {
 		Normal = 0,
 		Compact = 1,
-		// The mode an item takes once its record is queued for insert; some views name it Inserted.
-		Inserted = Compact,
 		Expanded = 2,
 		Collapsed = 3,
 		Hidden = 4,
