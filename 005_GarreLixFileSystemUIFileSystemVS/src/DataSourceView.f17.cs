@@ -6,7 +6,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class DataSourceView
 	{
-		// The dispatcher calls of the page window (CountDelegate ... AddPageDelegate): DataSourceView.q15.cs holds them.
+		/// <summary>The dispatcher calls of the page window (NextIndex, AddVisiblePages, CreatePage, AddPage).</summary>
+		private delegate int CountDelegate();
+		private delegate void InsertDelegate(int start, int count);
+		private delegate SortableItemList19 CreatePageDelegate();
+		private delegate void AddPageDelegate(SortableItemList19 page);
 
 		/// <summary>The registered Url and Descending properties under the names the designer's accessors read.</summary>
 		public static System.Windows.DependencyProperty __1601966735Property { get { return UrlProperty; } }

@@ -55,6 +55,55 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return new PrimaryKeyQuery<ItemType>(nameFilters) { ParameterExpr = this.ParameterExpr };
 			}
 		}
-		// ItemMatcher, ExistingItemMatcher and PageEnumerator: FileListControl2.q15.cs holds them.
+
+		/// <summary>
+		/// The matches AddEntries tests the pending entries and a page's items with: the entry already
+		/// listed for the same record, found by the caption the list indexes its entries by (entriesByKey).
+		/// </summary>
+		private sealed class ItemMatcher
+		{
+			public FileRecord3 Target;
+
+			public bool MatchesId(FileRecord3 entry)
+			{
+				return entry.Caption == Target.Caption;
+			}
+		}
+
+		private sealed class ExistingItemMatcher
+		{
+			public FileRecord3 Target;
+
+			public bool MatchesId(FileRecord3 entry)
+			{
+				return entry.Caption == Target.Caption;
+			}
+		}
+
+		/// <summary>
+		/// Entries: every page's entries once all pages are filled (GetDocuments), read when enumerated.
+		/// The state it is made with is the iterator's "not yet enumerated" (-2).
+		/// </summary>
+		private sealed class PageEnumerator : IEnumerable<FileRecord3>
+		{
+			public FileListControl2 Owner;
+
+			public PageEnumerator(int state)
+			{
+			}
+
+			public IEnumerator<FileRecord3> GetEnumerator()
+			{
+				IDocumentEntity[] documents = Owner.GetDocuments();
+				if (documents == null) yield break;
+				foreach (IDocumentEntity document in documents)
+					yield return (FileRecord3)document;
+			}
+
+			IEnumerator IEnumerable.GetEnumerator()
+			{
+				return GetEnumerator();
+			}
+		}
 	}
 }
