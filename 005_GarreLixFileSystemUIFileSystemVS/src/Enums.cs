@@ -21,6 +21,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		Collapsed = 3,
 		Hidden = 4,
 		Preview = 5,
+		/// <summary>
+		/// An item whose record was queued for insertion on submit (the state the views' SubmitChanges set).
+		/// </summary>
+		Inserted = 6,
 	}
 	
 	/// <summary>
