@@ -17,7 +17,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public enum ContentMode {
 		Normal = 0,
 		Compact = 1,
-		Inserted = Compact,
 		Expanded = 2,
 		Collapsed = 3,
 		Hidden = 4,
