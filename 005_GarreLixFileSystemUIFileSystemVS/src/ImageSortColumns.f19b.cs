@@ -16,6 +16,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 		}
 
+#if false // PageIndex and CurrentPageIndex: the fuller copy, which drives the view's paging, is in ImageSortColumns.Document.f19.cs.
 		/// <summary>
 		/// The paging a relation page of an image item takes over from its filter (FileItemViewModel's
 		/// handler, exif and graphics pages): the pages it keeps (PageIndex) and the rows a page holds
@@ -26,5 +27,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public int CurrentPageIndex { get { return currentPageIndex; } set { currentPageIndex = value; } }
 		int currentPageIndex = 50;
+#endif
 	}
 }
