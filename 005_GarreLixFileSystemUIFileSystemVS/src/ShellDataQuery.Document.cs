@@ -150,7 +150,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				_1084730206<ApplicationRecord> query = (rootNode != null ? rootNode.Query : SortedItems.First().Query) as _1084730206<ApplicationRecord>;
 				if (applicationSource != null) query.Source = applicationSource;
-				else query.Source = FileSystemVShellDataContext.DefaultContext.ApplicationRecords;
+				else query.Source = FileSystemVShellDataContext.Instance.Source<ApplicationRecord>();
 				return query;
 			}
 		}
@@ -164,7 +164,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				_1084730206<FileRecord8> query = (rootNode != null ? rootNode.Query : SortedItems.First().Query) as _1084730206<FileRecord8>;
 				if (fileSource != null) query.Source = fileSource;
-				else query.Source = FileSystemSyncView.DataContext.FileRecords;
+				else query.Source = FileSystemVShellDataContext.Instance.Source<FileRecord8>();
 				return query;
 			}
 		}
