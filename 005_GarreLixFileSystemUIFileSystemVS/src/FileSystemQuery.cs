@@ -414,7 +414,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (CustomSource != null)
 					table.Source = CustomSource;
 				else
-					table.Source = FileSystemSyncView.DataContext.FileRecords;
+					table.Source = GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.Instance.Source<FileRecord28>();
 
 				return table;
 			}
