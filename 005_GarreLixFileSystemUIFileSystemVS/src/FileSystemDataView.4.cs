@@ -150,7 +150,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Same pipeline as the name view, with Title as the primary sort field.
+        /// Same pipeline as the name view, with Label (the file id) as the primary sort field.
         /// </summary>
         public class ApplicationIdKeyBinding<ItemType> : DataSourceBinding<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase, global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2
         {
@@ -166,7 +166,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return new ApplicationIdKeyBinding<ItemType>(SelectedColumns) { ParameterExpr = ParameterExpr };
             }
             /// <summary>
-            /// Sorted by Title first; the stopping rules and filter combination match the name
+            /// Sorted by Label (the file id) first; the stopping rules and filter combination match the name
             /// view.
             /// </summary>
             public override IEnumerable<ItemType> EnumerateFrom(global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 record, out bool proceed)
@@ -177,22 +177,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (Source as IQueryable<ItemType> != null)
                         items = from d in (Source as IQueryable<ItemType>).AsQueryable()
-                                orderby d.Title
+                                orderby d.Label
                                 select d;
                     else
                         items = from d in Source
-                                orderby d.Title
+                                orderby d.Label
                                 select d;
                 }
                 else
                 {
                     if (Source as IQueryable<ItemType> != null)
                         items = from d in (Source as IQueryable<ItemType>).AsQueryable()
-                                orderby d.Title descending
+                                orderby d.Label descending
                                 select d;
                     else
                         items = from d in Source
-                                orderby d.Title descending
+                                orderby d.Label descending
                                 select d;
                 }
                 if (QueryContext.ActiveSortNode != null)
@@ -388,7 +388,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return new CompositeKeyRefresh<ItemType>(SelectedColumns) { ParameterExpr = ParameterExpr };
             }
             /// <summary>
-            /// Sorted by Path first; the rest of the pipeline matches the other views.
+            /// Sorted by Path2 (the command line parameters) first; the rest of the pipeline matches the other views.
             /// </summary>
             public override IEnumerable<ItemType> EnumerateFrom(global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 record, out bool proceed)
             {
@@ -398,22 +398,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (Source as IQueryable<ItemType> != null)
                         items = from d in (Source as IQueryable<ItemType>).AsQueryable()
-                                orderby d.Path
+                                orderby d.Path2
                                 select d;
                     else
                         items = from d in Source
-                                orderby d.Path
+                                orderby d.Path2
                                 select d;
                 }
                 else
                 {
                     if (Source as IQueryable<ItemType> != null)
                         items = from d in (Source as IQueryable<ItemType>).AsQueryable()
-                                orderby d.Path descending
+                                orderby d.Path2 descending
                                 select d;
                     else
                         items = from d in Source
-                                orderby d.Path descending
+                                orderby d.Path2 descending
                                 select d;
                 }
                 if (QueryContext.ActiveSortNode != null)
