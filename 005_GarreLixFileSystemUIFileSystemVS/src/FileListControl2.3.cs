@@ -281,7 +281,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// changes.
         /// </summary>
         public void AssignEntry(FileRecord3 item, string key) {
-            FileListView10.ColumnFilter filter = this.FileQuery;
+            FileListControl2.QueryBase<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord23> filter = this.FileQuery;
             if (filter != null) {
                 GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry = filter.FindRecord(key);
                 if (entry != null) {
@@ -296,7 +296,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// the wrapper whether or not the entry is pinned.
         /// </summary>
         public FileRecord3 GetPageItem(string key) {
-            FileListView10.ColumnFilter filter = this.FileQuery;
+            FileListControl2.QueryBase<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord23> filter = this.FileQuery;
             if (filter == null) {
                 return null;
             }

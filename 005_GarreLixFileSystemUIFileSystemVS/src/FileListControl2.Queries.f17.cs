@@ -8,6 +8,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class FileListControl2
 	{
+		/// <summary>
+		/// The page window (pages kept before the end ones are dropped), under the name the library file
+		/// records' loads read it by as page settings (FileRecord3): PageOffset's field.
+		/// </summary>
+		public int MinPageItems { get { return maxWindowSize; } set { maxWindowSize = value; } }
+
 		/// <summary>Orders the library files by the application title (node 1), then as StringSortedQuery does.</summary>
 		public class AppTitleQuery<ItemType> : FileListControl2.KeySortedQuery<ItemType, string> where ItemType : IFileEntry
 		{
@@ -149,6 +155,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public class FileIdentityTarget : __1613773853
 		{
 			public FileIdentityTarget() : base(typeof(FileRecord23)) { }
+		}
+
+		public abstract partial class QueryBase<ItemType>
+		{
+			/// <summary>
+			/// The record of Source with the given label that passes the query's filter, which AssignEntry and
+			/// GetPageItem load a list item's entry by: the expression for a query source, the compiled
+			/// predicate in memory (as FileListView3's queries find theirs).
+			/// </summary>
+			public IFileEntry FindRecord(string label)
+			{
+				if (Source == null)
+					return null;
+				if (linqFilter == null)
+					return Source.Where(d => d.Label == label).SingleOrDefault();
+				if (Source is IQueryable<ItemType>)
+					return Source.AsQueryable().Where(d => d.Label == label).Where(linqFilter).SingleOrDefault();
+				return Source.Where(d => d.Label == label).Where(linqFilter2).SingleOrDefault();
+			}
 		}
 	}
 }

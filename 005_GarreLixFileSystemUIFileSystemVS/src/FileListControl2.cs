@@ -298,7 +298,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if (RecordRows != null) {
 					query.Source = RecordRows;
 				} else {
-					query.Source = System.Linq.Enumerable.Select<FileSystemItem, FileRecord23>(System.Linq.Enumerable.Where<FileSystemItem>(FileSystemVShellDataContext.Instance.AllItems, item => item is FileRecord23), item => item as FileRecord23);
+					query.Source = System.Linq.Enumerable.Select<Data.FileSystemVShellDB.FileSystemItem, FileRecord23>(System.Linq.Enumerable.Where<Data.FileSystemVShellDB.FileSystemItem>(FileSystemVShellDataContext.Instance.AllItems, item => item is FileRecord23), item => item as FileRecord23);
 				}
 				return query;
 			}
