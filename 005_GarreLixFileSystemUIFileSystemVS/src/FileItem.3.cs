@@ -22,7 +22,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         private System.WeakReference dbContext = null;
 
-        private FileListModel page = null;
+        internal FileListModel page = null;
 
         public object Tag = null;
 

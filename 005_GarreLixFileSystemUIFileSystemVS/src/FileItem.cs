@@ -56,10 +56,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         
         // The loaded entity as its base record.
-        public global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record {
+        public global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord Record {
             // Reading this may start the lookup through Owner when no entity is loaded yet.
             get {
                 return this.LoadedEntity;
+            }
+            // ColumnSorting's pages hand a reloaded record to the item they keep for it.
+            set {
+                this.LoadedEntity = value;
+            }
+        }
+        
+        global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase IDocumentEntity.Record {
+            get {
+                return this.Record;
             }
         }
         

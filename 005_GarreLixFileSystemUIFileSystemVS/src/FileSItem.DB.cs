@@ -189,7 +189,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // A group marker starts a new group segment and drops the group segments
                     // gathered since the last plain node.
-                    if (node.SortKey is GroupMarker)
+                    if (node.Sorter is GroupMarker)
                     {
                         group = new FileNode();
                         group.DisplayName = "";
@@ -225,7 +225,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             segments.Add(group);
                             groupSegments.Add(group);
                         }
-                        else if (node.SortKey.Parent is GroupMarker)
+                        else if (node.Sorter.Parent is GroupMarker)
                             group.DisplayName = node.DisplayName;
                         else
                             group.DisplayName = group.DisplayName + "." + node.DisplayName;
@@ -2045,7 +2045,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 IEnumerable<ItemType> query = OrderSource(d => d.Label);
                 if (QueryContext.Child != null)
                 {
-                    QueryContext.Child.SortKey.AppendChain<ItemType>(ref query, out ok);
+                    QueryContext.Child.Sorter.AppendChain<ItemType>(ref query, out ok);
                     if (!ok)
                         return null;
                 }
@@ -2076,7 +2076,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 IEnumerable<ItemType> query = OrderSource(d => d._926144126);
                 if (QueryContext.Child != null)
                 {
-                    QueryContext.Child.SortKey.AppendChain<ItemType>(ref query, out ok);
+                    QueryContext.Child.Sorter.AppendChain<ItemType>(ref query, out ok);
                     if (!ok)
                         return null;
                 }
@@ -2107,7 +2107,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 IEnumerable<ItemType> query = OrderSource(d => d._2047283598);
                 if (QueryContext.Child != null)
                 {
-                    QueryContext.Child.SortKey.AppendChain<ItemType>(ref query, out ok);
+                    QueryContext.Child.Sorter.AppendChain<ItemType>(ref query, out ok);
                     if (!ok)
                         return null;
                 }
@@ -2573,7 +2573,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public class FileWebUrlFileIdKey<ItemType> : AppendResult
         {
             private AppendResult next = null;
-            protected FileListControl fileList = null;
+            protected FileTreePager fileList = null;
 
             public FileWebUrlFileIdKey()
             {
@@ -2671,18 +2671,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             /// <summary>
-            /// Alternatives come from a fresh list control's sorted key nodes, including the
+            /// Alternatives come from a fresh tree pager's sorted key nodes, including the
             /// current-table key.
             /// </summary>
             protected override void BuildAlternatives()
             {
-                fileList = new FileListControl();
+                fileList = new FileTreePager();
                 fileList.BuildPathSegments(true);
                 List<AppendResult> keys = new List<AppendResult>();
                 foreach (FileNode node in fileList.SortedItems)
                 {
-                    keys.Add(node.SortKey);
-                    node.SortKey.DisableDefaultSort = false;
+                    keys.Add(node.Sorter);
+                    node.Sorter.DisableDefaultSort = false;
                 }
                 Items = keys.ToArray();
             }
@@ -2691,7 +2691,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public class FileWebUrlReferenceIdKey<ItemType> : AppendResult
         {
             private AppendResult next = null;
-            protected FileListControl fileList = null;
+            protected FileTreePager fileList = null;
 
             public FileWebUrlReferenceIdKey()
             {
@@ -2784,13 +2784,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             protected override void BuildAlternatives()
             {
-                fileList = new FileListControl();
+                fileList = new FileTreePager();
                 fileList.BuildPathSegments(true);
                 List<AppendResult> keys = new List<AppendResult>();
                 foreach (FileNode node in fileList.SortedItems)
                 {
-                    keys.Add(node.SortKey);
-                    node.SortKey.DisableDefaultSort = false;
+                    keys.Add(node.Sorter);
+                    node.Sorter.DisableDefaultSort = false;
                 }
                 Items = keys.ToArray();
             }

@@ -9,7 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
-public class  LinkChangeRecord : DependencyObject, IDocumentEntity,  System.ComponentModel.INotifyPropertyChanging,  System.ComponentModel.INotifyPropertyChanged  {
+public partial class  LinkChangeRecord : DependencyObject, IDocumentEntity,  System.ComponentModel.INotifyPropertyChanging,  System.ComponentModel.INotifyPropertyChanged  {
 /// <summary>
 /// Registered read-only and never set here, so Identifier always returns this default.
 /// </summary>

@@ -7,7 +7,7 @@ using System.Windows.Threading;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-	public class RemoteItem : FilterItem, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+	public partial class RemoteItem : FilterItem, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		public override string DisplayName { 
 			get {

@@ -11,7 +11,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.UI;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
-	public class FileItem15 :DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged {
+	public partial class FileItem15 :DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged {
 		
 		#region String methods
 		public string Identifier {
