@@ -52,7 +52,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (!recordCache.TryGetValue(filter.Key.Label.ToString(), out existing))
 							recordCache.Add(filter.Key.Label.ToString(), filter.Key);
-						else existing.Record = filter.Key.Record;
+						else existing.Entity = filter.Key.Entity;
 					}
 				}
 			}
@@ -82,7 +82,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							recordCache.Add(context.Key.Label.ToString(), context.Key);
 							CurrentPage.Items.Add(context.Key);
 						}
-						else existing.Record = context.Key.Record;
+						else existing.Entity = context.Key.Entity;
 					}
 				}
 			}
@@ -92,7 +92,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			foreach (FileChangeRecord record in records)
 			{
-				FileRecord15 data = record.Record;
+				FileRecord15 data = record.Entity;
 				// The cache entry for the label is replaced by the incoming node.
 				if (recordCache.ContainsKey(data.Label.ToString()))
 					recordCache[data.Label.ToString()] = record;
@@ -286,7 +286,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					foreach (FileChangeRecord item in unpinned)
 						if (!pendingChanges.Contains(item)) pendingChanges.Add(item);
 					foreach (FileChangeRecord item in page.Items)
-						if (!pendingChanges.Contains(item)) item.Record = null;
+						if (!pendingChanges.Contains(item)) item.Entity = null;
 				}
 			}
 			groups.Clear();
@@ -516,7 +516,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			FileRecord15 last = null;
 			if (groups != null && groups.Count > 0)
-				last = groups[groups.Count - 1].SecondaryItem.Record;
+				last = groups[groups.Count - 1].SecondaryItem.Entity;
 
 			int loaded = 0;
 			// Returns false when nothing is left to load: an empty fetch, a page shorter than
@@ -553,7 +553,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (((RecordBase)record).IsPinned)
 					{
 						if (recordCache.TryGetValue(record.Label.ToString(), out node))
-							node.Record = record;
+							node.Entity = record;
 						else
 						{
 							node = CreateNode(record);
@@ -661,7 +661,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (((RecordBase)record).IsPinned)
 				{
 					if (recordCache.TryGetValue(record.Label.ToString(), out node))
-						node.Record = record;
+						node.Entity = record;
 					else
 					{
 						node = CreateNode(record);
@@ -700,7 +700,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (source != null)
 			{
 				FileRecord15 record = source.FindByName(label);
-				if (record != null) item.Record = record;
+				if (record != null) item.Entity = record;
 				item.Source = source;
 			}
 		}
@@ -715,7 +715,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			FileChangeRecord node;
 			if (recordCache.TryGetValue(record.Label.ToString(), out node))
-				node.Record = record;
+				node.Entity = record;
 			else
 			{
 				node = CreateNode(record);

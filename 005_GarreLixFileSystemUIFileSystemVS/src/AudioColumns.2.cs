@@ -97,7 +97,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 				else {
 					if (!itemsByKey.TryGetValue(matcher.Target.Label.ToString(), out existing))itemsByKey.Add(matcher.Target.Label.ToString(), matcher.Target);
-					else existing.Record = matcher.Target.Record;
+					else existing.Entity = matcher.Target.Entity;
 				}
 				}
 			}
@@ -123,7 +123,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							itemsByKey.Add(matcher.Target.Label.ToString(), matcher.Target);
 							OpenPage.Items.Add(matcher.Target);
 						}
-						else existing.Record = matcher.Target.Record;
+						else existing.Entity = matcher.Target.Entity;
 					}
 				}
 			}
@@ -134,7 +134,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public void RefreshItems(ListItem [] items) {
 			foreach (ListItem item in items) {
-				FileRecord22 record = item.Record;
+				FileRecord22 record = item.Entity;
 				if (itemsByKey.ContainsKey(record.Label.ToString()))itemsByKey[record.Label.ToString()] = item;
 				else itemsByKey.Add(record.Label.ToString(), item);
 				item.DataSource = this.DataQuery;
@@ -295,7 +295,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					foreach (ListItem pageItem in page.Items) {
 						current = pageItem;
-						if (!pendingAdds.Contains(current))current.Record = null;
+						if (!pendingAdds.Contains(current))current.Entity = null;
 					}
 				}
 			}
@@ -488,7 +488,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (!ready)return false;
 			if (groups.Count == PageCount)return false;
 			FileRecord22 lastRecord = null;
-			if (groups != null && groups.Count > 0)lastRecord = groups[groups.Count - 1].LastSelectedItem.Record;
+			if (groups != null && groups.Count > 0)lastRecord = groups[groups.Count - 1].LastSelectedItem.Entity;
 			int attempt;
 			for (attempt = 0; attempt < maxPageLoads; attempt++) {
 				List<FileRecord22> records = new List<FileRecord22>();
@@ -517,7 +517,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// Pinned records share one wrapper per label through itemsByKey, and a reload
 					// only swaps its Record. Unpinned records get a fresh wrapper each time.
 					if (((RecordBase)record).IsPinned) {
-						if (itemsByKey.TryGetValue(record.Label.ToString(), out item)) item.Record = record;
+						if (itemsByKey.TryGetValue(record.Label.ToString(), out item)) item.Entity = record;
 						else {
 							item = WrapEntry(record);
 							itemsByKey.Add(record.Label.ToString(), item);
@@ -623,7 +623,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			ListItem item;
 			foreach (FileRecord22 record in records) {
 				if (((RecordBase)record).IsPinned) {
-					if (itemsByKey.TryGetValue(record.Label.ToString(), out item))item.Record = record;
+					if (itemsByKey.TryGetValue(record.Label.ToString(), out item))item.Entity = record;
 					else {
 						item = WrapEntry(record);
 						itemsByKey.Add(record.Label.ToString(), item);
@@ -655,7 +655,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FilterBase query = DataQuery;
 			if (query != null) {
 				FileRecord22 record = query.ResolveItem(label);
-				if (record != null)item.Record = record;
+				if (record != null)item.Entity = record;
 				item.DataSource = query;
 			}
 		}
@@ -665,7 +665,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FileRecord22 record = query.ResolveItem(label);
 			if (record != null) {
 				ListItem item;
-				if (itemsByKey.TryGetValue(record.Label.ToString(), out item))item.Record = record;
+				if (itemsByKey.TryGetValue(record.Label.ToString(), out item))item.Entity = record;
 				else {
 					item = WrapEntry(record);
 					itemsByKey.Add(record.Label.ToString(), item);

@@ -158,7 +158,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// A pinned item that is already known only gets its Record updated, so
 						// objects bound elsewhere stay the same instance.
 						if (!entriesByName.TryGetValue(Item.Id.ToString(), out existing)) entriesByName.Add(Item.Id.ToString(), Item);
-						else existing.Record = Item.Record;
+						else existing.Entity = Item.Entity;
 					}
 				}
 			}
@@ -184,7 +184,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							entriesByName.Add(Item.Id.ToString(), Item);
 							ActivePage.Items.Add(Item);
 						}
-						else existing.Record = Item.Record;
+						else existing.Entity = Item.Entity;
 					}
 				}
 			}
@@ -198,7 +198,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			bool isDeleted, isCreated, isChanged;
 			foreach (FileItemDto Item in items)
 			{
-				FileRecord12 record = Item.Record;
+				FileRecord12 record = Item.Entity;
 				if (entriesByName.ContainsKey(record.Id.ToString())) entriesByName[record.Id.ToString()] = Item;
 				else entriesByName.Add(record.Id.ToString(), Item);
 				Item.DataProvider = RecordProvider;
@@ -332,7 +332,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					//leave default
 					foreach (FileItemDto item in page.Items)
 					{
-						if (!insertedItems.Contains(item)) item.Record = null;
+						if (!insertedItems.Contains(item)) item.Entity = null;
 					}
 				}
 			}
@@ -584,7 +584,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FileRecord12 lastRecord = null;
 				// Paging is keyset based: the next query continues after the last record of the
 				// last page built.
-				if (this.groups != null) if (this.groups.Count > 0) lastRecord = this.groups[this.groups.Count - 1].PreviousItem.Record;
+				if (this.groups != null) if (this.groups.Count > 0) lastRecord = this.groups[this.groups.Count - 1].PreviousItem.Entity;
 
 				int pageIndex = 0;
 				for (; pageIndex < this.pageLimit; pageIndex++)
@@ -626,7 +626,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// get a new item each time.
 						if (record.IsPinned)
 						{
-							if (entriesByName.TryGetValue(record.Id.ToString(), out item)) item.Record = record;
+							if (entriesByName.TryGetValue(record.Id.ToString(), out item)) item.Entity = record;
 							else
 							{
 								item = new FileItemDto(record);
@@ -770,7 +770,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FileItemDto item;
 				if (record.IsPinned)
 				{
-					if (entriesByName.TryGetValue(record.Id.ToString(), out item)) item.Record = record;
+					if (entriesByName.TryGetValue(record.Id.ToString(), out item)) item.Entity = record;
 					else
 					{
 						item = new FileItemDto(record);
@@ -811,7 +811,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (provider != null)
 			{
 				FileRecord12 record = provider.FindById(id);
-				if (record != null) item.Record = record;
+				if (record != null) item.Entity = record;
 				item.DataProvider = provider;
 			}
 		}
@@ -824,7 +824,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (record != null)
 			{
 				FileItemDto item;
-				if (entriesByName.TryGetValue(record.Id.ToString(), out item)) item.Record = record;
+				if (entriesByName.TryGetValue(record.Id.ToString(), out item)) item.Entity = record;
 				else
 				{
 					item = new FileItemDto(record);

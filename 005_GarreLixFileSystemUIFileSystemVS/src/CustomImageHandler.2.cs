@@ -101,7 +101,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     foreach (FileItem6 document in page.Items)
                     {
                         var doc = document;
-                        if (!pendingInserts.Contains(doc)) doc.Record = null;
+                        if (!pendingInserts.Contains(doc)) doc.Entity = null;
                     }
                 }
             }
@@ -401,7 +401,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // Reading starts after the last record of the last loaded page, which works as a
             // keyset cursor.
             if (loadedPages != null && loadedPages.Count > 0)
-                documentFolder = loadedPages[loadedPages.Count - 1].AnchorItem.Record;
+                documentFolder = loadedPages[loadedPages.Count - 1].AnchorItem.Entity;
 
             int iteration = 0;
             while (iteration < cacheSize)
@@ -460,7 +460,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (((RecordBase)_document).IsPinned)
                     {
                         if (itemCache.TryGetValue(_document.Name2.ToString() + ":" + _document.Label.ToString(), out document))
-                            document.Record = _document;
+                            document.Entity = _document;
                         else
                         {
                             document = new FileItem6(_document);
@@ -604,7 +604,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 FileRecord2 _document = idc.FindRecord(name, label);
                 // The record is bound only when one is found, but the provider is always set once
                 // a query exists.
-                if (_document != null) item.Record = _document;
+                if (_document != null) item.Entity = _document;
                 item.Provider = idc;
             }
         }
@@ -622,7 +622,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The lookup shares the same "Name2:Label" cache as pinned items, so both return
                 // the same FileItem6 instance.
                 if (itemCache.TryGetValue(_document.Name2.ToString() + ":" + _document.Label.ToString(), out doc))
-                    doc.Record = _document;
+                    doc.Entity = _document;
                 else
                 {
                     doc = new FileItem6(_document);
@@ -668,7 +668,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (((RecordBase)_document).IsPinned)
                 {
                     if (itemCache.TryGetValue(_document.Name2.ToString() + ":" + _document.Label.ToString(), out document))
-                        document.Record = _document;
+                        document.Entity = _document;
                     else
                     {
                         document = new FileItem6(_document);

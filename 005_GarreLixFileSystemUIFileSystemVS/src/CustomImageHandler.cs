@@ -772,7 +772,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             _880834329.Add((item.Name2.ToString() + (":" + item.Label.ToString())), item);
                         }
                         else {
-                            existingItem.Record = item.Record;
+                            existingItem.Entity = item.Entity;
                         }
                     }
                 }
@@ -798,7 +798,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             this.ActiveGroup.Items.Add(v);
                         }
                         else {
-                            existingItem.Record = v.Record;
+                            existingItem.Entity = v.Entity;
                         }
                     }
                 }
@@ -809,7 +809,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2 storedItem;
             foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6 j in items) {
                 GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6 item = j;
-                storedItem = item.Record;
+                storedItem = item.Entity;
                 // Keyed by the record's Name2 and Label, not the item's own. The latest item for a
                 // key replaces the older one.
                 if (_880834329.ContainsKey((storedItem.Name2.ToString() + (":" + storedItem.Label.ToString())))) {

@@ -114,7 +114,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                foreach (FileItem2 item in page.Items)
                {
                   if (!pendingItems.Contains(item))
-                     item.Record = null;
+                     item.Entity = null;
                }
             }
          }
@@ -373,7 +373,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             return false;
          AppEntry last = null;
          if (groups != null && groups.Count > 0)
-            last = groups[groups.Count - 1].LastItem.Record;
+            last = groups[groups.Count - 1].LastItem.Entity;
          int loaded = 0;
          while (loaded < fetchPageLimit)
          {
@@ -430,7 +430,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                   // references to it stay valid. The key must be unique per entry.
                   string key = entry.Name2.ToString() + ":" + entry.Label.ToString();
                   if (itemLookup.TryGetValue(key, out item))
-                     item.Record = entry;
+                     item.Entity = entry;
                   else
                   {
                      item = new FileItem2(entry);
@@ -598,7 +598,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                string key = entry.Name2.ToString() + ":" + entry.Label.ToString();
                if (itemLookup.TryGetValue(key, out item))
-                  item.Record = entry;
+                  item.Entity = entry;
                else
                {
                   item = new FileItem2(entry);
@@ -646,7 +646,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
          {
             AppEntry entry = lookup.FindEntry(applicationId, fileId);
             if (entry != null)
-               item.Record = entry;
+               item.Entity = entry;
             item.Lookup = lookup;
          }
       }
@@ -668,7 +668,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
          // same FileItem2.
          string key = entry.Name2.ToString() + ":" + entry.Label.ToString();
          if (itemLookup.TryGetValue(key, out item))
-            item.Record = entry;
+            item.Entity = entry;
          else
          {
             item = new FileItem2(entry);

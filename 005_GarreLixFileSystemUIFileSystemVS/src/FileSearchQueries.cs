@@ -512,7 +512,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         if (!itemLookup.TryGetValue(key, out existing))
                             itemLookup.Add(key, closure.Item);
                         else
-                            existing.Record = closure.Item.Record;
+                            existing.Entity = closure.Item.Entity;
                     }
                 }
             } else {
@@ -537,7 +537,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             // is also shown on the current page.
                             CurrentPage.Items.Add(closure.Item);
                         } else
-                            existing.Record = closure.Item.Record;
+                            existing.Entity = closure.Item.Entity;
                     }
                 }
             }
@@ -550,7 +550,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             bool inserted, updated, deleted;
             PageHost host;
             foreach (FileItem2 item in items) {
-                record = item.Record;
+                record = item.Entity;
                 string key = record.ApplicationId.ToString() + ":" + record.FileId.ToString();
                 // The newest item for a key replaces the older one in the lookup.
                 if (itemLookup.ContainsKey(key))
