@@ -44,7 +44,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (sameKey == null) sameKey = new Func<FileChangeRecord, bool>(filter.IsSameKey);
 						if (pendingChanges.Where(sameKey).Count() == 0)
 						{
-							filter.Key.Source = RecordTable;
+							filter.Key.OwnerReference = RecordTable;
 							pendingChanges.Add(filter.Key);
 						}
 					}
@@ -71,7 +71,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (sameKey == null) sameKey = new Func<FileChangeRecord, bool>(context.IsSameKeyAlt);
 						if (CurrentPage.Items.Where(sameKey).Count() == 0)
 						{
-							context.Key.Source = RecordTable;
+							context.Key.OwnerReference = RecordTable;
 							CurrentPage.Items.Add(context.Key);
 						}
 					}
@@ -97,7 +97,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (recordCache.ContainsKey(data.Label.ToString()))
 					recordCache[data.Label.ToString()] = record;
 				else recordCache.Add(data.Label.ToString(), record);
-				record.Source = RecordTable;
+				record.OwnerReference = RecordTable;
 				bool added = ((RecordBase)record.Record).State == ChangeKind.Added;
 				bool modified = ((RecordBase)record.Record).State == ChangeKind.Modified;
 				bool deleted = ((RecordBase)record.Record).State == ChangeKind.Deleted;
@@ -562,7 +562,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					else node = CreateNode(record);
 					node.page = page;
-					node.Source = RecordTable;
+					node.OwnerReference = RecordTable;
 					if (!node.IsDeleted) page.Items.Add(node);
 				}
 
@@ -670,7 +670,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else node = CreateNode(record);
 				node.page = list;
-				node.Source = RecordTable;
+				node.OwnerReference = RecordTable;
 				if (!node.IsDeleted) list.Items.Add(node);
 			}
 
@@ -701,7 +701,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				FileRecord15 record = source.FindByName(label);
 				if (record != null) item.Entity = record;
-				item.Source = source;
+				item.OwnerReference = source;
 			}
 		}
 
@@ -721,7 +721,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				node = CreateNode(record);
 				recordCache.Add(record.Label.ToString(), node);
 			}
-			node.Source = source;
+			node.OwnerReference = source;
 			return node;
 		}
 

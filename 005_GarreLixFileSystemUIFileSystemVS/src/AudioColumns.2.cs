@@ -91,7 +91,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// An unpinned item is added only if the matcher finds nothing equal to it
 						// already present.
 						if (candidates.Where(matchesTarget).Count() == 0) {
-							matcher.Target.DataSource = DataQuery;
+							matcher.Target.Owner = DataQuery;
 							pendingAdds.Add(matcher.Target);
 						}
 					}
@@ -112,7 +112,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						ObservableCollection<ListItem> candidates = OpenPage.Items;
 						if (matchesTarget == null)matchesTarget = new Func<ListItem, bool>(matcher.MatchesTarget);
 						if (candidates.Where(matchesTarget).Count() == 0) {
-							matcher.Target.DataSource = DataQuery;
+							matcher.Target.Owner = DataQuery;
 							OpenPage.Items.Add(matcher.Target);
 						}
 					}
@@ -137,7 +137,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FileRecord22 record = item.Entity;
 				if (itemsByKey.ContainsKey(record.Label.ToString()))itemsByKey[record.Label.ToString()] = item;
 				else itemsByKey.Add(record.Label.ToString(), item);
-				item.DataSource = this.DataQuery;
+				item.Owner = this.DataQuery;
 				bool isAdded = ((RecordBase)item.Record).ChangeState == ChangeKind.Added;
 				bool isModified = ((RecordBase)item.Record).ChangeState == ChangeKind.Modified;
 				bool isDeleted = ((RecordBase)item.Record).ChangeState == ChangeKind.Deleted;
@@ -525,7 +525,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					else item = WrapEntry(record);
 					item.page = page;
-					item.DataSource = DataQuery;
+					item.Owner = DataQuery;
 					if (item.IsDeleted == false) {
 						page.Items.Add(item);
 					}
@@ -631,7 +631,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else item = WrapEntry(record);
 				item.page = itemPage;
-				item.DataSource = DataQuery;
+				item.Owner = DataQuery;
 				if (item.IsDeleted == false)itemPage.Items.Add(item);
 			}
 			// The focused and last items are set only when the page is not empty.
@@ -656,7 +656,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (query != null) {
 				FileRecord22 record = query.ResolveItem(label);
 				if (record != null)item.Entity = record;
-				item.DataSource = query;
+				item.Owner = query;
 			}
 		}
 		public ListItem FindItem12(string label) {
@@ -670,7 +670,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					item = WrapEntry(record);
 					itemsByKey.Add(record.Label.ToString(), item);
 				}
-				item.DataSource = query;
+				item.Owner = query;
 				return item;
 			}
 			else return null;

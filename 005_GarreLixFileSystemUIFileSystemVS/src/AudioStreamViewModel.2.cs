@@ -147,7 +147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// not added twice.
 						if (insertedItems.Where(d => d.Id.ToString() == Item.Id.ToString()).Count() == 0)
 						{
-							Item.DataProvider = this.RecordProvider;
+							Item.Owner = this.RecordProvider;
 							insertedItems.Add(Item);
 						}
 
@@ -171,7 +171,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (ActivePage.Items.Where(d => d.Id.ToString() == Item.Id.ToString()).Count() == 0)
 						{
-							Item.DataProvider = this.RecordProvider;
+							Item.Owner = this.RecordProvider;
 							ActivePage.Items.Add(Item);
 						}
 
@@ -201,7 +201,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FileRecord12 record = Item.Entity;
 				if (entriesByName.ContainsKey(record.Id.ToString())) entriesByName[record.Id.ToString()] = Item;
 				else entriesByName.Add(record.Id.ToString(), Item);
-				Item.DataProvider = RecordProvider;
+				Item.Owner = RecordProvider;
 				isDeleted = Item.Record.ChangeType == ChangeKind.Deleted;
 				isCreated = Item.Record.ChangeType == ChangeKind.Created;
 				isChanged = Item.Record.ChangeType == ChangeKind.Changed;
@@ -635,7 +635,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						}
 						else item = new FileItemDto(record);
 						item.page = page;
-						item.DataProvider = RecordProvider;
+						item.Owner = RecordProvider;
 						// Excluded items are wrapped and registered but never shown on a page.
 						if (!item.IsExcluded)
 						{
@@ -779,7 +779,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else item = new FileItemDto(record);
 				item.page = page;
-				item.DataProvider = RecordProvider;
+				item.Owner = RecordProvider;
 				if (!item.IsExcluded)
 					page.Items.Add(item);
 			}
@@ -812,7 +812,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				FileRecord12 record = provider.FindById(id);
 				if (record != null) item.Entity = record;
-				item.DataProvider = provider;
+				item.Owner = provider;
 			}
 		}
 
@@ -830,7 +830,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					item = new FileItemDto(record);
 					entriesByName.Add(record.Id.ToString(), item);
 				}
-				item.DataProvider = provider;
+				item.Owner = provider;
 				return item;
 			}
 			return null;

@@ -469,9 +469,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else
                         document = new FileItem6(_document);
-                    document.page = _pg;
-                    if (!FileSystemSyncView.IsInitialized) document.Provider = FileSystemQuery;
-                    else document.Provider = DatabaseQuery;
+                    document.Page = _pg;
+                    if (!FileSystemSyncView.IsInitialized) document.Parent = FileSystemQuery;
+                    else document.Parent = DatabaseQuery;
                     if (!document.IsDeleted)
                         _pg.Items.Add(document);
                 }
@@ -605,7 +605,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The record is bound only when one is found, but the provider is always set once
                 // a query exists.
                 if (_document != null) item.Entity = _document;
-                item.Provider = idc;
+                item.Parent = idc;
             }
         }
 
@@ -628,7 +628,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     doc = new FileItem6(_document);
                     itemCache.Add(_document.Name2.ToString() + ":" + _document.Label.ToString(), doc);
                 }
-                doc.Provider = idc;
+                doc.Parent = idc;
                 return doc;
             }
             else
@@ -677,9 +677,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                     document = new FileItem6(_document);
-                document.page = _page;
-                if (!FileSystemSyncView.IsInitialized) document.Provider = FileSystemQuery;
-                else document.Provider = DatabaseQuery;
+                document.Page = _page;
+                if (!FileSystemSyncView.IsInitialized) document.Parent = FileSystemQuery;
+                else document.Parent = DatabaseQuery;
                 if (!document.IsDeleted)
                     _page.Items.Add(document);
             }

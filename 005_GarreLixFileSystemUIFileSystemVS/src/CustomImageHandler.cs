@@ -760,7 +760,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         // A non-deleted item is skipped when the matcher, targeted at it, finds a
                         // match already buffered, so repeated calls add no duplicates.
                         if ((this.pendingInserts.Where(matcher.Matches).Count() == 0)) {
-                            item.Query = this.DatabaseQuery;
+                            item.Parent = this.DatabaseQuery;
                             this.pendingInserts.Add(item);
                         }
                     }
@@ -786,7 +786,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     if ((v.IsDeleted == false)) {
                         if ((this.ActiveGroup.Items.Where(matcher.Matches).Count() == 0)) {
-                            v.Query = this.DatabaseQuery;
+                            v.Parent = this.DatabaseQuery;
                             this.ActiveGroup.Items.Add(v);
                         }
                     }
@@ -819,10 +819,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     _880834329.Add((storedItem.Name2.ToString() + (":" + storedItem.Label.ToString())), item);
                 }
                 if ((FileSystemSyncView.IsInitialized == false)) {
-                    item.Query = this.FileSystemQuery;
+                    item.Parent = this.FileSystemQuery;
                 }
                 else {
-                    item.Query = this.DatabaseQuery;
+                    item.Parent = this.DatabaseQuery;
                 }
                 bool NeedsInsert = (item.Record.Change == ChangeKind.Added);
                 bool NeedsUpdate = (item.Record.Change == ChangeKind.Updated);

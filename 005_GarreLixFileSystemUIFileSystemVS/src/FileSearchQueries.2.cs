@@ -441,9 +441,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                   item = new FileItem2(entry);
                item.page = page;
                if (!FileSystemSyncView.IsInitialized)
-                  item.Lookup = RecordSource;
+                  item.Owner = RecordSource;
                else
-                  item.Lookup = ForeignSource;
+                  item.Owner = ForeignSource;
                if (!item.IsDeleted)
                   page.Items.Add(item);
             }
@@ -609,9 +609,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                item = new FileItem2(entry);
             item.page = list;
             if (!FileSystemSyncView.IsInitialized)
-               item.Lookup = RecordSource;
+               item.Owner = RecordSource;
             else
-               item.Lookup = ForeignSource;
+               item.Owner = ForeignSource;
             if (!item.IsDeleted)
                list.Items.Add(item);
          }
@@ -647,7 +647,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             AppEntry entry = lookup.FindEntry(applicationId, fileId);
             if (entry != null)
                item.Entity = entry;
-            item.Lookup = lookup;
+            item.Owner = lookup;
          }
       }
 
@@ -674,7 +674,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             item = new FileItem2(entry);
             itemLookup.Add(key, item);
          }
-         item.Lookup = lookup;
+         item.Owner = lookup;
          return item;
       }
 
