@@ -114,7 +114,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                foreach (FileItem2 item in page.Items)
                {
                   if (!pendingItems.Contains(item))
-                     item.Record = null;
+                     item.Entity = null;
                }
             }
          }
@@ -373,7 +373,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             return false;
          AppEntry last = null;
          if (groups != null && groups.Count > 0)
-            last = groups[groups.Count - 1].LastItem.Record;
+            last = groups[groups.Count - 1].LastItem.Entity;
          int loaded = 0;
          while (loaded < fetchPageLimit)
          {
@@ -430,7 +430,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                   // references to it stay valid. The key must be unique per entry.
                   string key = entry.Name2.ToString() + ":" + entry.Label.ToString();
                   if (itemLookup.TryGetValue(key, out item))
-                     item.Record = entry;
+                     item.Entity = entry;
                   else
                   {
                      item = new FileItem2(entry);
@@ -441,9 +441,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                   item = new FileItem2(entry);
                item.page = page;
                if (!FileSystemSyncView.IsInitialized)
-                  item.Lookup = RecordSource;
+                  item.Owner = RecordSource;
                else
-                  item.Lookup = ForeignSource;
+                  item.Owner = ForeignSource;
                if (!item.IsDeleted)
                   page.Items.Add(item);
             }
@@ -598,7 +598,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                string key = entry.Name2.ToString() + ":" + entry.Label.ToString();
                if (itemLookup.TryGetValue(key, out item))
-                  item.Record = entry;
+                  item.Entity = entry;
                else
                {
                   item = new FileItem2(entry);
@@ -609,9 +609,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                item = new FileItem2(entry);
             item.page = list;
             if (!FileSystemSyncView.IsInitialized)
-               item.Lookup = RecordSource;
+               item.Owner = RecordSource;
             else
-               item.Lookup = ForeignSource;
+               item.Owner = ForeignSource;
             if (!item.IsDeleted)
                list.Items.Add(item);
          }
@@ -646,8 +646,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
          {
             AppEntry entry = lookup.FindEntry(applicationId, fileId);
             if (entry != null)
-               item.Record = entry;
-            item.Lookup = lookup;
+               item.Entity = entry;
+            item.Owner = lookup;
          }
       }
 
@@ -668,13 +668,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
          // same FileItem2.
          string key = entry.Name2.ToString() + ":" + entry.Label.ToString();
          if (itemLookup.TryGetValue(key, out item))
-            item.Record = entry;
+            item.Entity = entry;
          else
          {
             item = new FileItem2(entry);
             itemLookup.Add(key, item);
          }
-         item.Lookup = lookup;
+         item.Owner = lookup;
          return item;
       }
 
