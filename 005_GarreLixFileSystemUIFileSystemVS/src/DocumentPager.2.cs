@@ -731,7 +731,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public abstract partial class DataSource<ItemType> : QueryBase where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntity
+        public abstract partial class DataSource<ItemType> : QueryBase where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5
         {
             public IEnumerable<ItemType> Source = null;
             protected System.Linq.Expressions.ParameterExpression rootParameter = null;

@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class DocumentPager : DependencyObject, IPagedDocument
 	{
-		public abstract partial class DataSource<ItemType> : QueryBase where ItemType : FileEntity
+		public abstract partial class DataSource<ItemType> : QueryBase where ItemType : FolderEntry5
 		{
 			/// <summary>
 			/// Sets FilterExpression, FilterText and FilterPredicate from the criteria, merged with
@@ -254,7 +254,7 @@ catch(Exception e)
 			protected static Expression<Func<ItemType, bool>> CombinedFilter = null;
 			protected static Func<ItemType, bool> CombinedPredicate = null;
 		}
-		public class EmptyKeyFields<TEntity> : DataSource<TEntity> where TEntity : FileEntity
+		public class EmptyKeyFields<TEntity> : DataSource<TEntity> where TEntity : FolderEntry5
 		{
 			
 			protected string[] FilterNames = null;
@@ -389,7 +389,7 @@ catch(Exception e)
 		/// <summary>
 		/// Same pipeline as EmptyKeyFields, but the primary order is by Flag instead of Label.
 		/// </summary>
-		public class FlagSortedQuery<TEntity> : DataSource<TEntity> where TEntity : FileEntity
+		public class FlagSortedQuery<TEntity> : DataSource<TEntity> where TEntity : FolderEntry5
 		{
 			
 			protected string[] FilterNames = null;
