@@ -222,7 +222,7 @@ catch(Exception e)
 			/// SingleOrDefault throws if more than one record matches, so Label is expected to be
 			/// unique among non-path records.
 			/// </summary>
-			public override FileEntity FindRecord(string label)
+			public override FolderEntry5 FindRecord(string label)
 			{
 			ItemType result = default (ItemType);
 			if (CombinedFilter == null)
@@ -270,7 +270,7 @@ catch(Exception e)
 			/// The primary order is by Label. SortNode, if present, then applies its sort to that
 			/// sequence. Any failing step returns null with succeeded false.
 			/// </summary>
-			public override IEnumerable<TEntity> ReadRecords(FileEntity root, out bool succeeded)
+			public override IEnumerable<TEntity> ReadRecords(FolderEntry5 root, out bool succeeded)
 			{
 
 				IEnumerable<TEntity> source;
@@ -405,7 +405,7 @@ catch(Exception e)
 			/// The primary order is by Flag. SortNode, unappended FilterNames nodes and the filters
 			/// follow in the same order and with the same null-on-failure rule as EmptyKeyFields.
 			/// </summary>
-			public override IEnumerable<TEntity> ReadRecords(FileEntity root, out bool succeeded)
+			public override IEnumerable<TEntity> ReadRecords(FolderEntry5 root, out bool succeeded)
 			{
 
 				IEnumerable<TEntity> source;

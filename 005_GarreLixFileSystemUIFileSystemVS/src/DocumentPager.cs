@@ -821,7 +821,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		/// <param name="ngTs"></param>
 		public void UpdateItems(FileItem2[] ngTs) {
-			FileEntity entity;
+			FolderEntry5 entity;
 			foreach (var ngT in ngTs) {
 				entity = ngT.Entity;
 				// The cache is keyed by the entity id string; a later item with the same id
