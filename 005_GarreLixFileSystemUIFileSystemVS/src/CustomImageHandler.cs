@@ -760,7 +760,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         // A non-deleted item is skipped when the matcher, targeted at it, finds a
                         // match already buffered, so repeated calls add no duplicates.
                         if ((this.pendingInserts.Where(matcher.Matches).Count() == 0)) {
-                            item.Query = this.DatabaseQuery;
+                            item.Parent = this.DatabaseQuery;
                             this.pendingInserts.Add(item);
                         }
                     }
@@ -772,7 +772,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             _880834329.Add((item.Name2.ToString() + (":" + item.Label.ToString())), item);
                         }
                         else {
-                            existingItem.Record = item.Record;
+                            existingItem.Entity = item.Entity;
                         }
                     }
                 }
@@ -786,7 +786,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     if ((v.IsDeleted == false)) {
                         if ((this.ActiveGroup.Items.Where(matcher.Matches).Count() == 0)) {
-                            v.Query = this.DatabaseQuery;
+                            v.Parent = this.DatabaseQuery;
                             this.ActiveGroup.Items.Add(v);
                         }
                     }
@@ -798,7 +798,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             this.ActiveGroup.Items.Add(v);
                         }
                         else {
-                            existingItem.Record = v.Record;
+                            existingItem.Entity = v.Entity;
                         }
                     }
                 }
@@ -809,7 +809,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2 storedItem;
             foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6 j in items) {
                 GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6 item = j;
-                storedItem = item.Record;
+                storedItem = item.Entity;
                 // Keyed by the record's Name2 and Label, not the item's own. The latest item for a
                 // key replaces the older one.
                 if (_880834329.ContainsKey((storedItem.Name2.ToString() + (":" + storedItem.Label.ToString())))) {
@@ -819,10 +819,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     _880834329.Add((storedItem.Name2.ToString() + (":" + storedItem.Label.ToString())), item);
                 }
                 if ((FileSystemSyncView.IsInitialized == false)) {
-                    item.Query = this.FileSystemQuery;
+                    item.Parent = this.FileSystemQuery;
                 }
                 else {
-                    item.Query = this.DatabaseQuery;
+                    item.Parent = this.DatabaseQuery;
                 }
                 bool NeedsInsert = (item.Record.Change == ChangeKind.Added);
                 bool NeedsUpdate = (item.Record.Change == ChangeKind.Updated);
