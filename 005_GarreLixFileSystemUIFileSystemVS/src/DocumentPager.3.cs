@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class DocumentPager : DependencyObject, IPagedDocument
 	{
-		public abstract partial class DataSource<ItemType> : QueryBase where ItemType : FileEntity
+		public abstract partial class DataSource<ItemType> : QueryBase where ItemType : FolderEntry5
 		{
 			/// <summary>
 			/// Sets FilterExpression, FilterText and FilterPredicate from the criteria, merged with
@@ -222,7 +222,7 @@ catch(Exception e)
 			/// SingleOrDefault throws if more than one record matches, so Label is expected to be
 			/// unique among non-path records.
 			/// </summary>
-			public override FileEntity FindRecord(string label)
+			public override FolderEntry5 FindRecord(string label)
 			{
 			ItemType result = default (ItemType);
 			if (CombinedFilter == null)
@@ -254,7 +254,7 @@ catch(Exception e)
 			protected static Expression<Func<ItemType, bool>> CombinedFilter = null;
 			protected static Func<ItemType, bool> CombinedPredicate = null;
 		}
-		public class EmptyKeyFields<TEntity> : DataSource<TEntity> where TEntity : FileEntity
+		public class EmptyKeyFields<TEntity> : DataSource<TEntity> where TEntity : FolderEntry5
 		{
 			
 			protected string[] FilterNames = null;
@@ -270,7 +270,7 @@ catch(Exception e)
 			/// The primary order is by Label. SortNode, if present, then applies its sort to that
 			/// sequence. Any failing step returns null with succeeded false.
 			/// </summary>
-			public override IEnumerable<TEntity> ReadRecords(FileEntity root, out bool succeeded)
+			public override IEnumerable<TEntity> ReadRecords(FolderEntry5 root, out bool succeeded)
 			{
 
 				IEnumerable<TEntity> source;
@@ -389,7 +389,7 @@ catch(Exception e)
 		/// <summary>
 		/// Same pipeline as EmptyKeyFields, but the primary order is by Flag instead of Label.
 		/// </summary>
-		public class FlagSortedQuery<TEntity> : DataSource<TEntity> where TEntity : FileEntity
+		public class FlagSortedQuery<TEntity> : DataSource<TEntity> where TEntity : FolderEntry5
 		{
 			
 			protected string[] FilterNames = null;
@@ -405,7 +405,7 @@ catch(Exception e)
 			/// The primary order is by Flag. SortNode, unappended FilterNames nodes and the filters
 			/// follow in the same order and with the same null-on-failure rule as EmptyKeyFields.
 			/// </summary>
-			public override IEnumerable<TEntity> ReadRecords(FileEntity root, out bool succeeded)
+			public override IEnumerable<TEntity> ReadRecords(FolderEntry5 root, out bool succeeded)
 			{
 
 				IEnumerable<TEntity> source;
