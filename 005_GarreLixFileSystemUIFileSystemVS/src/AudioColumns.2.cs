@@ -91,13 +91,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// An unpinned item is added only if the matcher finds nothing equal to it
 						// already present.
 						if (candidates.Where(matchesTarget).Count() == 0) {
-							matcher.Target.DataSource = DataQuery;
+							matcher.Target.Owner = DataQuery;
 							pendingAdds.Add(matcher.Target);
 						}
 					}
 				else {
 					if (!itemsByKey.TryGetValue(matcher.Target.Label.ToString(), out existing))itemsByKey.Add(matcher.Target.Label.ToString(), matcher.Target);
-					else existing.Record = matcher.Target.Record;
+					else existing.Entity = matcher.Target.Entity;
 				}
 				}
 			}
@@ -112,7 +112,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						ObservableCollection<ListItem> candidates = OpenPage.Items;
 						if (matchesTarget == null)matchesTarget = new Func<ListItem, bool>(matcher.MatchesTarget);
 						if (candidates.Where(matchesTarget).Count() == 0) {
-							matcher.Target.DataSource = DataQuery;
+							matcher.Target.Owner = DataQuery;
 							OpenPage.Items.Add(matcher.Target);
 						}
 					}
@@ -123,7 +123,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							itemsByKey.Add(matcher.Target.Label.ToString(), matcher.Target);
 							OpenPage.Items.Add(matcher.Target);
 						}
-						else existing.Record = matcher.Target.Record;
+						else existing.Entity = matcher.Target.Entity;
 					}
 				}
 			}
@@ -134,10 +134,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public void RefreshItems(ListItem [] items) {
 			foreach (ListItem item in items) {
-				FileRecord22 record = item.Record;
+				FileRecord22 record = item.Entity;
 				if (itemsByKey.ContainsKey(record.Label.ToString()))itemsByKey[record.Label.ToString()] = item;
 				else itemsByKey.Add(record.Label.ToString(), item);
-				item.DataSource = this.DataQuery;
+				item.Owner = this.DataQuery;
 				bool isAdded = ((RecordBase)item.Record).ChangeState == ChangeKind.Added;
 				bool isModified = ((RecordBase)item.Record).ChangeState == ChangeKind.Modified;
 				bool isDeleted = ((RecordBase)item.Record).ChangeState == ChangeKind.Deleted;
@@ -295,7 +295,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					foreach (ListItem pageItem in page.Items) {
 						current = pageItem;
-						if (!pendingAdds.Contains(current))current.Record = null;
+						if (!pendingAdds.Contains(current))current.Entity = null;
 					}
 				}
 			}
@@ -488,7 +488,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (!ready)return false;
 			if (groups.Count == PageCount)return false;
 			FileRecord22 lastRecord = null;
-			if (groups != null && groups.Count > 0)lastRecord = groups[groups.Count - 1].LastSelectedItem.Record;
+			if (groups != null && groups.Count > 0)lastRecord = groups[groups.Count - 1].LastSelectedItem.Entity;
 			int attempt;
 			for (attempt = 0; attempt < maxPageLoads; attempt++) {
 				List<FileRecord22> records = new List<FileRecord22>();
@@ -517,7 +517,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// Pinned records share one wrapper per label through itemsByKey, and a reload
 					// only swaps its Record. Unpinned records get a fresh wrapper each time.
 					if (((RecordBase)record).IsPinned) {
-						if (itemsByKey.TryGetValue(record.Label.ToString(), out item)) item.Record = record;
+						if (itemsByKey.TryGetValue(record.Label.ToString(), out item)) item.Entity = record;
 						else {
 							item = WrapEntry(record);
 							itemsByKey.Add(record.Label.ToString(), item);
@@ -525,7 +525,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					else item = WrapEntry(record);
 					item.page = page;
-					item.DataSource = DataQuery;
+					item.Owner = DataQuery;
 					if (item.IsDeleted == false) {
 						page.Items.Add(item);
 					}
@@ -623,7 +623,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			ListItem item;
 			foreach (FileRecord22 record in records) {
 				if (((RecordBase)record).IsPinned) {
-					if (itemsByKey.TryGetValue(record.Label.ToString(), out item))item.Record = record;
+					if (itemsByKey.TryGetValue(record.Label.ToString(), out item))item.Entity = record;
 					else {
 						item = WrapEntry(record);
 						itemsByKey.Add(record.Label.ToString(), item);
@@ -631,7 +631,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else item = WrapEntry(record);
 				item.page = itemPage;
-				item.DataSource = DataQuery;
+				item.Owner = DataQuery;
 				if (item.IsDeleted == false)itemPage.Items.Add(item);
 			}
 			// The focused and last items are set only when the page is not empty.
@@ -655,8 +655,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FilterBase query = DataQuery;
 			if (query != null) {
 				FileRecord22 record = query.ResolveItem(label);
-				if (record != null)item.Record = record;
-				item.DataSource = query;
+				if (record != null)item.Entity = record;
+				item.Owner = query;
 			}
 		}
 		public ListItem FindItem12(string label) {
@@ -665,12 +665,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FileRecord22 record = query.ResolveItem(label);
 			if (record != null) {
 				ListItem item;
-				if (itemsByKey.TryGetValue(record.Label.ToString(), out item))item.Record = record;
+				if (itemsByKey.TryGetValue(record.Label.ToString(), out item))item.Entity = record;
 				else {
 					item = WrapEntry(record);
 					itemsByKey.Add(record.Label.ToString(), item);
 				}
-				item.DataSource = query;
+				item.Owner = query;
 				return item;
 			}
 			else return null;
