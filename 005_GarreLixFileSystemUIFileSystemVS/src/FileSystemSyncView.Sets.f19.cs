@@ -1,0 +1,134 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+{
+	/// <summary>
+	/// The hub's item sets and lookups that the views call: each is a view of the hub (an existing one of the
+	/// kind the callers use, or a RecordSetView of the items they hand it and look up by key).
+	/// </summary>
+	public partial class FileSystemSyncView
+	{
+		public static PagedFileView3 ChangeWriter = new PagedFileView3();
+		public static HubItemSet<FileChangeNotice> ChangeRecordWriter = new HubItemSet<FileChangeNotice>();
+		public static HubItemSet<FolderLink> FolderLinkSet = new HubItemSet<FolderLink>();
+		public static HubItemSet<FileSystemViewModel> FileSystemSet = new HubItemSet<FileSystemViewModel>();
+		public static HubItemSet<EntityViewModel> EntityViewModels = new HubItemSet<EntityViewModel>();
+		public static HubItemSet<DbItem> DbItems = new HubItemSet<DbItem>();
+		public static HubItemSet<BindingArgs> PageCatalog = new HubItemSet<BindingArgs>();
+		public static HubItemSet<ColumnEntry2> SecurityDomainSource = new HubItemSet<ColumnEntry2>();
+		public static HubItemSet<SecurityStorageViewModel> SecurityStorageSource = new HubItemSet<SecurityStorageViewModel>();
+		public static HubItemSet<FileSystemDataSource> DataSources = new HubItemSet<FileSystemDataSource>();
+		public static HubItemSet<FileItem16> LinkedItems = new HubItemSet<FileItem16>();
+		public static ReferencedItemCatalog FolderCatalog = new ReferencedItemCatalog();
+		public static HubItemSet<ListItem> FileEntityPager = new HubItemSet<ListItem>();
+		public static HubItemSet<FileSystemViewModel> DataSourcePager = new HubItemSet<FileSystemViewModel>();
+
+		private static DataFeedAgent dataFeedAgents;
+		private static FolderNoteList folderNotes;
+
+		// The whole-store views FileSystemDataSource loads when it stands for no record of its own: the hub's
+		// view of each kind (our choice of which holder where the hub has several of one kind).
+		public static FileBackupStoreView GetFileBackupStores() { return ShareChanges ?? (ShareChanges = new FileBackupStoreView()); }
+		public static DataFeedAgent GetFileDataFeedAgents() { return dataFeedAgents ?? (dataFeedAgents = new DataFeedAgent()); }
+		public static FileListView10 GetFileNodes() { return FileList ?? (FileList = new FileListView10()); }
+		public static FileListView10 GetExtFileNodes() { return FileMessages ?? (FileMessages = new FileListView10()); }
+		public static FileFilterCatalog GetFolders() { return ItemSource ?? (ItemSource = new FileFilterCatalog()); }
+		public static FolderLinkView GetFolderLinks() { return LinkView ?? (LinkView = new FolderLinkView()); }
+		public static EntryQueryView GetNoteList() { return __1099365281 ?? (__1099365281 = new EntryQueryView()); }
+		public static FolderNoteList GetFolderNotes() { return folderNotes ?? (folderNotes = new FolderNoteList()); }
+		public static FileQueryView GetFileApplications() { return FileChanges ?? (FileChanges = new FileQueryView()); }
+	}
+
+	/// <summary>
+	/// A page of a hub item set: the items it holds.
+	/// </summary>
+	public class HubItemPage<TItem> : IPageSource where TItem : class, IDocumentEntity
+	{
+		public readonly ObservableCollection<TItem> Items = new ObservableCollection<TItem>();
+
+		public int PageCount { get; set; }
+
+		public bool IsLoaded { get; set; }
+
+		public void LoadPages()
+		{
+			IsLoaded = true;
+		}
+
+		public IDocumentEntity[] GetPages()
+		{
+			return Items.Cast<IDocumentEntity>().ToArray();
+		}
+	}
+
+	/// <summary>
+	/// A hub set of items of one kind: the items the views hand it (AddItems/UpdateItems) on pages, found by
+	/// their record's key. An item for a loaded record is the record itself when it is of the kind, else the
+	/// kind built over the record (its one-argument constructor).
+	/// </summary>
+	public class HubItemSet<TItem> : RecordSetView<HubItemPage<TItem>, TItem> where TItem : class, IDocumentEntity
+	{
+		protected override HubItemPage<TItem> CreatePage(int index)
+		{
+			return new HubItemPage<TItem> { PageCount = index };
+		}
+
+		protected override TItem CreateItem(object record, HubItemPage<TItem> page)
+		{
+			if (record is TItem) return (TItem)record;
+			if (record == null) return null;
+			foreach (var ctor in typeof(TItem).GetConstructors())
+			{
+				var parameters = ctor.GetParameters();
+				if (parameters.Length == 1 && parameters[0].ParameterType.IsInstanceOfType(record))
+					return (TItem)ctor.Invoke(new[] { record });
+			}
+			return null;
+		}
+
+		protected override void AddItem(HubItemPage<TItem> page, TItem item)
+		{
+			if (item != null) page.Items.Add(item);
+		}
+
+		protected override IList<TItem> ItemsOf(HubItemPage<TItem> page)
+		{
+			return page.Items;
+		}
+
+		public void AddEntries(TItem[] items) { AddItems(items); }
+		public void UpdateEntries(TItem[] items) { UpdateItems(items); }
+		public TItem LoadByKey(string key) { return FindItemByKey(key); }
+		public TItem GetByKey(string key) { return FindItemByKey(key); }
+	}
+
+	/// <summary>
+	/// The hub's catalog of folder rows (ReferencedItemArgs, which are no document entities): new rows are
+	/// added; a changed row takes the place of the row of the same record, or is added when none is shown.
+	/// </summary>
+	public class ReferencedItemCatalog
+	{
+		public readonly ObservableCollection<ReferencedItemArgs> Items = new ObservableCollection<ReferencedItemArgs>();
+
+		public void AddItems(ReferencedItemArgs[] items)
+		{
+			foreach (ReferencedItemArgs item in items)
+				Items.Add(item);
+		}
+
+		public void NotifyItemsChanged(ReferencedItemArgs[] items)
+		{
+			foreach (ReferencedItemArgs item in items)
+			{
+				ReferencedItemArgs shown = Items.FirstOrDefault(x => x.Data != null && x.Data == item.Data);
+				if (shown != null)
+					Items[Items.IndexOf(shown)] = item;
+				else
+					Items.Add(item);
+			}
+			ReferencedItemArgs.IsRefreshing = false;
+		}
+	}
+}
