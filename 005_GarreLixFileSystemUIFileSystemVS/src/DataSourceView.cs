@@ -934,7 +934,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public FileItem12 FindItem6(string id)
+        public FileItem12 FindOrAddItem(string id)
         {
             DataSourceBase source = Loader;
             if (source == null) return null;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq.Expressions;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
@@ -11,6 +12,40 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private delegate void InsertDelegate(int start, int count);
 		private delegate SortableItemList19 CreatePageDelegate();
 		private delegate void AddPageDelegate(SortableItemList19 page);
+
+		/// <summary>The node of a file id, as the file view models ask for it: found in the loader and kept in the shared item index.</summary>
+		public FileItem12 GetNode(string id)
+		{
+			return FindOrAddItem(id);
+		}
+
+		/// <summary>
+		/// Folder changes of the view's set (the designer hooks them up beside the file handlers). A folder added or
+		/// removed changes which records the ids resolve to, so the shared item index is emptied and the next
+		/// FindOrAddItem reads the records again; an update is only checked for its set, as OnSelectionChanged does.
+		/// </summary>
+		private void OnFolderInserted(RecordBase sender, List<Folder2> items, string setName)
+		{
+			if (setName != "__1465997938") return;
+			if (!Dispatcher.CheckAccess())
+				Dispatcher.Invoke(new FolderInsertedHandler(OnFolderInserted), sender, items, setName);
+			else if (items.Count > 0)
+				itemIndex.Clear();
+		}
+
+		private void OnFolderUpdated(RecordBase sender, ref List<Folder2> items, string setName)
+		{
+			if (setName != "__1465997938") return;
+		}
+
+		private void OnFolderDeleted(RecordBase sender, List<Folder2> items, string setName)
+		{
+			if (setName != "__1465997938") return;
+			if (!Dispatcher.CheckAccess())
+				Dispatcher.Invoke(new FolderDeletedHandler(OnFolderDeleted), sender, items, setName);
+			else if (items.Count > 0)
+				itemIndex.Clear();
+		}
 
 		/// <summary>The registered Url and Descending properties under the names the designer's accessors read.</summary>
 		public static System.Windows.DependencyProperty __1601966735Property { get { return UrlProperty; } }

@@ -533,9 +533,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set
 			{
 				if (!FileSystemSyncView.IsInitialized)
-					(Data as ActiveRecord).Parent = value.Data as ActiveRecord;
+					(Data as ActiveRecord).Parent2 = value.Data as ActiveRecord;
 				else
-					(Data as ItemContainer).Parent = value.Data as ItemContainer;
+					(Data as ItemContainer).ContainingFolder = value.Data as ItemContainer;
 				parent = value;
 			}
 		}

@@ -61,7 +61,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record
         {
-            get { return Data; }
+            get { return (GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Data; }
         }
 
         WeakReference contextReference = null;
@@ -108,8 +108,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         
 		
         /// <summary>
-        /// Only Title, IsChecked, IsVisible and Modified are written back. Parent and Link are then
-        /// set again from the record's own Parent and Link. The record is cast to the same type
+        /// Only Title, IsChecked, IsVisible and Modified are written back. Parent and LinkedItem are then
+        /// set again from the record's own Parent and LinkedItem. The record is cast to the same type
         /// that the Data setter accepts for the current IsInitialized state.
         /// </summary>
         public void CopyToEntity()
@@ -120,21 +120,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             dataEntity.Modified = Modified;
             if (!FileSystemSyncView.IsInitialized) {
                
-                if (Parent != null) { Parent.Data = (dataEntity as GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord).Parent; }
+                if (Parent != null) { Parent.Data = (dataEntity as GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord).Parent as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18; }
                 
             } else {
                 
-                if (Parent != null) { Parent.Data = (dataEntity as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).Parent; }
+                if (Parent != null) { Parent.Data = (dataEntity as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).Parent as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18; }
                 
             }            
             
             if (!FileSystemSyncView.IsInitialized) {
                
-                if (Link != null) { Link.Data = (dataEntity as GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord).Link; }
+                if (LinkedItem != null) { LinkedItem.Data = (dataEntity as GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord).LinkedItem; }
                 
             } else {
                 
-                if (Link != null) { Link.Data = (dataEntity as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).Link; }
+                if (LinkedItem != null) { LinkedItem.Data = (dataEntity as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer).LinkedItem; }
                 
             }
         }
@@ -374,7 +374,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SetValue(SizeProperty, dataEntity.Size);
                 SetValue(CompressedSizeProperty, dataEntity.CompressedSize);
                 SetValue(IsVisibleProperty, dataEntity.IsVisible);
-                SetValue(ModifiedProperty, ConvertDateTime(dataEntity.Modified, true));
+                SetValue(ModifiedProperty, NormalizeKind(dataEntity.Modified, true));
 
                                         
             });
@@ -390,7 +390,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                                     
                 Action<object> clear = new Action<object>(delegate(object v) {                        
-                // isClearing stays true until Parent and Link are also cleared. This keeps the
+                // isClearing stays true until Parent and LinkedItem are also cleared. This keeps the
                 // Data getter from loading a record again in the meantime.
                 isClearing = true;
                 ClearValue(TitleProperty);
@@ -403,7 +403,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 ClearValue(IsVisibleProperty);
                 ClearValue(ModifiedProperty);
                 if (Parent != null) { Parent.Data = null; }
-                if (Link != null) { Link.Data = null; }
+                if (LinkedItem != null) { LinkedItem.Data = null; }
                 isClearing = false;
 
                                         
@@ -425,6 +425,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             IsRefreshing = false;
         }
         
+        private static System.ComponentModel.PropertyChangingEventArgs emptyChangingEventArgs = new System.ComponentModel.PropertyChangingEventArgs(String.Empty);
+
         public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
 
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
