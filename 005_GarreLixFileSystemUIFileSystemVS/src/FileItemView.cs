@@ -82,7 +82,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if(!FileSystemSyncView.IsInitialized)
                     (DataContext as AccessKeyEntry).CurrentPage = value.Data as ActiveRecord;
                 else
-                    (DataContext as FileSystemItem).CurrentPage = value.Data as ItemContainer;
+                    (DataContext as Data.FileSystemVShellDB.FileSystemItem).CurrentPage = value.Data as ItemContainer;
 				currentPage = value;
 			}
 		}
