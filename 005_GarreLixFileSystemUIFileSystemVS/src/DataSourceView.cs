@@ -713,7 +713,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             DataItem prevElement = null;
             // Paging is keyset style: the next query starts after the last record of the last
             // loaded page.
-            if (groups != null && groups.Count > 0) prevElement = groups[groups.Count - 1].CurrentItem.Record;
+            if (groups != null && groups.Count > 0) prevElement = (DataItem)groups[groups.Count - 1].CurrentItem.Record;
 
             int i;
             for (i = 0; i < pageLimit; i++)
@@ -934,7 +934,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public FileItem12 FindItem6(string id)
+        public FileItem12 FindOrAddItem(string id)
         {
             DataSourceBase source = Loader;
             if (source == null) return null;
