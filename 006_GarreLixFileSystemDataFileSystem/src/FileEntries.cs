@@ -55,7 +55,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A media stream file (FileMediaStream); the video kinds are read through it. FirstText, SecondText,
 	/// ThirdText and NumericValue are its columns in table order, as its list item shows them.
 	/// </summary>
-	public interface FileEntry7 : IFileEntry, INotifyPropertyChanged
+	public partial interface FileEntry7 : IFileEntry, INotifyPropertyChanged
 	{
 		string FirstText { get; set; }
 		string SecondText { get; set; }

@@ -92,4 +92,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>The handler that draws the application's thumbnails.</summary>
 		public LinkItem2 ThumbnailHandler { get { return thumbnailHandlerLink; } set { if (thumbnailHandlerLink != value) { SendPropertyChanging(); thumbnailHandlerLink = value; SendPropertyChanged("ThumbnailHandler"); } } }
 	}
+
+	public partial class FileEntry14
+	{
+		private ApplicationRecord fileNodeLink;
+		/// <summary>The application of the image handler row (its ApplicationID).</summary>
+		public ApplicationRecord FileNode { get { return fileNodeLink; } set { if (fileNodeLink != value) { SendPropertyChanging(); fileNodeLink = value; SendPropertyChanged("FileNode"); } } }
+		private FileEntry9 folderNodeLink;
+		/// <summary>The file entry of the image handler row (its FileID).</summary>
+		public FileEntry9 FolderNode { get { return folderNodeLink; } set { if (folderNodeLink != value) { SendPropertyChanging(); folderNodeLink = value; SendPropertyChanged("FolderNode"); } } }
+	}
 }
