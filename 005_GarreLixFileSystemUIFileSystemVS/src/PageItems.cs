@@ -167,14 +167,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 		}
 
-		public AttachmentLink(ScriptibleEntity entity)
+		public AttachmentLink(EntityBase entity)
 		{
 			Source = entity;
 		}
 
 		public static bool IsInitialized { get; set; }
 
-		public ScriptibleEntity Source { get; set; }
+		public EntityBase Source { get; set; }
 		public string Key { get { return Source == null ? null : Source.EntityKey; } }
 		public IPageSource Page { get; set; }
 		public IQueryCopy Lookup { get; set; }
