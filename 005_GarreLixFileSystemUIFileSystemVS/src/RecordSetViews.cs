@@ -253,7 +253,39 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		protected override FileItem10 CreateItem(object record, FileSystemNode page)
 		{
-			return new FileItem10(record as FileOwner) { page = page };
+			if (context == null)
+				context = new EntityContext(this);
+			return new FileItem10(record as FileOwner) { page = page, Context = context };
+		}
+
+		// The items hold their context weakly (FileItem10.Context); the tree keeps it alive.
+		private EntityContext context;
+
+		/// <summary>
+		/// Where a tree item finds its entry again by the entry's last known name, once the record it held
+		/// is gone (FileItem10.Entity): the tree's own records.
+		/// </summary>
+		public class EntityContext
+		{
+			private readonly NoteTreeModel model;
+
+			public EntityContext(NoteTreeModel model)
+			{
+				this.model = model;
+			}
+
+			public FileOwner FindEntity(string name)
+			{
+				if (name == null || model.Source == null)
+					return null;
+				foreach (object record in model.Source)
+				{
+					FileOwner owner = record as FileOwner;
+					if (owner != null && owner.Name == name)
+						return owner;
+				}
+				return null;
+			}
 		}
 
 		protected override void AddItem(FileSystemNode page, FileItem10 item)
