@@ -141,11 +141,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			private static bool IsFileItem(Data.FileSystemVShellDB.FileSystemItem d)
 			{
-				return d is FileItem;
+				return d is Data.FileSystemVShellDB.FileItem;
 			}
-			private static FileItem AsFileItem(Data.FileSystemVShellDB.FileSystemItem d)
+			private static Data.FileSystemVShellDB.FileItem AsFileItem(Data.FileSystemVShellDB.FileSystemItem d)
 			{
-				return d as FileItem;
+				return d as Data.FileSystemVShellDB.FileItem;
 			}
 		}
 		private sealed class FolderAsyncState

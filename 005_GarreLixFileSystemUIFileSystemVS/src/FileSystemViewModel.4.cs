@@ -217,7 +217,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			if ( countsCache.CurrentPageIndex != length ) countsCache.CurrentPageIndex = length;
 			if ( FileSystemSyncView.IsInitialized ) {
-				countsCache.SourceRecords = (Source as CacheItem).ExtFolderFileNodes.Where( d => d is FileEntry4 ).Select( d => d as FileEntry4 );
+				countsCache.SourceRecords = (Source as CacheItem).ExtFolderFileNodes.Where( d => d is Data.FileSystemVShellDB.FileEntry4 ).Select( d => d as Data.FileSystemVShellDB.FileEntry4 );
 			}
 			countsCache.Reload();
 		}
@@ -537,7 +537,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			if ( extFileVectorGraphics.CurrentPageIndex != length ) extFileVectorGraphics.CurrentPageIndex = length;
 			if ( FileSystemSyncView.IsInitialized ) {
-				extFileVectorGraphics.DataItems = (Source as CacheItem).ExtFolderFileNodes.Where( d => d is FileEntry3 ).Select( d => d as FileEntry3 );
+				extFileVectorGraphics.DataItems = (Source as CacheItem).ExtFolderFileNodes.Where( d => d is Data.FileSystemVShellDB.FileEntry3 ).Select( d => d as Data.FileSystemVShellDB.FileEntry3 );
 			}
 			extFileVectorGraphics.Reload();
 		}

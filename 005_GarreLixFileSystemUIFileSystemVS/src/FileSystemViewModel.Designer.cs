@@ -96,8 +96,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Owner.countsCache = new FileListView13();
 			}
 
-			private static bool IsFileEntry(Data.FileSystemVShellDB.FileSystemItem d) => d is FileEntry4;
-			private static FileEntry4 AsFileEntry(Data.FileSystemVShellDB.FileSystemItem d) => d as FileEntry4;
+			private static bool IsFileEntry(Data.FileSystemVShellDB.FileSystemItem d) => d is Data.FileSystemVShellDB.FileEntry4;
+			private static Data.FileSystemVShellDB.FileEntry4 AsFileEntry(Data.FileSystemVShellDB.FileSystemItem d) => d as Data.FileSystemVShellDB.FileEntry4;
 		}
 
 		private sealed class LinkLoadContext {
@@ -268,8 +268,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Owner.extFileVectorGraphics = new FileListView7();
 			}
 
-			private static bool IsImageEntry(Data.FileSystemVShellDB.FileSystemItem d) => d is FileEntry3;
-			private static FileEntry3 AsImageEntry(Data.FileSystemVShellDB.FileSystemItem d) => d as FileEntry3;
+			private static bool IsImageEntry(Data.FileSystemVShellDB.FileSystemItem d) => d is Data.FileSystemVShellDB.FileEntry3;
+			private static Data.FileSystemVShellDB.FileEntry3 AsImageEntry(Data.FileSystemVShellDB.FileSystemItem d) => d as Data.FileSystemVShellDB.FileEntry3;
 		}
 
 		private sealed class DocumentLoadContext {
