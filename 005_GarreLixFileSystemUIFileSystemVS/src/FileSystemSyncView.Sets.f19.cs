@@ -24,6 +24,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public static ReferencedItemCatalog FolderCatalog = new ReferencedItemCatalog();
 		public static HubItemSet<ListItem> FileEntityPager = new HubItemSet<ListItem>();
 		public static HubItemSet<FileSystemViewModel> DataSourcePager = new HubItemSet<FileSystemViewModel>();
+		public static HubItemSet<LinkNode> Associations = new HubItemSet<LinkNode>();
+		public static HubItemSet<AccessAccountViewModel> AccessAccountSet = new HubItemSet<AccessAccountViewModel>();
+		// A row's access identity and folder entry are looked up in the hub's sets of those view models
+		// (our choice: the sets EntityViewModels and FileSystemSet the hub already keeps).
+		public static HubItemSet<EntityViewModel> AccessIdentities { get { return EntityViewModels; } }
+		public static HubItemSet<FileSystemViewModel> FolderEntries { get { return FileSystemSet; } }
 
 		private static DataFeedAgent dataFeedAgents;
 		private static FolderNoteList folderNotes;
