@@ -108,6 +108,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void UpdateEntries(TItem[] items) { UpdateItems(items); }
 		public TItem LoadByKey(string key) { return FindItemByKey(key); }
 		public TItem GetByKey(string key) { return FindItemByKey(key); }
+		public TItem FindRow(string key) { return FindItemByKey(key); }
 	}
 
 	/// <summary>

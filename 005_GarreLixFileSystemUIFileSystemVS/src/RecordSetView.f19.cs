@@ -3,7 +3,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// The names the hub (FileSystemSyncView) gives a record set view that it hands record notices to:
 	/// the page its handlers open (CurrentPage, ActivePage, ActiveGroup: CurrentGroup), the pages
-	/// (Pages: Groups), the item of a key (GetItemByKey, FindItem13, FindStoreItem, FindRow, LoadByKey: FindItemByKey) and
+	/// (Pages: Groups), the item of a key (GetItemByKey, FindItem13, FindStoreItem: FindItemByKey) and
 	/// the changed items (NotifyItemsChanged: UpdateItems).
 	/// </summary>
 	public abstract partial class RecordSetView<TPage, TItem>
@@ -16,8 +16,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public TItem GetItemByKey(string key) { return FindItemByKey(key); }
 		public TItem FindItem13(string key) { return FindItemByKey(key); }
 		public TItem FindStoreItem(string key) { return FindItemByKey(key); }
-		public TItem FindRow(string key) { return FindItemByKey(key); }
-		public TItem LoadByKey(string key) { return FindItemByKey(key); }
 
 		public void NotifyItemsChanged(TItem[] items) { UpdateItems(items); }
 	}
