@@ -2807,11 +2807,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileCustomWebUrlHandler]")]
 	public partial class ApplicationRecord2 : FileRecord10
 	{
-		public string Id
-		{
-			get { return this.EntityKey; }
-		}
-
 		private ApplicationRecord applicationNodeValue;
 		public ApplicationRecord ApplicationNodeValue
 		{
@@ -2865,21 +2860,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	[Table(Name="FileSys.[FileCustomWebUrlHandler]")]
 	public partial class DirectoryRecord : FileRecord10
 	{
-		private bool isPinned;
-		public bool IsPinned
-		{
-			get { return this.isPinned; }
-			set
-			{
-				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isPinned, value))
-				{
-					this.SendPropertyChanging();
-					this.isPinned = value;
-					this.SendPropertyChanged("IsPinned");
-				}
-			}
-		}
-
 		private PolicyEntry fileNodeValue;
 		public PolicyEntry FileNodeValue
 		{

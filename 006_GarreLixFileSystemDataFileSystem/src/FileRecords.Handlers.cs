@@ -56,20 +56,34 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string TypeName { get { return _typeName; } set { if (_typeName != value) { SendPropertyChanging(); _typeName = value; SendPropertyChanged("TypeName"); } } }
 	}
 
-	/// <summary>A row of FileSys.FileCustomWebUrlHandler, as FileListVShellView, FileListQueryHost and FileEntry6 read it.</summary>
+	/// <summary>A row of FileSys.FileCustomWebUrlHandler, as FileListVShellView, FileListQueryHost and FileEntry6 read it.
+	/// The UI layer reads it as a RecordBase (its pin, hidden and commit marks), so it is a TableRecord that maps
+	/// the table's columns itself rather than a WebUrlHandler (whose FileHandlerBase keeps it off RecordBase).</summary>
 	[Table(Name="FileSys.[FileCustomWebUrlHandler]")]
-	public class FileRecord10 : WebUrlHandler
+	public class FileRecord10 : TableRecord
 	{
-		[Column(Name="[ApplicationID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public override string ApplicationId { get { return base.ApplicationId; } set { base.ApplicationId = value; } }
-		[Column(Name="[FileID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
-		public override string FileId { get { return base.FileId; } set { base.FileId = value; } }
-		[Column(Name="[AssocWeight]", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public override double? AssocWeight { get { return base.AssocWeight; } set { base.AssocWeight = value; } }
-		[Column(Name="[CmdLineParameters]", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public override string CmdLineParameters { get { return base.CmdLineParameters; } set { base.CmdLineParameters = value; } }
-		[Column(Name="[RunAsAdmin]", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public override bool? RunAsAdmin { get { return base.RunAsAdmin; } set { base.RunAsAdmin = value; } }
+		private string _ApplicationId;
+		private string _FileId;
+		private double? _AssocWeight;
+		private string _CmdLineParameters;
+		private bool? _RunAsAdmin;
+
+		protected void SendPropertyChanging() { RaisePropertyChanging(); }
+		protected void SendPropertyChanged(string propertyName) { RaisePropertyChanged(propertyName); }
+
+		[Column(Name="[ApplicationID]", Storage="_ApplicationId", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public virtual string ApplicationId { get { return _ApplicationId; } set { SetValue(ref _ApplicationId, value, "ApplicationId"); } }
+		[Column(Name="[FileID]", Storage="_FileId", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
+		public virtual string FileId { get { return _FileId; } set { SetValue(ref _FileId, value, "FileId"); } }
+		[Column(Name="[AssocWeight]", Storage="_AssocWeight", DbType="Float NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public virtual double? AssocWeight { get { return _AssocWeight; } set { SetValue(ref _AssocWeight, value, "AssocWeight"); } }
+		[Column(Name="[CmdLineParameters]", Storage="_CmdLineParameters", DbType="NVarChar(250) NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public virtual string CmdLineParameters { get { return _CmdLineParameters; } set { SetValue(ref _CmdLineParameters, value, "CmdLineParameters"); } }
+		[Column(Name="[RunAsAdmin]", Storage="_RunAsAdmin", DbType="Bit NULL", UpdateCheck=UpdateCheck.WhenChanged)]
+		public virtual bool? RunAsAdmin { get { return _RunAsAdmin; } set { SetValue(ref _RunAsAdmin, value, "RunAsAdmin"); } }
+
+		/// <summary>The row's key, as WebUrlHandler's: its application and file ids.</summary>
+		public override string EntityKey { get { return this.ApplicationId + ":" + this.FileId; } }
 
 		private bool? _isFlagged;
 
