@@ -438,11 +438,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
         public virtual void ReplaceRelatedSix(AccessIdentity entity, ref System.Data.Linq.EntitySet<SecurityStorageLog> relatedSet, System.Collections.Generic.List<SecurityStorageLog> changes, ref HandlingResult result) { }
     }
-    public abstract class AccountRecordBase : ScriptibleEntity
+    public abstract class AccountRecordBase : TableRecord
     {
-        public abstract event PropertyChangingEventHandler PropertyChanging;
+        public abstract override event PropertyChangingEventHandler PropertyChanging;
 
-        public abstract event PropertyChangedEventHandler PropertyChanged;
+        public abstract override event PropertyChangedEventHandler PropertyChanged;
 
         public abstract string RecordKey { get; set; }
 

@@ -27,10 +27,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 	}
 
-	public abstract class ItemBase : ScriptibleEntity
+	public abstract class ItemBase : TableRecord
 	{
-		public abstract event PropertyChangingEventHandler PropertyChanging;
-		public abstract event PropertyChangedEventHandler PropertyChanged;
+		public abstract override event PropertyChangingEventHandler PropertyChanging;
+		public abstract override event PropertyChangedEventHandler PropertyChanged;
 
 		public abstract string GlobalId { get; set; }
 		public abstract string AccountSysId { get; set; }
