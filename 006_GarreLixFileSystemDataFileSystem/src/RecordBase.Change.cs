@@ -176,7 +176,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public string ItemId { get { return EntityKey; } }
 
-		public RecordKey Key { get { return new RecordKey(EntityKey); } }
+		public RecordIdentity Key { get { return new RecordIdentity(EntityKey); } }
 
 		/// <summary>
 		/// The pair under which the views file a record: the record it refers to and its own key.
@@ -188,13 +188,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>
 		/// A record's key as the views compare it: two keys match when their EntityKeys are equal.
 		/// </summary>
-		public sealed class RecordKey
+		public sealed class RecordIdentity
 		{
 			private readonly string value;
 
-			public RecordKey(string value) { this.value = value; }
+			public RecordIdentity(string value) { this.value = value; }
 
-			public bool Matches(RecordKey other) { return other != null && string.Equals(value, other.value); }
+			public bool Matches(RecordIdentity other) { return other != null && string.Equals(value, other.value); }
 
 			public override string ToString() { return value; }
 		}

@@ -1,0 +1,15 @@
+namespace GarreLix.FileSystem.Data.FileSystemVShellDB
+{
+	/// <summary>
+	/// The backup store's key as its list item (005's FileItem8) copies it to and from the record: the StoreID
+	/// column, read and written as a string (RecordBase's Key is the record's identity for comparing).
+	/// </summary>
+	public abstract partial class ItemSummary
+	{
+		public new string Key
+		{
+			get { return this._1422317499; }
+			set { this._1422317499 = value; }
+		}
+	}
+}
