@@ -8,7 +8,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     /// </summary>
     public partial class TreeItem {
 
-        public GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase.RecordIdentity Key { get { return Entity.Key; } }
+        public string Key { get { return Entity.Key; } }
         public GarreLix.FileSystem.Data.FileSystemVShellDB.LinkEntity Data { get { return Entity; } set { Entity = value; } }
         public ShellItemCatalog.DataSource Source { get { return EntityProvider; } set { EntityProvider = value; } }
         public bool IsPersisted { get { return IsEnabled; } set { IsEnabled = value; } }

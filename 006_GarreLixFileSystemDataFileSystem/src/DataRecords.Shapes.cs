@@ -13,7 +13,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public interface LinkEntity : INotifyPropertyChanged
 	{
-		RecordBase.RecordIdentity Key { get; }
+		string Key { get; }
 		string Label { get; set; }
 		bool IsDeferred { get; set; }
 		bool IsHidden { get; set; }

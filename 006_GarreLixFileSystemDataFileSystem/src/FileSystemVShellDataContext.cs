@@ -939,11 +939,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         public virtual void ProcessChildChanges(FileBrowseable entity, EntitySet<FileWebUrl2> entities, List<FileWebUrl2> changes, ref HandlingResult result) { }
     }
 
-	public abstract class KeyedEntityBase : ScriptibleEntity
+	public abstract class KeyedEntityBase : TableRecord
 	{
-		public abstract event global::System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+		public abstract override event global::System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
 		
-		public abstract event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public abstract override event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 		
 		public abstract string Key { get; set; }
 		

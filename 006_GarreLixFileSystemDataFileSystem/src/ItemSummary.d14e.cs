@@ -2,7 +2,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
 	/// <summary>
 	/// The backup store's key as its list item (005's FileItem8) copies it to and from the record: the StoreID
-	/// column, read and written as a string (RecordBase's Key is the record's identity for comparing).
+	/// column, which RecordBase's Key reads and this one also writes.
 	/// </summary>
 	public abstract partial class ItemSummary
 	{

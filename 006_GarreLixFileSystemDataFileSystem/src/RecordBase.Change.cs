@@ -170,13 +170,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool IsHidden { get { return isHiddenRecord; } set { isHiddenRecord = value; } }
 
 		/// <summary>
-		/// The record's identity (as Id and as ItemId): its EntityKey.
+		/// The record's identity (as Id, ItemId and Key): its EntityKey. Key is a string, as the mapped records'
+		/// own Key columns (FileBrowseable's) are, so that LINQ to SQL finds one Key member on them.
 		/// </summary>
 		public string Id { get { return EntityKey; } }
 
 		public string ItemId { get { return EntityKey; } }
 
-		public RecordIdentity Key { get { return new RecordIdentity(EntityKey); } }
+		public string Key { get { return EntityKey; } }
 
 		/// <summary>
 		/// The pair under which the views file a record: the record it refers to and its own key.
@@ -184,19 +185,5 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string AppKey { get { return Reference; } }
 
 		public string FileKey { get { return EntityKey; } }
-
-		/// <summary>
-		/// A record's key as the views compare it: two keys match when their EntityKeys are equal.
-		/// </summary>
-		public sealed class RecordIdentity
-		{
-			private readonly string value;
-
-			public RecordIdentity(string value) { this.value = value; }
-
-			public bool Matches(RecordIdentity other) { return other != null && string.Equals(value, other.value); }
-
-			public override string ToString() { return value; }
-		}
 	}
 }
