@@ -443,7 +443,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// Scope = StoreEntryKindDispl, SecondaryName = StoreName, IsAllowed = IsDefaultStore,
 	/// IsDenied = IsStoreAvailable, Source = StorePath, Target = StoreRoot, Note = TempFilePath.
 	/// </summary>
-	public partial class FileEntry17 : TableRecord
+	public partial class FileEntry17 : SecurityStorage
 	{
 		public string Key { get { return this.StoreId; } set { this.StoreId = value; } }
 		public string Description { get { return this.AccountSystemId; } set { this.AccountSystemId = value; } }
