@@ -10,82 +10,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	// FieldDescriptor2 gives it, read through the record's property of that column.
 
 	/// <summary>
-	/// An image record (the columns of FileImage, [FileImage], that the views show): its custom image handlers,
-	/// its exif records and its vector graphics, each with its loaded flag, and the applications of its handlers.
-	/// The views hold it as a RecordBase (its dirty, deferred and pinned marks), so it is a TableRecord holding its
-	/// values itself rather than a FileImage (whose FileEntityBase4 keeps it off RecordBase); the context keeps
-	/// these records in its own set, not in a table.
+	/// An image record (FileImage, [FileImage]): its custom image handlers, its exif records and its
+	/// vector graphics, each with its loaded flag, and the applications of its handlers.
 	/// </summary>
-	public partial class FileEntry8 : TableRecord
+	public partial class FileEntry8 : FileImage
 	{
-		private string fileId;
-		private string location;
-		private string revision;
-		private string caption;
-		private Nullable<double> size;
-		private Nullable<double> rating;
-		private string uri;
-		private PermissionRecord handlerGroup;
-		private EntitySet<FileCustomImageHandler> customImageHandlers;
-		private EntitySet<FileImageExif> imageExifs;
-		private EntitySet<ConfigEntry> vectorGraphics;
-		private bool customHandlersLoaded;
-		private bool exifsLoaded;
-		private bool vectorGraphicsLoaded;
-
-		protected void SendPropertyChanging() { this.RaisePropertyChanging(); }
-		protected void SendPropertyChanged(string propertyName) { this.RaisePropertyChanged(propertyName); }
-
-		public string FileId { get { return this.fileId; } set { this.SetValue(ref this.fileId, value, "FileId"); } }
-		public string Location { get { return this.location; } set { this.SetValue(ref this.location, value, "Location"); } }
-		public string Revision { get { return this.revision; } set { this.SetValue(ref this.revision, value, "Revision"); } }
-		public string Caption { get { return this.caption; } set { this.SetValue(ref this.caption, value, "Caption"); } }
-		public Nullable<double> Size { get { return this.size; } set { this.SetValue(ref this.size, value, "Size"); } }
-
-		/// <summary>The image's key, as FileImage's: its FileID.</summary>
-		public override string EntityKey { get { return this.FileId; } }
-
-		public EntitySet<FileCustomImageHandler> CustomImageHandlers
-		{
-			get { return this.customImageHandlers ?? (this.customImageHandlers = new EntitySet<FileCustomImageHandler>()); }
-			set { this.SetValue(ref this.customImageHandlers, value, "CustomImageHandlers"); }
-		}
-		public bool CustomHandlersLoaded { get { return this.customHandlersLoaded; } set { this.customHandlersLoaded = value; } }
-		public bool NeedsFileReload { get { return !this.customHandlersLoaded; } set { this.customHandlersLoaded = !value; } }
-
-		/// <summary>
-		/// The applications of its handlers, as FileImage's LinkedImages gives them: a new set of the application
-		/// of each handler that has one and is not deleted.
-		/// </summary>
-		public EntitySet<DataProcApplication> FileHandlers
-		{
-			get
-			{
-				EntitySet<DataProcApplication> applications = new EntitySet<DataProcApplication>();
-				foreach (FileCustomImageHandler handler in this.CustomImageHandlers)
-				{
-					if (handler.Application != null && handler.IsDeleted == false)
-						applications.Add(handler.Application);
-				}
-				return applications;
-			}
-		}
-
-		public EntitySet<FileImageExif> ImageExifs
-		{
-			get { return this.imageExifs ?? (this.imageExifs = new EntitySet<FileImageExif>()); }
-			set { this.SetValue(ref this.imageExifs, value, "ImageExifs"); }
-		}
-		public bool ExifsLoaded { get { return this.exifsLoaded; } set { this.exifsLoaded = value; } }
-		public EntitySet<ConfigEntry> VectorGraphics
-		{
-			get { return this.vectorGraphics ?? (this.vectorGraphics = new EntitySet<ConfigEntry>()); }
-			set { this.SetValue(ref this.vectorGraphics, value, "VectorGraphics"); }
-		}
-		public bool VectorGraphicsLoaded { get { return this.vectorGraphicsLoaded; } set { this.vectorGraphicsLoaded = value; } }
+		public EntitySet<FileCustomImageHandler> CustomImageHandlers { get { return this.Links; } set { this.Links = value; } }
+		public bool CustomHandlersLoaded { get { return this.linksLoaded; } set { this.linksLoaded = value; } }
+		public EntitySet<DataProcApplication> FileHandlers { get { return this.LinkedImages; } }
+		public bool NeedsFileReload { get { return !this.linksLoaded; } set { this.linksLoaded = !value; } }
+		public EntitySet<FileImageExif> ImageExifs { get { return this.Subtitles; } set { this.Subtitles = value; } }
+		public bool ExifsLoaded { get { return this.subtitlesLoaded; } set { this.subtitlesLoaded = value; } }
+		public EntitySet<ConfigEntry> VectorGraphics { get { return this.Tags; } set { this.Tags = value; } }
+		public bool VectorGraphicsLoaded { get { return this.tagsLoaded; } set { this.tagsLoaded = value; } }
 
 		/// <summary>The file node the image belongs to.</summary>
-		public PermissionRecord HandlerGroup { get { return this.handlerGroup; } set { this.SetValue(ref this.handlerGroup, value, "HandlerGroup"); } }
+		public PermissionRecord HandlerGroup { get { return this.Owner2; } set { this.Owner2 = value; } }
 
 		/// <summary>FileID.</summary>
 		public string __390303800 { get { return this.FileId; } set { this.FileId = value; } }
@@ -100,10 +40,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string _1588596689 { get { return this.Revision; } set { this.Revision = value; } }
 
 		/// <summary>ImageRating.</summary>
-		public Nullable<double> _424662796 { get { return this.rating; } set { this.SetValue(ref this.rating, value, "_424662796"); } }
+		public Nullable<double> _424662796 { get { return this.Priority; } set { this.Priority = value; } }
 
 		/// <summary>ImageUri.</summary>
-		public string __1287650592 { get { return this.uri; } set { this.SetValue(ref this.uri, value, "__1287650592"); } }
+		public string __1287650592 { get { return this.Checksum; } set { this.Checksum = value; } }
 
 		/// <summary>ImageAuthor.</summary>
 		public string _1935100339 { get { return this.Description; } set { this.Description = value; } }
@@ -115,13 +55,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string __766415880 { get { return this.Owner; } set { this.Owner = value; } }
 
 		/// <summary>ImageHeight.</summary>
-		public Nullable<double> __1567855178 { get { return this.Height; } set { this.Height = value; } }
+		public Nullable<double> __1567855178 { get { return this.Size; } set { this.Size = value; } }
 
 		/// <summary>ImageKeywords.</summary>
-		public string _1176270169 { get { return this.Keywords; } set { this.Keywords = value; } }
+		public string _1176270169 { get { return this.Note; } set { this.Note = value; } }
 
 		/// <summary>ImageWidth.</summary>
-		public Nullable<double> _629840058 { get { return this.Width; } set { this.Width = value; } }
+		public Nullable<double> _629840058 { get { return this.Score; } set { this.Score = value; } }
 	}
 
 	/// <summary>A message record (FileMessage, [FileMessage]).</summary>
