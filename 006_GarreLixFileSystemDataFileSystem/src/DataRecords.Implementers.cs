@@ -330,10 +330,23 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// FileEntry18 as ShareInfoB: the share entry views' refresh marks are RecordBase's.
+	/// FileEntry18 as ShareInfoB: the share entry views' refresh marks.
 	/// </summary>
 	public partial class FileEntry18 : ShareInfoB
 	{
+		private bool isUpdatingFromView;
+		public bool IsUpdatingFromView
+		{
+			get { return this.isUpdatingFromView; }
+			set { this.isUpdatingFromView = value; }
+		}
+
+		private bool needsRefresh;
+		public bool NeedsRefresh
+		{
+			get { return this.needsRefresh; }
+			set { this.needsRefresh = value; }
+		}
 	}
 
 	/// <summary>
