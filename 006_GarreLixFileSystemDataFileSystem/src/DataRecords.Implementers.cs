@@ -253,21 +253,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 
-		private string comment;
-		public string Comment
-		{
-			get { return this.comment; }
-			set
-			{
-				if (!System.Collections.Generic.EqualityComparer<string>.Default.Equals(this.comment, value))
-				{
-					this.SendPropertyChanging();
-					this.comment = value;
-					this.SendPropertyChanged("Comment");
-				}
-			}
-		}
-
 		private string secondaryKey;
 		public string SecondaryKey
 		{

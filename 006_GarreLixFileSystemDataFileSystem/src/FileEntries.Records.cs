@@ -13,7 +13,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// An image record (FileImage, [FileImage]): its custom image handlers, its exif records and its
 	/// vector graphics, each with its loaded flag, and the applications of its handlers.
 	/// </summary>
-	public partial class FileEntry8 : FileImage
+	public partial class FileEntry8 : TableRecord
 	{
 		public EntitySet<FileCustomImageHandler> CustomImageHandlers { get { return this.Links; } set { this.Links = value; } }
 		public bool CustomHandlersLoaded { get { return this.linksLoaded; } set { this.linksLoaded = value; } }
@@ -40,7 +40,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string _1588596689 { get { return this.Revision; } set { this.Revision = value; } }
 
 		/// <summary>ImageRating.</summary>
-		public Nullable<double> _424662796 { get { return this.Priority; } set { this.Priority = value; } }
+		public Nullable<double> _424662796 { get { return this.Rating; } set { this.Rating = value; } }
 
 		/// <summary>ImageUri.</summary>
 		public string __1287650592 { get { return this.Checksum; } set { this.Checksum = value; } }
