@@ -77,7 +77,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		RecordBase IDocumentEntity.Record
 		{
-			get { return Record; }
+			// Both backup rows (ItemEntry, EntryChangeArgs) are records.
+			get { return Record as RecordBase; }
 		}
 
 		/// <summary>

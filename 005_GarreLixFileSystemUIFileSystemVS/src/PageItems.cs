@@ -333,7 +333,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 		}
 
-		public FileItem5(RecordBase record)
+		public FileItem5(FileMetadata record)
 		{
 			Data = record;
 		}
@@ -349,9 +349,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public static bool IsModified { get; set; }
 		public static bool PropertyUpdatedForcedSettedByDataContext { get; set; }
 
-		public RecordBase Data { get; set; }
-		public RecordBase Source { get { return Data; } set { Data = value; } }
-		public RecordBase Entity { get { return Data; } set { Data = value; } }
+		public FileMetadata Data { get; set; }
+		public FileMetadata Source { get { return Data; } set { Data = value; } }
+		public FileMetadata Entity { get { return Data; } set { Data = value; } }
 		public string FileId { get { return Data == null ? null : Data.EntityKey; } }
 		public SelectableItem page { get; set; }
 		public IQueryCopy Provider { get; set; }
