@@ -3,6 +3,7 @@
 using System.Linq;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
+	using AuditRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
 	
 	public partial class ChainHost : System.Windows.DependencyObject, IPagedDocument {
 		
@@ -363,12 +364,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		
 		public void AddItem(FileEntry3 entry)
 		{
-			FileSource.AddToEntitySet(entry.Record as GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord);
+			FileSource.AddToEntitySet(entry.Record as AuditRecord);
 		}
 		
 		public void RemoveItem(FileEntry3 entry)
 		{
-			FileSource.RemoveFromEntitySet(entry.Record as GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord);
+			FileSource.RemoveFromEntitySet(entry.Record as AuditRecord);
 		}
 		
 		public void LoadPageItems(IPageSource page)
@@ -384,7 +385,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			if (!FileSystemSyncView.IsInitialized)
 			{
 				if (currentpage.ResultColumns == null) return;
-				foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord v in currentpage.ResultColumns)
+				foreach (AuditRecord v in currentpage.ResultColumns)
 				{
 					l.Add(v as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11);
 				}
@@ -828,14 +829,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					
 					if (!FileSystemSyncView.IsInitialized)
 					{
-						System.Collections.Generic.IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord> records = FileSource.Enumerate(lastRecord, out success);
+						System.Collections.Generic.IEnumerable<AuditRecord> records = FileSource.Enumerate(lastRecord, out success);
 						// On a source failure the method returns true with success false; callers
 						// test success before treating the result as end of data.
 						if (!success) return true;
 						
 						records = records.Where(d => !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsDeleted).Take(PageSize);
 
-						foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord row in records) item.Add(row as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11);
+						foreach (AuditRecord row in records) item.Add(row as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11);
 					}
 					else
 					{
@@ -955,7 +956,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					
 					if (!FileSystemSyncView.IsInitialized)
 					{
-						System.Collections.Generic.IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord> rows = FileSource.Enumerate(lastRecord, out success);
+						System.Collections.Generic.IEnumerable<AuditRecord> rows = FileSource.Enumerate(lastRecord, out success);
 						if (!success) return true;
 						
 						rows = rows.Where(d => !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsDeleted).Take(PageSize);
@@ -968,7 +969,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						// enumerates it again later.
 						item.ResultColumns = rows;
 						
-						foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord f in rows)
+						foreach (AuditRecord f in rows)
 						{
 							lastRecord = f;
 							rowcount++;
@@ -1005,9 +1006,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 		}
 
-		private static bool IsActiveFile(GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord d) { return !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsDeleted; }
+		private static bool IsActiveFile(AuditRecord d) { return !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsDeleted; }
 		private static bool IsActiveFolder(GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor d) { return !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsDeleted; }
-		private static bool IsActiveFileEntry(GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord d) { return !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsDeleted; }
+		private static bool IsActiveFileEntry(AuditRecord d) { return !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsDeleted; }
 		private static bool IsActiveFolderEntry(GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor d) { return !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsDeleted; }
 	}
 }

@@ -8,6 +8,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     using System.Windows.Threading;
     using GarreLix.FileSystem.Data.FileSystemVShellDB;
     using GarreLix.FileSystem.UI.FileSystemVShellDB.Resources;
+    using AuditRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
 
 	public partial class ChainHost : System.Windows.DependencyObject, IPagedDocument
 	{

@@ -1,4 +1,5 @@
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
+ 	using AuditRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
  	public partial class EntryWrapper : System.Windows.DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged {
  		public string Identifier {
  			get {
@@ -200,8 +201,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  				if ((object)value == (object)entity) return;
  				if (entity != null) entity.PropertyChanged -= _delChanged;
  				if (!FileSystemSyncView.IsInitialized) {
- 					if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord) {
- 						entity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord;
+ 					if (value is AuditRecord) {
+ 						entity = value as AuditRecord;
  						if (entity != null) entity.PropertyChanged += _delChanged;
  						SyncFromEntity(entity);
  					}
@@ -288,7 +289,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  			if (!empty) {
  				// The record type follows the same initialized rule as the Entity setter; a record
  				// of the other type would be dropped.
- 				if (!FileSystemSyncView.IsInitialized) item = new EntryWrapper(new GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord()); else item = new EntryWrapper(new GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor());
+ 				if (!FileSystemSyncView.IsInitialized) item = new EntryWrapper(new AuditRecord()); else item = new EntryWrapper(new GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor());
  				item.IsActive = false;
  				item.IsLazyLoad = false;
  			} else item = new EntryWrapper();
@@ -429,7 +430,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  			// The node's record is stored into the wrapped record, as the type that matches the
  			// initialized state.
  			set {
- 				if (!FileSystemSyncView.IsInitialized) (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord).FileNode = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8; else (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor).FileNode = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord;
+ 				if (!FileSystemSyncView.IsInitialized) (Entity as AuditRecord).FileNode = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8; else (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor).FileNode = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord;
  				fileNode = value;
  			}
  		}

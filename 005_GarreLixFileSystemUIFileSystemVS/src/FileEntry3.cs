@@ -11,6 +11,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     using System.Runtime.CompilerServices;
     using System.Windows.Threading;
     using GarreLix.FileSystem.Data.FileSystemVShellDB;
+    using AuditRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
     
     
     public class FileEntry3 : System.Windows.DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged

@@ -21,6 +21,7 @@ using Expression = System.Linq.Expressions.Expression;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+	using AuditRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
     #region collections
 
     public partial class FileLibraryViewModel : DependencyObject, IPagedDocument
@@ -661,7 +662,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 if (!FileSystemSyncView.IsInitialized)
                 {
-                    IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord> rows = ApplicationSource.Query(
+                    IEnumerable<AuditRecord> rows = ApplicationSource.Query(
 
                              lastKey, out success
 
@@ -679,7 +680,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                              .Take(CurrentPageIndex);
 
 
-                    foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord t in rows)
+                    foreach (AuditRecord t in rows)
                         records.Add(t);
                 }
                 else
@@ -807,7 +808,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (collection.filterDescriptors == null) return;
 
-                foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord row in collection.filterDescriptors)
+                foreach (AuditRecord row in collection.filterDescriptors)
                     records.Add(row);
             }
             else
@@ -895,7 +896,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 if (!FileSystemSyncView.IsInitialized)
                 {
-                    IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord> c3 = ApplicationSource.Query(
+                    IEnumerable<AuditRecord> c3 = ApplicationSource.Query(
                                            lastKey, out success
                                            );
 
@@ -911,7 +912,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     page.filterDescriptors = c3;
 
-                    foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord cb in c3)
+                    foreach (AuditRecord cb in c3)
                     {
                         lastKey = cb;
 

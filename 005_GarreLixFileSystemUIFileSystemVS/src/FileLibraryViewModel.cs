@@ -11,6 +11,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+	using AuditRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
 	public partial class FileLibraryViewModel : DependencyObject, IPagedDocument
 	{
 		private ObservableCollection<SortableItemCollection> groups;

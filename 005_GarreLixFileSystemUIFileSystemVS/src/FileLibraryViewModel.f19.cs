@@ -3,6 +3,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+	using AuditRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
 	public partial class FileLibraryViewModel
 	{
 		/// <summary>

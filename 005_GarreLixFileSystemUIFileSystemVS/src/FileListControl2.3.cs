@@ -18,6 +18,7 @@ using System.Windows.Automation;
 #pragma warning disable 1591
 #region Generated Page Class
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
+	using AuditRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
     public partial class FileListControl2 : DependencyObject, IPagedDocument {
         public static readonly DependencyProperty FilePathProperty = DependencyProperty.Register("FilePath", typeof(string), typeof(FileListControl2), new UIPropertyMetadata(null));
         
@@ -362,16 +363,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// Pinned records are then reported as changed. The list is cleared between batches so each
         /// batch holds only its own wrappers.
         /// </summary>
-        private void OnItemsChanged(GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender, List<GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord> entries, string changeName) {
+        private void OnItemsChanged(GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender, List<AuditRecord> entries, string changeName) {
             if (changeName != "_1038799153") {
                 return;
             }
             if (!Dispatcher.CheckAccess()) {
-                this.Dispatcher.Invoke(new ListLoadedHandler<GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord>(OnItemsChanged), new Object[] {sender, entries, changeName});
+                this.Dispatcher.Invoke(new ListLoadedHandler<AuditRecord>(OnItemsChanged), new Object[] {sender, entries, changeName});
             }
             else {
                 List<EntryWrapper> changed = new List<EntryWrapper>();
-                foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord record in entries.Where(d => !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsPinned)) {
+                foreach (AuditRecord record in entries.Where(d => !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsPinned)) {
                     EntryWrapper wrapper = EntryWrapper.CreateChild(true);
                     wrapper.Entry = record;
                     changed.Add(wrapper);
@@ -380,7 +381,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     FileSystemSyncView.TaskSink.AddEntries(changed.ToArray());
                     changed.Clear();
                 }
-                foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord record in entries.Where(d => ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsPinned)) {
+                foreach (AuditRecord record in entries.Where(d => ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsPinned)) {
                     EntryWrapper wrapper = new EntryWrapper((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11)record);
                     wrapper.IsChanged = true;
                     EntryWrapper.HasPendingChanges = true;

@@ -16,6 +16,7 @@ using Expression = System.Linq.Expressions.Expression;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+	using AuditRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
     public partial class FileListPanel : DependencyObject, IPagedDocument
     {
         #region -------------------- Dependency Properties --------------------
@@ -91,7 +92,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private void OnItemsChanged
             (GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,
-            List<GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord> changes,
+            List<AuditRecord> changes,
             string source)
         {
             // Only change batches tagged with this exact source string are handled. Batches from
@@ -104,7 +105,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (!this.Dispatcher.CheckAccess())
             {
                 this.Dispatcher.Invoke(
-                    new ListLoadedHandler<GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord>(OnItemsChanged),
+                    new ListLoadedHandler<AuditRecord>(OnItemsChanged),
 
                     sender, changes, source
                 );

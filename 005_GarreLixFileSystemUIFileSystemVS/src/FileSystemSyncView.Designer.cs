@@ -7,6 +7,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	using GarreLix.FileSystem.Data.FileSystemVShellDB;
 	using System.Linq;
 	using System.Linq.Expressions;
+	using AuditRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
 	
 	public partial class FileSystemSyncView : System.Windows.DependencyObject
 	{
@@ -292,18 +293,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private void OnColumnDescriptorsLoading(GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender, ref System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor> records, string source)
 		{}
 		
-		private void OnAuditRecordsLoaded(GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender, System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord> records, string source)
+		private void OnAuditRecordsLoaded(GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender, System.Collections.Generic.List<AuditRecord> records, string source)
 		{
             if (!this.Dispatcher.CheckAccess())
             {
-                this.Dispatcher.Invoke(new ListLoadedHandler<GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord>(OnAuditRecordsLoaded), sender, records, source);
+                this.Dispatcher.Invoke(new ListLoadedHandler<AuditRecord>(OnAuditRecordsLoaded), sender, records, source);
                 return;
             }
 			System.Collections.Generic.List<EntryWrapper> items= new System.Collections.Generic.List<EntryWrapper>();
 			
-			GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord record;
+			AuditRecord record;
 			EntryWrapper item;
-			foreach(GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord entity in records.Where(e => !e.IsPinned)) {
+			foreach(AuditRecord entity in records.Where(e => !e.IsPinned)) {
 				record = entity;
 				item=EntryWrapper.Create(true);
 				item.Entity=record;
@@ -318,7 +319,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				items.Clear();
 			} 
 			
-			foreach(GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord entity in records.Where(e => e.IsPinned)) {
+			foreach(AuditRecord entity in records.Where(e => e.IsPinned)) {
 				record = entity;
 				item=new EntryWrapper(record);
 				

@@ -16,6 +16,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     using System.Windows.Media.Animation;
     using System.Windows.Resources;
     using System.Windows.Threading;
+    using AuditRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
     
     
     public class ItemCommands : CommandBase<EntryWrapper> {
@@ -63,7 +64,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		public IEnumerable<global::GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor> ResultRows = null;
 		
-		public IEnumerable<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord> ResultColumns = null;
+		public IEnumerable<AuditRecord> ResultColumns = null;
 		
 		public global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 ViewConfig = null;
 		

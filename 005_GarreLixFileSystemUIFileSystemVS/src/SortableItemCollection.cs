@@ -10,6 +10,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+	using AuditRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
 	public class SortableItemCollection : DependencyObject, IPageSource
 	{
 		public enum SortDirection
@@ -29,7 +30,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private FileLibraryViewModel filter = null;
 
 		public System.Collections.Generic.IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor> columnDescriptors = null;
-		public System.Collections.Generic.IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.AuditRecord> filterDescriptors = null;
+		public System.Collections.Generic.IEnumerable<AuditRecord> filterDescriptors = null;
 		public GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 viewState = null;
 
 		SortDirection[] nextDirections = new SortDirection[7];

@@ -9,6 +9,7 @@ using System.Collections.ObjectModel;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+	using AuditRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
     /// <summary>
     /// Filter node for application-link rows typed as ColumnDescriptor. It offers five scalar
     /// fields and two navigation tokens, "DataProcApplicationRef." and "FileLibraryRef.", that step

@@ -23,7 +23,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void BackupChangedHandler(RecordBase sender, List<FileRecord28> items, string setName);
 	public delegate void FileLoader(RecordBase sender, List<ColumnDescriptor> items, string setName);
 	public delegate void ExportChangedHandler(RecordBase sender, ref List<ColumnDescriptor> items, string setName);
-	public delegate void ImportChangedHandler(RecordBase sender, List<AuditRecord> items, string setName);
+	public delegate void ImportChangedHandler(RecordBase sender, List<FileRecord11> items, string setName);
 	public delegate void FileImageLoader(RecordBase sender, List<FileEntry14> items, string setName);
 	public delegate void FileImageSorter(RecordBase sender, ref List<FileEntry14> items, string setName);
 	public delegate void DeleteHandler(RecordBase sender, List<FolderEntry> items, string setName);
@@ -232,7 +232,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the FileEntry14 records while a record set of the context loads them, to be put in order before it holds them.</summary>
 		public static event FileImageSorter ImagesSorting { add { Listen(ContextEventKind.Sorting, value); } remove { Unlisten(ContextEventKind.Sorting, value); } }
 
-		/// <summary>Raised with the AuditRecord records when they are taken into a record set of the context.</summary>
+		/// <summary>Raised with the library handler rows (FileRecord11, 005's AuditRecord) when they are taken into a record set of the context.</summary>
 		public static event ImportChangedHandler ImportChanged { add { Listen(ContextEventKind.Imported, value); } remove { Unlisten(ContextEventKind.Imported, value); } }
 
 		/// <summary>Raised with the EntryRecord records after SubmitChanges has written them (inserted, updated or deleted).</summary>

@@ -90,7 +90,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>A row of FileSys.FileLibraryHandler, as ChainHost, FileLibraryViewModel, FileEntry3 and EntryWrapper read it.</summary>
 	[Table(Name="FileSys.[FileLibraryHandler]")]
-	public class FileRecord11 : FileLibraryHandler2
+	public partial class FileRecord11 : FileLibraryHandler2
 	{
 		[Column(Name="[ApplicationID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string ApplicationID { get { return base.ApplicationID; } set { base.ApplicationID = value; } }

@@ -51,8 +51,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Takes a ApplicationRecord2 record into the context's set and index, unless a live record with its key is there; raises ImportChanged.</summary>
 		public void AddApplicationRecord2(ApplicationRecord2 record) { Store<ApplicationRecord2>().Add(record); }
 
-		/// <summary>The AuditRecord records as a query source: their table (the store's set when no table maps them).</summary>
-		public System.Collections.Generic.IEnumerable<AuditRecord> AuditRecords { get { return Source<AuditRecord>(); } }
+		/// <summary>The library handler rows (FileRecord11, which 005 names AuditRecord) as a query source: their table (the store's set when no table maps them).</summary>
+		public System.Collections.Generic.IEnumerable<FileRecord11> AuditRecords { get { return Source<FileRecord11>(); } }
 
 		/// <summary>The AudioEntity records as a query source: their table (the store's set when no table maps them).</summary>
 		public System.Collections.Generic.IEnumerable<AudioEntity> AudioEntities { get { return Source<AudioEntity>(); } }
@@ -321,8 +321,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>The FileNode records the context holds, by EntityKey.</summary>
 		public ConcurrentDictionary<string, FileNode> __1794977451 { get { return Store<FileNode>().Index; } }
 
-		/// <summary>The AuditRecord records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<AuditRecord> _1661449052 { get { return Store<AuditRecord>().Read(this); } set { Store<AuditRecord>().Reset(value); } }
+		/// <summary>The library handler rows (FileRecord11, 005's AuditRecord) the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
+		public ConcurrentBag<FileRecord11> _1661449052 { get { return Store<FileRecord11>().Read(this); } set { Store<FileRecord11>().Reset(value); } }
 
 		/// <summary>The ItemContainer records the context holds, by EntityKey.</summary>
 		public ConcurrentDictionary<string, ItemContainer> _329788840 { get { return Store<ItemContainer>().Index; } }
