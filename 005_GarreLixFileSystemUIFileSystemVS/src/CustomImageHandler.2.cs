@@ -12,6 +12,7 @@ using GarreLix.FileSystem.UI.FileSystemVShellDB.Resources;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+    using FolderEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2;
     public partial class CustomImageHandler : DependencyObject, IPagedDocument
     {
         public static readonly DependencyProperty PrefixProperty = DependencyProperty.Register("Prefix", typeof(string), typeof(CustomImageHandler), new UIPropertyMetadata(null));

@@ -13,6 +13,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     using GarreLix.FileSystem.Data.FileSystemVShellDB;
     using GarreLix.FileSystem.Data;
     using GarreLix.FileSystem.UI.FileSystemVShellDB;
+    using FolderEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2;
     
     
     public partial class CustomImageHandler : DependencyObject, IPagedDocument {
@@ -377,13 +378,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
-        public QuerySource<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry> FileSystemQuery {
+        public QuerySource<FolderEntry> FileSystemQuery {
             get {
                 // Same as DatabaseQuery, for FolderEntry, with FileRecords or the sync view's
                 // FolderEntries as source.
-                QuerySource<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry> source = ((this.currentItem != null) 
-                            ? (this.currentItem.DatabaseQuery as QuerySource<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>) 
-                            : (this.SortedItems.First().DatabaseQuery as QuerySource<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>));
+                QuerySource<FolderEntry> source = ((this.currentItem != null) 
+                            ? (this.currentItem.DatabaseQuery as QuerySource<FolderEntry>) 
+                            : (this.SortedItems.First().DatabaseQuery as QuerySource<FolderEntry>));
                 if ((FileRecords != null)) {
                     source.Source = FileRecords;
                 }
@@ -427,15 +428,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
             }
             else {
-                column = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new FileIdPathBinding<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(new string[] { "FileID" }), new ApplicationIdSort<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(false, false, false), 0);
+                column = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new FileIdPathBinding<FolderEntry>(new string[] { "FileID" }), new ApplicationIdSort<FolderEntry>(false, false, false), 0);
                 this.sortedItems.Add(column);
                 keyColumns.Add(column);
-                column = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new ApplicationPathBinding<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(new string[] { "ApplicationID" }), new FileIdSort<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(false, false, false), 1);
+                column = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new ApplicationPathBinding<FolderEntry>(new string[] { "ApplicationID" }), new FileIdSort<FolderEntry>(false, false, false), 1);
                 this.sortedItems.Add(column);
                 keyColumns.Add(column);
-                this.sortedItems.Add(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new CompositeKeyBinding<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(new string[] { "ApplicationID", "FileID" }), new AssocWeightCriterion<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(true, true, false), 2));
-                this.sortedItems.Add(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new CompositeKeyLookupBinding<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(new string[] { "ApplicationID", "FileID" }), new CmdLineParametersCriterion<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(true, false, false), 3));
-                this.sortedItems.Add(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new CompositeKeyGroupBinding<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(new string[] { "ApplicationID", "FileID" }), new CompositeStep<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(true, true, false), 4, true));
+                this.sortedItems.Add(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new CompositeKeyBinding<FolderEntry>(new string[] { "ApplicationID", "FileID" }), new AssocWeightCriterion<FolderEntry>(true, true, false), 2));
+                this.sortedItems.Add(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new CompositeKeyLookupBinding<FolderEntry>(new string[] { "ApplicationID", "FileID" }), new CmdLineParametersCriterion<FolderEntry>(true, false, false), 3));
+                this.sortedItems.Add(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new CompositeKeyGroupBinding<FolderEntry>(new string[] { "ApplicationID", "FileID" }), new CompositeStep<FolderEntry>(true, true, false), 4, true));
             }
         }
         
@@ -544,9 +545,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public void OnDetached() {
         }
         
-        private System.Collections.Generic.IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry> fileRecords = null;
+        private System.Collections.Generic.IEnumerable<FolderEntry> fileRecords = null;
         
-        public System.Collections.Generic.IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry> FileRecords {
+        public System.Collections.Generic.IEnumerable<FolderEntry> FileRecords {
             get {
                 return this.fileRecords;
             }
@@ -593,7 +594,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     d.Prepare();
                     if ((d.IsSaved == false)) {
                         if ((FileSystemSyncView.IsInitialized == false)) {
-                            this.FileSystemQuery.InsertOnSubmit((d.Record as GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry));
+                            this.FileSystemQuery.InsertOnSubmit((d.Record as FolderEntry));
                         }
                         else {
                             this.DatabaseQuery.InsertOnSubmit((d.Record as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14));
@@ -615,7 +616,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // the list.
                     if ((d.IsSaved == true)) {
                         if ((FileSystemSyncView.IsInitialized == false)) {
-                            this.FileSystemQuery.RemoveOnSubmit((d.Record as GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry));
+                            this.FileSystemQuery.RemoveOnSubmit((d.Record as FolderEntry));
                         }
                         else {
                             this.DatabaseQuery.RemoveOnSubmit((d.Record as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14));
@@ -966,7 +967,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 CustomImageHandler.__1339079389 = value;
                 string newVal = null;
                 if ((FileSystemSyncView.IsInitialized == false)) {
-                    newVal = QuerySource<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>.ResetCache(value);
+                    newVal = QuerySource<FolderEntry>.ResetCache(value);
                 }
                 else {
                     newVal = QuerySource<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14>.ResetCache(value);

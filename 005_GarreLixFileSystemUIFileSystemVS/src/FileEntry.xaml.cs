@@ -11,6 +11,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+    using FolderEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2;
     #region class FileItem6
 
     public partial class FileItem6 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged

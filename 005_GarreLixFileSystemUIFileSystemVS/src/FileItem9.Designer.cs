@@ -1,6 +1,7 @@
 using System.Linq;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
+    using FolderEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2;
     public partial class FileItem9 : global::System.Windows.DependencyObject, global::GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged {
         protected static readonly global::System.Windows.DependencyPropertyKey IdentifierProperty = global::System.Windows.DependencyProperty.RegisterReadOnly(
             "Identifier", // Name of the property
@@ -208,9 +209,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
                     if (!global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
                     {
-                        if (value is global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry)
+                        if (value is FolderEntry)
                         {
-                            this.entity = value as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry;
+                            this.entity = value as FolderEntry;
 
                             if ((this.entity != null)) {
                                 this.entity.PropertyChanged += this._delChanged;
@@ -410,7 +411,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             {
                 if (!global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
                     item = new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem9(
-                        new global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry());
+                        new FolderEntry());
                 else
                     item = new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem9(
                         new global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14());
@@ -599,7 +600,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     (Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14).FolderNode = 
                         value.Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord;
                 else
-                    (Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry).FolderNode = 
+                    (Entity as FolderEntry).FolderNode = 
                         value.Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8;                
                 this.folderNode = value;
             }
@@ -615,7 +616,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             set {
                 if (!global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
-                    (Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry).ChildNode = 
+                    (Entity as FolderEntry).ChildNode = 
                         value.DataContext as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8;
                 this.childNode = value;
             }

@@ -13,6 +13,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+    using FolderEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2;
     public class FileListModel3 : DependencyObject, IPageSource
     {
         #region Properties

@@ -8,6 +8,7 @@ using System.Linq;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+    using FolderEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2;
     public partial class FileListPanel : System.Windows.DependencyObject, IPagedDocument
     {
         public void AddPage(IPageSource page)

@@ -8,6 +8,7 @@ using System.Windows.Input;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+	using FolderEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2;
 	public partial class FileListView17 : DependencyObject, IPagedDocument
 	{
 		// Using a DependencyProperty as the backing store for SourcePath.  This enables animation, styling, binding, etc...
@@ -641,12 +642,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// updates to existing items. Keeping that order means both batches are applied in the same
 		/// UI-thread pass.
 		/// </summary>
-		private void OnFolderItemsChanged(Data.FileSystemVShellDB.RecordBase sender, List<Data.FileSystemVShellDB.FolderEntry> items, string tableName)
+		private void OnFolderItemsChanged(Data.FileSystemVShellDB.RecordBase sender, List<FolderEntry> items, string tableName)
 		{
 			if (tableName != "__492322991") return;
 			if (!Dispatcher.CheckAccess())
 			{
-				Dispatcher.Invoke((ListLoadedHandler<Data.FileSystemVShellDB.FolderEntry>)OnFolderItemsChanged, new object[] { sender, items, tableName });
+				Dispatcher.Invoke((ListLoadedHandler<FolderEntry>)OnFolderItemsChanged, new object[] { sender, items, tableName });
 				return;
 			}
 			List<FileItem6> changedItems = new List<FileItem6>();

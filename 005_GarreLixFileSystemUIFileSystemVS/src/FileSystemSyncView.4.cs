@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
+	using FolderEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2;
 	public partial class FileSystemSyncView : System.Windows.DependencyObject {	
 		private void SyncFileItems(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
@@ -184,11 +185,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		private void SyncFolderEntries(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
-			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry> records,
+			System.Collections.Generic.List<FolderEntry> records,
 			string setName
 		){
 			if( !this.Dispatcher.CheckAccess() ){
-				this.Dispatcher.Invoke( new GarreLix.FileSystem.UI.FileSystemVShellDB.ListLoadedHandler<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>( this.SyncFolderEntries ), sender, records, setName );
+				this.Dispatcher.Invoke( new GarreLix.FileSystem.UI.FileSystemVShellDB.ListLoadedHandler<FolderEntry>( this.SyncFolderEntries ), sender, records, setName );
 				return;
 			}
 			var items = new System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6>();

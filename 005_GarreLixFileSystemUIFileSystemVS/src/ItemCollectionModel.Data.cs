@@ -25,6 +25,7 @@ using System.Xml.Serialization;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+    using FolderEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2;
     public partial class ItemCollectionModel : DependencyObject, IPageSource
     {
         /// <summary>
@@ -120,7 +121,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         public IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14> RelatedRecords = null;
-        public IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry> DetailRecords = null;
+        public IEnumerable<FolderEntry> DetailRecords = null;
         public GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2 DataSource = null;
 
         private NotifyCollectionChangedEventHandler _collectionChangedHandler;

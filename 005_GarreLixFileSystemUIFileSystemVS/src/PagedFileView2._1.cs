@@ -12,6 +12,7 @@ using GarreLix.FileSystem.UI.FileSystemVShellDB.Resources;
 using System.Linq.Expressions;
 using System.Collections.ObjectModel;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
+	using FolderEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2;
 	/** <summary>
 Paged data source for the file list views.
 </summary> **/

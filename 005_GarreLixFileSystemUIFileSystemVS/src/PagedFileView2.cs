@@ -7,6 +7,7 @@ using System.Windows.Threading;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
+	using FolderEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2;
 	public partial class PagedFileView2: DependencyObject, IPagedDocument {
 		ObservableCollection<ItemCollectionModel> loadedPages;
 		ObservableCollection<ItemCollectionModel> cachePages;

@@ -26,7 +26,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void ImportChangedHandler(RecordBase sender, List<FileRecord11> items, string setName);
 	public delegate void FileImageLoader(RecordBase sender, List<FileEntry14> items, string setName);
 	public delegate void FileImageSorter(RecordBase sender, ref List<FileEntry14> items, string setName);
-	public delegate void DeleteHandler(RecordBase sender, List<FolderEntry> items, string setName);
+	public delegate void DeleteHandler(RecordBase sender, List<FileRecord2> items, string setName);
 	public delegate void DataChangedHandler(RecordBase sender, List<ApplicationRecord> items, string setName);
 	public delegate void DataRefreshHandler(RecordBase sender, ref List<ApplicationRecord> items, string setName);
 	public delegate void DataSavedHandler(RecordBase sender, List<FileRecord8> items, string setName);
@@ -121,7 +121,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the ApplicationEntry records after SubmitChanges has updated them.</summary>
 		public static event DataUpdatedHandler DataUpdated { add { Listen(ContextEventKind.Updated, value); } remove { Unlisten(ContextEventKind.Updated, value); } }
 
-		/// <summary>Raised with the FolderEntry records before SubmitChanges deletes them.</summary>
+		/// <summary>Raised with the custom image handler rows (FileRecord2, 005's FolderEntry) before SubmitChanges deletes them.</summary>
 		public static event DeleteHandler Deleting { add { Listen(ContextEventKind.Deleting, value); } remove { Unlisten(ContextEventKind.Deleting, value); } }
 
 		/// <summary>Raised with the DataRecord3 records after SubmitChanges has deleted them.</summary>
@@ -145,7 +145,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the ItemEntry records while a record set of the context loads them from their table, before it holds them.</summary>
 		public static event EntriesLoadingHandler EntriesLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
 
-		/// <summary>Raised with the FolderEntry records before SubmitChanges deletes them.</summary>
+		/// <summary>Raised with the custom image handler rows (FileRecord2, 005's FolderEntry) before SubmitChanges deletes them.</summary>
 		public static event DeleteHandler EntryDeleting { add { Listen(ContextEventKind.Deleting, value); } remove { Unlisten(ContextEventKind.Deleting, value); } }
 
 		/// <summary>Raised with the ColumnDescriptor records when they are taken out of a record set of the context.</summary>

@@ -16,7 +16,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>A row of FileSys.FileCustomImageHandler, as PagedFileView2, CustomImageHandler and FileItem9 read it.</summary>
 	[Table(Name="FileSys.[FileCustomImageHandler]")]
-	public class FileRecord2 : FileCustomImageHandler
+	public partial class FileRecord2 : FileCustomImageHandler
 	{
 		[Column(Name="[ApplicationID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string ApplicationId { get { return base.ApplicationId; } set { base.ApplicationId = value; } }
