@@ -40,7 +40,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System.ComponentModel;
 	using System.Runtime.Serialization;
 
-	public abstract class StoreBase : ScriptibleEntity
+	public abstract partial class StoreBase : ScriptibleEntity
     {
 
 		public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;

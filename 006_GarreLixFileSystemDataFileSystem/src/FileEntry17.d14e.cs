@@ -6,7 +6,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// the record (so the record's change is not copied back), NeedsRefresh to have its cached nodes built
 	/// again, and the hidden and pinned marks. No column holds them.
 	/// </summary>
-	public partial class FileEntry17
+	public abstract partial class StoreBase
 	{
 		private bool isDeferred;
 		private bool needsRefresh;

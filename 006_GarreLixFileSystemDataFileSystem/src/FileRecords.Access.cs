@@ -113,7 +113,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>A row of Access.SecurityStorage as SecurityStorageViewModel reads it: its columns under their hidden
 	/// descriptor names, and its domains and log entries with their load flags under the view model's names.</summary>
 	[Table(Name="Access.[SecurityStorage]")]
-	public class ShellEdge : SecurityStorage2
+	public partial class ShellEdge : SecurityStorage2
 	{
 		[Column(Name="[StoreID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string StoreId { get { return base.StoreId; } set { base.StoreId = value; } }

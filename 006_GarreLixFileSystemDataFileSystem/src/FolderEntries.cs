@@ -436,20 +436,21 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A security storage (SecurityStorage). Its storage view model reads its sixteen columns in table
+	/// A security storage (StoreBase: SecurityStorage and SecurityStorage2, both FileEntry17). Its storage view
+	/// model reads its sixteen columns in table
 	/// order under these names: Key = StoreID, Description = AccntSysID, Path = ApplCntxtID,
 	/// IsVisible = AllocationFailed, IsReadOnly = IsStoreActive, IsSecure = IsUpdatePending,
 	/// Domain = StoreEntry, PrimaryName = StoreEntryDisplay, Category = StoreEntryKind,
 	/// Scope = StoreEntryKindDispl, SecondaryName = StoreName, IsAllowed = IsDefaultStore,
 	/// IsDenied = IsStoreAvailable, Source = StorePath, Target = StoreRoot, Note = TempFilePath.
 	/// </summary>
-	public partial class FileEntry17 : SecurityStorage
+	public abstract partial class StoreBase : FileEntry17
 	{
 		public string Key { get { return this.StoreId; } set { this.StoreId = value; } }
 		public string Description { get { return this.AccountSystemId; } set { this.AccountSystemId = value; } }
 		public string Path { get { return this.ApplicationContextId; } set { this.ApplicationContextId = value; } }
 		public bool IsVisible { get { return this.AllocationFailed; } set { this.AllocationFailed = value; } }
-		public new bool IsReadOnly { get { return this.IsStoreActive; } set { this.IsStoreActive = value; } }
+		public bool IsReadOnly { get { return this.IsStoreActive; } set { this.IsStoreActive = value; } }
 		public bool IsSecure { get { return this.IsUpdatePending; } set { this.IsUpdatePending = value; } }
 		public string Domain { get { return this.StoreEntry; } set { this.StoreEntry = value; } }
 		public string PrimaryName { get { return this.StoreEntryDisplay; } set { this.StoreEntryDisplay = value; } }
