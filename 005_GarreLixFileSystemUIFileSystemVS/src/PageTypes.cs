@@ -193,8 +193,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public ObservableCollection<FileItem2> SelectedItems { get; set; }
 		public int SlotIndex { get; set; }
 		public PageSlotState[] SlotStates { get; set; } = new PageSlotState[7];
-		public FileEntity LastEntity { get; set; }
-		public System.Collections.Generic.IEnumerable<FileEntity> PendingEntities { get; set; }
+		public GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry LastEntity { get; set; }
+		public System.Collections.Generic.IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry> PendingEntities { get; set; }
 	}
 
 	/// <summary>

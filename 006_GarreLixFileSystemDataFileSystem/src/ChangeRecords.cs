@@ -203,12 +203,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// The record an entry view model (005's FileEntryViewModel3) edits, and the policy entry it has open.
+	/// The file (FileEntity3) an entry view model (005's FileEntryViewModel3) edits before the hub is
+	/// initialized, and the policy entry it has open.
 	/// </summary>
-	public class IFileQuerySource : TableRecord
+	public class IFileQuerySource : FileEntity3
 	{
 		private PolicyEntry currentNode;
 
-		public PolicyEntry CurrentNode { get { return this.currentNode; } set { this.SetValue(ref this.currentNode, value, "CurrentNode"); } }
+		public PolicyEntry CurrentNode { get { return this.currentNode; } set { if (this.currentNode != value) { this.RaisePropertyChanging(); this.currentNode = value; this.RaisePropertyChanged("CurrentNode"); } } }
 	}
 }
