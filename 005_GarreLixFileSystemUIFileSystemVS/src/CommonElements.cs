@@ -13,6 +13,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	using GarreLix.FileSystem.Data.FileSystemVShellDB;
 	using GarreLix.FileSystem.Data;
 	using System.Windows.Input;
+	using FolderItem = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource;
 
 
 

@@ -9,6 +9,7 @@ using System.Linq;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     using FolderEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2;
+    using FolderItem = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource;
     public partial class FileListPanel : System.Windows.DependencyObject, IPagedDocument
     {
         public void AddPage(IPageSource page)

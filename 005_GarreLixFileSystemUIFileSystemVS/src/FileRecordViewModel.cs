@@ -9,6 +9,7 @@ using System.Windows.Threading;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+    using FolderItem = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource;
     /// <summary>
     /// This object wraps a file record entity and keeps its values in sync with the bindable properties of the view.
     /// </summary>     
@@ -231,9 +232,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // handler.
                 if (!FileSystemSyncView.IsInitialized)
                 {
-                    if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem)
+                    if (value is FolderItem)
                     {
-                        _entity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem;
+                        _entity = value as FolderItem;
                         if (_entity != null) _entity.PropertyChanged += _delChanged;
                         BindEntity(_entity);
                     }
@@ -455,7 +456,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The entity type depends on the same initialization mode as the Entity setter. A
                 // value of the wrong type is stored as null through the as cast.
                 if (!FileSystemSyncView.IsInitialized)
-                    (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem).RecordNode = value.Entity as FileRecord8;
+                    (Entity as FolderItem).RecordNode = value.Entity as FileRecord8;
                 else
                     (Entity as FileRecord24).RecordNode = value.Entity as ApplicationRecord;
                 _recordNode = value;
@@ -478,7 +479,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The link is written into the entity only before initialization; afterwards the
                 // item is only cached.
                 if (!FileSystemSyncView.IsInitialized)
-                    (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem).FileIdRecord = value.Entity as FileIdOnlyRecord;
+                    (Entity as FolderItem).FileIdRecord = value.Entity as FileIdOnlyRecord;
                 _folderItem = value;
             }
         }
@@ -699,7 +700,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (!fastInsert)
             {
                 if (!FileSystemSyncView.IsInitialized)
-                    viewModel = new FileRecordViewModel(new GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem());
+                    viewModel = new FileRecordViewModel(new FolderItem());
                 else
                     viewModel = new FileRecordViewModel(new FileRecord24());
                 viewModel.IsEnabled = false;

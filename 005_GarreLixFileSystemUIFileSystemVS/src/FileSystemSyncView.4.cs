@@ -7,6 +7,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	using FolderEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2;
+	using FolderItem = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource;
 	public partial class FileSystemSyncView : System.Windows.DependencyObject {	
 		private void SyncFileItems(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
@@ -111,11 +112,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		private void SyncFolderItems(
 			GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase sender,			
-			System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem> records,
+			System.Collections.Generic.List<FolderItem> records,
 			string setName
 		){
 			if( !this.Dispatcher.CheckAccess() ){
-				this.Dispatcher.Invoke( new GarreLix.FileSystem.UI.FileSystemVShellDB.ListLoadedHandler<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem>( this.SyncFolderItems ), sender, records, setName );
+				this.Dispatcher.Invoke( new GarreLix.FileSystem.UI.FileSystemVShellDB.ListLoadedHandler<FolderItem>( this.SyncFolderItems ), sender, records, setName );
 				return;
 			}
 			var items = new System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.ListItem2>();

@@ -9,6 +9,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     using System.Windows;
     using System.Windows.Threading;
     using System.Xml.XPath;
+    using FolderItem = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource;
     /// <summary>
 	/// Wraps a data record so that it can be bound to and displayed by the UI layer.
     /// </summary>
@@ -306,9 +307,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // record. Afterwards, only a FileRecord24 is taken.
                 if (!GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
                 {
-                    if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem)
+                    if (value is FolderItem)
                     {
-                        entity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem;
+                        entity = value as FolderItem;
                         if (entity != null)
                             entity.PropertyChanged += _delChanged;
                         BindEntity(entity);
@@ -497,7 +498,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (!empty)
 			{
 				if (!GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
-				    item = new GarreLix.FileSystem.UI.FileSystemVShellDB.ListItem2(new GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem());
+				    item = new GarreLix.FileSystem.UI.FileSystemVShellDB.ListItem2(new FolderItem());
 				else
 					item = new GarreLix.FileSystem.UI.FileSystemVShellDB.ListItem2(new GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord24());
 				item.IsActive = false;
@@ -802,7 +803,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set
 			{
 				if (!GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
-					(Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem).File = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8;
+					(Entity as FolderItem).File = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8;
 				else
 					(Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord24).File = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord;
 				file = value;

@@ -16,6 +16,7 @@ using Expression = System.Linq.Expressions.Expression;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+    using FolderItem = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource;
     public partial class PagedFileView : DependencyObject, IPagedDocument
     {
         private int pageSize = 10;

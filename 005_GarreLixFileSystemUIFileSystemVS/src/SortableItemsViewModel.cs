@@ -10,6 +10,7 @@ using System.Collections.Specialized;
 using System.Collections;
 using System.Collections.Generic;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
+using FolderItem = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource;
 public class SortableItemsViewModel : DependencyObject, IPageSource {
 	// Static methods
 	public static void Reset ()
@@ -25,7 +26,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 	 collectionChangedHandler;
 	private ReferenceChainHost document = null;
 	public IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord24> Records = null;
-	public IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem> Details = null;
+	public IEnumerable<FolderItem> Details = null;
 	public GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource Options = null;
 	private SortDirection[] currentDirections = new SortDirection [7];
 	public SortDirection[] DefaultDirections = new SortDirection [7];

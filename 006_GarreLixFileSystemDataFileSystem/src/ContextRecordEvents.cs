@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void AlertChangedHandler(RecordBase sender, List<FileRecord16> items, string setName);
 	public delegate void ShareChangedHandler(RecordBase sender, List<FileRecord24> items, string setName);
 	public delegate void UserChangedHandler(RecordBase sender, ref List<FileRecord24> items, string setName);
-	public delegate void RoleChangedHandler(RecordBase sender, List<FolderItem> items, string setName);
+	public delegate void RoleChangedHandler(RecordBase sender, List<FileRecordSource> items, string setName);
 	public delegate void AuditChangedHandler(RecordBase sender, List<ForeignRecord> items, string setName);
 	public delegate void QuotaChangedHandler(RecordBase sender, ref List<ForeignRecord> items, string setName);
 	public delegate void BackupChangedHandler(RecordBase sender, List<FileRecord28> items, string setName);
@@ -271,10 +271,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the DataRecord3 records when a dropped record set of the context is read again and has reloaded them.</summary>
 		public static event ContextRefreshHandler RecordsRefreshed { add { Listen(ContextEventKind.Refreshed, value); } remove { Unlisten(ContextEventKind.Refreshed, value); } }
 
-		/// <summary>Raised with the FolderItem records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		/// <summary>Raised with the custom data handler rows (FileRecordSource, 005's FolderItem) after SubmitChanges has written them (inserted, updated or deleted).</summary>
 		public static event RoleChangedHandler RoleChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
 
-		/// <summary>Raised with the FolderItem records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		/// <summary>Raised with the custom data handler rows (FileRecordSource, 005's FolderItem) after SubmitChanges has written them (inserted, updated or deleted).</summary>
 		public static event RoleChangedHandler RolesChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
 
 		/// <summary>Raised with the FileRecord24 records after SubmitChanges has written them (inserted, updated or deleted).</summary>

@@ -187,7 +187,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>A row of FileSys.FileCustomDataHandler (FileRecordViewModel, ListItem2, BackupPageView). Its two views
 	/// name AssocWeight, CmdLineParameters and RunAsAdmin Scale, Label and IsChecked, and Weight, Note and Flag.</summary>
 	[Table(Name="FileSys.[FileCustomDataHandler]")]
-	public class FileRecordSource : FileCustomDataHandler
+	public partial class FileRecordSource : FileCustomDataHandler
 	{
 		[Column(Name="[ApplicationID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string ApplicationId { get { return base.ApplicationId; } set { base.ApplicationId = value; } }

@@ -329,17 +329,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public NoteRecord PageRoot { get { return this.ParentFolderRef; } set { this.ParentFolderRef = value; } }
 	}
 
-	/// <summary>The DataContract twin of LegacyFolderRecord (FolderEntryAccount).</summary>
-	public partial class FileEntry11 : FolderEntryAccount
+	/// <summary>The twin of LegacyFolderRecord that the views take once the hub is initialized: a FileRecord17 row
+	/// (its key and base path under their hidden names come from there) with the account and folder link of
+	/// the other forms (AccessAccount, FolderLink) that those views hand it. No column holds the two links.</summary>
+	public partial class FileEntry11 : FileRecord17
 	{
-		public AccessAccount Parent { get { return this.EntryRef; } set { this.EntryRef = value; } }
-		public FolderLink PageRoot { get { return this.ParentFolderRef; } set { this.ParentFolderRef = value; } }
+		private AccessAccount parent;
+		private FolderLink pageRoot;
 
-		/// <summary>AssocID.</summary>
-		public string __661386167 { get { return this.AssocId; } set { this.AssocId = value; } }
-
-		/// <summary>BasePath.</summary>
-		public string _462153490 { get { return this.BasePath; } set { this.BasePath = value; } }
+		public AccessAccount Parent { get { return this.parent; } set { if (this.parent != value) { this.RaisePropertyChanging(); this.parent = value; this.RaisePropertyChanged("Parent"); } } }
+		public FolderLink PageRoot { get { return this.pageRoot; } set { if (this.pageRoot != value) { this.RaisePropertyChanging(); this.pageRoot = value; this.RaisePropertyChanged("PageRoot"); } } }
 	}
 
 	/// <summary>
