@@ -714,11 +714,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>
 	/// An audio stream file (FileSys.FileAudioStream) as the audio lists sort and filter it: FileAudioStream2
-	/// under the property names the filters give its columns (each the field whose data member is that
-	/// column), and the date, flag and artwork the lists show.
+	/// (through FileEntry12, the audio stream with custom handlers, which the lists cast to it) under the
+	/// property names the filters give its columns (each the field whose data member is that column), and the
+	/// date, flag and artwork the lists show.
 	/// </summary>
 	[Table(Name="FileSys.[FileAudioStream]")]
-	public partial class AudioRecord : FileAudioStream2
+	public partial class AudioRecord : FileEntry12
 	{
 		[Column(Name="[FileID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public new string __390303800
