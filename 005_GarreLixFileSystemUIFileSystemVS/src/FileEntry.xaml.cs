@@ -620,7 +620,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 if (FileSystemSyncView.IsInitialized)
-                    (Entity as FileEntry14).FolderNode = value.DataContext as FileEntry9;
+                    (Entity as FileEntry14).FolderNode = value.DataContext as Data.FileSystemVShellDB.FileEntry9;
                 m_FileNameModel = value;
             }
         }
