@@ -1768,22 +1768,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this.SetValue(ref this.__2045809573Value, value, "__2045809573"); }
 		}
 
-		private LegacyAccessRoleRecord parentItem;
-		public LegacyAccessRoleRecord ParentItem
+		private AccessRoleRecord parentItem;
+		public AccessRoleRecord ParentItem
 		{
 			get { return this.parentItem; }
 			set { this.SetValue(ref this.parentItem, value, "ParentItem"); }
 		}
 
-		private FileRecord25 aliasItem;
-		public FileRecord25 AliasItem
+		private CacheItem aliasItem;
+		public CacheItem AliasItem
 		{
 			get { return this.aliasItem; }
 			set { this.SetValue(ref this.aliasItem, value, "AliasItem"); }
 		}
 
-		private FileItem2 pathItem;
-		public FileItem2 PathItem
+		private FolderItem2 pathItem;
+		public FolderItem2 PathItem
 		{
 			get { return this.pathItem; }
 			set { this.SetValue(ref this.pathItem, value, "PathItem"); }

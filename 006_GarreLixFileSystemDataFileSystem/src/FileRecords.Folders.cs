@@ -305,9 +305,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public EntitySet<Folder2> _1168290737 { get { return LinkedPermissions; } }
 		public bool _723439887 { get { return _f_723439887; } set { if (_f_723439887 != value) { SendPropertyChanging(); _f_723439887 = value; SendPropertyChanged("_723439887"); } } }
 		public bool RefreshFolders { get { return _723439887; } set { _723439887 = value; } }
-		public EntryCategory Files { get { return Category3; } set { Category3 = value; } }
-		public FileSystemTypeRecord Folders2 { get { return FileSys; } set { FileSys = value; } }
-		public RemoteSite2 Attachments { get { return Site; } set { Site = value; } }
+		// The category, file system type and site records the view model found for the entry by its keys (005
+		// hands them the records its category, type and site views list, which no association of this row takes).
+		private CategoryLegacyRecord _files;
+		private ApiTokenEntry _folders2;
+		private LegacyRemoteSiteRecord _attachments;
+		public CategoryLegacyRecord Files { get { return _files; } set { if (_files != value) { SendPropertyChanging(); _files = value; SendPropertyChanged("Files"); } } }
+		public ApiTokenEntry Folders2 { get { return _folders2; } set { if (_folders2 != value) { SendPropertyChanging(); _folders2 = value; SendPropertyChanged("Folders2"); } } }
+		public LegacyRemoteSiteRecord Attachments { get { return _attachments; } set { if (_attachments != value) { SendPropertyChanging(); _attachments = value; SendPropertyChanged("Attachments"); } } }
 	}
 
 	/// <summary>A folder entry (FileSys.FolderEntry, the [DataContract] FolderEntry) as FileSystemViewModel and
@@ -327,9 +332,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public CacheItem _1243042837 { get { return ParentFolder as CacheItem; } }
 		public IEnumerable<FileSystemItem> _907939417 { get { return FileNodes; } }
 		public FolderEntry Parent { get { return ParentFolder; } set { ParentFolder = value; } }
-		public CategoryEntry Files { get { return Site; } set { Site = value; } }
-		public FileSystemFolder Folders2 { get { return Category2; } set { Category2 = value; } }
-		public RemoteSite Attachments { get { return Drive; } set { Drive = value; } }
+		// The category, file system type and site records the view model found for the entry by its keys (see
+		// FileRecord25).
+		private CategoryRecord _files;
+		private FileSysTypeRecord _folders2;
+		private RemoteSiteRecord _attachments;
+		public CategoryRecord Files { get { return _files; } set { if (_files != value) { RaisePropertyChanging(); _files = value; RaisePropertyChanged("Files"); } } }
+		public FileSysTypeRecord Folders2 { get { return _folders2; } set { if (_folders2 != value) { RaisePropertyChanging(); _folders2 = value; RaisePropertyChanged("Folders2"); } } }
+		public RemoteSiteRecord Attachments { get { return _attachments; } set { if (_attachments != value) { RaisePropertyChanging(); _attachments = value; RaisePropertyChanged("Attachments"); } } }
 		public EntitySet<AccessSecurityRecord> AccessSecurities { get { return AccessSecurity; } set { AccessSecurity = value; } }
 		public EntitySet<AccessSecurityRecord> ExtAccessSecurities { get { return ExtAccessSecurity; } set { ExtAccessSecurity = value; } }
 		public EntitySet<FileNode> ExtFolderFileNodes { get { return FileNodes; } set { FileNodes = value; } }
