@@ -704,7 +704,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// The node's record is converted with as to the parent type of the current mode,
 				// so a record of another type is stored as null.
-				if (!FileSystemSyncView.IsInitialized) (Entity as FileRecord27).ParentNode = value.Entity as Data.FileSystemVShellDB.FolderNode; else (Entity as FileRecordV2).ParentNode = value.Entity as FileNode;
+				if (!FileSystemSyncView.IsInitialized) (Entity as FileRecord27).ParentNode = value.Entity as Data.FileSystemVShellDB.FolderNode; else (Entity as FileRecordV2).ParentNode = value.Entity as Data.FileSystemVShellDB.FileNode;
 				parentNode = value;
 			}
 		}

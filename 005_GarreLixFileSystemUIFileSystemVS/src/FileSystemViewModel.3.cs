@@ -546,7 +546,7 @@ public partial class FileSystemViewModel : DependencyObject,  IDocumentEntity, S
 
 		if(FileSystemSyncView.IsInitialized)
 		{
-			extFileImages.DataSource = (Source as CacheItem).FileNodes.Where(d => d is FileEntry9).Select(d => d as FileEntry9);
+			extFileImages.DataSource = (Source as CacheItem).FileNodes.Where(d => d is Data.FileSystemVShellDB.FileEntry9).Select(d => d as Data.FileSystemVShellDB.FileEntry9);
 		}
 		extFileImages.Reload ();
 	}
