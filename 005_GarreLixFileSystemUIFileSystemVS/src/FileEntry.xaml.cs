@@ -11,6 +11,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+    using FolderEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord2;
     #region class FileItem6
 
     public partial class FileItem6 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
@@ -619,7 +620,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 if (FileSystemSyncView.IsInitialized)
-                    (Entity as FileEntry14).FolderNode = value.DataContext as FileEntry9;
+                    (Entity as FileEntry14).FolderNode = value.DataContext as Data.FileSystemVShellDB.FileEntry9;
                 m_FileNameModel = value;
             }
         }

@@ -17,16 +17,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void AlertChangedHandler(RecordBase sender, List<FileRecord16> items, string setName);
 	public delegate void ShareChangedHandler(RecordBase sender, List<FileRecord24> items, string setName);
 	public delegate void UserChangedHandler(RecordBase sender, ref List<FileRecord24> items, string setName);
-	public delegate void RoleChangedHandler(RecordBase sender, List<FolderItem> items, string setName);
+	public delegate void RoleChangedHandler(RecordBase sender, List<FileRecordSource> items, string setName);
 	public delegate void AuditChangedHandler(RecordBase sender, List<ForeignRecord> items, string setName);
 	public delegate void QuotaChangedHandler(RecordBase sender, ref List<ForeignRecord> items, string setName);
 	public delegate void BackupChangedHandler(RecordBase sender, List<FileRecord28> items, string setName);
 	public delegate void FileLoader(RecordBase sender, List<ColumnDescriptor> items, string setName);
 	public delegate void ExportChangedHandler(RecordBase sender, ref List<ColumnDescriptor> items, string setName);
-	public delegate void ImportChangedHandler(RecordBase sender, List<AuditRecord> items, string setName);
+	public delegate void ImportChangedHandler(RecordBase sender, List<FileRecord11> items, string setName);
 	public delegate void FileImageLoader(RecordBase sender, List<FileEntry14> items, string setName);
 	public delegate void FileImageSorter(RecordBase sender, ref List<FileEntry14> items, string setName);
-	public delegate void DeleteHandler(RecordBase sender, List<FolderEntry> items, string setName);
+	public delegate void DeleteHandler(RecordBase sender, List<FileRecord2> items, string setName);
 	public delegate void DataChangedHandler(RecordBase sender, List<ApplicationRecord> items, string setName);
 	public delegate void DataRefreshHandler(RecordBase sender, ref List<ApplicationRecord> items, string setName);
 	public delegate void DataSavedHandler(RecordBase sender, List<FileRecord8> items, string setName);
@@ -121,7 +121,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the ApplicationEntry records after SubmitChanges has updated them.</summary>
 		public static event DataUpdatedHandler DataUpdated { add { Listen(ContextEventKind.Updated, value); } remove { Unlisten(ContextEventKind.Updated, value); } }
 
-		/// <summary>Raised with the FolderEntry records before SubmitChanges deletes them.</summary>
+		/// <summary>Raised with the custom image handler rows (FileRecord2, 005's FolderEntry) before SubmitChanges deletes them.</summary>
 		public static event DeleteHandler Deleting { add { Listen(ContextEventKind.Deleting, value); } remove { Unlisten(ContextEventKind.Deleting, value); } }
 
 		/// <summary>Raised with the DataRecord3 records after SubmitChanges has deleted them.</summary>
@@ -145,7 +145,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the ItemEntry records while a record set of the context loads them from their table, before it holds them.</summary>
 		public static event EntriesLoadingHandler EntriesLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
 
-		/// <summary>Raised with the FolderEntry records before SubmitChanges deletes them.</summary>
+		/// <summary>Raised with the custom image handler rows (FileRecord2, 005's FolderEntry) before SubmitChanges deletes them.</summary>
 		public static event DeleteHandler EntryDeleting { add { Listen(ContextEventKind.Deleting, value); } remove { Unlisten(ContextEventKind.Deleting, value); } }
 
 		/// <summary>Raised with the ColumnDescriptor records when they are taken out of a record set of the context.</summary>
@@ -232,7 +232,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the FileEntry14 records while a record set of the context loads them, to be put in order before it holds them.</summary>
 		public static event FileImageSorter ImagesSorting { add { Listen(ContextEventKind.Sorting, value); } remove { Unlisten(ContextEventKind.Sorting, value); } }
 
-		/// <summary>Raised with the AuditRecord records when they are taken into a record set of the context.</summary>
+		/// <summary>Raised with the library handler rows (FileRecord11, 005's AuditRecord) when they are taken into a record set of the context.</summary>
 		public static event ImportChangedHandler ImportChanged { add { Listen(ContextEventKind.Imported, value); } remove { Unlisten(ContextEventKind.Imported, value); } }
 
 		/// <summary>Raised with the EntryRecord records after SubmitChanges has written them (inserted, updated or deleted).</summary>
@@ -271,10 +271,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the DataRecord3 records when a dropped record set of the context is read again and has reloaded them.</summary>
 		public static event ContextRefreshHandler RecordsRefreshed { add { Listen(ContextEventKind.Refreshed, value); } remove { Unlisten(ContextEventKind.Refreshed, value); } }
 
-		/// <summary>Raised with the FolderItem records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		/// <summary>Raised with the custom data handler rows (FileRecordSource, 005's FolderItem) after SubmitChanges has written them (inserted, updated or deleted).</summary>
 		public static event RoleChangedHandler RoleChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
 
-		/// <summary>Raised with the FolderItem records after SubmitChanges has written them (inserted, updated or deleted).</summary>
+		/// <summary>Raised with the custom data handler rows (FileRecordSource, 005's FolderItem) after SubmitChanges has written them (inserted, updated or deleted).</summary>
 		public static event RoleChangedHandler RolesChanged { add { Listen(ContextEventKind.Changed, value); } remove { Unlisten(ContextEventKind.Changed, value); } }
 
 		/// <summary>Raised with the FileRecord24 records after SubmitChanges has written them (inserted, updated or deleted).</summary>

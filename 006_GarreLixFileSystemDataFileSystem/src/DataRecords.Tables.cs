@@ -917,12 +917,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A security storage (Access.SecurityStorage) in the form the storage view models read: FileEntry17
+	/// A security storage (Access.SecurityStorage) in the form the storage view models read: a FileEntry17
 	/// (SecurityStorage) under the property names the resource descriptors give its columns, with its domains,
 	/// log entries, root and the change flags of its sets.
 	/// </summary>
 	[Table(Name="Access.[SecurityStorage]")]
-	public partial class RecordEntry : FileEntry17
+	public partial class RecordEntry : SecurityStorage
 	{
 		[Column(Name="[StoreID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _1422317499
@@ -1768,22 +1768,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this.SetValue(ref this.__2045809573Value, value, "__2045809573"); }
 		}
 
-		private LegacyAccessRoleRecord parentItem;
-		public LegacyAccessRoleRecord ParentItem
+		private AccessRoleRecord parentItem;
+		public AccessRoleRecord ParentItem
 		{
 			get { return this.parentItem; }
 			set { this.SetValue(ref this.parentItem, value, "ParentItem"); }
 		}
 
-		private FileRecord25 aliasItem;
-		public FileRecord25 AliasItem
+		private CacheItem aliasItem;
+		public CacheItem AliasItem
 		{
 			get { return this.aliasItem; }
 			set { this.SetValue(ref this.aliasItem, value, "AliasItem"); }
 		}
 
-		private FileItem2 pathItem;
-		public FileItem2 PathItem
+		private FolderItem2 pathItem;
+		public FolderItem2 PathItem
 		{
 			get { return this.pathItem; }
 			set { this.SetValue(ref this.pathItem, value, "PathItem"); }

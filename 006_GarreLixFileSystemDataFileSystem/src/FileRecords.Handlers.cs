@@ -16,7 +16,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>A row of FileSys.FileCustomImageHandler, as PagedFileView2, CustomImageHandler and FileItem9 read it.</summary>
 	[Table(Name="FileSys.[FileCustomImageHandler]")]
-	public class FileRecord2 : FileCustomImageHandler
+	public partial class FileRecord2 : FileCustomImageHandler
 	{
 		[Column(Name="[ApplicationID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string ApplicationId { get { return base.ApplicationId; } set { base.ApplicationId = value; } }
@@ -104,7 +104,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>A row of FileSys.FileLibraryHandler, as ChainHost, FileLibraryViewModel, FileEntry3 and EntryWrapper read it.</summary>
 	[Table(Name="FileSys.[FileLibraryHandler]")]
-	public class FileRecord11 : FileLibraryHandler2
+	public partial class FileRecord11 : FileLibraryHandler2
 	{
 		[Column(Name="[ApplicationID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string ApplicationID { get { return base.ApplicationID; } set { base.ApplicationID = value; } }
@@ -201,7 +201,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>A row of FileSys.FileCustomDataHandler (FileRecordViewModel, ListItem2, BackupPageView). Its two views
 	/// name AssocWeight, CmdLineParameters and RunAsAdmin Scale, Label and IsChecked, and Weight, Note and Flag.</summary>
 	[Table(Name="FileSys.[FileCustomDataHandler]")]
-	public class FileRecordSource : FileCustomDataHandler
+	public partial class FileRecordSource : FileCustomDataHandler
 	{
 		[Column(Name="[ApplicationID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public override string ApplicationId { get { return base.ApplicationId; } set { base.ApplicationId = value; } }
