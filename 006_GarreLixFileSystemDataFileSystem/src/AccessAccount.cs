@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// itself and its children into AccessAccount2 records attached to a data context.
 	/// </summary>
 	[DataContract(Name = "AccessAccount")]
-	public class AccessAccount : AccessAccountBase, INotifyPropertyChanging, INotifyPropertyChanged
+	public class AccessAccount : FileEntity2, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		
 		/// <summary>

@@ -283,7 +283,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// The folder entry rows of both layouts (FolderEntry and FolderEntry2, FileSys.FolderEntry), which the
 	/// folder catalogue hands on as one kind of record.
 	/// </summary>
-	public abstract class FolderRowBase : RecordBase
+	public abstract partial class FolderRowBase : RecordBase
 	{
 	}
 

@@ -9,7 +9,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System.Linq;
 	using System.Linq.Expressions;
 	[Table(Name="Access.[AccessAccount]")]
-	public class AccessAccount2 : AccessAccountBase, INotifyPropertyChanging, INotifyPropertyChanged
+	public class AccessAccount2 : FileEntity2, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		private System.ComponentModel.PropertyChangingEventHandler propertyChanging;
 		private System.ComponentModel.PropertyChangedEventHandler propertyChanged;

@@ -414,10 +414,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An access account (AccessAccount) as the account lists query it: its AccountID, AccountName,
-	/// AccountQuota, IsLoggedIn and NameOfUser under the names the lists sort and filter by.
+	/// An access account as the account lists query it: its AccountID, AccountName, AccountQuota,
+	/// IsLoggedIn and NameOfUser under the names the lists sort and filter by. Both account records
+	/// (AccessAccount2, the [Table] row, and AccessAccount, its DataContract twin) derive from it, since
+	/// one account view pages either.
 	/// </summary>
-	public partial class FileEntity2 : AccessAccount
+	public abstract partial class FileEntity2 : AccessAccountBase
 	{
 		/// <summary>AccountID.</summary>
 		public string __167441585 { get { return this.AccountID; } set { this.AccountID = value; } }
