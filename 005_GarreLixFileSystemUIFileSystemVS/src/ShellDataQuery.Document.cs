@@ -13,7 +13,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// ShellDataQuery's document part, in the shape of its twin FileListPanel (the same tables: the
 	/// application records, ApplicationRecord, once the sync view is initialized, the file handler
-	/// records, FileRecord8, before): the paged list of the file handler wrappers (FileChangeWrapper) in
+	/// records before: FileRecord8, or the application rows of either layout (SecurityEntryBase) that a
+	/// file's handlers hand over): the paged list of the file handler wrappers (FileChangeWrapper) in
 	/// SortableItemList13 pages, its column nodes, the hub's add/update entry points, the wrapper lookup
 	/// by ID and the IPagedDocument members, under the names its wrappers and hosts call them by.
 	/// </summary>
@@ -40,7 +41,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private ObservableCollection<SortableItemList13> cachedPages;
 		private List<FileNode> nodeList = null;
 		private FileNode rootNode = null;
-		private IEnumerable<FileRecord8> fileSource = null;
+		private IEnumerable<SecurityEntryBase> fileSource = null;
+		/// <summary>
+		/// The records of each page that keeps only its records, before the sync view is initialized: the
+		/// application rows of either layout (SecurityEntryBase), which the page's FileRecord8 list cannot hold.
+		/// </summary>
+		private Dictionary<SortableItemList13, List<FileChangeItem>> heldRecords = new Dictionary<SortableItemList13, List<FileChangeItem>>();
 		private IEnumerable<ApplicationRecord> applicationSource = null;
 		private ObservableCollection<FileChangeWrapper> pendingItems = null;
 		private SortableItemList13 currentPage = null;
@@ -125,15 +131,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// The file handler records the query pages before the sync view is initialized, under the names
 		/// the wrappers hand them in by; with none set it pages every such record of the context.
 		/// </summary>
-		public IEnumerable<FileRecord8> SecondaryItems { get { return fileSource; } set { fileSource = value; } }
-		public IEnumerable<FileRecord8> FileItems { get { return fileSource; } set { fileSource = value; } }
-		public IEnumerable<FileRecord8> Source { get { return fileSource; } set { fileSource = value; } }
-		public IEnumerable<FileRecord8> ItemSet { get { return fileSource; } set { fileSource = value; } }
-		public IEnumerable<FileRecord8> DataSource { get { return fileSource; } set { fileSource = value; } }
-		public IEnumerable<FileRecord8> SourceItems { get { return fileSource; } set { fileSource = value; } }
-		public IEnumerable<FileRecord8> FileLinks { get { return fileSource; } set { fileSource = value; } }
-		public IEnumerable<FileRecord8> FileEntries { get { return fileSource; } set { fileSource = value; } }
-		public IEnumerable<FileRecord8> SourceRows { get { return fileSource; } set { fileSource = value; } }
+		public IEnumerable<SecurityEntryBase> SecondaryItems { get { return fileSource; } set { fileSource = value; } }
+		public IEnumerable<SecurityEntryBase> FileItems { get { return fileSource; } set { fileSource = value; } }
+		public IEnumerable<SecurityEntryBase> Source { get { return fileSource; } set { fileSource = value; } }
+		public IEnumerable<SecurityEntryBase> ItemSet { get { return fileSource; } set { fileSource = value; } }
+		public IEnumerable<SecurityEntryBase> DataSource { get { return fileSource; } set { fileSource = value; } }
+		public IEnumerable<SecurityEntryBase> SourceItems { get { return fileSource; } set { fileSource = value; } }
+		public IEnumerable<SecurityEntryBase> FileLinks { get { return fileSource; } set { fileSource = value; } }
+		public IEnumerable<SecurityEntryBase> FileEntries { get { return fileSource; } set { fileSource = value; } }
+		public IEnumerable<SecurityEntryBase> SourceRows { get { return fileSource; } set { fileSource = value; } }
 
 		/// <summary>
 		/// The application records the query pages once the sync view is initialized.
@@ -158,11 +164,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// <summary>
 		/// FolderTable for the file handler records.
 		/// </summary>
-		public _1084730206<FileRecord8> FileTable
+		public _1084730206<SecurityEntryBase> FileTable
 		{
 			get
 			{
-				_1084730206<FileRecord8> query = (rootNode != null ? rootNode.Query : SortedItems.First().Query) as _1084730206<FileRecord8>;
+				_1084730206<SecurityEntryBase> query = (rootNode != null ? rootNode.Query : SortedItems.First().Query) as _1084730206<SecurityEntryBase>;
 				if (fileSource != null) query.Source = fileSource;
 				else query.Source = FileSystemVShellDataContext.Instance.Source<FileRecord8>();
 				return query;
@@ -188,9 +194,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			else
 			{
-				keyNodes.Add(new FileNode(new FileNameSortFilter<FileRecord8>(new string[0]), new ApplIdSortCriterion<FileRecord8>(false, false, false), 0));
-				nodeList.Add(new FileNode(new FileNameSortFilter<FileRecord8>(new[] { "ApplID" }), new __1964225221<FileRecord8>(true, false, false, false), 3));
-				nodeList.Add(new FileNode(new ProfileNameSortFilter<FileRecord8>(new[] { "ApplID" }), new __874436483<FileRecord8>(true, false, false, false), 4));
+				keyNodes.Add(new FileNode(new FileNameSortFilter<SecurityEntryBase>(new string[0]), new ApplIdSortCriterion<SecurityEntryBase>(false, false, false), 0));
+				nodeList.Add(new FileNode(new FileNameSortFilter<SecurityEntryBase>(new[] { "ApplID" }), new __1964225221<SecurityEntryBase>(true, false, false, false), 3));
+				nodeList.Add(new FileNode(new ProfileNameSortFilter<SecurityEntryBase>(new[] { "ApplID" }), new __874436483<SecurityEntryBase>(true, false, false, false), 4));
 			}
 		}
 
@@ -274,7 +280,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value != null)
 				{
 					if (FileSystemSyncView.IsInitialized) value.ToExpression(System.Linq.Expressions.Expression.Parameter(typeof(ApplicationRecord), "d"), true, out text);
-					else value.ToExpression(System.Linq.Expressions.Expression.Parameter(typeof(FileRecord8), "d"), true, out text);
+					else value.ToExpression(System.Linq.Expressions.Expression.Parameter(typeof(SecurityEntryBase), "d"), true, out text);
 				}
 				joinedTitle = string.IsNullOrEmpty(joinedTitle) ? text : string.Format(new AndOperator().Format, joinedTitle, text);
 			}
@@ -671,7 +677,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			List<FileChangeItem> records = new List<FileChangeItem>();
 			if (!FileSystemSyncView.IsInitialized)
 			{
-				IEnumerable<FileRecord8> files = FileTable.Execute(last, out isReady);
+				IEnumerable<SecurityEntryBase> files = FileTable.Execute(last, out isReady);
 				if (isReady) records.AddRange(files.Where(d => !d.IsDeleted).Take(CurrentPageIndex).Cast<FileChangeItem>());
 			}
 			else
@@ -739,7 +745,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!isReady) return true;
 				if (records.Count == 0) return false;
 				SortableItemList13 page = CreatePageBlock();
-				if (!FileSystemSyncView.IsInitialized) page.SourceItems = records.Cast<FileRecord8>().ToList();
+				if (!FileSystemSyncView.IsInitialized) heldRecords[page] = records;
 				else page.SourceRecords = records.Cast<ApplicationRecord>().ToList();
 				last = records[records.Count - 1];
 				AddPageBlock(page);
@@ -821,8 +827,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			List<FileChangeItem> records = new List<FileChangeItem>();
 			if (!FileSystemSyncView.IsInitialized)
 			{
-				if (list.SourceItems == null) return;
-				records.AddRange(list.SourceItems.Cast<FileChangeItem>());
+				List<FileChangeItem> held;
+				if (!heldRecords.TryGetValue(list, out held)) return;
+				records.AddRange(held);
 			}
 			else
 			{

@@ -1613,14 +1613,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this.SetValue(ref this.dataProcList, value, "DataProcList"); }
 		}
 
-		private EntitySet<ApplicationEntry> handlerList;
-		public EntitySet<ApplicationEntry> HandlerList
+		/// <summary>The applications of the file's handlers, as the store item's handler list pages them.</summary>
+		private EntitySet<FileRecord8> handlerList;
+		public EntitySet<FileRecord8> HandlerList
 		{
 			get
 			{
 				if (this.handlerList == null)
 				{
-					this.handlerList = new EntitySet<ApplicationEntry>();
+					this.handlerList = new EntitySet<FileRecord8>();
 				}
 				return this.handlerList;
 			}

@@ -27,7 +27,5 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		string FileChangeItem.Extra { get { return AppEdition; } }
 		string FileChangeItem.Publisher { get { return Owner; } }
 
-		public string __1507389540 { get { return AppVersion; } set { if (AppVersion != value) { AppVersion = value; SendPropertyChanged("__1507389540"); } } }
-		public string _611387507 { get { return AppEdition; } set { if (AppEdition != value) { AppEdition = value; SendPropertyChanged("_611387507"); } } }
 	}
 }

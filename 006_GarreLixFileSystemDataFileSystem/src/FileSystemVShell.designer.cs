@@ -1071,7 +1071,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		#endregion
 	}
 
-	public abstract class SecurityEntryBase : TableRecord
+	public abstract partial class SecurityEntryBase : TableRecord
 	{
 		public abstract override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
 		public abstract override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
