@@ -759,7 +759,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public static FileEntry8 CreateInstance(bool empty)
 		{
 			if (empty) return new FileEntry8();
-			return new FileEntry8(FileSystemSyncView.IsInitialized ? (RecordBase)new EntryRecord() : new DocumentItem());
+			return new FileEntry8(FileSystemSyncView.IsInitialized ? (RecordBase)new AccessSecurityDomain2() : new AccessSecurityDomain());
 		}
 
 		public static FileEntry8 CreateNode(bool empty)

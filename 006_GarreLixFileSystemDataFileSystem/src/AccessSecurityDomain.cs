@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// SecurityDomain (Group) by their keys.
 	/// </summary>
 	[global::System.Data.Linq.Mapping.TableAttribute(Name="Access.[AccessSecurityDomain]")]
-	public class AccessSecurityDomain : EntityBase2, INotifyPropertyChanging, INotifyPropertyChanged
+	public class AccessSecurityDomain : DocumentItem, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		/// <summary>
 		/// One shared instance serves every changing notification, so listeners are never told

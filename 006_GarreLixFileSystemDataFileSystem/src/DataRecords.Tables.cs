@@ -3475,30 +3475,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An access domain row (FileRecord9, AccessSecurityDomain) in the form the current views read.
+	/// An access domain row (FileRecord9) in the form the current views read: the base of AccessSecurityDomain.
+	/// Its pin flag is RecordBase's IsPinned.
 	/// </summary>
-	public partial class DocumentItem : FileRecord9
+	public abstract partial class DocumentItem : FileRecord9
 	{
-		private bool isPinned;
-		public bool IsPinned
-		{
-			get { return this.isPinned; }
-			set
-			{
-				if (!System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isPinned, value))
-				{
-					this.NotifyPropertyChanging();
-					this.isPinned = value;
-					this.NotifyPropertyChanged("IsPinned");
-				}
-			}
-		}
 	}
 
 	/// <summary>
-	/// An access domain row (FileRecord9, AccessSecurityDomain) in the form the legacy views read.
+	/// An access domain row (FileRecord9) in the form the legacy views read: the base of AccessSecurityDomain2.
 	/// </summary>
-	public partial class EntryRecord : FileRecord9
+	public abstract partial class EntryRecord : FileRecord9
 	{
 	}
 

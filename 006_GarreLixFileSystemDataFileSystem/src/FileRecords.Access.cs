@@ -230,18 +230,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>A row of Access.AccessSecurityDomain as PagedDataSource2 and AccessSecurityViewModel read it: its columns under
-	/// their hidden names and its key as FileKey. AccessSecurityDomain's key setters queue update scripts, so it
-	/// does not map the table again.</summary>
-	public class FileRecord9 : AccessSecurityDomain
+	/// their hidden names and its key as FileKey. It is the base of both layouts' rows (through DocumentItem,
+	/// AccessSecurityDomain, and EntryRecord, AccessSecurityDomain2), which the domain pagers page; the columns
+	/// notify their own changes. AccessSecurityDomain's key setters queue update scripts, so it does not map the
+	/// table again.</summary>
+	public abstract class FileRecord9 : EntityBase2
 	{
-		private bool _f_52993035;
-
-		public string __661386167 { get { return AssocId; } set { if (AssocId != value) { AssocId = value; NotifyPropertyChanged("__661386167"); } } }
-		public string _1499394777 { get { return EncodingType; } set { if (EncodingType != value) { EncodingType = value; NotifyPropertyChanged("_1499394777"); } } }
-		public Binary _644122018 { get { return AccessData; } set { if (AccessData != value) { AccessData = value; NotifyPropertyChanged("_644122018"); } } }
-		public bool __1970626025 { get { return Available; } set { if (Available != value) { Available = value; NotifyPropertyChanged("__1970626025"); } } }
+		public string __661386167 { get { return AssocId; } set { AssocId = value; } }
+		public string _1499394777 { get { return EncodingType; } set { EncodingType = value; } }
+		public Binary _644122018 { get { return AccessData; } set { AccessData = value; } }
+		public bool __1970626025 { get { return Available; } set { Available = value; } }
 		public string FileKey { get { return AssocId; } }
-		public bool _52993035 { get { return _f_52993035; } set { if (_f_52993035 != value) { NotifyPropertyChanging(); _f_52993035 = value; NotifyPropertyChanged("_52993035"); } } }
 	}
 
 	/// <summary>A row of Access.AccessAccountDomain as FileSystemNodeViewModel and FileSystemFilterRoot read it before the

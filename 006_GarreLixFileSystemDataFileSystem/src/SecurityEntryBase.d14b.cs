@@ -27,8 +27,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		string FileChangeItem.Extra { get { return AppEdition; } }
 		string FileChangeItem.Publisher { get { return Owner; } }
 
-		/// <summary>AppVersion and AppEdition under the names the lists' sort steps read them by.</summary>
-		public string __1507389540 { get { return AppVersion; } set { if (AppVersion != value) { AppVersion = value; RaisePropertyChanged("__1507389540"); } } }
-		public string _611387507 { get { return AppEdition; } set { if (AppEdition != value) { AppEdition = value; RaisePropertyChanged("_611387507"); } } }
+		/// <summary>AppVersion and AppEdition under the names the lists' sort steps read them by (the columns notify their changes).</summary>
+		public string __1507389540 { get { return AppVersion; } set { AppVersion = value; } }
+		public string _611387507 { get { return AppEdition; } set { AppEdition = value; } }
 	}
 }

@@ -19,7 +19,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
     /// and its security domain are weak, so this entity never keeps either of them alive.
     /// </summary>
     [global::System.Runtime.Serialization.DataContractAttribute(Name="AccessSecurityDomain")]
-    public class AccessSecurityDomain2 : EntityBase2, INotifyPropertyChanging, INotifyPropertyChanged
+    public class AccessSecurityDomain2 : EntryRecord, INotifyPropertyChanging, INotifyPropertyChanged
     {
         
         /// <summary>
