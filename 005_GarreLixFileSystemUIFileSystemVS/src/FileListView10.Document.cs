@@ -36,7 +36,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private FileNode rootNode = null;
 		private FilterCriterion lastWriteColumn = null;
 		private FilterCriterion[] columns = null;
-		private IEnumerable<Data.FileSystemVShellDB.FileSystemItem> sourceRecords = null;
+		private IEnumerable<IFileEntry> sourceRecords = null;
 		private ObservableCollection<FileItemView> addedEntries = null;
 		private bool allFitOnOnePage = false;
 		private bool allowSorting = false;
@@ -110,25 +110,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// <summary>
 		/// The records the view pages; with none set it pages every record of the catalogue.
 		/// </summary>
-		public IEnumerable<Data.FileSystemVShellDB.FileSystemItem> Records { get { return sourceRecords; } set { sourceRecords = value; } }
-		public IEnumerable<Data.FileSystemVShellDB.FileSystemItem> ItemRecords { get { return sourceRecords; } set { sourceRecords = value; } }
-		public IEnumerable<Data.FileSystemVShellDB.FileSystemItem> SourceRecords { get { return sourceRecords; } set { sourceRecords = value; } }
-		public IEnumerable<Data.FileSystemVShellDB.FileSystemItem> CacheSource { get { return sourceRecords; } set { sourceRecords = value; } }
-		public IEnumerable<Data.FileSystemVShellDB.FileSystemItem> RecordSource { get { return sourceRecords; } set { sourceRecords = value; } }
-		public IEnumerable<Data.FileSystemVShellDB.FileSystemItem> CurrentEntities { get { return sourceRecords; } set { sourceRecords = value; } }
-		public IEnumerable<Data.FileSystemVShellDB.FileSystemItem> CurrentRecords { get { return sourceRecords; } set { sourceRecords = value; } }
-		public IEnumerable<Data.FileSystemVShellDB.FileSystemItem> FileItemSource { get { return sourceRecords; } set { sourceRecords = value; } }
-		public IEnumerable<Data.FileSystemVShellDB.FileSystemItem> ItemSourceNodes { get { return sourceRecords; } set { sourceRecords = value; } }
+		public IEnumerable<IFileEntry> Records { get { return sourceRecords; } set { sourceRecords = value; } }
+		public IEnumerable<IFileEntry> ItemRecords { get { return sourceRecords; } set { sourceRecords = value; } }
+		public IEnumerable<IFileEntry> SourceRecords { get { return sourceRecords; } set { sourceRecords = value; } }
+		public IEnumerable<IFileEntry> CacheSource { get { return sourceRecords; } set { sourceRecords = value; } }
+		public IEnumerable<IFileEntry> RecordSource { get { return sourceRecords; } set { sourceRecords = value; } }
+		public IEnumerable<IFileEntry> CurrentEntities { get { return sourceRecords; } set { sourceRecords = value; } }
+		public IEnumerable<IFileEntry> CurrentRecords { get { return sourceRecords; } set { sourceRecords = value; } }
+		public IEnumerable<IFileEntry> FileItemSource { get { return sourceRecords; } set { sourceRecords = value; } }
+		public IEnumerable<IFileEntry> ItemSourceNodes { get { return sourceRecords; } set { sourceRecords = value; } }
 
 		/// <summary>
 		/// The query of the current node (of the top node when none is current), over the view's records;
 		/// each read sets its source again.
 		/// </summary>
-		public FileQueryBase<Data.FileSystemVShellDB.FileSystemItem> DataSource
+		public FileQueryBase<IFileEntry> DataSource
 		{
 			get
 			{
-				FileQueryBase<Data.FileSystemVShellDB.FileSystemItem> query = (rootNode != null ? rootNode.Query : SortedItems.First().Query) as FileQueryBase<Data.FileSystemVShellDB.FileSystemItem>;
+				FileQueryBase<IFileEntry> query = (rootNode != null ? rootNode.Query : SortedItems.First().Query) as FileQueryBase<IFileEntry>;
 				if (sourceRecords != null)
 					query.Source = sourceRecords;
 				else
@@ -145,16 +145,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			nodeList = new List<FileNode>();
 			List<FileNode> baseNodes = new List<FileNode>();
-			baseNodes.Add(new FileNode(new FilterOnlyList<Data.FileSystemVShellDB.FileSystemItem>(new string[0]), new BasicFilter<Data.FileSystemVShellDB.FileSystemItem>(false, false, false), 0));
-			nodeList.Add(new FileNode(new DateOrderQuery<Data.FileSystemVShellDB.FileSystemItem>(new[] { "FileID" }), new DateSortRule<Data.FileSystemVShellDB.FileSystemItem>(true, false, false), 0));
-			nodeList.Add(new FileNode(new DateOrderingFilter<Data.FileSystemVShellDB.FileSystemItem>(new[] { "FileID" }), new LastWriteRule<Data.FileSystemVShellDB.FileSystemItem>(true, false, false), 1));
-			nodeList.Add(new FileNode(new SizeOrderQuery<Data.FileSystemVShellDB.FileSystemItem>(new[] { "FileID" }), new CompressedFilter<Data.FileSystemVShellDB.FileSystemItem>(true, false, false), 2));
-			nodeList.Add(new FileNode(new AltDateOrderQuery<Data.FileSystemVShellDB.FileSystemItem>(new[] { "FileID" }), new ChecksumSort<Data.FileSystemVShellDB.FileSystemItem>(true, false, false), 3));
-			nodeList.Add(new FileNode(new SecondFlagOrder<Data.FileSystemVShellDB.FileSystemItem>(new[] { "FileID" }), new NotContentIndexedFilter<Data.FileSystemVShellDB.FileSystemItem>(true, false, false), 4));
-			nodeList.Add(new FileNode(new TertiaryFlagOrder<Data.FileSystemVShellDB.FileSystemItem>(new[] { "FileID" }), new OfflineFilter<Data.FileSystemVShellDB.FileSystemItem>(true, false, false), 5));
-			nodeList.Add(new FileNode(new PassThroughFilter<Data.FileSystemVShellDB.FileSystemItem>(baseNodes.ToArray()), new ArchiveSort<Data.FileSystemVShellDB.FileSystemItem>(false, false, false), 6));
+			baseNodes.Add(new FileNode(new FilterOnlyList<IFileEntry>(new string[0]), new BasicFilter<IFileEntry>(false, false, false), 0));
+			nodeList.Add(new FileNode(new DateOrderQuery<IFileEntry>(new[] { "FileID" }), new DateSortRule<IFileEntry>(true, false, false), 0));
+			nodeList.Add(new FileNode(new DateOrderingFilter<IFileEntry>(new[] { "FileID" }), new LastWriteRule<IFileEntry>(true, false, false), 1));
+			nodeList.Add(new FileNode(new SizeOrderQuery<IFileEntry>(new[] { "FileID" }), new CompressedFilter<IFileEntry>(true, false, false), 2));
+			nodeList.Add(new FileNode(new AltDateOrderQuery<IFileEntry>(new[] { "FileID" }), new ChecksumSort<IFileEntry>(true, false, false), 3));
+			nodeList.Add(new FileNode(new SecondFlagOrder<IFileEntry>(new[] { "FileID" }), new NotContentIndexedFilter<IFileEntry>(true, false, false), 4));
+			nodeList.Add(new FileNode(new TertiaryFlagOrder<IFileEntry>(new[] { "FileID" }), new OfflineFilter<IFileEntry>(true, false, false), 5));
+			nodeList.Add(new FileNode(new PassThroughFilter<IFileEntry>(baseNodes.ToArray()), new ArchiveSort<IFileEntry>(false, false, false), 6));
 			if (includeCurrentTable)
-				nodeList.Add(new FileNode(new FileListView10.NullFilter(baseNodes.ToArray()), new CurrentTableSortNode<Data.FileSystemVShellDB.FileSystemItem>(), 7));
+				nodeList.Add(new FileNode(new FileListView10.NullFilter(baseNodes.ToArray()), new CurrentTableSortNode<IFileEntry>(), 7));
 		}
 
 		public void LoadBackupColumns(bool includeCurrentTable = false)
@@ -608,7 +608,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public FileItemView FindItemByKey(string key)
 		{
-			FileQueryBase<Data.FileSystemVShellDB.FileSystemItem> query = DataSource;
+			FileQueryBase<IFileEntry> query = DataSource;
 			if (query == null) return null;
 			IFileEntry record = query.FindRecord(key);
 			if (record == null) return null;
