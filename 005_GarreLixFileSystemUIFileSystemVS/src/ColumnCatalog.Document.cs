@@ -12,8 +12,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// ColumnCatalog's document part, in the shape of the family's paged views (FileListPanel,
 	/// FileFilterCatalog): the paged list of the security domain records (DataRecord7; the domains of a
 	/// file entry, FileEntry16, once the sync view is initialized, of a folder entry, FolderEntry3,
-	/// before) as record wrappers (ColumnEntry2) in ItemListModel pages, its column nodes and the
-	/// IPagedDocument members, under the names its wrappers and their view models call them by.
+	/// before; their sets hold the domain rows, SecurityDomain2 and SecurityDomain) as record wrappers
+	/// (ColumnEntry2) in ItemListModel pages, its column nodes and the IPagedDocument members, under the
+	/// names its wrappers and their view models call them by.
 	/// </summary>
 	public partial class ColumnCatalog : DependencyObject, IPagedDocument
 	{
@@ -38,8 +39,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private ObservableCollection<ItemListModel> cachedPages;
 		private List<FileNode> nodeList = null;
 		private FileNode rootNode = null;
-		private IEnumerable<FileEntry16> entrySource = null;
-		private IEnumerable<FolderEntry3> folderSource = null;
+		private IEnumerable<SecurityDomain2> entrySource = null;
+		private IEnumerable<SecurityDomain> folderSource = null;
 		private ObservableCollection<ColumnEntry2> pendingItems = null;
 		private ItemListModel currentPage = null;
 		private bool allowPaging = false;
@@ -104,26 +105,26 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// <summary>
 		/// The file entries' domains, paged once the sync view is initialized.
 		/// </summary>
-		public IEnumerable<FileEntry16> CurrentEntities { get { return entrySource; } set { entrySource = value; } }
-		public IEnumerable<FileEntry16> RemoteRecords { get { return entrySource; } set { entrySource = value; } }
+		public IEnumerable<SecurityDomain2> CurrentEntities { get { return entrySource; } set { entrySource = value; } }
+		public IEnumerable<SecurityDomain2> RemoteRecords { get { return entrySource; } set { entrySource = value; } }
 
 		/// <summary>
 		/// The folder entries' domains, paged before.
 		/// </summary>
-		public IEnumerable<FolderEntry3> CurrentRecords { get { return folderSource; } set { folderSource = value; } }
-		public IEnumerable<FolderEntry3> LocalRecords { get { return folderSource; } set { folderSource = value; } }
+		public IEnumerable<SecurityDomain> CurrentRecords { get { return folderSource; } set { folderSource = value; } }
+		public IEnumerable<SecurityDomain> LocalRecords { get { return folderSource; } set { folderSource = value; } }
 
 		/// <summary>
 		/// The query of the current node (of the top node when none is current) over the file entries'
 		/// domains; each read sets its source again.
 		/// </summary>
-		public QueryOperatorBase<FileEntry16> EntryTable
+		public QueryOperatorBase<SecurityDomain2> EntryTable
 		{
 			get
 			{
-				QueryOperatorBase<FileEntry16> query = (rootNode != null ? rootNode.Query : SortedItems.First().Query) as QueryOperatorBase<FileEntry16>;
+				QueryOperatorBase<SecurityDomain2> query = (rootNode != null ? rootNode.Query : SortedItems.First().Query) as QueryOperatorBase<SecurityDomain2>;
 				if (entrySource != null) query.Source = entrySource;
-				else query.Source = FileSystemVShellDataContext.Instance.Source<FileEntry16>();
+				else query.Source = FileSystemVShellDataContext.Instance.Source<SecurityDomain2>();
 				return query;
 			}
 		}
@@ -131,13 +132,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// <summary>
 		/// EntryTable for the folder entries' domains.
 		/// </summary>
-		public QueryOperatorBase<FolderEntry3> FolderTable
+		public QueryOperatorBase<SecurityDomain> FolderTable
 		{
 			get
 			{
-				QueryOperatorBase<FolderEntry3> query = (rootNode != null ? rootNode.Query : SortedItems.First().Query) as QueryOperatorBase<FolderEntry3>;
+				QueryOperatorBase<SecurityDomain> query = (rootNode != null ? rootNode.Query : SortedItems.First().Query) as QueryOperatorBase<SecurityDomain>;
 				if (folderSource != null) query.Source = folderSource;
-				else query.Source = FileSystemVShellDataContext.Instance.Source<FolderEntry3>();
+				else query.Source = FileSystemVShellDataContext.Instance.Source<SecurityDomain>();
 				return query;
 			}
 		}
@@ -153,13 +154,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			List<FileNode> keyNodes = new List<FileNode>();
 			if (FileSystemSyncView.IsInitialized)
 			{
-				keyNodes.Add(new FileNode(new NameFilteredQuery<FileEntry16>(new string[0]), new FileNameSortRule<FileEntry16>(false, false, false), 0));
-				nodeList.Add(new FileNode(new NameSortQuery<FileEntry16>(new[] { "GroupID" }), new FileNameSortRule<FileEntry16>(true, false, false), 1));
+				keyNodes.Add(new FileNode(new NameFilteredQuery<SecurityDomain2>(new string[0]), new FileNameSortRule<SecurityDomain2>(false, false, false), 0));
+				nodeList.Add(new FileNode(new NameSortQuery<SecurityDomain2>(new[] { "GroupID" }), new FileNameSortRule<SecurityDomain2>(true, false, false), 1));
 			}
 			else
 			{
-				keyNodes.Add(new FileNode(new NameFilteredQuery<FolderEntry3>(new string[0]), new FileNameSortRule<FolderEntry3>(false, false, false), 0));
-				nodeList.Add(new FileNode(new NameSortQuery<FolderEntry3>(new[] { "GroupID" }), new FileNameSortRule<FolderEntry3>(true, false, false), 1));
+				keyNodes.Add(new FileNode(new NameFilteredQuery<SecurityDomain>(new string[0]), new FileNameSortRule<SecurityDomain>(false, false, false), 0));
+				nodeList.Add(new FileNode(new NameSortQuery<SecurityDomain>(new[] { "GroupID" }), new FileNameSortRule<SecurityDomain>(true, false, false), 1));
 			}
 		}
 
@@ -225,7 +226,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			lastFilter = filter;
 			string text = "";
 			if (filter != null)
-				filter.ToExpression(System.Linq.Expressions.Expression.Parameter(FileSystemSyncView.IsInitialized ? typeof(FileEntry16) : typeof(FolderEntry3), "d"), true, out text);
+				filter.ToExpression(System.Linq.Expressions.Expression.Parameter(FileSystemSyncView.IsInitialized ? typeof(SecurityDomain2) : typeof(SecurityDomain), "d"), true, out text);
 			joinedTitle = string.IsNullOrEmpty(joinedTitle) ? text : string.Format(new AndOperator().Format, joinedTitle, text);
 			return joinedTitle;
 		}
@@ -501,14 +502,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				ItemListModel page = CreatePage();
 				if (FileSystemSyncView.IsInitialized)
 				{
-					IEnumerable<FileEntry16> entries = EntryTable.Execute(last, out isReady);
+					IEnumerable<SecurityDomain2> entries = EntryTable.Execute(last, out isReady);
 					if (!isReady) return true;
 					page.FileEntries = entries.Where(d => !((RecordBase)(object)d).IsHidden).Take(CurrentPageIndex).ToList();
 					records.AddRange(page.FileEntries.Cast<DataRecord7>());
 				}
 				else
 				{
-					IEnumerable<FolderEntry3> entries = FolderTable.Execute(last, out isReady);
+					IEnumerable<SecurityDomain> entries = FolderTable.Execute(last, out isReady);
 					if (!isReady) return true;
 					page.FolderEntries = entries.Where(d => !((RecordBase)(object)d).IsHidden).Take(CurrentPageIndex).ToList();
 					records.AddRange(page.FolderEntries.Cast<DataRecord7>());

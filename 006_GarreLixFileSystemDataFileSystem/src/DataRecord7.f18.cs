@@ -12,13 +12,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		Nullable<int> PageNumber { get; }
 	}
 
-	public partial class FolderEntry3
-	{
-		string DataRecord7.ItemName { get { return ((DataRecord7)this).Name; } }
-		Nullable<int> DataRecord7.PageNumber { get { return ((DataRecord7)this).Priority; } }
-	}
-
-	public partial class FileEntry16
+	public abstract partial class SiteEntityBase
 	{
 		string DataRecord7.ItemName { get { return ((DataRecord7)this).Name; } }
 		Nullable<int> DataRecord7.PageNumber { get { return ((DataRecord7)this).Priority; } }

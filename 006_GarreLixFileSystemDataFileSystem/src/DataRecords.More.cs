@@ -144,8 +144,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A security domain (Access.SecurityDomain: FolderEntry3 and its twin FileEntry16) as its column entry
-	/// shows and edits it, its columns in table order: Name = GroupID, Code = StorageID, Path = ParentID,
+	/// A security domain (Access.SecurityDomain: SiteEntityBase, the base of SecurityDomain and its twin
+	/// SecurityDomain2, so of FolderEntry3 and FileEntry16 as well) as its column entry and the domain list
+	/// show and edit it, its columns in table order: Name = GroupID, Code = StorageID, Path = ParentID,
 	/// IsEnabled = InheritParentKey, IsReadOnly = IsDataRecovered, Owner = NameOfUser, Label = DomainLabel,
 	/// Filter = GroupData, IsLocked = IsDefaultDomain, ExpiresOn = LastKeyLoaded, Comment = PwdString,
 	/// Priority = SessionExpireTime.
@@ -166,23 +167,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		Nullable<int> Priority { get; set; }
 	}
 
-	public partial class FolderEntry3 : DataRecord7
-	{
-		string DataRecord7.Name { get { return this.Id; } set { this.Id = value; } }
-		string DataRecord7.Code { get { return this.DomainName; } set { this.DomainName = value; } }
-		string DataRecord7.Path { get { return this.Protocol; } set { this.Protocol = value; } }
-		bool DataRecord7.IsEnabled { get { return this.IsEnabled; } set { this.IsEnabled = value; } }
-		bool DataRecord7.IsReadOnly { get { return this.IsLocked; } set { this.IsLocked = value; } }
-		string DataRecord7.Owner { get { return this.Name; } set { this.Name = value; } }
-		string DataRecord7.Label { get { return this.Description; } set { this.Description = value; } }
-		string DataRecord7.Filter { get { return this.Notes; } set { this.Notes = value; } }
-		Nullable<bool> DataRecord7.IsLocked { get { return this.IsTrusted; } set { this.IsTrusted = value; } }
-		Nullable<DateTime> DataRecord7.ExpiresOn { get { return this.LastModified; } set { this.LastModified = value; } }
-		string DataRecord7.Comment { get { return this.Comment; } set { this.Comment = value; } }
-		Nullable<int> DataRecord7.Priority { get { return this.Port; } set { this.Port = value; } }
-	}
-
-	public partial class FileEntry16 : DataRecord7
+	public abstract partial class SiteEntityBase : DataRecord7
 	{
 		string DataRecord7.Name { get { return this.Id; } set { this.Id = value; } }
 		string DataRecord7.Code { get { return this.DomainName; } set { this.DomainName = value; } }

@@ -141,33 +141,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public EntitySet<SecurityDomain> SecurityDomains { get { return this.DomainChildren; } set { this.DomainChildren = value; } }
 		public bool IsSecurityDomainsLoaded { get { return this.domainChildrenLoaded; } set { this.domainChildrenLoaded = value; } }
 
-		/// <summary>GroupID.</summary>
-		public string _865653210 { get { return this.Id; } set { this.Id = value; } }
-
-		/// <summary>InheritParentKey.</summary>
-		public bool __203576630 { get { return this.IsEnabled; } set { this.IsEnabled = value; } }
-
-		/// <summary>IsDataRecovered.</summary>
-		public bool __538537694 { get { return this.IsLocked; } set { this.IsLocked = value; } }
-
-		/// <summary>NameOfUser.</summary>
-		public string _1002456835 { get { return this.Name; } set { this.Name = value; } }
-
-		/// <summary>DomainLabel.</summary>
-		public string __67752258 { get { return this.Description; } set { this.Description = value; } }
-
-		/// <summary>IsDefaultDomain.</summary>
-		public Nullable<bool> __1615371091 { get { return this.IsTrusted; } set { this.IsTrusted = value; } }
-
-		/// <summary>LastKeyLoaded.</summary>
-		public Nullable<DateTime> __1425929487 { get { return this.LastModified; } set { this.LastModified = value; } }
-
-		/// <summary>PwdString.</summary>
-		public string __1687683897 { get { return this.Comment; } set { this.Comment = value; } }
-
-		/// <summary>SessionExpireTime.</summary>
-		public Nullable<int> _1322469778 { get { return this.Port; } set { this.Port = value; } }
-
 		/// <summary>The parent domain (UpperRef).</summary>
 		public SecurityDomain _1243042837 { get { return this.ParentSecurityDomain; } set { this.ParentSecurityDomain = value; } }
 
@@ -197,33 +170,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool RefreshExtSecurityDomains { get { return this.ExtAccessDomainsStale; } set { this.ExtAccessDomainsStale = value; } }
 		public EntitySet<SecurityDomain2> SecurityDomains { get { return this.DomainChildren; } set { this.DomainChildren = value; } }
 		public bool RefreshSecurityDomains { get { return this.DomainChildrenStale; } set { this.DomainChildrenStale = value; } }
-
-		/// <summary>GroupID.</summary>
-		public string _865653210 { get { return this.Id; } set { this.Id = value; } }
-
-		/// <summary>InheritParentKey.</summary>
-		public bool __203576630 { get { return this.IsEnabled; } set { this.IsEnabled = value; } }
-
-		/// <summary>IsDataRecovered.</summary>
-		public bool __538537694 { get { return this.IsLocked; } set { this.IsLocked = value; } }
-
-		/// <summary>NameOfUser.</summary>
-		public string _1002456835 { get { return this.Name; } set { this.Name = value; } }
-
-		/// <summary>DomainLabel.</summary>
-		public string __67752258 { get { return this.Description; } set { this.Description = value; } }
-
-		/// <summary>IsDefaultDomain.</summary>
-		public Nullable<bool> __1615371091 { get { return this.IsTrusted; } set { this.IsTrusted = value; } }
-
-		/// <summary>LastKeyLoaded.</summary>
-		public Nullable<DateTime> __1425929487 { get { return this.LastModified; } set { this.LastModified = value; } }
-
-		/// <summary>PwdString.</summary>
-		public string __1687683897 { get { return this.Comment; } set { this.Comment = value; } }
-
-		/// <summary>SessionExpireTime.</summary>
-		public Nullable<int> _1322469778 { get { return this.Port; } set { this.Port = value; } }
 
 		/// <summary>The parent domain (UpperRef).</summary>
 		public SecurityDomain2 _1243042837 { get { return this.ParentSecurityDomain; } set { this.ParentSecurityDomain = value; } }

@@ -6,7 +6,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System.ComponentModel;
 	using System;
 
-	public abstract class SiteEntityBase : global::GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity
+	public abstract partial class SiteEntityBase : global::GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity
 	{
 		/// <summary>
 		/// Throws if other is null; Ids compare as strings by exact value and case, and two null
