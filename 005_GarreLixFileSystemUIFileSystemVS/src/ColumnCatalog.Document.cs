@@ -41,6 +41,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private FileNode rootNode = null;
 		private IEnumerable<SecurityDomain2> entrySource = null;
 		private IEnumerable<SecurityDomain> folderSource = null;
+		/// <summary>
+		/// The records of each page that keeps only its records: the domain rows of either layout, which
+		/// the page's FileEntry16/FolderEntry3 lists cannot hold.
+		/// </summary>
+		private Dictionary<ItemListModel, List<DataRecord7>> heldRecords = new Dictionary<ItemListModel, List<DataRecord7>>();
 		private ObservableCollection<ColumnEntry2> pendingItems = null;
 		private ItemListModel currentPage = null;
 		private bool allowPaging = false;
@@ -366,6 +371,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (!pendingItems.Contains(item)) pendingItems.Add(item);
 			}
 			pageRecords.Clear();
+			heldRecords.Clear();
 			allowPaging = false;
 			if (cachedPages != null) cachedPages.Clear();
 			currentPage = null;
@@ -504,17 +510,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					IEnumerable<SecurityDomain2> entries = EntryTable.Execute(last, out isReady);
 					if (!isReady) return true;
-					page.FileEntries = entries.Where(d => !((RecordBase)(object)d).IsHidden).Take(CurrentPageIndex).ToList();
-					records.AddRange(page.FileEntries.Cast<DataRecord7>());
+					records.AddRange(entries.Where(d => !((RecordBase)(object)d).IsHidden).Take(CurrentPageIndex).Cast<DataRecord7>());
 				}
 				else
 				{
 					IEnumerable<SecurityDomain> entries = FolderTable.Execute(last, out isReady);
 					if (!isReady) return true;
-					page.FolderEntries = entries.Where(d => !((RecordBase)(object)d).IsHidden).Take(CurrentPageIndex).ToList();
-					records.AddRange(page.FolderEntries.Cast<DataRecord7>());
+					records.AddRange(entries.Where(d => !((RecordBase)(object)d).IsHidden).Take(CurrentPageIndex).Cast<DataRecord7>());
 				}
 				if (records.Count == 0) return false;
+				heldRecords[page] = records;
 				last = records[records.Count - 1];
 				AddPageToList(page);
 				page.ViewOptions = last;
@@ -555,10 +560,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (page.IsLoaded) return;
 			ItemListModel list = page as ItemListModel;
 			list.IsLoaded = true;
-			IEnumerable<DataRecord7> records = FileSystemSyncView.IsInitialized
-				? (list.FileEntries == null ? null : list.FileEntries.Cast<DataRecord7>())
-				: (list.FolderEntries == null ? null : list.FolderEntries.Cast<DataRecord7>());
-			if (records == null) return;
+			List<DataRecord7> records;
+			if (!heldRecords.TryGetValue(list, out records)) return;
 			EntitySource store = FileSystemSyncView.IsInitialized ? (EntitySource)EntryTable : FolderTable;
 			foreach (DataRecord7 record in records)
 			{

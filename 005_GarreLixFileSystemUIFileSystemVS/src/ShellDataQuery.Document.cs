@@ -533,6 +533,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 			}
 			pageRecords.Clear();
+			heldRecords.Clear();
 			allowPaging = false;
 			if (cachedPages != null) cachedPages.Clear();
 			currentPage = null;
