@@ -255,18 +255,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool Hidden { get { return _hidden; } set { if (_hidden != value) { SendPropertyChanging(); _hidden = value; SendPropertyChanged("Hidden"); } } }
 		public bool HasCustomTitle { get { return _hasCustomTitle; } set { if (_hasCustomTitle != value) { SendPropertyChanging(); _hasCustomTitle = value; SendPropertyChanged("HasCustomTitle"); } } }
 		public bool IsDescriptionLoaded { get { return _isDescriptionLoaded; } set { if (_isDescriptionLoaded != value) { SendPropertyChanging(); _isDescriptionLoaded = value; SendPropertyChanged("IsDescriptionLoaded"); } } }
-		public EntitySet<FileCustomAudioHandler2> FileCustomAudioHandlers { get { return Steps; } set { Steps = value; } }
 		public EntitySet<FileCustomDataHandler> FileCustomDataHandlers { get { return Inputs; } set { Inputs = value; } }
 		public EntitySet<FileCustomImageHandler> FileCustomImageHandlers { get { return Outputs; } set { Outputs = value; } }
-		public EntitySet<FileCustomVideoHandler> FileCustomVideoHandlers { get { return Logs; } set { Logs = value; } }
-		public EntitySet<WebUrlHandler> FileCustomWebUrlHandlers { get { return Rules; } set { Rules = value; } }
-		public EntitySet<FileExecutableHandler> FileExecutableHandlers { get { return Schedules; } set { Schedules = value; } }
 		public EntitySet<FileLibraryHandler2> FileLibraryHandlers { get { return Tasks; } set { Tasks = value; } }
-		public EntitySet<FileCustomAudioHandler2> AudioHandlers { get { return Steps; } set { Steps = value; } }
 		public EntitySet<FileCustomDataHandler> DataHandlers { get { return Inputs; } set { Inputs = value; } }
 		public EntitySet<FileCustomImageHandler> ImageHandlers { get { return Outputs; } set { Outputs = value; } }
-		public EntitySet<FileCustomVideoHandler> VideoHandlers { get { return Logs; } set { Logs = value; } }
-		public EntitySet<WebUrlHandler> WebUrlHandlers { get { return Rules; } set { Rules = value; } }
 		public EntitySet<FileExecutableHandler> ExecutableHandlers { get { return Schedules; } set { Schedules = value; } }
 		public EntitySet<FileLibraryHandler2> LibraryHandlers { get { return Tasks; } set { Tasks = value; } }
 		public bool AudioHandlersLoaded { get { return StepsLoaded; } set { StepsLoaded = value; } }
