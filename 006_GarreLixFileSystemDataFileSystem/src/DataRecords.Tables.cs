@@ -1861,10 +1861,26 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>
 	/// A folder entry note (table FileSys.FolderEntryNote) as its row view reads it: ids, title, text and
-	/// last change. ItemSummary2 and ItemDetail2 are its two forms.
+	/// last change. ItemSummary2 and ItemDetail2 are its two forms and the bases of the two note rows
+	/// (FolderEntryNote and AuditRecord), so the note pages page the notes a folder entry holds; a note row
+	/// keeps its columns in its own members, a form made by the view (a new row) keeps them here. The row
+	/// key (_73495553) is NoteID, IdentityId the author (AuthorID) and NoteText the note.
 	/// </summary>
-	public abstract partial class ItemOptions : TableRecord
+	public abstract partial class ItemOptions : FolderEntryNoteBase
 	{
+		public override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+		public override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		protected override void RaisePropertyChanging()
+		{
+			if (this.PropertyChanging != null) this.PropertyChanging(this, new System.ComponentModel.PropertyChangingEventArgs(String.Empty));
+		}
+
+		protected override void RaisePropertyChanged(string propertyName)
+		{
+			if (this.PropertyChanged != null) this.PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+		}
+
 		private bool isNoteLoaded;
 		public bool IsNoteLoaded
 		{
@@ -1873,49 +1889,55 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		private string noteId;
-		public string NoteId
+		public override string NoteId
 		{
 			get { return this.noteId; }
 			set { this.SetValue(ref this.noteId, value, "NoteId"); }
 		}
 
-		private string _73495553Value;
-		public string _73495553
-		{
-			get { return this._73495553Value; }
-			set { this.SetValue(ref this._73495553Value, value, "_73495553"); }
-		}
+		public string _73495553 { get { return this.NoteId; } set { this.NoteId = value; } }
 
 		private string entryId;
-		public string EntryId
+		public override string EntryId
 		{
 			get { return this.entryId; }
 			set { this.SetValue(ref this.entryId, value, "EntryId"); }
 		}
 
-		private string identityId;
-		public string IdentityId
+		private string authorId;
+		public override string AuthorId
 		{
-			get { return this.identityId; }
-			set { this.SetValue(ref this.identityId, value, "IdentityId"); }
+			get { return this.authorId; }
+			set { this.SetValue(ref this.authorId, value, "AuthorId"); }
+		}
+
+		public string IdentityId { get { return this.AuthorId; } set { this.AuthorId = value; } }
+
+		private DateTime createTime;
+		public override DateTime CreateTime
+		{
+			get { return this.createTime; }
+			set { this.SetValue(ref this.createTime, value, "CreateTime"); }
 		}
 
 		private string title;
-		public string Title
+		public override string Title
 		{
 			get { return this.title; }
 			set { this.SetValue(ref this.title, value, "Title"); }
 		}
 
-		private string noteText;
-		public string NoteText
+		private string note;
+		public override string Note
 		{
-			get { return this.noteText; }
-			set { this.SetValue(ref this.noteText, value, "NoteText"); }
+			get { return this.note; }
+			set { this.SetValue(ref this.note, value, "Note"); }
 		}
 
+		public string NoteText { get { return this.Note; } set { this.Note = value; } }
+
 		private Nullable<DateTime> lastModified;
-		public Nullable<DateTime> LastModified
+		public override Nullable<DateTime> LastModified
 		{
 			get { return this.lastModified; }
 			set { this.SetValue(ref this.lastModified, value, "LastModified"); }
@@ -1923,7 +1945,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A folder entry note in the form the current views read, with its author.
+	/// A folder entry note in the form the current views read, with its author: the base of FolderEntryNote.
 	/// </summary>
 	public partial class ItemSummary2 : ItemOptions
 	{
@@ -1947,10 +1969,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			get { return this._679058750Value; }
 			set { this.SetValue(ref this._679058750Value, value, "_679058750"); }
 		}
+
+		public override AccountRecordBase NoteLink { get { return this.AccessIdentity; } }
+		public override RecordBase FolderLink { get { return this.FolderEntry; } }
 	}
 
 	/// <summary>
-	/// A folder entry note in the form the legacy views read, with its author.
+	/// A folder entry note in the form the legacy views read, with its author: the base of AuditRecord.
 	/// </summary>
 	public partial class ItemDetail2 : ItemOptions
 	{
@@ -1974,6 +1999,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			get { return this._679058750Value; }
 			set { this.SetValue(ref this._679058750Value, value, "_679058750"); }
 		}
+
+		public override AccountRecordBase NoteLink { get { return this.AccessIdentity; } }
+		public override RecordBase FolderLink { get { return this.FolderEntry; } }
 	}
 
 	/// <summary>

@@ -837,7 +837,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	[global::System.Runtime.Serialization.DataContractAttribute(Name="FolderEntryNote")]
-	public class FolderEntryNote : FolderEntryNoteBase, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
+	public class FolderEntryNote : ItemSummary2, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
 	{
 		
 		#region Events

@@ -121,7 +121,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	[Table(Name="FileSys.[FolderEntryNote]")]
-	public class AuditRecord : FolderEntryNoteBase, INotifyPropertyChanging, INotifyPropertyChanged
+	public class AuditRecord : ItemDetail2, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		public override event PropertyChangingEventHandler PropertyChanging;
 		public override event PropertyChangedEventHandler PropertyChanged;
