@@ -9,9 +9,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// handlers as FileRecord28, its web-url handlers as DirectoryRecord and, for the wrapper's executable list,
 	/// its executable handlers as ApplicationEntry. The video and executable rows are the rows of their handler
 	/// table whose ApplicationID is the application's ApplID (associations); DataRecord3 and DirectoryRecord map
-	/// their key columns on a base above their [Table] root, so no association can read them, and their lists
-	/// are held in memory as ApplicationRecord holds its own. Each list stands under both names its views read
-	/// it by.
+	/// their key columns on a base above their [Table] root, so no association can read them: their lists are
+	/// held in memory, filled while empty with the columns of the application's handler rows (Steps, Rules), so
+	/// that a list the view cleared is filled again on its next read. Each list stands under both names its
+	/// views read it by.
 	/// </summary>
 	public partial class FileRecord8
 	{
@@ -20,14 +21,34 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private EntitySet<DirectoryRecord> webUrlHandlerRows = new EntitySet<DirectoryRecord>();
 		private EntitySet<ApplicationEntry> executableHandlerRows = new EntitySet<ApplicationEntry>();
 
-		public EntitySet<DataRecord3> FileCustomAudioHandlers { get { return audioHandlerRows; } set { audioHandlerRows.Assign(value); } }
+		public EntitySet<DataRecord3> FileCustomAudioHandlers
+		{
+			get
+			{
+				if (audioHandlerRows.Count == 0)
+					foreach (FileCustomAudioHandler2 handler in Steps)
+						audioHandlerRows.Add(new DataRecord3 { __189434894 = handler.ApplicationId, __390303800 = handler.FileId, __1486825202 = handler.AssocWeight, __433524127 = handler.CmdLineParameters, _889596124 = handler.RunAsAdmin, FileNode = this });
+				return audioHandlerRows;
+			}
+			set { audioHandlerRows.Assign(value); }
+		}
 		public EntitySet<DataRecord3> AudioHandlers { get { return FileCustomAudioHandlers; } set { FileCustomAudioHandlers = value; } }
 
 		[Association(Name = "FileRecord8_FileRecord28", Storage = "videoHandlerRows", ThisKey = "ApplId", OtherKey = "ApplicationId")]
 		public EntitySet<FileRecord28> FileCustomVideoHandlers { get { return videoHandlerRows; } set { videoHandlerRows.Assign(value); } }
 		public EntitySet<FileRecord28> VideoHandlers { get { return FileCustomVideoHandlers; } set { FileCustomVideoHandlers = value; } }
 
-		public EntitySet<DirectoryRecord> FileCustomWebUrlHandlers { get { return webUrlHandlerRows; } set { webUrlHandlerRows.Assign(value); } }
+		public EntitySet<DirectoryRecord> FileCustomWebUrlHandlers
+		{
+			get
+			{
+				if (webUrlHandlerRows.Count == 0)
+					foreach (WebUrlHandler handler in Rules)
+						webUrlHandlerRows.Add(new DirectoryRecord { ApplicationId = handler.ApplicationId, FileId = handler.FileId, AssocWeight = handler.AssocWeight, CmdLineParameters = handler.CmdLineParameters, RunAsAdmin = handler.RunAsAdmin });
+				return webUrlHandlerRows;
+			}
+			set { webUrlHandlerRows.Assign(value); }
+		}
 		public EntitySet<DirectoryRecord> WebUrlHandlers { get { return FileCustomWebUrlHandlers; } set { FileCustomWebUrlHandlers = value; } }
 
 		[Association(Name = "FileRecord8_ApplicationEntry", Storage = "executableHandlerRows", ThisKey = "ApplId", OtherKey = "Name2")]
