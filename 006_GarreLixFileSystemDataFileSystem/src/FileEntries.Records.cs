@@ -19,9 +19,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool CustomHandlersLoaded { get { return this.linksLoaded; } set { this.linksLoaded = value; } }
 		public EntitySet<DataProcApplication> FileHandlers { get { return this.LinkedImages; } }
 		public bool NeedsFileReload { get { return !this.linksLoaded; } set { this.linksLoaded = !value; } }
-		public EntitySet<FileImageExif> ImageExifs { get { return this.Subtitles; } set { this.Subtitles = value; } }
 		public bool ExifsLoaded { get { return this.subtitlesLoaded; } set { this.subtitlesLoaded = value; } }
-		public EntitySet<ConfigEntry> VectorGraphics { get { return this.Tags; } set { this.Tags = value; } }
 		public bool VectorGraphicsLoaded { get { return this.tagsLoaded; } set { this.tagsLoaded = value; } }
 
 		/// <summary>The file node the image belongs to.</summary>

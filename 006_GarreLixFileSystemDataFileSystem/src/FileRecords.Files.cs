@@ -31,15 +31,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>A web link (FileSys.FileWebUrl, the [DataContract] FileWebUrl) as ListingItem and FileListControl read it:
 	/// its five related lists and their reload flags under ListingItem's names, its columns under the hidden names
 	/// that FileListControl's column switch gives them, and the listing's title and author.</summary>
-	public class FileRecord7 : FileWebUrl
+	public partial class FileRecord7 : FileWebUrl
 	{
 		private string _author;
 
-		public EntitySet<FileCustomWebUrlHandler> PageResults { get { return FileCustomWebUrlHandlers; } set { FileCustomWebUrlHandlers = value; } }
 		public List<ApplicationEntity> FileHandlers { get { return HandlerTargets; } set { HandlerTargets = value; } }
-		public EntitySet<WebUrlGraph2> WebUrlGraphFileIds { get { return WebUrlGraphs; } set { WebUrlGraphs = value; } }
 		public List<FileWebUrl> HyperLinks { get { return GraphTargets; } set { GraphTargets = value; } }
-		public EntitySet<WebUrlGraph2> WebUrlGraphReferenceIds { get { return ReferenceLinks; } set { ReferenceLinks = value; } }
 		public bool NeedsPageResultsReload { get { return handlersDirty; } set { handlersDirty = value; } }
 		public bool NeedsFileReload { get { return handlerTargetsDirty; } set { handlerTargetsDirty = value; } }
 		public bool NeedsFileIdsReload { get { return graphsDirty; } set { graphsDirty = value; } }
