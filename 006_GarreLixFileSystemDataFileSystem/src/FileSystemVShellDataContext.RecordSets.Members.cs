@@ -27,8 +27,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>The FileEntry18 records as a query source: their table (the store's set when no table maps them).</summary>
 		public System.Collections.Generic.IEnumerable<FileEntry18> FileEntries { get { return Source<FileEntry18>(); } }
 
-		/// <summary>The FileNode records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<FileNode> FileNodes { get { return Store<FileNode>().Read(this); } set { Store<FileNode>().Reset(value); } }
+		/// <summary>The file data stream records (FileNode2) the context holds (loaded on first read), the default source of the data
+		/// stream view; null drops them, so that the next read loads them again.</summary>
+		public ConcurrentBag<FileNode2> FileNodes { get { return Store<FileNode2>().Read(this); } set { Store<FileNode2>().Reset(value); } }
 
 		/// <summary>The ActiveRecord records as a query source: their table (the store's set when no table maps them).</summary>
 		public System.Collections.Generic.IEnumerable<ActiveRecord> Records { get { return Source<ActiveRecord>(); } }
