@@ -75,7 +75,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set { picker = value; }
 		}
 
-		public IEnumerable<FileRecord3> Records = null;
+		public IEnumerable<Data.FileSystemVShellDB.FileRecord3> Records = null;
 		public FileRecord30 Database = null;
 
 		public enum SortOrder
