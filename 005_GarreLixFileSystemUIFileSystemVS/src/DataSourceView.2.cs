@@ -19,6 +19,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+	using DataItem = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord7;
 	public partial class DataSourceView : DependencyObject, IPagedDocument
 	{
 		#region Public Fields

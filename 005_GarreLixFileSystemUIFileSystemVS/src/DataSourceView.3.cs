@@ -9,6 +9,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+	using DataItem = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord7;
 	public partial class DataSourceView : DependencyObject, IPagedDocument
 	{
 		public abstract partial class EntitySource<ItemType> : DataSourceBase

@@ -6,6 +6,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+	using DataItem = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord7;
 	public partial class DataSourceView
 	{
 		// BuildTree's nodes 0-5 over the view's link records, whose mapped columns (GetMemberPath) are FileID

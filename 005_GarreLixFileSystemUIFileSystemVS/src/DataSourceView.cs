@@ -7,6 +7,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+    using DataItem = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord7;
     /// <summary>
     /// Предоставляет данные, поддерживающие связывание данных, для управления элементами в представлении.
     /// </summary>

@@ -5,6 +5,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+	using DataItem = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord7;
 	public partial class DataSourceView
 	{
 		/// <summary>The dispatcher calls of the page window (NextIndex, AddVisiblePages, CreatePage, AddPage).</summary>

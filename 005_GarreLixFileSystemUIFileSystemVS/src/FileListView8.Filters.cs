@@ -16,25 +16,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private delegate void AddPageHandler(DocumentPage page);
 
-		public abstract partial class FileQueryBase<TItem>
-		{
-			/// <summary>
-			/// The record of Source with the given label that passes the applied filter, which
-			/// BindItemRecord and FindItem9 rebind an item to (as FileListView10's query base finds its
-			/// records): the expression for a query source, the compiled predicate in memory.
-			/// </summary>
-			public IFileEntry FindRecord(string label)
-			{
-				if (Source == null)
-					return null;
-				if (FilterExpression == null)
-					return Source.Where(d => d.Label == label).SingleOrDefault();
-				if (Source is IQueryable<TItem>)
-					return Source.AsQueryable().Where(d => d.Label == label).Where(FilterExpression).SingleOrDefault();
-				return Source.Where(d => d.Label == label).Where(FilterPredicate).SingleOrDefault();
-			}
-		}
-
 		/// <summary>
 		/// The filter root of FileListView8 (its web address records, FileRecord13): the filter text that
 		/// ApplyFilter parses and the node its query base creates. It lists FileID over FileRecord13 first,

@@ -41,7 +41,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	public partial class FileColumns
 	{
-		public abstract class QueryBase<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.QueryBase<ItemType> where ItemType : IFileEntry
+		public abstract partial class QueryBase<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.QueryBase<ItemType> where ItemType : IFileEntry
 		{
 		}
 	}

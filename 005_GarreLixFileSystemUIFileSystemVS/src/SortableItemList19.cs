@@ -7,6 +7,7 @@ using System.Collections.Specialized;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {       
+	using DataItem = GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord7;
     
 	//this class is a container collection for item's collections
 	public class SortableItemList19 : DependencyObject, IPageSource

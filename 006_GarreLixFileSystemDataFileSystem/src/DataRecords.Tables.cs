@@ -910,9 +910,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A security storage row in the form the data source views (005) page through.
+	/// A web link (FileRecord7) in the form DataSourceView (005) pages through and the web-url graph changes
+	/// (FileItemChange's FileId and ReferenceId paths) point at.
 	/// </summary>
-	public partial class PolicyEntry : DataItem
+	public partial class PolicyEntry : FileRecord7
 	{
 	}
 
@@ -2043,6 +2044,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get { return this.__390303800; }
 			set { this.__390303800 = value; }
+		}
+
+		/// <summary>
+		/// RunAsAdmin, under the name FileSystemShellView's node 4 query (OrderByQuery) orders by.
+		/// </summary>
+		public Nullable<bool> IsFlagged
+		{
+			get { return this._889596124; }
+			set { this._889596124 = value; }
 		}
 
 		private string name2;

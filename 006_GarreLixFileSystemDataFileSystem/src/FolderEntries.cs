@@ -415,7 +415,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>
 	/// An access account (AccessAccount) as the account lists query it: its AccountID, AccountName,
-	/// AccountQuota, IsLoggedIn and NameOfUser under the names the lists sort and filter by.
+	/// AccountQuota, IsLoggedIn, NameOfUser and IsDataRecovered under the names the lists sort and filter by.
 	/// </summary>
 	public partial class FileEntity2 : AccessAccount
 	{
@@ -433,6 +433,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>NameOfUser.</summary>
 		public string _1002456835 { get { return this.NameOfUser; } set { this.NameOfUser = value; } }
+
+		/// <summary>IsDataRecovered.</summary>
+		public bool __538537694 { get { return this.IsDataRecovered; } set { this.IsDataRecovered = value; } }
 	}
 
 	/// <summary>
