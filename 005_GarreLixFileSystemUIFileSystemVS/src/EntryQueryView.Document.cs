@@ -11,8 +11,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// FileSystemViewModel wrappers of the entries): the entries its callers hand in, filtered by Mode and
 	/// paged through DocumentPageWindow. The paging values, the entries and the window's moves stand under
 	/// the several names the view's callers give them; each caller hands in the entries that apply (one set
-	/// before the sync view is initialized, another after). No file pairs the view's entity sources with its
-	/// columns, so it builds no column nodes: SortedItems and Slots are empty and FindItem finds none.
+	/// before the sync view is initialized, another after). Its column nodes are built by InitializeColumns
+	/// (EntryQueryView.Columns.f17.cs); FindItem finds one by its column name.
 	/// </summary>
 	public partial class EntryQueryView
 	{
@@ -96,7 +96,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int PageCount { get { return Window.PageCount; } }
 		public string Title { get { return title; } set { title = value; } }
 		public FileNode CurrentItem { get { return currentItem; } set { currentItem = value; } }
-		public IOrderedEnumerable<FileNode> SortedItems { get { return new FileNode[0].OrderByDescending(d => d.Priority); } }
+		public IOrderedEnumerable<FileNode> SortedItems { get { return nodes.OrderByDescending(d => d.Priority); } }
 		public FilterCriterion[] Slots { get { return new FilterCriterion[0]; } }
 		public Action Changed { get { return changed; } set { changed = value; } }
 
@@ -134,7 +134,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public FileNode FindItem(string key)
 		{
-			return null;
+			return nodes.FirstOrDefault(d => d.Name == key);
 		}
 
 		public void Flush()
