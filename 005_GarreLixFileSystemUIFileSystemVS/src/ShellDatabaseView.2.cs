@@ -697,7 +697,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Pinned records share one Item2 per FileId through the static entriesByKey
                     // cache, so every page and view sees the same instance. Unpinned records get a
                     // fresh Item2 on each load.
-                    if (!VARIABLE.IsPinned) entry = new Item2(VARIABLE);
+                    if (!((RecordBase)VARIABLE).IsPinned) entry = new Item2(VARIABLE);
                     else
                     if (entriesByKey.TryGetValue(VARIABLE.FileId.ToString(), out entry))
                     {
@@ -852,7 +852,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (var VARIABLE in records)
             {
                 Item2 entry;
-                if (VARIABLE.IsPinned)
+                if (((RecordBase)VARIABLE).IsPinned)
                 {
                     if (entriesByKey.TryGetValue(VARIABLE.FileId.ToString(), out entry))
                     {

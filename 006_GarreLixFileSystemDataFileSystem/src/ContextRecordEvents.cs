@@ -124,11 +124,42 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the FolderEntry records before SubmitChanges deletes them.</summary>
 		public static event DeleteHandler Deleting { add { Listen(ContextEventKind.Deleting, value); } remove { Unlisten(ContextEventKind.Deleting, value); } }
 
-		/// <summary>Raised with the DataRecord3 records after SubmitChanges has deleted them.</summary>
-		public static event ContextRefreshHandler EntitiesDeleted { add { Listen(ContextEventKind.Deleted, value); } remove { Unlisten(ContextEventKind.Deleted, value); } }
+		/// <summary>Raised with the records after SubmitChanges has deleted them (FileSystemVShellView listens for the
+		/// DataRecord3 records, ShellItemCatalog for the AuditRecord records).</summary>
+		public static ContextEvent EntitiesDeleted { get { return entitiesDeleted; } set { entitiesDeleted = value; } }
+		private static ContextEvent entitiesDeleted = new ContextEvent(ContextEventKind.Deleted);
 
-		/// <summary>Raised with the ArchiveRecord records after SubmitChanges has inserted them.</summary>
-		public static event ContextInsertHandler EntitiesInserted { add { Listen(ContextEventKind.Inserted, value); } remove { Unlisten(ContextEventKind.Inserted, value); } }
+		/// <summary>Raised with the records after SubmitChanges has inserted them (FileSystemVShellView listens for the
+		/// ArchiveRecord records, ShellItemCatalog for the ColumnDescriptor records).</summary>
+		public static ContextEvent EntitiesInserted { get { return entitiesInserted; } set { entitiesInserted = value; } }
+		private static ContextEvent entitiesInserted = new ContextEvent(ContextEventKind.Inserted);
+
+		/// <summary>
+		/// A context event that views subscribe listeners of different list types to under one name: += and -=
+		/// add and remove a listener of any of the handler types above, which RaiseContextEvent hands the records
+		/// of its list's type.
+		/// </summary>
+		public sealed class ContextEvent
+		{
+			private readonly ContextEventKind kind;
+
+			public ContextEvent(ContextEventKind kind)
+			{
+				this.kind = kind;
+			}
+
+			public static ContextEvent operator +(ContextEvent contextEvent, System.Delegate handler)
+			{
+				Listen(contextEvent.kind, handler);
+				return contextEvent;
+			}
+
+			public static ContextEvent operator -(ContextEvent contextEvent, System.Delegate handler)
+			{
+				Unlisten(contextEvent.kind, handler);
+				return contextEvent;
+			}
+		}
 
 		/// <summary>Raised with the ArchiveRecord records after SubmitChanges has updated them.</summary>
 		public static event ContextDeleteHandler EntitiesUpdated { add { Listen(ContextEventKind.Updated, value); } remove { Unlisten(ContextEventKind.Updated, value); } }

@@ -13,7 +13,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>
 	/// A catalogued file: every FileNode, and so every file kind, is one. The node's related sets are read
-	/// under these names; a Stale flag makes the next read of its set load again.
+	/// under these names; a Stale flag makes the next read of its set load again. CurrentPage is the folder
+	/// page its item view shows it on.
 	/// </summary>
 	public interface FileSystemItem : IFileEntry
 	{
@@ -31,6 +32,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		bool DataStreamsStale { get; set; }
 		EntitySet<FileNote2> Notes { get; set; }
 		bool NotesStale { get; set; }
+		ItemContainer CurrentPage { get; set; }
 	}
 
 	public partial class FileNode : FileSystemItem
@@ -49,6 +51,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		bool FileSystemItem.DataStreamsStale { get { return this.preload_FileNodeDataStream; } set { this.preload_FileNodeDataStream = value; } }
 		EntitySet<FileNote2> FileSystemItem.Notes { get { return this.Versions; } set { this.Versions = value; } }
 		bool FileSystemItem.NotesStale { get { return this.preload_FileNote; } set { this.preload_FileNote = value; } }
+
+		// The folder page the node's item view shows it on (FileItemView.CurrentPage), as AccessKeyEntry keeps its own.
+		private ItemContainer currentPage;
+		ItemContainer FileSystemItem.CurrentPage { get { return this.currentPage; } set { this.currentPage = value; } }
 	}
 
 	/// <summary>
