@@ -457,7 +457,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			return SelectionKeys;
 		}
 
-		public GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode FindItem(string name)
+		GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode IPagedDocument.FindItem(string name)
 		{
 			return null;
 		}

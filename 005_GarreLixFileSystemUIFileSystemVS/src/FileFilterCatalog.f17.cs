@@ -5,6 +5,30 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public partial class FileFilterCatalog
 	{
 		/// <summary>
+		/// The folder item of the record under key (FileItemView.CurrentPage looks its folder page up by its
+		/// Description), as the page loads make their items: the record the current source finds under the key,
+		/// a pinned one's item kept by its title. Null when the source has no such record. The column node lookup
+		/// of IPagedDocument is FindItem's explicit form.
+		/// </summary>
+		public FileSystemDataSource FindItem(string key)
+		{
+			FileRecord18 record = FileSystemSyncView.IsInitialized ? FolderSource.GetFilterTerm(key) : FileSource.GetFilterTerm(key);
+			if (record == null)
+				return null;
+			FileSystemDataSource item;
+			if (record.IsPinned == true)
+			{
+				if (itemCache2.TryGetValue(record.Title.ToString(), out item)) item.Data = record;
+				else itemCache2.Add(record.Title.ToString(), item = new FileSystemDataSource(record));
+			}
+			else
+				item = new FileSystemDataSource(record);
+			if (!FileSystemSyncView.IsInitialized) item.Source = FileSource;
+			else item.Source = FolderSource;
+			return item;
+		}
+
+		/// <summary>
 		/// The folder items (FileSystemDataSource and its binders) find their record by key through the
 		/// catalog's filter under these names (issue 17); it is GetFilterTerm.
 		/// </summary>
