@@ -16,6 +16,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// </summary>
 	public partial class FileSystemVShellView
 	{
+		/// <summary>
+		/// The count of pages one load reads ahead (VisibleCount), as the rows' own lists (DirectoryItem) read it.
+		/// </summary>
+		public int PageWindowSize { get { return VisibleCount; } set { VisibleCount = value; } }
+
 		public static readonly DependencyProperty PrefixProperty = DependencyProperty.Register("Prefix", typeof(string), typeof(FileSystemVShellView), new UIPropertyMetadata(null));
 
 		public static readonly DependencyProperty NameProperty = DependencyProperty.Register("Name", typeof(string), typeof(FileSystemVShellView), new UIPropertyMetadata(null));
