@@ -39,5 +39,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (includeCurrentTable)
 				nodes.Add(new FileNode(new ProjectionQuery<DataSource>(keyNodes.ToArray()), new CurrentTable<DataSource>(), nodes.Count));
 		}
+
+		/// <summary>
+		/// InitializeColumns under the names the reference columns of FolderLinkView and FolderEntryNotePage call it by.
+		/// </summary>
+		public void LoadEntries(bool includeCurrentTable = false) { InitializeColumns(includeCurrentTable); }
+		public void BuildColumns(bool includeCurrentTable = false) { InitializeColumns(includeCurrentTable); }
 	}
 }

@@ -13,9 +13,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// SecurityStorageViewModel wrappers of the storages): the storages its callers hand in (EntitySource
 	/// once the sync view is initialized, GlobalIdSource before), filtered by Mode and paged through
 	/// DocumentPageWindow. The paging values and the storages stand under the several names the view's
-	/// callers give them; each caller hands in the storages that apply. No file pairs the
-	/// view's filter stages with its columns, so it builds no column nodes: SortedItems and Slots are empty
-	/// and FindItem finds none.
+	/// callers give them; each caller hands in the storages that apply. Its column nodes are
+	/// built by LoadSources (FileListControl4.Columns.f17.cs); FindItem finds one by its column name.
 	/// </summary>
 	public partial class FileListControl4
 	{
@@ -80,7 +79,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int PageCount { get { return Window.PageCount; } }
 		public string Title { get { return title; } set { title = value; } }
 		public FileNode CurrentItem { get { return currentItem; } set { currentItem = value; } }
-		public IOrderedEnumerable<FileNode> SortedItems { get { return new FileNode[0].OrderByDescending(d => d.Priority); } }
+		public IOrderedEnumerable<FileNode> SortedItems { get { return nodes.OrderByDescending(d => d.Priority); } }
 		public FilterCriterion[] Slots { get { return new FilterCriterion[0]; } }
 		public Action Changed { get { return changed; } set { changed = value; } }
 
@@ -117,7 +116,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public FileNode FindItem(string key)
 		{
-			return null;
+			return nodes.FirstOrDefault(d => d.Name == key);
 		}
 
 		public void Flush()
