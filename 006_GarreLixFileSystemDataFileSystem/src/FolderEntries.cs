@@ -360,7 +360,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>
 	/// An access account as the account lists query it: its AccountID, AccountName, AccountQuota,
-	/// IsLoggedIn and NameOfUser under the names the lists sort and filter by. Both account records
+	/// IsLoggedIn, NameOfUser and IsDataRecovered under the names the lists sort and filter by. Both account records
 	/// (AccessAccount2, the [Table] row, and AccessAccount, its DataContract twin) derive from it, since
 	/// one account view pages either.
 	/// </summary>
@@ -380,6 +380,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>NameOfUser.</summary>
 		public string _1002456835 { get { return this.NameOfUser; } set { this.NameOfUser = value; } }
+
+		/// <summary>IsDataRecovered.</summary>
+		public bool __538537694 { get { return this.IsDataRecovered; } set { this.IsDataRecovered = value; } }
 	}
 
 	/// <summary>
