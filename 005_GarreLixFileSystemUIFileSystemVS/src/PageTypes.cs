@@ -174,11 +174,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// DocumentPager's page: its view and the handler its items announce themselves to, the items added
-	/// (and not yet submitted) and selected on it, which of the pager's slots shows it and the state of
-	/// each slot, the entity the next page starts after and the entities it was loaded from.
+	/// DocumentPager's page (of the pager's own FileItem2, over FolderEntry5 rows): its view and the handler
+	/// its items announce themselves to, the items added (and not yet submitted) and selected on it, which
+	/// of the pager's slots shows it and the state of each slot, the entity the next page starts after and
+	/// the entities it was loaded from.
 	/// </summary>
-	public class FileGroup2 : RecordPage<FileItem2>
+	public class FileGroup2 : RecordPage<DocumentPager.FileItem2>
 	{
 		public enum PageSlotState
 		{
@@ -188,13 +189,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public DocumentPager Document { get; set; }
 		public MergeCellHandler Context { get; set; }
-		public ObservableCollection<FileItem2> AddedItems { get; set; }
-		public ObservableCollection<FileItem2> NewItems { get { return AddedItems; } set { AddedItems = value; } }
-		public ObservableCollection<FileItem2> SelectedItems { get; set; }
+		public ObservableCollection<DocumentPager.FileItem2> AddedItems { get; set; }
+		public ObservableCollection<DocumentPager.FileItem2> NewItems { get { return AddedItems; } set { AddedItems = value; } }
+		public ObservableCollection<DocumentPager.FileItem2> SelectedItems { get; set; }
 		public int SlotIndex { get; set; }
 		public PageSlotState[] SlotStates { get; set; } = new PageSlotState[7];
-		public FileEntity LastEntity { get; set; }
-		public System.Collections.Generic.IEnumerable<FileEntity> PendingEntities { get; set; }
+		public FolderEntry5 LastEntity { get; set; }
+		public System.Collections.Generic.IEnumerable<FolderEntry5> PendingEntities { get; set; }
 	}
 
 	/// <summary>
