@@ -92,7 +92,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public delegate void FormatHandler(object sender, ListItem item);
 	public delegate void ListHandler(object sender, ActionArg item);
 	public delegate void GridHandler(object sender, FileItemDto item);
-	public delegate void FieldHandler(object sender, ListItem item);
+	public delegate void FieldHandler(object sender, SortableItemList9.ListItem item);
 	public delegate void BookmarkHandler(object sender, LinkNode item);
 	public delegate void AnnotationHandler(object sender, FileSystemViewModel item);
 	public delegate void TagHandler(object sender, PageItem item);

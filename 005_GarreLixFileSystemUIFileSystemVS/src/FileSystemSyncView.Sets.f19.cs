@@ -22,7 +22,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public static HubItemSet<FileSystemDataSource> DataSources = new HubItemSet<FileSystemDataSource>();
 		public static HubItemSet<FileItem16> LinkedItems = new HubItemSet<FileItem16>();
 		public static ReferencedItemCatalog FolderCatalog = new ReferencedItemCatalog();
-		public static HubItemSet<ListItem> FileEntityPager = new HubItemSet<ListItem>();
+		public static HubItemSet<SortableItemList9.ListItem> FileEntityPager = new HubItemSet<SortableItemList9.ListItem>();
 		public static HubItemSet<FileSystemViewModel> DataSourcePager = new HubItemSet<FileSystemViewModel>();
 		public static HubItemSet<LinkNode> Associations = new HubItemSet<LinkNode>();
 		public static HubItemSet<AccessAccountViewModel> AccessAccountSet = new HubItemSet<AccessAccountViewModel>();

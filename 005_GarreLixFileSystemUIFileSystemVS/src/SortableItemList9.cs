@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// SortableItemList9 class
 	/// 
 	///////////////////////////////////////////////////////////////////////////////
-	public class SortableItemList9 : DependencyObject, IPageSource
+	public partial class SortableItemList9 : DependencyObject, IPageSource
 	{
 		#region Members
 

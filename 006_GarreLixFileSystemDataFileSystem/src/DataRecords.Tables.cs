@@ -557,7 +557,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		private string _1892205282Value;
 		[Column(Name="[SiteName]", Storage="_1892205282Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
-		public string _1892205282
+		public override string _1892205282
 		{
 			get { return this._1892205282Value; }
 			set { this.SetValue(ref this._1892205282Value, value, "_1892205282"); }
@@ -565,7 +565,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		private string _738640145Value;
 		[Column(Name="[DomainNameOrIP]", Storage="_738640145Value", DbType="NVarChar(120) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
-		public string _738640145
+		public override string _738640145
 		{
 			get { return this._738640145Value; }
 			set { this.SetValue(ref this._738640145Value, value, "_738640145"); }
@@ -573,7 +573,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		private string __732929687Value;
 		[Column(Name="[ProtocolType]", Storage="__732929687Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __732929687
+		public override string __732929687
 		{
 			get { return this.__732929687Value; }
 			set { this.SetValue(ref this.__732929687Value, value, "__732929687"); }
@@ -581,7 +581,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		private Nullable<int> _527734837Value;
 		[Column(Name="[PortNumber]", Storage="_527734837Value", DbType="Int NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<int> _527734837
+		public override Nullable<int> _527734837
 		{
 			get { return this._527734837Value; }
 			set { this.SetValue(ref this._527734837Value, value, "_527734837"); }
@@ -632,7 +632,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		private string _1892205282Value;
 		[Column(Name="[SiteName]", Storage="_1892205282Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
-		public string _1892205282
+		public override string _1892205282
 		{
 			get { return this._1892205282Value; }
 			set { this.SetValue(ref this._1892205282Value, value, "_1892205282"); }
@@ -640,7 +640,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		private string _738640145Value;
 		[Column(Name="[DomainNameOrIP]", Storage="_738640145Value", DbType="NVarChar(120) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
-		public string _738640145
+		public override string _738640145
 		{
 			get { return this._738640145Value; }
 			set { this.SetValue(ref this._738640145Value, value, "_738640145"); }
@@ -648,7 +648,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		private string __732929687Value;
 		[Column(Name="[ProtocolType]", Storage="__732929687Value", DbType="NVarChar(50) NOT NULL", CanBeNull=false, UpdateCheck=UpdateCheck.WhenChanged)]
-		public string __732929687
+		public override string __732929687
 		{
 			get { return this.__732929687Value; }
 			set { this.SetValue(ref this.__732929687Value, value, "__732929687"); }
@@ -656,7 +656,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		private Nullable<int> _527734837Value;
 		[Column(Name="[PortNumber]", Storage="_527734837Value", DbType="Int NULL", UpdateCheck=UpdateCheck.WhenChanged)]
-		public Nullable<int> _527734837
+		public override Nullable<int> _527734837
 		{
 			get { return this._527734837Value; }
 			set { this.SetValue(ref this._527734837Value, value, "_527734837"); }
