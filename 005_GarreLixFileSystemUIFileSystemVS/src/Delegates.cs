@@ -138,7 +138,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	public delegate void EndnoteHandler(object sender, FolderListingItem item);
 	public delegate void BookmarkLinkHandler(object sender, LinkChangeRecord item);
 	public delegate void HyperlinkHandler(object sender, ColumnEntry item);
-	public delegate void FieldCodeHandler(object sender, ListItem2 item);
+	public delegate void FieldCodeHandler(object sender, FileItem12 item);
 	public delegate void SectionHandler(object sender, FileItem14 item);
 	public delegate void PageBreakHandler(object sender, ConfigArgs item);
 }
