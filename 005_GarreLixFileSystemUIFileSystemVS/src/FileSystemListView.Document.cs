@@ -11,9 +11,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// callers hand in (FileEntity2, the records its queries read), filtered by Mode and paged through
 	/// DocumentPageWindow. A page holds its last account as its Filter; its items are ListItem, the wrapper
 	/// of an audio record (FileRecord22), which no account makes. The paging values and the accounts stand
-	/// under the several names the view's callers give them. No file pairs
-	/// the view's queries with its columns, so it builds no column nodes: SortedItems and Slots are empty
-	/// and FindItem finds none.
+	/// under the several names the view's callers give them. Its column nodes
+	/// (SortedItems, FindItem) are built by BuildLinkTree (FileSystemListView.f17b.cs); it has no criteria
+	/// (Slots).
 	/// </summary>
 	public partial class FileSystemListView
 	{
@@ -70,7 +70,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int PageCount { get { return Window.PageCount; } }
 		public string Title { get { return title; } set { title = value; } }
 		public FileNode CurrentItem { get { return currentItem; } set { currentItem = value; } }
-		public IOrderedEnumerable<FileNode> SortedItems { get { return new FileNode[0].OrderByDescending(d => d.Priority); } }
+		public IOrderedEnumerable<FileNode> SortedItems
+		{
+			get
+			{
+				if (linkNodes == null) BuildLinkTree(false);
+				return linkNodes.OrderByDescending(d => d.Priority);
+			}
+		}
 		public FilterCriterion[] Slots { get { return new FilterCriterion[0]; } }
 		public Action Changed { get { return changed; } set { changed = value; } }
 		public bool IsDirty { get { return false; } }
@@ -99,7 +106,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public FileNode FindItem(string key)
 		{
-			return null;
+			return SortedItems.FirstOrDefault(d => d.Name == key);
 		}
 
 		public void Flush()
