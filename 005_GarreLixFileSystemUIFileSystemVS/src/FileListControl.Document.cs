@@ -13,8 +13,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// the visible window that ShiftWindowLocked moves over them, the paging values the loaders read,
 	/// the records (FileRecord7) that the current column node's query (Source) pages, and IPagedDocument
 	/// over them. The paging values and the records stand under the several names the view's callers give
-	/// them. No file pairs the view's queries with its columns, so the view builds no column nodes; it pages
-	/// through the node its host makes current (CurrentItem).
+	/// them. Its column nodes are built by BuildNodes (FileListControl.f17b.cs); it pages through the node
+	/// its host makes current (CurrentItem).
 	/// </summary>
 	public partial class FileListControl
 	{
@@ -28,7 +28,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private int itemCount = 0;
 		private bool allPagesLoaded = false;
 		private List<WeakReference> observers = new List<WeakReference>();
-		private List<FileNode> nodes = new List<FileNode>();
+		private List<FileNode> nodes = null;
 		private FileNode currentItem = null;
 		private FilterExpression mode = null;
 		private Action changed = null;
@@ -117,7 +117,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public List<WeakReference> Observers { get { return observers; } set { } }
 		public int ItemCount { get { return itemCount; } }
 		public FileNode CurrentItem { get { return currentItem; } set { currentItem = value; } }
-		public IOrderedEnumerable<FileNode> SortedItems { get { return nodes.OrderByDescending(d => d.Priority); } }
+		public IOrderedEnumerable<FileNode> SortedItems
+		{
+			get
+			{
+				if (nodes == null) BuildNodes(false);
+				return nodes.OrderByDescending(d => d.Priority);
+			}
+		}
 		public IOrderedEnumerable<FileNode> SortedNodes { get { return SortedItems; } }
 		public FilterCriterion[] Slots { get { return new FilterCriterion[0]; } }
 		public Action Changed { get { return changed; } set { changed = value; } }
@@ -158,7 +165,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		FileNode IPagedDocument.FindItem(string key)
 		{
-			return nodes.FirstOrDefault(d => d.Name == key);
+			return SortedItems.FirstOrDefault(d => d.Name == key);
 		}
 
 		public void Flush()

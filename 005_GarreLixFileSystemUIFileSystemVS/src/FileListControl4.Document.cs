@@ -13,9 +13,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// SecurityStorageViewModel wrappers of the storages): the storages its callers hand in (EntitySource
 	/// once the sync view is initialized, GlobalIdSource before), filtered by Mode and paged through
 	/// DocumentPageWindow. The paging values and the storages stand under the several names the view's
-	/// callers give them; each caller hands in the storages that apply. No file pairs the
-	/// view's filter stages with its columns, so it builds no column nodes: SortedItems and Slots are empty
-	/// and FindItem finds none.
+	/// callers give them; each caller hands in the storages that apply. Its column nodes
+	/// (SortedItems, FindItem) are built by LoadSources (FileListControl4.f17b.cs); it has no criteria
+	/// (Slots).
 	/// </summary>
 	public partial class FileListControl4
 	{
@@ -80,7 +80,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int PageCount { get { return Window.PageCount; } }
 		public string Title { get { return title; } set { title = value; } }
 		public FileNode CurrentItem { get { return currentItem; } set { currentItem = value; } }
-		public IOrderedEnumerable<FileNode> SortedItems { get { return new FileNode[0].OrderByDescending(d => d.Priority); } }
+		public IOrderedEnumerable<FileNode> SortedItems
+		{
+			get
+			{
+				if (sourceNodes == null) LoadSources(false);
+				return sourceNodes.OrderByDescending(d => d.Priority);
+			}
+		}
 		public FilterCriterion[] Slots { get { return new FilterCriterion[0]; } }
 		public Action Changed { get { return changed; } set { changed = value; } }
 
@@ -117,7 +124,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public FileNode FindItem(string key)
 		{
-			return null;
+			return SortedItems.FirstOrDefault(d => d.Name == key);
 		}
 
 		public void Flush()
