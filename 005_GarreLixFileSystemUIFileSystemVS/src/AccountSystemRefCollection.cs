@@ -133,6 +133,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get { return sortNodes.OrderByDescending(d => d.SortKey); }
 		}
 
+		/// <summary>
+		/// Builds the collection's column nodes, which PagedRecordView's AccountSystemRef sort offers as the
+		/// columns to sort through the link by. No file holds a query or a column stage over the account
+		/// systems' columns (AccountSysID, SystemName), nor a current-table stage for them, so the list is
+		/// built empty whether or not the current table is asked for.
+		/// </summary>
+		public void BuildElements(bool includeCurrentTable = false)
+		{
+			sortNodes = new List<FileNode>();
+		}
+
 		public FileNode CurrentItem
 		{
 			get { return selectedNode; }
