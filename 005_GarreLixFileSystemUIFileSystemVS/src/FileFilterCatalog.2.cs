@@ -812,7 +812,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				foreach(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record in records)
 				{
 					GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemDataSource entry;
-					if(record.IsPinned)
+					if(record.IsPinned==true)
 					{
 						// Pinned records share one entry per title through itemCache2, so views
 						// that hold that entry see the new Data.

@@ -127,7 +127,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				foreach (FileRecord18 record in records)
 				{
 					FileSystemDataSource entry;
-					if (record.IsPinned)
+					if (record.IsPinned == true)
 					{
 						if (itemCache2.TryGetValue(record.Title.ToString(), out entry)) entry.Data = record;
 						else itemCache2.Add(record.Title.ToString(), entry = new FileSystemDataSource(record));

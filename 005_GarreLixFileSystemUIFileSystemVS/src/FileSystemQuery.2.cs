@@ -651,7 +651,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else
                         item = new FileItem15(entry);
-                    item.page = newPage;
+                    item.Page = newPage;
                     if (!FileSystemSyncView.IsInitialized)
                         item.DataSource = CustomDataSource;
                     else
@@ -843,7 +843,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         item = new FileItem15(record);
                     }
 
-                    item.page = source;
+                    item.Page = source;
                     item.DataSource = CustomDataSource;
                     if (!item.IsDeleted)
                         source.Items.Add(item);
@@ -866,7 +866,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else
                         item = new FileItem15(record);
-                    item.page = source;
+                    item.Page = source;
                     item.DataSource = FileDataSource;
                     if (!item.IsDeleted)
                         source.Items.Add(item);

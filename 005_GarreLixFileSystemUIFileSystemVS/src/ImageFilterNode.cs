@@ -11,7 +11,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// Search-builder node offering image fields; it also carries over any base group fields whose
     /// names it does not already define.
     /// </summary>
-    public class ImageFilterNode : FileFilterGroup
+    public partial class ImageFilterNode : FileFilterGroup
     {
         private System.Collections.ObjectModel.ObservableCollection<FieldDescriptor> grammarItems;
         /// <summary>

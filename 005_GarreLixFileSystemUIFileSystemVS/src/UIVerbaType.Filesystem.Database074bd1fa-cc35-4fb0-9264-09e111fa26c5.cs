@@ -49,6 +49,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		WeakReference ownerReference = null;
 		public RecordBase Record {
 			get { return BackingEntity; }
+			// The file query hands a reloaded record to the item it keeps for that key.
+			set { BackingEntity = value as AppEntry; }
 		}
 		
 		/// <summary>

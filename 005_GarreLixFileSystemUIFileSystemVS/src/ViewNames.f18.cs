@@ -78,4 +78,51 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			protected FilterExpression ParseExpression(FilterExpression root, string text) { return ParseCriteria(root, text); }
 		}
 	}
+
+	public partial class FileFilterCatalog
+	{
+		/// <summary>
+		/// The folder item of a key, as the hub's folder links (FolderLinkViewModel, by Code) and the backup
+		/// items (FileItem8, by Summary) look it up: the live source's record (FolderSource once the sync view
+		/// is initialized, FileSource before), wrapped once a title through itemCache2 as the pages wrap it,
+		/// with its source set. Null when there is no source or no record of that key.
+		/// </summary>
+		public FileSystemDataSource FindItem13(string key)
+		{
+			ColumnFilterBase source = FileSystemSyncView.IsInitialized ? (ColumnFilterBase)FolderSource : FileSource;
+			if (source == null) return null;
+			GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = source.FindRecord(key);
+			if (record == null) return null;
+			FileSystemDataSource item;
+			if (itemCache2.TryGetValue(record.Title.ToString(), out item)) item.Data = record;
+			else
+			{
+				item = new FileSystemDataSource(record);
+				itemCache2.Add(record.Title.ToString(), item);
+			}
+			item.Source = source;
+			return item;
+		}
+
+		public FileSystemDataSource FindStoreItem(string key) { return FindItem13(key); }
+	}
+
+	public partial class ColumnEntry2
+	{
+		/// <summary>
+		/// The domain's first two columns after its key, under the hidden names ItemListModel sorts its
+		/// entries by: StorageID (Code) and ParentID (the record's Path), as DataRecord7 lists them.
+		/// </summary>
+		public string _904802850 { get { return Code; } }
+		public string _1271614141 { get { return entity == null ? null : entity.Path; } }
+	}
+
+	public partial class ImageFilterNode
+	{
+		/// <summary>
+		/// The type of the records the node filters (the base's dataEntityType), under the name the image
+		/// info filter (FileInfoFilter) sets it by.
+		/// </summary>
+		protected System.Type dataType { get { return dataEntityType; } set { dataEntityType = value; } }
+	}
 }

@@ -185,13 +185,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public SecurityStorage Next { get { return this.ParentRecord; } set { this.ParentRecord = value; } }
 		public EntitySet<AccessAccountDomain> AccountDomains { get { return this.AccessAccounts; } set { this.AccessAccounts = value; } }
 		public bool RefreshAccountDomains { get { return this.AccessAccountsStale; } set { this.AccessAccountsStale = value; } }
-		public AccessAccount[] AccountDomainItems { get { return this.Accounts; } }
+		public AccessAccount[] AccountDomainItems { get { return this.Accounts; } set { this.Accounts = value; } }
 		public bool RefreshAccountDomainItems { get { return this.AccountsDirty; } set { this.AccountsDirty = value; } }
 		public EntitySet<AccessAccountDomain> ExtAccountDomains { get { return this.ExtAccessAccounts; } set { this.ExtAccessAccounts = value; } }
 		public bool RefreshExtAccountDomains { get { return this.ExtAccessAccountsStale; } set { this.ExtAccessAccountsStale = value; } }
 		public EntitySet<AccessSecurityDomain2> AccessSecurityDomains { get { return this.AccessDomains; } set { this.AccessDomains = value; } }
 		public bool RefreshAccessSecurityDomains { get { return this.AccessDomainsStale; } set { this.AccessDomainsStale = value; } }
-		public AccessSecurityRecord[] RoleDomains { get { return this.Groups; } }
+		public AccessSecurityRecord[] RoleDomains { get { return this.Groups; } set { this.Groups = value; } }
 		public bool RefreshRoleDomains { get { return this.GroupsDirty; } set { this.GroupsDirty = value; } }
 		public EntitySet<AccessSecurityDomain2> ExtSecurityDomains { get { return this.ExtAccessDomains; } set { this.ExtAccessDomains = value; } }
 		public bool RefreshExtSecurityDomains { get { return this.ExtAccessDomainsStale; } set { this.ExtAccessDomainsStale = value; } }
