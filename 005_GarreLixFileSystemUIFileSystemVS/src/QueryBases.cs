@@ -280,9 +280,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// The filter's compiled form, and the test of one item against it under the names the families
 	/// call it by (ExtraFilter(d), BaseFilter(d)): the same names read without a call are the filter
 	/// itself (QueryBase, a QueryFilter), which hides these everywhere but in a call. No filter lets
-	/// every item through.
+	/// every item through. Every query is a FileListView10.ColumnFilter, the query the list items keep
+	/// to find their record again (FileListControl, FileListView8 and FileListView13 hand theirs to it).
 	/// </summary>
-	public abstract class QueryFilterTest<ItemType> : IQueryCopy
+	public abstract class QueryFilterTest<ItemType> : FileListView10.ColumnFilter
 	{
 		public Func<ItemType, bool> FilterPredicate { get; set; }
 
@@ -352,7 +353,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// and a query that overrides none yields its source, ordered by the context's sort chain and
 	/// filtered.
 	/// </summary>
-	public abstract class QueryBase<ItemType> : QueryFilterTest<ItemType>
+	public abstract partial class QueryBase<ItemType> : QueryFilterTest<ItemType>
 	{
 		private static readonly string[] EntryPoints = { "Enumerate", "BuildQuery", "Execute", "ApplyQuery", "Apply", "ApplyFilter", "QueryFiles", "Query", "BuildFileQuery", "ExecuteQuery", "QueryItems", "GetFilteredItems", "Evaluate", "BuildSortedQuery", "BuildFilteredSequence", "ApplyTo", "ApplyOrderingAndFilter", "ApplyOrderAndFilter", "ApplyFilters", "QuerySelected", "QueryBySize", "QueryByModified", "QueryByCreated", "BuildFolderQuery", "BuildDocumentQuery", "GetItems", "Sort" };
 		private static readonly Dictionary<Type, MethodInfo> overridden = new Dictionary<Type, MethodInfo>();
