@@ -164,7 +164,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// GetPageItem load a list item's entry by: the expression for a query source, the compiled
 			/// predicate in memory (as FileListView3's queries find theirs).
 			/// </summary>
-			public IFileEntry FindRecord(string label)
+			public override IFileEntry FindRecord(string label)
 			{
 				if (Source == null)
 					return null;

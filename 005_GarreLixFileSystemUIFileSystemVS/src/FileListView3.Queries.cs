@@ -84,7 +84,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// FindItem load an item's record by: the expression for a query source, the compiled predicate
 			/// in memory.
 			/// </summary>
-			public IFileEntry FindRecord(string label)
+			public override IFileEntry FindRecord(string label)
 			{
 				if (Source == null)
 					return null;

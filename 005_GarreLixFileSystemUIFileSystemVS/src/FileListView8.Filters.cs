@@ -23,7 +23,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// BindItemRecord and FindItem9 rebind an item to (as FileListView10's query base finds its
 			/// records): the expression for a query source, the compiled predicate in memory.
 			/// </summary>
-			public IFileEntry FindRecord(string label)
+			public override IFileEntry FindRecord(string label)
 			{
 				if (Source == null)
 					return null;
