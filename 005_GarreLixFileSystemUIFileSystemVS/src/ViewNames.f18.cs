@@ -79,34 +79,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 	}
 
-	public partial class FileFilterCatalog
-	{
-		/// <summary>
-		/// The folder item of a key, as the hub's folder links (FolderLinkViewModel, by Code) and the backup
-		/// items (FileItem8, by Summary) look it up: the live source's record (FolderSource once the sync view
-		/// is initialized, FileSource before), wrapped once a title through itemCache2 as the pages wrap it,
-		/// with its source set. Null when there is no source or no record of that key.
-		/// </summary>
-		public FileSystemDataSource FindItem13(string key)
-		{
-			ColumnFilterBase source = FileSystemSyncView.IsInitialized ? (ColumnFilterBase)FolderSource : FileSource;
-			if (source == null) return null;
-			GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = source.FindRecord(key);
-			if (record == null) return null;
-			FileSystemDataSource item;
-			if (itemCache2.TryGetValue(record.Title.ToString(), out item)) item.Data = record;
-			else
-			{
-				item = new FileSystemDataSource(record);
-				itemCache2.Add(record.Title.ToString(), item);
-			}
-			item.Source = source;
-			return item;
-		}
-
-		public FileSystemDataSource FindStoreItem(string key) { return FindItem13(key); }
-	}
-
 	public partial class ColumnEntry2
 	{
 		/// <summary>
