@@ -78,4 +78,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			protected FilterExpression ParseExpression(FilterExpression root, string text) { return ParseCriteria(root, text); }
 		}
 	}
+
+	public partial class ColumnEntry2
+	{
+		/// <summary>
+		/// The domain's first two columns after its key, under the hidden names ItemListModel sorts its
+		/// entries by: StorageID (Code) and ParentID (the record's Path), as DataRecord7 lists them.
+		/// </summary>
+		public string _904802850 { get { return Code; } }
+		public string _1271614141 { get { return entity == null ? null : entity.Path; } }
+	}
+
+	public partial class ImageFilterNode
+	{
+		/// <summary>
+		/// The type of the records the node filters (the base's dataEntityType), under the name the image
+		/// info filter (FileInfoFilter) sets it by.
+		/// </summary>
+		protected System.Type dataType { get { return dataEntityType; } set { dataEntityType = value; } }
+	}
 }
