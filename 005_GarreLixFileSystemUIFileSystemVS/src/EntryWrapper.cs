@@ -13,11 +13,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  		private string FormatDisplayName(bool detailed) {
  			return string.Format("FileID = {0}, ApplicationID = {1}", ApplicationId.Trim(), FileId.Trim());
  		}
+ 		// Settable: the library view hides the entries it takes off its groups (RemoveHiddenItems)
+ 		// and keeps hidden entries in its index (AddItems).
  		public bool IsHidden {
  			get {
- 				return false;
+ 				return isHidden;
+ 			}
+ 			set {
+ 				isHidden = value;
  			}
  		}
+ 		private bool isHidden = false;
  		public System.Collections.Generic.List<System.WeakReference> Observers {
  			get {
  				return observers;
@@ -28,6 +34,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  		public GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record {
  			get {
  				return Entity;
+ 			}
+ 			set {
+ 				Entity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
  			}
  		}
  		/// <summary>

@@ -52,7 +52,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public static readonly DependencyProperty ViewModeProperty = DependencyProperty.Register("ViewMode", typeof(ContentMode), typeof(FileItem4), new UIPropertyMetadata(ContentMode.Normal));
         public static bool SaveRequested = false;
 
-        public bool IsHidden { get { return false; } }
+        // Settable: the message view hides a deleted item before it queues it (AddPendingItem).
+        public bool IsHidden { get { return isHidden; } set { isHidden = value; } }
+        private bool isHidden = false;
 
         /// <summary>
         /// Assignments are ignored, so callers change the list in place.

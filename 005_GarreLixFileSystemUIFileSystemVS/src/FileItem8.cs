@@ -39,11 +39,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             return string.Format("{0}", ((this.Note != null) ? this.Note.Trim() : ""));
         }
         
+        // Settable: the backup store view marks an item it has queued for insert, so a second
+        // save skips it (FileBackupStoreView.CommitInserts).
         public bool IsHidden {
             get {
-                return false;
+                return isHidden;
+            }
+            set {
+                isHidden = value;
             }
         }
+        private bool isHidden = false;
         
         public System.Collections.Generic.List<System.WeakReference> Observers {
             get {

@@ -405,7 +405,7 @@ public partial class FileSystemSyncView : DependencyObject {
             foreach ( FileSystem.Data.FileSystemVShellDB.FileRecord8 d in entities.Where((Func<FileSystem.Data.FileSystemVShellDB.FileRecord8, bool>)(d => !((FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsEntityChanged)) /* avoid changed objects, they're loaded below */)
             {
                FileSystem.Data.FileSystemVShellDB.FileRecord8 entity = d;
-               FileSystem.UI.FileSystemVShellDB.FileChangeWrapper o = FileSystem.UI.FileSystemVShellDB.FileChangeWrapper.Create(true);
+               FileSystem.UI.FileSystemVShellDB.FileChangeWrapper o = FileSystem.UI.FileSystemVShellDB.FileChangeWrapper.CreateNew(true);
                o.Entity = entity;
                items.Add(o);
             }

@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		public static PagedFileView3 ChangeWriter = new PagedFileView3();
 		public static HubItemSet<FileChangeNotice> ChangeRecordWriter = new HubItemSet<FileChangeNotice>();
-		public static HubItemSet<FolderLink> FolderLinkSet = new HubItemSet<FolderLink>();
+		public static FolderLinkItemSet FolderLinkSet = new FolderLinkItemSet();
 		public static HubItemSet<FileSystemViewModel> FileSystemSet = new HubItemSet<FileSystemViewModel>();
 		public static HubItemSet<EntityViewModel> EntityViewModels = new HubItemSet<EntityViewModel>();
 		public static HubItemSet<DbItem> DbItems = new HubItemSet<DbItem>();
@@ -30,6 +30,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		// (our choice: the sets EntityViewModels and FileSystemSet the hub already keeps).
 		public static HubItemSet<EntityViewModel> AccessIdentities { get { return EntityViewModels; } }
 		public static HubItemSet<FileSystemViewModel> FolderEntries { get { return FileSystemSet; } }
+		// The folder entry a grant is an alias of (PageChange.AliasItem) is found in the same set.
+		public static HubItemSet<FileSystemViewModel> ViewModels { get { return FileSystemSet; } }
+		// The image rows the hub loads (BookmarkArgs, the FileItemViewModel of a row), where the files and
+		// folder items find their image item by key (LoadFolder, FindEntry, FindItemByKey).
+		public static HubItemSet<FileItemViewModel> ShareSink = new HubItemSet<FileItemViewModel>();
+		// The items the hub makes of loaded item records (FileClosedArgs, SortableItemList8's items).
+		public static HubItemSet<FileClosedArgs> VolumeSink = new HubItemSet<FileClosedArgs>();
+		// The view the folder link view hands the changed folder items (FileItem14) of pinned legacy folder
+		// records to: the folder pager those items belong to (our choice: the hub's current one).
+		public static FolderPager ActiveView { get { return CurrentPager; } set { CurrentPager = value; } }
 
 		private static DataFeedAgent dataFeedAgents;
 		private static FolderNoteList folderNotes;
@@ -109,6 +119,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public TItem LoadByKey(string key) { return FindItemByKey(key); }
 		public TItem GetByKey(string key) { return FindItemByKey(key); }
 		public TItem FindRow(string key) { return FindItemByKey(key); }
+		public TItem LoadFolder(string key) { return FindItemByKey(key); }
+		public TItem FindEntry(string key) { return FindItemByKey(key); }
+		public TItem FindByKey(string key) { return FindItemByKey(key); }
+	}
+
+	/// <summary>
+	/// The hub's folder links, of both kinds its callers find there: the folder link view models (a folder
+	/// item's page root, FileItem14.PageRoot, by its location: LoadByKey) and the file system type links
+	/// (a link change's file node, LinkChangeRecord.FileNode, by its path: FindStoreItem, in FileSystemLinks).
+	/// </summary>
+	public class FolderLinkItemSet : HubItemSet<FolderLinkViewModel>
+	{
+		public readonly HubItemSet<FolderLink> FileSystemLinks = new HubItemSet<FolderLink>();
+
+		public new FolderLink FindStoreItem(string key) { return FileSystemLinks.FindItemByKey(key); }
 	}
 
 	/// <summary>

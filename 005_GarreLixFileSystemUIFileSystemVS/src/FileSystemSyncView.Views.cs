@@ -57,7 +57,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// in, each typed by the item it holds: FileChangeRecord rows (AppInfoGrid), ListItem rows
 		/// (AudioColumns), FileItemDto rows (AudioStreamViewModel), Item2 rows (ShellDatabaseView),
 		/// StoreItem rows (FileListView2), ArchiveItem rows (FileListView3), EncryptedItem rows
-		/// (FileListView17), ImageExifItem pages (FileListView12), FileRecord3 rows (FileListControl2),
+		/// (FileListView17), ImageExifItem pages (FileListView12, VolumeTree), FileRecord3 rows (FileListControl2),
 		/// ShareEntryChangeRecord rows (FileBrowserViewModel), ItemRecord rows (FileListView4),
 		/// FileItem5 rows (PagedFileView), FileEntry10 rows (FileListView15), ListItem2 rows
 		/// (ReferenceChainHost), FileItem4 rows (FileMessageViewModel), AttachmentLink rows
@@ -80,7 +80,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public static FileListView3 FileTree2;
 		public static FileListView17 ShareTree2;
 		public static FileListView12 VolumeTree;
-		public static FileListView12 VolumeSink;
 		public static FileListControl2 LinkTree;
 		public static FileBrowserViewModel ShareEntryApplier;
 		public static FileColumns ShareEntryChanges;

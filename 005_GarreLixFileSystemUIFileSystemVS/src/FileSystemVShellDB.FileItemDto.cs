@@ -508,7 +508,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                 && (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.currentNode.Entity)).IsDirty == false))) {
                     return (this.currentNode);
                 }
-                this.currentNode = FileSystemSyncView.PartApplier.FindOrCreateItem(this.FileId);
+                this.currentNode = FileSystemSyncView.PartApplier.FindItem12(this.FileId);
                 return (this.currentNode);
             }
             set {

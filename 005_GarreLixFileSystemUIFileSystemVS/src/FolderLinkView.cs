@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// <para>______FolderLink______</para>
     /// <para>LinkURI = [FolderLinkDomain]://[FolderLink_ID]___</para>
     /// </summary>
-    public class FolderLinkView : DependencyObject, IPagedDocument
+    public partial class FolderLinkView : DependencyObject, IPagedDocument
     {
         public static readonly DependencyProperty ViewKeyProperty = DependencyProperty.Register("ViewKey",
                 typeof(string), typeof(FolderLinkView), new UIPropertyMetadata(null));
@@ -1299,7 +1299,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             OrderItems(ref items, key, ascending);
         }
 
-        public abstract class SourceBase : IQueryCopy
+        public abstract partial class SourceBase : IQueryCopy
         {
             public abstract FileSelection FindById(string id);
             public override string Kind { get { return "_730416038"; } }

@@ -9,9 +9,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// ImageSortColumns' document part, in the shape of the views paged through DocumentPageWindow
 	/// (DataFeedAgent, EntryQueryView): its pages are SortableItemList12 (whose Filter it is), each holding
-	/// a BookmarkArgs item per record of its slice. The records (RecordSource; our choice: any record,
-	/// which BookmarkArgs wraps) are filtered by Mode. No file names the view's columns, so SortedItems and
-	/// Slots are empty and FindItem finds none. The paging values stand under the names FileItemViewModel
+	/// a BookmarkArgs item per image row (ShareEntity) of its slice. The records (RecordSource; our choice:
+	/// any record, of which the image rows are shown) are filtered by Mode. No file names the view's
+	/// columns, so SortedItems and Slots are empty and FindItem finds none. The paging values stand under the names FileItemViewModel
 	/// reads them by (PageIndex, CurrentPageIndex).
 	/// </summary>
 	public partial class ImageSortColumns
@@ -42,7 +42,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private void FillPage(SortableItemList12 page, List<object> records)
 		{
-			foreach (RecordBase record in records.OfType<RecordBase>())
+			foreach (ShareEntity record in records.OfType<ShareEntity>())
 				page.Items.Add(new BookmarkArgs(record));
 		}
 

@@ -133,7 +133,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void CopyToEntity()
         {
-            boundEntity.Id = Id;
+            // The record's Id is its key, the FileSysID column (_41793214), which takes the item's Id.
+            boundEntity._41793214 = Id;
         }
 
         public bool IsDirty

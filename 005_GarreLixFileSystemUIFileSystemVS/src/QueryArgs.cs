@@ -281,61 +281,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An item of SortableItemList12 over one loaded record (FileSystemSyncView hands the loaded ones in): the
-	/// values its eight sort columns read (the record's own where RecordBase carries them), and the
-	/// update flags that the loader sets on records that were already shown.
-	/// </summary>
-	public class BookmarkArgs : RecordItemBase
-	{
-		public BookmarkArgs()
-		{
-		}
-
-		public BookmarkArgs(RecordBase entity)
-		{
-			Entity = entity;
-		}
-
-		/// <summary>
-		/// The loader only asks for an item without a record and sets Entity itself.
-		/// </summary>
-		public static BookmarkArgs CreateInstance(bool withoutEntity)
-		{
-			return new BookmarkArgs();
-		}
-
-		public static bool HasUpdates { get; set; }
-
-		public RecordBase Entity { get; set; }
-		public bool IsUpdated { get; set; }
-		public bool IsPinned { get; set; }
-		public bool InMainView { get; set; }
-		public string Name { get { return Entity == null ? null : Entity.Name; } }
-		public string Label { get { return Entity == null ? null : Entity.Label; } }
-		public string Owner { get { return Entity == null ? null : Entity.Owner; } }
-		public double? Score { get { return Entity == null ? null : Entity.Score; } }
-		public string Code { get; set; }
-		public long? Size { get; set; }
-		public DateTime? Date { get; set; }
-		public double? Weight { get; set; }
-
-		public void SetIndexed()
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void Refresh()
-		{
-		}
-
-		public override string DisplayName { get { return Name ?? string.Empty; } }
-		public override RecordBase Record { get { return Entity; } }
-	}
-
-	/// <summary>
 	/// An item of SortableItemList8 over one loaded record (FileSystemSyncView hands the loaded ones in): the
 	/// values its filter and sort columns read, the hooks it calls, and the update flags that the loader
 	/// sets on records that were already shown.

@@ -347,6 +347,18 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			get { return this.needsRefresh; }
 			set { this.needsRefresh = value; }
 		}
+
+		/// <summary>The key the file browser finds the entry by (FindRecord(key)): its FileID.</summary>
+		public string Label
+		{
+			get { return this.FileID; }
+		}
+
+		/// <summary>The deleted flag the file browser's lookup skips.</summary>
+		public bool _52993035
+		{
+			get { return this.IsDeleted; }
+		}
 	}
 
 	/// <summary>

@@ -49,7 +49,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A browseable file entry (FileEntry18) as the share entry views key and refresh it.
+	/// A browseable file entry (FileEntry18) as the share entry views key and refresh it, and as the file
+	/// browser's queries (005's FileBrowserViewModel) find and order it: its Label (the key it is found by),
+	/// its deleted flag _52993035 and its ContentUri __411199474; and its pin mark, by which the file browser
+	/// keeps one item a key.
 	/// </summary>
 	public interface ShareInfoB : INotifyPropertyChanged
 	{
@@ -58,6 +61,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		string __390303800 { get; }
 		bool IsUpdatingFromView { get; }
 		bool NeedsRefresh { get; set; }
+		bool IsPinned { get; }
+		string Label { get; }
+		bool _52993035 { get; }
+		string __411199474 { get; }
 	}
 
 	/// <summary>

@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		string Key { get; }
 		string Code { get; }
 		bool IsDeleted { get; }
-		Nullable<double> Score { get; }
+		Nullable<double> Score { get; set; }
 		int __2045281002 { get; }
 		string _860114865 { get; }
 		Nullable<DateTime> _380215588 { get; }
