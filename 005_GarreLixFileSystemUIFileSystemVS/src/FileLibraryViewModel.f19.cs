@@ -13,6 +13,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public IEnumerable<ColumnDescriptor> FileEntries { get { return AccountSource; } set { AccountSource = value; } }
 
 		/// <summary>
+		/// A library file's handler rows as the file's view (FileRecord3.LoadLibraries) hands them in: the
+		/// rows of the file, EntrySource (our choice: the form its pages read before the sync view is on).
+		/// </summary>
+		public IEnumerable<AuditRecord> DataSource { get { return EntrySource; } set { EntrySource = value; } }
+
+		/// <summary>
 		/// The hub's new and changed handler wrappers (AddItems, NotifyChanged) under the names the
 		/// views that hand them on call.
 		/// </summary>

@@ -30,6 +30,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		// (our choice: the sets EntityViewModels and FileSystemSet the hub already keeps).
 		public static HubItemSet<EntityViewModel> AccessIdentities { get { return EntityViewModels; } }
 		public static HubItemSet<FileSystemViewModel> FolderEntries { get { return FileSystemSet; } }
+		// The relatives of a folder node (FolderNode: its domains, parent, folder and category) and of a file
+		// system node (FileSystemNodeViewModel: its parent and related node), each in the hub's set of its
+		// kind (our choice: the sets above where the hub keeps one).
+		public static HubItemSet<EntityViewModel> DomainsSource { get { return EntityViewModels; } }
+		public static HubItemSet<FileSystemViewModel> ParentsSource { get { return FileSystemSet; } }
+		public static HubItemSet<DbItem> FoldersSource { get { return DbItems; } }
+		public static HubItemSet<ConfigArgs> CategoriesSource = new HubItemSet<ConfigArgs>();
+		public static HubItemSet<AccessAccountViewModel> ParentNodeCache { get { return AccessAccountSet; } }
+		public static HubItemSet<ColumnEntry2> RelatedNodeCache { get { return SecurityDomainSource; } }
 		// The folder entry a grant is an alias of (PageChange.AliasItem) is found in the same set.
 		public static HubItemSet<FileSystemViewModel> ViewModels { get { return FileSystemSet; } }
 		// The image rows the hub loads (BookmarkArgs, the FileItemViewModel of a row), where the files and
@@ -122,6 +131,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public TItem LoadFolder(string key) { return FindItemByKey(key); }
 		public TItem FindEntry(string key) { return FindItemByKey(key); }
 		public TItem FindByKey(string key) { return FindItemByKey(key); }
+		public TItem GetOrLoad(string key) { return FindItemByKey(key); }
 	}
 
 	/// <summary>

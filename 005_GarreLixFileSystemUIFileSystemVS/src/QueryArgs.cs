@@ -364,11 +364,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A category as FolderNode.Category holds it: the record behind it.
+	/// A category as FolderNode.Category holds it: the record behind it, as the hub's set of categories
+	/// (FileSystemSyncView.CategoriesSource) keeps and finds it by its record's key.
 	/// </summary>
-	public class ConfigArgs
+	public class ConfigArgs : RecordItemBase
 	{
+		public ConfigArgs()
+		{
+		}
+
+		public ConfigArgs(RecordBase entity)
+		{
+			Entity = entity;
+		}
+
 		public RecordBase Entity { get; set; }
+
+		public override string DisplayName { get { return Entity == null ? string.Empty : Entity.Name ?? string.Empty; } }
+		public override RecordBase Record { get { return Entity; } }
 	}
 
 	/// <summary>
