@@ -210,7 +210,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				FileRecord20 entry = (FileRecord20)(object)record;
 				FileClosedArgs item;
-				if (record.Change == ChangeKind.Added) item = new FileClosedArgs(record);
+				if (record.Change == ChangeKind.Added) item = new FileClosedArgs(entry);
 				else if (!itemCache.TryGetValue(entry.FileId, out item)) return;
 				itemCache[entry.FileId] = item;
 				bool isAdded = record.Change == ChangeKind.Added, isChanged = record.Change == ChangeKind.Modified, isDeleted = record.Change == ChangeKind.Deleted;
@@ -480,11 +480,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				RecordBase entity = (RecordBase)(object)record;
 				if (entity.IsPinned)
 				{
-					if (itemCache.TryGetValue(record.FileId, out item)) item.Entity = entity;
-					else itemCache.Add(record.FileId, item = new FileClosedArgs(entity));
+					if (itemCache.TryGetValue(record.FileId, out item)) item.Entity = record;
+					else itemCache.Add(record.FileId, item = new FileClosedArgs(record));
 				}
 				else
-					item = new FileClosedArgs(entity);
+					item = new FileClosedArgs(record);
 				page.Items.Add(item);
 			}
 			if (page.Items.Count > 0)

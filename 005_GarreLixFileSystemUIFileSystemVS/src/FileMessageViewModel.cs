@@ -347,9 +347,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (msgFromAliasColumn == null)
                 {
                     // Each column is created once on first access and bound to a fixed index in
-                    // allItems, so allItems must be built and long enough before any column is
-                    // read.
-                    msgFromAliasColumn = new FilterCriterion(this, "MsgFromAlias", QueryParser.GetResourceString("__187430618", "MsgFromAlias"), allItems[0]);
+                    // allItems (ColumnNode builds the list first; an index past it gives no node).
+                    msgFromAliasColumn = new FilterCriterion(this, "MsgFromAlias", QueryParser.GetResourceString("__187430618", "MsgFromAlias"), ColumnNode(0));
                     msgFromAliasColumn.DataType = "String";
                     msgFromAliasColumn.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
                     msgFromAliasColumn.Rules = QueryParser.textOperators;
@@ -363,7 +362,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (msgFromColumn == null)
                 {
-                    msgFromColumn = new FilterCriterion(this, "MsgFrom", QueryParser.GetResourceString("__1212549068", "MsgFrom"), allItems[1]);
+                    msgFromColumn = new FilterCriterion(this, "MsgFrom", QueryParser.GetResourceString("__1212549068", "MsgFrom"), ColumnNode(1));
                     msgFromColumn.DataType = "String";
                     msgFromColumn.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
                     msgFromColumn.Rules = QueryParser.textOperators;
@@ -377,7 +376,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (msgSubjectColumn == null)
                 {
-                    msgSubjectColumn = new FilterCriterion(this, "MsgSubject", QueryParser.GetResourceString("__301142522", "MsgSubject"), allItems[2]);
+                    msgSubjectColumn = new FilterCriterion(this, "MsgSubject", QueryParser.GetResourceString("__301142522", "MsgSubject"), ColumnNode(2));
                     msgSubjectColumn.DataType = "String";
                     msgSubjectColumn.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
                     msgSubjectColumn.Rules = QueryParser.textOperators;
@@ -391,7 +390,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (receivedDateTimeColumn == null)
                 {
-                    receivedDateTimeColumn = new FilterCriterion(this, "ReceivedDateTime", QueryParser.GetResourceString("__130370852", "ReceivedDateTime"), allItems[3]);
+                    receivedDateTimeColumn = new FilterCriterion(this, "ReceivedDateTime", QueryParser.GetResourceString("__130370852", "ReceivedDateTime"), ColumnNode(3));
                     receivedDateTimeColumn.DataType = "DateTime";
                     receivedDateTimeColumn.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
                     receivedDateTimeColumn.Rules = QueryParser.rangeOperators;
@@ -405,7 +404,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (nameOfFileColumn == null)
                 {
-                    nameOfFileColumn = new FilterCriterion(this, "NameOfFile", QueryParser.GetResourceString("__1325259344", "NameOfFile"), allItems[8]);
+                    nameOfFileColumn = new FilterCriterion(this, "NameOfFile", QueryParser.GetResourceString("__1325259344", "NameOfFile"), ColumnNode(8));
                     nameOfFileColumn.DataType = "String";
                     nameOfFileColumn.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
                     nameOfFileColumn.Rules = QueryParser.textOperators;
@@ -419,7 +418,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (fileSizeColumn == null)
                 {
-                    fileSizeColumn = new FilterCriterion(this, "FileSize", QueryParser.GetResourceString("__446967716", "FileSize"), allItems[9]);
+                    fileSizeColumn = new FilterCriterion(this, "FileSize", QueryParser.GetResourceString("__446967716", "FileSize"), ColumnNode(9));
                     fileSizeColumn.DataType = "Numeric";
                     fileSizeColumn.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
                     fileSizeColumn.Rules = QueryParser.rangeOperators;
@@ -433,7 +432,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (fileExtColumn == null)
                 {
-                    fileExtColumn = new FilterCriterion(this, "FileExt", QueryParser.GetResourceString("__1301504490", "FileExt"), allItems[10]);
+                    fileExtColumn = new FilterCriterion(this, "FileExt", QueryParser.GetResourceString("__1301504490", "FileExt"), ColumnNode(10));
                     fileExtColumn.DataType = "String";
                     fileExtColumn.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
                     fileExtColumn.Rules = QueryParser.textOperators;
@@ -447,7 +446,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (createTimeColumn == null)
                 {
-                    createTimeColumn = new FilterCriterion(this, "CreateTime", QueryParser.GetResourceString("__1124629653", "CreateTime"), allItems[13]);
+                    createTimeColumn = new FilterCriterion(this, "CreateTime", QueryParser.GetResourceString("__1124629653", "CreateTime"), ColumnNode(13));
                     createTimeColumn.DataType = "DateTime";
                     createTimeColumn.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
                     createTimeColumn.Rules = QueryParser.rangeOperators;
@@ -461,7 +460,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (lastWriteColumn == null)
                 {
-                    lastWriteColumn = new FilterCriterion(this, "LastWrite", QueryParser.GetResourceString("_1879829469", "LastWrite"), allItems[22]);
+                    lastWriteColumn = new FilterCriterion(this, "LastWrite", QueryParser.GetResourceString("_1879829469", "LastWrite"), ColumnNode(22));
                     lastWriteColumn.DataType = "DateTime";
                     lastWriteColumn.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
                     lastWriteColumn.Rules = QueryParser.rangeOperators;

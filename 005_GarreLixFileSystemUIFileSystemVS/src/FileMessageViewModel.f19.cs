@@ -12,6 +12,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private delegate void AddPageDelegate(VirtualPage page);
 
+		/// <summary>
+		/// The column node a filter column is bound to: allItems' entry at index, the list built first if
+		/// it is not yet. The view builds eight nodes, those of its message columns (the first eight of the
+		/// message list FileListView16, whose column indices its filter columns take); the file columns
+		/// NameOfFile, FileSize, FileExt, CreateTime and LastWrite (8, 9, 10, 13, 22), which its records do
+		/// not carry, get no node (our choice: they stay, unbound, where reading them threw).
+		/// </summary>
+		private FileNode ColumnNode(int index)
+		{
+			if (allItems == null) BuildColumnDefinitions(false);
+			return index < allItems.Count ? allItems[index] : null;
+		}
+
 		public partial class EmptySelector<ItemType>
 		{
 			/// <summary>

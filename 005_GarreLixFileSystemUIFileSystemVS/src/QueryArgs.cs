@@ -281,62 +281,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An item of SortableItemList8 over one loaded record (FileSystemSyncView hands the loaded ones in): the
-	/// values its filter and sort columns read, the hooks it calls, and the update flags that the loader
-	/// sets on records that were already shown.
-	/// </summary>
-	public class FileClosedArgs : RecordItemBase
-	{
-		public FileClosedArgs()
-		{
-		}
-
-		public FileClosedArgs(RecordBase entity)
-		{
-			Entity = entity;
-		}
-
-		/// <summary>
-		/// The loader only asks for an item without a record and sets Entity itself.
-		/// </summary>
-		public static FileClosedArgs CreateInstance(bool withoutEntity)
-		{
-			return new FileClosedArgs();
-		}
-
-		public static bool HasUpdates { get; set; }
-
-		public RecordBase Entity { get; set; }
-		public bool IsUpdated { get; set; }
-		public bool IsToEntriePath { get; set; }
-		public bool _blnIsDirectory { get; set; }
-		public bool _blnIsReadonly { get; set; }
-		public string _strFileSystemVShellExeName { get; set; }
-		public string FileSystemVShellExePath { get; set; }
-		public string _strFileSystemVShellExeDeclarationDescription { get; set; }
-		public string _strFileSystemVShellExeSize { get; set; }
-		public DateTime _datFileSystemVShellExeModified { get; set; }
-		public int _intFileSystemVShellExeNumber { get; set; }
-		public string _strWhat { get; set; }
-		public string _strWhere { get; set; }
-
-		public void _OnItemAdded()
-		{
-		}
-
-		public void _OnItemRemoved()
-		{
-		}
-
-		public void _OnReExecute()
-		{
-		}
-
-		public override string DisplayName { get { return _strFileSystemVShellExeName ?? string.Empty; } }
-		public override RecordBase Record { get { return Entity; } }
-	}
-
-	/// <summary>
 	/// A folder row that FileFilterCatalog hands to FileSystemSyncView.FolderCatalog: new ones are made
 	/// empty and given their record through Data; ones already shown are marked released, and the static
 	/// IsRefreshing then tells the catalog that rows changed.
