@@ -46,7 +46,10 @@ namespace GarreLix.FileSystem.UI {
             /// </summary>
             private string BuildDisplayName(bool detailed) {return string.Format("Note ({0})", Title != null ? Title.Trim() : "");}   
 
-            public bool IsHidden { get { return false;}}
+            // Settable: the note page marks a row it has queued for insert, so a second submit skips
+            // it (FolderEntryNotePage.SubmitChanges).
+            public bool IsHidden { get { return isHidden;} set { isHidden = value;}}
+            private bool isHidden = false;
         
             public List<WeakReference> Observers {get {return observers;} set {}}
             private List<WeakReference> observers = new List<WeakReference>();
