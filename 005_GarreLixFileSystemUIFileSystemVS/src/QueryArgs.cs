@@ -281,117 +281,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An item of SortableItemList12 over one loaded record (FileSystemSyncView hands the loaded ones in): the
-	/// values its eight sort columns read (the record's own where RecordBase carries them), and the
-	/// update flags that the loader sets on records that were already shown.
-	/// </summary>
-	public class BookmarkArgs : RecordItemBase
-	{
-		public BookmarkArgs()
-		{
-		}
-
-		public BookmarkArgs(RecordBase entity)
-		{
-			Entity = entity;
-		}
-
-		/// <summary>
-		/// The loader only asks for an item without a record and sets Entity itself.
-		/// </summary>
-		public static BookmarkArgs CreateInstance(bool withoutEntity)
-		{
-			return new BookmarkArgs();
-		}
-
-		public static bool HasUpdates { get; set; }
-
-		public RecordBase Entity { get; set; }
-		public bool IsUpdated { get; set; }
-		public bool IsPinned { get; set; }
-		public bool InMainView { get; set; }
-		public string Name { get { return Entity == null ? null : Entity.Name; } }
-		public string Label { get { return Entity == null ? null : Entity.Label; } }
-		public string Owner { get { return Entity == null ? null : Entity.Owner; } }
-		public double? Score { get { return Entity == null ? null : Entity.Score; } }
-		public string Code { get; set; }
-		public long? Size { get; set; }
-		public DateTime? Date { get; set; }
-		public double? Weight { get; set; }
-
-		public void SetIndexed()
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void Refresh()
-		{
-		}
-
-		public override string DisplayName { get { return Name ?? string.Empty; } }
-		public override RecordBase Record { get { return Entity; } }
-	}
-
-	/// <summary>
-	/// An item of SortableItemList8 over one loaded record (FileSystemSyncView hands the loaded ones in): the
-	/// values its filter and sort columns read, the hooks it calls, and the update flags that the loader
-	/// sets on records that were already shown.
-	/// </summary>
-	public class FileClosedArgs : RecordItemBase
-	{
-		public FileClosedArgs()
-		{
-		}
-
-		public FileClosedArgs(RecordBase entity)
-		{
-			Entity = entity;
-		}
-
-		/// <summary>
-		/// The loader only asks for an item without a record and sets Entity itself.
-		/// </summary>
-		public static FileClosedArgs CreateInstance(bool withoutEntity)
-		{
-			return new FileClosedArgs();
-		}
-
-		public static bool HasUpdates { get; set; }
-
-		public RecordBase Entity { get; set; }
-		public bool IsUpdated { get; set; }
-		public bool IsToEntriePath { get; set; }
-		public bool _blnIsDirectory { get; set; }
-		public bool _blnIsReadonly { get; set; }
-		public string _strFileSystemVShellExeName { get; set; }
-		public string FileSystemVShellExePath { get; set; }
-		public string _strFileSystemVShellExeDeclarationDescription { get; set; }
-		public string _strFileSystemVShellExeSize { get; set; }
-		public DateTime _datFileSystemVShellExeModified { get; set; }
-		public int _intFileSystemVShellExeNumber { get; set; }
-		public string _strWhat { get; set; }
-		public string _strWhere { get; set; }
-
-		public void _OnItemAdded()
-		{
-		}
-
-		public void _OnItemRemoved()
-		{
-		}
-
-		public void _OnReExecute()
-		{
-		}
-
-		public override string DisplayName { get { return _strFileSystemVShellExeName ?? string.Empty; } }
-		public override RecordBase Record { get { return Entity; } }
-	}
-
-	/// <summary>
 	/// A folder row that FileFilterCatalog hands to FileSystemSyncView.FolderCatalog: new ones are made
 	/// empty and given their record through Data; ones already shown are marked released, and the static
 	/// IsRefreshing then tells the catalog that rows changed.
@@ -419,11 +308,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A category as FolderNode.Category holds it: the record behind it.
+	/// A category as FolderNode.Category holds it: the record behind it, as the hub's set of categories
+	/// (FileSystemSyncView.CategoriesSource) keeps and finds it by its record's key.
 	/// </summary>
-	public class ConfigArgs
+	public class ConfigArgs : RecordItemBase
 	{
+		public ConfigArgs()
+		{
+		}
+
+		public ConfigArgs(RecordBase entity)
+		{
+			Entity = entity;
+		}
+
 		public RecordBase Entity { get; set; }
+
+		public override string DisplayName { get { return Entity == null ? string.Empty : Entity.Name ?? string.Empty; } }
+		public override RecordBase Record { get { return Entity; } }
 	}
 
 	/// <summary>
