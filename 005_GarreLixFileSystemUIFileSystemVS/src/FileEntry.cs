@@ -411,7 +411,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // DataContext loads one.
                 if (!FileSystemSyncView.IsEnabled)
                     throw new Exception("");
-                _new = new FileEntry(new LinqLayer.FileEntry7());
+                _new = new FileEntry(new LinqLayer.FileMediaStream());
                 // A new record starts hidden and not editable.
                 _new.IsVisible = false;
                 _new.IsEditable = false;

@@ -52,7 +52,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public static readonly DependencyProperty ViewModeProperty = DependencyProperty.Register("ViewMode", typeof(ContentMode), typeof(FileItem4), new UIPropertyMetadata(ContentMode.Normal));
         public static bool SaveRequested = false;
 
-        public bool IsHidden { get { return false; } }
+        /// <summary>
+        /// Set on a deleted item before its list queues it, so that page loads leave it off the view.
+        /// </summary>
+        public bool IsHidden { get; set; }
 
         /// <summary>
         /// Assignments are ignored, so callers change the list in place.

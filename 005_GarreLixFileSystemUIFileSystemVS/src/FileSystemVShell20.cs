@@ -612,9 +612,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public FileInfoFilter(bool isDetached) : 
 				base(true) {
 			this.grammarItems = new System.Collections.ObjectModel.ObservableCollection<GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor>();
-			// This sets the dataType member inherited from the base, since this class declares no
-			// field of its own.
-			this.dataType = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3);
+			// This sets the dataEntityType member inherited from the base, since this class declares
+			// no field of its own.
+			this.dataEntityType = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3);
 			GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor item;
 			GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor2 descriptor = new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor2(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3), typeof(string), "__390303800", "FileID", false, false);
 			descriptor.ContainingNode = this;

@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// <para>______FolderLink______</para>
     /// <para>LinkURI = [FolderLinkDomain]://[FolderLink_ID]___</para>
     /// </summary>
-    public class FolderLinkView : DependencyObject, IPagedDocument
+    public partial class FolderLinkView : DependencyObject, IPagedDocument
     {
         public static readonly DependencyProperty ViewKeyProperty = DependencyProperty.Register("ViewKey",
                 typeof(string), typeof(FolderLinkView), new UIPropertyMetadata(null));

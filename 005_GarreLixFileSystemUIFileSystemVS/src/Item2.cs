@@ -124,8 +124,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             // With no record, this returns true. Otherwise it returns the record's IsHidden value
             // as stored.
-            get { return Entity == null ? true : Entity.IsHidden; }
-            set { if (Entity != null) Entity.IsHidden = value; }
+            get { return Entity == null ? true : ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden; }
+            set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden = value; }
         }
         public bool UseDatabaseValues
         {
@@ -133,9 +133,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // True when no record is attached, so the getters fall back to dependency property
                 // values only when a record exists and is not pinned.
-                return Entity == null ? true : Entity.IsPinned;
+                return Entity == null ? true : ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsPinned;
             }
-            set { if (Entity != null) Entity.IsPinned = value; }
+            set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsPinned = value; }
         }
         public bool IsChecked
         {

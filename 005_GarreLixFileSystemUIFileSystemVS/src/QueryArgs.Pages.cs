@@ -230,6 +230,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool IsMarkedForDeletion { get; set; }
 		public bool IsRefreshed { get; set; }
 
+		/// <summary>
+		/// The step in which the view's submit has an item copy its edited values into its record before the
+		/// record is inserted: the item shows its record's values and keeps no edits of its own, so its record
+		/// already holds them.
+		/// </summary>
+		public void ApplyEdits()
+		{
+		}
+
 		public override string DisplayName { get { return Key ?? string.Empty; } }
 		public override RecordBase Record { get { return Entity as RecordBase; } }
 	}

@@ -419,11 +419,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A category as FolderNode.Category holds it: the record behind it.
+	/// A category as FolderNode.Category holds it: the record behind it, one of the node's children.
 	/// </summary>
-	public class ConfigArgs
+	public class ConfigArgs : RecordItemBase
 	{
 		public RecordBase Entity { get; set; }
+
+		public override RecordBase Record { get { return Entity; } }
+		public override string DisplayName { get { return Entity == null ? string.Empty : Entity.EntityKey; } }
 	}
 
 	/// <summary>

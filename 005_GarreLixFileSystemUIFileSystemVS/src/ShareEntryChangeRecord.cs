@@ -22,7 +22,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// three child lists. Most of the list handling only works while
 	/// FileSystemSyncView.IsInitialized is false.
 	/// </summary>
-	public class ShareEntryChangeRecord : DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
+	public partial class ShareEntryChangeRecord : DependencyObject, IDocumentEntity, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
 	{
 
 		#region Constructor

@@ -707,7 +707,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             : base(true)
         {
             allItems = new ObservableCollection<FieldDescriptor>();
-            EntityType = typeof(FileEntry4);
+            dataEntityType = typeof(FileEntry4);
             FieldDescriptor item;
             FieldDescriptor2 stringField = new FieldDescriptor2(typeof(FileEntry4), typeof(String), "__390303800", "FileID", false, false);
             stringField.ContainingNode = this;

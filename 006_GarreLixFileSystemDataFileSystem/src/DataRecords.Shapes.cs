@@ -9,11 +9,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	// views read, as StorageContext and FileChangeItem are, and the records implement it.
 
 	/// <summary>
-	/// The folder entry records (FolderEntry2) as the shell item catalog and the tree items read them.
+	/// The folder entry records (FolderEntry2) as the shell item catalog and the tree items read them; the
+	/// catalog's keyed query sorts them by their id (__390303800).
 	/// </summary>
 	public interface LinkEntity : INotifyPropertyChanged
 	{
 		RecordBase.RecordKey Key { get; }
+		string __390303800 { get; }
 		string Label { get; set; }
 		bool IsDeferred { get; set; }
 		bool IsHidden { get; set; }
@@ -101,7 +103,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	{
 		string PrinterKey { get; }
 		string _1529132875 { get; set; }
-		string __347377997 { get; }
+		string __347377997 { get; set; }
 		bool IsStale { get; set; }
 		bool NeedsRefresh { get; }
 	}

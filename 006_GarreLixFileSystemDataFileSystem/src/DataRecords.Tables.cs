@@ -2617,6 +2617,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		string FileChangeItem.ID
 		{
 			get { return this.EntityKey; }
+			set { this.ApplID = value; }
 		}
 
 		string FileChangeItem.Key

@@ -10,22 +10,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public partial class FileRecord8 : FileChangeItem
 	{
-		string FileChangeItem.ID { get { return ApplId; } }
+		string FileChangeItem.ID { get { return ApplId; } set { ApplId = value; } }
 		string FileChangeItem.Key { get { return ApplId; } }
 		string FileChangeItem.ApplID { get { return ApplId; } }
 		string FileChangeItem.TaskKey { get { return ApplId; } }
-		string FileChangeItem.Name { get { return DataAppName; } }
-		string FileChangeItem.Title { get { return DataAppName; } }
+		string FileChangeItem.Name { get { return DataAppName; } set { DataAppName = value; } }
+		string FileChangeItem.Title { get { return DataAppName; } set { DataAppName = value; } }
 		string FileChangeItem.SortKey { get { return DataAppName; } }
-		string FileChangeItem.Description { get { return ApplPath; } }
-		string FileChangeItem.Subtitle { get { return ApplPath; } }
+		string FileChangeItem.Description { get { return ApplPath; } set { ApplPath = value; } }
+		string FileChangeItem.Subtitle { get { return ApplPath; } set { ApplPath = value; } }
 		string FileChangeItem.PathValue { get { return ApplPath; } }
-		string FileChangeItem.Category { get { return FileExtSet; } }
+		string FileChangeItem.Category { get { return FileExtSet; } set { FileExtSet = value; } }
 		string FileChangeItem.FieldValue { get { return FileExtSet; } }
-		string FileChangeItem.Version { get { return AppVersion; } }
+		string FileChangeItem.Version { get { return AppVersion; } set { AppVersion = value; } }
 		string FileChangeItem.SecondarySortKey { get { return AppVersion; } }
-		string FileChangeItem.Extra { get { return AppEdition; } }
-		string FileChangeItem.Publisher { get { return Owner; } }
+		string FileChangeItem.Extra { get { return AppEdition; } set { AppEdition = value; } }
+		string FileChangeItem.Publisher { get { return Owner; } set { Owner = value; } }
 
 		public string __1507389540 { get { return AppVersion; } set { if (AppVersion != value) { AppVersion = value; SendPropertyChanged("__1507389540"); } } }
 		public string _611387507 { get { return AppEdition; } set { if (AppEdition != value) { AppEdition = value; SendPropertyChanged("_611387507"); } } }

@@ -67,21 +67,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>
 	/// An application entry as the change lists (005's FileChangeWrapper, FileItem13, FileListPanel) show and
-	/// sort it: its texts, its application key and the keys it is sorted by.
+	/// sort it: its texts, its application key and the keys it is sorted by; the lists' item views write its
+	/// key and texts back.
 	/// </summary>
 	public interface FileChangeItem : INotifyPropertyChanged
 	{
-		string ID { get; }
+		string ID { get; set; }
 		string Key { get; }
-		string Name { get; }
-		string Title { get; }
-		string Subtitle { get; }
-		string Description { get; }
-		string Comment { get; }
-		string Extra { get; }
-		string Category { get; }
-		string Publisher { get; }
-		string Version { get; }
+		string Name { get; set; }
+		string Title { get; set; }
+		string Subtitle { get; set; }
+		string Description { get; set; }
+		string Comment { get; set; }
+		string Extra { get; set; }
+		string Category { get; set; }
+		string Publisher { get; set; }
+		string Version { get; set; }
 		string AppEdition { get; }
 		string AppVersion { get; }
 		string ApplID { get; }

@@ -46,7 +46,10 @@ namespace GarreLix.FileSystem.UI {
             /// </summary>
             private string BuildDisplayName(bool detailed) {return string.Format("Note ({0})", Title != null ? Title.Trim() : "");}   
 
-            public bool IsHidden { get { return false;}}
+            /// <summary>
+            /// Whether the note is stored (queued for insert); the note page sets it when it submits the note.
+            /// </summary>
+            public bool IsHidden { get; set; }
         
             public List<WeakReference> Observers {get {return observers;} set {}}
             private List<WeakReference> observers = new List<WeakReference>();
