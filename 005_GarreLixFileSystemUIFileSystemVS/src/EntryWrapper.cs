@@ -440,7 +440,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  		public FileRecord3 FolderNode {
  			get {
  				if (folderNode != null && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)folderNode.DataContext).NeedsRefresh) return folderNode; else {
- 					folderNode = FileSystemSyncView.LinkTree.FindItem(ApplicationId);
+ 					folderNode = FileSystemSyncView.LinkTree.GetPageItem(ApplicationId);
  					return folderNode;
  				}
  			}

@@ -1029,7 +1029,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             || ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.folder.DataContext)).NeedsRefresh))) {
                     return this.folder;
                 }
-                this.folder = FileSystemSyncView.Folders.FindItem(this.FileId);
+                this.folder = FileSystemSyncView.Folders.FindItemByKey(this.FileId);
                 return this.folder;
             }
             set {
@@ -1744,7 +1744,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (this.Libraries.HasNextPage) {
                         this.Libraries.ShiftPagesLocked(this.Libraries.MinItems, out succeeded);
                         if (succeeded) {
-                            GarreLix.FileSystem.UI.FileSystemVShellDB.TreeViewModel[] pageItems = this.Libraries.PageItems;
+                            GarreLix.FileSystem.UI.FileSystemVShellDB.TreeViewModel[] pageItems = global::System.Linq.Enumerable.ToArray(this.Libraries.PageItems);
                             for (int i = 0; (i < pageItems.Length); i = (i + 1)) {
                                 GarreLix.FileSystem.UI.FileSystemVShellDB.TreeViewModel gridobj = pageItems[i];
                                 GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource kgridobj = gridobj;
@@ -1792,7 +1792,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (this.Libraries.HasPreviousPage) {
                         this.Libraries.ShiftPagesLocked(-this.Libraries.MinItems, out succeeded);
                         if (succeeded) {
-                            GarreLix.FileSystem.UI.FileSystemVShellDB.TreeViewModel[] pageItems = this.Libraries.PageItems;
+                            GarreLix.FileSystem.UI.FileSystemVShellDB.TreeViewModel[] pageItems = global::System.Linq.Enumerable.ToArray(this.Libraries.PageItems);
                             for (int i = 0; (i < pageItems.Length); i = (i + 1)) {
                                 GarreLix.FileSystem.UI.FileSystemVShellDB.TreeViewModel gridobj = pageItems[i];
                                 GarreLix.FileSystem.UI.FileSystemVShellDB.IPageSource kgridobj = gridobj;

@@ -611,7 +611,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (m_FileNameModel != null && !((RecordBase)m_FileNameModel.DataContext).IsModified)
                     return m_FileNameModel;
 
-                m_FileNameModel = FileSystemSyncView.ShareTree2.FindItem(FileId);
+                m_FileNameModel = FileSystemSyncView.ShareTree2.GetItem(FileId);
                 return m_FileNameModel;
             }
             // The folder record is written to the entity only after initialization. Before that,

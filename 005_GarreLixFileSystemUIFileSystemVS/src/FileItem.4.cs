@@ -54,7 +54,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else {
                     // Looked up by Label, whereas FileNode is looked up by Name2.
-                    this.folderNode = FileSystemSyncView.FileItemWriter.FindItem(this.Label);
+                    this.folderNode = FileSystemSyncView.FileItemWriter.FindOrCreateItem(this.Label);
                     return this.folderNode;
                 }
             }

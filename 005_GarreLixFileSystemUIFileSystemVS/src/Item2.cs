@@ -693,7 +693,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     return currentFileItem;
                 else
                 {
-                    currentFileItem = FileSystemSyncView.DatabaseView.FindItem(FileId);
+                    currentFileItem = FileSystemSyncView.DatabaseView.FindItemByKey(FileId);
                     return currentFileItem;
                 }
             }

@@ -716,7 +716,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					return _fileNode;
 				else
 				{
-					_fileNode = FileSystemSyncView.NodeProvider.FindItem(FileId);
+					_fileNode = FileSystemSyncView.NodeProvider.GetNode(FileId);
 					return _fileNode;
 				}
 			}

@@ -547,7 +547,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     return this.fileLibrary;
                 }
                 else {
-                    this.fileLibrary = FileSystemSyncView.FileApplier.FindItem(FileIdentifier);
+                    this.fileLibrary = FileSystemSyncView.FileApplier.FindRecord(FileIdentifier);
                     return this.fileLibrary;
                 }
             }

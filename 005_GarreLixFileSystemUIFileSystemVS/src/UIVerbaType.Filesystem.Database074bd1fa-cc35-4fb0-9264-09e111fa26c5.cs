@@ -656,7 +656,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public Candidate ThumbnailHandler {
 			get {
 				if (thumbnailHandler != null && !thumbnailHandler.BackingEntity.NeedsRefresh) return thumbnailHandler; else {
-					thumbnailHandler = FileSystemSyncView.LinkRecordWriter.FindItem(FileId);
+					thumbnailHandler = FileSystemSyncView.LinkRecordWriter.FindItemByKey(FileId);
 					return thumbnailHandler;
 				}
 			}
