@@ -16,14 +16,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 		}
 
-		/// <summary>
-		/// The window of pages the view keeps shown (MinimumRows, to which a backward move trims it), which
-		/// DirectoryItem hands on to its relation views as their PageWindowSize.
-		/// </summary>
-		public int PageWindowSize
-		{
-			get { return MinimumRows; }
-			set { MinimumRows = value; }
-		}
+
 	}
 }
