@@ -2,6 +2,8 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
+	using FolderEntry5 = GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry;
+
 	public partial class DocumentPager
 	{
 		/// <summary>
