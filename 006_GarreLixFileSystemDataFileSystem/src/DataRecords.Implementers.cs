@@ -315,24 +315,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// FileEntry18 as ShareInfoB: the share entry views' refresh marks.
+	/// FileEntry18 as ShareInfoB (its refresh marks are RecordBase's).
 	/// </summary>
 	public partial class FileEntry18 : ShareInfoB
 	{
-		private bool isUpdatingFromView;
-		public bool IsUpdatingFromView
-		{
-			get { return this.isUpdatingFromView; }
-			set { this.isUpdatingFromView = value; }
-		}
-
-		private bool needsRefresh;
-		public bool NeedsRefresh
-		{
-			get { return this.needsRefresh; }
-			set { this.needsRefresh = value; }
-		}
-
 		/// <summary>The key the file browser finds the entry by (FindRecord(key)): its FileID.</summary>
 		public string Label
 		{

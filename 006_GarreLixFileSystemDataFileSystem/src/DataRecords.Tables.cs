@@ -919,11 +919,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>
 	/// A security storage (Access.SecurityStorage) in the form the storage view models read: a FileEntry17
-	/// (SecurityStorage) under the property names the resource descriptors give its columns, with its domains,
-	/// log entries, root and the change flags of its sets.
+	/// (its values in RecordEntry.d14e.cs) under the property names the resource descriptors give its columns,
+	/// with its domains, log entries, root and the change flags of its sets.
 	/// </summary>
 	[Table(Name="Access.[SecurityStorage]")]
-	public partial class RecordEntry : SecurityStorage
+	public partial class RecordEntry : TableRecord
 	{
 		[Column(Name="[StoreID]", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _1422317499
