@@ -32,14 +32,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  			set {
  			}
  		}
- 		public GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record {
+ 		public GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 Record {
  			get {
  				return Entity;
  			}
  			set {
- 				Entity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
+ 				Entity = value;
  			}
  		}
+ 		GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase IDocumentEntity.Record { get { return Entity; } }
  		/// <summary>
  		/// Held weakly so the wrapper does not keep its provider alive; once the provider is
  		/// collected this returns null.

@@ -81,11 +81,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set { }
         }
 
-        public RecordBase Record
+        public FileRecord11 Record
         {
             get { return this.Entity; }
-            set { this.Entity = value as FileRecord11; }
+            set { this.Entity = value; }
         }
+
+        RecordBase IDocumentEntity.Record { get { return this.Entity; } }
 
         public ChainHost.FilterSourceBase Repository
         {

@@ -61,7 +61,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public List<WeakReference> Observers { get { return observers; } set { } }
 
-        public GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record { get { return Entity; } set { Entity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14; } }
+        public GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 Record { get { return Entity; } set { Entity = value; } }
+
+        GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase IDocumentEntity.Record { get { return Entity; } }
 
         /// <summary>
         /// The provider is held through a WeakReference, so this item does not keep it alive. The

@@ -96,7 +96,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 		
-		public GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record
+		public GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 Record
 		{
 			get
 			{
@@ -104,9 +104,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			set
 			{
-				Entity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17;
+				Entity = value;
 			}
 		}
+
+		GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase IDocumentEntity.Record { get { return Entity; } }
 		
 		public FolderPager.EntryProvider Provider
 		{

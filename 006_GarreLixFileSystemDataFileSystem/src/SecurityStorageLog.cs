@@ -391,12 +391,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// Base for security-system entities. Derived types supply the id and name storage and the
 	/// change events.
 	/// </summary>
-	public abstract class SecuritySystemBase : ScriptibleEntity
+	public abstract class SecuritySystemBase : TableRecord
 	{
 		#region System Object Type Extension Properties
 		
-		public abstract event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
-		public abstract event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public abstract override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+		public abstract override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 		
 		
 		#endregion
