@@ -52,7 +52,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
 
         public RecordBase Record {
-            get { return Entity; }
+            get { return Entity as RecordBase; }
         }
 
         /// <summary>

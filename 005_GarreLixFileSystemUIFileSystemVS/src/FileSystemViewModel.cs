@@ -104,7 +104,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record
 		{
 			// Reading Source may trigger a lookup by key.
-			get {return Source;}
+			get {return Source as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase;}
 		}
 		
 		/// <summary>

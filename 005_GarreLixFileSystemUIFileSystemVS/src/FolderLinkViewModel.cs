@@ -58,7 +58,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				return Entity;
+				return Entity as RecordBase;
 			}
 		}
 		public FolderLinkView.SourceBase Repository

@@ -50,7 +50,7 @@ public System.Collections.Generic.List<WeakReference> Observers{get{return obser
 ///<summary>
 ///Данные записи
 ///</summary>
-public global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record { get { return Entity; } }
+public global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record { get { return Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase; } }
 ///<summary>
 ///Слой доступа к данным
 ///</summary>

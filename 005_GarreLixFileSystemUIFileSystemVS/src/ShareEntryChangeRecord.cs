@@ -455,16 +455,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private WeakReference repositoryRef = null;
 
-		public RecordBase Record
+		public ShareInfoB Record
 		{
 			get
 			{
-				return this.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase;
+				return this.Entity;
 			}
 			set
 			{
-				this.Entity = value as ShareInfoB;
+				this.Entity = value;
 			}
+		}
+
+		RecordBase IDocumentEntity.Record
+		{
+			get { return this.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase; }
 		}
 
 		public FileBrowserViewModel.QueryBase Repository

@@ -6,7 +6,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System.ComponentModel;
 	using System;
 
-	public abstract partial class SiteEntityBase : global::GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity
+	public abstract partial class SiteEntityBase : global::GarreLix.FileSystem.Data.FileSystemVShellDB.TableRecord
 	{
 		/// <summary>
 		/// Throws if other is null; Ids compare as strings by exact value and case, and two null
@@ -55,9 +55,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 		
-		public abstract event PropertyChangingEventHandler PropertyChanging;
+		public abstract override event PropertyChangingEventHandler PropertyChanging;
 		
-		public abstract event PropertyChangedEventHandler PropertyChanged;
+		public abstract override event PropertyChangedEventHandler PropertyChanged;
 		
 		public abstract string Id
 		{
@@ -89,19 +89,19 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set;
 		}
 		
-		public abstract string Name
+		public abstract override string Name
 		{
 			get;
 			set;
 		}
 		
-		public abstract string Description
+		public abstract override string Description
 		{
 			get;
 			set;
 		}
 		
-		public abstract string Notes
+		public abstract override string Notes
 		{
 			get;
 			set;
@@ -119,7 +119,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set;
 		}
 
-		public abstract string Comment
+		public abstract override string Comment
 		{
 			get;
 			set;
