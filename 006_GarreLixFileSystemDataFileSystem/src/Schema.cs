@@ -628,10 +628,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
     }
 
-    public abstract class FolderNoteBase : ScriptibleEntity
+    public abstract class FolderNoteBase : TableRecord
     {
-        public abstract event PropertyChangingEventHandler PropertyChanging;
-        public abstract event PropertyChangedEventHandler PropertyChanged;
+        public abstract override event PropertyChangingEventHandler PropertyChanging;
+        public abstract override event PropertyChangedEventHandler PropertyChanged;
 
         public abstract String NoteId { get; set; }
         public abstract String FolderId { get; set; }
