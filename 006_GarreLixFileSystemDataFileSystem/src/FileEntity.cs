@@ -10,17 +10,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 	/// Base record for one virtual file-system entry; derived classes supply the storage behind
 	/// each abstract property and the two parent links.
 	/// </summary>
-	public abstract partial class FileEntity : ScriptibleEntity {
+	public abstract partial class FileEntity : TableRecord {
 		
-		public abstract event System.ComponentModel.PropertyChangedEventHandler
+		public abstract override event System.ComponentModel.PropertyChangedEventHandler
 			PropertyChanged
 			;
 		
-		public abstract event System.ComponentModel.PropertyChangingEventHandler
+		public abstract override event System.ComponentModel.PropertyChangingEventHandler
 			PropertyChanging
 			;
 
-		public abstract string
+		public abstract override string
 		    Name
 		    { get; set; }
 
@@ -28,7 +28,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		    Path
 		    { get; set; }
 
-		public abstract string
+		public abstract override string
 		    Description
 		    { get; set; }
 
@@ -52,7 +52,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		    IsFolder
 		    { get; set; }
 
-		public abstract System.Nullable<System.DateTime>
+		public abstract override System.Nullable<System.DateTime>
 		    CreatedOn
 		    { get; set; }
 
