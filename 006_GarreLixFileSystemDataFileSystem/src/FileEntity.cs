@@ -10,17 +10,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 	/// Base record for one virtual file-system entry; derived classes supply the storage behind
 	/// each abstract property and the two parent links.
 	/// </summary>
-	public abstract partial class FileEntity : TableRecord {
+	public abstract partial class FileEntity : ScriptibleEntity {
 		
-		public abstract override event System.ComponentModel.PropertyChangedEventHandler
+		public abstract event System.ComponentModel.PropertyChangedEventHandler
 			PropertyChanged
 			;
 		
-		public abstract override event System.ComponentModel.PropertyChangingEventHandler
+		public abstract event System.ComponentModel.PropertyChangingEventHandler
 			PropertyChanging
 			;
 
-		public abstract override string
+		public abstract string
 		    Name
 		    { get; set; }
 
@@ -28,7 +28,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		    Path
 		    { get; set; }
 
-		public abstract override string
+		public abstract string
 		    Description
 		    { get; set; }
 
@@ -52,7 +52,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		    IsFolder
 		    { get; set; }
 
-		public abstract override System.Nullable<System.DateTime>
+		public abstract System.Nullable<System.DateTime>
 		    CreatedOn
 		    { get; set; }
 
