@@ -155,7 +155,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool IsFilterActive = false;
 
 		public new SecurityDomain2 Parent { get { return this.ParentSecurityDomain; } set { this.ParentSecurityDomain = value; } }
-		public SecurityStorage Next { get { return this.ParentRecord; } set { this.ParentRecord = value; } }
+		/// <summary>
+		/// The storage the domain belongs to: a SecurityStorage row (its ParentRecord) or the storage list's row
+		/// (RecordEntry), as the domain list links it.
+		/// </summary>
+		public FileEntry17 Next
+		{
+			get { return this.ParentRecord != null ? (FileEntry17)this.ParentRecord : this.nextEntry; }
+			set { this.ParentRecord = value as SecurityStorage; this.nextEntry = value as RecordEntry; }
+		}
+		private RecordEntry nextEntry;
 		public EntitySet<AccessAccountDomain> AccountDomains { get { return this.AccessAccounts; } set { this.AccessAccounts = value; } }
 		public bool RefreshAccountDomains { get { return this.AccessAccountsStale; } set { this.AccessAccountsStale = value; } }
 		public AccessAccount[] AccountDomainItems { get { return this.Accounts; } set { this.Accounts = value; } }
