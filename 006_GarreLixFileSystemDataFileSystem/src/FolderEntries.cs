@@ -24,9 +24,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Set by the folder view while it holds an unsaved SessionState value.</summary>
 		public bool IsReferenceDirty = false;
 
-		public Accessor Domains { get { return this.SystemRecordRef; } set { this.SystemRecordRef = value; } }
+		// The access identity and global identity rows the folder view found for the record (005 hands it the
+		// identity views' rows, AccessIdentityRecordSecondary and GroupInfo, as it hands them to ShellRow); no
+		// association of this row takes that form, so they are kept on the record.
+		private AccessIdentity domains;
+		private GlobalIdentity2 folder;
+		public AccessIdentity Domains { get { return this.domains; } set { if (this.domains != value) { this.SendPropertyChanging(); this.domains = value; this.SendPropertyChanged("Domains"); } } }
 		public FolderEntry2 Parent { get { return this.Container; } set { this.Container = value; } }
-		public GlobalIdentity Folder { get { return this.GlobalRecordRef; } set { this.GlobalRecordRef = value; } }
+		public GlobalIdentity2 Folder { get { return this.folder; } set { if (this.folder != value) { this.SendPropertyChanging(); this.folder = value; this.SendPropertyChanged("Folder"); } } }
 		public new SecuritySystem Category { get { return this.SystemParent; } set { this.SystemParent = value; } }
 		public EntitySet<AccessSecurityDomain> DomainItems { get { return this.Entries; } }
 		public bool DomainItemsLoaded { get { return this.entriesLoaded; } set { this.entriesLoaded = value; } }
@@ -77,7 +82,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public AccessIdentity Domains { get { return this.Container; } set { this.Container = value; } }
 		public FolderEntry Parent { get { return base.Folder; } set { base.Folder = value; } }
 		public new GlobalIdentity2 Folder { get { return this.Accessor; } set { this.Accessor = value; } }
-		public new SecuritySystem2 Category { get { return this.Session; } set { this.Session = value; } }
+		// The category row the folder view found for the record once the hub is initialized (005 hands it a
+		// CategoryRecord, which the session link does not take); kept on the record.
+		private CategoryRecord category;
+		public new CategoryRecord Category { get { return this.category; } set { if (this.category != value) { this.category = value; this.OnPropertyChanged("Category"); } } }
 		public EntitySet<AccessSecurityDomain2> DomainItems { get { return this.AccessSecurityDomains; } set { this.AccessSecurityDomains = value; } }
 		public bool DomainItemsStale { get { return this.AccessSecurityDomainsStale; } set { this.AccessSecurityDomainsStale = value; } }
 		public List<SecurityDomain2> SecDomainItems { get { return this.Subjects; } set { this.Subjects = value; } }
