@@ -22,8 +22,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool ExifsLoaded { get { return this.subtitlesLoaded; } set { this.subtitlesLoaded = value; } }
 		public bool VectorGraphicsLoaded { get { return this.tagsLoaded; } set { this.tagsLoaded = value; } }
 
-		/// <summary>The file node the image belongs to.</summary>
-		public PermissionRecord HandlerGroup { get { return this.Owner2; } set { this.Owner2 = value; } }
+		/// <summary>The file node row the item view found for the image before the hub is initialized (005 hands it an
+		/// AccessKeyEntry, which the Owner2 link does not take); kept on the record.</summary>
+		public FileNode HandlerGroup { get; set; }
 
 		/// <summary>FileID.</summary>
 		public string __390303800 { get { return this.FileId; } set { this.FileId = value; } }
@@ -108,7 +109,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	{
 		public string FileID { get { return this.Key; } set { this.Key = value; } }
 		public string FileTitle { get { return this.SecondaryKey; } set { this.SecondaryKey = value; } }
-		public PermissionRecord Node { get { return this.Parent; } set { this.Parent = value; } }
+		/// <summary>The file node row the share view found for the record before the hub is initialized (005 hands it
+		/// an AccessKeyEntry, the FileNode form its filters read, which the Parent link does not take); kept on the record.</summary>
+		public FileNode Node { get; set; }
 		public EntitySet<FileCustomAppData2> FileItems { get { return this.CustomAppDataItems; } set { this.CustomAppDataItems = value; } }
 		public bool IsFileItemsLoaded { get { return this.customAppDataLoaded; } set { this.customAppDataLoaded = value; } }
 		public EntitySet<FileMicrosoftOffice> OfficeItems { get { return this.FileTags; } set { this.FileTags = value; } }
@@ -188,8 +191,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>A file's data stream record (FileNodeDataStream, [FileNodeDataStream]).</summary>
 	public partial class FileNode2 : FileNodeDataStream
 	{
-		/// <summary>The file node the stream belongs to.</summary>
-		public PermissionRecord Icon { get { return this.ParentFileNode; } set { this.ParentFileNode = value; } }
+		/// <summary>The file node row the entry view found for the stream before the hub is initialized (005 hands it an
+		/// AccessKeyEntry, which the ParentFileNode link does not take); kept on the record.</summary>
+		public FileNode Icon { get; set; }
 	}
 
 	/// <summary>A file's data stream (FileDataStream).</summary>
