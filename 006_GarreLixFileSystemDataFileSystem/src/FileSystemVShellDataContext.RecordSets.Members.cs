@@ -226,8 +226,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>The ItemEntry records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
 		public ConcurrentBag<ItemEntry> Entries { get { return Store<ItemEntry>().Read(this); } set { Store<ItemEntry>().Reset(value); } }
 
-		/// <summary>The ItemEntry records the context holds, by EntityKey.</summary>
-		public ConcurrentDictionary<string, ItemEntry> EntryIndex { get { return Store<ItemEntry>().Index; } }
+		/// <summary>The records the context holds by EntityKey, of the kind each lookup asks for (RecordIndex).</summary>
+		public RecordIndex EntryIndex { get { return new RecordIndex(this); } }
 
 		/// <summary>The DomainRecord records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
 		public ConcurrentBag<DomainRecord> DomainRecords { get { return Store<DomainRecord>().Read(this); } set { Store<DomainRecord>().Reset(value); } }
