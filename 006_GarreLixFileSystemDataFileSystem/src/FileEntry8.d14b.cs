@@ -22,6 +22,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					exifRows.Clear();
 					foreach (FileImageExif exif in this.Subtitles)
 						exifRows.Add(new FileRecord20 { FileId = exif.FileId, ImageTitle = exif.ImageTitle, ImageSubject = exif.ImageSubject, ImageTakenOn = exif.ImageTakenOn, ImageUri = exif.ImageUri, ImageAuthor = exif.ImageAuthor, ImageComments = exif.ImageComments, ImageCopyright = exif.ImageCopyright, ImageKeywords = exif.ImageKeywords, ImageCaption = exif.ImageCaption });
+					ExifsLoaded = true;
 				}
 				return exifRows;
 			}
@@ -37,6 +38,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					vectorRows.Clear();
 					foreach (ConfigEntry entry in this.Tags)
 						vectorRows.Add(new DataRecord5 { __390303800 = entry.FileId, __1673830117 = entry.InfoPlaceholder, ProxyNode = this });
+					VectorGraphicsLoaded = true;
 				}
 				return vectorRows;
 			}
