@@ -28,7 +28,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		bool LinksStale { get; set; }
 		List<FolderEntry> Entries { get; }
 		bool EntriesStale { get; set; }
-		EntitySet<FileDataStream> DataStreams { get; set; }
+		EntitySet<FileInfoItem> DataStreams { get; set; }
 		bool DataStreamsStale { get; set; }
 		EntitySet<FileNote2> Notes { get; set; }
 		bool NotesStale { get; set; }
@@ -47,7 +47,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		bool FileSystemItem.LinksStale { get { return this.preload_FileLink; } set { this.preload_FileLink = value; } }
 		List<FolderEntry> FileSystemItem.Entries { get { return this.Labels; } }
 		bool FileSystemItem.EntriesStale { get { return this.labelsInvalidated; } set { this.labelsInvalidated = value; } }
-		EntitySet<FileDataStream> FileSystemItem.DataStreams { get { return this.Shares; } set { this.Shares = value; } }
+		EntitySet<FileInfoItem> FileSystemItem.DataStreams { get { return NumberedRows.Of<FileDataStream, FileInfoItem>(this.Shares); } set { if (value == null) this.Shares = null; else this.Shares.Assign(value); } }
 		bool FileSystemItem.DataStreamsStale { get { return this.preload_FileNodeDataStream; } set { this.preload_FileNodeDataStream = value; } }
 		EntitySet<FileNote2> FileSystemItem.Notes { get { return this.Versions; } set { this.Versions = value; } }
 		bool FileSystemItem.NotesStale { get { return this.preload_FileNote; } set { this.preload_FileNote = value; } }

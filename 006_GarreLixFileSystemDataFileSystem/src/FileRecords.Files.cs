@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
+using System.Linq;
 
 namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
@@ -36,7 +37,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private string _author;
 
 		public List<ApplicationEntity> FileHandlers { get { return HandlerTargets; } set { HandlerTargets = value; } }
-		public List<FileWebUrl> HyperLinks { get { return GraphTargets; } set { GraphTargets = value; } }
+		public List<FileRecord7> HyperLinks { get { return GraphTargets == null ? null : GraphTargets.OfType<FileRecord7>().ToList(); } set { GraphTargets = value == null ? null : new List<FileWebUrl>(value); } }
 		public bool NeedsPageResultsReload { get { return handlersDirty; } set { handlersDirty = value; } }
 		public bool NeedsFileReload { get { return handlerTargetsDirty; } set { handlerTargetsDirty = value; } }
 		public bool NeedsFileIdsReload { get { return graphsDirty; } set { graphsDirty = value; } }

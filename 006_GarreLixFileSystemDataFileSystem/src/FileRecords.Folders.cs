@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
+using System.Linq;
 
 namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
@@ -97,7 +98,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public FileRecord21 LinkedItem { get { return _linkedItem; } set { if (_linkedItem != value) { SendPropertyChanging(); _linkedItem = value; SendPropertyChanged("LinkedItem"); } } }
 		public ChangeKind ChangeState { get { return _changeState; } set { if (_changeState != value) { SendPropertyChanging(); _changeState = value; SendPropertyChanged("ChangeState"); } } }
 		public EntitySet<FileNode> Items { get { return FileNodes; } }
-		public EntitySet<Folder> Folders { get { return ChildFolders; } set { ChildFolders = value; } }
+		public EntitySet<ItemContainer> Folders { get { return NumberedRows.Of<Folder, ItemContainer>(ChildFolders); } set { if (value == null) ChildFolders = null; else ChildFolders.Assign(value); } }
 		public List<FolderEntry> Entries { get { return LinkedFolderEntries; } set { LinkedFolderEntries = value; } }
 		public bool IsFileBackupStoresModified { get { return FileBackupStoresStale; } set { FileBackupStoresStale = value; } }
 		public bool IsFileDataFeedAgentsModified { get { return FileDataFeedAgentsStale; } set { FileDataFeedAgentsStale = value; } }
@@ -215,8 +216,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public EntitySet<ShareRecord> FileDataFeedAgents { get { return OtherItems; } set { OtherItems = value; } }
 		public EntitySet<PermissionRecord> FileNodes { get { return Mappings; } set { Mappings = value; } }
 		public EntitySet<PermissionRecord> ExtFileNodes { get { return ReverseMappings; } set { ReverseMappings = value; } }
-		public EntitySet<Folder2> Folders { get { return ChildFolders; } set { ChildFolders = value; } }
-		public EntitySet<NoteRecord> FolderLinks { get { return OwnedItems; } set { OwnedItems = value; } }
+		public EntitySet<ActiveRecord> Folders { get { return NumberedRows.Of<Folder2, ActiveRecord>(ChildFolders); } set { if (value == null) ChildFolders = null; else ChildFolders.Assign(value); } }
+		public EntitySet<FileSortOption> FolderLinks { get { return NumberedRows.Of<NoteRecord, FileSortOption>(OwnedItems); } set { if (value == null) OwnedItems = null; else OwnedItems.Assign(value); } }
 		public EntitySet<FolderEntry2> Entries { get { return ActiveTargets; } }
 		public EntitySet<FolderNote> FolderNotes { get { return ExtraItems; } set { ExtraItems = value; } }
 		public FileEntity Link { get { return Parent; } }
@@ -255,8 +256,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public long? _2055796050 { get { return StartTicks; } set { if (StartTicks != value) { StartTicks = value; SendPropertyChanged("_2055796050"); } } }
 		public long? _1368088964 { get { return EndTicks; } set { if (EndTicks != value) { EndTicks = value; SendPropertyChanged("_1368088964"); } } }
 		public FileRecord25 _1243042837 { get { return Parent as FileRecord25; } }
-		public EntitySet<DocumentRecord> AccessSecurities { get { return Attributes; } set { Attributes = value; } }
-		public EntitySet<DocumentRecord> ExtAccessSecurities { get { return SecondaryAttributes; } set { SecondaryAttributes = value; } }
+		public EntitySet<FileItem2> AccessSecurities { get { return NumberedRows.Of<DocumentRecord, FileItem2>(Attributes); } set { if (value == null) Attributes = null; else Attributes.Assign(value); } }
+		public EntitySet<FileItem2> ExtAccessSecurities { get { return NumberedRows.Of<DocumentRecord, FileItem2>(SecondaryAttributes); } set { if (value == null) SecondaryAttributes = null; else SecondaryAttributes.Assign(value); } }
 		public EntitySet<PermissionRecord> ExtFolderFileNodes { get { return Tags; } set { Tags = value; } }
 		public EntitySet<VersionRecord> FileBackupDomains { get { return Notes2; } set { Notes2 = value; } }
 		public EntitySet<ShareRecord> FileDataFeedAgents { get { return base.Files; } set { base.Files = value; } }
@@ -265,8 +266,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public EntitySet<LockRecord> FolderEntryAccesses { get { return Histories; } set { Histories = value; } }
 		public EntitySet<AuditRecord> FolderEntryNotes { get { return Comments; } set { Comments = value; } }
 		public EntitySet<AuditRecord> __1458246842 { get { return Comments; } set { Comments = value; } }
-		public EntitySet<NoteRecord> FolderLinks { get { return Permissions; } set { Permissions = value; } }
-		public EntitySet<NoteRecord> _1112710522 { get { return Permissions; } set { Permissions = value; } }
+		public EntitySet<FileSortOption> FolderLinks { get { return NumberedRows.Of<NoteRecord, FileSortOption>(Permissions); } set { if (value == null) Permissions = null; else Permissions.Assign(value); } }
+		public EntitySet<FileSortOption> _1112710522 { get { return NumberedRows.Of<NoteRecord, FileSortOption>(Permissions); } set { if (value == null) Permissions = null; else Permissions.Assign(value); } }
 		public bool _1052898402 { get { return AttributesLoaded; } set { AttributesLoaded = value; } }
 		public bool __906868827 { get { return SecondaryAttributesLoaded; } set { SecondaryAttributesLoaded = value; } }
 		public bool _2136090175 { get { return NotesLoaded; } set { NotesLoaded = value; } }
@@ -301,8 +302,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool Files2Invalidated { get { return LinkedTagsStale; } set { LinkedTagsStale = value; } }
 		public bool Files2RefreshRequested { get { return LinkedTagsStale; } set { LinkedTagsStale = value; } }
 		public EntitySet<PermissionRecord> Files2 { get { return LinkedTags; } }
-		public EntitySet<Folder2> Folders { get { return LinkedPermissions; } }
-		public EntitySet<Folder2> _1168290737 { get { return LinkedPermissions; } }
+		public EntitySet<ActiveRecord> Folders { get { return NumberedRows.Of<Folder2, ActiveRecord>(LinkedPermissions); } }
+		public EntitySet<ActiveRecord> _1168290737 { get { return NumberedRows.Of<Folder2, ActiveRecord>(LinkedPermissions); } }
 		public bool _723439887 { get { return _f_723439887; } set { if (_f_723439887 != value) { SendPropertyChanging(); _f_723439887 = value; SendPropertyChanged("_723439887"); } } }
 		public bool RefreshFolders { get { return _723439887; } set { _723439887 = value; } }
 		// The category, file system type and site records the view model found for the entry by its keys (005
@@ -340,15 +341,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public CategoryRecord Files { get { return _files; } set { if (_files != value) { RaisePropertyChanging(); _files = value; RaisePropertyChanged("Files"); } } }
 		public FileSysTypeRecord Folders2 { get { return _folders2; } set { if (_folders2 != value) { RaisePropertyChanging(); _folders2 = value; RaisePropertyChanged("Folders2"); } } }
 		public RemoteSiteRecord Attachments { get { return _attachments; } set { if (_attachments != value) { RaisePropertyChanging(); _attachments = value; RaisePropertyChanged("Attachments"); } } }
-		public EntitySet<AccessSecurityRecord> AccessSecurities { get { return AccessSecurity; } set { AccessSecurity = value; } }
-		public EntitySet<AccessSecurityRecord> ExtAccessSecurities { get { return ExtAccessSecurity; } set { ExtAccessSecurity = value; } }
+		public EntitySet<FolderItem2> AccessSecurities { get { return NumberedRows.Of<AccessSecurityRecord, FolderItem2>(AccessSecurity); } set { if (value == null) AccessSecurity = null; else AccessSecurity.Assign(value); } }
+		public EntitySet<FolderItem2> ExtAccessSecurities { get { return NumberedRows.Of<AccessSecurityRecord, FolderItem2>(ExtAccessSecurity); } set { if (value == null) ExtAccessSecurity = null; else ExtAccessSecurity.Assign(value); } }
 		public EntitySet<FileNode> ExtFolderFileNodes { get { return FileNodes; } set { FileNodes = value; } }
 		public List<FileNode> Files2 { get { return LinkedFileNodes; } set { LinkedFileNodes = value; } }
 		public EntitySet<FolderEntry> FolderEntries { get { return ChildEntries; } set { ChildEntries = value; } }
-		public List<Folder> Folders { get { return LinkedFolders; } set { LinkedFolders = value; } }
+		public List<ItemContainer> Folders { get { return LinkedFolders == null ? null : LinkedFolders.OfType<ItemContainer>().ToList(); } set { LinkedFolders = value == null ? null : new List<Folder>(value); } }
 		public EntitySet<FolderEntryNote> __1458246842 { get { return FolderEntryNotes; } set { FolderEntryNotes = value; } }
-		public EntitySet<FolderLink> _1112710522 { get { return FolderLinks; } set { FolderLinks = value; } }
-		public List<Folder> _1168290737 { get { return LinkedFolders; } set { LinkedFolders = value; } }
+		public EntitySet<FileFilterOption> _1112710522 { get { return NumberedRows.Of<FolderLink, FileFilterOption>(FolderLinks); } set { if (value == null) FolderLinks = null; else FolderLinks.Assign(value); } }
+		public List<ItemContainer> _1168290737 { get { return Folders; } set { Folders = value; } }
 		public bool __1483826873 { get { return AccessSecurityStale; } set { AccessSecurityStale = value; } }
 		public bool __1273091285 { get { return ExtAccessSecurityStale; } set { ExtAccessSecurityStale = value; } }
 		public bool __113528139 { get { return FileNodesStale; } set { FileNodesStale = value; } }

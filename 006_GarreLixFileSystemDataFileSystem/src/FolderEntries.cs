@@ -4,6 +4,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System.Collections.Generic;
 	using System.ComponentModel;
 	using System.Data.Linq;
+	using System.Linq;
 
 	// The access and folder records as the UI layer (005) names them. The UI reads each table through two
 	// names: one for the [Table]-mapped record (its sets carry a loaded flag, cleared to load again) while
@@ -134,7 +135,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool IsExtAccountDomainsLoaded { get { return this.extAccessAccountsLoaded; } set { this.extAccessAccountsLoaded = value; } }
 		public EntitySet<AccessSecurityDomain> AccessSecurityDomains { get { return this.AccessDomains; } set { this.AccessDomains = value; } }
 		public bool IsAccessSecurityDomainsLoaded { get { return this.accessDomainsLoaded; } set { this.accessDomainsLoaded = value; } }
-		public DocumentRecord[] RoleDomains { get { return this.Groups; } }
+		public FileItem2[] RoleDomains { get { return this.Groups == null ? null : this.Groups.OfType<FileItem2>().ToArray(); } }
 		public bool RefreshRoleDomains { get { return this.GroupsDirty; } set { this.GroupsDirty = value; } }
 		public EntitySet<AccessSecurityDomain> ExtSecurityDomains { get { return this.ExtAccessDomains; } set { this.ExtAccessDomains = value; } }
 		public bool IsExtSecurityDomainsLoaded { get { return this.extAccessDomainsLoaded; } set { this.extAccessDomainsLoaded = value; } }
@@ -164,7 +165,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool RefreshExtAccountDomains { get { return this.ExtAccessAccountsStale; } set { this.ExtAccessAccountsStale = value; } }
 		public EntitySet<AccessSecurityDomain2> AccessSecurityDomains { get { return this.AccessDomains; } set { this.AccessDomains = value; } }
 		public bool RefreshAccessSecurityDomains { get { return this.AccessDomainsStale; } set { this.AccessDomainsStale = value; } }
-		public AccessSecurityRecord[] RoleDomains { get { return this.Groups; } set { this.Groups = value; } }
+		public FolderItem2[] RoleDomains { get { return this.Groups == null ? null : this.Groups.OfType<FolderItem2>().ToArray(); } set { this.Groups = value; } }
 		public bool RefreshRoleDomains { get { return this.GroupsDirty; } set { this.GroupsDirty = value; } }
 		public EntitySet<AccessSecurityDomain2> ExtSecurityDomains { get { return this.ExtAccessDomains; } set { this.ExtAccessDomains = value; } }
 		public bool RefreshExtSecurityDomains { get { return this.ExtAccessDomainsStale; } set { this.ExtAccessDomainsStale = value; } }
