@@ -270,12 +270,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool HasCustomTitle { get { return _hasCustomTitle; } set { if (_hasCustomTitle != value) { SendPropertyChanging(); _hasCustomTitle = value; SendPropertyChanged("HasCustomTitle"); } } }
 		public bool IsDescriptionLoaded { get { return _isDescriptionLoaded; } set { if (_isDescriptionLoaded != value) { SendPropertyChanging(); _isDescriptionLoaded = value; SendPropertyChanged("IsDescriptionLoaded"); } } }
 		public EntitySet<FileCustomDataHandler> FileCustomDataHandlers { get { return Inputs; } set { Inputs = value; } }
-		public EntitySet<FileCustomImageHandler> FileCustomImageHandlers { get { return Outputs; } set { Outputs = value; } }
-		public EntitySet<FileLibraryHandler2> FileLibraryHandlers { get { return Tasks; } set { Tasks = value; } }
 		public EntitySet<FileCustomDataHandler> DataHandlers { get { return Inputs; } set { Inputs = value; } }
-		public EntitySet<FileCustomImageHandler> ImageHandlers { get { return Outputs; } set { Outputs = value; } }
 		public EntitySet<FileExecutableHandler> ExecutableHandlers { get { return Schedules; } set { Schedules = value; } }
-		public EntitySet<FileLibraryHandler2> LibraryHandlers { get { return Tasks; } set { Tasks = value; } }
 		public bool AudioHandlersLoaded { get { return StepsLoaded; } set { StepsLoaded = value; } }
 		public bool DataHandlersLoaded { get { return InputsLoaded; } set { InputsLoaded = value; } }
 		public bool ImageHandlersLoaded { get { return OutputsLoaded; } set { OutputsLoaded = value; } }
