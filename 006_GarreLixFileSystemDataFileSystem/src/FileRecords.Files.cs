@@ -82,12 +82,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>A library file (FileSys.FileLibrary, the [DataContract] FileLibrary2) as the UI layer's FileRecord3 and
 	/// FileListControl2 read it: its handler rows (Libraries) and their applications (Handlers) with their reload
 	/// flags, MetaInfo under its hidden name, the check and edit marks, and the modification date.</summary>
-	public class FileRecord23 : FileLibrary2
+	public partial class FileRecord23 : FileLibrary2
 	{
 		private bool? _isChecked;
 		private bool _isEditable2;
 
-		public EntitySet<FileLibraryHandler> Libraries { get { return FileLibraryHandlers; } set { FileLibraryHandlers = value; } }
 		public bool NeedsLibraryReload { get { return HandlersNeedRefresh; } set { HandlersNeedRefresh = value; } }
 		public List<ApplicationEntity> Handlers { get { return FileRecords; } set { FileRecords = value; } }
 		public bool NeedsFileReload { get { return FileRecordsStale; } set { FileRecordsStale = value; } }

@@ -312,7 +312,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string _1154551507 { get { return this.LinkId; } set { this.LinkId = value; } }
 
 		/// <summary>The link's entry accounts.</summary>
-		public EntitySet<FolderEntryAccount2> __671906469 { get { return this.EntryLinks; } set { this.EntryLinks = value; } }
+		public EntitySet<LegacyFolderRecord> __671906469 { get { return NumberedRows.Of<FolderEntryAccount2, LegacyFolderRecord>(this.EntryLinks); } set { if (value == null) this.EntryLinks = null; else this.EntryLinks.Assign(value); } }
 
 		/// <summary>
 		/// The accounts of the link's entry accounts, deleted ones and ones without an account left out.
