@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
+using System.Linq;
 
 namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
@@ -36,7 +37,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private string _author;
 
 		public List<ApplicationEntity> FileHandlers { get { return HandlerTargets; } set { HandlerTargets = value; } }
-		public List<FileWebUrl> HyperLinks { get { return GraphTargets; } set { GraphTargets = value; } }
+		public List<FileRecord7> HyperLinks { get { return GraphTargets == null ? null : GraphTargets.OfType<FileRecord7>().ToList(); } set { GraphTargets = value == null ? null : new List<FileWebUrl>(value); } }
 		public bool NeedsPageResultsReload { get { return handlersDirty; } set { handlersDirty = value; } }
 		public bool NeedsFileReload { get { return handlerTargetsDirty; } set { handlerTargetsDirty = value; } }
 		public bool NeedsFileIdsReload { get { return graphsDirty; } set { graphsDirty = value; } }
@@ -81,12 +82,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>A library file (FileSys.FileLibrary, the [DataContract] FileLibrary2) as the UI layer's FileRecord3 and
 	/// FileListControl2 read it: its handler rows (Libraries) and their applications (Handlers) with their reload
 	/// flags, MetaInfo under its hidden name, the check and edit marks, and the modification date.</summary>
-	public class FileRecord23 : FileLibrary2
+	public partial class FileRecord23 : FileLibrary2
 	{
 		private bool? _isChecked;
 		private bool _isEditable2;
 
-		public EntitySet<FileLibraryHandler> Libraries { get { return FileLibraryHandlers; } set { FileLibraryHandlers = value; } }
 		public bool NeedsLibraryReload { get { return HandlersNeedRefresh; } set { HandlersNeedRefresh = value; } }
 		public List<ApplicationEntity> Handlers { get { return FileRecords; } set { FileRecords = value; } }
 		public bool NeedsFileReload { get { return FileRecordsStale; } set { FileRecordsStale = value; } }
