@@ -144,6 +144,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			sortNodes = new List<FileNode>();
 		}
 
+		/// <summary>
+		/// BuildElements under the name FileListControl4's AccountSystemRef column calls it by.
+		/// </summary>
+		public void Load(bool includeCurrentTable = false)
+		{
+			BuildElements(includeCurrentTable);
+		}
+
 		public FileNode CurrentItem
 		{
 			get { return selectedNode; }
