@@ -10,12 +10,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>
 	/// The folder entry records (FolderEntry2) as the shell item catalog and the tree items read them; the
-	/// catalog's keyed query sorts them by their id (__390303800).
+	/// catalog's keyed query sorts them by their id (__390303800), and its second column (MetaInfo) is the
+	/// entry's title (__423359324), the one its tree item shows.
 	/// </summary>
 	public interface LinkEntity : INotifyPropertyChanged
 	{
 		string Key { get; }
 		string __390303800 { get; }
+		string __423359324 { get; }
 		string Label { get; set; }
 		bool IsDeferred { get; set; }
 		bool IsHidden { get; set; }
