@@ -99,11 +99,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 	}
 
-	/// <summary>FileListView6's item over a file entry; its record is the item's Entity.</summary>
+	/// <summary>FileListView6's item over a file entry; its record is the item's Entity (the item view's DataContext).</summary>
 	public partial class ListEntry
 	{
-		public IFileEntry DataContext { get { return Entity; } set { Entity = value; } }
-		public SortableItemList5 page { get; set; }
+		public new SortableItemList5 page { get; set; }
 	}
 
 	/// <summary>FileListView4's item; its key is its record's label, under which the view caches it.</summary>

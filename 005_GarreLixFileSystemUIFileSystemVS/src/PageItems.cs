@@ -440,20 +440,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// An item of SortableItemList5's pages (FileSystemVShellDB.8.cs) over one file entry: the entry, the
 	/// two flags its page splits the primary and shared lists by, the values it sorts by (the entry's
-	/// name and size, the item's own others), and the hooks its page calls.
+	/// name and size, the item's own others), and the hooks its page calls. It is the item view (TempItem)
+	/// that FileListView9 makes for a FileEntry10 record, so its entry is the item view's DataContext.
 	/// </summary>
-	public partial class ListEntry : RecordItemBase
+	public partial class ListEntry : TempItem
 	{
 		public ListEntry()
 		{
 		}
 
-		public ListEntry(IFileEntry entity)
+		public ListEntry(IFileEntry entity) : base(entity)
 		{
-			Entity = entity;
 		}
 
-		public IFileEntry Entity { get; set; }
+		public IFileEntry Entity { get { return DataContext; } set { DataContext = value; } }
 		public bool IsPrimary { get; set; }
 		public bool IsShared { get; set; }
 		public string Name { get { return Entity == null ? null : Entity.Name; } }
@@ -476,7 +476,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		public override string DisplayName { get { return Name ?? string.Empty; } }
-		public override RecordBase Record { get { return Entity as RecordBase; } }
 	}
 
 	/// <summary>
