@@ -2084,32 +2084,30 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this._889596124 = value; }
 		}
 
-		private string name2;
+		// The columns under the names FileSystemShellView's column switch and sort steps read them by:
+		// ApplicationID (Name2), CmdLineParameters (Path2), AssocWeight (Size), RunAsAdmin (IsSelected).
 		public string Name2
 		{
-			get { return this.name2; }
-			set { this.SetValue(ref this.name2, value, "Name2"); }
+			get { return this.__189434894; }
+			set { this.__189434894 = value; }
 		}
 
-		private string path2;
 		public string Path2
 		{
-			get { return this.path2; }
-			set { this.SetValue(ref this.path2, value, "Path2"); }
+			get { return this.__433524127; }
+			set { this.__433524127 = value; }
 		}
 
-		private Nullable<double> size;
 		public Nullable<double> Size
 		{
-			get { return this.size; }
-			set { this.SetValue(ref this.size, value, "Size"); }
+			get { return this.__1486825202; }
+			set { this.__1486825202 = value; }
 		}
 
-		private Nullable<bool> isSelected;
 		public Nullable<bool> IsSelected
 		{
-			get { return this.isSelected; }
-			set { this.SetValue(ref this.isSelected, value, "IsSelected"); }
+			get { return this._889596124; }
+			set { this._889596124 = value; }
 		}
 	}
 
