@@ -144,6 +144,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			sortNodes = new List<FileNode>();
 		}
 
+		/// <summary>
+		/// The same build under the name FileListControl4's AccountSystemRef column calls.
+		/// </summary>
+		public void Load(bool includeCurrentTable = false) { BuildElements(includeCurrentTable); }
+
 		public FileNode CurrentItem
 		{
 			get { return selectedNode; }

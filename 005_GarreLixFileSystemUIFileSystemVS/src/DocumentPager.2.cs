@@ -9,7 +9,6 @@ using System.Collections.ObjectModel;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-    using FolderEntry5 = GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry;
     public partial class DocumentPager : DependencyObject, IPagedDocument
     {
 
@@ -119,11 +118,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         public void AddItemToSource(FileItem2 item) {
-            QuerySource.AddToEntitySet(item.Entity as FolderEntry5);
+            QuerySource.AddToEntitySet(item.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5);
         }
 
         public void RemoveItemFromSource(FileItem2 item) {
-            QuerySource.RemoveFromEntitySet(item.Entity as FolderEntry5);
+            QuerySource.RemoveFromEntitySet(item.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5);
         }
 
         public IDocumentEntity[] GetDocuments() {
@@ -349,7 +348,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // No loading happens when the number of loaded pages already equals PageCount.
             if (canLoad && fileGroups.Count != PageCount)
             {
-                FolderEntry5 last = null;
+                GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5 last = null;
                 if (fileGroups != null && fileGroups.Count > 0)
                     last = fileGroups[fileGroups.Count - 1].LastItem.Entity;
                 int batch;
@@ -357,13 +356,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // pages may remain.
                 for (batch = 0; batch < maxConcurrentLoads; batch++)
                 {
-                    var list = new System.Collections.Generic.List<FolderEntry5>();
+                    var list = new System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5>();
                     var q = QuerySource.ReadRecords(last, out succeeded);
                     // A failed read returns true, but succeeded is false. Callers stop on
                     // succeeded, not on the return value.
                     if (!succeeded) return true;
                     q = q.Take(CurrentPageIndex);
-                    foreach (FolderEntry5 entity in q)
+                    foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5 entity in q)
                         list.Add(entity);
 
                     // An empty read means the source is exhausted. false marks end-of-source for
@@ -442,7 +441,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             bool canLoad = FileSystemSyncView.IsInitialized == true? QuerySource != null:true; 
             if (canLoad && fileGroups.Count != PageCount)
             {
-                FolderEntry5 last = null;
+                GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5 last = null;
                 if (fileGroups != null && fileGroups.Count > 0)
                     last = fileGroups[fileGroups.Count - 1].LastEntity;
                 int batch;
@@ -522,7 +521,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             page2.IsLoaded = true;
 
-            System.Collections.Generic.List<FolderEntry5> list = new System.Collections.Generic.List<FolderEntry5>();
+            System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5> list = new System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5>();
             if (page2.PendingEntities == null) return;
             foreach (var p in page2.PendingEntities)
                 list.Add(p);
@@ -579,7 +578,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             QueryBase source = QuerySource;
             if (source != null)
             {
-                FolderEntry5 tmp = source.FindRecord(key);
+                GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5 tmp = source.FindRecord(key);
 
                 // If no record matches the key, the item keeps its current Entity but is still
                 // attached to the source.
@@ -594,7 +593,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             QueryBase source = QuerySource;
 
             if (source == null) return null;
-            FolderEntry5 tmp = source.FindRecord(key);
+            GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5 tmp = source.FindRecord(key);
 
             if (tmp != null)
             {
@@ -661,7 +660,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public abstract class QueryBase : IQueryCopy
         {
-            public abstract FolderEntry5 FindRecord(string key);
+            public abstract GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5 FindRecord(string key);
 
             public override string ProviderName
             {
@@ -732,7 +731,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
-        public abstract partial class DataSource<ItemType> : QueryBase where ItemType : FolderEntry5
+        public abstract partial class DataSource<ItemType> : QueryBase where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5
         {
             public IEnumerable<ItemType> Source = null;
             protected System.Linq.Expressions.ParameterExpression rootParameter = null;
@@ -742,7 +741,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             protected Func<ItemType, bool> FilterPredicate = null;
             public string FilterText = "";
-            public abstract System.Collections.Generic.IEnumerable<ItemType> ReadRecords(FolderEntry5 lastEntity, out bool succeeded);
+            public abstract System.Collections.Generic.IEnumerable<ItemType> ReadRecords(GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5 lastEntity, out bool succeeded);
 
             public DataSource()
                 : base()
@@ -766,7 +765,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return new XmlFileCriteria() as FilterExpression;
             }
 
-            protected virtual void BuildFilter(FolderEntry5 lastEntity, string[] Keys, System.Linq.Expressions.ParameterExpression parameter, out System.Linq.Expressions.Expression<Func<ItemType, bool>> expression, out Func<ItemType, bool> predicate, out bool succeeded)
+            protected virtual void BuildFilter(GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5 lastEntity, string[] Keys, System.Linq.Expressions.ParameterExpression parameter, out System.Linq.Expressions.Expression<Func<ItemType, bool>> expression, out Func<ItemType, bool> predicate, out bool succeeded)
             {
                 succeeded = true;
                 expression = null;

@@ -10,7 +10,6 @@ using Expression = System.Linq.Expressions.Expression;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-	using FolderEntry5 = GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry;
 	public partial class DocumentPager : DependencyObject, IPagedDocument
 	{
 		public abstract partial class DataSource<ItemType> : QueryBase where ItemType : FolderEntry5

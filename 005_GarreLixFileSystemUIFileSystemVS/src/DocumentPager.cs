@@ -7,7 +7,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	using System.Collections.ObjectModel;
 	using GarreLix.FileSystem.Data.FileSystemVShellDB;
 	using GarreLix.FileSystem.UI.FileSystemVShellDB.Resources;
-	using FolderEntry5 = GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry;
 	public partial class DocumentPager: DependencyObject, IPagedDocument {
 		#region Table settings
 		public DocumentPager() {

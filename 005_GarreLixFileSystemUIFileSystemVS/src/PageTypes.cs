@@ -194,8 +194,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public ObservableCollection<DocumentPager.FileItem2> SelectedItems { get; set; }
 		public int SlotIndex { get; set; }
 		public PageSlotState[] SlotStates { get; set; } = new PageSlotState[7];
-		public GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry LastEntity { get; set; }
-		public System.Collections.Generic.IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry> PendingEntities { get; set; }
+		public FolderEntry5 LastEntity { get; set; }
+		public System.Collections.Generic.IEnumerable<FolderEntry5> PendingEntities { get; set; }
 	}
 
 	/// <summary>
