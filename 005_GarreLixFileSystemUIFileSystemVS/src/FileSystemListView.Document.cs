@@ -9,8 +9,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// The paged-document core of the accounts' view (its pages are SortableItemList9): the accounts its
 	/// callers hand in (FileEntity2, the records its queries read), filtered by Mode and paged through
-	/// DocumentPageWindow. A page holds its last account as its Filter; its items are ListItem, the wrapper
-	/// of an audio record (FileRecord22), which no account makes. The paging values and the accounts stand
+	/// DocumentPageWindow. A page holds its last account as its Filter; its items are the page's own
+	/// ListItem over each account (SortableItemList9.Item.cs). The paging values and the accounts stand
 	/// under the several names the view's callers give them. Its column nodes are
 	/// built by BuildLinkTree (FileSystemListView.Columns.f17.cs); FindItem finds one by its column name.
 	/// </summary>
@@ -42,6 +42,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private void FillPage(SortableItemList9 page, List<object> entries)
 		{
+			foreach (object entry in entries)
+				page.Items.Add(new SortableItemList9.ListItem((FileEntity2)entry));
+			if (page.Items.Count > 0)
+			{
+				page.FirstItem = page.Items[0];
+				page.LastItem = page.Items[page.Items.Count - 1];
+			}
 			if (entries.Count > 0) page.Filter = (FileEntity2)entries[entries.Count - 1];
 		}
 
