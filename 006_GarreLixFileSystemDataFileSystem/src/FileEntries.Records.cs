@@ -15,7 +15,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public partial class FileEntry8 : TableRecord
 	{
-		public EntitySet<FileCustomImageHandler> CustomImageHandlers { get { return this.Links; } set { this.Links = value; } }
 		public bool CustomHandlersLoaded { get { return this.linksLoaded; } set { this.linksLoaded = value; } }
 		public EntitySet<DataProcApplication> FileHandlers { get { return this.LinkedImages; } }
 		public bool NeedsFileReload { get { return !this.linksLoaded; } set { this.linksLoaded = !value; } }

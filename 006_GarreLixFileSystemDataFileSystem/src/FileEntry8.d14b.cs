@@ -3,15 +3,33 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System.Data.Linq;
 
 	/// <summary>
-	/// The image's exif and vector-graphics rows in the forms its item view pages them (005's FileItemViewModel
-	/// hands them to views typed on these records): FileRecord20 and DataRecord5. The image record is not the
-	/// row a table maps, so each list is held in memory and filled from the image's own rows (Subtitles, Tags)
-	/// while it is empty or its loaded flag is cleared, as the view clears it to load it again.
+	/// The image's custom image handler, exif and vector-graphics rows in the forms its item view pages them
+	/// (005's FileItemViewModel hands them to views typed on these records): FileRecord2, FileRecord20 and
+	/// DataRecord5. The image record is not the row a table maps, so each list is held in memory and filled from
+	/// the image's own rows (Links, Subtitles, Tags) while it is empty or its loaded flag is cleared, as the view
+	/// clears it to load it again.
 	/// </summary>
 	public partial class FileEntry8
 	{
+		private EntitySet<FileRecord2> handlerRows = new EntitySet<FileRecord2>();
 		private EntitySet<FileRecord20> exifRows = new EntitySet<FileRecord20>();
 		private EntitySet<DataRecord5> vectorRows = new EntitySet<DataRecord5>();
+
+		public EntitySet<FileRecord2> CustomImageHandlers
+		{
+			get
+			{
+				if (!CustomHandlersLoaded || handlerRows.Count == 0)
+				{
+					handlerRows.Clear();
+					foreach (FileCustomImageHandler handler in this.Links)
+						handlerRows.Add(new FileRecord2 { ApplicationId = handler.ApplicationId, FileId = handler.FileId, AssocWeight = handler.AssocWeight, CmdLineParameters = handler.CmdLineParameters, RunAsAdmin = handler.RunAsAdmin });
+					CustomHandlersLoaded = true;
+				}
+				return handlerRows;
+			}
+			set { handlerRows.Assign(value); }
+		}
 
 		public EntitySet<FileRecord20> ImageExifs
 		{
