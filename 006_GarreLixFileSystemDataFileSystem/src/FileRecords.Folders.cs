@@ -212,7 +212,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool IsEnabled { get { return _isEnabled; } set { if (_isEnabled != value) { OnPropertyChanging(); _isEnabled = value; OnPropertyChanged("IsEnabled"); } } }
 		public FileEntity _1243042837 { get { return Parent; } }
 		public FileEntryBase _1140664790 { get { return ParentFolder; } }
-		public EntitySet<FileBackupStore> FileBackupStores { get { return Files; } set { Files = value; } }
 		public EntitySet<ShareRecord> FileDataFeedAgents { get { return OtherItems; } set { OtherItems = value; } }
 		public EntitySet<PermissionRecord> FileNodes { get { return Mappings; } set { Mappings = value; } }
 		public EntitySet<PermissionRecord> ExtFileNodes { get { return ReverseMappings; } set { ReverseMappings = value; } }
