@@ -280,14 +280,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this.SetValue(ref this.globalIdentitiesLoaded, value, "GlobalIdentitiesLoaded"); }
 		}
 
-		private EntitySet<DataItem> securityStorages;
-		public EntitySet<DataItem> SecurityStorages
+		private EntitySet<RecordEntry> securityStorages;
+		public EntitySet<RecordEntry> SecurityStorages
 		{
 			get
 			{
 				if (this.securityStorages == null)
 				{
-					this.securityStorages = new EntitySet<DataItem>();
+					this.securityStorages = new EntitySet<RecordEntry>();
 				}
 				return this.securityStorages;
 			}
