@@ -162,7 +162,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string _2055482249 { get { return StoreRoot; } set { if (StoreRoot != value) { StoreRoot = value; SendPropertyChanged("_2055482249"); } } }
 		public string __1867468190 { get { return TempFilePath; } set { if (TempFilePath != value) { TempFilePath = value; SendPropertyChanged("__1867468190"); } } }
 		public EntitySet<SecurityDomain> DomainEntries { get { return Entries; } set { Entries = value; } }
-		public EntitySet<SecurityStorageLog2> StorageLogEntries { get { return Accesses; } set { Accesses = value; } }
+		public EntitySet<FolderRecord3> StorageLogEntries { get { return NumberedRows.Of<SecurityStorageLog2, FolderRecord3>(Accesses); } set { if (value == null) Accesses = null; else Accesses.Assign(value); } }
 		public bool DomainEntriesLoaded { get { return entriesLoaded; } set { entriesLoaded = value; } }
 		public bool StorageLogEntriesLoaded { get { return accessesLoaded; } set { accessesLoaded = value; } }
 	}

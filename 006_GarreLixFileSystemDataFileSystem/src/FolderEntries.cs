@@ -196,8 +196,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public SecurityStorage _219928317 { get { return this.ParentRecord; } set { this.ParentRecord = value; } }
 	}
 
-	/// <summary>A security storage log entry (SecurityStorageLog).</summary>
-	public partial class FolderRecord3 : SecurityStorageLog
+	/// <summary>A security storage log entry (SecurityStorageLog, in the form its storage's log set holds it).</summary>
+	public partial class FolderRecord3 : SecurityStorageLog2
 	{
 		/// <summary>LogID.</summary>
 		public string _2081337549 { get { return this.EntryId; } set { this.EntryId = value; } }
