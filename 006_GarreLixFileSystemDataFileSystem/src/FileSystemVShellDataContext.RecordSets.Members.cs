@@ -21,18 +21,18 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>The DirectoryRecord records as a query source: their table (the store's set when no table maps them).</summary>
 		public System.Collections.Generic.IEnumerable<DirectoryRecord> DirectoryRecords { get { return Source<DirectoryRecord>(); } }
 
-		/// <summary>The DataRecord5 records as a query source: their table (the store's set when no table maps them).</summary>
-		public System.Collections.Generic.IEnumerable<DataRecord5> Files { get { return Source<DataRecord5>(); } }
+		/// <summary>The files as a query source, of the kind each reader takes (ContextFiles).</summary>
+		public ContextFiles Files { get { return new ContextFiles(this); } }
 
-		/// <summary>The FileEntry18 records as a query source: their table (the store's set when no table maps them).</summary>
-		public System.Collections.Generic.IEnumerable<FileEntry18> FileEntries { get { return Source<FileEntry18>(); } }
+		/// <summary>The file entries as a query source, of the kind each reader takes (ContextFileEntries).</summary>
+		public ContextFileEntries FileEntries { get { return new ContextFileEntries(this); } }
 
 		/// <summary>The file data stream records (FileNode2) the context holds (loaded on first read), the default source of the data
 		/// stream view; null drops them, so that the next read loads them again.</summary>
 		public ConcurrentBag<FileNode2> FileNodes { get { return Store<FileNode2>().Read(this); } set { Store<FileNode2>().Reset(value); } }
 
-		/// <summary>The ActiveRecord records as a query source: their table (the store's set when no table maps them).</summary>
-		public System.Collections.Generic.IEnumerable<ActiveRecord> Records { get { return Source<ActiveRecord>(); } }
+		/// <summary>The records as a query source, of the kind each reader takes (ContextRecords).</summary>
+		public ContextRecords Records { get { return new ContextRecords(this); } }
 
 		/// <summary>The DataRecord3 records as a query source: their table (the store's set when no table maps them).</summary>
 		public System.Collections.Generic.IEnumerable<DataRecord3> DataRecords { get { return Source<DataRecord3>(); } }
@@ -223,8 +223,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Takes the ItemEntry record with this record's key out of the context's index; raises ExportChanged.</summary>
 		public void RemoveItemEntry(ItemEntry record) { Store<ItemEntry>().Remove(RecordStore<ItemEntry>.KeyOf(record)); }
 
-		/// <summary>The ItemEntry records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
-		public ConcurrentBag<ItemEntry> Entries { get { return Store<ItemEntry>().Read(this); } set { Store<ItemEntry>().Reset(value); } }
+		/// <summary>The entries the context holds (loaded on first read), of the kind each reader takes (ContextEntries); null drops
+		/// them, so that the next read loads them again.</summary>
+		public ContextEntries Entries { get { return new ContextEntries(this); } set { if (value == null) new ContextEntries(this).Reset(); } }
 
 		/// <summary>The records the context holds by EntityKey, of the kind each lookup asks for (RecordIndex).</summary>
 		public RecordIndex EntryIndex { get { return new RecordIndex(this); } }
