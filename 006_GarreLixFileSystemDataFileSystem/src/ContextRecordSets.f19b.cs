@@ -58,4 +58,18 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			context.Store<FileEntry11>().Reset(null);
 		}
 	}
+	/// <summary>FileRecords: the executable handler rows (FileRecord16) of the data view and the hub, the application rows
+	/// (FileRecord28) of the search queries, the message file rows (FileRecord3) of the shell database view.</summary>
+	public sealed class ContextFileRecords : IEnumerable<FileRecord16>, IEnumerable<FileRecord28>, IEnumerable<FileRecord3>
+	{
+		private readonly FileSystemVShellDataContext context;
+		public ContextFileRecords(FileSystemVShellDataContext context) { this.context = context; }
+		IEnumerator<FileRecord16> IEnumerable<FileRecord16>.GetEnumerator() { return context.Source<FileRecord16>().GetEnumerator(); }
+		IEnumerator<FileRecord28> IEnumerable<FileRecord28>.GetEnumerator() { return context.Source<FileRecord28>().GetEnumerator(); }
+		IEnumerator<FileRecord3> IEnumerable<FileRecord3>.GetEnumerator() { return context.Source<FileRecord3>().GetEnumerator(); }
+		IEnumerator IEnumerable.GetEnumerator() { return context.Source<FileRecord16>().GetEnumerator(); }
+
+		/// <summary>The handler rows (FileRecord16) that match, as the hub looks a row up among them.</summary>
+		public IEnumerable<FileRecord16> Where(System.Func<FileRecord16, bool> predicate) { return System.Linq.Enumerable.Where(context.Source<FileRecord16>(), predicate); }
+	}
 }

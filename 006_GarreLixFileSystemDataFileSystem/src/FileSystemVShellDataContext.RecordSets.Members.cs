@@ -6,8 +6,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	// set loads, what it raises).
 	public partial class FileSystemVShellDataContext
 	{
-		/// <summary>The FileRecord16 records as a query source: their table (the store's set when no table maps them).</summary>
-		public System.Collections.Generic.IEnumerable<FileRecord16> FileRecords { get { return Source<FileRecord16>(); } }
+		/// <summary>The file records as a query source, of the kind each reader takes (ContextFileRecords).</summary>
+		public ContextFileRecords FileRecords { get { return new ContextFileRecords(this); } }
 
 		/// <summary>Takes a FileRecord16 record into the context's set and index, unless a live record with its key is there; raises ImportChanged.</summary>
 		public void AddFileRecord(FileRecord16 record) { Store<FileRecord16>().Add(record); }
