@@ -9,11 +9,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
 	/// An account (the FolderNode record) as an access item (FileItem14's Parent, a node view's
-	/// ParentNode) and the account commands (ShellCommands20) hold it.
+	/// ParentNode) and the account commands (ShellCommands20) hold it. Its record is the parent row of
+	/// either mode: a FolderNode before synchronization, a FileNode after it, so it is held as RecordBase.
 	/// </summary>
 	public class AccessAccountViewModel : DependencyObject, IDocumentEntity
 	{
-		private Data.FileSystemVShellDB.FolderNode entity = null;
+		private RecordBase entity = null;
 		private List<WeakReference> observers = new List<WeakReference>();
 		private PageHost[] filters = null;
 		private readonly PropertyChangedEventHandler recordChanged;
@@ -23,7 +24,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			recordChanged = new PropertyChangedEventHandler(OnRecordPropertyChanged);
 		}
 
-		public AccessAccountViewModel(Data.FileSystemVShellDB.FolderNode entity)
+		public AccessAccountViewModel(RecordBase entity)
 			: this()
 		{
 			Entity = entity;
@@ -32,7 +33,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// <summary>
 		/// The wrapped record; the item follows its changes.
 		/// </summary>
-		public Data.FileSystemVShellDB.FolderNode Entity
+		public RecordBase Entity
 		{
 			get { return entity; }
 			set

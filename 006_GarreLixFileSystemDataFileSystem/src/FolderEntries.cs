@@ -294,14 +294,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>The twin of LegacyFolderRecord that the views take once the hub is initialized: a FileRecord17 row
-	/// (its key and base path under their hidden names come from there) with the account and folder link of
-	/// the other forms (AccessAccount, FolderLink) that those views hand it. No column holds the two links.</summary>
+	/// (its key and base path under their hidden names come from there) with the parent and folder link of
+	/// the other forms (FileNode, the parent row of the synchronized mode, and FolderLink) that those views hand it.
+	/// No column holds the two links.</summary>
 	public partial class FileEntry11 : FileRecord17
 	{
-		private AccessAccount parent;
+		private FileNode parent;
 		private FolderLink pageRoot;
 
-		public AccessAccount Parent { get { return this.parent; } set { if (this.parent != value) { this.RaisePropertyChanging(); this.parent = value; this.RaisePropertyChanged("Parent"); } } }
+		public FileNode Parent { get { return this.parent; } set { if (this.parent != value) { this.RaisePropertyChanging(); this.parent = value; this.RaisePropertyChanged("Parent"); } } }
 		public FolderLink PageRoot { get { return this.pageRoot; } set { if (this.pageRoot != value) { this.RaisePropertyChanging(); this.pageRoot = value; this.RaisePropertyChanged("PageRoot"); } } }
 	}
 
