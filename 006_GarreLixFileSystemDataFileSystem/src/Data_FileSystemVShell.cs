@@ -12,7 +12,7 @@ using System.Runtime.Serialization;
 namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
     [DataContract(Name="FileMicrosoftOffice")]
-	public class OfficeFile : FileBrowseable2, INotifyPropertyChanging, INotifyPropertyChanged
+	public class OfficeFile : FileRecord31, INotifyPropertyChanging, INotifyPropertyChanged
 	{
 		/// <summary>
 		/// One shared instance with an empty property name, reused for every change on every

@@ -22,7 +22,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public long SizeValue { get { return FileSize; } set { if (FileSize != value) { FileSize = value; RaisePropertyChanged("SizeValue"); } } }
 	}
 
-	/// <summary>A browseable file (FileSys.FileBrowseable, the [DataContract] FileBrowseable2) as FileQueryNode, FileColumns
+	/// <summary>A browseable file (FileSys.FileBrowseable, the [DataContract] FileBrowseable2; the Office file OfficeFile is one) as FileQueryNode, FileColumns
 	/// and FileBrowserViewModel read it; the hidden names are those of its field descriptors (FileID, ContentUri).</summary>
 	public class FileRecord31 : FileRecord13
 	{
