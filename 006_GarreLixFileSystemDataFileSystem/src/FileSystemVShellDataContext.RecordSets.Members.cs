@@ -15,8 +15,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>The FileRecord16 records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
 		public ConcurrentBag<FileRecord16> ArchivedRecords { get { return Store<FileRecord16>().Read(this); } set { Store<FileRecord16>().Reset(value); } }
 
-		/// <summary>The custom image handler rows (FileRecord2, which 005 names FolderEntry) as a query source: their table (the store's set when no table maps them).</summary>
-		public System.Collections.Generic.IEnumerable<FileRecord2> FolderEntries { get { return Source<FileRecord2>(); } }
+		/// <summary>The custom image handler rows (FileRecord2, which 005 names FolderEntry), the Office rows (FolderEntry5) and the folder entry rows (FolderEntry2) as query sources, each reader taking the kind it names: their tables (the store's sets when no table maps them).</summary>
+		public FolderEntrySets FolderEntries { get { return new FolderEntrySets(this); } }
 
 		/// <summary>The DirectoryRecord records as a query source: their table (the store's set when no table maps them).</summary>
 		public System.Collections.Generic.IEnumerable<DirectoryRecord> DirectoryRecords { get { return Source<DirectoryRecord>(); } }
