@@ -350,6 +350,46 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				return ParseCriteria(root, text);
 			}
+
+			/// <summary>
+			/// Filters source by the record's keys over the named columns and by the query's own filter: the
+			/// expression for a query source, the compiled tests in memory; source as it is when neither filters.
+			/// </summary>
+			protected IEnumerable<ItemType> FilterByKeys(DataRecord record, string[] names, IEnumerable<ItemType> source, out bool success)
+			{
+				ParameterExpression parameter;
+				if (filterExpression != null) parameter = filterExpression.Parameters[0];
+				else
+				{
+					if (defaultParameter == null) defaultParameter = Expression.Parameter(typeof(ItemType), "d");
+					parameter = defaultParameter;
+				}
+				Expression<Func<ItemType, bool>> filter;
+				Func<ItemType, bool> predicate;
+				BuildPredicate(record, names, parameter, out filter, out predicate, out success);
+				if (!success) return null;
+				Func<ItemType, bool> combined = null;
+				if (filterExpression != null)
+				{
+					if (filter != null)
+					{
+						filter = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(filter.Body, filterExpression.Body), parameter);
+						Func<ItemType, bool> keyPredicate = predicate;
+						combined = item => keyPredicate(item) && compiledFilter(item);
+					}
+					else
+					{
+						filter = filterExpression;
+						predicate = compiledFilter;
+					}
+				}
+				if (filter != null)
+				{
+					if (source is IQueryable<ItemType>) source = ((IQueryable<ItemType>)source).Where(filter);
+					else source = source.Where(combined ?? predicate);
+				}
+				return source;
+			}
 		}
 
 		public partial class FileIdKeySpec<ItemType>
@@ -384,38 +424,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (!success) return null;
 					}
 				}
-				ParameterExpression parameter;
-				if (filterExpression != null) parameter = filterExpression.Parameters[0];
-				else
-				{
-					if (defaultParameter == null) defaultParameter = Expression.Parameter(typeof(ItemType), "d");
-					parameter = defaultParameter;
-				}
-				Expression<Func<ItemType, bool>> filter;
-				Func<ItemType, bool> predicate;
-				BuildPredicate(record, sortColumns, parameter, out filter, out predicate, out success);
-				if (!success) return null;
-				Func<ItemType, bool> combined = null;
-				if (filterExpression != null)
-				{
-					if (filter != null)
-					{
-						filter = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(filter.Body, filterExpression.Body), parameter);
-						Func<ItemType, bool> keyPredicate = predicate;
-						combined = item => keyPredicate(item) && compiledFilter(item);
-					}
-					else
-					{
-						filter = filterExpression;
-						predicate = compiledFilter;
-					}
-				}
-				if (filter != null)
-				{
-					if (sorted is IQueryable<ItemType>) sorted = ((IQueryable<ItemType>)sorted).Where(filter);
-					else sorted = sorted.Where(combined ?? predicate);
-				}
-				return sorted;
+				return FilterByKeys(record, sortColumns, sorted, out success);
 			}
 		}
 	}
