@@ -597,7 +597,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             set {
                 if (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
-                    (Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14).FolderNode = 
+                    // FileEntry14 keeps the application node (found by ApplicationId) as FileNode; its FolderNode is the file entry.
+                    (Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14).FileNode = 
                         value.Entity as global::GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord;
                 else
                     (Entity as FolderEntry).FolderNode = 

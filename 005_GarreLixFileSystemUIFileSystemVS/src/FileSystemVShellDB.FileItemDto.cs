@@ -777,7 +777,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if (Refresh) {
 					((GarreLix.FileSystem.Data.FileSystemVShellDB.AudioEntity)(this.Entity)).NeedsFileReload = true;
                 }
-                this.snapshot.ItemSet = ((GarreLix.FileSystem.Data.FileSystemVShellDB.AudioEntity)(this.Entity)).Snapshot;
+                this.snapshot.ItemSet = ((GarreLix.FileSystem.Data.FileSystemVShellDB.AudioEntity)(this.Entity)).FileHandlers;
 			}
             this.snapshot.Reload();
 		}
@@ -839,7 +839,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						if (Refresh) {
 							((GarreLix.FileSystem.Data.FileSystemVShellDB.AudioEntity)(this.Entity)).NeedsFileReload = true;
                         }
-                        this.snapshot.ItemSet = ((GarreLix.FileSystem.Data.FileSystemVShellDB.AudioEntity)(this.Entity)).Snapshot;
+                        this.snapshot.ItemSet = ((GarreLix.FileSystem.Data.FileSystemVShellDB.AudioEntity)(this.Entity)).FileHandlers;
                     }
                 } finally {
 					if (wasLocked)

@@ -827,7 +827,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Before initialization the related record is only cached here and not written to
 				// the record.
 				if (GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
-					(Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord24).Application = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry5;
+					(Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord24).ApplicationItem = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry5;
 				application = value;
 			}
 		}

@@ -319,7 +319,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// EntryQueryView read it from the context's cache: its columns under their hidden descriptor names, its parent
 	/// entry (UpperRef), its related sets and references under the view model's names, and their Stale flags under
 	/// the view model's names and under the hidden names its Save/Discard give them.</summary>
-	public class CacheItem : FolderEntry
+	public partial class CacheItem : FolderEntry
 	{
 		public string _1416302395 { get { return Name; } set { if (Name != value) { Name = value; RaisePropertyChanged("_1416302395"); } } }
 		public string _1537474387 { get { return Comment; } set { if (Comment != value) { Comment = value; RaisePropertyChanged("_1537474387"); } } }
@@ -347,7 +347,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public EntitySet<FolderEntry> FolderEntries { get { return ChildEntries; } set { ChildEntries = value; } }
 		public List<ItemContainer> Folders { get { return LinkedFolders == null ? null : LinkedFolders.OfType<ItemContainer>().ToList(); } set { LinkedFolders = value == null ? null : new List<Folder>(value); } }
 		public EntitySet<FolderEntryNote> __1458246842 { get { return FolderEntryNotes; } set { FolderEntryNotes = value; } }
-		public EntitySet<FileFilterOption> _1112710522 { get { return NumberedRows.Of<FolderLink, FileFilterOption>(FolderLinks); } set { if (value == null) FolderLinks = null; else FolderLinks.Assign(value); } }
+		public EntitySet<FileFilterOption> _1112710522 { get { return FolderLinks; } set { FolderLinks = value; } }
 		public List<ItemContainer> _1168290737 { get { return Folders; } set { Folders = value; } }
 		public bool __1483826873 { get { return AccessSecurityStale; } set { AccessSecurityStale = value; } }
 		public bool __1273091285 { get { return ExtAccessSecurityStale; } set { ExtAccessSecurityStale = value; } }
