@@ -10,8 +10,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A catalogued file (FileSys.FileNode) as the file filters query it: FileNode under the property names
 	/// the filters give its columns (each the FileNode field whose data member is that column), with the related
-	/// sets its item view loads and their load flags (Backups and Links are the FileBackup_FileID and FileLink
-	/// sets FileNode holds) and its current page.
+	/// sets its item view loads and their load flags (Links is the FileLink set FileNode holds, Backups the nodes
+	/// of its LinkedNodes, as the item view's Backups relation lists file nodes) and its current page.
 	/// </summary>
 	[Table(Name="FileSys.[FileNode]")]
 	public partial class AccessKeyEntry : FileNode
@@ -255,10 +255,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this.FileIdsLoaded = value; }
 		}
 
-		public EntitySet<FileBackup> Backups
+		public System.Collections.Generic.List<FileNode> Backups
 		{
-			get { return this.FileLinks; }
-			set { this.FileLinks = value; }
+			get { return this.LinkedNodes; }
+			set { this.LinkedNodes = value; }
 		}
 
 		private bool backupsStale;

@@ -14,15 +14,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A catalogued file: every FileNode, and so every file kind, is one. The node's related sets are read
 	/// under these names; a Stale flag makes the next read of its set load again. CurrentPage is the folder
-	/// page its item view shows it on.
+	/// page its item view shows it on. As the item view's relations name them, FileIds and Pages are the
+	/// FileBackup_FileID and FileBackup_SavedFileID rows (ItemEntry.Of) and Backups the nodes of LinkedNodes.
 	/// </summary>
 	public interface FileSystemItem : IFileEntry
 	{
-		EntitySet<FileBackup> FileIds { get; set; }
+		EntitySet<ItemEntry> FileIds { get; set; }
 		bool FileIdsStale { get; set; }
-		EntitySet<FileBackup> Backups { get; set; }
+		List<FileNode> Backups { get; set; }
 		bool BackupsStale { get; set; }
-		List<FileNode> Pages { get; set; }
+		EntitySet<ItemEntry> Pages { get; set; }
 		bool PagesStale { get; set; }
 		EntitySet<FileLink> Links { get; set; }
 		bool LinksStale { get; set; }
@@ -37,12 +38,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	public partial class FileNode : FileSystemItem
 	{
-		EntitySet<FileBackup> FileSystemItem.FileIds { get { return this.FileLinks; } set { this.FileLinks = value; } }
+		EntitySet<ItemEntry> FileSystemItem.FileIds { get { return ItemEntry.Of(this.FileLinks); } set { if (value == null) this.FileLinks = null; else this.FileLinks.Assign(System.Linq.Enumerable.Select(value, ItemEntry.RowOf)); } }
 		bool FileSystemItem.FileIdsStale { get { return this.preload_FileBackup_FileID; } set { this.preload_FileBackup_FileID = value; } }
-		EntitySet<FileBackup> FileSystemItem.Backups { get { return this.BackLinks; } set { this.BackLinks = value; } }
-		bool FileSystemItem.BackupsStale { get { return this.preload_FileBackup_SavedFileID; } set { this.preload_FileBackup_SavedFileID = value; } }
-		List<FileNode> FileSystemItem.Pages { get { return this.LinkedNodes; } set { this.LinkedNodes = value; } }
-		bool FileSystemItem.PagesStale { get { return this.linkedNodesInvalidated; } set { this.linkedNodesInvalidated = value; } }
+		List<FileNode> FileSystemItem.Backups { get { return this.LinkedNodes; } set { this.LinkedNodes = value; } }
+		bool FileSystemItem.BackupsStale { get { return this.linkedNodesInvalidated; } set { this.linkedNodesInvalidated = value; } }
+		EntitySet<ItemEntry> FileSystemItem.Pages { get { return ItemEntry.Of(this.BackLinks); } set { if (value == null) this.BackLinks = null; else this.BackLinks.Assign(System.Linq.Enumerable.Select(value, ItemEntry.RowOf)); } }
+		bool FileSystemItem.PagesStale { get { return this.preload_FileBackup_SavedFileID; } set { this.preload_FileBackup_SavedFileID = value; } }
 		EntitySet<FileLink> FileSystemItem.Links { get { return this.Tags; } set { this.Tags = value; } }
 		bool FileSystemItem.LinksStale { get { return this.preload_FileLink; } set { this.preload_FileLink = value; } }
 		List<FolderEntry> FileSystemItem.Entries { get { return this.Labels; } }
