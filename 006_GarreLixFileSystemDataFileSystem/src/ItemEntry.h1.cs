@@ -9,7 +9,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// Timestamp, SavedFileID = Summary) and the saved copy's file (Target). The two records are of unrelated bases,
 	/// so the list is not NumberedRows' subtype list; as there, an entry added to or removed from the list adds or
 	/// removes its row in the node's set (an entry not made from a row gets a row of its columns), so that clearing
-	/// the list clears the set.
+	/// the list clears the set. Each read makes its entries anew from the rows; the rows keep their identity (our
+	/// choice: the rows hold no ItemEntry of their own).
 	/// </summary>
 	public partial class ItemEntry
 	{
