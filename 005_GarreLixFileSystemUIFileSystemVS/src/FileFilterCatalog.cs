@@ -559,14 +559,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					d = (rootEntry.Source as FileFilterCatalog.DataSource<GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer>);
 				}
 				// The data source is rebound on every read. An assigned ItemSource wins; otherwise
-				// the shared data context's Folders table is used.
+				// the shared data context's folder containers (FolderSets) are used.
 				if ((ItemSource != null))
 				{
 					d.Source = ItemSource;
 				}
 				else
 				{
-					d.Source = GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.Instance.Folders;
+					d.Source = GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.Instance.FolderSets;
 				}
 				return d;
 			}

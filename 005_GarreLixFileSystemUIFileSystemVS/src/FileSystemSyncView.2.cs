@@ -255,6 +255,7 @@ public partial class FileSystemSyncView : DependencyObject {
       /// <summary>
       /// Folder-typed records that feed the printer tree. They are added or replaced with
       /// PrinterNode, and each must be castable to PrinterRecord for the replacement pass.
+      /// A FolderRecord is a Folder row, not a RecordBase, so its change flag is read where it is declared (ChangeSender).
       /// </summary>
       void OnPrinterEntriesChanged(FileSystem.Data.FileSystemVShellDB.RecordBase sender, List<FileSystem.Data.FileSystemVShellDB.FolderRecord> entities, string source)
       {
@@ -262,7 +263,7 @@ public partial class FileSystemSyncView : DependencyObject {
 
          List<FileSystem.UI.FileSystemVShellDB.PrinterNode> items = new List<FileSystem.UI.FileSystemVShellDB.PrinterNode>();
          {
-            foreach ( FileSystem.Data.FileSystemVShellDB.FolderRecord d in entities.Where((Func<FileSystem.Data.FileSystemVShellDB.FolderRecord, bool>)(d => !((FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsEntityChanged)) /* avoid changed objects, they're loaded below */)
+            foreach ( FileSystem.Data.FileSystemVShellDB.FolderRecord d in entities.Where((Func<FileSystem.Data.FileSystemVShellDB.FolderRecord, bool>)(d => !((FileSystem.Data.FileSystemVShellDB.ChangeSender)d).IsEntityChanged)) /* avoid changed objects, they're loaded below */)
             {
                FileSystem.Data.FileSystemVShellDB.FolderRecord entity = d;
                FileSystem.UI.FileSystemVShellDB.PrinterNode o = FileSystem.UI.FileSystemVShellDB.PrinterNode.Create(true);
@@ -278,7 +279,7 @@ public partial class FileSystemSyncView : DependencyObject {
          }
 
          {
-            foreach ( FileSystem.Data.FileSystemVShellDB.FolderRecord changed in entities.Where((Func<FileSystem.Data.FileSystemVShellDB.FolderRecord, bool>)(d => ((FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsEntityChanged)) /* replace all changed objects with new instances */)
+            foreach ( FileSystem.Data.FileSystemVShellDB.FolderRecord changed in entities.Where((Func<FileSystem.Data.FileSystemVShellDB.FolderRecord, bool>)(d => ((FileSystem.Data.FileSystemVShellDB.ChangeSender)d).IsEntityChanged)) /* replace all changed objects with new instances */)
             {
                FileSystem.Data.FileSystemVShellDB.FolderRecord entity = changed;
                FileSystem.UI.FileSystemVShellDB.PrinterNode o = new FileSystem.UI.FileSystemVShellDB.PrinterNode((FileSystem.Data.FileSystemVShellDB.PrinterRecord)entity);

@@ -336,7 +336,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 QueryBase<LegacyFolderRecord> source = (rootNode != null ? rootNode.SortContext : SortedItems.First().SortContext) as QueryBase<LegacyFolderRecord>;
                 if (folderEntries != null) source.Source = folderEntries;
-                else source.Source = FileSystemSyncView.DataContext.Folders;
+                else source.Source = FileSystemSyncView.DataContext.FolderSets;
                 return source;
             }
         }
