@@ -370,7 +370,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// Every record must be an ItemContainer; any other RecordBase throws
 				// InvalidCastException here.
-				GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer container=(GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer)record;
+				// An ItemContainer is a Folder row, not a RecordBase (FileEntity stays off RecordBase under Mono), so the cast
+				// goes through the folder record interface the catalog's items hold (FileRecord18); while no folder row is a
+				// RecordBase, every record throws here (our choice).
+				GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer container=(GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer)(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18)record;
 				GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemDataSource item;
 				if(container.ChangeState==GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added)
 					item=new FileSystemDataSource(container);

@@ -254,7 +254,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <returns></returns> 
             public override FileEntity2 CreateNode(string name)
             {
-                GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode node;
+                // The context's cache by name holds the account rows (FileEntity2) that the first commit names FileNode (our choice).
+                GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntity2 node;
                 ItemType result = null;
                 #region delegates
                 // Without a shared filter, a synchronized view answers from the context cache

@@ -1597,13 +1597,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Data context events are shared by several tables, so each handler ignores names other
         /// than its own. It then re-invokes itself on the dispatcher with the same arguments before
         /// touching views.
+        /// The rows of the accounts' table (_1840858387) that this pager names FileNode are access account rows
+        /// (FileEntity2, as OnFolderNodesChanged's FolderNode); 006's FileNode is a file record (our choice).
         /// </summary>
-        private void OnFileNodesLoaded(RecordBase sender, List<GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode> items, string tableName)
+        private void OnFileNodesLoaded(RecordBase sender, List<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntity2> items, string tableName)
         {
             if (tableName != "_1840858387") return;
 
             if (!this.Dispatcher.CheckAccess())
-                this.Dispatcher.Invoke(new ListLoadedHandler<GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode>(OnFileNodesLoaded), sender, items, tableName);
+                this.Dispatcher.Invoke(new ListLoadedHandler<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntity2>(OnFileNodesLoaded), sender, items, tableName);
             else
             {
                 var changed = new List<ListItem>();
@@ -1625,7 +1627,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// The Loading handlers only filter by table name and leave the list unchanged.
         /// </summary>
-        private void OnFileNodesLoading(RecordBase sender, ref List<GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode> items, string tableName)
+        private void OnFileNodesLoading(RecordBase sender, ref List<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntity2> items, string tableName)
         {
             if (tableName != "_1840858387") return;
         }

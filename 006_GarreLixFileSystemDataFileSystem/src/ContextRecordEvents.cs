@@ -38,8 +38,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	public delegate void AssocUpdateHandler(RecordBase sender, ref List<AssocRecord> items, string setName);
 	public delegate void CacheItemsLoadedHandler(RecordBase sender, List<CacheItem> items, string setName);
 	public delegate void CacheItemsLoadingHandler(RecordBase sender, ref List<CacheItem> items, string setName);
-	public delegate void FileNodesLoadedHandler(RecordBase sender, List<FileNode> items, string setName);
-	public delegate void FileNodesLoadingHandler(RecordBase sender, ref List<FileNode> items, string setName);
+	public delegate void FileNodesLoadedHandler(RecordBase sender, List<FileEntity2> items, string setName);
+	public delegate void FileNodesLoadingHandler(RecordBase sender, ref List<FileEntity2> items, string setName);
 	public delegate void FolderNodesChangedHandler(RecordBase sender, List<FolderNode> items, string setName);
 	public delegate void FolderRecords2ChangedHandler(RecordBase sender, List<FolderRecord2> items, string setName);
 	public delegate void FileRecords21LoadedHandler(RecordBase sender, List<FileRecord21> items, string setName);
@@ -215,10 +215,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>Raised with the ColumnDescriptor records while a record set of the context loads them from their table, before it holds them.</summary>
 		public static event FileLoader FileLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
 
-		/// <summary>Raised with the FileNode records once a record set of the context has loaded them.</summary>
+		/// <summary>Raised with the access account rows (FileEntity2, which the account pager names FileNode) once a record set of the context has loaded them.</summary>
 		public static event FileNodesLoadedHandler FileNodesLoaded { add { Listen(ContextEventKind.Loaded, value); } remove { Unlisten(ContextEventKind.Loaded, value); } }
 
-		/// <summary>Raised with the FileNode records while a record set of the context loads them from their table, before it holds them.</summary>
+		/// <summary>Raised with the access account rows (FileEntity2, which the account pager names FileNode) while a record set of the context loads them from their table, before it holds them.</summary>
 		public static event FileNodesLoadingHandler FileNodesLoading { add { Listen(ContextEventKind.Loading, value); } remove { Unlisten(ContextEventKind.Loading, value); } }
 
 		/// <summary>Raised with the FileRecord21 records once a record set of the context has loaded them.</summary>

@@ -320,8 +320,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>The FileSystemItem records the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
 		public ConcurrentBag<FileSystemItem> _477664875 { get { return Store<FileSystemItem>().Read(this); } set { Store<FileSystemItem>().Reset(value); } }
 
-		/// <summary>The FileNode records the context holds, by EntityKey.</summary>
-		public ConcurrentDictionary<string, FileNode> __1794977451 { get { return Store<FileNode>().Index; } }
+		/// <summary>The access account rows (FileEntity2, the account views' FileNode) the context holds, by EntityKey (their AccountID).</summary>
+		public ConcurrentDictionary<string, FileEntity2> __1794977451 { get { return Store<FileEntity2>().Index; } }
 
 		/// <summary>The library handler rows (FileRecord11, 005's AuditRecord) the context holds (loaded on first read); null drops them, so that the next read loads them again.</summary>
 		public ConcurrentBag<FileRecord11> _1661449052 { get { return Store<FileRecord11>().Read(this); } set { Store<FileRecord11>().Reset(value); } }
