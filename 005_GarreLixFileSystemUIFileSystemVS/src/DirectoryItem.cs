@@ -215,7 +215,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if (this.audioHandlersView.CurrentPageIndex != pageIndex) this.audioHandlersView.CurrentPageIndex = pageIndex;
             // The reload flag is set before the entity's AudioHandlers are read on the next line.
             if (Refresh) ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)this.DataContext).NeedsAudioReload = true;
-            this.audioHandlersView.FileLinks = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)this.DataContext).AudioHandlers;
+            this.audioHandlersView.FileLinks = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)this.DataContext).FileCustomAudioHandlers;
             this.audioHandlersView.Reload();
         }
 
@@ -267,7 +267,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     if (this.audioHandlersView.CurrentPageIndex != pageIndex) this.audioHandlersView.CurrentPageIndex = pageIndex;
                     if (Refresh) ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)this.DataContext).NeedsAudioReload = true;
-                    this.audioHandlersView.FileLinks = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)this.DataContext).AudioHandlers;
+                    this.audioHandlersView.FileLinks = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)this.DataContext).FileCustomAudioHandlers;
                 }
                 finally {
                     if (lockTaken) System.Threading.Monitor.Exit(this);

@@ -111,11 +111,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>The file node row the share view found for the record before the hub is initialized (005 hands it
 		/// an AccessKeyEntry, the FileNode form its filters read, which the Parent link does not take); kept on the record.</summary>
 		public FileNode Node { get; set; }
-		public EntitySet<FileCustomAppData2> FileItems { get { return this.CustomAppDataItems; } set { this.CustomAppDataItems = value; } }
 		public bool IsFileItemsLoaded { get { return this.customAppDataLoaded; } set { this.customAppDataLoaded = value; } }
 		public EntitySet<FolderEntry5> OfficeItems { get { return NumberedRows.Of<FileMicrosoftOffice, FolderEntry5>(this.FileTags); } set { if (value == null) this.FileTags = null; else this.FileTags.Assign(value); } }
 		public bool IsOfficeItemsLoaded { get { return this.fileTagsLoaded; } set { this.fileTagsLoaded = value; } }
-		public EntitySet<FileWebUrl2> WebUrlItems { get { return this.FileHistories; } set { this.FileHistories = value; } }
 		public bool IsWebUrlItemsLoaded { get { return this.fileHistoryLoaded; } set { this.fileHistoryLoaded = value; } }
 
 		/// <summary>FileID.</summary>

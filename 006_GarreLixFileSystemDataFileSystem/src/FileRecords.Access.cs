@@ -78,7 +78,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public string _1529132875 { get { return Code; } set { if (Code != value) { Code = value; SendPropertyChanged("_1529132875"); } } }
 		public string __347377997 { get { return Label; } set { if (Label != value) { Label = value; SendPropertyChanged("__347377997"); } } }
-		public EntitySet<ApplEntry2> __974136528 { get { return Entries; } set { Entries = value; } }
 		public EntitySet<SecurityStorage2> __140903484 { get { return SecondaryEntries; } set { SecondaryEntries = value; } }
 		public bool __914044169 { get { return _f__914044169; } set { if (_f__914044169 != value) { SendPropertyChanging(); _f__914044169 = value; SendPropertyChanged("__914044169"); } } }
 		public bool _718517293 { get { return _f_718517293; } set { if (_f_718517293 != value) { SendPropertyChanging(); _f_718517293 = value; SendPropertyChanged("_718517293"); } } }

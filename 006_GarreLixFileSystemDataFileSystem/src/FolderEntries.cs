@@ -371,7 +371,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// <summary>LinkID.</summary>
 		public string _1154551507 { get { return this.LinkId; } set { this.LinkId = value; } }
 
-		public EntitySet<FolderEntryAccount> __671906469 { get { return this.FolderEntryAccounts; } set { this.FolderEntryAccounts = value; } }
 		public bool _480706126 { get { return this.EntriesStale; } set { this.EntriesStale = value; } }
 		public List<AccessAccount> _488660640 { get { return this.Links; } set { this.Links = value; } }
 		public bool __683777774 { get { return this.LinksDirty; } set { this.LinksDirty = value; } }
