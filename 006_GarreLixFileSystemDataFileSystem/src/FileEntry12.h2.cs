@@ -9,6 +9,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// class ArchiveRecord derives from, so the list is held in memory and filled with the columns of the
 	/// stream's handler rows while it is empty, while it counts other rows than they, or after NeedsAudioReload
 	/// was set, as the view sets it to load it again. Edits to the list are not written back to the handler rows.
+	/// The list stands under the handler table's name, as ApplicationRecord's and FileRecord8's lists of these
+	/// rows do, and DirectoryItem reads it so: a member named AudioHandlers can't hide the association, since
+	/// Mono's LINQ to SQL refuses two members of one name in AudioRecord's chain (our choice).
 	/// </summary>
 	public partial class FileEntry12
 	{
