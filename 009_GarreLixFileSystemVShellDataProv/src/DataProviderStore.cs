@@ -14,6 +14,7 @@ using System.Diagnostics;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.Resources.Encoders;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
+using FolderGroup = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderGroup;
 using GarreLix.FileSystem.VShell.DataProviders.Properties;
 using Microsoft.Win32;
 

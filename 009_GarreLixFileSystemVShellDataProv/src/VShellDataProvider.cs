@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using System.Xml;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using ChangeAction = GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeAction;
+using FolderGroup = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderGroup;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.VShell.DataProviders

@@ -5,6 +5,7 @@ using System.Windows.Input;
 using GarreLix.FileSystem.VShell;
 using GarreLix.FileSystem.VShell.Models;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
+using ShellCommand = GarreLix.FileSystem.VShell.ShellCommand;
 using Galrilix.Network.Emails.Properties;
 
 namespace Galrilix.Network.Emails.ViewModels {

@@ -8,6 +8,8 @@ using GarreLix.FileSystem.VShell;
 using GarreLix.FileSystem.VShell.Models;
 using GarreLix.FileSystem.VShell.Parsers;
 using GarreLix.FileSystem.VShell.Plugins;
+using FolderNode = GarreLix.FileSystem.VShell.Models.FolderNode;
+using TreeItem = GarreLix.FileSystem.VShell.Models.TreeItem;
 using Xunit;
 
 namespace GarreLix.Tests
