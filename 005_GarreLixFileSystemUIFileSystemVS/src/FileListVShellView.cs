@@ -942,7 +942,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (pendingAdds.Where(d => d.Name2 == item.Name2 &&
                             d.Label == item.Label).Count() == 0)
                         {
-                            item.EntityRepository = FileLoader;
+                            item.EntityRepository = FileSystemSyncView.IsInitialized ? (PageProvider)FileLoader : ApplicationTable;
                             pendingAdds.Add(item);
                         }
                     }
@@ -975,7 +975,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (ActiveGroup.Items.Where(d => d.Name2 == item.Name2 &&
                             d.Label == item.Label).Count() == 0)
                         {
-                            item.EntityRepository = FileLoader;
+                            item.EntityRepository = FileSystemSyncView.IsInitialized ? (PageProvider)FileLoader : ApplicationTable;
                             ActiveGroup.Items.Add(item);
                         }
                     }
