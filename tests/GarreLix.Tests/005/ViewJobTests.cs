@@ -97,6 +97,21 @@ namespace GarreLix.Tests
 	 Assert.IsType<FileColumns.ColumnEntry01<ApplicationRecord2>>(Assert.Single(new FileColumns.BasicMenu<ApplicationRecord2>().Items));
       }
 
+      // Job 2, the sort rules alone (no hub, so this runs under Mono): the list's application id rule, then
+      // the column set's file id column descending, order the records as one chain (OrderBy, then ThenBy).
+      [Fact]
+      public void ColumnSortRulesChainOverTheRecords()
+      {
+	 IEnumerable<ApplicationRecord2> rows = new[] { "b2", "a1", "b3", "a2" }.Select(s => new ApplicationRecord2 { ApplicationId = s.Substring(0, 1), FileId = s.Substring(1) }).ToList();
+	 AppendResult last;
+	 bool matched;
+	 new FileListVShellView.FileIdSortOptions<ApplicationRecord2>(false, false, false).Append(ref rows, true, out last, out matched);
+	 Assert.True(matched);
+	 new FileColumns.ColumnEntry01<ApplicationRecord2>().Append(ref rows, false, out last, out matched);
+	 Assert.True(matched);
+	 Assert.Equal(new[] { "a2", "a1", "b3", "b2" }, rows.Select(r => r.ApplicationID + r.FileID));
+      }
+
       // Job 3: a filter text becomes a LINQ expression over the records that selects the matching ones; a
       // field the grammar lacks fails as the parser fails.
       [WpfFact]
