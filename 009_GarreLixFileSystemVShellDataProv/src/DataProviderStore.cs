@@ -1,5 +1,6 @@
 #define DEBUG
 using System;
+using FolderGroup = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderGroup;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;

@@ -1,3 +1,4 @@
+using DirectoryItem = GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using FolderGroup = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderGroup;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -6,6 +6,7 @@ using GarreLix.FileSystem.VShell;
 using GarreLix.FileSystem.VShell.Models;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using Galrilix.Network.Emails.Properties;
+using ShellCommand = GarreLix.FileSystem.VShell.ShellCommand;
 
 namespace Galrilix.Network.Emails.ViewModels {
     public class EmailFileBrowser : MarshalByRefObject {
