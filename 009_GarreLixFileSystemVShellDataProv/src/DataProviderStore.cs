@@ -1,6 +1,5 @@
 #define DEBUG
 using System;
-using FolderGroup = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderGroup;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;

@@ -1,4 +1,3 @@
-using DirectoryItem = GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using FolderGroup = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderGroup;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -7,7 +7,6 @@ using GarreLix.FileSystem.VShell.Models;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using ShellCommand = GarreLix.FileSystem.VShell.ShellCommand;
 using Galrilix.Network.Emails.Properties;
-using ShellCommand = GarreLix.FileSystem.VShell.ShellCommand;
 
 namespace Galrilix.Network.Emails.ViewModels {
     public class EmailFileBrowser : MarshalByRefObject {

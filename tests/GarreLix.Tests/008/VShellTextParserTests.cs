@@ -6,8 +6,6 @@ using System.Windows.Threading;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell;
 using GarreLix.FileSystem.VShell.Models;
-using FolderNode = GarreLix.FileSystem.VShell.Models.FolderNode;
-using TreeItem = GarreLix.FileSystem.VShell.Models.TreeItem;
 using GarreLix.FileSystem.VShell.Parsers;
 using GarreLix.FileSystem.VShell.Plugins;
 using FolderNode = GarreLix.FileSystem.VShell.Models.FolderNode;
