@@ -154,7 +154,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// A filter that reads a path: roots, separators and the entries of the folders, optionally
     /// between an opening text (SourceText) and a closing one (QuotedText).
     /// </summary>
-    public abstract class PathSeparatorNode : FilterResult
+    public abstract partial class PathSeparatorNode : FilterResult
     {
         public enum TokenKind { Unknown, Begin, Literal, Separator, Quote, End, Done }
 

@@ -8,7 +8,7 @@ namespace GarreLix.FileSystem.VShell
     /// view, the browser launcher and the path parser read it). Holds the members the built files
     /// call.
     /// </summary>
-    public static class PluginPaths
+    public static partial class PluginPaths
     {
         /// <summary>
         /// The folder PluginLoader.LoadPlugins() probes for plug-ins: Extensions\Batch under the

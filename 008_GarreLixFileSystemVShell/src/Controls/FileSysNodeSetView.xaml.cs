@@ -13,6 +13,8 @@ using GarreLix.FileSystem.VShell.Dialogs;
 using GarreLix.FileSystem.VShell.Models;
 using GarreLix.FileSystem.VShell.RoutedEvents;
 using GarreLix.UIControls;
+using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
+using TreeItem = GarreLix.FileSystem.VShell.Models.TreeItem;
 
 namespace GarreLix.FileSystem.VShell.Controls
 {

@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.VShell.Models
     /// (PathContext for a file, NodeRecord for a folder). A dependency object, as the strip's
     /// selection events carry it as their element.
     /// </summary>
-    public class TreeItem : DependencyObject
+    public partial class TreeItem : DependencyObject
     {
         private ObservableCollection<TreeItem> containers = null;
 
