@@ -6,7 +6,14 @@ namespace GarreLix.FileSystem.VShell
 {
     public static partial class PluginPaths
     {
-        private static readonly Dictionary<string, BitmapSource> shellIcons = new Dictionary<string, BitmapSource>();
+        /// <summary>
+        /// The icons read so far, by key. A class of its own, so that PluginPaths itself names no
+        /// PresentationCore type and loads where WPF does not (the path parser's tests under Mono).
+        /// </summary>
+        private static class IconCache
+        {
+            internal static readonly Dictionary<string, BitmapSource> Items = new Dictionary<string, BitmapSource>();
+        }
 
         /// <summary>
         /// The icon of the file key (an executable's own icon, through the shell), the PluginPaths
@@ -19,7 +26,7 @@ namespace GarreLix.FileSystem.VShell
         {
             BitmapSource image = null;
             key = key.ToLower();
-            if (useCache && shellIcons.TryGetValue(key, out image))
+            if (useCache && IconCache.Items.TryGetValue(key, out image))
                 return image;
             try
             {
@@ -33,7 +40,7 @@ namespace GarreLix.FileSystem.VShell
                     PngBitmapDecoder decoder = new PngBitmapDecoder(stream, BitmapCreateOptions.None, BitmapCacheOption.Default);
                     image = decoder.Frames[0];
                     if (useCache)
-                        shellIcons[key] = image;
+                        IconCache.Items[key] = image;
                 }
             }
             catch
