@@ -4,7 +4,7 @@ using System.Globalization;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     /// <summary>
-    /// Written for 007's DateTimeFormatter, which names it in 005's namespace (005 does not build yet).
+    /// Written for 007's DateTimeFormatter, which names it in 005's namespace.
     /// Gives the text the formatter trims and parses back: "yyyy-MM-dd HH:mm:ss.fff", then " Ltc" for a
     /// local value or " Utc" for a universal one; an unspecified value has no suffix.
     /// </summary>

@@ -6,7 +6,7 @@ using System.Windows.Threading;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     // The syntax model of the filter-expression editor, written from its only caller, 007's SyntaxCodeGen,
-    // which names it in 005's namespace (005 does not build yet). The grammar itself (the SyntaxNode tree
+    // which names it in 005's namespace. The grammar itself (the SyntaxNode tree
     // that parses and completes the filter language) is handed in by the control's user through
     // SyntaxCodeGen.Expression; this file holds the token chain and the shared text rules.
 

@@ -7,8 +7,8 @@ using System.Windows.Threading;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     // The path filters' parse model, written from its callers in 008 (VShellTextParser, the path line
-    // editor, the plug-ins control), which name it in 005's namespace. It stands here, beside the syntax
-    // editor's model, because the editor views of this assembly (PathTextView) hold such a filter. A filter
+    // editor, the plug-ins control), which name it in 005's namespace, beside the syntax
+    // editor's model; 007's editor views (PathTextView) hold such a filter. A filter
     // reads a text one step at a time: TryGetInsertions turns the text at a position into tokens and moves
     // the filter to its next state, TryGetHits lists what may follow the text typed so far.
 
