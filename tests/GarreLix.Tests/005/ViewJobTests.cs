@@ -22,17 +22,6 @@ namespace GarreLix.Tests
    [Collection("data context")]
    public class ViewJobTests
    {
-      class RecordingTransaction : DbTransaction
-      {
-	 readonly DbConnection connection;
-	 public RecordingTransaction(DbConnection connection) { this.connection = connection; }
-	 public override IsolationLevel IsolationLevel { get { return IsolationLevel.ReadCommitted; } }
-	 protected override DbConnection DbConnection { get { return connection; } }
-	 public override void Commit() { }
-	 public override void Rollback() { }
-      }
-
-      static object Call(object o, string name, params object[] args) { return o.GetType().GetMethods().First(m => m.Name == name && m.GetParameters().Length == args.Length && !m.IsGenericMethod).Invoke(o, args); }
 
       static FilterExpression Parse(SearchNode root, string text, out bool hasError)
       {
@@ -154,8 +143,8 @@ namespace GarreLix.Tests
 	    view.Observers.Add(new WeakReference(host));
 
 	    var record = new ApplicationRecord2 { ApplicationId = "0d3c5a9e-1b2f-4a6c-9e8d-7f6a5b4c3d2e", FileId = "6f9619ff-8b86-d011-b42d-00c04fc964ff" };
-	    Call(typeof(FileSystemVShellDataContext).GetMethod("GetTable", Type.EmptyTypes).MakeGenericMethod(typeof(ApplicationRecord2)).Invoke(context, null), "InsertOnSubmit", record);
-	    Call(context, "SubmitChanges");
+	    Reflected.Call(typeof(FileSystemVShellDataContext).GetMethod("GetTable", Type.EmptyTypes).MakeGenericMethod(typeof(ApplicationRecord2)).Invoke(context, null), "InsertOnSubmit", record);
+	    Reflected.Call(context, "SubmitChanges");
 
 	    Assert.Contains(con.Executed, c => c.StartsWith("INSERT INTO"));
 	    FileEntry6 shown = Assert.IsType<FileEntry6>(Assert.Single(page.Items));

@@ -14,17 +14,6 @@ namespace GarreLix.Tests
    [Collection("data context")]
    public class ContextEventTests
    {
-      class RecordingTransaction : DbTransaction
-      {
-	 readonly DbConnection connection;
-	 public RecordingTransaction(DbConnection connection) { this.connection = connection; }
-	 public override IsolationLevel IsolationLevel { get { return IsolationLevel.ReadCommitted; } }
-	 protected override DbConnection DbConnection { get { return connection; } }
-	 public override void Commit() { }
-	 public override void Rollback() { }
-      }
-
-      static object Call(object o, string name, params object[] args) { return o.GetType().GetMethods().First(m => m.Name == name && m.GetParameters().Length == args.Length && !m.IsGenericMethod).Invoke(o, args); }
 
       [Fact]
       public void SubmittedInsertRaisesTheInsertEventWithTheNewRecord()
@@ -40,10 +29,10 @@ namespace GarreLix.Tests
 	 inserted.AddEventHandler(null, handler);
 	 try
 	 {
-	    Call(typeof(FileSystemVShellDataContext).GetMethod("GetTable", Type.EmptyTypes).MakeGenericMethod(typeof(Folder2)).Invoke(context, null), "InsertOnSubmit", folder);
+	    Reflected.Call(typeof(FileSystemVShellDataContext).GetMethod("GetTable", Type.EmptyTypes).MakeGenericMethod(typeof(Folder2)).Invoke(context, null), "InsertOnSubmit", folder);
 	    Assert.Empty(heard);
 
-	    Call(context, "SubmitChanges");
+	    Reflected.Call(context, "SubmitChanges");
 
 	    Assert.Contains(con.Executed, c => c.StartsWith("INSERT INTO [FileSys].[Folder]"));
 	    Assert.Equal(new[] { folder }, heard);

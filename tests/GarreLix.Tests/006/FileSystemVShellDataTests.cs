@@ -17,7 +17,6 @@ namespace GarreLix.Tests
    public class FileSystemVShellDataTests
    {
       static object Get(object o, string name) { return o.GetType().GetProperty(name).GetValue(o, null); }
-      static object Call(object o, string name, params object[] args) { return o.GetType().GetMethods().First(m => m.Name == name && m.GetParameters().Length == args.Length && !m.IsGenericMethod).Invoke(o, args); }
       static IEnumerable<object> Items(object o) { return ((IEnumerable)o).Cast<object>(); }
 
       static object NewContext(RecordingConnection con) { return Activator.CreateInstance(typeof(FileSystemVShellDataContext), (System.Data.IDbConnection)con); }
@@ -25,7 +24,7 @@ namespace GarreLix.Tests
       static List<object> MappedTables()
       {
 	 object context = Activator.CreateInstance(typeof(FileSystemVShellDataContext), "Data Source=localhost;Initial Catalog=FileSystemVShell;Integrated Security=True");
-	 return Items(Call(Get(context, "Mapping"), "GetTables")).ToList();
+	 return Items(Reflected.Call(Get(context, "Mapping"), "GetTables")).ToList();
       }
 
       static string Bare(string name) { return name.Trim('[', ']'); }
@@ -81,7 +80,7 @@ namespace GarreLix.Tests
 	 var folders = (IQueryable<Folder2>)typeof(FileSystemVShellDataContext).GetMethod("GetTable", Type.EmptyTypes).MakeGenericMethod(typeof(Folder2)).Invoke(context, null);
 	 string parent = "6f9619ff-8b86-d011-b42d-00c04fc964ff";
 
-	 var command = (System.Data.Common.DbCommand)Call(context, "GetCommand", folders.Where(f => f.Path == parent && f.IsFolder));
+	 var command = (System.Data.Common.DbCommand)Reflected.Call(context, "GetCommand", folders.Where(f => f.Path == parent && f.IsFolder));
 
 	 Assert.Contains("FROM [FileSys].[Folder]", command.CommandText);
 	 Assert.Contains("[ParentID] = @p0", command.CommandText);
@@ -104,7 +103,7 @@ namespace GarreLix.Tests
 	 folder.Description = "R1";
 
 	 Assert.Equal(new ChangeSender[] { folder }, ChangeSender.PendingStatements);
-	 Assert.True((bool)Call(context, "FlushPendingStatements"));
+	 Assert.True((bool)Reflected.Call(context, "FlushPendingStatements"));
 
 	 Assert.Equal(new[] { "\r\nUpdate [FileSys].[Folder] Set ParentID=N'P''1'\r\nWhere FolderID=N'F1'\r\n\r\n"
 	    + "\r\nUpdate [FileSys].[Folder] Set RootID=N'R1'\r\nWhere FolderID=N'F1'\r\n\r\n\r\n" }, con.Executed);
@@ -119,7 +118,7 @@ namespace GarreLix.Tests
 	 ChangeSender.PendingStatements.Clear();
 	 var con = new RecordingConnection();
 
-	 Assert.True((bool)Call(NewContext(con), "FlushPendingStatements"));
+	 Assert.True((bool)Reflected.Call(NewContext(con), "FlushPendingStatements"));
 	 Assert.Empty(con.Executed);
       }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
@@ -45,5 +46,22 @@ namespace GarreLix.Tests
 	 public override void Cancel() { }
 	 public override void Prepare() { }
       }
+   }
+
+   // The transaction the context's SubmitChanges takes from the recording connection.
+   class RecordingTransaction : DbTransaction
+   {
+	 readonly DbConnection connection;
+	 public RecordingTransaction(DbConnection connection) { this.connection = connection; }
+	 public override IsolationLevel IsolationLevel { get { return IsolationLevel.ReadCommitted; } }
+	 protected override DbConnection DbConnection { get { return connection; } }
+	 public override void Commit() { }
+	 public override void Rollback() { }
+   }
+
+   static class Reflected
+   {
+      // Calls the public, non-generic method of that name and arity (the tests reach the context's members by name).
+      public static object Call(object o, string name, params object[] args) { return o.GetType().GetMethods().First(m => m.Name == name && m.GetParameters().Length == args.Length && !m.IsGenericMethod).Invoke(o, args); }
    }
 }
