@@ -9,8 +9,8 @@ namespace GarreLix.FileSystem.VShell
     /// <summary>
     /// The shell's host window in its plainest form, written from its caller (012's EmailFileBrowser, and through it
     /// 014's BrowserAgent): the level-0 folders (USERLEVEL0ITEMS, under ROOTDIR) in a tree, the files of the chosen
-    /// folder in a list. The catalogue views of the real shell (005/007, over the LINQ to SQL database) do not build,
-    /// so the folders are read from the disk.
+    /// folder in a list. The folders and files are read from the disk (the shell's catalogue views, over the LINQ to
+    /// SQL database, are not this window's source); DBSQLWHR filters the files through the shell's filter language.
     /// A close by the user only hides the window, so that the caller's next Open shows it again (EditDone and
     /// closefinal tell the caller); Closex closes it for good and ends its thread's dispatcher.
     /// </summary>
@@ -34,14 +34,20 @@ namespace GarreLix.FileSystem.VShell
         }
         public string ROOTDIR { get; set; }
         /// <summary>
-        /// The filter-language text of the catalogue query (e.g. FileExt == ".eml"). It is kept but not applied: the
-        /// only filter-language root in the build, 005's MetaFilterLeaf, has the fields FileID and MetaInfo of
-        /// FolderEntry2 alone (under hidden keys), and the catalogue that it queries is not built.
+        /// The filter-language text of the catalogue query (e.g. FileExt == ".eml"): only the files whose records pass
+        /// it are listed (ShellFileFilter: 005's QueryParser over the file filter root FileFilterGroup, ToExpression
+        /// over the records ShellFolderItem.RecordOf makes for the files). Read afresh each time the window is shown.
         /// </summary>
         public string DBSQLWHR { get; set; }
-        /// <summary>Kept for the catalogue query, like DBSQLWHR.</summary>
+        /// <summary>
+        /// Kept for the catalogue query: its name ties it to the query's SQL, and no code says what it does to a
+        /// listing of the disk, so the listing does not read it.
+        /// </summary>
         public bool SQLGLOBALNEStepLvl { get; set; }
-        /// <summary>Kept for the catalogue query: the path that the shell's navigation stops at (a drive root).</summary>
+        /// <summary>
+        /// Kept for the shell's navigation: the path that it stops at (a drive root). The disk listing goes only down
+        /// from the level-0 folders, never up towards this path, so nothing in it reads the path.
+        /// </summary>
         public string SHUTPATH { get; set; }
         public string WINDOWTITLE
         {
@@ -82,8 +88,8 @@ namespace GarreLix.FileSystem.VShell
 
         private readonly Dictionary<ShellOperation, ShellCommand> prerequisites = new Dictionary<ShellOperation, ShellCommand>();
         /// <summary>
-        /// Keeps the condition for the catalogue query of one operation's items; like DBSQLWHR, it is not applied to
-        /// the folders read from the disk.
+        /// Keeps the condition for the catalogue query of one operation's items (ESTLevel, ExpandMirror). Neither name
+        /// nor code says what they select among files read from the disk, so the listing does not read them.
         /// </summary>
         public void SetPrerequisiteFileCond(ShellOperation operation, ShellCommand command)
         {
@@ -100,9 +106,10 @@ namespace GarreLix.FileSystem.VShell
 
         private void OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            // Read afresh each time the window is shown, so that mail fetched meanwhile is listed.
+            // Read afresh each time the window is shown, so that mail fetched meanwhile is listed; only the files that
+            // DBSQLWHR selects.
             if (IsVisible)
-                FolderTree.ItemsSource = ShellFolderItem.Load(ROOTDIR, USERLEVEL0ITEMS, MAXLEVELS);
+                FolderTree.ItemsSource = ShellFolderItem.Load(ROOTDIR, USERLEVEL0ITEMS, MAXLEVELS, ShellFileFilter.Of(DBSQLWHR));
         }
 
         protected override void OnClosing(CancelEventArgs e)

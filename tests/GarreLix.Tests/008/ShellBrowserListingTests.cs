@@ -44,5 +44,38 @@ namespace GarreLix.Tests
 	    Directory.Delete(root, true);
 	 }
       }
+
+      // The records made for the listed files carry the disk's values under the file filter root's columns, and a
+      // file filter keeps, at every level, only the files whose records pass it (ShellBrowser hands in the filter
+      // that DBSQLWHR gives; here a test written by hand, since parsing needs PresentationCore).
+      [Fact]
+      public void FilesAreListedOnlyWhenTheirRecordsPassTheFilter()
+      {
+	 string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+	 Directory.CreateDirectory(Path.Combine(root, "Inbox", "Old"));
+	 File.WriteAllText(Path.Combine(root, "Inbox", "a.eml"), "Subject: a");
+	 File.WriteAllText(Path.Combine(root, "Inbox", "notes.txt"), "");
+	 File.WriteAllText(Path.Combine(root, "Inbox", "Old", "b.eml"), "");
+	 File.WriteAllText(Path.Combine(root, "Inbox", "Old", "b.eml.bak"), "");
+	 try
+	 {
+	    var record = ShellFolderItem.RecordOf(new FileInfo(Path.Combine(root, "Inbox", "a.eml")));
+	    Assert.Equal("a.eml", record.__1325259344);
+	    Assert.Equal(".eml", record.__1301504490);
+	    Assert.Equal(10L, record.__446967716);
+	    Assert.False(record.__1539410377.Value);
+	    Assert.True(record._1278711427);
+
+	    var specs = new[] { new ShellCommandSpec(ShellOperation.connectionstringId, new ShellPathArgs(new[] { "Inbox" })) };
+	    var inbox = ShellFolderItem.Load(root, specs, true, r => r.__1301504490 == ".eml").Single();
+	    Assert.Equal(new[] { "a.eml" }, inbox.Files.Select(f => f.Name));
+	    Assert.Equal(new[] { "b.eml" }, inbox.Folders.Single().Files.Select(f => f.Name));
+	    Assert.Equal(2, ShellFolderItem.Load(root, specs, false, null).Single().Files.Count);
+	 }
+	 finally
+	 {
+	    Directory.Delete(root, true);
+	 }
+      }
    }
 }

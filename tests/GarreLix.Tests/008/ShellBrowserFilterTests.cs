@@ -1,0 +1,55 @@
+using System.IO;
+using System.Linq;
+using GarreLix.FileSystem.UI.FileSystemVShellDB;
+using GarreLix.FileSystem.VShell;
+using GarreLix.Tests.UIControls;
+using Xunit;
+
+namespace GarreLix.Tests
+{
+   /// <summary>
+   /// Job 3 of issue 22: ShellBrowser, as 012's EmailFileBrowser opens it (ROOTDIR, USERLEVEL0ITEMS, DBSQLWHR
+   /// FileExt == ".eml"), lists only the matching files of the chosen folder. The window lists what
+   /// ShellFolderItem.Load gives for its properties, with the filter ShellFileFilter makes of DBSQLWHR; the filter
+   /// language's nodes are WPF dependency objects, so this runs on Windows only. The file filter root types its
+   /// fields by the sync view's switch, which the data-context tests set: they run one at a time.
+   /// </summary>
+   [Collection("data context")]
+   public class ShellBrowserFilterTests
+   {
+      [WpfFact]
+      public void OnlyTheFilesThatDbSqlWhrSelectsAreListed()
+      {
+	 FileSystemSyncView.ResourceAssembly = typeof(QueryParser).Assembly;
+	 FileSystemSyncView.IsInitialized = false;
+	 string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+	 Directory.CreateDirectory(Path.Combine(root, "Sent"));
+	 File.WriteAllText(Path.Combine(root, "1.eml"), "");
+	 File.WriteAllText(Path.Combine(root, "index.dat"), "");
+	 File.WriteAllText(Path.Combine(root, "Sent", "2.eml"), "");
+	 File.WriteAllText(Path.Combine(root, "Sent", "2.txt"), "");
+	 try
+	 {
+	    // As EmailFileBrowser sets the window up for ROOTDIR root and the alternative folder "\Sent".
+	    var specs = new[] {
+	       new ShellCommandSpec(ShellOperation.stringval, null),
+	       new ShellCommandSpec(ShellOperation.connectionstringId, new ShellPathArgs(new[] { root, root.TrimEnd('\\') + Path.DirectorySeparatorChar + "Sent" })),
+	    };
+
+	    var listed = ShellFolderItem.Load(root, specs, true, ShellFileFilter.Of("FileExt == \".eml\""));
+	    Assert.Equal(new[] { "1.eml" }, listed[0].Files.Select(f => f.Name));
+	    Assert.Equal(new[] { "2.eml" }, listed[0].Folders.Single().Files.Select(f => f.Name));
+	    Assert.Equal(new[] { "2.eml" }, listed[1].Files.Select(f => f.Name));
+
+	    // No text: every file; a text the language does not read: none.
+	    Assert.Null(ShellFileFilter.Of(null));
+	    Assert.Equal(2, ShellFolderItem.Load(root, specs, false, ShellFileFilter.Of("")).First().Files.Count);
+	    Assert.Empty(ShellFolderItem.Load(root, specs, false, ShellFileFilter.Of("Unknown == 1")).First().Files);
+	 }
+	 finally
+	 {
+	    Directory.Delete(root, true);
+	 }
+      }
+   }
+}
