@@ -1,0 +1,54 @@
+using System;
+using GarreLix.FileSystem.UI.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.VShell.Models
+{
+	/// <summary>
+	/// A set of a shell node (one of its Nodes): 005's grouped record set (_2130225802, what 007's API.LoadSet
+	/// returns) with the shell's own kind of the set (Kind, a NodeKind, not the set's entity kind), the kind of
+	/// source its items come from (SourceKind), its location text (the path or name it was read for) and the node
+	/// it belongs to (Owner, held weakly).
+	/// </summary>
+	public class DataNode : _2130225802
+	{
+		WeakReference _ownerRef = null;
+
+		public DataNode()
+		{
+		}
+
+		public DataNode(NodeKind kind, NodeKind sourceKind, string location)
+		{
+			Kind = kind;
+			SourceKind = sourceKind;
+			Location = location;
+		}
+
+		public new NodeKind Kind { get; set; }
+
+		public new NodeKind SourceKind { get; set; }
+
+		/// <summary>
+		/// The kind the set's child-kind choices are kept under (VirtualShellManager.ChildrenByKey): its kind.
+		/// </summary>
+		public NodeKind Key { get { return Kind; } }
+
+		public string Location { get; set; }
+
+		/// <summary>
+		/// The name shown for the set; its own name unless one is given.
+		/// </summary>
+		public string DisplayName
+		{
+			get { return _displayName ?? Name; }
+			set { _displayName = value; }
+		}
+		string _displayName = null;
+
+		public TreeNodeBase Owner
+		{
+			get { return _ownerRef == null ? null : _ownerRef.Target as TreeNodeBase; }
+			set { _ownerRef = value == null ? null : new WeakReference(value); }
+		}
+	}
+}
