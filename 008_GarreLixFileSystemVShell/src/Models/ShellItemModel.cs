@@ -1,5 +1,4 @@
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
-using GarreLix.FileSystem.VShell.DB;
 
 namespace GarreLix.FileSystem.VShell.Models
 {
