@@ -62,6 +62,13 @@ namespace GarreLix.FileSystem.VShell.Models
 		public bool HasModel { get; set; }
 
 		/// <summary>
+		/// The plug-in step (ProcessSettings) made current on the set: a step's IsCurrent makes it so. Typed as
+		/// its base, DependencyObject, as ProcessSettings stays out of the build until the 008 cluster comes in
+		/// whole (our choice).
+		/// </summary>
+		public System.Windows.DependencyObject CurrentProcess { get; set; }
+
+		/// <summary>
 		/// Expanding the set reads it, once.
 		/// </summary>
 		public new bool IsExpanded

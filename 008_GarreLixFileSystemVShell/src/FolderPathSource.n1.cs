@@ -1,0 +1,8 @@
+// The path sources the shell's nodes hand to the data providers (VShellNode, the security-storage dialogs, the
+// plug-in callback server name them unqualified) are the providers' own records under this generation's names:
+// a file's source is its change-source context (the record 009's ItemPathExtensions read a file's path, lock and
+// primary node from), an identity's source its security domain (FileSystemVShellHelpers.Path), a named item's
+// (a backup or virtual folder) its folder record (with its kind, e.g. Backup_Folders, and primary node).
+global using FolderPathSource = GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeSourceContext;
+global using IdentitySource = GarreLix.FileSystem.Data.FileSystemVShellDB.Domain;
+global using NamedItemSource = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderRecord;
