@@ -163,6 +163,11 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// </summary>
 		public object ViewModel { get; set; }
 
+		/// <summary>
+		/// The settings kept for the node by the store it is the folder of (ShellSettings).
+		/// </summary>
+		public object Settings { get; set; }
+
 		#endregion
 
 		#region " State "

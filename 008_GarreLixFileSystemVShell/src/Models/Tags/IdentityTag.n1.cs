@@ -1,3 +1,5 @@
+using GarreLix.FileSystem.VShell;
+
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>

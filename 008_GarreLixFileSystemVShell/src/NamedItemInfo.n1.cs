@@ -1,15 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell.Models;
 
-namespace GarreLix.FileSystem.UI.FileSystemVShellDB
+namespace GarreLix.FileSystem.VShell
 {
 	/// <summary>
 	/// The tag of a named item of the shell (a backup, virtual or access-token folder, an application's root):
 	/// its source record, its names (Name, the shown DisplayName, which editors write through its dependency
 	/// property, LocalName, AppName, ItemId), the category it is in (Backup_Folders, Virtual_Folders ...; an item
-	/// without one takes its parent's), its parent item and the folders it links to (Links).
+	/// without one takes its parent's), its parent item and the folders it links to (Links). In the shell's
+	/// namespace, which every caller sees (the node model, the hub, the dialogs and controls).
 	/// </summary>
 	public class NamedItemInfo : DependencyObject, INodeItem
 	{
