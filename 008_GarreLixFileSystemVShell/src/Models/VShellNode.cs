@@ -12,6 +12,8 @@ using GarreLix.FileSystem.VShell;
 using GarreLix.FileSystem.VShell.Plugins;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
+// A kind's permissions (VirtualShellManager.PermissionsByKey) are the hub's PermissionEntry rows.
+using NodePermission = GarreLix.FileSystem.VShell.Models.PermissionEntry;
 
 namespace GarreLix.FileSystem.VShell.Models
 {
