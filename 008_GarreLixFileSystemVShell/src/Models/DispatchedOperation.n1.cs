@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.VShell.Models
 	/// the item's tag), placed on pages (Entries/Pages: the set's groups, else PageSize nodes a page) and listed
 	/// in Items. Reset/Clear empties it; Reload reads it again.
 	/// </summary>
-	public class DispatchedOperation : DataNode
+	public class DispatchedOperation : DataNode, ISetRecord
 	{
 		/// <summary>
 		/// Makes the tag a node shows for a source item that is not a tag itself (the data providers' records).
@@ -24,6 +24,8 @@ namespace GarreLix.FileSystem.VShell.Models
 
 		readonly ObservableCollection<FolderEntry> _entries = new ObservableCollection<FolderEntry>();
 		readonly ObservableCollection<PageItem> _pages = new ObservableCollection<PageItem>();
+		readonly ObservableCollection<TreeNodeBase> _items = new ObservableCollection<TreeNodeBase>();
+		ISetRecord _record = null;
 
 		public DispatchedOperation()
 		{
@@ -47,6 +49,11 @@ namespace GarreLix.FileSystem.VShell.Models
 		public ObservableCollection<FolderEntry> Entries { get { return _entries; } }
 
 		/// <summary>
+		/// The set's nodes, over all its pages (the page host's untyped Items stay for its own notifications).
+		/// </summary>
+		public new ObservableCollection<TreeNodeBase> Items { get { return _items; } }
+
+		/// <summary>
 		/// The set's pages (its Entries, read as pages).
 		/// </summary>
 		public ObservableCollection<PageItem> Pages { get { return _pages; } }
@@ -54,6 +61,34 @@ namespace GarreLix.FileSystem.VShell.Models
 		public bool IsPopulated { get; private set; }
 
 		public bool IsCompleted { get { return IsPopulated; } }
+
+		public bool ChildrenLoaded { get { return IsPopulated; } }
+
+		/// <summary>
+		/// Whether the set fits the node it hangs under, and whether it is to be read again (the hub's
+		/// ShouldReloadNode sets both).
+		/// </summary>
+		public bool IsCompatible { get; set; }
+
+		public bool IsStale { get; set; }
+
+		/// <summary>
+		/// The record the set stands for (a store's kinds, its root ...): the one given, else the set itself;
+		/// SetLoaded(false) on it has the set read again.
+		/// </summary>
+		public ISetRecord Record
+		{
+			get { return _record ?? this; }
+			set { _record = value; }
+		}
+
+		void ISetRecord.SetLoaded(bool loaded)
+		{
+			if (loaded)
+				Populate(null);
+			else
+				Clear();
+		}
 
 		public bool IsHighlighted { get; set; }
 
@@ -119,17 +154,24 @@ namespace GarreLix.FileSystem.VShell.Models
 			return LoadAsync(dispatcher, callback);
 		}
 
+		public IAsyncResult LoadChildrenAsync(Dispatcher dispatcher, AsyncCallback callback)
+		{
+			return LoadAsync(dispatcher, callback);
+		}
+
+		public void ResetItems()
+		{
+			Clear();
+		}
+
 		/// <summary>
 		/// Empties the set, so that the next expand or load reads it again.
 		/// </summary>
 		public void Clear()
 		{
-			foreach (object item in Items.ToArray())
-			{
-				IDisposable node = item as IDisposable;
-				if (node != null) node.Dispose();
-			}
-			Items.Clear();
+			foreach (TreeNodeBase node in _items.ToArray())
+				node.Dispose();
+			_items.Clear();
 			_entries.Clear();
 			_pages.Clear();
 			IsPopulated = false;
@@ -221,7 +263,7 @@ namespace GarreLix.FileSystem.VShell.Models
 			if (AcceptedKinds != null && !AcceptedKinds.Contains(node.Kind)) return;
 
 			page.Items.Add(node);
-			Items.Add(node);
+			_items.Add(node);
 		}
 	}
 }

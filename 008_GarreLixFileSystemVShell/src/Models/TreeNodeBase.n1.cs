@@ -255,6 +255,45 @@ namespace GarreLix.FileSystem.VShell.Models
 		}
 
 		/// <summary>
+		/// Makes the node's child sets now (when not made yet), without expanding it.
+		/// </summary>
+		public void EnsureLoaded()
+		{
+			if (_nodes == null)
+				_nodes = MakeNodes();
+		}
+
+		/// <summary>
+		/// Makes the node's child sets and reads its own set (the set of the node's kind, else its first) on
+		/// dispatcher, then calls callback with the set (weakly) as the result's state. Our choice of the set:
+		/// the callers read the node's children from it.
+		/// </summary>
+		public IAsyncResult LoadChildrenAsync(Dispatcher dispatcher, AsyncCallback callback)
+		{
+			EnsureLoaded();
+			DispatchedOperation set = _nodes.OfType<DispatchedOperation>().FirstOrDefault(d => d.Kind == Kind)
+				?? _nodes.OfType<DispatchedOperation>().FirstOrDefault();
+			if (set != null)
+				return set.LoadAsync(dispatcher, callback);
+
+			CompletedAsyncResult result = new CompletedAsyncResult();
+			if (callback != null)
+				callback(result);
+			return result;
+		}
+
+		/// <summary>
+		/// Forgets the node's child sets (their nodes are let go), so that they are made again when next asked for.
+		/// </summary>
+		public void Unload()
+		{
+			if (_nodes == null) return;
+			foreach (DispatchedOperation set in _nodes.OfType<DispatchedOperation>())
+				set.Clear();
+			_nodes = null;
+		}
+
+		/// <summary>
 		/// Empties the node's loaded child sets (of the accepted kinds, all when accept is null) so that they are
 		/// read again: a loaded set goes onto folderstack (when given) for the caller to reload; with
 		/// dependStatus the nodes of each set are reset as well; with IncludeParents the parents are reset too.
