@@ -33,6 +33,13 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// </summary>
 		public NodeKind Key { get { return Kind; } }
 
+		/// <summary>
+		/// The set's kind, under the names the registrations control and the node tree read it by.
+		/// </summary>
+		public NodeKind MyObjectType { get { return Kind; } }
+
+		public NodeKind NodeKind { get { return Kind; } }
+
 		public string Location { get; set; }
 
 		/// <summary>

@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.VShell.Models
 	/// the item's tag), placed on pages (Entries/Pages: the set's groups, else PageSize nodes a page) and listed
 	/// in Items. Reset/Clear empties it; Reload reads it again.
 	/// </summary>
-	public class DispatchedOperation : DataNode, ISetRecord
+	public partial class DispatchedOperation : DataNode, ISetRecord
 	{
 		/// <summary>
 		/// Makes the tag a node shows for a source item that is not a tag itself (the data providers' records).
@@ -26,6 +26,7 @@ namespace GarreLix.FileSystem.VShell.Models
 		readonly ObservableCollection<PageItem> _pages = new ObservableCollection<PageItem>();
 		readonly ObservableCollection<TreeNodeBase> _items = new ObservableCollection<TreeNodeBase>();
 		ISetRecord _record = null;
+		DispatcherOperation _pending = null;
 
 		public DispatchedOperation()
 		{
@@ -54,6 +55,40 @@ namespace GarreLix.FileSystem.VShell.Models
 		public new ObservableCollection<TreeNodeBase> Items { get { return _items; } }
 
 		/// <summary>
+		/// The set's nodes, under the names the dialogs and controls read them by.
+		/// </summary>
+		public ObservableCollection<TreeNodeBase> Children { get { return _items; } }
+
+		public ObservableCollection<TreeNodeBase> ChildNodes { get { return _items; } }
+
+		/// <summary>
+		/// The node the set belongs to, which the operations on the set act on.
+		/// </summary>
+		public TreeNodeBase Target { get { return Owner; } }
+
+		/// <summary>
+		/// Whether the set is shown in a context (its node is).
+		/// </summary>
+		public bool HasContext
+		{
+			get { return Owner != null && Owner.Context != null; }
+		}
+
+		/// <summary>
+		/// The size of the set's pages, and the most pages it is read into (0: no limit).
+		/// </summary>
+		public int DefaultPageSize { get { return PageSize; } set { PageSize = value; } }
+
+		public int PageLimit { get; set; }
+
+		/// <summary>
+		/// Whether a node being dragged may be dropped on the set (the node tree sets both while it drags).
+		/// </summary>
+		public bool IsDropAllowed { get; set; }
+
+		public bool IsDropDenied { get; set; }
+
+		/// <summary>
 		/// The set's pages (its Entries, read as pages).
 		/// </summary>
 		public ObservableCollection<PageItem> Pages { get { return _pages; } }
@@ -63,6 +98,21 @@ namespace GarreLix.FileSystem.VShell.Models
 		public bool IsCompleted { get { return IsPopulated; } }
 
 		public bool ChildrenLoaded { get { return IsPopulated; } }
+
+		public new bool IsLoaded { get { return IsPopulated; } }
+
+		/// <summary>
+		/// A set that has been read can be read again.
+		/// </summary>
+		public bool CanRefresh { get { return IsPopulated; } }
+
+		/// <summary>
+		/// A read handed to another thread's dispatcher can be called off while it waits there.
+		/// </summary>
+		public bool CanCancel
+		{
+			get { return _pending != null && _pending.Status == DispatcherOperationStatus.Pending; }
+		}
 
 		/// <summary>
 		/// Whether the set fits the node it hangs under, and whether it is to be read again (the hub's
@@ -141,12 +191,67 @@ namespace GarreLix.FileSystem.VShell.Models
 		{
 			CompletedAsyncResult result = new CompletedAsyncResult();
 			result.AsyncState = new WeakReference(this);
-			Action load = () => Populate(callback);
+			Action load = () =>
+			{
+				_pending = null;
+				Populate(callback);
+			};
 			if (dispatcher == null || dispatcher.CheckAccess())
 				load();
 			else
-				dispatcher.BeginInvoke(load);
+				_pending = dispatcher.BeginInvoke(load);
 			return result;
+		}
+
+		public IAsyncResult BeginLoad(Dispatcher dispatcher, AsyncCallback callback)
+		{
+			return LoadAsync(dispatcher, callback);
+		}
+
+		/// <summary>
+		/// Calls off a read that waits on another thread's dispatcher.
+		/// </summary>
+		public void Cancel()
+		{
+			if (CanCancel)
+				_pending.Abort();
+			_pending = null;
+		}
+
+		/// <summary>
+		/// Reads the set again and then calls callback.
+		/// </summary>
+		public IAsyncResult BeginRefresh(AsyncCallback callback)
+		{
+			Clear();
+			return LoadAsync(null, callback);
+		}
+
+		public void Refresh()
+		{
+			Reload();
+		}
+
+		/// <summary>
+		/// Runs the set (reads it again) on dispatcher, then calls callback.
+		/// </summary>
+		public IAsyncResult Execute(Dispatcher dispatcher, AsyncCallback callback)
+		{
+			Clear();
+			return LoadAsync(dispatcher, callback);
+		}
+
+		/// <summary>
+		/// Shows the set: its node and the set are expanded (the set read) and the set selected, then callback
+		/// runs on dispatcher.
+		/// </summary>
+		public IAsyncResult BringIntoView(Dispatcher dispatcher, AsyncCallback callback)
+		{
+			if (Owner != null)
+				Owner.IsExpanded = true;
+			base.IsExpanded = true;
+			IsSelected = true;
+			return LoadAsync(dispatcher, callback);
 		}
 
 		public IAsyncResult BeginInvoke(Dispatcher dispatcher, AsyncCallback callback)
@@ -214,7 +319,10 @@ namespace GarreLix.FileSystem.VShell.Models
 				foreach (object source in Loader(this) ?? Enumerable.Empty<object>())
 				{
 					if (page == null || (PageSize > 0 && page.Items.Count >= PageSize))
+					{
+						if (PageLimit > 0 && _entries.Count >= PageLimit) break;
 						page = AddEntry(null);
+					}
 					AddNode(page, source);
 				}
 			}

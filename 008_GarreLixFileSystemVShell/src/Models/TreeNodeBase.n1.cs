@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.VShell.Models
 	/// page of that set (Page). Its child sets (Nodes: DataNode, mostly DispatchedOperation) are made when it is
 	/// first expanded, by NodeSetSource; Reset empties the loaded sets so that they are read again.
 	/// </summary>
-	public abstract class TreeNodeBase : DependencyObject, INotifyPropertyChanged, IDisposable
+	public abstract partial class TreeNodeBase : DependencyObject, INotifyPropertyChanged, IDisposable
 	{
 		/// <summary>
 		/// Makes the child sets of a node when it is first expanded (the node's kind tells which sets it has).
@@ -97,6 +97,17 @@ namespace GarreLix.FileSystem.VShell.Models
 		}
 
 		public NodeKind Kind { get; set; }
+
+		/// <summary>
+		/// The node's item, under the names the controls, dialogs and the plug-in server read it by.
+		/// </summary>
+		public INodeItem MySource { get { return Item; } }
+
+		public INodeItem ActualData { get { return Item; } }
+
+		public INodeItem NodeData { get { return Item; } }
+
+		public INodeItem DataItem { get { return Item; } }
 
 		/// <summary>
 		/// The kind the node's child-kind choices are kept under (VirtualShellManager.ChildrenByKey): its kind.
