@@ -207,6 +207,7 @@ namespace GarreLix.FileSystem.VShell.Models
 				if (_isSelected == value) return;
 				_isSelected = value;
 				RaisePropertyChanged("IsSelected");
+				if (value) OnSelected();
 			}
 		}
 
@@ -239,6 +240,11 @@ namespace GarreLix.FileSystem.VShell.Models
 			}
 			return nodes;
 		}
+
+		/// <summary>
+		/// A node just selected tells the set it is listed in (TreeNodeBase.Selection.n1.cs, with the cluster).
+		/// </summary>
+		partial void OnSelected();
 
 		public void Expand()
 		{
