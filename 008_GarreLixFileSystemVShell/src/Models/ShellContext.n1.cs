@@ -6,7 +6,7 @@ namespace GarreLix.FileSystem.VShell.Models
 	/// The context the shell's nodes and plug-in entries are shown in: the node active in it (whose kind the
 	/// nodes' child lists and relative paths follow) and the entry chosen in it (ShellEntry.IsActive sets it).
 	/// </summary>
-	public class ShellContext : DependencyObject
+	public partial class ShellContext : DependencyObject
 	{
 		public static readonly DependencyProperty ActiveNodeProperty =
 			DependencyProperty.Register("ActiveNode", typeof(TreeNodeBase), typeof(ShellContext), new UIPropertyMetadata(null));
