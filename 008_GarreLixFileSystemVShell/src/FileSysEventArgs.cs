@@ -1,6 +1,8 @@
 using System;
 using System.Windows;
 using GarreLix.FileSystem.VShell.Models;
+// The node-selection event's arguments under the name the selection strip's generation gives them.
+using NodeTransferArgs = GarreLix.FileSystem.VShell.NodeMoveEventArgs;
 
 namespace GarreLix.FileSystem.VShell
 {
@@ -41,6 +43,15 @@ namespace GarreLix.FileSystem.VShell
         {
             get { return this.destinationNode; }
             set { this.destinationNode = value; }
+        }
+
+        /// <summary>
+        /// The node chosen, under the name the selection strip reads it by: the node the selection moved
+        /// to (OriginNode; DestinationNode is the one it left).
+        /// </summary>
+        public DependencyObject ChosenItem
+        {
+            get { return this.originNode; }
         }
     }
 

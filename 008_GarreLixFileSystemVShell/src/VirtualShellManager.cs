@@ -28,6 +28,14 @@ namespace GarreLix.FileSystem.VShell
     using GarreLix.FileSystem.VShell.Indexing;
     using GarreLix.FileSystem.VShell.Properties;
     using GarreLix.FileSystem.VShell.Models.Interfaces;
+    // Records this file names as another generation does (the lines name them by these aliases): the
+    // record the data providers' delegates hand over under each name (010's VarStructureParser.cs).
+    using ComplexPath = GarreLix.FileSystem.Data.FileSystemVShellDB.DataItem;
+    using SecurityItemRef = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityDomain;
+    using SecurityDomainRef = GarreLix.FileSystem.Data.FileSystemVShellDB.DomainRecord;
+    using AccountDomainRef = GarreLix.FileSystem.Data.FileSystemVShellDB.AccountRecord;
+    using SecurityStoreRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorage;
+    using VolumeEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.DriveEntry;
 
     public class VirtualShellManager : FileSystemContextBase
     {
@@ -228,7 +236,7 @@ namespace GarreLix.FileSystem.VShell
         private static bool categoriesLoading = false;
         public static int ItemCount = 0;
 
-        private static Dictionary<Data.FileSystemVShellDB.ComplexPath, bool> pendingPaths = new Dictionary<Data.FileSystemVShellDB.ComplexPath, bool>();
+        private static Dictionary<ComplexPath, bool> pendingPaths = new Dictionary<ComplexPath, bool>();
         private static Dictionary<int, Controls.FileSystemNodeTreeView> activePanels = new Dictionary<int, Controls.FileSystemNodeTreeView>();
         private static Dictionary<int, List<Controls.FileSystemNodeTreeView>> panelsById = new Dictionary<int, List<Controls.FileSystemNodeTreeView>>();
 
@@ -339,7 +347,7 @@ namespace GarreLix.FileSystem.VShell
         /// Locks the tree node of the changed security item when the item is inactive and unlocks
         /// it when active. The node must exist under the primary enabled store.
         /// </summary>
-        private static void OnSecurityDomainChanged(Data.FileSystemVShellDB.SecurityItemRef item)
+        private static void OnSecurityDomainChanged(SecurityItemRef item)
         {
             var _adm = false;
             var _pth = new Queue<PathQueryStep>();
@@ -354,7 +362,7 @@ namespace GarreLix.FileSystem.VShell
         /// them in a selection dialog. Domains with no node are left out. selection is set only
         /// when the dialog returns true.
         /// </summary>
-        static System.Nullable<bool> SelectSecurityDomain(List<Data.FileSystemVShellDB.SecurityDomainRef> domains, out string selection)
+        static System.Nullable<bool> SelectSecurityDomain(List<SecurityDomainRef> domains, out string selection)
         {
             selection = null;
             var found = new List<Models.VShellNode>();
@@ -380,7 +388,7 @@ namespace GarreLix.FileSystem.VShell
             return result;
         }
 
-        static Nullable<bool> SelectAccountDomain(List<Data.FileSystemVShellDB.AccountDomainRef> domains, out string selection)
+        static Nullable<bool> SelectAccountDomain(List<AccountDomainRef> domains, out string selection)
         {
             selection = null;
             var found = new List<Models.VShellNode>();
@@ -877,11 +885,11 @@ namespace GarreLix.FileSystem.VShell
         /// answered. An unparsable KindName leaves no entry, because the entry is added before the
         /// parse. In that case no callback is made.
         /// </summary>
-        public static void ParseComplexPath(Data.FileSystemVShellDB.ComplexPath path, Action<Data.FileSystemVShellDB.ComplexPath, string, string> onResolved, Action<Data.FileSystemVShellDB.ComplexPath> onFailed, bool resolveAsync = true)
+        public static void ParseComplexPath(ComplexPath path, Action<ComplexPath, string, string> onResolved, Action<ComplexPath> onFailed, bool resolveAsync = true)
         {
             if (UIDispatcher.CheckAccess() == false)
             {
-                UIDispatcher.Invoke(new Action<Data.FileSystemVShellDB.ComplexPath, System.Action<Data.FileSystemVShellDB.ComplexPath, string, string>, System.Action<Data.FileSystemVShellDB.ComplexPath>, bool>(ParseComplexPath), path, onResolved, onFailed, resolveAsync);
+                UIDispatcher.Invoke(new Action<ComplexPath, System.Action<ComplexPath, string, string>, System.Action<ComplexPath>, bool>(ParseComplexPath), path, onResolved, onFailed, resolveAsync);
             }
             else
             {

@@ -9,6 +9,8 @@ namespace GarreLix.FileSystem.VShell
     using GarreLix.FileSystem.UI.FileSystemVShellDB;
     using GarreLix.FileSystem.VShell.Controls;
     using GarreLix.FileSystem.VShell.Models;
+    // The node-selection event's arguments (FileSystemNodeTreeView.NodeSelectedEvent) under this generation's name.
+    using NodeTransferArgs = GarreLix.FileSystem.VShell.NodeMoveEventArgs;
     
     /// <summary>
     /// Interaction logic for FileSelectionStrip.xaml

@@ -1,0 +1,234 @@
+using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using GarreLix.FileSystem.UI.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.VShell.Models
+{
+    /// <summary>
+    /// A store the shell lists (VirtualShellManager.DisplayItems, a category's Observers): a disk, a
+    /// network share, a virtual folder or a category item, over its folder node. It keeps the node it
+    /// shows as its root (SelectedNodes[0], where path resolution starts) and the stores of its folder's
+    /// category items (Children). The store registers itself with its folder, so that a reset of the
+    /// folder resets it (VShellNode.Reset calls Reset(false) on the folder's Observers).
+    /// </summary>
+    public class BackupStore : INotifyPropertyChanged
+    {
+        private string name;
+        private string displayName;
+        private bool isEditable = true;
+        private bool isLocal;
+        private bool isVirtual;
+        private bool isActivated;
+        private ObservableCollection<VShellNode> selectedNodes;
+        private readonly ObservableCollection<BackupStore> children = new ObservableCollection<BackupStore>();
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public BackupStore(VShellNode folder)
+            : this(folder, false)
+        {
+        }
+
+        /// <summary>
+        /// A store over folder; isCategoryItem marks the store of a category's item (its name and display
+        /// name are the item's title).
+        /// </summary>
+        public BackupStore(VShellNode folder, bool isCategoryItem)
+        {
+            Folder = folder;
+            IsCategoryItem = isCategoryItem;
+            name = folder.Name;
+            displayName = isCategoryItem ? folder.DisplayTitle : folder.Name;
+
+            var observers = folder.Observers;
+            observers.Add(this);
+            folder.Observers = observers;
+        }
+
+        /// <summary>
+        /// The store's folder node.
+        /// </summary>
+        public VShellNode Folder { get; private set; }
+
+        /// <summary>
+        /// The folder node under the name the settings dialog reads it by (one node with Folder).
+        /// </summary>
+        public VShellNode Source
+        {
+            get { return Folder; }
+        }
+
+        public bool IsCategoryItem { get; private set; }
+
+        /// <summary>
+        /// The category whose Observers hold this store (null for a disk or a virtual folder).
+        /// </summary>
+        public ShellCategory Category { get; set; }
+
+        /// <summary>
+        /// The folder's name ("C:\", "\\srv\share" for a disk): the key a path's root is matched by.
+        /// </summary>
+        public string Name
+        {
+            get { return name; }
+            set { if (name != value) { name = value; OnPropertyChanged("Name"); } }
+        }
+
+        public string DisplayName
+        {
+            get { return displayName; }
+            set { if (displayName != value) { displayName = value; OnPropertyChanged("DisplayName"); } }
+        }
+
+        public bool IsEditable
+        {
+            get { return isEditable; }
+            set { if (isEditable != value) { isEditable = value; OnPropertyChanged("IsEditable"); } }
+        }
+
+        /// <summary>
+        /// A local disk (false for a network share or a virtual folder).
+        /// </summary>
+        public bool IsLocal
+        {
+            get { return isLocal; }
+            set { if (isLocal != value) { isLocal = value; OnPropertyChanged("IsLocal"); } }
+        }
+
+        /// <summary>
+        /// A store of a domain's virtual folder (RollbackDatabase removes these and keeps the disks).
+        /// </summary>
+        public bool IsVirtual
+        {
+            get { return isVirtual; }
+            set { if (isVirtual != value) { isVirtual = value; OnPropertyChanged("IsVirtual"); } }
+        }
+
+        /// <summary>
+        /// The nodes shown as the store's roots; the first is where a path in the store is resolved from.
+        /// </summary>
+        public ObservableCollection<VShellNode> SelectedNodes
+        {
+            get { return selectedNodes; }
+            set { selectedNodes = value; OnPropertyChanged("SelectedNodes"); }
+        }
+
+        /// <summary>
+        /// The store's roots under the name the backups control reads them by (one list with SelectedNodes).
+        /// </summary>
+        public ObservableCollection<VShellNode> RootNodes
+        {
+            get { return SelectedNodes; }
+            set { SelectedNodes = value; }
+        }
+
+        /// <summary>
+        /// An activated store holds its root in SelectedNodes[0]: a store whose root no load has chosen yet
+        /// (a disk's first folder is chosen when the disk loads) takes its folder node as its root (our
+        /// choice).
+        /// </summary>
+        public bool IsActivated
+        {
+            get { return isActivated; }
+            set
+            {
+                if (value && (selectedNodes == null || selectedNodes.Count == 0))
+                    SelectedNodes = new ObservableCollection<VShellNode>(new VShellNode[] { Folder });
+                if (isActivated != value)
+                {
+                    isActivated = value;
+                    OnPropertyChanged("IsActivated");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The tree view that shows the store now (set by the view when the store becomes its DataContext).
+        /// </summary>
+        public Controls.FileSystemNodeTreeView ActiveTreeView { get; set; }
+
+        /// <summary>
+        /// The stores of the folder's category items, filled by LoadChildren.
+        /// </summary>
+        public ObservableCollection<BackupStore> Children
+        {
+            get { return children; }
+        }
+
+        /// <summary>
+        /// The folder nodes of Children.
+        /// </summary>
+        public ObservableCollection<VShellNode> ChildNodes
+        {
+            get { return new ObservableCollection<VShellNode>(children.Select(d => d.Folder)); }
+        }
+
+        /// <summary>
+        /// Fills Children with a store for each item of the folder's CategoryItems set (loading the set
+        /// first when it is not loaded), then calls callback. reload drops the stores already made; without
+        /// it a store filled before is not filled again.
+        /// </summary>
+        public void LoadChildren(AsyncCallback callback, bool reload)
+        {
+            if (reload)
+                children.Clear();
+
+            var items = Folder.AllNodes.Where(d => d.Kind == NodeKind.CategoryItems).SingleOrDefault() as DispatchedOperation;
+            if (items == null)
+            {
+                if (callback != null) callback(null);
+                return;
+            }
+
+            AsyncCallback fill = result =>
+            {
+                if (children.Count == 0)
+                {
+                    foreach (VShellNode child in items.Items)
+                    {
+                        var store = new BackupStore(child, true);
+                        store.Category = Category;
+                        children.Add(store);
+                    }
+                }
+                if (callback != null) callback(result);
+            };
+
+            if (items.ChildrenLoaded == false)
+                items.LoadChildrenAsync(FileSystemContextBase.UIDispatcher, fill);
+            else fill(null);
+        }
+
+        /// <summary>
+        /// Called when the folder is reset: its child stores are stale and are made again by the next
+        /// LoadChildren; all also drops the store's roots, so that the next activation chooses them anew
+        /// (our choice).
+        /// </summary>
+        public void Reset(bool all)
+        {
+            children.Clear();
+            if (all)
+            {
+                SelectedNodes = null;
+                isActivated = false;
+                OnPropertyChanged("IsActivated");
+            }
+        }
+
+        /// <summary>
+        /// The folder's change handler: the store shows the folder's current title.
+        /// </summary>
+        public void OnItemChanged(object sender, EventArgs e)
+        {
+            DisplayName = Folder.DisplayTitle;
+        }
+
+        protected void OnPropertyChanged(string property)
+        {
+            if (PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs(property));
+        }
+    }
+}
