@@ -58,9 +58,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public static class __467166085
 		{
+			/// <summary>
+			/// A new set: the host's page factory makes it when the host set one (FileSystemSyncView.ViewFactory; the
+			/// shell's sets are its own pages), else a plain one.
+			/// </summary>
 			public static _2130225802 _1730369528()
 			{
-				return new _2130225802();
+				var made = FileSystemSyncView.ViewFactory != null ? FileSystemSyncView.ViewFactory._1730369528() as _2130225802 : null;
+				return made ?? new _2130225802();
 			}
 
 			/// <summary>

@@ -36,8 +36,10 @@ namespace GarreLix.FileSystem.VShell
     using AccountDomainRef = GarreLix.FileSystem.Data.FileSystemVShellDB.AccountRecord;
     using SecurityStoreRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorage;
     using VolumeEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.DriveEntry;
+    // The file record this file reads a node's record as is the shell model's (Models.FileNode, as VShellNode reads it).
+    using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
 
-    public class VirtualShellManager : FileSystemContextBase
+    public partial class VirtualShellManager : FileSystemContextBase
     {
         private static string initialDirectory;
         /// <summary>
@@ -257,7 +259,7 @@ namespace GarreLix.FileSystem.VShell
             });
             FileSystemContextBase.ReloadRootSet = new ReloadRootSetHandler(kind =>
             {
-                View.FileSystemVShellDB.API.ReloadSet(kind);
+                View.FileSystemVShellDB.API.ReloadSet((RootSetKind)kind);
                 if (kind == RootSetKind.Root)
                     ReloadRootSet(true);
             });
@@ -441,6 +443,7 @@ namespace GarreLix.FileSystem.VShell
             DataProviders.DataProviderStore.InitializeProviders(DataRoot);
 
             ShellDataRoot.DefaultOperation = new Models.DispatchedOperation();
+            SetUpHub();
 
             View.FileSystemVShellDB.API.SetTextIndexingProvider(TextIndexer);
 
@@ -1124,7 +1127,7 @@ namespace GarreLix.FileSystem.VShell
                 segments = DataProviders.DataContext.ResolveVolumePath(path, out drive);
 
                 if (drive != null)
-                    state.Store = DisplayItems.Where(d => ((d.Folder.Record as ShellSettings).DriveId == ((Data.FileSystemVShellDB.DriveRecord)drive).DriveId)).SingleOrDefault();
+                    state.Store = DisplayItems.Where(d => ((d.Folder.Record as ShellSettings).DriveId == ((Data.FileSystemVShellDB.DriveEntry)drive).DriveId)).SingleOrDefault();
 
             }
 

@@ -20,7 +20,11 @@ using GarreLix.FileSystem.Data;
 
 namespace GarreLix.FileSystem.VShell
 {
- public enum DBRollbackSubgraph { Unknown, STORAGESYS, AccountSettings }
+ /// <summary>
+ /// AccessTokens is the shell's name for the account settings (the access tokens' subgraph, which
+ /// DataProviderStore.ReloadMobileAccounts reloads).
+ /// </summary>
+ public enum DBRollbackSubgraph { Unknown, STORAGESYS, AccountSettings, AccessTokens = AccountSettings }
  public delegate void SecurityDomainChangedHandler(GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityDomain sdomain);
  public delegate void LoadingSubsetStatusHandler(object sender, bool isLoaded);
 

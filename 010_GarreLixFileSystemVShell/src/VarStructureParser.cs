@@ -4,7 +4,12 @@ using GarreLix.FileSystem.VShell.Plugins;
 
 namespace GarreLix.FileSystem.VShell
 {
- public enum LoadCompleteKinds { AppRunContext, SecurityStore , StorageSet }
+ /// <summary>
+ /// The shell (008's VirtualShellManager) names the same three by what it has loaded: ApplicationKeyGroups (the
+ /// categories, on the application's run context), Descendant (the root's descendants, where the security stores
+ /// hang) and VirtualFolders (the display stores); our reading.
+ /// </summary>
+ public enum LoadCompleteKinds { AppRunContext, SecurityStore , StorageSet, ApplicationKeyGroups = AppRunContext, Descendant = SecurityStore, VirtualFolders = StorageSet }
  /// <summary>
  /// Tells StoreLoad subscribers which part has finished loading.
  /// </summary>

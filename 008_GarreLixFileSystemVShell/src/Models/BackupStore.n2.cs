@@ -125,6 +125,14 @@ namespace GarreLix.FileSystem.VShell.Models
         }
 
         /// <summary>
+        /// The store's roots under the name the list view reads them by (one list with SelectedNodes).
+        /// </summary>
+        public ObservableCollection<VShellNode> Nodes
+        {
+            get { return SelectedNodes; }
+        }
+
+        /// <summary>
         /// An activated store holds its root in SelectedNodes[0]: a store whose root no load has chosen yet
         /// (a disk's first folder is chosen when the disk loads) takes its folder node as its root (our
         /// choice).

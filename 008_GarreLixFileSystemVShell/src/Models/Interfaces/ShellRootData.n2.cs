@@ -49,3 +49,69 @@ namespace GarreLix.FileSystem.VShell.Models.Interfaces
         IEnumerable<T> Entries { get; }
     }
 }
+
+namespace GarreLix.FileSystem.VShell.Models.Interfaces
+{
+    /// <summary>
+    /// The record of a category folder: TypeKey tells the kind of category ("Special_Folders",
+    /// "Backup_Folders", "Remote_Domains", "Virtual_Folders", "AccessToken_Folders" ...); TypeName is the
+    /// name the settings dialog matches ("Application_Named_Folders").
+    /// </summary>
+    public interface FolderTypeInfo
+    {
+        string TypeKey { get; }
+        string TypeName { get; }
+    }
+
+    /// <summary>
+    /// The record of a category item: the application it names (AppName) and its id (ItemId).
+    /// </summary>
+    public interface NamedItemInfo
+    {
+        string AppName { get; }
+        string ItemId { get; }
+    }
+
+    /// <summary>
+    /// The settings record of a disk's folder: its path separator and its drive.
+    /// </summary>
+    public interface ShellSettings
+    {
+        string PathSeparator { get; }
+        string DriveId { get; }
+    }
+
+    /// <summary>
+    /// A record that has a place in its parent's order (domains are listed by SortKey).
+    /// </summary>
+    public interface OrderedRecord
+    {
+        int SortKey { get; }
+    }
+
+    /// <summary>
+    /// The record of a security item node of a security store.
+    /// </summary>
+    public interface SecurityItemRecord
+    {
+        string SecurityId { get; }
+    }
+
+    /// <summary>
+    /// The record of a security domain node under a security item.
+    /// </summary>
+    public interface DomainItemRecord
+    {
+        string SecurityId { get; }
+        string DomainId { get; }
+    }
+
+    /// <summary>
+    /// The record of an account domain node under a security item.
+    /// </summary>
+    public interface AccountItemRecord
+    {
+        string SecurityId { get; }
+        string AccountId { get; }
+    }
+}

@@ -1,0 +1,79 @@
+using System.Reflection;
+using GarreLix.FileSystem.UI.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.VShell
+{
+    public partial class VirtualShellManager
+    {
+        /// <summary>
+        /// The shell's data root, made by Load and handed to the data providers (InitializeProviders).
+        /// </summary>
+        public static ShellDataRoot DataRoot;
+
+        /// <summary>
+        /// The shell's stores (disks, shares, virtual folders) under the name the settings dialog and the list
+        /// view read them by: one list with DisplayItems.
+        /// </summary>
+        public static System.Collections.ObjectModel.ObservableCollection<Models.BackupStore> Stores
+        {
+            get { return DisplayItems; }
+        }
+
+        /// <summary>
+        /// The shell's stores under the name the store chooser reads them by: one list with DisplayItems.
+        /// </summary>
+        public static System.Collections.ObjectModel.ObservableCollection<Models.BackupStore> ShellItems
+        {
+            get { return DisplayItems; }
+        }
+
+        /// <summary>
+        /// Told which part of the shell has finished loading: the data providers' StoreLoad under the name
+        /// the shell gives it (one delegate).
+        /// </summary>
+        public static LoadCompletedHandler LoadCompleted
+        {
+            get { return StoreLoad; }
+            set { StoreLoad = value; }
+        }
+
+        /// <summary>
+        /// Sets up the hub (005's FileSystemSyncView) from the shell that starts (issue 20): its data context is
+        /// the shell's (the data layer's current context, else one on the application's connection string),
+        /// its record-generation switch the shell's IsInitialized (the strip's AllowMultiple; the hub's
+        /// IsEnabled is the same switch), its resources the shell's assembly, and the pages it makes the
+        /// shell's own sets (DispatchedOperation), so that API.LoadSet hands back sets the shell can show. The
+        /// shell has no child page of its own, so the hub keeps its plain ChildView (ChildViewFactory null).
+        /// </summary>
+        private static void SetUpHub()
+        {
+            FileSystemSyncView.DataContext = Data.FileSystemVShellDB.FileSystemVShellDataContext.Default;
+            FileSystemSyncView.IsInitialized = IsInitialized;
+            FileSystemSyncView.ResourceAssembly = ShellDataRoot.HostAssembly;
+            FileSystemSyncView.ViewFactory = new ShellPageFactory();
+        }
+
+        /// <summary>
+        /// Makes the hub's pages as the shell's sets.
+        /// </summary>
+        private class ShellPageFactory : PageHostFactory
+        {
+            public override PageHost Create()
+            {
+                return new Models.DispatchedOperation();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The shell's data root: what the data providers tell the shell (RootSetGroupHost: loaded, saving), the
+    /// assembly that hosts the shell (its resources) and the set the shell starts from before a root set is
+    /// loaded.
+    /// </summary>
+    public class ShellDataRoot : DataProviders.RootSetGroupHost
+    {
+        public static Assembly HostAssembly;
+
+        public static Models.DispatchedOperation DefaultOperation;
+    }
+}
