@@ -37,6 +37,8 @@ namespace GarreLix.FileSystem.VShell
     using SecurityStoreRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorage;
     using VolumeEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.DriveEntry;
     // The file record this file reads a node's record as is the shell model's (Models.FileNode, as VShellNode reads it).
+    // A node's data record, which this file's generation calls Record, is the node's Item (VShellNode's Record is
+    // now its plug-in record, FileSysNodeRecord): the lines read it as Item.
     using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
 
     public partial class VirtualShellManager : FileSystemContextBase
@@ -167,7 +169,7 @@ namespace GarreLix.FileSystem.VShell
                 {
                     Models.VShellNode root = RootFolder.Items[0] as Models.VShellNode;
                     var _pth = new Queue<PathQueryStep>();
-                    _pth.Enqueue(new PathQueryStep(NodeKind.Root, n => ((n.Record as ShellRootData).RootId == DataProviders.DataContext.RootId)));
+                    _pth.Enqueue(new PathQueryStep(NodeKind.Root, n => ((n.Item as ShellRootData).RootId == DataProviders.DataContext.RootId)));
                     var _adx = false;
                     rootNode = root.FindByPath(_pth, ref _adx) as Models.VShellNode;
                 }
@@ -179,7 +181,7 @@ namespace GarreLix.FileSystem.VShell
         {
             get
             {
-                return RootNode.Record as ShellRootData;
+                return RootNode.Item as ShellRootData;
             }
         }
 
@@ -195,7 +197,7 @@ namespace GarreLix.FileSystem.VShell
         {
             get
             {
-                return (RootFolder.Items[0].Record as VolumeRootData).Volumes.Entries;
+                return (RootFolder.Items[0].Item as VolumeRootData).Volumes.Entries;
             }
         }
 
@@ -267,7 +269,7 @@ namespace GarreLix.FileSystem.VShell
             {
                 foreach (Models.ShellCategory category in Categories)
                 {
-                    if ((category.Folder.Record as FolderTypeInfo).TypeKey == key)
+                    if ((category.Folder.Item as FolderTypeInfo).TypeKey == key)
                         category.Folder.Reset(force, null, false, null, false);
                 }
             });
@@ -353,8 +355,8 @@ namespace GarreLix.FileSystem.VShell
         {
             var _adm = false;
             var _pth = new Queue<PathQueryStep>();
-            _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Record as SecurityStoreRecord).IsEnabled == true && (d.Record as SecurityStoreRecord).IsPrimary)));
-            _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Record as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.SecurityItemState)item).SecurityId), true));
+            _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Item as SecurityStoreRecord).IsEnabled == true && (d.Item as SecurityStoreRecord).IsPrimary)));
+            _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Item as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.SecurityItemState)item).SecurityId), true));
             var node = RootFolder.Items[0].FindByPath(_pth, ref _adm) as Models.VShellNode;
             node.IsLocked = !((Data.FileSystemVShellDB.SecurityItemState)item).IsActive;
         }
@@ -372,11 +374,11 @@ namespace GarreLix.FileSystem.VShell
             {
                 bool _adm = false;
                 var _pth = new Queue<PathQueryStep>();
-                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Record as SecurityStoreRecord).IsEnabled == true && (d.Record as SecurityStoreRecord).IsPrimary)));
-                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Record as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.SecurityDomainRecord)item).SecurityId), true));
+                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Item as SecurityStoreRecord).IsEnabled == true && (d.Item as SecurityStoreRecord).IsPrimary)));
+                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Item as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.SecurityDomainRecord)item).SecurityId), true));
                 _pth.Enqueue(new PathQueryStep(NodeKind.SecurityDomain, d =>
                 {
-                    var record = d.Record as DomainItemRecord;
+                    var record = d.Item as DomainItemRecord;
                     return record.SecurityId == ((Data.FileSystemVShellDB.SecurityDomainRecord)item).SecurityId && record.DomainId == ((Data.FileSystemVShellDB.SecurityDomainRecord)item).DomainId;
                 }));
                 var node = RootFolder.Items[0].FindByPath(_pth, ref _adm) as Models.VShellNode;
@@ -398,11 +400,11 @@ namespace GarreLix.FileSystem.VShell
             {
                 bool _adm = false;
                 var _pth = new Queue<PathQueryStep>();
-                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Record as SecurityStoreRecord).IsEnabled == true && (d.Record as SecurityStoreRecord).IsPrimary)));
-                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Record as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.AccountDomainRecord)item).SecurityId), true));
+                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Item as SecurityStoreRecord).IsEnabled == true && (d.Item as SecurityStoreRecord).IsPrimary)));
+                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Item as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.AccountDomainRecord)item).SecurityId), true));
                 _pth.Enqueue(new PathQueryStep(NodeKind.AccountDomain, d =>
                 {
-                    var record = d.Record as AccountItemRecord;
+                    var record = d.Item as AccountItemRecord;
                     return record.SecurityId == ((Data.FileSystemVShellDB.AccountDomainRecord)item).SecurityId && record.AccountId == ((Data.FileSystemVShellDB.AccountDomainRecord)item).AccountId;
                 }));
                 var node = RootFolder.Items[0].FindByPath(_pth, ref _adm) as Models.VShellNode;
@@ -715,7 +717,7 @@ namespace GarreLix.FileSystem.VShell
                 IsLoaded = true;
                 ItemCount = 0;
 
-                foreach (Models.VShellNode item in DomainFolders.Items.OrderBy(d => (d.Record as OrderedRecord).SortKey))
+                foreach (Models.VShellNode item in DomainFolders.Items.OrderBy(d => (d.Item as OrderedRecord).SortKey))
                 {
                     var _as = item.AllNodes.Where(d => d.Kind == NodeKind.VirtualFolders).SingleOrDefault() as Models.DispatchedOperation;
 
@@ -825,9 +827,9 @@ namespace GarreLix.FileSystem.VShell
 
                     // These TypeKeys pick which categories are exposed through the special, backup
                     // and remote-domain properties.
-                    if ((item.Record as FolderTypeInfo).TypeKey == "Special_Folders") SpecialFolderCategory = category;
-                    else if ((item.Record as FolderTypeInfo).TypeKey == "Backup_Folders") BackupFolderCategory = category;
-                    else if ((item.Record as FolderTypeInfo).TypeKey == "Remote_Domains") RemoteDomainCategory = category;
+                    if ((item.Item as FolderTypeInfo).TypeKey == "Special_Folders") SpecialFolderCategory = category;
+                    else if ((item.Item as FolderTypeInfo).TypeKey == "Backup_Folders") BackupFolderCategory = category;
+                    else if ((item.Item as FolderTypeInfo).TypeKey == "Remote_Domains") RemoteDomainCategory = category;
 
                     if (_i == Categories.Count) Categories.Add(category);
                     _i++;
@@ -912,7 +914,7 @@ namespace GarreLix.FileSystem.VShell
                             // expect the category, the item and at least one root to exist.
                             var appFolder = Categories.Where(d => d.Name == "Application_Named_Folders").SingleOrDefault().Folder;
                             var appItems = appFolder.Nodes.Where(x => x.Kind == NodeKind.CategoryItems).SingleOrDefault().Items;
-                            var appNode = appItems.Where(d => (d.Record as NamedItemInfo).AppName == info.RootName).SingleOrDefault() as Models.VShellNode;
+                            var appNode = appItems.Where(d => (d.Item as NamedItemInfo).AppName == info.RootName).SingleOrDefault() as Models.VShellNode;
                             appNode.EnsureLoaded();
 
                             var appRoots = appNode.AllNodes.Where(d => d.Kind == NodeKind.PathRoots).SingleOrDefault() as Models.DispatchedOperation;
@@ -921,7 +923,7 @@ namespace GarreLix.FileSystem.VShell
                                 var root = appRoots.Items[0] as Models.VShellNode;
                                 if (info.RelativePath == null || info.RelativePath.Trim() == "")
                                 {
-                                    var rootSep = FilePathProvider.GetSeparator((root.Record as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                    var rootSep = FilePathProvider.GetSeparator((root.Item as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
                                     onResolved(path, root.FullName, rootSep);
                                     pendingPaths.Remove(path);
                                 }
@@ -931,7 +933,7 @@ namespace GarreLix.FileSystem.VShell
                                     {
                                         if (rep.Succeeded)
                                         {
-                                            var sep = FilePathProvider.GetSeparator((rep.last.Record as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                            var sep = FilePathProvider.GetSeparator((rep.last.Item as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
                                             onResolved(path, rep.last.FullName, sep);
                                         }
                                         else if (onFailed != null)
@@ -952,7 +954,7 @@ namespace GarreLix.FileSystem.VShell
                         case StoreKinds.EntryKind.SpecialFolder:
                             var specialFolder = SpecialFolderCategory.Folder;
                             var specialItems = specialFolder.Nodes.Where(x => x.Kind == NodeKind.CategoryItems).SingleOrDefault().Items;
-                            var specialNode = specialItems.Where(d => (d.Record as NamedItemInfo).AppName == info.RootName).SingleOrDefault() as Models.VShellNode;
+                            var specialNode = specialItems.Where(d => (d.Item as NamedItemInfo).AppName == info.RootName).SingleOrDefault() as Models.VShellNode;
                             specialNode.EnsureLoaded();
 
                             var specialRoots = specialNode.AllNodes.Where(d => d.Kind == NodeKind.PathRoots).SingleOrDefault() as Models.DispatchedOperation;
@@ -961,7 +963,7 @@ namespace GarreLix.FileSystem.VShell
                                 var root = specialRoots.Items[0] as Models.VShellNode;
                                 if (info.RelativePath == null || info.RelativePath.Trim() == "")
                                 {
-                                    var rootSep = FilePathProvider.GetSeparator((root.Record as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                    var rootSep = FilePathProvider.GetSeparator((root.Item as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
                                     onResolved(path, root.FullName, rootSep);
                                     pendingPaths.Remove(path);
                                 }
@@ -971,7 +973,7 @@ namespace GarreLix.FileSystem.VShell
                                     {
                                         if (rep.Succeeded)
                                         {
-                                            var sep = FilePathProvider.GetSeparator((rep.last.Record as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                            var sep = FilePathProvider.GetSeparator((rep.last.Item as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
                                             onResolved(path, rep.last.FullName, sep);
                                         }
                                         else if (onFailed != null)
@@ -990,12 +992,12 @@ namespace GarreLix.FileSystem.VShell
                         case StoreKinds.EntryKind.VirtualFolder:
                             // With no Virtual_Folders category, or no item whose ItemId equals
                             // RootName, this returns without a callback.
-                            if (!Categories.Where(d => (d.Folder.Record as FolderTypeInfo).TypeKey == "Virtual_Folders").Any()) return;
-                            var virtualFolder = Categories.Where(d => (d.Folder.Record as FolderTypeInfo).TypeKey == "Virtual_Folders").SingleOrDefault().Folder;
+                            if (!Categories.Where(d => (d.Folder.Item as FolderTypeInfo).TypeKey == "Virtual_Folders").Any()) return;
+                            var virtualFolder = Categories.Where(d => (d.Folder.Item as FolderTypeInfo).TypeKey == "Virtual_Folders").SingleOrDefault().Folder;
 
                             var virtualSet = virtualFolder.Nodes.Where(x => x.Kind == NodeKind.CategoryItems).SingleOrDefault() as Models.DispatchedOperation;
 
-                            var virtualNode = virtualSet.Items.Where(d => (d.Record as NamedItemInfo).ItemId == info.RootName).SingleOrDefault() as Models.VShellNode;
+                            var virtualNode = virtualSet.Items.Where(d => (d.Item as NamedItemInfo).ItemId == info.RootName).SingleOrDefault() as Models.VShellNode;
                             if (virtualNode == null) return;
                             virtualNode.EnsureLoaded();
 
@@ -1009,13 +1011,13 @@ namespace GarreLix.FileSystem.VShell
                                 // nothing is reported.
                                 if (virtualRoots.Items.Count == 1)
                                     root = virtualRoots.Items[0] as Models.VShellNode;
-                                else root = virtualRoots.Items.Where(d => (d.Record as FilePathTag).SourceId == info.SourceId).SingleOrDefault() as Models.VShellNode;
+                                else root = virtualRoots.Items.Where(d => (d.Item as FilePathTag).SourceId == info.SourceId).SingleOrDefault() as Models.VShellNode;
 
                                 if (root != null)
                                 {
                                     if (info.RelativePath == null || info.RelativePath.Trim() == "")
                                     {
-                                        var rootSep = FilePathProvider.GetSeparator((root.Record as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                        var rootSep = FilePathProvider.GetSeparator((root.Item as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
                                         onResolved(path, root.FullName, rootSep);
                                         pendingPaths.Remove(path);
                                     }
@@ -1025,7 +1027,7 @@ namespace GarreLix.FileSystem.VShell
                                         {
                                             if (rep.Succeeded)
                                             {
-                                                var sep = FilePathProvider.GetSeparator((rep.last.Record as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                                var sep = FilePathProvider.GetSeparator((rep.last.Item as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
                                                 onResolved(path, rep.last.FullName, sep);
                                                 System.Diagnostics.Trace.WriteLine("--> " + (virtualRoots.Items[0] as Models.VShellNode).FullName);
                                             }
@@ -1060,7 +1062,7 @@ namespace GarreLix.FileSystem.VShell
                                 }
                             }
 
-                            var separator = (disk.Folder.Record as ShellSettings).PathSeparator;
+                            var separator = (disk.Folder.Item as ShellSettings).PathSeparator;
                             var fullPath = info.RootName + (info.RootName.EndsWith(separator) ? "" : separator) + info.RelativePath;
 
                             ResolvePath(fullPath, (rep) =>
@@ -1127,7 +1129,7 @@ namespace GarreLix.FileSystem.VShell
                 segments = DataProviders.DataContext.ResolveVolumePath(path, out drive);
 
                 if (drive != null)
-                    state.Store = DisplayItems.Where(d => ((d.Folder.Record as ShellSettings).DriveId == ((Data.FileSystemVShellDB.DriveEntry)drive).DriveId)).SingleOrDefault();
+                    state.Store = DisplayItems.Where(d => ((d.Folder.Item as ShellSettings).DriveId == ((Data.FileSystemVShellDB.DriveEntry)drive).DriveId)).SingleOrDefault();
 
             }
 
@@ -1157,7 +1159,7 @@ namespace GarreLix.FileSystem.VShell
         /// </summary>
         public static void ResolveRelativePath(Models.PathResolveState state, string path, bool matchFiles, Models.PathResolveCallback callback, bool resolveAsync = true)
         {
-            Data.FileSystemVShellDB.FilePathSource source = (state.last.Record as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource;
+            Data.FileSystemVShellDB.FilePathSource source = (state.last.Item as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource;
             var ss = FilePathProvider.GetSeparator(source);
             path = path.Trim(ss.ToCharArray());
 
@@ -1316,7 +1318,7 @@ namespace GarreLix.FileSystem.VShell
                     else if (k.Kind == NodeKind.File)
                     {
 
-                        var fileName = (k.Record as FileNode).BaseName + (((k.Record as FileNode).Extension) == null ? "" : (k.Record as FileNode).Extension);
+                        var fileName = (k.Item as FileNode).BaseName + (((k.Item as FileNode).Extension) == null ? "" : (k.Item as FileNode).Extension);
                         if (fileName.ToLower() == segments[index].ToLower())
                         {
                             _found = true;
@@ -1376,7 +1378,7 @@ namespace GarreLix.FileSystem.VShell
 
                 foreach (var store in stores)
                 {
-                    if ((store.Folder.Record as NamedItemInfo).ItemId == segment)
+                    if ((store.Folder.Item as NamedItemInfo).ItemId == segment)
                     {
                         _found = true;
                         state.Store = store;
@@ -1530,8 +1532,8 @@ namespace GarreLix.FileSystem.VShell
 
                     {
                         for (int _i = 0, _count = Categories.Count; _i < _count; _i++)
-                            if ((Categories[_i].Folder.Record as FolderTypeInfo).TypeKey == "AccessToken_Folders" ||
-                                (Categories[_i].Folder.Record as FolderTypeInfo).TypeKey == "Remote_Domains"
+                            if ((Categories[_i].Folder.Item as FolderTypeInfo).TypeKey == "AccessToken_Folders" ||
+                                (Categories[_i].Folder.Item as FolderTypeInfo).TypeKey == "Remote_Domains"
                                 )
                             {
 
@@ -1606,7 +1608,7 @@ namespace GarreLix.FileSystem.VShell
                                         var category = Categories[i];
                                         category.Folder.EnsureLoaded();
 
-                                        if ((category.Folder.Record as FolderTypeInfo).TypeKey == "AccessToken_Folders")
+                                        if ((category.Folder.Item as FolderTypeInfo).TypeKey == "AccessToken_Folders")
                                         {
                                             category.Folder.EnsureLoaded();
                                             var tokenSet = category.Folder.AllNodes.Where(d => d.Kind == NodeKind.CategoryItems).SingleOrDefault() as Models.DispatchedOperation;
@@ -1692,7 +1694,7 @@ namespace GarreLix.FileSystem.VShell
             {
                 if (Categories == null) return null;
                 return Categories
-                .Where(d => ((d.Folder.Record as FolderTypeInfo).TypeKey == "Virtual_Folders"))
+                .Where(d => ((d.Folder.Item as FolderTypeInfo).TypeKey == "Virtual_Folders"))
                 .Select(d => d.Observers).SingleOrDefault();
             }
         }
@@ -1710,7 +1712,7 @@ namespace GarreLix.FileSystem.VShell
             if (node.Kind == NodeKind.File || node.Kind == NodeKind.FileLink || node.Kind == NodeKind.FileVersion)
             {
 
-                if (string.IsNullOrEmpty((node.Record as FileNode).Extension))
+                if (string.IsNullOrEmpty((node.Item as FileNode).Extension))
                 {
                     if (defaultFileIcon == null)
                     {
@@ -1740,7 +1742,7 @@ namespace GarreLix.FileSystem.VShell
                 else
                 {
                     BitmapSource image = null;
-                    string extension = (node.Record as FileNode).Extension.ToLower();
+                    string extension = (node.Item as FileNode).Extension.ToLower();
                     bool isExecutable = extension == ".exe" || extension == ".dll";
                     string key = isExecutable ? node.FullName.ToLower() : extension;
 

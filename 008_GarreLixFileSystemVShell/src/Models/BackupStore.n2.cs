@@ -21,6 +21,7 @@ namespace GarreLix.FileSystem.VShell.Models
         private bool isLocal;
         private bool isVirtual;
         private bool isActivated;
+        private bool isExpanded;
         private ObservableCollection<VShellNode> selectedNodes;
         private readonly ObservableCollection<BackupStore> children = new ObservableCollection<BackupStore>();
 
@@ -207,6 +208,64 @@ namespace GarreLix.FileSystem.VShell.Models
             if (items.ChildrenLoaded == false)
                 items.LoadChildrenAsync(FileSystemContextBase.UIDispatcher, fill);
             else fill(null);
+        }
+
+        /// <summary>
+        /// The store's item is expanded in the views that list it.
+        /// </summary>
+        public bool IsExpanded
+        {
+            get { return isExpanded; }
+            set { if (isExpanded != value) { isExpanded = value; OnPropertyChanged("IsExpanded"); } }
+        }
+
+        /// <summary>
+        /// The selection takes secondary in primary's place (or adds it, when primary is not selected).
+        /// </summary>
+        public void ChangeSelection(VShellNode primary, VShellNode secondary)
+        {
+            if (SelectedNodes == null)
+                SelectedNodes = new ObservableCollection<VShellNode>();
+            int index = primary == null ? -1 : SelectedNodes.IndexOf(primary);
+            if (index >= 0)
+                SelectedNodes[index] = secondary;
+            else if (secondary != null && !SelectedNodes.Contains(secondary))
+                SelectedNodes.Add(secondary);
+        }
+
+        /// <summary>
+        /// A node is taken into the selection, or leaves it when it is selected already.
+        /// </summary>
+        public void Toggle(VShellNode node)
+        {
+            if (node == null) return;
+            if (SelectedNodes == null)
+                SelectedNodes = new ObservableCollection<VShellNode>();
+            if (SelectedNodes.Contains(node))
+                SelectedNodes.Remove(node);
+            else SelectedNodes.Add(node);
+        }
+
+        /// <summary>
+        /// Makes the store ready to take source (a node copied into it): source joins the selection when it is
+        /// not in it.
+        /// </summary>
+        public void Prepare(VShellNode source)
+        {
+            if (source == null) return;
+            if (SelectedNodes == null)
+                SelectedNodes = new ObservableCollection<VShellNode>();
+            if (!SelectedNodes.Contains(source))
+                SelectedNodes.Add(source);
+        }
+
+        /// <summary>
+        /// Rebuilds the store's child stores (after a Reset) and calls callback when they are made: LoadChildren,
+        /// reloading when reload is set.
+        /// </summary>
+        public void BeginUpdate(AsyncCallback callback, bool reload)
+        {
+            LoadChildren(callback, reload);
         }
 
         /// <summary>
