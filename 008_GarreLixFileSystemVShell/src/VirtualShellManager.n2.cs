@@ -6,9 +6,14 @@ namespace GarreLix.FileSystem.VShell
     public partial class VirtualShellManager
     {
         /// <summary>
-        /// The shell's data root, made by Load and handed to the data providers (InitializeProviders).
+        /// The shell's data root, made by Load and handed to the data providers (InitializeProviders): the
+        /// shell's root set group (RootAccessRootSetGroup), the one SaveConfig asks to save its data.
         /// </summary>
-        public static ShellDataRoot DataRoot;
+        public static ShellDataRoot DataRoot
+        {
+            get { return RootAccessRootSetGroup as ShellDataRoot; }
+            set { RootAccessRootSetGroup = value; }
+        }
 
         /// <summary>
         /// The shell's stores (disks, shares, virtual folders) under the name the settings dialog and the list
