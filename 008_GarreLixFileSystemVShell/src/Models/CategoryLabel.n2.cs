@@ -1,18 +1,18 @@
 namespace GarreLix.FileSystem.VShell.Models
 {
     /// <summary>
-    /// A store kind's label (CategoryLabels.Labels): the kind's name (a StoreKinds.EntryKind name) and the
-    /// text shown for it.
+    /// A store kind's label (CategoryLabels.Labels): the kind's name (EntryKind, a StoreKinds.EntryKind name,
+    /// which the settings dialog parses back) and the text shown for it.
     /// </summary>
     public class CategoryLabel
     {
-        public CategoryLabel(string key, string text)
+        public CategoryLabel(string entryKind, string text)
         {
-            Key = key;
+            EntryKind = entryKind;
             Text = text;
         }
 
-        public string Key { get; private set; }
+        public string EntryKind { get; private set; }
 
         public string Text { get; private set; }
 
