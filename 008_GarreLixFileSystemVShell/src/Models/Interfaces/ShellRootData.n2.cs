@@ -64,24 +64,6 @@ namespace GarreLix.FileSystem.VShell.Models.Interfaces
     }
 
     /// <summary>
-    /// The record of a category item: the application it names (AppName) and its id (ItemId).
-    /// </summary>
-    public interface NamedItemInfo
-    {
-        string AppName { get; }
-        string ItemId { get; }
-    }
-
-    /// <summary>
-    /// The settings record of a disk's folder: its path separator and its drive.
-    /// </summary>
-    public interface ShellSettings
-    {
-        string PathSeparator { get; }
-        string DriveId { get; }
-    }
-
-    /// <summary>
     /// A record that has a place in its parent's order (domains are listed by SortKey).
     /// </summary>
     public interface OrderedRecord
