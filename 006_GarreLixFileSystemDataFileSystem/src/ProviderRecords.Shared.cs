@@ -374,7 +374,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// An account's area in one security domain of a store: its encoded data and how it is encoded
 	/// (Owner names the AccessLevel.EncodingType).
 	/// </summary>
-	public class AccountRecord : AccountEntry
+	public partial class AccountRecord : AccountEntry
 	{
 		public string AccountId { get { return accountIdField; } set { Set(ref accountIdField, value); } }
 		private string accountIdField;

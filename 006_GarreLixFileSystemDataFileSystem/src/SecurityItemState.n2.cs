@@ -28,3 +28,34 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		string AccountId { get; }
 	}
 }
+
+namespace GarreLix.FileSystem.Data.FileSystemVShellDB
+{
+	/// <summary>
+	/// A site entity (a security domain) reports its state as a security item: its id and whether it is enabled.
+	/// </summary>
+	public abstract partial class SiteEntityBase : SecurityItemState
+	{
+		string SecurityItemState.SecurityId { get { return Id; } }
+		bool SecurityItemState.IsActive { get { return IsEnabled; } }
+	}
+
+	/// <summary>
+	/// A domain record offered for selection: its security item is its owner (our reading).
+	/// </summary>
+	public partial class DomainRecord : SecurityDomainRecord
+	{
+		string SecurityDomainRecord.SecurityId { get { return OwnerId; } }
+		string SecurityDomainRecord.DomainId { get { return DomainId; } }
+	}
+
+	/// <summary>
+	/// An account's area offered for selection: its security item is the item it is kept under (ItemId; our
+	/// reading).
+	/// </summary>
+	public partial class AccountRecord : AccountDomainRecord
+	{
+		string AccountDomainRecord.SecurityId { get { return ItemId; } }
+		string AccountDomainRecord.AccountId { get { return AccountId; } }
+	}
+}
