@@ -3,47 +3,49 @@ using System.Collections.Generic;
 namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
 	/// <summary>
-	/// Asks whether an action on a path may go on (the shell sets FilePathSource.ConfirmHandler).
+	/// Asks whether an action on a folder's path may go on (the shell sets Folder.ConfirmHandler).
 	/// </summary>
-	public delegate bool ConfirmPathHandler(FilePathSource source);
+	public delegate bool ConfirmPathHandler(Folder source);
 
 	/// <summary>
-	/// Asks whether an action on a batch of paths may go on (the shell sets FilePathBatch.ConfirmHandler).
+	/// Asks whether an action on a batch of folders may go on (the shell sets FilePathBatch.ConfirmHandler).
 	/// </summary>
 	public delegate bool ConfirmBatchHandler(FilePathBatch batch);
 
 	/// <summary>
-	/// The source of a file path: a step of the path under its Parent, up to an ancestor that stands at a
-	/// Location (a root folder of a disk or store); steps below it have no Location of their own.
+	/// A folder is the path source of a folder node (008 names it FilePathSource): the folders of a path lead up
+	/// through their containing folders to the drive's root folder, which stands at a Location (its drive's root
+	/// path); folders below the root have none.
 	/// </summary>
-	public class FilePathSource
+	public partial class Folder
 	{
 		/// <summary>
-		/// Set by the shell (008's VirtualShellManager): asks the user to confirm an action on a path.
+		/// Set by the shell (008's VirtualShellManager): asks the user to confirm an action on a folder's path.
 		/// </summary>
 		public static ConfirmPathHandler ConfirmHandler;
 
 		/// <summary>
-		/// Where the source stands (a root path); null for a step below its ancestor's Location.
+		/// The root path of the folder's drive, for a drive's root folder; null below the root.
 		/// </summary>
-		public string Location { get; set; }
-
-		public FilePathSource Parent { get; set; }
+		public string Location
+		{
+			get { return Drive == null ? null : Drive.RootPath; }
+		}
 	}
 
 	/// <summary>
-	/// Several path sources that one action handles together.
+	/// Several folders that one action handles together.
 	/// </summary>
 	public class FilePathBatch
 	{
-		private readonly List<FilePathSource> sources = new List<FilePathSource>();
+		private readonly List<Folder> sources = new List<Folder>();
 
 		/// <summary>
 		/// Set by the shell (008's VirtualShellManager): asks the user to confirm an action on a batch.
 		/// </summary>
 		public static ConfirmBatchHandler ConfirmHandler;
 
-		public List<FilePathSource> Sources
+		public List<Folder> Sources
 		{
 			get { return sources; }
 		}

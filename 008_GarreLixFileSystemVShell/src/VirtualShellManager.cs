@@ -36,6 +36,8 @@ namespace GarreLix.FileSystem.VShell
     using AccountDomainRef = GarreLix.FileSystem.Data.FileSystemVShellDB.AccountRecord;
     using SecurityStoreRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorage;
     using VolumeEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.DriveEntry;
+    // A folder node's path source is its folder record (Folder: up through its containing folders to the drive's root).
+    using FilePathSource = GarreLix.FileSystem.Data.FileSystemVShellDB.Folder;
     // The file record this file reads a node's record as is the shell model's (Models.FileNode, as VShellNode reads it).
     // A node's data record, which this file's generation calls Record, is the node's Item (VShellNode's Record is
     // now its plug-in record, FileSysNodeRecord): the lines read it as Item.
@@ -281,7 +283,7 @@ namespace GarreLix.FileSystem.VShell
             {
                 RollbackDatabase(subgraph);
             });
-            Data.FileSystemVShellDB.FilePathSource.ConfirmHandler = new Data.FileSystemVShellDB.ConfirmPathHandler(ConfirmPathAction);
+            FilePathSource.ConfirmHandler = new Data.FileSystemVShellDB.ConfirmPathHandler(ConfirmPathAction);
             Data.FileSystemVShellDB.FilePathBatch.ConfirmHandler = new Data.FileSystemVShellDB.ConfirmBatchHandler(ConfirmPathsAction);
         }
 
@@ -291,13 +293,13 @@ namespace GarreLix.FileSystem.VShell
         /// without asking. Calls from other threads are marshalled to the UI thread with a blocking
         /// Invoke. The walk up Parent assumes some ancestor has a Location.
         /// </summary>
-        static bool ConfirmPathAction(Data.FileSystemVShellDB.FilePathSource source)
+        static bool ConfirmPathAction(FilePathSource source)
         {
             if (UIDispatcher.CheckAccess())
             {
                 var original = source;
                 int _sch = 0;
-                while (source.Location == null) { _sch++; source = source.Parent; }
+                while (source.Location == null) { _sch++; source = source.ContainingFolder; }
                 if (_sch < 2 && !SuppressPrompts)
                 {
                     var answer = MessageBox.Show(string.Format(Properties.Resources._294589130, FilePathProvider.Path(original)), Properties.Resources.__1075362157, MessageBoxButton.YesNo);
@@ -316,12 +318,12 @@ namespace GarreLix.FileSystem.VShell
         {
             if (UIDispatcher.CheckAccess())
             {
-                var byDepth = new SortedDictionary<int, Data.FileSystemVShellDB.FilePathSource>();
+                var byDepth = new SortedDictionary<int, FilePathSource>();
                 foreach (var source in batch.Sources)
                 {
                     var current = source;
                     int _sch = 0;
-                    while (current.Location == null) { _sch++; current = current.Parent; }
+                    while (current.Location == null) { _sch++; current = current.ContainingFolder; }
                     if (!byDepth.ContainsKey(_sch))
                         byDepth.Add(_sch, source);
                 }
@@ -923,7 +925,7 @@ namespace GarreLix.FileSystem.VShell
                                 var root = appRoots.Items[0] as Models.VShellNode;
                                 if (info.RelativePath == null || info.RelativePath.Trim() == "")
                                 {
-                                    var rootSep = FilePathProvider.GetSeparator((root.Item as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                    var rootSep = FilePathProvider.GetSeparator((root.Item as FilePathTag).PathSource as FilePathSource);
                                     onResolved(path, root.FullName, rootSep);
                                     pendingPaths.Remove(path);
                                 }
@@ -933,7 +935,7 @@ namespace GarreLix.FileSystem.VShell
                                     {
                                         if (rep.Succeeded)
                                         {
-                                            var sep = FilePathProvider.GetSeparator((rep.last.Item as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                            var sep = FilePathProvider.GetSeparator((rep.last.Item as FilePathTag).PathSource as FilePathSource);
                                             onResolved(path, rep.last.FullName, sep);
                                         }
                                         else if (onFailed != null)
@@ -963,7 +965,7 @@ namespace GarreLix.FileSystem.VShell
                                 var root = specialRoots.Items[0] as Models.VShellNode;
                                 if (info.RelativePath == null || info.RelativePath.Trim() == "")
                                 {
-                                    var rootSep = FilePathProvider.GetSeparator((root.Item as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                    var rootSep = FilePathProvider.GetSeparator((root.Item as FilePathTag).PathSource as FilePathSource);
                                     onResolved(path, root.FullName, rootSep);
                                     pendingPaths.Remove(path);
                                 }
@@ -973,7 +975,7 @@ namespace GarreLix.FileSystem.VShell
                                     {
                                         if (rep.Succeeded)
                                         {
-                                            var sep = FilePathProvider.GetSeparator((rep.last.Item as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                            var sep = FilePathProvider.GetSeparator((rep.last.Item as FilePathTag).PathSource as FilePathSource);
                                             onResolved(path, rep.last.FullName, sep);
                                         }
                                         else if (onFailed != null)
@@ -1017,7 +1019,7 @@ namespace GarreLix.FileSystem.VShell
                                 {
                                     if (info.RelativePath == null || info.RelativePath.Trim() == "")
                                     {
-                                        var rootSep = FilePathProvider.GetSeparator((root.Item as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                        var rootSep = FilePathProvider.GetSeparator((root.Item as FilePathTag).PathSource as FilePathSource);
                                         onResolved(path, root.FullName, rootSep);
                                         pendingPaths.Remove(path);
                                     }
@@ -1027,7 +1029,7 @@ namespace GarreLix.FileSystem.VShell
                                         {
                                             if (rep.Succeeded)
                                             {
-                                                var sep = FilePathProvider.GetSeparator((rep.last.Item as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                                var sep = FilePathProvider.GetSeparator((rep.last.Item as FilePathTag).PathSource as FilePathSource);
                                                 onResolved(path, rep.last.FullName, sep);
                                                 System.Diagnostics.Trace.WriteLine("--> " + (virtualRoots.Items[0] as Models.VShellNode).FullName);
                                             }
@@ -1159,7 +1161,7 @@ namespace GarreLix.FileSystem.VShell
         /// </summary>
         public static void ResolveRelativePath(Models.PathResolveState state, string path, bool matchFiles, Models.PathResolveCallback callback, bool resolveAsync = true)
         {
-            Data.FileSystemVShellDB.FilePathSource source = (state.last.Item as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource;
+            FilePathSource source = (state.last.Item as FilePathTag).PathSource as FilePathSource;
             var ss = FilePathProvider.GetSeparator(source);
             path = path.Trim(ss.ToCharArray());
 
