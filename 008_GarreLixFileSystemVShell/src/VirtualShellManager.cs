@@ -28,8 +28,22 @@ namespace GarreLix.FileSystem.VShell
     using GarreLix.FileSystem.VShell.Indexing;
     using GarreLix.FileSystem.VShell.Properties;
     using GarreLix.FileSystem.VShell.Models.Interfaces;
+    // Records this file names as another generation does (the lines name them by these aliases): the
+    // record the data providers' delegates hand over under each name (010's VarStructureParser.cs).
+    using ComplexPath = GarreLix.FileSystem.Data.FileSystemVShellDB.DataItem;
+    using SecurityItemRef = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityDomain;
+    using SecurityDomainRef = GarreLix.FileSystem.Data.FileSystemVShellDB.DomainRecord;
+    using AccountDomainRef = GarreLix.FileSystem.Data.FileSystemVShellDB.AccountRecord;
+    using SecurityStoreRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorage;
+    using VolumeEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.DriveEntry;
+    // A folder node's path source is its folder record (Folder: up through its containing folders to the drive's root).
+    using FilePathSource = GarreLix.FileSystem.Data.FileSystemVShellDB.Folder;
+    // The file record this file reads a node's record as is the shell model's (Models.FileNode, as VShellNode reads it).
+    // A node's data record, which this file's generation calls Record, is the node's Item (VShellNode's Record is
+    // now its plug-in record, FileSysNodeRecord): the lines read it as Item.
+    using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
 
-    public class VirtualShellManager : FileSystemContextBase
+    public partial class VirtualShellManager : FileSystemContextBase
     {
         private static string initialDirectory;
         /// <summary>
@@ -157,7 +171,7 @@ namespace GarreLix.FileSystem.VShell
                 {
                     Models.VShellNode root = RootFolder.Items[0] as Models.VShellNode;
                     var _pth = new Queue<PathQueryStep>();
-                    _pth.Enqueue(new PathQueryStep(NodeKind.Root, n => ((n.Record as ShellRootData).RootId == DataProviders.DataContext.RootId)));
+                    _pth.Enqueue(new PathQueryStep(NodeKind.Root, n => ((n.Item as ShellRootData).RootId == DataProviders.DataContext.RootId)));
                     var _adx = false;
                     rootNode = root.FindByPath(_pth, ref _adx) as Models.VShellNode;
                 }
@@ -169,7 +183,7 @@ namespace GarreLix.FileSystem.VShell
         {
             get
             {
-                return RootNode.Record as ShellRootData;
+                return RootNode.Item as ShellRootData;
             }
         }
 
@@ -185,7 +199,7 @@ namespace GarreLix.FileSystem.VShell
         {
             get
             {
-                return (RootFolder.Items[0].Record as VolumeRootData).Volumes.Entries;
+                return (RootFolder.Items[0].Item as VolumeRootData).Volumes.Entries;
             }
         }
 
@@ -228,7 +242,7 @@ namespace GarreLix.FileSystem.VShell
         private static bool categoriesLoading = false;
         public static int ItemCount = 0;
 
-        private static Dictionary<Data.FileSystemVShellDB.ComplexPath, bool> pendingPaths = new Dictionary<Data.FileSystemVShellDB.ComplexPath, bool>();
+        private static Dictionary<ComplexPath, bool> pendingPaths = new Dictionary<ComplexPath, bool>();
         private static Dictionary<int, Controls.FileSystemNodeTreeView> activePanels = new Dictionary<int, Controls.FileSystemNodeTreeView>();
         private static Dictionary<int, List<Controls.FileSystemNodeTreeView>> panelsById = new Dictionary<int, List<Controls.FileSystemNodeTreeView>>();
 
@@ -249,7 +263,7 @@ namespace GarreLix.FileSystem.VShell
             });
             FileSystemContextBase.ReloadRootSet = new ReloadRootSetHandler(kind =>
             {
-                View.FileSystemVShellDB.API.ReloadSet(kind);
+                View.FileSystemVShellDB.API.ReloadSet((RootSetKind)kind);
                 if (kind == RootSetKind.Root)
                     ReloadRootSet(true);
             });
@@ -257,7 +271,7 @@ namespace GarreLix.FileSystem.VShell
             {
                 foreach (Models.ShellCategory category in Categories)
                 {
-                    if ((category.Folder.Record as FolderTypeInfo).TypeKey == key)
+                    if ((category.Folder.Item as FolderTypeInfo).TypeKey == key)
                         category.Folder.Reset(force, null, false, null, false);
                 }
             });
@@ -269,7 +283,7 @@ namespace GarreLix.FileSystem.VShell
             {
                 RollbackDatabase(subgraph);
             });
-            Data.FileSystemVShellDB.FilePathSource.ConfirmHandler = new Data.FileSystemVShellDB.ConfirmPathHandler(ConfirmPathAction);
+            FilePathSource.ConfirmHandler = new Data.FileSystemVShellDB.ConfirmPathHandler(ConfirmPathAction);
             Data.FileSystemVShellDB.FilePathBatch.ConfirmHandler = new Data.FileSystemVShellDB.ConfirmBatchHandler(ConfirmPathsAction);
         }
 
@@ -279,13 +293,13 @@ namespace GarreLix.FileSystem.VShell
         /// without asking. Calls from other threads are marshalled to the UI thread with a blocking
         /// Invoke. The walk up Parent assumes some ancestor has a Location.
         /// </summary>
-        static bool ConfirmPathAction(Data.FileSystemVShellDB.FilePathSource source)
+        static bool ConfirmPathAction(FilePathSource source)
         {
             if (UIDispatcher.CheckAccess())
             {
                 var original = source;
                 int _sch = 0;
-                while (source.Location == null) { _sch++; source = source.Parent; }
+                while (source.Location == null) { _sch++; source = source.ContainingFolder; }
                 if (_sch < 2 && !SuppressPrompts)
                 {
                     var answer = MessageBox.Show(string.Format(Properties.Resources._294589130, FilePathProvider.Path(original)), Properties.Resources.__1075362157, MessageBoxButton.YesNo);
@@ -304,12 +318,12 @@ namespace GarreLix.FileSystem.VShell
         {
             if (UIDispatcher.CheckAccess())
             {
-                var byDepth = new SortedDictionary<int, Data.FileSystemVShellDB.FilePathSource>();
+                var byDepth = new SortedDictionary<int, FilePathSource>();
                 foreach (var source in batch.Sources)
                 {
                     var current = source;
                     int _sch = 0;
-                    while (current.Location == null) { _sch++; current = current.Parent; }
+                    while (current.Location == null) { _sch++; current = current.ContainingFolder; }
                     if (!byDepth.ContainsKey(_sch))
                         byDepth.Add(_sch, source);
                 }
@@ -339,12 +353,12 @@ namespace GarreLix.FileSystem.VShell
         /// Locks the tree node of the changed security item when the item is inactive and unlocks
         /// it when active. The node must exist under the primary enabled store.
         /// </summary>
-        private static void OnSecurityDomainChanged(Data.FileSystemVShellDB.SecurityItemRef item)
+        private static void OnSecurityDomainChanged(SecurityItemRef item)
         {
             var _adm = false;
             var _pth = new Queue<PathQueryStep>();
-            _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Record as SecurityStoreRecord).IsEnabled == true && (d.Record as SecurityStoreRecord).IsPrimary)));
-            _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Record as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.SecurityItemState)item).SecurityId), true));
+            _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Item as SecurityStoreRecord).IsEnabled == true && (d.Item as SecurityStoreRecord).IsPrimary)));
+            _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Item as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.SecurityItemState)item).SecurityId), true));
             var node = RootFolder.Items[0].FindByPath(_pth, ref _adm) as Models.VShellNode;
             node.IsLocked = !((Data.FileSystemVShellDB.SecurityItemState)item).IsActive;
         }
@@ -354,7 +368,7 @@ namespace GarreLix.FileSystem.VShell
         /// them in a selection dialog. Domains with no node are left out. selection is set only
         /// when the dialog returns true.
         /// </summary>
-        static System.Nullable<bool> SelectSecurityDomain(List<Data.FileSystemVShellDB.SecurityDomainRef> domains, out string selection)
+        static System.Nullable<bool> SelectSecurityDomain(List<SecurityDomainRef> domains, out string selection)
         {
             selection = null;
             var found = new List<Models.VShellNode>();
@@ -362,11 +376,11 @@ namespace GarreLix.FileSystem.VShell
             {
                 bool _adm = false;
                 var _pth = new Queue<PathQueryStep>();
-                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Record as SecurityStoreRecord).IsEnabled == true && (d.Record as SecurityStoreRecord).IsPrimary)));
-                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Record as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.SecurityDomainRecord)item).SecurityId), true));
+                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Item as SecurityStoreRecord).IsEnabled == true && (d.Item as SecurityStoreRecord).IsPrimary)));
+                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Item as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.SecurityDomainRecord)item).SecurityId), true));
                 _pth.Enqueue(new PathQueryStep(NodeKind.SecurityDomain, d =>
                 {
-                    var record = d.Record as DomainItemRecord;
+                    var record = d.Item as DomainItemRecord;
                     return record.SecurityId == ((Data.FileSystemVShellDB.SecurityDomainRecord)item).SecurityId && record.DomainId == ((Data.FileSystemVShellDB.SecurityDomainRecord)item).DomainId;
                 }));
                 var node = RootFolder.Items[0].FindByPath(_pth, ref _adm) as Models.VShellNode;
@@ -380,7 +394,7 @@ namespace GarreLix.FileSystem.VShell
             return result;
         }
 
-        static Nullable<bool> SelectAccountDomain(List<Data.FileSystemVShellDB.AccountDomainRef> domains, out string selection)
+        static Nullable<bool> SelectAccountDomain(List<AccountDomainRef> domains, out string selection)
         {
             selection = null;
             var found = new List<Models.VShellNode>();
@@ -388,11 +402,11 @@ namespace GarreLix.FileSystem.VShell
             {
                 bool _adm = false;
                 var _pth = new Queue<PathQueryStep>();
-                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Record as SecurityStoreRecord).IsEnabled == true && (d.Record as SecurityStoreRecord).IsPrimary)));
-                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Record as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.AccountDomainRecord)item).SecurityId), true));
+                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Item as SecurityStoreRecord).IsEnabled == true && (d.Item as SecurityStoreRecord).IsPrimary)));
+                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Item as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.AccountDomainRecord)item).SecurityId), true));
                 _pth.Enqueue(new PathQueryStep(NodeKind.AccountDomain, d =>
                 {
-                    var record = d.Record as AccountItemRecord;
+                    var record = d.Item as AccountItemRecord;
                     return record.SecurityId == ((Data.FileSystemVShellDB.AccountDomainRecord)item).SecurityId && record.AccountId == ((Data.FileSystemVShellDB.AccountDomainRecord)item).AccountId;
                 }));
                 var node = RootFolder.Items[0].FindByPath(_pth, ref _adm) as Models.VShellNode;
@@ -433,6 +447,7 @@ namespace GarreLix.FileSystem.VShell
             DataProviders.DataProviderStore.InitializeProviders(DataRoot);
 
             ShellDataRoot.DefaultOperation = new Models.DispatchedOperation();
+            SetUpHub();
 
             View.FileSystemVShellDB.API.SetTextIndexingProvider(TextIndexer);
 
@@ -704,7 +719,7 @@ namespace GarreLix.FileSystem.VShell
                 IsLoaded = true;
                 ItemCount = 0;
 
-                foreach (Models.VShellNode item in DomainFolders.Items.OrderBy(d => (d.Record as OrderedRecord).SortKey))
+                foreach (Models.VShellNode item in DomainFolders.Items.OrderBy(d => (d.Item as OrderedRecord).SortKey))
                 {
                     var _as = item.AllNodes.Where(d => d.Kind == NodeKind.VirtualFolders).SingleOrDefault() as Models.DispatchedOperation;
 
@@ -814,9 +829,9 @@ namespace GarreLix.FileSystem.VShell
 
                     // These TypeKeys pick which categories are exposed through the special, backup
                     // and remote-domain properties.
-                    if ((item.Record as FolderTypeInfo).TypeKey == "Special_Folders") SpecialFolderCategory = category;
-                    else if ((item.Record as FolderTypeInfo).TypeKey == "Backup_Folders") BackupFolderCategory = category;
-                    else if ((item.Record as FolderTypeInfo).TypeKey == "Remote_Domains") RemoteDomainCategory = category;
+                    if ((item.Item as FolderTypeInfo).TypeKey == "Special_Folders") SpecialFolderCategory = category;
+                    else if ((item.Item as FolderTypeInfo).TypeKey == "Backup_Folders") BackupFolderCategory = category;
+                    else if ((item.Item as FolderTypeInfo).TypeKey == "Remote_Domains") RemoteDomainCategory = category;
 
                     if (_i == Categories.Count) Categories.Add(category);
                     _i++;
@@ -877,11 +892,11 @@ namespace GarreLix.FileSystem.VShell
         /// answered. An unparsable KindName leaves no entry, because the entry is added before the
         /// parse. In that case no callback is made.
         /// </summary>
-        public static void ParseComplexPath(Data.FileSystemVShellDB.ComplexPath path, Action<Data.FileSystemVShellDB.ComplexPath, string, string> onResolved, Action<Data.FileSystemVShellDB.ComplexPath> onFailed, bool resolveAsync = true)
+        public static void ParseComplexPath(ComplexPath path, Action<ComplexPath, string, string> onResolved, Action<ComplexPath> onFailed, bool resolveAsync = true)
         {
             if (UIDispatcher.CheckAccess() == false)
             {
-                UIDispatcher.Invoke(new Action<Data.FileSystemVShellDB.ComplexPath, System.Action<Data.FileSystemVShellDB.ComplexPath, string, string>, System.Action<Data.FileSystemVShellDB.ComplexPath>, bool>(ParseComplexPath), path, onResolved, onFailed, resolveAsync);
+                UIDispatcher.Invoke(new Action<ComplexPath, System.Action<ComplexPath, string, string>, System.Action<ComplexPath>, bool>(ParseComplexPath), path, onResolved, onFailed, resolveAsync);
             }
             else
             {
@@ -901,7 +916,7 @@ namespace GarreLix.FileSystem.VShell
                             // expect the category, the item and at least one root to exist.
                             var appFolder = Categories.Where(d => d.Name == "Application_Named_Folders").SingleOrDefault().Folder;
                             var appItems = appFolder.Nodes.Where(x => x.Kind == NodeKind.CategoryItems).SingleOrDefault().Items;
-                            var appNode = appItems.Where(d => (d.Record as NamedItemInfo).AppName == info.RootName).SingleOrDefault() as Models.VShellNode;
+                            var appNode = appItems.Where(d => (d.Item as NamedItemInfo).AppName == info.RootName).SingleOrDefault() as Models.VShellNode;
                             appNode.EnsureLoaded();
 
                             var appRoots = appNode.AllNodes.Where(d => d.Kind == NodeKind.PathRoots).SingleOrDefault() as Models.DispatchedOperation;
@@ -910,7 +925,7 @@ namespace GarreLix.FileSystem.VShell
                                 var root = appRoots.Items[0] as Models.VShellNode;
                                 if (info.RelativePath == null || info.RelativePath.Trim() == "")
                                 {
-                                    var rootSep = FilePathProvider.GetSeparator((root.Record as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                    var rootSep = FilePathProvider.GetSeparator((root.Item as FilePathTag).PathSource as FilePathSource);
                                     onResolved(path, root.FullName, rootSep);
                                     pendingPaths.Remove(path);
                                 }
@@ -920,7 +935,7 @@ namespace GarreLix.FileSystem.VShell
                                     {
                                         if (rep.Succeeded)
                                         {
-                                            var sep = FilePathProvider.GetSeparator((rep.last.Record as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                            var sep = FilePathProvider.GetSeparator((rep.last.Item as FilePathTag).PathSource as FilePathSource);
                                             onResolved(path, rep.last.FullName, sep);
                                         }
                                         else if (onFailed != null)
@@ -941,7 +956,7 @@ namespace GarreLix.FileSystem.VShell
                         case StoreKinds.EntryKind.SpecialFolder:
                             var specialFolder = SpecialFolderCategory.Folder;
                             var specialItems = specialFolder.Nodes.Where(x => x.Kind == NodeKind.CategoryItems).SingleOrDefault().Items;
-                            var specialNode = specialItems.Where(d => (d.Record as NamedItemInfo).AppName == info.RootName).SingleOrDefault() as Models.VShellNode;
+                            var specialNode = specialItems.Where(d => (d.Item as NamedItemInfo).AppName == info.RootName).SingleOrDefault() as Models.VShellNode;
                             specialNode.EnsureLoaded();
 
                             var specialRoots = specialNode.AllNodes.Where(d => d.Kind == NodeKind.PathRoots).SingleOrDefault() as Models.DispatchedOperation;
@@ -950,7 +965,7 @@ namespace GarreLix.FileSystem.VShell
                                 var root = specialRoots.Items[0] as Models.VShellNode;
                                 if (info.RelativePath == null || info.RelativePath.Trim() == "")
                                 {
-                                    var rootSep = FilePathProvider.GetSeparator((root.Record as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                    var rootSep = FilePathProvider.GetSeparator((root.Item as FilePathTag).PathSource as FilePathSource);
                                     onResolved(path, root.FullName, rootSep);
                                     pendingPaths.Remove(path);
                                 }
@@ -960,7 +975,7 @@ namespace GarreLix.FileSystem.VShell
                                     {
                                         if (rep.Succeeded)
                                         {
-                                            var sep = FilePathProvider.GetSeparator((rep.last.Record as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                            var sep = FilePathProvider.GetSeparator((rep.last.Item as FilePathTag).PathSource as FilePathSource);
                                             onResolved(path, rep.last.FullName, sep);
                                         }
                                         else if (onFailed != null)
@@ -979,12 +994,12 @@ namespace GarreLix.FileSystem.VShell
                         case StoreKinds.EntryKind.VirtualFolder:
                             // With no Virtual_Folders category, or no item whose ItemId equals
                             // RootName, this returns without a callback.
-                            if (!Categories.Where(d => (d.Folder.Record as FolderTypeInfo).TypeKey == "Virtual_Folders").Any()) return;
-                            var virtualFolder = Categories.Where(d => (d.Folder.Record as FolderTypeInfo).TypeKey == "Virtual_Folders").SingleOrDefault().Folder;
+                            if (!Categories.Where(d => (d.Folder.Item as FolderTypeInfo).TypeKey == "Virtual_Folders").Any()) return;
+                            var virtualFolder = Categories.Where(d => (d.Folder.Item as FolderTypeInfo).TypeKey == "Virtual_Folders").SingleOrDefault().Folder;
 
                             var virtualSet = virtualFolder.Nodes.Where(x => x.Kind == NodeKind.CategoryItems).SingleOrDefault() as Models.DispatchedOperation;
 
-                            var virtualNode = virtualSet.Items.Where(d => (d.Record as NamedItemInfo).ItemId == info.RootName).SingleOrDefault() as Models.VShellNode;
+                            var virtualNode = virtualSet.Items.Where(d => (d.Item as NamedItemInfo).ItemId == info.RootName).SingleOrDefault() as Models.VShellNode;
                             if (virtualNode == null) return;
                             virtualNode.EnsureLoaded();
 
@@ -998,13 +1013,13 @@ namespace GarreLix.FileSystem.VShell
                                 // nothing is reported.
                                 if (virtualRoots.Items.Count == 1)
                                     root = virtualRoots.Items[0] as Models.VShellNode;
-                                else root = virtualRoots.Items.Where(d => (d.Record as FilePathTag).SourceId == info.SourceId).SingleOrDefault() as Models.VShellNode;
+                                else root = virtualRoots.Items.Where(d => (d.Item as FilePathTag).SourceId == info.SourceId).SingleOrDefault() as Models.VShellNode;
 
                                 if (root != null)
                                 {
                                     if (info.RelativePath == null || info.RelativePath.Trim() == "")
                                     {
-                                        var rootSep = FilePathProvider.GetSeparator((root.Record as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                        var rootSep = FilePathProvider.GetSeparator((root.Item as FilePathTag).PathSource as FilePathSource);
                                         onResolved(path, root.FullName, rootSep);
                                         pendingPaths.Remove(path);
                                     }
@@ -1014,7 +1029,7 @@ namespace GarreLix.FileSystem.VShell
                                         {
                                             if (rep.Succeeded)
                                             {
-                                                var sep = FilePathProvider.GetSeparator((rep.last.Record as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource);
+                                                var sep = FilePathProvider.GetSeparator((rep.last.Item as FilePathTag).PathSource as FilePathSource);
                                                 onResolved(path, rep.last.FullName, sep);
                                                 System.Diagnostics.Trace.WriteLine("--> " + (virtualRoots.Items[0] as Models.VShellNode).FullName);
                                             }
@@ -1049,7 +1064,7 @@ namespace GarreLix.FileSystem.VShell
                                 }
                             }
 
-                            var separator = (disk.Folder.Record as ShellSettings).PathSeparator;
+                            var separator = (disk.Folder.Item as ShellSettings).PathSeparator;
                             var fullPath = info.RootName + (info.RootName.EndsWith(separator) ? "" : separator) + info.RelativePath;
 
                             ResolvePath(fullPath, (rep) =>
@@ -1116,7 +1131,7 @@ namespace GarreLix.FileSystem.VShell
                 segments = DataProviders.DataContext.ResolveVolumePath(path, out drive);
 
                 if (drive != null)
-                    state.Store = DisplayItems.Where(d => ((d.Folder.Record as ShellSettings).DriveId == ((Data.FileSystemVShellDB.DriveRecord)drive).DriveId)).SingleOrDefault();
+                    state.Store = DisplayItems.Where(d => ((d.Folder.Item as ShellSettings).DriveId == ((Data.FileSystemVShellDB.DriveEntry)drive).DriveId)).SingleOrDefault();
 
             }
 
@@ -1146,7 +1161,7 @@ namespace GarreLix.FileSystem.VShell
         /// </summary>
         public static void ResolveRelativePath(Models.PathResolveState state, string path, bool matchFiles, Models.PathResolveCallback callback, bool resolveAsync = true)
         {
-            Data.FileSystemVShellDB.FilePathSource source = (state.last.Record as FilePathTag).PathSource as Data.FileSystemVShellDB.FilePathSource;
+            FilePathSource source = (state.last.Item as FilePathTag).PathSource as FilePathSource;
             var ss = FilePathProvider.GetSeparator(source);
             path = path.Trim(ss.ToCharArray());
 
@@ -1305,7 +1320,7 @@ namespace GarreLix.FileSystem.VShell
                     else if (k.Kind == NodeKind.File)
                     {
 
-                        var fileName = (k.Record as FileNode).BaseName + (((k.Record as FileNode).Extension) == null ? "" : (k.Record as FileNode).Extension);
+                        var fileName = (k.Item as FileNode).BaseName + (((k.Item as FileNode).Extension) == null ? "" : (k.Item as FileNode).Extension);
                         if (fileName.ToLower() == segments[index].ToLower())
                         {
                             _found = true;
@@ -1365,7 +1380,7 @@ namespace GarreLix.FileSystem.VShell
 
                 foreach (var store in stores)
                 {
-                    if ((store.Folder.Record as NamedItemInfo).ItemId == segment)
+                    if ((store.Folder.Item as NamedItemInfo).ItemId == segment)
                     {
                         _found = true;
                         state.Store = store;
@@ -1519,8 +1534,8 @@ namespace GarreLix.FileSystem.VShell
 
                     {
                         for (int _i = 0, _count = Categories.Count; _i < _count; _i++)
-                            if ((Categories[_i].Folder.Record as FolderTypeInfo).TypeKey == "AccessToken_Folders" ||
-                                (Categories[_i].Folder.Record as FolderTypeInfo).TypeKey == "Remote_Domains"
+                            if ((Categories[_i].Folder.Item as FolderTypeInfo).TypeKey == "AccessToken_Folders" ||
+                                (Categories[_i].Folder.Item as FolderTypeInfo).TypeKey == "Remote_Domains"
                                 )
                             {
 
@@ -1595,7 +1610,7 @@ namespace GarreLix.FileSystem.VShell
                                         var category = Categories[i];
                                         category.Folder.EnsureLoaded();
 
-                                        if ((category.Folder.Record as FolderTypeInfo).TypeKey == "AccessToken_Folders")
+                                        if ((category.Folder.Item as FolderTypeInfo).TypeKey == "AccessToken_Folders")
                                         {
                                             category.Folder.EnsureLoaded();
                                             var tokenSet = category.Folder.AllNodes.Where(d => d.Kind == NodeKind.CategoryItems).SingleOrDefault() as Models.DispatchedOperation;
@@ -1681,7 +1696,7 @@ namespace GarreLix.FileSystem.VShell
             {
                 if (Categories == null) return null;
                 return Categories
-                .Where(d => ((d.Folder.Record as FolderTypeInfo).TypeKey == "Virtual_Folders"))
+                .Where(d => ((d.Folder.Item as FolderTypeInfo).TypeKey == "Virtual_Folders"))
                 .Select(d => d.Observers).SingleOrDefault();
             }
         }
@@ -1699,7 +1714,7 @@ namespace GarreLix.FileSystem.VShell
             if (node.Kind == NodeKind.File || node.Kind == NodeKind.FileLink || node.Kind == NodeKind.FileVersion)
             {
 
-                if (string.IsNullOrEmpty((node.Record as FileNode).Extension))
+                if (string.IsNullOrEmpty((node.Item as FileNode).Extension))
                 {
                     if (defaultFileIcon == null)
                     {
@@ -1729,7 +1744,7 @@ namespace GarreLix.FileSystem.VShell
                 else
                 {
                     BitmapSource image = null;
-                    string extension = (node.Record as FileNode).Extension.ToLower();
+                    string extension = (node.Item as FileNode).Extension.ToLower();
                     bool isExecutable = extension == ".exe" || extension == ".dll";
                     string key = isExecutable ? node.FullName.ToLower() : extension;
 
