@@ -14,8 +14,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
     public enum ResultStatus { Undetermined, NoMatch, Matched, Unique, Ambiguous }
 
-    /// <summary>The sets of a folder node: its files and its folders.</summary>
-    public enum ElementKind { FileSet, FolderSet }
+    /// <summary>
+    /// The sets of a folder node: its files and its folders; and the kinds of the shell's node sets
+    /// (a local disk, an FTP site, a group of hosts, the favourites, a folder, a library, a file), as
+    /// 008's node set view and plug-ins control name them. FTP and REALLOCAL are the plug-ins control's
+    /// names for _ftp and _hdd (our choice: a "real local" store is the local disk).
+    /// </summary>
+    public enum ElementKind { FileSet, FolderSet, _hdd, _ftp, _hosts, _favorite, _folder, _library, _file, FTP = _ftp, REALLOCAL = _hdd }
 
     public delegate void TokenAction(ParseToken token);
 

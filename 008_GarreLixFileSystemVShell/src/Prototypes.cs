@@ -1,3 +1,9 @@
+// SelectionChangedHandler's data is the strip's NodePathChangedEventArgs (FileSelectionStrip raises
+// it with one), and VShellNode raises ItemChangedHandler with EventArgs.Empty: the two argument names
+// are those types.
+using FolderChangedEventArgs = GarreLix.FileSystem.VShell.NodePathChangedEventArgs;
+using __980468862 = System.EventArgs;
+
 namespace GarreLix.FileSystem.VShell
 {
     public delegate void RefreshHandler(object sender, _2040886695 e);
@@ -73,3 +79,12 @@ namespace GarreLix.FileSystem.VShell.Parsers
     }
 
 }
+
+// The node tree view's routed-event handlers, which it names in the global namespace: NodeSelected is
+// raised with NodeMoveEventArgs, NodeDropped with NodeSelectionEventArgs. NodeChanged and NodeDeleted
+// have no raiser in the first commit; their data is the node change and the node with its operation
+// (our choice).
+public delegate void NodeSelectedHandler(object sender, GarreLix.FileSystem.VShell.NodeMoveEventArgs e);
+public delegate void NodeDroppedHandler(object sender, GarreLix.FileSystem.VShell.NodeSelectionEventArgs e);
+public delegate void NodeChangedHandler(object sender, GarreLix.FileSystem.VShell.NodeChangeEventArgs e);
+public delegate void NodeDeletedHandler(object sender, GarreLix.FileSystem.VShell.NodeSelectionEventArgs e);
