@@ -10,6 +10,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// yet (the first commit's reader is not in it), so it only holds what was set.
         /// </summary>
         bool _1876169660 { get; set; }
+
+        /// <summary>
+        /// The switch that 008's plug-ins control turns on for its context-expression parser; as
+        /// with _1876169660, nothing in the build reads it, so it only holds what was set.
+        /// </summary>
+        bool _154846000 { get; set; }
     }
 
     public abstract partial class PathSeparatorNode : ITokenContainer
@@ -25,5 +31,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         bool ITokenContainer._1876169660 { get; set; }
+
+        bool ITokenContainer._154846000 { get; set; }
     }
 }

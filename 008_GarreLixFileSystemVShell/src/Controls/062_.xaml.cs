@@ -11,7 +11,7 @@ namespace GarreLix.FileSystem.VShell.Controls
     /// Attached-style flag holder that defaults to false, so anything bound to IsActive sees false
     /// until something sets it.
     /// </summary>
-    public class ToggleState :DependencyObject
+    public partial class ToggleState :DependencyObject
     {
        
 

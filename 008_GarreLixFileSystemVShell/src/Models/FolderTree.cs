@@ -45,7 +45,7 @@ namespace GarreLix.FileSystem.VShell.Models
     /// One set of a folder: its files (FileSet) or its folders (FolderSet), read from the disk by
     /// BeginLoad.
     /// </summary>
-    public class FileNode : TreeItem
+    public partial class FileNode : TreeItem
     {
         private readonly ObservableCollection<TreeItem> entries = new ObservableCollection<TreeItem>();
 
@@ -62,7 +62,7 @@ namespace GarreLix.FileSystem.VShell.Models
             get { return entries; }
         }
 
-        public bool IsLoaded { get; private set; }
+        public bool IsLoaded { get; set; }
 
         /// <summary>
         /// Reads the set's entries, sorted by name, on the calling thread, so the load has completed
@@ -119,7 +119,7 @@ namespace GarreLix.FileSystem.VShell.Models
     }
 
     /// <summary>The name of a folder entry: its base and its suffix (the extension, null when none).</summary>
-    public class NodeRecord
+    public partial class NodeRecord
     {
         public string BaseName { get; set; }
         public string Suffix { get; set; }

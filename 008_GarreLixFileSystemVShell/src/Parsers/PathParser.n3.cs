@@ -1,9 +1,14 @@
+using System;
+using GarreLix.FileSystem.UI.FileSystemVShellDB;
+
 namespace GarreLix.FileSystem.VShell.Parsers
 {
     /// <summary>
     /// The plug-ins control's parser of a context expression: a path of the shell's folder tree read
     /// as VShellTextParser reads one (joined by deriving), with the separator the control gives it
-    /// (_1174380328).
+    /// (_1174380328), over the node set whose plug-in entry it edits (_828799205). A value that the
+    /// expression leaves to be loaded later is asked of __1496696560 (the source describing the value,
+    /// and this filter; the answer is the list of values, or null when there is none).
     /// </summary>
     public partial class PathParser : VShellTextParser
     {
@@ -12,5 +17,9 @@ namespace GarreLix.FileSystem.VShell.Parsers
             get { return _337662738; }
             set { _337662738 = value; }
         }
+
+        public Models.FileNode _828799205 { get; set; }
+
+        public Func<object, FilterResult, object> __1496696560 { get; set; }
     }
 }
