@@ -58,8 +58,18 @@ namespace GarreLix.FileSystem.VShell.Models
         /// <summary>Whether the set is the one its view shows.</summary>
         public bool IsActive { get; set; }
 
-        /// <summary>The view that shows the set.</summary>
-        public FrameworkElement HostView { get; set; }
+        /// <summary>
+        /// The view that shows the set. Kept as an object, so that FileNode names no
+        /// PresentationFramework type in its fields and loads where WPF does not (the path parser's
+        /// tests under Mono).
+        /// </summary>
+        public FrameworkElement HostView
+        {
+            get { return hostView as FrameworkElement; }
+            set { hostView = value; }
+        }
+
+        private object hostView = null;
 
         /// <summary>Run after the set's entries were read again (BeginLoad, BeginRefresh).</summary>
         public Action ItemsChanged { get; set; }
