@@ -38,7 +38,12 @@ namespace GarreLix.FileSystem.VShell.Plugins
  }
 
  [Serializable]
- public enum OptionDeferredLoadType { None, Server, Client, Service }
+ /// <summary>
+ /// How a context parameter's values are had. NONE is None under the plug-ins control's name; List
+ /// (a list of values) and Delimiter (values the plug-in's script host gives and takes by key) are the
+ /// kinds the control loads (our choice of place: after the first ones, whose numbers stay).
+ /// </summary>
+ public enum OptionDeferredLoadType { None, Server, Client, Service, List, Delimiter, NONE = None }
 
  [Serializable]
  public class ValuesInfo

@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.VShell.Models
     /// A node of the shell's folder tree over the disk, the model of the PluginPaths generation (the
     /// file selection strip, the path line editor and VShellTextParser walk it): a folder, or an
     /// entry of a folder's set. An entry's Kind is the set it belongs to and its Data tells its name
-    /// (PathContext for a file, NodeRecord for a folder). A dependency object, as the strip's
+    /// (005's PathContext for a file, NodeRecord for a folder). A dependency object, as the strip's
     /// selection events carry it as their element.
     /// </summary>
     public partial class TreeItem : DependencyObject
@@ -110,12 +110,6 @@ namespace GarreLix.FileSystem.VShell.Models
         public string Name { get; set; }
         public ObservableCollection<TreeItem> Items { get; private set; }
         public TreeItem Header { get; private set; }
-    }
-
-    /// <summary>The name of a file entry.</summary>
-    public class PathContext
-    {
-        public string Path { get; set; }
     }
 
     /// <summary>The name of a folder entry: its base and its suffix (the extension, null when none).</summary>

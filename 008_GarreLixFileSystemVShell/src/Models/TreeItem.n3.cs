@@ -17,5 +17,11 @@ namespace GarreLix.FileSystem.VShell.Models
             get { return (bool)GetValue(IsSelectedProperty); }
             set { SetValue(IsSelectedProperty, value); }
         }
+
+        /// <summary>The item's path as the plug-ins control reads it (a path context of its full name).</summary>
+        public object __1583061360
+        {
+            get { return new GarreLix.FileSystem.UI.FileSystemVShellDB.PathContext { Path = FullName }; }
+        }
     }
 }

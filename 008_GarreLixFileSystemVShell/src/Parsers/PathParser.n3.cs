@@ -21,5 +21,14 @@ namespace GarreLix.FileSystem.VShell.Parsers
         public Models.FileNode _828799205 { get; set; }
 
         public Func<object, FilterResult, object> __1496696560 { get; set; }
+
+        /// <summary>The context parameter whose value is being read (its key, _1966518363).</summary>
+        public ParameterKey __1411830145 { get; set; }
+
+        /// <summary>The key of a context parameter, as the expression names it before the separator.</summary>
+        public class ParameterKey
+        {
+            public string _1966518363 { get; set; }
+        }
     }
 }
