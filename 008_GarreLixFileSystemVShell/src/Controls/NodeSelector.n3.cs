@@ -18,18 +18,6 @@ namespace GarreLix.FileSystem.VShell.Controls
     }
 
     /// <summary>
-    /// The node list view's name for the same list (its select-item command reads the node added to
-    /// it through Args); joined by deriving (our choice).
-    /// </summary>
-    public class SelectionSource : NodeSelector
-    {
-        public SelectionChangedEventArgs Args
-        {
-            get { return SelectionArgs; }
-        }
-    }
-
-    /// <summary>
     /// The box that chooses the value of a view option (its DataContext, a FilterOption): the node
     /// set view's option-value command writes the chosen value (SelectedValue) to the option.
     /// </summary>
