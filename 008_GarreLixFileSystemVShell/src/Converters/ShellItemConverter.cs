@@ -2,6 +2,8 @@ using System;
 using System.Windows.Data;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell.Models;
+// FileNode is the folder tree's set here (ImageFileRecord is one), not 005's sort node.
+using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
 
 namespace GarreLix.FileSystem.VShell.Converters
 {

@@ -1,0 +1,43 @@
+using System.Collections.ObjectModel;
+using GarreLix.FileSystem.UI.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.VShell.Models
+{
+    /// <summary>
+    /// The record of a route node (the node's Data): the set of its image files, whose Items the
+    /// shell item converter shows once the repository the record belongs to (Owner) has loaded. A set
+    /// of files of the folder tree (joined by deriving from FileNode; our choice).
+    /// </summary>
+    public class ImageFileRecord : FileNode
+    {
+        public ImageFileRecord(TreeItem folder)
+            : base(folder, ElementKind.FileSet)
+        {
+        }
+
+        public ObservableCollection<TreeItem> Items
+        {
+            get { return Entries; }
+        }
+    }
+
+    public partial class FileNode
+    {
+        /// <summary>
+        /// The repository the set's records are read from (the shell item converter loads it before
+        /// it reads the set's items); null when the set is read from the disk alone.
+        /// </summary>
+        public object Owner { get; set; }
+    }
+}
+
+namespace GarreLix.FileSystem.Data.FileSystemVShellDB
+{
+    /// <summary>
+    /// The repository of a shell's records, as the shell item converter loads it: a folder note
+    /// whose LoadAction reads the records once (FolderNote2.EnsureLoaded), joined by deriving.
+    /// </summary>
+    public class ShellRepository : FolderNote2
+    {
+    }
+}
