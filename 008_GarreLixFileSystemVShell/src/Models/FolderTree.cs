@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.VShell.Models
     /// A node of the shell's folder tree over the disk, the model of the PluginPaths generation (the
     /// file selection strip, the path line editor and VShellTextParser walk it): a folder, or an
     /// entry of a folder's set. An entry's Kind is the set it belongs to and its Data tells its name
-    /// (PathContext for a file, NodeRecord for a folder). A dependency object, as the strip's
+    /// (005's PathContext for a file, NodeRecord for a folder). A dependency object, as the strip's
     /// selection events carry it as their element.
     /// </summary>
     public partial class TreeItem : DependencyObject
@@ -45,7 +45,7 @@ namespace GarreLix.FileSystem.VShell.Models
     /// One set of a folder: its files (FileSet) or its folders (FolderSet), read from the disk by
     /// BeginLoad.
     /// </summary>
-    public class FileNode : TreeItem
+    public partial class FileNode : TreeItem
     {
         private readonly ObservableCollection<TreeItem> entries = new ObservableCollection<TreeItem>();
 
@@ -62,7 +62,7 @@ namespace GarreLix.FileSystem.VShell.Models
             get { return entries; }
         }
 
-        public bool IsLoaded { get; private set; }
+        public bool IsLoaded { get; set; }
 
         /// <summary>
         /// Reads the set's entries, sorted by name, on the calling thread, so the load has completed
@@ -112,14 +112,8 @@ namespace GarreLix.FileSystem.VShell.Models
         public TreeItem Header { get; private set; }
     }
 
-    /// <summary>The name of a file entry.</summary>
-    public class PathContext
-    {
-        public string Path { get; set; }
-    }
-
     /// <summary>The name of a folder entry: its base and its suffix (the extension, null when none).</summary>
-    public class NodeRecord
+    public partial class NodeRecord
     {
         public string BaseName { get; set; }
         public string Suffix { get; set; }
