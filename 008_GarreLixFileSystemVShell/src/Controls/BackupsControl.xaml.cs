@@ -9,16 +9,11 @@
 // </auto-generated>
 //------------------------------------------------------------------------------
 
-using GarreLix.FileSystem.Plugin;
-using GarreLix.FileSystem.Presentation.Windows.Controls;
 using GarreLix.FileSystem.UI;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell.Adorners;
-using GarreLix.FileSystem.VShell.Common;
 using GarreLix.FileSystem.VShell.Dialogs;
 using GarreLix.FileSystem.VShell.Models;
-using GarreLix.FileSystem.VShell.Operations;
-using GarreLix.FileSystem.VShell.ViewModels;
 using GarreLix.UIControls;
 using System;
 using System.Collections.Generic;

@@ -19,6 +19,9 @@ using GarreLix.FileSystem.VShell.Dialogs;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell.Models;
+// The data source's record is the data-processing application record (DataProcApplication: name, path,
+// extension set).  Our choice: no record of the data layer has the name.
+using AppDataRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.DataProcApplication;
 
 namespace GarreLix.FileSystem.VShell.Controls
 {

@@ -9,11 +9,8 @@
 // </auto-generated>
 //------------------------------------------------------------------------------
 
-using GarreLix.FileSystem.Plugin;
 using GarreLix.FileSystem.UI;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
-using GarreLix.FileSystem.UI.LuceneIntegration;
-using GarreLix.FileSystem.VShell.Common;
 using GarreLix.FileSystem.VShell.Controls;
 using GarreLix.FileSystem.VShell.Models;
 using System;

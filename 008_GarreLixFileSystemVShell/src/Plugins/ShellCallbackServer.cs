@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel.Composition;
-using CommonControls;
 using System.Windows;
 using System.Reflection;
 using System.Runtime.Remoting.Channels;
