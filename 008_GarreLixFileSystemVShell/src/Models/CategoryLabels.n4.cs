@@ -4,9 +4,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Threading;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
-using GarreLix.FileSystem.VShell.Models;
 
-namespace GarreLix.FileSystem.VShell.Dialogs
+namespace GarreLix.FileSystem.VShell.Models
 {
     /// <summary>
     /// The view model of one security store entry while SecurityStorageSettingsDialog edits it: its kind,
@@ -17,6 +16,9 @@ namespace GarreLix.FileSystem.VShell.Dialogs
     /// </summary>
     public class CategoryLabels : INotifyPropertyChanged
     {
+        /// <summary>The store entry kinds offered for choice, with their texts (filled when the shell loads).</summary>
+        public static ObservableCollection<CategoryLabel> Labels { get; set; }
+
         private StoreKinds.EntryKind entryKind;
         private string title;
         private string name;
@@ -217,6 +219,28 @@ namespace GarreLix.FileSystem.VShell.Dialogs
                 operation.BeginLoad(Dispatcher.CurrentDispatcher, result => done());
             else
                 done();
+        }
+    }
+
+    /// <summary>
+    /// One store entry kind as offered for choice: the kind's name (StoreKinds.EntryKind) and its text.
+    /// </summary>
+    public class CategoryLabel
+    {
+        public CategoryLabel(string entryKind, string text)
+        {
+            EntryKind = entryKind;
+            Text = text;
+        }
+
+        /// <summary>The name of the kind (parsed back as a StoreKinds.EntryKind).</summary>
+        public string EntryKind { get; private set; }
+
+        public string Text { get; private set; }
+
+        public override string ToString()
+        {
+            return Text;
         }
     }
 }
