@@ -19,9 +19,11 @@ using GarreLix.FileSystem.VShell.Dialogs;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell.Models;
-// The data source's record is the data-processing application record (DataProcApplication: name, path,
-// extension set).  Our choice: no record of the data layer has the name.
-using AppDataRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.DataProcApplication;
+// The data source's record is the application file looked up with the applications registered for it
+// (LookupResult), a registration's record the application entry (AppEntry): the records RegistryDataStore's
+// registration members (DataProviderStore.RegisterApplication, SetApplicationExtensions) take.
+using AppDataRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.LookupResult;
+using DataSourceRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry;
 
 namespace GarreLix.FileSystem.VShell.Controls
 {
