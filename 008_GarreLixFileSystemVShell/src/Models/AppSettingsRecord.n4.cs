@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.VShell.Models
         /// <summary>The registration's record.</summary>
         public object MyObject { get; private set; }
 
-        /// <summary>The record's three extension sets, joined by '|' (empty when the record has none).</summary>
+        /// <summary>The record's three extension sets, joined by '|' (three empty sets when the record has none).</summary>
         public string Extentions
         {
             get
