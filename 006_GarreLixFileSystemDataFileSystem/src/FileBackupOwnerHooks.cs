@@ -33,7 +33,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public virtual void OnOwnerFileBackupsAssigning ( FileBackupStore2 entity , ref EntitySet<FileBackup> entities , List<FileBackup> changes, ref HandlingResult result ) {}
 	}
 
-	public abstract class StoreRecordBase : TableRecord {
+	public abstract partial class StoreRecordBase : TableRecord {
 
 		public abstract override event PropertyChangingEventHandler PropertyChanging;
 

@@ -24,6 +24,8 @@ using GarreLix.FileSystem.VShell.Models;
 // registration members (DataProviderStore.RegisterApplication, SetApplicationExtensions) take.
 using AppDataRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.LookupResult;
 using DataSourceRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry;
+// The accessor (FileSystemContextBase.CurrAccessor) is a DomainEntity record.
+using AccessorRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.DomainEntity;
 
 namespace GarreLix.FileSystem.VShell.Controls
 {
