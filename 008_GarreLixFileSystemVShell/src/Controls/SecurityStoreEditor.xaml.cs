@@ -6,6 +6,7 @@ using System.Windows.Media.Animation;
 using GarreLix.FileSystem.VShell.Models;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell.Dialogs;
+using SecurityStoreRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorage;
 
 namespace GarreLix.FileSystem.VShell.Controls
 {

@@ -12,6 +12,7 @@ using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell.Models;
 using GarreLix.FileSystem.VShell.Controls;
 using GarreLix.FileSystem.VShell.DataProviders;
+using SecurityStoreRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorage;
 
 
 namespace GarreLix.FileSystem.VShell.Dialogs

@@ -229,11 +229,15 @@ namespace GarreLix.FileSystem.VShell.Models
     {
         public CategoryLabel(string entryKind, string text)
         {
-            EntryKind = entryKind;
+            StoreKinds.EntryKind kind;
+            EntryKind = System.Enum.TryParse(entryKind, out kind) ? StoreKinds.SettingsKindOf(kind).ToString() : entryKind;
             Text = text;
         }
 
-        /// <summary>The name of the kind (parsed back as a StoreKinds.EntryKind).</summary>
+        /// <summary>
+        /// The name of the kind as the settings dialog parses it back (a StoreKinds.EntryKind of the dialog's
+        /// names: the hub's kinds are handed on under those).
+        /// </summary>
         public string EntryKind { get; private set; }
 
         public string Text { get; private set; }

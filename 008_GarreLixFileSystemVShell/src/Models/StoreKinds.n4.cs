@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SecurityStoreRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorage;
 
 namespace GarreLix.FileSystem.VShell.Models
 {
@@ -18,24 +19,40 @@ namespace GarreLix.FileSystem.VShell.Models
         public IList<SecurityStoreRecord> Entries { get; set; }
 
         /// <summary>
-        /// Two generations name the same five kinds: the shell's hub and its labels (ApplicationFolder,
-        /// SpecialFolder, VirtualFolder, DiskPath, Unassigned), the settings dialog and the store editor
-        /// (Application_Named_Folders ...). The names are joined by value, in the order both lists give them,
-        /// so a kind parsed under either name is the same kind (our choice: the code pairs them nowhere).
-        /// The numbers follow 005's EntryKind of the store entry columns (AppEntries 1 ... ServiceProviders 5).
+        /// The kinds of a security store entry. Two generations name the same five kinds: the shell's hub and
+        /// its labels (ApplicationFolder, SpecialFolder, VirtualFolder, DiskPath, Unassigned), the settings
+        /// dialog, the store editor and the records (Application_Named_Folders ...); CategoryLabel hands the
+        /// hub's kinds to the dialog under the dialog's names (SettingsKindOf).
         /// </summary>
-        public enum EntryKind : int
+        public enum EntryKind
         {
-            ApplicationFolder = 1,
-            SpecialFolder = 2,
-            VirtualFolder = 3,
-            DiskPath = 4,
-            Unassigned = 5,
-            Application_Named_Folders = ApplicationFolder,
-            Application_Systemic_Folders = SpecialFolder,
-            Custom_Folder_Storage = VirtualFolder,
-            Full_Path_Folder_Storage = DiskPath,
-            Protected_Folder_Storage = Unassigned
+            ApplicationFolder,
+            SpecialFolder,
+            VirtualFolder,
+            DiskPath,
+            Unassigned,
+            Application_Named_Folders,
+            Application_Systemic_Folders,
+            Custom_Folder_Storage,
+            Full_Path_Folder_Storage,
+            Protected_Folder_Storage
+        }
+
+        /// <summary>
+        /// The settings dialog's name of a kind: the hub's five kinds pair with the dialog's five in the order
+        /// both lists give them (our choice: the code pairs them nowhere); the dialog's own kinds stay.
+        /// </summary>
+        public static EntryKind SettingsKindOf(EntryKind kind)
+        {
+            switch (kind)
+            {
+                case EntryKind.ApplicationFolder: return EntryKind.Application_Named_Folders;
+                case EntryKind.SpecialFolder: return EntryKind.Application_Systemic_Folders;
+                case EntryKind.VirtualFolder: return EntryKind.Custom_Folder_Storage;
+                case EntryKind.DiskPath: return EntryKind.Full_Path_Folder_Storage;
+                case EntryKind.Unassigned: return EntryKind.Protected_Folder_Storage;
+                default: return kind;
+            }
         }
     }
 }
