@@ -13,6 +13,8 @@ using GarreLix.FileSystem.VShell.Models;
 using GarreLix.FileSystem.VShell.Controls;
 using GarreLix.FileSystem.VShell.DataProviders;
 using SecurityStoreRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorage;
+// The shell's store model (the data layer has a record of the name too).
+using BackupStore = GarreLix.FileSystem.VShell.Models.BackupStore;
 
 
 namespace GarreLix.FileSystem.VShell.Dialogs
