@@ -37,7 +37,7 @@ namespace GarreLix.Assemblies
    }
 
    [Serializable]
-   public class PluginDescriptor
+   public partial class PluginDescriptor
    {
       public string ID;
       public string TypeName { get { return this.type_name; } set { this.type_name = value; } }

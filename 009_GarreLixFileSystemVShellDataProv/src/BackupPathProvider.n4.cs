@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
-using GarreLix.FileSystem.VShell.Models;
 
 namespace GarreLix.FileSystem.VShell.DataProviders
 {

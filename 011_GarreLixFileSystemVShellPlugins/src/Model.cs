@@ -73,7 +73,11 @@ namespace GarreLix.FileSystem.VShell.Plugins
  public enum PipelineStatus { Unknown, New, Inprogress, Completed, Exception }
 
  [Serializable]
- public enum QueryValueType { BackupVersion }
+ /// <summary>
+ /// What a plug-in asks the shell for. Version is BackupVersion under the name the shell's callback server
+ /// answers it by (one value).
+ /// </summary>
+ public enum QueryValueType { BackupVersion, Version = BackupVersion }
 
  /// <summary>
  /// A new record starts with Status New, empty OutputMaps and Logs, and IsReturnOut false. The

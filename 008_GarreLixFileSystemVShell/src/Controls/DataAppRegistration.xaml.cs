@@ -26,6 +26,8 @@ using AppDataRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.LookupResult;
 using DataSourceRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry;
 // The accessor (FileSystemContextBase.CurrAccessor) is a DomainEntity record.
 using AccessorRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.DomainEntity;
+// The node tag (Models), where the data layer has a record of the name too.
+using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
 
 namespace GarreLix.FileSystem.VShell.Controls
 {
@@ -61,7 +63,7 @@ namespace GarreLix.FileSystem.VShell.Controls
                     return true;
                 else if (!(Environment.OSVersion.Version.Major > 5))
                     return false;
-                else if (!FileSystemContextBase.CurrAccessor.IsElevated && FileSystemContextBase.CurrAccessor.IsAdministrator)
+                else if (FileSystemContextBase.CurrAccessor.IsElevated != true && FileSystemContextBase.CurrAccessor.IsAdministrator == true)
                 {
                     __NeedsElevation = true;
                     return true;

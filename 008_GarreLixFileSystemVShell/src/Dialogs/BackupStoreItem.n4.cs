@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using GarreLix.FileSystem.VShell.Models;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.VShell.Dialogs
 {

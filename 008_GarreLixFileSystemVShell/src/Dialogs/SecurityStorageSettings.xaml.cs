@@ -15,6 +15,10 @@ using GarreLix.FileSystem.VShell.DataProviders;
 using SecurityStoreRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorage;
 // The shell's store model (the data layer has a record of the name too).
 using BackupStore = GarreLix.FileSystem.VShell.Models.BackupStore;
+using GarreLix.FileSystem.VShell.Models.Interfaces;
+// The shell's node tags and set pages (Models), where the data layer has records of the names too.
+using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
+using FolderEntry = GarreLix.FileSystem.VShell.Models.FolderEntry;
 
 
 namespace GarreLix.FileSystem.VShell.Dialogs
