@@ -19,6 +19,15 @@ using GarreLix.FileSystem.VShell.Dialogs;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell.Models;
+// The data source's record is the application file looked up with the applications registered for it
+// (LookupResult), a registration's record the application entry (AppEntry): the records RegistryDataStore's
+// registration members (DataProviderStore.RegisterApplication, SetApplicationExtensions) take.
+using AppDataRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.LookupResult;
+using DataSourceRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry;
+// The accessor (FileSystemContextBase.CurrAccessor) is a DomainEntity record.
+using AccessorRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.DomainEntity;
+// The node tag (Models), where the data layer has a record of the name too.
+using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
 
 namespace GarreLix.FileSystem.VShell.Controls
 {
@@ -54,7 +63,7 @@ namespace GarreLix.FileSystem.VShell.Controls
                     return true;
                 else if (!(Environment.OSVersion.Version.Major > 5))
                     return false;
-                else if (!FileSystemContextBase.CurrAccessor.IsElevated && FileSystemContextBase.CurrAccessor.IsAdministrator)
+                else if (FileSystemContextBase.CurrAccessor.IsElevated != true && FileSystemContextBase.CurrAccessor.IsAdministrator == true)
                 {
                     __NeedsElevation = true;
                     return true;
