@@ -5,8 +5,8 @@ using GarreLix.FileSystem.Data;
 
 namespace GarreLix.FileSystem.View.FileSystemVShellDB
 {
-    // API's filter dialog, moved here whole from API.cs: it opens FilterEditor (__1571139210), which does not
-    // build yet, and names each entity kind's two record generations (Data.FileSystemVShellDB._1185499956 ...).
+    // API's filter dialog, moved here whole from API.cs: it opens FilterEditor (as __1571139210, see
+    // __1571139210.n5.cs) over one of each entity kind's two record generations (EditFilterRecords.n5.cs).
     public static partial class API
     {
         /// <summary>

@@ -1,12 +1,11 @@
-using System;
-
 namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
 	// The two record generations of each entity kind that API.EditFilter hands its filter dialog (the record type the
 	// dialog builds its expression tree over), chosen by the hub's switch _1979174488.__1809079725: with the switch on,
 	// the kind's mapped LINQ to SQL record (the type its filter root's grammar is over); with it off, the kind's other
-	// generation, the data-contract record of the same table (006 pairs the two),
-	// whose members carry the same names, so the dialog reads them by name (FilterExpression.GetExpressionTree).
+	// generation, the data-contract record of the same table (006 pairs the two), whose members mostly carry the
+	// same names: the dialog's output reads them by name (FilterExpression.GetExpressionTree), and fails for a field
+	// that generation lacks or types otherwise (e.g. FileId of most file records).
 	// Each joins its record by deriving from it and adds nothing; none is mapped, so the data context never sees them.
 	// Our choice: the switch's "on" is the mapped generation; where a kind has one generation only (filenode,
 	// filevectorgraphic) both names derive from it.
