@@ -135,6 +135,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		Library = 99,
 		StorageLogs = 100,
 		Domains = 101,
+		// The kinds the data providers' views name (009 DataProviderStore.Views.cs, as EntityKind): a view's set
+		// kind and member kind, and the kind of an annotated entity. Folder, FileNote and FolderNote are the kinds
+		// 007's GetEntityKindStr names "folder", "filenote" and "foldernote"; Files is the kind of the folder's
+		// "Files" table (FileSystemViewModel's table list, on base kind filenode); the others, which no list
+		// names, each a number of its own after Domains (our choice).
+		Folder = 46,
+		FileNote = 40,
+		FolderNote = 52,
+		Files = 74,
+		NestedFiles = 102,
+		VirtualFolder = 103,
+		VirtualFolderFiles = 104,
+		VirtualFolderMembers = 105,
+		Note = 106,
+		VirtualFolderNote = 107,
 	}
 	/// <summary>
 	/// A source of pages. IsLoaded has a setter, so callers can change it independently of

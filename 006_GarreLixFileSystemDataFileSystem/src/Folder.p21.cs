@@ -66,6 +66,19 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 		}
 
+		private EntitySet<ChangeSourceContext> allFiles = new EntitySet<ChangeSourceContext>();
+
+		/// <summary>
+		/// The files of the folder and of the folders below it that a view of its nested files shows; the
+		/// data providers' folder watchers (009) add the files created below the folder. Our choice: no
+		/// provider lists it from the disk (the first commit has no nested-files load), so it holds what the
+		/// watchers add.
+		/// </summary>
+		public EntitySet<ChangeSourceContext> AllFiles
+		{
+			get { return allFiles; }
+		}
+
 		string EntryDetails.Name { get { return Checksum; } set { Checksum = value; } }
 		bool? EntryDetails.Exists { get { return IsFolder; } set { IsFolder = value ?? false; } }
 		bool? EntryDetails.IsArchive { get { return IsArchived; } set { IsArchived = value; } }

@@ -6,7 +6,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// </summary>
 	public abstract partial class RecordBase
 	{
-		private ChangeKind change;
 		private bool isPinned;
 		private bool isDeferred;
 		private bool isUpdating;
@@ -36,13 +35,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool _1103362735Flag;
 		private bool _766678623Flag;
 
-		/// <summary>
-		/// Set by FileSystemVShellDataContext.SubmitChanges to Added, Modified or Deleted for each record it
-		/// writes, before the insert, update and delete events carry the record; the views read it under each of
-		/// the names that follow.
-		/// </summary>
-		public ChangeKind Change { get { return change; } set { change = value; } }
-
+		// Change is ChangeSender's (ChangeSender.h21.cs): the data providers' records set it too; the views
+		// read it under each of the names that follow.
 		public ChangeKind ChangeType { get { return Change; } set { Change = value; } }
 
 		public ChangeKind ChangeState { get { return Change; } set { Change = value; } }

@@ -8,6 +8,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     using System;
     using System.Collections.Generic;
     using GarreLix.FileSystem.UI.FileSystemVShellDB;
+    using FolderGroup = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderGroup;
 
     public partial class DataContext
     {

@@ -17,13 +17,16 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell.DataProviders.Properties;
 using Microsoft.Win32;
 using ViewApi = GarreLix.FileSystem.View.FileSystemVShellDB.API;
+using EntityKind = GarreLix.FileSystem.UI.FileSystemVShellDB.__259562463;
 
 namespace GarreLix.FileSystem.VShell.DataProviders
 {
     /// <summary>
     /// The parts of DataProviderStore that work on the shell's views: filter histories, annotations
     /// of a view's entity and the folder watchers that feed the views' sets (moved whole from
-    /// DataProviderStore.cs). They wait for 005's EntitySet/EntityKind/FolderNode and 007's API.
+    /// DataProviderStore.cs). The views' sets and nodes (EntitySet, FolderNode, VirtualFolderNode) and the
+    /// saved filters (VShellNodeHolder) are in EntitySet.h21.cs; EntityKind is the entity kind of 005 and
+    /// 007's API (__259562463).
     /// </summary>
     public static partial class DataProviderStore
     {
@@ -788,7 +791,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             FileSystemInfo info = new FileInfo(e.FullPath);
             ContentWatcher watcher = sender as ContentWatcher;
             FileEntryDataProvider provider = new FileEntryDataProvider();
-            string fileName = e.FullPath.Substring(e.FullPath.LastIndexOf('\\') + 1);
+            string fileName = e.FullPath.Substring(e.FullPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             // The extension includes the dot and is taken only when the file name itself has one.
             // For example, "photo.JPG" gives ".JPG", while "C:\a.b\readme" gives null because the
             // dot is in a folder name.
@@ -842,11 +845,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             try
             {
                 Dictionary<string, FileEntryDataProvider.FileIdRecord> records = new Dictionary<string, FileEntryDataProvider.FileIdRecord>();
-                string epath = info.FullName.Substring(0, info.FullName.LastIndexOf('\\'));
+                // The watcher gives the platform's paths ("\" on Windows); our choice: split them at the
+                // platform's separator, so that the handlers also find the folder under Mono.
+                string epath = info.FullName.Substring(0, info.FullName.LastIndexOf(Path.DirectorySeparatorChar));
                 // Store folder paths are compared lowercased with trailing backslashes trimmed,
                 // against the file's directory lowercased. Example: a store path "D:\Music\"
                 // matches a file in "d:\music".
-                Folder folder = FileSystemVShellDataContext.EntryStore.Folders.Where(d => VirtualFolderExtensions.Path(d).ToLower().TrimEnd('\\') == epath.ToLower()).SingleOrDefault();
+                // The disk folders are the entry store's fileRecords (Folders holds the folder records).
+                Folder folder = FileSystemVShellDataContext.EntryStore.fileRecords.Where(d => VirtualFolderExtensions.Path(d).ToLower().TrimEnd('\\') == epath.ToLower()).SingleOrDefault();
                 bool isBackup = VirtualFolderExtensions.RunLocked(folder, null, false);
                 bool isTracked;
                 // The tracking file is read and written under DataContext.SyncRoot, so two workers
@@ -924,7 +930,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             ContentWatcher watcher = sender as ContentWatcher;
             FileEntryDataProvider provider = new FileEntryDataProvider();
             string lowerPath = e.FullPath.ToLower();
-            string fileName = e.FullPath.Substring(e.FullPath.LastIndexOf('\\') + 1);
+            string fileName = e.FullPath.Substring(e.FullPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             string extension = fileName.LastIndexOf('.') == -1 ? null : e.FullPath.Substring(e.FullPath.LastIndexOf('.'));
             string contentType = LookupContentType(extension);
             List<ChangeSourceContext> entries = FileSystemVShellDataContext.EntryStore.Files.Where(d => ItemPathExtensions.Path(d).ToLower() == lowerPath).ToList();
@@ -954,7 +960,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             ContentWatcher watcher = sender as ContentWatcher;
             FileEntryDataProvider provider = new FileEntryDataProvider();
             string lowerPath = e.FullPath.ToLower();
-            string fileName = e.FullPath.Substring(e.FullPath.LastIndexOf('\\') + 1);
+            string fileName = e.FullPath.Substring(e.FullPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             string extension = fileName.LastIndexOf('.') == -1 ? null : e.FullPath.Substring(e.FullPath.LastIndexOf('.'));
             string contentType = LookupContentType(extension);
             List<ChangeSourceContext> entries = FileSystemVShellDataContext.EntryStore.Files.Where(d => ItemPathExtensions.Path(d).ToLower() == lowerPath).ToList();

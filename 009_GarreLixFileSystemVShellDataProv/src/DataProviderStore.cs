@@ -16,6 +16,7 @@ using GarreLix.Resources.Encoders;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell.DataProviders.Properties;
 using Microsoft.Win32;
+using FolderGroup = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderGroup;
 
 namespace GarreLix.FileSystem.VShell.DataProviders
 {

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
+using EntityKind = GarreLix.FileSystem.UI.FileSystemVShellDB.__259562463;
 
 namespace GarreLix.FileSystem.VShell.DataProviders
 {
@@ -120,6 +121,52 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				return entry;
 			existing.IsTracked = isTracked;
 			return existing;
+		}
+
+		/// <summary>
+		/// The entity kind of a file, as the folder watchers match it against a view's member kind and
+		/// its specializations (007's API.GetSpecializations): by the major type of its content type
+		/// (the registry's "Content Type" of its extension), image, audio or video, and a plain file
+		/// node otherwise (also when the extension has no content type, as under Mono). Our choice: the
+		/// first commit gives no table for it; these are the kinds 007 names "fileimage",
+		/// "fileaudiostream", "filevideostream" and "filenode".
+		/// </summary>
+		public EntityKind GetEntityKind(string contentType, string extension)
+		{
+			string major = contentType == null || contentType.IndexOf('/') <= 0 ? null : contentType.Substring(0, contentType.IndexOf('/')).ToLowerInvariant();
+			switch (major)
+			{
+				case "image":
+					return EntityKind.Value30;
+				case "audio":
+					return EntityKind.Value13;
+				case "video":
+					return EntityKind.Value43;
+				default:
+					return EntityKind.Value38;
+			}
+		}
+
+		/// <summary>
+		/// The attribute flags a file's entry has no value for after DataContext.FillFileRecord, which
+		/// sets only those the file carries, become false (our choice: the file does not carry them).
+		/// </summary>
+		public static void ApplyDefaults(FileFields entry)
+		{
+			entry.IsArchive = entry.IsArchive ?? false;
+			entry.IsCompressed = entry.IsCompressed ?? false;
+			entry.IsDevice = entry.IsDevice ?? false;
+			entry.IsDirectory = entry.IsDirectory ?? false;
+			entry.IsEncrypted = entry.IsEncrypted ?? false;
+			entry.IsHidden = entry.IsHidden ?? false;
+			entry.IsNormal = entry.IsNormal ?? false;
+			entry.IsNotContentIndexed = entry.IsNotContentIndexed ?? false;
+			entry.IsOffline = entry.IsOffline ?? false;
+			entry.IsReadOnly = entry.IsReadOnly ?? false;
+			entry.IsReparsePoint = entry.IsReparsePoint ?? false;
+			entry.IsSparseFile = entry.IsSparseFile ?? false;
+			entry.IsSystem = entry.IsSystem ?? false;
+			entry.IsTemporary = entry.IsTemporary ?? false;
 		}
 	}
 }

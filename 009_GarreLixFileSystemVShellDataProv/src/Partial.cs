@@ -9,6 +9,7 @@ using System.Security.AccessControl;
 using System.Collections.Concurrent;
 using GarreLix.FileSystem.VShell.DataProviders.Properties;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
+using DirectoryItem = GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem;
 
 namespace GarreLix.FileSystem.VShell.DataProviders
 {

@@ -11,6 +11,7 @@ using System.Xml;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using ChangeAction = GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeAction;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
+using FolderGroup = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderGroup;
 
 namespace GarreLix.FileSystem.VShell.DataProviders
 {

@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+using GarreLix.FileSystem.VShell;
+using GarreLix.FileSystem.VShell.DataProviders;
+using Xunit;
+using EntityKind = GarreLix.FileSystem.UI.FileSystemVShellDB.__259562463;
+
+namespace GarreLix.Tests
+{
+   // A folder of the test's own watched by the data providers (DataProviderStore.SetWatching on a view's
+   // files set): a file created in it is seen by the folder's watcher, whose handler makes its entry,
+   // adds it to the entry store and to the folder's files, and hands it to the set's node. The folder is
+   // reached as in FolderScanTests: a drive of the test's own, with the platform's separator.
+   [Collection("data context")]
+   public class FolderWatchTests : IDisposable
+   {
+      readonly string root = Path.Combine(Path.GetTempPath(), "p21watch-" + Guid.NewGuid().ToString("N"));
+
+      public FolderWatchTests()
+      {
+         Directory.CreateDirectory(Path.Combine(root, "a"));
+         File.WriteAllText(Path.Combine(root, "a", "old.txt"), "old");
+         FileSystemContextBase.AppDataPath = root;
+         FileSystemContextBase.MobileAppDataPath = root;
+         DataContext.DatabasePath = root;
+      }
+
+      public void Dispose()
+      {
+         Directory.Delete(root, true);
+      }
+
+      static void AnnounceLoaded(params object[] records)
+      {
+         typeof(FileSystemVShellDataContext).GetMethod("RaiseContextEvent").Invoke(null, new object[] { ContextEventKind.Loaded, null, records, "" });
+      }
+
+      static IEnumerable<ChangeSourceContext> FilesOf(Folder folder)
+      {
+         return (IEnumerable<ChangeSourceContext>)typeof(Folder).GetProperty("Files").GetValue(folder, null);
+      }
+
+      static ChangeSourceContext WaitForEntry(Folder folder, string name, string extension)
+      {
+         for (int i = 0; i < 200; i++)
+         {
+            ChangeSourceContext entry = FileSystemVShellDataContext.EntryStore.Files.ToList()
+               .FirstOrDefault(d => d.Folder == folder && d.Name == name && d.Extension == extension && !d.IsDeleted);
+            if (entry != null)
+               return entry;
+            Thread.Sleep(50);
+         }
+         return null;
+      }
+
+      [Fact]
+      public void FileCreatedInWatchedFolderReachesEntryStore()
+      {
+         DataProviderStore.InitializeProviders(new RootSetGroupHost());
+         DriveEntry drive = new DriveEntry { id = Guid.NewGuid().ToString(), RootPath = root, PathSeparator = Path.DirectorySeparatorChar.ToString(), _420817314 = true };
+         AnnounceLoaded(drive);
+         FileSystemVShellDataContext.EntryStore.DriveEntries.Add(drive);
+         bool readOnly = false;
+         Folder a = DataContext.ResolveFolder(null, Path.Combine(root, "a"), ref readOnly);
+         AnnounceLoaded(a);
+         Assert.Equal(new[] { "old.txt" }, FilesOf(a).Select(f => f.Name + f.Extension));
+
+         // The folder's view (its node holds the folder) and the view's files set, of file nodes.
+         EntitySet folderView = new EntitySet(null, new GarreLix.FileSystem.VShell.DataProviders.FolderNode(a), EntityKind.Folder, EntityKind.Folder);
+         EntityNode filesNode = new EntityNode();
+         EntitySet files = new EntitySet(folderView, filesNode, EntityKind.Files, EntityKind.Value38);
+         DataProviderStore.SetWatching(files, false, true);
+         try
+         {
+            File.WriteAllText(Path.Combine(root, "a", "new.txt"), "hello");
+
+            ChangeSourceContext entry = WaitForEntry(a, "new", ".txt");
+            Assert.NotNull(entry);
+            Assert.Equal(5L, entry.Size);
+            Assert.True(entry.IsTransient);
+            Assert.Equal(ChangeKind.Added, entry.Change);
+            Assert.False(string.IsNullOrEmpty(entry.FileId));
+            Assert.Equal(Path.Combine(root, "a", "new.txt").Replace('\\', '/'), ItemPathExtensions.Path(entry).Replace('\\', '/'));
+            // The folder's files and the view's node take it too.
+            for (int i = 0; i < 100 && !filesNode.Items.Contains(entry); i++)
+               Thread.Sleep(50);
+            Assert.Contains(entry, FilesOf(a));
+            Assert.Contains(entry, filesNode.Items);
+         }
+         finally
+         {
+            DataProviderStore.SetWatching(files, false, false);
+         }
+      }
+   }
+}
