@@ -76,7 +76,13 @@ namespace GarreLix.Tests
          DataProviderStore.SetWatching(files, false, true);
          try
          {
-            File.WriteAllText(Path.Combine(root, "a", "new.txt"), "hello");
+            // Mono's watcher starts watching the folder a moment after it is enabled, and may hand on the
+            // Changed event of a file written in place before its Created event (the handlers take the first
+            // event of a path only): the file is written beside the folder and moved in, which the watcher
+            // reports as created alone.
+            Thread.Sleep(500);
+            File.WriteAllText(Path.Combine(root, "new.txt"), "hello");
+            File.Move(Path.Combine(root, "new.txt"), Path.Combine(root, "a", "new.txt"));
 
             ChangeSourceContext entry = WaitForEntry(a, "new", ".txt");
             Assert.NotNull(entry);
