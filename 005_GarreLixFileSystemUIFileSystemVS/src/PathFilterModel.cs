@@ -7,8 +7,8 @@ using System.Windows.Threading;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     // The path filters' parse model, written from its callers in 008 (VShellTextParser, the path line
-    // editor, the plug-ins control), which name it in 005's namespace. It stands here, beside the syntax
-    // editor's model, because the editor views of this assembly (PathTextView) hold such a filter. A filter
+    // editor, the plug-ins control), which name it in 005's namespace, beside the syntax
+    // editor's model; 007's editor views (PathTextView) hold such a filter. A filter
     // reads a text one step at a time: TryGetInsertions turns the text at a position into tokens and moves
     // the filter to its next state, TryGetHits lists what may follow the text typed so far.
 
@@ -154,7 +154,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// A filter that reads a path: roots, separators and the entries of the folders, optionally
     /// between an opening text (SourceText) and a closing one (QuotedText).
     /// </summary>
-    public abstract class PathSeparatorNode : FilterResult
+    public abstract partial class PathSeparatorNode : FilterResult
     {
         public enum TokenKind { Unknown, Begin, Literal, Separator, Quote, End, Done }
 
