@@ -17,7 +17,6 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using FolderGroup = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderGroup;
 using GarreLix.FileSystem.VShell.DataProviders.Properties;
 using Microsoft.Win32;
-using FolderGroup = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderGroup;
 
 namespace GarreLix.FileSystem.VShell.DataProviders
 {

@@ -12,7 +12,6 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using ChangeAction = GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeAction;
 using FolderGroup = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderGroup;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
-using FolderGroup = GarreLix.FileSystem.Data.FileSystemVShellDB.FolderGroup;
 
 namespace GarreLix.FileSystem.VShell.DataProviders
 {
