@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.VShell.Models
+{
+	/// <summary>
+	/// The members the shell's node model (VShellNode) reads of a file node's item, the folder tree's FileNode:
+	/// the file's source record (Source, a change-source context, which the path provider reads), its id,
+	/// extension, content type and read-only flag from that record, and when the node was last selected and how
+	/// long it was viewed (SelectedAt, ViewTicks: the node keeps a running average). As a node's item it carries
+	/// its views and its name without the extension as its title.
+	/// </summary>
+	public partial class FileNode : INodeItem
+	{
+		readonly List<WeakReference> _views = new List<WeakReference>();
+
+		public object Source { get; set; }
+
+		private ChangeSourceContext File
+		{
+			get { return Source as ChangeSourceContext; }
+		}
+
+		public string FileId
+		{
+			get { return File == null ? null : File.FileId; }
+		}
+
+		/// <summary>
+		/// The file's extension: its record's, else the one of its name.
+		/// </summary>
+		public string Extension
+		{
+			get { return File != null ? File.Extension : System.IO.Path.GetExtension(Name ?? ""); }
+		}
+
+		public string MimeType
+		{
+			get { return File == null ? null : File.CurrentContentType; }
+		}
+
+		public bool IsReadOnly
+		{
+			get { return File != null && File.IsReadOnly == true; }
+		}
+
+		public DateTime? SelectedAt { get; set; }
+
+		public long? ViewTicks { get; set; }
+
+		/// <summary>
+		/// The file's title without its extension (the node shows title and extension): its record's name, else
+		/// its own name without the extension.
+		/// </summary>
+		string INodeItem.Title
+		{
+			get { return File != null ? File.Name : System.IO.Path.GetFileNameWithoutExtension(Name ?? ""); }
+		}
+
+		List<WeakReference> INodeItem.Views
+		{
+			get { return _views; }
+		}
+	}
+}
