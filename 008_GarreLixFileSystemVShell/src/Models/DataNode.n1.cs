@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Threading;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.VShell.Models
@@ -51,6 +52,19 @@ namespace GarreLix.FileSystem.VShell.Models
 			set { _displayName = value; }
 		}
 		string _displayName = null;
+
+		/// <summary>
+		/// Reads the set's nodes on dispatcher and calls callback with the set (weakly) as the result's state. A
+		/// plain set holds what it was made with, so it calls back at once; a dispatched set reads itself.
+		/// </summary>
+		public virtual IAsyncResult LoadChildrenAsync(Dispatcher dispatcher, AsyncCallback callback)
+		{
+			CompletedAsyncResult result = new CompletedAsyncResult();
+			result.AsyncState = new WeakReference(this);
+			if (callback != null)
+				callback(result);
+			return result;
+		}
 
 		public TreeNodeBase Owner
 		{

@@ -89,6 +89,11 @@ namespace GarreLix.FileSystem.VShell.Models
 		public bool IsDropDenied { get; set; }
 
 		/// <summary>
+		/// Whether the set's content is shown (null: not said, shown).
+		/// </summary>
+		public bool? IsContentVisible { get; set; }
+
+		/// <summary>
 		/// The set's pages (its Entries, read as pages).
 		/// </summary>
 		public ObservableCollection<PageItem> Pages { get { return _pages; } }
@@ -208,6 +213,19 @@ namespace GarreLix.FileSystem.VShell.Models
 			return LoadAsync(dispatcher, callback);
 		}
 
+		public IAsyncResult BeginLoad(AsyncCallback callback)
+		{
+			return LoadAsync(null, callback);
+		}
+
+		/// <summary>
+		/// Reads the set now, when it has not been read.
+		/// </summary>
+		public void EnsureLoaded()
+		{
+			Populate(null);
+		}
+
 		/// <summary>
 		/// Calls off a read that waits on another thread's dispatcher.
 		/// </summary>
@@ -259,7 +277,7 @@ namespace GarreLix.FileSystem.VShell.Models
 			return LoadAsync(dispatcher, callback);
 		}
 
-		public IAsyncResult LoadChildrenAsync(Dispatcher dispatcher, AsyncCallback callback)
+		public override IAsyncResult LoadChildrenAsync(Dispatcher dispatcher, AsyncCallback callback)
 		{
 			return LoadAsync(dispatcher, callback);
 		}

@@ -45,17 +45,29 @@ namespace GarreLix.FileSystem.VShell.Models
 			get { return File != null && File.IsReadOnly == true; }
 		}
 
+		/// <summary>
+		/// The file's name without its extension: its record's name, else its own name without the extension.
+		/// </summary>
+		public string BaseName
+		{
+			get { return File != null ? File.Name : System.IO.Path.GetFileNameWithoutExtension(Name ?? ""); }
+		}
+
+		/// <summary>
+		/// The set's view data (options, filter) that the node set view shows; made with the set.
+		/// </summary>
+		public new NodeData Data { get; } = new NodeData();
+
 		public DateTime? SelectedAt { get; set; }
 
 		public long? ViewTicks { get; set; }
 
 		/// <summary>
-		/// The file's title without its extension (the node shows title and extension): its record's name, else
-		/// its own name without the extension.
+		/// The file's title without its extension (the node shows title and extension).
 		/// </summary>
 		string INodeItem.Title
 		{
-			get { return File != null ? File.Name : System.IO.Path.GetFileNameWithoutExtension(Name ?? ""); }
+			get { return BaseName; }
 		}
 
 		List<WeakReference> INodeItem.Views

@@ -109,6 +109,47 @@ namespace GarreLix.FileSystem.VShell.Models
 
 		public INodeItem DataItem { get { return Item; } }
 
+		public INodeItem Data { get { return Item; } }
+
+		public INodeItem NameObject { get { return Item; } }
+
+		public INodeItem __1583061360 { get { return Item; } }
+
+		public NodeKind NodeKind { get { return Kind; } }
+
+		/// <summary>
+		/// The node's shown title (its item's).
+		/// </summary>
+		public string DisplayTitle { get { return Title; } }
+
+		/// <summary>
+		/// The node's parent, the set it is listed in and the page of that set it is on, under the names the
+		/// hub and the dialogs read them by.
+		/// </summary>
+		public TreeNodeBase Parent { get { return ParentNode; } }
+
+		public DispatchedOperation ParentSet
+		{
+			get { return ParentKey == null ? null : ParentKey.Parent as DispatchedOperation; }
+		}
+
+		public PageItem Container { get { return Page; } }
+
+		/// <summary>
+		/// The record chosen in the node's views (a security store node's store entry).
+		/// </summary>
+		public object SelectedRecord { get; set; }
+
+		/// <summary>
+		/// Whether the node's thumbnail has been looked for (once, even when none was found).
+		/// </summary>
+		public bool IconLoaded { get; set; }
+
+		/// <summary>
+		/// Raised when the node's item changes.
+		/// </summary>
+		public event EventHandler ItemChanged;
+
 		/// <summary>
 		/// The kind the node's child-kind choices are kept under (VirtualShellManager.ChildrenByKey): its kind.
 		/// </summary>
@@ -246,6 +287,53 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// </summary>
 		partial void OnSelected();
 
+		/// <summary>
+		/// A node activated the first time makes its child sets.
+		/// </summary>
+		public bool IsActivated
+		{
+			get { return _isActivated; }
+			set
+			{
+				_isActivated = value;
+				if (value) EnsureLoaded();
+			}
+		}
+		bool _isActivated = false;
+
+		/// <summary>
+		/// The node's child sets, under the name the content views read them by.
+		/// </summary>
+		public ObservableCollection<DataNode> ContentNodes { get { return Nodes; } }
+
+		/// <summary>
+		/// The nodes of the node's read child sets, in set order.
+		/// </summary>
+		public ObservableCollection<TreeNodeBase> ChildNodes
+		{
+			get
+			{
+				IEnumerable<DispatchedOperation> sets = _nodes == null ? Enumerable.Empty<DispatchedOperation>() : _nodes.OfType<DispatchedOperation>();
+				return new ObservableCollection<TreeNodeBase>(sets.SelectMany(d => d.Items));
+			}
+		}
+
+		/// <summary>
+		/// Gets the node ready to be read: its child sets are made.
+		/// </summary>
+		public void Prepare()
+		{
+			EnsureLoaded();
+		}
+
+		/// <summary>
+		/// Reads the node (makes its child sets) on dispatcher, then calls callback.
+		/// </summary>
+		public IAsyncResult LoadAsync(Dispatcher dispatcher, AsyncCallback callback)
+		{
+			return BeginLoad(dispatcher, callback);
+		}
+
 		public void Expand()
 		{
 			IsExpanded = true;
@@ -350,6 +438,8 @@ namespace GarreLix.FileSystem.VShell.Models
 		{
 			if (PropertyChanged != null)
 				PropertyChanged(this, ev);
+			if (ItemChanged != null && sender == _item)
+				ItemChanged(this, EventArgs.Empty);
 		}
 
 		protected void RaisePropertyChanged(string name)
