@@ -17,6 +17,11 @@ namespace GarreLix.FileSystem.VShell.Models
 
 		public object Source { get; set; }
 
+		/// <summary>
+		/// The file's source record, under the name the settings dialog reads it by.
+		/// </summary>
+		public object Entity { get { return Source; } }
+
 		private ChangeSourceContext File
 		{
 			get { return Source as ChangeSourceContext; }

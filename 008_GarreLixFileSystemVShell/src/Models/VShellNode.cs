@@ -14,9 +14,6 @@ using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 // A kind's permissions (VirtualShellManager.PermissionsByKey) are the hub's PermissionEntry rows.
 using NodePermission = GarreLix.FileSystem.VShell.Models.PermissionEntry;
-// A folder's path source is its folder record, the one 009's path, lock and primary-node extensions take
-// (FilePathProvider hands on to them).
-using FilePathSource = GarreLix.FileSystem.Data.FileSystemVShellDB.Folder;
 
 namespace GarreLix.FileSystem.VShell.Models
 {
