@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Windows.Threading;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 
@@ -13,6 +14,7 @@ namespace GarreLix.FileSystem.VShell.Models
 	public class DataNode : _2130225802
 	{
 		WeakReference _ownerRef = null;
+		readonly ObservableCollection<TreeNodeBase> _items = new ObservableCollection<TreeNodeBase>();
 
 		public DataNode()
 		{
@@ -26,6 +28,11 @@ namespace GarreLix.FileSystem.VShell.Models
 		}
 
 		public new NodeKind Kind { get; set; }
+
+		/// <summary>
+		/// The set's nodes, over all its pages (the page host's untyped Items stay for its own notifications).
+		/// </summary>
+		public new ObservableCollection<TreeNodeBase> Items { get { return _items; } }
 
 		public new NodeKind SourceKind { get; set; }
 

@@ -24,7 +24,6 @@ namespace GarreLix.FileSystem.VShell.Models
 
 		readonly ObservableCollection<FolderEntry> _entries = new ObservableCollection<FolderEntry>();
 		readonly ObservableCollection<PageItem> _pages = new ObservableCollection<PageItem>();
-		readonly ObservableCollection<TreeNodeBase> _items = new ObservableCollection<TreeNodeBase>();
 		ISetRecord _record = null;
 		DispatcherOperation _pending = null;
 
@@ -49,17 +48,6 @@ namespace GarreLix.FileSystem.VShell.Models
 
 		public ObservableCollection<FolderEntry> Entries { get { return _entries; } }
 
-		/// <summary>
-		/// The set's nodes, over all its pages (the page host's untyped Items stay for its own notifications).
-		/// </summary>
-		public new ObservableCollection<TreeNodeBase> Items { get { return _items; } }
-
-		/// <summary>
-		/// The set's nodes, under the names the dialogs and controls read them by.
-		/// </summary>
-		public ObservableCollection<TreeNodeBase> Children { get { return _items; } }
-
-		public ObservableCollection<TreeNodeBase> ChildNodes { get { return _items; } }
 
 		/// <summary>
 		/// The node the set belongs to, which the operations on the set act on.
@@ -292,9 +280,9 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// </summary>
 		public void Clear()
 		{
-			foreach (TreeNodeBase node in _items.ToArray())
+			foreach (TreeNodeBase node in Items.ToArray())
 				node.Dispose();
-			_items.Clear();
+			Items.Clear();
 			_entries.Clear();
 			_pages.Clear();
 			IsPopulated = false;
@@ -389,7 +377,7 @@ namespace GarreLix.FileSystem.VShell.Models
 			if (AcceptedKinds != null && !AcceptedKinds.Contains(node.Kind)) return;
 
 			page.Items.Add(node);
-			_items.Add(node);
+			Items.Add(node);
 		}
 	}
 }

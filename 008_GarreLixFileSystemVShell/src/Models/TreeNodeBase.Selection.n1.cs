@@ -1,4 +1,6 @@
 using System;
+using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace GarreLix.FileSystem.VShell.Models
 {
@@ -33,6 +35,19 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// on the set it is pressed on, to report the node chosen).
 		/// </summary>
 		public Action<NodeMoveEventArgs> Completed { get; set; }
+
+		/// <summary>
+		/// The set's shell nodes (as they are now), under the names the dialogs and controls read them by.
+		/// </summary>
+		public ObservableCollection<VShellNode> Children
+		{
+			get { return new ObservableCollection<VShellNode>(Items.OfType<VShellNode>()); }
+		}
+
+		public ObservableCollection<VShellNode> ChildNodes
+		{
+			get { return Children; }
+		}
 
 		internal void RaiseCompleted(TreeNodeBase node)
 		{
