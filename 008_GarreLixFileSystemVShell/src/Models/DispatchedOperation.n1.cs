@@ -364,16 +364,29 @@ namespace GarreLix.FileSystem.VShell.Models
 			return entry;
 		}
 
+		/// <summary>
+		/// Makes a node of a set that has no owner node (a root set the hub loads): the shell's node (set with the
+		/// cluster, TreeNodeBase.Selection.n1.cs).
+		/// </summary>
+		public static Func<PageItem, ParentKey, TreeNodeBase> NodeFactory { get; set; }
+
 		private void AddNode(FolderEntry page, object source)
 		{
+			// An entry of a store's page stands for its record.
+			RootSetItem entry = source as RootSetItem;
+			if (entry != null && entry._960416491 != null)
+				source = entry._960416491;
+
 			INodeItem tag = source as INodeItem;
 			if (tag == null && TagSource != null)
 				tag = TagSource(this, source);
+			if (tag == null) return;
 
+			ParentKey key = new ParentKey(this, Kind, tag);
 			TreeNodeBase owner = Owner;
-			if (tag == null || owner == null) return;
-
-			TreeNodeBase node = owner.CreateInstance(null, page, new ParentKey(this, Kind, tag));
+			TreeNodeBase node = owner != null ? owner.CreateInstance(null, page, key)
+				: NodeFactory != null ? NodeFactory(page, key) : null;
+			if (node == null) return;
 			if (AcceptedKinds != null && !AcceptedKinds.Contains(node.Kind)) return;
 
 			page.Items.Add(node);

@@ -30,6 +30,11 @@ namespace GarreLix.FileSystem.VShell.Models
 
 	public partial class DispatchedOperation
 	{
+		static DispatchedOperation()
+		{
+			NodeFactory = (page, key) => new VShellNode(null, page, key);
+		}
+
 		/// <summary>
 		/// Run when a node of the set is chosen (selected), with the node as the origin (the node tree hooks it
 		/// on the set it is pressed on, to report the node chosen).
