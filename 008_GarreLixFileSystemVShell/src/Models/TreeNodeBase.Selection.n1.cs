@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 
 namespace GarreLix.FileSystem.VShell.Models
@@ -18,6 +19,40 @@ namespace GarreLix.FileSystem.VShell.Models
 				args.Node = this as VShellNode;
 				return args;
 			}
+		}
+
+		/// <summary>
+		/// A shell node lists the nodes of its child sets, as they are read, as its child nodes (VShellNode.ChildNodes).
+		/// </summary>
+		partial void OnNodesMade(ObservableCollection<DataNode> nodes)
+		{
+			VShellNode shell = this as VShellNode;
+			if (shell == null) return;
+			ObservableCollection<VShellNode> children = new ObservableCollection<VShellNode>();
+			foreach (DataNode set in nodes)
+			{
+				foreach (VShellNode node in set.Items.OfType<VShellNode>())
+					children.Add(node);
+				set.Items.CollectionChanged += (sender, e) => Mirror(children, nodes, e);
+			}
+			shell.ChildNodes = children;
+		}
+
+		internal static void Mirror(ObservableCollection<VShellNode> children, ObservableCollection<DataNode> sets, NotifyCollectionChangedEventArgs e)
+		{
+			if (e.Action == NotifyCollectionChangedAction.Reset)
+			{
+				children.Clear();
+				foreach (VShellNode node in sets.SelectMany(d => d.Items).OfType<VShellNode>())
+					children.Add(node);
+				return;
+			}
+			if (e.OldItems != null)
+				foreach (VShellNode node in e.OldItems.OfType<VShellNode>())
+					children.Remove(node);
+			if (e.NewItems != null)
+				foreach (VShellNode node in e.NewItems.OfType<VShellNode>())
+					children.Add(node);
 		}
 
 		partial void OnSelected()
@@ -41,17 +76,29 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// </summary>
 		public Action<NodeMoveEventArgs> Completed { get; set; }
 
-		/// <summary>
-		/// The set's shell nodes (as they are now), under the names the dialogs and controls read them by.
-		/// </summary>
-		public ObservableCollection<VShellNode> Children
-		{
-			get { return new ObservableCollection<VShellNode>(Items.OfType<VShellNode>()); }
-		}
+		ObservableCollection<VShellNode> _childNodes = null;
 
+		/// <summary>
+		/// The set's shell nodes, kept in step with its nodes, under the names the dialogs and controls read them by.
+		/// </summary>
 		public ObservableCollection<VShellNode> ChildNodes
 		{
-			get { return Children; }
+			get
+			{
+				if (_childNodes == null)
+				{
+					ObservableCollection<VShellNode> children = new ObservableCollection<VShellNode>(Items.OfType<VShellNode>());
+					ObservableCollection<DataNode> sets = new ObservableCollection<DataNode> { this };
+					Items.CollectionChanged += (sender, e) => TreeNodeBase.Mirror(children, sets, e);
+					_childNodes = children;
+				}
+				return _childNodes;
+			}
+		}
+
+		public ObservableCollection<VShellNode> Children
+		{
+			get { return ChildNodes; }
 		}
 
 		internal void RaiseCompleted(TreeNodeBase node)

@@ -279,8 +279,15 @@ namespace GarreLix.FileSystem.VShell.Models
 					nodes.Add(set);
 				}
 			}
+			OnNodesMade(nodes);
 			return nodes;
 		}
+
+		/// <summary>
+		/// A node whose child sets were just made lists their nodes as its child nodes (TreeNodeBase.Selection.n1.cs,
+		/// with the cluster).
+		/// </summary>
+		partial void OnNodesMade(ObservableCollection<DataNode> nodes);
 
 		/// <summary>
 		/// A node just selected tells the set it is listed in (TreeNodeBase.Selection.n1.cs, with the cluster).
