@@ -14,7 +14,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// <summary>
 		/// Set by a host that shows the pages itself; the view models make plain pages without it.
 		/// </summary>
-		public static PageHostFactory ViewFactory;
+		public static PageHostFactory ViewFactory
+		{
+			get { return PageHostFactory.Current; }
+			set { PageHostFactory.Current = value; }
+		}
 
 		public static ChildViewSource ChildViewFactory;
 

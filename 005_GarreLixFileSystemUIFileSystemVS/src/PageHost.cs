@@ -187,6 +187,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// </summary>
 	public class PageHostFactory
 	{
+		/// <summary>
+		/// The factory the hub hands out as its ViewFactory; kept here, so that the UI layer's set maker can ask for
+		/// it without setting up the hub (whose WPF members need PresentationCore).
+		/// </summary>
+		internal static PageHostFactory Current;
+
 		public virtual PageHost Create()
 		{
 			return new PageHost();

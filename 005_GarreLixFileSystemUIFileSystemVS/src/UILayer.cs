@@ -64,7 +64,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// </summary>
 			public static _2130225802 _1730369528()
 			{
-				var made = FileSystemSyncView.ViewFactory != null ? FileSystemSyncView.ViewFactory._1730369528() as _2130225802 : null;
+				var made = PageHostFactory.Current != null ? PageHostFactory.Current._1730369528() as _2130225802 : null;
 				return made ?? new _2130225802();
 			}
 
