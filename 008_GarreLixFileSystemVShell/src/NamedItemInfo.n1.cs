@@ -53,30 +53,4 @@ namespace GarreLix.FileSystem.VShell
 
 		public List<WeakReference> Views { get { return _views; } }
 	}
-
-	/// <summary>
-	/// The category of a named item, by name.
-	/// </summary>
-	public class NamedItemCategory
-	{
-		public string Name { get; set; }
-	}
-
-	/// <summary>
-	/// The folders a named item links to.
-	/// </summary>
-	public class NamedItemLinks
-	{
-		readonly List<FilePathTag> _items = new List<FilePathTag>();
-
-		public void Add(FilePathTag folder)
-		{
-			_items.Add(folder);
-		}
-
-		public IEnumerable<FilePathTag> GetItems()
-		{
-			return _items.ToArray();
-		}
-	}
 }

@@ -67,12 +67,4 @@ namespace GarreLix.FileSystem.VShell.Models
 
 		public object Target { get; set; }
 	}
-
-	/// <summary>
-	/// The action a node's menu entry takes on the set it stands for.
-	/// </summary>
-	public enum CRUD_Action
-	{
-		Set,
-	}
 }

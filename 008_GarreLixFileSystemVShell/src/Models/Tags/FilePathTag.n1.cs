@@ -38,12 +38,4 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public long? ViewTicks { get; set; }
 	}
-
-	/// <summary>
-	/// The text a folder is shown under instead of its title.
-	/// </summary>
-	public class PathAlias
-	{
-		public string Text { get; set; }
-	}
 }
