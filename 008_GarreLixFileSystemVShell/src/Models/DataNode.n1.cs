@@ -1,4 +1,6 @@
 using System;
+using System.Collections.ObjectModel;
+using System.Windows.Threading;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.VShell.Models
@@ -12,6 +14,7 @@ namespace GarreLix.FileSystem.VShell.Models
 	public class DataNode : _2130225802
 	{
 		WeakReference _ownerRef = null;
+		readonly ObservableCollection<TreeNodeBase> _items = new ObservableCollection<TreeNodeBase>();
 
 		public DataNode()
 		{
@@ -25,6 +28,11 @@ namespace GarreLix.FileSystem.VShell.Models
 		}
 
 		public new NodeKind Kind { get; set; }
+
+		/// <summary>
+		/// The set's nodes, over all its pages (the page host's untyped Items stay for its own notifications).
+		/// </summary>
+		public new ObservableCollection<TreeNodeBase> Items { get { return _items; } }
 
 		public new NodeKind SourceKind { get; set; }
 
@@ -51,6 +59,19 @@ namespace GarreLix.FileSystem.VShell.Models
 			set { _displayName = value; }
 		}
 		string _displayName = null;
+
+		/// <summary>
+		/// Reads the set's nodes on dispatcher and calls callback with the set (weakly) as the result's state. A
+		/// plain set holds what it was made with, so it calls back at once; a dispatched set reads itself.
+		/// </summary>
+		public virtual IAsyncResult LoadChildrenAsync(Dispatcher dispatcher, AsyncCallback callback)
+		{
+			CompletedAsyncResult result = new CompletedAsyncResult();
+			result.AsyncState = new WeakReference(this);
+			if (callback != null)
+				callback(result);
+			return result;
+		}
 
 		public TreeNodeBase Owner
 		{

@@ -24,7 +24,6 @@ namespace GarreLix.FileSystem.VShell.Models
 
 		readonly ObservableCollection<FolderEntry> _entries = new ObservableCollection<FolderEntry>();
 		readonly ObservableCollection<PageItem> _pages = new ObservableCollection<PageItem>();
-		readonly ObservableCollection<TreeNodeBase> _items = new ObservableCollection<TreeNodeBase>();
 		ISetRecord _record = null;
 		DispatcherOperation _pending = null;
 
@@ -49,17 +48,6 @@ namespace GarreLix.FileSystem.VShell.Models
 
 		public ObservableCollection<FolderEntry> Entries { get { return _entries; } }
 
-		/// <summary>
-		/// The set's nodes, over all its pages (the page host's untyped Items stay for its own notifications).
-		/// </summary>
-		public new ObservableCollection<TreeNodeBase> Items { get { return _items; } }
-
-		/// <summary>
-		/// The set's nodes, under the names the dialogs and controls read them by.
-		/// </summary>
-		public ObservableCollection<TreeNodeBase> Children { get { return _items; } }
-
-		public ObservableCollection<TreeNodeBase> ChildNodes { get { return _items; } }
 
 		/// <summary>
 		/// The node the set belongs to, which the operations on the set act on.
@@ -87,6 +75,11 @@ namespace GarreLix.FileSystem.VShell.Models
 		public bool IsDropAllowed { get; set; }
 
 		public bool IsDropDenied { get; set; }
+
+		/// <summary>
+		/// Whether the set's content is shown (null: not said, shown).
+		/// </summary>
+		public bool? IsContentVisible { get; set; }
 
 		/// <summary>
 		/// The set's pages (its Entries, read as pages).
@@ -208,6 +201,19 @@ namespace GarreLix.FileSystem.VShell.Models
 			return LoadAsync(dispatcher, callback);
 		}
 
+		public IAsyncResult BeginLoad(AsyncCallback callback)
+		{
+			return LoadAsync(null, callback);
+		}
+
+		/// <summary>
+		/// Reads the set now, when it has not been read.
+		/// </summary>
+		public void EnsureLoaded()
+		{
+			Populate(null);
+		}
+
 		/// <summary>
 		/// Calls off a read that waits on another thread's dispatcher.
 		/// </summary>
@@ -259,7 +265,7 @@ namespace GarreLix.FileSystem.VShell.Models
 			return LoadAsync(dispatcher, callback);
 		}
 
-		public IAsyncResult LoadChildrenAsync(Dispatcher dispatcher, AsyncCallback callback)
+		public override IAsyncResult LoadChildrenAsync(Dispatcher dispatcher, AsyncCallback callback)
 		{
 			return LoadAsync(dispatcher, callback);
 		}
@@ -274,9 +280,9 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// </summary>
 		public void Clear()
 		{
-			foreach (TreeNodeBase node in _items.ToArray())
+			foreach (TreeNodeBase node in Items.ToArray())
 				node.Dispose();
-			_items.Clear();
+			Items.Clear();
 			_entries.Clear();
 			_pages.Clear();
 			IsPopulated = false;
@@ -358,20 +364,33 @@ namespace GarreLix.FileSystem.VShell.Models
 			return entry;
 		}
 
+		/// <summary>
+		/// Makes a node of a set that has no owner node (a root set the hub loads): the shell's node (set with the
+		/// cluster, TreeNodeBase.Selection.n1.cs).
+		/// </summary>
+		public static Func<PageItem, ParentKey, TreeNodeBase> NodeFactory { get; set; }
+
 		private void AddNode(FolderEntry page, object source)
 		{
+			// An entry of a store's page stands for its record.
+			RootSetItem entry = source as RootSetItem;
+			if (entry != null && entry._960416491 != null)
+				source = entry._960416491;
+
 			INodeItem tag = source as INodeItem;
 			if (tag == null && TagSource != null)
 				tag = TagSource(this, source);
+			if (tag == null) return;
 
+			ParentKey key = new ParentKey(this, Kind, tag);
 			TreeNodeBase owner = Owner;
-			if (tag == null || owner == null) return;
-
-			TreeNodeBase node = owner.CreateInstance(null, page, new ParentKey(this, Kind, tag));
+			TreeNodeBase node = owner != null ? owner.CreateInstance(null, page, key)
+				: NodeFactory != null ? NodeFactory(page, key) : null;
+			if (node == null) return;
 			if (AcceptedKinds != null && !AcceptedKinds.Contains(node.Kind)) return;
 
 			page.Items.Add(node);
-			_items.Add(node);
+			Items.Add(node);
 		}
 	}
 }
