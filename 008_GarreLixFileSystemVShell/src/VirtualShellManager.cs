@@ -915,7 +915,7 @@ namespace GarreLix.FileSystem.VShell
                             // equal to RootName. They resolve from its first path root, and they
                             // expect the category, the item and at least one root to exist.
                             var appFolder = Categories.Where(d => d.Name == "Application_Named_Folders").SingleOrDefault().Folder;
-                            var appItems = appFolder.Nodes.Where(x => x.Kind == NodeKind.CategoryItems).SingleOrDefault().Items;
+                            var appItems = (appFolder.Nodes.Where(x => x.Kind == NodeKind.CategoryItems).SingleOrDefault() as Models.DispatchedOperation).Items;
                             var appNode = appItems.Where(d => (d.Item as NamedItemInfo).AppName == info.RootName).SingleOrDefault() as Models.VShellNode;
                             appNode.EnsureLoaded();
 
@@ -955,7 +955,7 @@ namespace GarreLix.FileSystem.VShell
                             break;
                         case StoreKinds.EntryKind.SpecialFolder:
                             var specialFolder = SpecialFolderCategory.Folder;
-                            var specialItems = specialFolder.Nodes.Where(x => x.Kind == NodeKind.CategoryItems).SingleOrDefault().Items;
+                            var specialItems = (specialFolder.Nodes.Where(x => x.Kind == NodeKind.CategoryItems).SingleOrDefault() as Models.DispatchedOperation).Items;
                             var specialNode = specialItems.Where(d => (d.Item as NamedItemInfo).AppName == info.RootName).SingleOrDefault() as Models.VShellNode;
                             specialNode.EnsureLoaded();
 
