@@ -40,7 +40,8 @@ namespace GarreLix.FileSystem.VShell
     using FilePathSource = GarreLix.FileSystem.Data.FileSystemVShellDB.Folder;
     // The file record this file reads a node's record as is the shell model's (Models.FileNode, as VShellNode reads it).
     // A node's data record, which this file's generation calls Record, is the node's Item (VShellNode's Record is
-    // now its plug-in record, FileSysNodeRecord): the lines read it as Item.
+    // now its plug-in record, FileSysNodeRecord): the lines read it as Item; a store folder's settings (ShellSettings)
+    // are the node's Settings, as ShellItemViewModel reads them.
     using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
 
     public partial class VirtualShellManager : FileSystemContextBase
@@ -1064,7 +1065,7 @@ namespace GarreLix.FileSystem.VShell
                                 }
                             }
 
-                            var separator = (disk.Folder.Item as ShellSettings).PathSeparator;
+                            var separator = (disk.Folder.Settings as ShellSettings).PathSeparator;
                             var fullPath = info.RootName + (info.RootName.EndsWith(separator) ? "" : separator) + info.RelativePath;
 
                             ResolvePath(fullPath, (rep) =>
@@ -1131,7 +1132,7 @@ namespace GarreLix.FileSystem.VShell
                 segments = DataProviders.DataContext.ResolveVolumePath(path, out drive);
 
                 if (drive != null)
-                    state.Store = DisplayItems.Where(d => ((d.Folder.Item as ShellSettings).DriveId == ((Data.FileSystemVShellDB.DriveEntry)drive).DriveId)).SingleOrDefault();
+                    state.Store = DisplayItems.Where(d => ((d.Folder.Settings as ShellSettings).DriveId == ((Data.FileSystemVShellDB.DriveEntry)drive).DriveId)).SingleOrDefault();
 
             }
 
