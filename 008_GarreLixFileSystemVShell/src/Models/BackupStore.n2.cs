@@ -33,15 +33,15 @@ namespace GarreLix.FileSystem.VShell.Models
         }
 
         /// <summary>
-        /// A store over folder; isCategoryItem marks the store of a category's item (its name and display
-        /// name are the item's title).
+        /// A store over folder; isCategoryItem marks the store of a category's item (its display name is the
+        /// item's title).
         /// </summary>
         public BackupStore(VShellNode folder, bool isCategoryItem)
         {
             Folder = folder;
             IsCategoryItem = isCategoryItem;
             name = folder.Name;
-            displayName = isCategoryItem ? folder.DisplayTitle : folder.Name;
+            displayName = isCategoryItem ? folder.Title : folder.Name;
 
             var observers = folder.Observers;
             observers.Add(this);
@@ -285,11 +285,11 @@ namespace GarreLix.FileSystem.VShell.Models
         }
 
         /// <summary>
-        /// The folder's change handler: the store shows the folder's current title.
+        /// The folder's change handler: the store shows the folder's current title (its item's title).
         /// </summary>
         public void OnItemChanged(object sender, EventArgs e)
         {
-            DisplayName = Folder.DisplayTitle;
+            DisplayName = Folder.Title;
         }
 
         protected void OnPropertyChanged(string property)
