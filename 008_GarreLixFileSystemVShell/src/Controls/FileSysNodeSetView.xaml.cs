@@ -797,7 +797,9 @@ namespace GarreLix.FileSystem.VShell.Controls
             var oldName = name;
             // Editing starts from the selected saved filter when it has a Filter, otherwise from
             // an empty expression with no name.
-            edit.Result = API.EditFilter(CurrentNode.Id, expression, PickPath, ref name, ref edit.Expression, ref isCancel);
+            // API.EditFilter takes the kind of the set's members and gives back the text and the
+            // cancel flag as out arguments.
+            edit.Result = API.EditFilter(CurrentNode.MemberKind, expression, PickPath, ref name, out edit.Expression, out isCancel);
             if (!isCancel)
             {
                 clearingFilter = true;
@@ -851,7 +853,7 @@ namespace GarreLix.FileSystem.VShell.Controls
             bool isCancel = false;
             string name = null;
             string value = null;
-            FilterResult result = API.EditFilter(CurrentNode.Kind, value, null, ref name, ref expression, ref isCancel);
+            var result = API.EditFilter(CurrentNode.MemberKind, value, null, ref name, out expression, out isCancel);
             if (!isCancel)
             {
                 DescriptionText.Text = CurrentData.DescribeFilter(result);

@@ -28,6 +28,15 @@ namespace GarreLix.FileSystem.VShell.Models
             get { return FullName + "|" + Kind; }
         }
 
+        /// <summary>
+        /// The entity kind of the set's members, the kind its filters are written for (API.EditFilter):
+        /// folders (46, "folder") for a set of folders, file nodes (38, "filenode") for any other set.
+        /// </summary>
+        public __259562463 MemberKind
+        {
+            get { return Kind == ElementKind.FolderSet ? (__259562463)46 : (__259562463)38; }
+        }
+
         /// <summary>The top folder of the tree the set belongs to.</summary>
         public TreeItem Root
         {
