@@ -1,28 +1,34 @@
 using System;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
+using GarreLix.FileSystem.VShell.DataProviders;
 
 namespace GarreLix.FileSystem.VShell.Models
 {
     /// <summary>
-    /// A saved filter of a node set (the node set view's filter box lists them, newest use first, and
-    /// keeps them through NodeDataProvider's property-bag history): its id, name, the parsed filter
-    /// (API.EditFilter's result, as the set's ActiveFilter is), the filter's text, how often and when
-    /// it was last chosen. Written from the node set view, its one caller.
+    /// A saved filter of a node set (the node set view's filter box lists them, most used first, and
+    /// keeps them through NodeDataProvider's property-bag history): the data providers' saved filter
+    /// (VShellNodeHolder: id, name, parsed filter, last use), joined by deriving, with its text and use
+    /// count under the names the node set view reads them by.
     /// </summary>
-    public class SavedFilter
+    public class SavedFilter : VShellNodeHolder
     {
-        public string Id { get; set; }
-        public string Name { get; set; }
-        public __1613773853 Filter { get; set; }
-        public string Expression { get; set; }
-        public int UseCount { get; set; }
-        public DateTime LastUsed { get; set; }
+        public string Expression
+        {
+            get { return FilterText; }
+            set { FilterText = value; }
+        }
+
+        public int UseCount
+        {
+            get { return UsedCount; }
+            set { UsedCount = value; }
+        }
     }
 
     /// <summary>
     /// A filter being edited in the node set view: the parsed result of the edit, its text and the
-    /// name it is to be saved under. Expression is a field, as the view hands it to API.EditFilter by
-    /// reference.
+    /// name it is to be saved under. Expression is a field, as the view hands it to API.EditFilter as
+    /// an out argument.
     /// </summary>
     public class FilterEdit
     {
