@@ -44,7 +44,7 @@ using System;
 	/// parents alive, and they read as null once collected.
 	/// </summary>
 	[DataContract(Name="FileBackupStore")]
-	public class FileBackupStore2 : StoreRecordBase, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged
+	public partial class FileBackupStore2 : StoreRecordBase, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged
 	{
 		
 		/// <summary>
