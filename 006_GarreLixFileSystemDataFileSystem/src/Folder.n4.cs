@@ -29,6 +29,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					group.Origin.Locations.Add(this);
 					foreach (FileBackupStore2 store in domain)
 					{
+						// The callback takes the enabled records (RecordBase.IsEnabled): a store is enabled
+						// while its row is active (IsStoreActive, which the rows map as IsDefault).
+						store.IsEnabled = store.IsDefault;
 						store.CategoryGroup = group;
 						group.Records.Add(store);
 					}
