@@ -6,7 +6,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	// set loads, what it raises).
 	public partial class FileSystemVShellDataContext
 	{
-		/// <summary>The FolderPathSource records the context holds, by EntityKey.</summary>
-		public ConcurrentDictionary<string, FolderPathSource> FoldersById { get { return Store<FolderPathSource>().Index; } }
+		/// <summary>
+		/// The folder path source records the context holds, by EntityKey: the shell names a folder's path source
+		/// FolderPathSource, which is the record of a file of a folder (ChangeSourceContext).
+		/// </summary>
+		public ConcurrentDictionary<string, ChangeSourceContext> FoldersById { get { return Store<ChangeSourceContext>().Index; } }
 	}
 }

@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A file of a folder record in the entry store. Its folder is one record under the names
 	/// Folder, folder and Container; its id is FileId, id, NodeID and NodeId.
 	/// </summary>
-	public class ChangeSourceContext : ProviderRecord, FileFields
+	public partial class ChangeSourceContext : ProviderRecord, FileFields
 	{
 		public override string EntityKey { get { return FileId; } }
 		private Folder folderRecord;
