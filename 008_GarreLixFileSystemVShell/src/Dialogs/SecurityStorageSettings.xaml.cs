@@ -19,8 +19,6 @@ using GarreLix.FileSystem.VShell.Models.Interfaces;
 // The shell's node tags and set pages (Models), where the data layer has records of the names too.
 using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
 using FolderEntry = GarreLix.FileSystem.VShell.Models.FolderEntry;
-// A folder is the path source of a folder node (as VShellNode names it).
-using FilePathSource = GarreLix.FileSystem.Data.FileSystemVShellDB.Folder;
 
 
 namespace GarreLix.FileSystem.VShell.Dialogs

@@ -11,8 +11,6 @@ using GarreLix.FileSystem.VShell.Models;
 using GarreLix.FileSystem.VShell.Dialogs;
 using GarreLix.FileSystem.VShell.DataProviders;
 using GarreLix.FileSystem.VShell.Properties;
-// A folder is the path source of a folder node (as VShellNode names it).
-using FilePathSource = GarreLix.FileSystem.Data.FileSystemVShellDB.Folder;
 using System.Windows.Threading;
 namespace GarreLix.FileSystem.VShell.Plugins
 {
