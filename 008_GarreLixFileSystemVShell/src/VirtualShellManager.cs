@@ -36,8 +36,6 @@ namespace GarreLix.FileSystem.VShell
     using AccountDomainRef = GarreLix.FileSystem.Data.FileSystemVShellDB.AccountRecord;
     using SecurityStoreRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorage;
     using VolumeEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.DriveEntry;
-    // A folder node's path source is its folder record (Folder: up through its containing folders to the drive's root).
-    using FilePathSource = GarreLix.FileSystem.Data.FileSystemVShellDB.Folder;
     // The file record this file reads a node's record as is the shell model's (Models.FileNode, as VShellNode reads it).
     // A node's data record, which this file's generation calls Record, is the node's Item (VShellNode's Record is
     // now its plug-in record, FileSysNodeRecord): the lines read it as Item; a store folder's settings (ShellSettings)
