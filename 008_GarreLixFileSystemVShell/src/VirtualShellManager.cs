@@ -1545,7 +1545,8 @@ namespace GarreLix.FileSystem.VShell
                                         child.Unload();
                                 }
                                 Categories[_i].Folder.Reset(false, null, false, null, true);
-                                Categories[_i].Folder.Record.CachedNodes = null;
+                                // The category folder's cached child sets are dropped (Unload), so that they are made again.
+                                Categories[_i].Folder.Unload();
                             }
                         RootFolder.Items.First().Unload();
                         foreach (var item in DomainFolders.Items)

@@ -33,6 +33,23 @@ namespace GarreLix.FileSystem.VShell
         }
 
         /// <summary>
+        /// The connection settings the host gives the shell before it loads; Load hands them to the data providers.
+        /// </summary>
+        public static Data.FileSystemVShellDB.ConnectionSettings ConnectionSettings { get; set; }
+
+        /// <summary>
+        /// The texts that stand for a default choice in the shell's lists.
+        /// </summary>
+        public static class Placeholders
+        {
+            /// <summary>
+            /// The user entry that means "run as the current user" (the launcher then gives no credentials): the
+            /// current user's name (our choice).
+            /// </summary>
+            public static readonly string DefaultUserName = System.Environment.UserName;
+        }
+
+        /// <summary>
         /// Told which part of the shell has finished loading: the data providers' StoreLoad under the name
         /// the shell gives it (one delegate).
         /// </summary>

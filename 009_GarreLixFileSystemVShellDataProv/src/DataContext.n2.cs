@@ -12,5 +12,19 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         {
             get { return DocumentCache; }
         }
+
+        /// <summary>
+        /// The id of the root the shell shows (its root node is the root with this id): the id attribute of the
+        /// root document's element, null while no root document is loaded (our reading).
+        /// </summary>
+        public static string RootId
+        {
+            get { return RootDocument == null || RootDocument.DocumentElement == null ? null : RootDocument.DocumentElement.GetAttribute("id"); }
+        }
+
+        /// <summary>
+        /// The connection settings the shell hands the providers when it loads (VirtualShellManager.Load).
+        /// </summary>
+        public static GarreLix.FileSystem.Data.FileSystemVShellDB.ConnectionSettings ConnectionSettings { get; set; }
     }
 }
