@@ -22,6 +22,7 @@ namespace GarreLix.FileSystem.VShell.Models
         private bool isVirtual;
         private bool isActivated;
         private bool isExpanded;
+        private bool isCurrent;
         private ObservableCollection<VShellNode> selectedNodes;
         private readonly ObservableCollection<BackupStore> children = new ObservableCollection<BackupStore>();
 
@@ -217,6 +218,15 @@ namespace GarreLix.FileSystem.VShell.Models
         {
             get { return isExpanded; }
             set { if (isExpanded != value) { isExpanded = value; OnPropertyChanged("IsExpanded"); } }
+        }
+
+        /// <summary>
+        /// The store is the one an editor works on now (the settings dialog marks its entry's store so).
+        /// </summary>
+        public bool IsCurrent
+        {
+            get { return isCurrent; }
+            set { if (isCurrent != value) { isCurrent = value; OnPropertyChanged("IsCurrent"); } }
         }
 
         /// <summary>
