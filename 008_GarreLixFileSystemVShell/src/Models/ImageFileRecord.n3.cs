@@ -4,20 +4,30 @@ using GarreLix.FileSystem.UI.FileSystemVShellDB;
 namespace GarreLix.FileSystem.VShell.Models
 {
     /// <summary>
-    /// The record of a route node (the node's Data): the set of its image files, whose Items the
-    /// shell item converter shows once the repository the record belongs to (Owner) has loaded. A set
-    /// of files of the folder tree (joined by deriving from FileNode; our choice).
+    /// The record of an image file (a shell node's Item or Data): the file's path (FilePath, which the
+    /// image and picture viewers show) and, for a route node, the images beside it that the shell item
+    /// converter shows (Items: the file set of the image's folder, read when first asked for, once the
+    /// repository the record belongs to, Owner, has loaded). A set of files of the folder tree (joined
+    /// by deriving from FileNode; our choice).
     /// </summary>
     public class ImageFileRecord : FileNode
     {
-        public ImageFileRecord(TreeItem folder)
-            : base(folder, ElementKind.FileSet)
+        public ImageFileRecord(TreeItem file)
+            : base(file.Parent ?? file, ElementKind.FileSet)
         {
+            FilePath = file.FullName;
         }
+
+        public string FilePath { get; private set; }
 
         public ObservableCollection<TreeItem> Items
         {
-            get { return Entries; }
+            get
+            {
+                if (!IsLoaded)
+                    BeginLoad(null);
+                return Entries;
+            }
         }
     }
 
