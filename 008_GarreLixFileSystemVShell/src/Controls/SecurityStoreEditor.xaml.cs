@@ -52,7 +52,7 @@ namespace GarreLix.FileSystem.VShell.Controls
        if( !vf.Folder.IsActivated ) vf.Folder.IsActivated = true /*first time activation*/;
        // SingleOrDefault throws if there is more than one SecurityStore node. When there is none,
        // page is null and the IsLoaded check below throws.
-       DispatchedOperation page = vf.Folder.ChildNodes.Where( d => d.Kind == NodeKind.SecurityStore ).SingleOrDefault() as DispatchedOperation;
+       DispatchedOperation page = vf.Folder.AllNodes.Where( d => d.Kind == NodeKind.SecurityStore ).SingleOrDefault() as DispatchedOperation;
        AsyncCallback after_load = ( d ) =>
         {
           // This runs as the BeginLoad callback when a load is needed, or at once when the page is
