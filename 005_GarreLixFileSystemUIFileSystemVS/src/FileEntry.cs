@@ -23,7 +23,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// in step with the record across threads, and adds paged audio and video stream lists that are
     /// filtered by the "FileAudioStreams" and "FileVideoStreams" hosts.
     /// </summary>
-    public class FileEntry : FileItemView, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
+    public partial class FileEntry : FileItemView, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
     {
         #region Static Fields
 

@@ -28,6 +28,8 @@ using DataSourceRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntry;
 using AccessorRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.DomainEntity;
 // The node tag (Models), where the data layer has a record of the name too.
 using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
+// A node's source item (MySource) is its INodeItem.
+using ItemSource = GarreLix.FileSystem.VShell.Models.INodeItem;
 
 namespace GarreLix.FileSystem.VShell.Controls
 {

@@ -9,6 +9,9 @@ using System.Windows.Media;
 using GarreLix.FileSystem.VShell.Interfaces;
 using GarreLix.FileSystem.VShell.Models;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
+// The explorer item an Office node holds is the file view (FileEntry) it shows, as BrowseableExplorerHost
+// reads a node's item (our choice: Models.ExplorerItem is a child kind's tick box, no file).
+using ExplorerItem = GarreLix.FileSystem.UI.FileSystemVShellDB.FileEntry;
 
 namespace GarreLix.FileSystem.VShell.Extensions
 {

@@ -9,6 +9,8 @@ using GarreLix.FileSystem.VShell.Interfaces;
 using GarreLix.FileSystem.VShell.Models;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell.Controls;
+// The file records a node's item is read as: the folder tree's FileNode, of which ImageFileRecord is one.
+using FileRecordBase = GarreLix.FileSystem.VShell.Models.FileNode;
 
 namespace GarreLix.FileSystem.VShell.Extensions
 {
