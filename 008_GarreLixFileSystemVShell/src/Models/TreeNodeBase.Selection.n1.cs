@@ -74,7 +74,11 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// Run when a node of the set is chosen (selected), with the node as the origin (the node tree hooks it
 		/// on the set it is pressed on, to report the node chosen).
 		/// </summary>
-		public Action<NodeMoveEventArgs> Completed { get; set; }
+		public Action<NodeMoveEventArgs> Completed { get { return (Action<NodeMoveEventArgs>)completed; } set { completed = value; } }
+
+		// Kept as a plain delegate: a field typed on the routed-event arguments (PresentationCore) would stop the set
+		// from loading where WPF's presentation assemblies are missing (the node model's tests under Mono).
+		Delegate completed;
 
 		ObservableCollection<VShellNode> _childNodes = null;
 
