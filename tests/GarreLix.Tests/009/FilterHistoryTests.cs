@@ -13,21 +13,11 @@ namespace GarreLix.Tests
    // document FileSystemHistories.xdb): a filter saved for the view's set comes back in its history after
    // the default entry's place (most used first), and a removed one leaves it.
    [Collection("data context")]
-   public class FilterHistoryTests : IDisposable
+   public class FilterHistoryTests : ProviderFolderTests
    {
-      readonly string root = Path.Combine(Path.GetTempPath(), "p21hist-" + Guid.NewGuid().ToString("N"));
-
-      public FilterHistoryTests()
+      public FilterHistoryTests() : base("p21hist-")
       {
          Directory.CreateDirectory(Path.Combine(root, "a"));
-         FileSystemContextBase.AppDataPath = root;
-         FileSystemContextBase.MobileAppDataPath = root;
-         DataContext.DatabasePath = root;
-      }
-
-      public void Dispose()
-      {
-         Directory.Delete(root, true);
       }
 
       [Fact]

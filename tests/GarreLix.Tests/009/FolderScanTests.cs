@@ -14,36 +14,14 @@ namespace GarreLix.Tests
    // provider (FileEntryDataProvider) lists each folder's files. The machine's drives use "\" (Windows
    // paths), so the tree's drive is one of the test's own with the platform's separator.
    [Collection("data context")]
-   public class FolderScanTests : IDisposable
+   public class FolderScanTests : ProviderFolderTests
    {
-      readonly string root = Path.Combine(Path.GetTempPath(), "p21scan-" + Guid.NewGuid().ToString("N"));
-
-      public FolderScanTests()
+      public FolderScanTests() : base("p21scan-")
       {
          Directory.CreateDirectory(Path.Combine(root, "a", "b"));
          File.WriteAllText(Path.Combine(root, "a", "one.txt"), "abc");
          File.WriteAllText(Path.Combine(root, "a", "b", "two.dat"), "12345");
          File.WriteAllText(Path.Combine(root, "a", "b", "three"), "");
-         FileSystemContextBase.AppDataPath = root;
-         FileSystemContextBase.MobileAppDataPath = root;
-         DataContext.DatabasePath = root;
-      }
-
-      public void Dispose()
-      {
-         Directory.Delete(root, true);
-      }
-
-      // The test project does not reference System.Data.Linq, which the data context and its record sets
-      // derive from: they are reached by reflection.
-      static void AnnounceLoaded(params object[] records)
-      {
-         typeof(FileSystemVShellDataContext).GetMethod("RaiseContextEvent").Invoke(null, new object[] { ContextEventKind.Loaded, null, records, "" });
-      }
-
-      static IEnumerable<ChangeSourceContext> FilesOf(Folder folder)
-      {
-         return (IEnumerable<ChangeSourceContext>)typeof(Folder).GetProperty("Files").GetValue(folder, null);
       }
 
       [Fact]

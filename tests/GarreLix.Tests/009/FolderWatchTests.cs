@@ -16,32 +16,12 @@ namespace GarreLix.Tests
    // adds it to the entry store and to the folder's files, and hands it to the set's node. The folder is
    // reached as in FolderScanTests: a drive of the test's own, with the platform's separator.
    [Collection("data context")]
-   public class FolderWatchTests : IDisposable
+   public class FolderWatchTests : ProviderFolderTests
    {
-      readonly string root = Path.Combine(Path.GetTempPath(), "p21watch-" + Guid.NewGuid().ToString("N"));
-
-      public FolderWatchTests()
+      public FolderWatchTests() : base("p21watch-")
       {
          Directory.CreateDirectory(Path.Combine(root, "a"));
          File.WriteAllText(Path.Combine(root, "a", "old.txt"), "old");
-         FileSystemContextBase.AppDataPath = root;
-         FileSystemContextBase.MobileAppDataPath = root;
-         DataContext.DatabasePath = root;
-      }
-
-      public void Dispose()
-      {
-         Directory.Delete(root, true);
-      }
-
-      static void AnnounceLoaded(params object[] records)
-      {
-         typeof(FileSystemVShellDataContext).GetMethod("RaiseContextEvent").Invoke(null, new object[] { ContextEventKind.Loaded, null, records, "" });
-      }
-
-      static IEnumerable<ChangeSourceContext> FilesOf(Folder folder)
-      {
-         return (IEnumerable<ChangeSourceContext>)typeof(Folder).GetProperty("Files").GetValue(folder, null);
       }
 
       static ChangeSourceContext WaitForEntry(Folder folder, string name, string extension)
