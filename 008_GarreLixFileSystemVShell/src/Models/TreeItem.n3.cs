@@ -1,4 +1,5 @@
 using System.Windows;
+using GarreLix.FileSystem.UI.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.VShell.Models
 {
@@ -18,10 +19,21 @@ namespace GarreLix.FileSystem.VShell.Models
             set { SetValue(IsSelectedProperty, value); }
         }
 
-        /// <summary>The item's path as the plug-ins control reads it (a path context of its full name).</summary>
+        /// <summary>
+        /// The item's source: for a folder, a path context of its full name (the plug-ins control's base); for a
+        /// file of a folder's file set, the media stream the file is, at its full name (the audio host plays it
+        /// and walks the set on to the next such item). Every file of the disk is taken as a stream (our choice:
+        /// the disk gives no record that says which files are).
+        /// </summary>
         public object __1583061360
         {
-            get { return new GarreLix.FileSystem.UI.FileSystemVShellDB.PathContext { Path = FullName }; }
+            get { return Kind == ElementKind.FileSet && !(this is FileNode) ? new StreamPath { Path = FullName } : new PathContext { Path = FullName }; }
+        }
+
+        /// <summary>A file's path context that is also the media stream at that path.</summary>
+        class StreamPath : PathContext, FileSourceNode
+        {
+            public string __1393520307 { get { return Path; } }
         }
     }
 }
