@@ -138,11 +138,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				?? CreateTemplate() ?? CreateRule() ?? CreateDescriptor() ?? CreateItemCollection() ?? CreateSortKey() ?? NewCollection() ?? GetSource() ?? GetFolder();
 		}
 
+		public FilterExpression ParseCriteria(FilterExpression root, string text) { return ParseCriteria(root, text, null); }
+
 		/// <summary>
 		/// Parses text into root itself (QueryParser.ParseQuery parses into a new node of root's
-		/// kind) and hands root back, or null when the text is empty or doesn't parse.
+		/// kind) and hands root back, or null when the text is empty or doesn't parse; read, when
+		/// given, takes the tokens of each step in order (FilterExpressionBuilder shows them).
 		/// </summary>
-		public FilterExpression ParseCriteria(FilterExpression root, string text)
+		public static FilterExpression ParseCriteria(FilterExpression root, string text, List<QueryToken> read)
 		{
 			if (root == null || string.IsNullOrEmpty(text)) return null;
 			FilterExpression current = root;
@@ -158,6 +161,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					List<QueryToken> tokens;
 					int consumed;
 					if (!current.ParseToken(position, text, null, out length, out tokens, out consumed)) return null;
+					if (read != null) read.AddRange(tokens);
 					position = tokens[tokens.Count - 1].Offset + length;
 					current = tokens[0].Successor;
 				}

@@ -147,55 +147,26 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB
         }
 
         /// <summary>
-        /// The parse of QueryParser.ParseQuery (a new node of the template, token by token in strict mode,
-        /// failing on a token that does not parse or on a group left open), keeping the tokens each step
-        /// reads: each token notes whether whitespace stood between it and the one before.
+        /// The parse of QueryParser.ParseQuery (a new node of the template, through IQueryCopy.ParseCriteria: token
+        /// by token in strict mode, failing on a token that does not parse or on a group left open), keeping the
+        /// tokens it reads: each token notes whether whitespace stood between it and the one before.
         /// </summary>
         private FilterExpression Parse(string text, List<FilterToken> tokens, out bool hasError)
         {
-            hasError = false;
-            if (filterTemplate == null)
-            {
-                hasError = true;
-                return null;
-            }
-            if (string.IsNullOrWhiteSpace(text)) return null;
-            FilterExpression result = filterTemplate.CreateNode();
-            FilterExpression current = result;
+            hasError = filterTemplate == null;
+            if (hasError || string.IsNullOrWhiteSpace(text)) return null;
+            List<QueryToken> read = new List<QueryToken>();
+            FilterExpression result = IQueryCopy.ParseCriteria(filterTemplate.CreateNode(), text, read);
+            hasError = result == null;
             QueryToken previous = null;
-            int position = 0;
-            int length = 0;
-            QueryParser.SkipWhitespace(position, text, null, ref length);
-            position += length;
-            QueryToken.Mode = QueryToken.ParseMode.Strict;
-            try
+            foreach (QueryToken hit in read)
             {
-                while (position < text.Length)
-                {
-                    List<QueryToken> hits;
-                    int errorPosition;
-                    if (!current.ParseToken(position, text, null, out length, out hits, out errorPosition))
-                    {
-                        hasError = true;
-                        break;
-                    }
-                    foreach (QueryToken hit in hits)
-                    {
-                        if (string.IsNullOrEmpty(hit.Text)) continue;
-                        if (tokens != null)
-                            tokens.Add(new FilterToken(hit, previous != null && hit.Offset > previous.Offset + previous.Text.Length));
-                        previous = hit;
-                    }
-                    position = hits[hits.Count - 1].Offset + length;
-                    current = hits[0].Successor;
-                }
-                if (current != result) hasError = true;
+                if (string.IsNullOrEmpty(hit.Text)) continue;
+                if (tokens != null)
+                    tokens.Add(new FilterToken(hit, previous != null && hit.Offset > previous.Offset + previous.Text.Length));
+                previous = hit;
             }
-            catch
-            {
-                hasError = true;
-            }
-            return hasError ? null : result;
+            return result;
         }
     }
 }

@@ -1,29 +1,48 @@
-using System.Collections.Generic;
+using System;
 using System.Linq;
+using System.Linq.Expressions;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
-using GarreLix.Tests.UIControls;
 using Xunit;
-using FileNode = GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode;
+using FileEntry15 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15;
+using FileNode = GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode;
 
 namespace GarreLix.Tests
 {
-   // The query base (FileQueryBase) as a file list's column query runs it over a source in memory: the query's own
-   // order (FileListView10's size query, descending when the view's context says so), the order a view's column
-   // query starts its chain with. Its static set-up makes a filter root, a WPF node: Windows only.
+   // The image list's size query (FileListView12.SizeSortQuery, a FileQueryBase; FileListView10's own query base makes a
+   // filter root in its static set-up, which needs PresentationCore) over image records (006's FileEntry15) in memory,
+   // through the entry point the view pages with (Enumerate): its own order (__1918805074, the record's Revision) in the
+   // context's direction, then the chain of the context's sort node, then the filter. The view applies a parsed filter
+   // root (ApplyFilter), a WPF node; here the filter is the expression ApplyFilter compiles a root into (ExtraFilter).
    public class FileQueryTests
    {
-      [WpfFact]
-      public void SizeQueryOrdersItsSourceByTheViewsDirection()
+      static FileListView12.SizeSortQuery<FileEntry15> Query(AppendResult sortRule)
       {
-	 var rows = new[] { 3L, 10L, 1L, 7L }.Select(size => new FileNode { FileName = "f" + size, Revision = size }).ToList();
-	 var query = new FileListView10.SizeOrderQuery<FileNode>(null) { Source = rows };
+	 var rows = new[] { "c3", "b1", "a3", "d2" }.Select(r => new FileEntry15 { FileType = r.Substring(0, 1), Revision = r[1] - '0', FileSize = r == "d2" ? 0 : 10 });
+	 var query = new FileListView12.SizeSortQuery<FileEntry15>(new[] { "FileID" }) { Source = rows.ToList() };
 	 query.QueryContext.IsAscending = false;
+	 query.QueryContext.SortNode = new FileNode(null, sortRule, 0);
+	 return query;
+      }
+
+      [Fact]
+      public void SizeQueryOrdersByItsChainThenFilters()
+      {
+	 // The view's name column (NameColumn, by Label) breaks the tie between a and c.
+	 var query = Query(new FileListView12.NameColumn<FileEntry15>(false, false, false));
+	 query.ExtraFilter = (Expression<Func<FileEntry15, bool>>)(d => d.FileSize > 0);
 
 	 bool succeeded;
-	 IEnumerable<FileNode> items = query.Enumerate(null, out succeeded);
-
+	 Assert.Equal(new[] { "a", "c", "b" }, query.Enumerate(null, out succeeded).Select(f => f.Label));
 	 Assert.True(succeeded);
-	 Assert.Equal(new[] { "f10", "f7", "f3", "f1" }, items.Select(f => f.FileName));
+      }
+
+      // A sort node whose rule orders on a member the record lacks (the video list's SizeOrder on image records): the
+      // chain fails as it builds the key, and the query hands the error on.
+      [Fact]
+      public void ASortOnAMemberTheRecordLacksThrows()
+      {
+	 var query = Query(new FileListView15.SizeOrder<FileEntry15>());
+	 Assert.Contains("FileEntry15", Assert.Throws<ArgumentException>(() => query.Enumerate(null, out _)).Message);
       }
    }
 }
