@@ -472,6 +472,9 @@ namespace GarreLix.FileSystem.VShell
             else DiskFolders = View.FileSystemVShellDB.API.LoadSet(RootSetKind.Disks, 100, 0, BackupFilter) as Models.DispatchedOperation;
             PumpDispatcher();
             DisplayItems.Clear();
+            // The disks set is read (expanded, as the other root sets are before their items are read) so that
+            // its disk nodes are there to be counted.
+            DiskFolders.IsExpanded = true;
 
             int _ndisk1 = 0;
             // _total_disk counts DiskFolders.Items, but completions are counted per disk node

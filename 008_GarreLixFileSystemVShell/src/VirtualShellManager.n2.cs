@@ -66,6 +66,8 @@ namespace GarreLix.FileSystem.VShell
         /// IsEnabled is the same switch), its resources the shell's assembly, and the pages it makes the
         /// shell's own sets (DispatchedOperation), so that API.LoadSet hands back sets the shell can show. The
         /// shell has no child page of its own, so the hub keeps its plain ChildView (ChildViewFactory null).
+        /// The node model is fed from the data providers (ProviderNodeSets): a node's child sets and the tags of
+        /// the records its sets read.
         /// </summary>
         private static void SetUpHub()
         {
@@ -73,6 +75,8 @@ namespace GarreLix.FileSystem.VShell
             FileSystemSyncView.IsInitialized = IsInitialized;
             FileSystemSyncView.ResourceAssembly = ShellDataRoot.HostAssembly;
             FileSystemSyncView.ViewFactory = new ShellPageFactory();
+            Models.TreeNodeBase.NodeSetSource = Models.ProviderNodeSets.SetsOf;
+            Models.DispatchedOperation.TagSource = Models.ProviderNodeSets.TagOf;
         }
 
         /// <summary>

@@ -41,6 +41,20 @@ namespace GarreLix.FileSystem.VShell.Models
         {
             Folder = folder;
             IsCategoryItem = isCategoryItem;
+            // The store keeps its folder's settings: for a disk (a folder over its drive's root folder) the
+            // drive's id and path separator ("\" when the drive gives none, as the providers' paths read it).
+            // IsListed stays false: nothing says which stores a view lists (our choice).
+            if (folder.Settings == null)
+            {
+                var tag = folder.Item as FilePathTag;
+                var root = tag == null ? null : tag.PathSource as GarreLix.FileSystem.Data.FileSystemVShellDB.Folder;
+                var drive = root == null ? null : root.Drive;
+                folder.Settings = new ShellSettings
+                {
+                    DriveId = drive == null ? null : drive.DriveId,
+                    PathSeparator = drive == null || string.IsNullOrEmpty(drive.PathSeparator) ? "\\" : drive.PathSeparator
+                };
+            }
             name = folder.Name;
             displayName = isCategoryItem ? folder.Title : folder.Name;
 

@@ -15,6 +15,17 @@ namespace GarreLix.FileSystem.VShell.Models
 	{
 		readonly List<WeakReference> _views = new List<WeakReference>();
 
+		/// <summary>
+		/// The item of a file node over a file record of the data providers (a change-source context): a file
+		/// entry of the folder tree, named by the file's name and extension.
+		/// </summary>
+		public FileNode(ChangeSourceContext file)
+		{
+			Source = file;
+			Kind = GarreLix.FileSystem.UI.FileSystemVShellDB.ElementKind._file;
+			Name = file.Name + file.Extension;
+		}
+
 		public object Source { get; set; }
 
 		/// <summary>

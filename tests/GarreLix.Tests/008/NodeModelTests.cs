@@ -10,7 +10,9 @@ namespace GarreLix.Tests
 {
    // The shell's node model (008 TreeNodeBase, DispatchedOperation) under Mono: a node's child sets are made
    // when it is first expanded, a set reads its items into nodes made by its owner on pages of PageSize, a
-   // reset empties the read sets (handing them back for reload) and the reload reads them again.
+   // reset empties the read sets (handing them back for reload) and the reload reads them again. The node model's
+   // hooks are static and ShellPathResolveTests sets them too, so the two classes run one at a time.
+   [Collection("data context")]
    public class NodeModelTests
    {
       class Tag : INodeItem

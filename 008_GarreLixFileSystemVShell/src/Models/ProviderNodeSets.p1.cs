@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+using GarreLix.FileSystem.UI.FileSystemVShellDB;
+using GarreLix.FileSystem.VShell.DataProviders;
+using DataContext = GarreLix.FileSystem.VShell.DataProviders.DataContext;
+
+namespace GarreLix.FileSystem.VShell.Models
+{
+	/// <summary>
+	/// What feeds the shell's node model from the data providers (the hub sets TreeNodeBase.NodeSetSource and
+	/// DispatchedOperation.TagSource to these in VirtualShellManager.SetUpHub): the child sets of a node over a
+	/// folder record, and the tags of the records those sets and the shell's root sets read.
+	/// </summary>
+	public static class ProviderNodeSets
+	{
+		/// <summary>
+		/// The child sets of a node over a folder record of the data providers (its tag a FilePathTag). A disk
+		/// (a node of the shell's disks set, kind Root, over its drive's root folder) has one set holding that
+		/// folder, of the kind VShellNode lists under a root: Shares_Root_Folder for a network drive, else
+		/// Normal_Folder. Any other folder has its folders (Folder: the directories below it, each resolved to its
+		/// record by the providers' DataContext.ResolveFolder) and its files (File: the record's Files, which its
+		/// provider lists). Other nodes have no sets (our choice: the first commit names no source for them).
+		/// </summary>
+		public static IEnumerable<DataNode> SetsOf(TreeNodeBase node)
+		{
+			FilePathTag tag = node.Item as FilePathTag;
+			Folder folder = tag == null ? null : tag.PathSource as Folder;
+			if (folder == null) return Enumerable.Empty<DataNode>();
+
+			string path = FilePathProvider.Path(folder);
+			if (node.Kind == NodeKind.Root)
+			{
+				NodeKind kind = folder.Drive != null && folder.Drive.isnetworkdrive ? NodeKind.Shares_Root_Folder : NodeKind.Normal_Folder;
+				return new DataNode[] { new DispatchedOperation(kind, kind, path) { Loader = set => new object[] { folder } } };
+			}
+			return new DataNode[] {
+				new DispatchedOperation(NodeKind.Folder, NodeKind.Folder, path) { Loader = set => FoldersOf(folder, path) },
+				new DispatchedOperation(NodeKind.File, NodeKind.File, path) { Loader = set => FilesOf(folder) } };
+		}
+
+		/// <summary>
+		/// The folder records of the directories below folder (at path), in name order.
+		/// </summary>
+		private static IEnumerable<object> FoldersOf(Folder folder, string path)
+		{
+			string separator = FilePathProvider.GetSeparator(folder);
+			List<object> folders = new List<object>();
+			foreach (string name in Directory.GetDirectories(path).Select(d => Path.GetFileName(d)).OrderBy(d => d, System.StringComparer.OrdinalIgnoreCase))
+			{
+				bool readOnly = false;
+				Folder child = DataContext.ResolveFolder(null, path.TrimEnd(separator.ToCharArray()) + separator + name, ref readOnly);
+				if (child != null) folders.Add(child);
+			}
+			return folders;
+		}
+
+		/// <summary>
+		/// The file records of folder: its Files, which the folder provider lists once the providers have taken
+		/// the record. A record the shell made (ResolveFolder) is announced as loaded first, as the data context
+		/// announces the records it reads, so that the providers' bindings take it (our choice).
+		/// </summary>
+		private static IEnumerable<object> FilesOf(Folder folder)
+		{
+			if (folder.DataProvider == null)
+				FileSystemVShellDataContext.RaiseContextEvent(ContextEventKind.Loaded, null, new[] { folder }, "");
+			return folder.Files.ToList();
+		}
+
+		/// <summary>
+		/// The tag a node shows for a record of the data providers: a folder's FilePathTag (its name and id), a
+		/// file's FileNode, and for a record of the shell's disks set (a file-system record) a FilePathTag over the
+		/// root folder of its drive, titled with the drive's root path; the drive is the providers' drive whose
+		/// id is the record's key (our choice). A record without a drive, or of another kind, gets no tag.
+		/// </summary>
+		public static INodeItem TagOf(DataNode set, object source)
+		{
+			Folder folder = source as Folder;
+			if (folder != null)
+				return new FilePathTag(folder, ((EntryDetails)folder).Name, folder.FolderId);
+
+			ChangeSourceContext file = source as ChangeSourceContext;
+			if (file != null)
+				return new FileNode(file);
+
+			FileSystemTypeRecord disk = source as FileSystemTypeRecord;
+			DriveEntry drive = disk == null ? null : FileSystemVShellDataContext.EntryStore._drives.FirstOrDefault(d => d.DriveId == disk.Key);
+			Folder root = drive == null ? null : drive.components.FirstOrDefault();
+			if (root == null) return null;
+			return new FilePathTag(root, drive.RootPath, root.FolderId) { SourceId = disk.Key };
+		}
+	}
+}

@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Threading;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+using GarreLix.FileSystem.UI.FileSystemVShellDB;
+using GarreLix.FileSystem.VShell;
+using GarreLix.FileSystem.VShell.DataProviders;
+using GarreLix.FileSystem.VShell.Models;
+using GarreLix.Tests.UIControls;
+using Xunit;
+using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
+using PageItem = GarreLix.FileSystem.VShell.Models.PageItem;
+
+namespace GarreLix.Tests
+{
+   // Issue 22, job 1: the shell's node model is fed from the data providers (ProviderNodeSets, which the hub sets
+   // as TreeNodeBase.NodeSetSource and DispatchedOperation.TagSource), and VirtualShellManager resolves a text path
+   // to a node. The disk is a drive of the test's own over a temporary folder tree (a/one.txt, a/b/two.dat), read
+   // by the providers' folder scan; the shell's disks set is the file-system record of that drive.
+   [Collection("data context")]
+   public class ShellPathResolveTests : ProviderFolderTests
+   {
+      static readonly string sep = Path.DirectorySeparatorChar.ToString();
+
+      public ShellPathResolveTests() : base("p1shell-")
+      {
+	 Directory.CreateDirectory(Path.Combine(root, "a", "b"));
+	 File.WriteAllText(Path.Combine(root, "a", "one.txt"), "abc");
+	 File.WriteAllText(Path.Combine(root, "a", "b", "two.dat"), "12345");
+      }
+
+      // The providers are started and told of the drive (as the data context announces what it loads).
+      DriveEntry StartProviders()
+      {
+	 DataProviderStore.InitializeProviders(new RootSetGroupHost());
+	 string id = Guid.NewGuid().ToString();
+	 DriveEntry drive = new DriveEntry { id = id, DriveId = id, RootPath = root, PathSeparator = sep, _420817314 = true };
+	 AnnounceLoaded(drive);
+	 FileSystemVShellDataContext.EntryStore.DriveEntries.Add(drive);
+	 return drive;
+      }
+
+      class Node : TreeNodeBase
+      {
+	 public Node(ParentKey key) : base(key) { }
+	 public Node(TreeNodeBase source, PageItem page, ParentKey key) : base(source, page, key) { }
+	 public override TreeNodeBase CreateInstance() { return new Node(null); }
+	 public override TreeNodeBase CreateInstance(ParentKey key) { return new Node(key); }
+	 public override TreeNodeBase CreateInstance(TreeNodeBase source, PageItem page, ParentKey key) { return new Node(source, page, key); }
+      }
+
+      static DispatchedOperation Set(TreeNodeBase node, NodeKind kind)
+      {
+	 node.EnsureLoaded();
+	 DispatchedOperation set = node.Nodes.OfType<DispatchedOperation>().Single(d => d.Kind == kind);
+	 set.Populate(null);
+	 return set;
+      }
+
+      // Under Mono: a disk node (kind Root) over the file-system record of a drive holds the drive's root folder as a
+      // normal folder; a folder holds its folders and its files, read by the providers.
+      [Fact]
+      public void TheProvidersFeedADisksFoldersAndFiles()
+      {
+	 var oldSets = TreeNodeBase.NodeSetSource;
+	 var oldTags = DispatchedOperation.TagSource;
+	 TreeNodeBase.NodeSetSource = ProviderNodeSets.SetsOf;
+	 DispatchedOperation.TagSource = ProviderNodeSets.TagOf;
+	 try
+	 {
+	    DriveEntry drive = StartProviders();
+	    INodeItem diskTag = ProviderNodeSets.TagOf(null, new FileSystemTypeRecord { Key = drive.DriveId, Value = "disk" });
+	    Assert.Equal(root, diskTag.Title);
+	    Assert.Null(ProviderNodeSets.TagOf(null, new FileSystemTypeRecord { Key = "no drive", Value = "x" }));
+
+	    TreeNodeBase top = Set(new Node(new ParentKey(null, NodeKind.Root, diskTag)), NodeKind.Normal_Folder).Items.Single();
+	    Assert.Same(drive, ((Folder)((FilePathTag)top.Item).PathSource).Drive);
+	    TreeNodeBase a = Set(top, NodeKind.Folder).Items.Single();
+	    Assert.Equal("a", a.Title);
+	    Assert.Empty(Set(top, NodeKind.File).Items);
+	    Assert.Equal(new[] { "b" }, Set(a, NodeKind.Folder).Items.Select(d => d.Title));
+	    FileNode one = (FileNode)Set(a, NodeKind.File).Items.Single().Item;
+	    Assert.Equal("one.txt", one.BaseName + one.Extension);
+	 }
+	 finally
+	 {
+	    TreeNodeBase.NodeSetSource = oldSets;
+	    DispatchedOperation.TagSource = oldTags;
+	    DataProviderStore.SaveConfig(false);
+	 }
+      }
+
+      // The job: VirtualShellManager loads its disks set (the hub's store handed the drive's file-system record, the
+      // other root sets empty, the hub's data context on the recording connection) and resolves text paths.
+      [WpfFact]
+      public void TheShellLoadsItsDisksAndResolvesTextPaths()
+      {
+	 DriveEntry drive = StartProviders();
+	 Activator.CreateInstance(typeof(FileSystemVShellDataContext), (System.Data.IDbConnection)new RecordingConnection());
+	 foreach (var store in typeof(_1979174488).GetFields().Where(f => f.FieldType.Name.StartsWith("RootSetStore")))
+	    store.FieldType.GetField("Source").SetValue(store.GetValue(null), Array.CreateInstance(store.FieldType.GetGenericArguments()[0], 0));
+	 _1979174488._608999875.Source = new[] { new FileSystemTypeRecord { Key = drive.DriveId, Value = "disk" } };
+	 FileSystemContextBase.UIDispatcher = Dispatcher.CurrentDispatcher;
+	 VirtualShellManager.SuppressPrompts = true;
+	 try
+	 {
+	    VirtualShellManager.Load(true);
+	    Assert.Equal(root, Assert.Single(VirtualShellManager.DisplayItems).Name);
+
+	    var found = new List<PathResolveState>();
+	    VirtualShellManager.ResolvePath(Path.Combine(root, "a", "b", "two.dat"), true, found.Add, false);
+	    VShellNode file = Assert.Single(found).last;
+	    Assert.True(found[0].Succeeded);
+	    Assert.Equal(NodeKind.File, file.Kind);
+	    Assert.Equal("two.dat", file.Name);
+
+	    VirtualShellManager.ResolvePath(Path.Combine(root, "a"), found.Add, false);
+	    VShellNode a = found[1].last;
+	    Assert.Equal("a", a.Name);
+	    VirtualShellManager.ResolveRelativePath(new PathResolveState { last = a }, "b" + sep + "two.dat" + sep, true, found.Add, false);
+	    Assert.True(found[2].Succeeded);
+	    Assert.Same(file, found[2].last);
+
+	    // A missing name fails on the deepest node found; a path on no store is not resolved at all.
+	    VirtualShellManager.ResolvePath(Path.Combine(root, "a", "nope", "x"), found.Add, false);
+	    Assert.False(found[3].Succeeded);
+	    Assert.Same(a, found[3].last);
+	    VirtualShellManager.ResolvePath(@"\\nohost\share\x", found.Add, false);
+	    Assert.Equal(4, found.Count);
+	 }
+	 finally
+	 {
+	    VirtualShellManager.Shutdown();
+	    DataProviderStore.SaveConfig(false);
+	 }
+      }
+   }
+}
