@@ -17,8 +17,9 @@ namespace GarreLix.FileSystem.VShell.Models
 	public partial class DispatchedOperation : DataNode, ISetRecord
 	{
 		/// <summary>
-		/// Makes the tag a node shows for a source item that is not a tag itself (the data providers' records).
-		/// Our choice: the first commit does not show where the tags are made; an item without a tag gets no node.
+		/// Makes the tag a node shows for a source item that is not a tag itself (the data providers' records):
+		/// the hub sets it when it loads the data providers (VirtualShellManager.SetUpHub: ProviderNodeSets.TagOf).
+		/// An item without a tag gets no node.
 		/// </summary>
 		public static Func<DataNode, object, INodeItem> TagSource { get; set; }
 

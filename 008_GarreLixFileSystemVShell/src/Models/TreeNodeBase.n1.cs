@@ -18,9 +18,9 @@ namespace GarreLix.FileSystem.VShell.Models
 	public abstract partial class TreeNodeBase : DependencyObject, INotifyPropertyChanged, IDisposable
 	{
 		/// <summary>
-		/// Makes the child sets of a node when it is first expanded (the node's kind tells which sets it has).
-		/// The shell's hub sets it when it loads the data providers; while it is not set a node has no child sets.
-		/// Our choice: the first commit does not show where the sets come from.
+		/// Makes the child sets of a node when it is first expanded (the node's item and kind tell which sets it
+		/// has). The shell's hub sets it when it loads the data providers (VirtualShellManager.SetUpHub:
+		/// ProviderNodeSets.SetsOf); while it is not set a node has no child sets.
 		/// </summary>
 		public static Func<TreeNodeBase, IEnumerable<DataNode>> NodeSetSource { get; set; }
 
