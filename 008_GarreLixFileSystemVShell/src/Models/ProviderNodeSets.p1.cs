@@ -48,7 +48,7 @@ namespace GarreLix.FileSystem.VShell.Models
 		{
 			string separator = FilePathProvider.GetSeparator(folder);
 			List<object> folders = new List<object>();
-			foreach (string name in Directory.GetDirectories(path).Select(d => Path.GetFileName(d)).OrderBy(d => d, System.StringComparer.OrdinalIgnoreCase))
+			foreach (string name in Directory.GetDirectories(path).Select(d => Path.GetFileName(d)).OrderBy(d => d, StringComparer.OrdinalIgnoreCase))
 			{
 				bool readOnly = false;
 				Folder child = DataContext.ResolveFolder(null, path.TrimEnd(separator.ToCharArray()) + separator + name, ref readOnly);
