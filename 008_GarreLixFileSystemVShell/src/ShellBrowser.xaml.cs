@@ -7,10 +7,12 @@ using System.Windows.Controls;
 namespace GarreLix.FileSystem.VShell
 {
     /// <summary>
-    /// The shell's host window in its plainest form, written from its caller (012's EmailFileBrowser, and through it
-    /// 014's BrowserAgent): the level-0 folders (USERLEVEL0ITEMS, under ROOTDIR) in a tree, the files of the chosen
-    /// folder in a list. The folders and files are read from the disk (the shell's catalogue views, over the LINQ to
-    /// SQL database, are not this window's source); DBSQLWHR filters the files through the shell's filter language.
+    /// The shell's host window, written from its caller (012's EmailFileBrowser, and through it 014's BrowserAgent).
+    /// When the shell's database can be reached, its content is the shell's top control (FileSelectionStrip over
+    /// VirtualShellManager: stores, node tree, item list), given ROOTDIR as its InitialDirectory and DBSQLWHR as the
+    /// shell's ScopeFilter. Otherwise the shell's model has no source, and the window lists the disk itself: the
+    /// level-0 folders (USERLEVEL0ITEMS, under ROOTDIR) in a tree, the files of the chosen folder in a list, DBSQLWHR
+    /// filtering the files through the shell's filter language.
     /// A close by the user only hides the window, so that the caller's next Open shows it again (EditDone and
     /// closefinal tell the caller); Closex closes it for good and ends its thread's dispatcher.
     /// </summary>
@@ -34,19 +36,21 @@ namespace GarreLix.FileSystem.VShell
         }
         public string ROOTDIR { get; set; }
         /// <summary>
-        /// The filter-language text of the catalogue query (e.g. FileExt == ".eml"): only the files whose records pass
-        /// it are listed (ShellFileFilter: 005's QueryParser over the file filter root FileFilterGroup, ToExpression
-        /// over the records ShellFolderItem.RecordOf makes for the files). Read afresh each time the window is shown.
+        /// The filter-language text of the catalogue query (e.g. FileExt == ".eml"): the shell's ScopeFilter, read when
+        /// the shell loads. Over the disk, only the files whose records pass it are listed (ShellFileFilter: 005's
+        /// QueryParser over the file filter root FileFilterGroup, ToExpression over the records ShellFolderItem.RecordOf
+        /// makes for the files), read afresh each time the window is shown.
         /// </summary>
         public string DBSQLWHR { get; set; }
         /// <summary>
-        /// Kept for the catalogue query: its name ties it to the query's SQL, and no code says what it does to a
-        /// listing of the disk, so the listing does not read it.
+        /// Kept for the catalogue query: its name ties it to the query's SQL, and no code says what it does, to a
+        /// listing of the disk or in the shell's model (no member there takes a step level), so nothing reads it.
         /// </summary>
         public bool SQLGLOBALNEStepLvl { get; set; }
         /// <summary>
         /// Kept for the shell's navigation: the path that it stops at (a drive root). The disk listing goes only down
-        /// from the level-0 folders, never up towards this path, so nothing in it reads the path.
+        /// from the level-0 folders, never up towards this path, and the shell's model has no path to stop at, so
+        /// nothing reads the path.
         /// </summary>
         public string SHUTPATH { get; set; }
         public string WINDOWTITLE
@@ -89,7 +93,8 @@ namespace GarreLix.FileSystem.VShell
         private readonly Dictionary<ShellOperation, ShellCommand> prerequisites = new Dictionary<ShellOperation, ShellCommand>();
         /// <summary>
         /// Keeps the condition for the catalogue query of one operation's items (ESTLevel, ExpandMirror). Neither name
-        /// nor code says what they select among files read from the disk, so the listing does not read them.
+        /// nor code says what they select among files read from the disk, and the shell's model has no member they
+        /// lead to, so nothing reads them.
         /// </summary>
         public void SetPrerequisiteFileCond(ShellOperation operation, ShellCommand command)
         {
@@ -104,12 +109,64 @@ namespace GarreLix.FileSystem.VShell
             Close();
         }
 
+        private FileSelectionStrip strip;
+        private bool sourceChosen = false;
+
         private void OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            // Read afresh each time the window is shown, so that mail fetched meanwhile is listed; only the files that
-            // DBSQLWHR selects.
-            if (IsVisible)
+            if (!IsVisible)
+                return;
+            // The source is chosen once, at the first show, so that the window keeps one view (our choice).
+            if (!sourceChosen)
+            {
+                sourceChosen = true;
+                if (ShellDatabaseReachable())
+                    HostShell();
+            }
+            // Read afresh each time the window is shown, so that mail fetched meanwhile is listed: the strip reloads
+            // its folder; the disk listing lists only the files that DBSQLWHR selects.
+            if (strip != null)
+                strip.Refresh();
+            else
                 FolderTree.ItemsSource = ShellFolderItem.Load(ROOTDIR, USERLEVEL0ITEMS, MAXLEVELS, ShellFileFilter.Of(DBSQLWHR));
+        }
+
+        /// <summary>
+        /// Whether the shell's model has its source: the database of the context that the shell gives its hub
+        /// (FileSystemVShellDataContext.Default, on the connection string of the application settings) exists and
+        /// answers. Our choice: no code of the shell tells this; a context that can't be made or a server that does
+        /// not answer counts as no database.
+        /// </summary>
+        private static bool ShellDatabaseReachable()
+        {
+            try
+            {
+                return GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.Default.DatabaseExists();
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Puts the shell's top control in place of the disk listing. The shell reads what a host sets before the
+        /// strip's first Loaded starts it: this window as its owner, DBSQLWHR as its filter (ScopeFilter), ROOTDIR as
+        /// its InitialDirectory, MULTIITEMSELECT as the strip's AllowMultiple. The strip shows the chosen folder's
+        /// items itself; the caller reads no selection, so its SelectionChanged has nothing to hand on here.
+        /// API.LoadSet reads ScopeFilter over the entry-category root, which has no file column: a file filter such
+        /// as FileExt == ".eml" does not parse there, and the categories load unfiltered (the shell has no file filter
+        /// that a host sets).
+        /// </summary>
+        private void HostShell()
+        {
+            VirtualShellManager.OwnerWindow = this;
+            VirtualShellManager.ScopeFilter = DBSQLWHR;
+            strip = new FileSelectionStrip();
+            strip.InitialDirectory = ROOTDIR;
+            strip.AllowMultiple = MULTIITEMSELECT;
+            Body.Children.Remove(DiskListing);
+            Body.Children.Add(strip);
         }
 
         protected override void OnClosing(CancelEventArgs e)

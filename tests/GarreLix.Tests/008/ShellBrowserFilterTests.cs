@@ -9,10 +9,11 @@ namespace GarreLix.Tests
 {
    /// <summary>
    /// Job 3 of issue 22: ShellBrowser, as 012's EmailFileBrowser opens it (ROOTDIR, USERLEVEL0ITEMS, DBSQLWHR
-   /// FileExt == ".eml"), lists only the matching files of the chosen folder. The window lists what
-   /// ShellFolderItem.Load gives for its properties, with the filter ShellFileFilter makes of DBSQLWHR; the filter
-   /// language's nodes are WPF dependency objects, so this runs on Windows only. The file filter root types its
-   /// fields by the sync view's switch, which the data-context tests set: they run one at a time.
+   /// FileExt == ".eml"), lists only the matching files of the chosen folder. Without the shell's database (as here:
+   /// no SQL Server) the window lists what ShellFolderItem.Load gives for its properties, with the filter
+   /// ShellFileFilter makes of DBSQLWHR; the filter language's nodes are WPF dependency objects, so this runs on
+   /// Windows only. The file filter root types its fields by the sync view's switch, which the data-context tests
+   /// set: they run one at a time.
    /// </summary>
    [Collection("data context")]
    public class ShellBrowserFilterTests
