@@ -9,10 +9,10 @@ namespace GarreLix.FileSystem.VShell
     /// <summary>
     /// The shell's host window, written from its caller (012's EmailFileBrowser, and through it 014's BrowserAgent).
     /// When the shell's database can be reached, its content is the shell's top control (FileSelectionStrip over
-    /// VirtualShellManager: stores, node tree, item list), given ROOTDIR as its InitialDirectory; DBSQLWHR has no
-    /// place there (see HostShell). Otherwise the shell's model has no source, and the window lists the disk itself:
-    /// the level-0 folders (USERLEVEL0ITEMS, under ROOTDIR) in a tree, the files of the chosen folder in a list,
-    /// DBSQLWHR filtering the files through the shell's filter language.
+    /// VirtualShellManager: stores, node tree, the chosen folder's folders and files), given ROOTDIR as its
+    /// InitialDirectory. Otherwise the shell's model has no source, and the window lists the disk itself: the
+    /// level-0 folders (USERLEVEL0ITEMS, under ROOTDIR) in a tree, the files of the chosen folder in a list. Either
+    /// way DBSQLWHR filters the files through the shell's filter language.
     /// A close by the user only hides the window, so that the caller's next Open shows it again (EditDone and
     /// closefinal tell the caller); Closex closes it for good and ends its thread's dispatcher.
     /// </summary>
@@ -36,10 +36,11 @@ namespace GarreLix.FileSystem.VShell
         }
         public string ROOTDIR { get; set; }
         /// <summary>
-        /// The filter-language text of the catalogue query (e.g. FileExt == ".eml"). Over the disk, only the files whose
-        /// records pass it are listed (ShellFileFilter: 005's QueryParser over the file filter root FileFilterGroup,
-        /// ToExpression over the records ShellFolderItem.RecordOf makes for the files), read afresh each time the
-        /// window is shown. The shell's strip runs no file query that it could go into (see HostShell).
+        /// The filter-language text of the catalogue query (e.g. FileExt == ".eml"). Only the files whose records pass
+        /// it are listed (ShellFileFilter: 005's QueryParser over the file filter root FileFilterGroup, ToExpression
+        /// over the records ShellFolderItem.RecordOf makes for the files), read afresh each time the window is shown:
+        /// over the disk by ShellFolderItem.Load, in the shell's strip by its folders' File sets
+        /// (DispatchedOperation.FileFilter).
         /// </summary>
         public string DBSQLWHR { get; set; }
         /// <summary>
@@ -124,9 +125,12 @@ namespace GarreLix.FileSystem.VShell
                     HostShell();
             }
             // Read afresh each time the window is shown, so that mail fetched meanwhile is listed: the strip reloads
-            // its folder; the disk listing lists only the files that DBSQLWHR selects.
+            // its folder; either lists only the files that DBSQLWHR selects.
             if (strip != null)
+            {
+                Models.DispatchedOperation.FileFilter = ShellFileFilter.Of(DBSQLWHR);
                 strip.Refresh();
+            }
             else
                 FolderTree.ItemsSource = ShellFolderItem.Load(ROOTDIR, USERLEVEL0ITEMS, MAXLEVELS, ShellFileFilter.Of(DBSQLWHR));
         }
@@ -152,15 +156,9 @@ namespace GarreLix.FileSystem.VShell
         /// <summary>
         /// Puts the shell's top control in place of the disk listing. The shell reads what a host sets before the
         /// strip's first Loaded starts it: this window as its owner, ROOTDIR as its InitialDirectory, MULTIITEMSELECT
-        /// as the strip's AllowMultiple. The strip shows the chosen folder's items itself; the caller reads no
-        /// selection, so its SelectionChanged has nothing to hand on here.
-        /// DBSQLWHR is not handed on: no file query of the strip reads a filter. Its list (FolderBrowser) shows the
-        /// chosen folder's ChildItems, the folder nodes of its Folder set, never files; a node's sets come only from
-        /// TreeNodeBase.NodeSetSource, which nothing sets. The pages the hub's ViewFactory makes are the root sets of
-        /// API.LoadSet (none over file records) and the record view models' Filters, which the shell never reads;
-        /// the pagers that AND a static file filter onto their query (FileTreePager, FolderPager,
-        /// FileSystemVShellView, FileBrowserViewModel, FileListView9) are made by 005's view models alone.
-        /// ScopeFilter is the entry-category root's filter, where a file filter (FileExt == ".eml") does not parse.
+        /// as the strip's AllowMultiple. The strip shows the chosen folder's items itself (its folders and the files
+        /// of its File set, which DBSQLWHR filters: see OnIsVisibleChanged); the caller reads no selection, so its
+        /// SelectionChanged has nothing to hand on here.
         /// </summary>
         private void HostShell()
         {

@@ -1,5 +1,7 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using GarreLix.FileSystem.VShell.Models;
 
@@ -8,9 +10,11 @@ namespace GarreLix.FileSystem.VShell.Controls
     /// <summary>
     /// The selection strip's browser (FileSelectionStrip.Browser), written from the strip's calls: the shell's
     /// stores (VirtualShellManager.DisplayItems) above the node tree of the chosen store and the list of the
-    /// selected folder's items. SelectedFolder is the folder shown; NavigateTo resolves a text path through the
-    /// shell (VirtualShellManager.ResolvePath) and shows the folder it ends on; NeedsRefresh asks for the folder
-    /// to be reloaded the next time the browser is loaded or shows a folder. The layout is our choice.
+    /// selected folder's items: the nodes of its sets as the shell's node shows them (VShellNode.VisibleNodes: its
+    /// folders, which the strip opens from the list, and its files). SelectedFolder is the folder shown;
+    /// NavigateTo resolves a text path through the shell (VirtualShellManager.ResolvePath) and shows the folder
+    /// it ends on; NeedsRefresh asks for the folder to be reloaded the next time the browser is loaded or shows
+    /// a folder. The layout is our choice.
     /// </summary>
     public class FolderBrowser : UserControl
     {
@@ -37,7 +41,7 @@ namespace GarreLix.FileSystem.VShell.Controls
             panel.Children.Add(itemList);
             Content = panel;
 
-            Loaded += (sender, e) => RefreshIfNeeded();
+            Loaded += (sender, e) => { if (NeedsRefresh) ShowFolder(SelectedFolder); };
         }
 
         public VShellNode SelectedFolder
@@ -61,10 +65,26 @@ namespace GarreLix.FileSystem.VShell.Controls
             });
         }
 
+        /// <summary>
+        /// Lists the nodes of each set the folder shows (VisibleNodes, in set order: a folder's Folder set, then
+        /// its File set, whose files the shell's file filter has passed), each set read on the shell's dispatcher
+        /// when it has not been, as the node reads its Folder set for its ChildItems.
+        /// </summary>
         private void ShowFolder(VShellNode folder)
         {
             RefreshIfNeeded();
-            itemList.ItemsSource = folder == null ? null : folder.ChildItems;
+            if (folder == null)
+            {
+                itemList.ItemsSource = null;
+                return;
+            }
+            var items = new CompositeCollection();
+            foreach (DispatchedOperation set in folder.VisibleNodes.OfType<DispatchedOperation>().ToArray())
+            {
+                items.Add(new CollectionContainer { Collection = set.Items });
+                set.LoadAsync(FileSystemContextBase.UIDispatcher, null);
+            }
+            itemList.ItemsSource = items;
         }
 
         private void RefreshIfNeeded()

@@ -59,14 +59,17 @@ namespace GarreLix.FileSystem.VShell.Models
 
 		/// <summary>
 		/// The file records of folder: its Files, which the folder provider lists once the providers have taken
-		/// the record. A record the shell made (ResolveFolder) is announced as loaded first, as the data context
-		/// announces the records it reads, so that the providers' bindings take it (our choice).
+		/// the record, that pass the shell's file filter (DispatchedOperation.FileFilter, over the record
+		/// ShellFolderItem.RecordOf makes of the file at its path; none: every file). A record the shell made
+		/// (ResolveFolder) is announced as loaded first, as the data context announces the records it reads, so
+		/// that the providers' bindings take it (our choice).
 		/// </summary>
 		private static IEnumerable<object> FilesOf(Folder folder)
 		{
 			if (folder.DataProvider == null)
 				FileSystemVShellDataContext.RaiseContextEvent(ContextEventKind.Loaded, null, new[] { folder }, "");
-			return folder.Files.ToList();
+			Func<AccessKeyEntry, bool> filter = DispatchedOperation.FileFilter;
+			return folder.Files.Where(f => filter == null || filter(ShellFolderItem.RecordOf(new FileInfo(FolderPathProvider.Path(f))))).ToList();
 		}
 
 		/// <summary>

@@ -1,7 +1,11 @@
+using System;
 using System.IO;
 using System.Linq;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell;
+using GarreLix.FileSystem.VShell.DataProviders;
+using GarreLix.FileSystem.VShell.Models;
 using GarreLix.Tests.UIControls;
 using Xunit;
 
@@ -13,11 +17,14 @@ namespace GarreLix.Tests
    /// no SQL Server) the window lists what ShellFolderItem.Load gives for its properties, with the filter
    /// ShellFileFilter makes of DBSQLWHR; the filter language's nodes are WPF dependency objects, so this runs on
    /// Windows only. The file filter root types its fields by the sync view's switch, which the data-context tests
-   /// set: they run one at a time.
+   /// set: they run one at a time. With the shell's database, the window hosts the shell's strip, whose list shows
+   /// a folder's File set: DBSQLWHR filters it through DispatchedOperation.FileFilter (the providers' files here).
    /// </summary>
    [Collection("data context")]
-   public class ShellBrowserFilterTests
+   public class ShellBrowserFilterTests : ProviderFolderTests
    {
+      public ShellBrowserFilterTests() : base("q2filter-") { }
+
       [WpfFact]
       public void OnlyTheFilesThatDbSqlWhrSelectsAreListed()
       {
@@ -50,6 +57,45 @@ namespace GarreLix.Tests
 	 finally
 	 {
 	    Directory.Delete(root, true);
+	 }
+      }
+
+      // The strip's list: the File set of a folder node (a VShellNode, as the strip shows), read by the providers over
+      // a drive of the test's own, lists only the files whose records pass the test ShellBrowser hands on.
+      [WpfFact]
+      public void TheShellsFileSetListsOnlyTheFilesThatDbSqlWhrSelects()
+      {
+	 FileSystemSyncView.ResourceAssembly = typeof(QueryParser).Assembly;
+	 FileSystemSyncView.IsInitialized = false;
+	 Directory.CreateDirectory(Path.Combine(root, "mail"));
+	 File.WriteAllText(Path.Combine(root, "mail", "1.eml"), "");
+	 File.WriteAllText(Path.Combine(root, "mail", "2.txt"), "");
+	 TreeNodeBase.NodeSetSource = ProviderNodeSets.SetsOf;
+	 DispatchedOperation.TagSource = ProviderNodeSets.TagOf;
+	 DispatchedOperation.FileFilter = ShellFileFilter.Of("FileExt == \".eml\"");
+	 try
+	 {
+	    DataProviderStore.InitializeProviders(new RootSetGroupHost());
+	    string id = Guid.NewGuid().ToString();
+	    var drive = new DriveEntry { id = id, DriveId = id, RootPath = root, PathSeparator = Path.DirectorySeparatorChar.ToString(), _420817314 = true };
+	    AnnounceLoaded(drive);
+	    FileSystemVShellDataContext.EntryStore.DriveEntries.Add(drive);
+	    Func<TreeNodeBase, NodeKind, DispatchedOperation> set = (node, kind) => {
+	       node.EnsureLoaded();
+	       var s = node.Nodes.OfType<DispatchedOperation>().Single(d => d.Kind == kind);
+	       s.Populate(null);
+	       return s;
+	    };
+	    var disk = new VShellNode(null, null, new ParentKey(null, NodeKind.Root, ProviderNodeSets.TagOf(null, new FileSystemTypeRecord { Key = id, Value = "disk" })));
+	    var mail = set(set(disk, NodeKind.Normal_Folder).Items.Single(), NodeKind.Folder).Items.Single(d => d.Title == "mail");
+	    Assert.Equal(new[] { "1.eml" }, set(mail, NodeKind.File).Items.Select(d => ((VShellNode)d).Name));
+	 }
+	 finally
+	 {
+	    TreeNodeBase.NodeSetSource = null;
+	    DispatchedOperation.TagSource = null;
+	    DispatchedOperation.FileFilter = null;
+	    DataProviderStore.SaveConfig(false);
 	 }
       }
    }
