@@ -41,21 +41,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// A domain record offered for selection: its security item is its owner (our reading).
+	/// A domain record (an access token's area in a domain) offered for selection: its security item is the
+	/// domain it lies in, the security item node the shell finds it under (our reading).
 	/// </summary>
 	public partial class DomainRecord : SecurityDomainRecord
 	{
-		string SecurityDomainRecord.SecurityId { get { return OwnerId; } }
+		string SecurityDomainRecord.SecurityId { get { return DomainId; } }
 		string SecurityDomainRecord.DomainId { get { return DomainId; } }
 	}
 
 	/// <summary>
-	/// An account's area offered for selection: its security item is the item it is kept under (ItemId; our
-	/// reading).
+	/// An account's area offered for selection: its security item is the domain it lies in, the security item
+	/// node the shell finds it under (our reading).
 	/// </summary>
 	public partial class AccountRecord : AccountDomainRecord
 	{
-		string AccountDomainRecord.SecurityId { get { return ItemId; } }
+		string AccountDomainRecord.SecurityId { get { return DomainId; } }
 		string AccountDomainRecord.AccountId { get { return AccountId; } }
 	}
 }

@@ -26,6 +26,10 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// </summary>
 		public static IEnumerable<DataNode> SetsOf(TreeNodeBase node)
 		{
+			// A root's security stores, a store's or a security domain's sets (SecurityNodeSets).
+			IEnumerable<DataNode> securitySets = SecurityNodeSets.SetsOf(node);
+			if (securitySets != null) return securitySets;
+
 			FilePathTag tag = node.Item as FilePathTag;
 			Folder folder = tag == null ? null : tag.PathSource as Folder;
 			if (folder == null) return Enumerable.Empty<DataNode>();
@@ -77,6 +81,10 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// </summary>
 		public static INodeItem TagOf(DataNode set, object source)
 		{
+			// A security domain's, a token's or an account's area's tag (SecurityNodeSets).
+			INodeItem securityTag = SecurityNodeSets.TagOf(source);
+			if (securityTag != null) return securityTag;
+
 			Folder folder = source as Folder;
 			if (folder != null)
 				return new FilePathTag(folder, ((EntryDetails)folder).Name, folder.FolderId);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using SecurityStoreRecord = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorage;
 
@@ -8,15 +9,44 @@ namespace GarreLix.FileSystem.VShell.Models
     /// it holds, and the kinds an entry may be of. An entry keeps its kind as the kind's name (KindName),
     /// which the shell, SecurityStoreEditor and the settings dialog parse back.
     /// </summary>
-    public class StoreKinds
+    public class StoreKinds : ISetRecord
     {
         public StoreKinds()
         {
             Entries = new List<SecurityStoreRecord>();
         }
 
+        /// <summary>
+        /// The record of set, whose entries are read from source (SecurityNodeSets makes the SecurityStore set so).
+        /// </summary>
+        public StoreKinds(Func<IEnumerable<SecurityStoreRecord>> source, DispatchedOperation set)
+        {
+            Source = source;
+            Set = set;
+            Entries = new List<SecurityStoreRecord>(source());
+        }
+
         /// <summary>The security store entries of the set.</summary>
         public IList<SecurityStoreRecord> Entries { get; set; }
+
+        /// <summary>Where the entries are read from, and the set that lists them.</summary>
+        public Func<IEnumerable<SecurityStoreRecord>> Source { get; set; }
+
+        public DispatchedOperation Set { get; set; }
+
+        /// <summary>
+        /// Reads the entries again from Source, and has the set list them: read now (loaded) or on its next read.
+        /// </summary>
+        public void SetLoaded(bool loaded)
+        {
+            if (Source != null)
+                Entries = new List<SecurityStoreRecord>(Source());
+            if (Set != null)
+            {
+                Set.Clear();
+                if (loaded) Set.Populate(null);
+            }
+        }
 
         /// <summary>
         /// The kinds of a security store entry. Two generations name the same five kinds: the shell's hub and

@@ -30,7 +30,10 @@ namespace GarreLix.FileSystem.VShell.Models
 				EnsureLoaded();
 				loaded = true;
 			}
-			DispatchedOperation set = Nodes.OfType<DispatchedOperation>().FirstOrDefault(d => d.Kind == step.Kind);
+			// Any child set of the step's kind, also one the sets a node shows (Nodes) leave out: a root node shows its
+			// folders only, and the security stores hang under it (VirtualShellManager.ListSecurityStores reads them
+			// from its AllNodes).
+			DispatchedOperation set = _nodes.OfType<DispatchedOperation>().FirstOrDefault(d => d.Kind == step.Kind);
 			if (set == null) return null;
 			if (!set.IsPopulated)
 			{

@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+using GarreLix.FileSystem.UI.FileSystemVShellDB;
+
+namespace GarreLix.FileSystem.VShell.Models
+{
+	/// <summary>
+	/// The security part of the shell's node model, fed from the data providers' security records (their entry
+	/// store, ProviderNodeSets hands on to it): a root node (over a folder root record) holds the security stores
+	/// (SecurityStore, its record StoreKinds); a store holds its top security domains (SecurityItem); a domain
+	/// holds its subdomains (SecurityItem), its access tokens' areas (SecurityDomain) and its accounts' areas
+	/// (AccountDomain). Records the providers marked deleted are left out. Stores and domains are listed by name
+	/// (our choice).
+	/// </summary>
+	public static class SecurityNodeSets
+	{
+		/// <summary>
+		/// The security sets of node, or null when node stands for no security record or root.
+		/// </summary>
+		public static IEnumerable<DataNode> SetsOf(TreeNodeBase node)
+		{
+			INodeItem item = node.Item;
+			if (item == null) return null;
+			if (item.Source is FolderRoot)
+			{
+				DispatchedOperation set = new DispatchedOperation(NodeKind.SecurityStore, NodeKind.SecurityStore, item.Title);
+				StoreKinds kinds = new StoreKinds(Stores, set);
+				set.Loader = s => kinds.Entries;
+				set.Record = kinds;
+				return new DataNode[] { set };
+			}
+			SecurityStoreTag store = item as SecurityStoreTag;
+			if (store != null)
+				return new DataNode[] { SetOf(NodeKind.SecurityItem, item, () => Domains(d => d._parentDomain == null && d._store == store.Source)) };
+			Domain domain = item.Source as Domain;
+			if (domain == null || !(item is SecurityItemTag)) return null;
+			ContextEntryStore records = FileSystemVShellDataContext.EntryStore;
+			return new DataNode[] {
+				SetOf(NodeKind.SecurityItem, item, () => Domains(d => d._parentDomain == domain)),
+				SetOf(NodeKind.SecurityDomain, item, () => records.DomainAccesses.Where(d => !d.IsDeleted && d.Domain == domain)),
+				SetOf(NodeKind.AccountDomain, item, () => records.AccountRecords.Where(d => !d.IsDeleted && d.Domain == domain)) };
+		}
+
+		/// <summary>
+		/// The tag of a security record of the providers: a domain's SecurityItemTag, a token's area's
+		/// DomainItemTag, an account's area's AccountItemTag; null for any other source.
+		/// </summary>
+		public static INodeItem TagOf(object source)
+		{
+			if (source is Domain) return new SecurityItemTag((Domain)source);
+			if (source is DomainRecord) return new DomainItemTag((DomainRecord)source);
+			if (source is AccountRecord) return new AccountItemTag((AccountRecord)source);
+			return null;
+		}
+
+		/// <summary>
+		/// The providers' security stores, each as the storage the shell reads it as.
+		/// </summary>
+		private static IEnumerable<SecurityStorage> Stores()
+		{
+			return FileSystemVShellDataContext.EntryStore.Storages.Where(d => !d.IsDeleted).OrderBy(d => d.Name, StringComparer.OrdinalIgnoreCase)
+				.Select(d => (SecurityStorage)new SecurityStoreTag(d)).ToList();
+		}
+
+		private static IEnumerable<object> Domains(Func<Domain, bool> match)
+		{
+			return FileSystemVShellDataContext.EntryStore.Domains.Where(d => !d.IsDeleted && match(d)).OrderBy(d => d.Name, StringComparer.OrdinalIgnoreCase).ToList();
+		}
+
+		private static DispatchedOperation SetOf(NodeKind kind, INodeItem owner, Func<IEnumerable<object>> records)
+		{
+			return new DispatchedOperation(kind, kind, owner.Title) { Loader = set => records() };
+		}
+	}
+}
