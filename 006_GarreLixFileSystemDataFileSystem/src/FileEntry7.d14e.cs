@@ -11,6 +11,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		string FirstKeyFlag { get; }
 		string SecondKeyFlag { get; }
 		string ThirdKeyFlag { get; }
+
+		/// <summary>FileID (IFileEntry's), declared again here so that the media filter roots, whose FileID field
+		/// reads it on this interface (MediaCriteria2), find it.</summary>
+		new string __390303800 { get; }
 	}
 
 	public partial class FileMediaStream

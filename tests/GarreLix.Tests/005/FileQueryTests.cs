@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
+using GarreLix.Tests.UIControls;
 using Xunit;
 using FileEntry15 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15;
 using FileNode = GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode;
@@ -17,7 +18,7 @@ namespace GarreLix.Tests
    {
       static FileListView12.SizeSortQuery<FileEntry15> Query(AppendResult sortRule)
       {
-	 var rows = new[] { "c3", "b1", "a3", "d2" }.Select(r => new FileEntry15 { FileType = r.Substring(0, 1), Revision = r[1] - '0', FileSize = r == "d2" ? 0 : 10 });
+	 var rows = new[] { "c3", "b1", "a3", "d2" }.Select(r => new FileEntry15 { FileName = r, FileType = r.Substring(0, 1), Revision = r[1] - '0', FileSize = r == "d2" ? 0 : 10 });
 	 var query = new FileListView12.SizeSortQuery<FileEntry15>(new[] { "FileID" }) { Source = rows.ToList() };
 	 query.QueryContext.IsAscending = false;
 	 query.QueryContext.SortNode = new FileNode(null, sortRule, 0);
@@ -33,6 +34,28 @@ namespace GarreLix.Tests
 
 	 bool succeeded;
 	 Assert.Equal(new[] { "a", "c", "b" }, query.Enumerate(null, out succeeded).Select(f => f.Label));
+	 Assert.True(succeeded);
+      }
+
+      // The part of that key filter Mono can run: the key column FileID resolves into the record's member.
+      [Fact]
+      public void TheKeyColumnResolvesIntoTheRecordsMember()
+      {
+	 bool succeeded;
+	 Assert.Equal("FileID == _2049591891.__390303800", Query(null).GetKeyText(new FileEntry15(), new[] { "FileID" }, out succeeded));
+	 Assert.True(succeeded);
+      }
+
+      // The view's next load (TryLoadPages) hands the last record of the page before to Enumerate: the query
+      // builds that record's key filter (FileID, parsed into the view's filter root CameraFilterNode, a WPF
+      // node) instead of reporting failure, and keeps the records of that key.
+      [WpfFact]
+      public void PagingPastTheFirstPageFiltersOnTheLastRecordsKey()
+      {
+	 var query = Query(new FileListView12.NameColumn<FileEntry15>(false, false, false));
+	 bool succeeded;
+	 FileEntry15 last = query.Enumerate(null, out succeeded).Take(2).Last();
+	 Assert.Equal(new[] { "c3" }, query.Enumerate(last, out succeeded).Select(f => f.__390303800));
 	 Assert.True(succeeded);
       }
 
