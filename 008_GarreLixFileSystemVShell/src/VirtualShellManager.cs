@@ -458,6 +458,9 @@ namespace GarreLix.FileSystem.VShell
             DomainFolders = View.FileSystemVShellDB.API.LoadSet(RootSetKind.Domains, 100, -1, null) as Models.DispatchedOperation;
             PumpDispatcher();
             RootFolder = View.FileSystemVShellDB.API.LoadSet(RootSetKind.Root, 100, -1, null) as Models.DispatchedOperation;
+            // The root set's items are Home nodes (the node identity names stop at), so that the shell finds its
+            // root node and security stores in their child sets (our choice: the set is read with no kind).
+            RootFolder.Kind = NodeKind.Home;
             PumpDispatcher();
             UserFolders = View.FileSystemVShellDB.API.LoadSet(RootSetKind.User, 100, -1, null) as Models.DispatchedOperation;
             PumpDispatcher();
@@ -805,6 +808,8 @@ namespace GarreLix.FileSystem.VShell
                     Categories[i].Observers.Clear();
 
             int _i = 0;
+            // The category set is read (expanded, as the other root sets are before their items are read).
+            CategoryFolders.IsExpanded = true;
             foreach (Models.VShellNode item in CategoryFolders.Items)
             {
                 Models.ShellCategory category = _i < Categories.Count ? Categories[_i] : new Models.ShellCategory(item);

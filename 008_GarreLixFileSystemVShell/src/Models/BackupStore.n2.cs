@@ -199,6 +199,8 @@ namespace GarreLix.FileSystem.VShell.Models
             if (reload)
                 children.Clear();
 
+            // The folder's child sets are made first (a category item's folder has not been loaded before).
+            Folder.EnsureLoaded();
             var items = Folder.AllNodes.Where(d => d.Kind == NodeKind.CategoryItems).SingleOrDefault() as DispatchedOperation;
             if (items == null)
             {

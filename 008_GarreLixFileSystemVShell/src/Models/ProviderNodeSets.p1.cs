@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.VShell.Models
 	/// DispatchedOperation.TagSource to these in VirtualShellManager.SetUpHub): the child sets of a node over a
 	/// folder record, and the tags of the records those sets and the shell's root sets read.
 	/// </summary>
-	public static class ProviderNodeSets
+	public static partial class ProviderNodeSets
 	{
 		/// <summary>
 		/// The child sets of a node over a folder record of the data providers (its tag a FilePathTag). A disk
@@ -22,23 +22,36 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// folder, of the kind VShellNode lists under a root: Shares_Root_Folder for a network drive, else
 		/// Normal_Folder. Any other folder has its folders (Folder: the directories below it, each resolved to its
 		/// record by the providers' DataContext.ResolveFolder) and its files (File: the record's Files, which its
-		/// provider lists). Other nodes have no sets (our choice: the first commit names no source for them).
+		/// provider lists). The nodes of the shell's root, domain and category sets have the sets ShellRootSetsOf
+		/// gives (ProviderNodeSets.q1.cs). Other nodes have no sets (our choice: the first commit names no source
+		/// for them).
 		/// </summary>
 		public static IEnumerable<DataNode> SetsOf(TreeNodeBase node)
 		{
+			IEnumerable<DataNode> rootSets = ShellRootSetsOf(node);
+			if (rootSets != null)
+				return rootSets;
+
 			FilePathTag tag = node.Item as FilePathTag;
 			Folder folder = tag == null ? null : tag.PathSource as Folder;
 			if (folder == null) return Enumerable.Empty<DataNode>();
 
 			string path = FilePathProvider.Path(folder);
 			if (node.Kind == NodeKind.Root)
-			{
-				NodeKind kind = folder.Drive != null && folder.Drive.isnetworkdrive ? NodeKind.Shares_Root_Folder : NodeKind.Normal_Folder;
-				return new DataNode[] { new DispatchedOperation(kind, kind, path) { Loader = set => new object[] { folder } } };
-			}
+				return RootFolderSets(folder, path);
 			return new DataNode[] {
 				new DispatchedOperation(NodeKind.Folder, NodeKind.Folder, path) { Loader = set => FoldersOf(folder, path) },
 				new DispatchedOperation(NodeKind.File, NodeKind.File, path) { Loader = set => FilesOf(folder) } };
+		}
+
+		/// <summary>
+		/// The one set of a root (a disk, a folder root) over its root folder, of the kind VShellNode lists under a
+		/// root: Shares_Root_Folder for a network drive, else Normal_Folder.
+		/// </summary>
+		private static IEnumerable<DataNode> RootFolderSets(Folder folder, string path)
+		{
+			NodeKind kind = folder.Drive != null && folder.Drive.isnetworkdrive ? NodeKind.Shares_Root_Folder : NodeKind.Normal_Folder;
+			return new DataNode[] { new DispatchedOperation(kind, kind, path) { Loader = set => new object[] { folder } } };
 		}
 
 		/// <summary>
@@ -73,7 +86,8 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// The tag a node shows for a record of the data providers: a folder's FilePathTag (its name and id), a
 		/// file's FileNode, and for a record of the shell's disks set (a file-system record) a FilePathTag over the
 		/// root folder of its drive, titled with the drive's root path; the drive is the providers' drive whose
-		/// id is the record's key (our choice). A record without a drive, or of another kind, gets no tag.
+		/// id is the record's key (our choice). The records of the root, domain and category sets get the tags
+		/// ShellRootTagOf makes (ProviderNodeSets.q1.cs). A record without a drive, or of another kind, gets no tag.
 		/// </summary>
 		public static INodeItem TagOf(DataNode set, object source)
 		{
@@ -84,6 +98,10 @@ namespace GarreLix.FileSystem.VShell.Models
 			ChangeSourceContext file = source as ChangeSourceContext;
 			if (file != null)
 				return new FileNode(file);
+
+			INodeItem rootTag = ShellRootTagOf(set, source);
+			if (rootTag != null)
+				return rootTag;
 
 			FileSystemTypeRecord disk = source as FileSystemTypeRecord;
 			DriveEntry drive = disk == null ? null : FileSystemVShellDataContext.EntryStore._drives.FirstOrDefault(d => d.DriveId == disk.Key);

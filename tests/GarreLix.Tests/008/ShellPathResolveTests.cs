@@ -8,6 +8,7 @@ using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell;
 using GarreLix.FileSystem.VShell.DataProviders;
 using GarreLix.FileSystem.VShell.Models;
+using GarreLix.FileSystem.VShell.Models.Interfaces;
 using GarreLix.Tests.UIControls;
 using Xunit;
 using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
@@ -92,22 +93,57 @@ namespace GarreLix.Tests
 	 }
       }
 
-      // The job: VirtualShellManager loads its disks set (the hub's store handed the drive's file-system record, the
-      // other root sets empty, the hub's data context on the recording connection) and resolves text paths.
-      [WpfFact]
-      public void TheShellLoadsItsDisksAndResolvesTextPaths()
+      // Under Mono: a category record's kind (TypeKey) is its name, its shown name (TypeName) its display name, else
+      // its name.
+      [Fact]
+      public void ACategoryIsKeyedByItsNameAndNamedByItsDisplayName()
       {
+	 var named = (FolderTypeInfo)ProviderNodeSets.TagOf(null, new EntryCategory { CategName = "Virtual_Folders", CategDisplay = "Virtual" });
+	 Assert.Equal(new[] { "Virtual_Folders", "Virtual" }, new[] { named.TypeKey, named.TypeName });
+	 Assert.Equal("Backup_Folders", ((FolderTypeInfo)ProviderNodeSets.TagOf(null, new EntryCategory { CategName = "Backup_Folders" })).TypeName);
+      }
+
+      // The job (issue 22, job 1): VirtualShellManager loads fully (the hub's stores handed the drive's file-system
+      // record, two folder roots, one on the drive with the providers' root id, a security system, and the category
+      // Virtual_Folders with its item v1 over v2, which the providers' virtual-folder document nests; the other root
+      // sets empty, the hub's data context on the recording connection): it finds its root node, builds its
+      // categories, finds a virtual folder's store by its id chain, and resolves text paths.
+      [WpfFact]
+      public void TheShellLoadsAndResolvesTextPaths()
+      {
+	 File.WriteAllText(root + "\\VirtualFolderSystem.vfs", "<virtual_folder_system><category name='Virtual_Folders'><folder id='v1'><folder id='v2'/></folder></category></virtual_folder_system>");
 	 DriveEntry drive = StartProviders();
 	 Activator.CreateInstance(typeof(FileSystemVShellDataContext), (System.Data.IDbConnection)new RecordingConnection());
 	 foreach (var store in typeof(_1979174488).GetFields().Where(f => f.FieldType.Name.StartsWith("RootSetStore")))
 	    store.FieldType.GetField("Source").SetValue(store.GetValue(null), Array.CreateInstance(store.FieldType.GetGenericArguments()[0], 0));
 	 _1979174488._608999875.Source = new[] { new FileSystemTypeRecord { Key = drive.DriveId, Value = "disk" } };
+	 _1979174488._1113136346.Source = new[] { new FolderRoot { EntryId = DataContext.RootId, MimeType = "home", Signature = root, FileName = sep },
+	    new FolderRoot { EntryId = "other", MimeType = "another" } };
+	 _1979174488._825940725.Source = new[] { new SecuritySystem { SecSysId = "s1", SecSysName = "system" } };
+	 var category = new EntryCategory { CategoryId = "c1", CategName = "Virtual_Folders" };
+	 var item = new FolderEntry2 { Name = "v1", Owner = "one", Comment = "One", Category3 = category };
+	 new FolderEntry2 { Name = "v2", Owner = "two", Comment = "Two", Parent = item };
+	 _1979174488._1896272572.Source = new[] { category };
 	 FileSystemContextBase.UIDispatcher = Dispatcher.CurrentDispatcher;
 	 VirtualShellManager.SuppressPrompts = true;
 	 try
 	 {
-	    VirtualShellManager.Load(true);
+	    VirtualShellManager.Load();
+	    Assert.True(VirtualShellManager.IsLoaded);
 	    Assert.Equal(root, Assert.Single(VirtualShellManager.DisplayItems).Name);
+	    Assert.Equal(NodeKind.Root, VirtualShellManager.RootNode.Kind);
+	    Assert.Equal("home", VirtualShellManager.RootNode.Title);
+	    Assert.Contains(drive, VirtualShellManager.VolumeEntries);
+	    var folders = (DispatchedOperation)VirtualShellManager.RootNode.Nodes.Single();
+	    folders.Populate(null);
+	    Assert.Same(drive, ((Folder)((FilePathTag)folders.Items.Single().Item).PathSource).Drive);
+	    ShellCategory virtualFolders = Assert.Single(VirtualShellManager.Categories);
+	    Assert.Equal("Virtual_Folders", virtualFolders.Name);
+	    Assert.Equal("One", Assert.Single(virtualFolders.Observers).DisplayName);
+	    ChildResolveState chain = null;
+	    VirtualShellManager.LoadChildrenByPath(virtualFolders, "v2", state => chain = state);
+	    Assert.True(chain.Succeeded);
+	    Assert.Equal("Two", chain.Store.DisplayName);
 
 	    var found = new List<PathResolveState>();
 	    VirtualShellManager.ResolvePath(Path.Combine(root, "a", "b", "two.dat"), true, found.Add, false);
