@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell.Models;
-using PageItem = GarreLix.FileSystem.VShell.Models.PageItem;
 using Xunit;
 
 namespace GarreLix.Tests
@@ -23,16 +22,6 @@ namespace GarreLix.Tests
 	 public List<WeakReference> Views { get; } = new List<WeakReference>();
       }
 
-      class Node : TreeNodeBase
-      {
-	 public Node() { }
-	 public Node(ParentKey key) : base(key) { }
-	 public Node(TreeNodeBase source, PageItem page, ParentKey key) : base(source, page, key) { }
-	 public override TreeNodeBase CreateInstance() { return new Node(); }
-	 public override TreeNodeBase CreateInstance(ParentKey key) { return new Node(key); }
-	 public override TreeNodeBase CreateInstance(TreeNodeBase source, PageItem page, ParentKey key) { return new Node(source, page, key); }
-      }
-
       static int reads;
 
       static IEnumerable<DataNode> Sets(TreeNodeBase node)
@@ -50,7 +39,7 @@ namespace GarreLix.Tests
 	 TreeNodeBase.NodeSetSource = Sets;
 	 try
 	 {
-	    var root = new Node(new ParentKey(null, NodeKind.Root, new Tag("root")));
+	    var root = new TestNode(new ParentKey(null, NodeKind.Root, new Tag("root")));
 	    Assert.False(root.IsPopulated);
 	    Assert.Empty(root.Nodes);
 
@@ -83,7 +72,7 @@ namespace GarreLix.Tests
 	 TreeNodeBase.NodeSetSource = Sets;
 	 try
 	 {
-	    var root = new Node(new ParentKey(null, NodeKind.Root, new Tag("root")));
+	    var root = new TestNode(new ParentKey(null, NodeKind.Root, new Tag("root")));
 	    root.EnsureLoaded();
 	    var folders = root.Nodes.OfType<DispatchedOperation>().Single();
 	    folders.Populate(null);
@@ -120,7 +109,7 @@ namespace GarreLix.Tests
       public void ANodeIsAViewOfItsItemUntilDisposed()
       {
 	 var tag = new Tag("t");
-	 var node = new Node(new ParentKey(null, NodeKind.File, tag));
+	 var node = new TestNode(new ParentKey(null, NodeKind.File, tag));
 	 Assert.Same(node, tag.Views.Single().Target);
 	 node.Dispose();
 	 Assert.Empty(tag.Views);

@@ -21,7 +21,7 @@ namespace GarreLix.Tests
    /// a folder's File set: DBSQLWHR filters it through DispatchedOperation.FileFilter (the providers' files here).
    /// </summary>
    [Collection("data context")]
-   public class ShellBrowserFilterTests : ProviderFolderTests
+   public class ShellBrowserFilterTests : ShellNodeTests
    {
       public ShellBrowserFilterTests() : base("q2filter-") { }
 
@@ -70,32 +70,17 @@ namespace GarreLix.Tests
 	 Directory.CreateDirectory(Path.Combine(root, "mail"));
 	 File.WriteAllText(Path.Combine(root, "mail", "1.eml"), "");
 	 File.WriteAllText(Path.Combine(root, "mail", "2.txt"), "");
-	 TreeNodeBase.NodeSetSource = ProviderNodeSets.SetsOf;
-	 DispatchedOperation.TagSource = ProviderNodeSets.TagOf;
 	 DispatchedOperation.FileFilter = ShellFileFilter.Of("FileExt == \".eml\"");
 	 try
 	 {
-	    DataProviderStore.InitializeProviders(new RootSetGroupHost());
-	    string id = Guid.NewGuid().ToString();
-	    var drive = new DriveEntry { id = id, DriveId = id, RootPath = root, PathSeparator = Path.DirectorySeparatorChar.ToString(), _420817314 = true };
-	    AnnounceLoaded(drive);
-	    FileSystemVShellDataContext.EntryStore.DriveEntries.Add(drive);
-	    Func<TreeNodeBase, NodeKind, DispatchedOperation> set = (node, kind) => {
-	       node.EnsureLoaded();
-	       var s = node.Nodes.OfType<DispatchedOperation>().Single(d => d.Kind == kind);
-	       s.Populate(null);
-	       return s;
-	    };
-	    var disk = new VShellNode(null, null, new ParentKey(null, NodeKind.Root, ProviderNodeSets.TagOf(null, new FileSystemTypeRecord { Key = id, Value = "disk" })));
-	    var mail = set(set(disk, NodeKind.Normal_Folder).Items.Single(), NodeKind.Folder).Items.Single(d => d.Title == "mail");
-	    Assert.Equal(new[] { "1.eml" }, set(mail, NodeKind.File).Items.Select(d => ((VShellNode)d).Name));
+	    DriveEntry drive = StartProviders();
+	    var disk = new VShellNode(null, null, new ParentKey(null, NodeKind.Root, ProviderNodeSets.TagOf(null, new FileSystemTypeRecord { Key = drive.DriveId, Value = "disk" })));
+	    var mail = Set(Set(disk, NodeKind.Normal_Folder).Items.Single(), NodeKind.Folder).Items.Single(d => d.Title == "mail");
+	    Assert.Equal(new[] { "1.eml" }, Set(mail, NodeKind.File).Items.Select(d => ((VShellNode)d).Name));
 	 }
 	 finally
 	 {
-	    TreeNodeBase.NodeSetSource = null;
-	    DispatchedOperation.TagSource = null;
 	    DispatchedOperation.FileFilter = null;
-	    DataProviderStore.SaveConfig(false);
 	 }
       }
    }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Windows.Threading;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell;
@@ -12,7 +11,6 @@ using GarreLix.FileSystem.VShell.Models.Interfaces;
 using GarreLix.Tests.UIControls;
 using Xunit;
 using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
-using PageItem = GarreLix.FileSystem.VShell.Models.PageItem;
 
 namespace GarreLix.Tests
 {
@@ -21,7 +19,7 @@ namespace GarreLix.Tests
    // to a node. The disk is a drive of the test's own over a temporary folder tree (a/one.txt, a/b/two.dat), read
    // by the providers' folder scan; the shell's disks set is the file-system record of that drive.
    [Collection("data context")]
-   public class ShellPathResolveTests : ProviderFolderTests
+   public class ShellPathResolveTests : ShellNodeTests
    {
       static readonly string sep = Path.DirectorySeparatorChar.ToString();
 
@@ -32,65 +30,24 @@ namespace GarreLix.Tests
 	 File.WriteAllText(Path.Combine(root, "a", "b", "two.dat"), "12345");
       }
 
-      // The providers are started and told of the drive (as the data context announces what it loads).
-      DriveEntry StartProviders()
-      {
-	 DataProviderStore.InitializeProviders(new RootSetGroupHost());
-	 string id = Guid.NewGuid().ToString();
-	 DriveEntry drive = new DriveEntry { id = id, DriveId = id, RootPath = root, PathSeparator = sep, _420817314 = true };
-	 AnnounceLoaded(drive);
-	 FileSystemVShellDataContext.EntryStore.DriveEntries.Add(drive);
-	 return drive;
-      }
-
-      class Node : TreeNodeBase
-      {
-	 public Node(ParentKey key) : base(key) { }
-	 public Node(TreeNodeBase source, PageItem page, ParentKey key) : base(source, page, key) { }
-	 public override TreeNodeBase CreateInstance() { return new Node(null); }
-	 public override TreeNodeBase CreateInstance(ParentKey key) { return new Node(key); }
-	 public override TreeNodeBase CreateInstance(TreeNodeBase source, PageItem page, ParentKey key) { return new Node(source, page, key); }
-      }
-
-      static DispatchedOperation Set(TreeNodeBase node, NodeKind kind)
-      {
-	 node.EnsureLoaded();
-	 DispatchedOperation set = node.Nodes.OfType<DispatchedOperation>().Single(d => d.Kind == kind);
-	 set.Populate(null);
-	 return set;
-      }
-
       // Under Mono: a disk node (kind Root) over the file-system record of a drive holds the drive's root folder as a
       // normal folder; a folder holds its folders and its files, read by the providers.
       [Fact]
       public void TheProvidersFeedADisksFoldersAndFiles()
       {
-	 var oldSets = TreeNodeBase.NodeSetSource;
-	 var oldTags = DispatchedOperation.TagSource;
-	 TreeNodeBase.NodeSetSource = ProviderNodeSets.SetsOf;
-	 DispatchedOperation.TagSource = ProviderNodeSets.TagOf;
-	 try
-	 {
-	    DriveEntry drive = StartProviders();
-	    INodeItem diskTag = ProviderNodeSets.TagOf(null, new FileSystemTypeRecord { Key = drive.DriveId, Value = "disk" });
-	    Assert.Equal(root, diskTag.Title);
-	    Assert.Null(ProviderNodeSets.TagOf(null, new FileSystemTypeRecord { Key = "no drive", Value = "x" }));
+	 DriveEntry drive = StartProviders();
+	 INodeItem diskTag = ProviderNodeSets.TagOf(null, new FileSystemTypeRecord { Key = drive.DriveId, Value = "disk" });
+	 Assert.Equal(root, diskTag.Title);
+	 Assert.Null(ProviderNodeSets.TagOf(null, new FileSystemTypeRecord { Key = "no drive", Value = "x" }));
 
-	    TreeNodeBase top = Set(new Node(new ParentKey(null, NodeKind.Root, diskTag)), NodeKind.Normal_Folder).Items.Single();
-	    Assert.Same(drive, ((Folder)((FilePathTag)top.Item).PathSource).Drive);
-	    TreeNodeBase a = Set(top, NodeKind.Folder).Items.Single();
-	    Assert.Equal("a", a.Title);
-	    Assert.Empty(Set(top, NodeKind.File).Items);
-	    Assert.Equal(new[] { "b" }, Set(a, NodeKind.Folder).Items.Select(d => d.Title));
-	    FileNode one = (FileNode)Set(a, NodeKind.File).Items.Single().Item;
-	    Assert.Equal("one.txt", one.BaseName + one.Extension);
-	 }
-	 finally
-	 {
-	    TreeNodeBase.NodeSetSource = oldSets;
-	    DispatchedOperation.TagSource = oldTags;
-	    DataProviderStore.SaveConfig(false);
-	 }
+	 TreeNodeBase top = Set(new TestNode(new ParentKey(null, NodeKind.Root, diskTag)), NodeKind.Normal_Folder).Items.Single();
+	 Assert.Same(drive, ((Folder)((FilePathTag)top.Item).PathSource).Drive);
+	 TreeNodeBase a = Set(top, NodeKind.Folder).Items.Single();
+	 Assert.Equal("a", a.Title);
+	 Assert.Empty(Set(top, NodeKind.File).Items);
+	 Assert.Equal(new[] { "b" }, Set(a, NodeKind.Folder).Items.Select(d => d.Title));
+	 FileNode one = (FileNode)Set(a, NodeKind.File).Items.Single().Item;
+	 Assert.Equal("one.txt", one.BaseName + one.Extension);
       }
 
       // Under Mono: a category record's kind (TypeKey) is its name, its shown name (TypeName) its display name, else
@@ -113,9 +70,7 @@ namespace GarreLix.Tests
       {
 	 File.WriteAllText(root + "\\VirtualFolderSystem.vfs", "<virtual_folder_system><category name='Virtual_Folders'><folder id='v1'><folder id='v2'/></folder></category></virtual_folder_system>");
 	 DriveEntry drive = StartProviders();
-	 Activator.CreateInstance(typeof(FileSystemVShellDataContext), (System.Data.IDbConnection)new RecordingConnection());
-	 foreach (var store in typeof(_1979174488).GetFields().Where(f => f.FieldType.Name.StartsWith("RootSetStore")))
-	    store.FieldType.GetField("Source").SetValue(store.GetValue(null), Array.CreateInstance(store.FieldType.GetGenericArguments()[0], 0));
+	 EmptyHub();
 	 _1979174488._608999875.Source = new[] { new FileSystemTypeRecord { Key = drive.DriveId, Value = "disk" } };
 	 _1979174488._1113136346.Source = new[] { new FolderRoot { EntryId = DataContext.RootId, MimeType = "home", Signature = root, FileName = sep },
 	    new FolderRoot { EntryId = "other", MimeType = "another" } };
@@ -124,8 +79,6 @@ namespace GarreLix.Tests
 	 var item = new FolderEntry2 { Name = "v1", Owner = "one", Comment = "One", Category3 = category };
 	 new FolderEntry2 { Name = "v2", Owner = "two", Comment = "Two", Parent = item };
 	 _1979174488._1896272572.Source = new[] { category };
-	 FileSystemContextBase.UIDispatcher = Dispatcher.CurrentDispatcher;
-	 VirtualShellManager.SuppressPrompts = true;
 	 try
 	 {
 	    VirtualShellManager.Load();
@@ -169,7 +122,6 @@ namespace GarreLix.Tests
 	 finally
 	 {
 	    VirtualShellManager.Shutdown();
-	    DataProviderStore.SaveConfig(false);
 	 }
       }
    }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Threading;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell;
@@ -10,7 +9,6 @@ using GarreLix.FileSystem.VShell.Models;
 using GarreLix.FileSystem.VShell.Models.Interfaces;
 using GarreLix.Tests.UIControls;
 using Xunit;
-using PageItem = GarreLix.FileSystem.VShell.Models.PageItem;
 
 namespace GarreLix.Tests
 {
@@ -19,14 +17,14 @@ namespace GarreLix.Tests
    // subdomains and the areas of tokens and accounts. VirtualShellManager finds a security item's node from its record
    // by a chain of steps from the root (the enabled primary store, then the item at any depth).
    [Collection("data context")]
-   public class ShellSecurityTests
+   public class ShellSecurityTests : ShellNodeTests
    {
       readonly DataItem main = new DataItem { StoreId = Guid.NewGuid().ToString(), Name = "main", IsActive = true, IsDefault = true };
       readonly DataItem gone = new DataItem { StoreId = Guid.NewGuid().ToString(), Name = "gone", IsActive = true, IsDefault = true, IsDeleted = true };
       readonly Domain top, sub;
       readonly DomainRecord area;
 
-      public ShellSecurityTests()
+      public ShellSecurityTests() : base("q4security-")
       {
 	 top = new Domain { Id = Guid.NewGuid().ToString(), Name = "top", _store = main };
 	 sub = new Domain { Id = Guid.NewGuid().ToString(), Name = "sub", _parentDomain = top };
@@ -38,28 +36,15 @@ namespace GarreLix.Tests
 	 FileSystemVShellDataContext.EntryStore.DomainAccesses.Add(area);
       }
 
-      class Node : TreeNodeBase
-      {
-	 public Node(ParentKey key) : base(key) { }
-	 public Node(TreeNodeBase source, PageItem page, ParentKey key) : base(source, page, key) { }
-	 public override TreeNodeBase CreateInstance() { return new Node(null); }
-	 public override TreeNodeBase CreateInstance(ParentKey key) { return new Node(key); }
-	 public override TreeNodeBase CreateInstance(TreeNodeBase source, PageItem page, ParentKey key) { return new Node(source, page, key); }
-      }
-
       // Under Mono: the steps VirtualShellManager.SelectSecurityDomain takes find a token's area in a subdomain under
       // a root node (its tag over a folder root record, as the shell's root set gives it); the set of stores leaves
       // the deleted store out and reads the stores again when its record is marked.
       [Fact]
       public void TheProvidersFeedTheSecurityTree()
       {
-	 var oldSets = TreeNodeBase.NodeSetSource;
-	 var oldTags = DispatchedOperation.TagSource;
-	 TreeNodeBase.NodeSetSource = ProviderNodeSets.SetsOf;
-	 DispatchedOperation.TagSource = ProviderNodeSets.TagOf;
 	 try
 	 {
-	    var root = new Node(new ParentKey(null, NodeKind.Root, new IdentityTag(new FolderRoot(), "root")));
+	    var root = new TestNode(new ParentKey(null, NodeKind.Root, new IdentityTag(new FolderRoot(), "root")));
 	    var path = new Queue<PathQueryStep>();
 	    path.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((SecurityStorage)d.Item).IsEnabled && ((SecurityStorage)d.Item).IsPrimary));
 	    path.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((SecurityItemRecord)d.Item).SecurityId == ((SecurityDomainRecord)area).SecurityId, true));
@@ -76,8 +61,6 @@ namespace GarreLix.Tests
 	 }
 	 finally
 	 {
-	    TreeNodeBase.NodeSetSource = oldSets;
-	    DispatchedOperation.TagSource = oldTags;
 	    Forget();
 	 }
       }
@@ -93,13 +76,9 @@ namespace GarreLix.Tests
       [WpfFact]
       public void TheShellFindsASecurityItemsNodeFromItsRecord()
       {
-	 DataProviderStore.InitializeProviders(new RootSetGroupHost());
-	 Activator.CreateInstance(typeof(FileSystemVShellDataContext), (System.Data.IDbConnection)new RecordingConnection());
-	 foreach (var store in typeof(_1979174488).GetFields().Where(f => f.FieldType.Name.StartsWith("RootSetStore")))
-	    store.FieldType.GetField("Source").SetValue(store.GetValue(null), Array.CreateInstance(store.FieldType.GetGenericArguments()[0], 0));
+	 StartProviders();
+	 EmptyHub();
 	 _1979174488._1113136346.Source = new[] { new FolderRoot() };
-	 FileSystemContextBase.UIDispatcher = Dispatcher.CurrentDispatcher;
-	 VirtualShellManager.SuppressPrompts = true;
 	 try
 	 {
 	    VirtualShellManager.Load(true);

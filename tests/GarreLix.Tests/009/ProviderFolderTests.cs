@@ -23,7 +23,7 @@ namespace GarreLix.Tests
          DataContext.DatabasePath = root;
       }
 
-      public void Dispose()
+      public virtual void Dispose()
       {
          Directory.Delete(root, true);
       }
