@@ -783,11 +783,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			get { return this._1422317499; }
 		}
 
-		private string storeId;
+		// The id the providers read from the store's store_ref is its StoreID column, the store's key.
 		public string StoreId
 		{
-			get { return this.storeId; }
-			set { this.SetValue(ref this.storeId, value, "StoreId"); }
+			get { return this._1422317499; }
+			set { this._1422317499 = value; }
 		}
 
 		public string StorePath

@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+using GarreLix.FileSystem.VShell;
+using GarreLix.FileSystem.VShell.DataProviders;
+using Xunit;
+
+namespace GarreLix.Tests
+{
+   // Issue 22: an account's areas, read through its provider (AccountEntity.AccountRecords runs
+   // SiteZoneSyncProvider.SyncAccountRefs), lie in the domains of the enabled security stores: each store_ref's store
+   // is found in the entry store by its id, and an area's domain not read yet is built at the top of that store.
+   [Collection("data context")]
+   public class SecurityDomainTests : ProviderFolderTests
+   {
+      public SecurityDomainTests() : base("r1sec-") { }
+
+      [Fact]
+      public void AnAccountsAreaBuildsItsTopDomainInItsStore()
+      {
+         string storeId = DataProviderStore.CreateSecurityStore("user");
+         XmlElement top = (XmlElement)DataContext.DocumentCache[storeId].MainDocument.SelectSingleNode("//domain");
+         top.InnerXml = "<account id='" + Guid.NewGuid() + "' refId='acc' available='true'><data>x</data></account>";
+         // InitializeProviders joins the folder and the file name with "\"; XmlDocument.Load reads the name as a URI.
+         string settings = root + "\\AccountSystemSettings.xdb";
+         File.WriteAllText(settings, "<config_root><security_storages><store_ref id='" + storeId + "' /></security_storages></config_root>");
+         File.Copy(settings, settings.Replace('\\', '/'));
+         DataProviderStore.InitializeProviders(new RootSetGroupHost());
+         DataItem store = new DataItem { StoreId = storeId, IsEnabled = true };
+         FileSystemVShellDataContext.EntryStore.Storages.Add(store);
+         XmlDocument accounts = new XmlDocument();
+         accounts.LoadXml("<account id='acc' />");
+         AccountEntity account = new AccountEntity { DataProvider = new SiteZoneSyncProvider() };
+         account.SetXmlNode(accounts.DocumentElement);
+         try
+         {
+            var areas = (IEnumerable<AccountRecord>)typeof(AccountEntity).GetProperty("AccountRecords").GetValue(account, null);
+            Domain domain = areas.Single().Domain;
+            Assert.Equal(top.GetAttribute("id"), domain.Id);
+            Assert.Same(store, domain._store);
+            Assert.Null(domain._parentDomain);
+            FileSystemVShellDataContext.EntryStore.Domains.Remove(domain);
+         }
+         finally
+         {
+            GC.KeepAlive(accounts);
+            File.Delete(settings);
+            FileSystemVShellDataContext.EntryStore.Storages.Remove(store);
+         }
+      }
+   }
+}
