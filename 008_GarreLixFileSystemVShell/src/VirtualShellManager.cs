@@ -469,6 +469,10 @@ namespace GarreLix.FileSystem.VShell
             if (string.IsNullOrEmpty(ScopeFilter))
                 CategoryFolders = View.FileSystemVShellDB.API.LoadSet(RootSetKind.Categories, 100, -1, null) as Models.DispatchedOperation;
             else CategoryFolders = View.FileSystemVShellDB.API.LoadSet(RootSetKind.Categories, 100, 0, ScopeFilter) as Models.DispatchedOperation;
+            // A category's node lists its CategoryItems set (ParseComplexPath and MarkAncestorsLoaded read it in
+            // its Nodes, which a Root node keeps for its folders), so the set's items are Group nodes (our choice:
+            // the set is read with no kind and no line names the kind).
+            CategoryFolders.Kind = NodeKind.Group;
             PumpDispatcher();
             if (string.IsNullOrEmpty(BackupFilter))
                 DiskFolders = View.FileSystemVShellDB.API.LoadSet(RootSetKind.Disks, 100, -1, null) as Models.DispatchedOperation;

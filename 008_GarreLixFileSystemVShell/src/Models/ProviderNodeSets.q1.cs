@@ -27,7 +27,24 @@ namespace GarreLix.FileSystem.VShell.Models
 				return new CategoryTag((EntryCategory)source);
 			if (source is FolderEntry2)
 				return ItemInfoOf(set, (FolderEntry2)source);
+			if (source is NoteRecord)
+				return PathRootTagOf((NoteRecord)source);
 			return null;
+		}
+
+		/// <summary>
+		/// A root of a category item: a link of the item's entry to a folder (a FileSys.FolderLink row, the row
+		/// the providers' ContainerEntry stands for: [DomainPath] its path, [LinkLabel] its label). Its tag is
+		/// the FilePathTag of the providers' folder at the link's [DomainPath], titled with its [LinkLabel], else
+		/// the folder's name; its SourceId is the link's [LinkID], the root a stored path's SourceId chooses
+		/// among several (our choice). A link whose path no drive holds gets no tag (no node).
+		/// </summary>
+		private static INodeItem PathRootTagOf(NoteRecord link)
+		{
+			bool readOnly = false;
+			Folder folder = string.IsNullOrEmpty(link.DomainPath) ? null : DataContext.ResolveFolder(null, link.DomainPath, ref readOnly);
+			if (folder == null) return null;
+			return new FilePathTag(folder, link.LinkLabel ?? ((EntryDetails)folder).Name, folder.FolderId) { SourceId = link.LinkId };
 		}
 
 		/// <summary>
@@ -52,8 +69,9 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// our choice), a root (kind Root) its root folder (the folder at its [RootPath], resolved by the
 		/// providers; none when it has no path or no drive holds it); a domain has one VirtualFolders set, empty
 		/// (our choice: no record of a security system names virtual folders); a category lists its items
-		/// (CategoryItems: the record's Items) and a category item its child items (its Children). These sets but
-		/// the root's are read as they are made (ReadNow). Null for other nodes.
+		/// (CategoryItems: the record's Items) and a category item its child items (its Children) and its roots
+		/// (PathRoots, PathRootSets). These sets but the root's are read as they are made (ReadNow). Null for
+		/// other nodes.
 		/// </summary>
 		private static IEnumerable<DataNode> ShellRootSetsOf(TreeNodeBase node)
 		{
@@ -80,7 +98,27 @@ namespace GarreLix.FileSystem.VShell.Models
 			NamedItemInfo item = category == null ? node.Item as NamedItemInfo : null;
 			FolderEntry2 row = item == null ? null : item.Source as FolderEntry2;
 			if (category == null && row == null) return null;
-			return ReadNow(node, NodeKind.CategoryItems, set => category != null ? category.Category.Items.ToList<object>() : row.Children.ToList<object>());
+			IEnumerable<DataNode> items = ReadNow(node, NodeKind.CategoryItems, set => category != null ? category.Category.Items.ToList<object>() : row.Children.ToList<object>());
+			return row == null ? items : items.Concat(PathRootSets(node, row));
+		}
+
+		/// <summary>
+		/// The roots of a category item (PathRoots, read at once: VirtualShellManager.ParseComplexPath resolves a
+		/// stored path from them right after loading the item): its entry's links to folders (the FolderLink
+		/// rows, Permissions, but the deleted ones), each a node over the folder the link names (PathRootTagOf).
+		/// The nodes are folders (kind Folder), as the shell reads a root: its FullName is a folder's path only
+		/// for that kind, and a relative path is resolved in its Folder and File sets.
+		/// </summary>
+		private static IEnumerable<DataNode> PathRootSets(TreeNodeBase node, FolderEntry2 row)
+		{
+			DispatchedOperation set = new DispatchedOperation(NodeKind.PathRoots, NodeKind.Folder, node.Title) { Owner = node, Loader = s => row.Permissions.Where(d => !d.IsDeleted).ToList<object>() };
+			set.Items.CollectionChanged += (s, e) =>
+			{
+				if (e.NewItems != null)
+					foreach (TreeNodeBase root in e.NewItems) root.Kind = NodeKind.Folder;
+			};
+			set.Populate(null);
+			return new DataNode[] { set };
 		}
 
 		/// <summary>

@@ -60,6 +60,25 @@ namespace GarreLix.Tests
 	 Assert.Equal("Backup_Folders", ((FolderTypeInfo)ProviderNodeSets.TagOf(null, new EntryCategory { CategName = "Backup_Folders" })).TypeName);
       }
 
+      // A link of an entry to a folder (a FolderLink row among the entry's Permissions; the tests don't reference
+      // LINQ to SQL's EntitySet, so it is added by name).
+      static void Link(FolderEntry2 entry, NoteRecord link)
+      {
+	 object links = typeof(FolderEntry2).GetProperty("Permissions").GetValue(entry);
+	 links.GetType().GetMethod("Add").Invoke(links, new object[] { link });
+      }
+
+      // Under Mono: a root of a category item is the folder its entry's link names at its path, keyed by the link's
+      // id; a link at no drive's path gives no root.
+      [Fact]
+      public void ALinksRootIsTheFolderAtItsPath()
+      {
+	 StartProviders();
+	 var tag = (FilePathTag)ProviderNodeSets.TagOf(null, new NoteRecord { LinkId = "l1", DomainPath = Path.Combine(root, "a") });
+	 Assert.Equal(new[] { "a", "l1", Path.Combine(root, "a") }, new[] { tag.Title, tag.SourceId, FilePathProvider.Path((Folder)tag.PathSource) });
+	 Assert.Null(ProviderNodeSets.TagOf(null, new NoteRecord { LinkId = "l2", DomainPath = Path.Combine(Path.GetTempPath(), "no drive") }));
+      }
+
       // The job (issue 22, job 1): VirtualShellManager loads fully (the hub's stores handed the drive's file-system
       // record, two folder roots, one on the drive with the providers' root id, a security system, and the category
       // Virtual_Folders with its item v1 over v2, which the providers' virtual-folder document nests; the other root
@@ -78,6 +97,8 @@ namespace GarreLix.Tests
 	 var category = new EntryCategory { CategoryId = "c1", CategName = "Virtual_Folders" };
 	 var item = new FolderEntry2 { Name = "v1", Owner = "one", Comment = "One", Category3 = category };
 	 new FolderEntry2 { Name = "v2", Owner = "two", Comment = "Two", Parent = item };
+	 Link(item, new NoteRecord { LinkId = "l1", DomainPath = Path.Combine(root, "a", "b") });
+	 Link(item, new NoteRecord { LinkId = "l2", DomainPath = Path.Combine(root, "a") });
 	 _1979174488._1896272572.Source = new[] { category };
 	 try
 	 {
@@ -118,6 +139,15 @@ namespace GarreLix.Tests
 	    Assert.Same(a, found[3].last);
 	    VirtualShellManager.ResolvePath(@"\\nohost\share\x", found.Add, false);
 	    Assert.Equal(4, found.Count);
+
+	    // A stored path on a virtual folder resolves from the root its SourceId picks among the folder's roots; a
+	    // path below it that is missing fails, and one on no virtual folder gets no answer.
+	    var answers = new List<string>();
+	    Action<DataItem> failed = d => answers.Add("failed " + d.StorePath);
+	    VirtualShellManager.ParseComplexPath(new DataItem { RootKindName = "VirtualFolder", RootEntry = "v1", RootSelect = "l2", StorePath = "b" }, (d, full, s) => answers.Add(full + "|" + s), failed, false);
+	    VirtualShellManager.ParseComplexPath(new DataItem { RootKindName = "VirtualFolder", RootEntry = "v1", RootSelect = "l1", StorePath = "nope" }, (d, full, s) => answers.Add(full), failed, false);
+	    VirtualShellManager.ParseComplexPath(new DataItem { RootKindName = "VirtualFolder", RootEntry = "none", StorePath = "b" }, (d, full, s) => answers.Add(full), failed, false);
+	    Assert.Equal(new[] { Path.Combine(root, "a", "b") + "|" + sep, "failed nope" }, answers);
 	 }
 	 finally
 	 {
