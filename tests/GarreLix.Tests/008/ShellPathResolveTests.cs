@@ -79,6 +79,23 @@ namespace GarreLix.Tests
 	 Assert.Null(ProviderNodeSets.TagOf(null, new NoteRecord { LinkId = "l2", DomainPath = Path.Combine(Path.GetTempPath(), "no drive") }));
       }
 
+      // Under Mono: a read set follows a refresh of its records (API.UpdateSet's hooks, as LoadVirtualFolders
+      // refreshes the category set): a record no longer found loses its node, a new one gets one, the others keep
+      // theirs.
+      [Fact]
+      public void ARefreshedSetFollowsItsRecords()
+      {
+	 var set = new DispatchedOperation(NodeKind.Group, NodeKind.Group, "categories") { Owner = new TestNode(null) };
+	 var gone = new __874940474 { __1583061360 = new EntryCategory { CategName = "B" } };
+	 set._2132967262.AddRange(new[] { new __874940474 { __1583061360 = new EntryCategory { CategName = "A" } }, gone });
+	 set.Populate(null);
+	 TreeNodeBase kept = set.Items[0];
+	 set.__977341206(gone);
+	 set._251033870(new __874940474 { __1583061360 = new EntryCategory { CategName = "C" } });
+	 Assert.Equal(new[] { "A", "C" }, set.Items.Select(d => d.Title));
+	 Assert.Same(kept, set.Items[0]);
+      }
+
       // The job (issue 22, job 1): VirtualShellManager loads fully (the hub's stores handed the drive's file-system
       // record, two folder roots, one on the drive with the providers' root id, a security system, and the category
       // Virtual_Folders with its item v1 over v2, which the providers' virtual-folder document nests; the other root
