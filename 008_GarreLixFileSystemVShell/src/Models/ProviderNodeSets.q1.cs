@@ -106,8 +106,9 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// The roots of a category item (PathRoots, read at once: VirtualShellManager.ParseComplexPath resolves a
 		/// stored path from them right after loading the item): its entry's links to folders (the FolderLink
 		/// rows, Permissions, but the deleted ones), each a node over the folder the link names (PathRootTagOf).
-		/// The nodes are folders (kind Folder), as the shell reads a root: its FullName is a folder's path only
-		/// for that kind, and a relative path is resolved in its Folder and File sets.
+		/// The nodes are folders, as the shell reads a root (its FullName is a folder's path only for kind Folder,
+		/// and a relative path is resolved in its Folder and File sets): a set makes its nodes of its own kind, so
+		/// each node takes kind Folder as it comes into the set.
 		/// </summary>
 		private static IEnumerable<DataNode> PathRootSets(TreeNodeBase node, FolderEntry2 row)
 		{

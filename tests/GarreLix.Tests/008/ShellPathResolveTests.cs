@@ -98,9 +98,10 @@ namespace GarreLix.Tests
 
       // The job (issue 22, job 1): VirtualShellManager loads fully (the hub's stores handed the drive's file-system
       // record, two folder roots, one on the drive with the providers' root id, a security system, and the category
-      // Virtual_Folders with its item v1 over v2, which the providers' virtual-folder document nests; the other root
-      // sets empty, the hub's data context on the recording connection): it finds its root node, builds its
-      // categories, finds a virtual folder's store by its id chain, and resolves text paths.
+      // Virtual_Folders with its item v1 over v2, which the providers' virtual-folder document nests, v1 linked to the
+      // folders a/b and a; the other root sets empty, the hub's data context on the recording connection): it finds its
+      // root node, builds its categories, finds a virtual folder's store by its id chain, and resolves text paths and
+      // stored paths.
       [WpfFact]
       public void TheShellLoadsAndResolvesTextPaths()
       {
