@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
 using GarreLix.FileSystem.VShell.Models;
@@ -9,9 +10,10 @@ namespace GarreLix.FileSystem.VShell.Controls
 {
     /// <summary>
     /// The selection strip's browser (FileSelectionStrip.Browser), written from the strip's calls: the shell's
-    /// stores (VirtualShellManager.DisplayItems) above the node tree of the chosen store and the list of the
-    /// selected folder's items: the nodes of its sets as the shell's node shows them (VShellNode.VisibleNodes: its
-    /// folders, which the strip opens from the list, and its files). SelectedFolder is the folder shown;
+    /// stores (VirtualShellManager.DisplayItems) above the node tree of the chosen store (activated, so that its
+    /// roots are chosen, as path resolution activates a store) and the lists of the selected folder's items: each
+    /// set it shows (VShellNode.VisibleNodes: its folders, which the strip opens from the list, and its files) in
+    /// the shell's list control, FileSystemNodeListView, one above the other. SelectedFolder is the folder shown;
     /// NavigateTo resolves a text path through the shell (VirtualShellManager.ResolvePath) and shows the folder
     /// it ends on; NeedsRefresh asks for the folder to be reloaded the next time the browser is loaded or shows
     /// a folder. The layout is our choice.
@@ -23,22 +25,29 @@ namespace GarreLix.FileSystem.VShell.Controls
 
         private readonly ComboBox storeList = new ComboBox();
         private readonly FileSystemNodeTreeView nodeTree = new FileSystemNodeTreeView();
-        private readonly ListBox itemList = new ListBox();
+        private readonly UniformGrid itemLists = new UniformGrid { Columns = 1 };
+        private readonly DataTemplate setTemplate;
 
         public FolderBrowser()
         {
             storeList.ItemsSource = VirtualShellManager.DisplayItems;
             storeList.DisplayMemberPath = "DisplayName";
             storeList.SelectionChanged += OnStoreChosen;
-            itemList.DisplayMemberPath = "Name";
-            itemList.MouseDoubleClick += OnItemOpened;
+            // The list control shows a set of a folder's kinds (Folder, File) through its ItemTemplate: here a list
+            // of the set's nodes by name (our choice). Its own Open command does nothing, so a node is opened as
+            // before, by the strip's OpenListItemCommand from the node's ListBoxItem.
+            var list = new FrameworkElementFactory(typeof(ListBox));
+            list.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("Items"));
+            list.SetValue(ItemsControl.DisplayMemberPathProperty, "Name");
+            list.AddHandler(Control.MouseDoubleClickEvent, new MouseButtonEventHandler(OnItemOpened));
+            setTemplate = new DataTemplate { VisualTree = list };
 
             var panel = new DockPanel();
             DockPanel.SetDock(storeList, Dock.Top);
             DockPanel.SetDock(nodeTree, Dock.Left);
             panel.Children.Add(storeList);
             panel.Children.Add(nodeTree);
-            panel.Children.Add(itemList);
+            panel.Children.Add(itemLists);
             Content = panel;
 
             Loaded += (sender, e) => { if (NeedsRefresh) ShowFolder(SelectedFolder); };
@@ -67,24 +76,20 @@ namespace GarreLix.FileSystem.VShell.Controls
 
         /// <summary>
         /// Lists the nodes of each set the folder shows (VisibleNodes, in set order: a folder's Folder set, then
-        /// its File set, whose files the shell's file filter has passed), each set read on the shell's dispatcher
-        /// when it has not been, as the node reads its Folder set for its ChildItems.
+        /// its File set, whose files the shell's file filter has passed), a list control each, each set read on the
+        /// shell's dispatcher when it has not been, as the node reads its Folder set for its ChildItems.
         /// </summary>
         private void ShowFolder(VShellNode folder)
         {
             RefreshIfNeeded();
+            itemLists.Children.Clear();
             if (folder == null)
-            {
-                itemList.ItemsSource = null;
                 return;
-            }
-            var items = new CompositeCollection();
             foreach (DispatchedOperation set in folder.VisibleNodes.OfType<DispatchedOperation>().ToArray())
             {
-                items.Add(new CollectionContainer { Collection = set.Items });
                 set.LoadAsync(FileSystemContextBase.UIDispatcher, null);
+                itemLists.Children.Add(new FileSystemNodeListView { ItemTemplate = setTemplate, Node = set });
             }
-            itemList.ItemsSource = items;
         }
 
         private void RefreshIfNeeded()
@@ -98,6 +103,7 @@ namespace GarreLix.FileSystem.VShell.Controls
         {
             var store = storeList.SelectedItem as BackupStore;
             if (store == null) return;
+            store.IsActivated = true;
             nodeTree.DataContext = store;
             nodeTree.SelectedNodes = store.SelectedNodes;
             var container = storeList.ItemContainerGenerator.ContainerFromItem(store) as ComboBoxItem;
@@ -107,7 +113,8 @@ namespace GarreLix.FileSystem.VShell.Controls
 
         private void OnItemOpened(object sender, MouseButtonEventArgs e)
         {
-            var container = itemList.ItemContainerGenerator.ContainerFromItem(itemList.SelectedItem) as ListBoxItem;
+            var list = (ListBox)sender;
+            var container = list.ItemContainerGenerator.ContainerFromItem(list.SelectedItem) as ListBoxItem;
             if (container != null)
                 FileSelectionStrip.OpenListItemCommand.Execute(null, container);
         }
