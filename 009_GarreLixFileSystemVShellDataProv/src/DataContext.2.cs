@@ -109,6 +109,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			storage.StorePath = node.Attributes["path"] == null ? null : node.Attributes["path"].Value;
 
 			storage.IsActive = node.Attributes["active"].Value == "true" ? true : false;
+			// The store_ref holds no other flag that enables a store, so a store is enabled while it is
+			// active, as the shell reads a store's IsEnabled (our choice).
+			storage.IsEnabled = storage.IsActive;
 
 			storage.UpdatePending = node.Attributes["update_pending"].Value == "true" ? true : false;
 

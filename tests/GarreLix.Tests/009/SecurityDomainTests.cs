@@ -11,8 +11,9 @@ using Xunit;
 namespace GarreLix.Tests
 {
    // Issue 22: an account's areas, read through its provider (AccountEntity.AccountRecords runs
-   // SiteZoneSyncProvider.SyncAccountRefs), lie in the domains of the enabled security stores: each store_ref's store
-   // is found in the entry store by its id, and an area's domain not read yet is built at the top of that store.
+   // SiteZoneSyncProvider.SyncAccountRefs), lie in the domains of the enabled security stores (a store_ref's store,
+   // read by GetStorage, is enabled while it is active): each store_ref's store is found in the entry store by its
+   // id, and an area's domain not read yet is built at the top of that store.
    [Collection("data context")]
    public class SecurityDomainTests : ProviderFolderTests
    {
@@ -26,11 +27,9 @@ namespace GarreLix.Tests
          top.InnerXml = "<account id='" + Guid.NewGuid() + "' refId='acc' available='true'><data>x</data></account>";
          // InitializeProviders joins the folder and the file name with "\"; XmlDocument.Load reads the name as a URI.
          string settings = root + "\\AccountSystemSettings.xdb";
-         File.WriteAllText(settings, "<config_root><security_storages><store_ref id='" + storeId + "' /></security_storages></config_root>");
+         File.WriteAllText(settings, "<config_root><security_storages><store_ref id='" + storeId + "' root_kind='ApplicationData' root_entry='AppData' name='s' active='true' update_pending='false' alloc_failed='false' /></security_storages></config_root>");
          File.Copy(settings, settings.Replace('\\', '/'));
          DataProviderStore.InitializeProviders(new RootSetGroupHost());
-         DataItem store = new DataItem { StoreId = storeId, IsEnabled = true };
-         FileSystemVShellDataContext.EntryStore.Storages.Add(store);
          XmlDocument accounts = new XmlDocument();
          accounts.LoadXml("<account id='acc' />");
          AccountEntity account = new AccountEntity { DataProvider = new SiteZoneSyncProvider() };
@@ -39,6 +38,7 @@ namespace GarreLix.Tests
          {
             var areas = (IEnumerable<AccountRecord>)typeof(AccountEntity).GetProperty("AccountRecords").GetValue(account, null);
             Domain domain = areas.Single().Domain;
+            DataItem store = FileSystemVShellDataContext.EntryStore.Storages[storeId];
             Assert.Equal(top.GetAttribute("id"), domain.Id);
             Assert.Same(store, domain._store);
             Assert.Null(domain._parentDomain);
@@ -48,7 +48,7 @@ namespace GarreLix.Tests
          {
             GC.KeepAlive(accounts);
             File.Delete(settings);
-            FileSystemVShellDataContext.EntryStore.Storages.Remove(store);
+            FileSystemVShellDataContext.EntryStore.Storages.Remove(FileSystemVShellDataContext.EntryStore.Storages.FirstOrDefault(d => d.StoreId == storeId));
          }
       }
    }
