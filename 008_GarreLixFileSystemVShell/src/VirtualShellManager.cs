@@ -825,6 +825,8 @@ namespace GarreLix.FileSystem.VShell
                     category.Name = item.Name;
 
                     var _ccg = item.AllNodes.Where(d => d.Kind == NodeKind.CategoryItems).SingleOrDefault() as Models.DispatchedOperation;
+                    // The category's items are read again, in place, as LoadVirtualFolders has the category set read.
+                    _ccg.Update();
                     var stores = new List<Models.BackupStore>();
                     foreach (Models.VShellNode child in _ccg.Items)
                     {

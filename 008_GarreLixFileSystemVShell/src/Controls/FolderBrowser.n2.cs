@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -15,8 +16,8 @@ namespace GarreLix.FileSystem.VShell.Controls
     /// set it shows (VShellNode.VisibleNodes: its folders, which the strip opens from the list, and its files) in
     /// the shell's list control, FileSystemNodeListView, one above the other. SelectedFolder is the folder shown;
     /// NavigateTo resolves a text path through the shell (VirtualShellManager.ResolvePath) and shows the folder
-    /// it ends on; NeedsRefresh asks for the folder to be reloaded the next time the browser is loaded or shows
-    /// a folder. The layout is our choice.
+    /// it ends on; NeedsRefresh asks for the folder to be reloaded the next time the browser is loaded, becomes
+    /// visible again or shows a folder. The layout is our choice.
     /// </summary>
     public class FolderBrowser : UserControl
     {
@@ -51,6 +52,9 @@ namespace GarreLix.FileSystem.VShell.Controls
             Content = panel;
 
             Loaded += (sender, e) => { if (NeedsRefresh) ShowFolder(SelectedFolder); };
+            // A hidden window shown again raises no Loaded: the flag is read when the browser is visible again too,
+            // after the other handlers of that show (the host's, which sets it, may run before or after this one).
+            IsVisibleChanged += (sender, e) => { if (IsVisible) Dispatcher.BeginInvoke(new Action(() => { if (NeedsRefresh) ShowFolder(SelectedFolder); })); };
         }
 
         public VShellNode SelectedFolder

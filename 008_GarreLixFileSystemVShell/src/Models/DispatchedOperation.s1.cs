@@ -16,12 +16,35 @@ namespace GarreLix.FileSystem.VShell.Models
 			RootSetItem item = entry.__1583061360 as RootSetItem;
 			object record = item != null && item._960416491 != null ? item._960416491 : entry.__1583061360;
 			foreach (TreeNodeBase node in Items.Where(d => d.Item != null && Equals(d.Item.Source, record)).ToArray())
+				Drop(node);
+		}
+
+		/// <summary>
+		/// Reads a set that its Loader fills again in place, as API.UpdateSet refreshes a root set (e.g. a category's
+		/// items, VirtualShellManager.RefreshCategories): the node of a record no longer given leaves the set, a new
+		/// record gets a node on the set's last page, the others keep theirs. A set not read (or emptied by a Reset)
+		/// is read.
+		/// </summary>
+		public void Update()
+		{
+			if (Loader == null || !IsPopulated)
 			{
-				RemoveNode(Items, node);
-				foreach (FolderEntry page in _entries)
-					RemoveNode(page.Items, node);
-				node.Dispose();
+				Populate(null);
+				return;
 			}
+			var records = (Loader(this) ?? Enumerable.Empty<object>()).ToList();
+			foreach (TreeNodeBase node in Items.Where(d => d.Item != null && !records.Contains(d.Item.Source)).ToArray())
+				Drop(node);
+			foreach (object record in records.Where(r => !Items.Any(d => d.Item != null && Equals(d.Item.Source, r))).ToArray())
+				AddNode(_entries.Count > 0 ? _entries[_entries.Count - 1] : AddEntry(null), record);
+		}
+
+		private void Drop(TreeNodeBase node)
+		{
+			RemoveNode(Items, node);
+			foreach (FolderEntry page in _entries)
+				RemoveNode(page.Items, node);
+			node.Dispose();
 		}
 
 		/// <summary>
