@@ -96,6 +96,23 @@ namespace GarreLix.Tests
 	 Assert.Same(kept, set.Items[0]);
       }
 
+      // Under Mono: a set its Loader fills, read again in place (DispatchedOperation.Update, as RefreshCategories reads
+      // each category's items on LoadVirtualFolders; a category item's tag needs PresentationCore, so the records here
+      // are categories): a record added since gets a node, one gone loses it, the one kept keeps its node.
+      [Fact]
+      public void ASetReadAgainFollowsItsLoader()
+      {
+	 var records = new List<object> { new EntryCategory { CategName = "A" }, new EntryCategory { CategName = "B" } };
+	 var set = new DispatchedOperation(NodeKind.CategoryItems, NodeKind.CategoryItems, "items") { Owner = new TestNode(null), Loader = s => records.ToList() };
+	 set.Populate(null);
+	 TreeNodeBase kept = set.Items[0];
+	 records.RemoveAt(1);
+	 records.Add(new EntryCategory { CategName = "C" });
+	 set.Update();
+	 Assert.Equal(new[] { "A", "C" }, set.Items.Select(d => d.Title));
+	 Assert.Same(kept, set.Items[0]);
+      }
+
       // The job (issue 22, job 1): VirtualShellManager loads fully (the hub's stores handed the drive's file-system
       // record, two folder roots, one on the drive with the providers' root id, a security system, and the category
       // Virtual_Folders with its item v1 over v2, which the providers' virtual-folder document nests, v1 linked to the
