@@ -23,7 +23,7 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// Reads a set that its Loader fills again in place, as API.UpdateSet refreshes a root set (e.g. a category's
 		/// items, VirtualShellManager.RefreshCategories): the node of a record no longer given leaves the set, a new
 		/// record gets a node on the set's last page, the others keep theirs. A set not read (or emptied by a Reset)
-		/// is read.
+		/// is read. Our choice: in place rather than a Reload, which would drop the nodes the shell's stores hold.
 		/// </summary>
 		public void Update()
 		{
