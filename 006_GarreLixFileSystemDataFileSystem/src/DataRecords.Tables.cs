@@ -696,8 +696,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// configuration: its root entry and kind with their titles, paths and state flags.
 	/// </summary>
 	[Table(Name="Access.[SecurityStorage]")]
-	public partial class DataItem : TableRecord
+	public partial class DataItem : TableRecord, DocumentNode
 	{
+		string DocumentNode._id { get { return this.StoreId; } set { this.StoreId = value; } }
+
 		private string _1422317499Value;
 		[Column(Name="[StoreID]", Storage="_1422317499Value", DbType="UniqueIdentifier NOT NULL", CanBeNull=false, IsPrimaryKey=true)]
 		public string _1422317499
@@ -838,11 +840,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set { this.SetValue(ref this.tempFile, value, "TempFile"); }
 		}
 
-		private string documentKey;
+		// The store documents are cached under the store's id.
 		public string DocumentKey
 		{
-			get { return this.documentKey; }
-			set { this.SetValue(ref this.documentKey, value, "DocumentKey"); }
+			get { return this.StoreId; }
+			set { this.StoreId = value; }
 		}
 
 		private object data;

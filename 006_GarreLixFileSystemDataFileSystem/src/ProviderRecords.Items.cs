@@ -440,6 +440,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
+	/// A security store's place in the store documents.
+	/// </summary>
+	public interface DocumentNode
+	{
+		string StoreId { get; set; }
+		string _id { get; set; }
+		bool? IsEnabled { get; set; }
+	}
+
+	/// <summary>
 	/// The application a share item stands for, with its weight and state.
 	/// </summary>
 	public interface ShareItemState

@@ -528,8 +528,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private string nameField;
 		public string UserName { get { return userNameField; } set { Set(ref userNameField, value); } }
 		private string userNameField;
-		public string _id { get { return _idField; } set { Set(ref _idField, value); } }
-		private string _idField;
+		// _id is the domain's Id (ReadSecret sets Id; the chain reads a parent's _id).
+		public string _id { get { return Id; } set { Id = value; } }
 		public string _parentDomainId { get { return _parentDomainIdField; } set { Set(ref _parentDomainIdField, value); } }
 		private string _parentDomainIdField;
 		public string _storeId { get { return _storeIdField; } set { Set(ref _storeIdField, value); } }

@@ -50,7 +50,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     ReadSecret(parentDomainNode, domain);
                     if (parent != null)
                     {
-                        domain._parentDomainId = parent.Id;
+                        domain._parentDomainId = parent._id;
                         domain._parentDomain = parent;
                     }
                     else domain._parentDomainId = null;
@@ -59,7 +59,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     if (parent == null)
                     {
                         DataItem store = GetStorage(dataContext, parentDomainNode.ParentNode.Attributes["storeId"].Value);
-                        domain._storeId = store.StoreId;
+                        domain._storeId = ((DocumentNode)store)._id;
                         domain._store = store;
                     }
                     FileSystemVShellDataContext.EntryStore.AddDomain(domain);

@@ -1217,7 +1217,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// </summary>
         public static void AddDomain(DataItem store)
         {
-            ConfigDocuments r_context = DataContext.DocumentCache[store.StoreId];
+            ConfigDocuments r_context = DataContext.DocumentCache[((DocumentNode)store).StoreId];
             XmlNode access_ = r_context.MainDocument.DocumentElement;
             AddDomain(access_, false);
             r_context.IsLoaded = true;
@@ -1236,7 +1236,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 r_current = r_current.ParentDomain;
                 r_store = r_current.StoreItem;
             }
-            ConfigDocuments r_context = DataContext.DocumentCache[r_store.StoreId];
+            ConfigDocuments r_context = DataContext.DocumentCache[((DocumentNode)r_store).StoreId];
             XmlNode access_ = FileSystemVShellHelpers.GetXmlNode(domain);
             AddDomain(access_, true);
             r_context.IsLoaded = true;

@@ -136,7 +136,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         {
             ConfigDocuments doc;
             // A missing key yields null rather than an exception.
-            if (DataContext.DocumentCache.TryGetValue(f.StoreId, out doc))
+            if (DataContext.DocumentCache.TryGetValue(f.DocumentKey, out doc))
                 return doc;
             else
                 return null;
@@ -144,8 +144,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void SetDocument(this DataItem f, ConfigDocuments doc)
         {
-            // The indexer either adds or overwrites the entry for this StoreId.
-            DataContext.DocumentCache[f.StoreId] = doc;
+            // The indexer either adds or overwrites the entry for this DocumentKey.
+            DataContext.DocumentCache[f.DocumentKey] = doc;
         }
 
 

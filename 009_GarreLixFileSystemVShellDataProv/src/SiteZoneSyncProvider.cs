@@ -148,7 +148,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				DataItem storage = null;
 				if (!FileSystemVShellDataContext.EntryStore.Storages.TryGetValue(storeId, out storage))
 					storage = DataContext.GetStorage(owner, storeId);
-				var documentNode = storage;
+				var documentNode = storage as DocumentNode;
 				if (!documentNode.IsEnabled.HasValue || !documentNode.IsEnabled.Value) continue;
 				documents.Add(storage, FileSystemVShellHelpers.GetDocument(storage).MainDocument);
 			}
