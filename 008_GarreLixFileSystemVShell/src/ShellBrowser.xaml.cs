@@ -140,6 +140,7 @@ namespace GarreLix.FileSystem.VShell
         /// (FileSystemVShellDataContext.Default, on the connection string of the application settings) exists and
         /// answers. Our choice: no code of the shell tells this; a context that can't be made or a server that does
         /// not answer counts as no database.
+        /// It runs on the window's thread at the first show: with no server, the window waits for the connection's timeout.
         /// </summary>
         private static bool ShellDatabaseReachable()
         {

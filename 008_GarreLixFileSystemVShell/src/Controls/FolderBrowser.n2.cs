@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
+using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell.Models;
 
 namespace GarreLix.FileSystem.VShell.Controls
@@ -80,8 +81,8 @@ namespace GarreLix.FileSystem.VShell.Controls
 
         /// <summary>
         /// Lists the nodes of each set the folder shows (VisibleNodes, in set order: a folder's Folder set, then
-        /// its File set, whose files the shell's file filter has passed), a list control each, each set read on the
-        /// shell's dispatcher when it has not been, as the node reads its Folder set for its ChildItems.
+        /// its File set, whose files the shell's file filter has passed), a list control each, which reads a set
+        /// that has not been read.
         /// </summary>
         private void ShowFolder(VShellNode folder)
         {
@@ -90,10 +91,7 @@ namespace GarreLix.FileSystem.VShell.Controls
             if (folder == null)
                 return;
             foreach (DispatchedOperation set in folder.VisibleNodes.OfType<DispatchedOperation>().ToArray())
-            {
-                set.LoadAsync(FileSystemContextBase.UIDispatcher, null);
                 itemLists.Children.Add(new FileSystemNodeListView { ItemTemplate = setTemplate, Node = set });
-            }
         }
 
         private void RefreshIfNeeded()
@@ -118,6 +116,8 @@ namespace GarreLix.FileSystem.VShell.Controls
         private void OnItemOpened(object sender, MouseButtonEventArgs e)
         {
             var list = (ListBox)sender;
+            // Only a folder is opened: a file has no sets, so shown as the folder it would blank the view.
+            if (list.SelectedItem is TreeNodeBase node && node.Kind == NodeKind.File) return;
             var container = list.ItemContainerGenerator.ContainerFromItem(list.SelectedItem) as ListBoxItem;
             if (container != null)
                 FileSelectionStrip.OpenListItemCommand.Execute(null, container);
