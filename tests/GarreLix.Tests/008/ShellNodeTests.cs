@@ -29,6 +29,7 @@ namespace GarreLix.Tests
       readonly Func<TreeNodeBase, IEnumerable<DataNode>> oldSets = TreeNodeBase.NodeSetSource;
       readonly Func<DataNode, object, INodeItem> oldTags = DispatchedOperation.TagSource;
       bool started;
+      Action putBack;
 
       protected ShellNodeTests(string name) : base(name)
       {
@@ -41,6 +42,7 @@ namespace GarreLix.Tests
          TreeNodeBase.NodeSetSource = oldSets;
          DispatchedOperation.TagSource = oldTags;
          if (started) DataProviderStore.SaveConfig(false);
+         if (putBack != null) putBack();
          base.Dispose();
       }
 
@@ -66,12 +68,24 @@ namespace GarreLix.Tests
       }
 
       // The hub's data context on the recording connection, its root stores empty (a test hands each the records it
-      // needs), the shell's dispatcher this thread's, no prompts: what VirtualShellManager.Load reads.
-      protected static void EmptyHub()
+      // needs), the shell's dispatcher this thread's, no prompts: what VirtualShellManager.Load reads. Dispose puts
+      // them back; a store takes its source anew (its IsSourceTaken cleared, as API.ReloadSet does).
+      protected void EmptyHub()
       {
+         var current = typeof(FileSystemVShellDataContext).GetProperty("Current");
+         object context = current.GetValue(null, null);
+         Dispatcher dispatcher = FileSystemContextBase.UIDispatcher;
+         bool suppress = VirtualShellManager.SuppressPrompts;
+         putBack = () => { current.SetValue(null, context, null); FileSystemContextBase.UIDispatcher = dispatcher; VirtualShellManager.SuppressPrompts = suppress; };
          Activator.CreateInstance(typeof(FileSystemVShellDataContext), (System.Data.IDbConnection)new RecordingConnection());
-         foreach (var store in typeof(_1979174488).GetFields().Where(f => f.FieldType.Name.StartsWith("RootSetStore")))
-            store.FieldType.GetField("Source").SetValue(store.GetValue(null), Array.CreateInstance(store.FieldType.GetGenericArguments()[0], 0));
+         foreach (var field in typeof(_1979174488).GetFields().Where(f => f.FieldType.Name.StartsWith("RootSetStore")))
+         {
+            object store = field.GetValue(null);
+            var source = field.FieldType.GetField("Source");
+            object old = source.GetValue(store);
+            putBack += () => { source.SetValue(store, old); field.FieldType.GetProperty("IsSourceTaken").SetValue(store, false, null); };
+            source.SetValue(store, Array.CreateInstance(field.FieldType.GetGenericArguments()[0], 0));
+         }
          FileSystemContextBase.UIDispatcher = Dispatcher.CurrentDispatcher;
          VirtualShellManager.SuppressPrompts = true;
       }

@@ -7,7 +7,6 @@ using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell;
 using GarreLix.FileSystem.VShell.DataProviders;
 using GarreLix.FileSystem.VShell.Models;
-using GarreLix.FileSystem.VShell.Models.Interfaces;
 using GarreLix.Tests.UIControls;
 using Xunit;
 using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
@@ -50,16 +49,6 @@ namespace GarreLix.Tests
 	 Assert.Equal("one.txt", one.BaseName + one.Extension);
       }
 
-      // Under Mono: a category record's kind (TypeKey) is its name, its shown name (TypeName) its display name, else
-      // its name.
-      [Fact]
-      public void ACategoryIsKeyedByItsNameAndNamedByItsDisplayName()
-      {
-	 var named = (FolderTypeInfo)ProviderNodeSets.TagOf(null, new EntryCategory { CategName = "Virtual_Folders", CategDisplay = "Virtual" });
-	 Assert.Equal(new[] { "Virtual_Folders", "Virtual" }, new[] { named.TypeKey, named.TypeName });
-	 Assert.Equal("Backup_Folders", ((FolderTypeInfo)ProviderNodeSets.TagOf(null, new EntryCategory { CategName = "Backup_Folders" })).TypeName);
-      }
-
       // A link of an entry to a folder (a FolderLink row among the entry's Permissions; the tests don't reference
       // LINQ to SQL's EntitySet, so it is added by name).
       static void Link(FolderEntry2 entry, NoteRecord link)
@@ -81,7 +70,7 @@ namespace GarreLix.Tests
 
       // Under Mono: a read set follows a refresh of its records (API.UpdateSet's hooks, as LoadVirtualFolders
       // refreshes the category set): a record no longer found loses its node, a new one gets one, the others keep
-      // theirs.
+      // theirs. A category without a display name is named (TypeName, its node's title) by its name.
       [Fact]
       public void ARefreshedSetFollowsItsRecords()
       {

@@ -48,7 +48,11 @@ namespace GarreLix.Tests
 	    var path = new Queue<PathQueryStep>();
 	    path.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((SecurityStorage)d.Item).IsEnabled && ((SecurityStorage)d.Item).IsPrimary));
 	    path.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((SecurityItemRecord)d.Item).SecurityId == ((SecurityDomainRecord)area).SecurityId, true));
-	    path.Enqueue(new PathQueryStep(NodeKind.SecurityDomain, d => ((DomainItemRecord)d.Item).DomainId == ((SecurityDomainRecord)area).DomainId));
+	    path.Enqueue(new PathQueryStep(NodeKind.SecurityDomain, d =>
+	    {
+	       var record = d.Item as DomainItemRecord;
+	       return record.SecurityId == ((SecurityDomainRecord)area).SecurityId && record.DomainId == ((SecurityDomainRecord)area).DomainId;
+	    }));
 	    bool loaded = false;
 	    Assert.Same(area, root.FindByPath(path, ref loaded).Item.Source);
 

@@ -25,10 +25,13 @@ namespace GarreLix.Tests
          string storeId = DataProviderStore.CreateSecurityStore("user");
          XmlElement top = (XmlElement)DataContext.DocumentCache[storeId].MainDocument.SelectSingleNode("//domain");
          top.InnerXml = "<account id='" + Guid.NewGuid() + "' refId='acc' available='true'><data>x</data></account>";
-         // InitializeProviders joins the folder and the file name with "\"; XmlDocument.Load reads the name as a URI.
+         // InitializeProviders joins the folder and the file name with "\": under Mono that names a file beside the
+         // folder, which XmlDocument.Load reads as the URI "<folder>/<name>", so the document is written under both
+         // names (one file on Windows), as DataProviderStoreTests does.
          string settings = root + "\\AccountSystemSettings.xdb";
-         File.WriteAllText(settings, "<config_root><security_storages><store_ref id='" + storeId + "' root_kind='ApplicationData' root_entry='AppData' name='s' active='true' update_pending='false' alloc_failed='false' /></security_storages></config_root>");
-         File.Copy(settings, settings.Replace('\\', '/'));
+         string xml = "<config_root><security_storages><store_ref id='" + storeId + "' root_kind='ApplicationData' root_entry='AppData' name='s' active='true' update_pending='false' alloc_failed='false' /></security_storages></config_root>";
+         File.WriteAllText(settings, xml);
+         File.WriteAllText(settings.Replace('\\', '/'), xml);
          DataProviderStore.InitializeProviders(new RootSetGroupHost());
          XmlDocument accounts = new XmlDocument();
          accounts.LoadXml("<account id='acc' />");
