@@ -69,7 +69,7 @@ namespace GarreLix.Tests
 
       // The hub's data context on the recording connection, its root stores empty (a test hands each the records it
       // needs), the shell's dispatcher this thread's, no prompts: what VirtualShellManager.Load reads. Dispose puts
-      // them back; a store takes its source anew (its IsSourceTaken cleared, as API.ReloadSet does).
+      // them back; a store takes its source anew (its IsSourceTaken cleared, as API.ReloadSet does; our choice).
       protected void EmptyHub()
       {
          var current = typeof(FileSystemVShellDataContext).GetProperty("Current");
