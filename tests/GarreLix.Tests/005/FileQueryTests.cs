@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.Tests.UIControls;
 using Xunit;
+using FileEntry12 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12;
 using FileEntry15 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15;
 using FileNode = GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode;
 
@@ -44,6 +45,20 @@ namespace GarreLix.Tests
 	 bool succeeded;
 	 Assert.Equal("FileID == _2049591891.__390303800", Query(null).GetKeyText(new FileEntry15(), new[] { "FileID" }, out succeeded));
 	 Assert.True(succeeded);
+      }
+
+      // The shell view's columns (FileSystemVShellView.TitleSource, as the view makes them) page its audio records
+      // (006's FileEntry12, the record its filter root VShellDbFileFilter types FileID on): the key column resolves
+      // there too, through the Match the query bases share, and a column other than FileID does not.
+      [Fact]
+      public void TheShellViewsKeyColumnResolvesAndNoOtherColumnDoes()
+      {
+	 var query = new FileSystemVShellView.TitleSource<FileEntry12>(new[] { "FileID" });
+	 bool succeeded;
+	 Assert.Equal("FileID == _2049591891.__390303800", query.GetKeyText(new FileEntry12(), new[] { "FileID" }, out succeeded));
+	 Assert.True(succeeded);
+	 Assert.Null(query.GetKeyText(new FileEntry12(), new[] { "AudioTitle" }, out succeeded));
+	 Assert.False(succeeded);
       }
 
       // The view's next load (TryLoadPages) hands the last record of the page before to Enumerate: the query
