@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.Tests.UIControls;
 using Xunit;
-using FileEntry12 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12;
 using FileEntry15 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15;
 using FileNode = GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode;
 
@@ -38,26 +37,15 @@ namespace GarreLix.Tests
 	 Assert.True(succeeded);
       }
 
-      // The part of that key filter Mono can run: the key column FileID resolves into the record's member.
+      // The part of that key filter Mono can run: the key column FileID resolves into the record's member (through
+      // the Match the query bases share); a column other than FileID does not.
       [Fact]
       public void TheKeyColumnResolvesIntoTheRecordsMember()
       {
 	 bool succeeded;
 	 Assert.Equal("FileID == _2049591891.__390303800", Query(null).GetKeyText(new FileEntry15(), new[] { "FileID" }, out succeeded));
 	 Assert.True(succeeded);
-      }
-
-      // The shell view's columns (FileSystemVShellView.TitleSource, as the view makes them) page its audio records
-      // (006's FileEntry12, the record its filter root VShellDbFileFilter types FileID on): the key column resolves
-      // there too, through the Match the query bases share, and a column other than FileID does not.
-      [Fact]
-      public void TheShellViewsKeyColumnResolvesAndNoOtherColumnDoes()
-      {
-	 var query = new FileSystemVShellView.TitleSource<FileEntry12>(new[] { "FileID" });
-	 bool succeeded;
-	 Assert.Equal("FileID == _2049591891.__390303800", query.GetKeyText(new FileEntry12(), new[] { "FileID" }, out succeeded));
-	 Assert.True(succeeded);
-	 Assert.Null(query.GetKeyText(new FileEntry12(), new[] { "AudioTitle" }, out succeeded));
+	 Assert.Null(Query(null).GetKeyText(new FileEntry15(), new[] { "AudioTitle" }, out succeeded));
 	 Assert.False(succeeded);
       }
 
