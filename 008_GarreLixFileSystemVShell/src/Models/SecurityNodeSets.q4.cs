@@ -8,11 +8,11 @@ namespace GarreLix.FileSystem.VShell.Models
 {
 	/// <summary>
 	/// The security part of the shell's node model, fed from the data providers' security records (their entry
-	/// store, ProviderNodeSets hands on to it): a root node (over a folder root record) holds the security stores
-	/// (SecurityStore, its record StoreKinds); a store holds its top security domains (SecurityItem); a domain
-	/// holds its subdomains (SecurityItem), its access tokens' areas (SecurityDomain) and its accounts' areas
-	/// (AccountDomain). Records the providers marked deleted are left out. Stores and domains are listed by name
-	/// (our choice).
+	/// store, ProviderNodeSets hands on to it): the root set's Home node (over a folder root record) holds the
+	/// security stores (SecurityStore, its record StoreKinds); a store holds its top security domains
+	/// (SecurityItem); a domain holds its subdomains (SecurityItem), its access tokens' areas (SecurityDomain) and
+	/// its accounts' areas (AccountDomain). Records the providers marked deleted are left out. Stores and domains
+	/// are listed by name (our choice).
 	/// </summary>
 	public static class SecurityNodeSets
 	{
@@ -23,7 +23,9 @@ namespace GarreLix.FileSystem.VShell.Models
 		{
 			INodeItem item = node.Item;
 			if (item == null) return null;
-			if (item.Source is FolderRoot)
+			// Only the root set's Home node holds the stores: the shell reads them there alone (ListSecurityStores,
+			// and the paths to a security item start at RootFolder.Items[0]).
+			if (item.Source is FolderRoot && node.Kind == NodeKind.Home)
 			{
 				DispatchedOperation set = new DispatchedOperation(NodeKind.SecurityStore, NodeKind.SecurityStore, item.Title);
 				StoreKinds kinds = new StoreKinds(Stores, set);

@@ -30,10 +30,9 @@ namespace GarreLix.FileSystem.VShell.Models
 				EnsureLoaded();
 				loaded = true;
 			}
-			// Any child set of the step's kind, also one the sets a node shows (Nodes) leave out: a root node shows its
-			// folders only, and the security stores hang under it (VirtualShellManager.ListSecurityStores reads them
-			// from its AllNodes).
-			DispatchedOperation set = _nodes.OfType<DispatchedOperation>().FirstOrDefault(d => d.Kind == step.Kind);
+			// The child set of the step's kind among the sets the node shows (Nodes): the shell's paths start at its
+			// root set's first item, a Home node, which shows all its sets (its roots and the security stores).
+			DispatchedOperation set = Nodes.OfType<DispatchedOperation>().FirstOrDefault(d => d.Kind == step.Kind);
 			if (set == null) return null;
 			if (!set.IsPopulated)
 			{

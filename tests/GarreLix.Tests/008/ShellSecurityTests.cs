@@ -44,7 +44,7 @@ namespace GarreLix.Tests
       {
 	 try
 	 {
-	    var root = new TestNode(new ParentKey(null, NodeKind.Root, new IdentityTag(new FolderRoot(), "root")));
+	    var root = new TestNode(new ParentKey(null, NodeKind.Home, new IdentityTag(new FolderRoot(), "root")));
 	    var path = new Queue<PathQueryStep>();
 	    path.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((SecurityStorage)d.Item).IsEnabled && ((SecurityStorage)d.Item).IsPrimary));
 	    path.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((SecurityItemRecord)d.Item).SecurityId == ((SecurityDomainRecord)area).SecurityId, true));
