@@ -373,10 +373,7 @@ namespace GarreLix.FileSystem.VShell.Models
 
 		private void AddNode(FolderEntry page, object source)
 		{
-			// An entry of a store's page stands for its record.
-			RootSetItem entry = source as RootSetItem;
-			if (entry != null && entry._960416491 != null)
-				source = entry._960416491;
+			source = RecordOf(source);
 
 			INodeItem tag = source as INodeItem;
 			if (tag == null && TagSource != null)

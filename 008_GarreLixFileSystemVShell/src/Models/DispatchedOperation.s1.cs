@@ -1,5 +1,6 @@
 using System.Linq;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
+using ScriptibleEntity = GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity;
 
 namespace GarreLix.FileSystem.VShell.Models
 {
@@ -13,9 +14,7 @@ namespace GarreLix.FileSystem.VShell.Models
 		public override void __977341206(__874940474 entry)
 		{
 			base.__977341206(entry);
-			RootSetItem item = entry.__1583061360 as RootSetItem;
-			object record = item != null && item._960416491 != null ? item._960416491 : entry.__1583061360;
-			foreach (TreeNodeBase node in Items.Where(d => d.Item != null && Equals(d.Item.Source, record)).ToArray())
+			foreach (TreeNodeBase node in Items.Where(d => StandsFor(d, entry.__1583061360)).ToArray())
 				Drop(node);
 		}
 
@@ -33,10 +32,40 @@ namespace GarreLix.FileSystem.VShell.Models
 				return;
 			}
 			var records = (Loader(this) ?? Enumerable.Empty<object>()).ToList();
-			foreach (TreeNodeBase node in Items.Where(d => d.Item != null && !records.Contains(d.Item.Source)).ToArray())
+			foreach (TreeNodeBase node in Items.Where(d => d.Item != null && !records.Any(r => StandsFor(d, r))).ToArray())
 				Drop(node);
-			foreach (object record in records.Where(r => !Items.Any(d => d.Item != null && Equals(d.Item.Source, r))).ToArray())
-				AddNode(_entries.Count > 0 ? _entries[_entries.Count - 1] : AddEntry(null), record);
+			foreach (object record in records.Where(r => !Items.Any(d => StandsFor(d, r))).ToArray())
+				AddNode(LastPage(), record);
+		}
+
+		/// <summary>
+		/// The record a source of the set stands for: an entry of a store's page stands for its record.
+		/// </summary>
+		private static object RecordOf(object source)
+		{
+			RootSetItem entry = source as RootSetItem;
+			return entry != null && entry._960416491 != null ? entry._960416491 : source;
+		}
+
+		/// <summary>
+		/// Whether node stands for the record of source (RecordOf): an entity by its key (ChangeSender._1045495785,
+		/// as API.UpdateSet pairs a fresh record with an old one, and may keep the fresh one without telling the
+		/// set), another record by being it.
+		/// </summary>
+		private static bool StandsFor(TreeNodeBase node, object source)
+		{
+			object record = RecordOf(source), own = node.Item == null ? null : node.Item.Source;
+			ScriptibleEntity entity = own as ScriptibleEntity;
+			return entity != null && record is ScriptibleEntity ? entity._1045495785((ScriptibleEntity)record) : own != null && Equals(own, record);
+		}
+
+		/// <summary>
+		/// The set's last page, where a new record's node goes (our choice: the pages before keep their nodes);
+		/// a set without pages gets its first.
+		/// </summary>
+		private FolderEntry LastPage()
+		{
+			return _entries.Count > 0 ? _entries[_entries.Count - 1] : AddEntry(null);
 		}
 
 		private void Drop(TreeNodeBase node)
@@ -64,7 +93,7 @@ namespace GarreLix.FileSystem.VShell.Models
 		{
 			base._251033870(entry);
 			if (IsPopulated)
-				AddNode(_entries.Count > 0 ? _entries[_entries.Count - 1] : AddEntry(null), entry.__1583061360);
+				AddNode(LastPage(), entry.__1583061360);
 		}
 	}
 }

@@ -80,14 +80,16 @@ namespace GarreLix.Tests
       }
 
       // Under Mono: a read set follows a refresh of its records (API.UpdateSet's hooks, as LoadVirtualFolders
-      // refreshes the category set): a record no longer found loses its node, a new one gets one, the others keep
-      // theirs.
+      // refreshes the category set): a record no longer found loses its node, also when the refresh handed its entry
+      // in as a fresh record of its key (UpdateSet keeps a stale record's fresh entry unannounced), a new one gets one,
+      // the others keep theirs.
       [Fact]
       public void ARefreshedSetFollowsItsRecords()
       {
 	 var set = new DispatchedOperation(NodeKind.Group, NodeKind.Group, "categories") { Owner = new TestNode(null) };
-	 var gone = new __874940474 { __1583061360 = new EntryCategory { CategName = "B" } };
-	 set._2132967262.AddRange(new[] { new __874940474 { __1583061360 = new EntryCategory { CategName = "A" } }, gone });
+	 var gone = new __874940474 { __1583061360 = new EntryCategory { CategName = "B", CategoryId = "2" } };
+	 set._2132967262.AddRange(new[] { new __874940474 { __1583061360 = new EntryCategory { CategName = "A", CategoryId = "1" } },
+	    new __874940474 { __1583061360 = new EntryCategory { CategName = "B", CategoryId = "2" } } });
 	 set.Populate(null);
 	 TreeNodeBase kept = set.Items[0];
 	 set.__977341206(gone);
@@ -98,16 +100,18 @@ namespace GarreLix.Tests
 
       // Under Mono: a set its Loader fills, read again in place (DispatchedOperation.Update, as RefreshCategories reads
       // each category's items on LoadVirtualFolders; a category item's tag needs PresentationCore, so the records here
-      // are categories): a record added since gets a node, one gone loses it, the one kept keeps its node.
+      // are categories): a record added since gets a node, one gone loses it, the one kept keeps its node, also when the
+      // Loader gives it as a fresh object (a record is known by its key, as API.UpdateSet pairs them).
       [Fact]
       public void ASetReadAgainFollowsItsLoader()
       {
-	 var records = new List<object> { new EntryCategory { CategName = "A" }, new EntryCategory { CategName = "B" } };
+	 var records = new List<object> { new EntryCategory { CategName = "A", CategoryId = "1" }, new EntryCategory { CategName = "B", CategoryId = "2" } };
 	 var set = new DispatchedOperation(NodeKind.CategoryItems, NodeKind.CategoryItems, "items") { Owner = new TestNode(null), Loader = s => records.ToList() };
 	 set.Populate(null);
 	 TreeNodeBase kept = set.Items[0];
+	 records[0] = new EntryCategory { CategName = "A", CategoryId = "1" };
 	 records.RemoveAt(1);
-	 records.Add(new EntryCategory { CategName = "C" });
+	 records.Add(new EntryCategory { CategName = "C", CategoryId = "3" });
 	 set.Update();
 	 Assert.Equal(new[] { "A", "C" }, set.Items.Select(d => d.Title));
 	 Assert.Same(kept, set.Items[0]);
