@@ -821,12 +821,14 @@ namespace GarreLix.FileSystem.VShell
 
                 try
                 {
+                    // The category's items are read again, in place, as LoadVirtualFolders has the category set read;
+                    // a category whose sets the expansion just makes has them read already.
+                    bool read = item.IsPopulated;
                     item.IsExpanded = true;
                     category.Name = item.Name;
 
                     var _ccg = item.AllNodes.Where(d => d.Kind == NodeKind.CategoryItems).SingleOrDefault() as Models.DispatchedOperation;
-                    // The category's items are read again, in place, as LoadVirtualFolders has the category set read.
-                    _ccg.Update();
+                    if (read) _ccg.Update();
                     var stores = new List<Models.BackupStore>();
                     foreach (Models.VShellNode child in _ccg.Items)
                     {

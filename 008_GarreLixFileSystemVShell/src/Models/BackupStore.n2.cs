@@ -42,7 +42,8 @@ namespace GarreLix.FileSystem.VShell.Models
             Folder = folder;
             IsCategoryItem = isCategoryItem;
             // The store keeps its folder's settings: for a disk (a folder over its drive's root folder) the
-            // drive's id and path separator ("\" when the drive gives none, as the providers' paths read it).
+            // drive's id and path separator ("\" when there is no drive or it gives none, as the providers' paths
+            // read it: our choice).
             // IsListed stays false: nothing says which stores a view lists (our choice).
             if (folder.Settings == null)
             {

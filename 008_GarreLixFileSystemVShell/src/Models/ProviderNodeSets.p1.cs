@@ -42,9 +42,28 @@ namespace GarreLix.FileSystem.VShell.Models
 			string path = FilePathProvider.Path(folder);
 			if (node.Kind == NodeKind.Root)
 				return RootFolderSets(folder, path);
-			return new DataNode[] {
-				new DispatchedOperation(NodeKind.Folder, NodeKind.Folder, path) { Loader = set => FoldersOf(folder, path) },
-				new DispatchedOperation(NodeKind.File, NodeKind.File, path) { Loader = set => FilesOf(folder) } };
+			return new DataNode[] { SetOf(NodeKind.Folder, path, set => FoldersOf(folder, path)), SetOf(NodeKind.File, path, set => FilesOf(folder)) };
+		}
+
+		/// <summary>
+		/// A set of kind at location over the records loader gives. A set made for a node (readNowFor) is read at
+		/// once: VirtualShellManager reads the items of the root, domain and category nodes' sets as soon as it has
+		/// loaded or expanded the node (RefreshCategories, RebuildDisplayItems, LoadChildrenByPath).
+		/// </summary>
+		internal static DispatchedOperation SetOf(NodeKind kind, string location, Func<DispatchedOperation, IEnumerable<object>> loader, TreeNodeBase readNowFor = null)
+		{
+			DispatchedOperation set = new DispatchedOperation(kind, kind, location) { Owner = readNowFor, Loader = loader };
+			if (readNowFor != null) set.Populate(null);
+			return set;
+		}
+
+		/// <summary>
+		/// The providers' folder record at path (DataContext.ResolveFolder); null for no path or one no drive holds.
+		/// </summary>
+		private static Folder FolderAt(string path)
+		{
+			bool readOnly = false;
+			return string.IsNullOrEmpty(path) ? null : DataContext.ResolveFolder(null, path, ref readOnly);
 		}
 
 		/// <summary>
@@ -54,11 +73,12 @@ namespace GarreLix.FileSystem.VShell.Models
 		private static IEnumerable<DataNode> RootFolderSets(Folder folder, string path)
 		{
 			NodeKind kind = folder.Drive != null && folder.Drive.isnetworkdrive ? NodeKind.Shares_Root_Folder : NodeKind.Normal_Folder;
-			return new DataNode[] { new DispatchedOperation(kind, kind, path) { Loader = set => new object[] { folder } } };
+			return new DataNode[] { SetOf(kind, path, set => new object[] { folder }) };
 		}
 
 		/// <summary>
-		/// The folder records of the directories below folder (at path), in name order.
+		/// The folder records of the directories below folder (at path), in name order, case-insensitive (our choice:
+		/// the directory lists its names in no set order).
 		/// </summary>
 		private static IEnumerable<object> FoldersOf(Folder folder, string path)
 		{
@@ -66,8 +86,7 @@ namespace GarreLix.FileSystem.VShell.Models
 			List<object> folders = new List<object>();
 			foreach (string name in Directory.GetDirectories(path).Select(d => Path.GetFileName(d)).OrderBy(d => d, StringComparer.OrdinalIgnoreCase))
 			{
-				bool readOnly = false;
-				Folder child = DataContext.ResolveFolder(null, path.TrimEnd(separator.ToCharArray()) + separator + name, ref readOnly);
+				Folder child = FolderAt(path.TrimEnd(separator.ToCharArray()) + separator + name);
 				if (child != null) folders.Add(child);
 			}
 			return folders;

@@ -41,8 +41,7 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// </summary>
 		private static INodeItem PathRootTagOf(NoteRecord link)
 		{
-			bool readOnly = false;
-			Folder folder = string.IsNullOrEmpty(link.DomainPath) ? null : DataContext.ResolveFolder(null, link.DomainPath, ref readOnly);
+			Folder folder = FolderAt(link.DomainPath);
 			if (folder == null) return null;
 			return new FilePathTag(folder, link.LinkLabel ?? ((EntryDetails)folder).Name, folder.FolderId) { SourceId = link.LinkId };
 		}
@@ -70,7 +69,7 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// providers; none when it has no path or no drive holds it); a domain has one VirtualFolders set, empty
 		/// (our choice: no record of a security system names virtual folders); a category lists its items
 		/// (CategoryItems: the record's Items) and a category item its child items (its Children) and its roots
-		/// (PathRoots, PathRootSets). These sets but the root's are read as they are made (ReadNow). Null for
+		/// (PathRoots, PathRootSets). These sets but the root's are read as they are made (SetOf). Null for
 		/// other nodes.
 		/// </summary>
 		private static IEnumerable<DataNode> ShellRootSetsOf(TreeNodeBase node)
@@ -79,7 +78,7 @@ namespace GarreLix.FileSystem.VShell.Models
 			if (root != null && node.Kind != NodeKind.Root)
 			{
 				DispatchedOperation roots = node.ParentSet;
-				return ReadNow(node, NodeKind.Root, set => roots == null ? Enumerable.Empty<object>() : roots._2132967262.Select(d => d.__1583061360));
+				return new DataNode[] { SetOf(NodeKind.Root, node.Title, set => roots == null ? Enumerable.Empty<object>() : roots._2132967262.Select(d => d.__1583061360), node) };
 			}
 			if (root != null)
 			{
@@ -87,18 +86,17 @@ namespace GarreLix.FileSystem.VShell.Models
 				// providers match a drive's root.
 				string path = root.Root.Signature, separator = root.Root.FileName ?? "";
 				if (!string.IsNullOrEmpty(path) && !path.EndsWith(separator)) path += separator;
-				bool readOnly = false;
-				Folder folder = string.IsNullOrEmpty(path) ? null : DataContext.ResolveFolder(null, path, ref readOnly);
+				Folder folder = FolderAt(path);
 				return folder == null ? Enumerable.Empty<DataNode>() : RootFolderSets(folder, FilePathProvider.Path(folder));
 			}
 			if (node.Item is DomainTag)
-				return ReadNow(node, NodeKind.VirtualFolders, set => Enumerable.Empty<object>());
+				return new DataNode[] { SetOf(NodeKind.VirtualFolders, node.Title, set => Enumerable.Empty<object>(), node) };
 
 			CategoryTag category = node.Item as CategoryTag;
 			NamedItemInfo item = category == null ? node.Item as NamedItemInfo : null;
 			FolderEntry2 row = item == null ? null : item.Source as FolderEntry2;
 			if (category == null && row == null) return null;
-			IEnumerable<DataNode> items = ReadNow(node, NodeKind.CategoryItems, set => category != null ? category.Category.Items.ToList<object>() : row.Children.ToList<object>());
+			IEnumerable<DataNode> items = new DataNode[] { SetOf(NodeKind.CategoryItems, node.Title, set => category != null ? category.Category.Items.ToList<object>() : row.Children.ToList<object>(), node) };
 			return row == null ? items : items.Concat(PathRootSets(node, row));
 		}
 
@@ -118,17 +116,6 @@ namespace GarreLix.FileSystem.VShell.Models
 				if (e.NewItems != null)
 					foreach (TreeNodeBase root in e.NewItems) root.Kind = NodeKind.Folder;
 			};
-			set.Populate(null);
-			return new DataNode[] { set };
-		}
-
-		/// <summary>
-		/// The one set of node, of kind, read at once (VirtualShellManager reads the items of these sets as soon as
-		/// it has loaded or expanded the node: RefreshCategories, RebuildDisplayItems, LoadChildrenByPath).
-		/// </summary>
-		private static IEnumerable<DataNode> ReadNow(TreeNodeBase node, NodeKind kind, Func<DispatchedOperation, IEnumerable<object>> loader)
-		{
-			DispatchedOperation set = new DispatchedOperation(kind, kind, node.Title) { Owner = node, Loader = loader };
 			set.Populate(null);
 			return new DataNode[] { set };
 		}

@@ -27,22 +27,20 @@ namespace GarreLix.FileSystem.VShell.Models
 			// and the paths to a security item start at RootFolder.Items[0]).
 			if (item.Source is FolderRoot && node.Kind == NodeKind.Home)
 			{
-				DispatchedOperation set = new DispatchedOperation(NodeKind.SecurityStore, NodeKind.SecurityStore, item.Title);
-				StoreKinds kinds = new StoreKinds(Stores, set);
-				set.Loader = s => kinds.Entries;
-				set.Record = kinds;
+				DispatchedOperation set = ProviderNodeSets.SetOf(NodeKind.SecurityStore, item.Title, s => ((StoreKinds)s.Record).Entries);
+				set.Record = new StoreKinds(Stores, set);
 				return new DataNode[] { set };
 			}
 			SecurityStoreTag store = item as SecurityStoreTag;
 			if (store != null)
-				return new DataNode[] { SetOf(NodeKind.SecurityItem, item, () => Domains(d => d._parentDomain == null && d._store == store.Source)) };
+				return new DataNode[] { ProviderNodeSets.SetOf(NodeKind.SecurityItem, item.Title, s => Domains(d => d._parentDomain == null && d._store == store.Source)) };
 			Domain domain = item.Source as Domain;
 			if (domain == null || !(item is SecurityItemTag)) return null;
 			ContextEntryStore records = FileSystemVShellDataContext.EntryStore;
 			return new DataNode[] {
-				SetOf(NodeKind.SecurityItem, item, () => Domains(d => d._parentDomain == domain)),
-				SetOf(NodeKind.SecurityDomain, item, () => records.DomainAccesses.Where(d => !d.IsDeleted && d.Domain == domain)),
-				SetOf(NodeKind.AccountDomain, item, () => records.AccountRecords.Where(d => !d.IsDeleted && d.Domain == domain)) };
+				ProviderNodeSets.SetOf(NodeKind.SecurityItem, item.Title, s => Domains(d => d._parentDomain == domain)),
+				ProviderNodeSets.SetOf(NodeKind.SecurityDomain, item.Title, s => records.DomainAccesses.Where(d => !d.IsDeleted && d.Domain == domain)),
+				ProviderNodeSets.SetOf(NodeKind.AccountDomain, item.Title, s => records.AccountRecords.Where(d => !d.IsDeleted && d.Domain == domain)) };
 		}
 
 		/// <summary>
@@ -69,11 +67,6 @@ namespace GarreLix.FileSystem.VShell.Models
 		private static IEnumerable<object> Domains(Func<Domain, bool> match)
 		{
 			return FileSystemVShellDataContext.EntryStore.Domains.Where(d => !d.IsDeleted && match(d)).OrderBy(d => d.Name, StringComparer.OrdinalIgnoreCase).ToList();
-		}
-
-		private static DispatchedOperation SetOf(NodeKind kind, INodeItem owner, Func<IEnumerable<object>> records)
-		{
-			return new DispatchedOperation(kind, kind, owner.Title) { Loader = set => records() };
 		}
 	}
 }
