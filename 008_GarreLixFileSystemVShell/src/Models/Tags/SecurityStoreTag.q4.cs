@@ -9,9 +9,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// The tag of a security store node (kind SecurityStore): the data providers' security store (Source, the
 	/// DataItem read from its store_ref) as the security storage the shell casts a store node's item to
 	/// (SecurityStorage: the shell finds its security items under the enabled primary store). A copy of the
-	/// store's id, name, active flag (IsStoreActive, read as IsEnabled) and default flag (IsDefaultStore, read as
-	/// IsPrimary), made when the store's set is read (our choice: a storage, not a NodeTag, as the cast is to the
-	/// storage's class).
+	/// store's id, name, enabled flag (IsStoreActive, read as IsEnabled; the providers decide it, DataContext.ReadRoot)
+	/// and default flag (IsDefaultStore, read as IsPrimary), made when the store's set is read (our choice: a storage,
+	/// not a NodeTag, as the cast is to the storage's class).
 	/// </summary>
 	public class SecurityStoreTag : SecurityStorage, INodeItem
 	{
@@ -22,7 +22,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			Source = store;
 			StoreId = store.StoreId;
 			StoreName = store.Name;
-			IsStoreActive = store.IsActive;
+			IsStoreActive = store.IsEnabled == true;
 			IsDefaultStore = store.IsDefault;
 		}
 
