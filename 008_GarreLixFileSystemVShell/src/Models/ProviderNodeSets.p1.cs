@@ -28,7 +28,7 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// </summary>
 		public static IEnumerable<DataNode> SetsOf(TreeNodeBase node)
 		{
-			// A root's security stores, a store's or a security domain's sets (SecurityNodeSets), beside the sets
+			// The Home node's security stores, a store's or a security domain's sets (SecurityNodeSets), beside the sets
 			// of the shell's root, domain and category nodes (ShellRootSetsOf): the Home node has both.
 			IEnumerable<DataNode> securitySets = SecurityNodeSets.SetsOf(node);
 			IEnumerable<DataNode> rootSets = ShellRootSetsOf(node);
