@@ -8,11 +8,11 @@ namespace GarreLix.FileSystem.VShell.Models
 {
 	/// <summary>
 	/// The security part of the shell's node model, fed from the data providers' security records (their entry
-	/// store, ProviderNodeSets hands on to it): a root node (over a folder root record) holds the security stores
-	/// (SecurityStore, its record StoreKinds); a store holds its top security domains (SecurityItem); a domain
-	/// holds its subdomains (SecurityItem), its access tokens' areas (SecurityDomain) and its accounts' areas
-	/// (AccountDomain). Records the providers marked deleted are left out. Stores and domains are listed by name
-	/// (our choice).
+	/// store, ProviderNodeSets hands on to it): the root set's Home node (over a folder root record) holds the
+	/// security stores (SecurityStore, its record StoreKinds); a store holds its top security domains
+	/// (SecurityItem); a domain holds its subdomains (SecurityItem), its access tokens' areas (SecurityDomain) and
+	/// its accounts' areas (AccountDomain). Records the providers marked deleted are left out. Stores and domains
+	/// are listed by name (our choice).
 	/// </summary>
 	public static class SecurityNodeSets
 	{
@@ -23,24 +23,24 @@ namespace GarreLix.FileSystem.VShell.Models
 		{
 			INodeItem item = node.Item;
 			if (item == null) return null;
-			if (item.Source is FolderRoot)
+			// Only the root set's Home node holds the stores: the shell reads them there alone (ListSecurityStores,
+			// and the paths to a security item start at RootFolder.Items[0]).
+			if (item.Source is FolderRoot && node.Kind == NodeKind.Home)
 			{
-				DispatchedOperation set = new DispatchedOperation(NodeKind.SecurityStore, NodeKind.SecurityStore, item.Title);
-				StoreKinds kinds = new StoreKinds(Stores, set);
-				set.Loader = s => kinds.Entries;
-				set.Record = kinds;
+				DispatchedOperation set = ProviderNodeSets.SetOf(NodeKind.SecurityStore, item.Title, s => ((StoreKinds)s.Record).Entries);
+				set.Record = new StoreKinds(Stores, set);
 				return new DataNode[] { set };
 			}
 			SecurityStoreTag store = item as SecurityStoreTag;
 			if (store != null)
-				return new DataNode[] { SetOf(NodeKind.SecurityItem, item, () => Domains(d => d._parentDomain == null && d._store == store.Source)) };
+				return new DataNode[] { ProviderNodeSets.SetOf(NodeKind.SecurityItem, item.Title, s => Domains(d => d._parentDomain == null && d._store == store.Source)) };
 			Domain domain = item.Source as Domain;
 			if (domain == null || !(item is SecurityItemTag)) return null;
 			ContextEntryStore records = FileSystemVShellDataContext.EntryStore;
 			return new DataNode[] {
-				SetOf(NodeKind.SecurityItem, item, () => Domains(d => d._parentDomain == domain)),
-				SetOf(NodeKind.SecurityDomain, item, () => records.DomainAccesses.Where(d => !d.IsDeleted && d.Domain == domain)),
-				SetOf(NodeKind.AccountDomain, item, () => records.AccountRecords.Where(d => !d.IsDeleted && d.Domain == domain)) };
+				ProviderNodeSets.SetOf(NodeKind.SecurityItem, item.Title, s => Domains(d => d._parentDomain == domain)),
+				ProviderNodeSets.SetOf(NodeKind.SecurityDomain, item.Title, s => records.DomainAccesses.Where(d => !d.IsDeleted && d.Domain == domain)),
+				ProviderNodeSets.SetOf(NodeKind.AccountDomain, item.Title, s => records.AccountRecords.Where(d => !d.IsDeleted && d.Domain == domain)) };
 		}
 
 		/// <summary>
@@ -67,11 +67,6 @@ namespace GarreLix.FileSystem.VShell.Models
 		private static IEnumerable<object> Domains(Func<Domain, bool> match)
 		{
 			return FileSystemVShellDataContext.EntryStore.Domains.Where(d => !d.IsDeleted && match(d)).OrderBy(d => d.Name, StringComparer.OrdinalIgnoreCase).ToList();
-		}
-
-		private static DispatchedOperation SetOf(NodeKind kind, INodeItem owner, Func<IEnumerable<object>> records)
-		{
-			return new DispatchedOperation(kind, kind, owner.Title) { Loader = set => records() };
 		}
 	}
 }

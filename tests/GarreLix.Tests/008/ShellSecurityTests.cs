@@ -19,8 +19,8 @@ namespace GarreLix.Tests
    [Collection("data context")]
    public class ShellSecurityTests : ShellNodeTests
    {
-      readonly DataItem main = new DataItem { StoreId = Guid.NewGuid().ToString(), Name = "main", IsActive = true, IsDefault = true };
-      readonly DataItem gone = new DataItem { StoreId = Guid.NewGuid().ToString(), Name = "gone", IsActive = true, IsDefault = true, IsDeleted = true };
+      readonly DataItem main = new DataItem { StoreId = Guid.NewGuid().ToString(), Name = "main", IsActive = true, IsEnabled = true, IsDefault = true };
+      readonly DataItem gone = new DataItem { StoreId = Guid.NewGuid().ToString(), Name = "gone", IsActive = true, IsEnabled = true, IsDefault = true, IsDeleted = true };
       readonly Domain top, sub;
       readonly DomainRecord area;
 
@@ -37,14 +37,15 @@ namespace GarreLix.Tests
       }
 
       // Under Mono: the steps VirtualShellManager.SelectSecurityDomain takes find a token's area in a subdomain under
-      // a root node (its tag over a folder root record, as the shell's root set gives it); the set of stores leaves
+      // the root set's Home node (its tag over a folder root record, as the shell's root set gives it; the stores
+      // enabled as the providers' ReadRoot enables an active one); the set of stores leaves
       // the deleted store out and reads the stores again when its record is marked.
       [Fact]
       public void TheProvidersFeedTheSecurityTree()
       {
 	 try
 	 {
-	    var root = new TestNode(new ParentKey(null, NodeKind.Root, new IdentityTag(new FolderRoot(), "root")));
+	    var root = new TestNode(new ParentKey(null, NodeKind.Home, new IdentityTag(new FolderRoot(), "root")));
 	    var path = new Queue<PathQueryStep>();
 	    path.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((SecurityStorage)d.Item).IsEnabled && ((SecurityStorage)d.Item).IsPrimary));
 	    path.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((SecurityItemRecord)d.Item).SecurityId == ((SecurityDomainRecord)area).SecurityId, true));
