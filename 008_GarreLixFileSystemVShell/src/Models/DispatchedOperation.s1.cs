@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.VShell.Models
 		public override void __977341206(__874940474 entry)
 		{
 			base.__977341206(entry);
-			foreach (TreeNodeBase node in Items.Where(d => StandsFor(d, entry.__1583061360)).ToArray())
+			foreach (TreeNodeBase node in Items.Where(d => StandsFor(d, entry.__1583061360, true)).ToArray())
 				Drop(node);
 		}
 
@@ -48,15 +48,18 @@ namespace GarreLix.FileSystem.VShell.Models
 		}
 
 		/// <summary>
-		/// Whether node stands for the record of source (RecordOf): an entity by its key (ChangeSender._1045495785,
-		/// as API.UpdateSet pairs a fresh record with an old one, and may keep the fresh one without telling the
-		/// set), another record by being it.
+		/// Whether node stands for the record of source (RecordOf): by being it, or, for a record API.UpdateSet drops
+		/// (byKey), an entity of its key (ChangeSender._1045495785, as UpdateSet pairs a fresh record with an old one and
+		/// may keep the fresh one without telling the set). A reload (Update) pairs by the record itself, so that a
+		/// fresh record gets its own node and a record without a key is no error.
 		/// </summary>
-		private static bool StandsFor(TreeNodeBase node, object source)
+		private static bool StandsFor(TreeNodeBase node, object source, bool byKey = false)
 		{
 			object record = RecordOf(source), own = node.Item == null ? null : node.Item.Source;
+			if (own == null) return false;
+			if (ReferenceEquals(own, record) || Equals(own, record)) return true;
 			ScriptibleEntity entity = own as ScriptibleEntity;
-			return entity != null && record is ScriptibleEntity ? entity._1045495785((ScriptibleEntity)record) : own != null && Equals(own, record);
+			return byKey && entity != null && record is ScriptibleEntity && entity._1045495785((ScriptibleEntity)record);
 		}
 
 		/// <summary>

@@ -27,8 +27,9 @@ namespace GarreLix.FileSystem.VShell.Models
 			// and the paths to a security item start at RootFolder.Items[0]).
 			if (item.Source is FolderRoot && node.Kind == NodeKind.Home)
 			{
-				DispatchedOperation set = ProviderNodeSets.SetOf(NodeKind.SecurityStore, item.Title, s => ((StoreKinds)s.Record).Entries);
-				set.Record = new StoreKinds(Stores, set);
+				StoreKinds kinds = null;
+				DispatchedOperation set = ProviderNodeSets.SetOf(NodeKind.SecurityStore, item.Title, s => kinds.Entries);
+				set.Record = kinds = new StoreKinds(Stores, set);
 				return new DataNode[] { set };
 			}
 			SecurityStoreTag store = item as SecurityStoreTag;

@@ -89,8 +89,7 @@ namespace GarreLix.Tests
 
       // Under Mono: a set its Loader fills, read again in place (DispatchedOperation.Update, as RefreshCategories reads
       // each category's items on LoadVirtualFolders; a category item's tag needs PresentationCore, so the records here
-      // are categories): a record added since gets a node, one gone loses it, the one kept keeps its node, also when the
-      // Loader gives it as a fresh object (a record is known by its key, as API.UpdateSet pairs them).
+      // are categories): a record added since gets a node, one gone loses it, the one kept keeps its node.
       [Fact]
       public void ASetReadAgainFollowsItsLoader()
       {
@@ -98,7 +97,6 @@ namespace GarreLix.Tests
 	 var set = new DispatchedOperation(NodeKind.CategoryItems, NodeKind.CategoryItems, "items") { Owner = new TestNode(null), Loader = s => records.ToList() };
 	 set.Populate(null);
 	 TreeNodeBase kept = set.Items[0];
-	 records[0] = new EntryCategory { CategName = "A", CategoryId = "1" };
 	 records.RemoveAt(1);
 	 records.Add(new EntryCategory { CategName = "C", CategoryId = "3" });
 	 set.Update();
