@@ -7,7 +7,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System.Linq;
 
 	/// <summary>
-	/// One set of the entry store: records by key (EntityKey), filled on first use by the listeners of the
+	/// One set of the entry store: records by key (EntityKey; an application entry's is its application id,
+	/// ApplicationInfo.Id, by which the providers look it up), filled on first use by the listeners of the
 	/// context's Loading moment whose bag is of this record type (the data providers' *Loading handlers: they
 	/// list the records they made or changed, which the set takes in with the bag's), then raising Loaded for
 	/// each changed record. When a table maps the type, the rows of the current context's table come in with
@@ -21,6 +22,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public static string KeyOf(T record)
 		{
+			ApplicationInfo application = record as ApplicationInfo;
+			if (application != null) return application.Id;
 			ScriptibleEntity entity = record as ScriptibleEntity;
 			return entity != null ? entity.EntityKey : Convert.ToString(record);
 		}

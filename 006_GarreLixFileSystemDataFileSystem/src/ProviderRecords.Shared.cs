@@ -10,17 +10,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>
 	/// A file of a folder record in the entry store. Its folder is one record under the names
-	/// Folder, folder and Container; its id is FileId, id, NodeID and NodeId.
+	/// Folder, folder and Container; its id is FileId, id, NodeID and NodeId. A file is a
+	/// LookupResult (and a NodeSelector): the application lookups cast DataContext.ResolveFile's file so.
 	/// </summary>
-	public partial class ChangeSourceContext : ProviderRecord, FileFields
+	public partial class ChangeSourceContext : LookupResult, FileFields
 	{
 		public override string EntityKey { get { return FileId; } }
 		private Folder folderRecord;
-		private string fileIdValue, nameValue, extensionValue;
+		private string nameValue, extensionValue;
 		public Folder Folder { get { return folderRecord; } set { Set(ref folderRecord, value); } }
 		public Folder folder { get { return Folder; } set { Folder = value; } }
 		public Folder Container { get { return Folder; } set { Folder = value; } }
-		public string FileId { get { return fileIdValue; } set { Set(ref fileIdValue, value); } }
 		public string id { get { return FileId; } set { FileId = value; } }
 		public string NodeID { get { return FileId; } set { FileId = value; } }
 		public string NodeId { get { return FileId; } set { FileId = value; } }
@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public string FileExtension { get { return Extension; } set { Extension = value; } }
 		public long Length { get { return Size ?? 0; } }
 		public bool deleted { get { return IsDeleted; } set { IsDeleted = value; } }
-		public FileSystemBaseProvider DataProvider { get; set; }
+		public new FileSystemBaseProvider DataProvider { get; set; }
 		public string folder_id { get { return _folder_idField; } set { Set(ref _folder_idField, value); } }
 		private string _folder_idField;
 		public string FileKey { get { return fileKeyField; } set { Set(ref fileKeyField, value); } }
@@ -110,15 +110,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private DirectoryItem directory;
 		public new DirectoryItem Folder { get { return directory; } set { Set(ref directory, value); } }
 		public new DirectoryItem Container { get { return Folder; } set { Folder = value; } }
-		public string FileID { get { return FileId; } set { FileId = value; } }
 		public string FolderID { get { return folder_id; } set { folder_id = value; } }
 	}
 
 	/// <summary>
 	/// A file entry that stands for an application: its name and version, and its path as the
-	/// application lookups match it.
+	/// application lookups match it. Every file entry (ChangeSourceContext) derives from it.
 	/// </summary>
-	public abstract class NodeSelector : ChangeSourceContext
+	public abstract class NodeSelector : ProviderRecord
 	{
 		public string AppName { get { return appNameField; } set { Set(ref appNameField, value); } }
 		private string appNameField;
@@ -129,21 +128,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An application file with the applications and files registered for it.
+	/// An application file with the applications and files registered for it. Every file entry
+	/// (ChangeSourceContext) derives from it; the file's id is its FileId, Id and FileID.
 	/// </summary>
-	public class LookupResult : NodeSelector
+	public abstract class LookupResult : NodeSelector
 	{
-		public new ProviderBase DataProvider { get; set; }
-		public string Id { get { return idField; } set { Set(ref idField, value); } }
-		private string idField;
-		public string FileID { get { return fileIDField; } set { Set(ref fileIDField, value); } }
-		private string fileIDField;
+		public ProviderBase DataProvider { get; set; }
+		public string FileId { get { return fileIdValue; } set { Set(ref fileIdValue, value); } }
+		private string fileIdValue;
+		public string Id { get { return FileId; } set { FileId = value; } }
+		public string FileID { get { return FileId; } set { FileId = value; } }
 	}
 
 	/// <summary>
 	/// An application file with its sync items.
 	/// </summary>
-	public class ItemSourceContext : NodeSelector
+	public class ItemSourceContext : ChangeSourceContext
 	{
 		public new SyncProviderBase DataProvider { get; set; }
 	}
@@ -151,7 +151,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// An application file with its share items.
 	/// </summary>
-	public class FolderNodeSelector : NodeSelector
+	public class FolderNodeSelector : ChangeSourceContext
 	{
 		public new ShareSyncProviderBase DataProvider { get; set; }
 	}
@@ -166,7 +166,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// An application file whose sets are filled as any file entry's.
 	/// </summary>
-	public class ItemNodeSelector : NodeSelector
+	public class ItemNodeSelector : ChangeSourceContext
 	{
 	}
 
@@ -180,7 +180,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// An application file with its extension rules.
 	/// </summary>
-	public class FileNodeSelector : NodeSelector
+	public class FileNodeSelector : ChangeSourceContext
 	{
 		public new ZoneSyncProviderBase DataProvider { get; set; }
 	}

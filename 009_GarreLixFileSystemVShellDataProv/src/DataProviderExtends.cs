@@ -95,6 +95,15 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 ((CG.FileFields)context).FileName + ((CG.FileFields)context).FileExtension;
         }
 
+        /// <summary>
+        /// The path of an application lookup's file: every LookupResult is a file entry
+        /// (ChangeSourceContext derives from it).
+        /// </summary>
+        public static string Path(this CG.LookupResult scope)
+        {
+            return Path((CG.ChangeSourceContext)scope);
+        }
+
         public static string Path(this CG.DirectoryFile item)
         {
             string separator;

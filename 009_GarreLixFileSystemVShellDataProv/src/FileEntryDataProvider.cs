@@ -48,6 +48,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		/// <summary>
 		/// Every file of the folder gets an entry in entities; new entries and entries whose file
 		/// changed go to changes, entries whose file is gone are marked deleted and go there too.
+		/// A new entry is also taken into the entry store's files, where the folder watchers find it.
 		/// The folder's TotalSize becomes the sum of its files' sizes.
 		/// </summary>
 		public override void LoadContents(Folder folder, EntitySet<ChangeSourceContext> entities, List<ChangeSourceContext> changes, ref HandlingResult result)
@@ -91,6 +92,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 						continue;
 					entry = Attach(entry, isTracked);
 					entities.Add(entry);
+					FileSystemVShellDataContext.EntryStore.AddFile(entry);
 					changes.Add(entry);
 				}
 				else

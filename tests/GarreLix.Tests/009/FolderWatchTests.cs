@@ -13,8 +13,9 @@ namespace GarreLix.Tests
 {
    // A folder of the test's own watched by the data providers (DataProviderStore.SetWatching on a view's
    // files set): a file created in it is seen by the folder's watcher, whose handler makes its entry,
-   // adds it to the entry store and to the folder's files, and hands it to the set's node. The folder is
-   // reached as in FolderScanTests: a drive of the test's own, with the platform's separator.
+   // adds it to the entry store and to the folder's files, and hands it to the set's node; a file the
+   // providers scanned is found in the entry store when it is deleted. The folder is reached as in
+   // FolderScanTests: a drive of the test's own, with the platform's separator.
    [Collection("data context")]
    public class FolderWatchTests : ProviderFolderTests
    {
@@ -37,8 +38,9 @@ namespace GarreLix.Tests
          return null;
       }
 
-      [Fact]
-      public void FileCreatedInWatchedFolderReachesEntryStore()
+      // The providers started, the folder "a" read through them (its files scanned) and a view of its files
+      // whose watcher runs; the caller stops it with SetWatching(files, false, false).
+      Folder WatchedFolder(out EntitySet files, out EntityNode filesNode)
       {
          DataProviderStore.InitializeProviders(new RootSetGroupHost());
          DriveEntry drive = new DriveEntry { id = Guid.NewGuid().ToString(), RootPath = root, PathSeparator = Path.DirectorySeparatorChar.ToString(), _420817314 = true };
@@ -51,16 +53,25 @@ namespace GarreLix.Tests
 
          // The folder's view (its node holds the folder) and the view's files set, of file nodes.
          EntitySet folderView = new EntitySet(null, new GarreLix.FileSystem.VShell.DataProviders.FolderNode(a), EntityKind.Folder, EntityKind.Folder);
-         EntityNode filesNode = new EntityNode();
-         EntitySet files = new EntitySet(folderView, filesNode, EntityKind.Files, EntityKind.Value38);
+         filesNode = new EntityNode();
+         files = new EntitySet(folderView, filesNode, EntityKind.Files, EntityKind.Value38);
          DataProviderStore.SetWatching(files, false, true);
+         // Mono's watcher starts watching the folder a moment after it is enabled.
+         Thread.Sleep(500);
+         return a;
+      }
+
+      [Fact]
+      public void FileCreatedInWatchedFolderReachesEntryStore()
+      {
+         EntitySet files;
+         EntityNode filesNode;
+         Folder a = WatchedFolder(out files, out filesNode);
          try
          {
-            // Mono's watcher starts watching the folder a moment after it is enabled, and may hand on the
-            // Changed event of a file written in place before its Created event (the handlers take the first
-            // event of a path only): the file is written beside the folder and moved in, which the watcher
-            // reports as created alone.
-            Thread.Sleep(500);
+            // Mono's watcher may hand on the Changed event of a file written in place before its Created
+            // event (the handlers take the first event of a path only): the file is written beside the
+            // folder and moved in, which the watcher reports as created alone.
             File.WriteAllText(Path.Combine(root, "new.txt"), "hello");
             File.Move(Path.Combine(root, "new.txt"), Path.Combine(root, "a", "new.txt"));
 
@@ -76,6 +87,28 @@ namespace GarreLix.Tests
                Thread.Sleep(50);
             Assert.Contains(entry, FilesOf(a));
             Assert.Contains(entry, filesNode.Items);
+         }
+         finally
+         {
+            DataProviderStore.SetWatching(files, false, false);
+         }
+      }
+
+      // A file the providers scanned (the watcher did not make its entry) is found in the entry store when
+      // it is deleted: its entry is marked Removed and deleted.
+      [Fact]
+      public void ScannedFileDeletedIsMarkedRemoved()
+      {
+         EntitySet files;
+         EntityNode filesNode;
+         ChangeSourceContext old = FilesOf(WatchedFolder(out files, out filesNode)).Single();
+         try
+         {
+            File.Delete(Path.Combine(root, "a", "old.txt"));
+            for (int i = 0; i < 200 && !old.IsDeleted; i++)
+               Thread.Sleep(50);
+            Assert.True(old.IsDeleted);
+            Assert.Equal(ChangeKind.Removed, old.Change);
          }
          finally
          {
