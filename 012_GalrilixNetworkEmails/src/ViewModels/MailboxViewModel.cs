@@ -171,7 +171,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
     public ObservableCollection<MailAccount>  mailboxes   = null;
 
-    internal int         pendingCheckCount = 0;
+    internal int         pendingCheckCount = -1;
     internal int         checkedCount = 0;
 
     private ICommand openCommand = null;
