@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows;
+using System.Windows.Threading;
+using System.Xml;
+using Galrilix.Network.Emails.ViewModels;
+using GarreLix.Tests.UIControls;
+using Xunit;
+
+namespace GarreLix.Tests
+{
+   /// <summary>
+   /// 012's check round, the way in to the file browser: a fresh mailbox view model has no round in progress, so an
+   /// account's first check (MailAccount.SyncMailbox) starts a round of one, and the end of that check
+   /// (OnMailboxChecked) completes it. Read through the counters, in a domain of the test's own: the view model's
+   /// AppDataClient needs the program's WCF endpoint "HTTP" and MailAccount an Application, which the test's domain has
+   /// not. A browser set up beforehand keeps the round's end from starting one.
+   /// </summary>
+   public class CheckRoundTests
+   {
+      [WpfFact]
+      public void FirstAccountCheckStartsARoundOfOneThatItsEndCompletes()
+      {
+         string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+         Directory.CreateDirectory(dir);
+         var config = new XmlDocument();
+         config.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+         XmlElement model = config.CreateElement("system.serviceModel");
+         model.InnerXml = "<client><endpoint name='HTTP' address='http://localhost/AppDataService.svc' binding='basicHttpBinding'"
+                        + " contract='GarreLix.Services.AppInfo.IAppDataService' /></client>";
+         config.DocumentElement.AppendChild(model);
+         config.Save(Path.Combine(dir, "round.config"));
+         AppDomain domain = AppDomain.CreateDomain("012-check-round", null, new AppDomainSetup
+         {
+            ApplicationBase = Path.GetDirectoryName(new Uri(typeof(CheckRound).Assembly.CodeBase).LocalPath),
+            ConfigurationFile = Path.Combine(dir, "round.config")
+         });
+         try
+         {
+            var round = (CheckRound)domain.CreateInstanceAndUnwrap(typeof(CheckRound).Assembly.FullName, typeof(CheckRound).FullName);
+            Assert.Equal("1 0, -1 0", round.Run(dir));
+         }
+         finally
+         {
+            AppDomain.Unload(domain);
+            Directory.Delete(dir, true);
+         }
+      }
+
+      public class CheckRound : MarshalByRefObject
+      {
+         static FieldInfo Field(string name) { return typeof(MailboxViewModel).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance); }
+
+         public string Run(string root)
+         {
+            string counters = null;
+            var thread = new Thread(() =>
+            {
+               try
+               {
+                  new Application();
+                  var mailbox = new MailboxViewModel(null) { RootStorePath = root };
+                  Field("fileBrowser").SetValue(mailbox, new EmailFileBrowser());
+                  // No host: the receive fails before it connects; its end, sent to this thread's unpumped dispatcher, never runs.
+                  var account = new MailAccount { Mailbox = mailbox, Title = "Acct", Password = "" };
+                  Func<string> read = () => Field("pendingCheckCount").GetValue(mailbox) + " " + Field("checkedCount").GetValue(mailbox);
+
+                  account.SyncMailbox();
+                  counters = read();
+                  typeof(MailboxViewModel).GetMethod("OnMailboxChecked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mailbox, null);
+                  counters += ", " + read();
+                  Dispatcher.CurrentDispatcher.InvokeShutdown();
+               }
+               catch (Exception e) { counters = e.ToString(); }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            return counters;
+         }
+      }
+   }
+}
