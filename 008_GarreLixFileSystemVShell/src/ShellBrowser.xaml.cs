@@ -155,11 +155,15 @@ namespace GarreLix.FileSystem.VShell
         }
 
         /// <summary>
-        /// Puts the shell's top control in place of the disk listing. The shell reads what a host sets before the
-        /// strip's first Loaded starts it: this window as its owner, ROOTDIR as its InitialDirectory, MULTIITEMSELECT
-        /// as the strip's AllowMultiple. The strip shows the chosen folder's items itself (its folders and the files
-        /// of its File set, which DBSQLWHR filters: see OnIsVisibleChanged); the caller reads no selection, so its
-        /// SelectionChanged has nothing to hand on here.
+        /// Puts the shell's top control in place of the disk listing and starts the whole shell before it is shown
+        /// (VirtualShellManager.Load: root set, categories, plug-ins; the strip's first Loaded, a reload only, then
+        /// finds it started). The shell reads what the host sets first: this window as its owner, ROOTDIR as its
+        /// InitialDirectory, MULTIITEMSELECT as the strip's AllowMultiple, the connection settings the data
+        /// providers hold (the program has no others: the database is reached through the application settings'
+        /// connection string). When the shell reports its load complete, the strip opens ROOTDIR (once: the shell
+        /// reports it again whenever it reads its categories anew). The strip shows the chosen folder's items
+        /// itself (its folders and the files of its File set, which DBSQLWHR filters: see OnIsVisibleChanged); the
+        /// caller reads no selection, so its SelectionChanged has nothing to hand on here.
         /// </summary>
         private void HostShell()
         {
@@ -167,8 +171,19 @@ namespace GarreLix.FileSystem.VShell
             strip = new FileSelectionStrip();
             strip.InitialDirectory = ROOTDIR;
             strip.AllowMultiple = MULTIITEMSELECT;
+            VirtualShellManager.ConnectionSettings = DataProviders.DataContext.ConnectionSettings;
+            VirtualShellManager.LoadCompleted += OnShellLoaded;
+            VirtualShellManager.Load();
             Body.Children.Remove(DiskListing);
             Body.Children.Add(strip);
+        }
+
+        private void OnShellLoaded(LoadCompleteKinds kind)
+        {
+            if (kind != LoadCompleteKinds.ApplicationKeyGroups)
+                return;
+            VirtualShellManager.LoadCompleted -= OnShellLoaded;
+            strip.NavigateTo(ROOTDIR);
         }
 
         protected override void OnClosing(CancelEventArgs e)
@@ -181,6 +196,13 @@ namespace GarreLix.FileSystem.VShell
                     EditDone();
                 if (closefinal != null)
                     closefinal();
+            }
+            else if (strip != null)
+            {
+                // Closed for good: the shell that HostShell started is stopped (settings and the providers'
+                // config saved, plug-ins unloaded), so that a later window can start it again.
+                VirtualShellManager.LoadCompleted -= OnShellLoaded;
+                VirtualShellManager.Shutdown();
             }
             base.OnClosing(e);
         }

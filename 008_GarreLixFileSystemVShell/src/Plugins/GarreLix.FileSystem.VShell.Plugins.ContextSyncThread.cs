@@ -108,9 +108,10 @@ namespace GarreLix.FileSystem.VShell.Plugins
             if (pluginDomain != null)
                 AppDomain.Unload(pluginDomain);
             // The next LoadPlugins (VirtualShellManager.Load after Shutdown) makes a new domain and
-            // adaptor and probes its folders again.
+            // adaptor and probes its folders again; the plug-ins of the unloaded domain are no longer listed.
             pluginDomain = null;
             adaptor = null;
+            loadedHandlers.Clear();
             loadedDirectories.Clear();
         }
     }
