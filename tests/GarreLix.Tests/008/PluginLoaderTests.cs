@@ -60,7 +60,7 @@ public class Marker : MarshalByRefObject, IVShellFileNodeProcessor
    public void ProcessAsync(FileSysNodeRecord[] files, FileSysNodeSetInfo batch, FileProcessFinishedAsyncCallback completed, object state) { Process(files, batch); }
 }";
 
-      static string PluginFolder()
+      internal static string PluginFolder()
       {
 	 string dir = PluginCompiler.NewDir();
 	 PluginCompiler.Compile(Path.Combine(dir, "marker.dll"), Marker, "FileSysVShellAdaptor.dll", "CGWAttributes.dll");
@@ -113,6 +113,7 @@ public class Marker : MarshalByRefObject, IVShellFileNodeProcessor
 	    ExportAdaptor unloaded = PluginLoader.adaptor;
 	    PluginLoader.Shutdown();
 	    Assert.Throws<AppDomainUnloadedException>(() => unloaded.NodesInfo);
+	    Assert.Empty(PluginLoader.loadedHandlers);
 	 }
 	 finally { PluginLoader.Shutdown(); }
       }
