@@ -9,12 +9,13 @@ namespace GarreLix.FileSystem.VShell
     /// <summary>
     /// The shell's host window, written from its caller (012's EmailFileBrowser, and through it 014's BrowserAgent).
     /// When the shell's database can be reached, its content is the shell's top control (FileSelectionStrip over
-    /// VirtualShellManager: stores, node tree, the chosen folder's folders and files), given ROOTDIR as its
-    /// InitialDirectory. Otherwise the shell's model has no source, and the window lists the disk itself: the
+    /// VirtualShellManager: stores, node tree, the chosen folder's folders and files); the window starts the shell
+    /// and the strip opens ROOTDIR once the shell has loaded. Otherwise the shell's model has no source, and the window lists the disk itself: the
     /// level-0 folders (USERLEVEL0ITEMS, under ROOTDIR) in a tree, the files of the chosen folder in a list. Either
     /// way DBSQLWHR filters the files through the shell's filter language.
     /// A close by the user only hides the window, so that the caller's next Open shows it again (EditDone and
-    /// closefinal tell the caller); Closex closes it for good and ends its thread's dispatcher.
+    /// closefinal tell the caller); Closex closes it for good, stops the shell it started and ends its thread's
+    /// dispatcher.
     /// </summary>
     public partial class ShellBrowser : Window
     {
