@@ -9,12 +9,13 @@ namespace GarreLix.FileSystem.VShell
     /// <summary>
     /// The shell's host window, written from its caller (012's EmailFileBrowser, and through it 014's BrowserAgent).
     /// When the shell's database can be reached, its content is the shell's top control (FileSelectionStrip over
-    /// VirtualShellManager: stores, node tree, the chosen folder's folders and files), given ROOTDIR as its
-    /// InitialDirectory. Otherwise the shell's model has no source, and the window lists the disk itself: the
+    /// VirtualShellManager: stores, node tree, the chosen folder's folders and files); the window starts the shell
+    /// and the strip opens ROOTDIR once the shell has loaded. Otherwise the shell's model has no source, and the window lists the disk itself: the
     /// level-0 folders (USERLEVEL0ITEMS, under ROOTDIR) in a tree, the files of the chosen folder in a list. Either
     /// way DBSQLWHR filters the files through the shell's filter language.
     /// A close by the user only hides the window, so that the caller's next Open shows it again (EditDone and
-    /// closefinal tell the caller); Closex closes it for good and ends its thread's dispatcher.
+    /// closefinal tell the caller); Closex closes it for good, stops the shell it started and ends its thread's
+    /// dispatcher.
     /// </summary>
     public partial class ShellBrowser : Window
     {
@@ -155,11 +156,15 @@ namespace GarreLix.FileSystem.VShell
         }
 
         /// <summary>
-        /// Puts the shell's top control in place of the disk listing. The shell reads what a host sets before the
-        /// strip's first Loaded starts it: this window as its owner, ROOTDIR as its InitialDirectory, MULTIITEMSELECT
-        /// as the strip's AllowMultiple. The strip shows the chosen folder's items itself (its folders and the files
-        /// of its File set, which DBSQLWHR filters: see OnIsVisibleChanged); the caller reads no selection, so its
-        /// SelectionChanged has nothing to hand on here.
+        /// Puts the shell's top control in place of the disk listing and starts the whole shell before it is shown
+        /// (VirtualShellManager.Load: root set, categories, plug-ins; the strip's first Loaded, a reload only, then
+        /// finds it started). The shell reads what the host sets first: this window as its owner, ROOTDIR as its
+        /// InitialDirectory, MULTIITEMSELECT as the strip's AllowMultiple, the connection settings the data
+        /// providers hold (the program has no others: the database is reached through the application settings'
+        /// connection string). When the shell reports its load complete, the strip opens ROOTDIR (once: the shell
+        /// reports it again whenever it reads its categories anew). The strip shows the chosen folder's items
+        /// itself (its folders and the files of its File set, which DBSQLWHR filters: see OnIsVisibleChanged); the
+        /// caller reads no selection, so its SelectionChanged has nothing to hand on here.
         /// </summary>
         private void HostShell()
         {
@@ -167,8 +172,19 @@ namespace GarreLix.FileSystem.VShell
             strip = new FileSelectionStrip();
             strip.InitialDirectory = ROOTDIR;
             strip.AllowMultiple = MULTIITEMSELECT;
+            VirtualShellManager.ConnectionSettings = DataProviders.DataContext.ConnectionSettings;
+            VirtualShellManager.LoadCompleted += OnShellLoaded;
+            VirtualShellManager.Load();
             Body.Children.Remove(DiskListing);
             Body.Children.Add(strip);
+        }
+
+        private void OnShellLoaded(LoadCompleteKinds kind)
+        {
+            if (kind != LoadCompleteKinds.ApplicationKeyGroups)
+                return;
+            VirtualShellManager.LoadCompleted -= OnShellLoaded;
+            strip.NavigateTo(ROOTDIR);
         }
 
         protected override void OnClosing(CancelEventArgs e)
@@ -181,6 +197,13 @@ namespace GarreLix.FileSystem.VShell
                     EditDone();
                 if (closefinal != null)
                     closefinal();
+            }
+            else if (strip != null)
+            {
+                // Closed for good: the shell that HostShell started is stopped (settings and the providers'
+                // config saved, plug-ins unloaded), so that a later window can start it again.
+                VirtualShellManager.LoadCompleted -= OnShellLoaded;
+                VirtualShellManager.Shutdown();
             }
             base.OnClosing(e);
         }
