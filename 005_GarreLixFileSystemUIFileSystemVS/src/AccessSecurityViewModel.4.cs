@@ -58,7 +58,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             public QueryContext SortOptions { get { return QueryContext; } set { QueryContext = value; } }
 
             /// <summary>
-            /// The filter text that selects the records whose key columns equal record's.
+            /// The filter text that selects the records after record in the order of the key columns.
             /// </summary>
             protected string GetFilterKey(Data.FileSystemVShellDB.DataRecord8 record, string[] keys, out bool found)
             {

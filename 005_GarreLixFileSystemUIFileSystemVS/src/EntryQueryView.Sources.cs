@@ -93,7 +93,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 
 			/// <summary>
-			/// The key filter of parent: the entries whose named key columns equal parent's, in both forms,
+			/// The key filter of parent: the entries after parent in the order of the named key columns, in both forms,
 			/// built over parameter so that it joins the view's filter. No parent gives no key filter; a key
 			/// column this source can't resolve fails it. Kept in StringKeyCache per parent and key text, and
 			/// built again for another parameter.

@@ -75,7 +75,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 
 			/// <summary>
-			/// The key filter of entry: the entries whose named key columns equal entry's, in both forms,
+			/// The key filter of entry: the entries after entry in the order of the named key columns, in both forms,
 			/// built over parameter so that it joins the stage's filter. No entry gives no key filter; a key
 			/// column this stage can't resolve fails it. Kept in PathCriteriaCache per entry and key text, and
 			/// built again for another parameter.

@@ -93,7 +93,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 
 			/// <summary>
-			/// The key filter of entity: the entries whose named key columns equal entity's, in both forms,
+			/// The key filter of entity: the entries after entity in the order of the named key columns, in both forms,
 			/// built over parameter so that it joins the view's filter. No entity gives no key filter; a key
 			/// column this source can't resolve fails it. Kept in NameCache per entity and key text, and built
 			/// again for another parameter.

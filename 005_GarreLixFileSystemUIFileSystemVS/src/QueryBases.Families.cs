@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
@@ -15,6 +19,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (name != "FileID") return base.Match(item, name, ref depth, ref isProperty, out hasValue, out succeeded);
 			hasValue = succeeded = isProperty = true;
 			return "_2049591891." + Path + "__390303800";
+		}
+
+		// The keys the continuation of a page follows, in the order the page was read in: first (the query's
+		// own sort members), the names of its context's sort node chain, then keys (the key columns), each
+		// name once; as the first commit's loaders list the names of their sort path (FileSItem.DB.cs).
+		protected string[] SortPath(string[] first, string[] keys)
+		{
+			List<string> path = new List<string>(first);
+			FileNode node = QueryContext.SortNode;
+			if (node != null) path.Add(node.Name);
+			for (AppendResult step = node == null || node.Sorter == null ? null : node.Sorter.Next; step != null; step = step.Next) path.Add(step.Name);
+			if (keys != null) path.AddRange(keys);
+			return path.Where(name => name != null).Distinct().ToArray();
 		}
 	}
 
@@ -36,7 +53,29 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// Its key filter: the view's own filter root (over FileEntry15) and the key column FileID.
 			public override FilterExpression CreateNode() { return new CameraFilterNode(); }
 
-			public override string Match(RecordBase item, string name, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded) { return MatchFileId(item, name, ref depth, ref isProperty, out hasValue, out succeeded); }
+			// The query's own sort members, as fields of that root; a query that sorts by its context alone has none.
+			protected virtual string[] SortKeys { get { return new string[0]; } }
+
+			// A page continues after the last record of the page before in the order it was read in: the sort path.
+			protected override void BuildPredicate(object entity, string[] keys, ParameterExpression parameter, out Expression<Func<ItemType, bool>> expression, out Func<ItemType, bool> predicate, out bool succeeded)
+			{
+				base.BuildPredicate(entity, SortPath(SortKeys, keys), parameter, out expression, out predicate, out succeeded);
+			}
+
+			// The root's fields its sort path names (LastStay the record's Revision, NameOfFile its Label), then FileID.
+			public override string Match(RecordBase item, string name, ref int depth, ref bool isProperty, out bool hasValue, out bool succeeded)
+			{
+				string member = name == "LastStay" ? "__1918805074" : name == "NameOfFile" ? "__1325259344" : null;
+				if (member == null) return MatchFileId(item, name, ref depth, ref isProperty, out hasValue, out succeeded);
+				hasValue = succeeded = isProperty = true;
+				return "_2049591891." + Path + member;
+			}
+		}
+
+		public partial class SizeSortQuery<ItemType>
+		{
+			// Its own order: the record's Revision (__1918805074), the root's LastStay.
+			protected override string[] SortKeys { get { return new[] { "LastStay" }; } }
 		}
 	}
 

@@ -576,7 +576,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		protected ItemType GetRealItem(RecordBase item, bool last) { return ResolveItem(item, last); }
 
 		/// <summary>
-		/// The key filter of entity: the records whose key columns equal entity's, in both forms (the
+		/// The key filter of entity: the records after entity in the order of the key columns, in both forms (the
 		/// expression for a query source, the delegate in memory), built over parameter so that it can
 		/// be joined to the filter. No entity, or a key text that doesn't parse, gives no key filter;
 		/// a key column the query can't resolve fails the build.

@@ -7,9 +7,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// What every query copy shares with the queries built on it: the member-path prefix (Path) that a
 	/// reference column extends before it hands a node on, the query context the queries read their
 	/// direction and column nodes from, and the key filter: the filter text that selects the records
-	/// belonging to an entity, one "Name == member" term per key column with the member text from the
-	/// copy's own member-path form, parsed into the filter root that the copy creates. Each family
-	/// calls these under its own names.
+	/// after an entity (a page loader's continuation from the last record of the page before) in the
+	/// order of the key columns, "Name > member" terms with the member text from the copy's own
+	/// member-path form, parsed into the filter root that the copy creates. Each family calls these
+	/// under its own names.
 	/// </summary>
 	public abstract partial class IQueryCopy
 	{
@@ -104,22 +105,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// The filter text that selects the records whose key columns equal entity's; a key column this
-		/// copy can't resolve fails it. A null member value asks for "is null".
+		/// The filter text that selects the records after entity in the order of the key columns, in
+		/// the query context's direction: "a > va || a == va && b > vb" ("<" descending), "==" only in
+		/// the tie part; a key column this copy can't resolve fails it. A null member value ties as
+		/// "is null", and ascending (nulls first) every value after it "is not null".
 		/// </summary>
 		public string GetKeyText(object entity, string[] keys, out bool succeeded)
 		{
 			succeeded = true;
 			List<string> terms = new List<string>();
 			if (keys == null) return "";
+			string tie = "";
 			foreach (string key in keys)
 			{
 				bool isPath;
 				string text = ResolveMemberText(entity as RecordBase, key, out isPath, out succeeded);
 				if (!succeeded) return null;
-				terms.Add(!isPath && text == "null" ? key + " is null" : key + " == " + text);
+				bool isNull = !isPath && text == "null";
+				if (!isNull || QueryContext.IsAscending) terms.Add(tie + key + (isNull ? " is not null" : (QueryContext.IsAscending ? " > " : " < ") + text));
+				tie += (isNull ? key + " is null" : key + " == " + text) + " && ";
 			}
-			return string.Join(" && ", terms);
+			return string.Join(" || ", terms);
 		}
 
 		public string BuildKeyText(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, out succeeded); }

@@ -11,7 +11,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// A catalogued file (FileSys.FileNode) as the file filters query it: FileNode under the property names
 	/// the filters give its columns (each the FileNode field whose data member is that column), with the related
 	/// sets its item view loads and their load flags (Links is the FileLink set FileNode holds, Backups the nodes
-	/// of its LinkedNodes, as the item view's Backups relation lists file nodes) and its current page.
+	/// of its LinkedNodes, as the item view's Backups relation lists file nodes) and its current page. The image
+	/// kinds derive from it (FileImage2, so the exif record FileEntry15), so the file filter's fields, which the
+	/// image filters offer and which name their members on AccessKeyEntry, apply to the records the image lists list.
 	/// </summary>
 	[Table(Name="FileSys.[FileNode]")]
 	public partial class AccessKeyEntry : FileNode

@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System;
 
 	[global::System.Runtime.Serialization.DataContractAttribute(Name="FileImage")]
-	public partial class FileImage2 : FileNode, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
+	public partial class FileImage2 : AccessKeyEntry, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged
 	{
 		/// <summary>
 		/// One shared args instance with an empty name is used, so PropertyChanging listeners are

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.Tests.UIControls;
 using Xunit;
+using AccessKeyEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.AccessKeyEntry;
 using FileEntry15 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15;
 using FileNode = GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode;
 
@@ -37,29 +39,74 @@ namespace GarreLix.Tests
 	 Assert.True(succeeded);
       }
 
-      // The part of that key filter Mono can run: the key column FileID resolves into the record's member (through
-      // the Match the query bases share); a column other than FileID does not.
+      // The part of the next page's filter Mono can run: the text of the records after the last record of the page
+      // before, in the order of the keys (the size query's sort path: its Revision, the name column, the key
+      // column, each resolved into the record's member), "<" as the context runs descending; a column the query
+      // can't resolve fails it.
       [Fact]
-      public void TheKeyColumnResolvesIntoTheRecordsMember()
+      public void TheContinuationSelectsTheRecordsAfterTheLastOne()
       {
 	 bool succeeded;
-	 Assert.Equal("FileID == _2049591891.__390303800", Query(null).GetKeyText(new FileEntry15(), new[] { "FileID" }, out succeeded));
+	 Assert.Equal("LastStay < _2049591891.__1918805074"
+		      + " || LastStay == _2049591891.__1918805074 && NameOfFile < _2049591891.__1325259344"
+		      + " || LastStay == _2049591891.__1918805074 && NameOfFile == _2049591891.__1325259344 && FileID < _2049591891.__390303800",
+		      Query(null).GetKeyText(new FileEntry15(), new[] { "LastStay", "NameOfFile", "FileID" }, out succeeded));
 	 Assert.True(succeeded);
 	 Assert.Null(Query(null).GetKeyText(new FileEntry15(), new[] { "AudioTitle" }, out succeeded));
 	 Assert.False(succeeded);
       }
 
-      // The view's next load (TryLoadPages) hands the last record of the page before to Enumerate: the query
-      // builds that record's key filter (FileID, parsed into the view's filter root CameraFilterNode, a WPF
-      // node) instead of reporting failure, and keeps the records of that key.
-      [WpfFact]
-      public void PagingPastTheFirstPageFiltersOnTheLastRecordsKey()
+      // The file filter's fields (FileSize, LastStay) name their members on AccessKeyEntry; the member access a
+      // field builds over the records the image list lists reads them.
+      [Fact]
+      public void TheFileFiltersFieldsReadTheImageRecords()
       {
-	 var query = Query(new FileListView12.NameColumn<FileEntry15>(false, false, false));
-	 bool succeeded;
-	 FileEntry15 last = query.Enumerate(null, out succeeded).Take(2).Last();
-	 Assert.Equal(new[] { "c3" }, query.Enumerate(last, out succeeded).Select(f => f.__390303800));
-	 Assert.True(succeeded);
+	 var d = Expression.Parameter(typeof(FileEntry15), "d");
+	 Func<string, object> read = member => Expression.Lambda<Func<FileEntry15, object>>(Expression.Convert(
+	    Expression.MakeMemberAccess(d, typeof(AccessKeyEntry).GetProperty(member)), typeof(object)), d).Compile()(new FileEntry15 { FileSize = 7, Revision = 2 });
+	 Assert.Equal(7L, read("__446967716"));
+	 Assert.Equal(2L, read("__1918805074"));
+      }
+
+      // Eight records (FileID order unlike the sort order: Revision, ties by name) paged by three as the view's
+      // TryLoadPages pages them: each page is Enumerate(last).Take(3), last the last record of the page before,
+      // until a short page. The sort node is the name column under its filter field (NameOfFile), sorting in the
+      // context's direction. The filters are parsed into the view's root CameraFilterNode, a WPF node.
+      static FileListView12.SizeSortQuery<FileEntry15> Eight(bool ascending, string filter)
+      {
+	 var rows = new[] { "p1 2c", "p2 1b", "p3 3b", "p4 1a", "p5 2b", "p6 4a", "p7 2a", "p8 3a" }.Select(r => new FileEntry15
+	 { FileName = r.Substring(0, 2), FileType = r.Substring(4), Revision = r[3] - '0', FileSize = (r[1] - '0') * 10, CameraModel = "p1 p3 p6 p8".Contains(r.Substring(0, 2)) ? "Nikon" : "Canon" });
+	 var query = new FileListView12.SizeSortQuery<FileEntry15>(new[] { "FileID" }) { Source = rows.ToList() };
+	 query.QueryContext.IsAscending = ascending;
+	 query.QueryContext.SortNode = new FileNode(null, new FileListView12.NameColumn<FileEntry15>(false, false, false) { DefaultAscending = ascending }, 0) { Name = "NameOfFile" };
+	 if (filter != null) query.ApplyFilter(IQueryCopy.ParseCriteria(new CameraFilterNode(), filter, null));
+	 return query;
+      }
+
+      static string Pages(FileListView12.SizeSortQuery<FileEntry15> query)
+      {
+	 var pages = new List<string>();
+	 FileEntry15 last = null;
+	 FileEntry15[] page;
+	 do
+	 {
+	    bool succeeded;
+	    page = query.Enumerate(last, out succeeded).Take(3).ToArray();
+	    Assert.True(succeeded);
+	    if (page.Length > 0) pages.Add(string.Join(" ", page.Select(f => f.__390303800)));
+	    last = page.LastOrDefault();
+	 } while (page.Length == 3);
+	 return string.Join(" | ", pages);
+      }
+
+      [WpfFact]
+      public void PagesFollowOneAnotherInSortOrder()
+      {
+	 Assert.Equal("p4 p2 p7 | p5 p1 p8 | p3 p6", Pages(Eight(true, null)));
+	 Assert.Equal("p6 p3 p8 | p1 p5 p7 | p2 p4", Pages(Eight(false, null)));
+	 Assert.Equal("p1 p8 p3 | p6", Pages(Eight(true, "CameraModel == Nikon")));
+	 Assert.Equal("p6 p3 p8 | p1", Pages(Eight(false, "CameraModel == Nikon")));
+	 Assert.Equal("p7 p8 p6", Pages(Eight(true, "FileSize > 50")));
       }
 
       // A sort node whose rule orders on a member the record lacks (the video list's SizeOrder on image records): the
