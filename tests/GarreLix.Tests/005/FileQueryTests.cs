@@ -95,7 +95,7 @@ namespace GarreLix.Tests
 	    Assert.True(succeeded);
 	    if (page.Length > 0) pages.Add(string.Join(" ", page.Select(f => f.__390303800)));
 	    last = page.LastOrDefault();
-	 } while (page.Length == 3);
+	 } while (page.Length == 3 && pages.Count < 8);
 	 return string.Join(" | ", pages);
       }
 
