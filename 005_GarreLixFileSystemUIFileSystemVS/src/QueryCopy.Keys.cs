@@ -106,7 +106,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>
 		/// The filter text that selects the records after entity in the order of the key columns, in
-		/// the query context's direction: "a > va || a == va && b > vb" ("<" descending), "==" only in
+		/// the query context's direction: "a > va || a == va &amp;&amp; b > vb" ("&lt;" descending), "==" only in
 		/// the tie part; a key column this copy can't resolve fails it. A null member value ties as
 		/// "is null", and ascending (nulls first) every value after it "is not null".
 		/// </summary>
