@@ -19,7 +19,9 @@ namespace GarreLix.Tests
    // load complete, and stops the shell when it is closed for good. The shell's disk is a drive of the test's own
    // over a temporary folder, its plug-in folder one of the test's own (PluginLoaderTests' marker plug-in); the
    // window is made on an STA thread and never shown. Windows only: the window and the shell need WPF.
-   [Collection("data context")]
+   // It sets both the data context's statics and the plug-in host's (PluginLoader, PluginPaths), which the
+   // "data context" and "plug-in domains" collections guard each, so it runs alone.
+   [Collection("shell host")]
    public class ShellBrowserHostTests : ShellNodeTests
    {
       const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
@@ -49,6 +51,7 @@ namespace GarreLix.Tests
 	 File.Delete(config);
 	 LoadCompletedHandler loaded = VirtualShellManager.LoadCompleted;
 	 System.Windows.Window owner = VirtualShellManager.OwnerWindow;
+	 ConnectionSettings settings = VirtualShellManager.ConnectionSettings;
 	 string initial = VirtualShellManager.InitialDirectory;
 	 Exception error = null;
 	 var thread = new Thread(() =>
@@ -78,6 +81,7 @@ namespace GarreLix.Tests
 	       if (!closed) VirtualShellManager.Shutdown();
 	       VirtualShellManager.LoadCompleted = loaded;
 	       VirtualShellManager.OwnerWindow = owner;
+	       VirtualShellManager.ConnectionSettings = settings;
 	       VirtualShellManager.InitialDirectory = initial;
 	    }
 	 });
@@ -87,4 +91,7 @@ namespace GarreLix.Tests
 	 Assert.Null(error);
       }
    }
+
+   [CollectionDefinition("shell host", DisableParallelization = true)]
+   public class ShellHostCollection { }
 }
