@@ -218,6 +218,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public class ChangeTimeSortQuery<ItemType> : FileListView12.FileQueryBase<ItemType>
             where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's LastVisit (_380215588).
+            protected override string[] SortFields { get { return new[] { "LastVisit" }; } }
             #region Fields
             protected string[] fileNames = null;
             #endregion
@@ -399,6 +401,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public class WriteTimeSortQuery<ItemType> : FileListView12.FileQueryBase<ItemType>
             where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's LastWrite (_1879829469).
+            protected override string[] SortFields { get { return new[] { "LastWrite" }; } }
             #region Fields
             protected string[] fileNames = null;
             #endregion

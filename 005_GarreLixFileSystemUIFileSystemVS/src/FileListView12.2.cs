@@ -12,6 +12,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     {
         public partial class NameSortedFilter<ItemType> : FileListView12.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's GPSLongitude (_1473782113).
+            protected override string[] SortFields { get { return new[] { "GPSLongitude" }; } }
             /// <summary>
             /// Sorts Source by one string field of FileEntry15, applies the context's leading
             /// filter, then the other active column filters not skipped, then the search predicate.
@@ -198,6 +200,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// </summary>
         public class SecondarySortedFilter<ItemType> : FileListView12.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's GPSLongitudeRef (_1382514936).
+            protected override string[] SortFields { get { return new[] { "GPSLongitudeRef" }; } }
             protected string[] FilterNames = null;
             public SecondarySortedFilter(string[] filterNames)
             {
@@ -354,6 +358,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// </summary>
         public class TertiarySortedFilter<ItemType> : FileListView12.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's GPSTimeStamp (_1764067788).
+            protected override string[] SortFields { get { return new[] { "GPSTimeStamp" }; } }
             protected string[] FilterNames = null;
             public TertiarySortedFilter(string[] filterNames)
             {

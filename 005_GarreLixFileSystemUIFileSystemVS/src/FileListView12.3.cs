@@ -11,6 +11,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public partial class PrimarySortCriteria<ItemType>
             : FileListView12.FileQueryBase<ItemType> where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's ImageTitle (__1473732534).
+            protected override string[] SortFields { get { return new[] { "ImageTitle" }; } }
             public override IEnumerable<ItemType> QueryItems(
                 global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry filterEntry, out bool succeeded)
             {
@@ -155,6 +157,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public class SecondarySortCriteria<TItem>
             : FileListView12.FileQueryBase<TItem> where TItem : global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's ImageSubject (__2032496829).
+            protected override string[] SortFields { get { return new[] { "ImageSubject" }; } }
             /// <summary>
             /// Column names that select extra orderings and filters. Null or empty means only the
             /// primary key applies.
@@ -300,6 +304,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public class TertiarySortCriteria<TItem>
             : FileListView12.FileQueryBase<TItem> where TItem : global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's ImageTakenOn (_1588596689).
+            protected override string[] SortFields { get { return new[] { "ImageTakenOn" }; } }
             protected string[] FilterNames = null;
 
             /// <summary>

@@ -14,6 +14,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public partial class SizeSortCriteria<ItemType> : FileQueryBase<ItemType>
              where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's ImageRating (_424662796).
+            protected override string[] SortFields { get { return new[] { "ImageRating" }; } }
 
             /// <summary>
             /// This class orders the source by the numeric key of FileEntry9, ascending when
@@ -221,6 +223,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public class NameSortedQuery<ItemType> : FileQueryBase<ItemType>
              where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's ImageUri (__1287650592).
+            protected override string[] SortFields { get { return new[] { "ImageUri" }; } }
 
             /// <summary>
             /// The key delegates are static, so each closed ItemType shares one pair. They are
@@ -417,6 +421,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public class PathSortedQuery<ItemType> : FileQueryBase<ItemType>
              where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's ImageAuthor (_1935100339).
+            protected override string[] SortFields { get { return new[] { "ImageAuthor" }; } }
 
             private static Func<ItemType, string> PathKeyFirst;
             private static Func<ItemType, string> PathKeySecond;

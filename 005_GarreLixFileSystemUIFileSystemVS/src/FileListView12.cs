@@ -16,6 +16,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// filter. It works the same way for IQueryable and in-memory sources.
         /// </summary>
         public class DocumentNameQuery<ItemType> : FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's CameraManufacturer (__1572714342).
+            protected override string[] SortFields { get { return new[] { "CameraManufacturer" }; } }
             
             protected string[] DocumentNameFilter = null;
             
@@ -195,6 +197,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// property and the sorter names come from FolderNameFilter.
         /// </summary>
         public class FolderNameQuery<ItemType> : FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's GPSAltitude (_1335598681).
+            protected override string[] SortFields { get { return new[] { "GPSAltitude" }; } }
             
             protected string[] FolderNameFilter = null;
             
@@ -320,6 +324,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         
         public partial class FileNameQuery<ItemType> : FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's CameraModel (__1907284182).
+            protected override string[] SortFields { get { return new[] { "CameraModel" }; } }
             
             /// <summary>
             /// Same pipeline as the other queries, using a third FileEntry15 property as the first

@@ -12,6 +12,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		public partial class AccessedQuery<ItemType> : QueryBase<ItemType> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's LastWrite (_1879829469).
+			protected override string[] SortFields { get { return new[] { "LastWrite" }; } }
 			public override IEnumerable<ItemType> Query(IFileEntry entry, out Boolean succeeded)
 			{
 				succeeded = true;

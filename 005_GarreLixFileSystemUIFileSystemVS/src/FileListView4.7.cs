@@ -7,6 +7,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
       public partial class BySizeQuery<ItemType> : FileListView4.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
       {
+         // Its own order, first in a page's continuation: the root's LastStay (__1918805074).
+         protected override string[] SortFields { get { return new[] { "LastStay" }; } }
          /// <summary>
          /// Builds the size-ordered query in a fixed order: sort, then the extra column from
          /// _909329986, then name-matched columns, then the combined filter. success is false and
@@ -184,6 +186,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       /// </summary>
       public class ByDateQuery<ItemType> : FileListView4.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
       {
+         // Its own order, first in a page's continuation: the root's LastVisit (_380215588).
+         protected override string[] SortFields { get { return new[] { "LastVisit" }; } }
          private static System.Func<ItemType, System.Nullable<System.DateTime>> DateSelector;
          private static System.Func<ItemType, System.Nullable<System.DateTime>> DateSelectorCopy;
          protected string[] NameFilters = null;
@@ -335,6 +339,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       /// </summary>
       public class ByTimestampQuery<ItemType> : FileListView4.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
       {
+         // Its own order, first in a page's continuation: the root's LastWrite (_1879829469).
+         protected override string[] SortFields { get { return new[] { "LastWrite" }; } }
          private static System.Func<ItemType, System.Nullable<System.DateTime>> TimestampSelector;
          private static System.Func<ItemType, System.Nullable<System.DateTime>> TimestampSelectorCopy;
          protected string[] NameFilters = null;

@@ -19,6 +19,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             : FileListView4.FileQueryBase<ItemType>
             where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's NameOfFile (__1325259344).
+            protected override string[] SortFields { get { return new[] { "NameOfFile" }; } }
             /// <summary>
             /// Builds the view's query in a fixed order: base sort, primary node prepended in front
             /// of it, extra chosen columns appended after it, then the filter. Returns null with
@@ -217,6 +219,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             : FileListView4.FileQueryBase<ItemType>
             where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's FileSize (__446967716).
+            protected override string[] SortFields { get { return new[] { "FileSize" }; } }
             protected string[] NumberSortNames = null;
 
             public SortByNumberKeyView(string[] names)
@@ -405,6 +409,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             : FileListView4.FileQueryBase<ItemType>
             where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's FileExt (__1301504490).
+            protected override string[] SortFields { get { return new[] { "FileExt" }; } }
             protected string[] SecondaryTextSortNames = null;
 
             public SortBySecondaryTextKeyView(string[] names)

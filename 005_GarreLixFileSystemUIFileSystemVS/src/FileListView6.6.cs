@@ -15,6 +15,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.FileQueryBase<ItemType>
 			where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's LastWrite (_1879829469).
+			protected override string[] SortFields { get { return new[] { "LastWrite" }; } }
 			public override IEnumerable<ItemType> Execute(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry,out Boolean ok)
 			{
 				ok = true;

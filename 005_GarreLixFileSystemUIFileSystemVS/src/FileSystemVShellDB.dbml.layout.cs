@@ -17,6 +17,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		
 		public partial class NameSortedQuery2<ItemType> : FileSystemVShellView.FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's AudioAlbumAuthor (__1968144817).
+			protected override string[] SortFields { get { return new[] { "AudioAlbumAuthor" }; } }
 			/// <summary>
 			/// As in PathSource: Clone passes this same array instance on.
 			/// </summary>
@@ -176,6 +178,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public class PathSource<ItemType> : FileSystemVShellView.FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's AudioBitRate (__2001715417).
+			protected override string[] SortFields { get { return new[] { "AudioBitRate" }; } }
 			
 			/// <summary>
 			/// Clone passes this same array instance on, so the copy and the original share it.
@@ -317,6 +321,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public class KindSortedQuery<ItemType> : FileSystemVShellView.FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's AudioYear (_1879619971).
+			protected override string[] SortFields { get { return new[] { "AudioYear" }; } }
 			
 			protected string[] FilterNames = null;
 

@@ -10,6 +10,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     public partial class FileSystemVShellView : DependencyObject, IPagedDocument {
         public partial class NumericSortQuery<ItemType> : FileSystemVShellView.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's MediaRating (__592675569).
+            protected override string[] SortFields { get { return new[] { "MediaRating" }; } }
             public override IEnumerable<ItemType> BuildQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry, out bool succeeded) {
                 succeeded = true;
                 IEnumerable<ItemType> sorted = null;
@@ -166,6 +168,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// IFileEntry. Name filters are given through the constructor.
         /// </summary>
         public class CommentSource<ItemType> : FileSystemVShellView.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's NameOfFile (__1325259344).
+            protected override string[] SortFields { get { return new[] { "NameOfFile" }; } }
             protected string[] NameFilters = null;
             /// <summary>
             /// The array is kept by reference, not copied, so changes the caller makes to it later
@@ -292,6 +296,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// non-nullable key, so the getter must return long exactly or Expression.Lambda throws.
         /// </summary>
         public class LongSortQuery<ItemType> : FileSystemVShellView.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's FileSize (__446967716).
+            protected override string[] SortFields { get { return new[] { "FileSize" }; } }
             protected string[] NameFilters = null;
             public LongSortQuery(string[] names) : 
                     base() {

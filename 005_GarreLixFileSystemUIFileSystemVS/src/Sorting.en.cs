@@ -6,6 +6,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     {
         public partial class NameFilterQuery<ItemType> : FileListView6.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+                // Its own order, first in a page's continuation: the root's MimeType (_1826570197).
+                protected override string[] SortFields { get { return new[] { "MimeType" }; } }
                 /// <summary>
                 /// Builds the name view in a fixed order: the base sort on _1826570197, then the
                 /// primary sort node, then appended sort keys, then the filter. Each later step
@@ -162,6 +164,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public class DateSortedView<ItemType> : FileListView6.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+                        // Its own order, first in a page's continuation: the root's CreateTime (__1124629653).
+                        protected override string[] SortFields { get { return new[] { "CreateTime" }; } }
                         protected System.String[] FilterNames = null;
                         /// <summary>
                         /// Keeps the array reference it is given, so the caller's array and later
@@ -286,6 +290,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public class FlagSortedView<ItemType> : FileListView6.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+                        // Its own order, first in a page's continuation: the root's IsDirectory (__1539410377).
+                        protected override string[] SortFields { get { return new[] { "IsDirectory" }; } }
                         protected System.String[] FilterNames = null;
                         /// <summary>
                         /// The array reference is kept and not copied.

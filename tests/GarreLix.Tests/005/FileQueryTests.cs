@@ -6,6 +6,7 @@ using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.Tests.UIControls;
 using Xunit;
 using AccessKeyEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.AccessKeyEntry;
+using FileEntry12 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12;
 using FileEntry15 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15;
 using FileNode = GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode;
 
@@ -54,6 +55,12 @@ namespace GarreLix.Tests
 	 Assert.True(succeeded);
 	 Assert.Null(Query(null).GetKeyText(new FileEntry15(), new[] { "AudioTitle" }, out succeeded));
 	 Assert.False(succeeded);
+
+	 // Another view's query names the fields of its own root: the audio list's (FileSystemVShellView, over the
+	 // audio criteria) its media rating, not the image list's camera model.
+	 var audio = new FileSystemVShellView.NumericSortQuery<FileEntry12>(new[] { "FileID" });
+	 Assert.Equal("MediaRating > _2049591891.__592675569", audio.GetKeyText(new FileEntry12(), new[] { "MediaRating" }, out succeeded));
+	 Assert.Null(audio.GetKeyText(new FileEntry12(), new[] { "CameraModel" }, out succeeded));
       }
 
       // The file filter's fields (FileSize, LastStay) name their members on AccessKeyEntry; the member access a
