@@ -38,6 +38,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public class RankOrderedQuery<ItemType> :
 		FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
+			// Its own order, first in a page's continuation: its Rank, the root's ImageRating (_424662796).
+			protected override string[] SortFields { get { return new[] { "ImageRating" }; } }
 			protected string[] FileNames = null;
 			public RankOrderedQuery(string[] names)
 			{
@@ -179,6 +181,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public class SizeOrderedQuery<ItemType> :
 		FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
+			// Its own order, first in a page's continuation: its Size, the root's FileSize (__446967716).
+			protected override string[] SortFields { get { return new[] { "FileSize" }; } }
 			protected string[] FileNames = null;
 			public SizeOrderedQuery(string[] names)
 			{
@@ -293,6 +297,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public partial class LabelSortedQuery<ItemType> :
 		FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
+			// Its own order, first in a page's continuation: its Label, the root's NameOfFile (__1325259344).
+			protected override string[] SortFields { get { return new[] { "NameOfFile" }; } }
 			/// <summary>
 			/// Same steps as the rank query, but the primary key is Label. FileNames is read here,
 			/// so the selected names must be set before this runs.

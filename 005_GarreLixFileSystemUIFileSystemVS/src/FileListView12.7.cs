@@ -156,6 +156,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             : FileQueryBase<ItemType>
             where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: its SortKey, the root's VisitPriority (__1911286021).
+            protected override string[] SortFields { get { return new[] { "VisitPriority" }; } }
             /// <summary>
             /// The requested field names. Null or empty means no extra fields are loaded.
             /// </summary>

@@ -14,6 +14,8 @@ public partial class FileListView15
 {
     public partial class DoubleSortQuery<ItemType> : FileListView15.QueryBase<ItemType> where ItemType : IFileEntry
     {
+        // Its own order, first in a page's continuation: its SortValue, the root's FileSize (__446967716).
+        protected override string[] SortFields { get { return new[] { "FileSize" }; } }
         /// <summary>
         /// Builds the result in a fixed order: primary sort by SortValue, the optional extra sort
         /// node, joins for active filters, then the combined filter predicate. Any failing step
@@ -267,6 +269,8 @@ public partial class FileListView15
     /// </summary>
     public class TimestampSortQuery<ItemType> : FileListView15.QueryBase<ItemType> where ItemType : IFileEntry
     {
+        // Its own order, first in a page's continuation: its Timestamp, the root's LastAccess (__2089201813).
+        protected override string[] SortFields { get { return new[] { "LastAccess" }; } }
         protected string[] FilterNames = null;
         public TimestampSortQuery(string[] filterNames)
         {

@@ -335,6 +335,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public class RankedView<ItemType> : QueryBase<ItemType> where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: its SortKey, the root's VisitPriority (__1911286021).
+            protected override string[] SortFields { get { return new[] { "VisitPriority" }; } }
             protected string[] NameFilter = null;
             public RankedView(string[] names)
             {

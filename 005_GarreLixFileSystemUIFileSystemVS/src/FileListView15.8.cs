@@ -9,6 +9,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     public partial class FileListView15 : DependencyObject, IPagedDocument {
         
         public partial class DateCreatedQuery<ItemType> : QueryBase<ItemType> where ItemType : Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: its CreationTime, the root's CreateTime (__1124629653).
+            protected override string[] SortFields { get { return new[] { "CreateTime" }; } }
             
             public override IEnumerable<ItemType> QueryByCreated(Data.FileSystemVShellDB.IFileEntry entry, out bool success) {
                 IEnumerable<ItemType> fte;
@@ -145,6 +147,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// the creation-time query.
         /// </summary>
         public class SizeQuery<ItemType> : QueryBase<ItemType> where ItemType : Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: its FileSize, the root's FileSize (__446967716).
+            protected override string[] SortFields { get { return new[] { "FileSize" }; } }
             
             /// <summary>
             /// Names of further sort columns and name filters. Null or empty means no extra columns
@@ -280,6 +284,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// as the other queries.
         /// </summary>
         public class DateModifiedQuery<ItemType> : QueryBase<ItemType> where ItemType : Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: its LastWriteTime, the root's LastWrite (_1879829469).
+            protected override string[] SortFields { get { return new[] { "LastWrite" }; } }
             
             /// <summary>
             /// Null or empty means only the modified-time order and the context sorters apply.

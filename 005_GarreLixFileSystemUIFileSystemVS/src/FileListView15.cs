@@ -129,6 +129,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// Names.
         /// </summary>
         public class ExtensionSortedItems<ItemType>: QueryBase<ItemType> where ItemType: AD.IFileEntry {
+            // Its own order, first in a page's continuation: its Extension, the root's FileExt (__1301504490).
+            protected override string[] SortFields { get { return new[] { "FileExt" }; } }
             protected String[] Names= null;
 
             public ExtensionSortedItems(String[] names) {
@@ -235,6 +237,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// Lists entries ordered by TypeName, otherwise the same as the extension-sorted query.
         /// </summary>
         public class TypeSortedItems<ItemType>: QueryBase<ItemType> where ItemType: AD.IFileEntry {
+            // Its own order, first in a page's continuation: its TypeName, the root's MimeType (_1826570197).
+            protected override string[] SortFields { get { return new[] { "MimeType" }; } }
             protected String[] Names= null;
 
             public TypeSortedItems(String[] names) {

@@ -182,6 +182,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public class IndexSortQuery<ItemType> : FileListView4.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: its SortKey, the root's VisitPriority (__1911286021).
+            protected override string[] SortFields { get { return new[] { "VisitPriority" }; } }
             #region ... Variables ................................
             /// <summary>
             /// Null or empty means no related data is appended.

@@ -11,6 +11,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		public partial class NumericSortedQuery<ItemType> : FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
+			// Its own order, first in a page's continuation: its NumericValue, the root's MediaRating (__592675569).
+			protected override string[] SortFields { get { return new[] { "MediaRating" }; } }
 			/// <summary>
 			/// Builds the query by sorting on NumericValue, then applies the primary column, extra
 			/// columns and filters. Returns null with succeeded false if any step fails.

@@ -35,8 +35,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public partial class FilterOnlyQuery<ItemType> : FileSystemVShellView.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
-			// Its own order, first in a page's continuation: the root's FileExists (_1278711427).
-			protected override string[] SortFields { get { return new[] { "FileExists" }; } }
 			public override System.Collections.Generic.IEnumerable<ItemType> BuildQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry, out bool succeeded)
 			{
 				succeeded = true;

@@ -20,6 +20,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			:FileSystemVShellView.FileQueryBase<ItemType>
 			where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: its FileSize, the root's FileSize (__446967716).
+			protected override string[] SortFields { get { return new[] { "FileSize" }; } }
 			protected string[] FileNames = null;
 			
 			public SizeSortQuery(string[] fileNames)

@@ -159,6 +159,8 @@ namespace  GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public class AttrSource<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: its AttributeText, the root's MediaCopyright (__147452562).
+            protected override string[] SortFields { get { return new[] { "MediaCopyright" }; } }
             #region Fields
 
             protected string[] NameFilter = null;
@@ -315,6 +317,8 @@ namespace  GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public class HashSource<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: its HashValue, the root's MediaDescription (_1679200658).
+            protected override string[] SortFields { get { return new[] { "MediaDescription" }; } }
             #region Fields
 
             protected string[] NameFilter = null;

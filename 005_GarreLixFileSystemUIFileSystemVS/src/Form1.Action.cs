@@ -15,6 +15,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public partial class FolderListQuery<ItemType> : FileQueryBase<ItemType>
             where ItemType : IFileEntry
 		{
+            // Its own order, first in a page's continuation: its PrimaryKey, the root's CameraModel (__1907284182).
+            protected override string[] SortFields { get { return new[] { "CameraModel" }; } }
 
             /// <summary>
             /// Builds the page query in a fixed order: key sort, then the current column's
@@ -187,6 +189,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public class SecondaryKeyQuery<ItemType> : FileQueryBase<ItemType>
             where ItemType : IFileEntry
 		{
+            // Its own order, first in a page's continuation: its SecondaryKey, the root's CameraManufacturer (__1572714342).
+            protected override string[] SortFields { get { return new[] { "CameraManufacturer" }; } }
 
             /// <summary>
             /// FilterNames names the columns appended as further sort keys. It is also passed to
@@ -352,6 +356,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public class TertiaryKeyQuery<ItemType> : FileQueryBase<ItemType>
             where ItemType : IFileEntry
 		{
+            // Its own order, first in a page's continuation: its TertiaryKey, the root's GPSAltitude (_1335598681).
+            protected override string[] SortFields { get { return new[] { "GPSAltitude" }; } }
 
             protected string[] FilterNames = null;
 
