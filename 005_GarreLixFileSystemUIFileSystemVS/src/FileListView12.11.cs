@@ -259,6 +259,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// A date sorted view of GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15 items.
 		/// </summary>
 		public class DateSortedView<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView12.FileQueryBase<ItemType> where ItemType : Data.FileSystemVShellDB.IFileEntry {
+			// Its own order, first in a page's continuation: the root's LastAccess (__2089201813).
+			protected override string[] SortFields { get { return new[] { "LastAccess" }; } }
 
 			protected string[] FilterNames = null;
 			

@@ -11,6 +11,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public partial class NameSortQuery<ItemType> : FileQueryBase<ItemType>
             where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's FileExt (__1301504490).
+            protected override string[] SortFields { get { return new[] { "FileExt" }; } }
             public override IEnumerable<ItemType> Apply(IFileEntry entry, out bool IsResultReturn)
             {
                 IEnumerable<ItemType> result;

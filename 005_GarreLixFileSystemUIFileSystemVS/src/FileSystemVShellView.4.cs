@@ -434,6 +434,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public class IndexOrderedQuery<ItemType> : FileSystemVShellView.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's VisitPriority (__1911286021).
+			protected override string[] SortFields { get { return new[] { "VisitPriority" }; } }
 			protected string[] FilterNames = null;
 
 			public override GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy Clone()

@@ -12,6 +12,8 @@ namespace GarreLix.FileSystem.UI
     {
       public partial class DateOrderedFilter<ItemType> : FileListView12.FileQueryBase<ItemType> where ItemType : IFileEntry
       {
+        // Its own order, first in a page's continuation: the root's CreateTime (__1124629653).
+        protected override string[] SortFields { get { return new[] { "CreateTime" }; } }
         public override IEnumerable<ItemType> BuildSortedQuery(IFileEntry dataContext, out bool outSuccessStatus)
         {
           IEnumerable<ItemType> ResultCollection;

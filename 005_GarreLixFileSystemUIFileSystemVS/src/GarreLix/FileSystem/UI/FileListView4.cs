@@ -353,6 +353,8 @@ namespace GarreLix.FileSystem.UI
             public class StringOrderQuery<ItemType> : FileListView4.FileQueryBase<ItemType>
                 where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
             {
+                // Its own order, first in a page's continuation: the root's MimeType (_1826570197).
+                protected override string[] SortFields { get { return new[] { "MimeType" }; } }
                 protected System.String[] nameFilter = null;
                 public StringOrderQuery(System.String[] names)
                 {
