@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
@@ -76,17 +77,36 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		// names that field. Null (other views): the key filter follows the keys it is given.
 		protected virtual string[] SortFields { get { return null; } }
 
-		// The keys the continuation of a page follows, in the order the page was read in: first (the query's
-		// own sort members), the names of its context's sort node chain, then keys (the key columns), each
-		// name once; as the first commit's loaders list the names of their sort path (FileSItem.DB.cs).
-		protected string[] SortPath(string[] first, string[] keys)
+		// The keys the continuation of a page follows, in the order the page was read in, each with the
+		// direction it is sorted in: first (the query's own sort members) and keys (the key columns) in the
+		// context's direction; between them the steps of its context's sort node chain, each as the field
+		// of the view's root that reads the member it sorts by (Property), in the step's own direction
+		// (DefaultAscending, as the queries append the chain); each name once. A step that sorts by no
+		// member of the record itself, or by one the root has no field for or compares only by == and !=
+		// (a yes/no member), is left out, as the first commit's loaders leave their sort chain out of the
+		// keys they continue on, which name only their key columns (FileSItem.DB.cs).
+		protected string[] SortPath(string[] first, string[] keys, out bool[] ascending)
 		{
-			List<string> path = new List<string>(first);
-			FileNode node = QueryContext.SortNode;
-			if (node != null) path.Add(node.Name);
-			for (AppendResult step = node == null || node.Sorter == null ? null : node.Sorter.Next; step != null; step = step.Next) path.Add(step.Name);
-			if (keys != null) path.AddRange(keys);
-			return path.Where(name => name != null).Distinct().ToArray();
+			List<string> path = new List<string>();
+			List<bool> directions = new List<bool>();
+			Action<string, bool> add = (name, up) => { if (name != null && !path.Contains(name)) { path.Add(name); directions.Add(up); } };
+			foreach (string name in first) add(name, QueryContext.IsAscending);
+			for (AppendResult step = QueryContext.SortNode == null ? null : QueryContext.SortNode.Sorter; step != null; step = step.Next)
+				if (step.SortContext.CachedMemberSource == null) add(SortField(step.Property), step.DefaultAscending);
+			foreach (string name in keys ?? new string[0]) add(name, QueryContext.IsAscending);
+			ascending = directions.ToArray();
+			return path.ToArray();
+		}
+
+		// The field of the view's root that reads member: the root's own (FileFields, RootFields), or for the
+		// record members the sort columns read under another name, the field that reads the same column
+		// (Label the root's NameOfFile, SortKey its VisitPriority); null for none or a yes/no member.
+		private string SortField(string member)
+		{
+			string field = member == "Label" ? "NameOfFile" : member == "SortKey" ? "VisitPriority"
+				: FileFields.Concat(RootFields ?? new Dictionary<string, string>()).Where(pair => pair.Value == member).Select(pair => pair.Key).FirstOrDefault();
+			System.Reflection.PropertyInfo property = field == null ? null : FindMember(typeof(ItemType), member);
+			return property != null && (Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType) == typeof(bool) ? null : field;
 		}
 	}
 

@@ -579,8 +579,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// The key filter of entity: the records after entity in the order of the key columns, in both forms (the
 		/// expression for a query source, the delegate in memory), built over parameter so that it can
 		/// be joined to the filter. A query that names its sort fields (SortFields) continues on its
-		/// sort path, then the key columns. No entity, or a key text that doesn't parse, gives no key
-		/// filter; a key column the query can't resolve fails the build.
+		/// sort path, then the key columns, each key in the direction it is sorted in. No entity, or a
+		/// key text that doesn't parse, gives no key filter; a key column the query can't resolve fails
+		/// the build.
 		/// </summary>
 		protected virtual void BuildPredicate(object entity, string[] keys, ParameterExpression parameter, out Expression<Func<ItemType, bool>> expression, out Func<ItemType, bool> predicate, out bool succeeded)
 		{
@@ -588,7 +589,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			predicate = null;
 			succeeded = true;
 			if (entity == null) return;
-			string keyText = GetKeyText(entity, SortFields == null ? keys : SortPath(SortFields, keys), out succeeded);
+			bool[] ascending = null;
+			string keyText = GetKeyText(entity, SortFields == null ? keys : SortPath(SortFields, keys, out ascending), ascending, out succeeded);
 			if (!succeeded) return;
 			FilterExpression root = CreateFilterRoot();
 			if (root == null || ParseCriteria(root, keyText) != root) return;

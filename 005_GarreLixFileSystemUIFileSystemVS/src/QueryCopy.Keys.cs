@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
@@ -105,27 +108,67 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// The filter text that selects the records after entity in the order of the key columns, in
-		/// the query context's direction: "a > va || a == va &amp;&amp; b > vb" ("&lt;" descending), "==" only in
-		/// the tie part; a key column this copy can't resolve fails it. A null member value ties as
-		/// "is null", and ascending (nulls first) every value after it "is not null".
+		/// The filter text that selects the records after entity in the order of the key columns, each
+		/// in the direction it is sorted in (ascending, one a key; none: the query context's direction):
+		/// "a > va || a == va &amp;&amp; b > vb" ("&lt;" descending), "==" only in the tie part; a key column
+		/// this copy can't resolve fails it. A null value (the text "null", or a nullable member of
+		/// entity that holds none) ties as "is null"; nulls sort first, so ascending every value after
+		/// it "is not null", and descending the nulls follow every value ("is null").
 		/// </summary>
-		public string GetKeyText(object entity, string[] keys, out bool succeeded)
+		public string GetKeyText(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, null, out succeeded); }
+
+		public string GetKeyText(object entity, string[] keys, bool[] ascending, out bool succeeded)
 		{
 			succeeded = true;
 			List<string> terms = new List<string>();
 			if (keys == null) return "";
 			string tie = "";
-			foreach (string key in keys)
+			for (int i = 0; i < keys.Length; i++)
 			{
+				string key = keys[i];
 				bool isPath;
 				string text = ResolveMemberText(entity as RecordBase, key, out isPath, out succeeded);
 				if (!succeeded) return null;
-				bool isNull = !isPath && text == "null";
-				if (!isNull || QueryContext.IsAscending) terms.Add(tie + key + (isNull ? " is not null" : (QueryContext.IsAscending ? " > " : " < ") + text));
+				bool up = ascending == null ? QueryContext.IsAscending : ascending[i];
+				bool nullable = false;
+				bool isNull = isPath ? ReadMember(entity, text, out nullable) == null && nullable : text == "null";
+				if (!isNull) terms.Add(tie + key + (up ? " > " : " < ") + text);
+				if (isNull ? up : nullable && !up) terms.Add(tie + key + (isNull ? " is not null" : " is null"));
 				tie += (isNull ? key + " is null" : key + " == " + text) + " && ";
 			}
 			return string.Join(" || ", terms);
+		}
+
+		/// <summary>
+		/// The value of the member path text reads on entity (the names after the entity's own), and
+		/// whether the member's type is nullable; each name is its last declaration, as the record reads it.
+		/// </summary>
+		private static object ReadMember(object entity, string text, out bool nullable)
+		{
+			object value = entity;
+			Type type = entity == null ? null : entity.GetType();
+			foreach (string name in text.Split('.').Skip(1))
+			{
+				PropertyInfo member = FindMember(type, name);
+				type = member == null ? null : member.PropertyType;
+				value = value == null || member == null ? null : member.GetValue(value, null);
+			}
+			nullable = type != null && Nullable.GetUnderlyingType(type) != null;
+			return value;
+		}
+
+		/// <summary>
+		/// The last declaration of the property name on type or its bases (a record hides a base's member
+		/// of the name with its own), or null.
+		/// </summary>
+		protected static PropertyInfo FindMember(Type type, string name)
+		{
+			for (; type != null; type = type.BaseType)
+			{
+				PropertyInfo member = type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (member != null) return member;
+			}
+			return null;
 		}
 
 		public string BuildKeyText(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, out succeeded); }

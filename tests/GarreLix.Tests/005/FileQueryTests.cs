@@ -42,24 +42,27 @@ namespace GarreLix.Tests
 
       // The part of the next page's filter Mono can run: the text of the records after the last record of the page
       // before, in the order of the keys (the size query's sort path: its Revision, the name column, the key
-      // column, each resolved into the record's member), "<" as the context runs descending; a column the query
-      // can't resolve fails it.
+      // column, each resolved into the record's member), each in the direction it is sorted in (the Revision and
+      // the key column descending as the context runs, the name column ascending, its own); the null Revisions
+      // follow the others descending, and come first ascending; a column the query can't resolve fails it.
       [Fact]
       public void TheContinuationSelectsTheRecordsAfterTheLastOne()
       {
 	 bool succeeded;
-	 Assert.Equal("LastStay < _2049591891.__1918805074"
-		      + " || LastStay == _2049591891.__1918805074 && NameOfFile < _2049591891.__1325259344"
+	 Assert.Equal("LastStay < _2049591891.__1918805074 || LastStay is null"
+		      + " || LastStay == _2049591891.__1918805074 && NameOfFile > _2049591891.__1325259344"
 		      + " || LastStay == _2049591891.__1918805074 && NameOfFile == _2049591891.__1325259344 && FileID < _2049591891.__390303800",
-		      Query(null).GetKeyText(new FileEntry15(), new[] { "LastStay", "NameOfFile", "FileID" }, out succeeded));
+		      Query(null).GetKeyText(new FileEntry15 { Revision = 2 }, new[] { "LastStay", "NameOfFile", "FileID" }, new[] { false, true, false }, out succeeded));
 	 Assert.True(succeeded);
+	 Assert.Equal("LastStay is not null || LastStay is null && FileID > _2049591891.__390303800",
+		      Query(null).GetKeyText(new FileEntry15(), new[] { "LastStay", "FileID" }, new[] { true, true }, out succeeded));
 	 Assert.Null(Query(null).GetKeyText(new FileEntry15(), new[] { "AudioTitle" }, out succeeded));
 	 Assert.False(succeeded);
 
 	 // Another view's query names the fields of its own root: the audio list's (FileSystemVShellView, over the
 	 // audio criteria) its media rating, not the image list's camera model.
 	 var audio = new FileSystemVShellView.NumericSortQuery<FileEntry12>(new[] { "FileID" });
-	 Assert.Equal("MediaRating > _2049591891.__592675569", audio.GetKeyText(new FileEntry12(), new[] { "MediaRating" }, out succeeded));
+	 Assert.Equal("MediaRating > _2049591891.__592675569", audio.GetKeyText(new FileEntry12 { MediaRating = 4 }, new[] { "MediaRating" }, out succeeded));
 	 Assert.Null(audio.GetKeyText(new FileEntry12(), new[] { "CameraModel" }, out succeeded));
       }
 
@@ -77,15 +80,16 @@ namespace GarreLix.Tests
 
       // Eight records (FileID order unlike the sort order: Revision, ties by name) paged by three as the view's
       // TryLoadPages pages them: each page is Enumerate(last).Take(3), last the last record of the page before,
-      // until a short page. The sort node is the name column under its filter field (NameOfFile), sorting in the
-      // context's direction. The filters are parsed into the view's root CameraFilterNode, a WPF node.
+      // until a short page. The sort node is the view's name node as its BuildNodes makes it (named FileID, the
+      // column sorts by Label in its own direction, ascending), so descending the names still run ascending.
+      // The filters are parsed into the view's root CameraFilterNode, a WPF node.
       static FileListView12.SizeSortQuery<FileEntry15> Eight(bool ascending, string filter)
       {
 	 var rows = new[] { "p1 2c", "p2 1b", "p3 3b", "p4 1a", "p5 2b", "p6 4a", "p7 2a", "p8 3a" }.Select(r => new FileEntry15
 	 { FileName = r.Substring(0, 2), FileType = r.Substring(4), Revision = r[3] - '0', FileSize = (r[1] - '0') * 10, CameraModel = "p1 p3 p6 p8".Contains(r.Substring(0, 2)) ? "Nikon" : "Canon" });
 	 var query = new FileListView12.SizeSortQuery<FileEntry15>(new[] { "FileID" }) { Source = rows.ToList() };
 	 query.QueryContext.IsAscending = ascending;
-	 query.QueryContext.SortNode = new FileNode(null, new FileListView12.NameColumn<FileEntry15>(false, false, false) { DefaultAscending = ascending }, 0) { Name = "NameOfFile" };
+	 query.QueryContext.SortNode = new FileNode(new FileListView12.LabelSortedQuery<FileEntry15>(new string[0]), new FileListView12.NameColumn<FileEntry15>(false, false, false), 0);
 	 if (filter != null) query.ApplyFilter(IQueryCopy.ParseCriteria(new CameraFilterNode(), filter, null));
 	 return query;
       }
@@ -110,9 +114,9 @@ namespace GarreLix.Tests
       public void PagesFollowOneAnotherInSortOrder()
       {
 	 Assert.Equal("p4 p2 p7 | p5 p1 p8 | p3 p6", Pages(Eight(true, null)));
-	 Assert.Equal("p6 p3 p8 | p1 p5 p7 | p2 p4", Pages(Eight(false, null)));
+	 Assert.Equal("p6 p8 p3 | p7 p5 p1 | p4 p2", Pages(Eight(false, null)));
 	 Assert.Equal("p1 p8 p3 | p6", Pages(Eight(true, "CameraModel == Nikon")));
-	 Assert.Equal("p6 p3 p8 | p1", Pages(Eight(false, "CameraModel == Nikon")));
+	 Assert.Equal("p6 p8 p3 | p1", Pages(Eight(false, "CameraModel == Nikon")));
 	 Assert.Equal("p7 p8 p6", Pages(Eight(true, "FileSize > 50")));
       }
 
