@@ -50,13 +50,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{ "MediaRating", "__592675569" }
 		};
 
-		protected static readonly Dictionary<string, string> AudioFields = new Dictionary<string, string>
+		protected static readonly Dictionary<string, string> AudioFields = new Dictionary<string, string>(MediaFields)
 		{
-			{ "MediaUri", "__1393520307" }, { "MediaCopyright", "__147452562" }, { "MediaDescription", "_1679200658" },
-			{ "MediaRating", "__592675569" }, { "AudioTitle", "__2101080005" }, { "AudioAlbum", "__41956771" },
-			{ "AudioGenre", "__733666463" }, { "AudioAuthor", "_588733331" }, { "AudioLength", "__1564892966" },
-			{ "AduioTrackNumber", "_1405470689" }, { "AudioAlbumAuthor", "__1968144817" }, { "AudioBitRate", "__2001715417" },
-			{ "AudioYear", "_1879619971" }
+			{ "AudioTitle", "__2101080005" }, { "AudioAlbum", "__41956771" }, { "AudioGenre", "__733666463" }, { "AudioAuthor", "_588733331" },
+			{ "AudioLength", "__1564892966" }, { "AduioTrackNumber", "_1405470689" }, { "AudioAlbumAuthor", "__1968144817" },
+			{ "AudioBitRate", "__2001715417" }, { "AudioYear", "_1879619971" }
 		};
 
 		// The fields the view's filter root adds to the file filter's; none by default.
