@@ -16,6 +16,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     {
         public partial class NameSortQuery<ItemType> : QueryBase<ItemType> where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's MimeType (_1826570197).
+            protected override string[] SortFields { get { return new[] { "MimeType" }; } }
             public override IEnumerable<ItemType> ApplyQuery( IFileEntry criteria, out bool ok )
             {
                 // Each stage below replaces items, so the order is sort, group ordering, column
@@ -170,6 +172,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     {
         public class DateSortQuery<ItemType> : QueryBase<ItemType> where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's CreateTime (__1124629653).
+            protected override string[] SortFields { get { return new[] { "CreateTime" }; } }
             protected string[] Names = null;
 
             public DateSortQuery( string[] names ) { Names = names; }

@@ -153,6 +153,8 @@ public partial class FileListView15
     /// </summary>
     public class NameSortQuery2<ItemType> : FileListView15.QueryBase<ItemType> where ItemType : IFileEntry
     {
+        // Its own order, first in a page's continuation: its FileName, the root's FileID (__390303800).
+        protected override string[] SortFields { get { return new[] { "FileID" }; } }
         protected string[] FilterNames = null;
         public NameSortQuery2(string[] filterNames)
         {

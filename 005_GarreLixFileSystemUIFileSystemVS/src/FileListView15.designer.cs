@@ -14,6 +14,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public partial class FileListView15 : DependencyObject, IPagedDocument {
 		
 		public partial class NameFilter<ItemType> : FileListView15.QueryBase<ItemType> where ItemType : IFileEntry {
+			// Its own order, first in a page's continuation: its FileName, the root's FileID (__390303800).
+			protected override string[] SortFields { get { return new[] { "FileID" }; } }
 			
 			public override IEnumerable<ItemType> BuildQuery(IFileEntry entry, out bool FilterResult) {
 				FilterResult = true;

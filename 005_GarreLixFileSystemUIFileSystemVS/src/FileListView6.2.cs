@@ -10,6 +10,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public partial class NameOrderedQuery<ItemType> : FileListView6.FileQueryBase<ItemType>
         where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: its FileName, the root's FileID (__390303800).
+            protected override string[] SortFields { get { return new[] { "FileID" }; } }
             /// <summary>
             /// Builds the listing as three steps in a fixed order: base ordering by file name, then
             /// extra sort columns, then the filter. When it returns null, succeeded is false and

@@ -214,6 +214,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public class PriorityFileFilter<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: its SortKey, the root's VisitPriority (__1911286021).
+			protected override string[] SortFields { get { return new[] { "VisitPriority" }; } }
 			protected string[] FileNames = null;
 			public PriorityFileFilter(string[] fileNames) { this.FileNames = fileNames; }
 			/// <summary>

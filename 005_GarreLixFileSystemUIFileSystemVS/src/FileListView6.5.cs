@@ -17,6 +17,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FileQueryBase<ItemType>
 			where ItemType:GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
+			// Its own order, first in a page's continuation: its DateModified, the root's LastWrite (_1879829469).
+			protected override string[] SortFields { get { return new[] { "LastWrite" }; } }
 			/// <summary>
 			/// Orders entries by DateModified, chains further sort columns and then applies the
 			/// combined filter; nothing is enumerated here, so the returned sequence runs when the
@@ -106,6 +108,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FileQueryBase<ItemType>
 			where ItemType:GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's FileSize (__446967716).
+			protected override string[] SortFields { get { return new[] { "FileSize" }; } }
 			protected  string[] FileNames = null;
 			/// <summary>
 			/// FileNames may be null; the query then chains no extra sort columns by name.
@@ -180,6 +184,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FileQueryBase<ItemType>
 			where ItemType:GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
+			// Its own order, first in a page's continuation: its DateTimeAccessed, the root's LastAccess (__2089201813).
+			protected override string[] SortFields { get { return new[] { "LastAccess" }; } }
 			protected  string[] FileNames = null;
 			/// <summary>
 			/// FileNames may be null; the query then chains no extra sort columns by name.

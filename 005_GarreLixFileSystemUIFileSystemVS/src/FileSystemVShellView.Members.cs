@@ -12,6 +12,8 @@ namespace  GarreLix.FileSystem.UI.FileSystemVShellDB
     {
         public partial class NameSortedQuery<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: its FileName, the root's FileID (__390303800).
+            protected override string[] SortFields { get { return new[] { "FileID" }; } }
             #region Methods
 
             /// <summary>
