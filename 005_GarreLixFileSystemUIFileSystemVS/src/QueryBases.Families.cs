@@ -80,9 +80,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		// context's direction; between them the steps of its context's sort node chain, each as the field
 		// of the view's root that reads the member it sorts by (Property), in the step's own direction
 		// (DefaultAscending, as the queries append the chain); each name once. A step that sorts by no
-		// member of the record itself, or by one the root has no field for or compares only by == and !=
-		// (a yes/no member), is left out, as the first commit's loaders leave their sort chain out of the
-		// keys they continue on, which name only their key columns (FileSItem.DB.cs).
+		// member of the record itself, or by one the root has no field for, is left out, as the first
+		// commit's loaders leave their sort chain out of the keys they continue on, which name only their
+		// key columns (FileSItem.DB.cs).
 		protected string[] SortPath(string[] first, string[] keys, out bool[] ascending)
 		{
 			List<string> path = new List<string>();
@@ -98,13 +98,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		// The field of the view's root that reads member: the root's own (FileFields, RootFields), or for the
 		// record members the sort columns read under another name, the field that reads the same column
-		// (Label the root's NameOfFile, SortKey its VisitPriority); null for none or a yes/no member.
+		// (Label the root's NameOfFile, SortKey its VisitPriority); null for none.
 		private string SortField(string member)
 		{
-			string field = member == "Label" ? "NameOfFile" : member == "SortKey" ? "VisitPriority"
+			return member == "Label" ? "NameOfFile" : member == "SortKey" ? "VisitPriority"
 				: FileFields.Concat(RootFields ?? new Dictionary<string, string>()).Where(pair => pair.Value == member).Select(pair => pair.Key).FirstOrDefault();
-			System.Reflection.PropertyInfo property = field == null ? null : FindMember(typeof(ItemType), member);
-			return property != null && (Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType) == typeof(bool) ? null : field;
 		}
 	}
 

@@ -113,7 +113,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// "a > va || a == va &amp;&amp; b > vb" ("&lt;" descending), "==" only in the tie part; a key column
 		/// this copy can't resolve fails it. A null value (the text "null", or a nullable member of
 		/// entity that holds none) ties as "is null"; nulls sort first, so ascending every value after
-		/// it "is not null", and descending the nulls follow every value ("is null").
+		/// it "is not null", and descending the nulls follow every value ("is null"). A yes/no member
+		/// (false before true), which the filter language compares only by "==" and "!=", has after
+		/// false ascending "a == true", after true descending "a == false".
 		/// </summary>
 		public string GetKeyText(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, null, out succeeded); }
 
@@ -131,8 +133,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!succeeded) return null;
 				bool up = ascending == null ? QueryContext.IsAscending : ascending[i];
 				bool nullable = false;
-				bool isNull = isPath ? ReadMember(entity, text, out nullable) == null && nullable : text == "null";
-				if (!isNull) terms.Add(tie + key + (up ? " > " : " < ") + text);
+				object value = isPath ? ReadMember(entity, text, out nullable) : null;
+				bool isNull = isPath ? value == null && nullable : text == "null";
+				if (value is bool ? (bool)value != up : !isNull) terms.Add(tie + key + (value is bool ? (up ? " == true" : " == false") : (up ? " > " : " < ") + text));
 				if (isNull ? up : nullable && !up) terms.Add(tie + key + (isNull ? " is not null" : " is null"));
 				tie += (isNull ? key + " is null" : key + " == " + text) + " && ";
 			}
@@ -161,7 +164,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// The last declaration of the property name on type or its bases (a record hides a base's member
 		/// of the name with its own), or null.
 		/// </summary>
-		protected static PropertyInfo FindMember(Type type, string name)
+		private static PropertyInfo FindMember(Type type, string name)
 		{
 			for (; type != null; type = type.BaseType)
 			{

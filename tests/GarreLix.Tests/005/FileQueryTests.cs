@@ -44,7 +44,8 @@ namespace GarreLix.Tests
       // before, in the order of the keys (the size query's sort path: its Revision, the name column, the key
       // column, each resolved into the record's member), each in the direction it is sorted in (the Revision and
       // the key column descending as the context runs, the name column ascending, its own); the null Revisions
-      // follow the others descending, and come first ascending; a column the query can't resolve fails it.
+      // follow the others descending, and come first ascending; after a yes/no value false the true ones (the filter
+      // language compares yes/no fields only by == and !=); a column the query can't resolve fails it.
       [Fact]
       public void TheContinuationSelectsTheRecordsAfterTheLastOne()
       {
@@ -56,6 +57,8 @@ namespace GarreLix.Tests
 	 Assert.True(succeeded);
 	 Assert.Equal("LastStay is not null || LastStay is null && FileID > _2049591891.__390303800",
 		      Query(null).GetKeyText(new FileEntry15(), new[] { "LastStay", "FileID" }, new[] { true, true }, out succeeded));
+	 Assert.Equal("IsHidden == true || IsHidden == _2049591891._226531243 && FileID > _2049591891.__390303800",
+		      Query(null).GetKeyText(new FileEntry15 { _226531243 = false }, new[] { "IsHidden", "FileID" }, new[] { true, true }, out succeeded));
 	 Assert.Null(Query(null).GetKeyText(new FileEntry15(), new[] { "AudioTitle" }, out succeeded));
 	 Assert.False(succeeded);
 
