@@ -8,6 +8,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     {
         public partial class PinnedOrderQuery<ItemType> : FileListView12.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsDevice (_1906627346).
+            protected override string[] SortFields { get { return new[] { "IsDevice" }; } }
             /// <summary>
             /// Builds the view in a fixed order: mark, primary column, chosen extra columns, then
             /// filters. It returns null with ok false if any stage fails.
@@ -222,6 +224,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public class ArchivedOrderQuery<ItemType> : FileListView12.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsUptodate (__945901087).
+            protected override string[] SortFields { get { return new[] { "IsUptodate" }; } }
             protected string[] FileNames = null;
             public ArchivedOrderQuery(string[] fileNames) { FileNames = fileNames; }
             /// <summary>

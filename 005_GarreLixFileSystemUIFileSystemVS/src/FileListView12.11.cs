@@ -13,6 +13,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// A sorted view of GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15 items.
 		/// </summary>
 		public partial class FlagSortedView<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView12.FileQueryBase<ItemType> where ItemType : Data.FileSystemVShellDB.IFileEntry {
+			// Its own order, first in a page's continuation: the root's IsSystem (_1349288798).
+			protected override string[] SortFields { get { return new[] { "IsSystem" }; } }
 
 			public override IEnumerable<ItemType> Query(Data.FileSystemVShellDB.IFileEntry entry, out bool ok)
 			{
@@ -145,6 +147,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// A sorted view of GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15 items.
 		/// </summary>
 		public class StatusSortedView<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView12.FileQueryBase<ItemType> where ItemType : Data.FileSystemVShellDB.IFileEntry {
+			// Its own order, first in a page's continuation: the root's IsTemporary (_1614066864).
+			protected override string[] SortFields { get { return new[] { "IsTemporary" }; } }
 
 			protected string[] FilterNames = null;
 			

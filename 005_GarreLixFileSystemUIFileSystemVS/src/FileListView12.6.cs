@@ -24,6 +24,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public partial class BoolQuery<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's IsDirectory (__1539410377).
+			protected override string[] SortFields { get { return new[] { "IsDirectory" }; } }
 			/// <summary>
 			/// Orders the source in the current sort direction, appends the sort orders of the named nodes
 			/// and applies the filters.

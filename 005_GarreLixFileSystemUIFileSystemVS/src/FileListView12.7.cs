@@ -15,6 +15,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             : FileQueryBase<ItemType>
             where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsReadOnly (IsReadOnly).
+            protected override string[] SortFields { get { return new[] { "IsReadOnly" }; } }
             /// <summary>
             /// Obtain a collection of data entries from the specified data source instance
             /// </summary>
@@ -291,6 +293,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             : FileQueryBase<ItemType>
             where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsArchive (__834638788).
+            protected override string[] SortFields { get { return new[] { "IsArchive" }; } }
             /// <summary>
             /// The requested field names. Null or empty skips field loading.
             /// </summary>

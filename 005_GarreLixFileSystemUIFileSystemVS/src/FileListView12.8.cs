@@ -8,6 +8,8 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     public partial class FileListView12 : System.Windows.DependencyObject, IPagedDocument {
         public partial class DefaultQuery<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry {
+            // Its own order, first in a page's continuation: the root's IsCompressed (__1149270320).
+            protected override string[] SortFields { get { return new[] { "IsCompressed" }; } }
             public override IEnumerable<ItemType> BuildFileQuery(IFileEntry entry, out bool succeeded) {
                 IEnumerable<ItemType> items;
                 Expression<Func<ItemType, bool>> filter;
@@ -132,6 +134,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// flag property. The names it is given choose which nodes add further sort steps.
         /// </summary>
         public class NameFilteredFileSourceB<TItem> : FileQueryBase<TItem> where TItem : IFileEntry {
+            // Its own order, first in a page's continuation: the root's IsDevice (_1906627346).
+            protected override string[] SortFields { get { return new[] { "IsDevice" }; } }
             protected string[] FileNames = null;
             public NameFilteredFileSourceB( string[] fileNames )
                     : base() {
@@ -231,6 +235,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// on.
         /// </summary>
         public class NameFilteredFileSourceC<TItem> : FileQueryBase<TItem> where TItem : IFileEntry {
+            // Its own order, first in a page's continuation: the root's IsEncrypted (__1455719150).
+            protected override string[] SortFields { get { return new[] { "IsEncrypted" }; } }
             protected string[] FileNames = null;
             public NameFilteredFileSourceC( string[] fileNames )
                     : base() {

@@ -13,6 +13,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		public partial class FlagFilterQuery<ItemType> : FileListView12.FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's IsHidden (_226531243).
+			protected override string[] SortFields { get { return new[] { "IsHidden" }; } }
 			/// <summary>
 			/// Returns the sorted and filtered sequence without running it. Returns null, with
 			/// succeeded false, as soon as any step fails.
@@ -163,6 +165,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public class ExcludedFlagQuery<ItemType> : FileListView12.FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's IsNormal (__1947635438).
+			protected override string[] SortFields { get { return new[] { "IsNormal" }; } }
 			/// <summary>
 			/// The names this query filters on. Clone passes the same array to the copy.
 			/// </summary>
@@ -295,6 +299,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public class ArchivedFlagQuery<ItemType> : FileListView12.FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's IsNotContentIndexed (__208263238).
+			protected override string[] SortFields { get { return new[] { "IsNotContentIndexed" }; } }
 			protected String[] FilterNames = null;
 
 			public ArchivedFlagQuery(String[] fileNames) : base()

@@ -315,6 +315,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     {
         public class FlagSortQuery<ItemType> : QueryBase<ItemType> where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsDirectory (__1539410377).
+            protected override string[] SortFields { get { return new[] { "IsDirectory" }; } }
             protected string[] Names = null;
 
             public FlagSortQuery( string[] names ) { Names = names; }

@@ -177,6 +177,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public class ReadOnlyFirstView<ItemType> : QueryBase<ItemType> where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsReadOnly (IsReadOnly).
+            protected override string[] SortFields { get { return new[] { "IsReadOnly" }; } }
             protected string[] NameFilter = null;
             public ReadOnlyFirstView(string[] names)
             {

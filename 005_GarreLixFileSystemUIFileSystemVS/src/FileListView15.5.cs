@@ -14,6 +14,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public partial class NameFilterQuery<ItemType> : QueryBase<ItemType>
             where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsArchive (__834638788).
+            protected override string[] SortFields { get { return new[] { "IsArchive" }; } }
 
             /// <summary>
             /// 运行时对一个数据源执行查询排序
@@ -166,6 +168,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public class StateOrderedQuery<ItemType> : QueryBase<ItemType>
             where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsCompressed (__1149270320).
+            protected override string[] SortFields { get { return new[] { "IsCompressed" }; } }
 
             /// <summary>
             /// This field hides the inherited SelectedNames, so code in this class reads this copy
@@ -319,6 +323,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public class FlagOrderedQuery<ItemType> : QueryBase<ItemType>
             where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsDevice (_1906627346).
+            protected override string[] SortFields { get { return new[] { "IsDevice" }; } }
 
             /// <summary>
             /// This field hides the inherited SelectedNames, so code in this class reads this copy.

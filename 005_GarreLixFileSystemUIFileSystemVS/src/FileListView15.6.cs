@@ -13,6 +13,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     public partial class FileListView15 : System.Windows.DependencyObject, IPagedDocument {
         
         public partial class BaseNameQuery<ItemType> : FileListView15.QueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's IsNotContentIndexed (__208263238).
+            protected override string[] SortFields { get { return new[] { "IsNotContentIndexed" }; } }
             
             public override System.Collections.Generic.IEnumerable<ItemType> QueryItems(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry, out bool ok) {
                 System.Collections.Generic.IEnumerable<ItemType> result;
@@ -176,6 +178,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// first key.
         /// </summary>
         public class ProfileNameQuery<ItemType> : FileListView15.QueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's IsOffline (_575200213).
+            protected override string[] SortFields { get { return new[] { "IsOffline" }; } }
             
             protected string[] SelectedNames = null;
             
@@ -315,6 +319,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// Same pipeline as the other queries, keyed on another yes/no entry property.
         /// </summary>
         public class ServerNameQuery<ItemType> : FileListView15.QueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's IsReparsePoint (_685334087).
+            protected override string[] SortFields { get { return new[] { "IsReparsePoint" }; } }
             
             protected string[] SelectedNames = null;
             

@@ -10,6 +10,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// </summary>
         public partial class PrimaryFlagOrderQuery<ItemType> : QueryBase<ItemType>
         where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's IsSparseFile (_258222084).
+            protected override string[] SortFields { get { return new[] { "IsSparseFile" }; } }
 
             /// <summary>
             /// Builds the list query in a fixed order: sort, run the context hook, append the named
@@ -140,6 +142,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// </summary>
         public class SecondaryFlagOrderQuery<ItemType> : QueryBase<ItemType>
         where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's IsSystem (_1349288798).
+            protected override string[] SortFields { get { return new[] { "IsSystem" }; } }
             
             protected string[] FilterNames = null;
             
@@ -265,6 +269,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// </summary>
         public class TertiaryFlagOrderQuery<ItemType> : QueryBase<ItemType>
         where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's IsTemporary (_1614066864).
+            protected override string[] SortFields { get { return new[] { "IsTemporary" }; } }
             
             protected string[] FilterNames = null;
             

@@ -10,8 +10,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     public partial class FileListView15: DependencyObject, IPagedDocument {
 
         public partial class NameSortedItems<ItemType>: QueryBase<ItemType> where ItemType: AD.IFileEntry {
-        	// Its own order, first in a page's continuation: its FileName, the root's FileID (__390303800).
-        	protected override string[] SortFields { get { return new[] { "FileID" }; } }
+            // Its own order, first in a page's continuation: its FileName, the root's FileID (__390303800).
+            protected override string[] SortFields { get { return new[] { "FileID" }; } }
 
             public override IEnumerable<ItemType> Query(AD.IFileEntry manager, out bool ok) {
                 IEnumerable<ItemType> IEnum;

@@ -17,6 +17,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         #region Inner Generic Class ReadOnlySortQuery<T>..................
         public partial class ReadOnlySortQuery<ItemType> : FileListView4.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsReadOnly (IsReadOnly).
+            protected override string[] SortFields { get { return new[] { "IsReadOnly" }; } }
             #region Apply<T> ... 
             /// <summary>
             /// Sorts Source by IsReadOnly in the direction set by QueryContext, then applies
@@ -342,6 +344,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public class NullableSortQuery<ItemType> : FileListView4.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsArchive (__834638788).
+            protected override string[] SortFields { get { return new[] { "IsArchive" }; } }
             #region ... Variables ................................
             protected System.String[] FileNames=null;
             #endregion ...........................................

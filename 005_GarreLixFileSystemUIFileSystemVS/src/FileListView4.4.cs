@@ -13,6 +13,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		public partial class FlagOrderedQueryA<ItemType> : FileListView4.FileQueryBase<ItemType> where ItemType: GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's IsCompressed (__1149270320).
+			protected override string[] SortFields { get { return new[] { "IsCompressed" }; } }
 			/// <summary>
 			/// Orders Source by CompressedProperty, then chains the primary sort, the extra
 			/// name-selected sort columns and the filters. A null return always comes with ok set
@@ -151,6 +153,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public class FlagOrderedQueryB<ItemType> : FileListView4.FileQueryBase<ItemType> where ItemType: GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's IsDevice (_1906627346).
+			protected override string[] SortFields { get { return new[] { "IsDevice" }; } }
 			protected System.String[] Names = null;
 			
 			public 

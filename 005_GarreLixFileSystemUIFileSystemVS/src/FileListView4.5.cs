@@ -14,6 +14,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public partial class FlagOrderedQueryD<ItemType> : FileListView4.FileQueryBase<ItemType>
             where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsHidden (_226531243).
+            protected override string[] SortFields { get { return new[] { "IsHidden" }; } }
             /// <summary>
             /// Orders entries by the _226531243 flag of FileEntry5, then applies the column sort,
             /// appended name columns and the combined filter. It returns null with ok false as soon
@@ -151,6 +153,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public class ArchivedFileQuery<ItemType> : FileListView4.FileQueryBase<ItemType>
             where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsNormal (__1947635438).
+            protected override string[] SortFields { get { return new[] { "IsNormal" }; } }
             protected string[] Names = null;
 
             public ArchivedFileQuery(string[] names)
@@ -273,6 +277,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public class SharedFileQuery<ItemType> : FileListView4.FileQueryBase<ItemType>
             where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsNotContentIndexed (__208263238).
+            protected override string[] SortFields { get { return new[] { "IsNotContentIndexed" }; } }
             protected string[] Names = null;
 
             public SharedFileQuery(string[] names)

@@ -7,6 +7,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     {
         public partial class FlagFirstQuery<ItemType> : FileListView4.FileQueryBase<ItemType> where ItemType : Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsOffline (_575200213).
+            protected override string[] SortFields { get { return new[] { "IsOffline" }; } }
             /// <summary>
             /// Orders by one nullable flag, then appends the view's main sort, then the sorts for
             /// the named columns, then filters. Every sort is appended after the flag order, so the
@@ -169,6 +171,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public class SecondFlagFirstQuery<T> : FileListView4.FileQueryBase<T> where T : Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsReparsePoint (_685334087).
+            protected override string[] SortFields { get { return new[] { "IsReparsePoint" }; } }
             protected string[] NameFilter = null;
 
             public SecondFlagFirstQuery(string[] names) : base()
@@ -297,6 +301,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public class ThirdFlagFirstQuery<T> : FileListView4.FileQueryBase<T> where T : Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsSparseFile (_258222084).
+            protected override string[] SortFields { get { return new[] { "IsSparseFile" }; } }
             protected string[] NameFilter = null;
 
             public ThirdFlagFirstQuery(string[] names) : base()

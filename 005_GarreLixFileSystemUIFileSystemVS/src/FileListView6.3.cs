@@ -15,6 +15,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		public partial class FlaggedFileFilter<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's FileExists (_1278711427).
+			protected override string[] SortFields { get { return new[] { "FileExists" }; } }
 			/// <summary>
 			/// Order first, then the group hook, then the name rules, then the filters. Each later
 			/// step works on the sequence the earlier step produced. On any failed step this
@@ -129,6 +131,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public class ReadOnlyFileFilter<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's IsReadOnly (IsReadOnly).
+			protected override string[] SortFields { get { return new[] { "IsReadOnly" }; } }
 			protected string[] FileNames = null;
 			public ReadOnlyFileFilter(string[] fileNames) { this.FileNames = fileNames; }
 			/// <summary>

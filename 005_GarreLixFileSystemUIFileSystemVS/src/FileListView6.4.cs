@@ -13,6 +13,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	    public partial class NameListQuery<ItemType> : FileQueryBase<ItemType>
 		    where ItemType : IFileEntry
 	    {
+	        // Its own order, first in a page's continuation: the root's IsEncrypted (__1455719150).
+	        protected override string[] SortFields { get { return new[] { "IsEncrypted" }; } }
 	        /// <summary>
 	        /// Execute the View given a DataContext (Big Performance implication - Must take care in this execute function
 	        /// </summary>
@@ -133,6 +135,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	    public class PinnedQuery<ItemType> : FileQueryBase<ItemType>
 		    where ItemType : IFileEntry
 	    {
+	    	// Its own order, first in a page's continuation: the root's IsHidden (_226531243).
+	    	protected override string[] SortFields { get { return new[] { "IsHidden" }; } }
 	    	protected String[] fileNames = null;
 
 	    	public PinnedQuery(String[] names) { fileNames = names; }
@@ -240,6 +244,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	    public class ArchivedQuery<ItemType> : FileQueryBase<ItemType>
 		    where ItemType : IFileEntry
 	    {
+	    	// Its own order, first in a page's continuation: the root's IsNormal (__1947635438).
+	    	protected override string[] SortFields { get { return new[] { "IsNormal" }; } }
 	    	protected String[] fileNames = null;
 
 	    	public ArchivedQuery(String[] names) { fileNames = names; }

@@ -6,6 +6,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     public partial class FileListView6 : System.Windows.DependencyObject, GarreLix.FileSystem.UI.FileSystemVShellDB.IPagedDocument {
         
         public partial class NullableFlagFileFilter<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's IsArchive (__834638788).
+            protected override string[] SortFields { get { return new[] { "IsArchive" }; } }
 
             public override System.Collections.Generic.IEnumerable<ItemType> ExecuteQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry, out bool ok) {
                 System.Collections.Generic.IEnumerable<ItemType> result;
@@ -134,6 +136,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         
         public class SecondaryQuery<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's IsCompressed (__1149270320).
+            protected override string[] SortFields { get { return new[] { "IsCompressed" }; } }
             
             protected string[] FileNames;
             
@@ -273,6 +277,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         
         public class TertiaryQuery<ItemType> : GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView6.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry {
+            // Its own order, first in a page's continuation: the root's IsDevice (_1906627346).
+            protected override string[] SortFields { get { return new[] { "IsDevice" }; } }
             
             protected string[] FileNames;
 

@@ -223,6 +223,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public class ComposerSource<ItemType> : FileQueryBase<ItemType>
             where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's HasBackup (_1216886533).
+            protected override string[] SortFields { get { return new[] { "HasBackup" }; } }
             /// <summary>
             /// The names select which column nodes get extra operations and are also passed to the
             /// search filter.
@@ -427,6 +429,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public class SecondFlagSortQuery<ItemType> : FileQueryBase<ItemType>
             where ItemType : global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsUptodate (__945901087).
+            protected override string[] SortFields { get { return new[] { "IsUptodate" }; } }
             protected string[] FilterNames = null;
 
             public SecondFlagSortQuery(string[] TypeName)

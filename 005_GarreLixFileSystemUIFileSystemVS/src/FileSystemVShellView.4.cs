@@ -10,6 +10,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		public partial class NullableFlagQuery<ItemType> : FileSystemVShellView.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's IsArchive (__834638788).
+			protected override string[] SortFields { get { return new[] { "IsArchive" }; } }
 			/// <summary>
 			/// These are the names of the filter columns used when the query is built and cloned.
 			/// </summary>
@@ -35,6 +37,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public partial class FilterOnlyQuery<ItemType> : FileSystemVShellView.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's FileExists (_1278711427).
+			protected override string[] SortFields { get { return new[] { "FileExists" }; } }
 			public override System.Collections.Generic.IEnumerable<ItemType> BuildQuery(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry entry, out bool succeeded)
 			{
 				succeeded = true;
@@ -250,6 +254,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public class CodecSource<ItemType> : FileSystemVShellView.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's IsReadOnly (IsReadOnly).
+			protected override string[] SortFields { get { return new[] { "IsReadOnly" }; } }
 			protected string[] FilterNames = null;
 
 			public override GarreLix.FileSystem.UI.FileSystemVShellDB.IQueryCopy Clone()

@@ -118,6 +118,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     public class ProductSource<ItemType> : FileQueryBase<ItemType>
       where ItemType : IFileEntry
     {
+      // Its own order, first in a page's continuation: the root's IsCompressed (__1149270320).
+      protected override string[] SortFields { get { return new[] { "IsCompressed" }; } }
       protected string[] ColumnNames = null;
 
       public ProductSource(string[] columnNames)
@@ -224,6 +226,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     public class TertiaryFlagQuery<ItemType> : FileQueryBase<ItemType>
       where ItemType : IFileEntry
     {
+      // Its own order, first in a page's continuation: the root's IsDevice (_1906627346).
+      protected override string[] SortFields { get { return new[] { "IsDevice" }; } }
       protected string[] ColumnNames = null;
 
       public TertiaryFlagQuery(string[] columnNames)

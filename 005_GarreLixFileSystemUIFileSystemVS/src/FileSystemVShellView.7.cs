@@ -7,6 +7,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		public partial class ClonableSortedFilter<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's IsNotContentIndexed (__208263238).
+			protected override string[] SortFields { get { return new[] { "IsNotContentIndexed" }; } }
 			/// <summary>
 			/// Orders the entries by one yes/no attribute in the direction from
 			/// QueryContext.IsAscending, chains the primary sort, adds sorts for requested
@@ -145,6 +147,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public class SecondarySortQuery<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's IsOffline (_575200213).
+			protected override string[] SortFields { get { return new[] { "IsOffline" }; } }
 			protected string[] FilterNames = null;
 			public SecondarySortQuery(string[] names){FilterNames = names;}
 			/// <summary>
@@ -270,6 +274,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public class TertiarySortQuery<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's IsReparsePoint (_685334087).
+			protected override string[] SortFields { get { return new[] { "IsReparsePoint" }; } }
 			protected string[] FilterNames = null;
 			public TertiarySortQuery(string[] names){FilterNames = names;}
 			/// <summary>

@@ -18,6 +18,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     {
         public partial class FlagOneQuery<ItemType> : FileQueryBase<ItemType> where ItemType : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsSparseFile (_258222084).
+            protected override string[] SortFields { get { return new[] { "IsSparseFile" }; } }
             public override System.Collections.Generic.IEnumerable<ItemType> ApplyFilter(IFileEntry X, out bool handled)
             {
                 var X_source = this.Source;
@@ -168,6 +170,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public class FlagTwoQuery<TSubject> : FileQueryBase<TSubject> where TSubject : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsSystem (_1349288798).
+            protected override string[] SortFields { get { return new[] { "IsSystem" }; } }
             protected string[] FilterNames = null;
 
             public FlagTwoQuery(String[] childrenLoadStatePList)
@@ -334,6 +338,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public class FlagThreeQuery<TSubject> : FileQueryBase<TSubject> where TSubject : IFileEntry
         {
+            // Its own order, first in a page's continuation: the root's IsTemporary (_1614066864).
+            protected override string[] SortFields { get { return new[] { "IsTemporary" }; } }
             protected string[] FilterNames = null;
 
             public FlagThreeQuery(String[] childrenLoadStatePList)

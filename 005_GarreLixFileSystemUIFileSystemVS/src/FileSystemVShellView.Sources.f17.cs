@@ -92,6 +92,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// <summary>The root node's source (no columns): the records in key (FileID) order.</summary>
 		public class EmptySource<ItemType> : ColumnKeySource<ItemType, string> where ItemType : IFileEntry
 		{
+			// Its own order, first in a page's continuation: the root's FileID (__390303800).
+			protected override string[] SortFields { get { return new[] { "FileID" }; } }
 			public EmptySource(string[] filterNames) : base(filterNames) { }
 			public override IQueryCopy Clone() { return new EmptySource<ItemType>(FilterNames) { ParameterExpr = ParameterExpr }; }
 			protected override Expression<Func<ItemType, string>> KeySelector { get { return d => d.__390303800; } }

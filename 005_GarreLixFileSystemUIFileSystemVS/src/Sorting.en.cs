@@ -290,6 +290,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public class FlagSortedView<ItemType> : FileListView6.FileQueryBase<ItemType> where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
         {
+                        // Its own order, first in a page's continuation: the root's IsDirectory (__1539410377).
+                        protected override string[] SortFields { get { return new[] { "IsDirectory" }; } }
                         protected System.String[] FilterNames = null;
                         /// <summary>
                         /// The array reference is kept and not copied.

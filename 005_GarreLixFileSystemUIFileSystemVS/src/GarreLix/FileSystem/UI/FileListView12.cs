@@ -163,6 +163,8 @@ namespace GarreLix.FileSystem.UI
       /// </summary>
       public class NullableBoolOrderedFilter<ItemType> : FileListView12.FileQueryBase<ItemType> where ItemType : IFileEntry
       {
+        // Its own order, first in a page's continuation: the root's IsDirectory (__1539410377).
+        protected override string[] SortFields { get { return new[] { "IsDirectory" }; } }
         /// <summary>
         /// The names select which SortNodes add their steps and are also passed to BuildFilter.
         /// Null or empty means no column steps.
@@ -309,6 +311,8 @@ namespace GarreLix.FileSystem.UI
       /// </summary>
       public class BoolOrderedFilter<ItemType> : FileListView12.FileQueryBase<ItemType> where ItemType : IFileEntry
       {
+        // Its own order, first in a page's continuation: the root's FileExists (_1278711427).
+        protected override string[] SortFields { get { return new[] { "FileExists" }; } }
         protected string[] fileNames = null;
 
         public BoolOrderedFilter(string[] names)

@@ -13,6 +13,8 @@ namespace GarreLix.FileSystem.UI
             public partial class NullableBoolOrderQuery<ItemType> : FileListView4.FileQueryBase<ItemType>
                 where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
             {
+                // Its own order, first in a page's continuation: the root's HasBackup (_1216886533).
+                protected override string[] SortFields { get { return new[] { "HasBackup" }; } }
                 /// <summary>
                 /// Builds the ordered and filtered sequence for one view. The steps always run in
                 /// the same order: a primary order on _1216886533, the continuation from the
@@ -206,6 +208,8 @@ namespace GarreLix.FileSystem.UI
             public class SecondaryFlagOrderQuery<ItemType> : FileListView4.FileQueryBase<ItemType>
                 where ItemType : GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry
             {
+                // Its own order, first in a page's continuation: the root's IsUptodate (__945901087).
+                protected override string[] SortFields { get { return new[] { "IsUptodate" }; } }
                 protected System.String[] nameFilter = null;
                 public SecondaryFlagOrderQuery(System.String[] names)
                 {
