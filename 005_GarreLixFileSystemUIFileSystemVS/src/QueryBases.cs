@@ -677,10 +677,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					overridden[GetType()] = method;
 				}
 			}
-			if (method == null) return OrderAndFilter(out succeeded);
 			object[] arguments = { entry, false };
+			// A query whose pages continue on its sort path (SortFields) reads its source ordered by the key column its
+			// continuation ends on (FileID), in the direction it takes there (the context's): whatever order the query
+			// puts on it then ends on that key, since OrderBy and ThenBy keep the order of the records that tie (LINQ to
+			// SQL keeps an earlier ordering behind a later OrderBy), and records that tie on every sort step follow it.
+			IEnumerable<ItemType> source = Source;
+			Expression<Func<ItemType, string>> key = d => ((IFileEntry)d).__390303800;
+			if (SortFields != null && source is IQueryable<ItemType>) Source = QueryContext.IsAscending ? ((IQueryable<ItemType>)source).OrderBy(key) : ((IQueryable<ItemType>)source).OrderByDescending(key);
+			else if (SortFields != null && source != null) Source = QueryContext.IsAscending ? source.OrderBy(key.Compile()) : source.OrderByDescending(key.Compile());
 			try
 			{
+				if (method == null) return OrderAndFilter(out succeeded);
 				IEnumerable<ItemType> result = (IEnumerable<ItemType>)method.Invoke(this, arguments);
 				succeeded = (bool)arguments[1];
 				return result;
@@ -689,6 +697,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 				throw;
+			}
+			finally
+			{
+				Source = source;
 			}
 		}
 

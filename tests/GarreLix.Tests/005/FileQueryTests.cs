@@ -40,6 +40,18 @@ namespace GarreLix.Tests
 	 Assert.True(succeeded);
       }
 
+      // Records that tie on every sort step (Revision, the name column) come out in the order of the key column the
+      // continuation ends on (FileID), in the context's direction (descending), not in the source's order.
+      [Fact]
+      public void RecordsThatTieOnTheSortPathComeOutInKeyOrder()
+      {
+	 var query = Query(new FileListView12.NameColumn<FileEntry15>(false, false, false));
+	 query.Source = new[] { "p2 1", "p3 1", "p0 2", "p1 1" }.Select(r => new FileEntry15 { FileName = r.Substring(0, 2), FileType = "a", Revision = r[3] - '0' }).ToList();
+
+	 bool succeeded;
+	 Assert.Equal(new[] { "p0", "p3", "p2", "p1" }, query.Enumerate(null, out succeeded).Select(f => f.__390303800));
+      }
+
       // The part of the next page's filter Mono can run: the text of the records after the last record of the page
       // before, in the order of the keys (the size query's sort path: its Revision, the name column, the key
       // column, each resolved into the record's member), each in the direction it is sorted in (the Revision and
