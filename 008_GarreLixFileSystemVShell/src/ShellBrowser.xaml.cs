@@ -159,7 +159,8 @@ namespace GarreLix.FileSystem.VShell
         /// Puts the shell's top control in place of the disk listing and starts the whole shell before it is shown
         /// (VirtualShellManager.Load: root set, categories, plug-ins; the strip's first Loaded, a reload only, then
         /// finds it started). The shell reads what the host sets first: this window as its owner, ROOTDIR as its
-        /// InitialDirectory, MULTIITEMSELECT as the strip's AllowMultiple, the connection settings the data
+        /// InitialDirectory, MULTIITEMSELECT as the strip's AllowMultiple, DBSQLWHR as the File sets' filter (the
+        /// first navigation reads the File sets of the folders on ROOTDIR's way), the connection settings the data
         /// providers hold (the program has no others: the database is reached through the application settings'
         /// connection string). When the shell reports its load complete, the strip opens ROOTDIR (once: the shell
         /// reports it again whenever it reads its categories anew). The strip shows the chosen folder's items
@@ -174,6 +175,7 @@ namespace GarreLix.FileSystem.VShell
             strip.AllowMultiple = MULTIITEMSELECT;
             VirtualShellManager.ConnectionSettings = DataProviders.DataContext.ConnectionSettings;
             VirtualShellManager.LoadCompleted += OnShellLoaded;
+            Models.DispatchedOperation.FileFilter = ShellFileFilter.Of(DBSQLWHR);
             VirtualShellManager.Load();
             Body.Children.Remove(DiskListing);
             Body.Children.Add(strip);

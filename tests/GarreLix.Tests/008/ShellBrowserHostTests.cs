@@ -8,6 +8,7 @@ using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell;
 using GarreLix.FileSystem.VShell.Controls;
 using GarreLix.FileSystem.VShell.DataProviders;
+using GarreLix.FileSystem.VShell.Models;
 using GarreLix.FileSystem.VShell.Plugins;
 using GarreLix.Tests.UIControls;
 using Xunit;
@@ -16,9 +17,10 @@ namespace GarreLix.Tests
 {
    // Issue 33: ShellBrowser hosting the shell (as when its database answers) starts the whole shell before the strip
    // is shown, opens ROOTDIR (the mail folder EmailFileBrowser hands over) in the strip once the shell reports its
-   // load complete, and stops the shell when it is closed for good. The shell's disk is a drive of the test's own
-   // over a temporary folder, its plug-in folder one of the test's own (PluginLoaderTests' marker plug-in); the
-   // window is made on an STA thread and never shown. Windows only: the window and the shell need WPF.
+   // load complete, and stops the shell when it is closed for good. Issue 40: the File set of the drive's root, read
+   // on ROOTDIR's way in that first navigation, lists only the files DBSQLWHR selects. The shell's disk is a drive
+   // of the test's own over a temporary folder, its plug-in folder one of the test's own (PluginLoaderTests' marker
+   // plug-in); the window is made on an STA thread and never shown. Windows only: the window and the shell need WPF.
    // It sets both the data context's statics and the plug-in host's (PluginLoader, PluginPaths), which the
    // "data context" and "plug-in domains" collections guard each, so it runs alone.
    [Collection("shell host")]
@@ -40,6 +42,10 @@ namespace GarreLix.Tests
       {
 	 string mail = Path.Combine(root, "mail");
 	 Directory.CreateDirectory(mail);
+	 File.WriteAllText(Path.Combine(root, "1.eml"), "");
+	 File.WriteAllText(Path.Combine(root, "2.txt"), "");
+	 FileSystemSyncView.ResourceAssembly = typeof(QueryParser).Assembly;
+	 FileSystemSyncView.IsInitialized = false;
 	 string plugins = PluginLoaderTests.PluginFolder();
 	 PluginPaths._1857978494 = plugins;
 	 DriveEntry drive = StartProviders();
@@ -59,14 +65,16 @@ namespace GarreLix.Tests
 	    bool closed = false;
 	    try
 	    {
-	       var window = new ShellBrowser { ROOTDIR = mail };
+	       var window = new ShellBrowser { ROOTDIR = mail, DBSQLWHR = "FileExt == \".eml\"" };
 	       typeof(ShellBrowser).GetMethod("HostShell", Hidden).Invoke(window, null);
 	       Assert.Equal("home", VirtualShellManager.RootNode.Title);
 	       Assert.Equal("Virtual_Folders", Assert.Single(VirtualShellManager.Categories).Name);
 	       Assert.True(SpinWait.SpinUntil(() => PluginLoader.loadedHandlers.Count > 0, TimeSpan.FromMinutes(1)));
 	       Assert.Equal("Marker", PluginLoader.loadedHandlers.Where(a => a.BaseDir.TrimEnd('\\', '/') == plugins).SelectMany(a => a.Descriptors).Single().Name);
 	       var strip = (FileSelectionStrip)typeof(ShellBrowser).GetField("strip", Hidden).GetValue(window);
-	       Assert.Equal(mail, ((FolderBrowser)typeof(FileSelectionStrip).GetField("Browser", Hidden).GetValue(strip)).SelectedFolder.FullName);
+	       VShellNode opened = ((FolderBrowser)typeof(FileSelectionStrip).GetField("Browser", Hidden).GetValue(strip)).SelectedFolder;
+	       Assert.Equal(mail, opened.FullName);
+	       Assert.Equal(new[] { "1.eml" }, Set(opened.ParentSet.Owner, NodeKind.File).Items.Select(d => ((VShellNode)d).Name));
 
 	       ExportAdaptor adaptor = PluginLoader.adaptor;
 	       window.Closex();
@@ -83,6 +91,7 @@ namespace GarreLix.Tests
 	       VirtualShellManager.OwnerWindow = owner;
 	       VirtualShellManager.ConnectionSettings = settings;
 	       VirtualShellManager.InitialDirectory = initial;
+	       DispatchedOperation.FileFilter = null;
 	    }
 	 });
 	 thread.SetApartmentState(ApartmentState.STA);
