@@ -4,7 +4,8 @@ namespace Pop3Downloader {
 
     /// <summary>
     /// The program's settings over MailboxViewModel (its DataContext): the mail folder, whether the mailboxes are
-    /// remembered, and the master key, which MailboxViewModel.ShowSettings takes when OK closes the dialog.
+    /// remembered, and the master key, which MailboxViewModel.ShowSettings takes when OK closes the dialog with the box
+    /// filled. The folder and the check box are bound to the view model (two-way): they apply whatever the box holds.
     /// </summary>
     public partial class SettingsDialog : Window {
 
@@ -21,7 +22,8 @@ namespace Pop3Downloader {
         }
 
         private void OnOkClick(object sender, RoutedEventArgs e) {
-            this.DialogResult = true;
+            // An empty box leaves the master key as it is: ShowSettings takes the key only when the dialog says true.
+            this.DialogResult = this.masterKeyBox.Password.Length > 0;
             this.Close();
         }
     }

@@ -224,7 +224,7 @@ namespace Pop3Downloader.Properties {
         }
         
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         public bool AutoHideTopBar {
             get {

@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Threading;
+using Pop3Downloader;
+using GarreLix.Tests.UIControls;
+using Pop3Downloader.ViewModels;
+using Xunit;
+
+namespace GarreLix.Tests
+{
+   /// <summary>
+   /// 014's settings dialog and the master key: Settings ▸ OK with the key box left empty keeps the key, so the
+   /// account passwords stored under it still read back. The dialogs are answered as a user does (the new key typed
+   /// twice, then the settings taken as they open), each by its OK button once it is shown. In a domain of the test's
+   /// own, under the program's configuration (the view model's AppDataClient needs its WCF endpoint "HTTP"), which also
+   /// keeps the answering handler to that domain.
+   /// </summary>
+   public class SettingsKeyTests
+   {
+      [WpfFact]
+      public void SettingsTakenWithAnEmptyKeyBoxKeepTheKeyAndTheStoredPasswords()
+      {
+	 string bin = Path.GetDirectoryName(new Uri(typeof(SettingsRound).Assembly.CodeBase).LocalPath);
+	 AppDomain domain = AppDomain.CreateDomain("014-settings", null, new AppDomainSetup
+	 {
+	    ApplicationBase = bin,
+	    ConfigurationFile = Path.Combine(bin, "Pop3Downloader.exe.config")
+	 });
+	 try
+	 {
+	    var round = (SettingsRound)domain.CreateInstanceAndUnwrap(typeof(SettingsRound).Assembly.FullName,
+								      typeof(SettingsRound).FullName);
+	    Assert.Equal("True secret", round.Run());
+	 }
+	 finally
+	 {
+	    AppDomain.Unload(domain);
+	 }
+      }
+
+      public class SettingsRound : MarshalByRefObject
+      {
+	 public string Run()
+	 {
+	    string result = null;
+	    var thread = new Thread(() =>
+	    {
+	       try
+	       {
+		  // Lambdas, so that no member of this class names a WPF type (the test discovery reads them under Mono).
+		  Func<object, Button> defaultButton = null;
+		  defaultButton = node => node is Button button && button.IsDefault ? button
+		     : node is DependencyObject parent
+		     ? LogicalTreeHelper.GetChildren(parent).Cast<object>().Select(defaultButton).FirstOrDefault(b => b != null)
+		     : null;
+		  EventManager.RegisterClassHandler(typeof(Window), FrameworkElement.LoadedEvent, new RoutedEventHandler((sender, e) =>
+		  {
+		     var dialog = (Window)sender;
+		     if (dialog is MasterKeyDialog)
+			foreach (string box in new[] { "txtNewPassword", "txtConfirmPassword" })
+			   ((PasswordBox)dialog.FindName(box)).Password = "master";
+		     dialog.Dispatcher.BeginInvoke(DispatcherPriority.Background,
+			(Action)(() => defaultButton(dialog).RaiseEvent(new RoutedEventArgs(ButtonBase.ClickEvent))));
+		  }));
+		  var mailbox = new MailboxViewModel(null);
+		  mailbox.Configure();
+		  // As MailAccountViewModel.EncryptPassword keeps a remembered account password.
+		  string stored = MailboxCrypto.EncryptPassword(mailbox.Cipher, "secret");
+
+		  mailbox.SettingsCommand.Execute(null);
+
+		  result = mailbox.HasPassphrase + " " + MailboxCrypto.DecryptPassword(mailbox.Cipher, stored);
+		  Dispatcher.CurrentDispatcher.InvokeShutdown();
+	       }
+	       catch (Exception e) { result = e.ToString(); }
+	    });
+	    thread.SetApartmentState(ApartmentState.STA);
+	    thread.Start();
+	    thread.Join();
+	    return result;
+	 }
+      }
+   }
+}
