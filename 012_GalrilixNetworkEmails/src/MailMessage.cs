@@ -8,10 +8,12 @@ namespace Galrilix.Network.Emails
     /// </summary>
     public class MailMessage : System.Net.Mail.MailMessage
     {
-        /// <summary>The file name (without .eml) in the folder; the POP3 UID for downloaded mail.</summary>
-        public string MessageId { get; set; }
-        /// <summary>The .eml file the message was read from.</summary>
-        public string FileId { get; set; }
+        string messageId;
+        /// <summary>The file name (without .eml) in the folder: for downloaded mail the POP3 UID that 015 sets
+        /// (PopMessage.Uid) and names the file by, for mail found in the folder its FileId.</summary>
+        public string MessageId { get { return messageId ?? (this as PopMessage)?.Uid; } set { messageId = value; } }
+        /// <summary>The .eml file the message was read from, without .eml: the folder scan's name for MessageId.</summary>
+        public string FileId { get { return MessageId; } set { MessageId = value; } }
         /// <summary>Only the headers are known.</summary>
         public bool IsPartial { get; set; }
         public bool IsModified { get; set; }
