@@ -30,10 +30,13 @@ namespace Galrilix.Network.Emails.ViewModels
         public string ReplyToAddress { get; set; }
         public bool IsEnabled { get; set; } = true;
 
-        /// <summary>A server is all that sending needs; the user name falls back to the parent's.</summary>
+        /// <summary>
+        /// A server is all that sending needs; the user name falls back to the parent's. A well-known
+        /// site's server is its provider's, not yet an account's: such a site has no folders (EnsureFolders).
+        /// </summary>
         public bool IsConfigured
         {
-            get { return !string.IsNullOrEmpty(Host); }
+            get { return !string.IsNullOrEmpty(Host) && (ParentViewModel == null || !ParentViewModel.IsWellKnownSite); }
         }
 
         /// <summary>Set by Validate: a server and a port that a socket can take.</summary>

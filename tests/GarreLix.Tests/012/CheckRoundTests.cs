@@ -25,6 +25,19 @@ namespace GarreLix.Tests
       {
          string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
          Directory.CreateDirectory(dir);
+         try
+         {
+            Assert.Equal("1 0, -1 0", RunInDomain<CheckRound>(dir, round => round.Run(dir)));
+         }
+         finally
+         {
+            Directory.Delete(dir, true);
+         }
+      }
+
+      /// <summary>Runs a runner of the tests' in a domain whose config (written into dir) has the endpoint "HTTP".</summary>
+      internal static string RunInDomain<T>(string dir, Func<T, string> run) where T : MarshalByRefObject
+      {
          var config = new XmlDocument();
          config.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
          XmlElement model = config.CreateElement("system.serviceModel");
@@ -32,20 +45,18 @@ namespace GarreLix.Tests
                         + " contract='GarreLix.Services.AppInfo.IAppDataService' /></client>";
          config.DocumentElement.AppendChild(model);
          config.Save(Path.Combine(dir, "round.config"));
-         AppDomain domain = AppDomain.CreateDomain("012-check-round", null, new AppDomainSetup
+         AppDomain domain = AppDomain.CreateDomain("012-" + typeof(T).Name, null, new AppDomainSetup
          {
-            ApplicationBase = Path.GetDirectoryName(new Uri(typeof(CheckRound).Assembly.CodeBase).LocalPath),
+            ApplicationBase = Path.GetDirectoryName(new Uri(typeof(T).Assembly.CodeBase).LocalPath),
             ConfigurationFile = Path.Combine(dir, "round.config")
          });
          try
          {
-            var round = (CheckRound)domain.CreateInstanceAndUnwrap(typeof(CheckRound).Assembly.FullName, typeof(CheckRound).FullName);
-            Assert.Equal("1 0, -1 0", round.Run(dir));
+            return run((T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName));
          }
          finally
          {
             AppDomain.Unload(domain);
-            Directory.Delete(dir, true);
          }
       }
 
