@@ -142,6 +142,15 @@ namespace GarreLix.Documents.View
             get { return currentNode; }
             set { currentNode = value; }
         }
+        /// <summary>
+        /// The store names the document's nodes from the resources beside the host's images
+        /// (ResourceBaseUri): the set ResourceNamespace + "." + ResID in the host's own assembly.
+        /// </summary>
+        public ReaderHost()
+        {
+            DocumentStore.ResourceAssembly = GetType().Assembly;
+            DocumentStore.ResourceNamespace = ResourceBaseUri.Substring("res://".Length);
+        }
         public bool OpenDocument(string fileName)
         {
             string UD = null;
