@@ -53,8 +53,9 @@ namespace GarreLix.Documents.Models
 
     /// <summary>
     /// The kind of a tree node with its display name. The kind lists are what a container may
-    /// hold: the header list for ordinary containers, plus the footer under a Document, and the
-    /// tabular-part list under a TabularPart.
+    /// hold: the header list for ordinary containers (the tree kinds and the rich kinds that
+    /// BlockGenerator renders), plus the footer under a Document, and the tabular-part list under
+    /// a TabularPart.
     /// </summary>
     [DataContract]
     public class NodeTypeInfo
@@ -83,7 +84,7 @@ namespace GarreLix.Documents.Models
         public static IEnumerable<NodeTypeInfo> Default_Header_Fields()
         {
             return Enum.GetValues(typeof(NodeKind2)).Cast<NodeKind2>()
-                .Where(k => k != NodeKind2.Footer && k != NodeKind2.TabularRow && k != NodeKind2.Cell && k < NodeKind2.MethodOverload)
+                .Where(k => k != NodeKind2.Footer && k != NodeKind2.TabularRow && k != NodeKind2.Cell && k != NodeKind2.MethodOverload && k != NodeKind2.PropertySetter)
                 .Select(k => new NodeTypeInfo(k));
         }
 
@@ -209,7 +210,6 @@ namespace GarreLix.Documents.Models
         public PageEntry[] Children { get; set; }
         [DataMember]
         public LinkData[] Links { get; set; }
-        [DataMember]
         public object ReferencedItem { get; set; }
         public NodeContainer Host { get { return ReferencedItem as NodeContainer; } set { ReferencedItem = value; } }
         public object Node { get { return ReferencedItem; } }
@@ -233,7 +233,6 @@ namespace GarreLix.Documents.Models
         public SettingsBase Properties { get; set; }
         [DataMember]
         public NodeSettingsData Settings { get; set; }
-        [DataMember]
         public object ReferencedItem { get; set; }
     }
 
