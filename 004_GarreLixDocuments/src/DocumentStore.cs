@@ -407,7 +407,7 @@ namespace GarreLix.Documents
 
     /// <summary>
     /// Resolves the extension when none is given, trying ".udsz" before ".uds". Returns null and
-    /// sets LoadStatus to Error when no file exists.
+    /// sets LoadStatus to Error when no file exists; a found file sets it to NotInitialized.
     /// </summary>
     public static Document LoadDocument(string directory, string ufdfilename, string uiLanguage)
     {
@@ -426,6 +426,9 @@ namespace GarreLix.Documents
         LoadStatus = LoadStatus.Error;
         return null;
       }
+
+      // A new document waits for its tree: CreateDocumentRoot builds it on every load.
+      LoadStatus = LoadStatus.NotInitialized;
 
       // This flag also selects the style file suffix in Load_Styles. It must be set before that
       // call.

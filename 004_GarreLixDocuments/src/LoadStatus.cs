@@ -1,8 +1,9 @@
 namespace GarreLix.Documents
 {
     /// <summary>
-    /// State of DocumentStore's load: NotInitialized until a document is loaded (CreateDocumentRoot
-    /// builds the tree only then), Error when the file is missing, Success once it is read.
+    /// State of DocumentStore's load: NotInitialized once a document is read and until its tree is
+    /// built (CreateDocumentRoot builds the tree only then), Error when the file is missing or the
+    /// load fails, Success once the tree is built.
     /// </summary>
     public enum LoadStatus { NotInitialized = 0, Error = 1, Success = 2 }
 }
