@@ -175,8 +175,16 @@ namespace GarreLix.Documents.View
                 readerView.Doc = Host.Doc;
 
                 documentLoaded = true;
+                if (DocumentLoaded != null)
+                    DocumentLoaded(this, EventArgs.Empty);
             }
 		}
+
+        /// <summary>
+        /// Raised on the UI thread once the document's tree is in the reader, so NavigateTo can find
+        /// its nodes.
+        /// </summary>
+        public event EventHandler DocumentLoaded;
 	}
 
 }
