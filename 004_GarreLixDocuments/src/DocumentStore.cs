@@ -407,7 +407,7 @@ namespace GarreLix.Documents
 
     /// <summary>
     /// Resolves the extension when none is given, trying ".udsz" before ".uds". Returns null and
-    /// sets LoadStatus to Error when no file exists; a found file sets it to NotInitialized.
+    /// sets LoadStatus to Error when no file exists.
     /// </summary>
     public static Document LoadDocument(string directory, string ufdfilename, string uiLanguage)
     {
