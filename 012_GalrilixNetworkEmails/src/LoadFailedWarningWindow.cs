@@ -13,7 +13,7 @@ namespace Galrilix.Network.Emails
 
         public LoadFailedWarningWindow()
         {
-            Title = Properties.Resources.ApplicationError;
+            Title = "Mailbox set";
             SizeToContent = SizeToContent.WidthAndHeight;
             WindowStartupLocation = WindowStartupLocation.CenterOwner;
             ResizeMode = ResizeMode.NoResize;
