@@ -35,7 +35,12 @@ namespace GarreLix.Documents.View
             InitializeComponent();
             readerView.SavedCultures = Host.Cultures;
         }
-        public string DocumentPath { set { } }
+        /// <summary>
+        /// The page (a node id) the reader shows: at once if the document is in, else when its load has completed.
+        /// </summary>
+        public string DocumentPath { set { documentPath = value; if (documentLoaded) NavigateTo(value); } }
+        private string documentPath = null;
+        private bool documentLoaded = false;
         public bool NavigateTo(string address) { return readerView.SelectNodeByPath(address); }
         #region private bool forceClose = false;
         private bool forceClose = false;
@@ -76,6 +81,9 @@ namespace GarreLix.Documents.View
                     readerView.GeneratorOwner = Host;
                     readerView.RootNodes = Host.CurrentNode.Children;
                     readerView.Doc = Host.Doc;
+                    documentLoaded = true;
+                    if (documentPath != null)
+                        NavigateTo(documentPath);
                 }
             }
         }

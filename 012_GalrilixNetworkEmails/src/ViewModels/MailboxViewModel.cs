@@ -304,6 +304,8 @@ namespace Galrilix.Network.Emails.ViewModels
 
       StartMinimized = Properties.Settings.Default._351854767;
 
+      DocumentView.PageRequested += page => { ShowMainDocumentWindow(); documentWindow.DocumentPath = page; };
+
       MimeUtils.MailerDomainID = "mail.vendor.example";
     }
     #endregion Local methods
