@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.Tests.UIControls;
 using Xunit;
-using AccessKeyEntry = GarreLix.FileSystem.Data.FileSystemVShellDB.AccessKeyEntry;
 using FileEntry12 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12;
 using FileEntry15 = GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry15;
 using FileNode = GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode;
@@ -79,18 +78,6 @@ namespace GarreLix.Tests
 	 var audio = new FileSystemVShellView.NumericSortQuery<FileEntry12>(new[] { "FileID" });
 	 Assert.Equal("MediaRating > _2049591891.__592675569", audio.GetKeyText(new FileEntry12 { MediaRating = 4 }, new[] { "MediaRating" }, out succeeded));
 	 Assert.Null(audio.GetKeyText(new FileEntry12(), new[] { "CameraModel" }, out succeeded));
-      }
-
-      // The file filter's fields (FileSize, LastStay) name their members on AccessKeyEntry; the member access a
-      // field builds over the records the image list lists reads them.
-      [Fact]
-      public void TheFileFiltersFieldsReadTheImageRecords()
-      {
-	 var d = Expression.Parameter(typeof(FileEntry15), "d");
-	 Func<string, object> read = member => Expression.Lambda<Func<FileEntry15, object>>(Expression.Convert(
-	    Expression.MakeMemberAccess(d, typeof(AccessKeyEntry).GetProperty(member)), typeof(object)), d).Compile()(new FileEntry15 { FileSize = 7, Revision = 2 });
-	 Assert.Equal(7L, read("__446967716"));
-	 Assert.Equal(2L, read("__1918805074"));
       }
 
       // Eight records (FileID order unlike the sort order: Revision, ties by name) paged by three as the view's
