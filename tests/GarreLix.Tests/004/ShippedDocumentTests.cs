@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows;
 using GarreLix.Documents;
 using GarreLix.Documents.Models;
@@ -23,52 +21,31 @@ namespace GarreLix.Tests.Documents
         [WpfFact]
         public void EveryLoadOfTheShippedDocumentBuildsBothPagesWithTheirNames()
         {
-            AppDomain domain = AppDomain.CreateDomain("004-shipped-document", null, new AppDomainSetup
-            {
-                ApplicationBase = Path.GetDirectoryName(new Uri(typeof(ShippedDocument).Assembly.CodeBase).LocalPath)
-            });
-            try
-            {
-                var load = (ShippedDocument)domain.CreateInstanceAndUnwrap(typeof(ShippedDocument).Assembly.FullName, typeof(ShippedDocument).FullName);
-                string pages = "First document: First document, This is the first document of the program.; "
-                             + "Second document: Second document, This is the second document of the program.";
-                Assert.Equal(pages + " | " + pages, load.Run());
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
+            string pages = "First document: First document, This is the first document of the program.; "
+                         + "Second document: Second document, This is the second document of the program.";
+            Assert.Equal(pages + " | " + pages, CheckRoundTests.RunInDomain<ShippedDocument>("Pop3Downloader.exe.config", load => load.Run()));
         }
 
         public class ShippedDocument : MarshalByRefObject
         {
             public string Run()
             {
-                string result = null;
-                var thread = new Thread(() =>
+                return CheckRoundTests.OnSta(() =>
                 {
-                    try
+                    Application.ResourceAssembly = typeof(DocumentViewHost).Assembly;
+                    var host = new DocumentViewHost();
+                    host.DocumentFolder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\');
+                    string[] loads = new string[2];
+                    for (int i = 0; i < loads.Length; i++)
                     {
-                        Application.ResourceAssembly = typeof(DocumentViewHost).Assembly;
-                        var host = new DocumentViewHost();
-                        host.DocumentFolder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\');
-                        string[] loads = new string[2];
-                        for (int i = 0; i < loads.Length; i++)
-                        {
-                            Document doc = DocumentStore.LoadDocument(host.DocumentFolder, host.DocumentFileName, host.CultureName);
-                            DocumentNode root = DocumentStore.CreateDocumentRoot(doc);
-                            loads[i] = string.Join("; ", new[] { "035fe2658679dc4da48b12f6c6365488", "b8c281f298488b4cb481c302da71f0f5" }
-                                .Select(id => root.FindById(id))
-                                .Select(page => page.Item.Name + ": " + page.Children[0].Item.Name + ", " + page.Children[1].Item.Name));
-                        }
-                        result = string.Join(" | ", loads);
+                        Document doc = DocumentStore.LoadDocument(host.DocumentFolder, host.DocumentFileName, host.CultureName);
+                        DocumentNode root = DocumentStore.CreateDocumentRoot(doc);
+                        loads[i] = string.Join("; ", new[] { "035fe2658679dc4da48b12f6c6365488", "b8c281f298488b4cb481c302da71f0f5" }
+                            .Select(id => root.FindById(id))
+                            .Select(page => page.Item.Name + ": " + page.Children[0].Item.Name + ", " + page.Children[1].Item.Name));
                     }
-                    catch (Exception e) { result = e.ToString(); }
+                    return string.Join(" | ", loads);
                 });
-                thread.SetApartmentState(ApartmentState.STA);
-                thread.Start();
-                thread.Join();
-                return result;
             }
         }
     }

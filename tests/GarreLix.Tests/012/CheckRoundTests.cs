@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
-using System.Xml;
 using Galrilix.Network.Emails.ViewModels;
 using GarreLix.Tests.UIControls;
 using Xunit;
@@ -27,7 +26,7 @@ namespace GarreLix.Tests
          Directory.CreateDirectory(dir);
          try
          {
-            Assert.Equal("1 0, -1 0", RunInDomain<CheckRound>(dir, round => round.Run(dir)));
+            Assert.Equal("1 0, -1 0", RunInDomain<CheckRound>("MailAggregator.exe.config", round => round.Run(dir)));
          }
          finally
          {
@@ -35,20 +34,17 @@ namespace GarreLix.Tests
          }
       }
 
-      /// <summary>Runs a runner of the tests' in a domain whose config (written into dir) has the endpoint "HTTP".</summary>
-      internal static string RunInDomain<T>(string dir, Func<T, string> run) where T : MarshalByRefObject
+      /// <summary>
+      /// Runs a runner of the tests' in a domain of its own under a program's configuration beside the tests (config:
+      /// MailAggregator.exe.config or Pop3Downloader.exe.config, which give the endpoint "HTTP").
+      /// </summary>
+      internal static string RunInDomain<T>(string config, Func<T, string> run) where T : MarshalByRefObject
       {
-         var config = new XmlDocument();
-         config.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
-         XmlElement model = config.CreateElement("system.serviceModel");
-         model.InnerXml = "<client><endpoint name='HTTP' address='http://localhost/AppDataService.svc' binding='basicHttpBinding'"
-                        + " contract='GarreLix.Services.AppInfo.IAppDataService' /></client>";
-         config.DocumentElement.AppendChild(model);
-         config.Save(Path.Combine(dir, "round.config"));
-         AppDomain domain = AppDomain.CreateDomain("012-" + typeof(T).Name, null, new AppDomainSetup
+         string bin = Path.GetDirectoryName(new Uri(typeof(T).Assembly.CodeBase).LocalPath);
+         AppDomain domain = AppDomain.CreateDomain(typeof(T).Name, null, new AppDomainSetup
          {
-            ApplicationBase = Path.GetDirectoryName(new Uri(typeof(T).Assembly.CodeBase).LocalPath),
-            ConfigurationFile = Path.Combine(dir, "round.config")
+            ApplicationBase = bin,
+            ConfigurationFile = Path.Combine(bin, config)
          });
          try
          {
@@ -60,36 +56,42 @@ namespace GarreLix.Tests
          }
       }
 
+      /// <summary>Runs body on an STA thread of its own and then shuts its dispatcher down: body's answer, or what it threw.</summary>
+      internal static string OnSta(Func<string> body)
+      {
+         string result = null;
+         var thread = new Thread(() =>
+         {
+            try { result = body(); }
+            catch (Exception e) { result = e.ToString(); }
+            finally { Dispatcher.CurrentDispatcher.InvokeShutdown(); }
+         });
+         thread.SetApartmentState(ApartmentState.STA);
+         thread.Start();
+         thread.Join();
+         return result;
+      }
+
       public class CheckRound : MarshalByRefObject
       {
          static FieldInfo Field(string name) { return typeof(MailboxViewModel).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance); }
 
          public string Run(string root)
          {
-            string counters = null;
-            var thread = new Thread(() =>
+            return OnSta(() =>
             {
-               try
-               {
-                  new Application();
-                  var mailbox = new MailboxViewModel(null) { RootStorePath = root };
-                  Field("fileBrowser").SetValue(mailbox, new EmailFileBrowser());
-                  // No host: the receive fails before it connects; its end, sent to this thread's unpumped dispatcher, never runs.
-                  var account = new MailAccount { Mailbox = mailbox, Title = "Acct", Password = "" };
-                  Func<string> read = () => Field("pendingCheckCount").GetValue(mailbox) + " " + Field("checkedCount").GetValue(mailbox);
+               new Application();
+               var mailbox = new MailboxViewModel(null) { RootStorePath = root };
+               Field("fileBrowser").SetValue(mailbox, new EmailFileBrowser());
+               // No host: the receive fails before it connects; its end, sent to this thread's unpumped dispatcher, never runs.
+               var account = new MailAccount { Mailbox = mailbox, Title = "Acct", Password = "" };
+               Func<string> read = () => Field("pendingCheckCount").GetValue(mailbox) + " " + Field("checkedCount").GetValue(mailbox);
 
-                  account.SyncMailbox();
-                  counters = read();
-                  typeof(MailboxViewModel).GetMethod("OnMailboxChecked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mailbox, null);
-                  counters += ", " + read();
-                  Dispatcher.CurrentDispatcher.InvokeShutdown();
-               }
-               catch (Exception e) { counters = e.ToString(); }
+               account.SyncMailbox();
+               string counters = read();
+               typeof(MailboxViewModel).GetMethod("OnMailboxChecked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mailbox, null);
+               return counters + ", " + read();
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            return counters;
          }
       }
    }

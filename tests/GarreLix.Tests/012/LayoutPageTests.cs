@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows;
@@ -24,49 +23,30 @@ namespace GarreLix.Tests
       [WpfFact]
       public void LayoutShowsItsPageInTheDocumentWindowAndKeepsTheDocument()
       {
-         string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-         Directory.CreateDirectory(dir);
-         try
-         {
-            Assert.Equal("UDDoc: Second document", CheckRoundTests.RunInDomain<Layout>(dir, layout => layout.Run()));
-         }
-         finally
-         {
-            Directory.Delete(dir, true);
-         }
+         Assert.Equal("UDDoc: Second document", CheckRoundTests.RunInDomain<Layout>("MailAggregator.exe.config", layout => layout.Run()));
       }
 
       public class Layout : MarshalByRefObject
       {
          public string Run()
          {
-            string shown = null;
-            var thread = new Thread(() =>
+            return CheckRoundTests.OnSta(() =>
             {
-               try
+               new Application();
+               Application.ResourceAssembly = typeof(MailboxViewModel).Assembly;
+               var mailbox = new MailboxViewModel(null);
+               mailbox.DocumentView.DocumentFolder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\');
+               mailbox.DocumentView.ChangeBaseSkin("b8c281f298488b4cb481c302da71f0f5");
+               var window = (Window)typeof(MailboxViewModel).GetField("documentWindow", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mailbox);
+               // The window loads when shown and puts the arrow back once the load has completed.
+               for (int i = 0; i < 300 && window.Cursor != Cursors.Arrow; i++)
                {
-                  new Application();
-                  Application.ResourceAssembly = typeof(MailboxViewModel).Assembly;
-                  var mailbox = new MailboxViewModel(null);
-                  mailbox.DocumentView.DocumentFolder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\');
-                  mailbox.DocumentView.ChangeBaseSkin("b8c281f298488b4cb481c302da71f0f5");
-                  var window = (Window)typeof(MailboxViewModel).GetField("documentWindow", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mailbox);
-                  // The window loads when shown and puts the arrow back once the load has completed.
-                  for (int i = 0; i < 300 && window.Cursor != Cursors.Arrow; i++)
-                  {
-                     Dispatcher.CurrentDispatcher.Invoke(new Action(() => { }), DispatcherPriority.Background);
-                     Thread.Sleep(100);
-                  }
-                  var page = (DocumentNode)typeof(DocSchemaView).GetField("currentNode", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window.FindName("readerView"));
-                  shown = mailbox.DocumentView.DocumentFileName + ": " + (page == null ? "no page" : page.Item.Name);
-                  Dispatcher.CurrentDispatcher.InvokeShutdown();
+                  Dispatcher.CurrentDispatcher.Invoke(new Action(() => { }), DispatcherPriority.Background);
+                  Thread.Sleep(100);
                }
-               catch (Exception e) { shown = e.ToString(); }
+               var page = (DocumentNode)typeof(DocSchemaView).GetField("currentNode", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window.FindName("readerView"));
+               return mailbox.DocumentView.DocumentFileName + ": " + (page == null ? "no page" : page.Item.Name);
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            return shown;
          }
       }
    }

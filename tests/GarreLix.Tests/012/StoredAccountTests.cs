@@ -2,9 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows;
-using System.Windows.Threading;
 using System.Xml;
 using Galrilix.Network.Emails.ViewModels;
 using GarreLix.Tests.UIControls;
@@ -28,7 +26,7 @@ namespace GarreLix.Tests
          Directory.CreateDirectory(Path.Combine(dir, "acct"));
          try
          {
-            Assert.Equal("Own: Inbox Sent, sends; Provider: no folders", CheckRoundTests.RunInDomain<Reload>(dir, reload => reload.Run(dir)));
+            Assert.Equal("Own: Inbox Sent, sends; Provider: no folders", CheckRoundTests.RunInDomain<Reload>("MailAggregator.exe.config", reload => reload.Run(dir)));
          }
          finally
          {
@@ -40,30 +38,20 @@ namespace GarreLix.Tests
       {
          public string Run(string root)
          {
-            string accounts = null;
-            var thread = new Thread(() =>
+            return CheckRoundTests.OnSta(() =>
             {
-               try
-               {
-                  new Application();
-                  var mailbox = new MailboxViewModel(null) { RootStorePath = root };
-                  var doc = new XmlDocument();
-                  doc.LoadXml("<mailboxes>"
-                     + "<mailbox name='Provider' wellknownsite='true' receivable='true'><smtp host='smtp.provider.example' /></mailbox>"
-                     + "<mailbox name='Own' user_name='me' mailbox_dir='acct' receivable='true'><smtp host='smtp.own.example' /></mailbox>"
-                     + "</mailboxes>");
-                  typeof(MailboxViewModel).GetMethod("LoadConfig", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mailbox, new object[] { doc, false });
-                  accounts = string.Join("; ", mailbox.Items.Where(a => !a.CanEdit).Select(a => a.Title + ": "
-                     + (a.Folders.Count == 0 ? "no folders" : string.Join(" ", a.Folders.Select(f => f.Key).OrderBy(k => k)))
-                     + (a.OutgoingSettings != null ? ", sends" : "")));
-                  Dispatcher.CurrentDispatcher.InvokeShutdown();
-               }
-               catch (Exception e) { accounts = e.ToString(); }
+               new Application();
+               var mailbox = new MailboxViewModel(null) { RootStorePath = root };
+               var doc = new XmlDocument();
+               doc.LoadXml("<mailboxes>"
+                  + "<mailbox name='Provider' wellknownsite='true' receivable='true'><smtp host='smtp.provider.example' /></mailbox>"
+                  + "<mailbox name='Own' user_name='me' mailbox_dir='acct' receivable='true'><smtp host='smtp.own.example' /></mailbox>"
+                  + "</mailboxes>");
+               typeof(MailboxViewModel).GetMethod("LoadConfig", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mailbox, new object[] { doc, false });
+               return string.Join("; ", mailbox.Items.Where(a => !a.CanEdit).Select(a => a.Title + ": "
+                  + (a.Folders.Count == 0 ? "no folders" : string.Join(" ", a.Folders.Select(f => f.Key).OrderBy(k => k)))
+                  + (a.OutgoingSettings != null ? ", sends" : "")));
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            return accounts;
          }
       }
    }

@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -25,64 +23,39 @@ namespace GarreLix.Tests
       [WpfFact]
       public void SettingsTakenWithAnEmptyKeyBoxKeepTheKeyAndTheStoredPasswords()
       {
-	 string bin = Path.GetDirectoryName(new Uri(typeof(SettingsRound).Assembly.CodeBase).LocalPath);
-	 AppDomain domain = AppDomain.CreateDomain("014-settings", null, new AppDomainSetup
-	 {
-	    ApplicationBase = bin,
-	    ConfigurationFile = Path.Combine(bin, "Pop3Downloader.exe.config")
-	 });
-	 try
-	 {
-	    var round = (SettingsRound)domain.CreateInstanceAndUnwrap(typeof(SettingsRound).Assembly.FullName,
-								      typeof(SettingsRound).FullName);
-	    Assert.Equal("True secret", round.Run());
-	 }
-	 finally
-	 {
-	    AppDomain.Unload(domain);
-	 }
+	 Assert.Equal("True secret", CheckRoundTests.RunInDomain<SettingsRound>("Pop3Downloader.exe.config", round => round.Run()));
       }
 
       public class SettingsRound : MarshalByRefObject
       {
 	 public string Run()
 	 {
-	    string result = null;
-	    var thread = new Thread(() =>
+	    return CheckRoundTests.OnSta(() =>
 	    {
-	       try
+	       // Lambdas, so that no member of this class names a WPF type (the test discovery reads them under Mono).
+	       Func<object, Button> defaultButton = null;
+	       defaultButton = node => node is Button button && button.IsDefault ? button
+		  : node is DependencyObject parent
+		  ? LogicalTreeHelper.GetChildren(parent).Cast<object>().Select(defaultButton).FirstOrDefault(b => b != null)
+		  : null;
+	       EventManager.RegisterClassHandler(typeof(Window), FrameworkElement.LoadedEvent, new RoutedEventHandler((sender, e) =>
 	       {
-		  // Lambdas, so that no member of this class names a WPF type (the test discovery reads them under Mono).
-		  Func<object, Button> defaultButton = null;
-		  defaultButton = node => node is Button button && button.IsDefault ? button
-		     : node is DependencyObject parent
-		     ? LogicalTreeHelper.GetChildren(parent).Cast<object>().Select(defaultButton).FirstOrDefault(b => b != null)
-		     : null;
-		  EventManager.RegisterClassHandler(typeof(Window), FrameworkElement.LoadedEvent, new RoutedEventHandler((sender, e) =>
-		  {
-		     var dialog = (Window)sender;
-		     if (dialog is MasterKeyDialog)
-			foreach (string box in new[] { "txtNewPassword", "txtConfirmPassword" })
-			   ((PasswordBox)dialog.FindName(box)).Password = "master";
-		     dialog.Dispatcher.BeginInvoke(DispatcherPriority.Background,
-			(Action)(() => defaultButton(dialog).RaiseEvent(new RoutedEventArgs(ButtonBase.ClickEvent))));
-		  }));
-		  var mailbox = new MailboxViewModel(null);
-		  mailbox.Configure();
-		  // As MailAccountViewModel.EncryptPassword keeps a remembered account password.
-		  string stored = MailboxCrypto.EncryptPassword(mailbox.Cipher, "secret");
+		  var dialog = (Window)sender;
+		  if (dialog is MasterKeyDialog)
+		     foreach (string box in new[] { "txtNewPassword", "txtConfirmPassword" })
+			((PasswordBox)dialog.FindName(box)).Password = "master";
+		  dialog.Dispatcher.BeginInvoke(DispatcherPriority.Background,
+		     (Action)(() => defaultButton(dialog).RaiseEvent(new RoutedEventArgs(ButtonBase.ClickEvent))));
+	       }));
+	       var mailbox = new MailboxViewModel(null);
+	       mailbox.Configure();
+	       // As MailAccountViewModel.EncryptPassword keeps a remembered account password.
+	       string stored = MailboxCrypto.EncryptPassword(mailbox.Cipher, "secret");
 
-		  mailbox.SettingsCommand.Execute(null);
+	       mailbox.SettingsCommand.Execute(null);
 
-		  result = mailbox.HasPassphrase + " " + MailboxCrypto.DecryptPassword(mailbox.Cipher, stored);
-		  Dispatcher.CurrentDispatcher.InvokeShutdown();
-	       }
-	       catch (Exception e) { result = e.ToString(); }
+	       return mailbox.HasPassphrase + " " + MailboxCrypto.DecryptPassword(mailbox.Cipher, stored);
 	    });
-	    thread.SetApartmentState(ApartmentState.STA);
-	    thread.Start();
-	    thread.Join();
-	    return result;
 	 }
       }
    }
