@@ -15,7 +15,7 @@ namespace GarreLix.Tests
    /// 015's POP3 client against the loopback dovecot that .ci/run starts (POP3_TEST_* variables: host, port,
    /// user, password and the user's maildir, where the tests drop their messages).
    /// </summary>
-   public partial class MailClientTests : IDisposable
+   public class MailClientTests : IDisposable
    {
       static string Env(string name) => Environment.GetEnvironmentVariable(name)
          ?? throw new InvalidOperationException(name + " is not set: the POP3 tests need the server that .ci/run starts.");
