@@ -37,21 +37,11 @@ namespace Pop3Downloader
 
         public void OpenAttachmentBackrand(string address)
         {
-            pendingAddress = address;
             if (reader == null)
-            {
                 _zmContent.Content = reader = new DocumentReaderControl(Host);
-                // The reader loads the document once it is shown: the address is opened when the
-                // load has completed (the last one asked for by then).
-                reader.DocumentLoaded += (s, e) => { documentLoaded = true; reader.NavigateTo(pendingAddress); };
-            }
-            else if (documentLoaded)
-                reader.NavigateTo(address);
+            reader.NavigateTo(address);
             Title = reader.Title;
         }
-
-        private string pendingAddress = null;
-        private bool documentLoaded = false;
 
         /// <summary>Scales its content by Factor.</summary>
         public class ZoomContent : ContentControl

@@ -128,7 +128,10 @@ namespace GarreLix.Documents.View
             }
         }
         #endregion
-        public bool NavigateTo(string address) { return readerView.SelectNodeByPath(address); }
+        /// <summary>
+        /// The address is kept: before the document is in, the load opens it once it has completed.
+        /// </summary>
+        public bool NavigateTo(string address) { pendingAddress = address; return documentLoaded && readerView.SelectNodeByPath(address); }
         public void SaveCultures()
         {
             Host.Cultures = readerView.SavedCultures;
@@ -139,6 +142,7 @@ namespace GarreLix.Documents.View
 
 
         private bool documentLoaded = false;
+        private string pendingAddress = null;
         #endregion
 
         private ReaderHost Host;
@@ -183,16 +187,10 @@ namespace GarreLix.Documents.View
                 readerView.Doc = Host.Doc;
 
                 documentLoaded = true;
-                if (DocumentLoaded != null)
-                    DocumentLoaded(this, EventArgs.Empty);
+                if (pendingAddress != null)
+                    NavigateTo(pendingAddress);
             }
 		}
-
-        /// <summary>
-        /// Raised on the UI thread once the document's tree is in the reader, so NavigateTo can find
-        /// its nodes.
-        /// </summary>
-        public event EventHandler DocumentLoaded;
 	}
 
 }
