@@ -86,6 +86,7 @@ namespace GarreLix.Tests
 	    foreach (var message in downloaded)
 	    {
 	       var text = File.ReadAllText(Path.Combine(store, "Inbox", message.Uid + ".eml"));
+	       Assert.Equal(message.Uid, message.MessageId); // the file 012's reader opens (Inbox\MessageId.eml)
 	       Assert.Contains("Subject: " + message.Subject + "\r\n", text);
 	       Assert.EndsWith("Line one\r\n.starts with a dot\r\n", text);
 	       Assert.Equal("ann@example.com", message.From.Address);
