@@ -261,6 +261,9 @@ namespace GarreLix.Documents {
                     this.ContentTypes.Clone() as Settings.ContentTypeSettings;
             // Position is a plain value and is copied as is; -1 is its initial value.
             documentSettings.Position = this.Position;
+            if (this.ResourceTable != null)
+                documentSettings.ResourceTable =
+                    this.ResourceTable.ToDictionary(item => item.Key, item => item.Value.Clone());
             // Each Style value is cloned under the same integer key, so the copy keeps its
             // key-to-style mapping without sharing the style objects.
             if (this.Styles != null) {
