@@ -129,7 +129,7 @@ namespace GarreLix.Documents.Models
                                 s = new List<string>(d.Data.HostIdList);
                             // Prevents duplicates when the same array is assigned again or the
                             // same node is listed twice.
-                            if (!s.Contains(ID))
+                            if (ID != null && !s.Contains(ID))
                                 s.Add(ID);
                             d.Data.HostIdList = s.ToArray();
                         }
@@ -137,7 +137,8 @@ namespace GarreLix.Documents.Models
                         {
                             // Overwritten on each assignment, so a non-virtual child listed under
                             // two nodes ends up with the last one as its parent.
-                            d.Data.ParentId = ID;
+                            if (ID != null)
+                                d.Data.ParentId = ID;
                             d.Data.Parent = this;
                         }
                     }
@@ -168,11 +169,11 @@ namespace GarreLix.Documents.Models
                                 s = new List<string>();
                             else
                                 s = new List<string>(d.Data.VirtualContainerIds);
-                            if (!s.Contains(ID))
+                            if (ID != null && !s.Contains(ID))
                                 s.Add(ID);
                             d.Data.VirtualContainerIds = s.ToArray();
                         }
-                        else
+                        else if (ID != null)
                             d.Data.ContainerId = ID;
                     }
                 }
