@@ -180,8 +180,8 @@ namespace GarreLix.Documents.Settings
 
         /// <summary>
         /// Title is cloned into the existing lazily created instance. Header, body and section get
-        /// new instances only when present in the source. Backgrounds and content types are not
-        /// copied here.
+        /// new instances only when present in the source. Background colors are copied by value;
+        /// brush and content type settings get their own copies.
         /// </summary>
         public override void Clone(DocumentSettings source)
         {
@@ -207,6 +207,18 @@ namespace GarreLix.Documents.Settings
                     Section = new SectionSettings();
                     Section.Clone(at.Section);
                 }
+
+                ContentTypes = at.ContentTypes?.Clone() as ContentTypeSettings;
+                FrontBackgroundColor = at.FrontBackgroundColor;
+                FrontLinearGradientBrush = at.FrontLinearGradientBrush?.Clone() as LinearGradientBrushSettings;
+                FrontRadialGradientBrush = at.FrontRadialGradientBrush?.Clone() as RadialGradientBrushSettings;
+                FrontImageBrush = at.FrontImageBrush?.Clone() as ImageBrushSettings;
+                FrontDrawingBrush = at.FrontDrawingBrush?.Clone() as DrawingBrushSettings;
+                BodyBackgroundColor = at.BodyBackgroundColor;
+                BodyLinearGradientBrush = at.BodyLinearGradientBrush?.Clone() as LinearGradientBrushSettings;
+                BodyRadialGradientBrush = at.BodyRadialGradientBrush?.Clone() as RadialGradientBrushSettings;
+                BodyImageBrush = at.BodyImageBrush?.Clone() as ImageBrushSettings;
+                BodyDrawingBrush = at.BodyDrawingBrush?.Clone() as DrawingBrushSettings;
 
                 // Namespaces are appended, not replaced, so cloning into an object that already
                 // has entries leaves duplicates. Each entry is copied field by field together with
