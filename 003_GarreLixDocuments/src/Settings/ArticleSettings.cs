@@ -344,6 +344,17 @@ namespace GarreLix.Documents.Settings
 					this.Section = new GarreLix.Documents.Settings.SectionSettings();
 					this.Section.Clone(a.Section);
 				}
+				this.ContentTypes = a.ContentTypes?.Clone() as ContentTypeSettings;
+				this.FrontBackground = a.FrontBackground;
+				this.FrontLinearBrush = a.FrontLinearBrush?.Clone() as LinearGradientBrushSettings;
+				this.FrontRadialBrush = a.FrontRadialBrush?.Clone() as RadialGradientBrushSettings;
+				this.FrontImageBrush = a.FrontImageBrush?.Clone() as ImageBrushProperties;
+				this.FrontDrawingBrush = a.FrontDrawingBrush?.Clone() as DrawingBrushSettings;
+				this.BodyBackground = a.BodyBackground;
+				this.LinearGradientBrush = a.LinearGradientBrush?.Clone() as LinearGradientBrushSettings;
+				this.RadialGradientBrush = a.RadialGradientBrush?.Clone() as RadialGradientBrushSettings;
+				this.ImageBrush = a.ImageBrush?.Clone() as ImageBrushProperties;
+				this.DrawingBrush = a.DrawingBrush?.Clone() as DrawingBrushSettings;
 				// Reads the field, not the property, so a source list that was never touched is
 				// not created just to be read.
 				if(a.namespaceList != null)
