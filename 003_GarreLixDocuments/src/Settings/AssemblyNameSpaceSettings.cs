@@ -38,11 +38,11 @@ namespace GarreLix.Documents.Settings
 		}
 
 		/// <summary>
-		/// The grid ties this property to NameSpace through DependsOn, so the namespace choice
+		/// The grid ties NameSpace to this property through DependsOn, so the namespace choice
 		/// follows the selected assembly.
 		/// </summary>
 		[DataMemberAttribute(Name="AssemblyName")]
-		[PropertyGridMember(Category="[res:]_1013100173", DisplayName="[res:]Assembly", EditorKind=PropertyEditorKind.AssemblySelector, DependsOn="NameSpace")]
+		[PropertyGridMember(Category="[res:]_1013100173", DisplayName="[res:]Assembly", EditorKind=PropertyEditorKind.AssemblySelector)]
 		public string AssemblyName
 		{
 			get
@@ -56,7 +56,7 @@ namespace GarreLix.Documents.Settings
 		}
 		
 		[DataMemberAttribute(Name="NameSpace")]
-		[PropertyGridMember(Category="[res:]_1013100173", DisplayName="[res:]_77376029", Hint="[res:]SelectAssmblyFirst", AllowEdit=true)]
+		[PropertyGridMember(Category="[res:]_1013100173", DisplayName="[res:]_77376029", Hint="[res:]SelectAssmblyFirst", AllowEdit=true, DependsOn="AssemblyName")]
 		public string NameSpace { get; set;}
 		
 		[DataMemberAttribute(Name="TypeName")]
