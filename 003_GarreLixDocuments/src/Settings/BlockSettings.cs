@@ -200,6 +200,10 @@ namespace GarreLix.Documents.Settings
                 BreakColumnBefore = p.BreakColumnBefore;
                 ClearFloaters = p.ClearFloaters;
                 IsHyphenationEnabled = p.IsHyphenationEnabled;
+                LinearGradientBrush = p.LinearGradientBrush?.Clone() as LinearGradientBrushSettings;
+                RadialGradientBrush = p.RadialGradientBrush?.Clone() as RadialGradientBrushSettings;
+                ImageBrush = p.ImageBrush?.Clone() as ImageBrushProperties;
+                DrawingBrush = p.DrawingBrush?.Clone() as DrawingBrushSettings;
             }
         }
 
@@ -540,13 +544,13 @@ namespace GarreLix.Documents.Settings
                     BorderBrush = System.Drawing.Color.FromArgb(c.A, c.R, c.G, c.B);
                 }
                 else BorderBrush = default(System.Drawing.Color);
-                // Left, LeftToRight, BlockLineHeight and None are treated as defaults and turned
+                // Left, LeftToRight, MaxHeight and None are treated as defaults and turned
                 // into null.
                 if (block.TextAlignment != System.Windows.TextAlignment.Left) TextAlignment = block.TextAlignment; else TextAlignment = null;
                 if (block.FlowDirection != System.Windows.FlowDirection.LeftToRight) FlowDirection = block.FlowDirection; else FlowDirection = null;
                 // NaN is WPF's automatic line height and is treated as unset, as is 0.
                 if (block.LineHeight != 0 && !double.IsNaN(block.LineHeight)) LineHeight = block.LineHeight; else LineHeight = null;
-                if (block.LineStackingStrategy != System.Windows.LineStackingStrategy.BlockLineHeight) LineStackingStrategy = block.LineStackingStrategy; else LineStackingStrategy = null;
+                if (block.LineStackingStrategy != System.Windows.LineStackingStrategy.MaxHeight) LineStackingStrategy = block.LineStackingStrategy; else LineStackingStrategy = null;
                 // The page and column break flags, and hyphenation below, are always copied as set
                 // values, even when false. After loading they are therefore always written and
                 // applied.
