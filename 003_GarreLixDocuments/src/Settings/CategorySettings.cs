@@ -71,9 +71,9 @@ namespace GarreLix.Documents.Settings
             if (obj is CategorySettings)
             {
                 CategorySettings p = obj as CategorySettings;
-                // Copies the reference, not a deep clone, so the clone and the source share one
-                // title object and changes to it show in both.
-                Title = p.Title;
+                // Copies the title into a separate object, so changes to one do not show in the other.
+                Title = new BlockSettings();
+                Title.Clone(p.Title);
             }
         }
         public override void WriteAttributes(TextWriter sw, Dictionary<string, bool> _allowedProperty)
