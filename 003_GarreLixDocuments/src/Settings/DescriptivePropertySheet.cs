@@ -403,7 +403,9 @@ namespace GarreLix.Documents.Settings
 			if(source is CategorySettings)
 			{
 				CategorySettings clone = source as CategorySettings;
-				Title = clone.Title;
+				BlockSettings title = new BlockSettings();
+				title.Clone(clone.Title);
+				Title = title;
 			}
 		}
 
