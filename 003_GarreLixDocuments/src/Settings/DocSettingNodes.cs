@@ -292,6 +292,8 @@ namespace GarreLix.Documents.Settings
             XmlParserContext ctx = new XmlParserContext(null, null, null, XmlSpace.Default);
             try
             {
+                if (!IsAllowedDrawingXaml(Drawing, ctx))
+                    return null;
                 DrawingBrush brush = new DrawingBrush();
                 XmlTextReader reader = new XmlTextReader(Drawing, XmlNodeType.Element, ctx);
                 reader.DtdProcessing = DtdProcessing.Prohibit;
@@ -303,6 +305,42 @@ namespace GarreLix.Documents.Settings
                 System.Diagnostics.Debug.Write(ex.Message);
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Checks that the drawing XAML only uses media types, plain attribute values, {x:Null}
+        /// and the x:Key, x:Name and x:Uid directives.
+        /// </summary>
+        private static bool IsAllowedDrawingXaml(string xaml, XmlParserContext ctx)
+        {
+            const string presentationNs = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
+            const string xamlNs = "http://schemas.microsoft.com/winfx/2006/xaml";
+            XmlTextReader check = new XmlTextReader(xaml, XmlNodeType.Element, ctx);
+            check.DtdProcessing = DtdProcessing.Prohibit;
+            while (check.Read())
+            {
+                if (check.NodeType != XmlNodeType.Element)
+                    continue;
+                if (check.NamespaceURI != presentationNs)
+                    return false;
+                string typeName = check.LocalName.Split('.')[0];
+                if (!new[] { "", ".Imaging", ".Effects", ".Media3D" }.Any(ns => typeof(Drawing).Assembly.GetType("System.Windows.Media" + ns + "." + typeName) != null) &&
+                    typeof(Point).Assembly.GetType("System.Windows." + typeName) == null)
+                    return false;
+                while (check.MoveToNextAttribute())
+                {
+                    if (check.Prefix == "xmlns" || check.Name == "xmlns")
+                        continue;
+                    if (check.NamespaceURI.Length != 0 && check.Prefix != "xml" &&
+                        !(check.NamespaceURI == xamlNs && (check.LocalName == "Key" || check.LocalName == "Name" || check.LocalName == "Uid")))
+                        return false;
+                    string value = check.Value.Trim();
+                    if (value.StartsWith("{") && !value.StartsWith("{}") && !(value == "{x:Null}" && check.LookupNamespace("x") == xamlNs))
+                        return false;
+                }
+                check.MoveToElement();
+            }
+            return true;
         }
     }
 
