@@ -483,7 +483,7 @@ namespace GarreLix.Documents.Settings
         }
 
         /// <summary>
-        /// Values equal to the figure defaults (PageLeft, PageTop, 0, false, None, default length)
+        /// Values equal to the figure defaults (ColumnRight, ParagraphTop, 0, true, Both, default length)
         /// are stored as null, so only non-default settings get written out later. An explicitly
         /// set default cannot be told apart from an unset one.
         /// </summary>
@@ -493,11 +493,11 @@ namespace GarreLix.Documents.Settings
             if (obj is Figure)
             {
                 Figure fig = obj as Figure;
-                if (fig.HorizontalAnchor != FigureHorizontalAnchor.PageLeft)
+                if (fig.HorizontalAnchor != FigureHorizontalAnchor.ColumnRight)
                     p_horizontalAnchor = fig.HorizontalAnchor;
                 else
                     p_horizontalAnchor = null;
-                if (fig.VerticalAnchor != FigureVerticalAnchor.PageTop)
+                if (fig.VerticalAnchor != FigureVerticalAnchor.ParagraphTop)
                     p_verticalAnchor = fig.VerticalAnchor;
                 else
                     p_verticalAnchor = null;
@@ -509,12 +509,12 @@ namespace GarreLix.Documents.Settings
                     p_verticalOffset = fig.VerticalOffset;
                 else
                     p_verticalOffset = null;
-                // Only true is kept, so a figure with CanDelayPlacement false reads back as unset.
-                if (fig.CanDelayPlacement)
+                // Only false is kept, so a figure with CanDelayPlacement true reads back as unset.
+                if (!fig.CanDelayPlacement)
                     p_canDelayPlacement = fig.CanDelayPlacement;
                 else
                     p_canDelayPlacement = null;
-                if (fig.WrapDirection != System.Windows.WrapDirection.None)
+                if (fig.WrapDirection != System.Windows.WrapDirection.Both)
                     p_wrapDirection = fig.WrapDirection;
                 else
                     p_wrapDirection = null;
