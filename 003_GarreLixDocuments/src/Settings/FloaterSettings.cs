@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using System.Windows.Documents;
 using GarreLix.UIControls;
@@ -123,9 +124,9 @@ namespace GarreLix.Documents.Settings
 					attributesDone["HorizontalAlignment"] = false;
 			if (Width != null && (!attributesDone.ContainsKey("Width") || !attributesDone["Width"]))
 			{
-				// The double is written with the current culture, so a culture with a comma
-				// decimal writes 12,5 rather than 12.5.
-				writer.Write("Width=\"" + _width.Value.ToString() + "\" ");
+				// The double is written with the invariant culture, so the decimal separator
+				// is always a period.
+				writer.Write("Width=\"" + _width.Value.ToString(CultureInfo.InvariantCulture) + "\" ");
 				attributesDone["Width"] = true;
 			}
 			else
@@ -150,7 +151,8 @@ namespace GarreLix.Documents.Settings
 			{
 				try
 				{
-					_width = double.Parse(node.Attributes["Width"].Value);
+					double parsedWidth;
+					_width = double.TryParse(node.Attributes["Width"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedWidth) ? parsedWidth : double.Parse(node.Attributes["Width"].Value);
 				}
 				catch
 				{
@@ -205,8 +207,8 @@ namespace GarreLix.Documents.Settings
 		#region Loading
 
 		/// <summary>
-		/// Left and a width of 0 are read back as null, so a Floater with explicit Left or width 0
-		/// reloads as not set; an automatic NaN width is not 0 and is kept as a value.
+		/// Stretch, a width of 0 and an automatic NaN width are read back as null, so a Floater
+		/// with explicit Stretch or width 0 reloads as not set.
 		/// </summary>
 		public override void LoadFrom(TextElement element)
 		{
@@ -216,11 +218,11 @@ namespace GarreLix.Documents.Settings
 			{
 				Floater floater = element as Floater;
 
-				if (floater.HorizontalAlignment != System.Windows.HorizontalAlignment.Left)
+				if (floater.HorizontalAlignment != System.Windows.HorizontalAlignment.Stretch)
 					_horizontalAlignment = floater.HorizontalAlignment;
 				else
 					_horizontalAlignment = null;
-				if (floater.Width != 0)
+				if (!double.IsNaN(floater.Width) && floater.Width != 0)
 					_width = floater.Width;
 				else
 					_width = null;
