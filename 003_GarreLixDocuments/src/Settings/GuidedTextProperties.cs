@@ -129,6 +129,8 @@ namespace GarreLix.Documents.Settings
                     }
                 }
             }
+            if (flattened.IsClosed)
+                length += (flattened.StartPoint - previous).Length;
             return length;
         }
 
@@ -311,6 +313,7 @@ namespace GarreLix.Documents.Settings
                 return base.GetGeometry(text, origin, normalOffset, alignment, fontSize);
             GeometryGroup group = new GeometryGroup();
             PathGeometry path = GuidePath;
+            PathGeometry guideShape = path;
             if (path.Figures == null || path.Figures.Count == 0 || path.Figures[0].Segments.Count == 0)
                 return base.GetGeometry(text, origin, normalOffset, alignment, fontSize);
             double textWidth;
@@ -329,9 +332,10 @@ namespace GarreLix.Documents.Settings
                 var guidePen = PathPen.Create();
                 // The guide is offset by origin only when a pen is set. Without one it is returned
                 // in its own coordinates.
-                path.Transform = new TranslateTransform(origin.X, origin.Y);
+                guideShape = path.Clone();
+                guideShape.Transform = new TranslateTransform(origin.X, origin.Y);
             }
-            group.Children.Add(path);
+            group.Children.Add(guideShape);
 
             PathFigure figure = path.Figures[0];
             double pathLength = MeasureFigureLength(ref figure);
