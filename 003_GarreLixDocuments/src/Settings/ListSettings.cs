@@ -371,9 +371,8 @@ namespace GarreLix.Documents.Settings {
 			if (element is List) {
 				List list = element as List;
 				
-				// TextMarkerStyle.None is treated as unset and cannot be kept as an explicit
-				// choice.
-				if (list.MarkerStyle != TextMarkerStyle.None) {
+				// TextMarkerStyle.Disc, the WPF default, is treated as unset.
+				if (list.MarkerStyle != TextMarkerStyle.Disc) {
 					markerStyle = list.MarkerStyle;
 				}
 				else {
