@@ -147,21 +147,34 @@ namespace GarreLix.Documents.Settings
       // Each nullable pair counts as equal when both are null or both hold the same value, so null
       // and zero never compare equal.
       bool flag = (!this.textIndent.HasValue && !settings.TextIndent.HasValue || this.textIndent.HasValue && settings.TextIndent.HasValue && this.textIndent.Value == settings.TextIndent.Value) && (!this.minOrphanLines.HasValue && !settings.MinOrphanLines.HasValue || this.minOrphanLines.HasValue && settings.MinOrphanLines.HasValue && this.minOrphanLines.Value == settings.MinOrphanLines.Value) && ((!this.minWidowLines.HasValue && !settings.MinWidowLines.HasValue || this.minWidowLines.HasValue && settings.MinWidowLines.HasValue && this.minWidowLines.Value == settings.MinWidowLines.Value) && ((!this.keepWithNext.HasValue && !settings.KeepWithNext.HasValue || this.keepWithNext.HasValue && settings.KeepWithNext.HasValue && this.keepWithNext.Value == settings.KeepWithNext.Value) && (!this.keepTogether.HasValue && !settings.KeepTogether.HasValue || this.keepTogether.HasValue && settings.KeepTogether.HasValue && this.keepTogether.Value == settings.KeepTogether.Value)));
-      // VisualTextDecorations takes no part in equality, and TextDecorations is compared only when
-      // the other side's backing field was created too; an empty list and a never-created one
-      // count as different.
-      if (!flag || this.textDecorations != null != (settings.textDecorations != null))
+      // VisualTextDecorations are compared in order, a missing list counting as empty, and
+      // TextDecorations is compared only when the other side's backing field was created too; an
+      // empty list and a never-created one count as different.
+      if (!flag || !ParagraphSettings.SameVisualDecorations(this.visualTextDecorations, settings.visualTextDecorations) || this.textDecorations != null != (settings.textDecorations != null))
         return false;
       if (this.textDecorations == null)
         return true;
       if (this.textDecorations.Count != settings.textDecorations.Count)
         return false;
-      // This is a membership check, not a sequence check. Order is ignored and duplicates are not
-      // counted, so ["Underline","Underline"] matches ["Underline","Baseline"].
+      // This is a multiset check, not a sequence check. Order is ignored but duplicates are
+      // counted, so ["Underline","Underline"] does not match ["Underline","Baseline"].
       for (int index = 0; index < this.textDecorations.Count; ++index)
       {
         string item = this.textDecorations[index].Value;
-        if (settings.textDecorations.Where<DecorationItem<string>>(x => x.Value == item).Count<DecorationItem<string>>() == 0)
+        if (settings.textDecorations.Where<DecorationItem<string>>(x => x.Value == item).Count<DecorationItem<string>>() != this.textDecorations.Where<DecorationItem<string>>(x => x.Value == item).Count<DecorationItem<string>>())
+          return false;
+      }
+      return true;
+    }
+
+    private static bool SameVisualDecorations(DecorationList<DecorationItem<TextDecorationProperties>> a, DecorationList<DecorationItem<TextDecorationProperties>> b)
+    {
+      int count = a == null ? 0 : a.Count;
+      if (count != (b == null ? 0 : b.Count))
+        return false;
+      for (int index = 0; index < count; ++index)
+      {
+        if (!object.Equals(a[index].Value, b[index].Value))
           return false;
       }
       return true;
@@ -180,10 +193,18 @@ namespace GarreLix.Documents.Settings
       if (!(source is ParagraphSettings))
         return;
       ParagraphSettings settings = source as ParagraphSettings;
-      // This copies the list reference, so the clone and the source share one TextDecorations list
-      // and edits to either show in both. Reading the property here also creates an empty list on
-      // the source. VisualTextDecorations is not copied.
-      this.textDecorations = settings.TextDecorations;
+      // The decoration lists are copied, so edits to the clone's lists do not show in the source.
+      // Reading the property here also creates an empty list on the source.
+      this.textDecorations = new DecorationList<DecorationItem<string>>();
+      foreach (DecorationItem<string> item in settings.TextDecorations)
+        this.textDecorations.Add(item.Duplicate());
+      this.visualTextDecorations = null;
+      if (settings.visualTextDecorations != null)
+      {
+        this.visualTextDecorations = new DecorationList<DecorationItem<TextDecorationProperties>>();
+        foreach (DecorationItem<TextDecorationProperties> item in settings.visualTextDecorations)
+          this.visualTextDecorations.Add(item.Duplicate());
+      }
       this.TextIndent = settings.TextIndent;
       this.MinOrphanLines = settings.MinOrphanLines;
       this.MinWidowLines = settings.MinWidowLines;
