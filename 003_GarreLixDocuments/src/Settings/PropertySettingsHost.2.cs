@@ -137,6 +137,9 @@ namespace GarreLix.Documents.Settings
 		public override PropertyContainer Clone()
 		{
 			var copy = new PropertySettingsHost();
+			copy.ExportKind = this.ExportKind;
+			copy.SchemaExportName = this.SchemaExportName;
+			copy.Model = this.Model;
 			copy.DataStorageName = this.DataStorageName;
 			copy.TextStorageName = this.TextStorageName;
 			copy.BinaryStorageName = this.BinaryStorageName;
