@@ -148,6 +148,9 @@ namespace GarreLix.Documents.Settings
 			data.TextStorageName = this.TextStorageName;
 			data.BinaryStorageName = this.BinaryStorageName;
 			data.StyleId = this.StyleId;
+			data.ExportKind = this.ExportKind;
+			data.SchemaExportName = this.SchemaExportName;
+			data.Model = this.Model;
 			// When Properties is null, the copy's Properties is not assigned.
 			if (Properties != null)
 				data.Properties = Properties.Clone();
