@@ -88,10 +88,9 @@ namespace GarreLix.Documents.Settings
 				Title.Clone(section.Title);
 				if (section.Body != null)
 				{
-					// The body is rebuilt as a new ContentPartSettings filled from the source
+					// The body is rebuilt as a copy of the same type as the source
 					// body, rather than sharing the source's object.
-					body = new ContentPartSettings();
-					body.Clone(section.Body);
+					body = (ContentPartSettings)section.Body.CreateCopy();
 				}
 
 				// The field, not the property, is checked so that copying does not create an empty
