@@ -526,7 +526,7 @@ namespace GarreLix.Documents.Settings
                 {
                     this.borderBrush = default(global::System.Drawing.Color);
                 }
-                // Left, LeftToRight and BlockLineHeight are the defaults treated as unset here and
+                // Left, LeftToRight and MaxHeight are the defaults treated as unset here and
                 // in the two checks that follow.
                 if (tableCell.TextAlignment != global::System.Windows.TextAlignment.Left)
                 {
@@ -554,7 +554,7 @@ namespace GarreLix.Documents.Settings
                 {
                     this.lineHeight = null;
                 }
-                if (tableCell.LineStackingStrategy != global::System.Windows.LineStackingStrategy.BlockLineHeight)
+                if (tableCell.LineStackingStrategy != global::System.Windows.LineStackingStrategy.MaxHeight)
                 {
                     this.lineStackingStrategy = new global::System.Windows.LineStackingStrategy?(tableCell.LineStackingStrategy);
                     return;
