@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using GarreLix.UIControls;
 
 namespace GarreLix.Documents.Settings
@@ -142,9 +143,9 @@ namespace GarreLix.Documents.Settings
 
             if (CellSpacing != null && (!written.ContainsKey("CellSpacing") || !written["CellSpacing"]))
             {
-                // Formatted with the current culture, so the decimal separator may be a comma, and
-                // ReadAttributes parses with the current culture too.
-                writer.Write("CellSpacing=\"" + cellSpacing + "\" ");
+                // Formatted with the invariant culture; ReadAttributes also accepts values written
+                // with the current culture.
+                writer.Write("CellSpacing=\"" + cellSpacing.Value.ToString(CultureInfo.InvariantCulture) + "\" ");
                 written["CellSpacing"] = true;
             } 
             else if (!written.ContainsKey("CellSpacing"))
@@ -161,7 +162,11 @@ namespace GarreLix.Documents.Settings
             if (node.Attributes["CellSpacing"] != null)
                 try
                 {
-                    cellSpacing = double.Parse(node.Attributes["CellSpacing"].Value);
+                    double parsed;
+                    if (double.TryParse(node.Attributes["CellSpacing"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed))
+                        cellSpacing = parsed;
+                    else
+                        cellSpacing = double.Parse(node.Attributes["CellSpacing"].Value);
                 }
                 catch
                 {
