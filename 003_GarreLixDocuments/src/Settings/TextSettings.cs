@@ -218,7 +218,7 @@ namespace GarreLix.Documents.Settings
         
 
         /// <summary>
-        /// This compares this object's backing fields with Template's properties. The Template
+        /// This compares this object's properties with Template's properties. The
         /// getters may parse their stored strings first. A null Template always gives false.
         /// </summary>
         public virtual bool IsSameAs(TextSettings Template)
@@ -226,11 +226,11 @@ namespace GarreLix.Documents.Settings
             if (Template != null)
             {
                 TextSettings Item = Template as TextSettings;
-                // The family is compared with ==, not by Source.
-                return (_FontFamily == Item.FontFamily &&
-                    ((!_FontStyle.HasValue && !Item.FontStyle.HasValue) || _FontStyle.HasValue && Item.FontStyle.HasValue && _FontStyle.Value == Item.FontStyle.Value) &&
-                    ((!_FontWeight.HasValue && !Item.FontWeight.HasValue) || _FontWeight.HasValue && Item.FontWeight.HasValue && _FontWeight.Value == Item.FontWeight.Value) &&
-                    ((!_FontStretch.HasValue && !Item.FontStretch.HasValue) || _FontStretch.HasValue && Item.FontStretch.HasValue && _FontStretch.Value == Item.FontStretch.Value) &&
+                // The family is compared with Equals, not by reference.
+                return (object.Equals(FontFamily, Item.FontFamily) &&
+                    ((!FontStyle.HasValue && !Item.FontStyle.HasValue) || FontStyle.HasValue && Item.FontStyle.HasValue && FontStyle.Value == Item.FontStyle.Value) &&
+                    ((!FontWeight.HasValue && !Item.FontWeight.HasValue) || FontWeight.HasValue && Item.FontWeight.HasValue && FontWeight.Value == Item.FontWeight.Value) &&
+                    ((!FontStretch.HasValue && !Item.FontStretch.HasValue) || FontStretch.HasValue && Item.FontStretch.HasValue && FontStretch.Value == Item.FontStretch.Value) &&
                     ((!FontSize.HasValue && !Item.FontSize.HasValue) || FontSize.HasValue && Item.FontSize.HasValue && FontSize.Value == Item.FontSize.Value) &&
                     Foreground == Item.Foreground &&
                     Background == Item.Background);
@@ -348,30 +348,30 @@ namespace GarreLix.Documents.Settings
 
         /// <summary>
         /// Only attributes that are present are applied; missing ones leave the current values
-        /// alone. Values go straight into the backing fields, so FontFamilyName and the *Str
-        /// strings are not changed here. A malformed value throws from the converter or from
+        /// alone. Font values go through the property setters, so FontFamilyName and the *Str
+        /// strings are kept in step. A malformed value throws from the converter or from
         /// ColorTranslator.
         /// </summary>
         public virtual void ReadAttributes(XmlNode node)
         {
             if (node.Attributes["FontFamily"] != null)
             {
-                _FontFamily = new FontFamily(node.Attributes["FontFamily"].Value);
+                FontFamily = new FontFamily(node.Attributes["FontFamily"].Value);
             }
             if (node.Attributes["FontStyle"] != null)
             {
                 FontStyleConverter pp = new FontStyleConverter();
-                _FontStyle = (FontStyle)pp.ConvertFromString(node.Attributes["FontStyle"].Value);
+                FontStyle = (FontStyle)pp.ConvertFromString(node.Attributes["FontStyle"].Value);
             }
             if (node.Attributes["FontWeight"] != null)
             {
                 FontWeightConverter pp = new FontWeightConverter();
-                _FontWeight = (FontWeight)pp.ConvertFromString(node.Attributes["FontWeight"].Value);
+                FontWeight = (FontWeight)pp.ConvertFromString(node.Attributes["FontWeight"].Value);
             }
             if (node.Attributes["FontStretch"] != null)
             {
                 FontStretchConverter pp = new FontStretchConverter();
-                _FontStretch = (FontStretch)pp.ConvertFromString(node.Attributes["FontStretch"].Value);
+                FontStretch = (FontStretch)pp.ConvertFromString(node.Attributes["FontStretch"].Value);
             }
             if (node.Attributes["FontSize"] != null)
             {
