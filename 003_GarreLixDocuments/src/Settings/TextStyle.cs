@@ -635,7 +635,7 @@ namespace GarreLix.Documents.Settings
 			else
 			{
 				color = System.Windows.Media.Color.FromArgb(ForegroundColor.A, ForegroundColor.R, ForegroundColor.G, ForegroundColor.B);
-				if (ActiveFillBrush == null || color.ToString() != CachedForegroundColor.ToString())
+				if (!(ActiveFillBrush is SolidColorBrush) || color.ToString() != ((SolidColorBrush)ActiveFillBrush).Color.ToString())
 				{
 					CachedForegroundColor = color;
 					ActiveFillBrush = new SolidColorBrush(color);
@@ -686,7 +686,7 @@ namespace GarreLix.Documents.Settings
 				// "#FF112233" to "#FF112234". This keeps one SolidColorBrush across calls.
 				// Gradient, image and drawing brushes, by contrast, are created again on every
 				// call.
-				if (ActiveFillBrush == null || color.ToString() != CachedForegroundColor.ToString())
+				if (!(ActiveFillBrush is SolidColorBrush) || color.ToString() != ((SolidColorBrush)ActiveFillBrush).Color.ToString())
 				{
 					CachedForegroundColor = color;
 					ActiveFillBrush = new SolidColorBrush(color);
@@ -812,7 +812,7 @@ namespace GarreLix.Documents.Settings
 			else
 			{
 				color = System.Windows.Media.Color.FromArgb(ForegroundColor.A, ForegroundColor.R, ForegroundColor.G, ForegroundColor.B);
-				if (ActiveFillBrush == null || color.ToString() != CachedForegroundColor.ToString())
+				if (!(ActiveFillBrush is SolidColorBrush) || color.ToString() != ((SolidColorBrush)ActiveFillBrush).Color.ToString())
 				{
 					CachedForegroundColor = color;
 					ActiveFillBrush = new SolidColorBrush(color);
