@@ -74,7 +74,7 @@ namespace GarreLix.Documents.Settings
         /// </summary>
         public override GarreLix.UIControls.SettingsBase Clone()
         {
-            PolyLineSegmentProperties obj = new PolyLineSegmentProperties();
+            PolyLineSegmentProperties obj = new PolyLineSegmentProperties { IsSmoothJoin = IsSmoothJoin, IsStroked = IsStroked };
             if (Points != null)
             {
                 obj.Points = new PointCollection();
