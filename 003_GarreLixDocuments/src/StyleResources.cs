@@ -55,15 +55,17 @@ namespace GarreLix.Documents
 			}
 			if(this.Location != null && this.Location.IsFile)
 			{
-				var fs = new System.IO.FileStream(this.Location.LocalPath,System.IO.FileMode.Open,System.IO.FileAccess.Read);
-				s = new GarreLix.Serialization.Xml.XmlDocumentSerializer();
 				StyleResources resx;
+				using(var fs = new System.IO.FileStream(this.Location.LocalPath,System.IO.FileMode.Open,System.IO.FileAccess.Read))
+				{
+				s = new GarreLix.Serialization.Xml.XmlDocumentSerializer();
 				if(!compressed)
 					resx = ((GarreLix.Serialization.IDocumentDeserializer)s).Deserialize(fs, -1L) as StyleResources;
 				else
 				{
-					var gzip = new System.IO.Compression.GZipStream(fs,System.IO.Compression.CompressionMode.Decompress);
+					using(var gzip = new System.IO.Compression.GZipStream(fs,System.IO.Compression.CompressionMode.Decompress))
 					resx = ((GarreLix.Serialization.IDocumentDeserializer)s).Deserialize(gzip, -1L) as StyleResources;
+				}
 				}
 				 System.Diagnostics.Debug.Assert(resx.LCID == this.LCID);
 				// Only the table is taken from the loaded object; this instance keeps its own LCID
