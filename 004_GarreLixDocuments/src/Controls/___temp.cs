@@ -15,7 +15,7 @@ namespace GarreLix.Documents.Controls
             }
             set
             {
-                this.PathList.ItemsSource = value;
+                this.SetValue(NodePathList.ItemsProperty, value);
             }
         }
 
@@ -28,6 +28,6 @@ namespace GarreLix.Documents.Controls
         /// Every change to this property, including one from a binding, goes through this callback
         /// into the ListBox's ItemsSource. A null value leaves the list with no entries.
         /// </summary>
-        public static readonly DependencyProperty ItemsProperty = DependencyProperty.Register("Items", typeof(ObservableCollection<DocumentPosition>), typeof(NodePathList), new UIPropertyMetadata(null, (d, e) => (d as NodePathList).Items = e.NewValue as ObservableCollection<DocumentPosition>));
+        public static readonly DependencyProperty ItemsProperty = DependencyProperty.Register("Items", typeof(ObservableCollection<DocumentPosition>), typeof(NodePathList), new UIPropertyMetadata(null, (d, e) => (d as NodePathList).PathList.ItemsSource = e.NewValue as ObservableCollection<DocumentPosition>));
     }
 }
