@@ -62,8 +62,9 @@ using System.IO.Compression;
 					if (args.Length > 1) {
 						try {
 							if (System.IO.File.Exists (args [1])) {
-								BaseDirectory = args [1].Substring (0, args [1].LastIndexOf ('\\'));
-								applicationFileName = args [1].Substring (args [1].LastIndexOf ('\\') + 1);
+								string fullPath = System.IO.Path.GetFullPath (args [1]);
+								BaseDirectory = fullPath.Substring (0, fullPath.LastIndexOf ('\\'));
+								applicationFileName = fullPath.Substring (fullPath.LastIndexOf ('\\') + 1);
 								IsPathFromArguments = true;
 							}
 						}
@@ -243,6 +244,12 @@ using System.IO.Compression;
 		#region 文档树
 
 		public static void PopulateTree (LocaleContext context, DocumentModel model, DocumentNode2 root) {
+			if (linkResult != null) {
+				linkResult.AsyncWaitHandle.WaitOne ();
+				linkResult = null;
+				linkToken = null;
+			}
+			IsLoadCompleted = false;
 			Reset ();
 
 			root.Children.Clear ();
@@ -309,8 +316,12 @@ using System.IO.Compression;
 			// for IsLoadCompleted before relying on the links.
 			TreeNodeHandler link = new TreeNodeHandler (LinkChildren);
 			AsyncCallback completed = new AsyncCallback (OnLinkCompleted);
-			link.BeginInvoke (root, completed, null);
+			linkToken = new object ();
+			linkResult = link.BeginInvoke (root, completed, linkToken);
 		}
+
+		private static object linkToken = null;
+		private static IAsyncResult linkResult = null;
 
 		/// <summary>
 		/// Keys are counted across all children before any child sorts its property cache.
@@ -336,7 +347,8 @@ using System.IO.Compression;
 		}
 
 		private static void OnLinkCompleted (IAsyncResult result) {
-			IsLoadCompleted = true;
+			if (result.AsyncState == linkToken)
+				IsLoadCompleted = true;
 		}
 
 		#endregion
@@ -362,6 +374,7 @@ using System.IO.Compression;
 
 			IsCompressed = filePath.EndsWith (".udsz");
 			System.IO.FileStream stream = new System.IO.FileStream (filePath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+			try {
 			var reader = new DocumentReader ();
 			// The header is read from the raw file stream before any GZip wrapping, so only the
 			// body after the header is compressed.
@@ -389,8 +402,7 @@ using System.IO.Compression;
 				model = ((ISerializer)Serializer).Deserialize (stream, -1L) as DocumentModel;
 			}
 			else {
-				GZipStream zipped;
-				zipped = new GZipStream (stream, CompressionMode.Decompress, false);
+				using (GZipStream zipped = new GZipStream (stream, CompressionMode.Decompress, false))
 				model = ((ISerializer)Serializer).Deserialize (zipped, -1L) as DocumentModel;
 			}
 
@@ -403,6 +415,10 @@ using System.IO.Compression;
 			Serializer = null;
 
 			return model;
+			}
+			finally {
+				stream.Dispose ();
+			}
 		}
 
 		private static void LoadStyles (DocumentModel model, string path, string cultureName) {
