@@ -364,6 +364,7 @@ namespace GarreLix.Documents
       // Node collection runs on a thread-pool thread through the delegate's BeginInvoke. This
       // method returns before NodesByKey is filled. Callers wait for BuildCompleted before reading
       // it.
+      BuildCompleted = false;
       var d = new TreeBuildCallback(ResolveChildren);
       var dg = new AsyncCallback(_GetFormulaIDCompleted);
       d.BeginInvoke(component, dg, null);
@@ -436,6 +437,8 @@ namespace GarreLix.Documents
 
       //Load document into the a package File
       var stream = new FileStream(path, FileMode.Open, FileAccess.Read);
+      try
+      {
 
       // The header is read from the start of the same stream. The body is then deserialized from
       // where the header stops, so this order matters.
@@ -483,6 +486,11 @@ namespace GarreLix.Documents
 
       Serializer = null;
       return doc;
+      }
+      finally
+      {
+        stream.Dispose();
+      }
     }
 
     /// <summary>
