@@ -46,6 +46,7 @@ namespace GarreLix.Documents
             X = position.X;
             Y = position.Y;
             isDragging = true;
+            (sender as IInputElement)?.CaptureMouse();
         }
         /// <summary>
         /// The start point is never updated, because moving the window shifts the pointer's
@@ -68,6 +69,7 @@ namespace GarreLix.Documents
         private void On_MouseUp(object sender, MouseButtonEventArgs e)
         {
             isDragging = false;
+            Mouse.Capture(null);
         }
         private void Button_Click(object sender, RoutedEventArgs e)
         {
