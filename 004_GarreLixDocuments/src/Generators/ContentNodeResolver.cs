@@ -113,7 +113,7 @@ namespace GarreLix.Documents.Generators
             }
             current = current.Parent;
             DocumentNode[] columns = current.Children.Where(child => child.NodeType.Kind == NodeKind2.COLUMNS).ToArray();
-            if (columns != null && columns.Length > index)
+            if (columns != null && index >= 0 && columns.Length > index)
             {
                 if (columns[index].Definition.Properties != null && (columns[index].Definition.Properties as ListItemSettings).BlockStyle != null) result.Add((columns[index].Definition.Properties as ListItemSettings).BlockStyle);
             }
