@@ -517,7 +517,7 @@ namespace GarreLix.Documents.Generators
 	                            HandleProperty(_Serializer, sexx.Key, _attr, rowprops);
 
 	                        if ((sexx.Value != null) && (CurrentRowCount % 2 != 0))
-	                            HandleProperty(_Serializer, sexx.Key, _attr, rowprops);
+	                            HandleProperty(_Serializer, sexx.Value, _attr, rowprops);
 	                    }
 
 	                    if (count > 0)
@@ -724,7 +724,7 @@ namespace GarreLix.Documents.Generators
 	                                    break;
 
 	                                case NodeKind2.Chapter:
-	                                    CurrentNode.AddFieldValue(CurrentNode.NodeType.Kind.ToString(), DocumentStore.BuildNodeNumber(CurrentNode));
+	                                    CurrentNode.AddFieldValue(output.NodeType.Kind.ToString(), DocumentStore.BuildNodeNumber(output));
 	                                    break;
 	                            }
 	                        }
@@ -903,12 +903,15 @@ namespace GarreLix.Documents.Generators
 	                if (_web_download_mediaD.Contains('\''))
 	                    _web_download_mediaD = _web_download_mediaD.Replace("'", "_squote_");
 
+	                if (_xmlns_conv != null && _xmlns_media != null)
 	                _Serializer.Write(CurrentIndent + "        <DockPanel>\r\n" +
 	                    CurrentIndent + "            <DockPanel.Resources>\r\n" +
 	                    CurrentIndent + "                <" + _xmlns_conv.Prefix + ":DomainLinkMediaConverter x:Key=\"MediaReferenceConverter\" />\r\n" +
 	                    CurrentIndent + "            </DockPanel.Resources>\r\n" +
 	                    CurrentIndent + "            <" + _xmlns_media.Prefix + ":" + (string.IsNullOrEmpty(_xmlns_media.TypeName) ? "MediaSource" : _xmlns_media.TypeName) + " SourceLink=\"{Binding AudioMediaHostDomain, Converter={StaticResource MediaReferenceConverter}, ConverterParameter=" + _web_download_mediaD + "}\" />\r\n" +
 	                    CurrentIndent + "        </DockPanel>\r\n");
+	                else
+	                    MessageBox.Show(Properties.Resources._Already_Load__Linked_Control_Undefined);
 	            }
 	            else if (Content.Data.MimeType.StartsWith("video/"))
 	            {
@@ -919,12 +922,15 @@ namespace GarreLix.Documents.Generators
 	                if (_web_download_mediaD.Contains('\''))
 	                    _web_download_mediaD = _web_download_mediaD.Replace("'", "_squote_");
 
+	                if (_xmlns_conv != null && _xmlns_media != null)
 	                _Serializer.Write(CurrentIndent + "        <DockPanel>\r\n" +
 	                    CurrentIndent + "            <DockPanel.Resources>\r\n" +
 	                    CurrentIndent + "                <" + _xmlns_conv.Prefix + ":DomainLinkMediaConverter x:Key=\"MediaReferenceConverter\" />\r\n" +
 	                    CurrentIndent + "            </DockPanel.Resources>\r\n" +
 	                    CurrentIndent + "            <" + _xmlns_media.Prefix + ":" + (string.IsNullOrEmpty(_xmlns_media.TypeName) ? "MediaSource" : _xmlns_media.TypeName) + " SourceLink=\"{Binding VideoMediaHostDomain, Converter={StaticResource MediaReferenceConverter}, ConverterParameter=" + _web_download_mediaD + "}\" />\r\n" +
 	                    CurrentIndent + "        </DockPanel>\r\n");
+	                else
+	                    MessageBox.Show(Properties.Resources._Already_Load__Linked_Control_Undefined);
 	            }
 	        }
 	    }
@@ -1250,10 +1256,9 @@ namespace GarreLix.Documents.Generators
 	            StringBuilder sb = new StringBuilder();
 	            StringWriter _writer = new StringWriter(sb);
 	            _prop.WriteAttributes(_writer, _BackupBindingProperties);
-	            if (!IsMatch)
 	            {
 	                if (sb.Length > 0)
-	                    _Serializer.Write(" " + sb.ToString().TrimEnd());
+	                    _Serializer.Write((IsMatch ? "" : " ") + sb.ToString().TrimEnd());
 	            }
 	        }
 	    }
