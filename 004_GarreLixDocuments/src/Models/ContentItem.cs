@@ -107,6 +107,8 @@ namespace GarreLix.Documents.Models
                 return (bool)GetValue (IsExpandedProperty);
             }
             set {
+                SetValue (IsExpandedProperty, value);
+
                 // An element with data is populated on its first expand. One without data is only
                 // marked populated, so later calls skip both branches.
                 if (!Element.IsPopulated && Element.HasData) {
@@ -116,7 +118,7 @@ namespace GarreLix.Documents.Models
                     Element.SetValue (DocumentImage.IsPopulatedProperty, true);
                 }
 
-                var s = Parent.Element.DisplayName;
+                var s = Parent?.Element.DisplayName;
             }
         }
 
