@@ -294,10 +294,9 @@ namespace GarreLix.Documents.Models
         if (value != Content.ID)
         {
           bool flag = HasId;
-          Content.ID = value;
-          // This reads Content.ID after it has been reassigned, so OldId already equals the new
-          // value.
+          // This reads Content.ID before it is reassigned, so OldId keeps the previous value.
           string OldId = Content.ID;
+          Content.ID = value;
           HasId = !string.IsNullOrEmpty(value);
           if (!string.IsNullOrEmpty(OldId) && string.IsNullOrEmpty(value))
             Content.IdRemoved = true;
@@ -306,10 +305,10 @@ namespace GarreLix.Documents.Models
           if (flag && !HasId)
           {
             List<ContentNode> Localizations;
-            if (DocumentStore.SourcesByKey.TryGetValue(Content.ID, out Localizations))
+            if (DocumentStore.SourcesByKey.TryGetValue(OldId, out Localizations))
             {
               Localizations.Remove(this);
-              string key = DocumentStore.ComposePageKey(Content.ID, EffectiveSettings.PageKey);
+              string key = DocumentStore.ComposePageKey(OldId, EffectiveSettings.PageKey);
               if (Localizations.Count == 0 && !DocumentStore.LoadedPaths.Contains(key))
                 DocumentStore.LoadedPaths.Add(key);
             }
@@ -360,6 +359,7 @@ namespace GarreLix.Documents.Models
                   SetTextAndBuffer(value1, null);
     
                 ((TextHolder)(this.Content as TextContent)).Text = value1;
+                SetValue(TextProperty, value1);
                 SetValue(NeedsSaveProperty, true);
                 SetValue(ModifiedProperty, DateTime.Now);
               }
@@ -432,6 +432,7 @@ namespace GarreLix.Documents.Models
                 SetTextAndBuffer(null, value1);
     
               ((DataHolder)Content).Data = value1;
+              SetValue(DataProperty, value1);
               SetValue(NeedsSaveProperty, true);
               SetValue(ModifiedProperty, DateTime.Now);
             }
@@ -552,22 +553,22 @@ namespace GarreLix.Documents.Models
     {
       get
       {
-        return (string)GetValue(TitleProperty);
+        return ReadOnUi(() => (string)GetValue(TitleProperty));
       }
       set
       {
-        SetValue(TitleProperty, value);
+        WriteOnUi(() => SetValue(TitleProperty, value));
       }
     }
     public MediaKind MediaType
     {
       get
       {
-        return (MediaKind)GetValue(MediaTypeProperty);
+        return ReadOnUi(() => (MediaKind)GetValue(MediaTypeProperty));
       }
       set
       {
-        SetValue(MediaTypeProperty, value);
+        WriteOnUi(() => SetValue(MediaTypeProperty, value));
       }
     }
     public ObservableCollection<NodeLink> Notes
@@ -657,9 +658,9 @@ namespace GarreLix.Documents.Models
     {
       get
       {
-        return (DateTime)GetValue(CreatedProperty);
+        return ReadOnUi(() => (DateTime)GetValue(CreatedProperty));
       }
-      set { SetValue(CreatedProperty, value); }
+      set { WriteOnUi(() => SetValue(CreatedProperty, value)); }
     }
     public bool IsDecoded
     {
@@ -734,6 +735,8 @@ namespace GarreLix.Documents.Models
     {
       get
       {
+        if (!this.Dispatcher.CheckAccess())
+          return ReadOnUi(() => DataText);
         // Decodes Data as UTF-8 on first read and caches the result. IsUpdating stops that cached
         // write from encoding the text back into Data.
         if (GetValue(DataTextProperty) == null && Data != null)
@@ -746,6 +749,11 @@ namespace GarreLix.Documents.Models
       }
       set
       {
+        if (!this.Dispatcher.CheckAccess())
+        {
+          WriteOnUi(() => DataText = value);
+          return;
+        }
         if (IsUpdating)
           return;
         // Both null and "" clear Data. Any other string is stored as its UTF-8 bytes, for example
@@ -763,9 +771,9 @@ namespace GarreLix.Documents.Models
     {
       get
       {
-        return (DateTime)GetValue(ModifiedProperty);
+        return ReadOnUi(() => (DateTime)GetValue(ModifiedProperty));
       }
-      set { SetValue(ModifiedProperty, value); }
+      set { WriteOnUi(() => SetValue(ModifiedProperty, value)); }
     }
     public DateTime Timestamp
     {
@@ -816,7 +824,7 @@ namespace GarreLix.Documents.Models
     }
     /// <summary>
     /// An explicit ResourceId on the node takes priority. An empty TextSource or DataSource falls
-    /// back to the cached page key, with ".data" appended for the data page. With no ResourceId,
+    /// back to the cached page key (or ResourceId when nothing is cached yet), with ".data" appended for the data page. With no ResourceId,
     /// the settings are copied from the container.
     /// </summary>
     public PageDescriptor EffectiveSettings
@@ -833,9 +841,9 @@ namespace GarreLix.Documents.Models
           {
             resourceId = NodeSettings.ResourceId;
             textPage = string.IsNullOrEmpty(NodeSettings.TextSource) ?
-              EffectiveSettingsCache.PageKey : NodeSettings.TextSource;
+              (EffectiveSettingsCache == null ? resourceId : EffectiveSettingsCache.PageKey) : NodeSettings.TextSource;
             dataPage = string.IsNullOrEmpty(NodeSettings.DataSource) ?
-              EffectiveSettingsCache.PageKey + ".data" : NodeSettings.DataSource;
+              (EffectiveSettingsCache == null ? resourceId : EffectiveSettingsCache.PageKey) + ".data" : NodeSettings.DataSource;
           }
         }
         else
@@ -844,9 +852,9 @@ namespace GarreLix.Documents.Models
           {
             resourceId = NodeSettings.ResourceId;
             textPage = string.IsNullOrEmpty(NodeSettings.TextSource) ?
-              EffectiveSettingsCache.PageKey : NodeSettings.TextSource;
+              (EffectiveSettingsCache == null ? resourceId : EffectiveSettingsCache.PageKey) : NodeSettings.TextSource;
             dataPage = string.IsNullOrEmpty(NodeSettings.DataSource) ?
-              EffectiveSettingsCache.PageKey + ".data" : NodeSettings.DataSource;
+              (EffectiveSettingsCache == null ? resourceId : EffectiveSettingsCache.PageKey) + ".data" : NodeSettings.DataSource;
           }
         }
 
@@ -997,6 +1005,21 @@ namespace GarreLix.Documents.Models
     {
     }
 
+    private T ReadOnUi<T>(Func<T> getter)
+    {
+      if (this.Dispatcher.CheckAccess())
+        return getter();
+      return (T)this.Dispatcher.Invoke(getter);
+    }
+
+    private void WriteOnUi(Action setter)
+    {
+      if (this.Dispatcher.CheckAccess())
+        setter();
+      else
+        this.Dispatcher.Invoke(setter);
+    }
+
     /// <summary>
     /// Get properties for this node
     /// </summary>
@@ -1134,9 +1157,11 @@ namespace GarreLix.Documents.Models
         }
         else // Do not separate linked nodes, simply change their values
         {
+          propagationDecided = true;
           foreach (ContentNode ChildItem in LinkedNodes)
           {
             ContentNode ChildItem1 = ChildItem;
+            ChildItem1.propagationDecided = true;
 
             if (NodeType == NodeKind.TextNode)
               ChildItem1.SetValue(TextProperty, text);
