@@ -494,7 +494,7 @@ namespace GarreLix.Documents.Models
 								{
 									break;
 								}
-								else if (root.Parent.Children[i].NodeType.Kind == NodeType.Kind)
+								else if (root.Parent.Children[i].NodeType.Kind == root.NodeType.Kind)
 									p++;
 							}
 						}
@@ -740,12 +740,12 @@ namespace GarreLix.Documents.Models
 								if (cN.Count == maxSize)
 									continue;
 								DocumentNode l1 = new DocumentNode();
-								l1.Item = new NodeContainer();
-								l1.Item = n.Item;
 								// The first collection in ChildListeners is the one added by Load
 								// for the non-reference node, so only the copy made for it owns
 								// the container and every other copy is a reference.
 								l1.IsReference = i > 0;
+								l1.Item = new NodeContainer();
+								l1.Item = n.Item;
 								if (idx == cN.Count)
 									cN.Add(l1);
 								else
