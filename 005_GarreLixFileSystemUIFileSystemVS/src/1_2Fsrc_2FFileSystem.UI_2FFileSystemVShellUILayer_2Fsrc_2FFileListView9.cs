@@ -233,10 +233,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					item = CreateItem(entry);
 				else
 				{
-					// An unknown non-added record stops the whole batch, so earlier records in it
-					// are not pushed to views either.
+					// An unknown non-added record is skipped; the rest of the batch is still pushed
+					// to views.
 					if(!queryCache.TryGetValue(((IFileEntry)entry).Caption.ToString(), out item))
-						return;
+						continue;
 				}
 				item.HasChanges = true;
 				FileItemView.suppressNotifications = true;
@@ -261,12 +261,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value != null)
 				{
 					Reload(PendingFilter);
-					ClearUnselectedItems();
 				}
 				else
 				{
 					Reload((FilterExpression)null);
-					ClearUnselectedItems();
 					Title = "";
 				}
 			}
