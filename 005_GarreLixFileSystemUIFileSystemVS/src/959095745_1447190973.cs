@@ -344,9 +344,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public override AppendResult Clone()
 		{
-			// The copy is built with the parameterless constructor, so IsFileAttribute, IsSet,
-			// IsRequired and IsNegated are not carried over.
-			return new EmptyColumnOptions<ItemType>();
+			// The copy carries over IsFileAttribute, IsSet, IsRequired and IsNegated.
+			return new EmptyColumnOptions<ItemType>(IsFileAttribute, IsSet, IsRequired, IsNegated);
 		}
 
 		public override string Name { get { return "FileID"; } }
