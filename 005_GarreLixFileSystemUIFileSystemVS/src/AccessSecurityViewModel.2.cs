@@ -100,13 +100,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             get { return currentSelection; }
             set
             {
-                // The field is set before RefreshPages, which reads the source filter; ClearPages
-                // after it also clears the empty page RefreshPages may have added.
+                // The field is set before RefreshPages, which reads the source filter; with no
+                // filter, ClearPages after it also clears the empty page RefreshPages may have added.
                 currentSelection = value;
                 if (value != null)
                 {
                     RefreshPages(currentSelection);
-                    ClearPages();
                 }
                 else
                 {
@@ -389,8 +388,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     pageWindow.Add(groups[index]);
                 }
 
-                // Remove the same number of items from the beginning of the current window
-                while (pageWindow.Count > count)
+                // Remove items from the beginning so the current window stays within windowCapacity
+                while (pageWindow.Count > windowCapacity)
                 {
                     pageWindow.RemoveAt(0);
                 }
@@ -512,7 +511,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 pageWindow.Add(groups[index]);
             }
-            // Like ShiftWindow: the window keeps only the pages just added.
+            // The window keeps only the pages just added.
             while (pageWindow.Count > count)
             {
                 pageWindow.RemoveAt(0);
