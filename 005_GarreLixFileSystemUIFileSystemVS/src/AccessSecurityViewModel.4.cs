@@ -159,6 +159,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filterKey == null)
                 {
+                    if (CompiledCache != null)
+                        CompiledCache.Clear();
                     SharedFilter = null;
                     SharedFilterDelegate = null;
                     // With no shared filter, an empty string is returned as the path.
@@ -297,7 +299,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (FileSystemSyncView.IsInitialized)
                         {
                             Data.FileSystemVShellDB.FolderItem2 item;
-                            if (Data.FileSystemVShellDB.FileSystemVShellDataContext.Current.ItemIndex.TryGetValue(key, out item) && !item.IsDeleted && SharedFilterDelegate(item as ItemType))
+                            if (Data.FileSystemVShellDB.FileSystemVShellDataContext.Current.ItemIndex.TryGetValue(key, out item) && !item.IsDeleted && item is ItemType && SharedFilterDelegate(item as ItemType))
                                 return item;
                         }
                         else
