@@ -113,8 +113,8 @@ public partial class AccessSecurityViewModel : DependencyObject, IPagedDocument
 				parameter = RootParameter;
 			}
 			var names = new List<string>();
-			// This loop does not check SortFields for null, unlike the ordering block above.
-			foreach (var field in SortFields) names.Add(field.Name);
+			// A null SortFields leaves the name list empty, as in the ordering block above.
+			if (SortFields != null) foreach (var field in SortFields) names.Add(field.Name);
 
 			BuildPredicate(record, names.ToArray(), parameter, out filter, out predicate, out Contains);
 
@@ -233,7 +233,7 @@ public partial class AccessSecurityViewModel : DependencyObject, IPagedDocument
 				parameter = RootParameter;
 			}
 			var names = new List<string>();
-			foreach (var field in SortFields) names.Add(field.Name);
+			if (SortFields != null) foreach (var field in SortFields) names.Add(field.Name);
 
 			BuildPredicate(record, names.ToArray(), parameter, out filter, out predicate, out Contains);
 
@@ -345,7 +345,7 @@ public partial class AccessSecurityViewModel : DependencyObject, IPagedDocument
 				parameter = RootParameter;
 			}
 			var names = new List<string>();
-			foreach (var field in SortFields) names.Add(field.Name);
+			if (SortFields != null) foreach (var field in SortFields) names.Add(field.Name);
 
 			BuildPredicate(record, names.ToArray(), parameter, out filter, out predicate, out Contains);
 
@@ -457,7 +457,7 @@ public partial class AccessSecurityViewModel : DependencyObject, IPagedDocument
 				parameter = RootParameter;
 			}
 			var names = new List<string>();
-			foreach (var field in SortFields) names.Add(field.Name);
+			if (SortFields != null) foreach (var field in SortFields) names.Add(field.Name);
 
 			BuildPredicate(record, names.ToArray(), parameter, out filter, out predicate, out Contains);
 
