@@ -598,6 +598,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             }
+            if ((this.pendingItems != null)) {
+                foreach (FolderNode item in this.pendingItems) {
+                    item.SaveToEntity();
+                    if ((item.IsAllowed == false)) {
+                        if ((FileSystemSyncView.IsInitialized == false)) {
+                            this.PolicyDataSource.InsertOnSubmit((item.Entity as Data.FileSystemVShellDB.FileItem2));
+                        }
+                        else {
+                            this.DataSource.InsertOnSubmit((item.Entity as FolderItem2));
+                        }
+                        item.IsAllowed = true;
+                        item.Kind = ContentMode.Compact;
+                    }
+                }
+            }
             this.pendingItems = null;
             // Only removed rows that were already submitted are queued for deletion. Unsubmitted
             // ones have nothing to delete and are simply dropped with the list.
