@@ -187,7 +187,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 					// Items are attached only while a separate view exists, but detached whenever
 					// they leave Items.
-					if (isSeparateView)
+					if (isSeparateView && isFromItems)
 						i.Attach();
 				}
 			}
@@ -289,7 +289,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			else
 			{
-				var direction = (toggle == true) ? (sortDirections[SortIndex]) : (previousSortDirections[SortIndex]);
+				var direction = (SortIndex >= sortDirections.Length) ? (SortDirection.Ascending) : ((toggle == true) ? (sortDirections[SortIndex]) : (previousSortDirections[SortIndex]));
 
 				switch (SortIndex)
 				{
@@ -319,7 +319,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 			}
 
-			if (toggle == true)
+			if ((toggle == true) && (SortIndex >= 0) && (SortIndex < sortDirections.Length))
 			{
 				previousSortDirections[SortIndex] = sortDirections[SortIndex];
 				if (sortDirections[SortIndex] == SortDirection.Ascending)
@@ -332,6 +332,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (secondary == false)
 				{
+					if (filteredItems == items)
+						filteredItems = null;
 					// The new collection goes through the property setter, so the change handler
 					// moves to it and additions made there reach Items.
 					FilteredItems = new System.Collections.ObjectModel.ObservableCollection<FileItemDto>(result.ToList<FileItemDto>());
@@ -339,6 +341,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
+					if (sortedItems == items)
+						sortedItems = null;
 					SortedItems = new System.Collections.ObjectModel.ObservableCollection<FileItemDto>(result.ToList<FileItemDto>());
 					return sortedItems;
 				}
