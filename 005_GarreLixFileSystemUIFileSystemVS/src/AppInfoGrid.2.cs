@@ -158,9 +158,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					node = CreateNode(record);
 				else
 				{
-					// An unknown, non-added record ends the whole call. Nodes collected before it
-					// are then not notified.
-					if (!recordCache.TryGetValue(((FileRecord15)record).Label.ToString(), out node)) return;
+					// An unknown, non-added record is skipped. Nodes collected before and after it
+					// are still notified.
+					if (!recordCache.TryGetValue(((FileRecord15)record).Label.ToString(), out node)) continue;
 				}
 				node.IsRefreshed = true;
 				FileChangeRecord.RefreshPending = true;
@@ -223,10 +223,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// This sets the static ActiveFilter, so each call extends the shared FilterSummary.
+		/// This clears the shared FilterSummary and sets the static ActiveFilter, so the key holds only this filter.
 		/// </summary>
 		public string GetKeyFor(FilterExpression filter)
 		{
+			FilterSummary = null;
 			ActiveFilter = filter;
 			return FilterSummary;
 		}
@@ -439,6 +440,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			success = true;
 			if (offset == 0) return 0;
+
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!this.Dispatcher.CheckAccess())
+			{
+				bool done = false;
+				int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => ScrollLoadedPages(offset, out done)));
+				success = done;
+				return moved;
+			}
 
 			lock (this)
 			{
