@@ -544,13 +544,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    EntryCursor<ItemType>.FilterCache.Clear();
                     EntryCursor<ItemType>.ChainedPredicate = null;
                     EntryCursor<ItemType>.ChainedDelegate = null;
                     return "";
                 }
                 // All cached filter predicates were built against the old chain, so the cache is
-                // cleared before the chain changes. The null case above returns before this, so
-                // resetting the chain leaves the cache in place.
+                // cleared before the chain changes. The null case above clears it itself before
+                // resetting the chain.
                 if (EntryCursor<ItemType>.FilterCache != null)
                 {
                     EntryCursor<ItemType>.FilterCache.Clear();
