@@ -724,6 +724,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (term == null)
                 {
+                    if (SortCache != null) SortCache.Clear();
                     CachedExpression = null;
                     CachedPredicate = null;
                     return "";
