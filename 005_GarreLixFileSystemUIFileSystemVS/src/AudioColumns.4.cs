@@ -46,7 +46,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (FileSystemSyncView.IsInitialized)
 							return null;
-						var ds = Source.Where(d => d.Label == label && d.Deleted == false);
+						var ds = Source.Where(d => d.Label == label && d.Deleted == false).Where(CachedPredicate);
 						item = ds.SingleOrDefault();
 					}
 				}
