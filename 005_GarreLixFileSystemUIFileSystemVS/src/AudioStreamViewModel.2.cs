@@ -46,12 +46,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value != null)
 				{
 					RefreshWith(PendingNode);
-					ResetPages();
 				}
 				else
 				{
 					RefreshWith(null);
-					ResetPages();
 					// Clearing the mode also clears the shared title prefix.
 					Title = "";
 				}
@@ -256,9 +254,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (record.ChangeType == ChangeKind.Deleted) item = new FileItemDto(entity);
 					else
 					{
-						// If a changed record has no known item, the whole batch is dropped and no
-						// updates are sent.
-						if (!entriesByName.TryGetValue(entity.Id.ToString(), out item)) return;
+						// If a changed record has no known item, only that record is skipped.
+						if (!entriesByName.TryGetValue(entity.Id.ToString(), out item)) continue;
 					}
 					item.IsChanged = true;
 					FileItemDto.HasChanges = true;
