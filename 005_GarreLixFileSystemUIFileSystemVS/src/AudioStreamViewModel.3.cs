@@ -435,6 +435,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					SharedWhere = null;
 					SharedWhereFunc = null;
+					if (PredicateCache != null) PredicateCache.Clear();
 
 					return "";
 				}
@@ -568,7 +569,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// Once the sync view is initialized, lookups on non-queryable sources return
 					// null instead of scanning Source.
-					if (FileSystemSyncView.IsInitialized)
+					if (FileSystemSyncView.IsInitialized && !(Source is IQueryable<ItemType>))
 						return null;
 
 					result = Source.Where(d => d.Label == id && !d.IsDeleted).SingleOrDefault();
