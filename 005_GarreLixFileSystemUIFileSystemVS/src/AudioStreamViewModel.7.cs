@@ -477,7 +477,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                         if (ItemAdded != null) ItemAdded(this, item);
                     }
-                    if (changed) item.OnAdded();
+                    if (changed && fromItems) item.OnAdded();
                 }
             }
             if (e.OldItems != null)
