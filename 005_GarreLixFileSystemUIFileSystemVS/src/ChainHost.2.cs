@@ -630,8 +630,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						rowIndexList.Add(categoryList[i]);
 					}
 					
-					// After appending, the window keeps only the last delta pages.
-					while (rowIndexList.Count > delta)
+					// After appending at least one page, the window keeps only the last delta pages.
+					while (delta > 0 && rowIndexList.Count > delta)
 						rowIndexList.RemoveAt(0);
 					
 					// When the source returned no pages at all, an empty page 0 is added so the
@@ -679,6 +679,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			
 			else
 			{
+				// Calls from other threads run on the dispatcher thread, so the lock is only
+				// taken there and the bound window is changed on the UI thread.
+				if (!this.Dispatcher.CheckAccess())
+				{
+					bool ok = true;
+					int moved = (int)(this.Dispatcher.Invoke(new System.Func<int>(() => MovePagesLocked(delta, out ok))));
+					success = ok;
+					return moved;
+				}
+				
 				// The lock serialises the forward and backward moves; page creation and window
 				// changes are still marshalled to the UI thread through the helpers below.
 				lock (this)
