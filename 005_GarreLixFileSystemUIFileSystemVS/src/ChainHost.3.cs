@@ -277,6 +277,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     FilterableSource<ItemType>.CombinedExpression = null;
                     FilterableSource<ItemType>.CombinedDelegate = null;
+                    if (FilterableSource<ItemType>.CriteriaCache != null)
+                        FilterableSource<ItemType>.CriteriaCache.Clear();
                     return "";
                 }
                 else
