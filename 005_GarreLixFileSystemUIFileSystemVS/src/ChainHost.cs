@@ -163,7 +163,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// This is false with no categories, or when the end has been reached with fewer
 				// categories than maxWindowSize. Otherwise it requires FilteredPages to hold at
 				// least one page, and reads its PageCount.
-				return !(categoryList == null || categoryList.Count == 0 || (reachedEnd && categoryList.Count < maxWindowSize)) ? this.rowIndexList[0].PageCount > 0 : false;
+				return !(categoryList == null || categoryList.Count == 0 || (reachedEnd && categoryList.Count < maxWindowSize)) ? (this.rowIndexList != null && this.rowIndexList.Count > 0 && this.rowIndexList[0].PageCount > 0) : false;
 			}
 		}
 
@@ -906,10 +906,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FileEntry3 width;
 				if (((RecordBase)entity).Kind != ChangeKind.Added)
 				{
-					// A non-added record missing from the cache ends the whole call. Entries
-					// already collected in this batch are then never passed to NotifyItemsChanged.
+					// A non-added record missing from the cache is skipped. The rest of the batch
+					// is still passed to NotifyItemsChanged.
 					if (!itemCache.TryGetValue(String.Concat(((FileRecord11)entity).Name2.ToString(), ":", ((FileRecord11)entity).Label.ToString()), out width))
-						return;
+						continue;
 				}
 				else
 				{
