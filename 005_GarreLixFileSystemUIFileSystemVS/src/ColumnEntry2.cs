@@ -250,7 +250,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             {
                 if (entity == null && !isClearing)
                 {
-                    var o = DataSource.GetEntity(entityKey);
+                    var ds = DataSource;
+                    var o = ds == null ? null : ds.GetEntity(entityKey);
                     if (o != null) Entity = o;
                 }
                 return entity;
@@ -552,7 +553,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -577,7 +579,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -601,7 +604,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -638,7 +642,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -672,7 +677,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -706,7 +712,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -740,7 +747,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -775,7 +783,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // IsMarked then takes the value of IsFilterActive. With an active filter,
                     // later reads skip this branch and read the entity directly. With an inactive
                     // one, the branch repeats on every read.
-                    if (IsReady && !IsMarked)
+                    if (IsReady && !IsMarked && entity != null)
 					{
                         ((RecordBase)entity).IsDeferred = true;
 						if (entity.Filter != null)
@@ -841,7 +849,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -875,7 +884,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -913,7 +923,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -947,7 +958,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
