@@ -128,6 +128,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     SharedFilterExpression = null;
                     SharedFilter = null;
+                    if (CriteriaCache != null)
+                        CriteriaCache.Clear();
                     return "";
                 }
                 if (CriteriaCache != null)
