@@ -216,7 +216,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     pageGroups.Add(groups[i]);
                 // After appending, only the newest count pages stay in the window. This removes
                 // pages that scrolled out of view.
-                while (pageGroups.Count > count)
+                while (count > 0 && pageGroups.Count > count)
                     pageGroups.RemoveAt(0);
                 // An empty result still gets one empty page, so the window is never empty for
                 // callers that index pageGroups[0].
@@ -256,8 +256,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // This lock on this serialises concurrent fetches that call loading from worker
                 // threads. The window itself is changed on the UI thread through AppendPages.
+                // On the UI thread the wait keeps dispatcher work running, so a worker holding the
+                // lock can complete its Invoke calls.
+                bool pumped = false;
+                if (Dispatcher.CheckAccess())
+                {
+                    while (!System.Threading.Monitor.TryEnter(this, 10))
+                        Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => { }));
+                    pumped = true;
+                }
                 lock (this)
                 {
+                    if (pumped) System.Threading.Monitor.Exit(this);
                     if (count > 0)
                     {
                         int start = GetWindowStart();
@@ -271,6 +281,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else
                     {
+                        if (!Dispatcher.CheckAccess())
+                            return (int)Dispatcher.Invoke(DispatcherPriority.Normal, new Func<int>(() => { bool moved; return FetchPages(count, out moved); }));
                         var shift = -count;
                         var first = pageGroups[0].PageCount;
                         if (shift > first) shift = first;
@@ -309,7 +321,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             for (int i = start; i < start + count; i++)
                 pageGroups.Add(groups[i]);
-            while (pageGroups.Count > count)
+            while (count > 0 && pageGroups.Count > count)
                 pageGroups.RemoveAt(0);
             if (groups.Count == 0)
             {
