@@ -290,6 +290,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (filterCache != null)
+                        filterCache.Clear();
                     sharedExpression = null;
                     sharedFilter = null;
                     return "";
