@@ -309,9 +309,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					for (int i = start; i < start + count; i++)
 						visibleGroups.Add(groups[i]);
 
-					// After appending, the window keeps only the last count pages, so its size
-					// equals the step just taken.
-					while (visibleGroups.Count > count)
+					// When pages were appended, the window keeps only the last count pages, so its
+					// size equals the step just taken.
+					while (count > 0 && visibleGroups.Count > count)
 						visibleGroups.RemoveAt(0);
 
 					// An empty result still gets one empty page, so the view never shows zero
@@ -436,7 +436,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				for (int i = start; i < start + count; i++)
 					visibleGroups.Add(groups[i]);
 
-				while (visibleGroups.Count > count)
+				while (count > 0 && visibleGroups.Count > count)
 					visibleGroups.RemoveAt(0);
 
 				if (groups.Count == 0)
@@ -476,7 +476,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// The last record of the previous page is the key that the provider pages
 					// from.
-					p = groups[groups.Count - 1].ContextItem.Record;
+					p = groups[groups.Count - 1].Layout;
 				}
 
 				int f = 0;
