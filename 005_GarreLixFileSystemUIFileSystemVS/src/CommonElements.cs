@@ -112,12 +112,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public ExportedItemArgs ActiveItem = null;
 		
 		/// <summary>
-		/// Moves the shared handler from the old collection to the new one. Assigning the same
+		/// Moves the shared handler from the old collection to the new one, keeping it on the old
+		/// collection while another field still refers to it. Assigning the same
 		/// instance again is a no-op, so the handler is never attached twice.
 		/// </summary>
 		private void AttachCollection(ref ObservableCollection<ExportedItemArgs> target, ObservableCollection<ExportedItemArgs> value) {
 			bool changed = target != value;
-			if (target != null && changed)
+			int refs = (items == target ? 1 : 0) + (sortedItems == target ? 1 : 0) + (filteredItems == target ? 1 : 0);
+			if (target != null && changed && refs <= 1)
 				target.CollectionChanged -= collectionChangedHandler;
 			if (changed) {
 				target = value;
