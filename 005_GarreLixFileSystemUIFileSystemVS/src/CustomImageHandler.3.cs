@@ -309,13 +309,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			
 			/// <summary>
-			/// A null filter clears only the shared filter and returns "". The per-filter cache is
-			/// kept.
+			/// A null filter clears the shared filter and the per-filter cache, and returns "".
 			/// </summary>
 			public static string ResetCache(FilterExpression filter)
 			{
 				if (filter == null)
 				{
+					if (QuerySource<ItemType>.ExpressionCache != null)
+						QuerySource<ItemType>.ExpressionCache.Clear();
 					QuerySource<ItemType>.SharedFilterExpression = null;
 					QuerySource<ItemType>.SharedCompiledFilter = null;
 					return "";
