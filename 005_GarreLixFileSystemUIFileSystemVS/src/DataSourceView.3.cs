@@ -190,7 +190,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (FileSystemSyncView.IsInitialized)
 						return null;
-					item = Source.Where(d => d.Label == label && !d._52993035).SingleOrDefault();
+					item = Source.Where(d => d.Label == label && !d._52993035).Where(CachedFilterPredicate).SingleOrDefault();
 				}
 
 				return item;
