@@ -260,9 +260,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (((RecordBase)e).Change == ChangeKind.Added) f = CreateItem(e);
                 else
                 {
-                    // An unknown Id for a changed record stops the whole batch, and items
-                    // collected so far are not sent.
-                    if (!itemIndex.TryGetValue(((DataItem)e).Id.ToString(), out f)) return;
+                    // A changed record whose Id is not known yet is skipped; the rest of the
+                    // batch is still sent.
+                    if (!itemIndex.TryGetValue(((DataItem)e).Id.ToString(), out f)) continue;
                 }
 
                 f.IsModified = true;
@@ -293,17 +293,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 ActiveFilter = value;
-                // Both branches reload and then reset pages, so pages built by Reload are cleared
-                // again at once.
+                // Both branches reload; Reload resets the pages itself before loading.
                 if (value != null)
                 {
                     Reload(ActiveFilter);
-                    ResetPages();
                 }
                 else
                 {
                     Reload((FilterExpression)null);
-                    ResetPages();
                     Title = "";
                 }
             }
@@ -591,7 +588,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 var start = NextIndex();
 
-                while (!(start + count > groups.Count && !exhausted) && loaded) exhausted = !LoadMore(out loaded);
+                while (start + count > groups.Count && !exhausted && loaded) exhausted = !LoadMore(out loaded);
                 if (!loaded) return 0;
 
                 // Clamps the move to the pages that exist, so 3 asked with 2 left gives 2.
@@ -644,7 +641,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // there.
                     var start = NextIndex();
 
-                    while (!(start + count > groups.Count && !exhausted) && loaded) exhausted = !LoadMorePages(out loaded);
+                    while (start + count > groups.Count && !exhausted && loaded) exhausted = !LoadMorePages(out loaded);
                     if (!loaded) return 0;
 
                     if (start + count > groups.Count) count = groups.Count - start;
