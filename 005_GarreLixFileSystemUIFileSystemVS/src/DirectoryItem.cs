@@ -67,10 +67,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // An early return on the same reference keeps the handler from being attached
                 // twice.
                 if (value == this.currentEntity) return;
-                if (this.currentEntity != null) this.currentEntity.PropertyChanged -= this._delChanged;
                 // Only a FileEntry12 is stored and announced. Any other IFileEntry, including
                 // null, leaves currentEntity as it was and raises no OnEntityChanged.
                 if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12) {
+                    if (this.currentEntity != null) this.currentEntity.PropertyChanged -= this._delChanged;
                     this.currentEntity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12;
                     if (this.currentEntity != null) this.currentEntity.PropertyChanged += this._delChanged;
                     this.OnEntityChanged(this.currentEntity);
@@ -253,9 +253,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // item run one at a time, never overlapping.
                     System.Threading.Monitor.Enter(this, ref lockTaken);
                     if (this.audioHandlersLoaded) {
-                        CompletedAsyncResult car = new CompletedAsyncResult();
-                        car.AsyncState = state;
-                        this.EndLoadAudioHandlers(car, callback);
                         return;
                     }
                     // Invoke is synchronous, so the new view exists before the page settings below
@@ -344,9 +341,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 try {
                     System.Threading.Monitor.Enter(this, ref lockTaken);
                     if (this.fileHandlersLoaded) {
-                        CompletedAsyncResult car = new CompletedAsyncResult();
-                        car.AsyncState = state;
-                        this.EndLoadFileHandlers(car, callback);
                         return;
                     }
                     dispatcher.Invoke((System.Action)delegate() { this.fileHandlersQuery = new ShellDataQuery(); });
