@@ -6,6 +6,8 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
+using System.Threading;
+using System.Windows.Threading;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
@@ -263,9 +265,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (count == 0) return 0;
 
             // Same as MovePageWindow, but it is serialized on this instance and uses the batch
-            // loader. Collection changes are marshalled to the UI thread through FillWindow.
-            lock (this)
+            // loader. Collection changes are marshalled to the UI thread through FillWindow and
+            // PrependWindow.
+            bool taken = false;
+            try
             {
+                // On the UI thread, pending dispatcher work is processed while waiting, so a
+                // background loader holding the lock can complete its dispatcher calls.
+                if (Dispatcher.CheckAccess())
+                {
+                    while (!Monitor.TryEnter(this, 10))
+                        Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => { }));
+                    taken = true;
+                }
+                else
+                    Monitor.Enter(this, ref taken);
+
                 if (count > 0)
                 {
                     int start = GetWindowStart();
@@ -287,14 +302,28 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (back > first)
                     back = first;
 
-                for (int i = first - 1; i >= first - back; i--)
-                    selectedGroups.Insert(0, fileGroups[i]);
-
-                while (selectedGroups.Count > maxWindowSize)
-                    selectedGroups.RemoveAt(maxWindowSize);
+                PrependWindow(first, back);
 
                 return -back;
             }
+            finally
+            {
+                if (taken) Monitor.Exit(this);
+            }
+        }
+
+        private void PrependWindow(int first, int back)
+        {
+            if (!Dispatcher.CheckAccess())
+            {
+                Dispatcher.Invoke(new A2Invoke(PrependWindow), new object[] { first, back });
+                return;
+            }
+            for (int i = first - 1; i >= first - back; i--)
+                selectedGroups.Insert(0, fileGroups[i]);
+
+            while (selectedGroups.Count > maxWindowSize)
+                selectedGroups.RemoveAt(maxWindowSize);
         }
 
         private int GetWindowStart()
@@ -350,7 +379,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5 last = null;
                 if (fileGroups != null && fileGroups.Count > 0)
-                    last = fileGroups[fileGroups.Count - 1].LastItem.Entity;
+                    last = fileGroups[fileGroups.Count - 1].LastEntity;
                 int batch;
                 // Up to maxConcurrentLoads pages are read per call. Returning true means more
                 // pages may remain.
