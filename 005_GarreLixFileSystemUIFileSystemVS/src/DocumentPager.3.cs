@@ -114,6 +114,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (criteria == null)
 				{
+					if (CriteriaCache != null)
+						CriteriaCache.Clear();
 					CombinedFilter = null;
 					CombinedPredicate = null;
 					return "";
