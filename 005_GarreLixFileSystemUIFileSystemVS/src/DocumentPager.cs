@@ -138,6 +138,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get {
 				return !(fileGroups == null || fileGroups.Count == 0 ||
 					(endOfSource && fileGroups.Count < this.maxWindowSize)) &&
+						selectedGroups != null && selectedGroups.Count != 0 &&
 						selectedGroups[0].Index > 0;
 			}
 		}
@@ -890,7 +891,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (odat.ChangeType == ChangeKind.Added)
 						ngT = new FileItem2(odat);
 					else if (!itemCache.TryGetValue(odat.Id.ToString(), out ngT))
-						return;
+						continue;
 					ngT.IsRefreshed = true;
 					FileItem2.UseCache = true;
 					items.Add(ngT);
