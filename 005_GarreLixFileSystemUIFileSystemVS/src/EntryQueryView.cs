@@ -35,6 +35,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // A null filter resets the shared filter entirely rather than leaving it
                 // unchanged, and returns an empty key.
                 if (filter==null) {
+                    if (ArrayListCache != null) ArrayListCache.Clear();
                     CompiledFilter = null;
                     CompiledPredicate=null;
                     return (""); 
