@@ -85,6 +85,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (fileEntry != null) fileEntry.PropertyChanged += _delChanged;
                     OnEntityChanged(fileEntry);
                 }           
+                else
+                {
+                    fileEntry = null;
+                    isClearing = true;
+                    OnEntityChanged(null);
+                    isClearing = false;
+                }
             }
         }
         
