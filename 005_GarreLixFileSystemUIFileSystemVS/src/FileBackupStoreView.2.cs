@@ -172,6 +172,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                 }
             }
+            if (addedItems != null)
+            {
+                foreach (FileItem8 added in addedItems)
+                {
+                    editedItem = added;
+                    editedItem.CopyValuesToEntity();
+                    if (!editedItem.IsHidden)
+                    {
+                        if (!FileSystemSyncView.IsInitialized)
+                            FileStoreSource.InsertOnSubmit(editedItem.Entity as ItemDetail);
+                        else
+                            DbStoreSource.InsertOnSubmit(editedItem.Entity as ItemTag);
+                        editedItem.IsHidden = true;
+                        editedItem.ViewMode = ContentMode.Compact;
+                    }
+                }
+            }
             addedItems = null;
             if (deletedItems != null)
             {
@@ -399,7 +416,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             if (!Dispatcher.CheckAccess())
             {
-                Dispatcher.Invoke(new Action<RecordBase[]>(LoadRecords), records);
+                Dispatcher.Invoke(new Action<RecordBase[]>(LoadRecords), new object[] { records });
                 return;
             }
             System.Collections.Generic.List<FileItem8> updatedItems = new System.Collections.Generic.List<FileItem8>();
@@ -411,7 +428,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (((RecordBase)tag).Kind == ChangeKind.Inserted)
                     item = new FileItem8((ItemSummary)tag);
                 else if (!itemCache.TryGetValue(((ItemSummary)tag)._1422317499.ToString(), out item))
-                    return;
+                    continue;
                 item.IsModified = true;
                 FileItem8.AnyModified = true;
                 updatedItems.Add(item);
