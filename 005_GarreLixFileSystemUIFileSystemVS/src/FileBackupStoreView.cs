@@ -1282,6 +1282,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (filterCache != null)
+                        filterCache.Clear();
                     sharedFilterExpression = null;
                     sharedFilterPredicate = null;
                     return "";
