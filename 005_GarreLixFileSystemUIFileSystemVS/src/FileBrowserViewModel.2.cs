@@ -129,6 +129,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (criteria == null)
                 {
+                    if (CriteriaCache != null) CriteriaCache.Clear();
                     GlobalFilter = null;
                     GlobalPredicate = null;
                     return "";
@@ -136,8 +137,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                 {
                     // Every cached entry was built from the old global filter, so all of them are
-                    // dropped. The null path above does not clear them, so entries built with the
-                    // old global filter can still be served afterwards.
+                    // dropped. The null path above drops them as well.
                     if (CriteriaCache != null) CriteriaCache.Clear();
 
 
