@@ -178,7 +178,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public Data.FileSystemVShellDB.FileChangeSource Entity {
             get {
                 if (entity == null && !isClearing) {
-                    var d = Owner.FindRecord(fileId, referenceId);
+                    var owner = Owner;
+                    var d = owner == null ? null : owner.FindRecord(fileId, referenceId);
                     if (d != null)
                         Entity = d;
                 }
@@ -190,6 +191,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Detach from the old record first, so its changes stop reaching this item.
                 if (entity != null) entity.PropertyChanged -= _delChanged;
+                entity = null;
 
                 // Before FileSystemSyncView is initialized only a FileItemChange is taken. After
                 // that only a FileChange is taken.
@@ -210,6 +212,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         SwitchEntity(entity);
                     }
                 }
+                if (entity == null) SwitchEntity(null);
             }
         }
 
@@ -283,9 +286,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private string ToString(bool full)
         {
-            // The full argument is not used. Both ids must be non-null here, because Trim on null
-            // throws.
-            return string.Format("FileID = {0}, ReferenceID = {1}", FileId.Trim(), ReferenceId.Trim());
+            // The full argument is not used. A missing id is shown as empty.
+            return string.Format("FileID = {0}, ReferenceID = {1}", (FileId ?? string.Empty).Trim(), (ReferenceId ?? string.Empty).Trim());
         }
 
         public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
@@ -409,7 +411,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 DispatcherOperationCallback d = (v) => {
                     if (UseEntityValues) {
                         if (entity == null) {
-                            var source = Owner.FindRecord(fileId, referenceId);
+                            var owner = Owner;
+                            var source = owner == null ? null : owner.FindRecord(fileId, referenceId);
                             if (source != null) Entity = source;
                         }
                         if (entity != null) return entity.FileId;
@@ -433,7 +436,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 DispatcherOperationCallback d = (v) => {
                     if (UseEntityValues) {
                         if (entity == null) {
-                            var source = Owner.FindRecord(fileId, referenceId);
+                            var owner = Owner;
+                            var source = owner == null ? null : owner.FindRecord(fileId, referenceId);
                             if (source != null) Entity = source;
                         }
                         if (entity != null) return entity.ReferenceId;
@@ -457,7 +461,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 DispatcherOperationCallback d = (v) => {
                     if (UseEntityValues) {
                         if (entity == null) {
-                            var source = Owner.FindRecord(fileId, referenceId);
+                            var owner = Owner;
+                            var source = owner == null ? null : owner.FindRecord(fileId, referenceId);
                             if (source != null) Entity = source;
                         }
                         if (entity != null) return entity.Title;
