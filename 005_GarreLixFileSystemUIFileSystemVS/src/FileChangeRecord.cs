@@ -39,7 +39,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         private string FormatDisplayName(bool detailed) {
             return string.Format(
                     "FileID = {0}", 
-                    this.FileId.Trim());
+                    (this.FileId ?? string.Empty).Trim());
         }
         
         public bool IsHidden {
@@ -266,13 +266,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The old entity is unsubscribed first, so a replaced entity's changes no longer
                 // reach this record.
                 if ((this.currentEntity != null)) this.currentEntity.PropertyChanged -= this._delChanged;
-                // Only ApplicationRecordAlt values are attached. Any other value, null included,
-                // never reaches SetEntity.
+                // Only ApplicationRecordAlt values are attached. Null detaches the record through
+                // SetEntity, and any other value never reaches it.
                 if ((value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecordAlt)) {
                     this.currentEntity = (value as GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecordAlt);
                     if ((this.currentEntity != null)) this.currentEntity.PropertyChanged += this._delChanged;
                     this.SetEntity(this.currentEntity);
                 }
+                else if ((value == null)) this.SetEntity(null);
             }
         }
         
