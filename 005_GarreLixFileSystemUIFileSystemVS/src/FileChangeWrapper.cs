@@ -38,7 +38,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// and Publisher are trimmed only when present.
         /// </summary>
         private string GetDisplayPath(bool RemoveCount) {
-            return string.Format("{0} {1} ({2})", this.Name.Trim(), ((this.Version != null) 
+            return string.Format("{0} {1} ({2})", ((this.Name != null) ? this.Name.Trim() : ""), ((this.Version != null) 
                             ? this.Version.Trim() : ""), ((this.Publisher != null) 
                             ? this.Publisher.Trim() : ""));
         }
@@ -342,8 +342,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((this.entity != null)) {
                     this.entity.PropertyChanged -= this._delChanged;
                 }
+                this.entity = null;
                 // Outside sync mode only FileRecord8 values are stored, and in sync mode only
-                // ApplicationRecord values. A value of the other type, or null, is not stored.
+                // ApplicationRecord values. A value of the other type, or null, is not stored and
+                // clears the bindings.
                 if ((FileSystemSyncView.IsEnabled == false)) {
                     if ((value is Data.FileSystemVShellDB.FileRecord8)) {
                         this.entity = (value as Data.FileSystemVShellDB.FileRecord8);
@@ -361,6 +363,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         }
                         this.UpdateBindings(this.entity);
                     }
+                }
+                if ((this.entity == null)) {
+                    this.UpdateBindings(null);
                 }
             }
         }
@@ -584,7 +589,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // IsDeferred and mirrors it into the dependency property. Any change event the
                     // record raises during the read is forwarded without being applied again.
                     if ((this.IsPinned 
-                                && (this.IsDescriptionSet == false))) {
+                                && (this.IsDescriptionSet == false) 
+                                && (this.entity != null))) {
                         ((Data.FileSystemVShellDB.RecordBase)(this.entity)).IsDeferred = true;
                         string returnValue1 = this.entity.Description;
                         this.SetValue(DescriptionProperty, returnValue1);
@@ -1107,6 +1113,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // There is one dispatcher field for all seven kinds. Every End call marshals to the
             // dispatcher given to the most recent Begin call of any kind.
             this.mainDispatcher = main_dispatcher;
+            bool audioSkipped = false;
             Action del = delegate() {
                 this.audioLoading = false;
                 // All seven background loaders lock on this wrapper, so only one of them builds
@@ -1116,12 +1123,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // The worker clears the flag and reads it back inside the lock. It reads true
                     // only if an End call for this kind set it in between. In that case this load
                     // is abandoned and the caller is completed through End with a
-                    // CompletedAsyncResult. The BeginInvoke completion below still calls End after
-                    // the worker returns, on this path as on the normal one.
+                    // CompletedAsyncResult. The BeginInvoke completion below then skips its own
+                    // End call, so End runs once on either path.
                     if (this.audioLoading) {
                         CompletedAsyncResult skipped = new CompletedAsyncResult();
                         skipped.AsyncState = asyncState;
                         this.EndLoadAudioHandlers(skipped, callback);
+                        audioSkipped = true;
                         return;
                     }
                     // A new view is always created here, even when Refresh is false and a view
@@ -1152,10 +1160,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
             };
             // The Action runs on a thread-pool thread through the delegate's asynchronous invoke.
-            // When it returns, End is called with the pool's IAsyncResult, whose AsyncState is
-            // asyncState.
+            // When it returns from a load that was not abandoned, End is called with the pool's
+            // IAsyncResult, whose AsyncState is asyncState.
             return del.BeginInvoke(new AsyncCallback(delegate(IAsyncResult ar) {
-                                this.EndLoadAudioHandlers(ar, callback);
+                                if ((audioSkipped == false)) {
+                                    this.EndLoadAudioHandlers(ar, callback);
+                                }
                             }), asyncState);
         }
         
