@@ -186,12 +186,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (__entity != null)
                     __entity.PropertyChanged -= _delChanged;
 
-                // Only FileEntry7 records are attached and announced through OnEntityChanged.
+                // Only FileEntry7 records are attached and announced through OnEntityChanged; null
+                // detaches the record and clears the properties.
                 if (value is LinqLayer.FileEntry7)
                 {
                     __entity = value as LinqLayer.FileEntry7;
                     __entity.PropertyChanged += _delChanged;
                     OnEntityChanged(__entity);
+                }
+                else if (value == null)
+                {
+                    __entity = null;
+                    _IsPropertiesLoading = true;
+                    OnEntityChanged(null);
+                    _IsPropertiesLoading = false;
                 }
             }
         }
