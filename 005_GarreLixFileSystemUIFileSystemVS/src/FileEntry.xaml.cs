@@ -190,7 +190,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // ForwardPropertyChanged keep current.
                 if (c_FileDataEntry == null && !isClearing)
                 {
-                    FileRecord2 _tmpDataEntry = Parent.FindRecord(lastApplicationID, lastFileID);
+                    CustomImageHandler.FilterBase _parent = Parent;
+                    FileRecord2 _tmpDataEntry = (_parent == null ? null : _parent.FindRecord(lastApplicationID, lastFileID));
                     if (_tmpDataEntry != null)
                         Entity = _tmpDataEntry;
                 }
@@ -344,7 +345,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (c_FileDataEntry == null)
                             {
-                                FileRecord2 _tmpDataEntry = Parent.FindRecord(lastApplicationID, lastFileID);
+                                CustomImageHandler.FilterBase _parent = Parent;
+                                FileRecord2 _tmpDataEntry = (_parent == null ? null : _parent.FindRecord(lastApplicationID, lastFileID));
                                 if (_tmpDataEntry != null)
                                     Entity = _tmpDataEntry;
                             }
@@ -387,7 +389,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (c_FileDataEntry == null)
                             {
-                                FileRecord2 _tmpDataEntry = Parent.FindRecord(lastApplicationID, lastFileID);
+                                CustomImageHandler.FilterBase _parent = Parent;
+                                FileRecord2 _tmpDataEntry = (_parent == null ? null : _parent.FindRecord(lastApplicationID, lastFileID));
                                 if (_tmpDataEntry != null)
                                     Entity = _tmpDataEntry;
                             }
@@ -426,7 +429,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (c_FileDataEntry == null)
                             {
-                                FileRecord2 _tmpDataEntry = Parent.FindRecord(lastApplicationID, lastFileID);
+                                CustomImageHandler.FilterBase _parent = Parent;
+                                FileRecord2 _tmpDataEntry = (_parent == null ? null : _parent.FindRecord(lastApplicationID, lastFileID));
                                 if (_tmpDataEntry != null)
                                     Entity = _tmpDataEntry;
                             }
@@ -482,7 +486,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (c_FileDataEntry == null)
                             {
-                                FileRecord2 _tmpDataEntry = Parent.FindRecord(lastApplicationID, lastFileID);
+                                CustomImageHandler.FilterBase _parent = Parent;
+                                FileRecord2 _tmpDataEntry = (_parent == null ? null : _parent.FindRecord(lastApplicationID, lastFileID));
                                 if (_tmpDataEntry != null)
                                     Entity = _tmpDataEntry;
                             }
@@ -534,7 +539,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (c_FileDataEntry == null)
                             {
-                                FileRecord2 _tmpDataEntry = Parent.FindRecord(lastApplicationID, lastFileID);
+                                CustomImageHandler.FilterBase _parent = Parent;
+                                FileRecord2 _tmpDataEntry = (_parent == null ? null : _parent.FindRecord(lastApplicationID, lastFileID));
                                 if (_tmpDataEntry != null)
                                     Entity = _tmpDataEntry;
                             }
