@@ -249,9 +249,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Lazy reload: if the record was dropped, it is found again by the last known
                 // FileId and ApplicationId pair. That pair is recorded by SetEntity and
                 // DispatchEntityChange. The lookup is skipped while properties are being cleared.
-                if (this.entity == null && !this.clearing)
+                ChainHost.FilterSourceBase repository = this.Repository;
+                if (this.entity == null && !this.clearing && repository != null)
                 {
-                    FileRecord11 _entity = this.Repository.FindEntry(this.lastFileId, this.lastApplicationId);
+                    FileRecord11 _entity = repository.FindEntry(this.lastFileId, this.lastApplicationId);
                     if (_entity != null) this.Entity = _entity;
                 }
 
@@ -522,9 +523,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // stored property value is returned.
                     if (this.IsLoaded)
                     {
-                        if (this.entity == null)
+                        ChainHost.FilterSourceBase repository = this.Repository;
+                        if (this.entity == null && repository != null)
                         {
-                            FileRecord11 _entity = this.Repository.FindEntry(this.lastFileId, this.lastApplicationId);
+                            FileRecord11 _entity = repository.FindEntry(this.lastFileId, this.lastApplicationId);
                             if (_entity != null) this.Entity = _entity;
                         }
 
