@@ -169,10 +169,11 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
 				// If the record was dropped, it is fetched again from the provider by the cached
 				// Name2 and Label keys. isClearing stops this while SetEntity clears the
 				// dependency properties, whose change callbacks read Entity. The provider is only
-				// weakly held and must still be alive here.
-				if (entity == null && !isClearing)
+				// weakly held; if it is not set or gone, no reload is tried.
+				FileListVShellView.PageProvider repository = EntityRepository;
+				if (entity == null && !isClearing && repository != null)
 				{
-					FileRecord10 d = EntityRepository.FindRecord(cachedName2, cachedLabel);
+					FileRecord10 d = repository.FindRecord(cachedName2, cachedLabel);
 					if (d != null) Entity = d;
 				}
 				return entity;
@@ -415,7 +416,7 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
 					// property value is returned.
 					if (IsPinned)
 					{
-						if (entity == null)
+						if (entity == null && EntityRepository != null)
 						{
 							FileRecord10 e = EntityRepository.FindRecord(cachedName2, cachedLabel);
 							if (e != null) Entity = e;
@@ -448,7 +449,7 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
 				{
 					if (IsPinned)
 					{
-						if (entity == null)
+						if (entity == null && EntityRepository != null)
 						{
 							FileRecord10 e = EntityRepository.FindRecord(cachedName2, cachedLabel);
 							if (e != null) Entity = e;
@@ -479,7 +480,7 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
 				{
 					if (IsPinned)
 					{
-						if (entity == null)
+						if (entity == null && EntityRepository != null)
 						{
 							FileRecord10 e = EntityRepository.FindRecord(cachedName2, cachedLabel);
 							if (e != null) Entity = e;
@@ -529,7 +530,7 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
 				{
 					if (IsPinned)
 					{
-						if (entity == null)
+						if (entity == null && EntityRepository != null)
 						{
 							FileRecord10 e = EntityRepository.FindRecord(cachedName2, cachedLabel);
 							if (e != null) Entity = e;
@@ -577,7 +578,7 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
 				{
 					if (IsPinned)
 					{
-						if (entity == null)
+						if (entity == null && EntityRepository != null)
 						{
 							FileRecord10 e = EntityRepository.FindRecord(cachedName2, cachedLabel);
 							if (e != null) Entity = e;
