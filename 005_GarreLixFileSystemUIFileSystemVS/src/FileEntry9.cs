@@ -423,9 +423,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The previous record is unsubscribed first, so its later changes no longer reach
 				// this wrapper.
 				if (this.entity != null) this.entity.PropertyChanged -= this._delChanged;
+				this.entity = null;
 
 				// Only the record type that matches FileSystemSyncView.IsInitialized is accepted.
-				// A record of the other type, or null, is not stored and no sync runs.
+				// A record of the other type, or null, is not stored and the values are cleared.
 				if (FileSystemSyncView.IsInitialized == false)
 				{
 					if (value is LegacyAccessRoleRecord)
@@ -444,6 +445,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						SyncFromEntity(entity);
 					}
 				}
+				if (this.entity == null) SyncFromEntity(null);
 			}
 		}
 
@@ -1214,6 +1216,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// Invoke callback on the original thread
 					AsyncCallback onComplete = (ar) =>
 					{
+						try
+						{
+							loadAction.EndInvoke(ar);
+						}
+						catch (Exception ex)
+						{
+							// A failed load is raised on the dispatcher instead of completing normally.
+							dispatcher.BeginInvoke((System.Action)(() => { throw new System.Reflection.TargetInvocationException(ex); }));
+							return;
+						}
 
 						this.EndLoad(ar, callback);
 					};
