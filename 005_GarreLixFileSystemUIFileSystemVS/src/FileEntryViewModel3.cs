@@ -33,7 +33,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private string FormatDisplayName(System.Boolean full)
         {
             // The FileId value is trimmed, so " 42 " shows as "FileID = 42".
-            return string.Format("FileID = {0}", FileId.Trim());
+            return string.Format("FileID = {0}", (FileId ?? string.Empty).Trim());
         }
         public System.Boolean IsHidden
         {
@@ -197,9 +197,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Loads the record lazily by the cached _fileId. This is skipped while
                 // AttachEntity clears FileIdProperty, so clearing does not pull the record back
                 // in.
-                if(_entity == null && _isClearing==false)
+                IePage.FileDataContext context = DataContext;
+                if(_entity == null && _isClearing==false && context != null)
                 {
-                   GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntity3 loaded = DataContext.GetFileEntity(_fileId); ;
+                   GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntity3 loaded = context.GetFileEntity(_fileId); ;
                    if(loaded!=null)
                      Entity = loaded;
                 }
@@ -220,6 +221,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     _entity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.IFileQuerySource;
                     if (_entity != null) _entity.PropertyChanged += _delChanged;
                     AttachEntity(_entity);
+                }
+                else
+                {
+                    _entity = null;
+                    AttachEntity(null);
                 }
             }
         }
@@ -463,9 +469,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (CanSave)
                             {
-                                if (_entity == null)
+                                IePage.FileDataContext context = DataContext;
+                                if (_entity == null && context != null)
                                 {
-                                    FileEntity3 loaded = DataContext.GetFileEntity(_fileId);
+                                    FileEntity3 loaded = context.GetFileEntity(_fileId);
                                     if (loaded != null)
                                         Entity = loaded;
                                 }
