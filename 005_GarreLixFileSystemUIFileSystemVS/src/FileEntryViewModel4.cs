@@ -61,7 +61,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (((_boundEntity == null) 
                             && (_isClearing == false)))
                 {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 e = ParentFolderContext.LoadFileEntity(_cachedFileId);
+                    GarreLix.FileSystem.UI.FileSystemVShellDB.ColumnCatalog2.FolderContext context = ParentFolderContext;
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 e = (context == null) ? null : context.LoadFileEntity(_cachedFileId);
                     if ((e != null))
                     {
                         // Binding here runs BindEntity. A plain read of Entity that loads the
@@ -85,8 +86,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     _boundEntity.PropertyChanged -= _delChanged;
                 }
-                // Only a value that is an ItemRecord is stored, subscribed and bound.
-                if ((value is GarreLix.FileSystem.Data.FileSystemVShellDB.ItemRecord))
+                // A null value unbinds the record; otherwise only a value that is an ItemRecord is
+                // stored, subscribed and bound.
+                if (((value == null) || (value is GarreLix.FileSystem.Data.FileSystemVShellDB.ItemRecord)))
                 {
                     _boundEntity = (value as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemRecord);
                     if ((_boundEntity != null))
@@ -387,7 +389,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             // Loading through Entity runs BindEntity, so this read can reset
                             // IsModified and AnyModified as a side effect.
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = ParentFolderContext.LoadFileEntity(_cachedFileId);
+                            GarreLix.FileSystem.UI.FileSystemVShellDB.ColumnCatalog2.FolderContext context = ParentFolderContext;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = (context == null) ? null : context.LoadFileEntity(_cachedFileId);
                             if ((entity != null))
                             {
                                 Entity = entity;
@@ -430,7 +433,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if ((_boundEntity == null))
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = ParentFolderContext.LoadFileEntity(_cachedFileId);
+                            GarreLix.FileSystem.UI.FileSystemVShellDB.ColumnCatalog2.FolderContext context = ParentFolderContext;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = (context == null) ? null : context.LoadFileEntity(_cachedFileId);
                             if ((entity != null))
                             {
                                 Entity = entity;
@@ -493,7 +497,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if ((_boundEntity == null))
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = ParentFolderContext.LoadFileEntity(_cachedFileId);
+                            GarreLix.FileSystem.UI.FileSystemVShellDB.ColumnCatalog2.FolderContext context = ParentFolderContext;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = (context == null) ? null : context.LoadFileEntity(_cachedFileId);
                             if ((entity != null))
                             {
                                 Entity = entity;
@@ -552,7 +557,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if ((_boundEntity == null))
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = ParentFolderContext.LoadFileEntity(_cachedFileId);
+                            GarreLix.FileSystem.UI.FileSystemVShellDB.ColumnCatalog2.FolderContext context = ParentFolderContext;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = (context == null) ? null : context.LoadFileEntity(_cachedFileId);
                             if ((entity != null))
                             {
                                 Entity = entity;
@@ -611,7 +617,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if ((_boundEntity == null))
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = ParentFolderContext.LoadFileEntity(_cachedFileId);
+                            GarreLix.FileSystem.UI.FileSystemVShellDB.ColumnCatalog2.FolderContext context = ParentFolderContext;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = (context == null) ? null : context.LoadFileEntity(_cachedFileId);
                             if ((entity != null))
                             {
                                 Entity = entity;
@@ -670,7 +677,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if ((_boundEntity == null))
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = ParentFolderContext.LoadFileEntity(_cachedFileId);
+                            GarreLix.FileSystem.UI.FileSystemVShellDB.ColumnCatalog2.FolderContext context = ParentFolderContext;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = (context == null) ? null : context.LoadFileEntity(_cachedFileId);
                             if ((entity != null))
                             {
                                 Entity = entity;
@@ -729,7 +737,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if ((_boundEntity == null))
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = ParentFolderContext.LoadFileEntity(_cachedFileId);
+                            GarreLix.FileSystem.UI.FileSystemVShellDB.ColumnCatalog2.FolderContext context = ParentFolderContext;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = (context == null) ? null : context.LoadFileEntity(_cachedFileId);
                             if ((entity != null))
                             {
                                 Entity = entity;
@@ -788,7 +797,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if ((_boundEntity == null))
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = ParentFolderContext.LoadFileEntity(_cachedFileId);
+                            GarreLix.FileSystem.UI.FileSystemVShellDB.ColumnCatalog2.FolderContext context = ParentFolderContext;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = (context == null) ? null : context.LoadFileEntity(_cachedFileId);
                             if ((entity != null))
                             {
                                 Entity = entity;
@@ -847,7 +857,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if ((_boundEntity == null))
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = ParentFolderContext.LoadFileEntity(_cachedFileId);
+                            GarreLix.FileSystem.UI.FileSystemVShellDB.ColumnCatalog2.FolderContext context = ParentFolderContext;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = (context == null) ? null : context.LoadFileEntity(_cachedFileId);
                             if ((entity != null))
                             {
                                 Entity = entity;
@@ -906,7 +917,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if ((_boundEntity == null))
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = ParentFolderContext.LoadFileEntity(_cachedFileId);
+                            GarreLix.FileSystem.UI.FileSystemVShellDB.ColumnCatalog2.FolderContext context = ParentFolderContext;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20 entity = (context == null) ? null : context.LoadFileEntity(_cachedFileId);
                             if ((entity != null))
                             {
                                 Entity = entity;
