@@ -171,9 +171,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					success = true;
 					result = this;
 								var isAscending = ascending.HasValue ? ascending.Value : DefaultAscending;
-        		// Storing the caller's parameter here lets later columns that use the two-argument
-        		// Append build selectors over the same parameter.
-        		SortContext.CachedParameter = ParameterExpr;
+        		// Storing the caller's parameter here, when it is of the item type, lets later
+        		// columns that use the two-argument Append build selectors over the same parameter.
+        		SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
 				// The lambda binds the caller's member source and parameter, so memberSource must
 				// be built from ParameterExpr or the selector refers to an unbound parameter.
 				Expression<Func<TElement,Nullable<bool>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource,"_1614066864"),ParameterExpr) as Expression<Func<TElement,Nullable<bool>>>;
