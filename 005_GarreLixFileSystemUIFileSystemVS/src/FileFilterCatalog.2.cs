@@ -379,10 +379,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					item=new FileSystemDataSource(container);
 				else
 				{
-					// A non-added record whose title is not cached ends the whole call: records
-					// already gathered are not passed on to NotifyItemsChanged.
+					// A non-added record whose title is not cached is skipped; the other records
+					// are still passed on to NotifyItemsChanged.
 					if(!(itemCache2.TryGetValue(container.Title.ToString(),out item)))
-						return;
+						continue;
 				}
 				item.IsModified=true;
 				// IsRefreshing is static and stays true until SubmitChanges or RevertChanges
