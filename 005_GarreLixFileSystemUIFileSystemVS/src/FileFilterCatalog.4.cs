@@ -652,6 +652,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (ArrayListsByKey != null) ArrayListsByKey.Clear();
                     GlobalFilterExpression = null;
                     CompiledPredicate = null;
                     return "";
