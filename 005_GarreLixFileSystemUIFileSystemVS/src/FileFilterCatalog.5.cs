@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.__399426139._329788840.TryGetValue(targetName, out e) && !e._52993035 && CompiledPredicate((object)e is ItemType typed ? typed : default(ItemType)))
 						return e;
 				} else
-					found = this.Source.Where<ItemType>(d => ((d._935924381 == targetName) && !d._52993035)).SingleOrDefault<ItemType>();
+					found = this.Source.Where<ItemType>(d => ((d._935924381 == targetName) && !d._52993035)).Where<ItemType>(CompiledPredicate).SingleOrDefault<ItemType>();
 				return found;
 			}
 			private static FilterExpression DefaultKey = new FolderRefNode();
