@@ -329,6 +329,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				{
 					return false;
 				}
+				if (((pageIndexes == null) || (pageIndexes.Count == 0)))
+				{
+					return false;
+				}
 				return ((pageIndexes[0].Index) > 0);
 			}
 		}
