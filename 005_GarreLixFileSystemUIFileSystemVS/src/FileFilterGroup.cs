@@ -840,7 +840,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 o.SetUpdateHandler(t =>
                                 {
                                     pageOperator = null;
-                                    termPhase = TermPhase.Count;
+                                    tailPhase = TailPhase.Operator;
                                     OpeningTokens.Remove(t);
                                     RemoveTokenFrom(t);
                                 });
