@@ -265,7 +265,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 for (int i = start; i < start + count; i++)
                     secondaryGroups.Add(groups[i]);
                 // Only the newly added pages are kept, so the window slides rather than grows.
-                while (secondaryGroups.Count > count)
+                while (count > 0 && secondaryGroups.Count > count)
                     secondaryGroups.RemoveAt(0);
                 // An empty result still yields one blank page, so the window is never empty.
                 if (groups.Count == 0)
@@ -356,7 +356,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             for (int i = start; i < start + count; i++)
                 secondaryGroups.Add(groups[i]);
-            while (secondaryGroups.Count > count)
+            while (count > 0 && secondaryGroups.Count > count)
                 secondaryGroups.RemoveAt(0);
             if (groups.Count == 0)
             {
@@ -387,9 +387,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             FileRecord last = null;
             // Paging resumes after the last record of the previous page, taken from its anchor
-            // item.
+            // item, or from Options when the page has no anchor item yet.
             if (groups != null && groups.Count > 0)
-                last = groups[groups.Count - 1].AnchorItem.DataObject;
+            {
+                if (groups[groups.Count - 1].AnchorItem != null)
+                    last = groups[groups.Count - 1].AnchorItem.DataObject;
+                else
+                    last = groups[groups.Count - 1].Options;
+            }
 
             int loads = 0;
             while (loads < maxPageLoads)
