@@ -351,7 +351,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			#endregion
 			#region ResetCache
 			/// <summary>
-			/// A null key drops the shared filter but leaves QueryCache as it is. A non-null key
+			/// A null key drops the shared filter and clears QueryCache. A non-null key
 			/// clears QueryCache, because each cached entry has the old shared filter built into
 			/// it. Repeated calls AND each new key onto the existing shared filter instead of
 			/// replacing it.
@@ -362,6 +362,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					FileGridView.ExpressionQueryProvider<ItemType>.SharedFilter = null;
 					FileGridView.ExpressionQueryProvider<ItemType>.SharedCompiledFilter = null;
+					if (FileGridView.ExpressionQueryProvider<ItemType>.QueryCache != null) FileGridView.ExpressionQueryProvider<ItemType>.QueryCache.Clear();
 					return "";
 				}
 				if (FileGridView.ExpressionQueryProvider<ItemType>.QueryCache != null) FileGridView.ExpressionQueryProvider<ItemType>.QueryCache.Clear();
@@ -472,7 +473,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				ItemType retval = default(ItemType);
 				if (ExpressionQueryProvider<ItemType>.SharedFilter == null)
 				{
-					if (FileSystemSyncView.IsInitialized) return null;
+					if (FileSystemSyncView.IsInitialized && !(this.Source is IQueryable<ItemType>)) return null;
 					retval = (from d 
 						in this.Source where d.__390303800 == fileId && !d._52993035 select d) .SingleOrDefault();
 				}
