@@ -122,7 +122,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// <summary>
 		/// The value is true if it is not the first page; otherwise, false.
 		/// </summary>
-		public bool CanRedo { get { if (groups == null || groups.Count == 0 || (hasMorePages && groups.Count < pageWindow)) return false; else return secondaryGroups[0].PageCount > 0; } }
+		public bool CanRedo { get { if (groups == null || groups.Count == 0 || secondaryGroups == null || secondaryGroups.Count == 0 || (hasMorePages && groups.Count < pageWindow)) return false; else return secondaryGroups[0].PageCount > 0; } }
 		#endregion // CanUndo, CanRedo
 
 		#region " columns and rootNode "
@@ -802,11 +802,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				pendingItems.Clear();
 			foreach (var fs in groups)
 			{
-				// Persisted items that are not removed are flagged removed and taken off each
+				// Unsaved items that are not removed are flagged removed and taken off each
 				// group. The query is materialised first because the collection is changed inside
 				// the loop.
 				DeclinedItemArgs[] purgedItems = (from d in fs.Items
-											 where d.IsRemoved == false && d.IsPersisted == true
+											 where d.IsRemoved == false && d.IsPersisted == false
 											 select d).ToArray();
 				foreach (var ri in purgedItems)
 				{
@@ -1057,7 +1057,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// dispatcher thread.
 			if (!Dispatcher.CheckAccess())
 			{
-				Dispatcher.Invoke(new Action<RecordBase[]>(LoadRecords), records);
+				Dispatcher.Invoke(new Action<RecordBase[]>(LoadRecords), new object[] { records });
 			}
 			else
 			{
@@ -1070,10 +1070,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						item = CreatePageItem(record);
 					else
 					{
-						// A record that is not added and whose FileId is not cached ends the call.
-						// Nothing collected so far is notified.
+						// A record that is not added and whose FileId is not cached is skipped.
+						// The other records are still collected and notified.
 						if (!itemCache.TryGetValue(((FileRecord)record).FileId.ToString(), out item))
-							return;
+							continue;
 					}
 					item.IsChanged = true;
 					DeclinedItemArgs.HasChanges = true;
