@@ -96,6 +96,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // Unsubscribe first so the previous entity stops driving this item.
                     this.linqEntity.PropertyChanged -= this._delChanged;
+                    this.linqEntity = null;
+                    this.SyncFromEntity(null);
                 }
                 
                 // Subscribe to the new entity's changes to rebroadcast them
