@@ -129,6 +129,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if ((value == null)) {
                     this.filters = null;
                 }
+                else {
+                    this.filters = value;
+                }
             }
         }
         
