@@ -385,7 +385,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (value == currentEntity)
 					return;
-				if (currentEntity != null)
+				if (currentEntity != null && (!FileSystemSyncView.IsInitialized ? value is CategoryLegacyRecord : value is CategoryRecord))
 				{
 					currentEntity.PropertyChanged -= _delChanged;
 				}
@@ -782,6 +782,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // callbackDispatcher is shared by the entry and folder-entry loads. Whichever Begin
             // call ran last decides where both End methods complete.
             callbackDispatcher = dispatcher;
+            Boolean endedEarly = false;
             // BeginInvoke on a delegate runs the body on a thread-pool thread. The completion
             // callback then calls EndLoadEntries from that thread.
             return new Action(() =>
@@ -796,6 +797,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         var ar2 = new CompletedAsyncResult();
                         ar2.AsyncState = state;
+                        endedEarly = true;
                         EndLoadEntries(ar2, callback);
                         return;
                     }
@@ -828,7 +830,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
             }).BeginInvoke(new AsyncCallback((ar) =>
                 {
-                    EndLoadEntries(ar, callback);
+                    try
+                    {
+                        ((Action)((System.Runtime.Remoting.Messaging.AsyncResult)ar).AsyncDelegate).EndInvoke(ar);
+                    }
+                    catch (Exception error)
+                    {
+                        // The failure is raised on the dispatcher thread and no reload follows.
+                        dispatcher.BeginInvoke(new Action(() => { throw new InvalidOperationException(error.Message, error); }));
+                        return;
+                    }
+                    if (!endedEarly) EndLoadEntries(ar, callback);
                 }), state);
         }
         public void EndLoadEntries(IAsyncResult result, AsyncCallback callback)
@@ -914,6 +926,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			callbackDispatcher = dispatcher;
+			Boolean endedEarly = false;
 			return new Action(() =>
 			{
 				folderEntriesLoadCompleted = false;
@@ -923,6 +936,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						var ar2 = new CompletedAsyncResult();
 						ar2.AsyncState = state;
+						endedEarly = true;
 						EndLoadFolderEntries(ar2, callback);
 						return;
 					}
@@ -952,7 +966,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 			}).BeginInvoke(new AsyncCallback((ar) =>
 			{
-				EndLoadFolderEntries(ar, callback);
+				if (!endedEarly) EndLoadFolderEntries(ar, callback);
 			}), state);
 		}
 		public void EndLoadFolderEntries(IAsyncResult result, AsyncCallback callback)
