@@ -315,7 +315,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // last known name. BindRecord sets clearing while it clears the properties.
                 // ClearValue fires the property callbacks, which read Entity, and a lookup there
                 // would bind a record again in the middle of clearing.
-                if (entity == null && !clearing)
+                if (entity == null && !clearing && EntityReference != null)
                 {
                     var resolved = EntityReference.ResolveEntity(cachedName);
                     if (resolved != null) Entity = resolved;
@@ -328,7 +328,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value == entity) return;
                 // The handler is removed through the stored _delChanged, so the delegate taken off
                 // is the same instance that was added.
-                if (entity != null) entity.PropertyChanged -= _delChanged;
+                if (entity != null && (FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord : value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8)) entity.PropertyChanged -= _delChanged;
                 // The accepted record type depends on FileSystemSyncView.IsInitialized:
                 // FileRecord8 before it, ApplicationRecord after it. A value of the other type, or
                 // null, leaves entity as it was. HasCustomTitle, Save, Discard and the Ensure
@@ -452,7 +452,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (UseLiveData)
 					{
-						if (entity == null)
+						if (entity == null && EntityReference != null)
 						{
 							var resolved = EntityReference.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
@@ -493,7 +493,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// Until a title has been written through the setter, each read copies the
 					// record's title into the dependency property. IsDeferred is set during the
 					// copy, so the record event this may cause is not copied back.
-					if (UseLiveData && !IsNameLocked)
+					if (UseLiveData && !IsNameLocked && entity != null)
 					{
 						((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).IsDeferred = true;
 						var current = entity.Title;
@@ -567,7 +567,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (UseLiveData)
 					{
-						if (entity == null)
+						if (entity == null && EntityReference != null)
 						{
 							var resolved = EntityReference.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
@@ -614,7 +614,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (UseLiveData)
 					{
-						if (entity == null)
+						if (entity == null && EntityReference != null)
 						{
 							var resolved = EntityReference.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
@@ -661,7 +661,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (UseLiveData)
 					{
-						if (entity == null)
+						if (entity == null && EntityReference != null)
 						{
 							var resolved = EntityReference.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
@@ -708,7 +708,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (UseLiveData)
 					{
-						if (entity == null)
+						if (entity == null && EntityReference != null)
 						{
 							var resolved = EntityReference.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
