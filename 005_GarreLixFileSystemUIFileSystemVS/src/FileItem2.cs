@@ -32,7 +32,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             string returnValue;
             // Example: ApplicationId " app " and FileId "a.txt" give "ApplicationID = app, FileID
             // = a.txt". Both reads can block on the UI thread and can trigger the record lookup.
-            returnValue = string.Format("ApplicationID = {0}, FileID = {1}", ApplicationId.Trim(), FileId.Trim());
+            returnValue = string.Format("ApplicationID = {0}, FileID = {1}", ApplicationId?.Trim(), FileId?.Trim());
             return returnValue;
         }
         
@@ -202,7 +202,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // Looks the record up again by the identifiers cached at the last sync. The
                     // setter replaces currentEntity only when a match comes back.
-                    var other = Owner.FindEntry(applicationIdCache, fileIdCache);
+                    var other = Owner?.FindEntry(applicationIdCache, fileIdCache);
                     if (other != null) Entity = other;
                 }
                 
@@ -484,7 +484,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if(currentEntity == null)
                         {
-                            var other = Owner.FindEntry(applicationIdCache, fileIdCache);
+                            var other = Owner?.FindEntry(applicationIdCache, fileIdCache);
                             if (other != null) Entity = other;
                         }
                         
@@ -522,7 +522,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if(currentEntity == null)
                         {
-                            var other = Owner.FindEntry(applicationIdCache, fileIdCache);
+                            var other = Owner?.FindEntry(applicationIdCache, fileIdCache);
                             if (other != null) Entity = other;
                         }
                         
@@ -573,7 +573,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if(currentEntity == null)
                         {
-                            var other = Owner.FindEntry(applicationIdCache, fileIdCache);
+                            var other = Owner?.FindEntry(applicationIdCache, fileIdCache);
                             if (other != null) Entity = other;
                         }
                         
@@ -635,7 +635,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if(currentEntity == null)
                         {
-                            var other = Owner.FindEntry(applicationIdCache, fileIdCache);
+                            var other = Owner?.FindEntry(applicationIdCache, fileIdCache);
                             if (other != null) Entity = other;
                         }
                         
@@ -693,7 +693,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if(currentEntity == null)
                         {
-                            var other = Owner.FindEntry(applicationIdCache, fileIdCache);
+                            var other = Owner?.FindEntry(applicationIdCache, fileIdCache);
                             if (other != null) Entity = other;
                         }
                         
