@@ -39,7 +39,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private string FormatDisplayName(bool full)
 		{
 			// The full flag is not used. For example, AssocId " 42 " gives "AssocID = 42".
-			return string.Format("AssocID = {0}", AssocId.Trim());
+			return string.Format("AssocID = {0}", (AssocId ?? string.Empty).Trim());
 		}
 		
 		public bool IsHidden
@@ -191,7 +191,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (boundEntity == null && this.isClearing == false)
 				{
-					FolderInfo loaded = this.Owner.GetEntity(assocIdKey);
+					ViewState.EntityCache owner = this.Owner;
+					FolderInfo loaded = owner == null ? null : owner.GetEntity(assocIdKey);
 					if (loaded != null) 
 					{
 						this.Entity = loaded;
@@ -427,7 +428,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (boundEntity == null)
 						{
-							FolderInfo loaded = this.Owner.GetEntity(assocIdKey);
+							ViewState.EntityCache owner = this.Owner;
+							FolderInfo loaded = owner == null ? null : owner.GetEntity(assocIdKey);
 						if (loaded != null)
 						{
 							this.Entity = loaded;
@@ -455,7 +457,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (boundEntity == null)
 						{
-							FolderInfo loaded = this.Owner.GetEntity(assocIdKey);
+							ViewState.EntityCache owner = this.Owner;
+							FolderInfo loaded = owner == null ? null : owner.GetEntity(assocIdKey);
 						if (loaded != null)
 						{
 							this.Entity = loaded;
@@ -483,7 +486,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (boundEntity == null)
 						{
-							FolderInfo loaded = this.Owner.GetEntity(assocIdKey);
+							ViewState.EntityCache owner = this.Owner;
+							FolderInfo loaded = owner == null ? null : owner.GetEntity(assocIdKey);
 						if (loaded != null)
 						{
 							this.Entity = loaded;
@@ -510,7 +514,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// later reads skip the copy and return entity Notes directly.
 				DispatcherOperationCallback setGetRes = new DispatcherOperationCallback(delegate(object v)
 				{
-					if (IsEntityBacked && IsSyncingValue == false)
+					if (IsEntityBacked && IsSyncingValue == false && boundEntity != null)
 					{
 						((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)this.boundEntity).IsDeferred = true;
 						if (boundEntity.Notes != null)
@@ -539,7 +543,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Notes without copying it into NotesProperty.
 				System.Threading.SendOrPostCallback setSetRes = new System.Threading.SendOrPostCallback(delegate(object v)
 				{
-					if (boundEntity.Notes != value)
+					if (boundEntity == null)
+						SetValue(NotesProperty, value);
+					else if (boundEntity.Notes != value)
 					{
 						boundEntity.Notes = value;
 		
