@@ -164,8 +164,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (currentEntity != null) currentEntity.PropertyChanged -= _delChanged;
 
                 // Only a FileEntry6 is stored and hooked, and OnEntityChanged then copies its
-                // fields.
-                if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry6)
+                // fields. A null detaches the record, and OnEntityChanged then clears the fields.
+                if (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry6)
                 {
                     currentEntity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry6;
 
