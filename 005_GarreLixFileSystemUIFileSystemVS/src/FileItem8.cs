@@ -227,10 +227,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         public ItemSummary Entity {
             get {
-                // Lazy fetch by _Key. This needs ParentContextValue to still be alive, because it
-                // is dereferenced without a null check.
+                // Lazy fetch by _Key. Nothing is fetched once ParentContextValue has been
+                // collected or was never set.
                 if (_EntityColumns == null && !_IgnoreLoad) {
-                    ItemSummary _Entity = ParentContextValue.GetByPrimaryKey(_Key);
+                    FileBackupStoreView.StoreQueryBase context = ParentContextValue;
+                    ItemSummary _Entity = context != null ? context.GetByPrimaryKey(_Key) : null;
                     if (_Entity != null) {
                         this.Entity = _Entity;
                     }
@@ -431,7 +432,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 delegate(object v) {
                     if (IsLoaded) {
                         if (_EntityColumns == null) {
-                            ItemSummary _Entity = ParentContextValue.GetByPrimaryKey(_Key);
+                            FileBackupStoreView.StoreQueryBase context = ParentContextValue;
+                            ItemSummary _Entity = context != null ? context.GetByPrimaryKey(_Key) : null;
                             if (_Entity != null) this.Entity = _Entity;
                         }
                         if (_EntityColumns != null) return fromEntity(_EntityColumns);
@@ -682,6 +684,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 };
             AsyncCallback loadDone =
                 delegate(IAsyncResult ar) {
+                    try {
+                        loadWork.EndInvoke(ar);
+                    }
+                    catch (Exception error) {
+                        // The failure is raised on the dispatcher thread and no reload follows.
+                        dispatcher.BeginInvoke(new Action(delegate { throw new InvalidOperationException(error.Message, error); }));
+                        return;
+                    }
                     EndLoad(ar, callback);
                 };
             // Delegate BeginInvoke runs the work on a thread-pool thread. loadDone then calls
