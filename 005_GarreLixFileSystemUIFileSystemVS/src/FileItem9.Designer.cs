@@ -21,7 +21,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         
         private string FormatDisplayName(bool detailed) {
-            return string.Format("ApplicationID = {0}, FileID = {1}", this.ApplicationId.Trim(), this.FileId.Trim());
+            return string.Format("ApplicationID = {0}, FileID = {1}", this.ApplicationId?.Trim(), this.FileId?.Trim());
         }
 
         public bool IsHidden {
@@ -166,6 +166,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
         public bool NeedsRefresh {
             get {
+                if (this.entity == null)
+                    return (bool)GetValue(NeedsRefreshProperty);
                 return ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)this.entity).NeedsRefresh;
             }
             set {
@@ -195,7 +197,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // lazy loading
                 if (this.entity == null && (!this.isClearing))
                 {
-                    var found = this.Parent.FindRecord(this.cachedApplicationId, this.cachedFileId);
+                    var found = this.Parent?.FindRecord(this.cachedApplicationId, this.cachedFileId);
                     if (found != null)
                         this.Entity = found;
                 }
@@ -206,6 +208,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if ((this.entity != null)) {
                         this.entity.PropertyChanged -= this._delChanged;
                     }
+                    this.entity = null;
 
                     if (!global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
                     {
@@ -231,6 +234,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             this.BindEntity(this.entity);
                         }
                     }
+                    if (this.entity == null)
+                        this.BindEntity(null);
                 }
             
             }
@@ -440,7 +445,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (AutoLoad)
                     {
                         if (this.entity == null) {
-                            var found = this.Parent.FindRecord(this.cachedApplicationId, this.cachedFileId);
+                            var found = this.Parent?.FindRecord(this.cachedApplicationId, this.cachedFileId);
                             if (found != null)
                                 this.Entity = found;
                         }
@@ -464,7 +469,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (AutoLoad)
                     {
                         if (this.entity == null) {
-                            var found = this.Parent.FindRecord(this.cachedApplicationId, this.cachedFileId);
+                            var found = this.Parent?.FindRecord(this.cachedApplicationId, this.cachedFileId);
                             if (found != null)
                                 this.Entity = found;
                         }
@@ -488,7 +493,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (AutoLoad)
                     {
                         if (this.entity == null) {
-                            var found = this.Parent.FindRecord(this.cachedApplicationId, this.cachedFileId);
+                            var found = this.Parent?.FindRecord(this.cachedApplicationId, this.cachedFileId);
                             if (found != null)
                                 this.Entity = found;
                         }
@@ -523,7 +528,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (AutoLoad)
                     {
                         if (this.entity == null) {
-                            var found = this.Parent.FindRecord(this.cachedApplicationId, this.cachedFileId);
+                            var found = this.Parent?.FindRecord(this.cachedApplicationId, this.cachedFileId);
                             if (found != null)
                                 this.Entity = found;
                         }
@@ -558,7 +563,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (AutoLoad)
                     {
                         if (this.entity == null) {
-                            var found = this.Parent.FindRecord(this.cachedApplicationId, this.cachedFileId);
+                            var found = this.Parent?.FindRecord(this.cachedApplicationId, this.cachedFileId);
                             if (found != null)
                                 this.Entity = found;
                         }
