@@ -638,10 +638,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if( ReferenceEquals( value, source ) ) return;
 					// The old subscription is dropped before the type check, so a value of the
 					// wrong type still leaves the old source unsubscribed.
-					if( null != source ) source.PropertyChanged -= _delChanged;
+					if( null != source ) { source.PropertyChanged -= _delChanged; source = null; }
 					// The accepted entry type depends on FileSystemSyncView.IsInitialized:
 					// AccessKeyEntry before, FileSystemItem after. Any other value leaves source
-					// holding the old reference while it is no longer subscribed.
+					// cleared.
 					if( !FileSystemSyncView.IsInitialized )
 					{
 						if( value is GarreLix.FileSystem.Data.FileSystemVShellDB.AccessKeyEntry )
