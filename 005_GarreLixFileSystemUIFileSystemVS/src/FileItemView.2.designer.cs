@@ -431,6 +431,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         return;
                     if ((this.currentItem != null))
                         this.currentItem.PropertyChanged -= this._delChanged;
+                    this.currentItem = null;
                     if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized == false))
                     {
                         if ((value is global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccessKeyEntry))
@@ -451,6 +452,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             this.UpdateItemBinding(value);
                         }
                     }
+                    if ((this.currentItem == null))
+                        this.UpdateItemBinding(null);
                 }
             }
 
