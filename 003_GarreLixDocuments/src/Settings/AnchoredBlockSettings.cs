@@ -3,6 +3,7 @@ namespace GarreLix.Documents.Settings
     using System;
     using System.Collections.Generic;
     using System.Drawing;
+    using System.Globalization;
     using System.IO;
     using System.Runtime.Serialization;
     using System.Windows;
@@ -274,10 +275,9 @@ namespace GarreLix.Documents.Settings
             {
                 if (!processed.ContainsKey("LineHeight") || processed["LineHeight"] == false)
                 {
-                    // The double is written using the current culture's format, and double.Parse
-                    // in ReadAttributes uses the current culture too. A file written under one
-                    // decimal separator may not read back under another.
-                    writer.Write(@"LineHeight=""" + lineHeight + @""" ");
+                    // The double is written with the invariant culture, so the decimal separator
+                    // is always a period.
+                    writer.Write(@"LineHeight=""" + lineHeight.Value.ToString(CultureInfo.InvariantCulture) + @""" ");
                     processed["LineHeight"] = true;
                 }
             }
@@ -335,7 +335,8 @@ namespace GarreLix.Documents.Settings
             {
                 try
                 {
-                    lineHeight = double.Parse(node.Attributes["LineHeight"].Value);
+                    double parsedLineHeight;
+                    lineHeight = double.TryParse(node.Attributes["LineHeight"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedLineHeight) ? parsedLineHeight : double.Parse(node.Attributes["LineHeight"].Value);
                 }
                 catch
                 {
@@ -470,7 +471,7 @@ namespace GarreLix.Documents.Settings
 
         /// <summary>
         /// Values equal to the WPF defaults become null: a zero Thickness, Left alignment,
-        /// BlockLineHeight stacking, and a line height of 0 or NaN, where NaN means automatic.
+        /// MaxHeight stacking, and a line height of 0 or NaN, where NaN means automatic.
         /// </summary>
         public override void LoadFrom(TextElement element)
         {
@@ -516,7 +517,7 @@ namespace GarreLix.Documents.Settings
                 else
                     lineHeight = null;
 
-                if (contentelement.LineStackingStrategy != System.Windows.LineStackingStrategy.BlockLineHeight)
+                if (contentelement.LineStackingStrategy != System.Windows.LineStackingStrategy.MaxHeight)
                     lineStackingStrategy = contentelement.LineStackingStrategy;
                 else
                     lineStackingStrategy = null;
