@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows;
 using System.Windows.Media;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using System.Windows.Documents;
 using GarreLix.UIControls;
@@ -278,10 +279,9 @@ namespace GarreLix.Documents.Settings
 
             if (LineHeight.HasValue && (!_allowedProperty.ContainsKey("LineHeight") || !_allowedProperty["LineHeight"]))
             {
-                // Uses default double formatting, which follows the current culture. double.Parse
-                // on reading does the same, so a file written under one culture and read under
-                // another can fail to parse.
-                xmlDoc.Write("LineHeight=\"" + separatedFieldLineHeight.Value + "\" ");
+                // The double is written with the invariant culture, so the decimal separator is
+                // always a period.
+                xmlDoc.Write("LineHeight=\"" + separatedFieldLineHeight.Value.ToString(CultureInfo.InvariantCulture) + "\" ");
                 _allowedProperty["LineHeight"] = true;
             }
             else if (!_allowedProperty.ContainsKey("LineHeight")) _allowedProperty["LineHeight"] = false;
@@ -349,7 +349,8 @@ namespace GarreLix.Documents.Settings
             {
                 // A LineHeight that fails to parse is ignored, and any earlier value stays in
                 // place.
-                try { LineHeight = double.Parse(node.Attributes["LineHeight"].Value); }
+                double parsedLineHeight;
+                try { LineHeight = double.TryParse(node.Attributes["LineHeight"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedLineHeight) ? parsedLineHeight : double.Parse(node.Attributes["LineHeight"].Value); }
                 catch { }
             }
             if (node.Attributes["LineStackingStrategy"] != null)
