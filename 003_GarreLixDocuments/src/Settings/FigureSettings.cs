@@ -4,6 +4,7 @@ using System.Xml;
 using System.Windows;
 using System.Windows.Documents;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Collections.Generic;
 using GarreLix.UIControls;
@@ -288,16 +289,16 @@ namespace GarreLix.Documents.Settings
                 written["VerticalAnchor"] = false;
             if (p_horizontalOffset != null && (!written.ContainsKey("HorizontalOffset") || !written["HorizontalOffset"]))
             {
-                // The double is formatted with the current culture. ReadAttributes parses with the
-                // current culture too, so both ends must share one culture.
-                writer.Write("HorizontalOffset=\"" + p_horizontalOffset.Value + "\" ");
+                // The double is written with the invariant culture, so the decimal separator is
+                // always a period.
+                writer.Write("HorizontalOffset=\"" + p_horizontalOffset.Value.ToString(CultureInfo.InvariantCulture) + "\" ");
                 written["HorizontalOffset"] = true;
             }
             else if (!written.ContainsKey("HorizontalOffset"))
                 written["HorizontalOffset"] = false;
             if (p_verticalOffset != null && (!written.ContainsKey("VerticalOffset") || !written["VerticalOffset"]))
             {
-                writer.Write("VerticalOffset=\"" + p_verticalOffset.Value + "\" ");
+                writer.Write("VerticalOffset=\"" + p_verticalOffset.Value.ToString(CultureInfo.InvariantCulture) + "\" ");
                 written["VerticalOffset"] = true;
             }
             else if (!written.ContainsKey("VerticalOffset"))
@@ -348,7 +349,8 @@ namespace GarreLix.Documents.Settings
             {
                 try
                 {
-                    p_horizontalOffset = double.Parse(node.Attributes["HorizontalOffset"].Value);
+                    double parsedOffset;
+                    p_horizontalOffset = double.TryParse(node.Attributes["HorizontalOffset"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedOffset) ? parsedOffset : double.Parse(node.Attributes["HorizontalOffset"].Value);
                 }
                 catch { }
             }
@@ -356,7 +358,8 @@ namespace GarreLix.Documents.Settings
             {
                 try
                 {
-                    p_verticalOffset = double.Parse(node.Attributes["VerticalOffset"].Value);
+                    double parsedOffset;
+                    p_verticalOffset = double.TryParse(node.Attributes["VerticalOffset"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedOffset) ? parsedOffset : double.Parse(node.Attributes["VerticalOffset"].Value);
                 }
                 catch { }
             }
