@@ -104,6 +104,22 @@ namespace GarreLix.Tests.Documents
             Assert.Empty(settings.DescriptionsOfType(DocSchemaNodeTypes.Table));
         }
 
+        /// <summary>
+        /// Clone copies every part of the settings, whose font types Mono cannot load, so this
+        /// runs on Windows only.
+        /// </summary>
+        [WpfFact]
+        public void DocumentSettingsCloneKeepsItsOwnCopyOfTheResources()
+        {
+            var settings = new DocumentSettings { ResourceTable = Table(1033).ResourceTable };
+
+            var copy = (DocumentSettings)settings.Clone();
+
+            Assert.Equal(new Dictionary<string, string> { { "H1", "Heading" } }, copy.DescriptionsOfType(DocSchemaNodeTypes.Paragraph));
+            copy.ResourceTable["H1"].Description = "changed";
+            Assert.Equal("Heading", settings.ResourceTable["H1"].Description);
+        }
+
         [Fact]
         public void ResourceStringsComeFromTheEmbeddedTable()
         {

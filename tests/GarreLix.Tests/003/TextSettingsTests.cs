@@ -37,5 +37,27 @@ namespace GarreLix.Tests.Documents
             Assert.Equal(0x123456, read.Foreground.ToArgb() & 0xFFFFFF);
             Assert.True(read.Background.IsEmpty);
         }
+
+        [WpfFact]
+        public void AFloaterWidthWrittenUnderACommaCultureReadsBackUnderAPeriodCulture()
+        {
+            var writer = new StringWriter();
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                new FloaterSettings { Width = 12.5 }.WriteAttributes(writer, new Dictionary<string, bool>());
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+                var doc = new XmlDocument();
+                doc.LoadXml("<Floater " + writer + "/>");
+                var read = new FloaterSettings();
+                read.ReadAttributes(doc.DocumentElement);
+                Assert.Equal(12.5, read.Width);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }
