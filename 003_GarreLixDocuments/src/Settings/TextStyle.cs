@@ -717,7 +717,7 @@ namespace GarreLix.Documents.Settings
 				// and no brush is set, the brush left from an earlier call stays in use.
 				if (!HighlightFillColor.IsEmpty)
 				{
-					if (HighlightBrush == null || CachedHighlightFillColor.ToString() != color.ToString())
+					if (!(HighlightBrush is SolidColorBrush) || color.ToString() != ((SolidColorBrush)HighlightBrush).Color.ToString())
 					{
 						HighlightBrush = new SolidColorBrush(color);
 						CachedHighlightFillColor = color;
@@ -754,7 +754,7 @@ namespace GarreLix.Documents.Settings
 				color = System.Windows.Media.Color.FromArgb(OutlineFillColor.A, OutlineFillColor.R, OutlineFillColor.G, OutlineFillColor.B);
 				if (!OutlineFillColor.IsEmpty)
 				{
-					if (OutlineFillBrush == null || CachedOutlineFillColor.ToString() != color.ToString())
+					if (!(OutlineFillBrush is SolidColorBrush) || color.ToString() != ((SolidColorBrush)OutlineFillBrush).Color.ToString())
 					{
 						OutlineFillBrush = new SolidColorBrush(color);
 						CachedOutlineFillColor = color;
@@ -834,7 +834,7 @@ namespace GarreLix.Documents.Settings
 				color = System.Windows.Media.Color.FromArgb(HighlightFillColor.A, HighlightFillColor.R, HighlightFillColor.G, HighlightFillColor.B);
 				if (!HighlightFillColor.IsEmpty)
 				{
-					if (HighlightBrush == null || CachedHighlightFillColor.ToString() != color.ToString())
+					if (!(HighlightBrush is SolidColorBrush) || color.ToString() != ((SolidColorBrush)HighlightBrush).Color.ToString())
 					{
 						HighlightBrush = new SolidColorBrush(color);
 						CachedHighlightFillColor = color;
@@ -865,7 +865,7 @@ namespace GarreLix.Documents.Settings
 				color = System.Windows.Media.Color.FromArgb(OutlineFillColor.A, OutlineFillColor.R, OutlineFillColor.G, OutlineFillColor.B);
 				if (!OutlineFillColor.IsEmpty)
 				{
-					if (OutlineFillBrush == null || CachedOutlineFillColor.ToString() != color.ToString())
+					if (!(OutlineFillBrush is SolidColorBrush) || color.ToString() != ((SolidColorBrush)OutlineFillBrush).Color.ToString())
 					{
 						OutlineFillBrush = new SolidColorBrush(color);
 						CachedOutlineFillColor = color;
