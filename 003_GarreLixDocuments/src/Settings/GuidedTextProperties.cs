@@ -256,7 +256,7 @@ namespace GarreLix.Documents.Settings
                             // otherwise reused across glyphs and calls. A gradient, image or
                             // drawing fill creates a new brush for each glyph. With none of these
                             // set, the previous OutlineFillBrush stays in use.
-                            if (OutlineFillBrush == null || CachedOutlineFillColor.ToString() != color.ToString())
+                            if (!(OutlineFillBrush is System.Windows.Media.SolidColorBrush) || color.ToString() != ((System.Windows.Media.SolidColorBrush)OutlineFillBrush).Color.ToString())
                             {
                                 OutlineFillBrush = new System.Windows.Media.SolidColorBrush(color);
                                 CachedOutlineFillColor = color;
