@@ -31,8 +31,8 @@ namespace GarreLix.Documents.Settings
         /// </summary>
         private EditableList<ItemWrapper<string>> textDecorations = null;
         /// <summary>
-        /// Decorations built through TextDecorationProperties.Create. These are applied to elements but
-        /// are not compared, copied or written as attributes by this class.
+        /// Decorations built through TextDecorationProperties.Create. These are applied to elements,
+        /// compared and copied, but not written as attributes by this class.
         /// </summary>
         private EditableList<ItemWrapper<TextDecorationProperties>> visualTextDecorations = null;
         /// <summary>
@@ -115,8 +115,8 @@ namespace GarreLix.Documents.Settings
 
         /// <summary>
         /// Equal only when both baseline alignment and flow direction match, counting null as equal
-        /// only to null, and both decoration lists hold the same number of names.
-        /// VisualTextDecorations is not compared.
+        /// only to null, both decoration lists hold the same names, and both visual decoration lists
+        /// hold the same decorations in order.
         /// </summary>
         public override bool IsSameAs(TextSettings other)
         {
@@ -140,12 +140,19 @@ namespace GarreLix.Documents.Settings
                 // reads textDecorations directly.
                 if (TextDecorations.Count != param.TextDecorations.Count)
                     return false;
-                // Each name only has to appear somewhere in the other list, so order is ignored.
+                // Each name must appear as often in the other list, so order is ignored.
                 // For example, [Underline, Strikethrough] matches [Strikethrough, Underline].
                 for (var i = 0; i < textDecorations.Count; i++)
                 {
                     var item = textDecorations[i];
-                    if (param.textDecorations.Where(d => d.Value == item.Value).Count() == 0)
+                    if (param.textDecorations.Where(d => d.Value == item.Value).Count() != textDecorations.Where(d => d.Value == item.Value).Count())
+                        return false;
+                }
+                if (VisualTextDecorations.Count != param.VisualTextDecorations.Count)
+                    return false;
+                for (var i = 0; i < visualTextDecorations.Count; i++)
+                {
+                    if (!object.Equals(visualTextDecorations[i].Value, param.visualTextDecorations[i].Value))
                         return false;
                 }
                 return true;
@@ -173,10 +180,14 @@ namespace GarreLix.Documents.Settings
             {
                 InlineSettings settings = source as InlineSettings;
 
-                // This assigns the same list instance, so the copy and the source share one
-                // decoration list and an edit to either shows in both. VisualTextDecorations is
-                // not copied.
-                textDecorations = settings.TextDecorations;
+                // The decoration lists are copied, so an edit to the copy's lists does not show in
+                // the source.
+                textDecorations = new EditableList<ItemWrapper<string>>();
+                foreach (var item in settings.TextDecorations)
+                    textDecorations.Add(item.Clone());
+                visualTextDecorations = new EditableList<ItemWrapper<TextDecorationProperties>>();
+                foreach (var item in settings.VisualTextDecorations)
+                    visualTextDecorations.Add(item.Clone());
                 baselineAlignment = settings.BaselineAlignment;
                 flowDirection = settings.FlowDirection;
             }
