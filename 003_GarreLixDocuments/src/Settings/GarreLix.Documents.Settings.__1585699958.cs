@@ -464,7 +464,7 @@ namespace GarreLix.Documents.Settings
 
 				// A default value read back from the block is stored as null, so an unset property
 				// round-trips as "not specified" rather than as an explicit value. A side effect
-				// is that an explicit zero Thickness, Left alignment or BlockLineHeight strategy
+				// is that an explicit zero Thickness, Left alignment or MaxHeight strategy
 				// set on the block also loads as null.
 				if( Block.Margin != new System.Windows.Thickness() )
 					m_Margin = Block.Margin;
@@ -504,7 +504,7 @@ namespace GarreLix.Documents.Settings
 				else
 					m_LineHeight = null;
 
-				if( Block.LineStackingStrategy != System.Windows.LineStackingStrategy.BlockLineHeight )
+				if( Block.LineStackingStrategy != System.Windows.LineStackingStrategy.MaxHeight )
 					m_LineStackingStrategy = Block.LineStackingStrategy;
 				else
 					m_LineStackingStrategy = null;
