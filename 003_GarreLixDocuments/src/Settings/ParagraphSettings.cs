@@ -1,6 +1,7 @@
 using GarreLix.UIControls;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -238,9 +239,9 @@ namespace GarreLix.Documents.Settings
         applied["TextDecorations"] = false;
       if (this.TextIndent.HasValue && (!applied.ContainsKey("TextIndent") || !applied["TextIndent"]))
       {
-        // Numbers and booleans are written with the current culture, while ReadAttributes parses
-        // them with the same culture, so output is tied to the culture in use.
-        writer.Write("TextIndent=\"" + this.textIndent.Value + "\" ");
+        // TextIndent is written with the invariant culture; ReadAttributes also accepts values
+        // written with the current culture.
+        writer.Write("TextIndent=\"" + this.textIndent.Value.ToString(CultureInfo.InvariantCulture) + "\" ");
         applied["TextIndent"] = true;
       }
       else if (!applied.ContainsKey("TextIndent"))
@@ -296,7 +297,8 @@ namespace GarreLix.Documents.Settings
         {
           // A malformed TextIndent is ignored and the previous value stays. The integer and
           // boolean attributes below have no such guard and throw FormatException.
-          this.textIndent = new double?(double.Parse(node.Attributes["TextIndent"].Value));
+          double parsed;
+          this.textIndent = new double?(double.TryParse(node.Attributes["TextIndent"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed) ? parsed : double.Parse(node.Attributes["TextIndent"].Value));
         }
         catch
         {
