@@ -3,6 +3,7 @@ using GarreLix.UIControls;
 using GarreLix.UIControls.Data;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Windows;
@@ -286,9 +287,9 @@ namespace GarreLix.Documents.Settings
             }
             if (this.LineHeight != null && (!written.ContainsKey("LineHeight") || !written["LineHeight"]))
             {
-                // The double is formatted with the current culture, and double.Parse in
-                // ReadAttributes reads it with the current culture as well.
-                writer.Write("LineHeight=\"" + this.lineHeight.Value + "\" ");
+                // The double is formatted with the invariant culture; ReadAttributes also accepts
+                // values written with the current culture.
+                writer.Write("LineHeight=\"" + this.lineHeight.Value.ToString(CultureInfo.InvariantCulture) + "\" ");
                 written["LineHeight"] = true;
             }
             else if (!written.ContainsKey("LineHeight"))
@@ -351,7 +352,8 @@ namespace GarreLix.Documents.Settings
                 // does not abort reading the other attributes.
                 try
                 {
-                    this.lineHeight = new double?(double.Parse(node.Attributes["LineHeight"].Value));
+                    double parsed;
+                    this.lineHeight = new double?(double.TryParse(node.Attributes["LineHeight"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed) ? parsed : double.Parse(node.Attributes["LineHeight"].Value));
                 }
                 catch
                 {
