@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Runtime.Serialization;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Serialization;
 using System.Xml;
 using double_nullable = System.Nullable<double>;
@@ -276,8 +277,7 @@ namespace GarreLix.Documents.Settings {
 			// A key marked false can still be filled by a later level, but one marked true is
 			// never written again.
 			if ((MarkerStyle != null) && ((! written.ContainsKey("MarkerStyle")) || (! written["MarkerStyle"]))) {
-				// Values use the current culture's ToString, so a MarkerOffset such as 1.5 may be
-				// written as "1,5" and fail to read back elsewhere.
+				// MarkerOffset is written with the invariant culture, so 1.5 is always "1.5".
 				writer.Write("MarkerStyle=\"" + markerStyle.Value.ToString() + "\" ");
 				written["MarkerStyle"] = true;
 			}
@@ -285,7 +285,7 @@ namespace GarreLix.Documents.Settings {
 				written["MarkerStyle"] = false;
 			}
 			if ((MarkerOffset != null) && ((! written.ContainsKey("MarkerOffset")) || (! written["MarkerOffset"]))) {
-				writer.Write("MarkerOffset=\"" + markerOffset.Value.ToString() + "\" ");
+				writer.Write("MarkerOffset=\"" + markerOffset.Value.ToString(CultureInfo.InvariantCulture) + "\" ");
 				written["MarkerOffset"] = true;
 			}
 			else if (! written.ContainsKey("MarkerOffset")) {
@@ -313,7 +313,8 @@ namespace GarreLix.Documents.Settings {
 				try {
 					// A MarkerOffset that cannot be parsed is ignored, and the previous value is
 					// kept.
-					markerOffset = (double_nullable) Double.Parse(node.Attributes["MarkerOffset"].Value);
+					double parsed;
+					markerOffset = (double_nullable) (Double.TryParse(node.Attributes["MarkerOffset"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed) ? parsed : Double.Parse(node.Attributes["MarkerOffset"].Value));
 				}
 				catch (Exception) { }
 			}
