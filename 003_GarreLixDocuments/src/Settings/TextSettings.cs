@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Media;
@@ -317,8 +318,8 @@ namespace GarreLix.Documents.Settings
             if (FontSize.HasValue &&
                 (!setListInfos.ContainsKey("FontSize") || !setListInfos["FontSize"]))
             {
-                // The size is written with the current culture's number format.
-                writer.Write("FontSize=\"" + FontSize.Value + "\" ");
+                // The size is written with the invariant culture's number format.
+                writer.Write("FontSize=\"" + FontSize.Value.ToString(CultureInfo.InvariantCulture) + "\" ");
                 setListInfos["FontSize"] = true;
             }
             else if (!setListInfos.ContainsKey("FontSize"))
@@ -376,9 +377,11 @@ namespace GarreLix.Documents.Settings
             if (node.Attributes["FontSize"] != null)
             {
                 FontSizeConverter pp = new FontSizeConverter();
-                // FontSizeConverter also accepts unit suffixes, so the result is in
+                // A plain number is read with the invariant culture. Anything else goes to
+                // FontSizeConverter, which also accepts unit suffixes, so the result is in
                 // device-independent pixels.
-                _FontSize =(double)pp.ConvertFromString( node.Attributes["FontSize"].Value);
+                double parsed;
+                _FontSize = double.TryParse(node.Attributes["FontSize"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed) ? parsed : (double)pp.ConvertFromString( node.Attributes["FontSize"].Value);
             }
             if (node.Attributes["Foreground"] != null)
             {
