@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -283,10 +284,9 @@ namespace GarreLix.Documents.Settings
 
 			if( m_LineHeight.HasValue && ( !flags.ContainsKey( "LineHeight" ) || !flags["LineHeight"] ) )
 			{
-				// The value is formatted with the current culture, and ReadAttributes parses it
-				// with the current culture as well, so a file only reads back reliably under the
-				// same decimal separator.
-				writer.Write( "LineHeight=\"" + m_LineHeight.Value + "\" " );
+				// The value is formatted with the invariant culture; ReadAttributes also accepts
+				// values written with the current culture.
+				writer.Write( "LineHeight=\"" + m_LineHeight.Value.ToString( CultureInfo.InvariantCulture ) + "\" " );
 				flags["LineHeight"] = true;
 			}
 			else if( !flags.ContainsKey( "LineHeight" ) )
@@ -339,7 +339,8 @@ namespace GarreLix.Documents.Settings
 			{
 				try
 				{
-					LineHeight = double.Parse( node.Attributes["LineHeight"].Value );
+					double parsed;
+					LineHeight = double.TryParse( node.Attributes["LineHeight"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed ) ? parsed : double.Parse( node.Attributes["LineHeight"].Value );
 				}
 				catch
 				{
