@@ -80,6 +80,25 @@ namespace GarreLix.Tests.Documents
         }
 
         [Fact]
+        public void AFileThatFailsToLoadIsNotLeftOpen()
+        {
+            // A plain file taken for a gzip one fails to load; the file must be closed all the same.
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".udssz");
+            File.WriteAllText(path, "<StyleResources/>");
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => new StyleResources { Location = new Uri(path) }.TryLoad(true));
+                using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                {
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void DuplicateCopiesEveryEntryButNotLcidOrLocation()
         {
             var table = Table(1031);
