@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using GarreLix.Documents.Settings;
@@ -39,15 +40,55 @@ namespace GarreLix.Tests.Documents
         }
 
         [WpfFact]
+        public void ReadFontValuesReachTheSavedNamesAndCompareEqual()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Run FontFamily=\"Arial\" FontStyle=\"Italic\" FontWeight=\"Bold\" FontStretch=\"Condensed\"/>");
+            var read = new TextSettings();
+            read.ReadAttributes(doc.DocumentElement);
+
+            Assert.Equal("Arial", read.FontFamilyName);
+            Assert.Equal("Italic", read.FontStyleStr);
+            Assert.Equal("Bold", read.FontWeightStr);
+            Assert.Equal("Condensed", read.FontStretchStr);
+            // As after deserialization: only the saved names are set.
+            var saved = new TextSettings { FontFamilyName = "Arial", FontStyleStr = "Italic", FontWeightStr = "Bold", FontStretchStr = "Condensed" };
+            Assert.True(saved.IsSameAs(read));
+        }
+
+        [WpfFact]
+        public void CellSpacingWrittenUnderOneCultureReadsBackUnderAnother()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                var writer = new StringWriter();
+                new TableSettings { CellSpacing = 2.5 }.WriteAttributes(writer, new Dictionary<string, bool>());
+
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                var doc = new XmlDocument();
+                doc.LoadXml("<Table " + writer + "/>");
+                var read = new TableSettings();
+                read.ReadAttributes(doc.DocumentElement);
+                Assert.Equal(2.5, read.CellSpacing);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [WpfFact]
         public void AFloaterWidthWrittenUnderACommaCultureReadsBackUnderAPeriodCulture()
         {
             var writer = new StringWriter();
-            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            var culture = CultureInfo.CurrentCulture;
             try
             {
-                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 new FloaterSettings { Width = 12.5 }.WriteAttributes(writer, new Dictionary<string, bool>());
-                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
                 var doc = new XmlDocument();
                 doc.LoadXml("<Floater " + writer + "/>");
                 var read = new FloaterSettings();
@@ -56,7 +97,7 @@ namespace GarreLix.Tests.Documents
             }
             finally
             {
-                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                CultureInfo.CurrentCulture = culture;
             }
         }
     }
