@@ -141,8 +141,9 @@ namespace GarreLix.Documents
             {
               if (File.Exists(commands[1]))
               {
-                _root = commands[1].Substring(0, commands[1].LastIndexOf('\\'));
-                _openingFile = commands[1].Substring(commands[1].LastIndexOf('\\') + 1);
+                string fullPath = Path.GetFullPath(commands[1]);
+                _root = fullPath.Substring(0, fullPath.LastIndexOf('\\'));
+                _openingFile = fullPath.Substring(fullPath.LastIndexOf('\\') + 1);
                 HasCommandLineFile = true;
               }
             }
