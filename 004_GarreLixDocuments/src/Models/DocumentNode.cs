@@ -974,8 +974,8 @@ namespace GarreLix.Documents.Models
 								if (cN.Count == maxSize)
 									continue;
 								ContentItem l1 = new ContentItem();
-								l1.Item = n.Item;
 								l1.IsReference = i > 0;
+								l1.Item = n.Item;
 								if (idx == cN.Count)
 									cN.Add(l1);
 								else
