@@ -92,6 +92,32 @@ namespace GarreLix.Tests.Documents
         }
 
         /// <summary>
+        /// An encrypted document is refused with an exception, and its file is closed again, so it
+        /// can be opened without sharing afterwards.
+        /// </summary>
+        [Fact]
+        public void AnEncryptedDocumentThrowsAndLeavesItsFileClosed()
+        {
+            // The store joins folder and name with a backslash: "." + "\\" + name is a file of the
+            // working folder on Windows and a file named so under Mono.
+            string name = Guid.NewGuid().ToString("N") + ".uds";
+            string path = ".\\" + name;
+            try
+            {
+                using (var w = new BinaryWriter(File.Create(path)))
+                {
+                    w.Write(1033); w.Write((int)CultureCode.en_US); w.Write(true);
+                }
+                Assert.Throws<Exception>(() => DocumentStore.LoadDocument(".", name, "en-US"));
+                using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        /// <summary>
         /// The reader shell checks a document's header before it loads it: a whole header leaves
         /// the stream at the body, a cut one gives IOError instead of an exception.
         /// </summary>
