@@ -763,7 +763,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					rowIndexList.Add(categoryList[i]);
 				}
 				
-				while (rowIndexList.Count > delta)
+				while (delta > 0 && rowIndexList.Count > delta)
 					rowIndexList.RemoveAt(0);
 				
 				if (categoryList.Count == 0)
