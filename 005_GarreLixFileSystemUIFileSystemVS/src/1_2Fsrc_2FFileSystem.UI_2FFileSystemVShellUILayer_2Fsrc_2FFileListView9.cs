@@ -531,7 +531,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					matchedItems.Add(fileGroups[p]);
 
 				// Only the last count pages stay visible, so the window slides forward.
-				while (matchedItems.Count > count)
+				while (count > 0 && matchedItems.Count > count)
 					matchedItems.RemoveAt(0);
 
                 // An empty result still yields one blank page so views always have a page 0.
@@ -660,7 +660,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				for (int p = start; p < start + count; p++)
 					matchedItems.Add(fileGroups[p]);
 
-				while (matchedItems.Count > count)
+				while (count > 0 && matchedItems.Count > count)
 					matchedItems.RemoveAt(0);
 
 				if (fileGroups.Count == 0)
