@@ -405,7 +405,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					offset = groups.Count - start;
 				for (int i = start; i < start + offset; i++)
 					filterGroups.Add(groups[i]);
-				while (filterGroups.Count > offset)
+				while (offset > 0 && filterGroups.Count > offset)
 					filterGroups.RemoveAt(0);
 				if (groups.Count == 0)
 				{
@@ -503,7 +503,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			for (int i = start; i < start + count; i++)
 				filterGroups.Add(groups[i]);
-			while (filterGroups.Count > count)
+			while (count > 0 && filterGroups.Count > count)
 				filterGroups.RemoveAt(0);
 			// As in Reload, one empty page 0 is kept when nothing was loaded.
 			if (groups.Count == 0)
