@@ -512,7 +512,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 pageWindow.Add(groups[index]);
             }
             // The window keeps only the pages just added.
-            while (pageWindow.Count > count)
+            while (count > 0 && pageWindow.Count > count)
             {
                 pageWindow.RemoveAt(0);
             }
