@@ -224,7 +224,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Only the last count pages are kept. The window therefore holds at most count
                 // pages after a forward move.
-                while (selectedGroups.Count > count)
+                while (count > 0 && selectedGroups.Count > count)
                     selectedGroups.RemoveAt(0);
 
                 // An empty result still gets a single empty page at index 0, so selectedGroups[0]
@@ -355,7 +355,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             for (int i = start; i < start + count; i++)
                 selectedGroups.Add(fileGroups[i]);
 
-            while (selectedGroups.Count > count)
+            while (count > 0 && selectedGroups.Count > count)
                 selectedGroups.RemoveAt(0);
 
             if (fileGroups.Count == 0)
