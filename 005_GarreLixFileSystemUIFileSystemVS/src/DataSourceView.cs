@@ -594,7 +594,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Clamps the move to the pages that exist, so 3 asked with 2 left gives 2.
                 if (start + count > groups.Count) count = groups.Count - start;
                 for (var i = start; i < start + count; i++) selectedGroups.Add(groups[i]);
-                while (selectedGroups.Count > count) selectedGroups.RemoveAt(0);
+                while (count > 0 && selectedGroups.Count > count) selectedGroups.RemoveAt(0);
                 // Even an empty source leaves one empty page in the window.
                 if (groups.Count == 0)
                 {
@@ -687,7 +687,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             else
             {
                 for (var i = start; i < start + count; i++) selectedGroups.Add(groups[i]);
-                while (selectedGroups.Count > count) selectedGroups.RemoveAt(0);
+                while (count > 0 && selectedGroups.Count > count) selectedGroups.RemoveAt(0);
                 if (groups.Count == 0)
                 {
                     var p = new SortableItemList19();
