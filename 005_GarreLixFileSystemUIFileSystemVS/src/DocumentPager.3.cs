@@ -241,7 +241,7 @@ catch(Exception e)
 			{
 				if (FileSystemSyncView.IsInitialized)
 					return null;
-				result = Source.Where(d => d.Label == label && !d._IsPath).SingleOrDefault();
+				result = Source.Where(d => d.Label == label && !d._IsPath).Where(CombinedPredicate).SingleOrDefault();
 			}
 				return result;
 			}
