@@ -449,7 +449,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     value1 = CombinedExpression == null ? (FileSystemSyncView.IsInitialized ? null : Source.Where(d => d.Label == label && !d.IsDeleted).SingleOrDefault())
                         : (Source is IQueryable<ItemType> ? ((Source as IQueryable<ItemType>).AsQueryable().Where(d => d.Label == label && !d.IsDeleted).Where(CombinedExpression)).SingleOrDefault()
-                        : !(FileSystemSyncView.IsInitialized) ? Source.Where(d => d.Label == label && !d.IsDeleted).SingleOrDefault() : null);
+                        : !(FileSystemSyncView.IsInitialized) ? Source.Where(d => d.Label == label && !d.IsDeleted).Where(CombinedCompiled).SingleOrDefault() : null);
                 }
                 catch (Exception ex)
                 {
