@@ -1265,6 +1265,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             this.mainDispatcher = main_dispatcher;
+            bool dataSkipped = false;
             Action del = delegate() {
                 this.dataLoading = false;
                 lock (this) {
@@ -1272,6 +1273,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         CompletedAsyncResult skipped = new CompletedAsyncResult();
                         skipped.AsyncState = asyncState;
                         this.EndLoadDataHandlers(skipped, callback);
+                        dataSkipped = true;
                         return;
                     }
                     main_dispatcher.Invoke(new Action(delegate() {
@@ -1299,7 +1301,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
             };
             return del.BeginInvoke(new AsyncCallback(delegate(IAsyncResult ar) {
-                                this.EndLoadDataHandlers(ar, callback);
+                                if ((dataSkipped == false)) {
+                                    this.EndLoadDataHandlers(ar, callback);
+                                }
                             }), asyncState);
         }
         
@@ -1397,6 +1401,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             this.mainDispatcher = main_dispatcher;
+            bool imageSkipped = false;
             Action del = delegate() {
                 this.imageLoading = false;
                 lock (this) {
@@ -1404,6 +1409,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         CompletedAsyncResult skipped = new CompletedAsyncResult();
                         skipped.AsyncState = asyncState;
                         this.EndLoadImageHandlers(skipped, callback);
+                        imageSkipped = true;
                         return;
                     }
                     main_dispatcher.Invoke(new Action(delegate() {
@@ -1431,7 +1437,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
             };
             return del.BeginInvoke(new AsyncCallback(delegate(IAsyncResult ar) {
-                                this.EndLoadImageHandlers(ar, callback);
+                                if ((imageSkipped == false)) {
+                                    this.EndLoadImageHandlers(ar, callback);
+                                }
                             }), asyncState);
         }
         
@@ -1530,6 +1538,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             this.mainDispatcher = main_dispatcher;
+            bool videoSkipped = false;
             Action del = delegate() {
                 this.videoLoading = false;
                 lock (this) {
@@ -1537,6 +1546,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         CompletedAsyncResult skipped = new CompletedAsyncResult();
                         skipped.AsyncState = asyncState;
                         this.EndLoadVideoHandlers(skipped, callback);
+                        videoSkipped = true;
                         return;
                     }
                     main_dispatcher.Invoke(new Action(delegate() {
@@ -1564,7 +1574,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
             };
             return del.BeginInvoke(new AsyncCallback(delegate(IAsyncResult ar) {
-                                this.EndLoadVideoHandlers(ar, callback);
+                                if ((videoSkipped == false)) {
+                                    this.EndLoadVideoHandlers(ar, callback);
+                                }
                             }), asyncState);
         }
         
@@ -1665,6 +1677,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             this.mainDispatcher = main_dispatcher;
+            bool webUrlSkipped = false;
             Action del = delegate() {
                 this.webUrlLoading = false;
                 lock (this) {
@@ -1672,6 +1685,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         CompletedAsyncResult skipped = new CompletedAsyncResult();
                         skipped.AsyncState = asyncState;
                         this.EndLoadWebUrlHandlers(skipped, callback);
+                        webUrlSkipped = true;
                         return;
                     }
                     main_dispatcher.Invoke(new Action(delegate() {
@@ -1699,7 +1713,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
             };
             return del.BeginInvoke(new AsyncCallback(delegate(IAsyncResult ar) {
-                                this.EndLoadWebUrlHandlers(ar, callback);
+                                if ((webUrlSkipped == false)) {
+                                    this.EndLoadWebUrlHandlers(ar, callback);
+                                }
                             }), asyncState);
         }
         
@@ -1799,6 +1815,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             this.mainDispatcher = main_dispatcher;
+            bool executableSkipped = false;
             Action del = delegate() {
                 this.executableLoading = false;
                 lock (this) {
@@ -1806,6 +1823,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         CompletedAsyncResult skipped = new CompletedAsyncResult();
                         skipped.AsyncState = asyncState;
                         this.EndLoadExecutableHandlers(skipped, callback);
+                        executableSkipped = true;
                         return;
                     }
                     main_dispatcher.Invoke(new Action(delegate() {
@@ -1833,7 +1851,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
             };
             return del.BeginInvoke(new AsyncCallback(delegate(IAsyncResult ar) {
-                                this.EndLoadExecutableHandlers(ar, callback);
+                                if ((executableSkipped == false)) {
+                                    this.EndLoadExecutableHandlers(ar, callback);
+                                }
                             }), asyncState);
         }
         
@@ -1932,6 +1952,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             this.mainDispatcher = main_dispatcher;
+            bool librarySkipped = false;
             Action del = delegate() {
                 this.libraryLoading = false;
                 lock (this) {
@@ -1939,6 +1960,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         CompletedAsyncResult skipped = new CompletedAsyncResult();
                         skipped.AsyncState = asyncState;
                         this.EndLoadLibraryHandlers(skipped, callback);
+                        librarySkipped = true;
                         return;
                     }
                     main_dispatcher.Invoke(new Action(delegate() {
@@ -1966,7 +1988,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
             };
             return del.BeginInvoke(new AsyncCallback(delegate(IAsyncResult ar) {
-                                this.EndLoadLibraryHandlers(ar, callback);
+                                if ((librarySkipped == false)) {
+                                    this.EndLoadLibraryHandlers(ar, callback);
+                                }
                             }), asyncState);
         }
         
