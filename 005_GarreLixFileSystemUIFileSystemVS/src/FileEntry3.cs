@@ -566,9 +566,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (this.IsLoaded)
                     {
-                        if (this.entity == null)
+                        ChainHost.FilterSourceBase repository = this.Repository;
+                        if (this.entity == null && repository != null)
                         {
-                            FileRecord11 _entity = this.Repository.FindEntry(this.lastFileId, this.lastApplicationId);
+                            FileRecord11 _entity = repository.FindEntry(this.lastFileId, this.lastApplicationId);
                             if (_entity != null) this.Entity = _entity;
                         }
 
@@ -614,9 +615,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (this.IsLoaded)
                     {
-                        if (this.entity == null)
+                        ChainHost.FilterSourceBase repository = this.Repository;
+                        if (this.entity == null && repository != null)
                         {
-                            FileRecord11 _entity = this.Repository.FindEntry(this.lastFileId, this.lastApplicationId);
+                            FileRecord11 _entity = repository.FindEntry(this.lastFileId, this.lastApplicationId);
                             if (_entity != null) this.Entity = _entity;
                         }
 
@@ -677,9 +679,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (this.IsLoaded)
                     {
-                        if (this.entity == null)
+                        ChainHost.FilterSourceBase repository = this.Repository;
+                        if (this.entity == null && repository != null)
                         {
-                            FileRecord11 _entity = this.Repository.FindEntry(this.lastFileId, this.lastApplicationId);
+                            FileRecord11 _entity = repository.FindEntry(this.lastFileId, this.lastApplicationId);
                             if (_entity != null) this.Entity = _entity;
                         }
 
@@ -736,9 +739,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (this.IsLoaded)
                     {
-                        if (this.entity == null)
+                        ChainHost.FilterSourceBase repository = this.Repository;
+                        if (this.entity == null && repository != null)
                         {
-                            FileRecord11 _entity = this.Repository.FindEntry(this.lastFileId, this.lastApplicationId);
+                            FileRecord11 _entity = repository.FindEntry(this.lastFileId, this.lastApplicationId);
                             if (_entity != null) this.Entity = _entity;
                         }
 
