@@ -1164,6 +1164,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 					// Setup threading context for callback
 					this.callbackDispatcher = dispatcher;
+					bool loadSkipped = false;
 					// Invoke background process
 					System.Action loadAction = () =>
 										{
@@ -1179,6 +1180,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 														IAsyncResult completed = new CompletedAsyncResult();
 														(completed as CompletedAsyncResult).AsyncState = state;
 														this.EndLoad(completed, callback);
+														loadSkipped = true;
 
 														return;
 													}
@@ -1227,7 +1229,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							return;
 						}
 
-						this.EndLoad(ar, callback);
+						if (loadSkipped == false) this.EndLoad(ar, callback);
 					};
 
 					// The delegate's BeginInvoke runs the load on a thread-pool thread. onComplete
