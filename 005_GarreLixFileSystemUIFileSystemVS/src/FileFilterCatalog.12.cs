@@ -313,7 +313,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					success = true;
 					result = this;
 								var isAscending = ascending.HasValue ? ascending.Value : DefaultAscending;
-        		SortContext.CachedParameter = ParameterExpr;
+        		SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
 				Expression<Func<TElement,Nullable<System.DateTime>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource,"__2089201813"),ParameterExpr) as Expression<Func<TElement,Nullable<System.DateTime>>>;
 				var compiledSelector = keySelector.Compile();
         		 if (Enum is IOrderedQueryable<TElement>) {
@@ -450,7 +450,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					success = true;
 					result = this;
 								var isAscending = ascending.HasValue ? ascending.Value : DefaultAscending;
-        		SortContext.CachedParameter = ParameterExpr;
+        		SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
 				Expression<Func<TElement,Nullable<long>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource,"__1918805074"),ParameterExpr) as Expression<Func<TElement,Nullable<long>>>;
 				var compiledSelector = keySelector.Compile();
         		 if (Enum is IOrderedQueryable<TElement>) {
