@@ -2571,6 +2571,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// </summary>
             public static string CombineFilterText(FilterExpression filter) {
                 if ((filter == null)) {
+                    if ((DataSource<ItemType>.filterCache != null)) {
+                        DataSource<ItemType>.filterCache.Clear();
+                    }
                     DataSource<ItemType>.sharedFilterLambda = null;
                     DataSource<ItemType>.sharedCompiledFilter = null;
                     return "";
