@@ -474,9 +474,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
 
 						public static  string ReplaceCriteria(FilterExpression criteria)
 								{
-										// Null criteria clears the shared filter but leaves the
-										// criteria cache as it is.
+										// Null criteria clears the shared filter and the criteria
+										// cache.
 										if(criteria==null) {
+												if(CriteriaCache!=null) CriteriaCache.Clear();
 												SharedFilterExpression=null;
 												SharedCompiledFilter=null;
 												return "";
