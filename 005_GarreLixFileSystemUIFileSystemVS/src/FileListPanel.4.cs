@@ -659,6 +659,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (EntriesByKey != null)
+                        EntriesByKey.Clear();
                     CombinedFilter = null;
                     CombinedPredicate = null;
                     return "";
