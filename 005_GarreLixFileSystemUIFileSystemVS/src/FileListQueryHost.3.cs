@@ -286,11 +286,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			public static string ResetCache(FilterExpression criteria)
 			{
-				// A null criteria clears the combined filter but leaves CriteriaCache untouched,
-				// so cached entries built with the old combined filter stay until they are
-				// refreshed or removed.
+				// A null criteria clears the combined filter and CriteriaCache, whose entries were
+				// built with the old combined filter.
 				if (criteria == null)
 				{
+					if (CriteriaCache != null)
+						CriteriaCache.Clear();
 					CombinedExpression = null;
 					CombinedDelegate = null;
 					return "";
