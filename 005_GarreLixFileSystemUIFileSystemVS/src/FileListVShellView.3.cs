@@ -359,11 +359,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <returns>Строка пути фильтра.</returns>
             public static string ResetCache(FilterExpression key)
             {
-                // A null key clears the shared filter but leaves KeyCache as it is, so cached key
-                // filters built on the old shared filter stay in use until a later ApplyKey with
-                // force, or a non-null ResetCache.
+                // A null key clears the shared filter and KeyCache, whose key filters were built on
+                // the old shared filter.
                 if (key == null)
                 {
+                    if (KeyCache != null)
+                        KeyCache.Clear();
                     SharedExpression = null;
                     SharedFilter = null;
                     return "";
