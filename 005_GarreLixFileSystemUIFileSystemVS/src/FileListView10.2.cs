@@ -476,6 +476,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// </summary>
 			public static string BuildCombinedFilter (FilterExpression filter) {
 				if (filter == null) {
+					if (CachedFilters != null) CachedFilters.Clear();
 					CombinedExpression = null;
 					CombinedPredicate =null;
 					return "";
