@@ -672,7 +672,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if ((filter == null))
                 {
-                    // A null filter clears the shared filter but leaves filterCache untouched.
+                    if ((FileListView2.TableQuery<ItemType>.filterCache != null))
+                    {
+                        FileListView2.TableQuery<ItemType>.filterCache.Clear();
+                    }
+                    // A null filter clears the shared filter and filterCache.
                     FileListView2.TableQuery<ItemType>.sharedFilter = null;
                     FileListView2.TableQuery<ItemType>.sharedPredicate = null;
                     return "";
