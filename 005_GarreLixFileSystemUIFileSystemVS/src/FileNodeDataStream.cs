@@ -1856,6 +1856,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// </summary>
 			public static string SetDefaultFilter(FilterExpression filter) {
 				if (filter == null) {
+					if (filterCache != null) filterCache.Clear();
 					defaultFilterExpression = null;
 					defaultFilterFunc = null;
 					return "";
