@@ -1901,6 +1901,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (filterCache != null)
+                        filterCache.Clear();
                     globalFilterExpression = null;
                     globalFilterPredicate = null;
                     return "";
