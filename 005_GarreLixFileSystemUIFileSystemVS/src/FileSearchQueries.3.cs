@@ -278,14 +278,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// </summary>
 			public static string AppendFilter(FilterExpression newFilter){
 				if (newFilter == null){
+					if (FilterCache != null) FilterCache.Clear();
 					SharedFilterExpression = null;
 					SharedFilterDelegate = null;
 					return "";
 				}
 				
 				// Every cached filter was built around the previous shared filter, so the cache is
-				// emptied before that filter changes. Passing null resets the shared filter but
-				// leaves the cache as it is.
+				// emptied before that filter changes, also when null resets the shared filter.
 				if (FilterCache != null) FilterCache.Clear();
 				string prefix;
 				
