@@ -368,9 +368,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <param name="filter">The filter to be added, null to remove the shared filter.</param>
             public static string BuildCachedFilter(FilterExpression filter)
             {
-                // A null filter drops the shared filter but leaves FilterCache as it is.
+                // A null filter drops the shared filter and FilterCache.
                 if (filter == null)
                 {
+                    if (FilterCache != null) FilterCache.Clear();
                     CombinedFilter = null;
                     CombinedPredicate = null;
                     return "";
