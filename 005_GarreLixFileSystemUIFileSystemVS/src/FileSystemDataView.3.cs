@@ -406,6 +406,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (criteria == null)
                 {
+                    if (CriteriaCache != null)
+                        CriteriaCache.Clear();
                     CombinedFilter = null;
                     CombinedPredicate = null;
                     return "";
@@ -414,7 +416,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Cached filters were built against the previous CombinedFilter, so the cache is
                 // emptied before the combined filter changes.
                 if (CriteriaCache != null)
-                    CriteriaCache.Clear(); //early erasing
+                    CriteriaCache.Clear();
 
                 string _inst;
                 ParameterExpression _dobj;
