@@ -244,7 +244,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         /// predicate, so the cache is cleared.
                         /// </summary>
                         public static string AppendFilter(FilterExpression filter){
-				if (filter == null){CombinedPredicate=null;CombinedCompiledPredicate=null;return "";}
+				if (filter == null){if (FilterCache!=null) FilterCache.Clear();CombinedPredicate=null;CombinedCompiledPredicate=null;return "";}
 				if (FilterCache!=null) FilterCache.Clear();
 				string where;
 				if (CombinedPredicate==null)
