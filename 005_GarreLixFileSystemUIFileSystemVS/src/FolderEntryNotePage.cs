@@ -1912,6 +1912,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// has its own copy. A null filter resets the base filter and returns an empty
 				// string.
 				if (filter == null) {
+					if (filterCache != null) filterCache.Clear();
 					baseFilter = null;
 					baseFilterPredicate = null;
 					return "";
