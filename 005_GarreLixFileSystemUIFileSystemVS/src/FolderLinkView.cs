@@ -1729,13 +1729,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (filterCache != null) filterCache.Clear();
                     scopeExpression = null;
                     scopePredicate = null;
                     return "";
                 }
 
                 // A new scope changes every filtered expression, so all cached filters are
-                // dropped. A null scope clears the scope but leaves the cache in place.
+                // dropped. A null scope clears the scope and the cache.
                 if (filterCache != null) filterCache.Clear();
 
                 string text;
