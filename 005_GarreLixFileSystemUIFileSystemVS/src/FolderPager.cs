@@ -2060,6 +2060,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (filterCache != null) filterCache.Clear();
                     scopeExpression = null;
                     scopePredicate = null;
                     return "";
