@@ -451,9 +451,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <param name="predicate"></param>
             public static string BuildCriteria(FilterExpression predicate)
             {
-				// A null predicate clears the shared clause; KeyCache is not cleared on this path.
+				// A null predicate clears the shared clause and KeyCache.
 				if (predicate == null)
 				{
+					if (KeyCache != null)
+						KeyCache.Clear();
 					SharedFilter = null;
 					SharedPredicate = null;
 					return "";
