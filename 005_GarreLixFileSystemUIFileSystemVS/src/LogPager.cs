@@ -2540,6 +2540,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if ((filter == null))
                 {
+                    if ((filterCache != null))
+                    {
+                        filterCache.Clear();
+                    }
                     // A null filter clears the shared predicate and delegate, and later filters
                     // start from scratch.
                     sharedPredicate = null;
