@@ -1919,6 +1919,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// </summary>
             public static string BuildScopeKey(FilterExpression condition) {
                 if (condition == null) {
+                    if (conditionCache != null) {
+                        conditionCache.Clear();
+                    }
                     scopeFilterExpr = null;
                     scopeFilter = null;
                     return "";
