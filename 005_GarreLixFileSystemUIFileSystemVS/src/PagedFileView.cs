@@ -1888,6 +1888,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
             {
                 if (filter == null)
                 {
+                    if (filterCache != null) filterCache.Clear();
                     globalFilterExpression = null;
                     globalFilterFunc = null;
                     return "";
