@@ -287,6 +287,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (filter == null)
 				{
+					if (filterCache != null) filterCache.Clear();
 					combinedExpression = null;
 					combinedCompiled = null;
 
