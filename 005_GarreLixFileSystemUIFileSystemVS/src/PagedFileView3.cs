@@ -1923,6 +1923,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (filterCache != null)
+                        filterCache.Clear();
                     sharedFilter = null;
                     sharedPredicate = null;
                     return "";
