@@ -1698,6 +1698,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (expression == null)
 				{
+					if (filterCache != null) filterCache.Clear();
 					globalFilter = null;
 					globalPredicate = null;
 					return "";
