@@ -1539,6 +1539,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (filterCache != null)
+                        filterCache.Clear();
                     baseFilter = null;
                     baseFilterFunc = null;
                     return "";
