@@ -317,9 +317,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             public static string AppendStaticFilter(FilterExpression expression)
             {
-                // A null expression resets the shared filter completely but leaves already cached
-                // view filters in place.
-                if (expression == null) { sharedFilterExpression = null; sharedFilterDelegate = null; return ""; }
+                // A null expression resets the shared filter completely and drops the cached view
+                // filters.
+                if (expression == null) { if (filterCache != null) filterCache.Clear(); sharedFilterExpression = null; sharedFilterDelegate = null; return ""; }
 
                 // Cached view filters embed the old shared filter, so they are dropped whenever
                 // the shared filter changes.
