@@ -400,7 +400,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             /// <summary>
-            /// A null filter drops the combined filter but leaves FilterCache as it is; a non-null
+            /// A null filter drops the combined filter and FilterCache; a non-null
             /// filter clears FilterCache first, because cached page filters were merged with the
             /// previous combined filter and would be stale.
             /// </summary>
@@ -408,6 +408,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (FilterCache != null) FilterCache.Clear();
                     CombinedFilterExpression = null;
                     CombinedFilterDelegate = null;
                     return "";
