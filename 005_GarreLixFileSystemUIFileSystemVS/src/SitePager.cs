@@ -2212,6 +2212,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (filterCache != null) filterCache.Clear();
                     baseFilter = null;
                     baseFilterFunc = null;
 
