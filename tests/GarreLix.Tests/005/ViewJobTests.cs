@@ -101,6 +101,28 @@ namespace GarreLix.Tests
 	 Assert.Equal(new[] { "a2", "a1", "b3", "b2" }, rows.Select(r => r.ApplicationID + r.FileID));
       }
 
+      // A column that sorted rows through a related member (the folder each holder row holds) then sorts a list of
+      // its own rows with the plain Append: its key is read over its own rows, not over the holder's parameter.
+      [Fact]
+      public void ColumnSortsItsOwnRowsAfterSortingThroughARelatedMember()
+      {
+	 var column = new FileFilterCatalog.TemporaryColumn<ItemContainer>();
+	 var folders = new bool?[] { true, false, true }.Select(f => new ItemContainer { _1614066864 = f }).ToList();
+	 IEnumerable<FolderHolder> holders = folders.Select(f => new FolderHolder { Folder = f }).ToList();
+	 ParameterExpression h = Expression.Parameter(typeof(FolderHolder), "h");
+	 AppendResult last;
+	 bool matched;
+	 column.Append(h, Expression.Property(h, "Folder"), ref holders, true, out last, out matched);
+	 Assert.Equal(new bool?[] { false, true, true }, holders.Select(o => o.Folder._1614066864));
+
+	 IEnumerable<ItemContainer> rows = folders;
+	 column.Append(ref rows, false, out last, out matched);
+	 Assert.True(matched);
+	 Assert.Equal(new bool?[] { true, true, false }, rows.Select(f => f._1614066864));
+      }
+
+      class FolderHolder { public ItemContainer Folder { get; set; } }
+
       // Job 3: a filter text becomes a LINQ expression over the records that selects the matching ones; a
       // field the grammar lacks fails as the parser fails.
       [WpfFact]
