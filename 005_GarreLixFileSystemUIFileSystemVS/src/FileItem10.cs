@@ -966,6 +966,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 			}).BeginInvoke(new AsyncCallback((ar) =>
 			{
+				try
+				{
+					((Action)((System.Runtime.Remoting.Messaging.AsyncResult)ar).AsyncDelegate).EndInvoke(ar);
+				}
+				catch (Exception error)
+				{
+					// The failure is raised on the dispatcher thread and no reload follows.
+					dispatcher.BeginInvoke(new Action(() => { throw new InvalidOperationException(error.Message, error); }));
+					return;
+				}
 				if (!endedEarly) EndLoadFolderEntries(ar, callback);
 			}), state);
 		}
