@@ -665,6 +665,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // EndLoad marshals through this field, so the dispatcher of the latest BeginLoad is
             // the one that is used.
             _LoadDispatcher = dispatcher;
+            bool endedEarly = false;
             Action loadWork =
                 delegate {
                     _LoadEnded = false;
@@ -672,6 +673,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         if (_LoadEnded) {
                             CompletedAsyncResult completed = new CompletedAsyncResult();
                             completed.AsyncState = asyncState;
+                            endedEarly = true;
                             EndLoad(completed, callback);
                             return;
                         }
@@ -692,7 +694,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         dispatcher.BeginInvoke(new Action(delegate { throw new InvalidOperationException(error.Message, error); }));
                         return;
                     }
-                    EndLoad(ar, callback);
+                    if (!endedEarly) EndLoad(ar, callback);
                 };
             // Delegate BeginInvoke runs the work on a thread-pool thread. loadDone then calls
             // EndLoad, which does the Reload.
