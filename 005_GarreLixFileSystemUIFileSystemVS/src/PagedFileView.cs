@@ -943,9 +943,9 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
                     item = new FileItem5((FileMetadata)record);
                 else
                 {
-                    // Records with no cached item stop the whole batch, so earlier changes in it
-                    // are not passed on either.
-                    if (!itemCache.TryGetValue(((FileMetadata)record).FileId.ToString(), out item)) return;
+                    // Records with no cached item are skipped; the other changes in the batch are
+                    // still passed on.
+                    if (!itemCache.TryGetValue(((FileMetadata)record).FileId.ToString(), out item)) continue;
                 }
                 item.IsChanged = true;
                 FileItem5.IsModified = true;
