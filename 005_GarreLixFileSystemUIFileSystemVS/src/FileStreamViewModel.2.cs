@@ -399,7 +399,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // Pages are dropped from the front so only the newly added pages stay selected.
                 // For example, with pages [3,4] selected and count 2, pages 5 and 6 are added and
                 // 3 and 4 removed.
-                while ((selectedGroups.Count > count)) {
+                while (((count > 0) && (selectedGroups.Count > count))) {
                     selectedGroups.RemoveAt(0);
                 }
                 // When nothing could load, an empty placeholder page 0 is selected so the view
@@ -504,7 +504,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             for (int i = start; (i < (start + count)); i = (i + 1)) {
                 selectedGroups.Add(groups[i]);
             }
-            while ((selectedGroups.Count > count)) {
+            while (((count > 0) && (selectedGroups.Count > count))) {
                 selectedGroups.RemoveAt(0);
             }
             if ((groups.Count == 0)) {
