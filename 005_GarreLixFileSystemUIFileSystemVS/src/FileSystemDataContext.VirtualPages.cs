@@ -294,7 +294,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 for (int i = start; i < start + delta; i++) sortedGroups.Add(groupItems[i]);
 
-                while (sortedGroups.Count > delta) sortedGroups.RemoveAt(0);
+                while (delta > 0 && sortedGroups.Count > delta) sortedGroups.RemoveAt(0);
 
                 // When no pages exist at all, a blank page 0 is added so the window always has one
                 // entry.
@@ -419,7 +419,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 for (int i = start; i < start + count; i++) sortedGroups.Add(groupItems[i]);
 
-                while (sortedGroups.Count > count) sortedGroups.RemoveAt(0);
+                while (count > 0 && sortedGroups.Count > count) sortedGroups.RemoveAt(0);
 
                 if (groupItems.Count == 0)
                 {
