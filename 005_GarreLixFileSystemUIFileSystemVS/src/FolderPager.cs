@@ -1172,9 +1172,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 for (int i = start; i < start + offset; i++)
                     visiblePages.Add(pages[i]);
 
-                // After the new pages are appended, older ones are dropped from the front, so the
+                // When new pages were appended, older ones are dropped from the front, so the
                 // window holds exactly offset pages.
-                while (visiblePages.Count > offset)
+                while (offset > 0 && visiblePages.Count > offset)
                     visiblePages.RemoveAt(0);
 
                 // If loading produced no pages at all, an empty placeholder page is added so the
@@ -1294,7 +1294,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // FillVisiblePages trims from the front just as ShiftPages does, so the two must keep
             // the same window rule.
-            while (visiblePages.Count > count)
+            while (count > 0 && visiblePages.Count > count)
                 visiblePages.RemoveAt(0);
 
             if (pages.Count == 0)
