@@ -526,7 +526,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     this.pageRanges.Add(this.groups[i]);
                 }
                 // The window is trimmed from the front so that only the newly added pages remain.
-                while ((this.pageRanges.Count > count)) {
+                while (((count > 0) && (this.pageRanges.Count > count))) {
                     this.pageRanges.RemoveAt(0);
                 }
                 // With no pages at all, an empty placeholder page is added to both lists so a view
@@ -638,7 +638,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             for (int i = start; (i < (start + count)); i = (i + 1)) {
                 this.pageRanges.Add(this.groups[i]);
             }
-            while ((this.pageRanges.Count > count)) {
+            while (((count > 0) && (this.pageRanges.Count > count))) {
                 this.pageRanges.RemoveAt(0);
             }
             if ((this.groups.Count == 0)) {
