@@ -1426,7 +1426,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 // Only the pages just appended are kept, so moving forward replaces the window
                 // rather than growing it.
-                while ((visiblePages.Count > offset))
+                while (((offset > 0) && (visiblePages.Count > offset)))
                 {
                     visiblePages.RemoveAt(0);
                 }
@@ -1555,7 +1555,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     visiblePages.Add(pages[i]);
                 }
-                while ((visiblePages.Count > count))
+                while (((count > 0) && (visiblePages.Count > count)))
                 {
                     visiblePages.RemoveAt(0);
                 }
