@@ -332,7 +332,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // The forward window keeps only the count pages just added, and the older ones
                     // are removed from the front. This differs from backward moves, which are
                     // capped by maxWindowSize.
-                    while (selectedGroups.Count > count)
+                    while (count > 0 && selectedGroups.Count > count)
                         selectedGroups.RemoveAt(0);
                     // When nothing at all was loaded, an empty page 0 is added so the window is
                     // never empty.
@@ -373,7 +373,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 for (int i = index; i < index + count; i++)
                     selectedGroups.Add(loadedPages[i]);
-                while (selectedGroups.Count > count)
+                while (count > 0 && selectedGroups.Count > count)
                     selectedGroups.RemoveAt(0);
                 if (loadedPages.Count == 0)
                 {
