@@ -450,7 +450,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return;
 			}
 			for (int index = start; index < start + count; index++) windowPages.Add(pages[index]);
-			while (windowPages.Count > count) windowPages.RemoveAt(0);
+			while (count > 0 && windowPages.Count > count) windowPages.RemoveAt(0);
 			if (pages.Count == 0)
 			{
 				EMailItem page = new EMailItem();
