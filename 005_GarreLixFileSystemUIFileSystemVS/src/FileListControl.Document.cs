@@ -282,7 +282,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							FillPageItems(pages[i]);
 							visiblePages.Add(pages[i]);
 						}
-						while (visiblePages.Count > moved) visiblePages.RemoveAt(0);
+						while (moved > 0 && visiblePages.Count > moved) visiblePages.RemoveAt(0);
 					});
 					return moved;
 				}
