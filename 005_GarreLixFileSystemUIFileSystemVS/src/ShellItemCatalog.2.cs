@@ -389,7 +389,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 if (start + count > groups.Count) count = groups.Count - start;
                 for (index = start; index < start + count; index++) pageItems.Add(groups[index]);
-                while (pageItems.Count > count) pageItems.RemoveAt(0);
+                while (count > 0 && pageItems.Count > count) pageItems.RemoveAt(0);
                 // If the source has no pages at all, an empty placeholder page is created so the
                 // view always has a page.
                 if (groups.Count == 0) {
@@ -463,7 +463,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             for (int index = start; index < start + count; index++) pageItems.Add(groups[index]);
-            while (pageItems.Count > count) pageItems.RemoveAt(0);
+            while (count > 0 && pageItems.Count > count) pageItems.RemoveAt(0);
             if (groups.Count == 0) {
                 TreeViewModel page = new TreeViewModel();
                 page.PageCount = 0;
