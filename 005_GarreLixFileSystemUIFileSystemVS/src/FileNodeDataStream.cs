@@ -975,7 +975,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// Afterwards only the newly added pages stay visible.
 				for (int n = start; n < start + count; n++)
 					visiblePages.Add(pages[n]);
-				while (visiblePages.Count > count) visiblePages.RemoveAt(0);
+				while (count > 0 && visiblePages.Count > count) visiblePages.RemoveAt(0);
 				// With no pages at all, an empty placeholder page with index 0 is added, so the
 				// view always has one page.
 				if (pages.Count == 0) {
@@ -1057,7 +1057,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 			else {
 				for (int n = start; n < start + count; n++) visiblePages.Add(pages[n]);
-				while (visiblePages.Count > count) visiblePages.RemoveAt(0);
+				while (count > 0 && visiblePages.Count > count) visiblePages.RemoveAt(0);
 				if (pages.Count == 0) {
 					DataStreamItem page = new DataStreamItem();
 					page.PageCount = 0;
