@@ -351,7 +351,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         windowPages.Add(loadedPages[index]);
                     // After the append, only the last count pages are kept, so the window holds
                     // just the newly shifted pages.
-                    while (windowPages.Count > count)
+                    while (count > 0 && windowPages.Count > count)
                         windowPages.RemoveAt(0);
 
                     // If there is no data at all, a single empty page 0 is added so the window is
@@ -467,7 +467,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             for (int index = start; index < start + count; index++)
                 windowPages.Add(loadedPages[index]);
-            while (windowPages.Count > count)
+            while (count > 0 && windowPages.Count > count)
                 windowPages.RemoveAt(0);
 
             if (loadedPages.Count == 0)
