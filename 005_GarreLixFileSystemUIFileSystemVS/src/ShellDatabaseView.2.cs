@@ -502,7 +502,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Only the newly shifted-in pages stay visible. Older ones are dropped from the
                 // front.
-                while (extraGroups.Count > count)
+                while (count > 0 && extraGroups.Count > count)
                     extraGroups.RemoveAt(0);
 
                 // With no pages at all, one empty page is created and shown so the view is never
@@ -615,7 +615,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             for (int i = start; i < start + count; i++)
                 extraGroups.Add(allPages[i]);
 
-            while (extraGroups.Count > count)
+            while (count > 0 && extraGroups.Count > count)
                 extraGroups.RemoveAt(0);
 
             if (allPages.Count == 0)
