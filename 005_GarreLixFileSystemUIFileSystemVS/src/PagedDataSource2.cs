@@ -1037,9 +1037,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 for (index = offset; index < offset + count; index++) {
                     windowPages.Add(pageList[index]);
                 }
-                // The new pages are appended and older pages are dropped from the front, so the
+                // When new pages were appended, older pages are dropped from the front, so the
                 // window ends up holding exactly the new range.
-                while (windowPages.Count > count) {
+                while (count > 0 && windowPages.Count > count) {
                     windowPages.RemoveAt(0);
                 }
                 // An empty result still leaves one empty page in the window so views have
@@ -1144,7 +1144,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             for (int index = offset; index < offset + count; index++) {
                 windowPages.Add(pageList[index]);
             }
-            while (windowPages.Count > count) {
+            while (count > 0 && windowPages.Count > count) {
                 windowPages.RemoveAt(0);
             }
             if (pageList.Count == 0) {
