@@ -1001,7 +1001,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     count = pages.Count - start;
                 for (int i = start; i < start + count; i++)
                     visiblePages.Add(pages[i]);
-                while (visiblePages.Count > count)
+                while (count > 0 && visiblePages.Count > count)
                     visiblePages.RemoveAt(0);
                 // A source with no pages still shows one empty page.
                 if (pages.Count == 0)
@@ -1088,7 +1088,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             for (int i = start; i < start + count; i++)
                 visiblePages.Add(pages[i]);
-            while (visiblePages.Count > count)
+            while (count > 0 && visiblePages.Count > count)
                 visiblePages.RemoveAt(0);
             if (pages.Count == 0)
                 visiblePages.Add(AddEmptyPage());
