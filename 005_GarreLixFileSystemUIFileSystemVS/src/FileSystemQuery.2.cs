@@ -454,7 +454,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     VisiblePages.Add(LoadedPages[i]);
                 // After appending, the window keeps only the newest offset pages, so a forward
                 // shift replaces the window rather than growing it.
-                while (VisiblePages.Count > offset)
+                while (offset > 0 && VisiblePages.Count > offset)
                     VisiblePages.RemoveAt(0);
                 // When the source produced nothing, one empty page is added so the window is never
                 // left without a page.
@@ -555,7 +555,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             for (int i = startIndex; i < startIndex + count; i++)
                 VisiblePages.Add(LoadedPages[i]);
-            while (VisiblePages.Count > count)
+            while (count > 0 && VisiblePages.Count > count)
                 VisiblePages.RemoveAt(0);
             if (LoadedPages.Count == 0)
             {
