@@ -279,7 +279,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     windowPages.Add(loadedPages[i]);
                 // Only the pages just added are kept. Older ones are dropped from the front, so a
                 // forward move replaces the window rather than growing it.
-                while (windowPages.Count > offset)
+                while (offset > 0 && windowPages.Count > offset)
                     windowPages.RemoveAt(0);
                 // With no data at all, an empty placeholder page is created so the window never
                 // ends up empty.
@@ -376,7 +376,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 for (int i = start; i < start + count; i++)
                     windowPages.Add(loadedPages[i]);
-                while (windowPages.Count > count)
+                while (count > 0 && windowPages.Count > count)
                     windowPages.RemoveAt(0);
                 if (loadedPages.Count == 0)
                 {
