@@ -1053,7 +1053,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				for (int i = Last; i < Last + delta; i++) {
 					visiblePages.Add(pages[i]);
 				}
-				while (visiblePages.Count > delta)
+				while (delta > 0 && visiblePages.Count > delta)
 					visiblePages.RemoveAt(0);
 				// When nothing was loaded, an empty page 0 is added so that rows can still be
 				// inserted into the view.
@@ -1143,7 +1143,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			for (int i = start; i < start + delta; i++) {
 				visiblePages.Add(pages[i]);
 			}
-			while (visiblePages.Count > delta)
+			while (delta > 0 && visiblePages.Count > delta)
 				visiblePages.RemoveAt(0);
 			if (pages.Count == 0) {
 				ItemListViewModel emptyPage = new ItemListViewModel();
