@@ -436,7 +436,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     secondaryItems.Add(rootItems[index]);
 
                 // The visible window keeps only the newest count pages, dropping from the front.
-                while (secondaryItems.Count > count)
+                while (count > 0 && secondaryItems.Count > count)
                     secondaryItems.RemoveAt(0);
 
                 // When nothing was loaded, an empty placeholder page is added to both lists so
@@ -548,7 +548,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 for (int index = start; index < start + count; index++)
                     secondaryItems.Add(rootItems[index]);
 
-                while (secondaryItems.Count > count)
+                while (count > 0 && secondaryItems.Count > count)
                     secondaryItems.RemoveAt(0);
 
                     if (rootItems.Count == 0)
