@@ -960,7 +960,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!ok) return 0;
 				if (start + count > pages.Count) count = pages.Count - start;
 				for (int i = start; i < start + count; i++) visiblePages.Add(pages[i]);
-				while (visiblePages.Count > count) visiblePages.RemoveAt(0);
+				while (count > 0 && visiblePages.Count > count) visiblePages.RemoveAt(0);
 				// A source with no rows still yields one empty page. CanRedo and ShiftPages read
 				// visiblePages[0], so the window must never be empty.
 				if (pages.Count == 0)
@@ -1037,7 +1037,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return;
 			}
 			for (int i = start; i < start + count; i++) visiblePages.Add(pages[i]);
-			while (visiblePages.Count > count) visiblePages.RemoveAt(0);
+			while (count > 0 && visiblePages.Count > count) visiblePages.RemoveAt(0);
 			if (pages.Count == 0)
 			{
 				FileListViewModel page = new FileListViewModel();
