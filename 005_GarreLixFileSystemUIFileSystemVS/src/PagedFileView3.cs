@@ -1141,9 +1141,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     count = pages.Count - start;
                 for (int i = start; i < start + count; i++)
                     visiblePages.Add(pages[i]);
-                // The new pages were appended after the old ones. Dropping from the front leaves
+                // When new pages were appended after the old ones, dropping from the front leaves
                 // exactly the count newest entries as the window.
-                while (visiblePages.Count > count)
+                while (count > 0 && visiblePages.Count > count)
                     visiblePages.RemoveAt(0);
                 // With nothing loaded at all, a placeholder empty page keeps the window non-empty.
                 if (pages.Count == 0)
@@ -1241,7 +1241,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             for (int i = start; i < start + count; i++)
                 visiblePages.Add(pages[i]);
-            while (visiblePages.Count > count)
+            while (count > 0 && visiblePages.Count > count)
                 visiblePages.RemoveAt(0);
             if (pages.Count == 0)
                 visiblePages.Add(AddEmptyPage());
