@@ -617,9 +617,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 for (; (index <= ((start + count) - 1)); index++) {
                     pageRows.Add(pages[index]);
                 }
-                // After appending, the window is trimmed from the front to exactly count pages.
+                // When pages were appended, the window is trimmed from the front to exactly count pages.
                 // Moving forward therefore replaces the visible rows rather than growing them.
-                while ((pageRows.Count > count)) {
+                while (((count > 0) && (pageRows.Count > count))) {
                     pageRows.RemoveAt(0);
                 }
                 // An empty result still yields one empty page 0 in both pages and pageRows, so
@@ -737,7 +737,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             for (int index = start; (index <= ((start + count) - 1)); index++) {
                 pageRows.Add(pages[index]);
             }
-            while ((pageRows.Count > count)) {
+            while (((count > 0) && (pageRows.Count > count))) {
                 pageRows.RemoveAt(0);
             }
             if ((pages.Count == 0)) {
