@@ -747,7 +747,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				for (index = startIndex; index < startIndex + count; index++)
 					cachedPages.Add(pageRecords[index]);
 				
-				while (cachedPages.Count > count)
+				while (count > 0 && cachedPages.Count > count)
 					cachedPages.RemoveAt(0);	
 				
 				if (pageRecords.Count == 0)
@@ -871,7 +871,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			for (int index = start; index < start + count; index++)
 				cachedPages.Add(pageRecords[index]);
 
-			while (cachedPages.Count > count)
+			while (count > 0 && cachedPages.Count > count)
 				cachedPages.RemoveAt(0);
 
 			// This mirrors the placeholder in Reload: an empty result still yields page 0.
