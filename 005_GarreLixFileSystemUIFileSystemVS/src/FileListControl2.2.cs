@@ -681,7 +681,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					count = pages.Count - start;
 				for (int i = start; i < start + count; i++)
 					groupedItems.Add(pages[i]);
-				while (groupedItems.Count > count)
+				while (count > 0 && groupedItems.Count > count)
 					groupedItems.RemoveAt(0);
 				// When no pages exist at all, an empty placeholder page keeps the window
 				// non-empty.
@@ -765,7 +765,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 			for (int i = start; i < start + count; i++)
 				groupedItems.Add(pages[i]);
-			while (groupedItems.Count > count)
+			while (count > 0 && groupedItems.Count > count)
 				groupedItems.RemoveAt(0);
 			if (pages.Count == 0) {
 				TreeNode3 emptyPage = new TreeNode3();
