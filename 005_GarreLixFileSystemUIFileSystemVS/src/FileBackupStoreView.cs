@@ -472,7 +472,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     count = pages.Count - start;
                 for (int index = start; index < start + count; index++)
                     loadedPages.Add(pages[index]);
-                while (loadedPages.Count > count)
+                while (count > 0 && loadedPages.Count > count)
                     loadedPages.RemoveAt(0);
                 if (pages.Count == 0)
                 {
@@ -574,7 +574,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 for (int index = start; index < start + count; index++)
                     loadedPages.Add(pages[index]);
-                while (loadedPages.Count > count)
+                while (count > 0 && loadedPages.Count > count)
                     loadedPages.RemoveAt(0);
                 if (pages.Count == 0)
                 {
