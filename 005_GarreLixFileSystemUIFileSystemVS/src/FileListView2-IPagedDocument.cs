@@ -529,7 +529,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	
 				// Only the newest count pages are kept, so the window slides forward instead of
 				// growing.
-				while (filteredGroups.Count > count)
+				while (count > 0 && filteredGroups.Count > count)
 					filteredGroups.RemoveAt(0);
 				
 				// When nothing loaded at all, one empty page index 0 is created so the view always
@@ -645,7 +645,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			for (int i = start; i < start + count; ++i)
 				filteredGroups.Add(groups[i]);
 
-			while (filteredGroups.Count > count)
+			while (count > 0 && filteredGroups.Count > count)
 				filteredGroups.RemoveAt(0);
 			
 			if (groups.Count == 0)
