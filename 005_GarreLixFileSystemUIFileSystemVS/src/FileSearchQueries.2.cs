@@ -256,9 +256,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                count = groups.Count - start;
             for (int i = start; i < start + count; i++)
                secondaryGroups.Add(groups[i]);
-            // After moving forward, the window keeps only the last count pages, so its size
+            // When pages were appended, the window keeps only the last count pages, so its size
             // becomes the distance moved.
-            while (secondaryGroups.Count > count)
+            while (count > 0 && secondaryGroups.Count > count)
                secondaryGroups.RemoveAt(0);
             // With no pages at all, an empty page 0 is added so the window is never empty.
             if (groups.Count == 0)
@@ -348,7 +348,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
          }
          for (int i = start; i < start + count; i++)
             secondaryGroups.Add(groups[i]);
-         while (secondaryGroups.Count > count)
+         while (count > 0 && secondaryGroups.Count > count)
             secondaryGroups.RemoveAt(0);
          if (groups.Count == 0)
          {
