@@ -461,7 +461,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Items are added before the loop below trims the window, so the window always
 				// ends at the newest page.
 				for (finish = start; (finish < start + pNumberItems); finish++) currentPages.Add(allPages[finish]);
-				while (currentPages.Count > pNumberItems) currentPages.RemoveAt(0);
+				while (pNumberItems > 0 && currentPages.Count > pNumberItems) currentPages.RemoveAt(0);
 				if (allPages.Count == 0)
 				{
 					MicrosoftOfficeItem page = new MicrosoftOfficeItem();
@@ -533,7 +533,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (this.Dispatcher.CheckAccess())
 			{
 				for (int finish = first; finish < first + pNumberItems; finish++) currentPages.Add(allPages[finish]);
-				while (currentPages.Count > pNumberItems) currentPages.RemoveAt(0);
+				while (pNumberItems > 0 && currentPages.Count > pNumberItems) currentPages.RemoveAt(0);
 				if (allPages.Count == 0)
 				{
 					MicrosoftOfficeItem page = new MicrosoftOfficeItem();
