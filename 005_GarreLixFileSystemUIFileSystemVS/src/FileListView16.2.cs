@@ -652,7 +652,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					windowPages.Add(pageList[i]);
 				// The window keeps only the pages just added, so the earlier pages slide out from
 				// the front.
-				while (windowPages.Count > count)
+				while (count > 0 && windowPages.Count > count)
 					windowPages.RemoveAt(0);
 
 				// An empty source still exposes one empty page so the view always has a page to
@@ -744,7 +744,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				for (int i = start; i < start + count; i++)
 					windowPages.Add(pageList[i]);
-				while (windowPages.Count > count)
+				while (count > 0 && windowPages.Count > count)
 					windowPages.RemoveAt(0);
 
 				if (pageList.Count == 0)
