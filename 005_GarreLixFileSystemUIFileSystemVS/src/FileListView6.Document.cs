@@ -527,7 +527,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return;
 			}
 			for (int i = first; i < first + count; i++) currentPages.Add(allPages[i]);
-			while (currentPages.Count > count) currentPages.RemoveAt(0);
+			while (count > 0 && currentPages.Count > count) currentPages.RemoveAt(0);
 			if (allPages.Count == 0)
 			{
 				SortableItemList5 page = new SortableItemList5();
