@@ -229,7 +229,7 @@ Moves the cached page window forward or backward, loading pages as needed.
 					cachePages.Add(loadedPages[i]);
 				// The window keeps only the last count pages, so a forward move replaces the
 				// earlier pages rather than growing the window.
-				while (cachePages.Count > count)
+				while (count > 0 && cachePages.Count > count)
 					cachePages.RemoveAt(0);
 				// When nothing loaded at all, one empty page with index 0 is added so the window
 				// always has a page to show.
@@ -316,7 +316,7 @@ Moves the cached page window under a lock, creating page placeholders as needed.
 			}
 			for (int i = start; i < start + count; i++)
 				cachePages.Add(loadedPages[i]);
-			while (cachePages.Count > count)
+			while (count > 0 && cachePages.Count > count)
 				cachePages.RemoveAt(0);
 			if (loadedPages.Count == 0) {
 				ItemCollectionModel emptyPage = new ItemCollectionModel();
