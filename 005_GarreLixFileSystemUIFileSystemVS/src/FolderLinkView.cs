@@ -820,7 +820,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (first + count > pages.Count) count = pages.Count - first;
 
                 for (int i = first; i < first + count; i++) visiblePages.Add(pages[i]);
-                while (visiblePages.Count > count) visiblePages.RemoveAt(0);
+                while (count > 0 && visiblePages.Count > count) visiblePages.RemoveAt(0);
 
                 // When no pages exist at all, one empty page is added so the view is never blank.
                 if (pages.Count == 0) visiblePages.Add(CreateEmptyPage());
@@ -909,7 +909,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             for (int i = first; i < first + count; i++) visiblePages.Add(pages[i]);
-            while (visiblePages.Count > count) visiblePages.RemoveAt(0);
+            while (count > 0 && visiblePages.Count > count) visiblePages.RemoveAt(0);
 
             if (pages.Count == 0) visiblePages.Add(CreateEmptyPage());
         }
