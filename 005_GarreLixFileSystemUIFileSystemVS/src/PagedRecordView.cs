@@ -736,7 +736,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     loadedPages.Add(pages[i]);
                 // Trims from the front so loadedPages holds only the pages just appended; the
                 // window slides forward.
-                while (loadedPages.Count > count)
+                while (count > 0 && loadedPages.Count > count)
                     loadedPages.RemoveAt(0);
                 // Even an empty source yields a page 0 in both pages and loadedPages, so later
                 // code that reads loadedPages[0] still finds an entry.
@@ -833,7 +833,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             for (var i = start; i < start + count; i++)
                 loadedPages.Add(pages[i]);
-            while (loadedPages.Count > count)
+            while (count > 0 && loadedPages.Count > count)
                 loadedPages.RemoveAt(0);
             if (pages.Count == 0)
             {
