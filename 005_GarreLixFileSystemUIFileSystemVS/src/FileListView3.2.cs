@@ -974,7 +974,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this.pageMarkers.Add(this.pages[i]);
             }
             // Only the newest count pages stay in the window, with the oldest removed first.
-            while (this.pageMarkers.Count > count)
+            while (count > 0 && this.pageMarkers.Count > count)
             {
                 this.pageMarkers.RemoveAt(0);
             }
@@ -1074,7 +1074,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     this.pageMarkers.Add(this.pages[i]);
                 }
-                while (this.pageMarkers.Count > count)
+                while (count > 0 && this.pageMarkers.Count > count)
                 {
                     this.pageMarkers.RemoveAt(0);
                 }
