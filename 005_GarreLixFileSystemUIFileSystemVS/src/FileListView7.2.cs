@@ -696,7 +696,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     this.groupList.Add(this.pageList[i]);
                 }
                 // Only the last count pages are kept, so the window slides forward.
-                while (this.groupList.Count > count)
+                while (count > 0 && this.groupList.Count > count)
                 {
                     this.groupList.RemoveAt(0);
                 }
@@ -830,7 +830,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     this.groupList.Add(this.pageList[i]);
                 }
-                while (this.groupList.Count > count)
+                while (count > 0 && this.groupList.Count > count)
                 {
                     this.groupList.RemoveAt(0);
                 }
