@@ -408,7 +408,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return;
 			}
 			for (int index = start; index < start + count; index++) cachedPages.Add(pageRecords[index]);
-			while (cachedPages.Count > count) cachedPages.RemoveAt(0);
+			while (count > 0 && cachedPages.Count > count) cachedPages.RemoveAt(0);
 			if (pageRecords.Count == 0)
 			{
 				SortableItemList8 page = new SortableItemList8();
