@@ -465,7 +465,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// loop below stays inside groups.
 				if ((startIndex + count) > groups.Count) count = groups.Count - startIndex;
 				for (int i = startIndex; i < startIndex + count; i++) sections.Add(groups[i]);
-				while (sections.Count > count) sections.RemoveAt(0);
+				while (count > 0 && sections.Count > count) sections.RemoveAt(0);
 				// When nothing could be loaded, an empty page with PageCount 0 is added so the
 				// window is never empty.
 				if (groups.Count == 0)
@@ -554,7 +554,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			else
 			{
 				for (int i = startIndex; i < startIndex + count; i++) sections.Add(groups[i]);
-				while (sections.Count > count) sections.RemoveAt(0);
+				while (count > 0 && sections.Count > count) sections.RemoveAt(0);
 				if (groups.Count == 0)
 				{
 					SortableItemList10 page = new SortableItemList10();
