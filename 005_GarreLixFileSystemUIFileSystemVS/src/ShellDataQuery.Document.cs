@@ -660,7 +660,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return;
 			}
 			for (int index = start; index < start + count; index++) cachedPages.Add(pageRecords[index]);
-			while (cachedPages.Count > count) cachedPages.RemoveAt(0);
+			while (count > 0 && cachedPages.Count > count) cachedPages.RemoveAt(0);
 			if (pageRecords.Count == 0)
 			{
 				SortableItemList13 page = new SortableItemList13();
