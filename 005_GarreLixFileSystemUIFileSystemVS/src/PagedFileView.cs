@@ -1219,7 +1219,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
                 // the return value tells the caller how far it really moved.
                 if (start + count > pages.Count) count = pages.Count - start;
                 for (int index = start; index < start + count; index++) visiblePages.Add(pages[index]);
-                while (visiblePages.Count > count) visiblePages.RemoveAt(0);
+                while (count > 0 && visiblePages.Count > count) visiblePages.RemoveAt(0);
                 // With no data at all, one empty page is added so the window is never empty.
                 if (pages.Count == 0)
                 {
@@ -1289,7 +1289,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
             if (!Dispatcher.CheckAccess())
             { Dispatcher.Invoke(new ShiftPagesDelegate(AppendVisiblePages), new object[] { start, count }); return; }
             for (int index = start; index < start + count; index++) visiblePages.Add(pages[index]);
-            while (visiblePages.Count > count) visiblePages.RemoveAt(0);
+            while (count > 0 && visiblePages.Count > count) visiblePages.RemoveAt(0);
             if (pages.Count == 0)
             {
                 SelectableItem emptyPage = new SelectableItem();
