@@ -400,7 +400,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// are requested but only 2 remain, 2 is returned.
 				if (start + count > groups.Count)count = groups.Count - start;
 				for (index = start; index < start + count; index++)matchGroups.Add(groups[index]);
-				while (matchGroups.Count > count)matchGroups.RemoveAt(0);
+				while (count > 0 && matchGroups.Count > count)matchGroups.RemoveAt(0);
 				if (groups.Count == 0) {
 					SortableItemList2 page = new SortableItemList2();
 					page.PageCount = 0;
@@ -471,7 +471,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			for (int index = start; index < start + count; index++)
 				matchGroups.Add(groups[index]);
-			while (matchGroups.Count > count)matchGroups.RemoveAt(0);
+			while (count > 0 && matchGroups.Count > count)matchGroups.RemoveAt(0);
 			if (groups.Count == 0) {
 				SortableItemList2 page = new SortableItemList2();
 				page.PageCount = 0;
