@@ -442,7 +442,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return;
 			}
 			for (int i = first; i < first + count; i++) currentPages.Add(loadedPages[i]);
-			while (currentPages.Count > count) currentPages.RemoveAt(0);
+			while (count > 0 && currentPages.Count > count) currentPages.RemoveAt(0);
 			if (loadedPages.Count == 0)
 			{
 				SortableFileList page = new SortableFileList();
