@@ -1254,9 +1254,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 for (index = start; (index < (start + count)); index++) {
                     this.visiblePages.Add(this.pages[index]);
                 }
-                // New pages are appended at the end and old ones dropped from the front, so
+                // When new pages were appended at the end, old ones are dropped from the front, so
                 // exactly count pages remain.
-                while ((this.visiblePages.Count > count)) {
+                while (((count > 0) && (this.visiblePages.Count > count))) {
                     this.visiblePages.RemoveAt(0);
                 }
                 // With no records at all, a blank page 0 is created so that the window is never
@@ -1370,7 +1370,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 for (int index = start; (index < (start + count)); index++) {
                     this.visiblePages.Add(this.pages[index]);
                 }
-                while ((this.visiblePages.Count > count)) {
+                while (((count > 0) && (this.visiblePages.Count > count))) {
                     this.visiblePages.RemoveAt(0);
                 }
                 if ((this.pages.Count == 0)) {
