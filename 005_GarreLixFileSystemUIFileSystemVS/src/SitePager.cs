@@ -1079,7 +1079,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // After the append, only the newest count pages are kept, so the window slides
                 // rather than grows.
-                while (loadedPages.Count > count)
+                while (count > 0 && loadedPages.Count > count)
                     loadedPages.RemoveAt(0);
                 // When nothing exists at all, a single empty page is added. Views always have one
                 // page to bind to.
@@ -1190,7 +1190,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 for (int i = start; i < start + count; i++)
                     loadedPages.Add(pages[i]);
 
-                while (loadedPages.Count > count)
+                while (count > 0 && loadedPages.Count > count)
                     loadedPages.RemoveAt(0);
                 if (pages.Count == 0)
                 {
