@@ -492,7 +492,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     pathGroups.Add(groups[i]);
 
                 // Keeps only the last count pages in the window after appending.
-                while (pathGroups.Count > count)
+                while (count > 0 && pathGroups.Count > count)
                     pathGroups.RemoveAt(0);
 
                 if (groups.Count == 0)
@@ -617,7 +617,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 for (int i = start; i < start + (count); i++)
                     pathGroups.Add(groups[i]);
 
-                while (pathGroups.Count > count)
+                while (count > 0 && pathGroups.Count > count)
                     pathGroups.RemoveAt(0);
 
                 // With no pages at all, an empty placeholder page is shown so the view always has
