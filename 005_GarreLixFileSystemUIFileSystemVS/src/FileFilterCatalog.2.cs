@@ -666,7 +666,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					count=pageItems.Count-start;
 				for(int index=start;index<start+count;++index)
                     pageIndexes.Add(pageItems[index]);
-				while(pageIndexes.Count>count)pageIndexes.RemoveAt(0);
+				while(count>0 && pageIndexes.Count>count)pageIndexes.RemoveAt(0);
 				if(pageItems.Count==0)
 				{
 					PageContext emptyPage=new PageContext();
@@ -751,7 +751,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{this.Dispatcher.Invoke((IndexedAction)AppendPages,start,count);return;}
 			for(int index=start;index<start+count;++index)
                 pageIndexes.Add(pageItems[index]);
-			while(pageIndexes.Count>count)pageIndexes.RemoveAt(0);
+			while(count>0 && pageIndexes.Count>count)pageIndexes.RemoveAt(0);
 			if(pageItems.Count==0)
 			{
 				PageContext emptyPage=new PageContext();
