@@ -312,7 +312,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // The window is trimmed from the front down to offset pages, so moving forward
                 // replaces the window rather than growing it.
-                while(this.selectedGroups.Count > offset)
+                while(offset > 0 && this.selectedGroups.Count > offset)
                     this.selectedGroups.RemoveAt(0);
 
                 // When no page could be loaded, an empty placeholder page is added and selected,
@@ -430,7 +430,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 for(var i = start; i < start + offset; i++)
                     this.selectedGroups.Add(this.groups[i]);
 
-                while(this.selectedGroups.Count > offset)
+                while(offset > 0 && this.selectedGroups.Count > offset)
                     this.selectedGroups.RemoveAt(0);
 
                 if(this.groups.Count == 0)
