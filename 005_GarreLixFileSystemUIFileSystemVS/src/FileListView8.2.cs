@@ -743,7 +743,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // smaller than the request.
                 if(start + offset > this.pages.Count) offset = this.pages.Count - start;
                 for(i = start; i < start + offset; i++) this.itemList.Add(this.pages[i]);
-                while(this.itemList.Count > offset) this.itemList.RemoveAt(0);
+                while(offset > 0 && this.itemList.Count > offset) this.itemList.RemoveAt(0);
 			    // When no pages exist, one empty page is created and shown so the view always has
 			    // a page.
 			    if (this.pages.Count == 0)
@@ -823,7 +823,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				for(int i=start;i<start+count;i++)
 					this.itemList.Add(this.pages[i]);
-				while(this.itemList.Count>count)this.itemList.RemoveAt(0);
+				while(count>0 && this.itemList.Count>count)this.itemList.RemoveAt(0);
 			    if (this.pages.Count==0)
 			    {
                     DocumentPage emptyPage = new DocumentPage();
