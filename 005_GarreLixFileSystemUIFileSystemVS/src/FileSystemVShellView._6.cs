@@ -1085,7 +1085,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Only the newly added pages remain visible. Earlier visible pages are dropped
                 // from the front.
-                while(groups.Count > count)
+                while(count > 0 && groups.Count > count)
                     groups.RemoveAt(0);
 
                 if(rows.Count == 0)
@@ -1191,7 +1191,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             for(int i = start; i < start + count; i++)
                 groups.Add(rows[i]);
 
-            while(groups.Count > count)
+            while(count > 0 && groups.Count > count)
                 groups.RemoveAt(0);
 
             if(rows.Count == 0)
