@@ -62,10 +62,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
-                    // An update for a node not in filterCache ends the whole batch, so nodes
-                    // gathered so far are not applied either.
+                    // An update for a node not in filterCache is skipped; the other nodes of the
+                    // batch are still applied.
                     if (!(filterCache.TryGetValue(((DataRecord8)record).Key.ToString(), out node)))
-                        return;
+                        continue;
                 }
                 node.IsDirty = true;
                 FolderNode.AnyChangePending = true;
