@@ -184,7 +184,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				records) {
 				ListItem item;
 				if (((RecordBase)record).ChangeState == ChangeKind.Added)item = WrapEntry(record); else {
-					if (!itemsByKey.TryGetValue(record.Label.ToString(), out item))return;
+					if (!itemsByKey.TryGetValue(record.Label.ToString(), out item))continue;
 				}
 				item.IsModified = true;
 				ListItem.HasModifications = true;
