@@ -867,10 +867,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     else {
                         if ((nodeCache.TryGetValue(entry._266192267.ToString(), out item) == false)) {
-                            // This returns from the whole method, not just the loop. If one
-                            // non-added record has no cached node, the items gathered so far are
-                            // dropped and nobody is notified.
-                            return;
+                            // A non-added record with no cached node is skipped; the other items of
+                            // the batch are still notified.
+                            continue;
                         }
                     }
                     item.IsUpdated = true;
