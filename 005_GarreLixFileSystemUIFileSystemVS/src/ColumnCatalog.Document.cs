@@ -269,7 +269,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				DataRecord7 entry = (DataRecord7)(object)record;
 				ColumnEntry2 item;
 				if (record.Change == ChangeKind.Added) item = new ColumnEntry2(entry);
-				else if (!itemCache.TryGetValue(entry.Name, out item)) return;
+				else if (!itemCache.TryGetValue(entry.Name, out item)) continue;
 				item.IsDirty = true;
 				itemCache[entry.Name] = item;
 				bool isAdded = record.Change == ChangeKind.Added, isChanged = record.Change == ChangeKind.Modified, isDeleted = record.Change == ChangeKind.Deleted;
