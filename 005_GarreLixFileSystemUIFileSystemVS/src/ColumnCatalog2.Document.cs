@@ -211,7 +211,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FileRecord20 entry = (FileRecord20)(object)record;
 				FileClosedArgs item;
 				if (record.Change == ChangeKind.Added) item = new FileClosedArgs(entry);
-				else if (!itemCache.TryGetValue(entry.FileId, out item)) return;
+				else if (!itemCache.TryGetValue(entry.FileId, out item)) continue;
 				itemCache[entry.FileId] = item;
 				bool isAdded = record.Change == ChangeKind.Added, isChanged = record.Change == ChangeKind.Modified, isDeleted = record.Change == ChangeKind.Deleted;
 				if (!(isAdded || isChanged || isDeleted)) continue;
