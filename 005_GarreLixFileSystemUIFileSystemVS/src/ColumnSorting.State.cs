@@ -306,7 +306,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// <summary>
 		/// Hands the records that changed to the view's observers: an added or changed record to the
 		/// active page of each active host, a deleted one to the host; a changed record with no item
-		/// ends the call.
+		/// is skipped.
 		/// </summary>
 		public void LoadRecords(RecordBase[] records)
 		{
@@ -321,7 +321,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				string key = entry.Name2 + ":" + entry.Label;
 				FileItem item;
 				if (record.Change == ChangeKind.Added) item = new FileItem(entry);
-				else if (!itemCache.TryGetValue(key, out item)) return;
+				else if (!itemCache.TryGetValue(key, out item)) continue;
 				itemCache[key] = item;
 				bool isAdded = record.Change == ChangeKind.Added, isChanged = record.Change == ChangeKind.Modified, isDeleted = record.Change == ChangeKind.Deleted;
 				if (!(isAdded || isChanged || isDeleted)) continue;
