@@ -903,10 +903,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 else {
                     if ((_880834329.TryGetValue((source.Name2.ToString() + (":" + source.Label.ToString())), out tracked) == false)) {
                         // A record whose Change is not Added must already be registered under
-                        // "Name2:Label". The first unknown key ends the call, so no item of the
-                        // batch reaches NotifyItemsChanged. Items handled before it keep
-                        // IsChanged, and HasChanges stays true.
-                        return;
+                        // "Name2:Label". A record with an unknown key is skipped; the other items
+                        // of the batch still reach NotifyItemsChanged.
+                        continue;
                     }
                 }
                 tracked.IsChanged = true;
