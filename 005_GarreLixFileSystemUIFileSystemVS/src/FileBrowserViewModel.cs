@@ -1141,14 +1141,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18 entry = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18)(record));
                 GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord item;
                 // Added records get a new item. Any other record must already be in itemCache. If
-                // one is missing, the method returns at once, so records after it and the
-                // UpdateItems call do not run.
+                // one is missing, only that record is skipped; the others still reach UpdateItems.
                 if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entry).Kind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added)) {
                     item = CreateItem(entry);
                 }
                 else {
                     if (!itemCache.TryGetValue(((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareInfoB)entry).Key.ToString(), out item)) {
-                        return;
+                        continue;
                     }
                 }
                 item.IsModified = true;
