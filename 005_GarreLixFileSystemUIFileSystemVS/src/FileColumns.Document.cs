@@ -244,7 +244,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IFileEntry entry = (IFileEntry)record;
 				ActionArg item;
 				if (record.Change == ChangeKind.Added) item = new ActionArg { Entity = entry };
-				else if (!itemCache.TryGetValue(entry.Label, out item)) return;
+				else if (!itemCache.TryGetValue(entry.Label, out item)) continue;
 				itemCache[entry.Label] = item;
 				bool isAdded = record.Change == ChangeKind.Added, isChanged = record.Change == ChangeKind.Modified, isDeleted = record.Change == ChangeKind.Deleted;
 				if (!(isAdded || isChanged || isDeleted)) continue;
