@@ -759,7 +759,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (((RecordBase)record).Kind == ChangeKind.Inserted)
 					item = new EntryWrapper((FileRecord11)record);
 				else if (!itemIndex.TryGetValue(((FileRecord11)record).Name2 + ":" + ((FileRecord11)record).Label, out item))
-					return;
+					continue;
 
 				item.IsModified = true;
 				EntryWrapper.HasPendingChanges = true;
