@@ -430,9 +430,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if (((RecordBase)file).ChangeState == ChangeKind.Added) {
 					entry = new FileRecord3((IFileEntry)file);
 				} else if (!entriesByKey.TryGetValue(((IFileEntry)file).Caption.ToString(), out entry)) {
-					// An unknown non-added record ends the whole load, so none of the collected
-					// entries are sent to NotifyEntriesChanged.
-					return;
+					// An unknown non-added record is skipped; the other entries are still sent to
+					// NotifyEntriesChanged.
+					continue;
 				}
 				entry.IsUpdated = true;
 				FileItemView.suppressNotifications = true;
