@@ -238,7 +238,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// <summary>
 		/// Hands the records that changed to the view's observers: an added or changed record to the
 		/// active page of each active host, a deleted one to the host; a changed record with no item
-		/// ends the call.
+		/// is skipped.
 		/// </summary>
 		public void LoadRecords(RecordBase[] records)
 		{
@@ -252,7 +252,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IFileEntry entry = (IFileEntry)record;
 				RemoteItem item;
 				if (record.Change == ChangeKind.Added) item = new RemoteItem(entry);
-				else if (!entryCache.TryGetValue(entry.Label, out item)) return;
+				else if (!entryCache.TryGetValue(entry.Label, out item)) continue;
 				entryCache[entry.Label] = item;
 				bool isAdded = record.Change == ChangeKind.Added, isChanged = record.Change == ChangeKind.Modified, isDeleted = record.Change == ChangeKind.Deleted;
 				if (!(isAdded || isChanged || isDeleted)) continue;
