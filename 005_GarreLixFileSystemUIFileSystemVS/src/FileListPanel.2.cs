@@ -367,10 +367,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					page = new FileItem13(item);
 				else
 				{
-					// A non-created record whose Id is not cached ends the whole call. Records
-					// earlier in the batch are then not passed to UpdateItems either.
+					// A non-created record whose Id is not cached is skipped. The other records
+					// in the batch are still passed to UpdateItems.
 					if (itemCache.TryGetValue(item.Id.ToString(), out page) == false)
-						return;
+						continue;
 				}
 				
 				page.IsChanged = true;
