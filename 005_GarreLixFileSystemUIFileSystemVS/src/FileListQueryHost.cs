@@ -910,7 +910,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 ListEntry2 entry;
                 if (((RecordBase)p).ChangeType ==
                     ChangeKind.Insert) entry = new ListEntry2((FileRecord10)p);
-                else if (!entriesByKey.TryGetValue(((FileRecord10)p).ApplicationId.ToString() + ":" + ((FileRecord10)p).FileId.ToString(), out entry)) return;
+                else if (!entriesByKey.TryGetValue(((FileRecord10)p).ApplicationId.ToString() + ":" + ((FileRecord10)p).FileId.ToString(), out entry)) continue;
                 // The flag marks the entry as changed before the data context reflects the change.
                 // The static AnyPending stays true until a commit or discard resets it.
                 entry.IsModified =
