@@ -1101,9 +1101,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 ApplicationRecord2 _super = (ApplicationRecord2)(object)_item;
 
                 FileEntry6 _item_host;
-                // Added records get a new entry. Others must already be in the key map, and the
-                // first missing key ends the whole call without notifying anything, including
-                // entries gathered earlier.
+                // Added records get a new entry. Others must already be in the key map; a record
+                // with a missing key is skipped, and the other entries are still notified.
                 if (((RecordBase)_super).ChangeState == ChangeKind.Added)
                 {
                     _item_host = new FileEntry6((FileRecord10)_super);
@@ -1113,7 +1112,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (!entriesByKey.TryGetValue(((FileRecord10)_super).ApplicationID + ":" +
                         ((FileRecord10)_super).FileID, out _item_host))
                     {
-                        return;
+                        continue;
                     }
                 }
 
