@@ -222,12 +222,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				file = (Data.FileSystemVShellDB.FileEntry4)f;
 				// Added records get a fresh AudioItem. Other records must already be in the cache
-				// by caption; the first miss ends the whole call, so no notification is sent even
-				// for records already processed.
+				// by caption; a miss skips only that record, and the others are still notified.
 				if (file.State == ChangeKind.Added)
 					item = new AudioItem(file);
 				else if (!itemCache.TryGetValue(file.Caption.ToString(), out item))
-					return;
+					continue;
 				item.IsEntityChanged = true;
 				FileItemView.suppressNotifications = true;
 				items.Add(item);
