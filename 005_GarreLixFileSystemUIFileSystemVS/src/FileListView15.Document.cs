@@ -687,7 +687,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IFileEntry entry = (IFileEntry)record;
 				FileEntry10 item;
 				if (record.State == ChangeKind.Added) item = new FileEntry10(entry);
-				else if (!itemCache.TryGetValue(entry.Label, out item)) return;
+				else if (!itemCache.TryGetValue(entry.Label, out item)) continue;
 				itemCache[entry.Label] = item;
 				bool isAdded = record.State == ChangeKind.Added, isChanged = record.State == ChangeKind.Changed, isDeleted = record.State == ChangeKind.Deleted;
 				if (!(isAdded || isChanged || isDeleted)) continue;
