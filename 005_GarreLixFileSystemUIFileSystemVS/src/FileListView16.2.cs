@@ -375,7 +375,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (_Record.Kind == ChangeKind.Added)
 						_Item = CreateItem(_File);
 					else if (!itemCache2.TryGetValue(((IFileEntry)_File).Caption.ToString(), out _Item))
-						return;
+						continue;
 
 					_Item.IsUpdated = true;
 					FileItemView.suppressNotifications = true;
