@@ -331,10 +331,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     item = CreateItem(entry);
                 }
                 else {
-                    // An unknown key stops the whole batch. Changes already collected are then
-                    // never applied, including earlier records in the same array.
+                    // A record with an unknown key is skipped. The other changes in the batch
+                    // are still applied.
                     if ((itemsByKey.TryGetValue(entry.Key.ToString(), out item) == false)) {
-                        return;
+                        continue;
                     }
                 }
                 item.HasChanges = true;
