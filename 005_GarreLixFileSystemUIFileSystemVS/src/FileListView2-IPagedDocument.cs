@@ -223,10 +223,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					d = new StoreItem((DirectoryEntity)row);
 				else
 				{
-					// A non-added record that is not in criteriaCache ends the whole call, and
-					// items already collected from earlier records are not passed to UpdateItems.
+					// A non-added record that is not in criteriaCache is skipped; the items of the
+					// other records are still passed to UpdateItems.
 					if (criteriaCache.TryGetValue(((DirectoryEntity)row).Label.ToString(), out d) == false)
-						return;
+						continue;
 				}
 				d.IsChanged = true;
 				StoreItem.HasChanges = true;
