@@ -619,7 +619,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else if (!itemCache.TryGetValue(((IFileEntry)entry).Caption.ToString(), out cd))
                     {
-                        return;
+                        continue;
                     }
                     cd.IsChanged = true;
                     // Notifications stay suppressed until CommitChanges or DiscardChanges turns
