@@ -736,7 +736,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IFileEntry entry = (IFileEntry)record;
 				ItemRecord item;
 				if (record.State == ChangeKind.Added) item = new ItemRecord(entry);
-				else if (!itemCache.TryGetValue(entry.Label, out item)) return;
+				else if (!itemCache.TryGetValue(entry.Label, out item)) continue;
 				itemCache[entry.Label] = item;
 				bool isAdded = record.State == ChangeKind.Added, isChanged = record.State == ChangeKind.Changed, isDeleted = record.State == ChangeKind.Deleted;
 				if (!(isAdded || isChanged || isDeleted)) continue;
