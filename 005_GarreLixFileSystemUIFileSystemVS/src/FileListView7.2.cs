@@ -340,7 +340,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else if (!filterRegistry.TryGetValue(((IFileEntry) entry).Caption.ToString(), out item))
                     {
-                        return;
+                        continue;
                     }
                     item.IsChanged = true;
                     // Notifications stay suppressed until SubmitChanges or RevertChanges sets the
