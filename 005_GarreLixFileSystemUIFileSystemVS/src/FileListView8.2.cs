@@ -495,7 +495,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if(((RecordBase)record).Kind==ChangeKind.Added)
 						item=new FolderListingItem(record);
 					else if(!pageCache.TryGetValue(((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)record).Caption.ToString(),out item))
-						return;
+						continue;
 					item.IsChanged=true;
                     // Suppression stays on until a commit or revert clears it.
                     FileItemView.suppressNotifications = true;
