@@ -687,7 +687,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// <summary>
 		/// Always runs on the dispatcher thread, re-invoking itself there when needed. Added
 		/// records get a new view model. Any other record must already have one in filterCache; if
-		/// one is missing, the method returns and none of the batch is reported.
+		/// one is missing, that record is skipped and the rest of the batch is still reported.
 		/// </summary>
 		public void LoadRecords(RecordBase[] records) {
 			if (!Dispatcher.CheckAccess()) {
@@ -698,7 +698,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					FileInfoItem file = (FileInfoItem)(object)item;
 					FileEntryViewModel d;
 					if (((RecordBase)file).ChangeState == ChangeKind.Added) d = new FileEntryViewModel((Data.FileSystemVShellDB.FileEntry)file);
-					else if (!filterCache.TryGetValue(((Data.FileSystemVShellDB.FileEntry)file)._297584970.ToString(), out d)) return;
+					else if (!filterCache.TryGetValue(((Data.FileSystemVShellDB.FileEntry)file)._297584970.ToString(), out d)) continue;
 					d.IsDirty = true;
 					FileEntryViewModel.HasPendingChanges = true;
 					gathered.Add(d);
