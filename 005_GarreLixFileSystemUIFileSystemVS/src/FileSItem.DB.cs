@@ -694,12 +694,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 FileItemChange change = (FileItemChange)record;
                 FileEntryViewModel2 item;
-                // Added records get a new item. Other records must already be cached; the first
-                // one that is not cached ends the call, and none of the batch is notified.
+                // Added records get a new item. Other records must already be cached; one that
+                // is not cached is skipped, and the rest of the batch is still notified.
                 if (((RecordBase)change).Kind == ChangeKind.Added)
                     item = new FileEntryViewModel2(change);
                 else if (!itemCache.TryGetValue(CacheKey(change.Label, change._926144126), out item))
-                    return;
+                    continue;
                 item.IsChanged = true;
                 FileEntryViewModel2.AnyChanged = true;
                 items.Add(item);
