@@ -612,11 +612,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             foreach (RecordBase source in records) {
                 current = (ForeignRecord)(object)source;
                 // Inserted records get a new item. Other records must already be in the lookup;
-                // when one is missing, the method returns and no item in the batch is notified.
+                // one that is missing is skipped, and the other items are still notified.
                 if (source.ChangeType == ChangeKind.Inserted)
                     rowItem = new FileItem2((AppEntry)current);
                 else if (!itemLookup.TryGetValue(((AppEntry)current).ApplicationId.ToString() + ":" + ((AppEntry)current).FileId.ToString(), out rowItem))
-                    return;
+                    continue;
                 rowItem.IsUpdated = true;
                 // Setting this global flag marks that unsaved updates exist until a save or revert
                 // clears it.
