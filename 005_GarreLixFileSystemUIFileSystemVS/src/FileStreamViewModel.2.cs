@@ -89,7 +89,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 else {
                     CertificateRecord file = ((CertificateRecord)(st));
                     if ((entriesByKey.TryGetValue(file.Label.ToString(), out item) == false)) {
-                        return;
+                        continue;
                     }
                 }
                 // Both the item flag and the type-wide flag are set, so callers can detect changes
