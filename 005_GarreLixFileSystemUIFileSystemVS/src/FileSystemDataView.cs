@@ -890,10 +890,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							item = new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem17(((global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2)(record)));
 						}
 						else if ((this.itemLookup.TryGetValue((((global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2)(record)).AppId.ToString() + (":" + ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2)(record)).FileId.ToString())), out item) == false)) {
-							// An unknown key ends the whole call, so items collected earlier in
-							// the batch are never passed to NotifyItemsChanged, while their
-							// IsChanged flags stay set.
-							return;
+							// A record with an unknown key is skipped; the other items of the
+							// batch are still passed to NotifyItemsChanged.
+							continue;
 						}
 						item.IsChanged = true;
 						global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem17.HasChanges = true;
