@@ -890,11 +890,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                 {
                     // A record that is not Added must already be tracked under its
-                    // "AppKey:FileKey" key. The first one that is not tracked ends the call, so no
-                    // item from this batch is notified, including items already collected.
+                    // "AppKey:FileKey" key. One that is not tracked is skipped, and the other
+                    // items from this batch are still notified.
                     if (!entryItems.TryGetValue(((AppEntry)fileRecord).AppKey.ToString() + ":" +
                             ((AppEntry)fileRecord).FileKey.ToString(), out fileItem))
-                        return;
+                        continue;
                 }
 
                 fileItem.IsLoaded = true;
