@@ -863,9 +863,9 @@ public partial class FileSystemShellView: DependencyObject, IPagedDocument
 					if (!itemsByKey.TryGetValue
 					(string.Concat(fd.ApplicationID.ToString(), ":", fd.FileID.ToString()), out _td))
 					{
-						// An unknown key ends the whole call, so no item in this batch reaches
-						// NotifyChanged.
-						return;
+						// A record with an unknown key is skipped; the other items in this batch
+						// still reach NotifyChanged.
+						continue;
 					}
 				}
 
