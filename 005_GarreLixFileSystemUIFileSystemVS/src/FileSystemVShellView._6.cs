@@ -763,12 +763,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 FileEntry12 entry = (FileEntry12)(object)record;
                 DirectoryItem item;
                 // Added records get new items. Other records must already be indexed by caption.
-                // An unknown caption stops the whole batch, and UpdateItems is not called for the
-                // records gathered before it.
+                // A record with an unknown caption is skipped; the others still reach UpdateItems.
                 if(record.Change == ChangeKind.Added)
                     item = new DirectoryItem((IFileEntry)entry);
                 else if(!itemsByKey.TryGetValue(((IFileEntry)entry).Caption.ToString(), out item))
-                    return;
+                    continue;
 
                 item.IsChanged = true;
                 // Notifications stay suppressed until CommitChanges or RevertChanges turns them
