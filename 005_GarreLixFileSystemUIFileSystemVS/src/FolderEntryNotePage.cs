@@ -734,7 +734,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		/// <summary>
 		/// Runs on the dispatcher thread. Added records become new rows. Other records must already
-		/// be tracked; the first untracked one ends the call before any row is registered.
+		/// be tracked; an untracked one is skipped, and the other rows are still registered.
 		/// </summary>
 		public void LoadRecords(RecordBase[] records) {
 			if (!this.Dispatcher.CheckAccess()) {
@@ -748,7 +748,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if (((RecordBase)summary).Change == ChangeKind.Added)
 					v = new Row(summary);
 				else
-					if (!trackedRows.TryGetValue(summary._73495553.ToString(), out v)) return;
+					if (!trackedRows.TryGetValue(summary._73495553.ToString(), out v)) continue;
 				v.IsDirty = true;
 				Row.HasPendingChanges = true;
 				loaded.Add(v);
