@@ -560,7 +560,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 BindingArgs item;
                 if (((RecordBase)record).Change == ChangeKind.Insert) item = new BindingArgs(record);
-                else if (!itemCache.TryGetValue(record._1154551507.ToString(), out item)) return;
+                else if (!itemCache.TryGetValue(record._1154551507.ToString(), out item)) continue;
 
                 item.IsModified = true;
                 BindingArgs.HasChanges = true;
