@@ -820,12 +820,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var entry = (FileEntry11)record;
 
                 // Records marked Added become new items. Any other record must already be cached.
-                // The first one that is not cached makes the whole call return without applying
-                // anything, including records already gathered.
+                // One that is not cached is skipped; the other records are still applied.
                 if (entry.Change == ChangeKind.Added)
                     item = new FileItem14(entry);
                 else if (!itemCache.TryGetValue(entry.__661386167.ToString(), out item))
-                    return;
+                    continue;
 
                 item.IsRemote = true;
                 FileItem14.HasUnsavedChanges = true;
