@@ -199,9 +199,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         /// <summary>
         /// Runs on the dispatcher thread, calling itself there when invoked from elsewhere.
-        /// Inserted records get new items, while other changes look up the cached item by label. An
-        /// unknown label ends the whole call at once, so earlier records in the batch are dropped
-        /// and never passed on.
+        /// Inserted records get new items, while other changes look up the cached item by label. A
+        /// record with an unknown label is skipped; the other records in the batch are still passed
+        /// on.
         /// </summary>
         public void LoadRecords(params GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase[] records) {
             if ((this.Dispatcher.CheckAccess() == false)) {
@@ -218,7 +218,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     else {
                         if ((FileMessageViewModel.itemsByKey.TryGetValue(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)(entry)).Label.ToString(), out item) == false)) {
-                            return;
+                            continue;
                         }
                     }
                     item.IsDirty = true;
