@@ -1160,9 +1160,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else if ((rowLookup.TryGetValue(record._2081337549.ToString(), out row) == false))
                     {
-                        // A record that is neither added nor found ends the call, and no row from
-                        // this batch is updated.
-                        return;
+                        // A record that is neither added nor found is skipped; the other rows of
+                        // this batch are still updated.
+                        continue;
                     }
                     row.IsUpdated = true;
                     FileItem11.HasUnsavedChanges = true;
