@@ -703,7 +703,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (((RecordBase)record).Change == ChangeKind.Added) {
                     entry = new FileEntry8(record);
                 } else if (!itemIndex.TryGetValue(((FileRecord9)record).__661386167.ToString(), out entry)) {
-                    return;
+                    continue;
                 }
                 entry.IsModified = true;
                 FileEntry8.HasChanges = true;
