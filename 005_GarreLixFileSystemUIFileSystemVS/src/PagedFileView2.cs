@@ -652,7 +652,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if( record.Change == ChangeKind.Inserted )
 					item = new FileItem9( fileRecord );
 				else if( !itemsByKey.TryGetValue( fileRecord.FirstKey.ToString() + ":" + fileRecord.SecondKey.ToString(), out item ) )
-					return;
+					continue;
 				item.IsSynced = true;
 				FileItem9.HasPending = true;
 				items.Add( item );
