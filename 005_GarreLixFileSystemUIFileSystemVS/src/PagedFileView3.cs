@@ -862,7 +862,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Marshals itself onto the UI thread because the items feed bound collections. Added
         /// records get a new notice. Any other record must already be in sharedItems; if one is
-        /// not, the method returns and no record from this batch is passed to UpdateItems.
+        /// not, it is skipped and the other records of this batch are still passed to UpdateItems.
         /// </summary>
         public void LoadRecords(RecordBase[] records)
         {
@@ -880,7 +880,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (change.Kind == ChangeKind.Added)
                     item = new FileChangeNotice(change);
                 else if (!sharedItems.TryGetValue(ItemKey(change.Label, change.ReferenceId), out item))
-                    return;
+                    continue;
                 item.IsUpdated = true;
                 FileChangeNotice.HasUpdates = true;
                 changed.Add(item);
