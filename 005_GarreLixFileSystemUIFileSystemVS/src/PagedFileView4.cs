@@ -675,7 +675,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (((RecordBase)record).Change == ChangeKind.Added)
 					item = new MailNode((MailRecord)record);
 				else if (!entryIndex.TryGetValue(((MailRecord)record)._1302352103.ToString(), out item))
-					return;
+					continue;
 				item.IsChanged = true;
 				MailNode.HasChanges = true;
 				changed.Add(item);
