@@ -2902,8 +2902,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private ObservableCollection<FileEntry9> removedItems = null;
         /// <summary>
         /// Runs on the dispatcher thread. A record not marked Added must already be in itemCache;
-        /// the first one missing ends the method before any change is reported, so nothing from
-        /// that call is reported.
+        /// one that is missing is skipped, and the other changes of the call are still reported.
         /// </summary>
         public void LoadRecords(RecordBase[] records)
         {
@@ -2922,7 +2921,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                 {
                     if (!itemCache.TryGetValue(v0.RoleId.ToString(), out item))
-                        return;
+                        continue;
                 }
                 item.IsModified = true;
                 FileEntry9.HasChanges = true;
