@@ -400,7 +400,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>
 		/// Hands changed records to UpdateItems: an added one in a new wrapper, any other in its cached
-		/// wrapper (a record with none ends the call).
+		/// wrapper (a record with none is skipped).
 		/// </summary>
 		public void LoadRecords(RecordBase[] records)
 		{
@@ -415,7 +415,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FileChangeItem entry = (FileChangeItem)record;
 				FileChangeWrapper item;
 				if (record.Change == ChangeKind.Added) item = new FileChangeWrapper(entry);
-				else if (!itemCache.TryGetValue(entry.ID, out item)) return;
+				else if (!itemCache.TryGetValue(entry.ID, out item)) continue;
 				item.IsModified = true;
 				loaded.Add(item);
 			}
