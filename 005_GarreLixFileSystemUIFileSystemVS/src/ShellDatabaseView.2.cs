@@ -194,10 +194,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     math = new Item2(record);
                 else
                 {
-                    // If an edited or removed record has no cached Item2, the whole batch is
-                    // dropped, including items already collected. UpdateItems is not called.
+                    // If an edited or removed record has no cached Item2, only that record is
+                    // skipped; the items of the rest of the batch still reach UpdateItems.
                     if (!entriesByKey.TryGetValue(record.FileId.ToString(), out math))
-                        return;
+                        continue;
                 }
                 math.IsChanged = true;
                 // Sets a static flag on Item2, not just this item's own IsChanged.
