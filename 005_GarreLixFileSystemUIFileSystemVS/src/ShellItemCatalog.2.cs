@@ -132,7 +132,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (((RecordBase)entry).ChangeState == ChangeKind.Added)
                     item = new TreeItem(entry);
                 else if (!itemsByKey.TryGetValue(entry.Key.ToString(), out item))
-                    return;
+                    continue;
                 item.IsModified = true;
                 TreeItem.AnyModified = true;
                 list.Add(item);
