@@ -715,7 +715,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     var site = (RemoteSiteRecord)record;
                     AttachmentLink item;
                     if (((RecordBase)site).LastChange == ChangeKind.Inserted) item = new AttachmentLink(site);
-                    else if (!itemIndex.TryGetValue(site.__146044633.ToString(), out item)) return;
+                    else if (!itemIndex.TryGetValue(site.__146044633.ToString(), out item)) continue;
 
                     item.IsChanged = true;
                     // This static flag is shared by all AttachmentLink instances and is set once
