@@ -1261,8 +1261,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         
         /// <summary>
         /// Marshals itself onto the UI thread when called from elsewhere. An added record gets a
-        /// new item, and any other record must already be registered by key. The first unknown key
-        /// returns at once, so none of the items gathered so far are notified.
+        /// new item, and any other record must already be registered by key. A record with an
+        /// unknown key is skipped; the other items are still notified.
         /// </summary>
         public void LoadRecords(GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase[] records)
         {
@@ -1285,7 +1285,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if ((itemsByKey.TryGetValue(current2.Key.ToString(), out item) == false))
                         {
-                            return;
+                            continue;
                         }
                     }
                     item.IsRefreshed = true;
