@@ -119,7 +119,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// This overload writes the caller's parameter into the shared sort context. Every
 				// later Append without an explicit parameter, on this or another rule, builds its
 				// lambda on it until something replaces it.
-				SortContext.CachedParameter = ParameterExpr;
+				SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
 				
 				// Here the member is read from the caller-supplied Source, not from the cached
 				// member source. Source must be expressed in terms of ParameterExpr, or the lambda
@@ -445,7 +445,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				;
 				// This stores the caller's parameter for later parameterless Append calls on any
 				// rule sharing the sort context.
-				SortContext.CachedParameter = ParameterExpr;
+				SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
 				
 				var Lambda = 
 					global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(Source, "__208263238") 
@@ -758,7 +758,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					DefaultAscending
 				;
 				// This side effect persists in the shared sort context after the call returns.
-				SortContext.CachedParameter = ParameterExpr;
+				SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
 				
 				var Lambda = 
 					global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(Source, "_575200213") 
