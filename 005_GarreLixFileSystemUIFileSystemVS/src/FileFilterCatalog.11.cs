@@ -25,7 +25,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The parameter is cached before the lambda is built. Later rules that build their
                 // own lambdas then reuse this same ParameterExpression. A query provider needs
                 // every key in one ordering chain to share one parameter object.
-                SortContext.CachedParameter = parameter;
+                SortContext.CachedParameter = parameter.Type == typeof(ItemType) ? parameter : null;
                 // The key is read from the supplied expression, not from the parameter itself.
                 // This lets the caller point at a nested member while the lambda still takes the
                 // item as its single parameter.
@@ -291,7 +291,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 bool ascending = order.HasValue ? order.Value : DefaultAscending; // else by default
                 // This overwrites any parameter an earlier rule cached. The overload without
                 // parameters then uses this one until it is replaced.
-                SortContext.CachedParameter = parameter;
+                SortContext.CachedParameter = parameter.Type == typeof(ItemType) ? parameter : null;
                 // The lambda parameter must be the same object that the expression is built from.
                 // If it is not, compiling fails because of an unbound parameter.
                 System.Linq.Expressions.Expression<System.Func<TItem, System.Nullable<bool>>> Lambda = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField((expression), "_685334087"), new System.Linq.Expressions.ParameterExpression[] {
@@ -529,7 +529,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 bool ascending = order.HasValue ? order.Value : DefaultAscending; // else by default
                 // Caching the parameter here makes it the one that later parameterless appends
                 // reuse.
-                SortContext.CachedParameter = parameter;
+                SortContext.CachedParameter = parameter.Type == typeof(ItemType) ? parameter : null;
                 System.Linq.Expressions.Expression<System.Func<TItem, System.Nullable<bool>>> Lambda = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField((expression), "_258222084"), new System.Linq.Expressions.ParameterExpression[] {
                             parameter}) as System.Linq.Expressions.Expression<System.Func<TItem, System.Nullable<bool>>>;	// Create Lambda Expression
                 System.Func<TItem, System.Nullable<bool>> _f = Lambda.Compile();	// Compile Expression
@@ -765,7 +765,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 bool ascending = order.HasValue ? order.Value : DefaultAscending; // else by default
                 // The given parameter replaces any cached one and is reused by later rules that
                 // take no parameter.
-                SortContext.CachedParameter = parameter;
+                SortContext.CachedParameter = parameter.Type == typeof(ItemType) ? parameter : null;
                 // Building the key from the supplied expression lets callers sort on a nested
                 // member while the lambda still takes the item itself.
                 System.Linq.Expressions.Expression<System.Func<TItem, System.Nullable<bool>>> Lambda = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField((expression), "_1349288798"), new System.Linq.Expressions.ParameterExpression[] {
