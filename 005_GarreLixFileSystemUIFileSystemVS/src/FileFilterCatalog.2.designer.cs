@@ -72,7 +72,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Continue = true;
 				Next = this;
 				bool IsAsc = IsAscending.HasValue ? IsAscending.Value : DefaultAscending;
-				SortContext.CachedParameter = ParameterExpr;
+				SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
     			System.Linq.Expressions.Expression<System.Func<TElement, bool?>> Exp = Expression.Lambda((Expression.PropertyOrField(sender, "__1539410377")), ParameterExpr) as System.Linq.Expressions.Expression<System.Func<TElement, bool?>>;
     			Func<TElement, bool?> Lmbd = Exp.Compile();
 				if (Enum is System.Linq.IOrderedQueryable<TElement>)
@@ -221,7 +221,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Continue = true;
 				Next = this;
 				bool IsAsc = IsAscending.HasValue ? IsAscending.Value : DefaultAscending;
-				SortContext.CachedParameter = ParameterExpr;
+				SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
 			
     		    System.Linq.Expressions.Expression<System.Func<TElement, bool?>> Exp = Expression.Lambda((Expression.PropertyOrField(sender, "__1455719150")), ParameterExpr) as System.Linq.Expressions.Expression<System.Func<TElement, bool?>>;
     		    Func<TElement, bool?> Lmbd = Exp.Compile();
@@ -372,7 +372,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Continue = true;
 				Next = this;
 				bool IsAsc = IsAscending.HasValue ? IsAscending.Value : DefaultAscending;
-				SortContext.CachedParameter = ParameterExpr;
+				SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
 			
     		    System.Linq.Expressions.Expression<System.Func<TElement, bool?>> Exp = Expression.Lambda((Expression.PropertyOrField(sender, "_226531243")), ParameterExpr) as System.Linq.Expressions.Expression<System.Func<TElement, bool?>>;
     		    Func<TElement, bool?> Lmbd = Exp.Compile();
