@@ -63,7 +63,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				succeeded = true;
 				lastNode = this;
 				bool isAscending = ascending.HasValue ? ascending.Value : DefaultAscending;
-				SortContext.CachedParameter = parameter;
+				SortContext.CachedParameter = parameter.Type == typeof(ItemType) ? parameter : null;
 				var keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_380215588"), new ParameterExpression[]{parameter}) as Expression<Func<T, DateTime?>>;
 				var compiledSelector = keySelector.Compile();
 				if (Enum is IOrderedQueryable<T>) 
@@ -252,7 +252,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				succeeded = true;
 				lastNode = this;
 				bool isAscending = ascending.HasValue ? ascending.Value : DefaultAscending;
-				SortContext.CachedParameter = parameter;
+				SortContext.CachedParameter = parameter.Type == typeof(ItemType) ? parameter : null;
 				var keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_1879829469"), new ParameterExpression[]{parameter}) as Expression<Func<T, DateTime?>>;
 				var compiledSelector = keySelector.Compile();
 				if (Enum is IOrderedQueryable<T>) 
