@@ -108,7 +108,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The caller's parameter is stored so that later columns in the same chain build
                 // their lambdas over the same parameter instance. Mixing parameter instances makes
                 // a lambda invalid for compilation and translation.
-                SortContext.CachedParameter = _parameter;
+                SortContext.CachedParameter = _parameter.Type == typeof(ItemType) ? _parameter : null;
                 // Both the member and the lambda use the caller's expressions. _property must
                 // evaluate to an object with a string member of this name, otherwise the cast
                 // gives null and Compile throws.
@@ -341,7 +341,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 bool Ascending = _Ascending.HasValue ? _Ascending.Value : DefaultAscending;
                 // The caller's parameter is stored so that later columns in the chain reuse the
                 // same instance.
-                SortContext.CachedParameter = _parameter;
+                SortContext.CachedParameter = _parameter.Type == typeof(ItemType) ? _parameter : null;
                 System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<bool>>> sortExpression = Expression.Lambda(Expression.PropertyOrField(_property, "__1490582052"), new ParameterExpression[] {
                             _parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<bool>>>;
                 System.Func<TElement, System.Nullable<bool>> sortFunc = sortExpression.Compile();
@@ -555,7 +555,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 bool Ascending = _Ascending.HasValue ? _Ascending.Value : DefaultAscending;
                 // The caller's parameter is stored so that later columns share it when they build
                 // their lambdas.
-                SortContext.CachedParameter = _parameter;
+                SortContext.CachedParameter = _parameter.Type == typeof(ItemType) ? _parameter : null;
                 System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<long>>> sortExpression = Expression.Lambda(Expression.PropertyOrField(_property, "__1830044452"), new ParameterExpression[] {
                             _parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<long>>>;
                 System.Func<TElement, System.Nullable<long>> sortFunc = sortExpression.Compile();
