@@ -224,7 +224,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The given parameter is stored in the shared SortContext. Later calls to the
                 // overload without a parameter on any rule then reuse it instead of making a new
                 // "d" parameter.
-                SortContext.CachedParameter = _parameter;
+                SortContext.CachedParameter = _parameter.Type == typeof(ItemType) ? _parameter : null;
                 var parameter_IsArchive = _parameter;
                 // In this overload, the property is read from the caller's expression rather than
                 // from the parameter itself. This lets the rule sort on a member reached through
@@ -426,7 +426,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 NextContentSortDescription = this;
                 
                 var _isSortAscending = isSortAscending ?? DefaultAscending;
-                SortContext.CachedParameter = _parameter;
+                SortContext.CachedParameter = _parameter.Type == typeof(ItemType) ? _parameter : null;
                 var parameter_IsCompressed = _parameter;
                 // The property is read from the caller's expression, and the parameter was stored
                 // in SortContext just before.
@@ -616,7 +616,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 NextContentSortDescription = this;
                 
                 var _isSortAscending = isSortAscending ?? DefaultAscending;
-                SortContext.CachedParameter = _parameter;
+                SortContext.CachedParameter = _parameter.Type == typeof(ItemType) ? _parameter : null;
                 var parameter_IsDevice = _parameter;
                 // The property is read from the caller's expression, and the parameter was stored
                 // in SortContext just before.
