@@ -128,7 +128,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 result = this;
 
                 Boolean tmpBool = (ascending.HasValue) ? (ascending.Value) : (this.DefaultAscending);
-                SortContext.CachedParameter = parameter;
+                SortContext.CachedParameter = parameter.Type == typeof(ItemType) ? parameter : null;
                 Expression<Func<TElement, String>> lam = Expression.Lambda(Expression.PropertyOrField(source, "_935924381"), parameter) as Expression<Func<TElement, String>>;
                 Func<TElement, String> funLam = lam.Compile();
 
