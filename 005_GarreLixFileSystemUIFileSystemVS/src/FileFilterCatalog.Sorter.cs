@@ -23,7 +23,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
                 var ascending = ascendingOverride.HasValue ? ascendingOverride.Value : DefaultAscending;
                 // Steps that build their own parameter read this cached one. One
                 // ParameterExpression instance is then shared across the sort steps.
-                SortContext.CachedParameter = ParameterExpr;
+                SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
                 var keySelector =
                     Expression.Lambda(
                         Expression.PropertyOrField(source, "_1368088964"),
@@ -281,7 +281,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
                 var ascending = ascendingOverride.HasValue ? ascendingOverride.Value : DefaultAscending;
                 // Later steps that use the overload without a parameter will build on this
                 // parameter.
-                SortContext.CachedParameter = ParameterExpr;
+                SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
                 var keySelector =
                     Expression.Lambda(
                         Expression.PropertyOrField(source, "__311408515"),
@@ -503,7 +503,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
                 last = this;
                 var ascending = ascendingOverride.HasValue ? ascendingOverride.Value : DefaultAscending;
                 // The caller's parameter becomes the shared one for steps applied after this.
-                SortContext.CachedParameter = ParameterExpr;
+                SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
                 var keySelector =
                     Expression.Lambda(
                         Expression.PropertyOrField(source, "__1124629653"),
@@ -731,7 +731,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
                 succeeded = true;
                 last = this;
                 var ascending = ascendingOverride.HasValue ? ascendingOverride.Value : DefaultAscending;
-                SortContext.CachedParameter = ParameterExpr;
+                SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
                 var keySelector =
                     Expression.Lambda(
                         Expression.PropertyOrField(source, "SortKey"),
