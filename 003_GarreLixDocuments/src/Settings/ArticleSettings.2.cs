@@ -194,13 +194,11 @@ namespace GarreLix.Documents.Settings
 
                 if (at.Header != null)
                 {
-                    Header = new ContentPartSettings();
-                    Header.Clone(at.Header);
+                    Header = (ContentPartSettings)at.Header.CreateCopy();
                 }
                 if (at.Body != null)
                 {
-                    Body = new ContentPartSettings();
-                    Body.Clone(at.Body);
+                    Body = (ContentPartSettings)at.Body.CreateCopy();
                 }
                 if (at.Section != null)
                 {
