@@ -331,13 +331,11 @@ namespace GarreLix.Documents.Settings
 				this.Title.Clone(a.Title);
 				if(a.Header != null)
 				{
-					this.Header = new GarreLix.Documents.Settings.LogicSectionSettings();
-					this.Header.Clone(a.Header);
+					this.Header = (GarreLix.Documents.Settings.LogicSectionSettings)a.Header.CloneTextSettings();
 				}
 				if(a.Body != null)
 				{
-					this.Body = new GarreLix.Documents.Settings.LogicSectionSettings();
-					this.Body.Clone(a.Body);
+					this.Body = (GarreLix.Documents.Settings.LogicSectionSettings)a.Body.CloneTextSettings();
 				}
 				if(a.Section != null)
 				{
