@@ -661,7 +661,7 @@ namespace GarreLix.Documents.Settings {
         }
         
         /// <summary>
-        /// Body is deep-copied into a new LogicSectionSettings only when the source has one. A null
+        /// Body is deep-copied, keeping its own type, only when the source has one. A null
         /// source Body leaves this Body as it was, and it is not cleared.
         /// </summary>
         public override void Clone(TextSettings source) {
@@ -670,8 +670,7 @@ namespace GarreLix.Documents.Settings {
                 SectionSettings sourceSettings = (source as SectionSettings);
                 this.Title.Clone(sourceSettings.Title);
                 if ((sourceSettings.Body != null)) {
-                    this.body = new LogicSectionSettings();
-                    this.body.Clone(sourceSettings.Body);
+                    this.body = ((LogicSectionSettings)(sourceSettings.Body.CloneTextSettings()));
                 }
                 // The source field, not its property, is checked, so reading the source does not
                 // create an empty list on it. The namespaces are appended to this list, not
