@@ -163,7 +163,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             // Reads the record's flag directly, without the Entity lookup. The dependency property
             // only mirrors the last value set through here.
-            get { return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)currentEntity).NeedsReload; }
+            get { return currentEntity == null ? (bool)GetValue(NeedsReloadProperty) : ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)currentEntity).NeedsReload; }
             set { ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)currentEntity).NeedsReload = value; SetValue(NeedsReloadProperty, value); }
         }
         #endregion
