@@ -633,8 +633,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // Serialises window moves and page loading from several threads; UI-bound parts are
             // still marshalled to the dispatcher.
+            // On the UI thread the wait keeps dispatcher work running, so a worker holding the
+            // lock can complete its Invoke calls.
+            bool pumped = false;
+            if (Dispatcher.CheckAccess())
+            {
+                while (!System.Threading.Monitor.TryEnter(this, 10))
+                    Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() => { }));
+                pumped = true;
+            }
             lock (this)
             {
+                if (pumped) System.Threading.Monitor.Exit(this);
                 if (count > 0)
                 {
                     // Computed on the dispatcher thread, since selectedGroups may be created
@@ -651,6 +661,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
+                    if (!Dispatcher.CheckAccess())
+                        return (int)Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new Func<int>(() => { bool moved; return MovePages(count, out moved); }));
                     var back = -count;
                     var start = selectedGroups[0].PageCount;
                     if (back > start) back = start;
