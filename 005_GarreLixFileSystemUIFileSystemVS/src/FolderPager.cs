@@ -1327,7 +1327,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // The anchor is the last record of the last loaded page. Fetch continues after it
             // through the key filter, so the pages must stay in load order.
             if (pages != null && pages.Count > 0)
-                last = pages[pages.Count - 1].AnchorItem.Record;
+                last = pages[pages.Count - 1].Options;
 
             for (int i = 0; i < prefetchPages; i++)
             {
