@@ -402,7 +402,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // Reading starts after the last record of the last loaded page, which works as a
             // keyset cursor.
             if (loadedPages != null && loadedPages.Count > 0)
-                documentFolder = loadedPages[loadedPages.Count - 1].AnchorItem.Entity;
+                documentFolder = loadedPages[loadedPages.Count - 1].DataSource;
 
             int iteration = 0;
             while (iteration < cacheSize)
