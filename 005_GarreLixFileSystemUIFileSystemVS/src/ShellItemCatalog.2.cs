@@ -489,7 +489,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             LinkEntity last = null;
             if (groups != null && groups.Count > 0)
-                last = groups[groups.Count - 1].AnchorItem.Entity;
+                last = groups[groups.Count - 1].ViewState;
 
             int loaded = 0;
             while (loaded < pageLimit) {
