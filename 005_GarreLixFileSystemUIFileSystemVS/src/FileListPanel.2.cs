@@ -901,7 +901,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FileChangeItem lastItem = null;
 
 			if (pageRecords != null && pageRecords.Count > 0)
-				lastItem = pageRecords[pageRecords.Count - 1].AnchorItem.Data;
+				lastItem = pageRecords[pageRecords.Count - 1].State;
 
 			int blockIndex;
 
