@@ -940,7 +940,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             FileSelection last = null;
             // The next query continues after the last record of the previous page, so pages must
             // be loaded strictly in order.
-            if (pages != null && pages.Count > 0) last = pages[pages.Count - 1].AnchorItem.Record;
+            if (pages != null && pages.Count > 0) last = pages[pages.Count - 1].Selection;
 
             int loaded = 0;
             while (loaded < prefetchPages)
@@ -1023,7 +1023,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (pages.Count == PageCount) return false;
 
             FileSelection last = null;
-            // This uses Selection as the anchor, unlike LoadNextPages, which uses AnchorItem.
+            // This uses Selection as the anchor, as LoadNextPages does.
             // Prefetched pages keep AnchorItem unset until AddPage fills them.
             if (pages != null && pages.Count > 0) last = pages[pages.Count - 1].Selection;
 
