@@ -122,7 +122,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			set
 			{
-				if (value == null) filters = null;
+				filters = value;
 			}
 		}
 
