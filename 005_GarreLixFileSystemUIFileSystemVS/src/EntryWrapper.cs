@@ -502,7 +502,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  			}
  		}
  		/// <summary>
- 		/// Created empty on first read. Only null is taken by the setter: it drops the array so the
+ 		/// Created empty on first read. Setting null drops the array so the
  		/// next read makes a fresh one.
  		/// </summary>
  		public PageHost[] Filters {
@@ -513,7 +513,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  				return filters;
  			}
  			set {
- 				if (value == null) filters = null;
+ 				filters = value;
  			}
  		}
  		public IDocumentEntity[] Select(PageHost view, string filter, bool Refresh) {
