@@ -663,8 +663,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public bool IsReadOnly2 { get { return false; } }
         public IDocumentEntity[] Siblings { get { return new IDocumentEntity[0]; } }
         /// <summary>
-        /// Never returns null: an empty array is created on demand. The setter only acts on null,
-        /// which resets the array; other values are ignored.
+        /// Never returns null: an empty array is created on demand. Setting null
+        /// resets the array.
         /// </summary>
         public PageHost[] Filters
         {
@@ -678,7 +678,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             set
             {
-                if (value == null) m_Filters = null;
+                m_Filters = value;
             }
         }
         public IDocumentEntity[] Select(PageHost _host, string _appID, bool Refresh)
