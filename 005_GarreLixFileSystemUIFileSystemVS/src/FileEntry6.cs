@@ -735,7 +735,7 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
 			set
 			{
 				// Assigning null resets the list, and the next read creates a fresh empty array.
-				if (value == null) filters = null;
+				filters = value;
 			}
 		}
 
