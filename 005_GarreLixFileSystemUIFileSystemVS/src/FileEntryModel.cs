@@ -979,10 +979,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			set
 			{
-				// Only null is accepted; it resets the list, and the getter then recreates it as
+				// Null resets the list, and the getter then recreates it as
 				// an empty array.
 				if (value == null)
 					filters = null;
+				else
+					filters = value;
 			}
 		}
 
