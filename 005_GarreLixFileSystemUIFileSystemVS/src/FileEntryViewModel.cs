@@ -977,10 +977,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             set
             {
-                // Only null is acted on: it drops the cached array so the next read creates a new
+                // Null drops the cached array so the next read creates a new
                 // empty one.
                 if (value == null)
                     filters = null;
+                else
+                    filters = value;
             }
         }
         
