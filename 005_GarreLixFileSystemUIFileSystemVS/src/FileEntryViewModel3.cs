@@ -584,10 +584,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             set
             {
-                // Only null is accepted, and it resets the value to a fresh empty array on the
-                // next read. Non-null values are ignored.
+                // Null resets the value to a fresh empty array on the
+                // next read.
                 if (value == null)
                     _filters = null;
+                else
+                    _filters = value;
             }
         }
         
