@@ -677,7 +677,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		
 		public PageHost[] Filters
 		{
-			// Never returns null. The setter only accepts null, which resets to a fresh empty
+			// Never returns null. Setting null resets to a fresh empty
 			// array on the next read.
 			get
 			{
@@ -689,6 +689,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (value == null)
 					filters = null;
+				else
+					filters = value;
 			}
 		}
 		
