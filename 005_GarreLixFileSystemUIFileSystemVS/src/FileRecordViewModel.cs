@@ -524,9 +524,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             set
             {
-                // Only null is taken. It resets the array so that the next read creates a fresh
+                // Null resets the array so that the next read creates a fresh
                 // empty one.
-                if (value == null) _filters = null;
+                _filters = value;
             }
         }
 
