@@ -771,8 +771,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private PageHost[] filters = null;
         
         /// <summary>
-        /// Lazily an empty array. The setter only accepts null, which makes the next read create a
-        /// new empty array; other values are ignored.
+        /// Lazily an empty array. Setting null makes the next read create a
+        /// new empty array.
         /// </summary>
         public PageHost[] Filters
         {
@@ -789,6 +789,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (value == null)
                     filters = null;
+                else
+                    filters = value;
             }
         }
         
