@@ -938,6 +938,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					_filters = null;
 				}
+				else
+				{
+					_filters = value;
+				}
 			}
 		}
 		
