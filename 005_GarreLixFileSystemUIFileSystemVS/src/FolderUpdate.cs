@@ -123,7 +123,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			set
 			{
-				if (value == null) filters = null;
+				filters = value;
 			}
 		}
 
