@@ -644,7 +644,7 @@ FolderEntry
             private PageHost[] filters = null;
 
             /// <summary>
-            /// Created empty on first read. The setter takes only null, which resets the array to a
+            /// Created empty on first read. Setting null resets the array to a
             /// fresh empty one on the next read.
             /// </summary>
             public PageHost[] Filters {
@@ -655,7 +655,7 @@ FolderEntry
                     return filters;
                 }
                 set {
-                    if (value == null) filters = null;
+                    filters = value;
                 }
             }
 
