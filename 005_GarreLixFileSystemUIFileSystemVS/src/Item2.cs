@@ -765,10 +765,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             set
             {
-                // Only null is accepted. It resets the array so the next read creates a new empty
-                // one. Any other assignment is ignored.
+                // Null resets the array so the next read creates a new empty
+                // one.
                 if (value == null)
                     filters = null;
+                else
+                    filters = value;
             }
         }
 
