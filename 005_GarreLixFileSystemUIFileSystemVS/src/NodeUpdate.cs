@@ -180,7 +180,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			set
 			{
-				if (value == null) filters = null;
+				filters = value;
 			}
 		}
 
