@@ -145,7 +145,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Made once as an empty list; only null is taken, and it has the list made again.
+		/// Made once as an empty list; null has the list made again.
 		/// </summary>
 		public virtual PageHost[] Filters
 		{
@@ -156,7 +156,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			set
 			{
-				if (value == null) filters = null;
+				filters = value;
 			}
 		}
 
@@ -194,7 +194,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public virtual RecordBase Record { get { return null; } }
 		public IDocumentEntity[] Children { get { return new IDocumentEntity[0]; } }
 		public IDocumentEntity[] Siblings { get { return new IDocumentEntity[0]; } }
-		public PageHost[] Filters { get { if (filters == null) filters = new PageHost[0]; return filters; } set { if (value == null) filters = null; } }
+		public PageHost[] Filters { get { if (filters == null) filters = new PageHost[0]; return filters; } set { filters = value; } }
 		public IPageSource[] Search(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
 		public IAsyncResult BeginSearch(PageHost view, string filter, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state) { return null; }
 		public IPageSource[] Lookup(PageHost view, string filter, bool Refresh) { return new IPageSource[0]; }
