@@ -541,7 +541,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
        private PageHost[] filters = null;
         
 		/// <summary>
-		/// An empty array is created on first read. The setter honours only null, which makes the
+		/// An empty array is created on first read. Setting null makes the
 		/// next read create a fresh empty array.
 		/// </summary>
 		public PageHost[] Filters {
@@ -552,7 +552,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
                     return filters;
             } set {
-            if (value == null) filters = null;
+            filters = value;
             }
         }
 		 
