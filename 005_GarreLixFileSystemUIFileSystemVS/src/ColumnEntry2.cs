@@ -1284,6 +1284,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // A single field shared by every Begin method. Whichever End runs uses the dispatcher
             // from the most recent Begin call on this instance.
             callDispatcher = CallContextDispatcher;
+            bool accountDomainsSkipped = false;
             // The worker runs on the thread pool through the delegate's BeginInvoke. This works on
             // .NET Framework, not on .NET Core.
             var AsyncOperationWorker = new Action(() =>
@@ -1300,6 +1301,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         var temp01 = new CompletedAsyncResult();
                         temp01.AsyncState = ProcessorAsyncState;
+                        accountDomainsSkipped = true;
                         EndLoadAccountDomains(temp01, OriginalCompletionCallback);
                         return;
                     }
@@ -1330,7 +1332,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             });
             // Completion runs EndLoadAccountDomains, which moves to the stored dispatcher before
             // reloading. The caller's callback therefore runs on that dispatcher's thread.
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { EndLoadAccountDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!accountDomainsSkipped) EndLoadAccountDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         /// <summary>
@@ -1416,6 +1418,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             callDispatcher = CallContextDispatcher;
+            bool accountDomainItemsSkipped = false;
             var AsyncOperationWorker = new Action(() =>
             {
                 accountDomainItemsCompleted = false;
@@ -1425,6 +1428,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         var temp01 = new CompletedAsyncResult();
                         temp01.AsyncState = ProcessorAsyncState;
+                        accountDomainItemsSkipped = true;
                         EndLoadAccountDomainItems(temp01, OriginalCompletionCallback);
                         return;
                     }
@@ -1450,7 +1454,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { EndLoadAccountDomainItems(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!accountDomainItemsSkipped) EndLoadAccountDomainItems(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadAccountDomainItems(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -1530,6 +1534,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             callDispatcher = CallContextDispatcher;
+            bool extAccountDomainsSkipped = false;
             var AsyncOperationWorker = new Action(() =>
             {
                 extAccountDomainsCompleted = false;
@@ -1539,6 +1544,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         var temp01 = new CompletedAsyncResult();
                         temp01.AsyncState = ProcessorAsyncState;
+                        extAccountDomainsSkipped = true;
                         EndLoadExtAccountDomains(temp01, OriginalCompletionCallback);
                         return;
                     }
@@ -1564,7 +1570,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { EndLoadExtAccountDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!extAccountDomainsSkipped) EndLoadExtAccountDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadExtAccountDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -1644,6 +1650,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             callDispatcher = CallContextDispatcher;
+            bool accessSecurityDomainsSkipped = false;
             var AsyncOperationWorker = new Action(() =>
             {
                 accessSecurityDomainsCompleted = false;
@@ -1653,6 +1660,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         var temp01 = new CompletedAsyncResult();
                         temp01.AsyncState = ProcessorAsyncState;
+                        accessSecurityDomainsSkipped = true;
                         EndLoadAccessSecurityDomains(temp01, OriginalCompletionCallback);
                         return;
                     }
@@ -1678,7 +1686,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { EndLoadAccessSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!accessSecurityDomainsSkipped) EndLoadAccessSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadAccessSecurityDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -1764,6 +1772,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             callDispatcher = CallContextDispatcher;
+            bool roleDomainsSkipped = false;
             var AsyncOperationWorker = new Action(() =>
             {
                 roleDomainsCompleted = false;
@@ -1773,6 +1782,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         var temp01 = new CompletedAsyncResult();
                         temp01.AsyncState = ProcessorAsyncState;
+                        roleDomainsSkipped = true;
                         EndLoadRoleDomains(temp01, OriginalCompletionCallback);
                         return;
                     }
@@ -1798,7 +1808,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { EndLoadRoleDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!roleDomainsSkipped) EndLoadRoleDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadRoleDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -1880,6 +1890,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             callDispatcher = CallContextDispatcher;
+            bool extSecurityDomainsSkipped = false;
             var AsyncOperationWorker = new Action(() =>
             {
                 extSecurityDomainsCompleted = false;
@@ -1889,6 +1900,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         var temp01 = new CompletedAsyncResult();
                         temp01.AsyncState = ProcessorAsyncState;
+                        extSecurityDomainsSkipped = true;
                         EndLoadExtSecurityDomains(temp01, OriginalCompletionCallback);
                         return;
                     }
@@ -1914,7 +1926,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { EndLoadExtSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!extSecurityDomainsSkipped) EndLoadExtSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadExtSecurityDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -1994,6 +2006,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             callDispatcher = CallContextDispatcher;
+            bool securityDomainsSkipped = false;
             var AsyncOperationWorker = new Action(() =>
             {
                 securityDomainsCompleted = false;
@@ -2003,6 +2016,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         var temp01 = new CompletedAsyncResult();
                         temp01.AsyncState = ProcessorAsyncState;
+                        securityDomainsSkipped = true;
                         EndLoadSecurityDomains(temp01, OriginalCompletionCallback);
                         return;
                     }
@@ -2028,7 +2042,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { EndLoadSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!securityDomainsSkipped) EndLoadSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadSecurityDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
