@@ -1175,6 +1175,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // Read by EndLoadItems and EndLoadLibraries. Both kinds of load share this field, so
             // the latest Begin call chooses the dispatcher that finishes either one.
             this.callbackDispatcher = dispatcher;
+            bool itemsSkipped = false;
             System.Action aDelegate = delegate () {
                 this.itemsLoadCompleted = false;
                 // Holds the record's monitor for the whole setup, so two background loads of this
@@ -1183,6 +1184,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (this.itemsLoadCompleted) {
                         GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult completed = new GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
                         completed.AsyncState = state;
+                        itemsSkipped = true;
                         this.EndLoadItems(completed, callback);
                         return;
                     }
@@ -1205,7 +1207,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // The pool thread's completion callback hands over to EndLoadItems, which moves the
             // finish onto the dispatcher.
             return aDelegate.BeginInvoke(new System.AsyncCallback(delegate (System.IAsyncResult ar) {
-                this.EndLoadItems(ar, callback);
+                if (!itemsSkipped) this.EndLoadItems(ar, callback);
             }), state);
         }
         
@@ -1304,12 +1306,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             this.callbackDispatcher = dispatcher;
+            bool librariesSkipped = false;
             System.Action aDelegate = delegate () {
                 this.librariesLoadCompleted = false;
                 lock (this) {
                     if (this.librariesLoadCompleted) {
                         GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult completed = new GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
                         completed.AsyncState = state;
+                        librariesSkipped = true;
                         this.EndLoadLibraries(completed, callback);
                         return;
                     }
@@ -1328,7 +1332,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
             };
             return aDelegate.BeginInvoke(new System.AsyncCallback(delegate (System.IAsyncResult ar) {
-                this.EndLoadLibraries(ar, callback);
+                if (!librariesSkipped) this.EndLoadLibraries(ar, callback);
             }), state);
         }
         
