@@ -744,6 +744,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Completion is marshalled to this dispatcher. The field is shared by audio and
                 // video loads, so the last Begin call decides where both of them finish.
                 _loadDispatcher = dispatcher;
+                bool audioLoadSkipped = false;
                 Action load = () =>
                 {
                     // The flag is cleared before taking the lock. Inside the lock it reads true
@@ -757,6 +758,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             CompletedAsyncResult done = new CompletedAsyncResult();
                             done.AsyncState = state;
+                            audioLoadSkipped = true;
                             EndAudioLoad(done, callback);
                             return;
                         }
@@ -777,7 +779,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 };
                 AsyncCallback loaded = (IAsyncResult ar) =>
                 {
-                    EndAudioLoad(ar, callback);
+                    if (!audioLoadSkipped) EndAudioLoad(ar, callback);
                 };
                 // Delegate BeginInvoke runs load on a thread-pool thread; loaded fires when it
                 // returns.
@@ -880,6 +882,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             else
             {
                 _loadDispatcher = dispatcher;
+                bool videoLoadSkipped = false;
                 Action load = () =>
                 {
                     _videoLoaded = false;
@@ -889,6 +892,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             CompletedAsyncResult done = new CompletedAsyncResult();
                             done.AsyncState = state;
+                            videoLoadSkipped = true;
                             EndVideoLoad(done, callback);
                             return;
                         }
@@ -907,7 +911,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 };
                 AsyncCallback loaded = (IAsyncResult ar) =>
                 {
-                    EndVideoLoad(ar, callback);
+                    if (!videoLoadSkipped) EndVideoLoad(ar, callback);
                 };
                 return load.BeginInvoke(loaded, state);
             }
