@@ -921,6 +921,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool audioHandlersSkipped = false;
 			var load = new Action(delegate()
 				{
 					// The flag is cleared before the lock is taken. Inside the lock it reads true
@@ -934,6 +935,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var result = new CompletedAsyncResult();
 							result.AsyncState = state;
+							audioHandlersSkipped = true;
 							EndLoadAudioHandlers(result, callback);
 							return;
 						}
@@ -952,7 +954,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							audioHandlers.ItemSet = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).AudioHandlers;
 						}
 					} } );
-			return load.BeginInvoke((ar) => EndLoadAudioHandlers(ar, callback), state);
+			return load.BeginInvoke((ar) => { if (!audioHandlersSkipped) EndLoadAudioHandlers(ar, callback); }, state);
 		}
 		bool audioLoadCompleted = false;
 		/// <summary>
@@ -1016,6 +1018,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool dataHandlersSkipped = false;
 			var load = new Action(delegate()
 				{
 					dataLoadCompleted = false;
@@ -1025,6 +1028,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var result = new CompletedAsyncResult();
 							result.AsyncState = state;
+							dataHandlersSkipped = true;
 							EndLoadDataHandlers(result, callback);
 							return;
 						}
@@ -1041,7 +1045,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							dataHandlers.ItemSet = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).DataHandlers;
 						}
 					} } );
-			return load.BeginInvoke((ar) => EndLoadDataHandlers(ar, callback), state);
+			return load.BeginInvoke((ar) => { if (!dataHandlersSkipped) EndLoadDataHandlers(ar, callback); }, state);
 		}
 		bool dataLoadCompleted = false;
 		public void EndLoadDataHandlers(IAsyncResult result, AsyncCallback callback)
@@ -1102,6 +1106,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool imageHandlersSkipped = false;
 			var load = new Action(delegate()
 				{
 					imageLoadCompleted = false;
@@ -1111,6 +1116,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var result = new CompletedAsyncResult();
 							result.AsyncState = state;
+							imageHandlersSkipped = true;
 							EndLoadImageHandlers(result, callback);
 							return;
 						}
@@ -1128,7 +1134,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							imageHandlers.AppRowSource = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ImageHandlers;
 						}
 					} } );
-			return load.BeginInvoke((ar) => EndLoadImageHandlers(ar, callback), state);
+			return load.BeginInvoke((ar) => { if (!imageHandlersSkipped) EndLoadImageHandlers(ar, callback); }, state);
 		}
 		bool imageLoadCompleted = false;
 		public void EndLoadImageHandlers(IAsyncResult result, AsyncCallback callback)
@@ -1189,6 +1195,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool videoHandlersSkipped = false;
 			var load = new Action(delegate()
 				{
 					videoLoadCompleted = false;
@@ -1198,6 +1205,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var result = new CompletedAsyncResult();
 							result.AsyncState = state;
+							videoHandlersSkipped = true;
 							EndLoadVideoHandlers(result, callback);
 							return;
 						}
@@ -1214,7 +1222,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							videoHandlers.CustomSource = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).VideoHandlers;
 						}
 					} } );
-			return load.BeginInvoke((ar) => EndLoadVideoHandlers(ar, callback), state);
+			return load.BeginInvoke((ar) => { if (!videoHandlersSkipped) EndLoadVideoHandlers(ar, callback); }, state);
 		}
 		bool videoLoadCompleted = false;
 		public void EndLoadVideoHandlers(IAsyncResult result, AsyncCallback callback)
@@ -1275,6 +1283,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool webUrlHandlersSkipped = false;
 			var load = new Action(delegate()
 				{
 					webUrlLoadCompleted = false;
@@ -1284,6 +1293,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var result = new CompletedAsyncResult();
 							result.AsyncState = state;
+							webUrlHandlersSkipped = true;
 							EndLoadWebUrlHandlers(result, callback);
 							return;
 						}
@@ -1300,7 +1310,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							webUrlHandlers.SecondaryRecords = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).WebUrlHandlers;
 						}
 					} } );
-			return load.BeginInvoke((ar) => EndLoadWebUrlHandlers(ar, callback), state);
+			return load.BeginInvoke((ar) => { if (!webUrlHandlersSkipped) EndLoadWebUrlHandlers(ar, callback); }, state);
 		}
 		bool webUrlLoadCompleted = false;
 		public void EndLoadWebUrlHandlers(IAsyncResult result, AsyncCallback callback)
@@ -1357,6 +1367,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool executableHandlersSkipped = false;
 			var load = new Action(delegate()
 				{
 					executableLoadCompleted = false;
@@ -1366,6 +1377,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var result = new CompletedAsyncResult();
 							result.AsyncState = state;
+							executableHandlersSkipped = true;
 							EndLoadExecutableHandlers(result, callback);
 							return;
 						}
@@ -1382,7 +1394,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							executableHandlers.CurrentRecords = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ExecutableHandlers;
 						}
 					} } );
-			return load.BeginInvoke((ar) => EndLoadExecutableHandlers(ar, callback), state);
+			return load.BeginInvoke((ar) => { if (!executableHandlersSkipped) EndLoadExecutableHandlers(ar, callback); }, state);
 		}
 		bool executableLoadCompleted = false;
 		public void EndLoadExecutableHandlers(IAsyncResult result, AsyncCallback callback)
@@ -1443,6 +1455,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool libraryHandlersSkipped = false;
 			var load = new Action(delegate()
 				{
 					libraryLoadCompleted = false;
@@ -1452,6 +1465,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var result = new CompletedAsyncResult();
 							result.AsyncState = state;
+							libraryHandlersSkipped = true;
 							EndLoadLibraryHandlers(result, callback);
 							return;
 						}
@@ -1468,7 +1482,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							libraryHandlers.FileItems = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).LibraryHandlers;
 						}
 					} } );
-			return load.BeginInvoke((ar) => EndLoadLibraryHandlers(ar, callback), state);
+			return load.BeginInvoke((ar) => { if (!libraryHandlersSkipped) EndLoadLibraryHandlers(ar, callback); }, state);
 		}
 		bool libraryLoadCompleted = false;
 		public void EndLoadLibraryHandlers(IAsyncResult result, AsyncCallback callback)
