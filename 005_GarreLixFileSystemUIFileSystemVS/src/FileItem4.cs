@@ -690,6 +690,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // EndLoadItems marshals back to this dispatcher, so it should be the one whose thread
             // uses the view.
             loadDispatcher = dispatcher;
+            bool itemsSkipped = false;
             // This runs on a thread-pool thread through the delegate's BeginInvoke. The lock on
             // this item keeps two loads of the same item from setting up the view at once.
             Action crs1 = delegate()
@@ -703,6 +704,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     if (loadCompleted)
                     {
+                        itemsSkipped = true;
                         EndLoadItems(new CompletedAsyncResult() { AsyncState = asyncState }, callback);
                         return;
                     }
@@ -732,7 +734,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             };
             // Completion goes through EndLoadItems, which refreshes the view before calling the
             // caller's callback.
-            AsyncCallback crs2 = new AsyncCallback((System.IAsyncResult ar) => { EndLoadItems(ar, callback); });
+            AsyncCallback crs2 = new AsyncCallback((System.IAsyncResult ar) => { if (!itemsSkipped) EndLoadItems(ar, callback); });
             return crs1.BeginInvoke(crs2, asyncState);
         }
 
