@@ -108,6 +108,7 @@ public LabelPropertySetter()
 			public object StateObject;
 public FirstLoadContext()
 {}
+			bool itemsSkipped;
 			/// <summary>
 			/// Runs under a Monitor lock on Owner, so two loads of any kind on the same view never
 			/// overlap; every load context below locks the same object and shares this shape.
@@ -134,6 +135,7 @@ if (Owner.itemsLoadDone)
 				{
 					var result = new GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
 					result.AsyncState = StateObject;
+					itemsSkipped = true;
 					Owner.EndLoadItems(result, Callback);
 					
                     return;
@@ -188,7 +190,7 @@ else
 			public void OnCompleted(System.IAsyncResult ar)
 			{
 				
-                Owner.EndLoadItems(ar, Callback);
+                if (!itemsSkipped) Owner.EndLoadItems(ar, Callback);
                 
 			}
 }
@@ -204,6 +206,7 @@ else
 			public object StateObject;
 public CommentsLoadState()
 {}
+			bool commentsSkipped;
 			/// <summary>
 			/// Backups load. It uses the same locking and done-check pattern as the first load
 			/// context, but here PageSize goes to the loader's PageSize.
@@ -222,6 +225,7 @@ if (Owner.commentsLoadDone)
 				{
 					var result = new GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
 					result.AsyncState = StateObject;
+					commentsSkipped = true;
 					Owner.EndLoadComments(result, Callback);
 					
                     return;
@@ -261,7 +265,7 @@ else
 			public void OnCompleted(System.IAsyncResult ar)
 			{
 				
-                Owner.EndLoadComments(ar, Callback);
+                if (!commentsSkipped) Owner.EndLoadComments(ar, Callback);
                 
 			}
 }
@@ -277,6 +281,7 @@ else
 			public object StateObject;
 public PagesLoadState()
 {}
+			bool pagesSkipped;
 			/// <summary>
 			/// Pages load; it uses the same pattern as the first load context and the same
 			/// BackupPageView type.
@@ -295,6 +300,7 @@ if (Owner.pagesLoadDone)
 				{
 					var result = new GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
 					result.AsyncState = StateObject;
+					pagesSkipped = true;
 					Owner.EndLoadPages(result, Callback);
 					
                     return;
@@ -332,7 +338,7 @@ else
 			public void OnCompleted(System.IAsyncResult ar)
 			{
 				
-                Owner.EndLoadPages(ar, Callback);
+                if (!pagesSkipped) Owner.EndLoadPages(ar, Callback);
                 
 			}
 }
@@ -348,6 +354,7 @@ else
 			public object StateObject;
 public FourthLoadContext()
 {}
+			bool tagsSkipped;
 			/// <summary>
 			/// Links load, which completes through EndLoadTags.
 			/// </summary>
@@ -365,6 +372,7 @@ if (Owner.tagsLoadDone)
 				{
 					var result = new GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
 					result.AsyncState = StateObject;
+					tagsSkipped = true;
 					Owner.EndLoadTags(result, Callback);
 					
                     return;
@@ -402,7 +410,7 @@ else
 			public void OnCompleted(System.IAsyncResult ar)
 			{
 				
-                Owner.EndLoadTags(ar, Callback);
+                if (!tagsSkipped) Owner.EndLoadTags(ar, Callback);
                 
 			}
 }
@@ -418,6 +426,7 @@ else
 			public object StateObject;
 public FifthLoadContext()
 {}
+			bool statusesSkipped;
 			/// <summary>
 			/// Entries load, which completes through EndLoadStatuses.
 			/// </summary>
@@ -435,6 +444,7 @@ if (Owner.statusesLoadDone)
 				{
 					var result = new GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
 					result.AsyncState = StateObject;
+					statusesSkipped = true;
 					Owner.EndLoadStatuses(result, Callback);
 					
                     return;
@@ -472,7 +482,7 @@ else
 			public void OnCompleted(System.IAsyncResult ar)
 			{
 				
-                Owner.EndLoadStatuses(ar, Callback);
+                if (!statusesSkipped) Owner.EndLoadStatuses(ar, Callback);
                 
 			}
 }
@@ -488,6 +498,7 @@ else
 			public object StateObject;
 public SixthLoadContext()
 {}
+			bool dataStreamsSkipped;
 			/// <summary>
 			/// Data streams load. PageIndex sets both PreloadPages and MaxFetchPages.
 			/// </summary>
@@ -505,6 +516,7 @@ if (Owner.dataStreamsLoadDone)
 				{
 					var result = new GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
 					result.AsyncState = StateObject;
+					dataStreamsSkipped = true;
 					Owner.EndLoadDataStreams(result, Callback);
 					
                     return;
@@ -542,7 +554,7 @@ else
 			public void OnCompleted(System.IAsyncResult ar)
 			{
 				
-                Owner.EndLoadDataStreams(ar, Callback);
+                if (!dataStreamsSkipped) Owner.EndLoadDataStreams(ar, Callback);
                 
 			}
 }
@@ -558,6 +570,7 @@ else
 			public object StateObject;
 public SeventhLoadContext()
 {}
+			bool notesSkipped;
 			/// <summary>
 			/// Notes load. PageIndex drives CurrentPageIndex3 and PageWindowSize, and PageSize
 			/// drives CurrentPageIndex.
@@ -576,6 +589,7 @@ if (Owner.notesLoadDone)
 				{
 					var result = new GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
 					result.AsyncState = StateObject;
+					notesSkipped = true;
 					Owner.EndLoadNotes(result, Callback);
 					
                     return;
@@ -613,7 +627,7 @@ else
 			public void OnCompleted(System.IAsyncResult ar)
 			{
 				
-                Owner.EndLoadNotes(ar, Callback);
+                if (!notesSkipped) Owner.EndLoadNotes(ar, Callback);
                 
 			}
 }
@@ -629,6 +643,7 @@ else
 			public object StateObject;
 public EighthLoadContext()
 {}
+			bool applicationsSkipped;
 			/// <summary>
 			/// Applications load. There is no branch for after initialization, so once
 			/// FileSystemSyncView is initialized the new list is left without records.
@@ -647,6 +662,7 @@ if (Owner.applicationsLoadDone)
 				{
 					var result = new GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
 					result.AsyncState = StateObject;
+					applicationsSkipped = true;
 					Owner.EndLoadApplications(result, Callback);
 					
                     return;
@@ -679,7 +695,7 @@ else
 			public void OnCompleted(System.IAsyncResult ar)
 			{
 				
-                Owner.EndLoadApplications(ar, Callback);
+                if (!applicationsSkipped) Owner.EndLoadApplications(ar, Callback);
                 
 			}
 }
@@ -695,6 +711,7 @@ else
 			public object StateObject;
 public NinthLoadContext()
 {}
+			bool browseablesSkipped;
 			/// <summary>
 			/// Browseables load; like applications, records are assigned only before
 			/// initialization.
@@ -713,6 +730,7 @@ if (Owner.browseablesLoadDone)
 				{
 					var result = new GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
 					result.AsyncState = StateObject;
+					browseablesSkipped = true;
 					Owner.EndLoadBrowseables(result, Callback);
 					
                     return;
@@ -744,7 +762,7 @@ else
 			public void OnCompleted(System.IAsyncResult ar)
 			{
 				
-                Owner.EndLoadBrowseables(ar, Callback);
+                if (!browseablesSkipped) Owner.EndLoadBrowseables(ar, Callback);
                 
 			}
 }
@@ -760,6 +778,7 @@ else
 			public object StateObject;
 public TenthLoadContext()
 {}
+			bool imagesSkipped;
 			/// <summary>
 			/// Images load; records go to Entries, and only before initialization.
 			/// </summary>
@@ -777,6 +796,7 @@ if (Owner.imagesLoadDone)
 				{
 					var result = new GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
 					result.AsyncState = StateObject;
+					imagesSkipped = true;
 					Owner.EndLoadImages(result, Callback);
 					
                     return;
@@ -808,7 +828,7 @@ else
 			public void OnCompleted(System.IAsyncResult ar)
 			{
 				
-                Owner.EndLoadImages(ar, Callback);
+                if (!imagesSkipped) Owner.EndLoadImages(ar, Callback);
                 
 			}
 }
@@ -824,6 +844,7 @@ else
 			public object StateObject;
 public EleventhLoadContext()
 {}
+			bool mediaStreamsSkipped;
 			/// <summary>
 			/// Media streams load; records go to FileMetadata, and only before initialization.
 			/// </summary>
@@ -841,6 +862,7 @@ if (Owner.mediaStreamsLoadDone)
 				{
 					var result = new GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
 					result.AsyncState = StateObject;
+					mediaStreamsSkipped = true;
 					Owner.EndLoadMediaStreams(result, Callback);
 					
                     return;
@@ -872,7 +894,7 @@ else
 			public void OnCompleted(System.IAsyncResult ar)
 			{
 				
-                Owner.EndLoadMediaStreams(ar, Callback);
+                if (!mediaStreamsSkipped) Owner.EndLoadMediaStreams(ar, Callback);
                 
 			}
 }
@@ -888,6 +910,7 @@ else
 			public object StateObject;
 public TwelfthLoadContext()
 {}
+			bool historiesSkipped;
 			/// <summary>
 			/// Histories load. PageIndex sets PagingThreshold and PagingStep, and records are
 			/// assigned only before initialization.
@@ -906,6 +929,7 @@ if (Owner.historiesLoadDone)
 				{
 					var result = new GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
 					result.AsyncState = StateObject;
+					historiesSkipped = true;
 					Owner.EndLoadHistories(result, Callback);
 					
                     return;
@@ -937,7 +961,7 @@ else
 			public void OnCompleted(System.IAsyncResult ar)
 			{
 				
-                Owner.EndLoadHistories(ar, Callback);
+                if (!historiesSkipped) Owner.EndLoadHistories(ar, Callback);
                 
 			}
 }
