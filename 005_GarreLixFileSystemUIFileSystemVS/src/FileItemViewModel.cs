@@ -1726,6 +1726,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// This one field is shared by all four loaders, so the dispatcher of the latest Begin
 			// call is the one every End method marshals to.
 			callbackDispatcher = dispatcher;
+			bool customHandlerPageSkipped = false;
 			var load = new Action(delegate()
 			{
 				// The flag is cleared before waiting for the lock. If a concurrent load's End sets
@@ -1737,6 +1738,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (customHandlerLoadDone)
 					{
+						customHandlerPageSkipped = true;
 						EndLoadCustomHandlerPage(new CompletedAsyncResult { AsyncState = state }, callback);
 						return;
 					}
@@ -1760,7 +1762,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			});
 			var completed = new AsyncCallback(delegate(IAsyncResult ar)
 			{
-				EndLoadCustomHandlerPage(ar, callback);
+				if (!customHandlerPageSkipped) EndLoadCustomHandlerPage(ar, callback);
 			});
 			// Delegate BeginInvoke runs the load on a thread-pool thread; completed then runs on
 			// that pool thread and hands over to EndLoadCustomHandlerPage.
@@ -1843,6 +1845,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			callbackDispatcher = dispatcher;
+			bool fileHandlerPageSkipped = false;
 			var load = new Action(delegate()
 			{
 				fileHandlerLoadDone = false;
@@ -1850,6 +1853,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (fileHandlerLoadDone)
 					{
+						fileHandlerPageSkipped = true;
 						EndLoadFileHandlerPage(new CompletedAsyncResult { AsyncState = state }, callback);
 						return;
 					}
@@ -1871,7 +1875,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			});
 			var completed = new AsyncCallback(delegate(IAsyncResult ar)
 			{
-				EndLoadFileHandlerPage(ar, callback);
+				if (!fileHandlerPageSkipped) EndLoadFileHandlerPage(ar, callback);
 			});
 			return load.BeginInvoke(completed, state);
 		}
@@ -1948,6 +1952,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			callbackDispatcher = dispatcher;
+			bool exifPageSkipped = false;
 			var load = new Action(delegate()
 			{
 				exifLoadDone = false;
@@ -1955,6 +1960,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (exifLoadDone)
 					{
+						exifPageSkipped = true;
 						EndLoadExifPage(new CompletedAsyncResult { AsyncState = state }, callback);
 						return;
 					}
@@ -1976,7 +1982,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			});
 			var completed = new AsyncCallback(delegate(IAsyncResult ar)
 			{
-				EndLoadExifPage(ar, callback);
+				if (!exifPageSkipped) EndLoadExifPage(ar, callback);
 			});
 			return load.BeginInvoke(completed, state);
 		}
@@ -2052,6 +2058,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			callbackDispatcher = dispatcher;
+			bool vectorPageSkipped = false;
 			var load = new Action(delegate()
 			{
 				vectorLoadDone = false;
@@ -2059,6 +2066,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (vectorLoadDone)
 					{
+						vectorPageSkipped = true;
 						EndLoadVectorPage(new CompletedAsyncResult { AsyncState = state }, callback);
 						return;
 					}
@@ -2080,7 +2088,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			});
 			var completed = new AsyncCallback(delegate(IAsyncResult ar)
 			{
-				EndLoadVectorPage(ar, callback);
+				if (!vectorPageSkipped) EndLoadVectorPage(ar, callback);
 			});
 			return load.BeginInvoke(completed, state);
 		}
