@@ -9,6 +9,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
   {
     private sealed partial class FolderLoadState2
     {
+      bool folders2Skipped;
       public void Execute()
       {
         acah.foldersEnded = false;
@@ -24,6 +25,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
             result.AsyncState = State;
+            folders2Skipped = true;
             acah.EndLoadFolders2(result, Callback);
             return;
           }
@@ -63,7 +65,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       /// </summary>
       public void Complete(System.IAsyncResult ar)
       {
-        acah.EndLoadFolders2(ar, Callback);
+        if (!folders2Skipped) acah.EndLoadFolders2(ar, Callback);
       }
       private void ResetResult()
       {
@@ -95,6 +97,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       public System.Windows.Threading.Dispatcher UiDispatcher;
       public System.AsyncCallback Callback;
       public object State;
+      bool filesSkipped;
       public void Execute()
       {
         // The flag is cleared outside the lock. The check inside the lock therefore only sees a
@@ -109,6 +112,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
             result.AsyncState = State;
+            filesSkipped = true;
             Owner.EndLoadFiles(result, Callback);
             return;
           }
@@ -135,7 +139,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       }
       public void Complete(System.IAsyncResult ar)
       {
-        Owner.EndLoadFiles(ar, Callback);
+        if (!filesSkipped) Owner.EndLoadFiles(ar, Callback);
       }
       private void ResetResult()
       {
@@ -162,6 +166,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       public System.Windows.Threading.Dispatcher UiDispatcher;
       public System.AsyncCallback Callback;
       public object State;
+      bool linksSkipped;
       public void Execute()
       {
         Owner.linksEnded = false;
@@ -174,6 +179,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
             result.AsyncState = State;
+            linksSkipped = true;
             Owner.EndLoadLinks(result, Callback);
             return;
           }
@@ -197,7 +203,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       }
       public void Complete(System.IAsyncResult ar)
       {
-        Owner.EndLoadLinks(ar, Callback);
+        if (!linksSkipped) Owner.EndLoadLinks(ar, Callback);
       }
       private void ResetResult()
       {
@@ -223,6 +229,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       public System.Windows.Threading.Dispatcher UiDispatcher;
       public System.AsyncCallback Callback;
       public object State;
+      bool sharesSkipped;
       public void Execute()
       {
         Owner.sharesEnded = false;
@@ -235,6 +242,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
             result.AsyncState = State;
+            sharesSkipped = true;
             Owner.EndLoadShares(result, Callback);
             return;
           }
@@ -259,7 +267,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       }
       public void Complete(System.IAsyncResult ar)
       {
-        Owner.EndLoadShares(ar, Callback);
+        if (!sharesSkipped) Owner.EndLoadShares(ar, Callback);
       }
       private void ResetResult()
       {
@@ -285,6 +293,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       public System.Windows.Threading.Dispatcher UiDispatcher;
       public System.AsyncCallback Callback;
       public object State;
+      bool usersSkipped;
       public void Execute()
       {
         Owner.usersEnded = false;
@@ -297,6 +306,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
             result.AsyncState = State;
+            usersSkipped = true;
             Owner.EndLoadUsers(result, Callback);
             return;
           }
@@ -319,7 +329,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       }
       public void Complete(System.IAsyncResult ar)
       {
-        Owner.EndLoadUsers(ar, Callback);
+        if (!usersSkipped) Owner.EndLoadUsers(ar, Callback);
       }
       private void ResetResult()
       {
@@ -345,6 +355,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       public System.Windows.Threading.Dispatcher UiDispatcher;
       public System.AsyncCallback Callback;
       public object State;
+      bool tags2Skipped;
       public void Execute()
       {
         Owner.tagsEnded = false;
@@ -357,6 +368,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
             result.AsyncState = State;
+            tags2Skipped = true;
             Owner.EndLoadTags2(result, Callback);
             return;
           }
@@ -379,7 +391,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       }
       public void Complete(System.IAsyncResult ar)
       {
-        Owner.EndLoadTags2(ar, Callback);
+        if (!tags2Skipped) Owner.EndLoadTags2(ar, Callback);
       }
       private void ResetResult()
       {
@@ -405,6 +417,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       public System.Windows.Threading.Dispatcher UiDispatcher;
       public System.AsyncCallback Callback;
       public object State;
+      bool notes2Skipped;
       public void Execute()
       {
         Owner.notesEnded = false;
@@ -417,6 +430,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
             result.AsyncState = State;
+            notes2Skipped = true;
             Owner.EndLoadNotes2(result, Callback);
             return;
           }
@@ -439,7 +453,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       }
       public void Complete(System.IAsyncResult ar)
       {
-        Owner.EndLoadNotes2(ar, Callback);
+        if (!notes2Skipped) Owner.EndLoadNotes2(ar, Callback);
       }
       private void ResetResult()
       {
@@ -466,6 +480,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       public System.Windows.Threading.Dispatcher UiDispatcher;
       public System.AsyncCallback Callback;
       public object State;
+      bool attachments2Skipped;
       public void Execute()
       {
         Owner.attachmentsEnded = false;
@@ -478,6 +493,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
             result.AsyncState = State;
+            attachments2Skipped = true;
             Owner.EndLoadAttachments2(result, Callback);
             return;
           }
@@ -500,7 +516,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       }
       public void Complete(System.IAsyncResult ar)
       {
-        Owner.EndLoadAttachments2(ar, Callback);
+        if (!attachments2Skipped) Owner.EndLoadAttachments2(ar, Callback);
       }
       private void ResetResult()
       {
@@ -523,6 +539,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       public System.Windows.Threading.Dispatcher UiDispatcher;
       public System.AsyncCallback Callback;
       public object State;
+      bool accountsSkipped;
       /// <summary>
       /// Accounts load. The steps match the other loaders, except that the cast to FileRecord7 is
       /// written inline instead of in an AsItem helper.
@@ -539,6 +556,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
             result.AsyncState = State;
+            accountsSkipped = true;
             Owner.EndLoadAccounts(result, Callback);
             return;
           }
@@ -562,7 +580,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       }
       public void Complete(System.IAsyncResult ar)
       {
-        Owner.EndLoadAccounts(ar, Callback);
+        if (!accountsSkipped) Owner.EndLoadAccounts(ar, Callback);
       }
       /// <summary>
       /// Runs only on the UI thread through UiDispatcher. Each load starts from a new list rather
