@@ -1118,6 +1118,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = targetDispatcher;
+			bool pagingSkipped = false;
 			Action load =
 				new Action(
 					delegate()
@@ -1129,6 +1130,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							{
 								CompletedAsyncResult completed=new CompletedAsyncResult();
 								completed.AsyncState = asyncState;
+								pagingSkipped = true;
 								EndLoadPaging(completed, callback);
 								return;
 							}
@@ -1153,7 +1155,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				new AsyncCallback(
 					delegate(IAsyncResult ar)
 					{
-						EndLoadPaging(ar, callback);
+						if (!pagingSkipped) EndLoadPaging(ar, callback);
 					}
 				);
 			return load.BeginInvoke(loaded,asyncState);
