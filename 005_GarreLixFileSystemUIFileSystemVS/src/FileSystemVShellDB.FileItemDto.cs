@@ -668,6 +668,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // This field is shared with the snapshot load, so whichever Begin call ran last
             // decides which dispatcher both End methods marshal back to.
             this.loadDispatcher = dispatcher;
+			bool pagesSkipped = false;
 			System.Action d = delegate() {
 				// Cleared before the lock is taken, so it reads true below only if another load
 				// finished EndLoadPages while this one waited; this load then just completes.
@@ -680,6 +681,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (this.pagesLoaded) {
 						CompletedAsyncResult ar = new CompletedAsyncResult();
 						ar.AsyncState = state;
+						pagesSkipped = true;
 						this.EndLoadPages(ar, callback);
 						return;
 					}
@@ -708,7 +710,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			};
 			// Call asynchronously
 			return d.BeginInvoke(delegate(System.IAsyncResult ar) {
-					this.EndLoadPages(ar, callback);
+					if (!pagesSkipped) this.EndLoadPages(ar, callback);
 				}, state);
 		}
 		/// <summary>
@@ -814,6 +816,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				return null;
             }
             this.loadDispatcher = dispatcher;
+			bool snapshotSkipped = false;
 			System.Action d = delegate() {
 				this.snapshotLoaded = false;
 				bool wasLocked = false;
@@ -822,6 +825,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (this.snapshotLoaded) {
 						CompletedAsyncResult ar = new CompletedAsyncResult();
 						ar.AsyncState = state;
+						snapshotSkipped = true;
 						this.EndLoadSnapshot(ar, callback);
 						return;
 					}
@@ -848,7 +852,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			};
 			// Call asynchronously
 			return d.BeginInvoke(delegate(System.IAsyncResult ar) {
-					this.EndLoadSnapshot(ar, callback);
+					if (!snapshotSkipped) this.EndLoadSnapshot(ar, callback);
 				}, state);
 		}
 		/// <summary>
