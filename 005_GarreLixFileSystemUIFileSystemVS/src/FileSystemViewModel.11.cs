@@ -311,6 +311,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public global::System.AsyncCallback Callback;
 			public object State;
 
+			bool pagedQuerySkipped;
 			public void Execute()
 			{
 				Owner.pagedQueryLoaded = false;
@@ -323,6 +324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						CompletedAsyncResult result = new CompletedAsyncResult();
 						result.AsyncState = State;
+						pagedQuerySkipped = true;
 						Owner.EndLoadPagedQuery(result, Callback);
 						return;
 					}
@@ -369,7 +371,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// </summary>
 			public void OnCompleted(global::System.IAsyncResult ar)
 			{
-				Owner.EndLoadPagedQuery(ar, Callback);
+				if (!pagedQuerySkipped) Owner.EndLoadPagedQuery(ar, Callback);
 			}
 
 			private void CreateState()
@@ -388,6 +390,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public global::System.AsyncCallback Callback;
 			public object State;
 
+			bool pagedQuerySkipped;
 			public void Execute()
 			{
 				Owner.pagedQueryRefreshed = false;
@@ -397,6 +400,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						CompletedAsyncResult result = new CompletedAsyncResult();
 						result.AsyncState = State;
+						pagedQuerySkipped = true;
 						Owner.EndRefreshPagedQuery(result, Callback);
 						return;
 					}
@@ -425,7 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			public void OnCompleted(global::System.IAsyncResult ar)
 			{
-				Owner.EndRefreshPagedQuery(ar, Callback);
+				if (!pagedQuerySkipped) Owner.EndRefreshPagedQuery(ar, Callback);
 			}
 
 			private void CreateState()
@@ -444,6 +448,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public global::System.AsyncCallback Callback;
 			public object State;
 
+			bool itemQuerySkipped;
 			public void Execute()
 			{
 				Owner.itemQueryLoaded = false;
@@ -453,6 +458,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						CompletedAsyncResult result = new CompletedAsyncResult();
 						result.AsyncState = State;
+						itemQuerySkipped = true;
 						Owner.EndLoadItemQuery(result, Callback);
 						return;
 					}
@@ -483,7 +489,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			public void OnCompleted(global::System.IAsyncResult ar)
 			{
-				Owner.EndLoadItemQuery(ar, Callback);
+				if (!itemQuerySkipped) Owner.EndLoadItemQuery(ar, Callback);
 			}
 
 			private void CreateState()
@@ -503,6 +509,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public global::System.AsyncCallback Callback;
 			public object State;
 
+			bool nodeQuerySkipped;
 			public void Execute()
 			{
 				Owner.nodeQueryLoaded = false;
@@ -512,6 +519,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						CompletedAsyncResult result = new CompletedAsyncResult();
 						result.AsyncState = State;
+						nodeQuerySkipped = true;
 						Owner.EndLoadNodeQuery(result, Callback);
 						return;
 					}
@@ -540,7 +548,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			public void OnCompleted(global::System.IAsyncResult ar)
 			{
-				Owner.EndLoadNodeQuery(ar, Callback);
+				if (!nodeQuerySkipped) Owner.EndLoadNodeQuery(ar, Callback);
 			}
 
 			private void CreateState()
@@ -560,6 +568,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public global::System.AsyncCallback Callback;
 			public object State;
 
+			bool summaryQuerySkipped;
 			public void Execute()
 			{
 				Owner.summaryQueryLoaded = false;
@@ -569,6 +578,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						CompletedAsyncResult result = new CompletedAsyncResult();
 						result.AsyncState = State;
+						summaryQuerySkipped = true;
 						Owner.EndLoadSummaryQuery(result, Callback);
 						return;
 					}
@@ -597,7 +607,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			public void OnCompleted(global::System.IAsyncResult ar)
 			{
-				Owner.EndLoadSummaryQuery(ar, Callback);
+				if (!summaryQuerySkipped) Owner.EndLoadSummaryQuery(ar, Callback);
 			}
 
 			private void CreateState()
@@ -617,6 +627,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public global::System.AsyncCallback Callback;
 			public object State;
 
+			bool detailQuerySkipped;
 			public void Execute()
 			{
 				Owner.detailQueryLoaded = false;
@@ -626,6 +637,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						CompletedAsyncResult result = new CompletedAsyncResult();
 						result.AsyncState = State;
+						detailQuerySkipped = true;
 						Owner.EndLoadDetailQuery(result, Callback);
 						return;
 					}
@@ -654,7 +666,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			public void OnCompleted(global::System.IAsyncResult ar)
 			{
-				Owner.EndLoadDetailQuery(ar, Callback);
+				if (!detailQuerySkipped) Owner.EndLoadDetailQuery(ar, Callback);
 			}
 
 			private void CreateState()
@@ -673,6 +685,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public global::System.AsyncCallback Callback;
 			public object State;
 
+			bool itemQuerySkipped;
 			public void Execute()
 			{
 				Owner.itemRefreshLoaded = false;
@@ -682,6 +695,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						CompletedAsyncResult result = new CompletedAsyncResult();
 						result.AsyncState = State;
+						itemQuerySkipped = true;
 						Owner.EndRefreshItemQuery(result, Callback);
 						return;
 					}
@@ -712,7 +726,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			public void OnCompleted(global::System.IAsyncResult ar)
 			{
-				Owner.EndRefreshItemQuery(ar, Callback);
+				if (!itemQuerySkipped) Owner.EndRefreshItemQuery(ar, Callback);
 			}
 
 			private void CreateState()
@@ -731,6 +745,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public global::System.AsyncCallback Callback;
 			public object State;
 
+			bool historyQuerySkipped;
 			public void Execute()
 			{
 				Owner.historyQueryLoaded = false;
@@ -740,6 +755,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						CompletedAsyncResult result = new CompletedAsyncResult();
 						result.AsyncState = State;
+						historyQuerySkipped = true;
 						Owner.EndLoadHistoryQuery(result, Callback);
 						return;
 					}
@@ -768,7 +784,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			public void OnCompleted(global::System.IAsyncResult ar)
 			{
-				Owner.EndLoadHistoryQuery(ar, Callback);
+				if (!historyQuerySkipped) Owner.EndLoadHistoryQuery(ar, Callback);
 			}
 
 			private void CreateState()
@@ -788,6 +804,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public global::System.AsyncCallback Callback;
 			public object State;
 
+			bool auditQuerySkipped;
 			public void Execute()
 			{
 				Owner.auditQueryLoaded = false;
@@ -797,6 +814,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						CompletedAsyncResult result = new CompletedAsyncResult();
 						result.AsyncState = State;
+						auditQuerySkipped = true;
 						Owner.EndLoadAuditQuery(result, Callback);
 						return;
 					}
@@ -825,7 +843,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			public void OnCompleted(global::System.IAsyncResult ar)
 			{
-				Owner.EndLoadAuditQuery(ar, Callback);
+				if (!auditQuerySkipped) Owner.EndLoadAuditQuery(ar, Callback);
 			}
 
 			private void CreateState()
