@@ -15,6 +15,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private sealed partial class RefreshContext
 		{
+		bool reportQuerySkipped;
 		public void RunRefresh()
 		{
 			// The flag is cleared before the lock is taken. If it reads true once the lock is
@@ -36,6 +37,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// OnEndRefresh would pass.
 					var completed = new CompletedAsyncResult();
 					completed.AsyncState = State;
+					reportQuerySkipped = true;
 					acrg.EndLoadReportQuery(completed, Callback);
 				}
 				else
@@ -93,7 +95,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public void OnEndRefresh(global::System.IAsyncResult ar)
 		{
-			acrg.EndLoadReportQuery(ar, Callback);
+			if (!reportQuerySkipped) acrg.EndLoadReportQuery(ar, Callback);
 		}
 		}
 		/// <summary>
@@ -110,6 +112,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public global::System.Windows.Threading.Dispatcher Dispatcher;
 		public global::System.AsyncCallback Callback;
 		public object State;
+		bool listSkipped;
 		public void RunRefresh()
 		{
 			Owner.listLoaded = false;
@@ -121,6 +124,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					var completed = new CompletedAsyncResult();
 					completed.AsyncState = State;
+					listSkipped = true;
 					Owner.EndLoadList(completed, Callback);
 				}
 				else
@@ -166,7 +170,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public void OnEndRefresh(global::System.IAsyncResult ar)
 		{
-			Owner.EndLoadList(ar, Callback);
+			if (!listSkipped) Owner.EndLoadList(ar, Callback);
 		}
 		}
 		private sealed class RefreshContextC
@@ -179,6 +183,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public global::System.Windows.Threading.Dispatcher Dispatcher;
 		public global::System.AsyncCallback Callback;
 		public object State;
+		bool treeSkipped;
 		public void RunRefresh()
 		{
 			Owner.treeLoaded = false;
@@ -190,6 +195,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					var completed = new CompletedAsyncResult();
 					completed.AsyncState = State;
+					treeSkipped = true;
 					Owner.EndLoadTree(completed, Callback);
 				}
 				else
@@ -230,7 +236,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public void OnEndRefresh(global::System.IAsyncResult ar)
 		{
-			Owner.EndLoadTree(ar, Callback);
+			if (!treeSkipped) Owner.EndLoadTree(ar, Callback);
 		}
 		}
 		private sealed class ItemsLoadOperation
@@ -242,6 +248,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public global::System.Windows.Threading.Dispatcher Dispatcher;
 		public global::System.AsyncCallback Callback;
 		public object State;
+		bool itemsSkipped;
 		public void RunRefresh()
 		{
 			Owner.itemsLoaded = false;
@@ -253,6 +260,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					var completed = new CompletedAsyncResult();
 					completed.AsyncState = State;
+					itemsSkipped = true;
 					Owner.EndLoadItems(completed, Callback);
 				}
 				else
@@ -292,7 +300,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public void OnEndRefresh(global::System.IAsyncResult ar)
 		{
-			Owner.EndLoadItems(ar, Callback);
+			if (!itemsSkipped) Owner.EndLoadItems(ar, Callback);
 		}
 		}
 		private sealed class GridLoadOperation
@@ -304,6 +312,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public global::System.Windows.Threading.Dispatcher Dispatcher;
 		public global::System.AsyncCallback Callback;
 		public object State;
+		bool gridSkipped;
 		public void RunRefresh()
 		{
 			Owner.gridLoaded = false;
@@ -315,6 +324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					var completed = new CompletedAsyncResult();
 					completed.AsyncState = State;
+					gridSkipped = true;
 					Owner.EndLoadGrid(completed, Callback);
 				}
 				else
@@ -348,7 +358,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public void OnEndRefresh(global::System.IAsyncResult ar)
 		{
-			Owner.EndLoadGrid(ar, Callback);
+			if (!gridSkipped) Owner.EndLoadGrid(ar, Callback);
 		}
 		}
 		private sealed class FilterLoadOperation
@@ -360,6 +370,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public global::System.Windows.Threading.Dispatcher Dispatcher;
 		public global::System.AsyncCallback Callback;
 		public object State;
+		bool filterSkipped;
 		public void RunRefresh()
 		{
 			Owner.filterLoaded = false;
@@ -371,6 +382,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					var completed = new CompletedAsyncResult();
 					completed.AsyncState = State;
+					filterSkipped = true;
 					Owner.EndLoadFilter(completed, Callback);
 				}
 				else
@@ -404,7 +416,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public void OnEndRefresh(global::System.IAsyncResult ar)
 		{
-			Owner.EndLoadFilter(ar, Callback);
+			if (!filterSkipped) Owner.EndLoadFilter(ar, Callback);
 		}
 		}
 		private sealed class RefreshContextG
@@ -416,6 +428,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public global::System.Windows.Threading.Dispatcher Dispatcher;
 		public global::System.AsyncCallback Callback;
 		public object State;
+		bool sortSkipped;
 		public void RunRefresh()
 		{
 			Owner.sortLoaded = false;
@@ -427,6 +440,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					var completed = new CompletedAsyncResult();
 					completed.AsyncState = State;
+					sortSkipped = true;
 					Owner.EndLoadSort(completed, Callback);
 				}
 				else
@@ -462,7 +476,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public void OnEndRefresh(global::System.IAsyncResult ar)
 		{
-			Owner.EndLoadSort(ar, Callback);
+			if (!sortSkipped) Owner.EndLoadSort(ar, Callback);
 		}
 		}
 		private sealed class GroupLoadOperation
@@ -474,6 +488,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public global::System.Windows.Threading.Dispatcher Dispatcher;
 		public global::System.AsyncCallback Callback;
 		public object State;
+		bool groupSkipped;
 		public void RunRefresh()
 		{
 			Owner.groupLoaded = false;
@@ -485,6 +500,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					var completed = new CompletedAsyncResult();
 					completed.AsyncState = State;
+					groupSkipped = true;
 					Owner.EndLoadGroup(completed, Callback);
 				}
 				else
@@ -520,7 +536,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public void OnEndRefresh(global::System.IAsyncResult ar)
 		{
-			Owner.EndLoadGroup(ar, Callback);
+			if (!groupSkipped) Owner.EndLoadGroup(ar, Callback);
 		}
 		}
 		private sealed class PagerLoadOperation
@@ -532,6 +548,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public global::System.Windows.Threading.Dispatcher Dispatcher;
 		public global::System.AsyncCallback Callback;
 		public object State;
+		bool pagerSkipped;
 		public void RunRefresh()
 		{
 			Owner.pagerLoaded = false;
@@ -543,6 +560,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					var completed = new CompletedAsyncResult();
 					completed.AsyncState = State;
+					pagerSkipped = true;
 					Owner.EndLoadPager(completed, Callback);
 				}
 				else
@@ -578,7 +596,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public void OnEndRefresh(global::System.IAsyncResult ar)
 		{
-			Owner.EndLoadPager(ar, Callback);
+			if (!pagerSkipped) Owner.EndLoadPager(ar, Callback);
 		}
 		}
 		private sealed partial class CacheRefreshOperation
@@ -590,6 +608,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public global::System.Windows.Threading.Dispatcher Dispatcher;
 		public global::System.AsyncCallback Callback;
 		public object State;
+		bool loadSkipped;
 		public void RunRefresh()
 		{
 			Owner.cacheRefreshed = false;
@@ -603,6 +622,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					var completed = new CompletedAsyncResult();
 					completed.AsyncState = State;
+					loadSkipped = true;
 					Owner.EndRefresh(completed, Callback);
 				}
 				else
@@ -637,7 +657,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public void OnEndRefresh(global::System.IAsyncResult ar)
 		{
-			Owner.EndRefresh(ar, Callback);
+			if (!loadSkipped) Owner.EndRefresh(ar, Callback);
 		}
 		}
 	}
