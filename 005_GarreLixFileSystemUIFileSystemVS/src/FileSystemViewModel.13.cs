@@ -18,6 +18,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		private sealed partial class FolderEntryAsyncState
 		{
+			bool fileStateSkipped;
 			/// <summary>
 			/// Runs the folder-item refresh under a lock on the owning view model. A fresh view is
 			/// built on the UI thread, the row count and page index are copied onto it, and it is
@@ -37,6 +38,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// callback still runs once, with its original AsyncState.
 						var e_ = new CompletedAsyncResult();
 						e_.AsyncState = AsyncState;
+						fileStateSkipped = true;
 						Owner.EndLoadFileState(e_, Callback);
 						return;
 					}
@@ -67,7 +69,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// </summary>
 			public void CompleteRefresh(IAsyncResult ar)
 			{
-				Owner.EndLoadFileState(ar, Callback);
+				if (!fileStateSkipped) Owner.EndLoadFileState(ar, Callback);
 			}
 			private void CreateViewState()
 			{
@@ -93,6 +95,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public Dispatcher UiDispatcher;
 			public AsyncCallback Callback;
 			public object AsyncState;
+			bool folderEntryStateSkipped;
 			/// <summary>
 			/// Same protocol as the folder-item refresh, applied to the file list. It uses its own
 			/// loaded flag and view field, so the two refreshes do not reset each other.
@@ -108,6 +111,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						var e_ = new CompletedAsyncResult();
 						e_.AsyncState = AsyncState;
+						folderEntryStateSkipped = true;
 						Owner.EndLoadFolderEntryState(e_, Callback);
 						return;
 					}
@@ -133,7 +137,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			public void CompleteRefresh(IAsyncResult ar)
 			{
-				Owner.EndLoadFolderEntryState(ar, Callback);
+				if (!folderEntryStateSkipped) Owner.EndLoadFolderEntryState(ar, Callback);
 			}
 			private void CreateViewState()
 			{
@@ -156,6 +160,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			public Dispatcher UiDispatcher;
 			public AsyncCallback Callback;
 			public object AsyncState;
+			bool folderStateSkipped;
 			/// <summary>
 			/// Same protocol again for the share list, guarded by folderStateLoaded and writing to
 			/// eMailCache.
@@ -171,6 +176,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						var e_ = new CompletedAsyncResult();
 						e_.AsyncState = AsyncState;
+						folderStateSkipped = true;
 						Owner.EndLoadFolderState(e_, Callback);
 						return;
 					}
@@ -194,7 +200,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			public void CompleteRefresh(IAsyncResult ar)
 			{
-				Owner.EndLoadFolderState(ar, Callback);
+				if (!folderStateSkipped) Owner.EndLoadFolderState(ar, Callback);
 			}
 			private void CreateViewState()
 			{
