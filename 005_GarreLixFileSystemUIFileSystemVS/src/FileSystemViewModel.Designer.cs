@@ -22,6 +22,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			public AsyncCallback Callback;
 			public object CallbackState;
 
+			bool settingsSkipped;
 			public void RefreshFolders()
 			{
 				CompletedAsyncResult result;
@@ -31,6 +32,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (Owner.settingsRefreshed) {
 						result = new CompletedAsyncResult();
 						result.AsyncState = CallbackState;
+						settingsSkipped = true;
 						Owner.EndLoadSettings(result, Callback);
 						return;
 					}
@@ -46,7 +48,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						(Owner.Source as CacheItem).ExtFolderFileNodes.Where(IsFolderEntry).Select(AsFolderEntry);
 				}
 			}
-			public void EndRefreshFolders(IAsyncResult ar) { Owner.EndLoadSettings(ar, Callback); }
+			public void EndRefreshFolders(IAsyncResult ar) { if (!settingsSkipped) Owner.EndLoadSettings(ar, Callback); }
 
 			private void ResetFolderModel()
 			{
@@ -65,6 +67,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			public AsyncCallback Callback;
 			public object CallbackState;
 
+			bool countsSkipped;
 			public void RefreshFiles()
 			{
 				CompletedAsyncResult result;
@@ -74,6 +77,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (Owner.countsRefreshed) {
 						result = new CompletedAsyncResult();
 						result.AsyncState = CallbackState;
+						countsSkipped = true;
 						Owner.EndLoadCounts(result, Callback);
 						return;
 					}
@@ -89,7 +93,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						(Owner.Source as CacheItem).ExtFolderFileNodes.Where(IsFileEntry).Select(AsFileEntry);
 				}
 			}
-			public void EndRefreshFiles(IAsyncResult ar) { Owner.EndLoadCounts(ar, Callback); }
+			public void EndRefreshFiles(IAsyncResult ar) { if (!countsSkipped) Owner.EndLoadCounts(ar, Callback); }
 
 			private void ResetFileModel()
 			{
@@ -108,6 +112,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			public AsyncCallback Callback;
 			public object CallbackState;
 
+			bool recordsSkipped;
 			public void RefreshLinks()
 			{
 				CompletedAsyncResult result;
@@ -117,6 +122,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (Owner.recordsRefreshed) {
 						result = new CompletedAsyncResult();
 						result.AsyncState = CallbackState;
+						recordsSkipped = true;
 						Owner.EndLoadRecords(result, Callback);
 						return;
 					}
@@ -132,7 +138,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						(Owner.Source as CacheItem).ExtFolderFileNodes.Where(IsLinkEntry).Select(AsLinkEntry);
 				}
 			}
-			public void EndRefreshLinks(IAsyncResult ar) { Owner.EndLoadRecords(ar, Callback); }
+			public void EndRefreshLinks(IAsyncResult ar) { if (!recordsSkipped) Owner.EndLoadRecords(ar, Callback); }
 
 			private void ResetLinkModel()
 			{
@@ -151,6 +157,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			public AsyncCallback Callback;
 			public object CallbackState;
 
+			bool summarySkipped;
 			public void RefreshDrives()
 			{
 				CompletedAsyncResult result;
@@ -160,6 +167,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (Owner.summaryRefreshed) {
 						result = new CompletedAsyncResult();
 						result.AsyncState = CallbackState;
+						summarySkipped = true;
 						Owner.EndLoadSummary(result, Callback);
 						return;
 					}
@@ -175,7 +183,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						(Owner.Source as CacheItem).ExtFolderFileNodes.Where(IsDriveEntry).Select(AsDriveEntry);
 				}
 			}
-			public void EndRefreshDrives(IAsyncResult ar) { Owner.EndLoadSummary(ar, Callback); }
+			public void EndRefreshDrives(IAsyncResult ar) { if (!summarySkipped) Owner.EndLoadSummary(ar, Callback); }
 
 			private void ResetDriveModel()
 			{
@@ -194,6 +202,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			public AsyncCallback Callback;
 			public object CallbackState;
 
+			bool detailSkipped;
 			public void RefreshArchives()
 			{
 				CompletedAsyncResult result;
@@ -203,6 +212,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (Owner.detailRefreshed) {
 						result = new CompletedAsyncResult();
 						result.AsyncState = CallbackState;
+						detailSkipped = true;
 						Owner.EndLoadDetail(result, Callback);
 						return;
 					}
@@ -218,7 +228,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						(Owner.Source as CacheItem).ExtFolderFileNodes.Where(IsArchiveEntry).Select(AsArchiveEntry);
 				}
 			}
-			public void EndRefreshArchives(IAsyncResult ar) { Owner.EndLoadDetail(ar, Callback); }
+			public void EndRefreshArchives(IAsyncResult ar) { if (!detailSkipped) Owner.EndLoadDetail(ar, Callback); }
 
 			private void ResetArchiveModel()
 			{
@@ -237,6 +247,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			public AsyncCallback Callback;
 			public object CallbackState;
 
+			bool historySkipped;
 			public void RefreshImages()
 			{
 				CompletedAsyncResult result;
@@ -246,6 +257,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (Owner.historyRefreshed) {
 						result = new CompletedAsyncResult();
 						result.AsyncState = CallbackState;
+						historySkipped = true;
 						Owner.EndLoadHistory(result, Callback);
 						return;
 					}
@@ -261,7 +273,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						(Owner.Source as CacheItem).ExtFolderFileNodes.Where(IsImageEntry).Select(AsImageEntry);
 				}
 			}
-			public void EndRefreshImages(IAsyncResult ar) { Owner.EndLoadHistory(ar, Callback); }
+			public void EndRefreshImages(IAsyncResult ar) { if (!historySkipped) Owner.EndLoadHistory(ar, Callback); }
 
 			private void ResetImageModel()
 			{
@@ -280,6 +292,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			public AsyncCallback Callback;
 			public object CallbackState;
 
+			bool statusSkipped;
 			public void RefreshDocuments()
 			{
 				CompletedAsyncResult result;
@@ -289,6 +302,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (Owner.statusRefreshed) {
 						result = new CompletedAsyncResult();
 						result.AsyncState = CallbackState;
+						statusSkipped = true;
 						Owner.EndLoadStatus(result, Callback);
 						return;
 					}
@@ -304,7 +318,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						(Owner.Source as CacheItem).ExtFolderFileNodes.Where(IsDocumentEntry).Select(AsDocumentEntry);
 				}
 			}
-			public void EndRefreshDocuments(IAsyncResult ar) { Owner.EndLoadStatus(ar, Callback); }
+			public void EndRefreshDocuments(IAsyncResult ar) { if (!statusSkipped) Owner.EndLoadStatus(ar, Callback); }
 
 			private void ResetDocumentModel()
 			{
@@ -323,6 +337,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			public AsyncCallback Callback;
 			public object CallbackState;
 
+			bool pageStateSkipped;
 			public void RefreshMedia()
 			{
 				CompletedAsyncResult result;
@@ -332,6 +347,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (Owner.pageStateLoaded) {
 						result = new CompletedAsyncResult();
 						result.AsyncState = CallbackState;
+						pageStateSkipped = true;
 						Owner.EndLoadPageState(result, Callback);
 						return;
 					}
@@ -347,7 +363,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						(Owner.Source as CacheItem).ExtFolderFileNodes.Where(IsMediaEntry).Select(AsMediaEntry);
 				}
 			}
-			public void EndRefreshMedia(IAsyncResult ar) { Owner.EndLoadPageState(ar, Callback); }
+			public void EndRefreshMedia(IAsyncResult ar) { if (!pageStateSkipped) Owner.EndLoadPageState(ar, Callback); }
 
 			private void ResetMediaModel()
 			{
