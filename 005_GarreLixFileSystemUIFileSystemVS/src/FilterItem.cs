@@ -949,6 +949,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             // EndRefresh marshals onto this dispatcher; a later BeginRefresh replaces it.
             refreshDispatcher = dispatcher;
+            bool loadSkipped = false;
             // Runs on a thread-pool thread through delegate BeginInvoke.
             Action action = new Action(delegate()
             {
@@ -960,6 +961,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         var result = new CompletedAsyncResult();
                         result.AsyncState = state;
+                        loadSkipped = true;
                         this.EndRefresh(result, callback);
                         return;
                     }
@@ -980,7 +982,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             });
             // When the action finishes, EndRefresh receives its result together with the caller's
             // callback.
-            return action.BeginInvoke(new AsyncCallback(ar => { this.EndRefresh(ar, callback); }), state);
+            return action.BeginInvoke(new AsyncCallback(ar => { if (!loadSkipped) this.EndRefresh(ar, callback); }), state);
         }
         public void EndRefresh(IAsyncResult ar, AsyncCallback callback)
         {
