@@ -1203,12 +1203,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// loadDispatcher is shared by all four lists, so the most recent Begin call decides
 			// where every End call completes.
 			loadDispatcher = dispatcher;
+			bool domainItemsSkipped = false;
 			Action load = new Action(() => {
 				domainItemsLoaded = false;
 				lock (this) {
 					if (domainItemsLoaded) {
 						CompletedAsyncResult asy=new CompletedAsyncResult();
 						asy.AsyncState = state;
+						domainItemsSkipped = true;
 						EndLoadDomainItems(asy, callback);
 						return;
 					}
@@ -1236,7 +1238,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			});
 			// Delegate BeginInvoke runs the load on a thread-pool thread. EndLoadDomainItems then
 			// runs from that thread and hops back to loadDispatcher.
-			return load.BeginInvoke(new AsyncCallback((ar) => EndLoadDomainItems(ar, callback)), state);
+			return load.BeginInvoke(new AsyncCallback((ar) => { if (!domainItemsSkipped) EndLoadDomainItems(ar, callback); }), state);
 		}
 
 		/// <summary>
@@ -1315,12 +1317,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool secDomainItemsSkipped = false;
 			Action load = new Action(() => {
 				secDomainItemsLoaded = false;
 				lock (this) {
 					if (secDomainItemsLoaded) {
 						CompletedAsyncResult asy=new CompletedAsyncResult();
 						asy.AsyncState = state;
+						secDomainItemsSkipped = true;
 						EndLoadSecDomainItems(asy, callback);
 						return;
 					}
@@ -1344,7 +1348,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					}
 				}
 			});
-			return load.BeginInvoke(new AsyncCallback((ar) => EndLoadSecDomainItems(ar, callback)), state);
+			return load.BeginInvoke(new AsyncCallback((ar) => { if (!secDomainItemsSkipped) EndLoadSecDomainItems(ar, callback); }), state);
 		}
 
 		/// <summary>
@@ -1423,12 +1427,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool folderEntryItemsSkipped = false;
 			Action load = new Action(() => {
 				folderEntryItemsLoaded = false;
 				lock (this) {
 					if (folderEntryItemsLoaded) {
 						CompletedAsyncResult asy=new CompletedAsyncResult();
 						asy.AsyncState = state;
+						folderEntryItemsSkipped = true;
 						EndLoadFolderEntryItems(asy, callback);
 						return;
 					}
@@ -1452,7 +1458,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					}
 				}
 			});
-			return load.BeginInvoke(new AsyncCallback((ar) => EndLoadFolderEntryItems(ar, callback)), state);
+			return load.BeginInvoke(new AsyncCallback((ar) => { if (!folderEntryItemsSkipped) EndLoadFolderEntryItems(ar, callback); }), state);
 		}
 
 		public void EndLoadFolderEntryItems(IAsyncResult ar, AsyncCallback callback) {
@@ -1527,12 +1533,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool categoryItemsSkipped = false;
 			Action load = new Action(() => {
 				categoryItemsLoaded = false;
 				lock (this) {
 					if (categoryItemsLoaded) {
 						CompletedAsyncResult asy=new CompletedAsyncResult();
 						asy.AsyncState = state;
+						categoryItemsSkipped = true;
 						EndLoadCategoryItems(asy, callback);
 						return;
 					}
@@ -1556,7 +1564,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					}
 				}
 			});
-			return load.BeginInvoke(new AsyncCallback((ar) => EndLoadCategoryItems(ar, callback)), state);
+			return load.BeginInvoke(new AsyncCallback((ar) => { if (!categoryItemsSkipped) EndLoadCategoryItems(ar, callback); }), state);
 		}
 
 		public void EndLoadCategoryItems(IAsyncResult ar, AsyncCallback callback) {
