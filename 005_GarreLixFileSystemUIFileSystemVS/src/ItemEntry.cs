@@ -842,6 +842,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// field, so completion marshals to whichever dispatcher the most recent BeginLoad call
 			// supplied.
 			this._dispatcher = dispatcher;
+			bool executablesSkipped = false;
 			// The body runs on a thread-pool thread through the delegate's BeginInvoke. Its
 			// completion callback also arrives on a pool thread and goes through
 			// EndLoadExecutables.
@@ -856,6 +857,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							if (this._executablesLoadDone) {
 								global::GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult ___result = new global::GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
 								___result.AsyncState = asyncState;
+								executablesSkipped = true;
 								EndLoadExecutables(___result, callback);
 								return;
 							}
@@ -874,7 +876,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							}
 						}
 					}).BeginInvoke(new global::System.AsyncCallback((ar) => {
-									this.EndLoadExecutables(ar, callback);
+									if (!executablesSkipped) this.EndLoadExecutables(ar, callback);
 								}), asyncState);
 		}
 
@@ -966,12 +968,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				return null;
 			}
 			this._dispatcher = dispatcher;
+			bool librariesSkipped = false;
 			return new global::System.Action(() => {
 						this._librariesLoadDone = false;
 						lock (this) {
 							if (this._librariesLoadDone) {
 								global::GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult ___result = new global::GarreLix.FileSystem.UI.FileSystemVShellDB.CompletedAsyncResult();
 								___result.AsyncState = asyncState;
+								librariesSkipped = true;
 								EndLoadLibraries(___result, callback);
 								return;
 							}
@@ -987,7 +991,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							}
 						}
 					}).BeginInvoke(new global::System.AsyncCallback((ar) => {
-									this.EndLoadLibraries(ar, callback);
+									if (!librariesSkipped) this.EndLoadLibraries(ar, callback);
 								}), asyncState);
 		}
 
