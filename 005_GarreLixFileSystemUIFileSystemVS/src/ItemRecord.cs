@@ -291,10 +291,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // _dispatcher is shared by both list loads. The completion handler marshals to
             // whichever dispatcher was passed most recently.
             _dispatcher = dispatcher;
+            bool customHandlersLoadedSkipped = false;
             Action d = delegate() {
                 _customHandlersLoaded = false;
                 lock(this) {
                     if (_customHandlersLoaded) {
+                        customHandlersLoadedSkipped = true;
                         this.CustomHandlersLoaded(new CompletedAsyncResult { AsyncState = state }, callback);
                         return ;
                     }
@@ -312,7 +314,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
             };
             AsyncCallback d1 = delegate(System.IAsyncResult ar) {
-                CustomHandlersLoaded(ar, callback);
+                if (!customHandlersLoadedSkipped) CustomHandlersLoaded(ar, callback);
             };
             return d.BeginInvoke(d1, state);
         }
@@ -377,10 +379,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return null;
             }
             _dispatcher = dispatcher;
+            bool fileHandlersLoadedSkipped = false;
             Action d = delegate() {
                 _fileHandlersLoaded = false;
                 lock(this) {
                     if (_fileHandlersLoaded) {
+                        fileHandlersLoadedSkipped = true;
                         this.FileHandlersLoaded(new CompletedAsyncResult { AsyncState = state }, callback);
                         return ;
                     }
@@ -395,7 +399,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
             };
             AsyncCallback d1 = delegate(System.IAsyncResult ar) {
-                FileHandlersLoaded(ar, callback);
+                if (!fileHandlersLoadedSkipped) FileHandlersLoaded(ar, callback);
             };
             return d.BeginInvoke(d1, state);
         }
