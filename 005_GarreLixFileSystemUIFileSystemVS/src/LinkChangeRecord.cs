@@ -400,6 +400,7 @@ public System.IAsyncResult BeginLoad(int windowSize,int  pageIndex,bool Refresh,
 // caller's thread with a completed result, and null is returned.
 if(!Refresh && currentPageData!=null){if(callback!=null)callback(new  CompletedAsyncResult {AsyncState = asyncState});return null;}
 loadDispatcher=dispatcher;
+bool loadSkipped=false;
 // The body runs on a thread-pool thread through delegate BeginInvoke. Completion goes to
 // CompleteLoad, which reloads the view on the dispatcher given here.
 return new System.Action(()=>{
@@ -408,7 +409,7 @@ loadCompleted=false;
 // finished load completes at once without building a new view.
 lock (this)	
 {
-    if (loadCompleted) { CompleteLoad(new  CompletedAsyncResult {AsyncState = asyncState },callback);return;}
+    if (loadCompleted) { loadSkipped=true;CompleteLoad(new  CompletedAsyncResult {AsyncState = asyncState },callback);return;}
 // Blocks until the view has been created on the dispatcher thread, so the steps below see the new
 // instance.
 dispatcher .Invoke(new System.Action(()=>{currentPageData=new  FileBackupStoreView ();
@@ -428,7 +429,7 @@ dispatcher .Invoke(new System.Action(()=>{currentPageData=new  FileBackupStoreVi
            currentPageData.ItemSourceNodes=((DomainRecord)Entity).ItemTags;
        }
 	
-}}).BeginInvoke(new System.AsyncCallback(ar=> CompleteLoad(ar,callback)),asyncState);
+}}).BeginInvoke(new System.AsyncCallback(ar=> { if(!loadSkipped)CompleteLoad(ar,callback); }),asyncState);
 	}
 private bool loadCompleted = false;
 public static readonly  DependencyProperty  IsExpandedProperty =  DependencyProperty .Register("IsExpanded",  typeof (bool),  typeof(LinkChangeRecord) , new  UIPropertyMetadata ( false ));
