@@ -1088,6 +1088,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// One field serves all four background loads. The most recent Begin call decides which
 			// dispatcher every pending End method marshals to.
 			this.loadDispatcher = dispatcher;
+			bool accessIdentitiesSkipped = false;
 			System.Action _value = ((System.Action)(() => {
                 // The flag is cleared before the lock and set only by EndLoadAccessIdentities. If
                 // an End call from another load runs between this line and the lock, the branch
@@ -1101,6 +1102,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if ((this.accessIdentitiesLoaded == true)) {
 						CompletedAsyncResult completed = new CompletedAsyncResult();
 						completed.AsyncState = (state);
+						accessIdentitiesSkipped = true;
 						this.EndLoadAccessIdentities(completed, callback);
 					} else {
 						// The new view is constructed through the dispatcher, and Invoke blocks
@@ -1145,7 +1147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// completion calls EndLoadAccessIdentities, which moves to loadDispatcher before
 			// Reload and the caller's callback run.
 			return _value.BeginInvoke(new System.AsyncCallback(((System.IAsyncResult ar) => {
-                        this.EndLoadAccessIdentities(ar, callback);
+                        if (!accessIdentitiesSkipped) this.EndLoadAccessIdentities(ar, callback);
                     })), state);
 		}
 		
@@ -1265,6 +1267,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			this.loadDispatcher = dispatcher;
+			bool accessRolesSkipped = false;
 			System.Action _value = ((System.Action)(() => {
                 this.accessRolesLoaded = false;
                 bool _acquired = false;
@@ -1273,6 +1276,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if ((this.accessRolesLoaded == true)) {
                         CompletedAsyncResult completed = new CompletedAsyncResult();
                         completed.AsyncState = (state);
+                        accessRolesSkipped = true;
                         this.EndLoadAccessRoles(completed, callback);
                     } else {
                         dispatcher.Invoke(new System.Action(() => {
@@ -1311,7 +1315,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
             }));
 			return _value.BeginInvoke(new System.AsyncCallback(((System.IAsyncResult ar) => {
-                        this.EndLoadAccessRoles(ar, callback);
+                        if (!accessRolesSkipped) this.EndLoadAccessRoles(ar, callback);
                     })), state);
 		}
 		
@@ -1422,6 +1426,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			this.loadDispatcher = dispatcher;
+			bool globalIdentitiesSkipped = false;
 			System.Action _value = ((System.Action)(() => {
                 this.globalIdentitiesLoaded = false;
                 bool _acquired = false;
@@ -1430,6 +1435,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if ((this.globalIdentitiesLoaded == true)) {
                         CompletedAsyncResult completed = new CompletedAsyncResult();
                         completed.AsyncState = (state);
+                        globalIdentitiesSkipped = true;
                         this.EndLoadGlobalIdentities(completed, callback);
                     } else {
                         dispatcher.Invoke(new System.Action(() => {
@@ -1468,7 +1474,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
             }));
 			return _value.BeginInvoke(new System.AsyncCallback(((System.IAsyncResult ar) => {
-                        this.EndLoadGlobalIdentities(ar, callback);
+                        if (!globalIdentitiesSkipped) this.EndLoadGlobalIdentities(ar, callback);
                     })), state);
 		}
 		
@@ -1579,6 +1585,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			this.loadDispatcher = dispatcher;
+			bool storagesSkipped = false;
 			System.Action _value = ((System.Action)(() => {
                 this.securityStoragesLoaded = false;
                 bool _acquired = false;
@@ -1587,6 +1594,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if ((this.securityStoragesLoaded == true)) {
                         CompletedAsyncResult completed = new CompletedAsyncResult();
                         completed.AsyncState = (state);
+                        storagesSkipped = true;
                         this.EndLoadStorages(completed, callback);
                     } else {
                         dispatcher.Invoke(new System.Action(() => {
@@ -1625,7 +1633,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
             }));
 			return _value.BeginInvoke(new System.AsyncCallback(((System.IAsyncResult ar) => {
-                        this.EndLoadStorages(ar, callback);
+                        if (!storagesSkipped) this.EndLoadStorages(ar, callback);
                     })), state);
 		}
 		
