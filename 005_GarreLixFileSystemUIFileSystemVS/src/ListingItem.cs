@@ -989,6 +989,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             loadDispatcher = dispatcher;
+            bool pageResultsSkipped = false;
             System.Action act = (System.Action)delegate
             {
                 // Cleared before taking the lock. If it is true once the lock is held, an End call
@@ -1003,6 +1004,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         var lret = new CompletedAsyncResult();
                         lret.AsyncState = state;
+                        pageResultsSkipped = true;
                         EndLoadPageResults(lret, callback);
                         return;
                     }
@@ -1027,7 +1029,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             };
             AsyncCallback completed = delegate(System.IAsyncResult ar)
             {
-                EndLoadPageResults(ar, callback);
+                if (!pageResultsSkipped) EndLoadPageResults(ar, callback);
             };
             // Delegate BeginInvoke queues act on the thread pool. The completion callback runs
             // there too and hands over to the End method.
@@ -1143,6 +1145,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             loadDispatcher = dispatcher;
+            bool fileHandlersSkipped = false;
             System.Action act = (System.Action)delegate
             {
                 // Cleared before the lock, so only an End call made while this load waited can
@@ -1154,6 +1157,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         var lret = new CompletedAsyncResult();
                         lret.AsyncState = state;
+                        fileHandlersSkipped = true;
                         EndLoadFileHandlers(lret, callback);
                         return;
                     }
@@ -1176,7 +1180,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             };
             AsyncCallback completed = delegate(System.IAsyncResult ar)
             {
-                EndLoadFileHandlers(ar, callback);
+                if (!fileHandlersSkipped) EndLoadFileHandlers(ar, callback);
             };
             return act.BeginInvoke(completed, state);
         }
@@ -1282,6 +1286,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             loadDispatcher = dispatcher;
+            bool webUrlGraphFileIdsSkipped = false;
             System.Action act = (System.Action)delegate
             {
                 webUrlGraphFileIdsCompleted = false;
@@ -1291,6 +1296,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         var lret = new CompletedAsyncResult();
                         lret.AsyncState = state;
+                        webUrlGraphFileIdsSkipped = true;
                         EndLoadWebUrlGraphFileIds(lret, callback);
                         return;
                     }
@@ -1313,7 +1319,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             };
             AsyncCallback completed = delegate(System.IAsyncResult ar)
             {
-                EndLoadWebUrlGraphFileIds(ar, callback);
+                if (!webUrlGraphFileIdsSkipped) EndLoadWebUrlGraphFileIds(ar, callback);
             };
             return act.BeginInvoke(completed, state);
         }
@@ -1417,6 +1423,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             loadDispatcher = dispatcher;
+            bool hyperLinksSkipped = false;
             System.Action act = (System.Action)delegate
             {
                 hyperLinksCompleted = false;
@@ -1426,6 +1433,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         var lret = new CompletedAsyncResult();
                         lret.AsyncState = state;
+                        hyperLinksSkipped = true;
                         EndLoadHyperLinks(lret, callback);
                         return;
                     }
@@ -1448,7 +1456,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             };
             AsyncCallback completed = delegate(System.IAsyncResult ar)
             {
-                EndLoadHyperLinks(ar, callback);
+                if (!hyperLinksSkipped) EndLoadHyperLinks(ar, callback);
             };
             return act.BeginInvoke(completed, state);
         }
@@ -1553,6 +1561,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             loadDispatcher = dispatcher;
+            bool webUrlGraphReferenceIdsSkipped = false;
             System.Action act = (System.Action)delegate
             {
                 webUrlGraphReferenceIdsCompleted = false;
@@ -1562,6 +1571,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         var lret = new CompletedAsyncResult();
                         lret.AsyncState = state;
+                        webUrlGraphReferenceIdsSkipped = true;
                         EndLoadWebUrlGraphReferenceIds(lret, callback);
                         return;
                     }
@@ -1584,7 +1594,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             };
             AsyncCallback completed = delegate(System.IAsyncResult ar)
             {
-                EndLoadWebUrlGraphReferenceIds(ar, callback);
+                if (!webUrlGraphReferenceIdsSkipped) EndLoadWebUrlGraphReferenceIds(ar, callback);
             };
             return act.BeginInvoke(completed, state);
         }
@@ -1684,6 +1694,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             loadDispatcher = dispatcher;
+            bool fileWebUrlIesSkipped = false;
             System.Action act = (System.Action)delegate
             {
                 fileWebUrlIesCompleted = false;
@@ -1693,6 +1704,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         var lret = new CompletedAsyncResult();
                         lret.AsyncState = state;
+                        fileWebUrlIesSkipped = true;
                         EndLoadFileWebUrlIes(lret, callback);
                         return;
                     }
@@ -1711,7 +1723,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             };
             AsyncCallback completed = delegate(System.IAsyncResult ar)
             {
-                EndLoadFileWebUrlIes(ar, callback);
+                if (!fileWebUrlIesSkipped) EndLoadFileWebUrlIes(ar, callback);
             };
             return act.BeginInvoke(completed, state);
         }
