@@ -617,6 +617,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             callbackDispatcher = dispatcher;
 
+            bool filesSkipped = false;
             Action action = new Action(delegate
             {
                 filesLoaded = false;
@@ -627,6 +628,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         CompletedAsyncResult ar = new CompletedAsyncResult();
                         ar.AsyncState = state;
+                        filesSkipped = true;
                         this.EndLoadFiles(ar, callback);
 
                         return;
@@ -660,7 +662,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             AsyncCallback cb = new AsyncCallback(delegate(IAsyncResult ar)
             {
-                EndLoadFiles(ar, callback);
+                if (!filesSkipped) EndLoadFiles(ar, callback);
             });
             return action.BeginInvoke(cb, state);
         }
@@ -766,6 +768,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             callbackDispatcher = dispatcher;
 
+            bool foldersSkipped = false;
             Action action = new Action(delegate
             {
                 foldersLoaded = false;
@@ -776,6 +779,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         CompletedAsyncResult ar = new CompletedAsyncResult();
                         ar.AsyncState = state;
+                        foldersSkipped = true;
                         this.EndLoadFolders(ar, callback);
 
                         return;
@@ -809,7 +813,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             AsyncCallback cb = new AsyncCallback(delegate(IAsyncResult ar)
             {
-                EndLoadFolders(ar, callback);
+                if (!foldersSkipped) EndLoadFolders(ar, callback);
             });
             return action.BeginInvoke(cb, state);
         }
