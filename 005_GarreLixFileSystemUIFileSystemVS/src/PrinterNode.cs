@@ -720,6 +720,7 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
 			// One field serves both the entries and the storages loads. The most recent Begin call
 			// decides which dispatcher EndLoadEntries and EndLoadStorages marshal to.
 			loadDispatcher = dispatcher;
+			bool entriesSkipped = false;
 			System.Action load = delegate()
 			{
                 entriesLoaded = false;
@@ -731,6 +732,7 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
 					{
 						var completed = new CompletedAsyncResult();
 						completed.AsyncState = asyncState;
+						entriesSkipped = true;
 						EndLoadEntries(completed, callback);
 						return;
 					}
@@ -760,7 +762,7 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
 	                }
 				}
 			};
-            System.AsyncCallback onLoaded = ar => { EndLoadEntries(ar, callback); };
+            System.AsyncCallback onLoaded = ar => { if (!entriesSkipped) EndLoadEntries(ar, callback); };
             // The delegate runs on a thread-pool thread. When it finishes, onLoaded calls
             // EndLoadEntries, which moves the Reload and the callback onto loadDispatcher.
             return load.BeginInvoke(onLoaded, asyncState);
@@ -847,6 +849,7 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
 			}
 
 			loadDispatcher = dispatcher;
+			bool storagesSkipped = false;
 			System.Action load = delegate()
 			{
                 storagesLoaded = false;
@@ -856,6 +859,7 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
 					{
 						var completed = new CompletedAsyncResult();
 						completed.AsyncState = asyncState;
+						storagesSkipped = true;
 						EndLoadStorages(completed, callback);
 						return;
 					}
@@ -881,7 +885,7 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
 	                }
 				}
 			};
-            System.AsyncCallback onLoaded = ar => { EndLoadStorages(ar, callback); };
+            System.AsyncCallback onLoaded = ar => { if (!storagesSkipped) EndLoadStorages(ar, callback); };
             return load.BeginInvoke(onLoaded, asyncState);
 		}
 
