@@ -832,6 +832,7 @@ public bool IsCollapsed { get { return false; } }
         // uiDispatcher is a single field shared by the domain and storage-log loaders. The most
         // recent Begin call decides where both End methods marshal to.
         uiDispatcher = dispatcher;
+        bool domainPageSkipped = false;
         Action load = delegate(){
             // The flag is cleared before the lock is taken. Inside the lock it is true only if
             // some EndLoadDomainPage ran in between. In that case this load ends without building
@@ -844,6 +845,7 @@ public bool IsCollapsed { get { return false; } }
                     CompletedAsyncResult ar = new CompletedAsyncResult();
                     ar.AsyncState = state;
 
+                    domainPageSkipped = true;
                     EndLoadDomainPage(ar, callback);
                     return;
                 }
@@ -874,7 +876,7 @@ public bool IsCollapsed { get { return false; } }
         // The load delegate runs on a thread-pool thread through delegate BeginInvoke, and
         // EndLoadDomainPage is chained as its completion.
         IAsyncResult result = load.BeginInvoke(delegate(IAsyncResult ar){
-            EndLoadDomainPage(ar, callback);
+            if (!domainPageSkipped) EndLoadDomainPage(ar, callback);
         }, state);
         return result;
     }
@@ -970,6 +972,7 @@ public bool IsCollapsed { get { return false; } }
             return null;
         }
         uiDispatcher = dispatcher;
+        bool storageLogPageSkipped = false;
         Action load = delegate(){
             storageLogPageLoaded = false;
             lock(this)
@@ -979,6 +982,7 @@ public bool IsCollapsed { get { return false; } }
                     CompletedAsyncResult ar = new CompletedAsyncResult();
                     ar.AsyncState = state;
 
+                    storageLogPageSkipped = true;
                     EndLoadStorageLogPage(ar, callback);
                     return;
                 }
@@ -1004,7 +1008,7 @@ public bool IsCollapsed { get { return false; } }
             };
         };
         IAsyncResult result = load.BeginInvoke(delegate(IAsyncResult ar){
-            EndLoadStorageLogPage(ar, callback);
+            if (!storageLogPageSkipped) EndLoadStorageLogPage(ar, callback);
         }, state);
         return result;
     }
