@@ -848,6 +848,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			else
 			{
 				callbackDispatcher = dispatcher;
+				bool fileItemsSkipped = false;
 				// This runs on a thread pool thread through the delegate's BeginInvoke. callAsync
 				// then ends the load on callbackDispatcher.
 				var funcAsync = new Action(() =>
@@ -864,6 +865,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							IAsyncResult completed = new CompletedAsyncResult();
 							(completed as CompletedAsyncResult).AsyncState = state;
+							fileItemsSkipped = true;
 							this.EndLoadFileItems(completed, callback);
 							return;
 						}
@@ -889,7 +891,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				});
 				AsyncCallback callAsync = (ar) =>
 				{
-					EndLoadFileItems(ar, callback);
+					if (!fileItemsSkipped) EndLoadFileItems(ar, callback);
 				};
 				return funcAsync.BeginInvoke(callAsync, state);
 			}
@@ -987,6 +989,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			else
 			{
 				callbackDispatcher = dispatcher;
+				bool officeItemsSkipped = false;
 				var funcAsync = new Action(() =>
 				{
 					this.officeItemsEnded = false;
@@ -996,6 +999,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							IAsyncResult completed = new CompletedAsyncResult();
 							(completed as CompletedAsyncResult).AsyncState = state;
+							officeItemsSkipped = true;
 							this.EndLoadOfficeItems(completed, callback);
 							return;
 						}
@@ -1019,7 +1023,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				});
 				AsyncCallback callAsync = (ar) =>
 				{
-					EndLoadOfficeItems(ar, callback);
+					if (!officeItemsSkipped) EndLoadOfficeItems(ar, callback);
 				};
 				return funcAsync.BeginInvoke(callAsync, state);
 			}
@@ -1112,6 +1116,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			else
 			{
 				callbackDispatcher = dispatcher;
+				bool webUrlItemsSkipped = false;
 				var funcAsync = new Action(() =>
 				{
 					this.webUrlItemsEnded = false;
@@ -1121,6 +1126,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							IAsyncResult completed = new CompletedAsyncResult();
 							(completed as CompletedAsyncResult).AsyncState = state;
+							webUrlItemsSkipped = true;
 							this.EndLoadWebUrlItems(completed, callback);
 							return;
 						}
@@ -1144,7 +1150,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				});
 				AsyncCallback callAsync = (ar) =>
 				{
-					EndLoadWebUrlItems(ar, callback);
+					if (!webUrlItemsSkipped) EndLoadWebUrlItems(ar, callback);
 				};
 				return funcAsync.BeginInvoke(callAsync, state);
 			}
