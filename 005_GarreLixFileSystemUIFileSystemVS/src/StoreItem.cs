@@ -1170,6 +1170,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // loadDispatcher is one field shared by all three lists, so the dispatcher of the most
             // recent Begin call is the one every End call marshals to.
             loadDispatcher = targetDispatcher;
+            bool dataProcListSkipped = false;
             Action d = delegate()
             {
                 dataProcLoadCompleted = false;
@@ -1181,6 +1182,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         CompletedAsyncResult ar = new CompletedAsyncResult();
                         ar.AsyncState = asyncState;
+                        dataProcListSkipped = true;
                         EndLoadDataProcList(ar, callback);
                         return;
                     }
@@ -1212,7 +1214,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             };
             AsyncCallback completed = delegate(IAsyncResult ar)
             {
-                EndLoadDataProcList(ar, callback);
+                if (!dataProcListSkipped) EndLoadDataProcList(ar, callback);
             };
             // Delegate BeginInvoke runs the load on a thread-pool thread. The completion callback
             // also runs there, which is why EndLoadDataProcList marshals itself.
@@ -1348,6 +1350,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // Same flow as BeginLoadDataProcList: an immediate callback and a null return for a
             // cached list, otherwise a pool thread plus a dispatcher-created ItemStatus.
             loadDispatcher = targetDispatcher;
+            bool executableListSkipped = false;
             Action d = delegate()
             {
                 executableLoadCompleted = false;
@@ -1357,6 +1360,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         CompletedAsyncResult ar = new CompletedAsyncResult();
                         ar.AsyncState = asyncState;
+                        executableListSkipped = true;
                         EndLoadExecutableList(ar, callback);
                         return;
                     }
@@ -1385,7 +1389,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             };
             AsyncCallback completed = delegate(IAsyncResult ar)
             {
-                EndLoadExecutableList(ar, callback);
+                if (!executableListSkipped) EndLoadExecutableList(ar, callback);
             };
             return d.BeginInvoke(completed, asyncState);
         }
@@ -1515,6 +1519,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             // Same flow as BeginLoadDataProcList, for ShellDataQuery.
             loadDispatcher = targetDispatcher;
+            bool handlerListSkipped = false;
             Action d = delegate()
             {
                 handlerLoadCompleted = false;
@@ -1524,6 +1529,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         CompletedAsyncResult ar = new CompletedAsyncResult();
                         ar.AsyncState = asyncState;
+                        handlerListSkipped = true;
                         EndLoadHandlerList(ar, callback);
                         return;
                     }
@@ -1552,7 +1558,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             };
             AsyncCallback completed = delegate(IAsyncResult ar)
             {
-                EndLoadHandlerList(ar, callback);
+                if (!handlerListSkipped) EndLoadHandlerList(ar, callback);
             };
             return d.BeginInvoke(completed, asyncState);
         }
