@@ -57,43 +57,27 @@ namespace GarreLix.Tests.Documents
         }
 
         [WpfFact]
-        public void CellSpacingWrittenUnderOneCultureReadsBackUnderAnother()
+        public void NumbersWrittenUnderACommaCultureReadBackUnderAPeriodCulture()
         {
             CultureInfo culture = CultureInfo.CurrentCulture;
             try
             {
                 CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-                var writer = new StringWriter();
-                new TableSettings { CellSpacing = 2.5 }.WriteAttributes(writer, new Dictionary<string, bool>());
+                var table = new StringWriter();
+                new TableSettings { CellSpacing = 2.5 }.WriteAttributes(table, new Dictionary<string, bool>());
+                var floater = new StringWriter();
+                new FloaterSettings { Width = 12.5 }.WriteAttributes(floater, new Dictionary<string, bool>());
 
                 CultureInfo.CurrentCulture = new CultureInfo("en-US");
                 var doc = new XmlDocument();
-                doc.LoadXml("<Table " + writer + "/>");
-                var read = new TableSettings();
-                read.ReadAttributes(doc.DocumentElement);
-                Assert.Equal(2.5, read.CellSpacing);
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
-        }
-
-        [WpfFact]
-        public void AFloaterWidthWrittenUnderACommaCultureReadsBackUnderAPeriodCulture()
-        {
-            var writer = new StringWriter();
-            var culture = CultureInfo.CurrentCulture;
-            try
-            {
-                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-                new FloaterSettings { Width = 12.5 }.WriteAttributes(writer, new Dictionary<string, bool>());
-                CultureInfo.CurrentCulture = new CultureInfo("en-US");
-                var doc = new XmlDocument();
-                doc.LoadXml("<Floater " + writer + "/>");
-                var read = new FloaterSettings();
-                read.ReadAttributes(doc.DocumentElement);
-                Assert.Equal(12.5, read.Width);
+                doc.LoadXml("<Table " + table + "/>");
+                var readTable = new TableSettings();
+                readTable.ReadAttributes(doc.DocumentElement);
+                Assert.Equal(2.5, readTable.CellSpacing);
+                doc.LoadXml("<Floater " + floater + "/>");
+                var readFloater = new FloaterSettings();
+                readFloater.ReadAttributes(doc.DocumentElement);
+                Assert.Equal(12.5, readFloater.Width);
             }
             finally
             {
