@@ -141,8 +141,9 @@ namespace GarreLix.Documents
             {
               if (File.Exists(commands[1]))
               {
-                _root = commands[1].Substring(0, commands[1].LastIndexOf('\\'));
-                _openingFile = commands[1].Substring(commands[1].LastIndexOf('\\') + 1);
+                string fullPath = Path.GetFullPath(commands[1]);
+                _root = fullPath.Substring(0, fullPath.LastIndexOf('\\'));
+                _openingFile = fullPath.Substring(fullPath.LastIndexOf('\\') + 1);
                 HasCommandLineFile = true;
               }
             }
@@ -364,6 +365,7 @@ namespace GarreLix.Documents
       // Node collection runs on a thread-pool thread through the delegate's BeginInvoke. This
       // method returns before NodesByKey is filled. Callers wait for BuildCompleted before reading
       // it.
+      BuildCompleted = false;
       var d = new TreeBuildCallback(ResolveChildren);
       var dg = new AsyncCallback(_GetFormulaIDCompleted);
       d.BeginInvoke(component, dg, null);
@@ -436,6 +438,8 @@ namespace GarreLix.Documents
 
       //Load document into the a package File
       var stream = new FileStream(path, FileMode.Open, FileAccess.Read);
+      try
+      {
 
       // The header is read from the start of the same stream. The body is then deserialized from
       // where the header stops, so this order matters.
@@ -483,6 +487,11 @@ namespace GarreLix.Documents
 
       Serializer = null;
       return doc;
+      }
+      finally
+      {
+        stream.Dispose();
+      }
     }
 
     /// <summary>

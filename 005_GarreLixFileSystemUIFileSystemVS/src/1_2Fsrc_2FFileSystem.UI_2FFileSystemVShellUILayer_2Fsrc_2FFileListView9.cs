@@ -233,10 +233,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					item = CreateItem(entry);
 				else
 				{
-					// An unknown non-added record stops the whole batch, so earlier records in it
-					// are not pushed to views either.
+					// An unknown non-added record is skipped; the rest of the batch is still pushed
+					// to views.
 					if(!queryCache.TryGetValue(((IFileEntry)entry).Caption.ToString(), out item))
-						return;
+						continue;
 				}
 				item.HasChanges = true;
 				FileItemView.suppressNotifications = true;
@@ -261,12 +261,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value != null)
 				{
 					Reload(PendingFilter);
-					ClearUnselectedItems();
 				}
 				else
 				{
 					Reload((FilterExpression)null);
-					ClearUnselectedItems();
 					Title = "";
 				}
 			}
@@ -533,7 +531,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					matchedItems.Add(fileGroups[p]);
 
 				// Only the last count pages stay visible, so the window slides forward.
-				while (matchedItems.Count > count)
+				while (count > 0 && matchedItems.Count > count)
 					matchedItems.RemoveAt(0);
 
                 // An empty result still yields one blank page so views always have a page 0.
@@ -662,7 +660,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				for (int p = start; p < start + count; p++)
 					matchedItems.Add(fileGroups[p]);
 
-				while (matchedItems.Count > count)
+				while (count > 0 && matchedItems.Count > count)
 					matchedItems.RemoveAt(0);
 
 				if (fileGroups.Count == 0)

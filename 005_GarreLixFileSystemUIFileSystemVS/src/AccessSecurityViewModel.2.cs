@@ -62,10 +62,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
-                    // An update for a node not in filterCache ends the whole batch, so nodes
-                    // gathered so far are not applied either.
+                    // An update for a node not in filterCache is skipped; the other nodes of the
+                    // batch are still applied.
                     if (!(filterCache.TryGetValue(((DataRecord8)record).Key.ToString(), out node)))
-                        return;
+                        continue;
                 }
                 node.IsDirty = true;
                 FolderNode.AnyChangePending = true;
@@ -100,13 +100,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             get { return currentSelection; }
             set
             {
-                // The field is set before RefreshPages, which reads the source filter; ClearPages
-                // after it also clears the empty page RefreshPages may have added.
+                // The field is set before RefreshPages, which reads the source filter; with no
+                // filter, ClearPages after it also clears the empty page RefreshPages may have added.
                 currentSelection = value;
                 if (value != null)
                 {
                     RefreshPages(currentSelection);
-                    ClearPages();
                 }
                 else
                 {
@@ -389,8 +388,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     pageWindow.Add(groups[index]);
                 }
 
-                // Remove the same number of items from the beginning of the current window
-                while (pageWindow.Count > count)
+                // Remove items from the beginning so the current window stays within windowCapacity
+                while (pageWindow.Count > windowCapacity)
                 {
                     pageWindow.RemoveAt(0);
                 }
@@ -512,8 +511,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 pageWindow.Add(groups[index]);
             }
-            // Like ShiftWindow: the window keeps only the pages just added.
-            while (pageWindow.Count > count)
+            // The window keeps only the pages just added.
+            while (count > 0 && pageWindow.Count > count)
             {
                 pageWindow.RemoveAt(0);
             }

@@ -46,12 +46,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value != null)
 				{
 					RefreshWith(PendingNode);
-					ResetPages();
 				}
 				else
 				{
 					RefreshWith(null);
-					ResetPages();
 					// Clearing the mode also clears the shared title prefix.
 					Title = "";
 				}
@@ -256,9 +254,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (record.ChangeType == ChangeKind.Deleted) item = new FileItemDto(entity);
 					else
 					{
-						// If a changed record has no known item, the whole batch is dropped and no
-						// updates are sent.
-						if (!entriesByName.TryGetValue(entity.Id.ToString(), out item)) return;
+						// If a changed record has no known item, only that record is skipped.
+						if (!entriesByName.TryGetValue(entity.Id.ToString(), out item)) continue;
 					}
 					item.IsChanged = true;
 					FileItemDto.HasChanges = true;
@@ -468,7 +465,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// loop below stays inside groups.
 				if ((startIndex + count) > groups.Count) count = groups.Count - startIndex;
 				for (int i = startIndex; i < startIndex + count; i++) sections.Add(groups[i]);
-				while (sections.Count > count) sections.RemoveAt(0);
+				while (count > 0 && sections.Count > count) sections.RemoveAt(0);
 				// When nothing could be loaded, an empty page with PageCount 0 is added so the
 				// window is never empty.
 				if (groups.Count == 0)
@@ -557,7 +554,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			else
 			{
 				for (int i = startIndex; i < startIndex + count; i++) sections.Add(groups[i]);
-				while (sections.Count > count) sections.RemoveAt(0);
+				while (count > 0 && sections.Count > count) sections.RemoveAt(0);
 				if (groups.Count == 0)
 				{
 					SortableItemList10 page = new SortableItemList10();

@@ -867,10 +867,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     else {
                         if ((nodeCache.TryGetValue(entry._266192267.ToString(), out item) == false)) {
-                            // This returns from the whole method, not just the loop. If one
-                            // non-added record has no cached node, the items gathered so far are
-                            // dropped and nobody is notified.
-                            return;
+                            // A non-added record with no cached node is skipped; the other items of
+                            // the batch are still notified.
+                            continue;
                         }
                     }
                     item.IsUpdated = true;
@@ -1254,9 +1253,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 for (index = start; (index < (start + count)); index++) {
                     this.visiblePages.Add(this.pages[index]);
                 }
-                // New pages are appended at the end and old ones dropped from the front, so
+                // When new pages were appended at the end, old ones are dropped from the front, so
                 // exactly count pages remain.
-                while ((this.visiblePages.Count > count)) {
+                while (((count > 0) && (this.visiblePages.Count > count))) {
                     this.visiblePages.RemoveAt(0);
                 }
                 // With no records at all, a blank page 0 is created so that the window is never
@@ -1370,7 +1369,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 for (int index = start; (index < (start + count)); index++) {
                     this.visiblePages.Add(this.pages[index]);
                 }
-                while ((this.visiblePages.Count > count)) {
+                while (((count > 0) && (this.visiblePages.Count > count))) {
                     this.visiblePages.RemoveAt(0);
                 }
                 if ((this.pages.Count == 0)) {
@@ -2571,6 +2570,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// </summary>
             public static string CombineFilterText(FilterExpression filter) {
                 if ((filter == null)) {
+                    if ((DataSource<ItemType>.filterCache != null)) {
+                        DataSource<ItemType>.filterCache.Clear();
+                    }
                     DataSource<ItemType>.sharedFilterLambda = null;
                     DataSource<ItemType>.sharedCompiledFilter = null;
                     return "";

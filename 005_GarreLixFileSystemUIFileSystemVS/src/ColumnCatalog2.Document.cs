@@ -211,7 +211,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FileRecord20 entry = (FileRecord20)(object)record;
 				FileClosedArgs item;
 				if (record.Change == ChangeKind.Added) item = new FileClosedArgs(entry);
-				else if (!itemCache.TryGetValue(entry.FileId, out item)) return;
+				else if (!itemCache.TryGetValue(entry.FileId, out item)) continue;
 				itemCache[entry.FileId] = item;
 				bool isAdded = record.Change == ChangeKind.Added, isChanged = record.Change == ChangeKind.Modified, isDeleted = record.Change == ChangeKind.Deleted;
 				if (!(isAdded || isChanged || isDeleted)) continue;
@@ -408,7 +408,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return;
 			}
 			for (int index = start; index < start + count; index++) cachedPages.Add(pageRecords[index]);
-			while (cachedPages.Count > count) cachedPages.RemoveAt(0);
+			while (count > 0 && cachedPages.Count > count) cachedPages.RemoveAt(0);
 			if (pageRecords.Count == 0)
 			{
 				SortableItemList8 page = new SortableItemList8();

@@ -250,7 +250,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             {
                 if (entity == null && !isClearing)
                 {
-                    var o = DataSource.GetEntity(entityKey);
+                    var ds = DataSource;
+                    var o = ds == null ? null : ds.GetEntity(entityKey);
                     if (o != null) Entity = o;
                 }
                 return entity;
@@ -552,7 +553,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -577,7 +579,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -601,7 +604,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -638,7 +642,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -672,7 +677,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -706,7 +712,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -740,7 +747,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -775,7 +783,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // IsMarked then takes the value of IsFilterActive. With an active filter,
                     // later reads skip this branch and read the entity directly. With an inactive
                     // one, the branch repeats on every read.
-                    if (IsReady && !IsMarked)
+                    if (IsReady && !IsMarked && entity != null)
 					{
                         ((RecordBase)entity).IsDeferred = true;
 						if (entity.Filter != null)
@@ -841,7 +849,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -875,7 +884,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -913,7 +923,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -947,7 +958,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					{
                         if (entity == null)
                         {
-                            var source = DataSource.GetEntity(entityKey);
+                            var ds = DataSource;
+                            var source = ds == null ? null : ds.GetEntity(entityKey);
                             if (source != null) Entity = source;
                         }
 					    if (entity != null)
@@ -1272,6 +1284,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // A single field shared by every Begin method. Whichever End runs uses the dispatcher
             // from the most recent Begin call on this instance.
             callDispatcher = CallContextDispatcher;
+            bool accountDomainsSkipped = false;
             // The worker runs on the thread pool through the delegate's BeginInvoke. This works on
             // .NET Framework, not on .NET Core.
             var AsyncOperationWorker = new Action(() =>
@@ -1288,6 +1301,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         var temp01 = new CompletedAsyncResult();
                         temp01.AsyncState = ProcessorAsyncState;
+                        accountDomainsSkipped = true;
                         EndLoadAccountDomains(temp01, OriginalCompletionCallback);
                         return;
                     }
@@ -1318,7 +1332,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             });
             // Completion runs EndLoadAccountDomains, which moves to the stored dispatcher before
             // reloading. The caller's callback therefore runs on that dispatcher's thread.
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { EndLoadAccountDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!accountDomainsSkipped) EndLoadAccountDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         /// <summary>
@@ -1404,6 +1418,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             callDispatcher = CallContextDispatcher;
+            bool accountDomainItemsSkipped = false;
             var AsyncOperationWorker = new Action(() =>
             {
                 accountDomainItemsCompleted = false;
@@ -1413,6 +1428,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         var temp01 = new CompletedAsyncResult();
                         temp01.AsyncState = ProcessorAsyncState;
+                        accountDomainItemsSkipped = true;
                         EndLoadAccountDomainItems(temp01, OriginalCompletionCallback);
                         return;
                     }
@@ -1438,7 +1454,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { EndLoadAccountDomainItems(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!accountDomainItemsSkipped) EndLoadAccountDomainItems(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadAccountDomainItems(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -1518,6 +1534,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             callDispatcher = CallContextDispatcher;
+            bool extAccountDomainsSkipped = false;
             var AsyncOperationWorker = new Action(() =>
             {
                 extAccountDomainsCompleted = false;
@@ -1527,6 +1544,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         var temp01 = new CompletedAsyncResult();
                         temp01.AsyncState = ProcessorAsyncState;
+                        extAccountDomainsSkipped = true;
                         EndLoadExtAccountDomains(temp01, OriginalCompletionCallback);
                         return;
                     }
@@ -1552,7 +1570,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { EndLoadExtAccountDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!extAccountDomainsSkipped) EndLoadExtAccountDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadExtAccountDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -1632,6 +1650,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             callDispatcher = CallContextDispatcher;
+            bool accessSecurityDomainsSkipped = false;
             var AsyncOperationWorker = new Action(() =>
             {
                 accessSecurityDomainsCompleted = false;
@@ -1641,6 +1660,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         var temp01 = new CompletedAsyncResult();
                         temp01.AsyncState = ProcessorAsyncState;
+                        accessSecurityDomainsSkipped = true;
                         EndLoadAccessSecurityDomains(temp01, OriginalCompletionCallback);
                         return;
                     }
@@ -1666,7 +1686,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { EndLoadAccessSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!accessSecurityDomainsSkipped) EndLoadAccessSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadAccessSecurityDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -1752,6 +1772,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             callDispatcher = CallContextDispatcher;
+            bool roleDomainsSkipped = false;
             var AsyncOperationWorker = new Action(() =>
             {
                 roleDomainsCompleted = false;
@@ -1761,6 +1782,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         var temp01 = new CompletedAsyncResult();
                         temp01.AsyncState = ProcessorAsyncState;
+                        roleDomainsSkipped = true;
                         EndLoadRoleDomains(temp01, OriginalCompletionCallback);
                         return;
                     }
@@ -1786,7 +1808,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { EndLoadRoleDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!roleDomainsSkipped) EndLoadRoleDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadRoleDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -1868,6 +1890,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             callDispatcher = CallContextDispatcher;
+            bool extSecurityDomainsSkipped = false;
             var AsyncOperationWorker = new Action(() =>
             {
                 extSecurityDomainsCompleted = false;
@@ -1877,6 +1900,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         var temp01 = new CompletedAsyncResult();
                         temp01.AsyncState = ProcessorAsyncState;
+                        extSecurityDomainsSkipped = true;
                         EndLoadExtSecurityDomains(temp01, OriginalCompletionCallback);
                         return;
                     }
@@ -1902,7 +1926,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { EndLoadExtSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!extSecurityDomainsSkipped) EndLoadExtSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadExtSecurityDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -1982,6 +2006,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return null;
             }
             callDispatcher = CallContextDispatcher;
+            bool securityDomainsSkipped = false;
             var AsyncOperationWorker = new Action(() =>
             {
                 securityDomainsCompleted = false;
@@ -1991,6 +2016,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         var temp01 = new CompletedAsyncResult();
                         temp01.AsyncState = ProcessorAsyncState;
+                        securityDomainsSkipped = true;
                         EndLoadSecurityDomains(temp01, OriginalCompletionCallback);
                         return;
                     }
@@ -2016,7 +2042,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { EndLoadSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!securityDomainsSkipped) EndLoadSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadSecurityDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)

@@ -260,9 +260,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (((RecordBase)e).Change == ChangeKind.Added) f = CreateItem(e);
                 else
                 {
-                    // An unknown Id for a changed record stops the whole batch, and items
-                    // collected so far are not sent.
-                    if (!itemIndex.TryGetValue(((DataItem)e).Id.ToString(), out f)) return;
+                    // A changed record whose Id is not known yet is skipped; the rest of the
+                    // batch is still sent.
+                    if (!itemIndex.TryGetValue(((DataItem)e).Id.ToString(), out f)) continue;
                 }
 
                 f.IsModified = true;
@@ -293,17 +293,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 ActiveFilter = value;
-                // Both branches reload and then reset pages, so pages built by Reload are cleared
-                // again at once.
+                // Both branches reload; Reload resets the pages itself before loading.
                 if (value != null)
                 {
                     Reload(ActiveFilter);
-                    ResetPages();
                 }
                 else
                 {
                     Reload((FilterExpression)null);
-                    ResetPages();
                     Title = "";
                 }
             }
@@ -591,13 +588,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 var start = NextIndex();
 
-                while (!(start + count > groups.Count && !exhausted) && loaded) exhausted = !LoadMore(out loaded);
+                while (start + count > groups.Count && !exhausted && loaded) exhausted = !LoadMore(out loaded);
                 if (!loaded) return 0;
 
                 // Clamps the move to the pages that exist, so 3 asked with 2 left gives 2.
                 if (start + count > groups.Count) count = groups.Count - start;
                 for (var i = start; i < start + count; i++) selectedGroups.Add(groups[i]);
-                while (selectedGroups.Count > count) selectedGroups.RemoveAt(0);
+                while (count > 0 && selectedGroups.Count > count) selectedGroups.RemoveAt(0);
                 // Even an empty source leaves one empty page in the window.
                 if (groups.Count == 0)
                 {
@@ -636,15 +633,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // Serialises window moves and page loading from several threads; UI-bound parts are
             // still marshalled to the dispatcher.
+            // On the UI thread the wait keeps dispatcher work running, so a worker holding the
+            // lock can complete its Invoke calls.
+            bool pumped = false;
+            if (Dispatcher.CheckAccess())
+            {
+                while (!System.Threading.Monitor.TryEnter(this, 10))
+                    Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() => { }));
+                pumped = true;
+            }
             lock (this)
             {
+                if (pumped) System.Threading.Monitor.Exit(this);
                 if (count > 0)
                 {
                     // Computed on the dispatcher thread, since selectedGroups may be created
                     // there.
                     var start = NextIndex();
 
-                    while (!(start + count > groups.Count && !exhausted) && loaded) exhausted = !LoadMorePages(out loaded);
+                    while (start + count > groups.Count && !exhausted && loaded) exhausted = !LoadMorePages(out loaded);
                     if (!loaded) return 0;
 
                     if (start + count > groups.Count) count = groups.Count - start;
@@ -654,6 +661,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
+                    if (!Dispatcher.CheckAccess())
+                        return (int)Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new Func<int>(() => { bool moved; return MovePages(count, out moved); }));
                     var back = -count;
                     var start = selectedGroups[0].PageCount;
                     if (back > start) back = start;
@@ -690,7 +699,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             else
             {
                 for (var i = start; i < start + count; i++) selectedGroups.Add(groups[i]);
-                while (selectedGroups.Count > count) selectedGroups.RemoveAt(0);
+                while (count > 0 && selectedGroups.Count > count) selectedGroups.RemoveAt(0);
                 if (groups.Count == 0)
                 {
                     var p = new SortableItemList19();

@@ -114,6 +114,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (criteria == null)
 				{
+					if (CriteriaCache != null)
+						CriteriaCache.Clear();
 					CombinedFilter = null;
 					CombinedPredicate = null;
 					return "";
@@ -239,7 +241,7 @@ catch(Exception e)
 			{
 				if (FileSystemSyncView.IsInitialized)
 					return null;
-				result = Source.Where(d => d.Label == label && !d._IsPath).SingleOrDefault();
+				result = Source.Where(d => d.Label == label && !d._IsPath).Where(CombinedPredicate).SingleOrDefault();
 			}
 				return result;
 			}

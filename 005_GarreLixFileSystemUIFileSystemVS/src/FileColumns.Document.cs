@@ -244,7 +244,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IFileEntry entry = (IFileEntry)record;
 				ActionArg item;
 				if (record.Change == ChangeKind.Added) item = new ActionArg { Entity = entry };
-				else if (!itemCache.TryGetValue(entry.Label, out item)) return;
+				else if (!itemCache.TryGetValue(entry.Label, out item)) continue;
 				itemCache[entry.Label] = item;
 				bool isAdded = record.Change == ChangeKind.Added, isChanged = record.Change == ChangeKind.Modified, isDeleted = record.Change == ChangeKind.Deleted;
 				if (!(isAdded || isChanged || isDeleted)) continue;
@@ -442,7 +442,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return;
 			}
 			for (int index = start; index < start + count; index++) cachedPages.Add(pageRecords[index]);
-			while (cachedPages.Count > count) cachedPages.RemoveAt(0);
+			while (count > 0 && cachedPages.Count > count) cachedPages.RemoveAt(0);
 			if (pageRecords.Count == 0)
 			{
 				ShellItemModel page = new ShellItemModel();

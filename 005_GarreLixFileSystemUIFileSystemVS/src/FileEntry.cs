@@ -186,12 +186,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (__entity != null)
                     __entity.PropertyChanged -= _delChanged;
 
-                // Only FileEntry7 records are attached and announced through OnEntityChanged.
+                // Only FileEntry7 records are attached and announced through OnEntityChanged; null
+                // detaches the record and clears the properties.
                 if (value is LinqLayer.FileEntry7)
                 {
                     __entity = value as LinqLayer.FileEntry7;
                     __entity.PropertyChanged += _delChanged;
                     OnEntityChanged(__entity);
+                }
+                else if (value == null)
+                {
+                    __entity = null;
+                    _IsPropertiesLoading = true;
+                    OnEntityChanged(null);
+                    _IsPropertiesLoading = false;
                 }
             }
         }
@@ -736,6 +744,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Completion is marshalled to this dispatcher. The field is shared by audio and
                 // video loads, so the last Begin call decides where both of them finish.
                 _loadDispatcher = dispatcher;
+                bool audioLoadSkipped = false;
                 Action load = () =>
                 {
                     // The flag is cleared before taking the lock. Inside the lock it reads true
@@ -749,6 +758,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             CompletedAsyncResult done = new CompletedAsyncResult();
                             done.AsyncState = state;
+                            audioLoadSkipped = true;
                             EndAudioLoad(done, callback);
                             return;
                         }
@@ -769,7 +779,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 };
                 AsyncCallback loaded = (IAsyncResult ar) =>
                 {
-                    EndAudioLoad(ar, callback);
+                    if (!audioLoadSkipped) EndAudioLoad(ar, callback);
                 };
                 // Delegate BeginInvoke runs load on a thread-pool thread; loaded fires when it
                 // returns.
@@ -872,6 +882,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             else
             {
                 _loadDispatcher = dispatcher;
+                bool videoLoadSkipped = false;
                 Action load = () =>
                 {
                     _videoLoaded = false;
@@ -881,6 +892,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             CompletedAsyncResult done = new CompletedAsyncResult();
                             done.AsyncState = state;
+                            videoLoadSkipped = true;
                             EndVideoLoad(done, callback);
                             return;
                         }
@@ -899,7 +911,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 };
                 AsyncCallback loaded = (IAsyncResult ar) =>
                 {
-                    EndVideoLoad(ar, callback);
+                    if (!videoLoadSkipped) EndVideoLoad(ar, callback);
                 };
                 return load.BeginInvoke(loaded, state);
             }

@@ -190,7 +190,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // ForwardPropertyChanged keep current.
                 if (c_FileDataEntry == null && !isClearing)
                 {
-                    FileRecord2 _tmpDataEntry = Parent.FindRecord(lastApplicationID, lastFileID);
+                    CustomImageHandler.FilterBase _parent = Parent;
+                    FileRecord2 _tmpDataEntry = (_parent == null ? null : _parent.FindRecord(lastApplicationID, lastFileID));
                     if (_tmpDataEntry != null)
                         Entity = _tmpDataEntry;
                 }
@@ -344,7 +345,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (c_FileDataEntry == null)
                             {
-                                FileRecord2 _tmpDataEntry = Parent.FindRecord(lastApplicationID, lastFileID);
+                                CustomImageHandler.FilterBase _parent = Parent;
+                                FileRecord2 _tmpDataEntry = (_parent == null ? null : _parent.FindRecord(lastApplicationID, lastFileID));
                                 if (_tmpDataEntry != null)
                                     Entity = _tmpDataEntry;
                             }
@@ -387,7 +389,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (c_FileDataEntry == null)
                             {
-                                FileRecord2 _tmpDataEntry = Parent.FindRecord(lastApplicationID, lastFileID);
+                                CustomImageHandler.FilterBase _parent = Parent;
+                                FileRecord2 _tmpDataEntry = (_parent == null ? null : _parent.FindRecord(lastApplicationID, lastFileID));
                                 if (_tmpDataEntry != null)
                                     Entity = _tmpDataEntry;
                             }
@@ -426,7 +429,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (c_FileDataEntry == null)
                             {
-                                FileRecord2 _tmpDataEntry = Parent.FindRecord(lastApplicationID, lastFileID);
+                                CustomImageHandler.FilterBase _parent = Parent;
+                                FileRecord2 _tmpDataEntry = (_parent == null ? null : _parent.FindRecord(lastApplicationID, lastFileID));
                                 if (_tmpDataEntry != null)
                                     Entity = _tmpDataEntry;
                             }
@@ -482,7 +486,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (c_FileDataEntry == null)
                             {
-                                FileRecord2 _tmpDataEntry = Parent.FindRecord(lastApplicationID, lastFileID);
+                                CustomImageHandler.FilterBase _parent = Parent;
+                                FileRecord2 _tmpDataEntry = (_parent == null ? null : _parent.FindRecord(lastApplicationID, lastFileID));
                                 if (_tmpDataEntry != null)
                                     Entity = _tmpDataEntry;
                             }
@@ -534,7 +539,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (c_FileDataEntry == null)
                             {
-                                FileRecord2 _tmpDataEntry = Parent.FindRecord(lastApplicationID, lastFileID);
+                                CustomImageHandler.FilterBase _parent = Parent;
+                                FileRecord2 _tmpDataEntry = (_parent == null ? null : _parent.FindRecord(lastApplicationID, lastFileID));
                                 if (_tmpDataEntry != null)
                                     Entity = _tmpDataEntry;
                             }
@@ -657,8 +663,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public bool IsReadOnly2 { get { return false; } }
         public IDocumentEntity[] Siblings { get { return new IDocumentEntity[0]; } }
         /// <summary>
-        /// Never returns null: an empty array is created on demand. The setter only acts on null,
-        /// which resets the array; other values are ignored.
+        /// Never returns null: an empty array is created on demand. Setting null
+        /// resets the array.
         /// </summary>
         public PageHost[] Filters
         {
@@ -672,7 +678,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             set
             {
-                if (value == null) m_Filters = null;
+                m_Filters = value;
             }
         }
         public IDocumentEntity[] Select(PageHost _host, string _appID, bool Refresh)

@@ -379,10 +379,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					item=new FileSystemDataSource(container);
 				else
 				{
-					// A non-added record whose title is not cached ends the whole call: records
-					// already gathered are not passed on to NotifyItemsChanged.
+					// A non-added record whose title is not cached is skipped; the other records
+					// are still passed on to NotifyItemsChanged.
 					if(!(itemCache2.TryGetValue(container.Title.ToString(),out item)))
-						return;
+						continue;
 				}
 				item.IsModified=true;
 				// IsRefreshing is static and stays true until SubmitChanges or RevertChanges
@@ -666,7 +666,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					count=pageItems.Count-start;
 				for(int index=start;index<start+count;++index)
                     pageIndexes.Add(pageItems[index]);
-				while(pageIndexes.Count>count)pageIndexes.RemoveAt(0);
+				while(count>0 && pageIndexes.Count>count)pageIndexes.RemoveAt(0);
 				if(pageItems.Count==0)
 				{
 					PageContext emptyPage=new PageContext();
@@ -751,7 +751,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{this.Dispatcher.Invoke((IndexedAction)AppendPages,start,count);return;}
 			for(int index=start;index<start+count;++index)
                 pageIndexes.Add(pageItems[index]);
-			while(pageIndexes.Count>count)pageIndexes.RemoveAt(0);
+			while(count>0 && pageIndexes.Count>count)pageIndexes.RemoveAt(0);
 			if(pageItems.Count==0)
 			{
 				PageContext emptyPage=new PageContext();

@@ -315,7 +315,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // last known name. BindRecord sets clearing while it clears the properties.
                 // ClearValue fires the property callbacks, which read Entity, and a lookup there
                 // would bind a record again in the middle of clearing.
-                if (entity == null && !clearing)
+                if (entity == null && !clearing && EntityReference != null)
                 {
                     var resolved = EntityReference.ResolveEntity(cachedName);
                     if (resolved != null) Entity = resolved;
@@ -328,7 +328,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value == entity) return;
                 // The handler is removed through the stored _delChanged, so the delegate taken off
                 // is the same instance that was added.
-                if (entity != null) entity.PropertyChanged -= _delChanged;
+                if (entity != null && (FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord : value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8)) entity.PropertyChanged -= _delChanged;
                 // The accepted record type depends on FileSystemSyncView.IsInitialized:
                 // FileRecord8 before it, ApplicationRecord after it. A value of the other type, or
                 // null, leaves entity as it was. HasCustomTitle, Save, Discard and the Ensure
@@ -452,7 +452,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (UseLiveData)
 					{
-						if (entity == null)
+						if (entity == null && EntityReference != null)
 						{
 							var resolved = EntityReference.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
@@ -493,7 +493,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// Until a title has been written through the setter, each read copies the
 					// record's title into the dependency property. IsDeferred is set during the
 					// copy, so the record event this may cause is not copied back.
-					if (UseLiveData && !IsNameLocked)
+					if (UseLiveData && !IsNameLocked && entity != null)
 					{
 						((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).IsDeferred = true;
 						var current = entity.Title;
@@ -567,7 +567,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (UseLiveData)
 					{
-						if (entity == null)
+						if (entity == null && EntityReference != null)
 						{
 							var resolved = EntityReference.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
@@ -614,7 +614,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (UseLiveData)
 					{
-						if (entity == null)
+						if (entity == null && EntityReference != null)
 						{
 							var resolved = EntityReference.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
@@ -661,7 +661,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (UseLiveData)
 					{
-						if (entity == null)
+						if (entity == null && EntityReference != null)
 						{
 							var resolved = EntityReference.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
@@ -708,7 +708,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (UseLiveData)
 					{
-						if (entity == null)
+						if (entity == null && EntityReference != null)
 						{
 							var resolved = EntityReference.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
@@ -921,6 +921,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool audioHandlersSkipped = false;
 			var load = new Action(delegate()
 				{
 					// The flag is cleared before the lock is taken. Inside the lock it reads true
@@ -934,6 +935,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var result = new CompletedAsyncResult();
 							result.AsyncState = state;
+							audioHandlersSkipped = true;
 							EndLoadAudioHandlers(result, callback);
 							return;
 						}
@@ -952,7 +954,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							audioHandlers.ItemSet = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).AudioHandlers;
 						}
 					} } );
-			return load.BeginInvoke((ar) => EndLoadAudioHandlers(ar, callback), state);
+			return load.BeginInvoke((ar) => { if (!audioHandlersSkipped) EndLoadAudioHandlers(ar, callback); }, state);
 		}
 		bool audioLoadCompleted = false;
 		/// <summary>
@@ -1016,6 +1018,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool dataHandlersSkipped = false;
 			var load = new Action(delegate()
 				{
 					dataLoadCompleted = false;
@@ -1025,6 +1028,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var result = new CompletedAsyncResult();
 							result.AsyncState = state;
+							dataHandlersSkipped = true;
 							EndLoadDataHandlers(result, callback);
 							return;
 						}
@@ -1041,7 +1045,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							dataHandlers.ItemSet = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).DataHandlers;
 						}
 					} } );
-			return load.BeginInvoke((ar) => EndLoadDataHandlers(ar, callback), state);
+			return load.BeginInvoke((ar) => { if (!dataHandlersSkipped) EndLoadDataHandlers(ar, callback); }, state);
 		}
 		bool dataLoadCompleted = false;
 		public void EndLoadDataHandlers(IAsyncResult result, AsyncCallback callback)
@@ -1102,6 +1106,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool imageHandlersSkipped = false;
 			var load = new Action(delegate()
 				{
 					imageLoadCompleted = false;
@@ -1111,6 +1116,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var result = new CompletedAsyncResult();
 							result.AsyncState = state;
+							imageHandlersSkipped = true;
 							EndLoadImageHandlers(result, callback);
 							return;
 						}
@@ -1128,7 +1134,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							imageHandlers.AppRowSource = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ImageHandlers;
 						}
 					} } );
-			return load.BeginInvoke((ar) => EndLoadImageHandlers(ar, callback), state);
+			return load.BeginInvoke((ar) => { if (!imageHandlersSkipped) EndLoadImageHandlers(ar, callback); }, state);
 		}
 		bool imageLoadCompleted = false;
 		public void EndLoadImageHandlers(IAsyncResult result, AsyncCallback callback)
@@ -1189,6 +1195,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool videoHandlersSkipped = false;
 			var load = new Action(delegate()
 				{
 					videoLoadCompleted = false;
@@ -1198,6 +1205,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var result = new CompletedAsyncResult();
 							result.AsyncState = state;
+							videoHandlersSkipped = true;
 							EndLoadVideoHandlers(result, callback);
 							return;
 						}
@@ -1214,7 +1222,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							videoHandlers.CustomSource = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).VideoHandlers;
 						}
 					} } );
-			return load.BeginInvoke((ar) => EndLoadVideoHandlers(ar, callback), state);
+			return load.BeginInvoke((ar) => { if (!videoHandlersSkipped) EndLoadVideoHandlers(ar, callback); }, state);
 		}
 		bool videoLoadCompleted = false;
 		public void EndLoadVideoHandlers(IAsyncResult result, AsyncCallback callback)
@@ -1275,6 +1283,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool webUrlHandlersSkipped = false;
 			var load = new Action(delegate()
 				{
 					webUrlLoadCompleted = false;
@@ -1284,6 +1293,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var result = new CompletedAsyncResult();
 							result.AsyncState = state;
+							webUrlHandlersSkipped = true;
 							EndLoadWebUrlHandlers(result, callback);
 							return;
 						}
@@ -1300,7 +1310,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							webUrlHandlers.SecondaryRecords = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).WebUrlHandlers;
 						}
 					} } );
-			return load.BeginInvoke((ar) => EndLoadWebUrlHandlers(ar, callback), state);
+			return load.BeginInvoke((ar) => { if (!webUrlHandlersSkipped) EndLoadWebUrlHandlers(ar, callback); }, state);
 		}
 		bool webUrlLoadCompleted = false;
 		public void EndLoadWebUrlHandlers(IAsyncResult result, AsyncCallback callback)
@@ -1357,6 +1367,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool executableHandlersSkipped = false;
 			var load = new Action(delegate()
 				{
 					executableLoadCompleted = false;
@@ -1366,6 +1377,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var result = new CompletedAsyncResult();
 							result.AsyncState = state;
+							executableHandlersSkipped = true;
 							EndLoadExecutableHandlers(result, callback);
 							return;
 						}
@@ -1382,7 +1394,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							executableHandlers.CurrentRecords = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ExecutableHandlers;
 						}
 					} } );
-			return load.BeginInvoke((ar) => EndLoadExecutableHandlers(ar, callback), state);
+			return load.BeginInvoke((ar) => { if (!executableHandlersSkipped) EndLoadExecutableHandlers(ar, callback); }, state);
 		}
 		bool executableLoadCompleted = false;
 		public void EndLoadExecutableHandlers(IAsyncResult result, AsyncCallback callback)
@@ -1443,6 +1455,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return null;
 			}
 			loadDispatcher = dispatcher;
+			bool libraryHandlersSkipped = false;
 			var load = new Action(delegate()
 				{
 					libraryLoadCompleted = false;
@@ -1452,6 +1465,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var result = new CompletedAsyncResult();
 							result.AsyncState = state;
+							libraryHandlersSkipped = true;
 							EndLoadLibraryHandlers(result, callback);
 							return;
 						}
@@ -1468,7 +1482,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							libraryHandlers.FileItems = (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).LibraryHandlers;
 						}
 					} } );
-			return load.BeginInvoke((ar) => EndLoadLibraryHandlers(ar, callback), state);
+			return load.BeginInvoke((ar) => { if (!libraryHandlersSkipped) EndLoadLibraryHandlers(ar, callback); }, state);
 		}
 		bool libraryLoadCompleted = false;
 		public void EndLoadLibraryHandlers(IAsyncResult result, AsyncCallback callback)

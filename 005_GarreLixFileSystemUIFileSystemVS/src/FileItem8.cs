@@ -227,10 +227,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         public ItemSummary Entity {
             get {
-                // Lazy fetch by _Key. This needs ParentContextValue to still be alive, because it
-                // is dereferenced without a null check.
+                // Lazy fetch by _Key. Nothing is fetched once ParentContextValue has been
+                // collected or was never set.
                 if (_EntityColumns == null && !_IgnoreLoad) {
-                    ItemSummary _Entity = ParentContextValue.GetByPrimaryKey(_Key);
+                    FileBackupStoreView.StoreQueryBase context = ParentContextValue;
+                    ItemSummary _Entity = context != null ? context.GetByPrimaryKey(_Key) : null;
                     if (_Entity != null) {
                         this.Entity = _Entity;
                     }
@@ -431,7 +432,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 delegate(object v) {
                     if (IsLoaded) {
                         if (_EntityColumns == null) {
-                            ItemSummary _Entity = ParentContextValue.GetByPrimaryKey(_Key);
+                            FileBackupStoreView.StoreQueryBase context = ParentContextValue;
+                            ItemSummary _Entity = context != null ? context.GetByPrimaryKey(_Key) : null;
                             if (_Entity != null) this.Entity = _Entity;
                         }
                         if (_EntityColumns != null) return fromEntity(_EntityColumns);
@@ -663,6 +665,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // EndLoad marshals through this field, so the dispatcher of the latest BeginLoad is
             // the one that is used.
             _LoadDispatcher = dispatcher;
+            bool endedEarly = false;
             Action loadWork =
                 delegate {
                     _LoadEnded = false;
@@ -670,6 +673,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         if (_LoadEnded) {
                             CompletedAsyncResult completed = new CompletedAsyncResult();
                             completed.AsyncState = asyncState;
+                            endedEarly = true;
                             EndLoad(completed, callback);
                             return;
                         }
@@ -682,7 +686,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 };
             AsyncCallback loadDone =
                 delegate(IAsyncResult ar) {
-                    EndLoad(ar, callback);
+                    try {
+                        loadWork.EndInvoke(ar);
+                    }
+                    catch (Exception error) {
+                        // The failure is raised on the dispatcher thread and no reload follows.
+                        dispatcher.BeginInvoke(new Action(delegate { throw new InvalidOperationException(error.Message, error); }));
+                        return;
+                    }
+                    if (!endedEarly) EndLoad(ar, callback);
                 };
             // Delegate BeginInvoke runs the work on a thread-pool thread. loadDone then calls
             // EndLoad, which does the Reload.

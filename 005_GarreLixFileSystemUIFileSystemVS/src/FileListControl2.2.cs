@@ -430,9 +430,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if (((RecordBase)file).ChangeState == ChangeKind.Added) {
 					entry = new FileRecord3((IFileEntry)file);
 				} else if (!entriesByKey.TryGetValue(((IFileEntry)file).Caption.ToString(), out entry)) {
-					// An unknown non-added record ends the whole load, so none of the collected
-					// entries are sent to NotifyEntriesChanged.
-					return;
+					// An unknown non-added record is skipped; the other entries are still sent to
+					// NotifyEntriesChanged.
+					continue;
 				}
 				entry.IsUpdated = true;
 				FileItemView.suppressNotifications = true;
@@ -681,7 +681,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					count = pages.Count - start;
 				for (int i = start; i < start + count; i++)
 					groupedItems.Add(pages[i]);
-				while (groupedItems.Count > count)
+				while (count > 0 && groupedItems.Count > count)
 					groupedItems.RemoveAt(0);
 				// When no pages exist at all, an empty placeholder page keeps the window
 				// non-empty.
@@ -765,7 +765,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 			for (int i = start; i < start + count; i++)
 				groupedItems.Add(pages[i]);
-			while (groupedItems.Count > count)
+			while (count > 0 && groupedItems.Count > count)
 				groupedItems.RemoveAt(0);
 			if (pages.Count == 0) {
 				TreeNode3 emptyPage = new TreeNode3();

@@ -367,10 +367,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					page = new FileItem13(item);
 				else
 				{
-					// A non-created record whose Id is not cached ends the whole call. Records
-					// earlier in the batch are then not passed to UpdateItems either.
+					// A non-created record whose Id is not cached is skipped. The other records
+					// in the batch are still passed to UpdateItems.
 					if (itemCache.TryGetValue(item.Id.ToString(), out page) == false)
-						return;
+						continue;
 				}
 				
 				page.IsChanged = true;
@@ -747,7 +747,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				for (index = startIndex; index < startIndex + count; index++)
 					cachedPages.Add(pageRecords[index]);
 				
-				while (cachedPages.Count > count)
+				while (count > 0 && cachedPages.Count > count)
 					cachedPages.RemoveAt(0);	
 				
 				if (pageRecords.Count == 0)
@@ -871,7 +871,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			for (int index = start; index < start + count; index++)
 				cachedPages.Add(pageRecords[index]);
 
-			while (cachedPages.Count > count)
+			while (count > 0 && cachedPages.Count > count)
 				cachedPages.RemoveAt(0);
 
 			// This mirrors the placeholder in Reload: an empty result still yields page 0.
@@ -901,7 +901,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FileChangeItem lastItem = null;
 
 			if (pageRecords != null && pageRecords.Count > 0)
-				lastItem = pageRecords[pageRecords.Count - 1].AnchorItem.Data;
+				lastItem = pageRecords[pageRecords.Count - 1].State;
 
 			int blockIndex;
 

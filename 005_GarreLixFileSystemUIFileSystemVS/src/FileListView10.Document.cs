@@ -503,7 +503,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return;
 			}
 			for (int i = first; i < first + count; i++) currentPages.Add(allPages[i]);
-			while (currentPages.Count > count) currentPages.RemoveAt(0);
+			while (count > 0 && currentPages.Count > count) currentPages.RemoveAt(0);
 			if (allPages.Count == 0)
 			{
 				ShellItemsPanel page = new ShellItemsPanel();
@@ -681,7 +681,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IFileEntry entry = (IFileEntry)record;
 				FileItemView item;
 				if (record.State == ChangeKind.Added) item = new FileItemView(entry);
-				else if (!itemCache.TryGetValue(entry.Label, out item)) return;
+				else if (!itemCache.TryGetValue(entry.Label, out item)) continue;
 				itemCache[entry.Label] = item;
 				bool isAdded = record.State == ChangeKind.Added, isChanged = record.State == ChangeKind.Changed, isDeleted = record.State == ChangeKind.Deleted;
 				if (!(isAdded || isChanged || isDeleted)) continue;

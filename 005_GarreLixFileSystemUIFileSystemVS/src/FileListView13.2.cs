@@ -222,12 +222,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				file = (Data.FileSystemVShellDB.FileEntry4)f;
 				// Added records get a fresh AudioItem. Other records must already be in the cache
-				// by caption; the first miss ends the whole call, so no notification is sent even
-				// for records already processed.
+				// by caption; a miss skips only that record, and the others are still notified.
 				if (file.State == ChangeKind.Added)
 					item = new AudioItem(file);
 				else if (!itemCache.TryGetValue(file.Caption.ToString(), out item))
-					return;
+					continue;
 				item.IsEntityChanged = true;
 				FileItemView.suppressNotifications = true;
 				items.Add(item);
@@ -461,7 +460,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Items are added before the loop below trims the window, so the window always
 				// ends at the newest page.
 				for (finish = start; (finish < start + pNumberItems); finish++) currentPages.Add(allPages[finish]);
-				while (currentPages.Count > pNumberItems) currentPages.RemoveAt(0);
+				while (pNumberItems > 0 && currentPages.Count > pNumberItems) currentPages.RemoveAt(0);
 				if (allPages.Count == 0)
 				{
 					MicrosoftOfficeItem page = new MicrosoftOfficeItem();
@@ -533,7 +532,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (this.Dispatcher.CheckAccess())
 			{
 				for (int finish = first; finish < first + pNumberItems; finish++) currentPages.Add(allPages[finish]);
-				while (currentPages.Count > pNumberItems) currentPages.RemoveAt(0);
+				while (pNumberItems > 0 && currentPages.Count > pNumberItems) currentPages.RemoveAt(0);
 				if (allPages.Count == 0)
 				{
 					MicrosoftOfficeItem page = new MicrosoftOfficeItem();

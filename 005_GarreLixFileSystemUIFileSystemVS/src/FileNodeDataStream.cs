@@ -687,7 +687,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// <summary>
 		/// Always runs on the dispatcher thread, re-invoking itself there when needed. Added
 		/// records get a new view model. Any other record must already have one in filterCache; if
-		/// one is missing, the method returns and none of the batch is reported.
+		/// one is missing, that record is skipped and the rest of the batch is still reported.
 		/// </summary>
 		public void LoadRecords(RecordBase[] records) {
 			if (!Dispatcher.CheckAccess()) {
@@ -698,7 +698,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					FileInfoItem file = (FileInfoItem)(object)item;
 					FileEntryViewModel d;
 					if (((RecordBase)file).ChangeState == ChangeKind.Added) d = new FileEntryViewModel((Data.FileSystemVShellDB.FileEntry)file);
-					else if (!filterCache.TryGetValue(((Data.FileSystemVShellDB.FileEntry)file)._297584970.ToString(), out d)) return;
+					else if (!filterCache.TryGetValue(((Data.FileSystemVShellDB.FileEntry)file)._297584970.ToString(), out d)) continue;
 					d.IsDirty = true;
 					FileEntryViewModel.HasPendingChanges = true;
 					gathered.Add(d);
@@ -975,7 +975,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// Afterwards only the newly added pages stay visible.
 				for (int n = start; n < start + count; n++)
 					visiblePages.Add(pages[n]);
-				while (visiblePages.Count > count) visiblePages.RemoveAt(0);
+				while (count > 0 && visiblePages.Count > count) visiblePages.RemoveAt(0);
 				// With no pages at all, an empty placeholder page with index 0 is added, so the
 				// view always has one page.
 				if (pages.Count == 0) {
@@ -1057,7 +1057,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 			else {
 				for (int n = start; n < start + count; n++) visiblePages.Add(pages[n]);
-				while (visiblePages.Count > count) visiblePages.RemoveAt(0);
+				while (count > 0 && visiblePages.Count > count) visiblePages.RemoveAt(0);
 				if (pages.Count == 0) {
 					DataStreamItem page = new DataStreamItem();
 					page.PageCount = 0;
@@ -1856,6 +1856,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			/// </summary>
 			public static string SetDefaultFilter(FilterExpression filter) {
 				if (filter == null) {
+					if (filterCache != null) filterCache.Clear();
 					defaultFilterExpression = null;
 					defaultFilterFunc = null;
 					return "";

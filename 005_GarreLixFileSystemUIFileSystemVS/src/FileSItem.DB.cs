@@ -694,12 +694,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 FileItemChange change = (FileItemChange)record;
                 FileEntryViewModel2 item;
-                // Added records get a new item. Other records must already be cached; the first
-                // one that is not cached ends the call, and none of the batch is notified.
+                // Added records get a new item. Other records must already be cached; one that
+                // is not cached is skipped, and the rest of the batch is still notified.
                 if (((RecordBase)change).Kind == ChangeKind.Added)
                     item = new FileEntryViewModel2(change);
                 else if (!itemCache.TryGetValue(CacheKey(change.Label, change._926144126), out item))
-                    return;
+                    continue;
                 item.IsChanged = true;
                 FileEntryViewModel2.AnyChanged = true;
                 items.Add(item);
@@ -1001,7 +1001,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     count = pages.Count - start;
                 for (int i = start; i < start + count; i++)
                     visiblePages.Add(pages[i]);
-                while (visiblePages.Count > count)
+                while (count > 0 && visiblePages.Count > count)
                     visiblePages.RemoveAt(0);
                 // A source with no pages still shows one empty page.
                 if (pages.Count == 0)
@@ -1088,7 +1088,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             for (int i = start; i < start + count; i++)
                 visiblePages.Add(pages[i]);
-            while (visiblePages.Count > count)
+            while (count > 0 && visiblePages.Count > count)
                 visiblePages.RemoveAt(0);
             if (pages.Count == 0)
                 visiblePages.Add(AddEmptyPage());
@@ -1901,6 +1901,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (filterCache != null)
+                        filterCache.Clear();
                     globalFilterExpression = null;
                     globalFilterPredicate = null;
                     return "";

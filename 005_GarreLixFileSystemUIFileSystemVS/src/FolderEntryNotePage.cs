@@ -734,7 +734,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		/// <summary>
 		/// Runs on the dispatcher thread. Added records become new rows. Other records must already
-		/// be tracked; the first untracked one ends the call before any row is registered.
+		/// be tracked; an untracked one is skipped, and the other rows are still registered.
 		/// </summary>
 		public void LoadRecords(RecordBase[] records) {
 			if (!this.Dispatcher.CheckAccess()) {
@@ -748,7 +748,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if (((RecordBase)summary).Change == ChangeKind.Added)
 					v = new Row(summary);
 				else
-					if (!trackedRows.TryGetValue(summary._73495553.ToString(), out v)) return;
+					if (!trackedRows.TryGetValue(summary._73495553.ToString(), out v)) continue;
 				v.IsDirty = true;
 				Row.HasPendingChanges = true;
 				loaded.Add(v);
@@ -1053,7 +1053,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				for (int i = Last; i < Last + delta; i++) {
 					visiblePages.Add(pages[i]);
 				}
-				while (visiblePages.Count > delta)
+				while (delta > 0 && visiblePages.Count > delta)
 					visiblePages.RemoveAt(0);
 				// When nothing was loaded, an empty page 0 is added so that rows can still be
 				// inserted into the view.
@@ -1143,7 +1143,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			for (int i = start; i < start + delta; i++) {
 				visiblePages.Add(pages[i]);
 			}
-			while (visiblePages.Count > delta)
+			while (delta > 0 && visiblePages.Count > delta)
 				visiblePages.RemoveAt(0);
 			if (pages.Count == 0) {
 				ItemListViewModel emptyPage = new ItemListViewModel();
@@ -1912,6 +1912,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// has its own copy. A null filter resets the base filter and returns an empty
 				// string.
 				if (filter == null) {
+					if (filterCache != null) filterCache.Clear();
 					baseFilter = null;
 					baseFilterPredicate = null;
 					return "";

@@ -560,7 +560,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 BindingArgs item;
                 if (((RecordBase)record).Change == ChangeKind.Insert) item = new BindingArgs(record);
-                else if (!itemCache.TryGetValue(record._1154551507.ToString(), out item)) return;
+                else if (!itemCache.TryGetValue(record._1154551507.ToString(), out item)) continue;
 
                 item.IsModified = true;
                 BindingArgs.HasChanges = true;
@@ -820,7 +820,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (first + count > pages.Count) count = pages.Count - first;
 
                 for (int i = first; i < first + count; i++) visiblePages.Add(pages[i]);
-                while (visiblePages.Count > count) visiblePages.RemoveAt(0);
+                while (count > 0 && visiblePages.Count > count) visiblePages.RemoveAt(0);
 
                 // When no pages exist at all, one empty page is added so the view is never blank.
                 if (pages.Count == 0) visiblePages.Add(CreateEmptyPage());
@@ -909,7 +909,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             for (int i = first; i < first + count; i++) visiblePages.Add(pages[i]);
-            while (visiblePages.Count > count) visiblePages.RemoveAt(0);
+            while (count > 0 && visiblePages.Count > count) visiblePages.RemoveAt(0);
 
             if (pages.Count == 0) visiblePages.Add(CreateEmptyPage());
         }
@@ -940,7 +940,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             FileSelection last = null;
             // The next query continues after the last record of the previous page, so pages must
             // be loaded strictly in order.
-            if (pages != null && pages.Count > 0) last = pages[pages.Count - 1].AnchorItem.Record;
+            if (pages != null && pages.Count > 0) last = pages[pages.Count - 1].Selection;
 
             int loaded = 0;
             while (loaded < prefetchPages)
@@ -1023,7 +1023,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (pages.Count == PageCount) return false;
 
             FileSelection last = null;
-            // This uses Selection as the anchor, unlike LoadNextPages, which uses AnchorItem.
+            // This uses Selection as the anchor, as LoadNextPages does.
             // Prefetched pages keep AnchorItem unset until AddPage fills them.
             if (pages != null && pages.Count > 0) last = pages[pages.Count - 1].Selection;
 
@@ -1729,13 +1729,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (filterCache != null) filterCache.Clear();
                     scopeExpression = null;
                     scopePredicate = null;
                     return "";
                 }
 
                 // A new scope changes every filtered expression, so all cached filters are
-                // dropped. A null scope clears the scope but leaves the cache in place.
+                // dropped. A null scope clears the scope and the cache.
                 if (filterCache != null) filterCache.Clear();
 
                 string text;

@@ -820,12 +820,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var entry = (FileEntry11)record;
 
                 // Records marked Added become new items. Any other record must already be cached.
-                // The first one that is not cached makes the whole call return without applying
-                // anything, including records already gathered.
+                // One that is not cached is skipped; the other records are still applied.
                 if (entry.Change == ChangeKind.Added)
                     item = new FileItem14(entry);
                 else if (!itemCache.TryGetValue(entry.__661386167.ToString(), out item))
-                    return;
+                    continue;
 
                 item.IsRemote = true;
                 FileItem14.HasUnsavedChanges = true;
@@ -1172,9 +1171,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 for (int i = start; i < start + offset; i++)
                     visiblePages.Add(pages[i]);
 
-                // After the new pages are appended, older ones are dropped from the front, so the
+                // When new pages were appended, older ones are dropped from the front, so the
                 // window holds exactly offset pages.
-                while (visiblePages.Count > offset)
+                while (offset > 0 && visiblePages.Count > offset)
                     visiblePages.RemoveAt(0);
 
                 // If loading produced no pages at all, an empty placeholder page is added so the
@@ -1294,7 +1293,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // FillVisiblePages trims from the front just as ShiftPages does, so the two must keep
             // the same window rule.
-            while (visiblePages.Count > count)
+            while (count > 0 && visiblePages.Count > count)
                 visiblePages.RemoveAt(0);
 
             if (pages.Count == 0)
@@ -1328,7 +1327,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // The anchor is the last record of the last loaded page. Fetch continues after it
             // through the key filter, so the pages must stay in load order.
             if (pages != null && pages.Count > 0)
-                last = pages[pages.Count - 1].AnchorItem.Record;
+                last = pages[pages.Count - 1].Options;
 
             for (int i = 0; i < prefetchPages; i++)
             {
@@ -2060,6 +2059,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (filterCache != null) filterCache.Clear();
                     scopeExpression = null;
                     scopePredicate = null;
                     return "";

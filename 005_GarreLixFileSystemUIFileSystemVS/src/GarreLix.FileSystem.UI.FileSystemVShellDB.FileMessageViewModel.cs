@@ -199,9 +199,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         /// <summary>
         /// Runs on the dispatcher thread, calling itself there when invoked from elsewhere.
-        /// Inserted records get new items, while other changes look up the cached item by label. An
-        /// unknown label ends the whole call at once, so earlier records in the batch are dropped
-        /// and never passed on.
+        /// Inserted records get new items, while other changes look up the cached item by label. A
+        /// record with an unknown label is skipped; the other records in the batch are still passed
+        /// on.
         /// </summary>
         public void LoadRecords(params GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase[] records) {
             if ((this.Dispatcher.CheckAccess() == false)) {
@@ -218,7 +218,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     else {
                         if ((FileMessageViewModel.itemsByKey.TryGetValue(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)(entry)).Label.ToString(), out item) == false)) {
-                            return;
+                            continue;
                         }
                     }
                     item.IsDirty = true;
@@ -526,7 +526,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     this.pageRanges.Add(this.groups[i]);
                 }
                 // The window is trimmed from the front so that only the newly added pages remain.
-                while ((this.pageRanges.Count > count)) {
+                while (((count > 0) && (this.pageRanges.Count > count))) {
                     this.pageRanges.RemoveAt(0);
                 }
                 // With no pages at all, an empty placeholder page is added to both lists so a view
@@ -638,7 +638,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             for (int i = start; (i < (start + count)); i = (i + 1)) {
                 this.pageRanges.Add(this.groups[i]);
             }
-            while ((this.pageRanges.Count > count)) {
+            while (((count > 0) && (this.pageRanges.Count > count))) {
                 this.pageRanges.RemoveAt(0);
             }
             if ((this.groups.Count == 0)) {

@@ -1160,9 +1160,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else if ((rowLookup.TryGetValue(record._2081337549.ToString(), out row) == false))
                     {
-                        // A record that is neither added nor found ends the call, and no row from
-                        // this batch is updated.
-                        return;
+                        // A record that is neither added nor found is skipped; the other rows of
+                        // this batch are still updated.
+                        continue;
                     }
                     row.IsUpdated = true;
                     FileItem11.HasUnsavedChanges = true;
@@ -1426,7 +1426,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 // Only the pages just appended are kept, so moving forward replaces the window
                 // rather than growing it.
-                while ((visiblePages.Count > offset))
+                while (((offset > 0) && (visiblePages.Count > offset)))
                 {
                     visiblePages.RemoveAt(0);
                 }
@@ -1555,7 +1555,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     visiblePages.Add(pages[i]);
                 }
-                while ((visiblePages.Count > count))
+                while (((count > 0) && (visiblePages.Count > count)))
                 {
                     visiblePages.RemoveAt(0);
                 }
@@ -2540,6 +2540,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if ((filter == null))
                 {
+                    if ((filterCache != null))
+                    {
+                        filterCache.Clear();
+                    }
                     // A null filter clears the shared predicate and delegate, and later filters
                     // start from scratch.
                     sharedPredicate = null;

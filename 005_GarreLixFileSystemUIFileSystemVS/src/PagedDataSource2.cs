@@ -703,7 +703,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (((RecordBase)record).Change == ChangeKind.Added) {
                     entry = new FileEntry8(record);
                 } else if (!itemIndex.TryGetValue(((FileRecord9)record).__661386167.ToString(), out entry)) {
-                    return;
+                    continue;
                 }
                 entry.IsModified = true;
                 FileEntry8.HasChanges = true;
@@ -1037,9 +1037,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 for (index = offset; index < offset + count; index++) {
                     windowPages.Add(pageList[index]);
                 }
-                // The new pages are appended and older pages are dropped from the front, so the
+                // When new pages were appended, older pages are dropped from the front, so the
                 // window ends up holding exactly the new range.
-                while (windowPages.Count > count) {
+                while (count > 0 && windowPages.Count > count) {
                     windowPages.RemoveAt(0);
                 }
                 // An empty result still leaves one empty page in the window so views have
@@ -1144,7 +1144,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             for (int index = offset; index < offset + count; index++) {
                 windowPages.Add(pageList[index]);
             }
-            while (windowPages.Count > count) {
+            while (count > 0 && windowPages.Count > count) {
                 windowPages.RemoveAt(0);
             }
             if (pageList.Count == 0) {
@@ -1919,6 +1919,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// </summary>
             public static string BuildScopeKey(FilterExpression condition) {
                 if (condition == null) {
+                    if (conditionCache != null) {
+                        conditionCache.Clear();
+                    }
                     scopeFilterExpr = null;
                     scopeFilter = null;
                     return "";

@@ -943,9 +943,9 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
                     item = new FileItem5((FileMetadata)record);
                 else
                 {
-                    // Records with no cached item stop the whole batch, so earlier changes in it
-                    // are not passed on either.
-                    if (!itemCache.TryGetValue(((FileMetadata)record).FileId.ToString(), out item)) return;
+                    // Records with no cached item are skipped; the other changes in the batch are
+                    // still passed on.
+                    if (!itemCache.TryGetValue(((FileMetadata)record).FileId.ToString(), out item)) continue;
                 }
                 item.IsChanged = true;
                 FileItem5.IsModified = true;
@@ -1219,7 +1219,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
                 // the return value tells the caller how far it really moved.
                 if (start + count > pages.Count) count = pages.Count - start;
                 for (int index = start; index < start + count; index++) visiblePages.Add(pages[index]);
-                while (visiblePages.Count > count) visiblePages.RemoveAt(0);
+                while (count > 0 && visiblePages.Count > count) visiblePages.RemoveAt(0);
                 // With no data at all, one empty page is added so the window is never empty.
                 if (pages.Count == 0)
                 {
@@ -1289,7 +1289,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
             if (!Dispatcher.CheckAccess())
             { Dispatcher.Invoke(new ShiftPagesDelegate(AppendVisiblePages), new object[] { start, count }); return; }
             for (int index = start; index < start + count; index++) visiblePages.Add(pages[index]);
-            while (visiblePages.Count > count) visiblePages.RemoveAt(0);
+            while (count > 0 && visiblePages.Count > count) visiblePages.RemoveAt(0);
             if (pages.Count == 0)
             {
                 SelectableItem emptyPage = new SelectableItem();
@@ -1888,6 +1888,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
             {
                 if (filter == null)
                 {
+                    if (filterCache != null) filterCache.Clear();
                     globalFilterExpression = null;
                     globalFilterFunc = null;
                     return "";

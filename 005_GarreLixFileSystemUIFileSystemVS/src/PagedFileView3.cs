@@ -862,7 +862,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Marshals itself onto the UI thread because the items feed bound collections. Added
         /// records get a new notice. Any other record must already be in sharedItems; if one is
-        /// not, the method returns and no record from this batch is passed to UpdateItems.
+        /// not, it is skipped and the other records of this batch are still passed to UpdateItems.
         /// </summary>
         public void LoadRecords(RecordBase[] records)
         {
@@ -880,7 +880,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (change.Kind == ChangeKind.Added)
                     item = new FileChangeNotice(change);
                 else if (!sharedItems.TryGetValue(ItemKey(change.Label, change.ReferenceId), out item))
-                    return;
+                    continue;
                 item.IsUpdated = true;
                 FileChangeNotice.HasUpdates = true;
                 changed.Add(item);
@@ -1141,9 +1141,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     count = pages.Count - start;
                 for (int i = start; i < start + count; i++)
                     visiblePages.Add(pages[i]);
-                // The new pages were appended after the old ones. Dropping from the front leaves
+                // When new pages were appended after the old ones, dropping from the front leaves
                 // exactly the count newest entries as the window.
-                while (visiblePages.Count > count)
+                while (count > 0 && visiblePages.Count > count)
                     visiblePages.RemoveAt(0);
                 // With nothing loaded at all, a placeholder empty page keeps the window non-empty.
                 if (pages.Count == 0)
@@ -1241,7 +1241,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             for (int i = start; i < start + count; i++)
                 visiblePages.Add(pages[i]);
-            while (visiblePages.Count > count)
+            while (count > 0 && visiblePages.Count > count)
                 visiblePages.RemoveAt(0);
             if (pages.Count == 0)
                 visiblePages.Add(AddEmptyPage());
@@ -1923,6 +1923,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (filterCache != null)
+                        filterCache.Clear();
                     sharedFilter = null;
                     sharedPredicate = null;
                     return "";

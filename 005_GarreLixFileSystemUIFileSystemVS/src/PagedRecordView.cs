@@ -736,7 +736,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     loadedPages.Add(pages[i]);
                 // Trims from the front so loadedPages holds only the pages just appended; the
                 // window slides forward.
-                while (loadedPages.Count > count)
+                while (count > 0 && loadedPages.Count > count)
                     loadedPages.RemoveAt(0);
                 // Even an empty source yields a page 0 in both pages and loadedPages, so later
                 // code that reads loadedPages[0] still finds an entry.
@@ -833,7 +833,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             for (var i = start; i < start + count; i++)
                 loadedPages.Add(pages[i]);
-            while (loadedPages.Count > count)
+            while (count > 0 && loadedPages.Count > count)
                 loadedPages.RemoveAt(0);
             if (pages.Count == 0)
             {
@@ -1539,6 +1539,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (filterCache != null)
+                        filterCache.Clear();
                     baseFilter = null;
                     baseFilterFunc = null;
                     return "";
@@ -2900,8 +2902,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private ObservableCollection<FileEntry9> removedItems = null;
         /// <summary>
         /// Runs on the dispatcher thread. A record not marked Added must already be in itemCache;
-        /// the first one missing ends the method before any change is reported, so nothing from
-        /// that call is reported.
+        /// one that is missing is skipped, and the other changes of the call are still reported.
         /// </summary>
         public void LoadRecords(RecordBase[] records)
         {
@@ -2920,7 +2921,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                 {
                     if (!itemCache.TryGetValue(v0.RoleId.ToString(), out item))
-                        return;
+                        continue;
                 }
                 item.IsModified = true;
                 FileEntry9.HasChanges = true;

@@ -194,10 +194,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     math = new Item2(record);
                 else
                 {
-                    // If an edited or removed record has no cached Item2, the whole batch is
-                    // dropped, including items already collected. UpdateItems is not called.
+                    // If an edited or removed record has no cached Item2, only that record is
+                    // skipped; the items of the rest of the batch still reach UpdateItems.
                     if (!entriesByKey.TryGetValue(record.FileId.ToString(), out math))
-                        return;
+                        continue;
                 }
                 math.IsChanged = true;
                 // Sets a static flag on Item2, not just this item's own IsChanged.
@@ -502,7 +502,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Only the newly shifted-in pages stay visible. Older ones are dropped from the
                 // front.
-                while (extraGroups.Count > count)
+                while (count > 0 && extraGroups.Count > count)
                     extraGroups.RemoveAt(0);
 
                 // With no pages at all, one empty page is created and shown so the view is never
@@ -615,7 +615,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             for (int i = start; i < start + count; i++)
                 extraGroups.Add(allPages[i]);
 
-            while (extraGroups.Count > count)
+            while (count > 0 && extraGroups.Count > count)
                 extraGroups.RemoveAt(0);
 
             if (allPages.Count == 0)

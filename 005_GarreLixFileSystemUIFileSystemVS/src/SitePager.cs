@@ -715,7 +715,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     var site = (RemoteSiteRecord)record;
                     AttachmentLink item;
                     if (((RecordBase)site).LastChange == ChangeKind.Inserted) item = new AttachmentLink(site);
-                    else if (!itemIndex.TryGetValue(site.__146044633.ToString(), out item)) return;
+                    else if (!itemIndex.TryGetValue(site.__146044633.ToString(), out item)) continue;
 
                     item.IsChanged = true;
                     // This static flag is shared by all AttachmentLink instances and is set once
@@ -1079,7 +1079,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // After the append, only the newest count pages are kept, so the window slides
                 // rather than grows.
-                while (loadedPages.Count > count)
+                while (count > 0 && loadedPages.Count > count)
                     loadedPages.RemoveAt(0);
                 // When nothing exists at all, a single empty page is added. Views always have one
                 // page to bind to.
@@ -1190,7 +1190,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 for (int i = start; i < start + count; i++)
                     loadedPages.Add(pages[i]);
 
-                while (loadedPages.Count > count)
+                while (count > 0 && loadedPages.Count > count)
                     loadedPages.RemoveAt(0);
                 if (pages.Count == 0)
                 {
@@ -2212,6 +2212,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (filter == null)
                 {
+                    if (filterCache != null) filterCache.Clear();
                     baseFilter = null;
                     baseFilterFunc = null;
 

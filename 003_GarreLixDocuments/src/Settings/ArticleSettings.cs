@@ -331,19 +331,28 @@ namespace GarreLix.Documents.Settings
 				this.Title.Clone(a.Title);
 				if(a.Header != null)
 				{
-					this.Header = new GarreLix.Documents.Settings.LogicSectionSettings();
-					this.Header.Clone(a.Header);
+					this.Header = (GarreLix.Documents.Settings.LogicSectionSettings)a.Header.CloneTextSettings();
 				}
 				if(a.Body != null)
 				{
-					this.Body = new GarreLix.Documents.Settings.LogicSectionSettings();
-					this.Body.Clone(a.Body);
+					this.Body = (GarreLix.Documents.Settings.LogicSectionSettings)a.Body.CloneTextSettings();
 				}
 				if(a.Section != null)
 				{
 					this.Section = new GarreLix.Documents.Settings.SectionSettings();
 					this.Section.Clone(a.Section);
 				}
+				this.ContentTypes = a.ContentTypes?.Clone() as ContentTypeSettings;
+				this.FrontBackground = a.FrontBackground;
+				this.FrontLinearBrush = a.FrontLinearBrush?.Clone() as LinearGradientBrushSettings;
+				this.FrontRadialBrush = a.FrontRadialBrush?.Clone() as RadialGradientBrushSettings;
+				this.FrontImageBrush = a.FrontImageBrush?.Clone() as ImageBrushProperties;
+				this.FrontDrawingBrush = a.FrontDrawingBrush?.Clone() as DrawingBrushSettings;
+				this.BodyBackground = a.BodyBackground;
+				this.LinearGradientBrush = a.LinearGradientBrush?.Clone() as LinearGradientBrushSettings;
+				this.RadialGradientBrush = a.RadialGradientBrush?.Clone() as RadialGradientBrushSettings;
+				this.ImageBrush = a.ImageBrush?.Clone() as ImageBrushProperties;
+				this.DrawingBrush = a.DrawingBrush?.Clone() as DrawingBrushSettings;
 				// Reads the field, not the property, so a source list that was never touched is
 				// not created just to be read.
 				if(a.namespaceList != null)

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows;
 using System.Windows.Media;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using System.Windows.Documents;
 using GarreLix.UIControls;
@@ -200,6 +201,10 @@ namespace GarreLix.Documents.Settings
                 BreakColumnBefore = p.BreakColumnBefore;
                 ClearFloaters = p.ClearFloaters;
                 IsHyphenationEnabled = p.IsHyphenationEnabled;
+                LinearGradientBrush = p.LinearGradientBrush?.Clone() as LinearGradientBrushSettings;
+                RadialGradientBrush = p.RadialGradientBrush?.Clone() as RadialGradientBrushSettings;
+                ImageBrush = p.ImageBrush?.Clone() as ImageBrushProperties;
+                DrawingBrush = p.DrawingBrush?.Clone() as DrawingBrushSettings;
             }
         }
 
@@ -274,10 +279,9 @@ namespace GarreLix.Documents.Settings
 
             if (LineHeight.HasValue && (!_allowedProperty.ContainsKey("LineHeight") || !_allowedProperty["LineHeight"]))
             {
-                // Uses default double formatting, which follows the current culture. double.Parse
-                // on reading does the same, so a file written under one culture and read under
-                // another can fail to parse.
-                xmlDoc.Write("LineHeight=\"" + separatedFieldLineHeight.Value + "\" ");
+                // The double is written with the invariant culture, so the decimal separator is
+                // always a period.
+                xmlDoc.Write("LineHeight=\"" + separatedFieldLineHeight.Value.ToString(CultureInfo.InvariantCulture) + "\" ");
                 _allowedProperty["LineHeight"] = true;
             }
             else if (!_allowedProperty.ContainsKey("LineHeight")) _allowedProperty["LineHeight"] = false;
@@ -345,7 +349,8 @@ namespace GarreLix.Documents.Settings
             {
                 // A LineHeight that fails to parse is ignored, and any earlier value stays in
                 // place.
-                try { LineHeight = double.Parse(node.Attributes["LineHeight"].Value); }
+                double parsedLineHeight;
+                try { LineHeight = double.TryParse(node.Attributes["LineHeight"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedLineHeight) ? parsedLineHeight : double.Parse(node.Attributes["LineHeight"].Value); }
                 catch { }
             }
             if (node.Attributes["LineStackingStrategy"] != null)
@@ -540,13 +545,13 @@ namespace GarreLix.Documents.Settings
                     BorderBrush = System.Drawing.Color.FromArgb(c.A, c.R, c.G, c.B);
                 }
                 else BorderBrush = default(System.Drawing.Color);
-                // Left, LeftToRight, BlockLineHeight and None are treated as defaults and turned
+                // Left, LeftToRight, MaxHeight and None are treated as defaults and turned
                 // into null.
                 if (block.TextAlignment != System.Windows.TextAlignment.Left) TextAlignment = block.TextAlignment; else TextAlignment = null;
                 if (block.FlowDirection != System.Windows.FlowDirection.LeftToRight) FlowDirection = block.FlowDirection; else FlowDirection = null;
                 // NaN is WPF's automatic line height and is treated as unset, as is 0.
                 if (block.LineHeight != 0 && !double.IsNaN(block.LineHeight)) LineHeight = block.LineHeight; else LineHeight = null;
-                if (block.LineStackingStrategy != System.Windows.LineStackingStrategy.BlockLineHeight) LineStackingStrategy = block.LineStackingStrategy; else LineStackingStrategy = null;
+                if (block.LineStackingStrategy != System.Windows.LineStackingStrategy.MaxHeight) LineStackingStrategy = block.LineStackingStrategy; else LineStackingStrategy = null;
                 // The page and column break flags, and hyphenation below, are always copied as set
                 // values, even when false. After loading they are therefore always written and
                 // applied.

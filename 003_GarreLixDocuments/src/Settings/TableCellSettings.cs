@@ -3,6 +3,7 @@ using GarreLix.UIControls;
 using GarreLix.UIControls.Data;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Windows;
@@ -286,9 +287,9 @@ namespace GarreLix.Documents.Settings
             }
             if (this.LineHeight != null && (!written.ContainsKey("LineHeight") || !written["LineHeight"]))
             {
-                // The double is formatted with the current culture, and double.Parse in
-                // ReadAttributes reads it with the current culture as well.
-                writer.Write("LineHeight=\"" + this.lineHeight.Value + "\" ");
+                // The double is formatted with the invariant culture; ReadAttributes also accepts
+                // values written with the current culture.
+                writer.Write("LineHeight=\"" + this.lineHeight.Value.ToString(CultureInfo.InvariantCulture) + "\" ");
                 written["LineHeight"] = true;
             }
             else if (!written.ContainsKey("LineHeight"))
@@ -351,7 +352,8 @@ namespace GarreLix.Documents.Settings
                 // does not abort reading the other attributes.
                 try
                 {
-                    this.lineHeight = new double?(double.Parse(node.Attributes["LineHeight"].Value));
+                    double parsed;
+                    this.lineHeight = new double?(double.TryParse(node.Attributes["LineHeight"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed) ? parsed : double.Parse(node.Attributes["LineHeight"].Value));
                 }
                 catch
                 {
@@ -526,7 +528,7 @@ namespace GarreLix.Documents.Settings
                 {
                     this.borderBrush = default(global::System.Drawing.Color);
                 }
-                // Left, LeftToRight and BlockLineHeight are the defaults treated as unset here and
+                // Left, LeftToRight and MaxHeight are the defaults treated as unset here and
                 // in the two checks that follow.
                 if (tableCell.TextAlignment != global::System.Windows.TextAlignment.Left)
                 {
@@ -554,7 +556,7 @@ namespace GarreLix.Documents.Settings
                 {
                     this.lineHeight = null;
                 }
-                if (tableCell.LineStackingStrategy != global::System.Windows.LineStackingStrategy.BlockLineHeight)
+                if (tableCell.LineStackingStrategy != global::System.Windows.LineStackingStrategy.MaxHeight)
                 {
                     this.lineStackingStrategy = new global::System.Windows.LineStackingStrategy?(tableCell.LineStackingStrategy);
                     return;

@@ -80,6 +80,25 @@ namespace GarreLix.Tests.Documents
         }
 
         [Fact]
+        public void AFileThatFailsToLoadIsNotLeftOpen()
+        {
+            // A plain file taken for a gzip one fails to load; the file must be closed all the same.
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".udssz");
+            File.WriteAllText(path, "<StyleResources/>");
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => new StyleResources { Location = new Uri(path) }.TryLoad(true));
+                using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                {
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void DuplicateCopiesEveryEntryButNotLcidOrLocation()
         {
             var table = Table(1031);
@@ -102,6 +121,22 @@ namespace GarreLix.Tests.Documents
 
             Assert.Equal(new Dictionary<string, string> { { "H1", "Heading" } }, paragraphs);
             Assert.Empty(settings.DescriptionsOfType(DocSchemaNodeTypes.Table));
+        }
+
+        /// <summary>
+        /// Clone copies every part of the settings, whose font types Mono cannot load, so this
+        /// runs on Windows only.
+        /// </summary>
+        [WpfFact]
+        public void DocumentSettingsCloneKeepsItsOwnCopyOfTheResources()
+        {
+            var settings = new DocumentSettings { ResourceTable = Table(1033).ResourceTable };
+
+            var copy = (DocumentSettings)settings.Clone();
+
+            Assert.Equal(new Dictionary<string, string> { { "H1", "Heading" } }, copy.DescriptionsOfType(DocSchemaNodeTypes.Paragraph));
+            copy.ResourceTable["H1"].Description = "changed";
+            Assert.Equal("Heading", settings.ResourceTable["H1"].Description);
         }
 
         [Fact]
