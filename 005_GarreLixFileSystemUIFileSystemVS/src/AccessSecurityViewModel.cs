@@ -568,6 +568,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
+        private void QueueInsert(FolderNode item) {
+            item.SaveToEntity();
+            if ((item.IsAllowed == false)) {
+                if ((FileSystemSyncView.IsInitialized == false)) {
+                    this.PolicyDataSource.InsertOnSubmit((item.Entity as Data.FileSystemVShellDB.FileItem2));
+                }
+                else {
+                    this.DataSource.InsertOnSubmit((item.Entity as FolderItem2));
+                }
+                item.IsAllowed = true;
+                item.Kind = ContentMode.Compact;
+            }
+        }
+        
         public void SubmitChanges(bool lightweightMode) {
             // Nothing is saved when the provider for the current mode cannot be modified.
             if ((((FileSystemSyncView.IsInitialized == true) 
@@ -584,33 +598,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // Only rows not yet submitted are queued for insertion. Each is then flagged
                 // IsSubmitted so a second submit does not insert it again.
                 foreach (FolderNode change in page.Changes) {
-                    FolderNode item = change;
-                    item.SaveToEntity();
-                    if ((item.IsAllowed == false)) {
-                        if ((FileSystemSyncView.IsInitialized == false)) {
-                            this.PolicyDataSource.InsertOnSubmit((item.Entity as Data.FileSystemVShellDB.FileItem2));
-                        }
-                        else {
-                            this.DataSource.InsertOnSubmit((item.Entity as FolderItem2));
-                        }
-                        item.IsAllowed = true;
-                        item.Kind = ContentMode.Compact;
-                    }
+                    this.QueueInsert(change);
                 }
             }
             if ((this.pendingItems != null)) {
                 foreach (FolderNode item in this.pendingItems) {
-                    item.SaveToEntity();
-                    if ((item.IsAllowed == false)) {
-                        if ((FileSystemSyncView.IsInitialized == false)) {
-                            this.PolicyDataSource.InsertOnSubmit((item.Entity as Data.FileSystemVShellDB.FileItem2));
-                        }
-                        else {
-                            this.DataSource.InsertOnSubmit((item.Entity as FolderItem2));
-                        }
-                        item.IsAllowed = true;
-                        item.Kind = ContentMode.Compact;
-                    }
+                    this.QueueInsert(item);
                 }
             }
             this.pendingItems = null;

@@ -149,6 +149,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public System.Collections.Generic.IEnumerable<ItemDetail> FileItemSource { get { return fileItemSource; } set { fileItemSource = value; } }
         System.Collections.Generic.IEnumerable<ItemTag> itemSourceNodes = null;
         public System.Collections.Generic.IEnumerable<ItemTag> ItemSourceNodes { get { return itemSourceNodes; } set { itemSourceNodes = value; } }
+        void InsertItem(FileItem8 item)
+        {
+            item.CopyValuesToEntity();
+            if (!item.IsHidden)
+            {
+                if (!FileSystemSyncView.IsInitialized)
+                    FileStoreSource.InsertOnSubmit(item.Entity as ItemDetail);
+                else
+                    DbStoreSource.InsertOnSubmit(item.Entity as ItemTag);
+                item.IsHidden = true;
+                item.ViewMode = ContentMode.Compact;
+            }
+        }
         public void CommitInserts(bool submit)
         {
             if ((FileSystemSyncView.IsInitialized && !DbStoreSource.IsEditable) || (!FileSystemSyncView.IsInitialized && !FileStoreSource.IsEditable))
@@ -159,34 +172,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (page.SecondarySortedItems == null || page.SecondarySortedItems.Count == 0) continue;
                 foreach (FileItem8 edited in page.SecondarySortedItems)
                 {
-                    editedItem = edited;
-                    editedItem.CopyValuesToEntity();
-                    if (!editedItem.IsHidden)
-                    {
-                        if (!FileSystemSyncView.IsInitialized)
-                            FileStoreSource.InsertOnSubmit(editedItem.Entity as ItemDetail);
-                        else
-                            DbStoreSource.InsertOnSubmit(editedItem.Entity as ItemTag);
-                        editedItem.IsHidden = true;
-                        editedItem.ViewMode = ContentMode.Compact;
-                    }
+                    InsertItem(edited);
                 }
             }
             if (addedItems != null)
             {
                 foreach (FileItem8 added in addedItems)
                 {
-                    editedItem = added;
-                    editedItem.CopyValuesToEntity();
-                    if (!editedItem.IsHidden)
-                    {
-                        if (!FileSystemSyncView.IsInitialized)
-                            FileStoreSource.InsertOnSubmit(editedItem.Entity as ItemDetail);
-                        else
-                            DbStoreSource.InsertOnSubmit(editedItem.Entity as ItemTag);
-                        editedItem.IsHidden = true;
-                        editedItem.ViewMode = ContentMode.Compact;
-                    }
+                    InsertItem(added);
                 }
             }
             addedItems = null;
