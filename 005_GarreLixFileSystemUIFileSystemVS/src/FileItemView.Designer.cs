@@ -167,7 +167,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 set
                 {
                     if (value == currentItem) return;
+                    if (value != null && !(FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemItem : value is GarreLix.FileSystem.Data.FileSystemVShellDB.AccessKeyEntry)) return;
                     if (currentItem != null) currentItem.PropertyChanged -= _delChanged;
+                    currentItem = null;
                     if (!FileSystemSyncView.IsInitialized)
                     {
                         if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.AccessKeyEntry)
@@ -176,6 +178,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             if (currentItem != null) currentItem.PropertyChanged += _delChanged;
                             ApplySource(value);
                         }
+                        else ApplySource(null);
                     }
                     else
                     {
@@ -185,6 +188,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             if (currentItem != null) currentItem.PropertyChanged += _delChanged;
                             ApplySource(value);
                         }
+                        else ApplySource(null);
                     }
                 }
             }
