@@ -222,12 +222,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get
 			{
 				// A record that was let go is looked up again by entityKey, which holds the last
-				// Label seen. Repository must be set whenever this can run, because the lookup
-				// goes through it without a check. suppressLoad turns the lookup off during a
+				// Label seen, when Repository is set. suppressLoad turns the lookup off during a
 				// clear.
 				if (fileEntry == null && !suppressLoad)
 				{
-					GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity query = Repository.FindEntity(entityKey);
+					GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity query = Repository?.FindEntity(entityKey);
 					if (query != null)
 						DataContext = query;
 				}
@@ -282,8 +281,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					SetValue(LocationProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Location);
 					if (ThumbnailLoaded)
 					{
+						copyingThumbnail = true;
 						if ((BitmapSource)GetValue(ThumbnailProperty) != ToBitmap(((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail.ToArray() : null))
 							SetValue(ThumbnailProperty, ToBitmap(((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail.ToArray() : null));
+						copyingThumbnail = false;
 					}
 					SetValue(HeightProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Height);
 					if (ExtensionLoaded)
@@ -418,8 +419,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							SetValue(LocationProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Location);
 						break;
 					case "Thumbnail":
+						copyingThumbnail = true;
 						if ((BitmapSource)GetValue(ThumbnailProperty) != ToBitmap(((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail.ToArray() : null))
 							SetValue(ThumbnailProperty, ToBitmap(((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail.ToArray() : null));
+						copyingThumbnail = false;
 						break;
 					case "Height":
 						if ((double?)GetValue(HeightProperty) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Height)
@@ -498,7 +501,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -513,7 +516,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -542,7 +545,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -557,7 +560,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -621,7 +624,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -636,7 +639,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -690,7 +693,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -705,7 +708,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -759,7 +762,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -774,7 +777,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -833,7 +836,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -848,7 +851,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -876,7 +879,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -891,7 +894,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -1072,7 +1075,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -1087,7 +1090,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -1192,7 +1195,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (this.Dispatcher.CheckAccess())
 					new System.Threading.SendOrPostCallback((object v) =>
 					{
-						((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail = new System.Data.Linq.Binary(EncodeImage(value, "png"));
+						((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail = value == null ? null : new System.Data.Linq.Binary(EncodeImage(value, "png"));
 						IsModified = true;
 						AnyModified = true;
 						ThumbnailFetched = true;
@@ -1200,7 +1203,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else
 					this.Dispatcher.Invoke(new System.Threading.SendOrPostCallback((object v) =>
 					{
-						((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail = new System.Data.Linq.Binary(EncodeImage(value, "png"));
+						((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail = value == null ? null : new System.Data.Linq.Binary(EncodeImage(value, "png"));
 						IsModified = true;
 						AnyModified = true;
 						ThumbnailFetched = true;
@@ -1212,12 +1215,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			var model = obj as FileItemViewModel;
 			// Same rule as for FileName: while the record is pinned and has not loaded its
 			// thumbnail, the cached image is not written back.
-			if (!model.ThumbnailLoaded && model.IsLoaded || model.DataContext == null) return;
+			if (!model.ThumbnailLoaded && model.IsLoaded || model.copyingThumbnail || model.DataContext == null) return;
 			((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)model.DataContext).IsDeferred = true;
 			model.Thumbnail = (BitmapSource)e.NewValue;
 			((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)model.DataContext).IsDeferred = false;
 		}));
 		bool thumbnailFetched = false;
+		bool copyingThumbnail = false;
 		public bool ThumbnailFetched
 		{
 			get
@@ -1255,7 +1259,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -1270,7 +1274,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -1445,7 +1449,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -1460,7 +1464,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
