@@ -284,9 +284,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 
                 List<string> Cols = new List<string>();
-                // SelectedFields is not null-checked here as it is above, so a null array throws
-                // at this loop.
-                foreach (FileNode dCheckProps in SelectedFields)
+                // A null SelectedFields leaves Cols empty.
+                if (SelectedFields != null) foreach (FileNode dCheckProps in SelectedFields)
                 {
                     Cols.Add(dCheckProps.Name);
                 }
@@ -424,9 +423,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 
                 List<string> Cols = new List<string>();
-                // SelectedFields is not null-checked here as it is above, so a null array throws
-                // at this loop.
-                foreach (FileNode dCheckProps in SelectedFields)
+                // A null SelectedFields leaves Cols empty.
+                if (SelectedFields != null) foreach (FileNode dCheckProps in SelectedFields)
                 {
                     Cols.Add(dCheckProps.Name);
                 }
