@@ -47,8 +47,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                case "AddDate":
                {
                   // AddDate is always rendered as a literal value, never as a path, and notNull
-                  // stays false even when a value exists.
-                  notNull = false;
+                  // is false only when no value exists.
                   isMemberPath = true;
                   // The date is written in a fixed invariant format with milliseconds, for example
                   // 2020-01-02 03:04:05.678 Utc, so the output does not depend on the current
