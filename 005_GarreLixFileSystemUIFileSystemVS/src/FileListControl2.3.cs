@@ -47,7 +47,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// </summary>
         private bool TryFillPages(out bool succeeded) {
             succeeded = true;
-            if (FileSystemSyncView.IsInitialized || this.FileQuery != null) {
+            if (this.FileQuery != null) {
                 if (pages.Count != PageCount) {
                     GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry lastEntry = null;
                     if (pages != null && pages.Count > 0) {
@@ -147,7 +147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// </summary>
         private bool TryProbePages(out bool succeeded) {
             succeeded = true;
-            if (FileSystemSyncView.IsInitialized || this.FileQuery != null) {
+            if (this.FileQuery != null) {
                 if (pages.Count != PageCount) {
                     GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry lastEntry = null;
                     if (pages != null && pages.Count > 0) {
