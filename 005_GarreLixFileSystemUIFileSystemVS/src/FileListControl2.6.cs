@@ -27,8 +27,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (Source is System.Linq.IQueryable<ItemType>)
 					{
 						var query = ((System.Linq.IQueryable<ItemType>)Source).AsQueryable();
-						// The property is read through a TypeAs cast to FileRecord23, so the
-						// expression tree matches the one the in-memory branch uses and the LINQ
+						// The property is read through a TypeAs cast to FileRecord23, so the LINQ
 						// provider sees the record type.
 						var d = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 						var property =
@@ -43,10 +42,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					else
 					{
-						// Items that are not FileRecord23 make the cast yield null, and reading
-						// the flag then throws when the ordering is enumerated.
+						// Items are read through the entry interface, so any implementation of
+						// it can be ordered in memory.
 						e = System.Linq.Enumerable.OrderBy<ItemType, System.Nullable<bool>>(
-							Source, (d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord23)).__1539410377);
+							Source, (d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)d).__1539410377);
 					}
 				}
 				else
@@ -68,7 +67,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					else
 					{
 						e = System.Linq.Enumerable.OrderByDescending<ItemType, System.Nullable<bool>>(
-							Source, (d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord23)).__1539410377);
+							Source, (d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)d).__1539410377);
 					}
 				}
 
