@@ -128,19 +128,29 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         /// <summary>
         /// Moves the shared handler from the old collection to the new one. Assigning the same
-        /// instance again does nothing, so the handler is never subscribed twice.
+        /// instance again does nothing, so the handler is never subscribed twice. A collection
+        /// still used by another of the lists keeps its single subscription.
         /// </summary>
         private void SetCollection(ref ObservableCollection<FileItem3> field, ObservableCollection<FileItem3> value)
         {
             bool changed = (field != value);
-            if (field != null && changed)
+            if (field != null && changed && CountUses(field) == 1)
                 field.CollectionChanged -= itemsChangedHandler;
             if (changed)
             {
                 field = value;
-                if (field != null)
+                if (field != null && CountUses(field) == 1)
                     field.CollectionChanged += itemsChangedHandler;
             }
+        }
+
+        private int CountUses(ObservableCollection<FileItem3> list)
+        {
+            int n = 0;
+            if (items == list) n++;
+            if (sortedItems == list) n++;
+            if (alternateSortedItems == list) n++;
+            return n;
         }
 
         ObservableCollection<FileItem3> sortedItems = null;
@@ -159,9 +169,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // False while the sorted list is the same instance as Items. Changes then count as
-            // made on Items only, and nothing is copied back.
-            bool isSeparate = (items != sortedItems);
+            // False for changes raised by Items itself. Those count as made on Items only, and
+            // nothing is copied back.
+            bool isSeparate = (sender != items);
             bool fromItems = sender == items;
 
             FileItem3 item;
@@ -182,7 +192,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 ItemAdded(this, item);
                         }
                     }
-                    if (isSeparate)
+                    if (fromItems)
                         item.Attach();
                 }
             }
@@ -276,13 +286,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         break;
 
-                    // Columns other than 0 to 2 reuse Items unsorted. The field is set directly,
-                    // which skips handler wiring, and the method returns null.
+                    // Columns other than 0 to 2 reuse Items unsorted, and the method returns null.
                     default:
                         if (!useSecondary)
-                            sortedItems = items;
+                            SortedItems = items;
                         else
-                            alternateSortedItems = items;
+                            AlternateSortedItems = items;
                         break;
                 }
                 if (toggle)
@@ -321,9 +330,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // With no sort column, the list just points at Items, so later changes to Items
                 // are not copied into a separate list.
                 if (!useSecondary)
-                    sortedItems = items;
+                    SortedItems = items;
                 else
-                    alternateSortedItems = items;
+                    AlternateSortedItems = items;
                 return null;
             }
         }
