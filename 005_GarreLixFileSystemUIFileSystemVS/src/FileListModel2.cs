@@ -107,18 +107,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
         /// <summary>
-        /// The old collection is unsubscribed before the field changes. Assigning the instance
-        /// already held does nothing, so the handler is never attached twice to one collection.
+        /// The old collection is unsubscribed before the field changes, unless another of the three
+        /// properties still holds it. Assigning the instance already held does nothing, so the
+        /// handler is never attached twice to one collection.
         /// </summary>
         private void SetCollection(ref ObservableCollection<BindingArgs> field,ObservableCollection<BindingArgs> value)
         {
             var changed=field!=value;
-            if(field!=null && changed)field.CollectionChanged-=collectionChangedHandler;
+            if(field!=null && changed && UseCount(field)==1)field.CollectionChanged-=collectionChangedHandler;
             if(changed)
             {
+                var shared=value!=null && UseCount(value)>0;
                 field=value;
-                if(field!=null)field.CollectionChanged+=collectionChangedHandler;
+                if(field!=null && !shared)field.CollectionChanged+=collectionChangedHandler;
             }
+        }
+        private int UseCount(ObservableCollection<BindingArgs> collection)
+        {
+            return (_items==collection?1:0)+(_primaryItems==collection?1:0)+(_alternateItems==collection?1:0);
         }
 
         public FileListModel2()
@@ -199,11 +205,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             switch(SortColumn)
             {
                 case -1:
-                // With no sort column, the subset field is pointed straight at _items, bypassing
-                // the setter, so no subscription changes. The method then returns null, because
+                // With no sort column, the subset property is pointed at _items, and the setter
+                // keeps one subscription per collection. The method then returns null, because
                 // sorted stays null.
-                if(!includeHidden)_primaryItems=_items;
-                else _alternateItems=_items;
+                if(!includeHidden)PrimaryItems=_items;
+                else AlternateItems=_items;
                  break;
 
                 case 0:
@@ -335,15 +341,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  break;
 
                 default :
-                if(!includeHidden)_primaryItems=_items;
-                else _alternateItems=_items;
+                if(!includeHidden)PrimaryItems=_items;
+                else AlternateItems=_items;
                  break;
             }
             // The direction for this call was read from _nextSortDirections before this point.
             // Here it is recorded as the previous direction and then flipped. Example: the first
             // toggled sort on column 0 uses Ascending, the enum default, and leaves Descending
             // queued. A later call with toggleDirection false repeats Ascending.
-            if(toggleDirection)
+            if(toggleDirection && SortColumn!=-1)
             {
                 PreviousSortDirections[SortColumn]=_nextSortDirections[SortColumn];
                 if(_nextSortDirections[SortColumn]==SortDirection.Ascending)
