@@ -151,7 +151,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             bool changed = target != value;
 
-            if ((!isNull) && (changed)) target.CollectionChanged -= collectionChangedHandler;
+            bool shared = (target == items ? 1 : 0) + (target == filteredItems ? 1 : 0) + (target == sortedItems ? 1 : 0) > 1;
+
+            if ((!isNull) && (changed) && (!shared)) target.CollectionChanged -= collectionChangedHandler;
 
             if (changed)
             {
@@ -169,7 +171,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            var isSeparate = filteredItems != items;
+            var isSeparate = filteredItems != items || sender != items;
 
             var fromItems = sender == items;
 
@@ -239,7 +241,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // Natural order shares the Items instance itself. The field is set directly, so no
             // handler is attached and null is returned.
-            if (sortColumn == -1) if (!isAlternate) filteredItems = items; else sortedItems = items;
+            if (sortColumn == -1) if (!isAlternate) { if (filteredItems != items) FilteredItems = null; filteredItems = items; } else { if (sortedItems != items) SortedItems = null; sortedItems = items; }
             else
             {
                 FileListModel3.SortDirection direction = toggle ? sortDirections[sortColumn] : PreviousSortDirections[sortColumn];
@@ -277,7 +279,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     // Columns 5 and 6 have direction slots but no key, so they fall back to
                     // natural order like -1.
-                    default: if (!isAlternate) filteredItems = items; else sortedItems = items; break;
+                    default: if (!isAlternate) { if (filteredItems != items) FilteredItems = null; filteredItems = items; } else { if (sortedItems != items) SortedItems = null; sortedItems = items; } break;
                 }
             }
 
