@@ -344,9 +344,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     t = parameterExpression;
                 }
 
-                // This loop runs even when selectedNames is null, and in that case it throws
-                // NullReferenceException. The guard above covers only the sorting loop.
-                foreach (var op in selectedNames) v.Add(op.Name);
+                // Names are collected only when selectedNames is non-null; otherwise BuildPredicate
+                // receives an empty array.
+                if (selectedNames != null) foreach (var op in selectedNames) v.Add(op.Name);
 
                 BuildPredicate(filter, v.ToArray(), t, out p, out @as.Predicate, out succeeded);
                 if (!succeeded) return null;
@@ -495,9 +495,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     t = parameterExpression;
                 }
 
-                // With a null selectedNames this throws before BuildPredicate runs, even though
-                // the sorting loop above tolerates null.
-                foreach (var op in selectedNames) v.Add(op.Name);
+                // With a null selectedNames no names are collected, matching the sorting loop
+                // above, which also tolerates null.
+                if (selectedNames != null) foreach (var op in selectedNames) v.Add(op.Name);
                 BuildPredicate(filter, v.ToArray(), t, out p, out @as.Predicate, out succeeded);
                 if (!succeeded) return null;
 
