@@ -460,7 +460,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             FileRecord10 last = null;
             if(this.groups != null && this.groups.Count > 0)
-                last = this.groups[this.groups.Count - 1].FocusedItem._960416491;
+                last = this.groups[this.groups.Count - 1].Context;
 
             var i = 0;
             while(i < this.fetchPageCount)
