@@ -353,7 +353,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// testing IOrderedQueryable first makes a following key extend the existing order
 				// with ThenBy instead of replacing it with a fresh OrderBy. The same holds for
 				// IOrderedEnumerable before the plain enumerable case.
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if (ascending) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(expr);
 					else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(expr);
@@ -384,7 +384,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameterExpr;
 				Expression<Func<TElement, string>> expr = Expression.Lambda(Expression.PropertyOrField(source, "__390303800"), parameterExpr) as Expression<Func<TElement, string>>;
 				Func<TElement, string> wh = expr.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if (ascending) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(expr);
 					else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(expr);
