@@ -35,10 +35,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private bool TryLoadPages(out bool completed)
         {
             completed = true;
-            // Loading needs the sync view to be initialized or a record mapper to be set. The loop
-            // below still calls RecordMapper, so it has to be non-null by the time the loop runs.
-            bool ready = FileSystemSyncView.IsInitialized || RecordMapper != null;
-            if (!ready)
+            // Loading needs a record mapper, also when the sync view is initialized, because the
+            // loop below calls RecordMapper.
+            if (RecordMapper == null)
                 return false;
             // No further pages are loaded once as many pages are held as PageCount states.
             if (loadedPages.Count == PageCount)
@@ -142,8 +141,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private bool TryScanPages(out bool completed)
         {
             completed = true;
-            bool ready = FileSystemSyncView.IsInitialized || RecordMapper != null;
-            if (!ready)
+            if (RecordMapper == null)
                 return false;
             if (loadedPages.Count == PageCount)
                 return false;
