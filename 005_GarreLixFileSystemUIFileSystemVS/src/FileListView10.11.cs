@@ -50,7 +50,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Func<T, System.Nullable<bool>> compiledSelector = keySelector.Compile();
                 // IOrderedQueryable must be tested before IQueryable because it derives from it.
                 // ThenBy keeps the earlier sort keys, while OrderBy would replace them.
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
@@ -104,7 +104,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Func<T, System.Nullable<bool>> compiledSelector = keySelector.Compile();
                 // Same dispatch order as the other overload: ordered query, query, ordered
                 // sequence, plain sequence.
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
@@ -312,7 +312,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // IOrderedQueryable is checked first because it derives from IQueryable. Query
                 // sources get the expression tree, and in-memory sources get the compiled
                 // delegate.
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
@@ -354,7 +354,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<T, System.Nullable<bool>>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "_1349288798"), parameter) as Expression<Func<T, System.Nullable<bool>>>;
                 Func<T, System.Nullable<bool>> compiledSelector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
@@ -546,7 +546,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Func<T, System.Nullable<bool>> compiledSelector = keySelector.Compile();
                 // Test order matters: an ordered query must get ThenBy before the general
                 // IQueryable branch would restart the ordering.
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
@@ -588,7 +588,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<T, System.Nullable<bool>>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "_1614066864"), parameter) as Expression<Func<T, System.Nullable<bool>>>;
                 Func<T, System.Nullable<bool>> compiledSelector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
