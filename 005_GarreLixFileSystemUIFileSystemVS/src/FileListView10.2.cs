@@ -361,6 +361,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 									e = _using.RelatedNode.TreeSource.BuildClause ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(object)t, _using.RelatedNode, false, ref from , ref pathMode, out bNull, out lastMode);
 								}								
 							}
+							_using.RelatedNode.TreeSource.Path = f;
 							// The nested call may report that it produced no clause; that result
 							// is passed up as null.
 							if (!lastMode) return null;
