@@ -98,7 +98,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public void LoadPages()
         {
-            Items.Clear();
+            while (Items.Count > 0)
+                Items.RemoveAt(Items.Count - 1);
         }
         /// <summary>
         /// Returns a copy, so callers can change the array without touching Items.
@@ -146,19 +147,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Moves the shared handler from the old collection to the new one, so a replaced
         /// collection stops feeding changes into this page. Assigning the same instance again does
-        /// nothing, which keeps the handler from being attached twice.
+        /// nothing, which keeps the handler from being attached twice. A collection held by more
+        /// than one of the three fields carries a single handler.
         /// </summary>
         void SetValue(ref ObservableCollection<FileSystemViewModel> OldValue, ObservableCollection<FileSystemViewModel> NewValue)
         {
             bool IsNotEqual = (OldValue != NewValue);
-            if (OldValue != null && IsNotEqual)
+            if (OldValue != null && IsNotEqual && FieldRefs(OldValue) < 2)
                 OldValue.CollectionChanged -= collectionChangedHandler;
             if (IsNotEqual)
             {
                 OldValue = NewValue;
-                if (OldValue != null)
+                if (OldValue != null && FieldRefs(OldValue) < 2)
                     OldValue.CollectionChanged += collectionChangedHandler;
             }
+        }
+        int FieldRefs(ObservableCollection<FileSystemViewModel> c)
+        {
+            return (c == items ? 1 : 0) + (c == filteredItems ? 1 : 0) + (c == sortedItems ? 1 : 0);
         }
         /// <summary>
         /// Runs for every collection attached through SetValue, so sender tells which one changed.
@@ -222,12 +228,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             IEnumerable<FileSystemViewModel> IE = null;
             SortDirection IT;
             // With no sort column the chosen view becomes items itself rather than a copy. These
-            // branches write the fields directly, bypassing the setters, so no handler is moved
-            // and null is returned.
+            // branches assign through the setters, which keep a single handler on items, and null
+            // is returned.
             if (SortColumnIndex == -1)
             {
-                if (useSortedView == false) filteredItems = items;
-                else sortedItems = items;
+                if (useSortedView == false) FilteredItems = items;
+                else SortedItems = items;
             }
             else
             {
@@ -300,15 +306,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Indexes above 9 have no column here and fall back to the unsorted items,
                     // just like -1.
                     default:
-                        if (useSortedView == false) filteredItems = items;
-                        else sortedItems = items;
+                        if (useSortedView == false) FilteredItems = items;
+                        else SortedItems = items;
                         break;
                 }
             }
             // After a toggled sort the used direction is stored and the queued one flips. Each
             // column starts Ascending, so its first toggled sort is ascending, the second
             // descending, then ascending again.
-            if (toggleDirection)
+            if (toggleDirection && SortColumnIndex >= 0)
             {
                 lastSortDirections[SortColumnIndex] = nextSortDirections[SortColumnIndex];
                 if (nextSortDirections[SortColumnIndex] == SortDirection.Ascending)
