@@ -67,8 +67,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// cached in DefaultParameter.
 				var param = FilterExpression != null ? FilterExpression.Parameters[0] : DefaultParameter ?? (DefaultParameter = Expression.Parameter(typeof(ItemType),"d"));
 				var properties = new List<string>();
-				foreach(var o in SelectedItems)
-					properties.Add(o.Name);
+				if(SelectedItems != null)
+					foreach(var o in SelectedItems)
+						properties.Add(o.Name);
 				BuildFilter(entry,properties.ToArray(),param, out filterExpression,out predicate, out succeeded);
 				if (!succeeded)
 					return null;
