@@ -18,7 +18,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // Enumerate overwrites it on each pass.
             loadAll = true;
 
-            if(!FileSystemSyncView.IsInitialized && DataSource == null)
+            if(DataSource == null)
                 return false;
 
             // Once every expected page is listed, nothing more is requested.
