@@ -39,7 +39,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     return (string)this.GetValue(__1601966735Property);
                 };
                 if (!this.Dispatcher.CheckAccess())
-			        return (string)this.Dispatcher.Invoke(method);
+			        return (string)this.Dispatcher.Invoke(DispatcherPriority.Send, method, null);
                 return (string)method(null);
             }
 			set { SetValue(__1601966735Property, value); }
@@ -90,7 +90,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     return (int)this.GetValue(PageCountProperty);
                 };
                 if (!this.Dispatcher.CheckAccess())
-			        return (int)this.Dispatcher.Invoke(method);
+			        return (int)this.Dispatcher.Invoke(DispatcherPriority.Send, method, null);
                 return (int)method(null);
             }
 			set
