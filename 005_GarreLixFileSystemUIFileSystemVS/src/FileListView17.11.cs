@@ -66,6 +66,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 List<string> names = new List<string>();
                 // The criteria names are collected in the same order as the criteria sorts. The
                 // predicate is then built from these names.
+                if (Criteria != null)
                 foreach (FileNode node in Criteria)
                 {
                     names.Add(node.Name);
