@@ -279,11 +279,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (lastWriteColumn == null)
                 {
-                    // Index 22 is the last possible entry, and only when BuildRecords was called
-                    // with withPassThrough set, because that call adds a 24th node. Without it
-                    // allRecords has 23 entries, indices 0 to 22, and index 22 is the
-                    // ItemListQuery node.
-                    lastWriteColumn = new FilterCriterion(this, "LastWrite", QueryParser.GetResourceString("_1879829469", "LastWrite"), allRecords[22]);
+                    // Index 21 is the modified-date node, and depends on BuildRecords' insertion
+                    // order, the same way as the other column getters.
+                    lastWriteColumn = new FilterCriterion(this, "LastWrite", QueryParser.GetResourceString("_1879829469", "LastWrite"), allRecords[21]);
                     lastWriteColumn.DataType = "DateTime";
                     lastWriteColumn.ValueChanged = OnColumnChanged;
                     lastWriteColumn.Rules = QueryParser.rangeOperators;
