@@ -221,9 +221,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         bool TryLoadNextPages(out bool isValid)
         {
             isValid = true;
-            // Loading continues only when the sync view is initialized or a root source exists;
-            // otherwise no page is created.
-            if ((!FileSystemSyncView.IsInitialized) && (ItemSourceRoot == null))
+            // Loading continues only when a root source exists; otherwise no page is created.
+            if (ItemSourceRoot == null)
                 return false;
             // Returns false once the number of loaded pages equals PageCount.
             if (pages.Count == PageCount) // all pages loaded
@@ -311,7 +310,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         bool TryLoadPages(out bool isValid)
         {
             isValid = true;
-            if ((!FileSystemSyncView.IsInitialized) && (ItemSourceRoot == null))
+            if (ItemSourceRoot == null)
                 return false;
             if (pages.Count == PageCount) // all pages loaded
                 return false;
