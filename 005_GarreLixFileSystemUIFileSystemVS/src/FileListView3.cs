@@ -189,7 +189,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                if (pages == null || pages.Count == 0 || sourceExhausted && pages.Count < visibleCount)
+                if (pages == null || pages.Count == 0 || pageMarkers == null || pageMarkers.Count == 0 || sourceExhausted && pages.Count < visibleCount)
                     return false;
                 else
                     return pageMarkers[0].__181858359 > 0;
