@@ -444,7 +444,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						}
 						ReleaseGroups();
 					}
-					while (Owner.CanUndo);
+					while (HasMore);
 					completed = true;
 					return false;
 				}
