@@ -145,9 +145,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (SortIndex == -1)
             {
                 if (!secondary)
-                    _sortedItems = _items;
+                    { if (_sortedItems != _items) SortedItems = null; _sortedItems = _items; }
                 else
-                    _secondarySortedItems = _items;
+                    { if (_secondarySortedItems != _items) SecondarySortedItems = null; _secondarySortedItems = _items; }
             }
             else
             {
@@ -170,9 +170,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // unsorted main list like SortIndex -1.
                     default: 
 						if (!secondary) 
-							_sortedItems = _items; 
+							{ if (_sortedItems != _items) SortedItems = null; _sortedItems = _items; } 
 						else 
-							_secondarySortedItems = _items;
+							{ if (_secondarySortedItems != _items) SecondarySortedItems = null; _secondarySortedItems = _items; }
 						break;
                 };
             }
@@ -180,7 +180,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             //Store current ordering in a separate field//
 
-            if (toggle)
+            if (toggle && SortIndex != -1)
             {
                 // The direction used for this sort is saved before it is flipped, so the next
                 // toggle sorts the other way: Ascending now, Descending on the next click.
@@ -272,7 +272,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// Only one shared handler instance is used, so it must be removed from the old
 			// collection before swapping, or a replaced list would keep pushing changes into this
 			// view model.
-			if (target != null && changed)             target.CollectionChanged -= _collectionChangedHandler;
+			int holders = (_items == target ? 1 : 0) + (_sortedItems == target ? 1 : 0) + (_secondarySortedItems == target ? 1 : 0);
+			if (target != null && changed && holders <= 1)             target.CollectionChanged -= _collectionChangedHandler;
 
 			if (changed)
 			{
