@@ -196,7 +196,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// IQueryable, so it must be tested first or ThenBy would become OrderBy and drop
 				// the earlier keys. For example, a sequence already sorted by date and then given
 				// this key is sorted by date first, with Label breaking ties.
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (ascending) Enum = ((Enum as IOrderedQueryable<T>).ThenBy(keySelector));
 					else Enum = ((Enum as IOrderedQueryable<T>).ThenByDescending(keySelector));
@@ -231,7 +231,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// stay primary, unordered ones get OrderBy. Queryables take the expression tree so
 				// the provider can translate it, and in-memory sequences take the compiled
 				// delegate.
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (ascending) Enum = ((Enum as IOrderedQueryable<T>).ThenBy(keySelector));
 					else Enum = ((Enum as IOrderedQueryable<T>).ThenByDescending(keySelector));
@@ -407,7 +407,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				// Ordered check first, as in FileIdSorter: a sorted sequence gets this key as a
 				// tie-breaker, an unsorted one gets it as the primary key.
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (ascending) Enum = ((Enum as IOrderedQueryable<T>).ThenBy(keySelector));
 					else Enum = ((Enum as IOrderedQueryable<T>).ThenByDescending(keySelector));
@@ -438,7 +438,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = param;
 				Expression<Func<T, string>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "__1673830117"), new ParameterExpression[] { param }) as Expression<Func<T, string>>;
 				Func<T, string> Compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (ascending) Enum = ((Enum as IOrderedQueryable<T>).ThenBy(keySelector));
 					else Enum = ((Enum as IOrderedQueryable<T>).ThenByDescending(keySelector));
