@@ -150,7 +150,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // With every page loaded and fewer pages than cacheSize, there is nothing more to
                 // move to.
-                if (pageList == null || pageList.Count == 0 || allPagesLoaded && pageList.Count < cacheSize)
+                if (pageList == null || pageList.Count == 0 || groupList == null || groupList.Count == 0 || allPagesLoaded && pageList.Count < cacheSize)
                     return false;
                 else
                     return groupList[0].PageCount > 0;
