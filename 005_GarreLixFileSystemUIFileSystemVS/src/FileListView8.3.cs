@@ -20,7 +20,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		private bool TryFillPages(out bool succeeded) {
 			succeeded = true;
-			bool canLoad = FileSystemSyncView.IsInitialized || DataSource != null;
+			bool canLoad = DataSource != null;
 			// Nothing is loaded once the loaded page count equals PageCount.
 			if (!canLoad || pages.Count == PageCount)
 				return false;
