@@ -141,7 +141,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // 0.
                 if (pages == null || pages.Count == 0 || isFetchComplete && pages.Count < maxPages)
                     return false;
-                return itemList[0].Index > 0;
+                return itemList != null && itemList.Count != 0 && itemList[0].Index > 0;
             }
         }
         public bool CanUndo {
