@@ -266,7 +266,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           // Ordered types are tested before their base types. Every IOrderedQueryable is also an
           // IQueryable, so testing IQueryable first would start a new OrderBy and drop the earlier
           // keys.
-          if(Enum is IOrderedQueryable<TItem>)
+          if(Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
           {
             if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector) as IOrderedQueryable<TItem>;
             else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector) as IOrderedQueryable<TItem>;
@@ -308,7 +308,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         Func<TItem,string> func = keySelector.Compile();
         #region ''''|Label[*]
         {
-          if(Enum is IOrderedQueryable<TItem>)
+          if(Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
           {
             if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector) as IOrderedQueryable<TItem>;
             else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector) as IOrderedQueryable<TItem>;
@@ -505,7 +505,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           func = keySelector.Compile();
           // Ordered types are tested first, so an existing ordering is extended rather than
           // restarted.
-          if(Enum is IOrderedQueryable<TItem>)
+          if(Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
           {
             if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector) as IOrderedQueryable<TItem>;
             else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector) as IOrderedQueryable<TItem>;
@@ -540,7 +540,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         Func<TItem,string> func = keySelector.Compile();
         #region ''''|__147452562[*]
         {
-          if(Enum is IOrderedQueryable<TItem>)
+          if(Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
           {
             if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector) as IOrderedQueryable<TItem>;
             else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector) as IOrderedQueryable<TItem>;
@@ -669,7 +669,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           func = keySelector.Compile();
           // Ordered types are tested first, so an existing ordering is extended rather than
           // restarted.
-          if(Enum is IOrderedQueryable<TItem>)
+          if(Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
           {
             if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector) as IOrderedQueryable<TItem>;
             else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector) as IOrderedQueryable<TItem>;
@@ -704,7 +704,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         Func<TItem,string> func = keySelector.Compile();
         #region ''''|__1393520307[*]
         {
-          if(Enum is IOrderedQueryable<TItem>)
+          if(Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
           {
             if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector) as IOrderedQueryable<TItem>;
             else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector) as IOrderedQueryable<TItem>;
