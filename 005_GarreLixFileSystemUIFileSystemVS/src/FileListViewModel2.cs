@@ -296,9 +296,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if (SortColumn == -1)
             {
                 if (!isSecondary)
-                    filteredItems = items;
+                    { if (filteredItems != items) FilteredItems = null; filteredItems = items; }
                 else
-                    secondaryItems = items;
+                    { if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
             }
             else
             {
@@ -355,9 +355,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
                     default:
                         if (!isSecondary)
-                            filteredItems = items;
+                            { if (filteredItems != items) FilteredItems = null; filteredItems = items; }
                         else
-                            secondaryItems = items;
+                            { if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
                         break;
                 }
             }
@@ -379,11 +379,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             {
                 if (!isSecondary)
                 {
+                    if (Object.ReferenceEquals(filteredItems, items))
+                        filteredItems = null;
                     FilteredItems = new ObservableCollection<FileItem17>(OrderedByCollection.ToList());
                     return filteredItems;
                 }
                 else
                 {
+                    if (Object.ReferenceEquals(secondaryItems, items))
+                        secondaryItems = null;
                     SecondaryItems = new ObservableCollection<FileItem17>(OrderedByCollection.ToList());
                     return secondaryItems;
                 }
