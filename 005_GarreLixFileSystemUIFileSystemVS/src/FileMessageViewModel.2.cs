@@ -386,6 +386,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
+                    if (FilterCache != null) FilterCache.Clear();
                     CombinedExpression = null;
                     CombinedCompiled = null;
                     return "";
