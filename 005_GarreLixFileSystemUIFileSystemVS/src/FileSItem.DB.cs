@@ -583,7 +583,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (addedItems.Count(d => d.Label == item.Label && d.ReferenceId == item.ReferenceId) == 0)
                         {
-                            item.DataSource = ReferenceRowSource;
+                            item.DataSource = FileSystemSyncView.IsInitialized ? (PageSourceBase)FileRowSource : ReferenceRowSource;
                             addedItems.Add(item);
                         }
                     }
@@ -603,7 +603,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (CurrentPage.Items.Count(d => d.Label == item.Label && d.ReferenceId == item.ReferenceId) == 0)
                         {
-                            item.DataSource = ReferenceRowSource;
+                            item.DataSource = FileSystemSyncView.IsInitialized ? (PageSourceBase)FileRowSource : ReferenceRowSource;
                             CurrentPage.Items.Add(item);
                         }
                     }
@@ -709,8 +709,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public string Title
         {
-            get { return ReferenceRowSource.Title; }
-            set { ReferenceRowSource.Title = value; }
+            get { return FileSystemSyncView.IsInitialized ? FileRowSource.Title : ReferenceRowSource.Title; }
+            set
+            {
+                if (FileSystemSyncView.IsInitialized)
+                    FileRowSource.Title = value;
+                else
+                    ReferenceRowSource.Title = value;
+            }
         }
 
         /// <summary>
@@ -726,12 +732,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value != null)
                 {
                     Reload(CurrentFilter);
-                    ResetPages();
                 }
                 else
                 {
                     Reload((FilterExpression)null);
-                    ResetPages();
                     Title = "";
                 }
             }
@@ -1109,9 +1113,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return false;
             FileChangeSource last = null;
             // The continuation point is the last row of the last loaded page, taken from its
-            // FocusedItem.
+            // Options.
             if (pages != null && pages.Count > 0)
-                last = pages[pages.Count - 1].FocusedItem.Entity;
+                last = pages[pages.Count - 1].Options;
             int loaded = 0;
             while (loaded < loadBatchCount)
             {
