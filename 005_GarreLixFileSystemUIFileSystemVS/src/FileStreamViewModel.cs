@@ -275,7 +275,7 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
             // There is no previous page when nothing is loaded, or when the end was reached with
             // fewer groups than keepCount. Otherwise the answer depends on the PageCount of the
             // first loaded page.
-            if ((this.groups == null || (this.groups.Count == 0 || (this.endReached && this.groups.Count < this.keepCount))))
+            if ((this.groups == null || (this.groups.Count == 0 || (this.endReached && this.groups.Count < this.keepCount))) || this.selectedGroups == null || this.selectedGroups.Count == 0)
             {
                 return false;
             }
@@ -524,6 +524,7 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
         {
             if (titleField == null)
             {
+                if (columns == null) BuildColumns(false);
                 titleField = new FilterCriterion(this, "VideoTitle", QueryParser.GetResourceString("_773793236", "VideoTitle"), columns[0]);
                 titleField.DataType = "String";
                 titleField.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
@@ -539,6 +540,7 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
         {
             if (fileNameField == null)
             {
+                if (columns == null) BuildColumns(false);
                 fileNameField = new FilterCriterion(this, "NameOfFile", QueryParser.GetResourceString("__1325259344", "NameOfFile"), columns[9]);
                 fileNameField.DataType = "String";
                 fileNameField.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
@@ -554,6 +556,7 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
         {
             if (sizeField == null)
             {
+                if (columns == null) BuildColumns(false);
                 sizeField = new FilterCriterion(this, "FileSize", QueryParser.GetResourceString("__446967716", "FileSize"), columns[10]);
                 sizeField.DataType = "Numeric";
                 sizeField.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
@@ -569,6 +572,7 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
         {
             if (extField == null)
             {
+                if (columns == null) BuildColumns(false);
                 extField = new FilterCriterion(this, "FileExt", QueryParser.GetResourceString("__1301504490", "FileExt"), columns[11]);
                 extField.DataType = "String";
                 extField.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
@@ -584,6 +588,7 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
         {
             if (createdField == null)
             {
+                if (columns == null) BuildColumns(false);
                 createdField = new FilterCriterion(this, "CreateTime", QueryParser.GetResourceString("__1124629653", "CreateTime"), columns[14]);
                 createdField.DataType = "DateTime";
                 createdField.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
@@ -599,6 +604,7 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
         {
             if (modifiedField == null)
             {
+                if (columns == null) BuildColumns(false);
                 modifiedField = new FilterCriterion(this, "LastWrite", QueryParser.GetResourceString("_1879829469", "LastWrite"), columns[23]);
                 modifiedField.DataType = "DateTime";
                 modifiedField.ValueChanged = new Action<FilterCriterion>(OnColumnChanged);
