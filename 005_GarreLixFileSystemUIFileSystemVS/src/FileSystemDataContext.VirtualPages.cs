@@ -317,6 +317,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             else
             {
+                if (sortedGroups == null || sortedGroups.Count == 0) return 0;
+
                 int back = -delta;
 
                 // A page's PageCount holds its index in groupItems, so the first visible page's
@@ -370,17 +372,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else
                     {
-                        int back = -delta;
-
-                        int i = sortedGroups[0].PageCount;
-
-                        if (back > i) back = i;
-
-                        for (int x = i - 1; x >= i - back; x--) sortedGroups.Insert(0, groupItems[x]);
-
-                        while (sortedGroups.Count > blockSize) sortedGroups.RemoveAt(blockSize);
-
-                        return -back;
+                        return PrependWindow(delta);
                     }
                 }
                 finally
@@ -406,6 +398,30 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else if (sortedGroups.Count > 0) start = sortedGroups[sortedGroups.Count - 1].PageCount + 1;
 
                 return start;
+            }
+        }
+
+        private int PrependWindow(int delta)
+        {
+            if (this.Dispatcher.CheckAccess() == false)
+            {
+                return (int)this.Dispatcher.Invoke((Func<int, int>)PrependWindow, delta);
+            }
+            else
+            {
+                if (sortedGroups == null || sortedGroups.Count == 0) return 0;
+
+                int back = -delta;
+
+                int i = sortedGroups[0].PageCount;
+
+                if (back > i) back = i;
+
+                for (int x = i - 1; x >= i - back; x--) sortedGroups.Insert(0, groupItems[x]);
+
+                while (sortedGroups.Count > blockSize) sortedGroups.RemoveAt(blockSize);
+
+                return -back;
             }
         }
 
