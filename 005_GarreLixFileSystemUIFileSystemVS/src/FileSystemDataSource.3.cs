@@ -56,19 +56,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  loadAction =
                  	() =>
                  	{
-					LoadBookmarks(pageIndex, pageSize, Refresh);
+					uiDispatcher.Invoke(new Action(() => LoadBookmarks(pageIndex, pageSize, Refresh)));
 					}
 					;
 
 					completion =
 					ar =>
 					{
+					try { loadAction.EndInvoke(ar); }
+					catch (Exception ex) { uiDispatcher.BeginInvoke(new Action(() => { throw new System.Reflection.TargetInvocationException(ex); })); return; }
 					uiDispatcher.Invoke(new Action(() => EndLoadFolders2(ar, callback)));
 				};
 
-			// Delegate BeginInvoke runs LoadBookmarks on a thread-pool thread. When it
-			// finishes, the completion blocks that pool thread in Invoke until EndLoadFolders2 has
-			// run on the UI thread, so the caller's callback always sees the reloaded list.
+			// Delegate BeginInvoke starts the load on a thread-pool thread, which runs LoadBookmarks
+			// on the UI thread through Invoke. A failed load is raised on the dispatcher; otherwise
+			// the completion blocks that pool thread in Invoke until EndLoadFolders2 has run on the
+			// UI thread, so the caller's callback always sees the reloaded list.
 			return loadAction.BeginInvoke(completion, state);
 			}
 		}
@@ -150,8 +153,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						select d as Data.FileSystemVShellDB.FileEntry9);
 		}
 
-		// Reload runs here even when the method is called from a background thread by the Begin
-		// path. The End method then calls Reload again on the UI thread.
+		// Reload runs here on the calling thread. On the Begin path, the End method then calls
+		// Reload again on the UI thread.
 		fileImages.Reload();
 		}
 		
@@ -166,9 +169,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// This checks fileImages, and its background step is LoadFoldersPage, which is what fills
-		/// fileImages. Each Begin/End pair in this class drives the list loaded by the Load method
-		/// of the previous name.
+		/// This checks fileImages, and its pool-thread step runs LoadFoldersPage on the UI thread,
+		/// which fills fileImages. Each Begin/End pair in this class drives the list loaded by the
+		/// Load method of the previous name.
 		/// </summary>
 		public IAsyncResult BeginLoadFilesPage(int pageIndex, int pageSize, bool Refresh, System.Windows.Threading.Dispatcher uiDispatcher, AsyncCallback callback, object state)
 		{
@@ -191,13 +194,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  loadAction =
                  	() =>
                  	{
-					LoadFoldersPage(pageIndex, pageSize, Refresh);
+					uiDispatcher.Invoke(new Action(() => LoadFoldersPage(pageIndex, pageSize, Refresh)));
 					}
 					;
 
 					completion =
 					ar =>
 					{
+					try { loadAction.EndInvoke(ar); }
+					catch (Exception ex) { uiDispatcher.BeginInvoke(new Action(() => { throw new System.Reflection.TargetInvocationException(ex); })); return; }
 					uiDispatcher.Invoke(new Action(() => EndLoadFiles(ar, callback)));
 				};
 
@@ -298,13 +303,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  loadAction =
                  	() =>
                  	{
-					LoadFilesPage(pageIndex, pageSize, Refresh);
+					uiDispatcher.Invoke(new Action(() => LoadFilesPage(pageIndex, pageSize, Refresh)));
 					}
 					;
 
 					completion =
 					ar =>
 					{
+					try { loadAction.EndInvoke(ar); }
+					catch (Exception ex) { uiDispatcher.BeginInvoke(new Action(() => { throw new System.Reflection.TargetInvocationException(ex); })); return; }
 					uiDispatcher.Invoke(new Action(() => EndLoadLinks(ar, callback)));
 				};
 
@@ -404,13 +411,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  loadAction =
                  	() =>
                  	{
-					LoadLinksPage(pageIndex, pageSize, Refresh);
+					uiDispatcher.Invoke(new Action(() => LoadLinksPage(pageIndex, pageSize, Refresh)));
 					}
 					;
 
 					completion =
 					ar =>
 					{
+					try { loadAction.EndInvoke(ar); }
+					catch (Exception ex) { uiDispatcher.BeginInvoke(new Action(() => { throw new System.Reflection.TargetInvocationException(ex); })); return; }
 					uiDispatcher.Invoke(new Action(() => EndLoadShares(ar, callback)));
 				};
 
@@ -510,13 +519,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  loadAction =
                  	() =>
                  	{
-					LoadSharesPage(pageIndex, pageSize, Refresh);
+					uiDispatcher.Invoke(new Action(() => LoadSharesPage(pageIndex, pageSize, Refresh)));
 					}
 					;
 
 					completion =
 					ar =>
 					{
+					try { loadAction.EndInvoke(ar); }
+					catch (Exception ex) { uiDispatcher.BeginInvoke(new Action(() => { throw new System.Reflection.TargetInvocationException(ex); })); return; }
 					uiDispatcher.Invoke(new Action(() => EndLoadUsers(ar, callback)));
 				};
 
@@ -616,13 +627,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  loadAction =
                  	() =>
                  	{
-					LoadUsersPage(pageIndex, pageSize, Refresh);
+					uiDispatcher.Invoke(new Action(() => LoadUsersPage(pageIndex, pageSize, Refresh)));
 					}
 					;
 
 					completion =
 					ar =>
 					{
+					try { loadAction.EndInvoke(ar); }
+					catch (Exception ex) { uiDispatcher.BeginInvoke(new Action(() => { throw new System.Reflection.TargetInvocationException(ex); })); return; }
 					uiDispatcher.Invoke(new Action(() => EndLoadTags2(ar, callback)));
 				};
 
@@ -720,13 +733,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  loadAction =
                  	() =>
                  	{
-					LoadTagsPage(pageIndex, pageSize, Refresh);
+					uiDispatcher.Invoke(new Action(() => LoadTagsPage(pageIndex, pageSize, Refresh)));
 					}
 					;
 
 					completion =
 					ar =>
 					{
+					try { loadAction.EndInvoke(ar); }
+					catch (Exception ex) { uiDispatcher.BeginInvoke(new Action(() => { throw new System.Reflection.TargetInvocationException(ex); })); return; }
 					uiDispatcher.Invoke(new Action(() => EndLoadNotes2(ar, callback)));
 				};
 
@@ -826,13 +841,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                  loadAction =
                  	() =>
                  	{
-					LoadNotesPage(pageIndex, pageSize, Refresh);
+					uiDispatcher.Invoke(new Action(() => LoadNotesPage(pageIndex, pageSize, Refresh)));
 					}
 					;
 
 					completion =
 					ar =>
 					{
+					try { loadAction.EndInvoke(ar); }
+					catch (Exception ex) { uiDispatcher.BeginInvoke(new Action(() => { throw new System.Reflection.TargetInvocationException(ex); })); return; }
 					uiDispatcher.Invoke(new Action(() => EndLoadAttachments2(ar, callback)));
 				};
 
