@@ -62,6 +62,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// the reload and the callback. If the UI thread waits on this load, the two threads
 			// deadlock.
 			if (!this.dispatcher.CheckAccess()) { this.dispatcher.Invoke(new AsyncInvoker(EndLoadAccounts), new object[] { asyncResult, callback }); } else { 
+			if(this.fileWebUrls == null) LoadAttachments2();
 			this.fileWebUrls.Reload();
 			// The callback runs on the UI thread and receives the worker's IAsyncResult.
 			if (callback != null) callback(asyncResult);
@@ -154,6 +155,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// Same two-pass marshalling as EndLoadAccounts. The flag is set on both threads, and
 			// the pool thread blocks until the UI pass finishes.
 			if (!this.dispatcher.CheckAccess()) { this.dispatcher.Invoke(new AsyncInvoker(EndLoadDatabases), new object[] { asyncResult, callback }); } else { 
+			if(this.fileWebUrlIEs == null) LoadAccounts();
 			this.fileWebUrlIEs.Reload();
 			if (callback != null) callback(asyncResult);
 			}
@@ -234,6 +236,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// The pool thread blocks in Invoke until the UI-thread reload and the callback
 			// complete.
 			if (!this.dispatcher.CheckAccess()) { this.dispatcher.Invoke(new AsyncInvoker(EndLoadTables), new object[] { asyncResult, callback }); } else { 
+			if(this.fileImageExifs == null) LoadDatabases();
 			this.fileImageExifs.Reload();
 			if (callback != null) callback(asyncResult);
 			}
@@ -309,6 +312,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			this.viewsEnded = true; 
 			// Two passes, as in EndLoadAccounts. Only the UI-thread pass reloads and calls back.
 			if (!this.dispatcher.CheckAccess()) { this.dispatcher.Invoke(new AsyncInvoker(EndLoadViews), new object[] { asyncResult, callback }); } else { 
+			if(this.fileVectorGraphics == null) LoadTables();
 			this.fileVectorGraphics.Reload();
 			if (callback != null) callback(asyncResult);
 			}
@@ -384,6 +388,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			this.proceduresEnded = true; 
 			// The pool thread blocks until the UI-thread pass has reloaded and called back.
 			if (!this.dispatcher.CheckAccess()) { this.dispatcher.Invoke(new AsyncInvoker(EndLoadProcedures), new object[] { asyncResult, callback }); } else { 
+			if(this.fileAudioStreams == null) LoadViews();
 			this.fileAudioStreams.Reload();
 			if (callback != null) callback(asyncResult);
 			}
@@ -459,6 +464,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			this.triggersEnded = true; 
 			// The pool thread blocks until the UI-thread pass has reloaded and called back.
 			if (!this.dispatcher.CheckAccess()) { this.dispatcher.Invoke(new AsyncInvoker(EndLoadTriggers), new object[] { asyncResult, callback }); } else { 
+			if(this.fileVideoStreams == null) LoadProcedures();
 			this.fileVideoStreams.Reload();
 			if (callback != null) callback(asyncResult);
 			}
@@ -536,6 +542,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			this.indexesEnded = true; 
 			// The pool thread blocks until the UI-thread pass has reloaded and called back.
 			if (!this.dispatcher.CheckAccess()) { this.dispatcher.Invoke(new AsyncInvoker(EndLoadIndexes), new object[] { asyncResult, callback }); } else { 
+			if(this.fileCustomAudioStreams == null) LoadTriggers();
 			this.fileCustomAudioStreams.Reload();
 			if (callback != null) callback(asyncResult);
 			}
@@ -611,6 +618,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			this.columnsEnded = true; 
 			// The pool thread blocks until the UI-thread pass has reloaded and called back.
 			if (!this.dispatcher.CheckAccess()) { this.dispatcher.Invoke(new AsyncInvoker(EndLoadColumns), new object[] { asyncResult, callback }); } else { 
+			if(this.fileCustomVideoStreams == null) LoadIndexes();
 			this.fileCustomVideoStreams.Reload();
 			if (callback != null) callback(asyncResult);
 			}
