@@ -22,7 +22,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// This reports the pinned state of the loaded record itself, not of the owner that the
 			/// getters check.
 			/// </summary>
-			public bool IsDataAvailable { get { return (itemData as RecordBase).IsPinned; } }
+			public bool IsDataAvailable { get { return itemData != null && (itemData as RecordBase).IsPinned; } }
 
 			#region DependencyProperty
 			/// <summary>
