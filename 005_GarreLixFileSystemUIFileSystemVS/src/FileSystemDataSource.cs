@@ -312,7 +312,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // BindEntity is clearing values, so clearing cannot load a record again.
                 if (dataEntity == null && !isClearing)
                 {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 entity = Context.GetFilterTerm(entityKey);
+                    FileFilterCatalog.ColumnFilterBase context = Context;
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 entity = context != null ? context.GetFilterTerm(entityKey) : null;
                     if (entity != null) Data = entity;
                 }
 
@@ -321,16 +322,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set
             {
                 // Nothing happens unless the new value is a different reference. The old record's
-                // handler is removed first, so a replaced record no longer raises
-                // OnRecordPropertyChanged on this item.
+                // handler is removed first when a record of the accepted type replaces it or null
+                // releases it, so it no longer raises OnRecordPropertyChanged on this item.
                 if (value != dataEntity)
                 {
                     // TrvDeregisterHandlers
-                    if (dataEntity != null) dataEntity.PropertyChanged -= _delChanged;
+                    if (dataEntity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer : value is GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord))) dataEntity.PropertyChanged -= _delChanged;
+                    if (value == null) dataEntity = null;
 
-                    // FileSystemSyncView.IsInitialized decides which record type is accepted. A
-                    // value of any other type, null included, leaves dataEntity unchanged, and
-                    // BindEntity is not called.
+                    // FileSystemSyncView.IsInitialized decides which record type is accepted. Null
+                    // releases dataEntity; a value of any other type leaves it unchanged. In both
+                    // cases BindEntity is not called.
                     if (!FileSystemSyncView.IsInitialized) {                        
                         if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord) {
                             dataEntity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord;
