@@ -738,7 +738,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							// Count() scans the whole collection for each entry, so the cost grows
 							// with batch size times buffered items.
 							if ((this.pendingRemovals.Where(d => (d.Id == entry.Id)).Count() == 0)) {
-								entry.Source = this.ArchivedProvider;
+								if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized == false)) {
+									entry.Source = this.ActiveProvider;
+								}
+								else {
+									entry.Source = this.ArchivedProvider;
+								}
 								this.pendingRemovals.Add(entry);
 							}
 						}
@@ -764,7 +769,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						}
 						if ((entry.IsRemoved == false)) {
 							if ((this.ActivePage.Items.Where(d => (d.Id == entry.Id)).Count() == 0)) {
-								entry.Source = this.ArchivedProvider;
+								if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized == false)) {
+									entry.Source = this.ActiveProvider;
+								}
+								else {
+									entry.Source = this.ArchivedProvider;
+								}
 								this.ActivePage.Items.Add(entry);
 							}
 						}
@@ -905,10 +915,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		
 		public string FilterText {
 			get {
+				if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized == false)) {
+					return this.ActiveProvider.OrderKey;
+				}
 				return this.ArchivedProvider.OrderKey;
 			}
 			set {
-				this.ArchivedProvider.OrderKey = value;
+				if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized == false)) {
+					this.ActiveProvider.OrderKey = value;
+				}
+				else {
+					this.ArchivedProvider.OrderKey = value;
+				}
 			}
 		}
 		
@@ -917,8 +935,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				return this.CurrentQuery;
 			}
 			// RefreshSelection must run before ResetPages so the pages are rebuilt against the new
-			// filter. Clearing with null also empties FilterText, which writes through to
-			// ArchivedProvider.OrderKey.
+			// filter. Clearing with null also empties FilterText, which writes through to the
+			// OrderKey of the provider for the active mode.
 			set {
 				this.CurrentQuery = value;
 				if ((value != null)) {
