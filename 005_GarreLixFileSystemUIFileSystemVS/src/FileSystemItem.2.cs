@@ -181,7 +181,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             // When Items and PrimaryView are the same collection, additions and removals are not
             // mirrored, since the change already happened on the main list.
-            var isSeparateView = _Items != _PrimaryView;
+            var isSeparateView = _Items != _PrimaryView || (_SecondaryView != null && _Items != _SecondaryView);
             bool isThisItems = sender == _Items;
             if (e.NewItems != null)
             {
@@ -231,9 +231,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (SortColumn == -1)
             {
                 if (!folderDisplay)
+                {
+                    if (this._PrimaryView != this._Items)
+                        this.PrimaryView = null;
                     this._PrimaryView = this._Items;
+                }
                 else
+                {
+                    if (this._SecondaryView != this._Items)
+                        this.SecondaryView = null;
                     this._SecondaryView = this._Items;
+                }
 
             }
             else
@@ -350,11 +358,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // The view is a new copy of the filtered, ordered items. Going through the
                     // property setter moves the change subscription from the old view to the new
                     // one.
+                    if (this._PrimaryView == this._Items)
+                        this._PrimaryView = null;
                     this.PrimaryView = new ObservableCollection<ChangeItem>(items.ToList());
                     return _PrimaryView;
                 }
                 else
                 {
+                    if (this._SecondaryView == this._Items)
+                        this._SecondaryView = null;
                     this.SecondaryView = new ObservableCollection<ChangeItem>(items.ToList());
                     return _SecondaryView;
                 }
