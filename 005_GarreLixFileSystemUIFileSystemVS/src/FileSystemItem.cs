@@ -72,8 +72,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public string DisplayName { get { return BuildDisplayName(true); } }
         private string BuildDisplayName(bool full)
         {
-            // Example: FileId " A1 " gives "FileID = A1". A null FileId throws here.
-            return string.Format("FileID = {0}", FileId.Trim());
+            // Example: FileId " A1 " gives "FileID = A1". A null FileId gives "FileID = ".
+            return string.Format("FileID = {0}", (FileId ?? string.Empty).Trim());
         }
         public bool IsHidden { get { return false; } }
         private System.Collections.Generic.List<WeakReference> observers = new System.Collections.Generic.List<WeakReference>();
@@ -177,9 +177,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Looks up the record by the last known FileId when none is held. isClearing stops
                 // this during BindEntity's ClearValue calls, which re-enter here through the Value
                 // callback.
-                if (dataRecord == null && !isClearing)
+                var owner = Owner;
+                if (dataRecord == null && !isClearing && owner != null)
                 {
-                    DataEntry found = Owner.FindEntry(cachedFileId);
+                    DataEntry found = owner.FindEntry(cachedFileId);
                     if (found != null)
                         Entity = found;
                 }
@@ -189,12 +190,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (value == dataRecord)
                     return;
-                if (dataRecord != null)
-                    dataRecord.PropertyChanged -= _delChanged;
-                // Only a DataRecord5 is taken. The change handler moves from the old record to the
-                // new one, so only the current record's events reach this item.
-                if (value is DataRecord5)
+                // Only a DataRecord5 or null is taken; other entries are ignored. The change handler
+                // moves from the old record to the new one, so only the current record's events
+                // reach this item.
+                if (value is DataRecord5 || value == null)
                 {
+                    if (dataRecord != null)
+                        dataRecord.PropertyChanged -= _delChanged;
                     dataRecord = value as DataRecord5;
                     if (dataRecord != null)
                         dataRecord.PropertyChanged += _delChanged;
