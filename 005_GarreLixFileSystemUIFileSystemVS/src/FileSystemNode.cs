@@ -166,7 +166,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded( this, fileItem );
                     }
 
-                    if(notEqual)
+                    if(notEqual && itemsAreSender)
                         fileItem._1760415547( );
                 }
             }
@@ -202,9 +202,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if(sortColumn == -1)
             {
                 if(!context.descending)
+                {
+                    if(primarySortedItems != items)
+                        PrimarySortedItems = null;
                     primarySortedItems = items;
+                }
                 else
+                {
+                    if(secondarySortedItems != items)
+                        SecondarySortedItems = null;
                     secondarySortedItems = items;
+                }
             }
             else
             {
@@ -260,10 +268,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Goes through the property so the handler moves from the old view to the new one;
                 // assigning the field as in the unsorted branch skips that.
+                if(primarySortedItems == items)
+                    primarySortedItems = null;
                 PrimarySortedItems = new ObservableCollection<FileItem10>( sorted.ToList( ) );
                 return primarySortedItems;
             }
 
+            if(secondarySortedItems == items)
+                secondarySortedItems = null;
             SecondarySortedItems = new ObservableCollection<FileItem10>( sorted.ToList( ) );
             return secondarySortedItems;
         }
