@@ -236,7 +236,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             get
             {
                 // Lazy reload by entityKey; skipped while clearing.
-                if (entity == null && !isClearing)
+                if (entity == null && !isClearing && ViewHostReference != null)
                 {
                     FileSystemEntity temp = ViewHostReference.LoadEntity(entityKey);
                     if (temp != null)
@@ -249,10 +249,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Same instance: nothing to do, and the handler is not subscribed twice.
                 if (value == entity) return;
                 
-                if (entity != null)
+                if (entity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is FileRecordV2 : value is FileRecord27)))
                     entity.PropertyChanged -= _delChanged;
-                // Only the record type matching the current sync mode is stored; other types and
-                // null are not stored.
+                if (value == null) entity = null;
+                // Only the record type matching the current sync mode is stored; null releases the
+                // record, and other types are not stored.
                 if (!FileSystemSyncView.IsInitialized)
                 {
                     if (value is FileRecord27) {
@@ -546,9 +547,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) {
 					// First read with lazy load on mirrors the record's content into
 					// ContentProperty. IsDeferred is raised around it so the resulting record
-					// change is not dispatched back. This branch reads entity without a null
-					// check, so a record must be attached.
-					if (LazyLoadEnabled && !IsCommitting)
+					// change is not dispatched back. This branch runs only while a record is
+					// attached.
+					if (LazyLoadEnabled && !IsCommitting && entity != null)
 					{
 						((RecordBase)entity).IsDeferred = true;
 
