@@ -164,6 +164,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Returns false when no pages are loaded, and also when the source is exhausted
 				// and fewer than MinimumPages (WindowSize) pages were loaded.
 				if (LoadedPages == null || LoadedPages.Count == 0 ||
+					VisiblePages == null || VisiblePages.Count == 0 ||
 					(IsExhausted && LoadedPages.Count < WindowSize))
 					return false;
 				return VisiblePages[0].PageCount > 0;
@@ -540,6 +541,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private ObservableCollection<FileItem15> PendingItems = null;
 		private ObservableCollection<FileItem15> removedItems = null;
 
+		private void QueueInsert(FileItem15 fileItem)
+		{
+			// Editing is ended before the insert, so the record that is queued holds the
+			// final values.
+			fileItem.EndEdit();
+			if (!fileItem.IsPersisted)
+			{
+				if (!FileSystemSyncView.IsEnabled)
+					CustomDataSource.InsertOnSubmit(fileItem.Record as FileRecord28);
+				else
+					FileDataSource.InsertOnSubmit(fileItem.Record as ForeignRecord);
+
+				// IsPersisted is set right after queuing, so a second submit does not
+				// queue the same item again.
+				fileItem.IsPersisted = true;
+				fileItem.State = ContentMode.Inserted;
+			}
+		}
+
 		public void SubmitChanges(bool notify) //SaveChanges
 		{
 			// Nothing is submitted, and no state is cleared, unless the data source for the active
@@ -555,24 +575,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     continue;
                 foreach (var sortedItem in item.SecondarySortedItems)
                 {
-                    var fileItem = sortedItem;
-                    // Editing is ended before the insert, so the record that is queued holds the
-                    // final values.
-                    fileItem.EndEdit();
-                    if (!fileItem.IsPersisted)
-                    {
-                        if (!FileSystemSyncView.IsEnabled)
-                            CustomDataSource.InsertOnSubmit(fileItem.Record as FileRecord28);
-                        else
-                            FileDataSource.InsertOnSubmit(fileItem.Record as ForeignRecord);
-
-                        // IsPersisted is set right after queuing, so a second submit does not
-                        // queue the same item again.
-                        fileItem.IsPersisted = true;
-                        fileItem.State = ContentMode.Inserted;
-                    }
+                    QueueInsert(sortedItem);
                 }
             }
+
+			if (PendingItems != null)
+			{
+				foreach (var fileItem in PendingItems)
+				{
+					QueueInsert(fileItem);
+				}
+			}
 
 			PendingItems = null;
 
@@ -742,7 +755,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (pending.Where(d =>
                             d.AppKey == fileItem.AppKey).Count() == 0)
                         {
-                            fileItem.Source = CustomDataSource;
+                            if (!FileSystemSyncView.IsEnabled)
+                                fileItem.Source = CustomDataSource;
+                            else
+                                fileItem.Source = FileDataSource;
                             PendingItems.Add(fileItem);
                         }
                     }
@@ -774,7 +790,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (groupItems.Where(d =>
                             d.AppKey == fileItem.AppKey).Count() == 0)
                         {
-                            fileItem.Source = CustomDataSource;
+                            if (!FileSystemSyncView.IsEnabled)
+                                fileItem.Source = CustomDataSource;
+                            else
+                                fileItem.Source = FileDataSource;
                             ParentGroup.Items.Add(fileItem);
                         }
                     }
@@ -908,8 +927,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         public string Title {
-            get { return CustomDataSource.FilterSql; }
-            set { CustomDataSource.FilterSql = value; }
+            get { return FileSystemSyncView.IsEnabled ? FileDataSource.FilterSql : CustomDataSource.FilterSql; }
+            set { if (FileSystemSyncView.IsEnabled) FileDataSource.FilterSql = value; else CustomDataSource.FilterSql = value; }
         }
 
         public FilterExpression ActiveFilter = null;
