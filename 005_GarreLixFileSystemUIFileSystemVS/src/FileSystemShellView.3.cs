@@ -482,9 +482,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// </summary>
             public static string BuildCriteriaCache(FilterExpression criteria)
             {
-                // A null criteria clears the shared filter but leaves the criteria cache as it is.
+                // A null criteria clears the shared filter and the criteria cache built on it.
                 if (null == criteria)
                 {
+                    CriteriaCache.Clear();
                     SharedFilterExpression = null;
                     SharedFilterPredicate = null;
                     return "";
