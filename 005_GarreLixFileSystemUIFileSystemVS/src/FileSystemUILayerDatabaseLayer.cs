@@ -231,7 +231,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // The current direction is saved in previousStates before flipping, so the other
             // overload path can read the prior state.
-            if (nodeFilterPressed)
+            if (nodeFilterPressed && ToggleIndex != -1)
             {
                 previousStates[ToggleIndex] = SortDir[ToggleIndex];
 
