@@ -191,8 +191,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             IEnumerable<MailNode> e = null;
             if (SortColumn == -1)
             {
-                if (!useSecondary) primaryView = items;
-                else secondaryView = items;
+                if (!useSecondary) { if (primaryView != items) PrimaryView = null; primaryView = items; }
+                else { if (secondaryView != items) SecondaryView = null; secondaryView = items; }
             }
             else
             {
@@ -219,8 +219,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         else e = from d in items where ((useSecondary && !d.__1267499714) || (!useSecondary && (d.__1267499714 || d._1103362735))) orderby d.__1930203297 descending select d;
                         break;
                     default:
-                        if (!useSecondary) primaryView = items;
-                        else secondaryView = items;
+                        if (!useSecondary) { if (primaryView != items) PrimaryView = null; primaryView = items; }
+                        else { if (secondaryView != items) SecondaryView = null; secondaryView = items; }
                         break;
                 }
             }
@@ -238,11 +238,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // ToList takes a snapshot of the result. Later changes to Items do not reorder
                     // the view until GetView is called again.
+                    if (primaryView == items) primaryView = null;
                     PrimaryView = new ObservableCollection<MailNode>(e.ToList());
                     return primaryView;
                 }
                 else
                 {
+                    if (secondaryView == items) secondaryView = null;
                     SecondaryView = new ObservableCollection<MailNode>(e.ToList());
                     return secondaryView;
                 }
