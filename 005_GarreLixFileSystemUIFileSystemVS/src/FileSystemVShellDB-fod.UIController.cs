@@ -251,7 +251,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Compiled up front although only the in-memory branches use it.
                 Func<TElement, string> compiledKey = keySelector.Compile();
-                if (items is IOrderedQueryable<TElement>)
+                if (items is IOrderedQueryable<TElement> && ((IQueryable<TElement>)items).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     IOrderedQueryable<TElement> ordered = (IOrderedQueryable<TElement>)items;
                     items = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
