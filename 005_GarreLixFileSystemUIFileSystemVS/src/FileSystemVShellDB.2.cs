@@ -111,7 +111,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
           // to Items directly.
           if (ItemAdded != null) ItemAdded(this, item);
         }
-        if (any_change) item._1760415547();
+        if (any_change && is_root_change) item._1760415547();
       }
       if (e.OldItems != null) foreach (FileItem13 item in e.OldItems) {
         // Removals from a view also take the item out of Items. The per-item removal call below
