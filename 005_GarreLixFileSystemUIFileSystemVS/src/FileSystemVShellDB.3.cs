@@ -176,18 +176,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// <summary>
 		/// Moves the shared change handler from the old collection to the new one. Assigning the
 		/// same instance does nothing, so the handler is never attached twice. A null value just
-		/// detaches the old collection.
+		/// detaches the old collection. The old collection keeps the handler while Items or a
+		/// view still holds it.
 		/// </summary>
 		private   void SetCollection(ref ObservableCollection<FileItem> field, ObservableCollection<FileItem> newValue)
 		{
 		        var changed = (field != newValue);
-		        if(field != null && changed)
-		        {
-		            field.CollectionChanged -= collectionChangedHandler;
-		        }
+		        var old = field;
 		        if(changed)
 		        {
 		            field = newValue;
+		            if(old != null && old != items && old != activeView && old != alternateView)
+		            {
+		                old.CollectionChanged -= collectionChangedHandler;
+		            }
 		            if(field != null) field.CollectionChanged += collectionChangedHandler;
 		        }
 		}
@@ -199,9 +201,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		private   void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-		            // When ActiveView is the same instance as Items, nothing is copied and OnAdded
-		            // is not called.
-		            var viewsDiffer = (items != activeView);
+		            // When ActiveView is the same instance as Items, a change made to Items itself
+		            // is not copied and OnAdded is not called.
+		            var viewsDiffer = (items != activeView) || (sender != items);
 		            var fromItems = (sender == items);
 		            FileItem item;
 		            if(e.NewItems != null)
@@ -272,11 +274,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			          {
 			              if(! isDescending)
 			              {
-			                   activeView = items;
+			                   { if (activeView != items) ActiveView = null; activeView = items; }
 			              }
 			              else
 			              {
-			                  alternateView = items;
+			                  { if (alternateView != items) AlternateView = null; alternateView = items; }
 			              }
 			          }
 			          else
@@ -373,11 +375,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					      break; default:
 					          if(! isDescending)
 					          {
-					               activeView = items;
+					               { if (activeView != items) ActiveView = null; activeView = items; }
 					          }
 					          else
 					          {
-					              alternateView = items;
+					              { if (alternateView != items) AlternateView = null; alternateView = items; }
 					          }
 					          break; }
 				     // The flip happens for every index 0–6, including the unsorted columns 5 and
