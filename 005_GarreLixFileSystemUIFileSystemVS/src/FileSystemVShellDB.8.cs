@@ -39,7 +39,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		
 		public void LoadPages()
    		{
-   		    // Clearing Items raises removals from Items, and each removed entry is detached.
+   		    // Clear raises a Reset without old items, so each entry is detached here first.
+   		    foreach (ListEntry item in Items) item.Detach();
    		    Items.Clear();
    		}
 		
@@ -207,14 +208,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         #endregion
 		#region ChangeCollection
 		/// <summary>
-		/// Moves the shared handler from the old collection to the new one. Assigning the same
+		/// Moves the shared handler from the old collection to the new one, leaving it on the old
+		/// collection while another of the three fields still refers to it. Assigning the same
 		/// instance again does nothing, which avoids subscribing twice, and null is accepted on
 		/// either side.
 		/// </summary>
 		private void ChangeCollection(ref ObservableCollection<ListEntry> target, ObservableCollection<ListEntry> value)
 		{
 			var collChanged = target != value;
-			if (target != null && collChanged)
+			var refs = (items == target ? 1 : 0) + (primaryView == target ? 1 : 0) + (secondaryView == target ? 1 : 0);
+			if (target != null && collChanged && refs <= 1)
 			    target.CollectionChanged -= collectionChangedHandler;
 			if (collChanged)
 			{
@@ -248,10 +251,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        	if (ItemAdded != null)
 			        		ItemAdded(this, item);
 			       	}
-			        // Attach runs for every new entry whenever the collections differ, whether it
-			        // arrived through Items or through a view. Detach below runs only for removals
+			        // Attach runs once for every new entry whenever the collections differ, when it
+			        // reaches Items directly or through the copy from a view. Detach below runs only for removals
 			        // from Items, so removing an entry from a view alone leaves it attached.
-			        if (collChanged)
+			        if (collChanged && itemsChanged)
 		       			item.Attach();
 			    }
 		    if (e.OldItems != null)
@@ -300,9 +303,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (SortColumn == -1)
 			{
 				if (!isAlternate)
-					primaryView = items;
+					{ if (primaryView != items) PrimaryView = null; primaryView = items; }
 				else
-					secondaryView = items;
+					{ if (secondaryView != items) SecondaryView = null; secondaryView = items; }
 			}
 			else
 			{
@@ -349,9 +352,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						break;
 					default:
 						if (!isAlternate)
-							primaryView = items;
+							{ if (primaryView != items) PrimaryView = null; primaryView = items; }
 						else
-							secondaryView = items;
+							{ if (secondaryView != items) SecondaryView = null; secondaryView = items; }
 						break;
 				}
 			}
