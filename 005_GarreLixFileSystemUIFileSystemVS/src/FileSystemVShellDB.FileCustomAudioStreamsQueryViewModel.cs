@@ -83,17 +83,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			set
 			{
-				// Only an AudioRecord is attached. The change handler is taken off the old record
-				// first, so that record's later changes no longer reach this view.
-				if (value != this.record)
+				// Only an AudioRecord is attached, and null releases the record and clears the
+				// fields; any other value leaves the record and its handler as they were. The
+				// change handler is taken off the old record first, so that record's later changes
+				// no longer reach this view.
+				if (value != this.record && (value == null || value is AudioRecord))
 				{
 					if (record != null) record.PropertyChanged -= _delChanged;
-					if (value is AudioRecord)
-					{
-						record = value as AudioRecord;
-						if (record != null) record.PropertyChanged += _delChanged;
-						this.OnEntityChanged(record);
-					}
+					record = value as AudioRecord;
+					if (record != null) record.PropertyChanged += _delChanged;
+					this.OnEntityChanged(record);
 				}
 			}
 		}
@@ -378,7 +377,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FileEntry4 _link = null;
 			if (!empty)
 			{
-				if (FileSystemSyncView.IsEnabled == false) throw new Exception("");
+				if (FileSystemSyncView.IsEnabled) throw new Exception("");
 				_link = new FileEntry4(new AudioRecord());
 				_link.IsVisible = false;
 				_link.IsEditable = false;
@@ -906,8 +905,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						// The stored bytes are always PNG, whatever format the artwork came from.
 						// The write happens even when the image is unchanged.
-						record.__2101075771 = new System.Data.Linq.Binary(
-							ToImageBytes(value, "png"));
+						record.__2101075771 = (value != null) ? new System.Data.Linq.Binary(
+							ToImageBytes(value, "png")) : null;
 						IsInitializing = true;
 						FileItemView.IsDirty2 = true;
 						IsArtworkLoaded = true;
