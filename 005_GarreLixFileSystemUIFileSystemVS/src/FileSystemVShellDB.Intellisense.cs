@@ -292,7 +292,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// so it must be tested first to get ThenBy, which keeps earlier sort keys primary.
 				// The queryable checks come before the enumerable ones so that database sources
 				// keep the expression form and are translated to SQL.
-				if( Enum is IOrderedQueryable<TElement> )
+				if( Enum is IOrderedQueryable<TElement> && ((IQueryable<TElement>)Enum).Expression.Type == typeof( IOrderedQueryable<TElement> ) )
 				{
 					Enum = isAssendingOrder
 						   ? (((IOrderedQueryable<TElement>)Enum)).ThenBy( expr )
@@ -347,7 +347,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				// Same dispatch order as the other overload: ordered queryable, then queryable,
 				// then ordered enumerable, then plain enumerable.
-				if( Enum is IOrderedQueryable<TElement> )
+				if( Enum is IOrderedQueryable<TElement> && ((IQueryable<TElement>)Enum).Expression.Type == typeof( IOrderedQueryable<TElement> ) )
 				{
 					Enum = isAssendingOrder
 						   ? (((IOrderedQueryable<TElement>)Enum)).ThenBy( expr )
