@@ -181,7 +181,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	    }
 		
 	/// <summary>
-	/// The handler is moved from the old collection to the new one, so a view that has been
+	/// The handler is moved from the old collection to the new one (it stays on the base list), so a view that has been
 	/// replaced stops feeding changes back. Passing the same instance again does nothing, so the
 	/// handler is never attached twice.
 	/// </summary>
@@ -198,21 +198,37 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		(object)newValue
 		);
 		
-	    if(
-		field != null &&
-		changed)
-		field.CollectionChanged -=
-		    collectionChangedHandler;
+	    ObservableCollection<FileItem16> old = field;
 		    
 	    if(changed)
 		{
 		    field = newValue;
 		    
 		    if(
+			old != null &&
+			(object)old != (object)items)
+			old.CollectionChanged -=
+			    collectionChangedHandler;
+		    
+		    if(
 			field != null)
 			field.CollectionChanged +=
 			    collectionChangedHandler;
 		}
+	}
+	
+	private
+	void
+	PointAtItems(
+	    ref ObservableCollection<FileItem16>
+	    field)
+	{
+	    if(
+		field != null &&
+		(object)field != (object)items)
+		field.CollectionChanged -=
+		    collectionChangedHandler;
+	    field = items;
 	}
 	
 	public FileItem16 HoveredItem = null;
@@ -327,9 +343,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		SortColumn == -1)
 	        if(
 		    showAll == false)
-	            sortedItems = items;
+	            PointAtItems(ref sortedItems);
 	        else
-                    sortedItemsAlt = items;
+                    PointAtItems(ref sortedItemsAlt);
             else
 	    {
 	        // SortColumn must be within 0 to 11 here or the array index throws. The arrays hold 12
@@ -743,18 +759,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 default:
                         if(
 			    showAll == false)
-                            sortedItems = items;
+                            PointAtItems(ref sortedItems);
                         else
-                            sortedItemsAlt = items;
+                            PointAtItems(ref sortedItemsAlt);
                         break;
 	    }
 	    }
 	    
-	    // This also runs when SortColumn is -1, where indexing the arrays throws. The previous
+	    // This is skipped when SortColumn is -1, where there is no column to flip. The previous
 	    // direction is saved before the flip, so a later call with toggle false repeats the
 	    // direction of the last toggled sort. For example, starting from Ascending, a toggled call
 	    // sorts ascending and leaves sortOrders at Descending and defaultSortOrders at Ascending.
-	    if(toggle == true)
+	    if(toggle == true && SortColumn != -1)
 	    {
 	        defaultSortOrders[SortColumn] = sortOrders[SortColumn];
 	        if(sortOrders[SortColumn] ==
