@@ -77,12 +77,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Evaluated left to right. Once rows is non-empty, groups must be non-null and hold at
-        /// least one entry, because groups[0] is read without a check.
+        /// Evaluated left to right. When groups is null or holds no entry, the result is false
+        /// before groups[0] is read.
         /// </summary>
         public bool CanRedo {
             get {
-                return rows != null && rows.Count != 0 && !(isPaged && rows.Count < minimumRows) && groups[0].PageCount > 0;
+                return rows != null && rows.Count != 0 && !(isPaged && rows.Count < minimumRows) && groups != null && groups.Count != 0 && groups[0].PageCount > 0;
             }
         }
 
