@@ -92,6 +92,16 @@ public partial class FileSystemViewModel : DependencyObject,  IDocumentEntity, S
 		// marshalling, so it becomes true even while the UI-side reload is still pending.
 		AsyncCallback cb = delegate(IAsyncResult acb)
 			{
+				try
+				{
+					act1.EndInvoke(acb);
+				}
+				catch (Exception error)
+				{
+					// A failed load is raised on the dispatcher thread and no reload follows.
+					dispatcher.BeginInvoke(new Action(delegate { throw new InvalidOperationException(error.Message, error); }));
+					return;
+				}
 				listLoaded = true;
 
 				if (!dispatcher.CheckAccess())
