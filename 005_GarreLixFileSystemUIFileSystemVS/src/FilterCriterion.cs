@@ -399,7 +399,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			// Copies the handlers first so a handler that unsubscribes during notification does
 			// not break the enumeration.
-			var collectionChangedHandlersArray = collectionChangedHandlers.ToArray();
+			KeyValuePair<System.Collections.Specialized.NotifyCollectionChangedEventHandler, DispatchedHandler>[] collectionChangedHandlersArray;
+			lock (collectionChangedHandlers) collectionChangedHandlersArray = collectionChangedHandlers.ToArray();
 
 			if (collectionChangedHandlersArray.Length > 0)
 			{
@@ -435,11 +436,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Windows.Threading.Dispatcher dispatcher = System.Windows.Threading.Dispatcher.FromThread(System.Threading.Thread.CurrentThread);
 				// Keyed by the handler, so subscribing the same handler twice throws
 				// ArgumentException.
-				collectionChangedHandlers.Add(value, new DispatchedHandler(dispatcher, (args) => value(this, args)));
+				lock (collectionChangedHandlers) collectionChangedHandlers.Add(value, new DispatchedHandler(dispatcher, (args) => value(this, args)));
 			}
 			remove
 			{
-				collectionChangedHandlers.Remove(value);
+				lock (collectionChangedHandlers) collectionChangedHandlers.Remove(value);
 			}
 		}
 	}
