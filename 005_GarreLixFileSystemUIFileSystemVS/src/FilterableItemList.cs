@@ -80,13 +80,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Moves the shared CollectionChanged handler from the old collection to the new one, so
-        /// exactly one subscription exists per assigned list. Assigning the same instance again is
-        /// a no-op, which avoids a double subscription.
+        /// Moves the shared CollectionChanged handler to the new collection and removes it from
+        /// the old one once no other list field still holds it, so exactly one subscription exists
+        /// per assigned list. Assigning the same instance again is a no-op, which avoids a double
+        /// subscription.
         /// </summary>
         private void AttachCollection(ref ObservableCollection<FileEntry9> target, ObservableCollection<FileEntry9> value)
         {
-            if ((target != value) && (target != null))
+            if ((target != value) && (target != null) && (this.CountReferences(target) == 1))
             {
                 target.CollectionChanged -= this.collectionChangedHandler;
             }
@@ -100,12 +101,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
+        private int CountReferences(ObservableCollection<FileEntry9> list) =>
+            ((this.items == list) ? 1 : 0) + ((this.visibleItems == list) ? 1 : 0) + ((this.archivedItems == list) ? 1 : 0);
+
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // flag is false while a view is the same instance as Items, such as after an unsorted
-            // call. In that case nothing is mirrored, because the change already happened in
-            // Items.
-            bool flag = this.items != this.visibleItems;
+            // flag is false when Items raised the change while the visible view is the same
+            // instance as Items, such as after an unsorted call. In that case nothing is mirrored,
+            // because the change already happened in Items.
+            bool flag = (sender != this.items) || (this.items != this.visibleItems);
             bool flag2 = sender == this.items;
             if (e.NewItems != null)
             {
@@ -162,11 +166,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (!state.IncludeArchived)
                 {
-                    this.visibleItems = this.items;
+                    { if (this.visibleItems != this.items) this.VisibleItems = null; this.visibleItems = this.items; }
                 }
                 else
                 {
-                    this.archivedItems = this.items;
+                    { if (this.archivedItems != this.items) this.ArchivedItems = null; this.archivedItems = this.items; }
                 }
             }
             else
@@ -202,18 +206,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     default:
                         if (!state.IncludeArchived)
                         {
-                            this.visibleItems = this.items;
+                            { if (this.visibleItems != this.items) this.VisibleItems = null; this.visibleItems = this.items; }
                         }
                         else
                         {
-                            this.archivedItems = this.items;
+                            { if (this.archivedItems != this.items) this.ArchivedItems = null; this.archivedItems = this.items; }
                         }
                         break;
                 }
             }
-            // When SortColumn is -1 and toggle is true, this indexes the arrays at -1 and throws.
-            // Columns above 2 also fall outside the 3-slot arrays.
-            if (toggle)
+            // Toggling is skipped when SortColumn is -1.
+            // Columns above 2 fall outside the 3-slot arrays.
+            if (toggle && (this.SortColumn != -1))
             {
                 this.PreviousSortDirections[this.SortColumn] = this.sortDirections[this.SortColumn];
                 if (this.sortDirections[this.SortColumn] == SortDirection.Ascending)
