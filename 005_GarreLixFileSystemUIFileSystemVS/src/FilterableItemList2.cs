@@ -28,7 +28,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         public static void Reset() { _nextId = 0; }
-        public void LoadPages() { Items.Clear(); }
+        public void LoadPages() { foreach (FileEntryViewModel3 item in Items) item.Flush(); Items.Clear(); }
         public IDocumentEntity[] GetPages() { return Items.ToArray(); }
 
         // New properties (Dependency Property):
@@ -65,10 +65,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private void SetCollection(ref ObservableCollection<FileEntryViewModel3> field, ObservableCollection<FileEntryViewModel3> value)
         {
             bool isChanged = field != value;
-            if (field != null && isChanged) field.CollectionChanged -= _collectionChangedHandler;
+            ObservableCollection<FileEntryViewModel3> old = field;
             if (isChanged)
             {
                 field = value;
+                if (old != null && old != _items && old != _filteredItems && old != _sortedItems) old.CollectionChanged -= _collectionChangedHandler;
                 if (field != null) field.CollectionChanged += _collectionChangedHandler;
             }
         }
@@ -80,7 +81,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         private void ItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            bool isSeparateView = _items != _filteredItems;
+            bool isSeparateView = _items != _filteredItems || sender != _items;
             bool isFromItems = sender == _items;
             FileEntryViewModel3 item;
             if (e.NewItems != null)
@@ -124,7 +125,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // because -1 would index the direction arrays.
             if (SortIndex == -1)
             {
-                if (!state.showAll) _filteredItems = _items; else _sortedItems = _items;
+                if (!state.showAll) { if (_filteredItems != _items) FilteredItems = null; _filteredItems = _items; } else { if (_sortedItems != _items) SortedItems = null; _sortedItems = _items; }
             }
             else
             {
@@ -140,7 +141,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             view = _items.Where(state.MatchesSecondary).OrderByDescending(d => d.FileId);
                         break;
                     default:
-                        if (!state.showAll) _filteredItems = _items; else _sortedItems = _items;
+                        if (!state.showAll) { if (_filteredItems != _items) FilteredItems = null; _filteredItems = _items; } else { if (_sortedItems != _items) SortedItems = null; _sortedItems = _items; }
                         break;
                 }
             }
