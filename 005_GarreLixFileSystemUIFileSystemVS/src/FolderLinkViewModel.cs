@@ -246,10 +246,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set
 			{
 				// Assigning the same record does nothing. Before FileSystemSyncView.IsInitialized
-				// only a FileSortOption is bound, and after it only a FileFilterOption; any other
-				// value leaves entity as it was.
+				// only a FileSortOption is bound, and after it only a FileFilterOption; null
+				// releases entity, and any other value leaves it as it was.
 				if(value==entity)return;
-				if(entity!=null)entity.PropertyChanged-=_delChanged;
+				if(entity!=null && (value==null || (FileSystemSyncView.IsInitialized?value is FileFilterOption:value is FileSortOption)))entity.PropertyChanged-=_delChanged;
+				if(value==null)entity=null;
 				if(!FileSystemSyncView.IsInitialized)
 				{
 					if(value is FileSortOption)
