@@ -30,12 +30,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		
 		/// <summary>
 		/// Example: a parent path of "A &gt; B" and a Note of " x " give "A &gt; B &gt; x". With no
-		/// parent the result is " &gt; x". Note must not be null, because it is trimmed.
+		/// parent the result is " &gt; x". A null Note is shown as an empty value.
 		/// </summary>
 		private string BuildDisplayName(bool fullPath) {
 			return string.Format("{0} > {1}",
 				Parent != null ? Parent.GetPath(" > ") : "",
-				Note.Trim());
+				(Note ?? string.Empty).Trim());
 		}
 		#endregion
 		public bool IsHidden {
@@ -212,13 +212,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		/// <summary>
 		/// Reading Entity while detached re-resolves the record through ContextReference, using
-		/// entityKey (the last Name seen). So ContextReference must still be set whenever entity is
-		/// null and isClearing is false.
+		/// entityKey (the last Name seen). When ContextReference is unset or collected, the read
+		/// returns null.
 		/// </summary>
 		public DataRecord8 Entity {
 			get {
-				if (entity == null && !isClearing) {
-					DataRecord8 loaded = ContextReference.ResolveTarget(entityKey);
+				AccessSecurityViewModel.DataProviderBase context = ContextReference;
+				if (entity == null && !isClearing && context != null) {
+					DataRecord8 loaded = context.ResolveTarget(entityKey);
 					if (loaded != null)
 						Entity = loaded;
 				}
@@ -253,6 +254,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// Name as entityKey so the record can be found again after it is dropped.
 		/// </summary>
 		protected void AttachEntity(DataRecord8 value) {
+			bool wasPending = AnyChangePending;
 			SendOrPostCallback cback;
 			if (entity != null) {
 				cback = new SendOrPostCallback((v) => {
@@ -307,10 +309,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			else
 				cback.Invoke(null);
 			// The copy can run property callbacks that mark the node dirty. Resetting afterwards
-			// keeps an attach from counting as an edit. AnyChangePending is static, so this clears
-			// it for every node, not just this one.
+			// keeps an attach from counting as an edit. AnyChangePending is static, so it is put
+			// back to the value it had before the attach, keeping other nodes' pending edits.
 			IsDirty = false;
-			AnyChangePending = false;
+			AnyChangePending = wasPending;
 		}
 		#endregion
 		#region EventOpperations
@@ -543,7 +545,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				DispatcherOperationCallback cback = new DispatcherOperationCallback((v) => {
 					if (IsLazy) {
 						if(entity == null) {
-							DataRecord8 loaded = ContextReference.ResolveTarget(entityKey);
+							AccessSecurityViewModel.DataProviderBase context = ContextReference;
+							DataRecord8 loaded = context == null ? null : context.ResolveTarget(entityKey);
 							if (loaded != null)
 								Entity = loaded;
 						}
@@ -565,7 +568,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				DispatcherOperationCallback cback = new DispatcherOperationCallback((v) => {
 					if (IsLazy) {
 						if(entity == null) {
-							DataRecord8 loaded = ContextReference.ResolveTarget(entityKey);
+							AccessSecurityViewModel.DataProviderBase context = ContextReference;
+							DataRecord8 loaded = context == null ? null : context.ResolveTarget(entityKey);
 							if (loaded != null)
 								Entity = loaded;
 						}
@@ -587,7 +591,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				DispatcherOperationCallback cback = new DispatcherOperationCallback((v) => {
 					if (IsLazy) {
 						if(entity == null) {
-							DataRecord8 loaded = ContextReference.ResolveTarget(entityKey);
+							AccessSecurityViewModel.DataProviderBase context = ContextReference;
+							DataRecord8 loaded = context == null ? null : context.ResolveTarget(entityKey);
 							if (loaded != null)
 								Entity = loaded;
 						}
@@ -609,7 +614,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				DispatcherOperationCallback cback = new DispatcherOperationCallback((v) => {
 					if (IsLazy) {
 						if(entity == null) {
-							DataRecord8 loaded = ContextReference.ResolveTarget(entityKey);
+							AccessSecurityViewModel.DataProviderBase context = ContextReference;
+							DataRecord8 loaded = context == null ? null : context.ResolveTarget(entityKey);
 							if (loaded != null)
 								Entity = loaded;
 						}
@@ -631,7 +637,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				DispatcherOperationCallback cback = new DispatcherOperationCallback((v) => {
 					if (IsLazy) {
 						if(entity == null) {
-							DataRecord8 loaded = ContextReference.ResolveTarget(entityKey);
+							AccessSecurityViewModel.DataProviderBase context = ContextReference;
+							DataRecord8 loaded = context == null ? null : context.ResolveTarget(entityKey);
 							if (loaded != null)
 								Entity = loaded;
 						}
@@ -667,7 +674,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				DispatcherOperationCallback cback = new DispatcherOperationCallback((v) => {
 					if (IsLazy) {
 						if(entity == null) {
-							DataRecord8 loaded = ContextReference.ResolveTarget(entityKey);
+							AccessSecurityViewModel.DataProviderBase context = ContextReference;
+							DataRecord8 loaded = context == null ? null : context.ResolveTarget(entityKey);
 							if (loaded != null)
 								Entity = loaded;
 						}
@@ -705,7 +713,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				DispatcherOperationCallback cback = new DispatcherOperationCallback((v) => {
 					if (IsLazy) {
 						if(entity == null) {
-							DataRecord8 loaded = ContextReference.ResolveTarget(entityKey);
+							AccessSecurityViewModel.DataProviderBase context = ContextReference;
+							DataRecord8 loaded = context == null ? null : context.ResolveTarget(entityKey);
 							if (loaded != null)
 								Entity = loaded;
 						}
@@ -739,7 +748,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				DispatcherOperationCallback cback = new DispatcherOperationCallback((v) => {
 					if (IsLazy) {
 						if(entity == null) {
-							DataRecord8 loaded = ContextReference.ResolveTarget(entityKey);
+							AccessSecurityViewModel.DataProviderBase context = ContextReference;
+							DataRecord8 loaded = context == null ? null : context.ResolveTarget(entityKey);
 							if (loaded != null)
 								Entity = loaded;
 						}
@@ -849,7 +859,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				DispatcherOperationCallback cback = new DispatcherOperationCallback((v) => {
 					if (IsLazy) {
 						if(entity == null) {
-							DataRecord8 loaded = ContextReference.ResolveTarget(entityKey);
+							AccessSecurityViewModel.DataProviderBase context = ContextReference;
+							DataRecord8 loaded = context == null ? null : context.ResolveTarget(entityKey);
 							if (loaded != null)
 								Entity = loaded;
 						}
