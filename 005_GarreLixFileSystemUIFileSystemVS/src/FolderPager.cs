@@ -194,10 +194,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                // CanRedo is false when there are no pages, or when everything is loaded and fits
-                // inside one window. Otherwise it is true whenever the window does not start at
-                // page 0.
-                if (pages == null || pages.Count == 0 || allLoaded && pages.Count < visiblePageCount)
+                // CanRedo is false when there are no pages, when everything is loaded and fits
+                // inside one window, or when no page is visible. Otherwise it is true whenever the
+                // window does not start at page 0.
+                if (pages == null || pages.Count == 0 || allLoaded && pages.Count < visiblePageCount
+                    || visiblePages == null || visiblePages.Count == 0)
                     return false;
                 return visiblePages[0].PageCount > 0;
             }
@@ -975,7 +976,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (!FileSystemSyncView.IsInitialized)
             {
                 if (addedItems == null) addedItems = new ObservableCollection<FileItem14>();
-                else addedItems.Clear();
+                else if (pages.Any(p => p.Items.Count > 0)) addedItems.Clear();
                 FileItem14 item;
                 foreach (FileListView5 page in pages)
                 {
@@ -1243,11 +1244,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     start = visiblePages[0].PageCount;
                     if (back > start) back = start;
 
-                    for (int i = start - 1; i >= start - back; i--)
-                        visiblePages.Insert(0, pages[i]);
+                    Dispatcher.Invoke(new Action(() =>
+                    {
+                        for (int i = start - 1; i >= start - back; i--)
+                            visiblePages.Insert(0, pages[i]);
 
-                    while (visiblePages.Count > visiblePageCount)
-                        visiblePages.RemoveAt(visiblePageCount);
+                        while (visiblePages.Count > visiblePageCount)
+                            visiblePages.RemoveAt(visiblePageCount);
+                    }));
 
                     return -back;
                 }
