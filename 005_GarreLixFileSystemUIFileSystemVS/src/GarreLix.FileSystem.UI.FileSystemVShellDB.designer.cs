@@ -68,10 +68,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				get { return this.itemData; }
 				set 
 				{
-					if (value != this.itemData)
+					if (value != this.itemData && (null == value || (FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer : value is GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord)))
 					{
 						if (null != this.itemData)
 							this.itemData.PropertyChanged -= _delChanged;
+						this.itemData = null;
 						if (!FileSystemSyncView.IsInitialized)
 						{
 							if(value is GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord)
@@ -92,6 +93,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 							this.UpdateFromData(value);}
 						}
+						if (null == this.itemData)
+							this.UpdateFromData(null);
 					}
 				}
 				 
