@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI
 
 		string FormatDisplayName(bool detailed)
 		{
-			return string.Format("FileID = {0}, ReferenceID = {1}", FileId.Trim() , ReferenceId.Trim() );
+			return string.Format("FileID = {0}, ReferenceID = {1}", (FileId ?? string.Empty).Trim() , (ReferenceId ?? string.Empty).Trim() );
 		}
 
 		/// <summary>
@@ -168,7 +168,7 @@ namespace GarreLix.FileSystem.UI
             // Lazy reattach: when no record is held, it is looked up again by the FileId and
             // ReferenceId keys cached at the last sync. This is skipped while properties are being
             // cleared.
-            if(_entity == null && !_isClearing)
+            if(_entity == null && !_isClearing && Loader != null)
             {
               GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeSource record = Loader.FindRecord(_fileIdKey, _referenceIdKey);
               if(record != null)
@@ -180,12 +180,13 @@ namespace GarreLix.FileSystem.UI
       {
          if (value != _entity)
          {
-             // The handler is detached from the old record first, so that record's changes no
-             // longer reach this view model.
-             if (_entity != null) _entity.PropertyChanged -= _delChanged;
+             // When the new value is accepted or null, the handler is detached from the old record
+             // first, so that record's changes no longer reach this view model.
+             if (_entity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileChange : value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileItemChange))) _entity.PropertyChanged -= _delChanged;
+             if (value == null) _entity = null;
           // Only FileItemChange is accepted before FileSystemSyncView is initialized, and only
-          // FileChange after. A value of any other type, including null, leaves _entity as it was
-          // and skips AttachRecord.
+          // FileChange after. Null releases _entity; a value of any other type leaves it as it was.
+          // Both skip AttachRecord.
           if(!FileSystemSyncView.IsInitialized)
           {
              if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileItemChange)
@@ -351,7 +352,7 @@ namespace GarreLix.FileSystem.UI
         	    // is returned. The getter runs on the dispatcher thread and blocks the caller
         	    // until done.
         	    if(IsCacheEnabled) {
-		   	      if ((object)_entity == null) {
+		   	      if ((object)_entity == null && Loader != null) {
           				GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeSource record = Loader.FindRecord(_fileIdKey, _referenceIdKey);
           				if (record != null) 
           				    Entity = record;
@@ -375,7 +376,7 @@ namespace GarreLix.FileSystem.UI
      get {
        DispatcherOperationCallback read = new DispatcherOperationCallback(delegate(object v) { 
              if(IsCacheEnabled) {  
-		      	if ((object)_entity == null) {
+		      	if ((object)_entity == null && Loader != null) {
   	    			GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeSource record = Loader.FindRecord(_fileIdKey, _referenceIdKey);
   		    		if (record != null)
   			    	    Entity = record;
@@ -412,7 +413,7 @@ namespace GarreLix.FileSystem.UI
      get {
        DispatcherOperationCallback read = new DispatcherOperationCallback(delegate(object v) { 
 	             if(IsCacheEnabled) {  
-		      	    if ((object)_entity == null) {
+		      	    if ((object)_entity == null && Loader != null) {
   	    			  GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeSource record = Loader.FindRecord(_fileIdKey, _referenceIdKey);
   		    		  if (record != null)
   			    	      Entity = record;
