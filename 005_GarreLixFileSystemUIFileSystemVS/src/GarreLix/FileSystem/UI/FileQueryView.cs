@@ -607,7 +607,7 @@ namespace GarreLix.FileSystem.UI
 								pe =
 									System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 							
-							// The identity Select yields a query that is not IOrderedQueryable, so
+							// The identity Select yields a query with no ordering applied, so
 							// the first Append below starts a fresh OrderBy instead of ThenBy.
 							// Both branches do the same; direction is applied only by the
 							// criteria.
@@ -719,8 +719,8 @@ namespace GarreLix.FileSystem.UI
 						names =
 							new System.Collections.Generic.List<string>();
 					
-					// Columns must be non-null by this point, since this loop reads it directly.
-					foreach (FileNode column in Columns)
+					// A null Columns adds no names.
+					foreach (FileNode column in Columns ?? new FileNode[0])
 					{
 						names.Add(column.Name);
 					}
@@ -941,7 +941,7 @@ namespace GarreLix.FileSystem.UI
 					
 					// IOrderedQueryable must be tested before IQueryable because it is a subtype.
 					// ThenBy keeps the earlier keys, while OrderBy would discard them.
-					if (Enum is IOrderedQueryable<TItem>)
+					if (Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
 					{
 						if (isAscending)
 							Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector);
@@ -1009,7 +1009,7 @@ namespace GarreLix.FileSystem.UI
 					
 					// Check order matters: ordered forms first, so existing sorts are extended and
 					// not replaced.
-					if (Enum is IOrderedQueryable<TItem>)
+					if (Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
 					{
 						if (isAscending)
 							Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector);
