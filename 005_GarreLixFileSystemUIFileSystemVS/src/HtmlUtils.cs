@@ -41,7 +41,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// The last closing tag is taken so that, on each pass, the outermost pair is peeled
 			// off.
 			int ix2 = html.LastIndexOf("</" + tag, System.StringComparison.OrdinalIgnoreCase);
-			while (ix1 != -1 && ix2 != -1) {
+			while (ix1 != -1 && ix2 != -1 && ix1 < ix2) {
 				// The opening tag may carry attributes, so everything up to its '>' is dropped,
 				// not just "<tag".
 				int ix3 = html.IndexOf('>', ix1 + 1);
@@ -60,8 +60,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				else {
 					html = html.Remove(ix2, ix3 + 1 - ix2);
 				}
-				// The loop repeats, so nested or repeated pairs of the same tag are all removed
-				// until none remain.
+				// The loop repeats, so nested or repeated pairs of the same tag are removed
+				// until none remain or an opening tag follows the last closing tag.
 				ix1 = html.IndexOf("<" + tag, System.StringComparison.OrdinalIgnoreCase);
 				ix2 = html.LastIndexOf("</" + tag, System.StringComparison.OrdinalIgnoreCase);
 			}
