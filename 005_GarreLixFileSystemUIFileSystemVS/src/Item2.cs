@@ -32,8 +32,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private string FormatDisplayName(bool full)
         {
-            // FileId must not be null here, because Trim would throw.
-            return string.Format("FileID = {0}", FileId.Trim());
+            // A null FileId is shown as an empty value.
+            return string.Format("FileID = {0}", (FileId ?? string.Empty).Trim());
         }
         private bool isHidden = false;
         public bool IsHidden
@@ -193,7 +193,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // reads Entity.
                 if (loadedEntity == null && !isClearing)
                 {//Если сущность еще не загружена
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = ParentView.ResolveEntry(entityKey);
+                    ShellDatabaseView.EntryResolver parent = ParentView;
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = parent == null ? null : parent.ResolveEntry(entityKey);
                     if (loaded != null)
                         Entity = loaded;
                 }
@@ -272,9 +273,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             // Loading or clearing leaves the item clean. HasPendingChanges is static and shared by
-            // every Item2, so this also clears the flag raised by other items.
+            // every Item2, so it is left as is because other items may have raised it.
             IsDirty = false;
-            HasPendingChanges = false;
         }
         #endregion
 
@@ -403,8 +403,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 item = new Item2();
             if (item != null)
             {
-                // Set after the constructor has run, because UpdateFromEntity resets IsDirty and
-                // HasPendingChanges to false. Every created item starts dirty and raises the
+                // Set after the constructor has run, because UpdateFromEntity resets IsDirty to
+                // false. Every created item starts dirty and raises the
                 // shared HasPendingChanges flag.
                 item.IsDirty = true;
             }
@@ -435,7 +435,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (loadedEntity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = ParentView.ResolveEntry(entityKey);
+                            ShellDatabaseView.EntryResolver parent = ParentView;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = parent == null ? null : parent.ResolveEntry(entityKey);
                             if (loaded != null)
                                 Entity = loaded;
                         }
@@ -468,7 +469,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (loadedEntity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = ParentView.ResolveEntry(entityKey);
+                            ShellDatabaseView.EntryResolver parent = ParentView;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = parent == null ? null : parent.ResolveEntry(entityKey);
                             if (loaded != null)
                                 Entity = loaded;
                         }
@@ -530,7 +532,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (loadedEntity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = ParentView.ResolveEntry(entityKey);
+                            ShellDatabaseView.EntryResolver parent = ParentView;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = parent == null ? null : parent.ResolveEntry(entityKey);
                             if (loaded != null)
                                 Entity = loaded;
                         }
@@ -584,7 +587,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (loadedEntity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = ParentView.ResolveEntry(entityKey);
+                            ShellDatabaseView.EntryResolver parent = ParentView;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = parent == null ? null : parent.ResolveEntry(entityKey);
                             if (loaded != null)
                                 Entity = loaded;
                         }
@@ -638,7 +642,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (loadedEntity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = ParentView.ResolveEntry(entityKey);
+                            ShellDatabaseView.EntryResolver parent = ParentView;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = parent == null ? null : parent.ResolveEntry(entityKey);
                             if (loaded != null)
                                 Entity = loaded;
                         }
