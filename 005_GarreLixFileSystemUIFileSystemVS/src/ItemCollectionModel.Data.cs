@@ -218,9 +218,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private void _entityCollection_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // organized is true once FilteredItems is a separate copy rather than the same
-            // instance as Items. noun tells whether the event came from Items itself.
-            var organized = _filteredItems != _items;
+            // organized is true once FilteredItems or AlternateItems is a separate copy rather
+            // than the same instance as Items. noun tells whether the event came from Items itself.
+            var organized = _filteredItems != _items || (_alternateItems != null && _alternateItems != _items);
             var noun = ( sender == _items );
 
             if (e.NewItems != null && e.NewItems.Count != 0)
@@ -288,9 +288,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (SortColumn == -1)
             {
                 if (!useAlternate)
+                {
+                    if (_filteredItems != _items) FilteredItems = null;
                     _filteredItems = _items;
+                }
                 else
+                {
+                    if (_alternateItems != _items) AlternateItems = null;
                     _alternateItems = _items;
+                }
             }
             else
             {
@@ -385,11 +391,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (!useAlternate)
                 {
+                    if (_filteredItems == _items) _filteredItems = null;
                     FilteredItems = new ObservableCollection<FileItem9>(_static_.ToList());
                     return _filteredItems;
                 }
                 else
                 {
+                    if (_alternateItems == _items) _alternateItems = null;
                     AlternateItems = new ObservableCollection<FileItem9>(_static_.ToList());
                     return _alternateItems;
                 }
