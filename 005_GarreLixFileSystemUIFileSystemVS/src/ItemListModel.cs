@@ -283,14 +283,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             SortDirection direction;
 
             // With no sort column the chosen list becomes Items itself, unfiltered. It is written
-            // to the field directly, so the handler subscription is left unchanged. The method
-            // then returns null because nothing was sorted.
+            // to the field directly after any previous sorted copy is detached, so Items is not
+            // subscribed twice. The method then returns null because nothing was sorted.
             if (SortColumn == -1)
             {
                 if (forDescendingList == false)
+                {
+                    if (_ascendingItems != _items)
+                        AscendingItems = null;
                     _ascendingItems = _items;
+                }
                 else
+                {
+                    if (_descendingItems != _items)
+                        DescendingItems = null;
                     _descendingItems = _items;
+                }
             }
             else
             {
@@ -372,9 +380,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     default:
                         {
                             if (forDescendingList == false)
+                            {
+                                if (_ascendingItems != _items)
+                                    AscendingItems = null;
                                 _ascendingItems = _items;
+                            }
                             else
+                            {
+                                if (_descendingItems != _items)
+                                    DescendingItems = null;
                                 _descendingItems = _items;
+                            }
                             break;
                         }
                 }
@@ -383,7 +399,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // Commits the direction just used and flips the pending one. Starting from Ascending,
             // toggles go Ascending, Descending, Ascending, and so on. Refreshes between toggles
             // keep the committed direction.
-            if (toggle)
+            if (toggle && SortColumn != -1)
             {
                 SortStates[SortColumn] = _nextSortStates[SortColumn];
                 if (_nextSortStates[SortColumn] == SortDirection.Ascending)
@@ -398,11 +414,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // ToList runs the query once before wrapping it. Assigning through the
                     // property moves the change handler from the previous copy to the new one.
+                    if (_ascendingItems == _items)
+                        _ascendingItems = null;
                     AscendingItems = new ObservableCollection<ColumnEntry2>(sorted.ToList());
                     return _ascendingItems;
                 }
                 else
                 {
+                    if (_descendingItems == _items)
+                        _descendingItems = null;
                     DescendingItems = new ObservableCollection<ColumnEntry2>(sorted.ToList());
                     return _descendingItems;
                 }
@@ -450,8 +470,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void LoadPages()
         {
             // Clearing Items raises a reset notification, which carries no NewItems or OldItems.
-            // The handler therefore calls nothing per entry, and the sorted copies keep their
-            // contents.
+            // The handler therefore calls nothing per entry, so each entry is released here first;
+            // the sorted copies keep their contents.
+            foreach (ColumnEntry2 item in _items)
+                item._1022521303();
             Items.Clear();
         }
 
