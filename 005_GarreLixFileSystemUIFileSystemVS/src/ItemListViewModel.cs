@@ -168,8 +168,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     /// clase.
     /// </summary>
     public void LoadPages() {
-      // Clear raises a Reset notification with OldItems null, so the handler calls no Detach for
-      // the cleared rows.
+      // Clear raises a Reset notification with OldItems null, so the handler resets no row: the
+      // rows are reset here before they are cleared.
+      foreach (Row r in Items) r.Reset();
       Items.Clear();
     }
 
@@ -227,30 +228,42 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if (direction == SortDirection.Ascending) e = Items.Where(d => (secondary && !d.IsAvailable) || (!secondary && (d.IsAvailable || d.IsLazyLoaded))).OrderBy(d => d.Title); else e = Items.Where(d => (secondary && !d.IsAvailable) || (!secondary && (d.IsAvailable || d.IsLazyLoaded))).OrderByDescending(d => d.Title);
             break;
           default:
-            // This assigns the field directly and bypasses SetCollection, so no handler is moved.
-            // The method then returns null.
-            if (!secondary) filteredItems = items; else secondaryFilteredItems = items;
+            // This releases the previous view's handler and then shares items, so no handler is
+            // added to items. The method then returns null.
+            ShareItems(secondary);
             break;
         }
       } else {
-        if (!secondary) filteredItems = items; else secondaryFilteredItems = items;
+        ShareItems(secondary);
       }
 
-      if (toggle) {
+      if (toggle && SortColumnIndex != -1) {
         PreviousSortDirections[SortColumnIndex] = sortDirections[SortColumnIndex];
         if (sortDirections[SortColumnIndex] == SortDirection.Ascending) sortDirections[SortColumnIndex] = SortDirection.Descending; else sortDirections[SortColumnIndex] = SortDirection.Ascending;
       }
 
       if (e != null) {
         if (!secondary) {
+          if (filteredItems == items) filteredItems = null;
           FilteredItems = new ObservableCollection<Row>(e.ToList<Row>());
           return filteredItems;
         } else {
+          if (secondaryFilteredItems == items) secondaryFilteredItems = null;
           SecondaryFilteredItems = new ObservableCollection<Row>(e.ToList<Row>()); ;
           return secondaryFilteredItems;
         }
       } else
         return null;
+    }
+
+    private void ShareItems(bool secondary) {
+      if (!secondary) {
+        if (filteredItems != items) FilteredItems = null;
+        filteredItems = items;
+      } else {
+        if (secondaryFilteredItems != items) SecondaryFilteredItems = null;
+        secondaryFilteredItems = items;
+      }
     }
 
     /// <summary>
