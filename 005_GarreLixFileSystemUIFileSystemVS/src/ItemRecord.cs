@@ -44,17 +44,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public override IFileEntry Entity {
             get {
                 if (_entity == null && !_entityResetting) {
-                    IFileEntry loaded = ParentContextRef.LoadEntity(_entityKey);
+                    IFileEntry loaded = ParentContextRef?.LoadEntity(_entityKey);
                     if (loaded != null) Entity = loaded;
                 }
                 return _entity;
             }
-            // Unsubscribes from the old record before anything else, so a replaced record no
-            // longer raises changes through this view model. Only a FileEntry5 is stored and
-            // subscribed, and OnEntityChanged runs only in that case.
+            // Unsubscribes from the old record when a FileEntry5 replaces it or null releases it, so
+            // that record no longer raises changes through this view model. Only a FileEntry5 is
+            // stored and subscribed, and OnEntityChanged runs only in that case; any other value
+            // leaves the record and its handler as they were.
             set {
                 if (value == _entity) return;
-                if (_entity != null) _entity.PropertyChanged -= _delChanged;
+                if (_entity != null && (value == null || value is FileEntry5)) _entity.PropertyChanged -= _delChanged;
+                if (value == null) _entity = null;
                 if (value is FileEntry5) {
                     _entity = value as FileEntry5;
                     if (_entity != null) _entity.PropertyChanged += _delChanged;
@@ -430,17 +432,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Access to CustomHandlers and FileHandlers here loads them synchronously if needed. Union
         /// drops the custom handler host when a filter view already holds it. The file handler
-        /// documents are appended afterwards without that check.
+        /// documents are appended afterwards unless a filter view already holds that host.
         /// </summary>
         public override IDocumentEntity[] Siblings {
             get { PageHost[] filters = Filters;
                 List<IPagedDocument> docs = new List<IPagedDocument>();
-                foreach (var view in filters) docs.Add(view.PagedDocument);
+                foreach (var view in filters) if (view.PagedDocument != null) docs.Add(view.PagedDocument);
                 IPagedDocument[] own = new IPagedDocument[] { CustomHandlers };
                 IPagedDocument[] all = docs.Union(own).ToArray();
                 List<IDocumentEntity> result = new List<IDocumentEntity>();
                 foreach (var doc in all) result.AddRange(doc.GetDocuments());
-                result.AddRange(FileHandlers.GetDocuments());
+                if (!all.Contains(FileHandlers)) result.AddRange(FileHandlers.GetDocuments());
                 return result.ToArray();
              }
         }
