@@ -127,7 +127,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (((entity == null) 
 							&& (isClearing == false)))
 				{
-					GarreLix.FileSystem.Data.FileSystemVShellDB.LinkRecord tmp = this.OwnerContext.LoadEntity(this.keyCache);
+					AccountSystemRefCollection.IOwnerContext context = this.OwnerContext;
+					GarreLix.FileSystem.Data.FileSystemVShellDB.LinkRecord tmp = ((context == null) ? null : context.LoadEntity(this.keyCache));
 					if ((tmp != null))
 					{
 						this.Entity = tmp;
@@ -143,10 +144,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					return;
 				}
-				if ((entity != null))
+				if ((entity != null) && (value == null || (!FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.ShareItem : value is GarreLix.FileSystem.Data.FileSystemVShellDB.LinkItem)))
 				{
 					entity.PropertyChanged -= this._delChanged;
 				}
+				if (value == null) entity = null;
 				// The accepted record type depends on FileSystemSyncView.IsInitialized: ShareItem
 				// before it is set, LinkItem after.
 				if ((FileSystemSyncView.IsInitialized == false))
@@ -197,7 +199,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 {
                                     if ((entity == null))
                                     {
-                                        GarreLix.FileSystem.Data.FileSystemVShellDB.LinkRecord tmp = this.OwnerContext.LoadEntity(this.keyCache);
+                                        AccountSystemRefCollection.IOwnerContext context = this.OwnerContext;
+                                        GarreLix.FileSystem.Data.FileSystemVShellDB.LinkRecord tmp = ((context == null) ? null : context.LoadEntity(this.keyCache));
                                         if ((tmp != null))
                                         {
                                             this.Entity = tmp;
@@ -214,7 +217,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 {
                                     if ((entity == null))
                                     {
-                                        GarreLix.FileSystem.Data.FileSystemVShellDB.LinkRecord tmp = this.OwnerContext.LoadEntity(this.keyCache);
+                                        AccountSystemRefCollection.IOwnerContext context = this.OwnerContext;
+                                        GarreLix.FileSystem.Data.FileSystemVShellDB.LinkRecord tmp = ((context == null) ? null : context.LoadEntity(this.keyCache));
                                         if ((tmp != null))
                                         {
                                             this.Entity = tmp;
@@ -244,7 +248,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 {
                                     if ((entity == null))
                                     {
-                                        GarreLix.FileSystem.Data.FileSystemVShellDB.LinkRecord tmp = this.OwnerContext.LoadEntity(this.keyCache);
+                                        AccountSystemRefCollection.IOwnerContext context = this.OwnerContext;
+                                        GarreLix.FileSystem.Data.FileSystemVShellDB.LinkRecord tmp = ((context == null) ? null : context.LoadEntity(this.keyCache));
                                         if ((tmp != null))
                                         {
                                             this.Entity = tmp;
@@ -261,7 +266,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 {
                                     if ((entity == null))
                                     {
-                                        GarreLix.FileSystem.Data.FileSystemVShellDB.LinkRecord tmp = this.OwnerContext.LoadEntity(this.keyCache);
+                                        AccountSystemRefCollection.IOwnerContext context = this.OwnerContext;
+                                        GarreLix.FileSystem.Data.FileSystemVShellDB.LinkRecord tmp = ((context == null) ? null : context.LoadEntity(this.keyCache));
                                         if ((tmp != null))
                                         {
                                             this.Entity = tmp;
@@ -509,7 +515,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		private string FormatDisplayName(bool verbose)
 		{
-			return string.Format("{0}", this.Title.Trim());
+			return string.Format("{0}", (this.Title ?? string.Empty).Trim());
 		}
 		
 		public bool IsHidden
