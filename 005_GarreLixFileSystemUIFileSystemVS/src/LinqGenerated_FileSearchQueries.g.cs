@@ -243,7 +243,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Func<ItemType, bool> combinedPredicate = null;
 
                 System.Collections.Generic.List<string> columnNames = new System.Collections.Generic.List<string>();
-                foreach (FileNode gcdr in fieldNames) columnNames.Add(gcdr.Name);
+                if (fieldNames != null) foreach (FileNode gcdr in fieldNames) columnNames.Add(gcdr.Name);
                 BuildPredicate(entry, columnNames.ToArray(), filterParameter, out filterExpr, out predicate, out succeeded);
 
                 if (!succeeded) return null;
@@ -364,7 +364,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Func<ItemType, bool> combinedPredicate = null;
 
                 System.Collections.Generic.List<string> columnNames = new System.Collections.Generic.List<string>();
-                foreach (FileNode gcdr in fieldNames) columnNames.Add(gcdr.Name);
+                if (fieldNames != null) foreach (FileNode gcdr in fieldNames) columnNames.Add(gcdr.Name);
 
                 BuildPredicate(entry, columnNames.ToArray(), filterParameter, out filterExpr, out predicate, out succeeded);
                 if (!succeeded) return null;
