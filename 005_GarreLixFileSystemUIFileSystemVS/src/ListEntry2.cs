@@ -38,7 +38,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 		 	// Example: ApplicationId " A1 " and FileId "F2" give "ApplicationID = A1, FileID =
 		 	// F2".
-		 	return string.Format("ApplicationID = {0}, FileID = {1}", ApplicationId.Trim(), FileId.Trim());
+		 	return string.Format("ApplicationID = {0}, FileID = {1}", (ApplicationId ?? string.Empty).Trim(), (FileId ?? string.Empty).Trim());
 		}
 		public bool IsHidden
 		{
@@ -79,6 +79,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				_parentContextRef = new System.WeakReference(value);
 			}
+		}
+		private FileRecord10 FindInParentContext()
+		{
+			FileListQueryHost.PageSourceBase context = ParentContext;
+			return context == null ? null : context.FindSourceItem(_applicationId, _fileId);
 		}
 		public override string ToString() { return DisplayName; }
 		private SortableItemList14 _page = null;
@@ -219,7 +224,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// clearValues holds _delChangedHooked, so clearing does not pull a record back in.
 				if (_entity == null && !_delChangedHooked)
 				{
-					FileRecord10 loaded = ParentContext.FindSourceItem(_applicationId, _fileId);
+					FileRecord10 loaded = FindInParentContext();
 					if (loaded != null)
 						Entity = loaded;
 				}
@@ -229,8 +234,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (value == _entity)
 					return;
+				if (value != null && !(FileSystemSyncView.IsInitialized ? value is ApplicationRecord2 : value is DirectoryRecord))
+					return;
 				if (_entity != null)
 					_entity.PropertyChanged -= _delChanged;
+				if (value == null)
+				{
+					_entity = null;
+					OnEntityChanged(null);
+					return;
+				}
 				// Which record kind is accepted depends on FileSystemSyncView.IsInitialized: a
 				// DirectoryRecord before, an ApplicationRecord2 after. A record of the other kind
 				// is not stored, and OnEntityChanged is not called for it. The old handler is
@@ -478,7 +491,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (_entity == null)
 						{
-							FileRecord10 loaded = ParentContext.FindSourceItem(_applicationId, _fileId);
+							FileRecord10 loaded = FindInParentContext();
 							if (loaded != null)
 								Entity = loaded;
 						}
@@ -508,7 +521,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (_entity == null)
 						{
-							FileRecord10 loaded = ParentContext.FindSourceItem(_applicationId, _fileId);
+							FileRecord10 loaded = FindInParentContext();
 							if (loaded != null)
 								Entity = loaded;
 						}
@@ -549,7 +562,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (_entity == null)
 						{
-							FileRecord10 loaded = ParentContext.FindSourceItem(_applicationId, _fileId);
+							FileRecord10 loaded = FindInParentContext();
 							if (loaded != null)
 								Entity = loaded;
 						}
@@ -600,7 +613,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (_entity == null)
 						{
-							FileRecord10 loaded = ParentContext.FindSourceItem(_applicationId, _fileId);
+							FileRecord10 loaded = FindInParentContext();
 							if (loaded != null)
 								Entity = loaded;
 						}
@@ -649,7 +662,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (_entity == null)
 						{
-							FileRecord10 loaded = ParentContext.FindSourceItem(_applicationId, _fileId);
+							FileRecord10 loaded = FindInParentContext();
 							if (loaded != null)
 								Entity = loaded;
 						}
