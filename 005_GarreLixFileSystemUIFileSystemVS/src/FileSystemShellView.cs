@@ -532,6 +532,24 @@ public partial class FileSystemShellView: DependencyObject, IPagedDocument
 		}
 	}
 
+	private void QueueInsert(ChangeItem2 entity)
+	{
+		// Edits are applied before the insert is queued, so the queued record holds the
+		// edited values.
+		entity.ApplyEdits();
+
+		if (!entity.IsPersisted)
+		{
+			if (!FileSystemSyncView.IsInitialized) RecordProvider.InsertOnSubmit(entity.Record as DataRecord3);
+			else	ArchiveProvider.InsertOnSubmit(entity.Record as ArchiveRecord);
+
+			// Marking the item persisted keeps a later Commit from queueing the same
+			// insert twice.
+			entity.IsPersisted = true;
+			entity.State = ContentMode.Compact;
+		}
+	}
+
 	public void Commit(bool shouldSubmitIfInheritAsFileLayer)
 	{
 		// Nothing is committed or rolled back when the active provider cannot be modified. Pending
@@ -547,26 +565,19 @@ public partial class FileSystemShellView: DependencyObject, IPagedDocument
 
 			foreach(ChangeItem2 m in tbl.DescendingItems)
 			{
-				entity = m;
-
-				// Edits are applied before the insert is queued, so the queued record holds the
-				// edited values.
-				entity.ApplyEdits();
-
-				if (!entity.IsPersisted)
-				{
-					if (!FileSystemSyncView.IsInitialized) RecordProvider.InsertOnSubmit(entity.Record as DataRecord3);
-					else	ArchiveProvider.InsertOnSubmit(entity.Record as ArchiveRecord);
-
-					// Marking the item persisted keeps a later Commit from queueing the same
-					// insert twice.
-					entity.IsPersisted = true;
-					entity.State = ContentMode.Compact;
-				}
+				QueueInsert(m);
 			}
 		}
 
-		// Orphan items are dropped here without being queued for insert.
+		// Orphan items are queued for insert the same way before the list is dropped.
+		if (this.orphanItems != null)
+		{
+			foreach (ChangeItem2 m in this.orphanItems)
+			{
+				QueueInsert(m);
+			}
+		}
+
 		this.orphanItems = null;
 
 		if (deletedItems != null)
@@ -718,7 +729,8 @@ public partial class FileSystemShellView: DependencyObject, IPagedDocument
 
 					if (this.orphanItems.Where(predicate).Count() == 0)
 					{
-						dataMember.Provider = ArchiveProvider;
+						if (!FileSystemSyncView.IsInitialized) dataMember.Provider = RecordProvider;
+						else	dataMember.Provider = ArchiveProvider;
 						this.orphanItems.Add(dataMember);
 					}
 				}
@@ -751,7 +763,8 @@ public partial class FileSystemShellView: DependencyObject, IPagedDocument
 
 					if (this.CurrentPage.Items.Where(predicate1).Count() == 0)
 					{
-						dataMember.Provider = ArchiveProvider;
+						if (!FileSystemSyncView.IsInitialized) dataMember.Provider = RecordProvider;
+						else	dataMember.Provider = ArchiveProvider;
 						CurrentPage.Items.Add(dataMember);
 					}
 				}
@@ -881,8 +894,8 @@ public partial class FileSystemShellView: DependencyObject, IPagedDocument
 
 	public string Title
 	{
-		set { this.ArchiveProvider.FilterText = value; }
-		get { return this.ArchiveProvider.FilterText; }
+		set { if (!FileSystemSyncView.IsInitialized) this.RecordProvider.FilterText = value; else this.ArchiveProvider.FilterText = value; }
+		get { return !FileSystemSyncView.IsInitialized ? this.RecordProvider.FilterText : this.ArchiveProvider.FilterText; }
 	}
 
 	public FilterExpression Mode
