@@ -767,7 +767,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			completed = true;
 
-			bool _CanLoad = FileSystemSyncView.IsInitialized || DataSource != null;
+			bool _CanLoad = DataSource != null;
 			if (!_CanLoad) return false;
 			// Once the number of loaded pages equals the page count there is nothing more to
 			// fetch.
