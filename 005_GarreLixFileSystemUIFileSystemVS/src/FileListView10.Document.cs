@@ -521,7 +521,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private bool TryLoadPages(out bool isListed)
 		{
 			isListed = true;
-			if (!FileSystemSyncView.IsInitialized && DataSource == null) return false;
+			if (DataSource == null) return false;
 			if (allPages.Count == PageCount) return false;
 			IFileEntry last = allPages.Count > 0 ? allPages[allPages.Count - 1].CurrentView : null;
 			int j;
@@ -551,7 +551,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private bool TryLoadMorePages(out bool isListed)
 		{
 			isListed = true;
-			if (!FileSystemSyncView.IsInitialized && DataSource == null) return false;
+			if (DataSource == null) return false;
 			if (allPages.Count == PageCount) return false;
 			IFileEntry last = allPages.Count > 0 ? allPages[allPages.Count - 1].CurrentView : null;
 			int j;
