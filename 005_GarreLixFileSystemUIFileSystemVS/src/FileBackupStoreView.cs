@@ -1791,6 +1791,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     parameter = defaultParameter;
                 }
                 List<string> keys = new List<string>();
+                if (selectedNames != null)
                 foreach (FileNode node in selectedNames)
                     keys.Add(node.Name);
                 BuildPagingFilter(lastItem, keys.ToArray(), parameter, out keyFilter, out keyPredicate, out success);
@@ -1895,6 +1896,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     parameter = defaultParameter;
                 }
                 List<string> keys = new List<string>();
+                if (selectedNames != null)
                 foreach (FileNode node in selectedNames)
                     keys.Add(node.Name);
                 BuildPagingFilter(lastItem, keys.ToArray(), parameter, out keyFilter, out keyPredicate, out success);
