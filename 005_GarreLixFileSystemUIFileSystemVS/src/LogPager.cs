@@ -3285,6 +3285,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The continuation predicate is built on the field names passed to the
                 // constructor.
                 List<string> columns = new List<string>();
+                if (fields != null)
                 foreach (FileNode cdp in fields)
                 {
                     columns.Add(cdp.Name);
@@ -3423,6 +3424,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 
                 List<string> columns = new List<string>();
+                if (fields != null)
                 foreach (FileNode cdp in fields)
                 {
                     columns.Add(cdp.Name);
