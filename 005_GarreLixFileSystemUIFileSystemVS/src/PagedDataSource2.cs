@@ -2415,6 +2415,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     parameter = parameterExpr;
                 }
                 names = new List<string>();
+                if (selectedNames != null)
                 foreach (FileNode node in selectedNames) {
                     names.Add(node.Name);
                 }
@@ -2512,6 +2513,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     parameter = parameterExpr;
                 }
                 names = new List<string>();
+                if (selectedNames != null)
                 foreach (FileNode node in selectedNames) {
                     names.Add(node.Name);
                 }
