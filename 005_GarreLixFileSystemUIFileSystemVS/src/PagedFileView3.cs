@@ -2125,6 +2125,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                 }
                 List<string> names = new List<string>();
+                if (nodes != null)
                 foreach (FileNode node in nodes)
                     names.Add(node.Name);
                 return FilterByAnchor(anchor, names.ToArray(), items, out ok);
