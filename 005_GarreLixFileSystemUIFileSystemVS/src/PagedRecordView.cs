@@ -1975,6 +1975,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Func<ItemType, bool> keyFilterFunc = null;
                 var param = filterExpression != null ? filterExpression.Parameters[0] : (parameter = parameter == null ? Expression.Parameter(typeof(ItemType), "d") : parameter);
                 var t = new List<string>();
+                if (selectedNames != null)
                 foreach (var item in selectedNames)
                     t.Add(item.Name);
                 BuildKeyFilter(lastItem, t.ToArray(), param, out keyFilter, out keyFilterFunc, out succeeded);
