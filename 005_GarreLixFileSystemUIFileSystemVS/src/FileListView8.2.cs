@@ -774,6 +774,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ok=true;
 			if(offset == 0) return 0;
 			int start,i;
+			if(offset < 0 && !this.Dispatcher.CheckAccess())
+			{
+				return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool shiftedOk; return ShiftPageWindow(offset,out shiftedOk); }));
+			}
 			// The lock makes concurrent shifts on this instance run one at a time; the list
 			// changes themselves are sent to the UI thread.
 			lock(this)
