@@ -842,7 +842,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private bool FetchPage(out bool ok)
 		{
 			ok = true;
-            if(FileSystemSyncView.IsInitialized|| this.DataSource != null)
+            if(this.DataSource != null)
             {
                 // Once the stored page count is reached, nothing more is fetched.
                 if(this.pages.Count == this.PageCount) return false;
