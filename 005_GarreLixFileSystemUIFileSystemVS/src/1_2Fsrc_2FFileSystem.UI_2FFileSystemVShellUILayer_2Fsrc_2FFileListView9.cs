@@ -679,7 +679,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		bool LoadNextPages(out bool loaded)
 		{
 			loaded = true;
-			if ((FileSystemSyncView.IsInitialized || DataSource != null)
+			if ((DataSource != null)
 				&& fileGroups.Count != PageCount)
 			{ 
 				IFileEntry last = null;
@@ -779,7 +779,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		bool PrepareNextPages(out bool loaded)
 		{
 			loaded = true;
-			if ((FileSystemSyncView.IsInitialized || DataSource != null)
+			if ((DataSource != null)
 				&& fileGroups.Count != PageCount)
 			{
 				IFileEntry last = null;
