@@ -337,8 +337,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private bool LoadNextPages(out bool success)
         {
             success = true;
-            // Loading goes on only when the sync view is not initialized or a query exists.
-            if (!(!FileSystemSyncView.IsInitialized || Query != null)) return false;
+            // Loading goes on only when a query exists.
+            if (Query == null) return false;
             // groups.Count == PageCount means every counted page has already been loaded.
             if (groups.Count == PageCount) return false;
             DataEntry last = null;
@@ -417,7 +417,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private bool LoadNextPageBatch(out bool success)
         {
             success = true;
-            if (!(!FileSystemSyncView.IsInitialized || Query != null)) return false;
+            if (Query == null) return false;
             if (groups.Count == PageCount) return false;
             DataEntry last = null;
             if (groups != null && groups.Count > 0)
