@@ -32,7 +32,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private bool TryLoadPages(out bool _sucessed)
         {
             _sucessed = true;
-            bool validQuery = (FileSystemSyncView.IsInitialized || Source != null);
+            bool validQuery = (Source != null);
             if (!validQuery)
                 return false;
             if (pages.Count == PageCount)
@@ -107,7 +107,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private bool TryAppendPages(out bool _sucessed)
         {
             _sucessed = true;
-            bool validQuery = (FileSystemSyncView.IsInitialized || Source != null);
+            bool validQuery = (Source != null);
             if (!validQuery)
                 return false;
             if (pages.Count == PageCount)
