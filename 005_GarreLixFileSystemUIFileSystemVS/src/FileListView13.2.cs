@@ -489,6 +489,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int ScrollPagesLocked(int pNumberItems, out bool isListed) {
 			isListed = true;
 			if (pNumberItems == 0) return 0;
+			if (pNumberItems < 0 && !this.Dispatcher.CheckAccess())
+				return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool listed; return ScrollPagesLocked(pNumberItems, out listed); }));
 			int start, finish;
 			lock (this)
 			{
