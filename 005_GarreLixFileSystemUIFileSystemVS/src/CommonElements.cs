@@ -201,9 +201,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			result = null;
 			if (SortColumn == -1) {
 				if (!isSecondary)
-					sortedItems = items;
+					{ if (sortedItems != items) SortedItems = null; sortedItems = items; }
 				else
-					filteredItems = items;
+					{ if (filteredItems != items) FilteredItems = null; filteredItems = items; }
 			}
 			else {
 				// With toggleDirection the pending direction is used, otherwise the last applied
@@ -243,16 +243,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					break;
 				default:
 					if (!isSecondary)
-						sortedItems = items;
+						{ if (sortedItems != items) SortedItems = null; sortedItems = items; }
 					else
-						filteredItems = items;
+						{ if (filteredItems != items) FilteredItems = null; filteredItems = items; }
 					break;
 				}
 			}
 			
-			// This runs even when SortColumn is -1 and would index the arrays at -1. Callers
-			// toggle only with SortColumn between 0 and 6.
-			if (toggleDirection) {
+			// This is skipped when SortColumn is -1. Callers toggle only with SortColumn between
+			// 0 and 6.
+			if (toggleDirection && SortColumn != -1) {
 				// Records the direction just used, then flips the pending one. Two toggled sorts
 				// of a column therefore give ascending, then descending.
 				PreviousSortDirections[SortColumn] = nextSortDirections[SortColumn];
