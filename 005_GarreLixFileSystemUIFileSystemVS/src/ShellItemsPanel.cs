@@ -292,9 +292,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			// Toggling saves the direction just used as the default, then flips the live one; e.g.
 			// Ascending is used now, stored as default, and the next toggled call sorts
-			// Descending. With SortColumn -1 this indexing would throw, so toggle must only be
-			// passed with a column chosen.
-			if(toggle)
+			// Descending. With SortColumn -1 nothing is flipped.
+			if(toggle && SortColumn != -1)
 			{
 				DefaultSortDirections[SortColumn] = sortDirections[SortColumn];
 				if(sortDirections[SortColumn] == SortDirection.Ascending)
