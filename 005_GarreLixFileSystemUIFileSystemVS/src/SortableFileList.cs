@@ -325,7 +325,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// The direction is recorded before it is flipped. Example: the first click on a column
 			// sorts Ascending (the enum default 0), stores Ascending as pending, and makes the
 			// next click Descending.
-			if (toggle)
+			if (toggle && SortColumn != -1)
 			{
 				PendingSortDirections[SortColumn] = sortDirections[SortColumn];
 
