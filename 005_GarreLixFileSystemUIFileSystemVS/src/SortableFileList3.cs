@@ -208,10 +208,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
             }
 
-            // Runs even when SortColumn is -1, which would index the arrays at -1; callers that
-            // pass toggle should have set a column first. Only columns 0 to 6 fit the seven-slot
+            // Skipped when SortColumn is -1. Only columns 0 to 6 fit the seven-slot
             // direction arrays.
-            if (toggle)
+            if (toggle && SortColumn != -1)
             {
                 // The direction just used becomes the current one, and the next press on this
                 // column flips it. With both arrays starting at Ascending, the first toggle sorts
