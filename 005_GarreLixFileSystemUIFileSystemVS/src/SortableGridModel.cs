@@ -324,9 +324,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         break;
                 }
             }
-            // This runs even when SortColumn is -1, and indexing the arrays with -1 then throws
-            // IndexOutOfRangeException; a column must be chosen before toggling.
-            if (toggle)
+            // This is skipped when SortColumn is -1, where there is no column to flip.
+            if (toggle && SortColumn != -1)
             {
                 PreviousSortDirections[SortColumn] = sortDirections[SortColumn];
                 // Flipping means that sorting the same column twice in a row gives the opposite
