@@ -400,9 +400,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
             }
 
-            // Runs even when SortColumn is -1, and then indexing the state arrays with -1 throws
-            // IndexOutOfRangeException; callers must set a column first before toggling.
-            if (toggleDirection)
+            // Skipped when SortColumn is -1, where there is no column to flip.
+            if (toggleDirection && SortColumn != -1)
             {
                 // Обеспечиваем сохранение предыдущей сортировки по
                 // данному столбцу (this.SortColumn)
