@@ -156,7 +156,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // Example: pending Ascending sorts ascending, then saved becomes Ascending and pending
             // becomes Descending.
-            if (toggle)
+            if (toggle && SortColumn != -1)
             {
                 SavedSortDirections[SortColumn] = nextSortDirections[SortColumn];
                 nextSortDirections[SortColumn] = nextSortDirections[SortColumn] == SortDirection.Ascending ? SortDirection.Descending : SortDirection.Ascending;
