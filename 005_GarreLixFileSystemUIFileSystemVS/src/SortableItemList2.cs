@@ -311,9 +311,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // The flip runs after the query is built, so the direction read above is the one
             // applied. Example: stored Ascending gives an ascending list now, then stores
-            // Descending and remembers Ascending as previous. With SortColumnIndex at -1 this
-            // indexing throws.
-            if(toggle)
+            // Descending and remembers Ascending as previous. With SortColumnIndex at -1 nothing
+            // is flipped.
+            if(toggle && SortColumnIndex != -1)
             {
                 previousSortOrders[SortColumnIndex] = sortOrders[SortColumnIndex];
                 if (sortOrders[SortColumnIndex] == SortDirection.Ascending) sortOrders[SortColumnIndex] = SortDirection.Descending;
