@@ -295,7 +295,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 			}
 
-			if (toggle)
+			if (toggle && SortIndex != -1)
 			{
 				// Records the order just applied, so a later untoggled call repeats it.
 				SavedSortOrders [SortIndex] = nextSortOrders [SortIndex];
