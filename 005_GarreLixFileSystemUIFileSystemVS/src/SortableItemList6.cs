@@ -329,7 +329,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						break;
 				}
 			}
-			if (toggleDirection)
+			if (toggleDirection && sortColumnIndex != -1)
 			{
 				sortDirectionsSaved[sortColumnIndex] = sortDirections[sortColumnIndex];
 				if (sortDirections[sortColumnIndex] == SortDirection.Ascending)
