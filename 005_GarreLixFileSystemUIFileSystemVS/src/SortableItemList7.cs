@@ -209,7 +209,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         break;
                 }
             }
-            if (toggle)
+            if (toggle && SortColumn != -1)
             {
                 PreviousSortDirections[SortColumn] = _SortDirections[SortColumn];
                 _SortDirections[SortColumn] = _SortDirections[SortColumn] == SortDirection.Ascending ? SortDirection.Descending : SortDirection.Ascending;
