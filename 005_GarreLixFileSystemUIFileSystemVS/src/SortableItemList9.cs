@@ -270,7 +270,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			// Records the applied direction and flips the pending one. For example, on the first
 			// toggle the column sorts ascending and its next toggle is set to Descending.
-			if (toggle)
+			if (toggle && SortColumn != -1)
 			{
 				sortModes[SortColumn] = nextSortModes[SortColumn];
 				nextSortModes[SortColumn] = nextSortModes[SortColumn] == SortDirection.DefaultAscending ? SortDirection.Descending : SortDirection.DefaultAscending;
