@@ -204,7 +204,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 			}
 			// The direction just used is recorded, and the pending one is flipped for the next
 			// request.
-			if (toggle)
+			if (toggle && sortColumn != -1)
 			{
 				sortDirections[sortColumn] = nextSortDirections[sortColumn];
 				if (nextSortDirections[sortColumn] == SortDirection.Ascending)
