@@ -239,7 +239,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 			// Saves the direction just used and flips the next one; toggling column 0 twice gives
 			// Ascending, then Descending.
-			if (toggle) {
+			if (toggle && SortColumn != -1) {
 				SavedSortStates[SortColumn] = nextSortStates[SortColumn];
 				if (nextSortStates[SortColumn] == SortDirection.Ascending)
 					nextSortStates[SortColumn] = SortDirection.Descending;
