@@ -299,7 +299,7 @@ SortItems(toggle, false);
 						break;
 				}
 			}
-			if (toggle)
+			if (toggle && sortColumn != -1)
 			{
 				PreviousSortDirections[sortColumn] = sortDirections[sortColumn];
 				if (sortDirections[sortColumn] == GarreLix.FileSystem.UI.FileSystemVShellDB.VShellFileList.SortDirection.Ascending)
