@@ -28,6 +28,18 @@ namespace GarreLix.Tests
       }
 
       [Fact]
+      public void FirstSortStepOverAnUnorderedQueryableStartsTheOrder()
+      {
+	 // A list's AsQueryable is an IOrderedQueryable by type; FileListView4's first step (FileIdOrder, by Label) must
+	 // still start the order with OrderBy rather than a ThenBy that has nothing to follow.
+	 IEnumerable<FileEntry15> rows = new[] { "c", "b", "a" }.Select(r => new FileEntry15 { FileName = r, FileType = r }).ToList().AsQueryable().Select(d => d);
+	 AppendResult last;
+	 bool succeeded;
+	 new FileListView4.FileIdOrder<FileEntry15>().Append(ref rows, true, out last, out succeeded);
+	 Assert.Equal(new[] { "a", "b", "c" }, rows.Select(f => f.Label));
+      }
+
+      [Fact]
       public void SizeQueryOrdersByItsChainThenFilters()
       {
 	 // The view's name column (NameColumn, by Label) breaks the tie between a and c.
