@@ -225,12 +225,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 				return entity;
 			}
-			// Only the record type matching FileSystemSyncView.IsInitialized is accepted. Any
-			// other value, including null, detaches the old handler but does not replace entity.
+			// Only the record type matching FileSystemSyncView.IsInitialized is accepted. Null
+			// releases entity; any other value leaves entity and its handler as they were.
 			set {
 				if (value == entity) return;
-				if (entity != null)
+				if (entity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderItem2 : value is global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileItem2)))
 					entity.PropertyChanged -= _delChanged;
+				if (value == null) entity = null;
 				if (!FileSystemSyncView.IsInitialized) {
 					if (value is global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileItem2) {
 						entity = value as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileItem2;
