@@ -202,14 +202,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             set
             {
-                // Only an instance of FileRecord3 is accepted. Null, or any other FileRecord30,
-                // leaves the current record and its subscription unchanged.
+                // Only an instance of FileRecord3 is accepted. Null releases the current record;
+                // any other FileRecord30 leaves it and its subscription unchanged.
                 if (value != loadedEntity)
                 {
                     // Unsubscribe from the old record before switching, so its later changes no
                     // longer reach this item.
-                    if (loadedEntity != null)
+                    if (loadedEntity != null && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord3))
                         loadedEntity.PropertyChanged -= _delChanged;
+                    if (value == null) loadedEntity = null;
                     if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord3)
                     {
                         loadedEntity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord3;
