@@ -236,10 +236,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if(Dispatcher.CheckAccess())d(null);
 				else Dispatcher.Invoke(d,DispatcherPriority.Background,new object[]{null});
 			}
-			// Binding or clearing a record starts clean. SaveRequested is static, so this also
-			// clears a save request raised by any other instance.
+			// Binding or clearing a record starts clean. SaveRequested is static and shared by
+			// every instance, so it is left as is because other instances may have raised it.
 			IsDirty=false;
-			SaveRequested=false;
 		}
 		public FileSelection Entity
 		{
