@@ -879,7 +879,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			if (!FileSystemSyncView.IsInitialized) {
 				if (pendingRows == null)
 					pendingRows = new ObservableCollection<Row>();
-				else
+				else if (pages.Any(p => p.Items.Count > 0))
 					pendingRows.Clear();
 				foreach (ItemListViewModel i in pages) {
 					foreach (Row j in
@@ -2034,7 +2034,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					else if (FileSystemSyncView.IsInitialized) {
 						if (FileSystemVShellDataContext.Instance.NoteIndex.TryGetValue(key, out summary) && !((RecordBase)summary)._52993035 && baseFilterPredicate((object)summary as ItemType)) return summary;
 					} else
-						found = Source.Where(d => d._73495553 == key && !d._52993035).SingleOrDefault();
+						found = Source.Where(d => d._73495553 == key && !d._52993035).Where(baseFilterPredicate).SingleOrDefault();
 				}
 				return found;
 			}
