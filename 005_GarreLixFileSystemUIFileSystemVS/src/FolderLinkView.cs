@@ -686,7 +686,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Unpinned items from every page are kept as pending before the pages are cleared,
                 // so CurrentPage or page 0 can put them back.
-                if (pendingItems == null) pendingItems = new ObservableCollection<BindingArgs>(); else pendingItems.Clear();
+                if (pendingItems == null) pendingItems = new ObservableCollection<BindingArgs>(); else if (pages.Any(p => p.Items.Count > 0)) pendingItems.Clear();
 
                 foreach (FileListModel2 page in pages)
                 {
