@@ -144,11 +144,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// Assigning the record that is already attached does nothing, which keeps the
 				// handler from being hooked twice.
 				if ((object.ReferenceEquals(this._record, value) != true)) {
-					if ((this._record != null)) {
-						// The handler is always unhooked from the previous record, so a replaced
-						// record no longer drives this view.
+					if ((this._record != null) && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord26)) {
+						// The handler is unhooked from a replaced or released (null) record, so it
+						// no longer drives this view. Any other value leaves the record and its
+						// handler as they were.
 						this._record.PropertyChanged -= this._delChanged;
 					}
+					if (value == null) this._record = null;
 					// Only a FileRecord26 is adopted and passed to OnEntityChanged.
 					if ((value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord26)) {
 						this._record = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord26;
