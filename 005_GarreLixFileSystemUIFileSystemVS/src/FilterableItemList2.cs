@@ -121,8 +121,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             FilterState state = new FilterState();
             state.showAll = showAll;
             // SortIndex -1 means no sort. The view field is pointed straight at Items, bypassing
-            // the setter, and the method returns null. In this case toggleSort must be false,
-            // because -1 would index the direction arrays.
+            // the setter, and the method returns null. toggleSort then changes no direction.
             if (SortIndex == -1)
             {
                 if (!state.showAll) { if (_filteredItems != _items) FilteredItems = null; _filteredItems = _items; } else { if (_sortedItems != _items) SortedItems = null; _sortedItems = _items; }
@@ -148,7 +147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // Records the direction just used as the default, then flips the stored one. For
             // example, Ascending is saved as the default and Descending is stored for the next
             // toggle.
-            if (toggleSort)
+            if (toggleSort && SortIndex >= 0)
             {
                 defaultSortDirections[SortIndex] = _sortDirections[SortIndex];
                 if (_sortDirections[SortIndex] == SortDirection.Ascending) _sortDirections[SortIndex] = SortDirection.Descending;
