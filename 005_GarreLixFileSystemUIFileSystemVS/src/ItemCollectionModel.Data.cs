@@ -208,7 +208,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
-            Items.Clear();
+            for (int i = Items.Count - 1; i >= 0; i--) Items.RemoveAt(i);
         }
 
         public IDocumentEntity[] GetPages()
