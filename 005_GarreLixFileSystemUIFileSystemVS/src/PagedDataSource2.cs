@@ -854,7 +854,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if (!FileSystemSyncView.IsInitialized) {
                 if (pendingItems == null) {
                     pendingItems = new ObservableCollection<FileEntry8>();
-                } else {
+                } else if (pageList.Any(p => p.Items.Count > 0)) {
                     pendingItems.Clear();
                 }
                 FileEntry8[] kept;
