@@ -818,7 +818,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (pendingItems == null)
 					pendingItems = new ObservableCollection<MailNode>();
-				else
+				else if (pages.Any(p => p.Items.Count > 0))
 					pendingItems.Clear();
 				foreach (FileListViewModel page in pages)
 				{
