@@ -959,7 +959,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (pendingItems == null)
                     pendingItems = new ObservableCollection<FileChangeNotice>();
-                else
+                else if (pages.Any(p => p.Items.Count > 0))
                     pendingItems.Clear();
                 foreach (SortableItemList11 page in pages)
                 {
