@@ -322,7 +322,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (!FileSystemSyncView.IsInitialized)
             {
                 if (addedItems == null) addedItems = new ObservableCollection<FileItem8>();
-                else addedItems.Clear();
+                else if (pages.Any(p => p.Items.Count > 0)) addedItems.Clear();
                 FileItem8[] newItems;
                 FileItem8 item;
                 foreach (SortableItemList page in pages)
