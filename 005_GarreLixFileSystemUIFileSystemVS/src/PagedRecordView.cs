@@ -556,7 +556,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (pendingItems == null)
                     pendingItems = new ObservableCollection<FileEntry9>();
-                else
+                else if (pages.Any(p => p.Items.Count > 0))
                     pendingItems.Clear();
                 foreach (var page in pages)
                 {
