@@ -1068,7 +1068,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
             if (FileSystemSyncView.IsInitialized == false)
             {
                 if (pendingItems == null) pendingItems = new ObservableCollection<FileItem5>();
-                else pendingItems.Clear();
+                else if (pages.Any(p => p.Items.Count > 0)) pendingItems.Clear();
                 foreach (SelectableItem page in pages)
                 {
                     FileItem5[] unpinned = page.Items.Where(d => d.IsPinned == false).ToArray();
