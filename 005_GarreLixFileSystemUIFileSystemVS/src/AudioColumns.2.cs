@@ -284,7 +284,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			SortableItemList2.Reset();
 			if (FileSystemSyncView.IsInitialized == false) {
 				if (pendingAdds == null)pendingAdds = new ObservableCollection<ListItem>();
-				else pendingAdds.Clear();
+				else if (groups.Any(p => p.Items.Count > 0)) pendingAdds.Clear();
 				ListItem[] unpinned;
 				ListItem current;
 				foreach (SortableItemList2 page in groups) {
