@@ -1041,7 +1041,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((this.pendingItems == null)) {
                     this.pendingItems = new ObservableCollection<NodeUpdate>();
                 }
-                else {
+                else if (this.pages.Any(p => p.Items.Count > 0)) {
                     this.pendingItems.Clear();
                 }
                 foreach (FileIdItem page in this.pages) {
