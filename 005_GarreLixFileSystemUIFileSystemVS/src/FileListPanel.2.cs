@@ -18,6 +18,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class FileListPanel : DependencyObject, IPagedDocument
 	{
+		void QueueInsert(FileItem13 page)
+		{
+			// New entries are inserted once. IsPersisted is set right after queueing, so a
+			// later submit skips them.
+			page.UpdateRecord();
+
+			if (page.IsPersisted == false)
+			{
+				if (FileSystemSyncView.IsInitialized == false)
+					FileTable.InsertOnSubmit(page.Data as FileRecord8);
+				else
+					FolderTable.InsertOnSubmit(page.Data as ApplicationRecord);
+
+				page.IsPersisted = true;
+				page.DisplayMode = ContentMode.Compact;
+			}
+		}
+
 		public void SubmitChanges(bool force)
 		{
 			
@@ -35,21 +53,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				foreach (var temp in parentPage.SecondaryView)
 				{
-					// New entries are inserted once. IsPersisted is set right after queueing, so a
-					// later submit skips them.
-					page = temp;
-					page.UpdateRecord();
+					QueueInsert(temp);
+				}
+			}
 
-					if (page.IsPersisted == false)
-					{
-						if (FileSystemSyncView.IsInitialized == false)
-							FileTable.InsertOnSubmit(page.Data as FileRecord8);
-						else
-							FolderTable.InsertOnSubmit(page.Data as ApplicationRecord);
-
-						page.IsPersisted = true;
-						page.DisplayMode = ContentMode.Compact;
-					}
+			// Pending entries not attached to page 0 (no page loaded yet, or after ResetPages) are
+			// inserted here; those the page loop saved are persisted already.
+			if (pendingItems != null)
+			{
+				foreach (var temp in pendingItems)
+				{
+					QueueInsert(temp);
 				}
 			}
 
@@ -664,6 +678,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		                yield return page;
 		            }
 
+		            // Only page 0 gets the pending entries as its SecondaryView.
+		            if (parentPage.SecondaryView == null)
+		                continue;
+
 		            arrToReturn = parentPage.SecondaryView.Where(d => !d.IsCached &&
 		                                                               (!d.IsHidden ||
 		                                                                d.type == 1)).ToArray();
@@ -791,6 +809,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			if (count == 0)
 				return 0;
+
+			// Calls from other threads run on the dispatcher thread, so the lock is only taken there
+			// and a holder never waits in Dispatcher.Invoke for a UI thread that waits for the lock.
+			if (Dispatcher.CheckAccess() == false)
+			{
+				bool ready = true;
+				int shifted = (int)Dispatcher.Invoke(new System.Func<int>(() => ShiftPages(count, out ready)));
+				isReady = ready;
+				return shifted;
+			}
 
 			int startIndex, backCount, index;
 
