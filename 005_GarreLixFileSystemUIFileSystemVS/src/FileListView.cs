@@ -43,11 +43,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (loadedPages.Count == PageCount)
                 return false;
             Data.FileSystemVShellDB.IFileEntry last = null;
-            // Continuation starts after the entry that the last loaded page focuses, which is the
-            // final entry of that page. With no pages loaded yet, last stays null and enumeration
-            // starts from the beginning.
+            // Continuation starts after the final entry of the last page, kept in Storage, since a
+            // scanned page has no focused item. With no pages loaded yet, last stays null and
+            // enumeration starts from the beginning.
             if (loadedPages != null && loadedPages.Count > 0)
-                last = loadedPages[loadedPages.Count - 1].FocusedItem.Entry;
+                last = loadedPages[loadedPages.Count - 1].Storage;
             int count = 0;
             while (count < pageLimit)
             {
