@@ -116,14 +116,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
         /// <summary>
-        /// Moves the shared CollectionChanged handler from the old collection to the new one.
+        /// Moves the shared CollectionChanged handler from the old collection to the new one; the old
+        /// one keeps it while another of the three lists still holds it (natural order shares items).
         /// Assigning the same instance again is a no-op, so the handler is never subscribed twice
         /// to one collection.
         /// </summary>
         private void SetCollection(ref ObservableCollection<DocumentItem> field, ObservableCollection<DocumentItem> newValue)
         {
             Boolean changed = (Boolean)!((Object)field == (Object)newValue);
-            if (field != null && changed)
+            if (field != null && changed && (field == items ? 1 : 0) + (field == primarySortedItems ? 1 : 0) + (field == secondarySortedItems ? 1 : 0) == 1)
                 field.CollectionChanged -= collectionChangedHandler;
             if (changed)
             {
