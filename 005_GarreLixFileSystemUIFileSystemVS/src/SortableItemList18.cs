@@ -153,11 +153,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private void SetCollection(ref ObservableCollection<PrinterNode> field, ObservableCollection<PrinterNode> value)
         {
-            // The old list is unhooked and the new one hooked only when the reference really
+            // The old list is unhooked (unless another of the three lists still holds it) and the
+            // new one hooked only when the reference really
             // changes. Setting the same list again leaves exactly one subscription, and null is
             // never hooked.
             bool changed = field != value;
-            if (!(field == null || !changed))
+            if (!(field == null || !changed) && (field == items ? 1 : 0) + (field == sortedItems ? 1 : 0) + (field == alternateSortedItems ? 1 : 0) == 1)
             {
                 field.CollectionChanged -= collectionChangedHandler;
             }
