@@ -125,7 +125,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Moves collectionChangedHandler from the old collection to the new one. This keeps each
+		/// Moves collectionChangedHandler from the old collection to the new one, unless another of the
+		/// three lists still holds the old one. This keeps each
 		/// collection subscribed at most once, and assigning the same instance again changes
 		/// nothing.
 		/// </summary>
@@ -133,7 +134,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			bool changed = current != value;
 
-			if (current != null && changed)
+			if (current != null && changed && (current == items ? 1 : 0) + (current == sortedItems ? 1 : 0) + (current == sortedItemsSecondary ? 1 : 0) == 1)
 				current.CollectionChanged -= collectionChangedHandler;
 			if (changed)
 			{
