@@ -442,14 +442,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	        }
 	    }
 		/// <summary>
-		/// Compares by reference. It unhooks the handler from the old collection before hooking the
+		/// Compares by reference. It unhooks the handler from the old collection (unless another of the
+		/// three lists still holds it) before hooking the
 		/// new one, so a replaced collection stops reaching the handler. Passing the same instance
 		/// does nothing, and null is accepted and left unhooked.
 		/// </summary>
 		private void SetCollection(ref ObservableCollection<DirectoryItem> field,ObservableCollection<DirectoryItem> value)
 		{
 			bool changed = ! (field == value);
-            if (field != null && changed) field.CollectionChanged -= collectionChangedHandler;
+            if (field != null && changed && (field == items ? 1 : 0) + (field == ascendingItems ? 1 : 0) + (field == descendingItems ? 1 : 0) == 1) field.CollectionChanged -= collectionChangedHandler;
             if (changed)
 			{
 			     field = value; if (field != null) field.CollectionChanged += collectionChangedHandler;
