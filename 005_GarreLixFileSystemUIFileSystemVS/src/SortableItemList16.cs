@@ -72,7 +72,7 @@ Dispatcher.Invoke(callback, new object[1]);else return(int)callback(null);
   /// Moves the shared change handler from the old collection to the new one, so each collection
   /// listens once; assigning the same instance again changes nothing, and null only detaches.
   /// </summary>
-  void AttachCollection(ref ObservableCollection<FileEntry8> field, ObservableCollection<FileEntry8> value) { bool changed = !(field == value); if(field != null && changed) field.CollectionChanged -=  itemsChangedHandler; if(changed) {  field = value; if(field != null) field.CollectionChanged +=  itemsChangedHandler; } }
+  void AttachCollection(ref ObservableCollection<FileEntry8> field, ObservableCollection<FileEntry8> value) { bool changed = !(field == value); if(field != null && changed && (field == items ? 1 : 0) + (field == primaryItems ? 1 : 0) + (field == secondaryItems ? 1 : 0) == 1) field.CollectionChanged -=  itemsChangedHandler; if(changed) {  field = value; if(field != null) field.CollectionChanged +=  itemsChangedHandler; } }
     private void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e) {
       // When no sort view has been built, primaryItems is the same instance as items; adding back
       // would duplicate entries, so mirroring is only done while the views are separate.
