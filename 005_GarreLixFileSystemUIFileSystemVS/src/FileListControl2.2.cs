@@ -198,6 +198,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 		}
 
+		void QueueInsert(FileRecord3 entry) {
+			entry.CommitEdit();
+			if (!entry.IsPersisted) {
+				FileQuery.InsertOnSubmit(entry.DataContext as FileRecord23);
+				entry.IsPersisted = true;
+				entry.ViewMode = ContentMode.Compact;
+			}
+		}
+
 		public void CommitPendingEntries(bool isSync) {
 			if (!FileSystemSyncView.IsInitialized && !FileQuery.IsEditable)
 				return;
@@ -208,17 +217,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			foreach (TreeNode3 page in pages) {
 				if (page.SortedItems == null || page.SortedItems.Count == 0)
 					continue;
-				foreach (FileRecord3 entry in page.SortedItems) {
-					entry.CommitEdit();
-					if (!entry.IsPersisted) {
-						FileQuery.InsertOnSubmit(entry.DataContext as FileRecord23);
-						entry.IsPersisted = true;
-						entry.ViewMode = ContentMode.Compact;
-					}
-				}
+				foreach (FileRecord3 entry in page.SortedItems)
+					QueueInsert(entry);
 			}
-			// The unassigned added entries are dropped here; entries already placed on pages were
-			// handled by the loop above.
+			// The unassigned added entries are queued for insert here; entries already placed on
+			// pages were handled by the loop above.
+			if (filteredItems != null) {
+				foreach (FileRecord3 entry in filteredItems)
+					QueueInsert(entry);
+			}
 			filteredItems = null;
 			if (removalQueue != null) {
 				// Only persisted entries need a delete; entries never inserted simply leave the
@@ -734,12 +741,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				start = groupedItems[0].PageCount;
 				if (back > start)
 					back = start;
-				for (int i = start - 1; i >= start - back; i--)
-					groupedItems.Insert(0, pages[i]);
-				while (groupedItems.Count > maxWindowSize)
-					groupedItems.RemoveAt(maxWindowSize);
+				ShiftWindowBack(start, back);
 				return -back;
 			}
+		}
+
+		private void ShiftWindowBack(int start, int back) {
+			if (!this.Dispatcher.CheckAccess()) {
+				this.Dispatcher.Invoke(new Action<int, int>(ShiftWindowBack), new object[] { start, back });
+				return;
+			}
+
+			for (int i = start - 1; i >= start - back; i--)
+				groupedItems.Insert(0, pages[i]);
+			while (groupedItems.Count > maxWindowSize)
+				groupedItems.RemoveAt(maxWindowSize);
 		}
 
 		private int GetWindowStart() {
