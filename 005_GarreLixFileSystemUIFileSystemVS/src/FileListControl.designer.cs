@@ -535,7 +535,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         return "FileSystemVShellDB.FSLayerItems_ValuesExpr." + Path + "Label";
 
                     case "AddDate":
-                        _resultsAgregate = false;
                         _pathREquired = true;
                         if (!(item2 as FileRecord7).AddDate.HasValue)
                         {
