@@ -208,8 +208,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     SetValue(SampleRateProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).SampleRate);
                     if (CacheThumbnails)
                     {
+                        copyingThumbnail = true;
                         if ((BitmapSource)GetValue(ThumbnailProperty) != DecodeImage(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail.ToArray() : (byte[])null))
                             SetValue(ThumbnailProperty, DecodeImage(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail.ToArray() : (byte[])null));
+                        copyingThumbnail = false;
                     }
                     SetValue(CommentProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Comment);
                 };
@@ -249,9 +251,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     clear(null);
                 }
             }
-            // These resets must come after the copy above. Every SetValue there fires a callback
-            // that writes back into the record, and the Thumbnail setter always marks the item
-            // dirty. Resetting last means a freshly attached record starts out clean.
+            // These resets must come after the copy above. Every SetValue there but the thumbnail's
+            // fires a callback that writes back into the record. Resetting last means a freshly attached
+            // record starts out clean.
             // HasPendingChanges is static, so this clears it for every ListItem.
             IsDirty = false;
             HasPendingChanges = false;
@@ -347,8 +349,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             SetValue(SampleRateProperty, current.SampleRate);
                         break;
                     case "Thumbnail":
+                        copyingThumbnail = true;
                         if ((BitmapSource)GetValue(ThumbnailProperty) != DecodeImage(current.Thumbnail != null ? current.Thumbnail.ToArray() : (byte[])null))
                             SetValue(ThumbnailProperty, DecodeImage(current.Thumbnail != null ? current.Thumbnail.ToArray() : (byte[])null));
+                        copyingThumbnail = false;
                         break;
                     case "Comment":
                         if ((string)GetValue(CommentProperty) != current.Comment)
@@ -1037,10 +1041,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
                {
                    var item = obj as ListItem;
-                   // Parsed as (!CacheThumbnails && IsBound) || Entity == null. Bound items that
-                   // do not cache thumbnails keep the image in the property only, and the record
-                   // is not written.
-                   if (!item.CacheThumbnails && item.IsBound || item.Entity == null) return;
+                   // Parsed as (!CacheThumbnails && IsBound) || copyingThumbnail || Entity == null.
+                   // Bound items that do not cache thumbnails, and a thumbnail being copied from
+                   // the record, keep the image in the property only: the record is not written.
+                   if (!item.CacheThumbnails && item.IsBound || item.copyingThumbnail || item.Entity == null) return;
                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
                    item.Thumbnail = (BitmapSource)e.NewValue;
                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
@@ -1088,7 +1092,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback apply = delegate(object state)
                 {
-                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail = new System.Data.Linq.Binary(EncodeImage(value, "png")); IsDirty = true;
+                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail = value == null ? null : new System.Data.Linq.Binary(EncodeImage(value, "png")); IsDirty = true;
                     HasPendingChanges = true;
                     IsThumbnailLoading = true;
                 };
@@ -1106,6 +1110,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         #region IsThumbnailLoading Property        
         private bool isThumbnailLoading = false;
+        private bool copyingThumbnail = false;
 
         /// <summary>
         /// Свойство-флаг. При вызове свойства Thumbnail не извлекать из Entity, а
