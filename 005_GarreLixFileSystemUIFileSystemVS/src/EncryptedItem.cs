@@ -132,12 +132,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     SetValue(Tag2Property, this._entity.Tag2);
                     if (this.HasThumbnail)
                     {
+                        copyingThumbnail = true;
                         if ((BitmapSource)GetValue(ThumbnailProperty) !=
                             ToBitmapSource(this._entity.Thumbnail !=
                             null ? this._entity.Thumbnail.ToArray() : null))
                             SetValue(ThumbnailProperty,
                                 ToBitmapSource(this._entity.Thumbnail != null ?
                                 this._entity.Thumbnail.ToArray() : null));
+                        copyingThumbnail = false;
                     }
                     SetValue(ScaleYProperty, this._entity.ScaleY);
                     if (this.HasLabel)
@@ -369,8 +371,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     BitmapSource thumbnailPropertyValue = (BitmapSource)GetValue(ThumbnailProperty);
                     BitmapSource thumbnailBitmapSource = ToBitmapSource(_entity.Thumbnail != null ? _entity.Thumbnail.ToArray() : null);
+                    copyingThumbnail = true;
                     if (!(thumbnailPropertyValue == thumbnailBitmapSource))
                         SetValue(ThumbnailProperty, ToBitmapSource(_entity.Thumbnail != null ? _entity.Thumbnail.ToArray() : null));
+                    copyingThumbnail = false;
                 }
                 else if (e.PropertyName == "ScaleY")
                 {
@@ -837,9 +841,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 System.Threading.SendOrPostCallback todo = delegate(object v)
                 {
-                    // No equality check here: every assignment re-encodes the image as PNG,
-                    // replaces the stored bytes, and marks the item dirty.
-                    this._entity.Thumbnail = new Binary(this.ToImageBytes(value, "png"));
+                    // No equality check here: every assignment re-encodes the image as PNG (a
+                    // null image stores null), replaces the stored bytes, and marks the item dirty.
+                    this._entity.Thumbnail = value == null ? null : new Binary(this.ToImageBytes(value, "png"));
                     this.IsInitializing = true;
                     FileItemView.IsDirty2 = true;
                     this.ThumbnailDirty = true;
@@ -851,6 +855,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         bool _thumbnailDirty = false;
+        bool copyingThumbnail = false;
         public bool ThumbnailDirty
         {
             get { return this._thumbnailDirty; }
@@ -1897,8 +1902,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             EncryptedItem item = obj as EncryptedItem;
             // Same grouping as the description callback: (!HasThumbnail && IsEditable) ||
-            // DataContext == null.
-            if (!item.HasThumbnail && item.IsEditable || item.DataContext == null) return;
+            // DataContext == null; an image just copied from the record is not written back.
+            if (!item.HasThumbnail && item.IsEditable || item.copyingThumbnail || item.DataContext == null) return;
             ((RecordBase)item.DataContext).IsDeferred = true;
             item.Thumbnail = (BitmapSource)e.NewValue;
             ((RecordBase)item.DataContext).IsDeferred = false;
