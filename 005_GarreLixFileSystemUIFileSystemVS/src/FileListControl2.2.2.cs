@@ -61,10 +61,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					else
 					{
-						// The in-memory key uses the same cast; an item that is not FileRecord23
-						// gives null and throws when the list is sorted.
+						// The in-memory key is read through the entry interface, so any entry can
+						// be sorted.
 						e = System.Linq.Enumerable.OrderBy<ItemType, bool>(
-							Source, (d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord23))._1278711427);
+							Source, (d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)d)._1278711427);
 					}
 				}
 				else
@@ -86,7 +86,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					else
 					{
 						e = System.Linq.Enumerable.OrderByDescending<ItemType, bool>(
-							Source, (d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord23))._1278711427);
+							Source, (d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)d)._1278711427);
 					}
 				}
 
