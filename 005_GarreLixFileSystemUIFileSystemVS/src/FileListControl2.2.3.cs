@@ -33,14 +33,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				if (QueryContext.IsAscending)
 				{
-					// The cast through FileRecord23 yields null for other entry types, so every
-					// item in Source is expected to be a FileRecord23.
+					// In memory the key is read through the entry interface, so Source may hold
+					// any entry type; a query keeps the cast to FileRecord23.
 					if ((Source as IQueryable<ItemType>) == null)
 						e = Source.
 							OrderBy(
 							delegate(ItemType d)
 							{
-								return ((IFileEntry)(d as FileRecord23))._380215588;
+								return ((IFileEntry)d)._380215588;
 							}
 						);
 					else
@@ -54,7 +54,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							OrderByDescending(
 							delegate(ItemType d)
 							{
-								return ((IFileEntry)(d as FileRecord23))._380215588;
+								return ((IFileEntry)d)._380215588;
 							}
 						);
 					else
@@ -248,9 +248,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							OrderBy(
 							delegate(TEntry d)
 							{
-								// Every item is expected to be a FileRecord23, because for any
-								// other type the cast yields null.
-								return ((IFileEntry)(d as FileRecord23))._1879829469;
+								// Read through the entry interface, so any entry type sorts.
+								return ((IFileEntry)d)._1879829469;
 							}
 						);
 					else
@@ -264,7 +263,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							OrderByDescending(
 							delegate(TEntry d)
 							{
-								return ((IFileEntry)(d as FileRecord23))._1879829469;
+								return ((IFileEntry)d)._1879829469;
 							}
 						);
 					else
