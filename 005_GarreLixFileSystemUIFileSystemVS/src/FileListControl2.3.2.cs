@@ -60,10 +60,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					else
 					{
-						// If an item is not FileRecord23, the cast gives null and reading
-						// IsReadOnly throws during enumeration.
+						// IsReadOnly is read through the entry interface, so any entry can be
+						// sorted in memory.
 						e = System.Linq.Enumerable.OrderBy<ItemType, bool>(
-							Source, (d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord23)).IsReadOnly);
+							Source, (d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)d).IsReadOnly);
 					}
 				}
 				else
@@ -85,7 +85,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					else
 					{
 						e = System.Linq.Enumerable.OrderByDescending<ItemType, bool>(
-							Source, (d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord23)).IsReadOnly);
+							Source, (d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)d).IsReadOnly);
 					}
 				}
 
