@@ -347,7 +347,7 @@ IEnumerable<ItemType> Source;
 
 		Source = ((IQueryable<ItemType>)Queryable.OrderBy<ItemType, string>(q, Expression.Lambda<Func<ItemType, string>>(right, param)));
 	}
-				} else Source = this.Source.OrderBy<ItemType, string>((ItemType d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord23)).__1325259344);
+				} else Source = this.Source.OrderBy<ItemType, string>((ItemType d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)d).__1325259344);
 			} else {
 				if (this.Source is IQueryable<ItemType>) {
 					IQueryable<ItemType> q = ((IQueryable<ItemType>)this.Source);
@@ -359,7 +359,7 @@ IEnumerable<ItemType> Source;
 
 		Source = ((IQueryable<ItemType>)Queryable.OrderByDescending<ItemType, string>(q, Expression.Lambda<Func<ItemType, string>>(right, param)));
 	}
-				} else Source = this.Source.OrderByDescending<ItemType, string>((ItemType d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord23)).__1325259344);
+				} else Source = this.Source.OrderByDescending<ItemType, string>((ItemType d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)d).__1325259344);
 			}
 		;
 			
