@@ -36,13 +36,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// any other source is ordered in memory.
 					if (this.Source is IQueryable<ItemType>)
 						filtered = ((IQueryable<ItemType>)this.Source).AsQueryable().OrderBy(d => ((IFileEntry)(d as FileRecord23)).LongValue);
-					else filtered = this.Source.OrderBy(d => ((IFileEntry)(d as FileRecord23)).LongValue);
+					else filtered = this.Source.OrderBy(d => ((IFileEntry)d).LongValue);
 				}
 				else
 				{
 					if (this.Source is IQueryable<ItemType>)
 						filtered = ((IQueryable<ItemType>)this.Source).AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileRecord23)).LongValue);
-					else filtered = this.Source.OrderByDescending(d => ((IFileEntry)(d as FileRecord23)).LongValue);
+					else filtered = this.Source.OrderByDescending(d => ((IFileEntry)d).LongValue);
 				}
 				if (QueryContext.Child != null)
 				{
@@ -166,13 +166,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (this.Source is IQueryable<ItemType>)
 						filtered = ((IQueryable<ItemType>)this.Source).AsQueryable().OrderBy(d => ((IFileEntry)(d as FileRecord23)).StringValue);
-					else filtered = this.Source.OrderBy(d => ((IFileEntry)(d as FileRecord23)).StringValue);
+					else filtered = this.Source.OrderBy(d => ((IFileEntry)d).StringValue);
 				}
 				else
 				{
 					if (this.Source is IQueryable<ItemType>)
 						filtered = ((IQueryable<ItemType>)this.Source).AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileRecord23)).StringValue);
-					else filtered = this.Source.OrderByDescending(d => ((IFileEntry)(d as FileRecord23)).StringValue);
+					else filtered = this.Source.OrderByDescending(d => ((IFileEntry)d).StringValue);
 				}
 				if (QueryContext.Child != null)
 				{
@@ -271,13 +271,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (this.Source is IQueryable<ItemType>)
 						filtered = ((IQueryable<ItemType>)this.Source).AsQueryable().OrderBy(d => ((IFileEntry)(d as FileRecord23)).FlagValue);
-					else filtered = this.Source.OrderBy(d => ((IFileEntry)(d as FileRecord23)).FlagValue);
+					else filtered = this.Source.OrderBy(d => ((IFileEntry)d).FlagValue);
 				}
 				else
 				{
 					if (this.Source is IQueryable<ItemType>)
 						filtered = ((IQueryable<ItemType>)this.Source).AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileRecord23)).FlagValue);
-					else filtered = this.Source.OrderByDescending(d => ((IFileEntry)(d as FileRecord23)).FlagValue);
+					else filtered = this.Source.OrderByDescending(d => ((IFileEntry)d).FlagValue);
 				}
 				if (QueryContext.Child != null)
 				{
