@@ -165,7 +165,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Lazy load: the first read with no record fetches it by _id and attaches it
                 // through the setter, so the change handler gets subscribed. This is skipped while
                 // the properties are being cleared.
-                if (__entity == null && !_IsPropertiesLoading)
+                if (__entity == null && !_IsPropertiesLoading && Repository != null)
                 {
                     LinqLayer.IFileEntry _entity = Repository.FindRecord(_id);
                     if (_entity != null)
@@ -459,7 +459,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // set by a binding or pushed from the record.
                             if (IsEditable)
                             {
-                                if (__entity == null)
+                                if (__entity == null && Repository != null)
                                 {
                                     LinqLayer.IFileEntry _entity = Repository.FindRecord(_id);
                                     if (_entity != null)
@@ -511,7 +511,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // Same read rules as FirstText.
                             if (IsEditable)
                             {
-                                if (__entity == null)
+                                if (__entity == null && Repository != null)
                                 {
                                     LinqLayer.IFileEntry _entity = Repository.FindRecord(_id);
                                     if (_entity != null)
@@ -558,7 +558,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // Same read rules as FirstText.
                             if (IsEditable)
                             {
-                                if (__entity == null)
+                                if (__entity == null && Repository != null)
                                 {
                                     LinqLayer.IFileEntry _entity = Repository.FindRecord(_id);
                                     if (_entity != null)
@@ -606,7 +606,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // come back through Invoke.
                             if (IsEditable)
                             {
-                                if (__entity == null)
+                                if (__entity == null && Repository != null)
                                 {
                                     LinqLayer.IFileEntry _entity = Repository.FindRecord(_id);
                                     if (_entity != null)
