@@ -304,7 +304,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// stops a reload while BindEntity is clearing the cached values after the record
 				// went away.
 				if (((_entity == null) 
-							&& (_clearing == false)))
+							&& (_clearing == false) && (Provider != null)))
 				{
 					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
 					if ((value != null))
@@ -418,7 +418,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Windows.Threading.DispatcherOperationCallback method = delegate(object v) {
 					if ((AutoLoad == true))
 					{
-						if ((_entity == null))
+						if ((_entity == null) && (Provider != null))
 						{
 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
 							if ((value != null))
@@ -458,7 +458,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Windows.Threading.DispatcherOperationCallback method = delegate(object v) {
 					if ((AutoLoad == true))
 					{
-						if ((_entity == null))
+						if ((_entity == null) && (Provider != null))
 						{
 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
 							if ((value != null))
@@ -496,7 +496,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Windows.Threading.DispatcherOperationCallback method = delegate(object v) {
 					if ((AutoLoad == true))
 					{
-						if ((_entity == null))
+						if ((_entity == null) && (Provider != null))
 						{
 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
 							if ((value != null))
@@ -534,7 +534,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Windows.Threading.DispatcherOperationCallback method = delegate(object v) {
 					if ((AutoLoad == true))
 					{
-						if ((_entity == null))
+						if ((_entity == null) && (Provider != null))
 						{
 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
 							if ((value != null))
