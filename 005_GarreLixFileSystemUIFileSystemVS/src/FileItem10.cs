@@ -372,8 +372,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// A missing record is looked up again in the context by the last known name.
 				// isClearing suppresses this while the bound values are being cleared, because
 				// ClearValue fires the Label and Description callbacks, and those read Entity
-				// again. The context must still be alive whenever currentEntity is null.
-				if (currentEntity == null && !isClearing)
+				// again. Without a live context no lookup is made.
+				if (currentEntity == null && !isClearing && Context != null)
 				{
 					GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner d = Context.FindEntity(cachedName);
 					if (d != null)
@@ -385,13 +385,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (value == currentEntity)
 					return;
-				if (currentEntity != null && (!FileSystemSyncView.IsInitialized ? value is CategoryLegacyRecord : value is CategoryRecord))
+				if (currentEntity != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is CategoryLegacyRecord : value is CategoryRecord)))
 				{
 					currentEntity.PropertyChanged -= _delChanged;
 				}
+				if (value == null) currentEntity = null;
 				// Only the record type that matches the current mode is accepted: legacy records
-				// before FileSystemSyncView is initialized, CategoryRecord after. Any other value
-				// leaves currentEntity as it is.
+				// before FileSystemSyncView is initialized, CategoryRecord after. Null releases
+				// currentEntity; any other value leaves it and its handler as they are.
 				if (!FileSystemSyncView.IsInitialized)
 				{
 					if (value is CategoryLegacyRecord)
@@ -470,7 +471,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// is returned.
 					if (IsLazyLoaded)
 					{
-						if (currentEntity == null)
+						if (currentEntity == null && Context != null)
 						{
 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner entity = Context.FindEntity(cachedName);
 							if (entity != null)
@@ -497,7 +498,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (IsLazyLoaded)
 					{
-						if (currentEntity == null)
+						if (currentEntity == null && Context != null)
 						{
 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner entity = Context.FindEntity(cachedName);
 							if (entity != null)
@@ -524,7 +525,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (IsLazyLoaded)
 					{
-						if (currentEntity == null)
+						if (currentEntity == null && Context != null)
 						{
 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner entity = Context.FindEntity(cachedName);
 							if (entity != null)
@@ -567,7 +568,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (IsLazyLoaded)
 					{
-						if (currentEntity == null)
+						if (currentEntity == null && Context != null)
 						{
 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner entity = Context.FindEntity(cachedName);
 							if (entity != null)
