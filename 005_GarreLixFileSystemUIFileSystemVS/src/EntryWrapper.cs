@@ -205,11 +205,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  			}
  			// The old handler is removed before the new record is hooked, so one record never
  			// raises into this wrapper twice. Only an AuditRecord is taken before the sync view is
- 			// initialized, and only a ColumnDescriptor after; a value of another type, null
- 			// included, leaves the field as it was.
+ 			// initialized, and only a ColumnDescriptor after; null releases the record, and a
+ 			// value of another type leaves the field and its handler as they were.
  			set {
  				if ((object)value == (object)entity) return;
- 				if (entity != null) entity.PropertyChanged -= _delChanged;
+ 				if (entity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor : value is AuditRecord))) entity.PropertyChanged -= _delChanged;
+ 				if (value == null) entity = null;
  				if (!FileSystemSyncView.IsInitialized) {
  					if (value is AuditRecord) {
  						entity = value as AuditRecord;
