@@ -181,10 +181,12 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
 			set
 			{
 				// The accepted type depends on FileSystemSyncView.IsInitialized: a DirectoryRecord
-				// before initialization, an ApplicationRecord2 after. The handler is detached
-				// first, so the old record stops notifying this wrapper.
+				// before initialization, an ApplicationRecord2 after. When the value is accepted or
+				// null, the handler is detached first, so the old record stops notifying this
+				// wrapper; null also releases it. A value of the other type changes nothing.
 				if (value == entity) return;
-				if (entity != null) entity.PropertyChanged -= _delChanged;
+				if (entity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is ApplicationRecord2 : value is DirectoryRecord))) entity.PropertyChanged -= _delChanged;
+				if (value == null) entity = null;
 				if (!FileSystemSyncView.IsInitialized)
 				{
 					if (value is DirectoryRecord)
