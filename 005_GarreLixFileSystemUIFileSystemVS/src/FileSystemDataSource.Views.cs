@@ -50,7 +50,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				set
 				{
 					if (value == itemData) return;
-					if (itemData != null) itemData.PropertyChanged -= _delChanged;
+					if (itemData != null && (value == null || (FileSystemSyncView.IsInitialized ? value is ItemContainer : value is ActiveRecord))) itemData.PropertyChanged -= _delChanged;
+					if (value == null) itemData = null;
 					if (FileSystemSyncView.IsInitialized ? value is ItemContainer : value is ActiveRecord)
 					{
 						itemData = value;
@@ -155,7 +156,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				set
 				{
 					if (value == itemData) return;
-					if (itemData != null) itemData.PropertyChanged -= _delChanged;
+					if (itemData != null && (value == null || (FileSystemSyncView.IsInitialized ? value is ItemContainer : value is ActiveRecord))) itemData.PropertyChanged -= _delChanged;
+					if (value == null) itemData = null;
 					if (FileSystemSyncView.IsInitialized ? value is ItemContainer : value is ActiveRecord)
 					{
 						itemData = value;
