@@ -196,12 +196,13 @@ namespace GarreLix.FileSystem.UI {
                 }
                 set {
                     // Only the record type matching the sync view's state is taken: ItemDetail2
-                    // before initialization, ItemSummary2 after. A value of any other type,
-                    // including null, is not stored as the backing record.
+                    // before initialization, ItemSummary2 after. Null releases the backing record; a
+                    // value of any other type is not stored as the backing record.
                     if(value == backingEntity) return;
     				// The handler is detached before the new record is attached, so a replaced
     				// record no longer pushes changes into this row.
-    				if (backingEntity != null) backingEntity.PropertyChanged -= _delChanged;                  
+    				if (backingEntity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is DataFileSystemVShellDB.ItemSummary2 : value is DataFileSystemVShellDB.ItemDetail2))) backingEntity.PropertyChanged -= _delChanged;                  
+    				if (value == null) backingEntity = null;
 
                     if(!FileSystemSyncView.IsInitialized) { 
                         if (value is DataFileSystemVShellDB.ItemDetail2) {
@@ -799,7 +800,8 @@ FolderEntry
                     if(value == backingEntity) return;
     				// The same type rule as Row.Source: only the record type matching the sync
     				// view's state is attached.
-    				if (backingEntity != null) backingEntity.PropertyChanged -= _delChanged;
+    				if (backingEntity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is DataFileSystemVShellDB.ItemSummary2 : value is DataFileSystemVShellDB.ItemDetail2))) backingEntity.PropertyChanged -= _delChanged;
+    				if (value == null) backingEntity = null;
                      if(!FileSystemSyncView.IsInitialized) { 
                            if (value is DataFileSystemVShellDB.ItemDetail2) {
                             backingEntity = value as DataFileSystemVShellDB.ItemDetail2;
