@@ -225,7 +225,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 if (value == boundEntity) return;
-                if (boundEntity != null) boundEntity.PropertyChanged -= _delChanged;
+                if (boundEntity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileSysTypeRecord : value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApiTokenEntry))) boundEntity.PropertyChanged -= _delChanged;
+                if (value == null) boundEntity = null;
                 if (!FileSystemSyncView.IsInitialized)
                 {
                     if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApiTokenEntry)
