@@ -250,13 +250,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				return currentEntity;
 			}
 			// Only the record type that matches FileSystemSyncView.IsInitialized is attached:
-			// FileRecord28 before it is set, ForeignRecord after. Null or the other type is not
-			// stored, and the old entity's handler has already been removed.
+			// FileRecord28 before it is set, ForeignRecord after. Null releases the old entity and
+			// its handler; the other type is not stored and leaves both as they were.
 			set {
 				if (value == currentEntity) {
 				}
 				else {
-					if (currentEntity != null) currentEntity.PropertyChanged -= _delChanged;
+					if (currentEntity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is ForeignRecord : value is FileRecord28))) currentEntity.PropertyChanged -= _delChanged;
+					if (value == null) currentEntity = null;
 					if (!FileSystemSyncView.IsInitialized) {
 						if (value is FileRecord28) {
 							currentEntity = value as FileRecord28;
