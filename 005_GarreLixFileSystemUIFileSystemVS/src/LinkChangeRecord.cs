@@ -17,7 +17,7 @@ protected static readonly  DependencyPropertyKey  IdentifierProperty =  Dependen
 public string Identifier {get { return (string) GetValue(IdentifierProperty.DependencyProperty);}}
 public string DisplayName {get { return FormatDisplayName(true);}}
 private string FormatDisplayName(bool shortForm)	{
-return string.Format("{0}",Text.Trim());
+return string.Format("{0}",Text?.Trim());
 	}
 public bool IsHidden {get { return false;}}
 /// <summary>
@@ -71,11 +71,11 @@ private bool isClearing =false;
 private string cachedId =null;
 /// <summary>
 /// A null entity is looked up again by its last known Id, except while SyncFromEntity clears
-/// values, when property callbacks read Entity mid-clear. The setter always detaches the old
-/// entity's handler first. It accepts only DomainRecordAlt before FileSystemSyncView is
-/// initialized, and only DomainRecord after.
+/// values, when property callbacks read Entity mid-clear. The setter detaches the old entity's
+/// handler when it takes the new value or null releases it. It accepts only DomainRecordAlt
+/// before FileSystemSyncView is initialized, and only DomainRecord after.
 /// </summary>
-public  LinkInfo  Entity {get{if(linkEntity==null && !isClearing){ LinkInfo  found= Locator . FindByKey (cachedId);if(found!=null)Entity=found;}return linkEntity;}set{if(value==linkEntity)return;if(linkEntity!=null)linkEntity.PropertyChanged-=_delChanged;if(!FileSystemSyncView. IsInitialized ){if(value is  DomainRecordAlt ){linkEntity=value as  DomainRecordAlt ;if(linkEntity!=null)linkEntity.PropertyChanged+=_delChanged;
+public  LinkInfo  Entity {get{if(linkEntity==null && !isClearing){ LinkInfo  found= Locator ?. FindByKey (cachedId);if(found!=null)Entity=found;}return linkEntity;}set{if(value==linkEntity)return;if(linkEntity!=null && (value==null || (!FileSystemSyncView. IsInitialized ? value is  DomainRecordAlt : value is  DomainRecord )))linkEntity.PropertyChanged-=_delChanged;if(value==null)linkEntity=null;if(!FileSystemSyncView. IsInitialized ){if(value is  DomainRecordAlt ){linkEntity=value as  DomainRecordAlt ;if(linkEntity!=null)linkEntity.PropertyChanged+=_delChanged;
 SyncFromEntity (linkEntity);}}else{if(value is  DomainRecord ){linkEntity=value as  DomainRecord ;if(linkEntity!=null)linkEntity.PropertyChanged+=_delChanged;
 SyncFromEntity (linkEntity);}}}}
 protected void SyncFromEntity( LinkInfo  value)	{
@@ -171,34 +171,34 @@ public string Id	{
 // Marshalled synchronously to the dispatcher. When loaded, it reads the entity, looking it up
 // again by cachedId if it was released. Otherwise, or if the lookup fails, it returns the cached
 // dependency property value. The setter ignores its value.
-get {System.Windows.Threading.DispatcherOperationCallback v = new System.Windows.Threading.DispatcherOperationCallback((o) => {if(IsLoaded==true){if(linkEntity == null){ LinkInfo  _  = Locator . FindByKey (cachedId);
+get {System.Windows.Threading.DispatcherOperationCallback v = new System.Windows.Threading.DispatcherOperationCallback((o) => {if(IsLoaded==true){if(linkEntity == null){ LinkInfo  _  = Locator ?. FindByKey (cachedId);
 if(_ != null)Entity = _;}
 if(linkEntity != null)return linkEntity.Id;}return (string)GetValue(IdProperty);});if(!this.Dispatcher.CheckAccess())return (string)this.Dispatcher.Invoke(v , System.Windows.Threading.DispatcherPriority.Background , new object[1]);else return (string)v(null);}
 set {}}
 public string Description	{
-get {System.Windows.Threading.DispatcherOperationCallback v = new System.Windows.Threading.DispatcherOperationCallback((o) => {if(IsLoaded==true){if(linkEntity == null){ LinkInfo  _  = Locator . FindByKey (cachedId);
+get {System.Windows.Threading.DispatcherOperationCallback v = new System.Windows.Threading.DispatcherOperationCallback((o) => {if(IsLoaded==true){if(linkEntity == null){ LinkInfo  _  = Locator ?. FindByKey (cachedId);
 if(_ != null)Entity = _;}
 if(linkEntity != null)return linkEntity.Description;}return (string)GetValue(DescriptionProperty);});if(!this.Dispatcher.CheckAccess())return (string)this.Dispatcher.Invoke(v , System.Windows.Threading.DispatcherPriority.Background , new object[1]);else return (string)v(null);}
 set {}}
 public string Path	{
-get {System.Windows.Threading.DispatcherOperationCallback v = new System.Windows.Threading.DispatcherOperationCallback((o) => {if(IsLoaded==true){if(linkEntity == null){ LinkInfo  _  = Locator . FindByKey (cachedId);
+get {System.Windows.Threading.DispatcherOperationCallback v = new System.Windows.Threading.DispatcherOperationCallback((o) => {if(IsLoaded==true){if(linkEntity == null){ LinkInfo  _  = Locator ?. FindByKey (cachedId);
 if(_ != null)Entity = _;}
 if(linkEntity != null)return linkEntity.Path;}return (string)GetValue(PathProperty);});if(!this.Dispatcher.CheckAccess())return (string)this.Dispatcher.Invoke(v , System.Windows.Threading.DispatcherPriority.Background , new object[1]);else return (string)v(null);}
 set {}}
 public string Text	{
-get {System.Windows.Threading.DispatcherOperationCallback v = new System.Windows.Threading.DispatcherOperationCallback((o) => {if(IsLoaded==true){if(linkEntity == null){ LinkInfo  _  = Locator . FindByKey (cachedId);
+get {System.Windows.Threading.DispatcherOperationCallback v = new System.Windows.Threading.DispatcherOperationCallback((o) => {if(IsLoaded==true){if(linkEntity == null){ LinkInfo  _  = Locator ?. FindByKey (cachedId);
 if(_ != null)Entity = _;}
 if(linkEntity != null)return linkEntity.Text;}return (string)GetValue(TextProperty);});if(!this.Dispatcher.CheckAccess())return (string)this.Dispatcher.Invoke(v , System.Windows.Threading.DispatcherPriority.Background , new object[1]);else return (string)v(null);}
 // Writes only a changed value, then marks this record dirty.
 set {SendOrPostCallback v = (o) => {if(linkEntity.Text != value) {linkEntity.Text = value;IsDirty = true;PendingSave = true;}}; if(!this.Dispatcher.CheckAccess())this.Dispatcher.Invoke(v   , System.Windows.Threading.DispatcherPriority.Background , new object[] { value });else v(value);}}
 public string Label	{
-get {System.Windows.Threading.DispatcherOperationCallback v = new System.Windows.Threading.DispatcherOperationCallback((o) => {if(IsLoaded==true){if(linkEntity == null){ LinkInfo  _  = Locator . FindByKey (cachedId);
+get {System.Windows.Threading.DispatcherOperationCallback v = new System.Windows.Threading.DispatcherOperationCallback((o) => {if(IsLoaded==true){if(linkEntity == null){ LinkInfo  _  = Locator ?. FindByKey (cachedId);
 if(_ != null)Entity = _;}
 if(linkEntity != null)return linkEntity.Label;}return (string)GetValue(LabelProperty);});if(!this.Dispatcher.CheckAccess())return (string)this.Dispatcher.Invoke(v , System.Windows.Threading.DispatcherPriority.Background , new object[1]);else return (string)v(null);}
 set {SendOrPostCallback v = (o) => {if(linkEntity.Label != value) {linkEntity.Label = value;IsDirty = true;PendingSave = true;}}; if(!this.Dispatcher.CheckAccess())this.Dispatcher.Invoke(v   , System.Windows.Threading.DispatcherPriority.Background , new object[] { value });else v(value);}}
 public static string [] ZoneNames	{get {return new string []{"Local", "Intranet", "Internet"};}}
 public string TagName	{
-get {System.Windows.Threading.DispatcherOperationCallback v = new System.Windows.Threading.DispatcherOperationCallback((o) => {if(IsLoaded==true){if(linkEntity == null){ LinkInfo  _  = Locator . FindByKey (cachedId);
+get {System.Windows.Threading.DispatcherOperationCallback v = new System.Windows.Threading.DispatcherOperationCallback((o) => {if(IsLoaded==true){if(linkEntity == null){ LinkInfo  _  = Locator ?. FindByKey (cachedId);
 if(_ != null)Entity = _;}
 if(linkEntity != null)return linkEntity.TagName;}return (string)GetValue(TagNameProperty);});if(!this.Dispatcher.CheckAccess())return (string)this.Dispatcher.Invoke(v , System.Windows.Threading.DispatcherPriority.Background , new object[1]);else return (string)v(null);}
 set {SendOrPostCallback v = (o) => {if(linkEntity.TagName != value) {linkEntity.TagName = value;IsDirty = true;PendingSave = true;}}; if(!this.Dispatcher.CheckAccess())this.Dispatcher.Invoke(v   , System.Windows.Threading.DispatcherPriority.Background , new object[] { value });else v(value);}}
