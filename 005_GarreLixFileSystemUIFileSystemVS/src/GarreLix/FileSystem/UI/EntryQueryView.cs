@@ -103,7 +103,7 @@ namespace GarreLix.FileSystem.UI
 
           // Column names are passed to BuildFilter in the same order as the sort columns.
           names = new List<string>();
-          foreach (FileNode column in sortColumns)
+          if (sortColumns != null) foreach (FileNode column in sortColumns)
             names.Add(column.Name);
           BuildFilter(dataSource,
             names.ToArray(),
@@ -217,7 +217,7 @@ namespace GarreLix.FileSystem.UI
           }
 
           names = new List<string>();
-          foreach (FileNode column in sortColumns)
+          if (sortColumns != null) foreach (FileNode column in sortColumns)
             names.Add(column.Name);
           BuildFilter(dataSource,
             names.ToArray(),
@@ -321,7 +321,7 @@ namespace GarreLix.FileSystem.UI
           }
 
           names = new List<string>();
-          foreach (FileNode column in sortColumns)
+          if (sortColumns != null) foreach (FileNode column in sortColumns)
             names.Add(column.Name);
           BuildFilter(dataSource,
             names.ToArray(),
