@@ -2212,7 +2212,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					parameter = cachedParameter;
 				}
 				List<string> keys = new List<string>();
-				foreach (FileNode node in selectedNames) keys.Add(node.Name);
+				if (selectedNames != null) foreach (FileNode node in selectedNames) keys.Add(node.Name);
 				BuildAfterFilter(lastRecord, keys.ToArray(), parameter, out expression, out predicate, out ok);
 				if (!ok) return null;
 				if (filterLambda != null)
