@@ -261,11 +261,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // Assigning the current record is a no-op, which keeps the handler from being
                 // subscribed twice.
                 if (value == entity) return;
-                if (entity != null) entity.PropertyChanged -= _delChanged;
+                if (entity != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is FolderEntry3 : value is FileEntry16))) entity.PropertyChanged -= _delChanged;
+                if (value == null) entity = null;
 
                 // The record type depends on the mode: FolderEntry3 before FileSystemSyncView is
-                // initialized, FileEntry16 after. Null and values of the other type pass neither
-                // check, so the field is not assigned.
+                // initialized, FileEntry16 after. Null releases the record above; a value of the
+                // other type passes neither check, so the field and its handler stay as they were.
                 if (!FileSystemSyncView.IsInitialized)
                 {
                     if (value is FolderEntry3)
