@@ -90,10 +90,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // The old record is unhooked first, so its later changes are no longer forwarded
                 // to this item.
-                if (this._entity != null) this._entity.PropertyChanged -= this._delChanged;
+                if (this._entity != null && (value == null || value is Data.FileSystemVShellDB.FileEntry9)) this._entity.PropertyChanged -= this._delChanged;
+                if (value == null) this._entity = null;
 
-                // Only FileEntry9 records are attached. Any other value, null included, unhooks
-                // the old record's handler but leaves _entity as it was.
+                // Only FileEntry9 records are attached. Null releases the old record; any other
+                // value keeps the old record and its handler as they were.
                 if (value is Data.FileSystemVShellDB.FileEntry9)
                 {
                     _entity = value as Data.FileSystemVShellDB.FileEntry9;
