@@ -265,7 +265,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (object.ReferenceEquals(value, this.currentEntity)) return;
                 // The old entity is unsubscribed first, so a replaced entity's changes no longer
                 // reach this record.
-                if ((this.currentEntity != null)) this.currentEntity.PropertyChanged -= this._delChanged;
+                if ((this.currentEntity != null) && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecordAlt)) this.currentEntity.PropertyChanged -= this._delChanged;
                 // Only ApplicationRecordAlt values are attached. Null detaches the record through
                 // SetEntity, and any other value never reaches it.
                 if ((value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecordAlt)) {
