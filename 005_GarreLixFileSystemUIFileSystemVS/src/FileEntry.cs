@@ -183,7 +183,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // The old record is unhooked first, so its later changes no longer reach this
                 // view.
-                if (__entity != null)
+                if (__entity != null && (value == null || value is LinqLayer.FileEntry7))
                     __entity.PropertyChanged -= _delChanged;
 
                 // Only FileEntry7 records are attached and announced through OnEntityChanged; null
