@@ -203,11 +203,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // twice.
                 if (value == c_FileDataEntry) return;
                 // Detached first so the previous record stops pushing its changes into this item.
-                if (c_FileDataEntry != null)
+                if (c_FileDataEntry != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is FolderEntry : value is FileEntry14)))
                     c_FileDataEntry.PropertyChanged -= CommonPropertyChanged;
+                if (value == null) c_FileDataEntry = null;
                 // The accepted record type depends on the mode: FolderEntry before
-                // FileSystemSyncView is initialized, FileEntry14 after. A value of any other type,
-                // including null, is not stored.
+                // FileSystemSyncView is initialized, FileEntry14 after. Null releases the record; a
+                // value of any other type is not stored and leaves the record and its handler.
                 if (!FileSystemSyncView.IsInitialized)
                 {
                     if (value is FolderEntry)
