@@ -261,11 +261,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 // Assigning the same record does nothing, so the handler is never attached twice.
-                // The old record's handler is detached before the type check.
+                // The old record's handler is detached only when the type check takes the new value
+                // or null releases the record.
                 if (value != this.entity)
                 {
-                    if (this.entity != null)
+                    if (this.entity != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is AuditRecord : value is ColumnDescriptor)))
                         this.entity.PropertyChanged -= _delChanged;
+                    if (value == null) this.entity = null;
 
                     // Which record type is accepted depends on the sync view mode: AuditRecord
                     // before initialization, ColumnDescriptor after it. A value of the other type
