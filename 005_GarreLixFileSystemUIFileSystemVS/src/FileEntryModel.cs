@@ -330,15 +330,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// attached twice.
 				if ((object.ReferenceEquals(value, linkedEntity) != true))
 				{
-					if ((linkedEntity != null))
+					if ((linkedEntity != null) && (value == null || (!FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationEntry : value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16)))
 					{
 						// The previous record is unhooked first, so its later changes no longer
 						// reach this view.
 						linkedEntity.PropertyChanged -= _delChanged;
 					}
+					if (value == null) linkedEntity = null;
 					// Only the record type matching the current FileSystemSyncView mode is linked
-					// and bound: ApplicationEntry before initialization, FileRecord16 after. A
-					// value of any other type does not replace linkedEntity.
+					// and bound: ApplicationEntry before initialization, FileRecord16 after. Null
+					// releases linkedEntity; a value of any other type does not replace it.
 					if (!FileSystemSyncView.IsInitialized)
 					{
 						if ((value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationEntry))
