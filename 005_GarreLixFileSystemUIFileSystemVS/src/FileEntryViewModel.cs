@@ -334,12 +334,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Detach from the old entry first so its later changes no longer reach this view
                 // model.
-                if (entity != null)
+                if (entity != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode2 : value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileInfoItem)))
                     entity.PropertyChanged -= _delChanged;
+                if (value == null) entity = null;
 
                 // Which entry type is accepted depends on FileSystemSyncView.IsInitialized:
-                // FileNode2 before it is set, FileInfoItem after. A value of the other type, or
-                // null, does not replace the current entry, and OnEntityChanged is not called.
+                // FileNode2 before it is set, FileInfoItem after. Null releases the current entry; a
+                // value of the other type does not replace it. OnEntityChanged is not called.
                 if (!FileSystemSyncView.IsInitialized)
                 {
                     if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode2)
