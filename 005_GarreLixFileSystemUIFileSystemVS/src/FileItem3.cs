@@ -202,15 +202,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			// The old entity's handler is removed first so one record never feeds two wrappers.
 			// Only ShellRow is accepted before FileSystemSyncView is initialized, and only
-			// FileRecord6 after. Null or the other type leaves boundEntity as it was.
+			// FileRecord6 after. Null releases boundEntity; the other type leaves it as it was.
 			set
 			{
 				if (value != boundEntity)
 				{
-					if (boundEntity != null)
+					if (boundEntity != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is ShellRow : value is FileRecord6)))
 					{
 						boundEntity.PropertyChanged -= _delChanged;
 					}
+					if (value == null) boundEntity = null;
 					if (FileSystemSyncView.IsInitialized == false)
 					{
 						if (value is ShellRow)
