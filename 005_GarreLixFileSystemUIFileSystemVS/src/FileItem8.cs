@@ -241,11 +241,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             set {
                 // Assigning the same record is a no-op, so handlers are never subscribed twice.
                 if (value == _EntityColumns) return;
-                if (_EntityColumns != null) {
+                if (_EntityColumns != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is ItemDetail : value is ItemTag))) {
                     _EntityColumns.PropertyChanged -= _delChanged;
                 }
+                if (value == null) _EntityColumns = null;
                 // Only an ItemDetail is accepted while FileSystemSyncView is not initialized, and
-                // only an ItemTag once it is. A value of the other type, or null, is not stored.
+                // only an ItemTag once it is. Null releases the record; a value of the other type
+                // is not stored.
                 if (!FileSystemSyncView.IsInitialized) {
                     if (value is ItemDetail) {
                         _EntityColumns = value as ItemDetail;
