@@ -96,12 +96,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     return;
                 }
-                if ((this.fileEntity != null))
+                if ((this.fileEntity != null) && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord23))
                 {
                     this.fileEntity.PropertyChanged -= this._delChanged;
                 }
-                // Only a FileRecord23 is stored and announced. Any other value, null included, is
-                // not stored.
+                if (value == null) this.fileEntity = null;
+                // Only a FileRecord23 is stored and announced. Null releases the record; any other
+                // value is not stored.
                 if ((value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord23))
                 {
                     this.fileEntity = (value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord23);
