@@ -323,13 +323,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					return;
 				}
 				// Detach from the outgoing record so its later changes no longer reach this item.
-				if ((_entity != null))
+				if ((_entity != null) && (value == null || (!FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.LegacyFolderRecord : value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry11)))
 				{
 					_entity.PropertyChanged -= _delChanged;
 				}
+				if (value == null) _entity = null;
 				// The record type accepted depends on FileSystemSyncView.IsInitialized. Only a
 				// LegacyFolderRecord is taken before initialization, and only a FileEntry11 after
-				// it. A value of any other type does not replace _entity.
+				// it. Null releases _entity; a value of any other type does not replace it.
 				if ((FileSystemSyncView.IsInitialized
 							== false))
 				{
