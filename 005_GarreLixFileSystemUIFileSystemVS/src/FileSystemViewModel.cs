@@ -336,7 +336,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value == entity) return;
 				
 				// Unsubscribe from the old record before swapping, so it stops driving this model.
-				if (entity != null) entity.PropertyChanged -= _delChanged;
+				if (entity != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord25 : value is GarreLix.FileSystem.Data.FileSystemVShellDB.CacheItem))) entity.PropertyChanged -= _delChanged;
+				if (value == null) entity = null;
 				
 				// Only the record type that matches the sync mode is accepted. Create and
 				// PushToEntity make the same choice and must stay in step with this.
