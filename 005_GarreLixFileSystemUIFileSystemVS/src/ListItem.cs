@@ -170,9 +170,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Assigning the same instance again does nothing, so the handler is never
                 // subscribed twice.
                 if (value == record) return;
-                if (record != null) record.PropertyChanged -= _delChanged;
-                // Only AudioRecordAlt values are stored and attached. Values of other types are
-                // not attached.
+                if (record != null && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt)) record.PropertyChanged -= _delChanged;
+                if (value == null) record = null;
+                // Only AudioRecordAlt values are stored and attached. Null releases the record;
+                // values of other types are not attached.
                 if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt)
                 {
                     record = value as GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt;
