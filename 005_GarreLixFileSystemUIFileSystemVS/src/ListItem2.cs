@@ -301,8 +301,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			    if (value == entity) return;
 			    // Detach from the old record first so it no longer pushes its changes into this
 			    // item.
-			    if (entity != null)
+			    if (entity != null && (value == null || (!GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized ? value is FolderItem : value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord24)))
 			        entity.PropertyChanged -= _delChanged;
+			    if (value == null) entity = null;
                 // Before FileSystemSyncView is initialized, only a FolderItem is taken as the
                 // record. Afterwards, only a FileRecord24 is taken.
                 if (!GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
