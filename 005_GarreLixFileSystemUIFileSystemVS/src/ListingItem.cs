@@ -220,8 +220,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value == fileRecord) return;
 
                 // Detach from the old record first so its changes stop reaching this item.
-                if (fileRecord != null)
+                if (fileRecord != null && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord7))
                     fileRecord.PropertyChanged -= _delChanged;
+                if (value == null) fileRecord = null;
 
                 // Only a FileRecord7 is adopted, subscribed and pushed into the dependency
                 // properties.
