@@ -326,7 +326,8 @@ public class PageChange : DependencyObject
 		// type is accepted depends on FileSystemSyncView.IsInitialized: FileRecord4 before
 		// initialization, AssocRecord after. Assigning the record already held returns at once, so
 		// its handler is never added twice.
-		if (value == currentEntity) return; if (currentEntity != null) currentEntity.PropertyChanged -= _delChanged;
+		if (value == currentEntity) return; if (currentEntity != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4 : value is GarreLix.FileSystem.Data.FileSystemVShellDB.AssocRecord))) currentEntity.PropertyChanged -= _delChanged;
+		if (value == null) currentEntity = null;
 		if (FileSystemSyncView.IsInitialized == false)
 		{
 				if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4)
