@@ -127,10 +127,11 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
             // Assigning the same record again is a no-op, which prevents a second subscription.
             if (value == entity) return;
             
-            if (entity != null) entity.PropertyChanged -= _delChanged;
+            if (entity != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is FolderRecord : value is FileRecord19))) entity.PropertyChanged -= _delChanged;
+            if (value == null) entity = null;
 
-            // The accepted record type depends on FileSystemSyncView.IsInitialized. Null, or a
-            // record of the other type, never replaces entity and does not call AttachEntity.
+            // The accepted record type depends on FileSystemSyncView.IsInitialized. Null releases
+            // entity; a record of the other type never replaces it. Neither calls AttachEntity.
             if (!FileSystemSyncView.IsInitialized)
             {
                 if (value is FolderRecord)
