@@ -63,8 +63,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// The handler comes off the old record first, so it no longer forwards changes
 					// to this item.
-					if (this.fileEntry != null)
+					if (this.fileEntry != null && (value == null || value is FileEntry2))
 						this.fileEntry.PropertyChanged -= this._delChanged;
+					if (value == null) this.fileEntry = null;
 					// Only a FileEntry2 is stored and subscribed.
 					if (value is FileEntry2)
 					{
