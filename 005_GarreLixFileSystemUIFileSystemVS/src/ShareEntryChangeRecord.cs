@@ -108,10 +108,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// entity, so only the current one forwards changes here, and only FileEntry18
 				// values are adopted.
 				if (value == this.entity) return;
-				if (this.entity != null)
+				if (this.entity != null && (value == null || value is FileEntry18))
 				{
 					this.entity.PropertyChanged -= _delChanged;
 				}
+				if (value == null) this.entity = null;
 
 				if (value is FileEntry18)
 				{
