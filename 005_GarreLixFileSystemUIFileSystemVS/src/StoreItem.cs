@@ -347,10 +347,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 // The old entity is unsubscribed first. Otherwise it would keep this item alive
                 // and keep pushing changes into it.
-                if (entity != null)
+                if (entity != null && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2))
                 {
                     entity.PropertyChanged -= _delChanged;
                 }
+                if (value == null) entity = null;
                 // Only a DirectoryRecord2 is stored, subscribed and bound.
                 if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2)
                 {
