@@ -259,9 +259,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
                 // The old entry is unsubscribed before the new one is taken, so an entry replaced
                 // here no longer drives this item.
-                if ((this.folderEntry != null)) {
+                if ((this.folderEntry != null) && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry2)) {
                     this.folderEntry.PropertyChanged -= this._delChanged;
                 }
+                if (value == null) this.folderEntry = null;
                 // Only a FolderEntry2 is stored, subscribed and mirrored into the dependency
                 // properties.
                 if ((value is GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry2)) {
