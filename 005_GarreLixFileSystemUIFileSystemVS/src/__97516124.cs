@@ -137,11 +137,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // into this node.
             if (value == this.entity) return;
             
-            if (this.entity != null) this.entity.PropertyChanged -= _delChanged;
+            if (this.entity != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntryLegacyRecord : value is GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntryRecord))) this.entity.PropertyChanged -= _delChanged;
+            if (value == null) this.entity = null;
             
             // Before FileSystemSyncView is initialized only AppEntryLegacyRecord is accepted, and
-            // afterwards only AppEntryRecord. A value of any other type, including null, is not
-            // stored.
+            // afterwards only AppEntryRecord. Null releases the record; a value of any other type
+            // is not stored.
             if(!FileSystemSyncView.IsInitialized)
             {
              if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntryLegacyRecord) {
