@@ -232,7 +232,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 					// Records the direction just used, then flips the stored next direction, so
 					// repeated clicks alternate Ascending, Descending, Ascending.
-					if (toggleDirection)
+					if (toggleDirection && SortColumnIndex != -1)
 					{
             SortDirections[SortColumnIndex] = nextSortDirections[SortColumnIndex];
 							if (nextSortDirections[SortColumnIndex] == SortableItemModel.SortDirection.Ascending)
