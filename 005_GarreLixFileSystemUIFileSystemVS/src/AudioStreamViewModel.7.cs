@@ -514,7 +514,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             IEnumerable<DirectoryItem> result = null;
             if (SortIndex == -1)
             {
-                if (!descending) ascendingItems = items; else descendingItems = items;
+                if (!descending) { if (ascendingItems != items) AscendingItems = null; ascendingItems = items; } else { if (descendingItems != items) DescendingItems = null; descendingItems = items; }
             }
             else
             {
@@ -539,7 +539,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         } break;
                     default:
                         {
-                            if (!descending) ascendingItems = items; else descendingItems = items;
+                            if (!descending) { if (ascendingItems != items) AscendingItems = null; ascendingItems = items; } else { if (descendingItems != items) DescendingItems = null; descendingItems = items; }
                         } break;
                 }
                 if (toggle)
@@ -557,11 +557,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{						
             		// The property setter is used here so the new collection is hooked to the
             		// change handler, which unhooks the previous one.
+            		if (ascendingItems == items) ascendingItems = null;
             		AscendingItems = new ObservableCollection<DirectoryItem>(result.ToList());
                 	return ascendingItems;
 				}
                 else
 				{
+                    if (descendingItems == items) descendingItems = null;
                     DescendingItems = new ObservableCollection<DirectoryItem>(result.ToList());
 					return descendingItems;
 				}
