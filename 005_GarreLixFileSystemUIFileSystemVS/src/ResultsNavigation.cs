@@ -255,8 +255,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             { //returns the master list.
 
                 if (!_AllTagSearches)
-                    items_Result = items;
-                else items_Tag = items;
+                    { if (items_Result != items) PrimarySortedItems = null; items_Result = items; }
+                else { if (items_Tag != items) SecondarySortedItems = null; items_Tag = items; }
 
             }
             else
@@ -354,8 +354,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     default:
                         //the master list
                         if (!_AllTagSearches)
-                            items_Result = items;
-                        else items_Tag = items;
+                            { if (items_Result != items) PrimarySortedItems = null; items_Result = items; }
+                        else { if (items_Tag != items) SecondarySortedItems = null; items_Tag = items; }
                         break;
                 }
             }
@@ -378,11 +378,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (_AllTagSearches == false)
                 {
+                    if (items_Result == items) items_Result = null;
                     PrimarySortedItems = new System.Collections.ObjectModel.ObservableCollection<FileItem15>(qresults.ToList());
                     return PrimarySortedItems;
                 }
                 else
                 {
+                    if (items_Tag == items) items_Tag = null;
                     SecondarySortedItems = new System.Collections.ObjectModel.ObservableCollection<FileItem15>(qresults.ToList());
                     return SecondarySortedItems;
                 }
