@@ -231,10 +231,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// Assigning the field directly skips ReplaceCollection, so the handler is not
 					// moved onto this list.
+					if (visibleItems != items) VisibleItems = null;
 					visibleItems = items;
 				} 
 				else
 				{
+					if (alternateItems != items) AlternateItems = null;
 					alternateItems = items;
 				} 
 			} 
@@ -252,10 +254,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				} 
 				if (!alternate)
 				{
+					if (visibleItems != items) VisibleItems = null;
 					visibleItems = items;
 				} 
 				else
 				{
+					if (alternateItems != items) AlternateItems = null;
 					alternateItems = items;
 				} 
 				if (toggle)
@@ -276,11 +280,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (!alternate)
 				{
+					if (visibleItems == items) visibleItems = null;
 					VisibleItems = new ObservableCollection<FileItem5>(sorted.ToList());
 					return visibleItems;
 				} 
 				else
 				{
+					if (alternateItems == items) alternateItems = null;
 					AlternateItems = new ObservableCollection<FileItem5>(sorted.ToList());
 					return alternateItems;
 				} 
