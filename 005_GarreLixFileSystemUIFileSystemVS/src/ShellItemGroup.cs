@@ -207,9 +207,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (SortColumn == -1)
             {
                 if (!_Descending)
-                    _SortedItems = _Items;
+                    { if (_SortedItems != _Items) SortedItems = null; _SortedItems = _Items; }
                 else
-                    _DescendingItems = _Items;
+                    { if (_DescendingItems != _Items) DescendingItems = null; _DescendingItems = _Items; }
             }
             else
             {
@@ -304,9 +304,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // below.
                     default:
                         if (!_Descending)
-                            _SortedItems = _Items;
+                            { if (_SortedItems != _Items) SortedItems = null; _SortedItems = _Items; }
                         else
-                            _DescendingItems = _Items;
+                            { if (_DescendingItems != _Items) DescendingItems = null; _DescendingItems = _Items; }
                         break;
                 }
             }
@@ -327,11 +327,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // ToList materializes the query now, so later changes to _Items do not reorder
                     // the new list; going through the setter moves the change handler onto it.
+                    if (_SortedItems == _Items) _SortedItems = null;
                     SortedItems = new ObservableCollection<LinkChangeRecord>(_Linqed.ToList());
                     return _SortedItems;
                 }
                 else
                 {
+                    if (_DescendingItems == _Items) _DescendingItems = null;
                     DescendingItems = new ObservableCollection<LinkChangeRecord>(_Linqed.ToList());
                     return _DescendingItems;
                 }
