@@ -237,9 +237,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (SortColumn == -1)
 			{
 				if (isSecondary == false)
-					sortedItems = items;
+					{ if (sortedItems != items) SortedItems = null; sortedItems = items; }
 				else
-					sortedItemsSecondary = items;
+					{ if (sortedItemsSecondary != items) SortedItemsSecondary = null; sortedItemsSecondary = items; }
 			}
 			else
 			{
@@ -316,9 +316,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// instance, and the method then returns null.
 					default:
 						if (isSecondary == false)
-							sortedItems = items;
+							{ if (sortedItems != items) SortedItems = null; sortedItems = items; }
 						else
-							sortedItemsSecondary = items;
+							{ if (sortedItemsSecondary != items) SortedItemsSecondary = null; sortedItemsSecondary = items; }
 						break;
 				}
 			}
@@ -343,11 +343,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (isSecondary == false)
 				{
+					if (sortedItems == items) sortedItems = null;
 					SortedItems = new ObservableCollection<FileEntry4>(sorted.ToList());
 					return sortedItems;
 				}
 				else
 				{
+					if (sortedItemsSecondary == items) sortedItemsSecondary = null;
 					SortedItemsSecondary = new ObservableCollection<FileEntry4>(sorted.ToList());
 					return sortedItemsSecondary;
 				}
