@@ -228,9 +228,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // property setter, so no extra handler is attached. Nothing is built and the
                 // method returns null.
                 if (!descending)
-                    primarySortedItems = items;
+                    { if (primarySortedItems != items) PrimarySortedItems = null; primarySortedItems = items; }
                 else
-                    secondarySortedItems = items;
+                    { if (secondarySortedItems != items) SecondarySortedItems = null; secondarySortedItems = items; }
             }
             else
             {
@@ -313,9 +313,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // the direction was still flipped when toggling.
                     default:
                         if (!descending)
-                            primarySortedItems = items;
+                            { if (primarySortedItems != items) PrimarySortedItems = null; primarySortedItems = items; }
                         else
-                            secondarySortedItems = items;
+                            { if (secondarySortedItems != items) SecondarySortedItems = null; secondarySortedItems = items; }
                         break;
                 }
             }
@@ -334,12 +334,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // ToList copies the query into a new list, so later changes to Items do not
                     // reorder this view. Setting the property attaches the change handler to the
                     // new view.
+                    if (primarySortedItems == items) primarySortedItems = null;
                     PrimarySortedItems =
                         new ObservableCollection<TagEntryDto>(sorted.ToList());
                     return primarySortedItems;
                 }
                 else
                 {
+                    if (secondarySortedItems == items) secondarySortedItems = null;
                     SecondarySortedItems =
                         new ObservableCollection<TagEntryDto>(sorted.ToList());
                     return secondarySortedItems;
