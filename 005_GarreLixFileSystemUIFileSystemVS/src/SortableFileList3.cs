@@ -162,9 +162,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // With no column chosen the view is the main list itself, and the method returns
                 // null because e stays null.
                 if (!filtered)
-                    sortedItems = items;
+                    { if (sortedItems != items) SortedItems = null; sortedItems = items; }
                 else
-                    filteredItems = items;
+                    { if (filteredItems != items) FilteredItems = null; filteredItems = items; }
             }
             else
             {
@@ -200,9 +200,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         break;
                     default:
                         if (!filtered)
-                            sortedItems = items;
+                            { if (sortedItems != items) SortedItems = null; sortedItems = items; }
                         else
-                            filteredItems = items;
+                            { if (filteredItems != items) FilteredItems = null; filteredItems = items; }
 
                         break;
                 }
@@ -230,11 +230,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Goes through the property setter so the old view's handler is removed and
                     // the new one attached; assigning the field directly, as the -1 case does,
                     // skips that.
+                    if (sortedItems == items) sortedItems = null;
                     SortedItems = new ObservableCollection<FileItem11>(e.ToList());
                     return sortedItems;
                 }
                 else
                 {
+                    if (filteredItems == items) filteredItems = null;
                     FilteredItems = new ObservableCollection<FileItem11>(e.ToList());
                     return filteredItems;
                 }
