@@ -210,8 +210,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // With no sort column the view becomes items itself, assigned to the field
                 // directly so no handler is attached, and the method then returns null.
-                if (useSecondary) secondarySortedItems = items;
-                else primarySortedItems = items;
+                if (useSecondary) { if (secondarySortedItems != items) SecondarySortedItems = null; secondarySortedItems = items; }
+                else { if (primarySortedItems != items) PrimarySortedItems = null; primarySortedItems = items; }
             }
             else
             {
@@ -320,8 +320,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Columns 8 to 24 have direction slots in the arrays but no sort, so they fall
                     // back to the unsorted items and return null.
                     default:
-                        if (useSecondary) secondarySortedItems = items;
-                        else primarySortedItems = items;
+                        if (useSecondary) { if (secondarySortedItems != items) SecondarySortedItems = null; secondarySortedItems = items; }
+                        else { if (primarySortedItems != items) PrimarySortedItems = null; primarySortedItems = items; }
                         break;
                 }
             }
@@ -342,11 +342,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // The query is materialised into a new collection through the property setter,
                     // so the handler moves to the new view and later edits to the view reach
                     // items.
+                    if (secondarySortedItems == items) secondarySortedItems = null;
                     SecondarySortedItems = new ObservableCollection<DocumentItem>(Result.ToList());
                     return secondarySortedItems;
                 }
                 else
                 {
+                    if (primarySortedItems == items) primarySortedItems = null;
                     PrimarySortedItems = new ObservableCollection<DocumentItem>(Result.ToList());
                     return primarySortedItems;
                 }
