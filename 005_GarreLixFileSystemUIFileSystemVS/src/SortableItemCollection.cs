@@ -165,7 +165,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// Assigning the field directly skips SwapCollection, so the handler is not subscribed
 			// again. The shared list is already subscribed as items. This path returns null, not
 			// the list.
-			if (SortColumn == -1) { if (!secondary) primaryResults = items; else secondaryResults = items; }
+			if (SortColumn == -1) { if (!secondary) { if (primaryResults != items) PrimaryResults = null; primaryResults = items; } else { if (secondaryResults != items) SecondaryResults = null; secondaryResults = items; } }
 			else
 			{
 				// SortColumn indexes the 7-slot direction arrays. Columns 5 and 6 fall through to
@@ -216,7 +216,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						break;
 
 					default:
-							if (!secondary) primaryResults = items; else secondaryResults = items;
+							if (!secondary) { if (primaryResults != items) PrimaryResults = null; primaryResults = items; } else { if (secondaryResults != items) SecondaryResults = null; secondaryResults = items; }
 							break;
 				}
 				if (toggle)
@@ -236,9 +236,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// ToList takes a snapshot. Going through the property setter subscribes the
 					// handler to the new list and unsubscribes the old one, so later additions to
 					// this list flow into items.
+					if (primaryResults == items) primaryResults = null;
 					PrimaryResults = new ObservableCollection<EntryWrapper>(e.ToList());
 					return primaryResults;
 				}
+				if (secondaryResults == items) secondaryResults = null;
 				SecondaryResults = new ObservableCollection<EntryWrapper>(e.ToList());
 				return secondaryResults;
 			}
