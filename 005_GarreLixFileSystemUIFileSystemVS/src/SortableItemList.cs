@@ -304,9 +304,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (this.SortColumn == -1)
             {
                 if (useSecondary == false)
-                    this.fieldShownItems = fieldItems;
+                    { if (this.fieldShownItems != fieldItems) this.PrimarySortedItems = null; this.fieldShownItems = fieldItems; }
                 else
-                    this.fieldSortedItems = fieldItems;
+                    { if (this.fieldSortedItems != fieldItems) this.SecondarySortedItems = null; this.fieldSortedItems = fieldItems; }
             }
             else
             {
@@ -393,9 +393,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // Columns 4 and 5 have slots in the six-entry state arrays but no
                         // ordering, so they fall back to the unsorted master list.
                         if (useSecondary == false)
-                            this.fieldShownItems = fieldItems;
+                            { if (this.fieldShownItems != fieldItems) this.PrimarySortedItems = null; this.fieldShownItems = fieldItems; }
                         else
-                            this.fieldSortedItems = fieldItems;
+                            { if (this.fieldSortedItems != fieldItems) this.SecondarySortedItems = null; this.fieldSortedItems = fieldItems; }
                         break;
                 }
             }
@@ -421,6 +421,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // ToList materialises the query before the new collection is built, so later
                     // changes to fieldItems do not reorder this view until SortItems runs again.
+                    if (this.fieldShownItems == fieldItems) this.fieldShownItems = null;
                     this.PrimarySortedItems = new ObservableCollection
                         <FileItem8>(result.ToList());
 
@@ -428,6 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
+                    if (this.fieldSortedItems == fieldItems) this.fieldSortedItems = null;
                     this.SecondarySortedItems = new ObservableCollection
                         <FileItem8>(result.ToList());
                     return this.SecondarySortedItems;
