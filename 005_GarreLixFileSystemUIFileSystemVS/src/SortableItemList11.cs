@@ -128,9 +128,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (SortColumn == -1)
             {
                 if (!secondary)
-                    primaryOrderedItems = items;
+                    { if (primaryOrderedItems != items) PrimaryOrderedItems = null; primaryOrderedItems = items; }
                 else
-                    secondaryOrderedItems = items;
+                    { if (secondaryOrderedItems != items) SecondaryOrderedItems = null; secondaryOrderedItems = items; }
             }
             else
             {
@@ -150,7 +150,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     // Columns 3 and 4 have direction slots but no ordering; they behave like no
                     // sort, and the method returns null.
-                    default: if (!secondary) primaryOrderedItems = items; else secondaryOrderedItems = items; break;
+                    default: if (!secondary) { if (primaryOrderedItems != items) PrimaryOrderedItems = null; primaryOrderedItems = items; } else { if (secondaryOrderedItems != items) SecondaryOrderedItems = null; secondaryOrderedItems = items; } break;
                 }
             }
 
@@ -168,11 +168,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // Going through the setter moves the change handler off the previous view and
                     // onto this new copy.
+                    if (primaryOrderedItems == items) primaryOrderedItems = null;
                     PrimaryOrderedItems = new ObservableCollection<FileChangeNotice>(ordered.ToList());
                     return primaryOrderedItems;
                 }
                 else
                 {
+                    if (secondaryOrderedItems == items) secondaryOrderedItems = null;
                     SecondaryOrderedItems = new ObservableCollection<FileChangeNotice>(ordered.ToList());
                     return secondaryOrderedItems;
                 }
