@@ -199,9 +199,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if (SortIndex == -1)
             {
                 if (!useSecondary)
-                    primaryResults = items;
+                    { if (primaryResults != items) PrimaryResults = null; primaryResults = items; }
                 else
-                    secondaryResults = items;
+                    { if (secondaryResults != items) SecondaryResults = null; secondaryResults = items; }
             }
             else
             {
@@ -235,9 +235,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         break;
                     default:
                         if (!useSecondary)
-                            primaryResults = items;
+                            { if (primaryResults != items) PrimaryResults = null; primaryResults = items; }
                         else
-                            secondaryResults = items;
+                            { if (secondaryResults != items) SecondaryResults = null; secondaryResults = items; }
                         break;
                 }
             }
@@ -258,11 +258,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             {
                 if (!useSecondary)
                 {
+                    if (primaryResults == items) primaryResults = null;
                     PrimaryResults = new ObservableCollection<FileChangeWrapper>(Enum.ToList<FileChangeWrapper>());
                     return primaryResults;
                 }
                 else
                 {
+                    if (secondaryResults == items) secondaryResults = null;
                     SecondaryResults = new ObservableCollection<FileChangeWrapper>(Enum.ToList<FileChangeWrapper>());
                     return secondaryResults;
                 }
