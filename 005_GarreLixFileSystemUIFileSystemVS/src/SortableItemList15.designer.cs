@@ -195,7 +195,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             if (SortIndex == -1)
             {
-                if (!useSecondary) primaryItems = items; else secondaryItems = items;
+                if (!useSecondary) { if (primaryItems != items) PrimaryItems = null; primaryItems = items; } else { if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
             }
             else
             {
@@ -223,7 +223,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             break;
                         }
                     default:
-                        if (!useSecondary) primaryItems = items; else secondaryItems = items;
+                        if (!useSecondary) { if (primaryItems != items) PrimaryItems = null; primaryItems = items; } else { if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
                         break;
                 }
             }
@@ -237,11 +237,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (!useSecondary)
                 {
+                    if (primaryItems == items) primaryItems = null;
                     PrimaryItems = new ObservableCollection<FileEntry10>(sorted.ToList());
                     return primaryItems;
                 }
                 else
                 {
+                    if (secondaryItems == items) secondaryItems = null;
                     SecondaryItems = new ObservableCollection<FileEntry10>(sorted.ToList());
                     return secondaryItems;
                 }
