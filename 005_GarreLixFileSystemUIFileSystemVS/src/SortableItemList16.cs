@@ -114,7 +114,7 @@ Dispatcher.Invoke(callback, new object[1]);else return(int)callback(null);
     SortOrder order;
     // With no sort column the view is items itself, not a copy, so the views and items stop being
     // separate.
-    if(SortColumn == -1) { if(!useSecondary) primaryItems = items; else secondaryItems = items; return null; }
+    if(SortColumn == -1) { if(!useSecondary) { if (primaryItems != items) PrimaryItems = null; primaryItems = items; } else { if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; } return null; }
     // A toggle uses the stored next direction; otherwise the direction last applied to this column
     // is reused.
     order = toggle?sortOrders[SortColumn]:DefaultSortOrders[SortColumn];
@@ -127,7 +127,7 @@ Dispatcher.Invoke(callback, new object[1]);else return(int)callback(null);
       case 4:      if(order ==SortOrder.Ascending){e = (from d in items where (useSecondary && !d.__1267499714) || (!useSecondary && (d.__1267499714 || d._1103362735))  orderby d._1499394777 select d);}else{e = (from d in items where (useSecondary && !d.__1267499714) || (!useSecondary && (d.__1267499714 || d._1103362735)) orderby d._1499394777 descending  select d); } break; 
       // Column 3, which CanSortColumn rejects, and any other unlisted column fall back to the
       // unsorted items.
-      default: if(!useSecondary) primaryItems = items; else secondaryItems = items; break;
+      default: if(!useSecondary) { if (primaryItems != items) PrimaryItems = null; primaryItems = items; } else { if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; } break;
     }
     // Records the direction just used as the default and flips the next one; e.g. Ascending used,
     // next toggle gives Descending.
@@ -135,9 +135,11 @@ Dispatcher.Invoke(callback, new object[1]);else return(int)callback(null);
     if(e != null){ 
       if(!useSecondary) {
         // Assigning through the property moves the change handler onto the new view.
+        if (primaryItems == items) primaryItems = null;
         PrimaryItems = new ObservableCollection<FileEntry8>(e.ToList()); 
         return primaryItems;
       }else{
+        if (secondaryItems == items) secondaryItems = null;
         SecondaryItems = new ObservableCollection<FileEntry8>(e.ToList()); 
         return secondaryItems;
       }
