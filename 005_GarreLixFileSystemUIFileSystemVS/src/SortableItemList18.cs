@@ -263,10 +263,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (SortColumn == -1)
             {
                 if (!useAlternate)
-                    sortedItems =
-                        items;
+                    { if (sortedItems != items) SortedItems = null; sortedItems =
+                        items; }
                 else
-                    alternateSortedItems = items;
+                    { if (alternateSortedItems != items) AlternateSortedItems = null; alternateSortedItems = items; }
             }
             else
             {
@@ -279,10 +279,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     default:
 
                         if (!useAlternate)
-                            sortedItems =
-                                    items;
+                            { if (sortedItems != items) SortedItems = null; sortedItems =
+                                    items; }
                         else
-                            alternateSortedItems = items;
+                            { if (alternateSortedItems != items) AlternateSortedItems = null; alternateSortedItems = items; }
                         break;
                     case 0:
 
@@ -317,11 +317,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // The view gets a fresh list built from the sorted sequence. Assigning it
                     // through the property moves the change subscription from the old view to the
                     // new one.
+                    if (sortedItems == items) sortedItems = null;
                     SortedItems = new ObservableCollection<PrinterNode>(sorted.ToList<PrinterNode>());
                     return sortedItems;
                 }
                 else
                 {
+                    if (alternateSortedItems == items) alternateSortedItems = null;
                     AlternateSortedItems = new ObservableCollection<PrinterNode>(sorted.ToList<PrinterNode>());
                     return alternateSortedItems;
                 }
