@@ -353,9 +353,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// This assignment skips SetCollection, so no CollectionChanged handler is attached
 				// to this view by it.
 				if(!isSecondary)
-					primarySortedItems = items;
+					{ if (primarySortedItems != items) PrimarySortedItems = null; primarySortedItems = items; }
 				else
-					secondarySortedItems = items;
+					{ if (secondarySortedItems != items) SecondarySortedItems = null; secondarySortedItems = items; }
 			}
 			else
 			{
@@ -364,11 +364,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					// The setter detaches the handler from the old view and attaches it to the new
 					// one; the query is materialised first so later changes to Items leave the
 					// view as it is.
+					if (primarySortedItems == items) primarySortedItems = null;
 					PrimarySortedItems = new ObservableCollection<FileItem12>(data.ToList());
 					return primarySortedItems;
 				}
 				else
 				{
+					if (secondarySortedItems == items) secondarySortedItems = null;
 					SecondarySortedItems = new ObservableCollection<FileItem12>(data.ToList());
 					return secondarySortedItems;
 				}
