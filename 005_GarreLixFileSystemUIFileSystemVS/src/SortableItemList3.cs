@@ -231,8 +231,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // This assigns the field directly, bypassing the property, so no change handler is
                 // attached to the shared instance.
-                if (!IsSort) _FilterItems = _Items;
-                else _SortFilterItems = _Items;
+                if (!IsSort) { if (_FilterItems != _Items) FilteredItems = null; _FilterItems = _Items; }
+                else { if (_SortFilterItems != _Items) AlternateItems = null; _SortFilterItems = _Items; }
             }
             else
             {
@@ -406,8 +406,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // A column outside 0 to 7 falls back to the unsorted main list, as if no
                     // column were selected.
                     default:
-                        if (!IsSort) _FilterItems = _Items;
-                        else _SortFilterItems = _Items;
+                        if (!IsSort) { if (_FilterItems != _Items) FilteredItems = null; _FilterItems = _Items; }
+                        else { if (_SortFilterItems != _Items) AlternateItems = null; _SortFilterItems = _Items; }
                         break;
                 }
             }
@@ -434,6 +434,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // The query is materialized into a new collection through the property, so the
                     // old view is unhooked and the new one is hooked before it is returned.
+                    if (_FilterItems == _Items) _FilterItems = null;
                     this.FilteredItems
                      = new ObservableCollection<FileChangeRecord>(query.ToList());
                     
@@ -441,6 +442,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
+                    if (_SortFilterItems == _Items) _SortFilterItems = null;
                     this.AlternateItems 
                     = new ObservableCollection<FileChangeRecord>(query.ToList());
 
