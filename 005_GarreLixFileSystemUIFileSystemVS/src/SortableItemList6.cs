@@ -246,9 +246,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (sortColumnIndex == -1)
 			{
 				if (!isSecondary)
-					primarySortResult = items;
+					{ if (primarySortResult != items) PrimarySortResult = null; primarySortResult = items; }
 				else
-					secondarySortResult = items;
+					{ if (secondarySortResult != items) SecondarySortResult = null; secondarySortResult = items; }
 			}
 			else
 			{
@@ -323,9 +323,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						break;
 					default:
 						if (!isSecondary)
-							primarySortResult = items;
+							{ if (primarySortResult != items) PrimarySortResult = null; primarySortResult = items; }
 						else
-							secondarySortResult = items;
+							{ if (secondarySortResult != items) SecondarySortResult = null; secondarySortResult = items; }
 						break;
 				}
 			}
@@ -344,11 +344,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (!isSecondary)
 				{
+					if (primarySortResult == items) primarySortResult = null;
 					PrimarySortResult = new ObservableCollection<TempItem>(sorted.ToList());
 					return primarySortResult;
 				}
 				else
 				{
+					if (secondarySortResult == items) secondarySortResult = null;
 					SecondarySortResult = new ObservableCollection<TempItem>(sorted.ToList());
 					return secondarySortResult;
 				}
