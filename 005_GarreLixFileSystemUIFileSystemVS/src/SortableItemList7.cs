@@ -175,7 +175,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // null is returned.
             if (SortColumn == -1)
             {
-                if (!alternate) _Sorted = _Items; else _SortedAlt = _Items;
+                if (!alternate) { if (_Sorted != _Items) SortedItems = null; _Sorted = _Items; } else { if (_SortedAlt != _Items) SortedItemsAlt = null; _SortedAlt = _Items; }
             }
             else
             {
@@ -205,7 +205,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Columns 5 and 6 have direction slots but no sort key, so they fall back to
                     // the unsorted list and return null.
                     default:
-                        if (!alternate) _Sorted = _Items; else _SortedAlt = _Items;
+                        if (!alternate) { if (_Sorted != _Items) SortedItems = null; _Sorted = _Items; } else { if (_SortedAlt != _Items) SortedItemsAlt = null; _SortedAlt = _Items; }
                         break;
                 }
             }
@@ -220,11 +220,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // The result goes through the setter so handlers move to the new collection.
                     // The list is built eagerly because the query reads _Items lazily.
+                    if (_Sorted == _Items) _Sorted = null;
                     SortedItems = new ObservableCollection<FileItem2>(sorted.ToList());
                     return _Sorted;
                 }
                 else
                 {
+                    if (_SortedAlt == _Items) _SortedAlt = null;
                     SortedItemsAlt = new ObservableCollection<FileItem2>(sorted.ToList());
                     return _SortedAlt;
                 }
