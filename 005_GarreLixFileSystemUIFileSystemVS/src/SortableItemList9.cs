@@ -204,9 +204,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// set directly, no handler is attached, and the method returns null instead of the
 				// collection.
 				if (!alternate)
-					displayItems = items;
+					{ if (displayItems != items) DisplayItems = null; displayItems = items; }
 				else
-					alternateItems = items;
+					{ if (alternateItems != items) AlternateItems = null; alternateItems = items; }
 			}
 			else
 			{
@@ -262,9 +262,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// direction arrays hold 11 slots, one for each column 0 to 10.
 					default:
 						if (!alternate)
-							displayItems = items;
+							{ if (displayItems != items) DisplayItems = null; displayItems = items; }
 						else
-							alternateItems = items;
+							{ if (alternateItems != items) AlternateItems = null; alternateItems = items; }
 						break;
 				}
 			}
@@ -282,11 +282,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// ToList takes a snapshot, so later changes to items do not reorder this view.
 					// Assigning through the property moves the change handler onto the new
 					// collection.
+					if (displayItems == items) displayItems = null;
 					DisplayItems = new ObservableCollection<ListItem>(sorted.ToList());
 					return displayItems; 
 				}
 				else
 				{ 
+					if (alternateItems == items) alternateItems = null;
 					AlternateItems = new ObservableCollection<ListItem>(sorted.ToList()); 
 					return alternateItems; 
 				}
