@@ -300,11 +300,11 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 		    -1) {
 		    if (
 		        !useSecondary)
-		        primaryView = 
-		            items;
+		        { if (primaryView != items) PrimaryView = null; primaryView = 
+		            items; }
 		    else
-		        secondaryView = 
-		            items;
+		        { if (secondaryView != items) SecondaryView = null; secondaryView = 
+		            items; }
 		return 
 		    null;
 }
@@ -455,11 +455,11 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 		default:
 		    if (
 		        !useSecondary)
-		        primaryView = 
-		            items;
+		        { if (primaryView != items) PrimaryView = null; primaryView = 
+		            items; }
 		    else
-		        secondaryView = 
-		            items;
+		        { if (secondaryView != items) SecondaryView = null; secondaryView = 
+		            items; }
 			break;
 		}
 		// For example, if the running direction is Ascending, this sort runs ascending. The
@@ -492,6 +492,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 		    sorted != null) {
 		    if (
 		        !useSecondary) {
+				if (primaryView == items) primaryView = null;
 				PrimaryView = 
 				    new 
 				        ObservableCollection<ListItem2>(
@@ -501,6 +502,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 		            primaryView;
 		    }
 		    else {
+				if (secondaryView == items) secondaryView = null;
 				SecondaryView = 
 				    new 
 				        ObservableCollection<ListItem2>(
