@@ -314,9 +314,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
 
                 if (!descending)
-                    primarySorted = items;
+                    { if (primarySorted != items) PrimarySortedItems = null; primarySorted = items; }
                 else
-                    secondarySorted = items;
+                    { if (secondarySorted != items) SecondarySortedItems = null; secondarySorted = items; }
 
             }
             else
@@ -351,9 +351,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     default:
 
                         if (!descending)
-                            primarySorted = items;
+                            { if (primarySorted != items) PrimarySortedItems = null; primarySorted = items; }
                         else
-                            secondarySorted = items;
+                            { if (secondarySorted != items) SecondarySortedItems = null; secondarySorted = items; }
 
                         break;
 
@@ -389,12 +389,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     // Going through the property setter rewires the change handler onto the new
                     // view.
+                    if (primarySorted == items) primarySorted = null;
                     PrimarySortedItems = new ObservableCollection<ColumnEntry>(sorted.ToList());
 
                     return primarySorted;
                 }
                 else
                 {
+                    if (secondarySorted == items) secondarySorted = null;
                     SecondarySortedItems = new ObservableCollection<ColumnEntry>(sorted.ToList());
 
                     return secondarySorted;
