@@ -219,9 +219,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             IEnumerable<ChangeItem2> orderByEnumerable = null;
 
             if (SortColumn == -1 && descending == false)
-                ascendingItems = items;
+                { if (ascendingItems != items) AscendingItems = null; ascendingItems = items; }
             else if (SortColumn == -1 && descending == true)
-                descendingItems = items;
+                { if (descendingItems != items) DescendingItems = null; descendingItems = items; }
             else
             {
                 // SortColumn indexes the 7-entry direction arrays, so values from 0 to 6 are in
@@ -273,8 +273,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // is returned for them.
                     default:
                         if (descending == false)
-                            ascendingItems = items;
-                        else descendingItems = items;
+                            { if (ascendingItems != items) AscendingItems = null; ascendingItems = items; }
+                        else { if (descendingItems != items) DescendingItems = null; descendingItems = items; }
                         break;
                 }
             }
@@ -295,12 +295,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // Assigning through the property moves the change handler from the old view to
                     // the new one.
+                    if (ascendingItems == items) ascendingItems = null;
                     AscendingItems = new ObservableCollection<ChangeItem2>(orderByEnumerable.ToList());
 
                     return ascendingItems;
                 }
                 else
                 {
+                    if (descendingItems == items) descendingItems = null;
                     DescendingItems = new ObservableCollection<ChangeItem2>(orderByEnumerable.ToList());
 
                     return descendingItems;
