@@ -190,9 +190,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			System.Collections.Generic.IEnumerable<FileItem7> sorted = null;
 			if (SortColumn == -1) {
 				if (!isSecondary)
-					primaryItems = items;
+					{ if (primaryItems != items) PrimaryItems = null; primaryItems = items; }
 				else
-					secondaryItems = items;
+					{ if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
 			} else {
 				// With toggle, the direction stored for the next click is used, otherwise the last
 				// direction used is reapplied. Both arrays start at Ascending, so the first toggle
@@ -231,9 +231,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					break;
 				default:
 					if (!isSecondary)
-						primaryItems = items;
+						{ if (primaryItems != items) PrimaryItems = null; primaryItems = items; }
 					else
-						secondaryItems = items;
+						{ if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
 					break;
 				}
 			}
@@ -249,9 +249,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			if (sorted != null) {
 				if (!isSecondary) {
 					// Assigned through the property so the new collection gets the change handler.
+					if (primaryItems == items) primaryItems = null;
 					PrimaryItems = new ObservableCollection<FileItem7>(sorted.ToList());
 					return primaryItems;
 				} else {
+					if (secondaryItems == items) secondaryItems = null;
 					SecondaryItems = new ObservableCollection<FileItem7>(sorted.ToList());
 					return secondaryItems;
 				}
