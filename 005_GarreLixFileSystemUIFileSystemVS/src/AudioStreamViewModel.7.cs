@@ -598,7 +598,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	    public void LoadPages()
 	    {
 			// Clear raises a Reset event whose NewItems and OldItems are null, so the handler
-			// makes no OnRemoved calls here.
+			// makes no OnRemoved calls: they are made here before the clear.
+			foreach (DirectoryItem item in Items) item.OnRemoved();
 			Items.Clear();
 	    }
 	    public IDocumentEntity[] GetPages()
