@@ -443,10 +443,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
         
         /// <summary>
-        /// Clearing raises a Reset change whose NewItems and OldItems are null, so items are not
-        /// detached here.
+        /// Clearing raises a Reset change whose NewItems and OldItems are null, so the items are
+        /// detached here before the clear.
         /// </summary>
         public void LoadPages() {
+            foreach (FileEntry3 o in this.Items) o.ReleaseLayout();
             this.Items.Clear();
         }
         
