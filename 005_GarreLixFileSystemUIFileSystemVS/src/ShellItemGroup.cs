@@ -352,7 +352,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void LoadPages()
         {
             // Clearing raises a Reset change whose NewItems and OldItems are null, so the handler
-            // mirrors and unclicks nothing.
+            // mirrors and unclicks nothing: the entries are unclicked here before the clear.
+            foreach (LinkChangeRecord item in Items) item.ClicksFilter_UnClick();
             Items.Clear();
         }
 
