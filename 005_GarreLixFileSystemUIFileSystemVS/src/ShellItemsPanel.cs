@@ -344,7 +344,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void LoadPages()
 		{
 			// Clearing raises a Reset notification whose NewItems and OldItems are null, so
-			// cleared entries do not get OnDetached.
+			// cleared entries get OnDetached here before the clear.
+			foreach (FileItemView item in Items) item.OnDetached();
 			Items.Clear();
 		}
 		public IDocumentEntity[] GetPages()
