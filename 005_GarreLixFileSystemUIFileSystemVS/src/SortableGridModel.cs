@@ -194,7 +194,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void LoadPages()
         {
             // Clearing raises a Reset event with no NewItems or OldItems, so the cleared entries
-            // are not detached by OnCollectionChanged.
+            // are detached here, not by OnCollectionChanged.
+            foreach (DocumentItem item in Items) item.Detach();
             Items.Clear();
         }
         public Boolean IsValidIndex(Int32 index)
