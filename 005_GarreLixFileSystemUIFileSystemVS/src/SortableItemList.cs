@@ -477,8 +477,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
-            // Clearing fieldItems raises Reset, whose OldItems is null, so the cleared entries do
-            // not get _1022521303 called by CollectionChanged.
+            // Clearing fieldItems raises Reset, whose OldItems is null, so the cleared entries get
+            // _1022521303 called here, not by CollectionChanged.
+            foreach (FileItem8 item in this.Items) item._1022521303();
             this.Items.Clear();
         }
         /// <summary>
