@@ -500,7 +500,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     public void LoadPages()
     {
       // Clear raises a Reset change with no NewItems or OldItems, so the handler does nothing per
-      // entry.
+      // entry: each entry is reset here before the clear.
+      foreach (BookmarkArgs obj in this.Items) obj.Reset();
       this.Items.Clear();
     }
     //
