@@ -344,11 +344,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public PrinterNode AnchorItem = null;
 
         /// <summary>
-        /// Clearing Items raises a Reset event, which carries no NewItems or OldItems, so no entry
-        /// is detached here.
+        /// Clearing Items raises a Reset event, which carries no NewItems or OldItems, so each entry
+        /// is detached here before the clear.
         /// </summary>
         public void LoadPages()
         {
+            foreach (PrinterNode item in this.Items) item.Detach();
             this.Items.Clear();
         }
 
