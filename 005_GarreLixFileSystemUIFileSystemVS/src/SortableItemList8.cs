@@ -506,10 +506,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         #region LoadPages
 
         /// <summary>
-        /// Clearing raises a reset event with no OldItems, so the items get no removal notice.
+        /// Clearing raises a reset event with no OldItems, so the items get their removal notice
+        /// here.
         /// </summary>
         public void LoadPages()
         {
+            foreach (FileClosedArgs item in this.Items) item._OnItemRemoved();
             this.Items.Clear();
         }
 
