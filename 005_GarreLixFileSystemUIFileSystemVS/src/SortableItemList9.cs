@@ -177,10 +177,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>
 		/// ObservableCollection.Clear raises a Reset event whose OldItems is null. The per-item
-		/// removal branch in OnCollectionChanged therefore does not run for cleared entries.
+		/// removal branch in OnCollectionChanged therefore does not run for cleared entries, so
+		/// their removal call is made here.
 		/// </summary>
 		public void LoadPages()
-		{ Items.Clear(); }
+		{ foreach (ListItem item in Items) item._1022521303(); Items.Clear(); }
 
 		public IDocumentEntity[] GetPages()
 		{ return Items.ToArray();}
