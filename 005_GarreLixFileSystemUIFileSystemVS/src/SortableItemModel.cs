@@ -286,8 +286,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
       public void LoadPages()
       {
-          // Clearing raises a reset event that carries no OldItems, so no detach calls are made
-          // for the removed items.
+          // Clearing raises a reset event that carries no OldItems, so the detach calls for the
+          // removed items are made here.
+          foreach (DbItem d in Items) d.OnDetached ();
           Items.Clear();
       }
 
