@@ -225,8 +225,9 @@ sender, items);
 
         public void LoadPages()
         {
-            // Clear raises a Reset notification with no NewItems or OldItems, so no per-item
-            // callbacks run here.
+            // Clear raises a Reset notification with no NewItems or OldItems, so the per-item
+            // removal callback runs here before the clear.
+            foreach (FileEntryViewModel2 removedItem in this.Items) removedItem._1022521303();
             this.Items.Clear();
         }
 
