@@ -198,7 +198,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  		public GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 Entity {
  			get {
  				if (entity == null && !isClearing) {
- 					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider.FindEntry(cachedFileId, cachedApplicationId);
+ 					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider?.FindEntry(cachedFileId, cachedApplicationId);
  					if (loaded != null) Entity = loaded;
  				}
  				return entity;
@@ -325,7 +325,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  				System.Windows.Threading.DispatcherOperationCallback callback = new System.Windows.Threading.DispatcherOperationCallback((object state) => {
  					if (IsLazyLoad) {
  						if (entity == null) {
- 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider.FindEntry(cachedFileId, cachedApplicationId);
+ 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider?.FindEntry(cachedFileId, cachedApplicationId);
  							if (loaded != null) Entity = loaded;
  						}
  						if (entity != null) return entity.Name2;
@@ -343,7 +343,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  				System.Windows.Threading.DispatcherOperationCallback callback = new System.Windows.Threading.DispatcherOperationCallback((object state) => {
  					if (IsLazyLoad) {
  						if (entity == null) {
- 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider.FindEntry(cachedFileId, cachedApplicationId);
+ 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider?.FindEntry(cachedFileId, cachedApplicationId);
  							if (loaded != null) Entity = loaded;
  						}
  						if (entity != null) return entity.Label;
@@ -361,7 +361,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  				System.Windows.Threading.DispatcherOperationCallback callback = new System.Windows.Threading.DispatcherOperationCallback((object state) => {
  					if (IsLazyLoad) {
  						if (entity == null) {
- 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider.FindEntry(cachedFileId, cachedApplicationId);
+ 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider?.FindEntry(cachedFileId, cachedApplicationId);
  							if (loaded != null) Entity = loaded;
  						}
  						if (entity != null) return entity.Size;
@@ -386,7 +386,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  				System.Windows.Threading.DispatcherOperationCallback callback = new System.Windows.Threading.DispatcherOperationCallback((object state) => {
  					if (IsLazyLoad) {
  						if (entity == null) {
- 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider.FindEntry(cachedFileId, cachedApplicationId);
+ 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider?.FindEntry(cachedFileId, cachedApplicationId);
  							if (loaded != null) Entity = loaded;
  						}
  						if (entity != null) return entity.Path2;
@@ -409,7 +409,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  				System.Windows.Threading.DispatcherOperationCallback callback = new System.Windows.Threading.DispatcherOperationCallback((object state) => {
  					if (IsLazyLoad) {
  						if (entity == null) {
- 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider.FindEntry(cachedFileId, cachedApplicationId);
+ 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider?.FindEntry(cachedFileId, cachedApplicationId);
  							if (loaded != null) Entity = loaded;
  						}
  						if (entity != null) return entity.IsSelected;
