@@ -254,7 +254,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public virtual GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 Entity {
             get {
                 if (((this.currentEntity == null) && !(this.isClearing))) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                     if ((found != null)) this.Entity = found;
                 }
                 return this.currentEntity;
@@ -553,7 +553,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FileId;
@@ -600,7 +600,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FilePath;
@@ -656,7 +656,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FolderName;
@@ -708,7 +708,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Owner;
@@ -760,7 +760,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Extension;
@@ -812,7 +812,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Created;
@@ -864,7 +864,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Comment;
@@ -927,7 +927,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Hash;
@@ -979,7 +979,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Location;
