@@ -404,7 +404,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// source is held only by a weak reference.
 				if ((this.entity == null && this.isClearing == false))
 					{
-						StorageContext loaded = this.Loader.FindByKey(this.key);
+						StorageContext loaded = this.Loader?.FindByKey(this.key);
 
 						if ((loaded != null)) this.Record4 = loaded;
 					}
@@ -770,7 +770,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if ((entity == null))
 						{
-							StorageContext loaded = this.Loader.FindByKey(this.key);
+							StorageContext loaded = this.Loader?.FindByKey(this.key);
 
 							if ((loaded != null)) this.Record4 = loaded;
 						}
@@ -815,7 +815,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if ((entity == null))
 						{
-							StorageContext loaded = this.Loader.FindByKey(this.key);
+							StorageContext loaded = this.Loader?.FindByKey(this.key);
 
 							if ((loaded != null)) this.Record4 = loaded;
 						}
@@ -858,7 +858,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if ((entity == null))
 						{
-							StorageContext loaded = this.Loader.FindByKey(this.key);
+							StorageContext loaded = this.Loader?.FindByKey(this.key);
 
 							if ((loaded != null)) this.Record4 = loaded;
 						}
