@@ -318,7 +318,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (((linkedEntity == null)
 								&& (isClearing == false)))
 				{
-					GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer.LoadEntity(applicationIdKey, fileIdKey);
+					GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer?.LoadEntity(applicationIdKey, fileIdKey);
 					if (d != null)
 						Entity = d;
 				}
@@ -610,7 +610,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (linkedEntity == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer.LoadEntity(applicationIdKey, fileIdKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer?.LoadEntity(applicationIdKey, fileIdKey);
 								if (d != null)
 									Entity = d;
 							}
@@ -649,7 +649,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (linkedEntity == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer.LoadEntity(applicationIdKey, fileIdKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer?.LoadEntity(applicationIdKey, fileIdKey);
 								if (d != null)
 									Entity = d;
 							}
@@ -697,7 +697,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (linkedEntity == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer.LoadEntity(applicationIdKey, fileIdKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer?.LoadEntity(applicationIdKey, fileIdKey);
 								if (d != null)
 									Entity = d;
 							}
@@ -763,7 +763,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (linkedEntity == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer.LoadEntity(applicationIdKey, fileIdKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer?.LoadEntity(applicationIdKey, fileIdKey);
 								if (d != null)
 									Entity = d;
 							}
@@ -829,7 +829,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (linkedEntity == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer.LoadEntity(applicationIdKey, fileIdKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer?.LoadEntity(applicationIdKey, fileIdKey);
 								if (d != null)
 									Entity = d;
 							}
