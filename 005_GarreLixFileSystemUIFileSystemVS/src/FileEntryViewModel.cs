@@ -321,7 +321,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			    // otherwise reload the entry being cleared.
 			    if(entity==null && !isClearing)
 			    {
-				    GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
+				    GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry found = Context?.FindByKey(lookupKey);
 				    if(found != null)
                         Entity = found;
 			    }
@@ -606,7 +606,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context?.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -638,7 +638,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context?.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -670,7 +670,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context?.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -730,7 +730,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context?.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -789,7 +789,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context?.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -843,7 +843,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context?.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
