@@ -375,7 +375,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// again. Without a live context no lookup is made.
 				if (currentEntity == null && !isClearing && Context != null)
 				{
-					GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner d = Context.FindEntity(cachedName);
+					GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner d = Context?.FindEntity(cachedName);
 					if (d != null)
 						Entity = d;
 				}
@@ -473,7 +473,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (currentEntity == null && Context != null)
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner entity = Context.FindEntity(cachedName);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner entity = Context?.FindEntity(cachedName);
 							if (entity != null)
 								this.Entity = entity;
 						}
@@ -500,7 +500,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (currentEntity == null && Context != null)
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner entity = Context.FindEntity(cachedName);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner entity = Context?.FindEntity(cachedName);
 							if (entity != null)
 								this.Entity = entity;
 						}
@@ -527,7 +527,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (currentEntity == null && Context != null)
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner entity = Context.FindEntity(cachedName);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner entity = Context?.FindEntity(cachedName);
 							if (entity != null)
 								this.Entity = entity;
 						}
@@ -570,7 +570,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (currentEntity == null && Context != null)
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner entity = Context.FindEntity(cachedName);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner entity = Context?.FindEntity(cachedName);
 							if (entity != null)
 								this.Entity = entity;
 						}
