@@ -317,7 +317,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // would bind a record again in the middle of clearing.
                 if (entity == null && !clearing && EntityReference != null)
                 {
-                    var resolved = EntityReference.ResolveEntity(cachedName);
+                    var resolved = EntityReference?.ResolveEntity(cachedName);
                     if (resolved != null) Entity = resolved;
                 }
                 return entity;
@@ -328,10 +328,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value == entity) return;
                 // The handler is removed through the stored _delChanged, so the delegate taken off
                 // is the same instance that was added.
-                if (entity != null && (FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord : value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8)) entity.PropertyChanged -= _delChanged;
+                if (entity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord : value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8))) entity.PropertyChanged -= _delChanged;
+                if (value == null) entity = null;
                 // The accepted record type depends on FileSystemSyncView.IsInitialized:
-                // FileRecord8 before it, ApplicationRecord after it. A value of the other type, or
-                // null, leaves entity as it was. HasCustomTitle, Save, Discard and the Ensure
+                // FileRecord8 before it, ApplicationRecord after it. Null releases entity; a value
+                // of the other type leaves it as it was. HasCustomTitle, Save, Discard and the Ensure
                 // methods cast by the same rule.
                 if (!FileSystemSyncView.IsInitialized)
                 {
@@ -454,7 +455,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null && EntityReference != null)
 						{
-							var resolved = EntityReference.ResolveEntity(cachedName);
+							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
 						if ((object)entity != null)
@@ -569,7 +570,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null && EntityReference != null)
 						{
-							var resolved = EntityReference.ResolveEntity(cachedName);
+							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
 						if ((object)entity != null)
@@ -616,7 +617,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null && EntityReference != null)
 						{
-							var resolved = EntityReference.ResolveEntity(cachedName);
+							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
 						if ((object)entity != null)
@@ -663,7 +664,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null && EntityReference != null)
 						{
-							var resolved = EntityReference.ResolveEntity(cachedName);
+							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
 						if ((object)entity != null)
@@ -710,7 +711,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null && EntityReference != null)
 						{
-							var resolved = EntityReference.ResolveEntity(cachedName);
+							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
 						if ((object)entity != null)
