@@ -172,7 +172,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (currentItem == null && !clearing && Repository != null)
 				{
-					IFileEntry found = Repository.FindRecord(EntryId);
+					IFileEntry found = Repository?.FindRecord(EntryId);
 					if (found != null)
 						DataContext = found;
 				}
