@@ -306,7 +306,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (((_entity == null) 
 							&& (_clearing == false) && (Provider != null)))
 				{
-					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
+					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider?.FindRecord(_nameKey);
 					if ((value != null))
 					{
 						Entity =  value;
@@ -421,7 +421,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if ((_entity == null) && (Provider != null))
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider?.FindRecord(_nameKey);
 							if ((value != null))
 							{
 								Entity =  value;
@@ -461,7 +461,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if ((_entity == null) && (Provider != null))
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider?.FindRecord(_nameKey);
 							if ((value != null))
 							{
 								Entity =  value;
@@ -499,7 +499,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if ((_entity == null) && (Provider != null))
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider?.FindRecord(_nameKey);
 							if ((value != null))
 							{
 								Entity =  value;
@@ -537,7 +537,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if ((_entity == null) && (Provider != null))
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider?.FindRecord(_nameKey);
 							if ((value != null))
 							{
 								Entity =  value;
