@@ -324,7 +324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// resetting values, so clearing cannot pull the record back in.
 				if (entity == null && !clearing)
 				{
-					var found = DataContext.FindByKey(entityKey);
+					var found = DataContext?.FindByKey(entityKey);
 					if (found != null) Source = found;
 				}
 				return entity;
@@ -495,7 +495,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindByKey(entityKey);
+							var found = DataContext?.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -521,7 +521,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindByKey(entityKey);
+							var found = DataContext?.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -547,7 +547,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindByKey(entityKey);
+							var found = DataContext?.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -573,7 +573,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindByKey(entityKey);
+							var found = DataContext?.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -599,7 +599,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindByKey(entityKey);
+							var found = DataContext?.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -636,7 +636,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindByKey(entityKey);
+							var found = DataContext?.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
