@@ -189,7 +189,7 @@ namespace GarreLix.FileSystem.UI {
                     // note key. The isClearing check stops a load from starting while AttachEntity
                     // is clearing the fields.
                     if ((backingEntity == null) && !isClearing) {
-                        DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
+                        DataFileSystemVShellDB.ItemOptions entity = DataContext?.FindByKey(entityKey);
                         if (entity != null) Source = entity;
                     }
                     return backingEntity;
@@ -427,7 +427,7 @@ namespace GarreLix.FileSystem.UI {
                             // dependency-property value is returned.
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext?.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return backingEntity.NoteId;
@@ -452,7 +452,7 @@ namespace GarreLix.FileSystem.UI {
                         DispatcherOperationCallback d = v => {
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext?.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return backingEntity.EntryId;
@@ -475,7 +475,7 @@ namespace GarreLix.FileSystem.UI {
                         DispatcherOperationCallback d = v => {
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext?.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return backingEntity.IdentityId;
@@ -498,7 +498,7 @@ namespace GarreLix.FileSystem.UI {
                         DispatcherOperationCallback d = v => {
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext?.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return NormalizeKind(backingEntity.CreatedOn, true);
@@ -521,7 +521,7 @@ namespace GarreLix.FileSystem.UI {
                         DispatcherOperationCallback d = v => {
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext?.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return NormalizeKind(backingEntity.LastModified, true);
@@ -877,7 +877,7 @@ FolderEntry
                 // Loading goes through the owner, whose attach also sets this view's record.
                 if(Owner.IsLazyLoaded) {
                                     if (backingEntity == null) {
-                    DataFileSystemVShellDB.ItemOptions entity = Owner.DataContext.FindByKey(Owner.entityKey);
+                    DataFileSystemVShellDB.ItemOptions entity = Owner.DataContext?.FindByKey(Owner.entityKey);
                                         if (entity != null) Owner.Source = entity;
                     }
                                         if(backingEntity != null) return backingEntity.Title;}
