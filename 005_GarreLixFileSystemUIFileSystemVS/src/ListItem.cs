@@ -156,11 +156,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                // Lazy resolve. When no record is held, Owner is asked for it by fileIdKey, so
-                // Owner must be set and still alive. During a clear this step is skipped.
+                // Lazy resolve. When no record is held, Owner, if set and still alive, is asked for
+                // it by fileIdKey. During a clear this step is skipped.
                 if (record == null && !isClearing)
                 {
-                    var loaded = Owner.ResolveItem(fileIdKey);
+                    var loaded = Owner?.ResolveItem(fileIdKey);
                     if (loaded != null) Entity = loaded;
                 }
                 return record;
@@ -557,7 +557,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileId;
@@ -605,7 +605,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileName;
@@ -663,7 +663,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FilePath;
@@ -719,7 +719,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileType;
@@ -775,7 +775,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Title;
@@ -831,7 +831,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Duration;
@@ -893,7 +893,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).TrackNumber;
@@ -949,7 +949,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Artist;
@@ -1005,7 +1005,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).SampleRate;
@@ -1163,7 +1163,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Comment;
