@@ -288,7 +288,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (entity == null && !clearing)
 				{
 					// attempt to retrieve the object which this wraps
-					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository.LoadEntity(cachedFileId, cachedApplicationId);
+					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository?.LoadEntity(cachedFileId, cachedApplicationId);
 					if (loaded != null)
 					    Entity = loaded;
 				}
@@ -543,7 +543,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (entity == null)
                     {
                         // attempt to retrieve the object which this wraps
-                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository.LoadEntity(cachedFileId, cachedApplicationId);
+                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository?.LoadEntity(cachedFileId, cachedApplicationId);
                         if (loaded != null)
                             Entity = loaded;
                     }
@@ -582,7 +582,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (entity == null)
                     {
                         // attempt to retrieve the object which this wraps
-                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository.LoadEntity(cachedFileId, cachedApplicationId);
+                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository?.LoadEntity(cachedFileId, cachedApplicationId);
                         if (loaded != null)
                             Entity = loaded;
                     }
@@ -621,7 +621,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (entity == null)
                     {
                         // attempt to retrieve the object which this wraps
-                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository.LoadEntity(cachedFileId, cachedApplicationId);
+                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository?.LoadEntity(cachedFileId, cachedApplicationId);
                         if (loaded != null)
                             Entity = loaded;
                     }
@@ -680,7 +680,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (entity == null)
                     {
                         // attempt to retrieve the object which this wraps
-                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository.LoadEntity(cachedFileId, cachedApplicationId);
+                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository?.LoadEntity(cachedFileId, cachedApplicationId);
                         if (loaded != null)
                             Entity = loaded;
                     }
@@ -738,7 +738,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (entity == null)
                     {
                         // attempt to retrieve the object which this wraps
-                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository.LoadEntity(cachedFileId, cachedApplicationId);
+                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository?.LoadEntity(cachedFileId, cachedApplicationId);
                         if (loaded != null)
                             Entity = loaded;
                     }
