@@ -206,7 +206,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (fileRecord == null && !clearingValues)
                 {
-                    var ent = Query.FindRecord(entityKey);
+                    var ent = Query?.FindRecord(entityKey);
                     if (ent != null)
                         Entity = ent;
                 }
@@ -539,7 +539,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = Query.FindRecord(entityKey);
+                            var ent = Query?.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }
@@ -598,7 +598,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = Query.FindRecord(entityKey);
+                            var ent = Query?.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }
@@ -651,7 +651,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = Query.FindRecord(entityKey);
+                            var ent = Query?.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }
@@ -704,7 +704,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = Query.FindRecord(entityKey);
+                            var ent = Query?.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }
@@ -757,7 +757,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = Query.FindRecord(entityKey);
+                            var ent = Query?.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }
