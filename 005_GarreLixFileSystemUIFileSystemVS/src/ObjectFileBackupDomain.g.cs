@@ -217,7 +217,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (boundEntity == null && !isClearing)
                 {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.TokenRecord newEntity = EntityFinderRef.FindByKey(entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.TokenRecord newEntity = EntityFinderRef?.FindByKey(entityKey);
                     if (newEntity != null) Entity = newEntity;
                 }
                 return boundEntity;
@@ -401,7 +401,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (boundEntity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.TokenRecord newEntity = EntityFinderRef.FindByKey(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.TokenRecord newEntity = EntityFinderRef?.FindByKey(entityKey);
                             if (newEntity != null) Entity = newEntity;
                         }
                         if (boundEntity != null) return boundEntity.Id;
@@ -435,7 +435,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (boundEntity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.TokenRecord newEntity = EntityFinderRef.FindByKey(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.TokenRecord newEntity = EntityFinderRef?.FindByKey(entityKey);
                             if (newEntity != null) Entity = newEntity;
                         }
                         if (boundEntity != null) return boundEntity.Name;
