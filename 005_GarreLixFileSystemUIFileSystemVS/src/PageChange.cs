@@ -312,7 +312,7 @@ public class PageChange : DependencyObject
 			// is not loaded, since the weak reference does not hold it.
 			if (currentEntity == null && !isClearing)
 			{
-				var result = Repository.GetByKey(entityKey);
+				var result = Repository?.GetByKey(entityKey);
 				if (result != null)
 				{
 					Entity = result;
@@ -533,7 +533,7 @@ public class PageChange : DependencyObject
                 {
                     if (currentEntity == null)
                     {
-                        var result = Repository.GetByKey(entityKey);
+                        var result = Repository?.GetByKey(entityKey);
                         if (result != null)
                         {
                             Entity = result;
@@ -565,7 +565,7 @@ public class PageChange : DependencyObject
                 {
                     if (currentEntity == null)
                     {
-                        var result = Repository.GetByKey(entityKey);
+                        var result = Repository?.GetByKey(entityKey);
                         if (result != null)
                         {
                             Entity = result;
@@ -595,7 +595,7 @@ public class PageChange : DependencyObject
                 {
                     if (currentEntity == null)
                     {
-                        var result = Repository.GetByKey(entityKey);
+                        var result = Repository?.GetByKey(entityKey);
                         if (result != null)
                         {
                             Entity = result;
@@ -625,7 +625,7 @@ public class PageChange : DependencyObject
                 {
                     if (currentEntity == null)
                     {
-                        var result = Repository.GetByKey(entityKey);
+                        var result = Repository?.GetByKey(entityKey);
                         if (result != null)
                         {
                             Entity = result;
@@ -666,7 +666,7 @@ public class PageChange : DependencyObject
                 {
                     if (currentEntity == null)
                     {
-                        var result = Repository.GetByKey(entityKey);
+                        var result = Repository?.GetByKey(entityKey);
                         if (result != null)
                         {
                             Entity = result;
