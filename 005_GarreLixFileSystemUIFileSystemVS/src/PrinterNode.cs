@@ -114,10 +114,10 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
         get
         {
             // With no record, and not in the middle of clearing, the record is fetched by
-            // cachedLabel. Host must be set in that case.
+            // cachedLabel, when Host is set.
             if ((entity == null && clearingValues == false))
             {
-                PrinterRecord record = Host.__1354163301(cachedLabel);
+                PrinterRecord record = Host?.__1354163301(cachedLabel);
                 if (record != null) Entity = record;
             }
             return entity;
@@ -514,7 +514,7 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
                     {
                         if (entity == null)
                         {
-                            PrinterRecord record = Host.__1354163301(cachedLabel);
+                            PrinterRecord record = Host?.__1354163301(cachedLabel);
                             if (record != null) Entity = record;
                         }
                         if (entity != null)
@@ -547,7 +547,7 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
                     {
                         if (entity == null)
                         {
-                            PrinterRecord record = Host.__1354163301(cachedLabel);
+                            PrinterRecord record = Host?.__1354163301(cachedLabel);
                             if (record != null) Entity = record;
                         }
                         if (entity != null)
