@@ -207,7 +207,7 @@ public bool IsCollapsed { get { return false; } }
             // flag, each cleared property would reload the entity by entityKey.
             if ((entity == null) && (!clearing))
             {
-                GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 d = Owner.FindByPath(entityKey);
+                GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 d = Owner?.FindByPath(entityKey);
                 if (d != null) Entity = d;
             }
             return entity;
@@ -508,7 +508,7 @@ public bool IsCollapsed { get { return false; } }
             {
                 if (entity == null)
                 {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 d = Owner.FindByPath(entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 d = Owner?.FindByPath(entityKey);
                     if (d != null) Entity = d;
                 }
                 if (entity != null) return selector(entity);
