@@ -94,7 +94,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// back in.
 				if (entity == null && !isClearing)
 				{
-					ShareInfoB result = this.Repository.FindRecord(this.fileId);
+					ShareInfoB result = this.Repository?.FindRecord(this.fileId);
 					if (result != null)
 					{
 						this.Entity = result;
@@ -376,7 +376,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.entity == null)
 						{
-							ShareInfoB result = this.Repository.FindRecord(this.fileId);
+							ShareInfoB result = this.Repository?.FindRecord(this.fileId);
 							if (result != null) this.Entity = result;
 						}
 						if (this.entity != null) return this.entity.FileID;
@@ -407,7 +407,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.entity == null)
 						{
-							ShareInfoB result = this.Repository.FindRecord(this.fileId);
+							ShareInfoB result = this.Repository?.FindRecord(this.fileId);
 							if (result != null) this.Entity = result;
 						}
 						if (this.entity != null) return this.entity.FileTitle;
