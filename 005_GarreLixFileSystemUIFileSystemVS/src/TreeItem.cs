@@ -244,7 +244,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             get {
                 if (((this.folderEntry == null) 
                             && (this.isClearing == false))) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.LinkEntity entity = this.EntityProvider.FindByKey(this.cachedFileIdentifier);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.LinkEntity entity = this.EntityProvider?.FindByKey(this.cachedFileIdentifier);
                     if ((entity != null)) {
                         this.Entity = entity;
                     }
@@ -412,7 +412,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback method = delegate(object v) {
                         if (IsAttached) {
                             if ((this.folderEntry == null)) {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.LinkEntity entity = this.EntityProvider.FindByKey(this.cachedFileIdentifier);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.LinkEntity entity = this.EntityProvider?.FindByKey(this.cachedFileIdentifier);
                                 if ((entity != null)) {
                                     this.Entity = entity;
                                 }
