@@ -243,7 +243,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// goes through here can therefore attach an entity.
 			get {
 				if (currentEntity == null && !clearing) {
-					var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+					var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 					if (_ != null)
 						BackingEntity = _;
 				}
@@ -470,7 +470,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get { return Dispatcher.CheckAccess() ? (string)((System.Windows.Threading.DispatcherOperationCallback)((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -480,7 +480,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}))(null) : (string)Dispatcher.Invoke(new System.Windows.Threading.DispatcherOperationCallback((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -495,7 +495,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get { return Dispatcher.CheckAccess() ? (string)((System.Windows.Threading.DispatcherOperationCallback)((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -505,7 +505,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}))(null) : (string)Dispatcher.Invoke(new System.Windows.Threading.DispatcherOperationCallback((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -520,7 +520,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get { return Dispatcher.CheckAccess() ? (double?)((System.Windows.Threading.DispatcherOperationCallback)((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -530,7 +530,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}))(null) : (double?)Dispatcher.Invoke(new System.Windows.Threading.DispatcherOperationCallback((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -562,7 +562,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get { return Dispatcher.CheckAccess() ? (string)((System.Windows.Threading.DispatcherOperationCallback)((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -572,7 +572,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}))(null) : (string)Dispatcher.Invoke(new System.Windows.Threading.DispatcherOperationCallback((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -601,7 +601,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get { return Dispatcher.CheckAccess() ? (bool?)((System.Windows.Threading.DispatcherOperationCallback)((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -611,7 +611,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}))(null) : (bool?)Dispatcher.Invoke(new System.Windows.Threading.DispatcherOperationCallback((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
