@@ -125,7 +125,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		public GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord Entity {  get {
             if (this.entity == null && !this.clearing) {
-                GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
+                GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost?.FindById (this.entityKey);
                 if (item != null) {
                     this.Entity = item;
                 }
@@ -372,7 +372,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		if (this.IsEntityBacked) { 
 		if (
                 this.entity == null) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost?.FindById (this.entityKey);
                     if (item != null) {
                         this.Entity = item;
                     }
@@ -394,7 +394,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		if (this.IsEntityBacked) { 
 		if (
                 this.entity == null) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost?.FindById (this.entityKey);
                     if (item != null) {
                         this.Entity = item;
                     }
@@ -416,7 +416,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		if (this.IsEntityBacked) { 
 		if (
                 this.entity == null) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost?.FindById (this.entityKey);
                     if (item != null) {
                         this.Entity = item;
                     }
@@ -447,7 +447,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		if (this.IsEntityBacked) { 
 		if (
                 this.entity == null) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost?.FindById (this.entityKey);
                     if (item != null) {
                         this.Entity = item;
                     }
