@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  			}
  		}
  		private string FormatDisplayName(bool detailed) {
- 			return string.Format("FileID = {0}, ApplicationID = {1}", ApplicationId.Trim(), FileId.Trim());
+ 			return string.Format("FileID = {0}, ApplicationID = {1}", ApplicationId?.Trim(), FileId?.Trim());
  		}
  		// Settable: the library view hides the entries it takes off its groups (RemoveHiddenItems)
  		// and keeps hidden entries in its index (AddItems).
