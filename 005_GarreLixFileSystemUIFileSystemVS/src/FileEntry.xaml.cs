@@ -30,11 +30,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public string DisplayName { get { return GetModelName(true); } }
         /// <summary>
         /// Example: ApplicationId " A1 " and FileId "F2" give "ApplicationID = A1, FileID = F2".
-        /// Both keys must be non-null because Trim is called on them.
+        /// Both keys are trimmed; a null key shows as empty.
         /// </summary>
         private string GetModelName(bool NoNull)
         {
-            return string.Format("ApplicationID = {0}, FileID = {1}", this.ApplicationId.Trim(), this.FileId.Trim());
+            return string.Format("ApplicationID = {0}, FileID = {1}", this.ApplicationId?.Trim(), this.FileId?.Trim());
         }
         public bool IsHidden { get { return false; } }
         public List<WeakReference> Observers { get { return m_UIDependObjects; } set { ; } }
