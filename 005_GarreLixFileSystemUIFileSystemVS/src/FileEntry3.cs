@@ -62,7 +62,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         
         private string GetDisplayName(bool detailed)
         {
-            return string.Format("FileID = {0}, ApplicationID = {1}", this.ApplicationId.Trim(), this.FileId.Trim());
+            return string.Format("FileID = {0}, ApplicationID = {1}", this.ApplicationId?.Trim(), this.FileId?.Trim());
         }
         
         public bool IsHidden
