@@ -25,7 +25,7 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
 			// Example: Name2 " A1 " and Label "F9 " give "ApplicationID = A1, FileID = F9". Both
 			// are read through the getters, so this may marshal to the UI thread and reload the
 			// record.
-			return string.Format("ApplicationID = {0}, FileID = {1}", Name2.Trim(), Label.Trim());
+			return string.Format("ApplicationID = {0}, FileID = {1}", Name2?.Trim(), Label?.Trim());
 		}
 
 		public bool IsHidden
