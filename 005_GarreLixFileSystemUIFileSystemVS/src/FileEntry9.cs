@@ -53,8 +53,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private string FormatDisplayName(bool full)
 		{
-			// RoleId must not be null. For example, " R1 " gives "RoleID = R1".
-			return string.Format("RoleID = {0}", this.RoleId.Trim());
+			// A null RoleId shows as empty. For example, " R1 " gives "RoleID = R1".
+			return string.Format("RoleID = {0}", this.RoleId?.Trim());
 		}
 
 		/// <summary>
