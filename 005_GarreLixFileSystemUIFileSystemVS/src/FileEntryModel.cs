@@ -56,7 +56,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			// The Label value is shown as FileID and Name2 as ApplicationID. For example, Label "
 			// 12 " and Name2 "A1" give "FileID = 12, ApplicationID = A1".
-			return string.Format("FileID = {0}, ApplicationID = {1}", Label.Trim(), Name2.Trim());
+			return string.Format("FileID = {0}, ApplicationID = {1}", Label?.Trim(), Name2?.Trim());
 		}
 
 		public bool IsHidden
