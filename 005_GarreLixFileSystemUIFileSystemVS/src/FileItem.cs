@@ -32,9 +32,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         // Returns the instance's identifier text built from its key values.
         private string BuildDisplayName(bool detailed) {
-            // Label and Name2 must both be non-null here because each is trimmed. For example,
+            // Label and Name2 are each trimmed, and a null one shows as empty. For example,
             // Label " a " and Name2 "b" give "FileID = a, ApplicationID = b".
-            return string.Format("FileID = {0}, ApplicationID = {1}", this.Label.Trim(), this.Name2.Trim());
+            return string.Format("FileID = {0}, ApplicationID = {1}", this.Label?.Trim(), this.Name2?.Trim());
         }
         
         public bool IsHidden {
