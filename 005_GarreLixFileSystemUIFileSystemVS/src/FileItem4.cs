@@ -40,12 +40,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public virtual string DisplayName { get { return FormatDisplayName(true); } }
 
         /// <summary>
-        /// FileId must be non-null here, since Trim is called on it. ToString goes through this as
+        /// FileId is trimmed, and a null one shows as empty. ToString goes through this as
         /// well.
         /// </summary>
         private string FormatDisplayName(bool full)
         {
-            return string.Format("FileID = {0}", this.FileId.Trim());
+            return string.Format("FileID = {0}", this.FileId?.Trim());
         }
 
         private string fileId = null;
