@@ -87,7 +87,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		
 		private string GetDisplayName(bool brief)
 		{
-			return string.Format("{0}", Comment.Trim());
+			return string.Format("{0}", Comment?.Trim());
 		}
 		
 		public bool IsHidden
