@@ -38,11 +38,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         /// <summary>
         /// Reads FileId through its getter, which may marshal to the dispatcher and resolve the
-        /// record. FileId must not be null here.
+        /// record. A null FileId shows as empty.
         /// </summary>
         private  string FormatDisplayName(bool full)
         {
-            return string.Format("FileID = {0}", FileId.Trim());
+            return string.Format("FileID = {0}", FileId?.Trim());
         }
 
         #region IsHidden Property
