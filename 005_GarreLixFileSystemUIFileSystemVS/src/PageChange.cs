@@ -53,9 +53,9 @@ public class PageChange : DependencyObject
 
     private string FormatKey(bool quoted)
     {
-        // Name must not be null, since Trim is called on it. For Name "  A12 " this gives "AssocID
+        // A null Name shows as empty. For Name "  A12 " this gives "AssocID
         // = A12".
-        return string.Format("AssocID = {0}",Name.Trim());
+        return string.Format("AssocID = {0}",Name?.Trim());
     }
 
     public override string ToString()
