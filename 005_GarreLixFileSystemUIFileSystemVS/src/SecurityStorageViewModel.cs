@@ -32,10 +32,10 @@ public string Identifier
 public string DisplayName { get { return FormatDisplayName(true); } }
 
 /// <summary>
-/// Both names must be non-null, since Trim is called on them. For example, "  Alpha " and "Beta"
+/// Both names are trimmed, and a null one shows as empty. For example, "  Alpha " and "Beta"
 /// give "Alpha &gt; Beta".
 /// </summary>
-private string FormatDisplayName(bool full) { return string.Format("{0} > {1}", PrimaryName.Trim(), SecondaryName.Trim()); }
+private string FormatDisplayName(bool full) { return string.Format("{0} > {1}", PrimaryName?.Trim(), SecondaryName?.Trim()); }
 
 ///<summary>
 ///Группируемая
