@@ -350,7 +350,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			// For example, FileId "42 " gives "FileID = 42". The full argument does not change the
 			// output.
-			return String.Format("FileID = {0}", this.FileId.Trim());
+			return String.Format("FileID = {0}", this.FileId?.Trim());
 		}
 
 		public bool IsHidden
