@@ -261,9 +261,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Возвращает атрибуты ключа объекта
         private String BuildKey(Boolean withTags)
         {
-			// Label must not be null, since it is trimmed. For example, the label "  docs " gives
+			// Label is trimmed, and a null one shows as empty. For example, the label "  docs " gives
 			// "FileID = docs".
-			return String.Format("FileID = {0}", Label.Trim());
+			return String.Format("FileID = {0}", Label?.Trim());
         }
 
         public void PushFileIdToRecord()
