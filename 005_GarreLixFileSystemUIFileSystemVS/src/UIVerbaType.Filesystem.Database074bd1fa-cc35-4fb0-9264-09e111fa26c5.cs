@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// Both IDs are read through their getters, so formatting can trigger the entity lookup.
 		/// </summary>
 		private string FormatDisplayName(bool full) {
-			return string.Format("ApplicationID = {0}, FileID = {1}", ApplicationId.Trim(), FileId.Trim());
+			return string.Format("ApplicationID = {0}, FileID = {1}", ApplicationId?.Trim(), FileId?.Trim());
 		}
 		
 		public bool IsHidden {
