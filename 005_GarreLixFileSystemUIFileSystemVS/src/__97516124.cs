@@ -24,7 +24,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		
 		public string DisplayName { get { return FormatDisplayName(true); } }
 		private string FormatDisplayName(bool full) {
-		return string.Format("{0}", this.Title.Trim()); }
+		return string.Format("{0}", this.Title?.Trim()); }
 
 		public bool IsHidden { get { return this.isHidden; } set { this.isHidden = value; } }
 
