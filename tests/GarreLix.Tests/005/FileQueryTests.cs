@@ -37,6 +37,11 @@ namespace GarreLix.Tests
 	 bool succeeded;
 	 new FileListView4.FileIdOrder<FileEntry15>().Append(ref rows, true, out last, out succeeded);
 	 Assert.Equal(new[] { "a", "b", "c" }, rows.Select(f => f.Label));
+
+	 // The same for the audio list's key column (FileListView.FileIdOrdering).
+	 rows = new[] { "b", "c", "a" }.Select(r => new FileEntry15 { FileName = r }).ToList().AsQueryable().Select(d => d);
+	 new FileListView.FileIdOrdering<FileEntry15>().Append(ref rows, true, out last, out succeeded);
+	 Assert.Equal(new[] { "a", "b", "c" }, rows.Select(f => f.__390303800));
       }
 
       [Fact]
@@ -141,18 +146,6 @@ namespace GarreLix.Tests
       {
 	 var query = Query(new FileListView15.SizeOrder<FileEntry15>());
 	 Assert.Contains("FileEntry15", Assert.Throws<ArgumentException>(() => query.Enumerate(null, out _)).Message);
-      }
-
-      // The audio list's key column (FileListView.FileIdOrdering) as the first sort of a query over records in memory:
-      // the query (an EnumerableQuery) is of an ordered-query type without being ordered, so the key starts the order.
-      [Fact]
-      public void TheKeyColumnOrdersAQueryNotYetSorted()
-      {
-	 IEnumerable<FileEntry15> rows = new[] { "b", "c", "a" }.Select(r => new FileEntry15 { FileName = r }).ToList().AsQueryable().Select(d => d);
-	 AppendResult next;
-	 bool succeeded;
-	 new FileListView.FileIdOrdering<FileEntry15>().Append(ref rows, true, out next, out succeeded);
-	 Assert.Equal(new[] { "a", "b", "c" }, rows.Select(f => f.__390303800));
       }
    }
 }
