@@ -130,12 +130,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		/// <summary>
 		/// True when the first visible page is not page 0, so the window can move back. It is false
-		/// when there are no pages, or when loading has ended with fewer pages than the window
-		/// size.
+		/// when there are no pages or no visible ones, or when loading has ended with fewer pages
+		/// than the window size.
 		/// </summary>
 		public bool CanRedo {
 			get {
-				if (pages == null || pages.Count == 0 || isExhausted && pages.Count < visibleLimit) return false;
+				if (pages == null || pages.Count == 0 || visiblePages == null || visiblePages.Count == 0 || isExhausted && pages.Count < visibleLimit) return false;
 				return visiblePages[0].PageCount > 0;
 			}
 		}
@@ -1722,7 +1722,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						if (FileSystemSyncView.IsInitialized) {
 							if (Prefix) {
 								childPath = node.Child.Query.BuildPath((RecordBase)target, node.Child, false, ref depth, ref usesParameter, out hasValue, out success);
-								if (!hasValue) {
+								if (hasValue) {
                                     path = "_2049591891." + childPath;
 								} else
 									path = childPath;
@@ -1732,7 +1732,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						} else {
 							if (Prefix) {
 								childPath = node.Child.Query.BuildPath((RecordBase)target, node.Child, false, ref depth, ref usesParameter, out hasValue, out success);
-								if (!hasValue) {
+								if (hasValue) {
                                     path = "_2049591891." + childPath;
 								}
 								else
@@ -2514,7 +2514,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				QueryContext.ItemAppender.Append<ItemType>(ref result, QueryContext.Ascending, out last, out success);
 				if (!success) return null;
 				// The chain continues from the step that Append reports as last.
-				if (last.Child != null) {
+				if (last != null && last.Child != null) {
 					last.Child.ApplyChain<ItemType>(ref result, out success);
 					if (!success) return null;
 				}
