@@ -246,11 +246,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Assigning through the property subscribes the new list, so later edits to it are
                 // mirrored into Items.
+                if (primaryItems == items)
+                    primaryItems = null;
                 PrimaryItems = new ObservableCollection<DbItem>(elower.ToList<DbItem>());
                 return primaryItems;
             }
             else
             {
+                if (secondaryItems == items)
+                    secondaryItems = null;
                 SecondaryItems = new ObservableCollection<DbItem>(elower.ToList<DbItem>());
                 return secondaryItems;
             }
