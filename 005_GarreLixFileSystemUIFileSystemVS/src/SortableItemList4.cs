@@ -314,11 +314,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// Setting the view through the property moves the change handler onto the new
 					// collection. ToList runs the query once, before the collection is wrapped.
+					if (primaryView == items)
+						primaryView = null;
 					PrimaryView = new ObservableCollection<Item2>(sorted.ToList());
 					return primaryView;
 				}
 				else
 				{
+					if (secondaryView == items)
+						secondaryView = null;
 					SecondaryView = new ObservableCollection<Item2>(sorted.ToList());
 					return secondaryView;
 				}
