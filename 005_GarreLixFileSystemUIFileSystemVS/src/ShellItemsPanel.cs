@@ -308,11 +308,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// The query is materialised into a new collection so later changes to items do
 					// not reorder the returned view; going through the property moves the change
 					// handler onto it.
+					if (primarySorted == items)
+						primarySorted = null;
 					PrimarySorted = new ObservableCollection<FileItemView>(query.ToList());
 					return primarySorted;
 				}
 				else
 				{
+					if (secondarySorted == items)
+						secondarySorted = null;
 					SecondarySorted = new ObservableCollection<FileItemView>(query.ToList());
 					return secondarySorted;
 				}
