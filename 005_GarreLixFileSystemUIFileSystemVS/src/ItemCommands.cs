@@ -402,10 +402,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((includeHidden == false)) {
                     // Assigning through the property subscribes the new view, so adding to or
                     // removing from it later is mirrored into Items.
+                    if (this.primaryView == this.items)
+                        this.primaryView = null;
                     this.PrimaryView = new ObservableCollection<FileEntry3>(e.ToList());
                     return this.primaryView;
                 }
                 else {
+                    if (this.secondaryView == this.items)
+                        this.secondaryView = null;
                     this.SecondaryView = new ObservableCollection<FileEntry3>(e.ToList());
                     return this.secondaryView;
                 }
