@@ -315,12 +315,16 @@ SortItems(toggle, false);
 					// ToList takes a snapshot of the query, so later edits to items do not reorder
 					// this view. Assigning through the property moves the change handler to the
 					// new collection.
+					if (filteredItems == items)
+						filteredItems = null;
 					this.FilteredItems = new System.Collections.ObjectModel.ObservableCollection
 					<FileEntryViewModel2>(result.ToList());
 					return filteredItems;
 				}
 				else
 				{
+					if (alternateFilteredItems == items)
+						alternateFilteredItems = null;
 					this.AlternateFilteredItems = new System.Collections.ObjectModel.ObservableCollection
 					<FileEntryViewModel2>(result.ToList());
 					return alternateFilteredItems;
