@@ -206,11 +206,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             IEnumerable<FileEntry6> e = null;
 
 
-                 // Index -1 means unsorted. The field is assigned directly, bypassing
-                 // SetCollection, so no handler is attached and the sorted view is the same
+                 // Index -1 means unsorted. The previous view's handler is released, then the field
+                 // is assigned directly, so no handler is added and the sorted view is the same
                  // instance as Items. No query is built, so the method returns null.
-                 if (SortColumnIndex == -1) { if (!secondary) { _sortedItems = Items; }
-                                           else              { _secondarySortedItems = Items; }
+                 if (SortColumnIndex == -1) { if (!secondary) { if (_sortedItems != Items) SortedItems = null; _sortedItems = Items; }
+                                           else              { if (_secondarySortedItems != Items) SecondarySortedItems = null; _secondarySortedItems = Items; }
                                          }
             else { SortDirection f = toggle ? _nextSortDirections[SortColumnIndex]
                                               : SortDirections[SortColumnIndex];
@@ -303,8 +303,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Indexes 5 and 6 fit the direction arrays but have no column. They behave
                     // like -1: the sort aliases Items and returns null.
                     default:
-                        if (!secondary) { _sortedItems = Items; }
-                        else              { _secondarySortedItems = Items;}
+                        if (!secondary) { if (_sortedItems != Items) SortedItems = null; _sortedItems = Items; }
+                        else              { if (_secondarySortedItems != Items) SecondarySortedItems = null; _secondarySortedItems = Items;}
                         break;
                 } // end switch
 
@@ -326,10 +326,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
              // The result is a snapshot copied through ToList. Assigning through the property
              // moves the change handler off the previous collection and onto the new one.
-             if (e != null) { if (!(secondary)) { SortedItems = new ObservableCollection<FileEntry6>(e.ToList());
+             if (e != null) { if (!(secondary)) { if (_sortedItems == Items) _sortedItems = null; SortedItems = new ObservableCollection<FileEntry6>(e.ToList());
                                                                       return _sortedItems; }
 
-                                              else {  SecondarySortedItems = new ObservableCollection<FileEntry6>(e.ToList());
+                                              else {  if (_secondarySortedItems == Items) _secondarySortedItems = null; SecondarySortedItems = new ObservableCollection<FileEntry6>(e.ToList());
                                                                       return _secondarySortedItems; }
                             }
 
