@@ -28,10 +28,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// <returns>Ключ</returns>
 			static public String AddKeyFilter(FilterExpression filter)
 			{
-				// A null filter drops the accumulated expression and its compiled predicate and
-				// returns an empty key.
+				// A null filter drops the accumulated expression, its compiled predicate and the
+				// cached filters built with it, and returns an empty key.
 				if (filter == null)
 				{
+					if (CacheByKey != null)
+						CacheByKey.Clear();
 					CachedFilterExpression = null;
 					CachedFilterPredicate = null;
 					return "";
