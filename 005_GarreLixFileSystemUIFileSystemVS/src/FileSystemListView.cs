@@ -57,10 +57,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// <returns></returns>
             public static string BuildFilter(FilterExpression filter)
             {
-                // A null filter resets both the expression and its compiled delegate together and
-                // returns an empty key; KeyCache is left untouched on this path.
+                // A null filter resets both the expression and its compiled delegate together,
+                // empties KeyCache, whose entries embed the old expression, and returns an empty key.
                 if (null == filter)
                 {
+                    if (KeyCache != null)
+                        KeyCache.Clear();
                     CachedExpression = null;
                     CachedPredicate = null;
                     return "";
