@@ -71,7 +71,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		
 		private string FormatDisplayName(bool detailed)
 		{
-            return string.Format("FileID = {0}, ApplicationID = {1}", ApplicationId?.Trim(), FileId?.Trim());
+            return string.Format("FileID = {0}, ApplicationID = {1}", FileId?.Trim(), ApplicationId?.Trim());
 		}
 
 		public bool IsHidden
