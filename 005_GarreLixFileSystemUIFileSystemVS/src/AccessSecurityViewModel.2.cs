@@ -100,8 +100,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             get { return currentSelection; }
             set
             {
-                // The field is set before RefreshPages, which reads the source filter; with no
-                // filter, ClearPages after it also clears the empty page RefreshPages may have added.
+                // The field is set before RefreshPages, which reads the source filter.
                 currentSelection = value;
                 if (value != null)
                 {
@@ -110,7 +109,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                 {
                     RefreshPages(null);
-                    ClearPages();
                     // Clearing the filter also clears the path text in the active data source.
                     FilterText = "";
                 }
