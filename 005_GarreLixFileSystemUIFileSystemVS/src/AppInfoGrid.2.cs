@@ -183,16 +183,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set
 			{
 				ActiveQuery = value;
-				// The pages are cleared again after the reload.
+				// The reload clears the pages first.
 				if (value != null)
 				{
 					Reload(ActiveQuery);
-					ClearPages();
 				}
 				else
 				{
 					Reload(null);
-					ClearPages();
 					Title = "";
 				}
 			}
