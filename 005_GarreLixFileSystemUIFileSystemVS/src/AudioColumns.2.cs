@@ -209,11 +209,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				CurrentFolder = value;
 				if (value!=null) {
 					Reload(CurrentFolder);
-					ResetPages();
 				}
 				else {
 					Reload(null);
-					ResetPages();
 					Title = "";
 				}
 			}
