@@ -431,12 +431,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value != null)
 				{
 					ApplyFilter(Filter);
-					ResetPages();
 				}
 				else
 				{
 					ApplyFilter(null);
-					ResetPages();
 					FolderPath = "";
 				}
 			}
