@@ -281,7 +281,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				CurrentSelection = value;
 				Reload(value);
-				ResetPages();
 				if (value == null) Title = "";
 			}
 		}
