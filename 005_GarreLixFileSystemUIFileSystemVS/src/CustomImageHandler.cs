@@ -944,11 +944,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 this.FilterRoot = value;
                 if ((value != null)) {
                     this.SetQuery(this.FilterRoot);
-                    this.ResetPages();
                 }
                 else {
                     this.SetQuery(null);
-                    this.ResetPages();
                     this.Title = "";
                 }
             }
