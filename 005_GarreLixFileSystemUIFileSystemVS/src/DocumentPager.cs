@@ -917,11 +917,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				ActiveFilter = value;
 				if (value != null) {
 					SetFilter(ActiveFilter);
-					ResetPages();
 				}
 				else {
 					SetFilter(null);
-					ResetPages();
 					this.Title = "";
 				}
 			}
