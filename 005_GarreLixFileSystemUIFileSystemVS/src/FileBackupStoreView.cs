@@ -241,12 +241,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value != null)
                 {
                     this.Reload(currentFilter);
-                    ResetPages();
                 }
                 else
                 {
                     Reload((FilterExpression)null);
-                    ResetPages();
                     this.Title = "";
                 }
             }
