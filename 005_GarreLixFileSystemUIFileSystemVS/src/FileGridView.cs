@@ -1116,12 +1116,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value != null)
 				{
 					Load(SelectedFilter);
-					ClearPages();
 				}
 				else
 				{
 					Load(null);
-					ClearPages();
 					Title = "";
 				}
 			}
