@@ -785,12 +785,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value != null)
 				{
 					Refresh(Filter);
-					Reset();
 				}
 				else
 				{
 					Refresh((FilterExpression)null);
-					Reset();
 					Title = "";
 				}
 			}
