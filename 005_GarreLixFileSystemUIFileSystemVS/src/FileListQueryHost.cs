@@ -950,12 +950,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value != null)
                 {
                     ApplyQuery(Query);
-                    ResetPages();
                 }
                 else
                 {
                     ApplyQuery((FilterExpression)null);
-                    ResetPages();
                     Title =
                         "";
                 }
