@@ -1153,12 +1153,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value != null)
                 {
                     ApplyQuery(currentQuery);
-                    ResetPages();
                 }
                 else
                 {
                     ApplyQuery(null);
-                    ResetPages();
                     SearchText = "";
                 }
             }
