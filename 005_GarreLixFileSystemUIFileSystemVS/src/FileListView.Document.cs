@@ -234,7 +234,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				currentFilter = value;
 				Reload(value);
-				ClearPages();
 				if (value == null) Title = "";
 			}
 		}
