@@ -340,7 +340,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				CurrentFolder = value;
 				Reload(value);
-				ClearPages();
 				if (value == null) Title = "";
 			}
 		}
