@@ -318,7 +318,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				CurrentFolder = value;
 				Reload(value);
-				ClearPages();
 				if (value == null) Title = "";
 			}
 		}
