@@ -738,10 +738,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				FilterState = value;
 				if (value != null) {
 					RefreshLayout(FilterState);
-					ResetPages();
 				} else {
 					RefreshLayout(null);
-					ResetPages();
 					Title = "";
 				}
 			}
