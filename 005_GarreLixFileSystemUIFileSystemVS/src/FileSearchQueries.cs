@@ -636,10 +636,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 Filter = value;
                 if (value != null) {
                     Reload(Filter);
-                    RefreshPages();
                 } else {
                     Reload(null);
-                    RefreshPages();
                     Title = "";
                 }
             }
