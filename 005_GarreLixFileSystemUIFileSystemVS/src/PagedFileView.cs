@@ -973,12 +973,10 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
                 if (value != null)
                 {
                     Reload(CurrentFilter);
-                    ResetPages();
                 }
                 else
                 {
                     Reload(null);
-                    ResetPages();
                     Title = "";
                 }
             }
