@@ -422,12 +422,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value != null)
                 {
                     Reload(currentQuery);
-                    ResetPages();
                 }
                 else
                 {
                     Reload(null);
-                    ResetPages();
                     Title = "";
                 }
             }
