@@ -712,12 +712,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value != null)
 				{
 					Reload(filter);
-					ResetPages();
 				}
 				else
 				{
 					Reload((FilterExpression)null);
-					ResetPages();
 					Title = "";
 				}
 			}
