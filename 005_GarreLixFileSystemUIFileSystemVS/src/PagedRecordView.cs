@@ -438,20 +438,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 return CurrentFilter;
             }
-            // Both branches reload and then reset the pages, so the page list built by the reload
-            // is cleared afterwards.
+            // Both branches reload, which resets the pages first and keeps the page list it builds.
             set
             {
                 CurrentFilter = value;
                 if (value != null)
                 {
                     Reload(CurrentFilter);
-                    ResetPages();
                 }
                 else
                 {
                     Reload(null);
-                    ResetPages();
                     Title = "";
                 }
             }
