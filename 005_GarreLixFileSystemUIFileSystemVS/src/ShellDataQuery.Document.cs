@@ -262,7 +262,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				PendingFilter = value;
 				Reload(value);
-				ResetPages();
 				if (value == null) Title = "";
 			}
 		}
