@@ -226,20 +226,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 return PendingFilter;
             }
-            // Setting the folder refreshes the count and page count first, then clears the pages
-            // the refresh may have built. Clearing the folder also empties the search text.
+            // Setting the folder clears the pages and refreshes the count and page count, keeping
+            // the pages the refresh builds. Clearing the folder also empties the search text.
             set
             {
                 PendingFilter = value;
                 if (value != null)
                 {
                     Refresh(PendingFilter);
-                    ClearPages();
                 }
                 else
                 {
                     Refresh(null);
-                    ClearPages();
                     SearchText = "";
                 }
             }
