@@ -149,17 +149,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public FilterExpression CurrentFilter
         {
             get { return document; }
-            // Setting the filter recounts the pages and then clears them. A null filter also
+            // Setting the filter clears the pages and recounts them. A null filter also
             // clears the source's filter text.
             set
             {
                 document = value;
                 if (value != null) {
                     Refresh(document);
-                    ResetPages();
                 } else {
                     Refresh(null);
-                    ResetPages();
                     SourceName = "";
                 }
             }
