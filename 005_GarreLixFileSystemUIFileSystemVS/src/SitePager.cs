@@ -749,7 +749,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 return currentFilterValue;
             }
-            // Each assignment reloads the count and page count and then clears the pages, so views
+            // Each assignment clears the pages and reloads the count and page count, so views
             // page from the start under the new filter. A null filter also clears the title.
             set
             {
@@ -757,12 +757,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value != null)
                 {
                     ReloadWith(currentFilterValue);
-                    ResetPages();
                 }
                 else
                 {
                     ReloadWith(null as FilterExpression);
-                    ResetPages();
                     Title = "";
                 }
             }
