@@ -60,9 +60,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void UpdateItems(FileItem2[] items) { NotifyItemsChanged(items); }
 
 		/// <summary>
-		/// Mode's setter clears the loaded pages after the reload, as the family's other views do
-		/// (ResetPages/ClearPages); its group enumeration loads the next window as GetWindowPages does
-		/// (MoveLoadedWindow).
+		/// RefreshPages clears the loaded pages (ClearPages), as the family's other views name it; the
+		/// group enumeration loads the next window as GetWindowPages does (MoveLoadedWindow).
 		/// </summary>
 		public void RefreshPages() { ClearPages(); }
 		private void LoadPage(int count, out bool ok) { MoveLoadedWindow(count, out ok); }
