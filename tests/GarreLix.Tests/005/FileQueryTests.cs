@@ -147,5 +147,19 @@ namespace GarreLix.Tests
 	 var query = Query(new FileListView15.SizeOrder<FileEntry15>());
 	 Assert.Contains("FileEntry15", Assert.Throws<ArgumentException>(() => query.Enumerate(null, out _)).Message);
       }
+
+      // The name query without columns (FileQueryView.NameProjectionQuery, built with none) over a queryable source: its
+      // criterion (the FileID group) starts the order on the identity projection, and the missing columns add no names.
+      [Fact]
+      public void NameQueryWithoutColumnsOrdersAQueryableSource()
+      {
+	 var rows = new[] { "c3", "a1", "b2" }.Select(r => new FileEntry15 { FileName = r }).ToList();
+	 var query = new FileQueryView.NameProjectionQuery<FileEntry15>(null) { Source = rows.AsQueryable() };
+	 query.QueryContext.Criterion = new FileQueryView.ColumnGroup<FileEntry15>();
+
+	 bool succeeded;
+	 Assert.Equal(new[] { "a1", "b2", "c3" }, query.GetItems(null, out succeeded).Select(f => f.__390303800));
+	 Assert.True(succeeded);
+      }
    }
 }
