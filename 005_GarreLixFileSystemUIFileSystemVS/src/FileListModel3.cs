@@ -110,10 +110,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Clear raises a Reset event with no NewItems or OldItems, so no per-item calls run and
-        /// the copies are not touched.
+        /// Clear raises a Reset event with no NewItems or OldItems, so the per-item removal call is
+        /// made here before the clear; the copies are not touched.
         /// </summary>
-        public void LoadPages() { Items.Clear(); }
+        public void LoadPages() { foreach (FileItem6 item in Items) item._1022521303(); Items.Clear(); }
 
         public IDocumentEntity[] GetPages() { return Items.ToArray(); }
 
