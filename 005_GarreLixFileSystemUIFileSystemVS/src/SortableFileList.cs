@@ -368,8 +368,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void LoadPages()
 		{
-			// Clearing raises the collection-changed event with no OldItems, so OnRemoved is not
-			// called for the cleared entries.
+			// Clearing raises the collection-changed event with no OldItems, so OnRemoved is
+			// called here for the cleared entries.
+			foreach (FileEntry4 item in Items) item.OnRemoved();
 			Items.Clear();
 		}
 
