@@ -441,8 +441,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public   void LoadPages()
 		{
-			// Clear raises a Reset change with no OldItems, so OnRemoved is not called for the
-			// cleared items.
+			// Clear raises a Reset change with no OldItems, so the cleared items are shut down
+			// here before the clear.
+			foreach (FileItem item in Items) item.Shutdown();
 			Items.Clear();
 		}
 		public   IDocumentEntity[] GetPages()
