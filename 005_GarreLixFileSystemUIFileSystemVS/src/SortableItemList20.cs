@@ -181,7 +181,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						Items.Remove(d);
 
 					// Entries are detached only when they leave Items. Clear raises a Reset with
-					// no OldItems, so entries removed that way are not detached.
+					// no OldItems, so LoadPages detaches the entries before it clears.
 					if (f) { d.Detach(); }
 				}
 		}
@@ -360,6 +360,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void LoadPages()
 		{
+				foreach (FileEntry6 item in Items) item.Detach();
 				Items.Clear();
 		}
 
