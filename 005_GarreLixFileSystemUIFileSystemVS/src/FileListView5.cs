@@ -109,6 +109,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
 		public void LoadPages()
 		{
+			foreach (FileItem14 item in Items) item._1022521303();
 			Items.Clear();
 		}
 		public IDocumentEntity[] GetPages() //represantation function of the collection items
