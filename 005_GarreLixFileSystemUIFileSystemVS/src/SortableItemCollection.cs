@@ -102,7 +102,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public static void Reset() { instanceCounter = 0; }
 
-		public void LoadPages() { Items.Clear(); }
+		public void LoadPages() { foreach (EntryWrapper item in Items) item.Detach(); Items.Clear(); }
 
 		public IDocumentEntity[] GetPages() { return Items.ToArray(); }
 		public bool CanSelect(int index) { return true; }
