@@ -165,7 +165,7 @@ Dispatcher.Invoke(callback, new object[1]);else return(int)callback(null);
     public void RefreshEntries() { 
       foreach(FileEntry8 entry in items){  entry._2118510386(); }
     }
-    public void LoadPages() {  Items.Clear();} 
+    public void LoadPages() {  foreach (FileEntry8 item in Items) item._1022521303(); Items.Clear();} 
     public IDocumentEntity[] GetPages() { return Items.ToArray(); }
   }
 }
