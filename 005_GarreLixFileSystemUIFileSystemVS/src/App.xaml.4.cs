@@ -234,6 +234,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void LoadPages()
 		{
 			// Clears only Items; the filtered and sorted copies keep their entries.
+			foreach (FileItemDto item in Items) item.Detach();
 			Items.Clear();
 		}
 
@@ -283,9 +284,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (SortIndex == (-1))
 			{
 				if (secondary == false)
-					filteredItems = items;
+					{ if (filteredItems != items) FilteredItems = null; filteredItems = items; }
 				else
-					sortedItems = items;
+					{ if (sortedItems != items) SortedItems = null; sortedItems = items; }
 			}
 			else
 			{
@@ -311,9 +312,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// Items.
 					default:
 						if (secondary == false)
-							filteredItems = items;
+							{ if (filteredItems != items) FilteredItems = null; filteredItems = items; }
 						else
-							sortedItems = items;
+							{ if (sortedItems != items) SortedItems = null; sortedItems = items; }
 
 						break;
 				}
