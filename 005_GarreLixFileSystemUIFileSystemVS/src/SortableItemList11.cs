@@ -235,6 +235,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
+            foreach (FileChangeNotice item in Items) item.OnDetached();
             Items.Clear();
         }
 
