@@ -300,6 +300,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
 
         public void LoadPages() {
+            foreach (FileChangeWrapper item in Items) item.Detach();
             Items.Clear();
         }
 
