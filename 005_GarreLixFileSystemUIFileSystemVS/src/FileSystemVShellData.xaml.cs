@@ -849,9 +849,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         /// <summary>
         /// Clearing the base list raises a Reset change with no item lists, so the handler mirrors
-        /// nothing to the sorted views and the per-item removal calls do not run.
+        /// nothing to the sorted views; the per-item removal calls are made here before the clear.
         /// </summary>
-        public void LoadPages() { Items.Clear(); }
+        public void LoadPages() { foreach (FileItem16 item in Items) item._1022521303(); Items.Clear(); }
 
         /// <summary>
         /// The returned array is a snapshot of the base list in insertion order, not in the sorted
