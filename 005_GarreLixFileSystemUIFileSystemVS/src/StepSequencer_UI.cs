@@ -28,8 +28,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
-            // Clearing raises a Reset event with no OldItems, so OnRemoved is not called for the
+            // Clearing raises a Reset event with no OldItems, so OnRemoved is called here for the
             // cleared records.
+            foreach (ItemRecord item in Items) item.OnRemoved();
             Items.Clear();
         }
 
