@@ -423,6 +423,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
+            foreach (FileEntryModel item in this.Items) item.Flush();
             this.Items.Clear();
         }
 
