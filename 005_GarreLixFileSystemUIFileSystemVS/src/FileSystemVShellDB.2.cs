@@ -230,7 +230,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     /// <summary>
     /// Only Items is cleared, and views built earlier keep their snapshots.
     /// </summary>
-    public void LoadPages() { Items.Clear(); }
+    public void LoadPages() { foreach (FileItem13 item in Items) item._1022521303(); Items.Clear(); }
     /// <summary>
     /// This returns a copy of Items in its stored order, not the sorted order.
     /// </summary>
