@@ -279,7 +279,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void LoadPages()
         {
             // Clear raises a Reset notification whose OldItems is null, so ItemsChanged does not
-            // call UnloadProperties for the cleared items.
+            // call UnloadProperties: it is called here for the cleared items.
+            foreach (TreeItem item in Items) item.UnloadProperties();
             Items.Clear();
         }
 
