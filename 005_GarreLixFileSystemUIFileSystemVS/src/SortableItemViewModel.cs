@@ -72,7 +72,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 			PageCount = instanceCount++;
 		}
 		public ItemFlushedHandler ItemAdded = null;
-		public void LoadPages() { Items.Clear(); }
+		public void LoadPages() { foreach (DeclinedItemArgs item in Items) item.Detach(); Items.Clear(); }
 		public DeclinedItemArgs SelectedItem = null;
 		public int sortColumn = -1;
 		FileGridView document = null;
