@@ -68,6 +68,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 	// Instance methods
 	public void LoadPages ()
 	{
+		foreach (ListItem2 item in Items) item.Detach();
 		Items.Clear();
 	}
 	/// <summary>
