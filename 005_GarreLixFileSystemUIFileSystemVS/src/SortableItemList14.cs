@@ -184,6 +184,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     }
 
     public void LoadPages () {
+      foreach (ListEntry2 item in Items) item.OnDetached();
       Items.Clear ();
     }
 
