@@ -176,6 +176,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>Removes all items.</summary>
 		public void LoadPages() {
+			foreach (ExportedItemArgs item in Items) item._1022521303();
 			Items.Clear();
 		}
 		
