@@ -146,6 +146,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         public void LoadPages()
         {
+             foreach (BindingArgs item in Items) item.Detach();
              Items.Clear();
         }
         /// <summary>
