@@ -120,11 +120,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             instanceCounter = 0;
         }
         /// <summary>
-        /// Clearing raises OldItems for every entry, so each one gets _1022521303 called through
-        /// the handler.
+        /// Clearing raises a Reset with no OldItems, so each entry gets _1022521303 called here
+        /// before the clear.
         /// </summary>
         public void LoadPages()
         {
+            foreach (TagEntryDto item in Items) item._1022521303();
             Items.Clear();
         }
         public ObservableCollection<TagEntryDto> Items
