@@ -139,6 +139,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
+            foreach (FileItem11 item in Items) item.OnDetached();
             Items.Clear();
         }
 
