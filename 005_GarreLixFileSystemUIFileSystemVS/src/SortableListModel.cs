@@ -121,6 +121,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             // Only Items is cleared. The sorted views keep their contents until the next sort
             // replaces them.
+            foreach (ChangeItem2 item in Items) item.Detach();
             Items.Clear();
         }
 
