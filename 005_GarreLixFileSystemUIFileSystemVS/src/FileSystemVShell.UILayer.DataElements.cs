@@ -165,6 +165,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         public void LoadPages()
         {
+            foreach (MailNode item in Items) item._1022521303();
             Items.Clear();
         }
         public bool CanSelectIndex(int index)
