@@ -327,6 +327,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public void LoadPages()
         {
+            foreach (FileRecord3 item in Items) item._1022521303();
             Items.Clear();
         }
 
