@@ -218,6 +218,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void LoadPages()
 		{
+			foreach (TempItem item in Items) item.NotifyRemoved();
 			Items.Clear();
 		}
 
