@@ -101,7 +101,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void LoadPages()
         {
             // Clearing raises a Reset event, and that event carries no OldItems, so the items are
-            // not detached here.
+            // detached here first.
+            foreach (FileItem3 item in Items) item.Detach();
             Items.Clear();
         }
 
