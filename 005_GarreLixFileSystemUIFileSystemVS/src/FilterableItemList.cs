@@ -248,7 +248,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void LoadPages()
         {
             // Clearing raises a Reset event with null NewItems and OldItems, so the cleared
-            // entries are not detached.
+            // entries are detached here first.
+            foreach (FileEntry9 item in this.Items) item.Detach();
             this.Items.Clear();
         }
 
