@@ -96,6 +96,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
+            foreach (FileEntry10 item in Items) item._1022521303();
             Items.Clear();
         }
 
