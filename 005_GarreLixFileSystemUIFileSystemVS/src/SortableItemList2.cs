@@ -175,6 +175,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
+            foreach (ListItem item in Items) item.OnMyRemove();
             Items.Clear();
         }
 
