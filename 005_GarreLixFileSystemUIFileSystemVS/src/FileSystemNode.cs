@@ -107,8 +107,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
-            // Clear raises a Reset event without OldItems, so no per-item _1022521303 call is
-            // made.
+            // Clear raises a Reset event without OldItems, so the per-item _1022521303 call is
+            // made here first.
+            foreach (FileItem10 item in Items) item._1022521303();
             Items.Clear();
         }
 
