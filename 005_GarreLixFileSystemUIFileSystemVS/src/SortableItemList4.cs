@@ -208,6 +208,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void LoadPages()
 		{
+			foreach (Item2 item in this.Items) item.Detach();
 			this.Items.Clear();
 		}
 
