@@ -41,6 +41,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
+            foreach (FileChangeRecord item in Items) item.Detach();
             Items.Clear();
         }
 
