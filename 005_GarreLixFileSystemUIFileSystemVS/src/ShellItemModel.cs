@@ -223,6 +223,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void LoadPages()
 		{
+			foreach (ActionArg item in Items) item.Unload();
 			Items.Clear();
 		}
 
