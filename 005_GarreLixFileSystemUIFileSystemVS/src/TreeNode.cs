@@ -268,6 +268,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		public void LoadPages()
 		{
+			foreach (ShareEntryChangeRecord item in Items) item.DetachHierarchicalEventFilter();
 			Items.Clear();
 		}
 
