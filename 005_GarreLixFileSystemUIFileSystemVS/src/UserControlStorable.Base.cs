@@ -79,6 +79,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			instanceCounter = 0;
 		}
 		public void LoadPages() {
+			foreach (FileItem7 item in Items) item.Detach();
 			Items.Clear();
 		}
 		private bool isLoaded = false;
