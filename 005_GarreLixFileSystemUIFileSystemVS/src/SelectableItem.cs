@@ -347,7 +347,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public void LoadPages()
 		{
-			// Clearing Items unparents every entry through the change handler.
+			// Clear's Reset carries no OldItems, so every entry is unparented here first.
+			foreach (FileItem5 item in Items) item.Unparent();
 			Items.Clear();
 		}
 		public IDocumentEntity[] GetPages()
