@@ -406,6 +406,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		public void LoadPages()
 		{
+			foreach (FileItem12 item in Items) item._1022521303();
 			Items.Clear();
 		}
 		
