@@ -283,8 +283,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         #region public void LoadPages()
         public void LoadPages()
         {
-            // Clear raises a reset with no old items, so the change handler removes nothing and
-            // fires no delete events.
+            // Clear raises a reset with no old items, so the change handler removes nothing: the
+            // delete events are fired here first.
+            foreach (FileItem2 item in Items) item._ItemDeleteEvents();
             Items.Clear();
         }
         #endregion
