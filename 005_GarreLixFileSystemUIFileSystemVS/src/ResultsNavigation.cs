@@ -410,11 +410,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Clearing the master list fires OldItems, so each result saves its container state as it
-        /// goes.
+        /// Clearing the master list fires no OldItems, so each result saves its container state
+        /// here first.
         /// </summary>
         public void LoadPages()
         {
+            foreach (FileItem15 item in Items) item.SaveContainerState();
             Items.Clear();
         }
 
