@@ -106,11 +106,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public ChangeItem SelectedItem = null;
         /// <summary>
         /// Only clears the list; removals raise Items_CollectionChanged with sender == _Items. A
-        /// Reset notification from Clear carries no OldItems, so MyDelete is not called for the
+        /// Reset notification from Clear carries no OldItems, so MyDelete is called here for the
         /// cleared items.
         /// </summary>
         public void LoadPages()
         {
+            foreach (ChangeItem item in this.Items) item.MyDelete();
             this.Items.Clear();
         }
 
