@@ -466,6 +466,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void LoadPages()
         {
 
+            foreach (ColumnEntry item in Items) item.Detach();
             Items.Clear();
 
         }
