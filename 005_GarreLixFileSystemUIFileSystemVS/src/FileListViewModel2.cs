@@ -60,8 +60,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
         public void LoadPages()
         {
-            // Clearing raises CollectionChanged with items as the sender, so the per-item removal
-            // call in OnCollectionChanged runs for each entry.
+            // Clearing raises a Reset with no OldItems, so the per-item removal call in
+            // OnCollectionChanged does not run: it is made here for each entry.
+            foreach (FileItem17 item in this.Items) item._1022521303();
             this.Items.Clear();
         }
 
