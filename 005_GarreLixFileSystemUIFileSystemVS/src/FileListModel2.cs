@@ -176,7 +176,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         _items.Add(item);
                         if(ItemAdded!=null)ItemAdded(this,item);
                     }
-                    if(isSeparate)item.Attach();
+                    if(isSeparate && fromItems)item.Attach();
                 }
             if(e.OldItems!=null)foreach(BindingArgs item in e.OldItems)
                 {
