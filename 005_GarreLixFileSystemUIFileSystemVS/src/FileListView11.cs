@@ -189,9 +189,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (ItemAdded != null)
                             ItemAdded(this, IT);
                     }
-                    // This runs for adds to any attached collection, including items itself, as
-                    // long as items and filteredItems are different instances.
-                    if (IsNotT1)
+                    // This runs once per add, when the item reaches items itself, as long as items
+                    // and filteredItems are different instances.
+                    if (IsNotT1 && IsThis)
                         IT._1760415547();
                 }
             if (e.OldItems != null)
