@@ -174,7 +174,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     // Properties are read only while Items and VisibleItems are separate
                     // instances, so one shared collection does not read them in this handler.
-                    if (IsCollectionSet)
+                    if (IsCollectionSet && sendeIsEqual)
                         n.ReadProperties();
                 }
 
