@@ -221,10 +221,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		                        if(ItemAdded != null) ItemAdded.Invoke(this, item);
 		                    }
 		                    
-		                    // OnAdded runs for every added item, from either source, whenever the
-		                    // views differ. An item added through a view therefore gets OnAdded
-		                    // twice: once for the view's event and once for the copy into Items.
-		                    if(viewsDiffer)
+		                    // OnAdded runs once for every added item whenever the views differ: when
+		                    // it reaches Items, directly or through the copy from a view.
+		                    if(viewsDiffer && fromItems)
 		                    {
 		                        item.Initialize();
 		                    }
