@@ -280,10 +280,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				item);
 		    }
 			
-		    // This call is made for every new item while the views are separate, whichever
-		    // collection raised the change.
+		    // This call is made once for every new item while the views are separate, when it
+		    // reaches the base list directly or through the copy above.
 		    if(
-		        isSeparate)
+		        isSeparate && fromItems)
 		        item._1760415547();
 		}
 	    }
