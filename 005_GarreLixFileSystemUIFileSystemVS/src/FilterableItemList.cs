@@ -125,10 +125,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             this.ItemAdded(this, item);
                         }
                     }
-                    // Attach runs for any add while the lists differ: once for the copy's event
-                    // and again for the mirrored Items event. A single added item can therefore be
-                    // attached twice.
-                    if (flag)
+                    // Attach runs once for any add while the lists differ: for the Items event,
+                    // which a copy's add raises through the mirrored Items.Add.
+                    if (flag && flag2)
                     {
                         item.Attach();
                     }
