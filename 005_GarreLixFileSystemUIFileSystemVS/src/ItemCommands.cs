@@ -227,10 +227,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							this.ItemAdded(this, o);
 						}
 					}
-					// InitializeLayout runs for new items from any source while the view is separate from
-					// Items, so an item copied into Items from a view is attached once when the
-					// view raises and again when Items raises.
-					if (d) {
+					// InitializeLayout runs for new items while the view is separate from Items, once,
+					// when Items raises (for an item copied from a view, through the copy).
+					if (d && f) {
 						o.InitializeLayout();
 					}
 				}
