@@ -123,9 +123,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             Items.Add(o);
             if (ItemAdded != null) ItemAdded(this, o);
           }
-          // Refresh runs for rows added to any watched collection, Items included, but only while
-          // the views are separate.
-          if (isOriginCollection) o.Refresh();
+          // Refresh runs once for each row that reaches Items, directly or through the copy from a
+          // filtered view, but only while the views are separate.
+          if (isOriginCollection && senderIsOriginCollection) o.Refresh();
         }
 
       if (e.OldItems != null)
