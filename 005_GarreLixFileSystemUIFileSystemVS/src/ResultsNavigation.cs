@@ -192,7 +192,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
 
                     // Items appearing in a separate view get their saved container state back.
-                    if (SearchResult) FileItem.RestoreContainerState();
+                    if (SearchResult && thisItems) FileItem.RestoreContainerState();
                 }
             }
 
