@@ -180,7 +180,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					#region SetParent
 					// While all three lists are one collection, added entries are never parented
 					// here.
-					if (isSeparateView)
+					if (isSeparateView && fromItems)
 					{
 						item.SetParent();
 					}
