@@ -117,7 +117,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (ItemAdded != null)
                             ItemAdded(this, _NewDataRowView);
                     }
-                    if (_SenderIsNotOurs)
+                    if (_SenderIsNotOurs && _SenderIsOurs)
                         _NewDataRowView.ClicksFilter_Click();
                 }
             if (e.OldItems != null)
@@ -126,8 +126,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     _NewDataRowView = (LinkChangeRecord)OldItem;
                     if (_SenderIsNotOurs && !_SenderIsOurs)
                         _Items.Remove(_NewDataRowView);
-                    // Unclick runs only for removals from _Items itself, while click runs for
-                    // additions from any watched list, so the two calls are not paired one to one.
+                    // Unclick runs only for removals from _Items itself, and click only for
+                    // additions to _Items while the lists are distinct.
                     if (_SenderIsOurs)
                         _NewDataRowView.ClicksFilter_UnClick();
                 }
