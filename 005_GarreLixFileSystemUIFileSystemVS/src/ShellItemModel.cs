@@ -174,10 +174,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						ItemAdded(this, i );
 				}
 				
-				// Load runs for every added item once the collections are separate, whichever
-				// collection raised the event. An item added to a side collection is loaded by
-				// that event and can be loaded again when its copy into Items raises the event.
-				if ( separate )
+				// Load runs once for every added item once the collections are separate, when it
+				// reaches Items: an item added to a side collection is loaded when its copy into
+				// Items raises the event.
+				if ( separate && contentSender )
 					i.Load();
 			}
 			
