@@ -135,7 +135,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if(ItemAdded != null)
 							ItemAdded(this,item);
 						}
-						if(isSeparate)
+						if(isSeparate && fromItems)
 						item.OnAttached();
 					}
 				if(e.OldItems != null)
