@@ -193,7 +193,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (ItemAdded != null)
 							ItemAdded(this, entry);
 					}
-					if (isSeparate)
+					if (isSeparate && fromItems)
 						entry.OnAdded();
 				}
 			}
