@@ -101,7 +101,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, _lcv);
                     }
 
-                    if (changed)
+                    if (changed && fromItems)
                         _lcv.OnAttached();
                 }
 
