@@ -139,7 +139,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							items.Add(i);
 							if (ItemAdded != null) ItemAdded(this, i);
 						}
-						if (changed) i.Attach();
+						if (changed && fromItems) i.Attach();
 					}
 				if (e.OldItems != null)
 					foreach (EntryWrapper i in e.OldItems)
