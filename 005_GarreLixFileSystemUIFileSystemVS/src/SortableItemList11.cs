@@ -87,9 +87,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, item);
                     }
 
-                    // OnAttached runs for every added item while the views differ, whichever
-                    // collection raised the event.
-                    if (changed)
+                    // OnAttached runs once for every added item while the views differ, when it
+                    // reaches Items.
+                    if (changed && fromItems)
                         item.OnAttached();
 			    }
 
