@@ -316,7 +316,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                 }
                 //
-                if (separate)
+                if (separate && source1)
                 {
                     obj.SetIndexed();
                 }
