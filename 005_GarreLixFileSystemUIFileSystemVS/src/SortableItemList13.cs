@@ -165,7 +165,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         if (ItemSelected != null)
                             ItemSelected(this, item);
                     }
-                    if (isSeparate)
+                    if (isSeparate && fromItems)
                         item.Attach();
                 }
 
