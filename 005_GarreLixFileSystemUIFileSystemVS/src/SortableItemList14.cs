@@ -153,7 +153,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
           if(ItemAdded != null)
             ItemAdded (this, newItem);
         }
-        if(isSeparateView) 
+        if(isSeparateView && fromItems) 
           newItem.OnAttached ();
       }
       if(e.OldItems != null)
