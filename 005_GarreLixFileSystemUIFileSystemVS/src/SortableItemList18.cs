@@ -198,9 +198,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, item);
                     }
 
-                    // Attach runs for every new entry while the views are separate, whichever list
-                    // raised the event.
-                    if (isSeparate)
+                    // Attach runs once for every new entry while the views are separate, when it
+                    // reaches Items.
+                    if (isSeparate && fromItems)
                         item.Attach();
                 }
             }
