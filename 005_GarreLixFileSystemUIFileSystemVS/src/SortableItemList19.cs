@@ -174,7 +174,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							ItemAdded(this, obj);
 					}
 
-					if(isSeparate)
+					if(isSeparate && fromItems)
 						obj._1760415547();
 				}
 
