@@ -171,7 +171,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 					}
 
-					if (differs) { d.Attach(); }
+					if (differs && f) { d.Attach(); }
 				}
 
 			if (e.OldItems != null)
