@@ -183,7 +183,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							ItemAdded (this, item);
 					}
 					
-					if (isMirrored)
+					if (isMirrored && fromItems)
 					
 						item.Attach ();
 				}
