@@ -193,7 +193,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (ItemAddedHandler != null)
 							ItemAddedHandler.Invoke(this, item);
 					}
-					if (isSeparateView)
+					if (isSeparateView && fromItems)
 						item.NotifyAdded();
 				}
 			}
