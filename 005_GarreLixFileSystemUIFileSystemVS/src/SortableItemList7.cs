@@ -141,7 +141,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // to _Items directly.
                         if (ItemAdded != null) ItemAdded(this, _0_0);
                     }
-                    if (_) _0_0._ItemInsertEvents();
+                    if (_ && __) _0_0._ItemInsertEvents();
                 }
             if (_0.OldItems != null) foreach (var _0_1 in _0.OldItems)
                 {
