@@ -56,9 +56,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             this.ItemAdded(this, _objItem);
                     }
 
-                    // Runs for every add seen while the view is separate, whichever collection
-                    // raised the event.
-                    if (_blnIsSeparateView)
+                    // Runs once for every add while the view is separate, when the item reaches
+                    // Items.
+                    if (_blnIsSeparateView && _blnIsFromItems)
                         _objItem._OnItemAdded();
                 }
 
