@@ -140,7 +140,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (isSeparateView && !isFromItems && ItemAdded != null)
 						ItemAdded(this, item);
 
-					if (isSeparateView)
+					if (isSeparateView && isFromItems)
 						item._1760415547();
 				}
 
