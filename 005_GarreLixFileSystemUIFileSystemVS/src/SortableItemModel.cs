@@ -148,9 +148,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 													ItemAdded (this, d);
 									}
 
-									// Runs for every added item while the lists are distinct,
-									// whichever collection raised the event.
-									if (isDistinct)
+									// Runs once for every added item while the lists are distinct,
+									// when it reaches Items.
+									if (isDistinct && fromItems)
 											d.OnAttached ();
 							}
 					}
