@@ -117,7 +117,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 						Items.Add(entry);
 						if (ItemAdded != null) ItemAdded(this, entry);
 					}
-					if (changed)
+					if (changed && fromItems)
 						entry.Attach();
 				}
 			}
