@@ -249,7 +249,8 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 			    // Entries are attached only while the views are separate lists. They are detached
 			    // only when they leave Items itself.
 			    if (
-			        viewsDiffer)
+			        viewsDiffer &&
+			        fromItems)
 					item.
 					    Attach();
 			}
