@@ -239,9 +239,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 
 
-                    // Attach runs in both the sorted-view event and the echoed items event, so a
-                    // view-side add attaches the entry twice.
-                    if ((distinct))
+                    // Attach runs in the items event only, so a view-side add attaches the entry
+                    // once, through the echoed items event.
+                    if ((distinct) && fromItems)
                         entry.Attach();
                 }
 
