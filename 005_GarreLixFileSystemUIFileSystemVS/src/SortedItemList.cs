@@ -194,7 +194,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             this.ItemAdded(this, item);
                         }
                     }
-                    if (IsDifferentItemCollection)
+                    if (IsDifferentItemCollection && IsRootCollection)
                         item.Reload();
                 }
             }
