@@ -176,7 +176,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						if (ItemAdded != null)
 							ItemAdded(this, newItem);
 					}
-					if(ItemsIsChanged)
+					if(ItemsIsChanged && SenderIsViewChanged)
 						newItem.AttachHierarchicalEventFilter();
 				}
 			if(e.OldItems != null)
