@@ -233,9 +233,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             SelectionChanged.Invoke(this, _viewModel);
                     }
 
-                    // Runs for both the incoming list and the copied add into Items, so an item
-                    // added elsewhere has this called twice.
-                    if (_isFirstCollection)
+                    // Runs for the copied add into Items only, so an item added elsewhere has this
+                    // called once.
+                    if (_isFirstCollection && _isSecondCollection)
                         _viewModel._1760415547();
                 }
             }
