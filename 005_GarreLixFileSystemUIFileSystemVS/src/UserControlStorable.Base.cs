@@ -158,7 +158,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							ItemAdded(this, item);
 
 					}
-					if (isFiltered)
+					if (isFiltered && fromItems)
 						item.Attach();
 				}
 			}
