@@ -173,7 +173,7 @@ sender, items);
 						if (ItemAdded != null)
 							ItemAdded(this, item);
 					}
-					if (diff)
+					if (diff && sourceChanged)
 						item._1760415547();
 				}
 			}
