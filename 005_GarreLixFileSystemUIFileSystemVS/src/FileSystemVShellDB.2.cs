@@ -128,8 +128,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
       // With no sort column the view is Items itself rather than a filtered copy, and null is
       // returned.
       if (SortColumn == -1) {
-        if (!useSecondary) primaryView = Items;
-        else secondaryView = Items;
+        if (!useSecondary) { if (primaryView != Items) PrimaryView = null; primaryView = Items; }
+        else { if (secondaryView != Items) SecondaryView = null; secondaryView = Items; }
       }
       else {
         // Toggling reads the pending direction and leaves LastSortDirections alone until after
@@ -194,8 +194,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         // Columns 0 and 5 have no sort key and fall back to Items unsorted, and the method returns
         // null.
         default: {
-          if (!useSecondary) primaryView = Items;
-           else secondaryView = Items;
+          if (!useSecondary) { if (primaryView != Items) PrimaryView = null; primaryView = Items; }
+           else { if (secondaryView != Items) SecondaryView = null; secondaryView = Items; }
           }
           break;
         }
@@ -212,10 +212,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
           // ToList makes a fixed snapshot, so later changes to Items do not reorder or refilter
           // this view until Sort runs again. Setting the view through the property also rewires
           // the change handler.
+          if (primaryView == Items) primaryView = null;
           PrimaryView = new ObservableCollection<FileItem13>(sorted.ToList<FileItem13>());
           return primaryView;
         }
         else {
+          if (secondaryView == Items) secondaryView = null;
           SecondaryView = new ObservableCollection<FileItem13>(sorted.ToList<FileItem13>());
           return secondaryView;
         }
