@@ -382,13 +382,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       {
         if (!includeHidden)
         {
-          // Assigned to the field, not the property, so the handler subscriptions stay unchanged.
+          // The previous view's handler is released, then the field shares Items, so no handler is added.
           // result stays null, so the method returns null.
-          this._viewItems = this._items;
+          { if (this._viewItems != this._items) this.ViewItems = null; this._viewItems = this._items; }
         }
         else
         {
-          this._altViewItems = this._items;
+          { if (this._altViewItems != this._items) this.AltViewItems = null; this._altViewItems = this._items; }
         }
       }
       else
@@ -443,11 +443,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           default:
             if (!includeHidden)
             {
-              this._viewItems = this._items;
+              { if (this._viewItems != this._items) this.ViewItems = null; this._viewItems = this._items; }
             }
             else
             {
-              this._altViewItems = this._items;
+              { if (this._altViewItems != this._items) this.AltViewItems = null; this._altViewItems = this._items; }
             }
             break;
         }
@@ -472,11 +472,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         if (!includeHidden)
         {
           // Going through the property moves the change handler from the old view to the new one.
+          if (this._viewItems == this._items) this._viewItems = null;
           this.ViewItems = new ObservableCollection<BookmarkArgs>(result.ToList());
           //
           return this._viewItems;
         }
         //
+        if (this._altViewItems == this._items) this._altViewItems = null;
         this.AltViewItems = new ObservableCollection<BookmarkArgs>(result.ToList());
         //
         return this._altViewItems;
