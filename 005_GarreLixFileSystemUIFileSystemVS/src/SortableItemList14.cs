@@ -201,9 +201,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
       IEnumerable<ListEntry2> e = null; ;
       if(SortColumn == -1) {
         if(!uncheckedOnly)
-          sortedItems = Items;
+          { if (sortedItems != Items) SortedItems = null; sortedItems = Items; }
         else
-          uncheckedItems = Items;
+          { if (uncheckedItems != Items) UncheckedItems = null; uncheckedItems = Items; }
       } else {
         // A toggling call uses the pending direction; otherwise it reuses the last direction
         // applied, so a re-sort keeps the current order.
@@ -323,9 +323,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         // Columns 5 and 6 have direction slots but no ordering, so they fall back to Items
         // unsorted and the method returns null.
         default: if(!uncheckedOnly)
-            sortedItems = Items;
+            { if (sortedItems != Items) SortedItems = null; sortedItems = Items; }
           else
-            uncheckedItems = Items;
+            { if (uncheckedItems != Items) UncheckedItems = null; uncheckedItems = Items; }
           break;
 
         }
@@ -348,11 +348,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         if(!uncheckedOnly) {
           // Assigned through the property so the handler moves to the new copy, and additions to
           // it then flow into Items.
+          if (sortedItems == Items) sortedItems = null;
           SortedItems
             = new ObservableCollection<ListEntry2>(e.ToList ())
             ;
           return sortedItems;
         } else {
+          if (uncheckedItems == Items) uncheckedItems = null;
           UncheckedItems
             = new ObservableCollection<ListEntry2>(e.ToList ())
             ;
