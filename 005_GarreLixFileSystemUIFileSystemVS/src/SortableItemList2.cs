@@ -304,8 +304,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // With no sortable column the main list itself becomes the copy, assigned to
                     // the field directly so no handler is attached and no mirroring happens; the
                     // method then returns null.
-                    if (!secondary) primarySortedItems = items;
-                    else secondarySortedItems = items;
+                    if (!secondary) { if (primarySortedItems != items) PrimarySortedItems = null; primarySortedItems = items; }
+                    else { if (secondarySortedItems != items) SecondarySortedItems = null; secondarySortedItems = items; }
                     grbg = null;
                     break; 
             }
@@ -327,11 +327,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // The query is materialised before the copy is assigned, so later changes to
                     // items do not reorder this copy.
+                    if (primarySortedItems == items) primarySortedItems = null;
                     PrimarySortedItems = new ObservableCollection<ListItem>(grbg.ToList());
                     return primarySortedItems;
                 }
                 else
                 {
+                    if (secondarySortedItems == items) secondarySortedItems = null;
                     SecondarySortedItems = new ObservableCollection<ListItem>(grbg.ToList());
                     return secondarySortedItems;
                 }
