@@ -158,8 +158,8 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 			// With no usable column, the copy field is aliased to Items without the handler being
 			// subscribed, and null is returned.
 			if (sortColumn == -1) {
-				if (!(descending)) filteredItems = Items;
-				else sortedItems = Items;
+				if (!(descending)) { if (filteredItems != Items) FilteredItems = null; filteredItems = Items; }
+				else { if (sortedItems != Items) SortedItems = null; sortedItems = Items; }
 			}
 			else
 			{
@@ -198,8 +198,8 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 						  select item);
 				else
 				{
-					if (!(descending)) filteredItems = Items;
-					else sortedItems = Items;
+					if (!(descending)) { if (filteredItems != Items) FilteredItems = null; filteredItems = Items; }
+					else { if (sortedItems != Items) SortedItems = null; sortedItems = Items; }
 				}
 			}
 			// The direction just used is recorded, and the pending one is flipped for the next
@@ -214,6 +214,8 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 			}
 			if (linqData == null) return null;
 			// Assigning through the property moves the collection handler onto the new list.
+			if (!descending && filteredItems == Items) filteredItems = null;
+			if (descending && sortedItems == Items) sortedItems = null;
 			if (!descending) return FilteredItems = new System.Collections.ObjectModel.ObservableCollection<DeclinedItemArgs>(linqData.ToList());
 			else return SortedItems = new System.Collections.ObjectModel.ObservableCollection<DeclinedItemArgs>(linqData.ToList());
 		}
