@@ -27,9 +27,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (SelectedIndex == -1)
             {
                 if (!backup)
-                    visibleItems = items;
+                    { if (visibleItems != items) VisibleItems = null; visibleItems = items; }
                 else
-                    backupItems = items;
+                    { if (backupItems != items) BackupItems = null; backupItems = items; }
             }
             else {
 
@@ -38,9 +38,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 StepState state = (toggle ? currentStates[SelectedIndex] : previousStates[SelectedIndex]);
 
                 if (!backup)
-                    visibleItems = items;
+                    { if (visibleItems != items) VisibleItems = null; visibleItems = items; }
                 else
-                    backupItems = items;
+                    { if (backupItems != items) BackupItems = null; backupItems = items; }
             }
 
 
@@ -62,11 +62,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (!backup)
                 {
+                    if (visibleItems == items) visibleItems = null;
                     VisibleItems = new ObservableCollection<ItemRecord>(result.ToList());
                     return visibleItems;
                 }
                 else
                 {
+                    if (backupItems == items) backupItems = null;
                     BackupItems = new ObservableCollection<ItemRecord>(result.ToList());
                     return backupItems;
                 }
