@@ -206,17 +206,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			if (this.SelectedIndex == -1)
 			{
 				if (!isFolderItems)
-					this._DelegatesItems = this._Items;
+					{ if (this._DelegatesItems != this._Items) this.CurrentView = null; this._DelegatesItems = this._Items; }
 				else
-					this._ReportedItems = this._Items;
+					{ if (this._ReportedItems != this._Items) this.AlternateView = null; this._ReportedItems = this._Items; }
 			}
 			else
 			{
 				TreeNode.ExpandState SortDescending = ReverseSortOrder ? this._DescendingBufferA[this.SelectedIndex] : this.PreviousStates[this.SelectedIndex];
 				if (!isFolderItems)
-					this._DelegatesItems = this._Items;
+					{ if (this._DelegatesItems != this._Items) this.CurrentView = null; this._DelegatesItems = this._Items; }
 				else
-					this._ReportedItems = this._Items;
+					{ if (this._ReportedItems != this._Items) this.AlternateView = null; this._ReportedItems = this._Items; }
 			}
 			// Reversing keeps the prior state in PreviousStates and flips the current one between
 			// Collapsed and Expanded. This needs SelectedIndex to be in range of both arrays.
@@ -232,11 +232,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			{
 				if (!isFolderItems)
 				{
+					if (this._DelegatesItems == this._Items) this._DelegatesItems = null;
 					this.CurrentView = new ObservableCollection<ShareEntryChangeRecord>(eSelectableItems.ToList());
 					return this._DelegatesItems;
 				}
 				else
 				{
+					if (this._ReportedItems == this._Items) this._ReportedItems = null;
 					this.AlternateView = new ObservableCollection<ShareEntryChangeRecord>(eSelectableItems.ToList());
 					return this._ReportedItems;
 				}
