@@ -274,20 +274,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (ToggleIndex == -1)
             {
                 if (!sorted)
-                    filteredItems = Items;
+                    { if (filteredItems != Items) FilteredItems = null; filteredItems = Items; }
                 else
-                    sortedItems = Items;
+                    { if (sortedItems != Items) SortedItems = null; sortedItems = Items; }
 
                 return null;
             }
             ToggleState _sortState = (toggle ? currentStates[ToggleIndex] : SecondaryStates[ToggleIndex]);
 
-            // The field is set directly, bypassing SetCollection, so no handler is attached and
-            // the old collection keeps its handler.
+            // The old view's handler is released and the field then shares Items, bypassing
+            // SetCollection, so no handler is attached to Items a second time.
             if (!sorted)
-                filteredItems = Items;
+                { if (filteredItems != Items) FilteredItems = null; filteredItems = Items; }
             else
-                sortedItems = Items;
+                { if (sortedItems != Items) SortedItems = null; sortedItems = Items; }
 
             if (toggle)
             {
@@ -301,11 +301,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (!sorted)
                 {
+                    if (filteredItems == Items) filteredItems = null;
                     FilteredItems = new ObservableCollection<FileRecord3>(_sortExpression.ToList());
                     return filteredItems;
                 }
                 else
                 {
+                    if (sortedItems == Items) sortedItems = null;
                     SortedItems = new ObservableCollection<FileRecord3>(_sortExpression.ToList());
                     return sortedItems;
                 }
