@@ -245,9 +245,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
             }
 
-            // Runs even when sortColumn is -1, in which case indexing the three-element direction
-            // arrays throws; callers toggling must have set sortColumn to 0, 1 or 2 first.
-            if(toggle)
+            // Skipped when sortColumn is -1, where there is no column to flip.
+            if(toggle && sortColumn != -1)
             {
                 sortDirections[sortColumn] = nextSortDirections[sortColumn];
 
