@@ -446,9 +446,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // Runs after the query is built. LINQ defers ordering until ToList, but the direction
             // was already captured in the query, so flipping here does not affect it.
-            if (_blnChange)
+            if (_blnChange && this.ActiveSortColumn != -1)
             {
-                // With ActiveSortColumn at -1 or above 8, this indexing throws
+                // With ActiveSortColumn above 8, this indexing throws
                 // IndexOutOfRangeException when _blnChange is true.
                 this.previousSortDirections[this.ActiveSortColumn] = this._arrSortKinds[this.ActiveSortColumn];
 
