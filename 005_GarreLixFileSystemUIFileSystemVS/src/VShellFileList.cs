@@ -254,8 +254,8 @@ SortItems(toggle, false);
 			{
 				// This assigns the field directly rather than going through the setter, so the
 				// handler is not reattached. The view then shares the items reference.
-				if (!useAlternate) filteredItems = items;
-				else alternateFilteredItems = items;
+				if (!useAlternate) { if (filteredItems != items) this.FilteredItems = null; filteredItems = items; }
+				else { if (alternateFilteredItems != items) this.AlternateFilteredItems = null; alternateFilteredItems = items; }
 			}
 			else
 			{
@@ -294,9 +294,9 @@ SortItems(toggle, false);
 					// no change handler is attached, and the method then returns null.
 					default:
 						if (!useAlternate)
-							filteredItems = items;
+							{ if (filteredItems != items) this.FilteredItems = null; filteredItems = items; }
 						else
-							alternateFilteredItems = items;
+							{ if (alternateFilteredItems != items) this.AlternateFilteredItems = null; alternateFilteredItems = items; }
 						break;
 				}
 			}
