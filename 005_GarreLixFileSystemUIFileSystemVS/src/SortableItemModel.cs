@@ -186,9 +186,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           if (SortColumnIndex == -1)
 					{
               if (! isSecondary)
-                  primaryItems = items;
+                  { if (primaryItems != items) PrimaryItems = null; primaryItems = items; }
               else
-                  secondaryItems = items;
+                  { if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
 					}
           else
           {
@@ -223,9 +223,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                       break;
                   default:
                       if (! isSecondary)
-                          primaryItems = items;
+                          { if (primaryItems != items) PrimaryItems = null; primaryItems = items; }
                       else
-                          secondaryItems = items;
+                          { if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
                       break;
               }
           }
