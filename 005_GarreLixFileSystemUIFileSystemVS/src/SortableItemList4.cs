@@ -238,10 +238,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// method returns null.
 				if (!useSecondary)
 
-					primaryView = items;
+					{ if (primaryView != items) PrimaryView = null; primaryView = items; }
 				else
 
-					secondaryView = items;
+					{ if (secondaryView != items) SecondaryView = null; secondaryView = items; }
 			}
 			else
 			{
@@ -287,10 +287,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					default:
 						if (!useSecondary)
 
-							primaryView = items;
+							{ if (primaryView != items) PrimaryView = null; primaryView = items; }
 						else
 
-							secondaryView = items;
+							{ if (secondaryView != items) SecondaryView = null; secondaryView = items; }
 
 						break;
 				}
