@@ -170,12 +170,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// caller gets null back even though the field was set.
 			if(SortColumn == -1)
 			{
-				// These assignments write the fields directly, skipping SetCollection, so no
-				// CollectionChanged handler is attached to or removed from the collection.
+				// These assignments release the previous view's handler and then write the fields
+				// directly, skipping SetCollection, so no handler is attached to Items twice.
 				if(!negate)
-				primarySorted = items;
+				{ if (primarySorted != items) PrimarySorted = null; primarySorted = items; }
 				else
-				secondarySorted = items;
+				{ if (secondarySorted != items) SecondarySorted = null; secondarySorted = items; }
 			}
 			else
 			{
@@ -284,9 +284,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// Columns outside 0 to 15 fall back to the unsorted items, like SortColumn -1.
 					default:
 					if(!negate)
-					primarySorted = items;
+					{ if (primarySorted != items) PrimarySorted = null; primarySorted = items; }
 					else
-					secondarySorted = items;
+					{ if (secondarySorted != items) SecondarySorted = null; secondarySorted = items; }
 					break;
 				}
 			}
