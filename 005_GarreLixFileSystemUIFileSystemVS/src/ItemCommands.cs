@@ -271,10 +271,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // false.
             if ((this.SortColumn == -1)) {
                 if ((includeHidden == false)) {
-                    this.primaryView = this.items;
+                    { if (this.primaryView != this.items) this.PrimaryView = null; this.primaryView = this.items; }
                 }
                 else {
-                    this.secondaryView = this.items;
+                    { if (this.secondaryView != this.items) this.SecondaryView = null; this.secondaryView = this.items; }
                 }
             }
             else {
@@ -374,10 +374,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // the unsorted Items, but the toggle below still flips their directions.
                     default:
                         if ((includeHidden == false)) {
-                            this.primaryView = this.items;
+                            { if (this.primaryView != this.items) this.PrimaryView = null; this.primaryView = this.items; }
                         }
                         else {
-                            this.secondaryView = this.items;
+                            { if (this.secondaryView != this.items) this.SecondaryView = null; this.secondaryView = this.items; }
                         }
                         break;
                 }
