@@ -44,7 +44,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // IOrderedQueryable must be tested before IQueryable, because every ordered query
                 // is also an IQueryable. Testing them the other way round would call OrderBy and
                 // throw away the ordering already applied.
-                if (Enum is IOrderedQueryable<T0>)
+                if (Enum is IOrderedQueryable<T0> && (Enum as IQueryable<T0>).Expression.Type == typeof(IOrderedQueryable<T0>))
                 {
                     // ThenBy keeps the earlier keys as the major sort, so this column only breaks
                     // ties left by them.
@@ -297,7 +297,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The branch order matters here, as in IconUrlSortStep: ordered query, then query,
                 // then ordered enumerable, then plain enumerable. Each ordered form is also an
                 // instance of the unordered form after it.
-                if (Enum is IOrderedQueryable<T0>)
+                if (Enum is IOrderedQueryable<T0> && (Enum as IQueryable<T0>).Expression.Type == typeof(IOrderedQueryable<T0>))
                 {
                     // An ascending request keeps the earlier ordering and adds this column as a
                     // tie-breaker.
@@ -356,7 +356,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // The ordered query is tested first, so the existing ORDER BY is extended rather
                 // than replaced.
-                if (Enum is IOrderedQueryable<T0>)
+                if (Enum is IOrderedQueryable<T0> && (Enum as IQueryable<T0>).Expression.Type == typeof(IOrderedQueryable<T0>))
                 {
                     if (Ascend)
                         Enum = ((IOrderedQueryable<T0>)Enum).ThenBy(orderby);
