@@ -402,7 +402,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// An IOrderedQueryable is also an IQueryable, and an IOrderedEnumerable is also an
 			// IEnumerable, so the ordered checks must come first. Swapping them would restart the
 			// sort with OrderBy and throw away the keys already applied.
-			if (Enum is IOrderedQueryable<TElement>) {
+			if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 				if (Ascending) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(expr);
 				else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(expr); }
 			else if (Enum is IQueryable<TElement>) {
@@ -432,7 +432,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			// The checks go in the same order as the other Append overload: ThenBy keeps earlier
 			// sort keys, while OrderBy would replace them.
-			if (Enum is IOrderedQueryable<TElement>) {
+			if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 				if (Ascending) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(expr);
 				else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(expr); }
 			else if (Enum is IQueryable<TElement>) {
