@@ -586,7 +586,7 @@ public partial class AccessSecurityViewModel : DependencyObject, IPagedDocument
 			// An IOrderedQueryable is also an IQueryable, so this test has to come before the
 			// plain IQueryable branch. Otherwise a later criterion would call OrderBy again and
 			// throw away the ordering already applied.
-			if (Enum is IOrderedQueryable<TElement>)
+			if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 			{
 				if (ascending == true)
 					Enum = (IEnumerable<TElement>)(((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector));
