@@ -36,7 +36,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The ordered interfaces are checked before the unordered ones because an ordered
 				// source also implements the unordered one. Checking IQueryable first would
 				// restart the ordering and drop earlier keys.
-				if(Enum is IOrderedQueryable<T>)
+				if(Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 					if(d) Enum=(Enum as IOrderedQueryable<T>).ThenBy(lambda);
 					else Enum=(Enum as IOrderedQueryable<T>).ThenByDescending(lambda);
 				else if(Enum is IQueryable<T>)
@@ -197,7 +197,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				var f=lambda.Compile();
 
-				if(Enum is IOrderedQueryable<T>)
+				if(Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 					if(d) Enum=(Enum as IOrderedQueryable<T>).ThenBy(lambda);
 					else Enum=(Enum as IOrderedQueryable<T>).ThenByDescending(lambda);
 				else if(Enum is IQueryable<T>)
@@ -236,7 +236,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// enumerables get the compiled delegate. An already ordered source keeps its
 				// earlier keys and adds this one after them; an unordered source starts a new
 				// ordering.
-				if(Enum is IOrderedQueryable<T>)
+				if(Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 					if(d) Enum=(Enum as IOrderedQueryable<T>).ThenBy(lambda);
 					else Enum=(Enum as IOrderedQueryable<T>).ThenByDescending(lambda);
 				else if(Enum is IQueryable<T>)
@@ -370,7 +370,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				var f=lambda.Compile();
 
-				if(Enum is IOrderedQueryable<T>)
+				if(Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 					if(d) Enum=(Enum as IOrderedQueryable<T>).ThenBy(lambda);
 					else Enum=(Enum as IOrderedQueryable<T>).ThenByDescending(lambda);
 				else if(Enum is IQueryable<T>)
@@ -400,7 +400,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				var f=lambda.Compile();
 
-				if(Enum is IOrderedQueryable<T>)
+				if(Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 					if(d) Enum=(Enum as IOrderedQueryable<T>).ThenBy(lambda);
 					else Enum=(Enum as IOrderedQueryable<T>).ThenByDescending(lambda);
 				else if(Enum is IQueryable<T>)
@@ -532,7 +532,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				var f=lambda.Compile();
 
-				if(Enum is IOrderedQueryable<T>)
+				if(Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 					if(d) Enum=(Enum as IOrderedQueryable<T>).ThenBy(lambda);
 					else Enum=(Enum as IOrderedQueryable<T>).ThenByDescending(lambda);
 				else if(Enum is IQueryable<T>)
@@ -562,7 +562,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				var f=lambda.Compile();
 
-				if(Enum is IOrderedQueryable<T>)
+				if(Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 					if(d) Enum=(Enum as IOrderedQueryable<T>).ThenBy(lambda);
 					else Enum=(Enum as IOrderedQueryable<T>).ThenByDescending(lambda);
 				else if(Enum is IQueryable<T>)
