@@ -143,7 +143,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				bool d = ascending.HasValue ? ascending.Value : DefaultAscending;
 				var lambda = Expression.Lambda(Expression.PropertyOrField(source, Property), parameter) as Expression<Func<T, string>>;
 				var f = lambda.Compile();
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 					Enum = d ? (Enum as IOrderedQueryable<T>).ThenBy(lambda) : (Enum as IOrderedQueryable<T>).ThenByDescending(lambda);
 				else if (Enum is IQueryable<T>)
 					Enum = d ? (Enum as IQueryable<T>).OrderBy(lambda) : (Enum as IQueryable<T>).OrderByDescending(lambda);
