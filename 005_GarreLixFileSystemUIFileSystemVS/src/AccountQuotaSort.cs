@@ -52,7 +52,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				global::System.Func<T,long?> OrderBy_=OrderBy.Compile();
 				// Ordered checks come first so an earlier key is kept as primary and this quota
 				// becomes a ThenBy key.
-				if(Enum is global::System.Linq.IOrderedQueryable<T>){
+				if(Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)){
 					if(dscending) Enum=global::System.Linq.Queryable.ThenBy(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 					else Enum=global::System.Linq.Queryable.ThenByDescending(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 				}
@@ -77,7 +77,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					global::System.Linq.Expressions.Expression<global::System.Func<T,long?>> OrderBy=(global::System.Linq.Expressions.Expression<global::System.Func<T,long?>>)
 					global::System.Linq.Expressions.Expression.Lambda(de.PropertyOrField(memberSource,"_1828660823"),ParameterExpr);
 					global::System.Func<T,long?> OrderBy_=OrderBy.Compile();
-					if(Enum is global::System.Linq.IOrderedQueryable<T>){
+					if(Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)){
 						if(dscending) Enum=global::System.Linq.Queryable.ThenBy(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 						else Enum=global::System.Linq.Queryable.ThenByDescending(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 					}
