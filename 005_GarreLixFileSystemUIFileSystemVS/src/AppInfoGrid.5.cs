@@ -362,7 +362,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				keyFunc = keySelector.Compile();
 				// The IOrderedQueryable check must come before IQueryable: every ordered query is
 				// also a plain query, and OrderBy there would throw away the earlier keys.
-				if ((Enum is System.Linq.IOrderedQueryable<TElement>))
+				if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)))
 				{
 					if (isAscending)
 					{
@@ -418,7 +418,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				System.Linq.Expressions.Expression<System.Func<TElement, string>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "__390303800"), new System.Linq.Expressions.ParameterExpression[] {
 									parameterExpr}) as System.Linq.Expressions.Expression<System.Func<TElement, string>>);
 				System.Func<TElement, string> keyFunc = keySelector.Compile();
-				if ((Enum is System.Linq.IOrderedQueryable<TElement>))
+				if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)))
 				{
 					if (isAscending)
 					{
@@ -623,7 +623,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				keyFunc = keySelector.Compile();
 				// Ordered queryable is tested before plain queryable so that earlier keys are
 				// kept.
-				if ((Enum is System.Linq.IOrderedQueryable<TElement>))
+				if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)))
 				{
 					if (isAscending)
 					{
@@ -679,7 +679,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				System.Linq.Expressions.Expression<System.Func<TElement, string>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "__616637907"), new System.Linq.Expressions.ParameterExpression[] {
 									parameterExpr}) as System.Linq.Expressions.Expression<System.Func<TElement, string>>);
 				System.Func<TElement, string> keyFunc = keySelector.Compile();
-				if ((Enum is System.Linq.IOrderedQueryable<TElement>))
+				if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)))
 				{
 					if (isAscending)
 					{
