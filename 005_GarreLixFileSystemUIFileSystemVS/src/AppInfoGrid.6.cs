@@ -48,7 +48,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // sorted query to OrderBy, which replaces the earlier sort instead of adding a
                 // tie-breaker after it.
                 global::System.Linq.IOrderedQueryable<TSource> orderedQuery = Enum as global::System.Linq.IOrderedQueryable<TSource>;
-                if (orderedQuery != null)
+                if (orderedQuery != null && orderedQuery.Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TSource>))
                 {
                     // ThenBy and ThenByDescending keep the earlier ordering as the primary key and
                     // use this property only to break ties among equal items.
@@ -137,7 +137,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // ordered query gets ThenBy, an unordered query gets OrderBy, and the same holds
                 // for in-memory sequences.
                 global::System.Linq.IOrderedQueryable<TSource> orderedQuery = Enum as global::System.Linq.IOrderedQueryable<TSource>;
-                if (orderedQuery != null)
+                if (orderedQuery != null && orderedQuery.Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TSource>))
                 {
                     if (d)
                     {
@@ -392,7 +392,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Ordered sources are tested first so that a rule chained after another becomes a
                 // tie-breaker rather than a new primary key.
                 global::System.Linq.IOrderedQueryable<TSource> orderedQuery = Enum as global::System.Linq.IOrderedQueryable<TSource>;
-                if (orderedQuery != null)
+                if (orderedQuery != null && orderedQuery.Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TSource>))
                 {
                     if (d)
                     {
@@ -460,7 +460,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 global::System.Linq.Expressions.Expression<global::System.Func<TSource, string>> e = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(propertyExpr, "_709795905"), ParameterExpr) as global::System.Linq.Expressions.Expression<global::System.Func<TSource, string>>;
                 global::System.Func<TSource, string> compiled = e.Compile();
                 global::System.Linq.IOrderedQueryable<TSource> orderedQuery = Enum as global::System.Linq.IOrderedQueryable<TSource>;
-                if (orderedQuery != null)
+                if (orderedQuery != null && orderedQuery.Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TSource>))
                 {
                     if (d)
                     {
@@ -694,7 +694,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Sorts an ordered source further with ThenBy and starts an unordered source with
                 // OrderBy, for both queries and in-memory lists.
                 global::System.Linq.IOrderedQueryable<TSource> orderedQuery = Enum as global::System.Linq.IOrderedQueryable<TSource>;
-                if (orderedQuery != null)
+                if (orderedQuery != null && orderedQuery.Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TSource>))
                 {
                     if (d)
                     {
@@ -760,7 +760,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 global::System.Linq.Expressions.Expression<global::System.Func<TSource, string>> e = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(propertyExpr, "__28005136"), ParameterExpr) as global::System.Linq.Expressions.Expression<global::System.Func<TSource, string>>;
                 global::System.Func<TSource, string> compiled = e.Compile();
                 global::System.Linq.IOrderedQueryable<TSource> orderedQuery = Enum as global::System.Linq.IOrderedQueryable<TSource>;
-                if (orderedQuery != null)
+                if (orderedQuery != null && orderedQuery.Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TSource>))
                 {
                     if (d)
                     {
