@@ -63,7 +63,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // ThenBy keep the earlier sort keys. Testing queries before in-memory sequences
                 // keeps the key as an expression the LINQ to SQL provider can translate, rather
                 // than pulling rows into memory.
-                if ((Enum is System.Linq.IOrderedQueryable<TSource>)) {
+                if ((Enum is System.Linq.IOrderedQueryable<TSource> && (Enum as System.Linq.IQueryable<TSource>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TSource>))) {
                     if (isAscending) {
                         Enum = System.Linq.Queryable.ThenBy<TSource, System.String>(((System.Linq.IOrderedQueryable<TSource>)(Enum)), keySelector);
                     }
@@ -135,7 +135,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The checks follow the same order as in the other overload: ordered query, query,
                 // ordered in-memory sequence, then any sequence. Reordering them would drop
                 // earlier keys or move sorting out of the database.
-                if ((Enum is System.Linq.IOrderedQueryable<TSource>)) {
+                if ((Enum is System.Linq.IOrderedQueryable<TSource> && (Enum as System.Linq.IQueryable<TSource>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TSource>))) {
                     if (isAscending) {
                         Enum = System.Linq.Queryable.ThenBy<TSource, System.String>(((System.Linq.IOrderedQueryable<TSource>)(Enum)), keySelector);
                     }
