@@ -19,7 +19,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TEntity, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "__733666463"), parameter) as Expression<Func<TEntity, string>>;
 				Func<TEntity, string> keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					IOrderedQueryable<TEntity> ordered = (IOrderedQueryable<TEntity>)Enum;
 					Enum = asc ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -175,7 +175,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Expression owner = SortContext.CachedMemberSource == null ? (Expression)parameter : SortContext.CachedMemberSource;
 				Expression<Func<TEntity, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(owner, "_588733331"), parameter) as Expression<Func<TEntity, string>>;
 				Func<TEntity, string> keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					IOrderedQueryable<TEntity> ordered = (IOrderedQueryable<TEntity>)Enum;
 					Enum = asc ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -204,7 +204,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TEntity, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_588733331"), parameter) as Expression<Func<TEntity, string>>;
 				Func<TEntity, string> keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					IOrderedQueryable<TEntity> ordered = (IOrderedQueryable<TEntity>)Enum;
 					Enum = asc ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -360,7 +360,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Expression owner = SortContext.CachedMemberSource == null ? (Expression)parameter : SortContext.CachedMemberSource;
 				Expression<Func<TEntity, TimeSpan?>> keySelector = Expression.Lambda(Expression.PropertyOrField(owner, "__1564892966"), parameter) as Expression<Func<TEntity, TimeSpan?>>;
 				Func<TEntity, TimeSpan?> keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					IOrderedQueryable<TEntity> ordered = (IOrderedQueryable<TEntity>)Enum;
 					Enum = asc ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -389,7 +389,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TEntity, TimeSpan?>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "__1564892966"), parameter) as Expression<Func<TEntity, TimeSpan?>>;
 				Func<TEntity, TimeSpan?> keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					IOrderedQueryable<TEntity> ordered = (IOrderedQueryable<TEntity>)Enum;
 					Enum = asc ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
