@@ -588,7 +588,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				o = e.Compile();
 				// IOrderedQueryable must be tested before IQueryable because it derives from it.
 				// ThenBy keeps the earlier keys, while OrderBy would discard them.
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (d)
 						Enum = ((IOrderedQueryable<T>)Enum).ThenBy(e);
