@@ -34,7 +34,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // IOrderedQueryable must be tested before IQueryable because it derives from
                     // it. Testing in the other order would replace an earlier ordering instead of
                     // adding a tie-breaker to it.
-                    if (Enum is IOrderedQueryable<N>)
+                    if (Enum is IOrderedQueryable<N> && (Enum as IQueryable<N>).Expression.Type == typeof(IOrderedQueryable<N>))
                     {
                         Enum = _Ascending ? (Enum as IOrderedQueryable<N>).ThenBy(expression) : (Enum as IOrderedQueryable<N>).ThenByDescending(expression);
                         return;
@@ -262,7 +262,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // The checks run from most to least specific: ordered queryable, queryable,
                     // ordered enumerable, then plain sequence. This keeps earlier orderings and
                     // keeps database sorting on the server.
-                    if (Enum is IOrderedQueryable<N>)
+                    if (Enum is IOrderedQueryable<N> && (Enum as IQueryable<N>).Expression.Type == typeof(IOrderedQueryable<N>))
                     {
                         Enum = _Ascending ? (Enum as IOrderedQueryable<N>).ThenBy(expression) : (Enum as IOrderedQueryable<N>).ThenByDescending(expression);
                         return;
@@ -294,7 +294,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     SortContext.CachedParameter = pType;
                     var expression = (Expression.Lambda(Expression.PropertyOrField(selector, "__2101080005"), pType) as Expression<Func<N, System.String>>);
                     Func<N, System.String> func = expression.Compile();
-                    if (Enum is IOrderedQueryable<N>)
+                    if (Enum is IOrderedQueryable<N> && (Enum as IQueryable<N>).Expression.Type == typeof(IOrderedQueryable<N>))
                     {
                         Enum = _Ascending ? (Enum as IOrderedQueryable<N>).ThenBy(expression) : (Enum as IOrderedQueryable<N>).ThenByDescending(expression);
                         return;
@@ -481,7 +481,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     Func<N, string> func = expression.Compile();
                     // An already ordered queryable gets ThenBy, so this key only breaks ties left
                     // by the earlier columns.
-                    if (Enum is IOrderedQueryable<N>)
+                    if (Enum is IOrderedQueryable<N> && (Enum as IQueryable<N>).Expression.Type == typeof(IOrderedQueryable<N>))
                     {
                         Enum = _Ascending ? (Enum as IOrderedQueryable<N>).ThenBy(expression) : (Enum as IOrderedQueryable<N>).ThenByDescending(expression);
                         return;
@@ -509,7 +509,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     SortContext.CachedParameter = pType;
                     var expression = (Expression.Lambda(Expression.PropertyOrField(selector, "__41956771"), pType) as Expression<Func<N, System.String>>);
                     Func<N, System.String> func = expression.Compile();
-                    if (Enum is IOrderedQueryable<N>)
+                    if (Enum is IOrderedQueryable<N> && (Enum as IQueryable<N>).Expression.Type == typeof(IOrderedQueryable<N>))
                     {
                         Enum = _Ascending ? (Enum as IOrderedQueryable<N>).ThenBy(expression) : (Enum as IOrderedQueryable<N>).ThenByDescending(expression);
                         return;
@@ -693,7 +693,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     Func<N, string> func = expression.Compile();
                     // IOrderedQueryable is tested before IQueryable so an existing ordering is
                     // extended, not replaced.
-                    if (Enum is IOrderedQueryable<N>)
+                    if (Enum is IOrderedQueryable<N> && (Enum as IQueryable<N>).Expression.Type == typeof(IOrderedQueryable<N>))
                     {
                         Enum = _Ascending ? (Enum as IOrderedQueryable<N>).ThenBy(expression) : (Enum as IOrderedQueryable<N>).ThenByDescending(expression);
                         return;
