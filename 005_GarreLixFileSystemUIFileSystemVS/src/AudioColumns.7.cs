@@ -92,7 +92,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           break;
         // An ordered query keeps the expression tree, so the sort can be translated by the query
         // provider (LINQ to SQL) instead of running in memory.
-        case IOrderedQueryable<T> orderedQueryable:
+        case IOrderedQueryable<T> orderedQueryable when orderedQueryable.Expression.Type == typeof(IOrderedQueryable<T>):
         if(Append)
         {
           Enum = orderedQueryable.ThenBy(sortExpression);
@@ -163,7 +163,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             Enum = Enum.OrderByDescending(sortDelegate);
           }
           break;
-        case IOrderedQueryable<T> orderedQueryable:
+        case IOrderedQueryable<T> orderedQueryable when orderedQueryable.Expression.Type == typeof(IOrderedQueryable<T>):
         if(Append)
         {
           Enum = orderedQueryable.ThenBy(sortExpression);
