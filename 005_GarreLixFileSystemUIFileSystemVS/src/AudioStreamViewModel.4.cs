@@ -301,7 +301,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The IOrderedQueryable check must come before the IQueryable check, because an
                 // ordered queryable is also a queryable. With the order swapped, every append
                 // would restart the ordering rather than add a secondary key.
-                if ((Enum is System.Linq.IOrderedQueryable<TElement>)) {
+                if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))) {
                     if (_isascorder){
                         Enum = System.Linq.Queryable.ThenBy(((System.Linq.IOrderedQueryable<TElement>)(Enum)), lambda);
                     } else {
@@ -350,7 +350,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Linq.Expressions.Expression<System.Func<TElement, string>> lambda = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "Label"), new System.Linq.Expressions.ParameterExpression[] {
                                 parameterExpr}) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
                 System.Func<TElement, string> selector = lambda.Compile();
-                if ((Enum is System.Linq.IOrderedQueryable<TElement>)) {
+                if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))) {
                     if (_isascorder){
                         Enum = System.Linq.Queryable.ThenBy(((System.Linq.IOrderedQueryable<TElement>)(Enum)), lambda);
                     } else {
