@@ -3508,7 +3508,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                     parameter}) as Expression<Func<TElement, string>>);
                 }
                 Func<TElement, string> xf = xs.Compile();
-                if ((Enum is IOrderedQueryable<TElement>)) {
+                if ((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(xs);
                     }
@@ -3559,7 +3559,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 Expression<Func<TElement, string>> xs = (Expression.Lambda(Expression.PropertyOrField(member, "_266192267"), new ParameterExpression[] {
                                 parameter}) as Expression<Func<TElement, string>>);
                 Func<TElement, string> xf = xs.Compile();
-                if ((Enum is IOrderedQueryable<TElement>)) {
+                if ((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(xs);
                     }
@@ -3703,7 +3703,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                     parameter}) as Expression<Func<TElement, DateTime>>);
                 }
                 Func<TElement, DateTime> xf = xs.Compile();
-                if ((Enum is IOrderedQueryable<TElement>)) {
+                if ((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(xs);
                     }
@@ -3749,7 +3749,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 Expression<Func<TElement, DateTime>> xs = (Expression.Lambda(Expression.PropertyOrField(member, "__197663716"), new ParameterExpression[] {
                                 parameter}) as Expression<Func<TElement, DateTime>>);
                 Func<TElement, DateTime> xf = xs.Compile();
-                if ((Enum is IOrderedQueryable<TElement>)) {
+                if ((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(xs);
                     }
@@ -3888,7 +3888,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                     parameter}) as Expression<Func<TElement, string>>);
                 }
                 Func<TElement, string> xf = xs.Compile();
-                if ((Enum is IOrderedQueryable<TElement>)) {
+                if ((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(xs);
                     }
@@ -3934,7 +3934,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 Expression<Func<TElement, string>> xs = (Expression.Lambda(Expression.PropertyOrField(member, "_932990359"), new ParameterExpression[] {
                                 parameter}) as Expression<Func<TElement, string>>);
                 Func<TElement, string> xf = xs.Compile();
-                if ((Enum is IOrderedQueryable<TElement>)) {
+                if ((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(xs);
                     }
