@@ -143,7 +143,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // an IOrderedEnumerable is also an IEnumerable. Testing the ordered form first
                 // makes this key a secondary sort (ThenBy) and keeps earlier keys, where OrderBy
                 // would throw them away.
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                 {
                     if (isAscending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression);
@@ -196,7 +196,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Func<TElement, string> keySelector = keyExpression.Compile();
                 // Same dispatch as the overload above: ordered forms first, so this key is
                 // appended with ThenBy instead of replacing the existing order.
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                 {
                     if (isAscending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression);
