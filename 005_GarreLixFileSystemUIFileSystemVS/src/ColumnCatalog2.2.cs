@@ -47,7 +47,7 @@ if (SortContext.CachedMemberSource == null)
                 // IQueryable, and an ordered query also implements IEnumerable. Testing the plain
                 // interface first would send an ordered source to OrderBy, which discards the
                 // earlier sort keys instead of adding a follow-up key.
-                if (Enum as IOrderedQueryable<TEnum> != null)
+                if (Enum as IOrderedQueryable<TEnum> != null && (Enum as IQueryable<TEnum>).Expression.Type == typeof(IOrderedQueryable<TEnum>))
                 {
                     if (descending)
                         Enum = (Enum as IOrderedQueryable<TEnum>).ThenBy(exp);
@@ -100,7 +100,7 @@ if (SortContext.CachedMemberSource == null)
                 Func<TEnum, string> func = exp.Compile();
                 // The ordered forms are tested before the plain ones, so a step that runs later in
                 // a chain adds a secondary key rather than replacing the earlier ordering.
-                if (Enum as IOrderedQueryable<TEnum> != null)
+                if (Enum as IOrderedQueryable<TEnum> != null && (Enum as IQueryable<TEnum>).Expression.Type == typeof(IOrderedQueryable<TEnum>))
                 {
                     if (descending)
                         Enum = (Enum as IOrderedQueryable<TEnum>).ThenBy(exp);
@@ -313,7 +313,7 @@ if (SortContext.CachedMemberSource == null)
                 // The ordered query is tested before the plain query because it satisfies both.
                 // ThenBy keeps the keys already applied by earlier steps, while OrderBy starts the
                 // ordering again.
-                if (Enum as IOrderedQueryable<TEnum> != null)
+                if (Enum as IOrderedQueryable<TEnum> != null && (Enum as IQueryable<TEnum>).Expression.Type == typeof(IOrderedQueryable<TEnum>))
                 {
                     if (descending)
                         Enum = (Enum as IOrderedQueryable<TEnum>).ThenBy(exp);
@@ -355,7 +355,7 @@ if (SortContext.CachedMemberSource == null)
 
                 var exp = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1572714342"), ParameterExpr) as Expression<Func<TEnum, string>>;
                 Func<TEnum, string> func = exp.Compile();
-                if (Enum as IOrderedQueryable<TEnum> != null)
+                if (Enum as IOrderedQueryable<TEnum> != null && (Enum as IQueryable<TEnum>).Expression.Type == typeof(IOrderedQueryable<TEnum>))
                 {
                     if (descending)
                         Enum = (Enum as IOrderedQueryable<TEnum>).ThenBy(exp);
@@ -537,7 +537,7 @@ if (SortContext.CachedMemberSource == null)
                 // The ordered query is tested before the plain query because it satisfies both.
                 // This keeps an existing ordering as the primary key and adds this column as the
                 // next one.
-                if (Enum as IOrderedQueryable<TEnum> != null)
+                if (Enum as IOrderedQueryable<TEnum> != null && (Enum as IQueryable<TEnum>).Expression.Type == typeof(IOrderedQueryable<TEnum>))
                 {
                     if (descending)
                         Enum = (Enum as IOrderedQueryable<TEnum>).ThenBy(exp);
@@ -579,7 +579,7 @@ if (SortContext.CachedMemberSource == null)
 
                 var exp = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_1335598681"), ParameterExpr) as Expression<Func<TEnum, string>>;
                 Func<TEnum, string> func = exp.Compile();
-                if (Enum as IOrderedQueryable<TEnum> != null)
+                if (Enum as IOrderedQueryable<TEnum> != null && (Enum as IQueryable<TEnum>).Expression.Type == typeof(IOrderedQueryable<TEnum>))
                 {
                     if (descending)
                         Enum = (Enum as IOrderedQueryable<TEnum>).ThenBy(exp);
