@@ -82,7 +82,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// IOrderedEnumerable is also an IEnumerable. Testing the ordered forms first makes
 				// an already sorted source get ThenBy, so earlier sort keys are kept. If the plain
 				// forms were tested first, OrderBy would replace the previous ordering.
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 					if (__is_Ascending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else
@@ -125,7 +125,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Linq.Expressions.Expression<Func<TElement, String>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_1356778624"), parameter) as System.Linq.Expressions.Expression<Func<TElement, String>>);
                 System.Func<TElement, String> compiledKeySelector = keySelector.Compile();
 
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 					if (__is_Ascending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else
@@ -327,7 +327,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				// Ordered forms are tested first so an existing ordering is extended with ThenBy
 				// rather than replaced by OrderBy.
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 					if (__is_Ascending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else
@@ -362,7 +362,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Linq.Expressions.Expression<Func<TElement, String>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_2040888423"), parameter) as System.Linq.Expressions.Expression<Func<TElement, String>>);
                 System.Func<TElement, String> compiledKeySelector = keySelector.Compile();
 
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 					if (__is_Ascending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else
@@ -547,7 +547,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// IOrderedQueryable is tested before IQueryable and IOrderedEnumerable before
 				// plain IEnumerable. This keeps earlier keys as primary and makes this column a
 				// tie-breaker.
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 					if (__is_Ascending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else
@@ -581,7 +581,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Linq.Expressions.Expression<Func<TElement, String>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__918808099"), parameter) as System.Linq.Expressions.Expression<Func<TElement, String>>);
                 System.Func<TElement, String> compiledKeySelector = keySelector.Compile();
 
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 					if (__is_Ascending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else
