@@ -175,7 +175,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
          // IOrderedQueryable is tested before IQueryable because every ordered query is also an
          // IQueryable. Swapping the order would call OrderBy on an already ordered query and
          // discard the earlier sort keys.
-         if(Enum is System.Linq.IOrderedQueryable<TElement>){
+         if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)){
          // For queries the expression tree is passed rather than the compiled delegate, so a
          // provider such as LINQ to SQL can turn the key into part of the query.
          if(isAscending)Enum=(Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression);
@@ -209,7 +209,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
          // lambda still takes ParameterExpr as its input.
          var keyExpression=(Expression.Lambda(Expression.PropertyOrField(memberSource, "_1382514936"), new ParameterExpression[]{ParameterExpr}) as Expression<Func<TElement,string>>);
          var keySelector=keyExpression.Compile();
-         if(Enum is System.Linq.IOrderedQueryable<TElement>){
+         if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)){
          if(isAscending)Enum=(Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression);
          else Enum=(Enum as System.Linq.IOrderedQueryable<TElement>).ThenByDescending(keyExpression);
          }
@@ -364,7 +364,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
          keySelector=keyExpression.Compile();
          // IOrderedQueryable must be checked before IQueryable, because the broader test would
          // also match ordered queries and restart their ordering.
-         if(Enum is System.Linq.IOrderedQueryable<TElement>){
+         if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)){
          if(isAscending)Enum=(Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression);
          else Enum=(Enum as System.Linq.IOrderedQueryable<TElement>).ThenByDescending(keyExpression);
          }
@@ -391,7 +391,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
          SortContext.CachedParameter=ParameterExpr;
          var keyExpression=(Expression.Lambda(Expression.PropertyOrField(memberSource, "_1473782113"), new ParameterExpression[]{ParameterExpr}) as Expression<Func<TElement,string>>);
          var keySelector=keyExpression.Compile();
-         if(Enum is System.Linq.IOrderedQueryable<TElement>){
+         if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)){
          if(isAscending)Enum=(Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression);
          else Enum=(Enum as System.Linq.IOrderedQueryable<TElement>).ThenByDescending(keyExpression);
          }
@@ -548,7 +548,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
          keySelector=keyExpression.Compile();
          // Ordered queries are tested first so an existing ordering is extended with ThenBy rather
          // than replaced.
-         if(Enum is System.Linq.IOrderedQueryable<TElement>){
+         if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)){
          if(isAscending)Enum=(Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression);
          else Enum=(Enum as System.Linq.IOrderedQueryable<TElement>).ThenByDescending(keyExpression);
          }
