@@ -40,7 +40,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Order of the checks matters. An ordered queryable is also a plain queryable, so
                 // it must be tested first. Otherwise ThenBy would become OrderBy and drop the
                 // earlier sort keys.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     // Queryable sources get the expression tree, not the delegate. This lets a
                     // query provider such as LINQ to SQL translate the key into its own query
