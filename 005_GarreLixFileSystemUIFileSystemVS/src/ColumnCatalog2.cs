@@ -370,7 +370,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // extended with ThenBy so earlier keys stay primary, and a fresh OrderBy would
                 // discard them. Queryable checks come before enumerable ones so a query source
                 // keeps the expression tree instead of the compiled delegate.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keyExpression);
