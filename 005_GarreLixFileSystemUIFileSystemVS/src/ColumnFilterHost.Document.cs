@@ -131,7 +131,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				bool ascending = Asc.HasValue ? Asc.Value : DefaultAscending;
 				Expression<System.Func<T0, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(p, "_518406885"), d) as Expression<System.Func<T0, string>>;
 				System.Func<T0, string> compiledKey = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T0>) Enum = ascending ? (Enum as IOrderedQueryable<T0>).ThenBy(keySelector) : (Enum as IOrderedQueryable<T0>).ThenByDescending(keySelector);
+				if (Enum is IOrderedQueryable<T0> && (Enum as IQueryable<T0>).Expression.Type == typeof(IOrderedQueryable<T0>)) Enum = ascending ? (Enum as IOrderedQueryable<T0>).ThenBy(keySelector) : (Enum as IOrderedQueryable<T0>).ThenByDescending(keySelector);
 				else if (Enum is IQueryable<T0>) Enum = ascending ? (Enum as IQueryable<T0>).OrderBy(keySelector) : (Enum as IQueryable<T0>).OrderByDescending(keySelector);
 				else if (Enum is IOrderedEnumerable<T0>) Enum = ascending ? (Enum as IOrderedEnumerable<T0>).ThenBy(compiledKey) : (Enum as IOrderedEnumerable<T0>).ThenByDescending(compiledKey);
 				else Enum = ascending ? Enum.OrderBy(compiledKey) : Enum.OrderByDescending(compiledKey);
