@@ -99,7 +99,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The branch order matters: an ordered query is also an IQueryable, so it is
 				// tested first to extend the existing order with ThenBy instead of replacing it
 				// with a fresh OrderBy.
-				if(Enum is IOrderedQueryable<TElement>)
+				if(Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if( isAscending )
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -147,7 +147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Ordered queries are tested before plain queries so that an earlier rule's order
 				// is kept and this key becomes a secondary key; swapping these branches would
 				// discard the earlier sort.
-				if(Enum is IOrderedQueryable<TElement>)
+				if(Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if( isAscending )
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -342,7 +342,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // IOrderedQueryable comes first because it also matches IQueryable; testing the
                 // plain query first would restart the ordering and drop every earlier rule in the
                 // chain.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (isAscending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -386,7 +386,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Func<TElement, string> compiledKey =
                     keySelector.Compile();
 
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (isAscending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
