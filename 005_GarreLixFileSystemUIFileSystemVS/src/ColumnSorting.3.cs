@@ -39,7 +39,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The checks run from most to least specific type. An ordered queryable is also an
                 // IQueryable, so testing IQueryable first would call OrderBy and drop every
                 // earlier key. ThenBy keeps this key as a tie-breaker after the earlier ones.
-                if (Enum is global::System.Linq.IOrderedQueryable<T>) {
+                if (Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)) {
                     if (ascending) {
                         Enum = ((global::System.Linq.IOrderedQueryable<T>)(Enum)).ThenBy(keySelector);
                     }
@@ -106,7 +106,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The type dispatch is the same as in the other overload: ordered queryable,
                 // queryable, ordered enumerable, plain enumerable, in that order, for the same
                 // reasons.
-                if (Enum is global::System.Linq.IOrderedQueryable<T>) {
+                if (Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)) {
                     if (ascending) {
                         Enum = ((global::System.Linq.IOrderedQueryable<T>)(Enum)).ThenBy(keySelector);
                     }
@@ -286,7 +286,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Double>>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(memberSource, "Size"), new global::System.Linq.Expressions.ParameterExpression[] {
                                 parameter}) as global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Double>>>;
                 global::System.Func<T, global::System.Nullable<global::System.Double>> compiledKey = keySelector.Compile();
-                if (Enum is global::System.Linq.IOrderedQueryable<T>) {
+                if (Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)) {
                     if (ascending) {
                         Enum = ((global::System.Linq.IOrderedQueryable<T>)(Enum)).ThenBy(keySelector);
                     }
@@ -336,7 +336,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Double>>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(source, "Size"), new global::System.Linq.Expressions.ParameterExpression[] {
                                 ParameterExpr}) as global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Double>>>;
                 global::System.Func<T, global::System.Nullable<global::System.Double>> compiledKey = keySelector.Compile();
-                if (Enum is global::System.Linq.IOrderedQueryable<T>) {
+                if (Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)) {
                     if (ascending) {
                         Enum = ((global::System.Linq.IOrderedQueryable<T>)(Enum)).ThenBy(keySelector);
                     }
@@ -494,7 +494,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.String>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(memberSource, "Path2"), new global::System.Linq.Expressions.ParameterExpression[] {
                                 parameter}) as global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.String>>;
                 global::System.Func<T, global::System.String> compiledKey = keySelector.Compile();
-                if (Enum is global::System.Linq.IOrderedQueryable<T>) {
+                if (Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)) {
                     if (ascending) {
                         Enum = ((global::System.Linq.IOrderedQueryable<T>)(Enum)).ThenBy(keySelector);
                     }
@@ -544,7 +544,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.String>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(source, "Path2"), new global::System.Linq.Expressions.ParameterExpression[] {
                                 ParameterExpr}) as global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.String>>;
                 global::System.Func<T, global::System.String> compiledKey = keySelector.Compile();
-                if (Enum is global::System.Linq.IOrderedQueryable<T>) {
+                if (Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)) {
                     if (ascending) {
                         Enum = ((global::System.Linq.IOrderedQueryable<T>)(Enum)).ThenBy(keySelector);
                     }
@@ -706,7 +706,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Boolean>>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(memberSource, "IsSelected"), new global::System.Linq.Expressions.ParameterExpression[] {
                                 parameter}) as global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Boolean>>>;
                 global::System.Func<T, global::System.Nullable<global::System.Boolean>> compiledKey = keySelector.Compile();
-                if (Enum is global::System.Linq.IOrderedQueryable<T>) {
+                if (Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)) {
                     if (ascending) {
                         Enum = ((global::System.Linq.IOrderedQueryable<T>)(Enum)).ThenBy(keySelector);
                     }
@@ -756,7 +756,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Boolean>>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(source, "IsSelected"), new global::System.Linq.Expressions.ParameterExpression[] {
                                 ParameterExpr}) as global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Boolean>>>;
                 global::System.Func<T, global::System.Nullable<global::System.Boolean>> compiledKey = keySelector.Compile();
-                if (Enum is global::System.Linq.IOrderedQueryable<T>) {
+                if (Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)) {
                     if (ascending) {
                         Enum = ((global::System.Linq.IOrderedQueryable<T>)(Enum)).ThenBy(keySelector);
                     }
