@@ -480,7 +480,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Ordered types are checked before their base interfaces. An already ordered
                 // sequence gets ThenBy, which keeps the earlier keys as the primary order. OrderBy
                 // would replace them.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     IOrderedQueryable<TElement> ordered = (IOrderedQueryable<TElement>)Enum;
                     if (isAscending)
@@ -525,7 +525,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Func<TElement, string> key = keyExpression.Compile();
                 // Ordered types are checked before their base interfaces. ThenBy keeps the earlier
                 // ordering, while OrderBy starts a new one.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     IOrderedQueryable<TElement> ordered = (IOrderedQueryable<TElement>)Enum;
                     if (isAscending)
