@@ -52,7 +52,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// IQueryable and an IOrderedEnumerable is also an IEnumerable, so testing the
 				// broader type first would restart the ordering with OrderBy and discard the keys
 				// already applied.
-				if (Enum is System.Linq.IOrderedQueryable<T>)
+				if (Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>))
 				{
 					if (isAscending)
 					{
@@ -121,7 +121,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Linq.Expressions.Expression<System.Func<T, string>> keySelector = System.Linq.Expressions.Expression.Lambda<System.Func<T, string>>(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__390303800"), parameter);
 				System.Func<T, string> compiledSelector = keySelector.Compile();
 
-				if (Enum is System.Linq.IOrderedQueryable<T>)
+				if (Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>))
 				{
 					if (isAscending)
 					{
@@ -318,7 +318,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				compiledSelector = keySelector.Compile();
 
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (isAscending)
 					{
@@ -376,7 +376,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Linq.Expressions.Expression<System.Func<T, System.Nullable<double>>> keySelector = System.Linq.Expressions.Expression.Lambda<System.Func<T, System.Nullable<double>>>(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1486825202"), parameter);
 				System.Func<T, System.Nullable<double>> compiledSelector = keySelector.Compile();
 
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (isAscending)
 					{
@@ -549,7 +549,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				compiledSelector = keySelector.Compile();
 
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (isAscending)
 					{
@@ -607,7 +607,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Linq.Expressions.Expression<System.Func<T, string>> keySelector = System.Linq.Expressions.Expression.Lambda<System.Func<T, string>>(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__433524127"), parameter);
 				System.Func<T, string> compiledSelector = keySelector.Compile();
 
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (isAscending)
 					{
@@ -779,7 +779,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				compiledSelector = keySelector.Compile();
 
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (isAscending)
 					{
@@ -837,7 +837,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Linq.Expressions.Expression<System.Func<T, System.Nullable<bool>>> keySelector = System.Linq.Expressions.Expression.Lambda<System.Func<T, System.Nullable<bool>>>(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_889596124"), parameter);
 				System.Func<T, System.Nullable<bool>> compiledSelector = keySelector.Compile();
 
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (isAscending)
 					{
