@@ -41,7 +41,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// IOrderedQueryable must be tested before IQueryable, because every ordered query
 				// is also an IQueryable. Testing IQueryable first would call OrderBy, which
 				// restarts the ordering and drops the keys set by earlier steps.
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					// Query branches pass the expression tree, not the compiled delegate. This
 					// keeps the key inside the query so LINQ to SQL can translate it instead of
 					// pulling rows into memory.
@@ -67,7 +67,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// must match the cast, or the cast gives null.
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(target, "Label"), new ParameterExpression[]{parameter}) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiledKey = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (ascendingOrder) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector); else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
 				} else if (Enum is IQueryable<TElement>) {
 					if (ascendingOrder) Enum = (Enum as IQueryable<TElement>).OrderBy(keySelector); else Enum = (Enum as IQueryable<TElement>).OrderByDescending(keySelector);
@@ -202,7 +202,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// The branch order follows the same rule as the other steps: ordered types first,
 				// so earlier keys survive. Query sources get the expression tree; in-memory
 				// sources get the compiled delegate.
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (ascendingOrder) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector); else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
 				} else if (Enum is IQueryable<TElement>) {
 					if (ascendingOrder) Enum = (Enum as IQueryable<TElement>).OrderBy(keySelector); else Enum = (Enum as IQueryable<TElement>).OrderByDescending(keySelector);
@@ -219,7 +219,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, double?>> keySelector = Expression.Lambda(Expression.PropertyOrField(target, "Size"), new ParameterExpression[]{parameter}) as Expression<Func<TElement, double?>>;
 				Func<TElement, double?> compiledKey = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (ascendingOrder) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector); else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
 				} else if (Enum is IQueryable<TElement>) {
 					if (ascendingOrder) Enum = (Enum as IQueryable<TElement>).OrderBy(keySelector); else Enum = (Enum as IQueryable<TElement>).OrderByDescending(keySelector);
@@ -330,7 +330,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "Path2"), new ParameterExpression[]{parameter}) as Expression<Func<TElement, string>>;
 				}
 				compiledKey = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (ascendingOrder) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector); else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
 				} else if (Enum is IQueryable<TElement>) {
 					if (ascendingOrder) Enum = (Enum as IQueryable<TElement>).OrderBy(keySelector); else Enum = (Enum as IQueryable<TElement>).OrderByDescending(keySelector);
@@ -351,7 +351,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(target, "Path2"), new ParameterExpression[]{parameter}) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiledKey = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (ascendingOrder) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector); else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
 				} else if (Enum is IQueryable<TElement>) {
 					if (ascendingOrder) Enum = (Enum as IQueryable<TElement>).OrderBy(keySelector); else Enum = (Enum as IQueryable<TElement>).OrderByDescending(keySelector);
@@ -458,7 +458,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "IsSelected"), new ParameterExpression[]{parameter}) as Expression<Func<TElement, bool?>>;
 				}
 				compiledKey = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (ascendingOrder) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector); else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
 				} else if (Enum is IQueryable<TElement>) {
 					if (ascendingOrder) Enum = (Enum as IQueryable<TElement>).OrderBy(keySelector); else Enum = (Enum as IQueryable<TElement>).OrderByDescending(keySelector);
@@ -479,7 +479,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, bool?>> keySelector = Expression.Lambda(Expression.PropertyOrField(target, "IsSelected"), new ParameterExpression[]{parameter}) as Expression<Func<TElement, bool?>>;
 				Func<TElement, bool?> compiledKey = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (ascendingOrder) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector); else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
 				} else if (Enum is IQueryable<TElement>) {
 					if (ascendingOrder) Enum = (Enum as IQueryable<TElement>).OrderBy(keySelector); else Enum = (Enum as IQueryable<TElement>).OrderByDescending(keySelector);
