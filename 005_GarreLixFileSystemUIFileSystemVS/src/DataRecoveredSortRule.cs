@@ -23,7 +23,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				global::System.Func<T,bool> OrderBy_=OrderBy.Compile();
 				// The ordered checks must come before the plain ones, since an ordered query or
 				// list also matches the unordered interface and would lose the earlier keys.
-				if(Enum is global::System.Linq.IOrderedQueryable<T>){
+				if(Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)){
 					if(dscending) Enum=global::System.Linq.Queryable.ThenBy(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 					else Enum=global::System.Linq.Queryable.ThenByDescending(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 				}
@@ -51,7 +51,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					global::System.Linq.Expressions.Expression<global::System.Func<T,bool>> OrderBy=(global::System.Linq.Expressions.Expression<global::System.Func<T,bool>>)
 					global::System.Linq.Expressions.Expression.Lambda(de.PropertyOrField(memberSource,"__538537694"),ParameterExpr);
 					global::System.Func<T,bool> OrderBy_=OrderBy.Compile();
-					if(Enum is global::System.Linq.IOrderedQueryable<T>){
+					if(Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)){
 						if(dscending) Enum=global::System.Linq.Queryable.ThenBy(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 						else Enum=global::System.Linq.Queryable.ThenByDescending(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 					}
