@@ -84,7 +84,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				bool up = ascending.HasValue ? ascending.Value : DefaultAscending;
 				ParameterExpression d = Expression.Parameter(typeof(TElement), "d");
 				Expression<Func<TElement, object>> key = Expression.Lambda<Func<TElement, object>>(Expression.Convert(Expression.PropertyOrField(d, property), typeof(object)), d);
-				if (items is IOrderedQueryable<TElement>)
+				if (items is IOrderedQueryable<TElement> && (items as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 					items = up ? ((IOrderedQueryable<TElement>)items).ThenBy(key) : ((IOrderedQueryable<TElement>)items).ThenByDescending(key);
 				else if (items is IQueryable<TElement>)
 					items = up ? ((IQueryable<TElement>)items).OrderBy(key) : ((IQueryable<TElement>)items).OrderByDescending(key);
