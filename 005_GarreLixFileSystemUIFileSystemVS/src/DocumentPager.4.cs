@@ -197,7 +197,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Queryable is checked before Enumerable because an IQueryable may also be an
 				// IEnumerable; with the order swapped, a LINQ query would be sorted in memory
 				// instead of being translated into the query.
-				if (source is IOrderedQueryable<T>) source = (isAscending ? Queryable.ThenBy(source as IOrderedQueryable<T>, orderSelector) : Queryable.ThenByDescending(source as IOrderedQueryable<T>, orderSelector));
+				if (source is IOrderedQueryable<T> && (source as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) source = (isAscending ? Queryable.ThenBy(source as IOrderedQueryable<T>, orderSelector) : Queryable.ThenByDescending(source as IOrderedQueryable<T>, orderSelector));
 				else if (source is IQueryable<T>)  source = (isAscending ? Queryable.OrderBy(source as IQueryable<T>, orderSelector) : Queryable.OrderByDescending(source as IQueryable<T>, orderSelector));
 				else if (source is IOrderedEnumerable<T>) source = (isAscending ? Enumerable.ThenBy(source as IOrderedEnumerable<T>, orderer) : Enumerable.ThenByDescending(source as IOrderedEnumerable<T>, orderer));
 				else source = (isAscending ? Enumerable.OrderBy(source, orderer) : Enumerable.OrderByDescending(source, orderer));
@@ -216,7 +216,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// the lambda fails.
 				Expression<Func<T, string>> orderSelector = (Expression<Func<T, string>>)(Expression.Lambda(Expression.PropertyOrField(memberSource, "__390303800"), parameter));
 				Func<T, string> orderer = orderSelector.Compile();
-				if (source is IOrderedQueryable<T>) source = (isAscending ? Queryable.ThenBy(source as IOrderedQueryable<T>, orderSelector) : Queryable.ThenByDescending(source as IOrderedQueryable<T>, orderSelector));
+				if (source is IOrderedQueryable<T> && (source as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) source = (isAscending ? Queryable.ThenBy(source as IOrderedQueryable<T>, orderSelector) : Queryable.ThenByDescending(source as IOrderedQueryable<T>, orderSelector));
 				else if (source is IQueryable<T>)  source = (isAscending ? Queryable.OrderBy(source as IQueryable<T>, orderSelector) : Queryable.OrderByDescending(source as IQueryable<T>, orderSelector));
 				else if (source is IOrderedEnumerable<T>) source = (isAscending ? Enumerable.ThenBy(source as IOrderedEnumerable<T>, orderer) : Enumerable.ThenByDescending(source as IOrderedEnumerable<T>, orderer));
 				else source = (isAscending ? Enumerable.OrderBy(source, orderer) : Enumerable.OrderByDescending(source, orderer));
@@ -373,7 +373,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// memory: null sorts before false, and false sorts before true. A query provider
 				// may order nulls by its own rules.
 				Func<T, bool?> orderer = (orderSelector = (Expression<Func<T, bool?>>)(Expression.Lambda(member, parameter))).Compile();
-				if (source is IOrderedQueryable<T>) source = (isAscending ? Queryable.ThenBy(source as IOrderedQueryable<T>, orderSelector) : Queryable.ThenByDescending(source as IOrderedQueryable<T>, orderSelector));
+				if (source is IOrderedQueryable<T> && (source as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) source = (isAscending ? Queryable.ThenBy(source as IOrderedQueryable<T>, orderSelector) : Queryable.ThenByDescending(source as IOrderedQueryable<T>, orderSelector));
 				else if (source is IQueryable<T>)  source = (isAscending ? Queryable.OrderBy(source as IQueryable<T>, orderSelector) : Queryable.OrderByDescending(source as IQueryable<T>, orderSelector));
 				else if (source is IOrderedEnumerable<T>) source = (isAscending ? Enumerable.ThenBy(source as IOrderedEnumerable<T>, orderer) : Enumerable.ThenByDescending(source as IOrderedEnumerable<T>, orderer));
 				else source = (isAscending ? Enumerable.OrderBy(source, orderer) : Enumerable.OrderByDescending(source, orderer));
@@ -389,7 +389,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<T, bool?>> orderSelector = (Expression<Func<T, bool?>>)(Expression.Lambda(Expression.PropertyOrField(memberSource, "__528715903"), parameter));
 				Func<T, bool?> orderer = orderSelector.Compile();
-				if (source is IOrderedQueryable<T>) source = (isAscending ? Queryable.ThenBy(source as IOrderedQueryable<T>, orderSelector) : Queryable.ThenByDescending(source as IOrderedQueryable<T>, orderSelector));
+				if (source is IOrderedQueryable<T> && (source as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) source = (isAscending ? Queryable.ThenBy(source as IOrderedQueryable<T>, orderSelector) : Queryable.ThenByDescending(source as IOrderedQueryable<T>, orderSelector));
 				else if (source is IQueryable<T>)  source = (isAscending ? Queryable.OrderBy(source as IQueryable<T>, orderSelector) : Queryable.OrderByDescending(source as IQueryable<T>, orderSelector));
 				else if (source is IOrderedEnumerable<T>) source = (isAscending ? Enumerable.ThenBy(source as IOrderedEnumerable<T>, orderer) : Enumerable.ThenByDescending(source as IOrderedEnumerable<T>, orderer));
 				else source = (isAscending ? Enumerable.OrderBy(source, orderer) : Enumerable.OrderByDescending(source, orderer));
