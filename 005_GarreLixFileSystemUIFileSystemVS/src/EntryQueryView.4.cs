@@ -51,7 +51,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // existing ordering is extended with ThenBy rather than replaced. Both queryable
                 // checks come before the enumerable ones so a database query stays on the server
                 // instead of being pulled into memory.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                     if (isAscending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(f);
                     else
@@ -90,7 +90,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = ParameterExpr;
                 Expression<Func<TElement, string>> f = Expression.Lambda(Expression.PropertyOrField(memberSource, "_1800041906"), ParameterExpr) as Expression<Func<TElement, string>>;
                 Func<TElement, string> keySelector = f.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                     if (isAscending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(f);
                     else
@@ -261,7 +261,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     f = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "Score"), parameter) as Expression<Func<TElement, Nullable<double>>>;
 
                 Func<TElement, Nullable<double>> keySelector = f.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                     if (isAscending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(f);
                     else
@@ -296,7 +296,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = ParameterExpr;
                 Expression<Func<TElement, Nullable<double>>> f = Expression.Lambda(Expression.PropertyOrField(memberSource, "Score"), ParameterExpr) as Expression<Func<TElement, Nullable<double>>>;
                 Func<TElement, Nullable<double>> keySelector = f.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                     if (isAscending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(f);
                     else
@@ -449,7 +449,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Func<TElement, Nullable<long>> keySelector = f.Compile();
                 // Same order of checks as the other columns, so existing orderings are extended
                 // and database queries stay translatable.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                     if (isAscending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(f);
                     else
@@ -484,7 +484,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = ParameterExpr;
                 Expression<Func<TElement, Nullable<long>>> f = Expression.Lambda(Expression.PropertyOrField(memberSource, "_2055796050"), ParameterExpr) as Expression<Func<TElement, Nullable<long>>>;
                 Func<TElement, Nullable<long>> keySelector = f.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                     if (isAscending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(f);
                     else
@@ -628,7 +628,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Func<TElement, Nullable<long>> keySelector = f.Compile();
                 // IOrderedQueryable is checked first so a prior ordering becomes the primary key
                 // and this one breaks ties.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                     if (isAscending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(f);
                     else
