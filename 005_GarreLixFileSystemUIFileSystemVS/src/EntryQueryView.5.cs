@@ -46,7 +46,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The ordered check must come before the plain IQueryable check, because every
 				// IOrderedQueryable is also an IQueryable and would otherwise restart the ordering
 				// with OrderBy.
-				if (Enum is IOrderedQueryable<TItem>)
+				if (Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
 				{
 					// ThenBy keeps the earlier sort keys and adds this one as a tiebreaker.
 					if (ascending)
