@@ -38,7 +38,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// ordered query and throw away the earlier keys instead of adding a ThenBy. Both
 				// query branches pass the expression tree, so LINQ to SQL can still translate the
 				// sort. Only the two enumerable branches use the compiled delegate.
-				if(Enum as global::System.Linq.IOrderedQueryable<TEntity>!=null)
+				if(Enum as global::System.Linq.IOrderedQueryable<TEntity>!=null && (Enum as global::System.Linq.IQueryable<TEntity>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TEntity>))
 				 if(sortAscending) Enum=(Enum as global::System.Linq.IOrderedQueryable<TEntity>).ThenBy(keyExpr); else Enum=(Enum as global::System.Linq.IOrderedQueryable<TEntity>).ThenByDescending(keyExpr);
 				else if(Enum as global::System.Linq.IQueryable<TEntity>!=null)
 				 if(sortAscending) Enum=(Enum as global::System.Linq.IQueryable<TEntity>).OrderBy(keyExpr); else Enum=(Enum as global::System.Linq.IQueryable<TEntity>).OrderByDescending(keyExpr);
@@ -157,7 +157,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// Same dispatch as the other columns: an existing ordering is extended with
 				// ThenBy, and a query stays an expression tree so the database does the sort. Only
 				// plain enumerables use the compiled delegate.
-				if(Enum as global::System.Linq.IOrderedQueryable<TEntity>!=null)
+				if(Enum as global::System.Linq.IOrderedQueryable<TEntity>!=null && (Enum as global::System.Linq.IQueryable<TEntity>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TEntity>))
 				 if(sortAscending) Enum=(Enum as global::System.Linq.IOrderedQueryable<TEntity>).ThenBy(keyExpr); else Enum=(Enum as global::System.Linq.IOrderedQueryable<TEntity>).ThenByDescending(keyExpr);
 				else if(Enum as global::System.Linq.IQueryable<TEntity>!=null)
 				 if(sortAscending) Enum=(Enum as global::System.Linq.IQueryable<TEntity>).OrderBy(keyExpr); else Enum=(Enum as global::System.Linq.IQueryable<TEntity>).OrderByDescending(keyExpr);
@@ -186,7 +186,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// exp. The direction rules are the same as in the overload above.
 				var keyExpr=(global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(exp,"__2045281002"),ParameterExpr)) as global::System.Linq.Expressions.Expression<global::System.Func<TEntity,int>>;
 				System.Func<TEntity,int> keyFunc=keyExpr.Compile();
-				if(Enum as global::System.Linq.IOrderedQueryable<TEntity>!=null)
+				if(Enum as global::System.Linq.IOrderedQueryable<TEntity>!=null && (Enum as global::System.Linq.IQueryable<TEntity>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TEntity>))
 				 if(sortAscending) Enum=(Enum as global::System.Linq.IOrderedQueryable<TEntity>).ThenBy(keyExpr); else Enum=(Enum as global::System.Linq.IOrderedQueryable<TEntity>).ThenByDescending(keyExpr);
 				else if(Enum as global::System.Linq.IQueryable<TEntity>!=null)
 				 if(sortAscending) Enum=(Enum as global::System.Linq.IQueryable<TEntity>).OrderBy(keyExpr); else Enum=(Enum as global::System.Linq.IQueryable<TEntity>).OrderByDescending(keyExpr);
@@ -275,7 +275,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// while the query branches leave the comparison to the database's collation.
 				var keyExpr=(global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(source,"_860114865"),parameter)) as global::System.Linq.Expressions.Expression<global::System.Func<TEntity,string>>;
 				System.Func<TEntity,string> keyFunc=keyExpr.Compile();
-				if(Enum as global::System.Linq.IOrderedQueryable<TEntity>!=null)
+				if(Enum as global::System.Linq.IOrderedQueryable<TEntity>!=null && (Enum as global::System.Linq.IQueryable<TEntity>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TEntity>))
 				 if(sortAscending) Enum=(Enum as global::System.Linq.IOrderedQueryable<TEntity>).ThenBy(keyExpr); else Enum=(Enum as global::System.Linq.IOrderedQueryable<TEntity>).ThenByDescending(keyExpr);
 				else if(Enum as global::System.Linq.IQueryable<TEntity>!=null)
 				 if(sortAscending) Enum=(Enum as global::System.Linq.IQueryable<TEntity>).OrderBy(keyExpr); else Enum=(Enum as global::System.Linq.IQueryable<TEntity>).OrderByDescending(keyExpr);
@@ -304,7 +304,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// first so that later columns in the same chain bind to it.
 				var keyExpr=(global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(exp,"_860114865"),ParameterExpr)) as global::System.Linq.Expressions.Expression<global::System.Func<TEntity,string>>;
 				System.Func<TEntity,string> keyFunc=keyExpr.Compile();
-				if(Enum as global::System.Linq.IOrderedQueryable<TEntity>!=null)
+				if(Enum as global::System.Linq.IOrderedQueryable<TEntity>!=null && (Enum as global::System.Linq.IQueryable<TEntity>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TEntity>))
 				 if(sortAscending) Enum=(Enum as global::System.Linq.IOrderedQueryable<TEntity>).ThenBy(keyExpr); else Enum=(Enum as global::System.Linq.IOrderedQueryable<TEntity>).ThenByDescending(keyExpr);
 				else if(Enum as global::System.Linq.IQueryable<TEntity>!=null)
 				 if(sortAscending) Enum=(Enum as global::System.Linq.IQueryable<TEntity>).OrderBy(keyExpr); else Enum=(Enum as global::System.Linq.IQueryable<TEntity>).OrderByDescending(keyExpr);
@@ -392,7 +392,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// ascending.
 				var keyExpr=(global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(source,"_380215588"),parameter)) as global::System.Linq.Expressions.Expression<global::System.Func<TEntity,System.Nullable<System.DateTime>>>;
 				System.Func<TEntity,System.Nullable<System.DateTime>> keyFunc=keyExpr.Compile();
-				if(Enum as global::System.Linq.IOrderedQueryable<TEntity>!=null)
+				if(Enum as global::System.Linq.IOrderedQueryable<TEntity>!=null && (Enum as global::System.Linq.IQueryable<TEntity>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TEntity>))
 				 if(sortAscending) Enum=(Enum as global::System.Linq.IOrderedQueryable<TEntity>).ThenBy(keyExpr); else Enum=(Enum as global::System.Linq.IOrderedQueryable<TEntity>).ThenByDescending(keyExpr);
 				else if(Enum as global::System.Linq.IQueryable<TEntity>!=null)
 				 if(sortAscending) Enum=(Enum as global::System.Linq.IQueryable<TEntity>).OrderBy(keyExpr); else Enum=(Enum as global::System.Linq.IQueryable<TEntity>).OrderByDescending(keyExpr);
@@ -421,7 +421,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// DateTime member makes the lambda type differ, and the cast gives null.
 				var keyExpr=(global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(exp,"_380215588"),ParameterExpr)) as global::System.Linq.Expressions.Expression<global::System.Func<TEntity,System.Nullable<System.DateTime>>>;
 				System.Func<TEntity,System.Nullable<System.DateTime>> keyFunc=keyExpr.Compile();
-				if(Enum as global::System.Linq.IOrderedQueryable<TEntity>!=null)
+				if(Enum as global::System.Linq.IOrderedQueryable<TEntity>!=null && (Enum as global::System.Linq.IQueryable<TEntity>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TEntity>))
 				 if(sortAscending) Enum=(Enum as global::System.Linq.IOrderedQueryable<TEntity>).ThenBy(keyExpr); else Enum=(Enum as global::System.Linq.IOrderedQueryable<TEntity>).ThenByDescending(keyExpr);
 				else if(Enum as global::System.Linq.IQueryable<TEntity>!=null)
 				 if(sortAscending) Enum=(Enum as global::System.Linq.IQueryable<TEntity>).OrderBy(keyExpr); else Enum=(Enum as global::System.Linq.IQueryable<TEntity>).OrderByDescending(keyExpr);
