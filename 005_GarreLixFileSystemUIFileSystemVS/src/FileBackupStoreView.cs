@@ -1996,7 +1996,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     Exp = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_1422317499"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
                 }
                 Exp1 = Exp.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -2033,7 +2033,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, string>> Exp = Expression.Lambda(Expression.PropertyOrField(memberSource, "_1422317499"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
                 Func<TElement, string> Exp1 = Exp.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -2169,7 +2169,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     Exp = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_975546977"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, bool>>;
                 }
                 Exp1 = Exp.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -2206,7 +2206,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, bool>> Exp = Expression.Lambda(Expression.PropertyOrField(memberSource, "_975546977"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, bool>>;
                 Func<TElement, bool> Exp1 = Exp.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -2342,7 +2342,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     Exp = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__1554702445"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
                 }
                 Exp1 = Exp.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -2379,7 +2379,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, string>> Exp = Expression.Lambda(Expression.PropertyOrField(memberSource, "__1554702445"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
                 Func<TElement, string> Exp1 = Exp.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(Exp);
