@@ -451,7 +451,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				#region ProcessSort
 
-				// The identity Select gives a view that is not an ordered type. The first sorter
+				// The identity Select gives a view with no ordering applied. The first sorter
 				// appended below therefore starts a fresh OrderBy, even if Source already carried
 				// an ordering, instead of adding a ThenBy to it.
 				if (Source is IQueryable<ItemType>)
@@ -644,7 +644,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// IOrderedQueryable must be tested before IQueryable, and IOrderedEnumerable
 				// before the plain case. An ordered view is extended with ThenBy to keep the
 				// earlier keys, while an unordered one is ordered from scratch.
-				if (Enum is IOrderedQueryable<TItem>){
+				if (Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>)){
 					if (_IsASC) Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(_Lambda);
 					else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(_Lambda);
 				}
@@ -686,7 +686,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Func<TItem, string> Precompiled = _Lambda.Compile();
 
 				// The same ordering rule as above: extend an existing order, or start one.
-				if (Enum is IOrderedQueryable<TItem>)
+				if (Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
 				{
 					if (IsASC) Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(_Lambda);
 					else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(_Lambda);
