@@ -215,7 +215,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				 // queryable is also a plain queryable. Reversing these checks would call OrderBy
 				 // on an already sorted source and throw away the earlier sort keys instead of
 				 // adding this column as a tie-breaker.
-				 if (Enum is IOrderedQueryable<T>)
+				 if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				 {
 					 // ThenBy keeps the existing ordering and only breaks ties with this value.
 					 // Sorting by Name and then by this column leaves equal names in this column's
@@ -271,7 +271,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					 as Expression<Func<T, string>>;
 				 Func<T, string> compiledKeySelector = keySelector.Compile();
 				 
-				 if (Enum is IOrderedQueryable<T>)
+				 if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				 {
 					 if (isAscending) Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector); 
 					 else Enum = (Enum as IOrderedQueryable<T>).ThenByDescending(keySelector); 
