@@ -68,7 +68,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// IOrderedQueryable must be tested before IQueryable, because an ordered query is
 				// also an IQueryable. Taking the OrderBy branch for it would drop the earlier sort
 				// keys instead of adding this one as a secondary key.
-				if (Enum is System.Linq.IOrderedQueryable<TItem>)
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 				    if (asc)
 				        Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(Lambda);
@@ -130,7 +130,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				;
 				var Expr = Lambda.Compile();
 				
-				if (Enum is System.Linq.IOrderedQueryable<TItem>)
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 				    if (asc)
 				        Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(Lambda);
@@ -398,7 +398,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The query checks run from most to least specific. An ordered query gets ThenBy,
 				// so the prior keys stay primary; the delegate is only used for in-memory
 				// sequences.
-				if (Enum is System.Linq.IOrderedQueryable<TItem>)
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 				    if (asc)
 				        Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(Lambda);
@@ -453,7 +453,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				;
 				var Expr = Lambda.Compile();
 				
-				if (Enum is System.Linq.IOrderedQueryable<TItem>)
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 				    if (asc)
 				        Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(Lambda);
@@ -712,7 +712,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				
 				// Ordered queries must be checked before plain queries, or an existing database
 				// sort would be replaced rather than extended.
-				if (Enum is System.Linq.IOrderedQueryable<TItem>)
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 				    if (asc)
 				        Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(Lambda);
@@ -766,7 +766,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				;
 				var Expr = Lambda.Compile();
 				
-				if (Enum is System.Linq.IOrderedQueryable<TItem>)
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 				    if (asc)
 				        Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(Lambda);
@@ -1019,7 +1019,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Query branches keep the expression tree so the read-only sort runs in SQL.
 				// In-memory branches use the compiled delegate, where null values sort before
 				// false and true when ascending.
-				if (Enum is System.Linq.IOrderedQueryable<TItem>)
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 				    if (asc)
 				        Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(Lambda);
