@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // use the expression tree. The enumerable branches need the delegate.
                 System.Func<TItem, System.Nullable<bool>> _f = Lambda.Compile();	// Compile Expression
                 // Process extention method
-                if ((Enum is System.Linq.IOrderedQueryable<TItem>))
+                if ((Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)))
                 {
                     // Perform Extending method :: Extend query list as query ordered list.
                     if (ascending) Enum = System.Linq.Queryable.ThenBy((Enum as System.Linq.IOrderedQueryable<TItem>), Lambda); else Enum = System.Linq.Queryable.ThenByDescending((Enum as System.Linq.IOrderedQueryable<TItem>), Lambda);
@@ -261,7 +261,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Compile the expression.
                 _f = Lambda.Compile();
                 // Process extention method here.
-                if ((Enum is System.Linq.IOrderedQueryable<TItem>))
+                if ((Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)))
                 {
                     // Perform Extending method :: Extend query based Enum of type TItem based Queryable as an ordered query method.
                     if (ascending) Enum = System.Linq.Queryable.ThenBy((Enum as System.Linq.IOrderedQueryable<TItem>), Lambda); else Enum = System.Linq.Queryable.ThenByDescending((Enum as System.Linq.IOrderedQueryable<TItem>), Lambda);
@@ -298,7 +298,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             parameter}) as System.Linq.Expressions.Expression<System.Func<TItem, System.Nullable<bool>>>;	// Create Lambda Expression
                 System.Func<TItem, System.Nullable<bool>> _f = Lambda.Compile();	// Compile Expression
                 // Process extention method
-                if ((Enum is System.Linq.IOrderedQueryable<TItem>))
+                if ((Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)))
                 {
                     // Perform Extending method :: Extend query list as query ordered list.
                     if (ascending) Enum = System.Linq.Queryable.ThenBy((Enum as System.Linq.IOrderedQueryable<TItem>), Lambda); else Enum = System.Linq.Queryable.ThenByDescending((Enum as System.Linq.IOrderedQueryable<TItem>), Lambda);
@@ -499,7 +499,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Compile the expression.
                 _f = Lambda.Compile();
                 // Process extention method here.
-                if ((Enum is System.Linq.IOrderedQueryable<TItem>))
+                if ((Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)))
                 {
                     // Perform Extending method :: Extend query based Enum of type TItem based Queryable as an ordered query method.
                     if (ascending) Enum = System.Linq.Queryable.ThenBy((Enum as System.Linq.IOrderedQueryable<TItem>), Lambda); else Enum = System.Linq.Queryable.ThenByDescending((Enum as System.Linq.IOrderedQueryable<TItem>), Lambda);
@@ -534,7 +534,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             parameter}) as System.Linq.Expressions.Expression<System.Func<TItem, System.Nullable<bool>>>;	// Create Lambda Expression
                 System.Func<TItem, System.Nullable<bool>> _f = Lambda.Compile();	// Compile Expression
                 // Process extention method
-                if ((Enum is System.Linq.IOrderedQueryable<TItem>))
+                if ((Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)))
                 {
                     // Perform Extending method :: Extend query list as query ordered list.
                     if (ascending) Enum = System.Linq.Queryable.ThenBy((Enum as System.Linq.IOrderedQueryable<TItem>), Lambda); else Enum = System.Linq.Queryable.ThenByDescending((Enum as System.Linq.IOrderedQueryable<TItem>), Lambda);
@@ -735,7 +735,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Compile the expression.
                 _f = Lambda.Compile();
                 // Process extention method here.
-                if ((Enum is System.Linq.IOrderedQueryable<TItem>))
+                if ((Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)))
                 {
                     // Perform Extending method :: Extend query based Enum of type TItem based Queryable as an ordered query method.
                     if (ascending) Enum = System.Linq.Queryable.ThenBy((Enum as System.Linq.IOrderedQueryable<TItem>), Lambda); else Enum = System.Linq.Queryable.ThenByDescending((Enum as System.Linq.IOrderedQueryable<TItem>), Lambda);
@@ -772,7 +772,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             parameter}) as System.Linq.Expressions.Expression<System.Func<TItem, System.Nullable<bool>>>;	// Create Lambda Expression
                 System.Func<TItem, System.Nullable<bool>> _f = Lambda.Compile();	// Compile Expression
                 // Process extention method
-                if ((Enum is System.Linq.IOrderedQueryable<TItem>))
+                if ((Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)))
                 {
                     // Perform Extending method :: Extend query list as query ordered list.
                     if (ascending) Enum = System.Linq.Queryable.ThenBy((Enum as System.Linq.IOrderedQueryable<TItem>), Lambda); else Enum = System.Linq.Queryable.ThenByDescending((Enum as System.Linq.IOrderedQueryable<TItem>), Lambda);
