@@ -147,7 +147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         		 // The ordered query check must come before the plain query check, because an
         		 // IOrderedQueryable is also an IQueryable; reversing them would restart the
         		 // ordering with OrderBy and drop the earlier sort keys.
-        		 if (Enum is IOrderedQueryable<TElement>) {
+        		 if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                         // Query sources get the expression tree so the provider can translate the
                         // key into the database query; in-memory sources below get the compiled
                         // delegate.
@@ -178,7 +178,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// be built from ParameterExpr or the selector refers to an unbound parameter.
 				Expression<Func<TElement,Nullable<bool>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource,"_1614066864"),ParameterExpr) as Expression<Func<TElement,Nullable<bool>>>;
 				var compiledSelector = keySelector.Compile();
-        		 if (Enum is IOrderedQueryable<TElement>) {
+        		 if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                         if (isAscending) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
                         else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
         		} else if (Enum is IQueryable<TElement>) {
@@ -294,7 +294,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         		// gives null and Compile throws.
         		Expression<Func<TElement,Nullable<System.DateTime>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource,"__2089201813"),parameter) as Expression<Func<TElement,Nullable<System.DateTime>>>;
 				var compiledSelector = keySelector.Compile();
-        		 if (Enum is IOrderedQueryable<TElement>) {
+        		 if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                         if (isAscending) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
                         else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
         		} else if (Enum is IQueryable<TElement>) {
@@ -316,7 +316,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         		SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
 				Expression<Func<TElement,Nullable<System.DateTime>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource,"__2089201813"),ParameterExpr) as Expression<Func<TElement,Nullable<System.DateTime>>>;
 				var compiledSelector = keySelector.Compile();
-        		 if (Enum is IOrderedQueryable<TElement>) {
+        		 if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                         if (isAscending) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
                         else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
         		} else if (Enum is IQueryable<TElement>) {
@@ -431,7 +431,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         		// null and Compile throws.
         		Expression<Func<TElement,Nullable<long>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource,"__1918805074"),parameter) as Expression<Func<TElement,Nullable<long>>>;
 				var compiledSelector = keySelector.Compile();
-        		 if (Enum is IOrderedQueryable<TElement>) {
+        		 if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                         if (isAscending) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
                         else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
         		} else if (Enum is IQueryable<TElement>) {
@@ -453,7 +453,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         		SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
 				Expression<Func<TElement,Nullable<long>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource,"__1918805074"),ParameterExpr) as Expression<Func<TElement,Nullable<long>>>;
 				var compiledSelector = keySelector.Compile();
-        		 if (Enum is IOrderedQueryable<TElement>) {
+        		 if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                         if (isAscending) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
                         else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
         		} else if (Enum is IQueryable<TElement>) {
