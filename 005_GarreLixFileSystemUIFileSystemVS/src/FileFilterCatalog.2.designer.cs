@@ -37,7 +37,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	            else
 	                Exp = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__1539410377"), d) as System.Linq.Expressions.Expression<System.Func<TElement, bool?>>;
 	            Func<TElement, System.Nullable<bool>> Lmbd = Exp.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 		    		if (IsAsc)
 		    			Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -75,7 +75,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = ParameterExpr.Type == typeof(ItemType) ? ParameterExpr : null;
     			System.Linq.Expressions.Expression<System.Func<TElement, bool?>> Exp = Expression.Lambda((Expression.PropertyOrField(sender, "__1539410377")), ParameterExpr) as System.Linq.Expressions.Expression<System.Func<TElement, bool?>>;
     			Func<TElement, bool?> Lmbd = Exp.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 		    		if (IsAsc)
 		    			Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -186,7 +186,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 
     		    Func<TElement, bool?> Lmbd = Exp.Compile();
     		    
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 		    		if (IsAsc)
 		    			Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -226,7 +226,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     		    System.Linq.Expressions.Expression<System.Func<TElement, bool?>> Exp = Expression.Lambda((Expression.PropertyOrField(sender, "__1455719150")), ParameterExpr) as System.Linq.Expressions.Expression<System.Func<TElement, bool?>>;
     		    Func<TElement, bool?> Lmbd = Exp.Compile();
 				
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 		    		if (IsAsc)
 		    			Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -337,7 +337,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 
     		    Func<TElement, bool?> Lmbd = Exp.Compile();
     		    
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 		    		if (IsAsc)
 		    			Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -377,7 +377,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     		    System.Linq.Expressions.Expression<System.Func<TElement, bool?>> Exp = Expression.Lambda((Expression.PropertyOrField(sender, "_226531243")), ParameterExpr) as System.Linq.Expressions.Expression<System.Func<TElement, bool?>>;
     		    Func<TElement, bool?> Lmbd = Exp.Compile();
 				
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 		    		if (IsAsc)
 		    			Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(Exp);
