@@ -28,7 +28,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				var member = Expression.PropertyOrField(SortContext.CachedMemberSource ?? parameter, "_380215588");
 				var keySelector = Expression.Lambda(member, new ParameterExpression[]{parameter}) as Expression<Func<T, DateTime?>>;
 				var compiledSelector = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) 
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) 
 				{
 					if(isAscending)
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
@@ -66,7 +66,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter.Type == typeof(ItemType) ? parameter : null;
 				var keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_380215588"), new ParameterExpression[]{parameter}) as Expression<Func<T, DateTime?>>;
 				var compiledSelector = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) 
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) 
 				{
 					if(isAscending)
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
@@ -217,7 +217,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				var member = Expression.PropertyOrField(SortContext.CachedMemberSource ?? parameter, "_1879829469");
 				var keySelector = Expression.Lambda(member, new ParameterExpression[]{parameter}) as Expression<Func<T, DateTime?>>;
 				var compiledSelector = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) 
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) 
 				{
 					if(isAscending)
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
@@ -255,7 +255,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter.Type == typeof(ItemType) ? parameter : null;
 				var keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_1879829469"), new ParameterExpression[]{parameter}) as Expression<Func<T, DateTime?>>;
 				var compiledSelector = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) 
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) 
 				{
 					if(isAscending)
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
