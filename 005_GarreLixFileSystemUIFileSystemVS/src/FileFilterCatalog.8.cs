@@ -52,7 +52,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // is also an IQueryable. Testing in the other order would call OrderBy again and
                 // drop the sort keys already on the query, so this column would become the only
                 // key.
-                if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
                     if (Ascending) {
                         // A query that is already ordered gets this column as a secondary key. The
                         // expression tree, not the compiled delegate, is passed here so that LINQ
@@ -117,7 +117,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Func<TElement, string> sortFunc = sortExpression.Compile();
                 // Same branch order as the other overload: ordered queries first, then queries,
                 // then ordered enumerables, and finally plain sequences.
-                if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
                     if (Ascending) {
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(sortExpression);
                     }
@@ -301,7 +301,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 sortFunc = sortExpression.Compile();
                 // Ordered queries must be tested before plain queries. Otherwise OrderBy would
                 // replace the existing keys instead of adding this one.
-                if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
                     if (Ascending) {
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(sortExpression);
                     }
@@ -345,7 +345,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<bool>>> sortExpression = Expression.Lambda(Expression.PropertyOrField(_property, "__1490582052"), new ParameterExpression[] {
                             _parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<bool>>>;
                 System.Func<TElement, System.Nullable<bool>> sortFunc = sortExpression.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
                     if (Ascending) {
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(sortExpression);
                     }
@@ -515,7 +515,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
                 sortFunc = sortExpression.Compile();
                 // Ordered queries are handled first, so that earlier sort keys are kept by ThenBy.
-                if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
                     if (Ascending) {
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(sortExpression);
                     }
@@ -559,7 +559,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<long>>> sortExpression = Expression.Lambda(Expression.PropertyOrField(_property, "__1830044452"), new ParameterExpression[] {
                             _parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<long>>>;
                 System.Func<TElement, System.Nullable<long>> sortFunc = sortExpression.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
                     if (Ascending) {
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(sortExpression);
                     }
@@ -725,7 +725,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 sortFunc = sortExpression.Compile();
                 // The ordered query is checked before the plain query, so that a secondary key
                 // does not wipe out the existing ordering.
-                if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
                     if (Ascending) {
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(sortExpression);
                     }
