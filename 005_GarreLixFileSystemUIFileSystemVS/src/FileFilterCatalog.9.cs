@@ -181,7 +181,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // extended with ThenBy rather than replaced by OrderBy. For example, a list
                 // already ordered by name and then sorted here becomes name-then-archive. If the
                 // branches were swapped, the name ordering would be lost.
-                if (Enum is IOrderedQueryable<TElem>) {
+                if (Enum is IOrderedQueryable<TElem> && (Enum as IQueryable<TElem>).Expression.Type == typeof(IOrderedQueryable<TElem>)) {
                     if (_isSortAscending)
                         Enum = (Enum as IOrderedQueryable<TElem>).ThenBy(LambdaProperty);
                     else
@@ -235,7 +235,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The same four-way dispatch as the overload without a parameter is used: ordered
                 // sequences get ThenBy, unordered ones get OrderBy, and queryables keep the
                 // expression tree.
-                if (Enum is IOrderedQueryable<TElem>) {
+                if (Enum is IOrderedQueryable<TElem> && (Enum as IQueryable<TElem>).Expression.Type == typeof(IOrderedQueryable<TElem>)) {
                     if (_isSortAscending)
                         Enum = (Enum as IOrderedQueryable<TElem>).ThenBy(LambdaProperty);
                     else
@@ -392,7 +392,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
                 // The ordered types are checked first so that an existing sort is extended rather
                 // than replaced.
-                if (Enum is IOrderedQueryable<TElem>) {
+                if (Enum is IOrderedQueryable<TElem> && (Enum as IQueryable<TElem>).Expression.Type == typeof(IOrderedQueryable<TElem>)) {
                     if (_isSortAscending)
                         Enum = (Enum as IOrderedQueryable<TElem>).ThenBy(LambdaProperty);
                     else
@@ -433,7 +433,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 var LambdaProperty = Expression.Lambda(Expression.PropertyOrField(_Expression, "CompressedProperty"), parameter_IsCompressed) as Expression<Func<TElem, bool?>>;
                 var _LambdaProperty = LambdaProperty.Compile();
 
-                if (Enum is IOrderedQueryable<TElem>) {
+                if (Enum is IOrderedQueryable<TElem> && (Enum as IQueryable<TElem>).Expression.Type == typeof(IOrderedQueryable<TElem>)) {
                     if (_isSortAscending)
                         Enum = (Enum as IOrderedQueryable<TElem>).ThenBy(LambdaProperty);
                     else
@@ -582,7 +582,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
                 // The ordered types are checked first so that an existing sort is extended rather
                 // than replaced.
-                if (Enum is IOrderedQueryable<TElem>) {
+                if (Enum is IOrderedQueryable<TElem> && (Enum as IQueryable<TElem>).Expression.Type == typeof(IOrderedQueryable<TElem>)) {
                     if (_isSortAscending)
                         Enum = (Enum as IOrderedQueryable<TElem>).ThenBy(LambdaProperty);
                     else
@@ -623,7 +623,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 var LambdaProperty = Expression.Lambda(Expression.PropertyOrField(_Expression, "DeviceProperty"), parameter_IsDevice) as Expression<Func<TElem, bool?>>;
                 var _LambdaProperty = LambdaProperty.Compile();
 
-                if (Enum is IOrderedQueryable<TElem>) {
+                if (Enum is IOrderedQueryable<TElem> && (Enum as IQueryable<TElem>).Expression.Type == typeof(IOrderedQueryable<TElem>)) {
                     if (_isSortAscending)
                         Enum = (Enum as IOrderedQueryable<TElem>).ThenBy(LambdaProperty);
                     else
