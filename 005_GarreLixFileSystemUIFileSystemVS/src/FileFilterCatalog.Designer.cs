@@ -96,7 +96,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 Func<TElement, String> funLam = lam.Compile();
 
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (tmpBool)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(lam);
@@ -132,7 +132,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Expression<Func<TElement, String>> lam = Expression.Lambda(Expression.PropertyOrField(source, "_935924381"), parameter) as Expression<Func<TElement, String>>;
                 Func<TElement, String> funLam = lam.Compile();
 
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (tmpBool)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(lam);
