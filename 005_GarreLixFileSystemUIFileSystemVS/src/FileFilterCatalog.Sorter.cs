@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
                 // IOrderedQueryable is tested before IQueryable because every ordered query is
                 // also a plain query. Testing them the other way round would replace an earlier
                 // sort with OrderBy instead of adding a ThenBy tie-breaker.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -238,7 +238,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
 
                 // As in the other steps, the ordered check must come first so an existing ordering
                 // is extended and not reset.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -288,7 +288,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
                         ParameterExpr) as Expression<System.Func<TElement, bool>>;
                 var keyFunc = keySelector.Compile();
 
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -465,7 +465,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
                 var keyFunc = keySelector.Compile();
 
                 // An earlier ordering stays primary and creation time only breaks ties.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -510,7 +510,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
                         ParameterExpr) as Expression<System.Func<TElement, System.DateTime?>>;
                 var keyFunc = keySelector.Compile();
 
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -688,7 +688,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
 
                 // Adds SortKey as a tie-breaker when the source is already ordered. Otherwise it
                 // becomes the primary key.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -740,7 +740,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
                 // directly.
                 var keyFunc = keySelector.Compile();
 
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
