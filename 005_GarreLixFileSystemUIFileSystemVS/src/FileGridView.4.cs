@@ -141,7 +141,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // IOrderedQueryable is tested before IQueryable because every ordered query is
                 // also a plain query; the ThenBy branch keeps the earlier sort keys, while OrderBy
                 // would replace them.
-                if (Enum is System.Linq.IOrderedQueryable<ENUM>)
+                if (Enum is System.Linq.IOrderedQueryable<ENUM> && (Enum as System.Linq.IQueryable<ENUM>).Expression.Type == typeof(System.Linq.IOrderedQueryable<ENUM>))
                     Enum = ascend == true ? (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenBy(expr) : (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenByDescending(expr);
                 else if (Enum is System.Linq.IQueryable<ENUM>)
                     Enum = ascend == true ? (Enum as System.Linq.IQueryable<ENUM>).OrderBy(expr) : (Enum as System.Linq.IQueryable<ENUM>).OrderByDescending(expr);
@@ -169,7 +169,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     System.Linq.Expressions.Expression.PropertyOrField(
                     source, "__390303800"), parameter) as System.Linq.Expressions.Expression<System.Func<ENUM, string>>;
                 var enum1 = expr.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<ENUM>)
+                if (Enum is System.Linq.IOrderedQueryable<ENUM> && (Enum as System.Linq.IQueryable<ENUM>).Expression.Type == typeof(System.Linq.IOrderedQueryable<ENUM>))
                     Enum = ascend == true ? (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenBy(expr) : (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenByDescending(expr);
                 else if (Enum is System.Linq.IQueryable<ENUM>)
                     Enum = ascend == true ? (Enum as System.Linq.IQueryable<ENUM>).OrderBy(expr) : (Enum as System.Linq.IQueryable<ENUM>).OrderByDescending(expr);
@@ -332,7 +332,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource,
                         "__1393520307"), parameter)) as System.Linq.Expressions.Expression<System.Func<ENUM, string>>;
                 var enum1 = expr.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<ENUM>)
+                if (Enum is System.Linq.IOrderedQueryable<ENUM> && (Enum as System.Linq.IQueryable<ENUM>).Expression.Type == typeof(System.Linq.IOrderedQueryable<ENUM>))
                     Enum = ascend == true ? (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenBy(expr) : (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenByDescending(expr);
                 else if (Enum is System.Linq.IQueryable<ENUM>)
                     Enum = ascend == true ? (Enum as System.Linq.IQueryable<ENUM>).OrderBy(expr) : (Enum as System.Linq.IQueryable<ENUM>).OrderByDescending(expr);
@@ -355,7 +355,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     System.Linq.Expressions.Expression.PropertyOrField(
                     source, "__1393520307"), parameter) as System.Linq.Expressions.Expression<System.Func<ENUM, string>>;
                 var enum1 = expr.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<ENUM>)
+                if (Enum is System.Linq.IOrderedQueryable<ENUM> && (Enum as System.Linq.IQueryable<ENUM>).Expression.Type == typeof(System.Linq.IOrderedQueryable<ENUM>))
                     Enum = ascend == true ? (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenBy(expr) : (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenByDescending(expr);
                 else if (Enum is System.Linq.IQueryable<ENUM>)
                     Enum = ascend == true ? (Enum as System.Linq.IQueryable<ENUM>).OrderBy(expr) : (Enum as System.Linq.IQueryable<ENUM>).OrderByDescending(expr);
@@ -509,7 +509,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource,
                         "__147452562"), parameter)) as System.Linq.Expressions.Expression<System.Func<ENUM, string>>;
                 var enum1 = expr.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<ENUM>)
+                if (Enum is System.Linq.IOrderedQueryable<ENUM> && (Enum as System.Linq.IQueryable<ENUM>).Expression.Type == typeof(System.Linq.IOrderedQueryable<ENUM>))
                     Enum = ascend == true ? (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenBy(expr) : (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenByDescending(expr);
                 else if (Enum is System.Linq.IQueryable<ENUM>)
                     Enum = ascend == true ? (Enum as System.Linq.IQueryable<ENUM>).OrderBy(expr) : (Enum as System.Linq.IQueryable<ENUM>).OrderByDescending(expr);
@@ -532,7 +532,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     System.Linq.Expressions.Expression.PropertyOrField(
                     source, "__147452562"), parameter) as System.Linq.Expressions.Expression<System.Func<ENUM, string>>;
                 var enum1 = expr.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<ENUM>)
+                if (Enum is System.Linq.IOrderedQueryable<ENUM> && (Enum as System.Linq.IQueryable<ENUM>).Expression.Type == typeof(System.Linq.IOrderedQueryable<ENUM>))
                     Enum = ascend == true ? (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenBy(expr) : (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenByDescending(expr);
                 else if (Enum is System.Linq.IQueryable<ENUM>)
                     Enum = ascend == true ? (Enum as System.Linq.IQueryable<ENUM>).OrderBy(expr) : (Enum as System.Linq.IQueryable<ENUM>).OrderByDescending(expr);
