@@ -569,7 +569,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The IOrderedQueryable test must come before IQueryable: an ordered query would
                 // also match IQueryable and OrderBy there would discard the earlier sort keys
                 // instead of adding a tie-breaker.
-                if (Enum is IOrderedQueryable<N>)
+                if (Enum is IOrderedQueryable<N> && (Enum as IQueryable<N>).Expression.Type == typeof(IOrderedQueryable<N>))
                 {
 
                     if (asc) Enum = ((IOrderedQueryable<N>)Enum).ThenBy(exp);
@@ -613,7 +613,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Same order of type tests as the other overload: ordered sources get ThenBy so
                 // earlier keys stay primary, unordered sources start a new ordering.
-                if (Enum is IOrderedQueryable<N>)
+                if (Enum is IOrderedQueryable<N> && (Enum as IQueryable<N>).Expression.Type == typeof(IOrderedQueryable<N>))
                 {
 
                     if (asc) Enum = ((IOrderedQueryable<N>)Enum).ThenBy(exp);
