@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// IOrderedQueryable must be tested before IQueryable, because an ordered query is
 				// also an IQueryable. Testing IQueryable first would call OrderBy and throw away
 				// the earlier sort keys instead of adding this one after them.
-				if (Enum is System.Linq.IOrderedQueryable<T>)
+				if (Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>))
 				 {
 					// The query branches pass the expression tree e rather than the compiled
 					// delegate, so a LINQ to SQL provider can translate the key into SQL. The
@@ -63,7 +63,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// has Label. Otherwise PropertyOrField throws, or the cast gives null.
 				Expression<Func<T, string>> e = Expression.Lambda(Expression.PropertyOrField(memberSource, "Label"), ParameterExpr) as Expression<Func<T, string>>;
 				Func<T, string> f = e.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<T>)
+				if (Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>))
 				 {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<T>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<T>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<T>)
@@ -202,7 +202,7 @@ new FileLibraryViewModel.CompositeIndexRule<ItemType>(true, true, true, false)})
 				// and Compile fails. A plain double would not match.
 				if (SortContext.CachedMemberSource == null) e = Expression.Lambda(Expression.PropertyOrField(f, "Size"), f) as Expression<Func<T, Nullable<double>>>; else e = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "Size"), f) as Expression<Func<T, Nullable<double>>>;
 				Func<T, Nullable<double>> o = e.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<T>)
+				if (Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>))
 				 {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<T>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<T>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<T>)
@@ -228,7 +228,7 @@ new FileLibraryViewModel.CompositeIndexRule<ItemType>(true, true, true, false)})
 				SortContext.CachedParameter = ParameterExpr;
 				Expression<Func<T, Nullable<double>>> e = Expression.Lambda(Expression.PropertyOrField(memberSource, "Size"), ParameterExpr) as Expression<Func<T, Nullable<double>>>;
 				Func<T, Nullable<double>> f = e.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<T>)
+				if (Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>))
 				 {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<T>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<T>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<T>)
@@ -353,7 +353,7 @@ new FileLibraryViewModel.CompositeIndexRule<ItemType>(true, true, true, false)})
 				// Path2 must be a string member of ItemType, or the cast yields null.
 				if (SortContext.CachedMemberSource == null) e = Expression.Lambda(Expression.PropertyOrField(f, "Path2"), f) as Expression<Func<T, string>>; else e = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "Path2"), f) as Expression<Func<T, string>>;
 				Func<T, string> o = e.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<T>)
+				if (Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>))
 				 {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<T>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<T>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<T>)
@@ -376,7 +376,7 @@ new FileLibraryViewModel.CompositeIndexRule<ItemType>(true, true, true, false)})
 				SortContext.CachedParameter = ParameterExpr;
 				Expression<Func<T, string>> e = Expression.Lambda(Expression.PropertyOrField(memberSource, "Path2"), ParameterExpr) as Expression<Func<T, string>>;
 				Func<T, string> f = e.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<T>)
+				if (Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>))
 				 {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<T>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<T>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<T>)
@@ -502,7 +502,7 @@ new FileLibraryViewModel.CompositeIndexRule<ItemType>(true, true, true, false)})
 				// null, then false, then true when ascending.
 				if (SortContext.CachedMemberSource == null) e = Expression.Lambda(Expression.PropertyOrField(f, "IsSelected"), f) as Expression<Func<T, Nullable<bool>>>; else e = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "IsSelected"), f) as Expression<Func<T, Nullable<bool>>>;
 				Func<T, Nullable<bool>> o = e.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<T>)
+				if (Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>))
 				 {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<T>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<T>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<T>)
@@ -525,7 +525,7 @@ new FileLibraryViewModel.CompositeIndexRule<ItemType>(true, true, true, false)})
 				SortContext.CachedParameter = ParameterExpr;
 				Expression<Func<T, Nullable<bool>>> e = Expression.Lambda(Expression.PropertyOrField(memberSource, "IsSelected"), ParameterExpr) as Expression<Func<T, Nullable<bool>>>;
 				Func<T, Nullable<bool>> f = e.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<T>)
+				if (Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>))
 				 {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<T>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<T>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<T>)
