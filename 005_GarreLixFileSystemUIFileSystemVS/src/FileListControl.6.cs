@@ -250,7 +250,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // An ordered queryable gets ThenBy, keeping earlier keys as primary. A plain
                 // queryable starts a new order. The same rule holds for in-memory sequences.
                 // Ordered types are checked first because they are also the plain types.
-                if (Enum is IOrderedQueryable<TItem>)
+                if (Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
                     Enum = d ? ((IOrderedQueryable<TItem>)Enum).ThenBy(keyExpression) : ((IOrderedQueryable<TItem>)Enum).ThenByDescending(keyExpression);
                 else if (Enum is IQueryable<TItem>)
                     Enum = d ? ((IQueryable<TItem>)Enum).OrderBy(keyExpression) : ((IQueryable<TItem>)Enum).OrderByDescending(keyExpression);
@@ -279,7 +279,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TItem, String>> keyExpression = Expression.Lambda(Expression.PropertyOrField(source, "__390303800"), parameter) as Expression<Func<TItem, String>>;
                 Func<TItem, String> keySelector = keyExpression.Compile();
-                if (Enum is IOrderedQueryable<TItem>)
+                if (Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
                     Enum = d ? ((IOrderedQueryable<TItem>)Enum).ThenBy(keyExpression) : ((IOrderedQueryable<TItem>)Enum).ThenByDescending(keyExpression);
                 else if (Enum is IQueryable<TItem>)
                     Enum = d ? ((IQueryable<TItem>)Enum).OrderBy(keyExpression) : ((IQueryable<TItem>)Enum).OrderByDescending(keyExpression);
@@ -379,7 +379,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 Expression<Func<TItem, DateTime?>> keyExpression = (SortContext.CachedMemberSource == null ? Expression.Lambda(Expression.PropertyOrField(parameter, "__1976995655"), parameter)
                             : Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__1976995655"), parameter)) as Expression<Func<TItem, DateTime?>>;
                 var keySelector = keyExpression.Compile();
-                if (Enum is IOrderedQueryable<TItem>)
+                if (Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
                     Enum = d ? ((IOrderedQueryable<TItem>)Enum).ThenBy(keyExpression) : ((IOrderedQueryable<TItem>)Enum).ThenByDescending(keyExpression);
                 else if (Enum is IQueryable<TItem>)
                     Enum = d ? ((IQueryable<TItem>)Enum).OrderBy(keyExpression) : ((IQueryable<TItem>)Enum).OrderByDescending(keyExpression);
