@@ -38,7 +38,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// An IOrderedQueryable is also an IQueryable, so it has to be tested first. If it
 				// were not, an already sorted query would be re-sorted with OrderBy and lose its
 				// earlier keys instead of adding this one as a tie-breaker with ThenBy.
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 					// Queryable branches pass the expression tree, not the delegate, so LINQ to
 					// SQL can translate the key into the SQL ORDER BY instead of sorting on the
@@ -265,7 +265,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The ordered check must come before the plain IQueryable check. Every
 				// IOrderedQueryable is also an IQueryable, and OrderBy would discard the earlier
 				// keys.
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 					if (d)	Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(l);
 					else	Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenByDescending(l);
@@ -307,7 +307,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					) as System.Linq.Expressions.Expression<Func<TElement, System.String>>;
 				
 				var _l = l.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 					if (d)	Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(l);
 					else	Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenByDescending(l);
@@ -512,7 +512,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				var _l = l.Compile();
 				// Tested in order from most specific to least. An ordered source gets ThenBy so
 				// earlier keys stay primary; an unordered source gets OrderBy.
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 					if (d)	Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(l);
 					else	Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenByDescending(l);
@@ -551,7 +551,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					) as System.Linq.Expressions.Expression<Func<TElement, System.String>>;
 				
 				var _l = l.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 					if (d)	Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(l);
 					else	Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenByDescending(l);
@@ -759,7 +759,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				var _l = l.Compile();
 				// The ordered-queryable check comes first so that an existing ordering is extended
 				// with ThenBy rather than replaced.
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 					if (d)	Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(l);
 					else	Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenByDescending(l);
