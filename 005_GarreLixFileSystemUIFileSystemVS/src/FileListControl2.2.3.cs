@@ -542,7 +542,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				// An already-ordered query is refined with ThenBy, so earlier keys keep their
 				// precedence; an unordered one starts a new ordering.
-				if (Enum as IOrderedQueryable<TItem> != null)
+				if (Enum as IOrderedQueryable<TItem> != null && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
 				{
 					Enum =
 					isAscending ?
@@ -633,7 +633,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				var keyFunc = keySelector.Compile();
 
-				if (Enum as IOrderedQueryable<TItem> != null)
+				if (Enum as IOrderedQueryable<TItem> != null && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
 				{
 					Enum =
 					isAscending ?
