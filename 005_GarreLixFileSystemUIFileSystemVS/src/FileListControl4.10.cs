@@ -198,7 +198,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // IEnumerable, because each ordered type also satisfies the plainer test below it.
                 // Swapping the order would restart ordering with OrderBy and drop every earlier
                 // sort key.
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                 {
 
                     // Queryable operators receive the expression tree so a query provider can
@@ -246,7 +246,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var GetterCompiled = Getter.Compile();
 
 
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                 {
 
                     Enum = asc ? Queryable.ThenBy<T, String>(Enum as IOrderedQueryable<T>, Getter) : Queryable.ThenByDescending<T, String>(Enum as IOrderedQueryable<T>, Getter);
