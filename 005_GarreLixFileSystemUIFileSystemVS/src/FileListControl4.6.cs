@@ -207,7 +207,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // An ordered query here means an earlier stage already sorted, so this key is
                 // added with ThenBy as a tie-breaker. Calling OrderBy instead would throw away the
                 // earlier sort columns.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                     Enum = sortAscending ? (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector) : (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
                 else if (Enum is IQueryable<TElement>)
                     Enum = sortAscending ? (Enum as IQueryable<TElement>).OrderBy(keySelector) : (Enum as IQueryable<TElement>).OrderByDescending(keySelector);
@@ -239,7 +239,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 Func<TElement, string> keySelector_Compiled = keySelector.Compile();
 
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                     Enum = sortAscending ? (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector) : (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
                 else if (Enum is IQueryable<TElement>)
                     Enum = sortAscending ? (Enum as IQueryable<TElement>).OrderBy(keySelector) : (Enum as IQueryable<TElement>).OrderByDescending(keySelector);
@@ -373,7 +373,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // When an earlier sort exists, this adds a ThenBy tie-breaker. Otherwise it starts
                 // the ordering. false sorts before true in ascending order.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                     Enum = sortAscending ? (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector) : (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
                 else if (Enum is IQueryable<TElement>)
                     Enum = sortAscending ? (Enum as IQueryable<TElement>).OrderBy(keySelector) : (Enum as IQueryable<TElement>).OrderByDescending(keySelector);
@@ -402,7 +402,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 Func<TElement, bool> keySelector_Compiled = keySelector.Compile();
 
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                     Enum = sortAscending ? (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector) : (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
                 else if (Enum is IQueryable<TElement>)
                     Enum = sortAscending ? (Enum as IQueryable<TElement>).OrderBy(keySelector) : (Enum as IQueryable<TElement>).OrderByDescending(keySelector);
@@ -524,7 +524,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // An existing ordering gets a ThenBy tie-breaker. Otherwise OrderBy starts one,
                 // using the expression for queries and the delegate for in-memory sequences.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                     Enum = sortAscending ? (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector) : (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
                 else if (Enum is IQueryable<TElement>)
                     Enum = sortAscending ? (Enum as IQueryable<TElement>).OrderBy(keySelector) : (Enum as IQueryable<TElement>).OrderByDescending(keySelector);
@@ -552,7 +552,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 Func<TElement, bool> keySelector_Compiled = keySelector.Compile();
 
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                     Enum = sortAscending ? (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector) : (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
                 else if (Enum is IQueryable<TElement>)
                     Enum = sortAscending ? (Enum as IQueryable<TElement>).OrderBy(keySelector) : (Enum as IQueryable<TElement>).OrderByDescending(keySelector);
