@@ -191,7 +191,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// IOrderedQueryable is tested before IQueryable because every ordered query is
 				// also an IQueryable. Taking the plain branch first would call OrderBy and throw
 				// away the earlier sort keys instead of adding a ThenBy.
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					IOrderedQueryable<TElement> ordered = (IOrderedQueryable<TElement>)Enum;
 					Enum = isAscending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -225,7 +225,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// lambda has a free variable.
 				Expression<Func<TElement, bool>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "__1712461958"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, bool>>;
 				Func<TElement, bool> compiledKey = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					IOrderedQueryable<TElement> ordered = (IOrderedQueryable<TElement>)Enum;
 					Enum = isAscending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -375,7 +375,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// a string, or the cast gives null.
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(member, new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiledKey = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					IOrderedQueryable<TElement> ordered = (IOrderedQueryable<TElement>)Enum;
 					Enum = isAscending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -404,7 +404,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "__1297394259"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiledKey = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					IOrderedQueryable<TElement> ordered = (IOrderedQueryable<TElement>)Enum;
 					Enum = isAscending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -553,7 +553,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The key type is string. A property of any other type makes the cast give null.
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(member, new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiledKey = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					IOrderedQueryable<TElement> ordered = (IOrderedQueryable<TElement>)Enum;
 					Enum = isAscending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -585,7 +585,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "__1718638501"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiledKey = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					IOrderedQueryable<TElement> ordered = (IOrderedQueryable<TElement>)Enum;
 					Enum = isAscending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
