@@ -46,7 +46,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // IEnumerable, and IOrderedEnumerable is also IEnumerable. Testing the ordered
                 // forms first makes an already sorted sequence gain a secondary key through ThenBy
                 // instead of being re-sorted by this column alone.
-                if (Enum is IOrderedQueryable<TEntityType>)
+                if (Enum is IOrderedQueryable<TEntityType> && (Enum as IQueryable<TEntityType>).Expression.Type == typeof(IOrderedQueryable<TEntityType>))
                     if (IsSortAscendingNofNull)
                         Enum = (Enum as IOrderedQueryable<TEntityType>).ThenBy(exp);
                     else
@@ -83,7 +83,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Expression<Func<TEntityType, string>> exp = Expression.Lambda(Expression.PropertyOrField(ParameterExpression, "_1245751044"), parameter) as Expression<Func<TEntityType, string>>;
                 Func<TEntityType, string> F = exp.Compile();
 
-                if (Enum is IOrderedQueryable<TEntityType>)
+                if (Enum is IOrderedQueryable<TEntityType> && (Enum as IQueryable<TEntityType>).Expression.Type == typeof(IOrderedQueryable<TEntityType>))
                     if (IsSortAscendingNofNull)
                         Enum = (Enum as IOrderedQueryable<TEntityType>).ThenBy(exp);
                     else
@@ -273,7 +273,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Ordered interfaces are checked before their base interfaces, so an existing
                 // order is extended with ThenBy and not replaced.
-                if (Enum is IOrderedQueryable<TEntityType>)
+                if (Enum is IOrderedQueryable<TEntityType> && (Enum as IQueryable<TEntityType>).Expression.Type == typeof(IOrderedQueryable<TEntityType>))
                     if (IsSortAscendingNofNull)
                         Enum = (Enum as IOrderedQueryable<TEntityType>).ThenBy(exp);
                     else
@@ -307,7 +307,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Expression<Func<TEntityType, string>> exp = Expression.Lambda(Expression.PropertyOrField(ParameterExpression, "__99687594"), parameter) as Expression<Func<TEntityType, string>>;
                 Func<TEntityType, string> F = exp.Compile();
 
-                if (Enum is IOrderedQueryable<TEntityType>)
+                if (Enum is IOrderedQueryable<TEntityType> && (Enum as IQueryable<TEntityType>).Expression.Type == typeof(IOrderedQueryable<TEntityType>))
                     if (IsSortAscendingNofNull)
                         Enum = (Enum as IOrderedQueryable<TEntityType>).ThenBy(exp);
                     else
@@ -475,7 +475,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Ordered forms are tested first so that a previous key is kept as the primary
                 // one.
-                if (Enum is IOrderedQueryable<TEntityType>)
+                if (Enum is IOrderedQueryable<TEntityType> && (Enum as IQueryable<TEntityType>).Expression.Type == typeof(IOrderedQueryable<TEntityType>))
                     if (IsSortAscendingNofNull)
                         Enum = (Enum as IOrderedQueryable<TEntityType>).ThenBy(exp);
                     else
@@ -509,7 +509,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Expression<Func<TEntityType, string>> exp = Expression.Lambda(Expression.PropertyOrField(ParameterExpression, "__1178241997"), parameter) as Expression<Func<TEntityType, string>>;
                 Func<TEntityType, string> F = exp.Compile();
 
-                if (Enum is IOrderedQueryable<TEntityType>)
+                if (Enum is IOrderedQueryable<TEntityType> && (Enum as IQueryable<TEntityType>).Expression.Type == typeof(IOrderedQueryable<TEntityType>))
                     if (IsSortAscendingNofNull)
                         Enum = (Enum as IOrderedQueryable<TEntityType>).ThenBy(exp);
                     else
@@ -679,7 +679,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Ordered sources are checked before unordered ones so that this key is added
                 // after earlier keys instead of replacing them.
-                if (Enum is IOrderedQueryable<TEntityType>)
+                if (Enum is IOrderedQueryable<TEntityType> && (Enum as IQueryable<TEntityType>).Expression.Type == typeof(IOrderedQueryable<TEntityType>))
                     if (IsSortAscendingNofNull)
                         Enum = (Enum as IOrderedQueryable<TEntityType>).ThenBy(exp);
                     else
