@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// IQueryable and IOrderedEnumerable before plain IEnumerable, so a source that is
 				// already sorted gets this key as a secondary ThenBy instead of an OrderBy that
 				// would throw away the earlier ordering.
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else
@@ -201,7 +201,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				var keySelectorFunc = keySelector.Compile();
 				// Same branch order as elsewhere: an already ordered source gets ThenBy so earlier
 				// sort keys stay primary.
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else
@@ -240,7 +240,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameterExpr;
 				var keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__737663749"), parameterExpr) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<bool>>>;
 				var keySelectorFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else
@@ -393,7 +393,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				var keySelectorFunc = keySelector.Compile();
 				// An existing ordering is kept by chaining with ThenBy and not restarting it with
 				// OrderBy.
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else
@@ -433,7 +433,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameterExpr;
 				var keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_1202491489"), parameterExpr) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				var keySelectorFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else
@@ -582,7 +582,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				var keySelector = SortContext.CachedMemberSource == null ? System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(parameter, "_2055482249"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>> : System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "_2055482249"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				var keySelectorFunc = keySelector.Compile();
 				// Keeps the earlier sort keys by using ThenBy on an already ordered source.
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else
@@ -621,7 +621,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameterExpr;
 				var keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_2055482249"), parameterExpr) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				var keySelectorFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else
