@@ -347,7 +347,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// An IOrderedQueryable is also an IQueryable, so it must be tested first;
 				// otherwise a second rule would restart the order with OrderBy and drop the
 				// earlier keys instead of adding a ThenBy tiebreak.
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if (Ascending) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector); else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
 				}
@@ -375,7 +375,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "Label"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if (Ascending) Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector); else Enum = (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
 				}
