@@ -238,7 +238,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// IQueryable is also IEnumerable. Testing a broader type first would restart the
 				// ordering with OrderBy instead of adding a secondary key with ThenBy.
 				if ((Enum as System.Linq.IOrderedQueryable<
-						TItem>) != null)
+						TItem>) != null && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 					// With an existing ordering, this key becomes a tie-breaker. For example,
 					// after a date sort, rows with equal dates are ordered by this field.
@@ -356,7 +356,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Same branch order as the other overload: ordered query, then query, then ordered
 				// sequence, then plain sequence.
 				if ((Enum as System.Linq.IOrderedQueryable<
-						TItem>) != null)
+						TItem>) != null && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 					if (ascending)
 						Enum = ((Enum as System.Linq.IOrderedQueryable<
@@ -629,7 +629,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The ordered-query test must come before the plain-query test, or an existing
 				// ordering would be replaced instead of extended.
 				if ((Enum as System.Linq.IOrderedQueryable<
-						TItem>) != null)
+						TItem>) != null && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 					if (ascending)
 						Enum = ((Enum as System.Linq.IOrderedQueryable<
@@ -735,7 +735,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					System.String> keySelector =
 					keyExpression.Compile();
 				if ((Enum as System.Linq.IOrderedQueryable<
-						TItem>) != null)
+						TItem>) != null && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 					if (ascending)
 						Enum = ((Enum as System.Linq.IOrderedQueryable<
@@ -996,7 +996,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Type tests run from most specific to least specific, so existing orderings get
 				// ThenBy and fresh sources get OrderBy.
 				if ((Enum as System.Linq.IOrderedQueryable<
-						TItem>) != null)
+						TItem>) != null && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 					if (ascending)
 						Enum = ((Enum as System.Linq.IOrderedQueryable<
@@ -1101,7 +1101,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					System.String> keySelector =
 					keyExpression.Compile();
 				if ((Enum as System.Linq.IOrderedQueryable<
-						TItem>) != null)
+						TItem>) != null && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 					if (ascending)
 						Enum = ((Enum as System.Linq.IOrderedQueryable<
