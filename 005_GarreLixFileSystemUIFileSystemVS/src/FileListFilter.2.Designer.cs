@@ -120,7 +120,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if(SortContext.CachedMemberSource==null)keySelector=Expression.Lambda(Expression.PropertyOrField(parameter,"__1340673056"),parameter) as Expression<Func<TElement,int?>>;
 				else keySelector=Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource,"__1340673056"),parameter) as Expression<Func<TElement,int?>>;
 				Func<TElement,int?> keyFunc=keySelector.Compile();
-				if(Enum is IOrderedQueryable<TElement>)
+				if(Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(ascending)Enum=(Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else Enum=(Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
@@ -149,7 +149,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter=ParameterExpr;
 				Expression<Func<TElement,int?>> keySelector=Expression.Lambda(Expression.PropertyOrField(memberSource,"__1340673056"),ParameterExpr) as Expression<Func<TElement,int?>>;
 				Func<TElement,int?> keyFunc=keySelector.Compile();
-				if(Enum is IOrderedQueryable<TElement>)
+				if(Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(ascending)Enum=(Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
 					else Enum=(Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
