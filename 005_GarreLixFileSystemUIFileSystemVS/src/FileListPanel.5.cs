@@ -36,7 +36,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Order matters: IOrderedQueryable must be tested before IQueryable, and
 				// IOrderedEnumerable before the plain sequence, so an already-sorted source gets
 				// ThenBy as a secondary key instead of OrderBy discarding the earlier ordering.
-				if ( Enum is IOrderedQueryable<TItem> )
+				if ( Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>) )
 				{							if ( _ASCENDING_ )	Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(orderBy);
 											else				Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(orderBy);
 				}
@@ -66,7 +66,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = ParameterExpr;
 				Expression<Func<TItem, string>> orderBy = Expression.Lambda(Expression.PropertyOrField(memberSource,	"_247287060"), ParameterExpr) as Expression<Func<TItem, string>>;
 				Func   <TItem,             string> ___orderBy = orderBy.Compile();
-				if ( Enum is IOrderedQueryable<TItem> )
+				if ( Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>) )
 				{							if ( _ASCENDING_ )	Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(orderBy);
 											else				Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(orderBy);
 				}
@@ -191,7 +191,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Query sources take the expression tree so LINQ to SQL can translate it;
 				// in-memory sources take the compiled delegate. Testing the ordered interfaces
 				// first keeps a prior sort as the primary key.
-				if ( Enum is IOrderedQueryable<TItem> )
+				if ( Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>) )
 				{							if ( _ASCENDING )	Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(orderBy);
 											else				Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(orderBy);
 				}
@@ -221,7 +221,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = ParameterExpr;
 				Expression<Func<TItem, string>> orderBy = Expression.Lambda(Expression.PropertyOrField(memberSource,	"_421478588"), ParameterExpr) as Expression<Func<TItem, string>>;
 				Func   <TItem,             string> ___orderBy = orderBy.Compile();
-				if ( Enum is IOrderedQueryable<TItem> )
+				if ( Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>) )
 				{							if ( _ASCENDING )	Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(orderBy);
 											else				Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(orderBy);
 				}
@@ -324,7 +324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Same branch order as the other steps: ThenBy on an already ordered source,
 				// OrderBy otherwise, with the expression for queries and the compiled delegate for
 				// in-memory lists.
-				if ( Enum is IOrderedQueryable<TItem> )
+				if ( Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>) )
 				{							if ( _ASCENDING )	Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(orderBy);
 											else				Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(orderBy);
 				}
@@ -353,7 +353,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = ParameterExpr;
 				Expression<Func<TItem, string>> orderBy = Expression.Lambda(Expression.PropertyOrField(memberSource,	"_611387507"), ParameterExpr) as Expression<Func<TItem, string>>;
 				Func   <TItem,             string> ___orderBy = orderBy.Compile();
-				if ( Enum is IOrderedQueryable<TItem> )
+				if ( Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>) )
 				{							if ( _ASCENDING )	Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(orderBy);
 											else				Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(orderBy);
 				}
@@ -457,7 +457,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				___orderBy = orderBy.Compile();
 				// An ordered source gets ThenBy so earlier sort steps keep priority; reversing
 				// these checks would restart the ordering on this key alone.
-				if ( Enum is IOrderedQueryable<TItem> )
+				if ( Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>) )
 				{							if ( _ASCENDING )	Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(orderBy);
 											else				Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(orderBy);
 				}
@@ -486,7 +486,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = ParameterExpr;
 				Expression<Func<TItem, string>> orderBy = Expression.Lambda(Expression.PropertyOrField(memberSource,	"__1507389540"), ParameterExpr) as Expression<Func<TItem, string>>;
 				Func   <TItem,             string> ___orderBy = orderBy.Compile();
-				if ( Enum is IOrderedQueryable<TItem> )
+				if ( Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>) )
 				{							if ( _ASCENDING )	Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(orderBy);
 											else				Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(orderBy);
 				}
