@@ -570,7 +570,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Func<TItem, string> keySelector
 					= keyExpression.Compile()
 						;
-				if(Enum is System.Linq.IOrderedQueryable<TItem>)
+				if(Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 					if(isAscending)
 						Enum = System.Linq.Queryable.ThenBy<TItem, string>(
@@ -689,7 +689,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Func<TItem, string> keySelector
 					= keyExpression.Compile()
 						;
-						if(Enum is System.Linq.IOrderedQueryable<TItem>)
+						if(Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 						{
 							if(isAscending)
 								Enum = System.Linq.Queryable
