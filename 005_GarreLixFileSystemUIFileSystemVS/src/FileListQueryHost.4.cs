@@ -645,7 +645,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The checks run from most to least specific. IOrderedQueryable must come before
                 // IQueryable so an existing order gets ThenBy instead of being replaced by
                 // OrderBy. The same applies to IOrderedEnumerable before plain enumerables.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (d) Enum = ((IOrderedQueryable<TElement>)Enum).ThenBy(e);
                     else Enum = ((IOrderedQueryable<TElement>)Enum).ThenByDescending(e);
@@ -677,7 +677,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 System.Linq.Expressions.Expression<Func<TElement, string>> e = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__189434894"), new System.Linq.Expressions.ParameterExpression[] { parameter }) as System.Linq.Expressions.Expression<Func<TElement, string>>;
                 Func<TElement, string> f = e.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (d) Enum = ((IOrderedQueryable<TElement>)Enum).ThenBy(e);
                     else Enum = ((IOrderedQueryable<TElement>)Enum).ThenByDescending(e);
