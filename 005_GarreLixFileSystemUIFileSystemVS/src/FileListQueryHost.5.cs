@@ -74,7 +74,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// IOrderedQueryable must be tested before IQueryable because it derives from
 				// IQueryable. If the two tests swapped, OrderBy would replace an earlier sort
 				// instead of ThenBy extending it.
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TEntity>).ThenBy (keyExpression);
@@ -145,7 +145,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				Func<TEntity, string> keySelector = keyExpression.Compile ();
 
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TEntity>).ThenBy (keyExpression);
@@ -384,7 +384,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				Func<TEntity, double?> keySelector = keyExpression.Compile();
 
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TEntity>).ThenBy (keyExpression);
@@ -445,7 +445,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				Func<TEntity, double?> keySelector = keyExpression.Compile ();
 
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TEntity>).ThenBy (keyExpression);
@@ -670,7 +670,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				Func<TEntity, string> keySelector = keyExpression.Compile ();
 
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TEntity>).ThenBy (keyExpression);
@@ -735,7 +735,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				Func<TEntity, string> keySelector = keyExpression.Compile ();
 
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TEntity>).ThenBy (keyExpression);
@@ -969,7 +969,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				// The ordered queryable is tested first because it is also an IQueryable. This
 				// keeps earlier keys.
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TEntity>).ThenBy (keyExpression);
@@ -1033,7 +1033,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				Func<TEntity, bool?> keySelector = keyExpression.Compile ();
 
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<TEntity>).ThenBy (keyExpression);
