@@ -248,7 +248,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// IOrderedQueryable is tested before IQueryable because every ordered query is
 				// also an IQueryable. ThenBy keeps the orders already applied, while OrderBy would
 				// replace them.
-				if(Enum is System.Linq.IOrderedQueryable<TItem>)
+				if(Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				Enum=bAsc ? 
 				((System.Linq.IOrderedQueryable<TItem>)Enum).ThenBy(keySelector) :
 				((System.Linq.IOrderedQueryable<TItem>)Enum).ThenByDescending(keySelector);
@@ -290,7 +290,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						System.Linq.Expressions.Expression.PropertyOrField(memberSource,"__189434894")
 						,new System.Linq.Expressions.ParameterExpression[] { parameterExpression }) as System.Linq.Expressions.Expression<Func<TItem,String>>;
 				var compiledKeySelector=keySelector.Compile();
-				if(Enum is System.Linq.IOrderedQueryable<TItem>)
+				if(Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				Enum=bAsc ? 
 				((System.Linq.IOrderedQueryable<TItem>)Enum).ThenBy(keySelector) :
 				((System.Linq.IOrderedQueryable<TItem>)Enum).ThenByDescending(keySelector);
