@@ -61,7 +61,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // The order of these tests matters. IOrderedQueryable is also IQueryable, so it is
                 // tested first, or an existing sort would be replaced instead of extended.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     // ThenBy keeps the earlier keys as primary, so this property only breaks ties
                     // left by them.
@@ -127,7 +127,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Same branch order as the other overload: ordered queryable, then plain
                 // queryable, then ordered enumerable, then anything else. The more specific
                 // interface must be tested first.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (isAscending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
