@@ -379,7 +379,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// database query.
 				if 
 				(
-					Enum is System.Linq.IOrderedQueryable<TResult>
+					Enum is System.Linq.IOrderedQueryable<TResult> && (Enum as System.Linq.IQueryable<TResult>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TResult>)
 				)
 					if 
 					(
@@ -515,7 +515,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// first so ThenBy extends an existing database ordering and does not restart it.
 				if 
 				(
-					Enum is System.Linq.IOrderedQueryable<TResult>
+					Enum is System.Linq.IOrderedQueryable<TResult> && (Enum as System.Linq.IQueryable<TResult>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TResult>)
 				)
 					if 
 					(
@@ -946,7 +946,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// satisfies IQueryable. The reverse order would drop the earlier sort keys.
 				if 
 				(
-					Enum is System.Linq.IOrderedQueryable<TResult>
+					Enum is System.Linq.IOrderedQueryable<TResult> && (Enum as System.Linq.IQueryable<TResult>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TResult>)
 				)
 					if 
 					(
@@ -1078,7 +1078,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// queryable, queryable, ordered enumerable, then plain enumerable.
 				if 
 				(
-					Enum is System.Linq.IOrderedQueryable<TResult>
+					Enum is System.Linq.IOrderedQueryable<TResult> && (Enum as System.Linq.IQueryable<TResult>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TResult>)
 				)
 					if 
 					(
@@ -1515,7 +1515,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// appended with ThenBy and the previous database ordering survives.
 				if 
 				(
-					Enum is System.Linq.IOrderedQueryable<TResult>
+					Enum is System.Linq.IOrderedQueryable<TResult> && (Enum as System.Linq.IQueryable<TResult>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TResult>)
 				)
 					if 
 					(
