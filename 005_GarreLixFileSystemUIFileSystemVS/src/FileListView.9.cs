@@ -46,7 +46,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // an IQueryable. Testing it first makes this rule add a secondary key with ThenBy
                 // instead of replacing the earlier ordering. The two enumerable branches follow
                 // the same rule.
-                if (Enum is System.Linq.IOrderedQueryable<TEntity>)
+                if (Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>))
                     if (isAscending)
                         Enum = System.Linq.Queryable.ThenBy(Enum as System.Linq.IOrderedQueryable<TEntity>, keySelector);
                     else
@@ -281,7 +281,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // The ordered types are checked before the unordered ones so that an existing
                 // ordering gains this key as a tiebreaker instead of being replaced.
-                if (Enum is IOrderedQueryable<TEntity>)
+                if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
                     if (isAscending)
                         Enum = System.Linq.Queryable.ThenBy(Enum as IOrderedQueryable<TEntity>, keySelector);
                     else
@@ -324,7 +324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "__1968144817"), parameter) as Expression<Func<TEntity, string>>;
                 var compiledSelector = keySelector.Compile();
 
-                if (Enum is IOrderedQueryable<TEntity>)
+                if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
                     if (isAscending)
                         Enum = System.Linq.Queryable.ThenBy(Enum as IOrderedQueryable<TEntity>, keySelector);
                     else
@@ -552,7 +552,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // An already ordered source gets ThenBy, so earlier keys stay primary. An
                 // unordered source gets OrderBy.
-                if (Enum is IOrderedQueryable<TEntity>)
+                if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
                     if (isAscending)
                         Enum = System.Linq.Queryable.ThenBy(Enum as IOrderedQueryable<TEntity>, keySelector);
                     else
@@ -595,7 +595,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "__2001715417"), parameter) as Expression<Func<TEntity, int?>>;
                 var compiledSelector = keySelector.Compile();
 
-                if (Enum is IOrderedQueryable<TEntity>)
+                if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
                     if (isAscending)
                         Enum = System.Linq.Queryable.ThenBy(Enum as IOrderedQueryable<TEntity>, keySelector);
                     else
