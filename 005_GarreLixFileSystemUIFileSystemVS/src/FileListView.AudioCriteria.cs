@@ -116,7 +116,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // throw away the orderings already applied, instead of adding this key with
                 // ThenBy. The IOrderedEnumerable test comes before the plain fallback for the same
                 // reason.
-                if (Enum is IOrderedQueryable<TSource>)
+                if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
                     Enum = isAscending ? (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector) : (Enum as IOrderedQueryable<TSource>).ThenByDescending(keySelector);
                 else if (Enum is IQueryable<TSource>)
                     Enum = isAscending ? (Enum as IQueryable<TSource>).OrderBy(keySelector) : (Enum as IQueryable<TSource>).OrderByDescending(keySelector);
@@ -135,7 +135,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // parameter, not necessarily the parameter itself.
                 Expression<Func<TSource, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "__2101080005"), new ParameterExpression[1] { parameter }) as Expression<Func<TSource, string>>;
                 Func<TSource, string> compiledKeySelector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TSource>)
+                if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
                     Enum = isAscending ? (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector) : (Enum as IOrderedQueryable<TSource>).ThenByDescending(keySelector);
                 else if (Enum is IQueryable<TSource>)
                     Enum = isAscending ? (Enum as IQueryable<TSource>).OrderBy(keySelector) : (Enum as IQueryable<TSource>).OrderByDescending(keySelector);
@@ -215,7 +215,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 compiledKeySelector = keySelector.Compile();
                 // Ordered queryable must be checked before queryable so that earlier keys are
                 // kept.
-                if (Enum is IOrderedQueryable<TSource>)
+                if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
                     Enum = isAscending ? (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector) : (Enum as IOrderedQueryable<TSource>).ThenByDescending(keySelector);
                 else if (Enum is IQueryable<TSource>)
                     Enum = isAscending ? (Enum as IQueryable<TSource>).OrderBy(keySelector) : (Enum as IQueryable<TSource>).OrderByDescending(keySelector);
@@ -231,7 +231,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TSource, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "__41956771"), new ParameterExpression[1] { parameter }) as Expression<Func<TSource, string>>;
                 Func<TSource, string> compiledKeySelector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TSource>)
+                if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
                     Enum = isAscending ? (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector) : (Enum as IOrderedQueryable<TSource>).ThenByDescending(keySelector);
                 else if (Enum is IQueryable<TSource>)
                     Enum = isAscending ? (Enum as IQueryable<TSource>).OrderBy(keySelector) : (Enum as IQueryable<TSource>).OrderByDescending(keySelector);
@@ -306,7 +306,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__733666463"), new ParameterExpression[1] { parameter }) as Expression<Func<TSource, string>>;
                 compiledKeySelector = keySelector.Compile();
                 // The ordered test comes first so that ThenBy keeps the prior keys.
-                if (Enum is IOrderedQueryable<TSource>)
+                if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
                     Enum = isAscending ? (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector) : (Enum as IOrderedQueryable<TSource>).ThenByDescending(keySelector);
                 else if (Enum is IQueryable<TSource>)
                     Enum = isAscending ? (Enum as IQueryable<TSource>).OrderBy(keySelector) : (Enum as IQueryable<TSource>).OrderByDescending(keySelector);
@@ -322,7 +322,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TSource, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "__733666463"), new ParameterExpression[1] { parameter }) as Expression<Func<TSource, string>>;
                 Func<TSource, string> compiledKeySelector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TSource>)
+                if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
                     Enum = isAscending ? (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector) : (Enum as IOrderedQueryable<TSource>).ThenByDescending(keySelector);
                 else if (Enum is IQueryable<TSource>)
                     Enum = isAscending ? (Enum as IQueryable<TSource>).OrderBy(keySelector) : (Enum as IQueryable<TSource>).OrderByDescending(keySelector);
