@@ -101,7 +101,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // IOrderedQueryable has to be tested before IQueryable, because every ordered
                 // queryable is also a queryable. Testing it second would make OrderBy drop the
                 // earlier sort keys instead of ThenBy adding to them.
-                if (Enum is IOrderedQueryable<TType>)
+                if (Enum is IOrderedQueryable<TType> && (Enum as IQueryable<TType>).Expression.Type == typeof(IOrderedQueryable<TType>))
                 {
                     // For bool? keys the default comparer puts null first. Ascending gives null,
                     // false, true; descending gives true, false, null. For example, keys {true,
@@ -158,7 +158,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var keySelector = exp1.Compile();
                 // The branch order matches the three-argument overload: ordered queryable,
                 // queryable, ordered enumerable, then any sequence.
-                if (Enum is IOrderedQueryable<TType>)
+                if (Enum is IOrderedQueryable<TType> && (Enum as IQueryable<TType>).Expression.Type == typeof(IOrderedQueryable<TType>))
                 {
                     if (append == true)
                         Enum = (Enum as IOrderedQueryable<TType>).ThenBy(exp1);
@@ -372,7 +372,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var keySelector = exp1.Compile();
                 // The ordered queryable check must come first, or an existing ordering would be
                 // replaced instead of extended.
-                if (Enum is IOrderedQueryable<TType>)
+                if (Enum is IOrderedQueryable<TType> && (Enum as IQueryable<TType>).Expression.Type == typeof(IOrderedQueryable<TType>))
                 {
                     if (append == true)
                         Enum = (Enum as IOrderedQueryable<TType>).ThenBy(exp1);
@@ -422,7 +422,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // memberSource must be built over parameter, or the lambda cannot be built.
                 var exp1 = (Expression.Lambda(Expression.PropertyOrField(memberSource, "_575200213"), parameter)) as Expression<Func<TType, bool?>>;
                 var keySelector = exp1.Compile();
-                if (Enum is IOrderedQueryable<TType>)
+                if (Enum is IOrderedQueryable<TType> && (Enum as IQueryable<TType>).Expression.Type == typeof(IOrderedQueryable<TType>))
                 {
                     if (append == true)
                         Enum = (Enum as IOrderedQueryable<TType>).ThenBy(exp1);
@@ -619,7 +619,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var keySelector = exp1.Compile();
                 // The ordered queryable check comes before the plain queryable check so that
                 // earlier keys are kept.
-                if (Enum is IOrderedQueryable<TType>)
+                if (Enum is IOrderedQueryable<TType> && (Enum as IQueryable<TType>).Expression.Type == typeof(IOrderedQueryable<TType>))
                 {
                     if (append == true)
                         Enum = (Enum as IOrderedQueryable<TType>).ThenBy(exp1);
@@ -665,7 +665,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 var exp1 = (Expression.Lambda(Expression.PropertyOrField(memberSource, "_685334087"), parameter)) as Expression<Func<TType, bool?>>;
                 var keySelector = exp1.Compile();
-                if (Enum is IOrderedQueryable<TType>)
+                if (Enum is IOrderedQueryable<TType> && (Enum as IQueryable<TType>).Expression.Type == typeof(IOrderedQueryable<TType>))
                 {
                     if (append == true)
                         Enum = (Enum as IOrderedQueryable<TType>).ThenBy(exp1);
