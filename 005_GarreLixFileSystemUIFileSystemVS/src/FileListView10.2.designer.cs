@@ -19,7 +19,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				var parameter = SortContext.CachedParameter == null ? Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter;
 				var EP = SortContext.CachedMemberSource == null ? Expression.Lambda(Expression.PropertyOrField(parameter, "UpdatedOn"), parameter) as Expression<Func<TEntity, DateTime?>> : Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "UpdatedOn"), parameter) as Expression<Func<TEntity, DateTime?>>;
 				var d = EP.Compile();
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					if (desc) Enum = (Enum as IOrderedQueryable<TEntity>).ThenBy(EP);
 					else Enum = (Enum as IOrderedQueryable<TEntity>).ThenByDescending(EP);
@@ -51,7 +51,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TEntity, DateTime?>> EP = Expression.Lambda(Expression.PropertyOrField(source, "UpdatedOn"), parameter) as Expression<Func<TEntity, DateTime?>>;
 				var d = EP.Compile();
-				if (Enum is IOrderedQueryable<TEntity>)
+				if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					if (desc) Enum = (Enum as IOrderedQueryable<TEntity>).ThenBy(EP);
 					else Enum = (Enum as IOrderedQueryable<TEntity>).ThenByDescending(EP);
