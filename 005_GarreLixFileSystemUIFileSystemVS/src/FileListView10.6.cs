@@ -226,8 +226,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// load object
 				IsSucceed = true;
 
-				// The identity Select is there for its result type. Its result is never an ordered
-				// type, so the first Append below starts a fresh OrderBy instead of a ThenBy on
+				// The identity Select is there for its result type. Its result carries no ordering,
+				// so the first Append below starts a fresh OrderBy instead of a ThenBy on
 				// whatever order the source already had.
 				if (this.Source is global::System.Linq.IQueryable<ItemType>)
 				{
@@ -413,7 +413,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// already-ordered query gets a ThenBy that keeps the earlier keys, while an
 				// unordered one gets OrderBy. Queryable cases come before the enumerable ones,
 				// because every IQueryable is also an IEnumerable.
-				if (Enum is global::System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>))
 				{
 					if (IsAsc)
 						Enum = global::System.Linq.Queryable.ThenBy<TElement, string>(Enum as global::System.Linq.IOrderedQueryable<TElement>, keyExpression);
@@ -459,7 +459,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// apply.
 				System.Linq.Expressions.Expression<System.Func<TElement, string>> keyExpression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__390303800"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				var keySelector = keyExpression.Compile();
-				if (Enum is global::System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>))
 				{
 					if (IsAsc)
 						Enum = global::System.Linq.Queryable.ThenBy<TElement, string>(Enum as global::System.Linq.IOrderedQueryable<TElement>, keyExpression);
@@ -624,7 +624,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource ?? itemParameter;
 				System.Linq.Expressions.Expression<System.Func<TElement, string>> keyExpression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1325259344"), itemParameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				var keySelector = keyExpression.Compile();
-				if (Enum is global::System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>))
 				{
 					if (IsAsc)
 						Enum = global::System.Linq.Queryable.ThenBy<TElement, string>(Enum as global::System.Linq.IOrderedQueryable<TElement>, keyExpression);
@@ -666,7 +666,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				System.Linq.Expressions.Expression<System.Func<TElement, string>> keyExpression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1325259344"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				var keySelector = keyExpression.Compile();
-				if (Enum is global::System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>))
 				{
 					if (IsAsc)
 						Enum = global::System.Linq.Queryable.ThenBy<TElement, string>(Enum as global::System.Linq.IOrderedQueryable<TElement>, keyExpression);
