@@ -59,7 +59,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // and an IOrderedEnumerable is also an IEnumerable, so testing the wider type
                 // first would restart the sort and drop earlier keys instead of adding a secondary
                 // key.
-                if (Enum is IOrderedQueryable<IT>) {
+                if (Enum is IOrderedQueryable<IT> && (Enum as IQueryable<IT>).Expression.Type == typeof(IOrderedQueryable<IT>)) {
                     if (oA) Enum = (Enum as IOrderedQueryable<IT>).ThenBy(b);
                     else Enum = (Enum as IOrderedQueryable<IT>).ThenByDescending(b);
                 }
@@ -106,7 +106,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 var oC = oB.Compile();
                 // The ordered query type is tested before the general query type, so that an
                 // existing ordering is extended rather than replaced.
-                if (Enum is IOrderedQueryable<IT>) {
+                if (Enum is IOrderedQueryable<IT> && (Enum as IQueryable<IT>).Expression.Type == typeof(IOrderedQueryable<IT>)) {
                     if (oA) Enum = (Enum as IOrderedQueryable<IT>).ThenBy(oB);
                     else Enum = (Enum as IOrderedQueryable<IT>).ThenByDescending(oB);
                 }
@@ -249,7 +249,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 var b_ = b.Compile();
                 // An existing query ordering is extended by ThenBy. It must be tested before the
                 // plain query type, because otherwise the ordering would be restarted.
-                if (Enum is IOrderedQueryable<IT>) {
+                if (Enum is IOrderedQueryable<IT> && (Enum as IQueryable<IT>).Expression.Type == typeof(IOrderedQueryable<IT>)) {
                     if (oA) Enum = (Enum as IOrderedQueryable<IT>).ThenBy(b);
                     else Enum = (Enum as IOrderedQueryable<IT>).ThenByDescending(b);
                 }
@@ -278,7 +278,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             , new ParameterExpression[] { parameter }) as Expression<Func<IT, string>>;
                 var oC = oB.Compile();
                 // The order of the type checks matters here, just as in the other overload.
-                if (Enum is IOrderedQueryable<IT>) {
+                if (Enum is IOrderedQueryable<IT> && (Enum as IQueryable<IT>).Expression.Type == typeof(IOrderedQueryable<IT>)) {
                     if (oA) Enum = (Enum as IOrderedQueryable<IT>).ThenBy(oB);
                     else Enum = (Enum as IOrderedQueryable<IT>).ThenByDescending(oB);
                 }
@@ -406,7 +406,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 var b_ = b.Compile();
                 // An ordered query is tested before the general query type, so that an existing
                 // ordering is extended.
-                if (Enum is IOrderedQueryable<IT>) {
+                if (Enum is IOrderedQueryable<IT> && (Enum as IQueryable<IT>).Expression.Type == typeof(IOrderedQueryable<IT>)) {
                     if (oA) Enum = (Enum as IOrderedQueryable<IT>).ThenBy(b);
                     else Enum = (Enum as IOrderedQueryable<IT>).ThenByDescending(b);
                 }
@@ -434,7 +434,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 oB = Expression.Lambda(Expression.PropertyOrField(source, "__1124629653")
                             , new ParameterExpression[] { parameter }) as Expression<Func<IT, Nullable<DateTime>>>;
                 var oC = oB.Compile();
-                if (Enum is IOrderedQueryable<IT>) {
+                if (Enum is IOrderedQueryable<IT> && (Enum as IQueryable<IT>).Expression.Type == typeof(IOrderedQueryable<IT>)) {
                     if (oA) Enum = (Enum as IOrderedQueryable<IT>).ThenBy(oB);
                     else Enum = (Enum as IOrderedQueryable<IT>).ThenByDescending(oB);
                 }
