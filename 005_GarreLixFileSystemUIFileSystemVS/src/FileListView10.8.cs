@@ -61,7 +61,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// tested first. ThenBy keeps the earlier sort keys, while OrderBy would replace
 				// them. Query sources get the expression tree so LINQ to SQL can turn the key into
 				// SQL. In-memory sources get the compiled delegate.
-				if(Enum is IOrderedQueryable<TEntity>)
+				if(Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 					if(d) Enum = ((IOrderedQueryable<TEntity>)Enum).ThenBy<TEntity, Nullable<bool>>(e);
 					else Enum = ((IOrderedQueryable<TEntity>)Enum).ThenByDescending<TEntity, Nullable<bool>>(e); 
 
@@ -100,7 +100,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				
 				// The dispatch is the same as in the single-source overload. Only the expression
 				// the member is read from differs.
-				if(Enum is IOrderedQueryable<TEntity>)
+				if(Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 					if(d) Enum = ((IOrderedQueryable<TEntity>)Enum).ThenBy<TEntity, Nullable<bool>>(e);
 					else Enum = ((IOrderedQueryable<TEntity>)Enum).ThenByDescending<TEntity, Nullable<bool>>(e); 
 
@@ -286,7 +286,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             
 				Func<TEntity, bool> f = e.Compile();
             
-				if(Enum is IOrderedQueryable<TEntity>)
+				if(Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 					if(d) Enum = ((IOrderedQueryable<TEntity>)Enum).ThenBy<TEntity, bool>(e);
 					else Enum = ((IOrderedQueryable<TEntity>)Enum).ThenByDescending<TEntity, bool>(e); 
 
@@ -318,7 +318,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Func<TEntity, bool> f = e.Compile();
 
 				
-				if(Enum is IOrderedQueryable<TEntity>)
+				if(Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 					if(d) Enum = ((IOrderedQueryable<TEntity>)Enum).ThenBy<TEntity, bool>(e);
 					else Enum = ((IOrderedQueryable<TEntity>)Enum).ThenByDescending<TEntity, bool>(e); 
 
@@ -482,7 +482,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             
 				Func<TEntity, bool> f = e.Compile();
             
-				if(Enum is IOrderedQueryable<TEntity>)
+				if(Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 					if(d) Enum = ((IOrderedQueryable<TEntity>)Enum).ThenBy<TEntity, bool>(e);
 					else Enum = ((IOrderedQueryable<TEntity>)Enum).ThenByDescending<TEntity, bool>(e); 
 
@@ -512,7 +512,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Func<TEntity, bool> f = e.Compile();
 
 				
-				if(Enum is IOrderedQueryable<TEntity>)
+				if(Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 					if(d) Enum = ((IOrderedQueryable<TEntity>)Enum).ThenBy<TEntity, bool>(e);
 					else Enum = ((IOrderedQueryable<TEntity>)Enum).ThenByDescending<TEntity, bool>(e); 
 
@@ -671,7 +671,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             
 				// Same branch order as the bool sorts. Ordered sources get a secondary key, and
 				// unordered sources start a new ordering.
-				if(Enum is IOrderedQueryable<TEntity>)
+				if(Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 					if(d) Enum = ((IOrderedQueryable<TEntity>)Enum).ThenBy<TEntity, int>(e);
 					else Enum = ((IOrderedQueryable<TEntity>)Enum).ThenByDescending<TEntity, int>(e); 
 
