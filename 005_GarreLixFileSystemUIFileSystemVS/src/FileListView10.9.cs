@@ -111,7 +111,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         // The ordered check must come before the plain IQueryable check. An ordered query is also
         // an IQueryable, and OrderBy there would drop the earlier sort keys instead of adding a
         // secondary key.
-        if(Enum is System.Linq.IOrderedQueryable<TElement>)
+        if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
               {
                     // The expression tree, not the delegate, is passed so a LINQ to SQL provider
                     // can translate the key into the query.
@@ -157,7 +157,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         // unbound parameter and fails when compiled or translated.
         System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.Boolean>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1455719150"), new ParameterExpression[]{parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.Boolean>>>;
         System.Func<TElement, System.Nullable<System.Boolean>> compiledKey = keySelector.Compile();
-        if(Enum is System.Linq.IOrderedQueryable<TElement>)
+        if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
               {
                     Enum = ascendingOrder == true  ? System.Linq.Queryable.ThenBy<TElement, System.Nullable<System.Boolean>>(Enum as System.Linq.IOrderedQueryable<TElement>, keySelector) : System.Linq.Queryable.ThenByDescending<TElement, System.Nullable<System.Boolean>>(Enum as System.Linq.IOrderedQueryable<TElement>, keySelector);
               }
@@ -305,7 +305,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         System.Func<TElement, System.Nullable<System.Boolean>> compiledKey = keySelector.Compile();
         // Ordered forms are tested first so ThenBy adds a key instead of OrderBy replacing the
         // earlier ones.
-        if(Enum is System.Linq.IOrderedQueryable<TElement>)
+        if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
               {
                     Enum = ascendingOrder == true  ? System.Linq.Queryable.ThenBy<TElement, System.Nullable<System.Boolean>>(Enum as System.Linq.IOrderedQueryable<TElement>, keySelector) : System.Linq.Queryable.ThenByDescending<TElement, System.Nullable<System.Boolean>>(Enum as System.Linq.IOrderedQueryable<TElement>, keySelector);
               }
@@ -338,7 +338,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         SortContext.CachedParameter = parameter;
         System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.Boolean>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1947635438"), new ParameterExpression[]{parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.Boolean>>>;
         System.Func<TElement, System.Nullable<System.Boolean>> compiledKey = keySelector.Compile();
-        if(Enum is System.Linq.IOrderedQueryable<TElement>)
+        if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
               {
                     Enum = ascendingOrder == true  ? System.Linq.Queryable.ThenBy<TElement, System.Nullable<System.Boolean>>(Enum as System.Linq.IOrderedQueryable<TElement>, keySelector) : System.Linq.Queryable.ThenByDescending<TElement, System.Nullable<System.Boolean>>(Enum as System.Linq.IOrderedQueryable<TElement>, keySelector);
               }
@@ -536,7 +536,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.Boolean>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource ?? parameter, "_226531243"), new ParameterExpression[]{parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.Boolean>>>;
         System.Func<TElement, System.Nullable<System.Boolean>> compiledKey = keySelector.Compile();
         // Ordered forms are tested first so earlier sort keys are kept.
-        if(Enum is System.Linq.IOrderedQueryable<TElement>)
+        if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
               {
                     Enum = ascendingOrder == true  ? System.Linq.Queryable.ThenBy<TElement, System.Nullable<System.Boolean>>(Enum as System.Linq.IOrderedQueryable<TElement>, keySelector) : System.Linq.Queryable.ThenByDescending<TElement, System.Nullable<System.Boolean>>(Enum as System.Linq.IOrderedQueryable<TElement>, keySelector);
               }
@@ -568,7 +568,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         SortContext.CachedParameter = parameter;
         System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.Boolean>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_226531243"), new ParameterExpression[]{parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.Boolean>>>;
         System.Func<TElement, System.Nullable<System.Boolean>> compiledKey = keySelector.Compile();
-        if(Enum is System.Linq.IOrderedQueryable<TElement>)
+        if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
               {
                     Enum = ascendingOrder == true  ? System.Linq.Queryable.ThenBy<TElement, System.Nullable<System.Boolean>>(Enum as System.Linq.IOrderedQueryable<TElement>, keySelector) : System.Linq.Queryable.ThenByDescending<TElement, System.Nullable<System.Boolean>>(Enum as System.Linq.IOrderedQueryable<TElement>, keySelector);
               }
