@@ -110,7 +110,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				bool ascendingOrder = ascending.HasValue ? ascending.Value : DefaultAscending;
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "__1301504490"), parameter) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiledKey = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 					Enum = ascendingOrder ? Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector) : Queryable.ThenByDescending(Enum as IOrderedQueryable<TElement>, keySelector);
 				else if (Enum is IQueryable<TElement>)
 					Enum = ascendingOrder ? Queryable.OrderBy(Enum as IQueryable<TElement>, keySelector) : Queryable.OrderByDescending(Enum as IQueryable<TElement>, keySelector);
