@@ -18,7 +18,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Func<TEntity, System.Nullable<System.DateTime>> keySelector;
 				keyExpression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource ?? parameter, "__2089201813"), parameter) as System.Linq.Expressions.Expression<System.Func<TEntity, System.Nullable<System.DateTime>>>;
 				keySelector = keyExpression.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TEntity>)
+				if (Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>))
 				{
 					if (isAscending)
 						Enum = (Enum as System.Linq.IOrderedQueryable<TEntity>).ThenBy(keyExpression);
@@ -56,7 +56,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				System.Linq.Expressions.Expression<System.Func<TEntity, System.Nullable<System.DateTime>>> keyExpression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__2089201813"), parameter) as System.Linq.Expressions.Expression<System.Func<TEntity, System.Nullable<System.DateTime>>>;
 				System.Func<TEntity, System.Nullable<System.DateTime>> keySelector = keyExpression.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TEntity>)
+				if (Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>))
 				{
 					if (isAscending)
 						Enum = (Enum as System.Linq.IOrderedQueryable<TEntity>).ThenBy(keyExpression);
@@ -198,7 +198,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Func<TEntity, System.Nullable<long>> keySelector;
 				keyExpression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource ?? parameter, "__1918805074"), parameter) as System.Linq.Expressions.Expression<System.Func<TEntity, System.Nullable<long>>>;
 				keySelector = keyExpression.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TEntity>)
+				if (Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>))
 				{
 					if (isAscending)
 						Enum = (Enum as System.Linq.IOrderedQueryable<TEntity>).ThenBy(keyExpression);
@@ -236,7 +236,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				System.Linq.Expressions.Expression<System.Func<TEntity, System.Nullable<long>>> keyExpression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1918805074"), parameter) as System.Linq.Expressions.Expression<System.Func<TEntity, System.Nullable<long>>>;
 				System.Func<TEntity, System.Nullable<long>> keySelector = keyExpression.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TEntity>)
+				if (Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>))
 				{
 					if (isAscending)
 						Enum = (Enum as System.Linq.IOrderedQueryable<TEntity>).ThenBy(keyExpression);
@@ -378,7 +378,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Func<TEntity, System.Nullable<System.DateTime>> keySelector;
 				keyExpression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource ?? parameter, "_380215588"), parameter) as System.Linq.Expressions.Expression<System.Func<TEntity, System.Nullable<System.DateTime>>>;
 				keySelector = keyExpression.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TEntity>)
+				if (Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>))
 				{
 					if (isAscending)
 						Enum = (Enum as System.Linq.IOrderedQueryable<TEntity>).ThenBy(keyExpression);
@@ -416,7 +416,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				System.Linq.Expressions.Expression<System.Func<TEntity, System.Nullable<System.DateTime>>> keyExpression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_380215588"), parameter) as System.Linq.Expressions.Expression<System.Func<TEntity, System.Nullable<System.DateTime>>>;
 				System.Func<TEntity, System.Nullable<System.DateTime>> keySelector = keyExpression.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TEntity>)
+				if (Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>))
 				{
 					if (isAscending)
 						Enum = (Enum as System.Linq.IOrderedQueryable<TEntity>).ThenBy(keyExpression);
