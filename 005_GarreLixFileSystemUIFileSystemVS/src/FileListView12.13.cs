@@ -122,7 +122,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // also an IQueryable, and IOrderedEnumerable is also an IEnumerable. Testing them
                 // in the other order would call OrderBy, which replaces the earlier sort keys
                 // instead of adding a tie-breaker behind them.
-                if((Enum is IOrderedQueryable<TElement>))
+                if((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)))
                 {
                     // A query that is already ordered gets ThenBy with the expression tree. The
                     // key stays translatable by the query provider, for example into a database
@@ -185,7 +185,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "_2040888423"), new ParameterExpression[] {
                                 parameter}) as Expression<Func<TElement, string>>;
                 Func<TElement, string> compiledKeySelector = keySelector.Compile();
-                if((Enum is IOrderedQueryable<TElement>))
+                if((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)))
                 {
                     if(isAscending)
                         Enum = Queryable.ThenBy(((IOrderedQueryable<TElement>)(Enum)), keySelector);
@@ -407,7 +407,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 compiledKeySelector = keySelector.Compile();
                 // The ordered types are tested before the plain ones. Otherwise OrderBy would drop
                 // keys that earlier columns added.
-                if((Enum is IOrderedQueryable<TElement>))
+                if((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)))
                 {
                     if(isAscending)
                         Enum = Queryable.ThenBy(((IOrderedQueryable<TElement>)(Enum)), keySelector);
@@ -453,7 +453,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "__918808099"), new ParameterExpression[] {
                                 parameter}) as Expression<Func<TElement, string>>;
                 Func<TElement, string> compiledKeySelector = keySelector.Compile();
-                if((Enum is IOrderedQueryable<TElement>))
+                if((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)))
                 {
                     if(isAscending)
                         Enum = Queryable.ThenBy(((IOrderedQueryable<TElement>)(Enum)), keySelector);
@@ -668,7 +668,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // match.
                 compiledKeySelector = keySelector.Compile();
                 // Ordered before unordered, so existing keys are extended rather than replaced.
-                if((Enum is IOrderedQueryable<TElement>))
+                if((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)))
                 {
                     if(isAscending)
                         Enum = Queryable.ThenBy(((IOrderedQueryable<TElement>)(Enum)), keySelector);
@@ -715,7 +715,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "_1473782113"), new ParameterExpression[] {
                                 parameter}) as Expression<Func<TElement, string>>;
                 Func<TElement, string> compiledKeySelector = keySelector.Compile();
-                if((Enum is IOrderedQueryable<TElement>))
+                if((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)))
                 {
                     if(isAscending)
                         Enum = Queryable.ThenBy(((IOrderedQueryable<TElement>)(Enum)), keySelector);
