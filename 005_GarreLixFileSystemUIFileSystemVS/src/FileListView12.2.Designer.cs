@@ -196,7 +196,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                        , parameter
                        ) as System.Linq.Expressions.Expression<System.Func<TElement, System.String>>;
                  var fun = property.Compile();
-                 if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+                 if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
                      if (sortAscending)
                          Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(property);
                      else
@@ -232,7 +232,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                    , parameter
                    ) as System.Linq.Expressions.Expression<System.Func<TElement, System.String>>;
                  var fun = property.Compile();
-                 if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+                 if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
                      if (sortAscending)
                          Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(property);
                      else
@@ -363,7 +363,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                        , parameter
                        ) as System.Linq.Expressions.Expression<System.Func<TElement, System.String>>;
                  var fun = property.Compile();
-                 if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+                 if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
                      if (sortAscending)
                          Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(property);
                      else
@@ -399,7 +399,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                    , parameter
                    ) as System.Linq.Expressions.Expression<System.Func<TElement, System.String>>;
                  var fun = property.Compile();
-                 if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+                 if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
                      if (sortAscending)
                          Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(property);
                      else
