@@ -187,7 +187,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				var _Method = _Expression.Compile();
 
-				if (Enum is System.Linq.IOrderedQueryable<LargeUnit_Name>)
+				if (Enum is System.Linq.IOrderedQueryable<LargeUnit_Name> && (Enum as System.Linq.IQueryable<LargeUnit_Name>).Expression.Type == typeof(System.Linq.IOrderedQueryable<LargeUnit_Name>))
 				{
 					if (_AscendingFlag_)
 						Enum = (Enum as System.Linq.IOrderedQueryable<LargeUnit_Name>).ThenBy (_Expression);
@@ -232,7 +232,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				var _Method = _Expression.Compile();
 
-				if (Enum is System.Linq.IOrderedQueryable<LargeUnit_Name>)
+				if (Enum is System.Linq.IOrderedQueryable<LargeUnit_Name> && (Enum as System.Linq.IQueryable<LargeUnit_Name>).Expression.Type == typeof(System.Linq.IOrderedQueryable<LargeUnit_Name>))
 				{
 					if (_AscendingFlag_)
 						Enum = (Enum as System.Linq.IOrderedQueryable<LargeUnit_Name>).ThenBy (_Expression);
@@ -430,7 +430,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				var _Method = _Expression.Compile();
 
-				if (Enum is System.Linq.IOrderedQueryable<LargeUnit_Name>)
+				if (Enum is System.Linq.IOrderedQueryable<LargeUnit_Name> && (Enum as System.Linq.IQueryable<LargeUnit_Name>).Expression.Type == typeof(System.Linq.IOrderedQueryable<LargeUnit_Name>))
 				{
 					if (_AscendingFlag_)
 						Enum = (Enum as System.Linq.IOrderedQueryable<LargeUnit_Name>).ThenBy (_Expression);
@@ -475,7 +475,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				var _Method = _Expression.Compile();
 
-				if (Enum is System.Linq.IOrderedQueryable<LargeUnit_Name>)
+				if (Enum is System.Linq.IOrderedQueryable<LargeUnit_Name> && (Enum as System.Linq.IQueryable<LargeUnit_Name>).Expression.Type == typeof(System.Linq.IOrderedQueryable<LargeUnit_Name>))
 				{
 					if (_AscendingFlag_)
 						Enum = (Enum as System.Linq.IOrderedQueryable<LargeUnit_Name>).ThenBy (_Expression);
