@@ -188,7 +188,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The ordered interfaces are tested before the plain ones, because an ordered
 				// query is also an IQueryable or IEnumerable. Testing the plain interface first
 				// would call OrderBy and discard the ordering already applied.
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -231,7 +231,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source,"__390303800"), parameter) as Expression<Func<TElement, string>>; 
 				var compiled = keySelector.Compile();  
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -396,7 +396,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				var compiled = keySelector.Compile();  
 				// The ordered interfaces are checked first, for the same reason as in FileIdSort,
 				// so that an existing order gains a secondary key instead of being replaced.
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -435,7 +435,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, bool?>> keySelector = Expression.Lambda(Expression.PropertyOrField(source,"__528715903"), parameter) as Expression<Func<TElement, bool?>>; 
 				var compiled = keySelector.Compile();  
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
