@@ -306,7 +306,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IOrderedEnumerable<TElement> orderedItems = Enum as IOrderedEnumerable<TElement>;
 				// Queryable sources get the expression tree so LINQ to SQL can translate it. The
 				// compiled selector is used only for in-memory sequences.
-				if(orderedQuery != null) Enum = ascending ? orderedQuery.ThenBy(keyExpression) : orderedQuery.ThenByDescending(keyExpression);
+				if(orderedQuery != null && orderedQuery.Expression.Type == typeof(IOrderedQueryable<TElement>)) Enum = ascending ? orderedQuery.ThenBy(keyExpression) : orderedQuery.ThenByDescending(keyExpression);
 				else if(query != null) Enum = ascending ? query.OrderBy(keyExpression) : query.OrderByDescending(keyExpression);
 				else if(orderedItems != null) Enum = ascending ? orderedItems.ThenBy(keySelector) : orderedItems.ThenByDescending(keySelector);
 				else Enum = ascending ? Enum.OrderBy(keySelector) : Enum.OrderByDescending(keySelector);
@@ -325,7 +325,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IOrderedQueryable<TElement> orderedQuery = Enum as IOrderedQueryable<TElement>;
 				IQueryable<TElement> query = Enum as IQueryable<TElement>;
 				IOrderedEnumerable<TElement> orderedItems = Enum as IOrderedEnumerable<TElement>;
-				if(orderedQuery != null) Enum = ascending ? orderedQuery.ThenBy(keyExpression) : orderedQuery.ThenByDescending(keyExpression);
+				if(orderedQuery != null && orderedQuery.Expression.Type == typeof(IOrderedQueryable<TElement>)) Enum = ascending ? orderedQuery.ThenBy(keyExpression) : orderedQuery.ThenByDescending(keyExpression);
 				else if(query != null) Enum = ascending ? query.OrderBy(keyExpression) : query.OrderByDescending(keyExpression);
 				else if(orderedItems != null) Enum = ascending ? orderedItems.ThenBy(keySelector) : orderedItems.ThenByDescending(keySelector);
 				else Enum = ascending ? Enum.OrderBy(keySelector) : Enum.OrderByDescending(keySelector);
