@@ -122,7 +122,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// IOrderedQueryable must be tested before IQueryable because every ordered query
 				// is also a plain query. ThenBy keeps the earlier sort keys, while OrderBy would
 				// replace them.
-				if(Enum is IOrderedQueryable<T>) {
+				if(Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}	else {
@@ -162,7 +162,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = ParameterExpr;
 				Expression<Func<T, string>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource,"__1212549068"), ParameterExpr) as Expression<Func<T, string>>;
 				Func<T, string> compiledSelector = keySelector.Compile();
-				if(Enum is IOrderedQueryable<T>) {
+				if(Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}	else {
@@ -275,7 +275,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource,"__187430618"), parameter) as Expression<Func<T, string>>;
 				}
 				compiledSelector = keySelector.Compile();
-				if(Enum is IOrderedQueryable<T>) {
+				if(Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}	else {
@@ -308,7 +308,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = ParameterExpr;
 				Expression<Func<T, string>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource,"__187430618"), ParameterExpr) as Expression<Func<T, string>>;
 				Func<T, string> compiledSelector = keySelector.Compile();
-				if(Enum is IOrderedQueryable<T>) {
+				if(Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}	else {
@@ -414,7 +414,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource,"__301142522"), parameter) as Expression<Func<T, string>>;
 				}
 				compiledSelector = keySelector.Compile();
-				if(Enum is IOrderedQueryable<T>) {
+				if(Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}	else {
@@ -451,7 +451,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = ParameterExpr;
 				Expression<Func<T, string>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource,"__301142522"), ParameterExpr) as Expression<Func<T, string>>;
 				Func<T, string> compiledSelector = keySelector.Compile();
-				if(Enum is IOrderedQueryable<T>) {
+				if(Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}	else {
