@@ -177,7 +177,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // IOrderedQueryable is also an IQueryable. In that order an existing OrderBy keeps
                 // its place as the primary key, and this field is added as a ThenBy tie-breaker
                 // rather than replacing the earlier sort.
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                     Enum = isAscending ? System.Linq.Queryable.ThenBy<TElement, System.DateTime?>(Enum as System.Linq.IOrderedQueryable<TElement>, keyExpr) : System.Linq.Queryable.ThenByDescending<TElement, System.DateTime?>(Enum as System.Linq.IOrderedQueryable<TElement>, keyExpr);
                 else if (Enum is System.Linq.IQueryable<TElement>)
                     Enum = isAscending ? System.Linq.Queryable.OrderBy<TElement, System.DateTime?>(Enum as System.Linq.IQueryable<TElement>, keyExpr) : System.Linq.Queryable.OrderByDescending<TElement, System.DateTime?>(Enum as System.Linq.IQueryable<TElement>, keyExpr);
@@ -202,7 +202,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = ParameterExpr;
                 System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.DateTime>>> keyExpr = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__130370852"), new System.Linq.Expressions.ParameterExpression[] { ParameterExpr }) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.DateTime>>>;
                 System.Func<TElement, System.Nullable<System.DateTime>> keySelector = keyExpr.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                     Enum = isAscending ? System.Linq.Queryable.ThenBy<TElement, System.DateTime?>(Enum as System.Linq.IOrderedQueryable<TElement>, keyExpr) : System.Linq.Queryable.ThenByDescending<TElement, System.DateTime?>(Enum as System.Linq.IOrderedQueryable<TElement>, keyExpr);
                 else if (Enum is System.Linq.IQueryable<TElement>)
                     Enum = isAscending ? System.Linq.Queryable.OrderBy<TElement, System.DateTime?>(Enum as System.Linq.IQueryable<TElement>, keyExpr) : System.Linq.Queryable.OrderByDescending<TElement, System.DateTime?>(Enum as System.Linq.IQueryable<TElement>, keyExpr);
@@ -334,7 +334,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Func<TElement, string> keySelector = keyExpr.Compile();
                 // Ordered queries first, so that this key is added after an existing sort instead
                 // of replacing it.
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                     Enum = isAscending ? System.Linq.Queryable.ThenBy<TElement, string>(Enum as System.Linq.IOrderedQueryable<TElement>, keyExpr) : System.Linq.Queryable.ThenByDescending<TElement, string>(Enum as System.Linq.IOrderedQueryable<TElement>, keyExpr);
                 else if (Enum is System.Linq.IQueryable<TElement>)
                     Enum = isAscending ? System.Linq.Queryable.OrderBy<TElement, string>(Enum as System.Linq.IQueryable<TElement>, keyExpr) : System.Linq.Queryable.OrderByDescending<TElement, string>(Enum as System.Linq.IQueryable<TElement>, keyExpr);
@@ -356,7 +356,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = ParameterExpr;
                 System.Linq.Expressions.Expression<System.Func<TElement, string>> keyExpr = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_865653210"), new System.Linq.Expressions.ParameterExpression[] { ParameterExpr }) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
                 System.Func<TElement, string> keySelector = keyExpr.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                     Enum = isAscending ? System.Linq.Queryable.ThenBy<TElement, string>(Enum as System.Linq.IOrderedQueryable<TElement>, keyExpr) : System.Linq.Queryable.ThenByDescending<TElement, string>(Enum as System.Linq.IOrderedQueryable<TElement>, keyExpr);
                 else if (Enum is System.Linq.IQueryable<TElement>)
                     Enum = isAscending ? System.Linq.Queryable.OrderBy<TElement, string>(Enum as System.Linq.IQueryable<TElement>, keyExpr) : System.Linq.Queryable.OrderByDescending<TElement, string>(Enum as System.Linq.IQueryable<TElement>, keyExpr);
@@ -475,7 +475,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Linq.Expressions.Expression<System.Func<TElement, string>> keyExpr = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "_332149393"), new System.Linq.Expressions.ParameterExpression[] { parameter }) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
                 System.Func<TElement, string> keySelector = keyExpr.Compile();
                 // Ordered queries get ThenBy, so the earlier key stays primary.
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                     Enum = isAscending ? System.Linq.Queryable.ThenBy<TElement, string>(Enum as System.Linq.IOrderedQueryable<TElement>, keyExpr) : System.Linq.Queryable.ThenByDescending<TElement, string>(Enum as System.Linq.IOrderedQueryable<TElement>, keyExpr);
                 else if (Enum is System.Linq.IQueryable<TElement>)
                     Enum = isAscending ? System.Linq.Queryable.OrderBy<TElement, string>(Enum as System.Linq.IQueryable<TElement>, keyExpr) : System.Linq.Queryable.OrderByDescending<TElement, string>(Enum as System.Linq.IQueryable<TElement>, keyExpr);
@@ -496,7 +496,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // ParameterExpr.
                 System.Linq.Expressions.Expression<System.Func<TElement, string>> keyExpr = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_332149393"), new System.Linq.Expressions.ParameterExpression[] { ParameterExpr }) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
                 System.Func<TElement, string> keySelector = keyExpr.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                     Enum = isAscending ? System.Linq.Queryable.ThenBy<TElement, string>(Enum as System.Linq.IOrderedQueryable<TElement>, keyExpr) : System.Linq.Queryable.ThenByDescending<TElement, string>(Enum as System.Linq.IOrderedQueryable<TElement>, keyExpr);
                 else if (Enum is System.Linq.IQueryable<TElement>)
                     Enum = isAscending ? System.Linq.Queryable.OrderBy<TElement, string>(Enum as System.Linq.IQueryable<TElement>, keyExpr) : System.Linq.Queryable.OrderByDescending<TElement, string>(Enum as System.Linq.IQueryable<TElement>, keyExpr);
