@@ -143,7 +143,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     : Expression.PropertyOrField(SortContext.CachedMemberSource, "_2141031626");
                 Expression<Func<TEntity, string>> expr = Expression.Lambda(member, new ParameterExpression[] { param }) as Expression<Func<TEntity, string>>;
                 Func<TEntity, string> orderByFunc = expr.Compile();
-                if (Enum is IOrderedQueryable<TEntity>)
+                if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
                     if (isAscending)
                         Enum = (Enum as IOrderedQueryable<TEntity>)
                             .ThenBy(expr);
@@ -179,7 +179,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Expression<Func<TEntity, string>> keyExpr = ((Expression<Func<TEntity, string>>)(Expression.Lambda(Expression.PropertyOrField(source, "_2141031626"), new ParameterExpression[] {
                             parameter}) as Expression<Func<TEntity, string>>));
                 System.Func<TEntity, string> keyFunc = keyExpr.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<TEntity>)
+                if (Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>))
                     if (isAscending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TEntity>)
                             .ThenBy(keyExpr);
@@ -332,7 +332,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     : Expression.PropertyOrField(SortContext.CachedMemberSource, "_1924989523");
                 Expression<Func<TEntity, string>> expr = Expression.Lambda(member, new ParameterExpression[] { param }) as Expression<Func<TEntity, string>>;
                 Func<TEntity, string> orderByFunc = expr.Compile();
-                if (Enum is IOrderedQueryable<TEntity>)
+                if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
                     if (isAscending)
                         Enum = (Enum as IOrderedQueryable<TEntity>)
                             .ThenBy(expr);
@@ -368,7 +368,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Expression<Func<TEntity, string>> keyExpr = ((Expression<Func<TEntity, string>>)(Expression.Lambda(Expression.PropertyOrField(source, "_1924989523"), new ParameterExpression[] {
                             parameter}) as Expression<Func<TEntity, string>>));
                 System.Func<TEntity, string> keyFunc = keyExpr.Compile();
-                if (Enum is IOrderedQueryable<TEntity>)
+                if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
                     if (isAscending)
                         Enum = (Enum as IOrderedQueryable<TEntity>)
                             .ThenBy(keyExpr);
@@ -521,7 +521,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     : Expression.PropertyOrField(SortContext.CachedMemberSource, "__702496624");
                 Expression<Func<TEntity, DateTime?>> expr = Expression.Lambda(member, new ParameterExpression[] { param }) as Expression<Func<TEntity, DateTime?>>;
                 Func<TEntity, DateTime?> orderByFunc = expr.Compile();
-                if (Enum is IOrderedQueryable<TEntity>)
+                if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
                     if (isAscending)
                         Enum = (Enum as IOrderedQueryable<TEntity>)
                             .ThenBy(expr);
@@ -557,7 +557,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Expression<Func<TEntity, DateTime?>> keyExpr = ((Expression<Func<TEntity, DateTime?>>)(Expression.Lambda(Expression.PropertyOrField(source, "__702496624"), new ParameterExpression[] {
                             parameter}) as Expression<Func<TEntity, DateTime?>>));
                 System.Func<TEntity, DateTime?> keyFunc = keyExpr.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<TEntity>)
+                if (Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>))
                     if (isAscending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TEntity>)
                             .ThenBy(keyExpr);
