@@ -271,7 +271,7 @@ public partial class FileListView16 : DependencyObject,IPagedDocument {
 				// IOrderedQueryable must be tested before IQueryable, because an ordered query is
 				// also an IQueryable. ThenBy keeps the earlier keys as primary; OrderBy there
 				// would discard the ordering built so far.
-				if(Enum is IOrderedQueryable<TEntity>){
+				if(Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>)){
 					if(isAscending)Enum=((IOrderedQueryable<TEntity>)Enum).ThenBy(keySelector);
 					else Enum=((IOrderedQueryable<TEntity>)Enum).ThenByDescending(keySelector);
 				}
@@ -303,7 +303,7 @@ public partial class FileListView16 : DependencyObject,IPagedDocument {
 				var keyFunc=keySelector.Compile();
 				// Same branch order as the other Append: ThenBy on an ordered source keeps earlier
 				// keys, OrderBy only starts a fresh ordering.
-				if(Enum is IOrderedQueryable<TEntity>){
+				if(Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>)){
 					if(isAscending)Enum=((IOrderedQueryable<TEntity>)Enum).ThenBy(keySelector);
 					else Enum=((IOrderedQueryable<TEntity>)Enum).ThenByDescending(keySelector);
 				}
@@ -458,7 +458,7 @@ public partial class FileListView16 : DependencyObject,IPagedDocument {
 				var keyFunc=keySelector.Compile();
 				// Ordered query is tested first since it also matches IQueryable; ThenBy keeps the
 				// earlier sort keys ahead of this one.
-				if(Enum is IOrderedQueryable<TEntity>){
+				if(Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>)){
 					if(isAscending)Enum=((IOrderedQueryable<TEntity>)Enum).ThenBy(keySelector);
 					else Enum=((IOrderedQueryable<TEntity>)Enum).ThenByDescending(keySelector);
 				}
@@ -489,7 +489,7 @@ public partial class FileListView16 : DependencyObject,IPagedDocument {
 				var keyFunc=keySelector.Compile();
 				// Same order of type tests as above, so an existing ordering is extended rather
 				// than replaced.
-				if(Enum is IOrderedQueryable<TEntity>){
+				if(Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>)){
 					if(isAscending)Enum=((IOrderedQueryable<TEntity>)Enum).ThenBy(keySelector);
 					else Enum=((IOrderedQueryable<TEntity>)Enum).ThenByDescending(keySelector);
 				}
