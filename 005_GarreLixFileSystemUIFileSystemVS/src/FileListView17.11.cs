@@ -201,7 +201,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Check IOrderedQueryable before IQueryable, because every ordered queryable is
                 // also a queryable. With the checks swapped, an earlier sort would be discarded by
                 // OrderBy instead of being extended by ThenBy.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     // ThenBy keeps the ordering already applied as the primary key. This column
                     // only breaks ties within it.
@@ -253,7 +253,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // built from that same parameter.
                 Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "__390303800"), parameter) as Expression<Func<TElement, string>>;
                 Func<TElement, string> compiledKey = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -418,7 +418,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 ParameterExpression param = (SortContext.CachedParameter == null ? Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter);
                 Expression<Func<TElement, string>> keySelector = (SortContext.CachedMemberSource == null ? Expression.Lambda(Expression.PropertyOrField(param, "__1473732534"), param) : Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__1473732534"), param)) as Expression<Func<TElement, string>>;
                 Func<TElement, string> compiledKey = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -457,7 +457,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "__1473732534"), parameter) as Expression<Func<TElement, string>>;
                 Func<TElement, string> compiledKey = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -611,7 +611,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 ParameterExpression param = (SortContext.CachedParameter == null ? Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter);
                 Expression<Func<TElement, string>> keySelector = (SortContext.CachedMemberSource == null ? Expression.Lambda(Expression.PropertyOrField(param, "__2032496829"), param) : Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__2032496829"), param)) as Expression<Func<TElement, string>>;
                 Func<TElement, string> compiledKey = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
