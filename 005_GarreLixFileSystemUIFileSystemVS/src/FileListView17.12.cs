@@ -26,7 +26,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// every IOrderedQueryable is also an IQueryable. Reversing them would call OrderBy
 				// and discard the keys set by earlier options instead of adding this one as a
 				// secondary key.
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 					// The queryable branches pass the expression tree rather than the compiled
 					// delegate, so LINQ to SQL can turn the sort into part of the database query.
@@ -205,7 +205,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// The compiled delegate is used only by the in-memory branches. It is compiled on
 				// every call, even when a queryable branch is taken.
 				System.Func<TElement, string> @expressionFunction = @expression.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 					if (sortAscending == true) Enum = System.Linq.Queryable.ThenBy(Enum as System.Linq.IOrderedQueryable<TElement>, @expression);
 					else Enum = System.Linq.Queryable.ThenByDescending(Enum as System.Linq.IOrderedQueryable<TElement>, @expression);
@@ -239,7 +239,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				this.SortContext.CachedParameter = parameterExpr;
 				var @expression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_1588596689"), parameterExpr) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				System.Func<TElement, string> @expressionFunction = @expression.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 					if (sortAscending == true) Enum = System.Linq.Queryable.ThenBy(Enum as System.Linq.IOrderedQueryable<TElement>, @expression);
 					else Enum = System.Linq.Queryable.ThenByDescending(Enum as System.Linq.IOrderedQueryable<TElement>, @expression);
@@ -382,7 +382,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if (this.SortContext.CachedMemberSource == null) @expression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(parameter, "_424662796"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<double>>>;
 				else @expression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(this.SortContext.CachedMemberSource, "_424662796"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<double>>>;
 				System.Func<TElement, System.Nullable<double>> @expressionFunction = @expression.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 					if (sortAscending == true) Enum = System.Linq.Queryable.ThenBy(Enum as System.Linq.IOrderedQueryable<TElement>, @expression);
 					else Enum = System.Linq.Queryable.ThenByDescending(Enum as System.Linq.IOrderedQueryable<TElement>, @expression);
@@ -414,7 +414,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				this.SortContext.CachedParameter = parameterExpr;
 				var @expression = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_424662796"), parameterExpr) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<double>>>;
 				System.Func<TElement, System.Nullable<double>> @expressionFunction = @expression.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 					if (sortAscending == true) Enum = System.Linq.Queryable.ThenBy(Enum as System.Linq.IOrderedQueryable<TElement>, @expression);
 					else Enum = System.Linq.Queryable.ThenByDescending(Enum as System.Linq.IOrderedQueryable<TElement>, @expression);
@@ -551,7 +551,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				System.Func<TElement, string> @expressionFunction = @expression.Compile();
 				// The branch order is the same as in the other options. Ordered queryables must be
 				// tested first so that earlier keys survive.
-				if (Enum is System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
 				{
 					if (sortAscending == true) Enum = System.Linq.Queryable.ThenBy(Enum as System.Linq.IOrderedQueryable<TElement>, @expression);
 					else Enum = System.Linq.Queryable.ThenByDescending(Enum as System.Linq.IOrderedQueryable<TElement>, @expression);
