@@ -33,7 +33,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The ordered-queryable test must come before the plain queryable test: an
 				// IOrderedQueryable is also an IQueryable, so reversing them would replace earlier
 				// sort keys with OrderBy instead of adding to them with ThenBy.
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keyExpression);
@@ -219,7 +219,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// unordered base, so a sequence already sorted by an earlier column gets ThenBy
 				// and keeps its prior keys; only an unsorted sequence gets OrderBy and starts a
 				// new ordering.
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keyExpression);
@@ -266,7 +266,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					Expression.Lambda(Expression.PropertyOrField(source, "_1935100339"), parameter) as Expression<Func<T, string>>;
 				Func<T, string> keySelector = 
 					keyExpression.Compile();
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keyExpression);
@@ -431,7 +431,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						parameter) as Expression<Func<T, string>>;
 				Func<T, string> keySelector = 
 					keyExpression.Compile();
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keyExpression);
@@ -470,7 +470,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					Expression.Lambda(Expression.PropertyOrField(source, "__766415880"), parameter) as Expression<Func<T, string>>;
 				Func<T, string> keySelector = 
 					keyExpression.Compile();
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keyExpression);
@@ -627,7 +627,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						parameter) as Expression<Func<T, double?>>;
 				Func<T, double?> keySelector = 
 					keyExpression.Compile();
-				if (Enum is IOrderedQueryable<T>)
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
 				{
 					if (isAscending)
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keyExpression);
