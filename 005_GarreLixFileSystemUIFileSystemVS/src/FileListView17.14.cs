@@ -46,7 +46,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // a query provider can translate the key itself. An already ordered source gets
                 // ThenBy, which adds this column as a tie-breaker instead of discarding the
                 // earlier sort keys.
-                if (Enum is IOrderedQueryable<TSource>)
+                if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
                 {
                     if (dc)
                         Enum = (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector);
@@ -250,7 +250,7 @@ new SettableColumn<ItemType>(false, false, false)
                 // The same four-way dispatch as the overload below: expression trees for
                 // queryables, delegates for plain enumerables, ThenBy when an ordering already
                 // exists.
-                if (Enum is IOrderedQueryable<TSource>)
+                if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
                 {
                     if (dc)
                         Enum = (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector);
@@ -303,7 +303,7 @@ new SettableColumn<ItemType>(false, false, false)
 
                 var keyFunc = keySelector.Compile();
 
-                if (Enum is IOrderedQueryable<TSource>)
+                if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
                 {
                     if (dc)
                         Enum = (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector);
