@@ -115,7 +115,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			/// </summary>
 			private static void Order<TEntity>(ref IEnumerable<TEntity> items, Expression<Func<TEntity, string>> key, bool ascending)
 			{
-				if (items is IOrderedQueryable<TEntity>)
+				if (items is IOrderedQueryable<TEntity> && (items as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 					items = ascending ? ((IOrderedQueryable<TEntity>)items).ThenBy(key) : ((IOrderedQueryable<TEntity>)items).ThenByDescending(key);
 				else if (items is IQueryable<TEntity>)
 					items = ascending ? ((IQueryable<TEntity>)items).OrderBy(key) : ((IQueryable<TEntity>)items).OrderByDescending(key);
