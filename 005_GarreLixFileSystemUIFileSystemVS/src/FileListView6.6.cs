@@ -392,7 +392,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// implements IQueryable; reversing the order would make every later column restart
 				// the sort with OrderBy and discard the earlier keys instead of adding a ThenBy
 				// tie-breaker.
-				if(Enum is IOrderedQueryable<TEntity>)
+				if(Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					Enum=ascending?(Enum as IOrderedQueryable<TEntity>).ThenBy(selector):(Enum as IOrderedQueryable<TEntity>).ThenByDescending(selector);
 				}
@@ -422,7 +422,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// ItemType and the member must be a String.
 				var selector = Expression.Lambda(Expression.PropertyOrField(memberSource,"Label"),parameter) as Expression<Func<TEntity,String>>;
 				var comparer = selector.Compile();
-				if(Enum is IOrderedQueryable<TEntity>)
+				if(Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					Enum=ascending?(Enum as IOrderedQueryable<TEntity>).ThenBy(selector):(Enum as IOrderedQueryable<TEntity>).ThenByDescending(selector);
 				}
@@ -575,7 +575,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				ParameterExpression parameter = (SortContext.CachedParameter!=null)?SortContext.CachedParameter:Expression.Parameter(typeof(ItemType),"d");
 				var selector = (SortContext.CachedMemberSource!=null)?Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource,"_773793236"),parameter) as Expression<Func<TEntity,String>>:Expression.Lambda(Expression.PropertyOrField(parameter,"_773793236"),parameter) as Expression<Func<TEntity,String>>;
 				var comparer = selector.Compile();
-				if(Enum is IOrderedQueryable<TEntity>)
+				if(Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 				{
 					Enum=ascending?(Enum as IOrderedQueryable<TEntity>).ThenBy(selector):(Enum as IOrderedQueryable<TEntity>).ThenByDescending(selector);
 				}
