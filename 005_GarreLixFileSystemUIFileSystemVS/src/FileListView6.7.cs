@@ -133,7 +133,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // also an IQueryable. Reaching the OrderBy branch with an already ordered query
                 // would replace the earlier ordering instead of adding this column as a
                 // tie-breaker.
-                if((Enum as System.Linq.IOrderedQueryable<TElement>) != null)
+                if((Enum as System.Linq.IOrderedQueryable<TElement>) != null && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                 {
                     // Query branches pass the expression tree rather than the compiled delegate,
                     // so a LINQ to SQL provider can translate the key into the generated ORDER BY
@@ -214,7 +214,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Same dispatch order as the other overload. Ordered sources get ThenBy so earlier
                 // criteria are kept, and query sources receive the expression tree rather than the
                 // delegate.
-                if((Enum as System.Linq.IOrderedQueryable<TElement>) != null)
+                if((Enum as System.Linq.IOrderedQueryable<TElement>) != null && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                 {
                     if(isAscending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -439,7 +439,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 
                 // The ordered checks come before the unordered ones, so an existing ordering is
                 // extended with ThenBy instead of being replaced.
-                if((Enum as System.Linq.IOrderedQueryable<TElement>) != null)
+                if((Enum as System.Linq.IOrderedQueryable<TElement>) != null && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                 {
                     if(isAscending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -507,7 +507,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 
                 // Query sources receive the expression tree so the provider can translate the
                 // sort; in-memory sources receive the compiled delegate.
-                if((Enum as System.Linq.IOrderedQueryable<TElement>) != null)
+                if((Enum as System.Linq.IOrderedQueryable<TElement>) != null && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                 {
                     if(isAscending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -648,7 +648,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 
                 // Existing orderings are extended, not replaced, because the ordered interfaces
                 // are tested first.
-                if((Enum as System.Linq.IOrderedQueryable<TElement>) != null)
+                if((Enum as System.Linq.IOrderedQueryable<TElement>) != null && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                 {
                     if(isAscending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -706,7 +706,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 
                 // Query sources get the expression tree and in-memory lists get the compiled
                 // delegate, with the ordered cases checked first.
-                if((Enum as System.Linq.IOrderedQueryable<TElement>) != null)
+                if((Enum as System.Linq.IOrderedQueryable<TElement>) != null && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                 {
                     if(isAscending)
                         Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(keySelector);
