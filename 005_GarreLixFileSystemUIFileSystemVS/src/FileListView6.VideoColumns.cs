@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // IQueryable is also an IEnumerable. Checking the ordered forms first makes this
                 // column a secondary key (ThenBy) after earlier columns instead of discarding
                 // their ordering with a fresh OrderBy.
-                if ((Enum as System.Linq.IOrderedQueryable<TSource>) != null)
+                if ((Enum as System.Linq.IOrderedQueryable<TSource>) != null && (Enum as System.Linq.IQueryable<TSource>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TSource>))
                 {
                     // Queryable branches take the expression tree, not the compiled delegate, so
                     // LINQ to SQL can translate the key into the query rather than sorting in
@@ -214,7 +214,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Same branch order as the other Append overloads: ordered queryable, queryable,
                 // ordered enumerable, then plain enumerable. Reordering the checks would drop a
                 // prior sort or move the sort out of the database query.
-                if ((Enum as System.Linq.IOrderedQueryable<TSource>) != null)
+                if ((Enum as System.Linq.IOrderedQueryable<TSource>) != null && (Enum as System.Linq.IQueryable<TSource>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TSource>))
                 {
                     if (isAscending) Enum = (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector);
                     else Enum = (Enum as IOrderedQueryable<TSource>).ThenByDescending(keySelector);
@@ -246,7 +246,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Only the parameter is written back to SortContext.
                 System.Linq.Expressions.Expression<System.Func<TSource, System.TimeSpan?>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_1675596880"), parameter) as System.Linq.Expressions.Expression<System.Func<TSource, System.TimeSpan?>>);
                 System.Func<TSource, System.TimeSpan?> compiledKey = keySelector.Compile();
-                if ((Enum as System.Linq.IOrderedQueryable<TSource>) != null)
+                if ((Enum as System.Linq.IOrderedQueryable<TSource>) != null && (Enum as System.Linq.IQueryable<TSource>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TSource>))
                 {
                     if (isAscending) Enum = (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector);
                     else Enum = (Enum as IOrderedQueryable<TSource>).ThenByDescending(keySelector);
@@ -413,7 +413,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Func<TSource, System.Int32?> compiledKey = keySelector.Compile();
                 // Ordered forms are checked before unordered ones so an earlier sort is extended
                 // with ThenBy, not replaced.
-                if ((Enum as System.Linq.IOrderedQueryable<TSource>) != null)
+                if ((Enum as System.Linq.IOrderedQueryable<TSource>) != null && (Enum as System.Linq.IQueryable<TSource>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TSource>))
                 {
                     if (isAscending) Enum = (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector);
                     else Enum = (Enum as IOrderedQueryable<TSource>).ThenByDescending(keySelector);
@@ -447,7 +447,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 this.SortContext.CachedParameter = parameter;
                 System.Linq.Expressions.Expression<System.Func<TSource, System.Int32?>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1467036747"), parameter) as System.Linq.Expressions.Expression<System.Func<TSource, System.Int32?>>);
                 System.Func<TSource, System.Int32?> compiledKey = keySelector.Compile();
-                if ((Enum as System.Linq.IOrderedQueryable<TSource>) != null)
+                if ((Enum as System.Linq.IOrderedQueryable<TSource>) != null && (Enum as System.Linq.IQueryable<TSource>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TSource>))
                 {
                     if (isAscending) Enum = (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector);
                     else Enum = (Enum as IOrderedQueryable<TSource>).ThenByDescending(keySelector);
