@@ -180,7 +180,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // default comparer, while in a query the database collation decides, so the two
                 // orders can differ.
                 if (isAscending)
-                    Enum = Enum is IOrderedQueryable<TElement>
+                    Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
                         ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenBy<TElement, string>(between)
                         : Enum is IQueryable<TElement>
                             ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderBy<TElement, string>(between)
@@ -189,7 +189,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 : Enum.OrderBy<TElement, string>(compiled)
                         ;
                 else
-                    Enum = Enum is IOrderedQueryable<TElement>
+                    Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
                         ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenByDescending<TElement, string>(between)
                         : Enum is IQueryable<TElement>
                             ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderByDescending<TElement, string>(between)
@@ -225,7 +225,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The branch order matches the other overload. Ordered sources get ThenBy, so
                 // earlier keys are kept.
                 if (isAscending)
-                    Enum = Enum is IOrderedQueryable<TElement>
+                    Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
                         ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenBy<TElement, string>(between)
                         : Enum is IQueryable<TElement>
                             ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderBy<TElement, string>(between)
@@ -234,7 +234,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 : Enum.OrderBy<TElement, string>(compiled)
                         ;
                 else
-                    Enum = Enum is IOrderedQueryable<TElement>
+                    Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
                         ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenByDescending<TElement, string>(between)
                         : Enum is IQueryable<TElement>
                             ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderByDescending<TElement, string>(between)
@@ -382,7 +382,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Ordered sources are tested first so that an existing ordering gains a key
                 // instead of being replaced.
                 if (isAscending)
-                    Enum = Enum is IOrderedQueryable<TElement>
+                    Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
                         ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenBy<TElement, double?>(between)
                         : Enum is IQueryable<TElement>
                             ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderBy<TElement, double?>(between)
@@ -391,7 +391,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 : Enum.OrderBy<TElement, double?>(compiled)
                         ;
                 else
-                    Enum = Enum is IOrderedQueryable<TElement>
+                    Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
                         ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenByDescending<TElement, double?>(between)
                         : Enum is IQueryable<TElement>
                             ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderByDescending<TElement, double?>(between)
@@ -420,7 +420,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Func<TElement, double?> compiled =
                     between.Compile();
                 if (isAscending)
-                    Enum = Enum is IOrderedQueryable<TElement>
+                    Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
                         ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenBy<TElement, double?>(between)
                         : Enum is IQueryable<TElement>
                             ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderBy<TElement, double?>(between)
@@ -429,7 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 : Enum.OrderBy<TElement, double?>(compiled)
                         ;
                 else
-                    Enum = Enum is IOrderedQueryable<TElement>
+                    Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
                         ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenByDescending<TElement, double?>(between)
                         : Enum is IQueryable<TElement>
                             ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderByDescending<TElement, double?>(between)
