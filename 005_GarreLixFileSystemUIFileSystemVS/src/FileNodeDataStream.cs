@@ -2616,7 +2616,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					? System.Linq.Expressions.Expression.PropertyOrField(parameter, "_297584970")
 					: System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "_297584970"), parameter) as System.Linq.Expressions.Expression<Func<TSource, string>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -2642,7 +2642,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				var keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_297584970"), parameter) as System.Linq.Expressions.Expression<Func<TSource, string>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -2740,7 +2740,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					? System.Linq.Expressions.Expression.PropertyOrField(parameter, "__1818024172")
 					: System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "__1818024172"), parameter) as System.Linq.Expressions.Expression<Func<TSource, long>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -2762,7 +2762,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				var keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1818024172"), parameter) as System.Linq.Expressions.Expression<Func<TSource, long>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -2855,7 +2855,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					? System.Linq.Expressions.Expression.PropertyOrField(parameter, "__799481467")
 					: System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "__799481467"), parameter) as System.Linq.Expressions.Expression<Func<TSource, string>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -2877,7 +2877,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				var keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__799481467"), parameter) as System.Linq.Expressions.Expression<Func<TSource, string>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -2970,7 +2970,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					? System.Linq.Expressions.Expression.PropertyOrField(parameter, "_85229932")
 					: System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "_85229932"), parameter) as System.Linq.Expressions.Expression<Func<TSource, int>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -2992,7 +2992,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				var keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_85229932"), parameter) as System.Linq.Expressions.Expression<Func<TSource, int>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -3085,7 +3085,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					? System.Linq.Expressions.Expression.PropertyOrField(parameter, "_764908781")
 					: System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "_764908781"), parameter) as System.Linq.Expressions.Expression<Func<TSource, string>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -3107,7 +3107,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				var keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_764908781"), parameter) as System.Linq.Expressions.Expression<Func<TSource, string>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
