@@ -187,7 +187,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// IOrderedQueryable is checked before IQueryable because an ordered query is also
 				// an IQueryable. Testing IQueryable first would call OrderBy and throw away the
 				// earlier sort keys instead of adding this one as a tie-breaker.
-				if(Enum is IOrderedQueryable<TElement>)
+				if(Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(ascending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(sortExpression);
@@ -231,7 +231,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// takes the outer element.
 				Expression<Func<TElement, string>> sortExpression = Expression.Lambda(Expression.PropertyOrField(exp,"__616637907"),ParameterExpr) as Expression<Func<TElement, string>>;
 				Func<TElement, string> keyExtractor = sortExpression.Compile();
-				if(Enum is IOrderedQueryable<TElement>)
+				if(Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(ascending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(sortExpression);
@@ -391,7 +391,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					sortExpression = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource,"__1507389540"),parameter) as Expression<Func<TElement, string>>;
 				
 				keyExtractor = sortExpression.Compile();
-				if(Enum is IOrderedQueryable<TElement>)
+				if(Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(ascending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(sortExpression);
@@ -429,7 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = ParameterExpr;
 				Expression<Func<TElement, string>> sortExpression = Expression.Lambda(Expression.PropertyOrField(exp,"__1507389540"),ParameterExpr) as Expression<Func<TElement, string>>;
 				Func<TElement, string> keyExtractor = sortExpression.Compile();
-				if(Enum is IOrderedQueryable<TElement>)
+				if(Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(ascending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(sortExpression);
@@ -583,7 +583,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					sortExpression = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource,"__285682996"),parameter) as Expression<Func<TElement, string>>;
 				
 				keyExtractor = sortExpression.Compile();
-				if(Enum is IOrderedQueryable<TElement>)
+				if(Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(ascending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(sortExpression);
@@ -621,7 +621,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = ParameterExpr;
 				Expression<Func<TElement, string>> sortExpression = Expression.Lambda(Expression.PropertyOrField(exp,"__285682996"),ParameterExpr) as Expression<Func<TElement, string>>;
 				Func<TElement, string> keyExtractor = sortExpression.Compile();
-				if(Enum is IOrderedQueryable<TElement>)
+				if(Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(ascending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(sortExpression);
