@@ -196,7 +196,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Ordered queryables are tested before plain queryables because an ordered
                 // queryable is also a queryable; testing them the other way round would replace
                 // the earlier sort keys instead of adding a secondary key.
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                 {
                     // On a query source the expression tree is passed rather than the compiled
                     // delegate, so the ordering stays part of the query the provider translates
@@ -253,7 +253,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 System.Func<TElement, string> orderFunc = lambda.Compile();
 
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                 {
                     if (isAscending) Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(lambda);
                     else Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenByDescending(lambda);
@@ -423,7 +423,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Ordered queryables are tested first so that a secondary key is added instead of
                 // a new primary ordering replacing the earlier keys.
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                 {
                     if (isAscending) Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(lambda);
                     else Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenByDescending(lambda);
@@ -469,7 +469,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 System.Func<TElement, string> orderFunc = lambda.Compile();
 
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                 {
                     if (isAscending) Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(lambda);
                     else Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenByDescending(lambda);
