@@ -1431,7 +1431,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private static void ApplyOrdering<TItem>(ref IEnumerable<TItem> items, Expression<Func<TItem, string>> key, bool ascending)
         {
             Func<TItem, string> compiled = key.Compile();
-            if (items is IOrderedQueryable<TItem>)
+            if (items is IOrderedQueryable<TItem> && (items as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
             {
                 IOrderedQueryable<TItem> ordered = (IOrderedQueryable<TItem>)items;
                 items = ascending ? ordered.ThenBy(key) : ordered.ThenByDescending(key);
