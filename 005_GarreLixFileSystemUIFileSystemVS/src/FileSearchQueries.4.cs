@@ -72,7 +72,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The ordered-query test must come before the plain IQueryable test, because an
                 // ordered query is also an IQueryable. Checking in the other order would replace
                 // the earlier keys with OrderBy instead of adding to them with ThenBy.
-                if (Enum is IOrderedQueryable<tTableEnum>)
+                if (Enum is IOrderedQueryable<tTableEnum> && (Enum as IQueryable<tTableEnum>).Expression.Type == typeof(IOrderedQueryable<tTableEnum>))
                 {
                     if (Ascending)
                         Enum = (Enum as IOrderedQueryable<tTableEnum>).ThenBy(Key2SortExpression);
@@ -135,7 +135,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 Func<tTableEnum, string> Key2SortExpressionCompiled = Key2SortExpression.Compile();
 
-                if (Enum is IOrderedQueryable<tTableEnum>)
+                if (Enum is IOrderedQueryable<tTableEnum> && (Enum as IQueryable<tTableEnum>).Expression.Type == typeof(IOrderedQueryable<tTableEnum>))
                 {
                     if (Ascending)
                         Enum = (Enum as IOrderedQueryable<tTableEnum>).ThenBy(Key2SortExpression);
@@ -342,7 +342,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The branch order follows the Label rule: an ordered query adds a tie-break, an
                 // unordered query starts a new ordering, and in-memory sequences use the compiled
                 // key.
-                if (Enum is IOrderedQueryable<tTableEnum>)
+                if (Enum is IOrderedQueryable<tTableEnum> && (Enum as IQueryable<tTableEnum>).Expression.Type == typeof(IOrderedQueryable<tTableEnum>))
                 {
                     if (Ascending)
                         Enum = (Enum as IOrderedQueryable<tTableEnum>).ThenBy(Key2SortExpression);
@@ -394,7 +394,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 Func<tTableEnum, double?> Key2SortExpressionCompiled = Key2SortExpression.Compile();
 
-                if (Enum is IOrderedQueryable<tTableEnum>)
+                if (Enum is IOrderedQueryable<tTableEnum> && (Enum as IQueryable<tTableEnum>).Expression.Type == typeof(IOrderedQueryable<tTableEnum>))
                 {
                     if (Ascending)
                         Enum = (Enum as IOrderedQueryable<tTableEnum>).ThenBy(Key2SortExpression);
@@ -579,7 +579,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 Func<tTableEnum, string> Key2SortExpressionCompiled = Key2SortExpression.Compile();
 
-                if (Enum is IOrderedQueryable<tTableEnum>)
+                if (Enum is IOrderedQueryable<tTableEnum> && (Enum as IQueryable<tTableEnum>).Expression.Type == typeof(IOrderedQueryable<tTableEnum>))
                 {
                     if (Ascending)
                         Enum = (Enum as IOrderedQueryable<tTableEnum>).ThenBy(Key2SortExpression);
@@ -631,7 +631,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 Func<tTableEnum, string> Key2SortExpressionCompiled = Key2SortExpression.Compile();
 
-                if (Enum is IOrderedQueryable<tTableEnum>)
+                if (Enum is IOrderedQueryable<tTableEnum> && (Enum as IQueryable<tTableEnum>).Expression.Type == typeof(IOrderedQueryable<tTableEnum>))
                 {
                     if (Ascending)
                         Enum = (Enum as IOrderedQueryable<tTableEnum>).ThenBy(Key2SortExpression);
@@ -815,7 +815,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // When the sequence is already ordered, the selected flag only breaks ties left by
                 // the earlier keys.
-                if (Enum is IOrderedQueryable<tTableEnum>)
+                if (Enum is IOrderedQueryable<tTableEnum> && (Enum as IQueryable<tTableEnum>).Expression.Type == typeof(IOrderedQueryable<tTableEnum>))
                 {
                     if (Ascending)
                         Enum = (Enum as IOrderedQueryable<tTableEnum>).ThenBy(Key2SortExpression);
@@ -867,7 +867,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 Func<tTableEnum, bool?> Key2SortExpressionCompiled = Key2SortExpression.Compile();
 
-                if (Enum is IOrderedQueryable<tTableEnum>)
+                if (Enum is IOrderedQueryable<tTableEnum> && (Enum as IQueryable<tTableEnum>).Expression.Type == typeof(IOrderedQueryable<tTableEnum>))
                 {
                     if (Ascending)
                         Enum = (Enum as IOrderedQueryable<tTableEnum>).ThenBy(Key2SortExpression);
