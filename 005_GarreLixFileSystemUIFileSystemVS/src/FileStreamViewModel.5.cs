@@ -520,7 +520,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Func<TItem,string> _kFunc_=_kFunc.Compile();
 				// IOrderedQueryable is tested before IQueryable because an ordered query is also a
 				// plain query; ThenBy keeps earlier keys where OrderBy would discard them.
-				if(Enum is System.Linq.IOrderedQueryable<TItem>)
+				if(Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 					if(_up)
 					    Enum=(Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(_kFunc);
@@ -569,7 +569,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     ) as Expression<Func<TItem,string>>;
                 Func<TItem,string> _kFunc_=_kFunc.Compile();
 				// Checked before IQueryable so an existing order is extended, not replaced.
-				if(Enum is System.Linq.IOrderedQueryable<TItem>)
+				if(Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>))
 				{
 					if(_up)
 					    Enum=(Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(_kFunc);
