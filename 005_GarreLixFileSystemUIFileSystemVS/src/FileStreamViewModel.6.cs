@@ -43,7 +43,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// first, an ordering already applied would be replaced by OrderBy instead of
 				// extended by ThenBy. For example, if the name is sorted first and then this
 				// column, ThenBy keeps the name order and breaks ties by this key.
-				if (Enum is global::System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>))
 					if (ascendingOrder)
 						Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression);
 					else
@@ -91,7 +91,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	
 				// The ordered types are tested before their base types so that an existing
 				// ordering is extended with ThenBy rather than replaced with OrderBy.
-				if (Enum is global::System.Linq.IOrderedQueryable<TElement>)
+				if (Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>))
 					if (ascendingOrder)
 						Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression);
 					else
