@@ -9,7 +9,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Linq.Expressions.Expression<System.Func<T, System.Nullable<int>>> keySelector = (object)System.Linq.Expressions.Expression.Lambda((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.PropertyOrField(source, "__1467036747"), new System.Linq.Expressions.ParameterExpression[] {
                             ParameterExpr}) as System.Linq.Expressions.Expression<System.Func<T, System.Nullable<int>>>;
                 System.Func<T, System.Nullable<int>> compiledKey = keySelector.Compile();
-                if ((object)Enum is System.Linq.IOrderedQueryable<T>) {
+                if ((object)Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>)) {
                     if (sortAscending)
                         Enum = System.Linq.Queryable.ThenBy<T, System.Nullable<int>>((object)Enum as System.Linq.IOrderedQueryable<T>, keySelector);
                     else
@@ -166,7 +166,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                 parameter}) as System.Linq.Expressions.Expression<System.Func<T, System.Nullable<int>>>;
                 }
                 compiledKey = keySelector.Compile();
-                if ((object)Enum is System.Linq.IOrderedQueryable<T>) {
+                if ((object)Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>)) {
                     if (sortAscending)
                         Enum = System.Linq.Queryable.ThenBy<T, System.Nullable<int>>((object)Enum as System.Linq.IOrderedQueryable<T>, keySelector);
                     else
@@ -198,7 +198,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Linq.Expressions.Expression<System.Func<T, System.Nullable<int>>> keySelector = (object)System.Linq.Expressions.Expression.Lambda((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.PropertyOrField(source, "_310031648"), new System.Linq.Expressions.ParameterExpression[] {
                             ParameterExpr}) as System.Linq.Expressions.Expression<System.Func<T, System.Nullable<int>>>;
                 System.Func<T, System.Nullable<int>> compiledKey = keySelector.Compile();
-                if ((object)Enum is System.Linq.IOrderedQueryable<T>) {
+                if ((object)Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>)) {
                     if (sortAscending)
                         Enum = System.Linq.Queryable.ThenBy<T, System.Nullable<int>>((object)Enum as System.Linq.IOrderedQueryable<T>, keySelector);
                     else
@@ -355,7 +355,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                 parameter}) as System.Linq.Expressions.Expression<System.Func<T, System.Nullable<int>>>;
                 }
                 compiledKey = keySelector.Compile();
-                if ((object)Enum is System.Linq.IOrderedQueryable<T>) {
+                if ((object)Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>)) {
                     if (sortAscending)
                         Enum = System.Linq.Queryable.ThenBy<T, System.Nullable<int>>((object)Enum as System.Linq.IOrderedQueryable<T>, keySelector);
                     else
@@ -387,7 +387,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Linq.Expressions.Expression<System.Func<T, System.Nullable<int>>> keySelector = (object)System.Linq.Expressions.Expression.Lambda((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.PropertyOrField(source, "__1495611533"), new System.Linq.Expressions.ParameterExpression[] {
                             ParameterExpr}) as System.Linq.Expressions.Expression<System.Func<T, System.Nullable<int>>>;
                 System.Func<T, System.Nullable<int>> compiledKey = keySelector.Compile();
-                if ((object)Enum is System.Linq.IOrderedQueryable<T>) {
+                if ((object)Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>)) {
                     if (sortAscending)
                         Enum = System.Linq.Queryable.ThenBy<T, System.Nullable<int>>((object)Enum as System.Linq.IOrderedQueryable<T>, keySelector);
                     else
