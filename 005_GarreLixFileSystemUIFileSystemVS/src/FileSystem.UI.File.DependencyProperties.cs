@@ -313,7 +313,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The order of these checks matters. IOrderedQueryable must be tested before
                 // IQueryable, and IOrderedEnumerable before plain IEnumerable. ThenBy keeps the
                 // earlier keys, while OrderBy would replace them.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (IsAscending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(OrderByExpr);
@@ -363,7 +363,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // This uses the same dispatch order as the other overload: ordered types are
                 // tested first so that existing keys are kept.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (IsAscending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(OrderByExpr);
