@@ -62,7 +62,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The ordered interfaces are tested first because an ordered source also
 				// implements the unordered one, and testing it first would replace earlier keys
 				// instead of adding to them.
-				if(Enum is global::System.Linq.IOrderedQueryable<T>){
+				if(Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)){
 					if(dscending) Enum=global::System.Linq.Queryable.ThenBy(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 					else Enum=global::System.Linq.Queryable.ThenByDescending(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 				}
@@ -88,7 +88,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					global::System.Linq.Expressions.Expression<global::System.Func<T,string>> OrderBy=(global::System.Linq.Expressions.Expression<global::System.Func<T,string>>)
 					global::System.Linq.Expressions.Expression.Lambda(de.PropertyOrField(memberSource,"__167441585"),ParameterExpr);
 					global::System.Func<T,string> OrderBy_=OrderBy.Compile();
-					if(Enum is global::System.Linq.IOrderedQueryable<T>){
+					if(Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)){
 						if(dscending) Enum=global::System.Linq.Queryable.ThenBy(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 						else Enum=global::System.Linq.Queryable.ThenByDescending(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 					}
