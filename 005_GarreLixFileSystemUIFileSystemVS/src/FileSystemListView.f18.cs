@@ -73,7 +73,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				bool up = ascending.HasValue ? ascending.Value : DefaultAscending;
 				Expression<System.Func<T, string>> orderBy = (Expression<System.Func<T, string>>)Expression.Lambda(Expression.PropertyOrField(source, Property), parameter);
 				System.Func<T, string> orderBy_ = orderBy.Compile();
-				if (Enum is IOrderedQueryable<T>) Enum = up ? Queryable.ThenBy(Enum as IOrderedQueryable<T>, orderBy) : Queryable.ThenByDescending(Enum as IOrderedQueryable<T>, orderBy);
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) Enum = up ? Queryable.ThenBy(Enum as IOrderedQueryable<T>, orderBy) : Queryable.ThenByDescending(Enum as IOrderedQueryable<T>, orderBy);
 				else if (Enum is IQueryable<T>) Enum = up ? Queryable.OrderBy(Enum as IQueryable<T>, orderBy) : Queryable.OrderByDescending(Enum as IQueryable<T>, orderBy);
 				else if (Enum is IOrderedEnumerable<T>) Enum = up ? Enumerable.ThenBy(Enum as IOrderedEnumerable<T>, orderBy_) : Enumerable.ThenByDescending(Enum as IOrderedEnumerable<T>, orderBy_);
 				else Enum = up ? Enumerable.OrderBy(Enum, orderBy_) : Enumerable.OrderByDescending(Enum, orderBy_);
