@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// IOrderedQueryable is tested before IQueryable because every ordered query is
 				// also an IQueryable. With the order swapped, OrderBy would replace earlier sort
 				// keys instead of ThenBy adding this one as a tie-breaker.
-				if (Enum is System.Linq.IOrderedQueryable<TItem>) {
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)) {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<TItem>) {
 					if (d) Enum = (Enum as System.Linq.IQueryable<TItem>).OrderBy(e); else Enum = (Enum as System.Linq.IQueryable<TItem>).OrderByDescending(e);
@@ -56,7 +56,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				System.Linq.Expressions.Expression<System.Func<TItem, string>> e = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "__390303800"), parameter) as System.Linq.Expressions.Expression<System.Func<TItem, string>>;
 				System.Func<TItem, string> f = e.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TItem>) {
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)) {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<TItem>) {
 					if (d) Enum = (Enum as System.Linq.IQueryable<TItem>).OrderBy(e); else Enum = (Enum as System.Linq.IQueryable<TItem>).OrderByDescending(e);
@@ -141,7 +141,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				System.Linq.Expressions.ParameterExpression parameter = (SortContext.CachedParameter == null)?System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"):SortContext.CachedParameter;
 				if(SortContext.CachedMemberSource == null){ e = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(parameter, "__1486825202"), parameter) as System.Linq.Expressions.Expression<System.Func<TItem, double?>>; } else { e = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "__1486825202"), parameter) as System.Linq.Expressions.Expression<System.Func<TItem, double?>>; }
 				System.Func<TItem, double?> o = e.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TItem>) {
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)) {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<TItem>) {
 					if (d) Enum = (Enum as System.Linq.IQueryable<TItem>).OrderBy(e); else Enum = (Enum as System.Linq.IQueryable<TItem>).OrderByDescending(e);
@@ -158,7 +158,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				System.Linq.Expressions.Expression<System.Func<TItem, double?>> e = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "__1486825202"), parameter) as System.Linq.Expressions.Expression<System.Func<TItem, double?>>;
 				System.Func<TItem, double?> f = e.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TItem>) {
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)) {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<TItem>) {
 					if (d) Enum = (Enum as System.Linq.IQueryable<TItem>).OrderBy(e); else Enum = (Enum as System.Linq.IQueryable<TItem>).OrderByDescending(e);
@@ -224,7 +224,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				System.Linq.Expressions.ParameterExpression parameter = (SortContext.CachedParameter == null)?System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"):SortContext.CachedParameter;
 				if(SortContext.CachedMemberSource == null){ e = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(parameter, "__433524127"), parameter) as System.Linq.Expressions.Expression<System.Func<TItem, string>>; } else { e = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "__433524127"), parameter) as System.Linq.Expressions.Expression<System.Func<TItem, string>>; }
 				System.Func<TItem, string> o = e.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TItem>) {
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)) {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<TItem>) {
 					if (d) Enum = (Enum as System.Linq.IQueryable<TItem>).OrderBy(e); else Enum = (Enum as System.Linq.IQueryable<TItem>).OrderByDescending(e);
@@ -241,7 +241,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				System.Linq.Expressions.Expression<System.Func<TItem, string>> e = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "__433524127"), parameter) as System.Linq.Expressions.Expression<System.Func<TItem, string>>;
 				System.Func<TItem, string> f = e.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TItem>) {
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)) {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<TItem>) {
 					if (d) Enum = (Enum as System.Linq.IQueryable<TItem>).OrderBy(e); else Enum = (Enum as System.Linq.IQueryable<TItem>).OrderByDescending(e);
@@ -304,7 +304,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				System.Linq.Expressions.ParameterExpression parameter = (SortContext.CachedParameter == null)?System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"):SortContext.CachedParameter;
 				if(SortContext.CachedMemberSource == null){ e = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(parameter, "_889596124"), parameter) as System.Linq.Expressions.Expression<System.Func<TItem, System.Nullable<bool>>>; } else { e = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "_889596124"), parameter) as System.Linq.Expressions.Expression<System.Func<TItem, System.Nullable<bool>>>; }
 				System.Func<TItem, System.Nullable<bool>> o = e.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TItem>) {
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)) {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<TItem>) {
 					if (d) Enum = (Enum as System.Linq.IQueryable<TItem>).OrderBy(e); else Enum = (Enum as System.Linq.IQueryable<TItem>).OrderByDescending(e);
@@ -323,7 +323,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				System.Linq.Expressions.Expression<System.Func<TItem, System.Nullable<bool>>> e = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "_889596124"), parameter) as System.Linq.Expressions.Expression<System.Func<TItem, System.Nullable<bool>>>;
 				System.Func<TItem, System.Nullable<bool>> f = e.Compile();
-				if (Enum is System.Linq.IOrderedQueryable<TItem>) {
+				if (Enum is System.Linq.IOrderedQueryable<TItem> && (Enum as System.Linq.IQueryable<TItem>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TItem>)) {
 					if (d) Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenBy(e); else Enum = (Enum as System.Linq.IOrderedQueryable<TItem>).ThenByDescending(e);
 				} else if (Enum is System.Linq.IQueryable<TItem>) {
 					if (d) Enum = (Enum as System.Linq.IQueryable<TItem>).OrderBy(e); else Enum = (Enum as System.Linq.IQueryable<TItem>).OrderByDescending(e);
