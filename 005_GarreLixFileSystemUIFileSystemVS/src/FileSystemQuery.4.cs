@@ -238,7 +238,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // compiled delegate. An already-ordered source gets ThenBy so this key only breaks
                 // ties and keeps earlier keys. Any other source gets OrderBy, which starts a new
                 // ordering.
-                var compiledSelector = keySelector.Compile(); if (Enum is IOrderedQueryable<TEntry>) { if (asc) Enum = (Enum as IOrderedQueryable<TEntry>)
+                var compiledSelector = keySelector.Compile(); if (Enum is IOrderedQueryable<TEntry> && (Enum as IQueryable<TEntry>).Expression.Type == typeof(IOrderedQueryable<TEntry>)) { if (asc) Enum = (Enum as IOrderedQueryable<TEntry>)
                     .ThenBy(keySelector); else Enum = (Enum as IOrderedQueryable<TEntry>).ThenByDescending(keySelector); }
                 else if (Enum is IQueryable<TEntry>) { if (asc) Enum = (Enum as IQueryable<TEntry>).OrderBy(keySelector);
                 else Enum = (Enum as IQueryable<TEntry>).OrderByDescending(keySelector); }
@@ -252,7 +252,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // given source expression, not directly from the parameter.
                 SortContext.CachedParameter = parameter; var keySelector = Expression.Lambda(Expression.PropertyOrField(source, "__189434894"), new ParameterExpression[] { parameter })
                     as Expression<Func<TEntry, string>>;
-                var compiledSelector = keySelector.Compile(); if (Enum is IOrderedQueryable<TEntry>) { if (asc) Enum = (Enum as IOrderedQueryable<TEntry>)
+                var compiledSelector = keySelector.Compile(); if (Enum is IOrderedQueryable<TEntry> && (Enum as IQueryable<TEntry>).Expression.Type == typeof(IOrderedQueryable<TEntry>)) { if (asc) Enum = (Enum as IOrderedQueryable<TEntry>)
                     .ThenBy(keySelector); else Enum = (Enum as IOrderedQueryable<TEntry>).ThenByDescending(keySelector); }
                 else if (Enum is IQueryable<TEntry>) { if (asc) Enum = (Enum as IQueryable<TEntry>).OrderBy(keySelector);
                 else Enum = (Enum as IQueryable<TEntry>).OrderByDescending(keySelector); }
