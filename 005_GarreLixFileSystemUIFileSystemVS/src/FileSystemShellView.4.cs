@@ -431,7 +431,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// IOrderedQueryable is tested before IQueryable because every ordered queryable is
 				// also a plain queryable; reversing the checks would replace an earlier ordering
 				// with OrderBy instead of extending it with ThenBy.
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (ascending) {
 						Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector);
 					} else {
@@ -468,7 +468,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				var keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "__189434894"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>) {
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
 					if (ascending) {
 						Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector);
 					} else {
