@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// IOrderedQueryable is tested before IQueryable because it derives from it. In the
 				// other order, an already sorted query would get OrderBy, and the earlier keys
 				// would be thrown away instead of extended with ThenBy.
-				if(Enum is global::System.Linq.IOrderedQueryable<TElement>) {
+				if(Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>)) {
 					if(ascending) Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression); else Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenByDescending(keyExpression);
 				} else if(Enum is global::System.Linq.IQueryable<TElement>) {
 					if(ascending) Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderBy(keyExpression); else Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderByDescending(keyExpression);
@@ -65,7 +65,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// parameter, while the lambda's only parameter stays the given one.
 				global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>> keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(instance, "Label"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>>;
 				global::System.Func<TElement, string> keySelector = (keyExpression).Compile();
-				if(Enum is global::System.Linq.IOrderedQueryable<TElement>) {
+				if(Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>)) {
 					if(ascending) Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression); else Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenByDescending(keyExpression);
 				} else if(Enum is global::System.Linq.IQueryable<TElement>) {
 					if(ascending) Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderBy(keyExpression); else Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderByDescending(keyExpression);
@@ -229,7 +229,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				keySelector = (keyExpression).Compile();
 				// Ordered types are tested before their base types so an existing ordering is
 				// extended, not replaced.
-				if(Enum is global::System.Linq.IOrderedQueryable<TElement>) {
+				if(Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>)) {
 					if(ascending) Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression); else Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenByDescending(keyExpression);
 				} else if(Enum is global::System.Linq.IQueryable<TElement>) {
 					if(ascending) Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderBy(keyExpression); else Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderByDescending(keyExpression);
@@ -252,7 +252,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter=parameter;
 				global::System.Linq.Expressions.Expression<global::System.Func<TElement, double?>> keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(instance, "Size"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, double?>>;
 				global::System.Func<TElement, double?> keySelector = (keyExpression).Compile();
-				if(Enum is global::System.Linq.IOrderedQueryable<TElement>) {
+				if(Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>)) {
 					if(ascending) Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression); else Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenByDescending(keyExpression);
 				} else if(Enum is global::System.Linq.IQueryable<TElement>) {
 					if(ascending) Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderBy(keyExpression); else Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderByDescending(keyExpression);
@@ -397,7 +397,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				keySelector = (keyExpression).Compile();
 				// Ordered query first, so ThenBy keeps the earlier keys. A plain query gets a
 				// fresh OrderBy.
-				if(Enum is global::System.Linq.IOrderedQueryable<TElement>) {
+				if(Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>)) {
 					if(ascending) Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression); else Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenByDescending(keyExpression);
 				} else if(Enum is global::System.Linq.IQueryable<TElement>) {
 					if(ascending) Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderBy(keyExpression); else Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderByDescending(keyExpression);
@@ -420,7 +420,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter=parameter;
 				global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>> keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(instance, "Path2"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>>;
 				global::System.Func<TElement, string> keySelector = (keyExpression).Compile();
-				if(Enum is global::System.Linq.IOrderedQueryable<TElement>) {
+				if(Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>)) {
 					if(ascending) Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression); else Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenByDescending(keyExpression);
 				} else if(Enum is global::System.Linq.IQueryable<TElement>) {
 					if(ascending) Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderBy(keyExpression); else Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderByDescending(keyExpression);
@@ -562,7 +562,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					keyExpression = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "IsSelected"), new global::System.Linq.Expressions.ParameterExpression[] { parameter }) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, bool?>>;
 				keySelector = (keyExpression).Compile();
 				// Ordered-before-unordered test order keeps earlier sort keys primary.
-				if(Enum is global::System.Linq.IOrderedQueryable<TElement>) {
+				if(Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>)) {
 					if(ascending) Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression); else Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenByDescending(keyExpression);
 				} else if(Enum is global::System.Linq.IQueryable<TElement>) {
 					if(ascending) Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderBy(keyExpression); else Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderByDescending(keyExpression);
@@ -586,7 +586,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				global::System.Func<TElement, bool?> keySelector = (keyExpression).Compile();
 				// Queryable branches take the expression, and enumerable branches take the
 				// compiled delegate.
-				if(Enum is global::System.Linq.IOrderedQueryable<TElement>) {
+				if(Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>)) {
 					if(ascending) Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenBy(keyExpression); else Enum = (Enum as global::System.Linq.IOrderedQueryable<TElement>).ThenByDescending(keyExpression);
 				} else if(Enum is global::System.Linq.IQueryable<TElement>) {
 					if(ascending) Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderBy(keyExpression); else Enum = (Enum as global::System.Linq.IQueryable<TElement>).OrderByDescending(keyExpression);
