@@ -193,7 +193,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // an earlier ordering instead of replacing it with a fresh OrderBy. The same holds
                 // for IOrderedEnumerable over a plain sequence. Queryable sources get the
                 // expression tree so LINQ to SQL can translate the key into the query.
-                if (orderedQuery != null)
+                if (orderedQuery != null && orderedQuery.Expression.Type == typeof(IOrderedQueryable<TElement>))
                     Enum = sortAscending ? orderedQuery.ThenBy(keySelector) : orderedQuery.ThenByDescending(keySelector);
                 else if (query != null)
                     Enum = sortAscending ? query.OrderBy(keySelector) : query.OrderByDescending(keySelector);
@@ -219,7 +219,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var orderedQuery = Enum as IOrderedQueryable<TElement>;
                 var query = Enum as IQueryable<TElement>;
                 var orderedList = Enum as IOrderedEnumerable<TElement>;
-                if (orderedQuery != null)
+                if (orderedQuery != null && orderedQuery.Expression.Type == typeof(IOrderedQueryable<TElement>))
                     Enum = sortAscending ? orderedQuery.ThenBy(keySelector) : orderedQuery.ThenByDescending(keySelector);
                 else if (query != null)
                     Enum = sortAscending ? query.OrderBy(keySelector) : query.OrderByDescending(keySelector);
@@ -394,7 +394,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // With a TimeSpan? key, in-memory ordering uses the default nullable comparer,
                 // which puts null before any value, so items with no length come first when
                 // ascending and last when descending.
-                if (orderedQuery != null)
+                if (orderedQuery != null && orderedQuery.Expression.Type == typeof(IOrderedQueryable<TElement>))
                     Enum = sortAscending ? orderedQuery.ThenBy(keySelector) : orderedQuery.ThenByDescending(keySelector);
                 else if (query != null)
                     Enum = sortAscending ? query.OrderBy(keySelector) : query.OrderByDescending(keySelector);
@@ -418,7 +418,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var orderedQuery = Enum as IOrderedQueryable<TElement>;
                 var query = Enum as IQueryable<TElement>;
                 var orderedList = Enum as IOrderedEnumerable<TElement>;
-                if (orderedQuery != null)
+                if (orderedQuery != null && orderedQuery.Expression.Type == typeof(IOrderedQueryable<TElement>))
                     Enum = sortAscending ? orderedQuery.ThenBy(keySelector) : orderedQuery.ThenByDescending(keySelector);
                 else if (query != null)
                     Enum = sortAscending ? query.OrderBy(keySelector) : query.OrderByDescending(keySelector);
@@ -591,7 +591,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Same dispatch as the other steps. The int? key sorts in memory with null lowest;
                 // for example data rates 300, null and 120 come out as null, 120, 300 ascending
                 // and 300, 120, null descending.
-                if (orderedQuery != null)
+                if (orderedQuery != null && orderedQuery.Expression.Type == typeof(IOrderedQueryable<TElement>))
                     Enum = sortAscending ? orderedQuery.ThenBy(keySelector) : orderedQuery.ThenByDescending(keySelector);
                 else if (query != null)
                     Enum = sortAscending ? query.OrderBy(keySelector) : query.OrderByDescending(keySelector);
