@@ -111,7 +111,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Checked before IQueryable because every IOrderedQueryable is also an IQueryable;
 				// swapping these branches would make a later column restart the ordering with
 				// OrderBy and throw away the earlier sort keys instead of adding a ThenBy step.
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 				{
 					if (ascending)
 						Enum = (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector);
@@ -157,7 +157,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// be compiled.
 				Expression<Func<TSource, System.String>> keySelector = (Expression.Lambda(Expression.PropertyOrField(source, "__390303800"), new[] { parameterExpr }) as Expression<Func<TSource, System.String>>);
 				Func<TSource, System.String> compiledSelector = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 				{
 					if (ascending)
 						Enum = (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector);
@@ -272,7 +272,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				compiledSelector = keySelector.Compile();
 				// The ordered-queryable check must stay ahead of the plain IQueryable check, or an
 				// earlier sort key is replaced rather than extended.
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 				{
 					if (ascending)
 						Enum = (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector);
@@ -310,7 +310,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameterExpr;
 				Expression<Func<TSource, System.String>> keySelector = (Expression.Lambda(Expression.PropertyOrField(source, "__411199474"), new[] { parameterExpr }) as Expression<Func<TSource, System.String>>);
 				Func<TSource, System.String> compiledSelector = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 				{
 					if (ascending)
 						Enum = (Enum as IOrderedQueryable<TSource>).ThenBy(keySelector);
