@@ -27,7 +27,7 @@ public partial class AccessedSort<ItemType> : AppendResult {
 			// IOrderedQueryable has to be tested before IQueryable, because every ordered query is
 			// also a plain query. Testing IQueryable first would call OrderBy and throw away the
 			// earlier sort keys instead of adding a secondary key with ThenBy.
-			if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+			if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
 				if (Ascending)
 					Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(Expr);
 				else
@@ -197,7 +197,7 @@ public class ArchiveFilter<ItemType> : AppendResult {
 			// The queryable branches receive the expression tree, not the compiled delegate, so
 			// LINQ to SQL can turn the key into SQL. The enumerable branches use the delegate and
 			// sort in memory.
-			if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+			if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
 				if (Ascending)
 					Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(Expr);
 				else
@@ -240,7 +240,7 @@ public class ArchiveFilter<ItemType> : AppendResult {
 			var Expr = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(Source, "ArchiveProperty"), ParameterExpr) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.Boolean>>>;
 			var ExprFunc = Expr.Compile();
 
-			if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+			if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
 				if (Ascending)
 					Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(Expr);
 				else
@@ -376,7 +376,7 @@ public class AttributeSort<ItemType> : AppendResult {
 						new System.Linq.Expressions.ParameterExpression[] { Param }) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.Boolean>>>;
 			var ExprFunc = Expr.Compile();
 
-			if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+			if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
 				if (Ascending)
 					Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(Expr);
 				else
@@ -416,7 +416,7 @@ public class AttributeSort<ItemType> : AppendResult {
 			var Expr = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(Source, "CompressedProperty"), ParameterExpr) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.Boolean>>>;
 			var ExprFunc = Expr.Compile();
 
-			if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+			if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
 				if (Ascending)
 					Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(Expr);
 				else
@@ -548,7 +548,7 @@ public partial class DefaultColumnSet<ItemType> : AppendResult {
 						new System.Linq.Expressions.ParameterExpression[] { Param }) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.Boolean>>>;
 			var ExprFunc = Expr.Compile();
 
-			if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+			if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
 				if (Ascending)
 					Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(Expr);
 				else
@@ -585,7 +585,7 @@ public partial class DefaultColumnSet<ItemType> : AppendResult {
 			var Expr = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(Source, "DeviceProperty"), ParameterExpr) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<System.Boolean>>>;
 			var ExprFunc = Expr.Compile();
 
-			if (Enum is System.Linq.IOrderedQueryable<TElement>) {
+			if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>)) {
 				if (Ascending)
 					Enum = (Enum as System.Linq.IOrderedQueryable<TElement>).ThenBy(Expr);
 				else
