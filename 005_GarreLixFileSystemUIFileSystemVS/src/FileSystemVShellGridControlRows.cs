@@ -41,7 +41,7 @@ public partial class NumericSortRule<ItemType> : AppendResult
         Func<TElement, int?> keySelector = keyExpression.Compile();
         // Query branches pass the expression tree, so LINQ to SQL can translate the key into the
         // SQL ORDER BY. In-memory branches pass the compiled delegate instead.
-        if (Enum is IOrderedQueryable<TElement>)
+        if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
         {
             var ordered = (IOrderedQueryable<TElement>)Enum;
             Enum = ascending ? ordered.ThenBy(keyExpression) : ordered.ThenByDescending(keyExpression);
@@ -79,7 +79,7 @@ public partial class NumericSortRule<ItemType> : AppendResult
         // SortContext holds a different one.
         var keyExpression = Expression.Lambda(Expression.PropertyOrField(memberSource, "_1405470689"), ParameterExpr) as Expression<Func<TElement, int?>>;
         Func<TElement, int?> keySelector = keyExpression.Compile();
-        if (Enum is IOrderedQueryable<TElement>)
+        if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
         {
             var ordered = (IOrderedQueryable<TElement>)Enum;
             Enum = ascending ? ordered.ThenBy(keyExpression) : ordered.ThenByDescending(keyExpression);
@@ -274,7 +274,7 @@ public class AlbumAuthorSortRule<ItemType> : AppendResult
         else
             keyExpression = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__1968144817"), parameter) as Expression<Func<TElement, string>>;
         Func<TElement, string> keySelector = keyExpression.Compile();
-        if (Enum is IOrderedQueryable<TElement>)
+        if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
         {
             var ordered = (IOrderedQueryable<TElement>)Enum;
             Enum = ascending ? ordered.ThenBy(keyExpression) : ordered.ThenByDescending(keyExpression);
@@ -307,7 +307,7 @@ public class AlbumAuthorSortRule<ItemType> : AppendResult
         SortContext.CachedParameter = ParameterExpr;
         var keyExpression = Expression.Lambda(Expression.PropertyOrField(memberSource, "__1968144817"), ParameterExpr) as Expression<Func<TElement, string>>;
         Func<TElement, string> keySelector = keyExpression.Compile();
-        if (Enum is IOrderedQueryable<TElement>)
+        if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
         {
             var ordered = (IOrderedQueryable<TElement>)Enum;
             Enum = ascending ? ordered.ThenBy(keyExpression) : ordered.ThenByDescending(keyExpression);
@@ -487,7 +487,7 @@ public class BitRateSortRule<ItemType> : AppendResult
             keyExpression = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__2001715417"), parameter) as Expression<Func<TElement, int?>>;
         Func<TElement, int?> keySelector = keyExpression.Compile();
         // Ordered types are tested first so that an existing ordering gets a ThenBy key.
-        if (Enum is IOrderedQueryable<TElement>)
+        if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
         {
             var ordered = (IOrderedQueryable<TElement>)Enum;
             Enum = ascending ? ordered.ThenBy(keyExpression) : ordered.ThenByDescending(keyExpression);
@@ -517,7 +517,7 @@ public class BitRateSortRule<ItemType> : AppendResult
         SortContext.CachedParameter = ParameterExpr;
         var keyExpression = Expression.Lambda(Expression.PropertyOrField(memberSource, "__2001715417"), ParameterExpr) as Expression<Func<TElement, int?>>;
         Func<TElement, int?> keySelector = keyExpression.Compile();
-        if (Enum is IOrderedQueryable<TElement>)
+        if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
         {
             var ordered = (IOrderedQueryable<TElement>)Enum;
             Enum = ascending ? ordered.ThenBy(keyExpression) : ordered.ThenByDescending(keyExpression);
