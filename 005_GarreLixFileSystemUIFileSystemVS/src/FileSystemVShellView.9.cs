@@ -299,7 +299,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // IOrderedEnumerable is also an IEnumerable. Testing the ordered forms first makes
                 // this key a secondary ThenBy key instead of replacing an existing order with
                 // OrderBy.
-                if(Enum is IOrderedQueryable<TItem>)
+                if(Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
                     if(isAscending)
                         Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector);
                     else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector);
@@ -335,7 +335,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 Expression<Func<TItem, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "__390303800"), new ParameterExpression[] { parameter }) as Expression<Func<TItem, string>>;
                 Func<TItem, string> compiledKeySelector = keySelector.Compile();
 
-                if(Enum is IOrderedQueryable<TItem>)
+                if(Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
                     if(isAscending)
                         Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector);
                     else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector);
