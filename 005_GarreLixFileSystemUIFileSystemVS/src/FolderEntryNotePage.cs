@@ -2749,7 +2749,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// an IQueryable, and an IOrderedEnumerable is also an IEnumerable. With the plain
 				// check first, OrderBy would run and discard the earlier sort instead of adding
 				// ThenBy to it.
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
@@ -2793,7 +2793,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Expression.PropertyOrField(source, "_73495553"), parameter) as Expression<Func<T,
 				System.String>>);
 				Func<T, System.String> field = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
@@ -2965,7 +2965,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					System.DateTime>>;
 				}
 				compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
@@ -3003,7 +3003,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Expression.PropertyOrField(source, "__1124629653"), parameter) as Expression<Func<T,
 				System.DateTime>>);
 				Func<T, System.DateTime> field = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
@@ -3172,7 +3172,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					System.Nullable<System.DateTime>>>;
 				}
 				compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
@@ -3210,7 +3210,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Expression.PropertyOrField(source, "__284759458"), parameter) as Expression<Func<T,
 				System.Nullable<System.DateTime>>>);
 				Func<T, System.Nullable<System.DateTime>> field = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
@@ -3372,7 +3372,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					System.String>>;
 				}
 				compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
@@ -3411,7 +3411,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Expression.PropertyOrField(source, "Title"), parameter) as Expression<Func<T,
 				System.String>>);
 				Func<T, System.String> field = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
