@@ -1268,7 +1268,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             Func<TItem, string> selector = key.Compile();
             // Queryable sources are checked first so the key stays an expression tree. An ordered
             // source gets ThenBy so earlier sort keys are kept.
-            if (items is IOrderedQueryable<TItem>)
+            if (items is IOrderedQueryable<TItem> && (items as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
             {
                 var ordered = items as IOrderedQueryable<TItem>;
                 items = ascending ? ordered.ThenBy(key) : ordered.ThenByDescending(key);
