@@ -2673,7 +2673,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // An already ordered source gets ThenBy so earlier sort keys are kept. An
                 // unordered one gets OrderBy. Queryable sources use the expression and in-memory
                 // sources the compiled key.
-                if (items is IOrderedQueryable<TItem>)
+                if (items is IOrderedQueryable<TItem> && (items as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
                     items = isAscending ? ((IOrderedQueryable<TItem>)items).ThenBy(keySelector) : ((IOrderedQueryable<TItem>)items).ThenByDescending(keySelector);
                 else if (items is IQueryable<TItem>)
                     items = isAscending ? ((IQueryable<TItem>)items).OrderBy(keySelector) : ((IQueryable<TItem>)items).OrderByDescending(keySelector);
@@ -2694,7 +2694,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     Expression.Lambda(Expression.PropertyOrField(source, "__661386167"), parameter) as Expression<Func<TItem, string>>;
                 Func<TItem, string> keyFunc = keySelector.Compile();
 
-                if (items is IOrderedQueryable<TItem>)
+                if (items is IOrderedQueryable<TItem> && (items as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
                     items = isAscending ? ((IOrderedQueryable<TItem>)items).ThenBy(keySelector) : ((IOrderedQueryable<TItem>)items).ThenByDescending(keySelector);
                 else if (items is IQueryable<TItem>)
                     items = isAscending ? ((IQueryable<TItem>)items).OrderBy(keySelector) : ((IQueryable<TItem>)items).OrderByDescending(keySelector);
@@ -2810,7 +2810,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     Expression.Lambda(Expression.PropertyOrField(target, "_462153490"), parameter) as Expression<Func<TItem, string>>;
                 Func<TItem, string> keyFunc = keySelector.Compile();
 
-                if (items is IOrderedQueryable<TItem>)
+                if (items is IOrderedQueryable<TItem> && (items as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
                     items = isAscending ? ((IOrderedQueryable<TItem>)items).ThenBy(keySelector) : ((IOrderedQueryable<TItem>)items).ThenByDescending(keySelector);
                 else if (items is IQueryable<TItem>)
                     items = isAscending ? ((IQueryable<TItem>)items).OrderBy(keySelector) : ((IQueryable<TItem>)items).OrderByDescending(keySelector);
@@ -2831,7 +2831,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     Expression.Lambda(Expression.PropertyOrField(source, "_462153490"), parameter) as Expression<Func<TItem, string>>;
                 Func<TItem, string> keyFunc = keySelector.Compile();
 
-                if (items is IOrderedQueryable<TItem>)
+                if (items is IOrderedQueryable<TItem> && (items as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
                     items = isAscending ? ((IOrderedQueryable<TItem>)items).ThenBy(keySelector) : ((IOrderedQueryable<TItem>)items).ThenByDescending(keySelector);
                 else if (items is IQueryable<TItem>)
                     items = isAscending ? ((IQueryable<TItem>)items).OrderBy(keySelector) : ((IQueryable<TItem>)items).OrderByDescending(keySelector);
