@@ -440,7 +440,7 @@ namespace GarreLix.FileSystem.UI
           // The ordered checks must come before the plain ones. An IOrderedQueryable is also an
           // IQueryable, so testing IQueryable first would call OrderBy and throw away the earlier
           // sort keys instead of adding a ThenBy.
-          if (Enum is IOrderedQueryable<TEntity>)
+          if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
             Enum = ascending ? ((IOrderedQueryable<TEntity>)Enum).ThenBy(keySelector) :
               ((IOrderedQueryable<TEntity>)Enum).ThenByDescending(keySelector);
           else if (Enum is IQueryable<TEntity>)
@@ -473,7 +473,7 @@ namespace GarreLix.FileSystem.UI
           Expression<Func<TEntity, string>> keySelector =
             Expression.Lambda(Expression.PropertyOrField(source, "_1416302395"), parameter) as Expression<Func<TEntity, string>>;
           Func<TEntity, string> keyFunc = keySelector.Compile();
-          if (Enum is IOrderedQueryable<TEntity>)
+          if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
             Enum = ascending ? ((IOrderedQueryable<TEntity>)Enum).ThenBy(keySelector) :
               ((IOrderedQueryable<TEntity>)Enum).ThenByDescending(keySelector);
           else if (Enum is IQueryable<TEntity>)
@@ -611,7 +611,7 @@ namespace GarreLix.FileSystem.UI
           Func<TEntity, string> keyFunc = keySelector.Compile();
           // Ordered types are tested first so an existing order gets a ThenBy key instead of being
           // replaced by OrderBy.
-          if (Enum is IOrderedQueryable<TEntity>)
+          if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
             Enum = ascending ? ((IOrderedQueryable<TEntity>)Enum).ThenBy(keySelector) :
               ((IOrderedQueryable<TEntity>)Enum).ThenByDescending(keySelector);
           else if (Enum is IQueryable<TEntity>)
