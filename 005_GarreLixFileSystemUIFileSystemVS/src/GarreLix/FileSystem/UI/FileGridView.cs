@@ -44,7 +44,7 @@ namespace GarreLix.FileSystem.UI
 					// ordered queryable is also an IQueryable and would otherwise be re-sorted
 					// with OrderBy. The same holds for IOrderedEnumerable against plain
 					// IEnumerable.
-					if (Enum is IOrderedQueryable<TEntity>)
+					if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 					  Enum = Asc ?
 						System.Linq.Queryable.ThenBy(Enum as IOrderedQueryable<TEntity>, expression) :
 						System.Linq.Queryable.ThenByDescending(Enum as IOrderedQueryable<TEntity>, expression);
@@ -81,7 +81,7 @@ namespace GarreLix.FileSystem.UI
 					// CachedMemberSource.
 					Expression<Func<TEntity, string>> expression = (Expression<Func<TEntity, string>>)Expression.Lambda(Expression.PropertyOrField(memberSource, "_1679200658"), parameter);
 					Func<TEntity, string> keyExt = expression.Compile();
-					if (Enum is IOrderedQueryable<TEntity>)
+					if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 					  Enum = Asc ?
 						System.Linq.Queryable.ThenBy(Enum as IOrderedQueryable<TEntity>, expression) :
 						System.Linq.Queryable.ThenByDescending(Enum as IOrderedQueryable<TEntity>, expression);
@@ -263,7 +263,7 @@ namespace GarreLix.FileSystem.UI
 					Expression<Func<TEntity, double?>> expression = (Expression<Func<TEntity, double?>>)Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource ?? (Expression)parameter, "__592675569")
 					, parameter);
 					Func<TEntity, double?> keyExt = expression.Compile();
-					if (Enum is IOrderedQueryable<TEntity>)
+					if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 					  Enum = Asc ?
 						System.Linq.Queryable.ThenBy(Enum as IOrderedQueryable<TEntity>, expression) :
 						System.Linq.Queryable.ThenByDescending(Enum as IOrderedQueryable<TEntity>, expression);
@@ -293,7 +293,7 @@ namespace GarreLix.FileSystem.UI
 					SortContext.CachedParameter = parameter;
 					Expression<Func<TEntity, double?>> expression = (Expression<Func<TEntity, double?>>)Expression.Lambda(Expression.PropertyOrField(memberSource, "__592675569"), parameter);
 					Func<TEntity, double?> keyExt = expression.Compile();
-					if (Enum is IOrderedQueryable<TEntity>)
+					if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
 					  Enum = Asc ?
 						System.Linq.Queryable.ThenBy(Enum as IOrderedQueryable<TEntity>, expression) :
 						System.Linq.Queryable.ThenByDescending(Enum as IOrderedQueryable<TEntity>, expression);
