@@ -49,7 +49,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// The ordered check must come before the plain IQueryable check, because every
 				// IOrderedQueryable is also an IQueryable. Reversing them would call OrderBy on an
 				// ordered query and discard the earlier sort keys.
-				if ((Enum is global::System.Linq.IOrderedQueryable<TElement>)) {
+				if ((Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>))) {
 					if (ascending) {
 						Enum = global::System.Linq.Queryable.ThenBy((Enum as global::System.Linq.IOrderedQueryable<TElement>), exprLambda);
 					}
@@ -103,7 +103,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				exprLambda = ((global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(source, "__1572714342"), parameter)) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>>);
 				global::System.Func<TElement, string> keySelector;
 				keySelector = exprLambda.Compile();
-				if ((Enum is global::System.Linq.IOrderedQueryable<TElement>)) {
+				if ((Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>))) {
 					if (ascending) {
 						Enum = global::System.Linq.Queryable.ThenBy((Enum as global::System.Linq.IOrderedQueryable<TElement>), exprLambda);
 					}
@@ -363,7 +363,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				keySelector = exprLambda.Compile();
 				// Ordered queries must be tested before plain IQueryable. Otherwise OrderBy would
 				// replace the existing keys instead of adding to them.
-				if ((Enum is global::System.Linq.IOrderedQueryable<TElement>)) {
+				if ((Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>))) {
 					if (ascending) {
 						Enum = global::System.Linq.Queryable.ThenBy((Enum as global::System.Linq.IOrderedQueryable<TElement>), exprLambda);
 					}
@@ -411,7 +411,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				exprLambda = ((global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(source, "_1335598681"), parameter)) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>>);
 				global::System.Func<TElement, string> keySelector;
 				keySelector = exprLambda.Compile();
-				if ((Enum is global::System.Linq.IOrderedQueryable<TElement>)) {
+				if ((Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>))) {
 					if (ascending) {
 						Enum = global::System.Linq.Queryable.ThenBy((Enum as global::System.Linq.IOrderedQueryable<TElement>), exprLambda);
 					}
@@ -647,7 +647,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				keySelector = exprLambda.Compile();
 				// This test must stay ahead of the IQueryable test, or the earlier ordering is
 				// lost.
-				if ((Enum is global::System.Linq.IOrderedQueryable<TElement>)) {
+				if ((Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>))) {
 					if (ascending) {
 						Enum = global::System.Linq.Queryable.ThenBy((Enum as global::System.Linq.IOrderedQueryable<TElement>), exprLambda);
 					}
@@ -693,7 +693,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				exprLambda = ((global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(source, "_1356778624"), parameter)) as global::System.Linq.Expressions.Expression<global::System.Func<TElement, string>>);
 				global::System.Func<TElement, string> keySelector;
 				keySelector = exprLambda.Compile();
-				if ((Enum is global::System.Linq.IOrderedQueryable<TElement>)) {
+				if ((Enum is global::System.Linq.IOrderedQueryable<TElement> && (Enum as global::System.Linq.IQueryable<TElement>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TElement>))) {
 					if (ascending) {
 						Enum = global::System.Linq.Queryable.ThenBy((Enum as global::System.Linq.IOrderedQueryable<TElement>), exprLambda);
 					}
