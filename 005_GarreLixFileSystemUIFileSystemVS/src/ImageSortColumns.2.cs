@@ -22,7 +22,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The ordered query must be checked first, because an IOrderedQueryable is also an
                 // IQueryable. Reversing the tests would restart the sort with OrderBy and drop the
                 // previous keys.
-                if ((Enum is System.Linq.IOrderedQueryable<TElement>)) {
+                if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         // The expression tree, not the delegate, goes to Queryable so the provider
                         // can translate it into SQL.
@@ -258,7 +258,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // is also an IQueryable. Testing in the other order would call OrderBy on an
                 // already sorted query and throw away the earlier keys instead of adding this one
                 // with ThenBy.
-                if ((Enum is System.Linq.IOrderedQueryable<TElement>)) {
+                if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = System.Linq.Queryable.ThenBy(((System.Linq.IOrderedQueryable<TElement>)(Enum)), keySelector);
                     }
@@ -324,7 +324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // Same dispatch as the other overload: ordered query, then query, then ordered
                 // sequence, then plain sequence. The order of the type tests is what keeps earlier
                 // sort keys intact.
-                if ((Enum is System.Linq.IOrderedQueryable<TElement>)) {
+                if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = System.Linq.Queryable.ThenBy(((System.Linq.IOrderedQueryable<TElement>)(Enum)), keySelector);
                     }
@@ -519,7 +519,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 keyFunc = keySelector.Compile();
                 // The ordered types are tested before their unordered bases, so an existing sort
                 // is extended rather than replaced.
-                if ((Enum is System.Linq.IOrderedQueryable<TElement>)) {
+                if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = System.Linq.Queryable.ThenBy(((System.Linq.IOrderedQueryable<TElement>)(Enum)), keySelector);
                     }
@@ -571,7 +571,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<double>>> keySelector = System.Linq.Expressions.Expression.Lambda(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1567855178"))), new System.Linq.Expressions.ParameterExpression[] {
                                 ParameterExpr}) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<double>>>;
                 System.Func<TElement, System.Nullable<double>> keyFunc = keySelector.Compile();
-                if ((Enum is System.Linq.IOrderedQueryable<TElement>)) {
+                if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = System.Linq.Queryable.ThenBy(((System.Linq.IOrderedQueryable<TElement>)(Enum)), keySelector);
                     }
@@ -772,7 +772,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 keyFunc = keySelector.Compile();
                 // The ordered query is checked before the plain query, so earlier columns remain
                 // the leading keys.
-                if ((Enum is System.Linq.IOrderedQueryable<TElement>)) {
+                if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = System.Linq.Queryable.ThenBy(((System.Linq.IOrderedQueryable<TElement>)(Enum)), keySelector);
                     }
@@ -826,7 +826,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Func<TElement, System.Nullable<double>> keyFunc = keySelector.Compile();
                 // Queryable receives the expression tree for translation to SQL, while the
                 // enumerable branches below use the compiled delegate.
-                if ((Enum is System.Linq.IOrderedQueryable<TElement>)) {
+                if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = System.Linq.Queryable.ThenBy(((System.Linq.IOrderedQueryable<TElement>)(Enum)), keySelector);
                     }
