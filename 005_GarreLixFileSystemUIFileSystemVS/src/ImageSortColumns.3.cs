@@ -43,7 +43,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // sort key and adds this one as the next key. Testing both queryable cases before
                 // the enumerable ones keeps the sort inside the query provider instead of pulling
                 // rows into memory.
-                if (Enum is IOrderedQueryable<TEntity>)
+                if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))
                 {
                     // ThenBy adds this value as a secondary key. For example, rows already sorted
                     // by title stay grouped by title, and rows with the same title are then
