@@ -36,7 +36,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // IOrderedQueryable is also an IQueryable, and taking that branch would call
                 // OrderBy, discarding the ordering applied by earlier columns instead of adding
                 // this key as a tie-breaker.
-                if ((Enum is System.Linq.IOrderedQueryable<TEntity>))
+                if ((Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>)))
                 {
                     if (ascending)
                     {
@@ -301,7 +301,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 compiledKey = keySelector.Compile();
                 // Ordered queryables must be tested before plain ones, since an IOrderedQueryable
                 // also matches IQueryable and would otherwise be re-ordered from scratch.
-                if ((Enum is System.Linq.IOrderedQueryable<TEntity>))
+                if ((Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>)))
                 {
                     if (ascending)
                     {
@@ -373,7 +373,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Dispatch order matters here in the same way: ordered queryable, then queryable,
                 // then ordered enumerable, then plain enumerable. Each earlier type also matches a
                 // later test.
-                if ((Enum is System.Linq.IOrderedQueryable<TEntity>))
+                if ((Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>)))
                 {
                     if (ascending)
                     {
@@ -606,7 +606,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 compiledKey = keySelector.Compile();
                 // The ordered-queryable test has to come first, because an IOrderedQueryable is
                 // also an IQueryable and would otherwise restart the ordering.
-                if ((Enum is System.Linq.IOrderedQueryable<TEntity>))
+                if ((Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>)))
                 {
                     if (ascending)
                     {
@@ -672,7 +672,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Linq.Expressions.Expression<System.Func<TEntity, string>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "__2032496829"), new System.Linq.Expressions.ParameterExpression[] {
                                 parameter}) as System.Linq.Expressions.Expression<System.Func<TEntity, string>>);
                 System.Func<TEntity, string> compiledKey = keySelector.Compile();
-                if ((Enum is System.Linq.IOrderedQueryable<TEntity>))
+                if ((Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>)))
                 {
                     if (ascending)
                     {
@@ -905,7 +905,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Queryables get the expression tree so sorting runs in the database. Ordered
                 // forms are tested before unordered ones so that earlier keys are kept and this
                 // key becomes a tie-breaker.
-                if ((Enum is System.Linq.IOrderedQueryable<TEntity>))
+                if ((Enum is System.Linq.IOrderedQueryable<TEntity> && (Enum as System.Linq.IQueryable<TEntity>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TEntity>)))
                 {
                     if (ascending)
                     {
