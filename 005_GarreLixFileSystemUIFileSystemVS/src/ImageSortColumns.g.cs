@@ -25,7 +25,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				string>>;
 				var compiledKeySelector = keySelector.Compile();
 				
-				if (Enum is global::System.Linq.IOrderedQueryable<TSource>)
+				if (Enum is global::System.Linq.IOrderedQueryable<TSource> && (Enum as global::System.Linq.IQueryable<TSource>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TSource>))
 				{
 					if(sortAscending)
 					Enum = ((global::System.Linq.IOrderedQueryable<TSource>)Enum).ThenBy(keySelector);
@@ -188,7 +188,7 @@ Items = columns.ToArray();
 				global::System.Nullable<global::System.Double>>>;
 				var compiledKeySelector = keySelector.Compile();
 				
-				if (Enum is global::System.Linq.IOrderedQueryable<TSource>)
+				if (Enum is global::System.Linq.IOrderedQueryable<TSource> && (Enum as global::System.Linq.IQueryable<TSource>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TSource>))
 				{
 					if(sortAscending)
 					Enum = ((global::System.Linq.IOrderedQueryable<TSource>)Enum).ThenBy(keySelector);
@@ -236,7 +236,7 @@ Items = columns.ToArray();
 				global::System.Nullable<global::System.Double>>>;
 				var compiledKeySelector = keySelector.Compile();
 				
-				if (Enum is global::System.Linq.IOrderedQueryable<TSource>)
+				if (Enum is global::System.Linq.IOrderedQueryable<TSource> && (Enum as global::System.Linq.IQueryable<TSource>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TSource>))
 				{
 					if(sortAscending)
 					Enum = ((global::System.Linq.IOrderedQueryable<TSource>)Enum).ThenBy(keySelector);
@@ -397,7 +397,7 @@ Items = columns.ToArray();
 				global::System.String>>;
 				var compiledKeySelector = keySelector.Compile();
 				
-				if (Enum is global::System.Linq.IOrderedQueryable<TSource>)
+				if (Enum is global::System.Linq.IOrderedQueryable<TSource> && (Enum as global::System.Linq.IQueryable<TSource>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TSource>))
 				{
 					if(sortAscending)
 					Enum = ((global::System.Linq.IOrderedQueryable<TSource>)Enum).ThenBy(keySelector);
@@ -445,7 +445,7 @@ Items = columns.ToArray();
 				global::System.String>>;
 				var compiledKeySelector = keySelector.Compile();
 				
-				if (Enum is global::System.Linq.IOrderedQueryable<TSource>)
+				if (Enum is global::System.Linq.IOrderedQueryable<TSource> && (Enum as global::System.Linq.IQueryable<TSource>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TSource>))
 				{
 					if(sortAscending)
 					Enum = ((global::System.Linq.IOrderedQueryable<TSource>)Enum).ThenBy(keySelector);
@@ -606,7 +606,7 @@ Items = columns.ToArray();
 				global::System.String>>;
 				var compiledKeySelector = keySelector.Compile();
 				
-				if (Enum is global::System.Linq.IOrderedQueryable<TSource>)
+				if (Enum is global::System.Linq.IOrderedQueryable<TSource> && (Enum as global::System.Linq.IQueryable<TSource>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TSource>))
 				{
 					if(sortAscending)
 					Enum = ((global::System.Linq.IOrderedQueryable<TSource>)Enum).ThenBy(keySelector);
