@@ -48,7 +48,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				global::System.Func<T,bool?> OrderBy_=OrderBy.Compile();
 				// Ordered sources must be matched first so this key is added to the existing
 				// ordering rather than replacing it.
-				if(Enum is global::System.Linq.IOrderedQueryable<T>){
+				if(Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)){
 					if(dscending) Enum=global::System.Linq.Queryable.ThenBy(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 					else Enum=global::System.Linq.Queryable.ThenByDescending(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 				}
@@ -73,7 +73,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					global::System.Linq.Expressions.Expression<global::System.Func<T,bool?>> OrderBy=(global::System.Linq.Expressions.Expression<global::System.Func<T,bool?>>)
 					global::System.Linq.Expressions.Expression.Lambda(de.PropertyOrField(memberSource,"__1722053398"),ParameterExpr);
 					global::System.Func<T,bool?> OrderBy_=OrderBy.Compile();
-					if(Enum is global::System.Linq.IOrderedQueryable<T>){
+					if(Enum is global::System.Linq.IOrderedQueryable<T> && (Enum as global::System.Linq.IQueryable<T>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<T>)){
 						if(dscending) Enum=global::System.Linq.Queryable.ThenBy(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 						else Enum=global::System.Linq.Queryable.ThenByDescending(Enum as global::System.Linq.IOrderedQueryable<T>,OrderBy);
 					}
