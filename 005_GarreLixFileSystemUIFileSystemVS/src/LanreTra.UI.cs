@@ -42,7 +42,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             // test, because every ordered queryable is also a queryable. Swapping
                             // them would make each rule restart the ordering with OrderBy and
                             // discard the keys set by earlier rules in the chain.
-                            if( Enum is System.Linq.IOrderedQueryable<T> ) {
+                            if( Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>) ) {
                                 if (isAscending)
                                     Enum = ( Enum as System.Linq.IOrderedQueryable<T> ).ThenBy( x );
                                 else
@@ -86,7 +86,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             var x = ( global::System.Linq.Expressions.Expression.Lambda( global::System.Linq.Expressions.Expression.PropertyOrField( memberSource ,"__1507389540" ) , new global::System.Linq.Expressions.ParameterExpression[] { parameterExpr } ) as global::System.Linq.Expressions.Expression<global::System.Func<T , string>> );
                             var d = ( x.Compile() as System.Func<T , string> );
                             
-                            if( Enum is System.Linq.IOrderedQueryable<T> ) {
+                            if( Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>) ) {
                                 if (isAscending)
                                     Enum = ( Enum as System.Linq.IOrderedQueryable<T> ).ThenBy( x );
                                 else
@@ -244,7 +244,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
                             // The order of the type tests matters: the ordered forms come first so
                             // that an existing ordering is extended rather than replaced.
-                            if( Enum is System.Linq.IOrderedQueryable<T> ) {
+                            if( Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>) ) {
                                 if (isAscending)
                                     Enum = ( Enum as System.Linq.IOrderedQueryable<T> ).ThenBy( x );
                                 else
@@ -282,7 +282,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             var x = ( global::System.Linq.Expressions.Expression.Lambda( global::System.Linq.Expressions.Expression.PropertyOrField( memberSource ,"__285682996" ) , new global::System.Linq.Expressions.ParameterExpression[] { parameterExpr } ) as global::System.Linq.Expressions.Expression<global::System.Func<T , string>> );
                             var d = ( x.Compile() as System.Func<T , string> );
                             
-                            if( Enum is System.Linq.IOrderedQueryable<T> ) {
+                            if( Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>) ) {
                                 if (isAscending)
                                     Enum = ( Enum as System.Linq.IOrderedQueryable<T> ).ThenBy( x );
                                 else
@@ -416,7 +416,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
                             // An already ordered query receives a ThenBy key, and an unordered one
                             // starts a new ordering.
-                            if( Enum is System.Linq.IOrderedQueryable<T> ) {
+                            if( Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>) ) {
                                 if (isAscending)
                                     Enum = ( Enum as System.Linq.IOrderedQueryable<T> ).ThenBy( x );
                                 else
@@ -454,7 +454,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             var x = ( global::System.Linq.Expressions.Expression.Lambda( global::System.Linq.Expressions.Expression.PropertyOrField( memberSource ,"_22386139" ) , new global::System.Linq.Expressions.ParameterExpression[] { parameterExpr } ) as global::System.Linq.Expressions.Expression<global::System.Func<T , string>> );
                             var d = ( x.Compile() as System.Func<T , string> );
                             
-                            if( Enum is System.Linq.IOrderedQueryable<T> ) {
+                            if( Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>) ) {
                                 if (isAscending)
                                     Enum = ( Enum as System.Linq.IOrderedQueryable<T> ).ThenBy( x );
                                 else
