@@ -456,7 +456,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 System.Linq.Expressions.Expression<System.Func<TElement, string>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(keySource, "__189434894"), new[] { sortParameter }) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
                 System.Func<TElement, string> keyGetter = keySelector.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                     if (isAscending)
                         Enum = System.Linq.Queryable.ThenBy((Enum as System.Linq.IOrderedQueryable<TElement>), keySelector);
                     else
@@ -491,7 +491,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 System.Linq.Expressions.Expression<System.Func<TElement, string>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "__189434894"), new[] { parameter }) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
                 System.Func<TElement, string> keyGetter = keySelector.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                     if (isAscending)
                         Enum = System.Linq.Queryable.ThenBy((Enum as System.Linq.IOrderedQueryable<TElement>), keySelector);
                     else
