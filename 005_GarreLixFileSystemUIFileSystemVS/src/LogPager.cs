@@ -3561,7 +3561,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Func<TItem, string> key = keySelector.Compile();
                 // An ordered sequence gets ThenBy, so this key only breaks ties in the earlier
                 // sort. An unordered one gets OrderBy and this key becomes the primary sort.
-                if ((Enum is IOrderedQueryable<TItem>))
+                if ((Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>)))
                 {
                     IOrderedQueryable<TItem> ordered = Enum as IOrderedQueryable<TItem>;
                     Enum = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -3592,7 +3592,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TItem, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_2081337549"), parameter) as Expression<Func<TItem, string>>;
                 Func<TItem, string> key = keySelector.Compile();
-                if ((Enum is IOrderedQueryable<TItem>))
+                if ((Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>)))
                 {
                     IOrderedQueryable<TItem> ordered = Enum as IOrderedQueryable<TItem>;
                     Enum = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -3739,7 +3739,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_773579376"), parameter) as Expression<Func<TItem, DateTime>>;
                 }
                 Func<TItem, DateTime> key = keySelector.Compile();
-                if ((Enum is IOrderedQueryable<TItem>))
+                if ((Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>)))
                 {
                     IOrderedQueryable<TItem> ordered = Enum as IOrderedQueryable<TItem>;
                     Enum = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -3768,7 +3768,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TItem, DateTime>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_773579376"), parameter) as Expression<Func<TItem, DateTime>>;
                 Func<TItem, DateTime> key = keySelector.Compile();
-                if ((Enum is IOrderedQueryable<TItem>))
+                if ((Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>)))
                 {
                     IOrderedQueryable<TItem> ordered = Enum as IOrderedQueryable<TItem>;
                     Enum = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -3910,7 +3910,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_1967059228"), parameter) as Expression<Func<TItem, string>>;
                 }
                 Func<TItem, string> key = keySelector.Compile();
-                if ((Enum is IOrderedQueryable<TItem>))
+                if ((Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>)))
                 {
                     IOrderedQueryable<TItem> ordered = Enum as IOrderedQueryable<TItem>;
                     Enum = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -3939,7 +3939,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TItem, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_1967059228"), parameter) as Expression<Func<TItem, string>>;
                 Func<TItem, string> key = keySelector.Compile();
-                if ((Enum is IOrderedQueryable<TItem>))
+                if ((Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>)))
                 {
                     IOrderedQueryable<TItem> ordered = Enum as IOrderedQueryable<TItem>;
                     Enum = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
