@@ -155,7 +155,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                        // queryable is also a queryable. Reversing the tests would replace an
                        // earlier sort with OrderBy instead of adding this key after it with
                        // ThenBy.
-                       if (Enum is IOrderedQueryable<T>)
+                       if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                               IOrderedQueryable<T>).ThenBy(keySelector);
@@ -176,7 +176,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                        return;
                 }//if
 
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                        IOrderedQueryable<T>).ThenByDescending(keySelector);
@@ -221,7 +221,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 if (ascending)
                 {
-                       if (Enum is IOrderedQueryable<T>)
+                       if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                               IOrderedQueryable<T>).ThenBy(keySelector);
@@ -242,7 +242,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                        return;
                 }//if
 
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                        IOrderedQueryable<T>).ThenByDescending(keySelector);
@@ -349,7 +349,7 @@ new FileSystemQuery.FileCustomVideoStreamRefNode<ItemType>(false,false,false),
                 {
                        // The ordered-queryable test must stay ahead of the plain queryable test,
                        // or an existing database ordering would be overwritten.
-                       if (Enum is IOrderedQueryable<T>)
+                       if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                               IOrderedQueryable<T>).ThenBy(keySelector);
@@ -370,7 +370,7 @@ new FileSystemQuery.FileCustomVideoStreamRefNode<ItemType>(false,false,false),
                        return;
                 }//if
 
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                        IOrderedQueryable<T>).ThenByDescending(keySelector);
@@ -408,7 +408,7 @@ new FileSystemQuery.FileCustomVideoStreamRefNode<ItemType>(false,false,false),
 
                 if (ascending)
                 {
-                       if (Enum is IOrderedQueryable<T>)
+                       if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                               IOrderedQueryable<T>).ThenBy(keySelector);
@@ -429,7 +429,7 @@ new FileSystemQuery.FileCustomVideoStreamRefNode<ItemType>(false,false,false),
                        return;
                 }//if
 
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                        IOrderedQueryable<T>).ThenByDescending(keySelector);
@@ -608,7 +608,7 @@ new FileSystemQuery.FileCustomVideoStreamRefNode<ItemType>(false,false,false),
                    
                 if (ascending)
                 {
-                       if (Enum is IOrderedQueryable<T>)
+                       if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                               IOrderedQueryable<T>).ThenBy(keySelector);
@@ -629,7 +629,7 @@ new FileSystemQuery.FileCustomVideoStreamRefNode<ItemType>(false,false,false),
                        return;
                 }//if
 
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                        IOrderedQueryable<T>).ThenByDescending(keySelector);
@@ -667,7 +667,7 @@ new FileSystemQuery.FileCustomVideoStreamRefNode<ItemType>(false,false,false),
 
                 if (ascending)
                 {
-                       if (Enum is IOrderedQueryable<T>)
+                       if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                               IOrderedQueryable<T>).ThenBy(keySelector);
@@ -688,7 +688,7 @@ new FileSystemQuery.FileCustomVideoStreamRefNode<ItemType>(false,false,false),
                        return;
                 }//if
 
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                        IOrderedQueryable<T>).ThenByDescending(keySelector);
@@ -867,7 +867,7 @@ new FileSystemQuery.FileCustomVideoStreamRefNode<ItemType>(false,false,false),
                    
                 if (ascending)
                 {
-                       if (Enum is IOrderedQueryable<T>)
+                       if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                               IOrderedQueryable<T>).ThenBy(keySelector);
@@ -889,7 +889,7 @@ new FileSystemQuery.FileCustomVideoStreamRefNode<ItemType>(false,false,false),
                 }//if
 
                 // Descending order gives true, then false, then null, so selected rows come first.
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                        IOrderedQueryable<T>).ThenByDescending(keySelector);
@@ -927,7 +927,7 @@ new FileSystemQuery.FileCustomVideoStreamRefNode<ItemType>(false,false,false),
 
                 if (ascending)
                 {
-                       if (Enum is IOrderedQueryable<T>)
+                       if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                               IOrderedQueryable<T>).ThenBy(keySelector);
@@ -948,7 +948,7 @@ new FileSystemQuery.FileCustomVideoStreamRefNode<ItemType>(false,false,false),
                        return;
                 }//if
 
-                if (Enum is IOrderedQueryable<T>)
+                if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
                        Enum =
                        (Enum as
                        IOrderedQueryable<T>).ThenByDescending(keySelector);
