@@ -2610,7 +2610,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__661386167"), parameter) as Expression<Func<TElement, string>>;
                 }
                 selector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>) {
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                     if (ascend) {
                         Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector);
                     } else {
@@ -2647,7 +2647,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "__661386167"), parameter) as Expression<Func<TElement, string>>;
                 Func<TElement, string> selector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>) {
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                     if (ascend) {
                         Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector);
                     } else {
@@ -2768,7 +2768,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__1970626025"), parameter) as Expression<Func<TElement, bool>>;
                 }
                 selector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>) {
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                     if (ascend) {
                         Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector);
                     } else {
@@ -2801,7 +2801,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, bool>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "__1970626025"), parameter) as Expression<Func<TElement, bool>>;
                 Func<TElement, bool> selector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>) {
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                     if (ascend) {
                         Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector);
                     } else {
@@ -2917,7 +2917,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_1499394777"), parameter) as Expression<Func<TElement, string>>;
                 }
                 selector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>) {
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                     if (ascend) {
                         Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector);
                     } else {
@@ -2950,7 +2950,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "_1499394777"), parameter) as Expression<Func<TElement, string>>;
                 Func<TElement, string> selector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>) {
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                     if (ascend) {
                         Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector);
                     } else {
