@@ -2171,7 +2171,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
             {
                 // An already ordered sequence gets ThenBy so earlier sort keys stay; otherwise
                 // OrderBy starts a new ordering.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending) return (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
                     return (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);
