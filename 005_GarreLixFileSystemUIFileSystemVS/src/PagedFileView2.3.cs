@@ -750,7 +750,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // ordering with ThenBy rather than replacing it, because calling OrderBy on an
                 // ordered sequence would discard the earlier sort keys.
                 _asOrderedQueryableEnum = Enum as System.Linq.IOrderedQueryable<TElement>;
-                if ((_asOrderedQueryableEnum != null))
+                if ((_asOrderedQueryableEnum != null) && _asOrderedQueryableEnum.Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                 {
                     if (isAscending)
                     {
@@ -839,7 +839,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The checks run in the same order as the other Append overload: an existing
                 // ordered sequence gets ThenBy, so earlier keys keep their priority.
                 _asOrderedQueryableEnum = Enum as System.Linq.IOrderedQueryable<TElement>;
-                if ((_asOrderedQueryableEnum != null))
+                if ((_asOrderedQueryableEnum != null) && _asOrderedQueryableEnum.Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                 {
                     if (isAscending)
                     {
