@@ -1528,7 +1528,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private static void SortBy<T>(ref IEnumerable<T> items, Expression<Func<T, string>> keySelector, bool ascending)
         {
             Func<T, string> key = keySelector.Compile();
-            if (items is IOrderedQueryable<T>)
+            if (items is IOrderedQueryable<T> && (items as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
             {
                 IOrderedQueryable<T> ordered = items as IOrderedQueryable<T>;
                 items = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
