@@ -2307,7 +2307,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Expression member = SortContext.CachedMemberSource == null ? Expression.PropertyOrField(parameter, "_1302352103") : Expression.PropertyOrField(SortContext.CachedMemberSource, "_1302352103");
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(member, new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 					Enum = asc ? ((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector) : ((IOrderedQueryable<TElement>)Enum).ThenByDescending(keySelector);
 				else if (Enum is IQueryable<TElement>)
 					Enum = asc ? ((IQueryable<TElement>)Enum).OrderBy(keySelector) : ((IQueryable<TElement>)Enum).OrderByDescending(keySelector);
@@ -2329,7 +2329,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_1302352103"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 					Enum = asc ? ((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector) : ((IOrderedQueryable<TElement>)Enum).ThenByDescending(keySelector);
 				else if (Enum is IQueryable<TElement>)
 					Enum = asc ? ((IQueryable<TElement>)Enum).OrderBy(keySelector) : ((IQueryable<TElement>)Enum).OrderByDescending(keySelector);
@@ -2432,7 +2432,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Expression member = SortContext.CachedMemberSource == null ? Expression.PropertyOrField(parameter, "_854037631") : Expression.PropertyOrField(SortContext.CachedMemberSource, "_854037631");
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(member, new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 					Enum = asc ? ((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector) : ((IOrderedQueryable<TElement>)Enum).ThenByDescending(keySelector);
 				else if (Enum is IQueryable<TElement>)
 					Enum = asc ? ((IQueryable<TElement>)Enum).OrderBy(keySelector) : ((IQueryable<TElement>)Enum).OrderByDescending(keySelector);
@@ -2450,7 +2450,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_854037631"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 					Enum = asc ? ((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector) : ((IOrderedQueryable<TElement>)Enum).ThenByDescending(keySelector);
 				else if (Enum is IQueryable<TElement>)
 					Enum = asc ? ((IQueryable<TElement>)Enum).OrderBy(keySelector) : ((IQueryable<TElement>)Enum).OrderByDescending(keySelector);
@@ -2548,7 +2548,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Expression member = SortContext.CachedMemberSource == null ? Expression.PropertyOrField(parameter, "__1930203297") : Expression.PropertyOrField(SortContext.CachedMemberSource, "__1930203297");
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(member, new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 					Enum = asc ? ((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector) : ((IOrderedQueryable<TElement>)Enum).ThenByDescending(keySelector);
 				else if (Enum is IQueryable<TElement>)
 					Enum = asc ? ((IQueryable<TElement>)Enum).OrderBy(keySelector) : ((IQueryable<TElement>)Enum).OrderByDescending(keySelector);
@@ -2566,7 +2566,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "__1930203297"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 					Enum = asc ? ((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector) : ((IOrderedQueryable<TElement>)Enum).ThenByDescending(keySelector);
 				else if (Enum is IQueryable<TElement>)
 					Enum = asc ? ((IQueryable<TElement>)Enum).OrderBy(keySelector) : ((IQueryable<TElement>)Enum).OrderByDescending(keySelector);
