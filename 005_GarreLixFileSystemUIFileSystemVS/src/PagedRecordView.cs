@@ -2070,7 +2070,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // An already ordered sequence gets ThenBy so the earlier keys stay primary; an
                 // unordered one starts with OrderBy. Queryables get the expression and enumerables
                 // the compiled delegate.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(expr);
@@ -2110,7 +2110,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var temp = SortContext.CachedParameter;
                 var expr = Expression.Lambda(Expression.PropertyOrField(memberSource, "RoleId"), temp) as Expression<Func<TElement, string>>;
                 var d = expr.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(expr);
@@ -2237,7 +2237,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "RoleName"), temp) as Expression<Func<TElement, string>>;
                 d = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -2275,7 +2275,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var temp = SortContext.CachedParameter;
                 var keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "RoleName"), temp) as Expression<Func<TElement, string>>;
                 var d = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
