@@ -100,7 +100,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						
 				Func<TRow, string> o = e.Compile ();
 							
-				if (Enum is IOrderedQueryable<TRow>)
+				if (Enum is IOrderedQueryable<TRow> && (Enum as IQueryable<TRow>).Expression.Type == typeof(IOrderedQueryable<TRow>))
 				{
 					if (d)
 						Enum = (Enum as IOrderedQueryable<TRow>).ThenBy (e);
@@ -145,7 +145,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						Expression<Func<TRow, string>>);
 				Func<TRow, string> f = e.Compile ();
 							
-				if (Enum is IOrderedQueryable<TRow>)
+				if (Enum is IOrderedQueryable<TRow> && (Enum as IQueryable<TRow>).Expression.Type == typeof(IOrderedQueryable<TRow>))
 				{
 					if (d)
 						Enum = (Enum as IOrderedQueryable<TRow>).ThenBy (e);
