@@ -42,7 +42,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// ordered query is also an IQueryable; if the order were swapped, a query that is
 				// already sorted would be re-sorted by OrderBy and lose its earlier keys instead
 				// of adding this one as a secondary key.
-				if (Enum is IOrderedQueryable<TRow>)
+				if (Enum is IOrderedQueryable<TRow> && (Enum as IQueryable<TRow>).Expression.Type == typeof(IOrderedQueryable<TRow>))
 				{
 					// A null ascending argument falls back to DefaultAscending, so d is true when
 					// sorting ascending.
@@ -101,7 +101,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						Expression<Func<TRow, string>>);
 				Func<TRow, string> f = e.Compile ();
 							
-				if (Enum is IOrderedQueryable<TRow>)
+				if (Enum is IOrderedQueryable<TRow> && (Enum as IQueryable<TRow>).Expression.Type == typeof(IOrderedQueryable<TRow>))
 				{
 					if (d)
 						Enum = (Enum as IOrderedQueryable<TRow>).ThenBy (e);
@@ -277,7 +277,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						
 				Func<TRow, double?> o = e.Compile ();
 							
-				if (Enum is IOrderedQueryable<TRow>)
+				if (Enum is IOrderedQueryable<TRow> && (Enum as IQueryable<TRow>).Expression.Type == typeof(IOrderedQueryable<TRow>))
 				{
 					if (d)
 						Enum = (Enum as IOrderedQueryable<TRow>).ThenBy (e);
@@ -324,7 +324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						Expression<Func<TRow, double?>>);
 				Func<TRow, double?> f = e.Compile ();
 							
-				if (Enum is IOrderedQueryable<TRow>)
+				if (Enum is IOrderedQueryable<TRow> && (Enum as IQueryable<TRow>).Expression.Type == typeof(IOrderedQueryable<TRow>))
 				{
 					if (d)
 						Enum = (Enum as IOrderedQueryable<TRow>).ThenBy (e);
@@ -480,7 +480,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						
 				Func<TRow, string> o = e.Compile ();
 								
-				if (Enum is IOrderedQueryable<TRow>)
+				if (Enum is IOrderedQueryable<TRow> && (Enum as IQueryable<TRow>).Expression.Type == typeof(IOrderedQueryable<TRow>))
 				{
 					if (d)
 						Enum = (Enum as IOrderedQueryable<TRow>).ThenBy (e);
@@ -524,7 +524,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						Expression<Func<TRow, string>>);
 				Func<TRow, string> f = e.Compile ();
 							
-				if (Enum is IOrderedQueryable<TRow>)
+				if (Enum is IOrderedQueryable<TRow> && (Enum as IQueryable<TRow>).Expression.Type == typeof(IOrderedQueryable<TRow>))
 				{
 					if (d)
 						Enum = (Enum as IOrderedQueryable<TRow>).ThenBy (e);
@@ -677,7 +677,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						
 				Func<TRow, bool?> o = e.Compile ();
 							
-				if (Enum is IOrderedQueryable<TRow>)
+				if (Enum is IOrderedQueryable<TRow> && (Enum as IQueryable<TRow>).Expression.Type == typeof(IOrderedQueryable<TRow>))
 				{
 					if (d)
 						Enum = (Enum as IOrderedQueryable<TRow>).ThenBy (e);
@@ -722,7 +722,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						Expression<Func<TRow, bool?>>);
 				Func<TRow, bool?> f = e.Compile ();
 							
-				if (Enum is IOrderedQueryable<TRow>)
+				if (Enum is IOrderedQueryable<TRow> && (Enum as IQueryable<TRow>).Expression.Type == typeof(IOrderedQueryable<TRow>))
 				{
 					if (d)
 						Enum = (Enum as IOrderedQueryable<TRow>).ThenBy (e);
