@@ -85,7 +85,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				bool isOrderBy = ascending.HasValue ? ascending.Value : DefaultAscending;
 				Expression<Func<T1, string>> orderExpression = Expression.Lambda(Expression.PropertyOrField(memberSource, Property), parameter) as Expression<Func<T1, string>>;
 				Func<T1, string> compiledExpr = orderExpression.Compile();
-				if (Enum is IOrderedQueryable<T1>)
+				if (Enum is IOrderedQueryable<T1> && (Enum as IQueryable<T1>).Expression.Type == typeof(IOrderedQueryable<T1>))
 					Enum = isOrderBy ? (Enum as IOrderedQueryable<T1>).ThenBy(orderExpression) : (Enum as IOrderedQueryable<T1>).ThenByDescending(orderExpression);
 				else if (Enum is IQueryable<T1>)
 					Enum = isOrderBy ? (Enum as IQueryable<T1>).OrderBy(orderExpression) : (Enum as IQueryable<T1>).OrderByDescending(orderExpression);
