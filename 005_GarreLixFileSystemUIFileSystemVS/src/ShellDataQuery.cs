@@ -429,7 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// An IOrderedQueryable is checked before IQueryable because it also implements
 				// IQueryable; in the reverse order ThenBy would never run, and each appended key
 				// would replace the earlier ordering instead of breaking its ties.
-				if (Enum is IOrderedQueryable<T1>)
+				if (Enum is IOrderedQueryable<T1> && (Enum as IQueryable<T1>).Expression.Type == typeof(IOrderedQueryable<T1>))
 				{
 					if (IsOrderBy)
 						Enum = (Enum as IOrderedQueryable<T1>).ThenBy(OrderExpression);
@@ -476,7 +476,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				
 				var compiledExpr = OrderExpression.Compile();
 				
-				if (Enum is IOrderedQueryable<T1>)
+				if (Enum is IOrderedQueryable<T1> && (Enum as IQueryable<T1>).Expression.Type == typeof(IOrderedQueryable<T1>))
 				{
 					if (IsOrderBy)
 						Enum = (Enum as IOrderedQueryable<T1>).ThenBy(OrderExpression);
