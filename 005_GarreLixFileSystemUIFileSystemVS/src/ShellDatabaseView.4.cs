@@ -225,7 +225,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The IOrderedQueryable check must come before IQueryable, and IOrderedEnumerable
                 // before the plain case; otherwise an existing ordering would be replaced rather
                 // than extended with ThenBy.
-                if (Enum is global::System.Linq.IOrderedQueryable<TEntity>) {
+                if (Enum is global::System.Linq.IOrderedQueryable<TEntity> && (Enum as global::System.Linq.IQueryable<TEntity>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TEntity>)) {
                     if (_isAsc) Enum = global::System.Linq.Queryable.ThenBy(Enum as global::System.Linq.IOrderedQueryable<TEntity>
 , _expsor); 
                     else Enum = global::System.Linq.Queryable.ThenByDescending(Enum as global::System.Linq.IOrderedQueryable<TEntity>
@@ -259,7 +259,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 SortContext.CachedParameter = parameter;
                 global::System.Linq.Expressions.Expression<global::System.Func<TEntity, global::System.String>> _expsor = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__390303800"), new System.Linq.Expressions.ParameterExpression[] {parameter}) as global::System.Linq.Expressions.Expression<global::System.Func<TEntity, global::System.String>>;
                 global::System.Func<TEntity, global::System.String> _expsorf = _expsor.Compile();
-                if (Enum is global::System.Linq.IOrderedQueryable<TEntity>) {
+                if (Enum is global::System.Linq.IOrderedQueryable<TEntity> && (Enum as global::System.Linq.IQueryable<TEntity>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TEntity>)) {
                     if (_isAsc) Enum = global::System.Linq.Queryable.ThenBy(Enum as global::System.Linq.IOrderedQueryable<TEntity>
 , _expsor); 
                     else Enum = global::System.Linq.Queryable.ThenByDescending(Enum as global::System.Linq.IOrderedQueryable<TEntity>
@@ -433,7 +433,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// </summary>
             private static void ApplyOrdering<TEntity>(ref global::System.Collections.Generic.IEnumerable<TEntity> Enum, global::System.Linq.Expressions.Expression<global::System.Func<TEntity, global::System.String>> _expsor, global::System.Boolean _isAsc) {
                 global::System.Func<TEntity, global::System.String> _expsorf = _expsor.Compile();
-                if (Enum is global::System.Linq.IOrderedQueryable<TEntity>) {
+                if (Enum is global::System.Linq.IOrderedQueryable<TEntity> && (Enum as global::System.Linq.IQueryable<TEntity>).Expression.Type == typeof(global::System.Linq.IOrderedQueryable<TEntity>)) {
                     global::System.Linq.IOrderedQueryable<TEntity> ordered = Enum as global::System.Linq.IOrderedQueryable<TEntity>;
                     Enum = _isAsc ? global::System.Linq.Queryable.ThenBy(ordered, _expsor) : global::System.Linq.Queryable.ThenByDescending(ordered, _expsor);
                 }
