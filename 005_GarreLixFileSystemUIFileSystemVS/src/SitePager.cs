@@ -2932,7 +2932,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // An already ordered sequence gets ThenBy, so earlier keys keep priority; an
                 // unordered one starts a new OrderBy. Queryables receive the expression, and
                 // in-memory sequences receive the compiled delegate.
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -2976,7 +2976,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 var f = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3095,7 +3095,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var e = SortContext.CachedMemberSource == null ? (Expression<Func<TElement, string>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(f, "_738640145"), f) : (Expression<Func<TElement, string>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_738640145"), f);
                 Func<TElement, string> o = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3137,7 +3137,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 var f = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3251,7 +3251,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var e = SortContext.CachedMemberSource == null ? (Expression<Func<TElement, string>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(f, "__732929687"), f) : (Expression<Func<TElement, string>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__732929687"), f);
                 Func<TElement, string> o = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3293,7 +3293,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 var f = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3407,7 +3407,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var e = SortContext.CachedMemberSource == null ? (Expression<Func<TElement, string>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(f, "_1892205282"), f) : (Expression<Func<TElement, string>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_1892205282"), f);
                 Func<TElement, string> o = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3449,7 +3449,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 var f = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3567,7 +3567,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var e = SortContext.CachedMemberSource == null ? (Expression<Func<TElement, int?>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(f, "_527734837"), f) : (Expression<Func<TElement, int?>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_527734837"), f);
                 Func<TElement, int?> o = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3609,7 +3609,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 var f = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
