@@ -451,7 +451,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                 parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, string>>);
                 }
                 System.Func<TElement, string> compiledSelector = keySelector.Compile();
-                if ((Enum is System.Linq.IOrderedQueryable<TElement>)) {
+                if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))) {
                     if ((isAscending == true)) {
                         Enum = System.Linq.Queryable.ThenBy<TElement, string>((Enum as System.Linq.IOrderedQueryable<TElement>), keySelector);
                     }
@@ -497,7 +497,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Linq.Expressions.Expression<System.Func<TElement, string>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "Name2"), new System.Linq.Expressions.ParameterExpression[] {
                             parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, string>>);
                 System.Func<TElement, string> compiledSelector = keySelector.Compile();
-                if ((Enum is System.Linq.IOrderedQueryable<TElement>)) {
+                if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))) {
                     if ((isAscending == true)) {
                         Enum = System.Linq.Queryable.ThenBy<TElement, string>((Enum as System.Linq.IOrderedQueryable<TElement>), keySelector);
                     }
