@@ -54,7 +54,7 @@ KeySelector = PropertyOrField.Compile();
 				// IOrderedEnumerable is also an IEnumerable. Testing the ordered forms first makes
 				// this criterion a secondary key (ThenBy) that keeps the earlier ordering, instead
 				// of replacing it with a fresh OrderBy.
-				if (Enum is IOrderedQueryable<U>)
+				if (Enum is IOrderedQueryable<U> && (Enum as IQueryable<U>).Expression.Type == typeof(IOrderedQueryable<U>))
 				{
 					// Both queryable branches pass the expression tree, not the compiled delegate,
 					// so a query provider such as LINQ to SQL can translate the sort into the
@@ -106,7 +106,7 @@ KeySelector = PropertyOrField.Compile();
 				Expression<Func<U, string>> PropertyOrField = Expression.Lambda(Expression.PropertyOrField(MemberSelector, "Label"), ParameterExpr) as Expression<Func<U, string>>;
 				Func<U, string> KeySelector = PropertyOrField.Compile();
 				
-				if (Enum is IOrderedQueryable<U>)
+				if (Enum is IOrderedQueryable<U> && (Enum as IQueryable<U>).Expression.Type == typeof(IOrderedQueryable<U>))
 				{
 					if (_Ascending)
 						Enum = (Enum as IOrderedQueryable<U>).ThenBy(PropertyOrField);
@@ -257,7 +257,7 @@ else
 }
 KeySelector = PropertyOrField.Compile();
 				
-				if (Enum is IOrderedQueryable<U>)
+				if (Enum is IOrderedQueryable<U> && (Enum as IQueryable<U>).Expression.Type == typeof(IOrderedQueryable<U>))
 				{
 					// In ascending order on a nullable key, in-memory LINQ puts null sizes before
 					// every number. A database provider follows its own null ordering instead.
@@ -300,7 +300,7 @@ KeySelector = PropertyOrField.Compile();
 				Expression<Func<U, double?>> PropertyOrField = Expression.Lambda(Expression.PropertyOrField(MemberSelector, "Size"), ParameterExpr) as Expression<Func<U, double?>>;
 				Func<U, double?> KeySelector = PropertyOrField.Compile();
 				
-				if (Enum is IOrderedQueryable<U>)
+				if (Enum is IOrderedQueryable<U> && (Enum as IQueryable<U>).Expression.Type == typeof(IOrderedQueryable<U>))
 				{
 					if (_Ascending)
 						Enum = (Enum as IOrderedQueryable<U>).ThenBy(PropertyOrField);
@@ -422,7 +422,7 @@ else
 }
 KeySelector = PropertyOrField.Compile();
 				
-				if (Enum is IOrderedQueryable<U>)
+				if (Enum is IOrderedQueryable<U> && (Enum as IQueryable<U>).Expression.Type == typeof(IOrderedQueryable<U>))
 				{
 					if (_Ascending)
 						Enum = (Enum as IOrderedQueryable<U>).ThenBy(PropertyOrField);
@@ -463,7 +463,7 @@ KeySelector = PropertyOrField.Compile();
 				Expression<Func<U, string>> PropertyOrField = Expression.Lambda(Expression.PropertyOrField(MemberSelector, "Path2"), ParameterExpr) as Expression<Func<U, string>>;
 				Func<U, string> KeySelector = PropertyOrField.Compile();
 				
-				if (Enum is IOrderedQueryable<U>)
+				if (Enum is IOrderedQueryable<U> && (Enum as IQueryable<U>).Expression.Type == typeof(IOrderedQueryable<U>))
 				{
 					if (_Ascending)
 						Enum = (Enum as IOrderedQueryable<U>).ThenBy(PropertyOrField);
@@ -582,7 +582,7 @@ else
 }
 KeySelector = PropertyOrField.Compile();
 				
-				if (Enum is IOrderedQueryable<U>)
+				if (Enum is IOrderedQueryable<U> && (Enum as IQueryable<U>).Expression.Type == typeof(IOrderedQueryable<U>))
 				{
 					// For a bool? key, ascending order in memory is null, then false, then true.
 					// Descending order reverses that.
@@ -625,7 +625,7 @@ KeySelector = PropertyOrField.Compile();
 				Expression<Func<U, bool?>> PropertyOrField = Expression.Lambda(Expression.PropertyOrField(MemberSelector, "IsSelected"), ParameterExpr) as Expression<Func<U, bool?>>;
 				Func<U, bool?> KeySelector = PropertyOrField.Compile();
 				
-				if (Enum is IOrderedQueryable<U>)
+				if (Enum is IOrderedQueryable<U> && (Enum as IQueryable<U>).Expression.Type == typeof(IOrderedQueryable<U>))
 				{
 					if (_Ascending)
 						Enum = (Enum as IOrderedQueryable<U>).ThenBy(PropertyOrField);
