@@ -227,6 +227,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					item = new AudioItem(file);
 				else if (!itemCache.TryGetValue(file.Caption.ToString(), out item))
 					continue;
+				else
+					item.DataContext = file;
 				item.IsEntityChanged = true;
 				FileItemView.suppressNotifications = true;
 				items.Add(item);
