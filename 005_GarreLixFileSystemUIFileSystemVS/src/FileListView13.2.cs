@@ -240,8 +240,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set { DataSource.FilterPath = value; }
 		}
 		/// <summary>
-		/// Setting Mode reloads and then clears pages, so the ClearPages inside Reload runs again
-		/// after the new page count has been set.
+		/// Setting Mode reloads, whose ClearPages keeps the unpinned items in addedEntries.
 		/// </summary>
 		public FilterExpression Mode {
 			get { return CurrentFolder; }
@@ -250,12 +249,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value != null)
 				{
 					Reload(CurrentFolder);
-					ClearPages();
 				}
 				else
 				{
 					Reload(null);
-					ClearPages();
 					Title = "";
 				}
 			}
