@@ -322,15 +322,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		/// <summary>
 		/// Unless the sync view is initialized, unpinned items from all pages are kept in
-		/// addedEntries to survive the clear. Other items that are not kept lose their DataContext,
-		/// while pinned entries stay in the static cache.
+		/// addedEntries to survive the clear; items staged there while no page holds any item stay.
+		/// Other items that are not kept lose their DataContext, while pinned entries stay in the
+		/// static cache.
 		/// </summary>
 		public void ClearPages() {
 			MicrosoftOfficeItem.Reset();
 			if (!FileSystemSyncView.IsInitialized)
 			{
 				if (addedEntries == null) addedEntries = new ObservableCollection<AudioItem>();
-				else addedEntries.Clear();
+				else if (allPages.Any(p => p.Items.Count > 0)) addedEntries.Clear();
 				AudioItem[] unpinned;
 				AudioItem item;
 				foreach (MicrosoftOfficeItem p in allPages)
