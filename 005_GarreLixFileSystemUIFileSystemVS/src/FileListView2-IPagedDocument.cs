@@ -574,6 +574,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			
 			if (count == 0)
 				return 0;
+			if (count < 0 && !base.Dispatcher.CheckAccess())
+				return (int)base.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowSynchronized(count, out done); }));
 				
 			// Locks the instance so concurrent window shifts do not interleave page loads and
 			// window edits; the collection work itself runs on the dispatcher through
