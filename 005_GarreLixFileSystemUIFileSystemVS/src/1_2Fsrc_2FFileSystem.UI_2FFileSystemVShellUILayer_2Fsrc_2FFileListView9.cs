@@ -581,6 +581,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				return 0;
 			}
+			if (count < 0 && !Dispatcher.CheckAccess())
+			{
+				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return LoadRange(count, out done); }));
+			}
 
 			// Paging state is changed under a lock; helpers marshal to the dispatcher with Invoke,
 			// so the UI thread must not wait on this lock.
