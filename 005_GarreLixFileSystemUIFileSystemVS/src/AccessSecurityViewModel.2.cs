@@ -439,6 +439,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             success = true;
             if (count == 0) 
                 return 0;
+            if (count < 0 && !this.Dispatcher.CheckAccess())
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return LoadWindow(count, out done); }));
 
             //Для стабильной работы нужно, чтобы записью в буфер было монополизировано
             lock (this)
