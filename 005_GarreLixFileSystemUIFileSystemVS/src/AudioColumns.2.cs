@@ -427,6 +427,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int ShiftWindowLocked(int count, out bool loaded) {
 			loaded = true;
 			if (count == 0)return 0;
+			if (count < 0 && !Dispatcher.CheckAccess())
+				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
 			int start;
 			int index;
 			lock (this) {
