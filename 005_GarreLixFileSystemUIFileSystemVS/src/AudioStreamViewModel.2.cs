@@ -502,6 +502,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			isValid = true;
 			if (count == 0) return 0;
+			if (count < 0 && !this.Dispatcher.CheckAccess())
+				return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return MovePagesLocked(count, out done); }));
 			// The lock serialises window moves between background loading and UI calls; page
 			// creation and appending are still sent to the dispatcher.
 			lock (this)
