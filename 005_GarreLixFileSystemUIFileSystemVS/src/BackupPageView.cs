@@ -1302,6 +1302,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((count == 0)) {
                 return 0;
             }
+            if (count < 0 && !this.Dispatcher.CheckAccess()) {
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ScrollPagesLocked(count, out done); }));
+            }
             lock (this) {
                 int start;
                 if ((count > 0)) {
