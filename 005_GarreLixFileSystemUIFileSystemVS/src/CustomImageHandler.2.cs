@@ -192,6 +192,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             available = true;
             if (count == 0) return 0;
+            if (count < 0 && !this.Dispatcher.CheckAccess())
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return LoadRange(count, out done); }));
             // The lock on this keeps concurrent callers from interleaving fetches and window
             // changes, because page loading can run off the UI thread.
             lock (this)
