@@ -501,6 +501,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public int ShiftPagesLocked(int count, out bool hasMore)
         {
             hasMore = true;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesLocked(count, out done); }));
             if (count == 0)
                 return 0;
             else
