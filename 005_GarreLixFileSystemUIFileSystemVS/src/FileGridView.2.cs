@@ -301,6 +301,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             more = true;
             if (count == 0)
                 return 0;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
             // The lock serializes window moves and deferred fetches between threads. Collection
             // changes still go through the dispatcher.
             lock (this)
