@@ -538,6 +538,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             success = true;
 
             if (count == 0) return 0;
+            if (count < 0 && !this.Dispatcher.CheckAccess())
+                return (int)this.Dispatcher.Invoke(new System.Func<int>(() => { bool done; return ScrollSynchronized(count, out done); }));
 
             lock (this)
             {
