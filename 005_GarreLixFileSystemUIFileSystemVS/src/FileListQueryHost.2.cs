@@ -475,6 +475,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public int ScrollPagesSynchronized(int count, out bool succeeded)
         {
             succeeded = true;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ScrollPagesSynchronized(count, out done); }));
 
             // Scrolling is serialized on this instance. Reads and writes of secondaryItems go
             // through the dispatcher, because that collection is observable and bound to views.
