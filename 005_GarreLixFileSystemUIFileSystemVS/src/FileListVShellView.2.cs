@@ -362,6 +362,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             if (offset == 0)
                 return 0;
+            if (offset < 0 && !this.Dispatcher.CheckAccess())
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowSynced(offset, out done); }));
 
             // This version locks the view so concurrent callers do not page at the same time.
             // Collection changes go through the dispatcher helpers.
