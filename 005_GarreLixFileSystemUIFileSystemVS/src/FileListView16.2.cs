@@ -690,6 +690,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			completed = true;
 			if (count == 0) return 0;
+			if (count < 0 && !Dispatcher.CheckAccess())
+				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
 
 			// The lock serializes window shifts, while the page list itself is read and changed on
 			// the dispatcher thread.
