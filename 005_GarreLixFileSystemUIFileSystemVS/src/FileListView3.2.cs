@@ -999,6 +999,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 return 0;
             }
+            if (count < 0 && !this.Dispatcher.CheckAccess())
+            {
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
+            }
             // Same window logic as ShiftWindow, held under a lock on this instance. Here pages are
             // loaded with TryLoadPages and the window is filled on the dispatcher thread.
             lock (this)
