@@ -1007,6 +1007,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 			success = true;
 			if (count == 0) return 0;
+			if (count < 0 && !Dispatcher.CheckAccess())
+				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
 			lock (this) {
 				if (count > 0) {
 					int start = GetNextPageIndex();
