@@ -1020,6 +1020,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ok = true;
             if (count == 0)
                 return 0;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowSynchronized(count, out done); }));
             // Locks so concurrent callers cannot interleave loading and the window update.
             lock (this)
             {
