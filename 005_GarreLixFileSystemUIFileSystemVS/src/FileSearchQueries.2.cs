@@ -294,6 +294,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
          ok = true;
          if (count == 0)
             return 0;
+         if (count < 0 && !this.Dispatcher.CheckAccess())
+            return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return MoveLoadedWindow(count, out done); }));
          // The lock serialises window moves on this instance. Collection changes still run on the
          // dispatcher through InsertPages.
          lock (this)
