@@ -440,6 +440,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((count == 0)) {
                 return 0;
             }
+            if (count < 0 && !Dispatcher.CheckAccess()) {
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return MovePagesSynchronized(count, out done); }));
+            }
             int start;
             int i;
             lock (this) {
