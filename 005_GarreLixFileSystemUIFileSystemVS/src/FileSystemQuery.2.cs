@@ -494,6 +494,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             success = true;
             if (offset == 0)
                 return 0;
+            if (offset < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowSynchronized(offset, out done); }));
             // The lock serialises window shifts from background threads; the collection changes
             // themselves are sent to the UI thread through AppendPages.
             lock (this)
