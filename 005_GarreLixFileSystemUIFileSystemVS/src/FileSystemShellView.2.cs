@@ -398,6 +398,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             if (count == 0)
                 return 0;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesSynchronized(count, out done); }));
 
             int start, index;
 
