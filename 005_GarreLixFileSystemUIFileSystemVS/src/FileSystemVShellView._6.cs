@@ -1121,6 +1121,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             succeeded = true;
             if(count == 0)
                 return 0;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return LoadRange(count, out done); }));
 
             // The lock serializes loading and window changes for callers on different threads. The
             // list updates themselves are sent to the dispatcher.
