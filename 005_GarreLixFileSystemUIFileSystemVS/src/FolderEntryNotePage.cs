@@ -1085,6 +1085,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public int ShiftWindowLocked(System.Int32 delta, out System.Boolean success) {
 			success = true;
 			if (delta == 0) return 0;
+			if (delta < 0 && !this.Dispatcher.CheckAccess())
+				return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(delta, out done); }));
 			// The same window move, under a lock on this instance, using stub pages. Work that
 			// touches the observable collections is sent to the dispatcher thread.
 			lock (this) {
