@@ -846,6 +846,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             ok = true;
             if (count == 0) return 0;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesLocked(count, out done); }));
 
             // Locks on this instance so that concurrent shifts do not interleave. Page creation
             // and appending still run through the Dispatcher.
