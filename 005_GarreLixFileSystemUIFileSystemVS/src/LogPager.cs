@@ -1477,6 +1477,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 return 0;
             }
+            if (offset < 0 && !this.Dispatcher.CheckAccess())
+            {
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(offset, out done); }));
+            }
 
             lock (this)
             {
