@@ -1081,6 +1081,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if (count == 0) {
                 return 0;
             }
+            if (count < 0 && !Dispatcher.CheckAccess()) {
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
+            }
             lock (this) {
                 int offset, back, index;
                 if (count > 0) {
