@@ -1251,6 +1251,8 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
         {
             ok = true;
             if (count == 0) return 0;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesLocked(count, out done); }));
             lock (this)
             {
                 if (count > 0)
