@@ -1160,6 +1160,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ok = true;
             if (count == 0)
                 return 0;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
             lock (this)
             {
                 if (count > 0)
