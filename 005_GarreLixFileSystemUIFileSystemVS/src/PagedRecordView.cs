@@ -772,6 +772,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             succeeded = true;
             if (count == 0)
                 return 0;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return MovePagesLocked(count, out done); }));
             // Locks on this object for the whole move. The list changes themselves are marshalled
             // to the dispatcher by AppendLoadedPages and RegisterPage.
             lock (this)
