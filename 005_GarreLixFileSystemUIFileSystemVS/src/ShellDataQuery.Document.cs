@@ -614,6 +614,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			isReady = true;
 			if (count == 0) return 0;
+			if (count < 0 && !Dispatcher.CheckAccess())
+				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPages(count, out done); }));
 			lock (this)
 			{
 				if (count > 0)
