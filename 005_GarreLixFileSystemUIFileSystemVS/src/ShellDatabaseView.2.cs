@@ -542,6 +542,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public int ShiftPagesLocked(int count, out bool success)
         {
             success = true;
+            if (count < 0 && !this.Dispatcher.CheckAccess())
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool moved; return ShiftPagesLocked(count, out moved); }));
             // The lock serialises the paging done in GetLoadedPages on this instance. The
             // UI-touching steps still run on the dispatcher through NextPageIndex and
             // AppendVisible.
