@@ -416,6 +416,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             succeeded = true;
             if (count == 0) return 0;
+            if (count < 0 && !this.Dispatcher.CheckAccess())
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesLocked(count, out done); }));
 
             // This locked form is for callers off the UI thread, and the UI-bound steps are handed
             // to the dispatcher.
