@@ -1121,6 +1121,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             succeeded = true;
 
             if (count == 0) return 0;
+            if (count < 0 && !this.Dispatcher.CheckAccess())
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return MovePagesLocked(count, out done); }));
 
             lock (this)
             {
