@@ -260,7 +260,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get {
 				if ((this.entity == null)) {
                     if (!this.isClearing) {
-                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12 e = this.Owner.FindById(this.entityKey);
+                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12 e = this.Owner?.FindById(this.entityKey);
                         if ((e != null)) {
 							this.Entity = e;
 						}
@@ -479,7 +479,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) {
 					if (this.UseEntityValue) {
 						if ((this.entity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12 e = this.Owner.FindById(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12 e = this.Owner?.FindById(entityKey);
 							if ((e != null)) {
 								this.Entity = e;
 							}
