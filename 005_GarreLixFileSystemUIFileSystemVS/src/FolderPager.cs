@@ -491,6 +491,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set { folderLinks = value; }
         }
 
+        private void QueueInsert(FileItem14 item)
+        {
+            // Each pending item is queued for insert only once. After queuing, IsHidden is
+            // set, so a second save skips it.
+            item.PrepareSave();
+            if (!item.IsHidden)
+            {
+                if (!FileSystemSyncView.IsInitialized)
+                    EntrySource.InsertOnSubmit(item.Record as LegacyFolderRecord);
+                else
+                    FolderSource.InsertOnSubmit(item.Record as FileEntry11);
+                item.IsHidden = true;
+                item.DisplayMode = ContentMode.Compact;
+            }
+        }
+
         public void SaveChanges(bool confirm)
         {
             if (FileSystemSyncView.IsInitialized && !FolderSource.IsWritable
@@ -508,23 +524,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 foreach (FileItem14 item in page.SecondarySortedItems)
                 {
-                    // Each pending item is queued for insert only once. After queuing, IsHidden is
-                    // set, so a second save skips it.
-                    item.PrepareSave();
-                    if (!item.IsHidden)
-                    {
-                        if (!FileSystemSyncView.IsInitialized)
-                            EntrySource.InsertOnSubmit(item.Record as LegacyFolderRecord);
-                        else
-                            FolderSource.InsertOnSubmit(item.Record as FileEntry11);
-                        item.IsHidden = true;
-                        item.DisplayMode = ContentMode.Compact;
-                    }
+                    QueueInsert(item);
                 }
             }
 
+            // Items still only in addedItems (no page 0 took them yet) are queued the same way.
             // addedItems is dropped, but page 0 still holds the same collection as
             // SecondarySortedItems. Those items stay there, marked hidden.
+            if (addedItems != null)
+            {
+                foreach (FileItem14 item in addedItems)
+                {
+                    QueueInsert(item);
+                }
+            }
             addedItems = null;
             if (deletedItems != null)
             {
