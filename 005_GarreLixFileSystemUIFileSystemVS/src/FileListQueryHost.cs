@@ -565,6 +565,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private System.Collections.ObjectModel.ObservableCollection<ListEntry2> StagedItems = null;
 
+        private void QueueInsert(ListEntry2 d)
+        {
+            d.SyncIdentifiers();
+
+            // Only rows not yet submitted are queued, and each is then flagged as
+            // submitted. Because of this, calling CommitChanges again never inserts the
+            // same row a second time.
+            if (!d.IsSubmitted)
+            {
+                if (FileSystemSyncView.IsInitialized == false) PrimaryStore.InsertOnSubmit((object)d.Record as DirectoryRecord);
+                else PrimaryDataSource.InsertOnSubmit((object)d.Record as ApplicationRecord2);
+                d.IsSubmitted = true;
+                d.DisplayModeValue = ContentMode.Compact;
+            }
+        }
+
         /// <summary>
         /// Insert New Rows 
         /// </summary>
@@ -580,23 +596,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (page.UncheckedItems == null || page.UncheckedItems.Count == 0) continue;
                 foreach (ListEntry2 i in page.UncheckedItems)
                 {
-                    var d = i;
-                    d.SyncIdentifiers();
-
-                    // Only rows not yet submitted are queued, and each is then flagged as
-                    // submitted. Because of this, calling CommitChanges again never inserts the
-                    // same row a second time.
-                    if (!d.IsSubmitted)
-                    {
-                        if (FileSystemSyncView.IsInitialized == false) PrimaryStore.InsertOnSubmit((object)d.Record as DirectoryRecord);
-                        else PrimaryDataSource.InsertOnSubmit((object)d.Record as ApplicationRecord2);
-                        d.IsSubmitted = true;
-                        d.DisplayModeValue = ContentMode.Compact;
-                    }
+                    QueueInsert(i);
                 }
             }
-            // Staged rows that were not added to a page are dropped here without being inserted.
-            // Only rows in a page's AddedItems reach the store.
+            // Staged rows that were not added to a page are queued for insert the same way before
+            // the list is dropped.
+            if (StagedItems != null)
+            {
+                foreach (ListEntry2 d in StagedItems)
+                {
+                    QueueInsert(d);
+                }
+            }
             StagedItems = null;
 
             // Delete the manually removed rows
