@@ -648,7 +648,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             }
-            // Pending additions are dropped after submitting. Removals come after the inserts.
+            // Pending additions that no page holds are inserted the same way, then dropped.
+            // Removals come after the inserts.
+            if(pendingAdds != null) {
+                foreach(var d in pendingAdds) {
+                    d._2118510386();
+                    if(!d.__1267499714) {
+                        DataQuery.InsertOnSubmit(d._960416491 as GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt);
+                        d.__1267499714 = true;
+                        d._1657455573 =  ContentMode.Inserted;
+                    }
+                }
+            }
             pendingAdds = null;
             if(pendingItems != null) {
                 foreach(var g in pendingItems) {
