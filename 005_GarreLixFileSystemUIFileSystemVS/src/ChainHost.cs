@@ -602,6 +602,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 		}
 
+		private void QueueInsert(FileEntry3 column)
+		{
+			column.CopyIdsToEntity();
+
+			// Only records not yet stored are queued. Setting IsPersisted prevents a
+			// second commit from inserting them again.
+			if (!column.IsVisible)
+			{
+				if (!FileSystemSyncView.IsInitialized)
+					FileSource.InsertOnSubmit(column.Record as AuditRecord);
+				else
+					ApplicationSource.InsertOnSubmit(column.Record as ColumnDescriptor);
+				column.IsVisible = true;
+				column.DisplayMode = ContentMode.Compact;
+			}
+		}
+
 		public void CommitInserts(bool submitDeletions)
 		{
 			// When the source for the current mode cannot be modified, nothing is queued and
@@ -612,24 +629,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (_grand.SecondaryView == null || _grand.SecondaryView.Count == 0) continue;
 				foreach (FileEntry3 item in _grand.SecondaryView)
 				{
-					FileEntry3 column = item;
-					column.CopyIdsToEntity();
-
-					// Only records not yet stored are queued. Setting IsPersisted prevents a
-					// second commit from inserting them again.
-					if (!column.IsVisible)
-					{
-						if (!FileSystemSyncView.IsInitialized)
-							FileSource.InsertOnSubmit(column.Record as AuditRecord);
-						else
-							ApplicationSource.InsertOnSubmit(column.Record as ColumnDescriptor);
-						column.IsVisible = true;
-						column.DisplayMode = ContentMode.Compact;
-					}
+					QueueInsert(item);
 				}
 			}
 
-			// Pending additions are dropped here; their entries remain in the category views.
+			// Pending additions that no category view holds are queued the same way; then the
+			// list is dropped, while the entries on page 0 remain in its category view.
+			if (pendingItems != null)
+			{
+				foreach (FileEntry3 column in pendingItems)
+				{
+					QueueInsert(column);
+				}
+			}
 			pendingItems = null;
 
 			if (deletedItems != null)
