@@ -423,6 +423,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set { referenceRowSourceItems = value; }
         }
 
+        private void QueueInsert(FileEntryViewModel2 item)
+        {
+            item.CopyValuesToEntity();
+            if (!item.IsHidden)
+            {
+                if (!FileSystemSyncView.IsInitialized)
+                    ReferenceRowSource.InsertOnSubmit(item.Entity as FileItemChange);
+                else
+                    FileRowSource.InsertOnSubmit(item.Entity as FileChange);
+                item.IsHidden = true;
+                item.Mode = ContentMode.Compact;
+            }
+        }
+
         public void SubmitChanges(bool notify)
         {
             // Nothing is written when the active source is not a table or list.
@@ -436,16 +450,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     continue;
                 foreach (FileEntryViewModel2 item in page.AlternateFilteredItems)
                 {
-                    item.CopyValuesToEntity();
-                    if (!item.IsHidden)
-                    {
-                        if (!FileSystemSyncView.IsInitialized)
-                            ReferenceRowSource.InsertOnSubmit(item.Entity as FileItemChange);
-                        else
-                            FileRowSource.InsertOnSubmit(item.Entity as FileChange);
-                        item.IsHidden = true;
-                        item.Mode = ContentMode.Compact;
-                    }
+                    QueueInsert(item);
+                }
+            }
+            // Added rows that no page holds yet are inserted the same way.
+            if (addedItems != null)
+            {
+                foreach (FileEntryViewModel2 item in addedItems)
+                {
+                    QueueInsert(item);
                 }
             }
             addedItems = null;
