@@ -2532,10 +2532,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				
 				var param = filterExpression != null ? filterExpression.Parameters[0] : cachedParameter == null ? (cachedParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d")) : cachedParameter;
 				List<string> names = new List<string>();
-				foreach (FileNode item in selectedNames) {
-					FileNode node = item;
-					names.Add(node.Name);
-				}
+				if (selectedNames != null)
+					foreach (FileNode item in selectedNames) {
+						FileNode node = item;
+						names.Add(node.Name);
+					}
 				BuildKeyFilter(lastItem, names.ToArray(), param, out keyExpression, out keyFunc, out success);
 				if (!success) return null;
 
