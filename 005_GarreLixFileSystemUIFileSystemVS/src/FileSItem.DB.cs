@@ -2194,10 +2194,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             return null;
                     }
                 }
-                // selectedNames is iterated here without a null check, so it must not be null.
                 List<string> keys = new List<string>();
-                foreach (FileNode node in selectedNames)
-                    keys.Add(node.Name);
+                if (selectedNames != null)
+                    foreach (FileNode node in selectedNames)
+                        keys.Add(node.Name);
                 return ApplyContinuation(query, last, keys.ToArray(), out ok);
             }
         }
@@ -2254,8 +2254,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                 }
                 List<string> keys = new List<string>();
-                foreach (FileNode node in selectedNames)
-                    keys.Add(node.Name);
+                if (selectedNames != null)
+                    foreach (FileNode node in selectedNames)
+                        keys.Add(node.Name);
                 return ApplyContinuation(query, last, keys.ToArray(), out ok);
             }
         }
