@@ -2523,7 +2523,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 
 				List<string> modes = new List<string>();
-				foreach (FileNode m in selectedNames) modes.Add(m.Name);
+				if (selectedNames != null) foreach (FileNode m in selectedNames) modes.Add(m.Name);
 				BuildKeyFilter(lastItem, modes.ToArray(), parameter, out keyExpression, out keyPredicate, out success);
 				if (!success) return null;
 				if (filterExpression != null) {
@@ -2618,7 +2618,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 
 				List<string> modes = new List<string>();
-				foreach (FileNode m in selectedNames) modes.Add(m.Name);
+				if (selectedNames != null) foreach (FileNode m in selectedNames) modes.Add(m.Name);
 				BuildKeyFilter(lastItem, modes.ToArray(), parameter, out keyExpression, out keyPredicate, out success);
 				if (!success) return null;
 				if (filterExpression != null) {
