@@ -1500,7 +1500,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 
                 var keys = new List<string>();
-                foreach (FileNode node in nodes) keys.Add(node.Name);
+                if (nodes != null) foreach (FileNode node in nodes) keys.Add(node.Name);
 
                 return ApplyKeyFilter(items, anchor, keys.ToArray(), out ok);
             }
