@@ -2486,9 +2486,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 
                 List<string> names = new List<string>();
-                // selectedNames is read here without a null check, unlike the test above. The
-                // constructor must receive an array.
-                foreach (FileNode node in selectedNames) names.Add(node.Name);
+                if (selectedNames != null) foreach (FileNode node in selectedNames) names.Add(node.Name);
 
                 Expression<Func<ItemType, bool>> expression;
                 Func<ItemType, bool> predicate;
@@ -2580,7 +2578,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 
                 List<string> names = new List<string>();
-                foreach (FileNode node in selectedNames) names.Add(node.Name);
+                if (selectedNames != null) foreach (FileNode node in selectedNames) names.Add(node.Name);
 
                 Expression<Func<ItemType, bool>> expression;
                 Func<ItemType, bool> predicate;
