@@ -527,6 +527,16 @@ LastWriteField.FilterValue = "";
          tagSource = value; }}
    IEnumerable<ApplicationRecordAlt> recordSource = null;
    IEnumerable<FileRecord26> tagSource = null;
+   void QueueInsert(FileChangeRecord itemBase) {
+      // The edit is ended before the entity is queued, so the queued record carries the
+      // edited values.
+      itemBase.EndEdit();
+      if (!itemBase.IsPersisted) {
+         RecordTable.InsertOnSubmit((itemBase.Entity) as GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecordAlt);
+         itemBase.IsPersisted = true;
+         itemBase.State =ContentMode.Compact;
+      }
+   }
    /// <summary>
    /// New records in each group's AlternateItems are queued for insert and marked persisted, so a
    /// second commit does not insert them again. Deletions are queued only for records that were
@@ -541,15 +551,12 @@ LastWriteField.FilterValue = "";
          if (null == grp.AlternateItems || grp.AlternateItems.Count == 0)
             continue;
          foreach (FileChangeRecord item in grp.AlternateItems) {
-            FileChangeRecord itemBase = item;
-            // The edit is ended before the entity is queued, so the queued record carries the
-            // edited values.
-            itemBase.EndEdit();
-            if (!itemBase.IsPersisted) {
-               RecordTable.InsertOnSubmit((itemBase.Entity) as GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecordAlt);
-               itemBase.IsPersisted = true;
-               itemBase.State =ContentMode.Compact;
-            }
+            QueueInsert(item);
+         }
+      }
+      if (pendingChanges != null) {
+         foreach (FileChangeRecord item in pendingChanges) {
+            QueueInsert(item);
          }
       }
       pendingChanges = null;
