@@ -791,13 +791,7 @@ public int PageLimit {
             }
         }
 
-        public void SubmitChanges(bool refresh) {
-            // Once the sync view is initialized, a source that is not writable is left untouched.
-            if (FileSystemSyncView.IsInitialized && !RecordProvider.IsWritableSource) return;
-            foreach (SortableItemList10 group in groups) {
-            if (group.SortedItems == null || group.SortedItems.Count == 0) continue;
-            foreach (FileItemDto entry in group.SortedItems) {
-            FileItemDto item = entry;
+        private void QueueInsert(FileItemDto item) {
             item.UpdateEntity();
             // Each unsaved item is queued for insert once. It is then marked persisted so that a
             // second submit does not insert it again.
@@ -806,6 +800,20 @@ public int PageLimit {
             item.IsPersisted = true;
             item.DisplayMode = ContentMode.Compact;
             }
+        }
+
+        public void SubmitChanges(bool refresh) {
+            // Once the sync view is initialized, a source that is not writable is left untouched.
+            if (FileSystemSyncView.IsInitialized && !RecordProvider.IsWritableSource) return;
+            foreach (SortableItemList10 group in groups) {
+            if (group.SortedItems == null || group.SortedItems.Count == 0) continue;
+            foreach (FileItemDto entry in group.SortedItems) {
+            QueueInsert(entry);
+            }
+            }
+            if (insertedItems != null) {
+            foreach (FileItemDto entry in insertedItems) {
+            QueueInsert(entry);
             }
             }
             insertedItems = null;
