@@ -513,6 +513,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
+        private void QueueInsert(NodeUpdate item) {
+            // PrepareInsert runs on every added item, including ones already committed
+            // earlier, before the hidden check.
+            item.PrepareInsert();
+            // IsHidden marks an item that has already been handed to the source. Setting
+            // it after the insert means a second commit does not insert the same record
+            // twice.
+            if ((item.IsHidden == false)) {
+                if ((FileSystemSyncView.IsInitialized == false)) {
+                    this.FileRecordSource.InsertOnSubmit((item.Record as EntryChangeArgs));
+                }
+                else {
+                    this.BackupRecordSource.InsertOnSubmit((item.Record as Data.FileSystemVShellDB.ItemEntry));
+                }
+                item.IsHidden = true;
+                item.State = ContentMode.Compact;
+            }
+        }
+        
         /// <summary>
         /// Moves local edits into the record source's pending change set. On a LINQ to SQL table
         /// this queues InsertOnSubmit and DeleteOnSubmit; on a list it changes the list directly.
@@ -531,22 +550,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     continue;
                 }
                 foreach (NodeUpdate item in page.AddedItems) {
-                    // PrepareInsert runs on every added item, including ones already committed
-                    // earlier, before the hidden check.
-                    item.PrepareInsert();
-                    // IsHidden marks an item that has already been handed to the source. Setting
-                    // it after the insert means a second commit does not insert the same record
-                    // twice.
-                    if ((item.IsHidden == false)) {
-                        if ((FileSystemSyncView.IsInitialized == false)) {
-                            this.FileRecordSource.InsertOnSubmit((item.Record as EntryChangeArgs));
-                        }
-                        else {
-                            this.BackupRecordSource.InsertOnSubmit((item.Record as Data.FileSystemVShellDB.ItemEntry));
-                        }
-                        item.IsHidden = true;
-                        item.State = ContentMode.Compact;
-                    }
+                    this.QueueInsert(item);
+                }
+            }
+            if (this.pendingItems != null) {
+                foreach (NodeUpdate item in this.pendingItems) {
+                    this.QueueInsert(item);
                 }
             }
             // Only the reference is dropped. Page 0's AddedItems may point to the same collection,
