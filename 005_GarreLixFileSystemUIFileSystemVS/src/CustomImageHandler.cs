@@ -571,6 +571,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         private System.Collections.ObjectModel.ObservableCollection<GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6> pendingDeletes = null;
         
+        private void QueueInsert(GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6 d) {
+            // Prepare runs for every item, saved or not. Only unsaved ones are queued for
+            // insert, then flagged saved so a second commit does not queue them again.
+            d.Prepare();
+            if ((d.IsSaved == false)) {
+                if ((FileSystemSyncView.IsInitialized == false)) {
+                    this.FileSystemQuery.InsertOnSubmit((d.Record as FolderEntry));
+                }
+                else {
+                    this.DatabaseQuery.InsertOnSubmit((d.Record as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14));
+                }
+                d.IsSaved = true;
+                d.Status = ContentMode.Compact;
+            }
+        }
+        
         public void CommitPendingItems(bool refresh) {
             // If the active query cannot write, the method returns before anything is buffered.
             // Pending lists, flags and ChangesSaved stay as they were.
@@ -588,25 +604,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     continue;
                 }
                 foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6 j in w.SortedItems) {
-                    d = j;
-                    // Prepare runs for every item, saved or not. Only unsaved ones are queued for
-                    // insert, then flagged saved so a second commit does not queue them again.
-                    d.Prepare();
-                    if ((d.IsSaved == false)) {
-                        if ((FileSystemSyncView.IsInitialized == false)) {
-                            this.FileSystemQuery.InsertOnSubmit((d.Record as FolderEntry));
-                        }
-                        else {
-                            this.DatabaseQuery.InsertOnSubmit((d.Record as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14));
-                        }
-                        d.IsSaved = true;
-                        d.Status = ContentMode.Compact;
-                    }
+                    this.QueueInsert(j);
+                }
+            }
+            if (pendingInserts != null) {
+                foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6 j in pendingInserts) {
+                    this.QueueInsert(j);
                 }
             }
 #endregion Buffer query inserts
-            // Only items held in the groups' SortedItems are queued above; the pendingInserts
-            // buffer is released here.
+            // The pendingInserts buffer, queued the same way above, is released here.
             pendingInserts = null;
 #region Buffer query deletes
             if ((pendingDeletes != null)) {
