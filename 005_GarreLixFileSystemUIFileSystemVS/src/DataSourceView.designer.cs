@@ -636,19 +636,26 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		bool hasMorePages = false;
 		SortableItemList19 currentNode = null;
 		
+		void QueueInsert(FileItem12 os) {
+			os.Prepare();
+			if (!os.IsSubmitted) {
+				Loader.InsertOnSubmit(os.Entity as PolicyEntry);
+				os.IsSubmitted=true;
+				os.State=ContentMode.Compact;
+			}
+		}
+		
 		public void CommitChanges(bool submit) {
 			if (FileSystemSyncView.IsInitialized && !Loader.CanModify) return;
 			foreach(SortableItemList19 s in groups) {
 				if (s.SecondarySortedItems!=null && s.SecondarySortedItems.Count!=0) {
-					foreach(FileItem12 os in s.SecondarySortedItems) {
-						os.Prepare();
-						if (!os.IsSubmitted) {
-							Loader.InsertOnSubmit(os.Entity as PolicyEntry);
-							os.IsSubmitted=true;
-							os.State=ContentMode.Compact;
-						}
-					}
+					foreach(FileItem12 os in s.SecondarySortedItems)
+						QueueInsert(os);
 				}
+			}
+			if (pendingChanges != null) {
+				foreach(FileItem12 os in pendingChanges)
+					QueueInsert(os);
 			}
 			pendingChanges=null;
 			if (dirtyItems!=null) {
