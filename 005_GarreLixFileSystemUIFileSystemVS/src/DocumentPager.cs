@@ -624,6 +624,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		#region LINQ data target
 		private ObservableCollection<FileItem2> addedItems = null;
 		private ObservableCollection<FileItem2> removedItems = null;
+		private void QueueInsert(FileItem2 gT)
+		{
+			gT.CommitEdits();
+			// IsPersisted guards against inserting the same item twice if SubmitChanges
+			// runs again.
+			if (!gT.IsPersisted) {
+				this.QuerySource.
+					InsertOnSubmit(gT.Entity as FolderEntry5);
+				gT.IsPersisted = true;
+				gT.State = ContentMode.Compact;
+			}
+		}
 		/// <summary>
 		/// Queues the pending inserts and deletes for submission to the data source.
 		/// </summary>
@@ -633,22 +645,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// and pending items are kept.
 			if (FileSystemSyncView.IsInitialized && !(this.QuerySource.IsQueryableSource))
 				return;
-			FileItem2 gT;
 			foreach (var oi in fileGroups)
 			{
 				if (oi.NewItems == null || oi.NewItems.Count == 0)
 					continue;
 				foreach (var lbl in oi.NewItems) {
-					gT = lbl;
-					gT.CommitEdits();
-					// IsPersisted guards against inserting the same item twice if SubmitChanges
-					// runs again.
-					if (!gT.IsPersisted) {
-						this.QuerySource.
-							InsertOnSubmit(gT.Entity as FolderEntry5);
-						gT.IsPersisted = true;
-						gT.State = ContentMode.Compact;
-					}
+					QueueInsert(lbl);
+				}
+			}
+			if (addedItems != null)
+			{
+				foreach (var lbl in addedItems) {
+					QueueInsert(lbl);
 				}
 			}
 			addedItems = null;
