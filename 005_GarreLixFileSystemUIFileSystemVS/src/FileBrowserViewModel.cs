@@ -846,8 +846,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             }
-            // Staged items are dropped without being inserted. Only group alternate views feed
-            // inserts.
+            if (this.cachedItems != null) {
+                foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord item in this.cachedItems) {
+                    item.SaveFileId();
+                    if (!item.IsShown) {
+                        this.DataTable.InsertOnSubmit(item.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18);
+                        item.IsShown = true;
+                        item.ViewModeValue = GarreLix.FileSystem.UI.FileSystemVShellDB.ContentMode.Compact;
+                    }
+                }
+            }
+            // Staged items were inserted the same way above and are dropped here.
             this.cachedItems = null;
             if ((this.pendingRemovals != null)) {
                 foreach (GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord removal in 
