@@ -84,6 +84,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				 itemCache=value;
 			}
 		}
+		void QueueInsert(GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemDataSource item)
+		{
+			// Prepare runs before the IsPersisted check, so it also runs for items that
+			// were already queued by an earlier submit.
+			item.Prepare();
+			if(!item.IsPersisted)
+			{
+				if(!FileSystemSyncView.IsInitialized)  FileSource.InsertOnSubmit((object)item.Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord);
+				else FolderSource.InsertOnSubmit((object)item.Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer);
+				// IsPersisted is set right after queueing, so a second SubmitChanges never
+				// queues the same record twice.
+				item.IsPersisted=true;
+				item.ViewMode=ContentMode.Compact;
+			}
+		}
 		public void SubmitChanges(bool force)
 		{
 			// FileSystemSyncView.IsInitialized picks which source is live: FolderSource when true,
@@ -99,19 +114,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					continue;
 				foreach(FileSystemDataSource added in page.AddedItems)
 				{
-					GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemDataSource item=added;
-					// Prepare runs before the IsPersisted check, so it also runs for items that
-					// were already queued by an earlier submit.
-					item.Prepare();
-					if(!item.IsPersisted)
-					{
-						if(!FileSystemSyncView.IsInitialized)  FileSource.InsertOnSubmit((object)item.Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord);
-						else FolderSource.InsertOnSubmit((object)item.Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer);
-						// IsPersisted is set right after queueing, so a second SubmitChanges never
-						// queues the same record twice.
-						item.IsPersisted=true;
-						item.ViewMode=ContentMode.Compact;
-					}
+					QueueInsert(added);
+				}
+			}
+			if (extraItems != null)
+			{
+				foreach(FileSystemDataSource added in extraItems)
+				{
+					QueueInsert(added);
 				}
 			}
 			// The catalog drops extraItems without clearing them, because the collection can also
