@@ -737,6 +737,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		#region " Data manipulation "
 
 		#region " CommitChanges "
+		void QueueInsert(DeclinedItemArgs pending)
+		{
+			pending.Commit();
+			// Only items that have never been persisted are queued for insert. Marking
+			// them persisted stops a later commit from inserting them again.
+			if (!pending.IsPersisted)
+			{
+				DataTable.InsertOnSubmit(pending.Record as DataRecord4);
+				pending.IsPersisted = true;
+				pending.State = ContentMode.Compact;
+			}
+		}
+
 		/// <summary>
 		/// Inserts the modifications in the cache into the database.
 		/// </summary>
@@ -751,16 +764,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				foreach (DeclinedItemArgs item in fs.SortedItems)
 				{
-					var pending = item;
-					pending.Commit();
-					// Only items that have never been persisted are queued for insert. Marking
-					// them persisted stops a later commit from inserting them again.
-					if (!pending.IsPersisted)
-					{
-						DataTable.InsertOnSubmit(pending.Record as DataRecord4);
-						pending.IsPersisted = true;
-						pending.State = ContentMode.Compact;
-					}
+					QueueInsert(item);
+				}
+			}
+			if (pendingItems != null)
+			{
+				foreach (DeclinedItemArgs item in pendingItems)
+				{
+					QueueInsert(item);
 				}
 			}
 			pendingItems = null;
