@@ -481,6 +481,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public IEnumerable<ColumnDescriptor> AccountSource { get { return appSourceRows; } set { appSourceRows = value; } }
 
+		private void QueueInsert(EntryWrapper item)
+		{
+			// AcceptChanges runs first, and every item is accepted, persisted or not.
+			// Setting IsPersisted stops a second commit from inserting the same record
+			// again.
+			item.PushKeysToEntity();
+			if (!item.IsActive)
+			{
+				if (!FileSystemSyncView.IsInitialized)
+					ApplicationSource.InsertOnSubmit(item.Record as AuditRecord);
+				else
+					FileSource.InsertOnSubmit(item.Record as ColumnDescriptor);
+				item.IsActive = true;
+				item.Mode = ContentMode.Compact;
+			}
+		}
+
 		public void CommitAdds(bool force)
 		{
 			// Nothing happens when the source for the current mode is read-only.
@@ -491,19 +508,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					continue;
 				foreach (EntryWrapper item in group.SecondaryResults)
 				{
-					// AcceptChanges runs first, and every item is accepted, persisted or not.
-					// Setting IsPersisted stops a second commit from inserting the same record
-					// again.
-					item.PushKeysToEntity();
-					if (!item.IsActive)
-					{
-						if (!FileSystemSyncView.IsInitialized)
-							ApplicationSource.InsertOnSubmit(item.Record as AuditRecord);
-						else
-							FileSource.InsertOnSubmit(item.Record as ColumnDescriptor);
-						item.IsActive = true;
-						item.Mode = ContentMode.Compact;
-					}
+					QueueInsert(item);
+				}
+			}
+			if (addQueue != null)
+			{
+				foreach (EntryWrapper item in addQueue)
+				{
+					QueueInsert(item);
 				}
 			}
 
