@@ -702,6 +702,30 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
+        private void QueueInsert(FileEntry6 _item)
+        {
+            // The edit is committed before persistence is checked so that the record holds
+            // the latest values when it is queued for insert.
+            _item.UpdateEntityKeys();
+
+            if (!_item.IsCommitted)
+            {
+                if (!FileSystemSyncView.IsInitialized)
+                {
+                    ApplicationTable.InsertOnSubmit(_item.Record as DirectoryRecord);
+                }
+                else
+                {
+                    FileLoader.InsertOnSubmit(_item.Record as ApplicationRecord2);
+                }
+
+                // Marking the item persisted stops a second commit from inserting it
+                // again, and RollbackChanges will no longer remove it.
+                _item.IsCommitted = true;
+                _item.ViewTypeCurrent = ContentMode.Compact;
+            }
+        }
+
         public void CommitInserts(bool submit)
         {
             // Commit does nothing unless the table source for the current mode allows changes;
@@ -721,32 +745,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 foreach (var item in section.SecondarySortedItems)
                 {
-                    var _item = item;
-                    // The edit is committed before persistence is checked so that the record holds
-                    // the latest values when it is queued for insert.
-                    _item.UpdateEntityKeys();
-
-                    if (!_item.IsCommitted)
-                    {
-                        if (!FileSystemSyncView.IsInitialized)
-                        {
-                            ApplicationTable.InsertOnSubmit(_item.Record as DirectoryRecord);
-                        }
-                        else
-                        {
-                            FileLoader.InsertOnSubmit(_item.Record as ApplicationRecord2);
-                        }
-
-                        // Marking the item persisted stops a second commit from inserting it
-                        // again, and RollbackChanges will no longer remove it.
-                        _item.IsCommitted = true;
-                        _item.ViewTypeCurrent = ContentMode.Compact;
-                    }
+                    QueueInsert(item);
+                }
+            }
+            if (pendingAdds != null)
+            {
+                foreach (var item in pendingAdds)
+                {
+                    QueueInsert(item);
                 }
             }
 
-            // pendingAdds is dropped without being inserted here; only items in group lists are
-            // queued.
+            // pendingAdds, queued the same way above, is dropped here.
             pendingAdds = null;
 
             if (pendingRemovals != null)
