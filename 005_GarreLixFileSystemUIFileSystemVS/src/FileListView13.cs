@@ -580,6 +580,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         #endregion
         #region Buffered Access
         
+        private void QueueInsert(AudioItem item) {
+            item.ApplyChanges();
+            // Only entries that have not been saved yet are queued for insert. They are
+            // marked as persisted at once, so a second commit does not insert them again.
+            if (!item.IsPersisted) {
+                DataSource.InsertOnSubmit(item.DataContext as Data.FileSystemVShellDB.FileEntry4);
+                item.IsPersisted = true;
+                item.ViewMode = ContentMode.Compact;
+            }
+        }
+        
         /// <summary>
         /// Returns early only when the view is not initialised and the data source has no changes.
         /// </summary>
@@ -589,19 +600,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             foreach (MicrosoftOfficeItem group in allPages) {
                 if (group.Entries == null || group.Entries.Count == 0) continue;
                 foreach (AudioItem entry in group.Entries) {
-                    var item = entry;
-                    item.ApplyChanges();
-                    // Only entries that have not been saved yet are queued for insert. They are
-                    // marked as persisted at once, so a second commit does not insert them again.
-                    if (!item.IsPersisted) {
-                        DataSource.InsertOnSubmit(item.DataContext as Data.FileSystemVShellDB.FileEntry4);
-                        item.IsPersisted = true;
-                        item.ViewMode = ContentMode.Compact;
-                    }
+                    QueueInsert(entry);
                 }
             }
-            // Added entries are now held in the groups as persisted items, so the separate list is
-            // dropped.
+            if (addedEntries != null) {
+                foreach (AudioItem entry in addedEntries) {
+                    QueueInsert(entry);
+                }
+            }
+            // Added entries are now queued and persisted, so the separate list is dropped.
             addedEntries = null;
 
             if (pendingItems != null) {
