@@ -90,6 +90,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		#region changes
+		void QueueInsert(FilterItem _Item)
+		{
+			_Item.ValidateChanges();
+			// The committed flag keeps an item from being inserted twice when this runs
+			// again before the page list is rebuilt.
+			if (!_Item.IsCommitted)
+			{
+				DataSource.InsertOnSubmit(_Item.DataContext as FileRecord29);
+				_Item.IsCommitted = true;
+				_Item.ViewMode = ContentMode.Compact;
+			}
+		}
+
 		/// <summary>
 		/// Submits the locally added and removed items to the data source.
 		/// </summary>
@@ -103,19 +116,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (_Page.AddedItems == null || _Page.AddedItems.Count == 0) continue;
 
-				foreach (FilterItem _Item in _Page.AddedItems)
-				{
-					_Item.ValidateChanges();
-					// The committed flag keeps an item from being inserted twice when this runs
-					// again before the page list is rebuilt.
-					if (!_Item.IsCommitted)
-					{
-						DataSource.InsertOnSubmit(_Item.DataContext as FileRecord29);
-						_Item.IsCommitted = true;
-						_Item.ViewMode = ContentMode.Compact;
-					}
-				}
+				foreach (FilterItem _Item in _Page.AddedItems) QueueInsert(_Item);
 			}
+			if (pendingItems != null)
+				foreach (FilterItem _Item in pendingItems) QueueInsert(_Item);
 
 			pendingItems = null;
 
