@@ -49,6 +49,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
+        private void QueueInsert(EncryptedItem item) {
+            item.CommitEdit();
+            // Only new items are queued for insert. Marking them persisted keeps a second
+            // submit from inserting them again.
+            if ((item.IsPersisted == false)) {
+                Lookup.InsertOnSubmit(item.DataContext as Data.FileSystemVShellDB.FileEntry9);
+                item.IsPersisted = true;
+                item.ViewMode = ContentMode.Compact;
+            }
+        }
+        
         public void SubmitChanges(System.Boolean silent) {
             // Nothing is written unless the sync view is initialised or the lookup is editable. In
             // that case the pending and removed lists stay untouched.
@@ -62,15 +73,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     continue;
                 }
                 foreach (EncryptedItem added in page.AddedItems) {
-                    item = added;
-                    item.CommitEdit();
-                    // Only new items are queued for insert. Marking them persisted keeps a second
-                    // submit from inserting them again.
-                    if ((item.IsPersisted == false)) {
-                        Lookup.InsertOnSubmit(item.DataContext as Data.FileSystemVShellDB.FileEntry9);
-                        item.IsPersisted = true;
-                        item.ViewMode = ContentMode.Compact;
-                    }
+                    this.QueueInsert(added);
+                }
+            }
+            if (this.pendingItems != null) {
+                foreach (EncryptedItem added in this.pendingItems) {
+                    this.QueueInsert(added);
                 }
             }
             // The insert pass must come first, because AddedItems on page 0 is the same collection
