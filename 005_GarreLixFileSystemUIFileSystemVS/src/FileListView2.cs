@@ -814,6 +814,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				itemSources = value; 
 			} 
 		}
+    void QueueInsert(StoreItem e)
+    {
+      e.EndEdit ();
+      // IsPersisted keeps an item from being inserted twice when SubmitChanges runs more than
+      // once.
+      if (!e.IsPersisted)
+      {
+        Source3.InsertOnSubmit(e.Data as DirectoryRecord2);
+        e.IsPersisted = true;
+        e.State = ContentMode.Compact;
+      }
+    }
     public void SubmitChanges(bool notify)
     {
       // Nothing is submitted once the sync view is initialized but the query has no source to
@@ -825,19 +837,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         if (d.AddedItems == null || d.AddedItems.Count == 0)
           continue;
         foreach (var w in d.AddedItems)
-        {
-          e = w;
-          e.EndEdit ();
-          // IsPersisted keeps an item from being inserted twice when SubmitChanges runs more than
-          // once.
-          if (!e.IsPersisted)
-          {
-            Source3.InsertOnSubmit(e.Data as DirectoryRecord2);
-            e.IsPersisted = true;
-            e.State = ContentMode.Compact;
-          }
-        }
+          QueueInsert(w);
       }
+      if (looseItems != null)
+        foreach (var w in looseItems)
+          QueueInsert(w);
       looseItems = null;
       if (pendingItems != null)
       {
