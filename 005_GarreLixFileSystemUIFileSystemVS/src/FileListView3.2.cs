@@ -301,6 +301,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
+        private void QueueInsert(ArchiveItem it_x)
+        {
+            // EndEdit runs before the persisted check, so pending edits are closed even on
+            // items already persisted. Only items not yet persisted are queued for insert,
+            // then flagged so a second commit does not insert them again.
+            it_x.EndEdit();
+            if (!it_x.IsPersisted)
+            {
+                this.ItemSourceRoot.InsertOnSubmit(it_x.DataContext as FileEntry13);
+                it_x.IsPersisted = true;
+                it_x.ViewMode = ContentMode.Compact;
+            }
+        }
+
         public void CommitChanges(bool submit)
         {
             // Commits only when the sync view is initialized or the root source is editable.
@@ -312,19 +326,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if ((set.AddedItems != null) && (set.AddedItems.Count != 0))
                 {
-                    // EndEdit runs before the persisted check, so pending edits are closed even on
-                    // items already persisted. Only items not yet persisted are queued for insert,
-                    // then flagged so a second commit does not insert them again.
                     foreach (ArchiveItem it_x in set.AddedItems)
                     {
-                        it_x.EndEdit();
-                        if (!it_x.IsPersisted)
-                        {
-                            this.ItemSourceRoot.InsertOnSubmit(it_x.DataContext as FileEntry13);
-                            it_x.IsPersisted = true;
-                            it_x.ViewMode = ContentMode.Compact;
-                        }
+                        this.QueueInsert(it_x);
                     }
+                }
+            }
+            if (this.changedItems != null)
+            {
+                foreach (ArchiveItem it_x in this.changedItems)
+                {
+                    this.QueueInsert(it_x);
                 }
             }
             this.changedItems = null;
