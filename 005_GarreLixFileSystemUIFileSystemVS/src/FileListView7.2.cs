@@ -13,6 +13,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
     public partial class FileListView7 : DependencyObject, IPagedDocument
     {
+        private void QueueInsert(ColumnEntry item)
+        {
+            item.Commit();
+            // IsSaved is set right after queuing, so a repeated submit does not insert
+            // the same record twice.
+            if (!item.IsSaved)
+            {
+                this.Binding.InsertOnSubmit(item.DataContext as Data.FileSystemVShellDB.FileEntry3);
+                item.IsSaved = true;
+                item.ViewMode = ContentMode.Compact;
+            }
+        }
+
         /// <summary>
         /// Saves in order: commit each pending entry, queue inserts for the unsaved ones, then
         /// queue deletes for removed entries that were already saved. Unsaved removals are simply
@@ -30,16 +43,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (ColumnEntry item in page.SecondarySortedItems)
                     {
-                        item.Commit();
-                        // IsSaved is set right after queuing, so a repeated submit does not insert
-                        // the same record twice.
-                        if (!item.IsSaved)
-                        {
-                            this.Binding.InsertOnSubmit(item.DataContext as Data.FileSystemVShellDB.FileEntry3);
-                            item.IsSaved = true;
-                            item.ViewMode = ContentMode.Compact;
-                        }
+                        this.QueueInsert(item);
                     }
+                }
+            }
+            if (this.addedItems != null)
+            {
+                foreach (ColumnEntry item in this.addedItems)
+                {
+                    this.QueueInsert(item);
                 }
             }
             // addedItems is dropped by setting it to null, not by clearing it. The first page's
