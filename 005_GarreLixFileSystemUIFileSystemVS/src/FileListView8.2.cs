@@ -222,6 +222,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				this.fileSource=value;
 			}
 		}
+		void QueueInsert(FolderListingItem item)
+		{
+			item.EndEdit();
+			// IsInserted guards against queuing the same record for insert twice when
+			// commit runs again.
+			if(!item.IsInserted)
+			{
+				DataSource.InsertOnSubmit(item.DataContext as FileRecord13);
+				item.IsInserted=true;
+				item.ViewMode=ContentMode.Compact;
+			}
+		}
 		public void CommitChanges(bool force)
 		{
 			// Nothing is done unless the sync view is initialized or the data source is editable.
@@ -230,20 +242,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			foreach(var page in this.pages)
 			{
 				if(page.PendingItems==null||page.PendingItems.Count==0)continue;
-				foreach(var entry in page.PendingItems)
-				{
-					item=entry;
-					item.EndEdit();
-					// IsInserted guards against queuing the same record for insert twice when
-					// commit runs again.
-					if(!item.IsInserted)
-					{
-						DataSource.InsertOnSubmit(item.DataContext as FileRecord13);
-						item.IsInserted=true;
-						item.ViewMode=ContentMode.Compact;
-					}
-				}
+				foreach(var entry in page.PendingItems)QueueInsert(entry);
 			}
+			if(this.filterPages!=null)foreach(var entry in this.filterPages)QueueInsert(entry);
 			// Pending additions were submitted above, so the holding list is dropped. The items
 			// stay in each page's PendingItems.
 			this.filterPages=null;
