@@ -807,6 +807,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                 }
             }
+            if (addedItems != null)
+            {
+                foreach (FileItem4 e in addedItems)
+                {
+                    e.CopyToEntity();
+                    if (!e.IsActive)
+                    {
+                        Provider.InsertOnSubmit(e.Entity as Data.FileSystemVShellDB.FileEntry6);
+                        e.IsActive = true;
+                        e.ViewMode = ContentMode.Compact;
+                    }
+                }
+            }
             addedItems = null;
             if (pendingItems != null)
             {
