@@ -425,6 +425,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		#endregion
 
 		#region DataContext Submission methods
+		private void QueueInsert(FileEntryViewModel d) {
+			d.PushToEntity();
+			if (!d.IsHidden) {
+				if (!FileSystemSyncView.IsInitialized)
+					NodeDataSource.InsertOnSubmit(d.Entity as FileNode2);
+				else
+					StreamDataSource.InsertOnSubmit(d.Entity as FileInfoItem);
+
+				d.IsHidden = true;
+				d.DisplayMode = ContentMode.Compact;
+			}
+		}
+
 		/// <summary>
 		/// Does nothing unless the active source is writable, that is a List or an IQueryable.
 		/// Entries in each page's AddedItems that lack IsHidden are queued for insert and then
@@ -439,17 +452,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			foreach (DataStreamItem page in pages) {
 				if (page.AddedItems == null || page.AddedItems.Count == 0) continue;
 				foreach (FileEntryViewModel item in page.AddedItems) {
-					FileEntryViewModel d = item;
-					d.PushToEntity();
-					if (!d.IsHidden) {
-						if (!FileSystemSyncView.IsInitialized)
-							NodeDataSource.InsertOnSubmit(d.Entity as FileNode2);
-						else
-							StreamDataSource.InsertOnSubmit(d.Entity as FileInfoItem);
-
-						d.IsHidden = true;
-						d.DisplayMode = ContentMode.Compact;
-					}
+					QueueInsert(item);
+				}
+			}
+			if (pinnedItems != null) {
+				foreach (FileEntryViewModel item in pinnedItems) {
+					QueueInsert(item);
 				}
 			}
 			// pinnedItems is dropped here, but page 0's AddedItems can still refer to the same
