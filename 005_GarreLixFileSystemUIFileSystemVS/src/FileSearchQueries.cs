@@ -350,6 +350,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         public IEnumerable<FileRecord28> FileSystemItems { get => primarySource; set => primarySource = value; }
         public IEnumerable<ForeignRecord> FileEntryItems { get => secondarySource; set => secondarySource = value; }
+        private void QueueInsert(FileItem2 item) {
+            // Prepare runs before the submitted check. IsSubmitted keeps an entry from
+            // being queued for insert twice across repeated saves.
+            item.Prepare();
+            if (!item.IsSubmitted) {
+                if (!FileSystemSyncView.IsInitialized)
+                    RecordSource.InsertOnSubmit(item.Record as FileRecord28);
+                else
+                    ForeignSource.InsertOnSubmit(item.Record as ForeignRecord);
+                item.IsSubmitted = true;
+                // Once queued, an entry switches to compact display.
+                item.Mode = ContentMode.Compact;
+            }
+        }
         public void SubmitChanges(bool force) {
             // Nothing is written when the source for the active record type is read-only. In that
             // case pending state and the PendingUpdate flag are left as they are.
@@ -360,19 +374,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (group.SortedItemsAlt == null || group.SortedItemsAlt.Count == 0)
                     continue;
                 foreach (FileItem2 entry in group.SortedItemsAlt) {
-                    item = entry;
-                    // Prepare runs before the submitted check. IsSubmitted keeps an entry from
-                    // being queued for insert twice across repeated saves.
-                    item.Prepare();
-                    if (!item.IsSubmitted) {
-                        if (!FileSystemSyncView.IsInitialized)
-                            RecordSource.InsertOnSubmit(item.Record as FileRecord28);
-                        else
-                            ForeignSource.InsertOnSubmit(item.Record as ForeignRecord);
-                        item.IsSubmitted = true;
-                        // Once queued, an entry switches to compact display.
-                        item.Mode = ContentMode.Compact;
-                    }
+                    QueueInsert(entry);
+                }
+            }
+            if (pendingItems != null) {
+                foreach (FileItem2 entry in pendingItems) {
+                    QueueInsert(entry);
                 }
             }
             // Pending items are dropped here, while staged deletions are handled next. Inserts are
