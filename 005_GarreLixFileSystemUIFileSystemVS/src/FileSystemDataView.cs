@@ -546,6 +546,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 		}
 		
+		private void QueueInsert(global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem17 item) {
+			item.Prepare();
+			// Setting IsPersisted right after queuing the insert means a second call will
+			// not queue the same record twice.
+			if ((item.IsPersisted == false)) {
+				// FileSystemSyncView.IsInitialized picks the record type: ApplicationEntry
+				// through ActiveProvider when false, FileRecord16 through ArchivedProvider
+				// when true. The same switch decides every provider call below.
+				if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized == false)) {
+					this.ActiveProvider.InsertOnSubmit((item.Record as global::GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationEntry));
+				}
+				else {
+					this.ArchivedProvider.InsertOnSubmit((item.Record as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16));
+				}
+				item.IsPersisted = true;
+				item.DisplayMode = global::GarreLix.FileSystem.UI.FileSystemVShellDB.ContentMode.Compact;
+			}
+		}
+		
 		/// <summary>
 		/// Pending inserts are queued before pending deletes, and nothing here submits them; the
 		/// providers only collect the work. When the provider for the active mode reports CanModify
@@ -565,23 +584,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// Prepare runs on every secondary item, persisted or not, before IsPersisted is
 				// checked.
 				foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem17 entry in page.SecondaryItems) {
-					global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem17 item = entry;
-					item.Prepare();
-					// Setting IsPersisted right after queuing the insert means a second call will
-					// not queue the same record twice.
-					if ((item.IsPersisted == false)) {
-						// FileSystemSyncView.IsInitialized picks the record type: ApplicationEntry
-						// through ActiveProvider when false, FileRecord16 through ArchivedProvider
-						// when true. The same switch decides every provider call below.
-						if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized == false)) {
-							this.ActiveProvider.InsertOnSubmit((item.Record as global::GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationEntry));
-						}
-						else {
-							this.ArchivedProvider.InsertOnSubmit((item.Record as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16));
-						}
-						item.IsPersisted = true;
-						item.DisplayMode = global::GarreLix.FileSystem.UI.FileSystemVShellDB.ContentMode.Compact;
-					}
+					this.QueueInsert(entry);
+				}
+			}
+			if (this.pendingRemovals != null) {
+				foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem17 entry in this.pendingRemovals) {
+					this.QueueInsert(entry);
 				}
 			}
 			// pendingRemovals is dropped here, before pendingAdds is processed, so after a commit
