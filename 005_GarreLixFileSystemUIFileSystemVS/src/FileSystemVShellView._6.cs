@@ -447,6 +447,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
 
+        private void QueueInsert(DirectoryItem item)
+        {
+            // PrepareCommit runs for every item, but only items not yet persisted are
+            // queued for insert. They are then flagged as persisted and switched to
+            // compact view, so a second commit does not insert them again.
+            item.PrepareCommit();
+            if(!item.IsPersisted)
+            {
+                SourceTemplate.InsertOnSubmit(item.DataContext as FileEntry12);
+                item.IsPersisted = true;
+                item.ViewMode = ContentMode.Compact;
+            }
+        }
+
         /// <summary>
         /// Inserts new items from every page and submits deletions for persisted items queued by
         /// DeleteItem. Nothing happens unless the sync view is initialized or the source is
@@ -463,22 +477,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     continue;
 
                 foreach(DirectoryItem item in page.DescendingItems)
-                {
-                    // PrepareCommit runs for every item, but only items not yet persisted are
-                    // queued for insert. They are then flagged as persisted and switched to
-                    // compact view, so a second commit does not insert them again.
-                    item.PrepareCommit();
-                    if(!item.IsPersisted)
-                    {
-                        SourceTemplate.InsertOnSubmit(item.DataContext as FileEntry12);
-                        item.IsPersisted = true;
-                        item.ViewMode = ContentMode.Compact;
-                    }
-                }
+                    QueueInsert(item);
             }
+            if (pendingRows != null)
+                foreach(DirectoryItem item in pendingRows)
+                    QueueInsert(item);
 
-            // Pending rows are dropped without being inserted here. Only items already on pages
-            // are committed.
+            // Pending rows, committed the same way above, are dropped here.
             pendingRows = null;
 
             if(pendingGroups != null)
