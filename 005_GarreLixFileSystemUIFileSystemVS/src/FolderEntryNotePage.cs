@@ -512,6 +512,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public IEnumerable<ItemSummary2>
 		NoteSource { get { return noteSource; } set { noteSource = value; } }
 
+		private void QueueInsert(Row item) {
+			item.PushToEntity();
+			if (item.IsHidden == false) {
+				if (!FileSystemSyncView.IsInitialized)
+					FolderProvider.InsertOnSubmit(item.Source as ItemDetail2);
+				else
+					NoteProvider.InsertOnSubmit(item.Source as ItemSummary2);
+				item.IsHidden = true;
+				item.Mode = ContentMode.Compact;
+			}
+		}
+
 		/// <summary>
 		/// Commits only when the active provider's source is writable. Each row that is not yet
 		/// stored is validated and queued for insert, then marked IsHidden, which later steps treat
@@ -526,16 +538,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					continue;
 				// rows not yet stored are added to the corresponding table now
 				foreach (Row i in page.SecondaryFilteredItems) {
-					Row item = i;
-					item.PushToEntity();
-					if (item.IsHidden == false) {
-						if (!FileSystemSyncView.IsInitialized)
-							FolderProvider.InsertOnSubmit(item.Source as ItemDetail2);
-						else
-							NoteProvider.InsertOnSubmit(item.Source as ItemSummary2);
-						item.IsHidden = true;
-						item.Mode = ContentMode.Compact;
-					}
+					QueueInsert(i);
+				}
+			}
+			if (pendingRows != null) {
+				foreach (Row i in pendingRows) {
+					QueueInsert(i);
 				}
 			}
 			// pendingRows is dropped here, but page 0 still refers to the same collection through
