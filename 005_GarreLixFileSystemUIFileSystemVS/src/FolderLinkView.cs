@@ -336,6 +336,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public IEnumerable<FileSortOption> FolderEntries { get { return entrySource; } set { entrySource = value; } }
         public IEnumerable<FileFilterOption> FolderLinks { get { return linkSource; } set { linkSource = value; } }
 
+        private void QueueInsert(BindingArgs item)
+        {
+            item.Prepare();
+            // Each item is inserted only once. Marking it hidden stops a later save from
+            // inserting it again.
+            if (!item.IsHidden)
+            {
+                if (!FileSystemSyncView.IsEnabled) EntrySource.InsertOnSubmit(item.Record as FileSortOption);
+                else FolderSource.InsertOnSubmit(item.Record as FileFilterOption);
+                item.IsHidden = true;
+                item.State = ContentMode.Inserted;
+            }
+        }
+
         public void SaveChanges(bool force)
         {
             // Nothing is saved when the active source cannot be written to.
@@ -346,16 +360,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (page.AlternateItems == null || page.AlternateItems.Count == 0) continue;
                 foreach (BindingArgs item in page.AlternateItems)
                 {
-                    item.Prepare();
-                    // Each item is inserted only once. Marking it hidden stops a later save from
-                    // inserting it again.
-                    if (!item.IsHidden)
-                    {
-                        if (!FileSystemSyncView.IsEnabled) EntrySource.InsertOnSubmit(item.Record as FileSortOption);
-                        else FolderSource.InsertOnSubmit(item.Record as FileFilterOption);
-                        item.IsHidden = true;
-                        item.State = ContentMode.Inserted;
-                    }
+                    QueueInsert(item);
+                }
+            }
+            if (pendingItems != null)
+            {
+                foreach (BindingArgs item in pendingItems)
+                {
+                    QueueInsert(item);
                 }
             }
             pendingItems = null;
