@@ -813,6 +813,26 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
         }
 
+        private void QueueInsert(FileItem11 row)
+        {
+            row.EndEdit();
+            // Only rows not yet hidden are inserted. They are then hidden, so a second
+            // commit does not insert them again.
+            if ((row.IsHidden == false))
+            {
+                if ((FileSystemSyncView.IsInitialized == false))
+                {
+                    SecondarySource.InsertOnSubmit(row.Record as FolderRecord3);
+                }
+                else
+                {
+                    PrimarySource.InsertOnSubmit(row.Record as FileRecord5);
+                }
+                row.IsHidden = true;
+                row.ChangeState = ContentMode.Compact;
+            }
+        }
+
         public void CommitChanges(bool reload)
         {
             // Changes are committed only when the source can take inserts and deletes: a queryable
@@ -831,22 +851,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 foreach (FileItem11 row in page.FilteredItems)
                 {
-                    row.EndEdit();
-                    // Only rows not yet hidden are inserted. They are then hidden, so a second
-                    // commit does not insert them again.
-                    if ((row.IsHidden == false))
-                    {
-                        if ((FileSystemSyncView.IsInitialized == false))
-                        {
-                            SecondarySource.InsertOnSubmit(row.Record as FolderRecord3);
-                        }
-                        else
-                        {
-                            PrimarySource.InsertOnSubmit(row.Record as FileRecord5);
-                        }
-                        row.IsHidden = true;
-                        row.ChangeState = ContentMode.Compact;
-                    }
+                    QueueInsert(row);
+                }
+            }
+            if (pendingRows != null)
+            {
+                foreach (FileItem11 row in pendingRows)
+                {
+                    QueueInsert(row);
                 }
             }
 
