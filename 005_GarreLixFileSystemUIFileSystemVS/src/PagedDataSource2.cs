@@ -419,6 +419,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
 
+        private void QueueInsert(FileEntry8 item) {
+            item.Prepare();
+            if (!item.IsHidden) {
+                if (!FileSystemSyncView.IsInitialized) {
+                    PrimarySource.InsertOnSubmit(item.Record as DocumentItem);
+                } else {
+                    SecondarySource.InsertOnSubmit(item.Record as EntryRecord);
+                }
+                item.IsHidden = true;
+                item.State = ContentMode.Compact;
+            }
+        }
+
         /// <summary>
         /// Nothing is written when the active source is neither an IQueryable nor a List.
         /// </summary>
@@ -434,16 +447,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // Each new entry is queued for insert once. Setting IsHidden afterwards makes a
                 // later commit skip it.
                 foreach (FileEntry8 item in page.SecondaryItems) {
-                    item.Prepare();
-                    if (!item.IsHidden) {
-                        if (!FileSystemSyncView.IsInitialized) {
-                            PrimarySource.InsertOnSubmit(item.Record as DocumentItem);
-                        } else {
-                            SecondarySource.InsertOnSubmit(item.Record as EntryRecord);
-                        }
-                        item.IsHidden = true;
-                        item.State = ContentMode.Compact;
-                    }
+                    QueueInsert(item);
+                }
+            }
+            if (pendingItems != null) {
+                foreach (FileEntry8 item in pendingItems) {
+                    QueueInsert(item);
                 }
             }
             pendingItems = null;
