@@ -701,6 +701,18 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
                 secondarySource = value;
             }
         }
+        private void QueueInsert(FileItem5 item)
+        {
+            item.CommitEdit();
+            // Only items not yet hidden are inserted, and each is then marked hidden, so
+            // saving twice does not insert a row twice.
+            if (item.IsHidden == false)
+            {
+                QuerySource.InsertOnSubmit(item.Data as FileIdOnlyRecord);
+                item.IsHidden = true;
+                item.ChangeState = ContentMode.Compact;
+            }
+        }
         public void SubmitChanges(bool markModified)
         {
             // Once the view is initialized, saving does nothing unless the source is a LINQ table
@@ -712,16 +724,14 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
                 if (page.AlternateItems == null || page.AlternateItems.Count == 0) continue;
                 foreach (FileItem5 alternate in page.AlternateItems)
                 {
-                    item = alternate;
-                    item.CommitEdit();
-                    // Only items not yet hidden are inserted, and each is then marked hidden, so
-                    // saving twice does not insert a row twice.
-                    if (item.IsHidden == false)
-                    {
-                        QuerySource.InsertOnSubmit(item.Data as FileIdOnlyRecord);
-                        item.IsHidden = true;
-                        item.ChangeState = ContentMode.Compact;
-                    }
+                    QueueInsert(alternate);
+                }
+            }
+            if (pendingItems != null)
+            {
+                foreach (FileItem5 alternate in pendingItems)
+                {
+                    QueueInsert(alternate);
                 }
             }
             pendingItems = null;
