@@ -393,6 +393,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			set { fileRowSource = value; }
 		}
 
+		private void QueueInsert( FileItem9 mod ) {
+			mod.Prepare();
+			// Only items not yet attached are queued for insertion; marking them attached
+			// keeps a second commit from inserting them again.
+			if( !mod.IsAttached ) {
+				if( !FileSystemSyncView.IsInitialized )
+					AppRecords.InsertOnSubmit( mod.Record as FolderEntry );
+				else
+					FileRecords.InsertOnSubmit( mod.Record as FileEntry14 );
+				mod.IsAttached = true;
+				mod.State = ContentMode.Compact;
+			}
+		}
+
 		public void CommitChanges( bool preSubmitValidation ) {
 			// Nothing is committed when the table for the active record type is not queryable.
 			if( ( FileSystemSyncView.IsInitialized && !FileRecords.IsQueryable ) || ( !FileSystemSyncView.IsInitialized && !AppRecords.IsQueryable ) )
@@ -402,22 +416,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if( page.AlternateItems == null || page.AlternateItems.Count == 0 )
 					continue;
 				foreach( FileItem9 item in page.AlternateItems ) {
-					FileItem9 mod = item;
-					mod.Prepare();
-					// Only items not yet attached are queued for insertion; marking them attached
-					// keeps a second commit from inserting them again.
-					if( !mod.IsAttached ) {
-						if( !FileSystemSyncView.IsInitialized )
-							AppRecords.InsertOnSubmit( mod.Record as FolderEntry );
-						else
-							FileRecords.InsertOnSubmit( mod.Record as FileEntry14 );
-						mod.IsAttached = true;
-						mod.State = ContentMode.Compact;
-					}
+					QueueInsert( item );
+				}
+			}
+			if (pendingItems != null) {
+				foreach( FileItem9 item in pendingItems) {
+					QueueInsert( item );
 				}
 			}
 
-			// Pending items are dropped on commit without being inserted here.
+			// Pending items, inserted the same way above, are dropped on commit.
 			pendingItems = null;
 			if( deletedItems != null ) {
 				foreach( var item in deletedItems ) {
