@@ -596,6 +596,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             return FileSystemSyncView.IsInitialized && !FileSource.IsQueryable || !FileSystemSyncView.IsInitialized && !ReferenceSource.IsQueryable;
         }
 
+        private void QueueInsert(FileChangeNotice item)
+        {
+            // Prepare runs on every pending item, including ones already submitted.
+            item.Prepare();
+            if (!item.IsHidden)
+            {
+                if (!FileSystemSyncView.IsInitialized)
+                    ReferenceSource.InsertOnSubmit(item.Record as FileItemChange);
+                else
+                    FileSource.InsertOnSubmit(item.Record as FileChange);
+                // After queuing, the item is marked so later submits and discards treat it
+                // as persisted.
+                item.IsHidden = true;
+                item.Status = ContentMode.Compact;
+            }
+        }
+
         /// <summary>
         /// Inserts run before deletes. IsHidden marks an item that has already been queued for
         /// insert, so a second submit does not insert it again. Nothing is written when the current
@@ -611,23 +628,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     continue;
                 foreach (FileChangeNotice item in page.SecondaryOrderedItems)
                 {
-                    // Prepare runs on every pending item, including ones already submitted.
-                    item.Prepare();
-                    if (!item.IsHidden)
-                    {
-                        if (!FileSystemSyncView.IsInitialized)
-                            ReferenceSource.InsertOnSubmit(item.Record as FileItemChange);
-                        else
-                            FileSource.InsertOnSubmit(item.Record as FileChange);
-                        // After queuing, the item is marked so later submits and discards treat it
-                        // as persisted.
-                        item.IsHidden = true;
-                        item.Status = ContentMode.Compact;
-                    }
+                    QueueInsert(item);
                 }
             }
-            // Pending items have been merged into page 0's SecondaryOrderedItems (MergePending),
-            // so they were submitted above and the list can be dropped.
+            if (pendingItems != null)
+            {
+                foreach (FileChangeNotice item in pendingItems)
+                {
+                    QueueInsert(item);
+                }
+            }
+            // Pending items, whether merged into page 0's SecondaryOrderedItems (MergePending) or
+            // not yet on a page, were submitted above, so the list can be dropped.
             pendingItems = null;
             if (removedItems != null)
             {
