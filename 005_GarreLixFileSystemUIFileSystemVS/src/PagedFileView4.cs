@@ -411,6 +411,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set { appEntries = value; }
 		}
 
+		private void QueueInsert(MailNode item)
+		{
+			// Items already flagged IsHidden are skipped. The flag is set once an item is
+			// queued for insert, so a second commit does not insert the same record again.
+			item.PrepareInsert();
+			if (!item.IsHidden)
+			{
+				if (!FileSystemSyncView.IsInitialized)
+					ObjectSource.InsertOnSubmit(item.Record as AppEntryLegacyRecord);
+				else
+					FileSystemSource.InsertOnSubmit(item.Record as AppEntryRecord);
+				item.IsHidden = true;
+				item.State = ContentMode.Compact;
+			}
+		}
+
 		public void CommitChanges(bool notify)
 		{
 			// When the active source is neither a query nor a List, nothing can be written.
@@ -421,18 +437,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (page.SecondaryView == null || page.SecondaryView.Count == 0) continue;
 				foreach (MailNode item in page.SecondaryView)
 				{
-					// Items already flagged IsHidden are skipped. The flag is set once an item is
-					// queued for insert, so a second commit does not insert the same record again.
-					item.PrepareInsert();
-					if (!item.IsHidden)
-					{
-						if (!FileSystemSyncView.IsInitialized)
-							ObjectSource.InsertOnSubmit(item.Record as AppEntryLegacyRecord);
-						else
-							FileSystemSource.InsertOnSubmit(item.Record as AppEntryRecord);
-						item.IsHidden = true;
-						item.State = ContentMode.Compact;
-					}
+					QueueInsert(item);
+				}
+			}
+			if (pendingItems != null)
+			{
+				foreach (MailNode item in pendingItems)
+				{
+					QueueInsert(item);
 				}
 			}
 			pendingItems = null;
