@@ -2618,6 +2618,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             FileSystemVShellDataContext.FilesChanged += fileChangeHandler;
         }
 
+        private void QueueInsert(FileEntry9 v)
+        {
+            v.CopyValuesToEntity();
+            if (!v.IsHidden)
+            {
+                if (!FileSystemSyncView.IsInitialized)
+                    AccountSource.InsertOnSubmit(v.Entity as LegacyAccessRoleRecord);
+                else
+                    RoleSource.InsertOnSubmit(v.Entity as AccessRoleRecord);
+                v.IsHidden = true;
+                v.CurrentAccessMode = ContentMode.Inserted;
+            }
+        }
+
         /// <summary>
         /// Does nothing if the source is not editable, meaning not a queryable or a List. Archived
         /// entries that are not yet hidden are queued for insert and then marked hidden and
@@ -2633,17 +2647,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     continue;
                 foreach (var item in page.ArchivedItems)
                 {
-                    var v = item;
-                    v.CopyValuesToEntity();
-                    if (!v.IsHidden)
-                    {
-                        if (!FileSystemSyncView.IsInitialized)
-                            AccountSource.InsertOnSubmit(v.Entity as LegacyAccessRoleRecord);
-                        else
-                            RoleSource.InsertOnSubmit(v.Entity as AccessRoleRecord);
-                        v.IsHidden = true;
-                        v.CurrentAccessMode = ContentMode.Inserted;
-                    }
+                    QueueInsert(item);
+                }
+            }
+            if (pendingItems != null)
+            {
+                foreach (var item in pendingItems)
+                {
+                    QueueInsert(item);
                 }
             }
             pendingItems = null;
