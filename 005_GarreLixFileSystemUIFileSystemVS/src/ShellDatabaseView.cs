@@ -850,8 +850,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                 }
             }
-            // Pending items are dropped, not saved. Added items that are already persisted are
-            // queued for removal, and others are just forgotten.
+            if (pendingItems != null)
+            {
+                foreach (Item2 item in pendingItems)
+                {
+                    item.AcceptChanges();
+                    if (!item.IsPersisted)
+                    {
+                        Cursor.InsertOnSubmit(item.Data as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord3);
+                        item.IsPersisted = true;
+                        item.State = ContentMode.Compact;
+                    }
+                }
+            }
+            // Pending items, saved the same way above, are dropped. Added items that are already
+            // persisted are queued for removal, and others are just forgotten.
             pendingItems = null;
             if (addedItems != null)
             {
