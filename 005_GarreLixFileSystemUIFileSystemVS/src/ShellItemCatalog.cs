@@ -849,6 +849,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private TreeViewModel currentGroup = null;
         private bool endReached = false;
 
+        private void QueueInsert(TreeItem item)
+        {
+            // Editing is ended before Data is read, so that the queued record carries the
+            // edited values.
+            item.EndEdit();
+            if (!item.IsPersisted)
+            {
+                var record = item.Data as FolderEntry2;
+                Table.InsertOnSubmit(record);
+                // Marking the item persisted after queuing it keeps a second commit from
+                // inserting it again.
+                item.IsPersisted = true;
+                item.UpdateResult = ContentMode.Compact;
+            }
+        }
+
         public void CommitPendingChanges(bool silent)
         {
             // Once the view is initialized, a read-only table makes this a no-op, with pending
@@ -862,19 +878,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     continue;
                 foreach (var entry in model.FilteredItems)
                 {
-                    var item = entry;
-                    // Editing is ended before Data is read, so that the queued record carries the
-                    // edited values.
-                    item.EndEdit();
-                    if (!item.IsPersisted)
-                    {
-                        var record = item.Data as FolderEntry2;
-                        Table.InsertOnSubmit(record);
-                        // Marking the item persisted after queuing it keeps a second commit from
-                        // inserting it again.
-                        item.IsPersisted = true;
-                        item.UpdateResult = ContentMode.Compact;
-                    }
+                    QueueInsert(entry);
+                }
+            }
+            if (itemBuffer != null)
+            {
+                foreach (var entry in itemBuffer)
+                {
+                    QueueInsert(entry);
                 }
             }
             itemBuffer = null;
