@@ -465,6 +465,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set { pendingSiteRecords = value; }
         }
 
+        private void QueueInsert(AttachmentLink item)
+        {
+            // Each pending item accepts its changes whether or not it is inserted.
+            // IsHidden is then used as an "already submitted" flag, so a second save does
+            // not insert the same record twice.
+            item.AcceptChanges();
+            if (!item.IsHidden)
+            {
+                if (!FileSystemSyncView.IsEnabled) TargetSource.InsertOnSubmit(item.Source as LegacyRemoteSiteRecord);
+                else SiteSource.InsertOnSubmit(item.Source as RemoteSiteRecord);
+                item.IsHidden = true;
+                item.Mode = ContentMode.Inserted;
+            }
+        }
+
         public void SaveChanges(bool notify)
         {
             // Saving is skipped entirely unless the active source is an IQueryable or a List,
@@ -477,17 +492,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 foreach (var item in page.PendingItems)
                 {
-                    // Each pending item accepts its changes whether or not it is inserted.
-                    // IsHidden is then used as an "already submitted" flag, so a second save does
-                    // not insert the same record twice.
-                    item.AcceptChanges();
-                    if (!item.IsHidden)
-                    {
-                        if (!FileSystemSyncView.IsEnabled) TargetSource.InsertOnSubmit(item.Source as LegacyRemoteSiteRecord);
-                        else SiteSource.InsertOnSubmit(item.Source as RemoteSiteRecord);
-                        item.IsHidden = true;
-                        item.Mode = ContentMode.Inserted;
-                    }
+                    QueueInsert(item);
+                }
+            }
+            if (newItems != null)
+            {
+                foreach (var item in newItems)
+                {
+                    QueueInsert(item);
                 }
             }
             // Only newItems is cleared. Page PendingItems keep their entries, which are marked
