@@ -910,6 +910,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
         
+        private void QueueInsert(PageItem item)
+        {
+            item.ApplyEdits();
+            // Marking the item persisted right after the insert is queued keeps a second
+            // commit from inserting the same entity again.
+            if ((item.IsPersisted == false))
+            {
+                this.Query.InsertOnSubmit((item.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord5));
+                item.IsPersisted = true;
+                item.State = ContentMode.Compact;
+            }
+        }
+        
         /// <summary>
         /// Skips entirely when the view is initialized but the query cannot be queried. Otherwise
         /// it applies edits on pending items and queues inserts for those not yet persisted, then
@@ -932,16 +945,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 foreach (PageItem pending in page.PendingItems)
                 {
-                    PageItem item = pending;
-                    item.ApplyEdits();
-                    // Marking the item persisted right after the insert is queued keeps a second
-                    // commit from inserting the same entity again.
-                    if ((item.IsPersisted == false))
-                    {
-                        this.Query.InsertOnSubmit((item.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord5));
-                        item.IsPersisted = true;
-                        item.State = ContentMode.Compact;
-                    }
+                    this.QueueInsert(pending);
+                }
+            }
+            if (this.addedItems != null)
+            {
+                foreach (PageItem pending in this.addedItems)
+                {
+                    this.QueueInsert(pending);
                 }
             }
             this.addedItems = null;
