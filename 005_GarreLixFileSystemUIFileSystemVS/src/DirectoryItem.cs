@@ -67,10 +67,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // An early return on the same reference keeps the handler from being attached
                 // twice.
                 if (value == this.currentEntity) return;
-                // Only a FileEntry12 is stored and announced. Any other IFileEntry, including
-                // null, leaves currentEntity as it was and raises no OnEntityChanged.
+                if (this.currentEntity != null && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)) this.currentEntity.PropertyChanged -= this._delChanged;
+                if (value == null) this.currentEntity = null;
+                // Only a FileEntry12 is stored and announced. Null releases the record; any other
+                // IFileEntry leaves currentEntity and its handler as they were and raises no
+                // OnEntityChanged.
                 if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12) {
-                    if (this.currentEntity != null) this.currentEntity.PropertyChanged -= this._delChanged;
                     this.currentEntity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12;
                     if (this.currentEntity != null) this.currentEntity.PropertyChanged += this._delChanged;
                     this.OnEntityChanged(this.currentEntity);
