@@ -82,12 +82,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 // The handler is detached from the old record first, so that record no longer
                 // pushes changes into this view model.
-                if ((_boundEntity != null))
+                if ((_boundEntity != null) && ((value == null) || (value is GarreLix.FileSystem.Data.FileSystemVShellDB.ItemRecord)))
                 {
                     _boundEntity.PropertyChanged -= _delChanged;
                 }
                 // A null value unbinds the record; otherwise only a value that is an ItemRecord is
-                // stored, subscribed and bound.
+                // stored, subscribed and bound, and any other value leaves the record and its
+                // handler as they were.
                 if (((value == null) || (value is GarreLix.FileSystem.Data.FileSystemVShellDB.ItemRecord)))
                 {
                     _boundEntity = (value as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemRecord);
