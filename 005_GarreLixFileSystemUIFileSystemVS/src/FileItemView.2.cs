@@ -636,12 +636,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// Assigning the same entry again returns early, so it never subscribes twice.
 					if( ReferenceEquals( value, source ) ) return;
-					// The old subscription is dropped before the type check, so a value of the
-					// wrong type still leaves the old source unsubscribed.
-					if( null != source ) { source.PropertyChanged -= _delChanged; source = null; }
 					// The accepted entry type depends on FileSystemSyncView.IsInitialized:
-					// AccessKeyEntry before, FileSystemItem after. Any other value leaves source
-					// cleared.
+					// AccessKeyEntry before, FileSystemItem after. Any other non-null value leaves
+					// source and its subscription as they were; null drops both.
+					if( null != value && !( FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemItem : value is GarreLix.FileSystem.Data.FileSystemVShellDB.AccessKeyEntry ) ) return;
+					if( null != source ) { source.PropertyChanged -= _delChanged; source = null; }
 					if( !FileSystemSyncView.IsInitialized )
 					{
 						if( value is GarreLix.FileSystem.Data.FileSystemVShellDB.AccessKeyEntry )
