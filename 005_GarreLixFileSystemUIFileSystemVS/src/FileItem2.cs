@@ -215,11 +215,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value == currentEntity) return;
                 // Detaching uses the one delegate built in the constructor, so -= removes exactly
                 // what += added.
-                if (currentEntity != null) currentEntity.PropertyChanged -= _delChanged;
+                if (currentEntity != null && (value == null || (GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.ForeignRecord : value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord28))) currentEntity.PropertyChanged -= _delChanged;
+                if (value == null) currentEntity = null;
                 
                 // The accepted record type follows FileSystemSyncView.IsInitialized: FileRecord28
-                // before, ForeignRecord after. A value of the other type, or null, fails the type
-                // test and leaves currentEntity as it was.
+                // before, ForeignRecord after. Null releases currentEntity; a value of the other
+                // type fails the type test and leaves currentEntity and its handler as they were.
                 if (!GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
                 {
                     if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord28)
