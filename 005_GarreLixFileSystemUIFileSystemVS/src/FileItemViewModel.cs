@@ -236,12 +236,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// Assigning the same instance does nothing. The handler is always detached from
 				// the old record before a new one is taken, so a record never calls back into more
-				// than one view model through this delegate. A null value or one that is not a
-				// FileEntry8 only detaches the handler: fileEntry keeps its previous reference and
-				// no values are copied or cleared.
+				// than one view model through this delegate. A null value detaches the handler and
+				// releases fileEntry; a value that is not a FileEntry8 leaves fileEntry and its
+				// handler as they were. In both cases no values are copied or cleared.
 				if ((object)value == fileEntry) return;
-				if (fileEntry != null)
+				if (fileEntry != null && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8))
 					fileEntry.PropertyChanged -= _delChanged;
+				if (value == null) fileEntry = null;
 				if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8)
 				{
 					fileEntry = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8;
