@@ -225,11 +225,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value == _entity)
                     return;
 
-                if (_entity != null) _entity.PropertyChanged -= _delChanged;
+                if (_entity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is FileRecord24 : value is FolderItem))) _entity.PropertyChanged -= _delChanged;
+                if (value == null) _entity = null;
 
                 // Before FileSystemSyncView is initialized, only FolderItem values are stored;
-                // after, only FileRecord24. A value of any other type is not stored and gets no
-                // handler.
+                // after, only FileRecord24. Null releases the held entity; a value of any other
+                // type is not stored and leaves the held entity and its handler as they were.
                 if (!FileSystemSyncView.IsInitialized)
                 {
                     if (value is FolderItem)
