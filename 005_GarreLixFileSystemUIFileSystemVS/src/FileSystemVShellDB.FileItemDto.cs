@@ -273,11 +273,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if ((value == this.entity)) {
 					return;
 				}
-				if ((this.entity != null)) {
+				if ((this.entity != null) && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.AudioEntity)) {
 					this.entity.PropertyChanged -= _delChanged;
 				}
-				// Only AudioEntity values are stored; any other record, or null, leaves the held
-				// record unchanged.
+				if (value == null) this.entity = null;
+				// Only AudioEntity values are stored; null releases the held record, and any other
+				// record leaves it and its handler unchanged.
 				if ((value is GarreLix.FileSystem.Data.FileSystemVShellDB.AudioEntity)) {
 					this.entity = (value as GarreLix.FileSystem.Data.FileSystemVShellDB.AudioEntity);
 					if ((this.entity != null)) {
