@@ -80,10 +80,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Unhook before hooking, so no record ever holds the handler twice and a replaced
                 // record stops feeding this view.
                 if (value == record) return;
-                if (record != null) record.PropertyChanged -= _delChanged;
+                if (record != null && (value == null || value is CG.FileRecord29)) record.PropertyChanged -= _delChanged;
+                if (value == null) record = null;
                 var val = value as CG.FileRecord29;
-                // Only a FileRecord29 is taken; null or any other entry type does not replace
-                // record or reach OnEntityChanged.
+                // Only a FileRecord29 is taken; null releases record, and any other entry type
+                // leaves it and its handler as they were. Neither reaches OnEntityChanged.
                 if (val != null)
                 {
                     record = val as CG.FileRecord29;
