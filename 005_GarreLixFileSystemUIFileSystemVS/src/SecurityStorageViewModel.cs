@@ -217,13 +217,13 @@ public bool IsCollapsed { get { return false; } }
             if (value == entity) return;
             // Detach from the previous entity first, or its edits would keep reaching this view
             // model after the switch.
-            if (entity != null)
+            if (entity != null && (value == null || (FileSystemSyncView.IsEnabled ? value is global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordEntry : value is global::GarreLix.FileSystem.Data.FileSystemVShellDB.ShellEdge)))
                 entity.PropertyChanged -= _delChanged;
+            if (value == null) entity = null;
 #pragma warning disable 162
             // The entity type depends on the mode: ShellEdge when FileSystemSyncView.IsEnabled is
-            // false, RecordEntry when it is true. A value of the other type, or null, is ignored,
-            // and the field keeps its previous entity. The old entity's handler has already been
-            // detached by then.
+            // false, RecordEntry when it is true. Null releases the entity; a value of the other
+            // type is ignored, and the field keeps its previous entity and its handler.
             if (!(FileSystemSyncView.IsEnabled))
             {
                 if (value is global::GarreLix.FileSystem.Data.FileSystemVShellDB.ShellEdge)
