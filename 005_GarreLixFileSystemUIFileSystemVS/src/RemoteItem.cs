@@ -51,7 +51,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// because the clear callbacks read DataContext.
 				if (this.fileEntry == null && !this.isClearing)
 				{
-					IFileEntry newValue = Repository.FindRecord(entityKey);
+					IFileEntry newValue = Repository?.FindRecord(entityKey);
 					if (newValue != null)
 						this.DataContext = newValue;
 				}
@@ -279,7 +279,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.fileEntry == null)
 						{
-							IFileEntry nv = Repository.FindRecord(entityKey);
+							IFileEntry nv = Repository?.FindRecord(entityKey);
 							if (nv != null)
 								this.DataContext = nv;
 						}
@@ -336,7 +336,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.fileEntry == null)
 						{
-							IFileEntry nv = Repository.FindRecord(entityKey);
+							IFileEntry nv = Repository?.FindRecord(entityKey);
 							if (nv != null)
 								this.DataContext = nv;
 						}
@@ -390,7 +390,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.fileEntry == null)
 						{
-							IFileEntry nv = Repository.FindRecord(entityKey);
+							IFileEntry nv = Repository?.FindRecord(entityKey);
 							if (nv != null)
 								this.DataContext = nv;
 						}
@@ -444,7 +444,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.fileEntry == null)
 						{
-							IFileEntry nv = Repository.FindRecord(entityKey);
+							IFileEntry nv = Repository?.FindRecord(entityKey);
 							if (nv != null)
 								this.DataContext = nv;
 						}
