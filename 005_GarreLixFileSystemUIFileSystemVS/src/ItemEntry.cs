@@ -133,7 +133,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					// fields; each ClearValue fires a property callback that reads DataContext,
 					// and without the flag that read would load a record in the middle of the
 					// clear.
-					GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+					GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 					if ((___instance != null)) {
 						this.DataContext = ___instance;
 					}
@@ -429,7 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
@@ -473,7 +473,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
@@ -511,7 +511,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
@@ -549,7 +549,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
@@ -587,7 +587,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
@@ -625,7 +625,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
@@ -676,7 +676,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
@@ -714,7 +714,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
