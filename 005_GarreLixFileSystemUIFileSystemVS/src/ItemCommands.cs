@@ -207,11 +207,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		/// <summary>
 		/// Keeps Items and the main view in step: an item added to or removed from a view that is
-		/// not Items is applied to Items too. When both fields hold the same collection, d is false
-		/// and nothing is mirrored or attached.
+		/// not Items is applied to Items too. When each view is Items itself (the secondary one may be
+		/// unset), d is false and nothing is mirrored or attached.
 		/// </summary>
 		private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
-			bool d = (items != this.primaryView);
+			bool d = (items != this.primaryView) || (this.secondaryView != null && items != this.secondaryView);
 			bool f = (sender == items);
 			FileEntry3 o;
 			if ((e.NewItems != null)) {
