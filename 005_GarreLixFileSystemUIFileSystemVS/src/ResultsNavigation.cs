@@ -173,9 +173,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         void items_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
-            // False while a view still points at the master list itself. Mirroring then would add
-            // each item to the list it came from.
-            bool SearchResult = items != items_Result;
+            // False while each view still points at the master list itself (the tag view may be unset).
+            // Mirroring then would add each item to the list it came from.
+            bool SearchResult = items != items_Result || (items_Tag != null && items != items_Tag);
             bool thisItems = sender == items;
 
             FileItem15 FileItem;
