@@ -157,7 +157,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			bool isSeparateView = (items != visibleItems);
+			bool isSeparateView = (items != visibleItems) || (alternateItems != null && items != alternateItems);
 			bool fromItems = (sender == items);
 			FileItem5 item;
 			if (e.NewItems != null)
