@@ -154,13 +154,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private NotifyCollectionChangedEventHandler _itemsChangedHandler;
 
         /// <summary>
-        /// One handler serves all three collections. The first flag is false while AscendingItems
-        /// is the very Items instance, which happens when no sort column is set. In that case
+        /// One handler serves all three collections. The first flag is false while AscendingItems,
+        /// and DescendingItems unless unset, is the very Items instance, which happens when no sort
+        /// column is set. In that case
         /// nothing is mirrored, because it would add each entry to the list it came from.
         /// </summary>
         private void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            bool flag1 = _items != _ascendingItems;
+            bool flag1 = _items != _ascendingItems || (_descendingItems != null && _items != _descendingItems);
             bool flag2 = sender == _items;
 
             if (e.NewItems != null)
