@@ -108,9 +108,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     /// <param name="e">Información de los objetos excluidos o añadidos a la colección (sender).</param>
     void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
 
-      // True while the filtered view is a separate collection. Once Sort has pointed filteredItems
-      // at items, the two are one collection and nothing is mirrored or attached.
-      bool isOriginCollection = !(Items == filteredItems);
+      // True while a filtered view is a separate collection. Once Sort has pointed filteredItems
+      // (and secondaryFilteredItems, unless unset) at items, they are one collection and nothing is
+      // mirrored or attached.
+      bool isOriginCollection = !(Items == filteredItems) || (secondaryFilteredItems != null && Items != secondaryFilteredItems);
       bool senderIsOriginCollection = sender == Items;
 
       Row o;
