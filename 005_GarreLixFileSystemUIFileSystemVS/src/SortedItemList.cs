@@ -240,9 +240,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (this.SortColumnIndex == -1)
             {
                 if (useSecondary == false)
-                    primaryItems = this.innerItems;
+                    { if (primaryItems != this.innerItems) SortedPrimary = null; primaryItems = this.innerItems; }
                 else
-                    secondaryItems = this.innerItems;
+                    { if (secondaryItems != this.innerItems) SortedSecondary = null; secondaryItems = this.innerItems; }
                 return null;
             }
             else
@@ -342,9 +342,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // back to the root list.
                     default:
                         if (useSecondary == false)
-                            primaryItems = this.innerItems;
+                            { if (primaryItems != this.innerItems) SortedPrimary = null; primaryItems = this.innerItems; }
                         else
-                            secondaryItems = this.innerItems;
+                            { if (secondaryItems != this.innerItems) SortedSecondary = null; secondaryItems = this.innerItems; }
                         break;
                 }
             }
@@ -368,11 +368,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // The query is materialised into a fresh collection; assigning through the
                 // property moves the change handler onto it.
+                if (primaryItems == this.innerItems) primaryItems = null;
                 SortedPrimary = new ObservableCollection<FileEntryModel>(sortedItems.ToList<FileEntryModel>());
                 return primaryItems;
             }
             else
             {
+                if (secondaryItems == this.innerItems) secondaryItems = null;
                 SortedSecondary = new ObservableCollection<FileEntryModel>(sortedItems.ToList<FileEntryModel>());
                 return secondaryItems;
             }
