@@ -350,14 +350,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             IEnumerable<FileClosedArgs> _objQuery = null;
             SortDirection _enmDirection;
 
-            // Assigns the field directly, so the view and Items are the same collection and the
-            // change handler is not moved.
+            // Releases the previous view's handler, then assigns the field directly, so the view and
+            // Items are the same collection and no handler is added to Items.
             if (this.ActiveSortColumn == -1)
             {
                 if (!_blnIsAllList)
-                    this._objFilteredItems = this._objItems;
+                    { if (this._objFilteredItems != this._objItems) this.FilteredItems = null; this._objFilteredItems = this._objItems; }
                 else
-                    this._objSecondaryFilteredItems = this._objItems;
+                    { if (this._objSecondaryFilteredItems != this._objItems) this.SecondaryFilteredItems = null; this._objSecondaryFilteredItems = this._objItems; }
             }
             else
             {
@@ -437,9 +437,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // An index above 8 leaves the view set to Items and produces no query.
                     default:
                         if (!_blnIsAllList)
-                            this._objFilteredItems = this._objItems;
+                            { if (this._objFilteredItems != this._objItems) this.FilteredItems = null; this._objFilteredItems = this._objItems; }
                         else
-                            this._objSecondaryFilteredItems = this._objItems;
+                            { if (this._objSecondaryFilteredItems != this._objItems) this.SecondaryFilteredItems = null; this._objSecondaryFilteredItems = this._objItems; }
                         break;
                 }
             }
@@ -465,12 +465,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Materialised into a new collection through the property, so the handler
                     // moves to the new view. The view is a snapshot and does not re-sort when
                     // Items changes.
+                    if (this._objFilteredItems == this._objItems) this._objFilteredItems = null;
                     this.FilteredItems = new ObservableCollection<FileClosedArgs>(_objQuery.ToList());
 
                     return this.FilteredItems;
                 }
                 else
                 {
+                    if (this._objSecondaryFilteredItems == this._objItems) this._objSecondaryFilteredItems = null;
                     this.SecondaryFilteredItems = new ObservableCollection<FileClosedArgs>(_objQuery.ToList());
 
                     return this.SecondaryFilteredItems;
