@@ -209,11 +209,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				CurrentFolder = value;
 				if (value!=null) {
 					Reload(CurrentFolder);
-					ResetPages();
 				}
 				else {
 					Reload(null);
-					ResetPages();
 					Title = "";
 				}
 			}
@@ -284,7 +282,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			SortableItemList2.Reset();
 			if (FileSystemSyncView.IsInitialized == false) {
 				if (pendingAdds == null)pendingAdds = new ObservableCollection<ListItem>();
-				else pendingAdds.Clear();
+				else if (groups.Any(p => p.Items.Count > 0)) pendingAdds.Clear();
 				ListItem[] unpinned;
 				ListItem current;
 				foreach (SortableItemList2 page in groups) {
@@ -429,6 +427,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int ShiftWindowLocked(int count, out bool loaded) {
 			loaded = true;
 			if (count == 0)return 0;
+			if (count < 0 && !Dispatcher.CheckAccess())
+				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
 			int start;
 			int index;
 			lock (this) {

@@ -442,14 +442,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	        }
 	    }
 		/// <summary>
-		/// Compares by reference. It unhooks the handler from the old collection before hooking the
+		/// Compares by reference. It unhooks the handler from the old collection (unless another of the
+		/// three lists still holds it) before hooking the
 		/// new one, so a replaced collection stops reaching the handler. Passing the same instance
 		/// does nothing, and null is accepted and left unhooked.
 		/// </summary>
 		private void SetCollection(ref ObservableCollection<DirectoryItem> field,ObservableCollection<DirectoryItem> value)
 		{
 			bool changed = ! (field == value);
-            if (field != null && changed) field.CollectionChanged -= collectionChangedHandler;
+            if (field != null && changed && (field == items ? 1 : 0) + (field == ascendingItems ? 1 : 0) + (field == descendingItems ? 1 : 0) == 1) field.CollectionChanged -= collectionChangedHandler;
             if (changed)
 			{
 			     field = value; if (field != null) field.CollectionChanged += collectionChangedHandler;
@@ -513,7 +514,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             IEnumerable<DirectoryItem> result = null;
             if (SortIndex == -1)
             {
-                if (!descending) ascendingItems = items; else descendingItems = items;
+                if (!descending) { if (ascendingItems != items) AscendingItems = null; ascendingItems = items; } else { if (descendingItems != items) DescendingItems = null; descendingItems = items; }
             }
             else
             {
@@ -538,7 +539,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         } break;
                     default:
                         {
-                            if (!descending) ascendingItems = items; else descendingItems = items;
+                            if (!descending) { if (ascendingItems != items) AscendingItems = null; ascendingItems = items; } else { if (descendingItems != items) DescendingItems = null; descendingItems = items; }
                         } break;
                 }
                 if (toggle)
@@ -556,11 +557,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{						
             		// The property setter is used here so the new collection is hooked to the
             		// change handler, which unhooks the previous one.
+            		if (ascendingItems == items) ascendingItems = null;
             		AscendingItems = new ObservableCollection<DirectoryItem>(result.ToList());
                 	return ascendingItems;
 				}
                 else
 				{
+                    if (descendingItems == items) descendingItems = null;
                     DescendingItems = new ObservableCollection<DirectoryItem>(result.ToList());
 					return descendingItems;
 				}
@@ -595,7 +598,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	    public void LoadPages()
 	    {
 			// Clear raises a Reset event whose NewItems and OldItems are null, so the handler
-			// makes no OnRemoved calls here.
+			// makes no OnRemoved calls: they are made here before the clear.
+			foreach (DirectoryItem item in Items) item.OnRemoved();
 			Items.Clear();
 	    }
 	    public IDocumentEntity[] GetPages()

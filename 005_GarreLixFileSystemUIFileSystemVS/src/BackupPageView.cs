@@ -513,6 +513,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
+        private void QueueInsert(NodeUpdate item) {
+            // PrepareInsert runs on every added item, including ones already committed
+            // earlier, before the hidden check.
+            item.PrepareInsert();
+            // IsHidden marks an item that has already been handed to the source. Setting
+            // it after the insert means a second commit does not insert the same record
+            // twice.
+            if ((item.IsHidden == false)) {
+                if ((FileSystemSyncView.IsInitialized == false)) {
+                    this.FileRecordSource.InsertOnSubmit((item.Record as EntryChangeArgs));
+                }
+                else {
+                    this.BackupRecordSource.InsertOnSubmit((item.Record as Data.FileSystemVShellDB.ItemEntry));
+                }
+                item.IsHidden = true;
+                item.State = ContentMode.Compact;
+            }
+        }
+        
         /// <summary>
         /// Moves local edits into the record source's pending change set. On a LINQ to SQL table
         /// this queues InsertOnSubmit and DeleteOnSubmit; on a list it changes the list directly.
@@ -531,22 +550,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     continue;
                 }
                 foreach (NodeUpdate item in page.AddedItems) {
-                    // PrepareInsert runs on every added item, including ones already committed
-                    // earlier, before the hidden check.
-                    item.PrepareInsert();
-                    // IsHidden marks an item that has already been handed to the source. Setting
-                    // it after the insert means a second commit does not insert the same record
-                    // twice.
-                    if ((item.IsHidden == false)) {
-                        if ((FileSystemSyncView.IsInitialized == false)) {
-                            this.FileRecordSource.InsertOnSubmit((item.Record as EntryChangeArgs));
-                        }
-                        else {
-                            this.BackupRecordSource.InsertOnSubmit((item.Record as Data.FileSystemVShellDB.ItemEntry));
-                        }
-                        item.IsHidden = true;
-                        item.State = ContentMode.Compact;
-                    }
+                    this.QueueInsert(item);
+                }
+            }
+            if (this.pendingItems != null) {
+                foreach (NodeUpdate item in this.pendingItems) {
+                    this.QueueInsert(item);
                 }
             }
             // Only the reference is dropped. Page 0's AddedItems may point to the same collection,
@@ -1041,7 +1050,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((this.pendingItems == null)) {
                     this.pendingItems = new ObservableCollection<NodeUpdate>();
                 }
-                else {
+                else if (this.pages.Any(p => p.Items.Count > 0)) {
                     this.pendingItems.Clear();
                 }
                 foreach (FileIdItem page in this.pages) {
@@ -1301,6 +1310,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             ok = true;
             if ((count == 0)) {
                 return 0;
+            }
+            if (count < 0 && !this.Dispatcher.CheckAccess()) {
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ScrollPagesLocked(count, out done); }));
             }
             lock (this) {
                 int start;
@@ -3508,7 +3520,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                     parameter}) as Expression<Func<TElement, string>>);
                 }
                 Func<TElement, string> xf = xs.Compile();
-                if ((Enum is IOrderedQueryable<TElement>)) {
+                if ((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(xs);
                     }
@@ -3559,7 +3571,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 Expression<Func<TElement, string>> xs = (Expression.Lambda(Expression.PropertyOrField(member, "_266192267"), new ParameterExpression[] {
                                 parameter}) as Expression<Func<TElement, string>>);
                 Func<TElement, string> xf = xs.Compile();
-                if ((Enum is IOrderedQueryable<TElement>)) {
+                if ((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(xs);
                     }
@@ -3703,7 +3715,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                     parameter}) as Expression<Func<TElement, DateTime>>);
                 }
                 Func<TElement, DateTime> xf = xs.Compile();
-                if ((Enum is IOrderedQueryable<TElement>)) {
+                if ((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(xs);
                     }
@@ -3749,7 +3761,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 Expression<Func<TElement, DateTime>> xs = (Expression.Lambda(Expression.PropertyOrField(member, "__197663716"), new ParameterExpression[] {
                                 parameter}) as Expression<Func<TElement, DateTime>>);
                 Func<TElement, DateTime> xf = xs.Compile();
-                if ((Enum is IOrderedQueryable<TElement>)) {
+                if ((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(xs);
                     }
@@ -3888,7 +3900,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                                     parameter}) as Expression<Func<TElement, string>>);
                 }
                 Func<TElement, string> xf = xs.Compile();
-                if ((Enum is IOrderedQueryable<TElement>)) {
+                if ((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(xs);
                     }
@@ -3934,7 +3946,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 Expression<Func<TElement, string>> xs = (Expression.Lambda(Expression.PropertyOrField(member, "_932990359"), new ParameterExpression[] {
                                 parameter}) as Expression<Func<TElement, string>>);
                 Func<TElement, string> xf = xs.Compile();
-                if ((Enum is IOrderedQueryable<TElement>)) {
+                if ((Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))) {
                     if (ascending) {
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(xs);
                     }

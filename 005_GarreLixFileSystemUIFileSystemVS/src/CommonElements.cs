@@ -147,7 +147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (ItemAdded != null)
 							ItemAdded(this, _);
 					}
-					if (x)
+					if (x && !not_primary)
 						_._1760415547();
 				}
 			if (e.OldItems != null)
@@ -176,6 +176,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>Removes all items.</summary>
 		public void LoadPages() {
+			foreach (ExportedItemArgs item in Items) item._1022521303();
 			Items.Clear();
 		}
 		
@@ -201,9 +202,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			result = null;
 			if (SortColumn == -1) {
 				if (!isSecondary)
-					sortedItems = items;
+					{ if (sortedItems != items) SortedItems = null; sortedItems = items; }
 				else
-					filteredItems = items;
+					{ if (filteredItems != items) FilteredItems = null; filteredItems = items; }
 			}
 			else {
 				// With toggleDirection the pending direction is used, otherwise the last applied
@@ -243,16 +244,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					break;
 				default:
 					if (!isSecondary)
-						sortedItems = items;
+						{ if (sortedItems != items) SortedItems = null; sortedItems = items; }
 					else
-						filteredItems = items;
+						{ if (filteredItems != items) FilteredItems = null; filteredItems = items; }
 					break;
 				}
 			}
 			
-			// This runs even when SortColumn is -1 and would index the arrays at -1. Callers
-			// toggle only with SortColumn between 0 and 6.
-			if (toggleDirection) {
+			// This is skipped when SortColumn is -1. Callers toggle only with SortColumn between
+			// 0 and 6.
+			if (toggleDirection && SortColumn != -1) {
 				// Records the direction just used, then flips the pending one. Two toggled sorts
 				// of a column therefore give ascending, then descending.
 				PreviousSortDirections[SortColumn] = nextSortDirections[SortColumn];

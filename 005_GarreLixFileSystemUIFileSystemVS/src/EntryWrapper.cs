@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  			}
  		}
  		private string FormatDisplayName(bool detailed) {
- 			return string.Format("FileID = {0}, ApplicationID = {1}", ApplicationId.Trim(), FileId.Trim());
+ 			return string.Format("FileID = {0}, ApplicationID = {1}", ApplicationId?.Trim(), FileId?.Trim());
  		}
  		// Settable: the library view hides the entries it takes off its groups (RemoveHiddenItems)
  		// and keeps hidden entries in its index (AddItems).
@@ -198,18 +198,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  		public GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 Entity {
  			get {
  				if (entity == null && !isClearing) {
- 					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider.FindEntry(cachedFileId, cachedApplicationId);
+ 					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider?.FindEntry(cachedFileId, cachedApplicationId);
  					if (loaded != null) Entity = loaded;
  				}
  				return entity;
  			}
  			// The old handler is removed before the new record is hooked, so one record never
  			// raises into this wrapper twice. Only an AuditRecord is taken before the sync view is
- 			// initialized, and only a ColumnDescriptor after; a value of another type, null
- 			// included, leaves the field as it was.
+ 			// initialized, and only a ColumnDescriptor after; null releases the record, and a
+ 			// value of another type leaves the field and its handler as they were.
  			set {
  				if ((object)value == (object)entity) return;
- 				if (entity != null) entity.PropertyChanged -= _delChanged;
+ 				if (entity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor : value is AuditRecord))) entity.PropertyChanged -= _delChanged;
+ 				if (value == null) entity = null;
  				if (!FileSystemSyncView.IsInitialized) {
  					if (value is AuditRecord) {
  						entity = value as AuditRecord;
@@ -324,7 +325,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  				System.Windows.Threading.DispatcherOperationCallback callback = new System.Windows.Threading.DispatcherOperationCallback((object state) => {
  					if (IsLazyLoad) {
  						if (entity == null) {
- 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider.FindEntry(cachedFileId, cachedApplicationId);
+ 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider?.FindEntry(cachedFileId, cachedApplicationId);
  							if (loaded != null) Entity = loaded;
  						}
  						if (entity != null) return entity.Name2;
@@ -342,7 +343,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  				System.Windows.Threading.DispatcherOperationCallback callback = new System.Windows.Threading.DispatcherOperationCallback((object state) => {
  					if (IsLazyLoad) {
  						if (entity == null) {
- 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider.FindEntry(cachedFileId, cachedApplicationId);
+ 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider?.FindEntry(cachedFileId, cachedApplicationId);
  							if (loaded != null) Entity = loaded;
  						}
  						if (entity != null) return entity.Label;
@@ -360,7 +361,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  				System.Windows.Threading.DispatcherOperationCallback callback = new System.Windows.Threading.DispatcherOperationCallback((object state) => {
  					if (IsLazyLoad) {
  						if (entity == null) {
- 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider.FindEntry(cachedFileId, cachedApplicationId);
+ 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider?.FindEntry(cachedFileId, cachedApplicationId);
  							if (loaded != null) Entity = loaded;
  						}
  						if (entity != null) return entity.Size;
@@ -385,7 +386,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  				System.Windows.Threading.DispatcherOperationCallback callback = new System.Windows.Threading.DispatcherOperationCallback((object state) => {
  					if (IsLazyLoad) {
  						if (entity == null) {
- 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider.FindEntry(cachedFileId, cachedApplicationId);
+ 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider?.FindEntry(cachedFileId, cachedApplicationId);
  							if (loaded != null) Entity = loaded;
  						}
  						if (entity != null) return entity.Path2;
@@ -408,7 +409,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  				System.Windows.Threading.DispatcherOperationCallback callback = new System.Windows.Threading.DispatcherOperationCallback((object state) => {
  					if (IsLazyLoad) {
  						if (entity == null) {
- 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider.FindEntry(cachedFileId, cachedApplicationId);
+ 							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 loaded = EntryProvider?.FindEntry(cachedFileId, cachedApplicationId);
  							if (loaded != null) Entity = loaded;
  						}
  						if (entity != null) return entity.IsSelected;

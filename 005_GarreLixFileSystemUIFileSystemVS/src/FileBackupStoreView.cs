@@ -241,12 +241,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value != null)
                 {
                     this.Reload(currentFilter);
-                    ResetPages();
                 }
                 else
                 {
                     Reload((FilterExpression)null);
-                    ResetPages();
                     this.Title = "";
                 }
             }
@@ -322,7 +320,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (!FileSystemSyncView.IsInitialized)
             {
                 if (addedItems == null) addedItems = new ObservableCollection<FileItem8>();
-                else addedItems.Clear();
+                else if (pages.Any(p => p.Items.Count > 0)) addedItems.Clear();
                 FileItem8[] newItems;
                 FileItem8 item;
                 foreach (SortableItemList page in pages)
@@ -503,6 +501,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public int ShiftPagesLocked(int count, out bool hasMore)
         {
             hasMore = true;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesLocked(count, out done); }));
             if (count == 0)
                 return 0;
             else
@@ -1791,6 +1791,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     parameter = defaultParameter;
                 }
                 List<string> keys = new List<string>();
+                if (selectedNames != null)
                 foreach (FileNode node in selectedNames)
                     keys.Add(node.Name);
                 BuildPagingFilter(lastItem, keys.ToArray(), parameter, out keyFilter, out keyPredicate, out success);
@@ -1895,6 +1896,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     parameter = defaultParameter;
                 }
                 List<string> keys = new List<string>();
+                if (selectedNames != null)
                 foreach (FileNode node in selectedNames)
                     keys.Add(node.Name);
                 BuildPagingFilter(lastItem, keys.ToArray(), parameter, out keyFilter, out keyPredicate, out success);
@@ -1996,7 +1998,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     Exp = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_1422317499"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
                 }
                 Exp1 = Exp.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -2033,7 +2035,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, string>> Exp = Expression.Lambda(Expression.PropertyOrField(memberSource, "_1422317499"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
                 Func<TElement, string> Exp1 = Exp.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -2169,7 +2171,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     Exp = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_975546977"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, bool>>;
                 }
                 Exp1 = Exp.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -2206,7 +2208,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, bool>> Exp = Expression.Lambda(Expression.PropertyOrField(memberSource, "_975546977"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, bool>>;
                 Func<TElement, bool> Exp1 = Exp.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -2342,7 +2344,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     Exp = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__1554702445"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
                 }
                 Exp1 = Exp.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(Exp);
@@ -2379,7 +2381,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, string>> Exp = Expression.Lambda(Expression.PropertyOrField(memberSource, "__1554702445"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
                 Func<TElement, string> Exp1 = Exp.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(Exp);

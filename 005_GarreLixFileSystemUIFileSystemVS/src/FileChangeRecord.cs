@@ -254,7 +254,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public virtual GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 Entity {
             get {
                 if (((this.currentEntity == null) && !(this.isClearing))) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                     if ((found != null)) this.Entity = found;
                 }
                 return this.currentEntity;
@@ -265,7 +265,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (object.ReferenceEquals(value, this.currentEntity)) return;
                 // The old entity is unsubscribed first, so a replaced entity's changes no longer
                 // reach this record.
-                if ((this.currentEntity != null)) this.currentEntity.PropertyChanged -= this._delChanged;
+                if ((this.currentEntity != null) && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecordAlt)) this.currentEntity.PropertyChanged -= this._delChanged;
                 // Only ApplicationRecordAlt values are attached. Null detaches the record through
                 // SetEntity, and any other value never reaches it.
                 if ((value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecordAlt)) {
@@ -553,7 +553,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FileId;
@@ -600,7 +600,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FilePath;
@@ -656,7 +656,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FolderName;
@@ -708,7 +708,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Owner;
@@ -760,7 +760,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Extension;
@@ -812,7 +812,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Created;
@@ -864,7 +864,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Comment;
@@ -927,7 +927,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Hash;
@@ -979,7 +979,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback methodCaller = v => {
                     if (this.ReadFromEntity) {
                         if ((this.currentEntity == null)) {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference.FindByName(this.cachedFileId);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
                         if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Location;

@@ -30,11 +30,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public string DisplayName { get { return GetModelName(true); } }
         /// <summary>
         /// Example: ApplicationId " A1 " and FileId "F2" give "ApplicationID = A1, FileID = F2".
-        /// Both keys must be non-null because Trim is called on them.
+        /// Both keys are trimmed; a null key shows as empty.
         /// </summary>
         private string GetModelName(bool NoNull)
         {
-            return string.Format("ApplicationID = {0}, FileID = {1}", this.ApplicationId.Trim(), this.FileId.Trim());
+            return string.Format("ApplicationID = {0}, FileID = {1}", this.ApplicationId?.Trim(), this.FileId?.Trim());
         }
         public bool IsHidden { get { return false; } }
         public List<WeakReference> Observers { get { return m_UIDependObjects; } set { ; } }
@@ -203,11 +203,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // twice.
                 if (value == c_FileDataEntry) return;
                 // Detached first so the previous record stops pushing its changes into this item.
-                if (c_FileDataEntry != null)
+                if (c_FileDataEntry != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is FolderEntry : value is FileEntry14)))
                     c_FileDataEntry.PropertyChanged -= CommonPropertyChanged;
+                if (value == null) c_FileDataEntry = null;
                 // The accepted record type depends on the mode: FolderEntry before
-                // FileSystemSyncView is initialized, FileEntry14 after. A value of any other type,
-                // including null, is not stored.
+                // FileSystemSyncView is initialized, FileEntry14 after. Null releases the record; a
+                // value of any other type is not stored and leaves the record and its handler.
                 if (!FileSystemSyncView.IsInitialized)
                 {
                     if (value is FolderEntry)

@@ -56,7 +56,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			// The Label value is shown as FileID and Name2 as ApplicationID. For example, Label "
 			// 12 " and Name2 "A1" give "FileID = 12, ApplicationID = A1".
-			return string.Format("FileID = {0}, ApplicationID = {1}", Label.Trim(), Name2.Trim());
+			return string.Format("FileID = {0}, ApplicationID = {1}", Label?.Trim(), Name2?.Trim());
 		}
 
 		public bool IsHidden
@@ -318,7 +318,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (((linkedEntity == null)
 								&& (isClearing == false)))
 				{
-					GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer.LoadEntity(applicationIdKey, fileIdKey);
+					GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer?.LoadEntity(applicationIdKey, fileIdKey);
 					if (d != null)
 						Entity = d;
 				}
@@ -330,15 +330,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// attached twice.
 				if ((object.ReferenceEquals(value, linkedEntity) != true))
 				{
-					if ((linkedEntity != null))
+					if ((linkedEntity != null) && (value == null || (!FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationEntry : value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16)))
 					{
 						// The previous record is unhooked first, so its later changes no longer
 						// reach this view.
 						linkedEntity.PropertyChanged -= _delChanged;
 					}
+					if (value == null) linkedEntity = null;
 					// Only the record type matching the current FileSystemSyncView mode is linked
-					// and bound: ApplicationEntry before initialization, FileRecord16 after. A
-					// value of any other type does not replace linkedEntity.
+					// and bound: ApplicationEntry before initialization, FileRecord16 after. Null
+					// releases linkedEntity; a value of any other type does not replace it.
 					if (!FileSystemSyncView.IsInitialized)
 					{
 						if ((value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationEntry))
@@ -609,7 +610,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (linkedEntity == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer.LoadEntity(applicationIdKey, fileIdKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer?.LoadEntity(applicationIdKey, fileIdKey);
 								if (d != null)
 									Entity = d;
 							}
@@ -648,7 +649,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (linkedEntity == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer.LoadEntity(applicationIdKey, fileIdKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer?.LoadEntity(applicationIdKey, fileIdKey);
 								if (d != null)
 									Entity = d;
 							}
@@ -696,7 +697,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (linkedEntity == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer.LoadEntity(applicationIdKey, fileIdKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer?.LoadEntity(applicationIdKey, fileIdKey);
 								if (d != null)
 									Entity = d;
 							}
@@ -762,7 +763,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (linkedEntity == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer.LoadEntity(applicationIdKey, fileIdKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer?.LoadEntity(applicationIdKey, fileIdKey);
 								if (d != null)
 									Entity = d;
 							}
@@ -828,7 +829,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (linkedEntity == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer.LoadEntity(applicationIdKey, fileIdKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2 d = ParentContainer?.LoadEntity(applicationIdKey, fileIdKey);
 								if (d != null)
 									Entity = d;
 							}

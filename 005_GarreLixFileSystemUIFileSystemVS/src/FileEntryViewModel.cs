@@ -321,7 +321,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			    // otherwise reload the entry being cleared.
 			    if(entity==null && !isClearing)
 			    {
-				    GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
+				    GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry found = Context?.FindByKey(lookupKey);
 				    if(found != null)
                         Entity = found;
 			    }
@@ -334,12 +334,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Detach from the old entry first so its later changes no longer reach this view
                 // model.
-                if (entity != null)
+                if (entity != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode2 : value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileInfoItem)))
                     entity.PropertyChanged -= _delChanged;
+                if (value == null) entity = null;
 
                 // Which entry type is accepted depends on FileSystemSyncView.IsInitialized:
-                // FileNode2 before it is set, FileInfoItem after. A value of the other type, or
-                // null, does not replace the current entry, and OnEntityChanged is not called.
+                // FileNode2 before it is set, FileInfoItem after. Null releases the current entry; a
+                // value of the other type does not replace it. OnEntityChanged is not called.
                 if (!FileSystemSyncView.IsInitialized)
                 {
                     if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode2)
@@ -605,7 +606,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context?.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -637,7 +638,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context?.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -669,7 +670,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context?.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -729,7 +730,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context?.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -788,7 +789,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context?.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}
@@ -842,7 +843,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							Data.FileSystemVShellDB.FileEntry found = Context.FindByKey(lookupKey);
+							Data.FileSystemVShellDB.FileEntry found = Context?.FindByKey(lookupKey);
 							if (found != null)
 								Entity = found;
 						}

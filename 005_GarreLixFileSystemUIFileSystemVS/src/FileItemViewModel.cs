@@ -222,12 +222,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get
 			{
 				// A record that was let go is looked up again by entityKey, which holds the last
-				// Label seen. Repository must be set whenever this can run, because the lookup
-				// goes through it without a check. suppressLoad turns the lookup off during a
+				// Label seen, when Repository is set. suppressLoad turns the lookup off during a
 				// clear.
 				if (fileEntry == null && !suppressLoad)
 				{
-					GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity query = Repository.FindEntity(entityKey);
+					GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity query = Repository?.FindEntity(entityKey);
 					if (query != null)
 						DataContext = query;
 				}
@@ -237,12 +236,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// Assigning the same instance does nothing. The handler is always detached from
 				// the old record before a new one is taken, so a record never calls back into more
-				// than one view model through this delegate. A null value or one that is not a
-				// FileEntry8 only detaches the handler: fileEntry keeps its previous reference and
-				// no values are copied or cleared.
+				// than one view model through this delegate. A null value detaches the handler and
+				// releases fileEntry; a value that is not a FileEntry8 leaves fileEntry and its
+				// handler as they were. In both cases no values are copied or cleared.
 				if ((object)value == fileEntry) return;
-				if (fileEntry != null)
+				if (fileEntry != null && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8))
 					fileEntry.PropertyChanged -= _delChanged;
+				if (value == null) fileEntry = null;
 				if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8)
 				{
 					fileEntry = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8;
@@ -282,8 +282,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					SetValue(LocationProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Location);
 					if (ThumbnailLoaded)
 					{
+						copyingThumbnail = true;
 						if ((BitmapSource)GetValue(ThumbnailProperty) != ToBitmap(((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail.ToArray() : null))
 							SetValue(ThumbnailProperty, ToBitmap(((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail.ToArray() : null));
+						copyingThumbnail = false;
 					}
 					SetValue(HeightProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Height);
 					if (ExtensionLoaded)
@@ -418,8 +420,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							SetValue(LocationProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Location);
 						break;
 					case "Thumbnail":
+						copyingThumbnail = true;
 						if ((BitmapSource)GetValue(ThumbnailProperty) != ToBitmap(((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail.ToArray() : null))
 							SetValue(ThumbnailProperty, ToBitmap(((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail.ToArray() : null));
+						copyingThumbnail = false;
 						break;
 					case "Height":
 						if ((double?)GetValue(HeightProperty) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Height)
@@ -498,7 +502,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -513,7 +517,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -542,7 +546,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -557,7 +561,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -621,7 +625,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -636,7 +640,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -690,7 +694,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -705,7 +709,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -759,7 +763,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -774,7 +778,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -833,7 +837,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -848,7 +852,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -876,7 +880,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -891,7 +895,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -1072,7 +1076,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -1087,7 +1091,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -1192,7 +1196,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (this.Dispatcher.CheckAccess())
 					new System.Threading.SendOrPostCallback((object v) =>
 					{
-						((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail = new System.Data.Linq.Binary(EncodeImage(value, "png"));
+						((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail = value == null ? null : new System.Data.Linq.Binary(EncodeImage(value, "png"));
 						IsModified = true;
 						AnyModified = true;
 						ThumbnailFetched = true;
@@ -1200,7 +1204,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else
 					this.Dispatcher.Invoke(new System.Threading.SendOrPostCallback((object v) =>
 					{
-						((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail = new System.Data.Linq.Binary(EncodeImage(value, "png"));
+						((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)fileEntry).Thumbnail = value == null ? null : new System.Data.Linq.Binary(EncodeImage(value, "png"));
 						IsModified = true;
 						AnyModified = true;
 						ThumbnailFetched = true;
@@ -1212,12 +1216,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			var model = obj as FileItemViewModel;
 			// Same rule as for FileName: while the record is pinned and has not loaded its
 			// thumbnail, the cached image is not written back.
-			if (!model.ThumbnailLoaded && model.IsLoaded || model.DataContext == null) return;
+			if (!model.ThumbnailLoaded && model.IsLoaded || model.copyingThumbnail || model.DataContext == null) return;
 			((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)model.DataContext).IsDeferred = true;
 			model.Thumbnail = (BitmapSource)e.NewValue;
 			((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)model.DataContext).IsDeferred = false;
 		}));
 		bool thumbnailFetched = false;
+		bool copyingThumbnail = false;
 		public bool ThumbnailFetched
 		{
 			get
@@ -1255,7 +1260,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -1270,7 +1275,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -1445,7 +1450,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = this.Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}
@@ -1460,7 +1465,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (fileEntry == null)
 							{
-								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository.FindEntity(entityKey);
+								GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity q = Repository?.FindEntity(entityKey);
 								if (q != null)
 									DataContext = q;
 							}

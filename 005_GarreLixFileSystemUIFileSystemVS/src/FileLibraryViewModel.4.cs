@@ -284,9 +284,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 
                 List<string> Cols = new List<string>();
-                // SelectedFields is not null-checked here as it is above, so a null array throws
-                // at this loop.
-                foreach (FileNode dCheckProps in SelectedFields)
+                // A null SelectedFields leaves Cols empty.
+                if (SelectedFields != null) foreach (FileNode dCheckProps in SelectedFields)
                 {
                     Cols.Add(dCheckProps.Name);
                 }
@@ -424,9 +423,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 
                 List<string> Cols = new List<string>();
-                // SelectedFields is not null-checked here as it is above, so a null array throws
-                // at this loop.
-                foreach (FileNode dCheckProps in SelectedFields)
+                // A null SelectedFields leaves Cols empty.
+                if (SelectedFields != null) foreach (FileNode dCheckProps in SelectedFields)
                 {
                     Cols.Add(dCheckProps.Name);
                 }
@@ -571,7 +569,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The IOrderedQueryable test must come before IQueryable: an ordered query would
                 // also match IQueryable and OrderBy there would discard the earlier sort keys
                 // instead of adding a tie-breaker.
-                if (Enum is IOrderedQueryable<N>)
+                if (Enum is IOrderedQueryable<N> && (Enum as IQueryable<N>).Expression.Type == typeof(IOrderedQueryable<N>))
                 {
 
                     if (asc) Enum = ((IOrderedQueryable<N>)Enum).ThenBy(exp);
@@ -615,7 +613,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Same order of type tests as the other overload: ordered sources get ThenBy so
                 // earlier keys stay primary, unordered sources start a new ordering.
-                if (Enum is IOrderedQueryable<N>)
+                if (Enum is IOrderedQueryable<N> && (Enum as IQueryable<N>).Expression.Type == typeof(IOrderedQueryable<N>))
                 {
 
                     if (asc) Enum = ((IOrderedQueryable<N>)Enum).ThenBy(exp);

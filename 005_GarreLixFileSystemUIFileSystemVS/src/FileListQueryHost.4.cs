@@ -344,9 +344,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     t = parameterExpression;
                 }
 
-                // This loop runs even when selectedNames is null, and in that case it throws
-                // NullReferenceException. The guard above covers only the sorting loop.
-                foreach (var op in selectedNames) v.Add(op.Name);
+                // Names are collected only when selectedNames is non-null; otherwise BuildPredicate
+                // receives an empty array.
+                if (selectedNames != null) foreach (var op in selectedNames) v.Add(op.Name);
 
                 BuildPredicate(filter, v.ToArray(), t, out p, out @as.Predicate, out succeeded);
                 if (!succeeded) return null;
@@ -495,9 +495,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     t = parameterExpression;
                 }
 
-                // With a null selectedNames this throws before BuildPredicate runs, even though
-                // the sorting loop above tolerates null.
-                foreach (var op in selectedNames) v.Add(op.Name);
+                // With a null selectedNames no names are collected, matching the sorting loop
+                // above, which also tolerates null.
+                if (selectedNames != null) foreach (var op in selectedNames) v.Add(op.Name);
                 BuildPredicate(filter, v.ToArray(), t, out p, out @as.Predicate, out succeeded);
                 if (!succeeded) return null;
 
@@ -645,7 +645,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The checks run from most to least specific. IOrderedQueryable must come before
                 // IQueryable so an existing order gets ThenBy instead of being replaced by
                 // OrderBy. The same applies to IOrderedEnumerable before plain enumerables.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (d) Enum = ((IOrderedQueryable<TElement>)Enum).ThenBy(e);
                     else Enum = ((IOrderedQueryable<TElement>)Enum).ThenByDescending(e);
@@ -677,7 +677,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 System.Linq.Expressions.Expression<Func<TElement, string>> e = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__189434894"), new System.Linq.Expressions.ParameterExpression[] { parameter }) as System.Linq.Expressions.Expression<Func<TElement, string>>;
                 Func<TElement, string> f = e.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (d) Enum = ((IOrderedQueryable<TElement>)Enum).ThenBy(e);
                     else Enum = ((IOrderedQueryable<TElement>)Enum).ThenByDescending(e);

@@ -362,6 +362,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             if (offset == 0)
                 return 0;
+            if (offset < 0 && !this.Dispatcher.CheckAccess())
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowSynced(offset, out done); }));
 
             // This version locks the view so concurrent callers do not page at the same time.
             // Collection changes go through the dispatcher helpers.
@@ -460,7 +462,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             FileRecord10 last = null;
             if(this.groups != null && this.groups.Count > 0)
-                last = this.groups[this.groups.Count - 1].FocusedItem._960416491;
+                last = this.groups[this.groups.Count - 1].Context;
 
             var i = 0;
             while(i < this.fetchPageCount)

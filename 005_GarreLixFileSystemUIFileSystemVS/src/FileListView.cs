@@ -35,20 +35,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private bool TryLoadPages(out bool completed)
         {
             completed = true;
-            // Loading needs the sync view to be initialized or a record mapper to be set. The loop
-            // below still calls RecordMapper, so it has to be non-null by the time the loop runs.
-            bool ready = FileSystemSyncView.IsInitialized || RecordMapper != null;
-            if (!ready)
+            // Loading needs a record mapper, also when the sync view is initialized, because the
+            // loop below calls RecordMapper.
+            if (RecordMapper == null)
                 return false;
             // No further pages are loaded once as many pages are held as PageCount states.
             if (loadedPages.Count == PageCount)
                 return false;
             Data.FileSystemVShellDB.IFileEntry last = null;
-            // Continuation starts after the entry that the last loaded page focuses, which is the
-            // final entry of that page. With no pages loaded yet, last stays null and enumeration
-            // starts from the beginning.
+            // Continuation starts after the final entry of the last page, kept in Storage, since a
+            // scanned page has no focused item. With no pages loaded yet, last stays null and
+            // enumeration starts from the beginning.
             if (loadedPages != null && loadedPages.Count > 0)
-                last = loadedPages[loadedPages.Count - 1].FocusedItem.Entry;
+                last = loadedPages[loadedPages.Count - 1].Storage;
             int count = 0;
             while (count < pageLimit)
             {
@@ -142,8 +141,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private bool TryScanPages(out bool completed)
         {
             completed = true;
-            bool ready = FileSystemSyncView.IsInitialized || RecordMapper != null;
-            if (!ready)
+            if (RecordMapper == null)
                 return false;
             if (loadedPages.Count == PageCount)
                 return false;

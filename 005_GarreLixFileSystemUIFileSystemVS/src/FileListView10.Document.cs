@@ -305,7 +305,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				CurrentFolder = value;
 				Reload(value);
-				ClearPages();
 				if (value == null) Title = "";
 			}
 		}
@@ -467,6 +466,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			isListed = true;
 			if (count == 0) return 0;
+			if (count < 0 && !Dispatcher.CheckAccess())
+				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
 			lock (this)
 			{
 				if (count > 0)
@@ -521,7 +522,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private bool TryLoadPages(out bool isListed)
 		{
 			isListed = true;
-			if (!FileSystemSyncView.IsInitialized && DataSource == null) return false;
+			if (DataSource == null) return false;
 			if (allPages.Count == PageCount) return false;
 			IFileEntry last = allPages.Count > 0 ? allPages[allPages.Count - 1].CurrentView : null;
 			int j;
@@ -551,7 +552,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private bool TryLoadMorePages(out bool isListed)
 		{
 			isListed = true;
-			if (!FileSystemSyncView.IsInitialized && DataSource == null) return false;
+			if (DataSource == null) return false;
 			if (allPages.Count == PageCount) return false;
 			IFileEntry last = allPages.Count > 0 ? allPages[allPages.Count - 1].CurrentView : null;
 			int j;

@@ -227,6 +227,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					item = new AudioItem(file);
 				else if (!itemCache.TryGetValue(file.Caption.ToString(), out item))
 					continue;
+				else
+					item.DataContext = file;
 				item.IsEntityChanged = true;
 				FileItemView.suppressNotifications = true;
 				items.Add(item);
@@ -238,8 +240,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set { DataSource.FilterPath = value; }
 		}
 		/// <summary>
-		/// Setting Mode reloads and then clears pages, so the ClearPages inside Reload runs again
-		/// after the new page count has been set.
+		/// Setting Mode reloads, whose ClearPages keeps the unpinned items in addedEntries.
 		/// </summary>
 		public FilterExpression Mode {
 			get { return CurrentFolder; }
@@ -248,12 +249,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value != null)
 				{
 					Reload(CurrentFolder);
-					ClearPages();
 				}
 				else
 				{
 					Reload(null);
-					ClearPages();
 					Title = "";
 				}
 			}
@@ -323,15 +322,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		/// <summary>
 		/// Unless the sync view is initialized, unpinned items from all pages are kept in
-		/// addedEntries to survive the clear. Other items that are not kept lose their DataContext,
-		/// while pinned entries stay in the static cache.
+		/// addedEntries to survive the clear; items staged there while no page holds any item stay.
+		/// Other items that are not kept lose their DataContext, while pinned entries stay in the
+		/// static cache.
 		/// </summary>
 		public void ClearPages() {
 			MicrosoftOfficeItem.Reset();
 			if (!FileSystemSyncView.IsInitialized)
 			{
 				if (addedEntries == null) addedEntries = new ObservableCollection<AudioItem>();
-				else addedEntries.Clear();
+				else if (allPages.Any(p => p.Items.Count > 0)) addedEntries.Clear();
 				AudioItem[] unpinned;
 				AudioItem item;
 				foreach (MicrosoftOfficeItem p in allPages)
@@ -489,6 +489,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int ScrollPagesLocked(int pNumberItems, out bool isListed) {
 			isListed = true;
 			if (pNumberItems == 0) return 0;
+			if (pNumberItems < 0 && !this.Dispatcher.CheckAccess())
+				return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool listed; return ScrollPagesLocked(pNumberItems, out listed); }));
 			int start, finish;
 			lock (this)
 			{

@@ -67,8 +67,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// cached in DefaultParameter.
 				var param = FilterExpression != null ? FilterExpression.Parameters[0] : DefaultParameter ?? (DefaultParameter = Expression.Parameter(typeof(ItemType),"d"));
 				var properties = new List<string>();
-				foreach(var o in SelectedItems)
-					properties.Add(o.Name);
+				if(SelectedItems != null)
+					foreach(var o in SelectedItems)
+						properties.Add(o.Name);
 				BuildFilter(entry,properties.ToArray(),param, out filterExpression,out predicate, out succeeded);
 				if (!succeeded)
 					return null;
@@ -187,7 +188,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The ordered interfaces are tested before the plain ones, because an ordered
 				// query is also an IQueryable or IEnumerable. Testing the plain interface first
 				// would call OrderBy and discard the ordering already applied.
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -230,7 +231,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source,"__390303800"), parameter) as Expression<Func<TElement, string>>; 
 				var compiled = keySelector.Compile();  
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -395,7 +396,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				var compiled = keySelector.Compile();  
 				// The ordered interfaces are checked first, for the same reason as in FileIdSort,
 				// so that an existing order gains a secondary key instead of being replaced.
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -434,7 +435,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, bool?>> keySelector = Expression.Lambda(Expression.PropertyOrField(source,"__528715903"), parameter) as Expression<Func<TElement, bool?>>; 
 				var compiled = keySelector.Compile();  
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 				{
 					if(isAscending)
 						Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);

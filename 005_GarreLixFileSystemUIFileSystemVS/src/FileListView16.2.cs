@@ -90,6 +90,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		#region changes
+		void QueueInsert(FilterItem _Item)
+		{
+			_Item.ValidateChanges();
+			// The committed flag keeps an item from being inserted twice when this runs
+			// again before the page list is rebuilt.
+			if (!_Item.IsCommitted)
+			{
+				DataSource.InsertOnSubmit(_Item.DataContext as FileRecord29);
+				_Item.IsCommitted = true;
+				_Item.ViewMode = ContentMode.Compact;
+			}
+		}
+
 		/// <summary>
 		/// Submits the locally added and removed items to the data source.
 		/// </summary>
@@ -103,19 +116,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (_Page.AddedItems == null || _Page.AddedItems.Count == 0) continue;
 
-				foreach (FilterItem _Item in _Page.AddedItems)
-				{
-					_Item.ValidateChanges();
-					// The committed flag keeps an item from being inserted twice when this runs
-					// again before the page list is rebuilt.
-					if (!_Item.IsCommitted)
-					{
-						DataSource.InsertOnSubmit(_Item.DataContext as FileRecord29);
-						_Item.IsCommitted = true;
-						_Item.ViewMode = ContentMode.Compact;
-					}
-				}
+				foreach (FilterItem _Item in _Page.AddedItems) QueueInsert(_Item);
 			}
+			if (pendingItems != null)
+				foreach (FilterItem _Item in pendingItems) QueueInsert(_Item);
 
 			pendingItems = null;
 
@@ -690,6 +694,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			completed = true;
 			if (count == 0) return 0;
+			if (count < 0 && !Dispatcher.CheckAccess())
+				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
 
 			// The lock serializes window shifts, while the page list itself is read and changed on
 			// the dispatcher thread.
@@ -767,7 +773,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			completed = true;
 
-			bool _CanLoad = FileSystemSyncView.IsInitialized || DataSource != null;
+			bool _CanLoad = DataSource != null;
 			if (!_CanLoad) return false;
 			// Once the number of loaded pages equals the page count there is nothing more to
 			// fetch.

@@ -222,6 +222,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				this.fileSource=value;
 			}
 		}
+		void QueueInsert(FolderListingItem item)
+		{
+			item.EndEdit();
+			// IsInserted guards against queuing the same record for insert twice when
+			// commit runs again.
+			if(!item.IsInserted)
+			{
+				DataSource.InsertOnSubmit(item.DataContext as FileRecord13);
+				item.IsInserted=true;
+				item.ViewMode=ContentMode.Compact;
+			}
+		}
 		public void CommitChanges(bool force)
 		{
 			// Nothing is done unless the sync view is initialized or the data source is editable.
@@ -230,20 +242,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			foreach(var page in this.pages)
 			{
 				if(page.PendingItems==null||page.PendingItems.Count==0)continue;
-				foreach(var entry in page.PendingItems)
-				{
-					item=entry;
-					item.EndEdit();
-					// IsInserted guards against queuing the same record for insert twice when
-					// commit runs again.
-					if(!item.IsInserted)
-					{
-						DataSource.InsertOnSubmit(item.DataContext as FileRecord13);
-						item.IsInserted=true;
-						item.ViewMode=ContentMode.Compact;
-					}
-				}
+				foreach(var entry in page.PendingItems)QueueInsert(entry);
 			}
+			if(this.filterPages!=null)foreach(var entry in this.filterPages)QueueInsert(entry);
 			// Pending additions were submitted above, so the holding list is dropped. The items
 			// stay in each page's PendingItems.
 			this.filterPages=null;
@@ -774,6 +775,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ok=true;
 			if(offset == 0) return 0;
 			int start,i;
+			if(offset < 0 && !this.Dispatcher.CheckAccess())
+			{
+				return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool shiftedOk; return ShiftPageWindow(offset,out shiftedOk); }));
+			}
 			// The lock makes concurrent shifts on this instance run one at a time; the list
 			// changes themselves are sent to the UI thread.
 			lock(this)
@@ -838,7 +843,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private bool FetchPage(out bool ok)
 		{
 			ok = true;
-            if(FileSystemSyncView.IsInitialized|| this.DataSource != null)
+            if(this.DataSource != null)
             {
                 // Once the stored page count is reached, nothing more is fetched.
                 if(this.pages.Count == this.PageCount) return false;

@@ -60,8 +60,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
         public void LoadPages()
         {
-            // Clearing raises CollectionChanged with items as the sender, so the per-item removal
-            // call in OnCollectionChanged runs for each entry.
+            // Clearing raises a Reset with no OldItems, so the per-item removal call in
+            // OnCollectionChanged does not run: it is made here for each entry.
+            foreach (FileItem17 item in this.Items) item._1022521303();
             this.Items.Clear();
         }
 
@@ -248,7 +249,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             ItemAdded.Invoke(this, dr);
                     }
 
-                    if (BoundToExternalCollection)
+                    if (BoundToExternalCollection && IsInternal)
                         dr._1760415547();
                 }
             }
@@ -296,9 +297,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if (SortColumn == -1)
             {
                 if (!isSecondary)
-                    filteredItems = items;
+                    { if (filteredItems != items) FilteredItems = null; filteredItems = items; }
                 else
-                    secondaryItems = items;
+                    { if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
             }
             else
             {
@@ -355,9 +356,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
                     default:
                         if (!isSecondary)
-                            filteredItems = items;
+                            { if (filteredItems != items) FilteredItems = null; filteredItems = items; }
                         else
-                            secondaryItems = items;
+                            { if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
                         break;
                 }
             }
@@ -379,11 +380,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             {
                 if (!isSecondary)
                 {
+                    if (Object.ReferenceEquals(filteredItems, items))
+                        filteredItems = null;
                     FilteredItems = new ObservableCollection<FileItem17>(OrderedByCollection.ToList());
                     return filteredItems;
                 }
                 else
                 {
+                    if (Object.ReferenceEquals(secondaryItems, items))
+                        secondaryItems = null;
                     SecondaryItems = new ObservableCollection<FileItem17>(OrderedByCollection.ToList());
                     return secondaryItems;
                 }

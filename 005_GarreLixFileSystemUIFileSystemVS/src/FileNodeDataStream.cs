@@ -130,12 +130,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		/// <summary>
 		/// True when the first visible page is not page 0, so the window can move back. It is false
-		/// when there are no pages, or when loading has ended with fewer pages than the window
-		/// size.
+		/// when there are no pages or no visible ones, or when loading has ended with fewer pages
+		/// than the window size.
 		/// </summary>
 		public bool CanRedo {
 			get {
-				if (pages == null || pages.Count == 0 || isExhausted && pages.Count < visibleLimit) return false;
+				if (pages == null || pages.Count == 0 || visiblePages == null || visiblePages.Count == 0 || isExhausted && pages.Count < visibleLimit) return false;
 				return visiblePages[0].PageCount > 0;
 			}
 		}
@@ -425,6 +425,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		#endregion
 
 		#region DataContext Submission methods
+		private void QueueInsert(FileEntryViewModel d) {
+			d.PushToEntity();
+			if (!d.IsHidden) {
+				if (!FileSystemSyncView.IsInitialized)
+					NodeDataSource.InsertOnSubmit(d.Entity as FileNode2);
+				else
+					StreamDataSource.InsertOnSubmit(d.Entity as FileInfoItem);
+
+				d.IsHidden = true;
+				d.DisplayMode = ContentMode.Compact;
+			}
+		}
+
 		/// <summary>
 		/// Does nothing unless the active source is writable, that is a List or an IQueryable.
 		/// Entries in each page's AddedItems that lack IsHidden are queued for insert and then
@@ -439,17 +452,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			foreach (DataStreamItem page in pages) {
 				if (page.AddedItems == null || page.AddedItems.Count == 0) continue;
 				foreach (FileEntryViewModel item in page.AddedItems) {
-					FileEntryViewModel d = item;
-					d.PushToEntity();
-					if (!d.IsHidden) {
-						if (!FileSystemSyncView.IsInitialized)
-							NodeDataSource.InsertOnSubmit(d.Entity as FileNode2);
-						else
-							StreamDataSource.InsertOnSubmit(d.Entity as FileInfoItem);
-
-						d.IsHidden = true;
-						d.DisplayMode = ContentMode.Compact;
-					}
+					QueueInsert(item);
+				}
+			}
+			if (pinnedItems != null) {
+				foreach (FileEntryViewModel item in pinnedItems) {
+					QueueInsert(item);
 				}
 			}
 			// pinnedItems is dropped here, but page 0's AddedItems can still refer to the same
@@ -738,10 +746,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				FilterState = value;
 				if (value != null) {
 					RefreshLayout(FilterState);
-					ResetPages();
 				} else {
 					RefreshLayout(null);
-					ResetPages();
 					Title = "";
 				}
 			}
@@ -1009,6 +1015,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 			success = true;
 			if (count == 0) return 0;
+			if (count < 0 && !Dispatcher.CheckAccess())
+				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
 			lock (this) {
 				if (count > 0) {
 					int start = GetNextPageIndex();
@@ -1722,7 +1730,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						if (FileSystemSyncView.IsInitialized) {
 							if (Prefix) {
 								childPath = node.Child.Query.BuildPath((RecordBase)target, node.Child, false, ref depth, ref usesParameter, out hasValue, out success);
-								if (!hasValue) {
+								if (hasValue) {
                                     path = "_2049591891." + childPath;
 								} else
 									path = childPath;
@@ -1732,7 +1740,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						} else {
 							if (Prefix) {
 								childPath = node.Child.Query.BuildPath((RecordBase)target, node.Child, false, ref depth, ref usesParameter, out hasValue, out success);
-								if (!hasValue) {
+								if (hasValue) {
                                     path = "_2049591891." + childPath;
 								}
 								else
@@ -2514,7 +2522,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				QueryContext.ItemAppender.Append<ItemType>(ref result, QueryContext.Ascending, out last, out success);
 				if (!success) return null;
 				// The chain continues from the step that Append reports as last.
-				if (last.Child != null) {
+				if (last != null && last.Child != null) {
 					last.Child.ApplyChain<ItemType>(ref result, out success);
 					if (!success) return null;
 				}
@@ -2532,10 +2540,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				
 				var param = filterExpression != null ? filterExpression.Parameters[0] : cachedParameter == null ? (cachedParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d")) : cachedParameter;
 				List<string> names = new List<string>();
-				foreach (FileNode item in selectedNames) {
-					FileNode node = item;
-					names.Add(node.Name);
-				}
+				if (selectedNames != null)
+					foreach (FileNode item in selectedNames) {
+						FileNode node = item;
+						names.Add(node.Name);
+					}
 				BuildKeyFilter(lastItem, names.ToArray(), param, out keyExpression, out keyFunc, out success);
 				if (!success) return null;
 
@@ -2618,7 +2627,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					? System.Linq.Expressions.Expression.PropertyOrField(parameter, "_297584970")
 					: System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "_297584970"), parameter) as System.Linq.Expressions.Expression<Func<TSource, string>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -2644,7 +2653,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				var keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_297584970"), parameter) as System.Linq.Expressions.Expression<Func<TSource, string>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -2742,7 +2751,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					? System.Linq.Expressions.Expression.PropertyOrField(parameter, "__1818024172")
 					: System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "__1818024172"), parameter) as System.Linq.Expressions.Expression<Func<TSource, long>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -2764,7 +2773,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				var keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1818024172"), parameter) as System.Linq.Expressions.Expression<Func<TSource, long>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -2857,7 +2866,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					? System.Linq.Expressions.Expression.PropertyOrField(parameter, "__799481467")
 					: System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "__799481467"), parameter) as System.Linq.Expressions.Expression<Func<TSource, string>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -2879,7 +2888,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				var keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__799481467"), parameter) as System.Linq.Expressions.Expression<Func<TSource, string>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -2972,7 +2981,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					? System.Linq.Expressions.Expression.PropertyOrField(parameter, "_85229932")
 					: System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "_85229932"), parameter) as System.Linq.Expressions.Expression<Func<TSource, int>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -2994,7 +3003,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				var keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_85229932"), parameter) as System.Linq.Expressions.Expression<Func<TSource, int>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -3087,7 +3096,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					? System.Linq.Expressions.Expression.PropertyOrField(parameter, "_764908781")
 					: System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "_764908781"), parameter) as System.Linq.Expressions.Expression<Func<TSource, string>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);
@@ -3109,7 +3118,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				SortContext.CachedParameter = parameter;
 				var keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_764908781"), parameter) as System.Linq.Expressions.Expression<Func<TSource, string>>;
 				var keyFunc = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TSource>)
+				if (Enum is IOrderedQueryable<TSource> && (Enum as IQueryable<TSource>).Expression.Type == typeof(IOrderedQueryable<TSource>))
 					Enum = asc
 						? ((IOrderedQueryable<TSource>)Enum).ThenBy(keySelector)
 						: ((IOrderedQueryable<TSource>)Enum).ThenByDescending(keySelector);

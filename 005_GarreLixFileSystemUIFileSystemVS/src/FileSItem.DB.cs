@@ -423,6 +423,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set { referenceRowSourceItems = value; }
         }
 
+        private void QueueInsert(FileEntryViewModel2 item)
+        {
+            item.CopyValuesToEntity();
+            if (!item.IsHidden)
+            {
+                if (!FileSystemSyncView.IsInitialized)
+                    ReferenceRowSource.InsertOnSubmit(item.Entity as FileItemChange);
+                else
+                    FileRowSource.InsertOnSubmit(item.Entity as FileChange);
+                item.IsHidden = true;
+                item.Mode = ContentMode.Compact;
+            }
+        }
+
         public void SubmitChanges(bool notify)
         {
             // Nothing is written when the active source is not a table or list.
@@ -436,16 +450,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     continue;
                 foreach (FileEntryViewModel2 item in page.AlternateFilteredItems)
                 {
-                    item.CopyValuesToEntity();
-                    if (!item.IsHidden)
-                    {
-                        if (!FileSystemSyncView.IsInitialized)
-                            ReferenceRowSource.InsertOnSubmit(item.Entity as FileItemChange);
-                        else
-                            FileRowSource.InsertOnSubmit(item.Entity as FileChange);
-                        item.IsHidden = true;
-                        item.Mode = ContentMode.Compact;
-                    }
+                    QueueInsert(item);
+                }
+            }
+            // Added rows that no page holds yet are inserted the same way.
+            if (addedItems != null)
+            {
+                foreach (FileEntryViewModel2 item in addedItems)
+                {
+                    QueueInsert(item);
                 }
             }
             addedItems = null;
@@ -583,7 +596,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (addedItems.Count(d => d.Label == item.Label && d.ReferenceId == item.ReferenceId) == 0)
                         {
-                            item.DataSource = ReferenceRowSource;
+                            item.DataSource = FileSystemSyncView.IsInitialized ? (PageSourceBase)FileRowSource : ReferenceRowSource;
                             addedItems.Add(item);
                         }
                     }
@@ -603,7 +616,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (CurrentPage.Items.Count(d => d.Label == item.Label && d.ReferenceId == item.ReferenceId) == 0)
                         {
-                            item.DataSource = ReferenceRowSource;
+                            item.DataSource = FileSystemSyncView.IsInitialized ? (PageSourceBase)FileRowSource : ReferenceRowSource;
                             CurrentPage.Items.Add(item);
                         }
                     }
@@ -709,8 +722,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public string Title
         {
-            get { return ReferenceRowSource.Title; }
-            set { ReferenceRowSource.Title = value; }
+            get { return FileSystemSyncView.IsInitialized ? FileRowSource.Title : ReferenceRowSource.Title; }
+            set
+            {
+                if (FileSystemSyncView.IsInitialized)
+                    FileRowSource.Title = value;
+                else
+                    ReferenceRowSource.Title = value;
+            }
         }
 
         /// <summary>
@@ -726,12 +745,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value != null)
                 {
                     Reload(CurrentFilter);
-                    ResetPages();
                 }
                 else
                 {
                     Reload((FilterExpression)null);
-                    ResetPages();
                     Title = "";
                 }
             }
@@ -1016,6 +1033,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ok = true;
             if (count == 0)
                 return 0;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowSynchronized(count, out done); }));
             // Locks so concurrent callers cannot interleave loading and the window update.
             lock (this)
             {
@@ -1109,9 +1128,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return false;
             FileChangeSource last = null;
             // The continuation point is the last row of the last loaded page, taken from its
-            // FocusedItem.
+            // Options.
             if (pages != null && pages.Count > 0)
-                last = pages[pages.Count - 1].FocusedItem.Entity;
+                last = pages[pages.Count - 1].Options;
             int loaded = 0;
             while (loaded < loadBatchCount)
             {
@@ -1427,7 +1446,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private static void ApplyOrdering<TItem>(ref IEnumerable<TItem> items, Expression<Func<TItem, string>> key, bool ascending)
         {
             Func<TItem, string> compiled = key.Compile();
-            if (items is IOrderedQueryable<TItem>)
+            if (items is IOrderedQueryable<TItem> && (items as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
             {
                 IOrderedQueryable<TItem> ordered = (IOrderedQueryable<TItem>)items;
                 items = ascending ? ordered.ThenBy(key) : ordered.ThenByDescending(key);
@@ -2175,10 +2194,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             return null;
                     }
                 }
-                // selectedNames is iterated here without a null check, so it must not be null.
                 List<string> keys = new List<string>();
-                foreach (FileNode node in selectedNames)
-                    keys.Add(node.Name);
+                if (selectedNames != null)
+                    foreach (FileNode node in selectedNames)
+                        keys.Add(node.Name);
                 return ApplyContinuation(query, last, keys.ToArray(), out ok);
             }
         }
@@ -2235,8 +2254,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                 }
                 List<string> keys = new List<string>();
-                foreach (FileNode node in selectedNames)
-                    keys.Add(node.Name);
+                if (selectedNames != null)
+                    foreach (FileNode node in selectedNames)
+                        keys.Add(node.Name);
                 return ApplyContinuation(query, last, keys.ToArray(), out ok);
             }
         }

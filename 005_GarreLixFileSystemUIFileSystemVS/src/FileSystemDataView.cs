@@ -546,6 +546,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 		}
 		
+		private void QueueInsert(global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem17 item) {
+			item.Prepare();
+			// Setting IsPersisted right after queuing the insert means a second call will
+			// not queue the same record twice.
+			if ((item.IsPersisted == false)) {
+				// FileSystemSyncView.IsInitialized picks the record type: ApplicationEntry
+				// through ActiveProvider when false, FileRecord16 through ArchivedProvider
+				// when true. The same switch decides every provider call below.
+				if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized == false)) {
+					this.ActiveProvider.InsertOnSubmit((item.Record as global::GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationEntry));
+				}
+				else {
+					this.ArchivedProvider.InsertOnSubmit((item.Record as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16));
+				}
+				item.IsPersisted = true;
+				item.DisplayMode = global::GarreLix.FileSystem.UI.FileSystemVShellDB.ContentMode.Compact;
+			}
+		}
+		
 		/// <summary>
 		/// Pending inserts are queued before pending deletes, and nothing here submits them; the
 		/// providers only collect the work. When the provider for the active mode reports CanModify
@@ -565,23 +584,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// Prepare runs on every secondary item, persisted or not, before IsPersisted is
 				// checked.
 				foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem17 entry in page.SecondaryItems) {
-					global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem17 item = entry;
-					item.Prepare();
-					// Setting IsPersisted right after queuing the insert means a second call will
-					// not queue the same record twice.
-					if ((item.IsPersisted == false)) {
-						// FileSystemSyncView.IsInitialized picks the record type: ApplicationEntry
-						// through ActiveProvider when false, FileRecord16 through ArchivedProvider
-						// when true. The same switch decides every provider call below.
-						if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized == false)) {
-							this.ActiveProvider.InsertOnSubmit((item.Record as global::GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationEntry));
-						}
-						else {
-							this.ArchivedProvider.InsertOnSubmit((item.Record as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16));
-						}
-						item.IsPersisted = true;
-						item.DisplayMode = global::GarreLix.FileSystem.UI.FileSystemVShellDB.ContentMode.Compact;
-					}
+					this.QueueInsert(entry);
+				}
+			}
+			if (this.pendingRemovals != null) {
+				foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem17 entry in this.pendingRemovals) {
+					this.QueueInsert(entry);
 				}
 			}
 			// pendingRemovals is dropped here, before pendingAdds is processed, so after a commit
@@ -738,7 +746,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							// Count() scans the whole collection for each entry, so the cost grows
 							// with batch size times buffered items.
 							if ((this.pendingRemovals.Where(d => (d.Id == entry.Id)).Count() == 0)) {
-								entry.Source = this.ArchivedProvider;
+								if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized == false)) {
+									entry.Source = this.ActiveProvider;
+								}
+								else {
+									entry.Source = this.ArchivedProvider;
+								}
 								this.pendingRemovals.Add(entry);
 							}
 						}
@@ -764,7 +777,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						}
 						if ((entry.IsRemoved == false)) {
 							if ((this.ActivePage.Items.Where(d => (d.Id == entry.Id)).Count() == 0)) {
-								entry.Source = this.ArchivedProvider;
+								if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized == false)) {
+									entry.Source = this.ActiveProvider;
+								}
+								else {
+									entry.Source = this.ArchivedProvider;
+								}
 								this.ActivePage.Items.Add(entry);
 							}
 						}
@@ -905,10 +923,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		
 		public string FilterText {
 			get {
+				if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized == false)) {
+					return this.ActiveProvider.OrderKey;
+				}
 				return this.ArchivedProvider.OrderKey;
 			}
 			set {
-				this.ArchivedProvider.OrderKey = value;
+				if ((global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized == false)) {
+					this.ActiveProvider.OrderKey = value;
+				}
+				else {
+					this.ArchivedProvider.OrderKey = value;
+				}
 			}
 		}
 		
@@ -917,8 +943,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				return this.CurrentQuery;
 			}
 			// RefreshSelection must run before ResetPages so the pages are rebuilt against the new
-			// filter. Clearing with null also empties FilterText, which writes through to
-			// ArchivedProvider.OrderKey.
+			// filter. Clearing with null also empties FilterText, which writes through to the
+			// OrderKey of the provider for the active mode.
 			set {
 				this.CurrentQuery = value;
 				if ((value != null)) {

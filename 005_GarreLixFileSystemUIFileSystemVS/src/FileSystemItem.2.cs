@@ -106,11 +106,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public ChangeItem SelectedItem = null;
         /// <summary>
         /// Only clears the list; removals raise Items_CollectionChanged with sender == _Items. A
-        /// Reset notification from Clear carries no OldItems, so MyDelete is not called for the
+        /// Reset notification from Clear carries no OldItems, so MyDelete is called here for the
         /// cleared items.
         /// </summary>
         public void LoadPages()
         {
+            foreach (ChangeItem item in this.Items) item.MyDelete();
             this.Items.Clear();
         }
 
@@ -181,7 +182,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             // When Items and PrimaryView are the same collection, additions and removals are not
             // mirrored, since the change already happened on the main list.
-            var isSeparateView = _Items != _PrimaryView;
+            var isSeparateView = _Items != _PrimaryView || (_SecondaryView != null && _Items != _SecondaryView);
             bool isThisItems = sender == _Items;
             if (e.NewItems != null)
             {
@@ -196,7 +197,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (ItemAdded != null)
                             ItemAdded(this, item);
                     }
-                    if (isSeparateView)
+                    if (isSeparateView && isThisItems)
                         item.MyIndexAssign();
                 }
             }
@@ -231,9 +232,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (SortColumn == -1)
             {
                 if (!folderDisplay)
+                {
+                    if (this._PrimaryView != this._Items)
+                        this.PrimaryView = null;
                     this._PrimaryView = this._Items;
+                }
                 else
+                {
+                    if (this._SecondaryView != this._Items)
+                        this.SecondaryView = null;
                     this._SecondaryView = this._Items;
+                }
 
             }
             else
@@ -350,11 +359,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // The view is a new copy of the filtered, ordered items. Going through the
                     // property setter moves the change subscription from the old view to the new
                     // one.
+                    if (this._PrimaryView == this._Items)
+                        this._PrimaryView = null;
                     this.PrimaryView = new ObservableCollection<ChangeItem>(items.ToList());
                     return _PrimaryView;
                 }
                 else
                 {
+                    if (this._SecondaryView == this._Items)
+                        this._SecondaryView = null;
                     this.SecondaryView = new ObservableCollection<ChangeItem>(items.ToList());
                     return _SecondaryView;
                 }

@@ -107,8 +107,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
-            // Clear raises a Reset event without OldItems, so no per-item _1022521303 call is
-            // made.
+            // Clear raises a Reset event without OldItems, so the per-item _1022521303 call is
+            // made here first.
+            foreach (FileItem10 item in Items) item._1022521303();
             Items.Clear();
         }
 
@@ -166,7 +167,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded( this, fileItem );
                     }
 
-                    if(notEqual)
+                    if(notEqual && itemsAreSender)
                         fileItem._1760415547( );
                 }
             }
@@ -202,9 +203,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if(sortColumn == -1)
             {
                 if(!context.descending)
+                {
+                    if(primarySortedItems != items)
+                        PrimarySortedItems = null;
                     primarySortedItems = items;
+                }
                 else
+                {
+                    if(secondarySortedItems != items)
+                        SecondarySortedItems = null;
                     secondarySortedItems = items;
+                }
             }
             else
             {
@@ -236,9 +245,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
             }
 
-            // Runs even when sortColumn is -1, in which case indexing the three-element direction
-            // arrays throws; callers toggling must have set sortColumn to 0, 1 or 2 first.
-            if(toggle)
+            // Skipped when sortColumn is -1, where there is no column to flip.
+            if(toggle && sortColumn != -1)
             {
                 sortDirections[sortColumn] = nextSortDirections[sortColumn];
 
@@ -260,10 +268,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Goes through the property so the handler moves from the old view to the new one;
                 // assigning the field as in the unsorted branch skips that.
+                if(primarySortedItems == items)
+                    primarySortedItems = null;
                 PrimarySortedItems = new ObservableCollection<FileItem10>( sorted.ToList( ) );
                 return primarySortedItems;
             }
 
+            if(secondarySortedItems == items)
+                secondarySortedItems = null;
             SecondarySortedItems = new ObservableCollection<FileItem10>( sorted.ToList( ) );
             return secondarySortedItems;
         }

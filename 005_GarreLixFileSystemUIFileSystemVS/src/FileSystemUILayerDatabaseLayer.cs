@@ -174,7 +174,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     // Properties are read only while Items and VisibleItems are separate
                     // instances, so one shared collection does not read them in this handler.
-                    if (IsCollectionSet)
+                    if (IsCollectionSet && sendeIsEqual)
                         n.ReadProperties();
                 }
 
@@ -231,7 +231,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // The current direction is saved in previousStates before flipping, so the other
             // overload path can read the prior state.
-            if (nodeFilterPressed)
+            if (nodeFilterPressed && ToggleIndex != -1)
             {
                 previousStates[ToggleIndex] = SortDir[ToggleIndex];
 
@@ -279,7 +279,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void LoadPages()
         {
             // Clear raises a Reset notification whose OldItems is null, so ItemsChanged does not
-            // call UnloadProperties for the cleared items.
+            // call UnloadProperties: it is called here for the cleared items.
+            foreach (TreeItem item in Items) item.UnloadProperties();
             Items.Clear();
         }
 

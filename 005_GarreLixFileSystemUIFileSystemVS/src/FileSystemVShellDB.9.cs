@@ -304,9 +304,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// stops a reload while BindEntity is clearing the cached values after the record
 				// went away.
 				if (((_entity == null) 
-							&& (_clearing == false)))
+							&& (_clearing == false) && (Provider != null)))
 				{
-					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
+					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider?.FindRecord(_nameKey);
 					if ((value != null))
 					{
 						Entity =  value;
@@ -323,13 +323,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					return;
 				}
 				// Detach from the outgoing record so its later changes no longer reach this item.
-				if ((_entity != null))
+				if ((_entity != null) && (value == null || (!FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.LegacyFolderRecord : value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry11)))
 				{
 					_entity.PropertyChanged -= _delChanged;
 				}
+				if (value == null) _entity = null;
 				// The record type accepted depends on FileSystemSyncView.IsInitialized. Only a
 				// LegacyFolderRecord is taken before initialization, and only a FileEntry11 after
-				// it. A value of any other type does not replace _entity.
+				// it. Null releases _entity; a value of any other type does not replace it.
 				if ((FileSystemSyncView.IsInitialized
 							== false))
 				{
@@ -418,9 +419,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Windows.Threading.DispatcherOperationCallback method = delegate(object v) {
 					if ((AutoLoad == true))
 					{
-						if ((_entity == null))
+						if ((_entity == null) && (Provider != null))
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider?.FindRecord(_nameKey);
 							if ((value != null))
 							{
 								Entity =  value;
@@ -458,9 +459,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Windows.Threading.DispatcherOperationCallback method = delegate(object v) {
 					if ((AutoLoad == true))
 					{
-						if ((_entity == null))
+						if ((_entity == null) && (Provider != null))
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider?.FindRecord(_nameKey);
 							if ((value != null))
 							{
 								Entity =  value;
@@ -496,9 +497,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Windows.Threading.DispatcherOperationCallback method = delegate(object v) {
 					if ((AutoLoad == true))
 					{
-						if ((_entity == null))
+						if ((_entity == null) && (Provider != null))
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider?.FindRecord(_nameKey);
 							if ((value != null))
 							{
 								Entity =  value;
@@ -534,9 +535,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Windows.Threading.DispatcherOperationCallback method = delegate(object v) {
 					if ((AutoLoad == true))
 					{
-						if ((_entity == null))
+						if ((_entity == null) && (Provider != null))
 						{
-							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider.FindRecord(_nameKey);
+							GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord17 value = Provider?.FindRecord(_nameKey);
 							if ((value != null))
 							{
 								Entity =  value;

@@ -87,7 +87,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		
 		private string GetDisplayName(bool brief)
 		{
-			return string.Format("{0}", Comment.Trim());
+			return string.Format("{0}", Comment?.Trim());
 		}
 		
 		public bool IsHidden
@@ -324,7 +324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// resetting values, so clearing cannot pull the record back in.
 				if (entity == null && !clearing)
 				{
-					var found = DataContext.FindByKey(entityKey);
+					var found = DataContext?.FindByKey(entityKey);
 					if (found != null) Source = found;
 				}
 				return entity;
@@ -336,7 +336,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value == entity) return;
 				
 				// Unsubscribe from the old record before swapping, so it stops driving this model.
-				if (entity != null) entity.PropertyChanged -= _delChanged;
+				if (entity != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord25 : value is GarreLix.FileSystem.Data.FileSystemVShellDB.CacheItem))) entity.PropertyChanged -= _delChanged;
+				if (value == null) entity = null;
 				
 				// Only the record type that matches the sync mode is accepted. Create and
 				// PushToEntity make the same choice and must stay in step with this.
@@ -494,7 +495,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindByKey(entityKey);
+							var found = DataContext?.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -520,7 +521,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindByKey(entityKey);
+							var found = DataContext?.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -546,7 +547,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindByKey(entityKey);
+							var found = DataContext?.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -572,7 +573,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindByKey(entityKey);
+							var found = DataContext?.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -598,7 +599,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindByKey(entityKey);
+							var found = DataContext?.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						
@@ -635,7 +636,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							var found = DataContext.FindByKey(entityKey);
+							var found = DataContext?.FindByKey(entityKey);
 							if (found != null) Source = found; 
 						}
 						

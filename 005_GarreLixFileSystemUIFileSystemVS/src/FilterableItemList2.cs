@@ -28,7 +28,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         public static void Reset() { _nextId = 0; }
-        public void LoadPages() { Items.Clear(); }
+        public void LoadPages() { foreach (FileEntryViewModel3 item in Items) item.Flush(); Items.Clear(); }
         public IDocumentEntity[] GetPages() { return Items.ToArray(); }
 
         // New properties (Dependency Property):
@@ -65,10 +65,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private void SetCollection(ref ObservableCollection<FileEntryViewModel3> field, ObservableCollection<FileEntryViewModel3> value)
         {
             bool isChanged = field != value;
-            if (field != null && isChanged) field.CollectionChanged -= _collectionChangedHandler;
+            ObservableCollection<FileEntryViewModel3> old = field;
             if (isChanged)
             {
                 field = value;
+                if (old != null && old != _items && old != _filteredItems && old != _sortedItems) old.CollectionChanged -= _collectionChangedHandler;
                 if (field != null) field.CollectionChanged += _collectionChangedHandler;
             }
         }
@@ -80,7 +81,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         private void ItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            bool isSeparateView = _items != _filteredItems;
+            bool isSeparateView = _items != _filteredItems || sender != _items;
             bool isFromItems = sender == _items;
             FileEntryViewModel3 item;
             if (e.NewItems != null)
@@ -93,7 +94,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         _items.Add(item);
                         if (itemAdded != null) itemAdded(this, item);
                     }
-                    if (isSeparateView) item.Reload();
+                    if (isSeparateView && isFromItems) item.Reload();
                 }
             }
             if (e.OldItems != null)
@@ -120,11 +121,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             FilterState state = new FilterState();
             state.showAll = showAll;
             // SortIndex -1 means no sort. The view field is pointed straight at Items, bypassing
-            // the setter, and the method returns null. In this case toggleSort must be false,
-            // because -1 would index the direction arrays.
+            // the setter, and the method returns null. toggleSort then changes no direction.
             if (SortIndex == -1)
             {
-                if (!state.showAll) _filteredItems = _items; else _sortedItems = _items;
+                if (!state.showAll) { if (_filteredItems != _items) FilteredItems = null; _filteredItems = _items; } else { if (_sortedItems != _items) SortedItems = null; _sortedItems = _items; }
             }
             else
             {
@@ -140,14 +140,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             view = _items.Where(state.MatchesSecondary).OrderByDescending(d => d.FileId);
                         break;
                     default:
-                        if (!state.showAll) _filteredItems = _items; else _sortedItems = _items;
+                        if (!state.showAll) { if (_filteredItems != _items) FilteredItems = null; _filteredItems = _items; } else { if (_sortedItems != _items) SortedItems = null; _sortedItems = _items; }
                         break;
                 }
             }
             // Records the direction just used as the default, then flips the stored one. For
             // example, Ascending is saved as the default and Descending is stored for the next
             // toggle.
-            if (toggleSort)
+            if (toggleSort && SortIndex >= 0)
             {
                 defaultSortDirections[SortIndex] = _sortDirections[SortIndex];
                 if (_sortDirections[SortIndex] == SortDirection.Ascending) _sortDirections[SortIndex] = SortDirection.Descending;

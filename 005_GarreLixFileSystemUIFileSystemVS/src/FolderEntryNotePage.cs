@@ -512,6 +512,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public IEnumerable<ItemSummary2>
 		NoteSource { get { return noteSource; } set { noteSource = value; } }
 
+		private void QueueInsert(Row item) {
+			item.PushToEntity();
+			if (item.IsHidden == false) {
+				if (!FileSystemSyncView.IsInitialized)
+					FolderProvider.InsertOnSubmit(item.Source as ItemDetail2);
+				else
+					NoteProvider.InsertOnSubmit(item.Source as ItemSummary2);
+				item.IsHidden = true;
+				item.Mode = ContentMode.Compact;
+			}
+		}
+
 		/// <summary>
 		/// Commits only when the active provider's source is writable. Each row that is not yet
 		/// stored is validated and queued for insert, then marked IsHidden, which later steps treat
@@ -526,16 +538,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					continue;
 				// rows not yet stored are added to the corresponding table now
 				foreach (Row i in page.SecondaryFilteredItems) {
-					Row item = i;
-					item.PushToEntity();
-					if (item.IsHidden == false) {
-						if (!FileSystemSyncView.IsInitialized)
-							FolderProvider.InsertOnSubmit(item.Source as ItemDetail2);
-						else
-							NoteProvider.InsertOnSubmit(item.Source as ItemSummary2);
-						item.IsHidden = true;
-						item.Mode = ContentMode.Compact;
-					}
+					QueueInsert(i);
+				}
+			}
+			if (pendingRows != null) {
+				foreach (Row i in pendingRows) {
+					QueueInsert(i);
 				}
 			}
 			// pendingRows is dropped here, but page 0 still refers to the same collection through
@@ -879,7 +887,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			if (!FileSystemSyncView.IsInitialized) {
 				if (pendingRows == null)
 					pendingRows = new ObservableCollection<Row>();
-				else
+				else if (pages.Any(p => p.Items.Count > 0))
 					pendingRows.Clear();
 				foreach (ItemListViewModel i in pages) {
 					foreach (Row j in
@@ -1085,6 +1093,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public int ShiftWindowLocked(System.Int32 delta, out System.Boolean success) {
 			success = true;
 			if (delta == 0) return 0;
+			if (delta < 0 && !this.Dispatcher.CheckAccess())
+				return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(delta, out done); }));
 			// The same window move, under a lock on this instance, using stub pages. Work that
 			// touches the observable collections is sent to the dispatcher thread.
 			lock (this) {
@@ -2034,7 +2044,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					else if (FileSystemSyncView.IsInitialized) {
 						if (FileSystemVShellDataContext.Instance.NoteIndex.TryGetValue(key, out summary) && !((RecordBase)summary)._52993035 && baseFilterPredicate((object)summary as ItemType)) return summary;
 					} else
-						found = Source.Where(d => d._73495553 == key && !d._52993035).SingleOrDefault();
+						found = Source.Where(d => d._73495553 == key && !d._52993035).Where(baseFilterPredicate).SingleOrDefault();
 				}
 				return found;
 			}
@@ -2521,7 +2531,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 
 				List<string> modes = new List<string>();
-				foreach (FileNode m in selectedNames) modes.Add(m.Name);
+				if (selectedNames != null) foreach (FileNode m in selectedNames) modes.Add(m.Name);
 				BuildKeyFilter(lastItem, modes.ToArray(), parameter, out keyExpression, out keyPredicate, out success);
 				if (!success) return null;
 				if (filterExpression != null) {
@@ -2616,7 +2626,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 
 				List<string> modes = new List<string>();
-				foreach (FileNode m in selectedNames) modes.Add(m.Name);
+				if (selectedNames != null) foreach (FileNode m in selectedNames) modes.Add(m.Name);
 				BuildKeyFilter(lastItem, modes.ToArray(), parameter, out keyExpression, out keyPredicate, out success);
 				if (!success) return null;
 				if (filterExpression != null) {
@@ -2749,7 +2759,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// an IQueryable, and an IOrderedEnumerable is also an IEnumerable. With the plain
 				// check first, OrderBy would run and discard the earlier sort instead of adding
 				// ThenBy to it.
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
@@ -2793,7 +2803,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Expression.PropertyOrField(source, "_73495553"), parameter) as Expression<Func<T,
 				System.String>>);
 				Func<T, System.String> field = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
@@ -2965,7 +2975,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					System.DateTime>>;
 				}
 				compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
@@ -3003,7 +3013,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Expression.PropertyOrField(source, "__1124629653"), parameter) as Expression<Func<T,
 				System.DateTime>>);
 				Func<T, System.DateTime> field = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
@@ -3172,7 +3182,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					System.Nullable<System.DateTime>>>;
 				}
 				compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
@@ -3210,7 +3220,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Expression.PropertyOrField(source, "__284759458"), parameter) as Expression<Func<T,
 				System.Nullable<System.DateTime>>>);
 				Func<T, System.Nullable<System.DateTime>> field = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
@@ -3372,7 +3382,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					System.String>>;
 				}
 				compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}
@@ -3411,7 +3421,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Expression.PropertyOrField(source, "Title"), parameter) as Expression<Func<T,
 				System.String>>);
 				Func<T, System.String> field = keySelector.Compile();
-				if (Enum is IOrderedQueryable<T>) {
+				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) {
 					if (isAscending) {
 						Enum = (Enum as IOrderedQueryable<T>).ThenBy(keySelector);
 					}

@@ -336,6 +336,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public IEnumerable<FileSortOption> FolderEntries { get { return entrySource; } set { entrySource = value; } }
         public IEnumerable<FileFilterOption> FolderLinks { get { return linkSource; } set { linkSource = value; } }
 
+        private void QueueInsert(BindingArgs item)
+        {
+            item.Prepare();
+            // Each item is inserted only once. Marking it hidden stops a later save from
+            // inserting it again.
+            if (!item.IsHidden)
+            {
+                if (!FileSystemSyncView.IsEnabled) EntrySource.InsertOnSubmit(item.Record as FileSortOption);
+                else FolderSource.InsertOnSubmit(item.Record as FileFilterOption);
+                item.IsHidden = true;
+                item.State = ContentMode.Inserted;
+            }
+        }
+
         public void SaveChanges(bool force)
         {
             // Nothing is saved when the active source cannot be written to.
@@ -346,16 +360,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (page.AlternateItems == null || page.AlternateItems.Count == 0) continue;
                 foreach (BindingArgs item in page.AlternateItems)
                 {
-                    item.Prepare();
-                    // Each item is inserted only once. Marking it hidden stops a later save from
-                    // inserting it again.
-                    if (!item.IsHidden)
-                    {
-                        if (!FileSystemSyncView.IsEnabled) EntrySource.InsertOnSubmit(item.Record as FileSortOption);
-                        else FolderSource.InsertOnSubmit(item.Record as FileFilterOption);
-                        item.IsHidden = true;
-                        item.State = ContentMode.Inserted;
-                    }
+                    QueueInsert(item);
+                }
+            }
+            if (pendingItems != null)
+            {
+                foreach (BindingArgs item in pendingItems)
+                {
+                    QueueInsert(item);
                 }
             }
             pendingItems = null;
@@ -686,7 +698,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Unpinned items from every page are kept as pending before the pages are cleared,
                 // so CurrentPage or page 0 can put them back.
-                if (pendingItems == null) pendingItems = new ObservableCollection<BindingArgs>(); else pendingItems.Clear();
+                if (pendingItems == null) pendingItems = new ObservableCollection<BindingArgs>(); else if (pages.Any(p => p.Items.Count > 0)) pendingItems.Clear();
 
                 foreach (FileListModel2 page in pages)
                 {
@@ -846,6 +858,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             ok = true;
             if (count == 0) return 0;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesLocked(count, out done); }));
 
             // Locks on this instance so that concurrent shifts do not interleave. Page creation
             // and appending still run through the Dispatcher.
@@ -1268,7 +1282,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             Func<TItem, string> selector = key.Compile();
             // Queryable sources are checked first so the key stays an expression tree. An ordered
             // source gets ThenBy so earlier sort keys are kept.
-            if (items is IOrderedQueryable<TItem>)
+            if (items is IOrderedQueryable<TItem> && (items as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
             {
                 var ordered = items as IOrderedQueryable<TItem>;
                 items = ascending ? ordered.ThenBy(key) : ordered.ThenByDescending(key);
@@ -1498,7 +1512,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 
                 var keys = new List<string>();
-                foreach (FileNode node in nodes) keys.Add(node.Name);
+                if (nodes != null) foreach (FileNode node in nodes) keys.Add(node.Name);
 
                 return ApplyKeyFilter(items, anchor, keys.ToArray(), out ok);
             }

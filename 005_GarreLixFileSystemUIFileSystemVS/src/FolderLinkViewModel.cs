@@ -236,20 +236,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if(Dispatcher.CheckAccess())d(null);
 				else Dispatcher.Invoke(d,DispatcherPriority.Background,new object[]{null});
 			}
-			// Binding or clearing a record starts clean. SaveRequested is static, so this also
-			// clears a save request raised by any other instance.
+			// Binding or clearing a record starts clean. SaveRequested is static and shared by
+			// every instance, so it is left as is because other instances may have raised it.
 			IsDirty=false;
-			SaveRequested=false;
 		}
 		public FileSelection Entity
 		{
 			set
 			{
 				// Assigning the same record does nothing. Before FileSystemSyncView.IsInitialized
-				// only a FileSortOption is bound, and after it only a FileFilterOption; any other
-				// value leaves entity as it was.
+				// only a FileSortOption is bound, and after it only a FileFilterOption; null
+				// releases entity, and any other value leaves it as it was.
 				if(value==entity)return;
-				if(entity!=null)entity.PropertyChanged-=_delChanged;
+				if(entity!=null && (value==null || (FileSystemSyncView.IsInitialized?value is FileFilterOption:value is FileSortOption)))entity.PropertyChanged-=_delChanged;
+				if(value==null)entity=null;
 				if(!FileSystemSyncView.IsInitialized)
 				{
 					if(value is FileSortOption)

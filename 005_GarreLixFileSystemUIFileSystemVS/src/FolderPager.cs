@@ -194,10 +194,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                // CanRedo is false when there are no pages, or when everything is loaded and fits
-                // inside one window. Otherwise it is true whenever the window does not start at
-                // page 0.
-                if (pages == null || pages.Count == 0 || allLoaded && pages.Count < visiblePageCount)
+                // CanRedo is false when there are no pages, when everything is loaded and fits
+                // inside one window, or when no page is visible. Otherwise it is true whenever the
+                // window does not start at page 0.
+                if (pages == null || pages.Count == 0 || allLoaded && pages.Count < visiblePageCount
+                    || visiblePages == null || visiblePages.Count == 0)
                     return false;
                 return visiblePages[0].PageCount > 0;
             }
@@ -490,6 +491,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set { folderLinks = value; }
         }
 
+        private void QueueInsert(FileItem14 item)
+        {
+            // Each pending item is queued for insert only once. After queuing, IsHidden is
+            // set, so a second save skips it.
+            item.PrepareSave();
+            if (!item.IsHidden)
+            {
+                if (!FileSystemSyncView.IsInitialized)
+                    EntrySource.InsertOnSubmit(item.Record as LegacyFolderRecord);
+                else
+                    FolderSource.InsertOnSubmit(item.Record as FileEntry11);
+                item.IsHidden = true;
+                item.DisplayMode = ContentMode.Compact;
+            }
+        }
+
         public void SaveChanges(bool confirm)
         {
             if (FileSystemSyncView.IsInitialized && !FolderSource.IsWritable
@@ -507,23 +524,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 foreach (FileItem14 item in page.SecondarySortedItems)
                 {
-                    // Each pending item is queued for insert only once. After queuing, IsHidden is
-                    // set, so a second save skips it.
-                    item.PrepareSave();
-                    if (!item.IsHidden)
-                    {
-                        if (!FileSystemSyncView.IsInitialized)
-                            EntrySource.InsertOnSubmit(item.Record as LegacyFolderRecord);
-                        else
-                            FolderSource.InsertOnSubmit(item.Record as FileEntry11);
-                        item.IsHidden = true;
-                        item.DisplayMode = ContentMode.Compact;
-                    }
+                    QueueInsert(item);
                 }
             }
 
+            // Items still only in addedItems (no page 0 took them yet) are queued the same way.
             // addedItems is dropped, but page 0 still holds the same collection as
             // SecondarySortedItems. Those items stay there, marked hidden.
+            if (addedItems != null)
+            {
+                foreach (FileItem14 item in addedItems)
+                {
+                    QueueInsert(item);
+                }
+            }
             addedItems = null;
             if (deletedItems != null)
             {
@@ -975,7 +989,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (!FileSystemSyncView.IsInitialized)
             {
                 if (addedItems == null) addedItems = new ObservableCollection<FileItem14>();
-                else addedItems.Clear();
+                else if (pages.Any(p => p.Items.Count > 0)) addedItems.Clear();
                 FileItem14 item;
                 foreach (FileListView5 page in pages)
                 {
@@ -1243,11 +1257,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     start = visiblePages[0].PageCount;
                     if (back > start) back = start;
 
-                    for (int i = start - 1; i >= start - back; i--)
-                        visiblePages.Insert(0, pages[i]);
+                    Dispatcher.Invoke(new Action(() =>
+                    {
+                        for (int i = start - 1; i >= start - back; i--)
+                            visiblePages.Insert(0, pages[i]);
 
-                    while (visiblePages.Count > visiblePageCount)
-                        visiblePages.RemoveAt(visiblePageCount);
+                        while (visiblePages.Count > visiblePageCount)
+                            visiblePages.RemoveAt(visiblePageCount);
+                    }));
 
                     return -back;
                 }
@@ -2469,9 +2486,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 
                 List<string> names = new List<string>();
-                // selectedNames is read here without a null check, unlike the test above. The
-                // constructor must receive an array.
-                foreach (FileNode node in selectedNames) names.Add(node.Name);
+                if (selectedNames != null) foreach (FileNode node in selectedNames) names.Add(node.Name);
 
                 Expression<Func<ItemType, bool>> expression;
                 Func<ItemType, bool> predicate;
@@ -2563,7 +2578,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 
                 List<string> names = new List<string>();
-                foreach (FileNode node in selectedNames) names.Add(node.Name);
+                if (selectedNames != null) foreach (FileNode node in selectedNames) names.Add(node.Name);
 
                 Expression<Func<ItemType, bool>> expression;
                 Func<ItemType, bool> predicate;
@@ -2669,7 +2684,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // An already ordered source gets ThenBy so earlier sort keys are kept. An
                 // unordered one gets OrderBy. Queryable sources use the expression and in-memory
                 // sources the compiled key.
-                if (items is IOrderedQueryable<TItem>)
+                if (items is IOrderedQueryable<TItem> && (items as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
                     items = isAscending ? ((IOrderedQueryable<TItem>)items).ThenBy(keySelector) : ((IOrderedQueryable<TItem>)items).ThenByDescending(keySelector);
                 else if (items is IQueryable<TItem>)
                     items = isAscending ? ((IQueryable<TItem>)items).OrderBy(keySelector) : ((IQueryable<TItem>)items).OrderByDescending(keySelector);
@@ -2690,7 +2705,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     Expression.Lambda(Expression.PropertyOrField(source, "__661386167"), parameter) as Expression<Func<TItem, string>>;
                 Func<TItem, string> keyFunc = keySelector.Compile();
 
-                if (items is IOrderedQueryable<TItem>)
+                if (items is IOrderedQueryable<TItem> && (items as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
                     items = isAscending ? ((IOrderedQueryable<TItem>)items).ThenBy(keySelector) : ((IOrderedQueryable<TItem>)items).ThenByDescending(keySelector);
                 else if (items is IQueryable<TItem>)
                     items = isAscending ? ((IQueryable<TItem>)items).OrderBy(keySelector) : ((IQueryable<TItem>)items).OrderByDescending(keySelector);
@@ -2806,7 +2821,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     Expression.Lambda(Expression.PropertyOrField(target, "_462153490"), parameter) as Expression<Func<TItem, string>>;
                 Func<TItem, string> keyFunc = keySelector.Compile();
 
-                if (items is IOrderedQueryable<TItem>)
+                if (items is IOrderedQueryable<TItem> && (items as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
                     items = isAscending ? ((IOrderedQueryable<TItem>)items).ThenBy(keySelector) : ((IOrderedQueryable<TItem>)items).ThenByDescending(keySelector);
                 else if (items is IQueryable<TItem>)
                     items = isAscending ? ((IQueryable<TItem>)items).OrderBy(keySelector) : ((IQueryable<TItem>)items).OrderByDescending(keySelector);
@@ -2827,7 +2842,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     Expression.Lambda(Expression.PropertyOrField(source, "_462153490"), parameter) as Expression<Func<TItem, string>>;
                 Func<TItem, string> keyFunc = keySelector.Compile();
 
-                if (items is IOrderedQueryable<TItem>)
+                if (items is IOrderedQueryable<TItem> && (items as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
                     items = isAscending ? ((IOrderedQueryable<TItem>)items).ThenBy(keySelector) : ((IOrderedQueryable<TItem>)items).ThenByDescending(keySelector);
                 else if (items is IQueryable<TItem>)
                     items = isAscending ? ((IQueryable<TItem>)items).OrderBy(keySelector) : ((IQueryable<TItem>)items).OrderByDescending(keySelector);

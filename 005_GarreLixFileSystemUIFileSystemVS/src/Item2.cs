@@ -32,8 +32,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private string FormatDisplayName(bool full)
         {
-            // FileId must not be null here, because Trim would throw.
-            return string.Format("FileID = {0}", FileId.Trim());
+            // A null FileId is shown as an empty value.
+            return string.Format("FileID = {0}", (FileId ?? string.Empty).Trim());
         }
         private bool isHidden = false;
         public bool IsHidden
@@ -193,7 +193,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // reads Entity.
                 if (loadedEntity == null && !isClearing)
                 {//Если сущность еще не загружена
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = ParentView.ResolveEntry(entityKey);
+                    ShellDatabaseView.EntryResolver parent = ParentView;
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = parent == null ? null : parent.ResolveEntry(entityKey);
                     if (loaded != null)
                         Entity = loaded;
                 }
@@ -201,14 +202,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             set
             {
-                // Only an instance of FileRecord3 is accepted. Null, or any other FileRecord30,
-                // leaves the current record and its subscription unchanged.
+                // Only an instance of FileRecord3 is accepted. Null releases the current record;
+                // any other FileRecord30 leaves it and its subscription unchanged.
                 if (value != loadedEntity)
                 {
                     // Unsubscribe from the old record before switching, so its later changes no
                     // longer reach this item.
-                    if (loadedEntity != null)
+                    if (loadedEntity != null && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord3))
                         loadedEntity.PropertyChanged -= _delChanged;
+                    if (value == null) loadedEntity = null;
                     if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord3)
                     {
                         loadedEntity = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord3;
@@ -272,9 +274,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             // Loading or clearing leaves the item clean. HasPendingChanges is static and shared by
-            // every Item2, so this also clears the flag raised by other items.
+            // every Item2, so it is left as is because other items may have raised it.
             IsDirty = false;
-            HasPendingChanges = false;
         }
         #endregion
 
@@ -403,8 +404,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 item = new Item2();
             if (item != null)
             {
-                // Set after the constructor has run, because UpdateFromEntity resets IsDirty and
-                // HasPendingChanges to false. Every created item starts dirty and raises the
+                // Set after the constructor has run, because UpdateFromEntity resets IsDirty to
+                // false. Every created item starts dirty and raises the
                 // shared HasPendingChanges flag.
                 item.IsDirty = true;
             }
@@ -435,7 +436,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (loadedEntity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = ParentView.ResolveEntry(entityKey);
+                            ShellDatabaseView.EntryResolver parent = ParentView;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = parent == null ? null : parent.ResolveEntry(entityKey);
                             if (loaded != null)
                                 Entity = loaded;
                         }
@@ -468,7 +470,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (loadedEntity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = ParentView.ResolveEntry(entityKey);
+                            ShellDatabaseView.EntryResolver parent = ParentView;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = parent == null ? null : parent.ResolveEntry(entityKey);
                             if (loaded != null)
                                 Entity = loaded;
                         }
@@ -530,7 +533,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (loadedEntity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = ParentView.ResolveEntry(entityKey);
+                            ShellDatabaseView.EntryResolver parent = ParentView;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = parent == null ? null : parent.ResolveEntry(entityKey);
                             if (loaded != null)
                                 Entity = loaded;
                         }
@@ -584,7 +588,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (loadedEntity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = ParentView.ResolveEntry(entityKey);
+                            ShellDatabaseView.EntryResolver parent = ParentView;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = parent == null ? null : parent.ResolveEntry(entityKey);
                             if (loaded != null)
                                 Entity = loaded;
                         }
@@ -638,7 +643,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (loadedEntity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = ParentView.ResolveEntry(entityKey);
+                            ShellDatabaseView.EntryResolver parent = ParentView;
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30 loaded = parent == null ? null : parent.ResolveEntry(entityKey);
                             if (loaded != null)
                                 Entity = loaded;
                         }

@@ -207,11 +207,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		/// <summary>
 		/// Keeps Items and the main view in step: an item added to or removed from a view that is
-		/// not Items is applied to Items too. When both fields hold the same collection, d is false
-		/// and nothing is mirrored or attached.
+		/// not Items is applied to Items too. When each view is Items itself (the secondary one may be
+		/// unset), d is false and nothing is mirrored or attached.
 		/// </summary>
 		private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
-			bool d = (items != this.primaryView);
+			bool d = (items != this.primaryView) || (this.secondaryView != null && items != this.secondaryView);
 			bool f = (sender == items);
 			FileEntry3 o;
 			if ((e.NewItems != null)) {
@@ -227,10 +227,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							this.ItemAdded(this, o);
 						}
 					}
-					// InitializeLayout runs for new items from any source while the view is separate from
-					// Items, so an item copied into Items from a view is attached once when the
-					// view raises and again when Items raises.
-					if (d) {
+					// InitializeLayout runs for new items while the view is separate from Items, once,
+					// when Items raises (for an item copied from a view, through the copy).
+					if (d && f) {
 						o.InitializeLayout();
 					}
 				}
@@ -272,10 +271,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // false.
             if ((this.SortColumn == -1)) {
                 if ((includeHidden == false)) {
-                    this.primaryView = this.items;
+                    { if (this.primaryView != this.items) this.PrimaryView = null; this.primaryView = this.items; }
                 }
                 else {
-                    this.secondaryView = this.items;
+                    { if (this.secondaryView != this.items) this.SecondaryView = null; this.secondaryView = this.items; }
                 }
             }
             else {
@@ -375,10 +374,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // the unsorted Items, but the toggle below still flips their directions.
                     default:
                         if ((includeHidden == false)) {
-                            this.primaryView = this.items;
+                            { if (this.primaryView != this.items) this.PrimaryView = null; this.primaryView = this.items; }
                         }
                         else {
-                            this.secondaryView = this.items;
+                            { if (this.secondaryView != this.items) this.SecondaryView = null; this.secondaryView = this.items; }
                         }
                         break;
                 }
@@ -402,10 +401,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((includeHidden == false)) {
                     // Assigning through the property subscribes the new view, so adding to or
                     // removing from it later is mirrored into Items.
+                    if (this.primaryView == this.items)
+                        this.primaryView = null;
                     this.PrimaryView = new ObservableCollection<FileEntry3>(e.ToList());
                     return this.primaryView;
                 }
                 else {
+                    if (this.secondaryView == this.items)
+                        this.secondaryView = null;
                     this.SecondaryView = new ObservableCollection<FileEntry3>(e.ToList());
                     return this.secondaryView;
                 }
@@ -443,10 +446,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
         
         /// <summary>
-        /// Clearing raises a Reset change whose NewItems and OldItems are null, so items are not
-        /// detached here.
+        /// Clearing raises a Reset change whose NewItems and OldItems are null, so the items are
+        /// detached here before the clear.
         /// </summary>
         public void LoadPages() {
+            foreach (FileEntry3 o in this.Items) o.ReleaseLayout();
             this.Items.Clear();
         }
         

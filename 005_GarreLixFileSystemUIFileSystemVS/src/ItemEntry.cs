@@ -133,7 +133,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					// fields; each ClearValue fires a property callback that reads DataContext,
 					// and without the flag that read would load a record in the middle of the
 					// clear.
-					GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+					GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 					if ((___instance != null)) {
 						this.DataContext = ___instance;
 					}
@@ -144,11 +144,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// Assigning the record that is already attached does nothing, which keeps the
 				// handler from being hooked twice.
 				if ((object.ReferenceEquals(this._record, value) != true)) {
-					if ((this._record != null)) {
-						// The handler is always unhooked from the previous record, so a replaced
-						// record no longer drives this view.
+					if ((this._record != null) && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord26)) {
+						// The handler is unhooked from a replaced or released (null) record, so it
+						// no longer drives this view. Any other value leaves the record and its
+						// handler as they were.
 						this._record.PropertyChanged -= this._delChanged;
 					}
+					if (value == null) this._record = null;
 					// Only a FileRecord26 is adopted and passed to OnEntityChanged.
 					if ((value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord26)) {
 						this._record = value as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord26;
@@ -427,7 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
@@ -471,7 +473,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
@@ -509,7 +511,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
@@ -547,7 +549,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
@@ -585,7 +587,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
@@ -623,7 +625,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
@@ -674,7 +676,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}
@@ -712,7 +714,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				Func<object, object> __read = new Func<object, object>((v) => {
 									if ((this.IsEditable == true)) {
 										if ((this._record == null)) {
-											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef.LoadEntity(_entityKey);
+											GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry ___instance = this.ParentContextRef?.LoadEntity(_entityKey);
 											if ((___instance != null)) {
 												this.DataContext = ___instance;
 											}

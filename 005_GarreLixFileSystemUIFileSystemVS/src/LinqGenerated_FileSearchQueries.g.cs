@@ -243,7 +243,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Func<ItemType, bool> combinedPredicate = null;
 
                 System.Collections.Generic.List<string> columnNames = new System.Collections.Generic.List<string>();
-                foreach (FileNode gcdr in fieldNames) columnNames.Add(gcdr.Name);
+                if (fieldNames != null) foreach (FileNode gcdr in fieldNames) columnNames.Add(gcdr.Name);
                 BuildPredicate(entry, columnNames.ToArray(), filterParameter, out filterExpr, out predicate, out succeeded);
 
                 if (!succeeded) return null;
@@ -364,7 +364,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Func<ItemType, bool> combinedPredicate = null;
 
                 System.Collections.Generic.List<string> columnNames = new System.Collections.Generic.List<string>();
-                foreach (FileNode gcdr in fieldNames) columnNames.Add(gcdr.Name);
+                if (fieldNames != null) foreach (FileNode gcdr in fieldNames) columnNames.Add(gcdr.Name);
 
                 BuildPredicate(entry, columnNames.ToArray(), filterParameter, out filterExpr, out predicate, out succeeded);
                 if (!succeeded) return null;
@@ -456,7 +456,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 System.Linq.Expressions.Expression<System.Func<TElement, string>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(keySource, "__189434894"), new[] { sortParameter }) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
                 System.Func<TElement, string> keyGetter = keySelector.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                     if (isAscending)
                         Enum = System.Linq.Queryable.ThenBy((Enum as System.Linq.IOrderedQueryable<TElement>), keySelector);
                     else
@@ -491,7 +491,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 System.Linq.Expressions.Expression<System.Func<TElement, string>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "__189434894"), new[] { parameter }) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
                 System.Func<TElement, string> keyGetter = keySelector.Compile();
-                if (Enum is System.Linq.IOrderedQueryable<TElement>)
+                if (Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
                     if (isAscending)
                         Enum = System.Linq.Queryable.ThenBy((Enum as System.Linq.IOrderedQueryable<TElement>), keySelector);
                     else

@@ -38,11 +38,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         /// <summary>
         /// Reads FileId through its getter, which may marshal to the dispatcher and resolve the
-        /// record. FileId must not be null here.
+        /// record. A null FileId shows as empty.
         /// </summary>
         private  string FormatDisplayName(bool full)
         {
-            return string.Format("FileID = {0}", FileId.Trim());
+            return string.Format("FileID = {0}", FileId?.Trim());
         }
 
         #region IsHidden Property
@@ -156,11 +156,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                // Lazy resolve. When no record is held, Owner is asked for it by fileIdKey, so
-                // Owner must be set and still alive. During a clear this step is skipped.
+                // Lazy resolve. When no record is held, Owner, if set and still alive, is asked for
+                // it by fileIdKey. During a clear this step is skipped.
                 if (record == null && !isClearing)
                 {
-                    var loaded = Owner.ResolveItem(fileIdKey);
+                    var loaded = Owner?.ResolveItem(fileIdKey);
                     if (loaded != null) Entity = loaded;
                 }
                 return record;
@@ -170,9 +170,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Assigning the same instance again does nothing, so the handler is never
                 // subscribed twice.
                 if (value == record) return;
-                if (record != null) record.PropertyChanged -= _delChanged;
-                // Only AudioRecordAlt values are stored and attached. Values of other types are
-                // not attached.
+                if (record != null && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt)) record.PropertyChanged -= _delChanged;
+                if (value == null) record = null;
+                // Only AudioRecordAlt values are stored and attached. Null releases the record;
+                // values of other types are not attached.
                 if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt)
                 {
                     record = value as GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt;
@@ -208,8 +209,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     SetValue(SampleRateProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).SampleRate);
                     if (CacheThumbnails)
                     {
+                        copyingThumbnail = true;
                         if ((BitmapSource)GetValue(ThumbnailProperty) != DecodeImage(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail.ToArray() : (byte[])null))
                             SetValue(ThumbnailProperty, DecodeImage(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail.ToArray() : (byte[])null));
+                        copyingThumbnail = false;
                     }
                     SetValue(CommentProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Comment);
                 };
@@ -249,9 +252,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     clear(null);
                 }
             }
-            // These resets must come after the copy above. Every SetValue there fires a callback
-            // that writes back into the record, and the Thumbnail setter always marks the item
-            // dirty. Resetting last means a freshly attached record starts out clean.
+            // These resets must come after the copy above. Every SetValue there but the thumbnail's
+            // fires a callback that writes back into the record. Resetting last means a freshly attached
+            // record starts out clean.
             // HasPendingChanges is static, so this clears it for every ListItem.
             IsDirty = false;
             HasPendingChanges = false;
@@ -347,8 +350,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             SetValue(SampleRateProperty, current.SampleRate);
                         break;
                     case "Thumbnail":
+                        copyingThumbnail = true;
                         if ((BitmapSource)GetValue(ThumbnailProperty) != DecodeImage(current.Thumbnail != null ? current.Thumbnail.ToArray() : (byte[])null))
                             SetValue(ThumbnailProperty, DecodeImage(current.Thumbnail != null ? current.Thumbnail.ToArray() : (byte[])null));
+                        copyingThumbnail = false;
                         break;
                     case "Comment":
                         if ((string)GetValue(CommentProperty) != current.Comment)
@@ -552,7 +557,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileId;
@@ -600,7 +605,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileName;
@@ -658,7 +663,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FilePath;
@@ -714,7 +719,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileType;
@@ -770,7 +775,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Title;
@@ -826,7 +831,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Duration;
@@ -888,7 +893,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).TrackNumber;
@@ -944,7 +949,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Artist;
@@ -1000,7 +1005,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).SampleRate;
@@ -1037,10 +1042,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
                {
                    var item = obj as ListItem;
-                   // Parsed as (!CacheThumbnails && IsBound) || Entity == null. Bound items that
-                   // do not cache thumbnails keep the image in the property only, and the record
-                   // is not written.
-                   if (!item.CacheThumbnails && item.IsBound || item.Entity == null) return;
+                   // Parsed as (!CacheThumbnails && IsBound) || copyingThumbnail || Entity == null.
+                   // Bound items that do not cache thumbnails, and a thumbnail being copied from
+                   // the record, keep the image in the property only: the record is not written.
+                   if (!item.CacheThumbnails && item.IsBound || item.copyingThumbnail || item.Entity == null) return;
                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
                    item.Thumbnail = (BitmapSource)e.NewValue;
                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
@@ -1088,7 +1093,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback apply = delegate(object state)
                 {
-                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail = new System.Data.Linq.Binary(EncodeImage(value, "png")); IsDirty = true;
+                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail = value == null ? null : new System.Data.Linq.Binary(EncodeImage(value, "png")); IsDirty = true;
                     HasPendingChanges = true;
                     IsThumbnailLoading = true;
                 };
@@ -1106,6 +1111,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         #region IsThumbnailLoading Property        
         private bool isThumbnailLoading = false;
+        private bool copyingThumbnail = false;
 
         /// <summary>
         /// Свойство-флаг. При вызове свойства Thumbnail не извлекать из Entity, а
@@ -1157,7 +1163,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (record == null)
                         {
-                            var loaded = Owner.ResolveItem(fileIdKey);
+                            var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
                         if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Comment;

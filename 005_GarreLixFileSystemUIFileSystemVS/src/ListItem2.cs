@@ -71,7 +71,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		
 		private string FormatDisplayName(bool detailed)
 		{
-            return string.Format("FileID = {0}, ApplicationID = {1}", ApplicationId.Trim(), FileId.Trim());
+            return string.Format("FileID = {0}, ApplicationID = {1}", FileId?.Trim(), ApplicationId?.Trim());
 		}
 
 		public bool IsHidden
@@ -288,7 +288,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (entity == null && !clearing)
 				{
 					// attempt to retrieve the object which this wraps
-					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository.LoadEntity(cachedFileId, cachedApplicationId);
+					GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository?.LoadEntity(cachedFileId, cachedApplicationId);
 					if (loaded != null)
 					    Entity = loaded;
 				}
@@ -301,8 +301,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			    if (value == entity) return;
 			    // Detach from the old record first so it no longer pushes its changes into this
 			    // item.
-			    if (entity != null)
+			    if (entity != null && (value == null || (!GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized ? value is FolderItem : value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord24)))
 			        entity.PropertyChanged -= _delChanged;
+			    if (value == null) entity = null;
                 // Before FileSystemSyncView is initialized, only a FolderItem is taken as the
                 // record. Afterwards, only a FileRecord24 is taken.
                 if (!GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
@@ -542,7 +543,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (entity == null)
                     {
                         // attempt to retrieve the object which this wraps
-                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository.LoadEntity(cachedFileId, cachedApplicationId);
+                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository?.LoadEntity(cachedFileId, cachedApplicationId);
                         if (loaded != null)
                             Entity = loaded;
                     }
@@ -581,7 +582,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (entity == null)
                     {
                         // attempt to retrieve the object which this wraps
-                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository.LoadEntity(cachedFileId, cachedApplicationId);
+                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository?.LoadEntity(cachedFileId, cachedApplicationId);
                         if (loaded != null)
                             Entity = loaded;
                     }
@@ -620,7 +621,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (entity == null)
                     {
                         // attempt to retrieve the object which this wraps
-                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository.LoadEntity(cachedFileId, cachedApplicationId);
+                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository?.LoadEntity(cachedFileId, cachedApplicationId);
                         if (loaded != null)
                             Entity = loaded;
                     }
@@ -679,7 +680,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (entity == null)
                     {
                         // attempt to retrieve the object which this wraps
-                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository.LoadEntity(cachedFileId, cachedApplicationId);
+                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository?.LoadEntity(cachedFileId, cachedApplicationId);
                         if (loaded != null)
                             Entity = loaded;
                     }
@@ -737,7 +738,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (entity == null)
                     {
                         // attempt to retrieve the object which this wraps
-                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository.LoadEntity(cachedFileId, cachedApplicationId);
+                        GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource loaded = Repository?.LoadEntity(cachedFileId, cachedApplicationId);
                         if (loaded != null)
                             Entity = loaded;
                     }

@@ -206,7 +206,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (fileRecord == null && !clearingValues)
                 {
-                    var ent = Query.FindRecord(entityKey);
+                    var ent = Query?.FindRecord(entityKey);
                     if (ent != null)
                         Entity = ent;
                 }
@@ -220,8 +220,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value == fileRecord) return;
 
                 // Detach from the old record first so its changes stop reaching this item.
-                if (fileRecord != null)
+                if (fileRecord != null && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord7))
                     fileRecord.PropertyChanged -= _delChanged;
+                if (value == null) fileRecord = null;
 
                 // Only a FileRecord7 is adopted, subscribed and pushed into the dependency
                 // properties.
@@ -538,7 +539,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = Query.FindRecord(entityKey);
+                            var ent = Query?.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }
@@ -597,7 +598,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = Query.FindRecord(entityKey);
+                            var ent = Query?.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }
@@ -650,7 +651,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = Query.FindRecord(entityKey);
+                            var ent = Query?.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }
@@ -703,7 +704,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = Query.FindRecord(entityKey);
+                            var ent = Query?.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }
@@ -756,7 +757,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (fileRecord == null)
                         {
-                            var ent = Query.FindRecord(entityKey);
+                            var ent = Query?.FindRecord(entityKey);
                             if (ent != null)
                                 Entity = ent;
                         }

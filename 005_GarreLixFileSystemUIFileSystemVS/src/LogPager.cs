@@ -813,6 +813,26 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
         }
 
+        private void QueueInsert(FileItem11 row)
+        {
+            row.EndEdit();
+            // Only rows not yet hidden are inserted. They are then hidden, so a second
+            // commit does not insert them again.
+            if ((row.IsHidden == false))
+            {
+                if ((FileSystemSyncView.IsInitialized == false))
+                {
+                    SecondarySource.InsertOnSubmit(row.Record as FolderRecord3);
+                }
+                else
+                {
+                    PrimarySource.InsertOnSubmit(row.Record as FileRecord5);
+                }
+                row.IsHidden = true;
+                row.ChangeState = ContentMode.Compact;
+            }
+        }
+
         public void CommitChanges(bool reload)
         {
             // Changes are committed only when the source can take inserts and deletes: a queryable
@@ -831,22 +851,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 foreach (FileItem11 row in page.FilteredItems)
                 {
-                    row.EndEdit();
-                    // Only rows not yet hidden are inserted. They are then hidden, so a second
-                    // commit does not insert them again.
-                    if ((row.IsHidden == false))
-                    {
-                        if ((FileSystemSyncView.IsInitialized == false))
-                        {
-                            SecondarySource.InsertOnSubmit(row.Record as FolderRecord3);
-                        }
-                        else
-                        {
-                            PrimarySource.InsertOnSubmit(row.Record as FileRecord5);
-                        }
-                        row.IsHidden = true;
-                        row.ChangeState = ContentMode.Compact;
-                    }
+                    QueueInsert(row);
+                }
+            }
+            if (pendingRows != null)
+            {
+                foreach (FileItem11 row in pendingRows)
+                {
+                    QueueInsert(row);
                 }
             }
 
@@ -1476,6 +1488,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if ((offset == 0))
             {
                 return 0;
+            }
+            if (offset < 0 && !this.Dispatcher.CheckAccess())
+            {
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(offset, out done); }));
             }
 
             lock (this)
@@ -3285,6 +3301,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The continuation predicate is built on the field names passed to the
                 // constructor.
                 List<string> columns = new List<string>();
+                if (fields != null)
                 foreach (FileNode cdp in fields)
                 {
                     columns.Add(cdp.Name);
@@ -3423,6 +3440,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 
                 List<string> columns = new List<string>();
+                if (fields != null)
                 foreach (FileNode cdp in fields)
                 {
                     columns.Add(cdp.Name);
@@ -3559,7 +3577,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Func<TItem, string> key = keySelector.Compile();
                 // An ordered sequence gets ThenBy, so this key only breaks ties in the earlier
                 // sort. An unordered one gets OrderBy and this key becomes the primary sort.
-                if ((Enum is IOrderedQueryable<TItem>))
+                if ((Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>)))
                 {
                     IOrderedQueryable<TItem> ordered = Enum as IOrderedQueryable<TItem>;
                     Enum = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -3590,7 +3608,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TItem, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_2081337549"), parameter) as Expression<Func<TItem, string>>;
                 Func<TItem, string> key = keySelector.Compile();
-                if ((Enum is IOrderedQueryable<TItem>))
+                if ((Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>)))
                 {
                     IOrderedQueryable<TItem> ordered = Enum as IOrderedQueryable<TItem>;
                     Enum = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -3737,7 +3755,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_773579376"), parameter) as Expression<Func<TItem, DateTime>>;
                 }
                 Func<TItem, DateTime> key = keySelector.Compile();
-                if ((Enum is IOrderedQueryable<TItem>))
+                if ((Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>)))
                 {
                     IOrderedQueryable<TItem> ordered = Enum as IOrderedQueryable<TItem>;
                     Enum = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -3766,7 +3784,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TItem, DateTime>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_773579376"), parameter) as Expression<Func<TItem, DateTime>>;
                 Func<TItem, DateTime> key = keySelector.Compile();
-                if ((Enum is IOrderedQueryable<TItem>))
+                if ((Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>)))
                 {
                     IOrderedQueryable<TItem> ordered = Enum as IOrderedQueryable<TItem>;
                     Enum = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -3908,7 +3926,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_1967059228"), parameter) as Expression<Func<TItem, string>>;
                 }
                 Func<TItem, string> key = keySelector.Compile();
-                if ((Enum is IOrderedQueryable<TItem>))
+                if ((Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>)))
                 {
                     IOrderedQueryable<TItem> ordered = Enum as IOrderedQueryable<TItem>;
                     Enum = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -3937,7 +3955,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TItem, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_1967059228"), parameter) as Expression<Func<TItem, string>>;
                 Func<TItem, string> key = keySelector.Compile();
-                if ((Enum is IOrderedQueryable<TItem>))
+                if ((Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>)))
                 {
                     IOrderedQueryable<TItem> ordered = Enum as IOrderedQueryable<TItem>;
                     Enum = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);

@@ -217,7 +217,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (boundEntity == null && !isClearing)
                 {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.TokenRecord newEntity = EntityFinderRef.FindByKey(entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.TokenRecord newEntity = EntityFinderRef?.FindByKey(entityKey);
                     if (newEntity != null) Entity = newEntity;
                 }
                 return boundEntity;
@@ -225,7 +225,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 if (value == boundEntity) return;
-                if (boundEntity != null) boundEntity.PropertyChanged -= _delChanged;
+                if (boundEntity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileSysTypeRecord : value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApiTokenEntry))) boundEntity.PropertyChanged -= _delChanged;
+                if (value == null) boundEntity = null;
                 if (!FileSystemSyncView.IsInitialized)
                 {
                     if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.ApiTokenEntry)
@@ -400,7 +401,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (boundEntity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.TokenRecord newEntity = EntityFinderRef.FindByKey(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.TokenRecord newEntity = EntityFinderRef?.FindByKey(entityKey);
                             if (newEntity != null) Entity = newEntity;
                         }
                         if (boundEntity != null) return boundEntity.Id;
@@ -434,7 +435,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (boundEntity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.TokenRecord newEntity = EntityFinderRef.FindByKey(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.TokenRecord newEntity = EntityFinderRef?.FindByKey(entityKey);
                             if (newEntity != null) Entity = newEntity;
                         }
                         if (boundEntity != null) return boundEntity.Name;

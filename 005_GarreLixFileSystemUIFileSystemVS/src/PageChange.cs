@@ -53,9 +53,9 @@ public class PageChange : DependencyObject
 
     private string FormatKey(bool quoted)
     {
-        // Name must not be null, since Trim is called on it. For Name "  A12 " this gives "AssocID
+        // A null Name shows as empty. For Name "  A12 " this gives "AssocID
         // = A12".
-        return string.Format("AssocID = {0}",Name.Trim());
+        return string.Format("AssocID = {0}",Name?.Trim());
     }
 
     public override string ToString()
@@ -312,7 +312,7 @@ public class PageChange : DependencyObject
 			// is not loaded, since the weak reference does not hold it.
 			if (currentEntity == null && !isClearing)
 			{
-				var result = Repository.GetByKey(entityKey);
+				var result = Repository?.GetByKey(entityKey);
 				if (result != null)
 				{
 					Entity = result;
@@ -326,7 +326,8 @@ public class PageChange : DependencyObject
 		// type is accepted depends on FileSystemSyncView.IsInitialized: FileRecord4 before
 		// initialization, AssocRecord after. Assigning the record already held returns at once, so
 		// its handler is never added twice.
-		if (value == currentEntity) return; if (currentEntity != null) currentEntity.PropertyChanged -= _delChanged;
+		if (value == currentEntity) return; if (currentEntity != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4 : value is GarreLix.FileSystem.Data.FileSystemVShellDB.AssocRecord))) currentEntity.PropertyChanged -= _delChanged;
+		if (value == null) currentEntity = null;
 		if (FileSystemSyncView.IsInitialized == false)
 		{
 				if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4)
@@ -532,7 +533,7 @@ public class PageChange : DependencyObject
                 {
                     if (currentEntity == null)
                     {
-                        var result = Repository.GetByKey(entityKey);
+                        var result = Repository?.GetByKey(entityKey);
                         if (result != null)
                         {
                             Entity = result;
@@ -564,7 +565,7 @@ public class PageChange : DependencyObject
                 {
                     if (currentEntity == null)
                     {
-                        var result = Repository.GetByKey(entityKey);
+                        var result = Repository?.GetByKey(entityKey);
                         if (result != null)
                         {
                             Entity = result;
@@ -594,7 +595,7 @@ public class PageChange : DependencyObject
                 {
                     if (currentEntity == null)
                     {
-                        var result = Repository.GetByKey(entityKey);
+                        var result = Repository?.GetByKey(entityKey);
                         if (result != null)
                         {
                             Entity = result;
@@ -624,7 +625,7 @@ public class PageChange : DependencyObject
                 {
                     if (currentEntity == null)
                     {
-                        var result = Repository.GetByKey(entityKey);
+                        var result = Repository?.GetByKey(entityKey);
                         if (result != null)
                         {
                             Entity = result;
@@ -665,7 +666,7 @@ public class PageChange : DependencyObject
                 {
                     if (currentEntity == null)
                     {
-                        var result = Repository.GetByKey(entityKey);
+                        var result = Repository?.GetByKey(entityKey);
                         if (result != null)
                         {
                             Entity = result;

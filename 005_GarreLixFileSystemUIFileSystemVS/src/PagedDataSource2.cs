@@ -419,6 +419,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
 
+        private void QueueInsert(FileEntry8 item) {
+            item.Prepare();
+            if (!item.IsHidden) {
+                if (!FileSystemSyncView.IsInitialized) {
+                    PrimarySource.InsertOnSubmit(item.Record as DocumentItem);
+                } else {
+                    SecondarySource.InsertOnSubmit(item.Record as EntryRecord);
+                }
+                item.IsHidden = true;
+                item.State = ContentMode.Compact;
+            }
+        }
+
         /// <summary>
         /// Nothing is written when the active source is neither an IQueryable nor a List.
         /// </summary>
@@ -434,16 +447,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // Each new entry is queued for insert once. Setting IsHidden afterwards makes a
                 // later commit skip it.
                 foreach (FileEntry8 item in page.SecondaryItems) {
-                    item.Prepare();
-                    if (!item.IsHidden) {
-                        if (!FileSystemSyncView.IsInitialized) {
-                            PrimarySource.InsertOnSubmit(item.Record as DocumentItem);
-                        } else {
-                            SecondarySource.InsertOnSubmit(item.Record as EntryRecord);
-                        }
-                        item.IsHidden = true;
-                        item.State = ContentMode.Compact;
-                    }
+                    QueueInsert(item);
+                }
+            }
+            if (pendingItems != null) {
+                foreach (FileEntry8 item in pendingItems) {
+                    QueueInsert(item);
                 }
             }
             pendingItems = null;
@@ -854,7 +863,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if (!FileSystemSyncView.IsInitialized) {
                 if (pendingItems == null) {
                     pendingItems = new ObservableCollection<FileEntry8>();
-                } else {
+                } else if (pageList.Any(p => p.Items.Count > 0)) {
                     pendingItems.Clear();
                 }
                 FileEntry8[] kept;
@@ -1080,6 +1089,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             loaded = true;
             if (count == 0) {
                 return 0;
+            }
+            if (count < 0 && !Dispatcher.CheckAccess()) {
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
             }
             lock (this) {
                 int offset, back, index;
@@ -2415,6 +2427,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     parameter = parameterExpr;
                 }
                 names = new List<string>();
+                if (selectedNames != null)
                 foreach (FileNode node in selectedNames) {
                     names.Add(node.Name);
                 }
@@ -2512,6 +2525,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     parameter = parameterExpr;
                 }
                 names = new List<string>();
+                if (selectedNames != null)
                 foreach (FileNode node in selectedNames) {
                     names.Add(node.Name);
                 }
@@ -2608,7 +2622,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__661386167"), parameter) as Expression<Func<TElement, string>>;
                 }
                 selector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>) {
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                     if (ascend) {
                         Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector);
                     } else {
@@ -2645,7 +2659,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "__661386167"), parameter) as Expression<Func<TElement, string>>;
                 Func<TElement, string> selector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>) {
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                     if (ascend) {
                         Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector);
                     } else {
@@ -2766,7 +2780,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__1970626025"), parameter) as Expression<Func<TElement, bool>>;
                 }
                 selector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>) {
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                     if (ascend) {
                         Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector);
                     } else {
@@ -2799,7 +2813,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, bool>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "__1970626025"), parameter) as Expression<Func<TElement, bool>>;
                 Func<TElement, bool> selector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>) {
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                     if (ascend) {
                         Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector);
                     } else {
@@ -2915,7 +2929,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_1499394777"), parameter) as Expression<Func<TElement, string>>;
                 }
                 selector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>) {
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                     if (ascend) {
                         Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector);
                     } else {
@@ -2948,7 +2962,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 SortContext.CachedParameter = parameter;
                 Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "_1499394777"), parameter) as Expression<Func<TElement, string>>;
                 Func<TElement, string> selector = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>) {
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)) {
                     if (ascend) {
                         Enum = Queryable.ThenBy(Enum as IOrderedQueryable<TElement>, keySelector);
                     } else {

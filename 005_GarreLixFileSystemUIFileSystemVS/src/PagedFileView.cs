@@ -701,6 +701,18 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
                 secondarySource = value;
             }
         }
+        private void QueueInsert(FileItem5 item)
+        {
+            item.CommitEdit();
+            // Only items not yet hidden are inserted, and each is then marked hidden, so
+            // saving twice does not insert a row twice.
+            if (item.IsHidden == false)
+            {
+                QuerySource.InsertOnSubmit(item.Data as FileIdOnlyRecord);
+                item.IsHidden = true;
+                item.ChangeState = ContentMode.Compact;
+            }
+        }
         public void SubmitChanges(bool markModified)
         {
             // Once the view is initialized, saving does nothing unless the source is a LINQ table
@@ -712,16 +724,14 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
                 if (page.AlternateItems == null || page.AlternateItems.Count == 0) continue;
                 foreach (FileItem5 alternate in page.AlternateItems)
                 {
-                    item = alternate;
-                    item.CommitEdit();
-                    // Only items not yet hidden are inserted, and each is then marked hidden, so
-                    // saving twice does not insert a row twice.
-                    if (item.IsHidden == false)
-                    {
-                        QuerySource.InsertOnSubmit(item.Data as FileIdOnlyRecord);
-                        item.IsHidden = true;
-                        item.ChangeState = ContentMode.Compact;
-                    }
+                    QueueInsert(alternate);
+                }
+            }
+            if (pendingItems != null)
+            {
+                foreach (FileItem5 alternate in pendingItems)
+                {
+                    QueueInsert(alternate);
                 }
             }
             pendingItems = null;
@@ -973,12 +983,10 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
                 if (value != null)
                 {
                     Reload(CurrentFilter);
-                    ResetPages();
                 }
                 else
                 {
                     Reload(null);
-                    ResetPages();
                     Title = "";
                 }
             }
@@ -1068,7 +1076,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
             if (FileSystemSyncView.IsInitialized == false)
             {
                 if (pendingItems == null) pendingItems = new ObservableCollection<FileItem5>();
-                else pendingItems.Clear();
+                else if (pages.Any(p => p.Items.Count > 0)) pendingItems.Clear();
                 foreach (SelectableItem page in pages)
                 {
                     FileItem5[] unpinned = page.Items.Where(d => d.IsPinned == false).ToArray();
@@ -1253,6 +1261,8 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
         {
             ok = true;
             if (count == 0) return 0;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesLocked(count, out done); }));
             lock (this)
             {
                 if (count > 0)
@@ -2173,7 +2183,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
             {
                 // An already ordered sequence gets ThenBy so earlier sort keys stay; otherwise
                 // OrderBy starts a new ordering.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (ascending) return (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
                     return (Enum as IOrderedQueryable<TElement>).ThenByDescending(keySelector);

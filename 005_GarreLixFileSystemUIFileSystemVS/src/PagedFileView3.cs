@@ -422,12 +422,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value != null)
                 {
                     Reload(currentQuery);
-                    ResetPages();
                 }
                 else
                 {
                     Reload(null);
-                    ResetPages();
                     Title = "";
                 }
             }
@@ -598,6 +596,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             return FileSystemSyncView.IsInitialized && !FileSource.IsQueryable || !FileSystemSyncView.IsInitialized && !ReferenceSource.IsQueryable;
         }
 
+        private void QueueInsert(FileChangeNotice item)
+        {
+            // Prepare runs on every pending item, including ones already submitted.
+            item.Prepare();
+            if (!item.IsHidden)
+            {
+                if (!FileSystemSyncView.IsInitialized)
+                    ReferenceSource.InsertOnSubmit(item.Record as FileItemChange);
+                else
+                    FileSource.InsertOnSubmit(item.Record as FileChange);
+                // After queuing, the item is marked so later submits and discards treat it
+                // as persisted.
+                item.IsHidden = true;
+                item.Status = ContentMode.Compact;
+            }
+        }
+
         /// <summary>
         /// Inserts run before deletes. IsHidden marks an item that has already been queued for
         /// insert, so a second submit does not insert it again. Nothing is written when the current
@@ -613,23 +628,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     continue;
                 foreach (FileChangeNotice item in page.SecondaryOrderedItems)
                 {
-                    // Prepare runs on every pending item, including ones already submitted.
-                    item.Prepare();
-                    if (!item.IsHidden)
-                    {
-                        if (!FileSystemSyncView.IsInitialized)
-                            ReferenceSource.InsertOnSubmit(item.Record as FileItemChange);
-                        else
-                            FileSource.InsertOnSubmit(item.Record as FileChange);
-                        // After queuing, the item is marked so later submits and discards treat it
-                        // as persisted.
-                        item.IsHidden = true;
-                        item.Status = ContentMode.Compact;
-                    }
+                    QueueInsert(item);
                 }
             }
-            // Pending items have been merged into page 0's SecondaryOrderedItems (MergePending),
-            // so they were submitted above and the list can be dropped.
+            if (pendingItems != null)
+            {
+                foreach (FileChangeNotice item in pendingItems)
+                {
+                    QueueInsert(item);
+                }
+            }
+            // Pending items, whether merged into page 0's SecondaryOrderedItems (MergePending) or
+            // not yet on a page, were submitted above, so the list can be dropped.
             pendingItems = null;
             if (removedItems != null)
             {
@@ -959,7 +969,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (pendingItems == null)
                     pendingItems = new ObservableCollection<FileChangeNotice>();
-                else
+                else if (pages.Any(p => p.Items.Count > 0))
                     pendingItems.Clear();
                 foreach (SortableItemList11 page in pages)
                 {
@@ -1162,6 +1172,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ok = true;
             if (count == 0)
                 return 0;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
             lock (this)
             {
                 if (count > 0)
@@ -1530,7 +1542,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private static void SortBy<T>(ref IEnumerable<T> items, Expression<Func<T, string>> keySelector, bool ascending)
         {
             Func<T, string> key = keySelector.Compile();
-            if (items is IOrderedQueryable<T>)
+            if (items is IOrderedQueryable<T> && (items as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>))
             {
                 IOrderedQueryable<T> ordered = items as IOrderedQueryable<T>;
                 items = ascending ? ordered.ThenBy(keySelector) : ordered.ThenByDescending(keySelector);
@@ -2125,6 +2137,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                 }
                 List<string> names = new List<string>();
+                if (nodes != null)
                 foreach (FileNode node in nodes)
                     names.Add(node.Name);
                 return FilterByAnchor(anchor, names.ToArray(), items, out ok);

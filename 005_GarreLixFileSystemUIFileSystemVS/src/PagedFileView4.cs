@@ -411,6 +411,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set { appEntries = value; }
 		}
 
+		private void QueueInsert(MailNode item)
+		{
+			// Items already flagged IsHidden are skipped. The flag is set once an item is
+			// queued for insert, so a second commit does not insert the same record again.
+			item.PrepareInsert();
+			if (!item.IsHidden)
+			{
+				if (!FileSystemSyncView.IsInitialized)
+					ObjectSource.InsertOnSubmit(item.Record as AppEntryLegacyRecord);
+				else
+					FileSystemSource.InsertOnSubmit(item.Record as AppEntryRecord);
+				item.IsHidden = true;
+				item.State = ContentMode.Compact;
+			}
+		}
+
 		public void CommitChanges(bool notify)
 		{
 			// When the active source is neither a query nor a List, nothing can be written.
@@ -421,18 +437,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (page.SecondaryView == null || page.SecondaryView.Count == 0) continue;
 				foreach (MailNode item in page.SecondaryView)
 				{
-					// Items already flagged IsHidden are skipped. The flag is set once an item is
-					// queued for insert, so a second commit does not insert the same record again.
-					item.PrepareInsert();
-					if (!item.IsHidden)
-					{
-						if (!FileSystemSyncView.IsInitialized)
-							ObjectSource.InsertOnSubmit(item.Record as AppEntryLegacyRecord);
-						else
-							FileSystemSource.InsertOnSubmit(item.Record as AppEntryRecord);
-						item.IsHidden = true;
-						item.State = ContentMode.Compact;
-					}
+					QueueInsert(item);
+				}
+			}
+			if (pendingItems != null)
+			{
+				foreach (MailNode item in pendingItems)
+				{
+					QueueInsert(item);
 				}
 			}
 			pendingItems = null;
@@ -712,12 +724,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value != null)
 				{
 					Reload(filter);
-					ResetPages();
 				}
 				else
 				{
 					Reload((FilterExpression)null);
-					ResetPages();
 					Title = "";
 				}
 			}
@@ -818,7 +828,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (pendingItems == null)
 					pendingItems = new ObservableCollection<MailNode>();
-				else
+				else if (pages.Any(p => p.Items.Count > 0))
 					pendingItems.Clear();
 				foreach (FileListViewModel page in pages)
 				{
@@ -993,6 +1003,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			ok = true;
 			if (count == 0) return 0;
+			if (count < 0 && !Dispatcher.CheckAccess())
+				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesLocked(count, out done); }));
 			lock (this)
 			{
 				if (count > 0)
@@ -2212,7 +2224,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					parameter = cachedParameter;
 				}
 				List<string> keys = new List<string>();
-				foreach (FileNode node in selectedNames) keys.Add(node.Name);
+				if (selectedNames != null) foreach (FileNode node in selectedNames) keys.Add(node.Name);
 				BuildAfterFilter(lastRecord, keys.ToArray(), parameter, out expression, out predicate, out ok);
 				if (!ok) return null;
 				if (filterLambda != null)
@@ -2309,7 +2321,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Expression member = SortContext.CachedMemberSource == null ? Expression.PropertyOrField(parameter, "_1302352103") : Expression.PropertyOrField(SortContext.CachedMemberSource, "_1302352103");
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(member, new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 					Enum = asc ? ((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector) : ((IOrderedQueryable<TElement>)Enum).ThenByDescending(keySelector);
 				else if (Enum is IQueryable<TElement>)
 					Enum = asc ? ((IQueryable<TElement>)Enum).OrderBy(keySelector) : ((IQueryable<TElement>)Enum).OrderByDescending(keySelector);
@@ -2331,7 +2343,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_1302352103"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 					Enum = asc ? ((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector) : ((IOrderedQueryable<TElement>)Enum).ThenByDescending(keySelector);
 				else if (Enum is IQueryable<TElement>)
 					Enum = asc ? ((IQueryable<TElement>)Enum).OrderBy(keySelector) : ((IQueryable<TElement>)Enum).OrderByDescending(keySelector);
@@ -2434,7 +2446,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Expression member = SortContext.CachedMemberSource == null ? Expression.PropertyOrField(parameter, "_854037631") : Expression.PropertyOrField(SortContext.CachedMemberSource, "_854037631");
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(member, new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 					Enum = asc ? ((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector) : ((IOrderedQueryable<TElement>)Enum).ThenByDescending(keySelector);
 				else if (Enum is IQueryable<TElement>)
 					Enum = asc ? ((IQueryable<TElement>)Enum).OrderBy(keySelector) : ((IQueryable<TElement>)Enum).OrderByDescending(keySelector);
@@ -2452,7 +2464,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "_854037631"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 					Enum = asc ? ((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector) : ((IOrderedQueryable<TElement>)Enum).ThenByDescending(keySelector);
 				else if (Enum is IQueryable<TElement>)
 					Enum = asc ? ((IQueryable<TElement>)Enum).OrderBy(keySelector) : ((IQueryable<TElement>)Enum).OrderByDescending(keySelector);
@@ -2550,7 +2562,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Expression member = SortContext.CachedMemberSource == null ? Expression.PropertyOrField(parameter, "__1930203297") : Expression.PropertyOrField(SortContext.CachedMemberSource, "__1930203297");
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(member, new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 					Enum = asc ? ((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector) : ((IOrderedQueryable<TElement>)Enum).ThenByDescending(keySelector);
 				else if (Enum is IQueryable<TElement>)
 					Enum = asc ? ((IQueryable<TElement>)Enum).OrderBy(keySelector) : ((IQueryable<TElement>)Enum).OrderByDescending(keySelector);
@@ -2568,7 +2580,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SortContext.CachedParameter = parameter;
 				Expression<Func<TElement, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(source, "__1930203297"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
 				Func<TElement, string> compiled = keySelector.Compile();
-				if (Enum is IOrderedQueryable<TElement>)
+				if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 					Enum = asc ? ((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector) : ((IOrderedQueryable<TElement>)Enum).ThenByDescending(keySelector);
 				else if (Enum is IQueryable<TElement>)
 					Enum = asc ? ((IQueryable<TElement>)Enum).OrderBy(keySelector) : ((IQueryable<TElement>)Enum).OrderByDescending(keySelector);

@@ -438,20 +438,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 return CurrentFilter;
             }
-            // Both branches reload and then reset the pages, so the page list built by the reload
-            // is cleared afterwards.
+            // Both branches reload, which resets the pages first and keeps the page list it builds.
             set
             {
                 CurrentFilter = value;
                 if (value != null)
                 {
                     Reload(CurrentFilter);
-                    ResetPages();
                 }
                 else
                 {
                     Reload(null);
-                    ResetPages();
                     Title = "";
                 }
             }
@@ -556,7 +553,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (pendingItems == null)
                     pendingItems = new ObservableCollection<FileEntry9>();
-                else
+                else if (pages.Any(p => p.Items.Count > 0))
                     pendingItems.Clear();
                 foreach (var page in pages)
                 {
@@ -775,6 +772,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             succeeded = true;
             if (count == 0)
                 return 0;
+            if (count < 0 && !Dispatcher.CheckAccess())
+                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return MovePagesLocked(count, out done); }));
             // Locks on this object for the whole move. The list changes themselves are marshalled
             // to the dispatcher by AppendLoadedPages and RegisterPage.
             lock (this)
@@ -1975,6 +1974,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Func<ItemType, bool> keyFilterFunc = null;
                 var param = filterExpression != null ? filterExpression.Parameters[0] : (parameter = parameter == null ? Expression.Parameter(typeof(ItemType), "d") : parameter);
                 var t = new List<string>();
+                if (selectedNames != null)
                 foreach (var item in selectedNames)
                     t.Add(item.Name);
                 BuildKeyFilter(lastItem, t.ToArray(), param, out keyFilter, out keyFilterFunc, out succeeded);
@@ -2072,7 +2072,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // An already ordered sequence gets ThenBy so the earlier keys stay primary; an
                 // unordered one starts with OrderBy. Queryables get the expression and enumerables
                 // the compiled delegate.
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(expr);
@@ -2112,7 +2112,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var temp = SortContext.CachedParameter;
                 var expr = Expression.Lambda(Expression.PropertyOrField(memberSource, "RoleId"), temp) as Expression<Func<TElement, string>>;
                 var d = expr.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(expr);
@@ -2239,7 +2239,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "RoleName"), temp) as Expression<Func<TElement, string>>;
                 d = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -2277,7 +2277,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var temp = SortContext.CachedParameter;
                 var keySelector = Expression.Lambda(Expression.PropertyOrField(memberSource, "RoleName"), temp) as Expression<Func<TElement, string>>;
                 var d = keySelector.Compile();
-                if (Enum is IOrderedQueryable<TElement>)
+                if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(keySelector);
@@ -2618,6 +2618,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             FileSystemVShellDataContext.FilesChanged += fileChangeHandler;
         }
 
+        private void QueueInsert(FileEntry9 v)
+        {
+            v.CopyValuesToEntity();
+            if (!v.IsHidden)
+            {
+                if (!FileSystemSyncView.IsInitialized)
+                    AccountSource.InsertOnSubmit(v.Entity as LegacyAccessRoleRecord);
+                else
+                    RoleSource.InsertOnSubmit(v.Entity as AccessRoleRecord);
+                v.IsHidden = true;
+                v.CurrentAccessMode = ContentMode.Inserted;
+            }
+        }
+
         /// <summary>
         /// Does nothing if the source is not editable, meaning not a queryable or a List. Archived
         /// entries that are not yet hidden are queued for insert and then marked hidden and
@@ -2633,17 +2647,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     continue;
                 foreach (var item in page.ArchivedItems)
                 {
-                    var v = item;
-                    v.CopyValuesToEntity();
-                    if (!v.IsHidden)
-                    {
-                        if (!FileSystemSyncView.IsInitialized)
-                            AccountSource.InsertOnSubmit(v.Entity as LegacyAccessRoleRecord);
-                        else
-                            RoleSource.InsertOnSubmit(v.Entity as AccessRoleRecord);
-                        v.IsHidden = true;
-                        v.CurrentAccessMode = ContentMode.Inserted;
-                    }
+                    QueueInsert(item);
+                }
+            }
+            if (pendingItems != null)
+            {
+                foreach (var item in pendingItems)
+                {
+                    QueueInsert(item);
                 }
             }
             pendingItems = null;

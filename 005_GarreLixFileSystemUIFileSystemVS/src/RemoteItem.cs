@@ -51,7 +51,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// because the clear callbacks read DataContext.
 				if (this.fileEntry == null && !this.isClearing)
 				{
-					IFileEntry newValue = Repository.FindRecord(entityKey);
+					IFileEntry newValue = Repository?.FindRecord(entityKey);
 					if (newValue != null)
 						this.DataContext = newValue;
 				}
@@ -63,8 +63,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// The handler comes off the old record first, so it no longer forwards changes
 					// to this item.
-					if (this.fileEntry != null)
+					if (this.fileEntry != null && (value == null || value is FileEntry2))
 						this.fileEntry.PropertyChanged -= this._delChanged;
+					if (value == null) this.fileEntry = null;
 					// Only a FileEntry2 is stored and subscribed.
 					if (value is FileEntry2)
 					{
@@ -278,7 +279,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.fileEntry == null)
 						{
-							IFileEntry nv = Repository.FindRecord(entityKey);
+							IFileEntry nv = Repository?.FindRecord(entityKey);
 							if (nv != null)
 								this.DataContext = nv;
 						}
@@ -335,7 +336,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.fileEntry == null)
 						{
-							IFileEntry nv = Repository.FindRecord(entityKey);
+							IFileEntry nv = Repository?.FindRecord(entityKey);
 							if (nv != null)
 								this.DataContext = nv;
 						}
@@ -389,7 +390,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.fileEntry == null)
 						{
-							IFileEntry nv = Repository.FindRecord(entityKey);
+							IFileEntry nv = Repository?.FindRecord(entityKey);
 							if (nv != null)
 								this.DataContext = nv;
 						}
@@ -443,7 +444,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.fileEntry == null)
 						{
-							IFileEntry nv = Repository.FindRecord(entityKey);
+							IFileEntry nv = Repository?.FindRecord(entityKey);
 							if (nv != null)
 								this.DataContext = nv;
 						}

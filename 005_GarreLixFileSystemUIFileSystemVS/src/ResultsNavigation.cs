@@ -173,9 +173,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         void items_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
-            // False while a view still points at the master list itself. Mirroring then would add
-            // each item to the list it came from.
-            bool SearchResult = items != items_Result;
+            // False while each view still points at the master list itself (the tag view may be unset).
+            // Mirroring then would add each item to the list it came from.
+            bool SearchResult = items != items_Result || (items_Tag != null && items != items_Tag);
             bool thisItems = sender == items;
 
             FileItem15 FileItem;
@@ -192,7 +192,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
 
                     // Items appearing in a separate view get their saved container state back.
-                    if (SearchResult) FileItem.RestoreContainerState();
+                    if (SearchResult && thisItems) FileItem.RestoreContainerState();
                 }
             }
 
@@ -255,8 +255,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             { //returns the master list.
 
                 if (!_AllTagSearches)
-                    items_Result = items;
-                else items_Tag = items;
+                    { if (items_Result != items) PrimarySortedItems = null; items_Result = items; }
+                else { if (items_Tag != items) SecondarySortedItems = null; items_Tag = items; }
 
             }
             else
@@ -354,8 +354,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     default:
                         //the master list
                         if (!_AllTagSearches)
-                            items_Result = items;
-                        else items_Tag = items;
+                            { if (items_Result != items) PrimarySortedItems = null; items_Result = items; }
+                        else { if (items_Tag != items) SecondarySortedItems = null; items_Tag = items; }
                         break;
                 }
             }
@@ -378,11 +378,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (_AllTagSearches == false)
                 {
+                    if (items_Result == items) items_Result = null;
                     PrimarySortedItems = new System.Collections.ObjectModel.ObservableCollection<FileItem15>(qresults.ToList());
                     return PrimarySortedItems;
                 }
                 else
                 {
+                    if (items_Tag == items) items_Tag = null;
                     SecondarySortedItems = new System.Collections.ObjectModel.ObservableCollection<FileItem15>(qresults.ToList());
                     return SecondarySortedItems;
                 }
@@ -408,11 +410,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Clearing the master list fires OldItems, so each result saves its container state as it
-        /// goes.
+        /// Clearing the master list fires no OldItems, so each result saves its container state
+        /// here first.
         /// </summary>
         public void LoadPages()
         {
+            foreach (FileItem15 item in Items) item.SaveContainerState();
             Items.Clear();
         }
 

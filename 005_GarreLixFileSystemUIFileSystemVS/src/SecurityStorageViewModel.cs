@@ -32,10 +32,10 @@ public string Identifier
 public string DisplayName { get { return FormatDisplayName(true); } }
 
 /// <summary>
-/// Both names must be non-null, since Trim is called on them. For example, "  Alpha " and "Beta"
+/// Both names are trimmed, and a null one shows as empty. For example, "  Alpha " and "Beta"
 /// give "Alpha &gt; Beta".
 /// </summary>
-private string FormatDisplayName(bool full) { return string.Format("{0} > {1}", PrimaryName.Trim(), SecondaryName.Trim()); }
+private string FormatDisplayName(bool full) { return string.Format("{0} > {1}", PrimaryName?.Trim(), SecondaryName?.Trim()); }
 
 ///<summary>
 ///Группируемая
@@ -207,7 +207,7 @@ public bool IsCollapsed { get { return false; } }
             // flag, each cleared property would reload the entity by entityKey.
             if ((entity == null) && (!clearing))
             {
-                GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 d = Owner.FindByPath(entityKey);
+                GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 d = Owner?.FindByPath(entityKey);
                 if (d != null) Entity = d;
             }
             return entity;
@@ -217,13 +217,13 @@ public bool IsCollapsed { get { return false; } }
             if (value == entity) return;
             // Detach from the previous entity first, or its edits would keep reaching this view
             // model after the switch.
-            if (entity != null)
+            if (entity != null && (value == null || (FileSystemSyncView.IsEnabled ? value is global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordEntry : value is global::GarreLix.FileSystem.Data.FileSystemVShellDB.ShellEdge)))
                 entity.PropertyChanged -= _delChanged;
+            if (value == null) entity = null;
 #pragma warning disable 162
             // The entity type depends on the mode: ShellEdge when FileSystemSyncView.IsEnabled is
-            // false, RecordEntry when it is true. A value of the other type, or null, is ignored,
-            // and the field keeps its previous entity. The old entity's handler has already been
-            // detached by then.
+            // false, RecordEntry when it is true. Null releases the entity; a value of the other
+            // type is ignored, and the field keeps its previous entity and its handler.
             if (!(FileSystemSyncView.IsEnabled))
             {
                 if (value is global::GarreLix.FileSystem.Data.FileSystemVShellDB.ShellEdge)
@@ -508,7 +508,7 @@ public bool IsCollapsed { get { return false; } }
             {
                 if (entity == null)
                 {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 d = Owner.FindByPath(entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry17 d = Owner?.FindByPath(entityKey);
                     if (d != null) Entity = d;
                 }
                 if (entity != null) return selector(entity);

@@ -157,7 +157,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			bool isSeparateView = (items != visibleItems);
+			bool isSeparateView = (items != visibleItems) || (alternateItems != null && items != alternateItems);
 			bool fromItems = (sender == items);
 			FileItem5 item;
 			if (e.NewItems != null)
@@ -180,7 +180,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					#region SetParent
 					// While all three lists are one collection, added entries are never parented
 					// here.
-					if (isSeparateView)
+					if (isSeparateView && fromItems)
 					{
 						item.SetParent();
 					}
@@ -231,10 +231,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// Assigning the field directly skips ReplaceCollection, so the handler is not
 					// moved onto this list.
+					if (visibleItems != items) VisibleItems = null;
 					visibleItems = items;
 				} 
 				else
 				{
+					if (alternateItems != items) AlternateItems = null;
 					alternateItems = items;
 				} 
 			} 
@@ -252,10 +254,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				} 
 				if (!alternate)
 				{
+					if (visibleItems != items) VisibleItems = null;
 					visibleItems = items;
 				} 
 				else
 				{
+					if (alternateItems != items) AlternateItems = null;
 					alternateItems = items;
 				} 
 				if (toggle)
@@ -276,11 +280,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (!alternate)
 				{
+					if (visibleItems == items) visibleItems = null;
 					VisibleItems = new ObservableCollection<FileItem5>(sorted.ToList());
 					return visibleItems;
 				} 
 				else
 				{
+					if (alternateItems == items) alternateItems = null;
 					AlternateItems = new ObservableCollection<FileItem5>(sorted.ToList());
 					return alternateItems;
 				} 
@@ -341,7 +347,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public void LoadPages()
 		{
-			// Clearing Items unparents every entry through the change handler.
+			// Clear's Reset carries no OldItems, so every entry is unparented here first.
+			foreach (FileItem5 item in Items) item.Unparent();
 			Items.Clear();
 		}
 		public IDocumentEntity[] GetPages()

@@ -94,7 +94,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// back in.
 				if (entity == null && !isClearing)
 				{
-					ShareInfoB result = this.Repository.FindRecord(this.fileId);
+					ShareInfoB result = this.Repository?.FindRecord(this.fileId);
 					if (result != null)
 					{
 						this.Entity = result;
@@ -108,10 +108,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// entity, so only the current one forwards changes here, and only FileEntry18
 				// values are adopted.
 				if (value == this.entity) return;
-				if (this.entity != null)
+				if (this.entity != null && (value == null || value is FileEntry18))
 				{
 					this.entity.PropertyChanged -= _delChanged;
 				}
+				if (value == null) this.entity = null;
 
 				if (value is FileEntry18)
 				{
@@ -349,7 +350,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			// For example, FileId "42 " gives "FileID = 42". The full argument does not change the
 			// output.
-			return String.Format("FileID = {0}", this.FileId.Trim());
+			return String.Format("FileID = {0}", this.FileId?.Trim());
 		}
 
 		public bool IsHidden
@@ -375,7 +376,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.entity == null)
 						{
-							ShareInfoB result = this.Repository.FindRecord(this.fileId);
+							ShareInfoB result = this.Repository?.FindRecord(this.fileId);
 							if (result != null) this.Entity = result;
 						}
 						if (this.entity != null) return this.entity.FileID;
@@ -406,7 +407,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (this.entity == null)
 						{
-							ShareInfoB result = this.Repository.FindRecord(this.fileId);
+							ShareInfoB result = this.Repository?.FindRecord(this.fileId);
 							if (result != null) this.Entity = result;
 						}
 						if (this.entity != null) return this.entity.FileTitle;

@@ -226,20 +226,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 return PendingFilter;
             }
-            // Setting the folder refreshes the count and page count first, then clears the pages
-            // the refresh may have built. Clearing the folder also empties the search text.
+            // Setting the folder clears the pages and refreshes the count and page count, keeping
+            // the pages the refresh builds. Clearing the folder also empties the search text.
             set
             {
                 PendingFilter = value;
                 if (value != null)
                 {
                     Refresh(PendingFilter);
-                    ClearPages();
                 }
                 else
                 {
                     Refresh(null);
-                    ClearPages();
                     SearchText = "";
                 }
             }
@@ -544,6 +542,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public int ShiftPagesLocked(int count, out bool success)
         {
             success = true;
+            if (count < 0 && !this.Dispatcher.CheckAccess())
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool moved; return ShiftPagesLocked(count, out moved); }));
             // The lock serialises the paging done in GetLoadedPages on this instance. The
             // UI-touching steps still run on the dispatcher through NextPageIndex and
             // AppendVisible.

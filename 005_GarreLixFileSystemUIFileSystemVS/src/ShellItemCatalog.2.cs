@@ -149,17 +149,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public FilterExpression CurrentFilter
         {
             get { return document; }
-            // Setting the filter recounts the pages and then clears them. A null filter also
+            // Setting the filter clears the pages and recounts them. A null filter also
             // clears the source's filter text.
             set
             {
                 document = value;
                 if (value != null) {
                     Refresh(document);
-                    ResetPages();
                 } else {
                     Refresh(null);
-                    ResetPages();
                     SourceName = "";
                 }
             }
@@ -418,6 +416,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             succeeded = true;
             if (count == 0) return 0;
+            if (count < 0 && !this.Dispatcher.CheckAccess())
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesLocked(count, out done); }));
 
             // This locked form is for callers off the UI thread, and the UI-bound steps are handed
             // to the dispatcher.

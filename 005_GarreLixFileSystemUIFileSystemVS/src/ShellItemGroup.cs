@@ -117,7 +117,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (ItemAdded != null)
                             ItemAdded(this, _NewDataRowView);
                     }
-                    if (_SenderIsNotOurs)
+                    if (_SenderIsNotOurs && _SenderIsOurs)
                         _NewDataRowView.ClicksFilter_Click();
                 }
             if (e.OldItems != null)
@@ -126,8 +126,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     _NewDataRowView = (LinkChangeRecord)OldItem;
                     if (_SenderIsNotOurs && !_SenderIsOurs)
                         _Items.Remove(_NewDataRowView);
-                    // Unclick runs only for removals from _Items itself, while click runs for
-                    // additions from any watched list, so the two calls are not paired one to one.
+                    // Unclick runs only for removals from _Items itself, and click only for
+                    // additions to _Items while the lists are distinct.
                     if (_SenderIsOurs)
                         _NewDataRowView.ClicksFilter_UnClick();
                 }
@@ -207,9 +207,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (SortColumn == -1)
             {
                 if (!_Descending)
-                    _SortedItems = _Items;
+                    { if (_SortedItems != _Items) SortedItems = null; _SortedItems = _Items; }
                 else
-                    _DescendingItems = _Items;
+                    { if (_DescendingItems != _Items) DescendingItems = null; _DescendingItems = _Items; }
             }
             else
             {
@@ -304,9 +304,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // below.
                     default:
                         if (!_Descending)
-                            _SortedItems = _Items;
+                            { if (_SortedItems != _Items) SortedItems = null; _SortedItems = _Items; }
                         else
-                            _DescendingItems = _Items;
+                            { if (_DescendingItems != _Items) DescendingItems = null; _DescendingItems = _Items; }
                         break;
                 }
             }
@@ -327,11 +327,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // ToList materializes the query now, so later changes to _Items do not reorder
                     // the new list; going through the setter moves the change handler onto it.
+                    if (_SortedItems == _Items) _SortedItems = null;
                     SortedItems = new ObservableCollection<LinkChangeRecord>(_Linqed.ToList());
                     return _SortedItems;
                 }
                 else
                 {
+                    if (_DescendingItems == _Items) _DescendingItems = null;
                     DescendingItems = new ObservableCollection<LinkChangeRecord>(_Linqed.ToList());
                     return _DescendingItems;
                 }
@@ -350,7 +352,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void LoadPages()
         {
             // Clearing raises a Reset change whose NewItems and OldItems are null, so the handler
-            // mirrors and unclicks nothing.
+            // mirrors and unclicks nothing: the entries are unclicked here before the clear.
+            foreach (LinkChangeRecord item in Items) item.ClicksFilter_UnClick();
             Items.Clear();
         }
 

@@ -135,7 +135,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if(ItemAdded != null)
 							ItemAdded(this,item);
 						}
-						if(isSeparate)
+						if(isSeparate && fromItems)
 						item.OnAttached();
 					}
 				if(e.OldItems != null)
@@ -170,12 +170,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// caller gets null back even though the field was set.
 			if(SortColumn == -1)
 			{
-				// These assignments write the fields directly, skipping SetCollection, so no
-				// CollectionChanged handler is attached to or removed from the collection.
+				// These assignments release the previous view's handler and then write the fields
+				// directly, skipping SetCollection, so no handler is attached to Items twice.
 				if(!negate)
-				primarySorted = items;
+				{ if (primarySorted != items) PrimarySorted = null; primarySorted = items; }
 				else
-				secondarySorted = items;
+				{ if (secondarySorted != items) SecondarySorted = null; secondarySorted = items; }
 			}
 			else
 			{
@@ -284,17 +284,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// Columns outside 0 to 15 fall back to the unsorted items, like SortColumn -1.
 					default:
 					if(!negate)
-					primarySorted = items;
+					{ if (primarySorted != items) PrimarySorted = null; primarySorted = items; }
 					else
-					secondarySorted = items;
+					{ if (secondarySorted != items) SecondarySorted = null; secondarySorted = items; }
 					break;
 				}
 			}
 			// Toggling saves the direction just used as the default, then flips the live one; e.g.
 			// Ascending is used now, stored as default, and the next toggled call sorts
-			// Descending. With SortColumn -1 this indexing would throw, so toggle must only be
-			// passed with a column chosen.
-			if(toggle)
+			// Descending. With SortColumn -1 nothing is flipped.
+			if(toggle && SortColumn != -1)
 			{
 				DefaultSortDirections[SortColumn] = sortDirections[SortColumn];
 				if(sortDirections[SortColumn] == SortDirection.Ascending)
@@ -309,11 +308,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// The query is materialised into a new collection so later changes to items do
 					// not reorder the returned view; going through the property moves the change
 					// handler onto it.
+					if (primarySorted == items)
+						primarySorted = null;
 					PrimarySorted = new ObservableCollection<FileItemView>(query.ToList());
 					return primarySorted;
 				}
 				else
 				{
+					if (secondarySorted == items)
+						secondarySorted = null;
 					SecondarySorted = new ObservableCollection<FileItemView>(query.ToList());
 					return secondarySorted;
 				}
@@ -345,7 +348,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void LoadPages()
 		{
 			// Clearing raises a Reset notification whose NewItems and OldItems are null, so
-			// cleared entries do not get OnDetached.
+			// cleared entries get OnDetached here before the clear.
+			foreach (FileItemView item in Items) item.OnDetached();
 			Items.Clear();
 		}
 		public IDocumentEntity[] GetPages()

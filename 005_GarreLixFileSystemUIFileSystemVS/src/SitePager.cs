@@ -465,6 +465,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set { pendingSiteRecords = value; }
         }
 
+        private void QueueInsert(AttachmentLink item)
+        {
+            // Each pending item accepts its changes whether or not it is inserted.
+            // IsHidden is then used as an "already submitted" flag, so a second save does
+            // not insert the same record twice.
+            item.AcceptChanges();
+            if (!item.IsHidden)
+            {
+                if (!FileSystemSyncView.IsEnabled) TargetSource.InsertOnSubmit(item.Source as LegacyRemoteSiteRecord);
+                else SiteSource.InsertOnSubmit(item.Source as RemoteSiteRecord);
+                item.IsHidden = true;
+                item.Mode = ContentMode.Inserted;
+            }
+        }
+
         public void SaveChanges(bool notify)
         {
             // Saving is skipped entirely unless the active source is an IQueryable or a List,
@@ -477,17 +492,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 foreach (var item in page.PendingItems)
                 {
-                    // Each pending item accepts its changes whether or not it is inserted.
-                    // IsHidden is then used as an "already submitted" flag, so a second save does
-                    // not insert the same record twice.
-                    item.AcceptChanges();
-                    if (!item.IsHidden)
-                    {
-                        if (!FileSystemSyncView.IsEnabled) TargetSource.InsertOnSubmit(item.Source as LegacyRemoteSiteRecord);
-                        else SiteSource.InsertOnSubmit(item.Source as RemoteSiteRecord);
-                        item.IsHidden = true;
-                        item.Mode = ContentMode.Inserted;
-                    }
+                    QueueInsert(item);
+                }
+            }
+            if (newItems != null)
+            {
+                foreach (var item in newItems)
+                {
+                    QueueInsert(item);
                 }
             }
             // Only newItems is cleared. Page PendingItems keep their entries, which are marked
@@ -749,7 +761,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 return currentFilterValue;
             }
-            // Each assignment reloads the count and page count and then clears the pages, so views
+            // Each assignment clears the pages and reloads the count and page count, so views
             // page from the start under the new filter. A null filter also clears the title.
             set
             {
@@ -757,12 +769,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value != null)
                 {
                     ReloadWith(currentFilterValue);
-                    ResetPages();
                 }
                 else
                 {
                     ReloadWith(null as FilterExpression);
-                    ResetPages();
                     Title = "";
                 }
             }
@@ -1123,6 +1133,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             succeeded = true;
 
             if (count == 0) return 0;
+            if (count < 0 && !this.Dispatcher.CheckAccess())
+                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return MovePagesLocked(count, out done); }));
 
             lock (this)
             {
@@ -2934,7 +2946,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // An already ordered sequence gets ThenBy, so earlier keys keep priority; an
                 // unordered one starts a new OrderBy. Queryables receive the expression, and
                 // in-memory sequences receive the compiled delegate.
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -2978,7 +2990,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 var f = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3097,7 +3109,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var e = SortContext.CachedMemberSource == null ? (Expression<Func<TElement, string>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(f, "_738640145"), f) : (Expression<Func<TElement, string>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_738640145"), f);
                 Func<TElement, string> o = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3139,7 +3151,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 var f = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3253,7 +3265,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var e = SortContext.CachedMemberSource == null ? (Expression<Func<TElement, string>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(f, "__732929687"), f) : (Expression<Func<TElement, string>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__732929687"), f);
                 Func<TElement, string> o = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3295,7 +3307,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 var f = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3409,7 +3421,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var e = SortContext.CachedMemberSource == null ? (Expression<Func<TElement, string>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(f, "_1892205282"), f) : (Expression<Func<TElement, string>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_1892205282"), f);
                 Func<TElement, string> o = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3451,7 +3463,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 var f = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3569,7 +3581,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var e = SortContext.CachedMemberSource == null ? (Expression<Func<TElement, int?>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(f, "_527734837"), f) : (Expression<Func<TElement, int?>>)System.Linq.Expressions.Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_527734837"), f);
                 Func<TElement, int?> o = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);
@@ -3611,7 +3623,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 var f = e.Compile();
 
-                if (Enum as IOrderedQueryable<TElement> != null)
+                if (Enum as IOrderedQueryable<TElement> != null && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
                 {
                     if (asc)
                         Enum = (Enum as IOrderedQueryable<TElement>).ThenBy(e);

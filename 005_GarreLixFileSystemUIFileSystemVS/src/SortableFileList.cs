@@ -125,7 +125,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Moves collectionChangedHandler from the old collection to the new one. This keeps each
+		/// Moves collectionChangedHandler from the old collection to the new one, unless another of the
+		/// three lists still holds the old one. This keeps each
 		/// collection subscribed at most once, and assigning the same instance again changes
 		/// nothing.
 		/// </summary>
@@ -133,7 +134,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			bool changed = current != value;
 
-			if (current != null && changed)
+			if (current != null && changed && (current == items ? 1 : 0) + (current == sortedItems ? 1 : 0) + (current == sortedItemsSecondary ? 1 : 0) == 1)
 				current.CollectionChanged -= collectionChangedHandler;
 			if (changed)
 			{
@@ -192,7 +193,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (ItemAdded != null)
 							ItemAdded(this, entry);
 					}
-					if (isSeparate)
+					if (isSeparate && fromItems)
 						entry.OnAdded();
 				}
 			}
@@ -236,9 +237,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (SortColumn == -1)
 			{
 				if (isSecondary == false)
-					sortedItems = items;
+					{ if (sortedItems != items) SortedItems = null; sortedItems = items; }
 				else
-					sortedItemsSecondary = items;
+					{ if (sortedItemsSecondary != items) SortedItemsSecondary = null; sortedItemsSecondary = items; }
 			}
 			else
 			{
@@ -315,9 +316,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// instance, and the method then returns null.
 					default:
 						if (isSecondary == false)
-							sortedItems = items;
+							{ if (sortedItems != items) SortedItems = null; sortedItems = items; }
 						else
-							sortedItemsSecondary = items;
+							{ if (sortedItemsSecondary != items) SortedItemsSecondary = null; sortedItemsSecondary = items; }
 						break;
 				}
 			}
@@ -325,7 +326,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// The direction is recorded before it is flipped. Example: the first click on a column
 			// sorts Ascending (the enum default 0), stores Ascending as pending, and makes the
 			// next click Descending.
-			if (toggle)
+			if (toggle && SortColumn != -1)
 			{
 				PendingSortDirections[SortColumn] = sortDirections[SortColumn];
 
@@ -342,11 +343,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (isSecondary == false)
 				{
+					if (sortedItems == items) sortedItems = null;
 					SortedItems = new ObservableCollection<FileEntry4>(sorted.ToList());
 					return sortedItems;
 				}
 				else
 				{
+					if (sortedItemsSecondary == items) sortedItemsSecondary = null;
 					SortedItemsSecondary = new ObservableCollection<FileEntry4>(sorted.ToList());
 					return sortedItemsSecondary;
 				}
@@ -365,8 +368,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void LoadPages()
 		{
-			// Clearing raises the collection-changed event with no OldItems, so OnRemoved is not
-			// called for the cleared entries.
+			// Clearing raises the collection-changed event with no OldItems, so OnRemoved is
+			// called here for the cleared entries.
+			foreach (FileEntry4 item in Items) item.OnRemoved();
 			Items.Clear();
 		}
 

@@ -120,11 +120,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             instanceCounter = 0;
         }
         /// <summary>
-        /// Clearing raises OldItems for every entry, so each one gets _1022521303 called through
-        /// the handler.
+        /// Clearing raises a Reset with no OldItems, so each entry gets _1022521303 called here
+        /// before the clear.
         /// </summary>
         public void LoadPages()
         {
+            foreach (TagEntryDto item in Items) item._1022521303();
             Items.Clear();
         }
         public ObservableCollection<TagEntryDto> Items
@@ -177,7 +178,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (ItemAdded != null)
                             ItemAdded(this, o);
                     }
-                    if (isSorted)
+                    if (isSorted && fromItems)
                         o._1760415547();
                 }
             }
@@ -228,9 +229,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // property setter, so no extra handler is attached. Nothing is built and the
                 // method returns null.
                 if (!descending)
-                    primarySortedItems = items;
+                    { if (primarySortedItems != items) PrimarySortedItems = null; primarySortedItems = items; }
                 else
-                    secondarySortedItems = items;
+                    { if (secondarySortedItems != items) SecondarySortedItems = null; secondarySortedItems = items; }
             }
             else
             {
@@ -313,9 +314,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // the direction was still flipped when toggling.
                     default:
                         if (!descending)
-                            primarySortedItems = items;
+                            { if (primarySortedItems != items) PrimarySortedItems = null; primarySortedItems = items; }
                         else
-                            secondarySortedItems = items;
+                            { if (secondarySortedItems != items) SecondarySortedItems = null; secondarySortedItems = items; }
                         break;
                 }
             }
@@ -334,12 +335,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // ToList copies the query into a new list, so later changes to Items do not
                     // reorder this view. Setting the property attaches the change handler to the
                     // new view.
+                    if (primarySortedItems == items) primarySortedItems = null;
                     PrimarySortedItems =
                         new ObservableCollection<TagEntryDto>(sorted.ToList());
                     return primarySortedItems;
                 }
                 else
                 {
+                    if (secondarySortedItems == items) secondarySortedItems = null;
                     SecondarySortedItems =
                         new ObservableCollection<TagEntryDto>(sorted.ToList());
                     return secondarySortedItems;

@@ -101,7 +101,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, _lcv);
                     }
 
-                    if (changed)
+                    if (changed && fromItems)
                         _lcv.OnAttached();
                 }
 
@@ -139,6 +139,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
+            foreach (FileItem11 item in Items) item.OnDetached();
             Items.Clear();
         }
 
@@ -162,9 +163,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // With no column chosen the view is the main list itself, and the method returns
                 // null because e stays null.
                 if (!filtered)
-                    sortedItems = items;
+                    { if (sortedItems != items) SortedItems = null; sortedItems = items; }
                 else
-                    filteredItems = items;
+                    { if (filteredItems != items) FilteredItems = null; filteredItems = items; }
             }
             else
             {
@@ -200,18 +201,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         break;
                     default:
                         if (!filtered)
-                            sortedItems = items;
+                            { if (sortedItems != items) SortedItems = null; sortedItems = items; }
                         else
-                            filteredItems = items;
+                            { if (filteredItems != items) FilteredItems = null; filteredItems = items; }
 
                         break;
                 }
             }
 
-            // Runs even when SortColumn is -1, which would index the arrays at -1; callers that
-            // pass toggle should have set a column first. Only columns 0 to 6 fit the seven-slot
+            // Skipped when SortColumn is -1. Only columns 0 to 6 fit the seven-slot
             // direction arrays.
-            if (toggle)
+            if (toggle && SortColumn != -1)
             {
                 // The direction just used becomes the current one, and the next press on this
                 // column flips it. With both arrays starting at Ascending, the first toggle sorts
@@ -231,11 +231,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Goes through the property setter so the old view's handler is removed and
                     // the new one attached; assigning the field directly, as the -1 case does,
                     // skips that.
+                    if (sortedItems == items) sortedItems = null;
                     SortedItems = new ObservableCollection<FileItem11>(e.ToList());
                     return sortedItems;
                 }
                 else
                 {
+                    if (filteredItems == items) filteredItems = null;
                     FilteredItems = new ObservableCollection<FileItem11>(e.ToList());
                     return filteredItems;
                 }

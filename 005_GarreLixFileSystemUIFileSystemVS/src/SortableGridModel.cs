@@ -116,14 +116,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
         /// <summary>
-        /// Moves the shared CollectionChanged handler from the old collection to the new one.
+        /// Moves the shared CollectionChanged handler from the old collection to the new one; the old
+        /// one keeps it while another of the three lists still holds it (natural order shares items).
         /// Assigning the same instance again is a no-op, so the handler is never subscribed twice
         /// to one collection.
         /// </summary>
         private void SetCollection(ref ObservableCollection<DocumentItem> field, ObservableCollection<DocumentItem> newValue)
         {
             Boolean changed = (Boolean)!((Object)field == (Object)newValue);
-            if (field != null && changed)
+            if (field != null && changed && (field == items ? 1 : 0) + (field == primarySortedItems ? 1 : 0) + (field == secondarySortedItems ? 1 : 0) == 1)
                 field.CollectionChanged -= collectionChangedHandler;
             if (changed)
             {
@@ -172,7 +173,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (ItemAdded != null)
                             ItemAdded(this, item);
                     }
-                    if (isSeparate)
+                    if (isSeparate && fromItems)
                         item.Attach();
                 }
             }
@@ -193,7 +194,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void LoadPages()
         {
             // Clearing raises a Reset event with no NewItems or OldItems, so the cleared entries
-            // are not detached by OnCollectionChanged.
+            // are detached here, not by OnCollectionChanged.
+            foreach (DocumentItem item in Items) item.Detach();
             Items.Clear();
         }
         public Boolean IsValidIndex(Int32 index)
@@ -209,8 +211,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // With no sort column the view becomes items itself, assigned to the field
                 // directly so no handler is attached, and the method then returns null.
-                if (useSecondary) secondarySortedItems = items;
-                else primarySortedItems = items;
+                if (useSecondary) { if (secondarySortedItems != items) SecondarySortedItems = null; secondarySortedItems = items; }
+                else { if (primarySortedItems != items) PrimarySortedItems = null; primarySortedItems = items; }
             }
             else
             {
@@ -319,14 +321,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Columns 8 to 24 have direction slots in the arrays but no sort, so they fall
                     // back to the unsorted items and return null.
                     default:
-                        if (useSecondary) secondarySortedItems = items;
-                        else primarySortedItems = items;
+                        if (useSecondary) { if (secondarySortedItems != items) SecondarySortedItems = null; secondarySortedItems = items; }
+                        else { if (primarySortedItems != items) PrimarySortedItems = null; primarySortedItems = items; }
                         break;
                 }
             }
-            // This runs even when SortColumn is -1, and indexing the arrays with -1 then throws
-            // IndexOutOfRangeException; a column must be chosen before toggling.
-            if (toggle)
+            // This is skipped when SortColumn is -1, where there is no column to flip.
+            if (toggle && SortColumn != -1)
             {
                 PreviousSortDirections[SortColumn] = sortDirections[SortColumn];
                 // Flipping means that sorting the same column twice in a row gives the opposite
@@ -342,11 +343,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // The query is materialised into a new collection through the property setter,
                     // so the handler moves to the new view and later edits to the view reach
                     // items.
+                    if (secondarySortedItems == items) secondarySortedItems = null;
                     SecondarySortedItems = new ObservableCollection<DocumentItem>(Result.ToList());
                     return secondarySortedItems;
                 }
                 else
                 {
+                    if (primarySortedItems == items) primarySortedItems = null;
                     PrimarySortedItems = new ObservableCollection<DocumentItem>(Result.ToList());
                     return primarySortedItems;
                 }

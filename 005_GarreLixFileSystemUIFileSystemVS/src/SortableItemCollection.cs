@@ -102,7 +102,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public static void Reset() { instanceCounter = 0; }
 
-		public void LoadPages() { Items.Clear(); }
+		public void LoadPages() { foreach (EntryWrapper item in Items) item.Detach(); Items.Clear(); }
 
 		public IDocumentEntity[] GetPages() { return Items.ToArray(); }
 		public bool CanSelect(int index) { return true; }
@@ -139,7 +139,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							items.Add(i);
 							if (ItemAdded != null) ItemAdded(this, i);
 						}
-						if (changed) i.Attach();
+						if (changed && fromItems) i.Attach();
 					}
 				if (e.OldItems != null)
 					foreach (EntryWrapper i in e.OldItems)
@@ -165,7 +165,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// Assigning the field directly skips SwapCollection, so the handler is not subscribed
 			// again. The shared list is already subscribed as items. This path returns null, not
 			// the list.
-			if (SortColumn == -1) { if (!secondary) primaryResults = items; else secondaryResults = items; }
+			if (SortColumn == -1) { if (!secondary) { if (primaryResults != items) PrimaryResults = null; primaryResults = items; } else { if (secondaryResults != items) SecondaryResults = null; secondaryResults = items; } }
 			else
 			{
 				// SortColumn indexes the 7-slot direction arrays. Columns 5 and 6 fall through to
@@ -216,7 +216,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						break;
 
 					default:
-							if (!secondary) primaryResults = items; else secondaryResults = items;
+							if (!secondary) { if (primaryResults != items) PrimaryResults = null; primaryResults = items; } else { if (secondaryResults != items) SecondaryResults = null; secondaryResults = items; }
 							break;
 				}
 				if (toggle)
@@ -236,9 +236,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// ToList takes a snapshot. Going through the property setter subscribes the
 					// handler to the new list and unsubscribes the old one, so later additions to
 					// this list flow into items.
+					if (primaryResults == items) primaryResults = null;
 					PrimaryResults = new ObservableCollection<EntryWrapper>(e.ToList());
 					return primaryResults;
 				}
+				if (secondaryResults == items) secondaryResults = null;
 				SecondaryResults = new ObservableCollection<EntryWrapper>(e.ToList());
 				return secondaryResults;
 			}

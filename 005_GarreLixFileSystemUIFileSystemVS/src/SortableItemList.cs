@@ -241,7 +241,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             this.ItemAdded(this, curNewItem);
                     }
 
-                    if (par_Value_и_Items_равны == true)
+                    if (par_Value_и_Items_равны == true && parSender_equals_Items)
                         curNewItem._1760415547();
                 }
             }
@@ -304,9 +304,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (this.SortColumn == -1)
             {
                 if (useSecondary == false)
-                    this.fieldShownItems = fieldItems;
+                    { if (this.fieldShownItems != fieldItems) this.PrimarySortedItems = null; this.fieldShownItems = fieldItems; }
                 else
-                    this.fieldSortedItems = fieldItems;
+                    { if (this.fieldSortedItems != fieldItems) this.SecondarySortedItems = null; this.fieldSortedItems = fieldItems; }
             }
             else
             {
@@ -393,16 +393,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // Columns 4 and 5 have slots in the six-entry state arrays but no
                         // ordering, so they fall back to the unsorted master list.
                         if (useSecondary == false)
-                            this.fieldShownItems = fieldItems;
+                            { if (this.fieldShownItems != fieldItems) this.PrimarySortedItems = null; this.fieldShownItems = fieldItems; }
                         else
-                            this.fieldSortedItems = fieldItems;
+                            { if (this.fieldSortedItems != fieldItems) this.SecondarySortedItems = null; this.fieldSortedItems = fieldItems; }
                         break;
                 }
             }
 
-            // Runs even when SortColumn is -1, and then indexing the state arrays with -1 throws
-            // IndexOutOfRangeException; callers must set a column first before toggling.
-            if (toggleDirection)
+            // Skipped when SortColumn is -1, where there is no column to flip.
+            if (toggleDirection && SortColumn != -1)
             {
                 // Обеспечиваем сохранение предыдущей сортировки по
                 // данному столбцу (this.SortColumn)
@@ -422,6 +421,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // ToList materialises the query before the new collection is built, so later
                     // changes to fieldItems do not reorder this view until SortItems runs again.
+                    if (this.fieldShownItems == fieldItems) this.fieldShownItems = null;
                     this.PrimarySortedItems = new ObservableCollection
                         <FileItem8>(result.ToList());
 
@@ -429,6 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
+                    if (this.fieldSortedItems == fieldItems) this.fieldSortedItems = null;
                     this.SecondarySortedItems = new ObservableCollection
                         <FileItem8>(result.ToList());
                     return this.SecondarySortedItems;
@@ -476,8 +477,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
-            // Clearing fieldItems raises Reset, whose OldItems is null, so the cleared entries do
-            // not get _1022521303 called by CollectionChanged.
+            // Clearing fieldItems raises Reset, whose OldItems is null, so the cleared entries get
+            // _1022521303 called here, not by CollectionChanged.
+            foreach (FileItem8 item in this.Items) item._1022521303();
             this.Items.Clear();
         }
         /// <summary>

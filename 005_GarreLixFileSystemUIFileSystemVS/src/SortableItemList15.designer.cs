@@ -96,6 +96,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
+            foreach (FileEntry10 item in Items) item._1022521303();
             Items.Clear();
         }
 
@@ -139,7 +140,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         items.Add(item);
                         if (ItemAddedCallback != null) ItemAddedCallback(this, item);
                     }
-                    if (nds)
+                    if (nds && fromItems)
                     {
                         item._1760415547();
                     }
@@ -195,7 +196,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             if (SortIndex == -1)
             {
-                if (!useSecondary) primaryItems = items; else secondaryItems = items;
+                if (!useSecondary) { if (primaryItems != items) PrimaryItems = null; primaryItems = items; } else { if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
             }
             else
             {
@@ -223,7 +224,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             break;
                         }
                     default:
-                        if (!useSecondary) primaryItems = items; else secondaryItems = items;
+                        if (!useSecondary) { if (primaryItems != items) PrimaryItems = null; primaryItems = items; } else { if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
                         break;
                 }
             }
@@ -237,11 +238,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (!useSecondary)
                 {
+                    if (primaryItems == items) primaryItems = null;
                     PrimaryItems = new ObservableCollection<FileEntry10>(sorted.ToList());
                     return primaryItems;
                 }
                 else
                 {
+                    if (secondaryItems == items) secondaryItems = null;
                     SecondaryItems = new ObservableCollection<FileEntry10>(sorted.ToList());
                     return secondaryItems;
                 }

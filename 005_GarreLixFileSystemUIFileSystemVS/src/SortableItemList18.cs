@@ -153,11 +153,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private void SetCollection(ref ObservableCollection<PrinterNode> field, ObservableCollection<PrinterNode> value)
         {
-            // The old list is unhooked and the new one hooked only when the reference really
+            // The old list is unhooked (unless another of the three lists still holds it) and the
+            // new one hooked only when the reference really
             // changes. Setting the same list again leaves exactly one subscription, and null is
             // never hooked.
             bool changed = field != value;
-            if (!(field == null || !changed))
+            if (!(field == null || !changed) && (field == items ? 1 : 0) + (field == sortedItems ? 1 : 0) + (field == alternateSortedItems ? 1 : 0) == 1)
             {
                 field.CollectionChanged -= collectionChangedHandler;
             }
@@ -197,9 +198,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, item);
                     }
 
-                    // Attach runs for every new entry while the views are separate, whichever list
-                    // raised the event.
-                    if (isSeparate)
+                    // Attach runs once for every new entry while the views are separate, when it
+                    // reaches Items.
+                    if (isSeparate && fromItems)
                         item.Attach();
                 }
             }
@@ -262,10 +263,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (SortColumn == -1)
             {
                 if (!useAlternate)
-                    sortedItems =
-                        items;
+                    { if (sortedItems != items) SortedItems = null; sortedItems =
+                        items; }
                 else
-                    alternateSortedItems = items;
+                    { if (alternateSortedItems != items) AlternateSortedItems = null; alternateSortedItems = items; }
             }
             else
             {
@@ -278,10 +279,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     default:
 
                         if (!useAlternate)
-                            sortedItems =
-                                    items;
+                            { if (sortedItems != items) SortedItems = null; sortedItems =
+                                    items; }
                         else
-                            alternateSortedItems = items;
+                            { if (alternateSortedItems != items) AlternateSortedItems = null; alternateSortedItems = items; }
                         break;
                     case 0:
 
@@ -316,11 +317,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // The view gets a fresh list built from the sorted sequence. Assigning it
                     // through the property moves the change subscription from the old view to the
                     // new one.
+                    if (sortedItems == items) sortedItems = null;
                     SortedItems = new ObservableCollection<PrinterNode>(sorted.ToList<PrinterNode>());
                     return sortedItems;
                 }
                 else
                 {
+                    if (alternateSortedItems == items) alternateSortedItems = null;
                     AlternateSortedItems = new ObservableCollection<PrinterNode>(sorted.ToList<PrinterNode>());
                     return alternateSortedItems;
                 }
@@ -341,11 +344,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public PrinterNode AnchorItem = null;
 
         /// <summary>
-        /// Clearing Items raises a Reset event, which carries no NewItems or OldItems, so no entry
-        /// is detached here.
+        /// Clearing Items raises a Reset event, which carries no NewItems or OldItems, so each entry
+        /// is detached here before the clear.
         /// </summary>
         public void LoadPages()
         {
+            foreach (PrinterNode item in this.Items) item.Detach();
             this.Items.Clear();
         }
 

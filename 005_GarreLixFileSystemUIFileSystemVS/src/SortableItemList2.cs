@@ -134,7 +134,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         items.Add(grbg3);
                         if (ItemAdded != null) ItemAdded(this, grbg3);
                     }
-                    if (grbg) grbg3.AddToOther();
+                    if (grbg && grbg2) grbg3.AddToOther();
                 }
             }
             if (e.OldItems != null) 
@@ -175,6 +175,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void LoadPages()
         {
+            foreach (ListItem item in Items) item.OnMyRemove();
             Items.Clear();
         }
 
@@ -303,17 +304,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // With no sortable column the main list itself becomes the copy, assigned to
                     // the field directly so no handler is attached and no mirroring happens; the
                     // method then returns null.
-                    if (!secondary) primarySortedItems = items;
-                    else secondarySortedItems = items;
+                    if (!secondary) { if (primarySortedItems != items) PrimarySortedItems = null; primarySortedItems = items; }
+                    else { if (secondarySortedItems != items) SecondarySortedItems = null; secondarySortedItems = items; }
                     grbg = null;
                     break; 
             }
 
             // The flip runs after the query is built, so the direction read above is the one
             // applied. Example: stored Ascending gives an ascending list now, then stores
-            // Descending and remembers Ascending as previous. With SortColumnIndex at -1 this
-            // indexing throws.
-            if(toggle)
+            // Descending and remembers Ascending as previous. With SortColumnIndex at -1 nothing
+            // is flipped.
+            if(toggle && SortColumnIndex != -1)
             {
                 previousSortOrders[SortColumnIndex] = sortOrders[SortColumnIndex];
                 if (sortOrders[SortColumnIndex] == SortDirection.Ascending) sortOrders[SortColumnIndex] = SortDirection.Descending;
@@ -326,11 +327,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // The query is materialised before the copy is assigned, so later changes to
                     // items do not reorder this copy.
+                    if (primarySortedItems == items) primarySortedItems = null;
                     PrimarySortedItems = new ObservableCollection<ListItem>(grbg.ToList());
                     return primarySortedItems;
                 }
                 else
                 {
+                    if (secondarySortedItems == items) secondarySortedItems = null;
                     SecondarySortedItems = new ObservableCollection<ListItem>(grbg.ToList());
                     return secondarySortedItems;
                 }

@@ -183,7 +183,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							ItemAdded (this, item);
 					}
 					
-					if (isMirrored)
+					if (isMirrored && fromItems)
 					
 						item.Attach ();
 				}
@@ -208,6 +208,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void LoadPages()
 		{
+			foreach (Item2 item in this.Items) item.Detach();
 			this.Items.Clear();
 		}
 
@@ -237,10 +238,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// method returns null.
 				if (!useSecondary)
 
-					primaryView = items;
+					{ if (primaryView != items) PrimaryView = null; primaryView = items; }
 				else
 
-					secondaryView = items;
+					{ if (secondaryView != items) SecondaryView = null; secondaryView = items; }
 			}
 			else
 			{
@@ -286,16 +287,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					default:
 						if (!useSecondary)
 
-							primaryView = items;
+							{ if (primaryView != items) PrimaryView = null; primaryView = items; }
 						else
 
-							secondaryView = items;
+							{ if (secondaryView != items) SecondaryView = null; secondaryView = items; }
 
 						break;
 				}
 			}
 
-			if (toggle)
+			if (toggle && SortIndex != -1)
 			{
 				// Records the order just applied, so a later untoggled call repeats it.
 				SavedSortOrders [SortIndex] = nextSortOrders [SortIndex];
@@ -314,11 +315,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// Setting the view through the property moves the change handler onto the new
 					// collection. ToList runs the query once, before the collection is wrapped.
+					if (primaryView == items)
+						primaryView = null;
 					PrimaryView = new ObservableCollection<Item2>(sorted.ToList());
 					return primaryView;
 				}
 				else
 				{
+					if (secondaryView == items)
+						secondaryView = null;
 					SecondaryView = new ObservableCollection<Item2>(sorted.ToList());
 					return secondaryView;
 				}

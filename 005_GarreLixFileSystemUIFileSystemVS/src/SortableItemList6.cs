@@ -193,7 +193,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (ItemAddedHandler != null)
 							ItemAddedHandler.Invoke(this, item);
 					}
-					if (isSeparateView)
+					if (isSeparateView && fromItems)
 						item.NotifyAdded();
 				}
 			}
@@ -218,6 +218,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void LoadPages()
 		{
+			foreach (TempItem item in Items) item.NotifyRemoved();
 			Items.Clear();
 		}
 
@@ -246,9 +247,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (sortColumnIndex == -1)
 			{
 				if (!isSecondary)
-					primarySortResult = items;
+					{ if (primarySortResult != items) PrimarySortResult = null; primarySortResult = items; }
 				else
-					secondarySortResult = items;
+					{ if (secondarySortResult != items) SecondarySortResult = null; secondarySortResult = items; }
 			}
 			else
 			{
@@ -323,13 +324,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						break;
 					default:
 						if (!isSecondary)
-							primarySortResult = items;
+							{ if (primarySortResult != items) PrimarySortResult = null; primarySortResult = items; }
 						else
-							secondarySortResult = items;
+							{ if (secondarySortResult != items) SecondarySortResult = null; secondarySortResult = items; }
 						break;
 				}
 			}
-			if (toggleDirection)
+			if (toggleDirection && sortColumnIndex != -1)
 			{
 				sortDirectionsSaved[sortColumnIndex] = sortDirections[sortColumnIndex];
 				if (sortDirections[sortColumnIndex] == SortDirection.Ascending)
@@ -344,11 +345,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (!isSecondary)
 				{
+					if (primarySortResult == items) primarySortResult = null;
 					PrimarySortResult = new ObservableCollection<TempItem>(sorted.ToList());
 					return primarySortResult;
 				}
 				else
 				{
+					if (secondarySortResult == items) secondarySortResult = null;
 					SecondarySortResult = new ObservableCollection<TempItem>(sorted.ToList());
 					return secondarySortResult;
 				}

@@ -141,7 +141,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // to _Items directly.
                         if (ItemAdded != null) ItemAdded(this, _0_0);
                     }
-                    if (_) _0_0._ItemInsertEvents();
+                    if (_ && __) _0_0._ItemInsertEvents();
                 }
             if (_0.OldItems != null) foreach (var _0_1 in _0.OldItems)
                 {
@@ -175,7 +175,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // null is returned.
             if (SortColumn == -1)
             {
-                if (!alternate) _Sorted = _Items; else _SortedAlt = _Items;
+                if (!alternate) { if (_Sorted != _Items) SortedItems = null; _Sorted = _Items; } else { if (_SortedAlt != _Items) SortedItemsAlt = null; _SortedAlt = _Items; }
             }
             else
             {
@@ -205,11 +205,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Columns 5 and 6 have direction slots but no sort key, so they fall back to
                     // the unsorted list and return null.
                     default:
-                        if (!alternate) _Sorted = _Items; else _SortedAlt = _Items;
+                        if (!alternate) { if (_Sorted != _Items) SortedItems = null; _Sorted = _Items; } else { if (_SortedAlt != _Items) SortedItemsAlt = null; _SortedAlt = _Items; }
                         break;
                 }
             }
-            if (toggle)
+            if (toggle && SortColumn != -1)
             {
                 PreviousSortDirections[SortColumn] = _SortDirections[SortColumn];
                 _SortDirections[SortColumn] = _SortDirections[SortColumn] == SortDirection.Ascending ? SortDirection.Descending : SortDirection.Ascending;
@@ -220,11 +220,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // The result goes through the setter so handlers move to the new collection.
                     // The list is built eagerly because the query reads _Items lazily.
+                    if (_Sorted == _Items) _Sorted = null;
                     SortedItems = new ObservableCollection<FileItem2>(sorted.ToList());
                     return _Sorted;
                 }
                 else
                 {
+                    if (_SortedAlt == _Items) _SortedAlt = null;
                     SortedItemsAlt = new ObservableCollection<FileItem2>(sorted.ToList());
                     return _SortedAlt;
                 }
@@ -281,8 +283,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         #region public void LoadPages()
         public void LoadPages()
         {
-            // Clear raises a reset with no old items, so the change handler removes nothing and
-            // fires no delete events.
+            // Clear raises a reset with no old items, so the change handler removes nothing: the
+            // delete events are fired here first.
+            foreach (FileItem2 item in Items) item._ItemDeleteEvents();
             Items.Clear();
         }
         #endregion

@@ -56,9 +56,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             this.ItemAdded(this, _objItem);
                     }
 
-                    // Runs for every add seen while the view is separate, whichever collection
-                    // raised the event.
-                    if (_blnIsSeparateView)
+                    // Runs once for every add while the view is separate, when the item reaches
+                    // Items.
+                    if (_blnIsSeparateView && _blnIsFromItems)
                         _objItem._OnItemAdded();
                 }
 
@@ -350,14 +350,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             IEnumerable<FileClosedArgs> _objQuery = null;
             SortDirection _enmDirection;
 
-            // Assigns the field directly, so the view and Items are the same collection and the
-            // change handler is not moved.
+            // Releases the previous view's handler, then assigns the field directly, so the view and
+            // Items are the same collection and no handler is added to Items.
             if (this.ActiveSortColumn == -1)
             {
                 if (!_blnIsAllList)
-                    this._objFilteredItems = this._objItems;
+                    { if (this._objFilteredItems != this._objItems) this.FilteredItems = null; this._objFilteredItems = this._objItems; }
                 else
-                    this._objSecondaryFilteredItems = this._objItems;
+                    { if (this._objSecondaryFilteredItems != this._objItems) this.SecondaryFilteredItems = null; this._objSecondaryFilteredItems = this._objItems; }
             }
             else
             {
@@ -437,18 +437,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // An index above 8 leaves the view set to Items and produces no query.
                     default:
                         if (!_blnIsAllList)
-                            this._objFilteredItems = this._objItems;
+                            { if (this._objFilteredItems != this._objItems) this.FilteredItems = null; this._objFilteredItems = this._objItems; }
                         else
-                            this._objSecondaryFilteredItems = this._objItems;
+                            { if (this._objSecondaryFilteredItems != this._objItems) this.SecondaryFilteredItems = null; this._objSecondaryFilteredItems = this._objItems; }
                         break;
                 }
             }
 
             // Runs after the query is built. LINQ defers ordering until ToList, but the direction
             // was already captured in the query, so flipping here does not affect it.
-            if (_blnChange)
+            if (_blnChange && this.ActiveSortColumn != -1)
             {
-                // With ActiveSortColumn at -1 or above 8, this indexing throws
+                // With ActiveSortColumn above 8, this indexing throws
                 // IndexOutOfRangeException when _blnChange is true.
                 this.previousSortDirections[this.ActiveSortColumn] = this._arrSortKinds[this.ActiveSortColumn];
 
@@ -465,12 +465,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Materialised into a new collection through the property, so the handler
                     // moves to the new view. The view is a snapshot and does not re-sort when
                     // Items changes.
+                    if (this._objFilteredItems == this._objItems) this._objFilteredItems = null;
                     this.FilteredItems = new ObservableCollection<FileClosedArgs>(_objQuery.ToList());
 
                     return this.FilteredItems;
                 }
                 else
                 {
+                    if (this._objSecondaryFilteredItems == this._objItems) this._objSecondaryFilteredItems = null;
                     this.SecondaryFilteredItems = new ObservableCollection<FileClosedArgs>(_objQuery.ToList());
 
                     return this.SecondaryFilteredItems;
@@ -506,10 +508,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         #region LoadPages
 
         /// <summary>
-        /// Clearing raises a reset event with no OldItems, so the items get no removal notice.
+        /// Clearing raises a reset event with no OldItems, so the items get their removal notice
+        /// here.
         /// </summary>
         public void LoadPages()
         {
+            foreach (FileClosedArgs item in this.Items) item._OnItemRemoved();
             this.Items.Clear();
         }
 

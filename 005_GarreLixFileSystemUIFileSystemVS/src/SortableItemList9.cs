@@ -140,7 +140,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (isSeparateView && !isFromItems && ItemAdded != null)
 						ItemAdded(this, item);
 
-					if (isSeparateView)
+					if (isSeparateView && isFromItems)
 						item._1760415547();
 				}
 
@@ -177,10 +177,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>
 		/// ObservableCollection.Clear raises a Reset event whose OldItems is null. The per-item
-		/// removal branch in OnCollectionChanged therefore does not run for cleared entries.
+		/// removal branch in OnCollectionChanged therefore does not run for cleared entries, so
+		/// their removal call is made here.
 		/// </summary>
 		public void LoadPages()
-		{ Items.Clear(); }
+		{ foreach (ListItem item in Items) item._1022521303(); Items.Clear(); }
 
 		public IDocumentEntity[] GetPages()
 		{ return Items.ToArray();}
@@ -204,9 +205,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// set directly, no handler is attached, and the method returns null instead of the
 				// collection.
 				if (!alternate)
-					displayItems = items;
+					{ if (displayItems != items) DisplayItems = null; displayItems = items; }
 				else
-					alternateItems = items;
+					{ if (alternateItems != items) AlternateItems = null; alternateItems = items; }
 			}
 			else
 			{
@@ -262,15 +263,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// direction arrays hold 11 slots, one for each column 0 to 10.
 					default:
 						if (!alternate)
-							displayItems = items;
+							{ if (displayItems != items) DisplayItems = null; displayItems = items; }
 						else
-							alternateItems = items;
+							{ if (alternateItems != items) AlternateItems = null; alternateItems = items; }
 						break;
 				}
 			}
 			// Records the applied direction and flips the pending one. For example, on the first
 			// toggle the column sorts ascending and its next toggle is set to Descending.
-			if (toggle)
+			if (toggle && SortColumn != -1)
 			{
 				sortModes[SortColumn] = nextSortModes[SortColumn];
 				nextSortModes[SortColumn] = nextSortModes[SortColumn] == SortDirection.DefaultAscending ? SortDirection.Descending : SortDirection.DefaultAscending;
@@ -282,11 +283,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// ToList takes a snapshot, so later changes to items do not reorder this view.
 					// Assigning through the property moves the change handler onto the new
 					// collection.
+					if (displayItems == items) displayItems = null;
 					DisplayItems = new ObservableCollection<ListItem>(sorted.ToList());
 					return displayItems; 
 				}
 				else
 				{ 
+					if (alternateItems == items) alternateItems = null;
 					AlternateItems = new ObservableCollection<ListItem>(sorted.ToList()); 
 					return alternateItems; 
 				}

@@ -148,9 +148,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 													ItemAdded (this, d);
 									}
 
-									// Runs for every added item while the lists are distinct,
-									// whichever collection raised the event.
-									if (isDistinct)
+									// Runs once for every added item while the lists are distinct,
+									// when it reaches Items.
+									if (isDistinct && fromItems)
 											d.OnAttached ();
 							}
 					}
@@ -186,9 +186,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           if (SortColumnIndex == -1)
 					{
               if (! isSecondary)
-                  primaryItems = items;
+                  { if (primaryItems != items) PrimaryItems = null; primaryItems = items; }
               else
-                  secondaryItems = items;
+                  { if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
 					}
           else
           {
@@ -223,16 +223,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                       break;
                   default:
                       if (! isSecondary)
-                          primaryItems = items;
+                          { if (primaryItems != items) PrimaryItems = null; primaryItems = items; }
                       else
-                          secondaryItems = items;
+                          { if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
                       break;
               }
           }
 
 					// Records the direction just used, then flips the stored next direction, so
 					// repeated clicks alternate Ascending, Descending, Ascending.
-					if (toggleDirection)
+					if (toggleDirection && SortColumnIndex != -1)
 					{
             SortDirections[SortColumnIndex] = nextSortDirections[SortColumnIndex];
 							if (nextSortDirections[SortColumnIndex] == SortableItemModel.SortDirection.Ascending)
@@ -246,11 +246,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Assigning through the property subscribes the new list, so later edits to it are
                 // mirrored into Items.
+                if (primaryItems == items)
+                    primaryItems = null;
                 PrimaryItems = new ObservableCollection<DbItem>(elower.ToList<DbItem>());
                 return primaryItems;
             }
             else
             {
+                if (secondaryItems == items)
+                    secondaryItems = null;
                 SecondaryItems = new ObservableCollection<DbItem>(elower.ToList<DbItem>());
                 return secondaryItems;
             }
@@ -286,8 +290,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
       public void LoadPages()
       {
-          // Clearing raises a reset event that carries no OldItems, so no detach calls are made
-          // for the removed items.
+          // Clearing raises a reset event that carries no OldItems, so the detach calls for the
+          // removed items are made here.
+          foreach (DbItem d in Items) d.OnDetached ();
           Items.Clear();
       }
 

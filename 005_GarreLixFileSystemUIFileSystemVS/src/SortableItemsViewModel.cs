@@ -68,6 +68,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 	// Instance methods
 	public void LoadPages ()
 	{
+		foreach (ListItem2 item in Items) item.Detach();
 		Items.Clear();
 	}
 	/// <summary>
@@ -248,7 +249,8 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 			    // Entries are attached only while the views are separate lists. They are detached
 			    // only when they leave Items itself.
 			    if (
-			        viewsDiffer)
+			        viewsDiffer &&
+			        fromItems)
 					item.
 					    Attach();
 			}
@@ -300,11 +302,11 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 		    -1) {
 		    if (
 		        !useSecondary)
-		        primaryView = 
-		            items;
+		        { if (primaryView != items) PrimaryView = null; primaryView = 
+		            items; }
 		    else
-		        secondaryView = 
-		            items;
+		        { if (secondaryView != items) SecondaryView = null; secondaryView = 
+		            items; }
 		return 
 		    null;
 }
@@ -455,11 +457,11 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 		default:
 		    if (
 		        !useSecondary)
-		        primaryView = 
-		            items;
+		        { if (primaryView != items) PrimaryView = null; primaryView = 
+		            items; }
 		    else
-		        secondaryView = 
-		            items;
+		        { if (secondaryView != items) SecondaryView = null; secondaryView = 
+		            items; }
 			break;
 		}
 		// For example, if the running direction is Ascending, this sort runs ascending. The
@@ -492,6 +494,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 		    sorted != null) {
 		    if (
 		        !useSecondary) {
+				if (primaryView == items) primaryView = null;
 				PrimaryView = 
 				    new 
 				        ObservableCollection<ListItem2>(
@@ -501,6 +504,7 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 		            primaryView;
 		    }
 		    else {
+				if (secondaryView == items) secondaryView = null;
 				SecondaryView = 
 				    new 
 				        ObservableCollection<ListItem2>(

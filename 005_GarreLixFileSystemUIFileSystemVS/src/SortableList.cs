@@ -239,9 +239,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 
 
-                    // Attach runs in both the sorted-view event and the echoed items event, so a
-                    // view-side add attaches the entry twice.
-                    if ((distinct))
+                    // Attach runs in the items event only, so a view-side add attaches the entry
+                    // once, through the echoed items event.
+                    if ((distinct) && fromItems)
                         entry.Attach();
                 }
 
@@ -314,9 +314,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
 
                 if (!descending)
-                    primarySorted = items;
+                    { if (primarySorted != items) PrimarySortedItems = null; primarySorted = items; }
                 else
-                    secondarySorted = items;
+                    { if (secondarySorted != items) SecondarySortedItems = null; secondarySorted = items; }
 
             }
             else
@@ -351,9 +351,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     default:
 
                         if (!descending)
-                            primarySorted = items;
+                            { if (primarySorted != items) PrimarySortedItems = null; primarySorted = items; }
                         else
-                            secondarySorted = items;
+                            { if (secondarySorted != items) SecondarySortedItems = null; secondarySorted = items; }
 
                         break;
 
@@ -389,12 +389,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     // Going through the property setter rewires the change handler onto the new
                     // view.
+                    if (primarySorted == items) primarySorted = null;
                     PrimarySortedItems = new ObservableCollection<ColumnEntry>(sorted.ToList());
 
                     return primarySorted;
                 }
                 else
                 {
+                    if (secondarySorted == items) secondarySorted = null;
                     SecondarySortedItems = new ObservableCollection<ColumnEntry>(sorted.ToList());
 
                     return secondarySorted;
@@ -464,6 +466,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void LoadPages()
         {
 
+            foreach (ColumnEntry item in Items) item.Detach();
             Items.Clear();
 
         }

@@ -261,9 +261,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Возвращает атрибуты ключа объекта
         private String BuildKey(Boolean withTags)
         {
-			// Label must not be null, since it is trimmed. For example, the label "  docs " gives
+			// Label is trimmed, and a null one shows as empty. For example, the label "  docs " gives
 			// "FileID = docs".
-			return String.Format("FileID = {0}", Label.Trim());
+			return String.Format("FileID = {0}", Label?.Trim());
         }
 
         public void PushFileIdToRecord()
@@ -347,10 +347,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 // The old entity is unsubscribed first. Otherwise it would keep this item alive
                 // and keep pushing changes into it.
-                if (entity != null)
+                if (entity != null && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2))
                 {
                     entity.PropertyChanged -= _delChanged;
                 }
+                if (value == null) entity = null;
                 // Only a DirectoryRecord2 is stored, subscribed and bound.
                 if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2)
                 {

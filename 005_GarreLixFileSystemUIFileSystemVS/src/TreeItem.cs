@@ -244,7 +244,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             get {
                 if (((this.folderEntry == null) 
                             && (this.isClearing == false))) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.LinkEntity entity = this.EntityProvider.FindByKey(this.cachedFileIdentifier);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.LinkEntity entity = this.EntityProvider?.FindByKey(this.cachedFileIdentifier);
                     if ((entity != null)) {
                         this.Entity = entity;
                     }
@@ -259,9 +259,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
                 // The old entry is unsubscribed before the new one is taken, so an entry replaced
                 // here no longer drives this item.
-                if ((this.folderEntry != null)) {
+                if ((this.folderEntry != null) && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry2)) {
                     this.folderEntry.PropertyChanged -= this._delChanged;
                 }
+                if (value == null) this.folderEntry = null;
                 // Only a FolderEntry2 is stored, subscribed and mirrored into the dependency
                 // properties.
                 if ((value is GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry2)) {
@@ -411,7 +412,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Windows.Threading.DispatcherOperationCallback method = delegate(object v) {
                         if (IsAttached) {
                             if ((this.folderEntry == null)) {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.LinkEntity entity = this.EntityProvider.FindByKey(this.cachedFileIdentifier);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.LinkEntity entity = this.EntityProvider?.FindByKey(this.cachedFileIdentifier);
                                 if ((entity != null)) {
                                     this.Entity = entity;
                                 }

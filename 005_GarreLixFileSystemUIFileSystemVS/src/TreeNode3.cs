@@ -233,9 +233,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             SelectionChanged.Invoke(this, _viewModel);
                     }
 
-                    // Runs for both the incoming list and the copied add into Items, so an item
-                    // added elsewhere has this called twice.
-                    if (_isFirstCollection)
+                    // Runs for the copied add into Items only, so an item added elsewhere has this
+                    // called once.
+                    if (_isFirstCollection && _isSecondCollection)
                         _viewModel._1760415547();
                 }
             }
@@ -274,20 +274,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (ToggleIndex == -1)
             {
                 if (!sorted)
-                    filteredItems = Items;
+                    { if (filteredItems != Items) FilteredItems = null; filteredItems = Items; }
                 else
-                    sortedItems = Items;
+                    { if (sortedItems != Items) SortedItems = null; sortedItems = Items; }
 
                 return null;
             }
             ToggleState _sortState = (toggle ? currentStates[ToggleIndex] : SecondaryStates[ToggleIndex]);
 
-            // The field is set directly, bypassing SetCollection, so no handler is attached and
-            // the old collection keeps its handler.
+            // The old view's handler is released and the field then shares Items, bypassing
+            // SetCollection, so no handler is attached to Items a second time.
             if (!sorted)
-                filteredItems = Items;
+                { if (filteredItems != Items) FilteredItems = null; filteredItems = Items; }
             else
-                sortedItems = Items;
+                { if (sortedItems != Items) SortedItems = null; sortedItems = Items; }
 
             if (toggle)
             {
@@ -301,11 +301,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (!sorted)
                 {
+                    if (filteredItems == Items) filteredItems = null;
                     FilteredItems = new ObservableCollection<FileRecord3>(_sortExpression.ToList());
                     return filteredItems;
                 }
                 else
                 {
+                    if (sortedItems == Items) sortedItems = null;
                     SortedItems = new ObservableCollection<FileRecord3>(_sortExpression.ToList());
                     return sortedItems;
                 }
@@ -327,6 +329,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public void LoadPages()
         {
+            foreach (FileRecord3 item in Items) item._1022521303();
             Items.Clear();
         }
 

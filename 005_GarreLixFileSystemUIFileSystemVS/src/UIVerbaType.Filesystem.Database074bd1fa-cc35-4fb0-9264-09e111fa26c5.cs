@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// Both IDs are read through their getters, so formatting can trigger the entity lookup.
 		/// </summary>
 		private string FormatDisplayName(bool full) {
-			return string.Format("ApplicationID = {0}, FileID = {1}", ApplicationId.Trim(), FileId.Trim());
+			return string.Format("ApplicationID = {0}, FileID = {1}", ApplicationId?.Trim(), FileId?.Trim());
 		}
 		
 		public bool IsHidden {
@@ -243,20 +243,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// goes through here can therefore attach an entity.
 			get {
 				if (currentEntity == null && !clearing) {
-					var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+					var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 					if (_ != null)
 						BackingEntity = _;
 				}
 				return currentEntity;
 			}
 			// Only the record type that matches FileSystemSyncView.IsInitialized is attached:
-			// FileRecord28 before it is set, ForeignRecord after. Null or the other type is not
-			// stored, and the old entity's handler has already been removed.
+			// FileRecord28 before it is set, ForeignRecord after. Null releases the old entity and
+			// its handler; the other type is not stored and leaves both as they were.
 			set {
 				if (value == currentEntity) {
 				}
 				else {
-					if (currentEntity != null) currentEntity.PropertyChanged -= _delChanged;
+					if (currentEntity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is ForeignRecord : value is FileRecord28))) currentEntity.PropertyChanged -= _delChanged;
+					if (value == null) currentEntity = null;
 					if (!FileSystemSyncView.IsInitialized) {
 						if (value is FileRecord28) {
 							currentEntity = value as FileRecord28;
@@ -469,7 +470,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get { return Dispatcher.CheckAccess() ? (string)((System.Windows.Threading.DispatcherOperationCallback)((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -479,7 +480,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}))(null) : (string)Dispatcher.Invoke(new System.Windows.Threading.DispatcherOperationCallback((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -494,7 +495,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get { return Dispatcher.CheckAccess() ? (string)((System.Windows.Threading.DispatcherOperationCallback)((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -504,7 +505,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}))(null) : (string)Dispatcher.Invoke(new System.Windows.Threading.DispatcherOperationCallback((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -519,7 +520,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get { return Dispatcher.CheckAccess() ? (double?)((System.Windows.Threading.DispatcherOperationCallback)((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -529,7 +530,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}))(null) : (double?)Dispatcher.Invoke(new System.Windows.Threading.DispatcherOperationCallback((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -561,7 +562,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get { return Dispatcher.CheckAccess() ? (string)((System.Windows.Threading.DispatcherOperationCallback)((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -571,7 +572,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}))(null) : (string)Dispatcher.Invoke(new System.Windows.Threading.DispatcherOperationCallback((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -600,7 +601,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get { return Dispatcher.CheckAccess() ? (bool?)((System.Windows.Threading.DispatcherOperationCallback)((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}
@@ -610,7 +611,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}))(null) : (bool?)Dispatcher.Invoke(new System.Windows.Threading.DispatcherOperationCallback((v) => {
 					if (ReadFromEntity) {
 						if (currentEntity == null) {
-							var _ = Owner.FindEntry(applicationIdKey, fileIdKey);
+							var _ = Owner?.FindEntry(applicationIdKey, fileIdKey);
 							if (_ != null)
 								BackingEntity = _;
 						}

@@ -79,6 +79,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			instanceCounter = 0;
 		}
 		public void LoadPages() {
+			foreach (FileItem7 item in Items) item.Detach();
 			Items.Clear();
 		}
 		private bool isLoaded = false;
@@ -157,7 +158,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							ItemAdded(this, item);
 
 					}
-					if (isFiltered)
+					if (isFiltered && fromItems)
 						item.Attach();
 				}
 			}
@@ -190,9 +191,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			System.Collections.Generic.IEnumerable<FileItem7> sorted = null;
 			if (SortColumn == -1) {
 				if (!isSecondary)
-					primaryItems = items;
+					{ if (primaryItems != items) PrimaryItems = null; primaryItems = items; }
 				else
-					secondaryItems = items;
+					{ if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
 			} else {
 				// With toggle, the direction stored for the next click is used, otherwise the last
 				// direction used is reapplied. Both arrays start at Ascending, so the first toggle
@@ -231,15 +232,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					break;
 				default:
 					if (!isSecondary)
-						primaryItems = items;
+						{ if (primaryItems != items) PrimaryItems = null; primaryItems = items; }
 					else
-						secondaryItems = items;
+						{ if (secondaryItems != items) SecondaryItems = null; secondaryItems = items; }
 					break;
 				}
 			}
 			// Saves the direction just used and flips the next one; toggling column 0 twice gives
 			// Ascending, then Descending.
-			if (toggle) {
+			if (toggle && SortColumn != -1) {
 				SavedSortStates[SortColumn] = nextSortStates[SortColumn];
 				if (nextSortStates[SortColumn] == SortDirection.Ascending)
 					nextSortStates[SortColumn] = SortDirection.Descending;
@@ -249,9 +250,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			if (sorted != null) {
 				if (!isSecondary) {
 					// Assigned through the property so the new collection gets the change handler.
+					if (primaryItems == items) primaryItems = null;
 					PrimaryItems = new ObservableCollection<FileItem7>(sorted.ToList());
 					return primaryItems;
 				} else {
+					if (secondaryItems == items) secondaryItems = null;
 					SecondaryItems = new ObservableCollection<FileItem7>(sorted.ToList());
 					return secondaryItems;
 				}

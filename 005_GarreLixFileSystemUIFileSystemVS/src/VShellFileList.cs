@@ -173,7 +173,7 @@ sender, items);
 						if (ItemAdded != null)
 							ItemAdded(this, item);
 					}
-					if (diff)
+					if (diff && sourceChanged)
 						item._1760415547();
 				}
 			}
@@ -225,8 +225,9 @@ sender, items);
 
         public void LoadPages()
         {
-            // Clear raises a Reset notification with no NewItems or OldItems, so no per-item
-            // callbacks run here.
+            // Clear raises a Reset notification with no NewItems or OldItems, so the per-item
+            // removal callback runs here before the clear.
+            foreach (FileEntryViewModel2 removedItem in this.Items) removedItem._1022521303();
             this.Items.Clear();
         }
 
@@ -253,8 +254,8 @@ SortItems(toggle, false);
 			{
 				// This assigns the field directly rather than going through the setter, so the
 				// handler is not reattached. The view then shares the items reference.
-				if (!useAlternate) filteredItems = items;
-				else alternateFilteredItems = items;
+				if (!useAlternate) { if (filteredItems != items) this.FilteredItems = null; filteredItems = items; }
+				else { if (alternateFilteredItems != items) this.AlternateFilteredItems = null; alternateFilteredItems = items; }
 			}
 			else
 			{
@@ -293,13 +294,13 @@ SortItems(toggle, false);
 					// no change handler is attached, and the method then returns null.
 					default:
 						if (!useAlternate)
-							filteredItems = items;
+							{ if (filteredItems != items) this.FilteredItems = null; filteredItems = items; }
 						else
-							alternateFilteredItems = items;
+							{ if (alternateFilteredItems != items) this.AlternateFilteredItems = null; alternateFilteredItems = items; }
 						break;
 				}
 			}
-			if (toggle)
+			if (toggle && sortColumn != -1)
 			{
 				PreviousSortDirections[sortColumn] = sortDirections[sortColumn];
 				if (sortDirections[sortColumn] == GarreLix.FileSystem.UI.FileSystemVShellDB.VShellFileList.SortDirection.Ascending)
@@ -314,12 +315,16 @@ SortItems(toggle, false);
 					// ToList takes a snapshot of the query, so later edits to items do not reorder
 					// this view. Assigning through the property moves the change handler to the
 					// new collection.
+					if (filteredItems == items)
+						filteredItems = null;
 					this.FilteredItems = new System.Collections.ObjectModel.ObservableCollection
 					<FileEntryViewModel2>(result.ToList());
 					return filteredItems;
 				}
 				else
 				{
+					if (alternateFilteredItems == items)
+						alternateFilteredItems = null;
 					this.AlternateFilteredItems = new System.Collections.ObjectModel.ObservableCollection
 					<FileEntryViewModel2>(result.ToList());
 					return alternateFilteredItems;

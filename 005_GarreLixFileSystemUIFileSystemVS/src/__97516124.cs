@@ -24,7 +24,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		
 		public string DisplayName { get { return FormatDisplayName(true); } }
 		private string FormatDisplayName(bool full) {
-		return string.Format("{0}", this.Title.Trim()); }
+		return string.Format("{0}", this.Title?.Trim()); }
 
 		public bool IsHidden { get { return this.isHidden; } set { this.isHidden = value; } }
 
@@ -125,7 +125,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		public GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord Entity {  get {
             if (this.entity == null && !this.clearing) {
-                GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
+                GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost?.FindById (this.entityKey);
                 if (item != null) {
                     this.Entity = item;
                 }
@@ -137,11 +137,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // into this node.
             if (value == this.entity) return;
             
-            if (this.entity != null) this.entity.PropertyChanged -= _delChanged;
+            if (this.entity != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntryLegacyRecord : value is GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntryRecord))) this.entity.PropertyChanged -= _delChanged;
+            if (value == null) this.entity = null;
             
             // Before FileSystemSyncView is initialized only AppEntryLegacyRecord is accepted, and
-            // afterwards only AppEntryRecord. A value of any other type, including null, is not
-            // stored.
+            // afterwards only AppEntryRecord. Null releases the record; a value of any other type
+            // is not stored.
             if(!FileSystemSyncView.IsInitialized)
             {
              if (value is GarreLix.FileSystem.Data.FileSystemVShellDB.AppEntryLegacyRecord) {
@@ -371,7 +372,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		if (this.IsEntityBacked) { 
 		if (
                 this.entity == null) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost?.FindById (this.entityKey);
                     if (item != null) {
                         this.Entity = item;
                     }
@@ -393,7 +394,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		if (this.IsEntityBacked) { 
 		if (
                 this.entity == null) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost?.FindById (this.entityKey);
                     if (item != null) {
                         this.Entity = item;
                     }
@@ -415,7 +416,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		if (this.IsEntityBacked) { 
 		if (
                 this.entity == null) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost?.FindById (this.entityKey);
                     if (item != null) {
                         this.Entity = item;
                     }
@@ -446,7 +447,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		if (this.IsEntityBacked) { 
 		if (
                 this.entity == null) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost.FindById (this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.MailRecord item = this.CacheHost?.FindById (this.entityKey);
                     if (item != null) {
                         this.Entity = item;
                     }

@@ -28,6 +28,23 @@ namespace GarreLix.Tests
       }
 
       [Fact]
+      public void FirstSortStepOverAnUnorderedQueryableStartsTheOrder()
+      {
+	 // A list's AsQueryable is an IOrderedQueryable by type; FileListView4's first step (FileIdOrder, by Label) must
+	 // still start the order with OrderBy rather than a ThenBy that has nothing to follow.
+	 IEnumerable<FileEntry15> rows = new[] { "c", "b", "a" }.Select(r => new FileEntry15 { FileName = r, FileType = r }).ToList().AsQueryable().Select(d => d);
+	 AppendResult last;
+	 bool succeeded;
+	 new FileListView4.FileIdOrder<FileEntry15>().Append(ref rows, true, out last, out succeeded);
+	 Assert.Equal(new[] { "a", "b", "c" }, rows.Select(f => f.Label));
+
+	 // The same for the audio list's key column (FileListView.FileIdOrdering).
+	 rows = new[] { "b", "c", "a" }.Select(r => new FileEntry15 { FileName = r }).ToList().AsQueryable().Select(d => d);
+	 new FileListView.FileIdOrdering<FileEntry15>().Append(ref rows, true, out last, out succeeded);
+	 Assert.Equal(new[] { "a", "b", "c" }, rows.Select(f => f.__390303800));
+      }
+
+      [Fact]
       public void SizeQueryOrdersByItsChainThenFilters()
       {
 	 // The view's name column (NameColumn, by Label) breaks the tie between a and c.
@@ -129,6 +146,20 @@ namespace GarreLix.Tests
       {
 	 var query = Query(new FileListView15.SizeOrder<FileEntry15>());
 	 Assert.Contains("FileEntry15", Assert.Throws<ArgumentException>(() => query.Enumerate(null, out _)).Message);
+      }
+
+      // The name query without columns (FileQueryView.NameProjectionQuery, built with none) over a queryable source: its
+      // criterion (the FileID group) starts the order on the identity projection, and the missing columns add no names.
+      [Fact]
+      public void NameQueryWithoutColumnsOrdersAQueryableSource()
+      {
+	 var rows = new[] { "c3", "a1", "b2" }.Select(r => new FileEntry15 { FileName = r }).ToList();
+	 var query = new FileQueryView.NameProjectionQuery<FileEntry15>(null) { Source = rows.AsQueryable() };
+	 query.QueryContext.Criterion = new FileQueryView.ColumnGroup<FileEntry15>();
+
+	 bool succeeded;
+	 Assert.Equal(new[] { "a1", "b2", "c3" }, query.GetItems(null, out succeeded).Select(f => f.__390303800));
+	 Assert.True(succeeded);
       }
    }
 }

@@ -189,19 +189,20 @@ namespace GarreLix.FileSystem.UI {
                     // note key. The isClearing check stops a load from starting while AttachEntity
                     // is clearing the fields.
                     if ((backingEntity == null) && !isClearing) {
-                        DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
+                        DataFileSystemVShellDB.ItemOptions entity = DataContext?.FindByKey(entityKey);
                         if (entity != null) Source = entity;
                     }
                     return backingEntity;
                 }
                 set {
                     // Only the record type matching the sync view's state is taken: ItemDetail2
-                    // before initialization, ItemSummary2 after. A value of any other type,
-                    // including null, is not stored as the backing record.
+                    // before initialization, ItemSummary2 after. Null releases the backing record; a
+                    // value of any other type is not stored as the backing record.
                     if(value == backingEntity) return;
     				// The handler is detached before the new record is attached, so a replaced
     				// record no longer pushes changes into this row.
-    				if (backingEntity != null) backingEntity.PropertyChanged -= _delChanged;                  
+    				if (backingEntity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is DataFileSystemVShellDB.ItemSummary2 : value is DataFileSystemVShellDB.ItemDetail2))) backingEntity.PropertyChanged -= _delChanged;                  
+    				if (value == null) backingEntity = null;
 
                     if(!FileSystemSyncView.IsInitialized) { 
                         if (value is DataFileSystemVShellDB.ItemDetail2) {
@@ -426,7 +427,7 @@ namespace GarreLix.FileSystem.UI {
                             // dependency-property value is returned.
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext?.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return backingEntity.NoteId;
@@ -451,7 +452,7 @@ namespace GarreLix.FileSystem.UI {
                         DispatcherOperationCallback d = v => {
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext?.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return backingEntity.EntryId;
@@ -474,7 +475,7 @@ namespace GarreLix.FileSystem.UI {
                         DispatcherOperationCallback d = v => {
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext?.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return backingEntity.IdentityId;
@@ -497,7 +498,7 @@ namespace GarreLix.FileSystem.UI {
                         DispatcherOperationCallback d = v => {
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext?.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return NormalizeKind(backingEntity.CreatedOn, true);
@@ -520,7 +521,7 @@ namespace GarreLix.FileSystem.UI {
                         DispatcherOperationCallback d = v => {
                             if (IsLazyLoaded) {
                                 if (backingEntity == null) {
-                                    DataFileSystemVShellDB.ItemOptions entity = DataContext.FindByKey(entityKey);
+                                    DataFileSystemVShellDB.ItemOptions entity = DataContext?.FindByKey(entityKey);
                                     if (entity != null) Source = entity;
                                 }
                                 if (backingEntity != null) return NormalizeKind(backingEntity.LastModified, true);
@@ -799,7 +800,8 @@ FolderEntry
                     if(value == backingEntity) return;
     				// The same type rule as Row.Source: only the record type matching the sync
     				// view's state is attached.
-    				if (backingEntity != null) backingEntity.PropertyChanged -= _delChanged;
+    				if (backingEntity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is DataFileSystemVShellDB.ItemSummary2 : value is DataFileSystemVShellDB.ItemDetail2))) backingEntity.PropertyChanged -= _delChanged;
+    				if (value == null) backingEntity = null;
                      if(!FileSystemSyncView.IsInitialized) { 
                            if (value is DataFileSystemVShellDB.ItemDetail2) {
                             backingEntity = value as DataFileSystemVShellDB.ItemDetail2;
@@ -875,7 +877,7 @@ FolderEntry
                 // Loading goes through the owner, whose attach also sets this view's record.
                 if(Owner.IsLazyLoaded) {
                                     if (backingEntity == null) {
-                    DataFileSystemVShellDB.ItemOptions entity = Owner.DataContext.FindByKey(Owner.entityKey);
+                    DataFileSystemVShellDB.ItemOptions entity = Owner.DataContext?.FindByKey(Owner.entityKey);
                                         if (entity != null) Owner.Source = entity;
                     }
                                         if(backingEntity != null) return backingEntity.Title;}
