@@ -20,8 +20,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IEnumerable<ItemType> Enum;
 				AppendResult Node;
 				proceed = true;
-				// Both branches wrap the source in an identity Select. The result is a plain
-				// IQueryable or iterator, never an ordered one, so the first sort step below
+				// Both branches wrap the source in an identity Select. Its expression carries no
+				// ordering (though the query's type may be ordered), so the first sort step below
 				// starts with OrderBy instead of ThenBy on an ordering left on Source.
 				if (QueryContext.Ascending) Enum = ((Source is IQueryable<ItemType>) ? ((IQueryable<ItemType>)Source).AsQueryable().Select((ItemType d) => d) : Source.Select((ItemType d) => d)); else Enum = ((Source is IQueryable<ItemType>) ? ((IQueryable<ItemType>)Source).AsQueryable().Select((ItemType d) => d) : Source.Select((ItemType d) => d));
 				QueryContext.SortNode.Sorter.Append<ItemType>(ref Enum, QueryContext.Ascending, out Node, out proceed);
