@@ -632,16 +632,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 CurrentFilter = value;
-                // Both branches refresh and reset. Clearing the filter also clears the title.
+                // Both branches refresh, which resets the pages first and keeps the page list it
+                // builds. Clearing the filter also clears the title.
                 if ((value != null))
                 {
                     RefreshPagesFor(CurrentFilter);
-                    ResetPages();
                 }
                 else
                 {
                     RefreshPagesFor(null);
-                    ResetPages();
                     Title = "";
                 }
             }
