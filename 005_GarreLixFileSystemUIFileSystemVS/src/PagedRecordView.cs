@@ -182,6 +182,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Otherwise it is possible unless the window already starts at page 0.
                 if (pages == null || pages.Count == 0 || (allPagesLoaded && pages.Count < windowSize))
                     return false;
+                if (loadedPages == null || loadedPages.Count == 0)
+                    return false;
                 return loadedPages[0].PageCount > 0;
             }
         }
