@@ -62,9 +62,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			else
 			{
-				// IsValid receives hasError directly, so after parsing it is true when the text
+				// IsValid receives the inverse of hasError, so after parsing it is false when the text
 				// failed to parse.
-				Expression = QueryParser.ParseQuery(root, QueryText, out IsValid);
+				Expression = QueryParser.ParseQuery(root, QueryText, out bool hasError);
+				IsValid = !hasError;
 				IsParsed = true;
 			}
 		}
