@@ -283,9 +283,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return source.Substring(startIndex, separatorIndex - startIndex);
 			}
 
+			int symbolIndex = symbols.First().Index;
+			// When a symbol comes before any whitespace, the text before it is returned first, and
+			// the symbol itself only when it starts at the start index.
+			if (symbolIndex > startIndex)
+			{
+				length = symbolIndex - startIndex;
+				return source.Substring(startIndex, length);
+			}
 			string symbol = symbols.First().Token;
-			// When a symbol comes before any whitespace, only the symbol is returned, even if text
-			// comes before it.
 			length = symbol.Length;
 			SkipWhitespace(startIndex + length, source, null, ref skipped);
 			length += skipped;
