@@ -353,9 +353,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void InsertText(int startIndex, string value)
 		{
 			if (startIndex < 0) startIndex = 0;
-			// An index at or past the last character appends, so inserting at Length-1 goes after
-			// the last character, not before it.
-			if (startIndex >= Text.Length - 1)
+			// An index at or past the end appends after the last character.
+			if (startIndex >= Text.Length)
 				Text += value;
 			else
 				Text = Text.Insert(startIndex, value);
