@@ -814,7 +814,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           group._closingTokens.Insert(0, previousNode.ClosingTokens[0]) ;
           group.PendingToken = previousNode.PendingToken ;
           previousNode.ClosingTokens.RemoveAt(0) ;
-          for (int i = 0 ; i < 2 ; i++) {
+          for (int i = 0 ; i < 2 && i < previousNode.OpeningTokens.Count ; i++) {
             if (previousNode.OpeningTokens[i].Value == previousNode.PendingToken.Value) {
               QueryToken moved = previousNode.OpeningTokens[i] ;
               group._openingTokens.Add(moved) ;
@@ -857,7 +857,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           }
           // A trailing ")" is pointed at the group count of the new group.
           if (_closingTokens.Count > 1 && ClosingTokens[ClosingTokens.Count - 1].Value == ")")
-            ClosingTokens[ClosingTokens.Count - 1].EndPosition = group._groups.Count ;
+            ClosingTokens[ClosingTokens.Count - 1].EndPosition = group._groups == null ? 0 : group._groups.Count ;
         }
       }
     }    
@@ -913,7 +913,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           target._closingTokens.Insert(0, ClosingTokens[0]) ;
           target.PendingToken = PendingToken ;
           ClosingTokens.RemoveAt(0) ;
-          for (int i = 0 ; i < 2 ; i++) {
+          for (int i = 0 ; i < 2 && i < OpeningTokens.Count ; i++) {
             if (OpeningTokens[i].Value == PendingToken.Value) {
               movedToken = OpeningTokens[i] ;
               _openingTokens.Remove(movedToken) ;
@@ -983,7 +983,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           if (owner.OpeningTokens.Count > position + offset + 1) owner.OpeningTokens.RemoveAt(position + offset + 1) ;
         }
         if (owner._closingTokens.Count > 1 && owner.ClosingTokens[owner.ClosingTokens.Count - 1].Value == ")")
-          owner.ClosingTokens[owner.ClosingTokens.Count - 1].EndPosition = target._groups.Count ;
+          owner.ClosingTokens[owner.ClosingTokens.Count - 1].EndPosition = target._groups == null ? 0 : target._groups.Count ;
       }
     }    
 
@@ -992,7 +992,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
     private void CloseTrailingGroups(QueryToken sourceToken)
     {
-      if (QueryToken.Mode != 0 || QueryToken.Mode != QueryToken.ParseMode.Strict) return ;
+      if (QueryToken.Mode != 0 && QueryToken.Mode != QueryToken.ParseMode.Strict) return ;
       if (_groups != null && _groupIndex < _groups.Count) {
         SearchNode owner = ContainingNode as SearchNode ;
         if (owner.Parent != null) owner = owner.Parent ;
