@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             nodeList = new List<FileNode>();
             var nodes = new List<FileNode>();
             var node = new FileNode(new KeyedSourceQuery<FolderEntry2>(new string[0]), new BaseItem<FolderEntry2>(false, false, false), 0);
-            nodes.Add(node);
+            nodeList.Add(node);
         }
 
         #region 快速查詢
@@ -159,7 +159,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // && binds tighter than ||, so this returns false with no groups. It also returns
                 // false once the end is reached while there are fewer groups than MinItems.
                 // Otherwise it checks the first page item's PageCount.
-                if (groups == null || groups.Count == 0 || endReached && groups.Count < MinItems)
+                if (groups == null || groups.Count == 0 || pageItems == null || pageItems.Count == 0 || endReached && groups.Count < MinItems)
                     return false;
                 else
                     return pageItems[0].PageCount > 0;
