@@ -179,9 +179,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         private void _CollectionItems_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
-            // When the filtered view is the main list itself, nothing is copied back, since that
-            // would add each item to the list it came from.
-            bool changed = (_Items != _FilterItems);
+            // When the filtered view (and the alternate view, unless unset) is the main list itself,
+            // nothing is copied back, since that would add each item to the list it came from.
+            bool changed = (_Items != _FilterItems) || (_SortFilterItems != null && _Items != _SortFilterItems);
             bool isItems = (sender == _Items);
             if (e.NewItems != null)
             {
