@@ -326,11 +326,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             get
             {
                 // Lazy re-attach: with no entity, the record is looked up by the last known label
-                // through EntityRepository. This requires the owner to still be set. The lookup is
+                // through EntityRepository. It finds nothing when no owner is set. The lookup is
                 // suppressed while properties are being cleared.
                 if (entity == null && isClearing == false)
                 {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryEntity found = EntityRepository.FindDirectory(entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryEntity found = EntityRepository?.FindDirectory(entityKey);
                     if (found != null)
                     {
                         Record3 = found;
@@ -666,7 +666,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (entity == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryEntity found = EntityRepository.FindDirectory(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryEntity found = EntityRepository?.FindDirectory(entityKey);
                             if (found != null)
                             {
                                 Record3 = found;
