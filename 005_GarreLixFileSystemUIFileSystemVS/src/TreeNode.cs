@@ -143,13 +143,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 
 		/// <summary>
-		/// Moves the shared collection handler from the old collection to the new one. Assigning
+		/// Moves the shared collection handler from the old collection to the new one, but leaves it
+		/// on the old collection while another of the three fields still holds it. Assigning
 		/// the same instance again does nothing, so the handler is never attached twice.
 		/// </summary>
 		private void ReferenceItems(ref ObservableCollection<ShareEntryChangeRecord> currentItems, ObservableCollection<ShareEntryChangeRecord> newItems)
 		{
 			bool ItemsIsChanged = !(Object.ReferenceEquals(currentItems, newItems));
-			if ((currentItems != null) && ItemsIsChanged)
+			bool ItemsIsShared = ((Object.ReferenceEquals(currentItems, _Items) ? 1 : 0) + (Object.ReferenceEquals(currentItems, _DelegatesItems) ? 1 : 0) + (Object.ReferenceEquals(currentItems, _ReportedItems) ? 1 : 0)) > 1;
+			if ((currentItems != null) && ItemsIsChanged && !ItemsIsShared)
 				currentItems.CollectionChanged -= PropertyChangedEvent_Handler_;
 			if (ItemsIsChanged)
 			{
@@ -220,7 +222,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 			// Reversing keeps the prior state in PreviousStates and flips the current one between
 			// Collapsed and Expanded. This needs SelectedIndex to be in range of both arrays.
-			if (ReverseSortOrder)
+			if (ReverseSortOrder && this.SelectedIndex != -1)
 			{
 				this.PreviousStates[this.SelectedIndex] = this._DescendingBufferA[this.SelectedIndex];
 				if (this._DescendingBufferA[this.SelectedIndex] == TreeNode.ExpandState.Collapsed)
