@@ -133,12 +133,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             return new ValueCriterion<TValue>(this.dataType, this.FieldType, this.FieldName, this.Label, this.IsKey, this.IsNullable, this.Converter, this.Choices, !this.IsStrict) { Wrapped = this.Wrapped.Clone() };
         }
         /// <summary>
-        /// The new node has no Wrapped, so most forwarded members will fail on it until a caller
-        /// assigns one.
+        /// The new node gets a clone of Wrapped before Context is set, because Context is
+        /// forwarded to it.
         /// </summary>
         public override FilterExpression CreateNode()
         {
-            return new ValueCriterion<TValue>() { Context = this.Context };
+            return new ValueCriterion<TValue>() { Wrapped = this.Wrapped.Clone(), Context = this.Context };
         }
 
         /// <summary>
