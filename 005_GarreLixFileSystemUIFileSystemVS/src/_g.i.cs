@@ -224,8 +224,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     parameter = defaultParameter;
                 }
                 names = new System.Collections.Generic.List<string>();
-                foreach (FileNode requested in this.RequestedItems) {
-                    names.Add(requested.Name);
+                if ((this.RequestedItems != null)) {
+                    foreach (FileNode requested in this.RequestedItems) {
+                        names.Add(requested.Name);
+                    }
                 }
                 this.BuildPredicate(record, names.ToArray(), parameter, out filter, out predicate, out success);
                 if ((success == false)) {
@@ -338,8 +340,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     parameter = defaultParameter;
                 }
                 names = new System.Collections.Generic.List<string>();
-                foreach (FileNode requested in this.RequestedItems) {
-                    names.Add(requested.Name);
+                if ((this.RequestedItems != null)) {
+                    foreach (FileNode requested in this.RequestedItems) {
+                        names.Add(requested.Name);
+                    }
                 }
                 this.BuildPredicate(record, names.ToArray(), parameter, out filter, out predicate, out success);
                 if ((success == false)) {
