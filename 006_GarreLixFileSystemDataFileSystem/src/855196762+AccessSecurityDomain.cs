@@ -545,12 +545,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityDomain previousValue = this._parentSecurityDomain.Entity;
 				if ((previousValue != value))
 				{
-					// The changing notification is raised only when the reference had not yet been
-					// loaded or assigned.
-					if ((this._parentSecurityDomain.HasLoadedOrAssignedValue == false))
-					{
-						this.OnPropertyChanging();
-					}
+					// The changing notification is raised on every change of the reference.
+					this.OnPropertyChanging();
 					if ((previousValue != null))
 					{
 						this._parentSecurityDomain.Entity = null;
@@ -569,8 +565,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					{
 						this._protocol.Value = default(string);
 					}
-					if ((this._parentSecurityDomain.HasLoadedOrAssignedValue == false))
-						this.OnPropertyChanged("ParentSecurityDomain");
+					this.OnPropertyChanged("ParentSecurityDomain");
 				}
 			}
 		}
@@ -945,11 +940,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     accountCopy = account.Snapshot;
                 target.AccessAccounts.Add(accountCopy);
 
-                // In a shallow copy, the item is detached from its parents when this running count
-                // reaches the number of this domain's parents. The count runs on across all three
-                // loops.
-                this.visitCount++;
-                if (!deepCopy && this.visitCount == this.Parents.Length)
+                // In a shallow copy, the item is detached from its parents when its own running
+                // count of visits reaches the number of its parents.
+                account.visitCount++;
+                if (!deepCopy && account.visitCount == account.Parents.Length)
                     account.DetachFromParents();
             }
 
@@ -967,8 +961,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     domainCopy = domain.CopyCache;
                 target.AccessDomains.Add(domainCopy);
 
-                this.visitCount++;
-                if (!deepCopy && this.visitCount == this.Parents.Length)
+                domain.visitCount++;
+                if (!deepCopy && domain.visitCount == domain.Parents.Length)
                     domain.DetachFromParents();
             }
 
@@ -986,8 +980,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     childCopy = child.CopyCache;
                 target.DomainChildren.Add(childCopy);
 
-                this.visitCount++;
-                if (!deepCopy && this.visitCount == this.Parents.Length)
+                child.visitCount++;
+                if (!deepCopy && child.visitCount == child.Parents.Length)
                     child.DetachFromParents();
             }
 

@@ -104,7 +104,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		protected bool isDataInitializing = false;
 		public bool VisitedFlag =false;
 		public bool IsSaved = false;
-		protected int visitCount = 0;
+		protected internal int visitCount = 0;
 		protected Dictionary<string, string> sqlScripts = new Dictionary<string,string>(); 
 		public static bool IsTracing = false;
 		/// <summary>
