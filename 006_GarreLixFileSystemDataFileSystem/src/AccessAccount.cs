@@ -732,11 +732,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					_destAccessAccountDomain = _srcAccessAccountDomain.Snapshot;
 				_destItem.Domains.Add(_destAccessAccountDomain);
-				// visitCount counts every child copied by this account across both loops and keeps
-				// its value until ResetVisited. With two parent links and a fresh count, only the
-				// second child handled is detached. _keepForDeletion true never detaches.
-				this.visitCount ++;
-				if(_keepForDeletion==false && visitCount == Parents.Length)
+				// Each child counts the parents that have copied it and keeps that count until
+				// ResetVisited. It is detached once every one of its parents has handled it.
+				// _keepForDeletion true never detaches.
+				_srcAccessAccountDomain.visitCount ++;
+				if(_keepForDeletion==false && _srcAccessAccountDomain.visitCount == _srcAccessAccountDomain.Parents.Length)
 					_srcAccessAccountDomain.DetachFromParents();
 			}
 			FolderEntryAccount[] _srcFolderEntryAccount_List = FolderEntries.ToArray();
@@ -752,8 +752,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					_destSrcFolderEntryAccount = _srcFolderEntryAccount.Row;
 				_destItem.FolderEntries.Add(_destSrcFolderEntryAccount);
-				this.visitCount ++;
-				if(_keepForDeletion==false && visitCount == Parents.Length)
+				_srcFolderEntryAccount.visitCount ++;
+				if(_keepForDeletion==false && _srcFolderEntryAccount.visitCount == _srcFolderEntryAccount.Parents.Length)
 					_srcFolderEntryAccount.DetachFromParents();
 			}
 			// Attached only after all scalar fields and child copies are in place.
