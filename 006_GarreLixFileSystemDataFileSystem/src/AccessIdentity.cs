@@ -64,7 +64,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this.recordName != value))
 				{
+					this.SendPropertyChanging();
 					this.recordName = value;
+					this.SendPropertyChanged("RecordName");
 				}
 			}
 		}
@@ -389,7 +391,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					// The flag is set before loading, so a hook that reads this property again
 					// gets the set being filled instead of starting a second load.
 					this.accessAccountsLoaded = true;
-					accessAccounts = new global::System.Data.Linq.EntitySet<AccessAccount>();
                     this.LoadAccessAccounts(this, accessAccounts, "_1840858387");
 				}
                 else if (this.accessAccountsStale)
@@ -408,7 +409,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((value == null))
 				{
 					// Null means unload. Resetting the flag and clearing the set make the next
-					// read build a fresh set and run the load hook again.
+					// read refill the emptied set and run the load hook again.
 					this.accessAccountsLoaded = false;
 					this.accessAccounts.Clear();
 				}
@@ -499,7 +500,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessSecuritiesLoaded == false))
 				{
 					this.accessSecuritiesLoaded = true;
-					accessSecurities = new global::System.Data.Linq.EntitySet<AccessSecurityRecord>();
 					this.LoadAccessSecurities(this, accessSecurities, "_275277214");
 				}
                 else if (this.accessSecuritiesStale)
@@ -585,7 +585,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.fileNotesLoaded == false))
 				{
 					this.fileNotesLoaded = true;
-					fileNotes = new global::System.Data.Linq.EntitySet<FileNote2>();
 					this.LoadFileNotes(this, fileNotes, "__1820692243");
 				}
                 else if (this.fileNotesStale)
@@ -670,7 +669,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderEntryNotesLoaded == false))
 				{
 					this.folderEntryNotesLoaded = true;
-					folderEntryNotes = new global::System.Data.Linq.EntitySet<FolderEntryNote>();
 					this.LoadFolderEntryNotes(this, folderEntryNotes, "__1896715286");
 				}
                 else if (this.folderEntryNotesStale)
@@ -755,7 +753,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderNotesLoaded == false))
 				{
 					this.folderNotesLoaded = true;
-					folderNotes = new global::System.Data.Linq.EntitySet<FolderNote2>();
 					this.LoadFolderNotes(this, folderNotes, "__1803334596");
 				}
                 else if (this.folderNotesStale)
@@ -840,7 +837,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.identityMapsLoaded == false))
 				{
 					this.identityMapsLoaded = true;
-					identityMaps = new global::System.Data.Linq.EntitySet<IdentityMap>();
 					this.LoadIdentityMaps(this, identityMaps, "__782487184");
 				}
                 else if (this.identityMapsStale)
@@ -925,7 +921,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.securityStorageLogsLoaded == false))
 				{
 					this.securityStorageLogsLoaded = true;
-					securityStorageLogs = new global::System.Data.Linq.EntitySet<SecurityStorageLog>();
 					this.LoadSecurityStorageLogs(this, securityStorageLogs, "_957696573");
 				}
                 else if (this.securityStorageLogsStale)
