@@ -265,12 +265,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// The first read swaps in a new set built without callbacks and runs the load
-				// rules once. Later reads reload only while FolderEntriesStale is set.
+				// The first read swaps in a new set built with the attach and detach callbacks and
+				// runs the load rules once. Later reads reload only while FolderEntriesStale is set.
 				if ((!this.folderEntriesLoaded))
 				{
 				   this.folderEntriesLoaded = true;
-				   this.folderEntries = new EntitySet<FolderEntryAccess>();
+				   this.folderEntries = new EntitySet<FolderEntryAccess>(new Action<FolderEntryAccess>(this.AttachFolderEntry), new Action<FolderEntryAccess>(this.DetachFolderEntry));
 				   this.LoadEntryAccess(this, folderEntries, "_1661460496");
 				}
 				else if (this.FolderEntriesStale)
@@ -357,7 +357,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public override void DetachFromParents()
 		{
 			// Removes this role from the folder's collection before clearing the back-reference.
-			this.Folder.AccessRoles.Remove(this);
+			var folder = this.Folder;
+			if (folder != null) folder.AccessRoles.Remove(this);
 			this.Folder = null;
 		}
 		public AccessRole2 Snapshot
