@@ -244,10 +244,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				SecurityDomain previousValue = this._group.Entity;
 				if ((previousValue != value))
 				{
-					if ((this._group.HasLoadedOrAssignedValue == false))
-					{
-						this.NotifyPropertyChanging();
-					}
+					this.NotifyPropertyChanging();
 					if ((previousValue != null))
 					{
 						this._group.Entity = null;
@@ -263,10 +260,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					{
 						this._groupId.Value = default(string);
 					}
-					if ((this._group.HasLoadedOrAssignedValue == false))
-					{
-						this.NotifyPropertyChanged("Group");
-					}
+					this.NotifyPropertyChanged("Group");
 				}
 			}
 		}
