@@ -326,9 +326,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             {
                 if ((this.createdBy != value))
                 {
-                    // Unlike the other columns, this setter raises neither PropertyChanging nor
+                    // Like the other columns, this setter raises PropertyChanging and
                     // PropertyChanged.
+                    this.OnPropertyChanging();
                     this.createdBy = value;
+                    this.OnPropertyChanged("CreatedBy");
                 }
             }
         }
@@ -659,7 +661,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// The first read replaces the set with a fresh one and fills it through the Handler. Later
+        /// Unless a set was assigned before it, the first read replaces the set with a fresh one
+        /// and fills it through the Handler. Later
         /// reads reload only while AccessSecurityDomainsStale is set, and every read clears that
         /// flag.
         /// </summary>
@@ -703,6 +706,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignRelatedEntries(this, ref value, "__994720292");
 					}
 					this.accessSecurityDomains.Assign(value);
+					this.accessSecurityDomainsLoaded = true;
 				}
 			}
         }
@@ -804,6 +808,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignFolderEntries(this, ref value, "_1661460496");
 					}
 					this.folderEntryAccesses.Assign(value);
+					this.folderEntryAccessesLoaded = true;
 				}
 			}
         }
@@ -1076,8 +1081,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					entity.IsVisited = true;
 				}else copy = entity.Record;
 				target.Entries.Add(copy);
-				this.visitCount = (this.visitCount + 1);
-				if ((false == keepAttached) && (this.visitCount == this.Parents.Length)) entity.DetachFromParents();
+				entity.visitCount = (entity.visitCount + 1);
+				if ((false == keepAttached) && (entity.visitCount == entity.Parents.Length)) entity.DetachFromParents();
 				
 			}
 			
@@ -1092,8 +1097,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					entity.IsVisited = true;
 				}else copy = entity.Row;
 				target.OtherEntries.Add(copy);
-				this.visitCount = (this.visitCount + 1);
-				if ((false == keepAttached) && (this.visitCount == this.Parents.Length)) entity.DetachFromParents();
+				entity.visitCount = (entity.visitCount + 1);
+				if ((false == keepAttached) && (entity.visitCount == entity.Parents.Length)) entity.DetachFromParents();
 				
 			}
 
