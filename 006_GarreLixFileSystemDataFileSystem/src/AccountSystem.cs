@@ -430,8 +430,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					tempChild = item.CopyReference;
 				target.AccessIdentities.Add(tempChild);
-				visitCount++;
-				if (!keepLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!keepLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 			foreach (FileSystemVShellDB.AccessRole2 item in Policies.ToArray())
@@ -446,8 +446,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					tempChild = item.Copy;
 				target.AccessRoles.Add(tempChild);
-				visitCount++;
-				if (!keepLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!keepLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 			foreach (FileSystemVShellDB.GlobalIdentity item in Roles.ToArray())
@@ -462,8 +462,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					tempChild = item.CachedCopy;
 				target.GlobalIdentities.Add(tempChild);
-				visitCount++;
-				if (!keepLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!keepLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 			foreach (FileSystemVShellDB.SecurityStorage2 item in Audits.ToArray())
@@ -478,8 +478,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					tempChild = item.WeakCopy;
 				target.SecurityStorages.Add(tempChild);
-				visitCount++;
-				if (!keepLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!keepLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 			
