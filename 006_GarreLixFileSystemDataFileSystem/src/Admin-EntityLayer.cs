@@ -787,12 +787,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// The first read swaps in a new empty set and asks the handler to fill it. Later
-				// reads refill the same set only while DomainStale is true. Every read clears
-				// DomainStale.
+				// The first read keeps the set built with the attach and detach callbacks, with any
+				// records assigned earlier, and asks the handler to fill it. Later reads refill the
+				// same set only while DomainStale is true. Every read clears DomainStale.
 				if ((this.domainRecordsLoaded == false)) {
 					this.domainRecordsLoaded = true;
-					this.domainRecords = new System.Data.Linq.EntitySet<SecurityDomain2>();
 					// The same property key is passed on load and on replace, so handlers can
 					// match both.
 					this.OnDomainAdding(this, this.domainRecords, "_752929321");
@@ -844,11 +843,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// Same lazy-load rule as DomainRecords: a new set on first read, a refill while
-				// LogStale is true, and the flag cleared on every read.
+				// Same lazy-load rule as DomainRecords: a fill of the same set on first read, a
+				// refill while LogStale is true, and the flag cleared on every read.
 				if ((this.logRecordsLoaded == false)) {
 					this.logRecordsLoaded = true;
-					this.logRecords = new System.Data.Linq.EntitySet<SecurityStorageLog>();
 					this.OnLogAdding(this, this.logRecords, "_957696573");
 				}
 				else {
@@ -938,9 +936,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		
 		public override void DetachFromParents()
 		{
-			this.AccountSystem.SecurityStorages.Remove(this);
+			AccountSystem2 accountSystem = this.AccountSystem;
+			if (accountSystem != null) accountSystem.SecurityStorages.Remove(this);
 			this.AccountSystem = null;
-			this.ApplicationContext.SecurityEntries.Remove(this);
+			ApplContext2 applicationContext = this.ApplicationContext;
+			if (applicationContext != null) applicationContext.SecurityEntries.Remove(this);
 			this.ApplicationContext = null;
 		}
 		
