@@ -68,8 +68,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 
 				target.AccessSecurityDomains.Add(copy);
 
-				visitCount++;
-				if (!preserveLinks && visitCount == this.Parents.Length) {
+				entry.visitCount++;
+				if (!preserveLinks && entry.visitCount == entry.Parents.Length) {
 					entry.DetachFromParents();
 				}
 			}
@@ -91,8 +91,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 
 				target.FolderEntryAccesses.Add(copy);
 
-				visitCount++;
-				if (!preserveLinks && visitCount == this.Parents.Length) {
+				entry.visitCount++;
+				if (!preserveLinks && entry.visitCount == entry.Parents.Length) {
 					entry.DetachFromParents();
 				}
 			}
