@@ -191,7 +191,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 // Arrays are kept strongly and any other object only weakly. A non-array Value can
                 // therefore read back as null after a collection. Assigning null clears both
                 // slots.
-                if (value != null) { if (value.GetType().IsArray) valueHolder = value; else valueRef = new System.WeakReference(value); }
+                if (value != null) { if (value.GetType().IsArray) valueHolder = value; else { valueHolder = null; valueRef = new System.WeakReference(value); } }
                 else { valueHolder = null; valueRef = null; }
             }
         }
