@@ -276,7 +276,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 if (valueHolder != null) return valueHolder; else return (valueRef == null) ? null : valueRef.Target;
             }
             set {
-                if (value != null) { if (value.GetType().IsArray) valueHolder = value; else valueRef = new System.WeakReference(value); }
+                if (value != null) { if (value.GetType().IsArray) valueHolder = value; else { valueHolder = null; valueRef = new System.WeakReference(value); } }
                 else { valueHolder = null; valueRef = null; }
             }
         }
@@ -456,13 +456,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		[global::System.Runtime.Serialization.DataMemberAttribute(Name="FileBackupStore")]
 		public EntitySet<FileBackupStore2> FileBackups {
             get {
-                // On first read, a fresh empty set is created and the adding hook fills it. Later
+                // On first read, the adding hook fills the existing set. Later
                 // reads rerun the hook only when StoreDirty is set. Otherwise the cached set is
                 // returned as it is.
                 if (!fileBackupsLoaded){
 
 					fileBackupsLoaded = true;
-					fileBackups = new EntitySet<FileBackupStore2>();
 					RaiseFileBackupsAdding(this, fileBackups , "_243820235");
 
 				}
