@@ -55,7 +55,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     if (value.GetType().IsArray)
                         HotRef = value;
                     else
+                    {
+                        HotRef = null;
                         WeakRef = new WeakReference(value);
+                    }
                 }
                 else
                 {
