@@ -194,7 +194,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._FileLibraryHandlersInit == false))
 				{
 					this._FileLibraryHandlersInit = true;
-					this._FileLibraryHandlers = new EntitySet<FileLibraryHandler>();
+					if ((this._FileLibraryHandlers == null))
+					{
+						this._FileLibraryHandlers = new EntitySet<FileLibraryHandler>(new Action<FileLibraryHandler>(this.attach_FileLibraryHandlers), new Action<FileLibraryHandler>(this.detach_FileLibraryHandlers));
+					}
 					this.OnLoadEntitySet(this, this._FileLibraryHandlers, "_1038799153");
 				}
 				else if ((this.HandlersNeedRefresh == true))
