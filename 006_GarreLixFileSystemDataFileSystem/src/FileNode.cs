@@ -1142,13 +1142,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// The first read creates the set and runs the load hook. Later reads rerun the
+				// The first read runs the load hook on the existing set. Later reads rerun the
 				// hook only while the preload flag is set, and every read clears the flag, so one
 				// preload request covers exactly one read.
 				if (this._FileBackup_FileID_loaded == false)
 				{
 					this._FileBackup_FileID_loaded = true;
-					this._FileBackup_FileID = new EntitySet<FileBackup>();
+					if (this._FileBackup_FileID == null)
+						this._FileBackup_FileID = new EntitySet<FileBackup>(new Action<FileBackup>(this._FileBackup_FileID_Attach), new Action<FileBackup>(this._FileBackup_FileID_Detach));
 					
 					this._FileBackup_FileID_Attach(this, this._FileBackup_FileID, "__1521270244");
 				}
@@ -1163,7 +1164,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set
 			{
 				// Null clears the current items and marks the set unloaded, so the next read
-				// builds it again and reruns the load hook.
+				// reruns the load hook on the emptied set.
 				if(value == null)
 				{
 					this._FileBackup_FileID_loaded = false;
@@ -1251,7 +1252,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (this._FileBackup_SavedFileID_loaded == false)
 				{
 					this._FileBackup_SavedFileID_loaded = true;
-					this._FileBackup_SavedFileID = new EntitySet<FileBackup>();
+					if (this._FileBackup_SavedFileID == null)
+						this._FileBackup_SavedFileID = new EntitySet<FileBackup>(new Action<FileBackup>(this._FileBackup_SavedFileID_Attach), new Action<FileBackup>(this._FileBackup_SavedFileID_Detach));
 					
 					this._FileBackup_SavedFileID_Attach(this, this._FileBackup_SavedFileID, "__1972852877");
 				}
@@ -1305,7 +1307,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (this._FileLink_loaded == false)
 				{
 					this._FileLink_loaded = true;
-					this._FileLink = new EntitySet<FileLink>();
+					if (this._FileLink == null)
+						this._FileLink = new EntitySet<FileLink>(new Action<FileLink>(this._FileLink_Attach), new Action<FileLink>(this._FileLink_Detach));
 					
 					this._FileLink_Attach(this, this._FileLink, "_1389758217");
 				}
@@ -1390,7 +1393,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (this._FileNodeDataStream_loaded == false)
 				{
 					this._FileNodeDataStream_loaded = true;
-					this._FileNodeDataStream = new EntitySet<FileDataStream>();
+					if (this._FileNodeDataStream == null)
+						this._FileNodeDataStream = new EntitySet<FileDataStream>(new Action<FileDataStream>(this._FileNodeDataStream_Attach), new Action<FileDataStream>(this._FileNodeDataStream_Detach));
 					
 					this._FileNodeDataStream_Attach(this, this._FileNodeDataStream, "_559916691");
 				}
@@ -1441,7 +1445,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (this._FileNote_loaded == false)
 				{
 					this._FileNote_loaded = true;
-					this._FileNote = new EntitySet<FileNote2>();
+					if (this._FileNote == null)
+						this._FileNote = new EntitySet<FileNote2>(new Action<FileNote2>(this._FileNote_Attach), new Action<FileNote2>(this._FileNote_Detach));
 					
 					this._FileNote_Attach(this, this._FileNote, "__1820692243");
 				}
@@ -1639,11 +1644,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 
 				xElement.FileLinks.Add(copy);
                 
-				// The counter keeps running across all five loops. With keepAttached false, an
-				// item is detached from its parents only on the pass where the running count
-				// equals this node's parent count, which Parents here makes 0 or 1.
-				++visitCount;
-				if (!keepAttached && this.visitCount == this.Parents.Length)
+				// Each item counts its own visits. With keepAttached false, an item is detached
+				// from its parents only on the pass where its visit count equals its own parent
+				// count.
+				++item.visitCount;
+				if (!keepAttached && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -1662,8 +1667,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 
 				xElement.BackLinks.Add(copy);
                 
-				++visitCount;
-				if (!keepAttached && this.visitCount == this.Parents.Length)
+				++item.visitCount;
+				if (!keepAttached && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -1682,8 +1687,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 
 				xElement.Tags.Add(copy);
                 
-				++visitCount;
-				if (!keepAttached && this.visitCount == this.Parents.Length)
+				++item.visitCount;
+				if (!keepAttached && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -1702,8 +1707,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 
 				xElement.Shares.Add(copy);
                 
-				++visitCount;
-				if (!keepAttached && this.visitCount == this.Parents.Length)
+				++item.visitCount;
+				if (!keepAttached && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -1722,8 +1727,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 
 				xElement.Versions.Add(copy);
                 
-				++visitCount;
-				if (!keepAttached && this.visitCount == this.Parents.Length)
+				++item.visitCount;
+				if (!keepAttached && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
             
