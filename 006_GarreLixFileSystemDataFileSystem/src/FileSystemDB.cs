@@ -405,8 +405,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					tempEnity = member.EntityCopy;
 				}
 				target.FolderEntries.Add(tempEnity);
-				this.visitCount = (this.visitCount + 1);
-				if (((preserveParents == false) && (this.visitCount == this.Parents.Length)))
+				member.visitCount = (member.visitCount + 1);
+				if (((preserveParents == false) && (member.visitCount == member.Parents.Length)))
 				member.DetachFromParents();
 			}
 		}
