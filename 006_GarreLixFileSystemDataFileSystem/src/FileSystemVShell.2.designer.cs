@@ -387,11 +387,23 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			this.RoleRef.FolderEntries.Remove(this);
+			AccessRole role = this.RoleRef;
+			if ((role != null))
+			{
+				role.FolderEntries.Remove(this);
+			}
 			this.RoleRef = null;
-			this.AccountRef.FolderEntryAccesses.Remove(this);
+			AccessSecurityRecord account = this.AccountRef;
+			if ((account != null))
+			{
+				account.FolderEntryAccesses.Remove(this);
+			}
 			this.AccountRef = null;
-			this.FolderRef.FolderEntryAccesses.Remove(this);
+			FolderEntry folder = this.FolderRef;
+			if ((folder != null))
+			{
+				folder.FolderEntryAccesses.Remove(this);
+			}
 			this.FolderRef = null;
 		}
 		
@@ -749,9 +761,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			this.EntryRef.FolderEntries.Remove(this);
+			AccessAccount entry = this.EntryRef;
+			if ((entry != null))
+			{
+				entry.FolderEntries.Remove(this);
+			}
 			this.EntryRef = null;
-			this.ParentFolderRef.FolderEntryAccounts.Remove(this);
+			FolderLink parentFolder = this.ParentFolderRef;
+			if ((parentFolder != null))
+			{
+				parentFolder.FolderEntryAccounts.Remove(this);
+			}
 			this.ParentFolderRef = null;
 		}
 		
@@ -1192,9 +1212,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			this.NoteRef.FolderEntryNotes.Remove(this);
+			AccessIdentity note = this.NoteRef;
+			if ((note != null))
+			{
+				note.FolderEntryNotes.Remove(this);
+			}
 			this.NoteRef = null;
-			this.FolderRef.FolderEntryNotes.Remove(this);
+			FolderEntry folder = this.FolderRef;
+			if ((folder != null))
+			{
+				folder.FolderEntryNotes.Remove(this);
+			}
 			this.FolderRef = null;
 		}
 		
