@@ -75,7 +75,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._FileId.Value != value))
 				{
-					if (this._FileId.HasLoadedOrAssignedValue)
+					if (this._ParentFileNode.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -466,7 +466,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._FileId.Value != value))
 				{
-					if (this._FileId.HasLoadedOrAssignedValue)
+					if (this._ParentFileNode.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -488,7 +488,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._AuthorId.Value != value))
 				{
-					if (this._AuthorId.HasLoadedOrAssignedValue)
+					if (this._AuthorLink.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
