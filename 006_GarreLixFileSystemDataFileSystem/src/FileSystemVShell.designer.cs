@@ -278,7 +278,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.entriesInitialized == false))
 				{
 					this.entriesInitialized = true;
-					this.entries = new System.Data.Linq.EntitySet<ApplEntry>();
+					if (this.entries == null) this.entries = new EntitySet<ApplEntry>(new Action<ApplEntry>(this.AttachEntry), new Action<ApplEntry>(this.DetachEntry));
 					this.OnEntriesLoading(this, entries, "__99427874");
 				}
 				else if((this.EntriesStale == true))
@@ -327,7 +327,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.securityEntriesInitialized == false))
 				{
 					this.securityEntriesInitialized = true;
-					this.securityEntries = new System.Data.Linq.EntitySet<SecurityStorage>();
+					if (this.securityEntries == null) this.securityEntries = new EntitySet<SecurityStorage>(new Action<SecurityStorage>(this.AttachSecurityEntry), new Action<SecurityStorage>(this.DetachSecurityEntry));
 					this.OnSecurityEntriesLoading(this, securityEntries, "__1868864390");
 				}
 				else if((this.SecurityEntriesStale == true))
@@ -447,8 +447,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else entrySnapshot = entry.Snapshot;
 				target.Entries.Add(entrySnapshot);
 				
-				this.visitCount++;
-				if(preserveSource == false && this.visitCount == this.Parents.Length) entry.DetachFromParents();
+				entry.visitCount++;
+				if(preserveSource == false && entry.visitCount == entry.Parents.Length) entry.DetachFromParents();
 			}
 			
 			SecurityStorage[] storageArray = this.SecurityEntries.ToArray();
@@ -465,8 +465,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else storageSnapshot = storage.Snapshot;
 				target.SecondaryEntries.Add(storageSnapshot);
 				
-				this.visitCount++;
-				if(preserveSource == false && this.visitCount == this.Parents.Length) storage.DetachFromParents();
+				storage.visitCount++;
+				if(preserveSource == false && storage.visitCount == storage.Parents.Length) storage.DetachFromParents();
 			}
 
 			dataContext.ApplContexts.Attach(target);
