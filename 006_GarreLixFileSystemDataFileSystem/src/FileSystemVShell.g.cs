@@ -484,7 +484,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!audioHandlersLoaded)
 				{
 					audioHandlersLoaded = true;
-					audioHandlers = new EntitySet<FileCustomAudioHandler>();
+					audioHandlers = audioHandlers ?? new EntitySet<FileCustomAudioHandler>(new Action<FileCustomAudioHandler>(AttachAudioHandler), new Action<FileCustomAudioHandler>(DetachAudioHandler));
 					OnAudioHandlersLoading(this, audioHandlers, "__1106786302");
 				}
 				else if (AudioHandlersDirty)
@@ -533,7 +533,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!dataHandlersLoaded)
 				{
 					dataHandlersLoaded = true;
-					dataHandlers = new EntitySet<FileCustomDataHandler2>();
+					dataHandlers = dataHandlers ?? new EntitySet<FileCustomDataHandler2>(new Action<FileCustomDataHandler2>(AttachDataHandler), new Action<FileCustomDataHandler2>(DetachDataHandler));
 					OnDataHandlersLoading(this, dataHandlers, "__1857816256");
 				}
 				else if (DataHandlersDirty)
@@ -582,7 +582,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!imageHandlersLoaded)
 				{
 					imageHandlersLoaded = true;
-					imageHandlers = new EntitySet<CustomImageHandler>();
+					imageHandlers = imageHandlers ?? new EntitySet<CustomImageHandler>(new Action<CustomImageHandler>(AttachImageHandler), new Action<CustomImageHandler>(DetachImageHandler));
 					OnImageHandlersLoading(this, imageHandlers, "__492322991");
 				}
 				else if (ImageHandlersDirty)
@@ -631,7 +631,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!videoHandlersLoaded)
 				{
 					videoHandlersLoaded = true;
-					videoHandlers = new EntitySet<CustomVideoHandler>();
+					videoHandlers = videoHandlers ?? new EntitySet<CustomVideoHandler>(new Action<CustomVideoHandler>(AttachVideoHandler), new Action<CustomVideoHandler>(DetachVideoHandler));
 					OnVideoHandlersLoading(this, videoHandlers, "_2076755406");
 				}
 				else if (VideoHandlersDirty)
@@ -680,7 +680,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!webUrlHandlersLoaded)
 				{
 					webUrlHandlersLoaded = true;
-					webUrlHandlers = new EntitySet<FileCustomWebUrlHandler>();
+					webUrlHandlers = webUrlHandlers ?? new EntitySet<FileCustomWebUrlHandler>(new Action<FileCustomWebUrlHandler>(AttachWebUrlHandler), new Action<FileCustomWebUrlHandler>(DetachWebUrlHandler));
 					OnWebUrlHandlersLoading(this, webUrlHandlers, "__1465997938");
 				}
 				else if (WebUrlHandlersDirty)
@@ -729,7 +729,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!executableHandlersLoaded)
 				{
 					executableHandlersLoaded = true;
-					executableHandlers = new EntitySet<FileExecutableHandler2>();
+					executableHandlers = executableHandlers ?? new EntitySet<FileExecutableHandler2>(new Action<FileExecutableHandler2>(AttachExecutableHandler), new Action<FileExecutableHandler2>(DetachExecutableHandler));
 					OnExecutableHandlersLoading(this, executableHandlers, "_312344100");
 				}
 				else if (ExecutableHandlersDirty)
@@ -778,7 +778,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!libraryHandlersLoaded)
 				{
 					libraryHandlersLoaded = true;
-					libraryHandlers = new EntitySet<FileLibraryHandler>();
+					libraryHandlers = libraryHandlers ?? new EntitySet<FileLibraryHandler>(new Action<FileLibraryHandler>(AttachLibraryHandler), new Action<FileLibraryHandler>(DetachLibraryHandler));
 					OnLibraryHandlersLoading(this, libraryHandlers, "_1038799153");
 				}
 				else if (LibraryHandlersDirty)
@@ -873,7 +873,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			Group.Applications.Remove(this);
+			FileExecutable2 group = Group;
+			if (group != null)
+				group.Applications.Remove(this);
 			Group = null;
 		}
 
