@@ -656,8 +656,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = item.CopyTarget;
 				}
 				target.AudioHandlers.Add(copy);
-				this.visitCount++;
-				if (!preserveSource && this.visitCount == this.Parents.Length)
+				item.visitCount++;
+				if (!preserveSource && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 			foreach (FileCustomDataHandler item in this.Inputs.ToArray())
@@ -674,8 +674,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = item.CopyTarget;
 				}
 				target.DataHandlers.Add(copy);
-				this.visitCount++;
-				if (!preserveSource && this.visitCount == this.Parents.Length)
+				item.visitCount++;
+				if (!preserveSource && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 			foreach (FileCustomImageHandler item in this.Outputs.ToArray())
@@ -692,8 +692,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = item.CopyCache;
 				}
 				target.ImageHandlers.Add(copy);
-				this.visitCount++;
-				if (!preserveSource && this.visitCount == this.Parents.Length)
+				item.visitCount++;
+				if (!preserveSource && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 			foreach (FileCustomVideoHandler item in this.Logs.ToArray())
@@ -710,8 +710,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = item.CopyCache;
 				}
 				target.VideoHandlers.Add(copy);
-				this.visitCount++;
-				if (!preserveSource && this.visitCount == this.Parents.Length)
+				item.visitCount++;
+				if (!preserveSource && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 			foreach (WebUrlHandler item in this.Rules.ToArray())
@@ -728,8 +728,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = item.Owner;
 				}
 				target.WebUrlHandlers.Add(copy);
-				this.visitCount++;
-				if (!preserveSource && this.visitCount == this.Parents.Length)
+				item.visitCount++;
+				if (!preserveSource && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 			foreach (FileExecutableHandler item in this.Schedules.ToArray())
@@ -746,8 +746,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = item.Snapshot;
 				}
 				target.ExecutableHandlers.Add(copy);
-				this.visitCount++;
-				if (!preserveSource && this.visitCount == this.Parents.Length)
+				item.visitCount++;
+				if (!preserveSource && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 			foreach (FileLibraryHandler2 item in this.Tasks.ToArray())
@@ -764,8 +764,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = item.CopyTarget;
 				}
 				target.LibraryHandlers.Add(copy);
-				this.visitCount++;
-				if (!preserveSource && this.visitCount == this.Parents.Length)
+				item.visitCount++;
+				if (!preserveSource && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 		}
