@@ -356,8 +356,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else domainCopy = domain.Copy;
 
 				target.BackupDomains.Add(domainCopy);
-				this.visitCount = this.visitCount + 1; 
-				if (keepAttached == false && this.visitCount == this.Parents.Length) domain.DetachFromParents();
+				domain.visitCount = domain.visitCount + 1; 
+				if (keepAttached == false && domain.visitCount == domain.Parents.Length) domain.DetachFromParents();
 			}
 			var entries = FileVectorItems.ToArray();
 			foreach(var entry in entries)	
@@ -372,8 +372,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else entryCopy = entry.CopyTarget;
 
 				target.FolderEntries.Add(entryCopy);
-				this.visitCount = this.visitCount + 1; 
-				if (keepAttached == false && this.visitCount == this.Parents.Length) entry.DetachFromParents();
+				entry.visitCount = entry.visitCount + 1; 
+				if (keepAttached == false && entry.visitCount == entry.Parents.Length) entry.DetachFromParents();
 			}
 		}
 	}
