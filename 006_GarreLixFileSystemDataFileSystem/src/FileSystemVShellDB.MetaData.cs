@@ -311,14 +311,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         [global::System.Runtime.Serialization.DataMemberAttribute(Name="DataProcApplication")]
         public EntitySet<ApplicationEntity> Applications
         {
-            // The first read builds the set and fills it through the change handler. Later reads
+            // The first read fills the constructor's set through the change handler. Later reads
             // reload only when ApplicationsDirty is set, and every read clears that flag.
             get
             {
                 if ((this._applicationsCreated == false))
                 {
                     this._applicationsCreated = true;
-                    this._Applications = new EntitySet<ApplicationEntity>();
+                    if ((this._Applications == null))
+                    {
+                        this._Applications = new EntitySet<ApplicationEntity>(new System.Action<ApplicationEntity>(this.AttachApplication), new System.Action<ApplicationEntity>(this.DetachApplication));
+                    }
                     this.LoadApplications(this, this._Applications, "__481689859");
                 }
                 else
@@ -384,7 +387,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 if ((this._handlersCreated == false))
                 {
                     this._handlersCreated = true;
-                    this._Handlers = new EntitySet<FileExecutableHandler2>();
+                    if ((this._Handlers == null))
+                    {
+                        this._Handlers = new EntitySet<FileExecutableHandler2>(new System.Action<FileExecutableHandler2>(this.AttachHandler), new System.Action<FileExecutableHandler2>(this.DetachHandler));
+                    }
                     this.LoadHandlers(this, this._Handlers, "_312344100");
                 }
                 else
@@ -599,12 +605,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     applicationCopy = application.Snapshot;
                 }
                 target.Applications.Add(applicationCopy);
-                this.visitCount++;
-                // When parent links are not kept, the source child is detached once this object's
-                // visitCount equals its own Parents.Length. visitCount keeps counting across both
-                // loops.
+                application.visitCount++;
+                // When parent links are not kept, the source child is detached once the child's
+                // visitCount equals its own Parents.Length, that is, once every parent has copied it.
                 if (((keepParentLinks == false) 
-                            && (this.visitCount == this.Parents.Length)))
+                            && (application.visitCount == application.Parents.Length)))
                 {
                     application.DetachFromParents();
                 }
@@ -629,9 +634,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     handlerCopy = handler.Snapshot;
                 }
                 target.Handlers.Add(handlerCopy);
-                this.visitCount++;
+                handler.visitCount++;
                 if (((keepParentLinks == false) 
-                            && (this.visitCount == this.Parents.Length)))
+                            && (handler.visitCount == handler.Parents.Length)))
                 {
                     handler.DetachFromParents();
                 }
