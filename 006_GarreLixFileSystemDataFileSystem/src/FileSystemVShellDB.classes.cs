@@ -904,8 +904,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = handler.CopyTarget;
 				target.AudioHandlers.Add(copy);
-				visitCount++;
-				if (preserveLinks == false && visitCount == Parents.Length) handler.DetachFromParents();
+				handler.visitCount++;
+				if (preserveLinks == false && handler.visitCount == handler.Parents.Length) handler.DetachFromParents();
 			}
 		}
 	}
