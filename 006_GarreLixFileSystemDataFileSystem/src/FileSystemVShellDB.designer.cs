@@ -108,6 +108,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						else
 						{
 							this.weakTag = new System.WeakReference(value);
+							this.arrayTag = null;
 						}
 					}
 					else
@@ -412,9 +413,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
         public override void DetachFromParents()
 		{
-            this.ImageLink.ImageHandlers.Remove(this);
+            ApplicationEntity app = this.ImageLink;
+            if (app != null) app.ImageHandlers.Remove(this);
             this.ImageLink = null;
-            this.VideoLink.CustomImageHandlers.Remove(this);
+            FileImage2 image = this.VideoLink;
+            if (image != null) image.CustomImageHandlers.Remove(this);
             this.VideoLink = null;
         }
 
@@ -549,6 +552,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					else
 					{
 						this.weakTag = new System.WeakReference(value);
+						this.arrayTag = null;
 					}
 				}
 				else
@@ -852,9 +856,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
         public override void DetachFromParents()
 		{
-            this.Application.VideoHandlers.Remove(this);
+            ApplicationEntity app = this.Application;
+            if (app != null) app.VideoHandlers.Remove(this);
             this.Application = null;
-            this.VideoLink.CustomHandlers.Remove(this);
+            FileCustomVideoStream stream = this.VideoLink;
+            if (stream != null) stream.CustomHandlers.Remove(this);
             this.VideoLink = null;
         }
 
