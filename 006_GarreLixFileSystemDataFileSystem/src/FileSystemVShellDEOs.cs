@@ -511,8 +511,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					newContainer0 = oldEntity0.CloneTarget;
 				}
 				target.Applications.Add(newContainer0);
-				this.visitCount++;
-				if ((keepSource == false) && (this.visitCount == this.Parents.Length))
+				oldEntity0.visitCount++;
+				if ((keepSource == false) && (oldEntity0.visitCount == oldEntity0.Parents.Length))
 				oldEntity0.DetachFromParents();
 			}
 			FileExecutableHandler[] oldArray2 = this.Handlers.ToArray();
@@ -533,8 +533,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				
 				target.Handlers.Add(newContainer1);
-				this.visitCount++;
-				if ((keepSource == false) && (this.visitCount == this.Parents.Length))
+				oldEntity1.visitCount++;
+				if ((keepSource == false) && (oldEntity1.visitCount == oldEntity1.Parents.Length))
 				oldEntity1.DetachFromParents();
 			}
 		}
