@@ -155,14 +155,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// The key is the ImageUri column, exposed as Checksum. A null Checksum makes ToString
-        /// throw NullReferenceException.
+        /// The key is the FileID primary key column, exposed as FileId.
         /// </summary>
         public override string EntityKey
         {
             get
             {
-                return this.Checksum.ToString();
+                return this.FileId;
             }
         }
 		
@@ -781,11 +780,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     copy = handler.CopyCache;
                 }
                 dest.CustomImageHandlers.Add(copy);
-                this.visitCount++;
-                // Without keepLinks, a handler is detached once visitCount reaches the parent
-                // count. Parents has at most one entry, so with an owner set this happens when
-                // visitCount first equals 1.
-                if (!keepLinks && this.visitCount == this.Parents.Length)
+                handler.visitCount++;
+                // Without keepLinks, a handler is detached once its visitCount reaches its own
+                // parent count, that is, after every parent has copied it.
+                if (!keepLinks && handler.visitCount == handler.Parents.Length)
                     handler.DetachFromParents();
             }
         }
