@@ -373,7 +373,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				AccountSystem previousValue = this.ownerAccount.Entity;
 				if ((previousValue != value))
 				{
-					if ((this.ownerAccount.HasLoadedOrAssignedValue == false)) this.SendPropertyChanging();
+					this.SendPropertyChanging();
 					if ((previousValue != null))
 					{
 						this.ownerAccount.Entity = null;
@@ -389,7 +389,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					{
 						this.recordName.Value = default(string);
 					}
-					if ((this.ownerAccount.HasLoadedOrAssignedValue == false)) this.SendPropertyChanged("OwnerAccount");
+					this.SendPropertyChanged("OwnerAccount");
 				}
 			}
 		}
