@@ -509,7 +509,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._EntryID.Value != value))
 				{
-					if (this._EntryID.HasLoadedOrAssignedValue)
+					if (this._Entry.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
