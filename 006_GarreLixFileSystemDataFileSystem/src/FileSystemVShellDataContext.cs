@@ -484,8 +484,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = item.Copy;
 				}
 				target.FileBackups.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == this.Parents.Length) item.DetachFromParents();
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length) item.DetachFromParents();
 			}
 		}
 	}
@@ -926,8 +926,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = item.Snapshot;
 				}
 				target.FileBackups.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == this.Parents.Length) item.DetachFromParents();
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length) item.DetachFromParents();
 			}
 		}
 	}
