@@ -240,7 +240,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.backupDomainsLoaded == false))
 				{
 					this.backupDomainsLoaded = true;
-					this.backupDomains = new System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileBackupDomain>();
+					this.backupDomains = new System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileBackupDomain>(new System.Action<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileBackupDomain>(this.AttachBackupDomain), new System.Action<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileBackupDomain>(this.DetachBackupDomain));
 					this.SyncBackupDomains(this, this.backupDomains, "_1603896808");
 				}
 				else if ((this.BackupDomainsNeedRefresh == true))
@@ -289,7 +289,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderEntriesLoaded == false))
 				{
 					this.folderEntriesLoaded = true;
-					this.folderEntries = new System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>();
+					this.folderEntries = new System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(new System.Action<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(this.AttachFolderEntry), new System.Action<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(this.DetachFolderEntry));
 					this.SyncFolderEntries(this, this.folderEntries, "_1268989865");
 				}
 				else if ((this.FolderEntriesNeedRefresh == true))
