@@ -153,7 +153,10 @@ using System;
 					if (value.GetType().IsArray)
 						this.strongTarget = value;
 					else
+					{
+						this.strongTarget = null;
 						this.weakTargetRef = new System.WeakReference(value);
+					}
 				}
 				else
 				{
@@ -445,7 +448,7 @@ using System;
                 if (!fileBackupsLoaded)
                 {
                     fileBackupsLoaded = true;
-                    fileBackups = new EntitySet<FileBackup>();
+                    fileBackups = new EntitySet<FileBackup>(new Action<FileBackup>(this.AttachFileBackup), new Action<FileBackup>(this.DetachFileBackup));
                     OnFileBackupsAdding(this, fileBackups, "_1543464279");
                 }
                 else if (FileBackupsStale)
@@ -1085,7 +1088,7 @@ using System;
                 if (!fileCustomDataHandlersLoaded)
                 {
                     fileCustomDataHandlersLoaded = true;
-                    fileCustomDataHandlers = new EntitySet<FileCustomDataHandler2>();
+                    fileCustomDataHandlers = new EntitySet<FileCustomDataHandler2>(new Action<FileCustomDataHandler2>(this.AttachFileCustomDataHandler), new Action<FileCustomDataHandler2>(this.DetachFileCustomDataHandler));
                     OnCustomDataHandlersLoading(this, fileCustomDataHandlers, "__1857816256");
                 }
                 else if (CustomDataHandlersStale)
