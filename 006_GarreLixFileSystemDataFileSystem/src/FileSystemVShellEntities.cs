@@ -798,7 +798,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessSecurityLoaded != true))
 				{
                     this.accessSecurityLoaded = true;
-					this.accessSecurity = new System.Data.Linq.EntitySet<AccessSecurityRecord>();
+					System.Data.Linq.EntitySet<AccessSecurityRecord> previousAccessSecurity = this.accessSecurity;
+					this.accessSecurity = new System.Data.Linq.EntitySet<AccessSecurityRecord>(new System.Action<AccessSecurityRecord>(this.AttachAccessSecurity), new System.Action<AccessSecurityRecord>(this.DetachAccessSecurity));
+					this.accessSecurity.Assign(previousAccessSecurity);
 						this.LoadAccessSecurity(this, this.accessSecurity, "_275277214");
                 } else if (this.AccessSecurityPending)
 				{
@@ -841,7 +843,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.identityMapLoaded != true))
 				{
                     this.identityMapLoaded = true;
-					this.identityMap = new System.Data.Linq.EntitySet<IdentityMap>();
+					System.Data.Linq.EntitySet<IdentityMap> previousIdentityMap = this.identityMap;
+					this.identityMap = new System.Data.Linq.EntitySet<IdentityMap>(new System.Action<IdentityMap>(this.AttachIdentityMap), new System.Action<IdentityMap>(this.DetachIdentityMap));
+					this.identityMap.Assign(previousIdentityMap);
 						this.LoadIdentityMap(this, this.identityMap, "__782487184");
                 } else if (this.IdentityMapPending)
 				{
