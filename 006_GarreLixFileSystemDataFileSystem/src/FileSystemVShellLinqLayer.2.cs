@@ -270,7 +270,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
                 // into the same set only while handlersDirty is true.
                 if (!handlersLoaded) {
                     handlersLoaded = true;
-                    fileCustomWebUrlHandlers = new EntitySet<FileCustomWebUrlHandler>();
+                    fileCustomWebUrlHandlers = new EntitySet<FileCustomWebUrlHandler>(new Action<FileCustomWebUrlHandler>(this.AttachFileCustomWebUrlHandler), new Action<FileCustomWebUrlHandler>(this.DetachFileCustomWebUrlHandler));
                     LoadFileCustomWebUrlHandlers(this, fileCustomWebUrlHandlers, "__1465997938");
                 }
                 else if (handlersDirty) {
@@ -362,7 +362,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
             get {
                 if (!graphsLoaded) {
                     graphsLoaded = true;
-                    webUrlGraphs = new EntitySet<WebUrlGraph2>();
+                    webUrlGraphs = new EntitySet<WebUrlGraph2>(new Action<WebUrlGraph2>(this.AttachWebUrlGraph), new Action<WebUrlGraph2>(this.DetachWebUrlGraph));
                     LoadWebUrlGraphs(this, webUrlGraphs, "_303028443");
                 }
                 else if (graphsDirty) {
@@ -442,7 +442,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
             get {
                 if (!referencesLoaded) {
                     referencesLoaded = true;
-                    referenceLinks = new EntitySet<WebUrlGraph2>();
+                    referenceLinks = new EntitySet<WebUrlGraph2>(new Action<WebUrlGraph2>(this.AttachReferenceLink), new Action<WebUrlGraph2>(this.DetachReferenceLink));
                     LoadReferenceLinks(this, referenceLinks, "__216502810");
                 }
                 else if (referencesDirty) {
