@@ -938,8 +938,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = entry.CopyTarget;
 				}
 				target.FileCustomDataHandlers.Add(copy);
-				this.visitCount++;
-				if (!keepSource && this.visitCount == this.Parents.Length)
+				entry.visitCount++;
+				if (!keepSource && entry.visitCount == entry.Parents.Length)
 				{
 					entry.DetachFromParents();
 				}
