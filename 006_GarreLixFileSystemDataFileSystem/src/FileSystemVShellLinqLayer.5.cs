@@ -803,9 +803,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				newDTO= rule.CopyReference;
 				}
 				target.AccessSecurity.Add(newDTO);
-				 visitCount++;
+				 rule.visitCount++;
 				if (((keepLinks == false) 
-							&& (visitCount == this.Parents.Length)))
+							&& (rule.visitCount == rule.Parents.Length)))
 				{
 					rule.DetachFromParents();
 				}
