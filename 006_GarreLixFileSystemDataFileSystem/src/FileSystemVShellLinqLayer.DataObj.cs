@@ -446,13 +446,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		{
 			get
 			{
-				// First read replaces the constructor's set, which had attach and detach
-				// callbacks, with a plain one. The handler then fills it through
+				// First read replaces the constructor's set with a fresh one that keeps the
+				// attach and detach callbacks. The handler then fills it through
 				// OnCategoryEntriesAdding.
 				if (!categoryEntriesLoaded)
     			{
 				    categoryEntriesLoaded = true;
-                    this.categoryEntries = new EntitySet<CategoryEntry>();
+                    this.categoryEntries = new EntitySet<CategoryEntry>(new Action<CategoryEntry>(this.AttachCategoryEntry), new Action<CategoryEntry>(this.DetachCategoryEntry));
 
                     this.OnCategoryEntriesAdding(this, this.categoryEntries, "__509372990");
 
@@ -516,7 +516,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 				if (!folderEntriesLoaded)
     			{
 				    folderEntriesLoaded = true;
-                    this.folderEntries = new EntitySet<FolderEntry>();
+                    this.folderEntries = new EntitySet<FolderEntry>(new Action<FolderEntry>(this.AttachFolderEntry), new Action<FolderEntry>(this.DetachFolderEntry));
 
                     this.OnFolderEntriesAdding(this, this.folderEntries, "_1268989865");
 
@@ -684,14 +684,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 
             target.Children2.Add(copy);
 
-            // visitCount counts the children handled across both loops. ResetVisited sets it back
-            // to zero.
-            this.visitCount++;
+            // The child's visitCount counts the parents that have handled it. ResetVisited sets it
+            // back to zero.
+            entry.visitCount++;
 
-            // When keepOriginal is false, a child is detached once visitCount equals this entry's
-            // Parents count. For example, with one parent the first child handled brings
-            // visitCount to 1 and is detached.
-            if (keepOriginal == false && this.visitCount == this.Parents.Length)
+            // When keepOriginal is false, a child is detached once its visitCount equals its own
+            // Parents count. For example, a child with one parent is detached the first time it
+            // is handled.
+            if (keepOriginal == false && entry.visitCount == entry.Parents.Length)
                 entry.DetachFromParents();
         }
 
@@ -710,9 +710,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 
             target.Items.Add(snapshot);
 
-            this.visitCount++;
+            folder.visitCount++;
 
-            if (keepOriginal == false && this.visitCount == this.Parents.Length)
+            if (keepOriginal == false && folder.visitCount == folder.Parents.Length)
                 folder.DetachFromParents();
         }
 
