@@ -420,7 +420,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessIdentitiesLoaded == false))
 				{
 					this.accessIdentitiesLoaded = true;
-					this.accessIdentities = new EntitySet<AccessIdentity>();
+					this.accessIdentities = new EntitySet<AccessIdentity>(new Action<AccessIdentity>(this.AttachAccessIdentity), new Action<AccessIdentity>(this.DetachAccessIdentity));
 					this.LoadAccessIdentities(this, this.accessIdentities, "_1518706716");
 				}
 				else
@@ -471,7 +471,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessRolesLoaded == false))
 				{
 					this.accessRolesLoaded = true;
-					this.accessRoles = new EntitySet<AccessRole>();
+					this.accessRoles = new EntitySet<AccessRole>(new Action<AccessRole>(this.AttachAccessRole), new Action<AccessRole>(this.DetachAccessRole));
 					this.LoadAccessRoles(this, this.accessRoles, "_1006520573");
 				}
 				else
@@ -522,7 +522,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.globalIdentitiesLoaded == false))
 				{
 					this.globalIdentitiesLoaded = true;
-					this.globalIdentities = new EntitySet<GlobalIdentity2>();
+					this.globalIdentities = new EntitySet<GlobalIdentity2>(new Action<GlobalIdentity2>(this.AttachGlobalIdentity), new Action<GlobalIdentity2>(this.DetachGlobalIdentity));
 					this.LoadGlobalIdentities(this, this.globalIdentities, "__2078841686");
 				}
 				else
@@ -573,7 +573,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.securityStoragesLoaded == false))
 				{
 					this.securityStoragesLoaded = true;
-					this.securityStorages = new EntitySet<SecurityStorage>();
+					this.securityStorages = new EntitySet<SecurityStorage>(new Action<SecurityStorage>(this.AttachSecurityStorage), new Action<SecurityStorage>(this.DetachSecurityStorage));
 					this.LoadSecurityStorages(this, this.securityStorages, "__1868864390");
 				}
 				else
