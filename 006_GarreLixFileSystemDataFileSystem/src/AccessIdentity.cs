@@ -1085,12 +1085,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 else
                     accountCopy = account.Copy;
                 target.GroupLinks.Add(accountCopy);
-                // visitCount keeps counting across all seven loops and is not reset in this
-                // method.
-                visitCount++;
-                // A child is detached only when keepOriginal is false and the count equals
-                // Parents.Length, which is 1 while a Parent is set and 0 without one.
-                if (!keepOriginal && visitCount == this.Parents.Length)
+                // Each child counts the parents that have copied it, until ResetVisited. It is
+                // detached only when keepOriginal is false and its count equals its own
+                // Parents.Length.
+                account.visitCount++;
+                if (!keepOriginal && account.visitCount == account.Parents.Length)
                     account.DetachFromParents();
             }
             foreach (AccessSecurityRecord security in this.AccessSecurities.ToArray())
@@ -1105,8 +1104,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 else
                     securityCopy = security.CopyRecord;
                 target.Sessions.Add(securityCopy);
-                visitCount++;
-                if (!keepOriginal && visitCount == this.Parents.Length)
+                security.visitCount++;
+                if (!keepOriginal && security.visitCount == security.Parents.Length)
                     security.DetachFromParents();
             }
             foreach (FileNote2 fileNote in this.FileNotes.ToArray())
@@ -1121,8 +1120,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 else
                     noteCopy = fileNote.OwnerRecord;
                 target.Tokens.Add(noteCopy);
-                visitCount++;
-                if (!keepOriginal && visitCount == this.Parents.Length)
+                fileNote.visitCount++;
+                if (!keepOriginal && fileNote.visitCount == fileNote.Parents.Length)
                     fileNote.DetachFromParents();
             }
             foreach (FolderEntryNote entryNote in this.FolderEntryNotes.ToArray())
@@ -1137,8 +1136,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 else
                     entryCopy = entryNote.Row;
                 target.Audits.Add(entryCopy);
-                visitCount++;
-                if (!keepOriginal && visitCount == this.Parents.Length)
+                entryNote.visitCount++;
+                if (!keepOriginal && entryNote.visitCount == entryNote.Parents.Length)
                     entryNote.DetachFromParents();
             }
             foreach (FolderNote2 folderNote in this.FolderNotes.ToArray())
@@ -1153,8 +1152,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 else
                     folderCopy = folderNote.CopyCache;
                 target.Permissions.Add(folderCopy);
-                visitCount++;
-                if (!keepOriginal && visitCount == this.Parents.Length)
+                folderNote.visitCount++;
+                if (!keepOriginal && folderNote.visitCount == folderNote.Parents.Length)
                     folderNote.DetachFromParents();
             }
             foreach (IdentityMap map in this.IdentityMaps.ToArray())
@@ -1169,8 +1168,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 else
                     mapCopy = map.CachedClone;
                 target.Grants.Add(mapCopy);
-                visitCount++;
-                if (!keepOriginal && visitCount == this.Parents.Length)
+                map.visitCount++;
+                if (!keepOriginal && map.visitCount == map.Parents.Length)
                     map.DetachFromParents();
             }
             foreach (SecurityStorageLog log in this.SecurityStorageLogs.ToArray())
@@ -1185,8 +1184,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 else
                     logCopy = log.Record;
                 target.Logs.Add(logCopy);
-                visitCount++;
-                if (!keepOriginal && visitCount == this.Parents.Length)
+                log.visitCount++;
+                if (!keepOriginal && log.visitCount == log.Parents.Length)
                     log.DetachFromParents();
             }
             // Attaching comes last so the context takes the accessor with all its copied
