@@ -395,8 +395,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				else row = entry.Row;
 				target.Members.Add(row);
-				visitCount++;
-				if(!keepAttached && visitCount == this.Parents.Length)
+				entry.visitCount++;
+				if(!keepAttached && entry.visitCount == entry.Parents.Length)
 				    entry.DetachFromParents();
             }
 			context.AccessRole2s.Attach(target);
