@@ -1003,12 +1003,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					v = item.CopyCache;
 				}
 				target.Entries.Add(v);
-				// visitCount counts every child added by this store. When keepParents is false and
-				// the count equals this store's Parents length, the child just added is detached
-				// from its parents.
-				this.visitCount++;
+				// Each child counts the parents that have copied it. When keepParents is false and
+				// its count equals its own Parents length, the child is detached from its parents.
+				item.visitCount++;
 				if (((keepParents == false) 
-							&& (this.visitCount == this.Parents.Length))) {
+							&& (item.visitCount == item.Parents.Length))) {
 					item.DetachFromParents();
 				}
 			}
@@ -1024,9 +1023,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					v_1 = item_1.Record;
 				}
 				target.Accesses.Add(v_1);
-				this.visitCount++;
+				item_1.visitCount++;
 				if (((keepParents == false) 
-							&& (this.visitCount == this.Parents.Length))) {
+							&& (item_1.visitCount == item_1.Parents.Length))) {
 					item_1.DetachFromParents();
 				}
 			}
