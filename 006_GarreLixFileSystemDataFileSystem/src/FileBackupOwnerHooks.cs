@@ -577,10 +577,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						item.IsVisited = true;
 					} else storeCopy = item.CopyTarget;
 					target.Stores.Add( storeCopy );
-					visitCount ++;
-					// keepSource set to true leaves the source graph linked. When it is false,
-					// source stores are detached as they are copied.
-					if ( ! keepSource && visitCount == Parents.Length ) item.DetachFromParents();
+					item.visitCount ++;
+					// keepSource set to true leaves the source graph linked. When it is false, a
+					// source store is detached once its own visits reach its own parents.
+					if ( ! keepSource && item.visitCount == item.Parents.Length ) item.DetachFromParents();
 				}
 				// Attached only after every store copy has been added to Stores.
 				context.__1972481260.Attach( target );
