@@ -194,10 +194,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._FileLibraryHandlersInit == false))
 				{
 					this._FileLibraryHandlersInit = true;
-					if ((this._FileLibraryHandlers == null))
-					{
-						this._FileLibraryHandlers = new EntitySet<FileLibraryHandler>(new Action<FileLibraryHandler>(this.attach_FileLibraryHandlers), new Action<FileLibraryHandler>(this.detach_FileLibraryHandlers));
-					}
 					this.OnLoadEntitySet(this, this._FileLibraryHandlers, "_1038799153");
 				}
 				else if ((this.HandlersNeedRefresh == true))
@@ -363,8 +359,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					handlerCopy = handler.HandlerCopy;
 				}
 				__Linq2SQLEntity.Entries.Add(handlerCopy);
-				this.visitCount++;
-				if (IsCheckedOut == false && this.visitCount == this.Parents.Length)
+				handler.visitCount++;
+				if (IsCheckedOut == false && handler.visitCount == handler.Parents.Length)
 					handler.DetachFromParents();
 			}
 			_Context.FileLibrary.Attach(__Linq2SQLEntity);
