@@ -914,8 +914,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.Copy;
 				target.Steps.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -931,8 +931,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.Copy;
 				target.Inputs.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -948,8 +948,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.CopyRecord;
 				target.Outputs.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -965,8 +965,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.CopyRecord;
 				target.Logs.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -982,8 +982,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.Owner;
 				target.Rules.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -999,8 +999,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.Snapshot;
 				target.Schedules.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -1016,8 +1016,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.HandlerCopy;
 				target.Tasks.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
