@@ -707,8 +707,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 }
                 else copy = item.Copy;
                 target.AccessAccounts.Add(copy);
-                visitCount++;
-                if (!deepCopy && visitCount == Parents.Length) item.DetachFromParents();
+                item.visitCount++;
+                if (!deepCopy && item.visitCount == item.Parents.Length) item.DetachFromParents();
             }
 
             foreach (var item in this.Sessions.ToArray())
@@ -722,8 +722,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 }
                 else copy = item.CopyReference;
                 target.AccessSecurities.Add(copy);
-                visitCount++;
-                if (!deepCopy && visitCount == Parents.Length) item.DetachFromParents();
+                item.visitCount++;
+                if (!deepCopy && item.visitCount == item.Parents.Length) item.DetachFromParents();
             }
 
             foreach (var item in this.Tokens.ToArray())
@@ -737,8 +737,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 }
                 else copy = item.Snapshot;
                 target.FileNotes.Add(copy);
-                visitCount++;
-                if (!deepCopy && visitCount == Parents.Length) item.DetachFromParents();
+                item.visitCount++;
+                if (!deepCopy && item.visitCount == item.Parents.Length) item.DetachFromParents();
             }
 
             foreach (var item in this.Audits.ToArray())
@@ -752,8 +752,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 }
                 else copy = item.DetachedOwner;
                 target.FolderEntryNotes.Add(copy);
-                visitCount++;
-                if (!deepCopy && visitCount == Parents.Length) item.DetachFromParents();
+                item.visitCount++;
+                if (!deepCopy && item.visitCount == item.Parents.Length) item.DetachFromParents();
             }
 
             foreach (var item in this.Permissions.ToArray())
@@ -767,8 +767,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 }
                 else copy = item.Original;
                 target.FolderNotes.Add(copy);
-                visitCount++;
-                if (!deepCopy && visitCount == Parents.Length) item.DetachFromParents();
+                item.visitCount++;
+                if (!deepCopy && item.visitCount == item.Parents.Length) item.DetachFromParents();
             }
 
             foreach (var item in this.Grants.ToArray())
@@ -782,8 +782,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 }
                 else copy = item.CachedCopy;
                 target.IdentityMaps.Add(copy);
-                visitCount++;
-                if (!deepCopy && visitCount == Parents.Length) item.DetachFromParents();
+                item.visitCount++;
+                if (!deepCopy && item.visitCount == item.Parents.Length) item.DetachFromParents();
             }
 
             foreach (var item in this.Logs.ToArray())
@@ -797,8 +797,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 }
                 else copy = item.CachedCopy;
                 target.SecurityStorageLogs.Add(copy);
-                visitCount++;
-                if (!deepCopy && visitCount == Parents.Length) item.DetachFromParents();
+                item.visitCount++;
+                if (!deepCopy && item.visitCount == item.Parents.Length) item.DetachFromParents();
             }
 
 		}
