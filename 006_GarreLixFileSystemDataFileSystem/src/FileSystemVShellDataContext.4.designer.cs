@@ -465,8 +465,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     childCopy = child.CopyReference;
 				}
 				newRow.AccessSecurity.Add(childCopy);
-				this.visitCount++;
-				if ((!cloneChilds && (this.visitCount == this.Parents.Length)))
+				child.visitCount++;
+				if ((!cloneChilds && (child.visitCount == child.Parents.Length)))
 					child.DetachFromParents();
 			}
 			IdentityMap2[] childsTmp2 = System.Linq.Enumerable.ToArray(this.Identities);
@@ -484,8 +484,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     childCopy = child.CachedCopy;
 				}
 				newRow.IdentityMap.Add(childCopy);
-				this.visitCount++;
-				if ((!cloneChilds && (this.visitCount == this.Parents.Length)))
+				child.visitCount++;
+				if ((!cloneChilds && (child.visitCount == child.Parents.Length)))
 					child.DetachFromParents();
 			}
 		}
