@@ -415,8 +415,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					childCopy = childBackupDomain.Snapshot;
 				}
 				entity.FileSysItems.Add(childCopy);
-				visitCount++;
-				if (!isScopePass && (this.visitCount == Parents.Length))
+				childBackupDomain.visitCount++;
+				if (!isScopePass && (childBackupDomain.visitCount == childBackupDomain.Parents.Length))
 				{
 					childBackupDomain.DetachFromParents();
 				}
@@ -436,8 +436,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					childCopy = childFolderEntry.Snapshot;
 				}
 				entity.FileVectorItems.Add(childCopy);
-				visitCount++;
-				if (!isScopePass && (this.visitCount == Parents.Length))
+				childFolderEntry.visitCount++;
+				if (!isScopePass && (childFolderEntry.visitCount == childFolderEntry.Parents.Length))
 				{
 					childFolderEntry.DetachFromParents();
 				}
