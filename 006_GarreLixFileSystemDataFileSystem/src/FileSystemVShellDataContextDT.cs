@@ -618,8 +618,8 @@ using System;
                 else
                     copy = o1.Snapshot;
                 obj.Items.Add(copy);
-                this.visitCount++;
-                if (!isEntityFieldDetailLimited && this.visitCount == Parents.Length)
+                o1.visitCount++;
+                if (!isEntityFieldDetailLimited && o1.visitCount == o1.Parents.Length)
                     o1.DetachFromParents();
             }
             // Attached only after all item copies are added, so the context takes the copy
@@ -1266,8 +1266,8 @@ using System;
                 else
                     copy = o1.Copy;
                 obj.AppDataItems.Add(copy);
-                this.visitCount++;
-                if (!isEntityFieldDetailLimited && this.visitCount == Parents.Length)
+                o1.visitCount++;
+                if (!isEntityFieldDetailLimited && o1.visitCount == o1.Parents.Length)
                     o1.DetachFromParents();
             }
             // Attached last, after the parent link and all item copies are in place.
