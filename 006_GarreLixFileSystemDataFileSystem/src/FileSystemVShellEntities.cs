@@ -1017,8 +1017,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.CopyRecord;
 				target.Entities.Add(copy);
-				this.visitCount++;
-				if (keepOriginal != true && visitCount == this.Parents.Length)
+				item.visitCount++;
+				if (keepOriginal != true && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 			// Taken as a snapshot for the same reason as the security items.
@@ -1035,8 +1035,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					mapCopy = mapItem.CachedClone;
 				target.Identities.Add(mapCopy);
-				this.visitCount++;
-				if (keepOriginal != true && visitCount == this.Parents.Length)
+				mapItem.visitCount++;
+				if (keepOriginal != true && mapItem.visitCount == mapItem.Parents.Length)
 					mapItem.DetachFromParents();
 			}
 			// Attached only after fields and child copies are in place, so the context records the
