@@ -616,11 +616,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
                 }
                 else record = handler.Owner;
                 target.Entries.Add(record);
-                // The counter grows once per related item visited. When links are not preserved,
-                // the item is detached only when the counter equals Parents.Length.
-                this.visitCount = (this.visitCount + 1);
+                // Each item's counter grows once per parent that copies it. When links are not
+                // preserved, the item is detached once its counter equals its own Parents.Length.
+                handler.visitCount = (handler.visitCount + 1);
                 if ((preserveLinks == false) 
-                            && (this.visitCount == Parents.Length)) handler.DetachFromParents();
+                            && (handler.visitCount == handler.Parents.Length)) handler.DetachFromParents();
             }
             // Outgoing graphs use the same visit-once scheme, keeping the shared record in
             // graph.Record, and go into RelatedItems.
@@ -633,9 +633,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
                 }
                 else record = graph.Record;
                 target.RelatedItems.Add(record);
-                this.visitCount = (this.visitCount + 1);
+                graph.visitCount = (graph.visitCount + 1);
                 if ((preserveLinks == false) 
-                            && (this.visitCount == Parents.Length)) graph.DetachFromParents();
+                            && (graph.visitCount == graph.Parents.Length)) graph.DetachFromParents();
             }
             // Incoming links use the same scheme and go into Mirrors.
             foreach (WebUrlGraph2 link in this.ReferenceLinks.ToArray()) {
@@ -647,9 +647,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
                 }
                 else record = link.Record;
                 target.Mirrors.Add(record);
-                this.visitCount = (this.visitCount + 1);
+                link.visitCount = (link.visitCount + 1);
                 if ((preserveLinks == false) 
-                            && (this.visitCount == Parents.Length)) link.DetachFromParents();
+                            && (link.visitCount == link.Parents.Length)) link.DetachFromParents();
             }
             context.SessionTable2.Attach(target);
         }
