@@ -718,9 +718,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = child.CopyTarget;
 				}
 				entity.Members.Add(copy);
-				this.visitCount = (this.visitCount + 1);
+				child.visitCount = (child.visitCount + 1);
 				if (((hasDependentPK == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (child.visitCount == child.Parents.Length)))
 				{
 					child.DetachFromParents();
 				}
@@ -741,9 +741,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = child.Snapshot;
 				}
 				entity.Policies.Add(copy);
-				this.visitCount = (this.visitCount + 1);
+				child.visitCount = (child.visitCount + 1);
 				if (((hasDependentPK == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (child.visitCount == child.Parents.Length)))
 				{
 					child.DetachFromParents();
 				}
@@ -764,9 +764,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = child.CachedClone;
 				}
 				entity.Roles.Add(copy);
-				this.visitCount = (this.visitCount + 1);
+				child.visitCount = (child.visitCount + 1);
 				if (((hasDependentPK == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (child.visitCount == child.Parents.Length)))
 				{
 					child.DetachFromParents();
 				}
@@ -787,9 +787,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = child.Snapshot;
 				}
 				entity.Audits.Add(copy);
-				this.visitCount = (this.visitCount + 1);
+				child.visitCount = (child.visitCount + 1);
 				if (((hasDependentPK == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (child.visitCount == child.Parents.Length)))
 				{
 					child.DetachFromParents();
 				}
