@@ -255,9 +255,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // These resets must come after the copy above. Every SetValue there but the thumbnail's
             // fires a callback that writes back into the record. Resetting last means a freshly attached
             // record starts out clean.
-            // HasPendingChanges is static, so this clears it for every ListItem.
+            // HasPendingChanges is static and shared by every ListItem, so it is left as is
+            // because other items may have raised it.
             IsDirty = false;
-            HasPendingChanges = false;
         }
 
         public virtual event PropertyChangingEventHandler PropertyChanging;
@@ -500,8 +500,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         #region HasPendingChanges Property
         /// <summary>
-        /// Static, so one flag is shared by every ListItem. Any item's edit sets it, and any item's
-        /// attach clears it.
+        /// Static, so one flag is shared by every ListItem. Any item's edit sets it, and an attach
+        /// leaves it as it was.
         /// </summary>
         public static bool HasPendingChanges = false;
         #endregion HasPendingChanges Property
