@@ -86,7 +86,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private string FormatDisplayName(bool full)
         {
-            return string.Format("{0}", (Name).Trim());
+            return string.Format("{0}", Name?.Trim());
         }
 
         #endregion DisplayName
@@ -281,7 +281,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             IsDirty = false;
-            AnyDirty = false;
         }
 
         public event PropertyChangingEventHandler PropertyChanging;
