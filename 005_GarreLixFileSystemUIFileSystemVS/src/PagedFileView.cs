@@ -191,7 +191,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // CanRedo means an earlier page can be shown: true only when the first visible
                 // page index is above 0.
-                if (pages == null || pages.Count == 0 || (allLoaded && pages.Count < cursorOffset)) return false;
+                if (pages == null || pages.Count == 0 || visiblePages == null || visiblePages.Count == 0 || (allLoaded && pages.Count < cursorOffset)) return false;
                 return visiblePages[0].PageCount > 0;
             }
         }
