@@ -344,7 +344,7 @@ Loads the next batch of pages together with their items.
 				return false;
 			FileRecord2 last = null;
 			if (loadedPages != null && loadedPages.Count > 0)
-				last = loadedPages[loadedPages.Count - 1].FocusedItem.Entity;
+				last = loadedPages[loadedPages.Count - 1].DataSource;
 			int batch = 0;
 			while (batch < maxBatches) {
 				List<FileRecord2> records = new List<FileRecord2>();
