@@ -555,7 +555,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						// An item is added only when no existing item shares its key, so
 						// duplicates are ignored.
 						if( pendingItems.Where( ( FileItem9 cc ) => cc.ItemKey == c.ItemKey ).Count() == 0 ) {
-							c.Owner = AppRecords;
+							if( !FileSystemSyncView.IsInitialized )
+								c.Owner = AppRecords;
+							else
+								c.Owner = FileRecords;
 							pendingItems.Add( c );
 						}
 					} else {
@@ -574,7 +577,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						CurrentPage.Items = new ObservableCollection<FileItem9>();
 					if( !c.IsRemoved ) {
 						if( CurrentPage.Items.Where( ( FileItem9 cc ) => cc.ItemKey == c.ItemKey ).Count() == 0 ) {
-							c.Owner = AppRecords;
+							if( !FileSystemSyncView.IsInitialized )
+								c.Owner = AppRecords;
+							else
+								c.Owner = FileRecords;
 							CurrentPage.Items.Add( c );
 						}
 					} else {
@@ -669,8 +675,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 
 		public string Title {
-			get { return AppRecords.SourceKey; }
-			set { AppRecords.SourceKey = value; }
+			get { return !FileSystemSyncView.IsInitialized ? AppRecords.SourceKey : FileRecords.SourceKey; }
+			set {
+				if( !FileSystemSyncView.IsInitialized )
+					AppRecords.SourceKey = value;
+				else
+					FileRecords.SourceKey = value;
+			}
 		}
 
 		public FilterExpression Mode {
