@@ -404,14 +404,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public string Title
         {
-            get { return FileSource.Title; }
-            set { FileSource.Title = value; }
+            get { return FileSystemSyncView.IsInitialized ? FileSource.Title : ReferenceSource.Title; }
+            set
+            {
+                if (FileSystemSyncView.IsInitialized)
+                    FileSource.Title = value;
+                else
+                    ReferenceSource.Title = value;
+            }
         }
 
         /// <summary>
-        /// Setting the mode reloads with the new filter and resets paging. Reload already resets
-        /// pages, so the second reset clears pages loaded during the reload. Clearing the mode also
-        /// blanks the title.
+        /// Setting the mode reloads with the new filter, and Reload resets paging. Clearing the mode
+        /// also blanks the title.
         /// </summary>
         public FilterExpression Mode
         {
@@ -768,7 +773,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // for the same label and reference id is dropped.
                         if (pendingItems.Count(d => d.Label == item.Label && d.ReferenceId == item.ReferenceId) == 0)
                         {
-                            item.Owner = FileSource;
+                            if (!FileSystemSyncView.IsInitialized)
+                                item.Owner = ReferenceSource;
+                            else
+                                item.Owner = FileSource;
                             pendingItems.Add(item);
                         }
                     }
@@ -794,7 +802,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (ParentPage.Items.Count(d => d.Label == item.Label && d.ReferenceId == item.ReferenceId) == 0)
                         {
-                            item.Owner = FileSource;
+                            if (!FileSystemSyncView.IsInitialized)
+                                item.Owner = ReferenceSource;
+                            else
+                                item.Owner = FileSource;
                             ParentPage.Items.Add(item);
                         }
                     }
