@@ -190,7 +190,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// When everything is loaded and fewer pages exist than the window holds, the
 				// window already shows them all.
-				if (pages == null || pages.Count == 0 || allLoaded && pages.Count < windowPages) return false;
+				if (pages == null || pages.Count == 0 || visiblePages == null || visiblePages.Count == 0 || allLoaded && pages.Count < windowPages) return false;
 				return visiblePages[0].PageCount > 0;
 			}
 		}
@@ -2199,7 +2199,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					query = Source.Select(d => d);
 				QueryContext.ItemAppender.Append(ref query, QueryContext.SortAscending, out appended, out ok);
 				if (!ok) return null;
-				if (appended.Child != null)
+				if (appended != null && appended.Child != null)
 				{
 					appended.Child.AppendAll(ref query, out ok);
 					if (!ok) return null;
