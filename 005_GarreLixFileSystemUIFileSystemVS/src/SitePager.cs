@@ -165,8 +165,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public bool CanRedo
         {
             // Moving back is allowed once pages exist, unless everything is loaded and fewer than
-            // prefetchPages pages exist, and only when the window does not start at page 0.
-            get { return pages != null && pages.Count != 0 && (!allLoaded || pages.Count >= prefetchPages) && loadedPages[0].PageCount > 0; }
+            // prefetchPages pages exist, and only when the window holds a page and does not start
+            // at page 0.
+            get { return pages != null && pages.Count != 0 && (!allLoaded || pages.Count >= prefetchPages) && loadedPages != null && loadedPages.Count != 0 && loadedPages[0].PageCount > 0; }
         }
         public bool CanUndo
         {
@@ -1231,7 +1232,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // Paging is keyset-based. The next query starts after the last entity of the last
             // built page, not at a row offset, so every page depends on the one before it.
             if (pages != null && pages.Count > 0)
-                lastEntity = pages[pages.Count - 1].LastItem.Source;
+                lastEntity = pages[pages.Count - 1].LastEntity;
 
             int loaded = 0;
             // At most prefetchDistance pages are built per call. Each pass feeds the previous
