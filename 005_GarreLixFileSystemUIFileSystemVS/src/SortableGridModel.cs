@@ -154,9 +154,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private void OnCollectionChanged(Object sender, NotifyCollectionChangedEventArgs e)
         {
             // When a sorted view is a separate collection from items, additions and removals made
-            // to it are mirrored into items, so items stays the master list; when it is the same
-            // instance nothing is copied.
-            Boolean isSeparate = (Boolean)!((Object)items == (Object)primarySortedItems);
+            // to it are mirrored into items, so items stays the master list; when each view is the
+            // same instance (the secondary one may be unset) nothing is copied.
+            Boolean isSeparate = (Boolean)!((Object)items == (Object)primarySortedItems) || ((Object)secondarySortedItems != null && (Object)items != (Object)secondarySortedItems);
             Boolean fromItems = (Boolean)(sender == items);
             if (e.NewItems != null)
             {
