@@ -116,9 +116,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // When the primary copy is the main list itself (the default sort case), nothing is
-            // mirrored, which avoids adding each item to items a second time.
-            bool grbg = !ReferenceEquals(items, primarySortedItems);
+            // When each copy is the main list itself (the default sort case; the secondary one may
+            // be unset), nothing is mirrored, which avoids adding each item to items a second time.
+            bool grbg = !ReferenceEquals(items, primarySortedItems) || (secondarySortedItems != null && !ReferenceEquals(items, secondarySortedItems));
             bool grbg2 = ReferenceEquals(sender, items);
             ListItem grbg3;
             if (e.NewItems != null)
