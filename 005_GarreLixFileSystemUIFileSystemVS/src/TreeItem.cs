@@ -34,7 +34,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         
         private string FormatDisplayName(bool full) {
-            return (((string)(System.String.Format(null, "FileID = {0}", this.FileIdentifier.Trim()))));
+            return (((string)(System.String.Format(null, "FileID = {0}", this.FileIdentifier?.Trim()))));
         }
         
         private bool isHidden = false;
