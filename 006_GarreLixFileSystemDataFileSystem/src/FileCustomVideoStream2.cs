@@ -325,10 +325,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					__TargetEntityChild = __Entity.CopyCache;
 				}
 				__TargetEntity.CustomHandlers.Add(__TargetEntityChild);
-				// visitCount belongs to this stream and grows once per handler. With only File
-				// set, Parents.Length is 1, so without associations the first handler is detached.
-				visitCount++;
-				if (!__CopyAssociatedEntities && visitCount == Parents.Length)
+				// Each handler counts its own visits; without associations it is detached once
+				// every one of its own parents has copied it.
+				__Entity.visitCount++;
+				if (!__CopyAssociatedEntities && __Entity.visitCount == __Entity.Parents.Length)
 				{
 					__Entity.DetachFromParents();
 				}
