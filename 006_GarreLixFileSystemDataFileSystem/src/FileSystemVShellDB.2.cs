@@ -813,9 +813,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 					Its = The.Copy;
 				}
 				target.Folders.Add(Its);
-				visitCount = (visitCount + 1);
+				The.visitCount = (The.visitCount + 1);
 				if (((keepLinks == false) 
-							&& (visitCount == this.Parents.Length))) {
+							&& (The.visitCount == The.Parents.Length))) {
 					The.DetachFromParents();
 				}
 			}
