@@ -512,12 +512,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     child_copy = child.WeakClone;
                 }
                 target.CategoryEntries.Add(child_copy);
-                // visitCount is not reset here; ResetVisited sets it back to zero. A child is
-                // detached only when keepLinks is false and the count equals this node's
-                // Parents.Length.
-                this.visitCount += 1;
+                // The child's own visitCount is not reset here; ResetVisited sets it back to zero.
+                // A child is detached only when keepLinks is false and its count equals its own
+                // Parents.Length, that is, once every one of its parents has copied it.
+                child.visitCount += 1;
                 if (((keepLinks == false) 
-                            && (this.visitCount == this.Parents.Length)))
+                            && (child.visitCount == child.Parents.Length)))
                 {
                     child.DetachFromParents();
                 }
@@ -541,9 +541,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     child_copy = child.CopyTarget;
                 }
                 target.FolderEntries.Add(child_copy);
-                this.visitCount += 1;
+                child.visitCount += 1;
                 if (((keepLinks == false) 
-                            && (this.visitCount == this.Parents.Length)))
+                            && (child.visitCount == child.Parents.Length)))
                 {
                     child.DetachFromParents();
                 }
