@@ -663,8 +663,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					domainCopy = domain.Snapshot;
 				target.Domains.Add(domainCopy);
-				visitCount++;
-				if (!keepAttached && visitCount == this.Parents.Length)
+				domain.visitCount++;
+				if (!keepAttached && domain.visitCount == domain.Parents.Length)
 					domain.DetachFromParents();
 			}
             // Taken as an array for the same reason, so changes made to the set during the loop do
@@ -683,8 +683,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					entryCopy = entry.EntityCopy;
 				target.FolderEntries.Add(entryCopy);
-				visitCount++;
-				if (!keepAttached && visitCount == this.Parents.Length)
+				entry.visitCount++;
+				if (!keepAttached && entry.visitCount == entry.Parents.Length)
 					entry.DetachFromParents();
 			}
 		}
