@@ -671,11 +671,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					handlerCopy = handler.CopyRecord;
 				record.Links.Add(handlerCopy);
-				this.visitCount = this.visitCount + 1;
+				handler.visitCount = handler.visitCount + 1;
 				// When links are not preserved, a handler is detached from its parents only once
-				// visitCount matches the number of this image's parents.
+				// its own visitCount matches the number of its own parents.
 				if (preserveLinks == false)
-					if (this.visitCount == this.Parents.Length )
+					if (handler.visitCount == handler.Parents.Length )
 						handler.DetachFromParents();
 			}
 			// Attaching comes last, after every field and handler copy is in place.
