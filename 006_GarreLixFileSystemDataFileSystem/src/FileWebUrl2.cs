@@ -671,9 +671,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					temp48 = item.Owner;
 				}
 				target.FileCustomWebUrlHandlers.Add(temp48);
-				this.visitCount = (this.visitCount + 1);
+				item.visitCount = (item.visitCount + 1);
 				if (((keepOriginal == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (item.visitCount == item.Parents.Length)))
 				{
 					item.DetachFromParents();
 				}
@@ -694,9 +694,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					temp50 = item.CachedCopy;
 				}
 				target.WebUrlGraphs.Add(temp50);
-				this.visitCount = (this.visitCount + 1);
+				item.visitCount = (item.visitCount + 1);
 				if (((keepOriginal == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (item.visitCount == item.Parents.Length)))
 				{
 					item.DetachFromParents();
 				}
@@ -717,9 +717,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					temp52 = item.CachedCopy;
 				}
 				target.ReferenceLinks.Add(temp52);
-				this.visitCount = (this.visitCount + 1);
+				item.visitCount = (item.visitCount + 1);
 				if (((keepOriginal == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (item.visitCount == item.Parents.Length)))
 				{
 					item.DetachFromParents();
 				}
