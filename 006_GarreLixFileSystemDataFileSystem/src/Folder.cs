@@ -1798,12 +1798,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
         else temp = __t.CopyTarget;
         target.Files.Add(temp);
-				// visitCount goes up once for every related entity handled here. When keepAttached
-				// is false, the current entity is detached as soon as the count equals the number
-				// of this folder's own parents.
-				this.visitCount++;
+				// Each related entity counts its own visits. When keepAttached is false, it is
+				// detached as soon as its count equals the number of its own parents.
+				__t.visitCount++;
 				if ((keepAttached == false) 
-						&& (this.visitCount == this.Parents.Length)) __t.DetachFromParents();
+						&& (__t.visitCount == __t.Parents.Length)) __t.DetachFromParents();
       }
       foreach (FileDataFeedAgent _t in
           this.FileDataFeedAgents.ToArray())
@@ -1818,9 +1817,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
         else temp = _t.AgentRecord;
         target.OtherItems.Add(temp);
-				this.visitCount++;
+				_t.visitCount++;
 				if ((keepAttached == false) 
-						&& (this.visitCount == this.Parents.Length)) _t.DetachFromParents();
+						&& (_t.visitCount == _t.Parents.Length)) _t.DetachFromParents();
       }
       foreach (FileNode __t in
           this.FileNodes.ToArray())
@@ -1835,9 +1834,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
         else temp = __t.OwnerRecord;
         target.Mappings.Add(temp);
-				this.visitCount++;
+				__t.visitCount++;
 				if ((keepAttached == false) 
-						&& (this.visitCount == this.Parents.Length)) __t.DetachFromParents();
+						&& (__t.visitCount == __t.Parents.Length)) __t.DetachFromParents();
       }
       foreach (Folder _t in
           this.ChildFolders.ToArray())
@@ -1852,9 +1851,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
         else temp = _t.Copy;
         target.ChildFolders.Add(temp);
-				this.visitCount++;
+				_t.visitCount++;
 				if ((keepAttached == false) 
-						&& (this.visitCount == this.Parents.Length)) _t.DetachFromParents();
+						&& (_t.visitCount == _t.Parents.Length)) _t.DetachFromParents();
       }
       foreach (FolderLink __t in this.FolderLinks.ToArray())
       {
@@ -1868,9 +1867,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
         else temp = __t.CopyCache;
         target.OwnedItems.Add(temp);
-				this.visitCount++;
+				__t.visitCount++;
 				if ((keepAttached == false) 
-						&& (this.visitCount == this.Parents.Length)) __t.DetachFromParents();
+						&& (__t.visitCount == __t.Parents.Length)) __t.DetachFromParents();
       }
       foreach (FolderNote2 __t in this.FolderNotes.ToArray())
       {
@@ -1884,9 +1883,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
         else temp = __t.CopyCache;
         target.ExtraItems.Add(temp);
-				this.visitCount++;
+				__t.visitCount++;
 				if ((keepAttached == false) 
-						&& (this.visitCount == this.Parents.Length)) __t.DetachFromParents();
+						&& (__t.visitCount == __t.Parents.Length)) __t.DetachFromParents();
       }
       // The target is attached to the version table only after all its scalar values and child
       // collections are filled in.
