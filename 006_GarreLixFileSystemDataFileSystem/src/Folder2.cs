@@ -1323,8 +1323,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					fileCopy = file.Copy;
 				target.FileBackupStores.Add(fileCopy);
-				visitCount++;
-				if (keepLinks == false && visitCount == Parents.Length)
+				file.visitCount++;
+				if (keepLinks == false && file.visitCount == file.Parents.Length)
 					file.DetachFromParents();
 			}
 			GarreLix.FileSystem.Data.FileSystemVShellDB.ShareRecord[] otherItems=OtherItems.ToArray();
@@ -1340,8 +1340,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					otherItemCopy = otherItem.Owner;
 				target.FileDataFeedAgents.Add(otherItemCopy);
-				visitCount++;
-				if (keepLinks == false && visitCount == Parents.Length)
+				otherItem.visitCount++;
+				if (keepLinks == false && otherItem.visitCount == otherItem.Parents.Length)
 					otherItem.DetachFromParents();
 			}
 			GarreLix.FileSystem.Data.FileSystemVShellDB.PermissionRecord[] mappings=Mappings.ToArray();
@@ -1357,8 +1357,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					mappingCopy = mapping.CopyCache;
 				target.FileNodes.Add(mappingCopy);
-				visitCount++;
-				if (keepLinks == false && visitCount == Parents.Length)
+				mapping.visitCount++;
+				if (keepLinks == false && mapping.visitCount == mapping.Parents.Length)
 					mapping.DetachFromParents();
 			}
 			GarreLix.FileSystem.Data.FileSystemVShellDB.Folder2[] childFolders=ChildFolders.ToArray();
@@ -1374,8 +1374,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					childFolderCopy = childFolder.Copy;
 				target.ChildFolders.Add(childFolderCopy);
-				visitCount++;
-				if (keepLinks == false && visitCount == Parents.Length)
+				childFolder.visitCount++;
+				if (keepLinks == false && childFolder.visitCount == childFolder.Parents.Length)
 					childFolder.DetachFromParents();
 			}
 			GarreLix.FileSystem.Data.FileSystemVShellDB.NoteRecord[] ownedItems=OwnedItems.ToArray();
@@ -1391,8 +1391,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					ownedItemCopy = ownedItem.DetachedOwner;
 				target.FolderLinks.Add(ownedItemCopy);
-				visitCount++;
-				if (keepLinks == false && visitCount == Parents.Length)
+				ownedItem.visitCount++;
+				if (keepLinks == false && ownedItem.visitCount == ownedItem.Parents.Length)
 					ownedItem.DetachFromParents();
 			}
 			GarreLix.FileSystem.Data.FileSystemVShellDB.FolderNote[] extraItems=ExtraItems.ToArray();
@@ -1408,8 +1408,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					extraItemCopy = extraItem.Original;
 				target.FolderNotes.Add(extraItemCopy);
-				visitCount++;
-				if (keepLinks == false && visitCount == Parents.Length)
+				extraItem.visitCount++;
+				if (keepLinks == false && extraItem.visitCount == extraItem.Parents.Length)
 					extraItem.DetachFromParents();
 			}
 		}
