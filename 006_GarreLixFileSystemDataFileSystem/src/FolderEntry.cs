@@ -1745,11 +1745,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					accessCopy = accessRecord.CopyRecord;
 				}
 				target.Attributes.Add(accessCopy);
-				this.visitCount = (this.visitCount + 1);
+				accessRecord.visitCount = (accessRecord.visitCount + 1);
 				// With keepAttached true, no child is ever detached here; the copy leaves the live
 				// graph untouched.
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (accessRecord.visitCount == accessRecord.Parents.Length)))
 				{
 					accessRecord.DetachFromParents();
 				}
@@ -1769,9 +1769,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					domainCopy = backupDomain.Snapshot;
 				}
 				target.Notes2.Add(domainCopy);
-				this.visitCount = (this.visitCount + 1);
+				backupDomain.visitCount = (backupDomain.visitCount + 1);
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (backupDomain.visitCount == backupDomain.Parents.Length)))
 				{
 					backupDomain.DetachFromParents();
 				}
@@ -1791,9 +1791,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					agentCopy = feedAgent.AgentRecord;
 				}
 				target.Files.Add(agentCopy);
-				this.visitCount = (this.visitCount + 1);
+				feedAgent.visitCount = (feedAgent.visitCount + 1);
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (feedAgent.visitCount == feedAgent.Parents.Length)))
 				{
 					feedAgent.DetachFromParents();
 				}
@@ -1813,9 +1813,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					linkCopy = fileLink.LinkCopy;
 				}
 				target.TagLinks.Add(linkCopy);
-				this.visitCount = (this.visitCount + 1);
+				fileLink.visitCount = (fileLink.visitCount + 1);
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (fileLink.visitCount == fileLink.Parents.Length)))
 				{
 					fileLink.DetachFromParents();
 				}
@@ -1837,9 +1837,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					childCopy = childEntry.Snapshot;
 				}
 				target.Children.Add(childCopy);
-				this.visitCount = (this.visitCount + 1);
+				childEntry.visitCount = (childEntry.visitCount + 1);
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (childEntry.visitCount == childEntry.Parents.Length)))
 				{
 					childEntry.DetachFromParents();
 				}
@@ -1859,9 +1859,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					accessRow = entryAccess.Row;
 				}
 				target.Histories.Add(accessRow);
-				this.visitCount = (this.visitCount + 1);
+				entryAccess.visitCount = (entryAccess.visitCount + 1);
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (entryAccess.visitCount == entryAccess.Parents.Length)))
 				{
 					entryAccess.DetachFromParents();
 				}
@@ -1881,9 +1881,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					noteRow = entryNote.Row;
 				}
 				target.Comments.Add(noteRow);
-				this.visitCount = (this.visitCount + 1);
+				entryNote.visitCount = (entryNote.visitCount + 1);
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (entryNote.visitCount == entryNote.Parents.Length)))
 				{
 					entryNote.DetachFromParents();
 				}
@@ -1903,9 +1903,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					folderLinkCopy = folderLink.CopyCache;
 				}
 				target.Permissions.Add(folderLinkCopy);
-				this.visitCount = (this.visitCount + 1);
+				folderLink.visitCount = (folderLink.visitCount + 1);
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (folderLink.visitCount == folderLink.Parents.Length)))
 				{
 					folderLink.DetachFromParents();
 				}
