@@ -1253,8 +1253,8 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				}
 				else attributeCopy = attribute.CopyReference;
 				target.AccessSecurity.Add(attributeCopy);
-				visitCount++;
-				if (keepAttached == false && visitCount == this.Parents.Length) attribute.DetachFromParents();
+				attribute.visitCount++;
+				if (keepAttached == false && attribute.visitCount == attribute.Parents.Length) attribute.DetachFromParents();
 			}
 			foreach(VersionRecord note in System.Linq.Enumerable.ToArray(this.Notes2))
 			{
@@ -1267,8 +1267,8 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				}
 				else noteCopy = note.Copy;
 				target.FileBackupDomains.Add(noteCopy);
-				visitCount++;
-				if (keepAttached == false && visitCount == this.Parents.Length) note.DetachFromParents();
+				note.visitCount++;
+				if (keepAttached == false && note.visitCount == note.Parents.Length) note.DetachFromParents();
 			}
 			foreach(ShareRecord file in System.Linq.Enumerable.ToArray(this.Files))
 			{
@@ -1281,8 +1281,8 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				}
 				else fileCopy = file.Owner;
 				target.FileDataFeedAgents.Add(fileCopy);
-				visitCount++;
-				if (keepAttached == false && visitCount == this.Parents.Length) file.DetachFromParents();
+				file.visitCount++;
+				if (keepAttached == false && file.visitCount == file.Parents.Length) file.DetachFromParents();
 			}
 			foreach(TagRecord tagLink in System.Linq.Enumerable.ToArray(this.TagLinks))
 			{
@@ -1295,8 +1295,8 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				}
 				else tagLinkCopy = tagLink.CopyTarget;
 				target.FileLinks.Add(tagLinkCopy);
-				visitCount++;
-				if (keepAttached == false && visitCount == this.Parents.Length) tagLink.DetachFromParents();
+				tagLink.visitCount++;
+				if (keepAttached == false && tagLink.visitCount == tagLink.Parents.Length) tagLink.DetachFromParents();
 			}
 			foreach(FolderEntry2 child in System.Linq.Enumerable.ToArray(this.Children))
 			{
@@ -1309,10 +1309,10 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				}
 				else childCopy = child.CopyTarget;
 				target.ChildEntries.Add(childCopy);
-				visitCount++;
+				child.visitCount++;
 				// Child entries are cut loose with DetachFromParents, which also removes them from
 				// this entry's Children. The snapshot keeps the loop valid while that happens.
-				if (keepAttached == false && visitCount == this.Parents.Length) child.DetachFromParents();
+				if (keepAttached == false && child.visitCount == child.Parents.Length) child.DetachFromParents();
 			}
 			foreach(LockRecord history in System.Linq.Enumerable.ToArray(this.Histories))
 			{
@@ -1325,8 +1325,8 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				}
 				else historyCopy = history.EntityCopy;
 				target.FolderEntryAccesses.Add(historyCopy);
-				visitCount++;
-				if (keepAttached == false && visitCount == this.Parents.Length) history.DetachFromParents();
+				history.visitCount++;
+				if (keepAttached == false && history.visitCount == history.Parents.Length) history.DetachFromParents();
 			}
 			foreach(AuditRecord comment in System.Linq.Enumerable.ToArray(this.Comments))
 			{
@@ -1341,8 +1341,8 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				}
 				else commentCopy = comment.DetachedOwner;
 				target.FolderEntryNotes.Add(commentCopy);
-				visitCount++;
-				if (keepAttached == false && visitCount == this.Parents.Length) comment.DetachFromParents();
+				comment.visitCount++;
+				if (keepAttached == false && comment.visitCount == comment.Parents.Length) comment.DetachFromParents();
 			}
 			foreach(NoteRecord permission in System.Linq.Enumerable.ToArray(this.Permissions))
 			{
@@ -1355,8 +1355,8 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				}
 				else permissionCopy = permission.DetachedOwner;
 				target.FolderLinks.Add(permissionCopy);
-				visitCount++;
-				if (keepAttached == false && visitCount == this.Parents.Length) permission.DetachFromParents();
+				permission.visitCount++;
+				if (keepAttached == false && permission.visitCount == permission.Parents.Length) permission.DetachFromParents();
 			}
 		}
 		#endregion
