@@ -104,8 +104,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					accountCopy = account.EntityCopy;
 				copy.FolderEntryAccounts.Add(accountCopy);
-				visitCount++;
-				if (!keepLinks && visitCount == Parents.Length)
+				account.visitCount++;
+				if (!keepLinks && account.visitCount == account.Parents.Length)
 					account.DetachFromParents();
 			}
 			return copy;
