@@ -599,8 +599,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					elementClone = element.Copy;
 				}
 				_object.Notes.Add(elementClone);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				element.visitCount++;
+				if (!preserveLinks && element.visitCount == element.Parents.Length)
 				{
 					element.DetachFromParents();
 				}
