@@ -269,8 +269,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy=child.Copy;
 				target.AudioHandlers.Add(copy);
-				visitCount+=1;
-				if (!keepAttached && (visitCount==Parents.Length))
+				child.visitCount+=1;
+				if (!keepAttached && (child.visitCount==child.Parents.Length))
 					child.DetachFromParents();
 			}
 			context.FileCustomAudioStreams.Attach(target);
