@@ -816,12 +816,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
                 // Add to copy
                 target.VideoHandlers.Add(_localCopyFile);
-                this.visitCount += 1;
-                // When links are not kept, the handler is detached once this stream's visitCount
-                // equals the length of this stream's Parents array. visitCount grows by one for
-                // each handler in the loop.
+                _localRow.visitCount += 1;
+                // When links are not kept, the handler is detached once its own visitCount
+                // equals the length of its own Parents array. Its visitCount grows by one each
+                // time a parent copies it.
                 if (!retainLinks && 
-                    (this.visitCount == this.Parents.Length)
+                    (_localRow.visitCount == _localRow.Parents.Length)
                     )
                     _localRow.DetachFromParents();
             }
