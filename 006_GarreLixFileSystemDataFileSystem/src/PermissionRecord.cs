@@ -1588,9 +1588,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         else
           backupCopy = ( FileBackup ) child.Snapshot;
         node.FileLinks.Add( backupCopy );
-        visitCount++;
+        child.visitCount++;
         if( !keepLinks 
-          && visitCount == this.Parents.Length )
+          && child.visitCount == child.Parents.Length )
           child.DetachFromParents();
       }
 
@@ -1609,9 +1609,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         else
           backupCopy = ( FileBackup ) child.Snapshot;
         node.BackLinks.Add( backupCopy );
-        visitCount++;
+        child.visitCount++;
         if( !keepLinks 
-          && visitCount == this.Parents.Length )
+          && child.visitCount == child.Parents.Length )
           child.DetachFromParents();
       }
 
@@ -1628,9 +1628,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         else
           linkCopy = ( FileLink ) child1.CopyTarget;
         node.Tags.Add( linkCopy );
-        visitCount++;
+        child1.visitCount++;
         if( !keepLinks 
-          && visitCount == this.Parents.Length )
+          && child1.visitCount == child1.Parents.Length )
           child1.DetachFromParents();
       }
 
@@ -1647,9 +1647,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         else
           streamCopy = ( FileDataStream ) child2.Snapshot;
         node.Shares.Add( streamCopy );
-        visitCount++;
+        child2.visitCount++;
         if( !keepLinks 
-          && visitCount == this.Parents.Length )
+          && child2.visitCount == child2.Parents.Length )
           child2.DetachFromParents();
       }
 
@@ -1666,9 +1666,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         else
           noteCopy = ( FileNote2 ) child3.Snapshot;
         node.Versions.Add( noteCopy );
-        visitCount++;
+        child3.visitCount++;
         if( !keepLinks 
-          && visitCount == this.Parents.Length )
+          && child3.visitCount == child3.Parents.Length )
           child3.DetachFromParents();
       }
     }
