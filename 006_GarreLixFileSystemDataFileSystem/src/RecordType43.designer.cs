@@ -770,9 +770,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					multiVersion1 = i1.CopyCache;
 				}
 				target.DomainRecords.Add(multiVersion1);
-				visitCount++;
+				i1.visitCount++;
 				if (((preserveLinks == false) 
-							&& (visitCount == Parents.Length)))
+							&& (i1.visitCount == i1.Parents.Length)))
                 {
 					i1.DetachFromParents();
 				}
@@ -792,9 +792,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					multiVersion1 = i1.CachedCopy;
 				}
 				target.LogRecords.Add(multiVersion1);
-				visitCount++;
+				i1.visitCount++;
 				if (((preserveLinks == false) 
-							&& (visitCount == Parents.Length)))
+							&& (i1.visitCount == i1.Parents.Length)))
                 {
 					i1.DetachFromParents();
 				}
