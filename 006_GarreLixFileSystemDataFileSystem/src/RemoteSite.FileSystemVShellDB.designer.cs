@@ -575,9 +575,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					accountCopy = account.Copy;
 				target.Rules.Add(accountCopy);
-				visitCount = (visitCount + 1);
+				account.visitCount = (account.visitCount + 1);
 				if (((keepConnected == false) 
-							&& (visitCount == Parents.Length)))
+							&& (account.visitCount == account.Parents.Length)))
 					account.DetachFromParents();
 			}
 			FolderEntry[] entryItems = System.Linq.Enumerable.ToArray(FolderEntries);
@@ -594,9 +594,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					entryCopy = entry.Snapshot;
 				target.Bindings.Add(entryCopy);
-				visitCount = (visitCount + 1);
+				entry.visitCount = (entry.visitCount + 1);
 				if (((keepConnected == false) 
-							&& (visitCount == Parents.Length)))
+							&& (entry.visitCount == entry.Parents.Length)))
 					entry.DetachFromParents();
 			}
 			FolderRoot2[] rootItems = System.Linq.Enumerable.ToArray(FolderRoots);
@@ -613,9 +613,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					rootCopy = root.CachedClone;
 				target.Leases.Add(rootCopy);
-				visitCount = (visitCount + 1);
+				root.visitCount = (root.visitCount + 1);
 				if (((keepConnected == false) 
-							&& (visitCount == Parents.Length)))
+							&& (root.visitCount == root.Parents.Length)))
 					root.DetachFromParents();
 			}
 			context.AttachmentTable.Attach(target);
