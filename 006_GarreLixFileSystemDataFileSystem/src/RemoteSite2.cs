@@ -499,11 +499,11 @@ public class RemoteSite2 : AccessRecordBase, INotifyPropertyChanging, INotifyPro
                 if ((v1.IsVisited == false)) { v2 = v1.CreateCopy(keepLinks); v1.Copy = v2; v1.IsVisited = true; }
                 else { v2 = v1.Copy; }
                 return25.AccessAccounts.Add(v2);
-                visitCount++;
-                // Without keepLinks, the source item is detached only when visitCount reaches
-                // Parents.Length.
+                v1.visitCount++;
+                // Without keepLinks, the source item is detached only when its own visitCount
+                // reaches its own Parents.Length.
                 if (((keepLinks == false) 
-                            && (visitCount == Parents.Length)))
+                            && (v1.visitCount == v1.Parents.Length)))
                 {
                     v1.DetachFromParents();
                 }
@@ -515,9 +515,9 @@ public class RemoteSite2 : AccessRecordBase, INotifyPropertyChanging, INotifyPro
                 if ((v1.IsVisited == false)) { v2 = v1.CreateCopy(keepLinks); v1.CopyTarget = v2; v1.IsVisited = true; }
                 else { v2 = v1.CopyTarget; }
                 return25.FolderEntries.Add(v2);
-                visitCount++;
+                v1.visitCount++;
                 if (((keepLinks == false) 
-                            && (visitCount == Parents.Length)))
+                            && (v1.visitCount == v1.Parents.Length)))
                 {
                     v1.DetachFromParents();
                 }
@@ -529,9 +529,9 @@ public class RemoteSite2 : AccessRecordBase, INotifyPropertyChanging, INotifyPro
                 if ((v1.IsVisited == false)) { v2 = v1.CreateCopy(keepLinks); v1.Original = v2; v1.IsVisited = true; }
                 else { v2 = v1.Original; }
                 return25.FolderRoots.Add(v2);
-                visitCount++;
+                v1.visitCount++;
                 if (((keepLinks == false) 
-                            && (visitCount == Parents.Length)))
+                            && (v1.visitCount == v1.Parents.Length)))
                 {
                     v1.DetachFromParents();
                 }
