@@ -615,11 +615,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					row = account.Row;
 				}
 				target.EntryLinks.Add(row);
-				// visitCount is never reset here; it only goes back to zero in ResetVisited. For
-				// example, with keepLinks false and both Folder and Entry alive (Parents.Length is
-				// 2), the account handled when the count reaches 2 is detached.
-				this.visitCount++;
-				if (!keepLinks && this.visitCount == this.Parents.Length)
+				// The account's visitCount is never reset here; it only goes back to zero in
+				// ResetVisited. With keepLinks false, the account is detached once its count equals
+				// its own Parents.Length, that is, once every one of its parents has copied it.
+				account.visitCount++;
+				if (!keepLinks && account.visitCount == account.Parents.Length)
 					account.DetachFromParents();
 			}
 			// The copy is attached only after all entry rows are added, so it enters the table
