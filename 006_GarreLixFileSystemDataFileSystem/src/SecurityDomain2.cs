@@ -1210,13 +1210,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					class1024.Snapshot = childXML; class1024.IsVisited = true;
 				} else childXML = class1024.Snapshot;
 				target.AccessAccounts.Add(childXML);
-				visitCount += 1;
-				// The counter is compared with this domain's Parents.Length, not the child's, and
-				// only for exact equality. With keepLinks false and two parents, the child is
-				// detached on the pass that brings visitCount to 2. Passes after that never
-				// detach.
+				class1024.visitCount += 1;
+				// The child's own counter is compared with its own Parents.Length. With keepLinks
+				// false, the child is detached once every one of its parents has copied it.
 				if (((keepLinks == false) 
-							&& (visitCount == Parents.Length)))
+							&& (class1024.visitCount == class1024.Parents.Length)))
 				    class1024.DetachFromParents();
 			}
 			var arrchkd2 = this.AccessDomains.ToArray();
@@ -1228,9 +1226,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					class1024.Record = childXML; class1024.IsVisited = true;
 				} else childXML = class1024.Record;
 				target.AccessDomains.Add(childXML);
-				visitCount += 1;
+				class1024.visitCount += 1;
 				if (((keepLinks == false) 
-							&& (visitCount == Parents.Length)))
+							&& (class1024.visitCount == class1024.Parents.Length)))
 				    class1024.DetachFromParents();
 			}
 			var arrchkd3 = this.DomainChildren.ToArray();
@@ -1242,9 +1240,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					class1024.CopyCache = childXML; class1024.IsVisited = true;
 				} else childXML = class1024.CopyCache;
 				target.DomainChildren.Add(childXML);
-				visitCount += 1;
+				class1024.visitCount += 1;
 				if (((keepLinks == false) 
-							&& (visitCount == Parents.Length)))
+							&& (class1024.visitCount == class1024.Parents.Length)))
 				    class1024.DetachFromParents();
 			}
 			// The target is attached to the table only after its whole subtree has been filled in.
