@@ -757,8 +757,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else itemCopy = item.CopyRecord;
 				copy.Rules.Add(itemCopy);
 
-				visitCount++;
-				if (!keepLinks && visitCount == this.Parents.Length) item.DetachFromParents();
+				item.visitCount++;
+				if (!keepLinks && item.visitCount == item.Parents.Length) item.DetachFromParents();
 			}
 			context.VolumeMountTable.Attach(copy);
 		}
