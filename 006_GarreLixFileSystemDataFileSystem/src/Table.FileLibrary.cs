@@ -425,9 +425,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					y = x.CopyTarget;
 				}
 				target.FileLibraryHandlers.Add(y);
-				visitCount += 1;
+				x.visitCount += 1;
 				if (((preserveSource == false) 
-						&& (visitCount == Parents.Length)))
+						&& (x.visitCount == x.Parents.Length)))
 				{
 					x.DetachFromParents();
 				}
