@@ -339,8 +339,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     newChild = child.CachedCopy;
                 }
 				target.Entries.Add(newChild);
-				this.visitCount++;
-				if (!keepLinks && this.visitCount == this.Parents.Length)
+				child.visitCount++;
+				if (!keepLinks && child.visitCount == child.Parents.Length)
 				    child.DetachFromParents();
 			}
 			foreach (var child in this.SecondaryEntries.ToArray())
@@ -357,8 +357,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     newChild = child.WeakCopy;
                 }
 				target.SecurityEntries.Add(newChild);
-				this.visitCount++;
-				if (!keepLinks && this.visitCount == this.Parents.Length)
+				child.visitCount++;
+				if (!keepLinks && child.visitCount == child.Parents.Length)
 				    child.DetachFromParents();
 			}
 		}
