@@ -135,5 +135,21 @@ namespace GarreLix.Tests
 	 Assert.False(parent.IsVisited);
 	 Assert.False(child.IsVisited);
       }
+
+      [Fact]
+      public void CopyWithoutKeepingLinksDetachesEveryChildFromItsParent()
+      {
+	 var parent = new Folder2();
+	 var first = new Folder2();
+	 var second = new Folder2();
+	 var children = (IList)Get(parent, "ChildFolders");
+	 children.Add(first);
+	 children.Add(second);
+
+	 var copy = parent.CreateCopy(false);
+
+	 Assert.Equal(2, Items(Get(copy, "ChildFolders")).Count());
+	 Assert.Empty(Items(Get(parent, "ChildFolders")));
+      }
    }
 }
