@@ -206,8 +206,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			this._SiteLink = null;
 			this._FolderLink = null;
-			// These sets carry attach/detach callbacks. The first read of Domains or FolderEntries
-			// replaces them with plain sets that have no callbacks.
+			// These sets carry attach/detach callbacks. Domains and FolderEntries keep them on
+			// every read.
 			this._AccessAccountDomain = new EntitySet<AccessAccountDomain>(new Action<AccessAccountDomain>(this.attach_AccessAccountDomain), new Action<AccessAccountDomain>(this.detach_AccessAccountDomain));
 			this._FolderEntryAccount = new EntitySet<FolderEntryAccount>(new Action<FolderEntryAccount>(this.attach_FolderEntryAccount), new Action<FolderEntryAccount>(this.detach_FolderEntryAccount));
 			this.OnCreated();
@@ -472,14 +472,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		[DataMemberAttribute(Name="AccessAccountDomain")]
 		public EntitySet<AccessAccountDomain> Domains
 		{
-			// The first read builds a fresh empty set and lets the handler fill it. Later reads
+			// The first read lets the handler fill the existing set. Later reads
 			// reload only while DomainsDirty is set. Every read clears that flag.
 			get
 			{
 				if(_changedFolderAccessDomain==false)
 				{
 					_changedFolderAccessDomain = true;
-					this._AccessAccountDomain = new EntitySet<AccessAccountDomain>();
 					OnDomainAdding(this, _AccessAccountDomain, "__253591882");
 				}
 				else if(DomainsDirty==true)
@@ -491,7 +490,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			set
 			{
-				// Null empties the current set and marks it unbuilt, so the next read asks the
+				// Null empties the current set and marks it unloaded, so the next read asks the
 				// handler again.
 				if(value == null)
 				{
@@ -563,7 +562,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if(_changedFolderEntryAccount == false)
 				{
 					_changedFolderEntryAccount = true;
-					this._FolderEntryAccount = new EntitySet<FolderEntryAccount>();
 					OnFolderEntryAdding(this, _FolderEntryAccount, "_812978475");
 				}
 				else if(FolderEntriesDirty==true)
