@@ -661,8 +661,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Unless a set was assigned before it, the first read replaces the set with a fresh one
-        /// and fills it through the Handler. Later
+        /// Unless a set was assigned before it, the first read fills the existing set through the
+        /// Handler. Later
         /// reads reload only while AccessSecurityDomainsStale is set, and every read clears that
         /// flag.
         /// </summary>
@@ -674,7 +674,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessSecurityDomainsLoaded == false))
 				{
 					this.accessSecurityDomainsLoaded = true;
-					this.accessSecurityDomains = new System.Data.Linq.EntitySet<AccessSecurityDomain2>();
 					this.LoadRelatedEntries(this, this.accessSecurityDomains, "__994720292");
 				}
 				else
@@ -780,7 +779,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderEntryAccessesLoaded == false))
 				{
 					this.folderEntryAccessesLoaded = true;
-					this.folderEntryAccesses = new System.Data.Linq.EntitySet<FolderEntryAccess>();
 					this.LoadFolderEntries(this, this.folderEntryAccesses, "_1661460496");
 				}
 				else
