@@ -477,13 +477,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// The first read replaces the set built in the constructor with a new one, which
+				// The first read keeps the set built in the constructor, which
 				// OnDetailAdding fills. Later reads refill the same set only when
 				// CustomImageHandlersStale is set, and every read clears that flag.
 				if ((this.customImageHandlersLoaded == false))
 				{
 					this.customImageHandlersLoaded = true;
-					this.customImageHandlers = new EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.CustomImageHandler>();
 					this.OnDetailAdding(this, this.customImageHandlers, "__492322991");
 				}
 				else
