@@ -1210,7 +1210,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._fileBackupStoresLoaded == false))
 				{
 					this._fileBackupStoresLoaded = true;
-          this._fileBackupStores = new EntitySet<FileBackupStore2>();
 					this.OnFileBackupStoresLoading(this, this._fileBackupStores, "_243820235");
         }
         else
@@ -1272,7 +1271,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._fileDataFeedAgentsLoaded == false))
 				{
 					this._fileDataFeedAgentsLoaded = true;
-          this._fileDataFeedAgents = new EntitySet<FileDataFeedAgent>();
 					this.OnFileDataFeedAgentsLoading(this, this._fileDataFeedAgents, "_1495206089");
         }
         else
@@ -1326,7 +1324,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._fileNodesLoaded == false))
 				{
 					this._fileNodesLoaded = true;
-          this._fileNodes = new EntitySet<FileNode>();
 					this.OnFileNodesLoading(this, this._fileNodes, "_934740415");
         }
         else
@@ -1380,7 +1377,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._extFileNodesLoaded == false))
 				{
 					this._extFileNodesLoaded = true;
-          this._extFileNodes = new EntitySet<FileNode>();
 					this.OnExtFileNodesLoading(this, this._extFileNodes, "__1219775200");
         }
         else
@@ -1436,7 +1432,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._childFoldersLoaded == false))
 				{
 					this._childFoldersLoaded = true;
-          this._childFolders = new EntitySet<Folder>();
 					this.OnChildFoldersLoading(this, this._childFolders, "__963080342");
         }
         else
@@ -1494,7 +1489,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._folderLinksLoaded == false))
 				{
 					this._folderLinksLoaded = true;
-          this._folderLinks = new EntitySet<FolderLink>();
 					this.OnFolderLinksLoading(this, this._folderLinks, "__485461617");
         }
         else
@@ -1584,7 +1578,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._folderNotesLoaded == false))
 				{
 					this._folderNotesLoaded = true;
-          this._folderNotes = new EntitySet<FolderNote2>();
 					this.OnFolderNotesLoading(this, this._folderNotes, "__1803334596");
         }
         else
