@@ -905,13 +905,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// The first read replaces the constructor's set with a new one and loads it
-				// through the handler. Later reads reload into the same set only while
+				// The first read loads the constructor's set, callbacks and all, through the
+				// handler. Later reads reload into the same set only while
 				// AccessSecurityStale is true. The stale flag is cleared on every read.
 				if ((this.accessSecurityLoaded == false))
 				{
 					this.accessSecurityLoaded = true;
-					this.accessSecurity = new EntitySet<AccessSecurityRecord>();
 					// The same key string is passed on first load, on reload and on assign for
 					// this collection; keep all three in step.
 					this.LoadAccessSecurity(this, this.accessSecurity, "_275277214");
@@ -929,7 +928,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set
 			{
 				// Null marks the collection unloaded and empties the current set, so the next read
-				// builds and loads a new one. A non-null value goes through the handler only on
+				// loads it again. A non-null value goes through the handler only on
 				// the first assignment for this instance; later assignments just copy the items
 				// in.
 				if ((value == null))
@@ -975,7 +974,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.extAccessSecurityLoaded == false))
 				{
 					this.extAccessSecurityLoaded = true;
-					this.extAccessSecurity = new EntitySet<AccessSecurityRecord>();
 					this.LoadExtAccessSecurity(this, this.extAccessSecurity, "_1936980916");
 				}
 				else
@@ -1032,7 +1030,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.fileNodesLoaded == false))
 				{
 					this.fileNodesLoaded = true;
-					this.fileNodes = new EntitySet<FileNode>();
 					this.LoadFileNodes(this, this.fileNodes, "__927588852");
 				}
 				else
@@ -1088,7 +1085,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.fileBackupDomainsLoaded == false))
 				{
 					this.fileBackupDomainsLoaded = true;
-					this.fileBackupDomains = new EntitySet<FileBackupDomain>();
 					this.LoadFileBackupDomains(this, this.fileBackupDomains, "_1603896808");
 				}
 				else
@@ -1143,7 +1139,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.fileDataFeedAgentsLoaded == false))
 				{
 					this.fileDataFeedAgentsLoaded = true;
-					this.fileDataFeedAgents = new EntitySet<FileDataFeedAgent>();
 					this.LoadFileDataFeedAgents(this, this.fileDataFeedAgents, "_1495206089");
 				}
 				else
@@ -1199,7 +1194,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.fileLinksLoaded == false))
 				{
 					this.fileLinksLoaded = true;
-					this.fileLinks = new EntitySet<FileLink>();
 					this.LoadFileLinks(this, this.fileLinks, "_1389758217");
 				}
 				else
@@ -1299,7 +1293,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.childEntriesLoaded == false))
 				{
 					this.childEntriesLoaded = true;
-					this.childEntries = new EntitySet<FolderEntry>();
 					this.LoadChildEntries(this, this.childEntries, "_1268989865");
 				}
 				else
@@ -1356,7 +1349,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderEntryAccessesLoaded == false))
 				{
 					this.folderEntryAccessesLoaded = true;
-					this.folderEntryAccesses = new EntitySet<FolderEntryAccess>();
 					this.LoadFolderEntryAccesses(this, this.folderEntryAccesses, "_1661460496");
 				}
 				else
@@ -1411,7 +1403,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderEntryNotesLoaded == false))
 				{
 					this.folderEntryNotesLoaded = true;
-					this.folderEntryNotes = new EntitySet<FolderEntryNote>();
 					this.LoadFolderEntryNotes(this, this.folderEntryNotes, "__1896715286");
 				}
 				else
@@ -1467,7 +1458,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderLinksLoaded == false))
 				{
 					this.folderLinksLoaded = true;
-					this.folderLinks = new EntitySet<FolderLink>();
 					this.LoadFolderLinks(this, this.folderLinks, "__485461617");
 				}
 				else
