@@ -451,8 +451,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._Folder_IsLoadedByRoot == false))
 				{
 					this._Folder_IsLoadedByRoot = true;
-					this._Folder = new System.Data.Linq.EntitySet<Folder>();
-					
 					this.FillFolderThresholdCheck(this, this._Folder, "__963080342");
 				}
 				else if (_Folder_cacheIsStale)
