@@ -134,7 +134,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (this.audioHandlersLoaded != true)
 				{
 					this.audioHandlersLoaded = true;
-					audioHandlers = new EntitySet<FileCustomAudioHandler>();
 					this.LoadAudioHandlers(this,this.audioHandlers,"__1106786302");
 				}
 				else if (AudioHandlersDirty)
