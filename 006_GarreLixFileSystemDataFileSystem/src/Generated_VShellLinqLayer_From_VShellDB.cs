@@ -605,13 +605,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// The first read creates a new set and loads it. Later reads reload only while
+				// The first read loads the constructor's set. Later reads reload only while
 				// customHandlersStale is set. The flag is cleared after every read, so one stale
 				// mark causes exactly one reload.
 				if ((this._customHandlersLoaded == false)) 
 				{
 					this._customHandlersLoaded = true;
-					this._customHandlers = new EntitySet<CustomVideoHandler>();
 					this.LoadCustomHandlers(this, this._customHandlers, "_2076755406");
 				}
 				else if ((this.customHandlersStale))
@@ -624,7 +623,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set
 			{
 				// Null does not store null. It empties the set and marks it unloaded, so the next
-				// read builds and loads a fresh set.
+				// read loads it again.
 				if ((value == null))
 				{
 					this._customHandlersLoaded = false;
