@@ -293,7 +293,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessAccountsLoaded == false))
 				{
 					this.accessAccountsLoaded = true;
-					this.accessAccounts = new EntitySet<AccessAccount>();
 					this.LoadAccessAccounts(this, this.accessAccounts, "_1840858387");
 				}
 				else
@@ -340,7 +339,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderEntriesLoaded == false))
 				{
 					this.folderEntriesLoaded = true;
-					this.folderEntries = new EntitySet<FolderEntry>();
 					this.LoadFolderEntries(this, this.folderEntries, "_1268989865");
 				}
 				else
@@ -387,7 +385,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderRootsLoaded == false))
 				{
 					this.folderRootsLoaded = true;
-					this.folderRoots = new EntitySet<FolderRoot2>();
 					this.LoadFolderRoots(this, this.folderRoots, "_1789914260");
 				}
 				else
