@@ -419,13 +419,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-                // The first read replaces the set built in the constructor with a plain EntitySet
-                // that has no attach or detach actions. Accounts added after that point do not get
-                // ParentFolderRef set by this class.
+                // The first read loads the set built in the constructor, whose attach and detach
+                // actions set and clear ParentFolderRef on the accounts added and removed.
                 if (!this.entriesLoaded)
                 {
                     this.entriesLoaded = true;
-                    this.folderEntryAccounts = new EntitySet<FolderEntryAccount>();
                     this.LoadFolderEntryAccounts(this, this.folderEntryAccounts, "_812978475");
                 }
                 else if (this.EntriesStale)
@@ -442,7 +440,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((value == null))
 				{
 					// Null does not drop the set. It empties it and clears the loaded flag, so the
-					// next read creates a new set and runs the load hook.
+					// next read runs the load hook again.
 					this.entriesLoaded = false;
 					this.folderEntryAccounts.Clear();
 				}
