@@ -755,11 +755,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._accessAccountsLoaded == false))
 				{
 					this._accessAccountsLoaded = true;
-					// The first read replaces the set built in the constructor with one that has
-					// no attach or detach callbacks. After that, adds and removes on this set no
-					// longer run AttachAccessAccount or DetachAccessAccount. The change handler
-					// then fills the new set.
-					this._accessAccounts = new EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccessAccountDomain>();
+					// The first read keeps the set built in the constructor, so adds and removes
+					// on it run AttachAccessAccount or DetachAccessAccount. The change handler
+					// then fills it.
 					// The same property-name string is passed on every load and replace path for
 					// this collection. The batch events identify the collection by it, so keep
 					// these call sites in step.
@@ -859,7 +857,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._extAccessAccountsLoaded == false))
 				{
 					this._extAccessAccountsLoaded = true;
-					this._extAccessAccounts = new EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccessAccountDomain>();
 					this.HandleAccountsRemoving(this, _extAccessAccounts, "__2042423594");
 				}
 				else if (ExtAccessAccountsStale)
@@ -905,7 +902,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._accessDomainsLoaded == false))
 				{
 					this._accessDomainsLoaded = true;
-					this._accessDomains = new EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccessSecurityDomain2>();
 					this.HandleFoldersLoading(this, _accessDomains, "__994720292");
 				}
 				else if (AccessDomainsStale)
@@ -985,7 +981,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._extAccessDomainsLoaded == false))
 				{
 					this._extAccessDomainsLoaded = true;
-					this._extAccessDomains = new EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccessSecurityDomain2>();
 					this.HandleFoldersRemoving(this, _extAccessDomains, "__366987534");
 				}
 				else if (ExtAccessDomainsStale)
@@ -1029,7 +1024,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._domainChildrenLoaded == false))
 				{
 					this._domainChildrenLoaded = true;
-					this._domainChildren = new EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityDomain2>();
 					this.HandleSitesLoading(this, _domainChildren, "_752929321");
 				}
 				else if (DomainChildrenStale)
