@@ -619,13 +619,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get 
 			{
-				// The first read replaces the set with a new empty one and raises the changing
+				// The first read keeps the constructor's set and raises the changing
 				// hook, so association rules and the batch handler can fill it. Later reads raise
 				// the hook again only while accessSecurityStale is set.
 				if (!accessSecurityLoaded)
 				{
 					accessSecurityLoaded = true;
-					this.accessSecurity = new System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccessSecurityRecord>();
 					this.RaiseAccessSecurityChanging(this, this.accessSecurity, "_275277214");
 				}
 				else if (accessSecurityStale)
@@ -639,7 +638,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			set 
 			{ 
-				// Assigning null marks the set unloaded, so the next read rebuilds it through the
+				// Assigning null marks the set unloaded, so the next read reloads it through the
 				// changing hook.
 				if (value == null)
 				{
