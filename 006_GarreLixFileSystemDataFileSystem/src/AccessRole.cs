@@ -265,8 +265,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// The first read swaps in a new set built with the attach and detach callbacks and
-				// runs the load rules once. Later reads reload only while FolderEntriesStale is set.
+				// Unless a set was assigned before it, the first read swaps in a new set built with
+				// the attach and detach callbacks and runs the load rules once. Later reads reload
+				// only while FolderEntriesStale is set.
 				if ((!this.folderEntriesLoaded))
 				{
 				   this.folderEntriesLoaded = true;
@@ -297,6 +298,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignEntryAccess(this, ref value, "_1661460496");
 					}
 					this.folderEntries.Assign(value);
+					this.folderEntriesLoaded = true;
 				}
 			}
 		}
