@@ -265,6 +265,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignBackupDomains(this, ref value, "_1603896808");
 					}
 					this.backupDomains.Assign(value);
+					this.backupDomainsLoaded = true;
 				}
 			}
 		}
@@ -314,6 +315,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignFolderEntries(this, ref value, "_1268989865");
 					}
 					this.folderEntries.Assign(value);
+					this.folderEntriesLoaded = true;
 				}
 			}
 		}
