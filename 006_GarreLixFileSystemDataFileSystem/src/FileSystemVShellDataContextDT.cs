@@ -442,9 +442,9 @@ using System;
 		{
 			get
 			{
-                // The first read makes a new set and runs the loading hook. Later reads reuse that
-                // set and rerun the hook only while FileBackupsStale is set. Each read clears the
-                // stale flag.
+                // Unless a set was assigned before it, the first read makes a new set and runs the
+                // loading hook. Later reads reuse that set and rerun the hook only while
+                // FileBackupsStale is set. Each read clears the stale flag.
                 if (!fileBackupsLoaded)
                 {
                     fileBackupsLoaded = true;
@@ -478,6 +478,7 @@ using System;
                         OnFileBackupsAssigning(this, ref value, "_1543464279");
                     }
                     fileBackups.Assign(value);
+                    fileBackupsLoaded = true;
                 }
 			}
 		}
@@ -1115,6 +1116,7 @@ using System;
                         OnCustomDataHandlersAssigning(this,ref value, "__1857816256");
                     }
                     fileCustomDataHandlers.Assign(value);
+                    fileCustomDataHandlersLoaded = true;
                 }
 			}
 		}
