@@ -249,9 +249,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
         }
 
         /// <summary>
-        /// The loaded flag makes the first get build and load the set. Setting the public dirty
-        /// flag forces one reload on the next get. The assigned flag limits the assign hook to the
-        /// first non-null assignment.
+        /// The loaded flag makes the first get load the set built in the constructor. Setting the
+        /// public dirty flag forces one reload on the next get. The assigned flag limits the assign
+        /// hook to the first non-null assignment.
         /// </summary>
         private bool handlersLoaded = false;
 
@@ -266,11 +266,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
         [global::System.Runtime.Serialization.DataMemberAttribute(Name="FileCustomWebUrlHandler")]
         public EntitySet<FileCustomWebUrlHandler> FileCustomWebUrlHandlers {
             get {
-                // The first access creates a new set and runs the load hook. Later accesses reload
-                // into the same set only while handlersDirty is true.
+                // The first access runs the load hook on the set built in the constructor. Later
+                // accesses reload into the same set only while handlersDirty is true.
                 if (!handlersLoaded) {
                     handlersLoaded = true;
-                    fileCustomWebUrlHandlers = new EntitySet<FileCustomWebUrlHandler>(new Action<FileCustomWebUrlHandler>(this.AttachFileCustomWebUrlHandler), new Action<FileCustomWebUrlHandler>(this.DetachFileCustomWebUrlHandler));
                     LoadFileCustomWebUrlHandlers(this, fileCustomWebUrlHandlers, "__1465997938");
                 }
                 else if (handlersDirty) {
@@ -282,7 +281,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
             }
             set {
                 // Assigning null clears the current members and resets the loaded flag, so the
-                // next get builds a fresh set and loads it again.
+                // next get loads the set again.
                 if ((value == null)) {
                     handlersLoaded = false;
                     fileCustomWebUrlHandlers.Clear();
@@ -362,7 +361,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
             get {
                 if (!graphsLoaded) {
                     graphsLoaded = true;
-                    webUrlGraphs = new EntitySet<WebUrlGraph2>(new Action<WebUrlGraph2>(this.AttachWebUrlGraph), new Action<WebUrlGraph2>(this.DetachWebUrlGraph));
                     LoadWebUrlGraphs(this, webUrlGraphs, "_303028443");
                 }
                 else if (graphsDirty) {
@@ -442,7 +440,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
             get {
                 if (!referencesLoaded) {
                     referencesLoaded = true;
-                    referenceLinks = new EntitySet<WebUrlGraph2>(new Action<WebUrlGraph2>(this.AttachReferenceLink), new Action<WebUrlGraph2>(this.DetachReferenceLink));
                     LoadReferenceLinks(this, referenceLinks, "__216502810");
                 }
                 else if (referencesDirty) {
