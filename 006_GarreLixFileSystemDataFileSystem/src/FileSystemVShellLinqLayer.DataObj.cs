@@ -446,9 +446,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		{
 			get
 			{
-				// First read replaces the constructor's set with a fresh one that keeps the
-				// attach and detach callbacks. The handler then fills it through
-				// OnCategoryEntriesAdding.
+				// Unless a set was assigned before it, the first read replaces the constructor's set
+				// with a fresh one that keeps the attach and detach callbacks. The handler then fills
+				// it through OnCategoryEntriesAdding.
 				if (!categoryEntriesLoaded)
     			{
 				    categoryEntriesLoaded = true;
@@ -492,6 +492,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 				}
 					// value may already have been replaced by the handler through ref.
 					this.categoryEntries.Assign(value);
+					categoryEntriesLoaded = true;
 				}
 			}
 		}
@@ -551,6 +552,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 
 				}
 					this.folderEntries.Assign(value);
+					folderEntriesLoaded = true;
 				}
 			}
 		}
