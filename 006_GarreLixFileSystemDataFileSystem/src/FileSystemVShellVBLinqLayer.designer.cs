@@ -447,6 +447,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignAccessIdentities(this, ref value, "_1518706716");
 					}
 					this.accessIdentities.Assign(value);
+					this.accessIdentitiesLoaded = true;
 				}
 			}
 		}
@@ -498,6 +499,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignAccessRoles(this, ref value, "_1006520573");
 					}
 					this.accessRoles.Assign(value);
+					this.accessRolesLoaded = true;
 				}
 			}
 		}
@@ -549,6 +551,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignGlobalIdentities(this, ref value, "__2078841686");
 					}
 					this.globalIdentities.Assign(value);
+					this.globalIdentitiesLoaded = true;
 				}
 			}
 		}
@@ -600,6 +603,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignSecurityStorages(this, ref value, "__1868864390");
 					}
 					this.securityStorages.Assign(value);
+					this.securityStoragesLoaded = true;
 				}
 			}
 		}
