@@ -555,7 +555,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				PermissionRecord previousValue = this._File.Entity;
 				if ((previousValue != value))
 				{
-                    if(!_File.HasLoadedOrAssignedValue) this.SendPropertyChanging();
+                    this.SendPropertyChanging();
 					if ((previousValue != null))
 					{
 						this._File.Entity = null;
@@ -572,7 +572,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this._FileId.Value = ((string)(null));
 					}
 					
-					if (!_File.HasLoadedOrAssignedValue) this.SendPropertyChanged("File");
+					this.SendPropertyChanged("File");
                 }
 			}
 		}
