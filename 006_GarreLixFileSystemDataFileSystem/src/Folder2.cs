@@ -909,8 +909,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				GarreLix.FileSystem.Data.FileSystemVShellDB.Folder2 previousValue = this._Parent2.Entity;
 				if ((previousValue != value))
 				{
-					if ((this._Parent2.HasLoadedOrAssignedValue == false))
-						this.OnPropertyChanging();
+					this.OnPropertyChanging();
 					if ((previousValue != null))
 					{
 						// The reference is cleared before removing this folder from the old
@@ -936,8 +935,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					{
 						this._Path.Value = default(string);
 					}
-					if ((this._Parent2.HasLoadedOrAssignedValue == false))
-						this.OnPropertyChanged("Parent2");
+					this.OnPropertyChanged("Parent2");
 				}
 			}
 		}
@@ -959,8 +957,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				GarreLix.FileSystem.Data.FileSystemVShellDB.FolderRoot previousValue = this._RootFolder.Entity;
 				if ((previousValue != value))
 				{
-					if ((this._RootFolder.HasLoadedOrAssignedValue == false))
-						this.OnPropertyChanging();
+					this.OnPropertyChanging();
 					if ((previousValue != null))
 					{
 						// The reference is cleared before calling Notes.Remove, so a
@@ -981,8 +978,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					{
 						this._Description.Value = default(string);
 					}
-					if ((this._RootFolder.HasLoadedOrAssignedValue == false))
-						this.OnPropertyChanged("RootFolder");
+					this.OnPropertyChanged("RootFolder");
 				}
 			}
 		}
