@@ -691,10 +691,7 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 				FolderEntry2 previous = this.parentEntity.Entity;
 				if ((previous != value))
 				{
-					if ((this.parentEntity.HasLoadedOrAssignedValue == false))
-					{
-						this.SendPropertyChanging();
-					}
+					this.SendPropertyChanging();
 					// Clearing the reference first means DetachChild, which sets Parent to null
 					// again, sees no change and does nothing.
 					if ((previous != null))
@@ -716,10 +713,7 @@ Where EntryID=N'" + EscapeSqlLiteral(this.Name) + @"'
 					{
 						this.reference.Value = default(System.String);
 					}
-					if ((this.parentEntity.HasLoadedOrAssignedValue == false))
-					{
-						this.SendPropertyChanged("Parent");
-					}
+					this.SendPropertyChanged("Parent");
 				}
 			}
 		}
