@@ -539,9 +539,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
                 // Unlike the other links, it runs only when the value differs.
                 if ((previousValue != value))
                 {
-                    // Change events fire only while the reference has never been loaded or
-                    // assigned.
-                    if (!this._container.HasLoadedOrAssignedValue)
                     this.SendPropertyChanging();
                     if ((previousValue != null))
                     {
@@ -559,7 +556,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
                     {
                         this._createdBy.Value = default(string);
                     }
-					if (!this._container.HasLoadedOrAssignedValue)
 					this.SendPropertyChanged("Container");
                 }
             }
