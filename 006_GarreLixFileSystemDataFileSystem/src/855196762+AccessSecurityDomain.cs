@@ -283,10 +283,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._domainName.Value != value))
 				{
-					// Once the key is loaded or assigned, it cannot be changed here. Change it
-					// through ParentRecord instead, which updates the reference and the key
-					// together.
-					if (this._domainName.HasLoadedOrAssignedValue)
+					// While ParentRecord is loaded or assigned, the key cannot be changed here.
+					// Change it through ParentRecord instead, which updates the reference and the
+					// key together.
+					if (this._parentRecord.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
