@@ -158,10 +158,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._accessId.Value != value))
 				{
-                    // Once the key has been loaded or assigned, it cannot be set directly again.
-                    // Change the Access reference instead, which writes the key without this
-                    // check.
-                    if (this._accessId.HasLoadedOrAssignedValue)
+                    // While the Access reference is loaded or assigned, the key cannot be set
+                    // directly. Change the Access reference instead, which writes the key without
+                    // this check.
+                    if (this._access.HasLoadedOrAssignedValue)
                     {
                         throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
                     }
