@@ -190,9 +190,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._accountSysId.Value != value))
 				{
-					// Once the key is loaded or assigned, it cannot be set directly and this
+					// While Account is loaded or assigned, the key cannot be set directly and this
 					// throws; change it through Account instead.
-					if (this._accountSysId.HasLoadedOrAssignedValue)
+					if (this._account.HasLoadedOrAssignedValue)
 					{
 						throw new global::System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
