@@ -191,8 +191,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
         }
 		
 		/// <summary>
-		/// Foreign key for SystemParent. Once a value is loaded or assigned, a direct change throws
-		/// ForeignKeyReferenceAlreadyHasValueException. Change it through SystemParent, which
+		/// Foreign key for SystemParent. While SystemParent is loaded or assigned, a direct change
+		/// throws ForeignKeyReferenceAlreadyHasValueException. Change it through SystemParent, which
 		/// writes the field directly.
 		/// </summary>
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_code", DbType="UniqueIdentifier NOT NULL", Name="[SystemID]", UpdateCheck=global::System.Data.Linq.Mapping.UpdateCheck.WhenChanged)]
@@ -206,7 +206,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
             {
                 if ((this._code.Value != value))
                 {
-                    if (this._code.HasLoadedOrAssignedValue)
+                    if (this._systemParent.HasLoadedOrAssignedValue)
                     {
                         throw new global::System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
                     }
@@ -231,7 +231,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
             {
                 if ((this._label.Value != value))
                 {
-                    if (this._label.HasLoadedOrAssignedValue)
+                    if (this._systemRecordRef.HasLoadedOrAssignedValue)
                     {
                         throw new global::System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
                     }
@@ -256,7 +256,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
             {
                 if ((this._notes.Value != value))
                 {
-                    if (this._notes.HasLoadedOrAssignedValue)
+                    if (this._globalRecordRef.HasLoadedOrAssignedValue)
                     {
                         throw new global::System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
                     }
