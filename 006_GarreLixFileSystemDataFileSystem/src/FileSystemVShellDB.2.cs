@@ -82,9 +82,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 			}
 			set {
 				if ((this._folderId.Value != value)) {
-					// Once this key has been loaded or assigned, a different value throws. Later
+					// While the folder reference is loaded or assigned, a different value throws. Such
 					// changes go through the association property, which writes the link directly.
-					if (this._folderId.HasLoadedOrAssignedValue) {
+					if (this._folder.HasLoadedOrAssignedValue) {
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
 					this.RaisePropertyChanging();
@@ -101,7 +101,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 			}
 			set {
 				if ((this._authorId.Value != value)) {
-					if (this._authorId.HasLoadedOrAssignedValue) {
+					if (this._author2.HasLoadedOrAssignedValue) {
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
 					this.RaisePropertyChanging();
@@ -504,7 +504,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 			}
 			set {
 				if ((this._ownerId.Value != value)) {
-					if (this._ownerId.HasLoadedOrAssignedValue) {
+					if (this._site.HasLoadedOrAssignedValue) {
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
 					this.RaisePropertyChanging();
