@@ -203,10 +203,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             {
                 if ((this._ParentId.Value != value))
                 {
-                    // Once the link has been loaded or assigned, any different value throws
-                    // ForeignKeyReferenceAlreadyHasValueException. To move a category, set Parent,
+                    // While Parent is loaded or assigned, any different value throws
+                    // ForeignKeyReferenceAlreadyHasValueException. To move such a category, set Parent,
                     // which writes the link without this check.
-                    if (this._ParentId.HasLoadedOrAssignedValue)
+                    if (this._Parent.HasLoadedOrAssignedValue)
                     {
                         throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
                     }
