@@ -208,7 +208,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._AccountSysId.Value != value))
 				{
-					if (this._AccountSysId.HasLoadedOrAssignedValue)
+					if (this._Account.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -644,7 +644,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._GlobalId.Value != value))
 				{
-					if (this._GlobalId.HasLoadedOrAssignedValue)
+					if (this._Identity.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -666,7 +666,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._LocalId.Value != value))
 				{
-					if (this._LocalId.HasLoadedOrAssignedValue)
+					if (this._Owner.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
