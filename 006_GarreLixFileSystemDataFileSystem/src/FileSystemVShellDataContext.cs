@@ -162,10 +162,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._EntryID.Value != value))
 				{
-					// Once the link holds a loaded or assigned value, only an equal value is
+					// While the Entry association is loaded or assigned, only an equal value is
 					// accepted and any other value throws. Setting the Entry association instead
 					// writes the link directly and changes the id.
-					if (this._EntryID.HasLoadedOrAssignedValue)
+					if (this._Entry.HasLoadedOrAssignedValue)
 					{
 						throw new global::System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -187,9 +187,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._FileSysID.Value != value))
 				{
-					// Same once-only rule as EntryId; change the file system through the
-					// FileSystem association.
-					if (this._FileSysID.HasLoadedOrAssignedValue)
+					// Same rule as EntryId; while FileSystem is loaded or assigned, change the file
+					// system through the FileSystem association.
+					if (this._FileSystem.HasLoadedOrAssignedValue)
 					{
 						throw new global::System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -635,8 +635,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._DomainID.Value != value))
 				{
-					// Once-only foreign-key rule; change the domain through Domain2.
-					if (this._DomainID.HasLoadedOrAssignedValue)
+					// While the domain reference is loaded or assigned, change the domain through Domain2.
+					if (this._Domain.HasLoadedOrAssignedValue)
 					{
 						throw new global::System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -658,9 +658,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._FolderID.Value != value))
 				{
-					// Holds the FolderID foreign key, which must match Folder.Name; once assigned
-					// it can only be changed through Folder.
-					if (this._FolderID.HasLoadedOrAssignedValue)
+					// Holds the FolderID foreign key, which must match Folder.Name; while Folder is
+					// loaded or assigned it can only be changed through Folder.
+					if (this._Folder.HasLoadedOrAssignedValue)
 					{
 						throw new global::System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
