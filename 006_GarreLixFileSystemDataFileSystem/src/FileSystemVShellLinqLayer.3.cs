@@ -214,10 +214,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this.accessorID.Value != value))
 				{
-					// Once the key has been loaded or assigned, setting a different value here
+					// While SiteLink is loaded or assigned, setting a different value here
 					// throws ForeignKeyReferenceAlreadyHasValueException; change it through
 					// SiteLink instead. Setting the same value does nothing and never throws.
-					if (this.accessorID.HasLoadedOrAssignedValue)
+					if (this.siteLink.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -238,7 +238,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this.siteID.Value != value))
 				{
-					if (this.siteID.HasLoadedOrAssignedValue)
+					if (this.folderLink.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -824,7 +824,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this.accountID.Value != value))
 				{
-					if (this.accountID.HasLoadedOrAssignedValue)
+					if (this.account.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -848,7 +848,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this.folderName.Value != value))
 				{
-					if (this.folderName.HasLoadedOrAssignedValue)
+					if (this.domain.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
