@@ -181,11 +181,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((_entryKind.Value != value))
 				{
-					// A foreign key column may be written only while its Link is still empty. Once
-					// a value is loaded or assigned, a different value throws, so later moves must
+					// A foreign key column may be written only while its association is not loaded
+					// or assigned. Otherwise a different value throws, so such moves must
 					// go through AccessorEntity. Assigning the same value passes the equality
 					// check and does nothing.
-					if (_entryKind.HasLoadedOrAssignedValue)
+					if (_accessorEntity.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -209,9 +209,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((_entryPath.Value != value))
 				{
-					// Same rule as EntryKind. After the first value, change the storage only
-					// through StorageEntity.
-					if (_entryPath.HasLoadedOrAssignedValue)
+					// Same rule as EntryKind. While StorageEntity is loaded or assigned, change the
+					// storage only through StorageEntity.
+					if (_storageEntity.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
