@@ -303,10 +303,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this.label.Value != value))
 				{
-					// Only the first differing value can be stored. After the link has been loaded
-					// or assigned, a change throws ForeignKeyReferenceAlreadyHasValueException.
+					// While the category reference is loaded or assigned, a change throws
+					// ForeignKeyReferenceAlreadyHasValueException.
 					// Category3 writes the link directly and is not bound by this check.
-					if (this.label.HasLoadedOrAssignedValue)
+					if (this.categoryEntity.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -332,8 +332,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this.description.Value != value))
 				{
-					// Same single-assignment rule as Label.
-					if (this.description.HasLoadedOrAssignedValue)
+					// Same rule as Label, on its own reference.
+					if (this.fileSysEntity.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -359,8 +359,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this.category.Value != value))
 				{
-					// Same single-assignment rule as Label.
-					if (this.category.HasLoadedOrAssignedValue)
+					// Same rule as Label, on its own reference.
+					if (this.siteEntity.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
