@@ -172,9 +172,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._accountId.Value != value))
 				{
-					// Once loaded or assigned, this key is fixed here. Set EntryRef instead, which
-					// writes the link directly.
-					if (this._accountId.HasLoadedOrAssignedValue)
+					// While EntryRef is loaded or assigned, this key is fixed here. Set EntryRef
+					// instead, which writes the link directly.
+					if (this._entryRef.HasLoadedOrAssignedValue)
 					{
 						throw new global::System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -197,7 +197,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._entryId.Value != value))
 				{
 					// Same rule: move the row to another folder through ParentFolderRef.
-					if (this._entryId.HasLoadedOrAssignedValue)
+					if (this._parentFolderRef.HasLoadedOrAssignedValue)
 					{
 						throw new global::System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
