@@ -812,13 +812,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			set
 			{
-				// Only the first assignment is allowed. Once the link holds a value, assigning a
-				// different one throws ForeignKeyReferenceAlreadyHasValueException, while
+				// While OwnerFile is loaded or assigned, assigning a
+				// different value throws ForeignKeyReferenceAlreadyHasValueException, while
 				// assigning the same value does nothing. OwnerFile writes the link directly and
 				// bypasses this check.
 				if ((this._FileID.Value != value))
 				{
-					if (this._FileID.HasLoadedOrAssignedValue)
+					if (this._OwnerFile.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -838,10 +838,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			set
 			{
-				// Same one-time rule as FileId; the Store setter writes the link directly instead.
+				// Same rule as FileId, on Store; the Store setter writes the link directly instead.
 				if ((this._StoreID.Value != value))
 				{
-					if (this._StoreID.HasLoadedOrAssignedValue)
+					if (this._Store.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -863,7 +863,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._SavedFileID.Value != value))
 				{
-					if (this._SavedFileID.HasLoadedOrAssignedValue)
+					if (this._SavedFile.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -933,7 +933,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if ((value != null))
 					{
 						value.Items.Add(this);
-						// Writes the link directly, so it bypasses the one-time guard in Label and
+						// Writes the link directly, so it bypasses the guard in Label and
 						// raises no "Label" event.
 						this._StoreID.Value = value.StoreId;
 					}
