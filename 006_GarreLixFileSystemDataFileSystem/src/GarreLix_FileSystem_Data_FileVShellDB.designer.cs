@@ -572,7 +572,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._Path.Value != value))
 				{
-					if (this._Path.HasLoadedOrAssignedValue)
+					if (this._FolderEntry.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -594,7 +594,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._Folder.Value != value))
 				{
-					if (this._Folder.HasLoadedOrAssignedValue)
+					if (this._File.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
