@@ -182,10 +182,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._accessId.Value != value))
 				{
-					// Once loaded or assigned, this key is fixed here. To point the row at another
-					// account, set AccountRef, which writes the link directly and skips this
-					// check.
-					if (this._accessId.HasLoadedOrAssignedValue)
+					// While AccountRef is loaded or assigned, this key is fixed here. To point the
+					// row at another account, set AccountRef, which writes the link directly and
+					// skips this check.
+					if (this._accountRef.HasLoadedOrAssignedValue)
 					{
 						throw new global::System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -207,9 +207,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._entryId.Value != value))
 				{
-					// Same rule as AccessId: after the first value, change the folder through
-					// FolderRef.
-					if (this._entryId.HasLoadedOrAssignedValue)
+					// Same rule as AccessId: while FolderRef is loaded or assigned, change the folder
+					// through FolderRef.
+					if (this._folderRef.HasLoadedOrAssignedValue)
 					{
 						throw new global::System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -235,7 +235,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._roleId.Value != value))
 				{
 					// Same rule: change the role through RoleRef, which also accepts null.
-					if (this._roleId.HasLoadedOrAssignedValue)
+					if (this._roleRef.HasLoadedOrAssignedValue)
 					{
 						throw new global::System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
