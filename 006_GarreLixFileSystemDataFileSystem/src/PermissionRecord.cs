@@ -510,10 +510,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this.filePath.Value != value))
 				{
-					// Once the link holds a loaded or assigned value, setting a different value
+					// While Directory is loaded or assigned, setting a different value
 					// throws. The Directory setter writes the link directly without this check, so
 					// assigning Directory is how a node moves to another folder.
-					if (this.filePath.HasLoadedOrAssignedValue)
+					if (this.directory.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
