@@ -244,7 +244,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((_AccountSystemId.Value != value))
                 {
-					if ((_AccountSystemId.HasLoadedOrAssignedValue))
+					if ((_AccountSystem.HasLoadedOrAssignedValue))
                     {
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -266,7 +266,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((_ApplicationContextId.Value != value))
                 {
-					if ((_ApplicationContextId.HasLoadedOrAssignedValue))
+					if ((_ApplicationContext.HasLoadedOrAssignedValue))
                     {
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
