@@ -470,10 +470,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._contextId.Value != value))
 				{
-					// Once the key was loaded or set, it can no longer be changed directly and a
+					// While Context2 is loaded or assigned, the key cannot be changed directly and a
 					// differing value throws. Move an entry between contexts through Context2,
 					// which keeps the key and both sides of the association in step.
-					if (this._contextId.HasLoadedOrAssignedValue)
+					if (this._context.HasLoadedOrAssignedValue)
 					{
 						throw new global::System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
