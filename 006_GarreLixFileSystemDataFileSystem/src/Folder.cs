@@ -576,7 +576,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._path != value))
 				{
+					this.SendPropertyChanging();
 					this._path = value;
+					this.SendPropertyChanged("Path");
         }
       }
     }
@@ -592,7 +594,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._description != value))
 				{
+					this.SendPropertyChanging();
 					this._description = value;
+					this.SendPropertyChanged("Description");
         }
       }
     }
