@@ -597,11 +597,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			set
 			{
-				// Unlike the other fields, this setter raises no change events. Listeners and
-				// change tracking never see edits to Reference.
+				// Like the other fields, this setter raises the change events, so listeners and
+				// change tracking see edits to Reference.
 				if ((this.reference != value))
 				{
+					this.RaisePropertyChanging();
 					this.reference = value;
+					this.RaisePropertyChanged("Reference");
 				}
 			}
 		}
