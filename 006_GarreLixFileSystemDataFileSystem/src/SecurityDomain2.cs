@@ -486,11 +486,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			set
 			{
-				// Unlike the other mapped setters, this one raises neither PropertyChanging nor
+				// Like the other mapped setters, this one raises PropertyChanging and
 				// PropertyChanged.
 				if ((this._protocol != value))
 				{
+					this.OnPropertyChanging();
 					this._protocol = value;
+					this.OnPropertyChanged("Protocol");
 				}
 			}
 		}
