@@ -247,11 +247,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             }
             set
             {
-                // Unlike the other mapped properties, GroupId raises no change events, so
-                // listeners never see it change.
+                // Like the other mapped properties, GroupId raises the change events, so
+                // listeners see it change.
                 if ((this.groupId != value))
                 {
+                    this.OnPropertyChanging();
                     this.groupId = value;
+                    this.OnPropertyChanged("GroupId");
                 }
             }
         }
