@@ -620,7 +620,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._FileId != value))
 				{
+					this.RaisePropertyChanging();
 					this._FileId = value;
+					this.RaisePropertyChanged("FileId");
 				}
 			}
 		}
