@@ -133,9 +133,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Arrays are held strongly and other objects weakly. The getter prefers the strong slot,
-		/// so a non-array set after an array is not returned until null is assigned, which clears
-		/// both slots.
+		/// Arrays are held strongly and other objects weakly. The getter prefers the strong slot;
+		/// a non-array clears it, and null clears both slots.
 		/// </summary>
 		public object CachedValue{get{return _TargetObj !=	null? _TargetObj: _Target_Weak ==null? null: _Target_Weak.Target;	}
 							set{
@@ -144,7 +143,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 										if(value.GetType().IsArray)
 											_TargetObj = value;
 										else
+										{
+											_TargetObj = null;
 											_Target_Weak = new WeakReference(value);
+										}
 									}
 									else
 									{
