@@ -81,7 +81,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 if(value != null)
                 {
                     if(value.GetType().IsArray) ownerArray = value;
-                    else ownerRef = new WeakReference(value);
+                    else { ownerArray = null; ownerRef = new WeakReference(value); }
                 }
                 else
                 {
