@@ -122,15 +122,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		
 		public object Owner
 		{
-			// ownerValue wins, so once an array owner is stored, a later non-array owner is not
-			// returned until null is assigned.
+			// ownerValue wins; a non-array owner clears it.
 			get { return this.ownerValue != null ? this.ownerValue : this.ownerRef == null ? null : this.ownerRef.Target; }
 			set
 			{
 				if (value != null) {
 					// Arrays are held strongly. Any other owner is held weakly and may read back
 					// as null after collection.
-					if (value.GetType().IsArray) this.ownerValue = value; else this.ownerRef = new System.WeakReference(value);
+					if (value.GetType().IsArray) this.ownerValue = value; else { this.ownerValue = null; this.ownerRef = new System.WeakReference(value); }
 				}
 				
 				else {
@@ -265,13 +264,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// Unless a set was assigned before it, the first read swaps in a new set built with
-				// the attach and detach callbacks and runs the load rules once. Later reads reload
+				// The first read runs the load rules once on the constructor's set, which keeps its
+				// attach and detach callbacks and any entries assigned before. Later reads reload
 				// only while FolderEntriesStale is set.
 				if ((!this.folderEntriesLoaded))
 				{
 				   this.folderEntriesLoaded = true;
-				   this.folderEntries = new EntitySet<FolderEntryAccess>(new Action<FolderEntryAccess>(this.AttachFolderEntry), new Action<FolderEntryAccess>(this.DetachFolderEntry));
 				   this.LoadEntryAccess(this, folderEntries, "_1661460496");
 				}
 				else if (this.FolderEntriesStale)
@@ -298,7 +296,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignEntryAccess(this, ref value, "_1661460496");
 					}
 					this.folderEntries.Assign(value);
-					this.folderEntriesLoaded = true;
 				}
 			}
 		}
