@@ -186,8 +186,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// A stored array takes precedence. Setting a non-array value later does not clear it, and
-		/// only setting null clears both slots.
+		/// A stored array takes precedence. Setting a non-array value clears it, and setting null
+		/// clears both slots.
 		/// </summary>
 		public object StoredValue
 		{
@@ -213,6 +213,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					}
 					else
 					{
+						this.storedArray = null;
 						this.storedValueRef = new System.WeakReference(value);
 					}
 				}
