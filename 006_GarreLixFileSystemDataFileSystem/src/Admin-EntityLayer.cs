@@ -377,14 +377,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			set
 			{
-				// Arrays are held strongly and any other value weakly. Only null clears both
-				// slots. A stored array is returned ahead of the weak target even after a
-				// non-array value is set.
+				// Arrays are held strongly and any other value weakly. A non-array value clears
+				// the array slot, and null clears both slots.
 				if (value != null) {
 					if (value.GetType().IsArray)
 						this.cachedTargetArray = value;
-					else
+					else {
+						this.cachedTargetArray = null;
 						this.cachedTargetRef = new System.WeakReference(value);
+					}
 				}
 				else {
 					this.cachedTargetArray = null;
