@@ -354,7 +354,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 if (value != null)
                 {
                     if (value.GetType().IsArray) _strongContent = value;
-                    else _weakContent = new WeakReference(value);
+                    else { _strongContent = null; _weakContent = new WeakReference(value); }
                 }
                 else
                 {
@@ -742,7 +742,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 if (value != null)
                 {
                     if (value.GetType().IsArray) _strongContent = value;
-                    else _weakContent = new WeakReference(value);
+                    else { _strongContent = null; _weakContent = new WeakReference(value); }
                 }
                 else
                 {
