@@ -445,7 +445,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if (value.GetType().IsArray)
 						_UserDataArray = value;
 					else
+					{
+						_UserDataArray = null;
 						_UserDataRef = new WeakReference(value);
+					}
 				}
 				else
 				{
@@ -1148,8 +1151,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (this._FileBackup_FileID_loaded == false)
 				{
 					this._FileBackup_FileID_loaded = true;
-					if (this._FileBackup_FileID == null)
-						this._FileBackup_FileID = new EntitySet<FileBackup>(new Action<FileBackup>(this._FileBackup_FileID_Attach), new Action<FileBackup>(this._FileBackup_FileID_Detach));
 					
 					this._FileBackup_FileID_Attach(this, this._FileBackup_FileID, "__1521270244");
 				}
@@ -1252,8 +1253,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (this._FileBackup_SavedFileID_loaded == false)
 				{
 					this._FileBackup_SavedFileID_loaded = true;
-					if (this._FileBackup_SavedFileID == null)
-						this._FileBackup_SavedFileID = new EntitySet<FileBackup>(new Action<FileBackup>(this._FileBackup_SavedFileID_Attach), new Action<FileBackup>(this._FileBackup_SavedFileID_Detach));
 					
 					this._FileBackup_SavedFileID_Attach(this, this._FileBackup_SavedFileID, "__1972852877");
 				}
@@ -1307,8 +1306,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (this._FileLink_loaded == false)
 				{
 					this._FileLink_loaded = true;
-					if (this._FileLink == null)
-						this._FileLink = new EntitySet<FileLink>(new Action<FileLink>(this._FileLink_Attach), new Action<FileLink>(this._FileLink_Detach));
 					
 					this._FileLink_Attach(this, this._FileLink, "_1389758217");
 				}
@@ -1393,8 +1390,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (this._FileNodeDataStream_loaded == false)
 				{
 					this._FileNodeDataStream_loaded = true;
-					if (this._FileNodeDataStream == null)
-						this._FileNodeDataStream = new EntitySet<FileDataStream>(new Action<FileDataStream>(this._FileNodeDataStream_Attach), new Action<FileDataStream>(this._FileNodeDataStream_Detach));
 					
 					this._FileNodeDataStream_Attach(this, this._FileNodeDataStream, "_559916691");
 				}
@@ -1445,8 +1440,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (this._FileNote_loaded == false)
 				{
 					this._FileNote_loaded = true;
-					if (this._FileNote == null)
-						this._FileNote = new EntitySet<FileNote2>(new Action<FileNote2>(this._FileNote_Attach), new Action<FileNote2>(this._FileNote_Detach));
 					
 					this._FileNote_Attach(this, this._FileNote, "__1820692243");
 				}
