@@ -110,6 +110,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					}
 					else
 					{
+						this._payloadArray = null;
 						this._payloadRef = new System.WeakReference(value);
 					}
 				}
@@ -533,6 +534,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					}
 					else
 					{
+						this._payloadArray = null;
 						this._payloadRef = new System.WeakReference(value);
 					}
 				}
@@ -909,6 +911,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					}
 					else
 					{
+						this._payloadArray = null;
 						this._payloadRef = new System.WeakReference(value);
 					}
 				}
