@@ -533,7 +533,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if(value.GetType().IsArray)
 						this.strongValue = value;
 					else
+					{
+						this.strongValue = null;
 						this.weakValue = new WeakReference(value);
+					}
 				}
 				else
 				{
@@ -696,7 +699,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if(value.GetType().IsArray)
 						this.strongValue = value;
 					else
+					{
+						this.strongValue = null;
 						this.weakValue = new WeakReference(value);
+					}
 				}
 				else
 				{
