@@ -311,7 +311,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if (value.GetType().IsArray)
 						strongValue = value;
 					else
+					{
+						strongValue = null;
 						weakValue = new WeakReference(value);
+					}
 				}
 				else
 				{
@@ -484,7 +487,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!audioHandlersLoaded)
 				{
 					audioHandlersLoaded = true;
-					audioHandlers = audioHandlers ?? new EntitySet<FileCustomAudioHandler>(new Action<FileCustomAudioHandler>(AttachAudioHandler), new Action<FileCustomAudioHandler>(DetachAudioHandler));
 					OnAudioHandlersLoading(this, audioHandlers, "__1106786302");
 				}
 				else if (AudioHandlersDirty)
@@ -533,7 +535,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!dataHandlersLoaded)
 				{
 					dataHandlersLoaded = true;
-					dataHandlers = dataHandlers ?? new EntitySet<FileCustomDataHandler2>(new Action<FileCustomDataHandler2>(AttachDataHandler), new Action<FileCustomDataHandler2>(DetachDataHandler));
 					OnDataHandlersLoading(this, dataHandlers, "__1857816256");
 				}
 				else if (DataHandlersDirty)
@@ -582,7 +583,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!imageHandlersLoaded)
 				{
 					imageHandlersLoaded = true;
-					imageHandlers = imageHandlers ?? new EntitySet<CustomImageHandler>(new Action<CustomImageHandler>(AttachImageHandler), new Action<CustomImageHandler>(DetachImageHandler));
 					OnImageHandlersLoading(this, imageHandlers, "__492322991");
 				}
 				else if (ImageHandlersDirty)
@@ -631,7 +631,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!videoHandlersLoaded)
 				{
 					videoHandlersLoaded = true;
-					videoHandlers = videoHandlers ?? new EntitySet<CustomVideoHandler>(new Action<CustomVideoHandler>(AttachVideoHandler), new Action<CustomVideoHandler>(DetachVideoHandler));
 					OnVideoHandlersLoading(this, videoHandlers, "_2076755406");
 				}
 				else if (VideoHandlersDirty)
@@ -680,7 +679,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!webUrlHandlersLoaded)
 				{
 					webUrlHandlersLoaded = true;
-					webUrlHandlers = webUrlHandlers ?? new EntitySet<FileCustomWebUrlHandler>(new Action<FileCustomWebUrlHandler>(AttachWebUrlHandler), new Action<FileCustomWebUrlHandler>(DetachWebUrlHandler));
 					OnWebUrlHandlersLoading(this, webUrlHandlers, "__1465997938");
 				}
 				else if (WebUrlHandlersDirty)
@@ -729,7 +727,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!executableHandlersLoaded)
 				{
 					executableHandlersLoaded = true;
-					executableHandlers = executableHandlers ?? new EntitySet<FileExecutableHandler2>(new Action<FileExecutableHandler2>(AttachExecutableHandler), new Action<FileExecutableHandler2>(DetachExecutableHandler));
 					OnExecutableHandlersLoading(this, executableHandlers, "_312344100");
 				}
 				else if (ExecutableHandlersDirty)
@@ -778,7 +775,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!libraryHandlersLoaded)
 				{
 					libraryHandlersLoaded = true;
-					libraryHandlers = libraryHandlers ?? new EntitySet<FileLibraryHandler>(new Action<FileLibraryHandler>(AttachLibraryHandler), new Action<FileLibraryHandler>(DetachLibraryHandler));
 					OnLibraryHandlersLoading(this, libraryHandlers, "_1038799153");
 				}
 				else if (LibraryHandlersDirty)
