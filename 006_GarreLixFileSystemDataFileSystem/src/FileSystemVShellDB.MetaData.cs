@@ -774,6 +774,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     }
                     else
                     {
+                        this._arrayTag = null;
                         this._weakTag = new System.WeakReference(value);
                     }
                 }
