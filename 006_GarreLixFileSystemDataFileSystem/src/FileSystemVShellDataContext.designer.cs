@@ -115,7 +115,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if (value != null)
 				{
-					if (value.GetType().IsArray) this.strongTag = value; else this.weakTag = new global::System.WeakReference(value);
+					if (value.GetType().IsArray) this.strongTag = value; else { this.strongTag = null; this.weakTag = new global::System.WeakReference(value); }
 				}
 				else
 				{
@@ -240,7 +240,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.backupDomainsLoaded == false))
 				{
 					this.backupDomainsLoaded = true;
-					this.backupDomains = new System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileBackupDomain>(new System.Action<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileBackupDomain>(this.AttachBackupDomain), new System.Action<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileBackupDomain>(this.DetachBackupDomain));
 					this.SyncBackupDomains(this, this.backupDomains, "_1603896808");
 				}
 				else if ((this.BackupDomainsNeedRefresh == true))
@@ -265,7 +264,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignBackupDomains(this, ref value, "_1603896808");
 					}
 					this.backupDomains.Assign(value);
-					this.backupDomainsLoaded = true;
 				}
 			}
 		}
@@ -290,7 +288,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderEntriesLoaded == false))
 				{
 					this.folderEntriesLoaded = true;
-					this.folderEntries = new System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(new System.Action<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(this.AttachFolderEntry), new System.Action<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>(this.DetachFolderEntry));
 					this.SyncFolderEntries(this, this.folderEntries, "_1268989865");
 				}
 				else if ((this.FolderEntriesNeedRefresh == true))
@@ -315,7 +312,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignFolderEntries(this, ref value, "_1268989865");
 					}
 					this.folderEntries.Assign(value);
-					this.folderEntriesLoaded = true;
 				}
 			}
 		}
