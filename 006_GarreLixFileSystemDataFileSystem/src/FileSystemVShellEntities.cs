@@ -52,8 +52,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// The strong reference is checked first, so a stored array keeps being returned
-				// until Holder is set to null, even if a non-array is assigned after it.
+				// The strong reference is checked first; assigning a non-array clears it.
 				if (this.strongHolder != null)
 					return this.strongHolder;
 
@@ -69,7 +68,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if (value.GetType().IsArray)
 						this.strongHolder = value;
 					else
+					{
+						this.strongHolder = null;
 						this.weakHolder = new System.WeakReference(value);
+					}
 				}
 				else
 				{
@@ -543,7 +545,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     if (value.GetType().IsArray)
                         this.strongHolder = value;
                     else
+                    {
+                        this.strongHolder = null;
                         this.weakHolder = new System.WeakReference(value);
+                    }
                 }
                 else
                 {
