@@ -316,8 +316,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
         }
 
 		/// <summary>
-		/// Arrays are held strongly, other values weakly. A stored array wins over any weak value
-		/// until null is assigned, which clears both.
+		/// Arrays are held strongly, other values weakly. A non-array value clears a stored array,
+		/// and null clears both.
 		/// </summary>
 		public object UserData { get {
 		if ((this.userDataArray != null)) 
@@ -327,8 +327,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		if ((value != null)) {
 			if (value.GetType().IsArray) 
 				this.userDataArray = value; 
-			else 
+			else {
+				this.userDataArray = null;
 				this.userDataRef = new global::System.WeakReference(value);
+			}
 		} else {
 			this.userDataArray = null;
 			this.userDataRef = null;
