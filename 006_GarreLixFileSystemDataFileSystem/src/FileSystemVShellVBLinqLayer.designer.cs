@@ -253,6 +253,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     }
                     else
                     {
+                        this.strongEntityValue = null;
                         this.weakEntityValue = new WeakReference(value);
                     }
                 }
@@ -420,7 +421,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessIdentitiesLoaded == false))
 				{
 					this.accessIdentitiesLoaded = true;
-					this.accessIdentities = new EntitySet<AccessIdentity>(new Action<AccessIdentity>(this.AttachAccessIdentity), new Action<AccessIdentity>(this.DetachAccessIdentity));
 					this.LoadAccessIdentities(this, this.accessIdentities, "_1518706716");
 				}
 				else
@@ -447,7 +447,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignAccessIdentities(this, ref value, "_1518706716");
 					}
 					this.accessIdentities.Assign(value);
-					this.accessIdentitiesLoaded = true;
 				}
 			}
 		}
@@ -472,7 +471,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessRolesLoaded == false))
 				{
 					this.accessRolesLoaded = true;
-					this.accessRoles = new EntitySet<AccessRole>(new Action<AccessRole>(this.AttachAccessRole), new Action<AccessRole>(this.DetachAccessRole));
 					this.LoadAccessRoles(this, this.accessRoles, "_1006520573");
 				}
 				else
@@ -499,7 +497,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignAccessRoles(this, ref value, "_1006520573");
 					}
 					this.accessRoles.Assign(value);
-					this.accessRolesLoaded = true;
 				}
 			}
 		}
@@ -524,7 +521,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.globalIdentitiesLoaded == false))
 				{
 					this.globalIdentitiesLoaded = true;
-					this.globalIdentities = new EntitySet<GlobalIdentity2>(new Action<GlobalIdentity2>(this.AttachGlobalIdentity), new Action<GlobalIdentity2>(this.DetachGlobalIdentity));
 					this.LoadGlobalIdentities(this, this.globalIdentities, "__2078841686");
 				}
 				else
@@ -551,7 +547,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignGlobalIdentities(this, ref value, "__2078841686");
 					}
 					this.globalIdentities.Assign(value);
-					this.globalIdentitiesLoaded = true;
 				}
 			}
 		}
@@ -576,7 +571,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.securityStoragesLoaded == false))
 				{
 					this.securityStoragesLoaded = true;
-					this.securityStorages = new EntitySet<SecurityStorage>(new Action<SecurityStorage>(this.AttachSecurityStorage), new Action<SecurityStorage>(this.DetachSecurityStorage));
 					this.LoadSecurityStorages(this, this.securityStorages, "__1868864390");
 				}
 				else
@@ -603,7 +597,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignSecurityStorages(this, ref value, "__1868864390");
 					}
 					this.securityStorages.Assign(value);
-					this.securityStoragesLoaded = true;
 				}
 			}
 		}
