@@ -140,7 +140,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				return this._StaticObject != null ? this._StaticObject : (this._WeakObject != null ? this._WeakObject.Target : null);
 			}
-			set { if(value != null) { if(value.GetType().IsArray) this._StaticObject = value; else this._WeakObject = new WeakReference(value); }
+			set { if(value != null) { if(value.GetType().IsArray) this._StaticObject = value; else { this._StaticObject = null; this._WeakObject = new WeakReference(value); } }
 				else { this._StaticObject = null; this._WeakObject = null; }}
 		}
 
@@ -526,7 +526,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				return this._StaticObject != null ? this._StaticObject : (this._WeakObject != null ? this._WeakObject.Target : null);
 			}
-			set { if(value != null) { if(value.GetType().IsArray) this._StaticObject = value; else this._WeakObject = new WeakReference(value); }
+			set { if(value != null) { if(value.GetType().IsArray) this._StaticObject = value; else { this._StaticObject = null; this._WeakObject = new WeakReference(value); } }
 				else { this._StaticObject = null; this._WeakObject = null; }}
 		}
 
