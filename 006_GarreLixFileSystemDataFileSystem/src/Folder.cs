@@ -337,8 +337,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>
 		/// Arrays are held strongly; any other object is held only weakly and can disappear once no
-		/// one else references it. Assigning a non-array leaves an earlier array in place, and the
-		/// getter prefers that array. Assigning null clears both.
+		/// one else references it. Assigning a non-array clears an earlier array. Assigning null
+		/// clears both.
 		/// </summary>
 		public object UserData
 		{
@@ -352,7 +352,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (value != null)
 				{
 					if (value.GetType().IsArray) this._userDataStrong = value;
-					else this._userDataRef = new System.WeakReference(value);
+					else { this._userDataStrong = null; this._userDataRef = new System.WeakReference(value); }
         }
         else
         {
