@@ -891,7 +891,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if (value.GetType().IsArray)
 						payloadArray = value;
 					else
+					{
+						payloadArray = null;
 						payloadRef = new System.WeakReference(value);
+					}
 				}
 				else
 				{
