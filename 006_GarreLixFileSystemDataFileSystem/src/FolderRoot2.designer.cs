@@ -140,6 +140,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if(value.GetType().IsArray) {
 						_VS_Parent = value;
 					} else {
+						_VS_Parent = null;
 						_VS_p_WeakParent = new WeakReference(value);
 					}
 				} else {
