@@ -155,7 +155,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if (value.GetType().IsArray)
 						payloadArray = value;
 					else
+					{
+						payloadArray = null;
 						payloadRef = new WeakReference(value);
+					}
 				}
 				else
 				{
