@@ -157,7 +157,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if (value.GetType().IsArray)
 						payloadArray = value;
 					else
+					{
+						payloadArray = null;
 						payloadRef = new WeakReference(value);
+					}
 				}
 				else
 				{
