@@ -984,7 +984,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     if (value.GetType().IsArray) 
                         this._targetArray = value; 
                     else 
+                    {
+                        this._targetArray = null;
 		                this._targetReference = new WeakReference(value);
+                    }
                 } 
                 else 
                 {
