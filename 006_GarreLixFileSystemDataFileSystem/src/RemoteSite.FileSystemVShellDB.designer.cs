@@ -481,7 +481,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if (value.GetType().IsArray)
 						this.ownerArray = value;
 					else
+					{
+						this.ownerArray = null;
 						this.ownerReference = new System.WeakReference(value);
+					}
 				}
 				else
 				{
