@@ -153,8 +153,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>
 		/// Arrays are held strongly; any other value is held weakly and may be collected, after
-		/// which it reads as null. The getter checks the array first, so an array stored earlier
-		/// keeps being returned after a non-array is assigned, until null is assigned.
+		/// which it reads as null. The getter checks the array first; assigning a non-array clears
+		/// it, and assigning null clears both.
 		/// </summary>
 		public object CachedValue
 		{
@@ -170,7 +170,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if (value.GetType().IsArray)
 						_cachedArray = value;
 					else
+					{
+						_cachedArray = null;
 						_cachedValueRef = new System.WeakReference(value);
+					}
 				}
 				else
 				{
