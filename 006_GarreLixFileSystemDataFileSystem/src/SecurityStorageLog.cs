@@ -198,7 +198,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					// Arrays are held strongly and everything else weakly, so a non-array
 					// Reference can disappear unless the caller keeps it alive.
 					if (value.GetType().IsArray) this.referenceValue = value; 
-					else this.referenceRef = new WeakReference(value);
+					else { this.referenceValue = null; this.referenceRef = new WeakReference(value); }
 				}
 				else
 				{
@@ -522,7 +522,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (value != null)
 				{
 					if (value.GetType().IsArray) this.referenceValue = value; 
-					else this.referenceRef = new WeakReference(value);
+					else { this.referenceValue = null; this.referenceRef = new WeakReference(value); }
 				}
 				else
 				{
@@ -966,7 +966,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (value != null)
 				{
 					if (value.GetType().IsArray) this.referenceValue = value; 
-					else this.referenceRef = new WeakReference(value);
+					else { this.referenceValue = null; this.referenceRef = new WeakReference(value); }
 				}
 				else
 				{
