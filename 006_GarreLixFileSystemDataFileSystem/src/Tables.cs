@@ -74,6 +74,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     }
                     else
                     {
+                        cachedArrayValue = null;
                         cachedWeakValue = new WeakReference(value);
                     }
                 }
