@@ -352,16 +352,18 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         private WeakReference snapshotRef;
 
         /// <summary>
-        /// Both Group and Account2 must be non-null or this throws. Each entity is removed from its
-        /// parent's collection before the reference is cleared, because the getter returns null
-        /// after that.
+        /// A Group or Account2 that is unset or collected is skipped. Each entity is removed from
+        /// its parent's collection before the reference is cleared, because the getter returns
+        /// null after that.
         /// </summary>
         public override void DetachFromParents()
         {
-            Group.Domains.Remove(this);
+            AccessAccount group = Group;
+            if(group != null) group.Domains.Remove(this);
             Group = null;
 
-            Account2.AccessAccounts.Remove(this);
+            SecurityDomain2 account2 = Account2;
+            if(account2 != null) account2.AccessAccounts.Remove(this);
             Account2 = null;
         }
 
