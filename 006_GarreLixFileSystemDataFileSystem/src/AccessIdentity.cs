@@ -254,12 +254,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 		
 		/// <summary>
-		/// Parent must be non-null here. The removal from the parent's collection comes first,
-		/// because once Parent is cleared that collection can no longer be reached.
+		/// An unset or collected Parent is skipped. The removal from the parent's collection comes
+		/// first, because once Parent is cleared that collection can no longer be reached.
 		/// </summary>
 		public override void DetachFromParents()
 		{
-			this.Parent.AccessIdentities.Remove(this);
+			AccountSystem2 parent = this.Parent;
+			if ((parent != null)) parent.AccessIdentities.Remove(this);
 			this.Parent = null;
 		}
 		
