@@ -662,10 +662,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Unless a set was assigned before it, the first read fills the existing set through the
-        /// Handler. Later
-        /// reads reload only while AccessSecurityDomainsStale is set, and every read clears that
-        /// flag.
+        /// The first read fills the constructor's set, with any entries assigned before it, through
+        /// the Handler. Later reads reload only while AccessSecurityDomainsStale is set, and every
+        /// read clears that flag.
         /// </summary>
         [System.Runtime.Serialization.DataMemberAttribute(Name="AccessSecurityDomain")]
         public System.Data.Linq.EntitySet<AccessSecurityDomain2> AccessSecurityDomains
@@ -706,7 +705,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignRelatedEntries(this, ref value, "__994720292");
 					}
 					this.accessSecurityDomains.Assign(value);
-					this.accessSecurityDomainsLoaded = true;
 				}
 			}
         }
@@ -807,7 +805,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						this.AssignFolderEntries(this, ref value, "_1661460496");
 					}
 					this.folderEntryAccesses.Assign(value);
-					this.folderEntryAccessesLoaded = true;
 				}
 			}
         }
@@ -928,19 +925,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Each link must still be alive, or a NullReferenceException is thrown partway, leaving
-		/// the earlier links already cleared. The record is removed from each parent's collection
-		/// before the link is cleared.
+		/// A link that is unset or collected is skipped. The record is removed from each parent's
+		/// collection before the link is cleared.
 		/// </summary>
 		public override void DetachFromParents()
 		{
-			Container.AccessSecurities.Remove(this);
+			AccessIdentity container = Container;
+			if ((container != null)) container.AccessSecurities.Remove(this);
 			this.Container = null;
-			Folder.AccessSecurity.Remove(this);
+			FolderEntry folder = Folder;
+			if ((folder != null)) folder.AccessSecurity.Remove(this);
 			this.Folder = null;
-			Accessor.AccessSecurity.Remove(this);
+			GlobalIdentity2 accessor = Accessor;
+			if ((accessor != null)) accessor.AccessSecurity.Remove(this);
 			this.Accessor = null;
-			Session.AccessSecurity.Remove(this);
+			SecuritySystem2 session = Session;
+			if ((session != null)) session.AccessSecurity.Remove(this);
 			this.Session = null;
 		}
 
