@@ -561,13 +561,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
         /// <summary>
-        /// File must still be alive here, because a null File throws before anything is removed.
-        /// The stream is removed from the collection first, while the link is still readable, and
-        /// the link is cleared after.
+        /// An unset or collected File is skipped. The stream is removed from the collection first,
+        /// while the link is still readable, and the link is cleared after.
         /// </summary>
         public override void DetachFromParents()
         {
-            this.File.Shares.Remove(this);
+            FileNode file = this.File;
+            if (file != null) file.Shares.Remove(this);
             this.File = null;
         }
 		
@@ -1036,15 +1036,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
         /// <summary>
-        /// Both OwnerGroup and OwnerFile must be alive, because a null OwnerGroup throws before
-        /// anything changes. A null OwnerFile throws after the group has already been detached.
-        /// Each side is removed from its collection before its link is cleared.
+        /// An OwnerGroup or OwnerFile that is unset or collected is skipped. Each side is removed
+        /// from its collection before its link is cleared.
         /// </summary>
         public override void DetachFromParents()
         {
-            this.OwnerGroup.FileNotes.Remove(this);
+            AccessIdentity ownerGroup = this.OwnerGroup;
+            if (ownerGroup != null) ownerGroup.FileNotes.Remove(this);
             this.OwnerGroup = null;
-            this.OwnerFile.Versions.Remove(this);
+            FileNode ownerFile = this.OwnerFile;
+            if (ownerFile != null) ownerFile.Versions.Remove(this);
             this.OwnerFile = null;
         }
 			
