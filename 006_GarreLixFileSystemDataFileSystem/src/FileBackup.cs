@@ -327,12 +327,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
         public override void DetachFromParents() {
             // Each parent's collection is reached through the link, so the removal must come
-            // before the link is cleared. All three parents must be present when this is called.
-            this.Entry.FileBackups.Remove(this);
+            // before the link is cleared. A parent that is unset or collected is skipped.
+            FileBackupStore2 entry = this.Entry;
+            if (entry != null) entry.FileBackups.Remove(this);
             Entry = null;
-            this.Source.FileLinks.Remove(this);
+            FileNode source = this.Source;
+            if (source != null) source.FileLinks.Remove(this);
             Source = null;
-            this.Target.BackLinks.Remove(this);
+            FileNode target = this.Target;
+            if (target != null) target.BackLinks.Remove(this);
             Target = null;
         }
 
