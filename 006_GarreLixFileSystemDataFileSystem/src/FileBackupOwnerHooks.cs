@@ -528,11 +528,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         public override void DetachFromParents() {
-            // Both parents must be present. Each removal goes through the link, so it has to come
-            // before that link is cleared.
-            this.DomainKind.BackupDomains.Remove(this);
+            // A parent that is unset or collected is skipped. Each removal goes through the link,
+            // so it has to come before that link is cleared.
+            FileSystemFolder domainKind = this.DomainKind;
+            if (domainKind != null) domainKind.BackupDomains.Remove(this);
             DomainKind = null;
-            this.Owner.FileBackupDomains.Remove(this);
+            FolderEntry owner = this.Owner;
+            if (owner != null) owner.FileBackupDomains.Remove(this);
             Owner = null;
         }
 
