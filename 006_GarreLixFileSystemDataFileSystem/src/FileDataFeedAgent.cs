@@ -331,12 +331,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
         public override void DetachFromParents()
         {
-            // Both Folder2 and Store must be non-null here. Each link is used to reach its
-            // parent's collection before it is cleared, so the removal must come before the
-            // assignment of null.
-            this.Folder2.FileDataFeedAgents.Remove(this);
+            // A Folder2 or Store that is unset or collected is skipped. Each link is used to
+            // reach its parent's collection before it is cleared, so the removal must come before
+            // the assignment of null.
+            Folder folder2 = this.Folder2;
+            if (folder2 != null)
+                folder2.FileDataFeedAgents.Remove(this);
             this.Folder2 = null;
-            this.Store.FileDataFeedAgents.Remove(this);
+            FolderEntry store = this.Store;
+            if (store != null)
+                store.FileDataFeedAgents.Remove(this);
             this.Store = null;
         }
 
