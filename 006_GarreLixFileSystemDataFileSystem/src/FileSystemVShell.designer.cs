@@ -278,7 +278,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.entriesInitialized == false))
 				{
 					this.entriesInitialized = true;
-					if (this.entries == null) this.entries = new EntitySet<ApplEntry>(new Action<ApplEntry>(this.AttachEntry), new Action<ApplEntry>(this.DetachEntry));
 					this.OnEntriesLoading(this, entries, "__99427874");
 				}
 				else if((this.EntriesStale == true))
@@ -327,7 +326,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.securityEntriesInitialized == false))
 				{
 					this.securityEntriesInitialized = true;
-					if (this.securityEntries == null) this.securityEntries = new EntitySet<SecurityStorage>(new Action<SecurityStorage>(this.AttachSecurityEntry), new Action<SecurityStorage>(this.DetachSecurityEntry));
 					this.OnSecurityEntriesLoading(this, securityEntries, "__1868864390");
 				}
 				else if((this.SecurityEntriesStale == true))
@@ -980,7 +978,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			this.OwningContext.Entries.Remove(this);
+			ApplContext2 owningContext = this.OwningContext;
+			if(owningContext != null) owningContext.Entries.Remove(this);
 			this.OwningContext = null;
 		}
 
