@@ -318,10 +318,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 if ((this._applicationsCreated == false))
                 {
                     this._applicationsCreated = true;
-                    if ((this._Applications == null))
-                    {
-                        this._Applications = new EntitySet<ApplicationEntity>(new System.Action<ApplicationEntity>(this.AttachApplication), new System.Action<ApplicationEntity>(this.DetachApplication));
-                    }
                     this.LoadApplications(this, this._Applications, "__481689859");
                 }
                 else
@@ -387,10 +383,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 if ((this._handlersCreated == false))
                 {
                     this._handlersCreated = true;
-                    if ((this._Handlers == null))
-                    {
-                        this._Handlers = new EntitySet<FileExecutableHandler2>(new System.Action<FileExecutableHandler2>(this.AttachHandler), new System.Action<FileExecutableHandler2>(this.DetachHandler));
-                    }
                     this.LoadHandlers(this, this._Handlers, "_312344100");
                 }
                 else
@@ -1049,14 +1041,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Both links must be live. The handler is removed from each parent's set before that link
-        /// is cleared.
+        /// A link that is unset or collected is skipped. The handler is removed from each parent's
+        /// set before that link is cleared.
         /// </summary>
         public override void DetachFromParents()
         {
-            this.Application2.ExecutableHandlers.Remove(this);
+            ApplicationEntity application2 = this.Application2;
+            if ((application2 != null)) application2.ExecutableHandlers.Remove(this);
             this.Application2 = null;
-            this.Executable.Handlers.Remove(this);
+            FileExecutable2 executable = this.Executable;
+            if ((executable != null)) executable.Handlers.Remove(this);
             this.Executable = null;
         }
 
