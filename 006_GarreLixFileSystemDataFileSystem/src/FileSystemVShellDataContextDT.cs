@@ -442,13 +442,12 @@ using System;
 		{
 			get
 			{
-                // Unless a set was assigned before it, the first read makes a new set and runs the
-                // loading hook. Later reads reuse that set and rerun the hook only while
-                // FileBackupsStale is set. Each read clears the stale flag.
+                // The first read runs the loading hook on the set built in the constructor. Later
+                // reads rerun the hook on that set only while FileBackupsStale is set. Each read
+                // clears the stale flag.
                 if (!fileBackupsLoaded)
                 {
                     fileBackupsLoaded = true;
-                    fileBackups = new EntitySet<FileBackup>(new Action<FileBackup>(this.AttachFileBackup), new Action<FileBackup>(this.DetachFileBackup));
                     OnFileBackupsAdding(this, fileBackups, "_1543464279");
                 }
                 else if (FileBackupsStale)
@@ -460,8 +459,8 @@ using System;
 			}
 			set
 			{
-                // Null clears the current set and marks it unloaded, so the next read makes a
-                // fresh set and reruns the loading hook.
+                // Null clears the current set and marks it unloaded, so the next read reruns the
+                // loading hook on it.
                 if (value == null)
                 {
                     fileBackupsLoaded = false;
@@ -478,7 +477,6 @@ using System;
                         OnFileBackupsAssigning(this, ref value, "_1543464279");
                     }
                     fileBackups.Assign(value);
-                    fileBackupsLoaded = true;
                 }
 			}
 		}
@@ -559,13 +557,15 @@ using System;
 		}
 			
 		/// <summary>
-		/// Both Store and Folder must be set. Each parent drops this entry from its set before the
-		/// reference is cleared.
+		/// A Store or Folder that is unset or collected is skipped. Each parent drops this entry
+		/// from its set before the reference is cleared.
 		/// </summary>
 		public override void DetachFromParents() {
-			this.Store.FileBackups.Remove(this);
+			FileBackupDomain store = this.Store;
+			if (store != null) store.FileBackups.Remove(this);
 			this.Store = null;
-			this.Folder.FileBackupStores.Remove(this);
+			Folder folder = this.Folder;
+			if (folder != null) folder.FileBackupStores.Remove(this);
 			this.Folder = null;
 		}
 
@@ -1089,7 +1089,6 @@ using System;
                 if (!fileCustomDataHandlersLoaded)
                 {
                     fileCustomDataHandlersLoaded = true;
-                    fileCustomDataHandlers = new EntitySet<FileCustomDataHandler2>(new Action<FileCustomDataHandler2>(this.AttachFileCustomDataHandler), new Action<FileCustomDataHandler2>(this.DetachFileCustomDataHandler));
                     OnCustomDataHandlersLoading(this, fileCustomDataHandlers, "__1857816256");
                 }
                 else if (CustomDataHandlersStale)
@@ -1116,7 +1115,6 @@ using System;
                         OnCustomDataHandlersAssigning(this,ref value, "__1857816256");
                     }
                     fileCustomDataHandlers.Assign(value);
-                    fileCustomDataHandlersLoaded = true;
                 }
 			}
 		}
