@@ -319,14 +319,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		
 		/// <summary>
 		/// Each parent's set is updated before the reference to that parent is cleared, because
-		/// clearing first would leave nothing to remove from. Both MapGroup and Owner must be set
-		/// when this is called.
+		/// clearing first would leave nothing to remove from. A MapGroup or Owner that is unset or
+		/// collected is skipped.
 		/// </summary>
 		public override void DetachFromParents()
 		{
-			this.MapGroup.IdentityMaps.Remove(this);
+			AccessIdentity mapGroup = this.MapGroup;
+			if (mapGroup != null) mapGroup.IdentityMaps.Remove(this);
 			this.MapGroup = null;
-			this.Owner.IdentityMap.Remove(this);
+			GlobalIdentity2 owner = this.Owner;
+			if (owner != null) owner.IdentityMap.Remove(this);
 			this.Owner = null;
 		}
 		
@@ -803,9 +805,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessSecurityLoaded != true))
 				{
                     this.accessSecurityLoaded = true;
-					System.Data.Linq.EntitySet<AccessSecurityRecord> previousAccessSecurity = this.accessSecurity;
-					this.accessSecurity = new System.Data.Linq.EntitySet<AccessSecurityRecord>(new System.Action<AccessSecurityRecord>(this.AttachAccessSecurity), new System.Action<AccessSecurityRecord>(this.DetachAccessSecurity));
-					this.accessSecurity.Assign(previousAccessSecurity);
 						this.LoadAccessSecurity(this, this.accessSecurity, "_275277214");
                 } else if (this.AccessSecurityPending)
 				{
@@ -818,8 +817,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             }
 			set
 			{
-				// Assigning null empties the set and marks it unloaded, so the next read creates a
-				// fresh set and loads it again.
+				// Assigning null empties the set and marks it unloaded, so the next read loads it
+				// again.
 				if ((value == null))
 				{
 					this.accessSecurityLoaded = false;
@@ -848,9 +847,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.identityMapLoaded != true))
 				{
                     this.identityMapLoaded = true;
-					System.Data.Linq.EntitySet<IdentityMap> previousIdentityMap = this.identityMap;
-					this.identityMap = new System.Data.Linq.EntitySet<IdentityMap>(new System.Action<IdentityMap>(this.AttachIdentityMap), new System.Action<IdentityMap>(this.DetachIdentityMap));
-					this.identityMap.Assign(previousIdentityMap);
 						this.LoadIdentityMap(this, this.identityMap, "__782487184");
                 } else if (this.IdentityMapPending)
 				{
@@ -969,11 +965,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Account must be set when this is called.
+		/// An unset or collected Account is skipped.
 		/// </summary>
 		public override void DetachFromParents()
 		{
-			this.Account.GlobalIdentities.Remove(this);
+			AccountSystem2 account = this.Account;
+			if (account != null) account.GlobalIdentities.Remove(this);
 			this.Account = null;
 		}
 
