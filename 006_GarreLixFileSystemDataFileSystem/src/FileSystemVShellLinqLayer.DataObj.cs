@@ -448,13 +448,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		{
 			get
 			{
-				// Unless a set was assigned before it, the first read replaces the constructor's set
-				// with a fresh one that keeps the attach and detach callbacks. The handler then fills
-				// it through OnCategoryEntriesAdding.
+				// The first read keeps the constructor's set with its attach and detach
+				// callbacks. The handler then fills it through OnCategoryEntriesAdding.
 				if (!categoryEntriesLoaded)
     			{
 				    categoryEntriesLoaded = true;
-                    this.categoryEntries = new EntitySet<CategoryEntry>(new Action<CategoryEntry>(this.AttachCategoryEntry), new Action<CategoryEntry>(this.DetachCategoryEntry));
 
                     this.OnCategoryEntriesAdding(this, this.categoryEntries, "__509372990");
 
@@ -473,7 +471,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 			}
 			set
 			{
-				// null unloads the set and empties it. The next read builds a fresh set.
+				// null unloads the set and empties it. The next read loads it again.
 				if ((value == null))
 				{
 				categoryEntriesLoaded = false;
@@ -494,7 +492,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 				}
 					// value may already have been replaced by the handler through ref.
 					this.categoryEntries.Assign(value);
-					categoryEntriesLoaded = true;
 				}
 			}
 		}
@@ -519,7 +516,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 				if (!folderEntriesLoaded)
     			{
 				    folderEntriesLoaded = true;
-                    this.folderEntries = new EntitySet<FolderEntry>(new Action<FolderEntry>(this.AttachFolderEntry), new Action<FolderEntry>(this.DetachFolderEntry));
 
                     this.OnFolderEntriesAdding(this, this.folderEntries, "_1268989865");
 
@@ -554,7 +550,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 
 				}
 					this.folderEntries.Assign(value);
-					folderEntriesLoaded = true;
 				}
 			}
 		}
@@ -625,11 +620,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		
         /// <summary>
         /// The parent's set is reached through ParentEntry, so the removal must come before
-        /// clearing the link. A live parent is required.
+        /// clearing the link. An unset or collected parent is skipped.
         /// </summary>
         public override void DetachFromParents()
         {
-            this.ParentEntry.CategoryEntries.Remove(this);
+            CategoryEntry parentEntry = this.ParentEntry;
+            if (parentEntry != null) parentEntry.CategoryEntries.Remove(this);
 
 			this.ParentEntry = null;
         }
