@@ -373,9 +373,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			this.Record.LibraryHandlers.Remove(this);
+			ApplicationEntity record = this.Record;
+			if (record != null) record.LibraryHandlers.Remove(this);
 			this.Record = null;
-			this.Library.FileLibraryHandlers.Remove(this);
+			FileLibrary2 library = this.Library;
+			if (library != null) library.FileLibraryHandlers.Remove(this);
 			this.Library = null;
 		}
 
@@ -723,9 +725,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			this.Source.Tags.Remove(this);
+			FileNode source = this.Source;
+			if (source != null) source.Tags.Remove(this);
 			this.Source = null;
-			this.Target.FileLinks.Remove(this);
+			FolderEntry target = this.Target;
+			if (target != null) target.FileLinks.Remove(this);
 			this.Target = null;
 		}
 
