@@ -1706,9 +1706,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-      this.ContainingFolder.ChildFolders.Remove(this);
+      Folder containingFolder = this.ContainingFolder;
+      if (containingFolder != null) containingFolder.ChildFolders.Remove(this);
       this.ContainingFolder = null;
-      this.RootFolder.Folders.Remove(this);
+      FolderRoot2 rootFolder = this.RootFolder;
+      if (rootFolder != null) rootFolder.Folders.Remove(this);
       this.RootFolder = null;
     }
 
