@@ -543,7 +543,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{			
-			this.Site.FolderRoots.Remove(this);
+			RemoteSite site = this.Site;
+			if(site != null) site.FolderRoots.Remove(this);
 			this.Site = null;
 		}
 		
