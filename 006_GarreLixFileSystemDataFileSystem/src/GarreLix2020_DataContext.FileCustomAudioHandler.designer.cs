@@ -297,9 +297,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			this.AudioParent.AudioHandlers.Remove(this);
+			ApplicationEntity audioParent = this.AudioParent;
+			if (audioParent != null) audioParent.AudioHandlers.Remove(this);
 			this.AudioParent = null;
-			this.AudioStream.AudioHandlers.Remove(this);
+			FileCustomAudioStream2 audioStream = this.AudioStream;
+			if (audioStream != null) audioStream.AudioHandlers.Remove(this);
 			this.AudioStream = null;
 		}
 
