@@ -298,9 +298,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			this.AudioParent.DataHandlers.Remove(this);
+			ApplicationEntity audioParent = this.AudioParent;
+			if (audioParent != null) audioParent.DataHandlers.Remove(this);
 			this.AudioParent = null;
-			this.DataStream.FileCustomDataHandlers.Remove(this);
+			FileCustomAppData dataStream = this.DataStream;
+			if (dataStream != null) dataStream.FileCustomDataHandlers.Remove(this);
 			this.DataStream = null;
 		}
 
