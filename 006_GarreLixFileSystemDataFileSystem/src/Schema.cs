@@ -553,14 +553,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Folder and Entry must both still be alive. The link is removed from the folder's list
-        /// before the entry's.
+        /// A Folder or Entry that is unset or collected is skipped. The link is removed from the
+        /// folder's list before the entry's.
         /// </summary>
         public override void DetachFromParents()
         {
-            this.Folder.FolderLinks.Remove(this);
+            Folder folder = this.Folder;
+            if (folder != null) folder.FolderLinks.Remove(this);
             this.Folder = null;
-            this.Entry.FolderLinks.Remove(this);
+            FolderEntry entry = this.Entry;
+            if (entry != null) entry.FolderLinks.Remove(this);
             this.Entry = null;
         }
 
@@ -1068,14 +1070,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// AuthorAccount and Folder must both still be alive. The note leaves the author's list
-        /// before the folder's.
+        /// An AuthorAccount or Folder that is unset or collected is skipped. The note leaves the
+        /// author's list before the folder's.
         /// </summary>
         public override void DetachFromParents()
         {
-		    this.AuthorAccount.FolderNotes.Remove(this);
+		    AccessIdentity authorAccount = this.AuthorAccount;
+		    if (authorAccount != null) authorAccount.FolderNotes.Remove(this);
 		    this.AuthorAccount = null;
-			this.Folder.FolderNotes.Remove(this);
+			Folder folder = this.Folder;
+			if (folder != null) folder.FolderNotes.Remove(this);
 			this.Folder = null;
         }
 
