@@ -333,11 +333,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public override void DetachFromParents()
 		{
 			// Each parent's collection is updated before its link is cleared, because Storage and
-			// Target read null once the weak reference is dropped. Both parents must still be
-			// alive, since a null or collected parent throws NullReferenceException.
-			this.Storage.SecurityStorageLogs.Remove(this);
+			// Target read null once the weak reference is dropped. A parent that is unset or
+			// collected is skipped.
+			AccessIdentity storage = this.Storage;
+			if (storage != null) storage.SecurityStorageLogs.Remove(this);
 			this.Storage = null;
-			this.Target.LogRecords.Remove(this);
+			SecurityStorage target = this.Target;
+			if (target != null) target.LogRecords.Remove(this);
 			this.Target = null;
 		}
 		
@@ -1038,11 +1040,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		public override void DetachFromParents()
 		{
-			// Same order as in the other link entities. Source and Target must still be reachable
-			// when this runs, or the Remove call throws NullReferenceException.
-			this.Source.WebUrlGraphs.Remove(this);
+			// Same order as in the other link entities. A Source or Target that is unset or
+			// collected is skipped.
+			FileWebUrl source = this.Source;
+			if (source != null) source.WebUrlGraphs.Remove(this);
 			this.Source = null;
-			this.Target.ReferenceLinks.Remove(this);
+			FileWebUrl target = this.Target;
+			if (target != null) target.ReferenceLinks.Remove(this);
 			this.Target = null;
 		}
 		
