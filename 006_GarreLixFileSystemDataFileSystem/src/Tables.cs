@@ -458,15 +458,17 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
         
         /// <summary>
-        /// Parent and Child must both be set and still alive, or this throws
-        /// NullReferenceException. Each entity is removed from its owner's collection before the
-        /// weak link is cleared, because afterwards the owner can no longer be reached.
+        /// A Parent or Child that is unset or collected is skipped. Each entity is removed from its
+        /// owner's collection before the weak link is cleared, because afterwards the owner can no
+        /// longer be reached.
         /// </summary>
         public override void DetachFromParents()
         {
-            this.Parent.AccessSecurityDomains.Remove(this);
+            AccessSecurityRecord parent = this.Parent;
+            if ((parent != null)) parent.AccessSecurityDomains.Remove(this);
             this.Parent = null;
-            this.Child.AccessDomains.Remove(this);
+            SecurityDomain2 child = this.Child;
+            if ((child != null)) child.AccessDomains.Remove(this);
             this.Child = null;
         }
 
