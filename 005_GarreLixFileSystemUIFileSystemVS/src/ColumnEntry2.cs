@@ -355,11 +355,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 else clear(null);
             }
             // Attaching or clearing counts as a clean state. Assigning false to IsDirty never
-            // touches SavePending, so the next line resets it explicitly.
+            // touches SavePending, which is static and shared by every ColumnEntry2, so it is left
+            // as is because other wrappers may have raised it.
             IsDirty = false;
-            // SavePending is static. Resetting it here clears the pending flag for every
-            // ColumnEntry2, not just this one.
-            SavePending = false;
         }
         
         #endregion
@@ -2587,8 +2585,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public static readonly System.Windows.DependencyProperty DisplayModeProperty = System.Windows.DependencyProperty.Register("DisplayMode", typeof(ContentMode), typeof(ColumnEntry2), new UIPropertyMetadata(ContentMode.Normal));
         
         /// <summary>
-        /// One flag shared by all instances. Any IsDirty = true raises it, and any AttachEntity
-        /// lowers it.
+        /// One flag shared by all instances. Any IsDirty = true raises it, and AttachEntity
+        /// leaves it as it was.
         /// </summary>
         public static bool SavePending = false;
 
