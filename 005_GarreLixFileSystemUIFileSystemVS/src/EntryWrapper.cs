@@ -260,10 +260,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  				} );
  				if (!this.Dispatcher.CheckAccess()) this.Dispatcher.Invoke(callback, System.Windows.Threading.DispatcherPriority.Background, new object[1]); else callback.Invoke(null);
  			}
- 			// Both flags are reset after loading; HasPendingChanges is static, so this clears it
- 			// for every wrapper.
+ 			// IsModified is reset after loading. HasPendingChanges is static and shared by every
+ 			// wrapper, so it is left as is because other wrappers may have raised it.
  			IsModified = false;
- 			HasPendingChanges = false;
  		}
  		public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
  		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
