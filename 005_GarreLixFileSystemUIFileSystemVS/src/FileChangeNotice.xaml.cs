@@ -219,7 +219,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Copies the record's ids and title into the dependency properties and caches the ids in
         /// plain fields for later lookups. Dispatcher.Invoke blocks until this is done, so the
-        /// flags reset at the end run after the copy.
+        /// flag reset at the end runs after the copy.
         /// </summary>
         protected void SwitchEntity(Data.FileSystemVShellDB.FileChangeSource value)
         {
@@ -258,10 +258,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     d(null);
             }
 
-            // Loading or clearing a record is not an edit. GlobalModified is static, so this
-            // resets it for every item.
+            // Loading or clearing a record is not an edit. GlobalModified is static and shared by every
+            // item, so it is left as is because other items may have raised it.
             IsModified = false;
-            GlobalModified = false;
         }
 
 
