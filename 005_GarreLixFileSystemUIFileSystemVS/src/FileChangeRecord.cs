@@ -140,7 +140,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         /// <summary>
         /// Shared by all records. Setting IsDirty to true sets it, while setting IsDirty to false
-        /// leaves it alone. Only SetEntity clears it.
+        /// leaves it alone, and so does SetEntity.
         /// </summary>
         public static bool AnyDirty = false;
         
@@ -279,7 +279,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         /// <summary>
         /// Copies every entity field onto its dependency property, or clears them all when value is
-        /// null, and then resets the dirty flags. Each SetValue fires the field's changed callback,
+        /// null, and then resets the dirty flag. Each SetValue fires the field's changed callback,
         /// which writes the same value back through the matching setter. That setter compares
         /// first, so loading never marks the record dirty.
         /// </summary>
@@ -343,8 +343,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // Runs after either branch, so a freshly attached or detached record always starts
             // clean.
             this.IsDirty = false;
-            // AnyDirty is static, so this clears it for every record, not just this one.
-            AnyDirty = false;
+            // AnyDirty is static and shared by every record, so it is left as is because other
+            // records may have raised it.
         }
         
         private global::System.ComponentModel.PropertyChangingEventHandler propertyChanging = null;
