@@ -45,8 +45,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         /// <summary>
         /// This flag is shared by every wrapper in the process. Setting any wrapper modified raises
-        /// it, setting IsModified to false leaves it alone, and UpdateBindings on any wrapper
-        /// clears it for all of them.
+        /// it, setting IsModified to false leaves it alone, and UpdateBindings leaves it as it was.
         /// </summary>
         public static bool AnyModified = false;
         
@@ -425,9 +424,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // Binding a record is treated as a clean state. The SetValue calls above run the
             // change callbacks, which call the field setters, but those setters see equal values
             // and do not mark anything modified. This line then clears any flag left from earlier
-            // edits.
+            // edits. AnyModified is static and shared by every wrapper, so it is left as is because
+            // other wrappers may have raised it.
             this.IsModified = false;
-            AnyModified = false;
         }
         
         protected void OnPropertyChanging() {
