@@ -113,8 +113,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set { if (Entity != null) Entity.IsPinned = value; }
         }
         /// <summary>
-        /// Shared by all instances. Any item becoming dirty sets it, and every OnEntityChanged
-        /// clears it.
+        /// Shared by all instances. Any item becoming dirty sets it, and OnEntityChanged leaves
+        /// it as it was.
         /// </summary>
         public static bool IsGlobalDirty = false;
         public static readonly DependencyProperty IsExpandedProperty =
@@ -234,8 +234,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         /// <summary>
         /// Copies the record's fields into the dependency properties on the UI thread and remembers
-        /// the keys for later lookup. The item is then marked clean, and the shared IsGlobalDirty
-        /// flag is reset for every item.
+        /// the keys for later lookup. The item is then marked clean; the shared IsGlobalDirty flag
+        /// is left as it was.
         /// </summary>
         protected void OnEntityChanged(FileRecord2 _entity)
         {
@@ -279,9 +279,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 _del(null);
 
             // Reset only after the copy has run, so the item starts clean against the values just
-            // loaded.
+            // loaded. IsGlobalDirty is static and shared by every item, so it is left as is because
+            // other items may have raised it.
             IsDirty = false;
-            IsGlobalDirty = false;
         }
         #endregion
 
