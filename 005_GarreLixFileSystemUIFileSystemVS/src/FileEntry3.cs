@@ -25,7 +25,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public static readonly System.Windows.DependencyProperty DisplayModeProperty = System.Windows.DependencyProperty.Register("DisplayMode", typeof(ContentMode), typeof(FileEntry3), new System.Windows.UIPropertyMetadata(ContentMode.Normal));
         
         /// <summary>
-        /// Shared by every entry: it means some entry has unsaved edits since the last record load.
+        /// Shared by every entry: it means some entry has unsaved edits.
         /// </summary>
         public static bool IsGlobalModified = false;
         
@@ -158,8 +158,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 isModified = value;
-                // The shared flag is only ever raised here, never lowered; SetEntity resets it for
-                // all entries at once.
+                // The shared flag is only ever raised here, never lowered; SetEntity leaves it as
+                // it was.
                 if (value)
                     IsGlobalModified = true;
             }
@@ -344,9 +344,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // Reset after the copy, not before. Writing the dependency properties runs their
             // callbacks, which call the setters and can raise the modified flags; loading a record
-            // must leave the entry and the shared flag unmodified.
+            // must leave the entry unmodified. IsGlobalModified is static and shared by every entry,
+            // so it is left as is because other entries may have raised it.
             this.IsModified = false;
-            IsGlobalModified = false;
         }
 
         private bool clearing = false;
