@@ -238,7 +238,7 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
 				};
 			}
 			// Dispatcher.Invoke is synchronous, so the dependency properties and cached keys are
-			// set before the change flags below are reset.
+			// set before the change flag below is reset.
 			if (!this.Dispatcher.CheckAccess())
 			{
 				this.Dispatcher.Invoke(act, DispatcherPriority.Background, new object[] { null });
@@ -247,10 +247,9 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
 			{
 				act(null);
 			}
-			// A freshly loaded record counts as unchanged. HasAnyEntityDataChanged is static, so
-			// this clears it for every entry, not just this one.
+			// A freshly loaded record counts as unchanged. HasAnyEntityDataChanged is static and
+			// shared by every entry, so it is left as is because other entries may have raised it.
 			IsEntityChanged = false;
-			HasAnyEntityDataChanged = false;
 		}
 
 		#region INotifyPropertyChanging Members
@@ -815,8 +814,8 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
             DependencyProperty.Register("ViewTypeCurrent", typeof(ContentMode), typeof(FileEntry6), new UIPropertyMetadata(ContentMode.Normal));
 
 		/// <summary>
-		/// Shared by all entries: any entry marking an edit sets it, and loading a record into any
-		/// entry clears it.
+		/// Shared by all entries: any entry marking an edit sets it, and loading a record into an
+		/// entry leaves it as it was.
 		/// </summary>
 		public static bool HasAnyEntityDataChanged = false;
 
