@@ -490,7 +490,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 
 			// Dependency properties may only be touched on the owner's dispatcher thread. Invoke
-			// is synchronous, so the values are in place before the modified flags are reset
+			// is synchronous, so the values are in place before the modified flag is reset
 			// below.
 			if (this.Dispatcher.CheckAccess() == false)
 				{
@@ -501,11 +501,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					apply.Invoke(null);
 				}
 
-			// Loading values from a record is not an edit, so both flags are cleared.
-			// HasPendingChanges is static, so this clears it for every instance.
+			// Loading values from a record is not an edit, so IsModified is cleared. HasPendingChanges
+			// is static and shared by every instance, so it is left as is because other instances may
+			// have raised it.
 			IsModified = false;
-
-			HasPendingChanges = false;
 		}
 
 		public object Tag = null;
