@@ -423,10 +423,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					method(null);
 				}
 			}
-			// A freshly bound or cleared record counts as unchanged. IsGlobalModified is static,
-			// so binding any view also clears the flag for all views.
+			// A freshly bound or cleared record counts as unchanged. IsGlobalModified is static and
+			// shared by every view, so it is left as is because other views may have raised it.
 			IsModified = false;
-			IsGlobalModified = false;
 		}
 
 		private void OnEntityPropertyChanged(object sender, PropertyChangedEventArgs e)
