@@ -216,8 +216,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set
 			{
 				isDirty = value;
-				// Only raises the static flag. Setting false leaves it as is; only OnEntityChanged
-				// clears it.
+				// Only raises the static flag. Setting false leaves it as is, and so does
+				// OnEntityChanged.
 				if(value)
 					HasPendingChanges = true;
 			}
@@ -421,10 +421,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			
 			// Reset after the copy so values loaded from the entry don't count as edits.
-			// HasPendingChanges is static, so this also clears it for every other instance.
+			// HasPendingChanges is static and shared by every instance, so it is left as is because
+			// other instances may have raised it.
 			IsDirty = false;
-            
-            HasPendingChanges = false;
 		
         }
         #endregion 
