@@ -66,7 +66,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if ((e != null))
                     {
                         // Binding here runs BindEntity. A plain read of Entity that loads the
-                        // record therefore also resets IsModified and the shared AnyModified flag.
+                        // record therefore also resets IsModified.
                         Entity = e;
                     }
                 }
@@ -172,10 +172,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     del(null);
                 }
             }
-            // A freshly bound record starts with no pending edits. AnyModified is static, so this
-            // also clears the flag for every other instance.
+            // A freshly bound record starts with no pending edits. AnyModified is static and shared
+            // by every instance, so it is left as is because other instances may have raised it.
             IsModified = false;
-            AnyModified = false;
         }
 
         /// <summary>See <see cref="T:System.ComponentModel.INotifyPropertyChanging"/></summary>
@@ -1241,8 +1240,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 			set
 			{
-				// Clearing IsModified leaves AnyModified untouched. Only BindEntity resets the
-				// shared flag.
+				// Clearing IsModified leaves the shared AnyModified untouched.
 				_isModified = value;
 				if (value) AnyModified = true; // remember there're unsaved changes
 			}
