@@ -421,8 +421,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		/// <summary>
 		/// The record's values are copied into the dependency properties on the UI thread. The
-		/// dirty flags are then reset, so a freshly attached record counts as unedited.
-		/// PendingChanges is static, so attaching any item clears the flag for all items.
+		/// dirty flag is then reset, so a freshly attached record counts as unedited. PendingChanges
+		/// is static and shared by every item, so it is left as is because other items may have
+		/// raised it.
 		/// </summary>
 		protected void AttachEntity(GarreLix.FileSystem.Data.FileSystemVShellDB.FileOwner value)
 		{
@@ -458,7 +459,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					clearValues(null);
 			}
 			IsDirty = false;
-			PendingChanges = false;
 		}
         public String Name
 		{
