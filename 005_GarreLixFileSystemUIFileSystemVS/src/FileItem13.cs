@@ -120,7 +120,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private bool isDirty = false;
 		/// <summary>
 		/// Marking an item dirty raises the static SuppressNotifications flag for all items.
-		/// Clearing dirty leaves the flag set until BindRecord resets it.
+		/// Clearing dirty leaves the flag set, and so does BindRecord.
 		/// </summary>
 		public bool IsDirty { get { return isDirty; } set { isDirty = value; if (value) SuppressNotifications = true;} }
         /// <summary>
@@ -396,10 +396,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else callback(null);
             }
             // Setting IsDirty to false does not touch SuppressNotifications, because only the true
-            // branch sets it, so the flag is reset here explicitly. The flag is static and shared
-            // by every FileItem13, so this also ends suppression started by other items.
+            // branch sets it. The flag is static and shared by every FileItem13, so it is left as is
+            // because other items may have raised it.
             IsDirty = false;
-            SuppressNotifications = false;
         }
         #endregion //Entity
         #region Create
