@@ -153,7 +153,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         
         /// <summary>
-        /// Shared by every FileItem2, and the SyncFromEntity of any instance resets it.
+        /// Shared by every FileItem2; SyncFromEntity leaves it as it was.
         /// </summary>
         public static bool AnyDirty = false;
         
@@ -289,10 +289,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (!Dispatcher.CheckAccess())
                 Dispatcher.Invoke(callback, System.Windows.Threading.DispatcherPriority.Background, new object[1]);
             else callback(null);
-            // Copying from the record is not an edit, so both flags are reset afterwards. AnyDirty
-            // is static, so this clears it for every FileItem2, not only this one.
+            // Copying from the record is not an edit, so IsDirty is reset afterwards. AnyDirty is
+            // static and shared by every FileItem2, so it is left as is because other items may have
+            // raised it.
             IsDirty = false;
-            AnyDirty = false;
         }
         /// <summary>
         /// Private Fields
