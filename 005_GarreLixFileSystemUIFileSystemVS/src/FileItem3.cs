@@ -268,12 +268,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					isClearing = false;
 				}
 			});
-			// Invoke is synchronous, so the copy has finished before the change flags are reset
-			// below.
+			// Invoke is synchronous, so the copy has finished before the change flag is reset
+			// below. AnyChanged is static and shared by every item, so it is left as is because other
+			// items may have raised it.
 			if(!this.Dispatcher.CheckAccess()) this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, _delSetValue, new object[1]{null}); else _delSetValue(null);
 			this.IsChanged = false;
-			// AnyChanged is static, so attaching any entity clears it for every item.
-			AnyChanged = false;
 		}
 		
 		public bool IsReadOnly2
@@ -768,8 +767,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						new UIPropertyMetadata(ContentMode.Normal));
 		
 		/// <summary>
-		/// Shared by all instances. Setting IsChanged to true raises it, and only AttachEntity
-		/// lowers it.
+		/// Shared by all instances. Setting IsChanged to true raises it, and AttachEntity leaves
+		/// it as it was.
 		/// </summary>
 		public static bool AnyChanged = false;
 		
