@@ -240,10 +240,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     d(null);
             }
             // Attaching a record resets the dirty state, so a freshly attached entity starts
-            // clean. SaveRequested is static and shared by every FileItem4, so this also clears a
-            // request raised by any other item.
+            // clean. SaveRequested is static and shared by every FileItem4, so it is left as is
+            // because other items may have raised it.
             IsDirty = false;
-            SaveRequested = false;
         }
 
         public virtual event PropertyChangingEventHandler PropertyChanging;
