@@ -285,7 +285,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         /// <summary>
         /// The five properties are copied on the dispatcher thread. _Key is refreshed at the same
-        /// time so a later lazy fetch uses the current key. The modified flags are reset afterwards
+        /// time so a later lazy fetch uses the current key. The modified flag is reset afterwards
         /// because this is a load, not an edit.
         /// </summary>
         protected void SyncFromEntity(ItemSummary value) {
@@ -310,9 +310,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     _IgnoreLoad = false;
                 }, null);
             }
+            // AnyModified is static and shared by every instance, so it is left as is because other
+            // instances may have raised it.
             IsModified = false;
-            // AnyModified is static, so this clears it for every instance, not just this one.
-            AnyModified = false;
         }
         
         public event PropertyChangingEventHandler PropertyChanging;
@@ -888,7 +888,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         
         /// <summary>
-        /// Shared by every instance. It is set by any edit and cleared by any SyncFromEntity.
+        /// Shared by every instance. It is set by any edit and left as it was by SyncFromEntity.
         /// </summary>
         public static bool AnyModified = false;
         
