@@ -275,7 +275,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 apply(null);
 
             IsDirty = false;
-            IsGlobalDirty = false;
         }
         
         public static readonly global::System.Windows.DependencyProperty ApplicationIdProperty = global::System.Windows.DependencyProperty.Register(nameof(ApplicationId),
