@@ -114,8 +114,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public object Tag = null;
 		public static readonly DependencyProperty ViewModeProperty = DependencyProperty.Register("ViewMode", typeof(ContentMode), typeof(FileItemViewModel), new UIPropertyMetadata(ContentMode.Normal, null));
 		/// <summary>
-		/// Shared by all instances: any edit on any item sets it, and UpdateFromEntity on any item
-		/// clears it.
+		/// Shared by all instances: any edit on any item sets it, and UpdateFromEntity leaves it
+		/// as it was.
 		/// </summary>
 		public static bool AnyModified = false;
 		public bool IsNew
@@ -330,10 +330,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					clear.Invoke(null);
 			}
 			// Loading or clearing a record counts as a clean state. Any modified flag raised by
-			// the callbacks during the copy is dropped. The static AnyModified is cleared too,
-			// which resets it for every instance, not just this one.
+			// the callbacks during the copy is dropped. The static AnyModified is shared by every
+			// instance, so it is left as is because other instances may have raised it.
 			IsModified = false;
-			AnyModified = false;
 		}
 		public virtual event PropertyChangingEventHandler PropertyChanging;
 		/// <summary>
