@@ -284,10 +284,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 	}, null);
             }
             // The SetValue and ClearValue calls above run through Invoke, which waits, so the
-            // record counts as clean only once the values are copied. HasPendingChanges is static,
-            // so binding any record clears the flag for every instance.
+            // record counts as clean only once the values are copied. HasPendingChanges is static and
+            // shared by every instance, so it is left as is because other instances may have raised it.
             IsDirty = false;
-            HasPendingChanges = false;
         }
 
         public static readonly DependencyProperty FileIdProperty = DependencyProperty.Register("FileId", typeof(string), typeof(FileRecordViewModel), new UIPropertyMetadata(null));
