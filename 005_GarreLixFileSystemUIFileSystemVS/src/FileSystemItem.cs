@@ -36,8 +36,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         protected static readonly DependencyPropertyKey IdentifierPropertyKey = System.Windows.DependencyProperty.RegisterReadOnly("Identifier", typeof(string), typeof(ItemViewModel), new UIPropertyMetadata("FileVectorGraphic"));
         public static readonly DependencyProperty ModeProperty = DependencyProperty.Register("Mode", typeof(ContentMode), typeof(ItemViewModel), new UIPropertyMetadata(ContentMode.Normal));
         /// <summary>
-        /// Shared by all items: any item marked dirty sets it, and binding a record to any item
-        /// clears it.
+        /// Shared by all items: any item marked dirty sets it, and binding a record to an item
+        /// leaves it as it was.
         /// </summary>
         public static bool PendingUpdate = false;
         public static readonly DependencyProperty IsSelectedProperty = DependencyProperty.Register("IsSelected", typeof(bool), typeof(ItemViewModel), new UIPropertyMetadata(false));
@@ -126,8 +126,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 isDirty = value;
-                // Setting false leaves the shared PendingUpdate untouched; only BindEntity clears
-                // it.
+                // Setting false leaves the shared PendingUpdate untouched.
                 if (value) PendingUpdate = true;
             }
         }
@@ -229,10 +228,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 );
             }
-            // The view now matches the record, so both the item flag and the shared PendingUpdate
-            // are cleared.
+            // The view now matches the record, so the item flag is cleared. PendingUpdate is static
+            // and shared by every item, so it is left as is because other items may have raised it.
             IsDirty = false;
-            PendingUpdate = false;
         }
         private bool isClearing = false;
         private string cachedFileId = null;
@@ -321,8 +319,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 item = new ItemViewModel();
             if (item != null)
             {
-                // Set after the constructor, whose BindEntity call cleared IsDirty and
-                // PendingUpdate. New items therefore start dirty and raise the shared flag.
+                // Set after the constructor, whose BindEntity call cleared IsDirty. New items therefore
+                // start dirty and raise the shared flag.
                 item.IsDirty = true;
             }
             return item;
