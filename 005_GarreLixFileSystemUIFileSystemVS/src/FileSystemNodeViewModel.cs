@@ -316,10 +316,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!this.Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, DispatcherPriority.Background, new object[] {null}); else d.Invoke(null);
 			}
 			// Must come after the copy, since the property callbacks fired by SetValue can mark
-			// the view model dirty. HasPendingChanges is static, so this clears it for every
-			// instance.
+			// the view model dirty. HasPendingChanges is static and shared by every instance, so it
+			// is left as is because other instances may have raised it.
 			IsDirty = false;
-			HasPendingChanges = false;
 		}
 		
 		public void Refresh()
