@@ -403,10 +403,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					method(null);
 				}
 			}
-			// A freshly bound record counts as unchanged. This also clears the static
-			// PendingGlobalSync, which is shared by every item.
+			// A freshly bound record counts as unchanged. The static PendingGlobalSync is shared by
+			// every item, so it is left as is because other items may have raised it.
 			IsDirty = false;
-			PendingGlobalSync = false;
 		}
 		
 		public string Name
