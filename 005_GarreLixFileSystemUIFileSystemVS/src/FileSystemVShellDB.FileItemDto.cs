@@ -126,8 +126,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get {
 				return this.isLoading;
 			}
-			// Setting true also raises the static IsGlobalLoading. Setting false leaves it as is;
-			// only AttachEntity clears it.
+			// Setting true also raises the static IsGlobalLoading. Setting false leaves it as is.
 			set {
 				this.isLoading = value;
 				if (value) {
@@ -216,8 +215,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		private bool isLoading = false;
 		
 		/// <summary>
-		/// Shared by every FileItemDto, so one instance finishing an attach clears it for all of
-		/// them.
+		/// Shared by every FileItemDto; an instance finishing an attach leaves it as it was.
 		/// </summary>
 		public static bool IsGlobalLoading = false;
 		
@@ -293,8 +291,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// Copies the record's Label into FileIdProperty and entityKey, or clears FileIdProperty
         /// when there is no record. Dependency properties may only be touched on the object's own
         /// dispatcher thread, so work from other threads is sent there with a synchronous Invoke
-        /// and is done before this method returns. Ends by clearing both the instance and the
-        /// global loading flags.
+        /// and is done before this method returns. Ends by clearing the instance loading flag; the
+        /// global one is shared by every item, so it is left as is because other items may have
+        /// raised it.
         /// </summary>
         protected void AttachEntity(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12 value) {
             if ((this.entity != null)) {
@@ -318,7 +317,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 else d(null);
             }
             this.IsLoading = false;
-            IsGlobalLoading = false;
         }
         #region NotifyPropertyChange
 		
@@ -456,7 +454,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             if ((m != null)) {
                 // This runs after the constructor's AttachEntity has already cleared the loading
-                // flags, so a new instance, and IsGlobalLoading, stays loading until the next
+                // flag, so a new instance stays loading, and raises IsGlobalLoading, until the next
                 // attach.
                 m.IsLoading = true;
             }
