@@ -239,10 +239,9 @@ namespace GarreLix.FileSystem.UI
           if (!this.Dispatcher.CheckAccess()) this.Dispatcher.Invoke(clear, DispatcherPriority.Background, new object[1]);
           else clear(null);
       }
-      // Attaching or clearing a record counts as a clean state. AnyDirty is static, so this also
-      // resets the flag raised by every other instance.
+      // Attaching or clearing a record counts as a clean state. AnyDirty is static and shared by
+      // every instance, so it is left as is because other instances may have raised it.
       IsDirty = false;
-      AnyDirty = false;
     }
 
     public event PropertyChangingEventHandler PropertyChanging;
