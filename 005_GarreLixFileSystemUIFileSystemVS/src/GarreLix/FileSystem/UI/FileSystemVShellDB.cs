@@ -114,8 +114,7 @@ namespace GarreLix.FileSystem.UI {
 
 				set {
 					isDirty = value;
-                    // Clearing IsDirty leaves HasPendingChanges as it is. Only AttachEntity resets
-                    // the shared flag.
+                    // Clearing IsDirty leaves HasPendingChanges as it is.
                     if (value) HasPendingChanges = true;
 				}
 			}
@@ -163,8 +162,8 @@ namespace GarreLix.FileSystem.UI {
 			}
         
             /// <summary>
-            /// Shared by all rows. Setting IsDirty to true on any row sets it, and any attach or
-            /// new entity on any row clears it.
+            /// Shared by all rows. Setting IsDirty to true on any row sets it, and an attach or
+            /// new entity on a row leaves it as it was.
             /// </summary>
             public static bool HasPendingChanges = false;
 
@@ -265,9 +264,9 @@ namespace GarreLix.FileSystem.UI {
                 // Attaching here also gives the EntryView the same record, so Title and NoteText
                 // follow the row's entity.
                 View.Source = value;
+                // HasPendingChanges is static and shared by every row, so it is left as is because other
+                // rows may have raised it.
                 IsDirty = false;
-                // HasPendingChanges is static, so attaching any row resets the flag for every row.
-                HasPendingChanges = false;
             }            
             #endregion //IFileSystemVShellDBDDependency  property wrapper
 
@@ -843,10 +842,9 @@ FolderEntry
                                         else
                                             clear(null);
                 }
-                // Attaching a record or clearing it leaves the owner clean and clears the shared
-                // pending-changes flag.
+                // Attaching a record or clearing it leaves the owner clean. The shared pending-changes
+                // flag is left as is because other rows may have raised it.
                 Owner.IsDirty = false;
-                Row.HasPendingChanges = false;
             }
 
             private void OnEntityPropertyChanged(object sender, PropertyChangedEventArgs e) {
