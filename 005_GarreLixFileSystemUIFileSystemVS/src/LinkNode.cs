@@ -32,8 +32,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public object Tag = null;
 		
 		/// <summary>
-		/// Shared by every node. An edit on any node raises it, and BindEntity on any node lowers
-		/// it.
+		/// Shared by every node. An edit on any node raises it, and BindEntity leaves it as it
+		/// was.
 		/// </summary>
 		public static bool IsGlobalDirty = false;
 		
@@ -745,10 +745,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				update(null);
 			}
-			// Binding a record counts as a load, not an edit, so both flags are reset here. The
-			// static flag is cleared even if other nodes still hold unsaved edits.
+			// Binding a record counts as a load, not an edit, so IsDirty is reset here. The static
+			// IsGlobalDirty is left as is because other nodes may still hold unsaved edits.
 			IsDirty = false;
-			IsGlobalDirty = false;
 		}
 		
 		public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging
@@ -926,9 +925,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			if ((node != null))
 			{
-				// Set after construction on purpose. The constructor's BindEntity clears IsDirty
-				// and IsGlobalDirty, so without this line a new node would start clean and would
-				// also wipe the shared flag.
+				// Set after construction on purpose. The constructor's BindEntity clears IsDirty,
+				// so without this line a new node would start clean.
 				node.IsDirty = true;
 			}
 			return node;
