@@ -195,7 +195,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private bool _delChangedHooked = false;
 		private System.ComponentModel.PropertyChangedEventHandler _delChanged = null;
 		/// <summary>
-		/// Shared by all entries. Any edit sets it, and any OnEntityChanged clears it.
+		/// Shared by all entries. Any edit sets it, and OnEntityChanged leaves it as it was.
 		/// </summary>
 		public static bool AnyModified = false;
 		private string _applicationId = null;
@@ -315,10 +315,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else
 					clearValues((object)null);
 			}
-			// Copying a record's values counts as a load, not an edit. AnyModified is static, so
-			// this also clears the flag for every other entry.
+			// Copying a record's values counts as a load, not an edit. AnyModified is static and
+			// shared by every entry, so it is left as is because other entries may have raised it.
 			IsModified = false;
-			AnyModified = false;
 		}
 		private static System.ComponentModel.PropertyChangingEventArgs EmptyChangingArgs = new System.ComponentModel.PropertyChangingEventArgs(string.Empty);
 		public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging
