@@ -373,10 +373,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		        else
 		            update(null);
 		    }
-			// A freshly bound or cleared item starts clean. The static AnyChanged flag is reset
-			// for every item, not just this one.
+			// A freshly bound or cleared item starts clean. The static AnyChanged flag is shared by
+			// every item, so it is left as is because other items may have raised it.
 			IsChanged = false;
-            AnyChanged = false;
         }
 		#endregion
 		
