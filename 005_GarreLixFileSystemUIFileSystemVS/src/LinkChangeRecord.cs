@@ -81,11 +81,11 @@ SyncFromEntity (linkEntity);}}}}
 protected void SyncFromEntity( LinkInfo  value)	{
 // Runs synchronously on the dispatcher thread at Background priority, since dependency properties
 // may be touched only from their owner thread. cachedId is kept so the entity can be found again
-// by key. It ends by marking the record unchanged and clearing the static PendingSave, which all
-// records share.
+// by key. It ends by marking the record unchanged; the static PendingSave, which all records
+// share, is left as is because other records may have raised it.
 if(linkEntity!=null) {SendOrPostCallback v = new SendOrPostCallback((o) =>{SetValue(IdProperty,linkEntity.Id);cachedId =linkEntity.Id;SetValue(DescriptionProperty,linkEntity.Description);SetValue(PathProperty,linkEntity.Path);SetValue(TextProperty,linkEntity.Text);SetValue(LabelProperty,linkEntity.Label);SetValue(TagNameProperty,linkEntity.TagName);});if(!this.Dispatcher.CheckAccess())this.Dispatcher.Invoke(v  , System.Windows.Threading.DispatcherPriority.Background , new object[1]);else v(null);
 } else{SendOrPostCallback v = new SendOrPostCallback((o) =>{isClearing = true;ClearValue(IdProperty);ClearValue(DescriptionProperty);ClearValue(PathProperty);ClearValue(TextProperty);ClearValue(LabelProperty);ClearValue(TagNameProperty);isClearing = false;});if(!this.Dispatcher.CheckAccess())this.Dispatcher.Invoke(v  , System.Windows.Threading.DispatcherPriority.Background , new object[1]);else v(null);
-}IsDirty = false;PendingSave = false;}
+}IsDirty = false;}
 /// <summary>
 /// One shared instance; an empty name means every property may have changed.
 /// </summary>
