@@ -176,7 +176,7 @@ public class PageChange : DependencyObject
         {
             isDirty = value;
             // Setting true also raises the shared IsGlobalDirty. Setting false leaves it
-            // unchanged, so only SyncFromEntity clears it.
+            // unchanged.
             if (value == true) GarreLix.FileSystem.UI.FileSystemVShellDB.PageChange.IsGlobalDirty = true;
         }
     }
@@ -397,11 +397,9 @@ public class PageChange : DependencyObject
 		}
         
 
-        // Both flags are cleared after every sync. IsGlobalDirty is static, so this resets it for
-        // all entries, not just this one.
+        // IsDirty is cleared after every sync. IsGlobalDirty is static and shared by all entries,
+        // so it is left as is because other entries may have raised it.
         IsDirty = false;
-
-        IsGlobalDirty = false;
     }
 	private void Handle_delChanged(object sender, PropertyChangedEventArgs e)
     {
