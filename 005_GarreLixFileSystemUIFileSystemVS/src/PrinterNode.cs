@@ -59,8 +59,8 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
 #region Variables_DepProp  
     public static readonly DependencyProperty ModeProperty = DependencyProperty.Register("Mode", typeof(ContentMode), typeof(PrinterNode), new UIPropertyMetadata(ContentMode.Normal)); 
     /// <summary>
-    /// Shared by all nodes. Any node's IsDirty = true sets it, and any node's AttachEntity clears
-    /// it.
+    /// Shared by all nodes. Any node's IsDirty = true sets it, and AttachEntity leaves it as it
+    /// was.
     /// </summary>
     public static bool GlobalDirty = false;
     public static readonly DependencyProperty IsExpandedProperty = DependencyProperty.Register("IsExpanded", typeof(bool), typeof(PrinterNode), new UIPropertyMetadata(false));
@@ -160,7 +160,8 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
     /// <summary>
     /// Copies the key and value into the dependency properties, or clears them when no record is
     /// attached. This runs on the UI thread and blocks the caller until done. Either way the node
-    /// and GlobalDirty end up not dirty.
+    /// ends up not dirty; the shared GlobalDirty is left as is because other nodes may have
+    /// raised it.
     /// </summary>
     protected void AttachEntity(PrinterRecord value)
     {
@@ -201,7 +202,6 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
             else callback(null);
         }
         IsDirty = false;
-        GlobalDirty = false;
     }
   #endregion
   
@@ -214,8 +214,7 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
 							public bool IsDirty
 							{
 								get { return isDirty; }
-								// Setting false clears only this node. GlobalDirty stays set until
-								// an AttachEntity resets it.
+								// Setting false clears only this node. GlobalDirty stays set.
 								set { isDirty = value; if (value) GlobalDirty = true; }
 							}							
 							/// <summary>
