@@ -102,7 +102,7 @@ public bool IsCollapsed { get { return false; } }
         }
     }
     /// <summary>
-    /// Static and shared by all instances. Any edit sets it, and any RefreshFromEntity clears it.
+    /// Static and shared by all instances. Any edit sets it; RefreshFromEntity leaves it as it was.
     /// </summary>
     public static bool SavePending = false;
     /// <summary>
@@ -256,7 +256,7 @@ public bool IsCollapsed { get { return false; } }
                 // is kept so that the entity can be reloaded through Owner later.
                 SetValue(KeyProperty, entity.Key); entityKey = entity.Key;SetValue(DescriptionProperty, entity.Description); SetValue(PathProperty, entity.Path); SetValue(IsVisibleProperty, entity.IsVisible); SetValue(IsReadOnlyProperty, entity.IsReadOnly); SetValue(IsSecureProperty, entity.IsSecure); SetValue(DomainProperty, entity.Domain); SetValue(PrimaryNameProperty, entity.PrimaryName); SetValue(CategoryProperty, entity.Category); SetValue(ScopeProperty, entity.Scope); SetValue(SecondaryNameProperty, entity.SecondaryName); SetValue(IsAllowedProperty, entity.IsAllowed); SetValue(IsDeniedProperty, entity.IsDenied); SetValue(SourceProperty, entity.Source); SetValue(TargetProperty, entity.Target); SetValue(NoteProperty, entity.Note);};
             // Dispatcher.Invoke is synchronous, so the properties are filled before this method
-            // moves on to reset the dirty flags. This holds even when the call comes from a worker
+            // moves on to reset the dirty flag. This holds even when the call comes from a worker
             // thread.
             if (!Dispatcher.CheckAccess())
             {
@@ -280,10 +280,9 @@ public bool IsCollapsed { get { return false; } }
             else
                 update(null);
         }
-        // Loading or clearing resets both flags. SavePending is static, so this clears the
-        // pending-save state for every instance, not only this one.
+        // Loading or clearing resets IsDirty. SavePending is static and shared by every instance,
+        // so it is left as is because other instances may have raised it.
         IsDirty = false;
-        SavePending = false;
     }
     public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
     protected void OnPropertyChanging()
