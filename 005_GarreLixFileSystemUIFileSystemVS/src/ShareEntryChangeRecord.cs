@@ -166,10 +166,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					update(null);
 			}
 
-			// The flags are reset after the copy, so a freshly synced record always ends clean.
-			// GlobalModified is static, so syncing any record clears the flag for all of them.
+			// IsModified is reset after the copy, so a freshly synced record always ends clean.
+			// GlobalModified is static and shared by every record, so it is left as is because other
+			// records may have raised it.
 			this.IsModified = false;
-			GlobalModified = false;
 		}
 
 		#endregion
@@ -326,7 +326,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>
 		/// This is static, so every record shares it. Setting any IsModified to true raises it, and
-		/// SyncEntity on any record clears it.
+		/// SyncEntity leaves it as it was.
 		/// </summary>
 		public static bool GlobalModified = false;
 
