@@ -68,8 +68,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public static readonly DependencyProperty IsStaleProperty = DependencyProperty.Register("_52993035", typeof(bool), typeof(StoreItem), new UIPropertyMetadata(false));
 
         /// <summary>
-        /// Shared by every instance. Any item raising PendingUpdate sets it, and any item's
-        /// BindRecord clears it.
+        /// Shared by every instance. Any item raising PendingUpdate sets it, and BindRecord
+        /// leaves it as it was.
         /// </summary>
         public static Boolean SavePending = false;
 
@@ -433,10 +433,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
             }
 
-            // Binding resets both flags. SavePending is static, so this clears it for every item,
-            // not just this one.
+            // Binding resets PendingUpdate. SavePending is static and shared by every item, so it is
+            // left as is because other items may have raised it.
             PendingUpdate = false;
-            SavePending = false;
         }
 
         /// Вспомогательные поля данных для выполнения их своиства 'Get' и 'Set' аксессоров
@@ -638,8 +637,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (item != null)
             {
-                // PendingUpdate is raised last. The constructor's BindRecord clears both pending
-                // flags, so setting it earlier would be undone.
+                // PendingUpdate is raised last. The constructor's BindRecord clears it, so setting it
+                // earlier would be undone.
                 item.PendingUpdate = true;
             }
             return item;
