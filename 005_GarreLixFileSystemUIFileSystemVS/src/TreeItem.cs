@@ -144,8 +144,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         
         /// <summary>
-        /// Shared by every TreeItem, so any dirty item, or any attach through SetEntity, affects
-        /// it.
+        /// Shared by every TreeItem, so any dirty item raises it; an attach through SetEntity
+        /// leaves it as it was.
         /// </summary>
         public static bool IsGlobalDirty = false;
         
@@ -278,8 +278,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// <summary>
         /// Mirrors the entry's Label and, when SyncTitle is on, its Title into the dependency
         /// properties. These may only be written on the item's own thread, so off-thread callers
-        /// block on a synchronous Background-priority Invoke. Attaching ends with both the item and
-        /// the static global dirty flag cleared.
+        /// block on a synchronous Background-priority Invoke. Attaching ends with the item cleared;
+        /// the static global dirty flag is left as it was.
         /// </summary>
         protected void SetEntity(GarreLix.FileSystem.Data.FileSystemVShellDB.LinkEntity value) {
             System.Threading.SendOrPostCallback method;
@@ -309,9 +309,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((this.Dispatcher.CheckAccess() == false)) this.Dispatcher.Invoke(((System.Delegate)(method)), System.Windows.Threading.DispatcherPriority.Background, new object[] { null});
                 else method(null);
             }
-            // The IsDirty setter never lowers the global flag, so that flag is cleared explicitly.
+            // The IsDirty setter never lowers the global flag. That flag is static and shared by every
+            // item, so it is left as is because other items may have raised it.
             this.IsDirty = false;
-            IsGlobalDirty = false;
         }
         
         protected void OnPropertyChanging() {
