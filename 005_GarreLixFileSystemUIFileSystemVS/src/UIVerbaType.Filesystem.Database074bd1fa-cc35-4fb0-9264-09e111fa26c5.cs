@@ -323,10 +323,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					}), System.Windows.Threading.DispatcherPriority.Background, new object[1]);
 			}
 			// This runs after the DP writes, whose callbacks go through the setters. IsGlobalDirty
-			// is static, so loading or clearing one item also resets the shared flag for every
-			// item.
+			// is static and shared by every item, so it is left as is because other items may have
+			// raised it.
 			IsDirty = false;
-			IsGlobalDirty = false;
 		}
 
 		protected void OnPropertyChanging() {
