@@ -72,7 +72,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
            this.entity.Name = this.Name;this.entity.Path = this.Path;
     	}
 		/// <summary>
-		/// Shared by every MailNode; AttachEntity is the only place that clears it.
+		/// Shared by every MailNode; AttachEntity leaves it as it was.
 		/// </summary>
 		public static bool AnyDirty = false;
 
@@ -191,12 +191,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				};  
              }
              // Dependency properties can only be touched on the owning dispatcher thread. Invoke
-             // is synchronous, so the values are in place before the flags below are reset.
+             // is synchronous, so the values are in place before the flag below is reset.
              if (!this.Dispatcher.CheckAccess())
                 this.Dispatcher.Invoke (operation, DispatcherPriority.Background, new object[1]); else operation (null);
-			// Copying values from a freshly attached or cleared record is not a user edit, so both
-			// dirty flags are reset after the values are applied.
-			this.IsDirty = false; AnyDirty = false;
+			// Copying values from a freshly attached or cleared record is not a user edit, so the
+			// dirty flag is reset after the values are applied. AnyDirty is static and shared by every
+			// node, so it is left as is because other nodes may have raised it.
+			this.IsDirty = false;
          }        
       
 		   private PropertyChangingEventHandler propertyChanging = null;
