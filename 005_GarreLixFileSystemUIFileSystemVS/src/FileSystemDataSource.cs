@@ -421,10 +421,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             Options.Data = value;
             Stats.Data = value;
             Sorting.Data = value;
-            // IsModified is reset before IsRefreshing. Setting IsModified to false does not touch
-            // IsRefreshing, so IsRefreshing must be cleared on its own.
+            // Setting IsModified to false does not touch IsRefreshing, which is static and shared by
+            // every item, so it is left as is because other items may have raised it.
             IsModified = false;
-            IsRefreshing = false;
         }
         
         private static System.ComponentModel.PropertyChangingEventArgs emptyChangingEventArgs = new System.ComponentModel.PropertyChangingEventArgs(String.Empty);
