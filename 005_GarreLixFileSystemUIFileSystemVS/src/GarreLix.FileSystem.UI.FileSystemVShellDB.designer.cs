@@ -160,7 +160,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						_delClearValue(null);
                 }
 				this.Owner.IsLoadPending = false;
-				FileSystemDataSource.IsRefreshing = false;
             }
 
 
