@@ -193,7 +193,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>
 		/// Copies the record's values into the dependency properties, or clears them for no record, on the
-		/// item's dispatcher thread. A load or a clear is a clean state, for this item and for all of them.
+		/// item's dispatcher thread. A load or a clear is a clean state for this item; the flag shared by all
+		/// of them is left as is because other items may have raised it.
 		/// </summary>
 		protected virtual void OnEntityChanged(IFileEntry value)
 		{
@@ -232,7 +233,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			else
 				apply(null);
 			hasChanges = false;
-			suppressNotifications = false;
 		}
 		#endregion
 
