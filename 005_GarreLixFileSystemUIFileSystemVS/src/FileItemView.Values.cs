@@ -24,7 +24,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Set by every item when a value is edited, cleared when a record is loaded or cleared: the flag
+		/// Set by every item when a value is edited and left as is when a record is loaded or cleared: the flag
 		/// the setters raise as suppressNotifications.
 		/// </summary>
 		public static bool IsDirty2
