@@ -226,7 +226,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
 
                     Owner.IsEntityChanged = false;
-                    FileItemView.suppressNotifications = false;
                 }
             }
             #endregion 	SetProperties method for part Value Object property.
