@@ -491,7 +491,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
                 this.Owner.IsEntityChanged = false;
-                suppressNotifications = false;
             }
 
             private void OnItemPropertyChanged(object sender, global::System.ComponentModel.PropertyChangedEventArgs e)
