@@ -753,13 +753,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 {
                     d(null);
                 }
-                // These two resets run only after the synchronous Invoke has returned. Every
+                // This reset runs only after the synchronous Invoke has returned. Every
                 // SetValue or ClearValue above has therefore already happened, and any change
                 // notification raised by those writes is not left marking the owner as modified.
+                // suppressNotifications is a static field shared by every FileItemView, so it is
+                // left as is because other items may have raised it.
                 Owner.IsModified = false;
-                // suppressNotifications is a static field of FileItemView, so resetting it here
-                // affects every FileItemView instance, not only this one.
-                FileItemView.suppressNotifications = false;
             }
             
             /// <summary>
