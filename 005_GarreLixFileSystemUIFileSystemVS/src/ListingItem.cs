@@ -240,8 +240,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Copies the record into the dependency properties, or clears them when the value is not a
         /// FileRecord7. The work runs synchronously on the item's dispatcher; a call from another
         /// thread blocks until the Background-priority work has run there. It ends by resetting
-        /// IsInitializing and FileItemView.suppressNotifications, which the property setters raise
-        /// after a real edit.
+        /// IsInitializing, which the property setters raise after a real edit.
         /// </summary>
         protected override void OnEntityChanged(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry value)
         {
@@ -293,9 +292,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                     d(null);
             }
-            // Reset on every rebind; the setters set both back to true after a real edit.
+            // Reset on every rebind; the setters set it back to true after a real edit. The shared
+            // FileItemView.suppressNotifications, which they raise too, is left as is because other
+            // items may have raised it.
             IsInitializing = false;
-            FileItemView.suppressNotifications = false;
 
         }
 
