@@ -90,11 +90,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 this.suppressEntityLoad = false;
             };
             // Invoke is synchronous at Background priority. The callback has finished before
-            // IsInitializing and the notification suppression are cleared below.
+            // IsInitializing is cleared below. The shared FileItemView.suppressNotifications is left
+            // as is because other items may have raised it.
             if (!this.Dispatcher.CheckAccess()) this.Dispatcher.Invoke(callback, System.Windows.Threading.DispatcherPriority.Background, new object[1]);
             else callback(null);
             this.IsInitializing = false;
-            FileItemView.suppressNotifications = false;
         }
 
         public override event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
