@@ -84,10 +84,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (!this.Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, DispatcherPriority.Background, new object[1]); else d(null);
             } else { d = new SendOrPostCallback(delegate(object v) { _entityResetting = true; _entityResetting = false; });
             if (!this.Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, DispatcherPriority.Background, new object[1]); else d(null); }
-            // Ends the initializing state that Create sets. suppressNotifications is static, so
-            // clearing it here affects every FileItemView, not just this record.
+            // Ends the initializing state that Create sets. suppressNotifications is static and shared
+            // by every FileItemView, so it is left as is because other items may have raised it.
             IsInitializing = false;
-            FileItemView.suppressNotifications = false;
         }
 
         protected override void OnPropertyChanging() {
