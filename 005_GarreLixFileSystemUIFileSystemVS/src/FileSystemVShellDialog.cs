@@ -83,9 +83,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else callback(null);
             }
             // Clears the refreshing state that Create sets. This runs whether the new entity is
-            // null or not.
+            // null or not. The shared FileItemView.suppressNotifications is left as is because other
+            // items may have raised it.
             IsRefreshing = false;
-            FileItemView.suppressNotifications = false;
         }
 
         public override event PropertyChangingEventHandler PropertyChanging
