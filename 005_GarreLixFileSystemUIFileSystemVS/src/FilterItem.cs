@@ -158,10 +158,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             // In this class every setter that writes a new value to the record raises both flags,
-            // and only this method lowers them. suppressNotifications is static, so this reset
-            // applies to every FileItemView.
+            // and only this method lowers IsInitializing. suppressNotifications is static and shared
+            // by every FileItemView, so it is left as is because other items may have raised it.
             IsInitializing = false;
-            FileItemView.suppressNotifications = false;
         }
 
         public override event PropertyChangingEventHandler PropertyChanging;
@@ -401,7 +400,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (record.__1123658831 != value)
                     {
                         record.__1123658831 = value;
-                        // These are the two flags that OnEntityChanged lowers again.
+                        // OnEntityChanged lowers IsInitializing again.
                         IsInitializing = true;
                         FileItemView.suppressNotifications = true;
                     }
