@@ -117,10 +117,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else
 					f(null);
 			}
-			// Ends the initializing and suppressed state that Create and the property setters
-			// turned on.
+			// Ends the initializing state that Create and the property setters turned on. The shared
+			// suppressed state is left as is because other items may have raised it.
 			this.IsInitializing = false;
-			FileItemView.suppressNotifications = false;
 		}
 		
 		public override event PropertyChangingEventHandler PropertyChanging;
@@ -296,8 +295,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set
 			{
 				// The record must be set here because it is read without a check. A real change
-				// flags IsInitializing and suppresses view notifications until OnEntityChanged
-				// runs again.
+				// flags IsInitializing until OnEntityChanged runs again, and raises the shared
+				// suppressNotifications.
 				SendOrPostCallback f = delegate(object v)
 				{
 					if (this.fileEntry.FileName != value)
