@@ -189,9 +189,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             }
 
-            // Runs after the copy or clear. IsDirty2 is reached through the type, so resetting it
-            // affects every item sharing that flag, not just this one.
-            IsInitializing = false; FileItemView.IsDirty2 = false;
+            // Runs after the copy or clear. IsDirty2 is reached through the type and shared by every
+            // item, so it is left as is because other items may have raised it.
+            IsInitializing = false;
         }
         #endregion
 
