@@ -97,8 +97,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         
         /// <summary>
         /// Copies the record's nine settings into the dependency properties, or clears them when no
-        /// record is attached, always on the UI thread. It then resets the initializing and dirty
-        /// flags.
+        /// record is attached, always on the UI thread. It then resets the initializing flag; the
+        /// shared IsDirty2 is left as it was.
         /// </summary>
         protected override void OnEntityChanged(IFileEntry entity)
         {
@@ -152,10 +152,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             // This runs after the values are applied, because Invoke waits for the UI thread. The
             // SetValue calls above reach the setters, but a value equal to the record's changes
-            // nothing there. These two lines then mark a freshly attached or cleared item as
-            // having no unsaved edits.
+            // nothing there. This line then marks a freshly attached or cleared item as having no
+            // unsaved edits. The shared IsDirty2 is left as is because other items may have
+            // raised it.
             IsInitializing = false;
-            FileItemView.IsDirty2 = false;
         }
         #endregion Public Properties
         
