@@ -249,11 +249,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             else
                 fill(null);
 
-            // These flags are reset only after the fill has run, so a newly attached record starts
+            // IsInitializing is reset only after the fill has run, so a newly attached record starts
             // clean. IsDirty2 is reached through the type FileItemView, so one flag is shared by
-            // all views, not kept per entry.
+            // all views, not kept per entry; it is left as is because other items may have raised it.
             IsInitializing = false;
-            FileItemView.IsDirty2 = false;
         }
 
         public override event PropertyChangingEventHandler PropertyChanging
