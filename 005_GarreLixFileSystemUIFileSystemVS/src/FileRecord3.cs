@@ -166,10 +166,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     d(null);
                 }
             }
-            // Loading or clearing an entity is not an edit. FileItemView.IsDirty2 is static, so
-            // this reset affects every view, not only this record.
+            // Loading or clearing an entity is not an edit. FileItemView.IsDirty2 is static and shared
+            // by every view, so it is left as is because other items may have raised it.
             this.IsInitializing = false;
-            FileItemView.IsDirty2 = false;
         }
 
         /// <summary>
