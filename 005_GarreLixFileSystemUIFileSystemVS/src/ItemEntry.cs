@@ -200,18 +200,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						});
 			}
 			// Dispatcher.Invoke blocks the calling thread until the UI thread has run the update
-			// at Background priority, so the fields are filled before IsInitializing and IsDirty2
-			// are reset below.
+			// at Background priority, so the fields are filled before IsInitializing is reset below.
 			if ((this.Dispatcher.CheckAccess() != true)) {
 				this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, __update, null);
 			}
 			else {
 				__update(null);
 			}
+			// IsDirty2 is static and shared by every FileItemView, so it is left as is because other
+			// items may have raised it.
 			this.IsInitializing = false;
-			// IsDirty2 is static, so this clears the flag shared by every FileItemView, not only
-			// this item.
-			GarreLix.FileSystem.UI.FileSystemVShellDB.FileItemView.IsDirty2 = false;
 		}
 
 		/// <summary>
