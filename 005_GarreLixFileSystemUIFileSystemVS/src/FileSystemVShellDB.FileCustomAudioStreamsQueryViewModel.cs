@@ -169,9 +169,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else
 					update((object)null);
 			}
-			// A freshly loaded or cleared record does not count as an edit.
+			// A freshly loaded or cleared record does not count as an edit. The shared IsDirty2 is
+			// left as is because other items may have raised it.
 			this.IsInitializing = false;
-			FileItemView.IsDirty2 = false;
 		}
 
 		/// <summary>
