@@ -114,7 +114,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             this.linqEntity.PropertyChanged += this._delChanged;
                         }
                         // Copies the new entity's values into the dependency properties and resets
-                        // the dirty flags.
+                        // the dirty flag.
                         this.SyncFromEntity(this.linqEntity);
                     }	
                 }
@@ -185,10 +185,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     del(null);
                 }
             }
-            // Reset last so any dirty marks raised while copying are dropped. This also clears
-            // IsGlobalDirty for every item.
+            // Reset last so any dirty marks raised while copying are dropped. IsGlobalDirty is static
+            // and shared by every item, so it is left as is because other items may have raised it.
             this.IsDirty = false;
-            global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem.IsGlobalDirty = false;
         }
 
         public event PropertyChangingEventHandler PropertyChanging;
