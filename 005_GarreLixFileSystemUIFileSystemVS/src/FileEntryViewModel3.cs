@@ -154,7 +154,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 // Setting true also raises the shared static RefreshInProgress flag. Setting false
-                // leaves that flag alone; only AttachEntity clears it.
+                // leaves that flag alone.
                 _isRefreshing = value;
                 if (value) RefreshInProgress = true;
             }
@@ -274,10 +274,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                                                     _isClearing = false;
                                                                 })(null);
             }
-            // Attaching or clearing always ends any refresh, including the flag shared by every
-            // instance.
+            // Attaching or clearing always ends this instance's refresh. RefreshInProgress is shared by
+            // every instance, so it is left as is because other instances may have raised it.
             IsRefreshing = false;
-            RefreshInProgress = false;
         }
         
         /// <summary>
