@@ -32,7 +32,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private string FormatDisplayName(bool full)
         {
-            return string.Format("{0}", DisplayName2.Trim());
+            return string.Format("{0}", DisplayName2?.Trim());
         }
 
         public bool IsHidden
