@@ -28,14 +28,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				// The flag is not used. Label is trimmed, so it must be non-null here. Example: a
+				// The flag is not used. Label is trimmed; a null Label shows as empty. Example: a
 				// Label of "  abc " gives "FileID = abc".
 				return FormatDisplayName(true);
 			}
 		}
 		string FormatDisplayName(bool full)
 		{
-			return string.Format("FileID = {0}", Label.Trim());
+			return string.Format("FileID = {0}", Label?.Trim());
 		}
 		public bool IsHidden
 		{
