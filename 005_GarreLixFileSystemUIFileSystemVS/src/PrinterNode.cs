@@ -265,9 +265,9 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
 					
 						private string FormatDisplayName(bool full)
                         { 
-                          // Label must be non-null. For example, a Label of " 42 " gives
+                          // A null Label shows as empty. For example, a Label of " 42 " gives
                           // "ContextID = 42".
-                          return $"ContextID = {Label.Trim()}";
+                          return $"ContextID = {Label?.Trim()}";
                         }
 						
 						public bool IsHidden { get { return false; } }
