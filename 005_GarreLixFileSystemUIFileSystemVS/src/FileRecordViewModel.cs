@@ -34,7 +34,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private string FormatDisplayName(bool includeKeys)
         {
-            return string.Format("FileID = {0}, ApplicationID = {1}", FileId.Trim(), ApplicationId.Trim());
+            return string.Format("FileID = {0}, ApplicationID = {1}", FileId?.Trim(), ApplicationId?.Trim());
         }
 
         public bool IsHidden
