@@ -24,11 +24,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		
 		/// <summary>
-		/// FileId is trimmed, so "  a1 " shows as "FileID = a1". A null FileId throws here. The
+		/// FileId is trimmed, so "  a1 " shows as "FileID = a1". A null FileId shows as empty. The
 		/// detailed flag does not change the result.
 		/// </summary>
 		private string FormatDisplayName(bool detailed) {
-			return string.Format("FileID = {0}", this.FileId.Trim());
+			return string.Format("FileID = {0}", this.FileId?.Trim());
 		}
 		
 		public bool IsHidden {
