@@ -58,7 +58,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // blocks the load while it is set, and a failed load (null) is retried on the next
                 // read.
                 if (this.currentEntity == null && !this.suppressEntityLoad) {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry enty = this.ParentContextRef.LoadEntity(this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry enty = this.ParentContextRef?.LoadEntity(this.entityKey);
                     if (enty != null) this.DataContext = enty;
                 }
                 return this.currentEntity;
