@@ -73,7 +73,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // cleared cannot pull the record straight back in.
                 if (_entity == null && !this._disableAttached)
                 {
-                    IFileEntry value = ParentContextRef.FindByKey(_key);
+                    IFileEntry value = ParentContextRef?.FindByKey(_key);
                     if (value != null) this.DataContext = value;
                 }
 
@@ -479,7 +479,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this._entity == null)
                         {
-                            IFileEntry allentity = this.ParentContextRef.FindByKey(this._key);
+                            IFileEntry allentity = this.ParentContextRef?.FindByKey(this._key);
                             if (allentity != null) this.DataContext = allentity;
                         }
                         if (this._entity != null) return this._entity.FileName;
@@ -521,7 +521,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this._entity == null)
                         {
-                            IFileEntry allentity = this.ParentContextRef.FindByKey(this._key);
+                            IFileEntry allentity = this.ParentContextRef?.FindByKey(this._key);
                             if (allentity != null) this.DataContext = allentity;
                         }
                         if (this._entity != null) return (string)this._entity.FileExtension;
@@ -559,7 +559,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this._entity == null)
                         {
-                            IFileEntry allentity = this.ParentContextRef.FindByKey(this._key);
+                            IFileEntry allentity = this.ParentContextRef?.FindByKey(this._key);
                             if (allentity != null) this.DataContext = allentity;
                         }
                         if (this._entity != null) return (string)this._entity.MimeType;
@@ -597,7 +597,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this._entity == null)
                         {
-                            IFileEntry allentity = this.ParentContextRef.FindByKey(this._key);
+                            IFileEntry allentity = this.ParentContextRef?.FindByKey(this._key);
                             if (allentity != null) this.DataContext = allentity;
                         }
                         if (this._entity != null) return (double?)this._entity.ScaleX;
@@ -637,7 +637,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this._entity == null)
                         {
-                            IFileEntry allentity = this.ParentContextRef.FindByKey(this._key);
+                            IFileEntry allentity = this.ParentContextRef?.FindByKey(this._key);
                             if (allentity != null) this.DataContext = allentity;
                         }
                         if (this._entity != null) return (string)this._entity.Comment;
@@ -663,7 +663,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this._entity == null)
                         {
-                            IFileEntry allentity = this.ParentContextRef.FindByKey(this._key);
+                            IFileEntry allentity = this.ParentContextRef?.FindByKey(this._key);
                             if (allentity != null) this.DataContext = allentity;
                         }
                         if (this._entity != null) return (string)this._entity.Owner2;
@@ -777,7 +777,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this._entity == null)
                         {
-                            IFileEntry allentity = this.ParentContextRef.FindByKey(this._key);
+                            IFileEntry allentity = this.ParentContextRef?.FindByKey(this._key);
                             if (allentity != null) this.DataContext = allentity;
                         }
                         if (this._entity != null) return (string)this._entity.Tag2;
@@ -879,7 +879,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this._entity == null)
                         {
-                            IFileEntry allentity = this.ParentContextRef.FindByKey(this._key);
+                            IFileEntry allentity = this.ParentContextRef?.FindByKey(this._key);
                             if (allentity != null) this.DataContext = allentity;
                         }
                         if (this._entity != null) return (double?)this._entity.ScaleY;
@@ -979,7 +979,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this._entity == null)
                         {
-                            IFileEntry allentity = this.ParentContextRef.FindByKey(this._key);
+                            IFileEntry allentity = this.ParentContextRef?.FindByKey(this._key);
                             if (allentity != null) this.DataContext = allentity;
                         }
                         if (this._entity != null) return (double?)this._entity.Opacity;
