@@ -63,7 +63,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // values are being cleared.
                 if ((fileEntry == null) && (!isClearing))
                 {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader.Load(entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader?.Load(entityKey);
                     if (loaded != null)
                     { DataContext = loaded; }
                 }
@@ -346,7 +346,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     { 
                         if (fileEntry == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader.Load(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader?.Load(entityKey);
                             if (loaded != null)
                             { DataContext = loaded; }
                         }
@@ -398,7 +398,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     { 
                         if (fileEntry == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader.Load(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader?.Load(entityKey);
                             if (loaded != null)
                             { DataContext = loaded; }
                         }
@@ -442,7 +442,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     { 
                         if (fileEntry == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader.Load(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader?.Load(entityKey);
                             if (loaded != null)
                             { DataContext = loaded; }
                         }
@@ -486,7 +486,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     { 
                         if (fileEntry == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader.Load(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader?.Load(entityKey);
                             if (loaded != null)
                             { DataContext = loaded; }
                         }
@@ -530,7 +530,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     { 
                         if (fileEntry == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader.Load(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader?.Load(entityKey);
                             if (loaded != null)
                             { DataContext = loaded; }
                         }
@@ -574,7 +574,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     { 
                         if (fileEntry == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader.Load(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader?.Load(entityKey);
                             if (loaded != null)
                             { DataContext = loaded; }
                         }
@@ -618,7 +618,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     { 
                         if (fileEntry == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader.Load(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader?.Load(entityKey);
                             if (loaded != null)
                             { DataContext = loaded; }
                         }
@@ -662,7 +662,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     { 
                         if (fileEntry == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader.Load(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader?.Load(entityKey);
                             if (loaded != null)
                             { DataContext = loaded; }
                         }
@@ -706,7 +706,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     { 
                         if (fileEntry == null)
                         {
-                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader.Load(entityKey);
+                            GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry loaded = EntityLoader?.Load(entityKey);
                             if (loaded != null)
                             { DataContext = loaded; }
                         }
