@@ -319,11 +319,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         public Data.FileSystemVShellDB.FileChangeItem Entity {
             get {
-                // A record released earlier is reloaded by its last known key. This needs
-                // EntityRepository to be assigned and its store still alive.
+                // A record released earlier is reloaded by its last known key. Nothing is loaded while
+                // EntityRepository is unassigned or its store collected.
                 if (((this.entity == null) 
                             && (this.isClearing == false))) {
-                    Data.FileSystemVShellDB.FileChangeItem newValue = this.EntityRepository.LoadEntity(this.entityKey);
+                    Data.FileSystemVShellDB.FileChangeItem newValue = this.EntityRepository?.LoadEntity(this.entityKey);
                     if ((newValue != null)) {
                         this.Entity = newValue;
                     }
@@ -557,7 +557,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // the load is attempted.
                     if (this.IsPinned) {
                         if ((this.entity == null)) {
-                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository.LoadEntity(this.entityKey);
+                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository?.LoadEntity(this.entityKey);
                             if ((returnValue1 != null)) {
                                 this.Entity = returnValue1;
                             }
@@ -675,7 +675,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 DispatcherOperationCallback delegateDataBinding = delegate (object v) {
                     if (this.IsPinned) {
                         if ((this.entity == null)) {
-                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository.LoadEntity(this.entityKey);
+                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository?.LoadEntity(this.entityKey);
                             if ((returnValue1 != null)) {
                                 this.Entity = returnValue1;
                             }
@@ -722,7 +722,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 DispatcherOperationCallback delegateDataBinding = delegate (object v) {
                     if (this.IsPinned) {
                         if ((this.entity == null)) {
-                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository.LoadEntity(this.entityKey);
+                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository?.LoadEntity(this.entityKey);
                             if ((returnValue1 != null)) {
                                 this.Entity = returnValue1;
                             }
@@ -763,7 +763,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 DispatcherOperationCallback delegateDataBinding = delegate (object v) {
                     if (this.IsPinned) {
                         if ((this.entity == null)) {
-                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository.LoadEntity(this.entityKey);
+                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository?.LoadEntity(this.entityKey);
                             if ((returnValue1 != null)) {
                                 this.Entity = returnValue1;
                             }
@@ -804,7 +804,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 DispatcherOperationCallback delegateDataBinding = delegate (object v) {
                     if (this.IsPinned) {
                         if ((this.entity == null)) {
-                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository.LoadEntity(this.entityKey);
+                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository?.LoadEntity(this.entityKey);
                             if ((returnValue1 != null)) {
                                 this.Entity = returnValue1;
                             }
