@@ -68,11 +68,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         // The linq instance to translate view to data.
         public global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord LoadedEntity {
             get {
-                // Lazy lookup by the cached keys when nothing is loaded. Owner must be set at this
-                // point.
+                // Lazy lookup by the cached keys when nothing is loaded. Nothing is found while Owner is
+                // unset or collected.
                 if ((object.ReferenceEquals(this.linqEntity, null) && !this.readOnly))
                 {
-                    global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner.FindByKeys(this.cachedName2, this.cachedLabel);
+                    global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner?.FindByKeys(this.cachedName2, this.cachedLabel);
                     if (!object.ReferenceEquals(entity, null))
                     {
                         // Goes through the setter so the entity is subscribed and synced.
@@ -351,7 +351,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Windows.Threading.DispatcherOperationCallback del = new System.Windows.Threading.DispatcherOperationCallback((v) => {
                     if (this.ReadFromEntity) {
                         if (object.ReferenceEquals(this.linqEntity, null)) {
-                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner.FindByKeys(this.cachedName2, this.cachedLabel);
+                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner?.FindByKeys(this.cachedName2, this.cachedLabel);
                             if (!object.ReferenceEquals(entity, null))
                             {
                                 this.LoadedEntity = entity;
@@ -383,7 +383,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Windows.Threading.DispatcherOperationCallback del = new System.Windows.Threading.DispatcherOperationCallback((v) => {
                     if (this.ReadFromEntity) {
                         if (object.ReferenceEquals(this.linqEntity, null)) {
-                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner.FindByKeys(this.cachedName2, this.cachedLabel);
+                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner?.FindByKeys(this.cachedName2, this.cachedLabel);
                             if (!object.ReferenceEquals(entity, null))
                             {
                                 this.LoadedEntity = entity;
@@ -413,7 +413,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Windows.Threading.DispatcherOperationCallback del = new System.Windows.Threading.DispatcherOperationCallback((v) => {
                     if (this.ReadFromEntity) {
                         if (object.ReferenceEquals(this.linqEntity, null)) {
-                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner.FindByKeys(this.cachedName2, this.cachedLabel);
+                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner?.FindByKeys(this.cachedName2, this.cachedLabel);
                             if (!object.ReferenceEquals(entity, null))
                             {
                                 this.LoadedEntity = entity;
@@ -460,7 +460,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Windows.Threading.DispatcherOperationCallback del = new System.Windows.Threading.DispatcherOperationCallback((v) => {
                     if (this.ReadFromEntity) {
                         if (object.ReferenceEquals(this.linqEntity, null)) {
-                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner.FindByKeys(this.cachedName2, this.cachedLabel);
+                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner?.FindByKeys(this.cachedName2, this.cachedLabel);
                             if (!object.ReferenceEquals(entity, null))
                             {
                                 this.LoadedEntity = entity;
@@ -505,7 +505,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Windows.Threading.DispatcherOperationCallback del = new System.Windows.Threading.DispatcherOperationCallback((v) => {
                     if (this.ReadFromEntity) {
                         if (object.ReferenceEquals(this.linqEntity, null)) {
-                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner.FindByKeys(this.cachedName2, this.cachedLabel);
+                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner?.FindByKeys(this.cachedName2, this.cachedLabel);
                             if (!object.ReferenceEquals(entity, null))
                             {
                                 this.LoadedEntity = entity;
