@@ -81,7 +81,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // result leaves the record empty, and the next read tries to load again.
                 if ((this.fileEntity == null) && (!this.isResetting))
                 {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry d = EntityLoader.LoadEntity(this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry d = EntityLoader?.LoadEntity(this.entityKey);
                     if ((d != null))
                     {
                         this.DataContext = d;
