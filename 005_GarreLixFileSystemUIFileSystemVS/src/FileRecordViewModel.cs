@@ -208,11 +208,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // _isClearing stops a reload here while BindEntity clears the dependency
                 // properties, because each ClearValue runs a change callback that reads Entity.
-                // Without it, clearing would load the record again. Parent must be set before a
-                // load is needed; the cached keyField values are the lookup keys.
+                // Without it, clearing would load the record again. Nothing is loaded while Parent is
+                // unset or collected; the cached keyField values are the lookup keys.
                 if (_entity == null && !_isClearing)
                 {
-                    var entity = Parent.LoadEntity(keyField_1, keyField_2);
+                    var entity = Parent?.LoadEntity(keyField_1, keyField_2);
                     if (entity != null)
                         Entity = entity;
                 }
@@ -644,7 +644,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             if (_entity == null)
             {
-                var loaded = Parent.LoadEntity(keyField_1, keyField_2);
+                var loaded = Parent?.LoadEntity(keyField_1, keyField_2);
                 if (loaded != null)
                     Entity = loaded;
             }
