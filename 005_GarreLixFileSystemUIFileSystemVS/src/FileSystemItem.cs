@@ -352,7 +352,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (dataRecord == null)
                         {
-                            DataEntry found = Owner.FindEntry(cachedFileId);
+                            DataEntry found = Owner?.FindEntry(cachedFileId);
                             if (found != null) Entity = found;
                         }
                         if (dataRecord != null)
@@ -377,7 +377,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (dataRecord == null)
                         {
-                            DataEntry found = Owner.FindEntry(cachedFileId);
+                            DataEntry found = Owner?.FindEntry(cachedFileId);
                             if (found != null) Entity = found;
                         }
                         if (dataRecord != null)
