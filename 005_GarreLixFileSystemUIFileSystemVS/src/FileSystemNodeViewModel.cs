@@ -397,7 +397,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							FileSystemEntity temp = ViewHostReference.LoadEntity(entityKey);
+							FileSystemEntity temp = ViewHostReference?.LoadEntity(entityKey);
 							if (temp != null)
 								Entity = temp;
 						};
@@ -429,7 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							FileSystemEntity temp = ViewHostReference.LoadEntity(entityKey);
+							FileSystemEntity temp = ViewHostReference?.LoadEntity(entityKey);
 							if (temp != null)
 								Entity = temp;
 						};
@@ -475,7 +475,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							FileSystemEntity temp = ViewHostReference.LoadEntity(entityKey);
+							FileSystemEntity temp = ViewHostReference?.LoadEntity(entityKey);
 							if (temp != null)
 								Entity = temp;
 						};
@@ -506,7 +506,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							FileSystemEntity temp = ViewHostReference.LoadEntity(entityKey);
+							FileSystemEntity temp = ViewHostReference?.LoadEntity(entityKey);
 							if (temp != null)
 								Entity = temp;
 						};
@@ -641,7 +641,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							FileSystemEntity temp = ViewHostReference.LoadEntity(entityKey);
+							FileSystemEntity temp = ViewHostReference?.LoadEntity(entityKey);
 							if (temp != null)
 								Entity = temp;
 						};
