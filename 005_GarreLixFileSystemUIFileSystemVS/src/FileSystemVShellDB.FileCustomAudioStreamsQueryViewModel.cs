@@ -76,7 +76,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// recordKey.
 				if (record == null && !clearing)
 				{
-					IFileEntry entry = ParentContextRef.LoadEntity(recordKey);
+					IFileEntry entry = ParentContextRef?.LoadEntity(recordKey);
 					if (entry != null) this.DataContext = entry;
 				}
 				return record;
@@ -414,7 +414,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (record == null)
 							{
-								IFileEntry entry = ParentContextRef.LoadEntity(recordKey);
+								IFileEntry entry = ParentContextRef?.LoadEntity(recordKey);
 								if (entry != null) DataContext = entry;
 							}
 							if (record != null) return record.__2101080005;
@@ -475,7 +475,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (record == null)
 							{
-								IFileEntry entry = ParentContextRef.LoadEntity(recordKey);
+								IFileEntry entry = ParentContextRef?.LoadEntity(recordKey);
 								if (entry != null) DataContext = entry;
 							}
 							if (record != null) return record.__41956771;
@@ -530,7 +530,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (record == null)
 							{
-								IFileEntry entry = ParentContextRef.LoadEntity(recordKey);
+								IFileEntry entry = ParentContextRef?.LoadEntity(recordKey);
 								if (entry != null) DataContext = entry;
 							}
 							if (record != null) return record.__733666463;
@@ -585,7 +585,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (record == null)
 							{
-								IFileEntry entry = ParentContextRef.LoadEntity(recordKey);
+								IFileEntry entry = ParentContextRef?.LoadEntity(recordKey);
 								if (entry != null) DataContext = entry;
 							}
 							if (record != null) return record._588733331;
@@ -640,7 +640,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (record == null)
 							{
-								IFileEntry entry = ParentContextRef.LoadEntity(recordKey);
+								IFileEntry entry = ParentContextRef?.LoadEntity(recordKey);
 								if (entry != null) DataContext = entry;
 							}
 							if (record != null) return record.__1564892966;
@@ -695,7 +695,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (record == null)
 							{
-								IFileEntry entry = ParentContextRef.LoadEntity(recordKey);
+								IFileEntry entry = ParentContextRef?.LoadEntity(recordKey);
 								if (entry != null) DataContext = entry;
 							}
 							if (record != null) return record._1405470689;
@@ -750,7 +750,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (record == null)
 							{
-								IFileEntry entry = ParentContextRef.LoadEntity(recordKey);
+								IFileEntry entry = ParentContextRef?.LoadEntity(recordKey);
 								if (entry != null) DataContext = entry;
 							}
 							if (record != null) return record.__1968144817;
@@ -805,7 +805,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (record == null)
 							{
-								IFileEntry entry = ParentContextRef.LoadEntity(recordKey);
+								IFileEntry entry = ParentContextRef?.LoadEntity(recordKey);
 								if (entry != null) DataContext = entry;
 							}
 							if (record != null) return record.__2001715417;
@@ -967,7 +967,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if (record == null)
 							{
-								IFileEntry entry = ParentContextRef.LoadEntity(recordKey);
+								IFileEntry entry = ParentContextRef?.LoadEntity(recordKey);
 								if (entry != null) DataContext = entry;
 							}
 							if (record != null) return record._1879619971;
