@@ -25,7 +25,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                        {
                            if (this.entity == null)
                            {
-                               var entity = DataContext.FindByKey(entityKey);
+                               var entity = DataContext?.FindByKey(entityKey);
                                if (entity != null)
                                    Source = entity;
                            }
@@ -59,7 +59,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this.entity == null)
                         {
-                            var entity = DataContext.FindByKey(entityKey);
+                            var entity = DataContext?.FindByKey(entityKey);
                             if (entity != null)
                                 Source = entity;
                         }
@@ -88,7 +88,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (this.entity == null)
                             {
-                                var entity = DataContext.FindByKey(entityKey);
+                                var entity = DataContext?.FindByKey(entityKey);
                                 if (entity != null)
                                     Source = entity;
                             }
@@ -116,7 +116,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this.entity == null)
                         {
-                            var entity = DataContext.FindByKey(entityKey);
+                            var entity = DataContext?.FindByKey(entityKey);
                             if (entity != null)
                                 Source = entity;
                         }
@@ -145,7 +145,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                        {
                            if (this.entity == null)
                            {
-                               var entity = DataContext.FindByKey(entityKey);
+                               var entity = DataContext?.FindByKey(entityKey);
                                if (entity != null)
                                    Source = entity;
                            }
@@ -175,7 +175,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this.entity == null)
                         {
-                            var entity = DataContext.FindByKey(entityKey);
+                            var entity = DataContext?.FindByKey(entityKey);
                             if (entity != null)
                                 Source = entity;
                         }
@@ -206,7 +206,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                   {
                       if (this.entity == null)
                       {
-                          var entity = DataContext.FindByKey(entityKey);
+                          var entity = DataContext?.FindByKey(entityKey);
                           if (entity != null)
                               Source = entity;
                       }
@@ -234,7 +234,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this.entity == null)
                         {
-                            var entity = DataContext.FindByKey(entityKey);
+                            var entity = DataContext?.FindByKey(entityKey);
                             if (entity != null)
                                 Source = entity;
                         }
@@ -263,7 +263,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                        {
                            if (this.entity == null)
                            {
-                               var entity = DataContext.FindByKey(entityKey);
+                               var entity = DataContext?.FindByKey(entityKey);
                                if (entity != null)
                                    Source = entity;
                            }
@@ -291,7 +291,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this.entity == null)
                         {
-                            var entity = DataContext.FindByKey(entityKey);
+                            var entity = DataContext?.FindByKey(entityKey);
                             if (entity != null)
                                 Source = entity;
                         }
@@ -320,7 +320,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                        {
                            if (this.entity == null)
                            {
-                               var entity = DataContext.FindByKey(entityKey);
+                               var entity = DataContext?.FindByKey(entityKey);
                                if (entity != null)
                                    Source = entity;
                            }
@@ -348,7 +348,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (this.entity == null)
                         {
-                            var entity = DataContext.FindByKey(entityKey);
+                            var entity = DataContext?.FindByKey(entityKey);
                             if (entity != null)
                                 Source = entity;
                         }
@@ -377,7 +377,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                        {
                            if (this.entity == null)
                            {
-                               var entity = DataContext.FindByKey(entityKey);
+                               var entity = DataContext?.FindByKey(entityKey);
                                if (entity != null)
                                    Source = entity;
                            }
@@ -405,7 +405,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (this.entity == null)
                             {
-                                var entity = DataContext.FindByKey(entityKey);
+                                var entity = DataContext?.FindByKey(entityKey);
                                 if (entity != null)
                                     Source = entity;
                             }
