@@ -70,7 +70,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // in the middle of the clear.
                 if (record == null && !isClearing)
                 {
-                    CG.IFileEntry item =  ParentContextRef.LoadEntity(entityKey);
+                    CG.IFileEntry item =  ParentContextRef?.LoadEntity(entityKey);
                     if (item != null) DataContext = item;
                 }
                 return record;
@@ -376,7 +376,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record.__1123658831;
@@ -431,7 +431,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record.__187430618;
@@ -481,7 +481,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record.__1212549068;
@@ -531,7 +531,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record.__301142522;
@@ -581,7 +581,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return ConvertDateKind(record.__130370852, true);
@@ -636,7 +636,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record._865653210;
@@ -682,7 +682,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record._332149393;
@@ -716,7 +716,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record._2141031626;
@@ -754,7 +754,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record._1924989523;
@@ -804,7 +804,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return ConvertDateKind(record.__702496624, true);
