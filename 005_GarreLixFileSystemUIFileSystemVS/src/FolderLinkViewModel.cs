@@ -271,13 +271,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			get
 			{
-				// With no record bound, the getter reloads it from Repository by entityKey, so
-				// Repository must be set by then. isClearing blocks this while BindEntity clears
-				// the properties, because ClearValue fires the Description and Title callbacks,
+				// With no record bound, the getter reloads it from Repository by entityKey, and finds
+				// nothing while Repository is unset or collected. isClearing blocks this while BindEntity
+				// clears the properties, because ClearValue fires the Description and Title callbacks,
 				// and those read Entity.
 				if(entity==null && !isClearing)
 				{
-					FileSelection _ent=Repository.__1354163301(entityKey);
+					FileSelection _ent=Repository?.__1354163301(entityKey);
 					if(_ent != null) Entity=_ent;
 				}
 				return entity;
@@ -400,7 +400,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if(entity==null)
 						{
-							FileSelection _ent=Repository.__1354163301(entityKey);
+							FileSelection _ent=Repository?.__1354163301(entityKey);
 							if(_ent != null) Entity=_ent;
 						}
 						if(entity!=null)return entity._1154551507;
@@ -427,7 +427,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if(entity==null)
 						{
-							FileSelection _ent=Repository.__1354163301(entityKey);
+							FileSelection _ent=Repository?.__1354163301(entityKey);
 							if(_ent != null) Entity=_ent;
 						}
 						if(entity!=null)return entity._1416302395;
@@ -454,7 +454,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if(entity==null)
 						{
-							FileSelection _ent=Repository.__1354163301(entityKey);
+							FileSelection _ent=Repository?.__1354163301(entityKey);
 							if(_ent != null) Entity=_ent;
 						}
 						if(entity!=null)return entity._935924381;
@@ -481,7 +481,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if(entity==null)
 						{
-							FileSelection _ent=Repository.__1354163301(entityKey);
+							FileSelection _ent=Repository?.__1354163301(entityKey);
 							if(_ent != null) Entity=_ent;
 						}
 						if(entity!=null)return entity.__1306930412;
@@ -534,7 +534,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if(entity==null)
 						{
-							FileSelection _ent=Repository.__1354163301(entityKey);
+							FileSelection _ent=Repository?.__1354163301(entityKey);
 							if(_ent != null) Entity=_ent;
 						}
 						if(entity!=null)return entity._762236904;
