@@ -57,7 +57,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// _flagNothing is false. The setter returns early for the same instance, so the change
         /// handler is never attached twice. Only a FileRecord13 is stored and subscribed.
         /// </summary>
-        public override IFileEntry Entity { get { if (_entity == null && _flagNothing == false) { IFileEntry tmpEntity = EntityLoader.EntityDataSelect(_idEntity); if (tmpEntity != null) Entity = tmpEntity; } return _entity; } set { if (value == _entity) return; if (_entity != null && (value == null || value is FileRecord13)) _entity.PropertyChanged -= _delChanged; if (value == null) _entity = null; if (value is FileRecord13) { _entity = value as FileRecord13; if (_entity != null) _entity.PropertyChanged += _delChanged; OnEntityChanged(_entity); } } }
+        public override IFileEntry Entity { get { if (_entity == null && _flagNothing == false) { IFileEntry tmpEntity = EntityLoader?.EntityDataSelect(_idEntity); if (tmpEntity != null) Entity = tmpEntity; } return _entity; } set { if (value == _entity) return; if (_entity != null && (value == null || value is FileRecord13)) _entity.PropertyChanged -= _delChanged; if (value == null) _entity = null; if (value is FileRecord13) { _entity = value as FileRecord13; if (_entity != null) _entity.PropertyChanged += _delChanged; OnEntityChanged(_entity); } } }
 
         protected override void OnEntityChanged(IFileEntry value)
         {
