@@ -141,7 +141,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         if (Owner.IsPinned)
                         {
-                           if ((currentItem == null)) {global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry i = Owner.Repository.FindRecord(Owner.EntryId); if ((!(i == null))) {Owner.DataContext = i;}}
+                           if ((currentItem == null)) {global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry i = Owner.Repository?.FindRecord(Owner.EntryId); if ((!(i == null))) {Owner.DataContext = i;}}
                             if ((currentItem != null))
                             {
                                 return ConvertKind(currentItem.FirstDate, true);
@@ -194,7 +194,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         if (Owner.IsPinned)
                         {
-                           if ((currentItem == null)) {global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry i = Owner.Repository.FindRecord(Owner.EntryId); if ((!(i == null))) {Owner.DataContext = i;}}
+                           if ((currentItem == null)) {global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry i = Owner.Repository?.FindRecord(Owner.EntryId); if ((!(i == null))) {Owner.DataContext = i;}}
                             if ((currentItem != null))
                             {
                                 return ConvertKind(currentItem.UpdatedOn, true);
@@ -247,7 +247,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         if (Owner.IsPinned)
                         {
-                           if ((currentItem == null)) {global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry i = Owner.Repository.FindRecord(Owner.EntryId); if ((!(i == null))) {Owner.DataContext = i;}}
+                           if ((currentItem == null)) {global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry i = Owner.Repository?.FindRecord(Owner.EntryId); if ((!(i == null))) {Owner.DataContext = i;}}
                             if ((currentItem != null))
                             {
                                 return ConvertKind(currentItem.CreatedOn, true);
@@ -300,7 +300,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         if (Owner.IsPinned)
                         {
-                           if ((currentItem == null)) {global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry i = Owner.Repository.FindRecord(Owner.EntryId); if ((!(i == null))) {Owner.DataContext = i;}}
+                           if ((currentItem == null)) {global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry i = Owner.Repository?.FindRecord(Owner.EntryId); if ((!(i == null))) {Owner.DataContext = i;}}
                             if ((currentItem != null))
                             {
                                 return currentItem.Length;
@@ -536,7 +536,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     {
                         if (Owner.IsPinned)
                         {
-                           if ((currentItem == null)) {global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry i = Owner.Repository.FindRecord(Owner.EntryId); if ((!(i == null))) {Owner.DataContext = i;}}
+                           if ((currentItem == null)) {global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry i = Owner.Repository?.FindRecord(Owner.EntryId); if ((!(i == null))) {Owner.DataContext = i;}}
                             if ((currentItem != null))
                             {
                                 return currentItem.SortKey;
