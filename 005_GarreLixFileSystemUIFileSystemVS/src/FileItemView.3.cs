@@ -24,7 +24,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             // read does not query the repository again once an entry is attached.
                             if (source == null)
                             {
-                                var q = Owner.Repository.FindRecord(Owner.EntryId);
+                                var q = Owner.Repository?.FindRecord(Owner.EntryId);
                                 // If the repository has no entry for EntryId, the owner's
                                 // DataContext is left unchanged and the read falls through to the
                                 // stored dependency value.
@@ -83,7 +83,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         {
                             if (source == null)
                             {
-                                var q = Owner.Repository.FindRecord(Owner.EntryId);
+                                var q = Owner.Repository?.FindRecord(Owner.EntryId);
                                 if (q != null)
                                 {
                                     Owner.DataContext = q;
@@ -130,7 +130,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         {
                             if (source == null)
                             {
-                                var q = Owner.Repository.FindRecord(Owner.EntryId);
+                                var q = Owner.Repository?.FindRecord(Owner.EntryId);
                                 if (q != null)
                                 {
                                     Owner.DataContext = q;
@@ -173,7 +173,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         {
                             if (source == null)
                             {
-                                var q = Owner.Repository.FindRecord(Owner.EntryId);
+                                var q = Owner.Repository?.FindRecord(Owner.EntryId);
                                 if (q != null)
                                 {
                                     Owner.DataContext = q;
@@ -239,7 +239,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         {
                             if (source == null)
                             {
-                                var q = Owner.Repository.FindRecord(Owner.EntryId);
+                                var q = Owner.Repository?.FindRecord(Owner.EntryId);
                                 if (q != null)
                                 {
                                     Owner.DataContext = q;
@@ -288,7 +288,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         {
                             if (source == null)
                             {
-                                var q = Owner.Repository.FindRecord(Owner.EntryId);
+                                var q = Owner.Repository?.FindRecord(Owner.EntryId);
                                 if (q != null)
                                 {
                                     Owner.DataContext = q;
@@ -333,7 +333,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         {
                             if (source == null)
                             {
-                                var q = Owner.Repository.FindRecord(Owner.EntryId);
+                                var q = Owner.Repository?.FindRecord(Owner.EntryId);
                                 if (q != null)
                                 {
                                     Owner.DataContext = q;
@@ -376,7 +376,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         {
                             if (source == null)
                             {
-                                var q = Owner.Repository.FindRecord(Owner.EntryId);
+                                var q = Owner.Repository?.FindRecord(Owner.EntryId);
                                 if (q != null)
                                 {
                                     Owner.DataContext = q;
@@ -419,7 +419,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         {
                             if (source == null)
                             {
-                                var q = Owner.Repository.FindRecord(Owner.EntryId);
+                                var q = Owner.Repository?.FindRecord(Owner.EntryId);
                                 if (q != null)
                                 {
                                     Owner.DataContext = q;
@@ -462,7 +462,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         {
                             if (source == null)
                             {
-                                var q = Owner.Repository.FindRecord(Owner.EntryId);
+                                var q = Owner.Repository?.FindRecord(Owner.EntryId);
                                 if (q != null)
                                 {
                                     Owner.DataContext = q;
@@ -509,7 +509,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         {
                             if (source == null)
                             {
-                                var q = Owner.Repository.FindRecord(Owner.EntryId);
+                                var q = Owner.Repository?.FindRecord(Owner.EntryId);
                                 if (q != null)
                                 {
                                     Owner.DataContext = q;
@@ -554,7 +554,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         {
                             if (source == null)
                             {
-                                var q = Owner.Repository.FindRecord(Owner.EntryId);
+                                var q = Owner.Repository?.FindRecord(Owner.EntryId);
                                 if (q != null)
                                 {
                                     Owner.DataContext = q;
@@ -597,7 +597,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         {
                             if (source == null)
                             {
-                                var q = Owner.Repository.FindRecord(Owner.EntryId);
+                                var q = Owner.Repository?.FindRecord(Owner.EntryId);
                                 if (q != null)
                                 {
                                     Owner.DataContext = q;
@@ -640,7 +640,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         {
                             if (source == null)
                             {
-                                var q = Owner.Repository.FindRecord(Owner.EntryId);
+                                var q = Owner.Repository?.FindRecord(Owner.EntryId);
                                 if (q != null)
                                 {
                                     Owner.DataContext = q;
