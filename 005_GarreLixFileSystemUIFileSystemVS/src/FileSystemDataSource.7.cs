@@ -254,7 +254,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							// The record is loaded on demand by the owner's key. A null result
 							// leaves Owner.Data unchanged, and the getter then falls back to the
 							// dependency property value.
-							var q = Owner.Store.LoadFileRecord(Owner.RecordKey);
+							var q = Owner.Store?.LoadFileRecord(Owner.RecordKey);
 							if (q != null) Owner.Data = q;
 						}
 						// itemData is checked again because the load above may have just supplied
@@ -271,7 +271,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if(itemData == null)
 						{
-							var q = Owner.Store.LoadFileRecord(Owner.RecordKey);
+							var q = Owner.Store?.LoadFileRecord(Owner.RecordKey);
 							if (q != null) Owner.Data = q;
 						}
 						if(itemData != null) return itemData.Flag11;
@@ -310,7 +310,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if(itemData == null)
 						{
-							var q = Owner.Store.LoadFileRecord(Owner.RecordKey);
+							var q = Owner.Store?.LoadFileRecord(Owner.RecordKey);
 							if (q != null) Owner.Data = q;
 						}
 						if(itemData != null) return itemData.Flag12;
@@ -323,7 +323,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if(itemData == null)
 						{
-							var q = Owner.Store.LoadFileRecord(Owner.RecordKey);
+							var q = Owner.Store?.LoadFileRecord(Owner.RecordKey);
 							if (q != null) Owner.Data = q;
 						}
 						if(itemData != null) return itemData.Flag12;
@@ -362,7 +362,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if(itemData == null)
 						{
-							var q = Owner.Store.LoadFileRecord(Owner.RecordKey);
+							var q = Owner.Store?.LoadFileRecord(Owner.RecordKey);
 							if (q != null) Owner.Data = q;
 						}
 						if(itemData != null) return itemData.Flag13;
@@ -375,7 +375,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if(itemData == null)
 						{
-							var q = Owner.Store.LoadFileRecord(Owner.RecordKey);
+							var q = Owner.Store?.LoadFileRecord(Owner.RecordKey);
 							if (q != null) Owner.Data = q;
 						}
 						if(itemData != null) return itemData.Flag13;
