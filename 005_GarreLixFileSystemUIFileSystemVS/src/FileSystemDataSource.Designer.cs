@@ -109,7 +109,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (itemData == null)
 						{
-							FileRecord18 record = entityStore.LoadRecord(recordKey);
+							FileRecord18 record = entityStore?.LoadRecord(recordKey);
 							if (record != null)
 								Data = record;
 						}
@@ -137,7 +137,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (itemData == null)
 						{
-							FileRecord18 record = entityStore.LoadRecord(recordKey);
+							FileRecord18 record = entityStore?.LoadRecord(recordKey);
 							if (record != null)
 								Data = record;
 						}
@@ -173,7 +173,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (itemData == null)
 						{
-							FileRecord18 record = entityStore.LoadRecord(recordKey);
+							FileRecord18 record = entityStore?.LoadRecord(recordKey);
 							if (record != null)
 								Data = record;
 						}
@@ -209,7 +209,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (itemData == null)
 						{
-							FileRecord18 record = entityStore.LoadRecord(recordKey);
+							FileRecord18 record = entityStore?.LoadRecord(recordKey);
 							if (record != null)
 								Data = record;
 						}
@@ -245,7 +245,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (itemData == null)
 						{
-							FileRecord18 record = entityStore.LoadRecord(recordKey);
+							FileRecord18 record = entityStore?.LoadRecord(recordKey);
 							if (record != null)
 								Data = record;
 						}
@@ -273,7 +273,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (itemData == null)
 						{
-							FileRecord18 record = entityStore.LoadRecord(recordKey);
+							FileRecord18 record = entityStore?.LoadRecord(recordKey);
 							if (record != null)
 								Data = record;
 						}
@@ -309,7 +309,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (itemData == null)
 						{
-							FileRecord18 record = entityStore.LoadRecord(recordKey);
+							FileRecord18 record = entityStore?.LoadRecord(recordKey);
 							if (record != null)
 								Data = record;
 						}
@@ -345,7 +345,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (itemData == null)
 						{
-							FileRecord18 record = entityStore.LoadRecord(recordKey);
+							FileRecord18 record = entityStore?.LoadRecord(recordKey);
 							if (record != null)
 								Data = record;
 						}
@@ -373,7 +373,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (itemData == null)
 						{
-							FileRecord18 record = entityStore.LoadRecord(recordKey);
+							FileRecord18 record = entityStore?.LoadRecord(recordKey);
 							if (record != null)
 								Data = record;
 						}
