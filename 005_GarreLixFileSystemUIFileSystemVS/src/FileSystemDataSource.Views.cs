@@ -88,7 +88,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (Owner.IsDataAvailable && itemData == null)
 					{
-						FileRecord18 record = Owner.RecordSource.FindRecord(Owner.RecordKey);
+						FileRecord18 record = Owner.RecordSource?.FindRecord(Owner.RecordKey);
 						if (record != null) Owner.Data = record;
 					}
 					result = Owner.IsDataAvailable && itemData != null ? field(itemData) : GetValue(property);
@@ -182,7 +182,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (Owner.IsDataAvailable && itemData == null)
 						{
-							FileRecord18 record = Owner.RecordSource.FindRecord(Owner.RecordKey);
+							FileRecord18 record = Owner.RecordSource?.FindRecord(Owner.RecordKey);
 							if (record != null) Owner.Data = record;
 						}
 						result = Owner.IsDataAvailable && itemData != null ? itemData.SortKey : (int)GetValue(SortKeyProperty);
