@@ -279,7 +279,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -329,7 +329,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -379,7 +379,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -429,7 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -479,7 +479,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -529,7 +529,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -579,7 +579,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -629,7 +629,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -679,7 +679,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -729,7 +729,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -779,7 +779,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
