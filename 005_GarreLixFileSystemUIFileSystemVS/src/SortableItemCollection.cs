@@ -125,7 +125,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private void OnCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
 		{
 				// When a results list is the same instance as items, edits to it are edits to
-				// items, so nothing is mirrored and new entries are not attached again.
+				// items, so nothing is mirrored. Attach runs for every entry that enters items,
+				// as Detach runs for every entry that leaves it.
 				bool changed = items != primaryResults;
 				bool fromItems = sender == items;
 
@@ -139,7 +140,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							items.Add(i);
 							if (ItemAdded != null) ItemAdded(this, i);
 						}
-						if (changed && fromItems) i.Attach();
+						if (fromItems) i.Attach();
 					}
 				if (e.OldItems != null)
 					foreach (EntryWrapper i in e.OldItems)
