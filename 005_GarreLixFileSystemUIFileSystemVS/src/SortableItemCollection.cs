@@ -124,10 +124,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private void OnCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
 		{
-				// When a results list is the same instance as items, edits to it are edits to
-				// items, so nothing is mirrored. Attach runs for every entry that enters items,
-				// as Detach runs for every entry that leaves it.
-				bool changed = items != primaryResults;
+				// When each results list is the same instance as items (the secondary one may be
+				// unset), edits to it are edits to items, so nothing is mirrored. Attach runs for
+				// every entry that enters items, as Detach runs for every entry that leaves it.
+				bool changed = items != primaryResults || (secondaryResults != null && items != secondaryResults);
 				bool fromItems = sender == items;
 
 				if (e.NewItems != null)
