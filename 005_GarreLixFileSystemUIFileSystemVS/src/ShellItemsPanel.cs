@@ -118,7 +118,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			private void OnCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
 			{
 				// When items and primarySorted are the same collection there is nothing to mirror,
-				// so additions are neither copied back into items nor attached a second time.
+				// so additions are not copied back into items. OnAttached runs for every entry that
+				// enters items, as OnDetached runs for every entry that leaves it.
 				bool isSeparate = !(items==primarySorted);
 				bool fromItems = (sender==items);
 				FileItemView item;
@@ -135,7 +136,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if(ItemAdded != null)
 							ItemAdded(this,item);
 						}
-						if(isSeparate && fromItems)
+						if(fromItems)
 						item.OnAttached();
 					}
 				if(e.OldItems != null)
