@@ -117,10 +117,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			private void OnCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
 			{
-				// When items and primarySorted are the same collection there is nothing to mirror,
-				// so additions are not copied back into items. OnAttached runs for every entry that
-				// enters items, as OnDetached runs for every entry that leaves it.
-				bool isSeparate = !(items==primarySorted);
+				// When items and primarySorted (and secondarySorted, unless unset) are the same
+				// collection there is nothing to mirror, so additions are not copied back into items.
+				// OnAttached runs for every entry that enters items, as OnDetached runs for every
+				// entry that leaves it.
+				bool isSeparate = !(items==primarySorted) || (secondarySorted!=null && items!=secondarySorted);
 				bool fromItems = (sender==items);
 				FileItemView item;
 				if(e.NewItems != null)
