@@ -198,9 +198,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, item);
                     }
 
-                    // Attach runs once for every new entry while the views are separate, when it
-                    // reaches Items.
-                    if (isSeparate && fromItems)
+                    // Attach runs once for every new entry, when it reaches Items, as Detach runs for
+                    // every entry that leaves Items.
+                    if (fromItems)
                         item.Attach();
                 }
             }
