@@ -176,9 +176,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         void OnItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             // The handler is shared by Items, SortedItems and AlternateSortedItems. Changes are
-            // mirrored back into Items only while the sorted view is a separate collection. If the
-            // sorted view is Items itself, mirroring would add each entry a second time.
-            bool isSeparate = sortedItems != items;
+            // mirrored back into Items only while a sorted view is a separate collection. If each
+            // view is Items itself (the alternate one may be unset), mirroring would add each entry
+            // a second time.
+            bool isSeparate = sortedItems != items || (alternateSortedItems != null && alternateSortedItems != items);
             bool fromItems = sender == items;
 
             if (e.NewItems != null)
