@@ -174,7 +174,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							ItemAdded(this, obj);
 					}
 
-					if(isSeparate && fromItems)
+					// The per-item add call runs once, when the item enters Items, as the removal call
+					// runs when it leaves Items.
+					if(fromItems)
 						obj._1760415547();
 				}
 
