@@ -150,9 +150,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		private void OnItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			// When Items and PrimarySortedItems are the same collection, every change arrives from
-			// Items and nothing is mirrored back.
-			bool isSeparate = items != primarySortedItems;
+			// When Items and PrimarySortedItems (and SecondarySortedItems, unless unset) are the same
+			// collection, every change arrives from Items and nothing is mirrored back.
+			bool isSeparate = items != primarySortedItems || (secondarySortedItems != null && items != secondarySortedItems);
 			bool fromItems = sender == items;
 
 			FileItem12 obj;
