@@ -158,7 +158,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							ItemAdded(this, item);
 
 					}
-					if (isFiltered && fromItems)
+					if (fromItems)
 						item.Attach();
 				}
 			}
