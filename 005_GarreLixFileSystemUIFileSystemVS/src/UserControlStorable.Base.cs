@@ -144,9 +144,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 		}
 		private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
-			// The views count as separate only when PrimaryItems is a different instance from
-			// Items, as after a sort builds a new collection.
-			var isFiltered = primaryItems != items;
+			// The views count as separate only when PrimaryItems (or SecondaryItems, unless unset) is
+			// a different instance from Items, as after a sort builds a new collection.
+			var isFiltered = primaryItems != items || (secondaryItems != null && secondaryItems != items);
 			var fromItems = sender == items;
 			if (e.NewItems != null) {
 				foreach (FileItem7 item in e.NewItems) {
