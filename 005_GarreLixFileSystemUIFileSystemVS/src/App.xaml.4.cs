@@ -185,9 +185,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							ItemAdded(this, i);
 					}
 
-					// Items are attached only while a separate view exists, but detached whenever
+					// Items are attached whenever they enter Items, as they are detached whenever
 					// they leave Items.
-					if (isSeparateView && isFromItems)
+					if (isFromItems)
 						i.Attach();
 				}
 			}
