@@ -159,8 +159,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private System.Collections.Specialized.NotifyCollectionChangedEventHandler collectionChangedHandler = null;
 
 		/// <summary>
-		/// When the filtered list is a separate collection, additions and removals made on it are
-		/// copied into Items. Changes made directly on Items are not copied anywhere.
+		/// When the filtered or sorted list is a separate collection, additions and removals made on
+		/// it are copied into Items. Changes made directly on Items are not copied anywhere.
 		/// </summary>
 		private void
 		OnCollectionChanged(
@@ -170,7 +170,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			Boolean isSeparateView, isFromItems;
 
-			isSeparateView = (items != filteredItems);
+			isSeparateView = (items != filteredItems) || (sortedItems != null && items != sortedItems);
 			isFromItems = (sender == (object)items);
 
 			if (e.NewItems != null)
