@@ -459,7 +459,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	    /// <summary>
 	    /// Keeps Items as the master list. Entries added to or removed from AscendingItems or
 	    /// DescendingItems are copied into Items. When Items and AscendingItems are the same
-	    /// instance, "changed" is false, so nothing is mirrored and OnAdded is not called. Adding
+	    /// instance, "changed" is false, so nothing is mirrored; OnAdded still runs for every entry
+	    /// that enters Items, as OnRemoved runs for every entry that leaves it. Adding
 	    /// to Items from here raises this handler again, this time with sender equal to Items.
 	    /// </summary>
 	    private void OnItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
@@ -478,7 +479,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                         if (ItemAdded != null) ItemAdded(this, item);
                     }
-                    if (changed && fromItems) item.OnAdded();
+                    if (fromItems) item.OnAdded();
                 }
             }
             if (e.OldItems != null)
