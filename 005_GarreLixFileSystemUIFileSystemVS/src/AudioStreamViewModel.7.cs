@@ -458,14 +458,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 	    /// <summary>
 	    /// Keeps Items as the master list. Entries added to or removed from AscendingItems or
-	    /// DescendingItems are copied into Items. When Items and AscendingItems are the same
-	    /// instance, "changed" is false, so nothing is mirrored; OnAdded still runs for every entry
-	    /// that enters Items, as OnRemoved runs for every entry that leaves it. Adding
-	    /// to Items from here raises this handler again, this time with sender equal to Items.
+	    /// DescendingItems are copied into Items. When Items and AscendingItems (and DescendingItems,
+	    /// unless unset) are the same instance, "changed" is false, so nothing is mirrored; OnAdded
+	    /// still runs for every entry that enters Items, as OnRemoved runs for every entry that
+	    /// leaves it. Adding to Items from here raises this handler again, this time with sender
+	    /// equal to Items.
 	    /// </summary>
 	    private void OnItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            bool changed = !(items == ascendingItems);
+            bool changed = !(items == ascendingItems) || (descendingItems != null && items != descendingItems);
             bool fromItems = sender == items;
             if (e.NewItems != null)
             {
