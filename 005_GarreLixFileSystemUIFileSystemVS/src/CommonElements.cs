@@ -147,7 +147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (ItemAdded != null)
 							ItemAdded(this, _);
 					}
-					if (x && !not_primary)
+					if (!not_primary)
 						_._1760415547();
 				}
 			if (e.OldItems != null)
