@@ -130,13 +130,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		
 		/// <summary>
 		/// Keeps items in step with whichever attached collection changed. When the sender is not
-		/// items and items is a separate collection from sortedItems, additions and removals are
-		/// copied into items, and only copied additions raise ItemAdded.
+		/// items and items is a separate collection from sortedItems (or from filteredItems, unless
+		/// unset), additions and removals are copied into items, and only copied additions raise
+		/// ItemAdded.
 		/// </summary>
 		private void OnItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
-			// Items and sortedItems share one instance after an unsorted Sort call. Then x is
-			// false and nothing is copied, so an entry is never added to the same list twice.
-			bool x = items != sortedItems;
+			// Items and sortedItems (and filteredItems, unless unset) share one instance after
+			// unsorted Sort calls. Then x is false and nothing is copied, so an entry is never
+			// added to the same list twice.
+			bool x = items != sortedItems || (filteredItems != null && items != filteredItems);
 			bool not_primary = sender != items;
 			ExportedItemArgs _;
 			if (e.NewItems != null)
