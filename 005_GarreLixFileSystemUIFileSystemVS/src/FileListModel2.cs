@@ -160,9 +160,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		NotifyCollectionChangedEventHandler collectionChangedHandler;
         /// <summary>
         /// The handler is attached to Items, PrimaryItems and AlternateItems, so sender tells them
-        /// apart. It only acts when Items and PrimaryItems are different instances. Additions to a
-        /// subset list are mirrored into _items and raise ItemAdded. Removals from a subset list
-        /// are mirrored too. Detach runs only for entries removed from _items itself.
+        /// apart. It only mirrors when Items and PrimaryItems are different instances. Additions to
+        /// a subset list are mirrored into _items and raise ItemAdded. Removals from a subset list
+        /// are mirrored too. Attach runs for every entry added to _items itself, as Detach runs
+        /// only for entries removed from _items itself.
         /// </summary>
         void OnCollectionChanged (
             object sender,NotifyCollectionChangedEventArgs e)
@@ -176,7 +177,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         _items.Add(item);
                         if(ItemAdded!=null)ItemAdded(this,item);
                     }
-                    if(isSeparate && fromItems)item.Attach();
+                    if(fromItems)item.Attach();
                 }
             if(e.OldItems!=null)foreach(BindingArgs item in e.OldItems)
                 {
