@@ -160,15 +160,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		NotifyCollectionChangedEventHandler collectionChangedHandler;
         /// <summary>
         /// The handler is attached to Items, PrimaryItems and AlternateItems, so sender tells them
-        /// apart. It only mirrors when Items and PrimaryItems are different instances. Additions to
-        /// a subset list are mirrored into _items and raise ItemAdded. Removals from a subset list
-        /// are mirrored too. Attach runs for every entry added to _items itself, as Detach runs
-        /// only for entries removed from _items itself.
+        /// apart. It only mirrors when Items and PrimaryItems (or AlternateItems, unless unset) are
+        /// different instances. Additions to a subset list are mirrored into _items and raise
+        /// ItemAdded. Removals from a subset list are mirrored too. Attach runs for every entry
+        /// added to _items itself, as Detach runs only for entries removed from _items itself.
         /// </summary>
         void OnCollectionChanged (
             object sender,NotifyCollectionChangedEventArgs e)
         {
-            var isSeparate=_items!=_primaryItems;
+            var isSeparate=_items!=_primaryItems || (_alternateItems!=null && _items!=_alternateItems);
             var fromItems=sender==_items;
             if(e.NewItems!=null)foreach(BindingArgs item in e.NewItems)
                 {
