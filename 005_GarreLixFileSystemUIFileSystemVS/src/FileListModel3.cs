@@ -187,9 +187,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             if (ItemAdded != null) ItemAdded.Invoke(this, newItem);
                         }
 
-                    // Every new item is handled this way once, when it reaches Items while the copies
-                    // are separate.
-                    if (isSeparate && fromItems) newItem._1760415547();
+                    // Every new item is handled this way once, when it reaches Items, as every
+                    // removed item is when it leaves Items.
+                    if (fromItems) newItem._1760415547();
                 }
 
             if (e.OldItems != null)
