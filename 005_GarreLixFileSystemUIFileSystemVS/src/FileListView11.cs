@@ -189,9 +189,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (ItemAdded != null)
                             ItemAdded(this, IT);
                     }
-                    // This runs once per add, when the item reaches items itself, as long as items
-                    // and filteredItems are different instances.
-                    if (IsNotT1 && IsThis)
+                    // This runs once per add, when the item reaches items itself, as the removal
+                    // call runs when it leaves items.
+                    if (IsThis)
                         IT._1760415547();
                 }
             if (e.OldItems != null)
