@@ -168,12 +168,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         /// <summary>
         /// Runs for every collection attached through SetValue, so sender tells which one changed.
-        /// When FilteredItems is the same instance as Items, nothing is mirrored, because adding to
-        /// items here would raise this handler again on the same list.
+        /// When FilteredItems (and SortedItems, unless unset) is the same instance as Items,
+        /// nothing is mirrored, because adding to items here would raise this handler again on the
+        /// same list.
         /// </summary>
         void OnItemsCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
-            Boolean IsNotT1 = (items != filteredItems);
+            Boolean IsNotT1 = (items != filteredItems) || (sortedItems != null && items != sortedItems);
             Boolean IsThis = (sender == items);
 
             FileSystemViewModel IT;
