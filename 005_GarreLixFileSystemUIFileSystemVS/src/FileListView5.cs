@@ -305,7 +305,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (ItemAdded != null)
 							ItemAdded(this, item);
 					}
-					if (isSeparate && fromItems)
+					if (fromItems)
 						item._1760415547();
 				}
 			}
