@@ -286,10 +286,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			// Re-entrancy guard by identity: when no sort is active the sorted list is the same
-			// instance as _items, so new items are not copied back into _items, which would
-			// otherwise add each item to the list it came from.
-			bool isSeparate = _items != _sortedItems;
+			// Re-entrancy guard by identity: when no sort is active the sorted lists (the secondary
+			// one may be unset) are the same instance as _items, so new items are not copied back
+			// into _items, which would otherwise add each item to the list it came from.
+			bool isSeparate = _items != _sortedItems || (_secondarySortedItems != null && _items != _secondarySortedItems);
 			bool fromItems = sender == _items;
 
 			if (e.NewItems != null)
