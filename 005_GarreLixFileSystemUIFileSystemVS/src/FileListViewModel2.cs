@@ -249,7 +249,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             ItemAdded.Invoke(this, dr);
                     }
 
-                    if (BoundToExternalCollection && IsInternal)
+                    if (IsInternal)
                         dr._1760415547();
                 }
             }
