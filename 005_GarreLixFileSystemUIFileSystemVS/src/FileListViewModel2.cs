@@ -229,9 +229,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             bool BoundToExternalCollection;
-            // When the filtered view is the same instance as items, additions and removals are not
-            // copied back into items.
-            BoundToExternalCollection = !Object.ReferenceEquals(items, filteredItems);
+            // When the filtered view (and the secondary one, unless unset) is the same instance as
+            // items, additions and removals are not copied back into items.
+            BoundToExternalCollection = !Object.ReferenceEquals(items, filteredItems) || (secondaryItems != null && !Object.ReferenceEquals(items, secondaryItems));
             bool IsInternal = Object.ReferenceEquals(sender, items);
 
             if (e.NewItems != null)
