@@ -197,7 +197,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (ItemAdded != null)
                             ItemAdded(this, item);
                     }
-                    if (isSeparateView && isThisItems)
+                    if (isThisItems)
                         item.MyIndexAssign();
                 }
             }
