@@ -167,7 +167,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded( this, fileItem );
                     }
 
-                    if(notEqual && itemsAreSender)
+                    if(itemsAreSender)
                         fileItem._1760415547( );
                 }
             }
