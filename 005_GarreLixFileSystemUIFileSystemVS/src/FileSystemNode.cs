@@ -144,10 +144,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         void OnCollectionChanged( object sender, NotifyCollectionChangedEventArgs e )
         {
-            // Equal only when the primary view is the same instance as items, as after an unsorted
-            // GetSortedItems call on the primary view; then adds and removes are not mirrored
-            // back.
-            var notEqual = !(items == primarySortedItems);
+            // Equal only when the primary view (and the secondary one, unless unset) is the same
+            // instance as items, as after unsorted GetSortedItems calls; then adds and removes are
+            // not mirrored back.
+            var notEqual = !(items == primarySortedItems) || (secondarySortedItems != null && items != secondarySortedItems);
             var itemsAreSender = sender == items;
             FileItem10 fileItem = null;
 
