@@ -172,9 +172,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, n);
                     }
 
-                    // Properties are read only while Items and VisibleItems are separate
-                    // instances, so one shared collection does not read them in this handler.
-                    if (IsCollectionSet && sendeIsEqual)
+                    // Properties are read for every item that enters Items, as they are unloaded
+                    // for every item that leaves it.
+                    if (sendeIsEqual)
                         n.ReadProperties();
                 }
 
