@@ -155,7 +155,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         void ItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            bool IsCollectionSet = NodeItems != NonFilterNodeItems;
+            bool IsCollectionSet = NodeItems != NonFilterNodeItems || (FilterNodeItems != null && NodeItems != FilterNodeItems);
             bool sendeIsEqual = sender == NodeItems;
 
             TreeItem n;
