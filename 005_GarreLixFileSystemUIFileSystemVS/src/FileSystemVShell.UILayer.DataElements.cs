@@ -128,7 +128,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         items.Add(o);
                         if (ItemAdded != null) ItemAdded(this, o);
                     }
-                    if (d && f) o._1760415547();
+                    if (f) o._1760415547();
                 }
             }
             if (e.OldItems != null)
