@@ -110,11 +110,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// A change raised by a view, rather than by Items itself, is copied into Items, and each
         /// added entry is announced through ItemAdded. No copying happens while Items and
-        /// PrimaryView are the same collection, so an entry is never added twice.
+        /// PrimaryView (and SecondaryView, unless unset) are the same collection, so an entry is
+        /// never added twice.
         /// </summary>
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            bool d = !(items == primaryView);
+            bool d = !(items == primaryView) || (secondaryView != null && items != secondaryView);
             // This is true only when the change came from Items itself.
             bool f = sender == items;
             MailNode o;
