@@ -98,8 +98,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     }
 
     private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
-      // When Items and primaryView are the same instance, changes are neither mirrored nor passed
-      // to the per-item calls, so an unsorted primary view is left alone.
+      // When Items and primaryView are the same instance, changes are not mirrored, so an unsorted
+      // primary view is left alone; the per-item calls still run for items entering or leaving
+      // Items.
       var any_change = !(Items == primaryView);
       // Additions made to a view are copied into Items. That copy raises this handler again with
       // Items as sender, and is_root_change then stops it from being added a second time.
@@ -111,7 +112,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
           // to Items directly.
           if (ItemAdded != null) ItemAdded(this, item);
         }
-        if (any_change && is_root_change) item._1760415547();
+        if (is_root_change) item._1760415547();
       }
       if (e.OldItems != null) foreach (FileItem13 item in e.OldItems) {
         // Removals from a view also take the item out of Items. The per-item removal call below
