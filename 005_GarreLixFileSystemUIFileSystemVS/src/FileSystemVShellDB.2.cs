@@ -98,10 +98,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     }
 
     private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
-      // When Items and primaryView are the same instance, changes are not mirrored, so an unsorted
-      // primary view is left alone; the per-item calls still run for items entering or leaving
-      // Items.
-      var any_change = !(Items == primaryView);
+      // When Items and primaryView (and secondaryView, unless unset) are the same instance, changes
+      // are not mirrored, so an unsorted primary view is left alone; the per-item calls still run
+      // for items entering or leaving Items.
+      var any_change = !(Items == primaryView) || (secondaryView != null && Items != secondaryView);
       // Additions made to a view are copied into Items. That copy raises this handler again with
       // Items as sender, and is_root_change then stops it from being added a second time.
       var is_root_change = sender == Items;
