@@ -202,7 +202,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private   void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
 		            // When ActiveView is the same instance as Items, a change made to Items itself
-		            // is not copied and OnAdded is not called.
+		            // is not copied.
 		            var viewsDiffer = (items != activeView) || (sender != items);
 		            var fromItems = (sender == items);
 		            FileItem item;
@@ -221,9 +221,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		                        if(ItemAdded != null) ItemAdded.Invoke(this, item);
 		                    }
 		                    
-		                    // OnAdded runs once for every added item whenever the views differ: when
-		                    // it reaches Items, directly or through the copy from a view.
-		                    if(viewsDiffer && fromItems)
+		                    // OnAdded runs once for every added item: when it reaches Items,
+		                    // directly or through the copy from a view.
+		                    if(fromItems)
 		                    {
 		                        item.Initialize();
 		                    }
