@@ -237,7 +237,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private void Collection_Changed(object sender, NotifyCollectionChangedEventArgs e)
 		{
 			// When PrimaryView is the same instance as Items, the two lists are one collection, so
-			// nothing is mirrored and new entries are not attached.
+			// nothing is mirrored.
 			var collChanged = items != primaryView;
 			var itemsChanged = sender == items;
 			ListEntry item;
@@ -251,10 +251,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        	if (ItemAdded != null)
 			        		ItemAdded(this, item);
 			       	}
-			        // Attach runs once for every new entry whenever the collections differ, when it
+			        // Attach runs once for every new entry, when it
 			        // reaches Items directly or through the copy from a view. Detach below runs only for removals
 			        // from Items, so removing an entry from a view alone leaves it attached.
-			        if (collChanged && itemsChanged)
+			        if (itemsChanged)
 		       			item.Attach();
 			    }
 		    if (e.OldItems != null)
