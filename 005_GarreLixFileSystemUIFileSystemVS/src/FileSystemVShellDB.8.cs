@@ -236,9 +236,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		private void Collection_Changed(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			// When PrimaryView is the same instance as Items, the two lists are one collection, so
-			// nothing is mirrored.
-			var collChanged = items != primaryView;
+			// When PrimaryView (and SecondaryView, unless unset) is the same instance as Items, the
+			// lists are one collection, so nothing is mirrored.
+			var collChanged = items != primaryView || (secondaryView != null && items != secondaryView);
 			var itemsChanged = sender == items;
 			ListEntry item;
 			if (e.NewItems != null)
