@@ -280,10 +280,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				item);
 		    }
 			
-		    // This call is made once for every new item while the views are separate, when it
+		    // This call is made once for every new item, when it
 		    // reaches the base list directly or through the copy above.
 		    if(
-		        isSeparate && fromItems)
+		        fromItems)
 		        item._1760415547();
 		}
 	    }
