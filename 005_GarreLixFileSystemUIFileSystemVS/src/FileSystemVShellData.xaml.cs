@@ -241,11 +241,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	    NotifyCollectionChangedEventArgs e)
 	{
 	    // Items and SortedItems start out as the same collection; only once SortItems swaps in a
-	    // separate sorted copy do edits on one side need mirroring to the other.
+	    // separate sorted copy (for SortedItems or the alternate view) do edits on one side need
+	    // mirroring to the other.
 	    Boolean isSeparate = (
 		(object)items !=
 		(object)sortedItems
-		);
+		) || (sortedItemsAlt != null && (object)items != (object)sortedItemsAlt);
 	    // The handler is attached to every collection set through SetCollection, so the sender
 	    // tells which side raised the change: the base list or one of the sorted views.
 	    Boolean fromItems = 
