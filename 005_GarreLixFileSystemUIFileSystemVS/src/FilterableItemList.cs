@@ -125,9 +125,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             this.ItemAdded(this, item);
                         }
                     }
-                    // Attach runs once for any add while the lists differ: for the Items event,
-                    // which a copy's add raises through the mirrored Items.Add.
-                    if (flag && flag2)
+                    // Attach runs once for any add: for the Items event, which a copy's add raises
+                    // through the mirrored Items.Add.
+                    if (flag2)
                     {
                         item.Attach();
                     }
