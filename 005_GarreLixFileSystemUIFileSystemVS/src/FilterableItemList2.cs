@@ -94,7 +94,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         _items.Add(item);
                         if (itemAdded != null) itemAdded(this, item);
                     }
-                    if (isSeparateView && isFromItems) item.Reload();
+                    if (isFromItems) item.Reload();
                 }
             }
             if (e.OldItems != null)
