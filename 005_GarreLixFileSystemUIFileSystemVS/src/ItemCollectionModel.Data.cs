@@ -241,7 +241,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, _dep_);
                     }
 
-                    if (organized && noun)
+                    if (noun)
                         _dep_._1760415547();
                 }
             }
