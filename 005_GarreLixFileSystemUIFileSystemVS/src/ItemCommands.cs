@@ -208,7 +208,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// <summary>
 		/// Keeps Items and the main view in step: an item added to or removed from a view that is
 		/// not Items is applied to Items too. When each view is Items itself (the secondary one may be
-		/// unset), d is false and nothing is mirrored or attached.
+		/// unset), d is false and nothing is mirrored.
 		/// </summary>
 		private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
 			bool d = (items != this.primaryView) || (this.secondaryView != null && items != this.secondaryView);
@@ -227,9 +227,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							this.ItemAdded(this, o);
 						}
 					}
-					// InitializeLayout runs for new items while the view is separate from Items, once,
-					// when Items raises (for an item copied from a view, through the copy).
-					if (d && f) {
+					// InitializeLayout runs for new items once, when Items raises (for an item
+					// copied from a view, through the copy).
+					if (f) {
 						o.InitializeLayout();
 					}
 				}
