@@ -177,7 +177,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (ItemAdded != null)
                             ItemAdded(this, item);
                     }
-                    if (flag1 && flag2)
+                    if (flag2)
                         item._1760415547();
                 }
             if (e.OldItems != null)
