@@ -110,7 +110,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
       // True while a filtered view is a separate collection. Once Sort has pointed filteredItems
       // (and secondaryFilteredItems, unless unset) at items, they are one collection and nothing is
-      // mirrored or attached.
+      // mirrored.
       bool isOriginCollection = !(Items == filteredItems) || (secondaryFilteredItems != null && Items != secondaryFilteredItems);
       bool senderIsOriginCollection = sender == Items;
 
@@ -125,8 +125,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if (ItemAdded != null) ItemAdded(this, o);
           }
           // Refresh runs once for each row that reaches Items, directly or through the copy from a
-          // filtered view, but only while the views are separate.
-          if (isOriginCollection && senderIsOriginCollection) o.Refresh();
+          // filtered view.
+          if (senderIsOriginCollection) o.Refresh();
         }
 
       if (e.OldItems != null)
