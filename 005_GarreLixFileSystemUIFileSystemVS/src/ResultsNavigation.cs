@@ -191,8 +191,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, FileItem);
                     }
 
-                    // Items appearing in a separate view get their saved container state back.
-                    if (SearchResult && thisItems) FileItem.RestoreContainerState();
+                    // Items entering the master list get their saved container state back.
+                    if (thisItems) FileItem.RestoreContainerState();
                 }
             }
 
