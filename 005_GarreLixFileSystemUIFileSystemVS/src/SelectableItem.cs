@@ -152,8 +152,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			} 
 		}
 		/// <summary>
-		/// Mirrors edits made to the visible or alternate list into Items, and parents or unparents
-		/// entries, only when those lists are separate collections from Items.
+		/// Mirrors edits made to the visible or alternate list into Items, only when those lists
+		/// are separate collections from Items, and parents or unparents entries that enter or
+		/// leave Items.
 		/// </summary>
 		private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
@@ -178,9 +179,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						#endregion ColumnTemplates
 					} 
 					#region SetParent
-					// While all three lists are one collection, added entries are never parented
-					// here.
-					if (isSeparateView && fromItems)
+					// Only additions to Items itself parent an entry, as only removals from Items
+					// unparent it.
+					if (fromItems)
 					{
 						item.SetParent();
 					}
