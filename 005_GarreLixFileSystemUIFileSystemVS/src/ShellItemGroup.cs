@@ -100,7 +100,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         void _Items_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             // _SenderIsNotOurs is true only while _Items and _SortedItems are distinct lists; once
-            // SortedItems aliases Items, additions are neither mirrored nor clicked.
+            // SortedItems aliases Items, additions are not mirrored.
             Boolean _SenderIsNotOurs = !Object.ReferenceEquals(_Items, _SortedItems);
             Boolean _SenderIsOurs = Object.ReferenceEquals(sender, _Items);
             LinkChangeRecord _NewDataRowView;
@@ -117,7 +117,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (ItemAdded != null)
                             ItemAdded(this, _NewDataRowView);
                     }
-                    if (_SenderIsNotOurs && _SenderIsOurs)
+                    if (_SenderIsOurs)
                         _NewDataRowView.ClicksFilter_Click();
                 }
             if (e.OldItems != null)
@@ -127,7 +127,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (_SenderIsNotOurs && !_SenderIsOurs)
                         _Items.Remove(_NewDataRowView);
                     // Unclick runs only for removals from _Items itself, and click only for
-                    // additions to _Items while the lists are distinct.
+                    // additions to _Items itself.
                     if (_SenderIsOurs)
                         _NewDataRowView.ClicksFilter_UnClick();
                 }
