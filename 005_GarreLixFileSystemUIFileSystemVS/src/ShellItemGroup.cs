@@ -99,9 +99,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         void _Items_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // _SenderIsNotOurs is true only while _Items and _SortedItems are distinct lists; once
-            // SortedItems aliases Items, additions are not mirrored.
-            Boolean _SenderIsNotOurs = !Object.ReferenceEquals(_Items, _SortedItems);
+            // _SenderIsNotOurs is true only while _Items and _SortedItems (or _DescendingItems,
+            // unless unset) are distinct lists; once both alias Items, additions are not mirrored.
+            Boolean _SenderIsNotOurs = !Object.ReferenceEquals(_Items, _SortedItems) || (_DescendingItems != null && !Object.ReferenceEquals(_Items, _DescendingItems));
             Boolean _SenderIsOurs = Object.ReferenceEquals(sender, _Items);
             LinkChangeRecord _NewDataRowView;
             if (e.NewItems != null)
