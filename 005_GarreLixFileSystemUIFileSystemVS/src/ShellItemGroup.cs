@@ -201,9 +201,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // The two result lists use different filters: the descending list keeps items that are
             // not hidden, the sorted list keeps items that are hidden or archived.
             Func<LinkChangeRecord, Boolean> _Matches = _Item => _Descending ? !_Item.IsHidden : (_Item.IsHidden || _Item.IsArchived);
-            // With no sort column the target field is pointed at _Items directly, without the
-            // setter, so no handler is moved and the filter is not applied; the method then
-            // returns null.
+            // With no sort column a separate old target list is released through the setter, which
+            // takes the handler off it, and the field is then pointed at _Items directly, so _Items
+            // keeps its single handler and the filter is not applied; the method then returns null.
             if (SortColumn == -1)
             {
                 if (!_Descending)
