@@ -156,8 +156,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			// When Items and FirstItems are the same instance, no mirroring and no Load calls
-			// happen. Only Unload still runs for items removed from Items.
+			// When Items and FirstItems are the same instance, no mirroring happens. Load still
+			// runs for items added to Items, as Unload runs for items removed from Items.
 			bool separate = items != firstItems;
 			bool contentSender = sender == items;
 
@@ -174,10 +174,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						ItemAdded(this, i );
 				}
 				
-				// Load runs once for every added item once the collections are separate, when it
-				// reaches Items: an item added to a side collection is loaded when its copy into
-				// Items raises the event.
-				if ( separate && contentSender )
+				// Load runs once for every added item, when it reaches Items: an item added to a
+				// side collection is loaded when its copy into Items raises the event.
+				if ( contentSender )
 					i.Load();
 			}
 			
