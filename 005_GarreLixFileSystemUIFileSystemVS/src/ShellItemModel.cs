@@ -151,14 +151,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>
 		/// Mirrors additions and removals from FirstItems or SecondItems into Items, but only while
-		/// Items is a different collection from FirstItems. Changes raised by Items itself are
-		/// never copied back into it.
+		/// Items is a different collection from FirstItems (or from SecondItems, unless unset).
+		/// Changes raised by Items itself are never copied back into it.
 		/// </summary>
 		void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			// When Items and FirstItems are the same instance, no mirroring happens. Load still
-			// runs for items added to Items, as Unload runs for items removed from Items.
-			bool separate = items != firstItems;
+			// When Items and FirstItems (and SecondItems, unless unset) are the same instance, no
+			// mirroring happens. Load still runs for items added to Items, as Unload runs for items
+			// removed from Items.
+			bool separate = items != firstItems || (secondItems != null && items != secondItems);
 			bool contentSender = sender == items;
 
 			if ( e.NewItems != null)
