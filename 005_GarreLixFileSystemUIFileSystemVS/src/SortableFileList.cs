@@ -177,7 +177,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		void OnCollectionChanged(Object sender, NotifyCollectionChangedEventArgs e)
 		{
 			// When a sorted view is the same instance as items (no column chosen), nothing is
-			// mirrored and OnAdded is not called.
+			// mirrored.
 			bool isSeparate = items != sortedItems;
 			bool fromItems = sender == items;
 
@@ -193,7 +193,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (ItemAdded != null)
 							ItemAdded(this, entry);
 					}
-					if (isSeparate && fromItems)
+					if (fromItems)
 						entry.OnAdded();
 				}
 			}
