@@ -176,9 +176,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		void OnCollectionChanged(Object sender, NotifyCollectionChangedEventArgs e)
 		{
-			// When a sorted view is the same instance as items (no column chosen), nothing is
-			// mirrored.
-			bool isSeparate = items != sortedItems;
+			// When each sorted view is the same instance as items (no column chosen; the secondary
+			// one may be unset), nothing is mirrored.
+			bool isSeparate = items != sortedItems || (sortedItemsSecondary != null && items != sortedItemsSecondary);
 			bool fromItems = sender == items;
 
 			if (e.NewItems != null)
