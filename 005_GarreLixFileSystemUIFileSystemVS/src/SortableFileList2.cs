@@ -178,7 +178,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (ItemAdded != null)
                             ItemAdded(this, o);
                     }
-                    if (isSorted && fromItems)
+                    if (fromItems)
                         o._1760415547();
                 }
             }
