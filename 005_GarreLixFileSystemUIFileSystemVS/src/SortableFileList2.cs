@@ -161,9 +161,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Items counts as sorted once PrimarySortedItems is a different instance from Items;
-            // while they are the same instance, additions and removals are never mirrored.
-            var isSorted = items != primarySortedItems;
+            // Items counts as sorted once PrimarySortedItems (or SecondarySortedItems, unless
+            // unset) is a different instance from Items; while they are the same instance,
+            // additions and removals are never mirrored.
+            var isSorted = items != primarySortedItems || (secondarySortedItems != null && items != secondarySortedItems);
             var fromItems = sender == items;
             if (e.NewItems != null)
             {
