@@ -83,8 +83,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // When items and sortedItems are the same instance, the handler is attached once per
-            // property but the views are not separate, so no mirroring or attach calls happen.
+            // When items and sortedItems are the same instance, the views are not separate, so no
+            // mirroring happens; OnAttached still runs for every entry that enters items.
             bool changed = items != sortedItems;
             bool fromItems = sender == items;
 
@@ -101,7 +101,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, _lcv);
                     }
 
-                    if (changed && fromItems)
+                    if (fromItems)
                         _lcv.OnAttached();
                 }
 
