@@ -83,9 +83,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // When items and sortedItems are the same instance, the views are not separate, so no
-            // mirroring happens; OnAttached still runs for every entry that enters items.
-            bool changed = items != sortedItems;
+            // When items and sortedItems (and filteredItems, unless unset) are the same instance,
+            // the views are not separate, so no mirroring happens; OnAttached still runs for every
+            // entry that enters items.
+            bool changed = items != sortedItems || (filteredItems != null && items != filteredItems);
             bool fromItems = sender == items;
 
             if (e.NewItems != null)
