@@ -230,8 +230,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (!filtered)
                 {
                     // Goes through the property setter so the old view's handler is removed and
-                    // the new one attached; assigning the field directly, as the -1 case does,
-                    // skips that.
+                    // the new one attached; a view that is the main list itself is cleared from
+                    // the field first, so the main list keeps its handler.
                     if (sortedItems == items) sortedItems = null;
                     SortedItems = new ObservableCollection<FileItem11>(e.ToList());
                     return sortedItems;
