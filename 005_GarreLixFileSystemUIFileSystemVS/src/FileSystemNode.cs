@@ -267,7 +267,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if(!context.descending)
             {
                 // Goes through the property so the handler moves from the old view to the new one;
-                // assigning the field as in the unsorted branch skips that.
+                // a view that is items itself is cleared from the field first, so items keeps its
+                // handler.
                 if(primarySortedItems == items)
                     primarySortedItems = null;
                 PrimarySortedItems = new ObservableCollection<FileItem10>( sorted.ToList( ) );
