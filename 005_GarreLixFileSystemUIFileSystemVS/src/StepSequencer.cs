@@ -32,8 +32,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private ObservableCollection<ItemRecord> items = null;
         private ObservableCollection<ItemRecord> visibleItems = null;
         /// <summary>
-        /// Backing fields are also assigned directly in RebuildView, which bypasses SetCollection
-        /// and leaves handler subscriptions unchanged.
+        /// Backing fields are also pointed at Items directly in RebuildView, after a separate old
+        /// view is released through SetCollection, so Items keeps its single subscription.
         /// </summary>
         private ObservableCollection<ItemRecord> backupItems = null;
         public ItemRecord HeadItem = null;
