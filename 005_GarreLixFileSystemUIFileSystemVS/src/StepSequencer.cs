@@ -171,9 +171,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         items.Add(u);
                         if (ItemAdded != null) ItemAdded(this, u);
                     }
-                    // OnAdded runs only while Items and VisibleItems are different instances, once,
-                    // when the record reaches Items (directly or through the copy above).
-                    if (changed && fromItems) u.OnAdded();
+                    // OnAdded runs once, when the record reaches Items (directly or through the
+                    // copy above).
+                    if (fromItems) u.OnAdded();
                 }
 
             if (e.OldItems != null)
