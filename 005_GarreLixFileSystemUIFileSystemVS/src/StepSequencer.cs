@@ -159,7 +159,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            bool changed = items != visibleItems;
+            bool changed = items != visibleItems || (backupItems != null && items != backupItems);
             bool fromItems = sender == items;
 
             if (e.NewItems != null)
