@@ -173,7 +173,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (ItemAdded != null)
                             ItemAdded(this, item);
                     }
-                    if (isSeparate && fromItems)
+                    if (fromItems)
                         item.Attach();
                 }
             }
