@@ -241,7 +241,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             this.ItemAdded(this, curNewItem);
                     }
 
-                    if (par_Value_и_Items_равны == true && parSender_equals_Items)
+                    if (parSender_equals_Items)
                         curNewItem._1760415547();
                 }
             }
