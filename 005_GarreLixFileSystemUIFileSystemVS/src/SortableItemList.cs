@@ -214,11 +214,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private void CollectionChanged(Object parSender,
                                 NotifyCollectionChangedEventArgs parE)
         {
-            // True when the shown list is a separate collection; false while SortColumn is -1 and
-            // the shown list is fieldItems itself, in which case no copy back into fieldItems is
-            // made.
+            // True when the shown (or, unless unset, the sorted) list is a separate collection;
+            // false while SortColumn is -1 and the lists are fieldItems itself, in which case no
+            // copy back into fieldItems is made.
             bool par_Value_и_Items_равны = (Object.ReferenceEquals(this.fieldItems,
-                                  this.PrimarySortedItems) == false);
+                                  this.PrimarySortedItems) == false) || (this.fieldSortedItems != null && Object.ReferenceEquals(this.fieldItems, this.fieldSortedItems) == false);
 
             // Флаг того, что события пришли именно из фактических Items
             bool parSender_equals_Items = Object.ReferenceEquals(parSender,
