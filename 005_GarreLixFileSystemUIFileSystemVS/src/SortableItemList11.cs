@@ -72,7 +72,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         void OnCollectionChanged(Object sender, NotifyCollectionChangedEventArgs e)
 		{
             // While no sort is active the primary view is Items itself, so its changes are not
-            // copied back into Items and OnAttached is not called.
+            // copied back into Items.
             bool changed = items != primaryOrderedItems;
             bool fromItems = sender == items;
 
@@ -87,9 +87,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, item);
                     }
 
-                    // OnAttached runs once for every added item while the views differ, when it
-                    // reaches Items.
-                    if (changed && fromItems)
+                    // OnAttached runs once for every added item, when it reaches Items.
+                    if (fromItems)
                         item.OnAttached();
 			    }
 
