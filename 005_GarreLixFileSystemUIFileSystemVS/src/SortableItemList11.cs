@@ -71,9 +71,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         void OnCollectionChanged(Object sender, NotifyCollectionChangedEventArgs e)
 		{
-            // While no sort is active the primary view is Items itself, so its changes are not
-            // copied back into Items.
-            bool changed = items != primaryOrderedItems;
+            // While no sort is active the primary view (and the secondary one, unless unset) is
+            // Items itself, so its changes are not copied back into Items.
+            bool changed = items != primaryOrderedItems || (secondaryOrderedItems != null && items != secondaryOrderedItems);
             bool fromItems = sender == items;
 
             if (e.NewItems != null)
