@@ -291,7 +291,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     private void IndexCollectionChangedHandler(object sender, NotifyCollectionChangedEventArgs e)
     {
         // False while ViewItems is the same object as Items, as after an unsorted SortItems. Then
-        // changes are neither mirrored nor marked indexed.
+        // changes are not mirrored.
         var separate =
             !(object.ReferenceEquals(this._items, this._viewItems));
         //
@@ -316,7 +316,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                 }
                 //
-                if (separate && source1)
+                if (source1)
                 {
                     obj.SetIndexed();
                 }
