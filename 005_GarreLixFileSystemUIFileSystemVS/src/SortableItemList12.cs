@@ -290,10 +290,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     //
     private void IndexCollectionChangedHandler(object sender, NotifyCollectionChangedEventArgs e)
     {
-        // False while ViewItems is the same object as Items, as after an unsorted SortItems. Then
-        // changes are not mirrored.
+        // False while ViewItems (and AltViewItems, unless unset) is the same object as Items, as
+        // after unsorted SortItems calls. Then changes are not mirrored.
         var separate =
-            !(object.ReferenceEquals(this._items, this._viewItems));
+            !(object.ReferenceEquals(this._items, this._viewItems)) || (this._altViewItems != null && !object.ReferenceEquals(this._items, this._altViewItems));
         //
         var source1 =
             sender == this._items;
