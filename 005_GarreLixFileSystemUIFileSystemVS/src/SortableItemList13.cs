@@ -145,8 +145,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         private NotifyCollectionChangedEventHandler collectionChangedHandler;
         /// <summary>
         /// When Items and PrimaryResults are separate lists, additions and removals in the result
-        /// lists are copied into Items. Attach runs for every added item in that case, and Detach
-        /// runs only for items removed from Items itself.
+        /// lists are copied into Items. Attach runs for every item added to Items itself, and
+        /// Detach runs only for items removed from Items itself.
         /// </summary>
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
             bool isSeparate = items != primaryResults;
@@ -165,7 +165,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         if (ItemSelected != null)
                             ItemSelected(this, item);
                     }
-                    if (isSeparate && fromItems)
+                    if (fromItems)
                         item.Attach();
                 }
 
