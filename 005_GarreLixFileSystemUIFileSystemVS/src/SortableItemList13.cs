@@ -144,12 +144,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
         private NotifyCollectionChangedEventHandler collectionChangedHandler;
         /// <summary>
-        /// When Items and PrimaryResults are separate lists, additions and removals in the result
-        /// lists are copied into Items. Attach runs for every item added to Items itself, and
-        /// Detach runs only for items removed from Items itself.
+        /// When Items and PrimaryResults (or SecondaryResults, unless unset) are separate lists,
+        /// additions and removals in the result lists are copied into Items. Attach runs for every
+        /// item added to Items itself, and Detach runs only for items removed from Items itself.
         /// </summary>
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
-            bool isSeparate = items != primaryResults;
+            bool isSeparate = items != primaryResults || (secondaryResults != null && items != secondaryResults);
             bool fromItems = sender == items;
 
             FileChangeWrapper item = null;
