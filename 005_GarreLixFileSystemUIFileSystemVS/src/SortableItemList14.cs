@@ -153,7 +153,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
           if(ItemAdded != null)
             ItemAdded (this, newItem);
         }
-        if(isSeparateView && fromItems) 
+        if(fromItems) 
           newItem.OnAttached ();
       }
       if(e.OldItems != null)
