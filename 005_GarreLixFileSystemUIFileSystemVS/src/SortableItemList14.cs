@@ -134,13 +134,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     }
 
     /// <summary>
-    /// A view is separate when Items and SortedItems are different instances. Entries added to a
-    /// separate view are copied into Items and reported through ItemAdded. Entries removed from it
-    /// are also removed from Items, and that removal raises this handler again with Items as
-    /// sender, which is when OnDetached runs.
+    /// A view is separate when Items and SortedItems (or UncheckedItems, unless unset) are
+    /// different instances. Entries added to a separate view are copied into Items and reported
+    /// through ItemAdded. Entries removed from it are also removed from Items, and that removal
+    /// raises this handler again with Items as sender, which is when OnDetached runs.
     /// </summary>
     private void OnItemsChanged (object sender, NotifyCollectionChangedEventArgs e) {
-      bool isSeparateView = (Items != sortedItems);
+      bool isSeparateView = (Items != sortedItems) || (uncheckedItems != null && Items != uncheckedItems);
       bool fromItems = (sender == Items);
       ListEntry2 newItem ;
       if(e.NewItems != null)
