@@ -140,7 +140,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         items.Add(item);
                         if (ItemAddedCallback != null) ItemAddedCallback(this, item);
                     }
-                    if (nds && fromItems)
+                    if (fromItems)
                     {
                         item._1760415547();
                     }
