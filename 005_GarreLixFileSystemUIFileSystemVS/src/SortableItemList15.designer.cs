@@ -128,7 +128,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private void CollectionChangedEhandler(object sender, NotifyCollectionChangedEventArgs e)
         {
-            var nds = items != primaryItems;
+            var nds = items != primaryItems || (secondaryItems != null && items != secondaryItems);
             var fromItems = sender == items;
 
             if (e.NewItems != null)
