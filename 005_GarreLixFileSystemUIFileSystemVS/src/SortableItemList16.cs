@@ -88,7 +88,7 @@ Dispatcher.Invoke(callback, new object[1]);else return(int)callback(null);
             items.Add(entry); 
             if(ItemAdded != null) { ItemAdded(this, entry); }
           }
-          if(isSeparate && fromItems)entry._1760415547(); 
+          if(fromItems)entry._1760415547(); 
         }
       }
       if(e.OldItems != null){
