@@ -74,9 +74,10 @@ Dispatcher.Invoke(callback, new object[1]);else return(int)callback(null);
   /// </summary>
   void AttachCollection(ref ObservableCollection<FileEntry8> field, ObservableCollection<FileEntry8> value) { bool changed = !(field == value); if(field != null && changed && (field == items ? 1 : 0) + (field == primaryItems ? 1 : 0) + (field == secondaryItems ? 1 : 0) == 1) field.CollectionChanged -=  itemsChangedHandler; if(changed) {  field = value; if(field != null) field.CollectionChanged +=  itemsChangedHandler; } }
     private void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e) {
-      // When no sort view has been built, primaryItems is the same instance as items; adding back
-      // would duplicate entries, so mirroring is only done while the views are separate.
-      bool isSeparate = !(items == primaryItems);
+      // When no sort view has been built, primaryItems (and secondaryItems, unless unset) is the
+      // same instance as items; adding back would duplicate entries, so mirroring is only done
+      // while the views are separate.
+      bool isSeparate = !(items == primaryItems) || (secondaryItems != null && items != secondaryItems);
       bool fromItems = sender == items;
       FileEntry8 entry;
       if(e.NewItems != null){
