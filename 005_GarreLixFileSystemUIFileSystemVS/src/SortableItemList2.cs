@@ -134,7 +134,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         items.Add(grbg3);
                         if (ItemAdded != null) ItemAdded(this, grbg3);
                     }
-                    if (grbg && grbg2) grbg3.AddToOther();
+                    if (grbg2) grbg3.AddToOther();
                 }
             }
             if (e.OldItems != null) 
