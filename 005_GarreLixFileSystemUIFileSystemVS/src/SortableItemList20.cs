@@ -147,7 +147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>
 		/// Only Items is compared with SortedItems; the secondary collection does not count. When
-		/// the sort aliased Items, "differs" is false and nothing is mirrored or attached.
+		/// the sort aliased Items, "differs" is false and nothing is mirrored.
 		/// </summary>
 		private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
@@ -171,7 +171,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 					}
 
-					if (differs && f) { d.Attach(); }
+					if (f) { d.Attach(); }
 				}
 
 			if (e.OldItems != null)
