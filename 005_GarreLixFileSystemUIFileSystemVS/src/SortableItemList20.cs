@@ -146,12 +146,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Only Items is compared with SortedItems; the secondary collection does not count. When
-		/// the sort aliased Items, "differs" is false and nothing is mirrored.
+		/// Items is compared with SortedItems and, unless unset, with SecondarySortedItems. When
+		/// the sorts aliased Items, "differs" is false and nothing is mirrored.
 		/// </summary>
 		private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			Boolean differs = Items != SortedItems;
+			Boolean differs = Items != SortedItems || (SecondarySortedItems != null && Items != SecondarySortedItems);
 
 			Boolean f = (sender == Items);
 
