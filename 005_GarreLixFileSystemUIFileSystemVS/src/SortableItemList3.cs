@@ -195,7 +195,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         _Items.Add(item);
                         if (ItemAddedHandler != null) ItemAddedHandler(this, item);
                     }
-                    if (changed && isItems) item.Attach();
+                    if (isItems) item.Attach();
                 }
             }
             if (e.OldItems != null)
