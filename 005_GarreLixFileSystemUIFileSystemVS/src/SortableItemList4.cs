@@ -165,8 +165,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
 			// A view that is the same instance as Items is never copied back into Items, because
-			// that would add each item a second time. Attach runs only while the primary view is a
-			// separate collection.
+			// that would add each item a second time. Attach runs for every item that enters Items,
+			// as Detach runs for every item that leaves it.
 			bool isMirrored = (items != primaryView);
 			bool fromItems = (sender == items);
 
@@ -183,7 +183,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							ItemAdded (this, item);
 					}
 					
-					if (isMirrored && fromItems)
+					if (fromItems)
 					
 						item.Attach ();
 				}
