@@ -167,7 +167,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// A view that is the same instance as Items is never copied back into Items, because
 			// that would add each item a second time. Attach runs for every item that enters Items,
 			// as Detach runs for every item that leaves it.
-			bool isMirrored = (items != primaryView);
+			bool isMirrored = (items != primaryView) || (secondaryView != null && items != secondaryView);
 			bool fromItems = (sender == items);
 
 			if (e.NewItems != null)
