@@ -174,8 +174,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		NotifyCollectionChangedEventHandler collectionChangedHandler;
 		/// <summary>
-		/// Only acts when primarySortResult is a different collection from items. Items added to or
-		/// removed from another watched collection are mirrored into items. The mirrored
+		/// Only mirrors when primarySortResult is a different collection from items. Items added to
+		/// or removed from another watched collection are mirrored into items. The mirrored
 		/// items.Remove raises this handler again with sender == items, and that nested call is the
 		/// one that calls NotifyRemoved.
 		/// </summary>
@@ -193,7 +193,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (ItemAddedHandler != null)
 							ItemAddedHandler.Invoke(this, item);
 					}
-					if (isSeparateView && fromItems)
+					if (fromItems)
 						item.NotifyAdded();
 				}
 			}
