@@ -174,14 +174,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		NotifyCollectionChangedEventHandler collectionChangedHandler;
 		/// <summary>
-		/// Only mirrors when primarySortResult is a different collection from items. Items added to
-		/// or removed from another watched collection are mirrored into items. The mirrored
-		/// items.Remove raises this handler again with sender == items, and that nested call is the
-		/// one that calls NotifyRemoved.
+		/// Only mirrors when primarySortResult (or secondarySortResult, unless unset) is a
+		/// different collection from items. Items added to or removed from another watched
+		/// collection are mirrored into items. The mirrored items.Remove raises this handler again
+		/// with sender == items, and that nested call is the one that calls NotifyRemoved.
 		/// </summary>
 		void OnItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			bool isSeparateView = !(items == primarySortResult);
+			bool isSeparateView = !(items == primarySortResult) || (secondarySortResult != null && items != secondarySortResult);
 			bool fromItems = sender == items;
 			if (e.NewItems != null)
 			{
