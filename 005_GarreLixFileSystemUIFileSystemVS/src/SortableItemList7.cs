@@ -121,7 +121,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         #region object event handlers
         /// <summary>
         /// Keeps _Items in step with changes made to a separate sorted collection. If sorted and
-        /// source are the same instance, no mirroring and no insert events happen.
+        /// source are the same instance, no mirroring happens.
         /// </summary>
         private void _LocalChanged(object sender, NotifyCollectionChangedEventArgs _0)
         {
@@ -141,7 +141,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // to _Items directly.
                         if (ItemAdded != null) ItemAdded(this, _0_0);
                     }
-                    if (_ && __) _0_0._ItemInsertEvents();
+                    if (__) _0_0._ItemInsertEvents();
                 }
             if (_0.OldItems != null) foreach (var _0_1 in _0.OldItems)
                 {
