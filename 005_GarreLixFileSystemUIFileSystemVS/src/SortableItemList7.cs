@@ -120,12 +120,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         #endregion
         #region object event handlers
         /// <summary>
-        /// Keeps _Items in step with changes made to a separate sorted collection. If sorted and
-        /// source are the same instance, no mirroring happens.
+        /// Keeps _Items in step with changes made to a separate sorted collection. If the sorted
+        /// lists (the alternate one may be unset) and source are the same instance, no mirroring
+        /// happens.
         /// </summary>
         private void _LocalChanged(object sender, NotifyCollectionChangedEventArgs _0)
         {
-            bool _ = !(_Items == _Sorted);
+            bool _ = !(_Items == _Sorted) || (_SortedAlt != null && _Items != _SortedAlt);
             bool __ = sender == _Items;
             FileItem2 _0_0;
             if (_0.NewItems != null) foreach (var _0_1 in _0.NewItems)
