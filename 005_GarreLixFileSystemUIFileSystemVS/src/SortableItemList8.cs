@@ -56,9 +56,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             this.ItemAdded(this, _objItem);
                     }
 
-                    // Runs once for every add while the view is separate, when the item reaches
-                    // Items.
-                    if (_blnIsSeparateView && _blnIsFromItems)
+                    // Runs once for every add, when the item reaches Items.
+                    if (_blnIsFromItems)
                         _objItem._OnItemAdded();
                 }
 
