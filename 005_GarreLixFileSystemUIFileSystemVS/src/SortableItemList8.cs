@@ -38,9 +38,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private void Items_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
-            // The view counts as separate only when FilteredItems is a different collection from
-            // Items. With no sort column the view is Items itself, and then no mirroring happens.
-            Boolean _blnIsSeparateView = this._objItems != this._objFilteredItems;
+            // The view counts as separate only when FilteredItems (or SecondaryFilteredItems,
+            // unless unset) is a different collection from Items. With no sort column the view is
+            // Items itself, and then no mirroring happens.
+            Boolean _blnIsSeparateView = this._objItems != this._objFilteredItems || (this._objSecondaryFilteredItems != null && this._objItems != this._objSecondaryFilteredItems);
             Boolean _blnIsFromItems = sender == this._objItems;
 
             if (e.NewItems != null)
