@@ -119,7 +119,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// This only has an effect while the display collection is a separate object from items.
+		/// Mirroring only happens while the display collection is a separate object from items.
 		/// Additions to another collection are copied into items and reported through ItemAdded,
 		/// and removals are taken out of items. Changes that come from items itself are not copied
 		/// back.
@@ -140,7 +140,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (isSeparateView && !isFromItems && ItemAdded != null)
 						ItemAdded(this, item);
 
-					if (isSeparateView && isFromItems)
+					if (isFromItems)
 						item._1760415547();
 				}
 
