@@ -119,7 +119,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Mirroring only happens while the display collection is a separate object from items.
+		/// Mirroring only happens while the display collection (or the alternate one, unless unset)
+		/// is a separate object from items.
 		/// Additions to another collection are copied into items and reported through ItemAdded,
 		/// and removals are taken out of items. Changes that come from items itself are not copied
 		/// back.
@@ -128,7 +129,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			ListItem item;
 
-			bool isSeparateView = (items != displayItems);
+			bool isSeparateView = (items != displayItems) || (alternateItems != null && items != alternateItems);
 			bool isFromItems = (sender == items);
 
 			if (e.NewItems != null)
