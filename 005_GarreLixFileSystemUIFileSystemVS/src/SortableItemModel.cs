@@ -127,7 +127,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			/// <summary>
 			/// Mirrors edits made to the primary or secondary list back into Items. When Items and
-			/// PrimaryItems are the same collection, nothing is copied and no attach call is made.
+			/// PrimaryItems are the same collection, nothing is copied.
 			/// </summary>
 			private void OnCollectionChanged (object sender, NotifyCollectionChangedEventArgs e) {
 					bool isDistinct = !(items == primaryItems);
@@ -148,9 +148,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 													ItemAdded (this, d);
 									}
 
-									// Runs once for every added item while the lists are distinct,
-									// when it reaches Items.
-									if (isDistinct && fromItems)
+									// Runs once for every added item, when it reaches Items.
+									if (fromItems)
 											d.OnAttached ();
 							}
 					}
