@@ -127,10 +127,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			/// <summary>
 			/// Mirrors edits made to the primary or secondary list back into Items. When Items and
-			/// PrimaryItems are the same collection, nothing is copied.
+			/// PrimaryItems (and SecondaryItems, unless unset) are the same collection, nothing is
+			/// copied.
 			/// </summary>
 			private void OnCollectionChanged (object sender, NotifyCollectionChangedEventArgs e) {
-					bool isDistinct = !(items == primaryItems);
+					bool isDistinct = !(items == primaryItems) || (secondaryItems != null && items != secondaryItems);
 					bool fromItems = sender == items;
 					DbItem d;
 
