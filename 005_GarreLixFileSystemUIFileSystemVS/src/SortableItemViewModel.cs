@@ -101,8 +101,8 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 		}
 		void OnCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
 		{
-			// When FilteredItems is the same instance as Items, no mirroring, Attach or Detach
-			// takes place.
+			// When FilteredItems is the same instance as Items, no mirroring takes place; Attach
+			// and Detach still run for items that enter or leave Items.
 			bool changed = (Items != filteredItems)	;
 			bool fromItems = sender == Items	;
 			if (e.NewItems != null)
@@ -117,7 +117,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 						Items.Add(entry);
 						if (ItemAdded != null) ItemAdded(this, entry);
 					}
-					if (changed && fromItems)
+					if (fromItems)
 						entry.Attach();
 				}
 			}
