@@ -101,9 +101,10 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 		}
 		void OnCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
 		{
-			// When FilteredItems is the same instance as Items, no mirroring takes place; Attach
-			// and Detach still run for items that enter or leave Items.
-			bool changed = (Items != filteredItems)	;
+			// When FilteredItems (and SortedItems, unless unset) is the same instance as Items, no
+			// mirroring takes place; Attach and Detach still run for items that enter or leave
+			// Items.
+			bool changed = (Items != filteredItems) || (sortedItems != null && Items != sortedItems)	;
 			bool fromItems = sender == Items	;
 			if (e.NewItems != null)
 			{
