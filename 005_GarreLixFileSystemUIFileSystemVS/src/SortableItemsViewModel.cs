@@ -246,10 +246,9 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 				        if (ItemAdded !=  null)
 				            ItemAdded(this, item);
 				}
-			    // Entries are attached only while the views are separate lists. They are detached
-			    // only when they leave Items itself.
+			    // Entries are attached only when they enter Items itself. They are detached only
+			    // when they leave Items itself.
 			    if (
-			        viewsDiffer &&
 			        fromItems)
 					item.
 					    Attach();
