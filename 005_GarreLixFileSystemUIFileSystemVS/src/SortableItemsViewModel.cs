@@ -214,8 +214,9 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 	}
 	/// <summary>
 	/// While a view is its own list, entries added to or removed from it are mirrored into Items.
-	/// Items changes are never mirrored back. When the primary view and Items are the same
-	/// instance, nothing is copied, which avoids adding each entry twice.
+	/// Items changes are never mirrored back. When the primary view (and the secondary one, unless
+	/// unset) and Items are the same instance, nothing is copied, which avoids adding each entry
+	/// twice.
 	/// </summary>
 	void OnCollectionChanged (
 		object sender, 
@@ -224,7 +225,8 @@ public class SortableItemsViewModel : DependencyObject, IPageSource {
 	{
 		bool viewsDiffer =
 		    items != 
-		    primaryView;
+		    primaryView ||
+		    (secondaryView != null && items != secondaryView);
 		bool fromItems = 
 		    sender == 
 		    items;
