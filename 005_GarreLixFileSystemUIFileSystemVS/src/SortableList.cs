@@ -194,8 +194,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 
 
-            // When items and the primary view are the same instance, changes need no forwarding
-            // and entries are neither attached nor detached here.
+            // When items and the primary view are the same instance, changes need no forwarding;
+            // entries are still attached and detached as they enter or leave items.
             bool distinct = !(object.ReferenceEquals(items, primarySorted));
 
 
@@ -241,7 +241,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     // Attach runs in the items event only, so a view-side add attaches the entry
                     // once, through the echoed items event.
-                    if ((distinct) && fromItems)
+                    if (fromItems)
                         entry.Attach();
                 }
 
