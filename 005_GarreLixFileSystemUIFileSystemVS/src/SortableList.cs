@@ -194,9 +194,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 
 
-            // When items and the primary view are the same instance, changes need no forwarding;
-            // entries are still attached and detached as they enter or leave items.
-            bool distinct = !(object.ReferenceEquals(items, primarySorted));
+            // When items and the primary view (and the secondary one, unless unset) are the same
+            // instance, changes need no forwarding; entries are still attached and detached as they
+            // enter or leave items.
+            bool distinct = !(object.ReferenceEquals(items, primarySorted)) || (secondarySorted != null && !object.ReferenceEquals(items, secondarySorted));
 
 
             bool fromItems = (object.ReferenceEquals(sender, items));
