@@ -185,7 +185,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if(ItemAdded != null)
                             ItemAdded( this, item);
                     } 
-                    if (separateView == true && fromItems)
+                    if (fromItems)
                         item.Attach();
                 }
             if (e.OldItems != null)
