@@ -165,9 +165,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Items differs from AscendingItems only after a sort has built a new view. Until then
-            // all three fields may point to one collection, and nothing is mirrored.
-            bool separateView = (items != ascendingItems);
+            // Items differs from AscendingItems (or DescendingItems, unless unset) only after a
+            // sort has built a new view. Until then all three fields may point to one collection,
+            // and nothing is mirrored.
+            bool separateView = (items != ascendingItems) || (descendingItems != null && items != descendingItems);
             bool fromItems = (sender == items);
 
             if (e.NewItems != null)
