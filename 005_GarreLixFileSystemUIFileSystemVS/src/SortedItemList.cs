@@ -194,7 +194,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             this.ItemAdded(this, item);
                         }
                     }
-                    if (IsDifferentItemCollection && IsRootCollection)
+                    if (IsRootCollection)
                         item.Reload();
                 }
             }
