@@ -176,9 +176,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         private void SortedItemList_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // When no sort has been applied, primaryItems is the root list itself, so nothing is
-            // mirrored, which avoids adding each item twice.
-            bool IsDifferentItemCollection = innerItems != primaryItems;
+            // When no sort has been applied, primaryItems (and secondaryItems, unless unset) is the
+            // root list itself, so nothing is mirrored, which avoids adding each item twice.
+            bool IsDifferentItemCollection = innerItems != primaryItems || (secondaryItems != null && innerItems != secondaryItems);
             bool IsRootCollection = sender == innerItems;
 
             if (e.NewItems != null)
