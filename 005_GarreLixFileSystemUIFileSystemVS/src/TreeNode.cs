@@ -178,7 +178,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						if (ItemAdded != null)
 							ItemAdded(this, newItem);
 					}
-					if(ItemsIsChanged && SenderIsViewChanged)
+					if(SenderIsViewChanged)
 						newItem.AttachHierarchicalEventFilter();
 				}
 			if(e.OldItems != null)
