@@ -163,9 +163,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		private void PropertyChangedEvent(Object sender, NotifyCollectionChangedEventArgs e)
 		{
-			// When CurrentView is the same instance as Items, the changes are already in Items and
-			// must not be copied back.
-			bool ItemsIsChanged = !(Object.ReferenceEquals(_Items, _DelegatesItems));
+			// When CurrentView (and AlternateView, unless unset) is the same instance as Items, the
+			// changes are already in Items and must not be copied back.
+			bool ItemsIsChanged = !(Object.ReferenceEquals(_Items, _DelegatesItems)) || (_ReportedItems != null && !Object.ReferenceEquals(_Items, _ReportedItems));
 			bool SenderIsViewChanged = sender == _Items;
 			if(e.NewItems != null)
 				foreach(ShareEntryChangeRecord newItem in e.NewItems)
