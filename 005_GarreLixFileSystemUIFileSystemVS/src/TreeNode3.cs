@@ -211,7 +211,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             // False while FilteredItems is the very same instance as Items, which is what Toggle
-            // sets up; then no copying or item setup happens.
+            // sets up; then no copying happens.
             bool _isFirstCollection = (this.Items != filteredItems);
             bool _isSecondCollection = (sender == this.Items);
 
@@ -233,9 +233,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             SelectionChanged.Invoke(this, _viewModel);
                     }
 
-                    // Runs for the copied add into Items only, so an item added elsewhere has this
-                    // called once.
-                    if (_isFirstCollection && _isSecondCollection)
+                    // Runs for every add into Items, including the copied add, so an item added
+                    // elsewhere has this called once.
+                    if (_isSecondCollection)
                         _viewModel._1760415547();
                 }
             }
