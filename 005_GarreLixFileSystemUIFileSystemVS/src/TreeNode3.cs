@@ -210,9 +210,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // False while FilteredItems is the very same instance as Items, which is what Toggle
-            // sets up; then no copying happens.
-            bool _isFirstCollection = (this.Items != filteredItems);
+            // False while FilteredItems (and SortedItems, unless unset) is the very same instance
+            // as Items, which is what Toggle sets up; then no copying happens.
+            bool _isFirstCollection = (this.Items != filteredItems) || (sortedItems != null && this.Items != sortedItems);
             bool _isSecondCollection = (sender == this.Items);
 
             FileRecord3 _viewModel = null;
