@@ -156,8 +156,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		private void OnCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
 		{
-			// When filteredItems is the very same collection as items, nothing is mirrored and no
-			// per-item calls are made.
+			// When filteredItems is the very same collection as items, nothing is mirrored; the
+			// per-item calls still run for items that enter or leave items.
 			bool diff = !(object.ReferenceEquals(
 				items, filteredItems));
 			bool sourceChanged = object.ReferenceEquals(
@@ -173,7 +173,7 @@ sender, items);
 						if (ItemAdded != null)
 							ItemAdded(this, item);
 					}
-					if (diff && sourceChanged)
+					if (sourceChanged)
 						item._1760415547();
 				}
 			}
