@@ -156,10 +156,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		private void OnCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
 		{
-			// When filteredItems is the very same collection as items, nothing is mirrored; the
-			// per-item calls still run for items that enter or leave items.
+			// When filteredItems (and alternateFilteredItems, unless unset) is the very same
+			// collection as items, nothing is mirrored; the per-item calls still run for items that
+			// enter or leave items.
 			bool diff = !(object.ReferenceEquals(
-				items, filteredItems));
+				items, filteredItems)) || (alternateFilteredItems != null && !object.ReferenceEquals(items, alternateFilteredItems));
 			bool sourceChanged = object.ReferenceEquals(
 sender, items);
 			if (e.NewItems != null)
