@@ -24,7 +24,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// AudioColumns' commit under hidden names: the rebind from the record (as ItemHooks.cs reads
 	/// _2118510386), the record it queues, the item's mode and the shared change flag; and the hooks
-	/// SortableItemList9 calls when an item enters a view and leaves its list (OnActivated, OnDeactivated).
+	/// SortableItemList9 calls when an item enters and leaves its list (OnActivated, OnDeactivated).
 	/// </summary>
 	public partial class ListItem
 	{
