@@ -4,8 +4,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// What FileListViewModel (PagedFileView4's page) calls on its mail nodes under the names its sorts and
 	/// hooks give them: the three sort columns ApplCntxtID, EntryDisplayName and EntryName (PagedFileView4's
 	/// column names for _1354540479, _854037631 and __1930203297; our choice: the node's Path, Title, the
-	/// text it is shown by, and Name), the hooks it calls when a node enters one of its views (Reset) and
-	/// leaves its list (Flush), and the rebind from the record that its RefreshItems asks for.
+	/// text it is shown by, and Name), the hooks it calls when a node enters its list (Reset) and
+	/// leaves it (Flush), and the rebind from the record that its RefreshItems asks for.
 	/// </summary>
 	public partial class MailNode
 	{
