@@ -1,7 +1,7 @@
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
-	/// What ItemListModel reads on its items: the hooks it calls when an item enters one of its views and
+	/// What ItemListModel reads on its items: the hooks it calls when an item enters and
 	/// leaves its list (the item's PrepareToLoad and ReleaseLoad, as ItemHooks.cs gives them for the other
 	/// items), the rebind from its record, and the record's columns under the hidden names it sorts by, which
 	/// the domain records derived from the item's DataRecord7 (FolderEntry3, FileEntry16) carry.
