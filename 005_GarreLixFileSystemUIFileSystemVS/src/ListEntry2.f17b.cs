@@ -5,7 +5,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// What SortableItemList14 sorts its items by (name, kind, size, date, in the order the item holds
 	/// its values: ApplicationID, FileID, the score, the label) and the record hooks it calls when an item
-	/// enters a sorted view, leaves its list or is refreshed.
+	/// enters or leaves its list or is refreshed.
 	/// </summary>
 	public partial class ListEntry2
 	{
