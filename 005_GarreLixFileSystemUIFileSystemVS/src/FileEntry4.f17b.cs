@@ -5,7 +5,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// What SortableFileList sorts its audio items by, where the item holds no value under that name
 	/// (the category as the type, the modified date, the bitrate as the count, the tag as the
-	/// extension), and the record hooks it calls when an item enters a sorted view or leaves its list.
+	/// extension), and the record hooks it calls when an item enters or leaves its list.
 	/// </summary>
 	public partial class FileEntry4
 	{
