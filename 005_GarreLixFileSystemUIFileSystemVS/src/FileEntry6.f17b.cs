@@ -4,7 +4,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
 	/// What SortableItemList20 sorts its items by (name, type, size, date, check flag: the item's values
-	/// in the order it holds them) and the record hooks it calls when an item enters a sorted view,
+	/// in the order it holds them) and the record hooks it calls when an item enters or
 	/// leaves its list or is refreshed.
 	/// </summary>
 	public partial class FileEntry6
