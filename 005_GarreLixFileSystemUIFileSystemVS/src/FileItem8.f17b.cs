@@ -3,7 +3,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// <summary>
     /// What SortableItemList reads on its items under hidden names: its four sort columns (the key, the
     /// caption, the pinned flag and the note, the item's values in the order it holds them, by type) and
-    /// the record hooks it calls when an item enters a sorted view or leaves its list.
+    /// the record hooks it calls when an item enters or leaves its list.
     /// </summary>
     public partial class FileItem8
     {
