@@ -19,7 +19,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public bool IsCommon { get { return IsBound; } set { IsBound = value; } }
 
         /// <summary>
-        /// Hooks the item to its record again (the page calls this when the item enters one of its views).
+        /// Hooks the item to its record again (the page calls this when the item enters its list).
         /// </summary>
         public void _ItemInsertEvents()
         {
