@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public string DateText { get { return this.RoleDescription; } }
 
 		/// <summary>
-		/// Hooks the item to its record again (a page calls this when the item enters one of its views).
+		/// Hooks the item to its record again (a page calls this when the item enters its list).
 		/// </summary>
 		public void Attach()
 		{
