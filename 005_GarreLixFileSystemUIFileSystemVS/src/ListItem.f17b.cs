@@ -5,7 +5,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     /// <summary>
     /// What SortableItemList2 sorts its audio items by (its ten columns, the item's values after its key
     /// in the order it holds them; the thumbnail, column 8, is not sorted) and the record hooks it calls
-    /// when an item enters a sorted view, leaves its list or is refreshed.
+    /// when an item enters or leaves its list or is refreshed.
     /// </summary>
     public partial class ListItem
     {
