@@ -2,7 +2,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
     /// <summary>
     /// What SortableItemList3 sorts its items by: its eight columns, in the order the item holds its
     /// values after its key (path, folder, owner, extension, created, comment, hash, location), and the
-    /// record hooks it calls when an item enters a sorted view, leaves its list or is refreshed.
+    /// record hooks it calls when an item enters or leaves its list or is refreshed.
     /// </summary>
     public partial class FileChangeRecord {
         public string FKTable { get { return this.FilePath; } }
