@@ -3,7 +3,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// What SortableItemList18 reads on its items: the two flags its views choose items by and the column it sorts by (the label) (the item's
 	/// active and loaded flags, as the other pages' items carry their visible and live-data flags) and
-	/// the record hooks it calls when an item enters a sorted view, leaves its list or is refreshed.
+	/// the record hooks it calls when an item enters or leaves its list or is refreshed.
 	/// </summary>
 	public partial class PrinterNode
 	{
