@@ -956,7 +956,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>
 		/// Hooks the item to its record again, so the record's changes reach it (a page calls this when
-		/// the item enters one of its views).
+		/// the item enters its list).
 		/// </summary>
 		public void Attach()
 		{
