@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Hooks the notice to its record again (a page calls this when the notice enters a sorted view).
+        /// Hooks the notice to its record again (a page calls this when the notice enters its list).
         /// </summary>
         public void OnAttached()
         {
