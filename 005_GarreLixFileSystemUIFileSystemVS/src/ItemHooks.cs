@@ -3,7 +3,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	// The members the pages (the SortableItemList* and list models) call on their items under the names
 	// QueryArgs.cs's items carry them: the two record flags a page's views choose items by (the item's
 	// visible flag and its live-data flag, the records' IsHidden and IsPinned), the hooks a page calls
-	// when an item enters one of its views and when it leaves its list, and the rebind from the record
+	// when an item enters its list and when it leaves it, and the rebind from the record
 	// that the page's RefreshAll asks for. Each points at the member the item holds for it.
 
 	public partial class FileItem13
