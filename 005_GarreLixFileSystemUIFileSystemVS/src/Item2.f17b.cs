@@ -2,7 +2,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
     /// <summary>
     /// What SortableItemList4 sorts its items by (name, type, date, size: the item's values after its
-    /// key, in the order it holds them) and the record hooks it calls when an item enters a sorted view,
+    /// key, in the order it holds them) and the record hooks it calls when an item enters or
     /// leaves its list or is refreshed.
     /// </summary>
     public partial class Item2
