@@ -178,10 +178,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                // Redo is off when there are no pages, or when paging is on and fewer pages are
-                // loaded than cacheSize. Otherwise it reads the first secondary item, so
-                // secondaryItems must hold at least one entry.
-                if (rootItems == null || rootItems.Count == 0 || (IsPaged && rootItems.Count < cacheSize))
+                // Redo is off when there are no pages or no secondary items, or when paging is on
+                // and fewer pages are loaded than cacheSize. Otherwise it reads the first
+                // secondary item.
+                if (rootItems == null || rootItems.Count == 0 || secondaryItems == null || secondaryItems.Count == 0 || (IsPaged && rootItems.Count < cacheSize))
                     return false;
 
                 return secondaryItems[0].PageCount > 0;
