@@ -211,9 +211,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             get
             {
                 // With everything loaded and fewer than minGroups groups, the whole result is on
-                // screen and there is nothing to go back to. extraGroups is indexed without a null
-                // check, so it must hold at least one group whenever allPages is non-empty.
-                if (allPages == null || allPages.Count == 0 || (allLoaded && allPages.Count < minGroups)) return false;
+                // screen and there is nothing to go back to. With no group in extraGroups there is
+                // no first visible page to read either.
+                if (allPages == null || allPages.Count == 0 || extraGroups == null || extraGroups.Count == 0 || (allLoaded && allPages.Count < minGroups)) return false;
                 return extraGroups[0].PageCount > 0;
             }
         }
