@@ -111,9 +111,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get {
 				// Nothing can be fetched once the source is exhausted and fewer than the kept
 				// number of pages remain loaded.
-				if( loadedPages == null || loadedPages.Count == 0 || ( isExhausted && loadedPages.Count < keepCount ) )
+				if( loadedPages == null || loadedPages.Count == 0 || cachePages == null || cachePages.Count == 0 || ( isExhausted && loadedPages.Count < keepCount ) )
 					return false;
-				// Assumes the secondary list holds at least one entry whenever pages are loaded.
 				return cachePages[0].PageCount > 0;
 			}
 		}
