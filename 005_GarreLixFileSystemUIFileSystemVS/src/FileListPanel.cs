@@ -91,7 +91,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// one entry.
 		/// </summary>
 		public Boolean CanRedo
-		{ get { if (pageRecords == null || pageRecords.Count == 0 || (allowPaging && pageRecords.Count < keepBehindCount)) return false; else return cachedPages[0].PageCount > 0; } }
+		{ get { if (pageRecords == null || pageRecords.Count == 0 || cachedPages == null || cachedPages.Count == 0 || (allowPaging && pageRecords.Count < keepBehindCount)) return false; else return cachedPages[0].PageCount > 0; } }
 		/// <summary>
 		/// Undo needs records and a cache. With paging on, it also needs a non-empty cache whose
 		/// last entry's PageCount is not the last record index.
