@@ -133,13 +133,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public bool CanRedo {
             get {
                 // Redo needs at least one group. When paged, the group count must also reach
-                // blockSize (3 by default). The first selected page must have a positive
-                // PageCount, and sortedGroups[0] is read without a null or empty check.
+                // blockSize (3 by default). A first selected page must exist and have a positive
+                // PageCount.
                 return (((null != this.groupItems)
                             && ((0 != this.groupItems.Count)
                                 && (!(this.isPaged)
                                         || (this.groupItems.Count >= this.blockSize)))) 
-                            && (0 < this.sortedGroups[0].PageCount));
+                            && (null != this.sortedGroups) && (0 != this.sortedGroups.Count) && (0 < this.sortedGroups[0].PageCount));
             }
         }
         
