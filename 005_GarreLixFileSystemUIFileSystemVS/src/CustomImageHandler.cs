@@ -205,7 +205,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             && (groups.Count < this.prefetchCount)))))) {
                     return false;
                 }
-                return (this.selectedGroups[0].PageCount > 0);
+                return ((this.selectedGroups != null) && (this.selectedGroups.Count != 0) && (this.selectedGroups[0].PageCount > 0));
             }
         }
         
