@@ -118,7 +118,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool CanRedo { 
 			get {
 				// Going back is possible only when the first visible group is not group 0.
-				if (groups == null || groups.Count == 0 || (hasPageWindow && groups.Count < pagesBeforeCurrent)) return false;
+				if (groups == null || groups.Count == 0 || filteredGroups == null || filteredGroups.Count == 0 || (hasPageWindow && groups.Count < pagesBeforeCurrent)) return false;
 				else return filteredGroups[0].Index > 0;
 			}
 		}
