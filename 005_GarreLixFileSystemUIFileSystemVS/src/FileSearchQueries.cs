@@ -56,7 +56,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public ObservableCollection<SortableItemList7> SecondaryGroups { get => secondaryGroups; set => secondaryGroups = value; }
         public bool CanRedo {
             get {
-                if (groups == null || groups.Count == 0)
+                if (groups == null || groups.Count == 0 || secondaryGroups == null || secondaryGroups.Count == 0)
                     return false;
                 // Once the source is exhausted and fewer groups are loaded than maxWindowSize,
                 // there is nothing further to step to.
