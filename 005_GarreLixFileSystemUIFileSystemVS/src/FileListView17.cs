@@ -621,7 +621,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// 取得是否可向前移動頁面。
         /// </summary>
-        public bool CanRedo { get { if (pages == null || pages.Count == 0 || (exhausted && pages.Count < maxCachedPages)) return false; else return pageRows[0].Index > 0; } }
+        public bool CanRedo { get { if (pages == null || pages.Count == 0 || pageRows == null || pageRows.Count == 0 || (exhausted && pages.Count < maxCachedPages)) return false; else return pageRows[0].Index > 0; } }
 
         /// <summary>
         /// 取得是否可向後移動頁面。
