@@ -689,11 +689,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
         
         /// <summary>
-        /// False when there are no pages, or when the first shown page already has index 0 or
-        /// lower. When allowSorting is set, it is also false while fewer pages than PageIndex are
-        /// loaded.
+        /// False when there are no pages or no shown page, or when the first shown page already
+        /// has index 0 or lower. When allowSorting is set, it is also false while fewer pages than
+        /// PageIndex are loaded.
         /// </summary>
-        public bool CanRedo => !(this.allPages == null || this.allPages.Count == 0 || (allowSorting && this.allPages.Count < maxCachedPages) || this.currentPages[0].Index <= 0);
+        public bool CanRedo => !(this.allPages == null || this.allPages.Count == 0 || (allowSorting && this.allPages.Count < maxCachedPages) || this.currentPages == null || this.currentPages.Count == 0 || this.currentPages[0].Index <= 0);
 
         
         /// <summary>
