@@ -721,13 +721,15 @@ LastWriteField.FilterValue = "";
       }
    }
    /// <summary>
-   /// False when there are no groups, or when full groups are required and there are fewer than
-   /// minGroupCount. filterGroups must then hold at least one element.
+   /// False when there are no groups or no filter group, or when full groups are required and
+   /// there are fewer than minGroupCount.
    /// </summary>
    public bool CanNavigateBack {
       get {
          if (groups == null ||
             groups.Count == 0 ||
+            filterGroups == null ||
+            filterGroups.Count == 0 ||
             (requiresFullGroups &&
             groups.Count < minGroupCount))
             return false;
