@@ -39,7 +39,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// <summary>
 		/// Paging back is disabled while the paged group count is below the visible page count.
 		/// </summary>
-		public bool CanGoPrevious {get {if(fileGroups == null || fileGroups.Count == 0 || (isPaged && fileGroups.Count < visiblePageCount)) return false; else return matchedItems[0].PageCount > 0; }}
+		public bool CanGoPrevious {get {if(fileGroups == null || fileGroups.Count == 0 || matchedItems == null || matchedItems.Count == 0 || (isPaged && fileGroups.Count < visiblePageCount)) return false; else return matchedItems[0].PageCount > 0; }}
 		/// <summary>
 		/// When unpaged, this is true for any non-empty list. When paged, it is false once the last
 		/// matched item is on the final group.
