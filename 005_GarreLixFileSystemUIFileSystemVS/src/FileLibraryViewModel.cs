@@ -110,9 +110,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get
 			{
 				// Redo needs at least one group, and at least minPageItems groups when a page
-				// limit applies. It then depends on the first entry of AllPages having a positive
+				// limit applies. It then depends on AllPages having a first entry with a positive
 				// PageCount.
-				if ((null == groups) || (0 == groups.Count) || (hasPageLimit && groups.Count < minPageItems))
+				if ((null == groups) || (0 == groups.Count) || (null == pathGroups) || (0 == pathGroups.Count) || (hasPageLimit && groups.Count < minPageItems))
 					return false;
 				return pathGroups[0].PageCount > 0;
 			}
