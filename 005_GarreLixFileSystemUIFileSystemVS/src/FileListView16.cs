@@ -125,14 +125,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		
 		/// <summary>
 		/// False with no pages, and false when fully loaded with fewer pages than pagingThreshold.
-		/// Otherwise true when the first visible page index is above 0. This requires windowPages
-		/// to be non-null and non-empty.
+		/// Otherwise true when the first visible page index is above 0, and false while windowPages
+		/// is null or empty.
 		/// </summary>
 		public bool CanRedo
 		{
 			get
 			{
-				if (pageList == null || pageList.Count == 0 || isFullyLoaded && pageList.Count < pagingThreshold)
+				if (pageList == null || pageList.Count == 0 || windowPages == null || windowPages.Count == 0 || isFullyLoaded && pageList.Count < pagingThreshold)
 					return false;
 				return windowPages[0].Index > 0;
 			}
