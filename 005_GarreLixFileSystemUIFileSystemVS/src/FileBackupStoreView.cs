@@ -83,7 +83,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public ObservableCollection<SortableItemList> LoadedPages { get { return loadedPages; } set { loadedPages = value; } }
         ObservableCollection<SortableItemList> pages = null;
         ObservableCollection<SortableItemList> loadedPages = null;
-        public bool CanRedo { get { if (pages == null || pages.Count == 0 || (allPagesLoaded && pages.Count < pageWindowSize)) return false; else return loadedPages[0].PageCount > 0; } }
+        public bool CanRedo { get { if (pages == null || pages.Count == 0 || loadedPages == null || loadedPages.Count == 0 || (allPagesLoaded && pages.Count < pageWindowSize)) return false; else return loadedPages[0].PageCount > 0; } }
         public bool CanUndo { get { return pages != null && pages.Count != 0 && loadedPages != null && (!allPagesLoaded || (loadedPages.Count != 0 && !(loadedPages[loadedPages.Count - 1].PageCount == pages.Count - 1))); } }
         public IOrderedEnumerable<FileNode> SortedItems
         {
