@@ -142,9 +142,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                // Going back is allowed only when the first visible page is not page 0. Once
-                // loading is complete, fewer pages than the window size also rules it out.
-                if (pages == null || pages.Count == 0 || (loadComplete && pages.Count < visiblePageCount)) return false;
+                // Going back is allowed only when a first visible page exists and is not page 0.
+                // Once loading is complete, fewer pages than the window size also rules it out.
+                if (pages == null || pages.Count == 0 || visiblePages == null || visiblePages.Count == 0 || (loadComplete && pages.Count < visiblePageCount)) return false;
                 return visiblePages[0].PageCount > 0;
             }
         }
