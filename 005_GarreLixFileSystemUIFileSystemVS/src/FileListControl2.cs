@@ -146,10 +146,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		public bool CanRedo {
 			get {
-				// Returns false with no pages, or when the end is reached and fewer pages than the
-				// window size are loaded. Otherwise it reads groupedItems[0], so groupedItems must
-				// be non-empty whenever pages is.
-				if (pages == null || pages.Count == 0 || (endReached && pages.Count < maxWindowSize)) {
+				// Returns false with no pages or no grouped page, or when the end is reached and
+				// fewer pages than the window size are loaded. Otherwise it reads groupedItems[0].
+				if (pages == null || pages.Count == 0 || groupedItems == null || groupedItems.Count == 0 || (endReached && pages.Count < maxWindowSize)) {
 					return false;
 				}
 				return groupedItems[0].PageCount > 0;
