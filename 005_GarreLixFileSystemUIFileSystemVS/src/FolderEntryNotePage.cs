@@ -146,12 +146,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		VisiblePages { get { return visiblePages; } set { visiblePages = value; } }
 
 		/// <summary>
-		/// False with no pages, or when the end is reached and fewer pages than the window holds
-		/// were loaded. Otherwise true whenever the leftmost visible page is not page 0.
+		/// False with no pages or no visible page, or when the end is reached and fewer pages than
+		/// the window holds were loaded. Otherwise true whenever the leftmost visible page is not
+		/// page 0.
 		/// </summary>
 		public bool CanRedo {
 			get {
-				if (pages == null || pages.Count == 0) return false;
+				if (pages == null || pages.Count == 0 || visiblePages == null || visiblePages.Count == 0) return false;
 				if (endReached)
 					if (pages.Count < visiblePageCount)
 						return false;
