@@ -120,7 +120,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		bool exhausted=false;
 		public bool CanRedo {
 			get {
-				if (groups==null || groups.Count==0 || exhausted && groups.Count<cacheLimit) return false;
+				if (groups==null || groups.Count==0 || selectedGroups==null || selectedGroups.Count==0 || exhausted && groups.Count<cacheLimit) return false;
 				else return selectedGroups[0].PageCount>0;
 			}
 		}
