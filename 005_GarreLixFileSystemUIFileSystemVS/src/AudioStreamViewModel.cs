@@ -655,7 +655,7 @@ public int PageLimit {
             get {
             return !(groups == null
                     || groups.Count == 0
-                    || (exhausted && groups.Count < cacheLimit)) && sections[0].PageCount > 0;
+                    || (exhausted && groups.Count < cacheLimit)) && sections != null && sections.Count != 0 && sections[0].PageCount > 0;
             }
         }
 
