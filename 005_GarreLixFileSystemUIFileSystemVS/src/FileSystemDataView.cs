@@ -180,13 +180,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		
 		/// <summary>
 		/// After the source is exhausted with fewer loaded pages than the window size, everything
-		/// fits in one window, so there is nothing to go back to. Otherwise previous is allowed
-		/// only when the first visible page is not page 0.
+		/// fits in one window, so there is nothing to go back to; with no visible page neither.
+		/// Otherwise previous is allowed only when the first visible page is not page 0.
 		/// </summary>
 		public bool CanGoToPreviousPage {
 			get {
 				if (((this.loadedPages == null) 
 							|| (this.loadedPages.Count == 0) 
+							|| (this.windowPages == null) 
+							|| (this.windowPages.Count == 0) 
 							|| (this.exhausted && (this.loadedPages.Count < this.pageWindow)))) {
 					return false;
 				}
