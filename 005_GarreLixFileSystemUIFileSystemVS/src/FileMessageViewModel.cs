@@ -157,10 +157,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                // Returns false with no groups, or when the end is reached and fewer groups than
-                // keepCount are loaded; otherwise true only when the first page range does not
-                // start at index 0.
-                if (groups == null || groups.Count == 0 || endReached && groups.Count < keepCount) return false; else return pageRanges[0].Index > 0;
+                // Returns false with no groups or no page range, or when the end is reached and
+                // fewer groups than keepCount are loaded; otherwise true only when the first page
+                // range does not start at index 0.
+                if (groups == null || groups.Count == 0 || pageRanges == null || pageRanges.Count == 0 || endReached && groups.Count < keepCount) return false; else return pageRanges[0].Index > 0;
             }
         }
         public bool CanUndo
