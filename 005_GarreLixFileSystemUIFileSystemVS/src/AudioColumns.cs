@@ -63,11 +63,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public System.Collections.ObjectModel.ObservableCollection<SortableItemList2> Groups { get => groups; set => groups = value; }
         public System.Collections.ObjectModel.ObservableCollection<SortableItemList2> MatchGroups { get => matchGroups; set => matchGroups = value; }
         /// <summary>
-        /// False when nothing is loaded, or when the source has ended and the last load was shorter
-        /// than one page. Otherwise it depends on the first match group having pages; matchGroups
-        /// must hold at least one group here.
+        /// False when nothing is loaded or there is no match group, or when the source has ended
+        /// and the last load was shorter than one page. Otherwise it depends on the first match
+        /// group having pages.
         /// </summary>
-        public bool CanRedo => groups == null || groups.Count == 0 || (endOfSource && groups.Count < pageSize) ? false : matchGroups[0].PageCount > 0;
+        public bool CanRedo => groups == null || groups.Count == 0 || matchGroups == null || matchGroups.Count == 0 || (endOfSource && groups.Count < pageSize) ? false : matchGroups[0].PageCount > 0;
         /// <summary>
         /// False when nothing is loaded or there are no match groups. It is also false when the
         /// source has ended and either there are no match groups or the last match group's page
