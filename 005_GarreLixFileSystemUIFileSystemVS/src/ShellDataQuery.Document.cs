@@ -465,7 +465,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				if (pageRecords == null || pageRecords.Count == 0 || (allowPaging && pageRecords.Count < windowPages)) return false;
+				if (pageRecords == null || pageRecords.Count == 0 || cachedPages == null || cachedPages.Count == 0 || (allowPaging && pageRecords.Count < windowPages)) return false;
 				return cachedPages[0].PageCount > 0;
 			}
 		}
