@@ -198,8 +198,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // With paging on, fewer groups than cacheLimit means not enough pages are loaded
                 // to step back. The checks run before selectedGroups[0] is indexed, so an empty
-                // group list returns false first.
-                if (groups == null || groups.Count == 0 || hasPaging && groups.Count < cacheLimit)
+                // group list or window returns false first.
+                if (groups == null || groups.Count == 0 || selectedGroups == null || selectedGroups.Count == 0 || hasPaging && groups.Count < cacheLimit)
                 {
                     return false;
                 }
