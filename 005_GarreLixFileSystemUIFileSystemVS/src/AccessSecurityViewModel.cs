@@ -201,16 +201,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public bool CanGoPrevious {
             get {
                 // No earlier page exists when nothing is loaded, or when the end was reached and
-                // fewer groups than the window capacity were loaded. Otherwise the first windowed
-                // page's Index decides. pageWindow must be non-null and non-empty whenever groups
-                // holds pages.
+                // fewer groups than the window capacity were loaded, or while the window holds no
+                // page. Otherwise the first windowed page's Index decides.
                 if ((((this.groups == null) 
                             || (this.groups.Count == 0)) 
                             || ((this.endReached == true) 
                             && (this.groups.Count < this.windowCapacity)))) {
                     return false;
                 }
-                return (this.pageWindow[0].Index > 0);
+                return ((this.pageWindow != null) && (this.pageWindow.Count != 0) && (this.pageWindow[0].Index > 0));
             }
         }
         
