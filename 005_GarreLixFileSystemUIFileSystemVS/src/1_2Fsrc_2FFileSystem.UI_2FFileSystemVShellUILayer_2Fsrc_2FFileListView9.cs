@@ -690,7 +690,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Enumeration resumes after the last item of the last page, so pages must be
 				// appended in source order.
 				if(fileGroups != null && fileGroups.Count > 0)
-					last = fileGroups[fileGroups.Count - 1].LastItem.DataContext;
+					last = fileGroups[fileGroups.Count - 1].DataSource;
 
 				int batch;
 				for (batch = 0;
