@@ -542,8 +542,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             DataRecord8 lastRecord = null;
             // Paging is keyed on the last record of the previous page, so pages must be fetched in
-            // order; here the record comes from the last page's LastItem node.
-            if (groups != null && groups.Count > 0) lastRecord = groups[groups.Count - 1].LastItem.Entity;
+            // order; here the record is the last page's LastRecord, which a probed page without
+            // items carries too.
+            if (groups != null && groups.Count > 0) lastRecord = groups[groups.Count - 1].LastRecord;
 
             for (int i = 0; i < pagesPerFetch; i++)
             {
