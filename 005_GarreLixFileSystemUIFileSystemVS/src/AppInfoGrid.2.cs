@@ -524,7 +524,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			FileRecord15 last = null;
 			if (groups != null && groups.Count > 0)
-				last = groups[groups.Count - 1].SecondaryItem.Entity;
+				last = groups[groups.Count - 1].Context;
 
 			int loaded = 0;
 			// Returns false when nothing is left to load: an empty fetch, a page shorter than
