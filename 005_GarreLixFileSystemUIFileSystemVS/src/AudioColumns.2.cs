@@ -488,7 +488,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (!ready)return false;
 			if (groups.Count == PageCount)return false;
 			FileRecord22 lastRecord = null;
-			if (groups != null && groups.Count > 0)lastRecord = groups[groups.Count - 1].LastSelectedItem.Entity;
+			if (groups != null && groups.Count > 0)lastRecord = groups[groups.Count - 1].Source;
 			int attempt;
 			for (attempt = 0; attempt < maxPageLoads; attempt++) {
 				List<FileRecord22> records = new List<FileRecord22>();
