@@ -583,7 +583,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				FileRecord12 lastRecord = null;
 				// Paging is keyset based: the next query continues after the last record of the
 				// last page built.
-				if (this.groups != null) if (this.groups.Count > 0) lastRecord = this.groups[this.groups.Count - 1].PreviousItem.Entity;
+				if (this.groups != null) if (this.groups.Count > 0) lastRecord = this.groups[this.groups.Count - 1].DataInfo;
 
 				int pageIndex = 0;
 				for (; pageIndex < this.pageLimit; pageIndex++)
