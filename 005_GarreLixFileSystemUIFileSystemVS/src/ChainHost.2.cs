@@ -829,7 +829,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 lastRecord = null;
 				
 				if ((categoryList != null) && (categoryList.Count > 0))
-					lastRecord = categoryList[categoryList.Count - 1].LastItem.Record;
+					lastRecord = categoryList[categoryList.Count - 1].ViewConfig;
 				
 				int pagecount;
 				for (pagecount = 0; pagecount < fetchCount; pagecount++)
