@@ -343,7 +343,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (groups.Count == PageCount) return false;
             DataEntry last = null;
             if (groups != null && groups.Count > 0)
-                last = groups[groups.Count - 1].LastItem.Entry;
+                last = groups[groups.Count - 1].LastEntry;
             // Up to pageGap pages are loaded per call. A failed query still returns true, and the
             // caller stops on success == false.
             for (int i = 0; i < pageGap; i++)
