@@ -723,7 +723,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             DataItem prevElement = null;
             // Paging is keyset style: the next query starts after the last record of the last
             // loaded page.
-            if (groups != null && groups.Count > 0) prevElement = (DataItem)groups[groups.Count - 1].CurrentItem.Record;
+            if (groups != null && groups.Count > 0) prevElement = groups[groups.Count - 1].Context;
 
             int i;
             for (i = 0; i < pageLimit; i++)
