@@ -599,7 +599,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 ItemSummary lastItem = null;
                 if (pages != null && pages.Count > 0)
-                    lastItem = pages[pages.Count - 1].PendingItem.Entity;
+                    lastItem = pages[pages.Count - 1].Summary;
                 int fetched;
                 for (fetched = 0; fetched < pagesPerFetch; fetched++)
                 {
