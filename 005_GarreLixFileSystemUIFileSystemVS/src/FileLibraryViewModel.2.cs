@@ -652,7 +652,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (groups.Count == PageCount) return false;
 
             if (groups != null && groups.Count > 0)
-                lastKey = groups[groups.Count - 1].FocusedItem._960416491;
+                lastKey = groups[groups.Count - 1].viewState;
 
             int p;
             // Loads up to maxPageItems pages per call. Each page resumes after the last record of
