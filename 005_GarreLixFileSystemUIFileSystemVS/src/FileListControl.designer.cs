@@ -39,7 +39,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return false;
             IFileEntry lastEntry = null;
             if (pages != null && pages.Count > 0)
-                lastEntry = pages[pages.Count - 1].LastItem.Entry;
+                lastEntry = pages[pages.Count - 1].LastEntry;
             int i;
             for (i = 0; i < pageLimit; i++)
             {
