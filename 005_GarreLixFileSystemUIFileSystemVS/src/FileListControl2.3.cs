@@ -53,7 +53,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (pages != null && pages.Count > 0) {
                         // Restart after the last entry of the last page already loaded. With no
                         // pages, lastEntry stays null and the query starts from the first record.
-                        lastEntry = pages[pages.Count - 1].NextItem.Entry;
+                        lastEntry = pages[pages.Count - 1].Shell;
                     }
                     Int32 pageIndex;
                     for (pageIndex = 0; pageIndex < maxPages; ++pageIndex) {
