@@ -56,7 +56,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			// Enumeration resumes after the last item of the last loaded page, so each batch
 			// continues where the previous one ended.
-			if ((pages != null) && (pages.Count > 0)) prevItem = pages[pages.Count - 1].LastItem.Item;
+			if ((pages != null) && (pages.Count > 0)) prevItem = pages[pages.Count - 1].PageKey;
 
 			int d;
 			for (d = 0; d < __76946864; d++)
@@ -142,7 +142,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			IEnumerable<FileEntry2> qe;
 			EMailItem page_item;
 
-			// Unlike LoadPages this resumes from PageKey, since pages built here get their items
+			// Like LoadPages this resumes from PageKey, since pages built here get their items
 			// only later, in AddPage.
 			if ((pages != null) && (pages.Count > 0)) prevItem = pages[pages.Count - 1].PageKey;
 			int d;
