@@ -565,7 +565,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (allPages.Count == PageCount) return false;
 			IFileEntry candidate = null;
 			if (allPages != null && allPages.Count > 0)
-				candidate = allPages[allPages.Count - 1].LastItem.DataContext;
+				candidate = allPages[allPages.Count - 1].LastEntry;
 			int j;
 			for (j = 0; j < pageGap; j++)
 			{
