@@ -674,7 +674,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			DirectoryEntity lastEntity = null;
 			if (groups != null && groups.Count > 0)
-				lastEntity = groups[groups.Count - 1].LastItem.Entity;
+				lastEntity = groups[groups.Count - 1].LastEntity;
 
 			int loads = 0;
 			while (loads < maxPageLoads)
