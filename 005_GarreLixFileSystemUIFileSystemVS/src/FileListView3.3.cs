@@ -230,10 +230,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             IFileEntry curLast = null;
 
-            // Here the cursor is the record of the last page's LastItem rather than LastRecord as
-            // in TryLoadPages.
+            // The cursor is the last page's LastRecord, as in TryLoadPages, which a page it
+            // attached without items carries too.
             if ((pages != null) && (pages.Count > 0))
-                curLast = pages[pages.Count - 1].LastItem.Record;
+                curLast = pages[pages.Count - 1].LastRecord;
 
             int pgCount;
             for (pgCount = 0; pgCount < pageLimit; pgCount++)
