@@ -884,9 +884,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             IFileEntry last = null;
             if ((this.pageList != null) && (this.pageList.Count > 0))
             {
-                // Paging continues after the NextItem of the last loaded page. That page must have
-                // NextItem set, which this method does for every page it builds.
-                last = this.pageList[this.pageList.Count - 1].NextItem.DataContext;
+                // Paging continues after the last record of the last loaded page, kept in its
+                // DataSource, which pages filled from rows without items carry too.
+                last = this.pageList[this.pageList.Count - 1].DataSource;
             }
             int loaded = 0;
             while (loaded < this.maxPages)
