@@ -1104,7 +1104,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// rows by offset.
 			Data.FileSystemVShellDB.FileEntry lastRecord = null;
 			if (pages != null && pages.Count > 0)
-				lastRecord = pages[pages.Count - 1].LastItem.Entity;
+				lastRecord = pages[pages.Count - 1].LastRecord;
 
 			for (int page = 0; page < pagesToLoad; page++) {
 
