@@ -375,7 +375,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             return false;
          AppEntry last = null;
          if (groups != null && groups.Count > 0)
-            last = groups[groups.Count - 1].LastItem.Entity;
+            last = groups[groups.Count - 1].DataSource;
          int loaded = 0;
          while (loaded < fetchPageLimit)
          {
