@@ -467,9 +467,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             FS.ShareInfoB lFrom = null;
 
-            // Paging is keyset based: the next query continues after the record of the last loaded
-            // page's Focused item.
-            if (groupItems != null && groupItems.Count > 0) lFrom = groupItems[groupItems.Count - 1].Focused.Record;
+            // Paging is keyset based: the next query continues after the last loaded page's Store
+            // record, which a page still waiting for its items in AddPage holds too.
+            if (groupItems != null && groupItems.Count > 0) lFrom = groupItems[groupItems.Count - 1].Store;
 
             int pnum = 0;
 
