@@ -400,7 +400,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return false;
             DataRecord2 lastRecord = null;
             if (loadedPages != null && loadedPages.Count > 0)
-                lastRecord = loadedPages[loadedPages.Count - 1].RootItem.Record;
+                lastRecord = loadedPages[loadedPages.Count - 1].Selection;
             List<DataRecord2> records;
             FileItem17 entry;
             int realPageCount;
