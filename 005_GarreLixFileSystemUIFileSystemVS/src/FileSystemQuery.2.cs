@@ -583,7 +583,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return false; //батч пуст и страниц больше нет
             AppEntry lastEntry = null;
             if (LoadedPages != null && LoadedPages.Count > 0)
-                lastEntry = LoadedPages[LoadedPages.Count - 1].PivotItem.Entity;
+                lastEntry = LoadedPages[LoadedPages.Count - 1].Context;
             int batchIndex = 0;
             while (batchIndex < BatchCount)
             {
