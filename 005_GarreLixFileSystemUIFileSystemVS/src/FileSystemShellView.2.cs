@@ -500,7 +500,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // provider for the first batch.
             if (loadedPages != null
                 && loadedPages.Count > 0)
-                row = loadedPages[loadedPages.Count - 1].ActiveItem.Record;
+                row = loadedPages[loadedPages.Count - 1].Settings;
 
             var pagesRead = 0;
 
