@@ -1185,10 +1185,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			if (pages.Count == PageCount)
 				return false;
 			ItemOptions lastField = null;
-			// The last row of the last cached page, kept in HoverItem, is the keyset anchor for
+			// The last row of the last cached page, kept in Options, is the keyset anchor for
 			// the next query.
 			if (pages != null && pages.Count > 0)
-				lastField = pages[pages.Count - 1].HoverItem.Source;
+				lastField = pages[pages.Count - 1].Options;
 			int i;
 			for (i = 0; i < loadBatchSize; i++) {
 				List<ItemOptions> current = new List<ItemOptions>();
