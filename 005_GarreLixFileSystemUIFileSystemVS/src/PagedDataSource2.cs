@@ -1185,7 +1185,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The offset for the next query is the last record of the newest page. GetItems
                 // builds its key filter from it to continue after that record. A null offset means
                 // start from the first row.
-                last = pageList[pageList.Count - 1].PendingEntry.Record as FileRecord9;
+                last = pageList[pageList.Count - 1].Source;
             }
             int loadedPages = 0;
             // Fetches up to prefetchDistance pages per call. With the defaults of 3 pages of 10
@@ -1234,8 +1234,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 page.DefaultSortOrders[RootDepth] = IsAscending ? SortableItemList16.SortOrder.Ascending : SortableItemList16.SortOrder.Descending;
                 page.ItemAdded = SourceContext;
                 page.Context = this;
-                // PendingEntry wraps the page's last record, and the next call uses it as the
-                // offset.
+                // PendingEntry wraps the page's last record. Source, set below, keeps that record,
+                // and the next call uses it as the offset.
                 page.PendingEntry = new FileEntry8(last);
                 page.HeadEntry = new FileEntry8(records[0]);
                 page.Items = new ObservableCollection<FileEntry8>();
