@@ -1325,7 +1325,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
             {
                 // Paging is keyset-based: the next query starts after the last record of the last
                 // loaded page, not at a row offset.
-                last = pages[pages.Count - 1].LastItem.Data;
+                last = pages[pages.Count - 1].Metadata;
             }
             int loaded = 0;
             while (loaded < prefetchPages)
