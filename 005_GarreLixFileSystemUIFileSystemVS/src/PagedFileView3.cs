@@ -1337,7 +1337,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // records after the last record of the last loaded page, so a new page continues where
             // the previous one stopped.
             if (pages != null && pages.Count > 0)
-                anchor = pages[pages.Count - 1].FocusedItem.Entity;
+                anchor = pages[pages.Count - 1].ViewOptions;
             int loaded = 0;
             while (loaded < pagesPerLoad)
             {
