@@ -1073,7 +1073,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			MailRecord last = null;
 			// Keyset paging: the last record of the previous page is the lower bound for the next
 			// fetch.
-			if (pages != null && pages.Count > 0) last = pages[pages.Count - 1].FocusedItem.Entity;
+			if (pages != null && pages.Count > 0) last = pages[pages.Count - 1].SourceShares;
 			int loaded = 0;
 			while (loaded < pagesPerFetch)
 			{
