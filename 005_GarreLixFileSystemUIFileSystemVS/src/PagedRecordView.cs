@@ -856,7 +856,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return false;
             StorageContext last = null;
             if (pages != null && pages.Count > 0)
-                last = pages[pages.Count - 1].FocusedItem.Entity;
+                last = pages[pages.Count - 1].StorageContext;
             IEnumerable<AccessRoleRecord> roles = null;
             IEnumerable<LegacyAccessRoleRecord> legacyRoles = null;
             int i;
