@@ -648,7 +648,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             FileRecord30 lastRecord = null;
             if (allPages != null && allPages.Count > 0)
-                lastRecord = allPages[allPages.Count - 1].SecondPivot.Record;
+                lastRecord = allPages[allPages.Count - 1].Database;
 
             for (int i = 0; i < maxPages; i++)
             {
