@@ -767,7 +767,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // duplicate pair is ignored, not replaced.
                         if (StagedItems.Where(z => z.ApplicationId == entry.ApplicationId && z.FileId == entry.FileId).Count() == 0)
                         {
-                            entry.ParentContext = PrimaryStore;
+                            if (FileSystemSyncView.IsInitialized == false) entry.ParentContext = PrimaryStore;
+                            else entry.ParentContext = PrimaryDataSource;
                             StagedItems.Add(entry);
                         }
                     }
@@ -797,7 +798,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (ActivePage.Items.Where(z => z.ApplicationId == entry.ApplicationId && z.FileId == entry.FileId).Count() == 0)
                         {
-                            entry.ParentContext = PrimaryStore;
+                            if (FileSystemSyncView.IsInitialized == false) entry.ParentContext = PrimaryStore;
+                            else entry.ParentContext = PrimaryDataSource;
                             ActivePage.Items.Add(entry);
                         }
                     }
@@ -937,11 +939,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                return PrimaryStore.FilterText;
+                return FileSystemSyncView.IsInitialized == false ? PrimaryStore.FilterText : PrimaryDataSource.FilterText;
             }
             set
             {
-                PrimaryStore.FilterText = value;
+                if (FileSystemSyncView.IsInitialized == false) PrimaryStore.FilterText = value;
+                else PrimaryDataSource.FilterText = value;
             }
         }
 
