@@ -416,15 +416,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string FolderPath
 		{
-			get { return FileSource.ExpressionText; }
-			set { FileSource.ExpressionText = value; }
+			get { return !FileSystemSyncView.IsInitialized ? FileSource.ExpressionText : ApplicationSource.ExpressionText; }
+			set
+			{
+				if (!FileSystemSyncView.IsInitialized)
+					FileSource.ExpressionText = value;
+				else
+					ApplicationSource.ExpressionText = value;
+			}
 		}
 
 		public FilterExpression CurrentNode
 		{
 			get { return Filter; }
 			// Both branches reapply the filter and reset paging. Clearing the filter also empties
-			// FolderPath, which writes through FileSource.
+			// FolderPath, which writes through the source of the current mode.
 			set
 			{
 				Filter = value;
@@ -792,7 +798,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// Duplicates are detected by Record reference, not by entry.
 						if (pendingItems.Where(width1 => width1.Record == item1.Record).Count() == 0)
 						{
-							item1.Repository = FileSource;
+							if (!FileSystemSyncView.IsInitialized)
+								item1.Repository = FileSource;
+							else
+								item1.Repository = ApplicationSource;
 							pendingItems.Add(item1);
 						}
 					}
@@ -820,7 +829,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (CurrentCategory.Items.Where(width1 => width1.Record == item1.Record).Count() == 0)
 						{
-							item1.Repository = FileSource;
+							if (!FileSystemSyncView.IsInitialized)
+								item1.Repository = FileSource;
+							else
+								item1.Repository = ApplicationSource;
 							CurrentCategory.Items.Add(item1);
 						}
 					}
