@@ -768,7 +768,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         // A non-deleted item is skipped when the matcher, targeted at it, finds a
                         // match already buffered, so repeated calls add no duplicates.
                         if ((this.pendingInserts.Where(matcher.Matches).Count() == 0)) {
-                            item.Parent = this.DatabaseQuery;
+                            if ((FileSystemSyncView.IsInitialized == false)) {
+                                item.Parent = this.FileSystemQuery;
+                            }
+                            else {
+                                item.Parent = this.DatabaseQuery;
+                            }
                             this.pendingInserts.Add(item);
                         }
                     }
@@ -794,7 +799,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     if ((v.IsDeleted == false)) {
                         if ((this.ActiveGroup.Items.Where(matcher.Matches).Count() == 0)) {
-                            v.Parent = this.DatabaseQuery;
+                            if ((FileSystemSyncView.IsInitialized == false)) {
+                                v.Parent = this.FileSystemQuery;
+                            }
+                            else {
+                                v.Parent = this.DatabaseQuery;
+                            }
                             this.ActiveGroup.Items.Add(v);
                         }
                     }
@@ -927,15 +937,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         #region Public properties
         
         /// <summary>
-        /// Reads and writes DatabaseQuery's FilterPath, so each access also rebinds that query's
-        /// source.
+        /// Reads and writes the FilterPath of the current mode's query (FileSystemQuery before the
+        /// synchronized view is initialized, DatabaseQuery after), so each access also rebinds
+        /// that query's source.
         /// </summary>
         public string Title {
             get {
+                if ((FileSystemSyncView.IsInitialized == false)) {
+                    return this.FileSystemQuery.FilterPath;
+                }
                 return this.DatabaseQuery.FilterPath;
             }
             set {
-                this.DatabaseQuery.FilterPath = value;
+                if ((FileSystemSyncView.IsInitialized == false)) {
+                    this.FileSystemQuery.FilterPath = value;
+                }
+                else {
+                    this.DatabaseQuery.FilterPath = value;
+                }
             }
         }
 
@@ -947,7 +966,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             set {
                 // Setting Mode always rebinds the query and resets paging. Clearing it also
-                // empties Title, which goes through DatabaseQuery and so rebinds its source.
+                // empties Title, which goes through the current mode's query and so rebinds its
+                // source.
                 this.FilterRoot = value;
                 if ((value != null)) {
                     this.SetQuery(this.FilterRoot);
