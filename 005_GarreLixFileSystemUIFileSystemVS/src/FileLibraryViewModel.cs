@@ -647,7 +647,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// the queue holds each key at most once.
 						if (0 == addQueue.Where(queued => queued.Record.Key.Matches(item.Record.Key)).Count())
 						{
-							item.EntryProvider = FileSource;
+							if (!FileSystemSyncView.IsInitialized)
+								item.EntryProvider = ApplicationSource;
+							else
+								item.EntryProvider = FileSource;
 							addQueue.Add(item);
 						}
 					}
@@ -671,7 +674,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (0 == CurrentPage.Items.Where(queued => queued.Record.Key.Matches(item.Record.Key)).Count())
 						{
-							item.EntryProvider = FileSource;
+							if (!FileSystemSyncView.IsInitialized)
+								item.EntryProvider = ApplicationSource;
+							else
+								item.EntryProvider = FileSource;
 							CurrentPage.Items.Add(item);
 						}
 					}
@@ -782,8 +788,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string Title
 		{
-			get { return FileSource.FilterPath; }
-			set { FileSource.FilterPath = value; }
+			get { return !FileSystemSyncView.IsInitialized ? ApplicationSource.FilterPath : FileSource.FilterPath; }
+			set
+			{
+				if (!FileSystemSyncView.IsInitialized)
+					ApplicationSource.FilterPath = value;
+				else
+					FileSource.FilterPath = value;
+			}
 		}
 
 		public FilterExpression Mode
