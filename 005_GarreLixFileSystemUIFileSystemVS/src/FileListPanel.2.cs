@@ -242,7 +242,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		                if (pendingItems.Where(d => d.Id.ToString() ==
 		                                           newItem.Id.ToString()).Count() == 0)
 		                {
-		                    newItem.Source = FileTable;
+		                    if (FileSystemSyncView.IsInitialized == false)
+		                        newItem.Source = FileTable;
+		                    else newItem.Source = FolderTable;
 		                    pendingItems.Add(newItem);
 		                }
 		            }
@@ -270,7 +272,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		                if (CurrentPageBlock.Items.Where(d => d.Id.ToString() ==
 		                                                item.Id.ToString()).Count() == 0)
 		                {
-		                    item.Source = FileTable;
+		                    if (FileSystemSyncView.IsInitialized == false)
+		                        item.Source = FileTable;
+		                    else item.Source = FolderTable;
 		                    CurrentPageBlock.Items.Add(item);
 		                }
 		            }
@@ -399,11 +403,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get 
 			{
-				return FileTable.KeyPath;
+				return FileSystemSyncView.IsInitialized == false ? FileTable.KeyPath : FolderTable.KeyPath;
 			}
 			set
 			{
-				FileTable.KeyPath = value;
+				if (FileSystemSyncView.IsInitialized == false)
+					FileTable.KeyPath = value;
+				else FolderTable.KeyPath = value;
 			}
 		}
 
