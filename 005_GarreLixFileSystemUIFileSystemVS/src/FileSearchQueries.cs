@@ -508,7 +508,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         // An entry is added only when no existing entry matches it, so a duplicate
                         // key is ignored rather than added again.
                         if (pendingItems.Where(matches).Count() == 0) {
-                            closure.Item.Owner = ForeignSource;
+                            if (!FileSystemSyncView.IsInitialized)
+                                closure.Item.Owner = RecordSource;
+                            else
+                                closure.Item.Owner = ForeignSource;
                             pendingItems.Add(closure.Item);
                         }
                     } else {
@@ -533,7 +536,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         if (matches == null)
                             matches = closure.Matches;
                         if (CurrentPage.Items.Where(matches).Count() == 0) {
-                            closure.Item.Owner = ForeignSource;
+                            if (!FileSystemSyncView.IsInitialized)
+                                closure.Item.Owner = RecordSource;
+                            else
+                                closure.Item.Owner = ForeignSource;
                             CurrentPage.Items.Add(closure.Item);
                         }
                     } else {
@@ -632,7 +638,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             NotifyItemsChanged(rowCollection.ToArray());
         }
-        public string Title { get => ForeignSource.cacheKey; set => ForeignSource.cacheKey = value; }
+        public string Title
+        {
+            get => !FileSystemSyncView.IsInitialized ? RecordSource.cacheKey : ForeignSource.cacheKey;
+            set
+            {
+                if (!FileSystemSyncView.IsInitialized)
+                    RecordSource.cacheKey = value;
+                else
+                    ForeignSource.cacheKey = value;
+            }
+        }
         /// <summary>
         /// Every assignment reloads and refreshes the pages, even when the same expression is
         /// assigned again. Null also clears Title.
