@@ -1138,12 +1138,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                return FileLoader.CacheKey;
+                return FileSystemSyncView.IsInitialized ? FileLoader.CacheKey : ApplicationTable.CacheKey;
             }
 
             set
             {
-                FileLoader.CacheKey = value;
+                if (FileSystemSyncView.IsInitialized) FileLoader.CacheKey = value;
+                else ApplicationTable.CacheKey = value;
             }
         }
 
@@ -1157,7 +1158,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 // Setting a query applies it and resets paging. Clearing it also empties the
-                // search text, which writes through to FileLoader's cache key.
+                // search text, which writes through to the cache key of the current mode's source.
                 currentQuery = value;
 
                 if (value != null)
