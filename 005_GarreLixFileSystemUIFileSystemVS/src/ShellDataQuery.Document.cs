@@ -247,8 +247,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string Title
 		{
-			get { return FileTable.FilterPath; }
-			set { FileTable.FilterPath = value; }
+			get { return FileSystemSyncView.IsInitialized ? FolderTable.FilterPath : FileTable.FilterPath; }
+			set
+			{
+				if (FileSystemSyncView.IsInitialized) FolderTable.FilterPath = value;
+				else FileTable.FilterPath = value;
+			}
 		}
 
 		/// <summary>
