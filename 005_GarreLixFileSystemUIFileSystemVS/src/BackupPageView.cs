@@ -925,11 +925,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 this.CurrentFilter = value;
                 if ((value != null)) {
                     this.Reload(this.CurrentFilter);
-                    this.ResetPages();
                 }
                 else {
                     this.Reload(null);
-                    this.ResetPages();
                     this.Title = "";
                 }
             }
