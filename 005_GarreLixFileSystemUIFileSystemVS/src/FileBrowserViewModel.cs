@@ -1188,11 +1188,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 this.Filter2 = value;
                 if ((value != null)) {
                     this.ApplyFilter(this.Filter2);
-                    this.ResetPages();
                 }
                 else {
                     this.ApplyFilter(null);
-                    this.ResetPages();
                     this.Title = "";
                 }
             }
