@@ -425,13 +425,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set
 			{
 				SelectionSnapshot=value;
-				// Both branches call ResetPages after RefreshPages, which also resets at its
-				// start, so the pages RefreshPages built (such as the empty placeholder) are
-				// dropped again.
-				if(value!=null){RefreshPages(SelectionSnapshot);
-				ResetPages();}
+				// Both branches call RefreshPages, which resets the pages at its start and keeps
+				// the pages it builds (such as the empty placeholder).
+				if(value!=null){RefreshPages(SelectionSnapshot);}
 				else{RefreshPages((FilterExpression)null);
-				ResetPages();
 				Title="";}
 			}
 		}
