@@ -465,10 +465,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				PendingFilter = value;
 				if (value != null) {
 					RefreshPages(PendingFilter);
-					ResetPages();
 				} else {
 					RefreshPages(null);
-					ResetPages();
 					Title = "";
 				}
 			}
