@@ -426,15 +426,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				if (value != null)
 				{
-					// The filter is applied before the pages are reset again. Clearing the filter
-					// also clears the title.
+					// Reload resets the pages and applies the filter. Clearing the filter also
+					// clears the title.
 					Reload(PendingFilter);
-					ResetPages();		
 				}
 				else
 				{
 					Reload((FilterExpression)null);
-					ResetPages();
 					Title = "";
 				}
 			}
