@@ -403,17 +403,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set
 			{
 				DefaultFilter = value;
-				// Both branches reload and then reset, so the new page count is set before the
-				// page list is cleared.
+				// Both branches reload, which clears the page list before the new page count is
+				// set.
 				if (value != null)
 				{
 					Reload(DefaultFilter);
-					ResetPages();
 				}
 				else
 				{
 					Reload(null);
-					ResetPages();
 					Title = "";
 				}
 			}
