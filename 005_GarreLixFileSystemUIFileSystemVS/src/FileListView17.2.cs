@@ -368,16 +368,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             set {
                 RootFilter = value;
-                // Clearing the filter also clears the title. Reload already calls ResetPages, so
-                // the extra call only resets an empty state again.
+                // Clearing the filter also clears the title. Reload calls ResetPages.
                 if ((value == null)) {
                     Reload(default(FilterExpression));
-                    ResetPages();
                     Title = "";
                 }
                 else {
                     Reload(RootFilter);
-                    ResetPages();
                 }
             }
         }
