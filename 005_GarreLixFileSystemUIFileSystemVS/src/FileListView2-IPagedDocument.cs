@@ -262,12 +262,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value != null)
 				{
 					Reload(activeFilter);
-					ResetPages();
 				}
 				else
 				{
 					Reload((FilterExpression) null);
-					ResetPages();
 					Title = "";
 				}
 			}
