@@ -664,17 +664,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 this.currentSettings = value;
-                // Both branches refresh before clearing the pages. Refresh itself clears the pages
-                // first, so any placeholder page it adds is dropped again by the second clear.
+                // Both branches refresh, which clears the pages first and keeps any placeholder
+                // page it adds.
                 if (value != null)
                 {
                     this.Refresh(this.currentSettings);
-                    this.ClearPages();
                 }
                 else
                 {
                     this.Refresh((FilterExpression)null);
-                    this.ClearPages();
                     this.Caption2 = "";
                 }
             }
