@@ -377,7 +377,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Setting the filter reloads the count and clears every page. Clearing it with null also
+        /// Setting the filter clears every page and reloads the count. Clearing it with null also
         /// resets Title to an empty string.
         /// </summary>
         public FilterExpression Mode
@@ -392,12 +392,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value != null)
                 {
                     this.Refresh(this.root);
-                    this.ResetPages();
                 }
                 else
                 {
                     this.Refresh(null);
-                    this.ResetPages();
                     this.Title = "";
                 }
             }
