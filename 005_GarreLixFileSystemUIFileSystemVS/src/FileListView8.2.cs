@@ -529,17 +529,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set
 			{
 				this.rootFilter=value;
-				// Refresh resets pages and sets the filter. The second ResetPages then clears the
-				// page built for an empty unfiltered result.
+				// Refresh resets pages and sets the filter, and keeps the page it builds for an
+				// empty unfiltered result.
 				if(value!=null)
 				{
 					this.Refresh(this.rootFilter);
-					this.ResetPages();
 				}
 				else
 				{
 					this.Refresh((FilterExpression)null);
-					this.ResetPages();
 					// Clearing the filter also clears the data source's filter path through Title.
 					Title="";
 				}
