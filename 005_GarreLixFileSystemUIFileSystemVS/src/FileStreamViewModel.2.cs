@@ -111,7 +111,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         
         /// <summary>
-        /// Setting a filter rebuilds the page count and empties the loaded pages. Clearing it with
+        /// Setting a filter empties the loaded pages and rebuilds the page count. Clearing it with
         /// null also clears the search text.
         /// </summary>
         public FilterExpression Filter {
@@ -122,11 +122,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 CurrentNode = value;
                 if ((value != null)) {
                     RefreshFolder(CurrentNode);
-                    ResetPages();
                 }
                 else {
                     RefreshFolder(((FilterExpression)(null)));
-                    ResetPages();
                     SearchText = "";
                 }
             }
