@@ -936,7 +936,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public FilterExpression Mode
         {
             get { return ActiveFilter; }
-            // Every assignment, including null, reapplies the filter and clears the loaded pages.
+            // Every assignment, including null, clears the loaded pages and reapplies the filter.
             // Clearing the filter also empties Title, which is the data source's FilterSql.
             set
             {
@@ -944,12 +944,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value != null)
                 {
                     ApplyFilter(ActiveFilter);
-                    ClearPages();
                 }
                 else
                 {
                     ApplyFilter((FilterExpression)null);
-                    ClearPages();
                     Title = "";
                 }
             }
