@@ -906,14 +906,12 @@ public partial class FileSystemShellView: DependencyObject, IPagedDocument
 
 			if (value != null)
 			{
-				// The reload runs before the pages are cleared, in both branches.
+				// The reload clears the pages first, in both branches.
 				Reload(Filter);
-				ClearPages();
 			}
 			else
 			{
 				Reload((FilterExpression)null);
-				ClearPages();
 				Title = "";
 			}
 		}
