@@ -804,18 +804,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 // The value is stored before reloading because Reload reads pages through the new
-                // state. Reload already clears pages, and the second clear drops any placeholder
-                // page Reload created.
+                // state. Reload clears the pages first and keeps any placeholder page it creates.
                 ScrollState = value;
                 if(value != null)
                 {
                     Reload(ScrollState);
-                    ClearPages();
                 }
                 else
                 {
                     Reload(null);
-                    ClearPages();
                     Title = "";
                 }
             }
