@@ -788,10 +788,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				ActiveFilter = value;
 				if (value != null) {
 					Reload(ActiveFilter);
-					ResetPages();
 				} else {
 					Reload((FilterExpression)null);
-					ResetPages();
 					Title = "";
 				}
 			}
