@@ -603,15 +603,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 currentFilter = value;
                 if (value != null)
                 {
-                    // Reload already resets the state, so the ResetState call after it clears the
-                    // freshly reset pages a second time.
+                    // Reload resets the state first.
                     Reload(currentFilter);
-                    ResetState();
                 }
                 else
                 {
                     Reload(null);
-                    ResetState();
                     // Clearing the filter also clears the source title.
                     Title = "";
                 }
