@@ -870,18 +870,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             set
             {
-                // Setting Mode reloads the data and then calls ResetState a second time. A null
-                // value also clears the source title.
+                // Setting Mode reloads the data, which calls ResetState first. A null value also
+                // clears the source title.
                 currentFilter = value;
                 if (value != null)
                 {
                     Reload(currentFilter);
-                    ResetState();
                 }
                 else
                 {
                     Reload((FilterExpression)null);
-                    ResetState();
                     Title = "";
                 }
             }
