@@ -244,17 +244,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             get {
                 return this.CurrentSource;
             }
-            // Setting a filter reloads and then clears pages; clearing it also resets the Title,
-            // which is the provider's filter key, to empty.
+            // Setting a filter reloads, which clears the pages first; clearing it also resets the
+            // Title, which is the provider's filter key, to empty.
             set {
                 this.CurrentSource = value;
                 if ((value != null)) {
                     this.Reload(this.CurrentSource);
-                    this.ClearPages();
                 }
                 else {
                     this.Reload(((GarreLix.FileSystem.UI.FileSystemVShellDB.FilterExpression)(null)));
-                    this.ClearPages();
                     this.Title = "";
                 }
             }
