@@ -738,8 +738,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
 
         /// <summary>
-        /// Reload already clears the pages, so the ResetPages call after it also drops the pages
-        /// that Reload created for the new count. Pages are then loaded on demand.
+        /// Reload clears the pages and keeps the pages it creates for the new count. Further
+        /// pages are then loaded on demand.
         /// </summary>
         public FilterExpression Mode {
             get {
@@ -749,10 +749,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 CurrentCondition = value;
                 if (value != null) {
                     Reload(CurrentCondition);
-                    ResetPages();
                 } else {
                     Reload(null);
-                    ResetPages();
                     // Clearing the condition also clears the parameter name shown as the title.
                     Title = "";
                 }
