@@ -688,12 +688,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			set {
 				CurrentNode = value;
 				if( value != null ) {
+					// ApplyFilter resets the state before it applies the filter, in both branches.
 					ApplyFilter( CurrentNode );
-					// The filter is applied before the state is reset in both branches.
-					ResetState();
 				} else {
 					ApplyFilter( null );
-					ResetState();
 					// Clearing the mode also clears the source key through the title.
 					Title = "";
 				}
