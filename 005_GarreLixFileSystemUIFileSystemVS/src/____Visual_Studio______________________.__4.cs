@@ -1323,8 +1323,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private System.Collections.Generic.List<FileNode> allNodes = null;
         
         /// <summary>
-        /// Setting a filter always reloads and clears the pages. Setting null also empties the
-        /// query's filter text.
+        /// Setting a filter always reloads, which clears the pages first. Setting null also empties
+        /// the query's filter text.
         /// </summary>
         public FilterExpression Mode
         {
@@ -1338,12 +1338,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if ((value != null))
                 {
                     this.Reload(this.Filter);
-                    this.ClearPages();
                 }
                 else
                 {
                     this.Reload(null);
-                    this.ClearPages();
                     this.Title = "";
                 }
             }
