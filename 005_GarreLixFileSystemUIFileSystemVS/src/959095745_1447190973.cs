@@ -276,7 +276,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				QueryContext._377027632.Append(ref result, QueryContext._566407612, out NewOne, out succeeded);
 				if (!succeeded) return null;
 
-				if (NewOne._909329986 != null) {
+				if (NewOne != null && NewOne._909329986 != null) {
 					NewOne._909329986.__1968430632<ItemType>(ref result, out succeeded);
 					if (!succeeded) return null; }
 
