@@ -78,7 +78,7 @@ public partial class AccessSecurityViewModel : DependencyObject, IPagedDocument
 			// becomes a tie-breaker through ThenBy.
 			SortOptions.Criterion.Append(ref Enum, SortOptions.Ascending, out next, out Contains);
 			if (Contains == false) return null;
-			if (next.Subsequent != null)
+			if (next != null && next.Subsequent != null)
 			{
 				next.Subsequent.ApplyTo(ref Enum, out Contains);
 				if (Contains == false) return null;
@@ -203,7 +203,7 @@ public partial class AccessSecurityViewModel : DependencyObject, IPagedDocument
 			SortCriterion next;
 			SortOptions.Criterion.Append(ref Enum, SortOptions.Ascending, out next, out Contains);
 			if (Contains == false) return null;
-			if (next.Subsequent != null)
+			if (next != null && next.Subsequent != null)
 			{
 				next.Subsequent.ApplyTo(ref Enum, out Contains);
 				if (Contains == false) return null;
@@ -315,7 +315,7 @@ public partial class AccessSecurityViewModel : DependencyObject, IPagedDocument
 			SortCriterion next;
 			SortOptions.Criterion.Append(ref Enum, SortOptions.Ascending, out next, out Contains);
 			if (Contains == false) return null;
-			if (next.Subsequent != null)
+			if (next != null && next.Subsequent != null)
 			{
 				next.Subsequent.ApplyTo(ref Enum, out Contains);
 				if (Contains == false) return null;
