@@ -3151,7 +3151,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
                 // When the appender ends on a linked column, that column's own sort continues the
                 // order.
-                if ((appended.Linked != null)) {
+                if ((appended != null) && (appended.Linked != null)) {
                     appended.Linked.ApplySort<ItemType>(ref records, out ok);
                     if ((ok == false)) {
                         return null;
@@ -3264,7 +3264,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((ok == false)) {
                     return null;
                 }
-                if ((appended.Linked != null)) {
+                if ((appended != null) && (appended.Linked != null)) {
                     appended.Linked.ApplySort<ItemType>(ref records, out ok);
                     if ((ok == false)) {
                         return null;
@@ -3377,7 +3377,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((ok == false)) {
                     return null;
                 }
-                if ((appended.Linked != null)) {
+                if ((appended != null) && (appended.Linked != null)) {
                     appended.Linked.ApplySort<ItemType>(ref records, out ok);
                     if ((ok == false)) {
                         return null;
