@@ -589,7 +589,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // secondary keys.
                 QueryContext.SortRule.Append(ref items, QueryContext.IsAscending, out result, out success);
                 if (!success) return null;
-                if (result.NextStep != null)
+                if (result != null && result.NextStep != null)
                 {
                     result.NextStep.AppendAndChain(ref items, out success);
                     if (!success) return null;
@@ -721,7 +721,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // secondary keys, and the first failure returns null.
                 QueryContext.SortRule.Append(ref items, QueryContext.IsAscending, out result, out success);
                 if (!success) return null;
-                if (result.NextStep != null)
+                if (result != null && result.NextStep != null)
                 {
                     result.NextStep.AppendAndChain(ref items, out success);
                     if (!success) return null;
