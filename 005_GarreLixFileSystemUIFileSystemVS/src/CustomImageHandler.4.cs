@@ -200,7 +200,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     return null;
                 // Append reports the option it ended on, and that option's successor chain is
                 // applied next.
-                if (appended.Successor != null)
+                if (appended != null && appended.Successor != null)
                 {
                     appended.Successor.ApplyTo<ItemType>(ref query, out ok);
                     if (!ok)
@@ -312,7 +312,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     return null;
                 // Append reports the option it ended on, and that option's successor chain is
                 // applied next.
-                if (appended.Successor != null)
+                if (appended != null && appended.Successor != null)
                 {
                     appended.Successor.ApplyTo<ItemType>(ref query, out ok);
                     if (!ok)
