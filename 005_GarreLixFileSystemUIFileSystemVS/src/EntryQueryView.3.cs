@@ -570,7 +570,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     return null;
                 }
-                if (appended.Next != null)
+                if (appended != null && appended.Next != null)
                 {
                     appended.Next.ApplyTo<ItemType>(ref result, out success);
                     if (!success)
