@@ -1766,7 +1766,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 QueryContext.ItemAppender.Append<ItemType>(ref Enum, QueryContext.Ascending, out AppendResult appended, out success);
                 if (!success) return null;
-                if (appended.Child != null)
+                if (appended != null && appended.Child != null)
                 {
                     appended.Child.ApplyChain<ItemType>(ref Enum, out success);
                     if (!success) return null;
@@ -1871,7 +1871,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 QueryContext.ItemAppender.Append<ItemType>(ref Enum, QueryContext.Ascending, out AppendResult appended, out success);
                 if (!success) return null;
-                if (appended.Child != null)
+                if (appended != null && appended.Child != null)
                 {
                     appended.Child.ApplyChain<ItemType>(ref Enum, out success);
                     if (!success) return null;
