@@ -485,7 +485,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				QueryContext.Sorter.Append<ItemType>(ref ResultView, (bool?)QueryContext.IsAscending, out _SortByItem, out _MatchFilter);
 				if (!_MatchFilter) return null;
 
-				if (_SortByItem.NextResult != null)
+				if (_SortByItem != null && _SortByItem.NextResult != null)
 				{
 					_SortByItem.NextResult.ApplyNext<ItemType>(ref ResultView, out _MatchFilter);
 					if (!_MatchFilter) return null;
