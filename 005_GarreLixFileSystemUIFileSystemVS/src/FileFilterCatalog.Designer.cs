@@ -274,7 +274,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (!success)
                     return null;
 
-                if (appended.Successor != null)
+                if (appended != null && appended.Successor != null)
                 {
                     appended.Successor.ApplyTo(ref ret, out success);
                     if (!success)
@@ -415,7 +415,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (!success)
                     return null;
 
-                if (appended.Successor != null)
+                if (appended != null && appended.Successor != null)
                 {
                     appended.Successor.ApplyTo(ref ret, out success);
                     if (!success)
