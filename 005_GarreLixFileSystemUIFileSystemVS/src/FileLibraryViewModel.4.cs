@@ -252,7 +252,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // lastStep is the step Append returned, so its successor continues the chain after
                 // the context sort.
-                if (lastStep.Successor != null)
+                if (lastStep != null && lastStep.Successor != null)
                 {
                     lastStep.Successor.ApplyTo(ref result, out success);
                     if (!success) return null;
@@ -393,7 +393,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (!success) return null;
                 }
 
-                if (lastStep.Successor != null)
+                if (lastStep != null && lastStep.Successor != null)
                 {
                     lastStep.Successor.ApplyTo(ref result, out success);
                     if (!success) return null;
