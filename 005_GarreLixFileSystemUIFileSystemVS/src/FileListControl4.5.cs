@@ -331,7 +331,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The sort direction is passed on, so the appended stage decides any ordering.
                 QueryContext.Stage.Append(ref d, QueryContext.SortAscending, out AppendResult result, out succeeded);
                 if (!succeeded) return null;
-                if (result.Continuation != null)
+                if (result != null && result.Continuation != null)
                 {
                     // The continuation comes from the result of the append above, not from
                     // QueryContext.
