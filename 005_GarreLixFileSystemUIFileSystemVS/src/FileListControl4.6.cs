@@ -38,7 +38,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Stages chained from the first sort are applied before the user's SortKeys, which
                 // keeps their place in the ordering.
-                if (stageResult.Continuation != null)
+                if (stageResult != null && stageResult.Continuation != null)
                 {
                     stageResult.Continuation.ApplyChain(ref MainQuery, out succeeded);
 
