@@ -218,7 +218,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// fields become tiebreaks.
 				QueryContext._377027632.Append<ItemType>(ref Enum, QueryContext._566407612, out ma, out ContinueExecution);
 				if (!ContinueExecution) return null;
-				if (ma._909329986 != null)
+				if (ma != null && ma._909329986 != null)
 				{
 					ma._909329986.AppendAll<ItemType>(ref Enum, out ContinueExecution);
 					if (!ContinueExecution) return null;
