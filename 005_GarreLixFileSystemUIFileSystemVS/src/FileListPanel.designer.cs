@@ -345,7 +345,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				QueryContext.Sorter.Append<ItemType>(ref items, new bool?(QueryContext.SortAscending), out appended, out succeeded);
 				if (!succeeded)
 					return null;
-				if (appended.NextNode != null)
+				if (appended != null && appended.NextNode != null)
 				{
 					appended.NextNode.ApplyToChain<ItemType>(ref items, out succeeded);
 					if (!succeeded)
