@@ -316,7 +316,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.Sorter.Append<ItemType>(ref e, QueryContext.IsAscending, out f, out succeeded);
                 if (!succeeded) return null;
 
-                if (f.NextSort != null)
+                if (f != null && f.NextSort != null)
                 {
                     f.NextSort.ApplyChain<ItemType>(ref e, out succeeded);
                     if (!succeeded) return null;
@@ -469,7 +469,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.Sorter.Append<ItemType>(ref d, QueryContext.IsAscending, out e, out succeeded);
                 if (!succeeded) return null;
 
-                if (e.NextSort != null)
+                if (e != null && e.NextSort != null)
                 {
                     e.NextSort.ApplyChain<ItemType>(ref d, out succeeded);
                     if (!succeeded) return null;
