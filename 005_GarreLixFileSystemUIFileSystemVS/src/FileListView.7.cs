@@ -244,7 +244,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// selected node then add keys in array order.
 				QueryContext.Sorter.Append(ref Enum, QueryContext.IsAscending, out result, out ok);
 				if (!ok) return null;
-				if (result.Chained != null)
+				if (result != null && result.Chained != null)
 				{
 					result.Chained.AppendChain(ref Enum, out ok);
 					if (!ok) return null;
