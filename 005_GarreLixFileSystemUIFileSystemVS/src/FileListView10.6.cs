@@ -253,7 +253,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				// The chain is taken from the Append result, not from QueryContext.NextSort as in
 				// the date filter.
-				if (appended.NextSort != null)
+				if (appended != null && appended.NextSort != null)
 				{
 					appended.NextSort.ApplyAll<ItemType>(ref TempEnum, out IsSucceed);
 					if (!IsSucceed)
