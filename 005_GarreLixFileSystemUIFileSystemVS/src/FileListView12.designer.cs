@@ -25,7 +25,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				QueryContext.SortOrder.Append<ItemType>(ref _Source_, QueryContext.Ascending, out _UI_OrderBy, out __Valid);
 				if (!__Valid) return null;
 
-				if (_UI_OrderBy.NextInChain != null)
+				if (_UI_OrderBy != null && _UI_OrderBy.NextInChain != null)
 				{
 					_UI_OrderBy.NextInChain.ContinueSort<ItemType>(ref _Source_, out __Valid);
 					if (!__Valid) return null;
