@@ -40,7 +40,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					return null;
 				// A Successor set by the primary sort is applied before the selected columns, so
 				// it ranks directly after the primary key.
-				if(result.Successor != null)
+				if(result != null && result.Successor != null)
 				{
 					result.Successor.AppendChained(ref query, out succeeded);
 					if(!succeeded)
