@@ -190,7 +190,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				QueryContext._377027632.Append<ItemType>(ref items, QueryContext._566407612, out appended, out succeeded);
 				if(!succeeded) return null;
 
-				if(appended._909329986 != null)
+				if(appended != null && appended._909329986 != null)
 				{
 					appended._909329986.__1968430632<ItemType>(ref items, out succeeded);
 					if(!succeeded) return null;
