@@ -139,7 +139,7 @@ public partial class FileListView16 : DependencyObject,IPagedDocument {
 				// selected name is appended as a further key in array order.
 				QueryContext.Sorter.Append<ItemType>(ref Enum,QueryContext.IsAscending,out appended,out succeeded);
 				if(!succeeded) return null;
-				if(appended.NextSort!=null){
+				if(appended!=null && appended.NextSort!=null){
 					appended.NextSort.ApplyOrdering<ItemType>(ref Enum,out succeeded);
 					if(!succeeded) return null;
 				}
