@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     return null;
                 // A successor from the primary sort continues its chain here. This happens before
                 // any criteria sorts are added.
-                if (result.Successor != null)
+                if (result != null && result.Successor != null)
                 {
                     result.Successor.ApplyChain(ref items, out success);
                     if (!success)
