@@ -224,7 +224,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				// The successor is taken from the column the sorter reports it appended, not from
 				// the context.
-				if(appended.Successor!=null)
+				if(appended!=null && appended.Successor!=null)
 				{
 					appended.Successor.AppendChain<ItemType>(ref result,out ok);
 					if(!ok)
