@@ -30,7 +30,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!proceed) return null;
 				// The primary sort node may chain further nodes; they are appended after it as
 				// lower-priority keys.
-				if (Node.NextNode != null)
+				if (Node != null && Node.NextNode != null)
 				{
 					Node.NextNode.AppendNext<ItemType>(ref Enum, out proceed);
 					if (!proceed) return null;
