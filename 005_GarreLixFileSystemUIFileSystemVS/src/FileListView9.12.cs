@@ -45,7 +45,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           return null;
         // A chained result is applied right after the primary column, before the per-column sorts,
         // so its keys come second in precedence.
-        if(result.ChainedResult != null)
+        if(result != null && result.ChainedResult != null)
         {
           result.ChainedResult.AppendChain<ItemType>(ref items, out success);
           if(!success)
