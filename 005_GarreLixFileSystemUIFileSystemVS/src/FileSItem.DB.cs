@@ -2179,7 +2179,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.SortKey.Append<ItemType>(ref query, QueryContext.Ascending, out result, out ok);
                 if (!ok)
                     return null;
-                if (result.Child != null)
+                if (result != null && result.Child != null)
                 {
                     result.Child.AppendChain<ItemType>(ref query, out ok);
                     if (!ok)
@@ -2238,7 +2238,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.SortKey.Append<ItemType>(ref query, QueryContext.Ascending, out result, out ok);
                 if (!ok)
                     return null;
-                if (result.Child != null)
+                if (result != null && result.Child != null)
                 {
                     result.Child.AppendChain<ItemType>(ref query, out ok);
                     if (!ok)
