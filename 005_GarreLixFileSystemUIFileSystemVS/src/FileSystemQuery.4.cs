@@ -111,7 +111,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // so it ranks ahead of the listed columns.
                 QueryContext.SortRule.Append<ItemType>(ref entries, QueryContext.IsAscending, out result, out success);
                 if (!success) return null;
-                if (result.Chain != null) {
+                if (result != null && result.Chain != null) {
                     result.Chain.ApplyTo<ItemType>(ref entries, out success);
                     if (!success) return null;
                 }
@@ -169,7 +169,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 AppendResult result;
                 QueryContext.SortRule.Append<ItemType>(ref entries, QueryContext.IsAscending, out result, out success);
                 if (!success) return null;
-                if (result.Chain != null) {
+                if (result != null && result.Chain != null) {
                     result.Chain.ApplyTo<ItemType>(ref entries, out success);
                     if (!success) return null;
                 }
