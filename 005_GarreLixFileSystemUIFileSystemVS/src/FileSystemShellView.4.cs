@@ -177,7 +177,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!result) {
 					return null;
 				}
-				if (step.NextStep != null) {
+				if (step != null && step.NextStep != null) {
 					step.NextStep.ApplyTo(ref records, out result);
 					if (!result) {
 						return null;
@@ -281,7 +281,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!result) {
 					return null;
 				}
-				if (step.NextStep != null) {
+				if (step != null && step.NextStep != null) {
 					step.NextStep.ApplyTo(ref records, out result);
 					if (!result) {
 						return null;
