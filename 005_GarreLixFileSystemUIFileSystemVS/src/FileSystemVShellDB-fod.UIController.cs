@@ -43,7 +43,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.Criterion.Append<ItemType>(ref items, QueryContext.IsAscending, out criterion, out succeeded);
                 if (!succeeded)
                     return null;
-                if (criterion.Successor != null)
+                if (criterion != null && criterion.Successor != null)
                 {
                     // Successors are appended without a direction, so each uses its own
                     // DefaultAscending rather than the context's flag.
