@@ -45,7 +45,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				// The secondary ordering is chained after the primary one. Because source is
 				// already ordered at this point, it becomes a ThenBy and not a new OrderBy.
-				if( tmpElement.NextOrdering != null)
+				if( tmpElement != null && tmpElement.NextOrdering != null)
 				{
 					tmpElement.NextOrdering.AppendNext<ItemType>( ref source, out continueCommand );
 
