@@ -151,7 +151,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
                 // A successor returned by the first sorter is chained right after it, so its keys
                 // rank ahead of those of the selected files.
-                if(appendResult.Successor != null) {
+                if(appendResult != null && appendResult.Successor != null) {
                     appendResult.Successor.ApplyChain<ItemType>(ref e, out succeeded);
                     if(!succeeded) return null;
                 }
