@@ -2506,7 +2506,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 				QueryContext.ItemAppender.Append<ItemType>(ref Enum, QueryContext.Ascending, out appended, out success);
 				if (!success) return null;
-				if (appended.Child != null) {
+				if (appended != null && appended.Child != null) {
 					appended.Child.ApplyOrdering<ItemType>(ref Enum, out success);
 					if (!success) return null;
 				}
@@ -2601,7 +2601,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 				QueryContext.ItemAppender.Append<ItemType>(ref Enum, QueryContext.Ascending, out appended, out success);
 				if (!success) return null;
-				if (appended.Child != null) {
+				if (appended != null && appended.Child != null) {
 					appended.Child.ApplyOrdering<ItemType>(ref Enum, out success);
 					if (!success) return null;
 				}
