@@ -1493,7 +1493,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.Term.Append<ItemType>(ref items, new bool?(QueryContext.Ascending), out appended, out ok);
                 if (!ok) return null;
 
-                if (appended.Child != null)
+                if (appended != null && appended.Child != null)
                 {
                     appended.Child.ApplySort(ref items, out ok);
                     if (!ok) return null;
