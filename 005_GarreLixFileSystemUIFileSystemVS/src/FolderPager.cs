@@ -2460,7 +2460,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.ItemAppender.Append(ref items, QueryContext.Ascending, out next, out success);
                 if (!success) return null;
 
-                if (next.Child != null)
+                if (next != null && next.Child != null)
                 {
                     next.Child.ApplySort(ref items, out success);
                     if (!success) return null;
@@ -2552,7 +2552,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.ItemAppender.Append(ref items, QueryContext.Ascending, out next, out success);
                 if (!success) return null;
 
-                if (next.Child != null)
+                if (next != null && next.Child != null)
                 {
                     next.Child.ApplySort(ref items, out success);
                     if (!success) return null;
