@@ -69,7 +69,7 @@ namespace GarreLix.FileSystem.UI
           if (!succeeded) return null;
           // Follows the successor chain of the context sort, so its secondary keys rank ahead of
           // the column sorts below.
-          if (appended.Successor != null)
+          if (appended != null && appended.Successor != null)
           {
             appended.Successor.AppendThenNext(ref items, out succeeded);
             if (!succeeded) return null;
@@ -191,7 +191,7 @@ namespace GarreLix.FileSystem.UI
           // sorts as tie-breakers, and only then the filter.
           QueryContext.SortRule.Append(ref items, QueryContext.Ascending, out appended, out succeeded);
           if (!succeeded) return null;
-          if (appended.Successor != null)
+          if (appended != null && appended.Successor != null)
           {
             appended.Successor.AppendThenNext(ref items, out succeeded);
             if (!succeeded) return null;
@@ -295,7 +295,7 @@ namespace GarreLix.FileSystem.UI
           // sorts as tie-breakers, and only then the filter.
           QueryContext.SortRule.Append(ref items, QueryContext.Ascending, out appended, out succeeded);
           if (!succeeded) return null;
-          if (appended.Successor != null)
+          if (appended != null && appended.Successor != null)
           {
             appended.Successor.AppendThenNext(ref items, out succeeded);
             if (!succeeded) return null;
