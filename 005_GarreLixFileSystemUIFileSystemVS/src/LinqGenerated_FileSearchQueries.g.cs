@@ -218,7 +218,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     out succeeded);
                 if (!succeeded) return null;
 
-                if (appendResult.Chained != null)
+                if (appendResult != null && appendResult.Chained != null)
                 {
                     appendResult.Chained.ApplyChain<ItemType>(ref tempEnum, out succeeded);
                     if (!succeeded) return null;
@@ -340,7 +340,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     out succeeded);
                 if (!succeeded) return null;
 
-                if (appendResult.Chained != null)
+                if (appendResult != null && appendResult.Chained != null)
                 {
                     appendResult.Chained.ApplyChain<ItemType>(ref tempEnum, out succeeded);
                     if (!succeeded) return null;
