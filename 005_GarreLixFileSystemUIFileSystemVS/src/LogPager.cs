@@ -3259,7 +3259,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     return null;
                 }
 
-                if ((appended.Child != null))
+                if ((appended != null) && (appended.Child != null))
                 {
                     appended.Child.ApplyChain<TRecord>(ref table, out ok);
                     if ((ok == false))
@@ -3400,7 +3400,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     return null;
                 }
 
-                if ((appended.Child != null))
+                if ((appended != null) && (appended.Child != null))
                 {
                     appended.Child.ApplyChain<TRecord>(ref table, out ok);
                     if ((ok == false))
