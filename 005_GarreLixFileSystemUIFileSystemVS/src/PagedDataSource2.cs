@@ -2399,7 +2399,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (!succeeded) {
                     return null;
                 }
-                if (result.LinkedNode != null) {
+                if (result != null && result.LinkedNode != null) {
                     result.LinkedNode.ApplyNext<ItemType>(ref items, out succeeded);
                     if (!succeeded) {
                         return null;
@@ -2497,7 +2497,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (!succeeded) {
                     return null;
                 }
-                if (result.LinkedNode != null) {
+                if (result != null && result.LinkedNode != null) {
                     result.LinkedNode.ApplyNext<ItemType>(ref items, out succeeded);
                     if (!succeeded) {
                         return null;
