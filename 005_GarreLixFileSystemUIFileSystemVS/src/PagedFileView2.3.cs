@@ -342,7 +342,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 // A failure anywhere in the chain ends the call with a null result and succeeded
                 // set to false.
-                if ((appended.ThenBy != null))
+                if ((appended != null) && (appended.ThenBy != null))
                 {
                     appended.ThenBy.ApplyTo<ItemType>(ref Enum, out succeeded);
                     if ((succeeded == false))
@@ -519,7 +519,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     return null;
                 }
-                if ((appended.ThenBy != null))
+                if ((appended != null) && (appended.ThenBy != null))
                 {
                     appended.ThenBy.ApplyTo<ItemType>(ref Enum, out succeeded);
                     if ((succeeded == false))
