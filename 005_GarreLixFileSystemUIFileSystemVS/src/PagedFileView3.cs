@@ -2132,7 +2132,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.ItemAppender.Append<ItemType>(ref items, QueryContext.Ascending, out appended, out ok);
                 if (!ok)
                     return null;
-                if (appended.Linked != null)
+                if (appended != null && appended.Linked != null)
                 {
                     appended.Linked.ApplySort<ItemType>(ref items, out ok);
                     if (!ok)
