@@ -1956,7 +1956,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.ItemAppender.Append<ItemType>(ref list, QueryContext.IsAscending, out appended, out succeeded);
                 if (!succeeded)
                     return null;
-                if (appended.Child != null)
+                if (appended != null && appended.Child != null)
                 {
                     appended.Child.ApplySort(ref list, out succeeded);
                     if (!succeeded)
