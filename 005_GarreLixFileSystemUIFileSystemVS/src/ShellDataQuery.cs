@@ -283,7 +283,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				
 				// The follow-on criterion is taken from the result of the context's Append, not
 				// from the context itself.
-				if (next._909329986 != null)
+				if (next != null && next._909329986 != null)
 				{
 					next._909329986.ApplyTo<ItemType>(ref en, out success);
 					if (!success) return null;
