@@ -197,7 +197,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((success == false)) {
                     return null;
                 }
-                if ((appended.Successor != null)) {
+                if ((appended != null) && (appended.Successor != null)) {
                     appended.Successor.ApplyTo<ItemType>(ref items, out success);
                     if ((success == false)) {
                         return null;
@@ -313,7 +313,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((success == false)) {
                     return null;
                 }
-                if ((appended.Successor != null)) {
+                if ((appended != null) && (appended.Successor != null)) {
                     appended.Successor.ApplyTo<ItemType>(ref items, out success);
                     if ((success == false)) {
                         return null;
