@@ -1415,7 +1415,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if (((this.pages != null) 
                         && (this.pages.Count > 0))) {
                 // Resumes after the last item of the last loaded page.
-                last = this.pages[(this.pages.Count - 1)].LastItem.Record;
+                last = this.pages[(this.pages.Count - 1)].LastRecord;
             }
             int fetched = 0;
             while ((fetched < this.pagesPerFetch)) {
