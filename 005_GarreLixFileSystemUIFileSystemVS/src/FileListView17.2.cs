@@ -774,9 +774,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if (((pages != null) 
                         && (pages.Count > 0))) {
                 // Paging is keyset-based. The next query starts after the last entry of the last
-                // loaded page, so pages must be appended in order and LastItem must always be set
-                // on each one.
-                lastEntry = pages[(pages.Count - 1)].LastItem.DataContext;
+                // loaded page, kept in LastEntry (also on pages loaded without items), so pages must
+                // be appended in order.
+                lastEntry = pages[(pages.Count - 1)].LastEntry;
             }
             scanned = 0;
             // The loop loads at most maxPageScan pages per call. It stops early on an empty query
