@@ -538,7 +538,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((((groups != null) 
                             && (groups.Count <= 0)) 
                             == false)) {
-                    last = groups[(groups.Count - 1)].LastItem.Entry;
+                    last = groups[(groups.Count - 1)].SourceContext;
                 }
                 int pass;
                 for (pass = 0; (pass < pagePadding); pass = (pass + 1)) {
