@@ -664,7 +664,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // Paging is keyed on the last record of the last loaded page, so the provider
                     // returns the records that follow it; with no pages yet, null asks for the
                     // start.
-                    last = this.groups[(this.groups.Count - 1)].LastItem.Record;
+                    last = this.groups[(this.groups.Count - 1)].LastRecord;
                 }
                 int iteration = 0;
                 for (iteration = 0; (iteration < this.maxIterations); iteration = (iteration + 1)) {
