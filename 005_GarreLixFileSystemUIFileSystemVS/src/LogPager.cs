@@ -1602,9 +1602,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             FileFilter last = null;
             if ((pages != null) && (pages.Count > 0))
             {
-                // PreviousItem holds the last record of the previous page. FetchRecords continues
-                // after it, so pages chain without overlapping.
-                last = pages[(pages.Count - 1)].PreviousItem.Record as FileFilter;
+                // Filter holds the last record of the previous page, prefetched pages included.
+                // FetchRecords continues after it, so pages chain without overlapping.
+                last = pages[(pages.Count - 1)].Filter;
             }
 
             int loaded = 0;
@@ -1667,7 +1667,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 page.QueryContext = QueryContext;
                 page.State = this;
                 // PreviousItem and FocusedItem wrap the last and first record of the page.
-                // PreviousItem is the cursor for the next load.
+                // Filter, set below, keeps the last record as the cursor for the next load.
                 page.PreviousItem = new FileItem11(last);
                 page.FocusedItem = new FileItem11(records[0]);
                 page.Items = new ObservableCollection<FileItem11>();
