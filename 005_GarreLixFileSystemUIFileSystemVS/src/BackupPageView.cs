@@ -3180,8 +3180,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     parameter = this.parameterExpr;
                 }
                 List<string> keys = new List<string>();
-                foreach (FileNode key in this.selectedNames) {
-                    keys.Add(key.Name);
+                if ((this.selectedNames != null)) {
+                    foreach (FileNode key in this.selectedNames) {
+                        keys.Add(key.Name);
+                    }
                 }
                 this.BuildKeyFilter(last, keys.ToArray(), parameter, out keyLambda, out keyFilter, out ok);
                 if ((ok == false)) {
@@ -3293,8 +3295,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     parameter = this.parameterExpr;
                 }
                 List<string> keys = new List<string>();
-                foreach (FileNode key in this.selectedNames) {
-                    keys.Add(key.Name);
+                if ((this.selectedNames != null)) {
+                    foreach (FileNode key in this.selectedNames) {
+                        keys.Add(key.Name);
+                    }
                 }
                 this.BuildKeyFilter(last, keys.ToArray(), parameter, out keyLambda, out keyFilter, out ok);
                 if ((ok == false)) {
@@ -3406,8 +3410,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     parameter = this.parameterExpr;
                 }
                 List<string> keys = new List<string>();
-                foreach (FileNode key in this.selectedNames) {
-                    keys.Add(key.Name);
+                if ((this.selectedNames != null)) {
+                    foreach (FileNode key in this.selectedNames) {
+                        keys.Add(key.Name);
+                    }
                 }
                 this.BuildKeyFilter(last, keys.ToArray(), parameter, out keyLambda, out keyFilter, out ok);
                 if ((ok == false)) {
