@@ -172,10 +172,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 ParameterExpression cq = FilterExpression == null
                     ? (DefaultParameter == null ? DefaultParameter = Expression.Parameter(typeof(ItemType), "d") : DefaultParameter)
                     : FilterExpression.Parameters[0];
-                // Unlike the guarded loop above, this loop assumes SelectedFiles is not null; a
-                // null array throws here.
+                // Like the loop above, a null SelectedFiles adds no names.
                 List<string> cy = new List<string>();
-                foreach(var d in SelectedFiles) cy.Add(d.Name);
+                if(SelectedFiles != null) foreach(var d in SelectedFiles) cy.Add(d.Name);
 
                 BuildFilter(entry, cy.ToArray(), cq, out x, out cs, out succeeded);
 
