@@ -247,10 +247,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
     public string CurrentMatch=null;
     protected override void CopyStateTo(SearchNode2 target)
     {
+      // The copy gets its Inner before the base copies Context and the other state forwarded to it.
+      if(target is WrapperRule)
+        (target as WrapperRule).Inner=Inner==null?null:Inner.CreateNode() as SearchNode2;
       base.CopyStateTo(target);
       if(target is WrapperRule)
       {
-        (target as WrapperRule).Inner=Inner==null?null:Inner.CreateNode() as SearchNode2;
         (target as WrapperRule).Items=Items;
         (target as WrapperRule).AllowEmpty=AllowEmpty;
         (target as WrapperRule).Searcher=Searcher;
