@@ -423,7 +423,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             this.allNodes = new System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode>();
             System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode> nodes = new System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode>();
             GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode root = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileBrowserViewModel.PathQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18>(new string[] {}), new GarreLix.FileSystem.UI.FileSystemVShellDB.FileBrowserViewModel.FileIdSort<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18>(false, false, false), 0);
-            nodes.Add(root);
+            this.allNodes.Add(root);
         }
 
         // property NameColumn
