@@ -307,7 +307,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			nodes = new List<FileNode>();
 			var roots = new List<FileSystemVShellDB.FileNode>();
 			FileSystemVShellDB.FileNode root = new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new PathFilterSpec<DirectoryRecord2>(new string[0]), new FlagFilterSpec<DirectoryRecord2>(false, false, false), 0);
-			roots.Add(root);
+			nodes.Add(root);
 		}
 		
 		public FileSystemVShellDB.FilterCriterion AppTitleColumn { 
