@@ -359,10 +359,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             nodes = new List<FileNode>();
             List<FileNode> roots = new List<FileNode>();
-            // The root node is built but not added to nodes, so the list stays empty after this
-            // call.
             FileNode root = new FileNode(new OrderedQuery<FileIdOnlyRecord>(new string[0]), new FileIdOrder<FileIdOnlyRecord>(false, false, false), 0);
-            roots.Add(root);
+            nodes.Add(root);
         }
         public FilterCriterion NameFilter
         {
