@@ -194,18 +194,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         
         /// <summary>
-        /// Requires selectedGroups to hold at least one entry whenever groups is non-empty and the
-        /// paging check passes.
+        /// False while groups or selectedGroups holds no page, or when the paging check fails.
         /// </summary>
         public bool CanRedo {
             get {
                 if (((groups == null) 
                             || ((groups.Count == 0) 
+                            || (selectedGroups == null) 
+                            || (selectedGroups.Count == 0) 
                             || (((pagingLimited == true) 
                             && (groups.Count < this.prefetchCount)))))) {
                     return false;
                 }
-                return ((this.selectedGroups != null) && (this.selectedGroups.Count != 0) && (this.selectedGroups[0].PageCount > 0));
+                return (this.selectedGroups[0].PageCount > 0);
             }
         }
         
