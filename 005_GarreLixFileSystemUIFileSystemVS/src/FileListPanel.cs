@@ -86,9 +86,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public ObservableCollection<SortableItemView> PageIndexes { get { return cachedPages; } set { cachedPages = value; } }
 
 		/// <summary>
-		/// Redo is off with no records, or when paging is on and fewer records exist than
-		/// MinPageSpan. Otherwise it reads cachedPages[0], so cachedPages must then hold at least
-		/// one entry.
+		/// Redo is off with no records or no cached page, or when paging is on and fewer records
+		/// exist than MinPageSpan. Otherwise it reads cachedPages[0].
 		/// </summary>
 		public Boolean CanRedo
 		{ get { if (pageRecords == null || pageRecords.Count == 0 || cachedPages == null || cachedPages.Count == 0 || (allowPaging && pageRecords.Count < keepBehindCount)) return false; else return cachedPages[0].PageCount > 0; } }
