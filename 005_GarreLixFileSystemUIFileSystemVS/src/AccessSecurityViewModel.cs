@@ -205,11 +205,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // page. Otherwise the first windowed page's Index decides.
                 if ((((this.groups == null) 
                             || (this.groups.Count == 0)) 
+                            || ((this.pageWindow == null) 
+                            || (this.pageWindow.Count == 0)) 
                             || ((this.endReached == true) 
                             && (this.groups.Count < this.windowCapacity)))) {
                     return false;
                 }
-                return ((this.pageWindow != null) && (this.pageWindow.Count != 0) && (this.pageWindow[0].Index > 0));
+                return (this.pageWindow[0].Index > 0);
             }
         }
         
