@@ -112,9 +112,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// ImageUri must be set before the key is read. A null URI throws
-				// NullReferenceException.
-				return this.ImageUri.ToString();
+				// The key is the FileID primary key column, exposed as FileName.
+				return this.FileName.ToString();
 			}
 		}
 		/// <summary>
@@ -792,8 +791,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// Keyed by FileName, unlike the base class, which keys by ImageUri. FileName must
-				// be set before the key is read, or this throws.
+				// Keyed by FileName, as the base class is. FileName must be set before the key is
+				// read, or this throws.
 				return this.FileName.ToString();
 			}
 		}
