@@ -151,5 +151,27 @@ namespace GarreLix.Tests
 	 Assert.Equal(2, Items(Get(copy, "ChildFolders")).Count());
 	 Assert.Empty(Items(Get(parent, "ChildFolders")));
       }
+
+      [Fact]
+      public void EntryAddedAfterTheFirstReadOfARoleGetsTheRoleAsItsParent()
+      {
+	 var role = new AccessRole();
+	 var entry = new FolderEntryAccess();
+
+	 ((IList)Get(role, "FolderEntries")).Add(entry);
+
+	 Assert.Same(role, Get(entry, "RoleRef"));
+      }
+
+      [Fact]
+      public void KeyOfANoteWithoutItsParentLoadedCanBeChangedAgain()
+      {
+	 var note = new FileNote();
+	 note.FileId = "first";
+
+	 note.FileId = "second";
+
+	 Assert.Equal("second", note.FileId);
+      }
    }
 }
