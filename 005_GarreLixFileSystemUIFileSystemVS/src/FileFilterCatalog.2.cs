@@ -781,7 +781,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return false;
 			GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 lastRecord=(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18)null;
 			if(pageItems!=null && pageItems.Count>0)
-				lastRecord=pageItems[pageItems.Count-1].LastItem.Data;
+				lastRecord=pageItems[pageItems.Count-1].LastRecord;
 			int fetchedPages=0;
 			while(fetchedPages<maxVisiblePages)
 			{
