@@ -238,9 +238,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         break;
                     default:
                         if(!context.descending)
-                            primarySortedItems = items;
+                            { if(primarySortedItems != items) PrimarySortedItems = null; primarySortedItems = items; }
                         else
-                            secondarySortedItems = items;
+                            { if(secondarySortedItems != items) SecondarySortedItems = null; secondarySortedItems = items; }
                         break;
                 }
             }
