@@ -368,9 +368,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // returned.
                     default:
                         if (!useAlternate)
-                            _filteredItems = _items;
+                            { if (_filteredItems != _items) FilteredItems = null; _filteredItems = _items; }
                         else
-                            _alternateItems = _items;
+                            { if (_alternateItems != _items) AlternateItems = null; _alternateItems = _items; }
 
                         break;
                 }
