@@ -215,18 +215,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (ToggleIndex == -1)
             {
                 if (!skipInitializeOriginalCollectionNonFilter)
-                    NonFilterNodeItems = NodeItems;
+                    { if (NonFilterNodeItems != NodeItems) VisibleItems = null; NonFilterNodeItems = NodeItems; }
                 else
-                    FilterNodeItems = NodeItems;
+                    { if (FilterNodeItems != NodeItems) FilteredItems = null; FilterNodeItems = NodeItems; }
             }
             else
             {
                 ExpandState tmp = nodeFilterPressed ? SortDir[ToggleIndex] : previousStates[ToggleIndex];
 
                 if (!skipInitializeOriginalCollectionNonFilter)
-                    NonFilterNodeItems = NodeItems;
+                    { if (NonFilterNodeItems != NodeItems) VisibleItems = null; NonFilterNodeItems = NodeItems; }
                 else
-                    FilterNodeItems = NodeItems;
+                    { if (FilterNodeItems != NodeItems) FilteredItems = null; FilterNodeItems = NodeItems; }
             }
 
             // The current direction is saved in previousStates before flipping, so the other
@@ -245,11 +245,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (!skipInitializeOriginalCollectionNonFilter)
                 {
+                    if (NonFilterNodeItems == NodeItems) NonFilterNodeItems = null;
                     VisibleItems = new ObservableCollection<TreeItem>(tmpFilterNodeItems.ToList());
                     return NonFilterNodeItems;
                 }
                 else
                 {
+                    if (FilterNodeItems == NodeItems) FilterNodeItems = null;
                     FilteredItems = new ObservableCollection<TreeItem>(tmpFilterNodeItems.ToList());
                     return FilterNodeItems;
                 }
