@@ -252,16 +252,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{ return SwitchFilteredContent( filter, false ); }
 		
 		/// <summary>
-		/// Assigning these fields directly skips SetCollection, so no change handler is attached to
-		/// or removed from them. With caller false the current Items instance is kept as
-		/// FirstItems, otherwise as SecondItems. The method always returns null.
+		/// A separate view is first released through its property; the field is then assigned
+		/// directly, skipping SetCollection, so no second handler is attached to Items. With caller
+		/// false the current Items instance is kept as FirstItems, otherwise as SecondItems. The
+		/// method always returns null.
 		/// </summary>
 		public ObservableCollection<ActionArg> SwitchFilteredContent( bool filter, bool caller )
 		{
 			if ( caller == false )
-				firstItems = items;
+				{ if ( firstItems != items ) FirstItems = null; firstItems = items; }
 			else
-				secondItems = items;
+				{ if ( secondItems != items ) SecondItems = null; secondItems = items; }
 			
 			// Flips the selected column's toggle between Off and On after saving its previous
 			// state in secondaryStates. selectedIndex must be below 17, the length of both arrays,
