@@ -336,10 +336,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         break;
                 }
             }
-            // The toggle also runs when SortColumn is -1 or outside 0..5, and indexing the
-            // six-element arrays then throws IndexOutOfRangeException. Callers that pass true need
-            // a column in range.
-            if (_sorting)
+            // With no sort column (-1) there is no direction to toggle, and the unsorted result
+            // is returned.
+            if (_sorting && SortColumn != -1)
             {
                 // The direction just applied is saved before flipping, so the next call with true
                 // sorts the other way. With sorting_ starting at Ascending, the first sort is
