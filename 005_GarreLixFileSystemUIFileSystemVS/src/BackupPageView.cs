@@ -925,11 +925,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 this.CurrentFilter = value;
                 if ((value != null)) {
                     this.Reload(this.CurrentFilter);
-                    this.ResetPages();
                 }
                 else {
                     this.Reload(null);
-                    this.ResetPages();
                     this.Title = "";
                 }
             }
@@ -1417,7 +1415,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if (((this.pages != null) 
                         && (this.pages.Count > 0))) {
                 // Resumes after the last item of the last loaded page.
-                last = this.pages[(this.pages.Count - 1)].LastItem.Record;
+                last = this.pages[(this.pages.Count - 1)].LastRecord;
             }
             int fetched = 0;
             while ((fetched < this.pagesPerFetch)) {
@@ -3153,7 +3151,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
                 // When the appender ends on a linked column, that column's own sort continues the
                 // order.
-                if ((appended.Linked != null)) {
+                if ((appended != null) && (appended.Linked != null)) {
                     appended.Linked.ApplySort<ItemType>(ref records, out ok);
                     if ((ok == false)) {
                         return null;
@@ -3182,8 +3180,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     parameter = this.parameterExpr;
                 }
                 List<string> keys = new List<string>();
-                foreach (FileNode key in this.selectedNames) {
-                    keys.Add(key.Name);
+                if ((this.selectedNames != null)) {
+                    foreach (FileNode key in this.selectedNames) {
+                        keys.Add(key.Name);
+                    }
                 }
                 this.BuildKeyFilter(last, keys.ToArray(), parameter, out keyLambda, out keyFilter, out ok);
                 if ((ok == false)) {
@@ -3266,7 +3266,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((ok == false)) {
                     return null;
                 }
-                if ((appended.Linked != null)) {
+                if ((appended != null) && (appended.Linked != null)) {
                     appended.Linked.ApplySort<ItemType>(ref records, out ok);
                     if ((ok == false)) {
                         return null;
@@ -3295,8 +3295,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     parameter = this.parameterExpr;
                 }
                 List<string> keys = new List<string>();
-                foreach (FileNode key in this.selectedNames) {
-                    keys.Add(key.Name);
+                if ((this.selectedNames != null)) {
+                    foreach (FileNode key in this.selectedNames) {
+                        keys.Add(key.Name);
+                    }
                 }
                 this.BuildKeyFilter(last, keys.ToArray(), parameter, out keyLambda, out keyFilter, out ok);
                 if ((ok == false)) {
@@ -3379,7 +3381,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((ok == false)) {
                     return null;
                 }
-                if ((appended.Linked != null)) {
+                if ((appended != null) && (appended.Linked != null)) {
                     appended.Linked.ApplySort<ItemType>(ref records, out ok);
                     if ((ok == false)) {
                         return null;
@@ -3408,8 +3410,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     parameter = this.parameterExpr;
                 }
                 List<string> keys = new List<string>();
-                foreach (FileNode key in this.selectedNames) {
-                    keys.Add(key.Name);
+                if ((this.selectedNames != null)) {
+                    foreach (FileNode key in this.selectedNames) {
+                        keys.Add(key.Name);
+                    }
                 }
                 this.BuildKeyFilter(last, keys.ToArray(), parameter, out keyLambda, out keyFilter, out ok);
                 if ((ok == false)) {

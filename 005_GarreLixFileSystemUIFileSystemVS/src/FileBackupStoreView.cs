@@ -83,7 +83,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public ObservableCollection<SortableItemList> LoadedPages { get { return loadedPages; } set { loadedPages = value; } }
         ObservableCollection<SortableItemList> pages = null;
         ObservableCollection<SortableItemList> loadedPages = null;
-        public bool CanRedo { get { if (pages == null || pages.Count == 0 || (allPagesLoaded && pages.Count < pageWindowSize)) return false; else return loadedPages[0].PageCount > 0; } }
+        public bool CanRedo { get { if (pages == null || pages.Count == 0 || loadedPages == null || loadedPages.Count == 0 || (allPagesLoaded && pages.Count < pageWindowSize)) return false; else return loadedPages[0].PageCount > 0; } }
         public bool CanUndo { get { return pages != null && pages.Count != 0 && loadedPages != null && (!allPagesLoaded || (loadedPages.Count != 0 && !(loadedPages[loadedPages.Count - 1].PageCount == pages.Count - 1))); } }
         public IOrderedEnumerable<FileNode> SortedItems
         {
@@ -599,7 +599,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 ItemSummary lastItem = null;
                 if (pages != null && pages.Count > 0)
-                    lastItem = pages[pages.Count - 1].PendingItem.Entity;
+                    lastItem = pages[pages.Count - 1].Summary;
                 int fetched;
                 for (fetched = 0; fetched < pagesPerFetch; fetched++)
                 {
@@ -1766,7 +1766,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 QueryContext.ItemAppender.Append<ItemType>(ref Enum, QueryContext.Ascending, out AppendResult appended, out success);
                 if (!success) return null;
-                if (appended.Child != null)
+                if (appended != null && appended.Child != null)
                 {
                     appended.Child.ApplyChain<ItemType>(ref Enum, out success);
                     if (!success) return null;
@@ -1871,7 +1871,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 QueryContext.ItemAppender.Append<ItemType>(ref Enum, QueryContext.Ascending, out AppendResult appended, out success);
                 if (!success) return null;
-                if (appended.Child != null)
+                if (appended != null && appended.Child != null)
                 {
                     appended.Child.ApplyChain<ItemType>(ref Enum, out success);
                     if (!success) return null;

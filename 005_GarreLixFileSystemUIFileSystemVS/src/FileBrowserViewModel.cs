@@ -133,13 +133,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public bool CanRedo {
             get {
                 // Redo needs at least one group. When paged, the group count must also reach
-                // blockSize (3 by default). The first selected page must have a positive
-                // PageCount, and sortedGroups[0] is read without a null or empty check.
+                // blockSize (3 by default). A first selected page must exist and have a positive
+                // PageCount.
                 return (((null != this.groupItems)
                             && ((0 != this.groupItems.Count)
                                 && (!(this.isPaged)
                                         || (this.groupItems.Count >= this.blockSize)))) 
-                            && (0 < this.sortedGroups[0].PageCount));
+                            && (null != this.sortedGroups) && (0 != this.sortedGroups.Count) && (0 < this.sortedGroups[0].PageCount));
             }
         }
         
@@ -423,7 +423,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             this.allNodes = new System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode>();
             System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode> nodes = new System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode>();
             GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode root = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileBrowserViewModel.PathQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18>(new string[] {}), new GarreLix.FileSystem.UI.FileSystemVShellDB.FileBrowserViewModel.FileIdSort<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18>(false, false, false), 0);
-            nodes.Add(root);
+            this.allNodes.Add(root);
         }
 
         // property NameColumn
@@ -1188,11 +1188,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 this.Filter2 = value;
                 if ((value != null)) {
                     this.ApplyFilter(this.Filter2);
-                    this.ResetPages();
                 }
                 else {
                     this.ApplyFilter(null);
-                    this.ResetPages();
                     this.Title = "";
                 }
             }

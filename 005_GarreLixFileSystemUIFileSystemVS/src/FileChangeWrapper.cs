@@ -45,8 +45,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         /// <summary>
         /// This flag is shared by every wrapper in the process. Setting any wrapper modified raises
-        /// it, setting IsModified to false leaves it alone, and UpdateBindings on any wrapper
-        /// clears it for all of them.
+        /// it, setting IsModified to false leaves it alone, and UpdateBindings leaves it as it was.
         /// </summary>
         public static bool AnyModified = false;
         
@@ -320,11 +319,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         public Data.FileSystemVShellDB.FileChangeItem Entity {
             get {
-                // A record released earlier is reloaded by its last known key. This needs
-                // EntityRepository to be assigned and its store still alive.
+                // A record released earlier is reloaded by its last known key. Nothing is loaded while
+                // EntityRepository is unassigned or its store collected.
                 if (((this.entity == null) 
                             && (this.isClearing == false))) {
-                    Data.FileSystemVShellDB.FileChangeItem newValue = this.EntityRepository.LoadEntity(this.entityKey);
+                    Data.FileSystemVShellDB.FileChangeItem newValue = this.EntityRepository?.LoadEntity(this.entityKey);
                     if ((newValue != null)) {
                         this.Entity = newValue;
                     }
@@ -425,9 +424,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // Binding a record is treated as a clean state. The SetValue calls above run the
             // change callbacks, which call the field setters, but those setters see equal values
             // and do not mark anything modified. This line then clears any flag left from earlier
-            // edits.
+            // edits. AnyModified is static and shared by every wrapper, so it is left as is because
+            // other wrappers may have raised it.
             this.IsModified = false;
-            AnyModified = false;
         }
         
         protected void OnPropertyChanging() {
@@ -558,7 +557,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // the load is attempted.
                     if (this.IsPinned) {
                         if ((this.entity == null)) {
-                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository.LoadEntity(this.entityKey);
+                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository?.LoadEntity(this.entityKey);
                             if ((returnValue1 != null)) {
                                 this.Entity = returnValue1;
                             }
@@ -676,7 +675,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 DispatcherOperationCallback delegateDataBinding = delegate (object v) {
                     if (this.IsPinned) {
                         if ((this.entity == null)) {
-                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository.LoadEntity(this.entityKey);
+                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository?.LoadEntity(this.entityKey);
                             if ((returnValue1 != null)) {
                                 this.Entity = returnValue1;
                             }
@@ -723,7 +722,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 DispatcherOperationCallback delegateDataBinding = delegate (object v) {
                     if (this.IsPinned) {
                         if ((this.entity == null)) {
-                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository.LoadEntity(this.entityKey);
+                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository?.LoadEntity(this.entityKey);
                             if ((returnValue1 != null)) {
                                 this.Entity = returnValue1;
                             }
@@ -764,7 +763,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 DispatcherOperationCallback delegateDataBinding = delegate (object v) {
                     if (this.IsPinned) {
                         if ((this.entity == null)) {
-                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository.LoadEntity(this.entityKey);
+                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository?.LoadEntity(this.entityKey);
                             if ((returnValue1 != null)) {
                                 this.Entity = returnValue1;
                             }
@@ -805,7 +804,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 DispatcherOperationCallback delegateDataBinding = delegate (object v) {
                     if (this.IsPinned) {
                         if ((this.entity == null)) {
-                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository.LoadEntity(this.entityKey);
+                            Data.FileSystemVShellDB.FileChangeItem returnValue1 = this.EntityRepository?.LoadEntity(this.entityKey);
                             if ((returnValue1 != null)) {
                                 this.Entity = returnValue1;
                             }

@@ -425,13 +425,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set
 			{
 				SelectionSnapshot=value;
-				// Both branches call ResetPages after RefreshPages, which also resets at its
-				// start, so the pages RefreshPages built (such as the empty placeholder) are
-				// dropped again.
-				if(value!=null){RefreshPages(SelectionSnapshot);
-				ResetPages();}
+				// Both branches call RefreshPages, which resets the pages at its start and keeps
+				// the pages it builds (such as the empty placeholder).
+				if(value!=null){RefreshPages(SelectionSnapshot);}
 				else{RefreshPages((FilterExpression)null);
-				ResetPages();
 				Title="";}
 			}
 		}
@@ -784,7 +781,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return false;
 			GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 lastRecord=(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18)null;
 			if(pageItems!=null && pageItems.Count>0)
-				lastRecord=pageItems[pageItems.Count-1].LastItem.Data;
+				lastRecord=pageItems[pageItems.Count-1].LastRecord;
 			int fetchedPages=0;
 			while(fetchedPages<maxVisiblePages)
 			{

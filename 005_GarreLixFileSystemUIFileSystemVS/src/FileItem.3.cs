@@ -68,11 +68,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         // The linq instance to translate view to data.
         public global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord LoadedEntity {
             get {
-                // Lazy lookup by the cached keys when nothing is loaded. Owner must be set at this
-                // point.
+                // Lazy lookup by the cached keys when nothing is loaded. Nothing is found while Owner is
+                // unset or collected.
                 if ((object.ReferenceEquals(this.linqEntity, null) && !this.readOnly))
                 {
-                    global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner.FindByKeys(this.cachedName2, this.cachedLabel);
+                    global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner?.FindByKeys(this.cachedName2, this.cachedLabel);
                     if (!object.ReferenceEquals(entity, null))
                     {
                         // Goes through the setter so the entity is subscribed and synced.
@@ -114,7 +114,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             this.linqEntity.PropertyChanged += this._delChanged;
                         }
                         // Copies the new entity's values into the dependency properties and resets
-                        // the dirty flags.
+                        // the dirty flag.
                         this.SyncFromEntity(this.linqEntity);
                     }	
                 }
@@ -185,10 +185,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     del(null);
                 }
             }
-            // Reset last so any dirty marks raised while copying are dropped. This also clears
-            // IsGlobalDirty for every item.
+            // Reset last so any dirty marks raised while copying are dropped. IsGlobalDirty is static
+            // and shared by every item, so it is left as is because other items may have raised it.
             this.IsDirty = false;
-            global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem.IsGlobalDirty = false;
         }
 
         public event PropertyChangingEventHandler PropertyChanging;
@@ -352,7 +351,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Windows.Threading.DispatcherOperationCallback del = new System.Windows.Threading.DispatcherOperationCallback((v) => {
                     if (this.ReadFromEntity) {
                         if (object.ReferenceEquals(this.linqEntity, null)) {
-                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner.FindByKeys(this.cachedName2, this.cachedLabel);
+                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner?.FindByKeys(this.cachedName2, this.cachedLabel);
                             if (!object.ReferenceEquals(entity, null))
                             {
                                 this.LoadedEntity = entity;
@@ -384,7 +383,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Windows.Threading.DispatcherOperationCallback del = new System.Windows.Threading.DispatcherOperationCallback((v) => {
                     if (this.ReadFromEntity) {
                         if (object.ReferenceEquals(this.linqEntity, null)) {
-                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner.FindByKeys(this.cachedName2, this.cachedLabel);
+                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner?.FindByKeys(this.cachedName2, this.cachedLabel);
                             if (!object.ReferenceEquals(entity, null))
                             {
                                 this.LoadedEntity = entity;
@@ -414,7 +413,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Windows.Threading.DispatcherOperationCallback del = new System.Windows.Threading.DispatcherOperationCallback((v) => {
                     if (this.ReadFromEntity) {
                         if (object.ReferenceEquals(this.linqEntity, null)) {
-                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner.FindByKeys(this.cachedName2, this.cachedLabel);
+                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner?.FindByKeys(this.cachedName2, this.cachedLabel);
                             if (!object.ReferenceEquals(entity, null))
                             {
                                 this.LoadedEntity = entity;
@@ -461,7 +460,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Windows.Threading.DispatcherOperationCallback del = new System.Windows.Threading.DispatcherOperationCallback((v) => {
                     if (this.ReadFromEntity) {
                         if (object.ReferenceEquals(this.linqEntity, null)) {
-                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner.FindByKeys(this.cachedName2, this.cachedLabel);
+                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner?.FindByKeys(this.cachedName2, this.cachedLabel);
                             if (!object.ReferenceEquals(entity, null))
                             {
                                 this.LoadedEntity = entity;
@@ -506,7 +505,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Windows.Threading.DispatcherOperationCallback del = new System.Windows.Threading.DispatcherOperationCallback((v) => {
                     if (this.ReadFromEntity) {
                         if (object.ReferenceEquals(this.linqEntity, null)) {
-                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner.FindByKeys(this.cachedName2, this.cachedLabel);
+                            global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord entity = this.Owner?.FindByKeys(this.cachedName2, this.cachedLabel);
                             if (!object.ReferenceEquals(entity, null))
                             {
                                 this.LoadedEntity = entity;

@@ -110,9 +110,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get
 			{
 				// Redo needs at least one group, and at least minPageItems groups when a page
-				// limit applies. It then depends on the first entry of AllPages having a positive
+				// limit applies. It then depends on AllPages having a first entry with a positive
 				// PageCount.
-				if ((null == groups) || (0 == groups.Count) || (hasPageLimit && groups.Count < minPageItems))
+				if ((null == groups) || (0 == groups.Count) || (null == pathGroups) || (0 == pathGroups.Count) || (hasPageLimit && groups.Count < minPageItems))
 					return false;
 				return pathGroups[0].PageCount > 0;
 			}
@@ -647,7 +647,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// the queue holds each key at most once.
 						if (0 == addQueue.Where(queued => queued.Record.Key.Matches(item.Record.Key)).Count())
 						{
-							item.EntryProvider = FileSource;
+							if (!FileSystemSyncView.IsInitialized)
+								item.EntryProvider = ApplicationSource;
+							else
+								item.EntryProvider = FileSource;
 							addQueue.Add(item);
 						}
 					}
@@ -671,7 +674,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (0 == CurrentPage.Items.Where(queued => queued.Record.Key.Matches(item.Record.Key)).Count())
 						{
-							item.EntryProvider = FileSource;
+							if (!FileSystemSyncView.IsInitialized)
+								item.EntryProvider = ApplicationSource;
+							else
+								item.EntryProvider = FileSource;
 							CurrentPage.Items.Add(item);
 						}
 					}
@@ -782,8 +788,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string Title
 		{
-			get { return FileSource.FilterPath; }
-			set { FileSource.FilterPath = value; }
+			get { return !FileSystemSyncView.IsInitialized ? ApplicationSource.FilterPath : FileSource.FilterPath; }
+			set
+			{
+				if (!FileSystemSyncView.IsInitialized)
+					ApplicationSource.FilterPath = value;
+				else
+					FileSource.FilterPath = value;
+			}
 		}
 
 		public FilterExpression Mode

@@ -178,10 +178,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                // Redo is off when there are no pages, or when paging is on and fewer pages are
-                // loaded than cacheSize. Otherwise it reads the first secondary item, so
-                // secondaryItems must hold at least one entry.
-                if (rootItems == null || rootItems.Count == 0 || (IsPaged && rootItems.Count < cacheSize))
+                // Redo is off when there are no pages or no secondary items, or when paging is on
+                // and fewer pages are loaded than cacheSize. Otherwise it reads the first
+                // secondary item.
+                if (rootItems == null || rootItems.Count == 0 || secondaryItems == null || secondaryItems.Count == 0 || (IsPaged && rootItems.Count < cacheSize))
                     return false;
 
                 return secondaryItems[0].PageCount > 0;
@@ -767,7 +767,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // duplicate pair is ignored, not replaced.
                         if (StagedItems.Where(z => z.ApplicationId == entry.ApplicationId && z.FileId == entry.FileId).Count() == 0)
                         {
-                            entry.ParentContext = PrimaryStore;
+                            if (FileSystemSyncView.IsInitialized == false) entry.ParentContext = PrimaryStore;
+                            else entry.ParentContext = PrimaryDataSource;
                             StagedItems.Add(entry);
                         }
                     }
@@ -797,7 +798,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (ActivePage.Items.Where(z => z.ApplicationId == entry.ApplicationId && z.FileId == entry.FileId).Count() == 0)
                         {
-                            entry.ParentContext = PrimaryStore;
+                            if (FileSystemSyncView.IsInitialized == false) entry.ParentContext = PrimaryStore;
+                            else entry.ParentContext = PrimaryDataSource;
                             ActivePage.Items.Add(entry);
                         }
                     }
@@ -937,11 +939,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                return PrimaryStore.FilterText;
+                return FileSystemSyncView.IsInitialized == false ? PrimaryStore.FilterText : PrimaryDataSource.FilterText;
             }
             set
             {
-                PrimaryStore.FilterText = value;
+                if (FileSystemSyncView.IsInitialized == false) PrimaryStore.FilterText = value;
+                else PrimaryDataSource.FilterText = value;
             }
         }
 

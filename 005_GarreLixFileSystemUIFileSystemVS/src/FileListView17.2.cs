@@ -368,16 +368,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             set {
                 RootFilter = value;
-                // Clearing the filter also clears the title. Reload already calls ResetPages, so
-                // the extra call only resets an empty state again.
+                // Clearing the filter also clears the title. Reload calls ResetPages.
                 if ((value == null)) {
                     Reload(default(FilterExpression));
-                    ResetPages();
                     Title = "";
                 }
                 else {
                     Reload(RootFilter);
-                    ResetPages();
                 }
             }
         }
@@ -777,9 +774,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if (((pages != null) 
                         && (pages.Count > 0))) {
                 // Paging is keyset-based. The next query starts after the last entry of the last
-                // loaded page, so pages must be appended in order and LastItem must always be set
-                // on each one.
-                lastEntry = pages[(pages.Count - 1)].LastItem.DataContext;
+                // loaded page, kept in LastEntry (also on pages loaded without items), so pages must
+                // be appended in order.
+                lastEntry = pages[(pages.Count - 1)].LastEntry;
             }
             scanned = 0;
             // The loop loads at most maxPageScan pages per call. It stops early on an empty query

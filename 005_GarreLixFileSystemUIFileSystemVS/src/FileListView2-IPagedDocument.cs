@@ -262,12 +262,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (value != null)
 				{
 					Reload(activeFilter);
-					ResetPages();
 				}
 				else
 				{
 					Reload((FilterExpression) null);
-					ResetPages();
 					Title = "";
 				}
 			}
@@ -674,7 +672,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			DirectoryEntity lastEntity = null;
 			if (groups != null && groups.Count > 0)
-				lastEntity = groups[groups.Count - 1].LastItem.Entity;
+				lastEntity = groups[groups.Count - 1].LastEntity;
 
 			int loads = 0;
 			while (loads < maxPageLoads)

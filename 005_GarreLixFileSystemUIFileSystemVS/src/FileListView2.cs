@@ -118,7 +118,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool CanRedo { 
 			get {
 				// Going back is possible only when the first visible group is not group 0.
-				if (groups == null || groups.Count == 0 || (hasPageWindow && groups.Count < pagesBeforeCurrent)) return false;
+				if (groups == null || groups.Count == 0 || filteredGroups == null || filteredGroups.Count == 0 || (hasPageWindow && groups.Count < pagesBeforeCurrent)) return false;
 				else return filteredGroups[0].Index > 0;
 			}
 		}
@@ -307,7 +307,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			nodes = new List<FileNode>();
 			var roots = new List<FileSystemVShellDB.FileNode>();
 			FileSystemVShellDB.FileNode root = new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new PathFilterSpec<DirectoryRecord2>(new string[0]), new FlagFilterSpec<DirectoryRecord2>(false, false, false), 0);
-			roots.Add(root);
+			nodes.Add(root);
 		}
 		
 		public FileSystemVShellDB.FilterCriterion AppTitleColumn { 

@@ -377,7 +377,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Setting the filter reloads the count and clears every page. Clearing it with null also
+        /// Setting the filter clears every page and reloads the count. Clearing it with null also
         /// resets Title to an empty string.
         /// </summary>
         public FilterExpression Mode
@@ -392,12 +392,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (value != null)
                 {
                     this.Refresh(this.root);
-                    this.ResetPages();
                 }
                 else
                 {
                     this.Refresh(null);
-                    this.ResetPages();
                     this.Title = "";
                 }
             }
@@ -884,9 +882,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             IFileEntry last = null;
             if ((this.pageList != null) && (this.pageList.Count > 0))
             {
-                // Paging continues after the NextItem of the last loaded page. That page must have
-                // NextItem set, which this method does for every page it builds.
-                last = this.pageList[this.pageList.Count - 1].NextItem.DataContext;
+                // Paging continues after the last record of the last loaded page, kept in its
+                // DataSource, which pages filled from rows without items carry too.
+                last = this.pageList[this.pageList.Count - 1].DataSource;
             }
             int loaded = 0;
             while (loaded < this.maxPages)

@@ -81,7 +81,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // result leaves the record empty, and the next read tries to load again.
                 if ((this.fileEntity == null) && (!this.isResetting))
                 {
-                    GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry d = EntityLoader.LoadEntity(this.entityKey);
+                    GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry d = EntityLoader?.LoadEntity(this.entityKey);
                     if ((d != null))
                     {
                         this.DataContext = d;
@@ -166,10 +166,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     d(null);
                 }
             }
-            // Loading or clearing an entity is not an edit. FileItemView.IsDirty2 is static, so
-            // this reset affects every view, not only this record.
+            // Loading or clearing an entity is not an edit. FileItemView.IsDirty2 is static and shared
+            // by every view, so it is left as is because other items may have raised it.
             this.IsInitializing = false;
-            FileItemView.IsDirty2 = false;
         }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private string FormatDisplayName(bool includeKeys)
         {
-            return string.Format("FileID = {0}, ApplicationID = {1}", FileId.Trim(), ApplicationId.Trim());
+            return string.Format("FileID = {0}, ApplicationID = {1}", FileId?.Trim(), ApplicationId?.Trim());
         }
 
         public bool IsHidden
@@ -208,11 +208,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // _isClearing stops a reload here while BindEntity clears the dependency
                 // properties, because each ClearValue runs a change callback that reads Entity.
-                // Without it, clearing would load the record again. Parent must be set before a
-                // load is needed; the cached keyField values are the lookup keys.
+                // Without it, clearing would load the record again. Nothing is loaded while Parent is
+                // unset or collected; the cached keyField values are the lookup keys.
                 if (_entity == null && !_isClearing)
                 {
-                    var entity = Parent.LoadEntity(keyField_1, keyField_2);
+                    var entity = Parent?.LoadEntity(keyField_1, keyField_2);
                     if (entity != null)
                         Entity = entity;
                 }
@@ -284,10 +284,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 	}, null);
             }
             // The SetValue and ClearValue calls above run through Invoke, which waits, so the
-            // record counts as clean only once the values are copied. HasPendingChanges is static,
-            // so binding any record clears the flag for every instance.
+            // record counts as clean only once the values are copied. HasPendingChanges is static and
+            // shared by every instance, so it is left as is because other instances may have raised it.
             IsDirty = false;
-            HasPendingChanges = false;
         }
 
         public static readonly DependencyProperty FileIdProperty = DependencyProperty.Register("FileId", typeof(string), typeof(FileRecordViewModel), new UIPropertyMetadata(null));
@@ -645,7 +644,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             if (_entity == null)
             {
-                var loaded = Parent.LoadEntity(keyField_1, keyField_2);
+                var loaded = Parent?.LoadEntity(keyField_1, keyField_2);
                 if (loaded != null)
                     Entity = loaded;
             }

@@ -111,7 +111,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         
         /// <summary>
-        /// Setting a filter rebuilds the page count and empties the loaded pages. Clearing it with
+        /// Setting a filter empties the loaded pages and rebuilds the page count. Clearing it with
         /// null also clears the search text.
         /// </summary>
         public FilterExpression Filter {
@@ -122,11 +122,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 CurrentNode = value;
                 if ((value != null)) {
                     RefreshFolder(CurrentNode);
-                    ResetPages();
                 }
                 else {
                     RefreshFolder(((FilterExpression)(null)));
-                    ResetPages();
                     SearchText = "";
                 }
             }
@@ -540,7 +538,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((((groups != null) 
                             && (groups.Count <= 0)) 
                             == false)) {
-                    last = groups[(groups.Count - 1)].LastItem.Entry;
+                    last = groups[(groups.Count - 1)].SourceContext;
                 }
                 int pass;
                 for (pass = 0; (pass < pagePadding); pass = (pass + 1)) {

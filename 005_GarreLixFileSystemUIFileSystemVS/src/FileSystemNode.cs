@@ -144,10 +144,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         void OnCollectionChanged( object sender, NotifyCollectionChangedEventArgs e )
         {
-            // Equal only when the primary view is the same instance as items, as after an unsorted
-            // GetSortedItems call on the primary view; then adds and removes are not mirrored
-            // back.
-            var notEqual = !(items == primarySortedItems);
+            // Equal only when the primary view (and the secondary one, unless unset) is the same
+            // instance as items, as after unsorted GetSortedItems calls; then adds and removes are
+            // not mirrored back.
+            var notEqual = !(items == primarySortedItems) || (secondarySortedItems != null && items != secondarySortedItems);
             var itemsAreSender = sender == items;
             FileItem10 fileItem = null;
 
@@ -167,7 +167,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded( this, fileItem );
                     }
 
-                    if(notEqual && itemsAreSender)
+                    if(itemsAreSender)
                         fileItem._1760415547( );
                 }
             }
@@ -238,9 +238,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         break;
                     default:
                         if(!context.descending)
-                            primarySortedItems = items;
+                            { if(primarySortedItems != items) PrimarySortedItems = null; primarySortedItems = items; }
                         else
-                            secondarySortedItems = items;
+                            { if(secondarySortedItems != items) SecondarySortedItems = null; secondarySortedItems = items; }
                         break;
                 }
             }
@@ -267,7 +267,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if(!context.descending)
             {
                 // Goes through the property so the handler moves from the old view to the new one;
-                // assigning the field as in the unsorted branch skips that.
+                // a view that is items itself is cleared from the field first, so items keeps its
+                // handler.
                 if(primarySortedItems == items)
                     primarySortedItems = null;
                 PrimarySortedItems = new ObservableCollection<FileItem10>( sorted.ToList( ) );

@@ -316,10 +316,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!this.Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, DispatcherPriority.Background, new object[] {null}); else d.Invoke(null);
 			}
 			// Must come after the copy, since the property callbacks fired by SetValue can mark
-			// the view model dirty. HasPendingChanges is static, so this clears it for every
-			// instance.
+			// the view model dirty. HasPendingChanges is static and shared by every instance, so it
+			// is left as is because other instances may have raised it.
 			IsDirty = false;
-			HasPendingChanges = false;
 		}
 		
 		public void Refresh()
@@ -398,7 +397,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							FileSystemEntity temp = ViewHostReference.LoadEntity(entityKey);
+							FileSystemEntity temp = ViewHostReference?.LoadEntity(entityKey);
 							if (temp != null)
 								Entity = temp;
 						};
@@ -430,7 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							FileSystemEntity temp = ViewHostReference.LoadEntity(entityKey);
+							FileSystemEntity temp = ViewHostReference?.LoadEntity(entityKey);
 							if (temp != null)
 								Entity = temp;
 						};
@@ -476,7 +475,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							FileSystemEntity temp = ViewHostReference.LoadEntity(entityKey);
+							FileSystemEntity temp = ViewHostReference?.LoadEntity(entityKey);
 							if (temp != null)
 								Entity = temp;
 						};
@@ -507,7 +506,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							FileSystemEntity temp = ViewHostReference.LoadEntity(entityKey);
+							FileSystemEntity temp = ViewHostReference?.LoadEntity(entityKey);
 							if (temp != null)
 								Entity = temp;
 						};
@@ -642,7 +641,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (entity == null)
 						{
-							FileSystemEntity temp = ViewHostReference.LoadEntity(entityKey);
+							FileSystemEntity temp = ViewHostReference?.LoadEntity(entityKey);
 							if (temp != null)
 								Entity = temp;
 						};

@@ -155,7 +155,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         void ItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            bool IsCollectionSet = NodeItems != NonFilterNodeItems;
+            bool IsCollectionSet = NodeItems != NonFilterNodeItems || (FilterNodeItems != null && NodeItems != FilterNodeItems);
             bool sendeIsEqual = sender == NodeItems;
 
             TreeItem n;
@@ -172,9 +172,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, n);
                     }
 
-                    // Properties are read only while Items and VisibleItems are separate
-                    // instances, so one shared collection does not read them in this handler.
-                    if (IsCollectionSet && sendeIsEqual)
+                    // Properties are read for every item that enters Items, as they are unloaded
+                    // for every item that leaves it.
+                    if (sendeIsEqual)
                         n.ReadProperties();
                 }
 
@@ -215,18 +215,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (ToggleIndex == -1)
             {
                 if (!skipInitializeOriginalCollectionNonFilter)
-                    NonFilterNodeItems = NodeItems;
+                    { if (NonFilterNodeItems != NodeItems) VisibleItems = null; NonFilterNodeItems = NodeItems; }
                 else
-                    FilterNodeItems = NodeItems;
+                    { if (FilterNodeItems != NodeItems) FilteredItems = null; FilterNodeItems = NodeItems; }
             }
             else
             {
                 ExpandState tmp = nodeFilterPressed ? SortDir[ToggleIndex] : previousStates[ToggleIndex];
 
                 if (!skipInitializeOriginalCollectionNonFilter)
-                    NonFilterNodeItems = NodeItems;
+                    { if (NonFilterNodeItems != NodeItems) VisibleItems = null; NonFilterNodeItems = NodeItems; }
                 else
-                    FilterNodeItems = NodeItems;
+                    { if (FilterNodeItems != NodeItems) FilteredItems = null; FilterNodeItems = NodeItems; }
             }
 
             // The current direction is saved in previousStates before flipping, so the other
@@ -245,11 +245,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (!skipInitializeOriginalCollectionNonFilter)
                 {
+                    if (NonFilterNodeItems == NodeItems) NonFilterNodeItems = null;
                     VisibleItems = new ObservableCollection<TreeItem>(tmpFilterNodeItems.ToList());
                     return NonFilterNodeItems;
                 }
                 else
                 {
+                    if (FilterNodeItems == NodeItems) FilterNodeItems = null;
                     FilteredItems = new ObservableCollection<TreeItem>(tmpFilterNodeItems.ToList());
                     return FilterNodeItems;
                 }

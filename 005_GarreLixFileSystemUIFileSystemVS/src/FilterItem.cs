@@ -70,7 +70,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // in the middle of the clear.
                 if (record == null && !isClearing)
                 {
-                    CG.IFileEntry item =  ParentContextRef.LoadEntity(entityKey);
+                    CG.IFileEntry item =  ParentContextRef?.LoadEntity(entityKey);
                     if (item != null) DataContext = item;
                 }
                 return record;
@@ -158,10 +158,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
 
             // In this class every setter that writes a new value to the record raises both flags,
-            // and only this method lowers them. suppressNotifications is static, so this reset
-            // applies to every FileItemView.
+            // and only this method lowers IsInitializing. suppressNotifications is static and shared
+            // by every FileItemView, so it is left as is because other items may have raised it.
             IsInitializing = false;
-            FileItemView.suppressNotifications = false;
         }
 
         public override event PropertyChangingEventHandler PropertyChanging;
@@ -377,7 +376,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record.__1123658831;
@@ -401,7 +400,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (record.__1123658831 != value)
                     {
                         record.__1123658831 = value;
-                        // These are the two flags that OnEntityChanged lowers again.
+                        // OnEntityChanged lowers IsInitializing again.
                         IsInitializing = true;
                         FileItemView.suppressNotifications = true;
                     }
@@ -432,7 +431,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record.__187430618;
@@ -482,7 +481,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record.__1212549068;
@@ -532,7 +531,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record.__301142522;
@@ -582,7 +581,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return ConvertDateKind(record.__130370852, true);
@@ -637,7 +636,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record._865653210;
@@ -683,7 +682,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record._332149393;
@@ -717,7 +716,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record._2141031626;
@@ -755,7 +754,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return record._1924989523;
@@ -805,7 +804,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (record == null)
                             {
-                                CG.IFileEntry item = ParentContextRef.LoadEntity(entityKey);
+                                CG.IFileEntry item = ParentContextRef?.LoadEntity(entityKey);
                                 if (item != null) DataContext = item;
                             }
                             if (record != null) return ConvertDateKind(record.__702496624, true);

@@ -146,12 +146,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		VisiblePages { get { return visiblePages; } set { visiblePages = value; } }
 
 		/// <summary>
-		/// False with no pages, or when the end is reached and fewer pages than the window holds
-		/// were loaded. Otherwise true whenever the leftmost visible page is not page 0.
+		/// False with no pages or no visible page, or when the end is reached and fewer pages than
+		/// the window holds were loaded. Otherwise true whenever the leftmost visible page is not
+		/// page 0.
 		/// </summary>
 		public bool CanRedo {
 			get {
-				if (pages == null || pages.Count == 0) return false;
+				if (pages == null || pages.Count == 0 || visiblePages == null || visiblePages.Count == 0) return false;
 				if (endReached)
 					if (pages.Count < visiblePageCount)
 						return false;
@@ -787,10 +788,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				ActiveFilter = value;
 				if (value != null) {
 					Reload(ActiveFilter);
-					ResetPages();
 				} else {
 					Reload((FilterExpression)null);
-					ResetPages();
 					Title = "";
 				}
 			}
@@ -1184,10 +1183,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			if (pages.Count == PageCount)
 				return false;
 			ItemOptions lastField = null;
-			// The last row of the last cached page, kept in HoverItem, is the keyset anchor for
+			// The last row of the last cached page, kept in Options, is the keyset anchor for
 			// the next query.
 			if (pages != null && pages.Count > 0)
-				lastField = pages[pages.Count - 1].HoverItem.Source;
+				lastField = pages[pages.Count - 1].Options;
 			int i;
 			for (i = 0; i < loadBatchSize; i++) {
 				List<ItemOptions> current = new List<ItemOptions>();
@@ -2507,7 +2506,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 				QueryContext.ItemAppender.Append<ItemType>(ref Enum, QueryContext.Ascending, out appended, out success);
 				if (!success) return null;
-				if (appended.Child != null) {
+				if (appended != null && appended.Child != null) {
 					appended.Child.ApplyOrdering<ItemType>(ref Enum, out success);
 					if (!success) return null;
 				}
@@ -2602,7 +2601,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				}
 				QueryContext.ItemAppender.Append<ItemType>(ref Enum, QueryContext.Ascending, out appended, out success);
 				if (!success) return null;
-				if (appended.Child != null) {
+				if (appended != null && appended.Child != null) {
 					appended.Child.ApplyOrdering<ItemType>(ref Enum, out success);
 					if (!success) return null;
 				}

@@ -142,9 +142,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                // Going back is allowed only when the first visible page is not page 0. Once
-                // loading is complete, fewer pages than the window size also rules it out.
-                if (pages == null || pages.Count == 0 || (loadComplete && pages.Count < visiblePageCount)) return false;
+                // Going back is allowed only when a first visible page exists and is not page 0.
+                // Once loading is complete, fewer pages than the window size also rules it out.
+                if (pages == null || pages.Count == 0 || visiblePages == null || visiblePages.Count == 0 || (loadComplete && pages.Count < visiblePageCount)) return false;
                 return visiblePages[0].PageCount > 0;
             }
         }
@@ -603,15 +603,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 currentFilter = value;
                 if (value != null)
                 {
-                    // Reload already resets the state, so the ResetState call after it clears the
-                    // freshly reset pages a second time.
+                    // Reload resets the state first.
                     Reload(currentFilter);
-                    ResetState();
                 }
                 else
                 {
                     Reload(null);
-                    ResetState();
                     // Clearing the filter also clears the source title.
                     Title = "";
                 }
@@ -1496,7 +1493,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.Term.Append<ItemType>(ref items, new bool?(QueryContext.Ascending), out appended, out ok);
                 if (!ok) return null;
 
-                if (appended.Child != null)
+                if (appended != null && appended.Child != null)
                 {
                     appended.Child.ApplySort(ref items, out ok);
                     if (!ok) return null;

@@ -870,18 +870,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             set
             {
-                // Setting Mode reloads the data and then calls ResetState a second time. A null
-                // value also clears the source title.
+                // Setting Mode reloads the data, which calls ResetState first. A null value also
+                // clears the source title.
                 currentFilter = value;
                 if (value != null)
                 {
                     Reload(currentFilter);
-                    ResetState();
                 }
                 else
                 {
                     Reload((FilterExpression)null);
-                    ResetState();
                     Title = "";
                 }
             }
@@ -2462,7 +2460,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.ItemAppender.Append(ref items, QueryContext.Ascending, out next, out success);
                 if (!success) return null;
 
-                if (next.Child != null)
+                if (next != null && next.Child != null)
                 {
                     next.Child.ApplySort(ref items, out success);
                     if (!success) return null;
@@ -2554,7 +2552,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.ItemAppender.Append(ref items, QueryContext.Ascending, out next, out success);
                 if (!success) return null;
 
-                if (next.Child != null)
+                if (next != null && next.Child != null)
                 {
                     next.Child.ApplySort(ref items, out success);
                     if (!success) return null;

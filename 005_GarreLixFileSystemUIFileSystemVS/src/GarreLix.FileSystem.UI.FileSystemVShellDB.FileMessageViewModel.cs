@@ -244,17 +244,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             get {
                 return this.CurrentSource;
             }
-            // Setting a filter reloads and then clears pages; clearing it also resets the Title,
-            // which is the provider's filter key, to empty.
+            // Setting a filter reloads, which clears the pages first; clearing it also resets the
+            // Title, which is the provider's filter key, to empty.
             set {
                 this.CurrentSource = value;
                 if ((value != null)) {
                     this.Reload(this.CurrentSource);
-                    this.ClearPages();
                 }
                 else {
                     this.Reload(((GarreLix.FileSystem.UI.FileSystemVShellDB.FilterExpression)(null)));
-                    this.ClearPages();
                     this.Title = "";
                 }
             }
@@ -666,7 +664,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // Paging is keyed on the last record of the last loaded page, so the provider
                     // returns the records that follow it; with no pages yet, null asks for the
                     // start.
-                    last = this.groups[(this.groups.Count - 1)].LastItem.Record;
+                    last = this.groups[(this.groups.Count - 1)].LastRecord;
                 }
                 int iteration = 0;
                 for (iteration = 0; (iteration < this.maxIterations); iteration = (iteration + 1)) {

@@ -160,7 +160,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						_delClearValue(null);
                 }
 				this.Owner.IsLoadPending = false;
-				FileSystemDataSource.IsRefreshing = false;
             }
 
 
@@ -280,7 +279,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -330,7 +329,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -380,7 +379,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -430,7 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -480,7 +479,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -530,7 +529,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -580,7 +579,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -630,7 +629,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -680,7 +679,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -730,7 +729,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }
@@ -780,7 +779,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (null == itemData)
                             {
-                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource.FindRecord(this.Owner.RecordKey);
+                                GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18 record = this.Owner.RecordSource?.FindRecord(this.Owner.RecordKey);
                                 if (null != record)
                                     this.Owner.Data = record;
                             }

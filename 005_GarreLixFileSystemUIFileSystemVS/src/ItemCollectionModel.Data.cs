@@ -241,7 +241,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, _dep_);
                     }
 
-                    if (organized && noun)
+                    if (noun)
                         _dep_._1760415547();
                 }
             }
@@ -368,9 +368,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // returned.
                     default:
                         if (!useAlternate)
-                            _filteredItems = _items;
+                            { if (_filteredItems != _items) FilteredItems = null; _filteredItems = _items; }
                         else
-                            _alternateItems = _items;
+                            { if (_alternateItems != _items) AlternateItems = null; _alternateItems = _items; }
 
                         break;
                 }

@@ -373,10 +373,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		        else
 		            update(null);
 		    }
-			// A freshly bound or cleared item starts clean. The static AnyChanged flag is reset
-			// for every item, not just this one.
+			// A freshly bound or cleared item starts clean. The static AnyChanged flag is shared by
+			// every item, so it is left as is because other items may have raised it.
 			IsChanged = false;
-            AnyChanged = false;
         }
 		#endregion
 		
@@ -957,7 +956,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>
 		/// Hooks the item to its record again, so the record's changes reach it (a page calls this when
-		/// the item enters one of its views).
+		/// the item enters its list).
 		/// </summary>
 		public void Attach()
 		{

@@ -738,8 +738,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
 
         /// <summary>
-        /// Reload already clears the pages, so the ResetPages call after it also drops the pages
-        /// that Reload created for the new count. Pages are then loaded on demand.
+        /// Reload clears the pages and keeps the pages it creates for the new count. Further
+        /// pages are then loaded on demand.
         /// </summary>
         public FilterExpression Mode {
             get {
@@ -749,10 +749,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 CurrentCondition = value;
                 if (value != null) {
                     Reload(CurrentCondition);
-                    ResetPages();
                 } else {
                     Reload(null);
-                    ResetPages();
                     // Clearing the condition also clears the parameter name shown as the title.
                     Title = "";
                 }
@@ -1185,7 +1183,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The offset for the next query is the last record of the newest page. GetItems
                 // builds its key filter from it to continue after that record. A null offset means
                 // start from the first row.
-                last = pageList[pageList.Count - 1].PendingEntry.Record as FileRecord9;
+                last = pageList[pageList.Count - 1].Source;
             }
             int loadedPages = 0;
             // Fetches up to prefetchDistance pages per call. With the defaults of 3 pages of 10
@@ -1234,8 +1232,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 page.DefaultSortOrders[RootDepth] = IsAscending ? SortableItemList16.SortOrder.Ascending : SortableItemList16.SortOrder.Descending;
                 page.ItemAdded = SourceContext;
                 page.Context = this;
-                // PendingEntry wraps the page's last record, and the next call uses it as the
-                // offset.
+                // PendingEntry wraps the page's last record. Source, set below, keeps that record,
+                // and the next call uses it as the offset.
                 page.PendingEntry = new FileEntry8(last);
                 page.HeadEntry = new FileEntry8(records[0]);
                 page.Items = new ObservableCollection<FileEntry8>();
@@ -2401,7 +2399,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (!succeeded) {
                     return null;
                 }
-                if (result.LinkedNode != null) {
+                if (result != null && result.LinkedNode != null) {
                     result.LinkedNode.ApplyNext<ItemType>(ref items, out succeeded);
                     if (!succeeded) {
                         return null;
@@ -2499,7 +2497,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (!succeeded) {
                     return null;
                 }
-                if (result.LinkedNode != null) {
+                if (result != null && result.LinkedNode != null) {
                     result.LinkedNode.ApplyNext<ItemType>(ref items, out succeeded);
                     if (!succeeded) {
                         return null;

@@ -191,7 +191,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // CanRedo means an earlier page can be shown: true only when the first visible
                 // page index is above 0.
-                if (pages == null || pages.Count == 0 || (allLoaded && pages.Count < cursorOffset)) return false;
+                if (pages == null || pages.Count == 0 || visiblePages == null || visiblePages.Count == 0 || (allLoaded && pages.Count < cursorOffset)) return false;
                 return visiblePages[0].PageCount > 0;
             }
         }
@@ -359,10 +359,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             nodes = new List<FileNode>();
             List<FileNode> roots = new List<FileNode>();
-            // The root node is built but not added to nodes, so the list stays empty after this
-            // call.
             FileNode root = new FileNode(new OrderedQuery<FileIdOnlyRecord>(new string[0]), new FileIdOrder<FileIdOnlyRecord>(false, false, false), 0);
-            roots.Add(root);
+            nodes.Add(root);
         }
         public FilterCriterion NameFilter
         {
@@ -1325,7 +1323,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
             {
                 // Paging is keyset-based: the next query starts after the last record of the last
                 // loaded page, not at a row offset.
-                last = pages[pages.Count - 1].LastItem.Data;
+                last = pages[pages.Count - 1].Metadata;
             }
             int loaded = 0;
             while (loaded < prefetchPages)

@@ -111,9 +111,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			get {
 				// Nothing can be fetched once the source is exhausted and fewer than the kept
 				// number of pages remain loaded.
-				if( loadedPages == null || loadedPages.Count == 0 || ( isExhausted && loadedPages.Count < keepCount ) )
+				if( loadedPages == null || loadedPages.Count == 0 || cachePages == null || cachePages.Count == 0 || ( isExhausted && loadedPages.Count < keepCount ) )
 					return false;
-				// Assumes the secondary list holds at least one entry whenever pages are loaded.
 				return cachePages[0].PageCount > 0;
 			}
 		}
@@ -555,7 +554,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						// An item is added only when no existing item shares its key, so
 						// duplicates are ignored.
 						if( pendingItems.Where( ( FileItem9 cc ) => cc.ItemKey == c.ItemKey ).Count() == 0 ) {
-							c.Owner = AppRecords;
+							if( !FileSystemSyncView.IsInitialized )
+								c.Owner = AppRecords;
+							else
+								c.Owner = FileRecords;
 							pendingItems.Add( c );
 						}
 					} else {
@@ -574,7 +576,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						CurrentPage.Items = new ObservableCollection<FileItem9>();
 					if( !c.IsRemoved ) {
 						if( CurrentPage.Items.Where( ( FileItem9 cc ) => cc.ItemKey == c.ItemKey ).Count() == 0 ) {
-							c.Owner = AppRecords;
+							if( !FileSystemSyncView.IsInitialized )
+								c.Owner = AppRecords;
+							else
+								c.Owner = FileRecords;
 							CurrentPage.Items.Add( c );
 						}
 					} else {
@@ -669,8 +674,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 
 		public string Title {
-			get { return AppRecords.SourceKey; }
-			set { AppRecords.SourceKey = value; }
+			get { return !FileSystemSyncView.IsInitialized ? AppRecords.SourceKey : FileRecords.SourceKey; }
+			set {
+				if( !FileSystemSyncView.IsInitialized )
+					AppRecords.SourceKey = value;
+				else
+					FileRecords.SourceKey = value;
+			}
 		}
 
 		public FilterExpression Mode {
@@ -678,12 +688,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			set {
 				CurrentNode = value;
 				if( value != null ) {
+					// ApplyFilter resets the state before it applies the filter, in both branches.
 					ApplyFilter( CurrentNode );
-					// The filter is applied before the state is reset in both branches.
-					ResetState();
 				} else {
 					ApplyFilter( null );
-					ResetState();
 					// Clearing the mode also clears the source key through the title.
 					Title = "";
 				}

@@ -404,14 +404,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public string Title
         {
-            get { return FileSource.Title; }
-            set { FileSource.Title = value; }
+            get { return FileSystemSyncView.IsInitialized ? FileSource.Title : ReferenceSource.Title; }
+            set
+            {
+                if (FileSystemSyncView.IsInitialized)
+                    FileSource.Title = value;
+                else
+                    ReferenceSource.Title = value;
+            }
         }
 
         /// <summary>
-        /// Setting the mode reloads with the new filter and resets paging. Reload already resets
-        /// pages, so the second reset clears pages loaded during the reload. Clearing the mode also
-        /// blanks the title.
+        /// Setting the mode reloads with the new filter, and Reload resets paging. Clearing the mode
+        /// also blanks the title.
         /// </summary>
         public FilterExpression Mode
         {
@@ -768,7 +773,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // for the same label and reference id is dropped.
                         if (pendingItems.Count(d => d.Label == item.Label && d.ReferenceId == item.ReferenceId) == 0)
                         {
-                            item.Owner = FileSource;
+                            if (!FileSystemSyncView.IsInitialized)
+                                item.Owner = ReferenceSource;
+                            else
+                                item.Owner = FileSource;
                             pendingItems.Add(item);
                         }
                     }
@@ -794,7 +802,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (ParentPage.Items.Count(d => d.Label == item.Label && d.ReferenceId == item.ReferenceId) == 0)
                         {
-                            item.Owner = FileSource;
+                            if (!FileSystemSyncView.IsInitialized)
+                                item.Owner = ReferenceSource;
+                            else
+                                item.Owner = FileSource;
                             ParentPage.Items.Add(item);
                         }
                     }
@@ -1326,7 +1337,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // records after the last record of the last loaded page, so a new page continues where
             // the previous one stopped.
             if (pages != null && pages.Count > 0)
-                anchor = pages[pages.Count - 1].FocusedItem.Entity;
+                anchor = pages[pages.Count - 1].ViewOptions;
             int loaded = 0;
             while (loaded < pagesPerLoad)
             {
@@ -2121,7 +2132,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.ItemAppender.Append<ItemType>(ref items, QueryContext.Ascending, out appended, out ok);
                 if (!ok)
                     return null;
-                if (appended.Linked != null)
+                if (appended != null && appended.Linked != null)
                 {
                     appended.Linked.ApplySort<ItemType>(ref items, out ok);
                     if (!ok)

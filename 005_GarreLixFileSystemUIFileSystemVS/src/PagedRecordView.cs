@@ -182,6 +182,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Otherwise it is possible unless the window already starts at page 0.
                 if (pages == null || pages.Count == 0 || (allPagesLoaded && pages.Count < windowSize))
                     return false;
+                if (loadedPages == null || loadedPages.Count == 0)
+                    return false;
                 return loadedPages[0].PageCount > 0;
             }
         }
@@ -854,7 +856,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 return false;
             StorageContext last = null;
             if (pages != null && pages.Count > 0)
-                last = pages[pages.Count - 1].FocusedItem.Entity;
+                last = pages[pages.Count - 1].StorageContext;
             IEnumerable<AccessRoleRecord> roles = null;
             IEnumerable<LegacyAccessRoleRecord> legacyRoles = null;
             int i;
@@ -1954,7 +1956,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryContext.ItemAppender.Append<ItemType>(ref list, QueryContext.IsAscending, out appended, out succeeded);
                 if (!succeeded)
                     return null;
-                if (appended.Child != null)
+                if (appended != null && appended.Child != null)
                 {
                     appended.Child.ApplySort(ref list, out succeeded);
                     if (!succeeded)

@@ -247,8 +247,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string Title
 		{
-			get { return FileTable.FilterPath; }
-			set { FileTable.FilterPath = value; }
+			get { return FileSystemSyncView.IsInitialized ? FolderTable.FilterPath : FileTable.FilterPath; }
+			set
+			{
+				if (FileSystemSyncView.IsInitialized) FolderTable.FilterPath = value;
+				else FileTable.FilterPath = value;
+			}
 		}
 
 		/// <summary>
@@ -465,7 +469,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				if (pageRecords == null || pageRecords.Count == 0 || (allowPaging && pageRecords.Count < windowPages)) return false;
+				if (pageRecords == null || pageRecords.Count == 0 || cachedPages == null || cachedPages.Count == 0 || (allowPaging && pageRecords.Count < windowPages)) return false;
 				return cachedPages[0].PageCount > 0;
 			}
 		}

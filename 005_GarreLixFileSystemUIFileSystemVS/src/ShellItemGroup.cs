@@ -99,9 +99,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         void _Items_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // _SenderIsNotOurs is true only while _Items and _SortedItems are distinct lists; once
-            // SortedItems aliases Items, additions are neither mirrored nor clicked.
-            Boolean _SenderIsNotOurs = !Object.ReferenceEquals(_Items, _SortedItems);
+            // _SenderIsNotOurs is true only while _Items and _SortedItems (or _DescendingItems,
+            // unless unset) are distinct lists; once both alias Items, additions are not mirrored.
+            Boolean _SenderIsNotOurs = !Object.ReferenceEquals(_Items, _SortedItems) || (_DescendingItems != null && !Object.ReferenceEquals(_Items, _DescendingItems));
             Boolean _SenderIsOurs = Object.ReferenceEquals(sender, _Items);
             LinkChangeRecord _NewDataRowView;
             if (e.NewItems != null)
@@ -117,7 +117,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (ItemAdded != null)
                             ItemAdded(this, _NewDataRowView);
                     }
-                    if (_SenderIsNotOurs && _SenderIsOurs)
+                    if (_SenderIsOurs)
                         _NewDataRowView.ClicksFilter_Click();
                 }
             if (e.OldItems != null)
@@ -127,7 +127,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (_SenderIsNotOurs && !_SenderIsOurs)
                         _Items.Remove(_NewDataRowView);
                     // Unclick runs only for removals from _Items itself, and click only for
-                    // additions to _Items while the lists are distinct.
+                    // additions to _Items itself.
                     if (_SenderIsOurs)
                         _NewDataRowView.ClicksFilter_UnClick();
                 }
@@ -201,9 +201,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // The two result lists use different filters: the descending list keeps items that are
             // not hidden, the sorted list keeps items that are hidden or archived.
             Func<LinkChangeRecord, Boolean> _Matches = _Item => _Descending ? !_Item.IsHidden : (_Item.IsHidden || _Item.IsArchived);
-            // With no sort column the target field is pointed at _Items directly, without the
-            // setter, so no handler is moved and the filter is not applied; the method then
-            // returns null.
+            // With no sort column a separate old target list is released through the setter, which
+            // takes the handler off it, and the field is then pointed at _Items directly, so _Items
+            // keeps its single handler and the filter is not applied; the method then returns null.
             if (SortColumn == -1)
             {
                 if (!_Descending)

@@ -151,14 +151,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>
 		/// Mirrors additions and removals from FirstItems or SecondItems into Items, but only while
-		/// Items is a different collection from FirstItems. Changes raised by Items itself are
-		/// never copied back into it.
+		/// Items is a different collection from FirstItems (or from SecondItems, unless unset).
+		/// Changes raised by Items itself are never copied back into it.
 		/// </summary>
 		void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			// When Items and FirstItems are the same instance, no mirroring and no Load calls
-			// happen. Only Unload still runs for items removed from Items.
-			bool separate = items != firstItems;
+			// When Items and FirstItems (and SecondItems, unless unset) are the same instance, no
+			// mirroring happens. Load still runs for items added to Items, as Unload runs for items
+			// removed from Items.
+			bool separate = items != firstItems || (secondItems != null && items != secondItems);
 			bool contentSender = sender == items;
 
 			if ( e.NewItems != null)
@@ -174,10 +175,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						ItemAdded(this, i );
 				}
 				
-				// Load runs once for every added item once the collections are separate, when it
-				// reaches Items: an item added to a side collection is loaded when its copy into
-				// Items raises the event.
-				if ( separate && contentSender )
+				// Load runs once for every added item, when it reaches Items: an item added to a
+				// side collection is loaded when its copy into Items raises the event.
+				if ( contentSender )
 					i.Load();
 			}
 			
@@ -252,16 +252,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{ return SwitchFilteredContent( filter, false ); }
 		
 		/// <summary>
-		/// Assigning these fields directly skips SetCollection, so no change handler is attached to
-		/// or removed from them. With caller false the current Items instance is kept as
-		/// FirstItems, otherwise as SecondItems. The method always returns null.
+		/// A separate view is first released through its property; the field is then assigned
+		/// directly, skipping SetCollection, so no second handler is attached to Items. With caller
+		/// false the current Items instance is kept as FirstItems, otherwise as SecondItems. The
+		/// method always returns null.
 		/// </summary>
 		public ObservableCollection<ActionArg> SwitchFilteredContent( bool filter, bool caller )
 		{
 			if ( caller == false )
-				firstItems = items;
+				{ if ( firstItems != items ) FirstItems = null; firstItems = items; }
 			else
-				secondItems = items;
+				{ if ( secondItems != items ) SecondItems = null; secondItems = items; }
 			
 			// Flips the selected column's toggle between Off and On after saving its previous
 			// state in secondaryStates. selectedIndex must be below 17, the length of both arrays,

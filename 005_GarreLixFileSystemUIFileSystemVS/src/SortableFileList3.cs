@@ -83,9 +83,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // When items and sortedItems are the same instance, the handler is attached once per
-            // property but the views are not separate, so no mirroring or attach calls happen.
-            bool changed = items != sortedItems;
+            // When items and sortedItems (and filteredItems, unless unset) are the same instance,
+            // the views are not separate, so no mirroring happens; OnAttached still runs for every
+            // entry that enters items.
+            bool changed = items != sortedItems || (filteredItems != null && items != filteredItems);
             bool fromItems = sender == items;
 
             if (e.NewItems != null)
@@ -101,7 +102,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, _lcv);
                     }
 
-                    if (changed && fromItems)
+                    if (fromItems)
                         _lcv.OnAttached();
                 }
 
@@ -229,8 +230,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (!filtered)
                 {
                     // Goes through the property setter so the old view's handler is removed and
-                    // the new one attached; assigning the field directly, as the -1 case does,
-                    // skips that.
+                    // the new one attached; a view that is the main list itself is cleared from
+                    // the field first, so the main list keeps its handler.
                     if (sortedItems == items) sortedItems = null;
                     SortedItems = new ObservableCollection<FileItem11>(e.ToList());
                     return sortedItems;

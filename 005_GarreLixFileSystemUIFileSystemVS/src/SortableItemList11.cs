@@ -71,9 +71,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         void OnCollectionChanged(Object sender, NotifyCollectionChangedEventArgs e)
 		{
-            // While no sort is active the primary view is Items itself, so its changes are not
-            // copied back into Items and OnAttached is not called.
-            bool changed = items != primaryOrderedItems;
+            // While no sort is active the primary view (and the secondary one, unless unset) is
+            // Items itself, so its changes are not copied back into Items.
+            bool changed = items != primaryOrderedItems || (secondaryOrderedItems != null && items != secondaryOrderedItems);
             bool fromItems = sender == items;
 
             if (e.NewItems != null)
@@ -87,9 +87,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             ItemAdded(this, item);
                     }
 
-                    // OnAttached runs once for every added item while the views differ, when it
-                    // reaches Items.
-                    if (changed && fromItems)
+                    // OnAttached runs once for every added item, when it reaches Items.
+                    if (fromItems)
                         item.OnAttached();
 			    }
 

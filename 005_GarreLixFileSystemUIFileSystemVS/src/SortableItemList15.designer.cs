@@ -128,7 +128,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private void CollectionChangedEhandler(object sender, NotifyCollectionChangedEventArgs e)
         {
-            var nds = items != primaryItems;
+            var nds = items != primaryItems || (secondaryItems != null && items != secondaryItems);
             var fromItems = sender == items;
 
             if (e.NewItems != null)
@@ -140,7 +140,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         items.Add(item);
                         if (ItemAddedCallback != null) ItemAddedCallback(this, item);
                     }
-                    if (nds && fromItems)
+                    if (fromItems)
                     {
                         item._1760415547();
                     }

@@ -179,9 +179,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         private void _CollectionItems_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
-            // When the filtered view is the main list itself, nothing is copied back, since that
-            // would add each item to the list it came from.
-            bool changed = (_Items != _FilterItems);
+            // When the filtered view (and the alternate view, unless unset) is the main list itself,
+            // nothing is copied back, since that would add each item to the list it came from.
+            bool changed = (_Items != _FilterItems) || (_SortFilterItems != null && _Items != _SortFilterItems);
             bool isItems = (sender == _Items);
             if (e.NewItems != null)
             {
@@ -195,7 +195,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         _Items.Add(item);
                         if (ItemAddedHandler != null) ItemAddedHandler(this, item);
                     }
-                    if (changed && isItems) item.Attach();
+                    if (isItems) item.Attach();
                 }
             }
             if (e.OldItems != null)

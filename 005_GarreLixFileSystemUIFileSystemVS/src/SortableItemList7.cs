@@ -120,12 +120,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         #endregion
         #region object event handlers
         /// <summary>
-        /// Keeps _Items in step with changes made to a separate sorted collection. If sorted and
-        /// source are the same instance, no mirroring and no insert events happen.
+        /// Keeps _Items in step with changes made to a separate sorted collection. If the sorted
+        /// lists (the alternate one may be unset) and source are the same instance, no mirroring
+        /// happens.
         /// </summary>
         private void _LocalChanged(object sender, NotifyCollectionChangedEventArgs _0)
         {
-            bool _ = !(_Items == _Sorted);
+            bool _ = !(_Items == _Sorted) || (_SortedAlt != null && _Items != _SortedAlt);
             bool __ = sender == _Items;
             FileItem2 _0_0;
             if (_0.NewItems != null) foreach (var _0_1 in _0.NewItems)
@@ -141,7 +142,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // to _Items directly.
                         if (ItemAdded != null) ItemAdded(this, _0_0);
                     }
-                    if (_ && __) _0_0._ItemInsertEvents();
+                    if (__) _0_0._ItemInsertEvents();
                 }
             if (_0.OldItems != null) foreach (var _0_1 in _0.OldItems)
                 {

@@ -127,10 +127,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			/// <summary>
 			/// Mirrors edits made to the primary or secondary list back into Items. When Items and
-			/// PrimaryItems are the same collection, nothing is copied and no attach call is made.
+			/// PrimaryItems (and SecondaryItems, unless unset) are the same collection, nothing is
+			/// copied.
 			/// </summary>
 			private void OnCollectionChanged (object sender, NotifyCollectionChangedEventArgs e) {
-					bool isDistinct = !(items == primaryItems);
+					bool isDistinct = !(items == primaryItems) || (secondaryItems != null && items != secondaryItems);
 					bool fromItems = sender == items;
 					DbItem d;
 
@@ -148,9 +149,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 													ItemAdded (this, d);
 									}
 
-									// Runs once for every added item while the lists are distinct,
-									// when it reaches Items.
-									if (isDistinct && fromItems)
+									// Runs once for every added item, when it reaches Items.
+									if (fromItems)
 											d.OnAttached ();
 							}
 					}

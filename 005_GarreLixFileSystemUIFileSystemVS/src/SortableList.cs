@@ -194,9 +194,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 
 
-            // When items and the primary view are the same instance, changes need no forwarding
-            // and entries are neither attached nor detached here.
-            bool distinct = !(object.ReferenceEquals(items, primarySorted));
+            // When items and the primary view (and the secondary one, unless unset) are the same
+            // instance, changes need no forwarding; entries are still attached and detached as they
+            // enter or leave items.
+            bool distinct = !(object.ReferenceEquals(items, primarySorted)) || (secondarySorted != null && !object.ReferenceEquals(items, secondarySorted));
 
 
             bool fromItems = (object.ReferenceEquals(sender, items));
@@ -241,7 +242,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     // Attach runs in the items event only, so a view-side add attaches the entry
                     // once, through the echoed items event.
-                    if ((distinct) && fromItems)
+                    if (fromItems)
                         entry.Attach();
                 }
 

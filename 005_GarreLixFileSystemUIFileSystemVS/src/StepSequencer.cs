@@ -32,8 +32,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private ObservableCollection<ItemRecord> items = null;
         private ObservableCollection<ItemRecord> visibleItems = null;
         /// <summary>
-        /// Backing fields are also assigned directly in RebuildView, which bypasses SetCollection
-        /// and leaves handler subscriptions unchanged.
+        /// Backing fields are also pointed at Items directly in RebuildView, after a separate old
+        /// view is released through SetCollection, so Items keeps its single subscription.
         /// </summary>
         private ObservableCollection<ItemRecord> backupItems = null;
         public ItemRecord HeadItem = null;
@@ -159,7 +159,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            bool changed = items != visibleItems;
+            bool changed = items != visibleItems || (backupItems != null && items != backupItems);
             bool fromItems = sender == items;
 
             if (e.NewItems != null)
@@ -171,9 +171,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         items.Add(u);
                         if (ItemAdded != null) ItemAdded(this, u);
                     }
-                    // OnAdded runs only while Items and VisibleItems are different instances, once,
-                    // when the record reaches Items (directly or through the copy above).
-                    if (changed && fromItems) u.OnAdded();
+                    // OnAdded runs once, when the record reaches Items (directly or through the
+                    // copy above).
+                    if (fromItems) u.OnAdded();
                 }
 
             if (e.OldItems != null)

@@ -143,13 +143,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 
 		/// <summary>
-		/// Moves the shared collection handler from the old collection to the new one. Assigning
+		/// Moves the shared collection handler from the old collection to the new one, but leaves it
+		/// on the old collection while another of the three fields still holds it. Assigning
 		/// the same instance again does nothing, so the handler is never attached twice.
 		/// </summary>
 		private void ReferenceItems(ref ObservableCollection<ShareEntryChangeRecord> currentItems, ObservableCollection<ShareEntryChangeRecord> newItems)
 		{
 			bool ItemsIsChanged = !(Object.ReferenceEquals(currentItems, newItems));
-			if ((currentItems != null) && ItemsIsChanged)
+			bool ItemsIsShared = ((Object.ReferenceEquals(currentItems, _Items) ? 1 : 0) + (Object.ReferenceEquals(currentItems, _DelegatesItems) ? 1 : 0) + (Object.ReferenceEquals(currentItems, _ReportedItems) ? 1 : 0)) > 1;
+			if ((currentItems != null) && ItemsIsChanged && !ItemsIsShared)
 				currentItems.CollectionChanged -= PropertyChangedEvent_Handler_;
 			if (ItemsIsChanged)
 			{
@@ -161,9 +163,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		private void PropertyChangedEvent(Object sender, NotifyCollectionChangedEventArgs e)
 		{
-			// When CurrentView is the same instance as Items, the changes are already in Items and
-			// must not be copied back.
-			bool ItemsIsChanged = !(Object.ReferenceEquals(_Items, _DelegatesItems));
+			// When CurrentView (and AlternateView, unless unset) is the same instance as Items, the
+			// changes are already in Items and must not be copied back.
+			bool ItemsIsChanged = !(Object.ReferenceEquals(_Items, _DelegatesItems)) || (_ReportedItems != null && !Object.ReferenceEquals(_Items, _ReportedItems));
 			bool SenderIsViewChanged = sender == _Items;
 			if(e.NewItems != null)
 				foreach(ShareEntryChangeRecord newItem in e.NewItems)
@@ -176,7 +178,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						if (ItemAdded != null)
 							ItemAdded(this, newItem);
 					}
-					if(ItemsIsChanged && SenderIsViewChanged)
+					if(SenderIsViewChanged)
 						newItem.AttachHierarchicalEventFilter();
 				}
 			if(e.OldItems != null)
@@ -220,7 +222,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 			// Reversing keeps the prior state in PreviousStates and flips the current one between
 			// Collapsed and Expanded. This needs SelectedIndex to be in range of both arrays.
-			if (ReverseSortOrder)
+			if (ReverseSortOrder && this.SelectedIndex != -1)
 			{
 				this.PreviousStates[this.SelectedIndex] = this._DescendingBufferA[this.SelectedIndex];
 				if (this._DescendingBufferA[this.SelectedIndex] == TreeNode.ExpandState.Collapsed)

@@ -197,7 +197,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((success == false)) {
                     return null;
                 }
-                if ((appended.Successor != null)) {
+                if ((appended != null) && (appended.Successor != null)) {
                     appended.Successor.ApplyTo<ItemType>(ref items, out success);
                     if ((success == false)) {
                         return null;
@@ -224,8 +224,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     parameter = defaultParameter;
                 }
                 names = new System.Collections.Generic.List<string>();
-                foreach (FileNode requested in this.RequestedItems) {
-                    names.Add(requested.Name);
+                if ((this.RequestedItems != null)) {
+                    foreach (FileNode requested in this.RequestedItems) {
+                        names.Add(requested.Name);
+                    }
                 }
                 this.BuildPredicate(record, names.ToArray(), parameter, out filter, out predicate, out success);
                 if ((success == false)) {
@@ -311,7 +313,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if ((success == false)) {
                     return null;
                 }
-                if ((appended.Successor != null)) {
+                if ((appended != null) && (appended.Successor != null)) {
                     appended.Successor.ApplyTo<ItemType>(ref items, out success);
                     if ((success == false)) {
                         return null;
@@ -338,8 +340,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     parameter = defaultParameter;
                 }
                 names = new System.Collections.Generic.List<string>();
-                foreach (FileNode requested in this.RequestedItems) {
-                    names.Add(requested.Name);
+                if ((this.RequestedItems != null)) {
+                    foreach (FileNode requested in this.RequestedItems) {
+                        names.Add(requested.Name);
+                    }
                 }
                 this.BuildPredicate(record, names.ToArray(), parameter, out filter, out predicate, out success);
                 if ((success == false)) {

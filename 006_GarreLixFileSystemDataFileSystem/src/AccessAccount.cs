@@ -133,9 +133,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Arrays are held strongly and other objects weakly. The getter prefers the strong slot,
-		/// so a non-array set after an array is not returned until null is assigned, which clears
-		/// both slots.
+		/// Arrays are held strongly and other objects weakly. The getter prefers the strong slot;
+		/// a non-array clears it, and null clears both slots.
 		/// </summary>
 		public object CachedValue{get{return _TargetObj !=	null? _TargetObj: _Target_Weak ==null? null: _Target_Weak.Target;	}
 							set{
@@ -144,7 +143,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 										if(value.GetType().IsArray)
 											_TargetObj = value;
 										else
+										{
+											_TargetObj = null;
 											_Target_Weak = new WeakReference(value);
+										}
 									}
 									else
 									{
@@ -206,8 +208,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			this._SiteLink = null;
 			this._FolderLink = null;
-			// These sets carry attach/detach callbacks. The first read of Domains or FolderEntries
-			// replaces them with plain sets that have no callbacks.
+			// These sets carry attach/detach callbacks. Domains and FolderEntries keep them on
+			// every read.
 			this._AccessAccountDomain = new EntitySet<AccessAccountDomain>(new Action<AccessAccountDomain>(this.attach_AccessAccountDomain), new Action<AccessAccountDomain>(this.detach_AccessAccountDomain));
 			this._FolderEntryAccount = new EntitySet<FolderEntryAccount>(new Action<FolderEntryAccount>(this.attach_FolderEntryAccount), new Action<FolderEntryAccount>(this.detach_FolderEntryAccount));
 			this.OnCreated();
@@ -472,14 +474,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		[DataMemberAttribute(Name="AccessAccountDomain")]
 		public EntitySet<AccessAccountDomain> Domains
 		{
-			// The first read builds a fresh empty set and lets the handler fill it. Later reads
+			// The first read lets the handler fill the existing set. Later reads
 			// reload only while DomainsDirty is set. Every read clears that flag.
 			get
 			{
 				if(_changedFolderAccessDomain==false)
 				{
 					_changedFolderAccessDomain = true;
-					this._AccessAccountDomain = new EntitySet<AccessAccountDomain>();
 					OnDomainAdding(this, _AccessAccountDomain, "__253591882");
 				}
 				else if(DomainsDirty==true)
@@ -491,7 +492,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			set
 			{
-				// Null empties the current set and marks it unbuilt, so the next read asks the
+				// Null empties the current set and marks it unloaded, so the next read asks the
 				// handler again.
 				if(value == null)
 				{
@@ -563,7 +564,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if(_changedFolderEntryAccount == false)
 				{
 					_changedFolderEntryAccount = true;
-					this._FolderEntryAccount = new EntitySet<FolderEntryAccount>();
 					OnFolderEntryAdding(this, _FolderEntryAccount, "_812978475");
 				}
 				else if(FolderEntriesDirty==true)
@@ -732,11 +732,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					_destAccessAccountDomain = _srcAccessAccountDomain.Snapshot;
 				_destItem.Domains.Add(_destAccessAccountDomain);
-				// visitCount counts every child copied by this account across both loops and keeps
-				// its value until ResetVisited. With two parent links and a fresh count, only the
-				// second child handled is detached. _keepForDeletion true never detaches.
-				this.visitCount ++;
-				if(_keepForDeletion==false && visitCount == Parents.Length)
+				// Each child counts the parents that have copied it and keeps that count until
+				// ResetVisited. It is detached once every one of its parents has handled it.
+				// _keepForDeletion true never detaches.
+				_srcAccessAccountDomain.visitCount ++;
+				if(_keepForDeletion==false && _srcAccessAccountDomain.visitCount == _srcAccessAccountDomain.Parents.Length)
 					_srcAccessAccountDomain.DetachFromParents();
 			}
 			FolderEntryAccount[] _srcFolderEntryAccount_List = FolderEntries.ToArray();
@@ -752,8 +752,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					_destSrcFolderEntryAccount = _srcFolderEntryAccount.Row;
 				_destItem.FolderEntries.Add(_destSrcFolderEntryAccount);
-				this.visitCount ++;
-				if(_keepForDeletion==false && visitCount == Parents.Length)
+				_srcFolderEntryAccount.visitCount ++;
+				if(_keepForDeletion==false && _srcFolderEntryAccount.visitCount == _srcFolderEntryAccount.Parents.Length)
 					_srcFolderEntryAccount.DetachFromParents();
 			}
 			// Attached only after all scalar fields and child copies are in place.

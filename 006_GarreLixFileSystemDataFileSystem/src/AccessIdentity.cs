@@ -64,7 +64,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this.recordName != value))
 				{
+					this.SendPropertyChanging();
 					this.recordName = value;
+					this.SendPropertyChanged("RecordName");
 				}
 			}
 		}
@@ -252,12 +254,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 		
 		/// <summary>
-		/// Parent must be non-null here. The removal from the parent's collection comes first,
-		/// because once Parent is cleared that collection can no longer be reached.
+		/// An unset or collected Parent is skipped. The removal from the parent's collection comes
+		/// first, because once Parent is cleared that collection can no longer be reached.
 		/// </summary>
 		public override void DetachFromParents()
 		{
-			this.Parent.AccessIdentities.Remove(this);
+			AccountSystem2 parent = this.Parent;
+			if ((parent != null)) parent.AccessIdentities.Remove(this);
 			this.Parent = null;
 		}
 		
@@ -389,7 +392,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					// The flag is set before loading, so a hook that reads this property again
 					// gets the set being filled instead of starting a second load.
 					this.accessAccountsLoaded = true;
-					accessAccounts = new global::System.Data.Linq.EntitySet<AccessAccount>();
                     this.LoadAccessAccounts(this, accessAccounts, "_1840858387");
 				}
                 else if (this.accessAccountsStale)
@@ -408,7 +410,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((value == null))
 				{
 					// Null means unload. Resetting the flag and clearing the set make the next
-					// read build a fresh set and run the load hook again.
+					// read refill the emptied set and run the load hook again.
 					this.accessAccountsLoaded = false;
 					this.accessAccounts.Clear();
 				}
@@ -499,7 +501,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessSecuritiesLoaded == false))
 				{
 					this.accessSecuritiesLoaded = true;
-					accessSecurities = new global::System.Data.Linq.EntitySet<AccessSecurityRecord>();
 					this.LoadAccessSecurities(this, accessSecurities, "_275277214");
 				}
                 else if (this.accessSecuritiesStale)
@@ -585,7 +586,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.fileNotesLoaded == false))
 				{
 					this.fileNotesLoaded = true;
-					fileNotes = new global::System.Data.Linq.EntitySet<FileNote2>();
 					this.LoadFileNotes(this, fileNotes, "__1820692243");
 				}
                 else if (this.fileNotesStale)
@@ -670,7 +670,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderEntryNotesLoaded == false))
 				{
 					this.folderEntryNotesLoaded = true;
-					folderEntryNotes = new global::System.Data.Linq.EntitySet<FolderEntryNote>();
 					this.LoadFolderEntryNotes(this, folderEntryNotes, "__1896715286");
 				}
                 else if (this.folderEntryNotesStale)
@@ -755,7 +754,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderNotesLoaded == false))
 				{
 					this.folderNotesLoaded = true;
-					folderNotes = new global::System.Data.Linq.EntitySet<FolderNote2>();
 					this.LoadFolderNotes(this, folderNotes, "__1803334596");
 				}
                 else if (this.folderNotesStale)
@@ -840,7 +838,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.identityMapsLoaded == false))
 				{
 					this.identityMapsLoaded = true;
-					identityMaps = new global::System.Data.Linq.EntitySet<IdentityMap>();
 					this.LoadIdentityMaps(this, identityMaps, "__782487184");
 				}
                 else if (this.identityMapsStale)
@@ -925,7 +922,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.securityStorageLogsLoaded == false))
 				{
 					this.securityStorageLogsLoaded = true;
-					securityStorageLogs = new global::System.Data.Linq.EntitySet<SecurityStorageLog>();
 					this.LoadSecurityStorageLogs(this, securityStorageLogs, "_957696573");
 				}
                 else if (this.securityStorageLogsStale)
@@ -1090,12 +1086,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 else
                     accountCopy = account.Copy;
                 target.GroupLinks.Add(accountCopy);
-                // visitCount keeps counting across all seven loops and is not reset in this
-                // method.
-                visitCount++;
-                // A child is detached only when keepOriginal is false and the count equals
-                // Parents.Length, which is 1 while a Parent is set and 0 without one.
-                if (!keepOriginal && visitCount == this.Parents.Length)
+                // Each child counts the parents that have copied it, until ResetVisited. It is
+                // detached only when keepOriginal is false and its count equals its own
+                // Parents.Length.
+                account.visitCount++;
+                if (!keepOriginal && account.visitCount == account.Parents.Length)
                     account.DetachFromParents();
             }
             foreach (AccessSecurityRecord security in this.AccessSecurities.ToArray())
@@ -1110,8 +1105,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 else
                     securityCopy = security.CopyRecord;
                 target.Sessions.Add(securityCopy);
-                visitCount++;
-                if (!keepOriginal && visitCount == this.Parents.Length)
+                security.visitCount++;
+                if (!keepOriginal && security.visitCount == security.Parents.Length)
                     security.DetachFromParents();
             }
             foreach (FileNote2 fileNote in this.FileNotes.ToArray())
@@ -1126,8 +1121,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 else
                     noteCopy = fileNote.OwnerRecord;
                 target.Tokens.Add(noteCopy);
-                visitCount++;
-                if (!keepOriginal && visitCount == this.Parents.Length)
+                fileNote.visitCount++;
+                if (!keepOriginal && fileNote.visitCount == fileNote.Parents.Length)
                     fileNote.DetachFromParents();
             }
             foreach (FolderEntryNote entryNote in this.FolderEntryNotes.ToArray())
@@ -1142,8 +1137,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 else
                     entryCopy = entryNote.Row;
                 target.Audits.Add(entryCopy);
-                visitCount++;
-                if (!keepOriginal && visitCount == this.Parents.Length)
+                entryNote.visitCount++;
+                if (!keepOriginal && entryNote.visitCount == entryNote.Parents.Length)
                     entryNote.DetachFromParents();
             }
             foreach (FolderNote2 folderNote in this.FolderNotes.ToArray())
@@ -1158,8 +1153,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 else
                     folderCopy = folderNote.CopyCache;
                 target.Permissions.Add(folderCopy);
-                visitCount++;
-                if (!keepOriginal && visitCount == this.Parents.Length)
+                folderNote.visitCount++;
+                if (!keepOriginal && folderNote.visitCount == folderNote.Parents.Length)
                     folderNote.DetachFromParents();
             }
             foreach (IdentityMap map in this.IdentityMaps.ToArray())
@@ -1174,8 +1169,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 else
                     mapCopy = map.CachedClone;
                 target.Grants.Add(mapCopy);
-                visitCount++;
-                if (!keepOriginal && visitCount == this.Parents.Length)
+                map.visitCount++;
+                if (!keepOriginal && map.visitCount == map.Parents.Length)
                     map.DetachFromParents();
             }
             foreach (SecurityStorageLog log in this.SecurityStorageLogs.ToArray())
@@ -1190,8 +1185,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 else
                     logCopy = log.Record;
                 target.Logs.Add(logCopy);
-                visitCount++;
-                if (!keepOriginal && visitCount == this.Parents.Length)
+                log.visitCount++;
+                if (!keepOriginal && log.visitCount == log.Parents.Length)
                     log.DetachFromParents();
             }
             // Attaching comes last so the context takes the accessor with all its copied

@@ -122,15 +122,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		
 		public object Owner
 		{
-			// ownerValue wins, so once an array owner is stored, a later non-array owner is not
-			// returned until null is assigned.
+			// ownerValue wins; a non-array owner clears it.
 			get { return this.ownerValue != null ? this.ownerValue : this.ownerRef == null ? null : this.ownerRef.Target; }
 			set
 			{
 				if (value != null) {
 					// Arrays are held strongly. Any other owner is held weakly and may read back
 					// as null after collection.
-					if (value.GetType().IsArray) this.ownerValue = value; else this.ownerRef = new System.WeakReference(value);
+					if (value.GetType().IsArray) this.ownerValue = value; else { this.ownerValue = null; this.ownerRef = new System.WeakReference(value); }
 				}
 				
 				else {
@@ -265,12 +264,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// The first read swaps in a new set built without callbacks and runs the load
-				// rules once. Later reads reload only while FolderEntriesStale is set.
+				// The first read runs the load rules once on the constructor's set, which keeps its
+				// attach and detach callbacks and any entries assigned before. Later reads reload
+				// only while FolderEntriesStale is set.
 				if ((!this.folderEntriesLoaded))
 				{
 				   this.folderEntriesLoaded = true;
-				   this.folderEntries = new EntitySet<FolderEntryAccess>();
 				   this.LoadEntryAccess(this, folderEntries, "_1661460496");
 				}
 				else if (this.FolderEntriesStale)
@@ -357,7 +356,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public override void DetachFromParents()
 		{
 			// Removes this role from the folder's collection before clearing the back-reference.
-			this.Folder.AccessRoles.Remove(this);
+			var folder = this.Folder;
+			if (folder != null) folder.AccessRoles.Remove(this);
 			this.Folder = null;
 		}
 		public AccessRole2 Snapshot
@@ -394,8 +394,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				else row = entry.Row;
 				target.Members.Add(row);
-				visitCount++;
-				if(!keepAttached && visitCount == this.Parents.Length)
+				entry.visitCount++;
+				if(!keepAttached && entry.visitCount == entry.Parents.Length)
 				    entry.DetachFromParents();
             }
 			context.AccessRole2s.Attach(target);

@@ -186,8 +186,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// A stored array takes precedence. Setting a non-array value later does not clear it, and
-		/// only setting null clears both slots.
+		/// A stored array takes precedence. Setting a non-array value clears it, and setting null
+		/// clears both slots.
 		/// </summary>
 		public object StoredValue
 		{
@@ -213,6 +213,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					}
 					else
 					{
+						this.storedArray = null;
 						this.storedValueRef = new System.WeakReference(value);
 					}
 				}
@@ -326,9 +327,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             {
                 if ((this.createdBy != value))
                 {
-                    // Unlike the other columns, this setter raises neither PropertyChanging nor
+                    // Like the other columns, this setter raises PropertyChanging and
                     // PropertyChanged.
+                    this.OnPropertyChanging();
                     this.createdBy = value;
+                    this.OnPropertyChanged("CreatedBy");
                 }
             }
         }
@@ -659,9 +662,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// The first read replaces the set with a fresh one and fills it through the Handler. Later
-        /// reads reload only while AccessSecurityDomainsStale is set, and every read clears that
-        /// flag.
+        /// The first read fills the constructor's set, with any entries assigned before it, through
+        /// the Handler. Later reads reload only while AccessSecurityDomainsStale is set, and every
+        /// read clears that flag.
         /// </summary>
         [System.Runtime.Serialization.DataMemberAttribute(Name="AccessSecurityDomain")]
         public System.Data.Linq.EntitySet<AccessSecurityDomain2> AccessSecurityDomains
@@ -671,7 +674,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessSecurityDomainsLoaded == false))
 				{
 					this.accessSecurityDomainsLoaded = true;
-					this.accessSecurityDomains = new System.Data.Linq.EntitySet<AccessSecurityDomain2>();
 					this.LoadRelatedEntries(this, this.accessSecurityDomains, "__994720292");
 				}
 				else
@@ -776,7 +778,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderEntryAccessesLoaded == false))
 				{
 					this.folderEntryAccessesLoaded = true;
-					this.folderEntryAccesses = new System.Data.Linq.EntitySet<FolderEntryAccess>();
 					this.LoadFolderEntries(this, this.folderEntryAccesses, "_1661460496");
 				}
 				else
@@ -924,19 +925,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Each link must still be alive, or a NullReferenceException is thrown partway, leaving
-		/// the earlier links already cleared. The record is removed from each parent's collection
-		/// before the link is cleared.
+		/// A link that is unset or collected is skipped. The record is removed from each parent's
+		/// collection before the link is cleared.
 		/// </summary>
 		public override void DetachFromParents()
 		{
-			Container.AccessSecurities.Remove(this);
+			AccessIdentity container = Container;
+			if ((container != null)) container.AccessSecurities.Remove(this);
 			this.Container = null;
-			Folder.AccessSecurity.Remove(this);
+			FolderEntry folder = Folder;
+			if ((folder != null)) folder.AccessSecurity.Remove(this);
 			this.Folder = null;
-			Accessor.AccessSecurity.Remove(this);
+			GlobalIdentity2 accessor = Accessor;
+			if ((accessor != null)) accessor.AccessSecurity.Remove(this);
 			this.Accessor = null;
-			Session.AccessSecurity.Remove(this);
+			SecuritySystem2 session = Session;
+			if ((session != null)) session.AccessSecurity.Remove(this);
 			this.Session = null;
 		}
 
@@ -1076,8 +1080,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					entity.IsVisited = true;
 				}else copy = entity.Record;
 				target.Entries.Add(copy);
-				this.visitCount = (this.visitCount + 1);
-				if ((false == keepAttached) && (this.visitCount == this.Parents.Length)) entity.DetachFromParents();
+				entity.visitCount = (entity.visitCount + 1);
+				if ((false == keepAttached) && (entity.visitCount == entity.Parents.Length)) entity.DetachFromParents();
 				
 			}
 			
@@ -1092,8 +1096,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					entity.IsVisited = true;
 				}else copy = entity.Row;
 				target.OtherEntries.Add(copy);
-				this.visitCount = (this.visitCount + 1);
-				if ((false == keepAttached) && (this.visitCount == this.Parents.Length)) entity.DetachFromParents();
+				entity.visitCount = (entity.visitCount + 1);
+				if ((false == keepAttached) && (entity.visitCount == entity.Parents.Length)) entity.DetachFromParents();
 				
 			}
 

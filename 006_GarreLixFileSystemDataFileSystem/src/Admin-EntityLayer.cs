@@ -377,14 +377,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			set
 			{
-				// Arrays are held strongly and any other value weakly. Only null clears both
-				// slots. A stored array is returned ahead of the weak target even after a
-				// non-array value is set.
+				// Arrays are held strongly and any other value weakly. A non-array value clears
+				// the array slot, and null clears both slots.
 				if (value != null) {
 					if (value.GetType().IsArray)
 						this.cachedTargetArray = value;
-					else
+					else {
+						this.cachedTargetArray = null;
 						this.cachedTargetRef = new System.WeakReference(value);
+					}
 				}
 				else {
 					this.cachedTargetArray = null;
@@ -787,12 +788,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// The first read swaps in a new empty set and asks the handler to fill it. Later
-				// reads refill the same set only while DomainStale is true. Every read clears
-				// DomainStale.
+				// The first read keeps the set built with the attach and detach callbacks, with any
+				// records assigned earlier, and asks the handler to fill it. Later reads refill the
+				// same set only while DomainStale is true. Every read clears DomainStale.
 				if ((this.domainRecordsLoaded == false)) {
 					this.domainRecordsLoaded = true;
-					this.domainRecords = new System.Data.Linq.EntitySet<SecurityDomain2>();
 					// The same property key is passed on load and on replace, so handlers can
 					// match both.
 					this.OnDomainAdding(this, this.domainRecords, "_752929321");
@@ -844,11 +844,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// Same lazy-load rule as DomainRecords: a new set on first read, a refill while
-				// LogStale is true, and the flag cleared on every read.
+				// Same lazy-load rule as DomainRecords: a fill of the same set on first read, a
+				// refill while LogStale is true, and the flag cleared on every read.
 				if ((this.logRecordsLoaded == false)) {
 					this.logRecordsLoaded = true;
-					this.logRecords = new System.Data.Linq.EntitySet<SecurityStorageLog>();
 					this.OnLogAdding(this, this.logRecords, "_957696573");
 				}
 				else {
@@ -938,9 +937,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		
 		public override void DetachFromParents()
 		{
-			this.AccountSystem.SecurityStorages.Remove(this);
+			AccountSystem2 accountSystem = this.AccountSystem;
+			if (accountSystem != null) accountSystem.SecurityStorages.Remove(this);
 			this.AccountSystem = null;
-			this.ApplicationContext.SecurityEntries.Remove(this);
+			ApplContext2 applicationContext = this.ApplicationContext;
+			if (applicationContext != null) applicationContext.SecurityEntries.Remove(this);
 			this.ApplicationContext = null;
 		}
 		
@@ -1003,12 +1004,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					v = item.CopyCache;
 				}
 				target.Entries.Add(v);
-				// visitCount counts every child added by this store. When keepParents is false and
-				// the count equals this store's Parents length, the child just added is detached
-				// from its parents.
-				this.visitCount++;
+				// Each child counts the parents that have copied it. When keepParents is false and
+				// its count equals its own Parents length, the child is detached from its parents.
+				item.visitCount++;
 				if (((keepParents == false) 
-							&& (this.visitCount == this.Parents.Length))) {
+							&& (item.visitCount == item.Parents.Length))) {
 					item.DetachFromParents();
 				}
 			}
@@ -1024,9 +1024,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					v_1 = item_1.Record;
 				}
 				target.Accesses.Add(v_1);
-				this.visitCount++;
+				item_1.visitCount++;
 				if (((keepParents == false) 
-							&& (this.visitCount == this.Parents.Length))) {
+							&& (item_1.visitCount == item_1.Parents.Length))) {
 					item_1.DetachFromParents();
 				}
 			}

@@ -191,7 +191,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 // Arrays are kept strongly and any other object only weakly. A non-array Value can
                 // therefore read back as null after a collection. Assigning null clears both
                 // slots.
-                if (value != null) { if (value.GetType().IsArray) valueHolder = value; else valueRef = new System.WeakReference(value); }
+                if (value != null) { if (value.GetType().IsArray) valueHolder = value; else { valueHolder = null; valueRef = new System.WeakReference(value); } }
                 else { valueHolder = null; valueRef = null; }
             }
         }
@@ -327,12 +327,15 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
         public override void DetachFromParents() {
             // Each parent's collection is reached through the link, so the removal must come
-            // before the link is cleared. All three parents must be present when this is called.
-            this.Entry.FileBackups.Remove(this);
+            // before the link is cleared. A parent that is unset or collected is skipped.
+            FileBackupStore2 entry = this.Entry;
+            if (entry != null) entry.FileBackups.Remove(this);
             Entry = null;
-            this.Source.FileLinks.Remove(this);
+            FileNode source = this.Source;
+            if (source != null) source.FileLinks.Remove(this);
             Source = null;
-            this.Target.BackLinks.Remove(this);
+            FileNode target = this.Target;
+            if (target != null) target.BackLinks.Remove(this);
             Target = null;
         }
 

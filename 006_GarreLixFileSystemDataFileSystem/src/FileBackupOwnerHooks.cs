@@ -276,7 +276,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 if (valueHolder != null) return valueHolder; else return (valueRef == null) ? null : valueRef.Target;
             }
             set {
-                if (value != null) { if (value.GetType().IsArray) valueHolder = value; else valueRef = new System.WeakReference(value); }
+                if (value != null) { if (value.GetType().IsArray) valueHolder = value; else { valueHolder = null; valueRef = new System.WeakReference(value); } }
                 else { valueHolder = null; valueRef = null; }
             }
         }
@@ -456,13 +456,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		[global::System.Runtime.Serialization.DataMemberAttribute(Name="FileBackupStore")]
 		public EntitySet<FileBackupStore2> FileBackups {
             get {
-                // On first read, a fresh empty set is created and the adding hook fills it. Later
+                // On first read, the adding hook fills the existing set. Later
                 // reads rerun the hook only when StoreDirty is set. Otherwise the cached set is
                 // returned as it is.
                 if (!fileBackupsLoaded){
 
 					fileBackupsLoaded = true;
-					fileBackups = new EntitySet<FileBackupStore2>();
 					RaiseFileBackupsAdding(this, fileBackups , "_243820235");
 
 				}
@@ -529,11 +528,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         public override void DetachFromParents() {
-            // Both parents must be present. Each removal goes through the link, so it has to come
-            // before that link is cleared.
-            this.DomainKind.BackupDomains.Remove(this);
+            // A parent that is unset or collected is skipped. Each removal goes through the link,
+            // so it has to come before that link is cleared.
+            FileSystemFolder domainKind = this.DomainKind;
+            if (domainKind != null) domainKind.BackupDomains.Remove(this);
             DomainKind = null;
-            this.Owner.FileBackupDomains.Remove(this);
+            FolderEntry owner = this.Owner;
+            if (owner != null) owner.FileBackupDomains.Remove(this);
             Owner = null;
         }
 
@@ -578,10 +579,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 						item.IsVisited = true;
 					} else storeCopy = item.CopyTarget;
 					target.Stores.Add( storeCopy );
-					visitCount ++;
-					// keepSource set to true leaves the source graph linked. When it is false,
-					// source stores are detached as they are copied.
-					if ( ! keepSource && visitCount == Parents.Length ) item.DetachFromParents();
+					item.visitCount ++;
+					// keepSource set to true leaves the source graph linked. When it is false, a
+					// source store is detached once its own visits reach its own parents.
+					if ( ! keepSource && item.visitCount == item.Parents.Length ) item.DetachFromParents();
 				}
 				// Attached only after every store copy has been added to Stores.
 				context.__1972481260.Attach( target );

@@ -278,7 +278,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.entriesInitialized == false))
 				{
 					this.entriesInitialized = true;
-					this.entries = new System.Data.Linq.EntitySet<ApplEntry>();
 					this.OnEntriesLoading(this, entries, "__99427874");
 				}
 				else if((this.EntriesStale == true))
@@ -327,7 +326,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.securityEntriesInitialized == false))
 				{
 					this.securityEntriesInitialized = true;
-					this.securityEntries = new System.Data.Linq.EntitySet<SecurityStorage>();
 					this.OnSecurityEntriesLoading(this, securityEntries, "__1868864390");
 				}
 				else if((this.SecurityEntriesStale == true))
@@ -447,8 +445,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else entrySnapshot = entry.Snapshot;
 				target.Entries.Add(entrySnapshot);
 				
-				this.visitCount++;
-				if(preserveSource == false && this.visitCount == this.Parents.Length) entry.DetachFromParents();
+				entry.visitCount++;
+				if(preserveSource == false && entry.visitCount == entry.Parents.Length) entry.DetachFromParents();
 			}
 			
 			SecurityStorage[] storageArray = this.SecurityEntries.ToArray();
@@ -465,8 +463,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else storageSnapshot = storage.Snapshot;
 				target.SecondaryEntries.Add(storageSnapshot);
 				
-				this.visitCount++;
-				if(preserveSource == false && this.visitCount == this.Parents.Length) storage.DetachFromParents();
+				storage.visitCount++;
+				if(preserveSource == false && storage.visitCount == storage.Parents.Length) storage.DetachFromParents();
 			}
 
 			dataContext.ApplContexts.Attach(target);
@@ -533,7 +531,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if(value.GetType().IsArray)
 						this.strongValue = value;
 					else
+					{
+						this.strongValue = null;
 						this.weakValue = new WeakReference(value);
+					}
 				}
 				else
 				{
@@ -696,7 +697,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if(value.GetType().IsArray)
 						this.strongValue = value;
 					else
+					{
+						this.strongValue = null;
 						this.weakValue = new WeakReference(value);
+					}
 				}
 				else
 				{
@@ -974,7 +978,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			this.OwningContext.Entries.Remove(this);
+			ApplContext2 owningContext = this.OwningContext;
+			if(owningContext != null) owningContext.Entries.Remove(this);
 			this.OwningContext = null;
 		}
 

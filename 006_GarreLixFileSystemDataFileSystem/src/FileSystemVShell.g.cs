@@ -311,7 +311,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if (value.GetType().IsArray)
 						strongValue = value;
 					else
+					{
+						strongValue = null;
 						weakValue = new WeakReference(value);
+					}
 				}
 				else
 				{
@@ -484,7 +487,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!audioHandlersLoaded)
 				{
 					audioHandlersLoaded = true;
-					audioHandlers = new EntitySet<FileCustomAudioHandler>();
 					OnAudioHandlersLoading(this, audioHandlers, "__1106786302");
 				}
 				else if (AudioHandlersDirty)
@@ -533,7 +535,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!dataHandlersLoaded)
 				{
 					dataHandlersLoaded = true;
-					dataHandlers = new EntitySet<FileCustomDataHandler2>();
 					OnDataHandlersLoading(this, dataHandlers, "__1857816256");
 				}
 				else if (DataHandlersDirty)
@@ -582,7 +583,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!imageHandlersLoaded)
 				{
 					imageHandlersLoaded = true;
-					imageHandlers = new EntitySet<CustomImageHandler>();
 					OnImageHandlersLoading(this, imageHandlers, "__492322991");
 				}
 				else if (ImageHandlersDirty)
@@ -631,7 +631,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!videoHandlersLoaded)
 				{
 					videoHandlersLoaded = true;
-					videoHandlers = new EntitySet<CustomVideoHandler>();
 					OnVideoHandlersLoading(this, videoHandlers, "_2076755406");
 				}
 				else if (VideoHandlersDirty)
@@ -680,7 +679,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!webUrlHandlersLoaded)
 				{
 					webUrlHandlersLoaded = true;
-					webUrlHandlers = new EntitySet<FileCustomWebUrlHandler>();
 					OnWebUrlHandlersLoading(this, webUrlHandlers, "__1465997938");
 				}
 				else if (WebUrlHandlersDirty)
@@ -729,7 +727,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!executableHandlersLoaded)
 				{
 					executableHandlersLoaded = true;
-					executableHandlers = new EntitySet<FileExecutableHandler2>();
 					OnExecutableHandlersLoading(this, executableHandlers, "_312344100");
 				}
 				else if (ExecutableHandlersDirty)
@@ -778,7 +775,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (!libraryHandlersLoaded)
 				{
 					libraryHandlersLoaded = true;
-					libraryHandlers = new EntitySet<FileLibraryHandler>();
 					OnLibraryHandlersLoading(this, libraryHandlers, "_1038799153");
 				}
 				else if (LibraryHandlersDirty)
@@ -873,7 +869,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			Group.Applications.Remove(this);
+			FileExecutable2 group = Group;
+			if (group != null)
+				group.Applications.Remove(this);
 			Group = null;
 		}
 
@@ -912,8 +910,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.Copy;
 				target.Steps.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -929,8 +927,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.Copy;
 				target.Inputs.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -946,8 +944,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.CopyRecord;
 				target.Outputs.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -963,8 +961,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.CopyRecord;
 				target.Logs.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -980,8 +978,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.Owner;
 				target.Rules.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -997,8 +995,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.Snapshot;
 				target.Schedules.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 
@@ -1014,8 +1012,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.HandlerCopy;
 				target.Tasks.Add(copy);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				item.visitCount++;
+				if (!preserveLinks && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 

@@ -311,14 +311,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         [global::System.Runtime.Serialization.DataMemberAttribute(Name="DataProcApplication")]
         public EntitySet<ApplicationEntity> Applications
         {
-            // The first read builds the set and fills it through the change handler. Later reads
+            // The first read fills the constructor's set through the change handler. Later reads
             // reload only when ApplicationsDirty is set, and every read clears that flag.
             get
             {
                 if ((this._applicationsCreated == false))
                 {
                     this._applicationsCreated = true;
-                    this._Applications = new EntitySet<ApplicationEntity>();
                     this.LoadApplications(this, this._Applications, "__481689859");
                 }
                 else
@@ -384,7 +383,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 if ((this._handlersCreated == false))
                 {
                     this._handlersCreated = true;
-                    this._Handlers = new EntitySet<FileExecutableHandler2>();
                     this.LoadHandlers(this, this._Handlers, "_312344100");
                 }
                 else
@@ -599,12 +597,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     applicationCopy = application.Snapshot;
                 }
                 target.Applications.Add(applicationCopy);
-                this.visitCount++;
-                // When parent links are not kept, the source child is detached once this object's
-                // visitCount equals its own Parents.Length. visitCount keeps counting across both
-                // loops.
+                application.visitCount++;
+                // When parent links are not kept, the source child is detached once the child's
+                // visitCount equals its own Parents.Length, that is, once every parent has copied it.
                 if (((keepParentLinks == false) 
-                            && (this.visitCount == this.Parents.Length)))
+                            && (application.visitCount == application.Parents.Length)))
                 {
                     application.DetachFromParents();
                 }
@@ -629,9 +626,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     handlerCopy = handler.Snapshot;
                 }
                 target.Handlers.Add(handlerCopy);
-                this.visitCount++;
+                handler.visitCount++;
                 if (((keepParentLinks == false) 
-                            && (this.visitCount == this.Parents.Length)))
+                            && (handler.visitCount == handler.Parents.Length)))
                 {
                     handler.DetachFromParents();
                 }
@@ -769,6 +766,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     }
                     else
                     {
+                        this._arrayTag = null;
                         this._weakTag = new System.WeakReference(value);
                     }
                 }
@@ -1043,14 +1041,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Both links must be live. The handler is removed from each parent's set before that link
-        /// is cleared.
+        /// A link that is unset or collected is skipped. The handler is removed from each parent's
+        /// set before that link is cleared.
         /// </summary>
         public override void DetachFromParents()
         {
-            this.Application2.ExecutableHandlers.Remove(this);
+            ApplicationEntity application2 = this.Application2;
+            if ((application2 != null)) application2.ExecutableHandlers.Remove(this);
             this.Application2 = null;
-            this.Executable.Handlers.Remove(this);
+            FileExecutable2 executable = this.Executable;
+            if ((executable != null)) executable.Handlers.Remove(this);
             this.Executable = null;
         }
 

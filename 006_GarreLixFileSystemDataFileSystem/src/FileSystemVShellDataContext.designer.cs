@@ -115,7 +115,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if (value != null)
 				{
-					if (value.GetType().IsArray) this.strongTag = value; else this.weakTag = new global::System.WeakReference(value);
+					if (value.GetType().IsArray) this.strongTag = value; else { this.strongTag = null; this.weakTag = new global::System.WeakReference(value); }
 				}
 				else
 				{
@@ -240,7 +240,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.backupDomainsLoaded == false))
 				{
 					this.backupDomainsLoaded = true;
-					this.backupDomains = new System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileBackupDomain>();
 					this.SyncBackupDomains(this, this.backupDomains, "_1603896808");
 				}
 				else if ((this.BackupDomainsNeedRefresh == true))
@@ -289,7 +288,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderEntriesLoaded == false))
 				{
 					this.folderEntriesLoaded = true;
-					this.folderEntries = new System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry>();
 					this.SyncFolderEntries(this, this.folderEntries, "_1268989865");
 				}
 				else if ((this.FolderEntriesNeedRefresh == true))
@@ -415,8 +413,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					childCopy = childBackupDomain.Snapshot;
 				}
 				entity.FileSysItems.Add(childCopy);
-				visitCount++;
-				if (!isScopePass && (this.visitCount == Parents.Length))
+				childBackupDomain.visitCount++;
+				if (!isScopePass && (childBackupDomain.visitCount == childBackupDomain.Parents.Length))
 				{
 					childBackupDomain.DetachFromParents();
 				}
@@ -436,8 +434,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					childCopy = childFolderEntry.Snapshot;
 				}
 				entity.FileVectorItems.Add(childCopy);
-				visitCount++;
-				if (!isScopePass && (this.visitCount == Parents.Length))
+				childFolderEntry.visitCount++;
+				if (!isScopePass && (childFolderEntry.visitCount == childFolderEntry.Parents.Length))
 				{
 					childFolderEntry.DetachFromParents();
 				}

@@ -153,7 +153,10 @@ using System;
 					if (value.GetType().IsArray)
 						this.strongTarget = value;
 					else
+					{
+						this.strongTarget = null;
 						this.weakTargetRef = new System.WeakReference(value);
+					}
 				}
 				else
 				{
@@ -439,13 +442,12 @@ using System;
 		{
 			get
 			{
-                // The first read makes a new set and runs the loading hook. Later reads reuse that
-                // set and rerun the hook only while FileBackupsStale is set. Each read clears the
-                // stale flag.
+                // The first read runs the loading hook on the set built in the constructor. Later
+                // reads rerun the hook on that set only while FileBackupsStale is set. Each read
+                // clears the stale flag.
                 if (!fileBackupsLoaded)
                 {
                     fileBackupsLoaded = true;
-                    fileBackups = new EntitySet<FileBackup>();
                     OnFileBackupsAdding(this, fileBackups, "_1543464279");
                 }
                 else if (FileBackupsStale)
@@ -457,8 +459,8 @@ using System;
 			}
 			set
 			{
-                // Null clears the current set and marks it unloaded, so the next read makes a
-                // fresh set and reruns the loading hook.
+                // Null clears the current set and marks it unloaded, so the next read reruns the
+                // loading hook on it.
                 if (value == null)
                 {
                     fileBackupsLoaded = false;
@@ -555,13 +557,15 @@ using System;
 		}
 			
 		/// <summary>
-		/// Both Store and Folder must be set. Each parent drops this entry from its set before the
-		/// reference is cleared.
+		/// A Store or Folder that is unset or collected is skipped. Each parent drops this entry
+		/// from its set before the reference is cleared.
 		/// </summary>
 		public override void DetachFromParents() {
-			this.Store.FileBackups.Remove(this);
+			FileBackupDomain store = this.Store;
+			if (store != null) store.FileBackups.Remove(this);
 			this.Store = null;
-			this.Folder.FileBackupStores.Remove(this);
+			Folder folder = this.Folder;
+			if (folder != null) folder.FileBackupStores.Remove(this);
 			this.Folder = null;
 		}
 
@@ -615,8 +619,8 @@ using System;
                 else
                     copy = o1.Snapshot;
                 obj.Items.Add(copy);
-                this.visitCount++;
-                if (!isEntityFieldDetailLimited && this.visitCount == Parents.Length)
+                o1.visitCount++;
+                if (!isEntityFieldDetailLimited && o1.visitCount == o1.Parents.Length)
                     o1.DetachFromParents();
             }
             // Attached only after all item copies are added, so the context takes the copy
@@ -1085,7 +1089,6 @@ using System;
                 if (!fileCustomDataHandlersLoaded)
                 {
                     fileCustomDataHandlersLoaded = true;
-                    fileCustomDataHandlers = new EntitySet<FileCustomDataHandler2>();
                     OnCustomDataHandlersLoading(this, fileCustomDataHandlers, "__1857816256");
                 }
                 else if (CustomDataHandlersStale)
@@ -1263,8 +1266,8 @@ using System;
                 else
                     copy = o1.Copy;
                 obj.AppDataItems.Add(copy);
-                this.visitCount++;
-                if (!isEntityFieldDetailLimited && this.visitCount == Parents.Length)
+                o1.visitCount++;
+                if (!isEntityFieldDetailLimited && o1.visitCount == o1.Parents.Length)
                     o1.DetachFromParents();
             }
             // Attached last, after the parent link and all item copies are in place.

@@ -52,8 +52,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// The strong reference is checked first, so a stored array keeps being returned
-				// until Holder is set to null, even if a non-array is assigned after it.
+				// The strong reference is checked first; assigning a non-array clears it.
 				if (this.strongHolder != null)
 					return this.strongHolder;
 
@@ -69,7 +68,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if (value.GetType().IsArray)
 						this.strongHolder = value;
 					else
+					{
+						this.strongHolder = null;
 						this.weakHolder = new System.WeakReference(value);
+					}
 				}
 				else
 				{
@@ -317,14 +319,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		
 		/// <summary>
 		/// Each parent's set is updated before the reference to that parent is cleared, because
-		/// clearing first would leave nothing to remove from. Both MapGroup and Owner must be set
-		/// when this is called.
+		/// clearing first would leave nothing to remove from. A MapGroup or Owner that is unset or
+		/// collected is skipped.
 		/// </summary>
 		public override void DetachFromParents()
 		{
-			this.MapGroup.IdentityMaps.Remove(this);
+			AccessIdentity mapGroup = this.MapGroup;
+			if (mapGroup != null) mapGroup.IdentityMaps.Remove(this);
 			this.MapGroup = null;
-			this.Owner.IdentityMap.Remove(this);
+			GlobalIdentity2 owner = this.Owner;
+			if (owner != null) owner.IdentityMap.Remove(this);
 			this.Owner = null;
 		}
 		
@@ -543,7 +547,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     if (value.GetType().IsArray)
                         this.strongHolder = value;
                     else
+                    {
+                        this.strongHolder = null;
                         this.weakHolder = new System.WeakReference(value);
+                    }
                 }
                 else
                 {
@@ -798,7 +805,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessSecurityLoaded != true))
 				{
                     this.accessSecurityLoaded = true;
-					this.accessSecurity = new System.Data.Linq.EntitySet<AccessSecurityRecord>();
 						this.LoadAccessSecurity(this, this.accessSecurity, "_275277214");
                 } else if (this.AccessSecurityPending)
 				{
@@ -811,8 +817,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
             }
 			set
 			{
-				// Assigning null empties the set and marks it unloaded, so the next read creates a
-				// fresh set and loads it again.
+				// Assigning null empties the set and marks it unloaded, so the next read loads it
+				// again.
 				if ((value == null))
 				{
 					this.accessSecurityLoaded = false;
@@ -841,7 +847,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.identityMapLoaded != true))
 				{
                     this.identityMapLoaded = true;
-					this.identityMap = new System.Data.Linq.EntitySet<IdentityMap>();
 						this.LoadIdentityMap(this, this.identityMap, "__782487184");
                 } else if (this.IdentityMapPending)
 				{
@@ -960,11 +965,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		
 		/// <summary>
-		/// Account must be set when this is called.
+		/// An unset or collected Account is skipped.
 		/// </summary>
 		public override void DetachFromParents()
 		{
-			this.Account.GlobalIdentities.Remove(this);
+			AccountSystem2 account = this.Account;
+			if (account != null) account.GlobalIdentities.Remove(this);
 			this.Account = null;
 		}
 
@@ -1013,8 +1019,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy = item.CopyRecord;
 				target.Entities.Add(copy);
-				this.visitCount++;
-				if (keepOriginal != true && visitCount == this.Parents.Length)
+				item.visitCount++;
+				if (keepOriginal != true && item.visitCount == item.Parents.Length)
 					item.DetachFromParents();
 			}
 			// Taken as a snapshot for the same reason as the security items.
@@ -1031,8 +1037,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					mapCopy = mapItem.CachedClone;
 				target.Identities.Add(mapCopy);
-				this.visitCount++;
-				if (keepOriginal != true && visitCount == this.Parents.Length)
+				mapItem.visitCount++;
+				if (keepOriginal != true && mapItem.visitCount == mapItem.Parents.Length)
 					mapItem.DetachFromParents();
 			}
 			// Attached only after fields and child copies are in place, so the context records the

@@ -249,9 +249,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
         }
 
         /// <summary>
-        /// The loaded flag makes the first get build and load the set. Setting the public dirty
-        /// flag forces one reload on the next get. The assigned flag limits the assign hook to the
-        /// first non-null assignment.
+        /// The loaded flag makes the first get load the set built in the constructor. Setting the
+        /// public dirty flag forces one reload on the next get. The assigned flag limits the assign
+        /// hook to the first non-null assignment.
         /// </summary>
         private bool handlersLoaded = false;
 
@@ -266,11 +266,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
         [global::System.Runtime.Serialization.DataMemberAttribute(Name="FileCustomWebUrlHandler")]
         public EntitySet<FileCustomWebUrlHandler> FileCustomWebUrlHandlers {
             get {
-                // The first access creates a new set and runs the load hook. Later accesses reload
-                // into the same set only while handlersDirty is true.
+                // The first access runs the load hook on the set built in the constructor. Later
+                // accesses reload into the same set only while handlersDirty is true.
                 if (!handlersLoaded) {
                     handlersLoaded = true;
-                    fileCustomWebUrlHandlers = new EntitySet<FileCustomWebUrlHandler>();
                     LoadFileCustomWebUrlHandlers(this, fileCustomWebUrlHandlers, "__1465997938");
                 }
                 else if (handlersDirty) {
@@ -282,7 +281,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
             }
             set {
                 // Assigning null clears the current members and resets the loaded flag, so the
-                // next get builds a fresh set and loads it again.
+                // next get loads the set again.
                 if ((value == null)) {
                     handlersLoaded = false;
                     fileCustomWebUrlHandlers.Clear();
@@ -362,7 +361,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
             get {
                 if (!graphsLoaded) {
                     graphsLoaded = true;
-                    webUrlGraphs = new EntitySet<WebUrlGraph2>();
                     LoadWebUrlGraphs(this, webUrlGraphs, "_303028443");
                 }
                 else if (graphsDirty) {
@@ -442,7 +440,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
             get {
                 if (!referencesLoaded) {
                     referencesLoaded = true;
-                    referenceLinks = new EntitySet<WebUrlGraph2>();
                     LoadReferenceLinks(this, referenceLinks, "__216502810");
                 }
                 else if (referencesDirty) {
@@ -616,11 +613,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
                 }
                 else record = handler.Owner;
                 target.Entries.Add(record);
-                // The counter grows once per related item visited. When links are not preserved,
-                // the item is detached only when the counter equals Parents.Length.
-                this.visitCount = (this.visitCount + 1);
+                // Each item's counter grows once per parent that copies it. When links are not
+                // preserved, the item is detached once its counter equals its own Parents.Length.
+                handler.visitCount = (handler.visitCount + 1);
                 if ((preserveLinks == false) 
-                            && (this.visitCount == Parents.Length)) handler.DetachFromParents();
+                            && (handler.visitCount == handler.Parents.Length)) handler.DetachFromParents();
             }
             // Outgoing graphs use the same visit-once scheme, keeping the shared record in
             // graph.Record, and go into RelatedItems.
@@ -633,9 +630,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
                 }
                 else record = graph.Record;
                 target.RelatedItems.Add(record);
-                this.visitCount = (this.visitCount + 1);
+                graph.visitCount = (graph.visitCount + 1);
                 if ((preserveLinks == false) 
-                            && (this.visitCount == Parents.Length)) graph.DetachFromParents();
+                            && (graph.visitCount == graph.Parents.Length)) graph.DetachFromParents();
             }
             // Incoming links use the same scheme and go into Mirrors.
             foreach (WebUrlGraph2 link in this.ReferenceLinks.ToArray()) {
@@ -647,9 +644,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
                 }
                 else record = link.Record;
                 target.Mirrors.Add(record);
-                this.visitCount = (this.visitCount + 1);
+                link.visitCount = (link.visitCount + 1);
                 if ((preserveLinks == false) 
-                            && (this.visitCount == Parents.Length)) link.DetachFromParents();
+                            && (link.visitCount == link.Parents.Length)) link.DetachFromParents();
             }
             context.SessionTable2.Attach(target);
         }

@@ -214,10 +214,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this.accessorID.Value != value))
 				{
-					// Once the key has been loaded or assigned, setting a different value here
+					// While SiteLink is loaded or assigned, setting a different value here
 					// throws ForeignKeyReferenceAlreadyHasValueException; change it through
 					// SiteLink instead. Setting the same value does nothing and never throws.
-					if (this.accessorID.HasLoadedOrAssignedValue)
+					if (this.siteLink.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -238,7 +238,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this.siteID.Value != value))
 				{
-					if (this.siteID.HasLoadedOrAssignedValue)
+					if (this.folderLink.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -663,8 +663,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					domainCopy = domain.Snapshot;
 				target.Domains.Add(domainCopy);
-				visitCount++;
-				if (!keepAttached && visitCount == this.Parents.Length)
+				domain.visitCount++;
+				if (!keepAttached && domain.visitCount == domain.Parents.Length)
 					domain.DetachFromParents();
 			}
             // Taken as an array for the same reason, so changes made to the set during the loop do
@@ -683,8 +683,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					entryCopy = entry.EntityCopy;
 				target.FolderEntries.Add(entryCopy);
-				visitCount++;
-				if (!keepAttached && visitCount == this.Parents.Length)
+				entry.visitCount++;
+				if (!keepAttached && entry.visitCount == entry.Parents.Length)
 					entry.DetachFromParents();
 			}
 		}
@@ -824,7 +824,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this.accountID.Value != value))
 				{
-					if (this.accountID.HasLoadedOrAssignedValue)
+					if (this.account.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -848,7 +848,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this.folderName.Value != value))
 				{
-					if (this.folderName.HasLoadedOrAssignedValue)
+					if (this.domain.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}

@@ -316,8 +316,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
         }
 
 		/// <summary>
-		/// Arrays are held strongly, other values weakly. A stored array wins over any weak value
-		/// until null is assigned, which clears both.
+		/// Arrays are held strongly, other values weakly. A non-array value clears a stored array,
+		/// and null clears both.
 		/// </summary>
 		public object UserData { get {
 		if ((this.userDataArray != null)) 
@@ -327,8 +327,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		if ((value != null)) {
 			if (value.GetType().IsArray) 
 				this.userDataArray = value; 
-			else 
+			else {
+				this.userDataArray = null;
 				this.userDataRef = new global::System.WeakReference(value);
+			}
 		} else {
 			this.userDataArray = null;
 			this.userDataRef = null;
@@ -446,13 +448,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		{
 			get
 			{
-				// First read replaces the constructor's set, which had attach and detach
-				// callbacks, with a plain one. The handler then fills it through
-				// OnCategoryEntriesAdding.
+				// The first read keeps the constructor's set with its attach and detach
+				// callbacks. The handler then fills it through OnCategoryEntriesAdding.
 				if (!categoryEntriesLoaded)
     			{
 				    categoryEntriesLoaded = true;
-                    this.categoryEntries = new EntitySet<CategoryEntry>();
 
                     this.OnCategoryEntriesAdding(this, this.categoryEntries, "__509372990");
 
@@ -471,7 +471,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 			}
 			set
 			{
-				// null unloads the set and empties it. The next read builds a fresh set.
+				// null unloads the set and empties it. The next read loads it again.
 				if ((value == null))
 				{
 				categoryEntriesLoaded = false;
@@ -516,7 +516,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 				if (!folderEntriesLoaded)
     			{
 				    folderEntriesLoaded = true;
-                    this.folderEntries = new EntitySet<FolderEntry>();
 
                     this.OnFolderEntriesAdding(this, this.folderEntries, "_1268989865");
 
@@ -621,11 +620,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		
         /// <summary>
         /// The parent's set is reached through ParentEntry, so the removal must come before
-        /// clearing the link. A live parent is required.
+        /// clearing the link. An unset or collected parent is skipped.
         /// </summary>
         public override void DetachFromParents()
         {
-            this.ParentEntry.CategoryEntries.Remove(this);
+            CategoryEntry parentEntry = this.ParentEntry;
+            if (parentEntry != null) parentEntry.CategoryEntries.Remove(this);
 
 			this.ParentEntry = null;
         }
@@ -684,14 +684,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 
             target.Children2.Add(copy);
 
-            // visitCount counts the children handled across both loops. ResetVisited sets it back
-            // to zero.
-            this.visitCount++;
+            // The child's visitCount counts the parents that have handled it. ResetVisited sets it
+            // back to zero.
+            entry.visitCount++;
 
-            // When keepOriginal is false, a child is detached once visitCount equals this entry's
-            // Parents count. For example, with one parent the first child handled brings
-            // visitCount to 1 and is detached.
-            if (keepOriginal == false && this.visitCount == this.Parents.Length)
+            // When keepOriginal is false, a child is detached once its visitCount equals its own
+            // Parents count. For example, a child with one parent is detached the first time it
+            // is handled.
+            if (keepOriginal == false && entry.visitCount == entry.Parents.Length)
                 entry.DetachFromParents();
         }
 
@@ -710,9 +710,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 
             target.Items.Add(snapshot);
 
-            this.visitCount++;
+            folder.visitCount++;
 
-            if (keepOriginal == false && this.visitCount == this.Parents.Length)
+            if (keepOriginal == false && folder.visitCount == folder.Parents.Length)
                 folder.DetachFromParents();
         }
 

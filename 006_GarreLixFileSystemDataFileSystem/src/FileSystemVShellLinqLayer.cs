@@ -112,9 +112,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// ImageUri must be set before the key is read. A null URI throws
-				// NullReferenceException.
-				return this.ImageUri.ToString();
+				// The key is the FileID primary key column, exposed as FileName.
+				return this.FileName.ToString();
 			}
 		}
 		/// <summary>
@@ -477,13 +476,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// The first read replaces the set built in the constructor with a new one, which
+				// The first read keeps the set built in the constructor, which
 				// OnDetailAdding fills. Later reads refill the same set only when
 				// CustomImageHandlersStale is set, and every read clears that flag.
 				if ((this.customImageHandlersLoaded == false))
 				{
 					this.customImageHandlersLoaded = true;
-					this.customImageHandlers = new EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.CustomImageHandler>();
 					this.OnDetailAdding(this, this.customImageHandlers, "__492322991");
 				}
 				else
@@ -671,11 +669,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					handlerCopy = handler.CopyRecord;
 				record.Links.Add(handlerCopy);
-				this.visitCount = this.visitCount + 1;
+				handler.visitCount = handler.visitCount + 1;
 				// When links are not preserved, a handler is detached from its parents only once
-				// visitCount matches the number of this image's parents.
+				// its own visitCount matches the number of its own parents.
 				if (preserveLinks == false)
-					if (this.visitCount == this.Parents.Length )
+					if (handler.visitCount == handler.Parents.Length )
 						handler.DetachFromParents();
 			}
 			// Attaching comes last, after every field and handler copy is in place.
@@ -793,8 +791,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// Keyed by FileName, unlike the base class, which keys by ImageUri. FileName must
-				// be set before the key is read, or this throws.
+				// Keyed by FileName, as the base class is. FileName must be set before the key is
+				// read, or this throws.
 				return this.FileName.ToString();
 			}
 		}

@@ -253,6 +253,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                     }
                     else
                     {
+                        this.strongEntityValue = null;
                         this.weakEntityValue = new WeakReference(value);
                     }
                 }
@@ -420,7 +421,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessIdentitiesLoaded == false))
 				{
 					this.accessIdentitiesLoaded = true;
-					this.accessIdentities = new EntitySet<AccessIdentity>();
 					this.LoadAccessIdentities(this, this.accessIdentities, "_1518706716");
 				}
 				else
@@ -471,7 +471,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessRolesLoaded == false))
 				{
 					this.accessRolesLoaded = true;
-					this.accessRoles = new EntitySet<AccessRole>();
 					this.LoadAccessRoles(this, this.accessRoles, "_1006520573");
 				}
 				else
@@ -522,7 +521,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.globalIdentitiesLoaded == false))
 				{
 					this.globalIdentitiesLoaded = true;
-					this.globalIdentities = new EntitySet<GlobalIdentity2>();
 					this.LoadGlobalIdentities(this, this.globalIdentities, "__2078841686");
 				}
 				else
@@ -573,7 +571,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.securityStoragesLoaded == false))
 				{
 					this.securityStoragesLoaded = true;
-					this.securityStorages = new EntitySet<SecurityStorage>();
 					this.LoadSecurityStorages(this, this.securityStorages, "__1868864390");
 				}
 				else
@@ -718,9 +715,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = child.CopyTarget;
 				}
 				entity.Members.Add(copy);
-				this.visitCount = (this.visitCount + 1);
+				child.visitCount = (child.visitCount + 1);
 				if (((hasDependentPK == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (child.visitCount == child.Parents.Length)))
 				{
 					child.DetachFromParents();
 				}
@@ -741,9 +738,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = child.Snapshot;
 				}
 				entity.Policies.Add(copy);
-				this.visitCount = (this.visitCount + 1);
+				child.visitCount = (child.visitCount + 1);
 				if (((hasDependentPK == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (child.visitCount == child.Parents.Length)))
 				{
 					child.DetachFromParents();
 				}
@@ -764,9 +761,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = child.CachedClone;
 				}
 				entity.Roles.Add(copy);
-				this.visitCount = (this.visitCount + 1);
+				child.visitCount = (child.visitCount + 1);
 				if (((hasDependentPK == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (child.visitCount == child.Parents.Length)))
 				{
 					child.DetachFromParents();
 				}
@@ -787,9 +784,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					copy = child.Snapshot;
 				}
 				entity.Audits.Add(copy);
-				this.visitCount = (this.visitCount + 1);
+				child.visitCount = (child.visitCount + 1);
 				if (((hasDependentPK == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (child.visitCount == child.Parents.Length)))
 				{
 					child.DetachFromParents();
 				}

@@ -140,7 +140,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				return this._StaticObject != null ? this._StaticObject : (this._WeakObject != null ? this._WeakObject.Target : null);
 			}
-			set { if(value != null) { if(value.GetType().IsArray) this._StaticObject = value; else this._WeakObject = new WeakReference(value); }
+			set { if(value != null) { if(value.GetType().IsArray) this._StaticObject = value; else { this._StaticObject = null; this._WeakObject = new WeakReference(value); } }
 				else { this._StaticObject = null; this._WeakObject = null; }}
 		}
 
@@ -373,9 +373,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			this.Record.LibraryHandlers.Remove(this);
+			ApplicationEntity record = this.Record;
+			if (record != null) record.LibraryHandlers.Remove(this);
 			this.Record = null;
-			this.Library.FileLibraryHandlers.Remove(this);
+			FileLibrary2 library = this.Library;
+			if (library != null) library.FileLibraryHandlers.Remove(this);
 			this.Library = null;
 		}
 
@@ -526,7 +528,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				return this._StaticObject != null ? this._StaticObject : (this._WeakObject != null ? this._WeakObject.Target : null);
 			}
-			set { if(value != null) { if(value.GetType().IsArray) this._StaticObject = value; else this._WeakObject = new WeakReference(value); }
+			set { if(value != null) { if(value.GetType().IsArray) this._StaticObject = value; else { this._StaticObject = null; this._WeakObject = new WeakReference(value); } }
 				else { this._StaticObject = null; this._WeakObject = null; }}
 		}
 
@@ -620,7 +622,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._FileId != value))
 				{
+					this.RaisePropertyChanging();
 					this._FileId = value;
+					this.RaisePropertyChanged("FileId");
 				}
 			}
 		}
@@ -721,9 +725,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-			this.Source.Tags.Remove(this);
+			FileNode source = this.Source;
+			if (source != null) source.Tags.Remove(this);
 			this.Source = null;
-			this.Target.FileLinks.Remove(this);
+			FolderEntry target = this.Target;
+			if (target != null) target.FileLinks.Remove(this);
 			this.Target = null;
 		}
 

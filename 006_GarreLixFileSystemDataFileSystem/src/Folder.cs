@@ -337,8 +337,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>
 		/// Arrays are held strongly; any other object is held only weakly and can disappear once no
-		/// one else references it. Assigning a non-array leaves an earlier array in place, and the
-		/// getter prefers that array. Assigning null clears both.
+		/// one else references it. Assigning a non-array clears an earlier array. Assigning null
+		/// clears both.
 		/// </summary>
 		public object UserData
 		{
@@ -352,7 +352,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (value != null)
 				{
 					if (value.GetType().IsArray) this._userDataStrong = value;
-					else this._userDataRef = new System.WeakReference(value);
+					else { this._userDataStrong = null; this._userDataRef = new System.WeakReference(value); }
         }
         else
         {
@@ -576,7 +576,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._path != value))
 				{
+					this.SendPropertyChanging();
 					this._path = value;
+					this.SendPropertyChanged("Path");
         }
       }
     }
@@ -592,7 +594,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((this._description != value))
 				{
+					this.SendPropertyChanging();
 					this._description = value;
+					this.SendPropertyChanged("Description");
         }
       }
     }
@@ -1210,7 +1214,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._fileBackupStoresLoaded == false))
 				{
 					this._fileBackupStoresLoaded = true;
-          this._fileBackupStores = new EntitySet<FileBackupStore2>();
 					this.OnFileBackupStoresLoading(this, this._fileBackupStores, "_243820235");
         }
         else
@@ -1272,7 +1275,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._fileDataFeedAgentsLoaded == false))
 				{
 					this._fileDataFeedAgentsLoaded = true;
-          this._fileDataFeedAgents = new EntitySet<FileDataFeedAgent>();
 					this.OnFileDataFeedAgentsLoading(this, this._fileDataFeedAgents, "_1495206089");
         }
         else
@@ -1326,7 +1328,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._fileNodesLoaded == false))
 				{
 					this._fileNodesLoaded = true;
-          this._fileNodes = new EntitySet<FileNode>();
 					this.OnFileNodesLoading(this, this._fileNodes, "_934740415");
         }
         else
@@ -1380,7 +1381,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._extFileNodesLoaded == false))
 				{
 					this._extFileNodesLoaded = true;
-          this._extFileNodes = new EntitySet<FileNode>();
 					this.OnExtFileNodesLoading(this, this._extFileNodes, "__1219775200");
         }
         else
@@ -1436,7 +1436,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._childFoldersLoaded == false))
 				{
 					this._childFoldersLoaded = true;
-          this._childFolders = new EntitySet<Folder>();
 					this.OnChildFoldersLoading(this, this._childFolders, "__963080342");
         }
         else
@@ -1494,7 +1493,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._folderLinksLoaded == false))
 				{
 					this._folderLinksLoaded = true;
-          this._folderLinks = new EntitySet<FolderLink>();
 					this.OnFolderLinksLoading(this, this._folderLinks, "__485461617");
         }
         else
@@ -1584,7 +1582,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._folderNotesLoaded == false))
 				{
 					this._folderNotesLoaded = true;
-          this._folderNotes = new EntitySet<FolderNote2>();
 					this.OnFolderNotesLoading(this, this._folderNotes, "__1803334596");
         }
         else
@@ -1709,9 +1706,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{
-      this.ContainingFolder.ChildFolders.Remove(this);
+      Folder containingFolder = this.ContainingFolder;
+      if (containingFolder != null) containingFolder.ChildFolders.Remove(this);
       this.ContainingFolder = null;
-      this.RootFolder.Folders.Remove(this);
+      FolderRoot2 rootFolder = this.RootFolder;
+      if (rootFolder != null) rootFolder.Folders.Remove(this);
       this.RootFolder = null;
     }
 
@@ -1798,12 +1797,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
         else temp = __t.CopyTarget;
         target.Files.Add(temp);
-				// visitCount goes up once for every related entity handled here. When keepAttached
-				// is false, the current entity is detached as soon as the count equals the number
-				// of this folder's own parents.
-				this.visitCount++;
+				// Each related entity counts its own visits. When keepAttached is false, it is
+				// detached as soon as its count equals the number of its own parents.
+				__t.visitCount++;
 				if ((keepAttached == false) 
-						&& (this.visitCount == this.Parents.Length)) __t.DetachFromParents();
+						&& (__t.visitCount == __t.Parents.Length)) __t.DetachFromParents();
       }
       foreach (FileDataFeedAgent _t in
           this.FileDataFeedAgents.ToArray())
@@ -1818,9 +1816,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
         else temp = _t.AgentRecord;
         target.OtherItems.Add(temp);
-				this.visitCount++;
+				_t.visitCount++;
 				if ((keepAttached == false) 
-						&& (this.visitCount == this.Parents.Length)) _t.DetachFromParents();
+						&& (_t.visitCount == _t.Parents.Length)) _t.DetachFromParents();
       }
       foreach (FileNode __t in
           this.FileNodes.ToArray())
@@ -1835,9 +1833,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
         else temp = __t.OwnerRecord;
         target.Mappings.Add(temp);
-				this.visitCount++;
+				__t.visitCount++;
 				if ((keepAttached == false) 
-						&& (this.visitCount == this.Parents.Length)) __t.DetachFromParents();
+						&& (__t.visitCount == __t.Parents.Length)) __t.DetachFromParents();
       }
       foreach (Folder _t in
           this.ChildFolders.ToArray())
@@ -1852,9 +1850,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
         else temp = _t.Copy;
         target.ChildFolders.Add(temp);
-				this.visitCount++;
+				_t.visitCount++;
 				if ((keepAttached == false) 
-						&& (this.visitCount == this.Parents.Length)) _t.DetachFromParents();
+						&& (_t.visitCount == _t.Parents.Length)) _t.DetachFromParents();
       }
       foreach (FolderLink __t in this.FolderLinks.ToArray())
       {
@@ -1868,9 +1866,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
         else temp = __t.CopyCache;
         target.OwnedItems.Add(temp);
-				this.visitCount++;
+				__t.visitCount++;
 				if ((keepAttached == false) 
-						&& (this.visitCount == this.Parents.Length)) __t.DetachFromParents();
+						&& (__t.visitCount == __t.Parents.Length)) __t.DetachFromParents();
       }
       foreach (FolderNote2 __t in this.FolderNotes.ToArray())
       {
@@ -1884,9 +1882,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
         else temp = __t.CopyCache;
         target.ExtraItems.Add(temp);
-				this.visitCount++;
+				__t.visitCount++;
 				if ((keepAttached == false) 
-						&& (this.visitCount == this.Parents.Length)) __t.DetachFromParents();
+						&& (__t.visitCount == __t.Parents.Length)) __t.DetachFromParents();
       }
       // The target is attached to the version table only after all its scalar values and child
       // collections are filled in.

@@ -909,8 +909,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				GarreLix.FileSystem.Data.FileSystemVShellDB.Folder2 previousValue = this._Parent2.Entity;
 				if ((previousValue != value))
 				{
-					if ((this._Parent2.HasLoadedOrAssignedValue == false))
-						this.OnPropertyChanging();
+					this.OnPropertyChanging();
 					if ((previousValue != null))
 					{
 						// The reference is cleared before removing this folder from the old
@@ -936,8 +935,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					{
 						this._Path.Value = default(string);
 					}
-					if ((this._Parent2.HasLoadedOrAssignedValue == false))
-						this.OnPropertyChanged("Parent2");
+					this.OnPropertyChanged("Parent2");
 				}
 			}
 		}
@@ -959,8 +957,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				GarreLix.FileSystem.Data.FileSystemVShellDB.FolderRoot previousValue = this._RootFolder.Entity;
 				if ((previousValue != value))
 				{
-					if ((this._RootFolder.HasLoadedOrAssignedValue == false))
-						this.OnPropertyChanging();
+					this.OnPropertyChanging();
 					if ((previousValue != null))
 					{
 						// The reference is cleared before calling Notes.Remove, so a
@@ -981,8 +978,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					{
 						this._Description.Value = default(string);
 					}
-					if ((this._RootFolder.HasLoadedOrAssignedValue == false))
-						this.OnPropertyChanged("RootFolder");
+					this.OnPropertyChanged("RootFolder");
 				}
 			}
 		}
@@ -1323,8 +1319,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					fileCopy = file.Copy;
 				target.FileBackupStores.Add(fileCopy);
-				visitCount++;
-				if (keepLinks == false && visitCount == Parents.Length)
+				file.visitCount++;
+				if (keepLinks == false && file.visitCount == file.Parents.Length)
 					file.DetachFromParents();
 			}
 			GarreLix.FileSystem.Data.FileSystemVShellDB.ShareRecord[] otherItems=OtherItems.ToArray();
@@ -1340,8 +1336,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					otherItemCopy = otherItem.Owner;
 				target.FileDataFeedAgents.Add(otherItemCopy);
-				visitCount++;
-				if (keepLinks == false && visitCount == Parents.Length)
+				otherItem.visitCount++;
+				if (keepLinks == false && otherItem.visitCount == otherItem.Parents.Length)
 					otherItem.DetachFromParents();
 			}
 			GarreLix.FileSystem.Data.FileSystemVShellDB.PermissionRecord[] mappings=Mappings.ToArray();
@@ -1357,8 +1353,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					mappingCopy = mapping.CopyCache;
 				target.FileNodes.Add(mappingCopy);
-				visitCount++;
-				if (keepLinks == false && visitCount == Parents.Length)
+				mapping.visitCount++;
+				if (keepLinks == false && mapping.visitCount == mapping.Parents.Length)
 					mapping.DetachFromParents();
 			}
 			GarreLix.FileSystem.Data.FileSystemVShellDB.Folder2[] childFolders=ChildFolders.ToArray();
@@ -1374,8 +1370,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					childFolderCopy = childFolder.Copy;
 				target.ChildFolders.Add(childFolderCopy);
-				visitCount++;
-				if (keepLinks == false && visitCount == Parents.Length)
+				childFolder.visitCount++;
+				if (keepLinks == false && childFolder.visitCount == childFolder.Parents.Length)
 					childFolder.DetachFromParents();
 			}
 			GarreLix.FileSystem.Data.FileSystemVShellDB.NoteRecord[] ownedItems=OwnedItems.ToArray();
@@ -1391,8 +1387,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					ownedItemCopy = ownedItem.DetachedOwner;
 				target.FolderLinks.Add(ownedItemCopy);
-				visitCount++;
-				if (keepLinks == false && visitCount == Parents.Length)
+				ownedItem.visitCount++;
+				if (keepLinks == false && ownedItem.visitCount == ownedItem.Parents.Length)
 					ownedItem.DetachFromParents();
 			}
 			GarreLix.FileSystem.Data.FileSystemVShellDB.FolderNote[] extraItems=ExtraItems.ToArray();
@@ -1408,8 +1404,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					extraItemCopy = extraItem.Original;
 				target.FolderNotes.Add(extraItemCopy);
-				visitCount++;
-				if (keepLinks == false && visitCount == Parents.Length)
+				extraItem.visitCount++;
+				if (keepLinks == false && extraItem.visitCount == extraItem.Parents.Length)
 					extraItem.DetachFromParents();
 			}
 		}

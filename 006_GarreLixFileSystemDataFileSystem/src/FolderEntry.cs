@@ -597,11 +597,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			set
 			{
-				// Unlike the other fields, this setter raises no change events. Listeners and
-				// change tracking never see edits to Reference.
+				// Like the other fields, this setter raises the change events, so listeners and
+				// change tracking see edits to Reference.
 				if ((this.reference != value))
 				{
+					this.RaisePropertyChanging();
 					this.reference = value;
+					this.RaisePropertyChanged("Reference");
 				}
 			}
 		}
@@ -889,7 +891,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if (value.GetType().IsArray)
 						payloadArray = value;
 					else
+					{
+						payloadArray = null;
 						payloadRef = new System.WeakReference(value);
+					}
 				}
 				else
 				{
@@ -905,13 +910,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				// The first read replaces the constructor's set with a new one and loads it
-				// through the handler. Later reads reload into the same set only while
+				// The first read loads the constructor's set, callbacks and all, through the
+				// handler. Later reads reload into the same set only while
 				// AccessSecurityStale is true. The stale flag is cleared on every read.
 				if ((this.accessSecurityLoaded == false))
 				{
 					this.accessSecurityLoaded = true;
-					this.accessSecurity = new EntitySet<AccessSecurityRecord>();
 					// The same key string is passed on first load, on reload and on assign for
 					// this collection; keep all three in step.
 					this.LoadAccessSecurity(this, this.accessSecurity, "_275277214");
@@ -929,7 +933,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			set
 			{
 				// Null marks the collection unloaded and empties the current set, so the next read
-				// builds and loads a new one. A non-null value goes through the handler only on
+				// loads it again. A non-null value goes through the handler only on
 				// the first assignment for this instance; later assignments just copy the items
 				// in.
 				if ((value == null))
@@ -975,7 +979,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.extAccessSecurityLoaded == false))
 				{
 					this.extAccessSecurityLoaded = true;
-					this.extAccessSecurity = new EntitySet<AccessSecurityRecord>();
 					this.LoadExtAccessSecurity(this, this.extAccessSecurity, "_1936980916");
 				}
 				else
@@ -1032,7 +1035,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.fileNodesLoaded == false))
 				{
 					this.fileNodesLoaded = true;
-					this.fileNodes = new EntitySet<FileNode>();
 					this.LoadFileNodes(this, this.fileNodes, "__927588852");
 				}
 				else
@@ -1088,7 +1090,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.fileBackupDomainsLoaded == false))
 				{
 					this.fileBackupDomainsLoaded = true;
-					this.fileBackupDomains = new EntitySet<FileBackupDomain>();
 					this.LoadFileBackupDomains(this, this.fileBackupDomains, "_1603896808");
 				}
 				else
@@ -1143,7 +1144,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.fileDataFeedAgentsLoaded == false))
 				{
 					this.fileDataFeedAgentsLoaded = true;
-					this.fileDataFeedAgents = new EntitySet<FileDataFeedAgent>();
 					this.LoadFileDataFeedAgents(this, this.fileDataFeedAgents, "_1495206089");
 				}
 				else
@@ -1199,7 +1199,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.fileLinksLoaded == false))
 				{
 					this.fileLinksLoaded = true;
-					this.fileLinks = new EntitySet<FileLink>();
 					this.LoadFileLinks(this, this.fileLinks, "_1389758217");
 				}
 				else
@@ -1299,7 +1298,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.childEntriesLoaded == false))
 				{
 					this.childEntriesLoaded = true;
-					this.childEntries = new EntitySet<FolderEntry>();
 					this.LoadChildEntries(this, this.childEntries, "_1268989865");
 				}
 				else
@@ -1356,7 +1354,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderEntryAccessesLoaded == false))
 				{
 					this.folderEntryAccessesLoaded = true;
-					this.folderEntryAccesses = new EntitySet<FolderEntryAccess>();
 					this.LoadFolderEntryAccesses(this, this.folderEntryAccesses, "_1661460496");
 				}
 				else
@@ -1411,7 +1408,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderEntryNotesLoaded == false))
 				{
 					this.folderEntryNotesLoaded = true;
-					this.folderEntryNotes = new EntitySet<FolderEntryNote>();
 					this.LoadFolderEntryNotes(this, this.folderEntryNotes, "__1896715286");
 				}
 				else
@@ -1467,7 +1463,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderLinksLoaded == false))
 				{
 					this.folderLinksLoaded = true;
-					this.folderLinks = new EntitySet<FolderLink>();
 					this.LoadFolderLinks(this, this.folderLinks, "__485461617");
 				}
 				else
@@ -1745,11 +1740,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					accessCopy = accessRecord.CopyRecord;
 				}
 				target.Attributes.Add(accessCopy);
-				this.visitCount = (this.visitCount + 1);
+				accessRecord.visitCount = (accessRecord.visitCount + 1);
 				// With keepAttached true, no child is ever detached here; the copy leaves the live
 				// graph untouched.
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (accessRecord.visitCount == accessRecord.Parents.Length)))
 				{
 					accessRecord.DetachFromParents();
 				}
@@ -1769,9 +1764,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					domainCopy = backupDomain.Snapshot;
 				}
 				target.Notes2.Add(domainCopy);
-				this.visitCount = (this.visitCount + 1);
+				backupDomain.visitCount = (backupDomain.visitCount + 1);
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (backupDomain.visitCount == backupDomain.Parents.Length)))
 				{
 					backupDomain.DetachFromParents();
 				}
@@ -1791,9 +1786,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					agentCopy = feedAgent.AgentRecord;
 				}
 				target.Files.Add(agentCopy);
-				this.visitCount = (this.visitCount + 1);
+				feedAgent.visitCount = (feedAgent.visitCount + 1);
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (feedAgent.visitCount == feedAgent.Parents.Length)))
 				{
 					feedAgent.DetachFromParents();
 				}
@@ -1813,9 +1808,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					linkCopy = fileLink.LinkCopy;
 				}
 				target.TagLinks.Add(linkCopy);
-				this.visitCount = (this.visitCount + 1);
+				fileLink.visitCount = (fileLink.visitCount + 1);
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (fileLink.visitCount == fileLink.Parents.Length)))
 				{
 					fileLink.DetachFromParents();
 				}
@@ -1837,9 +1832,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					childCopy = childEntry.Snapshot;
 				}
 				target.Children.Add(childCopy);
-				this.visitCount = (this.visitCount + 1);
+				childEntry.visitCount = (childEntry.visitCount + 1);
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (childEntry.visitCount == childEntry.Parents.Length)))
 				{
 					childEntry.DetachFromParents();
 				}
@@ -1859,9 +1854,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					accessRow = entryAccess.Row;
 				}
 				target.Histories.Add(accessRow);
-				this.visitCount = (this.visitCount + 1);
+				entryAccess.visitCount = (entryAccess.visitCount + 1);
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (entryAccess.visitCount == entryAccess.Parents.Length)))
 				{
 					entryAccess.DetachFromParents();
 				}
@@ -1881,9 +1876,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					noteRow = entryNote.Row;
 				}
 				target.Comments.Add(noteRow);
-				this.visitCount = (this.visitCount + 1);
+				entryNote.visitCount = (entryNote.visitCount + 1);
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (entryNote.visitCount == entryNote.Parents.Length)))
 				{
 					entryNote.DetachFromParents();
 				}
@@ -1903,9 +1898,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					folderLinkCopy = folderLink.CopyCache;
 				}
 				target.Permissions.Add(folderLinkCopy);
-				this.visitCount = (this.visitCount + 1);
+				folderLink.visitCount = (folderLink.visitCount + 1);
 				if (((keepAttached == false) 
-							&& (this.visitCount == this.Parents.Length)))
+							&& (folderLink.visitCount == folderLink.Parents.Length)))
 				{
 					folderLink.DetachFromParents();
 				}

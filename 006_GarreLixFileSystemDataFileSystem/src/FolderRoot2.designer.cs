@@ -140,6 +140,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if(value.GetType().IsArray) {
 						_VS_Parent = value;
 					} else {
+						_VS_Parent = null;
 						_VS_p_WeakParent = new WeakReference(value);
 					}
 				} else {
@@ -451,8 +452,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._Folder_IsLoadedByRoot == false))
 				{
 					this._Folder_IsLoadedByRoot = true;
-					this._Folder = new System.Data.Linq.EntitySet<Folder>();
-					
 					this.FillFolderThresholdCheck(this, this._Folder, "__963080342");
 				}
 				else if (_Folder_cacheIsStale)
@@ -544,7 +543,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public override void DetachFromParents()
 		{			
-			this.Site.FolderRoots.Remove(this);
+			RemoteSite site = this.Site;
+			if(site != null) site.FolderRoots.Remove(this);
 			this.Site = null;
 		}
 		
@@ -599,8 +599,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					elementClone = element.Copy;
 				}
 				_object.Notes.Add(elementClone);
-				visitCount++;
-				if (!preserveLinks && visitCount == Parents.Length)
+				element.visitCount++;
+				if (!preserveLinks && element.visitCount == element.Parents.Length)
 				{
 					element.DetachFromParents();
 				}

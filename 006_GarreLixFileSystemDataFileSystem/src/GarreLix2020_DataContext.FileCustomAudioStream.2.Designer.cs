@@ -134,7 +134,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (this.audioHandlersLoaded != true)
 				{
 					this.audioHandlersLoaded = true;
-					audioHandlers = new EntitySet<FileCustomAudioHandler>();
 					this.LoadAudioHandlers(this,this.audioHandlers,"__1106786302");
 				}
 				else if (AudioHandlersDirty)
@@ -269,8 +268,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					copy=child.Copy;
 				target.AudioHandlers.Add(copy);
-				visitCount+=1;
-				if (!keepAttached && (visitCount==Parents.Length))
+				child.visitCount+=1;
+				if (!keepAttached && (child.visitCount==child.Parents.Length))
 					child.DetachFromParents();
 			}
 			context.FileCustomAudioStreams.Attach(target);

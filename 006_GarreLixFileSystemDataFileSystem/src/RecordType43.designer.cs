@@ -244,7 +244,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((_AccountSystemId.Value != value))
                 {
-					if ((_AccountSystemId.HasLoadedOrAssignedValue))
+					if ((_AccountSystem.HasLoadedOrAssignedValue))
                     {
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -266,7 +266,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((_ApplicationContextId.Value != value))
                 {
-					if ((_ApplicationContextId.HasLoadedOrAssignedValue))
+					if ((_ApplicationContext.HasLoadedOrAssignedValue))
                     {
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -770,9 +770,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					multiVersion1 = i1.CopyCache;
 				}
 				target.DomainRecords.Add(multiVersion1);
-				visitCount++;
+				i1.visitCount++;
 				if (((preserveLinks == false) 
-							&& (visitCount == Parents.Length)))
+							&& (i1.visitCount == i1.Parents.Length)))
                 {
 					i1.DetachFromParents();
 				}
@@ -792,9 +792,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					multiVersion1 = i1.CachedCopy;
 				}
 				target.LogRecords.Add(multiVersion1);
-				visitCount++;
+				i1.visitCount++;
 				if (((preserveLinks == false) 
-							&& (visitCount == Parents.Length)))
+							&& (i1.visitCount == i1.Parents.Length)))
                 {
 					i1.DetachFromParents();
 				}

@@ -293,7 +293,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.accessAccountsLoaded == false))
 				{
 					this.accessAccountsLoaded = true;
-					this.accessAccounts = new EntitySet<AccessAccount>();
 					this.LoadAccessAccounts(this, this.accessAccounts, "_1840858387");
 				}
 				else
@@ -340,7 +339,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderEntriesLoaded == false))
 				{
 					this.folderEntriesLoaded = true;
-					this.folderEntries = new EntitySet<FolderEntry>();
 					this.LoadFolderEntries(this, this.folderEntries, "_1268989865");
 				}
 				else
@@ -387,7 +385,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this.folderRootsLoaded == false))
 				{
 					this.folderRootsLoaded = true;
-					this.folderRoots = new EntitySet<FolderRoot2>();
 					this.LoadFolderRoots(this, this.folderRoots, "_1789914260");
 				}
 				else
@@ -484,7 +481,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if (value.GetType().IsArray)
 						this.ownerArray = value;
 					else
+					{
+						this.ownerArray = null;
 						this.ownerReference = new System.WeakReference(value);
+					}
 				}
 				else
 				{
@@ -575,9 +575,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					accountCopy = account.Copy;
 				target.Rules.Add(accountCopy);
-				visitCount = (visitCount + 1);
+				account.visitCount = (account.visitCount + 1);
 				if (((keepConnected == false) 
-							&& (visitCount == Parents.Length)))
+							&& (account.visitCount == account.Parents.Length)))
 					account.DetachFromParents();
 			}
 			FolderEntry[] entryItems = System.Linq.Enumerable.ToArray(FolderEntries);
@@ -594,9 +594,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					entryCopy = entry.Snapshot;
 				target.Bindings.Add(entryCopy);
-				visitCount = (visitCount + 1);
+				entry.visitCount = (entry.visitCount + 1);
 				if (((keepConnected == false) 
-							&& (visitCount == Parents.Length)))
+							&& (entry.visitCount == entry.Parents.Length)))
 					entry.DetachFromParents();
 			}
 			FolderRoot2[] rootItems = System.Linq.Enumerable.ToArray(FolderRoots);
@@ -613,9 +613,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else
 					rootCopy = root.CachedClone;
 				target.Leases.Add(rootCopy);
-				visitCount = (visitCount + 1);
+				root.visitCount = (root.visitCount + 1);
 				if (((keepConnected == false) 
-							&& (visitCount == Parents.Length)))
+							&& (root.visitCount == root.Parents.Length)))
 					root.DetachFromParents();
 			}
 			context.AttachmentTable.Attach(target);

@@ -419,13 +419,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-                // The first read replaces the set built in the constructor with a plain EntitySet
-                // that has no attach or detach actions. Accounts added after that point do not get
-                // ParentFolderRef set by this class.
+                // The first read loads the set built in the constructor, whose attach and detach
+                // actions set and clear ParentFolderRef on the accounts added and removed.
                 if (!this.entriesLoaded)
                 {
                     this.entriesLoaded = true;
-                    this.folderEntryAccounts = new EntitySet<FolderEntryAccount>();
                     this.LoadFolderEntryAccounts(this, this.folderEntryAccounts, "_812978475");
                 }
                 else if (this.EntriesStale)
@@ -442,7 +440,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((value == null))
 				{
 					// Null does not drop the set. It empties it and clears the loaded flag, so the
-					// next read creates a new set and runs the load hook.
+					// next read runs the load hook again.
 					this.entriesLoaded = false;
 					this.folderEntryAccounts.Clear();
 				}
@@ -555,14 +553,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Folder and Entry must both still be alive. The link is removed from the folder's list
-        /// before the entry's.
+        /// A Folder or Entry that is unset or collected is skipped. The link is removed from the
+        /// folder's list before the entry's.
         /// </summary>
         public override void DetachFromParents()
         {
-            this.Folder.FolderLinks.Remove(this);
+            Folder folder = this.Folder;
+            if (folder != null) folder.FolderLinks.Remove(this);
             this.Folder = null;
-            this.Entry.FolderLinks.Remove(this);
+            FolderEntry entry = this.Entry;
+            if (entry != null) entry.FolderLinks.Remove(this);
             this.Entry = null;
         }
 
@@ -615,11 +615,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					row = account.Row;
 				}
 				target.EntryLinks.Add(row);
-				// visitCount is never reset here; it only goes back to zero in ResetVisited. For
-				// example, with keepLinks false and both Folder and Entry alive (Parents.Length is
-				// 2), the account handled when the count reaches 2 is detached.
-				this.visitCount++;
-				if (!keepLinks && this.visitCount == this.Parents.Length)
+				// The account's visitCount is never reset here; it only goes back to zero in
+				// ResetVisited. With keepLinks false, the account is detached once its count equals
+				// its own Parents.Length, that is, once every one of its parents has copied it.
+				account.visitCount++;
+				if (!keepLinks && account.visitCount == account.Parents.Length)
 					account.DetachFromParents();
 			}
 			// The copy is attached only after all entry rows are added, so it enters the table
@@ -1070,14 +1070,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
         }
 
         /// <summary>
-        /// AuthorAccount and Folder must both still be alive. The note leaves the author's list
-        /// before the folder's.
+        /// An AuthorAccount or Folder that is unset or collected is skipped. The note leaves the
+        /// author's list before the folder's.
         /// </summary>
         public override void DetachFromParents()
         {
-		    this.AuthorAccount.FolderNotes.Remove(this);
+		    AccessIdentity authorAccount = this.AuthorAccount;
+		    if (authorAccount != null) authorAccount.FolderNotes.Remove(this);
 		    this.AuthorAccount = null;
-			this.Folder.FolderNotes.Remove(this);
+			Folder folder = this.Folder;
+			if (folder != null) folder.FolderNotes.Remove(this);
 			this.Folder = null;
         }
 

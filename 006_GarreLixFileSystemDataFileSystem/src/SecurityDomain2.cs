@@ -153,8 +153,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		/// <summary>
 		/// Arrays are held strongly; any other value is held weakly and may be collected, after
-		/// which it reads as null. The getter checks the array first, so an array stored earlier
-		/// keeps being returned after a non-array is assigned, until null is assigned.
+		/// which it reads as null. The getter checks the array first; assigning a non-array clears
+		/// it, and assigning null clears both.
 		/// </summary>
 		public object CachedValue
 		{
@@ -170,7 +170,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					if (value.GetType().IsArray)
 						_cachedArray = value;
 					else
+					{
+						_cachedArray = null;
 						_cachedValueRef = new System.WeakReference(value);
+					}
 				}
 				else
 				{
@@ -486,11 +489,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			set
 			{
-				// Unlike the other mapped setters, this one raises neither PropertyChanging nor
+				// Like the other mapped setters, this one raises PropertyChanging and
 				// PropertyChanged.
 				if ((this._protocol != value))
 				{
+					this.OnPropertyChanging();
 					this._protocol = value;
+					this.OnPropertyChanged("Protocol");
 				}
 			}
 		}
@@ -755,11 +760,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._accessAccountsLoaded == false))
 				{
 					this._accessAccountsLoaded = true;
-					// The first read replaces the set built in the constructor with one that has
-					// no attach or detach callbacks. After that, adds and removes on this set no
-					// longer run AttachAccessAccount or DetachAccessAccount. The change handler
-					// then fills the new set.
-					this._accessAccounts = new EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccessAccountDomain>();
+					// The first read keeps the set built in the constructor, so adds and removes
+					// on it run AttachAccessAccount or DetachAccessAccount. The change handler
+					// then fills it.
 					// The same property-name string is passed on every load and replace path for
 					// this collection. The batch events identify the collection by it, so keep
 					// these call sites in step.
@@ -859,7 +862,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._extAccessAccountsLoaded == false))
 				{
 					this._extAccessAccountsLoaded = true;
-					this._extAccessAccounts = new EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccessAccountDomain>();
 					this.HandleAccountsRemoving(this, _extAccessAccounts, "__2042423594");
 				}
 				else if (ExtAccessAccountsStale)
@@ -905,7 +907,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._accessDomainsLoaded == false))
 				{
 					this._accessDomainsLoaded = true;
-					this._accessDomains = new EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccessSecurityDomain2>();
 					this.HandleFoldersLoading(this, _accessDomains, "__994720292");
 				}
 				else if (AccessDomainsStale)
@@ -985,7 +986,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._extAccessDomainsLoaded == false))
 				{
 					this._extAccessDomainsLoaded = true;
-					this._extAccessDomains = new EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccessSecurityDomain2>();
 					this.HandleFoldersRemoving(this, _extAccessDomains, "__366987534");
 				}
 				else if (ExtAccessDomainsStale)
@@ -1029,7 +1029,6 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if ((this._domainChildrenLoaded == false))
 				{
 					this._domainChildrenLoaded = true;
-					this._domainChildren = new EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityDomain2>();
 					this.HandleSitesLoading(this, _domainChildren, "_752929321");
 				}
 				else if (DomainChildrenStale)
@@ -1210,13 +1209,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					class1024.Snapshot = childXML; class1024.IsVisited = true;
 				} else childXML = class1024.Snapshot;
 				target.AccessAccounts.Add(childXML);
-				visitCount += 1;
-				// The counter is compared with this domain's Parents.Length, not the child's, and
-				// only for exact equality. With keepLinks false and two parents, the child is
-				// detached on the pass that brings visitCount to 2. Passes after that never
-				// detach.
+				class1024.visitCount += 1;
+				// The child's own counter is compared with its own Parents.Length. With keepLinks
+				// false, the child is detached once every one of its parents has copied it.
 				if (((keepLinks == false) 
-							&& (visitCount == Parents.Length)))
+							&& (class1024.visitCount == class1024.Parents.Length)))
 				    class1024.DetachFromParents();
 			}
 			var arrchkd2 = this.AccessDomains.ToArray();
@@ -1228,9 +1225,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					class1024.Record = childXML; class1024.IsVisited = true;
 				} else childXML = class1024.Record;
 				target.AccessDomains.Add(childXML);
-				visitCount += 1;
+				class1024.visitCount += 1;
 				if (((keepLinks == false) 
-							&& (visitCount == Parents.Length)))
+							&& (class1024.visitCount == class1024.Parents.Length)))
 				    class1024.DetachFromParents();
 			}
 			var arrchkd3 = this.DomainChildren.ToArray();
@@ -1242,9 +1239,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					class1024.CopyCache = childXML; class1024.IsVisited = true;
 				} else childXML = class1024.CopyCache;
 				target.DomainChildren.Add(childXML);
-				visitCount += 1;
+				class1024.visitCount += 1;
 				if (((keepLinks == false) 
-							&& (visitCount == Parents.Length)))
+							&& (class1024.visitCount == class1024.Parents.Length)))
 				    class1024.DetachFromParents();
 			}
 			// The target is attached to the table only after its whole subtree has been filled in.

@@ -198,7 +198,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					// Arrays are held strongly and everything else weakly, so a non-array
 					// Reference can disappear unless the caller keeps it alive.
 					if (value.GetType().IsArray) this.referenceValue = value; 
-					else this.referenceRef = new WeakReference(value);
+					else { this.referenceValue = null; this.referenceRef = new WeakReference(value); }
 				}
 				else
 				{
@@ -333,11 +333,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public override void DetachFromParents()
 		{
 			// Each parent's collection is updated before its link is cleared, because Storage and
-			// Target read null once the weak reference is dropped. Both parents must still be
-			// alive, since a null or collected parent throws NullReferenceException.
-			this.Storage.SecurityStorageLogs.Remove(this);
+			// Target read null once the weak reference is dropped. A parent that is unset or
+			// collected is skipped.
+			AccessIdentity storage = this.Storage;
+			if (storage != null) storage.SecurityStorageLogs.Remove(this);
 			this.Storage = null;
-			this.Target.LogRecords.Remove(this);
+			SecurityStorage target = this.Target;
+			if (target != null) target.LogRecords.Remove(this);
 			this.Target = null;
 		}
 		
@@ -522,7 +524,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (value != null)
 				{
 					if (value.GetType().IsArray) this.referenceValue = value; 
-					else this.referenceRef = new WeakReference(value);
+					else { this.referenceValue = null; this.referenceRef = new WeakReference(value); }
 				}
 				else
 				{
@@ -619,13 +621,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get 
 			{
-				// The first read replaces the set with a new empty one and raises the changing
+				// The first read keeps the constructor's set and raises the changing
 				// hook, so association rules and the batch handler can fill it. Later reads raise
 				// the hook again only while accessSecurityStale is set.
 				if (!accessSecurityLoaded)
 				{
 					accessSecurityLoaded = true;
-					this.accessSecurity = new System.Data.Linq.EntitySet<global::GarreLix.FileSystem.Data.FileSystemVShellDB.AccessSecurityRecord>();
 					this.RaiseAccessSecurityChanging(this, this.accessSecurity, "_275277214");
 				}
 				else if (accessSecurityStale)
@@ -639,7 +640,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			set 
 			{ 
-				// Assigning null marks the set unloaded, so the next read rebuilds it through the
+				// Assigning null marks the set unloaded, so the next read reloads it through the
 				// changing hook.
 				if (value == null)
 				{
@@ -757,8 +758,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				else itemCopy = item.CopyRecord;
 				copy.Rules.Add(itemCopy);
 
-				visitCount++;
-				if (!keepLinks && visitCount == this.Parents.Length) item.DetachFromParents();
+				item.visitCount++;
+				if (!keepLinks && item.visitCount == item.Parents.Length) item.DetachFromParents();
 			}
 			context.VolumeMountTable.Attach(copy);
 		}
@@ -967,7 +968,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if (value != null)
 				{
 					if (value.GetType().IsArray) this.referenceValue = value; 
-					else this.referenceRef = new WeakReference(value);
+					else { this.referenceValue = null; this.referenceRef = new WeakReference(value); }
 				}
 				else
 				{
@@ -1039,11 +1040,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		}
 		public override void DetachFromParents()
 		{
-			// Same order as in the other link entities. Source and Target must still be reachable
-			// when this runs, or the Remove call throws NullReferenceException.
-			this.Source.WebUrlGraphs.Remove(this);
+			// Same order as in the other link entities. A Source or Target that is unset or
+			// collected is skipped.
+			FileWebUrl source = this.Source;
+			if (source != null) source.WebUrlGraphs.Remove(this);
 			this.Source = null;
-			this.Target.ReferenceLinks.Remove(this);
+			FileWebUrl target = this.Target;
+			if (target != null) target.ReferenceLinks.Remove(this);
 			this.Target = null;
 		}
 		

@@ -135,5 +135,43 @@ namespace GarreLix.Tests
 	 Assert.False(parent.IsVisited);
 	 Assert.False(child.IsVisited);
       }
+
+      [Fact]
+      public void CopyWithoutKeepingLinksDetachesEveryChildFromItsParent()
+      {
+	 var parent = new Folder2();
+	 var first = new Folder2();
+	 var second = new Folder2();
+	 var children = (IList)Get(parent, "ChildFolders");
+	 children.Add(first);
+	 children.Add(second);
+
+	 var copy = parent.CreateCopy(false);
+
+	 Assert.Equal(2, Items(Get(copy, "ChildFolders")).Count());
+	 Assert.Empty(Items(Get(parent, "ChildFolders")));
+      }
+
+      [Fact]
+      public void EntryAddedAfterTheFirstReadOfARoleGetsTheRoleAsItsParent()
+      {
+	 var role = new AccessRole();
+	 var entry = new FolderEntryAccess();
+
+	 ((IList)Get(role, "FolderEntries")).Add(entry);
+
+	 Assert.Same(role, Get(entry, "RoleRef"));
+      }
+
+      [Fact]
+      public void KeyOfANoteWithoutItsParentLoadedCanBeChangedAgain()
+      {
+	 var note = new FileNote();
+	 note.FileId = "first";
+
+	 note.FileId = "second";
+
+	 Assert.Equal("second", note.FileId);
+      }
    }
 }
