@@ -421,7 +421,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         // 方法 InitializeNodes
         public void InitializeNodes(bool reload = false) {
             this.allNodes = new System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode>();
-            System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode> nodes = new System.Collections.Generic.List<GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode>();
             GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode root = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new GarreLix.FileSystem.UI.FileSystemVShellDB.FileBrowserViewModel.PathQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18>(new string[] {}), new GarreLix.FileSystem.UI.FileSystemVShellDB.FileBrowserViewModel.FileIdSort<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry18>(false, false, false), 0);
             this.allNodes.Add(root);
         }

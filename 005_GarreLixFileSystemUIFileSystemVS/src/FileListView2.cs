@@ -305,7 +305,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void BuildNodes(bool force  = false)
 		{
 			nodes = new List<FileNode>();
-			var roots = new List<FileSystemVShellDB.FileNode>();
 			FileSystemVShellDB.FileNode root = new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode(new PathFilterSpec<DirectoryRecord2>(new string[0]), new FlagFilterSpec<DirectoryRecord2>(false, false, false), 0);
 			nodes.Add(root);
 		}

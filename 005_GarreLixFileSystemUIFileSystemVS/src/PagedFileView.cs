@@ -358,7 +358,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void InitializeRoot(bool refresh = false)
         {
             nodes = new List<FileNode>();
-            List<FileNode> roots = new List<FileNode>();
             FileNode root = new FileNode(new OrderedQuery<FileIdOnlyRecord>(new string[0]), new FileIdOrder<FileIdOnlyRecord>(false, false, false), 0);
             nodes.Add(root);
         }

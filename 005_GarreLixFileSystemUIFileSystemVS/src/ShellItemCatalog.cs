@@ -33,7 +33,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void InitializeNodes(bool reload = false)
         {
             nodeList = new List<FileNode>();
-            var nodes = new List<FileNode>();
             var node = new FileNode(new KeyedSourceQuery<FolderEntry2>(new string[0]), new BaseItem<FolderEntry2>(false, false, false), 0);
             nodeList.Add(node);
         }
