@@ -22,7 +22,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	{
 		public virtual void CopyFrom(IFileCustomAudioStreamDataExt item)
 		{
-			base.CopyTo(item);
+			item.CopyTo(this);
 		}
 		
 		public virtual void CopyIntoEntity(FileCustomAudioStream2 target)
