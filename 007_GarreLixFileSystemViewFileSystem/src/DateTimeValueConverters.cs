@@ -45,7 +45,6 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB
             {
                 str = str.Replace(".000", "");
                 str = str.Replace(" Ltc", "");
-                str = str.Replace(" Utc", "");
             }
             else if (kind == "EditBlock")
             {
