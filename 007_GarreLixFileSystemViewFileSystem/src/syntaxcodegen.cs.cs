@@ -147,7 +147,7 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB {
             get {
                 // The getter moves the caret before the last character as a side effect, so
                 // CurrentNode is resolved there.
-                SyntaxBox.CaretIndex = SyntaxBox.Text.Length - 1;
+                SyntaxBox.CaretIndex = Math.Max(0, SyntaxBox.Text.Length - 1);
                 return Expression == CurrentNode;
             }
         }
@@ -322,18 +322,20 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB {
         }
         
         /// <summary>
-        /// Runs on a thread-pool thread. It disposes the node's timer and removes its entry, which
-        /// allows that node's sound again.
+        /// Runs on a thread-pool thread and passes the work to the UI thread, which disposes the
+        /// node's timer and removes its entry. This allows that node's sound again.
         /// </summary>
         private void OnSoundTimer(object state) {
-            SyntaxNode node = state as SyntaxNode;
-            if (node != null) {
-                System.Threading.Timer timer;
-                if (soundTimers.TryGetValue(node, out timer) && timer != null) {
-                    timer.Dispose();
-                    soundTimers.Remove(node);
+            Dispatcher.BeginInvoke(new Action(() => {
+                SyntaxNode node = state as SyntaxNode;
+                if (node != null) {
+                    System.Threading.Timer timer;
+                    if (soundTimers.TryGetValue(node, out timer) && timer != null) {
+                        timer.Dispose();
+                        soundTimers.Remove(node);
+                    }
                 }
-            }
+            }));
         }
         
         /// <summary>
@@ -380,7 +382,7 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB {
             SyntaxNode last = ParseRange(root, 0, SyntaxBox.Text.Length, out parsedTokens);
             // A parse that ran without errors but ended away from the root leaves the expression
             // unclosed. The error is placed at the end of the text.
-            if (IsValid && last != root) {
+            if (IsValid && last != null && last != root) {
                 SyntaxError error = new SyntaxError();
                 error.Position = SyntaxBox.Text.Length;
                 error.message = Properties.Resources.ExprNotClosed;
@@ -401,7 +403,7 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB {
         }
         
         private SyntaxNode ParseRange(SyntaxNode node, int start, int length, SyntaxToken next, out List<SyntaxToken> parsedTokens) {
-            return ParseRange(node, start, length, out parsedTokens, false);
+            return ParseRange(node, start, length, next, out parsedTokens, false);
         }
         
         private SyntaxNode ParseRange(SyntaxNode node, int start, int length, out List<SyntaxToken> parsedTokens, bool setCaret) {
@@ -439,7 +441,7 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB {
             int resumePos = -1;
             errors.Clear();
             try {
-                while (pos < length - start && !stop && current != null) {
+                while (pos < start + length && !stop && current != null) {
                     if (!current.Parse(pos, SyntaxBox.Text, next, out size, out found, out errorPos)) {
                         SyntaxError error = new SyntaxError();
                         error.Position = errorPos;
@@ -987,20 +989,25 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB {
                 int stepIndex = pendingNode.StepIndex;
                 pendingNode.StepIndex = pendingStepIndex;
                 string message;
-                if (pendingNode.GetCompletions(pendingOffset, pendingText + " ", out found, out message)) {
-                    TokenStream.EndOfStream = true;
-                    bool silent = SyntaxToken.Silent;
-                    SyntaxToken.Silent = true;
-                    if (found != null && found.Count > 0) ApplyToken(found[0], pendingOffset, pendingNext, pendingNode);
-                    TokenStream.EndOfStream = false;
+                bool silent = SyntaxToken.Silent;
+                bool streamSet = false;
+                try {
+                    if (pendingNode.GetCompletions(pendingOffset, pendingText + " ", out found, out message)) {
+                        TokenStream.EndOfStream = true;
+                        streamSet = true;
+                        SyntaxToken.Silent = true;
+                        if (found != null && found.Count > 0) ApplyToken(found[0], pendingOffset, pendingNext, pendingNode);
+                        pendingNode.StepIndex = stepIndex;
+                        pendingNode = null;
+                    } else {
+                        pendingNode.StepIndex = stepIndex;
+                        IsValid = false;
+                    }
+                } finally {
+                    if (streamSet) TokenStream.EndOfStream = false;
                     SyntaxToken.Silent = silent;
-                    pendingNode.StepIndex = stepIndex;
-                    pendingNode = null;
-                } else {
-                    pendingNode.StepIndex = stepIndex;
-                    IsValid = false;
+                    committingPending = false;
                 }
-                committingPending = false;
             }
         }
         
@@ -1257,7 +1264,7 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB {
                 // the next completions are requested.
                 if (unparsed != null) {
                     int end = parsed[parsed.Count - 1].Position + size;
-                    if (size < unparsed.Size) unparsed.RemoveText(0, end); else unparsed.Text = "";
+                    if (size < unparsed.Size) unparsed.RemoveText(0, size); else unparsed.Text = "";
                     if (unparsed.Size == 0) {
                         if (SyntaxToken.CurrentMode != EditMode.Append) unparsed.Detach(unparsed.Next);
                         tokens.Remove(unparsed);
