@@ -108,7 +108,7 @@ namespace GarreLix.FileSystem.VShell.Adorners
                 if (selector.Items.Count > 0)
                 {
                     if (endPoint.Y > ((FrameworkElement)AdornedElement).ActualHeight
-                        && scrollViewer.VerticalOffset < selector.ActualHeight
+                        && scrollViewer.VerticalOffset < scrollViewer.ScrollableHeight
                         && scrollBar.Visibility == System.Windows.Visibility.Visible)
                     {
                         startPoint.Y -= 50d;
