@@ -98,7 +98,7 @@ namespace GarreLix.FileSystem.VShell.Adorners
                         // shifted up by 50 units per move so the rectangle keeps growing while the
                         // list scrolls; this shift, not an actual scroll, is what extends the
                         // selection.
-                        if (this.endPoint.Y > ((FrameworkElement)base.AdornedElement).ActualHeight && this.scrollViewer.VerticalOffset < adornedElement.ActualHeight && this.scrollBar.Visibility == Visibility.Visible)
+                        if (this.endPoint.Y > ((FrameworkElement)base.AdornedElement).ActualHeight && this.scrollViewer.VerticalOffset < this.scrollViewer.ScrollableHeight && this.scrollBar.Visibility == Visibility.Visible)
                         {
                             this.startPoint.Y = this.startPoint.Y - 50.0;
                         }
