@@ -87,7 +87,7 @@ namespace GarreLix.FileSystem.VShell.Controls
                         //ok, get password from user.
                         Dialogs.CredentialsDialog pdlg = new Dialogs.CredentialsDialog();
                         pdlg.UserName = UserComboBox.SelectedItem as string;
-                        pdlg.pwdEdit.IsReadOnly = true;
+                        pdlg.pwdEdit.IsReadOnly = false;
 
                         bool? dlgResult = pdlg.ShowDialog();
                         // A cancelled or closed dialog aborts the launch before anything is
