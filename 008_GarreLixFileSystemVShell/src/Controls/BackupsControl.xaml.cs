@@ -100,6 +100,7 @@ namespace GarreLix.FileSystem.VShell.Controls {
             set {
                 if(!object.ReferenceEquals(storeNode, value) && ((value == null) || (value.Kind == NodeKind.BackupStore))) {
                     storeNode = value;
+                    loadStarted = false;
                     if((value != null)) {
                         this.StoreNameText.Text = storeNode.FullName;
                         if(!loadStarted) {
@@ -225,6 +226,7 @@ namespace GarreLix.FileSystem.VShell.Controls {
         
         private void TransferNode(Models.VShellNode sourceNode, Models.VShellNode targetNode, bool Local) {
             if(((SelectedStore.BackupLink == null) 
+                        || (currentGroup == null) 
                         || object.ReferenceEquals(sourceNode, targetNode))) {
                 return;
             }
@@ -266,7 +268,7 @@ namespace GarreLix.FileSystem.VShell.Controls {
         
         private void TransferItemCommand_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e) {
             BackupItem item = null;
-            if((e.OriginalSource is System.Windows.Controls.ListBox)) {
+            if((e.OriginalSource is System.Windows.Controls.ListBox) && (currentGroup != null)) {
                 item = currentGroup.Items.Where(d => d.Node.IsDirty).SingleOrDefault();
             }
             else if((e.OriginalSource is System.Windows.Controls.ListBoxItem)) {
@@ -372,6 +374,7 @@ namespace GarreLix.FileSystem.VShell.Controls {
         
         private void RemoveItemCommand_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e) {
             BackupItem item = e.Parameter as BackupItem;
+            currentGroup = item.Domain;
             currentGroup.RemoveItem(item);
             VShellNode selectedStore = currentGroup.SelectedStore;
             bool autoTraversalTemp = selectedStore.IsExpanded;
