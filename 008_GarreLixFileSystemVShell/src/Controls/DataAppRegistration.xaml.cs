@@ -256,6 +256,11 @@ namespace GarreLix.FileSystem.VShell.Controls
 
         private void __ExecutedRemoveItem(object sender, ExecutedRoutedEventArgs e)
         {
+            if (__NeedsElevation)
+            {
+                __RequestChangeUserLevel();
+                return;
+            }
             RegistryDataStore.DeleteDataAppReg(currDataSource);
             // Same reload sequence as adding: reset the registration nodes, clear the binding,
             // then refresh and notify the active dialog.
