@@ -64,13 +64,13 @@ namespace GarreLix.FileSystem.VShell.Controls
             get { return (bool)GetValue(IsEditableProperty); }
             set
             {
-                // The read-only flag is touched only on a real change, which also stops the
+                // The value is stored only on a real change, which stops the
                 // property-changed callback from recursing.
                 if (value != IsEditable)
                 {
                     SetValue(IsEditableProperty, value);
-                    this.View.ContentArea.IsReadOnly = !value;
                 }
+                this.View.ContentArea.IsReadOnly = !value || Expression == null;
             }
         }
 
@@ -92,8 +92,8 @@ namespace GarreLix.FileSystem.VShell.Controls
                 if (Expression != value)
                     SetValue(ExpressionProperty, value);
                 // The editor is read-only whenever no expression is set, and writable for any
-                // non-null value even when it is not ProcessSettings.
-                this.View.ContentArea.IsReadOnly = value == null;
+                // non-null value when IsEditable is set, even when it is not ProcessSettings.
+                this.View.ContentArea.IsReadOnly = value == null || !IsEditable;
                 if (value != null)
                 {
                     if (value is ProcessSettings)
