@@ -434,7 +434,10 @@ namespace GarreLix.FileSystem.VShell.Controls
                 // handler from the old timer keeps two timers from advancing the same
                 // dropDownTicks counter.
                 if (dropDownTimer != null)
+                {
+                    dropDownTimer.Stop();
                     dropDownTimer.Tick -= dropDownTickHandler;
+                }
                 ViewModeBox.MaxDropDownHeight = 0;
                 dropDownTicks = 0;
                 dropDownTimer = new DispatcherTimer();
