@@ -155,6 +155,10 @@ namespace GarreLix.FileSystem.VShell.Controls {
                 return ((GarreLix.FileSystem.VShell.Models.VShellNode)(this.GetValue(SelectedNodeProperty)));
             }
             set {
+                if (value != SelectedNode) {
+                    this.SetValue(SelectedNodeProperty, value);
+                    return;
+                }
                 if (this.DataContext is GarreLix.FileSystem.VShell.Models.BackupStore) (this.DataContext as GarreLix.FileSystem.VShell.Models.BackupStore).ActiveTreeView = this;
                 UpdateNode(value, true);
             }
@@ -428,7 +432,7 @@ namespace GarreLix.FileSystem.VShell.Controls {
         }
         
         private bool CanDropNode(DispatchedOperation operation, VShellNode node, ref bool copy) {
-            if (DragSources == null || DropTargets == null) return false;
+            if (DropTargets == null || node == null) return false;
             if (!((global::System.Collections.Generic.IEnumerable<GarreLix.FileSystem.UI.FileSystemVShellDB.NodeKind>)(DropTargets)).Contains(node.NodeKind)) {
                 operation.IsDropAllowed = false;
                 operation.IsDropDenied = true;
@@ -446,7 +450,7 @@ namespace GarreLix.FileSystem.VShell.Controls {
                 if (element.DataContext is VShellNode) {
                     VShellNode node = element.DataContext as VShellNode;
                     DispatchedOperation operation = node.SelectionArgs.Kind as DispatchedOperation;
-                    if (((global::System.Collections.Generic.IEnumerable<GarreLix.FileSystem.UI.FileSystemVShellDB.NodeKind>)(DragSources)).Contains(operation.NodeKind)) {
+                    if (((global::System.Collections.Generic.IEnumerable<GarreLix.FileSystem.UI.FileSystemVShellDB.NodeKind>)(DragSources)).Contains(node.NodeKind)) {
                         dragNode = node;
                         dragScope = global::GarreLix.FileSystem.VShell.VirtualShellManager.OwnerWindow.Content as System.Windows.FrameworkElement;
                         isDragPending = true;
