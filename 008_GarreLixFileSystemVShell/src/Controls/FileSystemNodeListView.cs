@@ -42,10 +42,12 @@ namespace GarreLix.FileSystem.VShell.Controls
         {
           DispatchedOperation current = _node;
           // The callback captures current rather than reading _node, so the template and entry
-          // selection follow the node that was loaded even if Node is reassigned before loading
-          // finishes; List.Content still shows whatever _node holds when the callback runs.
+          // selection follow the node that was loaded; a callback for a node that has since been
+          // replaced does nothing.
           AsyncCallback onLoaded = (ar) =>
           {
+            if (current != _node)
+              return;
             int count = current.Entries.Count;
             DataTemplate dataTemplate = null;
             if (current.Kind == NodeKind.ClassShellFolder)
@@ -59,7 +61,7 @@ namespace GarreLix.FileSystem.VShell.Controls
             else if (ItemTemplate != null)
               dataTemplate = ItemTemplate;
             List.ContentTemplate = dataTemplate;
-            List.Content = _node;
+            List.Content = current;
             // With at least one entry and none selected, the first entry becomes selected; an
             // empty list is left with no selection.
             if (count > 0)
@@ -89,7 +91,10 @@ namespace GarreLix.FileSystem.VShell.Controls
             onLoaded(null);
         }
         else
+        {
           List.ContentTemplate = null;
+          this.Cursor = Cursors.Arrow;
+        }
       }
     }
 
@@ -323,6 +328,8 @@ namespace GarreLix.FileSystem.VShell.Controls
     {
       // The source is always the first node of the first store, whatever the command parameter
       // holds.
+      if (VirtualShellManager.CurrentListItem == null)
+        return;
       VShellNode theSource = VirtualShellManager.Stores[0].Nodes[0];
       VirtualShellManager.CurrentListItem.Prepare(theSource);
 
@@ -360,6 +367,8 @@ namespace GarreLix.FileSystem.VShell.Controls
 
     void OnExecute___IsMarked_sortingShell(object sender, ExecutedRoutedEventArgs e)
     {
+      if (VirtualShellManager.CurrentListItem == null)
+        return;
       VShellNode node = e.Parameter as VShellNode;
 
       // Marking toggles the node's dirty flag; when it is set, every other dirty node in the
@@ -388,6 +397,8 @@ namespace GarreLix.FileSystem.VShell.Controls
 
     void OnExecuted_toggleItem(object sender, ExecutedRoutedEventArgs e)
     {
+      if (VirtualShellManager.CurrentListItem == null)
+        return;
       VShellNode node = e.Parameter as VShellNode;
       VirtualShellManager.CurrentListItem.Toggle(node);
 
