@@ -192,9 +192,13 @@ namespace GarreLix.FileSystem.VShell.Controls {
 
                 if (_StoreType != null) {
 
-                    _FileSysNodeSetModel.Plugins.Add(template.CopyTo(
+                    GarreLix.FileSystem.VShell.Models.PluginEntry entry = template.CopyTo(
 
-                        (_FileSysNodeSetModel._269185406 as GarreLix.FileSystem.VShell.Models.TreeItem).FullName, _StoreType));
+                        (_FileSysNodeSetModel._269185406 as GarreLix.FileSystem.VShell.Models.TreeItem).FullName, _StoreType);
+
+                    entry.Order = _FileSysNodeSetModel.Plugins.Count;
+
+                    _FileSysNodeSetModel.Plugins.Add(entry);
 
                 }
 
@@ -474,6 +478,8 @@ namespace GarreLix.FileSystem.VShell.Controls {
                                 if (Tag == false) {
 
                                     if (_FileSysNodeSetModel.Plugins[i] == target) {
+
+                                        entry.Order = target.Order;
 
                                         _FileSysNodeSetModel.Plugins.Insert(i, entry);
 
