@@ -60,11 +60,10 @@ namespace GarreLix.FileSystem.VShell.Controls {
         public string Text {
             get { return (string)this.GetValue(TextProperty); }
             set {
-                if (value != Text) {
+                if (value != Text)
                     this.SetValue(TextProperty, value);
-                    if (!updatingFromView)
-                        view._1881675745 = value;
-                }
+                else if (!updatingFromView)
+                    view._1881675745 = value;
             }
         }
         
