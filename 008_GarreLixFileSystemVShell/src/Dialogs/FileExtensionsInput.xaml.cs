@@ -64,8 +64,9 @@ namespace GarreLix.FileSystem.VShell.Dialogs
                 var position = e.GetPosition(referenceElement);
                 this.Left += (position.X - this.dragStart.X);
                 this.Top += (position.Y - this.dragStart.Y);
-                // Re-basing each move makes every step add only the new offset.
-                this.dragStart = position;
+                // With a reference element, re-basing each move makes every step add only the new
+                // offset; positions relative to the window already move with it.
+                if (referenceElement != null) this.dragStart = position;
             }
         }
 
