@@ -50,13 +50,14 @@ namespace GarreLix.FileSystem.VShell.Dialogs
             get { return no_of_rect; }
             set
             {
-                // Setting the count rebuilds the grid from scratch and resets the cell cursor, but
-                // cells already in dic stay there, so re-adding an old ID afterwards throws.
+                // Setting the count rebuilds the grid from scratch, resets the cell cursor and
+                // forgets the cells already in dic, so old IDs can be added again.
                 StatusText.Text = Properties.Resources.Calc_file_dialog1;
                 
                 GridPanel.ColumnDefinitions.Clear();
                 GridPanel.RowDefinitions.Clear();
                 GridPanel.Children.Clear();
+                dic.Clear();
                 
                 curRow = 0;
 
