@@ -17,10 +17,10 @@ namespace GarreLix.FileSystem.VShell.Extensions
             // directory, so the folder must exist there or the catalog throws.
             var catalog = new DirectoryCatalog(@"Extensions\Visual");
             var cname = AttributedModelServices.GetContractName(typeof(IBrowseableExplorer));
-            // Composition is attempted only when at least one IBrowseableExplorer export exists;
-            // otherwise the host stays empty instead of failing on a missing import.
+            // Composition is attempted only when exactly one IBrowseableExplorer export exists;
+            // otherwise the host stays empty instead of failing on a missing or ambiguous import.
             var query = catalog.GetExports(new ImportDefinition(e => e.ContractName == cname, cname, ImportCardinality.ExactlyOne, true, true));
-            if (query.Count() > 0)
+            if (query.Count() == 1)
             {
                 // The container is created and then dropped without disposal, so the composed part
                 // must not depend on it after this point.
