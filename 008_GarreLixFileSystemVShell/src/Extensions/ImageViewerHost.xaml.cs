@@ -47,10 +47,11 @@ namespace GarreLix.FileSystem.VShell.Extensions
             if (this.DataContext is VShellNode)
             {
                 currentNode = this.DataContext as VShellNode;
-                // The as-cast gives null for a node that is not an image, so record.FilePath then
-                // throws NullReferenceException.
+                // The as-cast gives null for a node that is not an image, so the record is checked
+                // before record.FilePath is read.
                 ImageFileRecord record = currentNode.Item as ImageFileRecord;
-                ImageViewer.SourceUri = new Uri(record.FilePath);
+                if (ImageViewer != null && record != null)
+                    ImageViewer.SourceUri = new Uri(record.FilePath);
             }
         }
 
