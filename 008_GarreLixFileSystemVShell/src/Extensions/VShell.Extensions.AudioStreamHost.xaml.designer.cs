@@ -43,7 +43,7 @@ namespace GarreLix.FileSystem.VShell.Extensions {
         private void OnDataContextChanged(object sender, System.Windows.DependencyPropertyChangedEventArgs e) {
             if (this.DataContext is GarreLix.FileSystem.VShell.Models.TreeItem) {
                 currentItem = this.DataContext as GarreLix.FileSystem.VShell.Models.TreeItem;
-                if (Player != null)
+                if (Player != null && currentItem.__1583061360 is GarreLix.FileSystem.UI.FileSystemVShellDB.FileSourceNode)
                     Player.SourceUri = new System.Uri((currentItem.__1583061360 as GarreLix.FileSystem.UI.FileSystemVShellDB.FileSourceNode).__1393520307);
             }
         }
@@ -59,10 +59,11 @@ namespace GarreLix.FileSystem.VShell.Extensions {
                     for (var i = 0; i < finishedItem.__919310546._2132967262.Count; i++) {
                         if (finishedItem.__919310546._2132967262[i] == finishedItem) {
                             for (int j = 1; i + j < finishedItem.__919310546._2132967262.Count; j++) {
-                                var previousItem = currentItem;
-                                currentItem = finishedItem.__919310546._2132967262[i + j] as GarreLix.FileSystem.VShell.Models.TreeItem;
+                                var previousItem = finishedItem;
+                                var nextItem = finishedItem.__919310546._2132967262[i + j] as GarreLix.FileSystem.VShell.Models.TreeItem;
 
-                                if (currentItem.__1583061360 is GarreLix.FileSystem.UI.FileSystemVShellDB.FileSourceNode) {
+                                if (nextItem.__1583061360 is GarreLix.FileSystem.UI.FileSystemVShellDB.FileSourceNode) {
+                                    currentItem = nextItem;
                                     currentItem.__465272469 = true;
                                     Player.SourceUri = new System.Uri((currentItem.__1583061360 as GarreLix.FileSystem.UI.FileSystemVShellDB.FileSourceNode).__1393520307);
                                     play = true;
