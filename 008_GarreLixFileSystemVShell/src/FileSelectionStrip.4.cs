@@ -245,8 +245,8 @@ namespace GarreLix.FileSystem.VShell {
 
                 this.folderChanged(this, cse);
             }
-            // The folder's first child becomes current, so the folder must have at least one item.
-            fileList.CurrentItem = ri.Items[0];
+            // The folder's first child becomes current; an empty folder leaves the current item as it is.
+            if (ri.Items.Count > 0) fileList.CurrentItem = ri.Items[0];
         }
 
         private void CanOpenFolder(object sender, CanExecuteRoutedEventArgs e) {
