@@ -69,10 +69,11 @@ namespace GarreLix.FileSystem.VShell.Models
                 // same value, and skipping SetValue then stops the loop.
                 if (IsCurrent != value)
                     SetValue(IsCurrentProperty, value);
-                // This runs on every set, including false, so clearing IsCurrent still makes this
+                // This runs only when the value is true, so clearing IsCurrent does not make this
                 // step the host's current process. It throws if Host was never set or has been
                 // collected.
-                Host.CurrentProcess = this;
+                if (value)
+                    Host.CurrentProcess = this;
             }
         }
         public Boolean IsContextPersistable { get { return (Boolean)GetValue(IsContextPersistableProperty); } set { SetValue(IsContextPersistableProperty, value); } }
