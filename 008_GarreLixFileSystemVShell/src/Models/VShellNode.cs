@@ -824,7 +824,7 @@ namespace GarreLix.FileSystem.VShell.Models
 				{
 					if (Kind == NodeKind.Folder)
 						DataProviders.FilePathProvider.SetBusy((Item as FilePathTag).Source as FilePathSource, value);
-					else if (Kind == NodeKind.Folder_Notes || Kind == NodeKind.Backup_File)
+					else if (Kind == NodeKind.File || Kind == NodeKind.Backup_File || Kind == NodeKind.Virtual_Folder)
 						DataProviders.FolderPathProvider.SetBusy((Item as FileNode).Source as FolderPathSource, value);
 				}
 			}
