@@ -73,6 +73,9 @@ namespace GarreLix.FileSystem.VShell.PInvokes
                     uint cbFileInfo,
                     ShellFileInfoFlags uFlags);
 
+        [DllImport("user32.dll")]
+        static extern bool DestroyIcon(IntPtr hIcon);
+
         private ShellIcons()
         {
         }
@@ -98,8 +101,10 @@ namespace GarreLix.FileSystem.VShell.PInvokes
             SHGetFileInfo(path, 256, out info,
                     (uint)fileInfoSize, flags);
 
-            // The returned Icon wraps the native handle; if the call fails the handle stays zero.
-            return Icon.FromHandle(info.IconHandle);
+            // The returned Icon is an owned copy of the native icon; if the call fails the handle stays zero.
+            Icon icon = (Icon)Icon.FromHandle(info.IconHandle).Clone();
+            DestroyIcon(info.IconHandle);
+            return icon;
         }
     }
 }
