@@ -28,10 +28,19 @@ namespace GarreLix.FileSystem.VShell.PInvokes
             // The return value is not checked, so on failure IconHandle stays zero from the
             // constructor.
             ShellIconHelper.SHGetFileInfo(path, 256, out shinfo, (uint)sizeOfShinfo, fi);
-            // Icon.FromHandle does not take ownership, so the native icon handle is not released
-            // when the Icon is disposed.
-            return Icon.FromHandle(shinfo.IconHandle);
+            // Icon.FromHandle does not take ownership, so the icon is cloned and the native
+            // icon handle is released here.
+            Icon icon;
+            using (Icon source = Icon.FromHandle(shinfo.IconHandle))
+            {
+                icon = (Icon)source.Clone();
+            }
+            DestroyIcon(shinfo.IconHandle);
+            return icon;
         }
+
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
         [DllImport("shell32.dll", CharSet = CharSet.Auto)]
         private static extern int SHGetFileInfo(string pszPath, int dwFileAttributes, out ShellFileInfo psfi, uint cbFileInfo, ShellFileInfoFlags uFlags);
