@@ -130,9 +130,9 @@ namespace GarreLix.FileSystem.VShell.Parsers
                 }
             }
 
-            // With no match the node is attached directly after this node, replacing its old Next
+            // With no match the node is inserted directly after this node, ahead of its old Next
             // chain.
-            Next = p_Param;
+            InsertAfter(p_Param);
         }
 
         public void InsertAfter(ContextParamNode p_Param)
