@@ -184,7 +184,7 @@ namespace GarreLix.FileSystem.VShell.Parsers
 						// Total entry count, used below to tell an empty folder apart from a
 						// folder whose entries simply did not match.
 						tt = m.Entries.Count + n.Entries.Count;
-						if (IgnoreCase)
+						if (!IgnoreCase)
 						{
 							if (qj)
 							{
@@ -221,7 +221,7 @@ namespace GarreLix.FileSystem.VShell.Parsers
 					{
 						var mmm = currentNode.Containers.SingleOrDefault(d => d.Kind == ElementKind.FileSet) as FileNode;
 						tt = mmm.Entries.Count;
-						if (IgnoreCase)
+						if (!IgnoreCase)
 						{
 							if (qj) names1 = mmm.Entries.Where(d => ((PathContext)d.Data).Path == qq).Select(d => ((PathContext)d.Data).Path).ToList();
 							else names1 = mmm.Entries.Where(d => ((PathContext)d.Data).Path.StartsWith(qq)).Select(d => ((PathContext)d.Data).Path).ToList();
@@ -552,7 +552,7 @@ namespace GarreLix.FileSystem.VShell.Parsers
 						t1.IsFinal = QuotedText != "\"";
 						t1.Context = currentNode;
 						tokens.Add(t1);
-						consumed += base.Separator.Length;
+						consumed += QuotedText.Length;
 						ShellUtils.ConsumeTrailing(position, text, tokens, Terminators, ref consumed);
 						if (NextFilter != null) NextFilter.PushToken(t1, this, NextState, previous);
 						else PushToken(t1, this, 6, previous);
