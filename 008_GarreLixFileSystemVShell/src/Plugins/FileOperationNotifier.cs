@@ -69,19 +69,21 @@ namespace GarreLix.FileSystem.VShell.Plugins
         }
 
         /// <summary>
-        /// Per-file handlers run asynchronously through BeginInvoke, which throws if more than one
-        /// handler is subscribed; the caller does not wait for them.
+        /// Per-file handlers each run asynchronously through BeginInvoke; the caller does not wait
+        /// for them.
         /// </summary>
         public void RaiseFileProcessStarted(FileSysNodeRecord e)
         {
             if (this.pre != null)
-                this.pre.BeginInvoke(e, null, null);
+                foreach (FileProcessHandler h in this.pre.GetInvocationList())
+                    h.BeginInvoke(e, null, null);
         }
 
         public void RaiseFileProcessCompleted(FileSysNodeRecord e)
         {
             if (this.post != null)
-                this.post.BeginInvoke(e, null, null);
+                foreach (FileProcessHandler h in this.post.GetInvocationList())
+                    h.BeginInvoke(e, null, null);
         }
 
         /// <summary>
