@@ -22,6 +22,7 @@ namespace GarreLix.FileSystem.VShell.Plugins
             = new List<string>();
 
         private static AppDomain pluginDomain = null;
+        private static readonly object probeLock = new object();
 
         public static void LoadPlugins()
         {
@@ -45,6 +46,8 @@ namespace GarreLix.FileSystem.VShell.Plugins
             }
             public void LoadInDomain()
             {
+                lock (PluginLoader.probeLock)
+                {
                 // The plugin domain and adaptor are created once; later probes reuse them.
                 if (PluginLoader.adaptor == null)
                 {
@@ -68,6 +71,7 @@ namespace GarreLix.FileSystem.VShell.Plugins
                 PluginLoader.loadedHandlers.Clear();
                 string status;
                 PluginLoader.loadedHandlers.AddRange(PluginLoader.adaptor.ProbeFileHandlers(dir, out status));
+                }
             }
             /// <summary>
             /// Runs on the thread-pool thread that ran the probe, so the callback is not on the UI
@@ -75,7 +79,10 @@ namespace GarreLix.FileSystem.VShell.Plugins
             /// </summary>
             public void OnProbeCompleted(System.IAsyncResult result)
             {
-                if (!PluginLoader.probedDirectories.Contains(dir)) PluginLoader.probedDirectories.Add(dir);
+                lock (PluginLoader.probeLock)
+                {
+                    if (!PluginLoader.probedDirectories.Contains(dir)) PluginLoader.probedDirectories.Add(dir);
+                }
                 if (callback != null) callback(result);
             }
         }
