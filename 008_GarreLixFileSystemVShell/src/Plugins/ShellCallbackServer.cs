@@ -47,10 +47,12 @@ namespace GarreLix.FileSystem.VShell.Plugins
             // dispatcher before any dialog is shown.
             if (!FileSystemContextBase.UIDispatcher.CheckAccess())
             {
-                message = null;
-                // The out message set on the UI thread is written into the argument array, not
-                // into this method's out parameter, so remote callers get null here.
-                return FileSystemContextBase.UIDispatcher.Invoke(new QueryValueHandler(QueryValue), new object[] { id, type, parameter, message });
+                // The out message set on the UI thread is written into the argument array and is
+                // copied from there into this method's out parameter.
+                var args = new object[] { id, type, parameter, null };
+                var result = FileSystemContextBase.UIDispatcher.Invoke(new QueryValueHandler(QueryValue), args);
+                message = args[3] as string;
+                return result;
             }
             else
             {
