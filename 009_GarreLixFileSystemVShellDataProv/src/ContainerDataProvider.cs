@@ -103,8 +103,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 {
                     vshellFolder = DataContext.ResolveFolder(module.RootFolder, folder, ref isParentMissing);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Debug.WriteLine(folder + " could not be resolved: " + ex.Message);
+                    return;
                 }
                 if (vshellFolder == null)
                 {
@@ -178,6 +180,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                         currentFolder.IsModified = true;
                         currentFolder.IsNew = true;
+                        currentFolder.IsDeleted = false;
                         currentFolder.SourceId = sourceid;
                         currentFolder.FolderId = vshellFolder.FolderId;
                         currentFolder.GroupId = module.GroupId;
