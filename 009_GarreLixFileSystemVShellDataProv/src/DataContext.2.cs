@@ -309,12 +309,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 						{
 							if (!String.IsNullOrEmpty(storage.Name))
 							{
-								XmlTextWriter writer = new XmlTextWriter(new StreamWriter(path));
-								writer.Indentation = 4;
-								writer.Formatting = Formatting.Indented;
-								DataProviderStore.WriteDocument(document.MainDocument, writer, true);
-								writer.Flush();
-								writer.Close();
+								using (XmlTextWriter writer = new XmlTextWriter(new StreamWriter(path)))
+								{
+									writer.Indentation = 4;
+									writer.Formatting = Formatting.Indented;
+									DataProviderStore.WriteDocument(document.MainDocument, writer, true);
+									writer.Flush();
+									writer.Close();
+								}
 
 								document.IsLoaded = false;
 							}
@@ -332,12 +334,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				{
 					if (!String.IsNullOrEmpty(storage.Name))
 					{
-						XmlTextWriter writer = new XmlTextWriter(new StreamWriter(path));
-						writer.Indentation = 4;
-						writer.Formatting = Formatting.Indented;
-						DataProviderStore.WriteDocument(document.MainDocument, writer, true);
-						writer.Flush();
-						writer.Close();
+						using (XmlTextWriter writer = new XmlTextWriter(new StreamWriter(path)))
+						{
+							writer.Indentation = 4;
+							writer.Formatting = Formatting.Indented;
+							DataProviderStore.WriteDocument(document.MainDocument, writer, true);
+							writer.Flush();
+							writer.Close();
+						}
 
 						document.IsLoaded = false;
 					}
@@ -350,7 +354,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				}
 			}
 
-			// Writing the log also clears IsLoaded; IsSaved is left as it is here.
+			// Writing the log clears IsSaved; IsLoaded is left as it is here.
 			if (document.IsSaved)
 			{
 				// Unlike LoadFromFiles, this uses the given separator for the Logs folder, and
@@ -359,13 +363,15 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				if (!Directory.Exists(logFolder))
 					Directory.CreateDirectory(logFolder);
 				string logPath = logFolder + separator + storage.StoreId + ".xlog";
-				XmlTextWriter logWriter = new XmlTextWriter(new StreamWriter(logPath));
-				logWriter.Indentation = 4;
-				logWriter.Formatting = Formatting.Indented;
-				DataProviderStore.WriteDocument(document.BackupDocument, logWriter, true);
-				logWriter.Flush();
-				logWriter.Close();
-				document.IsLoaded = false;
+				using (XmlTextWriter logWriter = new XmlTextWriter(new StreamWriter(logPath)))
+				{
+					logWriter.Indentation = 4;
+					logWriter.Formatting = Formatting.Indented;
+					DataProviderStore.WriteDocument(document.BackupDocument, logWriter, true);
+					logWriter.Flush();
+					logWriter.Close();
+				}
+				document.IsSaved = false;
 			}
 		}
 
