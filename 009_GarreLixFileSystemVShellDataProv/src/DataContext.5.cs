@@ -203,7 +203,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
 			// marked deleted. Each new entry gets a fresh GUID. A deleted entry is not revived; a
 			// separate new entry is created beside it.
 			foreach(string cstr in GarreLix.FileSystem.UI.FileSystemVShellDB.ContentTypeStrings.All) {
-				var typeInfo = GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore.ContentTypes.Where((item)=>item.ConnectionString == cstr).SingleOrDefault();
+				var typeInfo = GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore.ContentTypes.Where((item)=>item.ConnectionString == cstr && !item.IsDeleted).SingleOrDefault();
 				// A stored entry flagged IsDeleted counts as absent, so its string gets registered
 				// again.
 				if(typeInfo == null || typeInfo.IsDeleted) {
