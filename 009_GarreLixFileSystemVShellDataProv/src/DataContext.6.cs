@@ -262,6 +262,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 					changedsecuritytypes.Add( match );
 				}
 			}
+
+			refreshcontrol = HandlingResult.Success;
 		}
 
 		public static void LoadDrivesAndShares( ConcurrentBag<DriveEntry> allnamepathspairs ,
