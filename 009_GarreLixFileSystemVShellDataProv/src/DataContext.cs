@@ -161,38 +161,24 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
 		public static void FillFileEntry(EntryDetails dbFileInDB, FileSystemInfo sysFileItem)
 		{
-			// Attribute flags are only ever set to true here, never cleared; a flag removed on
-			// disk stays true in the record.
+			// Attribute flags are set from the item's current attributes when it exists, so a
+			// flag removed on disk is cleared in the record.
 			if (sysFileItem.Exists)
 			{
-				if ((sysFileItem.Attributes & FileAttributes.Archive) == FileAttributes.Archive)
-					dbFileInDB.IsArchive = true;
-				if ((sysFileItem.Attributes & FileAttributes.Compressed) == FileAttributes.Compressed)
-					dbFileInDB.IsCompressed = true;
-				if ((sysFileItem.Attributes & FileAttributes.Device) == FileAttributes.Device)
-					dbFileInDB.IsDevice = true;
-				if ((sysFileItem.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
-					dbFileInDB.IsDirectory = true;
-				if ((sysFileItem.Attributes & FileAttributes.Encrypted) == FileAttributes.Encrypted)
-					dbFileInDB.IsEncrypted = true;
-				if ((sysFileItem.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden)
-					dbFileInDB.IsHidden = true;
-				if ((sysFileItem.Attributes & FileAttributes.Normal) == FileAttributes.Normal)
-					dbFileInDB.IsNormal = true;
-				if ((sysFileItem.Attributes & FileAttributes.NotContentIndexed) == FileAttributes.NotContentIndexed)
-					dbFileInDB.IsNotContentIndexed = true;
-				if ((sysFileItem.Attributes & FileAttributes.Offline) == FileAttributes.Offline)
-					dbFileInDB.IsOffline = true;
-				if ((sysFileItem.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
-					dbFileInDB.IsReadOnly = true;
-				if ((sysFileItem.Attributes & FileAttributes.ReparsePoint) == FileAttributes.ReparsePoint)
-					dbFileInDB.IsReparsePoint = true;
-				if ((sysFileItem.Attributes & FileAttributes.SparseFile) == FileAttributes.SparseFile)
-					dbFileInDB.IsSparseFile = true;
-				if ((sysFileItem.Attributes & FileAttributes.System) == FileAttributes.System)
-					dbFileInDB.IsSystem = true;
-				if ((sysFileItem.Attributes & FileAttributes.Temporary) == FileAttributes.Temporary)
-					dbFileInDB.IsTemporary = true;
+				dbFileInDB.IsArchive = (sysFileItem.Attributes & FileAttributes.Archive) == FileAttributes.Archive;
+				dbFileInDB.IsCompressed = (sysFileItem.Attributes & FileAttributes.Compressed) == FileAttributes.Compressed;
+				dbFileInDB.IsDevice = (sysFileItem.Attributes & FileAttributes.Device) == FileAttributes.Device;
+				dbFileInDB.IsDirectory = (sysFileItem.Attributes & FileAttributes.Directory) == FileAttributes.Directory;
+				dbFileInDB.IsEncrypted = (sysFileItem.Attributes & FileAttributes.Encrypted) == FileAttributes.Encrypted;
+				dbFileInDB.IsHidden = (sysFileItem.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden;
+				dbFileInDB.IsNormal = (sysFileItem.Attributes & FileAttributes.Normal) == FileAttributes.Normal;
+				dbFileInDB.IsNotContentIndexed = (sysFileItem.Attributes & FileAttributes.NotContentIndexed) == FileAttributes.NotContentIndexed;
+				dbFileInDB.IsOffline = (sysFileItem.Attributes & FileAttributes.Offline) == FileAttributes.Offline;
+				dbFileInDB.IsReadOnly = (sysFileItem.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
+				dbFileInDB.IsReparsePoint = (sysFileItem.Attributes & FileAttributes.ReparsePoint) == FileAttributes.ReparsePoint;
+				dbFileInDB.IsSparseFile = (sysFileItem.Attributes & FileAttributes.SparseFile) == FileAttributes.SparseFile;
+				dbFileInDB.IsSystem = (sysFileItem.Attributes & FileAttributes.System) == FileAttributes.System;
+				dbFileInDB.IsTemporary = (sysFileItem.Attributes & FileAttributes.Temporary) == FileAttributes.Temporary;
 			}
 
 			dbFileInDB.Name = sysFileItem.Name;
@@ -216,6 +202,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		{
 			bool _IsModified =
 				(sysFileItem.Name != dbFileInDB.Name) ||
+				(sysFileItem.Exists != dbFileInDB.Exists) ||
 				(sysFileItem.Exists &&
 				!(
 					AttributeMatches((sysFileItem.Attributes & FileAttributes.Archive) == FileAttributes.Archive, dbFileInDB.IsArchive) &&
@@ -246,34 +233,20 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		{
 			if (sysFileItem.Exists)
 			{
-				if ((sysFileItem.Attributes & FileAttributes.Archive) == FileAttributes.Archive)
-					dbFileInDB.IsArchive = true;
-				if ((sysFileItem.Attributes & FileAttributes.Compressed) == FileAttributes.Compressed)
-					dbFileInDB.IsCompressed = true;
-				if ((sysFileItem.Attributes & FileAttributes.Device) == FileAttributes.Device)
-					dbFileInDB.IsDevice = true;
-				if ((sysFileItem.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
-					dbFileInDB.IsDirectory = true;
-				if ((sysFileItem.Attributes & FileAttributes.Encrypted) == FileAttributes.Encrypted)
-					dbFileInDB.IsEncrypted = true;
-				if ((sysFileItem.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden)
-					dbFileInDB.IsHidden = true;
-				if ((sysFileItem.Attributes & FileAttributes.Normal) == FileAttributes.Normal)
-					dbFileInDB.IsNormal = true;
-				if ((sysFileItem.Attributes & FileAttributes.NotContentIndexed) == FileAttributes.NotContentIndexed)
-					dbFileInDB.IsNotContentIndexed = true;
-				if ((sysFileItem.Attributes & FileAttributes.Offline) == FileAttributes.Offline)
-					dbFileInDB.IsOffline = true;
-				if ((sysFileItem.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
-					dbFileInDB.IsReadOnly = true;
-				if ((sysFileItem.Attributes & FileAttributes.ReparsePoint) == FileAttributes.ReparsePoint)
-					dbFileInDB.IsReparsePoint = true;
-				if ((sysFileItem.Attributes & FileAttributes.SparseFile) == FileAttributes.SparseFile)
-					dbFileInDB.IsSparseFile = true;
-				if ((sysFileItem.Attributes & FileAttributes.System) == FileAttributes.System)
-					dbFileInDB.IsSystem = true;
-				if ((sysFileItem.Attributes & FileAttributes.Temporary) == FileAttributes.Temporary)
-					dbFileInDB.IsTemporary = true;
+				dbFileInDB.IsArchive = (sysFileItem.Attributes & FileAttributes.Archive) == FileAttributes.Archive;
+				dbFileInDB.IsCompressed = (sysFileItem.Attributes & FileAttributes.Compressed) == FileAttributes.Compressed;
+				dbFileInDB.IsDevice = (sysFileItem.Attributes & FileAttributes.Device) == FileAttributes.Device;
+				dbFileInDB.IsDirectory = (sysFileItem.Attributes & FileAttributes.Directory) == FileAttributes.Directory;
+				dbFileInDB.IsEncrypted = (sysFileItem.Attributes & FileAttributes.Encrypted) == FileAttributes.Encrypted;
+				dbFileInDB.IsHidden = (sysFileItem.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden;
+				dbFileInDB.IsNormal = (sysFileItem.Attributes & FileAttributes.Normal) == FileAttributes.Normal;
+				dbFileInDB.IsNotContentIndexed = (sysFileItem.Attributes & FileAttributes.NotContentIndexed) == FileAttributes.NotContentIndexed;
+				dbFileInDB.IsOffline = (sysFileItem.Attributes & FileAttributes.Offline) == FileAttributes.Offline;
+				dbFileInDB.IsReadOnly = (sysFileItem.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
+				dbFileInDB.IsReparsePoint = (sysFileItem.Attributes & FileAttributes.ReparsePoint) == FileAttributes.ReparsePoint;
+				dbFileInDB.IsSparseFile = (sysFileItem.Attributes & FileAttributes.SparseFile) == FileAttributes.SparseFile;
+				dbFileInDB.IsSystem = (sysFileItem.Attributes & FileAttributes.System) == FileAttributes.System;
+				dbFileInDB.IsTemporary = (sysFileItem.Attributes & FileAttributes.Temporary) == FileAttributes.Temporary;
 			}
 
 			// The stored name drops everything from the last dot, so "report.tar.gz" is stored as
@@ -315,6 +288,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			// expects a file, not a directory; a missing item is compared by name alone.
 			bool _IsModified =
 				(nameWithoutExtension != dbFileInDB.Name) ||
+				(sysFileItem.Exists != dbFileInDB.Exists) ||
 				(sysFileItem.Exists &&
 				!(
 					AttributeMatches((sysFileItem.Attributes & FileAttributes.Archive) == FileAttributes.Archive, dbFileInDB.IsArchive) &&
