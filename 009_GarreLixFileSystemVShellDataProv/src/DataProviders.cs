@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                     System.Xml.XmlNode securityNode = DataContext.RootDocument.DocumentElement.SelectSingleNode("access_security");
 
-                    foreach (System.Xml.XmlNode tokenNode in securityNode.SelectNodes(".//access_token"))
+                    foreach (System.Xml.XmlNode tokenNode in ((securityNode != null) ? (System.Collections.IEnumerable)securityNode.SelectNodes(".//access_token") : new System.Xml.XmlNode[0]))
                     {
                         string tokenId = tokenNode.Attributes["id"].Value;
 
