@@ -13,16 +13,21 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             var remaining = new System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryItem>(existing);
 
             string[] paths;
-            // Any failure while listing, such as a missing or denied folder, is treated as an
-            // empty folder. Every existing record then falls through to the refresh loop below,
-            // and status is still set to Completed.
+            // A missing folder is treated as an empty one, so every existing record falls through
+            // to the refresh loop below. Any other failure while listing, such as a denied folder,
+            // ends the sync here: existing records are left untouched, and status is not set to
+            // Completed.
             try
             {
                 paths = System.IO.Directory.GetDirectories(VirtualFolderExtensions.Path(folder));
             }
-            catch
+            catch (System.IO.DirectoryNotFoundException)
             {
                 paths = new string[0];
+            }
+            catch
+            {
+                return;
             }
 
             foreach (var node in paths)
@@ -38,10 +43,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                 if (dirinfo == null)
                 {
-                    // Pending records are matched by name alone, not by parent. This lookup lets a
+                    // Pending records are matched by name and parent. This lookup lets a
                     // record created earlier in the same pass, but not yet submitted, be reused
                     // instead of duplicated.
-                    dirinfo = (from d in GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore.PendingDirectories where d.Name == name select d).SingleOrDefault();
+                    dirinfo = (from d in GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore.PendingDirectories where d.ParentID == folder.DirectoryID && d.Name == name select d).SingleOrDefault();
 
                     if (dirinfo == null)
                     {
@@ -96,7 +101,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     changed.Add(item);
             }
 
-            // Completed is set unconditionally, including when the listing failed.
+            // Completed is set only when the listing succeeded or the folder is missing.
             status = GarreLix.FileSystem.Data.FileSystemVShellDB.HandlingResult.Completed;
         }
 
@@ -105,13 +110,19 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             var remaining = new System.Collections.Generic.List<GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryFile>(existing);
 
             string[] paths;
+            // As with folders, a missing folder lists as empty; any other listing failure ends the
+            // sync without touching the records or setting Completed.
             try
             {
                 paths = System.IO.Directory.GetFiles(VirtualFolderExtensions.Path(folder));
             }
-            catch
+            catch (System.IO.DirectoryNotFoundException)
             {
                 paths = new string[0];
+            }
+            catch
+            {
+                return;
             }
 
             foreach (var node in paths)
