@@ -150,7 +150,7 @@ namespace GarreLix.FileSystem.VShell.PInvokes
 				// This cleanup only runs on the normal exit path.
 				Marshal.FreeHGlobal(ptr);
 				status = WNetCloseEnum(handle);
-				return lst;
+				return pRes == null ? lst : ll;
 			}
 			catch (Exception) 
 			{
