@@ -125,9 +125,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             }
                             catch
                             {
-                                // This continue advances the inner loop, so a failed level leaves
-                                // child null and the check below ends the method.
-                                continue;
+                                // A failed level leaves child null, so the check below ends the
+                                // method.
+                                child = null;
                             }
                         }
                     }
