@@ -136,13 +136,17 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		{
 			// The lock is released after collecting documents and taken again for the matching
 			// pass. Other threads may change data in between.
+			string id;
+			List<AccountRecord> remaining;
+			Dictionary<DataItem, XmlDocument> documents;
 			Monitor.Enter(DataContext.SyncRoot);
+			try {
 			var accountNode = FileSystemVShellHelpers.GetXmlNode(owner);
-			var id = accountNode.Attributes["id"].Value;
-			var remaining = new List<AccountRecord>(entities);
+			id = accountNode.Attributes["id"].Value;
+			remaining = new List<AccountRecord>(entities);
 			var storeRefs = DataContext.RootDocument.DocumentElement.SelectNodes("security_storages/store_ref");
 			// A storage enabled twice in store_ref throws on Add because keys are unique.
-			var documents = new Dictionary<DataItem, XmlDocument>();
+			documents = new Dictionary<DataItem, XmlDocument>();
 			foreach (XmlNode node in storeRefs) {
 				var storeId = node.Attributes["id"].Value;
 				DataItem storage = null;
@@ -152,7 +156,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				if (!documentNode.IsEnabled.HasValue || !documentNode.IsEnabled.Value) continue;
 				documents.Add(storage, FileSystemVShellHelpers.GetDocument(storage).MainDocument);
 			}
-			Monitor.Exit(DataContext.SyncRoot);
+			}
+			finally {
+				Monitor.Exit(DataContext.SyncRoot);
+			}
 			lock (DataContext.SyncRoot) {
 				foreach (var document in documents) {
 					var root = document.Value.DocumentElement;
