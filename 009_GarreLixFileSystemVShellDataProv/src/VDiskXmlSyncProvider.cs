@@ -61,7 +61,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			System.Xml.XmlNode node = VirtualFolderExtensions.GetPrimaryNode(container);
 			if (node != null)
 			{
-				// Holds disks not yet matched to a vdisk node; nothing here reads it afterwards.
+				// Holds disks not yet matched to a vdisk node; those left after the walk are marked deleted.
 				List<DomainInfo> remaining = new List<DomainInfo>(entities);
 				System.Xml.XmlNodeList l = node.SelectNodes("vdisk");
 				foreach (System.Xml.XmlNode vdisk_node in l)
@@ -120,6 +120,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 					}
 					else
 						remaining.Remove(d);
+				}
+				foreach (DomainInfo stale in remaining)
+				{
+					stale.IsDeleted = true;
+					changes.Add(stale);
 				}
 			}
 			result = HandlingResult.Completed;
