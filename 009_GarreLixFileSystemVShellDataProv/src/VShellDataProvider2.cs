@@ -39,14 +39,15 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			if (this.oldItem == null)
 			{
 			
+				var oldNode = FileSystemVShellHelpers.GetXmlNode(d);
 				this.oldItem = new DataItem
 				{
 					NodeId = d.NodeId,
 					ParentNodeId = d.ParentNodeId,
-					@__1297394259 = d.@__1297394259,
-					@_2055482249 = d.@_2055482249,
-					@_1202491489 = d.@_1202491489,
-					@__1178241997 = d.@__1178241997
+					@__1297394259 = OldAttribute(oldNode, "root_entry", d.@__1297394259),
+					@_2055482249 = OldAttribute(oldNode, "root_select", d.@_2055482249),
+					@_1202491489 = OldAttribute(oldNode, "path", d.@_1202491489),
+					@__1178241997 = OldAttribute(oldNode, "name", d.@__1178241997)
 				};
 			}
 
@@ -304,6 +305,12 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		}
 		
 		Thread eventMapper = null;
+		
+		private static string OldAttribute(XmlNode node, string name, string current)
+		{
+			var attrib = node != null ? node.Attributes[name] : null;
+			return attrib != null ? attrib.Value : current;
+		}
 		
 		private DataItem oldItem = null;
 		
