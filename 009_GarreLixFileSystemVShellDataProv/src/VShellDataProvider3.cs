@@ -193,7 +193,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     backupTag = candidates.Last().Value;
 
                     //get the Backup_Folders path to strip from this node path
-                    var prefixPathToStrip = VirtualFolderExtensions.Path(backupTag.Folders[0]);
+                    var prefixPathToStrip = VirtualFolderExtensions.Path(backupTag.Folders.First(f => VirtualFolderExtensions.Path(f).Length == candidates.Last().Key && (ItemPathExtensions.Path(node) + "\\").ToLower().StartsWith((VirtualFolderExtensions.Path(f) + "\\").ToLower())));
 
                     //get the postfix path we need to remove from the Backup_Folders path names
                     var postfixPathToStrip = ItemPathExtensions.Path(node).Substring(prefixPathToStrip.Length);
@@ -242,9 +242,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                                 //create the entity filters
                                 var dateText = match.Groups["dt"].Value;
+                                var displayText = DateTime.Parse(dateText.Replace('_', ':')).ToUniversalTime().ToLocalTime().ToString("F");
 
                                 //try to get an existing child node that matches the filters
-                                var entry = items.Where(v => v.NodeID == node.NodeID && ((fileNode == null && v.FileNodeId == null) || (fileNode != null && v.FileNodeId == fileNode.NodeID)) && v.BackupFolderId == backupFolder.BackupFolderId && v.DisplayTime == dateText).SingleOrDefault();
+                                var entry = items.Where(v => v.NodeID == node.NodeID && ((fileNode == null && v.FileNodeId == null) || (fileNode != null && v.FileNodeId == fileNode.NodeID)) && v.BackupFolderId == backupFolder.BackupFolderId && v.DisplayTime == displayText).SingleOrDefault();
 
                                 // The date is recorded for every matched directory, whether or not
                                 // the file exists there.
@@ -267,7 +268,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                         var pendingBackups = FileSystemVShellDataContext.EntryStore.Backups;
                                         // Same key as the list lookup, applied to entries still
                                         // pending in the store.
-                                        if (candidateFilter == null) candidateFilter = new Func<BackupEntry, bool>(v => v.NodeID == node.NodeID && ((fileNode == null && v.FileNodeId == null) || (fileNode != null && v.FileNodeId == fileNode.NodeID)) && v.BackupFolderId == backupFolder.BackupFolderId && v.DisplayTime == dateText);
+                                        if (candidateFilter == null) candidateFilter = new Func<BackupEntry, bool>(v => v.NodeID == node.NodeID && ((fileNode == null && v.FileNodeId == null) || (fileNode != null && v.FileNodeId == fileNode.NodeID)) && v.BackupFolderId == backupFolder.BackupFolderId && v.DisplayTime == displayText);
                                         entry = pendingBackups.Where(candidateFilter).SingleOrDefault();
                                     }
                                     if (entry == null || entry.IsDeleted)
@@ -383,7 +384,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                     //get the Backup_Folders path to strip from this node path
                     backupTag = candidates.Last().Value;
-                    var prefixPathToStrip = VirtualFolderExtensions.Path(backupTag.Folders[0]);
+                    var prefixPathToStrip = VirtualFolderExtensions.Path(backupTag.Folders.First(f => VirtualFolderExtensions.Path(f).Length == candidates.Last().Key && (ItemPathExtensions.Path(node) + "\\").ToLower().StartsWith((VirtualFolderExtensions.Path(f) + "\\").ToLower())));
 
                     //get the postfix path we need to remove from the Backup_Folders path names
                     var postfixPathToStrip = ItemPathExtensions.Path(node).Substring(prefixPathToStrip.Length);
