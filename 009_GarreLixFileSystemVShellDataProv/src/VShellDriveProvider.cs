@@ -54,10 +54,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             }
             else
             {
-                // Refreshes the first entry of the set, which may differ from the match found
-                // above.
-                if (DataContext.RefreshFileEntry(entries[0], drive.RootDirectory))
-                    changed.Add(entries[0]);
+                // Refreshes the entry of the set that matched the drive above.
+                if (DataContext.RefreshFileEntry(d, drive.RootDirectory))
+                    changed.Add(d);
             }
             // Success is set on every path that returns normally.
             result = HandlingResult.Success;
