@@ -24,7 +24,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             XmlNode oldNode = (node.GetXmlNode());
             // Nodes are compared by reference, not content, so a distinct node with identical XML
             // still counts as a change.
-            DataProviderStore.__1458375915 = ((object)oldNode != (object)value);
+            if ((object)oldNode != (object)value)
+                DataProviderStore.__1458375915 = true;
             node._1590307529 = (object)value;
         }
 
