@@ -116,12 +116,15 @@ namespace GarreLix.FileSystem.VShell.Models
    }
    set
    {
-    // Only items present now get AppContext. The change handler stays on the collection created in
-    // the constructor.
+    // Items present now get AppContext here; the change handler moves to the new collection so
+    // later additions get it too.
+    if (_lANDomains != null)
+     _lANDomains.CollectionChanged -= LANDomains_CollectionChanged;
     _lANDomains = value;
 
     if (value != null)
     {
+     value.CollectionChanged += LANDomains_CollectionChanged;
      foreach (var dm in value) dm.AppContext = this;
     }
    }
@@ -162,8 +165,12 @@ namespace GarreLix.FileSystem.VShell.Models
 
     if (value != null)
     {
-     foreach (string userName in value.UserNames)
-      _userNames.Add(userName);
+     var domainUserNames = value.UserNames;
+     if (domainUserNames != null)
+     {
+      foreach (string userName in domainUserNames)
+       _userNames.Add(userName);
+     }
 
      // This is an exact, case-sensitive match against the machine name.
      IsNoneLocalDomain = value.Name != Environment.MachineName;
