@@ -457,22 +457,22 @@ namespace GarreLix.FileSystem.VShell.Plugins
                         	if(p != -1) _pendingList[p] = _node;
                         }
 
-                        foreach(FileSysNodeRecord _node in _pendingList)
+                        foreach(FileSysNodeRecord _node in _pendingList.ToArray())
                         {
                             if(_node.Status==PipelineStatus.Completed)
                             {
                                 Trace.WriteLine("    finished processing '"+_node.Name+"'.");
-                                // Leaving the loop right after Remove keeps the List enumerator
-                                // from throwing on its next step.
+                                // The loop walks a copy, so Remove is safe here; continuing skips
+                                // the status update below for this node.
                                 _pendingList.Remove(_node);
-                                break;
+                                continue;
                             }
                             
                             if(_node.Status==PipelineStatus.Exception)
                             {
                                 Trace.WriteLine("    failed to handle '"+_node.Name+"'.");
                                 _pendingList.Remove(_node);
-                                break;
+                                continue;
                             }
 
 							// Set only on the last pass. Example: three handlers with two passes
