@@ -36,9 +36,12 @@ namespace Galrilix.Network.Emails.Controls
         private void OnConfirmClick(object sender, RoutedEventArgs e)
         {
             // Only these three values are copied back from the working copy.
-            Account.Title = editingAccount.Title;
-            Account.UserName = editingAccount.UserName;
-            Account.Password = editingAccount.Password;
+            if (editingAccount != null)
+            {
+                Account.Title = editingAccount.Title;
+                Account.UserName = editingAccount.UserName;
+                Account.Password = editingAccount.Password;
+            }
 
             // The rest runs only when both a user name and an encrypted password are present.
             if (!string.IsNullOrEmpty(Account.UserName) && !string.IsNullOrEmpty(Account.EncryptedPassword))
@@ -97,6 +100,7 @@ namespace Galrilix.Network.Emails.Controls
 
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            editingAccount = null;
             if (e.NewValue != null && e.NewValue is MailAccount)
             {
                 // The settings page is built only for well-known sites.
