@@ -69,6 +69,10 @@ namespace Galrilix.Network.Emails.Controls
                     {
                         MailListView.MouseMove += mainListView_MouseMove;
                     }
+                    else
+                    {
+                        MailListView.MouseMove -= mainListView_MouseMove;
+                    }
                 }
             }
         }
@@ -241,8 +245,10 @@ namespace Galrilix.Network.Emails.Controls
         {
             // Save the requested flag and refuse drops while the button is held, so a row dragged
             // out of this list cannot land back on it; mouse up or leaving the list restores the
-            // saved value.
-            this._AllowDrop = MailListView.AllowDrop;
+            // saved value. A press that comes before the restore finds the flag already forced off
+            // and keeps the saved value.
+            if (MailListView.AllowDrop)
+                this._AllowDrop = true;
             MailListView.AllowDrop = false;
         }
 
