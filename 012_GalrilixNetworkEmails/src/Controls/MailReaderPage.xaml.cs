@@ -99,6 +99,8 @@ namespace Galrilix.Network.Emails.Controls
             set
             {
                 ReaderBorder.DataContext = value;
+                if (Reader == null)
+                    return;
                 // Loads from SourceUri when the message has no parsed entity or a source is given,
                 // so SourceUri must then hold a valid URI. The parsed entity is copied back onto
                 // the message, or null if it is not a LumiSoft Mime.
