@@ -30,14 +30,14 @@ namespace Galrilix.Network.Emails.Controls
         private void OnIncreaseClick(object sender, RoutedEventArgs e)
         {
             // Only view mode 1 is handled here. Any other mode leaves the click without effect.
-            if (Account.ViewMode == 1)
+            if (Account != null && Account.ViewMode == 1)
             {
             }
         }
 
         private void OnDecreaseClick(object sender, RoutedEventArgs e)
         {
-            if (Account.ViewMode == 1)
+            if (Account != null && Account.ViewMode == 1)
             {
             }
         }
