@@ -342,6 +342,9 @@ namespace Galrilix.Network.Emails.Controls
 				// The message list is bound to ContainingSources, and this notification makes it
 				// show the newly added item.
 				head.RaisePropertyChanged("ContainingSources");
+
+				if (messageTree.SelectedItem == head)
+					messagesGroup.Visibility = Visibility.Visible;
 			}
 
 			head.IsDropTarget = false;
