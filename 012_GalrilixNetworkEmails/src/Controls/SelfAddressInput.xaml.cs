@@ -24,7 +24,7 @@ namespace Galrilix.Network.Emails.Controls
         /// </summary>
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            if (e.OldValue != null)
+            if (e.OldValue is RecipientViewModel)
                 (e.OldValue as RecipientViewModel).OnSelected = null;
             if (e.NewValue != null && e.NewValue is RecipientViewModel)
                 (e.NewValue as RecipientViewModel).OnSelected = ClearInputs;
@@ -109,7 +109,7 @@ namespace Galrilix.Network.Emails.Controls
                 if (address == null)
                     return;
                 if (!string.IsNullOrEmpty(AddressInput.Text) && !address.Aliases.Contains(AddressInput.Text))
-                    address.Aliases.Add(address.CurrencyName);
+                    address.Aliases.Add(AddressInput.Text);
                 address.CurrencyName = AddressInput.Text;
             }
         }
