@@ -191,15 +191,18 @@ namespace Galrilix.Network.Emails
             switch (element)
             {
                 case Button _:
-                    TrackedControls.Add(element);
+                    if (!TrackedControls.Contains(element)) TrackedControls.Add(element);
+                    (element as Button).Click -= OnButtonClick;
                     (element as Button).Click += OnButtonClick;
                     break;
                 case TextBox _:
-                    TrackedControls.Add(element);
+                    if (!TrackedControls.Contains(element)) TrackedControls.Add(element);
+                    (element as TextBox).TextChanged -= OnTextBox_TextChanged;
                     (element as TextBox).TextChanged += OnTextBox_TextChanged;
                     break;
                 case CheckBox _:
-                    TrackedControls.Add(element);
+                    if (!TrackedControls.Contains(element)) TrackedControls.Add(element);
+                    (element as CheckBox).Click -= OnCheckbox_Clicked;
                     (element as CheckBox).Click += OnCheckbox_Clicked;
                     break;
                 // Any other element is searched through its visual children. Tracked controls are
