@@ -27,7 +27,7 @@ namespace Galrilix.Network.Emails.Services
         Flagged = 1,
         Seen = 2,
         Answered = 4,
-        Deleted = 5
+        Deleted = 8
         , Archived = 0x100
     }
 }
