@@ -223,7 +223,10 @@ namespace Galrilix.Network.Emails.Services
                 Thread thread = new Thread(new ThreadStart(ThreadProc_StartSend_SeriesFixed_continue));
                 thread.Name = id;
 
-                this._TotalSMTPSenderThreadPool.Add(thread, new object[] { _recipientList_Fixed, from, _mailMessageStreamFixed});
+                lock (this._TotalSMTPSenderThreadPool)
+                {
+                    this._TotalSMTPSenderThreadPool.Add(thread, new object[] { _recipientList_Fixed, from, _mailMessageStreamFixed});
+                }
                 thread.Start();
 
                 // This throttles thread creation. It blocks, checking every 100 ms, until the
@@ -321,6 +324,9 @@ namespace Galrilix.Network.Emails.Services
         {
             ArrayList _strRecipientArrayList_DoNotSend = new ArrayList();
 
+            // One session at a time runs on the shared client.
+            lock (this._20160809WHNetSMTPClientSession)
+            {
             try
             {
                 if (this._enableAuthenticate)
@@ -357,11 +363,19 @@ namespace Galrilix.Network.Emails.Services
             }
             catch (Exception x)
             {
+                try
+                {
+                    this._20160809WHNetSMTPClientSession.Disconnect();
+                }
+                catch
+                {
+                }
                 // Any failure marks the whole group as failed, and JobCompleted is not raised for
                 // it. Only the Error event reports it.
                 this.OnError(JobID, MailErrorKind.SMTPErrorType_SendMessage, _strRecipientList, x.Message);
                 _strRecipientArrayList_DoNotSend.AddRange(_strRecipientList);
                 return false;
+            }
             }
 
             // This is reached only on success, so the failed list is always empty here.
