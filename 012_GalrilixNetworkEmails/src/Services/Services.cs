@@ -68,7 +68,7 @@ namespace Galrilix.Network.Emails.Services
             // Otherwise zh-TW would map to simplified.
             if (uiLang == "zh" || uiLang == "zh-chs" || uiLang == "zh-hans" || uiLang == "zh-cn")
                 uiCulture = new System.Globalization.CultureInfo("zh-CHS");
-            else if (uiLang == "zh-cht" || uiLang == "zh-hant" || uiLang == "zh-tw" || uiLang == "zh-hk" || uiLang == "zh-sg" || uiLang == "zh-mo")
+            else if (uiLang == "zh-cht" || uiLang == "zh-hant" || uiLang == "zh-tw" || uiLang == "zh-hk" || uiLang == "zh-mo")
                 uiCulture = new System.Globalization.CultureInfo("zh-CHT");
             else if (uiLang.StartsWith("zh-"))
                 uiCulture = new System.Globalization.CultureInfo("zh-CHS");
