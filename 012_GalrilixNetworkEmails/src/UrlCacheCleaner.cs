@@ -138,13 +138,12 @@ namespace Galrilix.Network.Emails
 
 				// A successful delete leaves groupId unchanged, so the next pass fails on that
 				// same id with file-not-found and only then advances to the next group.
-				if( !returnValue && Marshal.GetLastWin32Error() == errorFileNotFound )
+				if( !returnValue )
 				{
 					returnValue = FindNextCacheGroup( enumHandle, ref groupId, IntPtr.Zero );
 				}
 
-				if( !returnValue
-					&& ( Marshal.GetLastWin32Error() == errorNoMoreItems || Marshal.GetLastWin32Error() == errorFileNotFound ) )
+				if( !returnValue )
 				{
 					// No more cache groups to delete
 					break;
@@ -182,7 +181,7 @@ namespace Galrilix.Network.Emails
 				// restore the allocated size before the next call.
 				cacheEntryInfoBufferSize = cacheEntryInfoBufferSizeInitial;
 
-				returnValue = DeleteUrlCacheEntryA( internetCacheEntry.SourceUrlName );
+				returnValue = DeleteUrlCacheEntryA( Marshal.ReadIntPtr( lpNextCacheEntryInfo, IntPtr.Size ) );
 
 				if( !returnValue )
 				{
