@@ -101,9 +101,9 @@ namespace Galrilix.Network.Emails.ViewModels
         /// </summary>
         public void SaveToBook()
         {
-            // Compares stored addresses with this address lowercased. SingleOrDefault throws if
-            // more than one entry matches.
-            var iea = Book.AddressBook.Where((AddressViewModel a) => a.AddressValue == AddressValue.ToLower()).SingleOrDefault();
+            // Compares stored addresses with this address, ignoring case. The first entry that
+            // matches is used.
+            var iea = Book.AddressBook.Where((AddressViewModel a) => string.Equals(a.AddressValue, AddressValue, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
             if (iea == null)
             {
                 iea = new AddressViewModel();
