@@ -243,14 +243,18 @@ namespace Galrilix.Network.Emails.ViewModels
         {
             bool changed = false;
 
-            // type is written only when missing, so a later change of Kind is not saved over an
-            // existing value.
+            // type is written when missing and updated when Kind has changed.
             XmlAttribute attr = viewNode.Attributes["type"];
             if (attr == null)
             {
                 attr = viewNode.OwnerDocument.CreateAttribute("type");
                 attr.Value = Kind.ToString();
                 viewNode.Attributes.Append(attr);
+                changed = true;
+            }
+            else if (attr.Value != Kind.ToString())
+            {
+                attr.Value = Kind.ToString();
                 changed = true;
             }
 
