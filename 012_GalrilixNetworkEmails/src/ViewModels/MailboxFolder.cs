@@ -82,8 +82,10 @@ namespace Galrilix.Network.Emails.ViewModels
 
                 isSelected = value;
                 RaisePropertyChanged("IsSelected");
-                // Runs on every change of IsSelected, in either direction. With ViewMode 1, the
+                // Runs only when the folder becomes selected. With ViewMode 1, the
                 // messages are loaded as well.
+                if (!value)
+                    return;
                 Account.InboxFolder = this;
                 if (Account.ViewMode == 1)
                     LoadMessagesAsync();
@@ -364,6 +366,7 @@ namespace Galrilix.Network.Emails.ViewModels
                             continue;
                         }
                         results.Add(existing);
+                        continue;
                     }
 
                     using (StreamReader msg = new StreamReader(f.FullName))
