@@ -375,6 +375,7 @@ namespace Galrilix.Network.Emails.ViewModels
       }
 
       // signatures
+      Signatures.Clear();
       XmlNodeList       sigNodes = config.DocumentElement.SelectNodes("signatures/sig");
       foreach (XmlNode node in sigNodes)
       {
@@ -414,6 +415,7 @@ namespace Galrilix.Network.Emails.ViewModels
       }
       Items.Add(new FixedFolder());
 
+      SmtpSettings.Clear();
       foreach (MailAccountViewModel smtp in tempList.Select(x => x.IncomingSettings).Where(d => d.IsEnabled))
       {
         SmtpSettings.Add(smtp);
@@ -1062,7 +1064,8 @@ namespace Galrilix.Network.Emails.ViewModels
           string pass_hash   = HashPassphrase(temp_phrase);
 
           passphrase         = temp_phrase;
-          Unlock();
+          DeriveCipherKey();
+          IsUnlocked = true;
 
 
           if (LoadEncryptedConfig(dlg.FileName))
@@ -1086,8 +1089,14 @@ namespace Galrilix.Network.Emails.ViewModels
             if ( pass_hash != PassphraseHash )
               PassphraseHash = pass_hash;
           }
+          else
+          {
+            passphrase = null;
+            IsUnlocked = false;
+          }
         }
       }
+      isDialogOpen = false;
     }
 
     private bool LoadEncryptedConfig(string fileName)
@@ -1192,7 +1201,8 @@ namespace Galrilix.Network.Emails.ViewModels
         string pass_hash    = HashPassphrase(temp_phrase);
 
         passphrase          = temp_phrase;
-        Unlock();
+        DeriveCipherKey();
+        IsUnlocked = true;
 
         // this might change the stylesheets.
         if (LoadEncryptedConfig(path))
@@ -1215,6 +1225,11 @@ namespace Galrilix.Network.Emails.ViewModels
 
           if ( pass_hash != PassphraseHash )
             PassphraseHash = pass_hash;
+        }
+        else
+        {
+          passphrase = null;
+          IsUnlocked = false;
         }
       }
     }
@@ -1748,6 +1763,15 @@ namespace Galrilix.Network.Emails.ViewModels
       else
       {
         IsIdle = true;
+        try
+        {
+          ((Action)((System.Runtime.Remoting.Messaging.AsyncResult)result).AsyncDelegate).EndInvoke(result);
+        }
+        catch (Exception ex)
+        {
+          MessageBox.Show(ex.Message);
+          return;
+        }
         Items.Clear();
 
         foreach (ServiceSite site in loadedSites.OrderByDescending(d => d.DomainWeight).ThenBy(d => d.DomainName))
