@@ -726,7 +726,7 @@ namespace Galrilix.Network.Emails.ViewModels
         element.AppendChild(bodyNode);
         ret = true;
       }
-      // Only a non-empty body is written or compared.
+      // Only a non-empty body is written or compared; an empty body drops the stored one.
       if(!string.IsNullOrEmpty(PlainBody))
       {
         XmlNode bodynode = bodyNode.SelectSingleNode("text[@type='plain']");
@@ -754,6 +754,15 @@ namespace Galrilix.Network.Emails.ViewModels
               }
             }
           }
+        }
+      }
+      else
+      {
+        XmlNode oldPlain = bodyNode.SelectSingleNode("text[@type='plain']");
+        if(oldPlain != null)
+        {
+          bodyNode.RemoveChild(oldPlain);
+          ret = true;
         }
       }
       if(!string.IsNullOrEmpty(HtmlBody))
@@ -785,6 +794,15 @@ namespace Galrilix.Network.Emails.ViewModels
           }
         }
       }
+      else
+      {
+        XmlNode oldHtml = bodyNode.SelectSingleNode("text[@type='html']");
+        if(oldHtml != null)
+        {
+          bodyNode.RemoveChild(oldHtml);
+          ret = true;
+        }
+      }
       if(!string.IsNullOrEmpty(XamlBody))
       {
         XmlNode bodynode = bodyNode.SelectSingleNode("text[@type='xaml']");
@@ -812,6 +830,15 @@ namespace Galrilix.Network.Emails.ViewModels
               }
             }
           }
+        }
+      }
+      else
+      {
+        XmlNode oldXaml = bodyNode.SelectSingleNode("text[@type='xaml']");
+        if(oldXaml != null)
+        {
+          bodyNode.RemoveChild(oldXaml);
+          ret = true;
         }
       }
       // A new attachments element gets one data element per attachment and marks the draft
@@ -870,7 +897,8 @@ namespace Galrilix.Network.Emails.ViewModels
       }
       if(CssGroup != null)
       {
-        XmlNode csslink = element.OwnerDocument.CreateElement("css_group");
+        XmlNode csslink = bodyNode.SelectSingleNode("css_group");
+        if(csslink == null) csslink = element.OwnerDocument.CreateElement("css_group");
         // Same pattern as the attachments: the group is always written, and its result only counts
         // while nothing else has changed yet.
         if(!ret) ret = this.CssGroup.SaveToXml(csslink);
@@ -879,7 +907,8 @@ namespace Galrilix.Network.Emails.ViewModels
       }
       if(this.Signature != null)
       {
-        XmlNode signLink = element.OwnerDocument.CreateElement("signature");
+        XmlNode signLink = bodyNode.SelectSingleNode("signature");
+        if(signLink == null) signLink = element.OwnerDocument.CreateElement("signature");
         // The signature is always written. Its return value only decides ret when ret is still
         // false.
         if(!ret) ret = this.Signature.SaveToXml(signLink);
