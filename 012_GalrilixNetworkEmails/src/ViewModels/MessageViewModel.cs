@@ -888,6 +888,15 @@ namespace Galrilix.Network.Emails.ViewModels
 					}
 				}
 			}
+			else
+			{
+				text = body.SelectSingleNode("text[@type='plain']");
+				if (text != null)
+				{
+					body.RemoveChild(text);
+					changed = true;
+				}
+			}
 
 			if (!string.IsNullOrEmpty(HtmlBody))
 			{
@@ -921,6 +930,15 @@ namespace Galrilix.Network.Emails.ViewModels
 					}
 				}
 			}
+			else
+			{
+				text = body.SelectSingleNode("text[@type='html']");
+				if (text != null)
+				{
+					body.RemoveChild(text);
+					changed = true;
+				}
+			}
 
 			if (!string.IsNullOrEmpty(XamlBody))
 			{
@@ -952,6 +970,15 @@ namespace Galrilix.Network.Emails.ViewModels
 							}
 						}
 					}
+				}
+			}
+			else
+			{
+				text = body.SelectSingleNode("text[@type='xaml']");
+				if (text != null)
+				{
+					body.RemoveChild(text);
+					changed = true;
 				}
 			}
 
@@ -1049,6 +1076,15 @@ namespace Galrilix.Network.Emails.ViewModels
 					changed = Signature.WriteToXml(signatureXml);
 				else
 					Signature.WriteToXml(signatureXml);
+			}
+			else
+			{
+				signatureXml = body.SelectSingleNode("signature");
+				if (signatureXml != null)
+				{
+					body.RemoveChild(signatureXml);
+					changed = true;
+				}
 			}
 
 			return changed;
