@@ -429,6 +429,7 @@ namespace Galrilix.Network.Emails.ViewModels {
 					node.Attributes.InsertBefore(att, node.Attributes[0]);
 				else
 					node.Attributes.Append(att);
+				isDirty = true;
 			} else { isDirty = att.Value != Id; att.Value = Id; }
 			att = node.Attributes["type"];
 			if (att == null) {
