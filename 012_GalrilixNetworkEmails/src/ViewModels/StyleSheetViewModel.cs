@@ -90,8 +90,8 @@ namespace Galrilix.Network.Emails.ViewModels
 				changed = (Name != a.Value);
 				a.Value = Name;
 			}
-			// Existing css nodes are snapshotted first; any not matched to a rule below are
-			// removed, and so are newly appended nodes.
+			// Existing css nodes are snapshotted first; each is matched to one rule at most, and any
+			// not matched to a rule below are removed.
 			XmlNodeList nl = node.SelectNodes("css");
 			var lst = new System.Collections.Generic.List<XmlNode>();
 			foreach (XmlNode n in nl)
@@ -100,7 +100,7 @@ namespace Galrilix.Network.Emails.ViewModels
 			}
 			foreach (TemplateReference tr in Rules)
 			{
-				XmlNode n = FindRuleNode(node, tr.Reference);
+				XmlNode n = lst.FirstOrDefault(c => c.Attributes["ref"] != null && c.Attributes["ref"].Value == (tr.Reference ?? ""));
 				if (n == null)
 				{
 					n = node.OwnerDocument.CreateElement("css");
