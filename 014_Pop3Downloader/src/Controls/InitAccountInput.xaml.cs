@@ -46,9 +46,11 @@ namespace Pop3Downloader.Controls {
         
         private void OnOkClick(object sender, System.Windows.RoutedEventArgs e) {
             // Copy the edited values back to the bound view model
-            CurrentAccount.Title = editedAccount.Title;
-            CurrentAccount.UserName = editedAccount.UserName;
-            CurrentAccount.Password = editedAccount.Password;
+            if (editedAccount != null) {
+                CurrentAccount.Title = editedAccount.Title;
+                CurrentAccount.UserName = editedAccount.UserName;
+                CurrentAccount.Password = editedAccount.Password;
+            }
 
             // Setup runs only when both a user name and an encrypted password are present;
             // otherwise the copied values stay but no folder is made and no download starts.
@@ -72,6 +74,7 @@ namespace Pop3Downloader.Controls {
         }
 
         private void OnDataContextChanged(object sender, System.Windows.DependencyPropertyChangedEventArgs e) {
+            editedAccount = null;
             if (e.NewValue != null && e.NewValue is Pop3Downloader.ViewModels.MailAccountViewModel) {
                 // Only well-known sites get the simplified page; other accounts change nothing
                 // shown here.
