@@ -17,17 +17,31 @@ namespace RubberBand {
         }
 
         /// <summary>
-        /// Created on Loaded, once the list is in a visual tree where an adorner layer above it can
-        /// be found.
+        /// Created on the first Loaded, once the list is in a visual tree where an adorner layer above
+        /// it can be found; a later load moves the same adorner, whose handlers sit on the list, to
+        /// the layer found then.
         /// </summary>
         void AssociatedObject_Loaded(object sender, RoutedEventArgs e) {
-            var adorner = new RubberBandAdorner(AssociatedObject);
+            RemoveAdorner();
+            if (_adorner == null) _adorner = new RubberBandAdorner(AssociatedObject);
             var layer = AdornerLayer.GetAdornerLayer(AssociatedObject);
-            layer.Add(adorner);
+            layer.Add(_adorner);
+            _layer = layer;
+        }
+
+        private RubberBandAdorner _adorner;
+        private AdornerLayer _layer;
+
+        private void RemoveAdorner() {
+            if (_adorner != null && _layer != null)
+                _layer.Remove(_adorner);
+            _layer = null;
         }
 
         protected override void OnDetaching() {
             AssociatedObject.Loaded -= AssociatedObject_Loaded;
+            RemoveAdorner();
+            _adorner = null;
             base.OnDetaching();
         }
     }
