@@ -152,7 +152,7 @@ namespace Pop3Downloader.Services
                         // already present is skipped, so repeated merges add nothing.
                         ServiceSite site= response_Full.Sites.Where(d => d.ID == ss.SiteID ).SingleOrDefault();
 
-                        if (!site.SiteSettings.Where(d => d.ID == ss.ID).Any())
+                        if (site != null && !site.SiteSettings.Where(d => d.ID == ss.ID).Any())
                         {
                             ss.SiteRef = site;
                             site.SiteSettings.Add(ss);
