@@ -517,7 +517,8 @@ namespace Pop3Downloader.ViewModels
             {
                 if (IsLocked != value) SetValue(IsLockedProperty, value);
 
-                IsUnlocked = !value;
+                if (value)
+                    IsUnlocked = false;
             }
         }
 
@@ -647,8 +648,15 @@ namespace Pop3Downloader.ViewModels
                         if (hashed != PassphraseHash)
                             PassphraseHash = hashed;
                     }
+                    else
+                    {
+                        _mainPasswordText = null;
+                        IsUnlocked = false;
+                    }
                 }
             }
+
+            IsDialogOpen = false;
         }
 
         private bool LoadEncryptedProcedure(string _fileName)
@@ -787,6 +795,11 @@ namespace Pop3Downloader.ViewModels
 
                     if (hashed != PassphraseHash)
                         PassphraseHash = hashed;
+                }
+                else
+                {
+                    _mainPasswordText = null;
+                    IsUnlocked = false;
                 }
             }
         }
@@ -1324,7 +1337,7 @@ namespace Pop3Downloader.ViewModels
                     }
             });
 
-            actionImpl.BeginInvoke(new AsyncCallback(OnSitesLoaded), null);
+            actionImpl.BeginInvoke(new AsyncCallback(OnSitesLoaded), actionImpl);
         }
 
         public void OnSitesLoaded(IAsyncResult result)
@@ -1333,6 +1346,21 @@ namespace Pop3Downloader.ViewModels
             {
                 OwnerWindow.Dispatcher.Invoke(new AsyncCallback(OnSitesLoaded), result);
                 return;
+            }
+
+            var action = result.AsyncState as Action;
+            if (action != null)
+            {
+                try
+                {
+                    action.EndInvoke(result);
+                }
+                catch
+                {
+                    _serviceSitesCollection = null;
+                    IsLocked = true;
+                    return;
+                }
             }
 
             IsLocked = true;
