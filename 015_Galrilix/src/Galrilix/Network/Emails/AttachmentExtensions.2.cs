@@ -29,7 +29,7 @@ namespace Galrilix.Network.Emails {
 				if(string.IsNullOrEmpty(Path.GetFileName(path)))
 					path = Path.Combine(path, Path.GetFileName(attachment.Name));
 
-				File.WriteAllBytes(path, stream.GetBuffer());
+				File.WriteAllBytes(path, stream.ToArray());
 			}
 		}
 	}
