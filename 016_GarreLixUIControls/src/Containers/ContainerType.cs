@@ -234,6 +234,8 @@ namespace GarreLix.UIControls.Containers
                 {
                     // The bound text is updated first. The ValueProperty change callback routes
                     // back into this setter.
+                    string previousValue = lastValue;
+                    lastValue = value;
                     SetValue(ValueProperty, value);
                     {
                         bool Success;
@@ -276,7 +278,7 @@ namespace GarreLix.UIControls.Containers
                                     e.Item = this;
                                     e.NewValue = value;
                                     e.NewObjectValue = newContent;
-                                    e.OldValue = lastValue;
+                                    e.OldValue = previousValue;
                                     e.OldObjectValue = oldContent;
                                     PropertyChanged(this, e);
                                 }
@@ -762,7 +764,8 @@ namespace GarreLix.UIControls.Containers
         {
             int n;
             string pgg_name;
-            n = path.Trim('/').IndexOf('/');
+            path = path.Trim('/');
+            n = path.IndexOf('/');
             if (n != -1)
                 pgg_name = path.Substring(0, n);
             else
