@@ -262,6 +262,8 @@ namespace GarreLix.UIControls.Containers
 
                 if (value != this.lastValue)
                 {
+                    string previousValue = this.lastValue;
+                    this.lastValue = value;
                     SetValue(ValueProperty, value);
 
                     bool parse_success = false;
@@ -343,7 +345,7 @@ namespace GarreLix.UIControls.Containers
                                 ev.NewValue = value;
                                 ev.OldObjectValue = oldObjectValue;
                                 ev.NewObjectValue = newValue;
-                                ev.OldValue = lastValue;
+                                ev.OldValue = previousValue;
                                 this.Set.Host.PropertyChanged(this, ev);
                             }
                         }
