@@ -226,7 +226,7 @@ namespace GarreLix.UIControls.Data
                     foreach (var d in lens)
                     {
                         if (string.IsNullOrEmpty(d)) continue;
-                        if (!double.TryParse(d.Trim(), out lendas))
+                        if (!double.TryParse(d.Trim(), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out lendas))
                         {
                             // A single bad number rejects the whole style. A partial style is
                             // never returned.
@@ -246,10 +246,10 @@ namespace GarreLix.UIControls.Data
                     if (nds.Length != 2) { success = false; return null; }
                     var point = new System.Windows.Point();
                     double parsed;
-                    success = double.TryParse(nds[0], out parsed);
+                    success = double.TryParse(nds[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out parsed);
                     if (!success) return null;
                     point.X = parsed;
-                    success = double.TryParse(nds[1], out parsed);
+                    success = double.TryParse(nds[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out parsed);
                     if (!success) return null;
                     point.Y = parsed;
                     return point;
@@ -274,10 +274,10 @@ namespace GarreLix.UIControls.Data
                     if (nds.Length != 2) { success = false; return null; }
                     var size = new System.Windows.Size();
                     double parsed;
-                    success = double.TryParse(nds[0], out parsed);
+                    success = double.TryParse(nds[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out parsed);
                     if (!success) return null;
                     size.Width = parsed;
-                    success = double.TryParse(nds[1], out parsed);
+                    success = double.TryParse(nds[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out parsed);
                     if (!success) return null;
                     size.Height = parsed;
                     return size;
@@ -299,13 +299,13 @@ namespace GarreLix.UIControls.Data
                         // three "10 20 1" sets OffsetX=10 and OffsetY=20.
                         if (cells.Length != 2 && cells.Length != 3) { success = false; return null; }
                         double parsed;
-                        success = double.TryParse(cells[0], out parsed);
+                        success = double.TryParse(cells[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out parsed);
                         if (!success) return null;
                         if (index == 0) matrix.M11 = parsed;
                         else if (index == 1) matrix.M21 = parsed;
                         else if (index == 2) matrix.OffsetX = parsed;
 
-                        success = double.TryParse(cells[1], out parsed);
+                        success = double.TryParse(cells[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out parsed);
                         if (!success) return null;
                         if (index == 0) matrix.M12 = parsed;
                         else if (index == 1) matrix.M22 = parsed;
@@ -501,7 +501,7 @@ namespace GarreLix.UIControls.Data
                     var s = "";
                     foreach (var d in ds.Dashes)
                     {
-                        s += d + " ";
+                        s += d.ToString(System.Globalization.CultureInfo.InvariantCulture) + " ";
                     }
                     return s.TrimEnd();
                 }
@@ -509,9 +509,8 @@ namespace GarreLix.UIControls.Data
             else if (type == typeof(System.Windows.Point))
             {
                 var point = (System.Windows.Point)value;
-                // Uses "X,Y" with the current culture's number format. A culture that writes
-                // decimal commas would produce text with more than two parts.
-                return point.X + "," + point.Y;
+                // Uses "X,Y" with the invariant number format, so the text always has two parts.
+                return point.X.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + point.Y.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (type == typeof(System.Windows.Media.PointCollection))
             {
@@ -521,7 +520,7 @@ namespace GarreLix.UIControls.Data
             else if (type == typeof(System.Windows.Size))
             {
                 var size = (System.Windows.Size)value;
-                return size.Width + "," + size.Height;
+                return size.Width.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + size.Height.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (type == typeof(System.Windows.Media.Matrix))
             {
@@ -529,9 +528,9 @@ namespace GarreLix.UIControls.Data
                 var matrix = (System.Windows.Media.Matrix)value;
                 // Writes three CRLF-terminated rows with the fixed third column "0 0 1", matching
                 // what the Matrix parse reads.
-                result += matrix.M11 + " " + matrix.M12 + " 0" + "\r\n";
-                result += matrix.M21 + " " + matrix.M22 + " 0" + "\r\n";
-                result += matrix.OffsetX + " " + matrix.OffsetY + " 1" + "\r\n";
+                result += matrix.M11.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + matrix.M12.ToString(System.Globalization.CultureInfo.InvariantCulture) + " 0" + "\r\n";
+                result += matrix.M21.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + matrix.M22.ToString(System.Globalization.CultureInfo.InvariantCulture) + " 0" + "\r\n";
+                result += matrix.OffsetX.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + matrix.OffsetY.ToString(System.Globalization.CultureInfo.InvariantCulture) + " 1" + "\r\n";
                 return result;
             }
             else if (type == typeof(Uri))
