@@ -337,7 +337,7 @@ namespace GarreLix.Serialization
                         return ResolveType(TypeAliases[typeName], ref aliasUsed);
                     }
 
-                    return candidates.Count > 0 ? candidates[0] : null;
+                    return SelectSingleType(typeName, candidates);
                 }
             }
             else
@@ -425,7 +425,11 @@ namespace GarreLix.Serialization
                 }
                 else
                 {
-                    typeCache.Add(typeName, candidates);
+                    List<Type> cached;
+                    if (!typeCache.TryGetValue(typeName, out cached))
+                        typeCache.Add(typeName, candidates);
+                    else if (!cached.Contains(candidates[0]))
+                        cached.Add(candidates[0]);
                     tres = candidates[0];
                     return tres;
                 }
@@ -923,7 +927,9 @@ namespace GarreLix.Serialization
 
                 // With no RootType only the first id is turned into an object. Any further ids are
                 // ignored.
-                if (RootType == null && ids.Count > 0)
+                if (RootType == null && ids.Count == 0)
+                    tres = null;
+                else if (RootType == null && ids.Count > 0)
                     Items[0].ToObject(out tres);
                 else
                 {
