@@ -306,7 +306,7 @@ namespace GarreLix.Serialization.ValueConverters
 					{
 						if (string.IsNullOrEmpty(i)) continue;
 						double dd;
-						if (!double.TryParse(i.Trim(), out dd)) { handled = false; return null; }
+						if (!double.TryParse(i.Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dd)) { handled = false; return null; }
 						l.Add(dd);
 					}
 					// The offset is always 0, since Serialize writes only the dashes.
@@ -317,16 +317,16 @@ namespace GarreLix.Serialization.ValueConverters
 				{
 					// Surrounding brackets and spaces are stripped, so "(1.5, 2)", "[1.5;2]" and
 					// "1.5 2" all give X=1.5, Y=2. Exactly two numbers are required. Numbers use
-					// the current culture, as Serialize does.
+					// the invariant culture, as Serialize does.
 					string[] s = value.Trim(" ()[]{}".ToCharArray()).Split(",; ".ToCharArray());
 					s = s.Where(d => d.Trim() != "").ToArray();
 					if (s.Length != 2) { handled = false; return null; }
 					var point = new System.Windows.Point();
 					double dd;
-					handled = double.TryParse(s[0], out dd);
+					handled = double.TryParse(s[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dd);
 					if (!handled) return null;
 					point.X = dd;
-					handled = double.TryParse(s[1], out dd);
+					handled = double.TryParse(s[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dd);
 					if (!handled) return null;
 					point.Y = dd;
 					return point;
@@ -354,10 +354,10 @@ namespace GarreLix.Serialization.ValueConverters
 					if (s.Length != 2) { handled = false; return null; }
 					var point = new System.Windows.Size();
 					double dd;
-					handled = double.TryParse(s[0], out dd);
+					handled = double.TryParse(s[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dd);
 					if (!handled) return null;
 					point.Width = dd;
-					handled = double.TryParse(s[1], out dd);
+					handled = double.TryParse(s[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dd);
 					if (!handled) return null;
 					point.Height = dd;
 					return point;
@@ -379,11 +379,11 @@ namespace GarreLix.Serialization.ValueConverters
 						// fixed last column.
 						if (t.Length != 2 && t.Length != 3) { handled = false; return null; }
 						double dd;
-						if (!double.TryParse(t[0], out dd)) { handled = false; return null; }
+						if (!double.TryParse(t[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dd)) { handled = false; return null; }
 						if (r == 0) matrix.M11 = dd;
 						else if (r == 1) matrix.M21 = dd;
 						else if (r == 2) matrix.OffsetX = dd;
-						if (!double.TryParse(t[1], out dd)) { handled = false; return null; }
+						if (!double.TryParse(t[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dd)) { handled = false; return null; }
 						if (r == 0) matrix.M12 = dd;
 						else if (r == 1) matrix.M22 = dd;
 						else if (r == 2) matrix.OffsetY = dd;
@@ -485,7 +485,7 @@ namespace GarreLix.Serialization.ValueConverters
 					{
 						// Dashes are space-joined, for example [2, 1] becomes "2 1". The offset is
 						// not written.
-						r += a + " ";
+						r += a.ToString(CultureInfo.InvariantCulture) + " ";
 					}
 					return r.TrimEnd();
 				};
@@ -501,7 +501,7 @@ namespace GarreLix.Serialization.ValueConverters
 				if (ignoreGenericTypes) return "";
 
 				var point = (System.Windows.Point)value;
-				return point.X + "," + point.Y;
+				return point.X.ToString(CultureInfo.InvariantCulture) + "," + point.Y.ToString(CultureInfo.InvariantCulture);
 			}
 			else if (type == typeof(System.Windows.Media.PointCollection))
 			{
@@ -512,7 +512,7 @@ namespace GarreLix.Serialization.ValueConverters
 			{
 				// Unlike the other branches, this unboxes before checking ignoreGenericTypes.
 				var point = (System.Windows.Size)value;
-				return ignoreGenericTypes ? "" : point.Width + "," + point.Height;
+				return ignoreGenericTypes ? "" : point.Width.ToString(CultureInfo.InvariantCulture) + "," + point.Height.ToString(CultureInfo.InvariantCulture);
 			}
 			else if (type == typeof(System.Windows.Media.Matrix))
 			{
@@ -522,9 +522,9 @@ namespace GarreLix.Serialization.ValueConverters
 				var matrix = (Matrix)value;
 				// Each row ends in the fixed affine column and CRLF, giving the three-line layout
 				// the parser expects.
-				r += matrix.M11 + " " + matrix.M12 + " 0\r\n";
-				r += matrix.M21 + " " + matrix.M22 + " 0\r\n";
-				r += matrix.OffsetX + " " + matrix.OffsetY + " 1\r\n";
+				r += matrix.M11.ToString(CultureInfo.InvariantCulture) + " " + matrix.M12.ToString(CultureInfo.InvariantCulture) + " 0\r\n";
+				r += matrix.M21.ToString(CultureInfo.InvariantCulture) + " " + matrix.M22.ToString(CultureInfo.InvariantCulture) + " 0\r\n";
+				r += matrix.OffsetX.ToString(CultureInfo.InvariantCulture) + " " + matrix.OffsetY.ToString(CultureInfo.InvariantCulture) + " 1\r\n";
 				return r;
 			}
 			handled = false;
