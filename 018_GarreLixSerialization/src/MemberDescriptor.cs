@@ -60,6 +60,7 @@ namespace GarreLix.Serialization
                     else if (definition == typeof(ICollection<>)) isCollection = true;
                     else if (definition == typeof(IDictionary<,>)) isDictionary = true;
                 }
+                if (memberType.GetGenericTypeDefinition() == typeof(IDictionary<,>)) isDictionary = true;
 
                 if (isEnymerable)
                 {
