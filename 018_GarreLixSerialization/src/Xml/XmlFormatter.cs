@@ -124,7 +124,7 @@ namespace GarreLix.Serialization.Xml
         {
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.IgnoreWhitespace = true;
-            settings.CloseInput = true;
+            settings.CloseInput = CloseStream == true;
 
             XmlReader reader = XmlReader.Create(stream, settings);
             Readers[stream] = reader;
@@ -397,7 +397,7 @@ namespace GarreLix.Serialization.Xml
             if (EntryKind != SerializationKind.Scalar)
             {
                 if(!CollectionType.IsArray)
-                    writer.WriteAttributeString("entry_set", CollectionType.GetGenericTypeDefinition().FullName);
+                    writer.WriteAttributeString("entry_set", CollectionType.IsGenericType ? CollectionType.GetGenericTypeDefinition().FullName : CollectionType.FullName);
                 else
                     writer.WriteAttributeString("is_array", CollectionType.IsArray.ToString());
 
