@@ -85,10 +85,11 @@ namespace GarreLix.Serialization.Xml
 
                 List<ComplexValueNode> members = new List<ComplexValueNode>();
                 Int32 index = 0;
-                // An empty element with null members has no member children, so the loop has to
-                // stop at the last null index rather than on a failed read.
-                Boolean isEmpty = NullMemberIndexes != null && reader.IsEmptyElement;
-                while (true)
+                // An empty element has no member children: with null members the loop has to
+                // stop at the last null index rather than on a failed read, and without any it
+                // reads nothing.
+                Boolean isEmpty = reader.IsEmptyElement;
+                while (NullMemberIndexes != null || !isEmpty)
                 {
                     ComplexValueNode member = Parent.CreateMemberNode();
                     member.TargetNode = this;
@@ -130,8 +131,8 @@ namespace GarreLix.Serialization.Xml
                     }
                     reader.ReadEndElement();
                 }
-                else if (reader.IsEmptyElement && !isEmpty)
-                    reader.ReadToNextSibling("o");
+                else if (reader.IsEmptyElement && !isEmpty && reader.Name == "o")
+                    reader.Read();
             }
             Parent.ValueNodes.Add(ID, this);
             return true;
