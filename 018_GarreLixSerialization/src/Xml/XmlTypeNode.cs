@@ -71,7 +71,7 @@ namespace GarreLix.Serialization.Xml
                     for (int i = 0; i < reader.AttributeCount; i++)
                     {
                         reader.MoveToAttribute(i);
-                        if (reader.Name == "tn") paramTypes.Add(Type.GetType(reader.Value));
+                        if (reader.Name == "tn") paramTypes.Add(FindParamType(reader.Value));
                         else if (reader.Name == "t")
                         {
                             XmlObjectReference paramId = Parent.ReadObjectId() as XmlObjectReference;
@@ -186,6 +186,17 @@ namespace GarreLix.Serialization.Xml
             Parent.ObjectNodes.Add(ID, this);
 
             return true;
+        }
+        internal static Type FindParamType(string name)
+        {
+            Type t = Type.GetType(name);
+            if (t != null) return t;
+            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                t = asm.GetType(name);
+                if (t != null) return t;
+            }
+            return null;
         }
         public override void WriteTo(System.IO.Stream data)
         {
