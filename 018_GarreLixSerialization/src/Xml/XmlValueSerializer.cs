@@ -192,8 +192,9 @@ namespace GarreLix.Serialization.Xml
                     // stays aligned for the following member.
                     if (MemberRef.Status == ValueCategory.Sequence)
                     {
+                        int lDepth = pXmlReader.Depth;
                         pXmlReader.Read();
-                        while (pXmlReader.NodeType != XmlNodeType.EndElement) pXmlReader.Read();
+                        while (pXmlReader.NodeType != XmlNodeType.EndElement || pXmlReader.Depth != lDepth) pXmlReader.Read();
                     }
                     break;
             }
