@@ -49,7 +49,7 @@ namespace GarreLix.BPlusTree64
             if (other.GetType() == this.GetType()) {
                 var that = other as DataPointer;
                 if (Value == null) return Key == that.Key;
-                else return Value == that.Value;
+                else return object.Equals(Value, that.Value);
             }
             return false;
         }
@@ -116,16 +116,16 @@ namespace GarreLix.BPlusTree64
                 case DataTypeCode.DateTime: return typeof(DateTime);
                 case DataTypeCode.String: return typeof(string);
 
-                case DataTypeCode.BoolArray: return typeof(bool[]);
-                case DataTypeCode.ByteArray: return typeof(byte[]);
-                case DataTypeCode.CharArray: return typeof(char[]);
-                case DataTypeCode.ShortArray: return typeof(short[]);
-                case DataTypeCode.Int32Array: return typeof(int[]);
-                case DataTypeCode.Int64Array: return typeof(long[]);
-                case DataTypeCode.FloatArray: return typeof(float[]);
-                case DataTypeCode.DoubleArray: return typeof(double[]);
-                case DataTypeCode.DateTimeArray: return typeof(DateTime[]);
-                case DataTypeCode.StringArray: return typeof(string[]);
+                case DataTypeCode.BoolArray: isArray = true; return typeof(bool[]);
+                case DataTypeCode.ByteArray: isArray = true; return typeof(byte[]);
+                case DataTypeCode.CharArray: isArray = true; return typeof(char[]);
+                case DataTypeCode.ShortArray: isArray = true; return typeof(short[]);
+                case DataTypeCode.Int32Array: isArray = true; return typeof(int[]);
+                case DataTypeCode.Int64Array: isArray = true; return typeof(long[]);
+                case DataTypeCode.FloatArray: isArray = true; return typeof(float[]);
+                case DataTypeCode.DoubleArray: isArray = true; return typeof(double[]);
+                case DataTypeCode.DateTimeArray: isArray = true; return typeof(DateTime[]);
+                case DataTypeCode.StringArray: isArray = true; return typeof(string[]);
                 // Unknown codes return null, so callers must check before using the type.
                 default: return null;
             }
