@@ -373,13 +373,14 @@ namespace GarreLix.Code.Globalization
 				throw new Exception("The storage type is not yet specified");
 
 			SaveStateOfStorageRoot();
-			// If no entry matches, smInfo still holds the last entry enumerated, so the null check
-			// below only catches an empty cache.
+			// If no entry matches, smInfo is reset to null after the loop, so the check below
+			// throws.
 			foreach(DictionaryEntry de in _htBackOfficeStorageMeta)
 			{
 				smInfo = de.Value as StorageMetaInfo;
 				if(smInfo.Type == (int)m_nStorageType) break;
 			}
+			if(smInfo != null && smInfo.Type != (int)m_nStorageType) smInfo = null;
 			if(smInfo == null) throw new Exception("Resource storage type: " + strPIDPath + " is unknown!");
 
 			CreateStorage(strPIDPath, bClosed, smInfo);
@@ -396,6 +397,7 @@ namespace GarreLix.Code.Globalization
 		/// </summary>
 		public override void CreateStorage(string strPIDPath, bool bClosed, StorageMetaInfo smInfo)
 		{
+			int nMessages = m_vProcessedData.Count;
 			try
 			{
 				// Must come before SaveStateOfStorageRoot is called, because that method reads the
@@ -458,13 +460,14 @@ namespace GarreLix.Code.Globalization
 					}
 				}
 
-				// The key is recorded only when no alerts have been collected, so a failed create
+				// The key is recorded only when this call added no alert, so a failed create
 				// is not treated as loaded and can be retried. Keys have the form "path:Type", for
 				// example "C:\\res\\proj:ResX".
-				if(!HasData())
+				if(m_vProcessedData.Count == nMessages)
 					m_htLoadedStorageKeys[strPIDPath + ":" + m_nStorageType] = 1;
 				m_strRootFolder		= strPIDPath;
 				m_bClosed			= false;
+				m_nStorageTypeLast	= m_nStorageType;
 			}
 			catch(Exception ex)
 			{
@@ -513,11 +516,12 @@ namespace GarreLix.Code.Globalization
 			Object o = m_htLoadedStorageKeys[strPIDPath + ":" + m_nStorageType];
 			if(o != null) return;
 
+			int nMessages = m_vProcessedData.Count;
 			LoadCompleteStorage(strPIDPath);
 
 			// On failure the root folder is still updated, but the key is not recorded, so the
 			// next call tries the load again.
-			if(!HasData())
+			if(m_vProcessedData.Count == nMessages)
 				m_htLoadedStorageKeys[strPIDPath + ":" + m_nStorageType] = 1;
 			else
 				m_strRootFolder = strPIDPath;
@@ -531,9 +535,10 @@ namespace GarreLix.Code.Globalization
 			Object o = m_htLoadedStorageKeys[strPIDPath + ":" + m_nStorageType];
 			if(o != null) return;
 
+			int nMessages = m_vProcessedData.Count;
 			LoadCompleteStorage(strPIDPath, true);
 
-			if(!HasData())
+			if(m_vProcessedData.Count == nMessages)
 				m_htLoadedStorageKeys[strPIDPath + ":" + m_nStorageType] = 1;
 			else
 				m_strRootFolder = strPIDPath;
@@ -547,9 +552,10 @@ namespace GarreLix.Code.Globalization
 			if(m_nStorageType == StorageTypes.Unknown)
 				throw new Exception("The storage type is not yet specified");
 
+			int nMessages = m_vProcessedData.Count;
 			LoadCompleteStorage(strPIDPath);
 
-			if(!HasData())
+			if(m_vProcessedData.Count == nMessages)
 				m_htLoadedStorageKeys[strPIDPath + ":" + m_nStorageType] = 1;
 			else
 				m_strRootFolder = strPIDPath;
@@ -561,8 +567,8 @@ namespace GarreLix.Code.Globalization
 		}
 
 		/// <summary>
-		/// Looks up the metadata for the current type; as in CreateStorage, the null check only
-		/// fires when the cache is empty.
+		/// Looks up the metadata for the current type; as in CreateStorage, the null check
+		/// fires when no entry matches the type.
 		/// </summary>
 		void LoadCompleteStorage(string strPIDPath, bool bLoadPage)
 		{
@@ -572,6 +578,7 @@ namespace GarreLix.Code.Globalization
 				smInfo = de.Value as StorageMetaInfo;
 				if(smInfo.Type == (int)m_nStorageType) break;
 			}
+			if(smInfo != null && smInfo.Type != (int)m_nStorageType) smInfo = null;
 			if(smInfo == null) throw new Exception("Resource storage type: " + strPIDPath + " is unknown!");
 
 			LoadCompleteStorage(strPIDPath, smInfo, bLoadPage);
@@ -588,9 +595,10 @@ namespace GarreLix.Code.Globalization
 			Object o = m_htLoadedStorageKeys[strPIDPath + ":" + m_nStorageType];
 			if(o != null) return;
 
+			int nMessages = m_vProcessedData.Count;
 			LoadCompleteStorage(strPIDPath, smInfo);
 
-			if(!HasData())
+			if(m_vProcessedData.Count == nMessages)
 				m_htLoadedStorageKeys[strPIDPath + ":" + m_nStorageType] = 1;
 			else
 				m_strRootFolder = strPIDPath;
@@ -603,9 +611,10 @@ namespace GarreLix.Code.Globalization
 			Object o = m_htLoadedStorageKeys[strPIDPath + ":" + m_nStorageType];
 			if(o != null) return;
 
+			int nMessages = m_vProcessedData.Count;
 			LoadCompleteStorage(strPIDPath, smInfo, true);
 
-			if(!HasData())
+			if(m_vProcessedData.Count == nMessages)
 				m_htLoadedStorageKeys[strPIDPath + ":" + m_nStorageType] = 1;
 			else
 				m_strRootFolder = strPIDPath;
@@ -615,9 +624,10 @@ namespace GarreLix.Code.Globalization
 		{
 			m_nStorageType = (StorageTypes)smInfo.Type;
 
+			int nMessages = m_vProcessedData.Count;
 			LoadCompleteStorage(strPIDPath, smInfo);
 
-			if(!HasData())
+			if(m_vProcessedData.Count == nMessages)
 				m_htLoadedStorageKeys[strPIDPath + ":" + m_nStorageType] = 1;
 			else
 				m_strRootFolder = strPIDPath;
@@ -630,7 +640,7 @@ namespace GarreLix.Code.Globalization
 
 		/// <summary>
 		/// bLoadPage chooses Load, which expects existing storage, over CreateOrLoad. Exceptions
-		/// become alerts, so callers must check HasData.
+		/// become alerts, so callers compare the message count from before the call.
 		/// </summary>
 		void LoadCompleteStorage(string strPIDPath, StorageMetaInfo smInfo, bool bLoadPage)
 		{
@@ -719,6 +729,7 @@ namespace GarreLix.Code.Globalization
 				// Set even for External and for unhandled types, where m_Storage was not replaced.
 				m_bClosed				= false;
 				m_strRootFolder			= strPIDPath;
+				m_nStorageTypeLast		= m_nStorageType;
 			}
 			catch(Exception ex)
 			{
@@ -1008,11 +1019,13 @@ namespace GarreLix.Code.Globalization
 				try
 				{
 					ResourceItem absMaster = r.GetFirstItem(out abContent);
-					// The first item is dereferenced before abContent is checked, so an empty
-					// source fails here.
-					if(absMaster is TextItem) ((TextValue)(absMaster as TextItem)).Text = ((TextValue)(absMaster as TextItem)).Text.TrimEnd(m_achrDBTrimChars);
-					absMaster.RangeStart	= RangeStart;
-					absMaster.RangeEnd		= RangeEnd;
+					// The first item is used only when abContent shows there is data.
+					if(abContent != null)
+					{
+						if(absMaster is TextItem) ((TextValue)(absMaster as TextItem)).Text = ((TextValue)(absMaster as TextItem)).Text.TrimEnd(m_achrDBTrimChars);
+						absMaster.RangeStart	= RangeStart;
+						absMaster.RangeEnd		= RangeEnd;
+					}
 					while(!get && abContent != null)
 					{
 						// An item that is neither a TextItem nor a DataItem causes a
@@ -1261,9 +1274,12 @@ namespace GarreLix.Code.Globalization
 			ReportProgress("Resource DB Export", "_137987154", total, 0);
 
 			ResourceItem absMaster = m_Storage.GetFirstItem(out abContent);
-			if(absMaster is TextItem) ((TextValue)(absMaster as TextItem)).Text = ((TextValue)(absMaster as TextItem)).Text.TrimEnd(m_achrDBTrimChars);
-			absMaster.RangeStart	= RangeStart;
-			absMaster.RangeEnd		= RangeEnd;
+			if(abContent != null)
+			{
+				if(absMaster is TextItem) ((TextValue)(absMaster as TextItem)).Text = ((TextValue)(absMaster as TextItem)).Text.TrimEnd(m_achrDBTrimChars);
+				absMaster.RangeStart	= RangeStart;
+				absMaster.RangeEnd		= RangeEnd;
+			}
 			while(!get && abContent != null)
 			{
 				bool bSpecial = absMaster is TextItem ? (absMaster as TextItem).Special : (absMaster as DataItem).Special;
