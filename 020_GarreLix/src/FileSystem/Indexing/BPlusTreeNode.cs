@@ -454,7 +454,8 @@ namespace GarreLix.FileSystem.Indexing
             foreach (KeyValuePair<DataItem, bool> item in this.ChangedItems)
             {
                 DataItem dataItem = item.Key;
-                this.Delete(dataItem.ID);
+                if (this.GetItem(dataItem.ID) == dataItem)
+                    this.Delete(dataItem.ID);
                 if (dataItem._1994055320 != -1)
                     DirtyPages[dataItem._1994055320] = true;
                 if (released.ContainsKey(dataItem.__433011465))
@@ -475,6 +476,7 @@ namespace GarreLix.FileSystem.Indexing
             {
                 DataItem dataItem = item.Key;
                 this.Delete(dataItem.ID);
+                this.DeletedItems.Remove(dataItem);
             }
             foreach (KeyValuePair<DataItem, bool> item in this.ChangedItems)
             {
@@ -572,7 +574,7 @@ namespace GarreLix.FileSystem.Indexing
 
                 next = list[index];
                 if (next is LinkPointer)
-                    list[index] = (next as LinkPointer).__1794326756();//convert to data type
+                    next = list[index] = (next as LinkPointer).__1794326756();//convert to data type
 
                 // The next entry has no page yet. It gets one now and is flagged, so the next
                 // iteration writes it with its back link. The current entry must then be rewritten
@@ -1016,7 +1018,8 @@ namespace GarreLix.FileSystem.Indexing
                         {
                             child = children[item];
                             allLeaves = child.childCount == 0;
-                            count += child.entries.Count;
+                            if (allLeaves)
+                                count += child.entries.Count;
                         }
                     }
                     if (allLeaves && count < MaxEntries)
@@ -1075,8 +1078,12 @@ namespace GarreLix.FileSystem.Indexing
                 for (int item = 0; item < Fanout; item++)
                 {
                     if (children[item] != null)
+                    {
                         children[item].ClearLevel();
+                        children[item] = null;
+                    }
                 }
+                childCount = 0;
                 if (level >= TermLevel)
                 {
                     if (children != null)
@@ -1416,13 +1423,13 @@ namespace GarreLix.FileSystem.Indexing
             List<TreeEntry> list = null;
             long value = -1;
             TreeEntry entry;
-            // A lazily loaded match is replaced in its list. Its value is still read from the
-            // entry taken before the replacement.
+            // A lazily loaded match is replaced in its list, and its value is read from the
+            // materialized entry.
             if (Find(id, ref list, ref index) == true)
             {
                 entry = list[index];
                 if (entry is LinkPointer)
-                    list[index] = (entry as LinkPointer).__1794326756();
+                    list[index] = entry = (entry as LinkPointer).__1794326756();
                 value = (entry as DataItem).__110965763;
             }
 
@@ -1737,7 +1744,7 @@ namespace GarreLix.FileSystem.Indexing
                 // Entries whose id length differs from the search id are skipped.
                 if (id.Length != itm.ID.Length)
                 {
-                    itm = entries[++start];
+                    start++;
                     continue;
                 }
 
