@@ -50,9 +50,9 @@ namespace GarreLix.FileSystem.Indexing
             {
                 if(!tree.KeepExisting)
                 {
-                    // A replaced entry is recorded as changed only when its ID bytes differ from
-                    // the new item's ID, for example differing lengths or any unequal byte.
-                    IIndexEntry existing = null; if(!tree.IsLoading) { existing = list[position]; if(existing is IndexRecord) existing = (existing as IndexRecord).LoadNode(); } list[position] = item; if(!tree.IsLoading) { if(existing.ID.Length != item.ID.Length) {  tree.ChangedItems[existing as LinkBase] = true; } else { bool differs = false; for(int i = 0; i < existing.ID.Length; i++) { differs |= existing.ID[i] != item.ID[i]; if(differs) break; } if(differs) tree.ChangedItems[existing as LinkBase] = true; } } 
+                    // A replaced entry is recorded as changed whenever a new item takes its
+                    // place, so the new item is written on save.
+                    IIndexEntry existing = null; if(!tree.IsLoading) { existing = list[position]; if(existing is IndexRecord) existing = (existing as IndexRecord).LoadNode(); } list[position] = item; if(!tree.IsLoading && existing != item) tree.ChangedItems[existing as LinkBase] = true;
                 }
             }
             else if(position != -1)
@@ -123,11 +123,11 @@ namespace GarreLix.FileSystem.Indexing
             {
                 byte[] id = item.ID;
                 int slot = id[level];
-                IndexNode<NodeSetProvider> child = NodeSet.IsEmpty ? NodeSet.GetNode(slot) : null;
+                IndexNode<NodeSetProvider> child = NodeSet.IsEmpty ? null : NodeSet.GetNode(slot);
                 if(child == null)
                 {
                     child = new IndexNode<NodeSetProvider>(this, level + 1);
-                    { if(!NodeSet.IsEmpty) NodeSet.Reset(); NodeSet.SetNode(child, slot); } childCount++;
+                    { if(NodeSet.IsEmpty) NodeSet.Reset(); NodeSet.SetNode(child, slot); } childCount++;
                     // A new child changes what precedes the inserted key, so the page of the
                     // nearest earlier entry in sibling subtrees becomes dirty.
                     int precedingPosition = -1; if(!tree.IsLoading) { var precedingList = FindPrecedingList(slot, ref precedingPosition); if(precedingList != null) { IIndexEntry previous = precedingList[precedingPosition]; if(previous.Offset != -1) tree.DirtyPages[previous.Offset] = true; } }
@@ -230,7 +230,7 @@ namespace GarreLix.FileSystem.Indexing
                         if(child != null)
                         {
                             allLeaves &= child.childCount == 0;
-                            count += child.items.Count;
+                            if(child.items != null) count += child.items.Count;
                         }
                     }
                     if(allLeaves && count < TreeRoot<NodeSetProvider>.MaxLeafSize)
@@ -445,7 +445,7 @@ namespace GarreLix.FileSystem.Indexing
         {
             // A pointer entry is replaced in the list by its loaded node, so later reads see the
             // loaded entry.
-            byte[] startKey; int position = -1; List<IIndexEntry> list = null; long target = -1; IIndexEntry entry; if(FindPosition(key, ref list, ref position)) { entry = list[position]; if(entry is IndexRecord) list[position] = (IIndexEntry)(entry as IndexRecord).LoadNode(); target = (entry as LinkBase).TargetOffset; }
+            byte[] startKey; int position = -1; List<IIndexEntry> list = null; long target = -1; IIndexEntry entry; if(FindPosition(key, ref list, ref position)) { entry = list[position]; if(entry is IndexRecord) list[position] = entry = (IIndexEntry)(entry as IndexRecord).LoadNode(); target = (entry as LinkBase).TargetOffset; }
             if(target != -1)
                 startKey = key;
             else
