@@ -392,7 +392,7 @@ namespace GarreLix.FileSystem.Indexing
                 }
                 ep = -1; Records = null;
                 Locate(CurrentRootId, ref Records, ref ep); item = Records[ep];
-                if (item is IndexRecord) Records[ep] = (IIndexEntry) ((IndexRecord) item).LoadNode();
+                if (item is IndexRecord) { Records[ep] = (IIndexEntry) ((IndexRecord) item).LoadNode(); item = Records[ep]; }
                 // A following entry without a page gets one here and is marked active so the next
                 // pass writes it. The current page must then point at it, so its buffer is
                 // serialized now if it was not already.
@@ -647,7 +647,7 @@ namespace GarreLix.FileSystem.Indexing
         /// An interior node counts child nodes, while a leaf counts entries.
         /// </summary>
         public bool HasEntries() {
-            if (BottomNodeItems == null) return(NodeItems > 0);
+            if (BottomNodeItems == null || NodeItems > 0) return(NodeItems > 0);
             else return(BottomNodeItems.Count > 0);
         }
 
@@ -710,7 +710,7 @@ namespace GarreLix.FileSystem.Indexing
                         if (Nodes[cx] != null) {
                             tmpNode = Nodes[cx];
                             OK &= tmpNode.NodeItems == 0;
-                            Items += tmpNode.BottomNodeItems.Count;
+                            if (OK) Items += tmpNode.BottomNodeItems.Count;
                         }
                     }
                     // A split node whose children are all leaves, holding fewer than
@@ -756,7 +756,7 @@ namespace GarreLix.FileSystem.Indexing
             else {
                 BottomNodeItems.Clear();
                 if (!(Level__ < TermLevel)) {
-                    BottomNodeItems = null;
+                    BottomNodeItems = new List<IIndexEntry>();
                     Nodes = new KeyIndex[ChildSlots];
                 }
             }
@@ -938,7 +938,7 @@ namespace GarreLix.FileSystem.Indexing
             IIndexEntry item;
             if (Locate(id, ref Records, ref ep)) {
                 item = Records[ep];
-                if (item is IndexRecord) Records[ep] = (IIndexEntry) ((IndexRecord) item).LoadNode();
+                if (item is IndexRecord) { Records[ep] = (IIndexEntry) ((IndexRecord) item).LoadNode(); item = Records[ep]; }
                 target = (item as LinkBase).TargetOffset;
             }
             if (target != -1) CurrentRootId = id;
