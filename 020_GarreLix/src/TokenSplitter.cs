@@ -343,8 +343,8 @@ namespace GarreLix
 	       break;
 	    }
 	    // Only the open group's text carries into the next pass, with state restarted at Normal;
-	    // silent mode at end of input stops with an error.
-	    if (!silent||ch1!=EndOfInput) {
+	    // end of input stops with an error.
+	    if (ch1!=EndOfInput) {
 	       if (!silent)
 		  Console.Out.Write("continue..> ");
 	       s=remainder;
@@ -458,7 +458,7 @@ namespace GarreLix
 	 }
 
 	 if (state!=ParseState.Normal) {
-	    remainder=@string;
+	    remainder=flag2 ? groupStartChar+@string : @string;
 	    position=groupStartIndex;
 	    return false;
 	 }
@@ -690,7 +690,7 @@ namespace GarreLix
 		  } else if (pending==PendingKind.SlashSeen) {
 		     if (nestedBlockComment)
 			nestedBlockComment=false;
-		     else
+		     else if (state!=ParseState.InLineComment&&state!=ParseState.InDoubleQuote&&state!=ParseState.InSingleQuote)
 			nestedLineComment=true;
 		     pending=PendingKind.None;
 		  }
@@ -720,7 +720,8 @@ namespace GarreLix
 	       } else {
 		  if (pending==PendingKind.SlashSeen) {
 		     pending=PendingKind.None;
-		     nestedBlockComment=true;
+		     if (state!=ParseState.InLineComment&&state!=ParseState.InDoubleQuote&&state!=ParseState.InSingleQuote)
+			nestedBlockComment=true;
 		  } else if (nestedBlockComment) {
 		     pending=PendingKind.SlashSeen;
 		     commentMarker="*";
