@@ -176,10 +176,10 @@ namespace GarreLix.Code.Globalization
             // are unset are they ordered by display name.
             if (Timestamp.Ticks != 0L || other.Timestamp.Ticks != 0L)
             {
-                // Equal timestamps return -1 rather than 0, so an entry never compares equal to
-                // another entry and two equal entries each sort before the other.
+                // Equal timestamps return 0, so two entries with the same timestamp compare equal.
                 if (other.Timestamp > Timestamp) return 1;
-                else return -1;
+                else if (other.Timestamp < Timestamp) return -1;
+                else return 0;
             }
             else return string.Compare(DisplayName, other.DisplayName);
         }
