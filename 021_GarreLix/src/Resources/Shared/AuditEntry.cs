@@ -14,7 +14,7 @@ namespace GarreLix.Resources.Shared
         public DateTime Timestamp;
 
         /// <summary>
-        /// Orders by category, then by detail when sequences differ, then by author when sequences
+        /// Orders by category, then by detail, then by sequence, then by author when sequences
         /// match, which throws if Author is null.
         /// </summary>
         public int CompareTo(object obj)
@@ -23,11 +23,13 @@ namespace GarreLix.Resources.Shared
 
             if (Category == other.Category)
             {
+                int byDetail = string.Compare(Detail, other.Detail);
+                if (byDetail != 0) return byDetail;
                 if (Sequence == other.Sequence)
                 {
                     return Author.CompareTo(other.Author);
                 }
-                else return string.Compare(Detail, other.Detail);
+                else return Sequence.CompareTo(other.Sequence);
             }
             else return string.Compare(Category, other.Category);
         }
