@@ -135,12 +135,13 @@ namespace GarreLix.Resources.Shared
         }
 
         /// <summary>
-        /// The source must be a MediaItem; a ContentItem source makes the cast null and this
-        /// throws.
+        /// The source must be a MediaItem or a ContentItem; any other source makes the cast null
+        /// and this throws.
         /// </summary>
         public override void CopyFrom(ContentBase source)
         {
-            this.RawBytes = (source as MediaItem).EncodedBytes;
+            ContentItem item = source as ContentItem;
+            this.RawBytes = item != null ? item.EncodedBytes : (source as MediaItem).EncodedBytes;
         }
 
         /// <summary>
