@@ -80,6 +80,8 @@ namespace GarreLix.Resources.Shared
 					Object.Key = Object.Key.TrimEnd();
 					Object.Key = Object.Key.Substring(0, Object.Key.Length - 1);
 				}
+				else if (hdr.Trim().StartsWith("\""))
+					Object.Key = hdr.Trim().Trim('"');
 				else
 					Object.Key = hdr;
 			}
