@@ -106,10 +106,13 @@ namespace GarreLix.Resources.Shared
 					return 1;
 
 			if (Sequence != T.Sequence)
-				if (Position != T.Position)
-					return (int)(Position - T.Position);
-				else
-					return T.Rank - Rank;
+				return Sequence.CompareTo(T.Sequence);
+
+			if (Position != T.Position)
+				return (int)(Position - T.Position);
+
+			if (Rank != T.Rank)
+				return T.Rank - Rank;
 
 			if (Selected != T.Selected)
 				if (Selected)
