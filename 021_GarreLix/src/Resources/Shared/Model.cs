@@ -360,8 +360,6 @@ namespace GarreLix.Resources.Shared
 		/// </summary>
 		private static System.Text.RegularExpressions.Regex tsre = new System.Text.RegularExpressions.Regex(@"(?xs-m)(?:\s{2,}|\\t)");
 
-		private static System.Security.Cryptography.MD5 md5Hasher = new System.Security.Cryptography.MD5CryptoServiceProvider();
-
 		public static string HashText(string text)
 		{
 			byte[] Array = System.Text.Encoding.UTF8.GetBytes(text);
@@ -393,8 +391,8 @@ namespace GarreLix.Resources.Shared
 		/// </summary>
 		public static string ComputeMd5Hex(byte[] HashArray, out byte[] hash)
 		{
-			md5Hasher = new System.Security.Cryptography.MD5CryptoServiceProvider();
-			hash = md5Hasher.ComputeHash(HashArray);
+			using (System.Security.Cryptography.MD5 hasher = new System.Security.Cryptography.MD5CryptoServiceProvider())
+				hash = hasher.ComputeHash(HashArray);
 			return ToHex(hash);
 		}
 
