@@ -133,7 +133,13 @@ namespace GarreLix.Resources.Shared
                 return PeekFirst ();
 
             resid = PeekFirst ();
-            if ( resid == null )
+            if ( joinType == Alignment.Inner || joinType == Alignment.Right )
+                while ( resid != null && !next.Contains ( resid ) )
+                    NextCore ( out resid );
+            else if ( joinType == Alignment.Exclude )
+                while ( resid != null && next.Contains ( resid ) )
+                    NextCore ( out resid );
+            if ( resid == null && joinType != Alignment.Inner && joinType != Alignment.Exclude )
                 resid = next.First ();
             else
                 next.First ();
@@ -147,7 +153,13 @@ namespace GarreLix.Resources.Shared
                 return PeekLast ();
 
             resid = PeekLast ();
-            if ( resid == null )
+            if ( joinType == Alignment.Inner || joinType == Alignment.Right )
+                while ( resid != null && !next.Contains ( resid ) )
+                    PreviousCore ( out resid );
+            else if ( joinType == Alignment.Exclude )
+                while ( resid != null && next.Contains ( resid ) )
+                    PreviousCore ( out resid );
+            if ( resid == null && joinType != Alignment.Inner && joinType != Alignment.Exclude )
                 resid = next.Last ();
             else
                 next.Last ();
