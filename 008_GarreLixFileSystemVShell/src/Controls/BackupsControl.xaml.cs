@@ -184,6 +184,9 @@ namespace GarreLix.FileSystem.VShell.Controls {
             loadedGroupCount = (loadedGroupCount + 1);
             if((loadedGroupCount == groupCount)) {
                 this.Cursor = System.Windows.Input.Cursors.Arrow;
+                if((refreshTimer != null)) {
+                    refreshTimer.Dispose();
+                }
                 this.refreshTimer = new System.Threading.Timer(new System.Threading.TimerCallback(OnRefreshTimer), null, 500, 500);
             }
             ;
