@@ -54,9 +54,10 @@ namespace GarreLix.FileSystem.VShell.Extensions
             {
                 currentNode = this.DataContext as VShellNode;
                 FileRecordBase record = currentNode.Item as FileRecordBase;
-                // The record is cast directly to ImageFileRecord, so a node whose item is another
-                // kind of FileRecordBase throws InvalidCastException here.
-                ImageViewer.SourceUri = new Uri(((ImageFileRecord)record).FilePath);
+                // The record is checked to be an ImageFileRecord, and the viewer to be loaded,
+                // before the record's FilePath is read.
+                if (ImageViewer != null && record is ImageFileRecord)
+                    ImageViewer.SourceUri = new Uri(((ImageFileRecord)record).FilePath);
             }
         }
 
