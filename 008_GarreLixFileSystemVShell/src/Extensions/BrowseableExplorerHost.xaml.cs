@@ -37,10 +37,11 @@ namespace GarreLix.FileSystem.VShell.Extensions
             // With no explorer part loaded, data-context changes are ignored.
             if (DataContext is Models.VShellNode && _BrowseableExplorer != null)
             {
-                // ActualData must be a FileEntry; any other type yields null and the Uri
-                // construction throws.
+                // ActualData must be a FileEntry; any other type yields null and the source is
+                // left unchanged.
                 var d = ((DataContext as Models.VShellNode).ActualData as UI.FileSystemVShellDB.FileEntry);
-                _BrowseableExplorer.SourceUri = new Uri(d.FullPath);
+                if (d != null)
+                    _BrowseableExplorer.SourceUri = new Uri(d.FullPath);
             }
         }
     }
