@@ -78,6 +78,9 @@ namespace GarreLix.FileSystem.VShell.Extensions
 
             var sd = DataContext as VShellNode;
             var se = sd.__1583061360 as ExplorerItem;
+            // A node whose item is not a file view leaves the current source unchanged.
+            if (se == null)
+                return;
             // The imported view must also implement IBrowseableExplorer, or this cast throws.
             var sj = (IBrowseableExplorer)this.OfficeView;
             sj.SourceUri = new Uri(((FileEntry)se).__411199474);
