@@ -81,7 +81,6 @@ namespace GarreLix.FileSystem.VShell.Extensions
                         Int32 offset = 1;
                         while (i + offset < origin.ParentNode.ChildNodes.Count)
                         {
-                            var previous = currentNode;
                             currentNode = origin.ParentNode.ChildNodes[i + offset] as VShellNode;
                             if (currentNode.Item is ImageFileRecord)
                             {
@@ -90,10 +89,9 @@ namespace GarreLix.FileSystem.VShell.Extensions
                                 moved = true;
                                 var args = new NodeMoveEventArgs(FileSystemNodeTreeView.NodeSelectedEvent, this);
                                 // OriginNode is set to the newly selected node and DestinationNode
-                                // to the node tried just before it; listeners for
-                                // NodeSelectedEvent rely on this naming.
+                                // to the node it left, not to a skipped node in between.
                                 args.OriginNode = currentNode;
-                                args.DestinationNode = previous;
+                                args.DestinationNode = origin;
                                 args.IsHandled = true;
                                 RaiseEvent(args);
                                 break;
@@ -130,7 +128,6 @@ namespace GarreLix.FileSystem.VShell.Extensions
                         Int32 offset = 1;
                         while (i - offset >= 0)
                         {
-                            var previous = currentNode;
                             currentNode = origin.ParentNode.ChildNodes[i - offset] as VShellNode;
                             if (currentNode.Item is ImageFileRecord)
                             {
@@ -139,7 +136,7 @@ namespace GarreLix.FileSystem.VShell.Extensions
                                 moved = true;
                                 var args = new NodeMoveEventArgs(FileSystemNodeTreeView.NodeSelectedEvent, this);
                                 args.OriginNode = currentNode;
-                                args.DestinationNode = previous;
+                                args.DestinationNode = origin;
                                 args.IsHandled = true;
                                 RaiseEvent(args);
                                 break;
