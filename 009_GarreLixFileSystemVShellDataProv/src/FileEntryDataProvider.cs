@@ -60,13 +60,22 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			lock (DataContext.SyncRoot)
 				isTracked = DataProviderStore.LoadFolderFilterFile(path, DataContext.SecondaryManifestName, records);
 			string[] files;
+			// A missing folder lists as empty, so its entries are marked deleted below; any other
+			// listing failure ends the load without touching the entries or setting Completed. The
+			// folder then keeps the size it had, or 0 if it was never listed, as callers read it.
 			try
 			{
 				files = Directory.GetFiles(path);
 			}
-			catch
+			catch (DirectoryNotFoundException)
 			{
 				files = new string[0];
+			}
+			catch
+			{
+				if (((EntryDetails)folder).TotalSize == null)
+					((EntryDetails)folder).TotalSize = 0;
+				return;
 			}
 			long totalSize = 0;
 			foreach (string file in files)
