@@ -1552,12 +1552,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             // The StreamWriter overwrites the file in UTF-8.
             if (SettingsDirty)
             {
-                XmlTextWriter node = new XmlTextWriter(new StreamWriter(FileSystemContextBase.MobileAppDataPath + "\\AccountSystemSettings.xdb"));
-                node.Indentation = 4;
-                node.Formatting = System.Xml.Formatting.Indented;
-                WriteDocument(DataContext.RootDocument, node, true);
-                node.Flush();
-                node.Close();
+                using (XmlTextWriter node = new XmlTextWriter(new StreamWriter(FileSystemContextBase.MobileAppDataPath + "\\AccountSystemSettings.xdb")))
+                {
+                    node.Indentation = 4;
+                    node.Formatting = System.Xml.Formatting.Indented;
+                    WriteDocument(DataContext.RootDocument, node, true);
+                    node.Flush();
+                    node.Close();
+                }
                 SettingsDirty = false;
             }
         }
@@ -1573,12 +1575,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             {
                 if (DataContext.CategoryDocument != null)
                 {
-                    XmlTextWriter node = new XmlTextWriter(new StreamWriter(DataContext.DatabasePath + "\\VirtualFolderSystem.vfs"));
-                    node.Indentation = 4;
-                    node.Formatting = System.Xml.Formatting.Indented;
-                    WriteDocument(DataContext.CategoryDocument, node, true);
-                    node.Flush();
-                    node.Close();
+                    using (XmlTextWriter node = new XmlTextWriter(new StreamWriter(DataContext.DatabasePath + "\\VirtualFolderSystem.vfs")))
+                    {
+                        node.Indentation = 4;
+                        node.Formatting = System.Xml.Formatting.Indented;
+                        WriteDocument(DataContext.CategoryDocument, node, true);
+                        node.Flush();
+                        node.Close();
+                    }
                 }
                 else if (File.Exists(DataContext.DatabasePath + "\\VirtualFolderSystem.vfs"))
                     File.Delete(DataContext.DatabasePath + "\\VirtualFolderSystem.vfs");
@@ -1603,12 +1607,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         {
             if (FilterHistoriesDirty)
             {
-                XmlTextWriter node = new XmlTextWriter(new StreamWriter(DataContext.DatabasePath + "\\FileSystemHistories.xdb"));
-                node.Indentation = 4;
-                node.Formatting = System.Xml.Formatting.Indented;
-                WriteDocument(DataContext.LogXml, node, true);
-                node.Flush();
-                node.Close();
+                using (XmlTextWriter node = new XmlTextWriter(new StreamWriter(DataContext.DatabasePath + "\\FileSystemHistories.xdb")))
+                {
+                    node.Indentation = 4;
+                    node.Formatting = System.Xml.Formatting.Indented;
+                    WriteDocument(DataContext.LogXml, node, true);
+                    node.Flush();
+                    node.Close();
+                }
                 FilterHistoriesDirty = false;
             }
         }
@@ -1846,12 +1852,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             {
                 if (DataContext.FoldersXml != null)
                 {
-                    XmlTextWriter node = new XmlTextWriter(new StreamWriter(DataContext.DatabasePath + "\\FileSystemAnnotations.xml"));
-                    node.Indentation = 4;
-                    node.Formatting = System.Xml.Formatting.Indented;
-                    WriteDocument(DataContext.FoldersXml, node, true);
-                    node.Flush();
-                    node.Close();
+                    using (XmlTextWriter node = new XmlTextWriter(new StreamWriter(DataContext.DatabasePath + "\\FileSystemAnnotations.xml")))
+                    {
+                        node.Indentation = 4;
+                        node.Formatting = System.Xml.Formatting.Indented;
+                        WriteDocument(DataContext.FoldersXml, node, true);
+                        node.Flush();
+                        node.Close();
+                    }
                 }
                 AnnotationsDirty = false;
             }
