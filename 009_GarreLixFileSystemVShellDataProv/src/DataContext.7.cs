@@ -460,12 +460,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 }
                 // The document is written out in full even when the flag was already set, and it
                 // is then marked as not loaded so it will be read again on next use.
-                XmlTextWriter writer = new XmlTextWriter(new StreamWriter(storage.__1867468190));
-                writer.Indentation = 4;
-                writer.Formatting = Formatting.Indented;
-                DataProviderStore.WriteDocument(document.MainDocument, writer, true);
-                writer.Flush();
-                writer.Close();
+                using (XmlTextWriter writer = new XmlTextWriter(new StreamWriter(storage.__1867468190)))
+                {
+                    writer.Indentation = 4;
+                    writer.Formatting = Formatting.Indented;
+                    DataProviderStore.WriteDocument(document.MainDocument, writer, true);
+                    writer.Flush();
+                    writer.Close();
+                }
                 document.IsLoaded = false;
             }
         }
