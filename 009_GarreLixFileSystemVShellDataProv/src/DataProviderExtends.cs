@@ -487,10 +487,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 if (waitAction == null)
                 {
                     var lockTaken = Monitor.TryEnter(syncRoot, 500);
-                    isResult = validate();
+                    try { isResult = validate(); }
                     // Exit only when TryEnter succeeded, because Monitor.Exit on a lock this
                     // thread does not hold throws SynchronizationLockException.
-                    if (lockTaken) Monitor.Exit(syncRoot);
+                    finally { if (lockTaken) Monitor.Exit(syncRoot); }
                 }
                 else
                 {
@@ -499,15 +499,15 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     while (!Monitor.TryEnter(syncRoot, 50))
                         waitAction();
 
-                    isResult = validate();
-                    Monitor.Exit(syncRoot);
+                    try { isResult = validate(); }
+                    finally { Monitor.Exit(syncRoot); }
                 }
             }
             else
             {
                 Monitor.Enter(syncRoot);
-                isResult = validate();
-                Monitor.Exit(syncRoot);
+                try { isResult = validate(); }
+                finally { Monitor.Exit(syncRoot); }
             }
 
             return isResult;
