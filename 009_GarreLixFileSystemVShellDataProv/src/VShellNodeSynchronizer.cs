@@ -135,11 +135,12 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 				}
 				else
 				{
-					// Only the first entry is refreshed here, and it stays in the copy, so it is
-					// also marked deleted below.
-					if (DataContext.RefreshFileEntry(entries[0], directory))
+					// The entry that matched the drive is refreshed here and taken out of the
+					// copy, so it is not marked deleted below.
+					exist.Remove(entry);
+					if (DataContext.RefreshFileEntry(entry, directory))
 					{
-						changed.Add(entries[0]);
+						changed.Add(entry);
 					}
 				}
 				foreach (var folder in exist)
