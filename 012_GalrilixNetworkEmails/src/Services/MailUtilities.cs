@@ -21,7 +21,7 @@ namespace Galrilix.Network.Emails.Services
             string tzStr = cp.Name.ToLower();
             if (tzStr == "zh" || tzStr == "zh-chs" || tzStr == "zh-hans" || tzStr == "zh-cn")
                 cp = new System.Globalization.CultureInfo("zh-CHS");
-            else if (tzStr == "zh-cht" || tzStr == "zh-hant" || tzStr == "zh-tw" || tzStr == "zh-hk" || tzStr == "zh-sg" || tzStr == "zh-mo")
+            else if (tzStr == "zh-cht" || tzStr == "zh-hant" || tzStr == "zh-tw" || tzStr == "zh-hk" || tzStr == "zh-mo")
                 cp = new System.Globalization.CultureInfo("zh-CHT");
             else if (tzStr.StartsWith("zh-"))
                 cp = new System.Globalization.CultureInfo("zh-CHS");
