@@ -322,9 +322,9 @@ namespace Galrilix.Network.Emails.ViewModels
 
 		public void AddToGroup()
 		{
-			// Book entries are compared against the lowercased address, so they match only when
-			// they are stored in lowercase. SingleOrDefault throws if two entries match.
-			AddressViewModel bookEntry = Book.AddressBook.Where( d => d.AddressValue == SelectedContact.AddressValue.ToLower() ).SingleOrDefault();
+			// Book entries are compared with the address, ignoring case. The first entry that
+			// matches is used.
+			AddressViewModel bookEntry = Book.AddressBook.Where( d => string.Equals( d.AddressValue, SelectedContact.AddressValue, StringComparison.OrdinalIgnoreCase ) ).FirstOrDefault();
 			if( bookEntry == null )
 			{
 				bookEntry = new AddressViewModel();
