@@ -915,6 +915,15 @@ namespace Galrilix.Network.Emails.ViewModels
         else this.Signature.SaveToXml(signLink);
         bodyNode.AppendChild(signLink);
       }
+      else
+      {
+        XmlNode oldSign = bodyNode.SelectSingleNode("signature");
+        if(oldSign != null)
+        {
+          bodyNode.RemoveChild(oldSign);
+          ret = true;
+        }
+      }
 
       return ret;
     } // bool SaveTo
