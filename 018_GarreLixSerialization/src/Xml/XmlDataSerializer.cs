@@ -104,7 +104,7 @@ namespace GarreLix.Serialization.Xml
         {
             var settings = new XmlReaderSettings();
             settings.IgnoreWhitespace = true;
-            settings.CloseInput = true;
+            settings.CloseInput = UsesFileStream == true;
             var reader = XmlReader.Create(stream, settings);
             Readers[stream] = reader;
             reader.MoveToContent();
