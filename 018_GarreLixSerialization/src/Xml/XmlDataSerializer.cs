@@ -129,18 +129,18 @@ namespace GarreLix.Serialization.Xml
                     {
                         reader.MoveToElement();
                         reader.MoveToAttribute("entry_set");
-                        xContainerType1 = Type.GetType(reader.Value);
+                        xContainerType1 = XmlTypeNode.FindParamType(reader.Value);
                     }
                     break;
                 case ValueKind.SimpleDictionary:
                     reader.MoveToAttribute("entry_set");
-                    xContainerType1 = Type.GetType(reader.Value);
+                    xContainerType1 = XmlTypeNode.FindParamType(reader.Value);
                     reader.MoveToAttribute("entry_key");
-                    KeyType2 = Type.GetType(reader.Value);
+                    KeyType2 = XmlTypeNode.FindParamType(reader.Value);
                     break;
                 case ValueKind.CompltexDictionary:
                     reader.MoveToAttribute("entry_set");
-                    xContainerType1 = Type.GetType(reader.Value);
+                    xContainerType1 = XmlTypeNode.FindParamType(reader.Value);
                     reader.MoveToAttribute("entry_key");
                     hasGenericDeclaration1 = false;
                     KeyType2 = ResolveType(reader.Value, ref hasGenericDeclaration1);
