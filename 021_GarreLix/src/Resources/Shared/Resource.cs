@@ -809,9 +809,10 @@ namespace GarreLix.Resources.Shared
         /// </summary>
         public override void CopyFrom(ContentBase source)
         {
-            // The source must be a TextItem; a ScoredTextItem source gives null from the cast, and
-            // the read throws.
-            text = (source as TextItem).RawText;
+            // The source must be a ScoredTextItem or a TextItem; any other type makes the cast give
+            // null and the read throws.
+            ScoredTextItem item = source as ScoredTextItem;
+            text = item != null ? item.RawText : (source as TextItem).RawText;
         }
 
         /// <summary>
