@@ -155,18 +155,18 @@ namespace GarreLix.Serialization.Xml
                 {
                     reader.MoveToElement();
                     reader.MoveToAttribute("entry_set");
-                    adapterType = Type.GetType(reader.Value);
+                    adapterType = XmlTypeNode.FindParamType(reader.Value);
                 }
                 break;
             case SerializationKind.SimpleDictionary:
                 reader.MoveToAttribute("entry_set");
-                adapterType = Type.GetType(reader.Value);
+                adapterType = XmlTypeNode.FindParamType(reader.Value);
                 reader.MoveToAttribute("entry_key");
-                KeyType = Type.GetType(reader.Value);
+                KeyType = XmlTypeNode.FindParamType(reader.Value);
                 break;
             case SerializationKind.CompltexDictionary:
                 reader.MoveToAttribute("entry_set");
-                adapterType = Type.GetType(reader.Value);
+                adapterType = XmlTypeNode.FindParamType(reader.Value);
                 reader.MoveToAttribute("entry_key");
                 tryAgain = false;
                 KeyType = ResolveType(reader.Value, ref tryAgain);
@@ -583,7 +583,7 @@ namespace GarreLix.Serialization.Xml
                     {
                         reader.MoveToAttribute(i);
                         if (reader.Name == "tn")
-                            typeArguments.Add(Type.GetType(reader.Value));
+                            typeArguments.Add(XmlTypeNode.FindParamType(reader.Value));
                         else if(reader.Name == "t")
                         {
                             XmlReferenceId argumentId = TypeRegistry.CreateValue() as XmlReferenceId;
