@@ -295,7 +295,7 @@ namespace GarreLix.FileSystem.Indexing
                 items.Clear();
                 if(level >= TreeRoot<NodeSetProvider>.MaxDepth)
                 {
-                    items = null;
+                    items = new List<IIndexEntry>();
                     NodeSet.Reset();
                 }
             }
