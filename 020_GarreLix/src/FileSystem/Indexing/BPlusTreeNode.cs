@@ -943,8 +943,9 @@ namespace GarreLix.FileSystem.Indexing
         /// <returns></returns>
         public bool HasEntries()
         {
-            // A node with no list counts as having entries if it has any children.
-            if (entries == null)
+            // A node with no list, or one that has children, counts as having entries if it
+            // has any children.
+            if (entries == null || childCount > 0)
                 return childCount > 0;
             return entries.Count > 0;
         }
