@@ -186,7 +186,7 @@ namespace GarreLix.FileSystem.Indexing
                 }
             }
         }
-        public bool HasEntries() { if(items == null) return childCount > 0; else return items.Count > 0; }
+        public bool HasEntries() { if(items == null || childCount > 0) return childCount > 0; else return items.Count > 0; }
         public void Delete(string key) { byte[] id; TreeRoot<NodeSetProvider>.KeyToBytes(key, out id); Delete(id); }
         /// <summary>
         /// Deletes only through the root, so merging can run bottom-up along the path. Missing keys
