@@ -276,8 +276,8 @@ namespace GarreLix.FileSystem.Indexing
         /// <summary>
         /// Each deleted entry's page is freed once, with freedPages guarding against freeing the
         /// same offset twice. Its predecessor page is retired so it is rewritten with a new next
-        /// pointer. Replaced entries are removed by ID, their pages are freed the same way, and
-        /// their TargetOffset values are collected in ExpiredKeys.
+        /// pointer. Replaced entries are removed by ID only while still in the tree, their pages
+        /// are freed the same way, and their TargetOffset values are collected in ExpiredKeys.
         /// </summary>
         private void ApplyPendingChanges() {
             Dictionary<long, bool> freedPages = new Dictionary<long, bool>();
@@ -298,7 +298,7 @@ namespace GarreLix.FileSystem.Indexing
             freedPages.Clear();
             foreach (KeyValuePair<LinkBase, bool> pair in UpdatedEntries) {
                 link = pair.Key;
-                Delete(link.ID);
+                if (GetEntry(link.ID) == link) Delete(link.ID);
                 if (link.Revision != -1) RetiredPages[link.Revision] = true;
                 if (!freedPages.ContainsKey(link.Offset)) {
                     if (link.Offset != -1) {
