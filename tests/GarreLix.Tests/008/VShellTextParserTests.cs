@@ -62,6 +62,10 @@ namespace GarreLix.Tests
 	    Assert.True(parser.TryGetHits(pos, "re", out hits, out message));
 	    Assert.Equal(new[] { "readme.md", "report.txt" }, hits.Select(h => h.Text).ToArray());
 	    Assert.Equal(ResultStatus.Ambiguous, parser.Status);
+	    // By default the case of what is typed doesn't count.
+	    Assert.True(parser.IgnoreCase);
+	    Assert.True(parser.TryGetHits(pos, "RE", out hits, out message));
+	    Assert.Equal(new[] { "readme.md", "report.txt" }, hits.Select(h => h.Text).ToArray());
 
 	    // One completion taken and the path closed: the parser reaches the file.
 	    string text = typed.Substring(0, pos) + "report.txt\"";
@@ -73,6 +77,9 @@ namespace GarreLix.Tests
 	    var parameters = new ContextParamNode { Key = new ContextParamKey("mode", "string", false, null), Value = new ParamValue { Value = "copy" } };
 	    parameters.InsertAfter("mode", new ContextParamNode { Key = new ContextParamKey("path", "string", false, null), Value = new ParamValue { Value = file.FullName } });
 	    Assert.Equal("mode=copy;path=" + file.FullName + ";", parameters.Format("", "=", ";"));
+	    // A key that names no parameter puts the new one after this node and keeps those behind it.
+	    parameters.InsertAfter("target", new ContextParamNode { Key = new ContextParamKey("target", "string", false, null), Value = new ParamValue { Value = "b" } });
+	    Assert.Equal("mode=copy;target=b;path=" + file.FullName + ";", parameters.Format("", "=", ";"));
 	 }
 	 finally
 	 {

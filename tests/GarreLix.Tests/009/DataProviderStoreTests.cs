@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 using System.Xml;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.VShell;
 using GarreLix.FileSystem.VShell.DataProviders;
 using GarreLix.Resources.Encoders;
@@ -123,6 +124,28 @@ namespace GarreLix.Tests
          Assert.Equal("<filesystem_histories />", Flat(File.ReadAllText(temp + "\\FileSystemHistories.xdb")));
          Assert.Equal(Accounts, Flat(File.ReadAllText(temp + "\\AccountSystemSettings.xdb")));
          Assert.Equal(Annotations, Flat(File.ReadAllText(temp + "\\FileSystemAnnotations.xml")));
+      }
+
+      [Fact]
+      public void StoreWhoseMainWriteFailedIsWrittenOnTheNextSave()
+      {
+         DataItem storage = new DataItem { StoreId = Guid.NewGuid().ToString(), Name = "store", RootEntry = "Roaming" };
+         ConfigDocuments document = new ConfigDocuments { MainDocument = new XmlDocument(), BackupDocument = new XmlDocument() };
+         document.MainDocument.LoadXml("<security_store/>");
+         document.BackupDocument.LoadXml("<log_root/>");
+         document.IsLoaded = true;   // the main document has changes to write
+         document.IsSaved = true;    // and so has the log
+         FileSystemVShellHelpers.SetDocument(storage, document);
+
+         // The main file's path is taken by a folder, so its write fails; the log is written.
+         string mainPath = temp + "\\store.xdb";
+         Directory.CreateDirectory(mainPath);
+         DataContext.SaveDocument(storage);
+         Assert.False(document.IsSaved);
+
+         Directory.Delete(mainPath);
+         DataContext.SaveDocument(storage);
+         Assert.True(File.Exists(mainPath));
       }
 
       static string Flat(string xml)

@@ -61,5 +61,19 @@ namespace GarreLix.Tests
             DataProviderStore.SaveConfig(false);
          }
       }
+
+      [Fact]
+      public void RefreshOfAFolderDeletedOnDiskReportsItGone()
+      {
+         string path = Path.Combine(root, "gone");
+         Directory.CreateDirectory(path);
+         Folder folder = new Folder();
+         DataContext.FillFileEntry(folder, new DirectoryInfo(path));
+         Assert.True(((EntryDetails)folder).Exists == true);
+
+         Directory.Delete(path);
+         Assert.True(DataContext.RefreshFileEntry(folder, new DirectoryInfo(path)));
+         Assert.False(((EntryDetails)folder).Exists == true);
+      }
    }
 }

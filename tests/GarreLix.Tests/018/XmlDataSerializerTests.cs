@@ -41,6 +41,17 @@ namespace GarreLix.Tests.Serialization
         [DataMember] public Stream Data { get; set; }
     }
 
+    [DataContract(Name = "SerTestEmpty")]
+    public class SerTestEmpty { }
+
+    [DataContract(Name = "SerTestHolder")]
+    public class SerTestHolder
+    {
+        [DataMember] public SerTestEmpty First { get; set; }
+        [DataMember] public SerTestPlace Place { get; set; }
+        [DataMember] public string Name { get; set; }
+    }
+
     public class XmlDataSerializerTests
     {
         static byte[] Write(object graph)
@@ -143,6 +154,24 @@ namespace GarreLix.Tests.Serialization
             Assert.Throws<UnknownContainerException>(() => Read(Encoding.UTF8.GetBytes(xml.Replace("entry_kind=\"Scalar\"", "entry_kind=\"Unknown\""))));
             string twin = Encoding.UTF8.GetString(Write(new TwinA.SerTestTwin()));
             Assert.Throws<AmbiguousTypeException>(() => Read(Encoding.UTF8.GetBytes(twin)));
+        }
+
+        [Fact]
+        public void ObjectWithNoMembersDoesNotSwallowTheFollowingNodes()
+        {
+            var back = Read(Write(new SerTestHolder { First = new SerTestEmpty(), Place = new SerTestPlace { City = "X", Zip = 3 }, Name = "n" })) as SerTestHolder;
+            Assert.NotNull(back.First);
+            Assert.Equal("X", back.Place.City);
+            Assert.Equal(3, back.Place.Zip);
+            Assert.Equal("n", back.Name);
+        }
+
+        [Fact]
+        public void DictionaryRootWithAnEnumKeyRoundTrips()
+        {
+            var back = Read(Write(new Dictionary<SerTestLevel, SerTestPlace> { { SerTestLevel.High, new SerTestPlace { City = "H" } } }))
+                as Dictionary<SerTestLevel, SerTestPlace>;
+            Assert.Equal("H", back[SerTestLevel.High].City);
         }
 
         [Fact]

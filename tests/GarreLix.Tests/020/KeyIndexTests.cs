@@ -48,5 +48,23 @@ namespace GarreLix.Tests
 	    File.Delete(path);
 	 }
       }
+
+      [Fact]
+      public void DeletingAKeyAfterALeafSplitKeepsItsNeighbours()
+      {
+	 int max = KeyIndex.MaxEntriesPerNode;
+	 KeyIndex.MaxEntriesPerNode = 4;
+	 try {
+	    var index = new KeyIndex();
+	    for (int n = 0; n < 60; n++)
+	       index.Add(new LinkBase { ID = new byte[] { 1, 2, 3, (byte)(n / 8), (byte)n, 0, 0, 0 }, TargetOffset = n });
+	    index.Delete(new byte[] { 1, 2, 3, 0, 0, 0, 0, 0 });
+	    for (int n = 1; n < 60; n++)
+	       Assert.Equal(n, index.GetEntry(new byte[] { 1, 2, 3, (byte)(n / 8), (byte)n, 0, 0, 0 }).TargetOffset);
+	 }
+	 finally {
+	    KeyIndex.MaxEntriesPerNode = max;
+	 }
+      }
    }
 }

@@ -16,6 +16,11 @@ namespace GarreLix.Tests
 	 Assert.Equal(new[] { "copy", "my file", "[a b]", "/* keep me */", "end" }, tokens.ToArray());
 	 string error = null;
 	 Assert.True(splitter.TryGetError(ref error));
+
+	 // A line comment ends at its newline, even when it holds another "//".
+	 tokens.Clear();
+	 splitter.Tokenize("x // see http://host\ny [p q] z", tokens);
+	 Assert.Equal(new[] { "x", "// see http://host", "y", "[p q]", "z" }, tokens.ToArray());
       }
    }
 }
