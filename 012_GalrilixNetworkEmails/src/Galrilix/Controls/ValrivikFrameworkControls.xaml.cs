@@ -98,7 +98,7 @@ namespace Galrilix.Controls
                     // Past the bottom edge, while the scrollbar shows, each move event shifts the
                     // anchor up 50 units and stretches the rectangle. The branch below mirrors
                     // this for the top edge.
-                    if (m_moveStop.Y > ((FrameworkElement)AdornedElement).ActualHeight && m_ScrollViewer.VerticalOffset < listbox.ActualHeight && m_Scrollbar.Visibility == Visibility.Visible)
+                    if (m_moveStop.Y > ((FrameworkElement)AdornedElement).ActualHeight && m_ScrollViewer.VerticalOffset < m_ScrollViewer.ScrollableHeight && m_Scrollbar.Visibility == Visibility.Visible)
                     {
                         m_moveStart.Y -= 50;
                     }
