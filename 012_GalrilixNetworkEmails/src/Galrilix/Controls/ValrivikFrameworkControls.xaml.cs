@@ -165,18 +165,35 @@ namespace Galrilix.Controls
             base.OnAttached();
         }
 
+        private RubberbandAdorner m_adorner;
+        private AdornerLayer m_layer;
+
         private void AssociatedObject_Loaded(object sender, RoutedEventArgs e)
         {
-            var adorner = new RubberbandAdorner(AssociatedObject);
+            // The adorner is made on the first load only; its handlers sit on the list, so a
+            // later load moves the same adorner to the layer found then.
+            RemoveAdorner();
+            if (m_adorner == null)
+                m_adorner = new RubberbandAdorner(AssociatedObject);
             // GetAdornerLayer returns null until the element is in a visual tree with an adorner
             // layer, which is why this runs on Loaded.
             AdornerLayer layer = AdornerLayer.GetAdornerLayer(AssociatedObject);
-            layer.Add(adorner);
+            layer.Add(m_adorner);
+            m_layer = layer;
+        }
+
+        private void RemoveAdorner()
+        {
+            if (m_adorner != null && m_layer != null)
+                m_layer.Remove(m_adorner);
+            m_layer = null;
         }
 
         protected override void OnDetaching()
         {
             AssociatedObject.Loaded -= AssociatedObject_Loaded;
+            RemoveAdorner();
+            m_adorner = null;
             base.OnDetaching();
         }
     }
