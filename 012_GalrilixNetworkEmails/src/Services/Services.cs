@@ -157,9 +157,11 @@ namespace Galrilix.Network.Emails.Services
                     List<ServiceSiteSettings> appsettings_list = Channel.GetSiteSettings(GetCallContext(), null, ServiceSettingsStatus.AllServiceSettings);
                     foreach (ServiceSiteSettings ss in appsettings_list)
                     {
-                        // SingleOrDefault throws on duplicate site IDs. No match leaves host null,
-                        // and the next line throws. Both cases end in the catch.
+                        // SingleOrDefault throws on duplicate site IDs, which ends in the catch. A
+                        // setting whose site is not listed is skipped.
                         ServiceSite host = this.mServiceSiteInfo.Sites.Where((d) => d.ID == ss.SiteID).SingleOrDefault();
+                        if (host == null)
+                            continue;
                         List<ServiceSiteSettings> host_settings = host.SiteSettings;
                         // Settings whose ID is already on the site are skipped, so a repeat merge
                         // adds no duplicates.
