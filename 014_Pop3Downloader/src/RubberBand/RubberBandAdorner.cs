@@ -105,7 +105,7 @@ namespace RubberBand {
                     // anchor up 50 units. For example, three moves put it 150 above where the
                     // button was pressed, so the rectangle covers more rows.
                     if (endPoint.Y > ((FrameworkElement)AdornedElement).ActualHeight&&
-                        scroll.VerticalOffset<selector.ActualHeight&&vScroll.Visibility==Visibility.Visible)
+                        scroll.VerticalOffset<scroll.ScrollableHeight&&vScroll.Visibility==Visibility.Visible)
                     {
                         startPoint.Y = startPoint.Y - 50;
                     }
