@@ -61,7 +61,7 @@ namespace Pop3Downloader.Services
                 // zh-CHT, and any other zh- name becomes zh-CHS.
                 if (lcidName == "zh" || lcidName == "zh-chs" || lcidName == "zh-hans" || lcidName == "zh-cn")
                     culture = new CultureInfo("zh-CHS");
-                else if (lcidName == "zh-cht" || lcidName == "zh-hant" || lcidName == "zh-tw" || lcidName == "zh-hk" || lcidName == "zh-sg" || lcidName == "zh-mo")
+                else if (lcidName == "zh-cht" || lcidName == "zh-hant" || lcidName == "zh-tw" || lcidName == "zh-hk" || lcidName == "zh-mo")
                     culture = new CultureInfo("zh-CHT");
                 else if (lcidName.StartsWith("zh-"))
                     culture = new CultureInfo("zh-CHS");
