@@ -633,7 +633,7 @@ namespace GarreLix.Documents {
             if (strCulture == "zh" || strCulture == "zh-chs" || strCulture == "zh-hans" || strCulture == "zh-cn") 
                 return new CultureInfo("zh-CHS");
 
-            if (strCulture == "zh-cht" || strCulture == "zh-hant" || strCulture == "zh-tw" || strCulture == "zh-hk" || strCulture == "zh-sg" || strCulture == "zh-mo") 
+            if (strCulture == "zh-cht" || strCulture == "zh-hant" || strCulture == "zh-tw" || strCulture == "zh-hk" || strCulture == "zh-mo") 
                 return new CultureInfo("zh-CHT");
 
             if (strCulture.StartsWith("zh-")) 
