@@ -100,6 +100,7 @@ namespace GarreLix.FileSystem.VShell.Controls {
             set {
                 if(!object.ReferenceEquals(storeNode, value) && ((value == null) || (value.Kind == NodeKind.BackupStore))) {
                     storeNode = value;
+                    loadStarted = false;
                     if((value != null)) {
                         this.StoreNameText.Text = storeNode.FullName;
                         if(!loadStarted) {
@@ -183,6 +184,9 @@ namespace GarreLix.FileSystem.VShell.Controls {
             loadedGroupCount = (loadedGroupCount + 1);
             if((loadedGroupCount == groupCount)) {
                 this.Cursor = System.Windows.Input.Cursors.Arrow;
+                if((refreshTimer != null)) {
+                    refreshTimer.Dispose();
+                }
                 this.refreshTimer = new System.Threading.Timer(new System.Threading.TimerCallback(OnRefreshTimer), null, 500, 500);
             }
             ;
@@ -225,6 +229,7 @@ namespace GarreLix.FileSystem.VShell.Controls {
         
         private void TransferNode(Models.VShellNode sourceNode, Models.VShellNode targetNode, bool Local) {
             if(((SelectedStore.BackupLink == null) 
+                        || (currentGroup == null) 
                         || object.ReferenceEquals(sourceNode, targetNode))) {
                 return;
             }
@@ -266,7 +271,7 @@ namespace GarreLix.FileSystem.VShell.Controls {
         
         private void TransferItemCommand_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e) {
             BackupItem item = null;
-            if((e.OriginalSource is System.Windows.Controls.ListBox)) {
+            if((e.OriginalSource is System.Windows.Controls.ListBox) && (currentGroup != null)) {
                 item = currentGroup.Items.Where(d => d.Node.IsDirty).SingleOrDefault();
             }
             else if((e.OriginalSource is System.Windows.Controls.ListBoxItem)) {
@@ -372,6 +377,7 @@ namespace GarreLix.FileSystem.VShell.Controls {
         
         private void RemoveItemCommand_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e) {
             BackupItem item = e.Parameter as BackupItem;
+            currentGroup = item.Domain;
             currentGroup.RemoveItem(item);
             VShellNode selectedStore = currentGroup.SelectedStore;
             bool autoTraversalTemp = selectedStore.IsExpanded;

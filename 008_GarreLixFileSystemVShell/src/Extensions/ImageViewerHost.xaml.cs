@@ -47,10 +47,11 @@ namespace GarreLix.FileSystem.VShell.Extensions
             if (this.DataContext is VShellNode)
             {
                 currentNode = this.DataContext as VShellNode;
-                // The as-cast gives null for a node that is not an image, so record.FilePath then
-                // throws NullReferenceException.
+                // The as-cast gives null for a node that is not an image, so the record is checked
+                // before record.FilePath is read.
                 ImageFileRecord record = currentNode.Item as ImageFileRecord;
-                ImageViewer.SourceUri = new Uri(record.FilePath);
+                if (ImageViewer != null && record != null)
+                    ImageViewer.SourceUri = new Uri(record.FilePath);
             }
         }
 
@@ -74,7 +75,6 @@ namespace GarreLix.FileSystem.VShell.Extensions
                         Int32 offset = 1;
                         while (i + offset < origin.ParentNode.ChildNodes.Count)
                         {
-                            var previous = currentNode;
                             currentNode = origin.ParentNode.ChildNodes[i + offset] as VShellNode;
                             if (currentNode.Item is ImageFileRecord)
                             {
@@ -83,10 +83,9 @@ namespace GarreLix.FileSystem.VShell.Extensions
                                 moved = true;
                                 var args = new NodeMoveEventArgs(FileSystemNodeTreeView.NodeSelectedEvent, this);
                                 // OriginNode is set to the newly selected node and DestinationNode
-                                // to the node tried just before it; listeners for
-                                // NodeSelectedEvent rely on this naming.
+                                // to the node it left, not to a skipped node in between.
                                 args.OriginNode = currentNode;
-                                args.DestinationNode = previous;
+                                args.DestinationNode = origin;
                                 args.IsHandled = true;
                                 RaiseEvent(args);
                                 break;
@@ -121,7 +120,6 @@ namespace GarreLix.FileSystem.VShell.Extensions
                         Int32 offset = 1;
                         while (i - offset >= 0)
                         {
-                            var previous = currentNode;
                             currentNode = origin.ParentNode.ChildNodes[i - offset] as VShellNode;
                             if (currentNode.Item is ImageFileRecord)
                             {
@@ -130,7 +128,7 @@ namespace GarreLix.FileSystem.VShell.Extensions
                                 moved = true;
                                 var args = new NodeMoveEventArgs(FileSystemNodeTreeView.NodeSelectedEvent, this);
                                 args.OriginNode = currentNode;
-                                args.DestinationNode = previous;
+                                args.DestinationNode = origin;
                                 args.IsHandled = true;
                                 RaiseEvent(args);
                                 break;

@@ -54,9 +54,10 @@ namespace GarreLix.FileSystem.VShell.Extensions
             {
                 currentNode = this.DataContext as VShellNode;
                 FileRecordBase record = currentNode.Item as FileRecordBase;
-                // The record is cast directly to ImageFileRecord, so a node whose item is another
-                // kind of FileRecordBase throws InvalidCastException here.
-                ImageViewer.SourceUri = new Uri(((ImageFileRecord)record).FilePath);
+                // The record is checked to be an ImageFileRecord, and the viewer to be loaded,
+                // before the record's FilePath is read.
+                if (ImageViewer != null && record is ImageFileRecord)
+                    ImageViewer.SourceUri = new Uri(((ImageFileRecord)record).FilePath);
             }
         }
 
@@ -80,7 +81,6 @@ namespace GarreLix.FileSystem.VShell.Extensions
                         Int32 offset = 1;
                         while (i + offset < origin.ParentNode.ChildNodes.Count)
                         {
-                            var previous = currentNode;
                             currentNode = origin.ParentNode.ChildNodes[i + offset] as VShellNode;
                             if (currentNode.Item is ImageFileRecord)
                             {
@@ -89,10 +89,9 @@ namespace GarreLix.FileSystem.VShell.Extensions
                                 moved = true;
                                 var args = new NodeMoveEventArgs(FileSystemNodeTreeView.NodeSelectedEvent, this);
                                 // OriginNode is set to the newly selected node and DestinationNode
-                                // to the node tried just before it; listeners for
-                                // NodeSelectedEvent rely on this naming.
+                                // to the node it left, not to a skipped node in between.
                                 args.OriginNode = currentNode;
-                                args.DestinationNode = previous;
+                                args.DestinationNode = origin;
                                 args.IsHandled = true;
                                 RaiseEvent(args);
                                 break;
@@ -129,7 +128,6 @@ namespace GarreLix.FileSystem.VShell.Extensions
                         Int32 offset = 1;
                         while (i - offset >= 0)
                         {
-                            var previous = currentNode;
                             currentNode = origin.ParentNode.ChildNodes[i - offset] as VShellNode;
                             if (currentNode.Item is ImageFileRecord)
                             {
@@ -138,7 +136,7 @@ namespace GarreLix.FileSystem.VShell.Extensions
                                 moved = true;
                                 var args = new NodeMoveEventArgs(FileSystemNodeTreeView.NodeSelectedEvent, this);
                                 args.OriginNode = currentNode;
-                                args.DestinationNode = previous;
+                                args.DestinationNode = origin;
                                 args.IsHandled = true;
                                 RaiseEvent(args);
                                 break;

@@ -61,7 +61,7 @@ namespace Pop3Downloader.Services
                 // zh-CHT, and any other zh- name becomes zh-CHS.
                 if (lcidName == "zh" || lcidName == "zh-chs" || lcidName == "zh-hans" || lcidName == "zh-cn")
                     culture = new CultureInfo("zh-CHS");
-                else if (lcidName == "zh-cht" || lcidName == "zh-hant" || lcidName == "zh-tw" || lcidName == "zh-hk" || lcidName == "zh-sg" || lcidName == "zh-mo")
+                else if (lcidName == "zh-cht" || lcidName == "zh-hant" || lcidName == "zh-tw" || lcidName == "zh-hk" || lcidName == "zh-mo")
                     culture = new CultureInfo("zh-CHT");
                 else if (lcidName.StartsWith("zh-"))
                     culture = new CultureInfo("zh-CHS");
@@ -152,7 +152,7 @@ namespace Pop3Downloader.Services
                         // already present is skipped, so repeated merges add nothing.
                         ServiceSite site= response_Full.Sites.Where(d => d.ID == ss.SiteID ).SingleOrDefault();
 
-                        if (!site.SiteSettings.Where(d => d.ID == ss.ID).Any())
+                        if (site != null && !site.SiteSettings.Where(d => d.ID == ss.ID).Any())
                         {
                             ss.SiteRef = site;
                             site.SiteSettings.Add(ss);

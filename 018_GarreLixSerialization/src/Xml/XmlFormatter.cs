@@ -124,7 +124,7 @@ namespace GarreLix.Serialization.Xml
         {
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.IgnoreWhitespace = true;
-            settings.CloseInput = true;
+            settings.CloseInput = CloseStream == true;
 
             XmlReader reader = XmlReader.Create(stream, settings);
             Readers[stream] = reader;
@@ -155,18 +155,18 @@ namespace GarreLix.Serialization.Xml
                 {
                     reader.MoveToElement();
                     reader.MoveToAttribute("entry_set");
-                    adapterType = Type.GetType(reader.Value);
+                    adapterType = XmlTypeNode.FindParamType(reader.Value);
                 }
                 break;
             case SerializationKind.SimpleDictionary:
                 reader.MoveToAttribute("entry_set");
-                adapterType = Type.GetType(reader.Value);
+                adapterType = XmlTypeNode.FindParamType(reader.Value);
                 reader.MoveToAttribute("entry_key");
-                KeyType = Type.GetType(reader.Value);
+                KeyType = XmlTypeNode.FindParamType(reader.Value);
                 break;
             case SerializationKind.CompltexDictionary:
                 reader.MoveToAttribute("entry_set");
-                adapterType = Type.GetType(reader.Value);
+                adapterType = XmlTypeNode.FindParamType(reader.Value);
                 reader.MoveToAttribute("entry_key");
                 tryAgain = false;
                 KeyType = ResolveType(reader.Value, ref tryAgain);
@@ -397,7 +397,7 @@ namespace GarreLix.Serialization.Xml
             if (EntryKind != SerializationKind.Scalar)
             {
                 if(!CollectionType.IsArray)
-                    writer.WriteAttributeString("entry_set", CollectionType.GetGenericTypeDefinition().FullName);
+                    writer.WriteAttributeString("entry_set", CollectionType.IsGenericType ? CollectionType.GetGenericTypeDefinition().FullName : CollectionType.FullName);
                 else
                     writer.WriteAttributeString("is_array", CollectionType.IsArray.ToString());
 
@@ -583,7 +583,7 @@ namespace GarreLix.Serialization.Xml
                     {
                         reader.MoveToAttribute(i);
                         if (reader.Name == "tn")
-                            typeArguments.Add(Type.GetType(reader.Value));
+                            typeArguments.Add(XmlTypeNode.FindParamType(reader.Value));
                         else if(reader.Name == "t")
                         {
                             XmlReferenceId argumentId = TypeRegistry.CreateValue() as XmlReferenceId;

@@ -98,7 +98,7 @@ namespace Galrilix.Controls
                     // Past the bottom edge, while the scrollbar shows, each move event shifts the
                     // anchor up 50 units and stretches the rectangle. The branch below mirrors
                     // this for the top edge.
-                    if (m_moveStop.Y > ((FrameworkElement)AdornedElement).ActualHeight && m_ScrollViewer.VerticalOffset < listbox.ActualHeight && m_Scrollbar.Visibility == Visibility.Visible)
+                    if (m_moveStop.Y > ((FrameworkElement)AdornedElement).ActualHeight && m_ScrollViewer.VerticalOffset < m_ScrollViewer.ScrollableHeight && m_Scrollbar.Visibility == Visibility.Visible)
                     {
                         m_moveStart.Y -= 50;
                     }
@@ -165,18 +165,35 @@ namespace Galrilix.Controls
             base.OnAttached();
         }
 
+        private RubberbandAdorner m_adorner;
+        private AdornerLayer m_layer;
+
         private void AssociatedObject_Loaded(object sender, RoutedEventArgs e)
         {
-            var adorner = new RubberbandAdorner(AssociatedObject);
+            // The adorner is made on the first load only; its handlers sit on the list, so a
+            // later load moves the same adorner to the layer found then.
+            RemoveAdorner();
+            if (m_adorner == null)
+                m_adorner = new RubberbandAdorner(AssociatedObject);
             // GetAdornerLayer returns null until the element is in a visual tree with an adorner
             // layer, which is why this runs on Loaded.
             AdornerLayer layer = AdornerLayer.GetAdornerLayer(AssociatedObject);
-            layer.Add(adorner);
+            layer.Add(m_adorner);
+            m_layer = layer;
+        }
+
+        private void RemoveAdorner()
+        {
+            if (m_adorner != null && m_layer != null)
+                m_layer.Remove(m_adorner);
+            m_layer = null;
         }
 
         protected override void OnDetaching()
         {
             AssociatedObject.Loaded -= AssociatedObject_Loaded;
+            RemoveAdorner();
+            m_adorner = null;
             base.OnDetaching();
         }
     }
