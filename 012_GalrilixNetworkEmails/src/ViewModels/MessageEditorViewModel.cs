@@ -756,15 +756,8 @@ namespace Galrilix.Network.Emails.ViewModels
           }
         }
       }
-      else
-      {
-        XmlNode oldPlain = bodyNode.SelectSingleNode("text[@type='plain']");
-        if(oldPlain != null)
-        {
-          bodyNode.RemoveChild(oldPlain);
-          ret = true;
-        }
-      }
+      else if(RemoveStored(bodyNode, "text[@type='plain']"))
+        ret = true;
       if(!string.IsNullOrEmpty(HtmlBody))
       {
         XmlNode bodynode = bodyNode.SelectSingleNode("text[@type='html']");
@@ -794,15 +787,8 @@ namespace Galrilix.Network.Emails.ViewModels
           }
         }
       }
-      else
-      {
-        XmlNode oldHtml = bodyNode.SelectSingleNode("text[@type='html']");
-        if(oldHtml != null)
-        {
-          bodyNode.RemoveChild(oldHtml);
-          ret = true;
-        }
-      }
+      else if(RemoveStored(bodyNode, "text[@type='html']"))
+        ret = true;
       if(!string.IsNullOrEmpty(XamlBody))
       {
         XmlNode bodynode = bodyNode.SelectSingleNode("text[@type='xaml']");
@@ -832,15 +818,8 @@ namespace Galrilix.Network.Emails.ViewModels
           }
         }
       }
-      else
-      {
-        XmlNode oldXaml = bodyNode.SelectSingleNode("text[@type='xaml']");
-        if(oldXaml != null)
-        {
-          bodyNode.RemoveChild(oldXaml);
-          ret = true;
-        }
-      }
+      else if(RemoveStored(bodyNode, "text[@type='xaml']"))
+        ret = true;
       // A new attachments element gets one data element per attachment and marks the draft
       // changed.
       XmlNode attachments = element.SelectSingleNode("attachments");
@@ -915,18 +894,20 @@ namespace Galrilix.Network.Emails.ViewModels
         else this.Signature.SaveToXml(signLink);
         bodyNode.AppendChild(signLink);
       }
-      else
-      {
-        XmlNode oldSign = bodyNode.SelectSingleNode("signature");
-        if(oldSign != null)
-        {
-          bodyNode.RemoveChild(oldSign);
-          ret = true;
-        }
-      }
+      else if(RemoveStored(bodyNode, "signature"))
+        ret = true;
 
       return ret;
     } // bool SaveTo
+
+    // A part that is no longer set drops the node stored for it; true when one was removed.
+    static bool RemoveStored(XmlNode bodyNode, string path)
+    {
+      XmlNode old = bodyNode.SelectSingleNode(path);
+      if(old == null) return false;
+      bodyNode.RemoveChild(old);
+      return true;
+    }
 
     /// <summary>
     /// A set Priority or a selected Signature alone counts as content. Reset sets Priority to null

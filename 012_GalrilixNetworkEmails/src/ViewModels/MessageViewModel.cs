@@ -888,15 +888,8 @@ namespace Galrilix.Network.Emails.ViewModels
 					}
 				}
 			}
-			else
-			{
-				text = body.SelectSingleNode("text[@type='plain']");
-				if (text != null)
-				{
-					body.RemoveChild(text);
-					changed = true;
-				}
-			}
+			else if (RemoveStored(body, "text[@type='plain']"))
+				changed = true;
 
 			if (!string.IsNullOrEmpty(HtmlBody))
 			{
@@ -930,15 +923,8 @@ namespace Galrilix.Network.Emails.ViewModels
 					}
 				}
 			}
-			else
-			{
-				text = body.SelectSingleNode("text[@type='html']");
-				if (text != null)
-				{
-					body.RemoveChild(text);
-					changed = true;
-				}
-			}
+			else if (RemoveStored(body, "text[@type='html']"))
+				changed = true;
 
 			if (!string.IsNullOrEmpty(XamlBody))
 			{
@@ -972,15 +958,8 @@ namespace Galrilix.Network.Emails.ViewModels
 					}
 				}
 			}
-			else
-			{
-				text = body.SelectSingleNode("text[@type='xaml']");
-				if (text != null)
-				{
-					body.RemoveChild(text);
-					changed = true;
-				}
-			}
+			else if (RemoveStored(body, "text[@type='xaml']"))
+				changed = true;
 
 			// With no attachments element yet, every attachment is written as a new data node.
 			XmlNode attachments = model.SelectSingleNode("attachments");
@@ -1077,17 +1056,19 @@ namespace Galrilix.Network.Emails.ViewModels
 				else
 					Signature.WriteToXml(signatureXml);
 			}
-			else
-			{
-				signatureXml = body.SelectSingleNode("signature");
-				if (signatureXml != null)
-				{
-					body.RemoveChild(signatureXml);
-					changed = true;
-				}
-			}
+			else if (RemoveStored(body, "signature"))
+				changed = true;
 
 			return changed;
+		}
+
+		// A part that is no longer set drops the node stored for it; true when one was removed.
+		static bool RemoveStored(XmlNode body, string path)
+		{
+			XmlNode old = body.SelectSingleNode(path);
+			if (old == null) return false;
+			body.RemoveChild(old);
+			return true;
 		}
 
 		/// <summary>
