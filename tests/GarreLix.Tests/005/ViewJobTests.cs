@@ -13,7 +13,7 @@ using FileNode = GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode;
 
 namespace GarreLix.Tests
 {
-   // The four jobs of part 005 (issue 20), each through the classes the program joins for it: the file list
+   // The four jobs of part 005, each through the classes the program joins for it: the file list
    // view FileListVShellView over ApplicationRecord2/DirectoryRecord rows (the hub's TagRecordWriter), the
    // column set FileColumns, the filter language (QueryParser over a SearchNode root) and the hub
    // FileSystemSyncView hearing the data context's events. Every path here reaches the hub or a filter node,

@@ -12,7 +12,7 @@ using Xunit;
 namespace GarreLix.Tests
 {
    /// <summary>
-   /// Job 3 of issue 22: ShellBrowser, as 012's EmailFileBrowser opens it (ROOTDIR, USERLEVEL0ITEMS, DBSQLWHR
+   /// ShellBrowser, as 012's EmailFileBrowser opens it (ROOTDIR, USERLEVEL0ITEMS, DBSQLWHR
    /// FileExt == ".eml"), lists only the matching files of the chosen folder. Without the shell's database (as here:
    /// no SQL Server) the window lists what ShellFolderItem.Load gives for its properties, with the filter
    /// ShellFileFilter makes of DBSQLWHR; the filter language's nodes are WPF dependency objects, so this runs on

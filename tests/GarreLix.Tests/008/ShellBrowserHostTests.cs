@@ -15,9 +15,9 @@ using Xunit;
 
 namespace GarreLix.Tests
 {
-   // Issue 33: ShellBrowser hosting the shell (as when its database answers) starts the whole shell before the strip
+   // ShellBrowser hosting the shell (as when its database answers) starts the whole shell before the strip
    // is shown, opens ROOTDIR (the mail folder EmailFileBrowser hands over) in the strip once the shell reports its
-   // load complete, and stops the shell when it is closed for good. Issue 40: the File set of the drive's root, read
+   // load complete, and stops the shell when it is closed for good. The File set of the drive's root, read
    // on ROOTDIR's way in that first navigation, lists only the files DBSQLWHR selects. The shell's disk is a drive
    // of the test's own over a temporary folder, its plug-in folder one of the test's own (PluginLoaderTests' marker
    // plug-in); the window is made on an STA thread and never shown. Windows only: the window and the shell need WPF.

@@ -13,7 +13,7 @@ using FileNode = GarreLix.FileSystem.VShell.Models.FileNode;
 
 namespace GarreLix.Tests
 {
-   // Issue 22, job 1: the shell's node model is fed from the data providers (ProviderNodeSets, which the hub sets
+   // The shell's node model is fed from the data providers (ProviderNodeSets, which the hub sets
    // as TreeNodeBase.NodeSetSource and DispatchedOperation.TagSource), and VirtualShellManager resolves a text path
    // to a node. The disk is a drive of the test's own over a temporary folder tree (a/one.txt, a/b/two.dat), read
    // by the providers' folder scan; the shell's disks set is the file-system record of that drive.
@@ -104,7 +104,7 @@ namespace GarreLix.Tests
 	 Assert.Same(kept, set.Items[0]);
       }
 
-      // The job (issue 22, job 1): VirtualShellManager loads fully (the hub's stores handed the drive's file-system
+      // The job: VirtualShellManager loads fully (the hub's stores handed the drive's file-system
       // record, two folder roots, one on the drive with the providers' root id, a security system, and the category
       // Virtual_Folders with its item v1 over v2, which the providers' virtual-folder document nests, v1 linked to the
       // folders a/b and a; the other root sets empty, the hub's data context on the recording connection): it finds its

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace GarreLix.Tests
 {
-   // Issue 22, job 1: the security part of the shell's node model (SecurityNodeSets) is fed from the data providers'
+   // The security part of the shell's node model (SecurityNodeSets) is fed from the data providers'
    // security records: the root set's Home node holds the stores (its set's record StoreKinds), a store its domains, a domain its
    // subdomains and the areas of tokens and accounts. VirtualShellManager finds a security item's node from its record
    // by a chain of steps from the root (the enabled primary store, then the item at any depth).

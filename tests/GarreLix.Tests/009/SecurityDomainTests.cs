@@ -10,7 +10,7 @@ using Xunit;
 
 namespace GarreLix.Tests
 {
-   // Issue 22: an account's areas, read through its provider (AccountEntity.AccountRecords runs
+   // An account's areas, read through its provider (AccountEntity.AccountRecords runs
    // SiteZoneSyncProvider.SyncAccountRefs), lie in the domains of the enabled security stores (a store_ref's store,
    // read by GetStorage, is enabled while it is active): each store_ref's store is found in the entry store by its
    // id, and an area's domain not read yet is built at the top of that store.
