@@ -112,10 +112,9 @@ namespace Galrilix.Network.Emails
             {
                 case Section section:
                     {
-                        foreach (var tmpBlock in section.Blocks)
+                        foreach (var child in section.Blocks)
                         {
-                            var b = tmpBlock;
-                            AddEventHooks(b);
+                            AddEventHooks(child);
                         }
                         break;
                     }
@@ -145,10 +144,9 @@ namespace Galrilix.Network.Emails
                             {
                                 foreach (TableCell cell in row.Cells)
                                 {
-                                    foreach (Block block1 in cell.Blocks)
+                                    foreach (Block child in cell.Blocks)
                                     {
-                                        var b = block1;
-                                        AddEventHooks(b);
+                                        AddEventHooks(child);
                                     }
                                 }
                             }
@@ -159,10 +157,9 @@ namespace Galrilix.Network.Emails
                     {
                         foreach (ListItem listItem in list.ListItems)
                         {
-                            foreach (Block block1 in listItem.Blocks)
+                            foreach (Block child in listItem.Blocks)
                             {
-                                var b = block1;
-                                AddEventHooks(b);
+                                AddEventHooks(child);
                             }
                         }
                         break;

@@ -351,9 +351,9 @@ namespace Galrilix.Network.Emails.ViewModels
                     }
                 }
 
-                foreach (XmlNode nd1 in staleNodes)
+                foreach (XmlNode staleNode in staleNodes)
                 {
-                    itemNode = nd1;
+                    itemNode = staleNode;
                     foldersNode.RemoveChild(itemNode);
                     changed = true;
                 }
@@ -369,11 +369,9 @@ namespace Galrilix.Network.Emails.ViewModels
                 dataTable = viewNode.OwnerDocument.CreateElement("data_table");
                 viewNode.AppendChild(dataTable);
 
-                MessageItem message;
                 XmlNode dataNode;
-                foreach (MessageItem dat1 in Messages)
+                foreach (MessageItem message in Messages)
                 {
-                    message = dat1;
                     dataNode = viewNode.OwnerDocument.CreateElement("data");
                     message.SaveToXml(dataNode);
 
@@ -388,12 +386,11 @@ namespace Galrilix.Network.Emails.ViewModels
 
                     foreach(var fld in message.Folders)
                     {
-                        var refFolder = fld;
                         var xmlRef = viewNode.OwnerDocument.CreateElement("ref");
                         refsNode.AppendChild(xmlRef);
 
                         attr = viewNode.OwnerDocument.CreateAttribute("refId");
-                        attr.Value = refFolder.Id;
+                        attr.Value = fld.Id;
                         xmlRef.Attributes.Append(attr);
                     }
                 }
@@ -414,11 +411,9 @@ namespace Galrilix.Network.Emails.ViewModels
                 }
                 dataNodes = null;
 
-                MessageItem message;
                 XmlNode refsNode, refNode;
-                foreach (MessageItem dat1 in Messages)
+                foreach (MessageItem message in Messages)
                 {
-                    message = dat1;
                     itemNode = dataTable.SelectSingleNode(@"data[@id='" + message.Id + "']");
 
                     if (itemNode == null)
@@ -459,15 +454,14 @@ namespace Galrilix.Network.Emails.ViewModels
 
                     foreach (FolderViewModel fld in message.Folders)
                     {
-                        var refFolder = fld;
-                        refNode = refsNode.SelectSingleNode("ref[@refId='" + refFolder.Id + "']");
+                        refNode = refsNode.SelectSingleNode("ref[@refId='" + fld.Id + "']");
                         if (refNode == null)
                         {
                             var xmlRef = viewNode.OwnerDocument.CreateElement("ref");
                             refsNode.AppendChild(xmlRef);
 
                             attr = viewNode.OwnerDocument.CreateAttribute("refId");
-                            attr.Value = refFolder.Id;
+                            attr.Value = fld.Id;
                             xmlRef.Attributes.Append(attr);
 
                             changed = true;

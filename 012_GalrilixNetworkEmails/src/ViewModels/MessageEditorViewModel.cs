@@ -829,9 +829,8 @@ namespace Galrilix.Network.Emails.ViewModels
         element.AppendChild(attachments);
         foreach(EmailAttachment attachment in Attachments)
         {
-          EmailAttachment value = attachment;
           XmlNode data = element.OwnerDocument.CreateElement("data");
-          value.SaveToXml(data);
+          attachment.SaveToXml(data);
           attachments.AppendChild(data);
         }
         ret = true;
@@ -848,30 +847,28 @@ namespace Galrilix.Network.Emails.ViewModels
         }
         foreach(EmailAttachment attachment in Attachments)
         {
-          EmailAttachment value = attachment;
           // Attachments are matched to saved nodes by the file_path attribute, so two attachments
           // with the same path share one data node.
-          XmlNode data = attachments.SelectNodes("data").Cast<XmlNode>().FirstOrDefault(d => d.Attributes["file_path"] != null && d.Attributes["file_path"].Value == value.FilePath);
+          XmlNode data = attachments.SelectNodes("data").Cast<XmlNode>().FirstOrDefault(d => d.Attributes["file_path"] != null && d.Attributes["file_path"].Value == attachment.FilePath);
           if(data == null)
           {
             data = element.OwnerDocument.CreateElement("data");
             attachments.AppendChild(data);
-            value.SaveToXml(data);
+            attachment.SaveToXml(data);
             ret = true;
           }
           else
           {
             // SaveToXml must run for every matched attachment, so it is not short-circuited behind
             // ret. The branch only keeps ret true once an earlier step has set it.
-            if(!ret) ret = value.SaveToXml(data);
-            else value.SaveToXml(data);
+            if(!ret) ret = attachment.SaveToXml(data);
+            else attachment.SaveToXml(data);
             children.Remove(data);
           }
         }
         foreach(XmlNode child in children)
         {
-          XmlNode child2 = child;
-          attachments.RemoveChild(child2);
+          attachments.RemoveChild(child);
         }
       }
       if(CssGroup != null)

@@ -66,9 +66,8 @@ namespace Galrilix.Network.Emails.ViewModels
 			// Renumbers rules after sorting so Order is always 0..n-1. For example, stored orders
 			// 5, 2, 9 load as 0, 1, 2 in the order 2, 5, 9.
 			int i = 0;
-			foreach (var j in lst.OrderBy(d => d.Order))
+			foreach (TemplateReference tr in lst.OrderBy(d => d.Order))
 			{
-				TemplateReference tr = j;
 				tr.Order = i++;
 				Rules.Add(tr);
 			}
