@@ -260,9 +260,7 @@ namespace Galrilix.Network.Emails.Services
             // when any step throws.
             this._error.Clear();
 
-            bool success = SendMessages_SeriesDynamic(_strRecipientList, from, message);
-            
-            return success;
+            return SendMessages_SeriesDynamic(_strRecipientList, from, message);
         }
         #endregion
 
@@ -317,10 +315,10 @@ namespace Galrilix.Network.Emails.Services
         /// Sends given messages.
         /// </summary>
         /// <param name="_strRecipientList">Message recipients.</param>
-        /// <param name="__sSendFrom">Sender email address.</param>
-        /// <param name="__isMailMessageSteam_Input">Mime message.</param>
+        /// <param name="from">Sender email address.</param>
+        /// <param name="message">Mime message.</param>
         /// <remarks>This method blocks until all messages have been sent.</remarks>
-        private bool SendMessages_SeriesDynamic(string[] _strRecipientList, string __sSendFrom, Stream __isMailMessageSteam_Input)
+        private bool SendMessages_SeriesDynamic(string[] _strRecipientList, string from, Stream message)
         {
             ArrayList _strRecipientArrayList_DoNotSend = new ArrayList();
 
@@ -348,7 +346,7 @@ namespace Galrilix.Network.Emails.Services
 
                 // The size passed is the byte count from the stream's current position to its end,
                 // which is what SendMessage then sends.
-                this._20160809WHNetSMTPClientSession.SetSender(__sSendFrom, __isMailMessageSteam_Input.Length - __isMailMessageSteam_Input.Position);
+                this._20160809WHNetSMTPClientSession.SetSender(from, message.Length - message.Position);
 
                 foreach (string _strReceiptItem_thisHost in _strRecipientList)
                 {
@@ -357,7 +355,7 @@ namespace Galrilix.Network.Emails.Services
                     this._20160809WHNetSMTPClientSession.AddRecipient(_strReceiptItem_thisHost.Trim());
                 }
 
-                this._20160809WHNetSMTPClientSession.SendMessage(__isMailMessageSteam_Input);
+                this._20160809WHNetSMTPClientSession.SendMessage(message);
 
                 this._20160809WHNetSMTPClientSession.Disconnect();
             }
