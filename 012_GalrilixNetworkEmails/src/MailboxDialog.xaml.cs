@@ -132,7 +132,7 @@ namespace Galrilix.Network.Emails
                         if (!found)
                         {
                             // No cached match, so the sender is asked on a worker thread. The
-                            // return makes Callback1 run only after that call finishes.
+                            // return makes OnRemoteSyncChecked run only after that call finishes.
                             Action syncSetting = new Action(() =>
                             {
                                 bool? allow = mailbox.Mailbox.siteConfigService.AllowRemoteSync(mailbox.DomainName);
@@ -144,23 +144,23 @@ namespace Galrilix.Network.Emails
                                         mailbox.SettingsId = null;
                                 }
                             });
-                            syncSetting.BeginInvoke(new AsyncCallback(Callback1), null);
+                            syncSetting.BeginInvoke(new AsyncCallback(OnRemoteSyncChecked), null);
                             return;
                         }
                     }
                 }
             }
             // This is the path with no remote check.
-            Callback1(null);
+            OnRemoteSyncChecked(null);
         }
 
-        void Callback1(IAsyncResult result)
+        void OnRemoteSyncChecked(IAsyncResult result)
         {
             // Runs on a pool thread after the remote check. Dispatcher.Invoke waits while the UI
             // thread reads the DataContext.
             if (!this.Dispatcher.CheckAccess())
             {
-                this.Dispatcher.Invoke((AsyncCallback)Callback1, result);
+                this.Dispatcher.Invoke((AsyncCallback)OnRemoteSyncChecked, result);
             }
             else
             {

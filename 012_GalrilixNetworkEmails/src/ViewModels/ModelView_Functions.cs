@@ -236,9 +236,9 @@ namespace Galrilix.Network.Emails.ViewModels {
 			FileName = FilePath.Substring(FilePath.LastIndexOf('\\') + 1);
 			// Only the first CDATA child is decoded. Its bytes fill the cache, so Data does not
 			// read the file. Without a CDATA child, any cached data is kept.
-			foreach (XmlNode jy in node.ChildNodes) {
-				if (jy.NodeType == XmlNodeType.CDATA) {
-					data = Convert.FromBase64String((jy as XmlCDataSection).Value);
+			foreach (XmlNode child in node.ChildNodes) {
+				if (child.NodeType == XmlNodeType.CDATA) {
+					data = Convert.FromBase64String((child as XmlCDataSection).Value);
 					break;
 				}
 			}
@@ -280,17 +280,17 @@ namespace Galrilix.Network.Emails.ViewModels {
 			XmlCDataSection ch;
 			bool hasFound = false;
 			string bsc;
-			foreach (XmlNode jy in node.ChildNodes) {
-				if (jy.NodeType == XmlNodeType.CDATA) {
+			foreach (XmlNode child in node.ChildNodes) {
+				if (child.NodeType == XmlNodeType.CDATA) {
 					hasFound = true;
 					// Data must be non-null here, since Convert.ToBase64String rejects null. It
 					// comes from an earlier load or a readable file.
 					bsc = Convert.ToBase64String(Data);
-					isDirty = isDirty || bsc != (jy as XmlCDataSection).Value;
+					isDirty = isDirty || bsc != (child as XmlCDataSection).Value;
 					// Once anything is dirty, every CDATA child is rewritten, even one that
 					// already matches.
 					if (isDirty)
-						(jy as XmlCDataSection).Value = bsc;
+						(child as XmlCDataSection).Value = bsc;
 				}
 			}
 			if (!hasFound) {
@@ -375,18 +375,18 @@ namespace Galrilix.Network.Emails.ViewModels {
 			// A missing style element leaves Style unchanged, while a missing text element resets
 			// Text to empty.
 			if (styleNode != null) {
-				foreach (XmlNode jy in styleNode.ChildNodes) {
-					if (jy.NodeType == XmlNodeType.CDATA) {
-						Style = (jy as XmlCDataSection).Value;
+				foreach (XmlNode child in styleNode.ChildNodes) {
+					if (child.NodeType == XmlNodeType.CDATA) {
+						Style = (child as XmlCDataSection).Value;
 						break;
 					}
 				}
 			}
 			styleNode = node.SelectSingleNode("text");
 			if (styleNode != null) {
-				foreach (XmlNode jy in styleNode.ChildNodes) {
-					if (jy.NodeType == XmlNodeType.CDATA) {
-						Text = (jy as XmlCDataSection).Value;
+				foreach (XmlNode child in styleNode.ChildNodes) {
+					if (child.NodeType == XmlNodeType.CDATA) {
+						Text = (child as XmlCDataSection).Value;
 						break;
 					}
 				}
@@ -462,11 +462,11 @@ namespace Galrilix.Network.Emails.ViewModels {
 			} else {
 				bool hasFound = false;
 				// Only the first CDATA child is compared and updated.
-				foreach (XmlNode jy in c.ChildNodes) {
-					if (jy.NodeType == XmlNodeType.CDATA) {
+				foreach (XmlNode child in c.ChildNodes) {
+					if (child.NodeType == XmlNodeType.CDATA) {
 						hasFound = true;
-						isDirty = isDirty || (jy as XmlCDataSection).Value != Style;
-						(jy as XmlCDataSection).Value = Style;
+						isDirty = isDirty || (child as XmlCDataSection).Value != Style;
+						(child as XmlCDataSection).Value = Style;
 						break;
 					}
 				}
@@ -485,11 +485,11 @@ namespace Galrilix.Network.Emails.ViewModels {
 				isDirty = true;
 			} else {
 				bool hasFound = false;
-				foreach (XmlNode jy in c.ChildNodes) {
-					if (jy.NodeType == XmlNodeType.CDATA) {
+				foreach (XmlNode child in c.ChildNodes) {
+					if (child.NodeType == XmlNodeType.CDATA) {
 						hasFound = true;
-						isDirty = isDirty || (jy as XmlCDataSection).Value != Text;
-						(jy as XmlCDataSection).Value = Text;
+						isDirty = isDirty || (child as XmlCDataSection).Value != Text;
+						(child as XmlCDataSection).Value = Text;
 						break;
 					}
 				}
