@@ -249,9 +249,9 @@ namespace Galrilix.Network.Emails
         private void SetUpdateSelection(MenuItem item)
         {
             if (item == null ) return;
-            if ((object)item == (object)this.blueSkinMenuItem) this.ViewModelMain.SkinIndex = 0;
-            else if ((object)item == (object)this.greenSkinMenuItem) this.ViewModelMain.SkinIndex = 1;
-            else if ((object)item == (object)this.orangeSkinMenuItem) this.ViewModelMain.SkinIndex = 2;
+            if (item == this.blueSkinMenuItem) this.ViewModelMain.SkinIndex = 0;
+            else if (item == this.greenSkinMenuItem) this.ViewModelMain.SkinIndex = 1;
+            else if (item == this.orangeSkinMenuItem) this.ViewModelMain.SkinIndex = 2;
 
             SetUpdateSelection();
         }

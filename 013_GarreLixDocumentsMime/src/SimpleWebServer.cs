@@ -55,7 +55,7 @@ namespace GarreLix.Documents.Mime
 	  }
 	  else
 	  {
-		resp.StatusCode = (int)500;
+		resp.StatusCode = 500;
 	  }
 	}
 
@@ -97,7 +97,7 @@ namespace GarreLix.Documents.Mime
 		HttpListenerResponse resp = ctx.Response;
 		string path = InstallPath + rel_url.Replace('/', Path.DirectorySeparatorChar);
 		if (!File.Exists(path))
-			resp.StatusCode = (int)404;
+			resp.StatusCode = 404;
 		else
 		{
 			string ext = rel_url.LastIndexOf('.') == -1 ? "" : rel_url.Substring(rel_url.LastIndexOf('.'));
@@ -132,10 +132,10 @@ namespace GarreLix.Documents.Mime
 					}
 				}
 				if (!found)
-					resp.StatusCode = (int)404;
+					resp.StatusCode = 404;
 			}
 			else
-				resp.StatusCode = (int)404;
+				resp.StatusCode = 404;
 		}
 	}
 
@@ -151,7 +151,7 @@ namespace GarreLix.Documents.Mime
 				long length = fs.Length;
 				resp.ContentEncoding = Encoding.UTF8;
 				resp.ContentLength64 = length;
-				resp.StatusCode = (int)200;
+				resp.StatusCode = 200;
 				long bytes_left = 0;
 				while (bytes_left < length)
 				{
@@ -183,7 +183,7 @@ namespace GarreLix.Documents.Mime
 			long length = strm.Length;
 			resp.ContentEncoding = encoding;
 			resp.ContentLength64 = length;
-			resp.StatusCode = (int)200;
+			resp.StatusCode = 200;
 			long bytes_left = 0;
 			while (bytes_left < length)
 			{

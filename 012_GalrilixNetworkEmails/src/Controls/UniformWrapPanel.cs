@@ -7,7 +7,7 @@ namespace Galrilix.Network.Emails.Controls
     {
         public static readonly DependencyProperty StretchEqualProperty =
            DependencyProperty.Register("StretchEqual", typeof(bool),
-            typeof(UniformWrapPanel), new FrameworkPropertyMetadata((bool)true,
+            typeof(UniformWrapPanel), new FrameworkPropertyMetadata(true,
            new PropertyChangedCallback(OnStretchEqualChanged)));
 
         public bool StretchEqual

@@ -22,12 +22,12 @@ namespace Galrilix.Network.Emails.ViewModels
 			// culture parameter.
 			if( size / BytesPerMegabyte > 0 )
 			{
-				float mb = (float)( size / (float)( BytesPerMegabyte ) );
+				float mb = size / (float)( BytesPerMegabyte );
 				return String.Format( "{0:f2} MB", mb );
 			}
 			else if( size / BytesPerKilobyte > 0 )
 			{
-				float kb = (float)( size / (float)( BytesPerKilobyte ) );
+				float kb = size / (float)( BytesPerKilobyte );
 				return String.Format( "{0:f2} KB", kb );
 			}
 			else

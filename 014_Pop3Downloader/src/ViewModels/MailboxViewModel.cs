@@ -1591,7 +1591,7 @@ namespace Pop3Downloader.ViewModels
             ));
 
         public static readonly DependencyProperty IsDirectoryAvailableProperty = DependencyProperty.Register("IsDirectoryAvailable", typeof(bool), typeof(MailboxViewModel),
-           new UIPropertyMetadata((bool)false, (DependencyObject o, DependencyPropertyChangedEventArgs e) =>
+           new UIPropertyMetadata(false, (DependencyObject o, DependencyPropertyChangedEventArgs e) =>
             {
                 (o as MailboxViewModel).IsDirectoryAvailable = (bool)e.NewValue;
             }
@@ -1601,13 +1601,13 @@ namespace Pop3Downloader.ViewModels
             new UIPropertyMetadata(22.0));
 
         public static readonly DependencyProperty RememberMailboxesProperty = DependencyProperty.Register("RememberMailboxes", typeof(bool), typeof(MailboxViewModel),
-            new UIPropertyMetadata((bool)false, (DependencyObject o, DependencyPropertyChangedEventArgs e) =>
+            new UIPropertyMetadata(false, (DependencyObject o, DependencyPropertyChangedEventArgs e) =>
                 {
                     (o as MailboxViewModel).RememberMailboxes = (bool)e.NewValue;
                 }
             ));
         public static readonly DependencyProperty RefreshRequestedProperty = DependencyProperty.Register("RefreshRequested", typeof(bool), typeof(MailboxViewModel),
-            new UIPropertyMetadata((bool)false));
+            new UIPropertyMetadata(false));
 
         public static readonly DependencyProperty IsUnlockedProperty = DependencyProperty.Register("IsUnlocked", typeof(bool), typeof(MailboxViewModel),
             new UIPropertyMetadata((bool)false, (DependencyObject o, DependencyPropertyChangedEventArgs e) =>
