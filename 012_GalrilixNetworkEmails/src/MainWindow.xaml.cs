@@ -384,8 +384,8 @@ namespace Galrilix.Network.Emails
             var w = ar.AsyncState as InfoDisplayDialog;
             try
             {
-                System.Windows.Documents.Block abc = Utils.XamlBlockParser.ParseXaml(updatePageResult);
-                w.Document.Blocks.Add(abc);
+                System.Windows.Documents.Block block = Utils.XamlBlockParser.ParseXaml(updatePageResult);
+                w.Document.Blocks.Add(block);
                 w.HideOnClose = false;
             }
             catch { }

@@ -25,17 +25,17 @@ namespace Galrilix.Network.Emails.Controls
             Rectangle r_right = Template.FindName("___right", this) as Rectangle;
             if (r_right != null) rThumbs.SetRightEdgeElem(r_right);
             Rectangle r_left = Template.FindName("___left", this) as Rectangle;
-            if (r_left != null) rThumbs.Set_LeftEdgeElem(r_left);
+            if (r_left != null) rThumbs.SetLeftEdgeElem(r_left);
             Rectangle r_bottom = Template.FindName("___bottom", this) as Rectangle;
             if (r_bottom != null) rThumbs.SetBottomEdgeElem(r_bottom);
             Rectangle r_LB = Template.FindName("___leftbottom", this) as Rectangle;
             if (r_LB != null) rThumbs.SetLeftBottomEdgeElem(r_LB);
             Rectangle r_RB = Template.FindName("___rightbottom", this) as Rectangle;
             if (r_RB != null) rThumbs.SetRightBottomEdgeElem(r_RB);
-            Border meh = Template.FindName("___top", this) as Border;
-            if (meh != null)
+            Border topBar = Template.FindName("___top", this) as Border;
+            if (topBar != null)
             {
-                meh.MouseLeftButtonDown += delegate(object sender, MouseButtonEventArgs e)
+                topBar.MouseLeftButtonDown += delegate(object sender, MouseButtonEventArgs e)
                 {
                     // DragMove works only while the left button is held, which this handler
                     // guarantees.

@@ -20,7 +20,7 @@ namespace Galrilix.Network.Emails.Controls
         public WindowResizer(Window window) { this.window = window; }
 
         public void SetRightEdgeElem(FrameworkElement element) { Attach(element, Edge.Right, Cursors.SizeWE); }
-        public void Set_LeftEdgeElem(FrameworkElement element) { Attach(element, Edge.Left, Cursors.SizeWE); }
+        public void SetLeftEdgeElem(FrameworkElement element) { Attach(element, Edge.Left, Cursors.SizeWE); }
         public void SetBottomEdgeElem(FrameworkElement element) { Attach(element, Edge.Bottom, Cursors.SizeNS); }
         public void SetLeftBottomEdgeElem(FrameworkElement element) { Attach(element, Edge.Left | Edge.Bottom, Cursors.SizeNESW); }
         public void SetRightBottomEdgeElem(FrameworkElement element) { Attach(element, Edge.Right | Edge.Bottom, Cursors.SizeNWSE); }

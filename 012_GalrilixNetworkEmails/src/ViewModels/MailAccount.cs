@@ -2639,17 +2639,17 @@ namespace Galrilix.Network.Emails.ViewModels
             {
               StreamReader reader = new StreamReader(filename);
               string header = "";
-              var tmp = reader.ReadLine();
+              var line = reader.ReadLine();
 
-              if (tmp != null)
+              if (line != null)
               {
-                while (tmp.Trim() == "")
-                  tmp = reader.ReadLine();
+                while (line.Trim() == "")
+                  line = reader.ReadLine();
 
-                while (tmp != null && tmp.Trim() != "")
+                while (line != null && line.Trim() != "")
                 {
-                  header += tmp + "\r\n";
-                  tmp = reader.ReadLine();
+                  header += line + "\r\n";
+                  line = reader.ReadLine();
                 }
               }
 
