@@ -103,10 +103,10 @@ namespace Galrilix.Network.Emails.Controls
                 AddressListItem entry = null;
                 if (!string.IsNullOrEmpty(AddressTextBox.Text))
                 {
-                    // Reuses an entry created by this control with the same CurrencyName, so
+                    // Reuses an entry created by this control with the same DisplayName, so
                     // entering the same address again updates it instead of adding a duplicate.
-                    if (Group.Contacts.Where(d => d.IsNew == true && d.CurrencyName == AddressTextBox.Text).Any())
-                        entry = Group.Contacts.Where(d => d.IsNew == true && d.CurrencyName == AddressTextBox.Text).Take(1).Single();
+                    if (Group.Contacts.Where(d => d.IsNew == true && d.DisplayName == AddressTextBox.Text).Any())
+                        entry = Group.Contacts.Where(d => d.IsNew == true && d.DisplayName == AddressTextBox.Text).Take(1).Single();
                 }
                 if (entry == null)
                 {
@@ -115,9 +115,9 @@ namespace Galrilix.Network.Emails.Controls
 
                     entry.Owner = Group;
                     entry.Kind = AddressKind.OutgoingAddress;
-                    entry.CurrencyName = AddressTextBox.Text;
-                    if (!string.IsNullOrEmpty(entry.CurrencyName))
-                        entry.Aliases.Add(entry.CurrencyName);
+                    entry.DisplayName = AddressTextBox.Text;
+                    if (!string.IsNullOrEmpty(entry.DisplayName))
+                        entry.Aliases.Add(entry.DisplayName);
                     entry.AddressValue = NameTextBox.Text;
                     Group.Contacts.Add(entry);
                     Group.AddressFilter = "";
@@ -154,17 +154,17 @@ namespace Galrilix.Network.Emails.Controls
                     entry.Owner = Group;
                     entry.Kind = AddressKind.OutgoingAddress;
                     entry.AddressValue = NameTextBox.Text;
-                    entry.CurrencyName = AddressTextBox.Text;
-                    if (!string.IsNullOrEmpty(entry.CurrencyName))
-                        entry.Aliases.Add(entry.CurrencyName);
+                    entry.DisplayName = AddressTextBox.Text;
+                    if (!string.IsNullOrEmpty(entry.DisplayName))
+                        entry.Aliases.Add(entry.DisplayName);
 
                     Group.Contacts.Add(entry);
                 }
                 else
                 {
-                    entry.CurrencyName = AddressTextBox.Text;
-                    if (!string.IsNullOrEmpty(entry.CurrencyName))
-                        entry.Aliases.Add(entry.CurrencyName);
+                    entry.DisplayName = AddressTextBox.Text;
+                    if (!string.IsNullOrEmpty(entry.DisplayName))
+                        entry.Aliases.Add(entry.DisplayName);
 
                     entry.RaiseDisplayTextChanged();
                 }
@@ -188,7 +188,7 @@ namespace Galrilix.Network.Emails.Controls
                 if (item != null && item.IsNew)
                 {
                     NameTextBox.SetTextValue(item.AddressValue);
-                    AddressTextBox.SetTextValue(item.CurrencyName);
+                    AddressTextBox.SetTextValue(item.DisplayName);
                 }
             }
         }

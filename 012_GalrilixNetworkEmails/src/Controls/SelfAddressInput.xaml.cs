@@ -38,7 +38,7 @@ namespace Galrilix.Network.Emails.Controls
 
         /// <summary>
         /// Picking a suggestion makes it the selected contact and fills the other box from the same
-        /// entry; NameInput carries AddressValue and AddressInput carries CurrencyName throughout
+        /// entry; NameInput carries AddressValue and AddressInput carries DisplayName throughout
         /// this control.
         /// </summary>
         private void OnNameInputAutoCompleted(object sender, AutoCompletedEventArgs e)
@@ -48,7 +48,7 @@ namespace Galrilix.Network.Emails.Controls
                 var address = e.CompletedObject as AddressListItem;
                 address.Owner = Owner;
                 Owner.SelectedContact = address;
-                AddressInput.SetTextValue(address.CurrencyName);
+                AddressInput.SetTextValue(address.DisplayName);
             }
         }
 
@@ -78,10 +78,10 @@ namespace Galrilix.Network.Emails.Controls
                     address.IsNew = true;
                     address.Owner = Owner;
                     address.Kind = AddressKind.OutgoingAddress;
-                    address.CurrencyName = AddressInput.Text;
-                    // An empty CurrencyName is never added as an alias.
-                    if (!string.IsNullOrEmpty(address.CurrencyName))
-                        address.Aliases.Add(address.CurrencyName);
+                    address.DisplayName = AddressInput.Text;
+                    // An empty DisplayName is never added as an alias.
+                    if (!string.IsNullOrEmpty(address.DisplayName))
+                        address.Aliases.Add(address.DisplayName);
                     address.AddressValue = NameInput.Text;
                     Owner.SelectedContact = address;
                 }
@@ -110,7 +110,7 @@ namespace Galrilix.Network.Emails.Controls
                     return;
                 if (!string.IsNullOrEmpty(AddressInput.Text) && !address.Aliases.Contains(AddressInput.Text))
                     address.Aliases.Add(AddressInput.Text);
-                address.CurrencyName = AddressInput.Text;
+                address.DisplayName = AddressInput.Text;
             }
         }
     }

@@ -34,7 +34,7 @@ namespace Galrilix.Network.Emails.ViewModels
         /// </summary>
         public string DisplayText
         {
-            get { return "\"" + CurrencyName + "\" <" + AddressValue + ">"; }
+            get { return "\"" + DisplayName + "\" <" + AddressValue + ">"; }
         }
         #endregion Public Properties
 
@@ -114,10 +114,10 @@ namespace Galrilix.Network.Emails.ViewModels
             {
                 // For an existing entry, only a non-empty name is added, as an alias, and never
                 // twice.
-                if (!string.IsNullOrEmpty(CurrencyName))
+                if (!string.IsNullOrEmpty(DisplayName))
                 {
-                    if (!iea.Aliases.Contains(CurrencyName))
-                        iea.Aliases.Add(CurrencyName);
+                    if (!iea.Aliases.Contains(DisplayName))
+                        iea.Aliases.Add(DisplayName);
                 }
             }
             IsNew = false;

@@ -30,7 +30,7 @@ namespace Galrilix.Network.Emails.ViewModels
         /// <summary>
         /// Backed by the display field. DisplayText shows this value in quotes before the address.
         /// </summary>
-        public string CurrencyName
+        public string DisplayName
         {
             get { return display; }
             set
@@ -38,7 +38,7 @@ namespace Galrilix.Network.Emails.ViewModels
                 if (display != value)
                 {
                     display = value;
-                    RaisePropertyChanged("CurrencyName");
+                    RaisePropertyChanged("DisplayName");
                 }
             }
         }
@@ -105,7 +105,7 @@ namespace Galrilix.Network.Emails.ViewModels
         {
             AddressValue = r.AddressValue;
             Weight = r.Weight;
-            CurrencyName = r.CurrencyName;
+            DisplayName = r.DisplayName;
             Kind = r.Kind;
             Usage = r.Usage;
             IsNew = r.IsNew;
@@ -143,7 +143,7 @@ namespace Galrilix.Network.Emails.ViewModels
             Weight = int.Parse(a.Value);
 
             a = n.Attributes["currName"];
-            if (a != null) CurrencyName = a.Value;
+            if (a != null) DisplayName = a.Value;
 
             System.Xml.XmlNodeList nl = n.SelectNodes("alias");
             foreach (System.Xml.XmlNode n1 in nl)
@@ -174,7 +174,7 @@ namespace Galrilix.Network.Emails.ViewModels
             n.Attributes.Append(a);
 
             a = n.OwnerDocument.CreateAttribute("currName");
-            a.Value = CurrencyName;
+            a.Value = DisplayName;
             n.Attributes.Append(a);
 
             a = n.OwnerDocument.CreateAttribute("refCount");
@@ -214,7 +214,7 @@ namespace Galrilix.Network.Emails.ViewModels
                 {
                     adr = new AddressListItem();
                     adr.CopyFrom(this);
-                    adr.CurrencyName = s;
+                    adr.DisplayName = s;
                     adr.RefCount = RefCount;
                     Addresses.Add(adr);
                 }

@@ -184,7 +184,7 @@ namespace Galrilix.Network.Emails.ViewModels
 						{
 							// Scale is stored on the shared items, so each lookup overwrites the
 							// scores left by the previous one.
-							addressEntry.Scale = Similarity( addressEntry.CurrencyName, NameFilter, true );
+							addressEntry.Scale = Similarity( addressEntry.DisplayName, NameFilter, true );
 						}
 
 						// Sorts by similarity, then by RefCount, keeps scores above 0.1 that pass
@@ -288,7 +288,7 @@ namespace Galrilix.Network.Emails.ViewModels
 		/// <returns>Returns an Address representation of the selected contact.</returns>
 		public Address ToAddress()
 		{
-			return SelectedContact == null ? null : new MailboxAddress( SelectedContact.CurrencyName, SelectedContact.AddressValue );
+			return SelectedContact == null ? null : new MailboxAddress( SelectedContact.DisplayName, SelectedContact.AddressValue );
 		}
 
 		public System.Windows.Input.ICommand SelectCommand
@@ -331,10 +331,10 @@ namespace Galrilix.Network.Emails.ViewModels
 				bookEntry.CopyFrom( SelectedContact );
 				Book.AddressBook.Add( bookEntry );
 			}
-			else if( !string.IsNullOrEmpty( SelectedContact.CurrencyName ) )
+			else if( !string.IsNullOrEmpty( SelectedContact.DisplayName ) )
 			{
-				if( !bookEntry.Aliases.Contains( SelectedContact.CurrencyName ) )
-					bookEntry.Aliases.Add( SelectedContact.CurrencyName );
+				if( !bookEntry.Aliases.Contains( SelectedContact.DisplayName ) )
+					bookEntry.Aliases.Add( SelectedContact.DisplayName );
 			}
 			// Clearing IsNew disables AddToGroupCommand for this contact.
 			SelectedContact.IsNew = false;
@@ -419,7 +419,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
 			foreach( AddressListItem oContact in Contacts )
 			{
-				mailbox = new MailboxAddress( oContact.CurrencyName, oContact.AddressValue.Trim() );
+				mailbox = new MailboxAddress( oContact.DisplayName, oContact.AddressValue.Trim() );
 				addresses.Add( mailbox );
 			}
 
@@ -505,7 +505,7 @@ namespace Galrilix.Network.Emails.ViewModels
 			{
 				AddressListItem oContact = new AddressListItem();
 				oContact.AddressValue = xnMailbox.Attributes["address"].Value;
-				oContact.CurrencyName = xnMailbox.Attributes["name"].Value;
+				oContact.DisplayName = xnMailbox.Attributes["name"].Value;
 				oContact.Kind = (AddressKind)Enum.Parse( typeof( AddressKind ), xnMailbox.Attributes["type"].Value );
 				oContact.Owner = this;
 
@@ -524,7 +524,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
 			foreach( AddressListItem oContact in Contacts )
 			{
-				xnMatch = FindMailbox( xn, oContact.Kind.ToString(), oContact.AddressValue, oContact.CurrencyName );
+				xnMatch = FindMailbox( xn, oContact.Kind.ToString(), oContact.AddressValue, oContact.DisplayName );
 
 				if( xnMatch == null )
 				{
@@ -540,7 +540,7 @@ namespace Galrilix.Network.Emails.ViewModels
 					xnMatch.Attributes.Append( attr );
 
 					attr = xn.OwnerDocument.CreateAttribute( "name" );
-					attr.Value = oContact.CurrencyName;
+					attr.Value = oContact.DisplayName;
 					xnMatch.Attributes.Append( attr );
 
 					result = true;
