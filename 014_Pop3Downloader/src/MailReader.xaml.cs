@@ -50,22 +50,22 @@ namespace Pop3Downloader
             if (args.Name.EndsWith(".resources"))
             {
                 System.Reflection.Assembly asm = null;
-                string aname = args.RequestingAssembly.FullName;
-                if (!iodllcache.TryGetValue (aname, out asm))
+                string key = args.RequestingAssembly.FullName;
+                if (!iodllcache.TryGetValue (key, out asm))
                 {
                     // "Foo.Bar.resources" requested by "Mail.View, Version=…" loads
                     // Extensions\Visual\Bar\Mail.View.dll.
-                    string exn = args.Name.Substring(0, args.Name.Length - ".resources".Length);
-                    exn = exn.Substring(exn.LastIndexOf('.') + 1);
+                    string folderName = args.Name.Substring(0, args.Name.Length - ".resources".Length);
+                    folderName = folderName.Substring(folderName.LastIndexOf('.') + 1);
 
-                    string fn = System.AppDomain.CurrentDomain.BaseDirectory.TrimEnd(new char[] { '\\' }) + "\\" + @"Extensions\Visual\" + exn;
+                    string dir = System.AppDomain.CurrentDomain.BaseDirectory.TrimEnd(new char[] { '\\' }) + "\\" + @"Extensions\Visual\" + folderName;
 
-                    string dlln = aname.Substring(0, aname.IndexOf(',')).Trim();
-                    if (System.IO.File.Exists(fn + @"\" + dlln + ".dll"))
+                    string asmName = key.Substring(0, key.IndexOf(',')).Trim();
+                    if (System.IO.File.Exists(dir + @"\" + asmName + ".dll"))
                     {
-                        asm = System.Reflection.Assembly.LoadFile (fn + @"\" + dlln + ".dll");
-                        iodllcache.Add(aname, asm);
-                    } else iodllcache.Add(aname, null);
+                        asm = System.Reflection.Assembly.LoadFile (dir + @"\" + asmName + ".dll");
+                        iodllcache.Add(key, asm);
+                    } else iodllcache.Add(key, null);
                 }
                 return asm;
             } 
@@ -111,14 +111,14 @@ namespace Pop3Downloader
 
         private void OnSelectFolder(object sender, TransCompSelectFolderEventArgs e)
         {
-            System.Windows.Forms.FolderBrowserDialog frd = new System.Windows.Forms.FolderBrowserDialog();
-            frd.SelectedPath = e.InitialFolderPath;
-            frd.Description = e.EventTitle;
+            System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
+            dialog.SelectedPath = e.InitialFolderPath;
+            dialog.Description = e.EventTitle;
             
-            System.Windows.Forms.DialogResult os = frd.ShowDialog();
-            if (os == System.Windows.Forms.DialogResult.OK)
+            System.Windows.Forms.DialogResult result = dialog.ShowDialog();
+            if (result == System.Windows.Forms.DialogResult.OK)
             {
-                e.SelectedFolderPath = frd.SelectedPath;
+                e.SelectedFolderPath = dialog.SelectedPath;
                 e.IsSelectionMade = true;
                 // Marked handled only on OK; a cancelled dialog lets the event keep routing.
                 e.Handled = true;

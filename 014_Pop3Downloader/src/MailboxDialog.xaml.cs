@@ -80,10 +80,10 @@ namespace Pop3Downloader
                     _mailbox.Title = editionservice.SuggestedName;
                     _mailbox.EditionName = editionservice.EditionName;
                     _mailbox.ServiceDescription = editionservice.ServiceDescription;
-                    XmlDocument xmo = new XmlDocument();
+                    XmlDocument xmlConfig = new XmlDocument();
                     // Malformed template XML throws here and stops the rest of the load.
-                    xmo.LoadXml(editionservice.XmlConfiguration);
-                    _mailbox.LoadConnectionAttributes(xmo.DocumentElement);
+                    xmlConfig.LoadXml(editionservice.XmlConfiguration);
+                    _mailbox.LoadConnectionAttributes(xmlConfig.DocumentElement);
                     if (editionservice.LogoData != null)
                         _mailbox.LoadThumbnail(editionservice.LogoData);
                     items.Add(_mailbox);
@@ -195,7 +195,7 @@ namespace Pop3Downloader
             // Appends " - n" until no other mailbox in Settings.Items has the title; the suffix is
             // always built on the base title, e.g. "Gmail" taken gives "Gmail - 1", then "Gmail -
             // 2".
-            string ntitle = sourcevm.Title;
+            string newTitle = sourcevm.Title;
             int i = 1;
             while (true)
             {
@@ -203,30 +203,30 @@ namespace Pop3Downloader
                 foreach (MailAccountViewModel v in sourcevm.Settings.Items)
                 {
                     if (v == sourcevm) continue;
-                    if (v.Title == ntitle)
+                    if (v.Title == newTitle)
                     {
-                        ntitle = sourcevm.Title + " - " + i.ToString ();
+                        newTitle = sourcevm.Title + " - " + i.ToString ();
                         ++i; found = true; break;
                     }
                 }
                 if (! found) break;
             }
-            if (ntitle != sourcevm.Title) sourcevm.Title = ntitle;
+            if (newTitle != sourcevm.Title) sourcevm.Title = newTitle;
 
 
 
             // Picks a folder name not yet on disk, e.g. "Gmail" existing gives "Gmail_1".
-            string suggestename = sourcevm.Title;
+            string suggestedName = sourcevm.Title;
             i = 1;
             string pt;
             while (true)
             {
-                pt = sourcevm.Settings.RootStorePath.TrimEnd(new char []{'\\'}) + "\\" + suggestename;
-                if (System.IO.Directory.Exists(pt)) {suggestename = sourcevm.Title + "_" + i.ToString (); ++i;}
+                pt = sourcevm.Settings.RootStorePath.TrimEnd(new char []{'\\'}) + "\\" + suggestedName;
+                if (System.IO.Directory.Exists(pt)) {suggestedName = sourcevm.Title + "_" + i.ToString (); ++i;}
                 else break;
             }
             
-            sourcevm.MailboxDir = suggestename;
+            sourcevm.MailboxDir = suggestedName;
             
             sourcevm.IsFilterEnabled = autoincrement;
             // Marks the account as built from a template; accepting the dialog clears it.

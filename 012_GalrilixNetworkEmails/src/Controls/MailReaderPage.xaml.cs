@@ -32,9 +32,9 @@ namespace Galrilix.Network.Emails.Controls
                 {
                     // Keeps the last dotted segment before ".resources" as the folder name, e.g.
                     // "A.B.Viewer.resources" gives "Viewer".
-                    string dllname = args.Name.Substring(0, args.Name.Length - ".resources".Length);
-                    dllname = dllname.Substring(dllname.LastIndexOf('.') + 1);
-                    string dir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(new char[] { '\\' }) + "\\Extensions\\Visual\\" + dllname;
+                    string folderName = args.Name.Substring(0, args.Name.Length - ".resources".Length);
+                    folderName = folderName.Substring(folderName.LastIndexOf('.') + 1);
+                    string dir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(new char[] { '\\' }) + "\\Extensions\\Visual\\" + folderName;
                     string asmName = key.Substring(0, key.IndexOf(',')).Trim();
                     if (System.IO.File.Exists(dir + "\\" + asmName + ".dll"))
                     {
