@@ -249,9 +249,9 @@ namespace Galrilix.Network.Emails
         private void SetUpdateSelection(MenuItem item)
         {
             if (item == null ) return;
-            if ((object)item == (object)this.blueSkinMenuItem) this.ViewModelMain.SkinIndex = 0;
-            else if ((object)item == (object)this.greenSkinMenuItem) this.ViewModelMain.SkinIndex = 1;
-            else if ((object)item == (object)this.orangeSkinMenuItem) this.ViewModelMain.SkinIndex = 2;
+            if (item == this.blueSkinMenuItem) this.ViewModelMain.SkinIndex = 0;
+            else if (item == this.greenSkinMenuItem) this.ViewModelMain.SkinIndex = 1;
+            else if (item == this.orangeSkinMenuItem) this.ViewModelMain.SkinIndex = 2;
 
             SetUpdateSelection();
         }
@@ -384,8 +384,8 @@ namespace Galrilix.Network.Emails
             var w = ar.AsyncState as InfoDisplayDialog;
             try
             {
-                System.Windows.Documents.Block abc = Utils.XamlBlockParser.ParseXaml(updatePageResult);
-                w.Document.Blocks.Add(abc);
+                System.Windows.Documents.Block block = Utils.XamlBlockParser.ParseXaml(updatePageResult);
+                w.Document.Blocks.Add(block);
                 w.HideOnClose = false;
             }
             catch { }
