@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		private bool _1103362735Flag;
 		private bool _766678623Flag;
 
-		// Change is ChangeSender's (ChangeSender.h21.cs): the data providers' records set it too; the views
+		// Change is ChangeSender's (ChangeSender.Change.cs): the data providers' records set it too; the views
 		// read it under each of the names that follow.
 		public ChangeKind ChangeType { get { return Change; } set { Change = value; } }
 
