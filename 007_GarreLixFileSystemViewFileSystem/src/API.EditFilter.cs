@@ -6,7 +6,7 @@ using GarreLix.FileSystem.Data;
 namespace GarreLix.FileSystem.View.FileSystemVShellDB
 {
     // API's filter dialog, moved here whole from API.cs: it opens FilterEditor (as __1571139210, see
-    // __1571139210.n5.cs) over one of each entity kind's two record generations (EditFilterRecords.n5.cs).
+    // __1571139210.cs) over one of each entity kind's two record generations (EditFilterRecords.cs).
     public static partial class API
     {
         /// <summary>
