@@ -25,7 +25,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
     /// The parts of DataProviderStore that work on the shell's views: filter histories, annotations
     /// of a view's entity and the folder watchers that feed the views' sets (moved whole from
     /// DataProviderStore.cs). The views' sets and nodes (EntitySet, FolderNode, VirtualFolderNode) and the
-    /// saved filters (VShellNodeHolder) are in EntitySet.h21.cs; EntityKind is the entity kind of 005 and
+    /// saved filters (VShellNodeHolder) are in ViewSets.cs; EntityKind is the entity kind of 005 and
     /// 007's API (__259562463).
     /// </summary>
     public static partial class DataProviderStore
