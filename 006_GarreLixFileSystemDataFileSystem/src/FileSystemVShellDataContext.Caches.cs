@@ -3,8 +3,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	using System.Collections.Concurrent;
 
 	/// <summary>
-	/// The cache names that FileSystemVShellDataContext.11.cs reads and writes, joined to the bags, indexes, flags and locks
-	/// of the same records in FileSystemVShellDataContext.7.designer.cs, so both halves keep one cache per table slot.
+	/// The cache names that FileSystemVShellDataContext.AttachedCaches.cs reads and writes, joined to the bags, indexes, flags and locks
+	/// of the same records in FileSystemVShellDataContext.Constructors.designer.cs, so both halves keep one cache per table slot.
 	/// </summary>
 	public partial class FileSystemVShellDataContext
 	{
