@@ -921,7 +921,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 	/// <summary>
 	/// A security storage (Access.SecurityStorage) in the form the storage view models read: a FileEntry17
-	/// (its values in RecordEntry.d14e.cs) under the property names the resource descriptors give its columns,
+	/// (its values in RecordEntry.StorageValues.cs) under the property names the resource descriptors give its columns,
 	/// with its domains, log entries, root and the change flags of its sets.
 	/// </summary>
 	[Table(Name="Access.[SecurityStorage]")]

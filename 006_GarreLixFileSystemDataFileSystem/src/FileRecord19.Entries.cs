@@ -9,7 +9,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// derives from, so the list is held in memory and filled with the columns of the context's entry rows, each
 	/// linked to this context, while it is empty or after __914044169 was set, as the node sets it to load it
 	/// again. The mail node's values in table order are Name, Path, Title and Subtitle (AppEntryID, ApplCntxtID,
-	/// EntryDisplayName, EntryName, MailRecord.f17b.cs); its keys MailKey and _1302352103 are the AppEntryID
+	/// EntryDisplayName, EntryName, MailRecord.SortNames.cs); its keys MailKey and _1302352103 are the AppEntryID
 	/// (our choice). Setting it to null drops the rows and the list, so that the next read loads them again.
 	/// Edits to the list are not written back to the rows.
 	/// </summary>

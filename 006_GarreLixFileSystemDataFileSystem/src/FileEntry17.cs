@@ -6,7 +6,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 	/// <summary>
 	/// A security storage as 005's storage view model holds it: either form of the Access.SecurityStorage row,
 	/// SecurityStorage (RecordEntry) or SecurityStorage2 (ShellEdge, the row its domains and log entries
-	/// link to). StoreBase, the base of both, carries it (FolderEntries.cs, FileEntry17.d14e.cs).
+	/// link to). StoreBase, the base of both, carries it (FolderEntries.cs, StoreBase.ViewMarks.cs).
 	/// </summary>
 	public partial interface FileEntry17 : INotifyPropertyChanging, INotifyPropertyChanged
 	{
