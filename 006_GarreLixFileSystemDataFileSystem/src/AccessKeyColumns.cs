@@ -2,7 +2,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
 	using System.Data.Linq;
 
-	// The access record's key columns under the names the access sources' filters give them (issue 19).
+	// The access record's key columns under the names the access sources' filters give them.
 
 	public partial class FileItem2
 	{

@@ -1,5 +1,5 @@
-// Issue 14's other groups' records (FileRecord16/19/4, FolderRecord, FileEntry8/18, FileItem2, FolderItem2) as the
-// group C shapes (DataRecords.Shapes.cs) that the UI layer reads them through: the members they lacked.
+// Other files' records (FileRecord16/19/4, FolderRecord, FileEntry8/18, FileItem2, FolderItem2) as the
+// shapes (DataRecords.Shapes.cs) that the UI layer reads them through: the members they lacked.
 namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
 	using System;

@@ -1,4 +1,4 @@
-// The UI layer's (005) names for records it only reads through them, left after issue 14's groups A-D: each is
+// The rest of the UI layer's (005) names for records it only reads through them: each is
 // the shape of the two records (the [Table] row and its [DataContract] twin) that a view model binds by turns
 // (before and after FileSystemSyncView is initialized). The view model reads the shape's members in the order of
 // its table's columns, so each member is implemented explicitly on the column it stands for; a hidden name is the

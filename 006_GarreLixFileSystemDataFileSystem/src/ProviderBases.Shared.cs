@@ -4,7 +4,7 @@ using System.Data.Linq;
 namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
 	// The data providers' bases (009) whose hooks name records of
-	// issue 14's other groups. Each hook gets the owner, the owner's set and a list for the
+	// other files of 006. Each hook gets the owner, the owner's set and a list for the
 	// members it adds or changes: the plain hook runs when the set is first read, the ByRef one when
 	// the set is assigned. A hook does nothing by default and leaves the result untouched.
 

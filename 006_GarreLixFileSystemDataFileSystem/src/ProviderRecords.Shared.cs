@@ -6,7 +6,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
 	// The records of the data providers (009): what they read from the account settings, the
 	// security stores, the configuration, the annotations and the disk, and what their change
-	// handlers write back, the ones that name records of issue 14's other groups.
+	// handlers write back, the ones that name records of other files of 006.
 
 	/// <summary>
 	/// A file of a folder record in the entry store. Its folder is one record under the names

@@ -1,8 +1,8 @@
 namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
 	/// <summary>
-	/// Flags that the UI layer (005) and the data providers (009) read and set on the group C records
-	/// (DataRecords.Tables.cs) and on records through a RecordBase cast.
+	/// Flags that the UI layer (005) and the data providers (009) read and set on the records of
+	/// DataRecords.Tables.cs and on records through a RecordBase cast.
 	/// </summary>
 	public abstract partial class RecordBase
 	{
