@@ -106,8 +106,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				var item = this.GetTable<Document2>();
-				return item;
+				return this.GetTable<Document2>();
 			}
 		}
 
@@ -338,8 +337,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				var item = this.GetTable<EntityItem15>();
-				return item;
+				return this.GetTable<EntityItem15>();
 			}
 		}
 
@@ -441,8 +439,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				var item = this.GetTable<RecordType43>();
-				return item;
+				return this.GetTable<RecordType43>();
 			}
 		}
 
@@ -540,8 +537,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				var items = this.GetTable<TableRecord03>();
-				return items;
+				return this.GetTable<TableRecord03>();
 			}
 		}
 
@@ -749,8 +745,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		{
 			get
 			{
-				var item = this.GetTable<AuditLog>();
-				return item;
+				return this.GetTable<AuditLog>();
 			}
 		}
 
