@@ -50,9 +50,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     // set and from the removal candidates, so it is not flagged a second time.
                     if (item == null || item.IsDeleted)
                     {
-                        bool tmp = item != null;
+                        bool droppedDeleted = item != null;
 
-                        if (tmp)
+                        if (droppedDeleted)
                         {
                             accesses.Remove(item);
                             removals.Remove(item);
@@ -61,7 +61,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         // When a deleted record was just dropped, a new one is always built.
                         // Otherwise a live cached ZoneAccess for this folder is reused before a
                         // new one is built.
-                        if (tmp || !FileSystemVShellDataContext.EntryStore.ZoneAccesses.TryGetValue(fid, out item) || item.IsDeleted)
+                        if (droppedDeleted || !FileSystemVShellDataContext.EntryStore.ZoneAccesses.TryGetValue(fid, out item) || item.IsDeleted)
                         {
                             // Role names are matched case-insensitively. If no role matches, the
                             // record keeps no RoleId, and SingleOrDefault throws if two roles
@@ -156,15 +156,15 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                         if (record == null || record.IsDeleted)
                         {
-                            bool tmp = record != null;
+                            bool droppedDeleted = record != null;
 
-                            if (tmp)
+                            if (droppedDeleted)
                             {
                                 accesses.Remove(record);
                                 removals.Remove(record);
                             }
 
-                            if (tmp || !FileSystemVShellDataContext.EntryStore.DomainAccesses.TryGetValue(aid, out record) ||
+                            if (droppedDeleted || !FileSystemVShellDataContext.EntryStore.DomainAccesses.TryGetValue(aid, out record) ||
                                 record.IsDeleted)
                             {
                                 record = new DomainRecord();
