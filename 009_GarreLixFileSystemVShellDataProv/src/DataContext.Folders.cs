@@ -25,13 +25,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             lock (SyncRoot)
             {
                 var state = new FolderSearchState();
-                DriveEntry q;
-                state.Paths = ResolveVolumePath(path, out q);
-                if (q == null) return null;
+                DriveEntry volume;
+                state.Paths = ResolveVolumePath(path, out volume);
+                if (volume == null) return null;
 
-                var sepChar = q.dirSeparator;
+                var sepChar = volume.dirSeparator;
 
-                state.folder = q.components[0];
+                state.folder = volume.components[0];
 
                 var matcher = new FolderPathMatcher();
                 matcher.searchState = state;
@@ -140,11 +140,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// </summary>
         public static ChangeSourceContext ResolveFile(FolderRecord db, string path, ref bool @readonly)
         {
-            DriveEntry q;
-            ResolveVolumePath(path, out q);
-            if (q == null) return null;
+            DriveEntry volume;
+            ResolveVolumePath(path, out volume);
+            if (volume == null) return null;
 
-            var sepChar = q.dirSeparator;
+            var sepChar = volume.dirSeparator;
 
             var scan = new FileScanState();
             // ResolveFolder takes SyncRoot itself and is called before this method locks, so the
@@ -390,17 +390,17 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             ContainerEntry rec;
             if (!FileSystemVShellDataContext.EntryStore.containerDict.TryGetValue(id, out rec) || rec.deleted)
             {
-                FolderRecord rec1;
-                if (!FileSystemVShellDataContext.EntryStore.folderDict.TryGetValue(node.ParentNode.Attributes["id"].Value, out rec1) || rec1.deleted)
-                    rec1 = BuildFolderChain(db, node.ParentNode);
+                FolderRecord parentFolder;
+                if (!FileSystemVShellDataContext.EntryStore.folderDict.TryGetValue(node.ParentNode.Attributes["id"].Value, out parentFolder) || parentFolder.deleted)
+                    parentFolder = BuildFolderChain(db, node.ParentNode);
                 rec = new ContainerEntry();
                 rec.deviceIndependent = true;
                 rec.readOnly = true;
                 rec.id = node.Attributes["id"].Value;
                 rec.name = node.Attributes["name"].Value;
                 rec.path = node.Attributes["path"].Value;
-                rec.folderId = rec1.folderId;
-                rec.folder = rec1;
+                rec.folderId = parentFolder.folderId;
+                rec.folder = parentFolder;
                 VirtualFolderExtensions.SetPrimaryNode(rec, node);
                 FileSystemVShellDataContext.EntryStore.AddContainer(rec);
                 bool submitted;
