@@ -10,7 +10,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public partial class FileListView2
 	{
 		/// <summary>
-		/// The caches and the shared filter that FileListView2.2.cs reads through TableQuery&lt;ItemType&gt;, and
+		/// The caches and the shared filter that FileListView2.SearchFilters.cs reads through TableQuery&lt;ItemType&gt;, and
 		/// the directory lookup that SearchFilterBase asks for.
 		/// </summary>
 		public abstract partial class TableQuery<ItemType>
