@@ -1,7 +1,7 @@
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
-	/// The part of QueryBuilder that FileListView7.11.cs reads and that FileListView7.BuildNodes constructs
+	/// The part of QueryBuilder that FileListView7.Sorters.cs reads and that FileListView7.BuildNodes constructs
 	/// with (the root column nodes): the columns whose sorts and names it appends, as the other views'
 	/// all-columns queries hold theirs.
 	/// </summary>
