@@ -11,7 +11,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public partial class FileListView10
 	{
 		/// <summary>
-		/// The caches and the combined filter that FileListView10.cs and FileListView10.2.cs read, the record
+		/// The caches and the combined filter that FileListView10.cs and FileListView10.Clauses.cs read, the record
 		/// lookup that ColumnFilter asks for.
 		/// </summary>
 		public abstract partial class FileQueryBase<ItemType>
@@ -147,7 +147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// The part of PrimaryFlagOrder that FileListView10.3.cs reads and no file held, as its siblings
+		/// The part of PrimaryFlagOrder that FileListView10.FlagOrders.cs reads and no file held, as its siblings
 		/// SecondFlagOrder and TertiaryFlagOrder hold theirs: the key delegates, made once per ItemType, and
 		/// the filter names.
 		/// </summary>
