@@ -4,7 +4,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		/// <summary>
 		/// The other flag of the pair AudioStreamViewModel's mark order reads beside IsMarked (IsPrimary):
-		/// the entry's IsShared, as ItemHooks.f17.cs pairs them (our choice).
+		/// the entry's IsShared, as ItemHooks.PageFlags.cs pairs them (our choice).
 		/// </summary>
 		public bool IsSelected { get { return IsShared; } }
 	}

@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// paged through DocumentPageWindow. The paging values, the entries and the window's moves stand under
 	/// the several names the view's callers give them; each caller hands in the entries that apply (one set
 	/// before the sync view is initialized, another after). Its column nodes are built by InitializeColumns
-	/// (EntryQueryView.Columns.f17.cs); FindItem finds one by its column name.
+	/// (EntryQueryView.ColumnNodes.cs); FindItem finds one by its column name.
 	/// </summary>
 	public partial class EntryQueryView
 	{

@@ -13,7 +13,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// the visible window that ShiftWindowLocked moves over them, the paging values the loaders read,
 	/// the records (FileRecord7) that the current column node's query (Source) pages, and IPagedDocument
 	/// over them. The paging values and the records stand under the several names the view's callers give
-	/// them. Its column nodes are built by BuildColumns (FileListControl.Columns.f17.cs); it pages through the node
+	/// them. Its column nodes are built by BuildColumns (FileListControl.ColumnNodes.cs); it pages through the node
 	/// its host makes current (CurrentItem), else the first of them.
 	/// </summary>
 	public partial class FileListControl

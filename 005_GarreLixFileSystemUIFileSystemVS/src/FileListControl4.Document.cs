@@ -14,7 +14,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// once the sync view is initialized, GlobalIdSource before), filtered by Mode and paged through
 	/// DocumentPageWindow. The paging values and the storages stand under the several names the view's
 	/// callers give them; each caller hands in the storages that apply. Its column nodes are
-	/// built by LoadSources (FileListControl4.Columns.f17.cs); FindItem finds one by its column name.
+	/// built by LoadSources (FileListControl4.ColumnNodes.cs); FindItem finds one by its column name.
 	/// </summary>
 	public partial class FileListControl4
 	{

@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// DocumentPageWindow. A page holds its last account as its Filter; its items are the page's own
 	/// ListItem over each account (SortableItemList9.Item.cs). The paging values and the accounts stand
 	/// under the several names the view's callers give them. Its column nodes are
-	/// built by BuildLinkTree (FileSystemListView.Columns.f17.cs); FindItem finds one by its column name.
+	/// built by BuildLinkTree (FileSystemListView.ColumnNodes.cs); FindItem finds one by its column name.
 	/// </summary>
 	public partial class FileSystemListView
 	{
