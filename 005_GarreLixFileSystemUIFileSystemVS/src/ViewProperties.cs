@@ -47,4 +47,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private static DependencyProperty __1601966735Property { get { return KeyNameProperty; } }
 		private static DependencyProperty __711777139Property { get { return IsAscendingProperty; } }
 	}
+
+	public partial class FileLibraryViewModel
+	{
+		private static DependencyProperty __1601966735Property { get { return Title8Property; } }
+		private static DependencyProperty __711777139Property { get { return IsBusyProperty; } }
+	}
 }
