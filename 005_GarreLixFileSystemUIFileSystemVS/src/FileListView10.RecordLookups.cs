@@ -20,6 +20,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				return FindRecord(key);
 			}
+
+			/// <summary>
+			/// The record under key, as ExecutableItem finds its record again (FindRecord by label).
+			/// </summary>
+			public IFileEntry Load(string key)
+			{
+				return FindRecord(key);
+			}
 		}
 	}
 }
