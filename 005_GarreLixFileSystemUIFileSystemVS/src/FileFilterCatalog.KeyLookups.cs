@@ -30,7 +30,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		/// <summary>
 		/// The folder items (FileSystemDataSource and its binders) find their record by key through the
-		/// catalog's filter under these names (issue 17); it is GetFilterTerm.
+		/// catalog's filter under these names; it is GetFilterTerm.
 		/// </summary>
 		public abstract partial class ColumnFilterBase
 		{

@@ -6,7 +6,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public abstract partial class FieldMeta
 	{
 		// The members under the names that FieldCondition, PropertyExpression and
-		// FileFilterGroup.ReferencedContentField (terms deriving from FieldMeta directly, issue 18)
+		// FileFilterGroup.ReferencedContentField (terms deriving from FieldMeta directly)
 		// give them: the parse stage, the stage whose style marks the token, the position a term
 		// attaches at, the record and value types, the key flag, the chosen operator, the null
 		// operators, the texts that only start an operator, the null flag and the operator list.

@@ -1,6 +1,6 @@
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-	// The two flags the pages of issue 17's lists (ItemListModel, SortableFileList, ItemListViewModel,
+	// The two flags the pages of these lists (ItemListModel, SortableFileList, ItemListViewModel,
 	// SortableItemList20) choose their items by, under the names those pages give them, as ItemHooks.cs holds
 	// them for the other items: the item's visible flag and its live-data flag, each pointing at the member the
 	// item holds for it; an item that holds no such pair reads its record's IsHidden and IsPinned (with no record

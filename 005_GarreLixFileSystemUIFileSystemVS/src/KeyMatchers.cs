@@ -2,7 +2,7 @@ using System;
 
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-	// The matchers issue 18's views hand to Where when they add items: each holds the item being added
+	// The matchers these views hand to Where when they add items: each holds the item being added
 	// and tells whether another item has the same key, the key the view's item cache uses for it.
 
 	public partial class AppInfoGrid

@@ -1,6 +1,6 @@
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-	// Members of issue 18's views that their callers name otherwise than the views' files: each is the
+	// Members of these views that their callers name otherwise than the views' files: each is the
 	// member named beside it, under the caller's name.
 
 	public partial class AudioStreamViewModel

@@ -1,6 +1,6 @@
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
-	// The keys issue 18's views file their wrappers under in their item caches (AddItems, and the
+	// The keys these views file their wrappers under in their item caches (AddItems, and the
 	// matchers they hand to Where): the record's key, under the name the view reads it by, kept by the
 	// wrapper so that it holds when the record is let go.
 
