@@ -120,24 +120,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 				}
 				Expression<Func<ItemType, bool>> filter = null;
-				Func<ItemType, bool> fub = null;
-				Func<ItemType, bool> cff = null;
+				Func<ItemType, bool> predicate = null;
+				Func<ItemType, bool> combined = null;
 				ParameterExpression par;
 				if (linqFilter != null) par = linqFilter.Parameters[0]; else { if (defaultParameter == null) defaultParameter = Expression.Parameter(typeof(ItemType), "d"); par = defaultParameter; }
-				BuildFilter(fsinfo, NameFilter, par, out filter, out fub, out loaded);
+				BuildFilter(fsinfo, NameFilter, par, out filter, out predicate, out loaded);
 				if (!loaded) return null;
 				if (linqFilter != null)
 				{
 					if (filter != null)
 					{
 						filter = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(filter.Body, linqFilter.Body), par);
-						Func<ItemType, bool> first = fub;
-						cff = o => first(o) && this.linqFilter2(o);
+						Func<ItemType, bool> first = predicate;
+						combined = o => first(o) && this.linqFilter2(o);
 					}
 					else
 					{
 						filter = linqFilter;
-						fub = linqFilter2;
+						predicate = linqFilter2;
 					}
 				}
 				if (filter != null)
@@ -145,7 +145,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (filtered is IQueryable<ItemType>)
 						filtered = ((IQueryable<ItemType>)filtered).AsQueryable().Where(filter);
 					else
-						filtered = filtered.Where(cff != null ? cff : fub);
+						filtered = filtered.Where(combined != null ? combined : predicate);
 				}
 				return filtered;
 			}

@@ -72,11 +72,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				next = this;
 				bool up = ascending.HasValue ? ascending.Value : DefaultAscending;
 				Expression<System.Func<T, string>> orderBy = (Expression<System.Func<T, string>>)Expression.Lambda(Expression.PropertyOrField(source, Property), parameter);
-				System.Func<T, string> orderBy_ = orderBy.Compile();
+				System.Func<T, string> compiledOrderBy = orderBy.Compile();
 				if (Enum is IOrderedQueryable<T> && (Enum as IQueryable<T>).Expression.Type == typeof(IOrderedQueryable<T>)) Enum = up ? Queryable.ThenBy(Enum as IOrderedQueryable<T>, orderBy) : Queryable.ThenByDescending(Enum as IOrderedQueryable<T>, orderBy);
 				else if (Enum is IQueryable<T>) Enum = up ? Queryable.OrderBy(Enum as IQueryable<T>, orderBy) : Queryable.OrderByDescending(Enum as IQueryable<T>, orderBy);
-				else if (Enum is IOrderedEnumerable<T>) Enum = up ? Enumerable.ThenBy(Enum as IOrderedEnumerable<T>, orderBy_) : Enumerable.ThenByDescending(Enum as IOrderedEnumerable<T>, orderBy_);
-				else Enum = up ? Enumerable.OrderBy(Enum, orderBy_) : Enumerable.OrderByDescending(Enum, orderBy_);
+				else if (Enum is IOrderedEnumerable<T>) Enum = up ? Enumerable.ThenBy(Enum as IOrderedEnumerable<T>, compiledOrderBy) : Enumerable.ThenByDescending(Enum as IOrderedEnumerable<T>, compiledOrderBy);
+				else Enum = up ? Enumerable.OrderBy(Enum, compiledOrderBy) : Enumerable.OrderByDescending(Enum, compiledOrderBy);
 			}
 		}
 
