@@ -247,7 +247,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			CurrentGroup = groups[0];
 			PageCount = groups.Count;
-			if ((object)Changed != null) Changed();
+			if (Changed != null) Changed();
 		}
 
 		private ShareGroup NewGroup()
@@ -282,7 +282,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				nodes.Add(item);
 			}
 			PageCount = groups.Count;
-			if ((object)Changed != null) Changed();
+			if (Changed != null) Changed();
 		}
 
 		/// <summary>
@@ -308,7 +308,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else if (!nodes.Contains(item)) added.Add(item);
 			}
 			if (added.Count > 0) AddItems(added.ToArray());
-			else if ((object)Changed != null) Changed();
+			else if (Changed != null) Changed();
 		}
 
 		/// <summary>
