@@ -5,7 +5,7 @@ using System.Linq;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
-	/// The IPagedDocument members that AppInfoGrid.2.cs does not implement, over the members the grid holds
+	/// The IPagedDocument members that AppInfoGrid.ChangeRecords.cs does not implement, over the members the grid holds
 	/// under its own names, as the other views do.
 	/// </summary>
 	public partial class AppInfoGrid

@@ -5,7 +5,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	public partial class CustomImageHandler
 	{
-		// The paging state that CustomImageHandler.2.cs reads and writes under other names than the fields
+		// The paging state that CustomImageHandler.PageLoading.cs reads and writes under other names than the fields
 		// CustomImageHandler.cs declares and reads them under (as AppInfoGrid keeps the same state): every
 		// loaded page, whether all pages are loaded, whether one page holds all records, the current page, the
 		// record total, the window size, the page size, the page count and the cache of pinned items.

@@ -53,7 +53,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public static System.Windows.DependencyProperty __711777139Property { get { return DescendingProperty; } }
 
 		/// <summary>
-		/// The source's key filter parts under the names its sorted sources (DataSourceView.3.cs) and its key
+		/// The source's key filter parts under the names its sorted sources (DataSourceView.OrderedSources.cs) and its key
 		/// filter (BuildKeyFilter) call them by: the lambda parameter the filters are built over when there is
 		/// no filter to take it from, the key filter itself, and the key text and its parse (IQueryCopy's).
 		/// </summary>

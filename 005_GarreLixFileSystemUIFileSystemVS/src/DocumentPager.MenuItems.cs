@@ -5,14 +5,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
 	/// The menu groups of DocumentPager that its lists name and no file held (ToolbarPane, HistoryPane,
-	/// SummaryPane, PropertiesPane, FilterPane, FooterPane), built as their siblings in DocumentPager.5.cs are:
+	/// SummaryPane, PropertiesPane, FilterPane, FooterPane), built as their siblings in DocumentPager.MenuItemSets.cs are:
 	/// on the FileListView10 column at the same place of FileListView10's own list, and listing every group
 	/// of the pager but themselves.
 	/// </summary>
 	public partial class DocumentPager
 	{
 		/// <summary>
-		/// A group's entries, as each group of DocumentPager.5.cs lists them: ColumnFlags, then (once the sync
+		/// A group's entries, as each group of DocumentPager.MenuItemSets.cs lists them: ColumnFlags, then (once the sync
 		/// view is initialized) the fifteen groups and the footer, leaving out the group's own type; when the
 		/// group keeps default sorting, every entry's is cleared and the first group marker of its column
 		/// source follows.

@@ -1,7 +1,7 @@
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
-	/// The task node's record under the name the file items (FileItem.4.cs) read and link it by.
+	/// The task node's record under the name the file items (FileItem.Relations.cs) read and link it by.
 	/// </summary>
 	public partial class FileChangeWrapper
 	{

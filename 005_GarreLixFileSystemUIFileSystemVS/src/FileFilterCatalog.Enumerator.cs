@@ -7,7 +7,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public partial class FileFilterCatalog
 	{
 		/// <summary>
-		/// The parts of the item iterator that FileFilterCatalog.3.designer.cs does not hold: its start state,
+		/// The parts of the item iterator that FileFilterCatalog.ChildRules.designer.cs does not hold: its start state,
 		/// the non-generic Current and the clean-up of the page and item cursors that MoveNext leaves open
 		/// (state 1: walking the pages, 2 and 3: walking a page's items).
 		/// </summary>

@@ -6,13 +6,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// The column steps of FileGridView that its step lists name and no file held (ColumnSortStep05 to 08,
 	/// BasicRuleSet, ArchiveRuleSet, ColumnSortStep11, ArchiveToolbar), built as their siblings
-	/// (ColumnSortStep13, FileGridView.5.cs) are: on the FileListView10 column at the same place of
+	/// (ColumnSortStep13, FileGridView.ColumnSortSteps.cs) are: on the FileListView10 column at the same place of
 	/// FileListView10's own list, and listing the grid's steps but themselves.
 	/// </summary>
 	public partial class FileGridView
 	{
 		/// <summary>
-		/// A step's follow-up columns, as FileGridView.4.cs lists them: the three base columns, then (once
+		/// A step's follow-up columns, as FileGridView.MediaSortSteps.cs lists them: the three base columns, then (once
 		/// the sync view is initialized) the fifteen steps and ColumnSortStep16, leaving out the step's own
 		/// type; when the step keeps default sorting, every column's is cleared and the first group marker of
 		/// its column source follows.

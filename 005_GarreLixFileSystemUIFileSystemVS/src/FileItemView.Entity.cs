@@ -11,7 +11,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// The entity side of FileItemView that its other files read and its item views (EncryptedItem, FileEntry,
 	/// FilterItem, ItemEntry) override: the record it wraps and how it is found again, the change notices,
 	/// the relation caches, and the IDocumentEntity lookups over its relations, in the form of
-	/// BeginResolve/Find (FileItemView.2.cs) and of the other item views (FileItemViewModel).
+	/// BeginResolve/Find (FileItemView.Finders.cs) and of the other item views (FileItemViewModel).
 	/// </summary>
 	public partial class FileItemView
 	{

@@ -8,7 +8,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// The relations of FileItemView that FileItemView.cs does not hold (its data streams' loader after
 	/// LoadLogs(), Notes, Applications, Browseables, Images, MediaStreams, Histories), in the form of the
 	/// relations it does hold: a lazy property, a synchronous loader taking the page's paging, and an
-	/// asynchronous one whose load context (FileItemView.4.cs) ends in the matching End method.
+	/// asynchronous one whose load context (FileItemView.LoadContexts.cs) ends in the matching End method.
 	/// </summary>
 	public partial class FileItemView
 	{

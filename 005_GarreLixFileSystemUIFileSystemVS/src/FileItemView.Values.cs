@@ -10,7 +10,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// The item's values that its pages (ShellItemsPanel) and binders read and no file held: the CLR
 	/// properties of its dependency properties, in the shape of the family's items (FileEntryViewModel):
 	/// while the item is pinned they read the record, else the property; the owner, read-only, hidden and
-	/// checksum values are written to the record through the setters FileItemView.4.cs holds (TextHolder,
+	/// checksum values are written to the record through the setters FileItemView.LoadContexts.cs holds (TextHolder,
 	/// NullableFlagSetter, OptionalFlagSetter, LabelPropertySetter). Also the two flags a page's views choose
 	/// items by, the hooks it calls as an item enters or leaves its list, and the shared and own change flags
 	/// under the names the items give them.
@@ -145,7 +145,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Runs a record setter of FileItemView.4.cs on the item's thread, when there is a record.
+		/// Runs a record setter of FileItemView.LoadContexts.cs on the item's thread, when there is a record.
 		/// </summary>
 		private void WriteRecord(SendOrPostCallback setter)
 		{

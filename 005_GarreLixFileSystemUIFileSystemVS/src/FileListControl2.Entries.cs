@@ -6,13 +6,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// The column sets of FileListControl2 that its lists name and no file held (ButtonEntry, AuthorColumn,
 	/// ColumnSpec12, CheckEntry, ColumnSpec14, ColumnSpec15), built as their siblings in
-	/// FileListControl2.10.cs are: on the FileListView10 column at the same place of FileListView10's own
+	/// FileListControl2.ColumnSets.cs are: on the FileListView10 column at the same place of FileListView10's own
 	/// list, and listing the control's entries with their own type left out of the extended block.
 	/// </summary>
 	public partial class FileListControl2
 	{
 		/// <summary>
-		/// A set's entries, as each set of FileListControl2.10.cs lists them: the nine standard entries, then
+		/// A set's entries, as each set of FileListControl2.ColumnSets.cs lists them: the nine standard entries, then
 		/// (once the sync view is initialized) the extended block without the set's own type and
 		/// ColumnSpec20; an unlocked set unlocks them all and takes the first group marker of its column
 		/// source.

@@ -75,7 +75,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// <summary>
 	/// An item of FileGridView's pages (SortableItemViewModel) over one FileRecord. The two pieces of
 	/// FileGridView name the same state differently: the record is Record (FileGridView.cs), DataObject
-	/// (FileGridView.2.cs) or Entity (FileSystemSyncView's loader); an item that is kept across reloads is
+	/// (FileGridView.Pages.cs) or Entity (FileSystemSyncView's loader); an item that is kept across reloads is
 	/// IsRemoved or IsPinned, one marked for removal IsMarkedForDeletion or IsDeleted, and a changed one
 	/// IsChanged / HasChanges or IsUpdated / HasUpdates.
 	/// </summary>
