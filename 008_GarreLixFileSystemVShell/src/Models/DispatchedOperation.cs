@@ -367,7 +367,7 @@ namespace GarreLix.FileSystem.VShell.Models
 
 		/// <summary>
 		/// Makes a node of a set that has no owner node (a root set the hub loads): the shell's node (set with the
-		/// cluster, TreeNodeBase.Selection.n1.cs).
+		/// cluster, TreeNodeBase.Selection.cs).
 		/// </summary>
 		public static Func<PageItem, ParentKey, TreeNodeBase> NodeFactory { get; set; }
 

@@ -284,13 +284,13 @@ namespace GarreLix.FileSystem.VShell.Models
 		}
 
 		/// <summary>
-		/// A node whose child sets were just made lists their nodes as its child nodes (TreeNodeBase.Selection.n1.cs,
+		/// A node whose child sets were just made lists their nodes as its child nodes (TreeNodeBase.Selection.cs,
 		/// with the cluster).
 		/// </summary>
 		partial void OnNodesMade(ObservableCollection<DataNode> nodes);
 
 		/// <summary>
-		/// A node just selected tells the set it is listed in (TreeNodeBase.Selection.n1.cs, with the cluster).
+		/// A node just selected tells the set it is listed in (TreeNodeBase.Selection.cs, with the cluster).
 		/// </summary>
 		partial void OnSelected();
 
