@@ -23,7 +23,7 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// Normal_Folder. Any other folder has its folders (Folder: the directories below it, each resolved to its
 		/// record by the providers' DataContext.ResolveFolder) and its files (File: the record's Files, which its
 		/// provider lists). The nodes of the shell's root, domain and category sets have the sets ShellRootSetsOf
-		/// gives (ProviderNodeSets.q1.cs). Other nodes have no sets (our choice: the first commit names no source
+		/// gives (ProviderNodeSets.ShellRoots.cs). Other nodes have no sets (our choice: the first commit names no source
 		/// for them).
 		/// </summary>
 		public static IEnumerable<DataNode> SetsOf(TreeNodeBase node)
@@ -112,7 +112,7 @@ namespace GarreLix.FileSystem.VShell.Models
 		/// file's FileNode, and for a record of the shell's disks set (a file-system record) a FilePathTag over the
 		/// root folder of its drive, titled with the drive's root path; the drive is the providers' drive whose
 		/// id is the record's key (our choice). The records of the root, domain and category sets get the tags
-		/// ShellRootTagOf makes (ProviderNodeSets.q1.cs). A record without a drive, or of another kind, gets no tag.
+		/// ShellRootTagOf makes (ProviderNodeSets.ShellRoots.cs). A record without a drive, or of another kind, gets no tag.
 		/// </summary>
 		public static INodeItem TagOf(DataNode set, object source)
 		{
