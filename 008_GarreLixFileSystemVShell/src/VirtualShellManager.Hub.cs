@@ -60,7 +60,7 @@ namespace GarreLix.FileSystem.VShell
         }
 
         /// <summary>
-        /// Sets up the hub (005's FileSystemSyncView) from the shell that starts (issue 20): its data context is
+        /// Sets up the hub (005's FileSystemSyncView) from the shell that starts: its data context is
         /// the shell's (the data layer's current context, else one on the application's connection string),
         /// its record-generation switch the shell's IsInitialized (the strip's AllowMultiple; the hub's
         /// IsEnabled is the same switch), its resources the shell's assembly, and the pages it makes the
