@@ -171,10 +171,10 @@ namespace GarreLix.FileSystem.VShell.Parsers
 				case TokenKind.Quote:
 					// When operator characters were stripped from the term, entries must equal the
 					// remaining text exactly; otherwise any entry starting with the term is a hit.
-					bool qj = ShellUtils.TryStripOperators(term, new[] { "!", "(", ")", "&&", "||", "+", "-", "*", "-" }, out string qk);
-					string qq = qj ? qk : term;
+					bool exactMatch = ShellUtils.TryStripOperators(term, new[] { "!", "(", ")", "&&", "||", "+", "-", "*", "-" }, out string strippedTerm);
+					string searchTerm = exactMatch ? strippedTerm : term;
 					List<string> names1 = null;
-					int tt;
+					int entryCount;
 					if (UseGroups)
 					{
 						// Both the file set and the folder set are expected under the current
@@ -183,53 +183,53 @@ namespace GarreLix.FileSystem.VShell.Parsers
 						var n = currentNode.Containers.SingleOrDefault(d => d.Kind == ElementKind.FolderSet) as FileNode;
 						// Total entry count, used below to tell an empty folder apart from a
 						// folder whose entries simply did not match.
-						tt = m.Entries.Count + n.Entries.Count;
+						entryCount = m.Entries.Count + n.Entries.Count;
 						if (!IgnoreCase)
 						{
-							if (qj)
+							if (exactMatch)
 							{
-								names1 = m.Entries.Where(d => ((PathContext)d.Data).Path == qq).Select(d => ((PathContext)d.Data).Path).ToList();
+								names1 = m.Entries.Where(d => ((PathContext)d.Data).Path == searchTerm).Select(d => ((PathContext)d.Data).Path).ToList();
 								// Folder names are the base name plus the suffix, with a null
 								// suffix counted as empty.
-								names1.AddRange(n.Entries.Where(d => ((NodeRecord)d.Data).BaseName + (((NodeRecord)d.Data).Suffix == null ? "" : ((NodeRecord)d.Data).Suffix) == qq)
+								names1.AddRange(n.Entries.Where(d => ((NodeRecord)d.Data).BaseName + (((NodeRecord)d.Data).Suffix == null ? "" : ((NodeRecord)d.Data).Suffix) == searchTerm)
 									.Select(d => ((NodeRecord)d.Data).BaseName + (((NodeRecord)d.Data).Suffix == null ? "" : ((NodeRecord)d.Data).Suffix)).ToArray());
 							}
 							else
 							{
-								names1 = m.Entries.Where(d => ((PathContext)d.Data).Path.StartsWith(qq)).Select(d => ((PathContext)d.Data).Path).ToList();
-								names1.AddRange(n.Entries.Where(d => (((NodeRecord)d.Data).BaseName + (((NodeRecord)d.Data).Suffix == null ? "" : ((NodeRecord)d.Data).Suffix)).StartsWith(qq))
+								names1 = m.Entries.Where(d => ((PathContext)d.Data).Path.StartsWith(searchTerm)).Select(d => ((PathContext)d.Data).Path).ToList();
+								names1.AddRange(n.Entries.Where(d => (((NodeRecord)d.Data).BaseName + (((NodeRecord)d.Data).Suffix == null ? "" : ((NodeRecord)d.Data).Suffix)).StartsWith(searchTerm))
 									.Select(d => ((NodeRecord)d.Data).BaseName + (((NodeRecord)d.Data).Suffix == null ? "" : ((NodeRecord)d.Data).Suffix)).ToArray());
 							}
 						}
 						else
 						{
-							if (qj)
+							if (exactMatch)
 							{
-								names1 = m.Entries.Where(d => ((PathContext)d.Data).Path.ToLower() == qq.ToLower()).Select(d => ((PathContext)d.Data).Path).ToList();
-								names1.AddRange(n.Entries.Where(d => (((NodeRecord)d.Data).BaseName.ToLower() + (((NodeRecord)d.Data).Suffix == null ? "" : ((NodeRecord)d.Data).Suffix.ToLower())).ToLower() == qq.ToLower())
+								names1 = m.Entries.Where(d => ((PathContext)d.Data).Path.ToLower() == searchTerm.ToLower()).Select(d => ((PathContext)d.Data).Path).ToList();
+								names1.AddRange(n.Entries.Where(d => (((NodeRecord)d.Data).BaseName.ToLower() + (((NodeRecord)d.Data).Suffix == null ? "" : ((NodeRecord)d.Data).Suffix.ToLower())).ToLower() == searchTerm.ToLower())
 									.Select(d => ((NodeRecord)d.Data).BaseName + (((NodeRecord)d.Data).Suffix == null ? "" : ((NodeRecord)d.Data).Suffix)).ToArray());
 							}
 							else
 							{
-								names1 = m.Entries.Where(d => ((PathContext)d.Data).Path.ToLower().StartsWith(qq.ToLower())).Select(d => ((PathContext)d.Data).Path).ToList();
-								names1.AddRange(n.Entries.Where(d => (((NodeRecord)d.Data).BaseName.ToLower() + (((NodeRecord)d.Data).Suffix == null ? "" : ((NodeRecord)d.Data).Suffix.ToLower())).ToLower().StartsWith(qq.ToLower()))
+								names1 = m.Entries.Where(d => ((PathContext)d.Data).Path.ToLower().StartsWith(searchTerm.ToLower())).Select(d => ((PathContext)d.Data).Path).ToList();
+								names1.AddRange(n.Entries.Where(d => (((NodeRecord)d.Data).BaseName.ToLower() + (((NodeRecord)d.Data).Suffix == null ? "" : ((NodeRecord)d.Data).Suffix.ToLower())).ToLower().StartsWith(searchTerm.ToLower()))
 									.Select(d => ((NodeRecord)d.Data).BaseName + (((NodeRecord)d.Data).Suffix == null ? "" : ((NodeRecord)d.Data).Suffix)).ToArray());
 							}
 						}
 					}
 					else
 					{
-						var mmm = currentNode.Containers.SingleOrDefault(d => d.Kind == ElementKind.FileSet) as FileNode;
-						tt = mmm.Entries.Count;
+						var fileSet = currentNode.Containers.SingleOrDefault(d => d.Kind == ElementKind.FileSet) as FileNode;
+						entryCount = fileSet.Entries.Count;
 						if (!IgnoreCase)
 						{
-							if (qj) names1 = mmm.Entries.Where(d => ((PathContext)d.Data).Path == qq).Select(d => ((PathContext)d.Data).Path).ToList();
-							else names1 = mmm.Entries.Where(d => ((PathContext)d.Data).Path.StartsWith(qq)).Select(d => ((PathContext)d.Data).Path).ToList();
+							if (exactMatch) names1 = fileSet.Entries.Where(d => ((PathContext)d.Data).Path == searchTerm).Select(d => ((PathContext)d.Data).Path).ToList();
+							else names1 = fileSet.Entries.Where(d => ((PathContext)d.Data).Path.StartsWith(searchTerm)).Select(d => ((PathContext)d.Data).Path).ToList();
 						}
 						else
 						{
-							if (qj) names1 = mmm.Entries.Where(d => ((PathContext)d.Data).Path.ToLower() == qq.ToLower()).Select(d => ((PathContext)d.Data).Path).ToList();
-							else names1 = mmm.Entries.Where(d => ((PathContext)d.Data).Path.ToLower().StartsWith(qq.ToLower())).Select(d => ((PathContext)d.Data).Path).ToList();
+							if (exactMatch) names1 = fileSet.Entries.Where(d => ((PathContext)d.Data).Path.ToLower() == searchTerm.ToLower()).Select(d => ((PathContext)d.Data).Path).ToList();
+							else names1 = fileSet.Entries.Where(d => ((PathContext)d.Data).Path.ToLower().StartsWith(searchTerm.ToLower())).Select(d => ((PathContext)d.Data).Path).ToList();
 						}
 					}
 					// Right after a separator, the closing quote is offered as a hit when it
@@ -241,7 +241,7 @@ namespace GarreLix.FileSystem.VShell.Parsers
 						// A folder with entries but no match fails. An empty folder is
 						// Undetermined, unless the closing quote matches, in which case it becomes
 						// the only hit.
-						if (tt > 0) Status = ResultStatus.NoMatch;
+						if (entryCount > 0) Status = ResultStatus.NoMatch;
 						else
 						{
 							if (QuotedText == null || !QuotedText.StartsWith(term)) Status = ResultStatus.Undetermined;
@@ -374,12 +374,12 @@ namespace GarreLix.FileSystem.VShell.Parsers
 					// example, with "Doc" and "Docs" both matching, "Docs" wins and 4 characters
 					// are consumed.
 					SortedDictionary<int, KeyValuePair<FolderNode, string>> names = new SortedDictionary<int, KeyValuePair<FolderNode, string>>();
-					var ea = PluginPaths.Roots.Select(d => d);
-					foreach (var i in ea)
+					var roots = PluginPaths.Roots.Select(d => d);
+					foreach (var i in roots)
 					{
-						string fff;
-						if (ShellUtils.MatchesAt(i.Name.Trim(), position, text, !IgnoreCase, out fff))
-							names.Add(i.Name.Length, new KeyValuePair<FolderNode, string>(i,fff));
+						string matchedText;
+						if (ShellUtils.MatchesAt(i.Name.Trim(), position, text, !IgnoreCase, out matchedText))
+							names.Add(i.Name.Length, new KeyValuePair<FolderNode, string>(i,matchedText));
 					}
 					if (names.Count() > 0)
 					{
@@ -472,13 +472,13 @@ namespace GarreLix.FileSystem.VShell.Parsers
 				case TokenKind.Quote:
 					SortedDictionary<int, KeyValuePair<TreeItem, string>> names1 = new SortedDictionary<int, KeyValuePair<TreeItem, string>>();
 					var fileSet = currentNode.Containers.SingleOrDefault(d => d.Kind == ElementKind.FileSet) as FileNode;
-					List<TreeItem> aa1 = fileSet.Entries.Select(d => d as TreeItem).ToList();
+					List<TreeItem> entries = fileSet.Entries.Select(d => d as TreeItem).ToList();
 					if (UseGroups)
 					{
-						var mff = currentNode.Containers.SingleOrDefault(d => d.Kind == ElementKind.FolderSet) as FileNode;
-						aa1.AddRange(mff.Entries.ToArray().Select(d => d as TreeItem));
+						var folderSet = currentNode.Containers.SingleOrDefault(d => d.Kind == ElementKind.FolderSet) as FileNode;
+						entries.AddRange(folderSet.Entries.ToArray().Select(d => d as TreeItem));
 					}
-					foreach (var i in aa1)
+					foreach (var i in entries)
 					{
 						if (ShellUtils.MatchesAt(i.Name, position, text, !IgnoreCase, out string DS))
 							names1.Add(i.Name.Length, new KeyValuePair<TreeItem, string>(i,DS));
