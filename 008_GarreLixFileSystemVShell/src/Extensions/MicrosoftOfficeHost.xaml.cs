@@ -76,14 +76,14 @@ namespace GarreLix.FileSystem.VShell.Extensions
             if (this.OfficeView == null)
                 return;
 
-            var sd = DataContext as VShellNode;
-            var se = sd.__1583061360 as ExplorerItem;
+            var node = DataContext as VShellNode;
+            var item = node.__1583061360 as ExplorerItem;
             // A node whose item is not a file view leaves the current source unchanged.
-            if (se == null)
+            if (item == null)
                 return;
             // The imported view must also implement IBrowseableExplorer, or this cast throws.
-            var sj = (IBrowseableExplorer)this.OfficeView;
-            sj.SourceUri = new Uri(((FileEntry)se).__411199474);
+            var explorer = (IBrowseableExplorer)this.OfficeView;
+            explorer.SourceUri = new Uri(((FileEntry)item).__411199474);
         }
 
     }
