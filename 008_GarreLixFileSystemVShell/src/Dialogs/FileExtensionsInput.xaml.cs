@@ -48,8 +48,7 @@ namespace GarreLix.FileSystem.VShell.Dialogs
             isDragging = true;
             // Positions are taken relative to the given element, or to the window itself when none
             // was passed.
-            var ddd = e.GetPosition(referenceElement);
-            this.dragStart = ddd;
+            this.dragStart = e.GetPosition(referenceElement);
         }
 
         private void OnDragMouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)

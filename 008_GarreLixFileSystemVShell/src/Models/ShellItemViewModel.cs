@@ -23,15 +23,13 @@ namespace GarreLix.FileSystem.VShell.Models {
             Names = new List<string>();
 
             foreach (string name in UI.FileSystemVShellDB.ShellConfig.DefaultNames) {
-                string ish = name;
-                Names.Add(ish);
+                Names.Add(name);
             }
 
             // A store's settings must be ShellSettings; otherwise the cast gives null and reading
             // IsListed throws.
             foreach (string d in VShell.VirtualShellManager.ShellItems.Where((BackupStore d) => (d.Folder.Settings as ShellSettings).IsListed).Select((BackupStore d) => d.DisplayName)) {
-                string ish = d;
-                Names.Add(ish);
+                Names.Add(d);
             }
         }
         #endregion
@@ -75,9 +73,8 @@ namespace GarreLix.FileSystem.VShell.Models {
         private void OnItemsChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) {
             if (e.NewItems != null) {
                 foreach (var item in e.NewItems) {
-                    var a = item;
-                    if (a is VShellNode) {
-                        var n = a as VShellNode;
+                    if (item is VShellNode) {
+                        var n = item as VShellNode;
                         // The Contains check keeps a node already in the snapshot from being added
                         // twice.
                         if (!_children.Contains(n)) {
@@ -90,8 +87,7 @@ namespace GarreLix.FileSystem.VShell.Models {
             }
             if (e.OldItems != null) {
                 foreach (var item in e.OldItems) {
-                    var a = item;
-                    if (a is VShellNode) _children.Remove(a as VShellNode);
+                    if (item is VShellNode) _children.Remove(item as VShellNode);
                 }
             }
         }
