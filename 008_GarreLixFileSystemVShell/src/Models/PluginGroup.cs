@@ -116,7 +116,7 @@ namespace GarreLix.FileSystem.VShell.Models {
     /// </summary>
     public static readonly DependencyProperty HasSelectedEntryProperty =
         DependencyProperty.Register("HasSelectedEntry", typeof(bool), typeof(PluginGroup),
-            new UIPropertyMetadata((bool)false, new PropertyChangedCallback((d, e) => {
+            new UIPropertyMetadata(false, new PropertyChangedCallback((d, e) => {
               (d as PluginGroup).HasSelectedEntry = (bool)e.NewValue;
             })));
     /// <summary>
@@ -289,7 +289,7 @@ collectionChangedHandler;
     /// </summary>
     public static readonly DependencyProperty IsSelectedProperty =
         DependencyProperty.Register("IsSelected", typeof(bool), typeof(PluginTemplate),
-            new UIPropertyMetadata((bool)false, new PropertyChangedCallback((d, e) => {
+            new UIPropertyMetadata(false, new PropertyChangedCallback((d, e) => {
               (d as PluginTemplate).IsSelected = (bool)e.NewValue;
             })));
     /// <summary>
