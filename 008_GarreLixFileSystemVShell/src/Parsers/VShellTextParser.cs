@@ -359,8 +359,8 @@ namespace GarreLix.FileSystem.VShell.Parsers
 			if (CurrentState == TokenKind.Begin || CurrentState == TokenKind.End)
 				return TryGetBoundaryInsertions(CurrentState == TokenKind.Begin, position, text, previous,
 					out consumed, out tokens, out errorPosition, (token, prev) => {
-					if (CurrentState == TokenKind.Begin) PushToken(token, this, 2, prev);
-					else if (NextFilter == null) PushToken(token, this, 6, prev);
+					if (CurrentState == TokenKind.Begin) PushToken(token, this, (int)TokenKind.Literal, prev);
+					else if (NextFilter == null) PushToken(token, this, (int)TokenKind.Done, prev);
 					else NextFilter.PushToken(token, this, NextState, prev);});
 			LastMessage = "";
 			consumed = 0;
@@ -460,7 +460,7 @@ namespace GarreLix.FileSystem.VShell.Parsers
 						{
 							ShellUtils.ConsumeTrailing(position, text, tokens, Terminators, ref consumed);
 							if (NextFilter != null) NextFilter.PushToken(t1, this, NextState, previous);
-							else PushToken(t1, this, 6, previous);
+							else PushToken(t1, this, (int)TokenKind.Done, previous);
 							if (PathCompleted != null) PathCompleted(currentNode, false, tokens);
 						}
 						Status = ResultStatus.Matched;
@@ -555,7 +555,7 @@ namespace GarreLix.FileSystem.VShell.Parsers
 						consumed += QuotedText.Length;
 						ShellUtils.ConsumeTrailing(position, text, tokens, Terminators, ref consumed);
 						if (NextFilter != null) NextFilter.PushToken(t1, this, NextState, previous);
-						else PushToken(t1, this, 6, previous);
+						else PushToken(t1, this, (int)TokenKind.Done, previous);
 						Status = ResultStatus.Matched;
 						if (PathCompleted != null) PathCompleted(currentNode, false, tokens);
 						matchedPrefix = "";
