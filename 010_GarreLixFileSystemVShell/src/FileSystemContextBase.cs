@@ -120,10 +120,10 @@ namespace GarreLix.FileSystem.VShell
       }
       else
       {
-       var fmyfile = new FileInfo(MobileAppDataPath + "\\AccountSystemSettings.xdb");
-       var fto = new FileInfo(value.TrimEnd('\\') + "\\AccountSystemSettings.xdb");
+       var sourceFile = new FileInfo(MobileAppDataPath + "\\AccountSystemSettings.xdb");
+       var targetFile = new FileInfo(value.TrimEnd('\\') + "\\AccountSystemSettings.xdb");
 
-       if (fmyfile.LastWriteTimeUtc > fto.LastWriteTimeUtc)
+       if (sourceFile.LastWriteTimeUtc > targetFile.LastWriteTimeUtc)
        {
         System.IO.File.Copy(MobileAppDataPath + "\\AccountSystemSettings.xdb", value.TrimEnd('\\') + "\\AccountSystemSettings.xdb", true);
        }
