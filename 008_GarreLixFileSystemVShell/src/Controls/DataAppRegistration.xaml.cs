@@ -294,33 +294,33 @@ namespace GarreLix.FileSystem.VShell.Controls
                                               select dd).SingleOrDefault() as DispatchedOperation;
                     AppSettingsRecord tn = ds.ChildNodes[0].MySource as AppSettingsRecord;
                     // Extentions holds three '|'-separated segments in fixed order: default (index
-                    // 0), audio (1) and video (2). The key ck passed to UpdateDataAppRegPolicy
+                    // 0), audio (1) and video (2). The policyKey passed to UpdateDataAppRegPolicy
                     // must match the same index.
-                    String[] cp = tn.Extentions.Split("|".ToArray());
+                    String[] segments = tn.Extentions.Split("|".ToArray());
                     FileTypeOption tvm = e.Parameter as FileTypeOption;
-                    String ck = "";
-                    int ii = -1;
+                    String policyKey = "";
+                    int segmentIndex = -1;
                     if (tvm.Text == Properties.Resources._FilterName_Default)
                     {
-                        ck = "default";
-                        ii = 0;
+                        policyKey = "default";
+                        segmentIndex = 0;
                     }
                     else if (tvm.Text == Properties.Resources._FilterName_Audio)
                     {
-                        ck = "audio";
-                        ii = 1;
+                        policyKey = "audio";
+                        segmentIndex = 1;
                     }
                     else if (tvm.Text == Properties.Resources._FilterName_Video)
                     {
-                        ck = "video";
-                        ii = 2;
+                        policyKey = "video";
+                        segmentIndex = 2;
                     }
 
                     List<string> allVals = new List<string>();
                     // Existing and newly entered extensions are lowercased and merged without
                     // duplicates. Example: existing "MP3 wav" plus new {"ogg","mp3"} gives "mp3
                     // ogg wav ", sorted, blanks dropped and each entry followed by a space.
-                    foreach (string s in cp[ii].Split(" \t,;".ToCharArray()))
+                    foreach (string s in segments[segmentIndex].Split(" \t,;".ToCharArray()))
                     {
                         if (!allVals.Contains(s.ToLower()))
                             allVals.Add(s.ToLower());
@@ -334,10 +334,10 @@ namespace GarreLix.FileSystem.VShell.Controls
                     foreach (String s in allVals.OrderBy(v => v).Where(v => v.TrimEnd() != ""))
                         newPolicyVal += s + " ";
 
-                    cp[ii] = newPolicyVal;
+                    segments[segmentIndex] = newPolicyVal;
                     // The string is rebuilt from only the first three segments.
-                    tn.Extentions = cp[0] + "|" + cp[1] + "|" + cp[2];
-                    RegistryDataStore.UpdateDataAppRegPolicy(tn.MyObject as DataSourceRecord, ck);
+                    tn.Extentions = segments[0] + "|" + segments[1] + "|" + segments[2];
+                    RegistryDataStore.UpdateDataAppRegPolicy(tn.MyObject as DataSourceRecord, policyKey);
                     ItemsListView.ItemsSource = null;
                     refreshDataAppRegs();
                     (new InfoDisplayDialog(VirtualShellManager.OwnerWindow)
@@ -364,28 +364,28 @@ namespace GarreLix.FileSystem.VShell.Controls
                                           where d.MyObjectType == NodeKind.DataApplicationRegistrations
                                           select d).SingleOrDefault() as DispatchedOperation;
                 AppSettingsRecord dn = dm.ChildNodes[0].MySource as AppSettingsRecord;
-                String[] cp = dn.Extentions.Split("|".ToArray());
+                String[] segments = dn.Extentions.Split("|".ToArray());
                 RegistrationArgs tvm = e.Parameter as RegistrationArgs;
                 FileTypeOption ft = tvm.FileType;
-                String ck = "";
-                int ii = -1;
+                String policyKey = "";
+                int segmentIndex = -1;
                 if (ft.Text == Properties.Resources._FilterName_Default)
                 {
-                    ck = "default";
-                    ii = 0;
+                    policyKey = "default";
+                    segmentIndex = 0;
                 }
                 else if (ft.Text == Properties.Resources._FilterName_Audio)
                 {
-                    ck = "audio";
-                    ii = 1;
+                    policyKey = "audio";
+                    segmentIndex = 1;
                 }
                 else if (ft.Text == Properties.Resources._FilterName_Video)
                 {
-                    ck = "video";
-                    ii = 2;
+                    policyKey = "video";
+                    segmentIndex = 2;
                 }
 
-                String[] allExt = cp[ii].Split(" \t,;".ToArray());
+                String[] allExt = segments[segmentIndex].Split(" \t,;".ToArray());
                 List<string> allVals = new List<string>();
                 foreach (string s in allExt)
                 {
@@ -399,9 +399,9 @@ namespace GarreLix.FileSystem.VShell.Controls
                 foreach (String s in allVals.OrderBy(d => d).Where(d => d.TrimEnd() != ""))
                     newPolicyVal += s + " ";
 
-                cp[ii] = newPolicyVal;
-                dn.Extentions = cp[0] + "|" + cp[1] + "|" + cp[2];
-                RegistryDataStore.UpdateDataAppRegPolicy(dn.MyObject as DataSourceRecord, ck);
+                segments[segmentIndex] = newPolicyVal;
+                dn.Extentions = segments[0] + "|" + segments[1] + "|" + segments[2];
+                RegistryDataStore.UpdateDataAppRegPolicy(dn.MyObject as DataSourceRecord, policyKey);
                 ItemsListView.ItemsSource = null;
                 refreshDataAppRegs();
                 (new InfoDisplayDialog(VirtualShellManager.OwnerWindow)
