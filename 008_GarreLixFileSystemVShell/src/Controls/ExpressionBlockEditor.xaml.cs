@@ -100,41 +100,41 @@ namespace GarreLix.FileSystem.VShell.Controls
                     {
                         if ((value as ProcessSettings).Data.Owner is IVShellExtension)
                         {
-                            ExpressionParser pe;
-                            var ivs = (value as ProcessSettings).Data.Owner as IVShellExtension;
+                            ExpressionParser parser;
+                            var extension = (value as ProcessSettings).Data.Owner as IVShellExtension;
                             // The parser is configured only when a ParsedDocument of type
                             // ExpressionParser is already set; otherwise a ProcessSettings value
                             // leaves the parser unconfigured.
                             if (this.ParsedDocument != null && (this.ParsedDocument as ExpressionParser) != null)
                             {
-                                pe = (this.ParsedDocument as ExpressionParser);
+                                parser = (this.ParsedDocument as ExpressionParser);
                                 // Runs before each parse and rebuilds the context parameter list
                                 // from the extension, so it always matches the current
                                 // ContextParams of the owner.
-                                pe.BeforeParse =
+                                parser.BeforeParse =
                                     expr =>
                                     {
                                         expr.ContextParams = new List<KeyValuePair<ContextParamKey, ContextParam>>();
-                                        foreach (var param in ivs.ContextParams)
+                                        foreach (var param in extension.ContextParams)
                                         {
-                                            var av = new ContextParam();
-                                            av.IsVAD = false;
-                                            av.Optional = param.IsOptional;
+                                            var contextParam = new ContextParam();
+                                            contextParam.IsVAD = false;
+                                            contextParam.Optional = param.IsOptional;
                                             // A parameter without a default expression gets an
                                             // empty string rather than null as its value.
                                             if (param.DefaultExpr != null)
-                                                av.Value = param.DefaultExpr;
+                                                contextParam.Value = param.DefaultExpr;
                                             else
-                                                av.Value = "";
-                                            var kp = new KeyValuePair<ContextParamKey, ContextParam>(param, av);
+                                                contextParam.Value = "";
+                                            var kp = new KeyValuePair<ContextParamKey, ContextParam>(param, contextParam);
                                             expr.ContextParams.Add(kp);
                                         }
                                         return true;
                                     };
-                                pe.GetContextParamValues = param => ivs.ContextParamValues(param);
+                                parser.GetContextParamValues = param => extension.ContextParamValues(param);
                                 // Assigning a new instance goes through the ParsedDocument setter,
                                 // which hands it to the view and refreshes the expression text.
-                                this.ParsedDocument = ((ParserHost)pe).GetConfiguredInstance();
+                                this.ParsedDocument = ((ParserHost)parser).GetConfiguredInstance();
                             }
                         }
                     }
