@@ -87,7 +87,7 @@ namespace GarreLix.FileSystem.VShell.Controls
         /// </summary>
         public object Expression
         {
-            get { return (object)GetValue(ExpressionProperty); }
+            get { return GetValue(ExpressionProperty); }
             set { 
                 if (Expression != value)
                     SetValue(ExpressionProperty, value);
@@ -134,7 +134,7 @@ namespace GarreLix.FileSystem.VShell.Controls
                                 parser.GetContextParamValues = param => extension.ContextParamValues(param);
                                 // Assigning a new instance goes through the ParsedDocument setter,
                                 // which hands it to the view and refreshes the expression text.
-                                this.ParsedDocument = ((ParserHost)parser).GetConfiguredInstance();
+                                this.ParsedDocument = parser.GetConfiguredInstance();
                             }
                         }
                     }
