@@ -171,8 +171,8 @@ namespace GarreLix.FileSystem.VShell
                     Models.VShellNode root = RootFolder.Items[0] as Models.VShellNode;
                     var _pth = new Queue<PathQueryStep>();
                     _pth.Enqueue(new PathQueryStep(NodeKind.Root, n => ((n.Item as ShellRootData).RootId == DataProviders.DataContext.RootId)));
-                    var _adx = false;
-                    rootNode = root.FindByPath(_pth, ref _adx) as Models.VShellNode;
+                    var loaded = false;
+                    rootNode = root.FindByPath(_pth, ref loaded) as Models.VShellNode;
                 }
                 return rootNode;
             }
@@ -297,9 +297,9 @@ namespace GarreLix.FileSystem.VShell
             if (UIDispatcher.CheckAccess())
             {
                 var original = source;
-                int _sch = 0;
-                while (source.Location == null) { _sch++; source = source.ContainingFolder; }
-                if (_sch < 2 && !SuppressPrompts)
+                int depth = 0;
+                while (source.Location == null) { depth++; source = source.ContainingFolder; }
+                if (depth < 2 && !SuppressPrompts)
                 {
                     var answer = MessageBox.Show(string.Format(Properties.Resources._294589130, FilePathProvider.Path(original)), Properties.Resources.__1075362157, MessageBoxButton.YesNo);
                     return answer == MessageBoxResult.Yes;
@@ -321,10 +321,10 @@ namespace GarreLix.FileSystem.VShell
                 foreach (var source in batch.Sources)
                 {
                     var current = source;
-                    int _sch = 0;
-                    while (current.Location == null) { _sch++; current = current.ContainingFolder; }
-                    if (!byDepth.ContainsKey(_sch))
-                        byDepth.Add(_sch, source);
+                    int depth = 0;
+                    while (current.Location == null) { depth++; current = current.ContainingFolder; }
+                    if (!byDepth.ContainsKey(depth))
+                        byDepth.Add(depth, source);
                 }
                 if (byDepth.Count == 0) return true;
                 var first = byDepth.First();
@@ -827,10 +827,10 @@ namespace GarreLix.FileSystem.VShell
                     item.IsExpanded = true;
                     category.Name = item.Name;
 
-                    var _ccg = item.AllNodes.Where(d => d.Kind == NodeKind.CategoryItems).SingleOrDefault() as Models.DispatchedOperation;
-                    if (read) _ccg.Update();
+                    var categoryItems = item.AllNodes.Where(d => d.Kind == NodeKind.CategoryItems).SingleOrDefault() as Models.DispatchedOperation;
+                    if (read) categoryItems.Update();
                     var stores = new List<Models.BackupStore>();
-                    foreach (Models.VShellNode child in _ccg.Items)
+                    foreach (Models.VShellNode child in categoryItems.Items)
                     {
                         var store = new Models.BackupStore(child, true);
                         store.Category = category;
