@@ -1075,8 +1075,7 @@ namespace GarreLix.Documents.Models
         ObservableCollection<DocumentPathModel> NodeCollection = new ObservableCollection<DocumentPathModel>();
         foreach (ContentNode Node in LinkedNodes)
         {
-          ContentNode Node1 = Node;
-          NodeCollection.Add(new DocumentPathModel(Node1));
+          NodeCollection.Add(new DocumentPathModel(Node));
         }
 
         ConfirmPropagationDialog Dialog = new ConfirmPropagationDialog();
@@ -1098,12 +1097,11 @@ namespace GarreLix.Documents.Models
           List<ContentNode> Removed = new List<ContentNode>();
           foreach (ContentNode Item in LinkedNodes)
           {
-            ContentNode Item1 = Item;
-            if (!Item1.IsDetached)
+            if (!Item.IsDetached)
             {
-              Item1.IsDetached = true;
-              Item1.LinkedNodes.Remove(this);
-              Removed.Add(Item1);
+              Item.IsDetached = true;
+              Item.LinkedNodes.Remove(this);
+              Removed.Add(Item);
             }
           }
 
@@ -1111,29 +1109,26 @@ namespace GarreLix.Documents.Models
           {
             foreach (ContentNode Item in Removed)
             {
-              ContentNode Item1 = Item;
-              LinkedNodes.Remove(Item1);
-              Item1.LinkedNodes.Remove(this);
+              LinkedNodes.Remove(Item);
+              Item.LinkedNodes.Remove(this);
             }
 
             // Each remaining node is marked as decided before it gets its value, so its own setter
             // does not prompt.
             foreach (ContentNode ChildItem in LinkedNodes)
             {
-              ContentNode ChildItem1 = ChildItem;
-
-              ChildItem1.ContentId = "";
-              ChildItem1.propagationDecided = true;
+              ChildItem.ContentId = "";
+              ChildItem.propagationDecided = true;
 
               if (NodeType == NodeKind.TextNode)
-                ChildItem1.SetValue(TextProperty, text);
+                ChildItem.SetValue(TextProperty, text);
               else
-                ChildItem1.SetValue(DataProperty, data);
+                ChildItem.SetValue(DataProperty, data);
 
               foreach (ContentNode Parent in Removed)
               {
-                ChildItem1.LinkedNodes.Remove(Parent);
-                Parent.LinkedNodes.Remove(ChildItem1);
+                ChildItem.LinkedNodes.Remove(Parent);
+                Parent.LinkedNodes.Remove(ChildItem);
               }
             }
 
@@ -1143,13 +1138,12 @@ namespace GarreLix.Documents.Models
           {
             foreach (ContentNode ChildItem in LinkedNodes)
             {
-              ContentNode ChildItem1 = ChildItem;
-              ChildItem1.propagationDecided = true;
+              ChildItem.propagationDecided = true;
 
               if (NodeType == NodeKind.TextNode)
-                ChildItem1.SetValue(TextProperty, text);
+                ChildItem.SetValue(TextProperty, text);
               else
-                ChildItem1.SetValue(DataProperty, data);
+                ChildItem.SetValue(DataProperty, data);
             }
           }
 
@@ -1160,13 +1154,12 @@ namespace GarreLix.Documents.Models
           propagationDecided = true;
           foreach (ContentNode ChildItem in LinkedNodes)
           {
-            ContentNode ChildItem1 = ChildItem;
-            ChildItem1.propagationDecided = true;
+            ChildItem.propagationDecided = true;
 
             if (NodeType == NodeKind.TextNode)
-              ChildItem1.SetValue(TextProperty, text);
+              ChildItem.SetValue(TextProperty, text);
             else
-              ChildItem1.SetValue(DataProperty, data);
+              ChildItem.SetValue(DataProperty, data);
           }
         }
       }
@@ -1174,11 +1167,10 @@ namespace GarreLix.Documents.Models
       {
         foreach (ContentNode ChildItem in LinkedNodes)
         {
-          ContentNode ChildItem1 = ChildItem;
           if (NodeType == NodeKind.TextNode)
-            ChildItem1.SetValue(TextProperty, text);
+            ChildItem.SetValue(TextProperty, text);
           else
-            ChildItem1.SetValue(DataProperty, data);
+            ChildItem.SetValue(DataProperty, data);
         }
       }
     }
