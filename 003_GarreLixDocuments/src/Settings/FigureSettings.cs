@@ -161,69 +161,69 @@ namespace GarreLix.Documents.Settings
             // The base must agree first. Any other TextSettings type is never equivalent.
             if (!base.IsSameAs(obj) || !(obj is FigureSettings))
                 return false;
-            FigureSettings params1 = obj as FigureSettings;
-            if (p_horizontalAnchor != null || params1.p_horizontalAnchor != null)
-                if (p_horizontalAnchor != null && params1.p_horizontalAnchor != null)
+            FigureSettings other = obj as FigureSettings;
+            if (p_horizontalAnchor != null || other.p_horizontalAnchor != null)
+                if (p_horizontalAnchor != null && other.p_horizontalAnchor != null)
                 {
-                    if (p_horizontalAnchor.Value != params1.p_horizontalAnchor.Value)
+                    if (p_horizontalAnchor.Value != other.p_horizontalAnchor.Value)
                         return false;
                 }
                 else
                     return false;
-            if (p_verticalAnchor != null || params1.p_verticalAnchor != null)
-                if (p_verticalAnchor != null && params1.p_verticalAnchor != null)
+            if (p_verticalAnchor != null || other.p_verticalAnchor != null)
+                if (p_verticalAnchor != null && other.p_verticalAnchor != null)
                 {
-                    if (p_verticalAnchor.Value != params1.p_verticalAnchor.Value)
+                    if (p_verticalAnchor.Value != other.p_verticalAnchor.Value)
                         return false;
                 }
                 else
                     return false;
-            if (p_horizontalOffset != null || params1.p_horizontalOffset != null)
-                if (p_horizontalOffset != null && params1.p_horizontalOffset != null)
+            if (p_horizontalOffset != null || other.p_horizontalOffset != null)
+                if (p_horizontalOffset != null && other.p_horizontalOffset != null)
                 {
-                    if (p_horizontalOffset.Value != params1.p_horizontalOffset.Value)
+                    if (p_horizontalOffset.Value != other.p_horizontalOffset.Value)
                         return false;
                 }
                 else
                     return false;
-            if (p_verticalOffset != null || params1.p_verticalOffset != null)
-                if (p_verticalOffset != null && params1.p_verticalOffset != null)
+            if (p_verticalOffset != null || other.p_verticalOffset != null)
+                if (p_verticalOffset != null && other.p_verticalOffset != null)
                 {
-                    if (p_verticalOffset.Value != params1.p_verticalOffset.Value)
+                    if (p_verticalOffset.Value != other.p_verticalOffset.Value)
                         return false;
                 }
                 else
                     return false;
-            if (p_canDelayPlacement != null || params1.p_canDelayPlacement != null)
-                if (p_canDelayPlacement != null && params1.p_canDelayPlacement != null)
+            if (p_canDelayPlacement != null || other.p_canDelayPlacement != null)
+                if (p_canDelayPlacement != null && other.p_canDelayPlacement != null)
                 {
-                    if (p_canDelayPlacement.Value != params1.p_canDelayPlacement.Value)
+                    if (p_canDelayPlacement.Value != other.p_canDelayPlacement.Value)
                         return false;
                 }
                 else
                     return false;
-            if (p_wrapDirection != null || params1.p_wrapDirection != null)
-                if (p_wrapDirection != null && params1.p_wrapDirection != null)
+            if (p_wrapDirection != null || other.p_wrapDirection != null)
+                if (p_wrapDirection != null && other.p_wrapDirection != null)
                 {
-                    if (p_wrapDirection.Value != params1.p_wrapDirection.Value)
+                    if (p_wrapDirection.Value != other.p_wrapDirection.Value)
                         return false;
                 }
                 else
                     return false;
             // The getters are used here rather than the fields, so a width that exists only as an
             // expression still takes part in the comparison.
-            if (Width != null || params1.Width != null)
-                if (Width != null && params1.Width != null)
+            if (Width != null || other.Width != null)
+                if (Width != null && other.Width != null)
                 {
-                    if (Width.Value != params1.Width.Value)
+                    if (Width.Value != other.Width.Value)
                         return false;
                 }
                 else
                     return false;
-            if (Height != null || params1.Height != null)
-                if (Height != null && params1.Height != null)
+            if (Height != null || other.Height != null)
+                if (Height != null && other.Height != null)
                 {
-                    if (Height.Value != params1.Height.Value)
+                    if (Height.Value != other.Height.Value)
                         return false;
                 }
                 else

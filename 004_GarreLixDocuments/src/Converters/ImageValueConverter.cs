@@ -25,19 +25,19 @@ namespace GarreLix.Documents.Converters
                     if (uri.StartsWith("res://"))
                     {
                         var extension = parameter as string;
-                        var value1 = uri.Substring("res://".Length);
+                        var baseName = uri.Substring("res://".Length);
                         var resourceName =
                             extension.Substring(extension.LastIndexOf("/") +
                                                 1); //name of file that contained in resources
-                        value1 = value1 + "." + extension.Substring(0, extension.LastIndexOf("/"));
+                        baseName = baseName + "." + extension.Substring(0, extension.LastIndexOf("/"));
                         ResourceManager manager;
                         // ResourceManagers are cached per base name in a static dictionary shared
                         // by every converter instance, so each is built only once.
-                        if (!Resources.TryGetValue(value1, out manager))
+                        if (!Resources.TryGetValue(baseName, out manager))
                         {
                             // Resources are looked up in the entry assembly, not in this library.
-                            manager = new ResourceManager(value1, Assembly.GetEntryAssembly());
-                            Resources.Add(value1, manager);
+                            manager = new ResourceManager(baseName, Assembly.GetEntryAssembly());
+                            Resources.Add(baseName, manager);
                         }
                         // The cast assumes the entry is stored as a byte array.
                         var resources = (byte[])manager.GetObject(resourceName);

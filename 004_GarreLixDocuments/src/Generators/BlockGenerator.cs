@@ -1083,8 +1083,8 @@ namespace GarreLix.Documents.Generators
             if (workNode.Item.Properties != null)
                 (workNode.Item.Properties as TableCellSettings).ApplyTo(cell, cache);
 
-            List<TableCellSettings> deletedProperties1 = this.CreateParagraphProperty(workNode);
-            foreach (var prop in deletedProperties1)
+            List<TableCellSettings> tableCellSettings = this.CreateParagraphProperty(workNode);
+            foreach (var prop in tableCellSettings)
                 prop.ApplyTo(cell, cache);
 
             foreach (var node in workNode.Children)

@@ -739,17 +739,17 @@ namespace GarreLix.Documents.Models
 								ObservableCollection<DocumentNode> cN = Item.ChildListeners[i];
 								if (cN.Count == maxSize)
 									continue;
-								DocumentNode l1 = new DocumentNode();
+								DocumentNode copy = new DocumentNode();
 								// The first collection in ChildListeners is the one added by Load
 								// for the non-reference node, so only the copy made for it owns
 								// the container and every other copy is a reference.
-								l1.IsReference = i > 0;
-								l1.Item = new NodeContainer();
-								l1.Item = n.Item;
+								copy.IsReference = i > 0;
+								copy.Item = new NodeContainer();
+								copy.Item = n.Item;
 								if (idx == cN.Count)
-									cN.Add(l1);
+									cN.Add(copy);
 								else
-									cN.Insert(idx, l1);
+									cN.Insert(idx, copy);
 							}
 						}
 					}
@@ -973,13 +973,13 @@ namespace GarreLix.Documents.Models
 								ObservableCollection<ContentItem> cN = Item.LinkListeners[i];
 								if (cN.Count == maxSize)
 									continue;
-								ContentItem l1 = new ContentItem();
-								l1.IsReference = i > 0;
-								l1.Item = n.Item;
+								ContentItem copy = new ContentItem();
+								copy.IsReference = i > 0;
+								copy.Item = n.Item;
 								if (idx == cN.Count)
-									cN.Add(l1);
+									cN.Add(copy);
 								else
-									cN.Insert(idx, l1);
+									cN.Insert(idx, copy);
 							}
 						}
 					}
