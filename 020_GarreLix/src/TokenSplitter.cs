@@ -241,37 +241,37 @@ namespace GarreLix
       public bool TryUnwrap(ref string text, char openChar)
       {
 	 int num=0;
-	 char ch1 = text[0];
-	 while (IsBreaker(ch1))
-	    ch1 = text[++num];
-	 if (ch1 != openChar)
+	 char first = text[0];
+	 while (IsBreaker(first))
+	    first = text[++num];
+	 if (first != openChar)
 	    return false;
 	 string separator = "";
 	 if (MatchSeparator(text, ref num, ref separator))
 	    return false;
-	 char ch2;
-	 switch (ch1) {
+	 char closeChar;
+	 switch (first) {
 	    case '(':
-	       ch2 = ')';
+	       closeChar = ')';
 	       break;
 	    case '<':
-	       ch2 = '>';
+	       closeChar = '>';
 	       break;
 	    case '[':
-	       ch2 = ']';
+	       closeChar = ']';
 	       break;
 	    case '{':
-	       ch2 = '}';
+	       closeChar = '}';
 	       break;
 	    default:
 	       return false;
 	 }
 
 	 int index=text.Length-1;
-	 char ch3 = text[index];
-	 while (IsBreaker(ch3))
-	    ch3 = text[--index];
-	 if (ch3 != ch2) return false;
+	 char last = text[index];
+	 while (IsBreaker(last))
+	    last = text[--index];
+	 if (last != closeChar) return false;
 
 	 text=text.Substring(num+1, index-num-1);
 	 return true;
@@ -300,63 +300,63 @@ namespace GarreLix
 	 Stream stream, ref bool endOfStream,
 	 ref string error, bool silent)
       {
-	 bool flag1=false;
+	 bool joined=false;
 	 string s="dummy ";
 	 error="";
-	 var arrayList1=new ArrayList();
-	 char ch1 = ReadChar(stream);
+	 var tokens=new ArrayList();
+	 char ch = ReadChar(stream);
 	 while (true) {
-	    if (ch1 != linesJoiner && ch1 != EndOfInput)
-	       s+=ch1;
+	    if (ch != linesJoiner && ch != EndOfInput)
+	       s+=ch;
 	    // The joiner holds only while spaces or tabs follow it.
-	    if (ch1 == linesJoiner)
-	       flag1=true;
-	    else if (flag1&&ch1!=' '&&ch1!='\t')
-	       flag1=false;
+	    if (ch == linesJoiner)
+	       joined=true;
+	    else if (joined&&ch!=' '&&ch!='\t')
+	       joined=false;
 	    // An unjoined newline, or end of input, triggers tokenizing; any other character keeps
 	    // reading.
-	    if (ch1 != '\n' || flag1) {
-	       ch1=ReadChar(stream);
-	       if (ch1 != EndOfInput) {
-		  if (flag1) {
+	    if (ch != '\n' || joined) {
+	       ch=ReadChar(stream);
+	       if (ch != EndOfInput) {
+		  if (joined) {
 		     // Whitespace through the first newline after a joiner collapses to one space,
 		     // continuing the line.
-		     while (ch1==' '||ch1=='\t'||ch1=='\r'||ch1=='\n') {
-			if (ch1=='\n') {
+		     while (ch==' '||ch=='\t'||ch=='\r'||ch=='\n') {
+			if (ch=='\n') {
 			   s+=' ';
 			   if (!silent)
 			      Console.Out.Write("continue..> ");
-			   ch1=ReadChar(stream);
+			   ch=ReadChar(stream);
 			   break;
 			}
-			ch1=ReadChar(stream);
+			ch=ReadChar(stream);
 		     }
-		     flag1=false;
+		     joined=false;
 		  }
 		  continue;
 	       }
 	    }
-	    int num1=-1;
+	    int position=-1;
 	    string remainder="";
-	    if (Tokenize(s, arrayList1, ref remainder, ref num1)) {
-	       endOfStream=ch1==EndOfInput;
+	    if (Tokenize(s, tokens, ref remainder, ref position)) {
+	       endOfStream=ch==EndOfInput;
 	       break;
 	    }
 	    // Only the open group's text carries into the next pass, with state restarted at Normal;
 	    // end of input stops with an error.
-	    if (ch1!=EndOfInput) {
+	    if (ch!=EndOfInput) {
 	       if (!silent)
 		  Console.Out.Write("continue..> ");
 	       s=remainder;
 	       state=ParseState.Normal;
-	       ch1=ReadChar(stream);
+	       ch=ReadChar(stream);
 	    } else {
 	       endOfStream=true;
 	       error="The input expression is not closed! The remainder is: "+remainder;
 	       break;
 	    }
 	 }
-	 return (string[]) arrayList1.ToArray(typeof (string));
+	 return (string[]) tokens.ToArray(typeof (string));
       }
 
       /// <summary>
@@ -384,24 +384,24 @@ namespace GarreLix
 			    ref string remainder, ref int position)
       {
 	 int length = input.Length;
-	 string @string = "";
+	 string token = "";
 	 errorMessage="";
-	 int num1 = 0;
-	 bool flag1 = false;
-	 bool flag2 = false;
-	 while (num1<length&&IsBreaker(input[num1]))
-	    ++num1;
-	 int num2 = num1;
-	 while (num2<length) {
-	    char ch = input[num2];
+	 int start = 0;
+	 bool escaped = false;
+	 bool quotedToken = false;
+	 while (start<length&&IsBreaker(input[start]))
+	    ++start;
+	 int index = start;
+	 while (index<length) {
+	    char ch = input[index];
 	    // Inside quotes a backslash, or in verbatim strings a doubled '"', is dropped and the next
 	    // character bypasses ProcessChar.
-	    if (!flag1&&(nestedDoubleQuote||nestedSingleQuote||state==ParseState.InDoubleQuote||
+	    if (!escaped&&(nestedDoubleQuote||nestedSingleQuote||state==ParseState.InDoubleQuote||
 		  state==ParseState.InSingleQuote)) {
 	       if (!IsQuoted&&ch=='\\' ||
-		   IsQuoted&&ch=='"' && num2 < length - 1 && input[num2+1]=='"') {
-		  flag1=true;
-		  ++num2;
+		   IsQuoted&&ch=='"' && index < length - 1 && input[index+1]=='"') {
+		  escaped=true;
+		  ++index;
 		  continue;
 	       }
 	    }
@@ -409,63 +409,63 @@ namespace GarreLix
 	    string separator = "";
 	    // ProcessChar returns false once back at top level, so a closing character is handled here
 	    // as text.
-	    if (flag1||!ProcessChar(ch, num2, ref stateChanged)) {
+	    if (escaped||!ProcessChar(ch, index, ref stateChanged)) {
 	       if (!IsBreaker(ch)) {
-		  // flag2 marks a token that began with a quote; both quotes are dropped, so "a b" gives a
+		  // quotedToken marks a token that began with a quote; both quotes are dropped, so "a b" gives a
 		  // b and "" an empty token.
-		  if (!stateChanged||stateChanged&&(!flag2||ch!='"'&&ch!='\'')) {
-		     if (MatchSeparator(input, ref num2, ref separator)) {
-			if (@string.Trim()!="")
+		  if (!stateChanged||stateChanged&&(!quotedToken||ch!='"'&&ch!='\'')) {
+		     if (MatchSeparator(input, ref index, ref separator)) {
+			if (token.Trim()!="")
 			{
-			   tokens.Add(@string);
-			   @string="";
+			   tokens.Add(token);
+			   token="";
 			}
 			tokens.Add(separator);
-			flag2=false;
-			++num2;
+			quotedToken=false;
+			++index;
 			for (;
-			     num2<length&&IsBreaker(input[num2]);
-			     ++num2)
+			     index<length&&IsBreaker(input[index]);
+			     ++index)
 			   ;
-			--num2;
+			--index;
 		     } else {
-			@string=@string+ch;
+			token=token+ch;
 		     }
 		  }
 	       } else {
-		  if (flag2 || @string.Trim()!="") {
-		     tokens.Add(@string);
-		     @string="";
-		     flag2=false;
+		  if (quotedToken || token.Trim()!="") {
+		     tokens.Add(token);
+		     token="";
+		     quotedToken=false;
 		  }
-		  ++num2;
-		  for (; num2<length&&IsBreaker(input[num2]);
-		       ++num2)
+		  ++index;
+		  for (; index<length&&IsBreaker(input[index]);
+		       ++index)
 		     ;
-		  --num2;
+		  --index;
 	       }
 	    } else {
 	       // Inside a group breakers and separators are plain text.
-	       var flag3=@string.Trim()=="";
-	       if (!stateChanged||stateChanged&&(!flag3||ch!='"'&&ch!='\'')) {
-		  @string=@string+ch;
+	       var atTokenStart=token.Trim()=="";
+	       if (!stateChanged||stateChanged&&(!atTokenStart||ch!='"'&&ch!='\'')) {
+		  token=token+ch;
 	       }
 	       if (stateChanged)
-		  flag2=flag3&&(ch=='"'||ch=='\'');
+		  quotedToken=atTokenStart&&(ch=='"'||ch=='\'');
 	    }
-	    flag1=false;
-	    ++num2;
+	    escaped=false;
+	    ++index;
 	 }
 
 	 if (state!=ParseState.Normal) {
-	    remainder=flag2 ? groupStartChar+@string : @string;
+	    remainder=quotedToken ? groupStartChar+token : token;
 	    position=groupStartIndex;
 	    return false;
 	 }
 
-	 if (@string.Trim()!="")
+	 if (token.Trim()!="")
 	 {
-	    tokens.Add(@string);
+	    tokens.Add(token);
 	 }
 	 remainder="";
 	 position=length;
