@@ -691,8 +691,7 @@ namespace GarreLix.FileSystem.Indexing
                 Empty = BottomNodeItems.Count <= 1;
             }
             else {
-                byte[] idx2 = id;
-                int ChildPos = idx2[Level__];
+                int ChildPos = id[Level__];
                 KeyIndex tmpNode = Nodes[ChildPos];
                 if (tmpNode == null) return;
                 tmpNode.Delete(id, ref Empty);
