@@ -40,8 +40,7 @@ namespace GarreLix.Documents.Settings {
         
         public override string DisplayName {
             get {
-                string displayName = GarreLix.Documents.Properties.Resources.__1089776540;
-                return displayName;
+                return GarreLix.Documents.Properties.Resources.__1089776540;
             }
         }
         
@@ -112,8 +111,7 @@ namespace GarreLix.Documents.Settings {
         
         public override string DisplayName {
             get {
-                string displayName = GarreLix.Documents.Properties.Resources._1317561619;
-                return displayName;
+                return GarreLix.Documents.Properties.Resources._1317561619;
             }
         }
         
@@ -157,8 +155,7 @@ namespace GarreLix.Documents.Settings {
         
         public override string DisplayName {
             get {
-                string displayName = GarreLix.Documents.Properties.Resources.__410428583;
-                return displayName;
+                return GarreLix.Documents.Properties.Resources.__410428583;
             }
         }
         
@@ -297,8 +294,7 @@ namespace GarreLix.Documents.Settings {
         
         public override string DisplayName {
             get {
-                string displayName = GarreLix.Documents.Properties.Resources._1575699451;
-                return displayName;
+                return GarreLix.Documents.Properties.Resources._1575699451;
             }
         }
         
@@ -438,8 +434,7 @@ namespace GarreLix.Documents.Settings {
         
         public override string DisplayName {
             get {
-                string displayName = GarreLix.Documents.Properties.Resources._255156067;
-                return displayName;
+                return GarreLix.Documents.Properties.Resources._255156067;
             }
         }
         
@@ -541,8 +536,7 @@ namespace GarreLix.Documents.Settings {
         
         public override string DisplayName {
             get {
-                string displayName = GarreLix.Documents.Properties.Resources.__735536407;
-                return displayName;
+                return GarreLix.Documents.Properties.Resources.__735536407;
             }
         }
         
@@ -601,8 +595,7 @@ namespace GarreLix.Documents.Settings {
         
         public override string DisplayName {
             get {
-                string displayText = GarreLix.Documents.Properties.Resources.Section;
-                return displayText;
+                return GarreLix.Documents.Properties.Resources.Section;
             }
         }
         
@@ -747,8 +740,7 @@ namespace GarreLix.Documents.Settings {
         
         public override string DisplayName {
             get {
-                string displayName = GarreLix.Documents.Properties.Resources.__364261928;
-                return displayName;
+                return GarreLix.Documents.Properties.Resources.__364261928;
             }
         }
         
@@ -832,8 +824,7 @@ namespace GarreLix.Documents.Settings {
         
         public override string DisplayName {
             get {
-                string displayName = GarreLix.Documents.Properties.Resources._1094293635;
-                return displayName;
+                return GarreLix.Documents.Properties.Resources._1094293635;
             }
         }
         
