@@ -484,8 +484,7 @@ namespace GarreLix.UIControls.Containers
                 // Bool uses the argument, with the same case-insensitive lookup in Items as
                 // ApplyValue.
                 string serializedValue = GarreLix.UIControls.Data.ResourceValueConverter.Serialize(Property.PropertyType, value);
-                string v = Items.Where(d => d.Value.ToLower() == serializedValue.ToLower()).Select(d => d.Value).SingleOrDefault();
-                return v;
+                return Items.Where(d => d.Value.ToLower() == serializedValue.ToLower()).Select(d => d.Value).SingleOrDefault();
             }
         }
         /// <summary>

@@ -108,8 +108,7 @@ namespace GarreLix.UIControls.Data
                     return DateTime.Parse((string)value);
                 else if (type == typeof(Guid))
                 {
-                    Guid guid = new Guid((string)value);
-                    return guid;
+                    return new Guid((string)value);
                 }
                 else if (type == typeof(System.Drawing.Color))
                 {
@@ -234,8 +233,7 @@ namespace GarreLix.UIControls.Data
                         }
                         dds.Add(lendas);
                     }
-                    var ds = new System.Windows.Media.DashStyle(dds, 0);
-                    return ds;
+                    return new System.Windows.Media.DashStyle(dds, 0);
                 }
                 else if (type == typeof(System.Windows.Point))
                 {
@@ -322,8 +320,7 @@ namespace GarreLix.UIControls.Data
                 {
                     // Enum.Parse is case-sensitive here. It also accepts numeric text and
                     // comma-separated flag names.
-                    var result = Enum.Parse(type, value);
-                    return result;
+                    return Enum.Parse(type, value);
                 }
                 else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>))
                 {
@@ -356,8 +353,7 @@ namespace GarreLix.UIControls.Data
                                 {
                                     succeeded = true;
                                     System.Diagnostics.Debug.Write("Type of {" + type.Name + "} should be moved to the explicit list since it has a valid Parse method.");
-                                    var result = methodInfo.Invoke(null, new object[] { value });
-                                    return result;
+                                    return methodInfo.Invoke(null, new object[] { value });
                                 }
                             }
                         }
@@ -576,8 +572,7 @@ namespace GarreLix.UIControls.Data
                         {
                             if (mi.ReturnType == typeof(string))
                             {
-                                string text = mi.Invoke(null, new object[] { value }) as string;
-                                return text;
+                                return mi.Invoke(null, new object[] { value }) as string;
                             }
                         }
                     }

@@ -310,8 +310,7 @@ namespace GarreLix.Serialization.ValueConverters
 						l.Add(dd);
 					}
 					// The offset is always 0, since Serialize writes only the dashes.
-					var r = new System.Windows.Media.DashStyle(l, 0);
-					return r;
+					return new System.Windows.Media.DashStyle(l, 0);
 				}
 				else if (type == typeof(System.Windows.Point))
 				{
