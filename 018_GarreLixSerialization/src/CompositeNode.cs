@@ -77,21 +77,21 @@ namespace GarreLix.Serialization
                             if (memberContract != null)
                             {
                                 // complexo type
-                                var obj2 = new ObjectPropertyMember();
-                                obj2.Owner = this;
-                                obj2.Name = !String.IsNullOrEmpty(dataMember.Name) ? (dataMember.Name) : property.Name;
-                                obj2.Property = property;
-                                members.Add(obj2);
+                                var member = new ObjectPropertyMember();
+                                member.Owner = this;
+                                member.Name = !String.IsNullOrEmpty(dataMember.Name) ? (dataMember.Name) : property.Name;
+                                member.Property = property;
+                                members.Add(member);
                             }
                             else
                             {
                                 // simple type
-                                var obj2 = new PropertyMemberDescriptor();
-                                obj2.Owner = this;
-                                obj2.Name = !String.IsNullOrEmpty(dataMember.Name) ? (dataMember.Name) : property.Name;
-                                obj2.Property = property;
-                                obj2.Initialize();
-                                entries.Add(obj2);
+                                var member = new PropertyMemberDescriptor();
+                                member.Owner = this;
+                                member.Name = !String.IsNullOrEmpty(dataMember.Name) ? (dataMember.Name) : property.Name;
+                                member.Property = property;
+                                member.Initialize();
+                                entries.Add(member);
                             }
                         }
                     }
@@ -110,21 +110,21 @@ namespace GarreLix.Serialization
                                 if (memberContract != null)
                                 {
                                     // complexo type
-                                    var obj2 = new FieldDataMember();
-                                    obj2.Owner = this;
-                                    obj2.Name = !String.IsNullOrEmpty(dataMember.Name) ? (dataMember.Name) : field.Name;
-                                    obj2.Field = field;
-                                    members.Add(obj2);
+                                    var member = new FieldDataMember();
+                                    member.Owner = this;
+                                    member.Name = !String.IsNullOrEmpty(dataMember.Name) ? (dataMember.Name) : field.Name;
+                                    member.Field = field;
+                                    members.Add(member);
                                 }
                                 else
                                 {
                                     // simple type
-                                    var obj2 = new FieldMemberDescriptor();
-                                    obj2.Owner = this;
-                                    obj2.Name = !String.IsNullOrEmpty(dataMember.Name) ? (dataMember.Name) : field.Name;
-                                    obj2.Field = field;
-                                    obj2.Initialize();
-                                    entries.Add(obj2);
+                                    var member = new FieldMemberDescriptor();
+                                    member.Owner = this;
+                                    member.Name = !String.IsNullOrEmpty(dataMember.Name) ? (dataMember.Name) : field.Name;
+                                    member.Field = field;
+                                    member.Initialize();
+                                    entries.Add(member);
                                 }
                             }
                         }

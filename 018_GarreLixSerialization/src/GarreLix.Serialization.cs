@@ -596,9 +596,9 @@ namespace GarreLix.Serialization
                                 // No DataContract decoration. Check for simple types
                                 if (!HasValueSerializer(KeyType2))
                                 {
-                                    bool isKnownType2 = true;
-                                    TypeStringConverter.Serialize(KeyType2, null, ref isKnownType2, true);
-                                    if (!isKnownType2)
+                                    bool isKnownType = true;
+                                    TypeStringConverter.Serialize(KeyType2, null, ref isKnownType, true);
+                                    if (!isKnownType)
                                         return SerializeStatus.ValueSerializerUnknown;
                                 }
                             }

@@ -109,61 +109,61 @@ namespace GarreLix.Serialization.Xml
             Readers[stream] = reader;
             reader.MoveToContent();
             var hasVersion = reader.MoveToAttribute("version");
-            var version1 = reader.Value;
-            if (version1 != FormatVersion)
+            var version = reader.Value;
+            if (version != FormatVersion)
             {
-                FormatVersion = version1;
+                FormatVersion = version;
             }
             reader.MoveToAttribute("entry_kind");
             Container = (ValueKind)System.Enum.Parse(typeof(ValueKind), reader.Value);
-            Boolean hasGenericDeclaration1 = false;
-            Type xContainerType1 = null;
+            Boolean hasGenericDeclaration = false;
+            Type containerType = null;
             switch (Container)
             {
                 case ValueKind.Scalar:
                     break;
                 case ValueKind.Vector:
                     if (reader.MoveToAttribute("is_array"))
-                        xContainerType1 = typeof(Array);
+                        containerType = typeof(Array);
                     else
                     {
                         reader.MoveToElement();
                         reader.MoveToAttribute("entry_set");
-                        xContainerType1 = XmlTypeNode.FindParamType(reader.Value);
+                        containerType = XmlTypeNode.FindParamType(reader.Value);
                     }
                     break;
                 case ValueKind.SimpleDictionary:
                     reader.MoveToAttribute("entry_set");
-                    xContainerType1 = XmlTypeNode.FindParamType(reader.Value);
+                    containerType = XmlTypeNode.FindParamType(reader.Value);
                     reader.MoveToAttribute("entry_key");
                     KeyType2 = XmlTypeNode.FindParamType(reader.Value);
                     break;
                 case ValueKind.CompltexDictionary:
                     reader.MoveToAttribute("entry_set");
-                    xContainerType1 = XmlTypeNode.FindParamType(reader.Value);
+                    containerType = XmlTypeNode.FindParamType(reader.Value);
                     reader.MoveToAttribute("entry_key");
-                    hasGenericDeclaration1 = false;
-                    KeyType2 = ResolveType(reader.Value, ref hasGenericDeclaration1);
+                    hasGenericDeclaration = false;
+                    KeyType2 = ResolveType(reader.Value, ref hasGenericDeclaration);
                     break;
             }
             reader.MoveToAttribute("entry_type");
-            hasGenericDeclaration1 = false;
-            ValueType = ResolveType(reader.Value, ref hasGenericDeclaration1);
+            hasGenericDeclaration = false;
+            ValueType = ResolveType(reader.Value, ref hasGenericDeclaration);
             switch (Container)
             {
                 case ValueKind.Vector:
-                    if (!xContainerType1.IsGenericType)
+                    if (!containerType.IsGenericType)
                     {
-                        RootType = xContainerType1;
+                        RootType = containerType;
                     }
                     else
                     {
-                        RootType = xContainerType1.MakeGenericType(new Type[] { ValueType });
+                        RootType = containerType.MakeGenericType(new Type[] { ValueType });
                     }
                     break;
                 case ValueKind.SimpleDictionary:
                 case ValueKind.CompltexDictionary:
-                    RootType = xContainerType1.MakeGenericType(new Type[] { KeyType2, ValueType });
+                    RootType = containerType.MakeGenericType(new Type[] { KeyType2, ValueType });
                     break;
             }
             if (reader.MoveToAttribute("family_id"))
@@ -249,8 +249,8 @@ namespace GarreLix.Serialization.Xml
             var e1 = ReadObjectId() as XmlObjectReference;
             reader.MoveToElement();
             reader.MoveToAttribute("e");
-            int k1 = Int32.Parse(reader.Value);
-            if (k1 > -1) e1.Index = UInt32.Parse(reader.Value);
+            int e = Int32.Parse(reader.Value);
+            if (e > -1) e1.Index = UInt32.Parse(reader.Value);
             else e1 = null;
             reader.MoveToElement();
             var keyNode = CreateKeyNode(); keyNode.type = KeyType2;
