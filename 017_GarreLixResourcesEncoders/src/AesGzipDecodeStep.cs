@@ -7,8 +7,8 @@ namespace GarreLix.Resources.Encoders
     {
         public AesGzipDecodeStep()
         {
-            DecoderChain<GzipCodec, EncodingTerminal> resEncoder1 = new DecoderChain<GzipCodec, EncodingTerminal>();
-            SetInnerEncoder(resEncoder1);
+            DecoderChain<GzipCodec, EncodingTerminal> gzipChain = new DecoderChain<GzipCodec, EncodingTerminal>();
+            SetInnerEncoder(gzipChain);
         }
     }
 }

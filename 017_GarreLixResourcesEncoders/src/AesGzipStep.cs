@@ -7,8 +7,8 @@ namespace GarreLix.Resources.Encoders
     {
         public AesGzipStep()
         {
-            EncoderChain<GzipCodec, EncodingTerminal> resEncoder1 = new EncoderChain<GzipCodec, EncodingTerminal>();
-            SetInnerEncoder(resEncoder1);
+            EncoderChain<GzipCodec, EncodingTerminal> gzipChain = new EncoderChain<GzipCodec, EncodingTerminal>();
+            SetInnerEncoder(gzipChain);
         }
     }
 }

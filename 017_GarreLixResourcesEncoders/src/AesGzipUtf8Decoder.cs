@@ -9,17 +9,17 @@ namespace GarreLix.Resources.Encoders
     {
         public AesGzipUtf8Decoder()
         {
-            DecoderChain<Utf8Decoder, EncodingTerminal> resEncoder1 = new DecoderChain<Utf8Decoder, EncodingTerminal>();
-            DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>> resEncoder2 = new DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>(resEncoder1);
-            SetInnerEncoder(resEncoder2);
+            DecoderChain<Utf8Decoder, EncodingTerminal> utf8Chain = new DecoderChain<Utf8Decoder, EncodingTerminal>();
+            DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>> gzipChain = new DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>(utf8Chain);
+            SetInnerEncoder(gzipChain);
         }
 
         public AesGzipUtf8Decoder(System.Text.Encoding encoding)
         {
-            Utf8Decoder encoding1 = new Utf8Decoder(encoding);
-            DecoderChain<Utf8Decoder, EncodingTerminal> resEncoder1 = new DecoderChain<Utf8Decoder, EncodingTerminal>(encoding1);
-            DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>> resEncoder2 = new DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>(resEncoder1);
-            SetInnerEncoder(resEncoder2);
+            Utf8Decoder textDecoder = new Utf8Decoder(encoding);
+            DecoderChain<Utf8Decoder, EncodingTerminal> utf8Chain = new DecoderChain<Utf8Decoder, EncodingTerminal>(textDecoder);
+            DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>> gzipChain = new DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>(utf8Chain);
+            SetInnerEncoder(gzipChain);
         }
     }
 }

@@ -9,17 +9,17 @@ namespace GarreLix.Resources.Encoders
     {
         public AesGzipUtf8Encoder()
         {
-            EncoderChain<Utf8TextEncoder, EncodingTerminal> resEncoder1 = new EncoderChain<Utf8TextEncoder, EncodingTerminal>();
-            EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>> resEncoder2 = new EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>(resEncoder1);
-            SetInnerEncoder(resEncoder2);
+            EncoderChain<Utf8TextEncoder, EncodingTerminal> utf8Chain = new EncoderChain<Utf8TextEncoder, EncodingTerminal>();
+            EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>> gzipChain = new EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>(utf8Chain);
+            SetInnerEncoder(gzipChain);
         }
 
         public AesGzipUtf8Encoder(System.Text.Encoding encoding)
         {
-            Utf8TextEncoder encoding1 = new Utf8TextEncoder(encoding);
-            EncoderChain<Utf8TextEncoder, EncodingTerminal> resEncoder1 = new EncoderChain<Utf8TextEncoder, EncodingTerminal>(encoding1);
-            EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>> resEncoder2 = new EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>(resEncoder1);
-            SetInnerEncoder(resEncoder2);
+            Utf8TextEncoder textEncoder = new Utf8TextEncoder(encoding);
+            EncoderChain<Utf8TextEncoder, EncodingTerminal> utf8Chain = new EncoderChain<Utf8TextEncoder, EncodingTerminal>(textEncoder);
+            EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>> gzipChain = new EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>(utf8Chain);
+            SetInnerEncoder(gzipChain);
         }
     }
 }

@@ -7,9 +7,9 @@ namespace GarreLix.Resources.Encoders
     {
         public Base64AesGzipEncoder()
         {
-            EncoderChain<GzipCodec, EncodingTerminal> resEncoder1 = new EncoderChain<GzipCodec, EncodingTerminal>();
-            EncoderChain<AesCipher, EncoderChain<GzipCodec, EncodingTerminal>> resEncoder2 = new EncoderChain<AesCipher, EncoderChain<GzipCodec, EncodingTerminal>>(resEncoder1);
-            SetInnerEncoder(resEncoder2);
+            EncoderChain<GzipCodec, EncodingTerminal> gzipChain = new EncoderChain<GzipCodec, EncodingTerminal>();
+            EncoderChain<AesCipher, EncoderChain<GzipCodec, EncodingTerminal>> aesChain = new EncoderChain<AesCipher, EncoderChain<GzipCodec, EncodingTerminal>>(gzipChain);
+            SetInnerEncoder(aesChain);
         }
     }
 }

@@ -9,19 +9,19 @@ namespace GarreLix.Resources.Encoders
     {
         public Base64AesGzipUtf8Decoder()
         {
-            DecoderChain<Utf8Decoder, EncodingTerminal> resEncoder1 = new DecoderChain<Utf8Decoder, EncodingTerminal>();
-            DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>> resEncoder2 = new DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>(resEncoder1);
-            DecoderChain<AesCipher, DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>> resEncoder3 = new DecoderChain<AesCipher, DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>>(resEncoder2);
-            SetInnerEncoder(resEncoder3);
+            DecoderChain<Utf8Decoder, EncodingTerminal> utf8Chain = new DecoderChain<Utf8Decoder, EncodingTerminal>();
+            DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>> gzipChain = new DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>(utf8Chain);
+            DecoderChain<AesCipher, DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>> aesChain = new DecoderChain<AesCipher, DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>>(gzipChain);
+            SetInnerEncoder(aesChain);
         }
 
         public Base64AesGzipUtf8Decoder(System.Text.Encoding encoding)
         {
-            Utf8Decoder encoding1 = new Utf8Decoder(encoding);
-            DecoderChain<Utf8Decoder, EncodingTerminal> resEncoder1 = new DecoderChain<Utf8Decoder, EncodingTerminal>(encoding1);
-            DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>> resEncoder2 = new DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>(resEncoder1);
-            DecoderChain<AesCipher, DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>> resEncoder3 = new DecoderChain<AesCipher, DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>>(resEncoder2);
-            SetInnerEncoder(resEncoder3);
+            Utf8Decoder textDecoder = new Utf8Decoder(encoding);
+            DecoderChain<Utf8Decoder, EncodingTerminal> utf8Chain = new DecoderChain<Utf8Decoder, EncodingTerminal>(textDecoder);
+            DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>> gzipChain = new DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>(utf8Chain);
+            DecoderChain<AesCipher, DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>> aesChain = new DecoderChain<AesCipher, DecoderChain<GzipCodec, DecoderChain<Utf8Decoder, EncodingTerminal>>>(gzipChain);
+            SetInnerEncoder(aesChain);
         }
 
         public override EncodingStep CreateNext()

@@ -9,19 +9,19 @@ namespace GarreLix.Resources.Encoders
     {
         public Base64AesGzipUtf8Encoder()
         {
-            EncoderChain<Utf8TextEncoder, EncodingTerminal> resEncoder1 = new EncoderChain<Utf8TextEncoder, EncodingTerminal>();
-            EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>> resEncoder2 = new EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>(resEncoder1);
-            EncoderChain<AesCipher, EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>> resEncoder3 = new EncoderChain<AesCipher, EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>>(resEncoder2);
-            SetInnerEncoder(resEncoder3);
+            EncoderChain<Utf8TextEncoder, EncodingTerminal> utf8Chain = new EncoderChain<Utf8TextEncoder, EncodingTerminal>();
+            EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>> gzipChain = new EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>(utf8Chain);
+            EncoderChain<AesCipher, EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>> aesChain = new EncoderChain<AesCipher, EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>>(gzipChain);
+            SetInnerEncoder(aesChain);
         }
 
         public Base64AesGzipUtf8Encoder(System.Text.Encoding encoding)
         {
-            Utf8TextEncoder encoding1 = new Utf8TextEncoder(encoding);
-            EncoderChain<Utf8TextEncoder, EncodingTerminal> resEncoder1 = new EncoderChain<Utf8TextEncoder, EncodingTerminal>(encoding1);
-            EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>> resEncoder2 = new EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>(resEncoder1);
-            EncoderChain<AesCipher, EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>> resEncoder3 = new EncoderChain<AesCipher, EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>>(resEncoder2);
-            SetInnerEncoder(resEncoder3);
+            Utf8TextEncoder textEncoder = new Utf8TextEncoder(encoding);
+            EncoderChain<Utf8TextEncoder, EncodingTerminal> utf8Chain = new EncoderChain<Utf8TextEncoder, EncodingTerminal>(textEncoder);
+            EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>> gzipChain = new EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>(utf8Chain);
+            EncoderChain<AesCipher, EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>> aesChain = new EncoderChain<AesCipher, EncoderChain<GzipCodec, EncoderChain<Utf8TextEncoder, EncodingTerminal>>>(gzipChain);
+            SetInnerEncoder(aesChain);
         }
 
         public override EncodingStep CreateNext()

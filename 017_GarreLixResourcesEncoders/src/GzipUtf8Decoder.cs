@@ -9,15 +9,15 @@ namespace GarreLix.Resources.Encoders
     {
         public GzipUtf8Decoder()
         {
-            DecoderChain<Utf8Decoder, EncodingTerminal> resEncoder1 = new DecoderChain<Utf8Decoder, EncodingTerminal>();
-            SetInnerEncoder(resEncoder1);
+            DecoderChain<Utf8Decoder, EncodingTerminal> utf8Chain = new DecoderChain<Utf8Decoder, EncodingTerminal>();
+            SetInnerEncoder(utf8Chain);
         }
 
         public GzipUtf8Decoder(System.Text.Encoding encoding)
         {
-            Utf8Decoder encoding1 = new Utf8Decoder(encoding);
-            DecoderChain<Utf8Decoder, EncodingTerminal> resEncoder1 = new DecoderChain<Utf8Decoder, EncodingTerminal>(encoding1);
-            SetInnerEncoder(resEncoder1);
+            Utf8Decoder textDecoder = new Utf8Decoder(encoding);
+            DecoderChain<Utf8Decoder, EncodingTerminal> utf8Chain = new DecoderChain<Utf8Decoder, EncodingTerminal>(textDecoder);
+            SetInnerEncoder(utf8Chain);
         }
     }
 }

@@ -10,15 +10,15 @@ namespace GarreLix.Resources.Encoders
     {
         public GzipUtf8Encoder()
         {
-            EncoderChain<Utf8TextEncoder, EncodingTerminal> resEncoder1 = new EncoderChain<Utf8TextEncoder, EncodingTerminal>();
-            SetInnerEncoder(resEncoder1);
+            EncoderChain<Utf8TextEncoder, EncodingTerminal> utf8Chain = new EncoderChain<Utf8TextEncoder, EncodingTerminal>();
+            SetInnerEncoder(utf8Chain);
         }
 
         public GzipUtf8Encoder(System.Text.Encoding encoding)
         {
-            Utf8TextEncoder encoding1 = new Utf8TextEncoder(encoding);
-            EncoderChain<Utf8TextEncoder, EncodingTerminal> resEncoder1 = new EncoderChain<Utf8TextEncoder, EncodingTerminal>(encoding1);
-            SetInnerEncoder(resEncoder1);
+            Utf8TextEncoder textEncoder = new Utf8TextEncoder(encoding);
+            EncoderChain<Utf8TextEncoder, EncodingTerminal> utf8Chain = new EncoderChain<Utf8TextEncoder, EncodingTerminal>(textEncoder);
+            SetInnerEncoder(utf8Chain);
         }
     }
 }

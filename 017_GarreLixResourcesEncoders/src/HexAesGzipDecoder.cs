@@ -7,9 +7,9 @@ namespace GarreLix.Resources.Encoders
     {
         public HexAesGzipDecoder()
         {
-            DecoderChain<GzipCodec, EncodingTerminal> resEncoder1 = new DecoderChain<GzipCodec, EncodingTerminal>();
-            DecoderChain<AesCipher, DecoderChain<GzipCodec, EncodingTerminal>> resEncoder2 = new DecoderChain<AesCipher, DecoderChain<GzipCodec, EncodingTerminal>>(resEncoder1);
-            SetInnerEncoder(resEncoder2);
+            DecoderChain<GzipCodec, EncodingTerminal> gzipChain = new DecoderChain<GzipCodec, EncodingTerminal>();
+            DecoderChain<AesCipher, DecoderChain<GzipCodec, EncodingTerminal>> aesChain = new DecoderChain<AesCipher, DecoderChain<GzipCodec, EncodingTerminal>>(gzipChain);
+            SetInnerEncoder(aesChain);
         }
     }
 }
