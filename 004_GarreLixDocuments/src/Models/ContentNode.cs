@@ -95,7 +95,7 @@ namespace GarreLix.Documents.Models
     /// </summary>
     public static readonly DependencyProperty ChecksumProperty = DependencyProperty.Register(
       "Checksum", typeof(string), typeof(ContentNode),
-      new UIPropertyMetadata((object)null,
+      new UIPropertyMetadata(null,
         delegate(DependencyObject d, DependencyPropertyChangedEventArgs args)
         {
             (d as ContentNode).Checksum = args.NewValue as string;
@@ -107,7 +107,7 @@ namespace GarreLix.Documents.Models
     /// </summary>
     public static readonly DependencyProperty DataTextProperty = DependencyProperty.Register(
       "DataText", typeof(string), typeof(ContentNode),
-      new UIPropertyMetadata((object)null,
+      new UIPropertyMetadata(null,
         delegate(DependencyObject d, DependencyPropertyChangedEventArgs args)
         {
             (d as ContentNode).DataText = args.NewValue as string;
