@@ -38,11 +38,11 @@ namespace GarreLix.Resources.Encoders
             ms.Position = 0;
             while (true)
             {
-                int tmp = unzip.Read(buffer, 0, chunk);
-                if (tmp == 0)
+                int count = unzip.Read(buffer, 0, chunk);
+                if (count == 0)
                     break;
-                read += tmp;
-                bufferMs.Write(buffer, 0, tmp);
+                read += count;
+                bufferMs.Write(buffer, 0, count);
             }
 
             data = new byte[bufferMs.Length];

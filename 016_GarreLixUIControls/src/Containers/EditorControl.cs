@@ -380,9 +380,9 @@ namespace GarreLix.UIControls.Containers
                 // Value becomes null. If two entries differ only in case, SingleOrDefault throws
                 // InvalidOperationException.
                 var searchValue = ResourceValueConverter.Serialize(Property.PropertyType, value);
-                var tmp = Choices.Where(d => d.Value.ToLower() == searchValue.ToLower()).Select(d => d.Value).SingleOrDefault();
+                var choice = Choices.Where(d => d.Value.ToLower() == searchValue.ToLower()).Select(d => d.Value).SingleOrDefault();
 
-                SetValue(ValueProperty, tmp);
+                SetValue(ValueProperty, choice);
             }
         }
 

@@ -118,7 +118,7 @@ namespace GarreLix.Resources.Shared
 				//This line has no new lines, and we are entering multi lines.
 				return text;
 
-			int o1 = 0;
+			int offset = 0;
 			StringBuilder builder = new StringBuilder(text);
 			while (i != -1)
 			{
@@ -126,11 +126,11 @@ namespace GarreLix.Resources.Shared
 				if (i <= 0)
 					c = ' ';
 				else
-					c = builder[i + o1 - 1];
+					c = builder[i + offset - 1];
 				if (c != '\r')
 				{
-					builder = builder.Insert(i + o1, "\r");
-					o1 += "\r".Length;
+					builder = builder.Insert(i + offset, "\r");
+					offset += "\r".Length;
 					if (!Forced)
 					{
 						Forced = true;
@@ -147,7 +147,7 @@ namespace GarreLix.Resources.Shared
 					text = builder.ToString();
 					builder = new StringBuilder(text);
 				}
-				o1 = 0;
+				offset = 0;
 				i = text.IndexOf(@"\n");
 				while (i != -1)
 				{
@@ -160,28 +160,28 @@ namespace GarreLix.Resources.Shared
 						i = text.IndexOf(@"\n", i + 2);
 						continue;
 					}
-					builder = builder.Remove(i + o1, 2);
-					builder = builder.Insert(i + o1, "\n");
+					builder = builder.Remove(i + offset, 2);
+					builder = builder.Insert(i + offset, "\n");
 					char c;
 					if (i <= 0)
 						c = ' ';
 					else
 						c = text[i - 1];
-					if (i + o1 >= 2 && c == 'r' && text[i - 2] == '\\')
+					if (i + offset >= 2 && c == 'r' && text[i - 2] == '\\')
 					{
-						for (j = i - 2, slash = 0; j + o1 > 0 && text[--j] == '\\'; slash++) ;
+						for (j = i - 2, slash = 0; j + offset > 0 && text[--j] == '\\'; slash++) ;
 						if (slash % 2 == 0)
 						{
-							builder = builder.Remove(i + o1 - 2, 2);
-							builder = builder.Insert(i + o1 - 2, "\r");
-							o1--;
+							builder = builder.Remove(i + offset - 2, 2);
+							builder = builder.Insert(i + offset - 2, "\r");
+							offset--;
 						}
 					}
 					if (!Forced)
 					{
 						Forced = true;
 					}
-					o1--;
+					offset--;
 					i = text.IndexOf(@"\n", i + 2);
 				}
 				return builder.ToString();
