@@ -83,32 +83,32 @@ namespace GarreLix.UIControls.Data
                 // Failing branches clear it before they return.
                 success = true;
                 if (type == typeof(string))
-                    return value as string;
+                    return value;
                 if (type == typeof(bool))
-                    return bool.Parse((string)value);
+                    return bool.Parse(value);
                 else if (type == typeof(int))
-                    return int.Parse((string)value);
+                    return int.Parse(value);
                 else if (type == typeof(uint))
-                    return uint.Parse((string)value);
+                    return uint.Parse(value);
                 else if (type == typeof(short))
-                    return short.Parse((string)value);
+                    return short.Parse(value);
                 else if (type == typeof(ushort))
-                    return ushort.Parse((string)value);
+                    return ushort.Parse(value);
                 else if (type == typeof(long))
-                    return long.Parse((string)value);
+                    return long.Parse(value);
                 else if (type == typeof(ulong))
-                    return ulong.Parse((string)value);
+                    return ulong.Parse(value);
                 else if (type == typeof(float))
-                    return float.Parse((string)value);
+                    return float.Parse(value);
                 else if (type == typeof(double))
-                    return double.Parse((string)value);
+                    return double.Parse(value);
                 else if (type == typeof(decimal))
-                    return decimal.Parse((string)value);
+                    return decimal.Parse(value);
                 else if (type == typeof(DateTime))
-                    return DateTime.Parse((string)value);
+                    return DateTime.Parse(value);
                 else if (type == typeof(Guid))
                 {
-                    return new Guid((string)value);
+                    return new Guid(value);
                 }
                 else if (type == typeof(System.Drawing.Color))
                 {
@@ -161,50 +161,50 @@ namespace GarreLix.UIControls.Data
                 }
                 else if (type == typeof(System.Windows.Media.FontFamily))
                 {
-                    return new System.Windows.Media.FontFamily((string)value);
+                    return new System.Windows.Media.FontFamily(value);
                 }
                 else if (type == typeof(System.Drawing.FontFamily))
                 {
-                    return new System.Drawing.FontFamily((string)value);
+                    return new System.Drawing.FontFamily(value);
                 }
                 else if (type == typeof(System.Windows.Thickness))
                 {
                     var converter = new System.Windows.ThicknessConverter();
-                    return converter.ConvertFromString((string)value);
+                    return converter.ConvertFromString(value);
                 }
                 else if (type == typeof(System.Windows.Media.Brush))
                 {
                     var converter = new System.Windows.Media.BrushConverter();
-                    return converter.ConvertFromString((string)value);
+                    return converter.ConvertFromString(value);
                 }
                 else if (type == typeof(System.Windows.FontStyle))
                 {
                     var converter = new System.Windows.FontStyleConverter();
-                    return converter.ConvertFromString((string)value);
+                    return converter.ConvertFromString(value);
                 }
                 else if (type == typeof(System.Windows.FontWeight))
                 {
                     var converter = new System.Windows.FontWeightConverter();
-                    return converter.ConvertFromString((string)value);
+                    return converter.ConvertFromString(value);
                 }
                 else if (type == typeof(System.Windows.FontStretch))
                 {
                     var converter = new System.Windows.FontStretchConverter();
-                    return converter.ConvertFromString((string)value);
+                    return converter.ConvertFromString(value);
                 }
                 else if (type == typeof(System.Windows.FigureLength))
                 {
                     var converter = new System.Windows.FigureLengthConverter();
-                    return converter.ConvertFromString((string)value);
+                    return converter.ConvertFromString(value);
                 }
                 else if (type == typeof(System.Windows.GridLength))
                 {
                     var converter = new System.Windows.GridLengthConverter();
-                    return converter.ConvertFromString((string)value);
+                    return converter.ConvertFromString(value);
                 }
                 else if (type == typeof(System.Windows.Media.DashStyle))
                 {
-                    var strValue = (string)value;
+                    var strValue = value;
                     // The five stock names return the shared DashStyles instances. Serialize
                     // relies on that shared identity to write the name back.
                     switch (strValue)
