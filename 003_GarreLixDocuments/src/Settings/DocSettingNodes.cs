@@ -595,7 +595,7 @@ namespace GarreLix.Documents.Settings
             geometry.RadiusX = (RadiusX.HasValue) ? RadiusX.Value : 1.0;
             geometry.RadiusY = (RadiusY.HasValue) ? RadiusY.Value : 1.0;
             if (CombinedTransform != null)
-                geometry.Transform = (Transform)CombinedTransform;
+                geometry.Transform = CombinedTransform;
             return geometry;
         }
     }

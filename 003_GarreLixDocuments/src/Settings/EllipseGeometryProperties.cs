@@ -99,7 +99,7 @@ namespace GarreLix.Documents.Settings
 			g.RadiusX = this.RadiusX == null ? 1 : this.RadiusX.Value;
 			g.RadiusY = this.RadiusY == null ? 1 : this.RadiusY.Value;
 			if (this.CombinedTransform != null)
-				g.Transform = (Transform)this.CombinedTransform;
+				g.Transform = this.CombinedTransform;
 			return g;
 		}
 	}

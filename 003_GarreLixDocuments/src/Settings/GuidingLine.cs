@@ -39,7 +39,7 @@ namespace GarreLix.Documents.Settings
 			if (this.EndPoint.HasValue)
 				g.EndPoint = this.EndPoint.Value;
 			if (this.CombinedTransform != null)
-				g.Transform = (Transform)this.CombinedTransform;
+				g.Transform = this.CombinedTransform;
 			return g;
 		}
 	}

@@ -314,12 +314,12 @@ namespace GarreLix.Documents.Settings {
 					// A MarkerOffset that cannot be parsed is ignored, and the previous value is
 					// kept.
 					double parsed;
-					markerOffset = (double_nullable) (Double.TryParse(node.Attributes["MarkerOffset"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed) ? parsed : Double.Parse(node.Attributes["MarkerOffset"].Value));
+					markerOffset = Double.TryParse(node.Attributes["MarkerOffset"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed) ? parsed : Double.Parse(node.Attributes["MarkerOffset"].Value);
 				}
 				catch (Exception) { }
 			}
 			if (node.Attributes["StartIndex"] != null) {
-				startIndex = (int_nullable) Int32.Parse(node.Attributes["StartIndex"].Value);
+				startIndex = Int32.Parse(node.Attributes["StartIndex"].Value);
 			}
 		}
 

@@ -522,7 +522,7 @@ namespace GarreLix.Documents.Settings
                 if (tableCell.BorderBrush is SolidColorBrush)
                 {
                     Color color = (tableCell.BorderBrush as SolidColorBrush).Color;
-                    this.borderBrush = global::System.Drawing.Color.FromArgb((int)color.A, (int)color.R, (int)color.G, (int)color.B);
+                    this.borderBrush = global::System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B);
                 }
                 else
                 {

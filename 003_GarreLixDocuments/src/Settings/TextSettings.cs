@@ -226,7 +226,7 @@ namespace GarreLix.Documents.Settings
         {
             if (Template != null)
             {
-                TextSettings Item = Template as TextSettings;
+                TextSettings Item = Template;
                 // The family is compared with Equals, not by reference.
                 return (object.Equals(FontFamily, Item.FontFamily) &&
                     ((!FontStyle.HasValue && !Item.FontStyle.HasValue) || FontStyle.HasValue && Item.FontStyle.HasValue && FontStyle.Value == Item.FontStyle.Value) &&

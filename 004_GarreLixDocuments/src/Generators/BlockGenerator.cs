@@ -1105,7 +1105,7 @@ namespace GarreLix.Documents.Generators
 			if (this.ViewModel != null)
 			{
 				if (imageNamespace == null)
-					uiElement = new Image() as UIElement;
+					uiElement = new Image();
 				else
 					uiElement = Activator.CreateInstance(
 						imageNamespace.Location, imageNamespace.NameSpaceUri + "." + 

@@ -253,7 +253,7 @@ namespace GarreLix.Documents.Models
     
             // These SetValue calls fire the property callbacks. Data skips its write-back here
             // only if IsUpdating is already set or the node is not binary.
-            SetValue(DataProperty, ((DataHolder)local).Data);
+            SetValue(DataProperty, local.Data);
             SetValue(CreatedProperty, local.CreationTime.ToLocalTime());
             SetValue(ModifiedProperty, local.Modified.ToLocalTime());
             SetValue(MimeTypeProperty, local.MimeType);
@@ -263,7 +263,7 @@ namespace GarreLix.Documents.Models
             if (IsDecoded)
             {
               IsUpdating = true;
-              if (((DataHolder)local).Data == null)
+              if (local.Data == null)
                 SetValue(DataTextProperty, null);
               else
                 SetValue(DataTextProperty, Encoding.UTF8.GetString(Data));
@@ -336,7 +336,7 @@ namespace GarreLix.Documents.Models
         if (this.Dispatcher.CheckAccess())
           return getter();
         else
-          return (string)this.Dispatcher.Invoke(getter);
+          return this.Dispatcher.Invoke(getter);
       }
       set
       {
@@ -349,16 +349,16 @@ namespace GarreLix.Documents.Models
             if (!IsUpdating)
             {
               TextContent Content = this.Content as TextContent;
-              if (((TextHolder)Content).Text != value1)
+              if (Content.Text != value1)
               {
                 // Text that was empty before clears the id. Otherwise, if linked nodes exist, the
                 // user is asked whether to propagate the edit before the new text is stored.
-                if (string.IsNullOrEmpty(((TextHolder)Content).Text))
+                if (string.IsNullOrEmpty(Content.Text))
                   ContentId = "";
                 else if (LinkedNodes.Count > 0)
                   SetTextAndBuffer(value1, null);
     
-                ((TextHolder)(this.Content as TextContent)).Text = value1;
+                (this.Content as TextContent).Text = value1;
                 SetValue(TextProperty, value1);
                 SetValue(NeedsSaveProperty, true);
                 SetValue(ModifiedProperty, DateTime.Now);
@@ -384,7 +384,7 @@ namespace GarreLix.Documents.Models
         if (this.Dispatcher.CheckAccess())
           return getter();
         else
-          return (byte[])this.Dispatcher.Invoke(getter);
+          return this.Dispatcher.Invoke(getter);
       }
       set
       {
@@ -407,7 +407,7 @@ namespace GarreLix.Documents.Models
                 throw new Exception("Content for " + ActiveCulture.DisplayName + " has not been initialized!");
             }
 
-            byte[] streamValue = ((DataHolder)Content).Data;
+            byte[] streamValue = Content.Data;
             // Two null buffers count as equal. Buffers of different lengths, or a null and a
             // non-null buffer, count as different. Buffers of the same length are then compared
             // byte by byte.
@@ -431,7 +431,7 @@ namespace GarreLix.Documents.Models
               if (LinkedNodes.Count > 0)
                 SetTextAndBuffer(null, value1);
     
-              ((DataHolder)Content).Data = value1;
+              Content.Data = value1;
               SetValue(DataProperty, value1);
               SetValue(NeedsSaveProperty, true);
               SetValue(ModifiedProperty, DateTime.Now);
@@ -456,7 +456,7 @@ namespace GarreLix.Documents.Models
         if (this.Dispatcher.CheckAccess())
           return getter();
         else
-          return (bool)this.Dispatcher.Invoke(getter);
+          return this.Dispatcher.Invoke(getter);
       }
       set
       {
@@ -481,7 +481,7 @@ namespace GarreLix.Documents.Models
         if (this.Dispatcher.CheckAccess())
           return getter();
         else
-          return (bool)this.Dispatcher.Invoke(getter);
+          return this.Dispatcher.Invoke(getter);
       }
       set
       {
@@ -506,7 +506,7 @@ namespace GarreLix.Documents.Models
         if (this.Dispatcher.CheckAccess())
           return getter();
         else
-          return (bool)this.Dispatcher.Invoke(getter);
+          return this.Dispatcher.Invoke(getter);
       }
       set
       {
@@ -534,7 +534,7 @@ namespace GarreLix.Documents.Models
         if (this.Dispatcher.CheckAccess())
           return getter();
         else
-          return (bool)this.Dispatcher.Invoke(getter);
+          return this.Dispatcher.Invoke(getter);
       }
       set
       {
@@ -587,7 +587,7 @@ namespace GarreLix.Documents.Models
         if (this.Dispatcher.CheckAccess())
           return getter();
         else
-          return (string)this.Dispatcher.Invoke(getter);
+          return this.Dispatcher.Invoke(getter);
       }
       set
       {
@@ -673,7 +673,7 @@ namespace GarreLix.Documents.Models
         if (this.Dispatcher.CheckAccess())
           return getter();
         else
-          return (bool)this.Dispatcher.Invoke(getter);
+          return this.Dispatcher.Invoke(getter);
       }
       set
       {
@@ -714,7 +714,7 @@ namespace GarreLix.Documents.Models
         if (this.Dispatcher.CheckAccess())
           return getter();
         else
-          return (string)this.Dispatcher.Invoke(getter);
+          return this.Dispatcher.Invoke(getter);
       }
       set
       {
@@ -1009,7 +1009,7 @@ namespace GarreLix.Documents.Models
     {
       if (this.Dispatcher.CheckAccess())
         return getter();
-      return (T)this.Dispatcher.Invoke(getter);
+      return this.Dispatcher.Invoke(getter);
     }
 
     private void WriteOnUi(Action setter)
@@ -1084,7 +1084,7 @@ namespace GarreLix.Documents.Models
 
         if (NodeType == NodeKind.TextNode)
           Dialog.Message = string.Format(GarreLix.Documents.Properties.Resources.PropagateChangesPrompt,
-            ((TextHolder)(Content as TextContent)).Text);
+            (Content as TextContent).Text);
         else
           Dialog.Message = string.Format(GarreLix.Documents.Properties.Resources.PropagateChangesPrompt, "[Binary Data]");
         Dialog.ShowDialog();
@@ -1184,23 +1184,23 @@ namespace GarreLix.Documents.Models
       Container = container;
       // The culture, lookup key and codec are inherited from the container. Binary nodes get
       // clones of the encoder and decoder, while text nodes share the container's instances.
-      Content.Lcid = ((DocumentContent)container.Content).Lcid;
-      Content.Culture = ((DocumentContent)container.Content).Culture;
-      Content.LookupKey = ((DocumentContent)container.Content).LookupKey;
+      Content.Lcid = container.Content.Lcid;
+      Content.Culture = container.Content.Culture;
+      Content.LookupKey = container.Content.LookupKey;
 
       if (NodeType == NodeKind.TextNode)
       {
-        Content.Encoder = ((DocumentContent)container.Content).Encoder;
-        Content.Decoder = ((DocumentContent)container.Content).Decoder;
+        Content.Encoder = container.Content.Encoder;
+        Content.Decoder = container.Content.Decoder;
       }
       else
       {
         Content.Encoder =
-          ((DocumentContent)container.Content).Encoder != null
-          ? ((DocumentContent)container.Content).Encoder.Clone() : null;
+          container.Content.Encoder != null
+          ? container.Content.Encoder.Clone() : null;
         Content.Decoder =
-          ((DocumentContent)container.Content).Decoder != null
-          ? ((DocumentContent)container.Content).Decoder.Clone() : null;
+          container.Content.Decoder != null
+          ? container.Content.Decoder.Clone() : null;
       }
     }
     
@@ -1313,7 +1313,7 @@ namespace GarreLix.Documents.Models
       {
         // Localize TextProperty
         Localizer.LocalizeText(Content as TextContent);
-        SetValue(TextProperty, ((TextHolder)(Content as TextContent)).Text);
+        SetValue(TextProperty, (Content as TextContent).Text);
       }
       else
       {
@@ -1376,7 +1376,7 @@ namespace GarreLix.Documents.Models
       {
         // Localize DataProperty
         Localizer.LocalizeData(Content);
-        SetValue(DataProperty, ((DataHolder)Content).Data);
+        SetValue(DataProperty, Content.Data);
       }
       else
       {
@@ -1430,7 +1430,7 @@ namespace GarreLix.Documents.Models
         if (Localizer != null)
         {
           Localizer.LocalizeText(Content as TextContent);
-          SetValue(TextProperty, ((TextHolder)(Content as TextContent)).Text);
+          SetValue(TextProperty, (Content as TextContent).Text);
         }
         else
         {
@@ -1455,7 +1455,7 @@ namespace GarreLix.Documents.Models
         if (Localizer != null)
         {
           Localizer.LocalizeData(Content);
-          SetValue(DataProperty, ((DataHolder)(Content as BinaryContent)).Data);
+          SetValue(DataProperty, (Content as BinaryContent).Data);
         }
         else
         {

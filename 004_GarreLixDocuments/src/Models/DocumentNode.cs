@@ -1491,7 +1491,7 @@ namespace GarreLix.Documents.Models
 						node.Item = new NodeContainer();
 						// The child is attached to this container before its own Load runs.
 						node.Item.AttachToContainer(Item);
-						((SharedContentItem)node.Item.Content).Title = Item.DataBinding.Title;
+						node.Item.Content.Title = Item.DataBinding.Title;
 						node.Load(localizer, cd);
 						node.Order = lord;
 						Debug.Assert(lord == cd.Order);
@@ -1543,16 +1543,16 @@ namespace GarreLix.Documents.Models
 			HasLinks = ln.Count > 0;
 
 			Item.SuppressUpdates = true;
-			((SharedContentItem)Item.Content).Title = Item.DataBinding.Title;
+			Item.Content.Title = Item.DataBinding.Title;
 			if (localizer != null)
 			{
 				localizer.LoadContent(Item.Content);
-				Item.SetValue(NodeContainer.NameProperty, ((TextHolder)Item.Content).Text);
+				Item.SetValue(NodeContainer.NameProperty, Item.Content.Text);
 			}
 			else
 			{
 				LocalizedResources conv = DocumentStore.GetPageConverter(Item.DataBinding);
-				SharedContentItem content = (SharedContentItem)Item.Content;
+				SharedContentItem content = Item.Content;
 				if (content.LookupKey != null || content.Decoder != null)
 				{
 					conv.Decoder = content.Decoder;
@@ -1664,12 +1664,12 @@ namespace GarreLix.Documents.Models
 			if (Item.Localizer != null)
 			{
 				Item.Localizer.LoadContent(Item.Content);
-				Item.SetValue(NodeContainer.NameProperty, ((TextHolder)Item.Content).Text);
+				Item.SetValue(NodeContainer.NameProperty, Item.Content.Text);
 			}
 			else
 			{
 				LocalizedResources conv = DocumentStore.GetPageConverter(Item.DataBinding);
-				SharedContentItem content = (SharedContentItem)Item.Content;
+				SharedContentItem content = Item.Content;
 				if (content.LookupKey != null || content.Decoder != null)
 				{
 					conv.Decoder = content.Decoder;

@@ -46,7 +46,7 @@ namespace GarreLix.Documents.Models
         /// <summary>
         /// Reads and writes are marshalled to the dispatcher thread. A null type is ignored.
         /// </summary>
-        public NodeTypeInfo NodeType { get { return Dispatcher.CheckAccess() ? (NodeTypeInfo)GetValue(NodeTypeProperty) : (NodeTypeInfo)Dispatcher.Invoke((Func<NodeTypeInfo>)delegate { return (NodeTypeInfo)GetValue(NodeTypeProperty); }); } set { if (value == null) return; Action<NodeTypeInfo> action = ApplyNodeType; if (Dispatcher.CheckAccess()) action(value); else Dispatcher.Invoke(action, new object[] { value }); } }
+        public NodeTypeInfo NodeType { get { return Dispatcher.CheckAccess() ? (NodeTypeInfo)GetValue(NodeTypeProperty) : Dispatcher.Invoke(delegate { return (NodeTypeInfo)GetValue(NodeTypeProperty); }); } set { if (value == null) return; Action<NodeTypeInfo> action = ApplyNodeType; if (Dispatcher.CheckAccess()) action(value); else Dispatcher.Invoke(action, new object[] { value }); } }
 
         /// <summary>
         /// When true, Name changes still update Name and IsPlaceholder but leave Content,
@@ -60,7 +60,7 @@ namespace GarreLix.Documents.Models
         public CultureContext Localizer = null;
         public bool IsModified
         {
-            get { return Dispatcher.CheckAccess() ? (bool)GetValue(IsModifiedProperty) : (bool)Dispatcher.Invoke((Func<bool>)delegate { return (bool)GetValue(IsModifiedProperty); }); }
+            get { return Dispatcher.CheckAccess() ? (bool)GetValue(IsModifiedProperty) : Dispatcher.Invoke(delegate { return (bool)GetValue(IsModifiedProperty); }); }
             set { Action<bool> action = delegate(bool a_value) { if (IsModified != value) SetValue(IsModifiedProperty, value); }; if (Dispatcher.CheckAccess()) action(value); else Dispatcher.Invoke(action, new object[] { value }); }
         }
         /// <summary>
@@ -74,7 +74,7 @@ namespace GarreLix.Documents.Models
         public bool IsPlaceholder { get { if (!isPlaceholder.HasValue) isPlaceholder = true; return isPlaceholder.Value; } set { isPlaceholder = value; } }
         public string Name
         {
-            get { return Dispatcher.CheckAccess() ? (string)GetValue(NameProperty) : (string)Dispatcher.Invoke((Func<string>)delegate { return (string)GetValue(NameProperty); }); }
+            get { return Dispatcher.CheckAccess() ? (string)GetValue(NameProperty) : Dispatcher.Invoke(delegate { return (string)GetValue(NameProperty); }); }
             set
             {
                 Action<string> action = delegate(string a_value)
@@ -127,8 +127,8 @@ namespace GarreLix.Documents.Models
         /// is prefixed, e.g. id "a1" gives "RS_a1".
         /// </summary>
         public string ContentId { get { return contentId; } set { if (value != Content.ID) { bool i = HasId; string s = Content.ID; HasId = !string.IsNullOrEmpty(value); if (!string.IsNullOrEmpty(s) && string.IsNullOrEmpty(value)) Content.IsChanged = true; if (i && !HasId) { List<NodeContainer> list = null; if (DocumentStore.NodesByKey.TryGetValue(Content.ID, out list)) { list.Remove(this); string key = DocumentStore.ComposePageKey(Content.ID, DataBinding.DocumentId); if (list.Count == 0 && !DocumentStore.LoadedPaths.Contains(key)) DocumentStore.LoadedPaths.Add(key); } } Content.ID = value; if (DocumentStore.UseFileResources) Content.Name = DocumentStore.ResourceIdToGuid(value); else Content.Name = "RS_" + value; } contentId = value; } }
-        public bool IsIncluded { get { return Dispatcher.CheckAccess() ? (bool)GetValue(IsIncludedProperty) : (bool)Dispatcher.Invoke((Func<bool>)delegate { return (bool)GetValue(IsIncludedProperty); }); } set { Action<bool> action = delegate(bool a_value) { if (IsIncluded != value) SetValue(IsIncludedProperty, value); }; if (Dispatcher.CheckAccess()) action(value); else Dispatcher.Invoke(action, new object[] { value }); } }
-        public bool HasId { get { return Dispatcher.CheckAccess() ? (bool)GetValue(HasIdProperty) : (bool)Dispatcher.Invoke((Func<bool>)delegate { return (bool)GetValue(HasIdProperty); }); } set { Action<bool> action = delegate(bool a_value) { if (HasId != value) SetValue(HasIdProperty, a_value); }; if (Dispatcher.CheckAccess()) action(value); else Dispatcher.Invoke(action, new object[] { value }); } }
+        public bool IsIncluded { get { return Dispatcher.CheckAccess() ? (bool)GetValue(IsIncludedProperty) : Dispatcher.Invoke(delegate { return (bool)GetValue(IsIncludedProperty); }); } set { Action<bool> action = delegate(bool a_value) { if (IsIncluded != value) SetValue(IsIncludedProperty, value); }; if (Dispatcher.CheckAccess()) action(value); else Dispatcher.Invoke(action, new object[] { value }); } }
+        public bool HasId { get { return Dispatcher.CheckAccess() ? (bool)GetValue(HasIdProperty) : Dispatcher.Invoke(delegate { return (bool)GetValue(HasIdProperty); }); } set { Action<bool> action = delegate(bool a_value) { if (HasId != value) SetValue(HasIdProperty, a_value); }; if (Dispatcher.CheckAccess()) action(value); else Dispatcher.Invoke(action, new object[] { value }); } }
         public ObservableCollection<NodeLink> MenuItems { get; set; }
         public int Depth { get { if (Parent == null) return 0; else return Parent.Depth + 1; } }
 
