@@ -363,7 +363,7 @@ namespace GarreLix.Serialization
             types = assembly.GetTypes();
             foreach (var candidateType in types)
             {
-                var contract = (DataContractAttribute)GetDataContract(candidateType);
+                var contract = GetDataContract(candidateType);
                 if (contract != null)
                 {
                     // && binds tighter than ||, so a type matches either by a non-empty contract
@@ -681,7 +681,7 @@ namespace GarreLix.Serialization
                                     else
                                         ComplexKeyValueItems[i] =
                                             new KeyValuePair<ObjectNode, ObjectNode>(keyValueNode,
-                                                (ObjectNode) null);
+                                                null);
                                 }
 
                                 Container = ValueKind.CompltexDictionary;

@@ -100,7 +100,7 @@ namespace GarreLix.Serialization.Xml
                             // uint.Parse throws on a negative or missing id. WriteTo skips null
                             // references, so every "o" element carries a real id.
                             lReference.Index = uint.Parse(pXmlReader.Value);
-                            lReferences.Add((NodeItem)lReference);
+                            lReferences.Add(lReference);
                             pXmlReader.MoveToElement();
                         } while (pXmlReader.ReadToNextSibling("o"));
                     }
@@ -153,7 +153,7 @@ namespace GarreLix.Serialization.Xml
                             if (parseFailed) throw new UnknownContainerException();
                             pXmlReader.ReadEndElement();
 
-                            lEntries.Add(new KeyValuePair<object, NodeItem>(lKey, (NodeItem)lReference));
+                            lEntries.Add(new KeyValuePair<object, NodeItem>(lKey, lReference));
                         } while (pXmlReader.ReadToNextSibling("e"));
                     }
                     dictionaryEntries = lEntries.ToArray();
@@ -180,7 +180,7 @@ namespace GarreLix.Serialization.Xml
                             if (lIndex > -1) lReference.Index = uint.Parse(pXmlReader.Value);
                             else lReference = null;
 
-                            lComplexEntries.Add(new KeyValuePair<NodeItem, NodeItem>((NodeItem)lKeyReference, (NodeItem)lReference));
+                            lComplexEntries.Add(new KeyValuePair<NodeItem, NodeItem>(lKeyReference, lReference));
                             pXmlReader.MoveToElement();
                         } while (pXmlReader.ReadToNextSibling("e"));
                     }
