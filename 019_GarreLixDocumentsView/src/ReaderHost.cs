@@ -168,7 +168,7 @@ namespace GarreLix.Documents.View
                 U.Load(F);
                 F.Close();
 
-                ParseStatus S = (ParseStatus)U.Status;
+                ParseStatus S = U.Status;
                 // Only I/O and lock failures stop the open. Any other parse status goes on to
                 // record the folder and file name.
                 if (S == ParseStatus.IOError || S == ParseStatus.FileLocked)
