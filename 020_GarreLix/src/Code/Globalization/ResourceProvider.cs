@@ -1008,7 +1008,7 @@ namespace GarreLix.Code.Globalization
 			bool get = false;
 
 			ReportProgress("Resource DB Import, Counting ...", "_137987154", 0, 0);
-			decimal total	= (decimal)r.GetItemCount(-1);
+			decimal total	= r.GetItemCount(-1);
 			int count		= 0;
 
 			// If total is zero and items still arrive, the percentage division below throws
@@ -1268,7 +1268,7 @@ namespace GarreLix.Code.Globalization
 			ReportProgress("Resource DB Export, Counting ...", "_137987154", 0, 0);
 			// The total counts every item in the current storage, including those the language
 			// filter skips, so the percentage can stay below 100.
-			decimal total	= (decimal)m_Storage.GetItemCount(-1);
+			decimal total	= m_Storage.GetItemCount(-1);
 			int count		= 0;
 
 			ReportProgress("Resource DB Export", "_137987154", total, 0);
@@ -1372,7 +1372,7 @@ namespace GarreLix.Code.Globalization
 			bool get = false;
 
 			ReportProgress("Resource DB Export, Counting ...", "_137987154", 0, 0);
-			decimal total	= (decimal)selectFilter.Count();
+			decimal total	= selectFilter.Count();
 			int count		= 0;
 
 			ReportProgress("Resource DB Export", "_137987154", total, 0);
@@ -1386,7 +1386,7 @@ namespace GarreLix.Code.Globalization
 				TextItem key = new TextItem();
 				((ResourceItem)key).ID = ResourceIdHelper.ToId(sc.resid);
 
-				ResourceItem[] abs = m_Storage.GetItems((ResourceItem)key);
+				ResourceItem[] abs = m_Storage.GetItems(key);
 				// In a do-while, continue jumps to the MoveNext condition, so the cursor still
 				// advances.
 				if(abs == null || abs.Length == 0) continue;
@@ -1679,7 +1679,7 @@ namespace GarreLix.Code.Globalization
 						TextItem changes;
 						if((item as TextItem).TryGetChanges(out changes))
 						{
-							list.Add((ResourceItem)changes);
+							list.Add(changes);
 							alKeys.Add(de.Key as string);
 						}
 					}
@@ -1688,7 +1688,7 @@ namespace GarreLix.Code.Globalization
 						DataItem changes;
 						if((item as DataItem).TryGetChanges(out changes))
 						{
-							list.Add((ResourceItem)changes);
+							list.Add(changes);
 							alKeys.Add(de.Key as string);
 						}
 					}
@@ -1867,7 +1867,7 @@ namespace GarreLix.Code.Globalization
 			DataItem changes;
 			if(message.TryGetChanges(out changes))
 			{
-				m_Storage.SaveDataItem((DataItemRef)changes, out ma);
+				m_Storage.SaveDataItem(changes, out ma);
 				if(ma != null) m_vProcessedData.Add(ma);
 				else ResetDataItem(message);
 			}
@@ -1903,7 +1903,7 @@ namespace GarreLix.Code.Globalization
 			TextItem re = new TextItem();
 			((ResourceItem)re).Page = page;
 			((ResourceItem)re).ID = strXmlId;
-			return m_Storage.GetItems((ResourceItem)re);
+			return m_Storage.GetItems(re);
 		}
 
 		public override TextItem GetText(string culture, string page, string strXmlId)
@@ -1914,7 +1914,7 @@ namespace GarreLix.Code.Globalization
 			((ResourceItem)re).ID = strXmlId;
 			((ResourceItem)re).Lang = ci.LCID;
 
-			return m_Storage.GetText((ResourceItem)re);
+			return m_Storage.GetText(re);
 		}
 
 		public override void SaveText(TextItem item)
@@ -1930,7 +1930,7 @@ namespace GarreLix.Code.Globalization
 			((ResourceItem)re).ID = strXmlId;
 			((ResourceItem)re).Lang = ci.LCID;
 
-			return m_Storage.GetData((ResourceItem)re);
+			return m_Storage.GetData(re);
 		}
 
 		public override void DeleteData(ResourceItem item)

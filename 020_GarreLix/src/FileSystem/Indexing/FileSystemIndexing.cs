@@ -43,7 +43,7 @@ namespace GarreLix.FileSystem.Indexing
                 // Reads KeyBytes big-endian: {0x01, 0x00} gives 256. An empty array gives 0.
                 for (int i = KeyBytes.Length - 1; i >= 0; i--)
                 {
-                    _lp = _lp + ((long)KeyBytes[i]) * _multiple;
+                    _lp = _lp + KeyBytes[i] * _multiple;
                     _multiple = _multiple << 8;
                 }
                 return _lp;
@@ -52,7 +52,7 @@ namespace GarreLix.FileSystem.Indexing
             {
                 Stack<byte> _bytes = new Stack<byte>();
                 Stack<byte> _zeroes = new Stack<byte>();
-                long _var = (long)value;
+                long _var = value;
                 for (int i = 0; i < 8; i++)
                 {
                     // Each pass takes the lowest remaining byte, so bytes are pushed least

@@ -171,7 +171,7 @@ namespace GarreLix.FileSystem.Indexing
         public static KeyIndex Create(System.IO.FileStream FileStream) {return(Create(FileStream, 0));}
         public static KeyIndex Create(System.IO.FileStream FileStream, long PageAddress) {
             KeyIndex tree = new KeyIndex();
-            tree.Tree = TreeStorage.Create((System.IO.Stream) FileStream, 65, PageAddress);
+            tree.Tree = TreeStorage.Create(FileStream, 65, PageAddress);
             return(tree);
         }
 
@@ -183,7 +183,7 @@ namespace GarreLix.FileSystem.Indexing
         /// </summary>
         public static KeyIndex OpenExisting(System.IO.FileStream FileStream, long PageAddress, bool JustReading = false) {
             KeyIndex tree = new KeyIndex();
-            tree.Tree = TreeStorage.Load((System.IO.Stream) FileStream, PageAddress);
+            tree.Tree = TreeStorage.Load(FileStream, PageAddress);
             tree.IsReadingTreeMode = true;
             if (!JustReading) tree.Load(); else tree.LoadLinks();
             tree.IsReadingTreeMode = false;
@@ -351,7 +351,7 @@ namespace GarreLix.FileSystem.Indexing
             long prevPageAddress = -1;
             if (CurrentRootId != null && Locate(CurrentRootId, ref Records, ref ep)) {
                 item = Records[ep];
-                if (item is IndexRecord) Records[ep] = (IIndexEntry) ((IndexRecord) item).LoadNode();
+                if (item is IndexRecord) Records[ep] = ((IndexRecord) item).LoadNode();
                 link = Records[ep] as LinkBase;
                 if (link.Offset == -1) link.Offset = Tree.CreateNewPage();
                 Tree.RootPageAddress = link.Offset;
@@ -375,7 +375,7 @@ namespace GarreLix.FileSystem.Indexing
                     HasData = true; link.IsActive = false;
                     buffer = link.Serialize(1, 8, out info);
                     // Load and LoadLinks only read a page whose byte 0 is zero.
-                    buffer[0] = (byte)0;
+                    buffer[0] = 0;
                     if (info != "" && buffer == null) continue;
                     if (UpdatedPage) RetiredPages.Remove(link.Offset);
                 }
@@ -392,7 +392,7 @@ namespace GarreLix.FileSystem.Indexing
                 }
                 ep = -1; Records = null;
                 Locate(CurrentRootId, ref Records, ref ep); item = Records[ep];
-                if (item is IndexRecord) { Records[ep] = (IIndexEntry) ((IndexRecord) item).LoadNode(); item = Records[ep]; }
+                if (item is IndexRecord) { Records[ep] = ((IndexRecord) item).LoadNode(); item = Records[ep]; }
                 // A following entry without a page gets one here and is marked active so the next
                 // pass writes it. The current page must then point at it, so its buffer is
                 // serialized now if it was not already.
@@ -402,7 +402,7 @@ namespace GarreLix.FileSystem.Indexing
                     HasData = true;
                     if (buffer == null) {
                         buffer = link.Serialize(1, 8, out info);
-                        buffer[0] = (byte)0;
+                        buffer[0] = 0;
                     }
                 }
                 if (HasData) {
@@ -937,7 +937,7 @@ namespace GarreLix.FileSystem.Indexing
             IIndexEntry item;
             if (Locate(id, ref Records, ref ep)) {
                 item = Records[ep];
-                if (item is IndexRecord) { Records[ep] = (IIndexEntry) ((IndexRecord) item).LoadNode(); item = Records[ep]; }
+                if (item is IndexRecord) { Records[ep] = ((IndexRecord) item).LoadNode(); item = Records[ep]; }
                 target = (item as LinkBase).TargetOffset;
             }
             if (target != -1) CurrentRootId = id;

@@ -446,7 +446,7 @@ namespace GarreLix.Resources.Shared
 
                     // On failure the stored text is replaced with a fixed marker string, and the
                     // original plain text is lost.
-                    if (((IEncoder)value).Encode(Key, text, out buffer)) text = buffer;
+                    if (value.Encode(Key, text, out buffer)) text = buffer;
                     else text = "Text encoding failed ... ";
                 }
 
@@ -518,7 +518,7 @@ namespace GarreLix.Resources.Shared
                     string res;
 
                     // If decoding fails, the encoded text is returned instead of raising an error.
-                    if (((IEncoder)Decoder).Decode(Key, RawText, out res)) return res;
+                    if (Decoder.Decode(Key, RawText, out res)) return res;
                     else return RawText;
                 }
             }
@@ -532,7 +532,7 @@ namespace GarreLix.Resources.Shared
                 {
                     string res;
 
-                    if (((IEncoder)Encoder).Encode(Key, value, out res)) RawText = res;
+                    if (Encoder.Encode(Key, value, out res)) RawText = res;
                     else RawText = "Text encoding failed ... ";
                 }
             }
@@ -683,7 +683,7 @@ namespace GarreLix.Resources.Shared
 
                     // On failure the stored text is replaced with a fixed marker string, and the
                     // original plain text is lost.
-                    if (((IEncoder)value).Encode(Key, text, out buffer)) text = buffer;
+                    if (value.Encode(Key, text, out buffer)) text = buffer;
                     else text = "Text encoding failed ... ";
                 }
 
@@ -749,7 +749,7 @@ namespace GarreLix.Resources.Shared
                     string res;
 
                     // If decoding fails, the encoded text is returned instead of raising an error.
-                    if (((IEncoder)Decoder).Decode(Key, RawText, out res))
+                    if (Decoder.Decode(Key, RawText, out res))
                         return res;
                     else return RawText;
                 }
@@ -764,7 +764,7 @@ namespace GarreLix.Resources.Shared
                 {
                     string res;
 
-                    if (((IEncoder)Encoder).Encode(Key, value, out res)) RawText = res;
+                    if (Encoder.Encode(Key, value, out res)) RawText = res;
                     else RawText = "Text encoding failed ... ";
                 }
             }
