@@ -363,7 +363,7 @@ namespace GarreLix.Serialization
             types = assembly.GetTypes();
             foreach (var candidateType in types)
             {
-                var contract = (DataContractAttribute)GetDataContract(candidateType);
+                var contract = GetDataContract(candidateType);
                 if (contract != null)
                 {
                     // && binds tighter than ||, so a type matches either by a non-empty contract
@@ -596,9 +596,9 @@ namespace GarreLix.Serialization
                                 // No DataContract decoration. Check for simple types
                                 if (!HasValueSerializer(KeyType2))
                                 {
-                                    bool isKnownType2 = true;
-                                    TypeStringConverter.Serialize(KeyType2, null, ref isKnownType2, true);
-                                    if (!isKnownType2)
+                                    bool isKnownType = true;
+                                    TypeStringConverter.Serialize(KeyType2, null, ref isKnownType, true);
+                                    if (!isKnownType)
                                         return SerializeStatus.ValueSerializerUnknown;
                                 }
                             }
@@ -681,7 +681,7 @@ namespace GarreLix.Serialization
                                     else
                                         ComplexKeyValueItems[i] =
                                             new KeyValuePair<ObjectNode, ObjectNode>(keyValueNode,
-                                                (ObjectNode) null);
+                                                null);
                                 }
 
                                 Container = ValueKind.CompltexDictionary;

@@ -739,17 +739,17 @@ namespace GarreLix.Documents.Models
 								ObservableCollection<DocumentNode> cN = Item.ChildListeners[i];
 								if (cN.Count == maxSize)
 									continue;
-								DocumentNode l1 = new DocumentNode();
+								DocumentNode copy = new DocumentNode();
 								// The first collection in ChildListeners is the one added by Load
 								// for the non-reference node, so only the copy made for it owns
 								// the container and every other copy is a reference.
-								l1.IsReference = i > 0;
-								l1.Item = new NodeContainer();
-								l1.Item = n.Item;
+								copy.IsReference = i > 0;
+								copy.Item = new NodeContainer();
+								copy.Item = n.Item;
 								if (idx == cN.Count)
-									cN.Add(l1);
+									cN.Add(copy);
 								else
-									cN.Insert(idx, l1);
+									cN.Insert(idx, copy);
 							}
 						}
 					}
@@ -973,13 +973,13 @@ namespace GarreLix.Documents.Models
 								ObservableCollection<ContentItem> cN = Item.LinkListeners[i];
 								if (cN.Count == maxSize)
 									continue;
-								ContentItem l1 = new ContentItem();
-								l1.IsReference = i > 0;
-								l1.Item = n.Item;
+								ContentItem copy = new ContentItem();
+								copy.IsReference = i > 0;
+								copy.Item = n.Item;
 								if (idx == cN.Count)
-									cN.Add(l1);
+									cN.Add(copy);
 								else
-									cN.Insert(idx, l1);
+									cN.Insert(idx, copy);
 							}
 						}
 					}
@@ -1491,7 +1491,7 @@ namespace GarreLix.Documents.Models
 						node.Item = new NodeContainer();
 						// The child is attached to this container before its own Load runs.
 						node.Item.AttachToContainer(Item);
-						((SharedContentItem)node.Item.Content).Title = Item.DataBinding.Title;
+						node.Item.Content.Title = Item.DataBinding.Title;
 						node.Load(localizer, cd);
 						node.Order = lord;
 						Debug.Assert(lord == cd.Order);
@@ -1543,16 +1543,16 @@ namespace GarreLix.Documents.Models
 			HasLinks = ln.Count > 0;
 
 			Item.SuppressUpdates = true;
-			((SharedContentItem)Item.Content).Title = Item.DataBinding.Title;
+			Item.Content.Title = Item.DataBinding.Title;
 			if (localizer != null)
 			{
 				localizer.LoadContent(Item.Content);
-				Item.SetValue(NodeContainer.NameProperty, ((TextHolder)Item.Content).Text);
+				Item.SetValue(NodeContainer.NameProperty, Item.Content.Text);
 			}
 			else
 			{
 				LocalizedResources conv = DocumentStore.GetPageConverter(Item.DataBinding);
-				SharedContentItem content = (SharedContentItem)Item.Content;
+				SharedContentItem content = Item.Content;
 				if (content.LookupKey != null || content.Decoder != null)
 				{
 					conv.Decoder = content.Decoder;
@@ -1664,12 +1664,12 @@ namespace GarreLix.Documents.Models
 			if (Item.Localizer != null)
 			{
 				Item.Localizer.LoadContent(Item.Content);
-				Item.SetValue(NodeContainer.NameProperty, ((TextHolder)Item.Content).Text);
+				Item.SetValue(NodeContainer.NameProperty, Item.Content.Text);
 			}
 			else
 			{
 				LocalizedResources conv = DocumentStore.GetPageConverter(Item.DataBinding);
-				SharedContentItem content = (SharedContentItem)Item.Content;
+				SharedContentItem content = Item.Content;
 				if (content.LookupKey != null || content.Decoder != null)
 				{
 					conv.Decoder = content.Decoder;

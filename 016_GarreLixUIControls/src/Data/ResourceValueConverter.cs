@@ -83,33 +83,32 @@ namespace GarreLix.UIControls.Data
                 // Failing branches clear it before they return.
                 success = true;
                 if (type == typeof(string))
-                    return value as string;
+                    return value;
                 if (type == typeof(bool))
-                    return bool.Parse((string)value);
+                    return bool.Parse(value);
                 else if (type == typeof(int))
-                    return int.Parse((string)value);
+                    return int.Parse(value);
                 else if (type == typeof(uint))
-                    return uint.Parse((string)value);
+                    return uint.Parse(value);
                 else if (type == typeof(short))
-                    return short.Parse((string)value);
+                    return short.Parse(value);
                 else if (type == typeof(ushort))
-                    return ushort.Parse((string)value);
+                    return ushort.Parse(value);
                 else if (type == typeof(long))
-                    return long.Parse((string)value);
+                    return long.Parse(value);
                 else if (type == typeof(ulong))
-                    return ulong.Parse((string)value);
+                    return ulong.Parse(value);
                 else if (type == typeof(float))
-                    return float.Parse((string)value);
+                    return float.Parse(value);
                 else if (type == typeof(double))
-                    return double.Parse((string)value);
+                    return double.Parse(value);
                 else if (type == typeof(decimal))
-                    return decimal.Parse((string)value);
+                    return decimal.Parse(value);
                 else if (type == typeof(DateTime))
-                    return DateTime.Parse((string)value);
+                    return DateTime.Parse(value);
                 else if (type == typeof(Guid))
                 {
-                    Guid guid = new Guid((string)value);
-                    return guid;
+                    return new Guid(value);
                 }
                 else if (type == typeof(System.Drawing.Color))
                 {
@@ -162,50 +161,50 @@ namespace GarreLix.UIControls.Data
                 }
                 else if (type == typeof(System.Windows.Media.FontFamily))
                 {
-                    return new System.Windows.Media.FontFamily((string)value);
+                    return new System.Windows.Media.FontFamily(value);
                 }
                 else if (type == typeof(System.Drawing.FontFamily))
                 {
-                    return new System.Drawing.FontFamily((string)value);
+                    return new System.Drawing.FontFamily(value);
                 }
                 else if (type == typeof(System.Windows.Thickness))
                 {
                     var converter = new System.Windows.ThicknessConverter();
-                    return converter.ConvertFromString((string)value);
+                    return converter.ConvertFromString(value);
                 }
                 else if (type == typeof(System.Windows.Media.Brush))
                 {
                     var converter = new System.Windows.Media.BrushConverter();
-                    return converter.ConvertFromString((string)value);
+                    return converter.ConvertFromString(value);
                 }
                 else if (type == typeof(System.Windows.FontStyle))
                 {
                     var converter = new System.Windows.FontStyleConverter();
-                    return converter.ConvertFromString((string)value);
+                    return converter.ConvertFromString(value);
                 }
                 else if (type == typeof(System.Windows.FontWeight))
                 {
                     var converter = new System.Windows.FontWeightConverter();
-                    return converter.ConvertFromString((string)value);
+                    return converter.ConvertFromString(value);
                 }
                 else if (type == typeof(System.Windows.FontStretch))
                 {
                     var converter = new System.Windows.FontStretchConverter();
-                    return converter.ConvertFromString((string)value);
+                    return converter.ConvertFromString(value);
                 }
                 else if (type == typeof(System.Windows.FigureLength))
                 {
                     var converter = new System.Windows.FigureLengthConverter();
-                    return converter.ConvertFromString((string)value);
+                    return converter.ConvertFromString(value);
                 }
                 else if (type == typeof(System.Windows.GridLength))
                 {
                     var converter = new System.Windows.GridLengthConverter();
-                    return converter.ConvertFromString((string)value);
+                    return converter.ConvertFromString(value);
                 }
                 else if (type == typeof(System.Windows.Media.DashStyle))
                 {
-                    var strValue = (string)value;
+                    var strValue = value;
                     // The five stock names return the shared DashStyles instances. Serialize
                     // relies on that shared identity to write the name back.
                     switch (strValue)
@@ -234,8 +233,7 @@ namespace GarreLix.UIControls.Data
                         }
                         dds.Add(lendas);
                     }
-                    var ds = new System.Windows.Media.DashStyle(dds, 0);
-                    return ds;
+                    return new System.Windows.Media.DashStyle(dds, 0);
                 }
                 else if (type == typeof(System.Windows.Point))
                 {
@@ -322,8 +320,7 @@ namespace GarreLix.UIControls.Data
                 {
                     // Enum.Parse is case-sensitive here. It also accepts numeric text and
                     // comma-separated flag names.
-                    var result = Enum.Parse(type, value);
-                    return result;
+                    return Enum.Parse(type, value);
                 }
                 else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>))
                 {
@@ -356,8 +353,7 @@ namespace GarreLix.UIControls.Data
                                 {
                                     succeeded = true;
                                     System.Diagnostics.Debug.Write("Type of {" + type.Name + "} should be moved to the explicit list since it has a valid Parse method.");
-                                    var result = methodInfo.Invoke(null, new object[] { value });
-                                    return result;
+                                    return methodInfo.Invoke(null, new object[] { value });
                                 }
                             }
                         }
@@ -576,8 +572,7 @@ namespace GarreLix.UIControls.Data
                         {
                             if (mi.ReturnType == typeof(string))
                             {
-                                string text = mi.Invoke(null, new object[] { value }) as string;
-                                return text;
+                                return mi.Invoke(null, new object[] { value }) as string;
                             }
                         }
                     }
