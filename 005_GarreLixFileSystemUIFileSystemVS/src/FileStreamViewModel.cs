@@ -1332,7 +1332,7 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
     {
         ClearFilters();
     }
-#if false // Repeated member: FileStreamViewModel.2.cs holds the same implementation.
+#if false // Repeated member: FileStreamViewModel.Paging.cs holds the same implementation.
     FilterExpression IPagedDocument.Mode
     {
         get
@@ -1381,7 +1381,7 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
             return HasPrevious;
         }
     }
-#if false // Repeated member: FileStreamViewModel.2.cs holds the same implementation.
+#if false // Repeated member: FileStreamViewModel.Paging.cs holds the same implementation.
     int IPagedDocument.CurrentPageIndex
     {
         get
