@@ -7,7 +7,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
 	/// The extended relations of the folder item that its selectors (Select, Search, Resolve, FindByName and
-	/// their Begin forms) name and no file held, in the shape of the ones FileSystemDataSource.2.designer.cs
+	/// their Begin forms) name and no file held, in the shape of the ones FileSystemDataSource.ExtFileLoading.designer.cs
 	/// holds: each takes the view of its plain counterpart and is loaded as that one is (the same paging
 	/// values), once the sync view is initialized from the container's extended file nodes where the plain
 	/// relation reads its file nodes (as LoadOperation loads ExtFileEMails), else from the same Items.
