@@ -810,7 +810,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
             }
             
-#if false // Repeated member: ImageSortColumns.3.cs holds the same Append over the parameter and member source.
+#if false // Repeated member: ImageSortColumns.RecordColumns.cs holds the same Append over the parameter and member source.
             /// <summary>
             /// Stores ParameterExpr for later short-form calls, then sorts by the width member read
             /// from memberSource. That member must be a double?, or the lambda cast gives null and
