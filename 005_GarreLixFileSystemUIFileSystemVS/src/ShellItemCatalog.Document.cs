@@ -6,7 +6,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
-	/// The IPagedDocument members that ShellItemCatalog.2.cs does not map yet, over the members this view
+	/// The IPagedDocument members that ShellItemCatalog.Paging.cs does not map yet, over the members this view
 	/// holds under its own names.
 	/// </summary>
 	public partial class ShellItemCatalog
