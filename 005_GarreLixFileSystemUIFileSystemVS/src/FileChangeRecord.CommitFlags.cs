@@ -2,7 +2,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
 	/// The commit flags AppInfoGrid keeps on its records, under the roles the other wrappers give them
-	/// (ItemHooks.cs, FileItem6.f19b.cs): persisted and added are the item's visible flag (IsMatch, the
+	/// (ItemHooks.cs, FileItem6.CommitFlags.cs): persisted and added are the item's visible flag (IsMatch, the
 	/// record's IsHidden), deleted and delete pending the record's IsDeleted, refreshed the item's IsDirty,
 	/// the shared IsModified and RefreshPending its AnyDirty; State is its Mode and EndEdit writes its key
 	/// into the record.

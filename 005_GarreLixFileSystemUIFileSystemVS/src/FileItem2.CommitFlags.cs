@@ -2,7 +2,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
 	/// The commit flags FileSearchQueries keeps on its entries, under the roles the other wrappers give
-	/// them (ItemHooks.cs, FileItem6.f19b.cs): submitted is the item's visible flag (IsSelectable), pinned
+	/// them (ItemHooks.cs, FileItem6.CommitFlags.cs): submitted is the item's visible flag (IsSelectable), pinned
 	/// its live-data flag (IsBound), deleted, removed and marked for delete the record's IsDeleted, updated
 	/// the item's IsDirty and the shared PendingUpdate its AnyDirty; Mode is its DisplayMode and Prepare
 	/// writes its keys into the record.

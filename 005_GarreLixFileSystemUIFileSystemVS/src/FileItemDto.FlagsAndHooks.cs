@@ -23,7 +23,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 	/// <summary>
 	/// The commit flags AudioStreamViewModel keeps on its entries, under the roles the other wrappers give
-	/// them (ItemHooks.cs, FileItem6.f19b.cs): persisted and moved are the visible flag (IsVisible), deleted,
+	/// them (ItemHooks.cs, FileItem6.CommitFlags.cs): persisted and moved are the visible flag (IsVisible), deleted,
 	/// removed and excluded the record's IsDeleted (so page builds leave a queued entry out and a revert
 	/// brings it back), changed the entry's IsLoading and the shared IsModified/HasChanges its
 	/// IsGlobalLoading (the pair that raises the shared flag as IsDirty does on the other wrappers); Id is the
