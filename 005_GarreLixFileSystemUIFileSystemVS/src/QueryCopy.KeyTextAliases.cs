@@ -15,5 +15,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public FilterExpression Parse(FilterExpression root, string text) { return ParseCriteria(root, text); }
 		public FilterExpression ParseKeyFilter(FilterExpression root, string text) { return ParseCriteria(root, text); }
 		public FilterExpression ParseCondition(FilterExpression root, string text) { return ParseCriteria(root, text); }
+
+		/// <summary>
+		/// The key terms of a record (GetKeyText), under the name the share entry pages' queries
+		/// (FileSystemDataContext.VirtualPages.cs) build their key filter and its cache key from.
+		/// </summary>
+		public string GetKeyFamily(object entity, string[] keys, out bool succeeded) { return GetKeyText(entity, keys, out succeeded); }
 	}
 }
