@@ -2,7 +2,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
 	/// The bracket DirectoryItem's relation loads put around a load on their page's document (Initialize before,
-	/// Shutdown after). As on the first commit's documents that hold such a pair (PagedFileView2's
+	/// Shutdown after). As on the other documents that hold such a pair (PagedFileView2's
 	/// NotifyLoaded/NotifyUnloaded, DocumentPager's BeginUpdate/EndUpdate, AudioColumns' Initialize/Shutdown,
 	/// CustomImageHandler's OnInitialized/OnDetached), the document has nothing to hold back in between.
 	/// </summary>
