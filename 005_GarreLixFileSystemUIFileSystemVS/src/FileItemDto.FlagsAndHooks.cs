@@ -1,7 +1,7 @@
 namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
-	/// The audio entry under the names its list (App.xaml.4.cs) gives its two flags and its load brackets:
+	/// The audio entry under the names its list (SortableItemList10.cs) gives its two flags and its load brackets:
 	/// IsFlagged the record's hidden flag (IsVisible), IsPinned its pinned flag (UseEntityValue), as the other
 	/// items' page flags pair them; Refresh binds the held record again.
 	/// </summary>
