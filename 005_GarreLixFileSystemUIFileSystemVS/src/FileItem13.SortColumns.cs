@@ -2,7 +2,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
 	/// The four sort columns of SortableItemView (FileItem13's page) under the names its sorts give them, as
-	/// the application grammar names them (FileSystemVShellDB.Partial.cs): DataAppName _247287060 (the item's
+	/// the application grammar names them (ApplicationNodes.cs): DataAppName _247287060 (the item's
 	/// Name, which its record's Name fills), FileExtSet _421478588 (the record's Category, the column it
 	/// stands for), AppEdition _611387507 and AppVersion __1507389540 (the record's own).
 	/// </summary>

@@ -5,8 +5,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 {
 	/// <summary>
 	/// The layouts of FileListControl that its step lists name and no file held (ShellLayoutA, B, D, E, F, H,
-	/// CompactColumnSet, ExtendedColumnSet, SearchBox), built as their siblings (0gen.LProviders.cs,
-	/// Calranex.FileSystemVShellDB.CoreUI.cs) are: on the FileListView10 column at the same place of
+	/// CompactColumnSet, ExtendedColumnSet, SearchBox), built as their siblings (FileListControl.ColumnSets.cs,
+	/// FileListControl.LayoutSets.cs) are: on the FileListView10 column at the same place of
 	/// FileListView10's own list, and listing the control's steps but themselves.
 	/// </summary>
 	public partial class FileListControl
@@ -175,7 +175,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// The constructors and copy of ExtendedLayoutSet, whose column list Calranex.FileSystemVShellDB.CoreUI.cs
+		/// The constructors and copy of ExtendedLayoutSet, whose column list FileListControl.LayoutSets.cs
 		/// holds, as its sibling layouts there hold theirs.
 		/// </summary>
 		public partial class ExtendedLayoutSet<ItemType>

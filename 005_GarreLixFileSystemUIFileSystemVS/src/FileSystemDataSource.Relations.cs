@@ -780,7 +780,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		/// <summary>
-		/// Runs LoadOperation (FileSystemDataContext.UI.cs) off the caller's thread; CompleteLoad finishes it on
+		/// Runs LoadOperation (FileSystemDataSource.LoadOperation.cs) off the caller's thread; CompleteLoad finishes it on
 		/// the dispatcher given here.
 		/// </summary>
 		public IAsyncResult BeginLoadExtFileEMails(int pageIndex, int pageSize, bool Refresh, Dispatcher dispatcher, AsyncCallback callback, object state)

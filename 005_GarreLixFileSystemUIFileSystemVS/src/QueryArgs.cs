@@ -230,7 +230,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An item of SortableItemList17 (CommonElements.cs): the flags and values that its filter and its five
+	/// An item of SortableItemList17 (SortableItemList17.cs): the flags and values that its filter and its five
 	/// sort columns read, and the hooks that it calls when the item joins, leaves or is refreshed. It has no
 	/// child sets.
 	/// </summary>

@@ -82,7 +82,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		// (DefaultAscending, as the queries append the chain); each name once. A step that sorts by no
 		// member of the record itself, or by one the root has no field for, is left out, as the first
 		// commit's loaders leave their sort chain out of the keys they continue on, which name only their
-		// key columns (FileSItem.DB.cs).
+		// key columns (FileTreePager.cs).
 		protected string[] SortPath(string[] first, string[] keys, out bool[] ascending)
 		{
 			List<string> path = new List<string>();

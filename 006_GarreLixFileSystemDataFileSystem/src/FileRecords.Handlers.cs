@@ -8,7 +8,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 {
 	// The application-handler rows and the application under the names that the UI layer (005) gives them.
 	// Each handler table holds ApplicationID, FileID, AssocWeight, CmdLineParameters and RunAsAdmin; the UI layer's
-	// field descriptors name them Name2, Label, Size, Path2 and IsSelected (005's drMessageExpression) and, hidden,
+	// field descriptors name them Name2, Label, Size, Path2 and IsSelected (005's CriteriaMatchers) and, hidden,
 	// __189434894, __390303800, __1486825202, __433524127 and _889596124 (the names the handler rows of 006 raise).
 	// Each numbered record derives from the [Table] class of its table and maps that table itself: LINQ to SQL maps
 	// only the members that the mapped class declares, so the columns are re-stated as overrides that go through the
@@ -138,7 +138,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public bool IsPinned { get { return _isPinned; } set { if (_isPinned != value) { SendPropertyChanging(); _isPinned = value; SendPropertyChanged("IsPinned"); } } }
 	}
 
-	/// <summary>A row of FileSys.FileExecutableHandler, as FileSystemDataView, FileEntryModel and drMessageExpression read it.</summary>
+	/// <summary>A row of FileSys.FileExecutableHandler, as FileSystemDataView, FileEntryModel and CriteriaMatchers read it.</summary>
 	[Table(Name="FileSys.[FileExecutableHandler]")]
 	public partial class FileRecord16 : FileExecutableHandler
 	{
