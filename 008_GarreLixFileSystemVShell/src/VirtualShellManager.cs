@@ -29,7 +29,7 @@ namespace GarreLix.FileSystem.VShell
     using GarreLix.FileSystem.VShell.Properties;
     using GarreLix.FileSystem.VShell.Models.Interfaces;
     // Records this file names as another generation does (the lines name them by these aliases): the
-    // record the data providers' delegates hand over under each name (010's VarStructureParser.cs).
+    // record the data providers' delegates hand over under each name (010's VShellDelegates.cs).
     using ComplexPath = GarreLix.FileSystem.Data.FileSystemVShellDB.DataItem;
     using SecurityItemRef = GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityDomain;
     using SecurityDomainRef = GarreLix.FileSystem.Data.FileSystemVShellDB.DomainRecord;
