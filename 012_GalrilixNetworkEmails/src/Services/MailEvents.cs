@@ -1,5 +1,5 @@
-// The events of the SMTP sender (BulkMailer). SendDiagnose.cs names two of its delegates by other names than
-// the ones MessageHelpers.cs and MailManager.cs declare; the aliases join them.
+// The events of the SMTP sender (BulkMailer). BulkMailer.cs names two of its delegates by other names than
+// the ones MailEventHandlers.cs and MessageStatus.cs declare; the aliases join them.
 global using ProgressEventHandler = Galrilix.Network.Emails.Services.PartOfMessageEventHandler;
 global using SendJobCompletedHandler = Galrilix.Network.Emails.Services.SendJobEventHandler;
 using System;
