@@ -12,7 +12,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	public partial class FileListControl
 	{
 		/// <summary>
-		/// A layout's steps, as FileListControl.shared.cs lists them: the five link steps, then (once the sync
+		/// A layout's steps, as FileListControl.UrlSortSteps.cs lists them: the five link steps, then (once the sync
 		/// view is initialized) the fifteen layouts and the search box, leaving out the layout's own type;
 		/// when the layout keeps default sorting, every step's is cleared and the first group marker of its
 		/// column source follows.

@@ -438,7 +438,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	}
 
 	/// <summary>
-	/// An item of SortableItemList5's pages (FileSystemVShellDB.8.cs) over one file entry: the entry, the
+	/// An item of SortableItemList5's pages over one file entry: the entry, the
 	/// two flags its page splits the primary and shared lists by, the values it sorts by (the entry's
 	/// name and size, the item's own others), and the hooks its page calls. It is the item view (TempItem)
 	/// that FileListView9 makes for a FileEntry10 record, so its entry is the item view's DataContext.

@@ -1,5 +1,5 @@
 // The declarations of the filter language, of IPagedDocument's page source and of the hub's events, moved here
-// (lines kept) from Delegates.cs and FileSystemVShellDB.10.cs: the other delegates of those two files name the
+// (lines kept) from Delegates.cs and ItemEventHandlers.cs: the other delegates of those two files name the
 // entity types of nearly every file family, so these build before the families do.
 using System;
 using System.Collections.Generic;
