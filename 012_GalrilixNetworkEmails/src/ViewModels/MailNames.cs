@@ -1,5 +1,5 @@
-// The mail view models name their option enums and option items twice: MessageViewModel.2.cs and
-// ModelView_Functions.cs hold them under one set of names, the other files call them by a second set.
+// The mail view models name their option enums and option items twice: MessageEnums.cs and
+// MessageEditorItems.cs hold them under one set of names, the other files call them by a second set.
 // These aliases point the second names at the declared types.
 global using MessageEditMode = Galrilix.Network.Emails.ViewModels.ComposeAction;
 global using ReplyType = Galrilix.Network.Emails.ViewModels.OldContentMode;
