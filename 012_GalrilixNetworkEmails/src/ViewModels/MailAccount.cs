@@ -2340,9 +2340,8 @@ namespace Galrilix.Network.Emails.ViewModels
 
       foreach (string cid in images)
       {
-        string contentId = cid;
         // SingleOrDefault throws if two parts of the original share a content ID.
-        MimeEntity entity = original.IdentifiableEntities.Where(d => d.ContentID == contentId).SingleOrDefault();
+        MimeEntity entity = original.IdentifiableEntities.Where(d => d.ContentID == cid).SingleOrDefault();
         if (entity != null)
         {
           if (attachments == null)
@@ -2352,7 +2351,7 @@ namespace Galrilix.Network.Emails.ViewModels
           // the body.
           if (entity.ContentDisposition != ContentDisposition_enum.Attachment)
             data.IsInline = true;
-          data.contentId = contentId;
+          data.contentId = cid;
           data.IsRelated = true;
           attachments.Add(data);
         }
@@ -2503,7 +2502,7 @@ namespace Galrilix.Network.Emails.ViewModels
           {
             // A table cell is followed by a tab, unless it is the last sibling, in which case the
             // line ends.
-            if (((HtmlNode_)element).Next != null)
+            if (element.Next != null)
               text.Append("\t");
             else
               text.Append("\r\n");
@@ -3051,7 +3050,7 @@ namespace Galrilix.Network.Emails.ViewModels
       if (ReaderWindow == null)
       {
         ReaderWindow = new MailReaderWindow();
-        ReaderWindow.Owner = (Window)Mailbox.OwnerWindow;
+        ReaderWindow.Owner = Mailbox.OwnerWindow;
       }
 
       ReaderWindow.Title = string.Format(Resources.__256974543, Title);

@@ -725,7 +725,7 @@ namespace Galrilix.Network.Emails.ViewModels
       DependencyProperty.Register( "RootStorePath"
                                  , typeof(string)
                                  , typeof(MailboxViewModel)
-                                 , new UIPropertyMetadata((object)null
+                                 , new UIPropertyMetadata(null
                                      , (d, e) =>
                                            {
                                              (d as MailboxViewModel).RootStorePath = e.NewValue as string;
@@ -740,7 +740,7 @@ namespace Galrilix.Network.Emails.ViewModels
     }
     public static readonly DependencyProperty IsRootStoreValidProperty =
       DependencyProperty.Register("IsRootStoreValid", typeof(bool), typeof(MailboxViewModel),
-                                  new UIPropertyMetadata((object)false
+                                  new UIPropertyMetadata(false
                                      , (d, e) =>
                                            {
                                              (d as MailboxViewModel).IsRootStoreValid = (bool)e.NewValue;
@@ -755,7 +755,7 @@ namespace Galrilix.Network.Emails.ViewModels
     }
     public static readonly DependencyProperty IconSizeProperty =
       DependencyProperty.Register("IconSize", typeof(double), typeof(MailboxViewModel),
-                                  new UIPropertyMetadata((object)22.0)
+                                  new UIPropertyMetadata(22.0)
                                   );
 
     public bool StartMinimized
@@ -771,7 +771,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
     public static readonly DependencyProperty StartMinimizedProperty =
       DependencyProperty.Register("StartMinimized", typeof(bool), typeof(MailboxViewModel),
-                                  new UIPropertyMetadata((object)false,
+                                  new UIPropertyMetadata(false,
                                      (d, e) =>
                                         {
                                              (d as MailboxViewModel).StartMinimized = (bool)e.NewValue;
@@ -785,7 +785,7 @@ namespace Galrilix.Network.Emails.ViewModels
     }
     public static readonly DependencyProperty IsSyncRequestedProperty =
       DependencyProperty.Register("IsSyncRequested", typeof(bool), typeof(MailboxViewModel),
-                                  new UIPropertyMetadata((object)false)
+                                  new UIPropertyMetadata(false)
                                   );
 
     public bool IsUnlocked
@@ -859,7 +859,7 @@ namespace Galrilix.Network.Emails.ViewModels
     public static readonly DependencyProperty
       WaitCursorProperty =
         DependencyProperty.Register("WaitCursor", typeof(Cursor), typeof(MailboxViewModel),
-                                    new UIPropertyMetadata((object)Cursors.Arrow)
+                                    new UIPropertyMetadata(Cursors.Arrow)
                                    );
 
     public bool AutoKeyUnload

@@ -396,7 +396,7 @@ namespace Galrilix.Network.Emails
                             // 0.25, and 3000 of 2000 is clamped to 1. A number not in Messages
                             // throws KeyNotFoundException.
                             MessageListEntry command = Messages[e.Total];
-                            double progress = (double)((double)e.Index / (double)command.Size);
+                            double progress = (double)e.Index / command.Size;
                             e.Fraction = progress > 1 ? 1 : progress;
                         }
 
