@@ -262,11 +262,11 @@ namespace Galrilix.Network.Emails.ViewModels
         SettingsId = att.Value == "null" ? null : att.Value;
 
       att = node.Attributes["msg_fmt_index"];
-      int tmp;
+      int formatIndex;
       if (att != null)
       {
-        if (Int32.TryParse(att.Value, out tmp))
-          MessageFormatIndex = tmp;
+        if (Int32.TryParse(att.Value, out formatIndex))
+          MessageFormatIndex = formatIndex;
       }
 
       att = node.Attributes["html_sig_id"];
@@ -3150,7 +3150,7 @@ namespace Galrilix.Network.Emails.ViewModels
       str += "\r\n" +
              ".\r\n";
 
-      PopMessage message = root.PrimaryMessages.Where(fff => fff.MessageId == e.Uid).SingleOrDefault();
+      PopMessage message = root.PrimaryMessages.Where(m => m.MessageId == e.Uid).SingleOrDefault();
 
       if (message == null)
       {
@@ -3759,8 +3759,8 @@ namespace Galrilix.Network.Emails.ViewModels
         // A message is sent when it is selected and is either in the global scope or still active.
         // Its own context decides the scope, or CurrentContext when it has none.
         PopMessage[] messages =
-          this.InboxFolder.SecondaryMessages.Where(fff => fff.IsSelected
-                  && ((fff.Folder == null ? CurrentContext.Scope : fff.Folder.Scope) == FolderScope.All || fff.IsBusy))
+          this.InboxFolder.SecondaryMessages.Where(m => m.IsSelected
+                  && ((m.Folder == null ? CurrentContext.Scope : m.Folder.Scope) == FolderScope.All || m.IsBusy))
           .ToArray();
 
         IsBusy = true;
@@ -3954,9 +3954,9 @@ namespace Galrilix.Network.Emails.ViewModels
       dlg.WindowTitle = Galrilix.Network.Emails.Properties.Resources._646948982;
       dlg.AppendBlock = Galrilix.Network.Emails.Properties.Resources.__750828418;
 
-      string gname = "";
-      string lname = "";
-      bool bnotshow = false;
+      string defaultName = "";
+      string localName = "";
+      bool dontShowAgain = false;
 
       dlg.LoadCompleted = delegate
       {
@@ -3984,18 +3984,18 @@ namespace Galrilix.Network.Emails.ViewModels
         {
           case "btnOKFd":
 
-            if (!string.IsNullOrEmpty(gname) && gname != Mailbox.DefaultName)
-              this.Mailbox.DefaultName = gname;
-            if (!string.IsNullOrEmpty(lname))
+            if (!string.IsNullOrEmpty(defaultName) && defaultName != Mailbox.DefaultName)
+              this.Mailbox.DefaultName = defaultName;
+            if (!string.IsNullOrEmpty(localName))
             {
-              DisplayName = lname;
+              DisplayName = localName;
               // When both names are the same, the account name is cleared so that DisplayName
               // follows the mailbox default.
-              if (lname == gname)
+              if (localName == defaultName)
                 displayName = null;
             }
 
-            NoNameWarning = bnotshow;
+            NoNameWarning = dontShowAgain;
 
             dlg.Close();
 
@@ -4003,7 +4003,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
           case "btnCancelFd":
 
-            NoNameWarning = bnotshow;
+            NoNameWarning = dontShowAgain;
 
             dlg.Close();
             break;
@@ -4031,11 +4031,11 @@ namespace Galrilix.Network.Emails.ViewModels
         switch (txt.Name)
         {
           case "txtSysName":
-            gname = txt.Text;
+            defaultName = txt.Text;
             break;
 
           case "txtLocalName":
-            lname = txt.Text;
+            localName = txt.Text;
             break;
         }
       };
@@ -4043,7 +4043,7 @@ namespace Galrilix.Network.Emails.ViewModels
       dlg.CheckBoxClick = delegate(object sender, RoutedEventArgs e)
       {
         CheckBox chk = sender as CheckBox;
-        bnotshow = chk.IsChecked.HasValue ? chk.IsChecked.Value : false;
+        dontShowAgain = chk.IsChecked.HasValue ? chk.IsChecked.Value : false;
       };
 
       dlg.ShowDialog();

@@ -364,8 +364,8 @@ namespace Galrilix.Network.Emails.ViewModels
         DefaultName = attr.Value;
 
       // style sheets
-      XmlNodeList cl = config.DocumentElement.SelectNodes("stylesheets/group");
-      foreach (XmlNode node in cl)
+      XmlNodeList groupNodes = config.DocumentElement.SelectNodes("stylesheets/group");
+      foreach (XmlNode node in groupNodes)
       {
         StyleSheetViewModel group = new StyleSheetViewModel();
         group.LoadFromXml(node);
@@ -392,26 +392,26 @@ namespace Galrilix.Network.Emails.ViewModels
 
       foreach (XmlNode n in mails)
       {
-        MailAccount b = new MailAccount() ;
-        b.Mailbox = this;
+        MailAccount account = new MailAccount() ;
+        account.Mailbox = this;
 
-        tempList.Add(b);
-        b.LoadFromXml(n);
+        tempList.Add(account);
+        account.LoadFromXml(n);
       }
 
       Items.Clear();
-      foreach (MailAccount b in tempList.OrderByDescending(d => d.IsReceivable).ThenBy(d => d.Title))
+      foreach (MailAccount account in tempList.OrderByDescending(d => d.IsReceivable).ThenBy(d => d.Title))
       {
-        if (b.IsWellKnownSite && !string.IsNullOrEmpty(b.UserName))
-          if (! string.IsNullOrEmpty(b.EncryptedPassword))
+        if (account.IsWellKnownSite && !string.IsNullOrEmpty(account.UserName))
+          if (! string.IsNullOrEmpty(account.EncryptedPassword))
           {
-            b.IsWellKnownSite   = false;
-            b.RemoteSyncDone    = true;
+            account.IsWellKnownSite   = false;
+            account.RemoteSyncDone    = true;
           }
-        Items.Add(b);
+        Items.Add(account);
 
-        if (!b.IsWellKnownSite && b.IsReceivable)
-          b.LoadDrafts();
+        if (!account.IsWellKnownSite && account.IsReceivable)
+          account.LoadDrafts();
       }
       Items.Add(new FixedFolder());
 
@@ -1366,8 +1366,8 @@ namespace Galrilix.Network.Emails.ViewModels
     public bool CanConnect()
     {
       // first check if there is any network connection
-      int Description;
-      if (!InternetGetConnectedState(out Description, 0))
+      int flags;
+      if (!InternetGetConnectedState(out flags, 0))
         return false;
 
       if (!IsRootStoreValid || PrimaryMailbox == null || PrimaryMailbox.InboxFolder == null || PrimaryMailbox.InboxFolder.IsLoading)
