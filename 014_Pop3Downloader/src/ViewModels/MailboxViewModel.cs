@@ -58,13 +58,13 @@ namespace Pop3Downloader.ViewModels
         private string _rootStorePath = null;
         private bool _unlocked = false;
         private bool _saveFileDialog = false;
-        private bool _sessionForbiddenForAll = true;
+        private bool _browserReady = true;
         private bool _allowAccessFromEveryone = false;
         private int _forceCloseCounter = 0;
 
-        private AppDomain _trayIconAppDomain;
-        private BrowserAgent _trayIcon = null;
-        private RemoteStateProxy _failAllowAccessFromEveryone = null;
+        private AppDomain _browserDomain;
+        private BrowserAgent _fileBrowser = null;
+        private RemoteStateProxy _browserHost = null;
 
         private List<ServiceSite> _serviceSitesCollection;
 
@@ -414,13 +414,13 @@ namespace Pop3Downloader.ViewModels
                 if (_rootStorePath != value)
                 {
                     _rootStorePath = value;
-                    if (_trayIcon != null)
+                    if (_fileBrowser != null)
                     {
-                        _trayIcon.Exit();
-                        _trayIcon = null;
-                        _failAllowAccessFromEveryone = null;
+                        _fileBrowser.Exit();
+                        _fileBrowser = null;
+                        _browserHost = null;
 
-                        _sessionForbiddenForAll = true;
+                        _browserReady = true;
                     }
                 }
             }
@@ -954,13 +954,13 @@ namespace Pop3Downloader.ViewModels
             if (!IsDirectoryAvailable)
                 return false;
 
-            int cs;
+            int flags;
 
             foreach (MailAccountViewModel mbv in Items)
             {
                 if (mbv.IsFetching == false)
                 {
-                    return InternetGetConnectedState(out cs, 0);
+                    return InternetGetConnectedState(out flags, 0);
                 }
             }
             return false;
@@ -983,7 +983,7 @@ namespace Pop3Downloader.ViewModels
 
             if (pendingCount == completedCount)
             {
-                if (_trayIcon == null)
+                if (_fileBrowser == null)
                     StartBrowser();
 
                 pendingCount = -1;
@@ -1001,11 +1001,11 @@ namespace Pop3Downloader.ViewModels
         }
         public bool CanStart()
         {
-            return IsDirectoryAvailable && (_trayIcon == null || (!_trayIcon._bIsBusy && IsLocked));
+            return IsDirectoryAvailable && (_fileBrowser == null || (!_fileBrowser._bIsBusy && IsLocked));
         }
         public void StartBrowser()
         {
-            if (_trayIcon == null)
+            if (_fileBrowser == null)
             {
                 IsLocked = false;
 
@@ -1031,9 +1031,9 @@ namespace Pop3Downloader.ViewModels
                 thread.Start(new Tuple<string, List<String>>(RootStorePath, domains));
             }
             else
-                _trayIcon.Open(null, null,
-                      _failAllowAccessFromEveryone.Get,
-                      _failAllowAccessFromEveryone.Set,
+                _fileBrowser.Open(null, null,
+                      _browserHost.Get,
+                      _browserHost.Set,
                       null);
         }
 
@@ -1041,26 +1041,26 @@ namespace Pop3Downloader.ViewModels
         {
             Tuple<string, List<String>> parms = objectParams as Tuple<string, List<String>>;
 
-            if (_failAllowAccessFromEveryone == null)
-                _failAllowAccessFromEveryone = new RemoteStateProxy(this);
+            if (_browserHost == null)
+                _browserHost = new RemoteStateProxy(this);
 
-            if (_trayIcon == null)
+            if (_fileBrowser == null)
             {
                 AppDomainSetup domainSetup = new AppDomainSetup();
                 domainSetup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory;
 
                 Evidence evidence = AppDomain.CurrentDomain.Evidence;
 
-                _trayIconAppDomain = AppDomain.CreateDomain("browser-domain", evidence, domainSetup);
-                _trayIcon = _trayIconAppDomain.CreateInstanceAndUnwrap(
+                _browserDomain = AppDomain.CreateDomain("browser-domain", evidence, domainSetup);
+                _fileBrowser = _browserDomain.CreateInstanceAndUnwrap(
                     Assembly.GetExecutingAssembly().FullName,
                     typeof(BrowserAgent).FullName) as BrowserAgent;
             }
 
-            _trayIcon.Open(parms.Item1, parms.Item2.ToArray(),
-                 _failAllowAccessFromEveryone.Get,
-                 _failAllowAccessFromEveryone.Set,
-                 _failAllowAccessFromEveryone.MarkBrowserIdle);
+            _fileBrowser.Open(parms.Item1, parms.Item2.ToArray(),
+                 _browserHost.Get,
+                 _browserHost.Set,
+                 _browserHost.MarkBrowserIdle);
         }
 
         private ICommand _UseEncryption = null;
@@ -1282,8 +1282,8 @@ namespace Pop3Downloader.ViewModels
                 _mboxConsole.ForceClose = true; _mboxConsole.Close();
             }
 
-            if (_trayIcon != null)
-                _trayIcon.Exit();
+            if (_fileBrowser != null)
+                _fileBrowser.Exit();
 
             App.Current.Shutdown();
         }
@@ -1563,12 +1563,12 @@ namespace Pop3Downloader.ViewModels
 
 			public void Set(bool result)
 			{
-				Host._sessionForbiddenForAll = result;
+				Host._browserReady = result;
 			}
 
 			public bool Get()
 			{
-				return Host._sessionForbiddenForAll;
+				return Host._browserReady;
 			}
 
             public void MarkBrowserIdle()
