@@ -15,9 +15,9 @@ namespace Galrilix.Network.Emails {
 				// Rewinds first so the whole attachment is written even if its stream was read
 				// before.
 				attachment.ContentStream.Seek(0, SeekOrigin.Begin);
-				int cf;
-				while ((cf = attachment.ContentStream.Read(buffer, 0, buffer.Length)) > 0) {
-					stream.Write(buffer, 0, cf);
+				int bytesRead;
+				while ((bytesRead = attachment.ContentStream.Read(buffer, 0, buffer.Length)) > 0) {
+					stream.Write(buffer, 0, bytesRead);
 				}
 				stream.Flush();
 				// A path with no file name part, such as an empty path or one ending in a
