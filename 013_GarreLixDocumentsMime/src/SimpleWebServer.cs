@@ -152,13 +152,13 @@ namespace GarreLix.Documents.Mime
 				resp.ContentEncoding = Encoding.UTF8;
 				resp.ContentLength64 = length;
 				resp.StatusCode = 200;
-				long bytes_left = 0;
-				while (bytes_left < length)
+				long bytes_sent = 0;
+				while (bytes_sent < length)
 				{
-					int size = (length - bytes_left) > 1024 ? 1024 : (int)(length - bytes_left);
+					int size = (length - bytes_sent) > 1024 ? 1024 : (int)(length - bytes_sent);
 					fs.Read(buffer, 0, size);
 					resp.OutputStream.Write(buffer, 0, size);
-					bytes_left += size;
+					bytes_sent += size;
 				}
 				fs.Close();
 				resp.OutputStream.Close();
@@ -184,17 +184,17 @@ namespace GarreLix.Documents.Mime
 			resp.ContentEncoding = encoding;
 			resp.ContentLength64 = length;
 			resp.StatusCode = 200;
-			long bytes_left = 0;
-			while (bytes_left < length)
+			long bytes_sent = 0;
+			while (bytes_sent < length)
 			{
-				int size = (length - bytes_left) > 1024 ? 1024 : (int)(length - bytes_left);
+				int size = (length - bytes_sent) > 1024 ? 1024 : (int)(length - bytes_sent);
 				strm.Read(buffer, 0, size);
 				resp.OutputStream.Write(buffer, 0, size);
 
 				for (int i=0;i<size;i++)
 					System.Diagnostics.Debug.Write((char)buffer[i]);
 
-				bytes_left += size;
+				bytes_sent += size;
 			}
 			resp.OutputStream.Flush();
 			resp.OutputStream.Close();
