@@ -262,11 +262,11 @@ namespace Galrilix.Network.Emails.ViewModels
         SettingsId = att.Value == "null" ? null : att.Value;
 
       att = node.Attributes["msg_fmt_index"];
-      int tmp;
+      int formatIndex;
       if (att != null)
       {
-        if (Int32.TryParse(att.Value, out tmp))
-          MessageFormatIndex = tmp;
+        if (Int32.TryParse(att.Value, out formatIndex))
+          MessageFormatIndex = formatIndex;
       }
 
       att = node.Attributes["html_sig_id"];
@@ -2340,9 +2340,8 @@ namespace Galrilix.Network.Emails.ViewModels
 
       foreach (string cid in images)
       {
-        string contentId = cid;
         // SingleOrDefault throws if two parts of the original share a content ID.
-        MimeEntity entity = original.IdentifiableEntities.Where(d => d.ContentID == contentId).SingleOrDefault();
+        MimeEntity entity = original.IdentifiableEntities.Where(d => d.ContentID == cid).SingleOrDefault();
         if (entity != null)
         {
           if (attachments == null)
@@ -2352,7 +2351,7 @@ namespace Galrilix.Network.Emails.ViewModels
           // the body.
           if (entity.ContentDisposition != ContentDisposition_enum.Attachment)
             data.IsInline = true;
-          data.contentId = contentId;
+          data.contentId = cid;
           data.IsRelated = true;
           attachments.Add(data);
         }
@@ -2503,7 +2502,7 @@ namespace Galrilix.Network.Emails.ViewModels
           {
             // A table cell is followed by a tab, unless it is the last sibling, in which case the
             // line ends.
-            if (((HtmlNode_)element).Next != null)
+            if (element.Next != null)
               text.Append("\t");
             else
               text.Append("\r\n");
@@ -3051,7 +3050,7 @@ namespace Galrilix.Network.Emails.ViewModels
       if (ReaderWindow == null)
       {
         ReaderWindow = new MailReaderWindow();
-        ReaderWindow.Owner = (Window)Mailbox.OwnerWindow;
+        ReaderWindow.Owner = Mailbox.OwnerWindow;
       }
 
       ReaderWindow.Title = string.Format(Resources.__256974543, Title);
@@ -3151,7 +3150,7 @@ namespace Galrilix.Network.Emails.ViewModels
       str += "\r\n" +
              ".\r\n";
 
-      PopMessage message = root.PrimaryMessages.Where(fff => fff.MessageId == e.Uid).SingleOrDefault();
+      PopMessage message = root.PrimaryMessages.Where(m => m.MessageId == e.Uid).SingleOrDefault();
 
       if (message == null)
       {
@@ -3760,8 +3759,8 @@ namespace Galrilix.Network.Emails.ViewModels
         // A message is sent when it is selected and is either in the global scope or still active.
         // Its own context decides the scope, or CurrentContext when it has none.
         PopMessage[] messages =
-          this.InboxFolder.SecondaryMessages.Where(fff => fff.IsSelected
-                  && ((fff.Folder == null ? CurrentContext.Scope : fff.Folder.Scope) == FolderScope.All || fff.IsBusy))
+          this.InboxFolder.SecondaryMessages.Where(m => m.IsSelected
+                  && ((m.Folder == null ? CurrentContext.Scope : m.Folder.Scope) == FolderScope.All || m.IsBusy))
           .ToArray();
 
         IsBusy = true;
@@ -3955,9 +3954,9 @@ namespace Galrilix.Network.Emails.ViewModels
       dlg.WindowTitle = Galrilix.Network.Emails.Properties.Resources._646948982;
       dlg.AppendBlock = Galrilix.Network.Emails.Properties.Resources.__750828418;
 
-      string gname = "";
-      string lname = "";
-      bool bnotshow = false;
+      string defaultName = "";
+      string localName = "";
+      bool dontShowAgain = false;
 
       dlg.LoadCompleted = delegate
       {
@@ -3985,18 +3984,18 @@ namespace Galrilix.Network.Emails.ViewModels
         {
           case "btnOKFd":
 
-            if (!string.IsNullOrEmpty(gname) && gname != Mailbox.DefaultName)
-              this.Mailbox.DefaultName = gname;
-            if (!string.IsNullOrEmpty(lname))
+            if (!string.IsNullOrEmpty(defaultName) && defaultName != Mailbox.DefaultName)
+              this.Mailbox.DefaultName = defaultName;
+            if (!string.IsNullOrEmpty(localName))
             {
-              DisplayName = lname;
+              DisplayName = localName;
               // When both names are the same, the account name is cleared so that DisplayName
               // follows the mailbox default.
-              if (lname == gname)
+              if (localName == defaultName)
                 displayName = null;
             }
 
-            NoNameWarning = bnotshow;
+            NoNameWarning = dontShowAgain;
 
             dlg.Close();
 
@@ -4004,7 +4003,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
           case "btnCancelFd":
 
-            NoNameWarning = bnotshow;
+            NoNameWarning = dontShowAgain;
 
             dlg.Close();
             break;
@@ -4032,11 +4031,11 @@ namespace Galrilix.Network.Emails.ViewModels
         switch (txt.Name)
         {
           case "txtSysName":
-            gname = txt.Text;
+            defaultName = txt.Text;
             break;
 
           case "txtLocalName":
-            lname = txt.Text;
+            localName = txt.Text;
             break;
         }
       };
@@ -4044,7 +4043,7 @@ namespace Galrilix.Network.Emails.ViewModels
       dlg.CheckBoxClick = delegate(object sender, RoutedEventArgs e)
       {
         CheckBox chk = sender as CheckBox;
-        bnotshow = chk.IsChecked.HasValue ? chk.IsChecked.Value : false;
+        dontShowAgain = chk.IsChecked.HasValue ? chk.IsChecked.Value : false;
       };
 
       dlg.ShowDialog();

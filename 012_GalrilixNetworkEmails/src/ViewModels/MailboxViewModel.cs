@@ -364,8 +364,8 @@ namespace Galrilix.Network.Emails.ViewModels
         DefaultName = attr.Value;
 
       // style sheets
-      XmlNodeList cl = config.DocumentElement.SelectNodes("stylesheets/group");
-      foreach (XmlNode node in cl)
+      XmlNodeList groupNodes = config.DocumentElement.SelectNodes("stylesheets/group");
+      foreach (XmlNode node in groupNodes)
       {
         StyleSheetViewModel group = new StyleSheetViewModel();
         group.LoadFromXml(node);
@@ -392,26 +392,26 @@ namespace Galrilix.Network.Emails.ViewModels
 
       foreach (XmlNode n in mails)
       {
-        MailAccount b = new MailAccount() ;
-        b.Mailbox = this;
+        MailAccount account = new MailAccount() ;
+        account.Mailbox = this;
 
-        tempList.Add(b);
-        b.LoadFromXml(n);
+        tempList.Add(account);
+        account.LoadFromXml(n);
       }
 
       Items.Clear();
-      foreach (MailAccount b in tempList.OrderByDescending(d => d.IsReceivable).ThenBy(d => d.Title))
+      foreach (MailAccount account in tempList.OrderByDescending(d => d.IsReceivable).ThenBy(d => d.Title))
       {
-        if (b.IsWellKnownSite && !string.IsNullOrEmpty(b.UserName))
-          if (! string.IsNullOrEmpty(b.EncryptedPassword))
+        if (account.IsWellKnownSite && !string.IsNullOrEmpty(account.UserName))
+          if (! string.IsNullOrEmpty(account.EncryptedPassword))
           {
-            b.IsWellKnownSite   = false;
-            b.RemoteSyncDone    = true;
+            account.IsWellKnownSite   = false;
+            account.RemoteSyncDone    = true;
           }
-        Items.Add(b);
+        Items.Add(account);
 
-        if (!b.IsWellKnownSite && b.IsReceivable)
-          b.LoadDrafts();
+        if (!account.IsWellKnownSite && account.IsReceivable)
+          account.LoadDrafts();
       }
       Items.Add(new FixedFolder());
 
@@ -725,7 +725,7 @@ namespace Galrilix.Network.Emails.ViewModels
       DependencyProperty.Register( "RootStorePath"
                                  , typeof(string)
                                  , typeof(MailboxViewModel)
-                                 , new UIPropertyMetadata((object)null
+                                 , new UIPropertyMetadata(null
                                      , (d, e) =>
                                            {
                                              (d as MailboxViewModel).RootStorePath = e.NewValue as string;
@@ -740,7 +740,7 @@ namespace Galrilix.Network.Emails.ViewModels
     }
     public static readonly DependencyProperty IsRootStoreValidProperty =
       DependencyProperty.Register("IsRootStoreValid", typeof(bool), typeof(MailboxViewModel),
-                                  new UIPropertyMetadata((object)false
+                                  new UIPropertyMetadata(false
                                      , (d, e) =>
                                            {
                                              (d as MailboxViewModel).IsRootStoreValid = (bool)e.NewValue;
@@ -755,7 +755,7 @@ namespace Galrilix.Network.Emails.ViewModels
     }
     public static readonly DependencyProperty IconSizeProperty =
       DependencyProperty.Register("IconSize", typeof(double), typeof(MailboxViewModel),
-                                  new UIPropertyMetadata((object)22.0)
+                                  new UIPropertyMetadata(22.0)
                                   );
 
     public bool StartMinimized
@@ -771,7 +771,7 @@ namespace Galrilix.Network.Emails.ViewModels
 
     public static readonly DependencyProperty StartMinimizedProperty =
       DependencyProperty.Register("StartMinimized", typeof(bool), typeof(MailboxViewModel),
-                                  new UIPropertyMetadata((object)false,
+                                  new UIPropertyMetadata(false,
                                      (d, e) =>
                                         {
                                              (d as MailboxViewModel).StartMinimized = (bool)e.NewValue;
@@ -785,7 +785,7 @@ namespace Galrilix.Network.Emails.ViewModels
     }
     public static readonly DependencyProperty IsSyncRequestedProperty =
       DependencyProperty.Register("IsSyncRequested", typeof(bool), typeof(MailboxViewModel),
-                                  new UIPropertyMetadata((object)false)
+                                  new UIPropertyMetadata(false)
                                   );
 
     public bool IsUnlocked
@@ -859,7 +859,7 @@ namespace Galrilix.Network.Emails.ViewModels
     public static readonly DependencyProperty
       WaitCursorProperty =
         DependencyProperty.Register("WaitCursor", typeof(Cursor), typeof(MailboxViewModel),
-                                    new UIPropertyMetadata((object)Cursors.Arrow)
+                                    new UIPropertyMetadata(Cursors.Arrow)
                                    );
 
     public bool AutoKeyUnload
@@ -1366,8 +1366,8 @@ namespace Galrilix.Network.Emails.ViewModels
     public bool CanConnect()
     {
       // first check if there is any network connection
-      int Description;
-      if (!InternetGetConnectedState(out Description, 0))
+      int flags;
+      if (!InternetGetConnectedState(out flags, 0))
         return false;
 
       if (!IsRootStoreValid || PrimaryMailbox == null || PrimaryMailbox.InboxFolder == null || PrimaryMailbox.InboxFolder.IsLoading)
