@@ -101,10 +101,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 FileNode s = null;
                 string prefix = "";
                 foreach(FileNode f in root.__1125584296) {
-                    var d1 = f;
                     // A GroupMarker starts a new segment. Open entries collected in fs are dropped
                     // from the result, and the dotted prefix restarts.
-                    if(d1._377027632 is GroupMarker) {
+                    if(f._377027632 is GroupMarker) {
                         s = new FileNode();
                         s._1537474387 = "";
                         foreach(var x in fs) 
@@ -112,14 +111,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         fs.Clear();
                         nf.Add(s);
                         prefix = "";
-                    } else if(!d1._213761316 && (d1._426120368 == null || !d1._426120368._213761316)) {
+                    } else if(!f._213761316 && (f._426120368 == null || !f._426120368._213761316)) {
                         FileNode q = new FileNode();
                         // Without further pages, the full path comes from the node's query Path.
                         // Otherwise it comes from the prefix accumulated from earlier compound
                         // nodes.
-                        if(!hasMorePages) q._1537474387 = d1.__1131323166.Path + d1._1537474387;
-                        else q._1537474387 = prefix + d1._1537474387;
-                        q.__437998305 = d1.__437998305;
+                        if(!hasMorePages) q._1537474387 = f.__1131323166.Path + f._1537474387;
+                        else q._1537474387 = prefix + f._1537474387;
+                        q.__437998305 = f.__437998305;
                         nf.Add(q);
                         s = null;
                         fs.Clear();
@@ -128,31 +127,31 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         // parent is a GroupMarker replaces the name instead of appending.
                         if(s == null) {
                             s = new FileNode();
-                            s._1537474387 = d1._1537474387;
+                            s._1537474387 = f._1537474387;
                             nf.Add(s);
                             fs.Add(s);
-                        } else if(d1._377027632._426120368 is GroupMarker) s._1537474387 = d1._1537474387;
-                        else s._1537474387 = s._1537474387 + "." + d1._1537474387;
-                        s.__437998305 = d1.__437998305;
+                        } else if(f._377027632._426120368 is GroupMarker) s._1537474387 = f._1537474387;
+                        else s._1537474387 = s._1537474387 + "." + f._1537474387;
+                        s.__437998305 = f.__437998305;
                         // A non-compound node ends the run, so the entry is no longer removed at
                         // the next marker. A compound node extends the prefix for later siblings.
-                        if(!d1._213761316) fs.Clear();
-                        else prefix = prefix + d1._1537474387 + ".";
+                        if(!f._213761316) fs.Clear();
+                        else prefix = prefix + f._1537474387 + ".";
                     }
                 }
                 for(var i = 0; i < nf.Count; i++) {
-                    var d1 = nf[i];
+                    var entry = nf[i];
                     // Rewrites a dotted name as nested MemberAccessFmt calls from the right. For
                     // example, "a.b.c" becomes Format(fmt, "a", Format(fmt, "b", "c")), and a name
                     // without dots is left as it is.
-                    var items = d1._1537474387.Split(new char[]{'.'});
+                    var items = entry._1537474387.Split(new char[]{'.'});
                     if(items.Length > 0) {
                        var ss = items[items.Length - 1];
                        for(var j = 0; j < items.Length - 1; j++) ss = string.Format(Resources.StringResources.MemberAccessFmt, items[items.Length - 2 - j], ss);
-                       d1._1537474387 = ss;
+                       entry._1537474387 = ss;
                     }
                     // Only the last entry gets this flag set.
-                    if(i == nf.Count - 1) d1._1303951256 = true;
+                    if(i == nf.Count - 1) entry._1303951256 = true;
                 }
                 return nf.ToArray();
             }
@@ -468,35 +467,35 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             columnNodes = new System.Collections.Generic.List<FileNode>();
             System.Collections.Generic.List<FileNode> extraNodes = new System.Collections.Generic.List<FileNode>();
             
-            var d1 = new FileNode(new OrderedFilterQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(), new ColumnKindA<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(false, false, false), 0);
-          extraNodes.Add(d1);
+            var node = new FileNode(new OrderedFilterQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(), new ColumnKindA<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(false, false, false), 0);
+          extraNodes.Add(node);
           
-          d1 = new FileNode(new SecondaryOrderedQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new AlbumSortColumn<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, false, true), 0);
-          columnNodes.Add(d1);
+          node = new FileNode(new SecondaryOrderedQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new AlbumSortColumn<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, false, true), 0);
+          columnNodes.Add(node);
           
-          d1 = new FileNode(new TertiaryOrderedQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new AudioAlbumColumn<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, false, true), 1);
-          columnNodes.Add(d1);
+          node = new FileNode(new TertiaryOrderedQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new AudioAlbumColumn<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, false, true), 1);
+          columnNodes.Add(node);
           
-          d1 = new FileNode(new CloneOnlyQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new AudioGenreColumn<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, false, true), 2);
-          columnNodes.Add(d1);
+          node = new FileNode(new CloneOnlyQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new AudioGenreColumn<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, false, true), 2);
+          columnNodes.Add(node);
           
-          d1 = new FileNode(new CodeSortedQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new AuthorSortColumn<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, false, true), 3);
-          columnNodes.Add(d1);
+          node = new FileNode(new CodeSortedQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new AuthorSortColumn<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, false, true), 3);
+          columnNodes.Add(node);
           
-          d1 = new FileNode(new TimeSpanSortedQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new LengthSortColumn<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, true, true), 4);// 音频的长度
-          columnNodes.Add(d1);
+          node = new FileNode(new TimeSpanSortedQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new LengthSortColumn<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, true, true), 4);// 音频的长度
+          columnNodes.Add(node);
           
-          d1 = new FileNode(new CountSortedQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new NumericSortRule<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, true, false), 5);
-          columnNodes.Add(d1);
+          node = new FileNode(new CountSortedQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new NumericSortRule<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, true, false), 5);
+          columnNodes.Add(node);
           
-          d1 = new FileNode(new NameSortQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new AlbumAuthorSortRule<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, false, false), 6);
-          columnNodes.Add(d1);
+          node = new FileNode(new NameSortQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new AlbumAuthorSortRule<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, false, false), 6);
+          columnNodes.Add(node);
           
-          d1 = new FileNode(new NullableIntSortQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new BitRateSortRule<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, true, false), 7);
-          columnNodes.Add(d1);
+          node = new FileNode(new NullableIntSortQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new BitRateSortRule<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, true, false), 7);
+          columnNodes.Add(node);
           
-          d1 = new FileNode(new TextSortQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new FileSizeSortColumn<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, false, true), 9);//文件的长度
-          columnNodes.Add(d1);
+          node = new FileNode(new TextSortQuery<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>("FileID"), new FileSizeSortColumn<GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt>(true, false, true), 9);//文件的长度
+          columnNodes.Add(node);
         }
 
         /// <summary>

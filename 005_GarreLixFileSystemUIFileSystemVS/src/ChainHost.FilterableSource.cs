@@ -121,19 +121,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // Nested calls always pass Prefix false. The alias is added once, here
                             // at the outer level, and only when a value exists, so a "null" result
                             // is never prefixed.
-                            var d0 = !Prefix
+                            var sqlText = !Prefix
                                 ? node.ChildNode.ApplicationSource.ToSqlText(d, node.ChildNode, false, ref level, ref isDataField, out hasValue, out found)
                                 : node.ChildNode.ApplicationSource.ToSqlText(d, node.ChildNode, false, ref level, ref isDataField, out hasValue, out found);
-                            if (Prefix && hasValue) d0 = "_2049591891." + d0;
-                            if (!found) return null; else return d0;
+                            if (Prefix && hasValue) sqlText = "_2049591891." + sqlText;
+                            if (!found) return null; else return sqlText;
                         }
                         else
                         {
-                            var d0 = !Prefix
+                            var sqlText = !Prefix
                                 ? node.ChildNode.ApplicationSource.ToSqlText(d, node.ChildNode, false, ref level, ref isDataField, out hasValue, out found)
                                 : node.ChildNode.ApplicationSource.ToSqlText(d, node.ChildNode, false, ref level, ref isDataField, out hasValue, out found);
-                            if (Prefix && hasValue) d0 = "_2049591891." + d0;
-                            if (!found) return null; else return d0;
+                            if (Prefix && hasValue) sqlText = "_2049591891." + sqlText;
+                            if (!found) return null; else return sqlText;
                         }
                     case "FileLibraryRef":
                         if (node.ChildNode == null) { found = false; return null; }
@@ -141,19 +141,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         node.ChildNode.ApplicationSource.Path = Path + "__161971179.";
                         if (FileSystemSyncView.IsInitialized)
                         {
-                            var d1 = !Prefix
+                            var sqlText = !Prefix
                                 ? node.ChildNode.ApplicationSource.ToSqlText(d, node.ChildNode, false, ref level, ref isDataField, out hasValue, out found)
                                 : node.ChildNode.ApplicationSource.ToSqlText(d, node.ChildNode, false, ref level, ref isDataField, out hasValue, out found);
-                            if (Prefix && hasValue) d1 = "_2049591891." + d1;
-                            if (!found) return null; else return d1;
+                            if (Prefix && hasValue) sqlText = "_2049591891." + sqlText;
+                            if (!found) return null; else return sqlText;
                         }
                         else
                         {
-                            var d1 = !Prefix
+                            var sqlText = !Prefix
                                 ? node.ChildNode.ApplicationSource.ToSqlText(d, node.ChildNode, false, ref level, ref isDataField, out hasValue, out found)
                                 : node.ChildNode.ApplicationSource.ToSqlText(d, node.ChildNode, false, ref level, ref isDataField, out hasValue, out found);
-                            if (Prefix && hasValue) d1 = "_2049591891." + d1;
-                            if (!found) return null; else return d1;
+                            if (Prefix && hasValue) sqlText = "_2049591891." + sqlText;
+                            if (!found) return null; else return sqlText;
                         }
                     default:
                         found = false; return "";
@@ -229,10 +229,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // For example, a hidden row failing the combined predicate is dropped
                             // even if it meets the criteria.
                             var parameter = FilterableSource<ItemType>.CombinedExpression.Parameters[0];
-                            var d0 = Expression.Not(Expression.PropertyOrField(parameter, "IsHidden"));
-                            var d1 = Expression.OrElse(d0, FilterableSource<ItemType>.CombinedExpression.Body);
+                            var notHidden = Expression.Not(Expression.PropertyOrField(parameter, "IsHidden"));
+                            var hiddenClip = Expression.OrElse(notHidden, FilterableSource<ItemType>.CombinedExpression.Body);
 
-                            FilterExpression = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(d1, expr.Body), parameter);
+                            FilterExpression = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(hiddenClip, expr.Body), parameter);
                             FilterDelegate = FilterExpression.Compile();
                         }
                         else
@@ -240,10 +240,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // With no criteria, only the hidden-row clip applies, so a filter
                             // still exists and FilterDelegate is never null in this branch.
                             var parameter = FilterableSource<ItemType>.CombinedExpression.Parameters[0];
-                            var d0 = Expression.Not(Expression.PropertyOrField(parameter, "IsHidden"));
-                            var d1 = Expression.OrElse(d0, FilterableSource<ItemType>.CombinedExpression.Body);
+                            var notHidden = Expression.Not(Expression.PropertyOrField(parameter, "IsHidden"));
+                            var hiddenClip = Expression.OrElse(notHidden, FilterableSource<ItemType>.CombinedExpression.Body);
 
-                            FilterExpression = Expression.Lambda<Func<ItemType, bool>>(d1, parameter);
+                            FilterExpression = Expression.Lambda<Func<ItemType, bool>>(hiddenClip, parameter);
                             FilterDelegate = FilterExpression.Compile();
                         }
                     d.Add(FilterExpression);
@@ -298,8 +298,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         var parameter = FilterableSource<ItemType>.CombinedExpression.Parameters[0];
                         var lam = criteria.ToExpression(parameter, true, out d);
-                        var d0 = Expression.AndAlso(FilterableSource<ItemType>.CombinedExpression.Body, lam);
-                        FilterableSource<ItemType>.CombinedExpression = Expression.Lambda<Func<ItemType, bool>>(d0, parameter);
+                        var body = Expression.AndAlso(FilterableSource<ItemType>.CombinedExpression.Body, lam);
+                        FilterableSource<ItemType>.CombinedExpression = Expression.Lambda<Func<ItemType, bool>>(body, parameter);
                         FilterableSource<ItemType>.CombinedDelegate = FilterableSource<ItemType>.CombinedExpression.Compile();
                     }
                     // Returns only the text of the criteria added in this call, not of the whole
@@ -372,9 +372,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // avoids forcing a load. An unloaded set is left untouched.
                 if (Source is System.Data.Linq.EntitySet<ItemType>)
                 {
-                    var d0 = Source as System.Data.Linq.EntitySet<ItemType>;
-                    if (d0.HasLoadedOrAssignedValues)
-                        d0.Add(entity);
+                    var entitySet = Source as System.Data.Linq.EntitySet<ItemType>;
+                    if (entitySet.HasLoadedOrAssignedValues)
+                        entitySet.Add(entity);
                 }
             }
 
@@ -382,9 +382,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (Source is System.Data.Linq.EntitySet<ItemType>)
                 {
-                    var d0 = Source as System.Data.Linq.EntitySet<ItemType>;
-                    if (d0.HasLoadedOrAssignedValues)
-                        d0.Remove(entity);
+                    var entitySet = Source as System.Data.Linq.EntitySet<ItemType>;
+                    if (entitySet.HasLoadedOrAssignedValues)
+                        entitySet.Remove(entity);
                 }
             }
 

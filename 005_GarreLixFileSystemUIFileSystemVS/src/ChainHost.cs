@@ -212,11 +212,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				foreach (FileNode column in activeNode.Children)
 				{
-					FileNode item2 = column;
 					// A group marker starts a fresh blank entry. Entries collected for the group
 					// since the last marker are removed first, so an unfinished group leaves only
 					// the separator.
-					if (item2.Container is GroupMarker)
+					if (column.Container is GroupMarker)
 					{
 						lastID = new FileNode();
 						lastID.DisplayName = "";
@@ -230,8 +229,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 						group_prefix = "";
 					}
-					else if (!item2.IsGroup
-						&& (item2.ParentNode == null || !item2.ParentNode.IsGroup))
+					else if (!column.IsGroup
+						&& (column.ParentNode == null || !column.ParentNode.IsGroup))
 					{
 						// The plain field is copied so that the display-name rewrite below changes
 						// the copy and not the node in the tree.
@@ -240,10 +239,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// The prefix depends on hasMorePages. When it is false the query source
 						// path is used; otherwise the accumulated group prefix is used.
 						if (!hasMorePages)
-							cloned.DisplayName = item2.QuerySource.Path + item2.DisplayName;
+							cloned.DisplayName = column.QuerySource.Path + column.DisplayName;
 						else
-							cloned.DisplayName = group_prefix + item2.DisplayName;
-						cloned.Format = item2.Format;
+							cloned.DisplayName = group_prefix + column.DisplayName;
+						cloned.Format = column.Format;
 						sortDescriptions.Add(cloned);
 
 						lastID = null;
@@ -257,25 +256,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (lastID == null)
 						{
 							lastID = new FileNode();
-							lastID.DisplayName = item2.DisplayName;
+							lastID.DisplayName = column.DisplayName;
 							sortDescriptions.Add(lastID);
 							group_columns.Add(lastID);
 						}
 						else
 						{
-							if (item2.Container.ParentNode is GroupMarker)
-								lastID.DisplayName = item2.DisplayName;
+							if (column.Container.ParentNode is GroupMarker)
+								lastID.DisplayName = column.DisplayName;
 							else
-								lastID.DisplayName = lastID.DisplayName + "." + item2.DisplayName;
+								lastID.DisplayName = lastID.DisplayName + "." + column.DisplayName;
 						}
-						lastID.Format = item2.Format;
+						lastID.Format = column.Format;
 
 						// A leaf inside a group ends the run. A nested group extends the prefix
 						// used by later plain fields.
-						if (!item2.IsGroup)
+						if (!column.IsGroup)
 							group_columns.Clear();
 						else
-							group_prefix = group_prefix + item2.DisplayName + ".";
+							group_prefix = group_prefix + column.DisplayName + ".";
 					}
 				}
 
@@ -783,37 +782,35 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void AddItems(FileEntry3[] Items)
 		{
-			FileEntry3 item2;
+			FileEntry3 cached;
 			// Without a current category, new entries collect in pendingItems; otherwise they go
 			// straight into the category.
 			if (CurrentCategory == null)
 			{
 				foreach (var item in Items)
 				{
-					var item1 = item;
-
 					if (pendingItems == null) pendingItems = new ObservableCollection<FileEntry3>();
-					if (!item1.IsLoaded)
+					if (!item.IsLoaded)
 					{
 						// Duplicates are detected by Record reference, not by entry.
-						if (pendingItems.Where(width1 => width1.Record == item1.Record).Count() == 0)
+						if (pendingItems.Where(entry => entry.Record == item.Record).Count() == 0)
 						{
 							if (!FileSystemSyncView.IsInitialized)
-								item1.Repository = FileSource;
+								item.Repository = FileSource;
 							else
-								item1.Repository = ApplicationSource;
-							pendingItems.Add(item1);
+								item.Repository = ApplicationSource;
+							pendingItems.Add(item);
 						}
 					}
 					else
 					{
 						// Detached entries are keyed "Name2:Label" in the cache. A repeat key
 						// updates the cached entry's Record instead of adding a second entry.
-						if (!itemCache.TryGetValue(item1.FileId.ToString() + ":" + item1.ApplicationId.ToString(), out item2))
-							itemCache.Add(item1.FileId.ToString() + ":" + item1.ApplicationId.ToString(), item1);
+						if (!itemCache.TryGetValue(item.FileId.ToString() + ":" + item.ApplicationId.ToString(), out cached))
+							itemCache.Add(item.FileId.ToString() + ":" + item.ApplicationId.ToString(), item);
 						else
 						{
-							item2.Record = item1.Record;
+							cached.Record = item.Record;
 						}
 					}
 				}
@@ -822,32 +819,30 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				foreach (var item in Items)
 				{
-					var item1 = item;
-
 					if (CurrentCategory.Items == null) CurrentCategory.Items = new ObservableCollection<FileEntry3>();
-					if (!item1.IsLoaded)
+					if (!item.IsLoaded)
 					{
-						if (CurrentCategory.Items.Where(width1 => width1.Record == item1.Record).Count() == 0)
+						if (CurrentCategory.Items.Where(entry => entry.Record == item.Record).Count() == 0)
 						{
 							if (!FileSystemSyncView.IsInitialized)
-								item1.Repository = FileSource;
+								item.Repository = FileSource;
 							else
-								item1.Repository = ApplicationSource;
-							CurrentCategory.Items.Add(item1);
+								item.Repository = ApplicationSource;
+							CurrentCategory.Items.Add(item);
 						}
 					}
 					else
 					{
 						// With a category, a detached entry is also shown in the category, but
 						// only the first time its key is seen.
-						if (!itemCache.TryGetValue(item1.FileId.ToString() + ":" + item1.ApplicationId.ToString(), out item2))
+						if (!itemCache.TryGetValue(item.FileId.ToString() + ":" + item.ApplicationId.ToString(), out cached))
 						{
-							itemCache.Add(item1.FileId.ToString() + ":" + item1.ApplicationId.ToString(), item1);
-							CurrentCategory.Items.Add(item1);
+							itemCache.Add(item.FileId.ToString() + ":" + item.ApplicationId.ToString(), item);
+							CurrentCategory.Items.Add(item);
 						}
 						else
 						{
-							item2.Record = item1.Record;
+							cached.Record = item.Record;
 						}
 					}
 				}
@@ -858,23 +853,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			foreach (var item in Items)
 			{
-				var item1 = item;
-
-				FileRecord11 entity = item1.Record;
+				FileRecord11 entity = item.Record;
 				// The cache keeps the latest entry for each "Name2:Label" key.
 				if (itemCache.ContainsKey(entity.Name2.ToString() + ":" + entity.Label.ToString()))
-					itemCache[entity.Name2.ToString() + ":" + entity.Label.ToString()] = item1;
+					itemCache[entity.Name2.ToString() + ":" + entity.Label.ToString()] = item;
 				else
-					itemCache.Add(entity.Name2.ToString() + ":" + entity.Label.ToString(), item1);
+					itemCache.Add(entity.Name2.ToString() + ":" + entity.Label.ToString(), item);
 
 				if (!FileSystemSyncView.IsInitialized)
-					item1.Repository = FileSource;
+					item.Repository = FileSource;
 				else
-					item1.Repository = ApplicationSource;
+					item.Repository = ApplicationSource;
 
-				bool added = ((RecordBase)item1.Record).Kind == ChangeKind.Added;
-				bool modified = ((RecordBase)item1.Record).Kind == ChangeKind.Modified;
-				bool removed = ((RecordBase)item1.Record).Kind == ChangeKind.Removed;
+				bool added = ((RecordBase)item.Record).Kind == ChangeKind.Added;
+				bool modified = ((RecordBase)item.Record).Kind == ChangeKind.Modified;
+				bool removed = ((RecordBase)item.Record).Kind == ChangeKind.Removed;
 
 				if (added || modified || removed)
 					foreach (WeakReference reference in ViewListeners)
@@ -891,10 +884,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							{
 								if (reference_Field.CurrentCategory != null
 								   && reference_Field.CurrentCategory.IsLoaded)
-									reference_Field.CurrentCategory.OnEntryChanged(item1, added, modified);
+									reference_Field.CurrentCategory.OnEntryChanged(item, added, modified);
 							}
 							else
-								reference_Field.OnEntryRemoved(item1);
+								reference_Field.OnEntryRemoved(item);
 						}
 					}
 			}
