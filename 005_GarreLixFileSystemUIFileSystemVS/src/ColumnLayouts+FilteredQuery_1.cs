@@ -78,25 +78,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else if (criteriaLambda != null)
                     {
-                        var d1 = SharedFilterExpression.Parameters[0];
+                        var parameter = SharedFilterExpression.Parameters[0];
                         // The shared filter applies only to hidden rows: a row passes when it is
                         // not hidden or when it satisfies the shared filter. The criteria are then
                         // required on top of that.
-                        var notHidden = Expression.Not(Expression.PropertyOrField(d1, "IsHidden"));
+                        var notHidden = Expression.Not(Expression.PropertyOrField(parameter, "IsHidden"));
                         var left = Expression.OrElse(notHidden,
                             SharedFilterExpression.Body);
                         var combined = Expression.AndAlso(left, criteriaLambda.Body);
                         FilterExpression = Expression.Lambda<Func<ItemType, bool>>(
-                            combined, d1);
+                            combined, parameter);
                         CompiledFilter = FilterExpression.Compile();
                     }
                     else
                     {
-                        var d1 = SharedFilterExpression.Parameters[0];
-                        var notHidden = Expression.Not(Expression.PropertyOrField(d1, "IsHidden"));
+                        var parameter = SharedFilterExpression.Parameters[0];
+                        var notHidden = Expression.Not(Expression.PropertyOrField(parameter, "IsHidden"));
                         var left = Expression.OrElse(notHidden,
                             SharedFilterExpression.Body);
-                        FilterExpression = Expression.Lambda<Func<ItemType, bool>>(left, d1);
+                        FilterExpression = Expression.Lambda<Func<ItemType, bool>>(left, parameter);
                         CompiledFilter = FilterExpression.Compile();
                     }
                     l.Add(FilterExpression);

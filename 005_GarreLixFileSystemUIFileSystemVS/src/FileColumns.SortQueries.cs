@@ -46,7 +46,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // even when it is not public, and the empty Type[] asks for the
                         // parameterless overload.
                         var vParam = Expression.Parameter(typeof(ItemType), "d");
-                        var exp1 = Expression.Property(
+                        var keyProperty = Expression.Property(
                             Expression.TypeAs(vParam, typeof(FileRecord31)),
                             typeof(IFileEntry).GetMethod("get___945901087",
                             System.Reflection.BindingFlags.Public |
@@ -57,7 +57,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // The lambda's return type must match the getter's type, here Boolean?. If
                         // the two types differ, Expression.Lambda throws when the query is built.
                         Organizing = Source.AsQueryable()
-                        .OrderBy(Expression.Lambda<Func<ItemType, Boolean?>>(exp1, vParam));
+                        .OrderBy(Expression.Lambda<Func<ItemType, Boolean?>>(keyProperty, vParam));
                     }
                     else
                     {
@@ -74,7 +74,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (Source is IQueryable<ItemType>)
                     {
                         var vParam = Expression.Parameter(typeof(ItemType), "d");
-                        var exp1 = Expression.Property(
+                        var keyProperty = Expression.Property(
                             Expression.TypeAs(vParam, typeof(FileRecord31)),
                             typeof(IFileEntry).GetMethod("get___945901087",
                             System.Reflection.BindingFlags.Public |
@@ -83,7 +83,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             )
                             );
                         Organizing = Source.AsQueryable()
-                        .OrderByDescending(Expression.Lambda<Func<ItemType, Boolean?>>(exp1, vParam));
+                        .OrderByDescending(Expression.Lambda<Func<ItemType, Boolean?>>(keyProperty, vParam));
                     }
                     else
                     {
@@ -238,7 +238,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         var vParam = Expression.Parameter(typeof(ItemType), "d");
                         // The getter is looked up on IFileEntry, and the lambda below must be
                         // typed String to match it.
-                        var exp1 = Expression.Property(
+                        var keyProperty = Expression.Property(
                             Expression.TypeAs(vParam, typeof(FileRecord31)),
                             typeof(IFileEntry).GetMethod("get__1826570197",
                             System.Reflection.BindingFlags.Public |
@@ -249,7 +249,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // Sorting ascending on a String key passes the string values to the
                         // provider or to the default comparer, with no culture set here.
                         Organizing = Source.AsQueryable()
-                        .OrderBy(Expression.Lambda<Func<ItemType, String>>(exp1, vParam));
+                        .OrderBy(Expression.Lambda<Func<ItemType, String>>(keyProperty, vParam));
                     }
                     else
                     {
@@ -262,7 +262,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (Source is IQueryable<ItemType>)
                     {
                         var vParam = Expression.Parameter(typeof(ItemType), "d");
-                        var exp1 = Expression.Property(
+                        var keyProperty = Expression.Property(
                             Expression.TypeAs(vParam, typeof(FileRecord31)),
                             typeof(IFileEntry).GetMethod("get__1826570197",
                             System.Reflection.BindingFlags.Public |
@@ -271,7 +271,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             )
                             );
                         Organizing = Source.AsQueryable()
-                        .OrderByDescending(Expression.Lambda<Func<ItemType, String>>(exp1, vParam));
+                        .OrderByDescending(Expression.Lambda<Func<ItemType, String>>(keyProperty, vParam));
                     }
                     else
                     {
@@ -409,7 +409,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         var vParam = Expression.Parameter(typeof(ItemType), "d");
                         // The getter is found on IFileEntry through the FileRecord31 cast, and the
                         // lambda must be typed DateTime? to match it.
-                        var exp1 = Expression.Property(
+                        var keyProperty = Expression.Property(
                             Expression.TypeAs(vParam, typeof(FileRecord31)),
                             typeof(IFileEntry).GetMethod("get___1124629653",
                             System.Reflection.BindingFlags.Public |
@@ -420,7 +420,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // The ordering is left to the queryable provider, so how null keys are
                         // placed is decided there.
                         Organizing = Source.AsQueryable()
-                        .OrderBy(Expression.Lambda<Func<ItemType, DateTime?>>(exp1, vParam));
+                        .OrderBy(Expression.Lambda<Func<ItemType, DateTime?>>(keyProperty, vParam));
                     }
                     else
                     {
@@ -435,7 +435,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (Source is IQueryable<ItemType>)
                     {
                         var vParam = Expression.Parameter(typeof(ItemType), "d");
-                        var exp1 = Expression.Property(
+                        var keyProperty = Expression.Property(
                             Expression.TypeAs(vParam, typeof(FileRecord31)),
                             typeof(IFileEntry).GetMethod("get___1124629653",
                             System.Reflection.BindingFlags.Public |
@@ -444,7 +444,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             )
                             );
                         Organizing = Source.AsQueryable()
-                        .OrderByDescending(Expression.Lambda<Func<ItemType, DateTime?>>(exp1, vParam));
+                        .OrderByDescending(Expression.Lambda<Func<ItemType, DateTime?>>(keyProperty, vParam));
                     }
                     else
                     {

@@ -27,15 +27,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				
 				{
 					{
-						var index1 = source as IQueryable<ItemType>;
-						if(index1 != null)
+						var queryable = source as IQueryable<ItemType>;
+						if(queryable != null)
 						
 						{
 							// Kept as IQueryable so LINQ to SQL can translate the sort into the
 							// database query; the cast through FileRecord31 must stay
 							// translatable, and for an item that is not a FileRecord31 the as-cast
 							// yields null.
-							ordered = index1.AsQueryable().OrderBy(d => ((IFileEntry)(d as FileRecord31)).__1947635438);
+							ordered = queryable.AsQueryable().OrderBy(d => ((IFileEntry)(d as FileRecord31)).__1947635438);
 						}
 						else
 						{
@@ -49,11 +49,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				
 				{
 					{
-						var index1 = source as IQueryable<ItemType>;
-						if(index1 != null)
+						var queryable = source as IQueryable<ItemType>;
+						if(queryable != null)
 						
 						{
-							ordered = index1.AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileRecord31)).__1947635438);
+							ordered = queryable.AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileRecord31)).__1947635438);
 						}
 						else
 						{
@@ -175,11 +175,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				
 				{
 					{
-						var index1 = source as IQueryable<ItemType>;
-						if(index1 != null)
+						var queryable = source as IQueryable<ItemType>;
+						if(queryable != null)
 						
 						{
-							ordered = index1.AsQueryable().OrderBy(d => ((IFileEntry)(d as FileRecord31)).__208263238);
+							ordered = queryable.AsQueryable().OrderBy(d => ((IFileEntry)(d as FileRecord31)).__208263238);
 						}
 						else
 						{
@@ -191,11 +191,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				
 				{
 					{
-						var index1 = source as IQueryable<ItemType>;
-						if(index1 != null)
+						var queryable = source as IQueryable<ItemType>;
+						if(queryable != null)
 						
 						{
-							ordered = index1.AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileRecord31)).__208263238);
+							ordered = queryable.AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileRecord31)).__208263238);
 						}
 						else
 						{
@@ -295,11 +295,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				
 				{
 					{
-						var index1 = source as IQueryable<ItemType>;
-						if(index1 != null)
+						var queryable = source as IQueryable<ItemType>;
+						if(queryable != null)
 						
 						{
-							ordered = index1.AsQueryable().OrderBy(d => ((IFileEntry)(d as FileRecord31))._575200213);
+							ordered = queryable.AsQueryable().OrderBy(d => ((IFileEntry)(d as FileRecord31))._575200213);
 						}
 						else
 						{
@@ -311,11 +311,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				
 				{
 					{
-						var index1 = source as IQueryable<ItemType>;
-						if(index1 != null)
+						var queryable = source as IQueryable<ItemType>;
+						if(queryable != null)
 						
 						{
-							ordered = index1.AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileRecord31))._575200213);
+							ordered = queryable.AsQueryable().OrderByDescending(d => ((IFileEntry)(d as FileRecord31))._575200213);
 						}
 						else
 						{

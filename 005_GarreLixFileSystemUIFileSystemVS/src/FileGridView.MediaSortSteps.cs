@@ -137,7 +137,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     System.Linq.Expressions.Expression.Lambda(
                         System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource,
                         "__390303800"), parameter)) as System.Linq.Expressions.Expression<System.Func<ENUM, string>>;
-                var enum1 = expr.Compile();
+                var keySelector = expr.Compile();
                 // IOrderedQueryable is tested before IQueryable because every ordered query is
                 // also a plain query; the ThenBy branch keeps the earlier sort keys, while OrderBy
                 // would replace them.
@@ -146,9 +146,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else if (Enum is System.Linq.IQueryable<ENUM>)
                     Enum = ascend == true ? (Enum as System.Linq.IQueryable<ENUM>).OrderBy(expr) : (Enum as System.Linq.IQueryable<ENUM>).OrderByDescending(expr);
                 else if (Enum is IOrderedEnumerable<ENUM>)
-                    Enum = ascend == true ? (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenBy(enum1) : (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenByDescending(enum1);
+                    Enum = ascend == true ? (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenBy(keySelector) : (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenByDescending(keySelector);
                 else
-                    Enum = ascend == true ? Enum.OrderBy(enum1) : Enum.OrderByDescending(enum1);
+                    Enum = ascend == true ? Enum.OrderBy(keySelector) : Enum.OrderByDescending(keySelector);
             }
 
             public override void Append<ENUM>(
@@ -168,15 +168,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     System.Linq.Expressions.Expression.Lambda(
                     System.Linq.Expressions.Expression.PropertyOrField(
                     source, "__390303800"), parameter) as System.Linq.Expressions.Expression<System.Func<ENUM, string>>;
-                var enum1 = expr.Compile();
+                var keySelector = expr.Compile();
                 if (Enum is System.Linq.IOrderedQueryable<ENUM> && (Enum as System.Linq.IQueryable<ENUM>).Expression.Type == typeof(System.Linq.IOrderedQueryable<ENUM>))
                     Enum = ascend == true ? (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenBy(expr) : (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenByDescending(expr);
                 else if (Enum is System.Linq.IQueryable<ENUM>)
                     Enum = ascend == true ? (Enum as System.Linq.IQueryable<ENUM>).OrderBy(expr) : (Enum as System.Linq.IQueryable<ENUM>).OrderByDescending(expr);
                 else if (Enum is IOrderedEnumerable<ENUM>)
-                    Enum = ascend == true ? (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenBy(enum1) : (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenByDescending(enum1);
+                    Enum = ascend == true ? (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenBy(keySelector) : (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenByDescending(keySelector);
                 else
-                    Enum = ascend == true ? Enum.OrderBy(enum1) : Enum.OrderByDescending(enum1);
+                    Enum = ascend == true ? Enum.OrderBy(keySelector) : Enum.OrderByDescending(keySelector);
             }
 
             protected override void BuildSteps()
@@ -331,15 +331,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     System.Linq.Expressions.Expression.Lambda(
                         System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource,
                         "__1393520307"), parameter)) as System.Linq.Expressions.Expression<System.Func<ENUM, string>>;
-                var enum1 = expr.Compile();
+                var keySelector = expr.Compile();
                 if (Enum is System.Linq.IOrderedQueryable<ENUM> && (Enum as System.Linq.IQueryable<ENUM>).Expression.Type == typeof(System.Linq.IOrderedQueryable<ENUM>))
                     Enum = ascend == true ? (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenBy(expr) : (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenByDescending(expr);
                 else if (Enum is System.Linq.IQueryable<ENUM>)
                     Enum = ascend == true ? (Enum as System.Linq.IQueryable<ENUM>).OrderBy(expr) : (Enum as System.Linq.IQueryable<ENUM>).OrderByDescending(expr);
                 else if (Enum is IOrderedEnumerable<ENUM>)
-                    Enum = ascend == true ? (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenBy(enum1) : (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenByDescending(enum1);
+                    Enum = ascend == true ? (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenBy(keySelector) : (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenByDescending(keySelector);
                 else
-                    Enum = ascend == true ? Enum.OrderBy(enum1) : Enum.OrderByDescending(enum1);
+                    Enum = ascend == true ? Enum.OrderBy(keySelector) : Enum.OrderByDescending(keySelector);
             }
 
             public override void Append<ENUM>(
@@ -354,15 +354,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     System.Linq.Expressions.Expression.Lambda(
                     System.Linq.Expressions.Expression.PropertyOrField(
                     source, "__1393520307"), parameter) as System.Linq.Expressions.Expression<System.Func<ENUM, string>>;
-                var enum1 = expr.Compile();
+                var keySelector = expr.Compile();
                 if (Enum is System.Linq.IOrderedQueryable<ENUM> && (Enum as System.Linq.IQueryable<ENUM>).Expression.Type == typeof(System.Linq.IOrderedQueryable<ENUM>))
                     Enum = ascend == true ? (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenBy(expr) : (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenByDescending(expr);
                 else if (Enum is System.Linq.IQueryable<ENUM>)
                     Enum = ascend == true ? (Enum as System.Linq.IQueryable<ENUM>).OrderBy(expr) : (Enum as System.Linq.IQueryable<ENUM>).OrderByDescending(expr);
                 else if (Enum is IOrderedEnumerable<ENUM>)
-                    Enum = ascend == true ? (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenBy(enum1) : (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenByDescending(enum1);
+                    Enum = ascend == true ? (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenBy(keySelector) : (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenByDescending(keySelector);
                 else
-                    Enum = ascend == true ? Enum.OrderBy(enum1) : Enum.OrderByDescending(enum1);
+                    Enum = ascend == true ? Enum.OrderBy(keySelector) : Enum.OrderByDescending(keySelector);
             }
 
             protected override void BuildSteps()
@@ -508,15 +508,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     System.Linq.Expressions.Expression.Lambda(
                         System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource,
                         "__147452562"), parameter)) as System.Linq.Expressions.Expression<System.Func<ENUM, string>>;
-                var enum1 = expr.Compile();
+                var keySelector = expr.Compile();
                 if (Enum is System.Linq.IOrderedQueryable<ENUM> && (Enum as System.Linq.IQueryable<ENUM>).Expression.Type == typeof(System.Linq.IOrderedQueryable<ENUM>))
                     Enum = ascend == true ? (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenBy(expr) : (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenByDescending(expr);
                 else if (Enum is System.Linq.IQueryable<ENUM>)
                     Enum = ascend == true ? (Enum as System.Linq.IQueryable<ENUM>).OrderBy(expr) : (Enum as System.Linq.IQueryable<ENUM>).OrderByDescending(expr);
                 else if (Enum is IOrderedEnumerable<ENUM>)
-                    Enum = ascend == true ? (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenBy(enum1) : (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenByDescending(enum1);
+                    Enum = ascend == true ? (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenBy(keySelector) : (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenByDescending(keySelector);
                 else
-                    Enum = ascend == true ? Enum.OrderBy(enum1) : Enum.OrderByDescending(enum1);
+                    Enum = ascend == true ? Enum.OrderBy(keySelector) : Enum.OrderByDescending(keySelector);
             }
 
             public override void Append<ENUM>(
@@ -531,15 +531,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     System.Linq.Expressions.Expression.Lambda(
                     System.Linq.Expressions.Expression.PropertyOrField(
                     source, "__147452562"), parameter) as System.Linq.Expressions.Expression<System.Func<ENUM, string>>;
-                var enum1 = expr.Compile();
+                var keySelector = expr.Compile();
                 if (Enum is System.Linq.IOrderedQueryable<ENUM> && (Enum as System.Linq.IQueryable<ENUM>).Expression.Type == typeof(System.Linq.IOrderedQueryable<ENUM>))
                     Enum = ascend == true ? (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenBy(expr) : (Enum as System.Linq.IOrderedQueryable<ENUM>).ThenByDescending(expr);
                 else if (Enum is System.Linq.IQueryable<ENUM>)
                     Enum = ascend == true ? (Enum as System.Linq.IQueryable<ENUM>).OrderBy(expr) : (Enum as System.Linq.IQueryable<ENUM>).OrderByDescending(expr);
                 else if (Enum is IOrderedEnumerable<ENUM>)
-                    Enum = ascend == true ? (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenBy(enum1) : (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenByDescending(enum1);
+                    Enum = ascend == true ? (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenBy(keySelector) : (Enum as System.Linq.IOrderedEnumerable<ENUM>).ThenByDescending(keySelector);
                 else
-                    Enum = ascend == true ? Enum.OrderBy(enum1) : Enum.OrderByDescending(enum1);
+                    Enum = ascend == true ? Enum.OrderBy(keySelector) : Enum.OrderByDescending(keySelector);
             }
 
             protected override void BuildSteps()

@@ -83,12 +83,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// lambda would refer to a parameter it does not bind. When there is no
 					// FilterExpression, one default parameter is created once and cached, so later
 					// builds reuse the same instance.
-					var p1 = this.FilterExpression != null ? this.FilterExpression.Parameters[0] : this.DefaultParameter ?? (this.DefaultParameter = Expression.Parameter(typeof(ItemType),"d"));
+					var param = this.FilterExpression != null ? this.FilterExpression.Parameters[0] : this.DefaultParameter ?? (this.DefaultParameter = Expression.Parameter(typeof(ItemType),"d"));
 				
 						BuildFilter(
 							entity,
 							this.FilterNames,
-						     p1,
+						     param,
 						     out l,
 						     out f,
 						     out succeeded
@@ -100,11 +100,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if(l != null)
 							{
-								// AndAlso only works here because BuildFilter was given p1, the
+								// AndAlso only works here because BuildFilter was given param, the
 								// parameter of FilterExpression, so both bodies refer to the same
 								// parameter.
 								var o = Expression.AndAlso(l.Body, this.FilterExpression.Body);
-								l = Expression.Lambda<Func<ItemType,bool>>(o, p1);
+								l = Expression.Lambda<Func<ItemType,bool>>(o, param);
 								// The compiled delegates are combined in the same way as the
 								// expressions, so in-memory lists are filtered by the same rule as
 								// database queries.
@@ -210,12 +210,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					System.Linq.Expressions.Expression<Func<ItemType,bool>> l = null;
 					Func<ItemType,bool> f=null;
 					Func<ItemType,bool> x=null;
-					var p1 = this.FilterExpression != null ? this.FilterExpression.Parameters[0] : this.DefaultParameter ?? (this.DefaultParameter = Expression.Parameter(typeof(ItemType),"d"));
+					var param = this.FilterExpression != null ? this.FilterExpression.Parameters[0] : this.DefaultParameter ?? (this.DefaultParameter = Expression.Parameter(typeof(ItemType),"d"));
 				
 						BuildFilter(
 							entity,
 							this.FilterNames,
-						     p1,
+						     param,
 						     out l,
 						     out f,
 						     out succeeded
@@ -226,7 +226,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							if(l != null)
 							{
 								var o = Expression.AndAlso(l.Body, this.FilterExpression.Body);
-								l = Expression.Lambda<Func<ItemType,bool>>(o, p1);
+								l = Expression.Lambda<Func<ItemType,bool>>(o, param);
 								x = new Func<ItemType,bool>((ItemType d) => { return f(d) && this.CompiledFilter(d); });
 							}
 							else
@@ -320,12 +320,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					System.Linq.Expressions.Expression<Func<ItemType,bool>> l = null;
 					Func<ItemType,bool> f=null;
 					Func<ItemType,bool> x=null;
-					var p1 = this.FilterExpression != null ? this.FilterExpression.Parameters[0] : this.DefaultParameter ?? (this.DefaultParameter = Expression.Parameter(typeof(ItemType),"d"));
+					var param = this.FilterExpression != null ? this.FilterExpression.Parameters[0] : this.DefaultParameter ?? (this.DefaultParameter = Expression.Parameter(typeof(ItemType),"d"));
 				
 						BuildFilter(
 							entity,
 							this.FilterNames,
-						     p1,
+						     param,
 						     out l,
 						     out f,
 						     out succeeded
@@ -336,7 +336,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							if(l != null)
 							{
 								var o = Expression.AndAlso(l.Body, this.FilterExpression.Body);
-								l = Expression.Lambda<Func<ItemType,bool>>(o, p1);
+								l = Expression.Lambda<Func<ItemType,bool>>(o, param);
 								x = new Func<ItemType,bool>((ItemType d) => { return f(d) && this.CompiledFilter(d); });
 							}
 							else
@@ -430,12 +430,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					System.Linq.Expressions.Expression<Func<ItemType,bool>> l = null;
 					Func<ItemType,bool> f=null;
 					Func<ItemType,bool> x=null;
-					var p1 = this.FilterExpression != null ? this.FilterExpression.Parameters[0] : this.DefaultParameter ?? (this.DefaultParameter = Expression.Parameter(typeof(ItemType),"d"));
+					var param = this.FilterExpression != null ? this.FilterExpression.Parameters[0] : this.DefaultParameter ?? (this.DefaultParameter = Expression.Parameter(typeof(ItemType),"d"));
 				
 						BuildFilter(
 							entity,
 							this.FilterNames,
-						     p1,
+						     param,
 						     out l,
 						     out f,
 						     out succeeded
@@ -446,7 +446,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							if(l != null)
 							{
 								var o = Expression.AndAlso(l.Body, this.FilterExpression.Body);
-								l = Expression.Lambda<Func<ItemType,bool>>(o, p1);
+								l = Expression.Lambda<Func<ItemType,bool>>(o, param);
 								x = new Func<ItemType,bool>((ItemType d) => { return f(d) && this.CompiledFilter(d); });
 							}
 							else

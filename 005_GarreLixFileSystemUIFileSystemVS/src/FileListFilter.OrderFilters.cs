@@ -75,7 +75,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							continue;
 						}
-						var f1 = false;
+						var alreadyApplied = false;
 						// Fields whose name is already in AppliedFields are not appended again, so
 						// each name adds at most one ordering. For example, with names {"A","B"}
 						// and "A" already applied, only "B" is appended.
@@ -83,11 +83,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if(pcfn.Name == property.Name)
 							{
-								f1 = true;
+								alreadyApplied = true;
 								break;
 							}
 						}
-						if(!f1)
+						if(!alreadyApplied)
 						{
 							AppendResult appended;
 							// Each Append works on dt by reference and may replace it. The first
@@ -251,17 +251,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							continue;
 						}
-						var f1 = false;
+						var alreadyApplied = false;
 						// Already applied names are skipped so no field is appended twice.
 						foreach(FileNode pcfn in QueryContext.AppliedFields)
 						{
 							if(pcfn.Name == property.Name)
 							{
-								f1 = true;
+								alreadyApplied = true;
 								break;
 							}
 						}
-						if(!f1)
+						if(!alreadyApplied)
 						{
 							AppendResult appended;
 							property.Operator.Append<ItemType>(ref dt, QueryContext.SortAscending, out appended, out success);
@@ -404,17 +404,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							continue;
 						}
-						var f1 = false;
+						var alreadyApplied = false;
 						// Already applied names are skipped so no field is appended twice.
 						foreach(FileNode pcfn in QueryContext.AppliedFields)
 						{
 							if(pcfn.Name == property.Name)
 							{
-								f1 = true;
+								alreadyApplied = true;
 								break;
 							}
 						}
-						if(!f1)
+						if(!alreadyApplied)
 						{
 							AppendResult appended;
 							property.Operator.Append<ItemType>(ref dt, QueryContext.SortAscending, out appended, out success);

@@ -67,12 +67,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // the query to run in memory.
                     if (Source is IQueryable<ItemType>)
                     {
-                        var @if = ((IQueryable<ItemType>)Source).AsQueryable();
-                        var @in = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
+                        var query = ((IQueryable<ItemType>)Source).AsQueryable();
+                        var param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                         // The getter is found by reflection on FileRecord10 rather than ItemType,
                         // so the expression binds to the base-class property for every ItemType.
-                        var or = System.Linq.Expressions.Expression.Property(@in, typeof(FileRecord10).GetMethod("get__889596124", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance, null, new System.Type[] { }, null));
-                        d = @if.OrderBy(System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool?>>(or, @in));
+                        var key = System.Linq.Expressions.Expression.Property(param, typeof(FileRecord10).GetMethod("get__889596124", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance, null, new System.Type[] { }, null));
+                        d = query.OrderBy(System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool?>>(key, param));
                     }
                     else
                     {
@@ -86,10 +86,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (Source is IQueryable<ItemType>)
                     {
-                        var or = ((IQueryable<ItemType>)Source).AsQueryable();
-                        var in2 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                        var and = System.Linq.Expressions.Expression.Property(in2, typeof(FileRecord10).GetMethod("get__889596124", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance, null, new System.Type[] { }, null));
-                        d = or.OrderByDescending(System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool?>>(and, in2));
+                        var query = ((IQueryable<ItemType>)Source).AsQueryable();
+                        var param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
+                        var key = System.Linq.Expressions.Expression.Property(param, typeof(FileRecord10).GetMethod("get__889596124", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance, null, new System.Type[] { }, null));
+                        d = query.OrderByDescending(System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool?>>(key, param));
                     }
                     else
                     {
@@ -173,8 +173,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (v != null)
                     {
-                        var int3 = System.Linq.Expressions.Expression.AndAlso(v.Body, FilterExpression.Body);
-                        v = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(int3, ar);
+                        var body = System.Linq.Expressions.Expression.AndAlso(v.Body, FilterExpression.Body);
+                        v = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(body, ar);
                         by = by != null ? by : new Func<ItemType, bool>(cb.Matches);
                         x = by;
                     }
@@ -292,10 +292,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // unordered sequence and use OrderBy first.
                     if (Source is IQueryable<ItemType>)
                     {
-                        var @if = ((IQueryable<ItemType>)Source).AsQueryable();
-                        var in2 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                        var and = in2;
-                        e = @if.Select(System.Linq.Expressions.Expression.Lambda<Func<ItemType, ItemType>>(and, in2));
+                        var query = ((IQueryable<ItemType>)Source).AsQueryable();
+                        var param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
+                        e = query.Select(System.Linq.Expressions.Expression.Lambda<Func<ItemType, ItemType>>(param, param));
                     }
                     else e = System.Linq.Enumerable.Select<ItemType, ItemType>(Source, ((Func<ItemType, ItemType>)(d => d)));
                 }
@@ -303,10 +302,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (Source is IQueryable<ItemType>)
                     {
-                        var and = ((IQueryable<ItemType>)Source).AsQueryable();
-                        var or2 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                        var on = or2;
-                        e = and.Select(System.Linq.Expressions.Expression.Lambda<Func<ItemType, ItemType>>(on, or2));
+                        var query = ((IQueryable<ItemType>)Source).AsQueryable();
+                        var param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
+                        e = query.Select(System.Linq.Expressions.Expression.Lambda<Func<ItemType, ItemType>>(param, param));
                     }
                     else e = System.Linq.Enumerable.Select<ItemType, ItemType>(Source, ((Func<ItemType, ItemType>)(d => d)));
                 }
@@ -445,10 +443,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (Source is IQueryable<ItemType>)
                     {
-                        var @if = ((IQueryable<ItemType>)Source).AsQueryable();
-                        var in2 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                        var and = in2;
-                        d = @if.Select(System.Linq.Expressions.Expression.Lambda<Func<ItemType, ItemType>>(and, in2));
+                        var query = ((IQueryable<ItemType>)Source).AsQueryable();
+                        var param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
+                        d = query.Select(System.Linq.Expressions.Expression.Lambda<Func<ItemType, ItemType>>(param, param));
                     }
                     else d = System.Linq.Enumerable.Select<ItemType, ItemType>(Source, ((Func<ItemType, ItemType>)(_ => _)));
                 }
@@ -456,10 +453,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (Source is IQueryable<ItemType>)
                     {
-                        var and = ((IQueryable<ItemType>)Source).AsQueryable();
-                        var or = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                        var on = or;
-                        d = and.Select(System.Linq.Expressions.Expression.Lambda<Func<ItemType, ItemType>>(on, or));
+                        var query = ((IQueryable<ItemType>)Source).AsQueryable();
+                        var param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
+                        d = query.Select(System.Linq.Expressions.Expression.Lambda<Func<ItemType, ItemType>>(param, param));
                     }
                     else d = System.Linq.Enumerable.Select<ItemType, ItemType>(Source, ((Func<ItemType, ItemType>)(_ => _)));
                 }

@@ -87,17 +87,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     exp = Expression.Parameter(typeof(ItemType), "d");
                 else
                     exp = SortContext.CachedParameter;
-                Expression<Func<TType, bool?>> exp1;
+                Expression<Func<TType, bool?>> keyExpression;
                 // With a cached member source the key is read from that expression rather than
                 // from the item itself. The lambda still takes the item parameter "d", so the
                 // member source must be built from that same parameter.
                 if (SortContext.CachedMemberSource == null)
-                    exp1 = Expression.Lambda(Expression.PropertyOrField(exp, "__208263238"), exp) as Expression<Func<TType, bool?>>;
+                    keyExpression = Expression.Lambda(Expression.PropertyOrField(exp, "__208263238"), exp) as Expression<Func<TType, bool?>>;
                 else
-                    exp1 = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__208263238"), exp) as Expression<Func<TType, bool?>>;
+                    keyExpression = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__208263238"), exp) as Expression<Func<TType, bool?>>;
                 // This is compiled on every call, even when the queryable branches use only the
                 // expression tree.
-                var keySelector = exp1.Compile();
+                var keySelector = keyExpression.Compile();
                 // IOrderedQueryable has to be tested before IQueryable, because every ordered
                 // queryable is also a queryable. Testing it second would make OrderBy drop the
                 // earlier sort keys instead of ThenBy adding to them.
@@ -107,17 +107,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // false, true; descending gives true, false, null. For example, keys {true,
                     // null, false} sort ascending as null, false, true.
                     if (append == true)
-                        Enum = (Enum as IOrderedQueryable<TType>).ThenBy(exp1);
+                        Enum = (Enum as IOrderedQueryable<TType>).ThenBy(keyExpression);
                     else
-                        Enum = (Enum as IOrderedQueryable<TType>).ThenByDescending(exp1);
+                        Enum = (Enum as IOrderedQueryable<TType>).ThenByDescending(keyExpression);
                 }
                 else
                 if (Enum is IQueryable<TType>)
                 {
                     if (append == true)
-                        Enum = (Enum as IQueryable<TType>).OrderBy(exp1);
+                        Enum = (Enum as IQueryable<TType>).OrderBy(keyExpression);
                     else
-                        Enum = (Enum as IQueryable<TType>).OrderByDescending(exp1);
+                        Enum = (Enum as IQueryable<TType>).OrderByDescending(keyExpression);
                 }
                 else
                     if (Enum is IOrderedEnumerable<TType>)
@@ -154,24 +154,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 SortContext.CachedParameter = parameter;
                 // memberSource must be an expression over parameter and must expose a bool? member
                 // of this name, or the cast yields null and Compile throws.
-                var exp1 = (Expression.Lambda(Expression.PropertyOrField(memberSource, "__208263238"), parameter)) as Expression<Func<TType, bool?>>;
-                var keySelector = exp1.Compile();
+                var keyExpression = (Expression.Lambda(Expression.PropertyOrField(memberSource, "__208263238"), parameter)) as Expression<Func<TType, bool?>>;
+                var keySelector = keyExpression.Compile();
                 // The branch order matches the three-argument overload: ordered queryable,
                 // queryable, ordered enumerable, then any sequence.
                 if (Enum is IOrderedQueryable<TType> && (Enum as IQueryable<TType>).Expression.Type == typeof(IOrderedQueryable<TType>))
                 {
                     if (append == true)
-                        Enum = (Enum as IOrderedQueryable<TType>).ThenBy(exp1);
+                        Enum = (Enum as IOrderedQueryable<TType>).ThenBy(keyExpression);
                     else
-                        Enum = (Enum as IOrderedQueryable<TType>).ThenByDescending(exp1);
+                        Enum = (Enum as IOrderedQueryable<TType>).ThenByDescending(keyExpression);
                 }
                 else
                 if (Enum is IQueryable<TType>)
                 {
                     if (append == true)
-                        Enum = (Enum as IQueryable<TType>).OrderBy(exp1);
+                        Enum = (Enum as IQueryable<TType>).OrderBy(keyExpression);
                     else
-                        Enum = (Enum as IQueryable<TType>).OrderByDescending(exp1);
+                        Enum = (Enum as IQueryable<TType>).OrderByDescending(keyExpression);
                 }
                 else
                     if (Enum is IOrderedEnumerable<TType>)
@@ -364,29 +364,29 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     exp = Expression.Parameter(typeof(ItemType), "d");
                 else
                     exp = SortContext.CachedParameter;
-                Expression<Func<TType, bool?>> exp1;
+                Expression<Func<TType, bool?>> keyExpression;
                 if (SortContext.CachedMemberSource == null)
-                    exp1 = Expression.Lambda(Expression.PropertyOrField(exp, "_575200213"), exp) as Expression<Func<TType, bool?>>;
+                    keyExpression = Expression.Lambda(Expression.PropertyOrField(exp, "_575200213"), exp) as Expression<Func<TType, bool?>>;
                 else
-                    exp1 = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_575200213"), exp) as Expression<Func<TType, bool?>>;
-                var keySelector = exp1.Compile();
+                    keyExpression = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_575200213"), exp) as Expression<Func<TType, bool?>>;
+                var keySelector = keyExpression.Compile();
                 // The ordered queryable check must come first, or an existing ordering would be
                 // replaced instead of extended.
                 if (Enum is IOrderedQueryable<TType> && (Enum as IQueryable<TType>).Expression.Type == typeof(IOrderedQueryable<TType>))
                 {
                     if (append == true)
-                        Enum = (Enum as IOrderedQueryable<TType>).ThenBy(exp1);
+                        Enum = (Enum as IOrderedQueryable<TType>).ThenBy(keyExpression);
                     else
-                        Enum = (Enum as IOrderedQueryable<TType>).ThenByDescending(exp1);
+                        Enum = (Enum as IOrderedQueryable<TType>).ThenByDescending(keyExpression);
                 }
                 else
                 if (Enum is IQueryable<TType>)
                 {
                     // The expression tree is passed so a query provider can translate the key.
                     if (append == true)
-                        Enum = (Enum as IQueryable<TType>).OrderBy(exp1);
+                        Enum = (Enum as IQueryable<TType>).OrderBy(keyExpression);
                     else
-                        Enum = (Enum as IQueryable<TType>).OrderByDescending(exp1);
+                        Enum = (Enum as IQueryable<TType>).OrderByDescending(keyExpression);
                 }
                 else
                     if (Enum is IOrderedEnumerable<TType>)
@@ -420,22 +420,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Only the parameter is cached, not the member source.
                 SortContext.CachedParameter = parameter;
                 // memberSource must be built over parameter, or the lambda cannot be built.
-                var exp1 = (Expression.Lambda(Expression.PropertyOrField(memberSource, "_575200213"), parameter)) as Expression<Func<TType, bool?>>;
-                var keySelector = exp1.Compile();
+                var keyExpression = (Expression.Lambda(Expression.PropertyOrField(memberSource, "_575200213"), parameter)) as Expression<Func<TType, bool?>>;
+                var keySelector = keyExpression.Compile();
                 if (Enum is IOrderedQueryable<TType> && (Enum as IQueryable<TType>).Expression.Type == typeof(IOrderedQueryable<TType>))
                 {
                     if (append == true)
-                        Enum = (Enum as IOrderedQueryable<TType>).ThenBy(exp1);
+                        Enum = (Enum as IOrderedQueryable<TType>).ThenBy(keyExpression);
                     else
-                        Enum = (Enum as IOrderedQueryable<TType>).ThenByDescending(exp1);
+                        Enum = (Enum as IOrderedQueryable<TType>).ThenByDescending(keyExpression);
                 }
                 else
                 if (Enum is IQueryable<TType>)
                 {
                     if (append == true)
-                        Enum = (Enum as IQueryable<TType>).OrderBy(exp1);
+                        Enum = (Enum as IQueryable<TType>).OrderBy(keyExpression);
                     else
-                        Enum = (Enum as IQueryable<TType>).OrderByDescending(exp1);
+                        Enum = (Enum as IQueryable<TType>).OrderByDescending(keyExpression);
                 }
                 else
                     if (Enum is IOrderedEnumerable<TType>)
@@ -611,28 +611,28 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     exp = Expression.Parameter(typeof(ItemType), "d");
                 else
                     exp = SortContext.CachedParameter;
-                Expression<Func<TType, bool?>> exp1;
+                Expression<Func<TType, bool?>> keyExpression;
                 if (SortContext.CachedMemberSource == null)
-                    exp1 = Expression.Lambda(Expression.PropertyOrField(exp, "_685334087"), exp) as Expression<Func<TType, bool?>>;
+                    keyExpression = Expression.Lambda(Expression.PropertyOrField(exp, "_685334087"), exp) as Expression<Func<TType, bool?>>;
                 else
-                    exp1 = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_685334087"), exp) as Expression<Func<TType, bool?>>;
-                var keySelector = exp1.Compile();
+                    keyExpression = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_685334087"), exp) as Expression<Func<TType, bool?>>;
+                var keySelector = keyExpression.Compile();
                 // The ordered queryable check comes before the plain queryable check so that
                 // earlier keys are kept.
                 if (Enum is IOrderedQueryable<TType> && (Enum as IQueryable<TType>).Expression.Type == typeof(IOrderedQueryable<TType>))
                 {
                     if (append == true)
-                        Enum = (Enum as IOrderedQueryable<TType>).ThenBy(exp1);
+                        Enum = (Enum as IOrderedQueryable<TType>).ThenBy(keyExpression);
                     else
-                        Enum = (Enum as IOrderedQueryable<TType>).ThenByDescending(exp1);
+                        Enum = (Enum as IOrderedQueryable<TType>).ThenByDescending(keyExpression);
                 }
                 else
                 if (Enum is IQueryable<TType>)
                 {
                     if (append == true)
-                        Enum = (Enum as IQueryable<TType>).OrderBy(exp1);
+                        Enum = (Enum as IQueryable<TType>).OrderBy(keyExpression);
                     else
-                        Enum = (Enum as IQueryable<TType>).OrderByDescending(exp1);
+                        Enum = (Enum as IQueryable<TType>).OrderByDescending(keyExpression);
                 }
                 else
                     if (Enum is IOrderedEnumerable<TType>)
@@ -663,22 +663,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 bool append = ascending ?? DefaultAscending;
                 // This cached parameter is picked up by later three-argument calls.
                 SortContext.CachedParameter = parameter;
-                var exp1 = (Expression.Lambda(Expression.PropertyOrField(memberSource, "_685334087"), parameter)) as Expression<Func<TType, bool?>>;
-                var keySelector = exp1.Compile();
+                var keyExpression = (Expression.Lambda(Expression.PropertyOrField(memberSource, "_685334087"), parameter)) as Expression<Func<TType, bool?>>;
+                var keySelector = keyExpression.Compile();
                 if (Enum is IOrderedQueryable<TType> && (Enum as IQueryable<TType>).Expression.Type == typeof(IOrderedQueryable<TType>))
                 {
                     if (append == true)
-                        Enum = (Enum as IOrderedQueryable<TType>).ThenBy(exp1);
+                        Enum = (Enum as IOrderedQueryable<TType>).ThenBy(keyExpression);
                     else
-                        Enum = (Enum as IOrderedQueryable<TType>).ThenByDescending(exp1);
+                        Enum = (Enum as IOrderedQueryable<TType>).ThenByDescending(keyExpression);
                 }
                 else
                 if (Enum is IQueryable<TType>)
                 {
                     if (append == true)
-                        Enum = (Enum as IQueryable<TType>).OrderBy(exp1);
+                        Enum = (Enum as IQueryable<TType>).OrderBy(keyExpression);
                     else
-                        Enum = (Enum as IQueryable<TType>).OrderByDescending(exp1);
+                        Enum = (Enum as IQueryable<TType>).OrderByDescending(keyExpression);
                 }
                 else
                     if (Enum is IOrderedEnumerable<TType>)

@@ -102,15 +102,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (Source is System.Linq.IQueryable<ItemType>)
                     {
-                        System.Linq.IQueryable<ItemType> x2 = System.Linq.Queryable.AsQueryable(Source);
-                        var parameter2 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                        var body2 = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter2, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord29)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__685334087",
+                        System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable(Source);
+                        var parameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
+                        var body = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord29)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__685334087",
                             BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[]
                         {
                         }, null));
-                        items = System.Linq.Queryable.OrderByDescending(x2, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Nullable<bool>>>(body2, new System.Linq.Expressions.ParameterExpression[]
+                        items = System.Linq.Queryable.OrderByDescending(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Nullable<bool>>>(body, new System.Linq.Expressions.ParameterExpression[]
                         {
-                            parameter2
+                            parameter
                         }));
                     }
                     else
@@ -302,15 +302,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (Source is System.Linq.IQueryable<ItemType>)
                     {
-                        System.Linq.IQueryable<ItemType> x2 = System.Linq.Queryable.AsQueryable(Source);
-                        var parameter2 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                        var body2 = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter2, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord29)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___208263238",
+                        System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable(Source);
+                        var parameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
+                        var body = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord29)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___208263238",
                             BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[]
                         {
                         }, null));
-                        items = System.Linq.Queryable.OrderByDescending(x2, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Nullable<bool>>>(body2, new System.Linq.Expressions.ParameterExpression[]
+                        items = System.Linq.Queryable.OrderByDescending(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Nullable<bool>>>(body, new System.Linq.Expressions.ParameterExpression[]
                         {
-                            parameter2
+                            parameter
                         }));
                     }
                     else
@@ -475,15 +475,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (Source is System.Linq.IQueryable<ItemType>)
                     {
-                        System.Linq.IQueryable<ItemType> x2 = System.Linq.Queryable.AsQueryable(Source);
-                        var parameter2 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                        var body2 = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter2, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord29)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__575200213",
+                        System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable(Source);
+                        var parameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
+                        var body = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(parameter, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord29)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__575200213",
                             BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[]
                         {
                         }, null));
-                        items = System.Linq.Queryable.OrderByDescending(x2, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Nullable<bool>>>(body2, new System.Linq.Expressions.ParameterExpression[]
+                        items = System.Linq.Queryable.OrderByDescending(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Nullable<bool>>>(body, new System.Linq.Expressions.ParameterExpression[]
                         {
-                            parameter2
+                            parameter
                         }));
                     }
                     else

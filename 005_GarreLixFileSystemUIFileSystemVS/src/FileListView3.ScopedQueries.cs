@@ -27,20 +27,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ExecuteOK=true;
             if(QueryContext._IsOrderByEnabled)
             {
-              if(Source is IQueryable<ItemType>) { IQueryable<ItemType>  dmy=(Source as IQueryable<ItemType>); 
+              if(Source is IQueryable<ItemType>) {
                   var p= Expression.Parameter(typeof(ItemType),"d");
                   var SelectR = Expression.Property(Expression.TypeAs(p,typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get__575200213",System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Public, null, new Type[]{}, null));
-                  var exp1 = Expression.Lambda<Func<ItemType,System.Nullable<System.Boolean>>>(SelectR, p);
-                   theResult=Queryable.OrderBy(Source as IQueryable<ItemType>,exp1); }
+                  var keySelector = Expression.Lambda<Func<ItemType,System.Nullable<System.Boolean>>>(SelectR, p);
+                   theResult=Queryable.OrderBy(Source as IQueryable<ItemType>,keySelector); }
               else theResult=Enumerable.OrderBy(Source,d=>((IFileEntry)(d as FileEntry13))._575200213);
             }
             else
             {
-              if(Source is IQueryable<ItemType>) { IQueryable<ItemType>  dmy=(Source as IQueryable<ItemType>); 
+              if(Source is IQueryable<ItemType>) {
                   var p= Expression.Parameter(typeof(ItemType),"d");
                   var SelectR = Expression.Property(Expression.TypeAs(p,typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get__575200213",System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Public, null, new Type[]{}, null));
-                  var exp1 = Expression.Lambda<Func<ItemType,System.Nullable<System.Boolean>>>(SelectR, p);
-                   theResult=Queryable.OrderByDescending(Source as IQueryable<ItemType>,exp1); }
+                  var keySelector = Expression.Lambda<Func<ItemType,System.Nullable<System.Boolean>>>(SelectR, p);
+                   theResult=Queryable.OrderByDescending(Source as IQueryable<ItemType>,keySelector); }
               else theResult=Enumerable.OrderByDescending(Source,d=>((IFileEntry)(d as FileEntry13))._575200213);
             }
             if(QueryContext._FilterSortingSkipTake!=null)
@@ -132,7 +132,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ExecuteOK=true;
             if(QueryContext._IsOrderByEnabled)
             {
-              if(Source is IQueryable<ItemType>) { IQueryable<ItemType>  dmy=(Source as IQueryable<ItemType>); 
+              if(Source is IQueryable<ItemType>) {
                   var p= Expression.Parameter(typeof(ItemType),"d");
                   // The key is built as an expression tree over the interface getter, not as a
                   // compiled lambda, so that on an IQueryable source the ordering stays inside the
@@ -142,20 +142,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                   // The key type is a nullable bool, so entries with no value form their own
                   // group: in ascending order they come before false and true, and in descending
                   // order they come last.
-                  var exp1 = Expression.Lambda<Func<ItemType,System.Nullable<System.Boolean>>>(SelectR, p);
-                   theResult=Queryable.OrderBy(Source as IQueryable<ItemType>,exp1); }
+                  var keySelector = Expression.Lambda<Func<ItemType,System.Nullable<System.Boolean>>>(SelectR, p);
+                   theResult=Queryable.OrderBy(Source as IQueryable<ItemType>,keySelector); }
               else theResult=Enumerable.OrderBy(Source,d=>((IFileEntry)(d as FileEntry13))._685334087);
             }
             else
             {
-              if(Source is IQueryable<ItemType>) { IQueryable<ItemType>  dmy=(Source as IQueryable<ItemType>); 
+              if(Source is IQueryable<ItemType>) {
                   // The descending branch builds the same key selector as the ascending one; only
                   // the final OrderByDescending differs, so a change to the key must be made in
                   // both branches.
                   var p= Expression.Parameter(typeof(ItemType),"d");
                   var SelectR = Expression.Property(Expression.TypeAs(p,typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get__685334087",System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Public, null, new Type[]{}, null));
-                  var exp1 = Expression.Lambda<Func<ItemType,System.Nullable<System.Boolean>>>(SelectR, p);
-                   theResult=Queryable.OrderByDescending(Source as IQueryable<ItemType>,exp1); }
+                  var keySelector = Expression.Lambda<Func<ItemType,System.Nullable<System.Boolean>>>(SelectR, p);
+                   theResult=Queryable.OrderByDescending(Source as IQueryable<ItemType>,keySelector); }
               else theResult=Enumerable.OrderByDescending(Source,d=>((IFileEntry)(d as FileEntry13))._685334087);
             }
             // Paging is applied right after the primary ordering and before any forced columns are
@@ -269,20 +269,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ExecuteOK=true;
             if(QueryContext._IsOrderByEnabled)
             {
-              if(Source is IQueryable<ItemType>) { IQueryable<ItemType>  dmy=(Source as IQueryable<ItemType>); 
+              if(Source is IQueryable<ItemType>) {
                   var p= Expression.Parameter(typeof(ItemType),"d");
                   var SelectR = Expression.Property(Expression.TypeAs(p,typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get__258222084",System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Public, null, new Type[]{}, null));
-                  var exp1 = Expression.Lambda<Func<ItemType,System.Nullable<System.Boolean>>>(SelectR, p);
-                   theResult=Queryable.OrderBy(Source as IQueryable<ItemType>,exp1); }
+                  var keySelector = Expression.Lambda<Func<ItemType,System.Nullable<System.Boolean>>>(SelectR, p);
+                   theResult=Queryable.OrderBy(Source as IQueryable<ItemType>,keySelector); }
               else theResult=Enumerable.OrderBy(Source,d=>((IFileEntry)(d as FileEntry13))._258222084);
             }
             else
             {
-              if(Source is IQueryable<ItemType>) { IQueryable<ItemType>  dmy=(Source as IQueryable<ItemType>); 
+              if(Source is IQueryable<ItemType>) {
                   var p= Expression.Parameter(typeof(ItemType),"d");
                   var SelectR = Expression.Property(Expression.TypeAs(p,typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get__258222084",System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Public, null, new Type[]{}, null));
-                  var exp1 = Expression.Lambda<Func<ItemType,System.Nullable<System.Boolean>>>(SelectR, p);
-                   theResult=Queryable.OrderByDescending(Source as IQueryable<ItemType>,exp1); }
+                  var keySelector = Expression.Lambda<Func<ItemType,System.Nullable<System.Boolean>>>(SelectR, p);
+                   theResult=Queryable.OrderByDescending(Source as IQueryable<ItemType>,keySelector); }
               else theResult=Enumerable.OrderByDescending(Source,d=>((IFileEntry)(d as FileEntry13))._258222084);
             }
             if(QueryContext._FilterSortingSkipTake!=null)

@@ -68,7 +68,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 				
 				Expression<Func<ItemType, bool>> exc = null; // Фильтр данного уровня
-                Func<ItemType, bool> f2 = null;
+                Func<ItemType, bool> filter = null;
                 // The parameter is cached in _1860837233 on first use, so later calls at this
                 // level reuse the same ParameterExpression instead of creating a new one each
                 // time.
@@ -76,7 +76,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Builds this level's filter as both an expression and a delegate from the entry
                 // and the requested names; exc stays null when this level has no filter of its
                 // own.
-                _147161953(entry, FileNames, param, out exc, out f2, out success);
+                _147161953(entry, FileNames, param, out exc, out filter, out success);
                 if(!success) return null;
                 
                 // When an inherited filter exists it is combined with this level's filter by
@@ -91,20 +91,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // the combined lambda referring to an unbound parameter.
                         var bin = Expression.AndAlso(exc.Body, __1510851633.Body);
                         exc = Expression.Lambda<Func<ItemType, bool>>(bin, param);
-                        var f1 = f2;
-                        // The old delegate is copied to f1 first; capturing f2 itself would make
-                        // the lambda call itself and recurse without end.
-                        f2 = d => f1(d) && __1488656347(d);
+                        var ownFilter = filter;
+                        // The old delegate is copied to ownFilter first; capturing filter itself
+                        // would make the lambda call itself and recurse without end.
+                        filter = d => ownFilter(d) && __1488656347(d);
                     } else {
                         exc = __1510851633;
-                        f2 = __1488656347;
+                        filter = __1488656347;
                     }
                 }
                 
                 // With no filter at either level the sorted sequence is returned without a Where
                 // call.
                 if(exc != null) // Механизм фильтрации
-                    dt = dt as IQueryable<ItemType> == null ? dt.Where(f2) : dt.AsQueryable().Where(exc);
+                    dt = dt as IQueryable<ItemType> == null ? dt.Where(filter) : dt.AsQueryable().Where(exc);
 
                 // The result is a deferred query; ordering and filtering run only when it is
                 // enumerated.
@@ -171,11 +171,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 				
 				Expression<Func<ItemType, bool>> exc = null; // Фильтр данного уровня
-                Func<ItemType, bool> f2 = null;
+                Func<ItemType, bool> filter = null;
                 ParameterExpression param = __1510851633 != null ? __1510851633.Parameters[0] : (_1860837233 ?? (_1860837233 = Expression.Parameter(typeof(ItemType), "d")));
                 // The names passed to the filter builder are the same array that drives column
                 // appending above.
-                _147161953(entry, fileNames, param, out exc, out f2, out success);
+                _147161953(entry, fileNames, param, out exc, out filter, out success);
                 if(!success) return null;
                 
                 if(__1510851633 != null)
@@ -184,16 +184,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         var bin = Expression.AndAlso(exc.Body, __1510851633.Body);
                         exc = Expression.Lambda<Func<ItemType, bool>>(bin, param);
-                        var f1 = f2;
-                        f2 = d => f1(d) && __1488656347(d);
+                        var ownFilter = filter;
+                        filter = d => ownFilter(d) && __1488656347(d);
                     } else {
                         exc = __1510851633;
-                        f2 = __1488656347;
+                        filter = __1488656347;
                     }
                 }
                 
                 if(exc != null) // Механизм фильтрации
-                    dt = dt as IQueryable<ItemType> == null ? dt.Where(f2) : dt.AsQueryable().Where(exc);
+                    dt = dt as IQueryable<ItemType> == null ? dt.Where(filter) : dt.AsQueryable().Where(exc);
 
                 return dt;
 			}
@@ -258,9 +258,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 				
 				Expression<Func<ItemType, bool>> exc = null; // Фильтр данного уровня
-                Func<ItemType, bool> f2 = null;
+                Func<ItemType, bool> filter = null;
                 ParameterExpression param = __1510851633 != null ? __1510851633.Parameters[0] : (_1860837233 ?? (_1860837233 = Expression.Parameter(typeof(ItemType), "d")));
-                _147161953(entry, fileNames, param, out exc, out f2, out success);
+                _147161953(entry, fileNames, param, out exc, out filter, out success);
                 if(!success) return null;
                 
                 if(__1510851633 != null)
@@ -269,16 +269,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         var bin = Expression.AndAlso(exc.Body, __1510851633.Body);
                         exc = Expression.Lambda<Func<ItemType, bool>>(bin, param);
-                        var f1 = f2;
-                        f2 = d => f1(d) && __1488656347(d);
+                        var ownFilter = filter;
+                        filter = d => ownFilter(d) && __1488656347(d);
                     } else {
                         exc = __1510851633;
-                        f2 = __1488656347;
+                        filter = __1488656347;
                     }
                 }
                 
                 if(exc != null) // Механизм фильтрации
-                    dt = dt as IQueryable<ItemType> == null ? dt.Where(f2) : dt.AsQueryable().Where(exc);
+                    dt = dt as IQueryable<ItemType> == null ? dt.Where(filter) : dt.AsQueryable().Where(exc);
 
                 return dt;
 			}

@@ -88,10 +88,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         // The combined lambda must reuse the parameter of the existing expression, because AndAlso
         // joins two bodies that have to refer to the same parameter object. Without one, a single
         // parameter is created once and cached for later calls.
-        System.Linq.Expressions.ParameterExpression pe2 = (__1510851633 != null) ? __1510851633.Parameters[0] : (_1860837233 ?? (_1860837233 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d")));
+        System.Linq.Expressions.ParameterExpression param = (__1510851633 != null) ? __1510851633.Parameters[0] : (_1860837233 ?? (_1860837233 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d")));
 
         // whereexpr can come back null, meaning this step adds no condition.
-        _147161953(entry, FilterNames, pe2, out whereexpr, out Func<ItemType, bool> whereexpf2, out ok);
+        _147161953(entry, FilterNames, param, out whereexpr, out Func<ItemType, bool> whereexpf2, out ok);
         if (!ok) return null;
 
         if (__1510851633 != null)
@@ -100,8 +100,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           {
             // The new condition and the stored one are joined with a short-circuit AND. The stored
             // condition is evaluated only when the new one holds.
-            var body2 = System.Linq.Expressions.Expression.AndAlso(whereexpr.Body, __1510851633.Body);
-            whereexpr = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(body2, pe2);
+            var body = System.Linq.Expressions.Expression.AndAlso(whereexpr.Body, __1510851633.Body);
+            whereexpr = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(body, param);
             // The delegate form must match the expression form, so that in-memory lists filter
             // exactly as database lists do.
             whereexpf = d => whereexpf2(d) && __1488656347(d);
@@ -188,17 +188,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         System.Linq.Expressions.Expression<Func<ItemType, bool>> whereexpr = null;
         Func<ItemType, bool> whereexpf = null;
 
-        System.Linq.Expressions.ParameterExpression pe2 = (__1510851633 != null) ? __1510851633.Parameters[0] : (_1860837233 ?? (_1860837233 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d")));
+        System.Linq.Expressions.ParameterExpression param = (__1510851633 != null) ? __1510851633.Parameters[0] : (_1860837233 ?? (_1860837233 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d")));
 
-        _147161953(entry, NameFilter, pe2, out whereexpr, out Func<ItemType, bool> whereexpf2, out ok);
+        _147161953(entry, NameFilter, param, out whereexpr, out Func<ItemType, bool> whereexpf2, out ok);
         if (!ok) return null;
 
         if (__1510851633 != null)
         {
           if (whereexpr != null)
           {
-            var body2 = System.Linq.Expressions.Expression.AndAlso(whereexpr.Body, __1510851633.Body);
-            whereexpr = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(body2, pe2);
+            var body = System.Linq.Expressions.Expression.AndAlso(whereexpr.Body, __1510851633.Body);
+            whereexpr = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(body, param);
             whereexpf = d => whereexpf2(d) && __1488656347(d);
           }
           else { whereexpr = __1510851633; whereexpf2 = __1488656347; }
@@ -278,17 +278,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         System.Linq.Expressions.Expression<Func<ItemType, bool>> whereexpr = null;
         Func<ItemType, bool> whereexpf = null;
 
-        System.Linq.Expressions.ParameterExpression pe2 = (__1510851633 != null) ? __1510851633.Parameters[0] : (_1860837233 ?? (_1860837233 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d")));
+        System.Linq.Expressions.ParameterExpression param = (__1510851633 != null) ? __1510851633.Parameters[0] : (_1860837233 ?? (_1860837233 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d")));
 
-        _147161953(entry, NameFilter, pe2, out whereexpr, out Func<ItemType, bool> whereexpf2, out ok);
+        _147161953(entry, NameFilter, param, out whereexpr, out Func<ItemType, bool> whereexpf2, out ok);
         if (!ok) return null;
 
         if (__1510851633 != null)
         {
           if (whereexpr != null)
           {
-            var body2 = System.Linq.Expressions.Expression.AndAlso(whereexpr.Body, __1510851633.Body);
-            whereexpr = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(body2, pe2);
+            var body = System.Linq.Expressions.Expression.AndAlso(whereexpr.Body, __1510851633.Body);
+            whereexpr = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(body, param);
             whereexpf = d => whereexpf2(d) && __1488656347(d);
           }
           else { whereexpr = __1510851633; whereexpf2 = __1488656347; }
