@@ -115,30 +115,30 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            bool d = !(items == primaryView) || (secondaryView != null && items != secondaryView);
+            bool isSeparate = !(items == primaryView) || (secondaryView != null && items != secondaryView);
             // This is true only when the change came from Items itself.
-            bool f = sender == items;
-            MailNode o;
+            bool fromItems = sender == items;
+            MailNode item;
             if (e.NewItems != null)
             {
-                foreach (object ar in e.NewItems)
+                foreach (object obj in e.NewItems)
                 {
-                    o = (MailNode)ar;
-                    if (d && !f)
+                    item = (MailNode)obj;
+                    if (isSeparate && !fromItems)
                     {
-                        items.Add(o);
-                        if (ItemAdded != null) ItemAdded(this, o);
+                        items.Add(item);
+                        if (ItemAdded != null) ItemAdded(this, item);
                     }
-                    if (f) o._1760415547();
+                    if (fromItems) item._1760415547();
                 }
             }
             if (e.OldItems != null)
             {
-                foreach (object p in e.OldItems)
+                foreach (object obj in e.OldItems)
                 {
-                    o = (MailNode)p;
-                    if (d && !f) items.Remove(o);
-                    if (f) o._1022521303();
+                    item = (MailNode)obj;
+                    if (isSeparate && !fromItems) items.Remove(item);
+                    if (fromItems) item._1022521303();
                 }
             }
         }

@@ -110,14 +110,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // instance as Items, such as after an unsorted call. In that case nothing is mirrored,
             // because the change already happened in Items.
             bool flag = (sender != this.items) || (this.items != this.visibleItems);
-            bool flag2 = sender == this.items;
+            bool fromItems = sender == this.items;
             if (e.NewItems != null)
             {
                 foreach (FileEntry9 item in e.NewItems)
                 {
                     // A change raised by a copy is replayed on Items. That raises this handler
-                    // again with sender == items, so flag2 stops a second copy of the item.
-                    if (flag && !flag2)
+                    // again with sender == items, so fromItems stops a second copy of the item.
+                    if (flag && !fromItems)
                     {
                         this.items.Add(item);
                         if (this.ItemAdded != null)
@@ -127,7 +127,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     // Attach runs once for any add: for the Items event, which a copy's add raises
                     // through the mirrored Items.Add.
-                    if (flag2)
+                    if (fromItems)
                     {
                         item.Attach();
                     }
@@ -137,13 +137,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 foreach (FileEntry9 oldItem in e.OldItems)
                 {
-                    if (flag && !flag2)
+                    if (flag && !fromItems)
                     {
                         this.items.Remove(oldItem);
                     }
                     // Detach runs only for removals raised by Items itself. A removal from a copy
                     // is detached once, through the mirrored Items.Remove event.
-                    if (flag2)
+                    if (fromItems)
                     {
                         oldItem.Detach();
                     }

@@ -161,8 +161,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         private void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            bool flag1 = _items != _ascendingItems || (_descendingItems != null && _items != _descendingItems);
-            bool flag2 = sender == _items;
+            bool isSeparate = _items != _ascendingItems || (_descendingItems != null && _items != _descendingItems);
+            bool fromItems = sender == _items;
 
             if (e.NewItems != null)
                 foreach (object obj in e.NewItems)
@@ -171,24 +171,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Only changes raised by a sorted copy are forwarded into Items. Changes
                     // raised by Items itself are never re-added to it, and ItemAdded fires only
                     // for forwarded entries.
-                    if (flag1 && !flag2)
+                    if (isSeparate && !fromItems)
                     {
                         _items.Add(item);
                         if (ItemAdded != null)
                             ItemAdded(this, item);
                     }
-                    if (flag2)
+                    if (fromItems)
                         item._1760415547();
                 }
             if (e.OldItems != null)
                 foreach (object obj in e.OldItems)
                 {
                     ColumnEntry2 item = (ColumnEntry2)obj;
-                    if (flag1 && !flag2)
+                    if (isSeparate && !fromItems)
                         _items.Remove(item);
                     // This per-entry call on removal runs only for removals from Items, not for
                     // removals from a sorted copy.
-                    if (flag2)
+                    if (fromItems)
                         item._1022521303();
                 }
         }

@@ -118,35 +118,35 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             // When each copy is the main list itself (the default sort case; the secondary one may
             // be unset), nothing is mirrored, which avoids adding each item to items a second time.
-            bool grbg = !ReferenceEquals(items, primarySortedItems) || (secondarySortedItems != null && !ReferenceEquals(items, secondarySortedItems));
-            bool grbg2 = ReferenceEquals(sender, items);
-            ListItem grbg3;
+            bool isSeparate = !ReferenceEquals(items, primarySortedItems) || (secondarySortedItems != null && !ReferenceEquals(items, secondarySortedItems));
+            bool fromItems = ReferenceEquals(sender, items);
+            ListItem item;
             if (e.NewItems != null)
             {
                 foreach (object oo in e.NewItems)
                 {
-                    grbg3 = (ListItem)oo;
+                    item = (ListItem)oo;
                     // Items added to a sorted copy are pushed into the main list and announced
                     // through ItemAdded; items added straight to the main list are not announced
                     // here.
-                    if (grbg && !grbg2)
+                    if (isSeparate && !fromItems)
                     {
-                        items.Add(grbg3);
-                        if (ItemAdded != null) ItemAdded(this, grbg3);
+                        items.Add(item);
+                        if (ItemAdded != null) ItemAdded(this, item);
                     }
-                    if (grbg2) grbg3.AddToOther();
+                    if (fromItems) item.AddToOther();
                 }
             }
             if (e.OldItems != null) 
             {
                 foreach (object oo in e.OldItems)
                 {
-                    grbg3 = (ListItem)oo; 
+                    item = (ListItem)oo; 
                     // Removing from a sorted copy also removes from the main list; that removal
                     // raises this handler again with sender equal to items, which then calls
                     // OnMyRemove once.
-                    if (grbg && !grbg2) items.Remove(grbg3); 
-                    if (grbg2) grbg3.OnMyRemove();
+                    if (isSeparate && !fromItems) items.Remove(item); 
+                    if (fromItems) item.OnMyRemove();
                 }
             }
         }

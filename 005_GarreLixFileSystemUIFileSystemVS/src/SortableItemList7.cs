@@ -107,14 +107,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// in the referenced field. Passing the same instance does nothing, so the handler is never
         /// attached twice.
         /// </summary>
-        private void _SetSource(ref ObservableCollection<FileItem2> _, ObservableCollection<FileItem2> __)
+        private void _SetSource(ref ObservableCollection<FileItem2> field, ObservableCollection<FileItem2> value)
         {
-            bool _b = !(_ == __);
-            if (_ != null && _b) _.CollectionChanged -= _LocalChangedEvent;
-            if (_b)
+            bool isNew = !(field == value);
+            if (field != null && isNew) field.CollectionChanged -= _LocalChangedEvent;
+            if (isNew)
             {
-                _ = __;
-                if (_ != null) _.CollectionChanged += _LocalChangedEvent;
+                field = value;
+                if (field != null) field.CollectionChanged += _LocalChangedEvent;
             }
         }
         #endregion
@@ -124,33 +124,33 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// lists (the alternate one may be unset) and source are the same instance, no mirroring
         /// happens.
         /// </summary>
-        private void _LocalChanged(object sender, NotifyCollectionChangedEventArgs _0)
+        private void _LocalChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            bool _ = !(_Items == _Sorted) || (_SortedAlt != null && _Items != _SortedAlt);
-            bool __ = sender == _Items;
-            FileItem2 _0_0;
-            if (_0.NewItems != null) foreach (var _0_1 in _0.NewItems)
+            bool isSeparate = !(_Items == _Sorted) || (_SortedAlt != null && _Items != _SortedAlt);
+            bool fromItems = sender == _Items;
+            FileItem2 item;
+            if (e.NewItems != null) foreach (var obj in e.NewItems)
                 {
-                    _0_0 = (FileItem2)_0_1;
+                    item = (FileItem2)obj;
                     // Only changes from a collection other than _Items are copied back. The copy
                     // raises this handler again with _Items as sender, which does not copy again,
                     // so there is no loop.
-                    if (_ && !__)
+                    if (isSeparate && !fromItems)
                     {
-                        _Items.Add(_0_0);
+                        _Items.Add(item);
                         // ItemAdded fires only for items copied into _Items, not for items added
                         // to _Items directly.
-                        if (ItemAdded != null) ItemAdded(this, _0_0);
+                        if (ItemAdded != null) ItemAdded(this, item);
                     }
-                    if (__) _0_0._ItemInsertEvents();
+                    if (fromItems) item._ItemInsertEvents();
                 }
-            if (_0.OldItems != null) foreach (var _0_1 in _0.OldItems)
+            if (e.OldItems != null) foreach (var obj in e.OldItems)
                 {
-                    _0_0 = (FileItem2)_0_1;
-                    if (_ && !__) _Items.Remove(_0_0);
+                    item = (FileItem2)obj;
+                    if (isSeparate && !fromItems) _Items.Remove(item);
                     // Delete events run only for removals from _Items itself, so an item removed
                     // from a sorted list gets them when the mirrored removal happens.
-                    if (__) _0_0._ItemDeleteEvents();
+                    if (fromItems) item._ItemDeleteEvents();
                 }
         }
         #endregion
