@@ -300,7 +300,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // Each SetValue below fires that property's change callback. The callback writes
                 // the same value back to the entity, which marks nothing dirty because the values
                 // are equal.
-                var apply = new SendOrPostCallback(temp01 =>
+                var apply = new SendOrPostCallback(state =>
                 {
                     SetValue(NameProperty, entity.Name);
                     // The entity's Name becomes the lookup key, so the Entity getter can fetch the
@@ -330,7 +330,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             else
             {
-                var clear = new SendOrPostCallback(temp01 =>
+                var clear = new SendOrPostCallback(state =>
                 {
                     // isClearing stops the Entity getter from fetching the record again through
                     // DataSource while the clear callbacks read item.Entity.
@@ -1298,10 +1298,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 {
                     if (accountDomainsCompleted)
                     {
-                        var temp01 = new CompletedAsyncResult();
-                        temp01.AsyncState = ProcessorAsyncState;
+                        var completed = new CompletedAsyncResult();
+                        completed.AsyncState = ProcessorAsyncState;
                         accountDomainsSkipped = true;
-                        EndLoadAccountDomains(temp01, OriginalCompletionCallback);
+                        EndLoadAccountDomains(completed, OriginalCompletionCallback);
                         return;
                     }
                     // The view is always created new, and on the caller's dispatcher thread, so it
@@ -1331,7 +1331,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             });
             // Completion runs EndLoadAccountDomains, which moves to the stored dispatcher before
             // reloading. The caller's callback therefore runs on that dispatcher's thread.
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!accountDomainsSkipped) EndLoadAccountDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(ar => { if (!accountDomainsSkipped) EndLoadAccountDomains(ar, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         /// <summary>
@@ -1425,10 +1425,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 {
                     if (accountDomainItemsCompleted)
                     {
-                        var temp01 = new CompletedAsyncResult();
-                        temp01.AsyncState = ProcessorAsyncState;
+                        var completed = new CompletedAsyncResult();
+                        completed.AsyncState = ProcessorAsyncState;
                         accountDomainItemsSkipped = true;
-                        EndLoadAccountDomainItems(temp01, OriginalCompletionCallback);
+                        EndLoadAccountDomainItems(completed, OriginalCompletionCallback);
                         return;
                     }
                     CallContextDispatcher.Invoke(new Action(() =>
@@ -1453,7 +1453,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!accountDomainItemsSkipped) EndLoadAccountDomainItems(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(ar => { if (!accountDomainItemsSkipped) EndLoadAccountDomainItems(ar, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadAccountDomainItems(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -1541,10 +1541,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 {
                     if (extAccountDomainsCompleted)
                     {
-                        var temp01 = new CompletedAsyncResult();
-                        temp01.AsyncState = ProcessorAsyncState;
+                        var completed = new CompletedAsyncResult();
+                        completed.AsyncState = ProcessorAsyncState;
                         extAccountDomainsSkipped = true;
-                        EndLoadExtAccountDomains(temp01, OriginalCompletionCallback);
+                        EndLoadExtAccountDomains(completed, OriginalCompletionCallback);
                         return;
                     }
                     CallContextDispatcher.Invoke(new Action(() =>
@@ -1569,7 +1569,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!extAccountDomainsSkipped) EndLoadExtAccountDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(ar => { if (!extAccountDomainsSkipped) EndLoadExtAccountDomains(ar, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadExtAccountDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -1657,10 +1657,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 {
                     if (accessSecurityDomainsCompleted)
                     {
-                        var temp01 = new CompletedAsyncResult();
-                        temp01.AsyncState = ProcessorAsyncState;
+                        var completed = new CompletedAsyncResult();
+                        completed.AsyncState = ProcessorAsyncState;
                         accessSecurityDomainsSkipped = true;
-                        EndLoadAccessSecurityDomains(temp01, OriginalCompletionCallback);
+                        EndLoadAccessSecurityDomains(completed, OriginalCompletionCallback);
                         return;
                     }
                     CallContextDispatcher.Invoke(new Action(() =>
@@ -1685,7 +1685,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!accessSecurityDomainsSkipped) EndLoadAccessSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(ar => { if (!accessSecurityDomainsSkipped) EndLoadAccessSecurityDomains(ar, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadAccessSecurityDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -1779,10 +1779,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 {
                     if (roleDomainsCompleted)
                     {
-                        var temp01 = new CompletedAsyncResult();
-                        temp01.AsyncState = ProcessorAsyncState;
+                        var completed = new CompletedAsyncResult();
+                        completed.AsyncState = ProcessorAsyncState;
                         roleDomainsSkipped = true;
-                        EndLoadRoleDomains(temp01, OriginalCompletionCallback);
+                        EndLoadRoleDomains(completed, OriginalCompletionCallback);
                         return;
                     }
                     CallContextDispatcher.Invoke(new Action(() =>
@@ -1807,7 +1807,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!roleDomainsSkipped) EndLoadRoleDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(ar => { if (!roleDomainsSkipped) EndLoadRoleDomains(ar, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadRoleDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -1897,10 +1897,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 {
                     if (extSecurityDomainsCompleted)
                     {
-                        var temp01 = new CompletedAsyncResult();
-                        temp01.AsyncState = ProcessorAsyncState;
+                        var completed = new CompletedAsyncResult();
+                        completed.AsyncState = ProcessorAsyncState;
                         extSecurityDomainsSkipped = true;
-                        EndLoadExtSecurityDomains(temp01, OriginalCompletionCallback);
+                        EndLoadExtSecurityDomains(completed, OriginalCompletionCallback);
                         return;
                     }
                     CallContextDispatcher.Invoke(new Action(() =>
@@ -1925,7 +1925,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!extSecurityDomainsSkipped) EndLoadExtSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(ar => { if (!extSecurityDomainsSkipped) EndLoadExtSecurityDomains(ar, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadExtSecurityDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -2013,10 +2013,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 {
                     if (securityDomainsCompleted)
                     {
-                        var temp01 = new CompletedAsyncResult();
-                        temp01.AsyncState = ProcessorAsyncState;
+                        var completed = new CompletedAsyncResult();
+                        completed.AsyncState = ProcessorAsyncState;
                         securityDomainsSkipped = true;
-                        EndLoadSecurityDomains(temp01, OriginalCompletionCallback);
+                        EndLoadSecurityDomains(completed, OriginalCompletionCallback);
                         return;
                     }
                     CallContextDispatcher.Invoke(new Action(() =>
@@ -2041,7 +2041,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                 }
             });
-            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(temp01 => { if (!securityDomainsSkipped) EndLoadSecurityDomains(temp01, OriginalCompletionCallback); }), ProcessorAsyncState);
+            return AsyncOperationWorker.BeginInvoke(new AsyncCallback(ar => { if (!securityDomainsSkipped) EndLoadSecurityDomains(ar, OriginalCompletionCallback); }), ProcessorAsyncState);
         }
 
         public void EndLoadSecurityDomains(IAsyncResult ar, System.AsyncCallback OriginalCompletionCallback)
@@ -2448,57 +2448,52 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         switch (clName) 
         {
             case "AccessAccountDomains":
-                var list0 = new List<IPageSource>();
+                var accountDomainPages = new List<IPageSource>();
                 if (AccountDomains.CanUndo) {
                     AccountDomains.ShiftWindowLocked(AccountDomains.PageWindow, out success);
                     // The typed foreach casts each element, so every element in WindowPages must
                     // be of that type.
                     if (success) foreach (AccountDomain i in AccountDomains.WindowPages) {
-                        IPageSource czim = i;
-                        list0.Add(czim);
+                        accountDomainPages.Add(i);
                     }                
                 }
-                return success ? list0.ToArray() : null;
+                return success ? accountDomainPages.ToArray() : null;
             case "Ext_AccessAccountDomains":
-                var list1 = new List<IPageSource>();
+                var extAccountDomainPages = new List<IPageSource>();
                 if (ExtAccountDomains.CanUndo) {
                     ExtAccountDomains.ShiftWindowLocked(ExtAccountDomains.PageWindow, out success);
                     if (success) foreach (AccountDomain i in ExtAccountDomains.WindowPages) {
-                        IPageSource czim = i;
-                        list1.Add(czim);
+                        extAccountDomainPages.Add(i);
                     }                
                 }
-                return success ? list1.ToArray() : null;
+                return success ? extAccountDomainPages.ToArray() : null;
             case "AccessSecurityDomains":
-                var list2 = new List<IPageSource>();
+                var accessSecurityDomainPages = new List<IPageSource>();
                 if (AccessSecurityDomains.CanUndo) {
                     AccessSecurityDomains.ShiftWindowLocked(AccessSecurityDomains.PageWindow, out success);
                     if (success) foreach (SortableItemList16 i in AccessSecurityDomains.WindowPages) {
-                        IPageSource czim = i;
-                        list2.Add(czim);
+                        accessSecurityDomainPages.Add(i);
                     }                
                 }
-                return success ? list2.ToArray() : null;
+                return success ? accessSecurityDomainPages.ToArray() : null;
             case "Ext_AccessSecurityDomains":
-                var list3 = new List<IPageSource>();
+                var extSecurityDomainPages = new List<IPageSource>();
                 if (ExtSecurityDomains.CanUndo) {
                     ExtSecurityDomains.ShiftWindowLocked(ExtSecurityDomains.PageWindow, out success);
                     if (success) foreach (SortableItemList16 i in ExtSecurityDomains.WindowPages) {
-                        IPageSource czim = i;
-                        list3.Add(czim);
+                        extSecurityDomainPages.Add(i);
                     }                
                 }
-                return success ? list3.ToArray() : null;
+                return success ? extSecurityDomainPages.ToArray() : null;
             case "SecurityDomains":
-                var list4 = new List<IPageSource>();
+                var securityDomainPages = new List<IPageSource>();
                 if (SecurityDomains.CanUndo) {
                     SecurityDomains.ShiftWindowLocked(SecurityDomains.PageWindow, out success);
                     if (success) foreach (ItemListModel i in SecurityDomains.WindowPages) {
-                        IPageSource czim = i;
-                        list4.Add(czim);
+                        securityDomainPages.Add(i);
                     }                
                 }
-                return success ? list4.ToArray() : null;
+                return success ? securityDomainPages.ToArray() : null;
         }
         return new IPageSource[] { };
     }
@@ -2512,55 +2507,50 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         switch (clName) 
         {
             case "AccessAccountDomains":
-                var list0 = new List<IPageSource>();
+                var accountDomainPages = new List<IPageSource>();
                 if (AccountDomains.CanRedo) {
                     AccountDomains.ShiftWindowLocked(-AccountDomains.PageWindow, out success);
                     if (success) foreach (AccountDomain i in AccountDomains.WindowPages) {
-                        IPageSource czim = i;
-                        list0.Add(czim);
+                        accountDomainPages.Add(i);
                     }                
                 }
-                return success ? list0.ToArray() : null;
+                return success ? accountDomainPages.ToArray() : null;
             case "Ext_AccessAccountDomains":
-                var list1 = new List<IPageSource>();
+                var extAccountDomainPages = new List<IPageSource>();
                 if (ExtAccountDomains.CanRedo) {
                     ExtAccountDomains.ShiftWindowLocked(-ExtAccountDomains.PageWindow, out success);
                     if (success) foreach (AccountDomain i in ExtAccountDomains.WindowPages) {
-                        IPageSource czim = i;
-                        list1.Add(czim);
+                        extAccountDomainPages.Add(i);
                     }                
                 }
-                return success ? list1.ToArray() : null;
+                return success ? extAccountDomainPages.ToArray() : null;
             case "AccessSecurityDomains":
-                var list2 = new List<IPageSource>();
+                var accessSecurityDomainPages = new List<IPageSource>();
                 if (AccessSecurityDomains.CanRedo) {
                     AccessSecurityDomains.ShiftWindowLocked(-AccessSecurityDomains.PageWindow, out success);
                     if (success) foreach (SortableItemList16 i in AccessSecurityDomains.WindowPages) {
-                        IPageSource czim = i;
-                        list2.Add(czim);
+                        accessSecurityDomainPages.Add(i);
                     }                
                 }
-                return success ? list2.ToArray() : null;
+                return success ? accessSecurityDomainPages.ToArray() : null;
             case "Ext_AccessSecurityDomains":
-                var list3 = new List<IPageSource>();
+                var extSecurityDomainPages = new List<IPageSource>();
                 if (ExtSecurityDomains.CanRedo) {
                     ExtSecurityDomains.ShiftWindowLocked(-ExtSecurityDomains.PageWindow, out success);
                     if (success) foreach (SortableItemList16 i in ExtSecurityDomains.WindowPages) {
-                        IPageSource czim = i;
-                        list3.Add(czim);
+                        extSecurityDomainPages.Add(i);
                     }                
                 }
-                return success ? list3.ToArray() : null;
+                return success ? extSecurityDomainPages.ToArray() : null;
             case "SecurityDomains":
-                var list4 = new List<IPageSource>();
+                var securityDomainPages = new List<IPageSource>();
                 if (SecurityDomains.CanRedo) {
                     SecurityDomains.ShiftWindowLocked(-SecurityDomains.PageWindow, out success);
                     if (success) foreach (ItemListModel i in SecurityDomains.WindowPages) {
-                        IPageSource czim = i;
-                        list4.Add(czim);
+                        securityDomainPages.Add(i);
                     }                
                 }
-                return success ? list4.ToArray() : null;
+                return success ? securityDomainPages.ToArray() : null;
         }
         return new IPageSource[] { };
     }

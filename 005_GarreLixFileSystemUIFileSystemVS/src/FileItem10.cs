@@ -774,9 +774,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (callback != null)
                 {
-                    var ar2 = new CompletedAsyncResult();
-                    ar2.AsyncState = state;
-                    callback(ar2);
+                    var completed = new CompletedAsyncResult();
+                    completed.AsyncState = state;
+                    callback(completed);
                 }
                 return null;
             }
@@ -796,10 +796,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (entriesLoadCompleted)
                     {
-                        var ar2 = new CompletedAsyncResult();
-                        ar2.AsyncState = state;
+                        var completed = new CompletedAsyncResult();
+                        completed.AsyncState = state;
                         endedEarly = true;
-                        EndLoadEntries(ar2, callback);
+                        EndLoadEntries(completed, callback);
                         return;
                     }
                     // The model is created on the dispatcher thread so it belongs to the UI
@@ -920,9 +920,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if (callback != null)
 				{
-					var ar2 = new CompletedAsyncResult();
-					ar2.AsyncState = state;
-					callback(ar2);
+					var completed = new CompletedAsyncResult();
+					completed.AsyncState = state;
+					callback(completed);
 				}
 				return null;
 			}
@@ -935,10 +935,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (folderEntriesLoadCompleted)
 					{
-						var ar2 = new CompletedAsyncResult();
-						ar2.AsyncState = state;
+						var completed = new CompletedAsyncResult();
+						completed.AsyncState = state;
 						endedEarly = true;
-						EndLoadFolderEntries(ar2, callback);
+						EndLoadFolderEntries(completed, callback);
 						return;
 					}
 					dispatcher.Invoke(new Action(() =>
