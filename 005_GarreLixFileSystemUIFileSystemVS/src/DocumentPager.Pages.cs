@@ -316,7 +316,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             if (!Dispatcher.CheckAccess())
             {
-                Dispatcher.Invoke(new A2Invoke(PrependWindow), new object[] { first, back });
+                Dispatcher.Invoke(new WindowRangeInvoke(PrependWindow), new object[] { first, back });
                 return;
             }
             for (int i = first - 1; i >= first - back; i--)
@@ -332,7 +332,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // selectedGroups is read and may be created here, so the work runs on the
                 // dispatcher thread when called from a background loader.
-                return (int)Dispatcher.Invoke((RetInvoke)GetWindowStart);
+                return (int)Dispatcher.Invoke((WindowStartInvoke)GetWindowStart);
             }
 
             int start = 0;
@@ -349,7 +349,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // selectedGroups is an ObservableCollection that may be bound to the UI, so it is
                 // changed only on the dispatcher thread.
-                Dispatcher.Invoke(new A2Invoke(FillWindow), new object[] { start, count });
+                Dispatcher.Invoke(new WindowRangeInvoke(FillWindow), new object[] { start, count });
                 return;
             }
             for (int i = start; i < start + count; i++)
@@ -517,7 +517,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             if (!Dispatcher.CheckAccess())
             {
-                return (FileGroup2)Dispatcher.Invoke(new ReyInvoke(CreatePageOnUiThread));
+                return (FileGroup2)Dispatcher.Invoke(new CreatePageInvoke(CreatePageOnUiThread));
             }
 
             return new FileGroup2();
@@ -526,7 +526,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             if (!Dispatcher.CheckAccess())
             {
-                Dispatcher.Invoke(new A4Invoke(AddPageOnUiThread), new object[] { page });
+                Dispatcher.Invoke(new AddPageInvoke(AddPageOnUiThread), new object[] { page });
                 return;
             }
 

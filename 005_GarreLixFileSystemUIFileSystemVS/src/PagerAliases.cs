@@ -14,10 +14,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		// The dispatcher calls of the page window: the window start, the window fill, and the page made and added
 		// on the UI thread.
-		private delegate int RetInvoke();
-		private delegate void A2Invoke(int start, int count);
-		private delegate FileGroup2 ReyInvoke();
-		private delegate void A4Invoke(FileGroup2 page);
+		private delegate int WindowStartInvoke();
+		private delegate void WindowRangeInvoke(int start, int count);
+		private delegate FileGroup2 CreatePageInvoke();
+		private delegate void AddPageInvoke(FileGroup2 page);
 	}
 
 	public partial class PagedFileView2
