@@ -541,19 +541,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// the write-back from the DP callback during RefreshFromEntity leaves IsDirty as it
 			// is. This setter needs an attached entity.
 			set {
-				var value1 = value;
 				if (Dispatcher.CheckAccess()) new Action<object>((v)=> {
-					if (currentEntity.Size != value1) {
-						currentEntity.Size = value1;
+					if (currentEntity.Size != value) {
+						currentEntity.Size = value;
 						IsDirty = true; IsGlobalDirty = true;
 					}
-				}).DynamicInvoke(value1);
+				}).DynamicInvoke(value);
 				else Dispatcher.Invoke(new Action<object>((v) => {
-					if (currentEntity.Size != value1) {
-						currentEntity.Size = value1;
+					if (currentEntity.Size != value) {
+						currentEntity.Size = value;
 						IsDirty = true; IsGlobalDirty = true;
 					}
-				}), System.Windows.Threading.DispatcherPriority.Background, value1);
+				}), System.Windows.Threading.DispatcherPriority.Background, value);
 			}
 		}
 
@@ -580,19 +579,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					return (string)GetValue(LabelProperty);
 				}), System.Windows.Threading.DispatcherPriority.Background, new object[1]); }
 			set {
-				var value1 = value;
 				if (Dispatcher.CheckAccess()) new Action<object>((v)=> {
-					if (currentEntity.Path2 != value1) {
-						currentEntity.Path2 = value1;
+					if (currentEntity.Path2 != value) {
+						currentEntity.Path2 = value;
 						IsDirty = true; IsGlobalDirty = true;
 					}
-				}).DynamicInvoke(value1);
+				}).DynamicInvoke(value);
 				else Dispatcher.Invoke(new Action<object>((v) => {
-					if (currentEntity.Path2 != value1) {
-						currentEntity.Path2 = value1;
+					if (currentEntity.Path2 != value) {
+						currentEntity.Path2 = value;
 						IsDirty = true; IsGlobalDirty = true;
 					}
-				}), System.Windows.Threading.DispatcherPriority.Background, value1);
+				}), System.Windows.Threading.DispatcherPriority.Background, value);
 			}
 		}
 
@@ -619,19 +617,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					return (bool?)GetValue(IsFlaggedProperty);
 				}), System.Windows.Threading.DispatcherPriority.Background, new object[1]); }
 			set {
-				var value1 = value;
 				if (Dispatcher.CheckAccess()) new Action<object>((v)=> {
-					if (currentEntity.IsSelected != value1) {
-						currentEntity.IsSelected = value1;
+					if (currentEntity.IsSelected != value) {
+						currentEntity.IsSelected = value;
 						IsDirty = true; IsGlobalDirty = true;
 					}
-				}).DynamicInvoke(value1);
+				}).DynamicInvoke(value);
 				else Dispatcher.Invoke(new Action<object>((v) => {
-					if (currentEntity.IsSelected != value1) {
-						currentEntity.IsSelected = value1;
+					if (currentEntity.IsSelected != value) {
+						currentEntity.IsSelected = value;
 						IsDirty = true; IsGlobalDirty = true;
 					}
-				}), System.Windows.Threading.DispatcherPriority.Background, value1);
+				}), System.Windows.Threading.DispatcherPriority.Background, value);
 			}
 		}
 

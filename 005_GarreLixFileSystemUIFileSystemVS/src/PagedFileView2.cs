@@ -483,12 +483,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 			if( pendingItems != null ) {
 				// Only unattached, never committed items are discarded; attached ones stay.
-				var items1 = from d in pendingItems
+				var items = from d in pendingItems
 							 where !d.IsAttached
 							 select d;
-				foreach( var item in items1.ToArray() ) {
-					var item1 = item;
-					pendingItems.Remove( item1 );
+				foreach( var item in items.ToArray() ) {
+					pendingItems.Remove( item );
 				}
 			}
 			foreach( var page in loadedPages ) {
@@ -498,8 +497,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							where !d.IsAttached
 							select d;
 				foreach( var item in items.ToArray() ) {
-					var item1 = item;
-					page.AlternateItems.Remove( item1 );
+					page.AlternateItems.Remove( item );
 				}
 			}
 			FileItem9.HasPending = false;

@@ -2927,13 +2927,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             var list = new List<FileEntry9>();
             foreach (AccessRoleRecord record in records)
             {
-                var v0 = record;
                 FileEntry9 item;
-                if (((RecordBase)v0).ChangeKind == ChangeKind.Added)
-                    item = new FileEntry9(v0);
+                if (((RecordBase)record).ChangeKind == ChangeKind.Added)
+                    item = new FileEntry9(record);
                 else
                 {
-                    if (!itemCache.TryGetValue(v0.RoleId.ToString(), out item))
+                    if (!itemCache.TryGetValue(record.RoleId.ToString(), out item))
                         continue;
                 }
                 item.IsModified = true;
