@@ -820,8 +820,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (criteria != null && group == criteria)
                         {
                             var ric = System.Linq.Expressions.Expression.Constant(lastEntity);
-                            string p1 = "";
-                            var exp = criteria.ToExpression(parameter, ric, false, out p1);
+                            string text = "";
+                            var exp = criteria.ToExpression(parameter, ric, false, out text);
                             // Compiling is expensive, which is why the lambda and its delegate are
                             // both stored in the cache.
                             expression = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(exp as System.Linq.Expressions.Expression, parameter);

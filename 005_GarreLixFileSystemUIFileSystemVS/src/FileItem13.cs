@@ -448,7 +448,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// dispatcher runs the callback at Background priority. With UseLiveData the value
 			// comes from the record, found again by cachedName if lost. Otherwise, or with no
 			// record, the dependency property holds the value.
-			get { var d1 = new DispatcherOperationCallback((v) =>
+			get { var callback = new DispatcherOperationCallback((v) =>
 				{
 					if (UseLiveData)
 					{
@@ -463,8 +463,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return (string)GetValue(NameProperty);
 			});
 				if (!this.Dispatcher.CheckAccess())
-                    return (string)this.Dispatcher.Invoke(d1, DispatcherPriority.Background, new object[] { null });
-                else return (string)d1(null);
+                    return (string)this.Dispatcher.Invoke(callback, DispatcherPriority.Background, new object[] { null });
+                else return (string)callback(null);
              }
 			// Writes are ignored. Name changes only through the record, and
 			// DispatchPropertyChanged copies them into NameProperty.
@@ -488,7 +488,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string Title
 		{
-			get { var d2 = new DispatcherOperationCallback((v) =>
+			get { var callback = new DispatcherOperationCallback((v) =>
 				{
 					// Until a title has been written through the setter, each read copies the
 					// record's title into the dependency property. IsDeferred is set during the
@@ -507,8 +507,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return (string)GetValue(TitleProperty);
 			});
 				if (!this.Dispatcher.CheckAccess())
-                    return (string)this.Dispatcher.Invoke(d2, DispatcherPriority.Background, new object[] { null });
-                else return (string)d2(null);
+                    return (string)this.Dispatcher.Invoke(callback, DispatcherPriority.Background, new object[] { null });
+                else return (string)callback(null);
              }
 			set {
 					SendOrPostCallback update = new SendOrPostCallback((v) =>
@@ -563,7 +563,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string Subtitle
 		{
-			get { var d4 = new DispatcherOperationCallback((v) =>
+			get { var callback = new DispatcherOperationCallback((v) =>
 				{
 					if (UseLiveData)
 					{
@@ -578,8 +578,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return (string)GetValue(SubtitleProperty);
 			});
 				if (!this.Dispatcher.CheckAccess())
-                    return (string)this.Dispatcher.Invoke(d4, DispatcherPriority.Background, new object[] { null });
-                else return (string)d4(null);
+                    return (string)this.Dispatcher.Invoke(callback, DispatcherPriority.Background, new object[] { null });
+                else return (string)callback(null);
              }
 			set {
 					SendOrPostCallback update = new SendOrPostCallback((v) =>
@@ -610,7 +610,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string Description
 		{
-			get { var d8 = new DispatcherOperationCallback((v) =>
+			get { var callback = new DispatcherOperationCallback((v) =>
 				{
 					if (UseLiveData)
 					{
@@ -625,8 +625,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return (string)GetValue(DescriptionProperty);
 			});
 				if (!this.Dispatcher.CheckAccess())
-                    return (string)this.Dispatcher.Invoke(d8, DispatcherPriority.Background, new object[] { null });
-                else return (string)d8(null);
+                    return (string)this.Dispatcher.Invoke(callback, DispatcherPriority.Background, new object[] { null });
+                else return (string)callback(null);
              }
 			set {
 					SendOrPostCallback update = new SendOrPostCallback((v) =>
@@ -657,7 +657,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string Extra
 		{
-			get { var d9 = new DispatcherOperationCallback((v) =>
+			get { var callback = new DispatcherOperationCallback((v) =>
 				{
 					if (UseLiveData)
 					{
@@ -672,8 +672,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return (string)GetValue(ExtraProperty);
 			});
 				if (!this.Dispatcher.CheckAccess())
-                    return (string)this.Dispatcher.Invoke(d9, DispatcherPriority.Background, new object[] { null });
-                else return (string)d9(null);
+                    return (string)this.Dispatcher.Invoke(callback, DispatcherPriority.Background, new object[] { null });
+                else return (string)callback(null);
              }
 			set {
 					SendOrPostCallback update = new SendOrPostCallback((v) =>
@@ -704,7 +704,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string Comment
 		{
-			get { var d10 = new DispatcherOperationCallback((v) =>
+			get { var callback = new DispatcherOperationCallback((v) =>
 				{
 					if (UseLiveData)
 					{
@@ -719,8 +719,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return (string)GetValue(CommentProperty);
 			});
 				if (!this.Dispatcher.CheckAccess())
-                    return (string)this.Dispatcher.Invoke(d10, DispatcherPriority.Background, new object[] { null });
-                else return (string)d10(null);
+                    return (string)this.Dispatcher.Invoke(callback, DispatcherPriority.Background, new object[] { null });
+                else return (string)callback(null);
              }
 			set {
 					SendOrPostCallback update = new SendOrPostCallback((v) =>

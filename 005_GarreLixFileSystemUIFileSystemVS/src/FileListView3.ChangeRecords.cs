@@ -557,10 +557,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     itemCache.Add(entry.Caption.ToString(), it);
                 }
                 it.QuerySource = this.ItemSourceRoot;
-                bool flag = ((RecordBase)it.DataContext).ChangeType == ChangeKind.Inserted;
-                bool flag2 = ((RecordBase)it.DataContext).ChangeType == ChangeKind.Updated;
-                bool flag3 = ((RecordBase)it.DataContext).ChangeType == ChangeKind.Deleted;
-                if ((flag || flag2) || flag3)
+                bool inserted = ((RecordBase)it.DataContext).ChangeType == ChangeKind.Inserted;
+                bool updated = ((RecordBase)it.DataContext).ChangeType == ChangeKind.Updated;
+                bool deleted = ((RecordBase)it.DataContext).ChangeType == ChangeKind.Deleted;
+                if ((inserted || updated) || deleted)
                 {
                     foreach (WeakReference reference in this.ObservedViews)
                     {
@@ -574,11 +574,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 // Inserts and updates go to the view's attached active page. The
                                 // continue skips RemoveItem, so only deleted records are removed
                                 // from the view.
-                                if (flag || flag2)
+                                if (inserted || updated)
                                 {
                                     if ((target.ActivePage != null) && target.ActivePage.IsAttached)
                                     {
-                                        target.ActivePage.ApplyItemChange(it, flag, flag2);
+                                        target.ActivePage.ApplyItemChange(it, inserted, updated);
                                     }
                                     continue;
                                 }

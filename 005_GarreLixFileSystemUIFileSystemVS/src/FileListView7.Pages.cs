@@ -265,12 +265,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     filterRegistry.Add(entry.Caption.ToString(), item);
                 }
                 item.Source = this.Binding;
-                bool flag = ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase) item.DataContext).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added;
-                bool flag2 = ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase) item.DataContext).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Modified;
-                bool flag3 = ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase) item.DataContext).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Deleted;
+                bool added = ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase) item.DataContext).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added;
+                bool modified = ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase) item.DataContext).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Modified;
+                bool deleted = ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase) item.DataContext).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Deleted;
                 // Observers are told only about Added, Modified or Deleted records. filterRegistry
                 // is updated for every item, whatever its change kind.
-                if (!flag && !flag2 && !flag3)
+                if (!added && !modified && !deleted)
                 {
                     continue;
                 }
@@ -289,11 +289,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             {
                                 // Added or modified items are pushed to a visible parent page, and
                                 // deleted ones are removed from the host itself.
-                                if (flag || flag2)
+                                if (added || modified)
                                 {
                                     if ((host.ParentPage != null) && host.ParentPage.IsVisible)
                                     {
-                                        host.ParentPage.UpdateItem(item, flag, flag2);
+                                        host.ParentPage.UpdateItem(item, added, modified);
                                     }
                                 }
                                 else
