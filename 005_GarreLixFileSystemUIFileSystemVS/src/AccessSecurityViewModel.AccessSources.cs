@@ -589,30 +589,30 @@ public partial class AccessSecurityViewModel : DependencyObject, IPagedDocument
 			if (Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>))
 			{
 				if (ascending == true)
-					Enum = (IEnumerable<TElement>)(((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector));
+					Enum = ((IOrderedQueryable<TElement>)Enum).ThenBy(keySelector);
 				else
-					Enum = (IEnumerable<TElement>)(((IOrderedQueryable<TElement>)Enum).ThenByDescending(keySelector));
+					Enum = ((IOrderedQueryable<TElement>)Enum).ThenByDescending(keySelector);
 			}
 			else if (Enum is IQueryable<TElement>)
 			{
 				if (ascending == true)
-					Enum = (IEnumerable<TElement>)(((IQueryable<TElement>)Enum).OrderBy(keySelector));
+					Enum = ((IQueryable<TElement>)Enum).OrderBy(keySelector);
 				else
-					Enum = (IEnumerable<TElement>)(((IQueryable<TElement>)Enum).OrderByDescending(keySelector));
+					Enum = ((IQueryable<TElement>)Enum).OrderByDescending(keySelector);
 			}
 			else if (Enum is IOrderedEnumerable<TElement>)
 			{
 				if (ascending == true)
-					Enum = (IEnumerable<TElement>)(((IOrderedEnumerable<TElement>)Enum).ThenBy(compiledKey));
+					Enum = ((IOrderedEnumerable<TElement>)Enum).ThenBy(compiledKey);
 				else
-					Enum = (IEnumerable<TElement>)(((IOrderedEnumerable<TElement>)Enum).ThenByDescending(compiledKey));
+					Enum = ((IOrderedEnumerable<TElement>)Enum).ThenByDescending(compiledKey);
 			}
 			else
 			{
 				if (ascending == true)
-					Enum = (IEnumerable<TElement>)(Enum.OrderBy(compiledKey));
+					Enum = Enum.OrderBy(compiledKey);
 				else
-					Enum = (IEnumerable<TElement>)(Enum.OrderByDescending(compiledKey));
+					Enum = Enum.OrderByDescending(compiledKey);
 			}
 		}
 	}

@@ -87,22 +87,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         private static bool IsFileVisible(Data.FileSystemVShellDB.FileItem2 d)
         {
-            return !((RecordBase)d).IsDeleted;
+            return !d.IsDeleted;
         }
 
         private static bool IsFolderVisible(FolderItem2 d)
         {
-            return !((RecordBase)d).IsDeleted;
+            return !d.IsDeleted;
         }
 
         private static bool CanShowFile(Data.FileSystemVShellDB.FileItem2 d)
         {
-            return !((RecordBase)d).IsDeleted;
+            return !d.IsDeleted;
         }
 
         private static bool CanShowFolder(FolderItem2 d)
         {
-            return !((RecordBase)d).IsDeleted;
+            return !d.IsDeleted;
         }
 
         public static readonly DependencyProperty TitleProperty = DependencyProperty.Register("Title", typeof(string), typeof(AccessSecurityViewModel), new UIPropertyMetadata(null));
@@ -311,7 +311,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         FilterExpression parsed = this.ParseFilter(root, filterText);
                         // Only a parse that returns the root node itself is accepted. Any other
                         // result leaves the outputs null and touches no cache entry.
-                        if (parsed != null && (object)root == (object)parsed)
+                        if (parsed != null && root == parsed)
                         {
                             // The record is captured as a constant inside the expression tree, so
                             // the compiled delegate is tied to that record instance.
@@ -539,7 +539,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // The static IsInitialized flag decides whether the value is read as a
                         // folder or as a file item. If the value is not of the chosen type, the
                         // as-cast yields null and the member access throws.
-                        if ((FileSystemSyncView.IsInitialized ? (object)(value as FolderItem2)._679058750 : (object)(value as Data.FileSystemVShellDB.FileItem2)._679058750) == null)
+                        if ((FileSystemSyncView.IsInitialized ? (value as FolderItem2)._679058750 : (object)(value as Data.FileSystemVShellDB.FileItem2)._679058750) == null)
                         {
                             isMember = false;
                             inner = "null";
@@ -560,7 +560,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         depth++;
                         field.Child.DataSource.Path = this.Path + "_1300151266.";
-                        if ((FileSystemSyncView.IsInitialized ? (object)(value as FolderItem2)._1300151266 : (object)(value as Data.FileSystemVShellDB.FileItem2)._1300151266) == null)
+                        if ((FileSystemSyncView.IsInitialized ? (value as FolderItem2)._1300151266 : (object)(value as Data.FileSystemVShellDB.FileItem2)._1300151266) == null)
                         {
                             isMember = false;
                             inner = "null";
@@ -579,7 +579,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         depth++;
                         field.Child.DataSource.Path = this.Path + "_1919860472.";
-                        if ((FileSystemSyncView.IsInitialized ? (object)(value as FolderItem2)._1919860472 : (object)(value as Data.FileSystemVShellDB.FileItem2)._1919860472) == null)
+                        if ((FileSystemSyncView.IsInitialized ? (value as FolderItem2)._1919860472 : (object)(value as Data.FileSystemVShellDB.FileItem2)._1919860472) == null)
                         {
                             isMember = false;
                             inner = "null";

@@ -489,7 +489,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Page index is read on the UI thread, as the window collection is owned by it;
                 // Invoke blocks until done.
-                return (int)this.Dispatcher.Invoke(new Func<int>(this.GetNextPageIndex));
+                return this.Dispatcher.Invoke(new Func<int>(this.GetNextPageIndex));
             }
             
             int startIndex = 0;
@@ -571,7 +571,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     try
                     {
                         foreach (FolderItem2 folderItem in folderItems)
-                            records.Add((DataRecord8)folderItem);
+                            records.Add(folderItem);
                     }
                     catch
                     {
@@ -632,7 +632,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     page.PendingItems = pendingItems;
                     foreach (FolderNode pendingItem in pendingItems)
                     {
-                        FolderNode node = (FolderNode)pendingItem;
+                        FolderNode node = pendingItem;
                         if (!node.IsDeleted && !page.Items.Contains(node)) 
                             page.Items.Add(node);
                     }
@@ -687,7 +687,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     page.FileRecords = fileItems;
                     foreach (Data.FileSystemVShellDB.FileItem2 fileItem in fileItems)
                     {
-                        lastRecord = (DataRecord8)fileItem;
+                        lastRecord = fileItem;
                         recordCount++;
                     }
                 }
@@ -703,7 +703,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     page.FolderRecords = folderItems;
                     foreach (FolderItem2 folderItem in folderItems)
                     {
-                        lastRecord = (DataRecord8)folderItem;
+                        lastRecord = folderItem;
                         recordCount++;
                     }
                 }            
@@ -725,7 +725,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (!(this.Dispatcher.CheckAccess()))
             {
                 // Pages are created on the UI thread because FolderGroup is bound to the view.
-                return (FolderGroup)this.Dispatcher.Invoke(new Func<FolderGroup>(this.CreatePage));
+                return this.Dispatcher.Invoke(new Func<FolderGroup>(this.CreatePage));
             }
 
             FolderGroup page = new FolderGroup();
@@ -925,7 +925,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     List<FileEntry8> entries = new List<FileEntry8>();
                     foreach (EntryRecord table in records)
                     {
-                        FileEntry8 vm = new FileEntry8((FileRecord9)table);
+                        FileEntry8 vm = new FileEntry8(table);
                         vm.IsNew = true;
                         FileEntry8.HasNewItems = true;
                         entries.Add(vm);
@@ -991,7 +991,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     List<PageChange> changes = new List<PageChange>();
                     foreach (AssocRecord table in records)
                     {
-                        PageChange vm = new PageChange((PageRecord)table);
+                        PageChange vm = new PageChange(table);
                         vm.IsDirty = true;
                         PageChange.IsGlobalDirty = true;
                         changes.Add(vm);

@@ -473,7 +473,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // Leading whitespace is skipped before token parsing starts. Tokens are then
                 // consumed in strict mode until input ends, a parse fails, or no successor exists.
                 // A failed parse clears p, so no filter is applied.
-                QueryParser.SkipWhitespace(0, text, (List<QueryToken>)null, true, ref matchCounts);
+                QueryParser.SkipWhitespace(0, text, null, true, ref matchCounts);
                 currentPos = (currentPos + matchCounts);
                 QueryToken.Mode = QueryToken.ParseMode.Strict;
                 bool stopProcessing = false;

@@ -98,9 +98,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					recordCache[data.Label.ToString()] = record;
 				else recordCache.Add(data.Label.ToString(), record);
 				record.OwnerReference = RecordTable;
-				bool added = ((RecordBase)record.Record).State == ChangeKind.Added;
-				bool modified = ((RecordBase)record.Record).State == ChangeKind.Modified;
-				bool deleted = ((RecordBase)record.Record).State == ChangeKind.Deleted;
+				bool added = record.Record.State == ChangeKind.Added;
+				bool modified = record.Record.State == ChangeKind.Modified;
+				bool deleted = record.Record.State == ChangeKind.Deleted;
 				if (added || modified || deleted)
 				{
 					// Listeners are held weakly; collected hosts are skipped. Deletions go to
@@ -154,13 +154,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			foreach (RecordBase item in records)
 			{
 				ApplicationRecordAlt record = (ApplicationRecordAlt)item;
-				if (((RecordBase)record).State == ChangeKind.Added)
+				if (record.State == ChangeKind.Added)
 					node = CreateNode(record);
 				else
 				{
 					// An unknown, non-added record is skipped. Nodes collected before and after it
 					// are still notified.
-					if (!recordCache.TryGetValue(((FileRecord15)record).Label.ToString(), out node)) continue;
+					if (!recordCache.TryGetValue(record.Label.ToString(), out node)) continue;
 				}
 				node.IsRefreshed = true;
 				FileChangeRecord.RefreshPending = true;
@@ -558,7 +558,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					FileChangeRecord node;
 					// Pinned records keep one shared node per label in recordCache. A reload swaps
 					// the Record inside that node, so views holding the node see the new data.
-					if (((RecordBase)record).IsPinned)
+					if (record.IsPinned)
 					{
 						if (recordCache.TryGetValue(record.Label.ToString(), out node))
 							node.Entity = record;
@@ -666,7 +666,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FileChangeRecord node;
 			foreach (FileRecord15 record in records)
 			{
-				if (((RecordBase)record).IsPinned)
+				if (record.IsPinned)
 				{
 					if (recordCache.TryGetValue(record.Label.ToString(), out node))
 						node.Entity = record;

@@ -36,11 +36,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // so the key is d.__577856699.
                 if ((SortContext.CachedMemberSource == null)) {
                     System.Linq.Expressions.MemberExpression member;
-                    member = System.Linq.Expressions.Expression.PropertyOrField(((System.Linq.Expressions.Expression)(parameter)), "__577856699");
+                    member = System.Linq.Expressions.Expression.PropertyOrField(parameter, "__577856699");
                     System.Linq.Expressions.ParameterExpression[] parameters;
                     parameters = new System.Linq.Expressions.ParameterExpression[1];
                     parameters[0] = parameter;
-                    keySelector = (System.Linq.Expressions.Expression.Lambda(((System.Linq.Expressions.Expression)(member)), parameters) as System.Linq.Expressions.Expression<System.Func<TSource, System.String>>);
+                    keySelector = (System.Linq.Expressions.Expression.Lambda(member, parameters) as System.Linq.Expressions.Expression<System.Func<TSource, System.String>>);
                 }
                 else {
                     // With a cached member source, the member is read off that source expression
@@ -48,11 +48,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // be built from the same parameter, or the lambda refers to an unbound
                     // variable and fails when compiled or translated.
                     System.Linq.Expressions.MemberExpression cachedMember;
-                    cachedMember = System.Linq.Expressions.Expression.PropertyOrField(((System.Linq.Expressions.Expression)(SortContext.CachedMemberSource)), "__577856699");
+                    cachedMember = System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "__577856699");
                     System.Linq.Expressions.ParameterExpression[] parameters;
                     parameters = new System.Linq.Expressions.ParameterExpression[1];
                     parameters[0] = parameter;
-                    keySelector = (System.Linq.Expressions.Expression.Lambda(((System.Linq.Expressions.Expression)(cachedMember)), parameters) as System.Linq.Expressions.Expression<System.Func<TSource, System.String>>);
+                    keySelector = (System.Linq.Expressions.Expression.Lambda(cachedMember, parameters) as System.Linq.Expressions.Expression<System.Func<TSource, System.String>>);
                 }
                 // The compiled delegate serves the in-memory branches, and the expression tree
                 // serves the queryable branches. Both are produced before the sequence's shape is
@@ -128,7 +128,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The source must be expressed in terms of the given parameter. The cast to
                 // Expression<Func<TSource, string>> yields null, and Compile then throws, when the
                 // parameter type is not TSource.
-                keySelector = (System.Linq.Expressions.Expression.Lambda(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.PropertyOrField(source, "__577856699"))), new System.Linq.Expressions.ParameterExpression[1] {
+                keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "__577856699"), new System.Linq.Expressions.ParameterExpression[1] {
                             parameter}) as System.Linq.Expressions.Expression<System.Func<TSource, System.String>>);
                 System.Func<TSource, System.String> compiledSelector;
                 compiledSelector = keySelector.Compile();

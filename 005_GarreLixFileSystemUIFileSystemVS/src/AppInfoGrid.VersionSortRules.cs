@@ -36,7 +36,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             // The compiled delegate is used only on in-memory sequences; query
                             // providers get the expression tree x so the ordering can be
                             // translated, for example into SQL by LINQ to SQL.
-                            var d = x.Compile() as System.Func<T , string>;
+                            var d = x.Compile();
                             
                             // The ordered-queryable test must come before the plain queryable
                             // test, because every ordered queryable is also a queryable. Swapping
@@ -84,7 +84,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             // nested object while the lambda still takes the item as its
                             // parameter.
                             var x = ( global::System.Linq.Expressions.Expression.Lambda( global::System.Linq.Expressions.Expression.PropertyOrField( memberSource ,"__1507389540" ) , new global::System.Linq.Expressions.ParameterExpression[] { parameterExpr } ) as global::System.Linq.Expressions.Expression<global::System.Func<T , string>> );
-                            var d = ( x.Compile() as System.Func<T , string> );
+                            var d =  x.Compile() ;
                             
                             if( Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>) ) {
                                 if (isAscending)
@@ -240,7 +240,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             // The string cast turns null for a non-string member, and the Compile
                             // call on the next line would then throw.
                             var x = global::System.Linq.Expressions.Expression.Lambda( global::System.Linq.Expressions.Expression.PropertyOrField( (SortContext.CachedMemberSource == null)? p : SortContext.CachedMemberSource, "__285682996" ) , p ) as global::System.Linq.Expressions.Expression<global::System.Func<T , string>>;
-                            var d = x.Compile() as System.Func<T , string>;
+                            var d = x.Compile();
 
                             // The order of the type tests matters: the ordered forms come first so
                             // that an existing ordering is extended rather than replaced.
@@ -280,7 +280,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             // overload without a parameter in the same sort context.
                             SortContext.CachedParameter = parameterExpr;
                             var x = ( global::System.Linq.Expressions.Expression.Lambda( global::System.Linq.Expressions.Expression.PropertyOrField( memberSource ,"__285682996" ) , new global::System.Linq.Expressions.ParameterExpression[] { parameterExpr } ) as global::System.Linq.Expressions.Expression<global::System.Func<T , string>> );
-                            var d = ( x.Compile() as System.Func<T , string> );
+                            var d =  x.Compile() ;
                             
                             if( Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>) ) {
                                 if (isAscending)
@@ -412,7 +412,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 	                        bool isAscending = ascending != null ? (bool)ascending : DefaultAscending;
                             var p = ( SortContext.CachedParameter == null )? global::System.Linq.Expressions.Expression.Parameter( typeof( ItemType ) , "d" ) : SortContext.CachedParameter;
                             var x = global::System.Linq.Expressions.Expression.Lambda( global::System.Linq.Expressions.Expression.PropertyOrField( (SortContext.CachedMemberSource == null)? p : SortContext.CachedMemberSource, "_22386139" ) , p ) as global::System.Linq.Expressions.Expression<global::System.Func<T , string>>;
-                            var d = x.Compile() as System.Func<T , string>;
+                            var d = x.Compile();
 
                             // An already ordered query receives a ThenBy key, and an unordered one
                             // starts a new ordering.
@@ -452,7 +452,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             // cached parameter afterwards.
                             SortContext.CachedParameter = parameterExpr;
                             var x = ( global::System.Linq.Expressions.Expression.Lambda( global::System.Linq.Expressions.Expression.PropertyOrField( memberSource ,"_22386139" ) , new global::System.Linq.Expressions.ParameterExpression[] { parameterExpr } ) as global::System.Linq.Expressions.Expression<global::System.Func<T , string>> );
-                            var d = ( x.Compile() as System.Func<T , string> );
+                            var d =  x.Compile() ;
                             
                             if( Enum is System.Linq.IOrderedQueryable<T> && (Enum as System.Linq.IQueryable<T>).Expression.Type == typeof(System.Linq.IOrderedQueryable<T>) ) {
                                 if (isAscending)

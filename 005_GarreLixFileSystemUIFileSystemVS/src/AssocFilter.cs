@@ -75,13 +75,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // Grouping and negation appear only in attached nodes.
             if(!isDetached)
             {
-                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "(", ((GarreLix.FileSystem.UI.FileSystemVShellDB.FieldMeta)(null))));
+                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "(", null));
                 vld.Description = "Sub-expression";
                 this.grammarItems.Add(vld);
             }
             if(!isDetached)
             {
-                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "!", ((GarreLix.FileSystem.UI.FileSystemVShellDB.FieldMeta)(null))));
+                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "!", null));
                 vld.Description = "Not";
                 this.grammarItems.Add(vld);
             }
@@ -90,7 +90,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             this.Entries = new System.Collections.ObjectModel.ObservableCollection<GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor>();
             if(!isDetached)
             {
-                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "(", ((GarreLix.FileSystem.UI.FileSystemVShellDB.FieldMeta)(null))));
+                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "(", null));
                 vld.Description = "Sub-expression";
                 this.Entries.Add(vld);
             }
@@ -247,7 +247,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     reference = System.Linq.Expressions.Expression.PropertyOrField(reference, "__2045809573");
                 }
                 expr = this.AccessRoleRefFilter.ToExpression(System.Linq.Expressions.Expression.PropertyOrField(source, "__2045809573"), reference, describe, out tempMbrName);
-                description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("AccessRoleRef", ((string)(null))), tempMbrName) : "");
+                description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("AccessRoleRef", null), tempMbrName) : "");
                 return expr;
             }
             else
@@ -259,7 +259,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         reference = System.Linq.Expressions.Expression.PropertyOrField(reference, "__491320665");
                     }
                     expr = this.AccessSecurityRefFilter.ToExpression(System.Linq.Expressions.Expression.PropertyOrField(source, "__491320665"), reference, describe, out tempMbrName);
-                    description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("AccessSecurityRef", ((string)(null))), tempMbrName) : "");
+                    description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("AccessSecurityRef", null), tempMbrName) : "");
                     return expr;
                 }
                 else
@@ -271,7 +271,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             reference = System.Linq.Expressions.Expression.PropertyOrField(reference, "_1300151266");
                         }
                         expr = this.FolderEntryRefFilter.ToExpression(System.Linq.Expressions.Expression.PropertyOrField(source, "_1300151266"), reference, describe, out tempMbrName);
-                        description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("FolderEntryRef", ((string)(null))), tempMbrName) : "");
+                        description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("FolderEntryRef", null), tempMbrName) : "");
                         return expr;
                     }
                     else

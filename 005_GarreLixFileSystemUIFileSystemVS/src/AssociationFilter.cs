@@ -42,7 +42,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        field    =  new FieldDescriptor2(typeof (ShellRow),typeof (string),"__661386167","AssocID",false,false);}
              
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("__661386167","AssocID" , (FieldMeta)field);
+                item  = new FieldDescriptor ("__661386167","AssocID" , field);
                 _fields.Add (item);
             }
             {
@@ -53,7 +53,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        field    =  new FieldDescriptor2(typeof (ShellRow),typeof (string),"_1307441159","Note",true,false);}
              
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("_1307441159","Note" , (FieldMeta)field);
+                item  = new FieldDescriptor ("_1307441159","Note" , field);
                 _fields.Add (item);
             }
             // These two entries carry no FieldMeta. They are the link tokens handled by

@@ -60,7 +60,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       // source was built on.
       if(SortContext.CachedMemberSource == null)
       {
-        member = Expression.PropertyOrField((Expression)parameter, "_1879619971");
+        member = Expression.PropertyOrField(parameter, "_1879619971");
       }
       else
       {
@@ -69,7 +69,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       // The cast gives null unless the lambda is exactly Func<T, String>. That needs T to match
       // the parameter type (ItemType, or the cached parameter's type) and the member to be a String.
       // Otherwise Compile below throws a NullReferenceException.
-      sortExpression = Expression.Lambda((Expression)member, new[]{parameter}) as Expression<Func<T, String>>;
+      sortExpression = Expression.Lambda(member, new[]{parameter}) as Expression<Func<T, String>>;
       
       Func<T, String> expressionDelegate = sortExpression.Compile();
       // The switch tests its type cases in order and takes the default branch only when none
@@ -145,8 +145,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       var target = source;
       // The member is read from the caller's source expression, which must be built on the given
       // parameter; otherwise the lambda refers to an unbound parameter and Compile fails.
-      var member = Expression.PropertyOrField((Expression)target, "_1879619971");
-      Expression<Func<T, String>> sortExpression = Expression.Lambda((Expression)member, new[]{parameter}) as Expression<Func<T, String>>;
+      var member = Expression.PropertyOrField(target, "_1879619971");
+      Expression<Func<T, String>> sortExpression = Expression.Lambda(member, new[]{parameter}) as Expression<Func<T, String>>;
       
       // The delegate is compiled on every call, even on query branches that use only the
       // expression tree.

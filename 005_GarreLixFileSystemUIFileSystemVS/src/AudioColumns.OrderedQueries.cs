@@ -221,7 +221,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// case the tree filter runs in the database; otherwise the delegate runs in
 					// memory.
 					if (Cache is IQueryable<ItemType>)
-						Cache = ((IQueryable<ItemType>)Cache.AsQueryable()).Where(FuncFilter);
+						Cache = Cache.AsQueryable().Where(FuncFilter);
 					else
 						Cache = Cache.Where(CombinedFilter != null ? CombinedFilter : QueryFilter);
 				}
@@ -360,7 +360,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FuncFilter != null)
 				{
 					if (Cache is IQueryable<ItemType>)
-						Cache = ((IQueryable<ItemType>)Cache.AsQueryable()).Where(FuncFilter);
+						Cache = Cache.AsQueryable().Where(FuncFilter);
 					else
 						Cache = Cache.Where(CombinedFilter != null ? CombinedFilter : QueryFilter);
 				}
@@ -497,7 +497,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FuncFilter != null)
 				{
 					if (Cache is IQueryable<ItemType>)
-						Cache = ((IQueryable<ItemType>)Cache.AsQueryable()).Where(FuncFilter);
+						Cache = Cache.AsQueryable().Where(FuncFilter);
 					else
 						Cache = Cache.Where(CombinedFilter != null ? CombinedFilter : QueryFilter);
 				}

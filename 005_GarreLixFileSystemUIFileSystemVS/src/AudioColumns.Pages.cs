@@ -138,9 +138,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (itemsByKey.ContainsKey(record.Label.ToString()))itemsByKey[record.Label.ToString()] = item;
 				else itemsByKey.Add(record.Label.ToString(), item);
 				item.Owner = this.DataQuery;
-				bool isAdded = ((RecordBase)item.Record).ChangeState == ChangeKind.Added;
-				bool isModified = ((RecordBase)item.Record).ChangeState == ChangeKind.Modified;
-				bool isDeleted = ((RecordBase)item.Record).ChangeState == ChangeKind.Deleted;
+				bool isAdded = item.Record.ChangeState == ChangeKind.Added;
+				bool isModified = item.Record.ChangeState == ChangeKind.Modified;
+				bool isDeleted = item.Record.ChangeState == ChangeKind.Deleted;
 				if (
 				isAdded || isModified || isDeleted) {
 					foreach (WeakReference reference in Observers) {
@@ -183,7 +183,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			foreach (AudioRecordAlt record in
 				records) {
 				ListItem item;
-				if (((RecordBase)record).ChangeState == ChangeKind.Added)item = WrapEntry(record); else {
+				if (record.ChangeState == ChangeKind.Added)item = WrapEntry(record); else {
 					if (!itemsByKey.TryGetValue(record.Label.ToString(), out item))continue;
 				}
 				item.IsModified = true;

@@ -370,7 +370,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 int cb = 0;
                 int v = 0;
                 // Skips leading whitespace and moves the cursor past it before the first token.
-                QueryParser.SkipWhitespace(0, d, (System.Collections.Generic.List<QueryToken>) null, true, ref v);
+                QueryParser.SkipWhitespace(0, d, null, true, ref v);
                 cb += v;
                 QueryToken.Mode = QueryToken.ParseMode.Strict;
                 bool s = false;
@@ -635,7 +635,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             foreach(var vd in groups) {
                 if(vd.SecondarySortedItems == null || vd.SecondarySortedItems.Count == 0) continue;
                 foreach(var g in vd.SecondarySortedItems) {
-                    var d = g as ListItem;
+                    var d = g;
                     // Each item is prepared before the insert check.
                     d._2118510386();
                     // Only items not yet stored are inserted. The flag and the Inserted mode are
@@ -662,7 +662,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             pendingAdds = null;
             if(pendingItems != null) {
                 foreach(var g in pendingItems) {
-                    var d = g as ListItem;
+                    var d = g;
                     // Only items already stored are queued for removal, since unsaved ones have
                     // nothing to delete.
                     if(d.__1267499714) DataQuery.RemoveOnSubmit(d._960416491 as GarreLix.FileSystem.Data.FileSystemVShellDB.AudioRecordAlt);

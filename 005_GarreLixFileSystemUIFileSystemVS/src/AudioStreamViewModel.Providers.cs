@@ -385,7 +385,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (filterLambda != null)
 						{
 							ParameterExpression sharedParameter = SharedWhere.Parameters[0];
-							UnaryExpression notHidden = Expression.Not((Expression)Expression.PropertyOrField(sharedParameter, "IsHidden"));
+							UnaryExpression notHidden = Expression.Not(Expression.PropertyOrField(sharedParameter, "IsHidden"));
 							// Result: (!IsHidden || SharedWhere) && filter. Items that are not
 							// hidden pass the shared condition; hidden items must meet it.
 							whereExpression = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(
@@ -395,7 +395,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						else
 						{
 							ParameterExpression sharedParameter = SharedWhere.Parameters[0];
-							UnaryExpression notHidden = Expression.Not((Expression)Expression.PropertyOrField(sharedParameter, "IsHidden"));
+							UnaryExpression notHidden = Expression.Not(Expression.PropertyOrField(sharedParameter, "IsHidden"));
 							whereExpression = Expression.Lambda<Func<ItemType, bool>>(Expression.OrElse(notHidden, SharedWhere.Body), sharedParameter);
 							whereFunc = whereExpression.Compile();
 						}

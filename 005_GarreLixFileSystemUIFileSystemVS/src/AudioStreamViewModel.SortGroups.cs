@@ -47,7 +47,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         // The getter is looked up by name across public and non-public instance
                         // members. If FileRecord12 loses a parameterless get_Label, GetMethod
                         // returns null and Expression.Property will throw.
-                        System.Linq.Expressions.MemberExpression keymember = System.Linq.Expressions.Expression.Property(((System.Linq.Expressions.Expression)(keyparm)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12).GetMethod("get_Label", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[0], null));
+                        System.Linq.Expressions.MemberExpression keymember = System.Linq.Expressions.Expression.Property(keyparm, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12).GetMethod("get_Label", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[0], null));
                         System.Linq.Expressions.ParameterExpression[] keyparms = new System.Linq.Expressions.ParameterExpression[1];
                         keyparms[0] = keyparm;
                         enumerable2 = System.Linq.Queryable.OrderBy(asqueryable, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, string>>(keymember, keyparms));
@@ -65,7 +65,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     if (Source is System.Linq.IQueryable<ItemType>) {
                         System.Linq.IQueryable<ItemType> asqueryable2 = System.Linq.Queryable.AsQueryable<ItemType>(Source);
                         System.Linq.Expressions.ParameterExpression keyparm2 = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                        System.Linq.Expressions.MemberExpression keymember2 = System.Linq.Expressions.Expression.Property(((System.Linq.Expressions.Expression)(keyparm2)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12).GetMethod("get_Label", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[0], null));
+                        System.Linq.Expressions.MemberExpression keymember2 = System.Linq.Expressions.Expression.Property(keyparm2, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12).GetMethod("get_Label", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[0], null));
                         System.Linq.Expressions.ParameterExpression[] keyparms2 = new System.Linq.Expressions.ParameterExpression[1];
                         keyparms2[0] = keyparm2;
                         enumerable2 = System.Linq.Queryable.OrderByDescending(asqueryable2, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, string>>(keymember2, keyparms2));
@@ -173,13 +173,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // A queryable sequence receives the expression tree so the filter can be
                     // translated by the provider. Any other sequence receives the compiled
                     // delegate.
-                    if ((((System.Collections.Generic.IEnumerable<ItemType>)(enumerable2)) is System.Linq.IQueryable<ItemType>)) {
-                        enumerable2 = System.Linq.Queryable.Where(System.Linq.Queryable.AsQueryable(((System.Collections.Generic.IEnumerable<ItemType>)(enumerable2))), condition);
+                    if ((enumerable2 is System.Linq.IQueryable<ItemType>)) {
+                        enumerable2 = System.Linq.Queryable.Where(System.Linq.Queryable.AsQueryable(enumerable2), condition);
                     }
                     else {
                         // The combined delegate is used if one was built, otherwise the single
                         // predicate.
-                        enumerable2 = System.Linq.Enumerable.Where(((System.Collections.Generic.IEnumerable<ItemType>)(enumerable2)), _condition != null ? _condition : state.Predicate);
+                        enumerable2 = System.Linq.Enumerable.Where(enumerable2, _condition != null ? _condition : state.Predicate);
                     }
                 }
                 return enumerable2;

@@ -319,7 +319,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	                };
 	                if (!Dispatcher.CheckAccess()) 
 	                {
-	                    return (int)Dispatcher.Invoke((System.Delegate)getter, new object[]{});
+	                    return (int)Dispatcher.Invoke(getter, new object[]{});
 	                }
 	                return getter();
 	        }

@@ -510,7 +510,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // use the combined delegate if one exists, else the plain predicate.
                     if(items is IQueryable<TItem>)
                         items = (items as IQueryable<TItem>).Where(filter);
-                    else items = (items as IEnumerable<TItem>).Where(
+                    else items = items.Where(
                         combined ?? predicate);
                 }
                 return items;
@@ -647,7 +647,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (items is IQueryable<TItem>) items = (items as
                             IQueryable<TItem>).Where(filter);
-                    else items = (items as IEnumerable<TItem>).Where(
+                    else items = items.Where(
                             combined ?? predicate);
                 }
                 return items;
@@ -776,7 +776,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (items is IQueryable<TItem>) items = (items as
                             IQueryable<TItem>).Where(filter);
-                    else items = (items as IEnumerable<TItem>).Where(
+                    else items = items.Where(
                             combined ?? predicate);
                 }
                 return items;

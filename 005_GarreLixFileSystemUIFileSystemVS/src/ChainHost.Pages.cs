@@ -364,12 +364,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		
 		public void AddItem(FileEntry3 entry)
 		{
-			FileSource.AddToEntitySet(entry.Record as AuditRecord);
+			FileSource.AddToEntitySet(entry.Record);
 		}
 		
 		public void RemoveItem(FileEntry3 entry)
 		{
-			FileSource.RemoveFromEntitySet(entry.Record as AuditRecord);
+			FileSource.RemoveFromEntitySet(entry.Record);
 		}
 		
 		public void LoadPageItems(IPageSource page)
@@ -387,7 +387,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if (currentpage.ResultColumns == null) return;
 				foreach (AuditRecord v in currentpage.ResultColumns)
 				{
-					l.Add(v as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11);
+					l.Add(v);
 				}
 			}
 			else
@@ -400,7 +400,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				{
 					foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor v in currentpage.ResultRows)
 					{
-						l.Add(v as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11);
+						l.Add(v);
 					}
 				}
 				catch
@@ -442,8 +442,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			
 			if (currentpage.Items.Count > 0)
 			{
-				currentpage.FirstItem = (FileEntry3)currentpage.Items[0];
-				currentpage.LastItem = (FileEntry3)currentpage.Items[currentpage.Items.Count - 1];
+				currentpage.FirstItem = currentpage.Items[0];
+				currentpage.LastItem = currentpage.Items[currentpage.Items.Count - 1];
 			}
 			
 			// Only page 0 also shows the pending items, skipping deleted ones and duplicates.
@@ -1016,10 +1016,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 		}
 
-		private static bool IsActiveFile(AuditRecord d) { return !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsDeleted; }
-		private static bool IsActiveFolder(GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor d) { return !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsDeleted; }
-		private static bool IsActiveFileEntry(AuditRecord d) { return !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsDeleted; }
-		private static bool IsActiveFolderEntry(GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor d) { return !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d).IsDeleted; }
+		private static bool IsActiveFile(AuditRecord d) { return !d.IsDeleted; }
+		private static bool IsActiveFolder(GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor d) { return !d.IsDeleted; }
+		private static bool IsActiveFileEntry(AuditRecord d) { return !d.IsDeleted; }
+		private static bool IsActiveFolderEntry(GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor d) { return !d.IsDeleted; }
 	}
 }
 #pragma warning restore 1591

@@ -616,7 +616,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (!column.IsVisible)
 			{
 				if (!FileSystemSyncView.IsInitialized)
-					FileSource.InsertOnSubmit(column.Record as AuditRecord);
+					FileSource.InsertOnSubmit(column.Record);
 				else
 					ApplicationSource.InsertOnSubmit(column.Record as ColumnDescriptor);
 				column.IsVisible = true;
@@ -659,7 +659,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (column.IsVisible)
 					{
 						if (!FileSystemSyncView.IsInitialized)
-							FileSource.DeleteOnSubmit15(column.Record as AuditRecord);
+							FileSource.DeleteOnSubmit15(column.Record);
 						else
 							ApplicationSource.DeleteOnSubmit15(column.Record as ColumnDescriptor);
 					}
@@ -865,9 +865,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else
 					item.Repository = ApplicationSource;
 
-				bool added = ((RecordBase)item.Record).Kind == ChangeKind.Added;
-				bool modified = ((RecordBase)item.Record).Kind == ChangeKind.Modified;
-				bool removed = ((RecordBase)item.Record).Kind == ChangeKind.Removed;
+				bool added = item.Record.Kind == ChangeKind.Added;
+				bool modified = item.Record.Kind == ChangeKind.Modified;
+				bool removed = item.Record.Kind == ChangeKind.Removed;
 
 				if (added || modified || removed)
 					foreach (WeakReference reference in ViewListeners)
@@ -919,17 +919,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			foreach (AuditRecord entity in status)
 			{
 				FileEntry3 width;
-				if (((RecordBase)entity).Kind != ChangeKind.Added)
+				if (entity.Kind != ChangeKind.Added)
 				{
 					// A non-added record missing from the cache is skipped. The rest of the batch
 					// is still passed to NotifyItemsChanged.
-					if (!itemCache.TryGetValue(String.Concat(((FileRecord11)entity).Name2.ToString(), ":", ((FileRecord11)entity).Label.ToString()), out width))
+					if (!itemCache.TryGetValue(String.Concat(entity.Name2.ToString(), ":", entity.Label.ToString()), out width))
 						continue;
 				}
 				else
 				{
 					// Added records have no cache entry yet, so a new entry wraps the record.
-					width = new FileEntry3((FileRecord11)entity);
+					width = new FileEntry3(entity);
 				}
 				width.IsModified = true;
 				FileEntry3.IsGlobalModified = true;

@@ -467,7 +467,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private int GetNextPageIndex()
 		{
-			if (!Dispatcher.CheckAccess()) return (int)Dispatcher.Invoke(new Func<int>(GetNextPageIndex));
+			if (!Dispatcher.CheckAccess()) return Dispatcher.Invoke(new Func<int>(GetNextPageIndex));
 			if (cachedPages == null) cachedPages = new ObservableCollection<ItemListModel>();
 			else if (cachedPages.Count > 0) return cachedPages[cachedPages.Count - 1].PageCount + 1;
 			return 0;
@@ -532,7 +532,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private ItemListModel CreatePage()
 		{
-			if (!Dispatcher.CheckAccess()) return (ItemListModel)Dispatcher.Invoke(new Func<ItemListModel>(CreatePage));
+			if (!Dispatcher.CheckAccess()) return Dispatcher.Invoke(new Func<ItemListModel>(CreatePage));
 			return new ItemListModel();
 		}
 
@@ -563,7 +563,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			list.IsLoaded = true;
 			List<DataRecord7> records;
 			if (!heldRecords.TryGetValue(list, out records)) return;
-			EntitySource store = FileSystemSyncView.IsInitialized ? (EntitySource)EntryTable : FolderTable;
+			EntitySource store = FileSystemSyncView.IsInitialized ? EntryTable : FolderTable;
 			foreach (DataRecord7 record in records)
 			{
 				ColumnEntry2 item;

@@ -29,7 +29,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             public override FileSystemVShellDB.AppendResult Next {
 				get
 				{
-                    return (FileSystemVShellDB.AppendResult)null;
+                    return null;
 				}
 				set {}
 			}
@@ -72,7 +72,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // instead of directly from the parameter. This lets the sort reach a nested
                 // member. The lambda is cast to a string-keyed selector over TElement, so the
                 // member must be a string on whatever the source expression yields.
-                System.Linq.Expressions.Expression<Func<TElement, String>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource == null ? (System.Linq.Expressions.Expression)keyParameter : SortContext.CachedMemberSource, "_1356778624"), keyParameter) as System.Linq.Expressions.Expression<Func<TElement, String>>);
+                System.Linq.Expressions.Expression<Func<TElement, String>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource == null ? keyParameter : SortContext.CachedMemberSource, "_1356778624"), keyParameter) as System.Linq.Expressions.Expression<Func<TElement, String>>);
                 // The compiled delegate is used only by the in-memory branches below. Queryable
                 // sources receive the expression tree so LINQ to SQL can translate the ordering
                 // into the query.
@@ -233,7 +233,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							// so later markers in ColumnSource are ignored.
 							if(column is  GroupMarker)
 							{
-								columns.Add((FileSystemVShellDB.AppendResult)column);
+								columns.Add(column);
 								break;
 							}
 						}
@@ -291,7 +291,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             public override FileSystemVShellDB.AppendResult Next {
 				get
 				{
-                    return (FileSystemVShellDB.AppendResult)null;
+                    return null;
 				}
 				set {}
 			}
@@ -322,7 +322,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Shares the cached SortContext parameter when one exists, so this selector fits
 				// into expressions already built over it.
 				System.Linq.Expressions.ParameterExpression keyParameter = SortContext.CachedParameter == null ? System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter;
-                System.Linq.Expressions.Expression<Func<TElement, String>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource == null ? (System.Linq.Expressions.Expression)keyParameter : SortContext.CachedMemberSource, "_2040888423"), keyParameter) as System.Linq.Expressions.Expression<Func<TElement, String>>);
+                System.Linq.Expressions.Expression<Func<TElement, String>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource == null ? keyParameter : SortContext.CachedMemberSource, "_2040888423"), keyParameter) as System.Linq.Expressions.Expression<Func<TElement, String>>);
                 System.Func<TElement, String> compiledKeySelector = keySelector.Compile();
 
 				// Ordered forms are tested first so an existing ordering is extended with ThenBy
@@ -459,7 +459,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							// Only the first GroupMarker is appended.
 							if(column is  GroupMarker)
 							{
-								columns.Add((FileSystemVShellDB.AppendResult)column);
+								columns.Add(column);
 								break;
 							}
 						}
@@ -510,7 +510,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             public override FileSystemVShellDB.AppendResult Next {
 				get
 				{
-                    return (FileSystemVShellDB.AppendResult)null;
+                    return null;
 				}
 				set {}
 			}
@@ -541,7 +541,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Uses the cached SortContext parameter when present so all key selectors share a
 				// single parameter.
 				System.Linq.Expressions.ParameterExpression keyParameter = SortContext.CachedParameter == null ? System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter;
-                System.Linq.Expressions.Expression<Func<TElement, String>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource == null ? (System.Linq.Expressions.Expression)keyParameter : SortContext.CachedMemberSource, "__918808099"), keyParameter) as System.Linq.Expressions.Expression<Func<TElement, String>>);
+                System.Linq.Expressions.Expression<Func<TElement, String>> keySelector = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource == null ? keyParameter : SortContext.CachedMemberSource, "__918808099"), keyParameter) as System.Linq.Expressions.Expression<Func<TElement, String>>);
                 System.Func<TElement, String> compiledKeySelector = keySelector.Compile();
 
 				// IOrderedQueryable is tested before IQueryable and IOrderedEnumerable before

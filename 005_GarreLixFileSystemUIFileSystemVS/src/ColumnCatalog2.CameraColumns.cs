@@ -16,7 +16,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Every step here reports notLast as true, so a chain walk continues for as long
                 // as a _Next step exists.
                 notLast = true;
-                result = this as AppendResult;
+                result = this;
                 // A null direction falls back to DefaultAscending. The resulting flag is the only
                 // thing that selects between the two sorting calls in each branch below.
                 var descending = direction.HasValue ? direction.Value : DefaultAscending;
@@ -83,7 +83,7 @@ if (SortContext.CachedMemberSource == null)
             public override void Append<TEnum>(ParameterExpression ParameterExpr, System.Linq.Expressions.Expression memberSource, ref IEnumerable<TEnum> Enum, Nullable<bool> direction, out AppendResult result, out bool notLast)
             {
                 notLast = true;
-                result = this as AppendResult;
+                result = this;
                 // This resolves the requested direction the same way as the shorter overload, so
                 // both entry points treat a null direction alike.
                 var descending = direction.HasValue ? direction.Value : DefaultAscending;
@@ -219,7 +219,7 @@ if (SortContext.CachedMemberSource == null)
                             {
                                 // If that SummaryColumn is not an AppendResult, the `as` cast adds
                                 // a null entry to the list.
-                                list.Add(ch as AppendResult);
+                                list.Add(ch);
                                 // Only the first SummaryColumn found is added, so a duplicate
                                 // summary entry cannot appear.
                                 break;
@@ -283,7 +283,7 @@ if (SortContext.CachedMemberSource == null)
             public override void Append<TEnum>(ref IEnumerable<TEnum> Enum, Nullable<bool> direction, out AppendResult result, out bool notLast)
             {
                 notLast = true;
-                result = this as AppendResult;
+                result = this;
                 // When no direction is passed, the step's DefaultAscending value decides. The
                 // parameterless Append overload always takes this path.
                 var descending = direction.HasValue ? direction.Value : DefaultAscending;
@@ -346,7 +346,7 @@ if (SortContext.CachedMemberSource == null)
             public override void Append<TEnum>(ParameterExpression ParameterExpr, System.Linq.Expressions.Expression memberSource, ref IEnumerable<TEnum> Enum, Nullable<bool> direction, out AppendResult result, out bool notLast)
             {
                 notLast = true;
-                result = this as AppendResult;
+                result = this;
                 var descending = direction.HasValue ? direction.Value : DefaultAscending;
                 
                 // This overwrites the shared cached parameter, which changes how subsequent
@@ -463,7 +463,7 @@ if (SortContext.CachedMemberSource == null)
                             var ch = column;
                             if (ch as SummaryColumn != null)
                             {
-                                list.Add(ch as AppendResult);
+                                list.Add(ch);
                                 break;
                             }
                         }
@@ -513,7 +513,7 @@ if (SortContext.CachedMemberSource == null)
             public override void Append<TEnum>(ref IEnumerable<TEnum> Enum, Nullable<bool> direction, out AppendResult result, out bool notLast)
             {
                 notLast = true;
-                result = this as AppendResult;
+                result = this;
                 var descending = direction.HasValue ? direction.Value : DefaultAscending;
                 
                 Expression<Func<TEnum, string>> exp;
@@ -570,7 +570,7 @@ if (SortContext.CachedMemberSource == null)
             public override void Append<TEnum>(ParameterExpression ParameterExpr, System.Linq.Expressions.Expression memberSource, ref IEnumerable<TEnum> Enum, Nullable<bool> direction, out AppendResult result, out bool notLast)
             {
                 notLast = true;
-                result = this as AppendResult;
+                result = this;
                 var descending = direction.HasValue ? direction.Value : DefaultAscending;
                 
                 // This stores the caller's parameter for later Append calls that do not pass one.
@@ -687,7 +687,7 @@ if (SortContext.CachedMemberSource == null)
                             var ch = column;
                             if (ch as SummaryColumn != null)
                             {
-                                list.Add(ch as AppendResult);
+                                list.Add(ch);
                                 break;
                             }
                         }

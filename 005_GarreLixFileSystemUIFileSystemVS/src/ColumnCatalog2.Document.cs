@@ -395,7 +395,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private int GetNextPageIndex()
 		{
-			if (!Dispatcher.CheckAccess()) return (int)Dispatcher.Invoke(new Func<int>(GetNextPageIndex));
+			if (!Dispatcher.CheckAccess()) return Dispatcher.Invoke(new Func<int>(GetNextPageIndex));
 			if (cachedPages == null) cachedPages = new ObservableCollection<SortableItemList8>();
 			else if (cachedPages.Count > 0) return cachedPages[cachedPages.Count - 1].PageCount + 1;
 			return 0;
@@ -448,7 +448,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private SortableItemList8 CreatePage()
 		{
-			if (!Dispatcher.CheckAccess()) return (SortableItemList8)Dispatcher.Invoke(new Func<SortableItemList8>(CreatePage));
+			if (!Dispatcher.CheckAccess()) return Dispatcher.Invoke(new Func<SortableItemList8>(CreatePage));
 			return new SortableItemList8();
 		}
 

@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The cast with "as" yields null unless T0 is ItemType and the member is a string.
 				// In that case the Compile call on the next line throws, so callers must pass the
 				// same element type the rule was built for.
-				Expression<Func<T0, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource ?? (Expression)parameter, "__1314460821"), parameter) as Expression<Func<T0, string>>;
+				Expression<Func<T0, string>> keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource ?? parameter, "__1314460821"), parameter) as Expression<Func<T0, string>>;
 				Func<T0, string> compiledKey = keySelector.Compile();
 				// The ordered-queryable check must stay ahead of the plain queryable check,
 				// because an IOrderedQueryable is also an IQueryable. Swapped, an earlier sort
@@ -146,7 +146,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				ParameterExpression parameter = SortContext.CachedParameter ?? Expression.Parameter(typeof(ItemType), "d");
 				// The member named by Property must be a non-nullable bool on ItemType. Otherwise
 				// the cast yields null and compiling fails.
-				Expression<Func<T0, bool>> keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource ?? (Expression)parameter, "_1156154523"), parameter) as Expression<Func<T0, bool>>;
+				Expression<Func<T0, bool>> keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource ?? parameter, "_1156154523"), parameter) as Expression<Func<T0, bool>>;
 				Func<T0, bool> compiledKey = keySelector.Compile();
 				if (Enum is IOrderedQueryable<T0> && (Enum as IQueryable<T0>).Expression.Type == typeof(IOrderedQueryable<T0>)) if (ascending) Enum = (Enum as IOrderedQueryable<T0>).ThenBy(keySelector); else Enum = (Enum as IOrderedQueryable<T0>).ThenByDescending(keySelector); else if (Enum is IQueryable<T0>) if (ascending) Enum = (Enum as IQueryable<T0>).OrderBy(keySelector); else Enum = (Enum as IQueryable<T0>).OrderByDescending(keySelector); else if (Enum is IOrderedEnumerable<T0>) if (ascending) Enum = (Enum as IOrderedEnumerable<T0>).ThenBy(compiledKey); else Enum = (Enum as IOrderedEnumerable<T0>).ThenByDescending(compiledKey); else if (ascending) Enum = Enum.OrderBy(compiledKey); else Enum = Enum.OrderByDescending(compiledKey); }
 			public override void Append<T0>(ParameterExpression d, Expression p, ref IEnumerable<T0> Enum, bool? Asc, out AppendResult result, out bool ok)
@@ -232,7 +232,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				ParameterExpression parameter = SortContext.CachedParameter ?? Expression.Parameter(typeof(ItemType), "d");
 				// The member named by Property must be a non-nullable bool on ItemType, or the
 				// cast yields null.
-				Expression<Func<T0, bool>> keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource ?? (Expression)parameter, "_2097570124"), parameter) as Expression<Func<T0, bool>>;
+				Expression<Func<T0, bool>> keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource ?? parameter, "_2097570124"), parameter) as Expression<Func<T0, bool>>;
 				Func<T0, bool> compiledKey = keySelector.Compile();
 				if (Enum is IOrderedQueryable<T0> && (Enum as IQueryable<T0>).Expression.Type == typeof(IOrderedQueryable<T0>)) if (ascending) Enum = (Enum as IOrderedQueryable<T0>).ThenBy(keySelector); else Enum = (Enum as IOrderedQueryable<T0>).ThenByDescending(keySelector); else if (Enum is IQueryable<T0>) if (ascending) Enum = (Enum as IQueryable<T0>).OrderBy(keySelector); else Enum = (Enum as IQueryable<T0>).OrderByDescending(keySelector); else if (Enum is IOrderedEnumerable<T0>) if (ascending) Enum = (Enum as IOrderedEnumerable<T0>).ThenBy(compiledKey); else Enum = (Enum as IOrderedEnumerable<T0>).ThenByDescending(compiledKey); else if (ascending) Enum = Enum.OrderBy(compiledKey); else Enum = Enum.OrderByDescending(compiledKey); }
 			public override void Append<T0>(ParameterExpression d, Expression p, ref IEnumerable<T0> Enum, bool? Asc, out AppendResult result, out bool ok)
@@ -318,7 +318,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The member must be typed bool? exactly; a plain bool member makes the cast yield
 				// null. In memory, the default comparer ranks null below false, so ascending order
 				// gives unknown, then false, then true.
-				Expression<Func<T0, bool?>> keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource ?? (Expression)parameter, "_1407646699"), parameter) as Expression<Func<T0, bool?>>;
+				Expression<Func<T0, bool?>> keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource ?? parameter, "_1407646699"), parameter) as Expression<Func<T0, bool?>>;
 				Func<T0, bool?> compiledKey = keySelector.Compile();
 				if (Enum is IOrderedQueryable<T0> && (Enum as IQueryable<T0>).Expression.Type == typeof(IOrderedQueryable<T0>)) if (ascending) Enum = (Enum as IOrderedQueryable<T0>).ThenBy(keySelector); else Enum = (Enum as IOrderedQueryable<T0>).ThenByDescending(keySelector); else if (Enum is IQueryable<T0>) if (ascending) Enum = (Enum as IQueryable<T0>).OrderBy(keySelector); else Enum = (Enum as IQueryable<T0>).OrderByDescending(keySelector); else if (Enum is IOrderedEnumerable<T0>) if (ascending) Enum = (Enum as IOrderedEnumerable<T0>).ThenBy(compiledKey); else Enum = (Enum as IOrderedEnumerable<T0>).ThenByDescending(compiledKey); else if (ascending) Enum = Enum.OrderBy(compiledKey); else Enum = Enum.OrderByDescending(compiledKey); }
 			public override void Append<T0>(ParameterExpression d, Expression p, ref IEnumerable<T0> Enum, bool? Asc, out AppendResult result, out bool ok)

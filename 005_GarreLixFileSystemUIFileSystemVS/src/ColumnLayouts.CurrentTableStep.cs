@@ -92,7 +92,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
                         // Only the first GroupMarker from the column source is carried over; the
                         // break stops any later markers from being appended, so the set never
                         // holds two of them.
-                        if ((object)ColumnSource != null)
+                        if (ColumnSource != null)
                             foreach (AppendResult c in ColumnSource.Columns)
                                 if (c is GroupMarker)
                                 {
@@ -192,7 +192,7 @@ using GarreLix.FileSystem.Data.FileSystemVShellDB;
                         foreach (AppendResult current in d)
                             current.DisableDefaultSort = false;
 
-                        if ((object)ColumnSource != null)
+                        if (ColumnSource != null)
                             foreach (AppendResult c in ColumnSource.Columns)
                                 if (c is GroupMarker)
                                 {

@@ -1204,9 +1204,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     itemsByKey.Add(entry.Key.ToString(), item);
                 }
                 item.Query = this.Query;
-                bool added = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(item.Entity)).UpdateKind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added);
-                bool updated = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(item.Entity)).UpdateKind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Updated);
-                bool deleted = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(item.Entity)).UpdateKind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Deleted);
+                bool added = (item.Entity.UpdateKind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added);
+                bool updated = (item.Entity.UpdateKind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Updated);
+                bool deleted = (item.Entity.UpdateKind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Deleted);
                 if (((added == true) 
                             || ((updated == true) 
                             || (deleted == true))))
@@ -1288,7 +1288,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase record in records)
                 {
                     GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord5 current2 = (GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord5)(record);
-                    if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(current2)).UpdateKind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added))
+                    if ((current2.UpdateKind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added))
                     {
                         item = new PageItem(current2);
                     }

@@ -91,7 +91,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // expression rather than from the parameter itself. If the lambda's
                             // type is not Func of TElement to string, the "as" cast yields null
                             // and the Compile call below throws.
-                            keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource == null ? (Expression)parameter : (Expression)SortContext.CachedMemberSource, "__390303800"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
+                            keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource == null ? parameter : SortContext.CachedMemberSource, "__390303800"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
                         }
 				System.Func<TElement, string> compiledKey =
 					keySelector.Compile();
@@ -334,7 +334,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // The field is read from the cached member source when there is one, otherwise
                     // straight from the parameter. A lambda whose type does not match Func of
                     // TElement to string becomes null here and fails at Compile.
-                    keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource == null ? (Expression)parameter : (Expression)SortContext.CachedMemberSource, "__1673830117"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
+                    keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource == null ? parameter : SortContext.CachedMemberSource, "__1673830117"), new ParameterExpression[] { parameter }) as Expression<Func<TElement, string>>;
                 }
                 System.Func<TElement, string> compiledKey =
                     keySelector.Compile();

@@ -26,7 +26,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // may be a nested path rather than the item itself. That source must be built on
                 // the same parameter used below; otherwise the lambda refers to a parameter
                 // missing from its list, and Compile throws.
-                global::System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource == null ? (global::System.Linq.Expressions.Expression)parameter : SortContext.CachedMemberSource;
+                global::System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource == null ? parameter : SortContext.CachedMemberSource;
                 // The `as` cast yields null when T is not the parameter's type or "Label" is not a
                 // string. Compile on the next line then throws a NullReferenceException, so T must
                 // match ItemType and the member type must match exactly. PropertyOrField throws
@@ -75,10 +75,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             // A plain sequence starts a new ordering. Any order the source already
                             // had is not kept as a primary key.
                             if (ascending) {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderBy(compiledKey);
+                                Enum = Enum.OrderBy(compiledKey);
                             }
                             else {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderByDescending(compiledKey);
+                                Enum = Enum.OrderByDescending(compiledKey);
                             }
                         }
                     }
@@ -134,10 +134,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         }
                         else {
                             if (ascending) {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderBy(compiledKey);
+                                Enum = Enum.OrderBy(compiledKey);
                             }
                             else {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderByDescending(compiledKey);
+                                Enum = Enum.OrderByDescending(compiledKey);
                             }
                         }
                     }
@@ -280,7 +280,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 last = this;
                 global::System.Boolean ascending = ascendingOverride.HasValue ? ascendingOverride.Value : this.DefaultAscending;
                 global::System.Linq.Expressions.ParameterExpression parameter = SortContext.CachedParameter == null ? global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter;
-                global::System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource == null ? (global::System.Linq.Expressions.Expression)parameter : SortContext.CachedMemberSource;
+                global::System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource == null ? parameter : SortContext.CachedMemberSource;
                 // The cast requires "Size" to be exactly double?. A plain double member would make
                 // the cast fail and Compile throw.
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Double>>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(memberSource, "Size"), new global::System.Linq.Expressions.ParameterExpression[] {
@@ -314,10 +314,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         }
                         else {
                             if (ascending) {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderBy(compiledKey);
+                                Enum = Enum.OrderBy(compiledKey);
                             }
                             else {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderByDescending(compiledKey);
+                                Enum = Enum.OrderByDescending(compiledKey);
                             }
                         }
                     }
@@ -364,10 +364,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         }
                         else {
                             if (ascending) {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderBy(compiledKey);
+                                Enum = Enum.OrderBy(compiledKey);
                             }
                             else {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderByDescending(compiledKey);
+                                Enum = Enum.OrderByDescending(compiledKey);
                             }
                         }
                     }
@@ -488,7 +488,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 last = this;
                 global::System.Boolean ascending = ascendingOverride.HasValue ? ascendingOverride.Value : this.DefaultAscending;
                 global::System.Linq.Expressions.ParameterExpression parameter = SortContext.CachedParameter == null ? global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter;
-                global::System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource == null ? (global::System.Linq.Expressions.Expression)parameter : SortContext.CachedMemberSource;
+                global::System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource == null ? parameter : SortContext.CachedMemberSource;
                 // "Path2" must be a string member of the item or the stored source, or the cast
                 // gives null and Compile throws.
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.String>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(memberSource, "Path2"), new global::System.Linq.Expressions.ParameterExpression[] {
@@ -522,10 +522,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         }
                         else {
                             if (ascending) {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderBy(compiledKey);
+                                Enum = Enum.OrderBy(compiledKey);
                             }
                             else {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderByDescending(compiledKey);
+                                Enum = Enum.OrderByDescending(compiledKey);
                             }
                         }
                     }
@@ -572,10 +572,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         }
                         else {
                             if (ascending) {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderBy(compiledKey);
+                                Enum = Enum.OrderBy(compiledKey);
                             }
                             else {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderByDescending(compiledKey);
+                                Enum = Enum.OrderByDescending(compiledKey);
                             }
                         }
                     }
@@ -700,7 +700,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 last = this;
                 global::System.Boolean ascending = ascendingOverride.HasValue ? ascendingOverride.Value : this.DefaultAscending;
                 global::System.Linq.Expressions.ParameterExpression parameter = SortContext.CachedParameter == null ? global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter;
-                global::System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource == null ? (global::System.Linq.Expressions.Expression)parameter : SortContext.CachedMemberSource;
+                global::System.Linq.Expressions.Expression memberSource = SortContext.CachedMemberSource == null ? parameter : SortContext.CachedMemberSource;
                 // "IsSelected" must be exactly bool?. A plain bool member makes the `as` cast
                 // yield null and Compile throw.
                 global::System.Linq.Expressions.Expression<global::System.Func<T, global::System.Nullable<global::System.Boolean>>> keySelector = global::System.Linq.Expressions.Expression.Lambda(global::System.Linq.Expressions.Expression.PropertyOrField(memberSource, "IsSelected"), new global::System.Linq.Expressions.ParameterExpression[] {
@@ -734,10 +734,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         }
                         else {
                             if (ascending) {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderBy(compiledKey);
+                                Enum = Enum.OrderBy(compiledKey);
                             }
                             else {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderByDescending(compiledKey);
+                                Enum = Enum.OrderByDescending(compiledKey);
                             }
                         }
                     }
@@ -784,10 +784,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         }
                         else {
                             if (ascending) {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderBy(compiledKey);
+                                Enum = Enum.OrderBy(compiledKey);
                             }
                             else {
-                                Enum = ((global::System.Collections.Generic.IEnumerable<T>)(Enum)).OrderByDescending(compiledKey);
+                                Enum = Enum.OrderByDescending(compiledKey);
                             }
                         }
                     }

@@ -230,7 +230,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// The shared parameter is reused so the filter body and the shared body
 						// refer to the same lambda parameter and can be combined into one lambda.
 						var d = sharedExpression == null ? Expression.Parameter(typeof(ItemType), "d") : sharedExpression.Parameters[0];
-						var body = filter.ToExpression((Expression)d, out whereClause);
+						var body = filter.ToExpression(d, out whereClause);
 						t = Expression.Lambda<Func<ItemType, Boolean>>(body, d);
 					}
 					else
@@ -306,7 +306,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (sharedExpression == null)
 				{
 					var d = Expression.Parameter(typeof(ItemType), "d");
-					var body = filter.ToExpression((Expression)d, true, out strFilter);
+					var body = filter.ToExpression(d, true, out strFilter);
 					sharedExpression = Expression.Lambda<Func<ItemType, Boolean>>(body, d);
 
                     sharedFilter = sharedExpression.Compile();
@@ -314,7 +314,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else
 				{
 					var d = sharedExpression.Parameters[0];
-					var body = filter.ToExpression((Expression)d, true, out strFilter);
+					var body = filter.ToExpression(d, true, out strFilter);
 					var combined = Expression.AndAlso(sharedExpression.Body, body);
 					sharedExpression = Expression.Lambda<Func<ItemType, Boolean>>(combined, d);
 

@@ -190,7 +190,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get
 			{
 				PageFilter<ArchiveRecord> provider = (currentNode != null ? currentNode.Query : SortedItems.First().Query) as PageFilter<ArchiveRecord>;
-				provider.Source = fileSet ?? (IEnumerable<ArchiveRecord>)FileSystemVShellDataContext.Default.ArchiveRecords;
+				provider.Source = fileSet ?? FileSystemVShellDataContext.Default.ArchiveRecords;
 				return provider;
 			}
 		}

@@ -554,7 +554,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							// Pinned records reuse a cached FileItem keyed by "Name2:Label".
 							// Pinned rows therefore keep one item instance across reloads, and
 							// only the record is refreshed.
-							if (((RecordBase)record).IsPinned)
+							if (record.IsPinned)
 							{
 								if (itemCache.TryGetValue(record.Name2.ToString() + ":" + record.Label.ToString(), out i))
 								{
@@ -766,7 +766,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FileItem i = null;
 			foreach (DataRecord item in records)
 			{
-				if (((RecordBase)item).IsPinned)
+				if (item.IsPinned)
 				{
 					if (itemCache.TryGetValue(item.Name2.ToString() + ":" + item.Label.ToString(), out i))
 					{

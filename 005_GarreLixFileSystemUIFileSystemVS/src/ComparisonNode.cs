@@ -474,12 +474,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public override Expression ToExpression(Expression d, out string description)
 		{
-			return ToExpression(d, (Expression)null, true, out description);
+			return ToExpression(d, null, true, out description);
 		}
 
 		public override Expression ToExpression(Expression d, bool describe, out string description)
 		{
-			return ToExpression(d, (Expression)null, describe, out description);
+			return ToExpression(d, null, describe, out description);
 		}
 
 		public override Expression ToExpression(Expression d, Expression other, out string description)

@@ -449,7 +449,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             public override void Append<TElement>(ref IEnumerable<TElement> Enum, out IColumnOptions result, out bool ok)
             {
                 // A null direction means DefaultAscending is used.
-                Append<TElement>(ref Enum, (bool?)null, out result, out ok);
+                Append<TElement>(ref Enum, null, out result, out ok);
             }
 
             public override void Append<TElement>(ref IEnumerable<TElement> Enum, bool? ascending, out IColumnOptions result, out bool ok)
@@ -674,7 +674,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// </summary>
             public override void Append<TElement>(ref IEnumerable<TElement> Enum, out IColumnOptions result, out bool ok)
             {
-                Append<TElement>(ref Enum, (bool?)null, out result, out ok);
+                Append<TElement>(ref Enum, null, out result, out ok);
             }
         }
     }

@@ -915,7 +915,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // InvalidCastException.
             foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry14 item in records) {
                 source = item;
-                if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(source)).Change == ChangeKind.Added)) {
+                if ((source.Change == ChangeKind.Added)) {
                     tracked = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem6(source);
                 }
                 else {

@@ -100,7 +100,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Every change in this set is sent as an update, with no pinned split.
 				foreach (FileChange change in items)
 				{
-					FileChangeNotice notice = new FileChangeNotice((FileChangeSource)change);
+					FileChangeNotice notice = new FileChangeNotice(change);
 					notice.IsEntityChanged = true;
 					FileChangeNotice.EntitiesChanged = true;
 					notices.Add(notice);
@@ -166,7 +166,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				List<FileChangeNotice> notices = new List<FileChangeNotice>();
 				foreach (FileChange change in items)
 				{
-					FileChangeNotice notice = new FileChangeNotice((FileChangeSource)change);
+					FileChangeNotice notice = new FileChangeNotice(change);
 					notice.IsEntityChanged = true;
 					FileChangeNotice.EntitiesChanged = true;
 					notices.Add(notice);

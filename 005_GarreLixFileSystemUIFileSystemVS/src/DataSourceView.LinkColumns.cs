@@ -141,9 +141,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Expression<Func<ItemType, object>> key = Expression.Lambda<Func<ItemType, object>>(Expression.Convert(Expression.PropertyOrField(kp, keyProperty), typeof(object)), kp);
 				IEnumerable<ItemType> items;
 				if (QueryContext._566407612)
-					items = Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)Source.AsQueryable().OrderBy(key) : Source.OrderBy(key.Compile());
+					items = Source is IQueryable<ItemType> ? Source.AsQueryable().OrderBy(key) : Source.OrderBy(key.Compile());
 				else
-					items = Source is IQueryable<ItemType> ? (IEnumerable<ItemType>)Source.AsQueryable().OrderByDescending(key) : Source.OrderByDescending(key.Compile());
+					items = Source is IQueryable<ItemType> ? Source.AsQueryable().OrderByDescending(key) : Source.OrderByDescending(key.Compile());
 				if (QueryContext._909329986 != null)
 				{
 					QueryContext._909329986._377027632.__1968430632<ItemType>(ref items, out ok);

@@ -200,9 +200,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 d.Source = Loader;
 
-                var added = ((RecordBase)d.Record).Change == ChangeKind.Added;
-                var updated = ((RecordBase)d.Record).Change == ChangeKind.Updated;
-                var deleted = ((RecordBase)d.Record).Change == ChangeKind.Deleted;
+                var added = d.Record.Change == ChangeKind.Added;
+                var updated = d.Record.Change == ChangeKind.Updated;
+                var deleted = d.Record.Change == ChangeKind.Deleted;
                 // Only records marked added, updated or deleted are sent to the views.
                 if (added || updated || deleted)
                 {
@@ -257,12 +257,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 var e = (PolicyEntry)(object)r;
                 FileItem12 f;
-                if (((RecordBase)e).Change == ChangeKind.Added) f = CreateItem(e);
+                if (e.Change == ChangeKind.Added) f = CreateItem(e);
                 else
                 {
                     // A changed record whose Id is not known yet is skipped; the rest of the
                     // batch is still sent.
-                    if (!itemIndex.TryGetValue(((DataItem)e).Id.ToString(), out f)) continue;
+                    if (!itemIndex.TryGetValue(e.Id.ToString(), out f)) continue;
                 }
 
                 f.IsModified = true;
@@ -300,7 +300,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
-                    Reload((FilterExpression)null);
+                    Reload(null);
                     Title = "";
                 }
             }
@@ -739,7 +739,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // page.
                 newElements = newElements.Take(CurrentPageIndex);
 
-                foreach (var t in newElements) records.Add((DataItem)t);
+                foreach (var t in newElements) records.Add(t);
                 // An empty batch means the source has no more records.
                 if (records.Count == 0) return false;
 
@@ -885,7 +885,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             var newElements = new List<DataItem>();
             if (paged.Records == null) return;
 
-            foreach (var t in paged.Records) newElements.Add((DataItem)t);
+            foreach (var t in paged.Records) newElements.Add(t);
             foreach (var t in newElements)
             {
                 FileItem12 e;
@@ -989,7 +989,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 var result = new List<FileEntry6>();
                 foreach (var e in items)
                 {
-                    FileEntry6 f = new FileEntry6((FileRecord10)e);
+                    FileEntry6 f = new FileEntry6(e);
                     f.IsModified = true;
                     FileEntry6.HasModifications = true;
                     result.Add(f);

@@ -271,7 +271,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 finally {
                     if (lockTaken) System.Threading.Monitor.Exit(this);
                 }
-            }).BeginInvoke((System.AsyncCallback)delegate (System.IAsyncResult ar) { this.EndLoadAudioHandlers(ar, callback); }, state);
+            }).BeginInvoke(delegate (System.IAsyncResult ar) { this.EndLoadAudioHandlers(ar, callback); }, state);
         }
 
         private bool audioHandlersLoaded = false;
@@ -357,7 +357,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 finally {
                     if (lockTaken) System.Threading.Monitor.Exit(this);
                 }
-            }).BeginInvoke((System.AsyncCallback)delegate (System.IAsyncResult ar) { this.EndLoadFileHandlers(ar, callback); }, state);
+            }).BeginInvoke(delegate (System.IAsyncResult ar) { this.EndLoadFileHandlers(ar, callback); }, state);
         }
 
         private bool fileHandlersLoaded = false;

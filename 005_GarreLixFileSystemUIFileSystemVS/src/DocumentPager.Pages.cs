@@ -120,11 +120,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         public void AddItemToSource(FileItem2 item) {
-            QuerySource.AddToEntitySet(item.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5);
+            QuerySource.AddToEntitySet(item.Entity);
         }
 
         public void RemoveItemFromSource(FileItem2 item) {
-            QuerySource.RemoveFromEntitySet(item.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5);
+            QuerySource.RemoveFromEntitySet(item.Entity);
         }
 
         public IDocumentEntity[] GetDocuments() {
@@ -791,7 +791,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             static System.Func<ItemType, ItemType> SecondHandler = null;
             public override FilterExpression CreateFilterBuilder()
             {
-                return new XmlFileCriteria() as FilterExpression;
+                return new XmlFileCriteria();
             }
 
             protected virtual void BuildFilter(GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5 lastEntity, string[] Keys, System.Linq.Expressions.ParameterExpression parameter, out System.Linq.Expressions.Expression<Func<ItemType, bool>> expression, out Func<ItemType, bool> predicate, out bool succeeded)
@@ -824,7 +824,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             var exp = criteria.ToExpression(parameter, ric, false, out text);
                             // Compiling is expensive, which is why the lambda and its delegate are
                             // both stored in the cache.
-                            expression = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(exp as System.Linq.Expressions.Expression, parameter);
+                            expression = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(exp, parameter);
                             predicate = expression.Compile();
 
                             if (data1 == null)

@@ -631,7 +631,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// runs again.
 			if (!gT.IsPersisted) {
 				this.QuerySource.
-					InsertOnSubmit(gT.Entity as FolderEntry5);
+					InsertOnSubmit(gT.Entity);
 				gT.IsPersisted = true;
 				gT.State = ContentMode.Compact;
 			}
@@ -666,7 +666,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					// queued for deletion.
 					if (item.IsPersisted)
 						QuerySource.
-							DeleteOnSubmit17(item.Entity as FolderEntry5);
+							DeleteOnSubmit17(item.Entity);
 				}
 				removedItems = null;
 			}
@@ -840,9 +840,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				else
 					itemCache.Add(entity.Id.ToString(), ngT);
 				ngT.Owner = QuerySource;
-				var isAdded = ((RecordBase)ngT.Entity).ChangeType == ChangeKind.Added;
-				var isUpdated = ((RecordBase)ngT.Entity).ChangeType == ChangeKind.Updated;
-				var isDeleted = ((RecordBase)ngT.Entity).ChangeType == ChangeKind.Deleted;
+				var isAdded = ngT.Entity.ChangeType == ChangeKind.Added;
+				var isUpdated = ngT.Entity.ChangeType == ChangeKind.Updated;
+				var isDeleted = ngT.Entity.ChangeType == ChangeKind.Deleted;
 				#region Notify the open views of the changed record.
 				if (isAdded || isUpdated || isDeleted) {
 					foreach (var v in Observers) {

@@ -831,7 +831,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             return null;
                         }
                     }
-                    else if (this.IsEditable && this._entity != null) return (BitmapSource)this.ToBitmapSource(this._entity.Thumbnail != null ? this._entity.Thumbnail.ToArray() : null);
+                    else if (this.IsEditable && this._entity != null) return this.ToBitmapSource(this._entity.Thumbnail != null ? this._entity.Thumbnail.ToArray() : null);
                     return (BitmapSource)GetValue(ThumbnailProperty);
                 };
                 if (!this.Dispatcher.CheckAccess())
@@ -1822,7 +1822,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// copied back into the property. Reading item.DataContext here can itself re-attach a
         /// record by key, through the DataContext getter.
         /// </summary>
-        public static readonly DependencyProperty FileNameProperty = DependencyProperty.Register("FileName", typeof(string), typeof(EncryptedItem), new UIPropertyMetadata((object)null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        public static readonly DependencyProperty FileNameProperty = DependencyProperty.Register("FileName", typeof(string), typeof(EncryptedItem), new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             EncryptedItem item = obj as EncryptedItem;
             // With no record there is nothing to write to, so bindings may still set the property
@@ -1833,7 +1833,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ((RecordBase)item.DataContext).IsDeferred = false;
         }));
 
-        public static readonly DependencyProperty FileExtensionProperty = DependencyProperty.Register("FileExtension", typeof(string), typeof(EncryptedItem), new UIPropertyMetadata((object)null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        public static readonly DependencyProperty FileExtensionProperty = DependencyProperty.Register("FileExtension", typeof(string), typeof(EncryptedItem), new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             EncryptedItem item = obj as EncryptedItem;
             if (item.DataContext == null) return;
@@ -1842,7 +1842,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ((RecordBase)item.DataContext).IsDeferred = false;
         }));
 
-        public static readonly DependencyProperty MimeTypeProperty = DependencyProperty.Register("MimeType", typeof(string), typeof(EncryptedItem), new UIPropertyMetadata((object)null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        public static readonly DependencyProperty MimeTypeProperty = DependencyProperty.Register("MimeType", typeof(string), typeof(EncryptedItem), new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             EncryptedItem item = obj as EncryptedItem;
             if (item.DataContext == null) return;
@@ -1869,7 +1869,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Registered as "Owner2" to match the CLR property, although the field is named
         /// OwnerProperty.
         /// </summary>
-        public static readonly DependencyProperty OwnerProperty = DependencyProperty.Register("Owner2", typeof(string), typeof(EncryptedItem), new UIPropertyMetadata((object)null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        public static readonly DependencyProperty OwnerProperty = DependencyProperty.Register("Owner2", typeof(string), typeof(EncryptedItem), new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             EncryptedItem item = obj as EncryptedItem;
             if (item.DataContext == null) return;
@@ -1878,7 +1878,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ((RecordBase)item.DataContext).IsDeferred = false;
         }));
 
-        public static readonly DependencyProperty DescriptionProperty2 = DependencyProperty.Register("Description3", typeof(string), typeof(EncryptedItem), new UIPropertyMetadata((object)null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        public static readonly DependencyProperty DescriptionProperty2 = DependencyProperty.Register("Description3", typeof(string), typeof(EncryptedItem), new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             EncryptedItem item = obj as EncryptedItem;
             // && binds tighter than ||, so this reads as (!HasDescription && IsEditable) ||
@@ -1890,7 +1890,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ((RecordBase)item.DataContext).IsDeferred = false;
         }));
 
-        public static readonly DependencyProperty Tag2Property = DependencyProperty.Register("Tag2", typeof(string), typeof(EncryptedItem), new UIPropertyMetadata((object)null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        public static readonly DependencyProperty Tag2Property = DependencyProperty.Register("Tag2", typeof(string), typeof(EncryptedItem), new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             EncryptedItem item = obj as EncryptedItem;
             if (item.DataContext == null) return;
@@ -1899,7 +1899,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ((RecordBase)item.DataContext).IsDeferred = false;
         }));
 
-        public static readonly DependencyProperty ThumbnailProperty = DependencyProperty.Register("Thumbnail", typeof(BitmapSource), typeof(EncryptedItem), new UIPropertyMetadata((object)null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        public static readonly DependencyProperty ThumbnailProperty = DependencyProperty.Register("Thumbnail", typeof(BitmapSource), typeof(EncryptedItem), new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             EncryptedItem item = obj as EncryptedItem;
             // Same grouping as the description callback: (!HasThumbnail && IsEditable) ||
@@ -1919,7 +1919,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ((RecordBase)item.DataContext).IsDeferred = false;
         }));
 
-        public static readonly DependencyProperty LabelProperty = DependencyProperty.Register("Label", typeof(string), typeof(EncryptedItem), new UIPropertyMetadata((object)null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        public static readonly DependencyProperty LabelProperty = DependencyProperty.Register("Label", typeof(string), typeof(EncryptedItem), new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             EncryptedItem item = obj as EncryptedItem;
             // Same grouping as the description callback: (!HasLabel && IsEditable) || DataContext

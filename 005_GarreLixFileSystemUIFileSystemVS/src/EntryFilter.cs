@@ -191,13 +191,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // Only attached nodes offer grouping and negation in the main list.
             if(!isDetached)
             {
-                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "(", ((GarreLix.FileSystem.UI.FileSystemVShellDB.FieldMeta)(null))));
+                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "(", null));
                 vld.Description = "Sub-expression";
                 this.grammarItems.Add(vld);
             }
             if(!isDetached)
             {
-                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "!", ((GarreLix.FileSystem.UI.FileSystemVShellDB.FieldMeta)(null))));
+                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "!", null));
                 vld.Description = "Not";
                 this.grammarItems.Add(vld);
             }
@@ -206,7 +206,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             this.Entries = new System.Collections.ObjectModel.ObservableCollection<GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor>();
             if(!isDetached)
             {
-                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "(", ((GarreLix.FileSystem.UI.FileSystemVShellDB.FieldMeta)(null))));
+                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "(", null));
                 vld.Description = "Sub-expression";
                 this.Entries.Add(vld);
             }
@@ -396,7 +396,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     reference = System.Linq.Expressions.Expression.PropertyOrField(reference, "_1759530107");
                 }
                 expr = this.EntryCategoryRefFilter.ToExpression(System.Linq.Expressions.Expression.PropertyOrField(source, "_1759530107"), reference, describe, out tempMbrName);
-                description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("EntryCategoryRef", ((string)(null))), tempMbrName) : "");
+                description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("EntryCategoryRef", null), tempMbrName) : "");
                 return expr;
             }
             else
@@ -408,7 +408,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         reference = System.Linq.Expressions.Expression.PropertyOrField(reference, "_2053307170");
                     }
                     expr = this.FileSysTypeRefFilter.ToExpression(System.Linq.Expressions.Expression.PropertyOrField(source, "_2053307170"), reference, describe, out tempMbrName);
-                    description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("FileSysTypeRef", ((string)(null))), tempMbrName) : "");
+                    description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("FileSysTypeRef", null), tempMbrName) : "");
                     return expr;
                 }
                 else
@@ -420,7 +420,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             reference = System.Linq.Expressions.Expression.PropertyOrField(reference, "_1243042837");
                         }
                         expr = this.UpperRefFilter.ToExpression(System.Linq.Expressions.Expression.PropertyOrField(source, "_1243042837"), reference, describe, out tempMbrName);
-                        description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("UpperRef", ((string)(null))), tempMbrName) : "");
+                        description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("UpperRef", null), tempMbrName) : "");
                         return expr;
                     }
                     else
@@ -432,7 +432,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 reference = System.Linq.Expressions.Expression.PropertyOrField(reference, "__421688089");
                             }
                             expr = this.RemoteSiteRefFilter.ToExpression(System.Linq.Expressions.Expression.PropertyOrField(source, "__421688089"), reference, describe, out tempMbrName);
-                            description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("RemoteSiteRef", ((string)(null))), tempMbrName) : "");
+                            description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("RemoteSiteRef", null), tempMbrName) : "");
                             return expr;
                         }
                         else

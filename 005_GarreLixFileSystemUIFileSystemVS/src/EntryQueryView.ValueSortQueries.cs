@@ -189,7 +189,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             /// </summary>
             private bool IsSelectedName(FileNode d)
             {
-                return Enumerable.Contains<string>((IEnumerable<string>)SelectedNames, d.Name);
+                return Enumerable.Contains<string>(SelectedNames, d.Name);
             }
         }
 
@@ -339,7 +339,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             private bool IsSelectedName(FileNode d)
             {
-                return Enumerable.Contains<string>((IEnumerable<string>)SelectedNames, d.Name);
+                return Enumerable.Contains<string>(SelectedNames, d.Name);
             }
         }
 
@@ -486,7 +486,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             private bool IsSelectedName(FileNode d)
             {
-                return Enumerable.Contains<string>((IEnumerable<string>)SelectedNames, d.Name);
+                return Enumerable.Contains<string>(SelectedNames, d.Name);
             }
         }
 

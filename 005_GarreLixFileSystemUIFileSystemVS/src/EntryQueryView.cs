@@ -94,11 +94,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (!CanWrite) return;
                 if (Source is System.Data.Linq.Table<ItemType>)
                 {
-                    ((Source as System.Data.Linq.Table<ItemType>) as System.Data.Linq.Table<ItemType>).InsertOnSubmit(item);
+                    (Source as System.Data.Linq.Table<ItemType>).InsertOnSubmit(item);
                 }
                 else if (Source is List<ItemType>)
                 {
-                    ((Source as List<ItemType>) as List<ItemType>).Add(item);
+                    (Source as List<ItemType>).Add(item);
                 }
             }
             
@@ -107,11 +107,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (!CanWrite) return;
                 if (Source is System.Data.Linq.Table<ItemType>)
                 {
-                    ((Source as System.Data.Linq.Table<ItemType>) as System.Data.Linq.Table<ItemType>).DeleteOnSubmit(item);
+                    (Source as System.Data.Linq.Table<ItemType>).DeleteOnSubmit(item);
                 }
                 else if (Source is List<ItemType>)
                 {
-                    ((Source as List<ItemType>) as List<ItemType>).Remove(item);
+                    (Source as List<ItemType>).Remove(item);
                 }
             }
             
@@ -120,7 +120,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Only entity-set sources are affected; any other source is ignored.
                 if (Source is System.Data.Linq.EntitySet<ItemType>)
                 {
-                    System.Data.Linq.EntitySet<ItemType> es = (Source as System.Data.Linq.EntitySet<ItemType>) as System.Data.Linq.EntitySet<ItemType>;
+                    System.Data.Linq.EntitySet<ItemType> es = Source as System.Data.Linq.EntitySet<ItemType>;
                     // The add is skipped if the entity set has not been loaded or assigned, so the
                     // item is not added to a set whose contents are not yet in memory.
                     if (es.HasLoadedOrAssignedValues) es.Add(item);
@@ -131,7 +131,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (Source is System.Data.Linq.EntitySet<ItemType>)
                 {
-                    System.Data.Linq.EntitySet<ItemType> es = (Source as System.Data.Linq.EntitySet<ItemType>) as System.Data.Linq.EntitySet<ItemType>;
+                    System.Data.Linq.EntitySet<ItemType> es = Source as System.Data.Linq.EntitySet<ItemType>;
                     if (es.HasLoadedOrAssignedValues) es.Remove(item);
                 }
             }
@@ -147,7 +147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (FileSystemSyncView.IsInitialized)
                     {
-                        if (GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.Current.ItemCache.TryGetValue(key, out cached) && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)cached).IsDeleted) return cached;
+                        if (GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.Current.ItemCache.TryGetValue(key, out cached) && !cached.IsDeleted) return cached;
                     }
                     else
                     {
@@ -168,7 +168,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // The cached entry must also satisfy the shared predicate; the "as" cast
                         // turns an entry of another type into null before it reaches the
                         // predicate.
-                        if (GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.Current.ItemCache.TryGetValue(key, out cached) && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)cached).IsDeleted && CompiledPredicate((object)cached as ItemType)) return cached;
+                        if (GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.Current.ItemCache.TryGetValue(key, out cached) && !cached.IsDeleted && CompiledPredicate((object)cached as ItemType)) return cached;
                     }
                     else
                     {

@@ -110,8 +110,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// entries.
 		/// </summary>
 		public bool IsDeleted {
-			get { return entity != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).IsDeleted; }
-			set { if (entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).IsDeleted = value; }
+			get { return entity != null && entity.IsDeleted; }
+			set { if (entity != null) entity.IsDeleted = value; }
 		}
 		/// <summary>
 		/// The record, its provider and its deleted flag under the names the library view
@@ -131,10 +131,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		}
 		public bool IsActive {
  			get {
- 				return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden : true;
+ 				return Entity != null ? Entity.IsHidden : true;
  			}
  			set {
- 				if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden = value;
+ 				if (Entity != null) Entity.IsHidden = value;
  			}
  		}
  		/// <summary>
@@ -159,7 +159,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  		}
  		public bool NeedsRefresh {
  			get {
- 				return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).NeedsRefresh;
+ 				return entity.NeedsRefresh;
  			}
  			// The record holds the flag; the dependency property mirrors it only so bindings see
  			// the change.
@@ -208,12 +208,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  			// initialized, and only a ColumnDescriptor after; null releases the record, and a
  			// value of another type leaves the field and its handler as they were.
  			set {
- 				if ((object)value == (object)entity) return;
+ 				if (value == entity) return;
  				if (entity != null && (value == null || (FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor : value is AuditRecord))) entity.PropertyChanged -= _delChanged;
  				if (value == null) entity = null;
  				if (!FileSystemSyncView.IsInitialized) {
  					if (value is AuditRecord) {
- 						entity = value as AuditRecord;
+ 						entity = value;
  						if (entity != null) entity.PropertyChanged += _delChanged;
  						SyncFromEntity(entity);
  					}
@@ -279,7 +279,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  		/// </summary>
  		private void OnEntityPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) {
  			GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11 source = sender as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11;
- 			if (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)source).IsDeferred) {
+ 			if (source.IsDeferred) {
  				if (PropertyChanged != null) PropertyChanged(sender, e);
  			} else DispatchPropertyChanged(source, e);
  		}
@@ -440,7 +440,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
  			// The node's record is stored into the wrapped record, as the type that matches the
  			// initialized state.
  			set {
- 				if (!FileSystemSyncView.IsInitialized) (Entity as AuditRecord).FileNode = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8; else (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor).FileNode = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord;
+ 				if (!FileSystemSyncView.IsInitialized) Entity.FileNode = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8; else (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor).FileNode = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord;
  				fileNode = value;
  			}
  		}

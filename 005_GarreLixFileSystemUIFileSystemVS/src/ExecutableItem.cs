@@ -74,7 +74,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Reference comparison, so assigning the same record again neither resubscribes
                 // nor reapplies its values.
-                if ((object)value == (object)fileEntry) return;
+                if (value == fileEntry) return;
                 // Detach from the old record first so it stops pushing its changes into this item.
                 if (fileEntry != null) fileEntry.PropertyChanged -= _delChanged;
                 // Only a FileEntry15 is adopted, subscribed and copied into the dependency

@@ -519,7 +519,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             // PropertyName must name a public instance property of EntityType.
             PropertyInfo propertyInfo = EntityType.GetProperty(PropertyName);
-            memberAccess = (MemberExpression)Expression.MakeMemberAccess(d, propertyInfo);
+            memberAccess = Expression.MakeMemberAccess(d, propertyInfo);
             Expression sc = null;
 
             // A Value naming a member path that ends in this property, with an optional ".Value",

@@ -374,9 +374,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     changedItem.ParentContextValue = FileStoreSource;
                 else
                     changedItem.ParentContextValue = DbStoreSource;
-                bool inserted = ((RecordBase)changedItem.Entity).Kind == ChangeKind.Inserted;
-                bool updated = ((RecordBase)changedItem.Entity).Kind == ChangeKind.Updated;
-                bool deleted = ((RecordBase)changedItem.Entity).Kind == ChangeKind.Deleted;
+                bool inserted = changedItem.Entity.Kind == ChangeKind.Inserted;
+                bool updated = changedItem.Entity.Kind == ChangeKind.Updated;
+                bool deleted = changedItem.Entity.Kind == ChangeKind.Deleted;
                 if (inserted || updated || deleted)
                 {
                     foreach (WeakReference observer in Observers)
@@ -418,9 +418,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (RecordBase record in records)
             {
                 tag = (ItemTag)record;
-                if (((RecordBase)tag).Kind == ChangeKind.Inserted)
-                    item = new FileItem8((ItemSummary)tag);
-                else if (!itemCache.TryGetValue(((ItemSummary)tag)._1422317499.ToString(), out item))
+                if (tag.Kind == ChangeKind.Inserted)
+                    item = new FileItem8(tag);
+                else if (!itemCache.TryGetValue(tag._1422317499.ToString(), out item))
                     continue;
                 item.IsModified = true;
                 FileItem8.AnyModified = true;

@@ -244,7 +244,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
-                    Reload((FilterExpression)null);
+                    Reload(null);
                     this.Title = "";
                 }
             }
@@ -645,7 +645,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         FileItem8 result;
                         foreach (ItemSummary item in items)
                         {
-                            if (((RecordBase)item).IsPinned)
+                            if (item.IsPinned)
                             {
                                 if (itemCache.TryGetValue(item._1422317499.ToString(), out result))
                                     result.Entity = item;
@@ -764,7 +764,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (list.Details == null) return;
                 foreach (ItemDetail var in list.Details)
-                    items.Add((ItemSummary)var);
+                    items.Add(var);
             }
             else
             {
@@ -772,14 +772,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 try
                 {
                     foreach (ItemTag var in list.Tags)
-                        items.Add((ItemSummary)var);
+                        items.Add(var);
                 }
                 catch { MessageBox.Show(StringResources.ForeignObjNullWarning); }
             }
             FileItem8 result;
             foreach (ItemSummary item in items)
             {
-                if (((RecordBase)item).IsPinned)
+                if (item.IsPinned)
                 {
                     if (itemCache.TryGetValue(item._1422317499.ToString(), out result))
                         result.Entity = item;
@@ -879,7 +879,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             NodeUpdate updatedItem;
             foreach (Data.FileSystemVShellDB.ItemEntry entry in entries)
             {
-                updatedItem = new NodeUpdate((ItemInfo)entry);
+                updatedItem = new NodeUpdate(entry);
                 updatedItem.IsUpdated = true;
                 NodeUpdate.IsModified = true;
                 updates.Add(updatedItem);
@@ -1387,7 +1387,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (FileSystemSyncView.IsInitialized)
                     {
-                        if (FileSystemVShellDataContext.Current.TagIndex.TryGetValue(id, out tag) && !((RecordBase)tag)._52993035)
+                        if (FileSystemVShellDataContext.Current.TagIndex.TryGetValue(id, out tag) && !tag._52993035)
                             return tag;
                     }
                     else
@@ -1405,7 +1405,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (FileSystemSyncView.IsInitialized)
                         {
-                            if (FileSystemVShellDataContext.Current.TagIndex.TryGetValue(id, out tag) && !((RecordBase)tag)._52993035 && sharedFilterPredicate((object)tag as ItemType))
+                            if (FileSystemVShellDataContext.Current.TagIndex.TryGetValue(id, out tag) && !tag._52993035 && sharedFilterPredicate((object)tag as ItemType))
                                 return tag;
                         }
                         else result = Source.Where(d => d._1422317499 == id && !d._52993035).SingleOrDefault();

@@ -405,7 +405,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             if (this.Dispatcher.CheckAccess() == false)
             {
-                return (int)this.Dispatcher.Invoke((Func<int, int>)PrependWindow, delta);
+                return (int)this.Dispatcher.Invoke(PrependWindow, delta);
             }
             else
             {
@@ -666,7 +666,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // The cast to FileEntry18 in the foreach throws if a source record is of any other
             // type.
-            foreach (FS.FileEntry18 s in lPage.SourceRecords) lst.Add((FS.ShareInfoB)s);
+            foreach (FS.FileEntry18 s in lPage.SourceRecords) lst.Add(s);
 
             foreach (var item in lst)
             {
@@ -896,7 +896,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                         // A predicate is only built when ParseFilter gives back the same builder
                         // object; otherwise expression and predicate stay null and ok stays true.
-                        if (filter != null && (object)builder == (object)filter)
+                        if (filter != null && builder == filter)
                         {
                             // The current record goes into the expression as a constant, so each
                             // compiled predicate belongs to one record.

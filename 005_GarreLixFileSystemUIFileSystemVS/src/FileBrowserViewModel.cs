@@ -1150,7 +1150,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 GarreLix.FileSystem.UI.FileSystemVShellDB.ShareEntryChangeRecord item;
                 // Added records get a new item. Any other record must already be in itemCache. If
                 // one is missing, only that record is skipped; the others still reach UpdateItems.
-                if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entry).Kind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added)) {
+                if ((entry.Kind == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added)) {
                     item = CreateItem(entry);
                 }
                 else {

@@ -135,10 +135,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public bool IsVisible {
             get {
-                return Entity != null ? ((Data.FileSystemVShellDB.RecordBase)Entity).IsVisible : true;
+                return Entity != null ? Entity.IsVisible : true;
             }
             set {
-                if (Entity != null) ((Data.FileSystemVShellDB.RecordBase)Entity).IsVisible = value;
+                if (Entity != null) Entity.IsVisible = value;
             }
         }
 
@@ -148,10 +148,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public bool UseEntityValues {
             get {
-                return Entity != null ? ((Data.FileSystemVShellDB.RecordBase)Entity).UseEntityValues : true;
+                return Entity != null ? Entity.UseEntityValues : true;
             }
             set {
-                if (Entity != null) ((Data.FileSystemVShellDB.RecordBase)Entity).UseEntityValues = value;
+                if (Entity != null) Entity.UseEntityValues = value;
             }
         }
 
@@ -320,7 +320,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             var sourceEntity = sender as Data.FileSystemVShellDB.FileChangeSource;
 
-            if (((Data.FileSystemVShellDB.RecordBase)sourceEntity).IsDeferred) {
+            if (sourceEntity.IsDeferred) {
                 if ((this.PropertyChanged != null))
                     this.PropertyChanged(sender, e);
             } else NotifyOnDispatcher(sourceEntity, e);
@@ -702,7 +702,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (v.Entity == null) return;
             ((Data.FileSystemVShellDB.RecordBase)v.Entity).IsDeferred = true;
             v.Title = (string)e.NewValue;
-            ((Data.FileSystemVShellDB.RecordBase)v.Entity).IsDeferred = false;
+            v.Entity.IsDeferred = false;
         }));
 
         public static readonly System.Windows.DependencyProperty IsStaleProperty
@@ -718,10 +718,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public bool IsStale {
             get {
-                return ((Data.FileSystemVShellDB.RecordBase)entity).IsStale;
+                return entity.IsStale;
             }
             set {
-                ((Data.FileSystemVShellDB.RecordBase)entity).IsStale = value;
+                entity.IsStale = value;
                 SetValue(IsStaleProperty, value);
             }
         }
@@ -731,7 +731,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public void Commit()
         {
-            ((Data.FileSystemVShellDB.RecordBase)Entity).IsStale = true;
+            Entity.IsStale = true;
         }
 
 

@@ -131,7 +131,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// screen value into the entity. An entity must be attached, and nothing is marked dirty.
         /// </summary>
         public void PushNameToEntity() {
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FileId = this.FileId;
+            this.currentEntity.FileId = this.FileId;
         }
         
         public object Tag = null;
@@ -164,10 +164,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             get {
                 return ((this.Entity == null)
                             ? true
-                            : ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.Entity)).ShowFiles);
+                            : this.Entity.ShowFiles);
             }
             set {
-                if ((this.Entity != null)) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.Entity)).ShowFiles = value;
+                if ((this.Entity != null)) this.Entity.ShowFiles = value;
             }
         }
         
@@ -179,10 +179,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             get {
                 return ((this.Entity == null)
                             ? true
-                            : ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.Entity)).ReadFromEntity);
+                            : this.Entity.ReadFromEntity);
             }
             set {
-                if ((this.Entity != null)) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.Entity)).ReadFromEntity = value;
+                if ((this.Entity != null)) this.Entity.ReadFromEntity = value;
             }
         }
         
@@ -210,10 +210,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// </summary>
         public bool NeedsRefresh {
             get {
-                return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.currentEntity)).NeedsRefresh;
+                return this.currentEntity.NeedsRefresh;
             }
             set {
-                ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.currentEntity)).NeedsRefresh = value;
+                this.currentEntity.NeedsRefresh = value;
                 this.SetValue(NeedsRefreshProperty, value);
             }
         }
@@ -289,16 +289,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // FileId and cachedFileId are taken first, so a later lookup by name uses the
                 // current key. FileIdProperty has no changed callback, so this copy is one-way.
                 System.Threading.SendOrPostCallback methodCaller = delegate (object v) {
-                    this.SetValue(FileIdProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FileId);
-                    cachedFileId = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FileId;
-                    this.SetValue(FilePathProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FilePath);
-                    this.SetValue(FolderNameProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FolderName);
-                    this.SetValue(OwnerProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Owner);
-                    this.SetValue(ExtensionProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Extension);
-                    this.SetValue(CreatedProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Created);
-                    this.SetValue(CommentProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Comment);
-                    this.SetValue(HashProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Hash);
-                    this.SetValue(LocationProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Location);
+                    this.SetValue(FileIdProperty, this.currentEntity.FileId);
+                    cachedFileId = this.currentEntity.FileId;
+                    this.SetValue(FilePathProperty, this.currentEntity.FilePath);
+                    this.SetValue(FolderNameProperty, this.currentEntity.FolderName);
+                    this.SetValue(OwnerProperty, this.currentEntity.Owner);
+                    this.SetValue(ExtensionProperty, this.currentEntity.Extension);
+                    this.SetValue(CreatedProperty, this.currentEntity.Created);
+                    this.SetValue(CommentProperty, this.currentEntity.Comment);
+                    this.SetValue(HashProperty, this.currentEntity.Hash);
+                    this.SetValue(LocationProperty, this.currentEntity.Location);
                 };
                 // Dependency properties may only be touched on their owner's thread. Off that
                 // thread, the copy is sent with a synchronous Invoke at Background priority. The
@@ -424,7 +424,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// </summary>
         private void OnEntityPropertyChanged(object sender, global::System.ComponentModel.PropertyChangedEventArgs e) {
             GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 source = (sender as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15);
-            if (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(source)).IsDeferred) {
+            if (source.IsDeferred) {
                 // The entity, not this record, is passed on as the sender.
                 if ((this.propertyChanged != null)) this.propertyChanged(sender, e);
                 return;
@@ -443,49 +443,49 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             System.Threading.SendOrPostCallback methodCaller = delegate (object v) {
                 switch (e.PropertyName) {
                     case "FileId":
-                        if (((string)(this.GetValue(FileIdProperty)) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FileId)) {
-                            this.SetValue(FileIdProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FileId);
-                            cachedFileId = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FileId;
+                        if (((string)(this.GetValue(FileIdProperty)) != this.currentEntity.FileId)) {
+                            this.SetValue(FileIdProperty, this.currentEntity.FileId);
+                            cachedFileId = this.currentEntity.FileId;
                         }
                         break;
                     case "FilePath":
-                        if (((string)(this.GetValue(FilePathProperty)) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FilePath)) {
-                            this.SetValue(FilePathProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FilePath);
+                        if (((string)(this.GetValue(FilePathProperty)) != this.currentEntity.FilePath)) {
+                            this.SetValue(FilePathProperty, this.currentEntity.FilePath);
                         }
                         break;
                     case "FolderName":
-                        if (((string)(this.GetValue(FolderNameProperty)) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FolderName)) {
-                            this.SetValue(FolderNameProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FolderName);
+                        if (((string)(this.GetValue(FolderNameProperty)) != this.currentEntity.FolderName)) {
+                            this.SetValue(FolderNameProperty, this.currentEntity.FolderName);
                         }
                         break;
                     case "Owner":
-                        if (((string)(this.GetValue(OwnerProperty)) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Owner)) {
-                            this.SetValue(OwnerProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Owner);
+                        if (((string)(this.GetValue(OwnerProperty)) != this.currentEntity.Owner)) {
+                            this.SetValue(OwnerProperty, this.currentEntity.Owner);
                         }
                         break;
                     case "Extension":
-                        if (((string)(this.GetValue(ExtensionProperty)) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Extension)) {
-                            this.SetValue(ExtensionProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Extension);
+                        if (((string)(this.GetValue(ExtensionProperty)) != this.currentEntity.Extension)) {
+                            this.SetValue(ExtensionProperty, this.currentEntity.Extension);
                         }
                         break;
                     case "Created":
-                        if (((string)(this.GetValue(CreatedProperty)) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Created)) {
-                            this.SetValue(CreatedProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Created);
+                        if (((string)(this.GetValue(CreatedProperty)) != this.currentEntity.Created)) {
+                            this.SetValue(CreatedProperty, this.currentEntity.Created);
                         }
                         break;
                     case "Comment":
-                        if (((string)(this.GetValue(CommentProperty)) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Comment)) {
-                            this.SetValue(CommentProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Comment);
+                        if (((string)(this.GetValue(CommentProperty)) != this.currentEntity.Comment)) {
+                            this.SetValue(CommentProperty, this.currentEntity.Comment);
                         }
                         break;
                     case "Hash":
-                        if (((string)(this.GetValue(HashProperty)) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Hash)) {
-                            this.SetValue(HashProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Hash);
+                        if (((string)(this.GetValue(HashProperty)) != this.currentEntity.Hash)) {
+                            this.SetValue(HashProperty, this.currentEntity.Hash);
                         }
                         break;
                     case "Location":
-                        if (((string)(this.GetValue(LocationProperty)) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Location)) {
-                            this.SetValue(LocationProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Location);
+                        if (((string)(this.GetValue(LocationProperty)) != this.currentEntity.Location)) {
+                            this.SetValue(LocationProperty, this.currentEntity.Location);
                         }
                         break;
                     default:
@@ -556,7 +556,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
-                        if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FileId;
+                        if ((this.currentEntity != null)) return this.currentEntity.FileId;
                     }
                     return ((string)(this.GetValue(FileIdProperty)));
                 };
@@ -587,7 +587,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((record.Entity == null)) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = true;
             record.FilePath = ((string)(e.NewValue));
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = false;
+            record.Entity.IsDeferred = false;
         })));
         
         /// <summary>
@@ -603,7 +603,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
-                        if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FilePath;
+                        if ((this.currentEntity != null)) return this.currentEntity.FilePath;
                     }
                     return ((string)(this.GetValue(FilePathProperty)));
                 };
@@ -624,8 +624,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             // dispatcher through a synchronous Invoke at Background priority.
             set {
                 System.Threading.SendOrPostCallback methodCaller = delegate (object v) {
-                    if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FilePath != value)) {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FilePath = value;
+                    if ((this.currentEntity.FilePath != value)) {
+                        this.currentEntity.FilePath = value;
                         this.IsDirty = true;
                         FileChangeRecord.AnyDirty = true;
                     }
@@ -648,7 +648,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((record.Entity == null)) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = true;
             record.FolderName = ((string)(e.NewValue));
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = false;
+            record.Entity.IsDeferred = false;
         })));
         
         public string FolderName {
@@ -659,7 +659,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
-                        if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FolderName;
+                        if ((this.currentEntity != null)) return this.currentEntity.FolderName;
                     }
                     return ((string)(this.GetValue(FolderNameProperty)));
                 };
@@ -676,8 +676,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             set {
                 System.Threading.SendOrPostCallback methodCaller = delegate (object v) {
-                    if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FolderName != value)) {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).FolderName = value;
+                    if ((this.currentEntity.FolderName != value)) {
+                        this.currentEntity.FolderName = value;
                         this.IsDirty = true;
                         FileChangeRecord.AnyDirty = true;
                     }
@@ -700,7 +700,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((record.Entity == null)) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = true;
             record.Owner = ((string)(e.NewValue));
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = false;
+            record.Entity.IsDeferred = false;
         })));
         
         public string Owner {
@@ -711,7 +711,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
-                        if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Owner;
+                        if ((this.currentEntity != null)) return this.currentEntity.Owner;
                     }
                     return ((string)(this.GetValue(OwnerProperty)));
                 };
@@ -728,8 +728,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             set {
                 System.Threading.SendOrPostCallback methodCaller = delegate (object v) {
-                    if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Owner != value)) {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Owner = value;
+                    if ((this.currentEntity.Owner != value)) {
+                        this.currentEntity.Owner = value;
                         this.IsDirty = true;
                         FileChangeRecord.AnyDirty = true;
                     }
@@ -752,7 +752,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((record.Entity == null)) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = true;
             record.Extension = ((string)(e.NewValue));
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = false;
+            record.Entity.IsDeferred = false;
         })));
         
         public string Extension {
@@ -763,7 +763,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
-                        if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Extension;
+                        if ((this.currentEntity != null)) return this.currentEntity.Extension;
                     }
                     return ((string)(this.GetValue(ExtensionProperty)));
                 };
@@ -780,8 +780,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             set {
                 System.Threading.SendOrPostCallback methodCaller = delegate (object v) {
-                    if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Extension != value)) {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Extension = value;
+                    if ((this.currentEntity.Extension != value)) {
+                        this.currentEntity.Extension = value;
                         this.IsDirty = true;
                         FileChangeRecord.AnyDirty = true;
                     }
@@ -804,7 +804,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((record.Entity == null)) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = true;
             record.Created = ((string)(e.NewValue));
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = false;
+            record.Entity.IsDeferred = false;
         })));
         
         public string Created {
@@ -815,7 +815,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
-                        if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Created;
+                        if ((this.currentEntity != null)) return this.currentEntity.Created;
                     }
                     return ((string)(this.GetValue(CreatedProperty)));
                 };
@@ -832,8 +832,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             set {
                 System.Threading.SendOrPostCallback methodCaller = delegate (object v) {
-                    if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Created != value)) {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Created = value;
+                    if ((this.currentEntity.Created != value)) {
+                        this.currentEntity.Created = value;
                         this.IsDirty = true;
                         FileChangeRecord.AnyDirty = true;
                     }
@@ -856,7 +856,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((record.Entity == null)) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = true;
             record.Comment = ((string)(e.NewValue));
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = false;
+            record.Entity.IsDeferred = false;
         })));
         
         public string Comment {
@@ -867,7 +867,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
-                        if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Comment;
+                        if ((this.currentEntity != null)) return this.currentEntity.Comment;
                     }
                     return ((string)(this.GetValue(CommentProperty)));
                 };
@@ -884,8 +884,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             set {
                 System.Threading.SendOrPostCallback methodCaller = delegate (object v) {
-                    if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Comment != value)) {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Comment = value;
+                    if ((this.currentEntity.Comment != value)) {
+                        this.currentEntity.Comment = value;
                         this.IsDirty = true;
                         FileChangeRecord.AnyDirty = true;
                     }
@@ -919,7 +919,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((record.Entity == null)) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = true;
             record.Hash = ((string)(e.NewValue));
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = false;
+            record.Entity.IsDeferred = false;
         })));
         
         public string Hash {
@@ -930,7 +930,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
-                        if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Hash;
+                        if ((this.currentEntity != null)) return this.currentEntity.Hash;
                     }
                     return ((string)(this.GetValue(HashProperty)));
                 };
@@ -947,8 +947,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             set {
                 System.Threading.SendOrPostCallback methodCaller = delegate (object v) {
-                    if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Hash != value)) {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Hash = value;
+                    if ((this.currentEntity.Hash != value)) {
+                        this.currentEntity.Hash = value;
                         this.IsDirty = true;
                         FileChangeRecord.AnyDirty = true;
                     }
@@ -971,7 +971,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((record.Entity == null)) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = true;
             record.Location = ((string)(e.NewValue));
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record.Entity)).IsDeferred = false;
+            record.Entity.IsDeferred = false;
         })));
         
         public string Location {
@@ -982,7 +982,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15 found = this.OwnerReference?.FindByName(this.cachedFileId);
                             if ((found != null)) this.Entity = found;
                         }
-                        if ((this.currentEntity != null)) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Location;
+                        if ((this.currentEntity != null)) return this.currentEntity.Location;
                     }
                     return ((string)(this.GetValue(LocationProperty)));
                 };
@@ -999,8 +999,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             set {
                 System.Threading.SendOrPostCallback methodCaller = delegate (object v) {
-                    if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Location != value)) {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord15)(this.currentEntity)).Location = value;
+                    if ((this.currentEntity.Location != value)) {
+                        this.currentEntity.Location = value;
                         this.IsDirty = true;
                         FileChangeRecord.AnyDirty = true;
                     }
@@ -1816,7 +1816,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// found.
         /// </summary>
         public virtual void Commit() {
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.Entity)).NeedsRefresh = true;
+            this.Entity.NeedsRefresh = true;
         }
         
         /// <summary>

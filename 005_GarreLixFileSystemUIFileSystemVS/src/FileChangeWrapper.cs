@@ -19,7 +19,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// <summary>
         /// This class never sets the read-only key, so reads return the metadata default.
         /// </summary>
-        protected static readonly DependencyPropertyKey IdentifierProperty = DependencyProperty.RegisterReadOnly("Identifier", typeof(string), typeof(FileChangeWrapper), ((PropertyMetadata)(new UIPropertyMetadata("DataProcApplication"))));
+        protected static readonly DependencyPropertyKey IdentifierProperty = DependencyProperty.RegisterReadOnly("Identifier", typeof(string), typeof(FileChangeWrapper), new UIPropertyMetadata("DataProcApplication"));
         
         public string Identifier {
             get {
@@ -49,7 +49,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// </summary>
         public static bool AnyModified = false;
         
-        public static readonly DependencyProperty IsLoadingProperty = DependencyProperty.Register("IsLoading", typeof(bool), typeof(FileChangeWrapper), ((PropertyMetadata)(new UIPropertyMetadata(false))));
+        public static readonly DependencyProperty IsLoadingProperty = DependencyProperty.Register("IsLoading", typeof(bool), typeof(FileChangeWrapper), new UIPropertyMetadata(false));
         
         public bool IsLoading {
             get {
@@ -151,7 +151,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         
-        public static readonly DependencyProperty IsCommittedProperty = DependencyProperty.Register("IsCommitted", typeof(bool), typeof(FileChangeWrapper), ((PropertyMetadata)(new UIPropertyMetadata(false))));
+        public static readonly DependencyProperty IsCommittedProperty = DependencyProperty.Register("IsCommitted", typeof(bool), typeof(FileChangeWrapper), new UIPropertyMetadata(false));
         
         private const string IDPropName = "ID";
         
@@ -170,7 +170,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// </summary>
         private static System.ComponentModel.PropertyChangingEventArgs emptyChangingArgs = new System.ComponentModel.PropertyChangingEventArgs(string.Empty);
         
-        public static readonly DependencyProperty IDProperty = DependencyProperty.Register("ID", typeof(string), typeof(FileChangeWrapper), ((PropertyMetadata)(new UIPropertyMetadata(null))));
+        public static readonly DependencyProperty IDProperty = DependencyProperty.Register("ID", typeof(string), typeof(FileChangeWrapper), new UIPropertyMetadata(null));
         
         public static readonly DependencyProperty DescriptionProperty = DependencyProperty.Register("Description", typeof(string), typeof(FileChangeWrapper), ((PropertyMetadata)(new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e) {
                             FileChangeWrapper item = (obj as FileChangeWrapper);
@@ -3130,7 +3130,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// <summary>
         /// Defaults to ContentMode.Normal. Nothing in this class reads it.
         /// </summary>
-        public static readonly DependencyProperty ModeProperty = DependencyProperty.Register("Mode", typeof(ContentMode), typeof(FileChangeWrapper), ((PropertyMetadata)(new UIPropertyMetadata(ContentMode.Normal))));
+        public static readonly DependencyProperty ModeProperty = DependencyProperty.Register("Mode", typeof(ContentMode), typeof(FileChangeWrapper), new UIPropertyMetadata(ContentMode.Normal));
         
         public ContentMode Mode {
             get {

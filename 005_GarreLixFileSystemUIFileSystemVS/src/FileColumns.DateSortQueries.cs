@@ -147,7 +147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							AppendResult _SortByItem;
 							// Column sorters take the query's direction, not their own default.
-							_ItemGroupOrderBy.Sorter.Append<ItemType>(ref ResultView, (bool?)QueryContext.IsAscending, out _SortByItem, out _MatchFilter);
+							_ItemGroupOrderBy.Sorter.Append<ItemType>(ref ResultView, QueryContext.IsAscending, out _SortByItem, out _MatchFilter);
 							if (!_MatchFilter) return null;
 						}
 					}
@@ -359,7 +359,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (!_IsUsed)
 						{
 							AppendResult _SortByItem;
-							_ItemGroupOrderBy.Sorter.Append<ItemType>(ref ResultView, (bool?)QueryContext.IsAscending, out _SortByItem, out _MatchFilter);
+							_ItemGroupOrderBy.Sorter.Append<ItemType>(ref ResultView, QueryContext.IsAscending, out _SortByItem, out _MatchFilter);
 							if (!_MatchFilter) return null;
 						}
 					}
@@ -482,7 +482,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				AppendResult _SortByItem;
 				// The context sorter sets the primary order. Its NextResult, if any, is chained
 				// directly after it, before the listed columns.
-				QueryContext.Sorter.Append<ItemType>(ref ResultView, (bool?)QueryContext.IsAscending, out _SortByItem, out _MatchFilter);
+				QueryContext.Sorter.Append<ItemType>(ref ResultView, QueryContext.IsAscending, out _SortByItem, out _MatchFilter);
 				if (!_MatchFilter) return null;
 
 				if (_SortByItem != null && _SortByItem.NextResult != null)
@@ -497,7 +497,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// the one before.
 					foreach (FileNode _ItemGroupOrderBy in this.Columns)
 					{
-						_ItemGroupOrderBy.Sorter.Append<ItemType>(ref ResultView, (bool?)QueryContext.IsAscending, out _SortByItem, out _MatchFilter);
+						_ItemGroupOrderBy.Sorter.Append<ItemType>(ref ResultView, QueryContext.IsAscending, out _SortByItem, out _MatchFilter);
 						if (!_MatchFilter) return null;
 					}
 				}

@@ -429,7 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private int GetNextPageIndex()
 		{
-			if (!Dispatcher.CheckAccess()) return (int)Dispatcher.Invoke(new Func<int>(GetNextPageIndex));
+			if (!Dispatcher.CheckAccess()) return Dispatcher.Invoke(new Func<int>(GetNextPageIndex));
 			if (cachedPages == null) cachedPages = new ObservableCollection<ShellItemModel>();
 			else if (cachedPages.Count > 0) return cachedPages[cachedPages.Count - 1].PageCount + 1;
 			return 0;
@@ -482,7 +482,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private ShellItemModel CreatePage()
 		{
-			if (!Dispatcher.CheckAccess()) return (ShellItemModel)Dispatcher.Invoke(new Func<ShellItemModel>(CreatePage));
+			if (!Dispatcher.CheckAccess()) return Dispatcher.Invoke(new Func<ShellItemModel>(CreatePage));
 			return new ShellItemModel();
 		}
 

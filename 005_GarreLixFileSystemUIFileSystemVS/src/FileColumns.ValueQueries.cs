@@ -26,7 +26,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 global::System.Collections.Generic.IEnumerable<ItemType> result = (
                 QueryContext.SortAscending ?
                 (Source is global::System.Linq.IQueryable<ItemType> ?
-                  (global::System.Collections.Generic.IEnumerable<ItemType>)((global::System.Linq.IQueryable<ItemType>)Source).AsQueryable().OrderBy(
+                  ((global::System.Linq.IQueryable<ItemType>)Source).AsQueryable().OrderBy(
                   (d) => ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31))._1614066864)
                 : (
                   Source.OrderBy((ItemType d) => ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31))._1614066864)))
@@ -118,7 +118,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 global::System.Collections.Generic.IEnumerable<ItemType> result = (
                 QueryContext.SortAscending ?
                 (Source is global::System.Linq.IQueryable<ItemType> ?
-                  (global::System.Collections.Generic.IEnumerable<ItemType>)((global::System.Linq.IQueryable<ItemType>)Source).AsQueryable().OrderBy(
+                  ((global::System.Linq.IQueryable<ItemType>)Source).AsQueryable().OrderBy(
                   (d) => ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).__2089201813)
                 : (
                   Source.OrderBy((ItemType d) => ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).__2089201813)))
@@ -200,7 +200,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 global::System.Collections.Generic.IEnumerable<ItemType> result = (
                 QueryContext.SortAscending ?
                 (Source is global::System.Linq.IQueryable<ItemType> ?
-                  (global::System.Collections.Generic.IEnumerable<ItemType>)((global::System.Linq.IQueryable<ItemType>)Source).AsQueryable().OrderBy(
+                  ((global::System.Linq.IQueryable<ItemType>)Source).AsQueryable().OrderBy(
                   (d) => ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).__1918805074)
                 : (
                   Source.OrderBy((ItemType d) => ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).__1918805074)))

@@ -612,7 +612,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                         DataContext = _entity;
                                 }
                                 if (__entity != null)
-                                    return (object)__entity.NumericValue;
+                                    return __entity.NumericValue;
                             }
                             return (System.Nullable<Double>)GetValue(NumericValueProperty);
                         };

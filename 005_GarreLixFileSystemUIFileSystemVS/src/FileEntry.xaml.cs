@@ -213,7 +213,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (value is FolderEntry)
                     {
-                        c_FileDataEntry = value as FolderEntry;
+                        c_FileDataEntry = value;
                         if (c_FileDataEntry != null)
                             c_FileDataEntry.PropertyChanged += CommonPropertyChanged;
                         OnEntityChanged(c_FileDataEntry);
@@ -606,7 +606,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             set
             {
                 if (!FileSystemSyncView.IsInitialized)
-                    (Entity as FolderEntry).FileNode = value.Entity as FileRecord8;
+                    Entity.FileNode = value.Entity as FileRecord8;
                 else
                     (Entity as FileEntry14).FileNode = value.Entity as ApplicationRecord;
                 m_FileDataModel = value;

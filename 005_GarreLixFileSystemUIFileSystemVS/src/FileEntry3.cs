@@ -276,7 +276,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (value is AuditRecord)
                         {
-                            this.entity = value as AuditRecord;
+                            this.entity = value;
 
                             if (this.entity != null)
                                 this.entity.PropertyChanged += _delChanged;
@@ -387,7 +387,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // IsDeferred is raised only while a dependency property callback writes into the
             // record. That change already came from the UI value, so it is only forwarded. Copying
             // it back into the property would call the callback again.
-            if (((RecordBase)changedEntity).IsDeferred)
+            if (changedEntity.IsDeferred)
             {
                 if (this.PropertyChanged != null)
                     this.PropertyChanged(sender, e);
@@ -438,7 +438,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         System.Nullable<bool> currentConfirmed = ((System.Nullable<bool>)(this.GetValue(FileEntry3.IsConfirmedProperty)));
                         System.Nullable<bool> newConfirmed = this.entity.IsSelected;
 
-                        if ((((bool)(currentConfirmed.GetValueOrDefault()) != (bool)(newConfirmed.GetValueOrDefault()))
+                        if (((currentConfirmed.GetValueOrDefault() != newConfirmed.GetValueOrDefault())
                                     || (currentConfirmed.HasValue != newConfirmed.HasValue)))
                             this.SetValue(FileEntry3.IsConfirmedProperty, this.entity.IsSelected);
                         break;
@@ -595,15 +595,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Weight Dependency Property
         /// </summary>
-        public static readonly System.Windows.DependencyProperty WeightProperty = System.Windows.DependencyProperty.Register("Weight", typeof(System.Nullable<double>), typeof(FileEntry3), new System.Windows.UIPropertyMetadata(((System.Nullable<double>)(null)), new PropertyChangedCallback(delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e) 
+        public static readonly System.Windows.DependencyProperty WeightProperty = System.Windows.DependencyProperty.Register("Weight", typeof(System.Nullable<double>), typeof(FileEntry3), new System.Windows.UIPropertyMetadata(null, new PropertyChangedCallback(delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e) 
                     {
                         FileEntry3 _entity = obj as FileEntry3;
 
                         if (_entity.Entity == null) return;
 
-                        ((RecordBase)_entity.Entity).IsDeferred = true;
+                        _entity.Entity.IsDeferred = true;
                         _entity.Weight = ((System.Nullable<double>)(e.NewValue));
-                        ((RecordBase)_entity.Entity).IsDeferred = false;
+                        _entity.Entity.IsDeferred = false;
                     })));
 
         /// <summary>
@@ -659,15 +659,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Label Dependency Property
         /// </summary>
-        public static readonly System.Windows.DependencyProperty LabelProperty = System.Windows.DependencyProperty.Register("Label", typeof(string), typeof(FileEntry3), new System.Windows.UIPropertyMetadata(((string)(null)), new PropertyChangedCallback(delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e) 
+        public static readonly System.Windows.DependencyProperty LabelProperty = System.Windows.DependencyProperty.Register("Label", typeof(string), typeof(FileEntry3), new System.Windows.UIPropertyMetadata(null, new PropertyChangedCallback(delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e) 
                     {
                         FileEntry3 _entity = obj as FileEntry3;
 
                         if (_entity.Entity == null) return;
 
-                        ((RecordBase)_entity.Entity).IsDeferred = true;
+                        _entity.Entity.IsDeferred = true;
                         _entity.Label = ((string)(e.NewValue));
-                        ((RecordBase)_entity.Entity).IsDeferred = false;
+                        _entity.Entity.IsDeferred = false;
                     })));
 
         /// <summary>
@@ -719,15 +719,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// IsConfirmed Dependency Property
         /// </summary>
-        public static readonly System.Windows.DependencyProperty IsConfirmedProperty = System.Windows.DependencyProperty.Register("IsConfirmed", typeof(System.Nullable<bool>), typeof(FileEntry3), new System.Windows.UIPropertyMetadata(((System.Nullable<bool>)(null)), new PropertyChangedCallback(delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e) 
+        public static readonly System.Windows.DependencyProperty IsConfirmedProperty = System.Windows.DependencyProperty.Register("IsConfirmed", typeof(System.Nullable<bool>), typeof(FileEntry3), new System.Windows.UIPropertyMetadata(null, new PropertyChangedCallback(delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e) 
                     {
                         FileEntry3 _entity = obj as FileEntry3;
 
                         if (_entity.Entity == null) return;
 
-                        ((RecordBase)_entity.Entity).IsDeferred = true;
+                        _entity.Entity.IsDeferred = true;
                         _entity.IsConfirmed = ((System.Nullable<bool>)(e.NewValue));
-                        ((RecordBase)_entity.Entity).IsDeferred = false;
+                        _entity.Entity.IsDeferred = false;
                     })));
 
         /// <summary>

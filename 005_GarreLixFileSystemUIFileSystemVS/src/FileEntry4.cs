@@ -138,7 +138,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					this.Dispatcher.Invoke(update,
 						System.Windows.Threading.DispatcherPriority.Background, new object[] { null });
 				else
-					update((object)null);
+					update(null);
 			}
 			else
 			{
@@ -167,7 +167,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					this.Dispatcher.Invoke(update,
 						System.Windows.Threading.DispatcherPriority.Background, new object[] { null });
 				else
-					update((object)null);
+					update(null);
 			}
 			// A freshly loaded or cleared record does not count as an edit. The shared IsDirty2 is
 			// left as is because other items may have raised it.
@@ -359,7 +359,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				this.Dispatcher.Invoke(update,
 					System.Windows.Threading.DispatcherPriority.Background, new object[] { null });
 			else
-				update((object)null);
+				update(null);
 		}
 
 		/// <summary>
@@ -431,7 +431,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					return (String)getter((object)null);
+					return (String)getter(null);
 				}
 			}
 			set
@@ -490,7 +490,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					return (String)getter((object)null);
+					return (String)getter(null);
 				}
 			}
 			set
@@ -545,7 +545,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					return (String)getter((object)null);
+					return (String)getter(null);
 				}
 			}
 			set
@@ -600,7 +600,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					return (String)getter((object)null);
+					return (String)getter(null);
 				}
 			}
 			set
@@ -655,7 +655,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					return (Nullable<TimeSpan>)getter((object)null);
+					return (Nullable<TimeSpan>)getter(null);
 				}
 			}
 			set
@@ -710,7 +710,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					return (Nullable<Int32>)getter((object)null);
+					return (Nullable<Int32>)getter(null);
 				}
 			}
 			set
@@ -765,7 +765,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					return (String)getter((object)null);
+					return (String)getter(null);
 				}
 			}
 			set
@@ -820,7 +820,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					return (Nullable<Int32>)getter((object)null);
+					return (Nullable<Int32>)getter(null);
 				}
 			}
 			set
@@ -895,7 +895,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					return (BitmapSource)getter((object)null);
+					return (BitmapSource)getter(null);
 				}
 			}
 			set
@@ -982,7 +982,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					return (String)getter((object)null);
+					return (String)getter(null);
 				}
 			}
 			set

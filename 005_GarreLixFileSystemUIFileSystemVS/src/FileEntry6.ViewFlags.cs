@@ -30,7 +30,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public bool _52993035
 		{
-			get { return (Entity != null) ? ((RecordBase)Entity)._52993035 : true; }
+			get { return (Entity != null) ? Entity._52993035 : true; }
 		}
 
 		/// <summary>

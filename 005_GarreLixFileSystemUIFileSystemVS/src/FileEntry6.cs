@@ -108,14 +108,14 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
 		{
 			// Reading Entity may reload the record. With no record the entry reports hidden and
 			// pinned, and setting has no effect.
-			get { return (Entity != null) ? ((RecordBase)Entity).IsHidden : true; }
-			set { if (Entity != null) ((RecordBase)Entity).IsHidden = value; }
+			get { return (Entity != null) ? Entity.IsHidden : true; }
+			set { if (Entity != null) Entity.IsHidden = value; }
 		}
 
 		public bool IsPinned
 		{
-			get { return (Entity != null) ? ((RecordBase)Entity).IsPinned : true; }
-			set { if (Entity != null) ((RecordBase)Entity).IsPinned = value; }
+			get { return (Entity != null) ? Entity.IsPinned : true; }
+			set { if (Entity != null) Entity.IsPinned = value; }
 		}
 
 	    public bool NameEditable 
@@ -126,7 +126,7 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
 
 		public bool IsCommitted
 		{
-			get { return ((RecordBase)entity).IsCommitted; }
+			get { return entity.IsCommitted; }
 			set
 			{
 				((RecordBase)entity).IsCommitted = value;
@@ -283,7 +283,7 @@ public partial class FileEntry6:DependencyObject,IDocumentEntity, System.Compone
 			// into the record, so that change is just forwarded. Any other change is first copied
 			// into the dependency properties. In both cases the sender passed on is the record,
 			// not this wrapper.
-			if(((RecordBase)record).IsDeferred)
+			if(record.IsDeferred)
 			{
             if ((PropertyChanged != null)) PropertyChanged(sender, e);
 			}

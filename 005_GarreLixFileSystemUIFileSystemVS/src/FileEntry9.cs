@@ -251,7 +251,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// The record type is chosen with the same IsInitialized test the Record4
 					// setter uses. Otherwise the setter would ignore the new record.
-					created = new FileEntry9(FileSystemSyncView.IsInitialized == false ? (StorageContext)new LegacyAccessRoleRecord() : (StorageContext)new AccessRoleRecord());
+					created = new FileEntry9(FileSystemSyncView.IsInitialized == false ? new LegacyAccessRoleRecord() : new AccessRoleRecord());
 					// A new record is not yet stored, so it is flagged as not readable and not
 					// database-backed. The value getters then read the dependency properties
 					// instead of the record.
@@ -787,7 +787,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// marshalled. The getter returns object, hence the cast.
 				if (this.Dispatcher.CheckAccess() == false)
 				{
-					return (System.String) this.Dispatcher.Invoke((System.Delegate) getter, DispatcherPriority.Background, new object[] { null });
+					return (System.String) this.Dispatcher.Invoke(getter, DispatcherPriority.Background, new object[] { null });
 				}
 				else
 				{
@@ -830,7 +830,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				if (this.Dispatcher.CheckAccess() == false)
 				{
-					return (System.String) this.Dispatcher.Invoke((System.Delegate) getter, DispatcherPriority.Background, new object[] { null });
+					return (System.String) this.Dispatcher.Invoke(getter, DispatcherPriority.Background, new object[] { null });
 				}
 				else
 				{
@@ -873,7 +873,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				if (this.Dispatcher.CheckAccess() == false)
 				{
-					return (System.String) this.Dispatcher.Invoke((System.Delegate) getter, DispatcherPriority.Background, new object[] { null });
+					return (System.String) this.Dispatcher.Invoke(getter, DispatcherPriority.Background, new object[] { null });
 				}
 				else
 				{
@@ -930,7 +930,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// The cached role set is reused until its entity is flagged for reload; then it is
 				// looked up again by RoleName.
-				if (!(roleSet == null || ((RecordBase)roleSet.Entity).IsReloadRequired))
+				if (!(roleSet == null || roleSet.Entity.IsReloadRequired))
 					{
 						return roleSet;
 					}

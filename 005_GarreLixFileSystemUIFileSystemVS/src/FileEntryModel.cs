@@ -897,7 +897,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The cached child is reused until its record is marked deleted. After that it is
 				// looked up again by Label.
 				if (((directoryChild != null)
-								&& (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(directoryChild.Record3)).IsDeleted != true)))
+								&& (directoryChild.Record3.IsDeleted != true)))
 					return directoryChild;
 				directoryChild = FileSystemSyncView.FileSink.LoadByKey(Label);
 				return directoryChild;

@@ -610,7 +610,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 								Entity = found;
 						}
 						if (entity != null)
-							return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry)entity).LookupKey;						
+							return entity.LookupKey;						
 					}		
 					return (string)GetValue(LookupKeyProperty);			
 			    };
@@ -642,7 +642,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 								Entity = found;
 						}
 						if (entity != null)
-							return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry)entity).Path;						
+							return entity.Path;						
 					}		
 					return (string)GetValue(PathProperty);			
 				};
@@ -674,7 +674,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 								Entity = found;
 						}
 						if (entity != null)
-							return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry)entity).Size;						
+							return entity.Size;						
 					}		
 					return (long)GetValue(SizeProperty);			
                 };
@@ -734,7 +734,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 								Entity = found;
 						}
 						if (entity != null)
-							return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry)entity).Title;						
+							return entity.Title;						
 					}		
 					return (string)GetValue(TitleProperty);			
                 };
@@ -793,7 +793,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 								Entity = found;
 						}
 						if (entity != null)
-							return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry)entity).Rank;						
+							return entity.Rank;						
 					}		
 					return (int)GetValue(RankProperty);			
                 };
@@ -847,7 +847,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 								Entity = found;
 						}
 						if (entity != null)
-							return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry)entity).Subtitle;						
+							return entity.Subtitle;						
 					}		
 					return (string)GetValue(SubtitleProperty);			
                 };

@@ -141,7 +141,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public void ApplyFileId()
         {
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntity3)_entity).FileId = FileId;
+            _entity.FileId = FileId;
         }
                 
         private System.Boolean _isRefreshing = false;
@@ -166,11 +166,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // With no record, both edit and save report true and setting them has no effect.
                 // Reading Entity here may load the record first.
-                return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).CanEdit : true;
+                return Entity != null ? Entity.CanEdit : true;
             }
             set
             {
-                if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).CanEdit = value;
+                if (Entity != null) Entity.CanEdit = value;
             }
         }
 
@@ -178,11 +178,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).CanSave : true;
+                return Entity != null ? Entity.CanSave : true;
             }
             set
             {
-                if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).CanSave = value;
+                if (Entity != null) Entity.CanSave = value;
             }
         }
         
@@ -245,7 +245,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                                                                                                                             SetValue(FileIdProperty,((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntity3)_entity).FileId);
                                                                                                                                             // The cached id is what the Entity and FileId
                                                                                                                                             // getters use to reload the record later.
-                                                                                                                                            _fileId = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntity3)_entity).FileId;
+                                                                                                                                            _fileId = _entity.FileId;
                                                                                                                                         }), null);
                 else
                     new System.Threading.SendOrPostCallback(delegate(object v)
@@ -312,7 +312,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // The value is read from the record, not from IsDirtyProperty. The setter writes
                 // both so bindings see the change.
-                return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)_entity).IsDirty;
+                return _entity.IsDirty;
             }
             set
             {
@@ -344,7 +344,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntity3 mobj = (GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntity3)sender;
 			// Deferred records raise the notice at once on the current thread. All others go
 			// through the dispatcher. In both cases the sender is the record, not this view model.
-			if (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)mobj).IsDeferred)
+			if (mobj.IsDeferred)
 			{
 				if (this.PropertyChanged != null)
 				{
@@ -476,7 +476,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                         Entity = loaded;
                                 }
                                 if (_entity != null)
-                                    return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntity3)(_entity)).FileId;
+                                    return _entity.FileId;
                             }
                             return (System.String)GetValue(FileIdProperty);
                       });
@@ -500,7 +500,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // A cached node is reused only while its record is not dirty. Otherwise it is
                 // fetched again by FileId.
-                if(_currentNode != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)_currentNode.Entity).IsDirty == false)
+                if(_currentNode != null && _currentNode.Entity.IsDirty == false)
                    return _currentNode;
                 else
                 {
@@ -649,7 +649,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 
         public void Commit()
         {
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDirty = true;
+            Entity.IsDirty = true;
         }
     }
 }

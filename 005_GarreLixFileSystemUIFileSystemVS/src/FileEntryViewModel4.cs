@@ -115,19 +115,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 del = delegate (object v)
                 {
-                    this.SetValue(FileIdProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).FileId);
+                    this.SetValue(FileIdProperty, _boundEntity.FileId);
                     // _cachedFileId follows the bound record so a later lazy load in Entity or in
                     // the property getters can find it again.
-                    _cachedFileId = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).FileId;
-                    this.SetValue(DetailText1Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText1);
-                    this.SetValue(DetailText2Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText2);
-                    this.SetValue(DetailText3Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText3);
-                    this.SetValue(DetailText4Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText4);
-                    this.SetValue(DetailText5Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText5);
-                    this.SetValue(DetailText6Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText6);
-                    this.SetValue(DetailText7Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText7);
-                    this.SetValue(DetailText8Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText8);
-                    this.SetValue(DetailText9Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText9);
+                    _cachedFileId = _boundEntity.FileId;
+                    this.SetValue(DetailText1Property, _boundEntity.DetailText1);
+                    this.SetValue(DetailText2Property, _boundEntity.DetailText2);
+                    this.SetValue(DetailText3Property, _boundEntity.DetailText3);
+                    this.SetValue(DetailText4Property, _boundEntity.DetailText4);
+                    this.SetValue(DetailText5Property, _boundEntity.DetailText5);
+                    this.SetValue(DetailText6Property, _boundEntity.DetailText6);
+                    this.SetValue(DetailText7Property, _boundEntity.DetailText7);
+                    this.SetValue(DetailText8Property, _boundEntity.DetailText8);
+                    this.SetValue(DetailText9Property, _boundEntity.DetailText9);
                 };
                 // Invoke is synchronous, so a caller off the UI thread blocks until the copy has
                 // run. The flag reset below therefore always happens after the values are in
@@ -238,64 +238,64 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     case "FileId":
                         // A new FileId also moves _cachedFileId, so later lazy loads use the new
                         // key.
-                        if (((string)(this.GetValue(FileIdProperty))) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).FileId)
+                        if (((string)(this.GetValue(FileIdProperty))) != _boundEntity.FileId)
                         {
-                            this.SetValue(FileIdProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).FileId);
-                            _cachedFileId = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).FileId;
+                            this.SetValue(FileIdProperty, _boundEntity.FileId);
+                            _cachedFileId = _boundEntity.FileId;
                         }
                         break;
                     case "DetailText1":
-                        if (((string)(this.GetValue(DetailText1Property))) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText1)
+                        if (((string)(this.GetValue(DetailText1Property))) != _boundEntity.DetailText1)
                         {
-                            this.SetValue(DetailText1Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText1);
+                            this.SetValue(DetailText1Property, _boundEntity.DetailText1);
                         }
                         break;
                     case "DetailText2":
-                        if (((string)(this.GetValue(DetailText2Property))) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText2)
+                        if (((string)(this.GetValue(DetailText2Property))) != _boundEntity.DetailText2)
                         {
-                            this.SetValue(DetailText2Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText2);
+                            this.SetValue(DetailText2Property, _boundEntity.DetailText2);
                         }
                         break;
                     case "DetailText3":
-                        if (((string)(this.GetValue(DetailText3Property))) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText3)
+                        if (((string)(this.GetValue(DetailText3Property))) != _boundEntity.DetailText3)
                         {
-                            this.SetValue(DetailText3Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText3);
+                            this.SetValue(DetailText3Property, _boundEntity.DetailText3);
                         }
                         break;
                     case "DetailText4":
-                        if (((string)(this.GetValue(DetailText4Property))) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText4)
+                        if (((string)(this.GetValue(DetailText4Property))) != _boundEntity.DetailText4)
                         {
-                            this.SetValue(DetailText4Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText4);
+                            this.SetValue(DetailText4Property, _boundEntity.DetailText4);
                         }
                         break;
                     case "DetailText5":
-                        if (((string)(this.GetValue(DetailText5Property))) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText5)
+                        if (((string)(this.GetValue(DetailText5Property))) != _boundEntity.DetailText5)
                         {
-                            this.SetValue(DetailText5Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText5);
+                            this.SetValue(DetailText5Property, _boundEntity.DetailText5);
                         }
                         break;
                     case "DetailText6":
-                        if (((string)(this.GetValue(DetailText6Property))) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText6)
+                        if (((string)(this.GetValue(DetailText6Property))) != _boundEntity.DetailText6)
                         {
-                            this.SetValue(DetailText6Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText6);
+                            this.SetValue(DetailText6Property, _boundEntity.DetailText6);
                         }
                         break;
                     case "DetailText7":
-                        if (((string)(this.GetValue(DetailText7Property))) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText7)
+                        if (((string)(this.GetValue(DetailText7Property))) != _boundEntity.DetailText7)
                         {
-                            this.SetValue(DetailText7Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText7);
+                            this.SetValue(DetailText7Property, _boundEntity.DetailText7);
                         }
                         break;
                     case "DetailText8":
-                        if (((string)(this.GetValue(DetailText8Property))) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText8)
+                        if (((string)(this.GetValue(DetailText8Property))) != _boundEntity.DetailText8)
                         {
-                            this.SetValue(DetailText8Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText8);
+                            this.SetValue(DetailText8Property, _boundEntity.DetailText8);
                         }
                         break;
                     case "DetailText9":
-                        if (((string)(this.GetValue(DetailText9Property))) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText9)
+                        if (((string)(this.GetValue(DetailText9Property))) != _boundEntity.DetailText9)
                         {
-                            this.SetValue(DetailText9Property, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText9);
+                            this.SetValue(DetailText9Property, _boundEntity.DetailText9);
                         }
                         break;
                 }
@@ -398,7 +398,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         if ((_boundEntity != null))
                         {
-                            return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).FileId;
+                            return _boundEntity.FileId;
                         }
                     }
                     return ((string)(GetValue(FileIdProperty)));
@@ -442,7 +442,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         if ((_boundEntity != null))
                         {
-                            return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText1;
+                            return _boundEntity.DetailText1;
                         }
                     }
                     return ((string)(GetValue(DetailText1Property)));
@@ -465,9 +465,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // IsModified and AnyModified are set only when the value actually differs, so
                     // writing back an equal value leaves both flags alone.
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText1 != value)
+                    if (_boundEntity.DetailText1 != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText1 = value;
+                        _boundEntity.DetailText1 = value;
                         IsModified = true;
                         AnyModified = true;
                     }
@@ -506,7 +506,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         if ((_boundEntity != null))
                         {
-                            return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText2;
+                            return _boundEntity.DetailText2;
                         }
                     }
                     return ((string)(GetValue(DetailText2Property)));
@@ -525,9 +525,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback del = delegate (object v)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText2 != value)
+                    if (_boundEntity.DetailText2 != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText2 = value;
+                        _boundEntity.DetailText2 = value;
                         IsModified = true;
                         AnyModified = true;
                     }
@@ -566,7 +566,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         if ((_boundEntity != null))
                         {
-                            return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText3;
+                            return _boundEntity.DetailText3;
                         }
                     }
                     return ((string)(GetValue(DetailText3Property)));
@@ -585,9 +585,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback del = delegate (object v)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText3 != value)
+                    if (_boundEntity.DetailText3 != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText3 = value;
+                        _boundEntity.DetailText3 = value;
                         IsModified = true;
                         AnyModified = true;
                     }
@@ -626,7 +626,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         if ((_boundEntity != null))
                         {
-                            return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText4;
+                            return _boundEntity.DetailText4;
                         }
                     }
                     return ((string)(GetValue(DetailText4Property)));
@@ -645,9 +645,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback del = delegate (object v)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText4 != value)
+                    if (_boundEntity.DetailText4 != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText4 = value;
+                        _boundEntity.DetailText4 = value;
                         IsModified = true;
                         AnyModified = true;
                     }
@@ -686,7 +686,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         if ((_boundEntity != null))
                         {
-                            return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText5;
+                            return _boundEntity.DetailText5;
                         }
                     }
                     return ((string)(GetValue(DetailText5Property)));
@@ -705,9 +705,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback del = delegate (object v)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText5 != value)
+                    if (_boundEntity.DetailText5 != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText5 = value;
+                        _boundEntity.DetailText5 = value;
                         IsModified = true;
                         AnyModified = true;
                     }
@@ -746,7 +746,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         if ((_boundEntity != null))
                         {
-                            return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText6;
+                            return _boundEntity.DetailText6;
                         }
                     }
                     return ((string)(GetValue(DetailText6Property)));
@@ -765,9 +765,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback del = delegate (object v)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText6 != value)
+                    if (_boundEntity.DetailText6 != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText6 = value;
+                        _boundEntity.DetailText6 = value;
                         IsModified = true;
                         AnyModified = true;
                     }
@@ -806,7 +806,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         if ((_boundEntity != null))
                         {
-                            return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText7;
+                            return _boundEntity.DetailText7;
                         }
                     }
                     return ((string)(GetValue(DetailText7Property)));
@@ -825,9 +825,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback del = delegate (object v)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText7 != value)
+                    if (_boundEntity.DetailText7 != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText7 = value;
+                        _boundEntity.DetailText7 = value;
                         IsModified = true;
                         AnyModified = true;
                     }
@@ -866,7 +866,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         if ((_boundEntity != null))
                         {
-                            return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText8;
+                            return _boundEntity.DetailText8;
                         }
                     }
                     return ((string)(GetValue(DetailText8Property)));
@@ -885,9 +885,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback del = delegate (object v)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText8 != value)
+                    if (_boundEntity.DetailText8 != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText8 = value;
+                        _boundEntity.DetailText8 = value;
                         IsModified = true;
                         AnyModified = true;
                     }
@@ -926,7 +926,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         if ((_boundEntity != null))
                         {
-                            return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText9;
+                            return _boundEntity.DetailText9;
                         }
                     }
                     return ((string)(GetValue(DetailText9Property)));
@@ -945,9 +945,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback del = delegate (object v)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText9 != value)
+                    if (_boundEntity.DetailText9 != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).DetailText9 = value;
+                        _boundEntity.DetailText9 = value;
                         IsModified = true;
                         AnyModified = true;
                     }
@@ -1228,7 +1228,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         ///            to update itself.</summary>
         public void SyncFileIdToEntity()
         {
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord20)(_boundEntity)).FileId = FileId;
+            _boundEntity.FileId = FileId;
         }		
         
         /// <summary>Property to track pending changes.</summary>
@@ -1255,11 +1255,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Without a record this reads as true, and assignments are dropped. Reading Entity
                 // here can trigger a lazy load.
-                return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsAvailable : true;
+                return Entity != null ? Entity.IsAvailable : true;
             }
             set
             {
-                if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsAvailable = value;
+                if (Entity != null) Entity.IsAvailable = value;
             }
         }
 
@@ -1270,11 +1270,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Without a record this reads as true, which is what lets the property getters
                 // attempt a lazy load before any record exists.
-                return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDataBacked : true;
+                return Entity != null ? Entity.IsDataBacked : true;
             }
             set
             {
-                if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDataBacked = value;
+                if (Entity != null) Entity.IsDataBacked = value;
             }
         }
 
@@ -1303,7 +1303,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
                 // Expects a bound record. Unlike the other flags, this uses _boundEntity directly,
                 // so it never triggers a lazy load.
-                return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)_boundEntity).IsRefreshRequired;
+                return _boundEntity.IsRefreshRequired;
             }
             set
             {
@@ -1375,7 +1375,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public void Commit()
         {
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsRefreshRequired = true;
+            Entity.IsRefreshRequired = true;
         }
 
         /// <summary> related objects housekeeping. </summary>

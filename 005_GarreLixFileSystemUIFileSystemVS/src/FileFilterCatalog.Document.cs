@@ -24,7 +24,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (context == null) return;
 			if (!this.Dispatcher.CheckAccess())
 			{
-				this.Dispatcher.Invoke((Action<IPageSource>)((IPagedDocument)this).AddPage, page);
+				this.Dispatcher.Invoke(((IPagedDocument)this).AddPage, page);
 				return;
 			}
 			if (pageItems == null) pageItems = new ObservableCollection<PageContext>();

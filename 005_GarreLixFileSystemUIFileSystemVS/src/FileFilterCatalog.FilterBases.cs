@@ -73,7 +73,7 @@ if (!Dispatcher.CheckAccess())
   // Every folder item is treated as an update to an existing row; nothing is added here.
   foreach (FolderItem3 item in result)
      {
-     d = new ReferencedItemArgs((FolderRowBase)item);
+     d = new ReferencedItemArgs(item);
      d.IsReleased = true;
      ReferencedItemArgs.IsRefreshing = true;
      LocalAdds.Add(d);

@@ -138,7 +138,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				var parameter = SortContext.CachedParameter ?? System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 				// With no cached member source the property is read straight off the parameter; a
 				// cached source makes this column read the member through that expression instead.
-				Expression memberSource = SortContext.CachedMemberSource ?? (Expression)parameter;
+				Expression memberSource = SortContext.CachedMemberSource ?? parameter;
         		// The cast yields null if TElement is not ItemType or the member is not a nullable
         		// bool, and the Compile call on the next line would then throw; TElement and
         		// ItemType must be the same type.
@@ -289,7 +289,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					result = this;
 								var isAscending = ascending.HasValue ? ascending.Value : DefaultAscending;
 				var parameter = SortContext.CachedParameter ?? System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-				Expression memberSource = SortContext.CachedMemberSource ?? (Expression)parameter;
+				Expression memberSource = SortContext.CachedMemberSource ?? parameter;
         		// The nullable DateTime type must match the member's type exactly, or the cast
         		// gives null and Compile throws.
         		Expression<Func<TElement,Nullable<System.DateTime>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource,"__2089201813"),parameter) as Expression<Func<TElement,Nullable<System.DateTime>>>;
@@ -426,7 +426,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					result = this;
 								var isAscending = ascending.HasValue ? ascending.Value : DefaultAscending;
 				var parameter = SortContext.CachedParameter ?? System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-				Expression memberSource = SortContext.CachedMemberSource ?? (Expression)parameter;
+				Expression memberSource = SortContext.CachedMemberSource ?? parameter;
         		// The nullable long type must match the member's type exactly, or the cast gives
         		// null and Compile throws.
         		Expression<Func<TElement,Nullable<long>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource,"__1918805074"),parameter) as Expression<Func<TElement,Nullable<long>>>;

@@ -428,7 +428,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Both branches call RefreshPages, which resets the pages at its start and keeps
 				// the pages it builds (such as the empty placeholder).
 				if(value!=null){RefreshPages(SelectionSnapshot);}
-				else{RefreshPages((FilterExpression)null);
+				else{RefreshPages(null);
 				Title="";}
 			}
 		}
@@ -794,7 +794,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// so a page can hold up to CurrentPageIndex visible records.
 					query=query.Where(delegate(GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord m){if(m.IsEnabled)return false;return true;}).Take(CurrentPageIndex);
 					foreach(var item in query)
-						records.Add((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18)item);
+						records.Add(item);
 				}else 
 				{
 					IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer> query=FolderSource.EnumerateSource(lastRecord,out success);
@@ -802,7 +802,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					 query=query.Where(delegate(GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer m){if(m.IsEnabled)return false;return true;}).Take(CurrentPageIndex);
 					 try{
 					foreach(var item in query)
-						records.Add((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord18)item);
+						records.Add(item);
 				}
 				catch{MessageBox.Show(FileSystemVShellDB.Resources.StringResources.ForeignObjNullWarning);}
 				}

@@ -223,7 +223,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             public override void Append<TItem>(ref System.Collections.Generic.IEnumerable<TItem> Enum, out AppendResult handle, out bool finished)
             {
                 // A null order makes the full overload fall back to DefaultAscending.
-                this.Append<TItem>(ref Enum, ((System.Nullable<bool>)(default(System.Nullable<bool>))), out handle, out finished);
+                this.Append<TItem>(ref Enum, default(System.Nullable<bool>), out handle, out finished);
             }
             
             public override void Append<TItem>(ref System.Collections.Generic.IEnumerable<TItem> Enum, System.Nullable<bool> order, out AppendResult handle, out bool finished)
@@ -250,7 +250,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Otherwise it reads it from the parameter directly.
                 if ((SortContext.CachedMemberSource == null))
                 {
-                    Lambda = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(((System.Linq.Expressions.Expression)(p)), "_685334087"), new System.Linq.Expressions.ParameterExpression[] {
+                    Lambda = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(p, "_685334087"), new System.Linq.Expressions.ParameterExpression[] {
                                 p}) as System.Linq.Expressions.Expression<System.Func<TItem, System.Nullable<bool>>>);
                 }
                 else
@@ -465,7 +465,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             
             public override void Append<TItem>(ref System.Collections.Generic.IEnumerable<TItem> Enum, out AppendResult handle, out bool finished)
             {
-                this.Append<TItem>(ref Enum, ((System.Nullable<bool>)(default(System.Nullable<bool>))), out handle, out finished);
+                this.Append<TItem>(ref Enum, default(System.Nullable<bool>), out handle, out finished);
             }
             
             public override void Append<TItem>(ref System.Collections.Generic.IEnumerable<TItem> Enum, System.Nullable<bool> order, out AppendResult handle, out bool finished)
@@ -488,7 +488,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Func<TItem, System.Nullable<bool>> _f;
                 if ((SortContext.CachedMemberSource == null))
                 {
-                    Lambda = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(((System.Linq.Expressions.Expression)(p)), "_258222084"), new System.Linq.Expressions.ParameterExpression[] {
+                    Lambda = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(p, "_258222084"), new System.Linq.Expressions.ParameterExpression[] {
                                 p}) as System.Linq.Expressions.Expression<System.Func<TItem, System.Nullable<bool>>>);
                 }
                 else
@@ -699,7 +699,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             
             public override void Append<TItem>(ref System.Collections.Generic.IEnumerable<TItem> Enum, out AppendResult handle, out bool finished)
             {
-                this.Append<TItem>(ref Enum, ((System.Nullable<bool>)(default(System.Nullable<bool>))), out handle, out finished);
+                this.Append<TItem>(ref Enum, default(System.Nullable<bool>), out handle, out finished);
             }
             
             public override void Append<TItem>(ref System.Collections.Generic.IEnumerable<TItem> Enum, System.Nullable<bool> order, out AppendResult handle, out bool finished)
@@ -724,7 +724,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Func<TItem, System.Nullable<bool>> _f;
                 if ((SortContext.CachedMemberSource == null))
                 {
-                    Lambda = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(((System.Linq.Expressions.Expression)(p)), "_1349288798"), new System.Linq.Expressions.ParameterExpression[] {
+                    Lambda = (System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(p, "_1349288798"), new System.Linq.Expressions.ParameterExpression[] {
                                 p}) as System.Linq.Expressions.Expression<System.Func<TItem, System.Nullable<bool>>>);
                 }
                 else

@@ -229,7 +229,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
                 var parameter = SortContext.CachedParameter ?? Expression.Parameter(typeof(ItemType), "d");
                 // When a member source is cached, the key is read through it rather than directly
                 // from the element. That lets the step sort on a member of a related object.
-                Expression target = SortContext.CachedMemberSource == null ? (Expression)parameter : SortContext.CachedMemberSource;
+                Expression target = SortContext.CachedMemberSource == null ? parameter : SortContext.CachedMemberSource;
                 var keySelector =
                     Expression.Lambda(
                         Expression.PropertyOrField(target, "__311408515"),
@@ -457,7 +457,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
                 var ascending = ascendingOverride.HasValue ? ascendingOverride.Value : DefaultAscending;
                 // Falls back to a new parameter named "d" only when no earlier step cached one.
                 var parameter = SortContext.CachedParameter ?? Expression.Parameter(typeof(ItemType), "d");
-                Expression target = SortContext.CachedMemberSource == null ? (Expression)parameter : SortContext.CachedMemberSource;
+                Expression target = SortContext.CachedMemberSource == null ? parameter : SortContext.CachedMemberSource;
                 var keySelector =
                     Expression.Lambda(
                         Expression.PropertyOrField(target, "__1124629653"),
@@ -679,7 +679,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
                 // Parameter reuse keeps this key in the same lambda scope as the keys applied
                 // before it.
                 var parameter = SortContext.CachedParameter ?? Expression.Parameter(typeof(ItemType), "d");
-                Expression target = SortContext.CachedMemberSource == null ? (Expression)parameter : SortContext.CachedMemberSource;
+                Expression target = SortContext.CachedMemberSource == null ? parameter : SortContext.CachedMemberSource;
                 var keySelector =
                     Expression.Lambda(
                         Expression.PropertyOrField(target, "SortKey"),

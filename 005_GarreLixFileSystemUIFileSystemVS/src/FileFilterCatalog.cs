@@ -809,7 +809,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				{
 					// The empty array is created once and then reused, so callers never receive
 					// null.
-					commandCache = ((FilterCriterion[])(new FilterCriterion[0]));
+					commandCache = (new FilterCriterion[0]);
 				}
 				return commandCache;
 			}

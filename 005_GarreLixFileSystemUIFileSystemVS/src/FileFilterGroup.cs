@@ -1145,11 +1145,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             fieldEntries.Add(FileSystemSyncView.IsInitialized
             ? new FieldDescriptor("__390303800", "FileID",
                 new FieldDescriptor2(typeof(FileSystemItem), typeof(String), "__390303800", "FileID", false, false) { ContainingNode = this })
-                                                            : new FieldDescriptor("__390303800", "FileID", (FieldMeta)(new FieldDescriptor2(typeof(AccessKeyEntry), typeof(String), "__390303800", "FileID", false, false) { ContainingNode = this })));
+                                                            : new FieldDescriptor("__390303800", "FileID", new FieldDescriptor2(typeof(AccessKeyEntry), typeof(String), "__390303800", "FileID", false, false) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("__1325259344", "NameOfFile",
                     new FieldDescriptor2(typeof(FileSystemItem), typeof(String), "__1325259344", "NameOfFile", false, false) { ContainingNode = this })
-                                                            : new FieldDescriptor("__1325259344", "NameOfFile", (FieldMeta)(new FieldDescriptor2(typeof(AccessKeyEntry), typeof(String), "__1325259344", "NameOfFile", false, false) { ContainingNode = this })));
+                                                            : new FieldDescriptor("__1325259344", "NameOfFile", new FieldDescriptor2(typeof(AccessKeyEntry), typeof(String), "__1325259344", "NameOfFile", false, false) { ContainingNode = this }));
             // Int64.Parse throws on text that is not a number, so FileSize comparisons need a
             // numeric value.
             fieldEntries.Add(FileSystemSyncView.IsInitialized
@@ -1163,31 +1163,31 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("_1216886533", "HasBackup",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Nullable<Boolean>), "_1216886533", "HasBackup", true, true) { ContainingNode = this })
-                                                            : new FieldDescriptor("_1216886533", "HasBackup", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_1216886533", "HasBackup", true, true) { ContainingNode = this })));
+                                                            : new FieldDescriptor("_1216886533", "HasBackup", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_1216886533", "HasBackup", true, true) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("__945901087", "IsUptodate",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Nullable<Boolean>), "__945901087", "IsUptodate", true, true) { ContainingNode = this })
-                                                            : new FieldDescriptor("__945901087", "IsUptodate", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "__945901087", "IsUptodate", true, true) { ContainingNode = this })));
+                                                            : new FieldDescriptor("__945901087", "IsUptodate", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "__945901087", "IsUptodate", true, true) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("_1826570197", "MimeType",
                     new FieldDescriptor2(typeof(FileSystemItem), typeof(String), "_1826570197", "MimeType", true, false) { ContainingNode = this })
-                                                            : new FieldDescriptor("_1826570197", "MimeType", (FieldMeta)(new FieldDescriptor2(typeof(AccessKeyEntry), typeof(String), "_1826570197", "MimeType", true, false) { ContainingNode = this })));
+                                                            : new FieldDescriptor("_1826570197", "MimeType", new FieldDescriptor2(typeof(AccessKeyEntry), typeof(String), "_1826570197", "MimeType", true, false) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("__1124629653", "CreateTime",
                     new FieldCondition(typeof(FileSystemItem), typeof(Nullable<DateTime>), "__1124629653", "CreateTime", true, true, DateTimeKind.Utc) { ContainingNode = this })
-                                                            : new FieldDescriptor("__1124629653", "CreateTime", (FieldMeta)(new FieldCondition(typeof(AccessKeyEntry), typeof(Nullable<DateTime>), "__1124629653", "CreateTime", true, true, DateTimeKind.Utc) { ContainingNode = this })));
+                                                            : new FieldDescriptor("__1124629653", "CreateTime", new FieldCondition(typeof(AccessKeyEntry), typeof(Nullable<DateTime>), "__1124629653", "CreateTime", true, true, DateTimeKind.Utc) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("__1539410377", "IsDirectory",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Nullable<Boolean>), "__1539410377", "IsDirectory", true, true) { ContainingNode = this })
-                                                            : new FieldDescriptor("__1539410377", "IsDirectory", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "__1539410377", "IsDirectory", true, true) { ContainingNode = this })));
+                                                            : new FieldDescriptor("__1539410377", "IsDirectory", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "__1539410377", "IsDirectory", true, true) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("_1278711427", "FileExists",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Boolean), "_1278711427", "FileExists", false, false) { ContainingNode = this })
-                                                            : new FieldDescriptor("_1278711427", "FileExists", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Boolean), "_1278711427", "FileExists", false, false) { ContainingNode = this })));
+                                                            : new FieldDescriptor("_1278711427", "FileExists", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Boolean), "_1278711427", "FileExists", false, false) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("IsReadOnly", "IsReadOnly",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Boolean), "IsReadOnly", "IsReadOnly", false, false) { ContainingNode = this })
-                                                            : new FieldDescriptor("IsReadOnly", "IsReadOnly", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Boolean), "IsReadOnly", "IsReadOnly", false, false) { ContainingNode = this })));
+                                                            : new FieldDescriptor("IsReadOnly", "IsReadOnly", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Boolean), "IsReadOnly", "IsReadOnly", false, false) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("__1911286021", "VisitPriority",
                     new ComparisonNode(typeof(FileSystemItem), typeof(Int32), "__1911286021", "VisitPriority", false, false, v => { return Int32.Parse(v); }) { ContainingNode = this })
@@ -1199,51 +1199,51 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("__1149270320", "IsCompressed",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Nullable<Boolean>), "__1149270320", "IsCompressed", true, true) { ContainingNode = this })
-                                                            : new FieldDescriptor("__1149270320", "IsCompressed", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "__1149270320", "IsCompressed", true, true) { ContainingNode = this })));
+                                                            : new FieldDescriptor("__1149270320", "IsCompressed", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "__1149270320", "IsCompressed", true, true) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("_1906627346", "IsDevice",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Nullable<Boolean>), "_1906627346", "IsDevice", true, true) { ContainingNode = this })
-                                                            : new FieldDescriptor("_1906627346", "IsDevice", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_1906627346", "IsDevice", true, true) { ContainingNode = this })));
+                                                            : new FieldDescriptor("_1906627346", "IsDevice", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_1906627346", "IsDevice", true, true) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("__1455719150", "IsEncrypted",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Nullable<Boolean>), "__1455719150", "IsEncrypted", true, true) { ContainingNode = this })
-                                                            : new FieldDescriptor("__1455719150", "IsEncrypted", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "__1455719150", "IsEncrypted", true, true) { ContainingNode = this })));
+                                                            : new FieldDescriptor("__1455719150", "IsEncrypted", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "__1455719150", "IsEncrypted", true, true) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("_226531243", "IsHidden",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Nullable<Boolean>), "_226531243", "IsHidden", true, true) { ContainingNode = this })
-                                                            : new FieldDescriptor("_226531243", "IsHidden", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_226531243", "IsHidden", true, true) { ContainingNode = this })));
+                                                            : new FieldDescriptor("_226531243", "IsHidden", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_226531243", "IsHidden", true, true) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("__1947635438", "IsNormal",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Nullable<Boolean>), "__1947635438", "IsNormal", true, true) { ContainingNode = this })
-                                                            : new FieldDescriptor("__1947635438", "IsNormal", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "__1947635438", "IsNormal", true, true) { ContainingNode = this })));
+                                                            : new FieldDescriptor("__1947635438", "IsNormal", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "__1947635438", "IsNormal", true, true) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("__208263238", "IsNotContentIndexed",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Nullable<Boolean>), "__208263238", "IsNotContentIndexed", true, true) { ContainingNode = this })
-                                                            : new FieldDescriptor("__208263238", "IsNotContentIndexed", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "__208263238", "IsNotContentIndexed", true, true) { ContainingNode = this })));
+                                                            : new FieldDescriptor("__208263238", "IsNotContentIndexed", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "__208263238", "IsNotContentIndexed", true, true) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("_575200213", "IsOffline",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Nullable<Boolean>), "_575200213", "IsOffline", true, true) { ContainingNode = this })
-                                                            : new FieldDescriptor("_575200213", "IsOffline", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_575200213", "IsOffline", true, true) { ContainingNode = this })));
+                                                            : new FieldDescriptor("_575200213", "IsOffline", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_575200213", "IsOffline", true, true) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("_685334087", "IsReparsePoint",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Nullable<Boolean>), "_685334087", "IsReparsePoint", true, true) { ContainingNode = this })
-                                                            : new FieldDescriptor("_685334087", "IsReparsePoint", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_685334087", "IsReparsePoint", true, true) { ContainingNode = this })));
+                                                            : new FieldDescriptor("_685334087", "IsReparsePoint", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_685334087", "IsReparsePoint", true, true) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("_258222084", "IsSparseFile",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Nullable<Boolean>), "_258222084", "IsSparseFile", true, true) { ContainingNode = this })
-                                                            : new FieldDescriptor("_258222084", "IsSparseFile", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_258222084", "IsSparseFile", true, true) { ContainingNode = this })));
+                                                            : new FieldDescriptor("_258222084", "IsSparseFile", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_258222084", "IsSparseFile", true, true) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("_1349288798", "IsSystem",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Nullable<Boolean>), "_1349288798", "IsSystem", true, true) { ContainingNode = this })
-                                                            : new FieldDescriptor("_1349288798", "IsSystem", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_1349288798", "IsSystem", true, true) { ContainingNode = this })));
+                                                            : new FieldDescriptor("_1349288798", "IsSystem", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_1349288798", "IsSystem", true, true) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("_1614066864", "IsTemporary",
                     new BoolColumnCriterion(typeof(FileSystemItem), typeof(Nullable<Boolean>), "_1614066864", "IsTemporary", true, true) { ContainingNode = this })
-                                                            : new FieldDescriptor("_1614066864", "IsTemporary", (FieldMeta)(new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_1614066864", "IsTemporary", true, true) { ContainingNode = this })));
+                                                            : new FieldDescriptor("_1614066864", "IsTemporary", new BoolColumnCriterion(typeof(AccessKeyEntry), typeof(Nullable<Boolean>), "_1614066864", "IsTemporary", true, true) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("__2089201813", "LastAccess",
                     new FieldCondition(typeof(FileSystemItem), typeof(Nullable<DateTime>), "__2089201813", "LastAccess", true, true, DateTimeKind.Utc) { ContainingNode = this })
-                                                            : new FieldDescriptor("__2089201813", "LastAccess", (FieldMeta)(new FieldCondition(typeof(AccessKeyEntry), typeof(Nullable<DateTime>), "__2089201813", "LastAccess", true, true, DateTimeKind.Utc) { ContainingNode = this })));
+                                                            : new FieldDescriptor("__2089201813", "LastAccess", new FieldCondition(typeof(AccessKeyEntry), typeof(Nullable<DateTime>), "__2089201813", "LastAccess", true, true, DateTimeKind.Utc) { ContainingNode = this }));
             // LastStay is nullable, so text that fails to parse becomes null instead of throwing.
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("__1918805074", "LastStay",
@@ -1264,14 +1264,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("_380215588", "LastVisit",
                     new FieldCondition(typeof(FileSystemItem), typeof(Nullable<DateTime>), "_380215588", "LastVisit", true, true, DateTimeKind.Utc) { ContainingNode = this })
-                                                            : new FieldDescriptor("_380215588", "LastVisit", (FieldMeta)(new FieldCondition(typeof(AccessKeyEntry), typeof(Nullable<DateTime>), "_380215588", "LastVisit", true, true, DateTimeKind.Utc) { ContainingNode = this })));
+                                                            : new FieldDescriptor("_380215588", "LastVisit", new FieldCondition(typeof(AccessKeyEntry), typeof(Nullable<DateTime>), "_380215588", "LastVisit", true, true, DateTimeKind.Utc) { ContainingNode = this }));
             fieldEntries.Add(FileSystemSyncView.IsInitialized
                 ? new FieldDescriptor("_1879829469", "LastWrite",
                     new FieldCondition(typeof(FileSystemItem), typeof(Nullable<DateTime>), "_1879829469", "LastWrite", true, true, DateTimeKind.Utc) { ContainingNode = this })
-                                                            : new FieldDescriptor("_1879829469", "LastWrite", (FieldMeta)(new FieldCondition(typeof(AccessKeyEntry), typeof(Nullable<DateTime>), "_1879829469", "LastWrite", true, true, DateTimeKind.Utc) { ContainingNode = this })));
+                                                            : new FieldDescriptor("_1879829469", "LastWrite", new FieldCondition(typeof(AccessKeyEntry), typeof(Nullable<DateTime>), "_1879829469", "LastWrite", true, true, DateTimeKind.Utc) { ContainingNode = this }));
             // There is no field meta here. "FolderRef." is recognised by IsKnownOperator and
             // resolved in FindOperator.
-            fieldEntries.Add(new FieldDescriptor("__1966574269", "FolderRef.", (FieldMeta)null));
+            fieldEntries.Add(new FieldDescriptor("__1966574269", "FolderRef.", null));
             // The referenced-content field is offered only when a FileTable is set before
             // construction, because its inner query is built from FileTable. Its FieldKey is the
             // FileID key, so matches compare the entry's FileID against the nested results.
@@ -1279,24 +1279,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 fieldEntries.Add(FileSystemSyncView.IsInitialized
                     ? new FieldDescriptor("_905879255", "ReferencedContent", new ReferencedContentField(typeof(FileSystemItem), typeof(String), "__390303800", "_905879255", "ReferencedContent") { ContainingNode = this })
                                                             : new FieldDescriptor("_905879255", "ReferencedContent",
-                                                                (FieldMeta)(new ReferencedContentField(typeof(AccessKeyEntry), typeof(String), "__390303800", "_905879255", "ReferencedContent") { ContainingNode = this })));
+                                                                new ReferencedContentField(typeof(AccessKeyEntry), typeof(String), "__390303800", "_905879255", "ReferencedContent") { ContainingNode = this }));
 
             // Detached groups offer neither sub-expressions nor negation.
             if (!detached)
             {
-                fieldEntries.Add(new FieldDescriptor("", "(", (FieldMeta)null) { Description = "Sub-expression" });
+                fieldEntries.Add(new FieldDescriptor("", "(", null) { Description = "Sub-expression" });
             }
 
             if (!detached)
             {
-                fieldEntries.Add(new FieldDescriptor("", "!", (FieldMeta)null) { Description = "Not" });
+                fieldEntries.Add(new FieldDescriptor("", "!", null) { Description = "Not" });
             }
 
             // Entries is the reduced grammar used while a token is pending.
             Entries = new ObservableCollection<FieldDescriptor>();
 
             if (!detached)
-                Entries.Add(new FieldDescriptor("", "(", (FieldMeta)null) { Description = "Sub-expression" });
+                Entries.Add(new FieldDescriptor("", "(", null) { Description = "Sub-expression" });
 
             IsDetached = detached;
         }

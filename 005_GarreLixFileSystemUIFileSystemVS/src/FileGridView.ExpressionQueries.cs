@@ -251,7 +251,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					System.Reflection.PropertyInfo prop = value.GetType().
 						GetProperty(parts[parts.Length - 1]);
-					value = prop.GetValue(value, (object[])null);
+					value = prop.GetValue(value, null);
 				}
 				else
 				{
@@ -259,7 +259,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						System.Reflection.PropertyInfo prop = value.
 							GetType().GetProperty(parts[i]);
-						value = prop.GetValue(value, (object[])null);
+						value = prop.GetValue(value, null);
 					}
 				}
 				return value as ItemType;
@@ -296,7 +296,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						param = ExpressionQueryProvider<ItemType>.SharedFilter == null ?
 							Expression.Parameter(typeof(ItemType), "d") :
 							ExpressionQueryProvider<ItemType>.SharedFilter.Parameters[0];
-						body = key.ToExpression((Expression)param, out FilterText);
+						body = key.ToExpression(param, out FilterText);
 						Expression expr = body;
 						___filter = Expression.Lambda<Func<ItemType, bool>>(expr, new [] { param });
 					}

@@ -1013,9 +1013,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else itemCache.Add(record.FileId.ToString(), item);
 				item.Provider = DataTable;
 
-				var uc = ((RecordBase)item.Record).ChangeType == ChangeKind.Added;
-				var dc = ((RecordBase)item.Record).ChangeType == ChangeKind.Deleted;
-				var ic = ((RecordBase)item.Record).ChangeType == ChangeKind.Modified;
+				var uc = item.Record.ChangeType == ChangeKind.Added;
+				var dc = item.Record.ChangeType == ChangeKind.Deleted;
+				var ic = item.Record.ChangeType == ChangeKind.Modified;
 				if (uc || dc || ic)
 				{
 					foreach (var wr in Observers)
@@ -1077,13 +1077,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					var record = (DataRecord4)d;
 					DeclinedItemArgs item;
-					if (((RecordBase)record).ChangeType == ChangeKind.Added)
+					if (record.ChangeType == ChangeKind.Added)
 						item = CreatePageItem(record);
 					else
 					{
 						// A record that is not added and whose FileId is not cached is skipped.
 						// The other records are still collected and notified.
-						if (!itemCache.TryGetValue(((FileRecord)record).FileId.ToString(), out item))
+						if (!itemCache.TryGetValue(record.FileId.ToString(), out item))
 							continue;
 					}
 					item.IsChanged = true;

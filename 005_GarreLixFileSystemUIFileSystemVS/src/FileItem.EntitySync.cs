@@ -158,7 +158,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (!this.Dispatcher.CheckAccess()) {
                     // Invoke is synchronous: the calling thread waits until the dispatcher has run
                     // this at Background priority.
-                    this.Dispatcher.Invoke(((Delegate)(del)), DispatcherPriority.Background, new object[] {
+                    this.Dispatcher.Invoke(del, DispatcherPriority.Background, new object[] {
                                 null});
                 }
                 else {
@@ -178,7 +178,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     this.readOnly = false;
                 };
                 if (!this.Dispatcher.CheckAccess()) {
-                    this.Dispatcher.Invoke(((Delegate)(del)), DispatcherPriority.Background, new object[] {
+                    this.Dispatcher.Invoke(del, DispatcherPriority.Background, new object[] {
                                 null});
                 }
                 else {
@@ -220,7 +220,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private void SubjectChangedPropagate(object sender, PropertyChangedEventArgs e)
         {
             global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord sourceEntity = (sender as global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord);
-            if (((global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(sourceEntity)).IsDeferred) {
+            if (sourceEntity.IsDeferred) {
                 if (this.PropertyChanged != null) {
                     // The sender passed on is the entity, not this item.
                     this.PropertyChanged(sender, e);
@@ -287,7 +287,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
             };
             if (!this.Dispatcher.CheckAccess()) {
-                this.Dispatcher.Invoke(((Delegate)(del)), DispatcherPriority.Background, new object[] {
+                this.Dispatcher.Invoke(del, DispatcherPriority.Background, new object[] {
                             null});
             }
             else {

@@ -161,12 +161,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public bool AllowWrite {
             get {
                 return ((this.LoadedEntity != null) 
-                            ? ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.LoadedEntity)).IsHidden 
+                            ? this.LoadedEntity.IsHidden 
                             : true);
             }
             set {
                 if ((this.LoadedEntity != null)) {
-                    ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.LoadedEntity)).IsHidden = value;
+                    this.LoadedEntity.IsHidden = value;
                 }
             }
         }
@@ -178,12 +178,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public bool ReadFromEntity {
             get {
                 return ((this.LoadedEntity != null) 
-                            ? ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.LoadedEntity)).IsPinned 
+                            ? this.LoadedEntity.IsPinned 
                             : true);
             }
             set {
                 if ((this.LoadedEntity != null)) {
-                    ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.LoadedEntity)).IsPinned = value;
+                    this.LoadedEntity.IsPinned = value;
                 }
             }
         }
@@ -204,10 +204,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// </summary>
         public bool IsCommitted {
             get {
-                return ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.linqEntity)).IsCommitted;
+                return this.linqEntity.IsCommitted;
             }
             set {
-                ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.linqEntity)).IsCommitted = value;
+                this.linqEntity.IsCommitted = value;
                 this.SetValue(IsCommittedProperty, value);
             }
         }
@@ -250,7 +250,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// The entity's notification is then forwarded directly instead of going through
         /// RaiseChangedOnDispatcher again. Nothing is written while no entity is loaded.
         /// </summary>
-        public static readonly System.Windows.DependencyProperty SizeProperty = System.Windows.DependencyProperty.Register("Size", typeof(System.Nullable<double>), typeof(FileItem), new System.Windows.UIPropertyMetadata(((object)(null))
+        public static readonly System.Windows.DependencyProperty SizeProperty = System.Windows.DependencyProperty.Register("Size", typeof(System.Nullable<double>), typeof(FileItem), new System.Windows.UIPropertyMetadata(null
                                 , new System.Windows.PropertyChangedCallback((obj, e) => {
                                           FileItem _pobj_ = (obj as FileItem);
                                           if (_pobj_.LoadedEntity == null) return;
@@ -262,7 +262,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// <summary>
         /// Same write-back pattern as SizeProperty.
         /// </summary>
-        public static readonly System.Windows.DependencyProperty Path2Property = System.Windows.DependencyProperty.Register("Path2", typeof(string), typeof(FileItem), new System.Windows.UIPropertyMetadata(((object)(null))
+        public static readonly System.Windows.DependencyProperty Path2Property = System.Windows.DependencyProperty.Register("Path2", typeof(string), typeof(FileItem), new System.Windows.UIPropertyMetadata(null
                                 , new System.Windows.PropertyChangedCallback((obj, e) => {
                                           FileItem _pobj_ = (obj as FileItem);
                                           if (_pobj_.LoadedEntity == null) return;
@@ -274,7 +274,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// <summary>
         /// Same write-back pattern as SizeProperty.
         /// </summary>
-        public static readonly System.Windows.DependencyProperty IsSelectedProperty = System.Windows.DependencyProperty.Register("IsSelected", typeof(System.Nullable<bool>), typeof(FileItem), new System.Windows.UIPropertyMetadata(((object)(null))
+        public static readonly System.Windows.DependencyProperty IsSelectedProperty = System.Windows.DependencyProperty.Register("IsSelected", typeof(System.Nullable<bool>), typeof(FileItem), new System.Windows.UIPropertyMetadata(null
                                 , new System.Windows.PropertyChangedCallback((obj, e) => {
                                           FileItem _pobj_ = (obj as FileItem);
                                           if (_pobj_.LoadedEntity == null) return;

@@ -151,22 +151,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				return Entity != null ? ((RecordBase)Entity).IsExpanded : true;
+				return Entity != null ? Entity.IsExpanded : true;
 			}
 			set
 			{
-				if (Entity != null) ((RecordBase)Entity).IsExpanded = value;
+				if (Entity != null) Entity.IsExpanded = value;
 			}
 		}
 		public Boolean IsLazyLoaded
 		{
 			get
 			{
-				return Entity != null ? ((RecordBase)Entity).IsLazyLoaded : true;
+				return Entity != null ? Entity.IsLazyLoaded : true;
 			}
 			set
 			{
-				if (Entity != null) ((RecordBase)Entity).IsLazyLoaded = value;
+				if (Entity != null) Entity.IsLazyLoaded = value;
 			}
 		}
 		public Boolean IsSelected
@@ -189,7 +189,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)currentEntity).NeedsRefresh;
+				return currentEntity.NeedsRefresh;
 			}
 			set
 			{
@@ -239,7 +239,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// While the record is deferred, the event is forwarded as is and the dependency
 			// properties are not touched. Otherwise the values are synced first and the event is
 			// forwarded afterwards. In both cases the sender is the record, not this item.
-			if (((RecordBase)item).IsDeferred)
+			if (item.IsDeferred)
 			{
 				if (PropertyChanged != null) PropertyChanged(sender, e);
 			}
@@ -608,7 +608,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// A cached parent is reused until its record is flagged NeedsRefresh, which Commit
 				// does. After that it is looked up again in the tree by FullPath, and a null
 				// FullPath yields no parent.
-				if (parent != null && !((RecordBase)parent.Entity).NeedsRefresh) return parent;
+				if (parent != null && !parent.Entity.NeedsRefresh) return parent;
 				else if (FullPath == null) return null;
 				else
 				{
@@ -1026,7 +1026,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public void Commit()
         {
-            ((RecordBase)Entity).NeedsRefresh = true;
+            Entity.NeedsRefresh = true;
         }
 		/// <summary>
 		/// Built once. The two Identifier strings must match the case labels used by Select,

@@ -21,7 +21,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Read-only: only this class and derived classes can set it, through the protected key.
         /// </summary>
         protected static readonly DependencyPropertyKey IdentifierProperty = DependencyProperty.RegisterReadOnly("Identifier", typeof(string), typeof(FileItem13),
-        new UIPropertyMetadata((object)"DataProcApplication")
+        new UIPropertyMetadata("DataProcApplication")
 		);
         public string Identifier { get { return (string)GetValue(IdentifierProperty.DependencyProperty); } }
         #endregion //Identifier
@@ -84,7 +84,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public System.Object Tag = null;
 		#region DisplayMode
 		public static readonly DependencyProperty DisplayModeProperty = DependencyProperty.Register("DisplayMode", typeof(ContentMode), typeof(FileItem13),
-		new UIPropertyMetadata((object)ContentMode.Normal)
+		new UIPropertyMetadata(ContentMode.Normal)
 		);
 		public ContentMode DisplayMode { get { return (ContentMode)GetValue(DisplayModeProperty); } set { SetValue(DisplayModeProperty, value); } }
 		#endregion //DisplayMode
@@ -151,7 +151,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		#region IsExpanded
 
 		public static readonly DependencyProperty IsExpandedProperty = DependencyProperty.Register("IsExpanded", typeof(bool), typeof(FileItem13),
-		new UIPropertyMetadata((bool)false)
+		new UIPropertyMetadata(false)
 		);
 		public bool IsExpanded { get { return (bool)GetValue(IsExpandedProperty); } set { SetValue(IsExpandedProperty, value); } }
 		#endregion //IsExpanded
@@ -161,7 +161,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		#region IsStale
 
 		public static readonly DependencyProperty IsStaleProperty = DependencyProperty.Register("IsStale", typeof(bool), typeof(FileItem13),
-		new UIPropertyMetadata((bool)false)
+		new UIPropertyMetadata(false)
 		);
 		/// <summary>
 		/// The getter reads the record. The setter writes both the record and IsStaleProperty, so
@@ -415,7 +415,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             FileItem13 item = null;
             if (!detached)
             {
-                if (!FileSystemSyncView.IsInitialized) item = new FileItem13((GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem)new GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8()); else item = new FileItem13((GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem)new GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord());
+                if (!FileSystemSyncView.IsInitialized) item = new FileItem13(new GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8()); else item = new FileItem13(new GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord());
                 item.IsVisible = false;
                 item.UseLiveData = false;
             }
@@ -457,7 +457,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
-						if ((object)entity != null)
+						if (entity != null)
 							return entity.Name;
 					}
 				return (string)GetValue(NameProperty);
@@ -572,7 +572,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
-						if ((object)entity != null)
+						if (entity != null)
 							return entity.Subtitle;
 					}
 				return (string)GetValue(SubtitleProperty);
@@ -619,7 +619,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
-						if ((object)entity != null)
+						if (entity != null)
 							return entity.Description;
 					}
 				return (string)GetValue(DescriptionProperty);
@@ -666,7 +666,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
-						if ((object)entity != null)
+						if (entity != null)
 							return entity.Extra;
 					}
 				return (string)GetValue(ExtraProperty);
@@ -713,7 +713,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
-						if ((object)entity != null)
+						if (entity != null)
 							return entity.Comment;
 					}
 				return (string)GetValue(CommentProperty);
@@ -745,7 +745,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// cached, it is looked up again by Name.
 		/// </summary>
 		public StoreItem ChildNode
-		{ get { return childNode != null && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)childNode.Record3).IsStale ? childNode : (childNode = FileSystemSyncView.FileSink.FindItem2(Name)); }
+		{ get { return childNode != null && !childNode.Record3.IsStale ? childNode : (childNode = FileSystemSyncView.FileSink.FindItem2(Name)); }
 			// Before FileSystemSyncView is initialized, the node's directory record is also stored
 			// on the FileRecord8.
 			set { if (!FileSystemSyncView.IsInitialized) (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ChildNode = value.Record3 as GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2;

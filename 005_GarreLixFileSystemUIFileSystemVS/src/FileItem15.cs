@@ -143,8 +143,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public bool IsDiscarded { get { return ReadFromEntity; } set { ReadFromEntity = value; } }
 		public bool IsPinned { get { return ReadFromEntity; } set { ReadFromEntity = value; } }
 		public bool IsDeleted {
-			get { return BackingEntity != null && ((RecordBase)BackingEntity).IsDeleted; }
-			set { if (BackingEntity != null) ((RecordBase)BackingEntity).IsDeleted = value; }
+			get { return BackingEntity != null && BackingEntity.IsDeleted; }
+			set { if (BackingEntity != null) BackingEntity.IsDeleted = value; }
 		}
 		public ContentMode State { get { return Mode; } set { Mode = value; } }
 		public static bool IsUpdated { get { return IsGlobalDirty; } set { IsGlobalDirty = value; } }
@@ -663,7 +663,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			// is initialized, only the cached handler changes.
 			set {
 				if (!FileSystemSyncView.IsInitialized)
-					(BackingEntity as FileRecord28).ThumbnailHandler = value.BackingEntity as LinkItem2;
+					(BackingEntity as FileRecord28).ThumbnailHandler = value.BackingEntity;
 				thumbnailHandler = value;
 			}
 		}

@@ -13,8 +13,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool IsPinned { get { return IsBound; } set { IsBound = value; } }
 		public bool IsDeleted
 		{
-			get { return Entity != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDeleted; }
-			set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDeleted = value; }
+			get { return Entity != null && Entity.IsDeleted; }
+			set { if (Entity != null) Entity.IsDeleted = value; }
 		}
 		public bool IsRemoved { get { return IsDeleted; } set { IsDeleted = value; } }
 		public bool IsMarkedForDelete { get { return IsDeleted; } set { IsDeleted = value; } }

@@ -774,7 +774,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Only the ForeignRecord form carries TextNodeValue. Before initialization only
                 // this wrapper's cache changes.
                 if (GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
-                (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ForeignRecord).TextNodeValue = value.Entity as Data.FileSystemVShellDB.FileItem;
+                (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ForeignRecord).TextNodeValue = value.Entity;
                 
                 textNodeValue = value;
             }

@@ -81,7 +81,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			// The object cast makes this a reference null check, bypassing any == overload on
 			// FileListControl3.
-			get	{ return (object)Page != null ? Page.State : null; }
+			get	{ return Page != null ? Page.State : null; }
 		}
 		
 		private FileListControl3 page = null;
@@ -435,7 +435,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							this.Entity = loaded;
 						}
 						}
-						if (boundEntity != null) return (string)boundEntity.AssocId;
+						if (boundEntity != null) return boundEntity.AssocId;
 					}
 					return (string)GetValue(AssocIdProperty);
 				});
@@ -464,7 +464,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							this.Entity = loaded;
 						}
 						}
-						if (boundEntity != null) return (string)boundEntity.Title;
+						if (boundEntity != null) return boundEntity.Title;
 					}
 					return (string)GetValue(TitleProperty);
 				});
@@ -493,7 +493,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							this.Entity = loaded;
 						}
 						}
-						if (boundEntity != null) return (string)boundEntity.Summary;
+						if (boundEntity != null) return boundEntity.Summary;
 					}
 					return (string)GetValue(SummaryProperty);
 				});
@@ -801,7 +801,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// OnEntityPropertyChanged forward the change without copying it back.
 		/// </summary>
 		public static readonly DependencyProperty NotesProperty = DependencyProperty.Register("Notes", typeof(string), typeof(FileItem3),
-					new UIPropertyMetadata((object)null, 
+					new UIPropertyMetadata(null, 
 						new PropertyChangedCallback(
 							delegate(DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) 
 							{ 

@@ -98,9 +98,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public void CopyToEntity()
         {
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).FileId = this.FileId;
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Reference = this.Reference;
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Origin = this.Origin;
+            currentEntity.FileId = this.FileId;
+            currentEntity.Reference = this.Reference;
+            currentEntity.Origin = this.Origin;
         }
 
         /// <summary>
@@ -116,9 +116,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// The record's deleted flag, by which the message view (FileMessageViewModel) chooses its items.
         /// </summary>
-        public bool IsDeleted { get { return Entity != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDeleted; } set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDeleted = value; } }
-        public bool IsActive { get { return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden : true; } set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden = value; } }
-        public bool UseCache { get { return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsPinned : true; } set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsPinned = value; } }
+        public bool IsDeleted { get { return Entity != null && Entity.IsDeleted; } set { if (Entity != null) Entity.IsDeleted = value; } }
+        public bool IsActive { get { return Entity != null ? Entity.IsHidden : true; } set { if (Entity != null) Entity.IsHidden = value; } }
+        public bool UseCache { get { return Entity != null ? Entity.IsPinned : true; } set { if (Entity != null) Entity.IsPinned = value; } }
 
 
         public bool IsLoading { get { return (bool)GetValue(IsLoadingProperty); } set { SetValue(IsLoadingProperty, value); } }
@@ -126,7 +126,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// An attached entity is required. The value is kept both on the record and in
         /// IsCommittedProperty for binding.
         /// </summary>
-        public bool IsCommitted { get { return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)currentEntity).IsCommitted; } set { ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)currentEntity).IsCommitted = value; SetValue(IsCommittedProperty, value); } }
+        public bool IsCommitted { get { return currentEntity.IsCommitted; } set { currentEntity.IsCommitted = value; SetValue(IsCommittedProperty, value); } }
 
         public static readonly DependencyProperty IsCommittedProperty = DependencyProperty.Register("IsCommitted", typeof(bool), typeof(FileItem4), new UIPropertyMetadata(false));
 
@@ -182,25 +182,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 System.Threading.SendOrPostCallback d = delegate(object v)
                 {
-                    SetValue(FileIdProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).FileId);
-                    fileId = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).FileId;
+                    SetValue(FileIdProperty, currentEntity.FileId);
+                    fileId = currentEntity.FileId;
 
-                    SetValue(NameProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Name);
+                    SetValue(NameProperty, currentEntity.Name);
 
-                    SetValue(DescriptionProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Description);
+                    SetValue(DescriptionProperty, currentEntity.Description);
 
-                    SetValue(TitleProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Title);
+                    SetValue(TitleProperty, currentEntity.Title);
 
-                    SetValue(SubtitleProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Subtitle);
+                    SetValue(SubtitleProperty, currentEntity.Subtitle);
                     // Dates read from the record are marked Utc without shifting the clock time.
                     // The date setters mark them Unspecified on the way back.
-                    SetValue(DateProperty, ConvertDateKind(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Date, true));
+                    SetValue(DateProperty, ConvertDateKind(currentEntity.Date, true));
 
-                    SetValue(CodeProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Code);
-                    SetValue(ReferenceProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Reference);
-                    SetValue(OriginProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Origin);
-                    SetValue(LabelProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Label);
-                    SetValue(ExpiryDateProperty, ConvertDateKind(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).ExpiryDate, true));
+                    SetValue(CodeProperty, currentEntity.Code);
+                    SetValue(ReferenceProperty, currentEntity.Reference);
+                    SetValue(OriginProperty, currentEntity.Origin);
+                    SetValue(LabelProperty, currentEntity.Label);
+                    SetValue(ExpiryDateProperty, ConvertDateKind(currentEntity.ExpiryDate, true));
                 }
                 ;
                 // Dependency properties are set on the dispatcher's thread. Invoke is synchronous,
@@ -265,7 +265,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // A change made while IsDeferred is set comes from this item's own callbacks, so the
             // dependency property already holds the value. The event is only relayed, with the
             // record as sender.
-            if (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)defEnt).IsDeferred)
+            if (defEnt.IsDeferred)
             {
                 if (PropertyChanged != null) PropertyChanged(sender, e);
             }
@@ -286,80 +286,80 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 switch (e.PropertyName)
                 {
                     case "FileId":
-                        if ((string)this.GetValue(FileIdProperty) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).FileId)
+                        if ((string)this.GetValue(FileIdProperty) != currentEntity.FileId)
                         {
-                            SetValue(FileIdProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).FileId);
-                            fileId = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).FileId;
+                            SetValue(FileIdProperty, currentEntity.FileId);
+                            fileId = currentEntity.FileId;
                         }
                         break;
 
                     case "Name":
-                        if ((string)this.GetValue(NameProperty) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Name)
+                        if ((string)this.GetValue(NameProperty) != currentEntity.Name)
                         {
-                            SetValue(NameProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Name);
+                            SetValue(NameProperty, currentEntity.Name);
                         }
                         break;
 
                     case "Description":
-                        if ((string)this.GetValue(DescriptionProperty) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Description)
+                        if ((string)this.GetValue(DescriptionProperty) != currentEntity.Description)
                         {
-                            SetValue(DescriptionProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Description);
+                            SetValue(DescriptionProperty, currentEntity.Description);
                         }
                         break;
 
                     case "Title":
-                        if ((string)this.GetValue(TitleProperty) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Title)
+                        if ((string)this.GetValue(TitleProperty) != currentEntity.Title)
                         {
-                            SetValue(TitleProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Title);
+                            SetValue(TitleProperty, currentEntity.Title);
                         }
                         break;
 
                     case "Subtitle":
-                        if ((string)this.GetValue(SubtitleProperty) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Subtitle)
+                        if ((string)this.GetValue(SubtitleProperty) != currentEntity.Subtitle)
                         {
-                            SetValue(SubtitleProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Subtitle);
+                            SetValue(SubtitleProperty, currentEntity.Subtitle);
                         }
                         break;
 
                     case "Date":
-                        if ((DateTime?)this.GetValue(DateProperty) != ConvertDateKind(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Date, true))
+                        if ((DateTime?)this.GetValue(DateProperty) != ConvertDateKind(currentEntity.Date, true))
                         {
-                            SetValue(DateProperty, ConvertDateKind(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Date, true));
+                            SetValue(DateProperty, ConvertDateKind(currentEntity.Date, true));
                         }
                         break;
 
                     case "Code":
-                        if ((string)this.GetValue(CodeProperty) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Code)
+                        if ((string)this.GetValue(CodeProperty) != currentEntity.Code)
                         {
-                            SetValue(CodeProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Code);
+                            SetValue(CodeProperty, currentEntity.Code);
                         }
                         break;
 
                     case "Reference":
-                        if ((string)this.GetValue(ReferenceProperty) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Reference)
+                        if ((string)this.GetValue(ReferenceProperty) != currentEntity.Reference)
                         {
-                            SetValue(ReferenceProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Reference);
+                            SetValue(ReferenceProperty, currentEntity.Reference);
                         }
                         break;
 
                     case "Origin":
-                        if ((string)this.GetValue(OriginProperty) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Origin)
+                        if ((string)this.GetValue(OriginProperty) != currentEntity.Origin)
                         {
-                            SetValue(OriginProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Origin);
+                            SetValue(OriginProperty, currentEntity.Origin);
                         }
                         break;
 
                     case "Label":
-                        if ((string)this.GetValue(LabelProperty) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Label)
+                        if ((string)this.GetValue(LabelProperty) != currentEntity.Label)
                         {
-                            SetValue(LabelProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Label);
+                            SetValue(LabelProperty, currentEntity.Label);
                         }
                         break;
 
                     case "ExpiryDate":
-                        if ((DateTime?)this.GetValue(ExpiryDateProperty) != ConvertDateKind(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).ExpiryDate, true))
+                        if ((DateTime?)this.GetValue(ExpiryDateProperty) != ConvertDateKind(currentEntity.ExpiryDate, true))
                         {
-                            SetValue(ExpiryDateProperty, ConvertDateKind(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).ExpiryDate, true));
+                            SetValue(ExpiryDateProperty, ConvertDateKind(currentEntity.ExpiryDate, true));
                         }
                         break;
 
@@ -429,7 +429,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // being pushed back into this dependency property, which would loop from edit to
             // record to edit. The Name setter also writes only when the value differs.
             item.Name = (string)e.NewValue;
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+            item.Entity.IsDeferred = false;
         }));
         public static readonly DependencyProperty DescriptionProperty = DependencyProperty.Register("Description", typeof(string), typeof(FileItem4), new UIPropertyMetadata(null, (obj, e) =>
         {
@@ -437,7 +437,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (item.Entity == null) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
             item.Description = (string)e.NewValue;
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+            item.Entity.IsDeferred = false;
         }));
         public static readonly DependencyProperty TitleProperty = DependencyProperty.Register("Title", typeof(string), typeof(FileItem4), new UIPropertyMetadata(null, (obj, e) =>
         {
@@ -445,7 +445,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (item.Entity == null) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
             item.Title = (string)e.NewValue;
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+            item.Entity.IsDeferred = false;
         }));
         public static readonly DependencyProperty SubtitleProperty = DependencyProperty.Register("Subtitle", typeof(string), typeof(FileItem4), new UIPropertyMetadata(null, (obj, e) =>
         {
@@ -453,7 +453,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (item.Entity == null) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
             item.Subtitle = (string)e.NewValue;
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+            item.Entity.IsDeferred = false;
         }));
         public static readonly DependencyProperty DateProperty = DependencyProperty.Register("Date", typeof(DateTime?), typeof(FileItem4), new UIPropertyMetadata(null, (obj, e) =>
         {
@@ -461,7 +461,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (item.Entity == null) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
             item.Date = (DateTime?)e.NewValue;
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+            item.Entity.IsDeferred = false;
         }));
         public static readonly DependencyProperty CodeProperty = DependencyProperty.Register("Code", typeof(string), typeof(FileItem4), new UIPropertyMetadata(null, (obj, e) =>
         {
@@ -469,7 +469,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (item.Entity == null) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
             item.Code = (string)e.NewValue;
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+            item.Entity.IsDeferred = false;
         }));
         /// <summary>
         /// Reference and Origin have no change callback, and their CLR setters are empty. Values
@@ -484,7 +484,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (item.Entity == null) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
             item.Label = (string)e.NewValue;
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+            item.Entity.IsDeferred = false;
         }));
         public static readonly DependencyProperty ExpiryDateProperty = DependencyProperty.Register("ExpiryDate", typeof(DateTime?), typeof(FileItem4), new UIPropertyMetadata(null, (obj, e) =>
         {
@@ -492,7 +492,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (item.Entity == null) return;
             ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
             item.ExpiryDate = (DateTime?)e.NewValue;
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+            item.Entity.IsDeferred = false;
         }));
 
         /// <summary>
@@ -501,25 +501,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// no record is found, they return the dependency property value. FileId's setter is empty,
         /// so the key changes only through the record.
         /// </summary>
-        public string FileId { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).FileId; } return (string)this.GetValue(FileIdProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { } }
+        public string FileId { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return currentEntity.FileId; } return (string)this.GetValue(FileIdProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { } }
         /// <summary>
         /// The setter needs an attached entity. It writes only when the value differs and only then
         /// marks the item dirty. Setting an equal value leaves IsDirty unchanged.
         /// </summary>
-        public string Name { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Name; } return (string)this.GetValue(NameProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Name != value) { ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Name = value; this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
-        public string Description { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Description; } return (string)this.GetValue(DescriptionProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Description != value) { ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Description = value; this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
-        public string Title { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Title; } return (string)this.GetValue(TitleProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Title != value) { ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Title = value; this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
-        public string Subtitle { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Subtitle; } return (string)this.GetValue(SubtitleProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Subtitle != value) { ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Subtitle = value; this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
+        public string Name { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return currentEntity.Name; } return (string)this.GetValue(NameProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (currentEntity.Name != value) { currentEntity.Name = value; this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
+        public string Description { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return currentEntity.Description; } return (string)this.GetValue(DescriptionProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (currentEntity.Description != value) { currentEntity.Description = value; this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
+        public string Title { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return currentEntity.Title; } return (string)this.GetValue(TitleProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (currentEntity.Title != value) { currentEntity.Title = value; this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
+        public string Subtitle { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return currentEntity.Subtitle; } return (string)this.GetValue(SubtitleProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (currentEntity.Subtitle != value) { currentEntity.Subtitle = value; this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
         /// <summary>
         /// The comparison uses DateTime equality, which ignores Kind. A value that differs only in
         /// Kind therefore counts as no change. The stored copy is marked Unspecified.
         /// </summary>
-        public DateTime? Date { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return ConvertDateKind(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Date, true); } return (DateTime?)this.GetValue(DateProperty); }; if (!Dispatcher.CheckAccess()) return (DateTime?)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (DateTime?)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Date != value) { ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Date = ConvertDateKind(value, false); this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
-        public string Code { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Code; } return (string)this.GetValue(CodeProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Code != value) { ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Code = value; this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
-        public string Reference { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Reference; } return (string)this.GetValue(ReferenceProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { } } 
-        public string Origin { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Origin; } return (string)this.GetValue(OriginProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { } } 
-        public string Label { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Label; } return (string)this.GetValue(LabelProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Label != value) { ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).Label = value; this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
-        public DateTime? ExpiryDate { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return ConvertDateKind(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).ExpiryDate, true); } return (DateTime?)this.GetValue(ExpiryDateProperty); }; if (!Dispatcher.CheckAccess()) return (DateTime?)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (DateTime?)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).ExpiryDate != value) { ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)currentEntity).ExpiryDate = ConvertDateKind(value, false); this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
+        public DateTime? Date { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return ConvertDateKind(currentEntity.Date, true); } return (DateTime?)this.GetValue(DateProperty); }; if (!Dispatcher.CheckAccess()) return (DateTime?)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (DateTime?)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (currentEntity.Date != value) { currentEntity.Date = ConvertDateKind(value, false); this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
+        public string Code { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return currentEntity.Code; } return (string)this.GetValue(CodeProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (currentEntity.Code != value) { currentEntity.Code = value; this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
+        public string Reference { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return currentEntity.Reference; } return (string)this.GetValue(ReferenceProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { } } 
+        public string Origin { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return currentEntity.Origin; } return (string)this.GetValue(OriginProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { } } 
+        public string Label { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return currentEntity.Label; } return (string)this.GetValue(LabelProperty); }; if (!Dispatcher.CheckAccess()) return (string)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (string)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (currentEntity.Label != value) { currentEntity.Label = value; this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
+        public DateTime? ExpiryDate { get { System.Windows.Threading.DispatcherOperationCallback d = delegate(object v) { if (UseCache) { if (currentEntity == null) { GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 crs1 = this.WeakEntity?.FindRecord(fileId); if (crs1 != null) Entity = crs1; } if (this.currentEntity != null) return ConvertDateKind(currentEntity.ExpiryDate, true); } return (DateTime?)this.GetValue(ExpiryDateProperty); }; if (!Dispatcher.CheckAccess()) return (DateTime?)this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { null }); else return (DateTime?)d(null); } set { System.Threading.SendOrPostCallback d = delegate(object v) { if (currentEntity.ExpiryDate != value) { currentEntity.ExpiryDate = ConvertDateKind(value, false); this.IsDirty = true; SaveRequested = true; } }; if (!Dispatcher.CheckAccess()) this.Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); else d(value); } }
 
         /// <summary>
         /// Only the Kind flag changes, and the ticks stay the same. A Local 10:00 becomes a Utc

@@ -13,8 +13,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool IsPinned { get { return IsEnabled; } set { IsEnabled = value; } }
 		public bool IsDeleted
 		{
-			get { return Entity != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDeleted; }
-			set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDeleted = value; }
+			get { return Entity != null && Entity.IsDeleted; }
+			set { if (Entity != null) Entity.IsDeleted = value; }
 		}
 		public bool IsPendingDelete { get { return IsDeleted; } set { IsDeleted = value; } }
 		public bool IsChanged { get { return IsDirty; } set { IsDirty = value; } }

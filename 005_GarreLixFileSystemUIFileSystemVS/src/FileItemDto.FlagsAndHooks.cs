@@ -36,8 +36,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool IsMoved { get { return IsVisible; } set { IsVisible = value; } }
 		public bool IsDeleted
 		{
-			get { return Entity != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDeleted; }
-			set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsDeleted = value; }
+			get { return Entity != null && Entity.IsDeleted; }
+			set { if (Entity != null) Entity.IsDeleted = value; }
 		}
 		public bool IsRemoved { get { return IsDeleted; } set { IsDeleted = value; } }
 		public bool IsExcluded { get { return IsDeleted; } set { IsDeleted = value; } }

@@ -184,13 +184,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get { return (bool)GetValue(IsLoadingProperty); }
 			set { SetValue(IsLoadingProperty, value); }
 		}
-		public static readonly DependencyProperty IsLoadingProperty = DependencyProperty.Register("IsLoading", typeof(bool), typeof(FileItemViewModel), new UIPropertyMetadata((bool)false, null));
+		public static readonly DependencyProperty IsLoadingProperty = DependencyProperty.Register("IsLoading", typeof(bool), typeof(FileItemViewModel), new UIPropertyMetadata(false, null));
 		public bool IsDirty
 		{
 			get
 			{
 				// Reads the record only; fileEntry must be set.
-				return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)fileEntry).IsDirty;
+				return fileEntry.IsDirty;
 			}
 			set
 			{
@@ -200,7 +200,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SetValue(IsDirtyProperty, value);
 			}
 		}
-		public static readonly DependencyProperty IsDirtyProperty = DependencyProperty.Register("IsDirty", typeof(bool), typeof(FileItemViewModel), new UIPropertyMetadata((bool)false, null));
+		public static readonly DependencyProperty IsDirtyProperty = DependencyProperty.Register("IsDirty", typeof(bool), typeof(FileItemViewModel), new UIPropertyMetadata(false, null));
 		GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8 fileEntry = null;
 		bool suppressLoad = false;
 		string entityKey = null;
@@ -239,7 +239,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// than one view model through this delegate. A null value detaches the handler and
 				// releases fileEntry; a value that is not a FileEntry8 leaves fileEntry and its
 				// handler as they were. In both cases no values are copied or cleared.
-				if ((object)value == fileEntry) return;
+				if (value == fileEntry) return;
 				if (fileEntry != null && (value == null || value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8))
 					fileEntry.PropertyChanged -= _delChanged;
 				if (value == null) fileEntry = null;
@@ -460,7 +460,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// A new record is only created while FileSystemSyncView.IsInitialized is false;
 				// otherwise an exception is thrown.
 				if (!GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
-					created = new FileItemViewModel((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareEntity)new GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8());
+					created = new FileItemViewModel(new GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry8());
 				else
 					throw new Exception("");
 				// A new record starts unhidden and unpinned, so the getters serve the cached
@@ -532,7 +532,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 			}
 		}
-		public static readonly DependencyProperty LabelProperty = DependencyProperty.Register("Label", typeof(string), typeof(FileItemViewModel), new UIPropertyMetadata((string)null, null));
+		public static readonly DependencyProperty LabelProperty = DependencyProperty.Register("Label", typeof(string), typeof(FileItemViewModel), new UIPropertyMetadata(null, null));
 		public string Caption
 		{
 			get
@@ -866,7 +866,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 			}
 		}
-		public static readonly DependencyProperty SecondaryKeyProperty = DependencyProperty.Register("SecondaryKey", typeof(string), typeof(FileItemViewModel), new UIPropertyMetadata((string)null, null));
+		public static readonly DependencyProperty SecondaryKeyProperty = DependencyProperty.Register("SecondaryKey", typeof(string), typeof(FileItemViewModel), new UIPropertyMetadata(null, null));
 		public string Comment
 		{
 			get

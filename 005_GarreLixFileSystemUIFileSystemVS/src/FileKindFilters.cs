@@ -48,13 +48,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// FormatException. Unlike the video fields, this does not fall back to null.
 				comparison = new GarreLix.FileSystem.UI.FileSystemVShellDB.ComparisonNode(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileInfoItem), typeof(long), "__1818024172", "FileStreamSize", false, false, new GarreLix.FileSystem.UI.FileSystemVShellDB.ValueResolver(delegate(
 						string v) {
-						return ((object)(long.Parse(v)));
+						return long.Parse(v);
 					}));
 			}
 			else {
 				comparison = new GarreLix.FileSystem.UI.FileSystemVShellDB.ComparisonNode(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode2), typeof(long), "__1818024172", "FileStreamSize", false, false, new GarreLix.FileSystem.UI.FileSystemVShellDB.ValueResolver(delegate(
 						string v) {
-						return ((object)(long.Parse(v)));
+						return long.Parse(v);
 					}));
 			}
 			comparison.ContainingNode = this;
@@ -121,13 +121,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// example, "2147483648" raises an OverflowException.
 				comparison = new GarreLix.FileSystem.UI.FileSystemVShellDB.ComparisonNode(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileInfoItem), typeof(int), "_85229932", "FileStreamTypeID", false, false, new GarreLix.FileSystem.UI.FileSystemVShellDB.ValueResolver(delegate(
 						string v) {
-						return ((object)(int.Parse(v)));
+						return int.Parse(v);
 					}));
 			}
 			else {
 				comparison = new GarreLix.FileSystem.UI.FileSystemVShellDB.ComparisonNode(typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileNode2), typeof(int), "_85229932", "FileStreamTypeID", false, false, new GarreLix.FileSystem.UI.FileSystemVShellDB.ValueResolver(delegate(
 						string v) {
-						return ((object)(int.Parse(v)));
+						return int.Parse(v);
 					}));
 			}
 			comparison.ContainingNode = this;
@@ -824,10 +824,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							string v) {
 							System.TimeSpan span;
 							if (System.TimeSpan.TryParse(v, out span)) {
-								return ((object)(span));
+								return span;
 							}
 							else {
-								return ((object)(default(System.Nullable<System.TimeSpan>)));
+								return default(System.Nullable<System.TimeSpan>);
 							}
 						}));
 			comparison.ContainingNode = this;
@@ -839,10 +839,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							string v) {
 							int dataRate;
 						if (int.TryParse(v, out dataRate)) {
-							return ((object)(dataRate));
+							return dataRate;
 						}
 						else {
-							return ((object)(default(System.Nullable<int>)));
+							return default(System.Nullable<int>);
 						}
 					}));
 			comparison.ContainingNode = this;
@@ -853,10 +853,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							string v) {
 							int frameHeight;
 						if (int.TryParse(v, out frameHeight)) {
-							return ((object)(frameHeight));
+							return frameHeight;
 						}
 						else {
-							return ((object)(default(System.Nullable<int>)));
+							return default(System.Nullable<int>);
 						}
 					}));
 			comparison.ContainingNode = this;
@@ -867,10 +867,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							string v) {
 							int frameRate;
 						if (int.TryParse(v, out frameRate)) {
-							return ((object)(frameRate));
+							return frameRate;
 						}
 						else {
-							return ((object)(default(System.Nullable<int>)));
+							return default(System.Nullable<int>);
 						}
 					}));
 			comparison.ContainingNode = this;
@@ -881,10 +881,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							string v) {
 							int frameWidth;
 						if (int.TryParse(v, out frameWidth)) {
-							return ((object)(frameWidth));
+							return frameWidth;
 						}
 						else {
-							return ((object)(default(System.Nullable<int>)));
+							return default(System.Nullable<int>);
 						}
 					}));
 			comparison.ContainingNode = this;

@@ -100,7 +100,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 AppendResult node = base.CloneNode();
                 (node as ApplicationRefNode<ItemType>).set = set;
-                return (AppendResult)node;
+                return node;
             }
             public override string Name
             {
@@ -255,7 +255,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 AppendResult node = base.CloneNode();
                 (node as ArrayRowRule<ItemType>).set = set;
-                return (AppendResult)node;
+                return node;
             }
             public override string Name
             {

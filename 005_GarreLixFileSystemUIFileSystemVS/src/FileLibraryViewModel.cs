@@ -395,7 +395,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				int length = 0;
 
-				QueryParser.SkipWhitespace(0, criteriaText, (List<QueryToken>)null, true, ref length);
+				QueryParser.SkipWhitespace(0, criteriaText, null, true, ref length);
 
 				position += length;
 
@@ -490,7 +490,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (!item.IsActive)
 			{
 				if (!FileSystemSyncView.IsInitialized)
-					ApplicationSource.InsertOnSubmit(item.Record as AuditRecord);
+					ApplicationSource.InsertOnSubmit(item.Record);
 				else
 					FileSource.InsertOnSubmit(item.Record as ColumnDescriptor);
 				item.IsActive = true;
@@ -530,7 +530,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (item.IsActive)
 					{
 						if (!FileSystemSyncView.IsInitialized)
-							ApplicationSource.RemoveOnSubmit(item.Record as AuditRecord);
+							ApplicationSource.RemoveOnSubmit(item.Record);
 						else
 							FileSource.RemoveOnSubmit(item.Record as ColumnDescriptor);
 					}
@@ -714,9 +714,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else
 					item.EntryProvider = FileSource;
 
-				bool inserted = ((RecordBase)item.Record).Kind == ChangeKind.Inserted;
-				bool updated = ((RecordBase)item.Record).Kind == ChangeKind.Updated;
-				bool deleted = ((RecordBase)item.Record).Kind == ChangeKind.Deleted;
+				bool inserted = item.Record.Kind == ChangeKind.Inserted;
+				bool updated = item.Record.Kind == ChangeKind.Updated;
+				bool deleted = item.Record.Kind == ChangeKind.Deleted;
 
 				if (inserted || updated || deleted)
 					foreach (var reference in Observers)
@@ -774,9 +774,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				ColumnDescriptor record = (ColumnDescriptor)entry;
 				EntryWrapper item;
-				if (((RecordBase)record).Kind == ChangeKind.Inserted)
-					item = new EntryWrapper((FileRecord11)record);
-				else if (!itemIndex.TryGetValue(((FileRecord11)record).Name2 + ":" + ((FileRecord11)record).Label, out item))
+				if (record.Kind == ChangeKind.Inserted)
+					item = new EntryWrapper(record);
+				else if (!itemIndex.TryGetValue(record.Name2 + ":" + record.Label, out item))
 					continue;
 
 				item.IsModified = true;
@@ -812,7 +812,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					Refresh((FilterExpression)null);
+					Refresh(null);
 					Title = "";
 				}
 			}

@@ -129,7 +129,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // the expression so the provider can translate it, and anything else uses
                         // the delegate. The filter comes after the ordering, and Where keeps the
                         // order already set.
-                        if (e is IQueryable<ItemType>) e = ((IQueryable<ItemType>)e).AsQueryable().Where(filterExpression); else e = e.Where((Func<ItemType, bool>)combinedFunc ?? filterFunc);
+                        if (e is IQueryable<ItemType>) e = ((IQueryable<ItemType>)e).AsQueryable().Where(filterExpression); else e = e.Where(combinedFunc ?? filterFunc);
                     }
                     // Nothing has run yet: the sequence is deferred and is evaluated each time the
                     // caller enumerates it.
@@ -208,7 +208,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     if (filterExpression != null)
                     {
-                        if (e is IQueryable<ItemType>) e = ((IQueryable<ItemType>)e).AsQueryable().Where(filterExpression); else e = e.Where((Func<ItemType, bool>)combinedFunc ?? filterFunc);
+                        if (e is IQueryable<ItemType>) e = ((IQueryable<ItemType>)e).AsQueryable().Where(filterExpression); else e = e.Where(combinedFunc ?? filterFunc);
                     }
                     dt = e;
                 }
@@ -320,7 +320,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // A provider query keeps the expression and an in-memory sequence takes
                         // the delegate. Only the path that was chosen gets evaluated.
-                        if (e is IQueryable<ItemType>) e = ((IQueryable<ItemType>)e).AsQueryable().Where(filterExpression); else e = e.Where((Func<ItemType, bool>)combinedFunc ?? filterFunc);
+                        if (e is IQueryable<ItemType>) e = ((IQueryable<ItemType>)e).AsQueryable().Where(filterExpression); else e = e.Where(combinedFunc ?? filterFunc);
                     }
                     dt = e;
                 }
@@ -395,7 +395,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     if (filterExpression != null)
                     {
-                        if (e is IQueryable<ItemType>) e = ((IQueryable<ItemType>)e).AsQueryable().Where(filterExpression); else e = e.Where((Func<ItemType, bool>)combinedFunc ?? filterFunc);
+                        if (e is IQueryable<ItemType>) e = ((IQueryable<ItemType>)e).AsQueryable().Where(filterExpression); else e = e.Where(combinedFunc ?? filterFunc);
                     }
                     dt = e;
                 }
@@ -492,7 +492,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     if (filterExpression != null)
                     {
-                        if (e is IQueryable<ItemType>) e = ((IQueryable<ItemType>)e).AsQueryable().Where(filterExpression); else e = e.Where((Func<ItemType, bool>)combinedFunc ?? filterFunc);
+                        if (e is IQueryable<ItemType>) e = ((IQueryable<ItemType>)e).AsQueryable().Where(filterExpression); else e = e.Where(combinedFunc ?? filterFunc);
                     }
                     dt = e;
                 }
@@ -569,7 +569,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     if (filterExpression != null)
                     {
-                        if (e is IQueryable<ItemType>) e = ((IQueryable<ItemType>)e).AsQueryable().Where(filterExpression); else e = e.Where((Func<ItemType, bool>)combinedFunc ?? filterFunc);
+                        if (e is IQueryable<ItemType>) e = ((IQueryable<ItemType>)e).AsQueryable().Where(filterExpression); else e = e.Where(combinedFunc ?? filterFunc);
                     }
                     dt = e;
                 }

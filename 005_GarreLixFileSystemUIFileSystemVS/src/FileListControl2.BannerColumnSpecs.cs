@@ -58,7 +58,7 @@ public partial class FileListControl2 : DependencyObject, IPagedDocument {
         // stops the scan. A second marker is never added. With no marker present, nothing is
         // appended. The marker always lands after every sibling definition, so it is the last
         // item.
-        foreach(var defn in ColumnSource.Columns) { if (defn is GroupMarker) { defns.Add((AppendResult) defn); break; }
+        foreach(var defn in ColumnSource.Columns) { if (defn is GroupMarker) { defns.Add(defn); break; }
 
         }
         }
@@ -147,7 +147,7 @@ if (!DisableDefaultSort) { foreach (var defn1 in defns) { defn1.DisableDefaultSo
 if (ColumnSource != null) {
 
 // The first GroupMarker only, appended after ColumnSpec20 so that it stays last.
-foreach(var defn2 in ColumnSource.Columns) { if (defn2 is GroupMarker) { defns.Add((AppendResult) defn2); break; }
+foreach(var defn2 in ColumnSource.Columns) { if (defn2 is GroupMarker) { defns.Add(defn2); break; }
 
 }
 }
@@ -217,7 +217,7 @@ defns = item16;
 if (!DisableDefaultSort) { foreach (var defn1 in defns) { defn1.DisableDefaultSort = false; }
 if (ColumnSource != null) {
 
-foreach(var defn2 in ColumnSource.Columns) { if (defn2 is GroupMarker) { defns.Add((AppendResult) defn2); break; }
+foreach(var defn2 in ColumnSource.Columns) { if (defn2 is GroupMarker) { defns.Add(defn2); break; }
 
 }
 }
@@ -278,7 +278,7 @@ defns = item23;
 if (!DisableDefaultSort) { foreach (var defn1 in defns) { defn1.DisableDefaultSort = false; }
 if (ColumnSource != null) {
 
-foreach(var defn2 in ColumnSource.Columns) { if (defn2 is GroupMarker) { defns.Add((AppendResult) defn2); break; }
+foreach(var defn2 in ColumnSource.Columns) { if (defn2 is GroupMarker) { defns.Add(defn2); break; }
 
 }
 }
@@ -348,7 +348,7 @@ defns = item30;
 if (!DisableDefaultSort) { foreach (var defn1 in defns) { defn1.DisableDefaultSort = false; }
 if (ColumnSource != null) {
 
-foreach(var defn2 in ColumnSource.Columns) { if (defn2 is GroupMarker) { defns.Add((AppendResult) defn2); break; }
+foreach(var defn2 in ColumnSource.Columns) { if (defn2 is GroupMarker) { defns.Add(defn2); break; }
 
 }
 }
@@ -412,7 +412,7 @@ defns = item37;
 if (!DisableDefaultSort) { foreach (var defn1 in defns) { defn1.DisableDefaultSort = false; }
 if (ColumnSource != null) {
 
-foreach(var defn2 in ColumnSource.Columns) { if (defn2 is GroupMarker) { defns.Add((AppendResult) defn2); break; }
+foreach(var defn2 in ColumnSource.Columns) { if (defn2 is GroupMarker) { defns.Add(defn2); break; }
 
 }
 }
@@ -484,7 +484,7 @@ defns = item44;
 if (!DisableDefaultSort) { foreach (var defn1 in defns) { defn1.DisableDefaultSort = false; }
 if (ColumnSource != null) {
 
-foreach(var defn2 in ColumnSource.Columns) { if (defn2 is GroupMarker) { defns.Add((AppendResult) defn2); break; }
+foreach(var defn2 in ColumnSource.Columns) { if (defn2 is GroupMarker) { defns.Add(defn2); break; }
 
 }
 }

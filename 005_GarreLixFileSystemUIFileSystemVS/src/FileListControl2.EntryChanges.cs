@@ -434,8 +434,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			List<FileRecord3> loaded = new List<FileRecord3>();
 			FileRecord3 entry;
 			foreach (FileRecord23 file in records) {
-				if (((RecordBase)file).ChangeState == ChangeKind.Added) {
-					entry = new FileRecord3((IFileEntry)file);
+				if (file.ChangeState == ChangeKind.Added) {
+					entry = new FileRecord3(file);
 				} else if (!entriesByKey.TryGetValue(((IFileEntry)file).Caption.ToString(), out entry)) {
 					// An unknown non-added record is skipped; the other entries are still sent to
 					// NotifyEntriesChanged.

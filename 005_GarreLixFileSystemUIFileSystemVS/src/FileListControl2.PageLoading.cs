@@ -26,11 +26,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         public static readonly DependencyProperty DescriptionProperty = DependencyProperty.Register("Description", typeof(string), typeof(FileListControl2), new UIPropertyMetadata(null));
 
-        public static readonly DependencyProperty PageCountProperty = DependencyProperty.Register("PageCount", typeof(Int32), typeof(FileListControl2), new UIPropertyMetadata(((Int32)(0)), delegate(DependencyObject o, DependencyPropertyChangedEventArgs e) {
+        public static readonly DependencyProperty PageCountProperty = DependencyProperty.Register("PageCount", typeof(Int32), typeof(FileListControl2), new UIPropertyMetadata(0, delegate(DependencyObject o, DependencyPropertyChangedEventArgs e) {
                 ((FileListControl2)o).PageCount = System.Convert.ToInt32(e.NewValue);
             }));
         
-        public static readonly DependencyProperty IsAscendingProperty = DependencyProperty.Register("IsAscending", typeof(bool), typeof(FileListControl2), new UIPropertyMetadata(((bool)(true))));
+        public static readonly DependencyProperty IsAscendingProperty = DependencyProperty.Register("IsAscending", typeof(bool), typeof(FileListControl2), new UIPropertyMetadata(true));
 
         public static readonly RoutedCommand RefreshCommand = new RoutedCommand("RefreshCommand", typeof(FileListControl2));
         public static readonly RoutedCommand NextPageCommand = new RoutedCommand("NextPageCommand", typeof(FileListControl2));
@@ -342,7 +342,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 List<EntryWrapper> changed = new List<EntryWrapper>();
                 foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.ColumnDescriptor entry in entries) {
                     // The cast throws if a descriptor is not a FileRecord11.
-                    EntryWrapper wrapper = new EntryWrapper((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord11)entry);
+                    EntryWrapper wrapper = new EntryWrapper(entry);
                     wrapper.IsChanged = true;
                     // HasPendingChanges is static, so it marks pending changes for all wrappers,
                     // not just this batch.

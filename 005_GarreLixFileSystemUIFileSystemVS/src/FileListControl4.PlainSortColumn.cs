@@ -97,7 +97,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // same parameter as FilterExpression.
                         filterExpression = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(
                             System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, this.FilterExpression.Body),
-                            new System.Linq.Expressions.ParameterExpression[] { parameter }) as System.Linq.Expressions.Expression<Func<ItemType, bool>>;
+                            new System.Linq.Expressions.ParameterExpression[] { parameter });
                     }
                     else
                     {

@@ -67,7 +67,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (AppendResult x in this.SortSource.Criteria)
                         {
-                            xx = x as AppendResult;
+                            xx = x;
 
                             // Only the first GroupMarker in the criteria is appended; the break
                             // stops any further markers from being added.
@@ -314,7 +314,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (AppendResult x in this.SortSource.Criteria)
                         {
-                            xx = x as AppendResult;
+                            xx = x;
 
                             if (xx as GroupMarker != null)
                             {

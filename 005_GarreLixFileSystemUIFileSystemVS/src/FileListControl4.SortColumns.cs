@@ -32,7 +32,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // A cached member source lets the key be read through a member path built
                 // elsewhere instead of directly off the parameter. It must be rooted in the
                 // parameter chosen above, or the lambda refers to an unbound parameter.
-                Expression source = SortContext.CachedMemberSource == null ? (Expression)k : SortContext.CachedMemberSource;
+                Expression source = SortContext.CachedMemberSource == null ? k : SortContext.CachedMemberSource;
                 // The as-cast yields null unless TEntityType is exactly the type the built lambda
                 // takes and the member is typed string. In that case the Compile call below throws
                 // a NullReferenceException, so callers must pass TEntityType equal to ItemType, or
@@ -265,7 +265,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Shares the parameter left by an earlier stage so that chained keys bind to one
                 // lambda parameter.
                 var k = SortContext.CachedParameter == null ? Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter;
-                Expression source = SortContext.CachedMemberSource == null ? (Expression)k : SortContext.CachedMemberSource;
+                Expression source = SortContext.CachedMemberSource == null ? k : SortContext.CachedMemberSource;
                 // Null unless TEntityType matches the parameter type, in which case Compile
                 // throws.
                 Expression<Func<TEntityType, string>> exp = Expression.Lambda(Expression.PropertyOrField(source, "__99687594"), k) as Expression<Func<TEntityType, string>>;
@@ -468,7 +468,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 // Reuses a cached parameter so that all keys in a chain share it.
                 var k = SortContext.CachedParameter == null ? Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter;
-                Expression source = SortContext.CachedMemberSource == null ? (Expression)k : SortContext.CachedMemberSource;
+                Expression source = SortContext.CachedMemberSource == null ? k : SortContext.CachedMemberSource;
                 // With a mismatched TEntityType the cast gives null and Compile throws.
                 Expression<Func<TEntityType, string>> exp = Expression.Lambda(Expression.PropertyOrField(source, "__1178241997"), k) as Expression<Func<TEntityType, string>>;
                 Func<TEntityType, string> F = exp.Compile();
@@ -671,7 +671,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 bool IsSortAscendingNofNull = IsAscending.HasValue ? IsAscending.Value : DefaultAscending;
 
                 var k = SortContext.CachedParameter == null ? Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter;
-                Expression source = SortContext.CachedMemberSource == null ? (Expression)k : SortContext.CachedMemberSource;
+                Expression source = SortContext.CachedMemberSource == null ? k : SortContext.CachedMemberSource;
                 // The member must have type bool? exactly. A plain bool gives a Func returning
                 // bool, the cast yields null, and Compile throws.
                 Expression<Func<TEntityType, bool?>> exp = Expression.Lambda(Expression.PropertyOrField(source, "_1005881434"), k) as Expression<Func<TEntityType, bool?>>;

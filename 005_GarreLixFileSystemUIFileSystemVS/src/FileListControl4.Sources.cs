@@ -91,7 +91,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!succeeded) return;
 				string cacheKey = System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(entry) + "_(" + keyText + ")";
 				ArrayList cached;
-				if (PathCriteriaCache.TryGetValue(cacheKey, out cached) && cached[2] as ParameterExpression == parameter && cached[3] == (object)entry)
+				if (PathCriteriaCache.TryGetValue(cacheKey, out cached) && cached[2] as ParameterExpression == parameter && cached[3] == entry)
 				{
 					expression = cached[0] as Expression<Func<ItemType, bool>>;
 					predicate = cached[1] as Func<ItemType, bool>;

@@ -420,7 +420,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
 																		// ones are never excluded by it.
 																		var mkd=SharedFilterExpression.Parameters[0];
 																		System.Linq.Expressions.UnaryExpression nexpr=System.Linq.Expressions.Expression.Not(
-					System.Linq.Expressions.Expression.PropertyOrField((System.Linq.Expressions.Expression)mkd, "IsHidden"));
+					System.Linq.Expressions.Expression.PropertyOrField(mkd, "IsHidden"));
 
 																		System.Linq.Expressions.BinaryExpression orElse=
 					System.Linq.Expressions.Expression.OrElse(nexpr, SharedFilterExpression.Body);
@@ -437,7 +437,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
 																		// the shared filter applies.
 																		var mkd=SharedFilterExpression.Parameters[0];
 																		System.Linq.Expressions.UnaryExpression nexpr=System.Linq.Expressions.Expression.Not(
-					System.Linq.Expressions.Expression.PropertyOrField((System.Linq.Expressions.Expression)mkd, "IsHidden"));
+					System.Linq.Expressions.Expression.PropertyOrField(mkd, "IsHidden"));
 
 																		System.Linq.Expressions.BinaryExpression orElse=
 					System.Linq.Expressions.Expression.OrElse(nexpr, SharedFilterExpression.Body);
@@ -608,7 +608,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
 																		RecordEntry clist;
 																		// The flag check excludes entries marked with
 																		// _52993035 in the same way as the query branches.
-																		if(FileSystemVShellDataContext.__399426139._1878876537.TryGetValue(path, out clist) && !(clist as RecordBase)._52993035)
+																		if(FileSystemVShellDataContext.__399426139._1878876537.TryGetValue(path, out clist) && !clist._52993035)
 																				return clist;
 																}
 														else
@@ -637,7 +637,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB{
 																				// For a non-queryable source the dictionary hit must
 																				// also pass the compiled shared filter.
 																				if(FileSystemVShellDataContext.__399426139._1878876537.TryGetValue(path, out clist) && 
-						!(clist as RecordBase)._52993035 && 
+						!clist._52993035 && 
 							SharedCompiledFilter(clist as ItemType))
 																						return clist;
 																		}

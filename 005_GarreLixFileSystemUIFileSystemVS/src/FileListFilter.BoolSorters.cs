@@ -107,8 +107,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						}
 					}
 				}
-				Expression<Func<ItemType,bool>> filter = (Expression<Func<ItemType,bool>>)null;
-				Func<ItemType,bool> combinedPredicate = (Func<ItemType,bool>)null;
+				Expression<Func<ItemType,bool>> filter = null;
+				Func<ItemType,bool> combinedPredicate = null;
 				Func<ItemType,bool> predicate = null;
 				// When a FilterExpression exists, its own parameter is reused so both bodies
 				// joined by AndAlso refer to one ParameterExpression. Otherwise one parameter is
@@ -250,8 +250,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						}
 					}
 				}
-				Expression<Func<ItemType,bool>> filter = (Expression<Func<ItemType,bool>>)null;
-				Func<ItemType,bool> combinedPredicate = (Func<ItemType,bool>)null;
+				Expression<Func<ItemType,bool>> filter = null;
+				Func<ItemType,bool> combinedPredicate = null;
 				Func<ItemType,bool> predicate = null;
 				ParameterExpression filterParam = this.FilterExpression!=null?this.FilterExpression.Parameters[0]:(this.parameter ?? (this.parameter = Expression.Parameter(typeof(ItemType), "d")));
 				BuildPredicate(entry, this.NameFilter, filterParam, out filter, out predicate, out ok);
@@ -372,8 +372,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						}
 					}
 				}
-				Expression<Func<ItemType,bool>> filter = (Expression<Func<ItemType,bool>>)null;
-				Func<ItemType,bool> combinedPredicate = (Func<ItemType,bool>)null;
+				Expression<Func<ItemType,bool>> filter = null;
+				Func<ItemType,bool> combinedPredicate = null;
 				Func<ItemType,bool> predicate = null;
 				ParameterExpression filterParam = this.FilterExpression!=null?this.FilterExpression.Parameters[0]:(this.parameter ?? (this.parameter = Expression.Parameter(typeof(ItemType), "d")));
 				BuildPredicate(entry, this.NameFilter, filterParam, out filter, out predicate, out ok);

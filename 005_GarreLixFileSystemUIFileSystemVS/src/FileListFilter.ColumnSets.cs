@@ -696,7 +696,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 out AppendResult last, out bool proceed)
             {
                 // Passes no sort direction, so Next decides its own.
-                Append<TElement>(ref Enum, null as bool?,
+                Append<TElement>(ref Enum, null,
                     out last, out proceed);
             }
 

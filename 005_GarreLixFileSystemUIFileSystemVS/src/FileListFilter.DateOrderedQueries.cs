@@ -320,7 +320,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			public override void Append<TElement>(ref IEnumerable<TElement> Enum, out AppendResult result, out bool ContinueExecution)
 			{
-				this.Append<TElement>(ref Enum, (bool?)null, out result, out ContinueExecution);
+				this.Append<TElement>(ref Enum, null, out result, out ContinueExecution);
 			}
 
 			/// <summary>

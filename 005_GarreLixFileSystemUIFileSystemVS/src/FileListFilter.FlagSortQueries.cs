@@ -102,7 +102,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// FilterExpression's body refers to. Otherwise the AndAlso lambda below would hold
 				// a parameter it does not bind. The fallback is created once and cached on the
 				// instance.
-				if (FilterExpression != null) parameter = (ParameterExpression)FilterExpression.Parameters[0];
+				if (FilterExpression != null) parameter = FilterExpression.Parameters[0];
 				else parameter = this.parameter ?? (this.parameter = Expression.Parameter(typeof(ItemType), "d"));
 				
 				BuildPredicate(entry, FilterNames, parameter
@@ -114,7 +114,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// Both bodies share one parameter, so joining them with AndAlso gives a
 						// single lambda the provider can translate.
 						first_query = Expression.Lambda<Func<ItemType, bool>>
-							(Expression.AndAlso(first_query.Body, ((LambdaExpression)FilterExpression).Body), parameter);
+							(Expression.AndAlso(first_query.Body, FilterExpression.Body), parameter);
 						
 						// This is the delegate twin of the combined expression, used when result
 						// is an in-memory sequence.
@@ -216,7 +216,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Func<ItemType, bool> combined_query = null;
 				
 				ParameterExpression parameter;
-				if (FilterExpression != null) parameter = (ParameterExpression)FilterExpression.Parameters[0];
+				if (FilterExpression != null) parameter = FilterExpression.Parameters[0];
 				else parameter = this.parameter ?? (this.parameter = Expression.Parameter(typeof(ItemType), "d"));
 				
 				BuildPredicate(entry, FilterNames, parameter
@@ -226,7 +226,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FilterExpression != null) {
 					if (first_query != null) {
 						first_query = Expression.Lambda<Func<ItemType, bool>>
-							(Expression.AndAlso(first_query.Body, ((LambdaExpression)FilterExpression).Body), parameter);
+							(Expression.AndAlso(first_query.Body, FilterExpression.Body), parameter);
 						
 						combined_query = (d) => second_query(d) && FilterPredicate(d);
 					}
@@ -315,7 +315,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				Func<ItemType, bool> combined_query = null;
 				
 				ParameterExpression parameter;
-				if (FilterExpression != null) parameter = (ParameterExpression)FilterExpression.Parameters[0];
+				if (FilterExpression != null) parameter = FilterExpression.Parameters[0];
 				else parameter = this.parameter ?? (this.parameter = Expression.Parameter(typeof(ItemType), "d"));
 				
 				BuildPredicate(entry, FilterNames, parameter
@@ -325,7 +325,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (FilterExpression != null) {
 					if (first_query != null) {
 						first_query = Expression.Lambda<Func<ItemType, bool>>
-							(Expression.AndAlso(first_query.Body, ((LambdaExpression)FilterExpression).Body), parameter);
+							(Expression.AndAlso(first_query.Body, FilterExpression.Body), parameter);
 						
 						combined_query = (d) => second_query(d) && FilterPredicate(d);
 					}

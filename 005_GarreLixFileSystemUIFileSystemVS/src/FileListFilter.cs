@@ -156,7 +156,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// FirstOrDefault runs the query once to check for an empty page; the foreach below
 				// runs it again, and Entries keeps the deferred query for AddPage to run a third
 				// time.
-				if ((object)qe.FirstOrDefault() == null) return false;
+				if (qe.FirstOrDefault() == null) return false;
 				page_item.Entries = qe;
 				foreach (FileEntry2 p in qe)
 				{
@@ -267,7 +267,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				IFileEntry entry = filter.FindRecord(label);
 				// The tag is set even when no record matches the label, leaving the item's current
 				// entry in place.
-				if ((object)entry != null)
+				if (entry != null)
 					item.Item = entry;
 				item._Tag = filter;
 			}
@@ -279,7 +279,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (filter == null)
 				return null;
 			IFileEntry entry = filter.FindRecord(label);
-			if ((object)entry == null)
+			if (entry == null)
 				return null;
 			RemoteItem vitem;
 			// Every entry found here is cached, pinned or not, unlike the page loaders.

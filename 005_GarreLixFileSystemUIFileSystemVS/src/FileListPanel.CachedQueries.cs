@@ -11,7 +11,7 @@ public override global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeIt
             if (FileSystemSyncView.IsInitialized) {
                 // Only a cached record that is not marked deleted is returned; a missing or
                 // deleted entry falls through to a null result rather than a source lookup.
-                if (global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.Default.CachedRecords.TryGetValue(key, out global::GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord e) && !((global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)e).IsDeleted) {
+                if (global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.Default.CachedRecords.TryGetValue(key, out global::GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord e) && !e.IsDeleted) {
                     return e;
                 }
             } else {
@@ -28,7 +28,7 @@ d = as1.Where(r => (((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileCh
                 if (FileSystemSyncView.IsInitialized) {
                     // The "as ItemType" cast yields null for a cached record of another type, and
                     // CombinedPredicate then receives that null.
-                    if (global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.Default.CachedRecords.TryGetValue(key, out global::GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord e) && !((global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)e).IsDeleted && FileListPanel.CachedQueryBase<ItemType>.CombinedPredicate(e as ItemType)) {
+                    if (global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.Default.CachedRecords.TryGetValue(key, out global::GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord e) && !e.IsDeleted && FileListPanel.CachedQueryBase<ItemType>.CombinedPredicate(e as ItemType)) {
                         return e;
                     }
                 } else {

@@ -503,7 +503,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 {
                                     if (Prefix)
                                     {
-                                        var inner = node.SubNode.FolderTable.Translate((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity, node.SubNode, false, ref depth, ref isMember, out hasValue, out ok);
+                                        var inner = node.SubNode.FolderTable.Translate(entity, node.SubNode, false, ref depth, ref isMember, out hasValue, out ok);
                                         // "item." is prepended only when the nested member has a
                                         // value, so a "null" literal stays bare.
                                         if (hasValue)
@@ -511,19 +511,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                         else translated = inner;
                                     }
                                     else
-                                        translated = node.SubNode.FolderTable.Translate((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity, node.SubNode, false, ref depth, ref isMember, out hasValue, out ok);
+                                        translated = node.SubNode.FolderTable.Translate(entity, node.SubNode, false, ref depth, ref isMember, out hasValue, out ok);
                                 }
                                 else
                                 {
                                     if (Prefix)
                                     {
-                                        var inner = node.SubNode.FolderTable.Translate((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity, node.SubNode, false, ref depth, ref isMember, out hasValue, out ok);
+                                        var inner = node.SubNode.FolderTable.Translate(entity, node.SubNode, false, ref depth, ref isMember, out hasValue, out ok);
                                         if (hasValue)
                                             translated = "item." + inner;
                                         else translated = inner;
                                     }
                                     else
-                                        translated = node.SubNode.FolderTable.Translate((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity, node.SubNode, false, ref depth, ref isMember, out hasValue, out ok);
+                                        translated = node.SubNode.FolderTable.Translate(entity, node.SubNode, false, ref depth, ref isMember, out hasValue, out ok);
                                 }
                                 if (!ok) return null;
                                 return translated;

@@ -432,7 +432,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					Reload((FilterExpression)null);
+					Reload(null);
 					Title = "";
 				}
 			}
@@ -877,7 +877,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private int GetNextPageIndex()
 		{
 			if (Dispatcher.CheckAccess() == false)
-			return (int)Dispatcher.Invoke(new System.Func<int>(GetNextPageIndex));
+			return Dispatcher.Invoke(new System.Func<int>(GetNextPageIndex));
 
 			int startIndex = 0;
 
@@ -1126,7 +1126,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private SortableItemView CreatePageBlock()
 		{		
 			if (Dispatcher.CheckAccess() == false)
-				return (SortableItemView)Dispatcher.Invoke(new System.Func<SortableItemView>(CreatePageBlock));
+				return Dispatcher.Invoke(new System.Func<SortableItemView>(CreatePageBlock));
 
 			return new SortableItemView();
 		}

@@ -94,8 +94,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // Focus goes to the first visible item and the anchor to the last. For example,
                 // with 5 items, FocusedItem is Items[0] and AnchorItem is Items[4].
-                thispage.FocusedItem = (FileItem13)thispage.Items[0];
-                thispage.AnchorItem = (FileItem13)thispage.Items[thispage.Items.Count - 1];
+                thispage.FocusedItem = thispage.Items[0];
+                thispage.AnchorItem = thispage.Items[thispage.Items.Count - 1];
             }
 
             // Pending items are merged only when PageCount is zero, and only after the page's own
@@ -202,7 +202,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 ChangeItem2 UII;
                 foreach (ArchiveRecord item in items)
                 {
-                    UII = new ChangeItem2((DataRecord)item);
+                    UII = new ChangeItem2(item);
                     UII.IsAdded = true;
                     // HasAddedItems is static, so setting it marks every ChangeItem2 instance at
                     // once, not only this item.
@@ -232,7 +232,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (base.Dispatcher.CheckAccess() != true)
             {
-                base.Dispatcher.Invoke((Delegate)new ListLoadedHandler<DataRecord3>(OnItemsChanged2), new object[] { sender, items, setName });
+                base.Dispatcher.Invoke(new ListLoadedHandler<DataRecord3>(OnItemsChanged2), new object[] { sender, items, setName });
                 return;
             }
             {
@@ -273,7 +273,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (Dispatcher.CheckAccess() != true)
             {
-                Dispatcher.Invoke((Delegate)new ListLoadedHandler<FileRecord24>(OnRecordsAdded), new object[] { sender, items, setName });
+                Dispatcher.Invoke(new ListLoadedHandler<FileRecord24>(OnRecordsAdded), new object[] { sender, items, setName });
                 return;
             }
             {
@@ -283,7 +283,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // The added handlers convert every item without looking at IsPinned; only the
                     // changed handlers split records by pin state.
-                    UII = new ListItem2((FileRecordSource)item);
+                    UII = new ListItem2(item);
                     UII.IsChanged = true;
                     ListItem2.AnyChanged = true;
                     UIitems.Add(UII);
@@ -307,7 +307,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (base.Dispatcher.CheckAccess() != true)
             {
-                base.Dispatcher.Invoke((Delegate)new ListLoadedHandler<FolderItem>(OnRecordsChanged), new object[] { sender, items, setName });
+                base.Dispatcher.Invoke(new ListLoadedHandler<FolderItem>(OnRecordsChanged), new object[] { sender, items, setName });
                 return;
             }
             {
@@ -344,7 +344,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (Dispatcher.CheckAccess() != true)
             {
-                Dispatcher.Invoke((Delegate)new ListLoadedHandler<FileEntry14>(OnTagsAdded), new object[] { sender, items, setName });
+                Dispatcher.Invoke(new ListLoadedHandler<FileEntry14>(OnTagsAdded), new object[] { sender, items, setName });
                 return;
             }
             {
@@ -352,7 +352,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 FileItem6 UII;
                 foreach (FileEntry14 item in items)
                 {
-                    UII = new FileItem6((FileRecord2)item);
+                    UII = new FileItem6(item);
                     UII.IsDirty = true;
                     FileItem6.IsGlobalDirty = true;
                     UIitems.Add(UII);
@@ -377,7 +377,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (base.Dispatcher.CheckAccess() != true)
             {
-                base.Dispatcher.Invoke((Delegate)new ListLoadedHandler<FolderEntry>(OnTagsChanged), new object[] { sender, items, setName });
+                base.Dispatcher.Invoke(new ListLoadedHandler<FolderEntry>(OnTagsChanged), new object[] { sender, items, setName });
                 return;
             }
             {
@@ -412,7 +412,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (Dispatcher.CheckAccess() != true)
             {
-                Dispatcher.Invoke((Delegate)new ListLoadedHandler<ForeignRecord>(OnNotesAdded), new object[] { sender, items, setName });
+                Dispatcher.Invoke(new ListLoadedHandler<ForeignRecord>(OnNotesAdded), new object[] { sender, items, setName });
                 return;
             }
             {
@@ -420,7 +420,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 FileItem2 UII;
                 foreach (ForeignRecord item in items)
                 {
-                    UII = new FileItem2((AppEntry)item);
+                    UII = new FileItem2(item);
                     UII.IsDirty = true;
                     FileItem2.AnyDirty = true;
                     UIitems.Add(UII);
@@ -444,7 +444,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (base.Dispatcher.CheckAccess() != true)
             {
-                base.Dispatcher.Invoke((Delegate)new ListLoadedHandler<FileRecord28>(OnNotesChanged), new object[] { sender, items, setName });
+                base.Dispatcher.Invoke(new ListLoadedHandler<FileRecord28>(OnNotesChanged), new object[] { sender, items, setName });
                 return;
             }
             {
@@ -479,7 +479,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (Dispatcher.CheckAccess() != true)
             {
-                Dispatcher.Invoke((Delegate)new ListLoadedHandler<ApplicationRecord2>(OnLinksAdded), new object[] { sender, items, setName });
+                Dispatcher.Invoke(new ListLoadedHandler<ApplicationRecord2>(OnLinksAdded), new object[] { sender, items, setName });
                 return;
             }
             {
@@ -487,7 +487,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 FileEntry6 UII;
                 foreach (var item in items)
                 {
-                    UII = new FileEntry6((FileRecord10)item);
+                    UII = new FileEntry6(item);
                     UII.IsEntityChanged = true;
                     FileEntry6.HasAnyEntityDataChanged = true;
                     UIitems.Add(UII);
@@ -511,7 +511,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (base.Dispatcher.CheckAccess() != true)
             {
-                base.Dispatcher.Invoke((Delegate)new ListLoadedHandler<DirectoryRecord>(OnLinksChanged), new object[] { sender, items, setName });
+                base.Dispatcher.Invoke(new ListLoadedHandler<DirectoryRecord>(OnLinksChanged), new object[] { sender, items, setName });
                 return;
             }
             {
@@ -546,7 +546,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (Dispatcher.CheckAccess() != true)
             {
-                Dispatcher.Invoke((Delegate)new ListLoadedHandler<FileRecord16>(OnLocksAdded), new object[] { sender, items, setName });
+                Dispatcher.Invoke(new ListLoadedHandler<FileRecord16>(OnLocksAdded), new object[] { sender, items, setName });
                 return;
             }
             {
@@ -554,7 +554,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 FileItem17 UII;
                 foreach (FileRecord16 item in items)
                 {
-                    UII = new FileItem17((DataRecord2)item);
+                    UII = new FileItem17(item);
                     UII.IsAdded = true;
                     FileItem17.HasAddedItems = true;
                     UIitems.Add(UII);
@@ -578,7 +578,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (base.Dispatcher.CheckAccess() != true)
             {
-                base.Dispatcher.Invoke((Delegate)new ListLoadedHandler<ApplicationEntry>(OnLocksChanged), new object[] { sender, items, setName });
+                base.Dispatcher.Invoke(new ListLoadedHandler<ApplicationEntry>(OnLocksChanged), new object[] { sender, items, setName });
                 return;
             }
             {
@@ -613,7 +613,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if (Dispatcher.CheckAccess() != true)
             {
-                Dispatcher.Invoke((Delegate)new ListLoadedHandler<ColumnDescriptor>(OnShareAdded), new object[] { sender, items, setName });
+                Dispatcher.Invoke(new ListLoadedHandler<ColumnDescriptor>(OnShareAdded), new object[] { sender, items, setName });
                 return;
             }
             {
@@ -621,7 +621,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 EntryWrapper UII;
                 foreach (ColumnDescriptor item in items)
                 {
-                    UII = new EntryWrapper((FileRecord11)item);
+                    UII = new EntryWrapper(item);
                     UII.IsModified = true;
                     EntryWrapper.HasPendingChanges = true;
                     UIitems.Add(UII);

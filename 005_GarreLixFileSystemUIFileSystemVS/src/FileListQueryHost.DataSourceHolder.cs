@@ -172,7 +172,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						node.ReferenceNode.PrimaryDataSource.Path = Path + "__1933373991.";
 						// The prefix is passed as false so that it is added once, at this outer
 						// level, and only when the nested field has a value.
-						inner = node.ReferenceNode.PrimaryDataSource.RenderField((RecordBase)d, node.ReferenceNode, false, ref depth, ref isField, out hasValue, out handled);
+						inner = node.ReferenceNode.PrimaryDataSource.RenderField(d, node.ReferenceNode, false, ref depth, ref isField, out hasValue, out handled);
 						if (!handled)
 							return null;
 						return Prefix && hasValue ? "_2049591891." + inner : inner;
@@ -184,7 +184,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						}
 						depth = depth + 1;
 						node.ReferenceNode.PrimaryDataSource.Path = Path + "_1513135462.";
-						inner = node.ReferenceNode.PrimaryDataSource.RenderField((RecordBase)d, node.ReferenceNode, false, ref depth, ref isField, out hasValue, out handled);
+						inner = node.ReferenceNode.PrimaryDataSource.RenderField(d, node.ReferenceNode, false, ref depth, ref isField, out hasValue, out handled);
 						if (!handled)
 							return null;
 						return Prefix && hasValue ? "_2049591891." + inner : inner;

@@ -184,9 +184,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             }
                             else
                             {
-                                cached[0] = (object)predicateExpression;
-                                cached[1] = (object)predicate;
-                                cached[2] = (object)parameter;
+                                cached[0] = predicateExpression;
+                                cached[1] = predicate;
+                                cached[2] = parameter;
                             }
                         }
                     }
@@ -275,7 +275,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // name and label.
                     foreach (var item in page.Items)
                     {
-                        var entry = item as ListEntry2;
+                        var entry = item;
                         if (!StagedItems.Contains(entry))
                             entry.Entity = null;
                     }
@@ -580,7 +580,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             FileRecord10 lastRecord = null;
             if (rootItems != null && rootItems.Count > 0)
-                lastRecord = (rootItems[rootItems.Count - 1].EndItem as ListEntry2).Entity;
+                lastRecord = rootItems[rootItems.Count - 1].EndItem.Entity;
 
             int loaded = 0;
             while (loaded < fetchPages)
@@ -647,7 +647,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Pinned records reuse one ListEntry2 per name and label across loads, keyed
                     // "name:label", for example "a:b". A reloaded pinned record updates the
                     // existing entry instead of creating a new one.
-                    if (((RecordBase)record).IsPinned)
+                    if (record.IsPinned)
                     {
                         if (entriesByKey.TryGetValue(
                             record.Name2.ToString() + ":" +
@@ -849,7 +849,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (FileRecord10 record in records)
             {
                 ListEntry2 entry = null;
-                if (((RecordBase)record).IsPinned)
+                if (record.IsPinned)
                 {
                     if (entriesByKey.TryGetValue(
                         record.Name2.ToString() + ":" +
@@ -962,22 +962,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /*******************************************************************************************/
         private static bool IsPrimaryItemVisible(DirectoryRecord record)
         {
-            return !((RecordBase)record).IsHidden; 
+            return !record.IsHidden; 
         }
 
         private static bool IsSecondaryItemVisible(ApplicationRecord2 record)
         {
-            return !((RecordBase)record).IsHidden; 
+            return !record.IsHidden; 
         }
 
         private static bool IsPrimaryItemShown(DirectoryRecord record)
         {
-            return !((RecordBase)record).IsHidden; 
+            return !record.IsHidden; 
         }
 
         private static bool IsSecondaryItemShown(ApplicationRecord2 record)
         {
-            return !((RecordBase)record).IsHidden; 
+            return !record.IsHidden; 
         }
 
 

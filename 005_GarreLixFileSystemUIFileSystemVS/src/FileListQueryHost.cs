@@ -843,13 +843,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else entry.ParentContext = PrimaryDataSource;
 
                 // Pass inserts, updates and deletes to the pages
-                inserted = ((RecordBase)entry.Record).
+                inserted = entry.Record.
                     ChangeType == ChangeKind.
                     Insert;
-                update_created = ((RecordBase)entry.Record).
+                update_created = entry.Record.
                     ChangeType == ChangeKind.
                     Update;
-                delete = ((RecordBase)entry.Record).
+                delete = entry.Record.
                     ChangeType == ChangeKind.Delete;
 
                 if (inserted || update_created || delete)
@@ -921,9 +921,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (DirectoryRecord p in records)
             {
                 ListEntry2 entry;
-                if (((RecordBase)p).ChangeType ==
-                    ChangeKind.Insert) entry = new ListEntry2((FileRecord10)p);
-                else if (!entriesByKey.TryGetValue(((FileRecord10)p).ApplicationId.ToString() + ":" + ((FileRecord10)p).FileId.ToString(), out entry)) continue;
+                if (p.ChangeType ==
+                    ChangeKind.Insert) entry = new ListEntry2(p);
+                else if (!entriesByKey.TryGetValue(p.ApplicationId.ToString() + ":" + p.FileId.ToString(), out entry)) continue;
                 // The flag marks the entry as changed before the data context reflects the change.
                 // The static AnyPending stays true until a commit or discard resets it.
                 entry.IsModified =
@@ -967,7 +967,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
-                    ApplyQuery((FilterExpression)null);
+                    ApplyQuery(null);
                     Title =
                         "";
                 }

@@ -219,7 +219,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach(var page in this.groups)
                     foreach(var item in page.Items)
                         if(item.__673771354)
-                            yield return item as FileEntry6;
+                            yield return item;
             }
         }
         
@@ -520,7 +520,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach(var record in records)
                 {
                     FileEntry6 entry;
-                    if(((RecordBase)record).IsPinned)
+                    if(record.IsPinned)
                     {
                         // Pinned records reuse one shared entry keyed by "Name2:Label", so the
                         // same item keeps its identity across pages and reloads. The map is static
@@ -722,7 +722,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach(var record in records)
             {
                 FileEntry6 entry;
-                if(((RecordBase)record).IsPinned)
+                if(record.IsPinned)
                 {
                     if(entriesByKey.TryGetValue(record.Name2.ToString() + ":" + record.Label.ToString(), out entry))
                         entry._960416491 = record;

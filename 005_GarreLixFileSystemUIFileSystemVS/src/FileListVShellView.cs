@@ -625,7 +625,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The query is adopted only if parsing ended back on the starting expression and
                 // that expression is active. The old query's key is removed from the active table
                 // source first, so the two do not stack.
-                if ((object)_last_group != null && (object)_group == (object)_last_group && _last_group.IsActive)
+                if (_last_group != null && _group == _last_group && _last_group.IsActive)
                 {
                     if (CurrentQuery != null)
                     {
@@ -1098,7 +1098,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // the dispatcher thread.
             if (!this.Dispatcher.CheckAccess())
             {
-                this.Dispatcher.Invoke((global::System.Delegate)new global::System.Action<global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase[]>(ApplyStatuses), new object[] { records });
+                this.Dispatcher.Invoke(new global::System.Action<global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase[]>(ApplyStatuses), new object[] { records });
                 return;
             }
 
@@ -1113,14 +1113,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 FileEntry6 _item_host;
                 // Added records get a new entry. Others must already be in the key map; a record
                 // with a missing key is skipped, and the other entries are still notified.
-                if (((RecordBase)_super).ChangeState == ChangeKind.Added)
+                if (_super.ChangeState == ChangeKind.Added)
                 {
-                    _item_host = new FileEntry6((FileRecord10)_super);
+                    _item_host = new FileEntry6(_super);
                 }
                 else
                 {
-                    if (!entriesByKey.TryGetValue(((FileRecord10)_super).ApplicationID + ":" +
-                        ((FileRecord10)_super).FileID, out _item_host))
+                    if (!entriesByKey.TryGetValue(_super.ApplicationID + ":" +
+                        _super.FileID, out _item_host))
                     {
                         continue;
                     }

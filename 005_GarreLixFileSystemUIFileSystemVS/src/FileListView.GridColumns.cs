@@ -234,7 +234,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // If ColumnSource holds none, nothing is added.
                         foreach (AppendResult column in ColumnSource.Columns)
                         {
-                            AppendResult current = column as AppendResult;
+                            AppendResult current = column;
                             if (current is GroupMarker)
                             {
                                 columns.Add(current);
@@ -349,7 +349,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (AppendResult column in ColumnSource.Columns)
                         {
-                            AppendResult current = column as AppendResult;
+                            AppendResult current = column;
                             if (current is GroupMarker)
                             {
                                 columns.Add(current);
@@ -452,7 +452,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (AppendResult column in ColumnSource.Columns)
                         {
-                            AppendResult current = column as AppendResult;
+                            AppendResult current = column;
                             if (current is GroupMarker)
                             {
                                 columns.Add(current);
@@ -555,7 +555,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (AppendResult column in ColumnSource.Columns)
                         {
-                            AppendResult current = column as AppendResult;
+                            AppendResult current = column;
                             if (current is GroupMarker)
                             {
                                 columns.Add(current);
@@ -655,7 +655,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (AppendResult column in ColumnSource.Columns)
                         {
-                            AppendResult current = column as AppendResult;
+                            AppendResult current = column;
                             if (current is GroupMarker)
                             {
                                 columns.Add(current);
@@ -745,7 +745,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (AppendResult column in ColumnSource.Columns)
                         {
-                            AppendResult current = column as AppendResult;
+                            AppendResult current = column;
                             if (current is GroupMarker)
                             {
                                 columns.Add(current);

@@ -262,7 +262,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				// A null or empty SelectedColumns adds no sort keys and yields an empty name list
 				// below.
-				if ((object)SelectedColumns != null && SelectedColumns.Length > 0)
+				if (SelectedColumns != null && SelectedColumns.Length > 0)
 				{
 					foreach (global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileNode s in SelectedColumns)
 					{

@@ -43,7 +43,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// The key delegate is created on first use and kept in a static field, one
 						// per closed ItemType, so later calls reuse it. In LINQ to Objects, nulls
 						// sort before false and false before true when rising.
-						items = System.Linq.Enumerable.OrderBy<ItemType, System.Nullable<bool>>(Source, ((System.Func<ItemType, System.Nullable<bool>>)(PrimaryFlagOrder<ItemType>.ascKeySelector ?? (PrimaryFlagOrder<ItemType>.ascKeySelector = new System.Func<ItemType, System.Nullable<bool>>(PrimaryFlagOrder<ItemType>.SelectAscendingFlag)))));
+						items = System.Linq.Enumerable.OrderBy<ItemType, System.Nullable<bool>>(Source, PrimaryFlagOrder<ItemType>.ascKeySelector ?? (PrimaryFlagOrder<ItemType>.ascKeySelector = new System.Func<ItemType, System.Nullable<bool>>(PrimaryFlagOrder<ItemType>.SelectAscendingFlag)));
 					}
 				}
 				else
@@ -58,7 +58,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					else
 					{
-						items = System.Linq.Enumerable.OrderByDescending<ItemType, System.Nullable<bool>>(Source, ((System.Func<ItemType, System.Nullable<bool>>)(PrimaryFlagOrder<ItemType>.descKeySelector ?? (PrimaryFlagOrder<ItemType>.descKeySelector = new System.Func<ItemType, System.Nullable<bool>>(PrimaryFlagOrder<ItemType>.SelectDescendingFlag)))));
+						items = System.Linq.Enumerable.OrderByDescending<ItemType, System.Nullable<bool>>(Source, PrimaryFlagOrder<ItemType>.descKeySelector ?? (PrimaryFlagOrder<ItemType>.descKeySelector = new System.Func<ItemType, System.Nullable<bool>>(PrimaryFlagOrder<ItemType>.SelectDescendingFlag)));
 					}
 				}
 				// The follow-up column sorts must run after the primary order so they extend it as
@@ -243,7 +243,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					else
 					{
-						items = System.Linq.Enumerable.OrderBy<ItemType, System.Nullable<bool>>(Source, ((System.Func<ItemType, System.Nullable<bool>>)(SecondFlagOrder<ItemType>.ascKeySelector ?? (SecondFlagOrder<ItemType>.ascKeySelector = new System.Func<ItemType, System.Nullable<bool>>(SecondFlagOrder<ItemType>.SelectAscendingFlag)))));
+						items = System.Linq.Enumerable.OrderBy<ItemType, System.Nullable<bool>>(Source, SecondFlagOrder<ItemType>.ascKeySelector ?? (SecondFlagOrder<ItemType>.ascKeySelector = new System.Func<ItemType, System.Nullable<bool>>(SecondFlagOrder<ItemType>.SelectAscendingFlag)));
 					}
 				}
 				else
@@ -256,7 +256,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					else
 					{
-						items = System.Linq.Enumerable.OrderByDescending<ItemType, System.Nullable<bool>>(Source, ((System.Func<ItemType, System.Nullable<bool>>)(SecondFlagOrder<ItemType>.descKeySelector ?? (SecondFlagOrder<ItemType>.descKeySelector = new System.Func<ItemType, System.Nullable<bool>>(SecondFlagOrder<ItemType>.SelectDescendingFlag)))));
+						items = System.Linq.Enumerable.OrderByDescending<ItemType, System.Nullable<bool>>(Source, SecondFlagOrder<ItemType>.descKeySelector ?? (SecondFlagOrder<ItemType>.descKeySelector = new System.Func<ItemType, System.Nullable<bool>>(SecondFlagOrder<ItemType>.SelectDescendingFlag)));
 					}
 				}
 				// Follow-up sorts go after the primary key and before any appended node sorts.
@@ -418,7 +418,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						// In LINQ to Objects a null key sorts first when rising and last when
 						// falling.
-						items = System.Linq.Enumerable.OrderBy<ItemType, System.Nullable<bool>>(Source, ((System.Func<ItemType, System.Nullable<bool>>)(TertiaryFlagOrder<ItemType>.ascKeySelector ?? (TertiaryFlagOrder<ItemType>.ascKeySelector = new System.Func<ItemType, System.Nullable<bool>>(TertiaryFlagOrder<ItemType>.SelectAscendingFlag)))));
+						items = System.Linq.Enumerable.OrderBy<ItemType, System.Nullable<bool>>(Source, TertiaryFlagOrder<ItemType>.ascKeySelector ?? (TertiaryFlagOrder<ItemType>.ascKeySelector = new System.Func<ItemType, System.Nullable<bool>>(TertiaryFlagOrder<ItemType>.SelectAscendingFlag)));
 					}
 				}
 				else
@@ -431,7 +431,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 					else
 					{
-						items = System.Linq.Enumerable.OrderByDescending<ItemType, System.Nullable<bool>>(Source, ((System.Func<ItemType, System.Nullable<bool>>)(TertiaryFlagOrder<ItemType>.descKeySelector ?? (TertiaryFlagOrder<ItemType>.descKeySelector = new System.Func<ItemType, System.Nullable<bool>>(TertiaryFlagOrder<ItemType>.SelectDescendingFlag)))));
+						items = System.Linq.Enumerable.OrderByDescending<ItemType, System.Nullable<bool>>(Source, TertiaryFlagOrder<ItemType>.descKeySelector ?? (TertiaryFlagOrder<ItemType>.descKeySelector = new System.Func<ItemType, System.Nullable<bool>>(TertiaryFlagOrder<ItemType>.SelectDescendingFlag)));
 					}
 				}
 				if ((QueryContext.PrimaryNode != null))

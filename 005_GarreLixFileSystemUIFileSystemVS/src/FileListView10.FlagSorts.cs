@@ -84,7 +84,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       {
         AppendResult appended;
         this.Append<TElement>(ref Enum, out appended, out continueChain);
-        if(((System.Object)appended.ChainNext != null)  && continueChain != false) appended.ChainNext.ApplyChain<TElement>(ref Enum, out continueChain);
+        if((appended.ChainNext != null)  && continueChain != false) appended.ChainNext.ApplyChain<TElement>(ref Enum, out continueChain);
       }
       public override void Append<TElement>(ref System.Collections.Generic.IEnumerable<TElement> Enum, out AppendResult appended, out bool continueChain) 
       {
@@ -202,12 +202,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             item.DisableDefaultSort = false;
           }
           // No grouping column is added when ColumnSource is null.
-          if((System.Object)ColumnSource != null) 
+          if(ColumnSource != null) 
           {
             foreach(AppendResult column in ColumnSource.Columns) 
             {
               // Only the first GroupMarker column is taken, and it always goes last.
-              if((System.Object)column is GroupMarker) 
+              if(column is GroupMarker) 
               {
                 items.Add(column);
                 break;
@@ -285,7 +285,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       {
         AppendResult appended;
         this.Append<TElement>(ref Enum, out appended, out continueChain);
-        if(((System.Object)appended.ChainNext != null)  && continueChain != false) appended.ChainNext.ApplyChain<TElement>(ref Enum, out continueChain);
+        if((appended.ChainNext != null)  && continueChain != false) appended.ChainNext.ApplyChain<TElement>(ref Enum, out continueChain);
       }
       public override void Append<TElement>(ref System.Collections.Generic.IEnumerable<TElement> Enum, out AppendResult appended, out bool continueChain) 
       {
@@ -379,12 +379,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           {
             item.DisableDefaultSort = false;
           }
-          if((System.Object)ColumnSource != null) 
+          if(ColumnSource != null) 
           {
             foreach(AppendResult column in ColumnSource.Columns) 
             {
               // Only the first GroupMarker is appended, at the end.
-              if((System.Object)column is GroupMarker) 
+              if(column is GroupMarker) 
               {
                 items.Add(column);
                 break;
@@ -439,12 +439,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           {
             item.DisableDefaultSort = false;
           }
-          if((System.Object)ColumnSource != null) 
+          if(ColumnSource != null) 
           {
             foreach(AppendResult column in ColumnSource.Columns) 
             {
               // First GroupMarker only, placed last.
-              if((System.Object)column is GroupMarker) 
+              if(column is GroupMarker) 
               {
                 items.Add(column);
                 break;
@@ -518,7 +518,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
       {
         AppendResult appended;
         this.Append<TElement>(ref Enum, out appended, out continueChain);
-        if(((System.Object)appended.ChainNext != null)  && continueChain != false) appended.ChainNext.ApplyChain<TElement>(ref Enum, out continueChain);
+        if((appended.ChainNext != null)  && continueChain != false) appended.ChainNext.ApplyChain<TElement>(ref Enum, out continueChain);
       }
       public override void Append<TElement>(ref System.Collections.Generic.IEnumerable<TElement> Enum, out AppendResult appended, out bool continueChain) 
       {
@@ -608,12 +608,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           {
             item.DisableDefaultSort = false;
           }
-          if((System.Object)ColumnSource != null) 
+          if(ColumnSource != null) 
           {
             foreach(AppendResult column in ColumnSource.Columns) 
             {
               // First GroupMarker only, appended last.
-              if((System.Object)column is GroupMarker) 
+              if(column is GroupMarker) 
               {
                 items.Add(column);
                 break;

@@ -37,7 +37,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 GarreLix.FileSystem.UI.FileSystemVShellDB.FileEntryViewModel newEntity;
                 foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.FileInfoItem e in entities) {
                     // Add an added entity to the insert list.
-                    newEntity = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileEntryViewModel(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry)(e)));
+                    newEntity = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileEntryViewModel(e);
                     // The wrapped row came from the database, so it is marked as persisted rather
                     // than new.
                     newEntity.IsPersisted = true;
@@ -146,7 +146,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem7 newEntity;
                 foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord6 e in entities) {
                     // Add an added entity to the insert list.
-                    newEntity = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem7(((GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry4)(e)));
+                    newEntity = new GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem7(e);
                     newEntity.IsPersisted = true;
                     // This static flag is set for the whole FileItem7 type and is left on after
                     // the loop.
@@ -492,7 +492,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         // the cache as it was.
                         GarreLix.FileSystem.UI.FileSystemVShellDB.FilterExpression resolved = this.ResolveNode(node, keyText);
                         if (((resolved != null) 
-                                    && ((object)(node) == (object)(resolved)))) {
+                                    && (node == resolved))) {
                             // The entity is embedded as a constant, so the compiled predicate is
                             // tied to this one entity, and the cache key names the entity label
                             // for that reason.

@@ -463,7 +463,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				(clone as ExifSortCriterion31<ItemType>).@set = @set;
 
-				return (AppendResult)(AppendResult)clone;
+				return clone;
 			}
 
 			#endregion
@@ -526,7 +526,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// Any AppendResult can be linked as the next rule, and null clears the link.
 				set
 				{
-					nextNode = (AppendResult)value;
+					nextNode = value;
 				}
 			}
 						

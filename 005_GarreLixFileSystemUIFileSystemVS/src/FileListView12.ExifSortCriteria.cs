@@ -109,7 +109,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // from the parameter itself. This lets the column sort on a property reached
                 // through another object.
                 if((SortContext.CachedMemberSource == null))
-                    keySelector = Expression.Lambda(Expression.PropertyOrField(((Expression)(parameter)), "_2040888423"), new ParameterExpression[] {
+                    keySelector = Expression.Lambda(Expression.PropertyOrField(parameter, "_2040888423"), new ParameterExpression[] {
                                 parameter}) as Expression<Func<TElement, string>>;
                 else
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_2040888423"), new ParameterExpression[] {
@@ -397,7 +397,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // A cached member source redirects the key read to that expression instead of to
                 // the parameter.
                 if((SortContext.CachedMemberSource == null))
-                    keySelector = Expression.Lambda(Expression.PropertyOrField(((Expression)(parameter)), "__918808099"), new ParameterExpression[] {
+                    keySelector = Expression.Lambda(Expression.PropertyOrField(parameter, "__918808099"), new ParameterExpression[] {
                                 parameter}) as Expression<Func<TElement, string>>;
                 else
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "__918808099"), new ParameterExpression[] {
@@ -659,7 +659,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The key is read from the cached member source when one is set, and otherwise
                 // from the parameter.
                 if((SortContext.CachedMemberSource == null))
-                    keySelector = Expression.Lambda(Expression.PropertyOrField(((Expression)(parameter)), "_1473782113"), new ParameterExpression[] {
+                    keySelector = Expression.Lambda(Expression.PropertyOrField(parameter, "_1473782113"), new ParameterExpression[] {
                                 parameter}) as Expression<Func<TElement, string>>;
                 else
                     keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource, "_1473782113"), new ParameterExpression[] {

@@ -96,7 +96,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         flag = false;
                         foreach (var AFK in AFKs)
                         {
-                            if (((FileNode)AFK).Name == FK.Name)
+                            if (AFK.Name == FK.Name)
                             {
                                 flag = true;
                                 break;
@@ -169,7 +169,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // After ordering, result is still an IQueryable when the source was one. The
                     // Where stays translatable and goes to the database as a single query.
                     if (result is IQueryable<ItemType>)
-                        result = Queryable.Where<ItemType>(((IEnumerable<ItemType>)result).AsQueryable<ItemType>(), predicate);
+                        result = Queryable.Where<ItemType>(result.AsQueryable<ItemType>(), predicate);
                     else
                         result = Enumerable.Where<ItemType>(result, compiledPredicate ?? extraPredicate);
                 }
@@ -275,7 +275,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         flag = false;
                         foreach (var AFK in AFKs)
                         {
-                            if (((FileNode)AFK).Name == FK.Name)
+                            if (AFK.Name == FK.Name)
                             {
                                 flag = true;
                                 break;
@@ -336,7 +336,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (null != predicate)
                 {
                     if (result is IQueryable<ItemType>)
-                        result = Queryable.Where<ItemType>(((IEnumerable<ItemType>)result).AsQueryable<ItemType>(), predicate);
+                        result = Queryable.Where<ItemType>(result.AsQueryable<ItemType>(), predicate);
                     else
                         result = Enumerable.Where<ItemType>(result, compiledPredicate ?? extraPredicate);
                 }
@@ -437,7 +437,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         flag = false;
                         foreach (var AFK in AFKs)
                         {
-                            if (((FileNode)AFK).Name == FK.Name)
+                            if (AFK.Name == FK.Name)
                             {
                                 flag = true;
                                 break;
@@ -497,7 +497,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (null != predicate)
                 {
                     if (result is IQueryable<ItemType>)
-                        result = Queryable.Where<ItemType>(((IEnumerable<ItemType>)result).AsQueryable<ItemType>(), predicate);
+                        result = Queryable.Where<ItemType>(result.AsQueryable<ItemType>(), predicate);
                     else
                         result = Enumerable.Where<ItemType>(result, compiledPredicate ?? extraPredicate);
                 }

@@ -112,7 +112,7 @@ selectedNames = param0;
 public override IQueryCopy Clone() {
 // The copy keeps the same selectedNames array reference, not a new array, and carries over only
 // isTakeAll.
-return new SizeSortedFilter<ItemType>(selectedNames) { ParameterExpr = ParameterExpr } as IQueryCopy;
+return new SizeSortedFilter<ItemType>(selectedNames) { ParameterExpr = ParameterExpr };
 }
 public override IEnumerable<ItemType> ApplyFilter(Data.FileSystemVShellDB.IFileEntry entry, out bool OK) {
 IEnumerable<ItemType> q = null;
@@ -195,7 +195,7 @@ selectedNames = param0;
 public override IQueryCopy Clone() {
 // The copy keeps the same selectedNames array reference, not a new array, and carries over only
 // isTakeAll.
-return new LabelSortedFilter<ItemType>(selectedNames) { ParameterExpr = ParameterExpr } as IQueryCopy;
+return new LabelSortedFilter<ItemType>(selectedNames) { ParameterExpr = ParameterExpr };
 }
 public override IEnumerable<ItemType> ApplyFilter(Data.FileSystemVShellDB.IFileEntry entry, out bool OK) {
 IEnumerable<ItemType> q = null;
@@ -277,7 +277,7 @@ FilterNames = param0;
 public override IQueryCopy Clone() {
 // The copy keeps the same FilterNames array reference, not a new array, and carries over only
 // isTakeAll.
-return new BoolQuery<ItemType>(FilterNames) { ParameterExpr = ParameterExpr } as IQueryCopy;
+return new BoolQuery<ItemType>(FilterNames) { ParameterExpr = ParameterExpr };
 }
 }
 }

@@ -114,7 +114,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         {
                             // Append may replace items through ref. appendResult is not read
                             // afterward; only success decides whether to continue.
-                            propFilterWithBlocked.@_377027632.Append<ItemType>(ref items, (QueryContext.@_566407612 as bool?), out var appendResult, out success);
+                            propFilterWithBlocked.@_377027632.Append<ItemType>(ref items, QueryContext.@_566407612, out var appendResult, out success);
                             if (!success)
                             {
                                 return null;
@@ -291,7 +291,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         };
                         if ((!changeStateCalculate))
                         {
-                            propFilterWithBlocked.@_377027632.Append<ItemType>(ref items, (QueryContext.@_566407612 as bool?), out var appendResult, out success);
+                            propFilterWithBlocked.@_377027632.Append<ItemType>(ref items, QueryContext.@_566407612, out var appendResult, out success);
                             if (!success)
                             {
                                 return null;
@@ -442,7 +442,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         };
                         if ((!changeStateCalculate))
                         {
-                            propFilterWithBlocked.@_377027632.Append<ItemType>(ref items, (QueryContext.@_566407612 as bool?), out var appendResult, out success);
+                            propFilterWithBlocked.@_377027632.Append<ItemType>(ref items, QueryContext.@_566407612, out var appendResult, out success);
                             if (!success)
                             {
                                 return null;

@@ -57,11 +57,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // GetSizeKey and GetSizeKeyAlt return the same value. Ascending and
                         // descending order differ only through OrderBy and OrderByDescending.
-                        result = ((IEnumerable<ItemType>)Source).OrderBy(new Func<ItemType, Nullable<Double>>(GetSizeKey));
+                        result = Source.OrderBy(new Func<ItemType, Nullable<Double>>(GetSizeKey));
                     }
                     else
                     {
-                        result = ((IEnumerable<ItemType>)Source).OrderByDescending(new Func<ItemType, Nullable<Double>>(GetSizeKeyAlt));
+                        result = Source.OrderByDescending(new Func<ItemType, Nullable<Double>>(GetSizeKeyAlt));
                     }
                 }
                 if (QueryContext._909329986 != null)
@@ -281,7 +281,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             NameKeyFirst = new Func<ItemType, string>(GetNameKey);
                         }
-                        result = ((IEnumerable<ItemType>)Source).OrderBy(NameKeyFirst);
+                        result = Source.OrderBy(NameKeyFirst);
                     }
                     else
                     {
@@ -289,7 +289,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             NameKeySecond = new Func<ItemType, string>(GetNameKeyAlt);
                         }
-                        result = ((IEnumerable<ItemType>)Source).OrderByDescending(NameKeySecond);
+                        result = Source.OrderByDescending(NameKeySecond);
                     }
                 }
                 if (QueryContext._909329986 != null)
@@ -474,7 +474,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             PathKeyFirst = new Func<ItemType, string>(GetPathKey);
                         }
-                        result = ((IEnumerable<ItemType>)Source).OrderBy(PathKeyFirst);
+                        result = Source.OrderBy(PathKeyFirst);
                     }
                     else
                     {
@@ -482,7 +482,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             PathKeySecond = new Func<ItemType, string>(GetPathKeyAlt);
                         }
-                        result = ((IEnumerable<ItemType>)Source).OrderByDescending(PathKeySecond);
+                        result = Source.OrderByDescending(PathKeySecond);
                     }
                 }
                 if (QueryContext._909329986 != null)

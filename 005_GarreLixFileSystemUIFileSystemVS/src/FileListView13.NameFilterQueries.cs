@@ -42,7 +42,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// stays translatable by the query provider. The lambda's return type,
 						// bool, must match the getter's type, or Expression.Lambda throws.
 						IEnumerable<ItemType> orderByExpression = queryableSource.OrderBy(Expression.Lambda<Func<ItemType, bool>>(Expression.Property(Expression.TypeAs(pe, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry4)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_IsReadOnly", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), pe));
-						returnValue = (IEnumerable<ItemType>)orderByExpression;
+						returnValue = orderByExpression;
 					}
 					else
 					{
@@ -58,7 +58,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						var queryableSource = (Source as IQueryable<ItemType>).AsQueryable();
 						ParameterExpression pe = Expression.Parameter(typeof(ItemType), "d");
 						IEnumerable<ItemType> orderByExpression = queryableSource.OrderByDescending(Expression.Lambda<Func<ItemType, bool>>(Expression.Property(Expression.TypeAs(pe, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry4)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_IsReadOnly", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), pe));
-						returnValue = (IEnumerable<ItemType>)orderByExpression;
+						returnValue = orderByExpression;
 					}
 					else
 					{
@@ -266,7 +266,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// The lambda is typed Func<ItemType, int> to match the SortKey getter's
 						// return type.
 						IEnumerable<ItemType> orderByExpression = queryableSource.OrderBy(Expression.Lambda<Func<ItemType, int>>(Expression.Property(Expression.TypeAs(pe, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry4)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_SortKey", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), pe));
-						returnValue = (IEnumerable<ItemType>)orderByExpression;
+						returnValue = orderByExpression;
 					}
 					else
 					{
@@ -280,7 +280,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						var queryableSource = (Source as IQueryable<ItemType>).AsQueryable();
 						ParameterExpression pe = Expression.Parameter(typeof(ItemType), "d");
 						IEnumerable<ItemType> orderByExpression = queryableSource.OrderByDescending(Expression.Lambda<Func<ItemType, int>>(Expression.Property(Expression.TypeAs(pe, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry4)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_SortKey", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), pe));
-						returnValue = (IEnumerable<ItemType>)orderByExpression;
+						returnValue = orderByExpression;
 					}
 					else
 					{
@@ -439,7 +439,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// getter's return type. In memory, OrderBy's default comparer places null
 						// before false and true in ascending order.
 						IEnumerable<ItemType> orderByExpression = queryableSource.OrderBy(Expression.Lambda<Func<ItemType, System.Nullable<bool>>>(Expression.Property(Expression.TypeAs(pe, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry4)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_ArchiveProperty", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), pe));
-						returnValue = (IEnumerable<ItemType>)orderByExpression;
+						returnValue = orderByExpression;
 					}
 					else
 					{
@@ -455,7 +455,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						var queryableSource = (Source as IQueryable<ItemType>).AsQueryable();
 						ParameterExpression pe = Expression.Parameter(typeof(ItemType), "d");
 						IEnumerable<ItemType> orderByExpression = queryableSource.OrderByDescending(Expression.Lambda<Func<ItemType, System.Nullable<bool>>>(Expression.Property(Expression.TypeAs(pe, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry4)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_ArchiveProperty", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null)), pe));
-						returnValue = (IEnumerable<ItemType>)orderByExpression;
+						returnValue = orderByExpression;
 					}
 					else
 					{

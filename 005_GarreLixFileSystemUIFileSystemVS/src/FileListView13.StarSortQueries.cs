@@ -141,7 +141,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           {
             // combinedFilter is set only when both filters exist. Otherwise predicate holds
             // whichever one is present; in the base-only branch it was set to BaseFilter.
-            results = results.Where<ItemType>((Func<ItemType, bool>) (combinedFilter != null ? combinedFilter : predicate));
+            results = results.Where<ItemType>(combinedFilter != null ? combinedFilter : predicate);
           }
         }
 
@@ -274,7 +274,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           }
           else
           {
-            results = results.Where<ItemType>((Func<ItemType, bool>) (combinedFilter != null ? combinedFilter : predicate));
+            results = results.Where<ItemType>(combinedFilter != null ? combinedFilter : predicate);
           }
         }
 
@@ -401,7 +401,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           }
           else
           {
-            results = results.Where<ItemType>((Func<ItemType, bool>) (combinedFilter != null ? combinedFilter : predicate));
+            results = results.Where<ItemType>(combinedFilter != null ? combinedFilter : predicate);
           }
         }
 

@@ -386,7 +386,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 }
                 // The new filter is taken only if parsing ended back at the criteria object and
                 // that object is active. Any other end state keeps the previous Mode in place.
-                if ((object)criteria != null && (object)current == (object)criteria && criteria.IsActive) {
+                if (criteria != null && current == criteria && criteria.IsActive) {
                     // The old filter is removed from the data source before it is replaced, so
                     // only one combined filter is attached at a time.
                     if (Mode != null) {

@@ -133,7 +133,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     else {
                         // combined is set only when both filters exist; otherwise predicate
                         // carries the single one.
-                        fte = System.Linq.Enumerable.Where(fte, ((System.Func<ItemType, bool>)combined ?? predicate));
+                        fte = System.Linq.Enumerable.Where(fte, (combined ?? predicate));
                     }
                 }
                 // The result is deferred. Ordering and filtering run only when it is enumerated,
@@ -272,7 +272,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     else {
                         // combined exists only when both filters are present.
-                        fte = System.Linq.Enumerable.Where(fte, ((System.Func<ItemType, bool>)combined ?? predicate));
+                        fte = System.Linq.Enumerable.Where(fte, (combined ?? predicate));
                     }
                 }
                 return fte;
@@ -403,7 +403,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     else {
                         // combined is present only when both filters exist.
-                        fte = System.Linq.Enumerable.Where(fte, ((System.Func<ItemType, bool>)combined ?? predicate));
+                        fte = System.Linq.Enumerable.Where(fte, (combined ?? predicate));
                     }
                 }
                 return fte;

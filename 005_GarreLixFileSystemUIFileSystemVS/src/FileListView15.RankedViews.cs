@@ -94,7 +94,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // Each column sorter gets the same direction as the primary sort. That
                         // direction is passed as a nullable bool, so it is never null here.
                         node.Sorter.Append<ItemType>(ref LINQ,
-                            (System.Nullable<bool>)QueryContext.OrderByAscending, out result, out succeeded);
+                            QueryContext.OrderByAscending, out result, out succeeded);
                         if (!succeeded)
                         {
                             return null;
@@ -266,7 +266,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         AppendResult result;
                         node.Sorter.Append<ItemType>(ref LINQ,
-                            (System.Nullable<bool>)QueryContext.OrderByAscending, out result, out succeeded);
+                            QueryContext.OrderByAscending, out result, out succeeded);
                         if (!succeeded)
                         {
                             return null;
@@ -424,7 +424,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         AppendResult result;
                         node.Sorter.Append<ItemType>(ref LINQ,
-                            (System.Nullable<bool>)QueryContext.OrderByAscending, out result, out succeeded);
+                            QueryContext.OrderByAscending, out result, out succeeded);
                         if (!succeeded)
                         {
                             return null;

@@ -292,7 +292,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// built over the same parameter as the enclosing expression. Otherwise it sorts on
 				// the item's own Label.
 				ParameterExpression parameter = SortContext.CachedParameter == null ? Expression.Parameter(typeof(ItemType), "d") : SortContext.CachedParameter;
-				Expression source = SortContext.CachedMemberSource == null ? (Expression)parameter : SortContext.CachedMemberSource;
+				Expression source = SortContext.CachedMemberSource == null ? parameter : SortContext.CachedMemberSource;
 				// The resulting lambda must take TElement and return string. If it does not, the
 				// as-cast yields null and the Compile call fails.
 				Expression<Func<TElement, string>> keyExpression = Expression.Lambda(Expression.PropertyOrField(source, "Label"), new ParameterExpression[]{ parameter }) as Expression<Func<TElement, string>>;

@@ -367,14 +367,14 @@ public partial class FileListView16 : DependencyObject,IPagedDocument {
 				// DisableDefaultSort cleared.
 				if(!DisableDefaultSort){
 					foreach(AppendResult d in list) {
-						var x=d as AppendResult;
+						var x=d;
 						x.DisableDefaultSort=false;
 					}
 					if(ColumnSource!=null){
 						foreach(AppendResult i in ColumnSource.Columns) {
 							// Only the first GroupMarker column is added; the loop stops at it.
-							if((i as AppendResult) is GroupMarker){
-								list.Add(i as AppendResult);
+							if(i is GroupMarker){
+								list.Add(i);
 								break;
 							}
 						}

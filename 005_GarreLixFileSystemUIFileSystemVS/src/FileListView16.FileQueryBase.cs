@@ -644,7 +644,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if(items is IQueryable<ItemType>)
                         items = (items as IQueryable<ItemType>).Where(expression);
                     else
-                        items = (items as IEnumerable<ItemType>).Where(combined != null ? combined : prefilter);
+                        items = items.Where(combined != null ? combined : prefilter);
                 }
 
                 return items;

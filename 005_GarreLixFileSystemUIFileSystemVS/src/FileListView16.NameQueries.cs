@@ -126,7 +126,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // A query source gets the expression tree, so the filter can be run by the
                         // database.
-                        dir = global::System.Linq.Queryable.Where<ItemType>((global::System.Linq.IQueryable<ItemType>)((global::System.Linq.Queryable.AsQueryable(dir))), criteria);
+                        dir = global::System.Linq.Queryable.Where<ItemType>((global::System.Linq.Queryable.AsQueryable(dir)), criteria);
                     }
                     else
                     {
@@ -255,7 +255,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // A query source keeps the filter as an expression tree, and the other
                         // branch falls back to a delegate.
-                        isUserFile = global::System.Linq.Queryable.Where<ItemType>((global::System.Linq.IQueryable<ItemType>)((global::System.Linq.Queryable.AsQueryable(isUserFile))), criteria);
+                        isUserFile = global::System.Linq.Queryable.Where<ItemType>((global::System.Linq.Queryable.AsQueryable(isUserFile)), criteria);
                     }
                     else
                     {
@@ -375,7 +375,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // A query source keeps the filter as an expression tree, and the other
                         // branch falls back to a delegate.
-                        isSystemFile = global::System.Linq.Queryable.Where<ItemType>((global::System.Linq.IQueryable<ItemType>)((global::System.Linq.Queryable.AsQueryable(isSystemFile))), criteria);
+                        isSystemFile = global::System.Linq.Queryable.Where<ItemType>((global::System.Linq.Queryable.AsQueryable(isSystemFile)), criteria);
                     }
                     else
                     {

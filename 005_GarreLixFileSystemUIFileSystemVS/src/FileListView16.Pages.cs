@@ -791,7 +791,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!completed) return true;
 
 				foreach (FileRecord29 _Record in _Records.Take(CurrentPageIndex))
-					_Entries.Add((IFileEntry)_Record);
+					_Entries.Add(_Record);
 
 				if (_Entries.Count == 0) return false;
 

@@ -110,7 +110,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						foreach (AppendResult candidate in ColumnSource.Columns)
 						{
 							AppendResult item = candidate;
-							if (((object)item) is GroupMarker)
+							if (item is GroupMarker)
 							{
 								columns.Add(item);
 								break;
@@ -546,7 +546,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						foreach (AppendResult candidate in ColumnSource.Columns)
 						{
 							AppendResult item = candidate;
-							if (((object)item) is GroupMarker)
+							if (item is GroupMarker)
 							{
 								columns.Add(item);
 								break;

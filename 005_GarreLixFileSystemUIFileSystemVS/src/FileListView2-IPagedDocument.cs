@@ -156,9 +156,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				row.Source = Source3;
 				
 
-				var isAdded = ((RecordBase)row.Entity).Kind == ChangeKind.Added;
-				var isModified = ((RecordBase)row.Entity).Kind == ChangeKind.Modified;
-				var isDeleted = ((RecordBase)row.Entity).Kind == ChangeKind.Deleted;
+				var isAdded = row.Entity.Kind == ChangeKind.Added;
+				var isModified = row.Entity.Kind == ChangeKind.Modified;
+				var isDeleted = row.Entity.Kind == ChangeKind.Deleted;
 
 				if (!isAdded && !isModified && !isDeleted)
 					continue;
@@ -220,12 +220,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 StoreItem d;
 
 				if (row.Kind == ChangeKind.Added)
-					d = new StoreItem((DirectoryEntity)row);
+					d = new StoreItem(row);
 				else
 				{
 					// A non-added record that is not in criteriaCache is skipped; the items of the
 					// other records are still passed to UpdateItems.
-					if (criteriaCache.TryGetValue(((DirectoryEntity)row).Label.ToString(), out d) == false)
+					if (criteriaCache.TryGetValue(row.Label.ToString(), out d) == false)
 						continue;
 				}
 				d.IsChanged = true;
@@ -265,7 +265,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					Reload((FilterExpression) null);
+					Reload(null);
 					Title = "";
 				}
 			}
@@ -690,7 +690,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				matches = matches.Take(CurrentPageIndex);
 					
 				foreach (var i in matches)
-					entities.Add((DirectoryEntity)i);
+					entities.Add(i);
 				
 				if (entities.Count == 0)
 					return false;
@@ -978,7 +978,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			List<FileChangeWrapper> changes = new List<FileChangeWrapper>();
 			foreach (var t in records)
 			{
-				var change = new FileChangeWrapper((FileChangeItem)t);
+				var change = new FileChangeWrapper(t);
 				change.IsModified = true;
 				FileChangeWrapper.AnyModified = true;
 				changes.Add(change);

@@ -59,7 +59,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // arguments. The return then keeps the body from running twice.
             if ((this.Dispatcher.CheckAccess() == false))
             {
-                this.Dispatcher.Invoke((System.Delegate)(new ListLoadedHandler<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8>(this.OnFileRecordsChanged)), sender, records, propertyName);
+                this.Dispatcher.Invoke(new ListLoadedHandler<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8>(this.OnFileRecordsChanged), sender, records, propertyName);
                 return;
             }
             // Unpinned records become new child items in the task tree. Pinned records update the
@@ -101,13 +101,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if ((this.Dispatcher.CheckAccess() == false))
             {
-                this.Dispatcher.Invoke((System.Delegate)(new ListLoadedHandler<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16>(this.OnPageRecordsChanged)), sender, records, propertyName);
+                this.Dispatcher.Invoke(new ListLoadedHandler<GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16>(this.OnPageRecordsChanged), sender, records, propertyName);
                 return;
             }
             System.Collections.Generic.List<FileItem17> objs = new System.Collections.Generic.List<FileItem17>();
             foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord16 d in records)
             {
-                FileItem17 p = new FileItem17(((GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2)(d)));
+                FileItem17 p = new FileItem17(d);
                 p.IsChanged = true;
                 FileItem17.HasChanges = true;
                 objs.Add(p);
@@ -136,7 +136,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
             if ((this.Dispatcher.CheckAccess() == false))
             {
-                this.Dispatcher.Invoke((System.Delegate)(new ListLoadedHandler<GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationEntry>(this.OnFolderRecordsChanged)), sender, records, propertyName);
+                this.Dispatcher.Invoke(new ListLoadedHandler<GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationEntry>(this.OnFolderRecordsChanged), sender, records, propertyName);
                 return;
             }
             System.Collections.Generic.List<FileItem17> objs = new System.Collections.Generic.List<FileItem17>();
@@ -340,7 +340,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // was given. Otherwise expression and predicate stay null, while success
                         // stays true.
                         if (((parsed != null) 
-                                    && ((object)(created) == (object)(parsed))))
+                                    && (created == parsed)))
                         {
                             // The directory is embedded as a constant, so the compiled predicate
                             // is tied to this one directory. This is why the label is part of the

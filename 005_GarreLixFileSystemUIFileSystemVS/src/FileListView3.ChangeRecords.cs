@@ -617,7 +617,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // thread, because the items and views are dispatcher-bound.
             if (!this.Dispatcher.CheckAccess())
             {
-                this.Dispatcher.Invoke((Action<RecordBase[]>)this.RefreshRecords, new object[] { records });
+                this.Dispatcher.Invoke(this.RefreshRecords, new object[] { records });
             }
             else
             {
@@ -625,9 +625,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 List<ArchiveItem> list = new List<ArchiveItem>();
                 foreach (FileEntry13 entry in records)
                 {
-                    if (((RecordBase)entry).ChangeType == ChangeKind.Inserted)
+                    if (entry.ChangeType == ChangeKind.Inserted)
                     {
-                        cd = new ArchiveItem((IFileEntry)entry);
+                        cd = new ArchiveItem(entry);
                     }
                     else if (!itemCache.TryGetValue(((IFileEntry)entry).Caption.ToString(), out cd))
                     {
@@ -672,7 +672,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
-                    this.Refresh((FilterExpression)null);
+                    this.Refresh(null);
                     this.Caption2 = "";
                 }
             }

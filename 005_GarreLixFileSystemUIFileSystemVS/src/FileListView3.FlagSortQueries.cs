@@ -41,7 +41,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // property through that null fails in memory. The getter is found by its
                         // exact name through reflection, so renaming the property would break this
                         // line only at run time, when GetMethod returns null.
-                        System.Linq.Expressions.MemberExpression property = System.Linq.Expressions.Expression.Property((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.TypeAs((System.Linq.Expressions.Expression)rowParameter, typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get__1216886533", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new System.Type[] { }, null));
+                        System.Linq.Expressions.MemberExpression property = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(rowParameter, typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get__1216886533", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new System.Type[] { }, null));
                         // The key type is bool?, which must match the property's type exactly, or
                         // Expression.Lambda throws when the tree is built.
                         result = System.Linq.Queryable.OrderBy(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool?>>(property, new System.Linq.Expressions.ParameterExpression[] { rowParameter }));
@@ -59,7 +59,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>(Source);
                         System.Linq.Expressions.ParameterExpression rowParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                        System.Linq.Expressions.MemberExpression property = System.Linq.Expressions.Expression.Property((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.TypeAs((System.Linq.Expressions.Expression)rowParameter, typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get__1216886533", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new System.Type[] { }, null));
+                        System.Linq.Expressions.MemberExpression property = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(rowParameter, typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get__1216886533", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new System.Type[] { }, null));
                         result = System.Linq.Queryable.OrderByDescending(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool?>>(property, new System.Linq.Expressions.ParameterExpression[] { rowParameter }));
                     }
                     else
@@ -108,7 +108,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             // The appended key uses the same direction as the primary key. The
                             // first failing handler aborts the build and returns null.
-                            f.Handler.Append<ItemType>(ref result, (bool?)QueryContext.Ascending, out appendResult, out succeeded);
+                            f.Handler.Append<ItemType>(ref result, QueryContext.Ascending, out appendResult, out succeeded);
                             if (succeeded == false)
                                 return null;
                         }
@@ -219,7 +219,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         System.Linq.Expressions.ParameterExpression rowParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                         // The getter is looked up by name at run time, and the key type must stay
                         // bool? to match the property.
-                        System.Linq.Expressions.MemberExpression property = System.Linq.Expressions.Expression.Property((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.TypeAs((System.Linq.Expressions.Expression)rowParameter, typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get___945901087", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new System.Type[] { }, null));
+                        System.Linq.Expressions.MemberExpression property = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(rowParameter, typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get___945901087", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new System.Type[] { }, null));
                         result = System.Linq.Queryable.OrderBy(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool?>>(property, new System.Linq.Expressions.ParameterExpression[] { rowParameter }));
                     }
                     else
@@ -234,7 +234,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>(Source);
                         System.Linq.Expressions.ParameterExpression rowParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                        System.Linq.Expressions.MemberExpression property = System.Linq.Expressions.Expression.Property((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.TypeAs((System.Linq.Expressions.Expression)rowParameter, typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get___945901087", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new System.Type[] { }, null));
+                        System.Linq.Expressions.MemberExpression property = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(rowParameter, typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get___945901087", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new System.Type[] { }, null));
                         result = System.Linq.Queryable.OrderByDescending(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool?>>(property, new System.Linq.Expressions.ParameterExpression[] { rowParameter }));
                     }
                     else
@@ -273,7 +273,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                         if (exist == false)
                         {
-                            f.Handler.Append<ItemType>(ref result, (bool?)QueryContext.Ascending, out appendResult, out succeeded);
+                            f.Handler.Append<ItemType>(ref result, QueryContext.Ascending, out appendResult, out succeeded);
                             if (succeeded == false)
                                 return null;
                         }
@@ -371,7 +371,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         System.Linq.Expressions.ParameterExpression rowParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                         // The key type is string here; the lambda's result type must match the
                         // property's type.
-                        System.Linq.Expressions.MemberExpression property = System.Linq.Expressions.Expression.Property((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.TypeAs((System.Linq.Expressions.Expression)rowParameter, typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get__1826570197", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new System.Type[] { }, null));
+                        System.Linq.Expressions.MemberExpression property = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(rowParameter, typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get__1826570197", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new System.Type[] { }, null));
                         result = System.Linq.Queryable.OrderBy(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, string>>(property, new System.Linq.Expressions.ParameterExpression[] { rowParameter }));
                     }
                     else
@@ -388,7 +388,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>(Source);
                         System.Linq.Expressions.ParameterExpression rowParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                        System.Linq.Expressions.MemberExpression property = System.Linq.Expressions.Expression.Property((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.TypeAs((System.Linq.Expressions.Expression)rowParameter, typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get__1826570197", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new System.Type[] { }, null));
+                        System.Linq.Expressions.MemberExpression property = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(rowParameter, typeof(FileEntry13)), typeof(IFileEntry).GetMethod("get__1826570197", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new System.Type[] { }, null));
                         result = System.Linq.Queryable.OrderByDescending(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, string>>(property, new System.Linq.Expressions.ParameterExpression[] { rowParameter }));
                     }
                     else
@@ -427,7 +427,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                         if (exist == false)
                         {
-                            f.Handler.Append<ItemType>(ref result, (bool?)QueryContext.Ascending, out appendResult, out succeeded);
+                            f.Handler.Append<ItemType>(ref result, QueryContext.Ascending, out appendResult, out succeeded);
                             if (succeeded == false)
                                 return null;
                         }

@@ -20,7 +20,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 global::System.Linq.Expressions.ParameterExpression itemParameter;
                 global::System.Linq.Expressions.ParameterExpression[] parameters;
                 if (QueryContext.IsAscending) {
-                    if ((object)Source is global::System.Linq.IQueryable<ItemType>) {
+                    if (Source is global::System.Linq.IQueryable<ItemType>) {
                         global::System.Linq.IQueryable<ItemType> queryable = global::System.Linq.Queryable.AsQueryable<ItemType>(Source);
                         itemParameter = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                         // The key is built as an expression tree rather than a lambda so that a
@@ -43,7 +43,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 {
                     // This mirrors the ascending branch exactly, except that it calls
                     // OrderByDescending. Keep the two branches in step when the key changes.
-                    if ((object) Source is global::System.Linq.IQueryable<ItemType>)
+                    if (Source is global::System.Linq.IQueryable<ItemType>)
                     {
                         global::System.Linq.IQueryable<ItemType> queryable = global::System.Linq.Queryable.AsQueryable<ItemType>(Source);
                         itemParameter = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
@@ -181,7 +181,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 global::System.Linq.Expressions.ParameterExpression itemParameter;
                 global::System.Linq.Expressions.ParameterExpression[] parameters;
                 if (QueryContext.IsAscending) {
-                    if ((object)Source is global::System.Linq.IQueryable<ItemType>) {
+                    if (Source is global::System.Linq.IQueryable<ItemType>) {
                         global::System.Linq.IQueryable<ItemType> queryable = global::System.Linq.Queryable.AsQueryable<ItemType>(Source);
                         itemParameter = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                         // Same pattern as the read-only sort, but the key is SortKey. Its getter
@@ -304,7 +304,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 global::System.Linq.Expressions.ParameterExpression itemParameter;
                 global::System.Linq.Expressions.ParameterExpression[] parameters;
                 if (QueryContext.IsAscending) {
-                    if ((object)Source is global::System.Linq.IQueryable<ItemType>) {
+                    if (Source is global::System.Linq.IQueryable<ItemType>) {
                         global::System.Linq.IQueryable<ItemType> queryable = global::System.Linq.Queryable.AsQueryable<ItemType>(Source);
                         itemParameter = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                         // The key is ArchiveProperty, whose getter must return bool? to match

@@ -23,8 +23,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// The callback writes the new value back to PageCount when the property changes.
         /// </summary>
-        public static readonly DependencyProperty PageCountProperty = DependencyProperty.Register("PageCount", typeof(int), typeof(FileListView3), new UIPropertyMetadata { DefaultValue = (int)0, PropertyChangedCallback = delegate(DependencyObject o, DependencyPropertyChangedEventArgs e) { (o as FileListView3).PageCount = (int)e.NewValue; } });
-        public static readonly DependencyProperty IsLoadingProperty = DependencyProperty.Register("IsLoading", typeof(bool), typeof(FileListView3), new UIPropertyMetadata { DefaultValue = (bool)true });
+        public static readonly DependencyProperty PageCountProperty = DependencyProperty.Register("PageCount", typeof(int), typeof(FileListView3), new UIPropertyMetadata { DefaultValue = 0, PropertyChangedCallback = delegate(DependencyObject o, DependencyPropertyChangedEventArgs e) { (o as FileListView3).PageCount = (int)e.NewValue; } });
+        public static readonly DependencyProperty IsLoadingProperty = DependencyProperty.Register("IsLoading", typeof(bool), typeof(FileListView3), new UIPropertyMetadata { DefaultValue = true });
         #endregion
 
         #region Commands
@@ -245,7 +245,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 itemsLazy = itemsLazy.Take(PageSize);
 
                 foreach (var item in itemsLazy)
-                    pgNewList.Add((IFileEntry)item);
+                    pgNewList.Add(item);
                 // An empty result ends loading, and no empty page is added.
                 if (pgNewList.Count == 0)
                     return false;
@@ -342,7 +342,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // last record, which becomes the cursor for the next page.
                 foreach (var item in itemsLazy)
                 {
-                    curLast = (IFileEntry)item;
+                    curLast = item;
                     newCount++;
                 }
                 // The page is attached before LastRecord is set, so the next page uses this page's
@@ -410,7 +410,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // The pending records are cast to FileEntry13; a record of any other type throws
             // InvalidCastException here.
             foreach (FileEntry13 item in pg.PendingRecords)
-                itemsLazy.Add((IFileEntry)item);
+                itemsLazy.Add(item);
             foreach (var item_ in itemsLazy)
             {
                 ArchiveItem item;
@@ -527,7 +527,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             List<FileChangeWrapper> list = new List<FileChangeWrapper>();
             foreach (var curList in items)
             {
-                var item = new FileChangeWrapper((FileChangeItem)curList);
+                var item = new FileChangeWrapper(curList);
                 item.IsModified = true;
                 // HasChanges is static, so it marks changes for all wrappers.
                 FileChangeWrapper.AnyModified = true;
@@ -604,7 +604,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             List<FileItem17> list = new List<FileItem17>();
             foreach (var curList in items)
             {
-                var item = new FileItem17((DataRecord2)curList);
+                var item = new FileItem17(curList);
                 item.InChangedList = true;
                 FileItem17.HasChanges = true;
 

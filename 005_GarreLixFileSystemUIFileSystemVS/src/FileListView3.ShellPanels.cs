@@ -137,7 +137,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var item = 
 								candidate;
-							if ((object)item is GroupMarker)
+							if (item is GroupMarker)
 							{
 								var resultList = 
 									columns;
@@ -280,7 +280,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var item = 
 								candidate;
-							if ((object)item is GroupMarker)
+							if (item is GroupMarker)
 							{
 								var resultList = 
 									columns;
@@ -415,7 +415,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var item = 
 								candidate;
-							if ((object)item is GroupMarker)
+							if (item is GroupMarker)
 							{
 								var resultList = 
 									columns;
@@ -548,7 +548,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var item = 
 								candidate;
-							if ((object)item is GroupMarker)
+							if (item is GroupMarker)
 							{
 								var resultList = 
 									columns;
@@ -682,7 +682,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 								candidate;
 							// The check is made through object, so any source entry whose runtime
 							// type is GroupMarker matches. Only the first one is kept.
-							if ((object)item is GroupMarker)
+							if (item is GroupMarker)
 							{
 								var resultList = 
 									columns;
@@ -814,7 +814,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var item = 
 								candidate;
-							if ((object)item is GroupMarker)
+							if (item is GroupMarker)
 							{
 								var resultList = 
 									columns;
@@ -946,7 +946,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var item = 
 								candidate;
-							if ((object)item is GroupMarker)
+							if (item is GroupMarker)
 							{
 								var resultList = 
 									columns;
@@ -1077,7 +1077,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							var item = 
 								candidate;
-							if ((object)item is GroupMarker)
+							if (item is GroupMarker)
 							{
 								var resultList = 
 									columns;

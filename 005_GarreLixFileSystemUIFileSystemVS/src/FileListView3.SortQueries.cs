@@ -141,8 +141,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // The built filter comes first in AndAlso, so BaseFilter is evaluated only
                         // for entries that pass it. The delegate form below keeps the same order.
                         ez = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(
-                            (Expression)ez.Body,
-                            (Expression)(BaseFilter.Body)),
+                            ez.Body,
+                            BaseFilter.Body),
                             ParameterExpressionD2);
 
                         // The combined delegate is kept apart from jk, because the in-memory Where
@@ -318,8 +318,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (ez != null)
                     {
                         ez = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(
-                            (Expression)ez.Body,
-                            (Expression)(BaseFilter.Body)),
+                            ez.Body,
+                            BaseFilter.Body),
                             ParameterExpressionD2);
 
                         // The in-memory form of the combined filter. It checks the built filter
@@ -476,8 +476,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (ez != null)
                     {
                         ez = Expression.Lambda<Func<ItemType, bool>>(Expression.AndAlso(
-                            (Expression)ez.Body,
-                            (Expression)(BaseFilter.Body)),
+                            ez.Body,
+                            BaseFilter.Body),
                             ParameterExpressionD2);
 
                         // The in-memory form of the combined filter. It checks the built filter

@@ -272,7 +272,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						criteria = null;
 					}
 				}
-				if ((object)criteria != null && (object)current == (object)criteria && criteria.IsActive)
+				if (criteria != null && current == criteria && criteria.IsActive)
 				{
 					if (Mode != null) DataSource.RemoveFilter(Mode);
 					Mode = criteria;

@@ -202,7 +202,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else
                     {
-                        result = result.Where<ItemType>(((Func<ItemType, bool>)(combinedPredicate ?? predicate)));
+                        result = result.Where<ItemType>(combinedPredicate ?? predicate);
                     }
                 }
                 return result;
@@ -392,7 +392,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else
                     {
-                        result = result.Where<ItemType>(((Func<ItemType, bool>)(combinedPredicate ?? predicate)));
+                        result = result.Where<ItemType>(combinedPredicate ?? predicate);
                     }
                 }
                 return result;
@@ -581,7 +581,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     }
                     else
                     {
-                        result = result.Where<ItemType>(((Func<ItemType, bool>)(combinedPredicate ?? predicate)));
+                        result = result.Where<ItemType>(combinedPredicate ?? predicate);
                     }
                 }
                 return result;

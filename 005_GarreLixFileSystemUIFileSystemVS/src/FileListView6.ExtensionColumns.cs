@@ -164,9 +164,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // any value when ascending, so { 30, null, 24 } sorts to { null, 24, 30 };
                     // descending puts null last.
                     if(isAscending)
-                        Enum = (Enum as System.Collections.Generic.IEnumerable<TElement>).OrderBy(compiledKeySelector);
+                        Enum = Enum.OrderBy(compiledKeySelector);
                     else
-                        Enum = (Enum as System.Collections.Generic.IEnumerable<TElement>).OrderByDescending(compiledKeySelector);
+                        Enum = Enum.OrderByDescending(compiledKeySelector);
                 }
             }
             /// <summary>
@@ -238,9 +238,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                 {
                     if(isAscending)
-                        Enum = (Enum as System.Collections.Generic.IEnumerable<TElement>).OrderBy(compiledKeySelector);
+                        Enum = Enum.OrderBy(compiledKeySelector);
                     else
-                        Enum = (Enum as System.Collections.Generic.IEnumerable<TElement>).OrderByDescending(compiledKeySelector);
+                        Enum = Enum.OrderByDescending(compiledKeySelector);
                 }
             }
             /// <summary>
@@ -464,9 +464,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // The in-memory sort is stable, and null keys come first when ascending.
                     if(isAscending)
-                        Enum = (Enum as System.Collections.Generic.IEnumerable<TElement>).OrderBy(compiledKeySelector);
+                        Enum = Enum.OrderBy(compiledKeySelector);
                     else
-                        Enum = (Enum as System.Collections.Generic.IEnumerable<TElement>).OrderByDescending(compiledKeySelector);
+                        Enum = Enum.OrderByDescending(compiledKeySelector);
                 }
             }
             /// <summary>
@@ -531,9 +531,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                 {
                     if(isAscending)
-                        Enum = (Enum as System.Collections.Generic.IEnumerable<TElement>).OrderBy(compiledKeySelector);
+                        Enum = Enum.OrderBy(compiledKeySelector);
                     else
-                        Enum = (Enum as System.Collections.Generic.IEnumerable<TElement>).OrderByDescending(compiledKeySelector);
+                        Enum = Enum.OrderByDescending(compiledKeySelector);
                 }
             }
             protected override void BuildRules()
@@ -672,9 +672,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                 {
                     if(isAscending)
-                        Enum = (Enum as System.Collections.Generic.IEnumerable<TElement>).OrderBy(compiledKeySelector);
+                        Enum = Enum.OrderBy(compiledKeySelector);
                     else
-                        Enum = (Enum as System.Collections.Generic.IEnumerable<TElement>).OrderByDescending(compiledKeySelector);
+                        Enum = Enum.OrderByDescending(compiledKeySelector);
                 }
             }
             
@@ -730,9 +730,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                 {
                     if(isAscending)
-                        Enum = (Enum as System.Collections.Generic.IEnumerable<TElement>).OrderBy(compiledKeySelector);
+                        Enum = Enum.OrderBy(compiledKeySelector);
                     else
-                        Enum = (Enum as System.Collections.Generic.IEnumerable<TElement>).OrderByDescending(compiledKeySelector);
+                        Enum = Enum.OrderByDescending(compiledKeySelector);
                 }
             }
             

@@ -119,7 +119,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// A queryable result gets the expression so it can be translated. An in-memory
 					// result gets the delegate, preferring the combined one when both filters
 					// exist.
-					if ((object)result is IQueryable<ItemType>)
+					if (result is IQueryable<ItemType>)
 						result = ((IQueryable<ItemType>)result).AsQueryable().Where<ItemType>(filterExpression);
 					else result = result.Where<ItemType>((combinedPredicate != null) ? combinedPredicate : predicate);
 				}
@@ -206,7 +206,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				if (filterExpression != null)
 				{
-					if ((object)result is IQueryable<ItemType>)
+					if (result is IQueryable<ItemType>)
 						result = ((IQueryable<ItemType>)result).AsQueryable().Where<ItemType>(filterExpression);
 					else result = result.Where<ItemType>((combinedPredicate != null) ? combinedPredicate : predicate);
 				}
@@ -293,7 +293,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				if (filterExpression != null)
 				{
-					if ((object)result is IQueryable<ItemType>)
+					if (result is IQueryable<ItemType>)
 						result = ((IQueryable<ItemType>)result).AsQueryable().Where<ItemType>(filterExpression);
 					else result = result.Where<ItemType>((combinedPredicate != null) ? combinedPredicate : predicate);
 				}

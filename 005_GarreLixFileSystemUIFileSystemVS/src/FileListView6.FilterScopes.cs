@@ -85,7 +85,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     if ((this.FilterExpression != null)) {
                         if ((filterExpr != null)) {
-                            System.Linq.Expressions.Expression<System.Func<ItemType, bool>> combinedExpr = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.AndAlso(filterExpr.Body, this.FilterExpression.Body), new System.Linq.Expressions.ParameterExpression[] {
+                            System.Linq.Expressions.Expression<System.Func<ItemType, bool>> combinedExpr = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(System.Linq.Expressions.Expression.AndAlso(filterExpr.Body, this.FilterExpression.Body), new System.Linq.Expressions.ParameterExpression[] {
                                         filterParam});
                             combinedPredicate = new System.Func<ItemType, bool>(scope.Matches);
                             filterExpr = combinedExpr;
@@ -226,7 +226,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     if ((this.FilterExpression != null)) {
                         if ((filterExpr != null)) {
-                            System.Linq.Expressions.Expression<System.Func<ItemType, bool>> combinedExpr = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.AndAlso(filterExpr.Body, this.FilterExpression.Body), new System.Linq.Expressions.ParameterExpression[] {
+                            System.Linq.Expressions.Expression<System.Func<ItemType, bool>> combinedExpr = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(System.Linq.Expressions.Expression.AndAlso(filterExpr.Body, this.FilterExpression.Body), new System.Linq.Expressions.ParameterExpression[] {
                                         filterParam});
                             combinedPredicate = new System.Func<ItemType, bool>(scope.Matches);
                             filterExpr = combinedExpr;
@@ -367,7 +367,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     if ((this.FilterExpression != null)) {
                         if ((filterExpr != null)) {
-                            System.Linq.Expressions.Expression<System.Func<ItemType, bool>> combinedExpr = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.AndAlso(filterExpr.Body, this.FilterExpression.Body), new System.Linq.Expressions.ParameterExpression[] {
+                            System.Linq.Expressions.Expression<System.Func<ItemType, bool>> combinedExpr = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(System.Linq.Expressions.Expression.AndAlso(filterExpr.Body, this.FilterExpression.Body), new System.Linq.Expressions.ParameterExpression[] {
                                         filterParam});
                             combinedPredicate = new System.Func<ItemType, bool>(scope.Matches);
                             filterExpr = combinedExpr;

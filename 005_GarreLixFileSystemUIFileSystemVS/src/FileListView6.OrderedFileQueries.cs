@@ -84,7 +84,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			BuildFilter(entry,FileNames,parameter,out filter,out predicate,out success);
 			// A failed filter build returns null before any filter is attached to the ordered
 			// sequence.
-			if (!success) return ((System.Collections.Generic.IEnumerable<ItemType>)null);
+			if (!success) return null;
 			if(BaseFilterExpression!=null)
 				{if (filter != null) 
 						{filter = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>
@@ -165,7 +165,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{ if (CachedParameter == null) CachedParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 				parameter = CachedParameter;}
 			BuildFilter(entry,FileNames,parameter,out filter,out predicate,out success);
-			if (!success) return ((System.Collections.Generic.IEnumerable<ItemType>)null);
+			if (!success) return null;
 			if(BaseFilterExpression!=null)
 				{if (filter != null) 
 						{filter = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>
@@ -240,7 +240,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{ if (CachedParameter == null) CachedParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 				parameter = CachedParameter;}
 			BuildFilter(entry,FileNames,parameter,out filter,out predicate,out success);
-			if (!success) return ((System.Collections.Generic.IEnumerable<ItemType>)null);
+			if (!success) return null;
 			if(BaseFilterExpression!=null)
 				{if (filter != null) 
 						{filter = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>

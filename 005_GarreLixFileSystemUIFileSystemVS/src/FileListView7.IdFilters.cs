@@ -238,7 +238,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // provider can translate it; the getter is looked up on IFileEntry by
                         // name, and a missing getter gives null here and makes Expression.Property
                         // throw.
-                        Result = (Source as IQueryable<ItemType>).AsQueryable().OrderBy(Expression.Lambda<Func<ItemType, string>>((Expression.Property((Expression.TypeAs((Expression)p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3))), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___390303800", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null))), p));
+                        Result = (Source as IQueryable<ItemType>).AsQueryable().OrderBy(Expression.Lambda<Func<ItemType, string>>((Expression.Property((Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3))), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___390303800", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null))), p));
                     }
                     else
                         Result = Source.OrderBy(d => (d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3).__390303800);
@@ -249,7 +249,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (Source is IQueryable<ItemType>)
                     {
                         p = Expression.Parameter(typeof(ItemType), "d");
-                        Result = (Source as IQueryable<ItemType>).AsQueryable().OrderByDescending(Expression.Lambda<Func<ItemType, string>>((Expression.Property((Expression.TypeAs((Expression)p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3))), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___390303800", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null))), p));
+                        Result = (Source as IQueryable<ItemType>).AsQueryable().OrderByDescending(Expression.Lambda<Func<ItemType, string>>((Expression.Property((Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3))), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___390303800", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null))), p));
                     }
                     else
                         Result = Source.OrderByDescending(d => (d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3).__390303800);
@@ -379,7 +379,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // Unlike IdFilter, the getter is looked up on FileEntry3 rather than
                         // IFileEntry; both paths must name the same property or the two sort
                         // branches disagree.
-                        Result = (Source as IQueryable<ItemType>).AsQueryable().OrderBy(Expression.Lambda<Func<ItemType, string>>((Expression.Property((Expression.TypeAs((Expression)p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3))), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3).GetMethod("get___1673830117", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null))), p));
+                        Result = (Source as IQueryable<ItemType>).AsQueryable().OrderBy(Expression.Lambda<Func<ItemType, string>>((Expression.Property((Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3))), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3).GetMethod("get___1673830117", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null))), p));
                     }
                     else
                         Result = Source.OrderBy(d => (d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3).__1673830117);
@@ -390,7 +390,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (Source is IQueryable<ItemType>)
                     {
                         p = Expression.Parameter(typeof(ItemType), "d");
-                        Result = (Source as IQueryable<ItemType>).AsQueryable().OrderByDescending(Expression.Lambda<Func<ItemType, string>>((Expression.Property((Expression.TypeAs((Expression)p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3))), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3).GetMethod("get___1673830117", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null))), p));
+                        Result = (Source as IQueryable<ItemType>).AsQueryable().OrderByDescending(Expression.Lambda<Func<ItemType, string>>((Expression.Property((Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3))), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3).GetMethod("get___1673830117", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { }, null))), p));
                     }
                     else
                         Result = Source.OrderByDescending(d => (d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry3).__1673830117);

@@ -105,7 +105,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // Append may replace result, for example with a different kind of
                             // sequence. For that reason the Where step below tests the type of
                             // result again instead of relying on Source.
-                            d._377027632.Append<ItemType>(ref result, (Boolean?)QueryContext._566407612, out AppendResult appendResult, out success);
+                            d._377027632.Append<ItemType>(ref result, QueryContext._566407612, out AppendResult appendResult, out success);
                             if (!success) {
                                 return null;
                             }
@@ -253,7 +253,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             }
                         }
                         if (!found) {
-                            d._377027632.Append<ItemType>(ref result, (Boolean?)QueryContext._566407612, out AppendResult appendResult, out success);
+                            d._377027632.Append<ItemType>(ref result, QueryContext._566407612, out AppendResult appendResult, out success);
                             if (!success) {
                                 return null;
                             }
@@ -385,7 +385,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (!found) {
                             // Appended entries use the same ascending or descending flag as the
                             // primary sort.
-                            d._377027632.Append<ItemType>(ref result, (Boolean?)QueryContext._566407612, out AppendResult appendResult, out success);
+                            d._377027632.Append<ItemType>(ref result, QueryContext._566407612, out AppendResult appendResult, out success);
                             if (!success) {
                                 return null;
                             }

@@ -346,9 +346,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (Data.FileSystemVShellDB.FileEntry3 entry in records)
                 {
                     ColumnEntry item = null;
-                    if (((RecordBase) entry).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added)
+                    if (entry.ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added)
                     {
-                        item = new ColumnEntry((IFileEntry) entry);
+                        item = new ColumnEntry(entry);
                     }
                     else if (!filterRegistry.TryGetValue(((IFileEntry) entry).Caption.ToString(), out item))
                     {
@@ -478,7 +478,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // PageCount is the ceiling of count / CurrentPageIndex, so CurrentPageIndex acts as
             // the page size here. Example: 25 rows with a size of 10 gives 2 + 1 = 3 pages. A size
             // of zero would throw DivideByZeroException.
-            base.SetValue(PageCountProperty, (int) ((count / this.CurrentPageIndex) + ((count % this.CurrentPageIndex) > 0 ? ((int) 1) : ((int) 0))));
+            base.SetValue(PageCountProperty, (count / this.CurrentPageIndex) + ((count % this.CurrentPageIndex) > 0 ? 1 : 0));
         }
 
         public void LoadRoot()

@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// translated for LINQ to SQL and runs in the store instead of in memory.
 					if ((Source is System.Linq.IQueryable<ItemType>))
 					{
-						System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>((Source as System.Collections.Generic.IEnumerable<ItemType>));
+						System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>(Source);
 						System.Linq.Expressions.ParameterExpression sortParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 						// The key is a nullable yes/no value; in memory, ascending puts null
 						// first, then false, then true, and descending reverses that.
@@ -61,7 +61,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if ((Source is System.Linq.IQueryable<ItemType>))
 					{
-						System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>((Source as System.Collections.Generic.IEnumerable<ItemType>));
+						System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>(Source);
 						System.Linq.Expressions.ParameterExpression sortParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 						result = System.Linq.Queryable.OrderByDescending<ItemType, System.Nullable<System.Boolean>>(
 							query,
@@ -285,7 +285,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if ((Source is System.Linq.IQueryable<ItemType>))
 					{
-						System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>((Source as System.Collections.Generic.IEnumerable<ItemType>));
+						System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>(Source);
 						System.Linq.Expressions.ParameterExpression sortParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 						result = System.Linq.Queryable.OrderBy<ItemType, System.Nullable<System.Boolean>>(
 							query,
@@ -307,7 +307,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if ((Source is System.Linq.IQueryable<ItemType>))
 					{
-						System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>((Source as System.Collections.Generic.IEnumerable<ItemType>));
+						System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>(Source);
 						System.Linq.Expressions.ParameterExpression sortParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 						result = System.Linq.Queryable.OrderByDescending<ItemType, System.Nullable<System.Boolean>>(
 							query,
@@ -491,7 +491,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if ((Source is System.Linq.IQueryable<ItemType>))
 					{
-						System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>((Source as System.Collections.Generic.IEnumerable<ItemType>));
+						System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>(Source);
 						System.Linq.Expressions.ParameterExpression sortParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 						result = System.Linq.Queryable.OrderBy<ItemType, System.Nullable<System.Boolean>>(
 							query,
@@ -513,7 +513,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if ((Source is System.Linq.IQueryable<ItemType>))
 					{
-						System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>((Source as System.Collections.Generic.IEnumerable<ItemType>));
+						System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>(Source);
 						System.Linq.Expressions.ParameterExpression sortParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 						result = System.Linq.Queryable.OrderByDescending<ItemType, System.Nullable<System.Boolean>>(
 							query,

@@ -41,7 +41,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // is returned with succeeded left false, and no filters are applied.
                     QueryContext.ParentNode.Sorter.ContinueSort<ItemType>(ref Result, out succeeded);
                     if (!succeeded)
-                        return (System.Collections.Generic.IEnumerable<ItemType>)null;
+                        return null;
                 }
                 
                 // A null or empty name list skips the related sort steps entirely.
@@ -73,7 +73,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             // The first failing Append stops the query. Steps appended before it
                             // are discarded along with Result.
                             if (!succeeded)
-                                return (System.Collections.Generic.IEnumerable<ItemType>)null;
+                                return null;
                         }
                     }
                 }
@@ -169,7 +169,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (QueryContext.ParentNode != null) {
                     QueryContext.ParentNode.Sorter.ContinueSort<T>(ref Result, out succeeded);
                     if (!succeeded)
-                        return (System.Collections.Generic.IEnumerable<T>)null;
+                        return null;
                 }
 
                 // A null or empty RequestedNames skips the related sort steps.
@@ -192,7 +192,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             foreignKey.Sorter.Append<T>(ref Result, new System.Nullable<bool>(QueryContext.SortAscending), out Value, out succeeded);
                             
                             if (!succeeded)
-                                return (System.Collections.Generic.IEnumerable<T>)null;
+                                return null;
                         }
                     }
                 }
@@ -275,7 +275,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (QueryContext.ParentNode != null) {
                     QueryContext.ParentNode.Sorter.ContinueSort<T>(ref Result, out succeeded);
                     if (!succeeded)
-                        return (System.Collections.Generic.IEnumerable<T>)null;
+                        return null;
                 }
                 
                 if (RequestedNames != null && RequestedNames.Length > 0) {
@@ -299,7 +299,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             foreignKey.Sorter.Append<T>(ref Result, new System.Nullable<bool>(QueryContext.SortAscending), out Value, out succeeded);
                             
                             if (!succeeded)
-                                return (System.Collections.Generic.IEnumerable<T>)null;
+                                return null;
                         }
                     }
                 }

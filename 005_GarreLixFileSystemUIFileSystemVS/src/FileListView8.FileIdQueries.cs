@@ -34,7 +34,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // compiled delegate here would bind to Enumerable.OrderBy and pull
                             // every row into memory before sorting. The same applies to the
                             // descending branch below.
-                            result = ((IQueryable<ItemType>)Source.AsQueryable()).OrderBy(System.Linq.Expressions.Expression.Lambda<Func<ItemType, String>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(FileRecord13)), typeof(FileRecord7).GetMethod("get__2049225517", BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance, null, new Type[0], null)), param));
+                            result = Source.AsQueryable().OrderBy(System.Linq.Expressions.Expression.Lambda<Func<ItemType, String>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(FileRecord13)), typeof(FileRecord7).GetMethod("get__2049225517", BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance, null, new Type[0], null)), param));
                         }
                         else
                         {
@@ -49,7 +49,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (Source is IQueryable<ItemType>)
                         {
                             ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                            result = ((IQueryable<ItemType>)Source.AsQueryable()).OrderByDescending(System.Linq.Expressions.Expression.Lambda<Func<ItemType, String>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(FileRecord13)), typeof(FileRecord7).GetMethod("get__2049225517", BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance, null, new Type[0], null)), param));
+                            result = Source.AsQueryable().OrderByDescending(System.Linq.Expressions.Expression.Lambda<Func<ItemType, String>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(FileRecord13)), typeof(FileRecord7).GetMethod("get__2049225517", BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance, null, new Type[0], null)), param));
                         }
                         else
                         {
@@ -187,7 +187,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (Source is IQueryable<ItemType>)
                         {
                             ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                            result = ((IQueryable<ItemType>)Source.AsQueryable()).OrderBy(System.Linq.Expressions.Expression.Lambda<Func<ItemType, String>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(FileRecord13)), typeof(FileRecord7).GetMethod("get__922657072", BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance, null, new Type[0], null)), param));
+                            result = Source.AsQueryable().OrderBy(System.Linq.Expressions.Expression.Lambda<Func<ItemType, String>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(FileRecord13)), typeof(FileRecord7).GetMethod("get__922657072", BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance, null, new Type[0], null)), param));
                         }
                         else
                         {
@@ -201,7 +201,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (Source is IQueryable<ItemType>)
                         {
                             ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                            result = ((IQueryable<ItemType>)Source.AsQueryable()).OrderByDescending(System.Linq.Expressions.Expression.Lambda<Func<ItemType, String>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(FileRecord13)), typeof(FileRecord7).GetMethod("get__922657072", BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance, null, new Type[0], null)), param));
+                            result = Source.AsQueryable().OrderByDescending(System.Linq.Expressions.Expression.Lambda<Func<ItemType, String>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(FileRecord13)), typeof(FileRecord7).GetMethod("get__922657072", BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance, null, new Type[0], null)), param));
                         }
                         else
                         {
@@ -307,7 +307,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (Source is IQueryable<ItemType>)
                         {
                             ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                            result = ((IQueryable<ItemType>)Source.AsQueryable()).OrderBy(System.Linq.Expressions.Expression.Lambda<Func<ItemType, String>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(FileRecord13)), typeof(FileRecord7).GetMethod("get___2110921807", BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance, null, new Type[0], null)), param));
+                            result = Source.AsQueryable().OrderBy(System.Linq.Expressions.Expression.Lambda<Func<ItemType, String>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(FileRecord13)), typeof(FileRecord7).GetMethod("get___2110921807", BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance, null, new Type[0], null)), param));
                         }
                         else
                         {
@@ -320,7 +320,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (Source is IQueryable<ItemType>)
                         {
                             ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                            result = ((IQueryable<ItemType>)Source.AsQueryable()).OrderByDescending(System.Linq.Expressions.Expression.Lambda<Func<ItemType, String>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(FileRecord13)), typeof(FileRecord7).GetMethod("get___2110921807", BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance, null, new Type[0], null)), param));
+                            result = Source.AsQueryable().OrderByDescending(System.Linq.Expressions.Expression.Lambda<Func<ItemType, String>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(FileRecord13)), typeof(FileRecord7).GetMethod("get___2110921807", BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Instance, null, new Type[0], null)), param));
                         }
                         else
                         {

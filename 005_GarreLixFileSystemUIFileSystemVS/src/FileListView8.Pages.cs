@@ -493,7 +493,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				foreach(var entry in records)
 				{
 					record=(FileRecord13)entry;
-					if(((RecordBase)record).Kind==ChangeKind.Added)
+					if(record.Kind==ChangeKind.Added)
 						item=new FolderListingItem(record);
 					else if(!pageCache.TryGetValue(((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)record).Caption.ToString(),out item))
 						continue;
@@ -537,7 +537,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					this.Refresh((FilterExpression)null);
+					this.Refresh(null);
 					// Clearing the filter also clears the data source's filter path through Title.
 					Title="";
 				}

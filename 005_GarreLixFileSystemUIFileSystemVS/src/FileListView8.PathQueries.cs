@@ -48,7 +48,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     QueryContext.PartitionNode.Column.ApplyChain<ItemType>(ref ret_, out IsFiltered);
                     // A step that reports false ends the whole query. Null is returned rather than
                     // a partial result.
-                    if (!IsFiltered) return (System.Collections.Generic.IEnumerable<ItemType>)null;
+                    if (!IsFiltered) return null;
                 }
                 #endregion
                 #region "DataSet"
@@ -81,7 +81,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         fi.Column.Append<ItemType>(ref ret_, QueryContext.IsAscending, out appresult, out IsFiltered);
                         if (!IsFiltered)
                         {
-                            return (System.Collections.Generic.IEnumerable<ItemType>)null;
+                            return null;
                         }
                     }
                 }
@@ -107,7 +107,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // whereParema fills both the expression form and the delegate form of the
                 // generated filter. A false flag aborts with null, like the earlier steps.
                 this.BuildPredicate(root, fileNames, ret_where_prmExp, out ret_where_, out ret_where_func_, out IsFiltered);
-                if (!IsFiltered) return (System.Collections.Generic.IEnumerable<ItemType>)null;
+                if (!IsFiltered) return null;
                 {
                     if (FilterExpression != null)
                     {
@@ -199,7 +199,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (QueryContext.PartitionNode != null)
                 {
                     QueryContext.PartitionNode.Column.ApplyChain<T>(ref ret_, out IsFiltered);
-                    if (!IsFiltered) return (System.Collections.Generic.IEnumerable<T>)null;
+                    if (!IsFiltered) return null;
                 }
                 #endregion
                 #region "DataSet"
@@ -230,7 +230,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         fi.Column.Append<T>(ref ret_, QueryContext.IsAscending, out appresult, out IsFiltered);
                         if (!IsFiltered)
                         {
-                            return (System.Collections.Generic.IEnumerable<T>)null;
+                            return null;
                         }
                     }
                 }
@@ -251,7 +251,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     ret_where_prmExp = _ret_where_prmExp_;
                 }
                 this.BuildPredicate(root, selectedNames, ret_where_prmExp, out ret_where_, out ret_where_func_, out IsFiltered);
-                if (!IsFiltered) return (System.Collections.Generic.IEnumerable<T>)null;
+                if (!IsFiltered) return null;
                 {
                     if (FilterExpression != null)
                     {
@@ -334,7 +334,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (QueryContext.PartitionNode != null)
                 {
                     QueryContext.PartitionNode.Column.ApplyChain<T>(ref ret_, out IsFiltered);
-                    if (!IsFiltered) return (System.Collections.Generic.IEnumerable<T>)null;
+                    if (!IsFiltered) return null;
                 }
                 #endregion
                 #region "DataSet"
@@ -363,7 +363,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         fi.Column.Append<T>(ref ret_, QueryContext.IsAscending, out appresult, out IsFiltered);
                         if (!IsFiltered)
                         {
-                            return (System.Collections.Generic.IEnumerable<T>)null;
+                            return null;
                         }
                     }
                 }
@@ -384,7 +384,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     ret_where_prmExp = _ret_where_prmExp_;
                 }
                 this.BuildPredicate(root, selectedNames, ret_where_prmExp, out ret_where_, out ret_where_func_, out IsFiltered);
-                if (!IsFiltered) return (System.Collections.Generic.IEnumerable<T>)null;
+                if (!IsFiltered) return null;
                 {
                     if (FilterExpression != null)
                     {

@@ -94,7 +94,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         public int PageCount {
             get {
                 DispatcherOperationCallback d = delegate (object v) {
-                    return (object)(int)GetValue(PageCountProperty);
+                    return (int)GetValue(PageCountProperty);
                 };
                 if (!Dispatcher.CheckAccess()) {
                     return (int)Dispatcher.Invoke(d, null);
@@ -549,7 +549,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // The new expression is installed only if parsing did not fail and the parser
                 // chain ended back on the builder itself. Any earlier filter is removed from the
                 // data source first, so two filters are never applied at once.
-                if ((object)e != null && (object)f == (object)e && e.IsActive)
+                if (e != null && f == e && e.IsActive)
                 {
                     if (Mode != null)
                         DataSource.RemoveFilter(Mode);

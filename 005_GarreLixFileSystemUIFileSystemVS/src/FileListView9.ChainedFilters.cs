@@ -154,7 +154,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// providers. A queryable result is filtered by expression; anything else by
 					// combined, or else predicate.
 					if (result is IQueryable<ItemType>)
-						result = (result as IQueryable<ItemType>).AsQueryable().Where<ItemType>((Expression<Func<ItemType, bool>>)filter);
+						result = (result as IQueryable<ItemType>).AsQueryable().Where<ItemType>(filter);
 					else
 						result = result.Where(combined ?? predicate);
 				}
@@ -282,7 +282,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (filter != null)
 				{
 					if (result is IQueryable<ItemType>)
-						result = (result as IQueryable<ItemType>).AsQueryable().Where<ItemType>((Expression<Func<ItemType, bool>>)filter);
+						result = (result as IQueryable<ItemType>).AsQueryable().Where<ItemType>(filter);
 					else
 						result = result.Where(combined ?? predicate);
 				}
@@ -408,7 +408,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (filter != null)
 				{
 					if (result is IQueryable<ItemType>)
-						result = (result as IQueryable<ItemType>).AsQueryable().Where<ItemType>((Expression<Func<ItemType, bool>>)filter);
+						result = (result as IQueryable<ItemType>).AsQueryable().Where<ItemType>(filter);
 					else
 						result = result.Where(combined ?? predicate);
 				}

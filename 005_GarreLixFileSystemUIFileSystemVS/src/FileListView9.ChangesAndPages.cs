@@ -235,7 +235,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// An unknown non-added record is skipped; the rest of the batch is still pushed
 					// to views.
-					if(!queryCache.TryGetValue(((IFileEntry)entry).Caption.ToString(), out item))
+					if(!queryCache.TryGetValue(entry.Caption.ToString(), out item))
 						continue;
 				}
 				item.HasChanges = true;
@@ -264,7 +264,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					Reload((FilterExpression)null);
+					Reload(null);
 					Title = "";
 				}
 			}
@@ -631,7 +631,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			if (!Dispatcher.CheckAccess())
 			{
-				return (int)Dispatcher.Invoke(new Func<int>(GetNextPageIndex));
+				return Dispatcher.Invoke(new Func<int>(GetNextPageIndex));
 			}
 			else
 			{
@@ -842,7 +842,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			if (!Dispatcher.CheckAccess())
 			{
-				return (SortableItemList6)Dispatcher.Invoke(new Func<SortableItemList6>(CreatePage));
+				return Dispatcher.Invoke(new Func<SortableItemList6>(CreatePage));
 			}
 			else
 			{

@@ -181,18 +181,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // orders can differ.
                 if (isAscending)
                     Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
-                        ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenBy<TElement, string>(between)
+                        ? (Enum as IOrderedQueryable<TElement>).ThenBy<TElement, string>(between)
                         : Enum is IQueryable<TElement>
-                            ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderBy<TElement, string>(between)
+                            ? (Enum as IQueryable<TElement>).OrderBy<TElement, string>(between)
                             : Enum is IOrderedEnumerable<TElement>
                                 ? (Enum as IOrderedEnumerable<TElement>).ThenBy<TElement, string>(compiled)
                                 : Enum.OrderBy<TElement, string>(compiled)
                         ;
                 else
                     Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
-                        ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenByDescending<TElement, string>(between)
+                        ? (Enum as IOrderedQueryable<TElement>).ThenByDescending<TElement, string>(between)
                         : Enum is IQueryable<TElement>
-                            ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderByDescending<TElement, string>(between)
+                            ? (Enum as IQueryable<TElement>).OrderByDescending<TElement, string>(between)
                             : Enum is IOrderedEnumerable<TElement>
                                 ? (Enum as IOrderedEnumerable<TElement>).ThenByDescending<TElement, string>(compiled)
                                 : Enum.OrderByDescending<TElement, string>(compiled)
@@ -226,18 +226,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // earlier keys are kept.
                 if (isAscending)
                     Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
-                        ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenBy<TElement, string>(between)
+                        ? (Enum as IOrderedQueryable<TElement>).ThenBy<TElement, string>(between)
                         : Enum is IQueryable<TElement>
-                            ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderBy<TElement, string>(between)
+                            ? (Enum as IQueryable<TElement>).OrderBy<TElement, string>(between)
                             : Enum is IOrderedEnumerable<TElement>
                                 ? (Enum as IOrderedEnumerable<TElement>).ThenBy<TElement, string>(compiled)
                                 : Enum.OrderBy<TElement, string>(compiled)
                         ;
                 else
                     Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
-                        ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenByDescending<TElement, string>(between)
+                        ? (Enum as IOrderedQueryable<TElement>).ThenByDescending<TElement, string>(between)
                         : Enum is IQueryable<TElement>
-                            ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderByDescending<TElement, string>(between)
+                            ? (Enum as IQueryable<TElement>).OrderByDescending<TElement, string>(between)
                             : Enum is IOrderedEnumerable<TElement>
                                 ? (Enum as IOrderedEnumerable<TElement>).ThenByDescending<TElement, string>(compiled)
                                 : Enum.OrderByDescending<TElement, string>(compiled)
@@ -383,18 +383,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // instead of being replaced.
                 if (isAscending)
                     Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
-                        ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenBy<TElement, double?>(between)
+                        ? (Enum as IOrderedQueryable<TElement>).ThenBy<TElement, double?>(between)
                         : Enum is IQueryable<TElement>
-                            ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderBy<TElement, double?>(between)
+                            ? (Enum as IQueryable<TElement>).OrderBy<TElement, double?>(between)
                             : Enum is IOrderedEnumerable<TElement>
                                 ? (Enum as IOrderedEnumerable<TElement>).ThenBy<TElement, double?>(compiled)
                                 : Enum.OrderBy<TElement, double?>(compiled)
                         ;
                 else
                     Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
-                        ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenByDescending<TElement, double?>(between)
+                        ? (Enum as IOrderedQueryable<TElement>).ThenByDescending<TElement, double?>(between)
                         : Enum is IQueryable<TElement>
-                            ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderByDescending<TElement, double?>(between)
+                            ? (Enum as IQueryable<TElement>).OrderByDescending<TElement, double?>(between)
                             : Enum is IOrderedEnumerable<TElement>
                                 ? (Enum as IOrderedEnumerable<TElement>).ThenByDescending<TElement, double?>(compiled)
                                 : Enum.OrderByDescending<TElement, double?>(compiled)
@@ -421,18 +421,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     between.Compile();
                 if (isAscending)
                     Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
-                        ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenBy<TElement, double?>(between)
+                        ? (Enum as IOrderedQueryable<TElement>).ThenBy<TElement, double?>(between)
                         : Enum is IQueryable<TElement>
-                            ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderBy<TElement, double?>(between)
+                            ? (Enum as IQueryable<TElement>).OrderBy<TElement, double?>(between)
                             : Enum is IOrderedEnumerable<TElement>
                                 ? (Enum as IOrderedEnumerable<TElement>).ThenBy<TElement, double?>(compiled)
                                 : Enum.OrderBy<TElement, double?>(compiled)
                         ;
                 else
                     Enum = Enum is IOrderedQueryable<TElement> && (Enum as IQueryable<TElement>).Expression.Type == typeof(IOrderedQueryable<TElement>)
-                        ? (IEnumerable<TElement>)(Enum as IOrderedQueryable<TElement>).ThenByDescending<TElement, double?>(between)
+                        ? (Enum as IOrderedQueryable<TElement>).ThenByDescending<TElement, double?>(between)
                         : Enum is IQueryable<TElement>
-                            ? (IEnumerable<TElement>)(Enum as IQueryable<TElement>).OrderByDescending<TElement, double?>(between)
+                            ? (Enum as IQueryable<TElement>).OrderByDescending<TElement, double?>(between)
                             : Enum is IOrderedEnumerable<TElement>
                                 ? (Enum as IOrderedEnumerable<TElement>).ThenByDescending<TElement, double?>(compiled)
                                 : Enum.OrderByDescending<TElement, double?>(compiled)

@@ -82,7 +82,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (alreadySorted) continue;
 						AppendResult appendResult;
 						// Each appended column uses the same direction as the primary sort.
-						column._377027632.Append<ItemType>(ref sorted, (Nullable<bool>)QueryContext._566407612, out appendResult, out succeeded);
+						column._377027632.Append<ItemType>(ref sorted, QueryContext._566407612, out appendResult, out succeeded);
 						if (!succeeded) return null;
 					}
 				}

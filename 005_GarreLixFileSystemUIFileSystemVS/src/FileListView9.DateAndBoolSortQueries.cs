@@ -38,7 +38,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // memory. The getter is looked up on IFileEntry by name, so renaming that
                         // accessor breaks this call at run time, not at compile time.
                         query = System.Linq.Queryable.OrderBy<ItemType, System.Nullable<System.DateTime>>(queryable, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Nullable<System.DateTime>>>(
-                                (System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.Property((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.TypeAs((System.Linq.Expressions.Expression)(p = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d")), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1124629653", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new Type[] { }, null)),
+                                System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(p = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1124629653", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new Type[] { }, null)),
                                 new System.Linq.Expressions.ParameterExpression[] { p }
                                 ));
                     }
@@ -60,7 +60,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         System.Linq.IQueryable<ItemType> queryable = ((System.Linq.IQueryable<ItemType>)Source).AsQueryable<ItemType>();
                         System.Linq.Expressions.ParameterExpression p;
                         query = System.Linq.Queryable.OrderByDescending<ItemType, System.Nullable<System.DateTime>>(queryable, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Nullable<System.DateTime>>>(
-                                (System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.Property((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.TypeAs((System.Linq.Expressions.Expression)(p = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d")), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1124629653", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new Type[] { }, null)),
+                                System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(p = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1124629653", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new Type[] { }, null)),
                                 new System.Linq.Expressions.ParameterExpression[] { p }
                                 ));
                     }
@@ -228,7 +228,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // Expression form so a LINQ to SQL source can translate the sort. The
                         // getter is resolved by name through reflection.
                         query = System.Linq.Queryable.OrderBy<ItemType, System.Nullable<System.Boolean>>(queryable, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Nullable<System.Boolean>>>(
-                                (System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.Property((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.TypeAs((System.Linq.Expressions.Expression)(p = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d")), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1539410377", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new Type[] { }, null)),
+                                System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(p = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1539410377", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new Type[] { }, null)),
                                 new System.Linq.Expressions.ParameterExpression[] { p }
                                 ));
                     }
@@ -249,7 +249,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         System.Linq.IQueryable<ItemType> queryable = ((System.Linq.IQueryable<ItemType>)Source).AsQueryable<ItemType>();
                         System.Linq.Expressions.ParameterExpression p;
                         query = System.Linq.Queryable.OrderByDescending<ItemType, System.Nullable<System.Boolean>>(queryable, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Nullable<System.Boolean>>>(
-                                (System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.Property((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.TypeAs((System.Linq.Expressions.Expression)(p = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d")), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1539410377", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new Type[] { }, null)),
+                                System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(p = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1539410377", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new Type[] { }, null)),
                                 new System.Linq.Expressions.ParameterExpression[] { p }
                                 ));
                     }
@@ -390,7 +390,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // Expression form so a queryable source can translate the sort, with the
                         // getter resolved by name at run time.
                         query = System.Linq.Queryable.OrderBy<ItemType, System.Boolean>(queryable, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Boolean>>(
-                                (System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.Property((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.TypeAs((System.Linq.Expressions.Expression)(p = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d")), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1278711427", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new Type[] { }, null)),
+                                System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(p = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1278711427", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new Type[] { }, null)),
                                 new System.Linq.Expressions.ParameterExpression[] { p }
                                 ));
                     }
@@ -410,7 +410,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         System.Linq.IQueryable<ItemType> queryable = ((System.Linq.IQueryable<ItemType>)Source).AsQueryable<ItemType>();
                         System.Linq.Expressions.ParameterExpression p;
                         query = System.Linq.Queryable.OrderByDescending<ItemType, System.Boolean>(queryable, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, System.Boolean>>(
-                                (System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.Property((System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.TypeAs((System.Linq.Expressions.Expression)(p = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d")), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1278711427", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new Type[] { }, null)),
+                                System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(p = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d"), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1278711427", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new Type[] { }, null)),
                                 new System.Linq.Expressions.ParameterExpression[] { p }
                                 ));
                     }

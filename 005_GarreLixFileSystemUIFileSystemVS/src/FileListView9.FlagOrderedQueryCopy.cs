@@ -98,7 +98,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						AppendResult appendResult;
 						// Extra columns follow the primary direction. A true _566407612 means
 						// ascending.
-						column._377027632.Append<ItemType>(ref sorted, (Nullable<bool>)QueryContext._566407612, out appendResult, out succeeded);
+						column._377027632.Append<ItemType>(ref sorted, QueryContext._566407612, out appendResult, out succeeded);
 						if (!succeeded) return null;
 					}
 				}

@@ -28,7 +28,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // translate the ordering, for example to SQL under LINQ to SQL. A compiled
                     // lambda here would make Queryable.OrderBy fail to compile, and
                     // Enumerable.OrderBy would pull every row into memory first.
-                    if ((object)Source is System.Linq.IQueryable<ItemType>) {
+                    if (Source is System.Linq.IQueryable<ItemType>) {
                         System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>(Source);
                         keyParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                         // The key is the parameter cast with TypeAs to FileEntry7, then the
@@ -53,7 +53,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // The descending branch mirrors the ascending one and differs only in
                     // OrderByDescending. A change to the key in one branch must be made in the
                     // other, or the two directions will sort by different values.
-                    if ((object)Source is System.Linq.IQueryable<ItemType>) {
+                    if (Source is System.Linq.IQueryable<ItemType>) {
                         System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>(Source);
                         keyParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                         System.Linq.Expressions.MemberExpression key =
@@ -178,11 +178,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             /// that items be FileEntry7.
             /// </summary>
             static private System.Nullable<long> SizeKey(ItemType d) {
-                return ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)((object)d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)).__1918805074;
+                return ((object)d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7).__1918805074;
             }
             
             static private System.Nullable<long> SizeKeyDescending(ItemType d) {
-                return ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)((object)d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)).__1918805074;
+                return ((object)d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7).__1918805074;
             }
             
             /// <summary>
@@ -258,7 +258,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 if (QueryContext.SortAscending) {
                     // A queryable source gets an expression-tree key for the reason given at line
                     // 31. If the reflected getter is missing, Expression.Property throws.
-                    if ((object)Source is System.Linq.IQueryable<ItemType>) {
+                    if (Source is System.Linq.IQueryable<ItemType>) {
                         System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>(Source);
                         keyParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                         System.Linq.Expressions.MemberExpression key =
@@ -363,11 +363,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             
             static private System.Nullable<System.DateTime> CreatedKey(ItemType d) {
-                return ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)((object)d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7))._380215588;
+                return ((object)d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)._380215588;
             }
             
             static private System.Nullable<System.DateTime> CreatedKeyDescending(ItemType d) {
-                return ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)((object)d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7))._380215588;
+                return ((object)d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)._380215588;
             }
             
             private bool MatchesName(FileNode d) {
@@ -430,7 +430,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 state.Owner = this;
                 success = true;
                 if (QueryContext.SortAscending) {
-                    if ((object)Source is System.Linq.IQueryable<ItemType>) {
+                    if (Source is System.Linq.IQueryable<ItemType>) {
                         System.Linq.IQueryable<ItemType> query = System.Linq.Queryable.AsQueryable<ItemType>(Source);
                         keyParameter = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                         System.Linq.Expressions.MemberExpression key =
@@ -534,11 +534,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             
             static private System.Nullable<System.DateTime> ModifiedKey(ItemType d) {
-                return ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)((object)d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7))._1879829469;
+                return ((object)d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)._1879829469;
             }
             
             static private System.Nullable<System.DateTime> ModifiedKeyDescending(ItemType d) {
-                return ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)((object)d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7))._1879829469;
+                return ((object)d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry7)._1879829469;
             }
             
             private bool MatchesName(FileNode d) {

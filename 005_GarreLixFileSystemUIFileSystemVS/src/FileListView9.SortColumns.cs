@@ -268,23 +268,23 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           // keys.
           if(Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
           {
-            if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector) as IOrderedQueryable<TItem>;
-            else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector) as IOrderedQueryable<TItem>;
+            if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector);
+            else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector);
           }else{
           if(Enum is IQueryable<TItem>)
           {
-            if(isAscending)Enum = (Enum as IQueryable<TItem>).OrderBy(keySelector) as IOrderedQueryable<TItem>;
-            else Enum = (Enum as IQueryable<TItem>).OrderByDescending(keySelector) as IOrderedQueryable<TItem>;
+            if(isAscending)Enum = (Enum as IQueryable<TItem>).OrderBy(keySelector);
+            else Enum = (Enum as IQueryable<TItem>).OrderByDescending(keySelector);
           }else{
           // The same rule applies in memory: an existing IOrderedEnumerable is extended with
           // ThenBy, and any other sequence starts a new ordering.
           if(Enum is IOrderedEnumerable<TItem>)
           {
-            if(isAscending)Enum = (Enum as IOrderedEnumerable<TItem>).ThenBy(func) as IOrderedEnumerable<TItem>;
-            else Enum = (Enum as IOrderedEnumerable<TItem>).ThenByDescending(func) as IOrderedEnumerable<TItem>;
+            if(isAscending)Enum = (Enum as IOrderedEnumerable<TItem>).ThenBy(func);
+            else Enum = (Enum as IOrderedEnumerable<TItem>).ThenByDescending(func);
           }else{
-            if(isAscending)Enum = Enum.OrderBy(func) as IOrderedEnumerable<TItem>;
-            else Enum = Enum.OrderByDescending(func) as IOrderedEnumerable<TItem>;
+            if(isAscending)Enum = Enum.OrderBy(func);
+            else Enum = Enum.OrderByDescending(func);
           }}}
         }
         #endregion
@@ -310,21 +310,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
           if(Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
           {
-            if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector) as IOrderedQueryable<TItem>;
-            else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector) as IOrderedQueryable<TItem>;
+            if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector);
+            else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector);
           }else{
           if(Enum is IQueryable<TItem>)
           {
-            if(isAscending)Enum = (Enum as IQueryable<TItem>).OrderBy(keySelector) as IOrderedQueryable<TItem>;
-            else Enum = (Enum as IQueryable<TItem>).OrderByDescending(keySelector) as IOrderedQueryable<TItem>;
+            if(isAscending)Enum = (Enum as IQueryable<TItem>).OrderBy(keySelector);
+            else Enum = (Enum as IQueryable<TItem>).OrderByDescending(keySelector);
           }else{
           if(Enum is IOrderedEnumerable<TItem>)
           {
-            if(isAscending)Enum = (Enum as IOrderedEnumerable<TItem>).ThenBy(func) as IOrderedEnumerable<TItem>;
-            else Enum = (Enum as IOrderedEnumerable<TItem>).ThenByDescending(func) as IOrderedEnumerable<TItem>;
+            if(isAscending)Enum = (Enum as IOrderedEnumerable<TItem>).ThenBy(func);
+            else Enum = (Enum as IOrderedEnumerable<TItem>).ThenByDescending(func);
           }else{
-            if(isAscending)Enum = Enum.OrderBy(func) as IOrderedEnumerable<TItem>;
-            else Enum = Enum.OrderByDescending(func) as IOrderedEnumerable<TItem>;
+            if(isAscending)Enum = Enum.OrderBy(func);
+            else Enum = Enum.OrderByDescending(func);
           }}}
         }
         #endregion
@@ -507,21 +507,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           // restarted.
           if(Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
           {
-            if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector) as IOrderedQueryable<TItem>;
-            else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector) as IOrderedQueryable<TItem>;
+            if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector);
+            else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector);
           }else{
           if(Enum is IQueryable<TItem>)
           {
-            if(isAscending)Enum = (Enum as IQueryable<TItem>).OrderBy(keySelector) as IOrderedQueryable<TItem>;
-            else Enum = (Enum as IQueryable<TItem>).OrderByDescending(keySelector) as IOrderedQueryable<TItem>;
+            if(isAscending)Enum = (Enum as IQueryable<TItem>).OrderBy(keySelector);
+            else Enum = (Enum as IQueryable<TItem>).OrderByDescending(keySelector);
           }else{
           if(Enum is IOrderedEnumerable<TItem>)
           {
-            if(isAscending)Enum = (Enum as IOrderedEnumerable<TItem>).ThenBy(func) as IOrderedEnumerable<TItem>;
-            else Enum = (Enum as IOrderedEnumerable<TItem>).ThenByDescending(func) as IOrderedEnumerable<TItem>;
+            if(isAscending)Enum = (Enum as IOrderedEnumerable<TItem>).ThenBy(func);
+            else Enum = (Enum as IOrderedEnumerable<TItem>).ThenByDescending(func);
           }else{
-            if(isAscending)Enum = Enum.OrderBy(func) as IOrderedEnumerable<TItem>;
-            else Enum = Enum.OrderByDescending(func) as IOrderedEnumerable<TItem>;
+            if(isAscending)Enum = Enum.OrderBy(func);
+            else Enum = Enum.OrderByDescending(func);
           }}}
         }
         #endregion
@@ -542,21 +542,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
           if(Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
           {
-            if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector) as IOrderedQueryable<TItem>;
-            else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector) as IOrderedQueryable<TItem>;
+            if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector);
+            else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector);
           }else{
           if(Enum is IQueryable<TItem>)
           {
-            if(isAscending)Enum = (Enum as IQueryable<TItem>).OrderBy(keySelector) as IOrderedQueryable<TItem>;
-            else Enum = (Enum as IQueryable<TItem>).OrderByDescending(keySelector) as IOrderedQueryable<TItem>;
+            if(isAscending)Enum = (Enum as IQueryable<TItem>).OrderBy(keySelector);
+            else Enum = (Enum as IQueryable<TItem>).OrderByDescending(keySelector);
           }else{
           if(Enum is IOrderedEnumerable<TItem>)
           {
-            if(isAscending)Enum = (Enum as IOrderedEnumerable<TItem>).ThenBy(func) as IOrderedEnumerable<TItem>;
-            else Enum = (Enum as IOrderedEnumerable<TItem>).ThenByDescending(func) as IOrderedEnumerable<TItem>;
+            if(isAscending)Enum = (Enum as IOrderedEnumerable<TItem>).ThenBy(func);
+            else Enum = (Enum as IOrderedEnumerable<TItem>).ThenByDescending(func);
           }else{
-            if(isAscending)Enum = Enum.OrderBy(func) as IOrderedEnumerable<TItem>;
-            else Enum = Enum.OrderByDescending(func) as IOrderedEnumerable<TItem>;
+            if(isAscending)Enum = Enum.OrderBy(func);
+            else Enum = Enum.OrderByDescending(func);
           }}}
         }
         #endregion
@@ -671,21 +671,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           // restarted.
           if(Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
           {
-            if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector) as IOrderedQueryable<TItem>;
-            else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector) as IOrderedQueryable<TItem>;
+            if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector);
+            else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector);
           }else{
           if(Enum is IQueryable<TItem>)
           {
-            if(isAscending)Enum = (Enum as IQueryable<TItem>).OrderBy(keySelector) as IOrderedQueryable<TItem>;
-            else Enum = (Enum as IQueryable<TItem>).OrderByDescending(keySelector) as IOrderedQueryable<TItem>;
+            if(isAscending)Enum = (Enum as IQueryable<TItem>).OrderBy(keySelector);
+            else Enum = (Enum as IQueryable<TItem>).OrderByDescending(keySelector);
           }else{
           if(Enum is IOrderedEnumerable<TItem>)
           {
-            if(isAscending)Enum = (Enum as IOrderedEnumerable<TItem>).ThenBy(func) as IOrderedEnumerable<TItem>;
-            else Enum = (Enum as IOrderedEnumerable<TItem>).ThenByDescending(func) as IOrderedEnumerable<TItem>;
+            if(isAscending)Enum = (Enum as IOrderedEnumerable<TItem>).ThenBy(func);
+            else Enum = (Enum as IOrderedEnumerable<TItem>).ThenByDescending(func);
           }else{
-            if(isAscending)Enum = Enum.OrderBy(func) as IOrderedEnumerable<TItem>;
-            else Enum = Enum.OrderByDescending(func) as IOrderedEnumerable<TItem>;
+            if(isAscending)Enum = Enum.OrderBy(func);
+            else Enum = Enum.OrderByDescending(func);
           }}}
         }
         #endregion
@@ -706,21 +706,21 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
           if(Enum is IOrderedQueryable<TItem> && (Enum as IQueryable<TItem>).Expression.Type == typeof(IOrderedQueryable<TItem>))
           {
-            if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector) as IOrderedQueryable<TItem>;
-            else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector) as IOrderedQueryable<TItem>;
+            if(isAscending)Enum = (Enum as IOrderedQueryable<TItem>).ThenBy(keySelector);
+            else Enum = (Enum as IOrderedQueryable<TItem>).ThenByDescending(keySelector);
           }else{
           if(Enum is IQueryable<TItem>)
           {
-            if(isAscending)Enum = (Enum as IQueryable<TItem>).OrderBy(keySelector) as IOrderedQueryable<TItem>;
-            else Enum = (Enum as IQueryable<TItem>).OrderByDescending(keySelector) as IOrderedQueryable<TItem>;
+            if(isAscending)Enum = (Enum as IQueryable<TItem>).OrderBy(keySelector);
+            else Enum = (Enum as IQueryable<TItem>).OrderByDescending(keySelector);
           }else{
           if(Enum is IOrderedEnumerable<TItem>)
           {
-            if(isAscending)Enum = (Enum as IOrderedEnumerable<TItem>).ThenBy(func) as IOrderedEnumerable<TItem>;
-            else Enum = (Enum as IOrderedEnumerable<TItem>).ThenByDescending(func) as IOrderedEnumerable<TItem>;
+            if(isAscending)Enum = (Enum as IOrderedEnumerable<TItem>).ThenBy(func);
+            else Enum = (Enum as IOrderedEnumerable<TItem>).ThenByDescending(func);
           }else{
-            if(isAscending)Enum = Enum.OrderBy(func) as IOrderedEnumerable<TItem>;
-            else Enum = Enum.OrderByDescending(func) as IOrderedEnumerable<TItem>;
+            if(isAscending)Enum = Enum.OrderBy(func);
+            else Enum = Enum.OrderByDescending(func);
           }}}
         }
         #endregion

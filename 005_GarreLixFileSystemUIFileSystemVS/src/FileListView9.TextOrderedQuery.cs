@@ -95,7 +95,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						if (alreadySorted) continue;
 						AppendResult appendResult;
 						// The appended column takes the primary direction.
-						column._377027632.Append<ItemType>(ref sorted, (Nullable<bool>)QueryContext._566407612, out appendResult, out succeeded);
+						column._377027632.Append<ItemType>(ref sorted, QueryContext._566407612, out appendResult, out succeeded);
 						if (!succeeded) return null;
 					}
 				}

@@ -545,7 +545,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The new expression is installed only when parsing ended back on the root
                 // expression and it reports itself active; otherwise the previous Mode stays in
                 // effect.
-                if (addedNode != null && (object)workernode == (object)addedNode && addedNode.IsActive)
+                if (addedNode != null && workernode == addedNode && addedNode.IsActive)
                 {
                     // The previous filter is removed from the provider before the new one is
                     // stored, so the provider does not keep both.

@@ -371,7 +371,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				int i = 0;
 
 				int length = 0;
-				QueryParser.SkipWhitespace(0, searchStr, (List<QueryToken>)null, true, ref length);
+				QueryParser.SkipWhitespace(0, searchStr, null, true, ref length);
 				i += length;
 
 				QueryToken.Mode = QueryToken.ParseMode.End;
@@ -387,7 +387,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						searchExp = null;
 					}
 				}
-				if (searchExp != null && (object)and == searchExp && searchExp.IsActive) {
+				if (searchExp != null && and == searchExp && searchExp.IsActive) {
 					if (Mode != null) {
 						if (!FileSystemSyncView.IsInitialized)
 							NodeDataSource.RemoveCachedFilter(Mode);
@@ -705,7 +705,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				foreach (RecordBase item in records) {
 					FileInfoItem file = (FileInfoItem)(object)item;
 					FileEntryViewModel d;
-					if (((RecordBase)file).ChangeState == ChangeKind.Added) d = new FileEntryViewModel((Data.FileSystemVShellDB.FileEntry)file);
+					if (file.ChangeState == ChangeKind.Added) d = new FileEntryViewModel(file);
 					else if (!filterCache.TryGetValue(((Data.FileSystemVShellDB.FileEntry)file)._297584970.ToString(), out d)) continue;
 					d.IsDirty = true;
 					FileEntryViewModel.HasPendingChanges = true;
@@ -1046,7 +1046,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		private int GetNextPageIndex() {
 			if (!Dispatcher.CheckAccess()) {
-				return (int)Dispatcher.Invoke(new CountFunc(GetNextPageIndex), (object[])null);
+				return (int)Dispatcher.Invoke(new CountFunc(GetNextPageIndex), null);
 			}
 			else {
 				int start = 0;
@@ -1275,7 +1275,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		private DataStreamItem CreatePage() {
 			if (!Dispatcher.CheckAccess()) {
-				return (DataStreamItem)Dispatcher.Invoke(new PageFactory(CreatePage), (object[])null);
+				return (DataStreamItem)Dispatcher.Invoke(new PageFactory(CreatePage), null);
 			}
 			else {
 				return new DataStreamItem();
@@ -1572,7 +1572,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (!keyFilterCache.TryGetValue(cacheKey, out cached) || cached[2] as System.Linq.Expressions.ParameterExpression != d) {
 						FilterExpression root = CreateFilter();
 						FilterExpression parsed = ParseInto(root, keyString);
-						if (parsed != null && (object)root == parsed) {
+						if (parsed != null && root == parsed) {
 							System.Linq.Expressions.ConstantExpression lastConstant = System.Linq.Expressions.Expression.Constant(lastItem);
 							string text;
 							System.Linq.Expressions.Expression body = parsed.ToExpression(d, lastConstant, false, out text);
@@ -1729,24 +1729,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 						if (FileSystemSyncView.IsInitialized) {
 							if (Prefix) {
-								childPath = node.Child.Query.BuildPath((RecordBase)target, node.Child, false, ref depth, ref usesParameter, out hasValue, out success);
+								childPath = node.Child.Query.BuildPath(target, node.Child, false, ref depth, ref usesParameter, out hasValue, out success);
 								if (hasValue) {
                                     path = "_2049591891." + childPath;
 								} else
 									path = childPath;
 							} else {
-								path = node.Child.Query.BuildPath((RecordBase)target, node.Child, false, ref depth, ref usesParameter, out hasValue, out success);
+								path = node.Child.Query.BuildPath(target, node.Child, false, ref depth, ref usesParameter, out hasValue, out success);
 							}
 						} else {
 							if (Prefix) {
-								childPath = node.Child.Query.BuildPath((RecordBase)target, node.Child, false, ref depth, ref usesParameter, out hasValue, out success);
+								childPath = node.Child.Query.BuildPath(target, node.Child, false, ref depth, ref usesParameter, out hasValue, out success);
 								if (hasValue) {
                                     path = "_2049591891." + childPath;
 								}
 								else
 									path = childPath;
 							} else {
-								path = node.Child.Query.BuildPath((RecordBase)target, node.Child, false, ref depth, ref usesParameter, out hasValue, out success);
+								path = node.Child.Query.BuildPath(target, node.Child, false, ref depth, ref usesParameter, out hasValue, out success);
 							}
 						}
 
@@ -1986,7 +1986,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if (FileSystemSyncView.IsInitialized)
 					{
 						FileInfoItem cached;
-						if (FileSystemVShellDataContext.Current.StreamCache.TryGetValue(key, out cached) && !((RecordBase)cached).IsDeleted) {
+						if (FileSystemVShellDataContext.Current.StreamCache.TryGetValue(key, out cached) && !cached.IsDeleted) {
 							return cached;
 						}
 					}
@@ -2008,7 +2008,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						{
 							FileInfoItem cached;
 							if (FileSystemVShellDataContext.Current.StreamCache.TryGetValue(key, out cached)
-								&& !((RecordBase)cached).IsDeleted && defaultFilterFunc((object)cached as ItemType))
+								&& !cached.IsDeleted && defaultFilterFunc((object)cached as ItemType))
 							{
 								return cached;
 							}

@@ -55,7 +55,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (SortCriterion item in  entries)
                     {
-                        entry = (SortCriterion) item;
+                        entry = item;
                         // Every object in the list at this point was created above, so this reset
                         // changes no criterion outside this set.
                         entry.DisableDefaultSort = false;
@@ -67,7 +67,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (SortCriterion criterion in SortSource.Criteria)
                         {
-                            entry = (SortCriterion) criterion;
+                            entry = criterion;
                             if (entry is GroupMarker)
                             {
                                 // The marker added here is the same object held in
@@ -136,7 +136,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (SortCriterion item in entries)
                     {
-                        entry = (SortCriterion)item;
+                        entry = item;
                         entry.DisableDefaultSort = false;
                     }
 
@@ -144,7 +144,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (SortCriterion criterion in SortSource.Criteria)
                         {
-                            entry = (SortCriterion)criterion;
+                            entry = criterion;
                             if (entry is GroupMarker)
                             {
                                 // Adds the sort source's own marker object, unchanged by the reset
@@ -201,7 +201,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (SortCriterion item in entries)
                     {
-                        entry = (SortCriterion)item;
+                        entry = item;
                         entry.DisableDefaultSort = false;
                     }
 
@@ -209,7 +209,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (SortCriterion criterion in SortSource.Criteria)
                         {
-                            entry = (SortCriterion)criterion;
+                            entry = criterion;
                             if (entry is GroupMarker)
                             {
                                 // Only the first GroupMarker is appended, as the same object held
@@ -264,7 +264,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (SortCriterion item in entries)
                     {
-                        entry = (SortCriterion)item;
+                        entry = item;
                         entry.DisableDefaultSort = false;
                     }
 
@@ -272,7 +272,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (SortCriterion criterion in SortSource.Criteria)
                         {
-                            entry = (SortCriterion)criterion;
+                            entry = criterion;
                             if (entry is GroupMarker)
                             {
                                 // Appends the shared marker object after the reset, so its
@@ -327,7 +327,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (SortCriterion item in entries)
                     {
-                        entry = (SortCriterion)item;
+                        entry = item;
                         entry.DisableDefaultSort = false;
                     }
 
@@ -335,7 +335,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (SortCriterion criterion in SortSource.Criteria)
                         {
-                            entry = (SortCriterion)criterion;
+                            entry = criterion;
                             if (entry is GroupMarker)
                             {
                                 entries.Add(entry);
@@ -388,7 +388,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (SortCriterion item in entries)
                     {
-                        entry = (SortCriterion)item;
+                        entry = item;
                         entry.DisableDefaultSort = false;
                     }
 
@@ -396,7 +396,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (SortCriterion criterion in SortSource.Criteria)
                         {
-                            entry = (SortCriterion)criterion;
+                            entry = criterion;
                             if (entry is GroupMarker)
                             {
                                 entries.Add(entry);
@@ -448,7 +448,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (SortCriterion item in entries)
                     {
-                        entry = (SortCriterion)item;
+                        entry = item;
                         entry.DisableDefaultSort = false;
                     }
 
@@ -456,7 +456,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (SortCriterion criterion in SortSource.Criteria)
                         {
-                            entry = (SortCriterion)criterion;
+                            entry = criterion;
                             if (entry is GroupMarker)
                             {
                                 entries.Add(entry);
@@ -508,7 +508,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (SortCriterion item in entries)
                     {
-                        entry = (SortCriterion)item;
+                        entry = item;
                         entry.DisableDefaultSort = false;
                     }
 
@@ -516,7 +516,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (SortCriterion criterion in SortSource.Criteria)
                         {
-                            entry = (SortCriterion)criterion;
+                            entry = criterion;
                             if (entry is GroupMarker)
                             {
                                 entries.Add(entry);

@@ -131,10 +131,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// also an IQueryable. Reversing the two tests would send an already-ordered query
 				// to OrderBy, which discards the earlier sort keys instead of adding this column
 				// as a tie-breaker.
-				if((System.Collections.Generic.IEnumerable<TElement>)Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
-				{if(sortAscending)Enum=System.Linq.Queryable.ThenBy<TElement, System.String>((System.Collections.Generic.IEnumerable<TElement>)Enum as System.Linq.IOrderedQueryable<TElement>
+				if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
+				{if(sortAscending)Enum=System.Linq.Queryable.ThenBy<TElement, System.String>(Enum as System.Linq.IOrderedQueryable<TElement>
 				,keySelector);
-				else Enum=System.Linq.Queryable.ThenByDescending<TElement, System.String>((System.Collections.Generic.IEnumerable<TElement>)Enum as System.Linq.IOrderedQueryable<TElement>
+				else Enum=System.Linq.Queryable.ThenByDescending<TElement, System.String>(Enum as System.Linq.IOrderedQueryable<TElement>
 				,keySelector);}
 				else if(Enum is System.Linq.IQueryable<TElement>)
 				{if(sortAscending)Enum=System.Linq.Queryable.OrderBy<TElement, System.String>(Enum as System.Linq.IQueryable<TElement>
@@ -172,10 +172,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The same dispatch order as the other Append applies here: ordered query, then
 				// query, then ordered list, then plain list, so existing sort keys are extended
 				// rather than replaced.
-				if((System.Collections.Generic.IEnumerable<TElement>)Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
-				{if(sortAscending)Enum=System.Linq.Queryable.ThenBy<TElement, System.String>((System.Collections.Generic.IEnumerable<TElement>)Enum as System.Linq.IOrderedQueryable<TElement>
+				if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
+				{if(sortAscending)Enum=System.Linq.Queryable.ThenBy<TElement, System.String>(Enum as System.Linq.IOrderedQueryable<TElement>
 				,keySelector);
-				else Enum=System.Linq.Queryable.ThenByDescending<TElement, System.String>((System.Collections.Generic.IEnumerable<TElement>)Enum as System.Linq.IOrderedQueryable<TElement>
+				else Enum=System.Linq.Queryable.ThenByDescending<TElement, System.String>(Enum as System.Linq.IOrderedQueryable<TElement>
 				,keySelector);}
 				else if(Enum is System.Linq.IQueryable<TElement>)
 				{if(sortAscending)Enum=System.Linq.Queryable.OrderBy<TElement, System.String>(Enum as System.Linq.IQueryable<TElement>
@@ -273,10 +273,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Func<TElement, string> keyFunction = keySelector.Compile();
 				// Ordered types are checked first so that a chained column adds a tie-breaker
 				// instead of restarting the order.
-				if((System.Collections.Generic.IEnumerable<TElement>)Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
-				{if(sortAscending)Enum=System.Linq.Queryable.ThenBy<TElement, System.String>((System.Collections.Generic.IEnumerable<TElement>)Enum as System.Linq.IOrderedQueryable<TElement>
+				if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
+				{if(sortAscending)Enum=System.Linq.Queryable.ThenBy<TElement, System.String>(Enum as System.Linq.IOrderedQueryable<TElement>
 				,keySelector);
-				else Enum=System.Linq.Queryable.ThenByDescending<TElement, System.String>((System.Collections.Generic.IEnumerable<TElement>)Enum as System.Linq.IOrderedQueryable<TElement>
+				else Enum=System.Linq.Queryable.ThenByDescending<TElement, System.String>(Enum as System.Linq.IOrderedQueryable<TElement>
 				,keySelector);}
 				else if(Enum is System.Linq.IQueryable<TElement>)
 				{if(sortAscending)Enum=System.Linq.Queryable.OrderBy<TElement, System.String>(Enum as System.Linq.IQueryable<TElement>
@@ -306,10 +306,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				= parameter;
 				System.Linq.Expressions.Expression<System.Func<TElement, string>>keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "__1995697734"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				System.Func<TElement, string> keyFunction = keySelector.Compile();
-				if((System.Collections.Generic.IEnumerable<TElement>)Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
-				{if(sortAscending)Enum=System.Linq.Queryable.ThenBy<TElement, System.String>((System.Collections.Generic.IEnumerable<TElement>)Enum as System.Linq.IOrderedQueryable<TElement>
+				if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
+				{if(sortAscending)Enum=System.Linq.Queryable.ThenBy<TElement, System.String>(Enum as System.Linq.IOrderedQueryable<TElement>
 				,keySelector);
-				else Enum=System.Linq.Queryable.ThenByDescending<TElement, System.String>((System.Collections.Generic.IEnumerable<TElement>)Enum as System.Linq.IOrderedQueryable<TElement>
+				else Enum=System.Linq.Queryable.ThenByDescending<TElement, System.String>(Enum as System.Linq.IOrderedQueryable<TElement>
 				,keySelector);}
 				else if(Enum is System.Linq.IQueryable<TElement>)
 				{if(sortAscending)Enum=System.Linq.Queryable.OrderBy<TElement, System.String>(Enum as System.Linq.IQueryable<TElement>
@@ -413,10 +413,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				System.Func<TElement, string> keyFunction = keySelector.Compile();
 				// The dispatch order matters here: ThenBy is used only when an earlier key already
 				// exists, so the earlier order is kept.
-				if((System.Collections.Generic.IEnumerable<TElement>)Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
-				{if(sortAscending)Enum=System.Linq.Queryable.ThenBy<TElement, System.String>((System.Collections.Generic.IEnumerable<TElement>)Enum as System.Linq.IOrderedQueryable<TElement>
+				if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
+				{if(sortAscending)Enum=System.Linq.Queryable.ThenBy<TElement, System.String>(Enum as System.Linq.IOrderedQueryable<TElement>
 				,keySelector);
-				else Enum=System.Linq.Queryable.ThenByDescending<TElement, System.String>((System.Collections.Generic.IEnumerable<TElement>)Enum as System.Linq.IOrderedQueryable<TElement>
+				else Enum=System.Linq.Queryable.ThenByDescending<TElement, System.String>(Enum as System.Linq.IOrderedQueryable<TElement>
 				,keySelector);}
 				else if(Enum is System.Linq.IQueryable<TElement>)
 				{if(sortAscending)Enum=System.Linq.Queryable.OrderBy<TElement, System.String>(Enum as System.Linq.IQueryable<TElement>
@@ -448,10 +448,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// built on this parameter, or the lambda cannot be built or compiled.
 				System.Linq.Expressions.Expression<System.Func<TElement, string>>keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(source, "_709795905"), parameter) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
 				System.Func<TElement, string> keyFunction = keySelector.Compile();
-				if((System.Collections.Generic.IEnumerable<TElement>)Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
-				{if(sortAscending)Enum=System.Linq.Queryable.ThenBy<TElement, System.String>((System.Collections.Generic.IEnumerable<TElement>)Enum as System.Linq.IOrderedQueryable<TElement>
+				if(Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))
+				{if(sortAscending)Enum=System.Linq.Queryable.ThenBy<TElement, System.String>(Enum as System.Linq.IOrderedQueryable<TElement>
 				,keySelector);
-				else Enum=System.Linq.Queryable.ThenByDescending<TElement, System.String>((System.Collections.Generic.IEnumerable<TElement>)Enum as System.Linq.IOrderedQueryable<TElement>
+				else Enum=System.Linq.Queryable.ThenByDescending<TElement, System.String>(Enum as System.Linq.IOrderedQueryable<TElement>
 				,keySelector);}
 				else if(Enum is System.Linq.IQueryable<TElement>)
 				{if(sortAscending)Enum=System.Linq.Queryable.OrderBy<TElement, System.String>(Enum as System.Linq.IQueryable<TElement>

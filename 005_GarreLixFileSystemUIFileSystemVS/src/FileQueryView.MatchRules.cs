@@ -67,7 +67,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (var item in rules)
                     {
-                        rule = item as SortCriterion;
+                        rule = item;
                         rule.DisableDefaultSort = false;
                     }
 
@@ -78,7 +78,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (var column in ColumnSource.Columns)
                         {
-                            rule = column as SortCriterion;
+                            rule = column;
                             if (rule is GroupMarker)
                             {
                                 rules.Add(rule);
@@ -329,7 +329,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (var item in rules)
                     {
-                        rule = item as SortCriterion;
+                        rule = item;
                         rule.DisableDefaultSort = false;
                     }
 
@@ -337,7 +337,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (var column in ColumnSource.Columns)
                         {
-                            rule = column as SortCriterion;
+                            rule = column;
                             if (rule is GroupMarker)
                             {
                                 rules.Add(rule);
@@ -543,7 +543,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (var item in rules)
                     {
-                        rule = item as SortCriterion;
+                        rule = item;
                         rule.DisableDefaultSort = false;
                     }
 
@@ -551,7 +551,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (var column in ColumnSource.Columns)
                         {
-                            rule = column as SortCriterion;
+                            rule = column;
                             if (rule is GroupMarker)
                             {
                                 rules.Add(rule);
@@ -636,7 +636,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (var item in rules)
                     {
-                        rule = item as SortCriterion;
+                        rule = item;
                         rule.DisableDefaultSort = false;
                     }
 
@@ -644,7 +644,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (var column in ColumnSource.Columns)
                         {
-                            rule = column as SortCriterion;
+                            rule = column;
                             if (rule is GroupMarker)
                             {
                                 rules.Add(rule);
@@ -726,7 +726,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     foreach (var item in rules)
                     {
-                        rule = item as SortCriterion;
+                        rule = item;
                         rule.DisableDefaultSort = false;
                     }
 
@@ -736,7 +736,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         foreach (var column in ColumnSource.Columns)
                         {
-                            rule = column as SortCriterion;
+                            rule = column;
                             if (rule is GroupMarker)
                             {
                                 rules.Add(rule);

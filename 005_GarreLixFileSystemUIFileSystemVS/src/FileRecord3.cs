@@ -369,7 +369,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // or has no entity.
                     if ((this.IsEditable && (!this.IsValueSynced)))
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.fileEntity)).IsDeferred = true;
+                        this.fileEntity.IsDeferred = true;
                         if ((this.fileEntity.__423359324 != null))
                         {
                             string e = this.fileEntity.__423359324;
@@ -377,12 +377,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             // IsEditable2 copies the value again on the next read.
                             this.IsValueSynced = this.IsEditable2;
                             this.SetValue(__423359324Property, e);
-                            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.fileEntity)).IsDeferred = false;
+                            this.fileEntity.IsDeferred = false;
                             return e;
                         }
                         else
                         {
-                            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.fileEntity)).IsDeferred = false;
+                            this.fileEntity.IsDeferred = false;
                             this.IsValueSynced = this.IsEditable2;
                             return null;
                         }

@@ -50,7 +50,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public RecordBase Record
         {
-            get { return (RecordBase)Entity; }
+            get { return Entity; }
         }
 
         public ItemFilter.FileContainer Parent
@@ -123,14 +123,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public bool IsEnabled
         {
-            get { return Entity != null ? ((RecordBase)Entity).IsEnabled : true; }
-            set { if (Entity != null) ((RecordBase)Entity).IsEnabled = value; }
+            get { return Entity != null ? Entity.IsEnabled : true; }
+            set { if (Entity != null) Entity.IsEnabled = value; }
         }
 
         public bool IsLazyLoaded
         {
-            get { return Entity != null ? ((RecordBase)Entity).IsLazyLoaded : true; }
-            set { if (Entity != null) ((RecordBase)Entity).IsLazyLoaded = value; }
+            get { return Entity != null ? Entity.IsLazyLoaded : true; }
+            set { if (Entity != null) Entity.IsLazyLoaded = value; }
         }
 
         public static readonly DependencyProperty IsExpandedProperty = DependencyProperty.Register("IsExpanded", typeof(bool), typeof(FileRecordViewModel), new UIPropertyMetadata(false));
@@ -145,10 +145,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             // The getter reads the entity, not the dependency property. The setter writes both so
             // bindings see the change.
-            get { return ((RecordBase)_entity).IsStale; }
+            get { return _entity.IsStale; }
             set
             {
-                ((RecordBase)_entity).IsStale = value;
+                _entity.IsStale = value;
                 SetValue(IsStaleProperty, value);
             }
         }
@@ -235,7 +235,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (value is FolderItem)
                     {
-                        _entity = value as FolderItem;
+                        _entity = value;
                         if (_entity != null) _entity.PropertyChanged += _delChanged;
                         BindEntity(_entity);
                     }
@@ -336,7 +336,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (item.Entity == null) return;
             ((RecordBase)item.Entity).IsDeferred = true;
             item.Scale = (double?)e.NewValue;
-            ((RecordBase)item.Entity).IsDeferred = false;
+            item.Entity.IsDeferred = false;
         }));
         public double? Scale
         {
@@ -374,7 +374,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (item.Entity == null) return;
             ((RecordBase)item.Entity).IsDeferred = true;
             item.Label = (string)e.NewValue;
-            ((RecordBase)item.Entity).IsDeferred = false;
+            item.Entity.IsDeferred = false;
         }));
         public string Label
         {
@@ -410,7 +410,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (item.Entity == null) return;
             ((RecordBase)item.Entity).IsDeferred = true;
             item.IsChecked = (bool?)e.NewValue;
-            ((RecordBase)item.Entity).IsDeferred = false;
+            item.Entity.IsDeferred = false;
         }));
         public bool? IsChecked
         {
@@ -456,7 +456,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The entity type depends on the same initialization mode as the Entity setter. A
                 // value of the wrong type is stored as null through the as cast.
                 if (!FileSystemSyncView.IsInitialized)
-                    (Entity as FolderItem).RecordNode = value.Entity as FileRecord8;
+                    Entity.RecordNode = value.Entity as FileRecord8;
                 else
                     (Entity as FileRecord24).RecordNode = value.Entity as ApplicationRecord;
                 _recordNode = value;
@@ -469,7 +469,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // The cached item is kept until its entity is marked stale, and is then looked up
                 // again by ApplicationId.
-                if (_folderItem != null && !((RecordBase)_folderItem.Entity).IsStale)
+                if (_folderItem != null && !_folderItem.Entity.IsStale)
                     return _folderItem;
                 _folderItem = FileSystemSyncView.FolderApplier.LoadItem(ApplicationId);
                 return _folderItem;
@@ -479,7 +479,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The link is written into the entity only before initialization; afterwards the
                 // item is only cached.
                 if (!FileSystemSyncView.IsInitialized)
-                    (Entity as FolderItem).FileIdRecord = value.Entity as FileIdOnlyRecord;
+                    Entity.FileIdRecord = value.Entity as FileIdOnlyRecord;
                 _folderItem = value;
             }
         }
@@ -566,7 +566,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             var entity = sender as FileRecordSource;
             // A deferred change started in this view-model and is only forwarded. Any other change
             // is copied into the dependency properties on the UI thread first.
-            if (((RecordBase)entity).IsDeferred)
+            if (entity.IsDeferred)
             {
                 var ev = PropertyChanged;
                 if (ev != null) ev(sender, e);
@@ -742,7 +742,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void Commit()
         {
-            ((RecordBase)Entity).IsStale = true;
+            Entity.IsStale = true;
         }
 
         public IDocumentEntity[] Select(PageHost view, string path, bool Refresh)

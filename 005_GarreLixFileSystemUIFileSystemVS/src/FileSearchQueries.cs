@@ -574,7 +574,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     item.Owner = RecordSource;
                 else
                     item.Owner = ForeignSource;
-                RecordBase change = (RecordBase)item.Record;
+                RecordBase change = item.Record;
                 // Records with any other change kind are registered in the lookup but not sent to
                 // observers.
                 inserted = change.ChangeType == ChangeKind.Inserted;
@@ -627,8 +627,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // Inserted records get a new item. Other records must already be in the lookup;
                 // one that is missing is skipped, and the other items are still notified.
                 if (source.ChangeType == ChangeKind.Inserted)
-                    rowItem = new FileItem2((AppEntry)current);
-                else if (!itemLookup.TryGetValue(((AppEntry)current).ApplicationId.ToString() + ":" + ((AppEntry)current).FileId.ToString(), out rowItem))
+                    rowItem = new FileItem2(current);
+                else if (!itemLookup.TryGetValue(current.ApplicationId.ToString() + ":" + current.FileId.ToString(), out rowItem))
                     continue;
                 rowItem.IsUpdated = true;
                 // Setting this global flag marks that unsaved updates exist until a save or revert

@@ -32,7 +32,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// directly from the parameter. The "as" cast only gives a non-null result when the
 				// built lambda's delegate type is exactly Func<TElement, Int32?>. That needs the
 				// parameter's type to be TElement and the member's type to be Int32?.
-				Expression<Func<TElement, Int32?>> keyExpression =	(Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource == null ? (Expression)parameter : (Expression)SortContext.CachedMemberSource, "__1437866590"), parameter) as Expression<Func<TElement, Int32?>>);
+				Expression<Func<TElement, Int32?>> keyExpression =	(Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource == null ? parameter : SortContext.CachedMemberSource, "__1437866590"), parameter) as Expression<Func<TElement, Int32?>>);
 				// The compiled delegate is used only on the in-memory branches. The queryable
 				// branches keep the expression tree so that the query provider can translate it
 				// instead of running it as code.

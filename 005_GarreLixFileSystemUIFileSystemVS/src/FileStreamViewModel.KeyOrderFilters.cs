@@ -90,7 +90,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if(find)continue;
                         // Extra columns follow the context's direction rather than each sorter's
                         // own default.
-                        _fld.Sorter.Append<ItemType>(ref _result,QueryContext.IsAscending as bool?,out var _s2,out success);
+                        _fld.Sorter.Append<ItemType>(ref _result,QueryContext.IsAscending,out var _s2,out success);
                         if(!success)return null;
                     }
                 }
@@ -228,7 +228,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             {find=true;break;}
                         // Columns already sorted through the context are not added again.
                         if(find)continue;
-                        _fld.Sorter.Append<ItemType>(ref _result,QueryContext.IsAscending as bool?,out var _s2,out success);
+                        _fld.Sorter.Append<ItemType>(ref _result,QueryContext.IsAscending,out var _s2,out success);
                         if(!success)return null;
                     }
                 }
@@ -358,7 +358,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             {find=true;break;}
                         // Skipping columns already in SortedFields avoids a repeated sort key.
                         if(find)continue;
-                        _fld.Sorter.Append<ItemType>(ref _result,QueryContext.IsAscending as bool?,out var _s2,out success);
+                        _fld.Sorter.Append<ItemType>(ref _result,QueryContext.IsAscending,out var _s2,out success);
                         if(!success)return null;
                     }
                 }

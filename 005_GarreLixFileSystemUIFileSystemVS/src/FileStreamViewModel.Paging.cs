@@ -124,7 +124,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     RefreshFolder(CurrentNode);
                 }
                 else {
-                    RefreshFolder(((FilterExpression)(null)));
+                    RefreshFolder(null);
                     SearchText = "";
                 }
             }
@@ -574,7 +574,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         ChangeItem fo;
                         // Pinned records are bound to their cached item so the same item is
                         // reused. Other records always get a fresh item.
-                        if ((((RecordBase)(fc)).IsPinned) 
+                        if ((fc.IsPinned) 
                                     == true) {
                             if ((FileStreamViewModel.entriesByKey.TryGetValue(fc.Label.ToString(), out fo) 
                                         == true)) {
@@ -719,11 +719,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return;
             }
             foreach (CertificateEntry t in page2.SourceEntries) {
-                files.Add(((CertificateRecord)(t)));
+                files.Add(t);
             }
             foreach (CertificateRecord fc in files) {
                 ChangeItem fo;
-                if ((((RecordBase)(fc)).IsPinned) == true) {
+                if ((fc.IsPinned) == true) {
                     if ((FileStreamViewModel.entriesByKey.TryGetValue(fc.Label.ToString(), out fo) 
                                 == true)) {
                         fo.Entry = fc;
@@ -914,7 +914,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
 
             public override FilterExpression CreateFilter() {
-                return ((FilterExpression)(null));
+                return null;
             }
             
             public override IQueryCopy Clone() {

@@ -1245,9 +1245,9 @@ public partial class FileStreamViewModel: DependencyObject, IPagedDocument
             }
             
             item.__175856770 = Resolver;
-            bool isAdded = (((RecordBase)item._960416491)._1309817139 == ChangeKind.Added);
-            bool isModified = (((RecordBase)item._960416491)._1309817139 == ChangeKind.Modified);
-            bool isDeleted = (((RecordBase)item._960416491)._1309817139 == ChangeKind.Deleted);
+            bool isAdded = (item._960416491._1309817139 == ChangeKind.Added);
+            bool isModified = (item._960416491._1309817139 == ChangeKind.Modified);
+            bool isDeleted = (item._960416491._1309817139 == ChangeKind.Deleted);
             if (((isAdded || isModified) || isDeleted))
             {
                 foreach (WeakReference reference in this.Listeners)

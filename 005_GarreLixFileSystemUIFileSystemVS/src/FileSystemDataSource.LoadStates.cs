@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         FileSystemDataSource lockTarget = null;
         try
         {
-          System.Threading.Monitor.Enter((object)(lockTarget = acah), ref lockTaken);
+          System.Threading.Monitor.Enter(lockTarget = acah, ref lockTaken);
           // The ended flag was cleared just before the lock, so it is only true here if another
           // thread set it in between. In that case the load is finished at once with a completed
           // result that carries the caller's State, and no list is rebuilt.
@@ -56,7 +56,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
           // Exit runs only if Enter actually took the lock. Enter(object, ref bool) sets lockTaken
           // even when it is interrupted partway, so this pair never leaves the lock held or
           // releases it twice.
-          if (lockTaken) System.Threading.Monitor.Exit((object)lockTarget);
+          if (lockTaken) System.Threading.Monitor.Exit(lockTarget);
         }
       }
       /// <summary>
@@ -107,7 +107,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         FileSystemDataSource lockTarget = null;
         try
         {
-          System.Threading.Monitor.Enter((object)(lockTarget = Owner), ref lockTaken);
+          System.Threading.Monitor.Enter(lockTarget = Owner, ref lockTaken);
           if (Owner.filesEnded)
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
@@ -134,7 +134,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         finally
         {
-          if (lockTaken) System.Threading.Monitor.Exit((object)lockTarget);
+          if (lockTaken) System.Threading.Monitor.Exit(lockTarget);
         }
       }
       public void Complete(System.IAsyncResult ar)
@@ -174,7 +174,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         FileSystemDataSource lockTarget = null;
         try
         {
-          System.Threading.Monitor.Enter((object)(lockTarget = Owner), ref lockTaken);
+          System.Threading.Monitor.Enter(lockTarget = Owner, ref lockTaken);
           if (Owner.linksEnded)
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
@@ -198,7 +198,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         finally
         {
-          if (lockTaken) System.Threading.Monitor.Exit((object)lockTarget);
+          if (lockTaken) System.Threading.Monitor.Exit(lockTarget);
         }
       }
       public void Complete(System.IAsyncResult ar)
@@ -237,7 +237,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         FileSystemDataSource lockTarget = null;
         try
         {
-          System.Threading.Monitor.Enter((object)(lockTarget = Owner), ref lockTaken);
+          System.Threading.Monitor.Enter(lockTarget = Owner, ref lockTaken);
           if (Owner.sharesEnded)
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
@@ -262,7 +262,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         finally
         {
-          if (lockTaken) System.Threading.Monitor.Exit((object)lockTarget);
+          if (lockTaken) System.Threading.Monitor.Exit(lockTarget);
         }
       }
       public void Complete(System.IAsyncResult ar)
@@ -301,7 +301,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         FileSystemDataSource lockTarget = null;
         try
         {
-          System.Threading.Monitor.Enter((object)(lockTarget = Owner), ref lockTaken);
+          System.Threading.Monitor.Enter(lockTarget = Owner, ref lockTaken);
           if (Owner.usersEnded)
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
@@ -324,7 +324,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         finally
         {
-          if (lockTaken) System.Threading.Monitor.Exit((object)lockTarget);
+          if (lockTaken) System.Threading.Monitor.Exit(lockTarget);
         }
       }
       public void Complete(System.IAsyncResult ar)
@@ -363,7 +363,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         FileSystemDataSource lockTarget = null;
         try
         {
-          System.Threading.Monitor.Enter((object)(lockTarget = Owner), ref lockTaken);
+          System.Threading.Monitor.Enter(lockTarget = Owner, ref lockTaken);
           if (Owner.tagsEnded)
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
@@ -386,7 +386,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         finally
         {
-          if (lockTaken) System.Threading.Monitor.Exit((object)lockTarget);
+          if (lockTaken) System.Threading.Monitor.Exit(lockTarget);
         }
       }
       public void Complete(System.IAsyncResult ar)
@@ -425,7 +425,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         FileSystemDataSource lockTarget = null;
         try
         {
-          System.Threading.Monitor.Enter((object)(lockTarget = Owner), ref lockTaken);
+          System.Threading.Monitor.Enter(lockTarget = Owner, ref lockTaken);
           if (Owner.notesEnded)
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
@@ -448,7 +448,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         finally
         {
-          if (lockTaken) System.Threading.Monitor.Exit((object)lockTarget);
+          if (lockTaken) System.Threading.Monitor.Exit(lockTarget);
         }
       }
       public void Complete(System.IAsyncResult ar)
@@ -488,7 +488,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         FileSystemDataSource lockTarget = null;
         try
         {
-          System.Threading.Monitor.Enter((object)(lockTarget = Owner), ref lockTaken);
+          System.Threading.Monitor.Enter(lockTarget = Owner, ref lockTaken);
           if (Owner.attachmentsEnded)
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
@@ -511,7 +511,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         finally
         {
-          if (lockTaken) System.Threading.Monitor.Exit((object)lockTarget);
+          if (lockTaken) System.Threading.Monitor.Exit(lockTarget);
         }
       }
       public void Complete(System.IAsyncResult ar)
@@ -551,7 +551,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         FileSystemDataSource lockTarget = null;
         try
         {
-          System.Threading.Monitor.Enter((object)(lockTarget = Owner), ref lockTaken);
+          System.Threading.Monitor.Enter(lockTarget = Owner, ref lockTaken);
           if (Owner.accountsEnded)
           {
             CompletedAsyncResult result = new CompletedAsyncResult();
@@ -575,7 +575,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         finally
         {
-          if (lockTaken) System.Threading.Monitor.Exit((object)lockTarget);
+          if (lockTaken) System.Threading.Monitor.Exit(lockTarget);
         }
       }
       public void Complete(System.IAsyncResult ar)

@@ -183,7 +183,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (Prefix)
                             {
-                                string __inststr = token.SubNode.Binding.BuildCondition((Data.FileSystemVShellDB.RecordBase)DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
+                                string __inststr = token.SubNode.Binding.BuildCondition(DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
                                 // "dobj." is prepended only when the nested result is a real
                                 // member path; a "null" literal must stay unprefixed.
                                 if (_flagged)
@@ -192,20 +192,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 }
                                 else __instres = __inststr;
                             }
-                            else __instres = token.SubNode.Binding.BuildCondition((Data.FileSystemVShellDB.RecordBase)DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
+                            else __instres = token.SubNode.Binding.BuildCondition(DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
                         }
                         else
                         {
                             if (Prefix)
                             {
-                                string __inststr = token.SubNode.Binding.BuildCondition((Data.FileSystemVShellDB.RecordBase)DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
+                                string __inststr = token.SubNode.Binding.BuildCondition(DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
                                 if (_flagged)
                                 {
                                     __instres = @"dobj." + __inststr;
                                 }
                                 else __instres = __inststr;
                             }
-                            else __instres = token.SubNode.Binding.BuildCondition((Data.FileSystemVShellDB.RecordBase)DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
+                            else __instres = token.SubNode.Binding.BuildCondition(DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
                         }
 
                         // The nested call's _recalled decides the result; when it is false, null
@@ -234,27 +234,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         {
                             if (Prefix)
                             {
-                                string __inststr = token.SubNode.Binding.BuildCondition((Data.FileSystemVShellDB.RecordBase)DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
+                                string __inststr = token.SubNode.Binding.BuildCondition(DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
                                 if (_flagged)
                                 {
                                     __instres1 = @"dobj." + __inststr;
                                 }
                                 else __instres1 = __inststr;
                             }
-                            else __instres1 = token.SubNode.Binding.BuildCondition((Data.FileSystemVShellDB.RecordBase)DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
+                            else __instres1 = token.SubNode.Binding.BuildCondition(DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
                         }
                         else
                         {
                             if (Prefix)
                             {
-                                string __inststr = token.SubNode.Binding.BuildCondition((Data.FileSystemVShellDB.RecordBase)DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
+                                string __inststr = token.SubNode.Binding.BuildCondition(DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
                                 if (_flagged)
                                 {
                                     __instres1 = @"dobj." + __inststr;
                                 }
                                 else __instres1 = __inststr;
                             }
-                            else __instres1 = token.SubNode.Binding.BuildCondition((Data.FileSystemVShellDB.RecordBase)DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
+                            else __instres1 = token.SubNode.Binding.BuildCondition(DataSpecial, token.SubNode, false, ref _existvar, ref _prefix, out _flagged, out _recalled);
                         }
 
                         if (_recalled)

@@ -145,7 +145,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 };
                 // Every step keeps the sequence lazy, so nothing is queried or sorted until the
                 // caller enumerates the result.
-                return items as IEnumerable<ItemType>;
+                return items;
             }
         }
 
@@ -258,7 +258,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         items = (items as IQueryable<ItemType>).AsQueryable().Where(predicate);
                     else items = items.Where(combined != null ? combined : extraFilter);
                 };
-                return items as IEnumerable<ItemType>;
+                return items;
             }
         }
 
@@ -370,7 +370,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         items = (items as IQueryable<ItemType>).AsQueryable().Where(predicate);
                     else items = items.Where(combined != null ? combined : extraFilter);
                 };
-                return items as IEnumerable<ItemType>;
+                return items;
             }
         }
 
@@ -479,7 +479,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         items = (items as IQueryable<ItemType>).AsQueryable().Where(predicate);
                     else items = items.Where(combined != null ? combined : extraFilter);
                 };
-                return items as IEnumerable<ItemType>;
+                return items;
             }
         }
     }

@@ -213,7 +213,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     while (ta.MoveNext())
                         foreach (FileItem17 item in ta.Current.Items.ToArray())
-                            yield return item as FileItem17;
+                            yield return item;
                 }
             }
         }

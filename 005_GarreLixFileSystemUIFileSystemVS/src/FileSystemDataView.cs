@@ -906,8 +906,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem17 item;
 						// Added records get a fresh FileItem17. Any other record must already be
 						// in itemLookup.
-						if ((((global::GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record)).Kind == global::GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added)) {
-							item = new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem17(((global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2)(record)));
+						if ((record.Kind == global::GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added)) {
+							item = new global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem17(record);
 						}
 						else if ((this.itemLookup.TryGetValue((((global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2)(record)).AppId.ToString() + (":" + ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.DataRecord2)(record)).FileId.ToString())), out item) == false)) {
 							// A record with an unknown key is skipped; the other items of the

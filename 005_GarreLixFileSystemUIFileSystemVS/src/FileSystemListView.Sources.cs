@@ -109,7 +109,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!succeeded) return;
 				string cacheKey = System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(entity) + "_(" + keyText + ")";
 				ArrayList cached;
-				if (NameCache.TryGetValue(cacheKey, out cached) && cached[2] as ParameterExpression == parameter && cached[3] == (object)entity)
+				if (NameCache.TryGetValue(cacheKey, out cached) && cached[2] as ParameterExpression == parameter && cached[3] == entity)
 				{
 					expression = cached[0] as Expression<Func<ItemType, bool>>;
 					predicate = cached[1] as Func<ItemType, bool>;

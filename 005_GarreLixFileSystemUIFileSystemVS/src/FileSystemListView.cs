@@ -269,7 +269,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // The cached node is returned directly, bypassing the ItemType check that
                         // the other branches get from Source.
                         if (FileSystemVShellDataContext.__399426139.__1794977451.TryGetValue(name, out node)
-                                && !((RecordBase)node)._52993035)
+                                && !node._52993035)
                             return node;
                     }
                     else
@@ -293,7 +293,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // The cached node must also pass the compiled shared filter; if the node
                         // is not an ItemType the cast yields null and the predicate receives null.
                         if (FileSystemVShellDataContext.__399426139.__1794977451.TryGetValue(name, out node)
-                                && !((RecordBase)node)._52993035
+                                && !node._52993035
                                 && CachedPredicate.Invoke((object)node as ItemType))
                             return node;
                     }
@@ -303,7 +303,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 #endregion expressions
 
                 // Null when no active record matches.
-                return (FileEntity2)result;
+                return result;
             }
             #endregion Is Cached Querying
             #endregion Specific For Derived Abstraction

@@ -22,7 +22,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public static readonly DependencyProperty PageCountProperty
             = DependencyProperty.Register(
                 "PageCount", typeof( int ), typeof( FileSystemNode )
-                , new UIPropertyMetadata( (int)0 )
+                , new UIPropertyMetadata(0)
                 );
 
         public int PageCount

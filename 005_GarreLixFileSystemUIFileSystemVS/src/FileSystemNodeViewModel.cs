@@ -77,7 +77,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					saveh = h;
 					PropertyChangingEventHandler newh = (PropertyChangingEventHandler)System.Delegate.Combine(saveh, value);
 					h = System.Threading.Interlocked.CompareExchange(ref propertyChangingHandlers, newh, saveh);
-				} while ((object)h != (object)saveh);
+				} while (h != (object)saveh);
 			}
 			remove {
 				PropertyChangingEventHandler h = propertyChangingHandlers;
@@ -86,7 +86,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					saveh = h;
 					PropertyChangingEventHandler newh = (PropertyChangingEventHandler)System.Delegate.Remove(saveh, value);
 					h = System.Threading.Interlocked.CompareExchange(ref propertyChangingHandlers, newh, saveh);
-				} while ((object)h != (object)saveh);
+				} while (h != (object)saveh);
 			}
 		}
 		
@@ -108,7 +108,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					saveh = h;
 					PropertyChangedEventHandler newh = (PropertyChangedEventHandler)System.Delegate.Combine(saveh, value);
 					h = System.Threading.Interlocked.CompareExchange(ref propertyChangedHandlers, newh, saveh);
-				} while ((object)h != (object)saveh);
+				} while (h != (object)saveh);
 			}
 			remove {
 				PropertyChangedEventHandler h = propertyChangedHandlers;
@@ -117,7 +117,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					saveh = h;
 					PropertyChangedEventHandler newh = (PropertyChangedEventHandler)System.Delegate.Remove(saveh, value);
 					h = System.Threading.Interlocked.CompareExchange(ref propertyChangedHandlers, newh, saveh);
-				} while ((object)h != (object)saveh);
+				} while (h != (object)saveh);
 			}
 		}
 		
@@ -693,7 +693,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// The cached node is kept until its own record is flagged NeedsRefresh, then
 				// looked up again by Title. RelatedNode does the same by Key.
-				if (parentNode != null && !((RecordBase)parentNode.Entity).NeedsRefresh) return parentNode; else
+				if (parentNode != null && !parentNode.Entity.NeedsRefresh) return parentNode; else
 				{
 					parentNode = FileSystemSyncView.ParentNodeCache.GetOrLoad(Title);
 					return parentNode;

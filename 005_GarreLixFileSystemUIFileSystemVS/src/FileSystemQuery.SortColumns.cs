@@ -233,7 +233,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 ParameterExpression parameter = SortContext.CachedParameter != null ? SortContext.CachedParameter : Expression.Parameter(typeof(ItemType), "d");
                 // The as-cast gives null unless TEntry matches the parameter type and the member
                 // is a string. In that case the Compile call on the next line would throw.
-                var keySelector = Expression.Lambda(Expression.PropertyOrField((Expression)SortContext.CachedMemberSource ?? parameter, "__189434894"), parameter) as Expression<Func<TEntry, string>>;
+                var keySelector = Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource ?? parameter, "__189434894"), parameter) as Expression<Func<TEntry, string>>;
                 // Queryable sources take the expression tree and enumerable sources take the
                 // compiled delegate. An already-ordered source gets ThenBy so this key only breaks
                 // ties and keeps earlier keys. Any other source gets OrderBy, which starts a new

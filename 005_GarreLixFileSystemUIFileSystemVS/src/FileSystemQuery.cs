@@ -833,9 +833,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 else
                     item.Source = FileDataSource;
 
-                bool added = ((RecordBase)item.Record).Kind == ChangeKind.Added;
-                bool updated = ((RecordBase)item.Record).Kind == ChangeKind.Updated;
-                bool deleted = ((RecordBase)item.Record).Kind == ChangeKind.Deleted;
+                bool added = item.Record.Kind == ChangeKind.Added;
+                bool updated = item.Record.Kind == ChangeKind.Updated;
+                bool deleted = item.Record.Kind == ChangeKind.Deleted;
 
                 if (added || updated || deleted)
                 {
@@ -904,15 +904,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // here.
                 var fileRecord = (FileRecord28)(object)item;
                 FileItem15 fileItem;
-                if (((RecordBase)fileRecord).Kind == ChangeKind.Added)
-                    fileItem = new FileItem15((AppEntry)fileRecord);
+                if (fileRecord.Kind == ChangeKind.Added)
+                    fileItem = new FileItem15(fileRecord);
                 else
                 {
                     // A record that is not Added must already be tracked under its
                     // "AppKey:FileKey" key. One that is not tracked is skipped, and the other
                     // items from this batch are still notified.
-                    if (!entryItems.TryGetValue(((AppEntry)fileRecord).AppKey.ToString() + ":" +
-                            ((AppEntry)fileRecord).FileKey.ToString(), out fileItem))
+                    if (!entryItems.TryGetValue(fileRecord.AppKey.ToString() + ":" +
+                            fileRecord.FileKey.ToString(), out fileItem))
                         continue;
                 }
 
@@ -947,7 +947,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
-                    ApplyFilter((FilterExpression)null);
+                    ApplyFilter(null);
                     Title = "";
                 }
             }

@@ -49,7 +49,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        field    =  new FieldDescriptor2(typeof (FolderRecord2),typeof (string),"_2038906551","RootID",false,false);}
              
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("_2038906551","RootID" , (FieldMeta)field);
+                item  = new FieldDescriptor ("_2038906551","RootID" , field);
                 _fields.Add (item);
             }
             {
@@ -86,7 +86,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        field    =  new FieldDescriptor2(typeof (FolderRecord2),typeof (string),"_337662738","PathSeparator",false,false);}
              
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("_337662738","PathSeparator" , (FieldMeta)field);
+                item  = new FieldDescriptor ("_337662738","PathSeparator" , field);
                 _fields.Add (item);
             }
             {
@@ -105,7 +105,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else{
                     field.Wrapped  = new FieldDescriptor2(typeof (FolderRecord2),typeof (string),"_45053195","RootFormat",false,false);}
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("_45053195","RootFormat" , (FieldMeta)field);
+                item  = new FieldDescriptor ("_45053195","RootFormat" , field);
                 _fields.Add (item);
             }
             {
@@ -117,7 +117,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("_420817314","RootIsReady" , (FieldMeta)field);
+                item  = new FieldDescriptor ("_420817314","RootIsReady" , field);
                 _fields.Add (item);
             }
             {
@@ -128,7 +128,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        field    =  new FieldDescriptor2(typeof (FolderRecord2),typeof (string),"__1554702445","RootName",false,false);}
              
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("__1554702445","RootName" , (FieldMeta)field);
+                item  = new FieldDescriptor ("__1554702445","RootName" , field);
                 _fields.Add (item);
             }
             {
@@ -159,7 +159,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else{
                     field.Wrapped  = new FieldDescriptor2(typeof (FolderRecord2),typeof (string),"_766767337","RootType",false,false);}
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("_766767337","RootType" , (FieldMeta)field);
+                item  = new FieldDescriptor ("_766767337","RootType" , field);
                 _fields.Add (item);
             }
             {
@@ -172,7 +172,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        field    =  new FieldDescriptor2(typeof (FolderRecord2),typeof (string),"__298866115","RootLabel",true,false);}
              
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("__298866115","RootLabel" , (FieldMeta)field);
+                item  = new FieldDescriptor ("__298866115","RootLabel" , field);
                 _fields.Add (item);
             }
             {
@@ -183,7 +183,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        field    =  new FieldDescriptor2(typeof (FolderRecord2),typeof (string),"_1058252998","RootPath",true,false);}
              
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("_1058252998","RootPath" , (FieldMeta)field);
+                item  = new FieldDescriptor ("_1058252998","RootPath" , field);
                 _fields.Add (item);
             }
             // This item has no FieldMeta. It is the "RemoteSiteRef." token that IsKnownOperator
@@ -202,7 +202,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("__421688089","RemoteSiteRef" , (FieldMeta)field);
+                item  = new FieldDescriptor ("__421688089","RemoteSiteRef" , field);
                 _fields.Add (item);
             }
             if (detached ==false){

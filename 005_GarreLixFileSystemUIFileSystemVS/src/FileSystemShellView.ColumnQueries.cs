@@ -403,7 +403,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			public override void Append<TElement>(ref IEnumerable<TElement> Enum, out AppendResult nextItem, out bool IsSorted) {
 				// Passing null for the direction makes the step fall back to its default ordering.
-				this.Append(ref Enum, (bool?)null, out nextItem, out IsSorted);
+				this.Append(ref Enum, null, out nextItem, out IsSorted);
 			}
 
 			public override void Append<TElement>(ref IEnumerable<TElement> Enum, bool? isAscending, out AppendResult nextItem, out bool IsSorted) {
@@ -596,7 +596,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 
 			public override void Append<TElement>(ref IEnumerable<TElement> Enum, out AppendResult nextItem, out bool IsSorted) {
-				this.Append(ref Enum, (bool?)null, out nextItem, out IsSorted);
+				this.Append(ref Enum, null, out nextItem, out IsSorted);
 			}
 		}
 	}

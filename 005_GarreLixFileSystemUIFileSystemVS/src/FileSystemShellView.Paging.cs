@@ -535,7 +535,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     try
                     {
                         foreach (var iRow in result)
-                            data.Add(iRow as DataRecord);
+                            data.Add(iRow);
                     }
                     catch
                     {
@@ -569,7 +569,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Pinned rows reuse their ChangeItem2 through the shared key, so references
                     // held elsewhere stay valid across reloads. Unpinned rows always get a new
                     // wrapper.
-                    if ((rowData as RecordBase).IsPinned)
+                    if (rowData.IsPinned)
                         if (itemsByKey.TryGetValue(
                             rowData.Name2.ToString() + ":" + rowData.Label.ToString(), out i))
                             i.Record = rowData;
@@ -659,7 +659,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // AddPage(IPageSource).
                     foreach (var iRow in result)
                     {
-                        row = iRow as DataRecord;
+                        row = iRow;
                         rowsRead++;
                     }
                 }
@@ -675,7 +675,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                     foreach (var iRow in result)
                     {
-                        row = iRow as DataRecord;
+                        row = iRow;
                         rowsRead++;
                     }
                 }
@@ -744,7 +744,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     if (p.EntrySource == null)
                         return;
                     foreach (var row in p.EntrySource)
-                        data.Add(row as DataRecord);
+                        data.Add(row);
                 }
                 else
                 {
@@ -753,7 +753,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     try
                     {
                         foreach (var row in p.RecordSource)
-                            data.Add(row as DataRecord);
+                            data.Add(row);
                     }
                     catch
                     {
@@ -765,7 +765,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 foreach (var rowData in data)
                 {
-                    if ((rowData as RecordBase).IsPinned)
+                    if (rowData.IsPinned)
                     {
                         if (itemsByKey.TryGetValue(
                             rowData.Name2.ToString() + ":" + rowData.Label.ToString(), out i))

@@ -139,7 +139,7 @@ public partial class FileSystemShellView: DependencyObject, IPagedDocument
 		{
 			DispatcherOperationCallback a = delegate(object v)
 			{
-				return (object)(int)GetValue(PageCountProperty);
+				return (int)GetValue(PageCountProperty);
 			};
 
 			// This reads through the Dispatcher for the same thread-affinity reason as
@@ -469,7 +469,7 @@ public partial class FileSystemShellView: DependencyObject, IPagedDocument
 
 			// The filter is accepted only if parsing returned to the root filter and that filter
 			// is active. Any failed token nulls cfs.
-			bool verified = cfs != null && (object)root == (object)cfs && cfs.IsActive;
+			bool verified = cfs != null && root == cfs && cfs.IsActive;
 
 			if (verified)
 			{
@@ -710,7 +710,7 @@ public partial class FileSystemShellView: DependencyObject, IPagedDocument
 
 		// With no current page, items are collected as orphans and deduplicated by primary key.
 		// Otherwise they go into the page and are deduplicated by alternate key.
-		if ((object)CurrentPage == null)
+		if (CurrentPage == null)
 		{
 			System.Func<ChangeItem2, bool> predicate = null;
 			PrimaryKeyFilter filter = new PrimaryKeyFilter();
@@ -911,7 +911,7 @@ public partial class FileSystemShellView: DependencyObject, IPagedDocument
 			}
 			else
 			{
-				Reload((FilterExpression)null);
+				Reload(null);
 				Title = "";
 			}
 		}

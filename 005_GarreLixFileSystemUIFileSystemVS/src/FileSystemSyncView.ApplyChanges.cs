@@ -60,7 +60,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Source = Source_loopVariable;
                 // Updates wrap the record through the cast constructor rather than through
                 // New(true). They therefore address an existing row instead of creating one.
-                LinqInterfaceRecord = new FileChangeRecord((FileRecord15)Source);
+                LinqInterfaceRecord = new FileChangeRecord(Source);
                 LinqInterfaceRecord.IsDirty = true;
                 // This flag is static, so it applies to the whole FileChangeRecord type, not just
                 // this row. Once any pinned record is seen, it stays true after the method
@@ -146,7 +146,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // The row is built before the entry is removed from the store, so it still
                     // wraps the record's values.
-                    LinqInterfaceRecord = new NodeUpdate((ItemInfo)Source);
+                    LinqInterfaceRecord = new NodeUpdate(Source);
                     DeletedRecords.Add(LinqInterfaceRecord);
                     DataContext.RemoveItemEntry(Source);
                 }
@@ -205,7 +205,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Source = Source_loopVariable;
                 // Pinned entries are cast to ItemInfo, the same type ApplyItemDeletes uses.
                 // Changes and deletes therefore produce the same NodeUpdate shape.
-                LinqInterfaceRecord = new NodeUpdate((ItemInfo)Source);
+                LinqInterfaceRecord = new NodeUpdate(Source);
                 LinqInterfaceRecord.IsUpdated = true;
                 NodeUpdate.IsModified = true;
                 ModifiedRecords.Add(LinqInterfaceRecord);
@@ -236,7 +236,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (DataContext.DomainRecords != null && (! DataContext.DomainRecordIndex.TryGetValue(Source.LinkId, out Existing) || Existing.IsDeleted))
                 {
-                    LinqInterfaceRecord = new LinkChangeRecord((LinkInfo)Source);
+                    LinqInterfaceRecord = new LinkChangeRecord(Source);
                     DeletedRecords.Add(LinqInterfaceRecord);
                     DataContext.RemoveDomainRecord(Source);
                 }
@@ -320,7 +320,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 if (DataContext.ItemTags != null && (! DataContext.ItemTagIndex.TryGetValue(Source.SummaryId, out Existing) || Existing.IsDeleted))
                 {
-                    LinqInterfaceRecord = new FileItem8((ItemSummary)Source);
+                    LinqInterfaceRecord = new FileItem8(Source);
                     DeletedRecords.Add(LinqInterfaceRecord);
                     DataContext.RemoveItemTag(Source);
                 }
@@ -515,7 +515,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     // Finder.Target is the incoming record, so the store removes the incoming
                     // instance, not the one it found.
-                    LinqInterfaceRecord = new ChangeItem2((DataRecord)Finder.Target);
+                    LinqInterfaceRecord = new ChangeItem2(Finder.Target);
                     DeletedRecords.Add(LinqInterfaceRecord);
                     DataContext.RemoveArchiveRecord(Finder.Target);
                 }
@@ -570,7 +570,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 Source = Source_loopVariable;
                 // Pinned records are cast to DataRecord, the same type ApplyFileDeletes wraps.
                 // Both handlers report through FileEntryChanges.NotifyChanged.
-                LinqInterfaceRecord = new ChangeItem2((DataRecord)Source);
+                LinqInterfaceRecord = new ChangeItem2(Source);
                 LinqInterfaceRecord.PropertyUpdatedForced = true;
                 ChangeItem2.PropertyUpdatedForcedSettedByDataContext = true;
                 ModifiedRecords.Add(LinqInterfaceRecord);

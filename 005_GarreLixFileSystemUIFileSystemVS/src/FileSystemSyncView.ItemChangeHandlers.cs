@@ -83,9 +83,9 @@ public partial class FileSystemSyncView : DependencyObject {
                // the indexed copy is flagged deleted. Nothing is done while the FileEntries table
                // is null, so notices that arrive before it exists are dropped rather than
                // attached.
-               if (DataContext.FileEntries != null && (!DataContext.FileEntryIndex.TryGetValue(((FileSystem.Data.FileSystemVShellDB.FileRecord9)e).FileKey, out FileSystem.Data.FileSystemVShellDB.EntryRecord f) || ((FileSystem.Data.FileSystemVShellDB.RecordBase)f).IsDeleted) /* not contained in the DataContext's Table */)
+               if (DataContext.FileEntries != null && (!DataContext.FileEntryIndex.TryGetValue(e.FileKey, out FileSystem.Data.FileSystemVShellDB.EntryRecord f) || f.IsDeleted) /* not contained in the DataContext's Table */)
                {
-                  FileSystem.UI.FileSystemVShellDB.FileEntry8 o = new FileSystem.UI.FileSystemVShellDB.FileEntry8((FileSystem.Data.FileSystemVShellDB.FileRecord9)e);
+                  FileSystem.UI.FileSystemVShellDB.FileEntry8 o = new FileSystem.UI.FileSystemVShellDB.FileEntry8(e);
                   items.Add(o);
                   // Attaching after the node is built means a second notice carrying the same key
                   // will find it in the index and will not be registered again. Two records with
@@ -141,7 +141,7 @@ public partial class FileSystemSyncView : DependencyObject {
                FileSystem.Data.FileSystemVShellDB.DocumentItem entity = changed;
                // The constructor takes the record as FileRecord9, so every record in this list has
                // to be castable to that type or the cast throws.
-               FileSystem.UI.FileSystemVShellDB.FileEntry8 o = new FileSystem.UI.FileSystemVShellDB.FileEntry8((FileSystem.Data.FileSystemVShellDB.FileRecord9)entity);
+               FileSystem.UI.FileSystemVShellDB.FileEntry8 o = new FileSystem.UI.FileSystemVShellDB.FileEntry8(entity);
                o.IsReloaded = true;
                FileSystem.UI.FileSystemVShellDB.FileEntry8.ReloadPending = true;
                items.Add(o);
@@ -163,9 +163,9 @@ public partial class FileSystemSyncView : DependencyObject {
          {
             foreach ( FileSystem.Data.FileSystemVShellDB.LinkItem e in entities)
             {
-               if (DataContext.LinkEntries != null && (!DataContext.LinkEntryIndex.TryGetValue(((FileSystem.Data.FileSystemVShellDB.LinkRecord)e).LinkKey, out FileSystem.Data.FileSystemVShellDB.LinkItem f) || ((FileSystem.Data.FileSystemVShellDB.RecordBase)f).IsDeleted) /* not contained in the DataContext's Table */)
+               if (DataContext.LinkEntries != null && (!DataContext.LinkEntryIndex.TryGetValue(e.LinkKey, out FileSystem.Data.FileSystemVShellDB.LinkItem f) || f.IsDeleted) /* not contained in the DataContext's Table */)
                {
-                  FileSystem.UI.FileSystemVShellDB.LinkNode o = new FileSystem.UI.FileSystemVShellDB.LinkNode((FileSystem.Data.FileSystemVShellDB.LinkRecord)e);
+                  FileSystem.UI.FileSystemVShellDB.LinkNode o = new FileSystem.UI.FileSystemVShellDB.LinkNode(e);
                   items.Add(o);
                   DataContext.AttachLinkEntry(e);
                }
@@ -233,9 +233,9 @@ public partial class FileSystemSyncView : DependencyObject {
          {
             foreach ( FileSystem.Data.FileSystemVShellDB.FileRecord19 e in entities)
             {
-               if (DataContext.PrinterEntries != null && (!DataContext.PrinterEntryIndex.TryGetValue(((FileSystem.Data.FileSystemVShellDB.PrinterRecord)e).PrinterKey, out FileSystem.Data.FileSystemVShellDB.FileRecord19 f) || ((FileSystem.Data.FileSystemVShellDB.RecordBase)f).IsDeleted) /* not contained in the DataContext's Table */)
+               if (DataContext.PrinterEntries != null && (!DataContext.PrinterEntryIndex.TryGetValue(((FileSystem.Data.FileSystemVShellDB.PrinterRecord)e).PrinterKey, out FileSystem.Data.FileSystemVShellDB.FileRecord19 f) || f.IsDeleted) /* not contained in the DataContext's Table */)
                {
-                  FileSystem.UI.FileSystemVShellDB.PrinterNode o = new FileSystem.UI.FileSystemVShellDB.PrinterNode((FileSystem.Data.FileSystemVShellDB.PrinterRecord)e);
+                  FileSystem.UI.FileSystemVShellDB.PrinterNode o = new FileSystem.UI.FileSystemVShellDB.PrinterNode(e);
                   items.Add(o);
                   DataContext.AttachPrinterEntry(e);
                }
@@ -304,9 +304,9 @@ public partial class FileSystemSyncView : DependencyObject {
          {
             foreach ( FileSystem.Data.FileSystemVShellDB.AppEntryRecord e in entities)
             {
-               if (DataContext.MailEntries != null && (!DataContext.MailEntryIndex.TryGetValue(((FileSystem.Data.FileSystemVShellDB.MailRecord)e).MailKey, out FileSystem.Data.FileSystemVShellDB.AppEntryRecord f) || ((FileSystem.Data.FileSystemVShellDB.RecordBase)f).IsDeleted) /* not contained in the DataContext's Table */)
+               if (DataContext.MailEntries != null && (!DataContext.MailEntryIndex.TryGetValue(e.MailKey, out FileSystem.Data.FileSystemVShellDB.AppEntryRecord f) || f.IsDeleted) /* not contained in the DataContext's Table */)
                {
-                  FileSystem.UI.FileSystemVShellDB.MailNode o = new FileSystem.UI.FileSystemVShellDB.MailNode((FileSystem.Data.FileSystemVShellDB.MailRecord)e);
+                  FileSystem.UI.FileSystemVShellDB.MailNode o = new FileSystem.UI.FileSystemVShellDB.MailNode(e);
                   items.Add(o);
                   DataContext.AttachMailEntry(e);
                }
@@ -374,9 +374,9 @@ public partial class FileSystemSyncView : DependencyObject {
          {
             foreach ( FileSystem.Data.FileSystemVShellDB.ApplicationRecord e in entities)
             {
-               if (DataContext.TaskEntries != null && (!DataContext.TaskEntryIndex.TryGetValue(((FileSystem.Data.FileSystemVShellDB.FileChangeItem)e).TaskKey, out FileSystem.Data.FileSystemVShellDB.ApplicationRecord f) || ((FileSystem.Data.FileSystemVShellDB.RecordBase)f).IsDeleted) /* not contained in the DataContext's Table */)
+               if (DataContext.TaskEntries != null && (!DataContext.TaskEntryIndex.TryGetValue(((FileSystem.Data.FileSystemVShellDB.FileChangeItem)e).TaskKey, out FileSystem.Data.FileSystemVShellDB.ApplicationRecord f) || f.IsDeleted) /* not contained in the DataContext's Table */)
                {
-                  FileSystem.UI.FileSystemVShellDB.FileChangeWrapper o = new FileSystem.UI.FileSystemVShellDB.FileChangeWrapper((FileSystem.Data.FileSystemVShellDB.FileChangeItem)e);
+                  FileSystem.UI.FileSystemVShellDB.FileChangeWrapper o = new FileSystem.UI.FileSystemVShellDB.FileChangeWrapper(e);
                   items.Add(o);
                   DataContext.AttachTaskEntry(e);
                }
@@ -444,9 +444,9 @@ public partial class FileSystemSyncView : DependencyObject {
          {
             foreach ( FileSystem.Data.FileSystemVShellDB.CategoryRecord e in entities)
             {
-               if (DataContext.NoteEntries != null && (!DataContext.NoteEntryIndex.TryGetValue(((FileSystem.Data.FileSystemVShellDB.FileOwner)e).NoteKey, out FileSystem.Data.FileSystemVShellDB.CategoryRecord f) || ((FileSystem.Data.FileSystemVShellDB.RecordBase)f).IsDeleted) /* not contained in the DataContext's Table */)
+               if (DataContext.NoteEntries != null && (!DataContext.NoteEntryIndex.TryGetValue(e.NoteKey, out FileSystem.Data.FileSystemVShellDB.CategoryRecord f) || f.IsDeleted) /* not contained in the DataContext's Table */)
                {
-                  FileSystem.UI.FileSystemVShellDB.FileItem10 o = new FileSystem.UI.FileSystemVShellDB.FileItem10((FileSystem.Data.FileSystemVShellDB.FileOwner)e);
+                  FileSystem.UI.FileSystemVShellDB.FileItem10 o = new FileSystem.UI.FileSystemVShellDB.FileItem10(e);
                   items.Add(o);
                   DataContext.AttachNoteEntry(e);
                }

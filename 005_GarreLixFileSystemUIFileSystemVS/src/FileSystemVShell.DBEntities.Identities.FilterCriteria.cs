@@ -333,7 +333,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // A relation operator entry carries no field metadata (null FieldMeta). Its display
             // name ends in a dot, and IsKnownOperator and FindOperator match on that exact dotted
             // string.
-            criteriaDescriptor = new FieldDescriptor("_1261745214", "AccessIdentityRef.", (FieldMeta)null);
+            criteriaDescriptor = new FieldDescriptor("_1261745214", "AccessIdentityRef.", null);
             _filterCriteriaCollection.Add(criteriaDescriptor);
             }
 
@@ -374,7 +374,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // Dotted operator that leads into a nested EntryFilter. FindOperator must match this
             // same string.
-            criteriaDescriptor = new FieldDescriptor("_996660621", "FolderEntryRef.", (FieldMeta)null);
+            criteriaDescriptor = new FieldDescriptor("_996660621", "FolderEntryRef.", null);
             _filterCriteriaCollection.Add(criteriaDescriptor);
             }
 
@@ -412,7 +412,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             FieldDescriptor criteriaDescriptor;
 
             // Dotted operator that leads into a nested GlobalEntityFilter.
-            criteriaDescriptor = new FieldDescriptor("_1597415842", "GlobalIdentityRef.", (FieldMeta)null);
+            criteriaDescriptor = new FieldDescriptor("_1597415842", "GlobalIdentityRef.", null);
             _filterCriteriaCollection.Add(criteriaDescriptor);
             }
 
@@ -451,7 +451,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // Dotted operator that leads into a nested SecuritySystemFilter. No plain
             // PropertyExpression choice is added for this relation.
-            criteriaDescriptor = new FieldDescriptor("__1035593057", "SecuritySystemRef.", (FieldMeta)null);
+            criteriaDescriptor = new FieldDescriptor("__1035593057", "SecuritySystemRef.", null);
             _filterCriteriaCollection.Add(criteriaDescriptor);
             }
 
@@ -461,7 +461,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                 FieldDescriptor criteriaDescriptor;
 
-                criteriaDescriptor = new FieldDescriptor("(", "(", (FieldMeta)null);
+                criteriaDescriptor = new FieldDescriptor("(", "(", null);
                 criteriaDescriptor.Description = "Sub-expression";
                 _filterCriteriaCollection.Add(criteriaDescriptor);
                 }
@@ -470,7 +470,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                 FieldDescriptor criteriaDescriptor;
 
-                criteriaDescriptor = new FieldDescriptor("!", "!", (FieldMeta)null);
+                criteriaDescriptor = new FieldDescriptor("!", "!", null);
                 criteriaDescriptor.Description = "Not";
                 _filterCriteriaCollection.Add(criteriaDescriptor);
                 }
@@ -483,7 +483,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                 FieldDescriptor criteriaDescriptor;
 
-                criteriaDescriptor = new FieldDescriptor("(", "(", (FieldMeta)null);
+                criteriaDescriptor = new FieldDescriptor("(", "(", null);
                 criteriaDescriptor.Description = "Sub-expression";
                 Entries.Add(criteriaDescriptor);
                 }
@@ -880,14 +880,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             // Dotted relation operator. Its display name must match the case in IsKnownOperator
             // and FindOperator.
-            criteriaDescriptor = new FieldDescriptor("__585807202", "AccessSecurityRef.", (FieldMeta)null);
+            criteriaDescriptor = new FieldDescriptor("__585807202", "AccessSecurityRef.", null);
             _filterCriteriaCollection.Add(criteriaDescriptor);
             }
 
             {
             FieldDescriptor criteriaDescriptor;
 
-            criteriaDescriptor = new FieldDescriptor("__665001049", "SecurityDomainRef.", (FieldMeta)null);
+            criteriaDescriptor = new FieldDescriptor("__665001049", "SecurityDomainRef.", null);
             _filterCriteriaCollection.Add(criteriaDescriptor);
             }
 
@@ -896,7 +896,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                 FieldDescriptor criteriaDescriptor;
 
-                criteriaDescriptor = new FieldDescriptor("(", "(", (FieldMeta)null);
+                criteriaDescriptor = new FieldDescriptor("(", "(", null);
                 criteriaDescriptor.Description = "Sub-expression";
                 _filterCriteriaCollection.Add(criteriaDescriptor);
                 }
@@ -905,7 +905,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                 FieldDescriptor criteriaDescriptor;
 
-                criteriaDescriptor = new FieldDescriptor("!", "!", (FieldMeta)null);
+                criteriaDescriptor = new FieldDescriptor("!", "!", null);
                 criteriaDescriptor.Description = "Not";
                 _filterCriteriaCollection.Add(criteriaDescriptor);
                 }
@@ -918,7 +918,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                 FieldDescriptor criteriaDescriptor;
 
-                criteriaDescriptor = new FieldDescriptor("(", "(", (FieldMeta)null);
+                criteriaDescriptor = new FieldDescriptor("(", "(", null);
                 criteriaDescriptor.Description = "Sub-expression";
                 Entries.Add(criteriaDescriptor);
                 }
@@ -1196,7 +1196,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                 FieldDescriptor criteriaDescriptor;
 
-                criteriaDescriptor = new FieldDescriptor("(", "(", (FieldMeta)null);
+                criteriaDescriptor = new FieldDescriptor("(", "(", null);
                 criteriaDescriptor.Description = "Sub-expression";
                 _filterCriteriaCollection.Add(criteriaDescriptor);
                 }
@@ -1205,7 +1205,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                 FieldDescriptor criteriaDescriptor;
 
-                criteriaDescriptor = new FieldDescriptor("!", "!", (FieldMeta)null);
+                criteriaDescriptor = new FieldDescriptor("!", "!", null);
                 criteriaDescriptor.Description = "Not";
                 _filterCriteriaCollection.Add(criteriaDescriptor);
                 }
@@ -1217,7 +1217,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                 FieldDescriptor criteriaDescriptor;
 
-                criteriaDescriptor = new FieldDescriptor("(", "(", (FieldMeta)null);
+                criteriaDescriptor = new FieldDescriptor("(", "(", null);
                 criteriaDescriptor.Description = "Sub-expression";
                 Entries.Add(criteriaDescriptor);
                 }

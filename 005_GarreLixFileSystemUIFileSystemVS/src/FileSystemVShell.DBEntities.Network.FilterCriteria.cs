@@ -140,7 +140,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                 FieldDescriptor criteriaDescriptor;
 
-                criteriaDescriptor = new FieldDescriptor("(", "(", (FieldMeta)null);
+                criteriaDescriptor = new FieldDescriptor("(", "(", null);
                 criteriaDescriptor.Description = "Sub-expression";
                 _filterCriteriaCollection.Add(criteriaDescriptor);
                 }
@@ -149,7 +149,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                 FieldDescriptor criteriaDescriptor;
 
-                criteriaDescriptor = new FieldDescriptor("!", "!", (FieldMeta)null);
+                criteriaDescriptor = new FieldDescriptor("!", "!", null);
                 criteriaDescriptor.Description = "Not";
                 _filterCriteriaCollection.Add(criteriaDescriptor);
                 }
@@ -162,7 +162,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                 FieldDescriptor criteriaDescriptor;
 
-                criteriaDescriptor = new FieldDescriptor("(", "(", (FieldMeta)null);
+                criteriaDescriptor = new FieldDescriptor("(", "(", null);
                 criteriaDescriptor.Description = "Sub-expression";
                 Entries.Add(criteriaDescriptor);
                 }

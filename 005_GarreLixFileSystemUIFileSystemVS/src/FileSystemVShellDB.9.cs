@@ -217,7 +217,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				return (Entity != null) ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(Entity)).IsHidden : true;
+				return (Entity != null) ? Entity.IsHidden : true;
 			}
 			set
 			{
@@ -263,7 +263,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			get
 			{
-				return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(_entity)).IsStale;
+				return _entity.IsStale;
 			}
 			// Written to both the record and the dependency property so that bindings see the
 			// change. The getter reads the record.
@@ -673,7 +673,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// A deferred change started from AliasProperty's callback, so the dependency property
 			// already holds the value; only listeners are told. Any other change goes through the
 			// dispatcher to refresh the cached values.
-			if (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record)).IsDeferred)
+			if (record.IsDeferred)
 			{
 				if ((this._changedHandler != null))
 				{
@@ -695,7 +695,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				string name = e.PropertyName;
 				if ((name == "Name"))
 				{
-					if ((((string)(GetValue(NameProperty))) != ((string)(_entity.Name))))
+					if ((((string)(GetValue(NameProperty))) != _entity.Name))
 					{
 						SetValue(NameProperty, _entity.Name);
 						// _nameKey follows renames so that lazy loading uses the current name.
@@ -706,7 +706,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if ((name == "Subtitle"))
 					{
-						if ((((string)(GetValue(SubtitleProperty))) != ((string)(_entity.Subtitle))))
+						if ((((string)(GetValue(SubtitleProperty))) != _entity.Subtitle))
 						{
 							SetValue(SubtitleProperty, _entity.Subtitle);
 						}
@@ -715,7 +715,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if ((name == "Location"))
 						{
-							if ((((string)(GetValue(LocationProperty))) != ((string)(_entity.Location))))
+							if ((((string)(GetValue(LocationProperty))) != _entity.Location))
 							{
 								SetValue(LocationProperty, _entity.Location);
 							}
@@ -724,7 +724,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						{
 							if ((name == "Alias"))
 							{
-								if ((((string)(GetValue(AliasProperty))) != ((string)(_entity.Alias))))
+								if ((((string)(GetValue(AliasProperty))) != _entity.Alias))
 								{
 									SetValue(AliasProperty, _entity.Alias);
 								}
@@ -805,7 +805,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// The cached parent is reused until its record is marked stale. After that it is
 				// looked up again by the Subtitle key.
 				if (((_parent != null) 
-							&& (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(_parent.Entity)).IsStale == false)))
+							&& (_parent.Entity.IsStale == false)))
 				{
 					return _parent;
 				}

@@ -144,7 +144,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if ((this.Entity == null)) {
 					return true;
 				}
-				return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.Entity)).IsHidden;
+				return this.Entity.IsHidden;
 			}
 			set {
 				if ((this.Entity != null)) {
@@ -181,7 +181,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		
 		public bool IsDirty {
 			get {
-				return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.entity)).IsDirty;
+				return this.entity.IsDirty;
 			}
 			// The record holds the value; the dependency property is kept in step so bindings see
 			// the change.
@@ -298,8 +298,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         protected void AttachEntity(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12 value) {
             if ((this.entity != null)) {
                 System.Threading.SendOrPostCallback d = delegate(object v) {
-                    this.SetValue(FileIdProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12)(this.entity)).Label);
-                    this.entityKey = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12)(this.entity)).Label;
+                    this.SetValue(FileIdProperty, this.entity.Label);
+                    this.entityKey = this.entity.Label;
                 };
                 if (!this.Dispatcher.CheckAccess())
                     this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, d, null);
@@ -396,7 +396,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		private void OnEntityPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) {
 			GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12 item = (sender as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12);
-			if (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(item)).IsDeferred) {
+			if (item.IsDeferred) {
 				if ((this.propertyChanged != null)) {
 					this.propertyChanged(sender, e);
 				}
@@ -411,9 +411,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				// Only a Label change moves FileIdProperty and entityKey. The compare skips a
 				// SetValue when the value already matches.
 				if ((e.PropertyName == "Label")) {
-					if (((string)(this.GetValue(FileIdProperty)) != ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12)(this.entity)).Label)) {
-                        this.SetValue(FileItemDto.FileIdProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12)(this.entity)).Label);
-                        this.entityKey = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12)(this.entity)).Label;
+					if (((string)(this.GetValue(FileIdProperty)) != this.entity.Label)) {
+                        this.SetValue(FileItemDto.FileIdProperty, this.entity.Label);
+                        this.entityKey = this.entity.Label;
                     }
 				}
                 if ((this.propertyChanged != null)) {
@@ -484,7 +484,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							}
 						}
 						if ((this.entity != null)) {
-							return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord12)(this.entity)).Label;
+							return this.entity.Label;
 						}
 					}
 					return ((string)(this.GetValue(FileIdProperty)));
@@ -1251,7 +1251,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// Only marks the record dirty; nothing is written here.
         /// </summary>
         public void Commit() {
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(this.Entity)).IsDirty = true;
+            this.Entity.IsDirty = true;
 		}
     }
 }

@@ -463,7 +463,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
                // The cached link is reused until its source record reports IsModified; it is then
                // looked up again by key. A null key gives null and leaves the old cache in place.
-               if (filesCache != null && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)filesCache.Entity).IsModified)
+               if (filesCache != null && !filesCache.Entity.IsModified)
                    return filesCache;
                 else
                 {
@@ -495,7 +495,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get
 			{
                 // This uses the same cache rule as Files, keyed by Owner.
-                if (folders2Cache != null && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)folders2Cache.Entity).IsModified)
+                if (folders2Cache != null && !folders2Cache.Entity.IsModified)
                     return folders2Cache;
                 else
                 {
@@ -554,7 +554,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get
 			{
                 // This uses the same cache rule, keyed by Description2.
-                if (attachmentsCache != null && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)attachmentsCache.Source).IsModified)
+                if (attachmentsCache != null && !attachmentsCache.Source.IsModified)
                     return attachmentsCache;
                 else
                 {

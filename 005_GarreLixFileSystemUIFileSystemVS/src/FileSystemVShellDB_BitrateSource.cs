@@ -137,9 +137,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					// Expressions go to queryable sources, delegates to in-memory ones.
 					if ( result is IQueryable<ItemType> )
-					result = (IQueryable<ItemType>)((IQueryable<ItemType>)result).Where(filterExpression);
+					result = ((IQueryable<ItemType>)result).Where(filterExpression);
 					else
-					result = (IEnumerable<ItemType>)result.Where(combinedPredicate ?? predicate);
+					result = result.Where(combinedPredicate ?? predicate);
 				}
 				
 				return result;

@@ -156,9 +156,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// Queryable results take the expression for server-side filtering. Others take
 					// the delegate.
 					if ( result is IQueryable<TItem> )
-					result = (IQueryable<TItem>)((IQueryable<TItem>)result).Where(filterExpression);
+					result = ((IQueryable<TItem>)result).Where(filterExpression);
 					else
-					result = (IEnumerable<TItem>)result.Where(combinedPredicate ?? predicate);
+					result = result.Where(combinedPredicate ?? predicate);
 				}
 				
 				return result;

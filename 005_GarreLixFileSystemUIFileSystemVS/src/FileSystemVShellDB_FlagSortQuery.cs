@@ -158,9 +158,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// Queryable results get the expression so the condition can go to the
 					// database. In-memory results get the delegate.
 					if ( result is IQueryable<TItem> )
-					result = (IQueryable<TItem>)((IQueryable<TItem>)result).Where(filterExpression);
+					result = ((IQueryable<TItem>)result).Where(filterExpression);
 					else
-					result = (IEnumerable<TItem>)result.Where(combinedPredicate ?? predicate);
+					result = result.Where(combinedPredicate ?? predicate);
 				}
 				
 				return result;

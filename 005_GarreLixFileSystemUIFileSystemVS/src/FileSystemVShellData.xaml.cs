@@ -250,7 +250,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	    // The handler is attached to every collection set through SetCollection, so the sender
 	    // tells which side raised the change: the base list or one of the sorted views.
 	    Boolean fromItems = 
-		sender == (object)items;
+		sender == items;
 	    
 	    FileItem16 item;
 	    

@@ -51,16 +51,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					// paging would differ between the two source kinds.
 					if (Source is System.Linq.IQueryable<ItemType>)
 					{
-						System.Linq.IQueryable<ItemType> query = ((System.Linq.IQueryable<ItemType>)((System.Linq.IQueryable<ItemType>)Source));
+						System.Linq.IQueryable<ItemType> query = (System.Linq.IQueryable<ItemType>)Source;
 						System.Linq.Expressions.ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
 						// The parameter is cast with TypeAs to FileEntry12, and the property is
 						// found through the getter on IFileEntry. The sort key is a bool, so in
 						// ascending order false entries come first.
-						System.Linq.Expressions.MemberExpression member = System.Linq.Expressions.Expression.Property(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.TypeAs(((System.Linq.Expressions.Expression)(param)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)))), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1278711427", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] {
+						System.Linq.Expressions.MemberExpression member = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1278711427", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] {
 						}, null));
 						System.Linq.Expressions.ParameterExpression[] parameters = new System.Linq.Expressions.ParameterExpression[1];
 						parameters[0] = param;
-						items = ((System.Collections.Generic.IEnumerable<ItemType>)(System.Linq.Queryable.OrderBy(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(((System.Linq.Expressions.Expression)(member)), parameters))));
+						items = System.Linq.Queryable.OrderBy(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(member, parameters));
 					}
 					else
 					{
@@ -75,13 +75,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (Source is System.Linq.IQueryable<ItemType>)
 					{
-						System.Linq.IQueryable<ItemType> query = ((System.Linq.IQueryable<ItemType>)((System.Linq.IQueryable<ItemType>)Source));
+						System.Linq.IQueryable<ItemType> query = (System.Linq.IQueryable<ItemType>)Source;
 						System.Linq.Expressions.ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-						System.Linq.Expressions.MemberExpression member = System.Linq.Expressions.Expression.Property(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.TypeAs(((System.Linq.Expressions.Expression)(param)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)))), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1278711427", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] {
+						System.Linq.Expressions.MemberExpression member = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1278711427", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] {
 						}, null));
 						System.Linq.Expressions.ParameterExpression[] parameters = new System.Linq.Expressions.ParameterExpression[1];
 						parameters[0] = param;
-						items = ((System.Collections.Generic.IEnumerable<ItemType>)(System.Linq.Queryable.OrderByDescending(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(((System.Linq.Expressions.Expression)(member)), parameters))));
+						items = System.Linq.Queryable.OrderByDescending(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(member, parameters));
 					}
 					else
 					{
@@ -198,7 +198,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						System.Linq.Expressions.ParameterExpression[] parms =
 							new System.Linq.Expressions.ParameterExpression[1];
 						parms[0] = parm;
-						filterExpr = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(((System.Linq.Expressions.Expression)(combinedBody)), parms);
+						filterExpr = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(combinedBody, parms);
 						// combinedFunc is the in-memory twin of the combined expression. It must
 						// test the same two conditions, so that the IQueryable and IEnumerable
 						// branches below give the same rows.
@@ -274,15 +274,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (Source is System.Linq.IQueryable<ItemType>)
 					{
-						System.Linq.IQueryable<ItemType> query = ((System.Linq.IQueryable<ItemType>)((System.Linq.IQueryable<ItemType>)Source));
+						System.Linq.IQueryable<ItemType> query = (System.Linq.IQueryable<ItemType>)Source;
 						System.Linq.Expressions.ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-						System.Linq.Expressions.MemberExpression member = System.Linq.Expressions.Expression.Property(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.TypeAs(((System.Linq.Expressions.Expression)(param)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)))), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_IsReadOnly", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] {
+						System.Linq.Expressions.MemberExpression member = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_IsReadOnly", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] {
 						}, null));
 						System.Linq.Expressions.ParameterExpression[] parameters = new System.Linq.Expressions.ParameterExpression[1];
 						parameters[0] = param;
 						// With a bool key, ascending order puts writable entries (false) before
 						// read-only ones.
-						items = ((System.Collections.Generic.IEnumerable<ItemType>)(System.Linq.Queryable.OrderBy(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(((System.Linq.Expressions.Expression)(member)), parameters))));
+						items = System.Linq.Queryable.OrderBy(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(member, parameters));
 					}
 					else
 					{
@@ -294,13 +294,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (Source is System.Linq.IQueryable<ItemType>)
 					{
-						System.Linq.IQueryable<ItemType> query = ((System.Linq.IQueryable<ItemType>)((System.Linq.IQueryable<ItemType>)Source));
+						System.Linq.IQueryable<ItemType> query = (System.Linq.IQueryable<ItemType>)Source;
 						System.Linq.Expressions.ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-						System.Linq.Expressions.MemberExpression member = System.Linq.Expressions.Expression.Property(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.TypeAs(((System.Linq.Expressions.Expression)(param)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)))), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_IsReadOnly", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] {
+						System.Linq.Expressions.MemberExpression member = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_IsReadOnly", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] {
 						}, null));
 						System.Linq.Expressions.ParameterExpression[] parameters = new System.Linq.Expressions.ParameterExpression[1];
 						parameters[0] = param;
-						items = ((System.Collections.Generic.IEnumerable<ItemType>)(System.Linq.Queryable.OrderByDescending(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(((System.Linq.Expressions.Expression)(member)), parameters))));
+						items = System.Linq.Queryable.OrderByDescending(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(member, parameters));
 					}
 					else
 					{
@@ -392,7 +392,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						System.Linq.Expressions.ParameterExpression[] parms =
 							new System.Linq.Expressions.ParameterExpression[1];
 						parms[0] = parm;
-						filterExpr = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(((System.Linq.Expressions.Expression)(combinedBody)), parms);
+						filterExpr = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(combinedBody, parms);
 						combinedFunc = d => filterFunc(d) && this.FilterPredicate(d);
 					}
 					else
@@ -460,15 +460,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (Source is System.Linq.IQueryable<ItemType>)
 					{
-						System.Linq.IQueryable<ItemType> query = ((System.Linq.IQueryable<ItemType>)((System.Linq.IQueryable<ItemType>)Source));
+						System.Linq.IQueryable<ItemType> query = (System.Linq.IQueryable<ItemType>)Source;
 						System.Linq.Expressions.ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-						System.Linq.Expressions.MemberExpression member = System.Linq.Expressions.Expression.Property(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.TypeAs(((System.Linq.Expressions.Expression)(param)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)))), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1911286021", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] {
+						System.Linq.Expressions.MemberExpression member = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1911286021", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] {
 						}, null));
 						System.Linq.Expressions.ParameterExpression[] parameters = new System.Linq.Expressions.ParameterExpression[1];
 						parameters[0] = param;
 						// The key is an int, so the lambda is typed Func<ItemType, int>. A
 						// mismatched type argument makes Expression.Lambda throw.
-						items = ((System.Collections.Generic.IEnumerable<ItemType>)(System.Linq.Queryable.OrderBy(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, int>>(((System.Linq.Expressions.Expression)(member)), parameters))));
+						items = System.Linq.Queryable.OrderBy(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, int>>(member, parameters));
 					}
 					else
 					{
@@ -480,13 +480,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (Source is System.Linq.IQueryable<ItemType>)
 					{
-						System.Linq.IQueryable<ItemType> query = ((System.Linq.IQueryable<ItemType>)((System.Linq.IQueryable<ItemType>)Source));
+						System.Linq.IQueryable<ItemType> query = (System.Linq.IQueryable<ItemType>)Source;
 						System.Linq.Expressions.ParameterExpression param = System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-						System.Linq.Expressions.MemberExpression member = System.Linq.Expressions.Expression.Property(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.TypeAs(((System.Linq.Expressions.Expression)(param)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)))), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1911286021", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] {
+						System.Linq.Expressions.MemberExpression member = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.TypeAs(param, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12)), typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1911286021", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] {
 						}, null));
 						System.Linq.Expressions.ParameterExpression[] parameters = new System.Linq.Expressions.ParameterExpression[1];
 						parameters[0] = param;
-						items = ((System.Collections.Generic.IEnumerable<ItemType>)(System.Linq.Queryable.OrderByDescending(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, int>>(((System.Linq.Expressions.Expression)(member)), parameters))));
+						items = System.Linq.Queryable.OrderByDescending(query, System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, int>>(member, parameters));
 					}
 					else
 					{
@@ -578,7 +578,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						System.Linq.Expressions.ParameterExpression[] parms =
 							new System.Linq.Expressions.ParameterExpression[1];
 						parms[0] = parm;
-						filterExpr = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(((System.Linq.Expressions.Expression)(combinedBody)), parms);
+						filterExpr = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(combinedBody, parms);
 						combinedFunc = d => filterFunc(d) && this.FilterPredicate(d);
 					}
 					else

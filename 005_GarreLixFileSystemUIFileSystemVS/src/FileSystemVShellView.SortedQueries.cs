@@ -59,7 +59,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// The lambda type must match the property type, string for this column, or
 						// Expression.Lambda throws.
 						MemberExpression property = Expression.Property(Expression.TypeAs(parameter, typeof(FileEntry12)), typeof(AudioRecord).GetMethod("get___1968144817", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public, null, new Type[] {}, null));
-						ordered = queryable.OrderBy((Expression<Func<ItemType, string>>)Expression.Lambda<Func<ItemType, string>>(property, new ParameterExpression[] { parameter }));
+						ordered = queryable.OrderBy(Expression.Lambda<Func<ItemType, string>>(property, new ParameterExpression[] { parameter }));
 					}
 					else
 						ordered = Source.OrderBy(d => ((AudioRecord)(d as FileEntry12)).__1968144817);
@@ -71,7 +71,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						IQueryable<ItemType> queryable = (Source as IQueryable<ItemType>).AsQueryable();
 						ParameterExpression parameter = Expression.Parameter(typeof(ItemType), "d");
 						MemberExpression property = Expression.Property(Expression.TypeAs(parameter, typeof(FileEntry12)), typeof(AudioRecord).GetMethod("get___1968144817", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public, null, new Type[] {}, null));
-						ordered = queryable.OrderByDescending((Expression<Func<ItemType, string>>)Expression.Lambda<Func<ItemType, string>>(property, new ParameterExpression[] { parameter }));
+						ordered = queryable.OrderByDescending(Expression.Lambda<Func<ItemType, string>>(property, new ParameterExpression[] { parameter }));
 					}
 					else
 						ordered = Source.OrderByDescending(d => ((AudioRecord)(d as FileEntry12)).__1968144817);
@@ -219,7 +219,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// The lambda below must be typed int? to match this getter. A string-typed
 						// lambda would throw.
 						MemberExpression property = Expression.Property(Expression.TypeAs(parameter, typeof(FileEntry12)), typeof(AudioRecord).GetMethod("get___2001715417", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public, null, new Type[] {}, null));
-						ordered = queryable.OrderBy((Expression<Func<ItemType, int?>>)Expression.Lambda<Func<ItemType, int?>>(property, new ParameterExpression[] { parameter }));
+						ordered = queryable.OrderBy(Expression.Lambda<Func<ItemType, int?>>(property, new ParameterExpression[] { parameter }));
 					}
 					else
 						ordered = Source.OrderBy(d => ((AudioRecord)(d as FileEntry12)).__2001715417);
@@ -231,7 +231,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						IQueryable<ItemType> queryable = (Source as IQueryable<ItemType>).AsQueryable();
 						ParameterExpression parameter = Expression.Parameter(typeof(ItemType), "d");
 						MemberExpression property = Expression.Property(Expression.TypeAs(parameter, typeof(FileEntry12)), typeof(AudioRecord).GetMethod("get___2001715417", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public, null, new Type[] {}, null));
-						ordered = queryable.OrderByDescending((Expression<Func<ItemType, int?>>)Expression.Lambda<Func<ItemType, int?>>(property, new ParameterExpression[] { parameter }));
+						ordered = queryable.OrderByDescending(Expression.Lambda<Func<ItemType, int?>>(property, new ParameterExpression[] { parameter }));
 					}
 					else
 						ordered = Source.OrderByDescending(d => ((AudioRecord)(d as FileEntry12)).__2001715417);
@@ -352,7 +352,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// The getter name must exist on AudioRecord, and the lambda must be typed
 						// string to match it.
 						MemberExpression property = Expression.Property(Expression.TypeAs(parameter, typeof(FileEntry12)), typeof(AudioRecord).GetMethod("get__1879619971", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public, null, new Type[] {}, null));
-						ordered = queryable.OrderBy((Expression<Func<ItemType, string>>)Expression.Lambda<Func<ItemType, string>>(property, new ParameterExpression[] { parameter }));
+						ordered = queryable.OrderBy(Expression.Lambda<Func<ItemType, string>>(property, new ParameterExpression[] { parameter }));
 					}
 					else
 						ordered = Source.OrderBy(d => ((AudioRecord)(d as FileEntry12))._1879619971);
@@ -364,7 +364,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						IQueryable<ItemType> queryable = (Source as IQueryable<ItemType>).AsQueryable();
 						ParameterExpression parameter = Expression.Parameter(typeof(ItemType), "d");
 						MemberExpression property = Expression.Property(Expression.TypeAs(parameter, typeof(FileEntry12)), typeof(AudioRecord).GetMethod("get__1879619971", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public, null, new Type[] {}, null));
-						ordered = queryable.OrderByDescending((Expression<Func<ItemType, string>>)Expression.Lambda<Func<ItemType, string>>(property, new ParameterExpression[] { parameter }));
+						ordered = queryable.OrderByDescending(Expression.Lambda<Func<ItemType, string>>(property, new ParameterExpression[] { parameter }));
 					}
 					else
 						ordered = Source.OrderByDescending(d => ((AudioRecord)(d as FileEntry12))._1879619971);

@@ -117,7 +117,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The new filter is applied only when parsing succeeded, current still refers to
                 // the root expression, and that expression reports itself active. The previous
                 // filter is removed from SourceTemplate before it is replaced.
-                if((object)expression != null && (object)current == (object)expression && expression.IsActive)
+                if(expression != null && current == expression && expression.IsActive)
                 {
                     if(Mode != null)
                         SourceTemplate.RemoveFilter(Mode);
@@ -201,27 +201,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         private void _2131482015(FilterCriterion sender)
         {
-            if(sender == (Object)audioTitleColumn)
+            if(sender == audioTitleColumn)
             {
                 BuildFilter();
                 return;
             }
-            if(sender == (Object)audioAlbumColumn)
+            if(sender == audioAlbumColumn)
             {
                 BuildFilter();
                 return;
             }
-            if(sender == (Object)audioGenreColumn)
+            if(sender == audioGenreColumn)
             {
                 BuildFilter();
                 return;
             }
-            if(sender == (Object)audioAuthorColumn)
+            if(sender == audioAuthorColumn)
             {
                 BuildFilter();
                 return;
             }
-            if(sender == (Object)audioLengthColumn)
+            if(sender == audioLengthColumn)
             {
                 // A rule counts as a range rule when its RuleName contains "range". Otherwise the
                 // value must be empty or a single TimeSpan.
@@ -268,17 +268,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 return;
             }
-            if(sender == (Object)audioYearColumn)
+            if(sender == audioYearColumn)
             {
                 BuildFilter();
                 return;
             }
-            if(sender == (Object)nameOfFileColumn)
+            if(sender == nameOfFileColumn)
             {
                 BuildFilter();
                 return;
             }
-            if(sender == (Object)fileSizeColumn)
+            if(sender == fileSizeColumn)
             {
                 if(sender.SelectedRule == null || !sender.SelectedRule.RuleName.Contains("range"))
                 {
@@ -319,12 +319,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 return;
             }
-            if(sender == (Object)fileExtColumn)
+            if(sender == fileExtColumn)
             {
                 BuildFilter();
                 return;
             }
-            if(sender == (Object)createTimeColumn)
+            if(sender == createTimeColumn)
             {
                 if(sender.SelectedRule == null || !sender.SelectedRule.RuleName.Contains("range"))
                 {
@@ -366,7 +366,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 return;
             }
-            if(sender == (Object)lastWriteColumn)
+            if(sender == lastWriteColumn)
             {
                 if(sender.SelectedRule == null || !sender.SelectedRule.RuleName.Contains("range"))
                 {
@@ -770,7 +770,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // Added records get new items. Other records must already be indexed by caption.
                 // A record with an unknown caption is skipped; the others still reach UpdateItems.
                 if(record.Change == ChangeKind.Added)
-                    item = new DirectoryItem((IFileEntry)entry);
+                    item = new DirectoryItem(entry);
                 else if(!itemsByKey.TryGetValue(((IFileEntry)entry).Caption.ToString(), out item))
                     continue;
 

@@ -20,13 +20,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// This property is read-only. Only code that holds this key can set it, and its default is
 		/// "FolderEntry".
 		/// </summary>
-		protected static readonly System.Windows.DependencyPropertyKey IdentifierProperty = System.Windows.DependencyProperty.RegisterReadOnly("Identifier", typeof(string), typeof(GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemViewModel), new System.Windows.UIPropertyMetadata(((object)("FolderEntry"))));
+		protected static readonly System.Windows.DependencyPropertyKey IdentifierProperty = System.Windows.DependencyProperty.RegisterReadOnly("Identifier", typeof(string), typeof(GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemViewModel), new System.Windows.UIPropertyMetadata("FolderEntry"));
 
 		/// <summary>
 		/// The display mode defaults to ContentMode.Normal. This property has no callback, so
 		/// changing it never flags the record.
 		/// </summary>
-		public static readonly DependencyProperty ModeProperty = DependencyProperty.Register("Mode", typeof(GarreLix.FileSystem.UI.FileSystemVShellDB.ContentMode), typeof(GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemViewModel), new System.Windows.UIPropertyMetadata(((object)(ContentMode.Normal))));
+		public static readonly DependencyProperty ModeProperty = DependencyProperty.Register("Mode", typeof(GarreLix.FileSystem.UI.FileSystemVShellDB.ContentMode), typeof(GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemViewModel), new System.Windows.UIPropertyMetadata(ContentMode.Normal));
 
 		/// <summary>
 		/// This flag is static and shared by every instance. It is separate from
@@ -38,9 +38,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// IsExpanded and IsModified carry no change callback. Setting them leaves the stored
 		/// record untouched.
 		/// </summary>
-		public static readonly DependencyProperty IsExpandedProperty = DependencyProperty.Register("IsExpanded", typeof(bool), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(((object)(false))));
+		public static readonly DependencyProperty IsExpandedProperty = DependencyProperty.Register("IsExpanded", typeof(bool), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(false));
 
-		public static readonly DependencyProperty IsModifiedProperty = DependencyProperty.Register("IsModified", typeof(bool), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(((object)(false))));
+		public static readonly DependencyProperty IsModifiedProperty = DependencyProperty.Register("IsModified", typeof(bool), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(false));
 
 		/// <summary>
 		/// One shared instance is reused for every change notification, so no new argument object
@@ -64,7 +64,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// Edits reach the stored record only when Source is set. With no Source, the new value
 		/// stays on this object and the record is not flagged.
 		/// </summary>
-		public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register("Caption", typeof(string), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(((object)(null)), delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
+		public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register("Caption", typeof(string), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(null, delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
 			// The callback is registered only for this owner type. The cast therefore yields the
 			// model the property belongs to.
 			FileSystemViewModel model = obj as FileSystemViewModel;
@@ -86,7 +86,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// order in every callback, or changes made through the UI will not be marked on the
 		/// record.
 		/// </summary>
-		public static readonly DependencyProperty CommentProperty = DependencyProperty.Register("Comment", typeof(string), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(((object)(null)), delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
+		public static readonly DependencyProperty CommentProperty = DependencyProperty.Register("Comment", typeof(string), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(null, delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
 			FileSystemViewModel model = obj as FileSystemViewModel;
 			if (model.Source != null)
 			{
@@ -100,7 +100,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// Rank defaults to 0, not null. A freshly created model therefore reports a rank of 0
 		/// until it is set.
 		/// </summary>
-		public static readonly DependencyProperty RankProperty = DependencyProperty.Register("Rank", typeof(int), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(((object)(0)), delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
+		public static readonly DependencyProperty RankProperty = DependencyProperty.Register("Rank", typeof(int), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(0, delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
 			FileSystemViewModel model = obj as FileSystemViewModel;
 			if (model.Source != null)
 			{
@@ -110,7 +110,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}));
 
-		public static readonly DependencyProperty SubjectProperty = DependencyProperty.Register("Subject", typeof(string), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(((object)(null)), delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
+		public static readonly DependencyProperty SubjectProperty = DependencyProperty.Register("Subject", typeof(string), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(null, delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
 			FileSystemViewModel model = obj as FileSystemViewModel;
 			if (model.Source != null)
 			{
@@ -124,7 +124,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// This field is registered under the name "Modified", not "ModifiedDate". Bindings and
 		/// lookups by name must use "Modified".
 		/// </summary>
-		public static readonly DependencyProperty ModifiedDateProperty = DependencyProperty.Register("Modified", typeof(System.Nullable<System.DateTime>), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(((object)(default(System.Nullable<System.DateTime>))), delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
+		public static readonly DependencyProperty ModifiedDateProperty = DependencyProperty.Register("Modified", typeof(System.Nullable<System.DateTime>), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(default(System.Nullable<System.DateTime>), delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
 			FileSystemViewModel model = obj as FileSystemViewModel;
 			if (model.Source != null)
 			{
@@ -139,7 +139,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// Description. Bindings by name use "Description" even though the field is
 		/// LocationProperty.
 		/// </summary>
-		public static readonly DependencyProperty LocationProperty = DependencyProperty.Register("Description", typeof(string), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(((object)(null)), delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
+		public static readonly DependencyProperty LocationProperty = DependencyProperty.Register("Description", typeof(string), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(null, delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
 			FileSystemViewModel model = obj as FileSystemViewModel;
 			if (model.Source != null)
 			{
@@ -152,7 +152,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// <summary>
 		/// A null Score is a valid value, and it is also the default.
 		/// </summary>
-		public static readonly DependencyProperty ScoreProperty = DependencyProperty.Register("Score", typeof(System.Nullable<double>), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(((object)(default(System.Nullable<double>))), delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
+		public static readonly DependencyProperty ScoreProperty = DependencyProperty.Register("Score", typeof(System.Nullable<double>), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(default(System.Nullable<double>), delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
 			FileSystemViewModel model = obj as FileSystemViewModel;
 			if (model.Source != null)
 			{
@@ -166,7 +166,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// Length and AllocatedSize are nullable longs. A null value is kept as it is and passed
 		/// through unchanged.
 		/// </summary>
-		public static readonly DependencyProperty LengthProperty = DependencyProperty.Register("Length", typeof(System.Nullable<long>), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(((object)(default(System.Nullable<long>))), delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
+		public static readonly DependencyProperty LengthProperty = DependencyProperty.Register("Length", typeof(System.Nullable<long>), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(default(System.Nullable<long>), delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
 			FileSystemViewModel model = obj as FileSystemViewModel;
 			if (model.Source != null)
 			{
@@ -176,7 +176,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}));
 
-		public static readonly DependencyProperty AllocatedSizeProperty = DependencyProperty.Register("AllocatedSize", typeof(System.Nullable<long>), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(((object)(default(System.Nullable<long>))), delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
+		public static readonly DependencyProperty AllocatedSizeProperty = DependencyProperty.Register("AllocatedSize", typeof(System.Nullable<long>), typeof(FileSystemViewModel), new System.Windows.UIPropertyMetadata(default(System.Nullable<long>), delegate(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs e) {
 			FileSystemViewModel model = obj as FileSystemViewModel;
 			if (model.Source != null)
 			{

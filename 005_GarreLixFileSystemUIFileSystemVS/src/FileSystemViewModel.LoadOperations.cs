@@ -29,7 +29,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// any other code that locks that instance waits until this job finishes. Taking
 				// the lock with the ref overload means the finally block releases it only when it
 				// was really acquired.
-				global::System.Threading.Monitor.Enter((object)(acrg), ref lockTaken);
+				global::System.Threading.Monitor.Enter(acrg, ref lockTaken);
 				if(acrg.reportQueryLoaded)
 				{
 					// A synchronously completed result carries the caller's State, so the end call
@@ -85,7 +85,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if(lockTaken)
 				{
-					global::System.Threading.Monitor.Exit((object)(acrg));
+					global::System.Threading.Monitor.Exit(acrg);
 				}
 			}
 		}
@@ -119,7 +119,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			bool lockTaken = false;
 			try
 			{
-				global::System.Threading.Monitor.Enter((object)(Owner), ref lockTaken);
+				global::System.Threading.Monitor.Enter(Owner, ref lockTaken);
 				if(Owner.listLoaded)
 				{
 					var completed = new CompletedAsyncResult();
@@ -164,7 +164,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if(lockTaken)
 				{
-					global::System.Threading.Monitor.Exit((object)(Owner));
+					global::System.Threading.Monitor.Exit(Owner);
 				}
 			}
 		}
@@ -190,7 +190,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			bool lockTaken = false;
 			try
 			{
-				global::System.Threading.Monitor.Enter((object)(Owner), ref lockTaken);
+				global::System.Threading.Monitor.Enter(Owner, ref lockTaken);
 				if(Owner.treeLoaded)
 				{
 					var completed = new CompletedAsyncResult();
@@ -230,7 +230,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if(lockTaken)
 				{
-					global::System.Threading.Monitor.Exit((object)(Owner));
+					global::System.Threading.Monitor.Exit(Owner);
 				}
 			}
 		}
@@ -255,7 +255,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			bool lockTaken = false;
 			try
 			{
-				global::System.Threading.Monitor.Enter((object)(Owner), ref lockTaken);
+				global::System.Threading.Monitor.Enter(Owner, ref lockTaken);
 				if(Owner.itemsLoaded)
 				{
 					var completed = new CompletedAsyncResult();
@@ -294,7 +294,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if(lockTaken)
 				{
-					global::System.Threading.Monitor.Exit((object)(Owner));
+					global::System.Threading.Monitor.Exit(Owner);
 				}
 			}
 		}
@@ -319,7 +319,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			bool lockTaken = false;
 			try
 			{
-				global::System.Threading.Monitor.Enter((object)(Owner), ref lockTaken);
+				global::System.Threading.Monitor.Enter(Owner, ref lockTaken);
 				if(Owner.gridLoaded)
 				{
 					var completed = new CompletedAsyncResult();
@@ -352,7 +352,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if(lockTaken)
 				{
-					global::System.Threading.Monitor.Exit((object)(Owner));
+					global::System.Threading.Monitor.Exit(Owner);
 				}
 			}
 		}
@@ -377,7 +377,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			bool lockTaken = false;
 			try
 			{
-				global::System.Threading.Monitor.Enter((object)(Owner), ref lockTaken);
+				global::System.Threading.Monitor.Enter(Owner, ref lockTaken);
 				if(Owner.filterLoaded)
 				{
 					var completed = new CompletedAsyncResult();
@@ -410,7 +410,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if(lockTaken)
 				{
-					global::System.Threading.Monitor.Exit((object)(Owner));
+					global::System.Threading.Monitor.Exit(Owner);
 				}
 			}
 		}
@@ -435,7 +435,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			bool lockTaken = false;
 			try
 			{
-				global::System.Threading.Monitor.Enter((object)(Owner), ref lockTaken);
+				global::System.Threading.Monitor.Enter(Owner, ref lockTaken);
 				if(Owner.sortLoaded)
 				{
 					var completed = new CompletedAsyncResult();
@@ -470,7 +470,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if(lockTaken)
 				{
-					global::System.Threading.Monitor.Exit((object)(Owner));
+					global::System.Threading.Monitor.Exit(Owner);
 				}
 			}
 		}
@@ -495,7 +495,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			bool lockTaken = false;
 			try
 			{
-				global::System.Threading.Monitor.Enter((object)(Owner), ref lockTaken);
+				global::System.Threading.Monitor.Enter(Owner, ref lockTaken);
 				if(Owner.groupLoaded)
 				{
 					var completed = new CompletedAsyncResult();
@@ -530,7 +530,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if(lockTaken)
 				{
-					global::System.Threading.Monitor.Exit((object)(Owner));
+					global::System.Threading.Monitor.Exit(Owner);
 				}
 			}
 		}
@@ -555,7 +555,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			bool lockTaken = false;
 			try
 			{
-				global::System.Threading.Monitor.Enter((object)(Owner), ref lockTaken);
+				global::System.Threading.Monitor.Enter(Owner, ref lockTaken);
 				if(Owner.pagerLoaded)
 				{
 					var completed = new CompletedAsyncResult();
@@ -590,7 +590,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if(lockTaken)
 				{
-					global::System.Threading.Monitor.Exit((object)(Owner));
+					global::System.Threading.Monitor.Exit(Owner);
 				}
 			}
 		}
@@ -615,7 +615,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			bool lockTaken = false;
 			try
 			{
-				global::System.Threading.Monitor.Enter((object)(Owner), ref lockTaken);
+				global::System.Threading.Monitor.Enter(Owner, ref lockTaken);
 				// If the refreshed flag is found set after the lock is taken, EndRefresh is called
 				// with a completed result instead of rebuilding the cache.
 				if(Owner.cacheRefreshed)
@@ -651,7 +651,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				if(lockTaken)
 				{
-					global::System.Threading.Monitor.Exit((object)(Owner));
+					global::System.Threading.Monitor.Exit(Owner);
 				}
 			}
 		}

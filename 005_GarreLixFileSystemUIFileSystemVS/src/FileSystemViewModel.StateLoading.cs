@@ -37,7 +37,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// The items are the catalogue's ExtFolderFileNodes narrowed to FileEntry10 by
 				// OfType, so records of other kinds in the same list never reach this view.
-				auditCache.ItemsSource = ((IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemItem>)(Source as GarreLix.FileSystem.Data.FileSystemVShellDB.CacheItem).ExtFolderFileNodes).OfType<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry10>();
+				auditCache.ItemsSource = (Source as Data.FileSystemVShellDB.CacheItem).ExtFolderFileNodes.OfType<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry10>();
 			}
 			auditCache.Reload();
 		}
@@ -152,7 +152,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (FileSystemSyncView.IsInitialized)
 			{
 				// Narrows the shared ExtFolderFileNodes to FileEntry12 records for this list.
-				customAudioStreamCache.ItemSource = ((IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemItem>)(Source as GarreLix.FileSystem.Data.FileSystemVShellDB.CacheItem).ExtFolderFileNodes).OfType<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12>();
+				customAudioStreamCache.ItemSource = (Source as Data.FileSystemVShellDB.CacheItem).ExtFolderFileNodes.OfType<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry12>();
 			}
 			customAudioStreamCache.Reload();
 		}
@@ -252,7 +252,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (FileSystemSyncView.IsInitialized)
 			{
 				// Narrows the shared ExtFolderFileNodes to FileItem records.
-				customVideoStreamCache.ItemsSource = ((IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemItem>)(Source as GarreLix.FileSystem.Data.FileSystemVShellDB.CacheItem).ExtFolderFileNodes).OfType<GarreLix.FileSystem.Data.FileSystemVShellDB.FileItem>();
+				customVideoStreamCache.ItemsSource = (Source as Data.FileSystemVShellDB.CacheItem).ExtFolderFileNodes.OfType<GarreLix.FileSystem.Data.FileSystemVShellDB.FileItem>();
 			}
 			customVideoStreamCache.Reload();
 		}
@@ -351,7 +351,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (FileSystemSyncView.IsInitialized)
 			{
 				// Narrows the shared ExtFolderFileNodes to FileEntry2 records.
-				eMailCache.ItemsSource = ((IEnumerable<GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemItem>)(Source as GarreLix.FileSystem.Data.FileSystemVShellDB.CacheItem).ExtFolderFileNodes).OfType<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry2>();
+				eMailCache.ItemsSource = (Source as Data.FileSystemVShellDB.CacheItem).ExtFolderFileNodes.OfType<GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry2>();
 			}
 			eMailCache.Reload();
 		}
@@ -448,7 +448,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				};
 				List<IDocumentEntity> entities = new List<IDocumentEntity>();
 				foreach (IPagedDocument source in sources)
-					entities.AddRange((IEnumerable<IDocumentEntity>)source.GetDocuments());
+					entities.AddRange(source.GetDocuments());
 				// The extended file-kind lists are only gathered when the sync view is not
 				// initialized. Once it is initialized, their records are reached through
 				// ExtFolderFileNodes instead.
@@ -476,12 +476,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						ExtFileEMails
 					};
 					foreach (IPagedDocument source in sources)
-						entities.AddRange((IEnumerable<IDocumentEntity>)source.GetDocuments());
+						entities.AddRange(source.GetDocuments());
 				}
 				// Files and folders are appended last, after the table lists and any extended
 				// lists.
-				entities.AddRange((IEnumerable<IDocumentEntity>)Files2.GetDocuments());
-				entities.AddRange((IEnumerable<IDocumentEntity>)Folders.GetDocuments());
+				entities.AddRange(Files2.GetDocuments());
+				entities.AddRange(Folders.GetDocuments());
 				return entities.ToArray();
 			}
 		}

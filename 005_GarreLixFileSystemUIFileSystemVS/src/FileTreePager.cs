@@ -645,9 +645,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     item.DataSource = ReferenceRowSource;
                 else
                     item.DataSource = FileRowSource;
-                bool added = ((RecordBase)item.Entity).Kind == ChangeKind.Added;
-                bool modified = ((RecordBase)item.Entity).Kind == ChangeKind.Modified;
-                bool deleted = ((RecordBase)item.Entity).Kind == ChangeKind.Deleted;
+                bool added = item.Entity.Kind == ChangeKind.Added;
+                bool modified = item.Entity.Kind == ChangeKind.Modified;
+                bool deleted = item.Entity.Kind == ChangeKind.Deleted;
                 if (added || modified || deleted)
                 {
                     // Observers are weak references, so collected hosts are skipped rather than
@@ -709,7 +709,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 FileEntryViewModel2 item;
                 // Added records get a new item. Other records must already be cached; one that
                 // is not cached is skipped, and the rest of the batch is still notified.
-                if (((RecordBase)change).Kind == ChangeKind.Added)
+                if (change.Kind == ChangeKind.Added)
                     item = new FileEntryViewModel2(change);
                 else if (!itemCache.TryGetValue(CacheKey(change.Label, change._926144126), out item))
                     continue;
@@ -748,7 +748,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
-                    Reload((FilterExpression)null);
+                    Reload(null);
                     Title = "";
                 }
             }
@@ -1089,7 +1089,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private int GetNextPageIndex()
         {
             if (!Dispatcher.CheckAccess())
-                return (int)Dispatcher.Invoke(new PageIndexGetter(GetNextPageIndex), (object[])null);
+                return (int)Dispatcher.Invoke(new PageIndexGetter(GetNextPageIndex), null);
             int next = 0;
             if (visiblePages == null)
                 visiblePages = new ObservableCollection<VShellFileList>();
@@ -1254,7 +1254,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private VShellFileList CreatePage()
         {
             if (!Dispatcher.CheckAccess())
-                return (VShellFileList)Dispatcher.Invoke(new PageFactory(CreatePage), (object[])null);
+                return (VShellFileList)Dispatcher.Invoke(new PageFactory(CreatePage), null);
             return new VShellFileList();
         }
 
@@ -1326,7 +1326,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (FileChangeSource record in records)
             {
                 FileEntryViewModel2 item;
-                if (((RecordBase)record).IsPinned)
+                if (record.IsPinned)
                 {
                     string key = CacheKey(record.Label, record._926144126);
                     if (itemCache.TryGetValue(key, out item))
@@ -1434,7 +1434,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private static Expression<Func<TItem, string>> BuildSortKey<TEntity, TItem>(SortContext context, string member)
         {
             ParameterExpression parameter = context.CachedParameter == null ? Expression.Parameter(typeof(TEntity), "d") : context.CachedParameter;
-            Expression source = context.CachedMemberSource == null ? (Expression)parameter : context.CachedMemberSource;
+            Expression source = context.CachedMemberSource == null ? parameter : context.CachedMemberSource;
             return Expression.Lambda(Expression.PropertyOrField(source, member), parameter) as Expression<Func<TItem, string>>;
         }
 

@@ -87,7 +87,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // leaves it and its handler as they were. Neither reaches OnEntityChanged.
                 if (val != null)
                 {
-                    record = val as CG.FileRecord29;
+                    record = val;
                     if (record != null) record.PropertyChanged += _delChanged;
                     OnEntityChanged(record);
                 }

@@ -120,7 +120,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public int PageCount {
 			get {
 				DispatcherOperationCallback Callback = delegate(object v) {
-					return (object)((int)GetValue(PageCountProperty));
+					return (int)GetValue(PageCountProperty);
 				};
 				if (!
 					this.Dispatcher.CheckAccess())
@@ -707,9 +707,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if (!FileSystemSyncView.IsInitialized)
 					row.DataContext = FolderProvider;
 				else row.DataContext = NoteProvider;
-				bool added = ((RecordBase)row.Source).Change == ChangeKind.Added;
-				bool updated = ((RecordBase)row.Source).Change == ChangeKind.Updated;
-				bool deleted = ((RecordBase)row.Source).Change == ChangeKind.Deleted;
+				bool added = row.Source.Change == ChangeKind.Added;
+				bool updated = row.Source.Change == ChangeKind.Updated;
+				bool deleted = row.Source.Change == ChangeKind.Deleted;
 				if (added || updated || deleted) {
 					foreach (WeakReference trw in Observers) {
 						if (!trw.IsAlive || trw.Target == null) continue;
@@ -754,7 +754,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			Row v;
 			foreach (RecordBase record in records) {
 				ItemSummary2 summary = (ItemSummary2)(object)record;
-				if (((RecordBase)summary).Change == ChangeKind.Added)
+				if (summary.Change == ChangeKind.Added)
 					v = new Row(summary);
 				else
 					if (!trackedRows.TryGetValue(summary._73495553.ToString(), out v)) continue;
@@ -789,7 +789,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				if (value != null) {
 					Reload(ActiveFilter);
 				} else {
-					Reload((FilterExpression)null);
+					Reload(null);
 					Title = "";
 				}
 			}
@@ -1130,7 +1130,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		private int NextPageIndex() {
 			if (!this.Dispatcher.CheckAccess())
-				return (int)this.Dispatcher.Invoke(new NextPageIndexDelegate(NextPageIndex), (object[])null);
+				return (int)this.Dispatcher.Invoke(new NextPageIndexDelegate(NextPageIndex), null);
 			else {
 				int First = 0;
 				if (visiblePages == null)
@@ -1242,7 +1242,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					// A pinned entity reuses its tracked Row and only has its entity replaced, so
 					// existing bindings to that Row stay valid. Only new keys are added to
 					// trackedRows.
-					if (((RecordBase)t).IsPinned) {
+					if (t.IsPinned) {
 						if (trackedRows.TryGetValue(t._73495553.ToString(), out field))
 							field.Source = t;
 						else
@@ -1343,7 +1343,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		private
 		ItemListViewModel CreatePage() {
-			if (!this.Dispatcher.CheckAccess()) return (ItemListViewModel)this.Dispatcher.Invoke(new CreatePageDelegate(CreatePage), (object[])null);
+			if (!this.Dispatcher.CheckAccess()) return (ItemListViewModel)this.Dispatcher.Invoke(new CreatePageDelegate(CreatePage), null);
 			return new ItemListViewModel();
 		}
 
@@ -1386,7 +1386,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			}
 			Row field;
 			foreach (ItemOptions t in current) {
-				if (((RecordBase)t).IsPinned) {
+				if (t.IsPinned) {
 					if (trackedRows.TryGetValue(t._73495553.ToString(), out field))
 						field.Source = t;
 					else
@@ -1458,7 +1458,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		SetAutoSave(bool commit) {
 			FileSystemSyncView.ActiveNotePage = new FolderEntryNotePage();
 			if (!commit)
-				FileSystemVShellDataContext.Instance.NoteSummaries = (ConcurrentBag<ItemSummary2>)null;
+				FileSystemVShellDataContext.Instance.NoteSummaries = null;
 			else {
 				foreach (Row field in this.Rows) {
 					field.Commit();
@@ -1766,8 +1766,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							} else {
 								if (Prefix) {
 									string
-									inner = node.Child.Query.GetFieldPath((RecordBase)field, node.Child, false, ref depth, ref resolved, out isMember, out success); if (isMember) gfield = string.Format("{0}.{1}", "_2049591891", inner); else gfield = inner;
-								} else gfield = node.Child.Query.GetFieldPath((RecordBase)field, node.Child, false, ref depth, ref resolved, out isMember, out success);
+									inner = node.Child.Query.GetFieldPath(field, node.Child, false, ref depth, ref resolved, out isMember, out success); if (isMember) gfield = string.Format("{0}.{1}", "_2049591891", inner); else gfield = inner;
+								} else gfield = node.Child.Query.GetFieldPath(field, node.Child, false, ref depth, ref resolved, out isMember, out success);
 							}
 						} else {
 							if (((object)field as ItemDetail2)._679058750 == null) {
@@ -1777,8 +1777,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							} else {
 								if (Prefix) {
 									string
-									inner = node.Child.Query.GetFieldPath((RecordBase)field, node.Child, false, ref depth, ref resolved, out isMember, out success); if (isMember) gfield = string.Format("{0}.{1}", "_2049591891", inner); else gfield = inner;
-								} else gfield = node.Child.Query.GetFieldPath((RecordBase)field, node.Child, false, ref depth, ref resolved, out isMember, out success);
+									inner = node.Child.Query.GetFieldPath(field, node.Child, false, ref depth, ref resolved, out isMember, out success); if (isMember) gfield = string.Format("{0}.{1}", "_2049591891", inner); else gfield = inner;
+								} else gfield = node.Child.Query.GetFieldPath(field, node.Child, false, ref depth, ref resolved, out isMember, out success);
 							}
 						}
 						if (!success) return null;
@@ -1793,13 +1793,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						if (FileSystemSyncView.IsInitialized) {
 							if (Prefix) {
 								string
-								inner = node.Child.Query.GetFieldPath((RecordBase)field, node.Child, false, ref depth, ref resolved, out isMember, out success); if (isMember) gfield = string.Format("{0}.{1}", "_2049591891", inner); else gfield = inner;
-							} else gfield = node.Child.Query.GetFieldPath((RecordBase)field, node.Child, false, ref depth, ref resolved, out isMember, out success);
+								inner = node.Child.Query.GetFieldPath(field, node.Child, false, ref depth, ref resolved, out isMember, out success); if (isMember) gfield = string.Format("{0}.{1}", "_2049591891", inner); else gfield = inner;
+							} else gfield = node.Child.Query.GetFieldPath(field, node.Child, false, ref depth, ref resolved, out isMember, out success);
 						} else {
 							if (Prefix) {
 								string
-								inner = node.Child.Query.GetFieldPath((RecordBase)field, node.Child, false, ref depth, ref resolved, out isMember, out success); if (isMember) gfield = string.Format("{0}.{1}", "_2049591891", inner); else gfield = inner;
-							} else gfield = node.Child.Query.GetFieldPath((RecordBase)field, node.Child, false, ref depth, ref resolved, out isMember, out success);
+								inner = node.Child.Query.GetFieldPath(field, node.Child, false, ref depth, ref resolved, out isMember, out success); if (isMember) gfield = string.Format("{0}.{1}", "_2049591891", inner); else gfield = inner;
+							} else gfield = node.Child.Query.GetFieldPath(field, node.Child, false, ref depth, ref resolved, out isMember, out success);
 						}
 						if (!success) return null;
 						return gfield;
@@ -2034,7 +2034,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 				ItemSummary2 summary;
 				if (baseFilter == null) {
 					if (FileSystemSyncView.IsInitialized) {
-						if (FileSystemVShellDataContext.Instance.NoteIndex.TryGetValue(key, out summary) && !((RecordBase)summary)._52993035) return summary;
+						if (FileSystemVShellDataContext.Instance.NoteIndex.TryGetValue(key, out summary) && !summary._52993035) return summary;
 					} else
 						found = Source.Where(d => d._73495553 == key && !d._52993035).SingleOrDefault();
 				} else {

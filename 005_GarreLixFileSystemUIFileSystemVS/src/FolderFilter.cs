@@ -59,13 +59,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // Detached nodes, created for reference navigation, get no grouping or negation terms.
             if(!isDetached)
             {
-                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "(", ((GarreLix.FileSystem.UI.FileSystemVShellDB.FieldMeta)(null))));
+                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "(", null));
                 vld.Description = "Sub-expression";
                 this.grammarItems.Add(vld);
             }
             if(!isDetached)
             {
-                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "!", ((GarreLix.FileSystem.UI.FileSystemVShellDB.FieldMeta)(null))));
+                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "!", null));
                 vld.Description = "Not";
                 this.grammarItems.Add(vld);
             }
@@ -73,7 +73,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             this.Entries = new System.Collections.ObjectModel.ObservableCollection<GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor>();
             if(!isDetached)
             {
-                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "(", ((GarreLix.FileSystem.UI.FileSystemVShellDB.FieldMeta)(null))));
+                vld = (new GarreLix.FileSystem.UI.FileSystemVShellDB.FieldDescriptor("", "(", null));
                 vld.Description = "Sub-expression";
                 this.Entries.Add(vld);
             }
@@ -202,7 +202,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     reference = System.Linq.Expressions.Expression.PropertyOrField(reference, "_586863989");
                 }
                 expr = this.accessAccountRefFilter.ToExpression(System.Linq.Expressions.Expression.PropertyOrField(source, "_586863989"), reference, describe, out tempMbrName);
-                description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("AccessAccountRef", ((string)(null))), tempMbrName) : "");
+                description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("AccessAccountRef", null), tempMbrName) : "");
                 return expr;
             }
             else
@@ -214,7 +214,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         reference = System.Linq.Expressions.Expression.PropertyOrField(reference, "__925321253");
                     }
                     expr = this.folderLinkRefFilter.ToExpression(System.Linq.Expressions.Expression.PropertyOrField(source, "__925321253"), reference, describe, out tempMbrName);
-                    description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("FolderLinkRef", ((string)(null))), tempMbrName) : "");
+                    description = (describe ? string.Format(GarreLix.FileSystem.UI.FileSystemVShellDB.Resources.StringResources.MemberAccessFmt, GarreLix.FileSystem.UI.FileSystemVShellDB.QueryParser.GetResourceString("FolderLinkRef", null), tempMbrName) : "");
                     return expr;
                 }
                 else

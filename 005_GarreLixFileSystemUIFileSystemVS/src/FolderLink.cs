@@ -36,14 +36,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             typeof(string),
             typeof(FolderLink),
             new UIPropertyMetadata(
-                (string)null,
+                null,
                 delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
                 {
                     FolderLink d = obj as FolderLink;
                     if (d.Entity == null) return;
-                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d.Entity).IsDeferred = true;
+                    d.Entity.IsDeferred = true;
                     d.Name = (string)e.NewValue;
-                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)d.Entity).IsDeferred = false;
+                    d.Entity.IsDeferred = false;
                 }
             )
         );
@@ -151,14 +151,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public bool IsVisible
         {
-            get { return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden : true; }
-            set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden = value; }
+            get { return Entity != null ? Entity.IsHidden : true; }
+            set { if (Entity != null) Entity.IsHidden = value; }
         }
 
         public bool IsEntityLoaded
         {
-            get { return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsPinned : true; }
-            set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsPinned = value; }
+            get { return Entity != null ? Entity.IsPinned : true; }
+            set { if (Entity != null) Entity.IsPinned = value; }
         }
 
         public bool IsChecked
@@ -169,10 +169,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public bool IsCommitted
         {
-            get { return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)boundEntity).IsCommitted; }
+            get { return boundEntity.IsCommitted; }
             set
             {
-                ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)boundEntity).IsCommitted = value;
+                boundEntity.IsCommitted = value;
                 SetValue(IsCommittedProperty, value);
             }
         }
@@ -300,7 +300,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private void OnEntityPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             GarreLix.FileSystem.Data.FileSystemVShellDB.TokenRecord record = sender as GarreLix.FileSystem.Data.FileSystemVShellDB.TokenRecord;
-            if (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)record).IsDeferred)
+            if (record.IsDeferred)
             {
                 if (PropertyChanged != null) PropertyChanged(sender, e);
             }
@@ -634,7 +634,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         return;
                     }
 
-                    dispatcher.Invoke((Action)delegate
+                    dispatcher.Invoke(delegate
                     {
                         this.filesCollection = new ColumnSort();
                     });
@@ -785,7 +785,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         return;
                     }
 
-                    dispatcher.Invoke((Action)delegate
+                    dispatcher.Invoke(delegate
                     {
                         this.foldersCollection = new EntryQueryView();
                     });
@@ -1206,7 +1206,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void Commit()
         {
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsCommitted = true;
+            Entity.IsCommitted = true;
         }
 
         #endregion StanderdProperty

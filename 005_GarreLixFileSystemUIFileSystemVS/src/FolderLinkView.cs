@@ -571,7 +571,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (FileFilterOption record in records)
             {
                 BindingArgs item;
-                if (((RecordBase)record).Change == ChangeKind.Insert) item = new BindingArgs(record);
+                if (record.Change == ChangeKind.Insert) item = new BindingArgs(record);
                 else if (!itemCache.TryGetValue(record._1154551507.ToString(), out item)) continue;
 
                 item.IsModified = true;
@@ -1228,7 +1228,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             var items = new List<FileItem14>();
             foreach (FileEntry11 record in records)
             {
-                var item = new FileItem14((FileRecord17)record);
+                var item = new FileItem14(record);
                 item.IsModified = true;
                 FileItem14.HasChanges = true;
                 items.Add(item);
@@ -1832,7 +1832,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // In sync mode without a scope, the lookup uses the in-memory link index
                         // instead of querying Source.
-                        if (FileSystemVShellDataContext.Current.LinkIndex.TryGetValue(id, out link) && !((RecordBase)link)._52993035) return link;
+                        if (FileSystemVShellDataContext.Current.LinkIndex.TryGetValue(id, out link) && !link._52993035) return link;
                     }
                     else found = Source.Where(d => d._1154551507 == id && !d._52993035).SingleOrDefault();
                 }
@@ -1846,7 +1846,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         // The scope predicate also applies to index hits, so records outside the
                         // scope are not found.
-                        if (FileSystemVShellDataContext.Current.LinkIndex.TryGetValue(id, out link) && !((RecordBase)link)._52993035 &&
+                        if (FileSystemVShellDataContext.Current.LinkIndex.TryGetValue(id, out link) && !link._52993035 &&
                             scopePredicate((object)link as ItemType)) return link;
                     }
                     else found = Source.Where(d => d._1154551507 == id && !d._52993035).SingleOrDefault();

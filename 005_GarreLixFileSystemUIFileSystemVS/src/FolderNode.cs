@@ -468,7 +468,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					}
 					case "_557062667":{
 						byte[] payloadState =(byte[])GetValue(PayloadProperty);
-						byte[] newStateProp =(byte[]) (entity.Payload != null ? entity.Payload.ToArray() : null);
+						byte[] newStateProp = entity.Payload != null ? entity.Payload.ToArray() : null;
 						if(payloadState != newStateProp) {
 							SetValue(PayloadProperty, entity.Payload != null ? entity.Payload.ToArray() : null);
 						} break;
@@ -968,7 +968,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		public EntityViewModel Domains {
 			get {
-				if (domains != null && !(domains.CurrentEntity as RecordBase).IsStale)
+				if (domains != null && !domains.CurrentEntity.IsStale)
 					return domains;
 				else if (Label == null) return null;
 				else {
@@ -1013,7 +1013,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		public DbItem Folder {
 			get {
-				if (folder != null && !(folder.Entity as RecordBase).IsStale)
+				if (folder != null && !folder.Entity.IsStale)
 					return folder;
 				else if (Description == null) return null;
 				else {
@@ -1035,7 +1035,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		/// </summary>
 		public ConfigArgs Category {
 			get {
-				if (category != null && !(category.Entity as RecordBase).IsStale)
+				if (category != null && !category.Entity.IsStale)
 					return category;
 				else {
 					category = FileSystemSyncView.CategoriesSource.GetItemByKey(Code);

@@ -358,30 +358,30 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                     (AppendResult)new AssocIdSortNode<FileEntry11>(false, false, false), 0);
                 pathNodes.Add(node);
 
-                node = new FileNode((IQueryCopy)new BasePathSortedProvider<FileEntry11>(new string[1] { "AssocID" }),
-                                    (AppendResult)new BasePathSortNode<FileEntry11>(true, false, false), 2);
+                node = new FileNode(new BasePathSortedProvider<FileEntry11>(new string[1] { "AssocID" }),
+                                    new BasePathSortNode<FileEntry11>(true, false, false), 2);
                 sortedNodes.Add(node);
 
-                sortedNodes.Add(new FileNode((IQueryCopy)new AssocSelectProvider<FileEntry11>(pathNodes.ToArray()),
-                                    (AppendResult)new AccessAccountRefSortNode<FileEntry11>(false, false, false), 3));
+                sortedNodes.Add(new FileNode(new AssocSelectProvider<FileEntry11>(pathNodes.ToArray()),
+                                    new AccessAccountRefSortNode<FileEntry11>(false, false, false), 3));
 
-                sortedNodes.Add(new FileNode((IQueryCopy)new BasePathSelectProvider<FileEntry11>(pathNodes.ToArray()),
-                                    (AppendResult)new FolderLinkRefSortNode<FileEntry11>(false, false, false), 4));
+                sortedNodes.Add(new FileNode(new BasePathSelectProvider<FileEntry11>(pathNodes.ToArray()),
+                                    new FolderLinkRefSortNode<FileEntry11>(false, false, false), 4));
 
                 // The CurrentTable node is added only when asked for. The linked-reference sort
                 // nodes ask for it when they build their own trees.
                 if (withCurrentTable)
-                    sortedNodes.Add(new FileNode((IQueryCopy)new ArrayProvider(pathNodes.ToArray()),
-                                        (AppendResult)new CurrentTableSortNode<FileEntry11>(), 5));
+                    sortedNodes.Add(new FileNode(new ArrayProvider(pathNodes.ToArray()),
+                                        new CurrentTableSortNode<FileEntry11>(), 5));
             }
             else
             {
-                node = new FileNode((IQueryCopy)new AssocSortedProvider<LegacyFolderRecord>(new string[0]),
-                                    (AppendResult)new AssocIdSortNode<LegacyFolderRecord>(false, false, false), 0);
+                node = new FileNode(new AssocSortedProvider<LegacyFolderRecord>(new string[0]),
+                                    new AssocIdSortNode<LegacyFolderRecord>(false, false, false), 0);
                 pathNodes.Add(node);
 
-                node = new FileNode((IQueryCopy)new BasePathSortedProvider<LegacyFolderRecord>(new string[1] { "AssocID" }),
-                                    (AppendResult)new BasePathSortNode<LegacyFolderRecord>(true, false, false), 2);
+                node = new FileNode(new BasePathSortedProvider<LegacyFolderRecord>(new string[1] { "AssocID" }),
+                                    new BasePathSortNode<LegacyFolderRecord>(true, false, false), 2);
                 sortedNodes.Add(node);
             }
         }
@@ -419,7 +419,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryToken root = new RootToken();
                 int i = 0;
                 int len = 0;
-                QueryParser.SkipWhitespace(0, text, (List<QueryToken>)null, true, ref len);
+                QueryParser.SkipWhitespace(0, text, null, true, ref len);
                 i += len;
                 QueryToken.Mode = QueryToken.ParseMode.Strict;
                 int priority;
@@ -879,7 +879,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
-                    Reload((FilterExpression)null);
+                    Reload(null);
                     Title = "";
                 }
             }

@@ -39,7 +39,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         /// The DependencyProperty for "PageCount" path.  This property allows the control to participate in advanced WPF behaviors like animations, styles, data binding, etc...
         /// <seealso cref="PageCount"/>
         /// </summary>
-        public static readonly System.Windows.DependencyProperty PageCountProperty = System.Windows.DependencyProperty.Register("PageCount", typeof(int), typeof(FileMessageViewModel), new System.Windows.UIPropertyMetadata((int)(0), delegate(System.Windows.DependencyObject o, System.Windows.DependencyPropertyChangedEventArgs e) {
+        public static readonly System.Windows.DependencyProperty PageCountProperty = System.Windows.DependencyProperty.Register("PageCount", typeof(int), typeof(FileMessageViewModel), new System.Windows.UIPropertyMetadata(0, delegate(System.Windows.DependencyObject o, System.Windows.DependencyPropertyChangedEventArgs e) {
                     ((FileMessageViewModel)(o)).PageCount = ((int)(e.NewValue));
                 }));
         
@@ -148,9 +148,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     FileMessageViewModel.itemsByKey.Add(record.Label.ToString(), item);
                 }
                 item.WeakEntity = this.Provider;
-                bool inserted = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(item.Record)).Change == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Insert);
-                bool updated = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(item.Record)).Change == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Update);
-                bool deleted = (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(item.Record)).Change == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Delete);
+                bool inserted = (item.Record.Change == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Insert);
+                bool updated = (item.Record.Change == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Update);
+                bool deleted = (item.Record.Change == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Delete);
                 if ((inserted || (updated || deleted))) {
                     foreach (System.WeakReference reference in this.Observers) {
                         // Observers are weak references, so hosts that are gone are skipped rather
@@ -213,11 +213,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase record in records) {
                     GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry6 entry = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry6)(record));
                     GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem4 item;
-                    if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(entry)).Change == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Insert)) {
+                    if ((entry.Change == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Insert)) {
                         item = FileMessageViewModel.WrapRecord(entry);
                     }
                     else {
-                        if ((FileMessageViewModel.itemsByKey.TryGetValue(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)(entry)).Label.ToString(), out item) == false)) {
+                        if ((FileMessageViewModel.itemsByKey.TryGetValue(entry.Label.ToString(), out item) == false)) {
                             continue;
                         }
                     }
@@ -252,7 +252,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     this.Reload(this.CurrentSource);
                 }
                 else {
-                    this.Reload(((GarreLix.FileSystem.UI.FileSystemVShellDB.FilterExpression)(null)));
+                    this.Reload(null);
                     this.Title = "";
                 }
             }
@@ -679,7 +679,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     // items.
                     entries = System.Linq.Enumerable.Take(entries, this.CurrentPageIndex);
                     foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry6 entry in entries) {
-                        records.Add(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)(entry)));
+                        records.Add(entry);
                     }
                     if ((records.Count == 0)) {
                         return false;
@@ -700,7 +700,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         // Pinned records share one item per label in the static itemsByKey cache,
                         // so an item already shown keeps its identity and only gets the new
                         // record; unpinned records always get a fresh item.
-                        if ((((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record)).IsPinned == true)) {
+                        if ((record.IsPinned == true)) {
                             if ((FileMessageViewModel.itemsByKey.TryGetValue(record.Label.ToString(), out item) == true)) {
                                 item.Record = record;
                             }
@@ -840,11 +840,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 return;
             }
             foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.FileEntry6 entry in target.Entries) {
-                records.Add(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14)(entry)));
+                records.Add(entry);
             }
             foreach (GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord14 record in records) {
                 GarreLix.FileSystem.UI.FileSystemVShellDB.FileItem4 item;
-                if (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)(record)).IsPinned) {
+                if (record.IsPinned) {
                     if ((FileMessageViewModel.itemsByKey.TryGetValue(record.Label.ToString(), out item) == true)) {
                         item.Record = record;
                     }

@@ -42,7 +42,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        field    =  new FieldDescriptor2(typeof (GroupInfo),typeof (string),"__477368715","GlobalID",false,false);}
              
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("__477368715","GlobalID" , (FieldMeta)field);
+                item  = new FieldDescriptor ("__477368715","GlobalID" , field);
                 _fields.Add (item);
             }
             {
@@ -53,7 +53,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        field    =  new FieldDescriptor2(typeof (GroupInfo),typeof (string),"__420528092","EntityGID",true,false);}
              
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("__420528092","EntityGID" , (FieldMeta)field);
+                item  = new FieldDescriptor ("__420528092","EntityGID" , field);
                 _fields.Add (item);
             }
             {
@@ -78,7 +78,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        field    =  new FieldDescriptor2(typeof (GroupInfo),typeof (string),"__1038509522","GlobalName",true,false);}
              
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("__1038509522","GlobalName" , (FieldMeta)field);
+                item  = new FieldDescriptor ("__1038509522","GlobalName" , field);
                 _fields.Add (item);
             }
             // Token-only entry with no FieldMeta. Selecting it opens an AccountSystemFilter
@@ -96,7 +96,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("__1933935310","AccountSystemRef" , (FieldMeta)field);
+                item  = new FieldDescriptor ("__1933935310","AccountSystemRef" , field);
                 _fields.Add (item);
             }
             if (detached ==false){

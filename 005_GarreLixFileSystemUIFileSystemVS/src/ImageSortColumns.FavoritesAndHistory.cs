@@ -16,7 +16,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 SortContext.CachedParameter = ParameterExpr;
                 // The key is a string member of memberSource. If TElement or the member type does
                 // not match the lambda's signature, the "as" cast gives null and Compile throws.
-                System.Linq.Expressions.Expression<System.Func<TElement, string>> keySelector = System.Linq.Expressions.Expression.Lambda(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_1935100339"))), new System.Linq.Expressions.ParameterExpression[] {
+                System.Linq.Expressions.Expression<System.Func<TElement, string>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "_1935100339"), new System.Linq.Expressions.ParameterExpression[] {
                                 ParameterExpr}) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
                 System.Func<TElement, string> keyFunc = keySelector.Compile();
                 // The ordered query must be checked first, because an IOrderedQueryable is also an
@@ -81,7 +81,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             new ImageSortColumns.DeleteMenuItem<ItemType>(true, true, false, false),
                             new ImageSortColumns.CopyrightColumn<ItemType>(true, false, false, false),
                             new ImageSortColumns.FavoritesEntry<ItemType>(true, true, false, false),
-                            new ImageSortColumns.HistoryEntry<ItemType>(true, true, false, false)}) as System.Collections.Generic.List<AppendResult>;
+                            new ImageSortColumns.HistoryEntry<ItemType>(true, true, false, false)});
                 // These columns are only offered once FileSystemSyncView is initialized. The list
                 // is built at call time, so calling this before initialization leaves them out
                 // until it is rebuilt.
@@ -243,11 +243,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             == null)) {
                     // PropertyOrField throws ArgumentException if ItemType has no member with this
                     // name. The name must match Property above.
-                    keySelector = System.Linq.Expressions.Expression.Lambda(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.PropertyOrField(parameter, "__766415880"))), new System.Linq.Expressions.ParameterExpression[] {
+                    keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(parameter, "__766415880"), new System.Linq.Expressions.ParameterExpression[] {
                                                     parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
                 }
                 else {
-                    keySelector = System.Linq.Expressions.Expression.Lambda(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "__766415880"))), new System.Linq.Expressions.ParameterExpression[] {
+                    keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "__766415880"), new System.Linq.Expressions.ParameterExpression[] {
                                                     parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
                 }
                 // The compiled delegate is used only by the in-memory branches. The query branches
@@ -318,7 +318,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // memberSource must be built on ParameterExpr and must expose a string member with
                 // this name. A different member type makes the "as" cast return null, and Compile
                 // then throws NullReferenceException.
-                System.Linq.Expressions.Expression<System.Func<TElement, string>> keySelector = System.Linq.Expressions.Expression.Lambda(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__766415880"))), new System.Linq.Expressions.ParameterExpression[] {
+                System.Linq.Expressions.Expression<System.Func<TElement, string>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__766415880"), new System.Linq.Expressions.ParameterExpression[] {
                                 ParameterExpr}) as System.Linq.Expressions.Expression<System.Func<TElement, string>>;
                 System.Func<TElement, string> keyFunc = keySelector.Compile();
                 // Same dispatch as the other overload: ordered query, then query, then ordered
@@ -373,7 +373,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             new ImageSortColumns.DeleteMenuItem<ItemType>(true, true, false, false),
                             new ImageSortColumns.ImageAuthorSort<ItemType>(true, false, false, false),
                             new ImageSortColumns.FavoritesEntry<ItemType>(true, true, false, false),
-                            new ImageSortColumns.HistoryEntry<ItemType>(true, true, false, false)}) as System.Collections.Generic.List<AppendResult>;
+                            new ImageSortColumns.HistoryEntry<ItemType>(true, true, false, false)});
                 if (FileSystemSyncView.IsInitialized) {
                     columns.AddRange(new AppendResult[] {
                                 new ImageSortColumns.ArchiveEntry<ItemType>(false, false, false, true),
@@ -509,11 +509,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Func<TElement, System.Nullable<double>> keyFunc;
                 if ((SortContext.CachedMemberSource 
                             == null)) {
-                    keySelector = System.Linq.Expressions.Expression.Lambda(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.PropertyOrField(parameter, "__1567855178"))), new System.Linq.Expressions.ParameterExpression[] {
+                    keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(parameter, "__1567855178"), new System.Linq.Expressions.ParameterExpression[] {
                                                     parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<double>>>;
                 }
                 else {
-                    keySelector = System.Linq.Expressions.Expression.Lambda(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "__1567855178"))), new System.Linq.Expressions.ParameterExpression[] {
+                    keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "__1567855178"), new System.Linq.Expressions.ParameterExpression[] {
                                                     parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<double>>>;
                 }
                 keyFunc = keySelector.Compile();
@@ -568,7 +568,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 SortContext.CachedParameter = ParameterExpr;
                 // memberSource must expose a double? member of this name and be built on
                 // ParameterExpr.
-                System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<double>>> keySelector = System.Linq.Expressions.Expression.Lambda(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1567855178"))), new System.Linq.Expressions.ParameterExpression[] {
+                System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<double>>> keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(memberSource, "__1567855178"), new System.Linq.Expressions.ParameterExpression[] {
                                 ParameterExpr}) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<double>>>;
                 System.Func<TElement, System.Nullable<double>> keyFunc = keySelector.Compile();
                 if ((Enum is System.Linq.IOrderedQueryable<TElement> && (Enum as System.Linq.IQueryable<TElement>).Expression.Type == typeof(System.Linq.IOrderedQueryable<TElement>))) {
@@ -624,7 +624,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             new ImageSortColumns.DeleteMenuItem<ItemType>(true, true, false, false),
                             new ImageSortColumns.ImageAuthorSort<ItemType>(true, false, false, false),
                             new ImageSortColumns.CopyrightColumn<ItemType>(true, false, false, false),
-                            new ImageSortColumns.HistoryEntry<ItemType>(true, true, false, false)}) as System.Collections.Generic.List<AppendResult>;
+                            new ImageSortColumns.HistoryEntry<ItemType>(true, true, false, false)});
                 if (FileSystemSyncView.IsInitialized) {
                     columns.AddRange(new AppendResult[] {
                                 new ImageSortColumns.ArchiveEntry<ItemType>(false, false, false, true),
@@ -762,11 +762,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 System.Func<TElement, System.Nullable<double>> keyFunc;
                 if ((SortContext.CachedMemberSource 
                             == null)) {
-                    keySelector = System.Linq.Expressions.Expression.Lambda(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.PropertyOrField(parameter, "_629840058"))), new System.Linq.Expressions.ParameterExpression[] {
+                    keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(parameter, "_629840058"), new System.Linq.Expressions.ParameterExpression[] {
                                                     parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<double>>>;
                 }
                 else {
-                    keySelector = System.Linq.Expressions.Expression.Lambda(((System.Linq.Expressions.Expression)(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "_629840058"))), new System.Linq.Expressions.ParameterExpression[] {
+                    keySelector = System.Linq.Expressions.Expression.Lambda(System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "_629840058"), new System.Linq.Expressions.ParameterExpression[] {
                                                     parameter}) as System.Linq.Expressions.Expression<System.Func<TElement, System.Nullable<double>>>;
                 }
                 keyFunc = keySelector.Compile();

@@ -292,7 +292,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
               // The test uses the entry's runtime type, reached through an object cast.
               if(
-                  (object)item
+                  item
                   is
                   GroupMarker
                 )
@@ -571,7 +571,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
               item = source;
 
               if(
-                  (object)item
+                  item
                   is
                   GroupMarker
                 )
@@ -845,7 +845,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
               item = source;
 
               if(
-                  (object)item
+                  item
                   is
                   GroupMarker
                 )
@@ -1118,7 +1118,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
               item = source;
 
               if(
-                  (object)item
+                  item
                   is
                   GroupMarker
                 )
@@ -1391,7 +1391,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
               item = source;
 
               if(
-                  (object)item
+                  item
                   is
                   GroupMarker
                 )
@@ -1663,7 +1663,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
               item = source;
 
               if(
-                  (object)item
+                  item
                   is
                   GroupMarker
                 )
@@ -1935,7 +1935,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
               item = source;
 
               if(
-                  (object)item
+                  item
                   is
                   GroupMarker
                 )
@@ -2204,7 +2204,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
               item = source;
 
               if(
-                  (object)item
+                  item
                   is
                   GroupMarker
                 )

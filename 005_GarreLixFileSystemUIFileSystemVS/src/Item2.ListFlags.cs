@@ -21,8 +21,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public bool IsDeleted
         {
-            get { return Record != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Record).IsDeleted; }
-            set { if (Record != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Record).IsDeleted = value; }
+            get { return Record != null && Record.IsDeleted; }
+            set { if (Record != null) Record.IsDeleted = value; }
         }
 
         /// <summary>

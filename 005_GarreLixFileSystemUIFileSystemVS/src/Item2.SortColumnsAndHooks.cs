@@ -26,7 +26,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void Refresh()
         {
-            UpdateFromEntity(loadedEntity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30);
+            UpdateFromEntity(loadedEntity);
         }
     }
 }

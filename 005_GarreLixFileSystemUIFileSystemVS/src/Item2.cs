@@ -100,7 +100,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public void SyncFileIdToEntity()
         {
-            (loadedEntity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30).Label = FileId;
+            loadedEntity.Label = FileId;
         }
         #endregion
 
@@ -152,8 +152,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // This reads the record directly, without the lazy lookup done by Entity, so a loaded
             // record is required. The setter mirrors the value into NeedsRefreshProperty for
             // bindings.
-            get { return (loadedEntity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30).NeedsRefresh; }
-            set { (loadedEntity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30).NeedsRefresh = value; SetValue(NeedsRefreshProperty, value); }
+            get { return loadedEntity.NeedsRefresh; }
+            set { loadedEntity.NeedsRefresh = value; SetValue(NeedsRefreshProperty, value); }
         }
         #endregion
 
@@ -506,7 +506,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
         /// <summary>Зависимое свойство для безопасного обновления значения свойства FileName</summary>
-        public static readonly DependencyProperty FileNameProperty = DependencyProperty.Register("FileName", typeof(string), typeof(Item2), new UIPropertyMetadata((string)null, new PropertyChangedCallback(
+        public static readonly DependencyProperty FileNameProperty = DependencyProperty.Register("FileName", typeof(string), typeof(Item2), new UIPropertyMetadata(null, new PropertyChangedCallback(
     delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
     {
         // The dependency property change is pushed into the record. IsDeferred stays true during
@@ -566,7 +566,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
         /// <summary>Зависимое свойство для безопасного обновления значения свойства FileExtension</summary>
-        public static readonly DependencyProperty FileExtensionProperty = DependencyProperty.Register("FileExtension", typeof(string), typeof(Item2), new UIPropertyMetadata((string)null, new PropertyChangedCallback(
+        public static readonly DependencyProperty FileExtensionProperty = DependencyProperty.Register("FileExtension", typeof(string), typeof(Item2), new UIPropertyMetadata(null, new PropertyChangedCallback(
     delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
     {
         GarreLix.FileSystem.UI.FileSystemVShellDB.Item2 item = obj as GarreLix.FileSystem.UI.FileSystemVShellDB.Item2;
@@ -621,7 +621,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             }
         }
         /// <summary>Зависимое свойство для безопасного обновления значения свойства FileDescription</summary>
-        public static readonly DependencyProperty FileDescriptionProperty = DependencyProperty.Register("FileDescription", typeof(string), typeof(Item2), new UIPropertyMetadata((string)null, new PropertyChangedCallback(
+        public static readonly DependencyProperty FileDescriptionProperty = DependencyProperty.Register("FileDescription", typeof(string), typeof(Item2), new UIPropertyMetadata(null, new PropertyChangedCallback(
     delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
     {
         GarreLix.FileSystem.UI.FileSystemVShellDB.Item2 item = obj as GarreLix.FileSystem.UI.FileSystemVShellDB.Item2;

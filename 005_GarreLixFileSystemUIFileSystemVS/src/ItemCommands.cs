@@ -109,7 +109,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     return ((int)(this.GetValue(PageCountProperty)));
                 });
                 if ((this.Dispatcher.CheckAccess() == false)) {
-                    return ((int)(this.Dispatcher.Invoke((Delegate)read, new object[1])));
+                    return ((int)(this.Dispatcher.Invoke(read, new object[1])));
                 }
                 else {
                     return ((int)(read(null)));

@@ -1068,7 +1068,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					if ((GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsEnabled != true)) {
 						// Uses the shared ViewFactory when one is set, otherwise a plain PageHost.
 						// IsLoaded starts false so the list is fetched on demand.
-						c = ((object)GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.ViewFactory == null) ? new global::GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost() : GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.ViewFactory.Create();
+						c = (FileSystemSyncView.ViewFactory == null) ? new global::GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost() : GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.ViewFactory.Create();
 						c.SourceKind = RecordKind.Value28;
 						c.TargetKind = RecordKind.Value28;
 						// This name must match the "FileExecutables" case in Select, BeginSelect
@@ -1078,7 +1078,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 						__list.Add(c);
 					}
 					if ((GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsEnabled != true)) {
-						c = ((object)GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.ViewFactory == null) ? new global::GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost() : GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.ViewFactory.Create();
+						c = (FileSystemSyncView.ViewFactory == null) ? new global::GarreLix.FileSystem.UI.FileSystemVShellDB.PageHost() : GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.ViewFactory.Create();
 						c.SourceKind = RecordKind.Value32;
 						c.TargetKind = RecordKind.Value32;
 						// Must match the "FileLibrarys" case labels exactly, spelling included.

@@ -59,9 +59,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 ItemViewModel entity = obj as ItemViewModel;
                 if (entity.Entity == null) return;
-                ((RecordBase)entity.Entity).IsDeferred = true;
+                entity.Entity.IsDeferred = true;
                 entity.Value = (string)e.NewValue;
-                ((RecordBase)entity.Entity).IsDeferred = false;
+                entity.Entity.IsDeferred = false;
             }
         )));
         /// <summary>
@@ -116,7 +116,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public void PushFileId()
         {
-            (dataRecord as DataEntry).FileId = FileId;
+            dataRecord.FileId = FileId;
         }
         public object Tag = null;
         private bool isDirty = false;
@@ -135,24 +135,24 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             get
             {
                 // With no record, the item reports true and ignores writes.
-                return Entity == null ? true : ((RecordBase)Entity).IsActive;
+                return Entity == null ? true : Entity.IsActive;
             }
             set
             {
                 if (Entity == null) return;
-                ((RecordBase)Entity).IsActive = value;
+                Entity.IsActive = value;
             }
         }
         public bool UseEntityValues
         {
             get
             {
-                return Entity == null ? true : ((RecordBase)Entity).UseEntityValues;
+                return Entity == null ? true : Entity.UseEntityValues;
             }
             set
             {
                 if (Entity == null) return;
-                ((RecordBase)Entity).UseEntityValues = value;
+                Entity.UseEntityValues = value;
             }
         }
         public bool IsSelected
@@ -162,10 +162,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         public bool NeedsRefresh
         {
-            get { return ((RecordBase)dataRecord).NeedsRefresh; }
+            get { return dataRecord.NeedsRefresh; }
             // The record holds the flag. The dependency property is written so bindings see the
             // change.
-            set { ((RecordBase)dataRecord).NeedsRefresh = value; SetValue(NeedsRefreshProperty, value); }
+            set { dataRecord.NeedsRefresh = value; SetValue(NeedsRefreshProperty, value); }
         }
         private System.ComponentModel.PropertyChangedEventHandler _delChanged = null;
         private DataRecord5 dataRecord = null;
@@ -212,8 +212,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     SetValue(FileIdProperty, ((DataEntry)dataRecord).FileId);
                     // The cached id is what later lookups in Entity, FileId and Value use to find
                     // the record again after it is dropped.
-                    cachedFileId = ((DataEntry)dataRecord).FileId;
-                    SetValue(ValueProperty, ((DataEntry)dataRecord).Value);
+                    cachedFileId = dataRecord.FileId;
+                    SetValue(ValueProperty, dataRecord.Value);
                 }
                 );
             }
@@ -249,7 +249,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             var source = sender as DataEntry;
             // A deferred change started in this item's own Value callback, so the properties
             // already match and the event is only forwarded.
-            if (((RecordBase)source).IsDeferred)
+            if (source.IsDeferred)
             {
                 if (PropertyChanged != null) PropertyChanged(sender, e);
             }
@@ -265,16 +265,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         // Only pushes values that differ, so the Value callback does not fire
                         // again for a change that came from the record. The event is raised with
                         // the record as sender, not this item.
-                        if ((string)GetValue(FileIdProperty) != ((DataEntry)dataRecord).FileId)
+                        if ((string)GetValue(FileIdProperty) != dataRecord.FileId)
                         {
-                            SetValue(FileIdProperty, ((DataEntry)dataRecord).FileId);
-                            cachedFileId = ((DataEntry)dataRecord).FileId;
+                            SetValue(FileIdProperty, dataRecord.FileId);
+                            cachedFileId = dataRecord.FileId;
                         }
                         break;
                     case "Value":
-                        if ((string)GetValue(ValueProperty) != ((DataEntry)dataRecord).Value)
+                        if ((string)GetValue(ValueProperty) != dataRecord.Value)
                         {
-                            SetValue(ValueProperty, ((DataEntry)dataRecord).Value);
+                            SetValue(ValueProperty, dataRecord.Value);
                         }
                         break;
                     default:
@@ -357,7 +357,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         if (dataRecord != null)
                         {
-                            return ((DataEntry)dataRecord).FileId;
+                            return dataRecord.FileId;
                         }
                     }
                     return (string)GetValue(FileIdProperty);
@@ -382,7 +382,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         }
                         if (dataRecord != null)
                         {
-                            return ((DataEntry)dataRecord).Value;
+                            return dataRecord.Value;
                         }
                     }
                     return (string)GetValue(ValueProperty);
@@ -512,7 +512,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public void Commit()
         {
-            ((RecordBase)Entity).NeedsRefresh = true;
+            Entity.NeedsRefresh = true;
         }
     }
 }

@@ -154,7 +154,7 @@ return Create(false);
 public static  LinkChangeRecord  Create(bool withoutEntity)	{
  LinkChangeRecord  entity =null;
 if(!withoutEntity){
-if(!((bool?) FileSystemSyncView. IsInitialized ??false))entity=new  LinkChangeRecord ((LinkInfo)new  DomainRecordAlt ());else entity=new  LinkChangeRecord ((LinkInfo)new  DomainRecord ());
+if(!((bool?) FileSystemSyncView. IsInitialized ??false))entity=new  LinkChangeRecord (new DomainRecordAlt());else entity=new  LinkChangeRecord (new DomainRecord());
 entity.CanEdit=false;
 entity.IsLoaded=false;
 }else{
@@ -209,7 +209,7 @@ private  FolderLink  fileNode =null;
 /// needing it. Otherwise the node is looked up by Path, and a null Path gives null. The setter
 /// writes into the entity type that matches the initialization mode.
 /// </summary>
-public  FolderLink  FileNode {get {if(fileNode!=null&&!((bool?)((RecordBase)fileNode.Entity).NeedsSave??true))return fileNode;else{if(Path==null)return null;fileNode=FileSystemSyncView. FolderLinkSet .FindStoreItem(Path);return fileNode;}}set{if(!FileSystemSyncView. IsInitialized )(Entity as DomainRecordAlt).FileNode=value.Entity as ApiTokenEntry;else(Entity as DomainRecord).FileNode=value.Entity as FileSysTypeRecord;fileNode=value;}}
+public  FolderLink  FileNode {get {if(fileNode!=null&&!((bool?)fileNode.Entity.NeedsSave??true))return fileNode;else{if(Path==null)return null;fileNode=FileSystemSyncView. FolderLinkSet .FindStoreItem(Path);return fileNode;}}set{if(!FileSystemSyncView. IsInitialized )(Entity as DomainRecordAlt).FileNode=value.Entity as ApiTokenEntry;else(Entity as DomainRecord).FileNode=value.Entity as FileSysTypeRecord;fileNode=value;}}
 private  FileSystemViewModel  folderNode =null;
 /// <summary>
 /// Same caching rule as FileNode, but the lookup key is Description.
@@ -227,7 +227,7 @@ return entityList.ToArray();}}
 public  IDocumentEntity [] Children {get{
  // These are exactly FileNode and FolderNode when there are no extra children; either may be null.
  IDocumentEntity[] listAssociations = ( ExtraChildren == null || ExtraChildren.Length == 0)?(new  IDocumentEntity []{ FileNode , FolderNode }):((new  IDocumentEntity []{ FileNode , FolderNode }).Union(ExtraChildren)).ToArray();
-return listAssociations as  IDocumentEntity [];}}
+return listAssociations;}}
 /// <summary>
 /// Acts only when kinds is null or contains Value16. It drops the cached view and flags the item
 /// tags for reload, so the next access fetches them again.
@@ -323,7 +323,7 @@ return new  IPageSource [0];}
 public  IPageSource [] FindByName(string setName){ bool shifted = true;
 switch(setName) {case "FileBackupStores": {
  List < IPageSource > pages = new  List < IPageSource >();if(CurrentPageData. CanUndo ){
-CurrentPageData . ShiftPagesLocked (CurrentPageData. PageWindowSize , out shifted);if(shifted){foreach(var loaded in CurrentPageData. LoadedPages )pages.Add((IPageSource )loaded);}}
+CurrentPageData . ShiftPagesLocked (CurrentPageData. PageWindowSize , out shifted);if(shifted){foreach(var loaded in CurrentPageData. LoadedPages )pages.Add(loaded);}}
 return (shifted==true)?pages.ToArray():null; }}
 return new  IPageSource [0];}
 /// <summary>
@@ -332,7 +332,7 @@ return new  IPageSource [0];}
 public  IPageSource [] FindByPath(string setName){ bool shifted = true;
 switch(setName) {case "FileBackupStores": {
  List < IPageSource > pages = new  List < IPageSource >();if(CurrentPageData. CanRedo ){
-CurrentPageData . ShiftPagesLocked (-CurrentPageData. PageWindowSize , out shifted);if(shifted){foreach(var loaded in CurrentPageData. LoadedPages )pages.Add((IPageSource )loaded);}}
+CurrentPageData . ShiftPagesLocked (-CurrentPageData. PageWindowSize , out shifted);if(shifted){foreach(var loaded in CurrentPageData. LoadedPages )pages.Add(loaded);}}
 return (shifted==true)?pages.ToArray():null; }}
 return new  IPageSource [0];}
 /// <summary>

@@ -13,8 +13,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	{
 		public bool IsSubmitted
 		{
-			get { return ((RecordBase)Entity).IsCommitted; }
-			set { ((RecordBase)Entity).IsCommitted = value; }
+			get { return Entity.IsCommitted; }
+			set { Entity.IsCommitted = value; }
 		}
 
 		public bool IsRemoved { get; set; }

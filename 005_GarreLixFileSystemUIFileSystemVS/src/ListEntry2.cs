@@ -19,7 +19,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 	/// </summary>
 	public partial class ListEntry2 : DependencyObject, IDocumentEntity, INotifyPropertyChanging, INotifyPropertyChanged
 	{
-		protected static readonly DependencyPropertyKey IdentifierProperty = DependencyProperty.RegisterReadOnly("Identifier", typeof(string), typeof(ListEntry2), new UIPropertyMetadata((object)"FileCustomWebUrlHandler"));
+		protected static readonly DependencyPropertyKey IdentifierProperty = DependencyProperty.RegisterReadOnly("Identifier", typeof(string), typeof(ListEntry2), new UIPropertyMetadata("FileCustomWebUrlHandler"));
 		public string Identifier
 		{
 			get
@@ -146,7 +146,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public bool IsActive
 		{
 			// With no record, both this and ReadFromEntity report true.
-			get { return Entity == null ? true : ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsHidden; }
+			get { return Entity == null ? true : Entity.IsHidden; }
 			set
 			{
 				if (Entity != null)
@@ -155,14 +155,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public bool ReadFromEntity
 		{
-			get { return Entity == null ? true : ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsPinned; }
+			get { return Entity == null ? true : Entity.IsPinned; }
 			set
 			{
 				if (Entity != null)
 					((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsPinned = value;
 			}
 		}
-		public static readonly DependencyProperty IsSelectedProperty = DependencyProperty.Register("IsSelected", typeof(bool), typeof(ListEntry2), new UIPropertyMetadata((bool)false));
+		public static readonly DependencyProperty IsSelectedProperty = DependencyProperty.Register("IsSelected", typeof(bool), typeof(ListEntry2), new UIPropertyMetadata(false));
 		public bool IsSelected
 		{
 			get
@@ -174,12 +174,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				SetValue(IsSelectedProperty, value);
 			}
 		}
-		public static readonly DependencyProperty IsStaleProperty = DependencyProperty.Register("IsStale", typeof(bool), typeof(ListEntry2), new UIPropertyMetadata((bool)false));
+		public static readonly DependencyProperty IsStaleProperty = DependencyProperty.Register("IsStale", typeof(bool), typeof(ListEntry2), new UIPropertyMetadata(false));
 		public bool IsStale
 		{
 			get
 			{
-				return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)_entity).IsStale;
+				return _entity.IsStale;
 			}
 			set
 			{
@@ -293,7 +293,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!this.Dispatcher.CheckAccess())
 					this.Dispatcher.Invoke(copyValues, System.Windows.Threading.DispatcherPriority.Background, new object[] { null });
 				else
-					copyValues((object)null);
+					copyValues(null);
 			}
 			else
 			{
@@ -313,7 +313,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!this.Dispatcher.CheckAccess())
 					this.Dispatcher.Invoke(clearValues, System.Windows.Threading.DispatcherPriority.Background, new object[] { null });
 				else
-					clearValues((object)null);
+					clearValues(null);
 			}
 			// Copying a record's values counts as a load, not an edit. AnyModified is static and
 			// shared by every entry, so it is left as is because other entries may have raised it.
@@ -336,7 +336,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					previous = current;
 					combined = (System.ComponentModel.PropertyChangingEventHandler)System.Delegate.Combine(previous, value);
 					current = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangingEventHandler>(ref _propertyChanging, combined, previous);
-				} while ((object)current != (object)previous);
+				} while (current != (object)previous);
 			}
 			remove
 			{
@@ -350,7 +350,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					previous = current;
 					remaining = (System.ComponentModel.PropertyChangingEventHandler)System.Delegate.Remove(previous, value);
 					current = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangingEventHandler>(ref _propertyChanging, remaining, previous);
-				} while ((object)current != (object)previous);
+				} while (current != (object)previous);
 			}
 		}
 		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
@@ -366,7 +366,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					previous = current;
 					combined = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Combine(previous, value);
 					current = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref _propertyChanged, combined, previous);
-				} while ((object)current != (object)previous);
+				} while (current != (object)previous);
 			}
 			remove
 			{
@@ -379,7 +379,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					previous = current;
 					remaining = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Remove(previous, value);
 					current = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref _propertyChanged, remaining, previous);
-				} while ((object)current != (object)previous);
+				} while (current != (object)previous);
 			}
 		}
 		protected void RaisePropertyChanging()
@@ -397,7 +397,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			FileRecord10 entity = sender as FileRecord10;
 			// IsDeferred is set only while a dependency property callback writes to the record.
 			// The event then goes straight to listeners, because the UI value already matches.
-			if (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).IsDeferred)
+			if (entity.IsDeferred)
 			{
 				if (_propertyChanged != null)
 					_propertyChanged(sender, e);
@@ -448,7 +448,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			if (!this.Dispatcher.CheckAccess())
 				this.Dispatcher.Invoke(relay, System.Windows.Threading.DispatcherPriority.Background, new object[] { null });
 			else
-				relay((object)null);
+				relay(null);
 		}
 		public static ListEntry2 Create()
 		{
@@ -502,7 +502,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!this.Dispatcher.CheckAccess())
 					return (string)this.Dispatcher.Invoke(getter, System.Windows.Threading.DispatcherPriority.Background, new object[] { null });
 				else
-					return (string)getter((object)null);
+					return (string)getter(null);
 			}
 			// The setter does nothing; this value changes only when the record's Name2 changes.
 			set
@@ -532,7 +532,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!this.Dispatcher.CheckAccess())
 					return (string)this.Dispatcher.Invoke(getter, System.Windows.Threading.DispatcherPriority.Background, new object[] { null });
 				else
-					return (string)getter((object)null);
+					return (string)getter(null);
 			}
 			// The setter does nothing; this value changes only when the record's Label changes.
 			set
@@ -540,7 +540,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			}
 		}
-		public static readonly DependencyProperty ScoreProperty = DependencyProperty.Register("Score", typeof(System.Nullable<double>), typeof(ListEntry2), new UIPropertyMetadata((object)null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+		public static readonly DependencyProperty ScoreProperty = DependencyProperty.Register("Score", typeof(System.Nullable<double>), typeof(ListEntry2), new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
 		{
 			ListEntry2 item = obj as ListEntry2;
 			if (item.Entity == null)
@@ -573,7 +573,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!this.Dispatcher.CheckAccess())
 					return (System.Nullable<double>)this.Dispatcher.Invoke(getter, System.Windows.Threading.DispatcherPriority.Background, new object[] { null });
 				else
-					return (System.Nullable<double>)getter((object)null);
+					return (System.Nullable<double>)getter(null);
 			}
 			set
 			{
@@ -591,10 +591,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!this.Dispatcher.CheckAccess())
 					this.Dispatcher.Invoke(setter, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); 
 				else
-					setter((object)value);
+					setter(value);
 			}
 		}
-		public static readonly DependencyProperty LabelProperty = DependencyProperty.Register("Label", typeof(string), typeof(ListEntry2), new UIPropertyMetadata((object)null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+		public static readonly DependencyProperty LabelProperty = DependencyProperty.Register("Label", typeof(string), typeof(ListEntry2), new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
 		{
 			ListEntry2 item = obj as ListEntry2;
 			if (item.Entity == null)
@@ -624,7 +624,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!this.Dispatcher.CheckAccess())
 					return (string)this.Dispatcher.Invoke(getter, System.Windows.Threading.DispatcherPriority.Background, new object[] { null });
 				else
-					return (string)getter((object)null);
+					return (string)getter(null);
 			}
 			set
 			{
@@ -640,10 +640,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!this.Dispatcher.CheckAccess())
 					this.Dispatcher.Invoke(setter, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); 
 				else
-					setter((object)value);
+					setter(value);
 			}
 		}
-		public static readonly DependencyProperty IsApprovedProperty = DependencyProperty.Register("IsApproved", typeof(System.Nullable<bool>), typeof(ListEntry2), new UIPropertyMetadata((object)null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+		public static readonly DependencyProperty IsApprovedProperty = DependencyProperty.Register("IsApproved", typeof(System.Nullable<bool>), typeof(ListEntry2), new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
 		{
 			ListEntry2 item = obj as ListEntry2;
 			if (item.Entity == null)
@@ -673,7 +673,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!this.Dispatcher.CheckAccess())
 					return (System.Nullable<bool>)this.Dispatcher.Invoke(getter, System.Windows.Threading.DispatcherPriority.Background, new object[] { null });
 				else
-					return (System.Nullable<bool>)getter((object)null);
+					return (System.Nullable<bool>)getter(null);
 			}
 			set
 			{
@@ -690,7 +690,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				if (!this.Dispatcher.CheckAccess())
 					this.Dispatcher.Invoke(setter, System.Windows.Threading.DispatcherPriority.Background, new object[] { value }); 
 				else
-					setter((object)value);
+					setter(value);
 			}
 		}
 		public FileChangeWrapper ApplicationNodeValue
@@ -724,7 +724,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// The cached node is reused until its record is marked IsStale; then it is looked
 				// up again by FileId.
-				if (_fileNode != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)_fileNode.Entity).IsStale == false)
+				if (_fileNode != null && _fileNode.Entity.IsStale == false)
 					return _fileNode;
 				else
 				{

@@ -21,7 +21,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// Nothing in this class sets the key, so Identifier returns this default.
         /// </summary>
-        protected static readonly DependencyPropertyKey IdentifierProperty = DependencyProperty.RegisterReadOnly("Identifier", typeof(string), typeof(ListItem), new UIPropertyMetadata((string)"FileAudioStream"));
+        protected static readonly DependencyPropertyKey IdentifierProperty = DependencyProperty.RegisterReadOnly("Identifier", typeof(string), typeof(ListItem), new UIPropertyMetadata("FileAudioStream"));
 
         /// <summary>The Identifier / Таблица dependency property's name.</summary>
         public string Identifier
@@ -195,26 +195,26 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback load = delegate(object state)
                 {
-                    SetValue(FileIdProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileId);
+                    SetValue(FileIdProperty, record.FileId);
                     // Kept with the record so the record can be found again through Owner after it
                     // has been dropped.
-                    fileIdKey = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileId;
-                    SetValue(FileNameProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileName);
-                    SetValue(FilePathProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FilePath);
-                    SetValue(FileTypeProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileType);
-                    SetValue(TitleProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Title);
-                    SetValue(DurationProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Duration);
-                    SetValue(TrackNumberProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).TrackNumber);
-                    SetValue(ArtistProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Artist);
-                    SetValue(SampleRateProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).SampleRate);
+                    fileIdKey = record.FileId;
+                    SetValue(FileNameProperty, record.FileName);
+                    SetValue(FilePathProperty, record.FilePath);
+                    SetValue(FileTypeProperty, record.FileType);
+                    SetValue(TitleProperty, record.Title);
+                    SetValue(DurationProperty, record.Duration);
+                    SetValue(TrackNumberProperty, record.TrackNumber);
+                    SetValue(ArtistProperty, record.Artist);
+                    SetValue(SampleRateProperty, record.SampleRate);
                     if (CacheThumbnails)
                     {
                         copyingThumbnail = true;
-                        if ((BitmapSource)GetValue(ThumbnailProperty) != DecodeImage(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail.ToArray() : (byte[])null))
-                            SetValue(ThumbnailProperty, DecodeImage(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail.ToArray() : (byte[])null));
+                        if ((BitmapSource)GetValue(ThumbnailProperty) != DecodeImage(record.Thumbnail != null ? record.Thumbnail.ToArray() : null))
+                            SetValue(ThumbnailProperty, DecodeImage(record.Thumbnail != null ? record.Thumbnail.ToArray() : null));
                         copyingThumbnail = false;
                     }
-                    SetValue(CommentProperty, ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Comment);
+                    SetValue(CommentProperty, record.Comment);
                 };
                 if (Dispatcher.CheckAccess() == false)
                 {
@@ -282,7 +282,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // event is only forwarded, with the record as sender. Any other change is copied into
             // the dependency property first by InvokeChange. The sender must be a FileRecord22,
             // because the cast result is used without a null check.
-            if (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)changed).IsDeferred)
+            if (changed.IsDeferred)
             {
                 if (PropertyChanged != null) PropertyChanged(sender, e);
             }
@@ -351,8 +351,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         break;
                     case "Thumbnail":
                         copyingThumbnail = true;
-                        if ((BitmapSource)GetValue(ThumbnailProperty) != DecodeImage(current.Thumbnail != null ? current.Thumbnail.ToArray() : (byte[])null))
-                            SetValue(ThumbnailProperty, DecodeImage(current.Thumbnail != null ? current.Thumbnail.ToArray() : (byte[])null));
+                        if ((BitmapSource)GetValue(ThumbnailProperty) != DecodeImage(current.Thumbnail != null ? current.Thumbnail.ToArray() : null))
+                            SetValue(ThumbnailProperty, DecodeImage(current.Thumbnail != null ? current.Thumbnail.ToArray() : null));
                         copyingThumbnail = false;
                         break;
                     case "Comment":
@@ -435,7 +435,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public void SyncFileId()
         {
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileId = FileId;
+            record.FileId = FileId;
         }
        
         #region IsDirty Property
@@ -465,8 +465,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public bool IsVisible
         {
-            get { return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsVisible : true; }
-            set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsVisible = value; }
+            get { return Entity != null ? Entity.IsVisible : true; }
+            set { if (Entity != null) Entity.IsVisible = value; }
         }
 
         #endregion IsVisible Property
@@ -479,8 +479,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public bool IsBound
         {
-            get { return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsBound : true; }
-            set { if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsBound = value; }
+            get { return Entity != null ? Entity.IsBound : true; }
+            set { if (Entity != null) Entity.IsBound = value; }
         }
 
         #endregion IsBound Property
@@ -520,10 +520,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public bool NeedsRefresh
         {
-            get { return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)record).NeedsRefresh; }
+            get { return record.NeedsRefresh; }
             set
             {
-                ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)record).NeedsRefresh = value;
+                record.NeedsRefresh = value;
                 SetValue(NeedsRefreshProperty, value);
             }
         }
@@ -560,7 +560,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
-                        if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileId;
+                        if (record != null) return record.FileId;
                     }
                     return (string)GetValue(FileIdProperty);
                 });
@@ -587,9 +587,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                {
                    var item = obj as ListItem;
                    if (item.Entity == null) return;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
+                   item.Entity.IsDeferred = true;
                    item.FileName = (string)e.NewValue;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+                   item.Entity.IsDeferred = false;
                }));
 
         /// <summary>
@@ -608,7 +608,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
-                        if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileName;
+                        if (record != null) return record.FileName;
                     }
                     return (string)GetValue(FileNameProperty);
                 });
@@ -622,9 +622,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // same value leaves IsDirty alone. record must be non-null.
                 SendOrPostCallback apply = delegate(object state)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileName != value)
+                    if (record.FileName != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileName = value; IsDirty = true; HasPendingChanges = true;
+                        record.FileName = value; IsDirty = true; HasPendingChanges = true;
                     }
                 };
                 if (Dispatcher.CheckAccess() == false)
@@ -645,9 +645,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                {
                    var item = obj as ListItem;
                    if (item.Entity == null) return;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
+                   item.Entity.IsDeferred = true;
                    item.FilePath = (string)e.NewValue;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+                   item.Entity.IsDeferred = false;
                }));
 
         /// <summary>
@@ -666,7 +666,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
-                        if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FilePath;
+                        if (record != null) return record.FilePath;
                     }
                     return (string)GetValue(FilePathProperty);
                 });
@@ -678,9 +678,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback apply = delegate(object state)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FilePath != value)
+                    if (record.FilePath != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FilePath = value; IsDirty = true; HasPendingChanges = true;
+                        record.FilePath = value; IsDirty = true; HasPendingChanges = true;
                     }
                 };
                 if (Dispatcher.CheckAccess() == false)
@@ -701,9 +701,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                {
                    var item = obj as ListItem;
                    if (item.Entity == null) return;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
+                   item.Entity.IsDeferred = true;
                    item.FileType = (string)e.NewValue;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+                   item.Entity.IsDeferred = false;
                }));
 
         /// <summary>
@@ -722,7 +722,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
-                        if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileType;
+                        if (record != null) return record.FileType;
                     }
                     return (string)GetValue(FileTypeProperty);
                 });
@@ -734,9 +734,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback apply = delegate(object state)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileType != value)
+                    if (record.FileType != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).FileType = value; IsDirty = true; HasPendingChanges = true;
+                        record.FileType = value; IsDirty = true; HasPendingChanges = true;
                     }
                 };
                 if (Dispatcher.CheckAccess() == false)
@@ -757,9 +757,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                {
                    var item = obj as ListItem;
                    if (item.Entity == null) return;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
+                   item.Entity.IsDeferred = true;
                    item.Title = (string)e.NewValue;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+                   item.Entity.IsDeferred = false;
                }));
 
         /// <summary>
@@ -778,7 +778,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
-                        if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Title;
+                        if (record != null) return record.Title;
                     }
                     return (string)GetValue(TitleProperty);
                 });
@@ -790,9 +790,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback apply = delegate(object state)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Title != value)
+                    if (record.Title != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Title = value; IsDirty = true; HasPendingChanges = true;
+                        record.Title = value; IsDirty = true; HasPendingChanges = true;
                     }
                 };
                 if (Dispatcher.CheckAccess() == false)
@@ -809,13 +809,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         #region Duration Property
         public static readonly DependencyProperty DurationProperty =
                DependencyProperty.Register("Duration", typeof(TimeSpan?), typeof(ListItem),
-               new UIPropertyMetadata((TimeSpan?)null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+               new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
                {
                    var item = obj as ListItem;
                    if (item.Entity == null) return;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
+                   item.Entity.IsDeferred = true;
                    item.Duration = (TimeSpan?)e.NewValue;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+                   item.Entity.IsDeferred = false;
                }));
 
         /// <summary>
@@ -834,7 +834,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
-                        if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Duration;
+                        if (record != null) return record.Duration;
                     }
                     return (TimeSpan?)GetValue(DurationProperty);
                 });
@@ -849,9 +849,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // Compares nullables explicitly. A change in HasValue counts as a change, and
                     // two nulls count as equal. So setting null over null does not mark the item
                     // dirty.
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Duration.HasValue != value.HasValue || (value.HasValue && ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Duration.Value != value.Value))
+                    if (record.Duration.HasValue != value.HasValue || (value.HasValue && record.Duration.Value != value.Value))
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Duration = value; IsDirty = true; HasPendingChanges = true;
+                        record.Duration = value; IsDirty = true; HasPendingChanges = true;
                     }
                 };
                 if (Dispatcher.CheckAccess() == false)
@@ -871,13 +871,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         #region TrackNumber Property
         public static readonly DependencyProperty TrackNumberProperty =
                DependencyProperty.Register("TrackNumber", typeof(int?), typeof(ListItem),
-               new UIPropertyMetadata((int?)null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+               new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
                {
                    var item = obj as ListItem;
                    if (item.Entity == null) return;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
+                   item.Entity.IsDeferred = true;
                    item.TrackNumber = (int?)e.NewValue;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+                   item.Entity.IsDeferred = false;
                }));
 
         /// <summary>
@@ -896,7 +896,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
-                        if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).TrackNumber;
+                        if (record != null) return record.TrackNumber;
                     }
                     return (int?)GetValue(TrackNumberProperty);
                 });
@@ -908,9 +908,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback apply = delegate(object state)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).TrackNumber.HasValue != value.HasValue || (value.HasValue && ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).TrackNumber.Value != value.Value))
+                    if (record.TrackNumber.HasValue != value.HasValue || (value.HasValue && record.TrackNumber.Value != value.Value))
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).TrackNumber = value; IsDirty = true; HasPendingChanges = true;
+                        record.TrackNumber = value; IsDirty = true; HasPendingChanges = true;
                     }
                 };
                 if (Dispatcher.CheckAccess() == false)
@@ -931,9 +931,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                {
                    var item = obj as ListItem;
                    if (item.Entity == null) return;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
+                   item.Entity.IsDeferred = true;
                    item.Artist = (string)e.NewValue;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+                   item.Entity.IsDeferred = false;
                }));
 
         /// <summary>
@@ -952,7 +952,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
-                        if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Artist;
+                        if (record != null) return record.Artist;
                     }
                     return (string)GetValue(ArtistProperty);
                 });
@@ -964,9 +964,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback apply = delegate(object state)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Artist != value)
+                    if (record.Artist != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Artist = value; IsDirty = true; HasPendingChanges = true;
+                        record.Artist = value; IsDirty = true; HasPendingChanges = true;
                     }
                 };
                 if (Dispatcher.CheckAccess() == false)
@@ -983,13 +983,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         #region SampleRate Property
         public static readonly DependencyProperty SampleRateProperty =
                DependencyProperty.Register("SampleRate", typeof(int?), typeof(ListItem),
-               new UIPropertyMetadata((int?)null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+               new UIPropertyMetadata(null, delegate(DependencyObject obj, DependencyPropertyChangedEventArgs e)
                {
                    var item = obj as ListItem;
                    if (item.Entity == null) return;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
+                   item.Entity.IsDeferred = true;
                    item.SampleRate = (int?)e.NewValue;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+                   item.Entity.IsDeferred = false;
                }));
 
         /// <summary>
@@ -1008,7 +1008,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
-                        if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).SampleRate;
+                        if (record != null) return record.SampleRate;
                     }
                     return (int?)GetValue(SampleRateProperty);
                 });
@@ -1020,9 +1020,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback apply = delegate(object state)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).SampleRate.HasValue != value.HasValue || (value.HasValue && ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).SampleRate.Value != value.Value))
+                    if (record.SampleRate.HasValue != value.HasValue || (value.HasValue && record.SampleRate.Value != value.Value))
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).SampleRate = value; IsDirty = true; HasPendingChanges = true;
+                        record.SampleRate = value; IsDirty = true; HasPendingChanges = true;
                     }
                 };
                 if (Dispatcher.CheckAccess() == false)
@@ -1046,9 +1046,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                    // Bound items that do not cache thumbnails, and a thumbnail being copied from
                    // the record, keep the image in the property only: the record is not written.
                    if (!item.CacheThumbnails && item.IsBound || item.copyingThumbnail || item.Entity == null) return;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
+                   item.Entity.IsDeferred = true;
                    item.Thumbnail = (BitmapSource)e.NewValue;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+                   item.Entity.IsDeferred = false;
                }));
 
         /// <summary>
@@ -1067,22 +1067,22 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     // record must be non-null on a bound read.
                     if (IsBound && !IsThumbnailLoading)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)record).IsDeferred = true;
-                        if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail != null)
+                        record.IsDeferred = true;
+                        if (record.Thumbnail != null)
                         {
-                            var vres = DecodeImage(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail.ToArray() : (byte[])null);
+                            var vres = DecodeImage(record.Thumbnail != null ? record.Thumbnail.ToArray() : null);
                             IsThumbnailLoading = CacheThumbnails;
                             SetValue(ThumbnailProperty, vres);
-                            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)record).IsDeferred = false;
+                            record.IsDeferred = false;
                             return vres;
                         }
                         else
                         {
-                            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)record).IsDeferred = false;
-                            IsThumbnailLoading = CacheThumbnails; return (BitmapSource)null;
+                            record.IsDeferred = false;
+                            IsThumbnailLoading = CacheThumbnails; return null;
                         }
                     }
-                    else if (IsBound && record != null) return DecodeImage(((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail.ToArray() : (byte[])null);
+                    else if (IsBound && record != null) return DecodeImage(record.Thumbnail != null ? record.Thumbnail.ToArray() : null);
                     return (BitmapSource)GetValue(ThumbnailProperty);
                 });
                 if (Dispatcher.CheckAccess() == false)
@@ -1093,7 +1093,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback apply = delegate(object state)
                 {
-                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Thumbnail = value == null ? null : new System.Data.Linq.Binary(EncodeImage(value, "png")); IsDirty = true;
+                    record.Thumbnail = value == null ? null : new System.Data.Linq.Binary(EncodeImage(value, "png")); IsDirty = true;
                     HasPendingChanges = true;
                     IsThumbnailLoading = true;
                 };
@@ -1145,9 +1145,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                {
                    var item = obj as ListItem;
                    if (item.Entity == null) return;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = true;
+                   item.Entity.IsDeferred = true;
                    item.Comment = (string)e.NewValue;
-                   ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)item.Entity).IsDeferred = false;
+                   item.Entity.IsDeferred = false;
                }));
 
         /// <summary>
@@ -1166,7 +1166,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             var loaded = Owner?.ResolveItem(fileIdKey);
                             if (loaded != null) Entity = loaded;
                         }
-                        if (record != null) return ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Comment;
+                        if (record != null) return record.Comment;
                     }
                     return (string)GetValue(CommentProperty);
                 });
@@ -1178,9 +1178,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 SendOrPostCallback apply = delegate(object state)
                 {
-                    if (((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Comment != value)
+                    if (record.Comment != value)
                     {
-                        ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord22)record).Comment = value; IsDirty = true; HasPendingChanges = true;
+                        record.Comment = value; IsDirty = true; HasPendingChanges = true;
                     }
                 };
                 if (Dispatcher.CheckAccess() == false)
@@ -1251,7 +1251,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // The cached collection is kept until its own entity reports NeedsRefresh. After
                 // that it is fetched again by FileId.
-                if (streams != null && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)streams.Entity).NeedsRefresh) return streams;
+                if (streams != null && !streams.Entity.NeedsRefresh) return streams;
                 streams = FileSystemSyncView.PolicySink.FindOrCreateItem(FileId);
                 return streams;
             }
@@ -1844,7 +1844,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public virtual void Commit()
         {
-            ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).NeedsRefresh = true;
+            Entity.NeedsRefresh = true;
         }
     }
 }

@@ -193,11 +193,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get
 			{
 				// With no record, IsActive reports true and writes are dropped.
-				return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsActive : true;
+				return Entity != null ? Entity.IsActive : true;
 			}
 			set
 			{
-				if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).IsActive = value;
+				if (Entity != null) Entity.IsActive = value;
 			}
 		}
 
@@ -207,11 +207,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				// With no record, AutoLoad reports true and writes are dropped. The property
 				// getters then fall back to reloading.
-				return Entity != null ? ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).AutoLoad : true;
+				return Entity != null ? Entity.AutoLoad : true;
 			}
 			set
 			{
-				if (Entity != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Entity).AutoLoad = value;
+				if (Entity != null) Entity.AutoLoad = value;
 			}
 		}
 
@@ -239,7 +239,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			get
 			{
 				// Reads the record field directly, without the reload done by Entity.
-				return ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)entity).IsStale;
+				return entity.IsStale;
 			}
 			set
 			{
@@ -310,7 +310,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (value is FolderItem)
                     {
-                        entity = value as FolderItem;
+                        entity = value;
                         if (entity != null)
                             entity.PropertyChanged += _delChanged;
                         BindEntity(entity);
@@ -411,7 +411,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         void OnEntityPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             var sourceEntity = sender as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecordSource;
-            if (((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)sourceEntity).IsDeferred)
+            if (sourceEntity.IsDeferred)
             {
                 if (PropertyChanged != null)
                     PropertyChanged(sender, e);
@@ -803,7 +803,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			set
 			{
 				if (!GarreLix.FileSystem.UI.FileSystemVShellDB.FileSystemSyncView.IsInitialized)
-					(Entity as FolderItem).File = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8;
+					Entity.File = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8;
 				else
 					(Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord24).File = value.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord;
 				file = value;

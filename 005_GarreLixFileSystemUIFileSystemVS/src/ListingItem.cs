@@ -496,7 +496,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     throw new System.Exception("");
                 // Binding in the constructor runs SetEntity, which clears IsInitializing; it is
                 // set back to true below.
-                item = new ListingItem((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)new GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord7());
+                item = new ListingItem(new GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord7());
 
                 // A fresh item starts hidden and not editable. The CLR getters then return the
                 // dependency property values rather than reading the record.
@@ -991,7 +991,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             loadDispatcher = dispatcher;
             bool pageResultsSkipped = false;
-            System.Action act = (System.Action)delegate
+            System.Action act = delegate
             {
                 // Cleared before taking the lock. If it is true once the lock is held, an End call
                 // for this list ran while this load waited, and this load completes without
@@ -1147,7 +1147,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             loadDispatcher = dispatcher;
             bool fileHandlersSkipped = false;
-            System.Action act = (System.Action)delegate
+            System.Action act = delegate
             {
                 // Cleared before the lock, so only an End call made while this load waited can
                 // make the check below true.
@@ -1288,7 +1288,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             loadDispatcher = dispatcher;
             bool webUrlGraphFileIdsSkipped = false;
-            System.Action act = (System.Action)delegate
+            System.Action act = delegate
             {
                 webUrlGraphFileIdsCompleted = false;
                 lock (this)
@@ -1425,7 +1425,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             loadDispatcher = dispatcher;
             bool hyperLinksSkipped = false;
-            System.Action act = (System.Action)delegate
+            System.Action act = delegate
             {
                 hyperLinksCompleted = false;
                 lock (this)
@@ -1563,7 +1563,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             loadDispatcher = dispatcher;
             bool webUrlGraphReferenceIdsSkipped = false;
-            System.Action act = (System.Action)delegate
+            System.Action act = delegate
             {
                 webUrlGraphReferenceIdsCompleted = false;
                 lock (this)
@@ -1696,7 +1696,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             loadDispatcher = dispatcher;
             bool fileWebUrlIesSkipped = false;
-            System.Action act = (System.Action)delegate
+            System.Action act = delegate
             {
                 fileWebUrlIesCompleted = false;
                 lock (this)

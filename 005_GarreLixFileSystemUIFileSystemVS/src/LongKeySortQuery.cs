@@ -95,7 +95,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					}
 				}
 
-				if (predicateExpression != null) result = (IEnumerable<ItemType>)((result is IQueryable<ItemType>) ? (result as IQueryable<ItemType>).AsQueryable().Where(predicateExpression) : result.Where(combinedPredicate ?? predicate));
+				if (predicateExpression != null) result = (result is IQueryable<ItemType>) ? (result as IQueryable<ItemType>).AsQueryable().Where(predicateExpression) : result.Where(combinedPredicate ?? predicate);
 
 				return result;
 			}

@@ -48,7 +48,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			NodeUpdate created;
 			if (empty) created = new NodeUpdate();
-			else created = new NodeUpdate(FileSystemSyncView.IsInitialized ? (ItemInfo)new Data.FileSystemVShellDB.ItemEntry() : (ItemInfo)new EntryChangeArgs());
+			else created = new NodeUpdate(FileSystemSyncView.IsInitialized ? new Data.FileSystemVShellDB.ItemEntry() : new EntryChangeArgs());
 			IsModified = true;
 			return created;
 		}
@@ -129,7 +129,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public void PrepareInsert()
 		{
-			if (record == null) Record = FileSystemSyncView.IsInitialized ? (ItemInfo)new Data.FileSystemVShellDB.ItemEntry() : (ItemInfo)new EntryChangeArgs();
+			if (record == null) Record = FileSystemSyncView.IsInitialized ? new Data.FileSystemVShellDB.ItemEntry() : new EntryChangeArgs();
 		}
 
 		public List<WeakReference> Observers

@@ -48,7 +48,7 @@ public class PageChange : DependencyObject
     public EntityRepository Repository
     {
         get { return repositoryReference == null ? null : repositoryReference.Target as EntityRepository; }
-        set { repositoryReference = new System.WeakReference((object)value); }
+        set { repositoryReference = new System.WeakReference(value); }
     }
 
     private string FormatKey(bool quoted)
@@ -368,7 +368,7 @@ public class PageChange : DependencyObject
 			{
 				// Dispatcher.Invoke is synchronous: a caller on another thread waits until the UI
 				// thread has run the copy at Background priority.
-				Dispatcher.Invoke((SendOrPostCallback)d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
+				Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
 			}
 			else d.Invoke(null);
 
@@ -389,7 +389,7 @@ public class PageChange : DependencyObject
 
 			if (!Dispatcher.CheckAccess())
 			{
-				Dispatcher.Invoke((SendOrPostCallback)d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
+				Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
 			}
 			else d.Invoke(null);
 
@@ -469,7 +469,7 @@ public class PageChange : DependencyObject
 
         if (!Dispatcher.CheckAccess())
         {
-            Dispatcher.Invoke((SendOrPostCallback)d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
+            Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
         }
         else d.Invoke(null);
     }
@@ -490,9 +490,9 @@ public class PageChange : DependencyObject
         if (unbound != true)
 	{
             if (FileSystemSyncView.IsInitialized == false)
-                result = new PageChange((GarreLix.FileSystem.Data.FileSystemVShellDB.PageRecord)new GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4());
+                result = new PageChange(new GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord4());
             else
-                result = new PageChange((GarreLix.FileSystem.Data.FileSystemVShellDB.PageRecord)new GarreLix.FileSystem.Data.FileSystemVShellDB.AssocRecord());
+                result = new PageChange(new GarreLix.FileSystem.Data.FileSystemVShellDB.AssocRecord());
 
             result.IsEnabled = false;
 			result.IsLazyLoaded = false;
@@ -543,7 +543,7 @@ public class PageChange : DependencyObject
             };
             if (!Dispatcher.CheckAccess())
             {
-                var reta = Dispatcher.Invoke((System.Windows.Threading.DispatcherOperationCallback)d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
+                var reta = Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
                 return (string)reta;
             }
             else return (string)d(null); }
@@ -575,7 +575,7 @@ public class PageChange : DependencyObject
             };
             if (!Dispatcher.CheckAccess())
             {
-                var reta = Dispatcher.Invoke((System.Windows.Threading.DispatcherOperationCallback)d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
+                var reta = Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
                 return (string)reta;
             }
             else return (string)d(null); }
@@ -605,7 +605,7 @@ public class PageChange : DependencyObject
             };
             if (!Dispatcher.CheckAccess())
             {
-                var reta = Dispatcher.Invoke((System.Windows.Threading.DispatcherOperationCallback)d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
+                var reta = Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
                 return (string)reta;
             }
             else return (string)d(null); }
@@ -635,7 +635,7 @@ public class PageChange : DependencyObject
             };
             if (!Dispatcher.CheckAccess())
             {
-                var reta = Dispatcher.Invoke((System.Windows.Threading.DispatcherOperationCallback)d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
+                var reta = Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
                 return (string)reta;
             }
             else return (string)d(null); }
@@ -676,7 +676,7 @@ public class PageChange : DependencyObject
             };
             if (!Dispatcher.CheckAccess())
             {
-                var reta = Dispatcher.Invoke((System.Windows.Threading.DispatcherOperationCallback)d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
+                var reta = Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, (object)null);
                 return (bool)reta;
             }
             else return (bool)d(null); }
@@ -697,7 +697,7 @@ public class PageChange : DependencyObject
                 }
             };
             if (!Dispatcher.CheckAccess())
-                Dispatcher.Invoke((SendOrPostCallback)d, System.Windows.Threading.DispatcherPriority.Background, value);
+                Dispatcher.Invoke(d, System.Windows.Threading.DispatcherPriority.Background, value);
             else d.Invoke(value);
             
         }

@@ -192,7 +192,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		public override string DisplayName { get { return Key ?? string.Empty; } }
-		public override RecordBase Record { get { return Source as RecordBase; } }
+		public override RecordBase Record { get { return Source; } }
 	}
 
 	/// <summary>
@@ -758,7 +758,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public static FileEntry8 CreateInstance(bool empty)
 		{
 			if (empty) return new FileEntry8();
-			return new FileEntry8(FileSystemSyncView.IsInitialized ? (RecordBase)new AccessSecurityDomain2() : new AccessSecurityDomain());
+			return new FileEntry8(FileSystemSyncView.IsInitialized ? new AccessSecurityDomain2() : new AccessSecurityDomain());
 		}
 
 		public static FileEntry8 CreateNode(bool empty)

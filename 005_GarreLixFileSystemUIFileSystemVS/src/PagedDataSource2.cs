@@ -648,9 +648,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 } else {
                     item.Provider = SecondarySource;
                 }
-                added = ((RecordBase)item.Record).Change == ChangeKind.Added;
-                modified = ((RecordBase)item.Record).Change == ChangeKind.Modified;
-                deleted = ((RecordBase)item.Record).Change == ChangeKind.Deleted;
+                added = item.Record.Change == ChangeKind.Added;
+                modified = item.Record.Change == ChangeKind.Modified;
+                deleted = item.Record.Change == ChangeKind.Deleted;
                 // Observers are notified only for records that are added, modified or deleted;
                 // unchanged records are just indexed.
                 if (added || modified || deleted) {
@@ -709,9 +709,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             FileEntry8 entry;
             foreach (RecordBase item in records) {
                 record = (EntryRecord)item;
-                if (((RecordBase)record).Change == ChangeKind.Added) {
+                if (record.Change == ChangeKind.Added) {
                     entry = new FileEntry8(record);
-                } else if (!itemIndex.TryGetValue(((FileRecord9)record).__661386167.ToString(), out entry)) {
+                } else if (!itemIndex.TryGetValue(record.__661386167.ToString(), out entry)) {
                     continue;
                 }
                 entry.IsModified = true;
@@ -1241,7 +1241,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 foreach (FileRecord9 record in records) {
                     // Pinned records reuse the FileEntry8 already in the static itemIndex, so one
                     // key maps to one entry object across pages and reloads.
-                    if (((RecordBase)record).IsPinned) {
+                    if (record.IsPinned) {
                         if (itemIndex.TryGetValue(record.__661386167.ToString(), out entry)) {
                             entry.Record = record;
                         } else {
@@ -1403,7 +1403,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
             FileEntry8 entry;
             foreach (FileRecord9 record in records) {
-                if (((RecordBase)record).IsPinned) {
+                if (record.IsPinned) {
                     if (itemIndex.TryGetValue(record.__661386167.ToString(), out entry)) {
                         entry.Record = record;
                     } else {
@@ -1773,25 +1773,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         descriptor.LinkedNode.Query.Path = string.Concat(Path, "__491320665.");
                         if (FileSystemSyncView.IsInitialized) {
                             if (Prefix) {
-                                path = descriptor.LinkedNode.Query.GetMemberPath((RecordBase)resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
+                                path = descriptor.LinkedNode.Query.GetMemberPath(resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
                                 if (hasValue) {
                                     result = string.Concat("_2049591891.", path);
                                 } else {
                                     result = path;
                                 }
                             } else {
-                                result = descriptor.LinkedNode.Query.GetMemberPath((RecordBase)resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
+                                result = descriptor.LinkedNode.Query.GetMemberPath(resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
                             }
                         } else {
                             if (Prefix) {
-                                path = descriptor.LinkedNode.Query.GetMemberPath((RecordBase)resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
+                                path = descriptor.LinkedNode.Query.GetMemberPath(resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
                                 if (hasValue) {
                                     result = string.Concat("_2049591891.", path);
                                 } else {
                                     result = path;
                                 }
                             } else {
-                                result = descriptor.LinkedNode.Query.GetMemberPath((RecordBase)resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
+                                result = descriptor.LinkedNode.Query.GetMemberPath(resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
                             }
                         }
                         if (!succeeded) {
@@ -1807,25 +1807,25 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         descriptor.LinkedNode.Query.Path = string.Concat(Path, "_508104391.");
                         if (FileSystemSyncView.IsInitialized) {
                             if (Prefix) {
-                                path = descriptor.LinkedNode.Query.GetMemberPath((RecordBase)resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
+                                path = descriptor.LinkedNode.Query.GetMemberPath(resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
                                 if (hasValue) {
                                     result = string.Concat("_2049591891.", path);
                                 } else {
                                     result = path;
                                 }
                             } else {
-                                result = descriptor.LinkedNode.Query.GetMemberPath((RecordBase)resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
+                                result = descriptor.LinkedNode.Query.GetMemberPath(resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
                             }
                         } else {
                             if (Prefix) {
-                                path = descriptor.LinkedNode.Query.GetMemberPath((RecordBase)resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
+                                path = descriptor.LinkedNode.Query.GetMemberPath(resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
                                 if (hasValue) {
                                     result = string.Concat("_2049591891.", path);
                                 } else {
                                     result = path;
                                 }
                             } else {
-                                result = descriptor.LinkedNode.Query.GetMemberPath((RecordBase)resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
+                                result = descriptor.LinkedNode.Query.GetMemberPath(resolved, descriptor.LinkedNode, false, ref depth, ref isMember, out hasValue, out succeeded);
                             }
                         }
                         if (!succeeded) {
@@ -2044,7 +2044,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 EntryRecord record;
                 if (scopeFilterExpr == null) {
                     if (FileSystemSyncView.IsInitialized) {
-                        if (FileSystemVShellDataContext.Current.EntryIndex.TryGetValue(key, out record) && !((RecordBase)record)._52993035) {
+                        if (FileSystemVShellDataContext.Current.EntryIndex.TryGetValue(key, out record) && !record._52993035) {
                             return record;
                         }
                     } else {

@@ -505,7 +505,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
 
                 // The filter is applied only when parsing ended back at the root node and the
                 // result is active; otherwise Mode keeps its old value.
-                if (rootNode != null && (object)current == (object)rootNode && rootNode.IsActive)
+                if (rootNode != null && current == rootNode && rootNode.IsActive)
                 {
                     // The old filter is removed from the shared filter cache before it is
                     // replaced, so its compiled entry does not stay behind.
@@ -900,9 +900,9 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
                 if (itemCache.ContainsKey(record.FileId.ToString())) itemCache[record.FileId.ToString()] = item;
                 else itemCache.Add(record.FileId.ToString(), item);
                 item.Provider = QuerySource;
-                bool added = ((RecordBase)item.Data).RecordState == ChangeKind.Added;
-                bool modified = ((RecordBase)item.Data).RecordState == ChangeKind.Modified;
-                bool deleted = ((RecordBase)item.Data).RecordState == ChangeKind.Deleted;
+                bool added = item.Data.RecordState == ChangeKind.Added;
+                bool modified = item.Data.RecordState == ChangeKind.Modified;
+                bool deleted = item.Data.RecordState == ChangeKind.Deleted;
                 if (added || modified || deleted)
                     foreach (WeakReference reference in Observers)
                     {
@@ -946,13 +946,13 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
             {
                 FileIdOnlyRecord record = (FileIdOnlyRecord)entry;
                 FileItem5 item;
-                if (((RecordBase)record).RecordState == ChangeKind.Added)
-                    item = new FileItem5((FileMetadata)record);
+                if (record.RecordState == ChangeKind.Added)
+                    item = new FileItem5(record);
                 else
                 {
                     // Records with no cached item are skipped; the other changes in the batch are
                     // still passed on.
-                    if (!itemCache.TryGetValue(((FileMetadata)record).FileId.ToString(), out item)) continue;
+                    if (!itemCache.TryGetValue(record.FileId.ToString(), out item)) continue;
                 }
                 item.IsChanged = true;
                 FileItem5.IsModified = true;
@@ -1283,7 +1283,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
         private int GetNextPageIndex()
         {
             if (!Dispatcher.CheckAccess())
-                return (int)Dispatcher.Invoke(new GetPageCountDelegate(GetNextPageIndex), (object[])null);
+                return (int)Dispatcher.Invoke(new GetPageCountDelegate(GetNextPageIndex), null);
             int index = 0;
             // The window is created lazily here, so callers can find visiblePages null until the
             // first shift.
@@ -1440,7 +1440,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
         private SelectableItem CreatePage()
         {
             if (!Dispatcher.CheckAccess())
-                return (SelectableItem)Dispatcher.Invoke(new CreatePageDelegate(CreatePage), (object[])null);
+                return (SelectableItem)Dispatcher.Invoke(new CreatePageDelegate(CreatePage), null);
             return new SelectableItem();
         }
         private void RegisterPage(SelectableItem page)
@@ -1552,7 +1552,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
             {
                 ListItem2 item;
                 item
-                    = new ListItem2((FileRecordSource)record);
+                    = new ListItem2(record);
                 item.IsChanged = true;
                 ListItem2.IsModified = true;
                 changed.Add(item);
@@ -1745,7 +1745,7 @@ NameFilter, SizeFilter, ExtensionFilter, CreateTimeFilter, LastWriteFilter
                     {
                         FilterExpression root = CreateFilter();
                         FilterExpression parsed = ParseKeyFilter(root, keyText);
-                        if (parsed != null && (object)root == (object)parsed)
+                        if (parsed != null && root == parsed)
                         {
                             ConstantExpression constant = Expression.Constant(lastRecord);
                             string text;

@@ -149,7 +149,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						// The built filter comes first and the stored predicate second. AndAlso
 						// short-circuits, so the stored predicate is evaluated only for records
 						// the filter keeps.
-						System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, ((System.Linq.Expressions.LambdaExpression)PredicateExpression).Body);
+						System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, PredicateExpression.Body);
 						filterExpression = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(body, parameter);
 						combinedPredicate = d => filterExpression.Compile()(d) && ((System.Func<ItemType, bool>)Predicate)(d);
 					}
@@ -157,8 +157,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						// With no built filter, the stored expression and delegate are used on
 						// their own.
-						filterExpression = (System.Linq.Expressions.Expression<System.Func<ItemType, bool>>)PredicateExpression;
-						filterPredicate = (System.Func<ItemType, bool>)Predicate;
+						filterExpression = PredicateExpression;
+						filterPredicate = Predicate;
 					}
 				}
 				if (filterExpression != null)
@@ -338,7 +338,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						// The built filter is placed before the stored predicate, and the second
 						// is evaluated only when the first holds.
-						System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, ((System.Linq.Expressions.LambdaExpression)PredicateExpression).Body);
+						System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, PredicateExpression.Body);
 						filterExpression = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(body, parameter);
 						combinedPredicate = d => filterExpression.Compile()(d) && ((System.Func<ItemType, bool>)Predicate)(d);
 					}
@@ -516,7 +516,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (filterExpression != null)
 					{
 						// Filter first, stored predicate second, joined with short-circuit AND.
-						System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, ((System.Linq.Expressions.LambdaExpression)PredicateExpression).Body);
+						System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, PredicateExpression.Body);
 						filterExpression = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(body, parameter);
 						combinedPredicate = d => filterExpression.Compile()(d) && ((System.Func<ItemType, bool>)Predicate)(d);
 					}
@@ -690,7 +690,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					if (filterExpression != null)
 					{
 						// Filter first, stored predicate second, joined with short-circuit AND.
-						System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, ((System.Linq.Expressions.LambdaExpression)PredicateExpression).Body);
+						System.Linq.Expressions.BinaryExpression body = System.Linq.Expressions.Expression.AndAlso(filterExpression.Body, PredicateExpression.Body);
 						filterExpression = System.Linq.Expressions.Expression.Lambda<System.Func<ItemType, bool>>(body, parameter);
 						combinedPredicate = d => filterExpression.Compile()(d) && ((System.Func<ItemType, bool>)Predicate)(d);
 					}

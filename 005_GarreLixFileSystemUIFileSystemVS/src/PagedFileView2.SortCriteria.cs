@@ -32,12 +32,12 @@ ParameterExpression Parameter1 = (SortContext.CachedParameter == null) ? Express
 Func<U, string> KeySelector;
 if (SortContext.CachedMemberSource == null)
 {
-    System.Linq.Expressions.MemberExpression memberExpression = System.Linq.Expressions.Expression.PropertyOrField(Parameter1 as System.Linq.Expressions.Expression, "Label");
+    System.Linq.Expressions.MemberExpression memberExpression = System.Linq.Expressions.Expression.PropertyOrField(Parameter1, "Label");
     System.Linq.Expressions.ParameterExpression[] parameterExpressionArray = {Parameter1};
     // The "as" cast only succeeds when U is the parameter's type and "Label" is exactly a string.
     // Otherwise PropertyOrField is null and the Compile call below throws. Callers must pass U
     // equal to ItemType, or to the type of the cached parameter.
-    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression as System.Linq.Expressions.Expression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, string>>;
+    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, string>>;
 }
 else
 {
@@ -46,7 +46,7 @@ else
     // fails when compiled or translated.
     System.Linq.Expressions.MemberExpression memberExpression = System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "Label");
     System.Linq.Expressions.ParameterExpression[] parameterExpressionArray = {Parameter1};
-    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression as System.Linq.Expressions.Expression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, string>>;
+    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, string>>;
 }
 KeySelector = PropertyOrField.Compile();
 				
@@ -243,17 +243,17 @@ ParameterExpression Parameter1 = (SortContext.CachedParameter == null) ? Express
 Func<U, double?> KeySelector;
 if (SortContext.CachedMemberSource == null)
 {
-    System.Linq.Expressions.MemberExpression memberExpression = System.Linq.Expressions.Expression.PropertyOrField(Parameter1 as System.Linq.Expressions.Expression, "Size");
+    System.Linq.Expressions.MemberExpression memberExpression = System.Linq.Expressions.Expression.PropertyOrField(Parameter1, "Size");
     System.Linq.Expressions.ParameterExpression[] parameterExpressionArray = {Parameter1};
     // The cast needs the member type to be exactly double?. A plain double member makes
     // PropertyOrField null, and the Compile call below then throws.
-    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression as System.Linq.Expressions.Expression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, double?>>;
+    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, double?>>;
 }
 else
 {
     System.Linq.Expressions.MemberExpression memberExpression = System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "Size");
     System.Linq.Expressions.ParameterExpression[] parameterExpressionArray = {Parameter1};
-    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression as System.Linq.Expressions.Expression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, double?>>;
+    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, double?>>;
 }
 KeySelector = PropertyOrField.Compile();
 				
@@ -409,16 +409,16 @@ ParameterExpression Parameter1 = (SortContext.CachedParameter == null) ? Express
 Func<U, string> KeySelector;
 if (SortContext.CachedMemberSource == null)
 {
-    System.Linq.Expressions.MemberExpression memberExpression = System.Linq.Expressions.Expression.PropertyOrField(Parameter1 as System.Linq.Expressions.Expression, "Path2");
+    System.Linq.Expressions.MemberExpression memberExpression = System.Linq.Expressions.Expression.PropertyOrField(Parameter1, "Path2");
     System.Linq.Expressions.ParameterExpression[] parameterExpressionArray = {Parameter1};
     // The cast succeeds only when "Path2" is a string member and U matches the parameter's type.
-    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression as System.Linq.Expressions.Expression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, string>>;
+    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, string>>;
 }
 else
 {
     System.Linq.Expressions.MemberExpression memberExpression = System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "Path2");
     System.Linq.Expressions.ParameterExpression[] parameterExpressionArray = {Parameter1};
-    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression as System.Linq.Expressions.Expression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, string>>;
+    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, string>>;
 }
 KeySelector = PropertyOrField.Compile();
 				
@@ -568,17 +568,17 @@ ParameterExpression Parameter1 = (SortContext.CachedParameter == null) ? Express
 Func<U, bool?> KeySelector;
 if (SortContext.CachedMemberSource == null)
 {
-    System.Linq.Expressions.MemberExpression memberExpression = System.Linq.Expressions.Expression.PropertyOrField(Parameter1 as System.Linq.Expressions.Expression, "IsSelected");
+    System.Linq.Expressions.MemberExpression memberExpression = System.Linq.Expressions.Expression.PropertyOrField(Parameter1, "IsSelected");
     System.Linq.Expressions.ParameterExpression[] parameterExpressionArray = {Parameter1};
     // The member must be exactly bool?. A plain bool member makes the cast yield null, and the
     // Compile call below then throws.
-    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression as System.Linq.Expressions.Expression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, bool?>>;
+    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, bool?>>;
 }
 else
 {
     System.Linq.Expressions.MemberExpression memberExpression = System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "IsSelected");
     System.Linq.Expressions.ParameterExpression[] parameterExpressionArray = {Parameter1};
-    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression as System.Linq.Expressions.Expression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, bool?>>;
+    PropertyOrField = System.Linq.Expressions.Expression.Lambda(memberExpression, parameterExpressionArray) as System.Linq.Expressions.Expression<System.Func<U, bool?>>;
 }
 KeySelector = PropertyOrField.Compile();
 				

@@ -141,11 +141,11 @@ Gets the last page that was shown.
 		}
 
 		public void SelectEntry(FileItem9 item) {
-			AppRecords.AddIfLoaded(item.Entity as FolderEntry);
+			AppRecords.AddIfLoaded(item.Entity);
 		}
 
 		public void DeselectEntry(FileItem9 item) {
-			AppRecords.RemoveIfLoaded(item.Entity as FolderEntry);
+			AppRecords.RemoveIfLoaded(item.Entity);
 		}
 
 		/** <summary>

@@ -610,7 +610,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					item.Owner = AppRecords;
 				else
 					item.Owner = FileRecords;
-				ChangeKind change = ( (RecordBase)item.Record ).Change;
+				ChangeKind change = item.Record.Change;
 				bool addedRow = change == ChangeKind.Inserted;
 				bool modified = change == ChangeKind.Updated;
 				bool deletedRow = change == ChangeKind.Deleted;
@@ -658,7 +658,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			foreach( RecordBase record in records ) {
 				// Every record is cast to a folder entry, so a record of another type throws here.
 				FolderEntry entry = (FolderEntry)(object)record;
-				FileRecord2 fileRecord = (FileRecord2)entry;
+				FileRecord2 fileRecord = entry;
 				FileItem9 item;
 				if( record.Change == ChangeKind.Inserted )
 					item = new FileItem9( fileRecord );

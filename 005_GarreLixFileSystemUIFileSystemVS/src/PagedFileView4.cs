@@ -352,18 +352,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			List<FileNode> keyNodes = new List<FileNode>();
 			if (FileSystemSyncView.IsInitialized)
 			{
-				keyNodes.Add(new FileNode((IQueryCopy)new KeySortedSource<AppEntryRecord>(new string[0]), (AppendResult)new AppEntryIdSort<AppEntryRecord>(false, false, false), 0));
-				nodes.Add(new FileNode((IQueryCopy)new DisplayNameSource<AppEntryRecord>(new string[] { "AppEntryID" }), (AppendResult)new DisplayNameSort<AppEntryRecord>(false, false, false), 1));
-				nodes.Add(new FileNode((IQueryCopy)new EntryNameSource<AppEntryRecord>(new string[] { "AppEntryID" }), (AppendResult)new EntryNameSort<AppEntryRecord>(false, false, false), 2));
-				nodes.Add(new FileNode((IQueryCopy)new ProjectedSource<AppEntryRecord>(keyNodes.ToArray()), (AppendResult)new ContextRefSort<AppEntryRecord>(false, false, false), 3));
+				keyNodes.Add(new FileNode(new KeySortedSource<AppEntryRecord>(new string[0]), new AppEntryIdSort<AppEntryRecord>(false, false, false), 0));
+				nodes.Add(new FileNode(new DisplayNameSource<AppEntryRecord>(new string[] { "AppEntryID" }), new DisplayNameSort<AppEntryRecord>(false, false, false), 1));
+				nodes.Add(new FileNode(new EntryNameSource<AppEntryRecord>(new string[] { "AppEntryID" }), new EntryNameSort<AppEntryRecord>(false, false, false), 2));
+				nodes.Add(new FileNode(new ProjectedSource<AppEntryRecord>(keyNodes.ToArray()), new ContextRefSort<AppEntryRecord>(false, false, false), 3));
 				if (includeTable)
-					nodes.Add(new FileNode((IQueryCopy)new CriteriaGroup(keyNodes.ToArray()), (AppendResult)new CurrentTableSort<AppEntryRecord>(), 4));
+					nodes.Add(new FileNode(new CriteriaGroup(keyNodes.ToArray()), new CurrentTableSort<AppEntryRecord>(), 4));
 			}
 			else
 			{
-				keyNodes.Add(new FileNode((IQueryCopy)new KeySortedSource<AppEntryLegacyRecord>(new string[0]), (AppendResult)new AppEntryIdSort<AppEntryLegacyRecord>(false, false, false), 0));
-				nodes.Add(new FileNode((IQueryCopy)new DisplayNameSource<AppEntryLegacyRecord>(new string[] { "AppEntryID" }), (AppendResult)new DisplayNameSort<AppEntryLegacyRecord>(false, false, false), 1));
-				nodes.Add(new FileNode((IQueryCopy)new EntryNameSource<AppEntryLegacyRecord>(new string[] { "AppEntryID" }), (AppendResult)new EntryNameSort<AppEntryLegacyRecord>(false, false, false), 2));
+				keyNodes.Add(new FileNode(new KeySortedSource<AppEntryLegacyRecord>(new string[0]), new AppEntryIdSort<AppEntryLegacyRecord>(false, false, false), 0));
+				nodes.Add(new FileNode(new DisplayNameSource<AppEntryLegacyRecord>(new string[] { "AppEntryID" }), new DisplayNameSort<AppEntryLegacyRecord>(false, false, false), 1));
+				nodes.Add(new FileNode(new EntryNameSource<AppEntryLegacyRecord>(new string[] { "AppEntryID" }), new EntryNameSort<AppEntryLegacyRecord>(false, false, false), 2));
 			}
 		}
 
@@ -628,9 +628,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					item.Source = ObjectSource;
 				else
 					item.Source = FileSystemSource;
-				bool added = ((RecordBase)item.Record).Change == ChangeKind.Added;
-				bool updated = ((RecordBase)item.Record).Change == ChangeKind.Updated;
-				bool deleted = ((RecordBase)item.Record).Change == ChangeKind.Deleted;
+				bool added = item.Record.Change == ChangeKind.Added;
+				bool updated = item.Record.Change == ChangeKind.Updated;
+				bool deleted = item.Record.Change == ChangeKind.Deleted;
 				if (added || updated || deleted)
 				{
 					// Observers are weak references, so hosts that were collected or detached are
@@ -684,9 +684,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				AppEntryRecord record = (AppEntryRecord)entry;
 				MailNode item;
-				if (((RecordBase)record).Change == ChangeKind.Added)
-					item = new MailNode((MailRecord)record);
-				else if (!entryIndex.TryGetValue(((MailRecord)record)._1302352103.ToString(), out item))
+				if (record.Change == ChangeKind.Added)
+					item = new MailNode(record);
+				else if (!entryIndex.TryGetValue(record._1302352103.ToString(), out item))
 					continue;
 				item.IsChanged = true;
 				MailNode.HasChanges = true;
@@ -727,7 +727,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				}
 				else
 				{
-					Reload((FilterExpression)null);
+					Reload(null);
 					Title = "";
 				}
 			}
@@ -1032,7 +1032,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private int NextVisibleIndex()
 		{
 			if (!Dispatcher.CheckAccess())
-				return (int)Dispatcher.Invoke(new CountPagesDelegate(NextVisibleIndex), (object[])null);
+				return (int)Dispatcher.Invoke(new CountPagesDelegate(NextVisibleIndex), null);
 			int next = 0;
 			if (visiblePages == null)
 				visiblePages = new ObservableCollection<FileListViewModel>();
@@ -1119,7 +1119,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					MailNode item;
 					// Pinned records are reused through entryIndex, so node identity survives a
 					// reload.
-					if (((RecordBase)record).IsPinned)
+					if (record.IsPinned)
 					{
 						if (entryIndex.TryGetValue(record._1302352103.ToString(), out item))
 							item.Record = record;
@@ -1214,7 +1214,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private FileListViewModel CreatePage()
 		{
 			if (!Dispatcher.CheckAccess())
-				return (FileListViewModel)Dispatcher.Invoke(new CreatePageDelegate(CreatePage), (object[])null);
+				return (FileListViewModel)Dispatcher.Invoke(new CreatePageDelegate(CreatePage), null);
 			return new FileListViewModel();
 		}
 
@@ -1264,7 +1264,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			MailNode item;
 			foreach (MailRecord record in records)
 			{
-				if (((RecordBase)record).IsPinned)
+				if (record.IsPinned)
 				{
 					if (entryIndex.TryGetValue(record._1302352103.ToString(), out item))
 						item.Record = record;
@@ -1592,14 +1592,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 						string result;
 						if (Prefix)
 						{
-							string inner = node.Child.Query.GetExpression((RecordBase)resolved, node.Child, false, ref depth, ref isMember, out isRoot, out ok);
+							string inner = node.Child.Query.GetExpression(resolved, node.Child, false, ref depth, ref isMember, out isRoot, out ok);
 							if (isRoot)
 								result = "_2049591891." + inner;
 							else
 								result = inner;
 						}
 						else
-							result = node.Child.Query.GetExpression((RecordBase)resolved, node.Child, false, ref depth, ref isMember, out isRoot, out ok);
+							result = node.Child.Query.GetExpression(resolved, node.Child, false, ref depth, ref isMember, out isRoot, out ok);
 						if (!ok) return null;
 						return result;
 					default:
@@ -1827,7 +1827,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				{
 					if (FileSystemSyncView.IsInitialized)
 					{
-						if (VShellData.FileSystemVShellDataContext.Current.AppEntryIndex.TryGetValue(id, out entry) && !((RecordBase)entry)._52993035) return entry;
+						if (VShellData.FileSystemVShellDataContext.Current.AppEntryIndex.TryGetValue(id, out entry) && !entry._52993035) return entry;
 					}
 					else
 						match = Source.Where(d => d._1302352103 == id && !d._52993035).SingleOrDefault();
@@ -1842,7 +1842,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					{
 						if (FileSystemSyncView.IsInitialized)
 						{
-							if (VShellData.FileSystemVShellDataContext.Current.AppEntryIndex.TryGetValue(id, out entry) && !((RecordBase)entry)._52993035 && globalPredicate(entry as ItemType)) return entry;
+							if (VShellData.FileSystemVShellDataContext.Current.AppEntryIndex.TryGetValue(id, out entry) && !entry._52993035 && globalPredicate(entry as ItemType)) return entry;
 						}
 						else
 							match = Source.Where(d => d._1302352103 == id && !d._52993035).SingleOrDefault();

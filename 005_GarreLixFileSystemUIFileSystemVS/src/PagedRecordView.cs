@@ -1403,27 +1403,27 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             {
                                 if (Prefix)
                                 {
-                                    var path = node.Child.SortContext.GetMemberPath((RecordBase)resolved, node.Child, false, ref depth, ref isMember, out needsPrefix, out succeeded);
+                                    var path = node.Child.SortContext.GetMemberPath(resolved, node.Child, false, ref depth, ref isMember, out needsPrefix, out succeeded);
                                     if (needsPrefix)
                                         result = "_2049591891." + path;
                                     else
                                         result = path;
                                 }
                                 else
-                                    result = node.Child.SortContext.GetMemberPath((RecordBase)resolved, node.Child, false, ref depth, ref isMember, out needsPrefix, out succeeded);
+                                    result = node.Child.SortContext.GetMemberPath(resolved, node.Child, false, ref depth, ref isMember, out needsPrefix, out succeeded);
                             }
                             else
                             {
                                 if (Prefix)
                                 {
-                                    var path = node.Child.SortContext.GetMemberPath((RecordBase)resolved, node.Child, false, ref depth, ref isMember, out needsPrefix, out succeeded);
+                                    var path = node.Child.SortContext.GetMemberPath(resolved, node.Child, false, ref depth, ref isMember, out needsPrefix, out succeeded);
                                     if (needsPrefix)
                                         result = "_2049591891." + path;
                                     else
                                         result = path;
                                 }
                                 else
-                                    result = node.Child.SortContext.GetMemberPath((RecordBase)resolved, node.Child, false, ref depth, ref isMember, out needsPrefix, out succeeded);
+                                    result = node.Child.SortContext.GetMemberPath(resolved, node.Child, false, ref depth, ref isMember, out needsPrefix, out succeeded);
                             }
                             if (!succeeded)
                                 return null;
@@ -1657,7 +1657,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (FileSystemSyncView.IsInitialized)
                     {
-                        if (FileSystemVShellDataContext.Current.RoleIndex.TryGetValue(roleId, out cached) && !((RecordBase)cached).IsDeleted)
+                        if (FileSystemVShellDataContext.Current.RoleIndex.TryGetValue(roleId, out cached) && !cached.IsDeleted)
                             return cached;
                     }
                     else
@@ -1671,7 +1671,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     {
                         if (FileSystemSyncView.IsInitialized)
                         {
-                            if (FileSystemVShellDataContext.Current.RoleIndex.TryGetValue(roleId, out cached) && !((RecordBase)cached).IsDeleted && baseFilterFunc((object)cached as ItemType))
+                            if (FileSystemVShellDataContext.Current.RoleIndex.TryGetValue(roleId, out cached) && !cached.IsDeleted && baseFilterFunc((object)cached as ItemType))
                                 return cached;
                         }
                         else
@@ -2928,7 +2928,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (AccessRoleRecord record in records)
             {
                 FileEntry9 item;
-                if (((RecordBase)record).ChangeKind == ChangeKind.Added)
+                if (record.ChangeKind == ChangeKind.Added)
                     item = new FileEntry9(record);
                 else
                 {

@@ -46,7 +46,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         double v;
                         if (double.TryParse(_value_, out v))
                             return v;
-                        return ((Nullable<double>)(null));
+                        return null;
                     }));
             assocWeight.ContainingNode = this;
             operand = new FieldDescriptor("__1486825202", "AssocWeight", assocWeight);
@@ -234,7 +234,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         double v;
                         if (double.TryParse(_value_, out v))
                             return v;
-                        return ((Nullable<double>)(null));
+                        return null;
                     }));
             assocWeight.ContainingNode = this;
             operand = new FieldDescriptor("__1486825202", "AssocWeight", assocWeight);

@@ -914,7 +914,7 @@ public partial class PrinterNode: DependencyObject, IDocumentEntity, System.Comp
                     List<IDocumentEntity> documents = new List<IDocumentEntity>();
                     foreach (IPagedDocument pagedDocument in new IPagedDocument[] 
                   {
-                        (IPagedDocument)Entries, (IPagedDocument)Storages,})
+                        Entries, Storages,})
                     {
                         documents.AddRange(pagedDocument.GetDocuments());
                     }

@@ -143,7 +143,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		public override string DisplayName { get { return Name ?? string.Empty; } }
-		RecordBase IDocumentEntity.Record { get { return Record as RecordBase; } }
+		RecordBase IDocumentEntity.Record { get { return Record; } }
 	}
 
 	/// <summary>
@@ -240,6 +240,6 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 
 		public override string DisplayName { get { return Key ?? string.Empty; } }
-		public override RecordBase Record { get { return Entity as RecordBase; } }
+		public override RecordBase Record { get { return Entity; } }
 	}
 }

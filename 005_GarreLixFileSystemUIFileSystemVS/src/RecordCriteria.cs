@@ -179,7 +179,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // ParameterExpr is moved to the same member as source so both keep walking the
                 // same path into the linked entity. A null ParameterExpr stays null.
                 if (ParameterExpr != null) ParameterExpr = Expression.PropertyOrField(ParameterExpr, "__1933373991");
-                resultExpr = applicationRef.ToExpression((Expression)Expression.PropertyOrField(source, "__1933373991"), ParameterExpr, describe, out itemFlt);
+                resultExpr = applicationRef.ToExpression(Expression.PropertyOrField(source, "__1933373991"), ParameterExpr, describe, out itemFlt);
                 // The description is built only when describe is true; otherwise flt is the empty
                 // string. The nested description is wrapped with the localized name of the link,
                 // for example "DataProcApplicationRef" plus the inner text via MemberAccessFmt.
@@ -189,7 +189,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             else if (fileLibraryRef != null)
             {
                 if (ParameterExpr != null) ParameterExpr = Expression.PropertyOrField(ParameterExpr, "__161971179");
-                resultExpr = fileLibraryRef.ToExpression((Expression)Expression.PropertyOrField(source, "__161971179"), ParameterExpr, describe, out itemFlt);
+                resultExpr = fileLibraryRef.ToExpression(Expression.PropertyOrField(source, "__161971179"), ParameterExpr, describe, out itemFlt);
                 flt = describe ? String.Format(Resources.StringResources.MemberAccessFmt, QueryParser.GetResourceString("FileLibraryRef", null), itemFlt) : "";
                 return resultExpr;
             }
@@ -340,14 +340,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (applicationRef != null)
             {
                 if (ParameterExpr != null) ParameterExpr = Expression.PropertyOrField(ParameterExpr, "__1933373991");
-                resultExpr = applicationRef.ToExpression((Expression)Expression.PropertyOrField(source, "__1933373991"), ParameterExpr, describe, out itemFlt);
+                resultExpr = applicationRef.ToExpression(Expression.PropertyOrField(source, "__1933373991"), ParameterExpr, describe, out itemFlt);
                 flt = describe ? String.Format(Resources.StringResources.MemberAccessFmt, QueryParser.GetResourceString("DataProcApplicationRef", null), itemFlt) : "";
                 return resultExpr;
             }
             else if (fileLibraryRef != null)
             {
                 if (ParameterExpr != null) ParameterExpr = Expression.PropertyOrField(ParameterExpr, "__161971179");
-                resultExpr = fileLibraryRef.ToExpression((Expression)Expression.PropertyOrField(source, "__161971179"), ParameterExpr, describe, out itemFlt);
+                resultExpr = fileLibraryRef.ToExpression(Expression.PropertyOrField(source, "__161971179"), ParameterExpr, describe, out itemFlt);
                 flt = describe ? String.Format(Resources.StringResources.MemberAccessFmt, QueryParser.GetResourceString("FileLibraryRef", null), itemFlt) : "";
                 return resultExpr;
             }
@@ -483,14 +483,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // The source path and the parameter path both step into the same member, keeping
                 // them aligned. A null ParameterExpr is left null.
                 if (ParameterExpr != null) ParameterExpr = Expression.PropertyOrField(ParameterExpr, "__1952456510");
-                resultExpr = fileNodeRef.ToExpression((Expression)Expression.PropertyOrField(source, "__1952456510"), ParameterExpr, describe, out itemFlt);
+                resultExpr = fileNodeRef.ToExpression(Expression.PropertyOrField(source, "__1952456510"), ParameterExpr, describe, out itemFlt);
                 flt = describe ? String.Format(Resources.StringResources.MemberAccessFmt, QueryParser.GetResourceString("FileNodeRef", null), itemFlt) : "";
                 return resultExpr;
             }
             else if (folderEntryRef != null)
             {
                 if (ParameterExpr != null) ParameterExpr = Expression.PropertyOrField(ParameterExpr, "_1300151266");
-                resultExpr = folderEntryRef.ToExpression((Expression)Expression.PropertyOrField(source, "_1300151266"), ParameterExpr, describe, out itemFlt);
+                resultExpr = folderEntryRef.ToExpression(Expression.PropertyOrField(source, "_1300151266"), ParameterExpr, describe, out itemFlt);
                 flt = describe ? String.Format(Resources.StringResources.MemberAccessFmt, QueryParser.GetResourceString("FolderEntryRef", null), itemFlt) : "";
                 return resultExpr;
             }

@@ -45,7 +45,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        field    =  new FieldDescriptor2(typeof (LegacyRemoteSiteRecord),typeof (string),"__146044633","SiteID",false,false);}
              
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("__146044633","SiteID" , (FieldMeta)field);
+                item  = new FieldDescriptor ("__146044633","SiteID" , field);
                 _fields.Add (item);
             }
             {
@@ -56,7 +56,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        field    =  new FieldDescriptor2(typeof (LegacyRemoteSiteRecord),typeof (string),"_738640145","DomainNameOrIP",false,false);}
              
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("_738640145","DomainNameOrIP" , (FieldMeta)field);
+                item  = new FieldDescriptor ("_738640145","DomainNameOrIP" , field);
                 _fields.Add (item);
             }
             {
@@ -77,7 +77,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				else{
                     field.Wrapped  = new FieldDescriptor2(typeof (LegacyRemoteSiteRecord),typeof (string),"__732929687","ProtocolType",false,false);}
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("__732929687","ProtocolType" , (FieldMeta)field);
+                item  = new FieldDescriptor ("__732929687","ProtocolType" , field);
                 _fields.Add (item);
             }
             {
@@ -88,7 +88,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			        field    =  new FieldDescriptor2(typeof (LegacyRemoteSiteRecord),typeof (string),"_1892205282","SiteName",false,false);}
              
                 field.ContainingNode =this;
-                item  = new FieldDescriptor ("_1892205282","SiteName" , (FieldMeta)field);
+                item  = new FieldDescriptor ("_1892205282","SiteName" , field);
                 _fields.Add (item);
             }
             {

@@ -310,7 +310,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public FileChangeWrapper FindItem(string id)
 		{
-			EntityStore store = FileSystemSyncView.IsInitialized ? (EntityStore)FolderTable : FileTable;
+			EntityStore store = FileSystemSyncView.IsInitialized ? FolderTable : FileTable;
 			if (store == null) return null;
 			FileChangeItem record = store.LoadEntity(id);
 			if (record == null) return null;
@@ -385,7 +385,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			foreach (FileChangeWrapper item in items)
 			{
 				itemCache[item.ID] = item;
-				item.EntityRepository = FileSystemSyncView.IsInitialized ? (EntityStore)FolderTable : FileTable;
+				item.EntityRepository = FileSystemSyncView.IsInitialized ? FolderTable : FileTable;
 				ChangeKind change = ((RecordBase)item.Entity).Change;
 				bool isCreated = change == ChangeKind.Added, isModified = change == ChangeKind.Modified, isDeleted = change == ChangeKind.Deleted;
 				if (!(isCreated || isModified || isDeleted)) continue;
@@ -651,7 +651,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private int GetNextPageIndex()
 		{
-			if (!Dispatcher.CheckAccess()) return (int)Dispatcher.Invoke(new Func<int>(GetNextPageIndex));
+			if (!Dispatcher.CheckAccess()) return Dispatcher.Invoke(new Func<int>(GetNextPageIndex));
 			if (cachedPages == null) cachedPages = new ObservableCollection<SortableItemList13>();
 			else if (cachedPages.Count > 0) return cachedPages[cachedPages.Count - 1].PageCount + 1;
 			return 0;
@@ -763,7 +763,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		private SortableItemList13 CreatePageBlock()
 		{
-			if (!Dispatcher.CheckAccess()) return (SortableItemList13)Dispatcher.Invoke(new Func<SortableItemList13>(CreatePageBlock));
+			if (!Dispatcher.CheckAccess()) return Dispatcher.Invoke(new Func<SortableItemList13>(CreatePageBlock));
 			return new SortableItemList13();
 		}
 
@@ -794,7 +794,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		private void FillPage(SortableItemList13 page, IEnumerable<FileChangeItem> records)
 		{
-			EntityStore store = FileSystemSyncView.IsInitialized ? (EntityStore)FolderTable : FileTable;
+			EntityStore store = FileSystemSyncView.IsInitialized ? FolderTable : FileTable;
 			foreach (FileChangeItem record in records)
 			{
 				FileChangeWrapper item;

@@ -31,7 +31,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     success = true;
                     if (base.QueryContext.IsAscending) {
                         global::System.Linq.IQueryable<ItemType> __source = Source as global::System.Linq.IQueryable<ItemType>;
-                        if ((object)__source != null) {
+                        if (__source != null) {
                             global::System.Linq.Expressions.ParameterExpression param = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                             // The getter is looked up by name through reflection, including
                             // non-public members, so a provider such as LINQ to SQL sees a plain
@@ -44,7 +44,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             result = global::System.Linq.Queryable.OrderBy(__source, global::System.Linq.Expressions.Expression.Lambda<global::System.Func<ItemType, global::System.Nullable<global::System.Int32>>>(exp, new global::System.Linq.Expressions.ParameterExpression[] {param}));
                         }
                         else {
-                            global::System.Collections.Generic.IEnumerable<ItemType> items = Source as global::System.Collections.Generic.IEnumerable<ItemType>;
+                            global::System.Collections.Generic.IEnumerable<ItemType> items = Source;
                             // This branch runs only when Source is not an IQueryable; if Source is
                             // neither IQueryable nor IEnumerable of ItemType, items is null and
                             // OrderBy throws ArgumentNullException.
@@ -53,13 +53,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     }
                     else {
                         global::System.Linq.IQueryable<ItemType> __source = Source as global::System.Linq.IQueryable<ItemType>;
-                        if ((object)__source != null) {
+                        if (__source != null) {
                             global::System.Linq.Expressions.ParameterExpression param = global::System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                             global::System.Linq.Expressions.MemberExpression exp = global::System.Linq.Expressions.Expression.Property(param, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord30).GetMethod("get___1340673056", global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.Instance, null, new global::System.Type[] {}, null));
                             result = global::System.Linq.Queryable.OrderByDescending(__source, global::System.Linq.Expressions.Expression.Lambda<global::System.Func<ItemType, global::System.Nullable<global::System.Int32>>>(exp, new global::System.Linq.Expressions.ParameterExpression[] {param}));
                         }
                         else {
-                            global::System.Collections.Generic.IEnumerable<ItemType> items = Source as global::System.Collections.Generic.IEnumerable<ItemType>;
+                            global::System.Collections.Generic.IEnumerable<ItemType> items = Source;
                             result = global::System.Linq.Enumerable.OrderByDescending(items, arg => arg.__1340673056);
                         }
                     }
@@ -137,7 +137,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         // Sequences that are still IQueryable get the expression form, so the
                         // provider can translate the filter; only the in-memory case needs the
                         // compiled delegates.
-                        if ((object)queryable != null) {
+                        if (queryable != null) {
                             result = global::System.Linq.Queryable.Where(queryable, _lambdaWhere);
                         }
                         else result = global::System.Linq.Enumerable.Where(result, (_lambdaWhere_ != null ? _lambdaWhere_ : __lambdaWhere));

@@ -96,7 +96,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                   // so the marker's flag is left as it was.
                   foreach (AppendResult command in allCommands)
                   {
-                      tempCommand = (AppendResult)command;
+                      tempCommand = command;
                       tempCommand.DisableDefaultSort = false;
                   }
                   // With no ColumnSource, no marker is appended and Items ends with the
@@ -109,7 +109,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                       // through Items reach it too.
                       foreach (AppendResult additionalCommad in ColumnSource.Columns)
                       {
-                          tempCommand = (AppendResult)additionalCommad;
+                          tempCommand = additionalCommad;
                           if (tempCommand is GroupMarker)
                           {
                               allCommands.Add(tempCommand);
@@ -233,14 +233,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
              {
                   foreach (AppendResult command in allCommands)
                   {
-                      tempCommand = (AppendResult)command;
+                      tempCommand = command;
                       tempCommand.DisableDefaultSort = false;
                   }
                   if (ColumnSource != null)                  
                   {
                       foreach (AppendResult additionalCommad in ColumnSource.Columns)
                       {
-                          tempCommand = (AppendResult)additionalCommad;
+                          tempCommand = additionalCommad;
                           if (tempCommand is GroupMarker)
                           {
                               allCommands.Add(tempCommand);
@@ -345,14 +345,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
              {
                   foreach (AppendResult command in allCommands)
                   {
-                      tempCommand = (AppendResult)command;
+                      tempCommand = command;
                       tempCommand.DisableDefaultSort = false;
                   }
                   if (ColumnSource != null)                  
                   {
                       foreach (AppendResult additionalCommad in ColumnSource.Columns)
                       {
-                          tempCommand = (AppendResult)additionalCommad;
+                          tempCommand = additionalCommad;
                           if (tempCommand is GroupMarker)
                           {
                               allCommands.Add(tempCommand);
@@ -457,14 +457,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
              {
                   foreach (AppendResult command in allCommands)
                   {
-                      tempCommand = (AppendResult)command;
+                      tempCommand = command;
                       tempCommand.DisableDefaultSort = false;
                   }
                   if (ColumnSource != null)                  
                   {
                       foreach (AppendResult additionalCommad in ColumnSource.Columns)
                       {
-                          tempCommand = (AppendResult)additionalCommad;
+                          tempCommand = additionalCommad;
                           if (tempCommand is GroupMarker)
                           {
                               allCommands.Add(tempCommand);
@@ -570,14 +570,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
              {
                   foreach (AppendResult command in allCommands)
                   {
-                      tempCommand = (AppendResult)command;
+                      tempCommand = command;
                       tempCommand.DisableDefaultSort = false;
                   }
                   if (ColumnSource != null)                  
                   {
                       foreach (AppendResult additionalCommad in ColumnSource.Columns)
                       {
-                          tempCommand = (AppendResult)additionalCommad;
+                          tempCommand = additionalCommad;
                           if (tempCommand is GroupMarker)
                           {
                               allCommands.Add(tempCommand);
@@ -679,14 +679,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
              {
                   foreach (AppendResult command in allCommands)
                   {
-                      tempCommand = (AppendResult)command;
+                      tempCommand = command;
                       tempCommand.DisableDefaultSort = false;
                   }
                   if (ColumnSource != null)                  
                   {
                       foreach (AppendResult additionalCommad in ColumnSource.Columns)
                       {
-                          tempCommand = (AppendResult)additionalCommad;
+                          tempCommand = additionalCommad;
                           if (tempCommand is GroupMarker)
                           {
                               allCommands.Add(tempCommand);
@@ -786,14 +786,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
              {
                   foreach (AppendResult command in allCommands)
                   {
-                      tempCommand = (AppendResult)command;
+                      tempCommand = command;
                       tempCommand.DisableDefaultSort = false;
                   }
                   if (ColumnSource != null)                  
                   {
                       foreach (AppendResult additionalCommad in ColumnSource.Columns)
                       {
-                          tempCommand = (AppendResult)additionalCommad;
+                          tempCommand = additionalCommad;
                           if (tempCommand is GroupMarker)
                           {
                               allCommands.Add(tempCommand);

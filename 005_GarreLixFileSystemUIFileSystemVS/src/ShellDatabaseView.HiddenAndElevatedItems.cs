@@ -62,7 +62,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 System.Linq.Expressions.ParameterExpression p = SortContext.CachedParameter ?? System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
                 // When no member source is cached, the field is read straight off the parameter,
                 // so the element itself must carry the field.
-                System.Linq.Expressions.Expression source = SortContext.CachedMemberSource ?? (System.Linq.Expressions.Expression)p;
+                System.Linq.Expressions.Expression source = SortContext.CachedMemberSource ?? p;
                 // Queryable sources get the expression tree so the provider can translate the
                 // ordering (for LINQ to SQL, into SQL); in-memory sequences get the compiled
                 // delegate instead. The expression is compiled on every call even when only the
@@ -252,7 +252,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 nextRule = this;
                 bool d = ascending.HasValue ? ascending.Value : DefaultAscending;
                 System.Linq.Expressions.ParameterExpression p = SortContext.CachedParameter ?? System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                System.Linq.Expressions.Expression source = SortContext.CachedMemberSource ?? (System.Linq.Expressions.Expression)p;
+                System.Linq.Expressions.Expression source = SortContext.CachedMemberSource ?? p;
                 // Same dispatch as the other rules: ThenBy on an already ordered source keeps its
                 // earlier keys, and OrderBy on an unordered one starts a new ordering. A null
                 // string key sorts before all other strings when sorting in memory.
@@ -415,7 +415,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 nextRule = this;
                 bool d = ascending.HasValue ? ascending.Value : DefaultAscending;
                 System.Linq.Expressions.ParameterExpression p = SortContext.CachedParameter ?? System.Linq.Expressions.Expression.Parameter(typeof(ItemType), "d");
-                System.Linq.Expressions.Expression source = SortContext.CachedMemberSource ?? (System.Linq.Expressions.Expression)p;
+                System.Linq.Expressions.Expression source = SortContext.CachedMemberSource ?? p;
                 // The key type must match the field's type exactly, Nullable<Int32>. A field
                 // declared as a plain int would make the "as" cast yield null and Compile would
                 // throw.

@@ -122,8 +122,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 Item.Source = Cursor;
 
-                if ((Item.Record as RecordBase).Kind == ChangeKind.Added || (Item.Record as RecordBase).Kind == ChangeKind.Modified ||
-                    (Item.Record as RecordBase).Kind == ChangeKind.Deleted)
+                if (Item.Record.Kind == ChangeKind.Added || Item.Record.Kind == ChangeKind.Modified ||
+                    Item.Record.Kind == ChangeKind.Deleted)
                 {
                     foreach (var VARIABLE in Listeners)
                     {
@@ -139,14 +139,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 // Additions and edits go to the listener's parent page only when
                                 // both the listener and that page are active. Deletions go to the
                                 // listener itself.
-                                if ((Item.Record as RecordBase).Kind == ChangeKind.Added ||
-                                    (Item.Record as RecordBase).Kind == ChangeKind.Modified)
+                                if (Item.Record.Kind == ChangeKind.Added ||
+                                    Item.Record.Kind == ChangeKind.Modified)
                                 {
                                     if (Target.ParentPage != null)
                                         if (Target.ParentPage.IsActive)
-                                            Target.ParentPage.UpdateItem(Item, (Item.Record as RecordBase).Kind ==
+                                            Target.ParentPage.UpdateItem(Item, Item.Record.Kind ==
                                                                                            ChangeKind.Added,
-                                                                                           (Item.Record as RecordBase).Kind ==
+                                                                                           Item.Record.Kind ==
                                                                                            ChangeKind.Modified);
                                 }
                                 else
@@ -181,7 +181,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // dispatcher because the cache and views are UI-bound.
             if (!this.Dispatcher.CheckAccess())
             {
-                this.Dispatcher.Invoke((Action<RecordBase[]>)ActivateEntries, new object[] { records });
+                this.Dispatcher.Invoke(ActivateEntries, new object[] { records });
                 return;
             }
 
@@ -608,7 +608,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             if (!this.Dispatcher.CheckAccess())
             {
-                this.Dispatcher.Invoke((Action<int, int>)AppendVisible, start, count);
+                this.Dispatcher.Invoke(AppendVisible, start, count);
                 return;
             }
 
@@ -668,7 +668,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 foreach (var record in fetched)
                 {
-                    records.Add(record as FileRecord30);
+                    records.Add(record);
                 }
 
                 // An empty fetch ends enumeration: returning false makes callers set allLoaded.
@@ -780,7 +780,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 page.Records = fetched;
                 foreach (var VARIABLE in fetched)
                 {
-                    lastRecord = VARIABLE as FileRecord30;
+                    lastRecord = VARIABLE;
                     fetchedCount++;
                 }
                    
@@ -800,7 +800,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             if (!this.Dispatcher.CheckAccess())
             {
-                return (SortableItemList4)this.Dispatcher.Invoke((Func<SortableItemList4>)(CreatePage));
+                return this.Dispatcher.Invoke(CreatePage);
             }
 
             return new SortableItemList4();
@@ -811,7 +811,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (!this.Dispatcher.CheckAccess())
             {
                 this.Dispatcher.Invoke(
-                    (Action<SortableItemList4>)InitPage, page);
+                    InitPage, page);
                 return;
             }
 
@@ -846,7 +846,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             foreach (var VARIABLE in math.Records)
             {
-                records.Add(VARIABLE as FileRecord30);
+                records.Add(VARIABLE);
             }
 
             foreach (var VARIABLE in records)

@@ -177,7 +177,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             var BinaryExpr = Expression.AndAlso(lambdaExpr.Body, FilterExpression.Body);
                             var lambdaParams = new ParameterExpression[] { ParameterExpr };
                             lambdaExpr = Expression.Lambda<Func<ItemType, bool>>(BinaryExpr,
-                                    lambdaParams) as Expression<Func<ItemType, bool>>;
+                                    lambdaParams);
 
                             // The in-memory path composes the two delegates in the same order as
                             // the expression, so both paths select the same rows.

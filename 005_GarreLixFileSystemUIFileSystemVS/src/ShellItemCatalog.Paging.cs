@@ -129,7 +129,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             foreach (RecordBase record in records) {
                 FolderEntry2 entry = (FolderEntry2)record;
                 // An added record gets a new item. Any other record must already be cached by key.
-                if (((RecordBase)entry).ChangeState == ChangeKind.Added)
+                if (entry.ChangeState == ChangeKind.Added)
                     item = new TreeItem(entry);
                 else if (!itemsByKey.TryGetValue(entry.Key.ToString(), out item))
                     continue;
@@ -704,7 +704,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             List<EntryWrapper> changed = new List<EntryWrapper>();
             foreach (ColumnDescriptor descriptor in items) {
-                EntryWrapper wrapper = new EntryWrapper((FileRecord11)descriptor);
+                EntryWrapper wrapper = new EntryWrapper(descriptor);
                 wrapper.IsModified = true;
                 EntryWrapper.AnyModified = true;
                 changed.Add(wrapper);

@@ -211,7 +211,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 string prefix = "";
                 foreach (var column in currentItem.SortColumns)
                 {
-                    if ((object)column.Appender is GroupMarker)
+                    if (column.Appender is GroupMarker)
                     {
                         pending = new FileNode();
                         pending.DisplayName = "";
@@ -388,7 +388,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 QueryToken start = new RootToken();
                 int position = 0;
                 int length = 0;
-                QueryParser.SkipWhitespace(0, text, (List<QueryToken>)null, true, ref length);
+                QueryParser.SkipWhitespace(0, text, null, true, ref length);
                 position += length;
                 QueryToken.Mode = QueryToken.ParseMode.Strict;
                 int consumed;
@@ -407,7 +407,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         root = null;
                     }
                 }
-                if ((object)root != null && (object)current == (object)root && root.IsActive)
+                if (root != null && current == root && root.IsActive)
                 {
                     if (Mode != null)
                     {
@@ -671,9 +671,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (itemIndex.ContainsKey(entity.__146044633.ToString())) itemIndex[entity.__146044633.ToString()] = item; else itemIndex.Add(entity.__146044633.ToString(), item);
                 if (!FileSystemSyncView.IsEnabled) item.Lookup = TargetSource; else item.Lookup = SiteSource;
 
-                var inserted = ((RecordBase)item.Source).LastChange == ChangeKind.Inserted;
-                var updated = ((RecordBase)item.Source).LastChange == ChangeKind.Updated;
-                var deleted = ((RecordBase)item.Source).LastChange == ChangeKind.Deleted;
+                var inserted = item.Source.LastChange == ChangeKind.Inserted;
+                var updated = item.Source.LastChange == ChangeKind.Updated;
+                var deleted = item.Source.LastChange == ChangeKind.Deleted;
                 if (inserted || updated || deleted)
                 {
                     foreach (var reference in Observers)
@@ -727,7 +727,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     var site = (RemoteSiteRecord)record;
                     AttachmentLink item;
-                    if (((RecordBase)site).LastChange == ChangeKind.Inserted) item = new AttachmentLink(site);
+                    if (site.LastChange == ChangeKind.Inserted) item = new AttachmentLink(site);
                     else if (!itemIndex.TryGetValue(site.__146044633.ToString(), out item)) continue;
 
                     item.IsChanged = true;
@@ -773,7 +773,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
-                    ReloadWith(null as FilterExpression);
+                    ReloadWith(null);
                     Title = "";
                 }
             }
@@ -1267,7 +1267,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     try
                     {
                         foreach (var c in query)
-                            entities.Add(c as EntityBase);
+                            entities.Add(c);
                     }
                     catch
                     {
@@ -1479,7 +1479,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 if (q.LegacyQuery == null) return;
 
                 foreach (var t in q.LegacyQuery)
-                    entities.Add(t as EntityBase);
+                    entities.Add(t);
             }
             else
             {
@@ -1488,7 +1488,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 try
                 {
                     foreach (var t in q.SiteQuery)
-                        entities.Add(t as EntityBase);
+                        entities.Add(t);
                 } catch { MessageBox.Show(StringResources.ForeignObjNullWarning); }
             }
 
@@ -1538,7 +1538,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void SetItemEntity(AttachmentLink item, string key)
         {
-            var lookup = !FileSystemSyncView.IsEnabled ? (EntityLookupBase)TargetSource : (EntityLookupBase)SiteSource;
+            var lookup = !FileSystemSyncView.IsEnabled ? TargetSource : (EntityLookupBase)SiteSource;
 
             if (lookup != null)
             {
@@ -1552,7 +1552,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public AttachmentLink FindItemByKey(string key)
         {
-            var lookup = !FileSystemSyncView.IsEnabled ? (EntityLookupBase)TargetSource : (EntityLookupBase)SiteSource;
+            var lookup = !FileSystemSyncView.IsEnabled ? TargetSource : (EntityLookupBase)SiteSource;
 
             if (lookup == null) return null;
 
@@ -1591,7 +1591,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             FileSystemSyncView.RemoteSitePager = new SitePager();
 
             if (!keepData)
-                global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.Current.RemoteSites = null as System.Collections.Concurrent.ConcurrentBag<RemoteSiteRecord>;
+                global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.Current.RemoteSites = null;
             else
             {
                 foreach (var p in ItemSequence)
@@ -1625,7 +1625,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 foreach (var node in items)
                 {
-                    var item = new ListItem((FileEntity2)node);
+                    var item = new ListItem(node);
                     item.IsChanged = true;
                     ListItem.IsInitialized = true;
 
@@ -1697,7 +1697,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 foreach (var cacheItem in items)
                 {
-                    var item = new FileSystemViewModel((DataSource)cacheItem);
+                    var item = new FileSystemViewModel(cacheItem);
                     item.IsChanged = true;
                     FileSystemViewModel.IsInitialized = true;
 
@@ -2344,7 +2344,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 {
                     if (FileSystemSyncView.IsEnabled)
                     {
-                        if (FileSystemVShellDataContext.Current.SiteIndex.TryGetValue(key, out e) && !((RecordBase)e).IsModified) return e;
+                        if (FileSystemVShellDataContext.Current.SiteIndex.TryGetValue(key, out e) && !e.IsModified) return e;
                     }
                     else
                         d = Source.Where(x => x.__146044633 == key && !x.IsModified).SingleOrDefault();

@@ -62,7 +62,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
         public static readonly DependencyProperty PageCountProperty =
             DependencyProperty.Register("PageCount", typeof(int),
-            typeof(SortableFileList2), new UIPropertyMetadata((int)0));
+            typeof(SortableFileList2), new UIPropertyMetadata(0));
         /// <summary>
         /// Page numbers are zero-based, so this shows the one-based form: PageCount 0 displays "1".
         /// Assigning to it has no effect.

@@ -15,7 +15,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         private NotifyCollectionChangedEventHandler collectionChangedHandler;
         public static readonly DependencyProperty PageCountProperty =
             DependencyProperty.Register("PageCount", typeof(Int32), typeof(SortableGridModel),
-            new UIPropertyMetadata(((Int32)0)));
+            new UIPropertyMetadata(0));
         public Int32 PageCount
         {
             get
@@ -123,7 +123,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         private void SetCollection(ref ObservableCollection<DocumentItem> field, ObservableCollection<DocumentItem> newValue)
         {
-            Boolean changed = (Boolean)!((Object)field == (Object)newValue);
+            Boolean changed = !(field == newValue);
             if (field != null && changed && (field == items ? 1 : 0) + (field == primarySortedItems ? 1 : 0) + (field == secondarySortedItems ? 1 : 0) == 1)
                 field.CollectionChanged -= collectionChangedHandler;
             if (changed)
@@ -156,8 +156,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // When a sorted view is a separate collection from items, additions and removals made
             // to it are mirrored into items, so items stays the master list; when each view is the
             // same instance (the secondary one may be unset) nothing is copied.
-            Boolean isSeparate = (Boolean)!((Object)items == (Object)primarySortedItems) || ((Object)secondarySortedItems != null && (Object)items != (Object)secondarySortedItems);
-            Boolean fromItems = (Boolean)(sender == items);
+            Boolean isSeparate = !(items == primarySortedItems) || (secondarySortedItems != null && items != secondarySortedItems);
+            Boolean fromItems = sender == items;
             if (e.NewItems != null)
             {
                 foreach (var entry in e.NewItems)

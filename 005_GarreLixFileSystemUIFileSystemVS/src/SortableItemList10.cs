@@ -171,7 +171,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			Boolean isSeparateView, isFromItems;
 
 			isSeparateView = (items != filteredItems) || (sortedItems != null && items != sortedItems);
-			isFromItems = (sender == (object)items);
+			isFromItems = (sender == items);
 
 			if (e.NewItems != null)
 			{

@@ -20,7 +20,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             get {
                 // A dependency property may only be read on its owning thread; from any other
                 // thread the read is sent through the Dispatcher.
-                DispatcherOperationCallback getter = new DispatcherOperationCallback(delegate(object v) { return (object)(int)GetValue(PageCountProperty); });
+                DispatcherOperationCallback getter = new DispatcherOperationCallback(delegate(object v) { return (int)GetValue(PageCountProperty); });
                 if (!(Dispatcher.CheckAccess()))
                 {
                     return (int)Dispatcher.Invoke(getter, new object[1]);
@@ -137,7 +137,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 current = newValue;
                 if (current != null)
                 {
-                    current.CollectionChanged += (NotifyCollectionChangedEventHandler)collectionChangedHandler;
+                    current.CollectionChanged += collectionChangedHandler;
                 }
             }
         }

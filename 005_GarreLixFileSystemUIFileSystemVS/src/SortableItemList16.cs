@@ -13,7 +13,7 @@ public class SortableItemList16 : DependencyObject, IPageSource {
     // threads are marshalled with a blocking Invoke; the one-element array passes null as the
     // callback argument.
     get{System.Windows.Threading.DispatcherOperationCallback callback=new 
-System.Windows.Threading.DispatcherOperationCallback(delegate{ return (object)(int)
+System.Windows.Threading.DispatcherOperationCallback(delegate{ return (int)
 GetValue(PageCountProperty); });if(!Dispatcher.CheckAccess())return(int)
 Dispatcher.Invoke(callback, new object[1]);else return(int)callback(null);
     }
@@ -39,7 +39,7 @@ Dispatcher.Invoke(callback, new object[1]);else return(int)callback(null);
     }
   }
 
-  public static readonly DependencyProperty PageCountProperty = DependencyProperty.Register("PageCount", typeof(int), typeof(SortableItemList16), new UIPropertyMetadata((int)0));
+  public static readonly DependencyProperty PageCountProperty = DependencyProperty.Register("PageCount", typeof(int), typeof(SortableItemList16), new UIPropertyMetadata(0));
 
   public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register("Caption", typeof(string), typeof(SortableItemList16), new UIPropertyMetadata((string)null));
   

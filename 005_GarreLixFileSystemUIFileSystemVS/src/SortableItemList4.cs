@@ -23,7 +23,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public Item2 CurrentItem = null;
 
-		public static readonly DependencyProperty PageCountProperty = DependencyProperty.Register("PageCount", typeof(int), typeof(SortableItemList4), new UIPropertyMetadata((int)0));
+		public static readonly DependencyProperty PageCountProperty = DependencyProperty.Register("PageCount", typeof(int), typeof(SortableItemList4), new UIPropertyMetadata(0));
 		public int PageCount
 		{
 			get

@@ -44,7 +44,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 			public string __786262904 { get { return Source == null ? null : Source.AccessorID; } }
 			public string __146044633 { get { return Source == null ? null : Source.SiteID; } }
-			public bool? __538537694 { get { return Source == null ? (bool?)null : Source.IsDataRecovered; } }
+			public bool? __538537694 { get { return Source == null ? null : Source.IsDataRecovered; } }
 			public string __841572702 { get { return Source == null ? null : Source.AccountName; } }
 			public string __1494479457 { get { return Source == null ? null : Source.AccountNote; } }
 			public long? _1828660823 { get { return Source == null ? null : Source.AccountQuota; } }

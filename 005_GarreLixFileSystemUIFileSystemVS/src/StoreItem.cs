@@ -129,8 +129,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public Boolean IsPinned { get { return IsEntityBacked; } set { IsEntityBacked = value; } }
         public Boolean IsDeleted
         {
-            get { return Record3 != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Record3).IsDeleted; }
-            set { if (Record3 != null) ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)Record3).IsDeleted = value; }
+            get { return Record3 != null && Record3.IsDeleted; }
+            set { if (Record3 != null) Record3.IsDeleted = value; }
         }
         public Boolean IsChanged { get { return PendingUpdate; } set { PendingUpdate = value; } }
         public static Boolean HasChanges { get { return SavePending; } set { SavePending = value; } }
@@ -464,7 +464,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     System.ComponentModel.PropertyChangingEventHandler combined = (System.ComponentModel.PropertyChangingEventHandler)System.Delegate.Combine(expected, value);
                     current = System.Threading.Interlocked.CompareExchange <System.ComponentModel.PropertyChangingEventHandler>(ref this.propertyChanging, combined, expected);
                 }
-                while ((object)current != (object)expected);
+                while (current != (object)expected);
 
             }
             remove
@@ -479,7 +479,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     System.ComponentModel.PropertyChangingEventHandler combined = (System.ComponentModel.PropertyChangingEventHandler)System.Delegate.Remove(expected, value);
                     current = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangingEventHandler>(ref this.propertyChanging, combined, expected);
                 }
-                while ((object)current != (object)expected);
+                while (current != (object)expected);
 
 
             }
@@ -499,7 +499,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					System.ComponentModel.PropertyChangedEventHandler combined = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Combine(expected, value);
 					current = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref this.propertyChanged, combined, expected);
 				}
-				while ((object)current != (object)expected);
+				while (current != (object)expected);
                 
 			}
 			remove
@@ -513,7 +513,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					System.ComponentModel.PropertyChangedEventHandler combined = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Remove(expected, value);
 					current = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref this.propertyChanged, combined, expected);
 				}
-				while ((object)current != (object)expected);
+				while (current != (object)expected);
             
             }
         }
@@ -949,7 +949,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             get
             {
-                if (proxy != null && ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)proxy.Entity).IsStale == false)
+                if (proxy != null && proxy.Entity.IsStale == false)
                 {
                     return proxy;
                 }

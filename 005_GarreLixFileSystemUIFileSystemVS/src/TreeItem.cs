@@ -34,7 +34,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         
         private string FormatDisplayName(bool full) {
-            return (((string)(System.String.Format(null, "FileID = {0}", this.FileIdentifier?.Trim()))));
+            return System.String.Format(null, "FileID = {0}", this.FileIdentifier?.Trim());
         }
         
         private bool isHidden = false;
@@ -293,7 +293,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             }
                         }
                     };
-                if ((this.Dispatcher.CheckAccess() == false)) this.Dispatcher.Invoke(((System.Delegate)(method)), System.Windows.Threading.DispatcherPriority.Background, new object[] { null});
+                if ((this.Dispatcher.CheckAccess() == false)) this.Dispatcher.Invoke(method, System.Windows.Threading.DispatcherPriority.Background, new object[] { null});
                 else method(null);
             }
             else {
@@ -306,7 +306,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         this.ClearValue(TitleProperty);
                         isClearing = false;
                     };
-                if ((this.Dispatcher.CheckAccess() == false)) this.Dispatcher.Invoke(((System.Delegate)(method)), System.Windows.Threading.DispatcherPriority.Background, new object[] { null});
+                if ((this.Dispatcher.CheckAccess() == false)) this.Dispatcher.Invoke(method, System.Windows.Threading.DispatcherPriority.Background, new object[] { null});
                 else method(null);
             }
             // The IsDirty setter never lowers the global flag. That flag is static and shared by every
@@ -367,7 +367,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             this.PropertyChanged(entity, e);
                         }
                     };
-            if ((this.Dispatcher.CheckAccess() == false)) this.Dispatcher.Invoke(((System.Delegate)(method)), System.Windows.Threading.DispatcherPriority.Background, new object[] { null});
+            if ((this.Dispatcher.CheckAccess() == false)) this.Dispatcher.Invoke(method, System.Windows.Threading.DispatcherPriority.Background, new object[] { null});
             else method(null);
         }
         
@@ -423,7 +423,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         }
                         return ((string)(this.GetValue(FileIdentifierProperty)));
                     };
-                if ((this.Dispatcher.CheckAccess() == false)) return ((string)(this.Dispatcher.Invoke(((System.Delegate)(method)), System.Windows.Threading.DispatcherPriority.Background, new object[] { null})));
+                if ((this.Dispatcher.CheckAccess() == false)) return ((string)(this.Dispatcher.Invoke(method, System.Windows.Threading.DispatcherPriority.Background, new object[] { null})));
                 else return ((string)(method(null)));
             }
             // Assignments are discarded; the identifier changes only through the entity's Label.
@@ -491,7 +491,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             }
                         }
                     };
-                if ((this.Dispatcher.CheckAccess() == false)) return ((string)(this.Dispatcher.Invoke(((System.Delegate)(method)), System.Windows.Threading.DispatcherPriority.Background, new object[] { null})));
+                if ((this.Dispatcher.CheckAccess() == false)) return ((string)(this.Dispatcher.Invoke(method, System.Windows.Threading.DispatcherPriority.Background, new object[] { null})));
                 else return ((string)(method(null)));
             }
             set {
@@ -505,7 +505,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         }
                         IsSyncing = true;
                     };
-                if ((this.Dispatcher.CheckAccess() == false)) this.Dispatcher.Invoke(((System.Delegate)(method)), System.Windows.Threading.DispatcherPriority.Background, new object[] { value});
+                if ((this.Dispatcher.CheckAccess() == false)) this.Dispatcher.Invoke(method, System.Windows.Threading.DispatcherPriority.Background, new object[] { value});
                 else method(value);
             }
         }

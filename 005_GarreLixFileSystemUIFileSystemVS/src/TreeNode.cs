@@ -279,7 +279,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 		public IDocumentEntity[] GetPages()
 		{
-			return ((System.Collections.Generic.IEnumerable<ShareEntryChangeRecord>)Items).ToArray();
+			return Items.ToArray();
 		}
 	}
 

@@ -71,7 +71,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public void _1193233443(__1613773853 root)
 		{
-			ApplyFilter((FilterExpression)root);
+			ApplyFilter(root);
 			IsFiltered = false;
 		}
 
@@ -80,7 +80,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// </summary>
 		public void _1193233443()
 		{
-			ApplyFilter((FilterExpression)null);
+			ApplyFilter(null);
 			IsFiltered = false;
 		}
 

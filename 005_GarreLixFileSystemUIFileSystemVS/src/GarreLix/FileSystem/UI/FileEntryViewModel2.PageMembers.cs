@@ -14,8 +14,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public bool IsDeleted
 		{
-			get { return _entity != null && ((RecordBase)_entity).IsDeleted; }
-			set { if (_entity != null) ((RecordBase)_entity).IsDeleted = value; }
+			get { return _entity != null && _entity.IsDeleted; }
+			set { if (_entity != null) _entity.IsDeleted = value; }
 		}
 
 		public bool IsEntityBacked { get { return IsCacheEnabled; } set { IsCacheEnabled = value; } }

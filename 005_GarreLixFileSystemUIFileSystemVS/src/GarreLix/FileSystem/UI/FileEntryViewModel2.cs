@@ -53,7 +53,7 @@ namespace GarreLix.FileSystem.UI
 		}
 
     public GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase Record {
-      get { return Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase; }
+      get { return Entity; }
     }
 
     /// <summary>
@@ -112,8 +112,8 @@ namespace GarreLix.FileSystem.UI
     public static bool AnyDirty = false;
     public bool IsVisible
     {
-      get { return ((RecordBase)Entity != null) ? ((RecordBase)Entity).IsHidden : true; }
-      set { if ((RecordBase)Entity != null) ((RecordBase)Entity).IsHidden = value; }
+      get { return (Entity != null) ? Entity.IsHidden : true; }
+      set { if (Entity != null) Entity.IsHidden = value; }
     }
     /// <summary>
     /// Maps onto the record's IsPinned flag. With no record it reads as true, so the FileId,
@@ -121,8 +121,8 @@ namespace GarreLix.FileSystem.UI
     /// </summary>
     public bool IsCacheEnabled
     {
-      get { return ((RecordBase)Entity != null) ? ((RecordBase)Entity).IsPinned : true; }
-      set { if ((RecordBase)Entity != null) ((RecordBase)Entity).IsPinned = value; }
+      get { return (Entity != null) ? Entity.IsPinned : true; }
+      set { if (Entity != null) Entity.IsPinned = value; }
     }
 
     public static readonly DependencyProperty IsExpandedProperty = DependencyProperty.Register("IsExpanded", typeof(bool), typeof(FileEntryViewModel2), new UIPropertyMetadata(false));
@@ -141,8 +141,8 @@ namespace GarreLix.FileSystem.UI
     /// </summary>
     public bool NeedsRefresh
     {
-      get { return ((RecordBase)_entity).NeedsRefresh; }
-      set { ((RecordBase)_entity).NeedsRefresh = value; base.SetValue(NeedsRefreshProperty, value); }
+      get { return _entity.NeedsRefresh; }
+      set { _entity.NeedsRefresh = value; base.SetValue(NeedsRefreshProperty, value); }
     }
 
     private PropertyChangedEventHandler _delChanged;
@@ -260,7 +260,7 @@ namespace GarreLix.FileSystem.UI
        // IsDeferred is set only while the Title callback writes the new title back to the record.
        // During that window the change is forwarded as is, without a dispatcher sync. Syncing
        // would set TitleProperty again and fire the callback a second time.
-       if (((RecordBase)record).IsDeferred)
+       if (record.IsDeferred)
        {
           if (PropertyChanged != null) PropertyChanged(sender, e);
        }
@@ -351,7 +351,7 @@ namespace GarreLix.FileSystem.UI
         	    // is returned. The getter runs on the dispatcher thread and blocks the caller
         	    // until done.
         	    if(IsCacheEnabled) {
-		   	      if ((object)_entity == null && Loader != null) {
+		   	      if (_entity == null && Loader != null) {
           				GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeSource record = Loader.FindRecord(_fileIdKey, _referenceIdKey);
           				if (record != null) 
           				    Entity = record;
@@ -375,7 +375,7 @@ namespace GarreLix.FileSystem.UI
      get {
        DispatcherOperationCallback read = new DispatcherOperationCallback(delegate(object v) { 
              if(IsCacheEnabled) {  
-		      	if ((object)_entity == null && Loader != null) {
+		      	if (_entity == null && Loader != null) {
   	    			GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeSource record = Loader.FindRecord(_fileIdKey, _referenceIdKey);
   		    		if (record != null)
   			    	    Entity = record;
@@ -412,7 +412,7 @@ namespace GarreLix.FileSystem.UI
      get {
        DispatcherOperationCallback read = new DispatcherOperationCallback(delegate(object v) { 
 	             if(IsCacheEnabled) {  
-		      	    if ((object)_entity == null && Loader != null) {
+		      	    if (_entity == null && Loader != null) {
   	    			  GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeSource record = Loader.FindRecord(_fileIdKey, _referenceIdKey);
   		    		  if (record != null)
   			    	      Entity = record;
@@ -446,7 +446,7 @@ namespace GarreLix.FileSystem.UI
      get { 
        // The cached node is reused until its own record is flagged NeedsRefresh. Then it is found
        // or added again under the current FileId.
-       if(_fileIdNode != null && !((RecordBase)_fileIdNode.Entity).NeedsRefresh) return _fileIdNode;
+       if(_fileIdNode != null && !_fileIdNode.Entity.NeedsRefresh) return _fileIdNode;
        else
        {
           _fileIdNode = FileSystemSyncView.NodeProvider.FindOrAddItem(FileId);
@@ -464,7 +464,7 @@ namespace GarreLix.FileSystem.UI
    public FileItem12 ReferenceIdNode
    {
      get { 
-       if(_referenceIdNode != null && !((RecordBase)_referenceIdNode.Entity).NeedsRefresh) return _referenceIdNode;
+       if(_referenceIdNode != null && !_referenceIdNode.Entity.NeedsRefresh) return _referenceIdNode;
        else
        {
           _referenceIdNode = FileSystemSyncView.NodeProvider.FindOrAddItem(ReferenceId);
@@ -577,7 +577,7 @@ namespace GarreLix.FileSystem.UI
    /// <summary>
    /// Flags the record so that readers checking NeedsRefresh look it up again.
    /// </summary>
-   public void Commit() { ((RecordBase)Entity).NeedsRefresh = true; }
+   public void Commit() { Entity.NeedsRefresh = true; }
   }
   
   public class FileCommands2 : CommandBase<FileEntryViewModel2>

@@ -35,7 +35,7 @@ namespace GarreLix.FileSystem.UI
 					// expression instead of straight from the parameter. The cast to
 					// Expression<Func<TEntity, string>> throws InvalidCastException if the
 					// parameter type differs from TEntity, or if the member is not a string.
-					Expression<Func<TEntity, string>> expression = (Expression<Func<TEntity, string>>)Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource ?? (Expression)parameter, "_1679200658")
+					Expression<Func<TEntity, string>> expression = (Expression<Func<TEntity, string>>)Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource ?? parameter, "_1679200658")
 					, parameter);
 					// The delegate is compiled on every call, even when a queryable branch only
 					// needs the expression.
@@ -260,7 +260,7 @@ namespace GarreLix.FileSystem.UI
 					ParameterExpression parameter = SortContext.CachedParameter ?? Expression.Parameter(typeof(ItemType), "d");
 					// The cast requires the member to be double? exactly. A member of type double
 					// would make the lambda fail this cast at run time.
-					Expression<Func<TEntity, double?>> expression = (Expression<Func<TEntity, double?>>)Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource ?? (Expression)parameter, "__592675569")
+					Expression<Func<TEntity, double?>> expression = (Expression<Func<TEntity, double?>>)Expression.Lambda(Expression.PropertyOrField(SortContext.CachedMemberSource ?? parameter, "__592675569")
 					, parameter);
 					Func<TEntity, double?> keyExt = expression.Compile();
 					if (Enum is IOrderedQueryable<TEntity> && (Enum as IQueryable<TEntity>).Expression.Type == typeof(IOrderedQueryable<TEntity>))

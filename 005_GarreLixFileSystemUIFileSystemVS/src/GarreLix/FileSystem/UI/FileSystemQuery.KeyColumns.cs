@@ -149,7 +149,7 @@ namespace GarreLix.FileSystem.UI
 						if (query is IQueryable<ItemType>)
 							query = ((IQueryable<ItemType>)query).AsQueryable().Where(predicate);
 						else
-							query = ((IEnumerable<ItemType>)query).Where(combined ?? intf);
+							query = query.Where(combined ?? intf);
 					}
 
 					return query;
@@ -272,7 +272,7 @@ namespace GarreLix.FileSystem.UI
 						if (query is IQueryable<ItemType>)
 							query = ((IQueryable<ItemType>)query).AsQueryable().Where(predicate);
 						else
-							query = ((IEnumerable<ItemType>)query).Where(combined ?? intf);
+							query = query.Where(combined ?? intf);
 					}
 
 					return query;
@@ -395,7 +395,7 @@ namespace GarreLix.FileSystem.UI
 						if (query is IQueryable<ItemType>)
 							query = ((IQueryable<ItemType>)query).AsQueryable().Where(predicate);
 						else
-							query = ((IEnumerable<ItemType>)query).Where(combined ?? intf);
+							query = query.Where(combined ?? intf);
 					}
 
 					return query;
@@ -514,7 +514,7 @@ namespace GarreLix.FileSystem.UI
 						if (query is IQueryable<ItemType>)
 							query = ((IQueryable<ItemType>)query).AsQueryable().Where(predicate);
 						else
-							query = ((IEnumerable<ItemType>)query).Where(combined ?? intf);
+							query = query.Where(combined ?? intf);
 					}
 
 					return query;

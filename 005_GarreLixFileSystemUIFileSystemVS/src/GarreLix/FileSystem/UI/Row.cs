@@ -125,13 +125,13 @@ namespace GarreLix.FileSystem.UI {
 			public bool IsAvailable {
 				// With no record, the row reports itself available and lazily loaded, and the
 				// setters do nothing.
-				get {return Source != null ? ((DataFileSystemVShellDB.RecordBase)Source).IsAvailable : true;}	
-                set { if (Source != null) ((DataFileSystemVShellDB.RecordBase)Source).IsAvailable = value;}
+				get {return Source != null ? Source.IsAvailable : true;}	
+                set { if (Source != null) Source.IsAvailable = value;}
 			}
 
 			public bool IsLazyLoaded {
-				get {return Source != null ? ((DataFileSystemVShellDB.RecordBase)Source).IsLazyLoaded : true;}	
-                set { if (Source != null) ((DataFileSystemVShellDB.RecordBase)Source).IsLazyLoaded = value;}
+				get {return Source != null ? Source.IsLazyLoaded : true;}	
+                set { if (Source != null) Source.IsLazyLoaded = value;}
 			}
 
 			/// <summary>
@@ -139,13 +139,13 @@ namespace GarreLix.FileSystem.UI {
 			/// chooses its rows.
 			/// </summary>
 			public bool IsPinned {
-				get {return Source != null && ((DataFileSystemVShellDB.RecordBase)Source).IsPinned;}
-				set { if (Source != null) ((DataFileSystemVShellDB.RecordBase)Source).IsPinned = value;}
+				get {return Source != null && Source.IsPinned;}
+				set { if (Source != null) Source.IsPinned = value;}
 			}
 
 			public bool IsDeleted {
-				get {return Source != null && ((DataFileSystemVShellDB.RecordBase)Source).IsDeleted;}
-				set { if (Source != null) ((DataFileSystemVShellDB.RecordBase)Source).IsDeleted = value;}
+				get {return Source != null && Source.IsDeleted;}
+				set { if (Source != null) Source.IsDeleted = value;}
 			}
             #endregion
                                 
@@ -307,7 +307,7 @@ namespace GarreLix.FileSystem.UI {
                 // A deferred record is being written from a dependency-property callback. The
                 // event is passed on to listeners without touching the properties, because those
                 // already hold the new value.
-                if (((DataFileSystemVShellDB.RecordBase)item).IsDeferred) {
+                if (item.IsDeferred) {
                     if (propertyChanged != null)
     					propertyChanged(sender, e);
                     return;
@@ -572,7 +572,7 @@ namespace GarreLix.FileSystem.UI {
         /// </summary>
         public EntityViewModel AccessIdentity {
              get {
-                return (accessIdentity != null && !((DataFileSystemVShellDB.RecordBase)accessIdentity.CurrentEntity).IsModified) ? accessIdentity : 
+                return (accessIdentity != null && !accessIdentity.CurrentEntity.IsModified) ? accessIdentity : 
                  (IdentityId == null ? 
                          null : 
                          (accessIdentity = FileSystemSyncView.AccessIdentities.FindItemByKey(IdentityId)));
@@ -707,7 +707,7 @@ FolderEntry
             /// Needs a bound record. It only marks the record as modified.
             /// </summary>
             public void Commit() {
-                ((DataFileSystemVShellDB.RecordBase)Source).IsModified = true;
+                Source.IsModified = true;
             }
             #endregion
         #region Extended DependencyObject  
@@ -745,7 +745,7 @@ FolderEntry
                                             if(o.Source == null) return;
                                             ((DataFileSystemVShellDB.RecordBase)o.Source).IsDeferred = true;
                                             o.Title = (string)e.NewValue;
-                                            ((DataFileSystemVShellDB.RecordBase)o.Source).IsDeferred = false;
+                                            o.Source.IsDeferred = false;
                                             })));
                                     #endregion
                                     #region NoteText dependency property
@@ -756,9 +756,9 @@ FolderEntry
                                             // the record directly. The text is not written back
                                             // while a lazily loaded note has not been loaded.
                                             if(o.Source == null || !o.IsNoteLoaded && o.IsLazyLoaded) return;
-                                            ((DataFileSystemVShellDB.RecordBase)o.Source).IsDeferred = true;
+                                            o.Source.IsDeferred = true;
                                             o.NoteText = (string)e.NewValue;
-                                            ((DataFileSystemVShellDB.RecordBase)o.Source).IsDeferred = false;
+                                            o.Source.IsDeferred = false;
                                             })));
                                     #endregion
             
@@ -851,7 +851,7 @@ FolderEntry
                 DataFileSystemVShellDB.ItemOptions item = sender as DataFileSystemVShellDB.ItemOptions; // entity
                 // Unlike Row, changes made while deferred are dropped here, since they came from
                 // this view's own property callbacks.
-                if (((DataFileSystemVShellDB.RecordBase)item).IsDeferred) return;
+                if (item.IsDeferred) return;
                                                 SendOrPostCallback update = v => {
                                                 switch(e.PropertyName) {
                                                     case "Title":
@@ -974,7 +974,7 @@ FolderEntry
 
 			public bool IsLazyLoaded {
 				// Reads the record directly, so a record must be attached.
-				get { return ((DataFileSystemVShellDB.RecordBase)backingEntity).IsLazyLoaded; }
+				get { return backingEntity.IsLazyLoaded; }
 			}
             #endregion Shared properties
         }
