@@ -120,11 +120,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         public void AddItemToSource(FileItem2 item) {
-            QuerySource.AddToEntitySet(item.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5);
+            QuerySource.AddToEntitySet(item.Entity);
         }
 
         public void RemoveItemFromSource(FileItem2 item) {
-            QuerySource.RemoveFromEntitySet(item.Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5);
+            QuerySource.RemoveFromEntitySet(item.Entity);
         }
 
         public IDocumentEntity[] GetDocuments() {
@@ -316,7 +316,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             if (!Dispatcher.CheckAccess())
             {
-                Dispatcher.Invoke(new A2Invoke(PrependWindow), new object[] { first, back });
+                Dispatcher.Invoke(new WindowRangeInvoke(PrependWindow), new object[] { first, back });
                 return;
             }
             for (int i = first - 1; i >= first - back; i--)
@@ -332,7 +332,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // selectedGroups is read and may be created here, so the work runs on the
                 // dispatcher thread when called from a background loader.
-                return (int)Dispatcher.Invoke((RetInvoke)GetWindowStart);
+                return (int)Dispatcher.Invoke((WindowStartInvoke)GetWindowStart);
             }
 
             int start = 0;
@@ -349,7 +349,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 // selectedGroups is an ObservableCollection that may be bound to the UI, so it is
                 // changed only on the dispatcher thread.
-                Dispatcher.Invoke(new A2Invoke(FillWindow), new object[] { start, count });
+                Dispatcher.Invoke(new WindowRangeInvoke(FillWindow), new object[] { start, count });
                 return;
             }
             for (int i = start; i < start + count; i++)
@@ -517,7 +517,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             if (!Dispatcher.CheckAccess())
             {
-                return (FileGroup2)Dispatcher.Invoke(new ReyInvoke(CreatePageOnUiThread));
+                return (FileGroup2)Dispatcher.Invoke(new CreatePageInvoke(CreatePageOnUiThread));
             }
 
             return new FileGroup2();
@@ -526,7 +526,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             if (!Dispatcher.CheckAccess())
             {
-                Dispatcher.Invoke(new A4Invoke(AddPageOnUiThread), new object[] { page });
+                Dispatcher.Invoke(new AddPageInvoke(AddPageOnUiThread), new object[] { page });
                 return;
             }
 
@@ -791,7 +791,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             static System.Func<ItemType, ItemType> SecondHandler = null;
             public override FilterExpression CreateFilterBuilder()
             {
-                return new XmlFileCriteria() as FilterExpression;
+                return new XmlFileCriteria();
             }
 
             protected virtual void BuildFilter(GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntry5 lastEntity, string[] Keys, System.Linq.Expressions.ParameterExpression parameter, out System.Linq.Expressions.Expression<Func<ItemType, bool>> expression, out Func<ItemType, bool> predicate, out bool succeeded)
@@ -820,11 +820,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                         if (criteria != null && group == criteria)
                         {
                             var ric = System.Linq.Expressions.Expression.Constant(lastEntity);
-                            string p1 = "";
-                            var exp = criteria.ToExpression(parameter, ric, false, out p1);
+                            string text = "";
+                            var exp = criteria.ToExpression(parameter, ric, false, out text);
                             // Compiling is expensive, which is why the lambda and its delegate are
                             // both stored in the cache.
-                            expression = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(exp as System.Linq.Expressions.Expression, parameter);
+                            expression = System.Linq.Expressions.Expression.Lambda<Func<ItemType, bool>>(exp, parameter);
                             predicate = expression.Compile();
 
                             if (data1 == null)

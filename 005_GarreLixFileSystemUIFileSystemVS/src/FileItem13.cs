@@ -21,7 +21,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// Read-only: only this class and derived classes can set it, through the protected key.
         /// </summary>
         protected static readonly DependencyPropertyKey IdentifierProperty = DependencyProperty.RegisterReadOnly("Identifier", typeof(string), typeof(FileItem13),
-        new UIPropertyMetadata((object)"DataProcApplication")
+        new UIPropertyMetadata("DataProcApplication")
 		);
         public string Identifier { get { return (string)GetValue(IdentifierProperty.DependencyProperty); } }
         #endregion //Identifier
@@ -84,7 +84,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public System.Object Tag = null;
 		#region DisplayMode
 		public static readonly DependencyProperty DisplayModeProperty = DependencyProperty.Register("DisplayMode", typeof(ContentMode), typeof(FileItem13),
-		new UIPropertyMetadata((object)ContentMode.Normal)
+		new UIPropertyMetadata(ContentMode.Normal)
 		);
 		public ContentMode DisplayMode { get { return (ContentMode)GetValue(DisplayModeProperty); } set { SetValue(DisplayModeProperty, value); } }
 		#endregion //DisplayMode
@@ -151,7 +151,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		#region IsExpanded
 
 		public static readonly DependencyProperty IsExpandedProperty = DependencyProperty.Register("IsExpanded", typeof(bool), typeof(FileItem13),
-		new UIPropertyMetadata((bool)false)
+		new UIPropertyMetadata(false)
 		);
 		public bool IsExpanded { get { return (bool)GetValue(IsExpandedProperty); } set { SetValue(IsExpandedProperty, value); } }
 		#endregion //IsExpanded
@@ -161,7 +161,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		#region IsStale
 
 		public static readonly DependencyProperty IsStaleProperty = DependencyProperty.Register("IsStale", typeof(bool), typeof(FileItem13),
-		new UIPropertyMetadata((bool)false)
+		new UIPropertyMetadata(false)
 		);
 		/// <summary>
 		/// The getter reads the record. The setter writes both the record and IsStaleProperty, so
@@ -415,7 +415,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             FileItem13 item = null;
             if (!detached)
             {
-                if (!FileSystemSyncView.IsInitialized) item = new FileItem13((GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem)new GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8()); else item = new FileItem13((GarreLix.FileSystem.Data.FileSystemVShellDB.FileChangeItem)new GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord());
+                if (!FileSystemSyncView.IsInitialized) item = new FileItem13(new GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8()); else item = new FileItem13(new GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationRecord());
                 item.IsVisible = false;
                 item.UseLiveData = false;
             }
@@ -448,7 +448,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// dispatcher runs the callback at Background priority. With UseLiveData the value
 			// comes from the record, found again by cachedName if lost. Otherwise, or with no
 			// record, the dependency property holds the value.
-			get { var d1 = new DispatcherOperationCallback((v) =>
+			get { var callback = new DispatcherOperationCallback((v) =>
 				{
 					if (UseLiveData)
 					{
@@ -457,14 +457,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
-						if ((object)entity != null)
+						if (entity != null)
 							return entity.Name;
 					}
 				return (string)GetValue(NameProperty);
 			});
 				if (!this.Dispatcher.CheckAccess())
-                    return (string)this.Dispatcher.Invoke(d1, DispatcherPriority.Background, new object[] { null });
-                else return (string)d1(null);
+                    return (string)this.Dispatcher.Invoke(callback, DispatcherPriority.Background, new object[] { null });
+                else return (string)callback(null);
              }
 			// Writes are ignored. Name changes only through the record, and
 			// DispatchPropertyChanged copies them into NameProperty.
@@ -488,7 +488,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string Title
 		{
-			get { var d2 = new DispatcherOperationCallback((v) =>
+			get { var callback = new DispatcherOperationCallback((v) =>
 				{
 					// Until a title has been written through the setter, each read copies the
 					// record's title into the dependency property. IsDeferred is set during the
@@ -507,8 +507,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				return (string)GetValue(TitleProperty);
 			});
 				if (!this.Dispatcher.CheckAccess())
-                    return (string)this.Dispatcher.Invoke(d2, DispatcherPriority.Background, new object[] { null });
-                else return (string)d2(null);
+                    return (string)this.Dispatcher.Invoke(callback, DispatcherPriority.Background, new object[] { null });
+                else return (string)callback(null);
              }
 			set {
 					SendOrPostCallback update = new SendOrPostCallback((v) =>
@@ -563,7 +563,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string Subtitle
 		{
-			get { var d4 = new DispatcherOperationCallback((v) =>
+			get { var callback = new DispatcherOperationCallback((v) =>
 				{
 					if (UseLiveData)
 					{
@@ -572,14 +572,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
-						if ((object)entity != null)
+						if (entity != null)
 							return entity.Subtitle;
 					}
 				return (string)GetValue(SubtitleProperty);
 			});
 				if (!this.Dispatcher.CheckAccess())
-                    return (string)this.Dispatcher.Invoke(d4, DispatcherPriority.Background, new object[] { null });
-                else return (string)d4(null);
+                    return (string)this.Dispatcher.Invoke(callback, DispatcherPriority.Background, new object[] { null });
+                else return (string)callback(null);
              }
 			set {
 					SendOrPostCallback update = new SendOrPostCallback((v) =>
@@ -610,7 +610,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string Description
 		{
-			get { var d8 = new DispatcherOperationCallback((v) =>
+			get { var callback = new DispatcherOperationCallback((v) =>
 				{
 					if (UseLiveData)
 					{
@@ -619,14 +619,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
-						if ((object)entity != null)
+						if (entity != null)
 							return entity.Description;
 					}
 				return (string)GetValue(DescriptionProperty);
 			});
 				if (!this.Dispatcher.CheckAccess())
-                    return (string)this.Dispatcher.Invoke(d8, DispatcherPriority.Background, new object[] { null });
-                else return (string)d8(null);
+                    return (string)this.Dispatcher.Invoke(callback, DispatcherPriority.Background, new object[] { null });
+                else return (string)callback(null);
              }
 			set {
 					SendOrPostCallback update = new SendOrPostCallback((v) =>
@@ -657,7 +657,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string Extra
 		{
-			get { var d9 = new DispatcherOperationCallback((v) =>
+			get { var callback = new DispatcherOperationCallback((v) =>
 				{
 					if (UseLiveData)
 					{
@@ -666,14 +666,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
-						if ((object)entity != null)
+						if (entity != null)
 							return entity.Extra;
 					}
 				return (string)GetValue(ExtraProperty);
 			});
 				if (!this.Dispatcher.CheckAccess())
-                    return (string)this.Dispatcher.Invoke(d9, DispatcherPriority.Background, new object[] { null });
-                else return (string)d9(null);
+                    return (string)this.Dispatcher.Invoke(callback, DispatcherPriority.Background, new object[] { null });
+                else return (string)callback(null);
              }
 			set {
 					SendOrPostCallback update = new SendOrPostCallback((v) =>
@@ -704,7 +704,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public string Comment
 		{
-			get { var d10 = new DispatcherOperationCallback((v) =>
+			get { var callback = new DispatcherOperationCallback((v) =>
 				{
 					if (UseLiveData)
 					{
@@ -713,14 +713,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 							var resolved = EntityReference?.ResolveEntity(cachedName);
 							if (resolved != null) Entity = resolved;
 						}
-						if ((object)entity != null)
+						if (entity != null)
 							return entity.Comment;
 					}
 				return (string)GetValue(CommentProperty);
 			});
 				if (!this.Dispatcher.CheckAccess())
-                    return (string)this.Dispatcher.Invoke(d10, DispatcherPriority.Background, new object[] { null });
-                else return (string)d10(null);
+                    return (string)this.Dispatcher.Invoke(callback, DispatcherPriority.Background, new object[] { null });
+                else return (string)callback(null);
              }
 			set {
 					SendOrPostCallback update = new SendOrPostCallback((v) =>
@@ -745,7 +745,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		/// cached, it is looked up again by Name.
 		/// </summary>
 		public StoreItem ChildNode
-		{ get { return childNode != null && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)childNode.Record3).IsStale ? childNode : (childNode = FileSystemSyncView.FileSink.FindItem2(Name)); }
+		{ get { return childNode != null && !childNode.Record3.IsStale ? childNode : (childNode = FileSystemSyncView.FileSink.FindItem2(Name)); }
 			// Before FileSystemSyncView is initialized, the node's directory record is also stored
 			// on the FileRecord8.
 			set { if (!FileSystemSyncView.IsInitialized) (Entity as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord8).ChildNode = value.Record3 as GarreLix.FileSystem.Data.FileSystemVShellDB.DirectoryRecord2;

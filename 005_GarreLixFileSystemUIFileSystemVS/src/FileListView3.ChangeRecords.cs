@@ -557,10 +557,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     itemCache.Add(entry.Caption.ToString(), it);
                 }
                 it.QuerySource = this.ItemSourceRoot;
-                bool flag = ((RecordBase)it.DataContext).ChangeType == ChangeKind.Inserted;
-                bool flag2 = ((RecordBase)it.DataContext).ChangeType == ChangeKind.Updated;
-                bool flag3 = ((RecordBase)it.DataContext).ChangeType == ChangeKind.Deleted;
-                if ((flag || flag2) || flag3)
+                bool inserted = ((RecordBase)it.DataContext).ChangeType == ChangeKind.Inserted;
+                bool updated = ((RecordBase)it.DataContext).ChangeType == ChangeKind.Updated;
+                bool deleted = ((RecordBase)it.DataContext).ChangeType == ChangeKind.Deleted;
+                if ((inserted || updated) || deleted)
                 {
                     foreach (WeakReference reference in this.ObservedViews)
                     {
@@ -574,11 +574,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                                 // Inserts and updates go to the view's attached active page. The
                                 // continue skips RemoveItem, so only deleted records are removed
                                 // from the view.
-                                if (flag || flag2)
+                                if (inserted || updated)
                                 {
                                     if ((target.ActivePage != null) && target.ActivePage.IsAttached)
                                     {
-                                        target.ActivePage.ApplyItemChange(it, flag, flag2);
+                                        target.ActivePage.ApplyItemChange(it, inserted, updated);
                                     }
                                     continue;
                                 }
@@ -617,7 +617,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // thread, because the items and views are dispatcher-bound.
             if (!this.Dispatcher.CheckAccess())
             {
-                this.Dispatcher.Invoke((Action<RecordBase[]>)this.RefreshRecords, new object[] { records });
+                this.Dispatcher.Invoke(this.RefreshRecords, new object[] { records });
             }
             else
             {
@@ -625,9 +625,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 List<ArchiveItem> list = new List<ArchiveItem>();
                 foreach (FileEntry13 entry in records)
                 {
-                    if (((RecordBase)entry).ChangeType == ChangeKind.Inserted)
+                    if (entry.ChangeType == ChangeKind.Inserted)
                     {
-                        cd = new ArchiveItem((IFileEntry)entry);
+                        cd = new ArchiveItem(entry);
                     }
                     else if (!itemCache.TryGetValue(((IFileEntry)entry).Caption.ToString(), out cd))
                     {
@@ -672,7 +672,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
                 else
                 {
-                    this.Refresh((FilterExpression)null);
+                    this.Refresh(null);
                     this.Caption2 = "";
                 }
             }

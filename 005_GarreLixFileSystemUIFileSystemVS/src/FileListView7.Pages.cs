@@ -265,12 +265,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                     filterRegistry.Add(entry.Caption.ToString(), item);
                 }
                 item.Source = this.Binding;
-                bool flag = ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase) item.DataContext).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added;
-                bool flag2 = ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase) item.DataContext).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Modified;
-                bool flag3 = ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase) item.DataContext).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Deleted;
+                bool added = ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase) item.DataContext).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added;
+                bool modified = ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase) item.DataContext).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Modified;
+                bool deleted = ((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase) item.DataContext).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Deleted;
                 // Observers are told only about Added, Modified or Deleted records. filterRegistry
                 // is updated for every item, whatever its change kind.
-                if (!flag && !flag2 && !flag3)
+                if (!added && !modified && !deleted)
                 {
                     continue;
                 }
@@ -289,11 +289,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                             {
                                 // Added or modified items are pushed to a visible parent page, and
                                 // deleted ones are removed from the host itself.
-                                if (flag || flag2)
+                                if (added || modified)
                                 {
                                     if ((host.ParentPage != null) && host.ParentPage.IsVisible)
                                     {
-                                        host.ParentPage.UpdateItem(item, flag, flag2);
+                                        host.ParentPage.UpdateItem(item, added, modified);
                                     }
                                 }
                                 else
@@ -346,9 +346,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 foreach (Data.FileSystemVShellDB.FileEntry3 entry in records)
                 {
                     ColumnEntry item = null;
-                    if (((RecordBase) entry).ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added)
+                    if (entry.ChangeType == GarreLix.FileSystem.Data.FileSystemVShellDB.ChangeKind.Added)
                     {
-                        item = new ColumnEntry((IFileEntry) entry);
+                        item = new ColumnEntry(entry);
                     }
                     else if (!filterRegistry.TryGetValue(((IFileEntry) entry).Caption.ToString(), out item))
                     {
@@ -478,7 +478,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             // PageCount is the ceiling of count / CurrentPageIndex, so CurrentPageIndex acts as
             // the page size here. Example: 25 rows with a size of 10 gives 2 + 1 = 3 pages. A size
             // of zero would throw DivideByZeroException.
-            base.SetValue(PageCountProperty, (int) ((count / this.CurrentPageIndex) + ((count % this.CurrentPageIndex) > 0 ? ((int) 1) : ((int) 0))));
+            base.SetValue(PageCountProperty, (count / this.CurrentPageIndex) + ((count % this.CurrentPageIndex) > 0 ? 1 : 0));
         }
 
         public void LoadRoot()

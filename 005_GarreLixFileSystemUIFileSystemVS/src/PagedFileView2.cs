@@ -483,12 +483,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 
 			if( pendingItems != null ) {
 				// Only unattached, never committed items are discarded; attached ones stay.
-				var items1 = from d in pendingItems
+				var items = from d in pendingItems
 							 where !d.IsAttached
 							 select d;
-				foreach( var item in items1.ToArray() ) {
-					var item1 = item;
-					pendingItems.Remove( item1 );
+				foreach( var item in items.ToArray() ) {
+					pendingItems.Remove( item );
 				}
 			}
 			foreach( var page in loadedPages ) {
@@ -498,8 +497,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 							where !d.IsAttached
 							select d;
 				foreach( var item in items.ToArray() ) {
-					var item1 = item;
-					page.AlternateItems.Remove( item1 );
+					page.AlternateItems.Remove( item );
 				}
 			}
 			FileItem9.HasPending = false;
@@ -612,7 +610,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 					item.Owner = AppRecords;
 				else
 					item.Owner = FileRecords;
-				ChangeKind change = ( (RecordBase)item.Record ).Change;
+				ChangeKind change = item.Record.Change;
 				bool addedRow = change == ChangeKind.Inserted;
 				bool modified = change == ChangeKind.Updated;
 				bool deletedRow = change == ChangeKind.Deleted;
@@ -660,7 +658,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			foreach( RecordBase record in records ) {
 				// Every record is cast to a folder entry, so a record of another type throws here.
 				FolderEntry entry = (FolderEntry)(object)record;
-				FileRecord2 fileRecord = (FileRecord2)entry;
+				FileRecord2 fileRecord = entry;
 				FileItem9 item;
 				if( record.Change == ChangeKind.Inserted )
 					item = new FileItem9( fileRecord );
