@@ -47,8 +47,8 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				this.IsVisited = false;
 				this.visitCount = 0;
-				ScriptibleEntity[] temp47 = this.Children;
-				foreach (ScriptibleEntity item in temp47)
+				ScriptibleEntity[] children = this.Children;
+				foreach (ScriptibleEntity item in children)
 				{
 					item.ResetVisited();
 				}

@@ -393,12 +393,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 								// gives the change handler another pass, and a first call with the
 								// flag unset runs it twice.
 								HandlersLoaded = false;
-								foreach (FileExecutableHandler temp0 in this.Handlers)
+								foreach (FileExecutableHandler handler in this.Handlers)
 						{
-							if 	((temp0.Application2 != null) 
-										&& (temp0.IsDeleted == false))
+							if 	((handler.Application2 != null) 
+										&& (handler.IsDeleted == false))
 							{
-								calcReturnValue.Add (temp0.Application2);
+								calcReturnValue.Add (handler.Application2);
 							}
 						}
 			 	 	}
@@ -440,10 +440,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				if 	(this.childrenCache == null)
 				{
 					var tempList = new List<ScriptibleEntity>();
-					foreach (DataProcApplication temp1 in this.Applications)
-					tempList.Add((ScriptibleEntity)temp1);
-					foreach (FileExecutableHandler temp2 in this.Handlers)
-					tempList.Add((ScriptibleEntity)temp2);
+					foreach (DataProcApplication application in this.Applications)
+					tempList.Add((ScriptibleEntity)application);
+					foreach (FileExecutableHandler handler in this.Handlers)
+					tempList.Add((ScriptibleEntity)handler);
 					this.childrenCache = tempList.ToArray();
 				}
 				return this.childrenCache;

@@ -654,23 +654,23 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			target.LinkTitle = this.LinkTitle;
 			// The loop works on a snapshot because DetachFromParents can take the item out of the
 			// live set while it is being walked.
-			WebUrlHandler[] temp47 = this.Entries.ToArray();
-			foreach(WebUrlHandler item in temp47)
+			WebUrlHandler[] entries = this.Entries.ToArray();
+			foreach(WebUrlHandler item in entries)
 			{
-				FileCustomWebUrlHandler temp48 = null;
+				FileCustomWebUrlHandler handlerCopy = null;
 				// A child reached earlier through another parent is not copied again. The copy
 				// stored on it is reused, so a shared child appears as one object in the result.
 				if ((item.IsVisited == false))
 				{
-					temp48 = item.CreateCopy(keepOriginal);
-					item.Owner = temp48;
+					handlerCopy = item.CreateCopy(keepOriginal);
+					item.Owner = handlerCopy;
 					item.IsVisited = true;
 				}
 				else
 				{
-					temp48 = item.Owner;
+					handlerCopy = item.Owner;
 				}
-				target.FileCustomWebUrlHandlers.Add(temp48);
+				target.FileCustomWebUrlHandlers.Add(handlerCopy);
 				item.visitCount = (item.visitCount + 1);
 				if (((keepOriginal == false) 
 							&& (item.visitCount == item.Parents.Length)))
@@ -678,22 +678,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					item.DetachFromParents();
 				}
 			}
-			WebUrlGraph[] temp49 = this.RelatedItems.ToArray();
+			WebUrlGraph[] relatedItems = this.RelatedItems.ToArray();
 			// Same copy-once rule as for the handlers, with the copy kept in CachedCopy.
-			foreach(WebUrlGraph item in temp49)
+			foreach(WebUrlGraph item in relatedItems)
 			{
-				WebUrlGraph2 temp50 = null;
+				WebUrlGraph2 relatedCopy = null;
 				if ((item.IsVisited == false))
 				{
-					temp50 = item.CreateCopy(keepOriginal);
-					item.CachedCopy = temp50;
+					relatedCopy = item.CreateCopy(keepOriginal);
+					item.CachedCopy = relatedCopy;
 					item.IsVisited = true;
 				}
 				else
 				{
-					temp50 = item.CachedCopy;
+					relatedCopy = item.CachedCopy;
 				}
-				target.WebUrlGraphs.Add(temp50);
+				target.WebUrlGraphs.Add(relatedCopy);
 				item.visitCount = (item.visitCount + 1);
 				if (((keepOriginal == false) 
 							&& (item.visitCount == item.Parents.Length)))
@@ -701,22 +701,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					item.DetachFromParents();
 				}
 			}
-			WebUrlGraph[] temp51 = this.Mirrors.ToArray();
+			WebUrlGraph[] mirrors = this.Mirrors.ToArray();
 			// Mirrors are copied the same way and added to the target's ReferenceLinks.
-			foreach(WebUrlGraph item in temp51)
+			foreach(WebUrlGraph item in mirrors)
 			{
-				WebUrlGraph2 temp52 = null;
+				WebUrlGraph2 mirrorCopy = null;
 				if ((item.IsVisited == false))
 				{
-					temp52 = item.CreateCopy(keepOriginal);
-					item.CachedCopy = temp52;
+					mirrorCopy = item.CreateCopy(keepOriginal);
+					item.CachedCopy = mirrorCopy;
 					item.IsVisited = true;
 				}
 				else
 				{
-					temp52 = item.CachedCopy;
+					mirrorCopy = item.CachedCopy;
 				}
-				target.ReferenceLinks.Add(temp52);
+				target.ReferenceLinks.Add(mirrorCopy);
 				item.visitCount = (item.visitCount + 1);
 				if (((keepOriginal == false) 
 							&& (item.visitCount == item.Parents.Length)))

@@ -755,48 +755,48 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			target.StorePath = StorePath;
 			target.StoreRoot = StoreRoot;
 			target.TempFilePath = TempFilePath;
-			SecurityDomain[] temp1 = Entries.ToArray();
-			foreach (SecurityDomain i1 in temp1)
+			SecurityDomain[] entries = Entries.ToArray();
+			foreach (SecurityDomain domain in entries)
             {
-				SecurityDomain2 multiVersion1;
-				if ((i1.IsVisited == false))
+				SecurityDomain2 domainCopy;
+				if ((domain.IsVisited == false))
                 {
-					multiVersion1 = i1.CreateCopy(preserveLinks);
-					i1.CopyCache = multiVersion1;
-					i1.IsVisited = true;
+					domainCopy = domain.CreateCopy(preserveLinks);
+					domain.CopyCache = domainCopy;
+					domain.IsVisited = true;
 				}
 				else
                 {
-					multiVersion1 = i1.CopyCache;
+					domainCopy = domain.CopyCache;
 				}
-				target.DomainRecords.Add(multiVersion1);
-				i1.visitCount++;
+				target.DomainRecords.Add(domainCopy);
+				domain.visitCount++;
 				if (((preserveLinks == false) 
-							&& (i1.visitCount == i1.Parents.Length)))
+							&& (domain.visitCount == domain.Parents.Length)))
                 {
-					i1.DetachFromParents();
+					domain.DetachFromParents();
 				}
 			}
-			SecurityStorageLog2[] temp2 = Accesses.ToArray();
-			foreach (SecurityStorageLog2 i1 in temp2)
+			SecurityStorageLog2[] accesses = Accesses.ToArray();
+			foreach (SecurityStorageLog2 log in accesses)
             {
-				SecurityStorageLog multiVersion1;
-				if ((i1.IsVisited == false))
+				SecurityStorageLog logCopy;
+				if ((log.IsVisited == false))
                 {
-					multiVersion1 = i1.CreateCopy(preserveLinks);
-					i1.CachedCopy = multiVersion1;
-					i1.IsVisited = true;
+					logCopy = log.CreateCopy(preserveLinks);
+					log.CachedCopy = logCopy;
+					log.IsVisited = true;
 				}
 				else
                 {
-					multiVersion1 = i1.CachedCopy;
+					logCopy = log.CachedCopy;
 				}
-				target.LogRecords.Add(multiVersion1);
-				i1.visitCount++;
+				target.LogRecords.Add(logCopy);
+				log.visitCount++;
 				if (((preserveLinks == false) 
-							&& (i1.visitCount == i1.Parents.Length)))
+							&& (log.visitCount == log.Parents.Length)))
                 {
-					i1.DetachFromParents();
+					log.DetachFromParents();
 				}
 			}
 		}
