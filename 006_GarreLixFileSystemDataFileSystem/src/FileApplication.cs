@@ -315,13 +315,13 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
         
 		/// <summary>
 		/// Each assignment goes through the stream's setter, so events fire only for values that
-		/// differ. The casts convert nothing because the types already match.
+		/// differ.
 		/// </summary>
 		public virtual void CopyToMediaStream(FileMediaStream _item) {
-			_item.MediaUri = (string)(this.MediaUriEx);
-			_item.MediaCopyright = (string)(this.MediaCopyrightEx);
-			_item.MediaDescription = (string)(this.MediaDescriptionEx);
-			_item.MediaRating = (Nullable<double>)(this.MediaRatingEx);
+			_item.MediaUri = this.MediaUriEx;
+			_item.MediaCopyright = this.MediaCopyrightEx;
+			_item.MediaDescription = this.MediaDescriptionEx;
+			_item.MediaRating = this.MediaRatingEx;
 		}
 		
 		public abstract IFileMediaStreamDataExt CreateNextItem();
@@ -391,16 +391,16 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB {
 		/// </summary>
 		public virtual void CopyToAudioStream(FileAudioStream2 _item) {
 			base.CopyToMediaStream(_item);
-			_item.AudioTitle = (string)(this.AudioTitleEx);
-			_item.AudioAlbum = (string)(this.AudioAlbumEx);
-			_item.AudioGenre = (string)(this.AudioGenreEx);
-			_item.AudioAuthor = (string)(this.AudioAuthorEx);
-			_item.AudioLength = (Nullable<System.TimeSpan>)(this.AudioLengthEx);
-			_item.TrackNumber = (Nullable<int>)(this.AduioTrackNumberEx);
-			_item.AudioAlbumAuthor = (string)(this.AudioAlbumAuthorEx);
-			_item.AudioBitRate = (Nullable<int>)(this.AudioBitRateEx);
-			_item.AudioPicture = (Binary)(this.AudioPictureEx);
-			_item.AudioYear = (string)(this.AudioYearEx);
+			_item.AudioTitle = this.AudioTitleEx;
+			_item.AudioAlbum = this.AudioAlbumEx;
+			_item.AudioGenre = this.AudioGenreEx;
+			_item.AudioAuthor = this.AudioAuthorEx;
+			_item.AudioLength = this.AudioLengthEx;
+			_item.TrackNumber = this.AduioTrackNumberEx;
+			_item.AudioAlbumAuthor = this.AudioAlbumAuthorEx;
+			_item.AudioBitRate = this.AudioBitRateEx;
+			_item.AudioPicture = this.AudioPictureEx;
+			_item.AudioYear = this.AudioYearEx;
 		}
 
 		/// <summary>
