@@ -245,34 +245,34 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         {
             Stack<XmlNode> st = new Stack<XmlNode>();
             st.Push(node);
-            XmlNode node1 = node.ParentNode;
-            XmlNode node2 = null;
+            XmlNode current = node.ParentNode;
+            XmlNode siteNode = null;
             FolderRecord prec = null;
-            while (node1 != null && node1.LocalName == "folder")
+            while (current != null && current.LocalName == "folder")
             {
-                string id = node1.Attributes["id"].Value;
+                string id = current.Attributes["id"].Value;
                 if (FileSystemVShellDataContext.EntryStore.folderDict.TryGetValue(id, out prec) && !prec.deleted)
                 {
                     break;
                 }
-                st.Push(node1);
-                node1 = node1.ParentNode;
+                st.Push(current);
+                current = current.ParentNode;
             }
-            // The climb left the folder nodes without finding a stored ancestor; node2 becomes the
+            // The climb left the folder nodes without finding a stored ancestor; siteNode becomes the
             // node whose id is used as the site id. In the root document a "site" node is skipped
             // in favour of its parent.
-            if (node1 == null || node1.LocalName != "folder")
+            if (current == null || current.LocalName != "folder")
             {
                 prec = null;
-                if (node1 != null)
+                if (current != null)
                 {
-                    if (node1.OwnerDocument != DataContext.RootDocument)
-                        node2 = node1;
+                    if (current.OwnerDocument != DataContext.RootDocument)
+                        siteNode = current;
                     else
                     {
-                        if (node1.LocalName == "site")
-                            node2 = node1.ParentNode;
-                        else node2 = node1;
+                        if (current.LocalName == "site")
+                            siteNode = current.ParentNode;
+                        else siteNode = current;
                     }
                 }
             }
@@ -280,12 +280,12 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             while (st.Count > 0)
             {
                 var build = new FolderBuildState();
-                node1 = st.Pop();
-                string id = node1.Attributes["id"].Value;
+                current = st.Pop();
+                string id = current.Attributes["id"].Value;
 
                 build.owner = new FolderRecord();
                 build.owner.folderId = id;
-                build.owner.name = node1.Attributes["name"].Value;
+                build.owner.name = current.Attributes["name"].Value;
                 build.owner.displayName = build.owner.name;
                 if (prec != null)
                 {
@@ -294,19 +294,19 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 }
                 else
                 {
-                    // Only the topmost new folder reaches here. It relies on node2 having been set
+                    // Only the topmost new folder reaches here. It relies on siteNode having been set
                     // above, and on a site record matching it; otherwise this throws.
-                    build.owner.siteId = node2.Attributes["id"].Value;
+                    build.owner.siteId = siteNode.Attributes["id"].Value;
                     build.owner.site = FileSystemVShellDataContext.EntryStore.childRecords.Where(build.MatchesOwner).SingleOrDefault();
                     // Folders directly under the remote-domain site also carry the domain of their
                     // XML parent, which must already be in remoteDomainDict.
                     if (build.owner.site.name == "Remote_Domains")
                     {
-                        build.owner.domainId = node1.ParentNode.Attributes["id"].Value;
+                        build.owner.domainId = current.ParentNode.Attributes["id"].Value;
                         build.owner.domain = FileSystemVShellDataContext.EntryStore.remoteDomainDict[build.owner.domainId];
                     }
                 }
-                ProviderExtensions.SetPrimaryNode(build.owner, node1);
+                ProviderExtensions.SetPrimaryNode(build.owner, current);
                 FileSystemVShellDataContext.EntryStore.AddFolder(build.owner);
                 bool submitted;
                 FileSystemVShellDataContext.SubmitFolders(db, new List<FolderRecord>(new[] { build.owner }), "_1268989865", out submitted);
