@@ -314,8 +314,8 @@ namespace GarreLix.Assemblies
          // The optional header magic is 0x10B for PE32 and 0x20B for PE32+. The data directories
          // start 96 bytes into a PE32 optional header and 112 bytes into a PE32+ one; minus 2
          // because the magic has already been read.
-         int num1 = ftype == 0x10B ? 96 : 112;
-         fileheaderpos = Convert.ToUInt16(Convert.ToUInt16(stream.Position) + num1 - 2);
+         int dataDirOffset = ftype == 0x10B ? 96 : 112;
+         fileheaderpos = Convert.ToUInt16(Convert.ToUInt16(stream.Position) + dataDirOffset - 2);
          stream.Position = fileheaderpos;
          // Only the first 15 data directories are read, which is enough to reach index 14.
          for (int i = 0; i < 15; i++)
