@@ -236,7 +236,7 @@ namespace GarreLix.FileSystem.VShell.Controls {
             ;
             currentGroup.Transfer(sourceNode, targetNode);
             sourceNode.IsDirty = true;
-            bool temp = SelectedStore.BackupLink.SelectedStore.IsExpanded;
+            bool wasExpanded = SelectedStore.BackupLink.SelectedStore.IsExpanded;
             if(!Local) {
                 SelectedStore.BackupLink.SelectedStore.Reset(true, null, false, null, false);
                 SelectedStore.BackupLink.LoadGroups(new System.AsyncCallback(OnGroupsLoaded));
