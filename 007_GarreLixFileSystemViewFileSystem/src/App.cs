@@ -21,7 +21,7 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB
         public static string GetAppDataDir()
         {
             string appDataName;
-            if (ConfigurationManager.AppSettings["environ_appdata_name"] != null) appDataName = (string)ConfigurationManager.AppSettings["environ_appdata_name"];
+            if (ConfigurationManager.AppSettings["environ_appdata_name"] != null) appDataName = ConfigurationManager.AppSettings["environ_appdata_name"];
             else appDataName = "APPDATA";
             // Trailing backslashes are trimmed so the suffix below joins with exactly one
             // separator.
