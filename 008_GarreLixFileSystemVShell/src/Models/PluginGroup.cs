@@ -132,7 +132,7 @@ namespace GarreLix.FileSystem.VShell.Models {
         // callback calls back in with the new value. Skipping SetValue when the value is unchanged
         // stops that callback from looping.
         if (value != HasSelectedEntry)
-          SetValue(HasSelectedEntryProperty, (bool)value);
+          SetValue(HasSelectedEntryProperty, value);
         // This runs on every false write, including the callback's re-entry, so one clear can walk
         // Entries twice. SelectedEntry itself is left selected and is not reset.
         if (!value)
@@ -304,7 +304,7 @@ collectionChangedHandler;
         // As with HasSelectedEntry, the change callback re-enters this setter, and the equality
         // check keeps it from recursing.
         if (value != IsSelected)
-          SetValue(IsSelectedProperty, (bool)value);
+          SetValue(IsSelectedProperty, value);
         // Only selecting pushes state into the group; writing false leaves Group.SelectedEntry
         // pointing at this entry. Selecting reads Group, so the entry must belong to a group that
         // is still alive.
