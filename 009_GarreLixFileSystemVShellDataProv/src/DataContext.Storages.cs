@@ -382,7 +382,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
 			log.Id = node.Attributes["id"].Value;
 			// The timestamp is stored as DateTime ticks in UTC and converted to local time here.
-			log.Timestamp = new DateTime((long)Int64.Parse(node.Attributes["timestamp"].Value)).ToLocalTime();
+			log.Timestamp = new DateTime(Int64.Parse(node.Attributes["timestamp"].Value)).ToLocalTime();
 			log.Level = Enum.Parse(typeof(LogEnums.LogLevel), node.Attributes["log_level"].Value, true).ToString();
 			log.LoggerId = node.Attributes["loggerId"].Value;
 			log.Data = node.SelectSingleNode("data").InnerText;

@@ -17,7 +17,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         {
 
             // Overwrites any earlier value; null is stored as is.
-            record._450225586 = (object)value;
+            record._450225586 = value;
 
         }
     }

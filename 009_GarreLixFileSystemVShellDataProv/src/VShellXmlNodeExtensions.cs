@@ -26,7 +26,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             // still counts as a change.
             if ((object)oldNode != (object)value)
                 DataProviderStore.__1458375915 = true;
-            node._1590307529 = (object)value;
+            node._1590307529 = value;
         }
 
         public static void MarkDirty(this VShellNodeHolder node)
