@@ -128,7 +128,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             // Takes the first access type, so _accessTypes must be non-empty or
                             // First throws.
                             currAccessor._accessType = FileSystemVShellDataContext.EntryStore._accessTypes.First();
-                            currAccessor._accessTypeId = ((AssociatedItem)currAccessor._accessType)._typeId;
+                            currAccessor._accessTypeId = currAccessor._accessType._typeId;
                             FileSystemVShellHelpers.SetSecurityIdentifier(currAccessor, userLocal.Sid);
                             FileSystemVShellDataContext.EntryStore.AddAccessor(currAccessor);
                             bool state;
@@ -187,7 +187,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                 FileSystemContextBase.CurrAccessor = currAccessor;
                             }
                             currAccessor._accessType = FileSystemVShellDataContext.EntryStore._accessTypes.First();
-                            currAccessor._accessTypeId = ((AssociatedItem)currAccessor._accessType)._typeId;
+                            currAccessor._accessTypeId = currAccessor._accessType._typeId;
                             FileSystemVShellHelpers.SetSecurityIdentifier(currAccessor, userLocal.Sid);
                             FileSystemVShellDataContext.EntryStore.AddAccessor(currAccessor);
                             bool state;
@@ -298,15 +298,15 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 {
                     file = new AssociatedEntity();
                     ReadGroup(fileNode, file);
-                    ((BinaryBase)file)._createdBy = currAccessor._systemUsername;
+                    file._createdBy = currAccessor._systemUsername;
                     file._createdInDomain = currAccessor;
-                    ((BinaryBase)file)._actionId = ((FileNodeBase)currAction)._id;
+                    file._actionId = currAction._id;
                     file._action = currAction;
                     // The parent folder is resolved before the cache check, even when the file
                     // itself is cached.
                     if (parentFolder != null)
                     {
-                        ((BinaryBase)file)._parentFolderId = ((FolderRecordBase)parentFolder)._folderId;
+                        file._parentFolderId = ((FolderRecordBase)parentFolder)._folderId;
                         file._parentFolder = parentFolder;
                     }
 

@@ -104,8 +104,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		public static void FormatDisplayName(DriveEntry drive)
 		{
 			DomainInfo ownerInfo = VirtualFolderExtensions.GetOwnerFolder(drive);
-			((DriveRecord)drive).DisplayName = "[" + ((ConnectionSettings)drive.Connection).Name + "|" +
-				((FolderRecordBase)ownerInfo.Domain.RootFolder).Name + "] " + ((DriveRecord)drive).VolumeLabel;
+			drive.DisplayName = "[" + drive.Connection.Name + "|" +
+				((FolderRecordBase)ownerInfo.Domain.RootFolder).Name + "] " + drive.VolumeLabel;
 		}
 
 		/// <summary>

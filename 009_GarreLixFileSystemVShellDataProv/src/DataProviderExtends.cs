@@ -195,7 +195,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// </summary>
         public static void SetOwnerFolder(this CG.DriveEntry drive, CG.DomainInfo value)
         {
-            if (((CG.DriveRecord)drive).DriveType != "RemoteVirtual")
+            if (drive.DriveType != "RemoteVirtual")
                 return;
 
             List<CG.DriveEntry> driveList;

@@ -861,9 +861,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     isTracked = LoadFolderFilterFile(epath, "__cgwdb.2", records);
                 FileEntryDataProvider.FileIdRecord record = null;
                 entry = new ChangeSourceContext();
-                ((ScriptibleEntity)entry).Change = ChangeKind.Added;
-                ((ScriptibleEntity)entry).IsTracked = isTracked;
-                ((ScriptibleEntity)entry).IsTransient = true;
+                entry.Change = ChangeKind.Added;
+                entry.IsTracked = isTracked;
+                entry.IsTransient = true;
                 ((FileFields)entry).IsUnchanged = true;
                 ((FileFields)entry).RootId = ((EntryDetails)folder).RootId;
                 DataContext.FillFileRecord(entry, info);
@@ -936,7 +936,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             List<ChangeSourceContext> entries = FileSystemVShellDataContext.EntryStore.Files.Where(d => ItemPathExtensions.Path(d).ToLower() == lowerPath).ToList();
             foreach (ChangeSourceContext entry in entries)
             {
-                ((ScriptibleEntity)entry).Change = ChangeKind.Updated;
+                entry.Change = ChangeKind.Updated;
                 DataContext.RefreshFileRecord(entry, info);
                 foreach (EntitySet set in watcher.Subscribers.Select(d => d.Target as EntitySet))
                 {
@@ -966,8 +966,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             List<ChangeSourceContext> entries = FileSystemVShellDataContext.EntryStore.Files.Where(d => ItemPathExtensions.Path(d).ToLower() == lowerPath).ToList();
             foreach (ChangeSourceContext entry in entries)
             {
-                ((ScriptibleEntity)entry).Change = ChangeKind.Removed;
-                ((ScriptibleEntity)entry).IsDeleted = true;
+                entry.Change = ChangeKind.Removed;
+                entry.IsDeleted = true;
                 foreach (EntitySet set in watcher.Subscribers.Select(d => d.Target as EntitySet))
                 {
                     EntityKind[] kinds = ViewApi.GetSpecializations(set.MemberKind);

@@ -168,7 +168,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// </summary>
         public static void ApplyStorageBinding(ContentTypeEntry entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (viewModeProvider == null)
                 viewModeProvider = new ViewModeProvider();
             entry.DataProvider = viewModeProvider;
@@ -176,7 +176,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyFolderBinding(ITypedItem entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (nullResourceProvider == null)
                 nullResourceProvider = new NullResourceSyncProvider();
             entry.DataProvider = nullResourceProvider;
@@ -184,7 +184,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyFileBinding(AppEntry entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (applicationSync == null)
                 applicationSync = new ApplicationXmlSync();
             // Each call adds the handler again, so binding one entity twice delivers each of its
@@ -197,7 +197,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyParentLookupBinding(ParentLookup entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (parentLookupSync == null)
                 parentLookupSync = new VShellSyncProvider();
             if (parentLookupChangedHandler == null)
@@ -208,7 +208,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyAccessTypeBinding(AccessTypeEntry entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (securityProvider == null)
                 securityProvider = new SecurityDataProvider();
             entry.DataProvider = securityProvider;
@@ -216,7 +216,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyChangeActionBinding(ChangeAction entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (associationProvider == null)
                 associationProvider = new AssociationDataProvider();
             entry.DataProvider = associationProvider;
@@ -224,7 +224,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyDataItemBinding(DataItem entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (dataItemProvider == null)
                 dataItemProvider = new VShellDataProvider2();
             if (dataItemChangedHandler == null)
@@ -238,7 +238,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         /// </summary>
         public static void ApplyLogItemBinding(LogItem entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (logItemChangedHandler == null)
                 logItemChangedHandler = new PropertyChangedEventHandler(DataContext.OnLogSettingsChanged);
             entry.PropertyChanged += logItemChangedHandler;
@@ -246,7 +246,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyDomainBinding(Domain entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (domainProvider == null)
                 domainProvider = new DomainSyncProvider();
             if (domainChangedHandler == null)
@@ -257,7 +257,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyAccountEntityBinding(AccountEntity entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (accountEntityProvider == null)
                 accountEntityProvider = new SiteZoneSyncProvider();
             if (accountEntityChangedHandler == null)
@@ -268,7 +268,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyAssociatedEntityBinding(AssociatedEntity entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (associatedEntityProvider == null)
                 associatedEntityProvider = new SiteAccessSyncProvider();
             if (associatedEntityChangedHandler == null)
@@ -279,7 +279,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplySiteContextBinding(SiteContext entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (siteContextProvider == null)
                 siteContextProvider = new NullSiteSyncProvider();
             entry.DataProvider = siteContextProvider;
@@ -287,7 +287,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyDomainEntityBinding(DomainEntity entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (domainEntityProvider == null)
                 domainEntityProvider = new VShellAccessDataProvider();
             entry.DataProvider = domainEntityProvider;
@@ -295,7 +295,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyRoleBinding(IRole entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (roleProvider == null)
                 roleProvider = new RelatedItemsSync();
             entry.DataProvider = roleProvider;
@@ -303,7 +303,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyAccountRecordBinding(AccountRecord entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (accountRecordChangedHandler == null)
                 accountRecordChangedHandler = new PropertyChangedEventHandler(DataContext.OnFileSystemItemChanged);
             entry.PropertyChanged += accountRecordChangedHandler;
@@ -311,7 +311,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyDomainRecordBinding(DomainRecord entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (domainRecordChangedHandler == null)
                 domainRecordChangedHandler = new PropertyChangedEventHandler(DataContext.OnFolderItemChanged);
             entry.PropertyChanged += domainRecordChangedHandler;
@@ -319,7 +319,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyDriveEntryBinding(DriveEntry entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (driveProvider == null)
                 driveProvider = new VShellNodeSynchronizer();
             if (driveChangedHandler == null)
@@ -330,7 +330,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyFileRecordBinding(Folder entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             // ProgressNotifier is copied only when the provider is created. Later changes to
             // FileSystemContextBase.ProgressNotifier do not reach it.
             if (FileProvider == null)
@@ -343,7 +343,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyContainerEntryBinding(ContainerEntry entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (containerProvider == null)
                 containerProvider = new VDiskXmlSyncProvider();
             if (containerChangedHandler == null)
@@ -354,7 +354,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyDomainInfoBinding(DomainInfo entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (domainInfoChangedHandler == null)
                 domainInfoChangedHandler = new PropertyChangedEventHandler(DataContext.OnStoragePropertyChanged);
             entry.PropertyChanged += domainInfoChangedHandler;
@@ -362,7 +362,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyRefItemBinding(RefItem entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (refItemChangedHandler == null)
                 refItemChangedHandler = new PropertyChangedEventHandler(DataContext.OnRefIdChanged);
             entry.PropertyChanged += refItemChangedHandler;
@@ -370,7 +370,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyChangeSourceBinding(ChangeSourceContext entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (ChangeSourceProvider == null)
                 ChangeSourceProvider = new VShellDataProvider3();
             entry.DataProvider = ChangeSourceProvider;
@@ -378,7 +378,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyLookupResultBinding(LookupResult entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (lookupResultProvider == null)
                 lookupResultProvider = new VShellApplicationProvider();
             entry.DataProvider = lookupResultProvider;
@@ -386,7 +386,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyItemSourceBinding(ItemSourceContext entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (itemSourceProvider == null)
                 itemSourceProvider = new EntitySyncProvider();
             entry.DataProvider = itemSourceProvider;
@@ -394,7 +394,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyFolderNodeSelectorBinding(FolderNodeSelector entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (folderSelectorProvider == null)
                 folderSelectorProvider = new ShareSyncProvider();
             entry.DataProvider = folderSelectorProvider;
@@ -402,16 +402,16 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyShareNodeSelectorBinding(ShareNodeSelector entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             // Share and folder node selectors share one provider instance.
             if (folderSelectorProvider == null)
                 folderSelectorProvider = new ShareSyncProvider();
-            ((FolderNodeSelector)entry).DataProvider = folderSelectorProvider;
+            entry.DataProvider = folderSelectorProvider;
         }
 
         public static void ApplyItemNodeSelectorBinding(ItemNodeSelector entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (itemSelectorProvider == null)
                 itemSelectorProvider = new ItemSelectorProvider();
             entry.DataProvider = itemSelectorProvider;
@@ -419,16 +419,16 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplySubItemNodeSelectorBinding(SubItemNodeSelector entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             // Sub-item and item node selectors share one provider instance.
             if (itemSelectorProvider == null)
                 itemSelectorProvider = new ItemSelectorProvider();
-            ((ItemNodeSelector)entry).DataProvider = itemSelectorProvider;
+            entry.DataProvider = itemSelectorProvider;
         }
 
         private static void ApplyFileNodeSelectorBinding(FileNodeSelector entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (fileSelectorProvider == null)
                 fileSelectorProvider = new ZoneSyncProvider();
             entry.DataProvider = fileSelectorProvider;
@@ -436,7 +436,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyAudioRequestBinding(AudioRequestContext entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (audioRequestProvider == null)
                 audioRequestProvider = new VShellEntitySyncProvider();
             entry.DataProvider = audioRequestProvider;
@@ -444,7 +444,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyVideoRequestBinding(VideoRequestContext entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (videoRequestProvider == null)
                 videoRequestProvider = new VShellFolderDataProvider();
             entry.DataProvider = videoRequestProvider;
@@ -452,7 +452,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyChildRecordBinding(ChildRecord entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (childRecordProvider == null)
                 childRecordProvider = new FolderDataProvider();
             entry.DataProvider = childRecordProvider;
@@ -460,7 +460,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         private static void ApplyFolderRecordBinding(FolderRecord entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (folderRecordProvider == null)
                 folderRecordProvider = new VShellDataProvider();
             entry.DataProvider = folderRecordProvider;
@@ -471,7 +471,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyFolderGroupBinding(FolderGroup entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (FolderGroupProvider == null)
                 FolderGroupProvider = new ContainerDataProvider();
             entry.DataProvider = FolderGroupProvider;
@@ -479,7 +479,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static void ApplyFolderItemBinding(FolderItem entry)
         {
-            ((ScriptibleEntity)entry).IsBound = true;
+            entry.IsBound = true;
             if (FolderItemProvider == null)
                 FolderItemProvider = new NodeLookupSyncHandler();
             entry.DataProvider = FolderItemProvider;
@@ -751,7 +751,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         {
             // Precondition: the current account id is present in AccountDomains.
             DomainEntity __406065780 = FileSystemVShellDataContext.EntryStore.AccountDomains[DataContext.CurrentAccountId];
-            string __489043172 = CreateSecurityStore(((AccessRecord)__406065780).UserName);
+            string __489043172 = CreateSecurityStore(__406065780.UserName);
             DataContext.RootDocument = new XmlDocument();
             // default="true" is what AddAccountToDefaultStore selects on. Section ids are fresh
             // GUIDs.
@@ -776,7 +776,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static void AddStoreRef(RootEnums.RootKind rootKind, string rootEntry, string rootSelect, string path = null, string name = "")
         {
             DomainEntity default_ = FileSystemVShellDataContext.EntryStore.AccountDomains[DataContext.CurrentAccountId];
-            string __489043172 = CreateSecurityStore(((AccessRecord)default_).UserName);
+            string __489043172 = CreateSecurityStore(default_.UserName);
             XmlNode loStoreNode = DataContext.RootDocument.DocumentElement.SelectSingleNode(@"security_storages");
             XmlNode r_newStorage = DataContext.RootDocument.CreateElement(@"store_ref");
             loStoreNode.AppendChild(r_newStorage);
@@ -1120,7 +1120,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             lo_newAttr.Value = Guid.NewGuid().ToString();
             lo_account.Attributes.Append(lo_newAttr);
             lo_newAttr = r_context.MainDocument.CreateAttribute(@"refId");
-            lo_newAttr.Value = ((AccountEntry)account).RefId;
+            lo_newAttr.Value = account.RefId;
             lo_account.Attributes.Append(lo_newAttr);
             lo_newAttr = r_context.MainDocument.CreateAttribute(@"available");
             lo_newAttr.Value = @"true";
@@ -1142,7 +1142,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         {
             ConfigDocuments r_context = FileSystemVShellHelpers.GetDocumentForNode(domain);
             XmlNode _4899828 = r_context.MainDocument.DocumentElement.SelectSingleNode("//domain[@id='" + domain.DomainId + @"']");
-            XmlNode lo_account = (_4899828.SelectSingleNode(@"account[@id='" + ((AccountEntry)account).EntryId + @"']"));
+            XmlNode lo_account = (_4899828.SelectSingleNode(@"account[@id='" + account.EntryId + @"']"));
             _4899828.RemoveChild(lo_account);
             r_context.IsLoaded = true;
         }
@@ -1160,7 +1160,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             lo_newAttr.Value = Guid.NewGuid().ToString();
             lo_account.Attributes.Append(lo_newAttr);
             lo_newAttr = r_context.MainDocument.CreateAttribute(@"refId");
-            lo_newAttr.Value = ((BinaryBase)access).RefId;
+            lo_newAttr.Value = access.RefId;
             lo_account.Attributes.Append(lo_newAttr);
             lo_newAttr = r_context.MainDocument.CreateAttribute(@"available");
             lo_newAttr.Value = @"true";
@@ -1635,9 +1635,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             string version = null)
         {
             if (String.IsNullOrEmpty(name))
-                name = ((NodeSelector)app).AppName;
+                name = app.AppName;
             if (String.IsNullOrEmpty(version))
-                version = ((NodeSelector)app).AppVersion;
+                version = app.AppVersion;
             string path = ItemPathExtensions.Path((ChangeSourceContext)app);
             XmlNode lo_processorApp = null;
             XmlAttribute lo_newAttr;

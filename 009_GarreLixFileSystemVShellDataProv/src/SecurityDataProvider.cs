@@ -128,7 +128,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 								existing.IsElevated = windowsPrincipal.IsInRole(WindowsBuiltInRole.Administrator);
 								FileSystemContextBase.CurrAccessor = existing;
 							}
-							existing.AccessTypeId = ((AssociatedItem)owner).TypeId;
+							existing.AccessTypeId = owner.TypeId;
 							existing.AccessType = owner;
 							FileSystemVShellHelpers.SetSecurityIdentifier(existing, principal.Sid);
 							changes.Add(existing);
@@ -178,7 +178,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 						existing.IsLoaded = true;
 						existing.RoleId = Guid.NewGuid().ToString();
 						existing.RoleName = role;
-						existing.TypeId = ((AssociatedItem)owner).TypeId;
+						existing.TypeId = owner.TypeId;
 						existing.AccessType = owner;
 						changes.Add(existing);
 					}

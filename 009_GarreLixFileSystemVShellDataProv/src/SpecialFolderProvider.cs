@@ -15,11 +15,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
             // its own entry.
             global::System.String[] folderNames=global::System.Enum.GetNames(typeof(global::System.Environment.SpecialFolder));
             foreach(var folderName in folderNames) {
-                global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntity2 folder = items.Where(item=>item.ParentId==((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderNodeKind)owner).NodeId && item.Name==folderName).SingleOrDefault();
+                global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntity2 folder = items.Where(item=>item.ParentId==owner.NodeId && item.Name==folderName).SingleOrDefault();
                 if(folder == null) {
                     // Before creating, a cached entry with the same parent and name is reused so
                     // repeat syncs do not duplicate folders.
-                    folder = global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore.SpecialFolders.Where(item=>item.ParentId==((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderNodeKind)owner).NodeId && item.Name==folderName).SingleOrDefault();
+                    folder = global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore.SpecialFolders.Where(item=>item.ParentId==owner.NodeId && item.Name==folderName).SingleOrDefault();
                     if(folder == null) {
                         folder=new global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderEntity2();
                         folder.IsFromConfig = false;
@@ -27,7 +27,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
                         // folder lives in the cache alone.
                         folder.IsPersisted = DataContext.ShouldSubmit;
                         folder.FolderId = System.Guid.NewGuid().ToString();
-                        folder.ParentId = ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.FolderNodeKind)owner).NodeId;
+                        folder.ParentId = owner.NodeId;
                         folder.Name = folderName;
                         folder.ParentFolder = owner;
                         changes.Add(folder);

@@ -30,7 +30,7 @@ public override void SyncItems(GarreLix.FileSystem.Data.FileSystemVShellDB.ItemS
                     // A link is kept as is only when exactly one live entry matches this folder
                     // and app; SingleOrDefault throws if two entries in items share the same
                     // NodeID and AppID, so duplicates must never be stored for one pair.
-                    if ((item = items.Where(new Func<SyncItem, bool>((d) => { return ((GarreLix.FileSystem.Data.FileSystemVShellDB.SyncItemState)(d)).NodeID == ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileFields)(source)).NodeID && ((GarreLix.FileSystem.Data.FileSystemVShellDB.SyncItemState)(d)).AppID == ((GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationInfo)(app)).ID; })).SingleOrDefault()) == null || ((GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity)(item)).IsDeleted)
+                    if ((item = items.Where(new Func<SyncItem, bool>((d) => { return d.NodeID == ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileFields)(source)).NodeID && d.AppID == ((GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationInfo)(app)).ID; })).SingleOrDefault()) == null || item.IsDeleted)
                     {
                         // A matching entry that is already marked deleted is taken out of both
                         // lists, so the loop after this one does not mark it again and the set
@@ -48,23 +48,23 @@ public override void SyncItems(GarreLix.FileSystem.Data.FileSystemVShellDB.ItemS
                             // same folder and app.
                             ConcurrentBag<SyncItem> bag = FileSystemVShellDataContext.EntryStore.SyncItemBag;
                             
-                            item = bag.Where(new Func<SyncItem, bool>((d) => { return ((GarreLix.FileSystem.Data.FileSystemVShellDB.SyncItemState)(d)).NodeID == ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileFields)(source)).NodeID && ((GarreLix.FileSystem.Data.FileSystemVShellDB.SyncItemState)(d)).AppID == ((GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationInfo)(app)).ID; })).SingleOrDefault();
+                            item = bag.Where(new Func<SyncItem, bool>((d) => { return d.NodeID == ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileFields)(source)).NodeID && d.AppID == ((GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationInfo)(app)).ID; })).SingleOrDefault();
                         }
                         // This is reached with a null item, with a deleted item taken from the
                         // set, or with an item from the bag. Only a live item from the bag is
                         // reused; it is added to items below without being listed in changes.
-                        if (item == null || ((GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity)(item)).IsDeleted)
+                        if (item == null || item.IsDeleted)
                         {                            
                             // A fresh link starts out as new, changed, inactive and with weight
                             // zero, so the caller can tell from these flags that it still has to
                             // be written.
                             item = new SyncItem();
-                            ((GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity)(item)).IsNew = true;
-                            ((GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity)(item)).IsChanged = true;
-                            ((GarreLix.FileSystem.Data.FileSystemVShellDB.SyncItemState)(item)).NodeID = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileFields)(source)).NodeID;
-                            ((GarreLix.FileSystem.Data.FileSystemVShellDB.SyncItemState)(item)).AppID = ((GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationInfo)(app)).ID;
-                            ((GarreLix.FileSystem.Data.FileSystemVShellDB.SyncItemState)(item)).Weight = 0;
-                            ((GarreLix.FileSystem.Data.FileSystemVShellDB.SyncItemState)(item)).IsActive = false;       
+                            item.IsNew = true;
+                            item.IsChanged = true;
+                            item.NodeID = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileFields)(source)).NodeID;
+                            item.AppID = ((GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationInfo)(app)).ID;
+                            item.Weight = 0;
+                            item.IsActive = false;       
                             // Setting the association properties as well as the raw NodeID and
                             // AppID keeps the object graph consistent for LINQ to SQL before
                             // anything is submitted.
@@ -91,7 +91,7 @@ public override void SyncItems(GarreLix.FileSystem.Data.FileSystemVShellDB.ItemS
                 // changes so the caller can persist it.
                 foreach (SyncItem leftover in remaining)
                 {
-                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity)(leftover)).IsDeleted = true;
+                    leftover.IsDeleted = true;
                     changes.Add(leftover);
                 }
                 // The result is set to Success on every path that does not throw; an empty
@@ -162,7 +162,7 @@ public override void ShareItems(GarreLix.FileSystem.Data.FileSystemVShellDB.Fold
                     
                     // As in SyncItems, SingleOrDefault throws if two share entries have the same
                     // NodeID and AppID.
-                    if ((item = items.Where(new Func<ShareItem, bool>((d) => { return ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareItemState)(d)).NodeID == ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileFields)(source)).NodeID && ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareItemState)(d)).AppID == ((GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationInfo)(app)).ID; })).SingleOrDefault()) == null || ((GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity)(item)).IsDeleted)
+                    if ((item = items.Where(new Func<ShareItem, bool>((d) => { return ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareItemState)(d)).NodeID == ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileFields)(source)).NodeID && ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareItemState)(d)).AppID == ((GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationInfo)(app)).ID; })).SingleOrDefault()) == null || item.IsDeleted)
                     {
                         if (!(item == null))
                         {
@@ -179,10 +179,10 @@ public override void ShareItems(GarreLix.FileSystem.Data.FileSystemVShellDB.Fold
                         }
                         // A live item from the bag is attached below without being reported in
                         // changes; only new ones are reported.
-                        if (item == null || ((GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity)(item)).IsDeleted)
+                        if (item == null || item.IsDeleted)
                         {                            
                             item = new ShareItem();
-                            ((GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity)(item)).IsNew = true;
+                            item.IsNew = true;
                             ((GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity)(item)).IsChanged = true;
                             ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareItemState)(item)).NodeID = ((GarreLix.FileSystem.Data.FileSystemVShellDB.FileFields)(source)).NodeID;
                             ((GarreLix.FileSystem.Data.FileSystemVShellDB.ShareItemState)(item)).AppID = ((GarreLix.FileSystem.Data.FileSystemVShellDB.ApplicationInfo)(app)).ID;
@@ -203,7 +203,7 @@ public override void ShareItems(GarreLix.FileSystem.Data.FileSystemVShellDB.Fold
                 // Links left over are flagged deleted and reported, but they stay in items.
                 foreach (ShareItem leftover in remaining)
                 {
-                    ((GarreLix.FileSystem.Data.FileSystemVShellDB.ScriptibleEntity)(leftover)).IsDeleted = true;
+                    leftover.IsDeleted = true;
                     changes.Add(leftover);
                 }
                 result = HandlingResult.Success;

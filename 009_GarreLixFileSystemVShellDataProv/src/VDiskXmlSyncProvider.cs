@@ -82,7 +82,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 						accnt = DataContext.GetOrCreateAccount(container, accnt_node);
 					}
 					// SingleOrDefault throws if two disks share one VDiskId.
-					var d = entities.Where(dr => ((DirectoryProps)dr).VDiskId == id).SingleOrDefault();
+					var d = entities.Where(dr => dr.VDiskId == id).SingleOrDefault();
 					if ((d == null) || d.IsDeleted)
 					{
 						bool existing = d != null;

@@ -32,7 +32,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
             // Changes raised while the entity is being populated from XML are ignored, so that
             // loading does not write straight back into the XML it came from.
-            if (((ScriptibleEntity)folder).IsInitializing)
+            if (folder.IsInitializing)
             {
                 return;
             }
@@ -69,11 +69,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         // Renames under the remote-domain, access-security and access-token trees
                         // live in the settings document, so only SettingsDirty is raised. Every
                         // other tree marks the virtual-folders document dirty.
-                        if ((((FolderNodeKind)root.NodeKind).KindName == "Remote_Domains" ||
-                            ((FolderNodeKind)root.NodeKind).KindName == "access_security" ||
-                            ((FolderNodeKind)root.NodeKind).KindName == "AccessToken_Folders"))
+                        if ((root.NodeKind.KindName == "Remote_Domains" ||
+                            root.NodeKind.KindName == "access_security" ||
+                            root.NodeKind.KindName == "AccessToken_Folders"))
                         {
-                            if (((FolderNodeKind)root.NodeKind).KindName == "Remote_Domains")
+                            if (root.NodeKind.KindName == "Remote_Domains")
                             {
                                 // Only drives whose owning folder is the renamed folder are
                                 // refreshed, so their display picks up the new name.
@@ -121,11 +121,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             root = root.Parent;
                         }
 
-                        if ((((FolderNodeKind)root.NodeKind).KindName == "Remote_Domains" ||
-                            ((FolderNodeKind)root.NodeKind).KindName == "access_security" ||
-                            ((FolderNodeKind)root.NodeKind).KindName == "AccessToken_Folders"))
+                        if ((root.NodeKind.KindName == "Remote_Domains" ||
+                            root.NodeKind.KindName == "access_security" ||
+                            root.NodeKind.KindName == "AccessToken_Folders"))
                         {
-                            if (((FolderNodeKind)root.NodeKind).KindName == "Remote_Domains")
+                            if (root.NodeKind.KindName == "Remote_Domains")
                             {
                                 var lookup = root.LookupRoot;
                                 foreach (DriveEntry drive in lookup.Drives)
@@ -178,7 +178,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                     if (element != null)
                     {
-                        XmlNodeList folderNodes = element.SelectNodes(((FolderNodeKind)kind).KindName == "Remote_Domains" ? "site_zone" : "folder");
+                        XmlNodeList folderNodes = element.SelectNodes(kind.KindName == "Remote_Domains" ? "site_zone" : "folder");
                         foreach (XmlNode folderNode in folderNodes)
                         {
                             string id = folderNode.Attributes["id"].Value;
@@ -187,7 +187,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                             FolderRecord child = entities.Where(f => ((FolderRecordBase)f).FolderId == id).SingleOrDefault();
 
-                            if (child == null || ((ScriptibleEntity)child).IsDeleted)
+                            if (child == null || child.IsDeleted)
                             {
                                 bool isAttached = child != null;
                                 if (isAttached)
@@ -202,11 +202,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                 // deleted.
                                 if (isAttached ||
                                     !FileSystemVShellDataContext.EntryStore.FoldersById.TryGetValue(id, out child) ||
-                                    ((ScriptibleEntity)child).IsDeleted)
+                                    child.IsDeleted)
                                 {
                                     //Create new instance
                                     child = new FolderRecord();
-                                    ((ScriptibleEntity)child).IsAttached = true;
+                                    child.IsAttached = true;
 
                                     ((FolderRecordBase)child).FolderId = id;
                                     ((FolderRecordBase)child).ParentFolderId = ((FolderRecordBase)node).FolderId;
@@ -229,16 +229,16 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                             // A child taken from FoldersById may carry a stale deleted flag, so
                             // the flag is cleared whichever branch produced it.
-                            if (((ScriptibleEntity)child).IsDeleted)
+                            if (child.IsDeleted)
                             {
-                                ((ScriptibleEntity)child).IsDeleted = false;
+                                child.IsDeleted = false;
                             }
                         }
 
                         //remove non-exist items
                         foreach (FolderRecord item in missing)
                         {
-                            ((ScriptibleEntity)item).IsDeleted = true;
+                            item.IsDeleted = true;
                             added.Add(item);
                         }
                     }
@@ -321,10 +321,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 }
 
                 var entry =
-                    entities.Where(c => ((SourceRecordBase)c).FileKey == ((FileFields)source).FileKey &&
-                            ((SourceRecordBase)c).FolderId == ((FolderRecordBase)node).FolderId).SingleOrDefault();
+                    entities.Where(c => c.FileKey == ((FileFields)source).FileKey &&
+                            c.FolderId == ((FolderRecordBase)node).FolderId).SingleOrDefault();
 
-                if (entry == null || ((ScriptibleEntity)entry).IsDeleted)
+                if (entry == null || entry.IsDeleted)
                 {
                     var isAttached = entry != null;
                     if (isAttached)
@@ -335,23 +335,23 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     else
                     {
                         entry =
-                            FileSystemVShellDataContext.EntryStore.SourceFiles.Where(c => ((SourceRecordBase)c).FileKey == ((FileFields)source).FileKey &&
-                                    ((SourceRecordBase)c).FolderId == ((FolderRecordBase)node).FolderId && !((ScriptibleEntity)c).IsDeleted).SingleOrDefault();
+                            FileSystemVShellDataContext.EntryStore.SourceFiles.Where(c => c.FileKey == ((FileFields)source).FileKey &&
+                                    c.FolderId == ((FolderRecordBase)node).FolderId && !c.IsDeleted).SingleOrDefault();
                     }
 
-                    if (entry == null || ((ScriptibleEntity)entry).IsDeleted)
+                    if (entry == null || entry.IsDeleted)
                     {
                         //Create new instance
                         entry = new ChangeCategory();
 
-                        ((ScriptibleEntity)entry).IsLoaded = true;
-                        ((ScriptibleEntity)entry).IsAttached = true;
+                        entry.IsLoaded = true;
+                        entry.IsAttached = true;
 
-                        ((SourceRecordBase)entry).EntryId = Guid.NewGuid().ToString();
+                        entry.EntryId = Guid.NewGuid().ToString();
 
-                        ((SourceRecordBase)entry).FileKey = ((FileFields)source).FileKey;
+                        entry.FileKey = ((FileFields)source).FileKey;
 
-                        ((SourceRecordBase)entry).FolderId = ((FolderRecordBase)node).FolderId;
+                        entry.FolderId = ((FolderRecordBase)node).FolderId;
 
                         entry.SourceFile = source;
 
@@ -371,7 +371,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             //remove non-exist items
             foreach (ChangeCategory item in missing)
             {
-                ((ScriptibleEntity)item).IsDeleted = true;
+                item.IsDeleted = true;
                 added.Add(item);
             }
 
@@ -406,13 +406,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             string[] paths;
             Dictionary<string, XmlNode> domainNodes = new Dictionary<string, XmlNode>();
 
-            if (node.NodeKind != null && ((FolderNodeKind)node.NodeKind).KindName == "Special_Folders")
+            if (node.NodeKind != null && node.NodeKind.KindName == "Special_Folders")
             {
                 // The folder name must be an Environment.SpecialFolder member name. Enum.Parse
                 // throws on any other value.
                 paths = new string[] { Environment.GetFolderPath((Environment.SpecialFolder)Enum.Parse(typeof(Environment.SpecialFolder), ((FolderRecordBase)node)._860114865)) };
             }
-            else if (node.NodeKind != null && ((FolderNodeKind)node.NodeKind).KindName == "Remote_Domains")
+            else if (node.NodeKind != null && node.NodeKind.KindName == "Remote_Domains")
             {
                 XmlNodeList domainList = ProviderExtensions.GetPrimaryNode(node).SelectNodes("domain");
                 List<string> ids = new List<string>();
@@ -424,7 +424,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 }
                 paths = ids.ToArray();
             }
-            else if (node.NodeKind != null && ((FolderNodeKind)node.NodeKind).KindName == "Application_Named_Folders")
+            else if (node.NodeKind != null && node.NodeKind.KindName == "Application_Named_Folders")
             {
                 FolderKind kind;
                 // An unknown folder kind name yields no paths, so every existing root under this
@@ -472,13 +472,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                                         foreach (DomainInfo domain in container.Domains)
                                         {
-                                            if (!string.IsNullOrEmpty(((DirectoryProps)domain).SubPath))
+                                            if (!string.IsNullOrEmpty(domain.SubPath))
                                             {
                                                 // Each container's base path is combined with the
                                                 // domain sub-path (when present) and the reference
                                                 // url, with leading slashes removed. For example,
                                                 // base "C:/a", sub "b" and url "/c" give "C:/a/b/c".
-                                                found.Add(basePath + "/" + ((DirectoryProps)domain).SubPath + "/" + url.TrimStart('/'));
+                                                found.Add(basePath + "/" + domain.SubPath + "/" + url.TrimStart('/'));
                                             }
                                             else
                                             {
@@ -552,7 +552,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     entities.Where(c => (folder == null && c.PathKey == null || folder != null && c.PathKey == ((EntryDetails)folder).PathKey)
                         && c.FolderId == ((FolderRecordBase)node).FolderId).SingleOrDefault() : entities.Where(c => c.EntryId == id).SingleOrDefault();
 
-                if (entry == null || ((ScriptibleEntity)entry).IsDeleted)
+                if (entry == null || entry.IsDeleted)
                 {
                     var isAttached = entry != null;
                     if (isAttached)
@@ -566,7 +566,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         {
                             entry =
                                 FileSystemVShellDataContext.EntryStore.Containers.Where(c => (folder == null && c.PathKey == null || folder != null && c.PathKey == ((EntryDetails)folder).PathKey)
-                                    && c.FolderId == ((FolderRecordBase)node).FolderId && !((ScriptibleEntity)c).IsDeleted).SingleOrDefault();
+                                    && c.FolderId == ((FolderRecordBase)node).FolderId && !c.IsDeleted).SingleOrDefault();
                         }
                         else if (!FileSystemVShellDataContext.EntryStore.ContainersById.TryGetValue(id, out entry))
                         {
@@ -574,13 +574,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         }
                     }
 
-                    if (entry == null || ((ScriptibleEntity)entry).IsDeleted)
+                    if (entry == null || entry.IsDeleted)
                     {
                         //Create new instance
                         entry = new ContainerEntry();
 
-                        ((ScriptibleEntity)entry).IsLoaded = true;
-                        ((ScriptibleEntity)entry).IsAttached = true;
+                        entry.IsLoaded = true;
+                        entry.IsAttached = true;
 
                         if (domainNode != null)
                         {
@@ -621,7 +621,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             //remove non-exist items
             foreach (ContainerEntry item in missing)
             {
-                ((ScriptibleEntity)item).IsDeleted = true;
+                item.IsDeleted = true;
                 added.Add(item);
             }
 
@@ -647,7 +647,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     entities.Where(g => ((HostRecordBase)g).DomainId == id &&
                             ((HostRecordBase)g).FolderId == ((FolderRecordBase)node).FolderId).SingleOrDefault();
 
-                if (store == null || ((ScriptibleEntity)store).IsDeleted)
+                if (store == null || store.IsDeleted)
                 {
                     var isAttached = store != null;
                     if (isAttached)
@@ -659,7 +659,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     {
                         store =
                             FileSystemVShellDataContext.EntryStore.FolderGroups.Where(g => ((HostRecordBase)g).DomainId == id &&
-                                    ((HostRecordBase)g).FolderId == ((FolderRecordBase)node).FolderId && !((ScriptibleEntity)g).IsDeleted).SingleOrDefault();
+                                    ((HostRecordBase)g).FolderId == ((FolderRecordBase)node).FolderId && !g.IsDeleted).SingleOrDefault();
                     }
 
                     // Unlike the other loaders, an attached but deleted store found here is
@@ -670,8 +670,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         //Create new instance
                         store = new FolderGroup();
 
-                        ((ScriptibleEntity)store).IsLoaded = true;
-                        ((ScriptibleEntity)store).IsAttached = true;
+                        store.IsLoaded = true;
+                        store.IsAttached = true;
 
                         ((HostRecordBase)store).DomainId = id;
 
@@ -701,7 +701,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             //remove non-exist items
             foreach (FolderGroup item in missing)
             {
-                ((ScriptibleEntity)item).IsDeleted = true;
+                item.IsDeleted = true;
                 added.Add(item);
             }
 
@@ -742,10 +742,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         var id = itemNode.Attributes["id"].Value;
 
                         var note =
-                            entities.Where(n => ((ChecklistNote)n).ItemId == id)
+                            entities.Where(n => n.ItemId == id)
                             .SingleOrDefault();
 
-                        if (note == null || ((ScriptibleEntity)note).IsDeleted)
+                        if (note == null || note.IsDeleted)
                         {
                             var itemRemoved = note != null;
                             if (itemRemoved)
@@ -759,18 +759,18 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             // stands.
                             if (itemRemoved ||
                                 !FileSystemVShellDataContext.EntryStore.NotesById.TryGetValue(id, out note) ||
-                                ((ScriptibleEntity)note).IsDeleted)
+                                note.IsDeleted)
                             {
                                 //Create new instance
                                 note =
                                     new ChecklistNoteBase();
 
-                                ((ScriptibleEntity)note).IsAttached = true;
-                                ((ScriptibleEntity)note).IsLoaded = true;
+                                note.IsAttached = true;
+                                note.IsLoaded = true;
 
                                 NoteXmlMapper.ReadNoteFromXml(itemNode, note);
 
-                                ((ChecklistNote)note).FolderId = ((FolderRecordBase)node).FolderId;
+                                note.FolderId = ((FolderRecordBase)node).FolderId;
 
                                 note.Folder = node;
 
@@ -778,10 +778,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                                 // The owner is looked up first in the account cache and otherwise
                                 // resolved by name through the data context.
                                 if (!FileSystemVShellDataContext.EntryStore.AccountDomains.
-                                    TryGetValue(((ChecklistNote)note).OwnerName,
+                                    TryGetValue(note.OwnerName,
                                     out account))
                                 {
-                                    account = DataContext.GetAccountByName((ScriptibleEntity)node, ((ChecklistNote)note).OwnerName);
+                                    account = DataContext.GetAccountByName((ScriptibleEntity)node, note.OwnerName);
                                 }
 
                                 note.Owner = account;
@@ -798,9 +798,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             missing.Remove(note);
                             // This branch only runs for a note that is not deleted, so the flag
                             // check here never changes anything.
-                            if (((ScriptibleEntity)note).IsDeleted)
+                            if (note.IsDeleted)
                             {
-                                ((ScriptibleEntity)note).IsDeleted = false;
+                                note.IsDeleted = false;
                             }
                         }
                     }
@@ -808,7 +808,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     //remove non-exist items
                     foreach (ChecklistNoteBase item in missing)
                     {
-                        ((ScriptibleEntity)item).IsDeleted = true;
+                        item.IsDeleted = true;
                         added.Add(item);
                     }
 
@@ -836,7 +836,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                     // A token that is missing or deleted is rebuilt from the access_token element
                     // whose id matches refId, found anywhere under access_security.
-                    if (!FileSystemVShellDataContext.EntryStore.AccessTokensById.TryGetValue(refId, out token) || ((ScriptibleEntity)token).IsDeleted)
+                    if (!FileSystemVShellDataContext.EntryStore.AccessTokensById.TryGetValue(refId, out token) || token.IsDeleted)
                     {
                         var securityNode = DataContext.RootDocument.DocumentElement.SelectSingleNode("access_security");
                         var tokenNode = FindByAttribute(securityNode, ".//access_token", "id", refId);
@@ -844,10 +844,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     }
 
                     RefItem access
-                    = entities.Where(r => ((IAccess)r).FolderId == ((FolderRecordBase)node).FolderId &&
-                            ((IAccess)r).TokenId == ((BinaryBase)token).TokenId).SingleOrDefault();
+                    = entities.Where(r => r.FolderId == ((FolderRecordBase)node).FolderId &&
+                            r.TokenId == token.TokenId).SingleOrDefault();
 
-                    if (access == null || ((ScriptibleEntity)access).IsDeleted)
+                    if (access == null || access.IsDeleted)
                     {
                         var isAttached = access != null;
                         if (isAttached)
@@ -859,9 +859,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         {
                             access =
                             FileSystemVShellDataContext.EntryStore.Accesses.
-                            Where(r => ((IAccess)r).FolderId == ((FolderRecordBase)node).FolderId &&
-                                    ((IAccess)r).TokenId == ((BinaryBase)token).TokenId &&
-                                    !((ScriptibleEntity)r).IsDeleted).SingleOrDefault();
+                            Where(r => r.FolderId == ((FolderRecordBase)node).FolderId &&
+                                    r.TokenId == token.TokenId &&
+                                    !r.IsDeleted).SingleOrDefault();
                         }
 
                         if (access == null)
@@ -870,26 +870,26 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                             // leaves the access without a role.
                             IRole role =
                                 FileSystemVShellDataContext.EntryStore.Roles.
-                                    Where(d => ((Role)d).RoleName.ToLower() ==
+                                    Where(d => d.RoleName.ToLower() ==
                                     accessNode.Attributes["role"].Value.ToLower()).SingleOrDefault();
 
                             //Create new instance
                             access =
                                 new RefItem();
 
-                            ((IAccess)access).AccessId = Guid.NewGuid().ToString();
-                            ((ScriptibleEntity)access).IsLoaded = true;
-                            ((ScriptibleEntity)access).IsAttached = true;
-                            ((IAccess)access).FolderId = ((FolderRecordBase)node).FolderId;
+                            access.AccessId = Guid.NewGuid().ToString();
+                            access.IsLoaded = true;
+                            access.IsAttached = true;
+                            access.FolderId = ((FolderRecordBase)node).FolderId;
                             access.Folder = node;
 
-                            ((IAccess)access).TokenId = refId;
+                            access.TokenId = refId;
                             access.Token = token;
-                            ((IAccess)access).IsEnabled = true;
+                            access.IsEnabled = true;
 
                             if (role != null)
                             {
-                                ((IAccess)access).RoleId = ((Role)role).RoleId;
+                                access.RoleId = role.RoleId;
                                 access.Role = role;
                             }
 
@@ -939,10 +939,10 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     var id = tokenNode.Attributes["id"].Value;
 
                     var token =
-                        entities.Where(t => ((BinaryBase)t).TokenId == id)
+                        entities.Where(t => t.TokenId == id)
                         .SingleOrDefault();
 
-                    if (token == null || ((ScriptibleEntity)token).IsDeleted)
+                    if (token == null || token.IsDeleted)
                     {
                         var itemRemoved = token != null;
                         if (itemRemoved)
@@ -953,7 +953,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                         if (itemRemoved ||
                             !FileSystemVShellDataContext.EntryStore.AccessTokensById.TryGetValue(id, out token) ||
-                            ((ScriptibleEntity)token).IsDeleted)
+                            token.IsDeleted)
                         {
                             //Create new instance
                             token =
@@ -961,13 +961,13 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                             DataContext.ReadGroup(tokenNode, token);
 
-                            ((BinaryBase)token).OwnerAccountId = ((AccessRecord)account).AccountId;
+                            token.OwnerAccountId = account.AccountId;
                             token.Owner = account;
 
-                            ((BinaryBase)token).ActionId = ((FileNodeBase)action).ActionId;
+                            token.ActionId = action.ActionId;
                             token.Action = action;
 
-                            ((BinaryBase)token).OwnerFolderId = ((FolderRecordBase)node).FolderId;
+                            token.OwnerFolderId = ((FolderRecordBase)node).FolderId;
                             token.Folder = node;
 
                             added.Add(token);
@@ -988,7 +988,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     //remove non-exist items
                     foreach (AssociatedEntity item in missing)
                     {
-                        ((ScriptibleEntity)item).IsDeleted = true;
+                        item.IsDeleted = true;
                         added.Add(item);
                     }
                 }
@@ -1045,7 +1045,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 kind = kindOwner.NodeKind;
             }
 
-            if (kind != null && ((FolderNodeKind)kind).KindName == "Virtual_Folders")
+            if (kind != null && kind.KindName == "Virtual_Folders")
             {
                 long totalBytes = 0;
                 int completedCount = 0;
@@ -1095,7 +1095,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
                 ((FolderRecordBase)node).TotalSize = totalBytes;
             }
-            else if (kind != null && ((FolderNodeKind)kind).KindName == "Data_Proc_ApplicationSet_Folders")
+            else if (kind != null && kind.KindName == "Data_Proc_ApplicationSet_Folders")
             {
                 if (DataContext.ConfigDocument != null)
                 {
@@ -1134,7 +1134,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     //remove non-exist items
                     foreach (ChangeSourceContext item in missing)
                     {
-                        ((ScriptibleEntity)item).IsDeleted = true;
+                        item.IsDeleted = true;
                         added.Add(item);
                     }
                 }

@@ -40,7 +40,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                 }
                 #endregion //ExecuteFindNamedObject
                 // A deleted entry counts as missing and gets replaced rather than revived.
-                if (existingRecord==null || ((ScriptibleEntity)existingRecord).IsDeleted) //IsDeleted
+                if (existingRecord==null || existingRecord.IsDeleted) //IsDeleted
                 {
                     bool found= !(existingRecord==null);
                     if (found)
@@ -67,16 +67,16 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     }
 
                     // Deleted entries from the pool are treated like a miss as well.
-                    if (existingRecord==null || ((ScriptibleEntity)existingRecord).IsDeleted) //deleted
+                    if (existingRecord==null || existingRecord.IsDeleted) //deleted
                     {
                         existingRecord=
                             new FileMetadata();
-                        ((ScriptibleEntity)existingRecord).IsNew=true;
+                        existingRecord.IsNew=true;
                         ((ScriptibleEntity)existingRecord).IsDirty=true;
-                        ((FileMetadata)existingRecord).OwnerId=((FileFields)context).OwnerId;
-                        ((FileMetadata)existingRecord).ApplicationId=((ApplicationInfo)application).Id;
-                        ((FileMetadata)existingRecord).Progress=(double?)0.00;
-                        ((FileMetadata)existingRecord).IsProcessed=(bool?)false;
+                        existingRecord.OwnerId=((FileFields)context).OwnerId;
+                        existingRecord.ApplicationId=((ApplicationInfo)application).Id;
+                        existingRecord.Progress=(double?)0.00;
+                        existingRecord.IsProcessed=(bool?)false;
                         existingRecord.RequestContext=context;
                         existingRecord.Application=application;
                         // Only newly created entries go into the changes list. An entry reused
@@ -94,7 +94,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
             // deletions. With no applications, every entry ends up here.
             foreach (var orphan in remaining)
             {
-                ((ScriptibleEntity)orphan).IsDeleted= true;
+                orphan.IsDeleted= true;
                 changes.Add(orphan);
             }
             // Reports Updated even when nothing matched or changed.

@@ -109,7 +109,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
                         // those accounts are neither added nor kept and would be flagged deleted
                         // if present.
                         var ownerId=accountNode.ParentNode.ParentNode.Attributes["id"].Value;
-                        if(ownerId != ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.ConnectionSettings)parent).OwnerId)
+                        if(ownerId != parent.OwnerId)
                             continue;
                         global::System.String id=accountNode.Attributes["id"].Value;
                         // SingleOrDefault throws if two items share an id, so ItemId must be
@@ -178,7 +178,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
                                 // indexer throws.
                                 zone.ParentId = zoneNode.ParentNode.ParentNode.Attributes["id"].Value;
                                 zone.ParentFolder = global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileSystemVShellDataContext.EntryStore.FoldersById[zone.ParentId];
-                                zone.OwnerId = ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.ConnectionSettings)parent).OwnerId;
+                                zone.OwnerId = parent.OwnerId;
                                 zone.LookupRoot = parent;
                                 ProviderExtensions.SetPrimaryNode(zone,zoneNode);
                                 changes.Add(zone);
@@ -236,7 +236,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders {
                             // 500.
                             drive.Capacity = domainInfo.Source.Capacity.HasValue?domainInfo.Source.Capacity.Value:-1L;
                             drive.DrivePath = DataContext.ResolveDrivePath(driveNode);
-                            drive.OwnerId = ((global::GarreLix.FileSystem.Data.FileSystemVShellDB.ConnectionSettings)parent).OwnerId;
+                            drive.OwnerId = parent.OwnerId;
                             drive.Parent = parent;
                             drive.Label = driveNode.Attributes["name"].Value;
                             drive.FolderUrl = DataContext.BuildFolderUrl(driveNode,pathSeparator);

@@ -22,7 +22,7 @@ public override void SyncZoneEntities(FileNodeSelector selector, EntitySet<FileE
 		{
 			// Looks for this selector's rule for this application; SingleOrDefault throws if there
 			// are duplicate rules for the pair.
-			var d = entities.Where(dk => ((IZoneFields)dk).NodeId == ((FileFields)selector).NodeId && ((IZoneFields)dk).AppId == ((ApplicationInfo)app).AppId).SingleOrDefault();
+			var d = entities.Where(dk => dk.NodeId == ((FileFields)selector).NodeId && dk.AppId == ((ApplicationInfo)app).AppId).SingleOrDefault();
 			if ((d == null) || d.IsDeleted)
 			{
 				bool existing = d != null;
@@ -34,7 +34,7 @@ public override void SyncZoneEntities(FileNodeSelector selector, EntitySet<FileE
 					entities.Remove(d);
 				}
 				else
-					d = FileSystemVShellDataContext.EntryStore.ExtensionRules.Where(dk => ((IZoneFields)dk).NodeId == ((FileFields)selector).NodeId && ((IZoneFields)dk).AppId == ((ApplicationInfo)app).AppId).SingleOrDefault();
+					d = FileSystemVShellDataContext.EntryStore.ExtensionRules.Where(dk => dk.NodeId == ((FileFields)selector).NodeId && dk.AppId == ((ApplicationInfo)app).AppId).SingleOrDefault();
 				// Reached both when the set held a deleted rule and when the store has no live
 				// rule, so either case gets a new rule.
 				if ((d == null) || d.IsDeleted)
