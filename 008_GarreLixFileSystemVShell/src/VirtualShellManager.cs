@@ -1146,7 +1146,7 @@ namespace GarreLix.FileSystem.VShell
                 segments = DataProviders.DataContext.ResolveVolumePath(path, out drive);
 
                 if (drive != null)
-                    state.Store = DisplayItems.Where(d => ((d.Folder.Settings as ShellSettings).DriveId == ((Data.FileSystemVShellDB.DriveEntry)drive).DriveId)).SingleOrDefault();
+                    state.Store = DisplayItems.Where(d => ((d.Folder.Settings as ShellSettings).DriveId == drive.DriveId)).SingleOrDefault();
 
             }
 

@@ -196,7 +196,7 @@ namespace GarreLix.FileSystem.VShell.Controls
         private void ContentArea_TextChanged(object sender, TextChangedEventArgs e)
         {
             _isSilent = true;
-            SetValue(TextProperty, ((TextBox)View.ContentArea).Text);
+            SetValue(TextProperty, View.ContentArea.Text);
             _isSilent = false;
             if(TextChanged != null)
                 TextChanged(sender, e);

@@ -18,14 +18,14 @@ namespace GarreLix.FileSystem.VShell.Converters
                 // The owning repository is loaded before Items is read, so the items come back
                 // filled.
                 ImageFileRecord item = ((value as VShellNode).Data as ImageFileRecord);
-                (((FileNode)item).Owner as GarreLix.FileSystem.Data.FileSystemVShellDB.ShellRepository).EnsureLoaded();
+                (item.Owner as GarreLix.FileSystem.Data.FileSystemVShellDB.ShellRepository).EnsureLoaded();
                 return item.Items;
             }
             else
                 if (value is ImageFileRecord)
                 {
                     ImageFileRecord item = value as ImageFileRecord;
-                    (((FileNode)item).Owner as GarreLix.FileSystem.Data.FileSystemVShellDB.ShellRepository).EnsureLoaded();
+                    (item.Owner as GarreLix.FileSystem.Data.FileSystemVShellDB.ShellRepository).EnsureLoaded();
                     return item.Items;
                 }
                 else return null;

@@ -83,7 +83,7 @@ namespace GarreLix.FileSystem.VShell.Extensions
                 return;
             // The imported view must also implement IBrowseableExplorer, or this cast throws.
             var explorer = (IBrowseableExplorer)this.OfficeView;
-            explorer.SourceUri = new Uri(((FileEntry)item).__411199474);
+            explorer.SourceUri = new Uri(item.__411199474);
         }
 
     }
