@@ -1615,61 +1615,61 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
           child.DetachFromParents();
       }
 
-      var children1 = this.Tags.ToArray();
-      foreach( var child1 in children1 )
+      var tags = this.Tags.ToArray();
+      foreach( var tag in tags )
       {
         FileLink linkCopy;
-        if( !( child1.IsVisited ) )
+        if( !( tag.IsVisited ) )
         {
-          linkCopy = child1.CreateCopy( keepLinks );
-          child1.CopyTarget = linkCopy;
-          child1.IsVisited = true;
+          linkCopy = tag.CreateCopy( keepLinks );
+          tag.CopyTarget = linkCopy;
+          tag.IsVisited = true;
         }
         else
-          linkCopy = ( FileLink ) child1.CopyTarget;
+          linkCopy = ( FileLink ) tag.CopyTarget;
         node.Tags.Add( linkCopy );
-        child1.visitCount++;
+        tag.visitCount++;
         if( !keepLinks 
-          && child1.visitCount == child1.Parents.Length )
-          child1.DetachFromParents();
+          && tag.visitCount == tag.Parents.Length )
+          tag.DetachFromParents();
       }
 
-      var children2 = this.Shares.ToArray();
-      foreach( var child2 in children2 )
+      var shares = this.Shares.ToArray();
+      foreach( var share in shares )
       {
         FileDataStream streamCopy;
-        if( !( child2.IsVisited ) )
+        if( !( share.IsVisited ) )
         {
-          streamCopy = child2.CreateSnapshot( keepLinks );
-          child2.Snapshot = streamCopy;
-          child2.IsVisited = true;
+          streamCopy = share.CreateSnapshot( keepLinks );
+          share.Snapshot = streamCopy;
+          share.IsVisited = true;
         }
         else
-          streamCopy = ( FileDataStream ) child2.Snapshot;
+          streamCopy = ( FileDataStream ) share.Snapshot;
         node.Shares.Add( streamCopy );
-        child2.visitCount++;
+        share.visitCount++;
         if( !keepLinks 
-          && child2.visitCount == child2.Parents.Length )
-          child2.DetachFromParents();
+          && share.visitCount == share.Parents.Length )
+          share.DetachFromParents();
       }
 
-      var children3 = this.Versions.ToArray();
-      foreach( var child3 in children3 )
+      var versions = this.Versions.ToArray();
+      foreach( var version in versions )
       {
         FileNote2 noteCopy;
-        if( !( child3.IsVisited ) )
+        if( !( version.IsVisited ) )
         {
-          noteCopy = child3.CreateSnapshot( keepLinks );
-          child3.Snapshot = noteCopy;
-          child3.IsVisited = true;
+          noteCopy = version.CreateSnapshot( keepLinks );
+          version.Snapshot = noteCopy;
+          version.IsVisited = true;
         }
         else
-          noteCopy = ( FileNote2 ) child3.Snapshot;
+          noteCopy = ( FileNote2 ) version.Snapshot;
         node.Versions.Add( noteCopy );
-        child3.visitCount++;
+        version.visitCount++;
         if( !keepLinks 
-          && child3.visitCount == child3.Parents.Length )
-          child3.DetachFromParents();
+          && version.visitCount == version.Parents.Length )
+          version.DetachFromParents();
       }
     }
   }
