@@ -427,8 +427,8 @@ public class RemoteSite2 : AccessRecordBase, INotifyPropertyChanging, INotifyPro
                 // A site has no parents, so this is always an empty array.
                 if ((_parents == null))
                 {
-                    List<ScriptibleEntity> xx = new List<ScriptibleEntity>();
-                    _parents = xx.ToArray();
+                    List<ScriptibleEntity> parents = new List<ScriptibleEntity>();
+                    _parents = parents.ToArray();
                 }
                 return _parents;
             }
@@ -447,11 +447,11 @@ public class RemoteSite2 : AccessRecordBase, INotifyPropertyChanging, INotifyPro
                 // null.
                 if ((_children == null))
                 {
-                    List<ScriptibleEntity> xx = new List<ScriptibleEntity>();
-                    foreach (AccessAccount2 item in this.Rules) { xx.Add(item); }
-                    foreach (FolderEntry2 item in this.Bindings) { xx.Add(item); }
-                    foreach (FolderRoot item in this.Leases) { xx.Add(item); }
-                    _children = xx.ToArray();
+                    List<ScriptibleEntity> children = new List<ScriptibleEntity>();
+                    foreach (AccessAccount2 item in this.Rules) { children.Add(item); }
+                    foreach (FolderEntry2 item in this.Bindings) { children.Add(item); }
+                    foreach (FolderRoot item in this.Leases) { children.Add(item); }
+                    _children = children.ToArray();
                 }
                 return _children;
             }
