@@ -1012,22 +1012,22 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					item.DetachFromParents();
 				}
 			}
-			global::GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorageLog[] array_1 = this.LogRecords.ToArray();
-			foreach (SecurityStorageLog item_1 in array_1) {
-				global::GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorageLog2 v_1 = null;
-				if (item_1.IsVisited == false) {
-					v_1 = item_1.CreateRecord(context, keepParents);
-					item_1.Record = v_1;
-					item_1.IsVisited = true;
+			global::GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorageLog[] logRecords = this.LogRecords.ToArray();
+			foreach (SecurityStorageLog log in logRecords) {
+				global::GarreLix.FileSystem.Data.FileSystemVShellDB.SecurityStorageLog2 logCopy = null;
+				if (log.IsVisited == false) {
+					logCopy = log.CreateRecord(context, keepParents);
+					log.Record = logCopy;
+					log.IsVisited = true;
 				}
 				else {
-					v_1 = item_1.Record;
+					logCopy = log.Record;
 				}
-				target.Accesses.Add(v_1);
-				item_1.visitCount++;
+				target.Accesses.Add(logCopy);
+				log.visitCount++;
 				if (((keepParents == false) 
-							&& (item_1.visitCount == item_1.Parents.Length))) {
-					item_1.DetachFromParents();
+							&& (log.visitCount == log.Parents.Length))) {
+					log.DetachFromParents();
 				}
 			}
 			// Attaching happens only after every child copy is in place, so the session sees a
