@@ -294,9 +294,9 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 
 		public   OfficeFile CreateCopy(bool recursive)
 		{
-			OfficeFile t_ret = new OfficeFile();
-			this.CopyTo(t_ret, recursive);
-			return t_ret;
+			OfficeFile copy = new OfficeFile();
+			this.CopyTo(copy, recursive);
+			return copy;
 		}
 
 		/// <summary>
