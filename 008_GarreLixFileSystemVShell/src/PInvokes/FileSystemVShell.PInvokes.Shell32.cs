@@ -20,12 +20,11 @@ namespace GarreLix.FileSystem.VShell.PInvokes
             public Int32 IconIndex;
             public UInt32 Attributes2;
             /// <summary>
-            /// 260 and 80 match MaxPath and MaxTypeName; the native struct uses these fixed buffer
-            /// sizes.
+            /// The native struct uses these fixed buffer sizes.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MaxPath)]
             public string DisplayName2;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MaxTypeName)]
             public string TypeName2;
             public ShellFileInfo(bool initialize)
             {
