@@ -341,8 +341,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			// The value is printed with millisecond precision and parsed back, so sub-millisecond
 			// ticks are dropped; both the stored times and the refresh comparisons pass through
 			// here so they compare equal after a round trip.
-			DateTime clientLocalDateTime = DateTime.Parse(dateTime + "+00:00").ToUniversalTime() ;
-			return clientLocalDateTime;
+			return DateTime.Parse(dateTime + "+00:00").ToUniversalTime();
 		}
 
 		public static bool GetIsTrueAttributeValue(XmlAttribute a, bool attributeFixedValue)
