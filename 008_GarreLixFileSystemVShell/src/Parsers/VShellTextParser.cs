@@ -285,7 +285,7 @@ namespace GarreLix.FileSystem.VShell.Parsers
 		/// </summary>
 		public override IAsyncResult BeginGetHits(Dispatcher dispatcher, AsyncCallback callback)
 		{
-			AsyncRequestState ezar = new AsyncRequestState() { Dispatcher = dispatcher, Callback = callback };
+			AsyncRequestState requestState = new AsyncRequestState() { Dispatcher = dispatcher, Callback = callback };
 			if (!isProcessing && ParseToken.CurrentMode == ParseToken.ParseMode.Processing)
 			{
 				isProcessing = true;
@@ -297,7 +297,7 @@ namespace GarreLix.FileSystem.VShell.Parsers
 				case TokenKind.Literal:
 				case TokenKind.Separator:
 				case TokenKind.End:
-					CompletedAsyncResult ar = new CompletedAsyncResult() { AsyncState = ezar }; //always succeed
+					CompletedAsyncResult ar = new CompletedAsyncResult() { AsyncState = requestState }; //always succeed
 					CompleteRequest(ar);
 					return ar;
 				case TokenKind.Quote:
@@ -306,27 +306,27 @@ namespace GarreLix.FileSystem.VShell.Parsers
 						// The node is expanded before its containers are read.
 						if (!currentNode.IsExpanded)
 							currentNode.IsExpanded = true;
-						var m = currentNode.Containers.SingleOrDefault(d => d.Kind == ElementKind.FileSet) as FileNode;
-						var flset = currentNode.Containers.SingleOrDefault(d => d.Kind == ElementKind.FolderSet) as FileNode;
-						if (!m.IsLoaded || !flset.IsLoaded)
+						var files = currentNode.Containers.SingleOrDefault(d => d.Kind == ElementKind.FileSet) as FileNode;
+						var folders = currentNode.Containers.SingleOrDefault(d => d.Kind == ElementKind.FolderSet) as FileNode;
+						if (!files.IsLoaded || !folders.IsLoaded)
 						{
 							// The file set loads first, then the folder set is loaded from inside
 							// its callback. The request state is passed along the chain, so
 							// CompleteRequest can still find the dispatcher and the callback.
-							return !m.IsLoaded ? m.BeginLoad(dispatcher, new AsyncCallback(result =>
+							return !files.IsLoaded ? files.BeginLoad(dispatcher, new AsyncCallback(result =>
 								{
-									if (!flset.IsLoaded) flset.BeginLoad(dispatcher, new AsyncCallback((_ar) => CompleteRequest(_ar)), result.AsyncState);
+									if (!folders.IsLoaded) folders.BeginLoad(dispatcher, new AsyncCallback((_ar) => CompleteRequest(_ar)), result.AsyncState);
 									else CompleteRequest(result);
-								}), ezar) :
-							       flset.BeginLoad(dispatcher, new AsyncCallback((result) => { CompleteRequest(result); }), ezar);
+								}), requestState) :
+							       folders.BeginLoad(dispatcher, new AsyncCallback((result) => { CompleteRequest(result); }), requestState);
 						}
-						var arr = new CompletedAsyncResult() { AsyncState = ezar }; //always succeed
+						var arr = new CompletedAsyncResult() { AsyncState = requestState }; //always succeed
 						CompleteRequest(arr);
 						return arr;
 					}
-					var mm = currentNode.Containers.SingleOrDefault(d => d.Kind == ElementKind.FileSet) as FileNode;
-					if (!mm.IsLoaded) return mm.BeginLoad(dispatcher, new AsyncCallback((result) => { CompleteRequest(result); }), ezar);
-					var ar2 = new CompletedAsyncResult() { AsyncState = ezar }; //always succeed
+					var fileSet = currentNode.Containers.SingleOrDefault(d => d.Kind == ElementKind.FileSet) as FileNode;
+					if (!fileSet.IsLoaded) return fileSet.BeginLoad(dispatcher, new AsyncCallback((result) => { CompleteRequest(result); }), requestState);
+					var ar2 = new CompletedAsyncResult() { AsyncState = requestState }; //always succeed
 					CompleteRequest(ar2);
 					return ar2;
 			}
@@ -405,13 +405,13 @@ namespace GarreLix.FileSystem.VShell.Parsers
 						consumed += m.Key;
 						// A root text that already ends with the separator skips the Separator
 						// state and goes straight to folder entries.
-						var pp = t1.Text.EndsWith(base.Separator) ? TokenKind.Quote : TokenKind.Separator;
+						var nextState = t1.Text.EndsWith(base.Separator) ? TokenKind.Quote : TokenKind.Separator;
 						// Matching a root makes its first item the current folder and adopts that
 						// root's own separator for the rest of the path.
 						currentNode = m.Value.Key.Items[0];
 						base.Separator = (m.Value.Key.Header.Data as ParentToken).Separator;
 						matchedPrefix = t1.Text;
-						PushToken(t1, this, (int)pp, previous);
+						PushToken(t1, this, (int)nextState, previous);
 						Status = ResultStatus.Matched;
 						// Without source text, the root alone completes the path.
 						if (SourceText == null && RootCompleted != null) RootCompleted(m.Value.Value, false, tokens);
