@@ -651,11 +651,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     // The document is serialized into memory first, so the text is encoded before
                     // the file is opened.
                     StringBuilder sb = new StringBuilder();
-                    StringWriter mm = new StringWriter(sb);
-                    XmlTextWriter node = new XmlTextWriter(mm);
-                    WriteDocument(DataContext.ConfigDocument, node, true);
-                    node.Flush();
-                    node.Close();
+                    StringWriter writer = new StringWriter(sb);
+                    XmlTextWriter xmlWriter = new XmlTextWriter(writer);
+                    WriteDocument(DataContext.ConfigDocument, xmlWriter, true);
+                    xmlWriter.Flush();
+                    xmlWriter.Close();
 
                     Base64AesGzipUtf8Encoder fd = new Base64AesGzipUtf8Encoder();
                     SecretKey e = new SecretKey(xPassPhrase, xEncoderKey);
