@@ -102,7 +102,7 @@ namespace GarreLix.FileSystem.VShell.PInvokes
 				IntPtr ptr = Marshal.AllocHGlobal(size);
 
 				// We need a List for the child elements.
-				var ll = new List<ResourceEntry>();
+				var entries = new List<ResourceEntry>();
 
 				while (true)
 				{
@@ -129,18 +129,18 @@ namespace GarreLix.FileSystem.VShell.PInvokes
 						// Create the managed entry and add it to the current list and lst.
 						NativeResourceEntry res = (NativeResourceEntry)Marshal.PtrToStructure(new IntPtr(idx), typeof(NativeResourceEntry));
 						ResourceEntry nr = new ResourceEntry(res);
-						ll.Add(nr);
+						entries.Add(nr);
 						lst.Add(nr);
 
 						// Check to see if it is a container.
 						if ((res.Usage & ResourceFlags.Flag2) == ResourceFlags.Flag2)
 						{
 							// Get its entries, adding to the current list both the parent and all children in the chain.
-							List<ResourceEntry> rr = NetResInternal(res, lst);
+							List<ResourceEntry> childEntries = NetResInternal(res, lst);
 							
 							// Add the enumerated Children to the Children property of this res.
-							if (rr != null)
-								nr.Children = rr.ToArray();
+							if (childEntries != null)
+								nr.Children = childEntries.ToArray();
 						}
 						// The structures are packed one after another in the buffer; the step size
 						// is the marshalled size of NativeResourceEntry.
@@ -150,7 +150,7 @@ namespace GarreLix.FileSystem.VShell.PInvokes
 				// This cleanup only runs on the normal exit path.
 				Marshal.FreeHGlobal(ptr);
 				status = WNetCloseEnum(handle);
-				return pRes == null ? lst : ll;
+				return pRes == null ? lst : entries;
 			}
 			catch (Exception) 
 			{
