@@ -1629,9 +1629,9 @@ namespace GarreLix.FileSystem.VShell.Models
 				NodeKind[] kinds = permissions.Select(d => d.Type).ToArray();
 				// With permissions, the operation is replaced by a clone limited to the permitted
 				// kinds. The original name is kept as the display name.
-				DispatchedOperation clnf = f.CloneAs(kinds) as DispatchedOperation;
-				clnf.DisplayName = f.Name;
-				f = clnf;
+				DispatchedOperation clone = f.CloneAs(kinds) as DispatchedOperation;
+				clone.DisplayName = f.Name;
+				f = clone;
 
 				// Only the last permission's scope is checked. Paths are matched
 				// case-insensitively, ignoring trailing backslashes.
