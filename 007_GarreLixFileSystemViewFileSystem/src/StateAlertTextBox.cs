@@ -182,11 +182,11 @@ namespace GarreLix.FileSystem.View.FileSystemVShellDB
                 {
                     if (Command.CanExecute(dc))
                     {
-                        var fnew = InvalidStatus != null;
+                        var hasInvalidStatus = InvalidStatus != null;
                         // Clearing, restyling and ValidStateChanged happen only for the current
                         // context. For an old context passed from DataContextChanged, the command
                         // runs but this box is left alone.
-                        if (dc == this.DataContext && fnew)
+                        if (dc == this.DataContext && hasInvalidStatus)
                         {
                         	InvalidStatus.Clear();
                         }
