@@ -169,10 +169,10 @@ namespace GarreLix.FileSystem.VShell
                 if (rootNode == null)
                 {
                     Models.VShellNode root = RootFolder.Items[0] as Models.VShellNode;
-                    var _pth = new Queue<PathQueryStep>();
-                    _pth.Enqueue(new PathQueryStep(NodeKind.Root, n => ((n.Item as ShellRootData).RootId == DataProviders.DataContext.RootId)));
+                    var path = new Queue<PathQueryStep>();
+                    path.Enqueue(new PathQueryStep(NodeKind.Root, n => ((n.Item as ShellRootData).RootId == DataProviders.DataContext.RootId)));
                     var loaded = false;
-                    rootNode = root.FindByPath(_pth, ref loaded) as Models.VShellNode;
+                    rootNode = root.FindByPath(path, ref loaded) as Models.VShellNode;
                 }
                 return rootNode;
             }
@@ -354,11 +354,11 @@ namespace GarreLix.FileSystem.VShell
         /// </summary>
         private static void OnSecurityDomainChanged(SecurityItemRef item)
         {
-            var _adm = false;
-            var _pth = new Queue<PathQueryStep>();
-            _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Item as SecurityStoreRecord).IsEnabled == true && (d.Item as SecurityStoreRecord).IsPrimary)));
-            _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Item as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.SecurityItemState)item).SecurityId), true));
-            var node = RootFolder.Items[0].FindByPath(_pth, ref _adm) as Models.VShellNode;
+            var loaded = false;
+            var path = new Queue<PathQueryStep>();
+            path.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Item as SecurityStoreRecord).IsEnabled == true && (d.Item as SecurityStoreRecord).IsPrimary)));
+            path.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Item as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.SecurityItemState)item).SecurityId), true));
+            var node = RootFolder.Items[0].FindByPath(path, ref loaded) as Models.VShellNode;
             node.IsLocked = !((Data.FileSystemVShellDB.SecurityItemState)item).IsActive;
         }
 
@@ -373,16 +373,16 @@ namespace GarreLix.FileSystem.VShell
             var found = new List<Models.VShellNode>();
             foreach (var item in domains)
             {
-                bool _adm = false;
-                var _pth = new Queue<PathQueryStep>();
-                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Item as SecurityStoreRecord).IsEnabled == true && (d.Item as SecurityStoreRecord).IsPrimary)));
-                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Item as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.SecurityDomainRecord)item).SecurityId), true));
-                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityDomain, d =>
+                bool loaded = false;
+                var path = new Queue<PathQueryStep>();
+                path.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Item as SecurityStoreRecord).IsEnabled == true && (d.Item as SecurityStoreRecord).IsPrimary)));
+                path.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Item as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.SecurityDomainRecord)item).SecurityId), true));
+                path.Enqueue(new PathQueryStep(NodeKind.SecurityDomain, d =>
                 {
                     var record = d.Item as DomainItemRecord;
                     return record.SecurityId == ((Data.FileSystemVShellDB.SecurityDomainRecord)item).SecurityId && record.DomainId == ((Data.FileSystemVShellDB.SecurityDomainRecord)item).DomainId;
                 }));
-                var node = RootFolder.Items[0].FindByPath(_pth, ref _adm) as Models.VShellNode;
+                var node = RootFolder.Items[0].FindByPath(path, ref loaded) as Models.VShellNode;
                 if (node != null)
                     found.Add(node);
             }
@@ -399,16 +399,16 @@ namespace GarreLix.FileSystem.VShell
             var found = new List<Models.VShellNode>();
             foreach (var item in domains)
             {
-                bool _adm = false;
-                var _pth = new Queue<PathQueryStep>();
-                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Item as SecurityStoreRecord).IsEnabled == true && (d.Item as SecurityStoreRecord).IsPrimary)));
-                _pth.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Item as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.AccountDomainRecord)item).SecurityId), true));
-                _pth.Enqueue(new PathQueryStep(NodeKind.AccountDomain, d =>
+                bool loaded = false;
+                var path = new Queue<PathQueryStep>();
+                path.Enqueue(new PathQueryStep(NodeKind.SecurityStore, d => ((d.Item as SecurityStoreRecord).IsEnabled == true && (d.Item as SecurityStoreRecord).IsPrimary)));
+                path.Enqueue(new PathQueryStep(NodeKind.SecurityItem, d => ((d.Item as SecurityItemRecord).SecurityId == ((Data.FileSystemVShellDB.AccountDomainRecord)item).SecurityId), true));
+                path.Enqueue(new PathQueryStep(NodeKind.AccountDomain, d =>
                 {
                     var record = d.Item as AccountItemRecord;
                     return record.SecurityId == ((Data.FileSystemVShellDB.AccountDomainRecord)item).SecurityId && record.AccountId == ((Data.FileSystemVShellDB.AccountDomainRecord)item).AccountId;
                 }));
-                var node = RootFolder.Items[0].FindByPath(_pth, ref _adm) as Models.VShellNode;
+                var node = RootFolder.Items[0].FindByPath(path, ref loaded) as Models.VShellNode;
                 if (node != null)
                     found.Add(node);
             }
@@ -730,17 +730,17 @@ namespace GarreLix.FileSystem.VShell
 
                 foreach (Models.VShellNode item in DomainFolders.Items.OrderBy(d => (d.Item as OrderedRecord).SortKey))
                 {
-                    var _as = item.AllNodes.Where(d => d.Kind == NodeKind.VirtualFolders).SingleOrDefault() as Models.DispatchedOperation;
+                    var virtualFolders = item.AllNodes.Where(d => d.Kind == NodeKind.VirtualFolders).SingleOrDefault() as Models.DispatchedOperation;
 
-                    foreach (Models.VShellNode folder in _as.Items.OrderBy(d => d.DisplayTitle))
+                    foreach (Models.VShellNode folder in virtualFolders.Items.OrderBy(d => d.DisplayTitle))
                     {
-                        var _cm = new Models.BackupStore(folder);
-                        _cm.IsEditable = false;
-                        _cm.IsLocal = false;
-                        _cm.IsVirtual = true;
-                        _cm.DisplayName = folder.DisplayTitle;
-                        folder.ItemChanged += _cm.OnItemChanged;
-                        DisplayItems.Add(_cm);
+                        var store = new Models.BackupStore(folder);
+                        store.IsEditable = false;
+                        store.IsLocal = false;
+                        store.IsVirtual = true;
+                        store.DisplayName = folder.DisplayTitle;
+                        folder.ItemChanged += store.OnItemChanged;
+                        DisplayItems.Add(store);
                         ItemCount++;
                     }
                 }
@@ -761,20 +761,20 @@ namespace GarreLix.FileSystem.VShell
             if (args.Node != null)
             {
                 Models.VShellNode c = args.Node as Models.VShellNode;
-                var _as = c.AllNodes.Where(d => d.Kind == NodeKind.VirtualFolders).SingleOrDefault() as Models.DispatchedOperation;
-                foreach (Models.VShellNode folder in _as.Items)
+                var virtualFolders = c.AllNodes.Where(d => d.Kind == NodeKind.VirtualFolders).SingleOrDefault() as Models.DispatchedOperation;
+                foreach (Models.VShellNode folder in virtualFolders.Items)
                 {
 
 
                     if (DisplayItems.Where(existing => existing.Folder == folder).Count() == 0)
                     {
-                        var _cm = new Models.BackupStore(folder);
-                        _cm.IsEditable = false;
-                        _cm.IsLocal = false;
-                        _cm.IsVirtual = true;
-                        _cm.DisplayName = folder.DisplayTitle;
-                        folder.ItemChanged += _cm.OnItemChanged;
-                        DisplayItems.Add(_cm);
+                        var store = new Models.BackupStore(folder);
+                        store.IsEditable = false;
+                        store.IsLocal = false;
+                        store.IsVirtual = true;
+                        store.DisplayName = folder.DisplayTitle;
+                        folder.ItemChanged += store.OnItemChanged;
+                        DisplayItems.Add(store);
                         ItemCount++;
                     }
                 }
@@ -874,20 +874,20 @@ namespace GarreLix.FileSystem.VShell
         public static void MarkAncestorsLoaded(Models.VShellNode n)
         {
 
-            var _pth = new Stack<Models.VShellNode>();
+            var path = new Stack<Models.VShellNode>();
             var parent = n.ParentNode as Models.VShellNode;
             while (parent.Kind == n.Kind)
             {
-                _pth.Push(parent);
+                path.Push(parent);
                 parent = parent.ParentNode as Models.VShellNode;
                 if (parent != null)
                     if (parent.Kind != n.Kind)
                         (parent.Nodes.Where(d => d.Kind == n.Kind).SingleOrDefault() as Models.DispatchedOperation).IsExpanded = true;
             }
 
-            while (_pth.Count > 0)
+            while (path.Count > 0)
             {
-                parent = _pth.Pop();
+                parent = path.Pop();
 
                 parent.ParentSet.IsExpanded = true;
                 parent.IsExpanded = true;
@@ -1878,8 +1878,8 @@ namespace GarreLix.FileSystem.VShell
         /// </summary>
         private static DispatcherOperationCallback exitFrameCallback = new DispatcherOperationCallback((object frame) =>
         {
-            DispatcherFrame _f1 = frame as DispatcherFrame;
-            _f1.Continue = false;
+            DispatcherFrame dispatcherFrame = frame as DispatcherFrame;
+            dispatcherFrame.Continue = false;
             return null;
         });
 
