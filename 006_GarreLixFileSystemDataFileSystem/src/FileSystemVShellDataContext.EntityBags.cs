@@ -58,14 +58,14 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			CachedPage item;
 			// Monitor.Enter sets this flag only once the lock is actually held, so the finally
 			// block releases only a lock that was taken.
-			var __lc = false;
+			var lockTaken = false;
 			try
 			{ 
 				// The lock is taken on the current bag object rather than a separate lock field,
 				// so the bag must be non-null before the first add. The key check and both inserts
 				// run under one lock, so two callers adding the same key through this method
 				// cannot both pass the check.
-				System.Threading.Monitor.Enter(CachedPageBag, ref __lc);
+				System.Threading.Monitor.Enter(CachedPageBag, ref lockTaken);
 				// Worked case: key "p1" is stored with IsDeleted true and a new "p1" arrives. The
 				// check passes, the bag then holds both objects, and the dictionary points only at
 				// the new one.
@@ -81,7 +81,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			finally
 			{
-				if (__lc) System.Threading.Monitor.Exit(CachedPageBag);
+				if (lockTaken) System.Threading.Monitor.Exit(CachedPageBag);
 			}
 		}
 
@@ -121,10 +121,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((FolderLoaded2 == false))
 				{
-					var __lc = false;
+					var lockTaken = false;
 					try
 					{
-						System.Threading.Monitor.Enter(FolderLock, ref __lc);
+						System.Threading.Monitor.Enter(FolderLock, ref lockTaken);
 						// The flag is set before loading starts. A read of Folders made during
 						// LoadAttachments on the same thread re-enters the monitor and skips loading a
 						// second time. If loading throws, the flag stays true and no retry happens
@@ -134,7 +134,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					}
 					finally
 					{
-						if (__lc) System.Threading.Monitor.Exit(FolderLock);
+						if (lockTaken) System.Threading.Monitor.Exit(FolderLock);
 					}
 				}
 				return FolderSiteBag;
@@ -143,10 +143,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			// collection replaces the bag, and the merge runs only on the first such assignment.
 			set
 			{
-				var __lc = false;
+				var lockTaken = false;
 				try
 				{
-					System.Threading.Monitor.Enter(FolderLock, ref __lc);
+					System.Threading.Monitor.Enter(FolderLock, ref lockTaken);
 					if ((value == null))
 					{
 						// Resetting the flag lets the next read load again. The key dictionary is
@@ -177,7 +177,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				finally
 				{
-					if (__lc) System.Threading.Monitor.Exit(FolderLock);
+					if (lockTaken) System.Threading.Monitor.Exit(FolderLock);
 				}
 			}
 		}
@@ -189,12 +189,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public void AddFolder(RemoteSite entity)
 		{
 			RemoteSite item;
-			var __lc = false;
+			var lockTaken = false;
 			try
 			{ 
 				// FolderSiteBag must be non-null here. Locking the bag ties this method to whichever
 				// bag instance is current at the moment of the call.
-				System.Threading.Monitor.Enter(FolderSiteBag, ref __lc);
+				System.Threading.Monitor.Enter(FolderSiteBag, ref lockTaken);
 				// A deleted folder with the same key is superseded. The dictionary then points at
 				// the new folder, while the bag keeps both.
 				if (!FoldersByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
@@ -205,7 +205,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			finally
 			{
-				if (__lc) System.Threading.Monitor.Exit(FolderSiteBag);
+				if (lockTaken) System.Threading.Monitor.Exit(FolderSiteBag);
 			}
 		}
 
@@ -252,25 +252,25 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((ShareLoaded == false))
 				{
-					var __lc = false;
+					var lockTaken = false;
 					try
 					{
-						System.Threading.Monitor.Enter(ShareLock, ref __lc);
+						System.Threading.Monitor.Enter(ShareLock, ref lockTaken);
 						ShareLoaded = true;
 					}
 					finally
 					{
-						if (__lc) System.Threading.Monitor.Exit(ShareLock);
+						if (lockTaken) System.Threading.Monitor.Exit(ShareLock);
 					}
 				}
 				return ShareBag;
 			}
 			set
 			{
-				var __lc = false;
+				var lockTaken = false;
 				try
 				{
-					System.Threading.Monitor.Enter(ShareLock, ref __lc);
+					System.Threading.Monitor.Enter(ShareLock, ref lockTaken);
 					// Null resets the share bag and its key dictionary, but only when loaded. A
 					// non-null value replaces the bag with no merge step.
 					if ((value == null))
@@ -289,7 +289,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				finally
 				{
-					if (__lc) System.Threading.Monitor.Exit(ShareLock);
+					if (lockTaken) System.Threading.Monitor.Exit(ShareLock);
 				}
 			}
 		}
@@ -301,12 +301,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public void AddShare(ChangeItem25 entity)
 		{
 			ChangeItem25 item;
-			var __lc = false;
+			var lockTaken = false;
 			try
 			{ 
 				// ShareBag must have been assigned or reset before this call, because
 				// Monitor.Enter rejects a null object.
-				System.Threading.Monitor.Enter(ShareBag, ref __lc);
+				System.Threading.Monitor.Enter(ShareBag, ref lockTaken);
 				if (!SharesByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					ShareBag.Add(entity);
@@ -315,7 +315,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			finally
 			{
-				if (__lc) System.Threading.Monitor.Exit(ShareBag);
+				if (lockTaken) System.Threading.Monitor.Exit(ShareBag);
 			}
 		}
 
@@ -353,25 +353,25 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((UserLoaded == false))
 				{
-					var __lc = false;
+					var lockTaken = false;
 					try
 					{
-						System.Threading.Monitor.Enter(UserLock, ref __lc);
+						System.Threading.Monitor.Enter(UserLock, ref lockTaken);
 						UserLoaded = true;
 					}
 					finally
 					{
-						if (__lc) System.Threading.Monitor.Exit(UserLock);
+						if (lockTaken) System.Threading.Monitor.Exit(UserLock);
 					}
 				}
 				return UserBag;
 			}
 			set
 			{
-				var __lc = false;
+				var lockTaken = false;
 				try
 				{
-					System.Threading.Monitor.Enter(UserLock, ref __lc);
+					System.Threading.Monitor.Enter(UserLock, ref lockTaken);
 					// A null reset rebuilds both the bag and UsersByKey, so the two stay
 					// consistent. A non-null value replaces only the bag and leaves UsersByKey as
 					// it is.
@@ -391,7 +391,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				finally
 				{
-					if (__lc) System.Threading.Monitor.Exit(UserLock);
+					if (lockTaken) System.Threading.Monitor.Exit(UserLock);
 				}
 			}
 		}
@@ -403,12 +403,12 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public void AddUser(QueryRow58 entity)
 		{
 			QueryRow58 item;
-			var __lc = false;
+			var lockTaken = false;
 			try
 			{ 
 				// The lock is held on the current UserBag. Replacing the bag through the setter
 				// changes which object later adds lock on.
-				System.Threading.Monitor.Enter(UserBag, ref __lc);
+				System.Threading.Monitor.Enter(UserBag, ref lockTaken);
 				if (!UsersByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					UserBag.Add(entity);
@@ -417,7 +417,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			finally
 			{
-				if (__lc) System.Threading.Monitor.Exit(UserBag);
+				if (lockTaken) System.Threading.Monitor.Exit(UserBag);
 			}
 		}
 
@@ -455,25 +455,25 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((GroupLoaded == false))
 				{
-					var __lc = false;
+					var lockTaken = false;
 					try
 					{
-						System.Threading.Monitor.Enter(GroupLock, ref __lc);
+						System.Threading.Monitor.Enter(GroupLock, ref lockTaken);
 						GroupLoaded = true;
 					}
 					finally
 					{
-						if (__lc) System.Threading.Monitor.Exit(GroupLock);
+						if (lockTaken) System.Threading.Monitor.Exit(GroupLock);
 					}
 				}
 				return GroupBag;
 			}
 			set
 			{
-				var __lc = false;
+				var lockTaken = false;
 				try
 				{
-					System.Threading.Monitor.Enter(GroupLock, ref __lc);
+					System.Threading.Monitor.Enter(GroupLock, ref lockTaken);
 					// Null clears groups and GroupsByKey together when loaded. A collection
 					// replaces the bag only.
 					if ((value == null))
@@ -492,7 +492,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				finally
 				{
-					if (__lc) System.Threading.Monitor.Exit(GroupLock);
+					if (lockTaken) System.Threading.Monitor.Exit(GroupLock);
 				}
 			}
 		}
@@ -504,10 +504,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public void AddGroup(Group entity)
 		{
 			Group item;
-			var __lc = false;
+			var lockTaken = false;
 			try
 			{ 
-				System.Threading.Monitor.Enter(GroupBag, ref __lc);
+				System.Threading.Monitor.Enter(GroupBag, ref lockTaken);
 				if (!GroupsByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					GroupBag.Add(entity);
@@ -516,7 +516,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			finally
 			{
-				if (__lc) System.Threading.Monitor.Exit(GroupBag);
+				if (lockTaken) System.Threading.Monitor.Exit(GroupBag);
 			}
 		}
 
@@ -551,26 +551,26 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((VolumeLoaded == false))
 				{
-					var __lc = false;
+					var lockTaken = false;
 					try
 					{
-						System.Threading.Monitor.Enter(VolumeLock, ref __lc);
+						System.Threading.Monitor.Enter(VolumeLock, ref lockTaken);
 						VolumeLoaded = true;
 						this.LoadTableRecord04s(VolumeBag);
 					}
 					finally
 					{
-						if (__lc) System.Threading.Monitor.Exit(VolumeLock);
+						if (lockTaken) System.Threading.Monitor.Exit(VolumeLock);
 					}
 				}
 				return VolumeBag;
 			}
 			set
 			{
-				var __lc = false;
+				var lockTaken = false;
 				try
 				{
-					System.Threading.Monitor.Enter(VolumeLock, ref __lc);
+					System.Threading.Monitor.Enter(VolumeLock, ref lockTaken);
 					if ((value == null))
 					{
 						if (VolumeLoaded)
@@ -596,7 +596,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				finally
 				{
-					if (__lc) System.Threading.Monitor.Exit(VolumeLock);
+					if (lockTaken) System.Threading.Monitor.Exit(VolumeLock);
 				}
 			}
 		}
@@ -608,10 +608,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		public void AddVolume(EntityItem06 entity)
 		{
 			EntityItem06 item;
-			var __lc = false;
+			var lockTaken = false;
 			try
 			{ 
-				System.Threading.Monitor.Enter(VolumeBag, ref __lc);
+				System.Threading.Monitor.Enter(VolumeBag, ref lockTaken);
 				if (!VolumesByKey.TryGetValue(entity.EntityKey, out item) || item.IsDeleted)
 				{
 					VolumeBag.Add(entity);
@@ -620,7 +620,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			finally
 			{
-				if (__lc) System.Threading.Monitor.Exit(VolumeBag);
+				if (lockTaken) System.Threading.Monitor.Exit(VolumeBag);
 			}
 		}
 
@@ -665,25 +665,25 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			{
 				if ((RoleBagLoaded == false))
 				{
-					var __lc = false;
+					var lockTaken = false;
 					try
 					{
-						System.Threading.Monitor.Enter(RoleLock, ref __lc);
+						System.Threading.Monitor.Enter(RoleLock, ref lockTaken);
 						RoleBagLoaded = true;
 					}
 					finally
 					{
-						if (__lc) System.Threading.Monitor.Exit(RoleLock);
+						if (lockTaken) System.Threading.Monitor.Exit(RoleLock);
 					}
 				}
 				return RoleBag;
 			}
 			set
 			{
-				var __lc = false;
+				var lockTaken = false;
 				try
 				{
-					System.Threading.Monitor.Enter(RoleLock, ref __lc);
+					System.Threading.Monitor.Enter(RoleLock, ref lockTaken);
 					if ((value == null))
 					{
 						if (RoleBagLoaded)
@@ -699,7 +699,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 				}
 				finally
 				{
-					if (__lc) System.Threading.Monitor.Exit(RoleLock);
+					if (lockTaken) System.Threading.Monitor.Exit(RoleLock);
 				}
 			}
 		}
@@ -710,10 +710,10 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 		/// </summary>
 		public void AddRoleIfMissing(QueryRow61 entity)
 		{
-			var __lc = false;
+			var lockTaken = false;
 			try
 			{ 
-				System.Threading.Monitor.Enter(RoleBag, ref __lc);
+				System.Threading.Monitor.Enter(RoleBag, ref lockTaken);
 				// Contains scans the whole bag, so each call costs time in proportion to the
 				// number of roles. Holding the lock keeps the check and the add as one step for
 				// callers of this method.
@@ -722,7 +722,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 			}
 			finally
 			{
-				if (__lc) System.Threading.Monitor.Exit(RoleBag);
+				if (lockTaken) System.Threading.Monitor.Exit(RoleBag);
 			}
 		}
 
