@@ -310,7 +310,7 @@ namespace GarreLix.FileSystem.VShell.Controls
             DetailPanel.DataContext = CurrentData;
             if (CurrentNode != null && CurrentData != null)
             {
-                bool flag = false;
+                bool optionSelected = false;
                 NodeViewState state;
                 // With no current option, the stored view state for this node id is restored.
                 // Non-recursive state forces every option to Values[1], where index 0 means
@@ -334,7 +334,7 @@ namespace GarreLix.FileSystem.VShell.Controls
                         handleViewEvents = true;
                         ViewModeBox.SelectedIndex = state.SelectedIndex;
                         CurrentData.CurrentOption = CurrentData.Options.ElementAt(state.SelectedIndex);
-                        flag = true;
+                        optionSelected = true;
                     }
                 }
                 else
@@ -349,7 +349,7 @@ namespace GarreLix.FileSystem.VShell.Controls
                             handleViewEvents = true;
                             ViewModeBox.SelectedIndex = i;
                             CurrentData.CurrentOption = CurrentData.Options.ElementAt(i);
-                            flag = true;
+                            optionSelected = true;
                             break;
                         }
                         i++;
@@ -357,7 +357,7 @@ namespace GarreLix.FileSystem.VShell.Controls
                 }
                 // When neither a stored state nor the current option gives an index, the first
                 // option is used. This requires Options to be non-empty.
-                if (!flag)
+                if (!optionSelected)
                 {
                     handleViewEvents = true;
                     CurrentData.CurrentOption = CurrentData.Options.ElementAt(0);
