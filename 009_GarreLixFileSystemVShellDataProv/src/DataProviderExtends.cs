@@ -324,14 +324,14 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     }
                     else
                     {
-                        var temp = useLocation ? GetLocation(parentFolder.Drive, false) :
+                        var rootPath = useLocation ? GetLocation(parentFolder.Drive, false) :
                             parentFolder.Drive.RootPath;
                         // Avoids a doubled separator when the root path already ends with one,
                         // such as "C:\".
-                        if (temp.EndsWith(separator))
-                            value = temp + value;
+                        if (rootPath.EndsWith(separator))
+                            value = rootPath + value;
                         else
-                            value = temp + separator + value;
+                            value = rootPath + separator + value;
                     }
                     parentFolder = parentFolder.ContainingFolder;
                 }
@@ -437,18 +437,18 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     var isFound = false;
                     // The walk goes upward from the folder itself. The first ancestor with a
                     // backup child gets IsBackupFolder, and the starting folder is cached as true.
-                    for (var temp = folder; temp != null; temp = temp.ContainingFolder)
+                    for (var ancestor = folder; ancestor != null; ancestor = ancestor.ContainingFolder)
                     {
-                        if (temp.Folders == null) continue;
+                        if (ancestor.Folders == null) continue;
 
-                        foreach (var item in temp.Folders)
+                        foreach (var item in ancestor.Folders)
                         {
                             // Each child is cast with "as" and used at once, so a null or
                             // non-FolderRecord entry in Folders throws here.
                             var child = item as CG.FolderRecord;
                             if (child.Kind.KindName == "Backup_Folders")
                             {
-                                ((CG.EntryDetails)temp).IsBackupFolder = true;
+                                ((CG.EntryDetails)ancestor).IsBackupFolder = true;
                                 // Add, not an indexer, is used. A key already present throws, and
                                 // that is only avoided because the TryGetValue miss above was
                                 // checked under the same lock.
