@@ -90,10 +90,10 @@ namespace GarreLix.Assemblies
          // per-file catch swallows, so nothing is listed.
          Type implementation_type = Type.GetType(base_type_name);
 
-         Dictionary<AssemblyEntry, List<PluginDescriptor>> temp = new Dictionary<AssemblyEntry, List<PluginDescriptor>>();
-         this.ScanDirectory(dir, dir, implementation_type, temp);
+         Dictionary<AssemblyEntry, List<PluginDescriptor>> definitions = new Dictionary<AssemblyEntry, List<PluginDescriptor>>();
+         this.ScanDirectory(dir, dir, implementation_type, definitions);
          List<AssemblyEntry> module_definitions = new List<AssemblyEntry>();
-         foreach (KeyValuePair<AssemblyEntry, List<PluginDescriptor>> kvp in temp)
+         foreach (KeyValuePair<AssemblyEntry, List<PluginDescriptor>> kvp in definitions)
          {
             AssemblyEntry def = kvp.Key;
             // Each entry's Descriptors array is filled only once the whole tree has been scanned.
