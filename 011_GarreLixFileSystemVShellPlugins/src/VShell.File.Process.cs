@@ -230,14 +230,14 @@ namespace GarreLix.FileSystem.VShell.Plugins
         	get
         	{
 	        	string trace="";
-	        	string _id_ = null;
+	        	string handlerName = null;
 	            foreach(KeyValuePair<ProcessInstruction,IVShellFileNodeProcessor> _actor in _enumProcessHandlers)
 	            {
                    if(!string.IsNullOrEmpty(_actor.Value.ExecutionTrace))
                    {
-                        _id_ = _actor.Value.Name;
-                        _actor.Value.TranslateString(ref _id_);
-	            		trace+=_id_+":=>\r\n" + _actor.Value.ExecutionTrace + "\r\n";
+                        handlerName = _actor.Value.Name;
+                        _actor.Value.TranslateString(ref handlerName);
+	            		trace+=handlerName+":=>\r\n" + _actor.Value.ExecutionTrace + "\r\n";
                    }                        	            	
 	            }
             	
