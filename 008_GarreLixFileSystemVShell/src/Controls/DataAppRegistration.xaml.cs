@@ -297,20 +297,20 @@ namespace GarreLix.FileSystem.VShell.Controls
                     // 0), audio (1) and video (2). The policyKey passed to UpdateDataAppRegPolicy
                     // must match the same index.
                     String[] segments = tn.Extentions.Split("|".ToArray());
-                    FileTypeOption tvm = e.Parameter as FileTypeOption;
+                    FileTypeOption option = e.Parameter as FileTypeOption;
                     String policyKey = "";
                     int segmentIndex = -1;
-                    if (tvm.Text == Properties.Resources._FilterName_Default)
+                    if (option.Text == Properties.Resources._FilterName_Default)
                     {
                         policyKey = "default";
                         segmentIndex = 0;
                     }
-                    else if (tvm.Text == Properties.Resources._FilterName_Audio)
+                    else if (option.Text == Properties.Resources._FilterName_Audio)
                     {
                         policyKey = "audio";
                         segmentIndex = 1;
                     }
-                    else if (tvm.Text == Properties.Resources._FilterName_Video)
+                    else if (option.Text == Properties.Resources._FilterName_Video)
                     {
                         policyKey = "video";
                         segmentIndex = 2;
@@ -365,8 +365,8 @@ namespace GarreLix.FileSystem.VShell.Controls
                                           select d).SingleOrDefault() as DispatchedOperation;
                 AppSettingsRecord dn = dm.ChildNodes[0].MySource as AppSettingsRecord;
                 String[] segments = dn.Extentions.Split("|".ToArray());
-                RegistrationArgs tvm = e.Parameter as RegistrationArgs;
-                FileTypeOption ft = tvm.FileType;
+                RegistrationArgs registration = e.Parameter as RegistrationArgs;
+                FileTypeOption ft = registration.FileType;
                 String policyKey = "";
                 int segmentIndex = -1;
                 if (ft.Text == Properties.Resources._FilterName_Default)
@@ -389,10 +389,10 @@ namespace GarreLix.FileSystem.VShell.Controls
                 List<string> allVals = new List<string>();
                 foreach (string s in allExt)
                 {
-                    // The extension named by tvm.Name is dropped by case-insensitive comparison.
+                    // The extension named by registration.Name is dropped by case-insensitive comparison.
                     // The remaining entries are lowercased, deduplicated, sorted and joined with
                     // trailing spaces.
-                    if (!allVals.Contains(s.ToLower()) && s.ToLower() != tvm.Name.ToLower())
+                    if (!allVals.Contains(s.ToLower()) && s.ToLower() != registration.Name.ToLower())
                         allVals.Add(s.ToLower());
                 }
                 String newPolicyVal = "";
