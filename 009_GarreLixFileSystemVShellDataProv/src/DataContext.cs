@@ -104,8 +104,8 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 		public static void FormatDisplayName(DriveEntry drive)
 		{
 			DomainInfo ownerInfo = VirtualFolderExtensions.GetOwnerFolder(drive);
-			((DriveRecord)drive).DisplayName = "[" + ((ConnectionSettings)drive.Connection).Name + "|" +
-				((FolderRecordBase)ownerInfo.Domain.RootFolder).Name + "] " + ((DriveRecord)drive).VolumeLabel;
+			drive.DisplayName = "[" + drive.Connection.Name + "|" +
+				((FolderRecordBase)ownerInfo.Domain.RootFolder).Name + "] " + drive.VolumeLabel;
 		}
 
 		/// <summary>
@@ -341,8 +341,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 			// The value is printed with millisecond precision and parsed back, so sub-millisecond
 			// ticks are dropped; both the stored times and the refresh comparisons pass through
 			// here so they compare equal after a round trip.
-			DateTime clientLocalDateTime = DateTime.Parse(dateTime + "+00:00").ToUniversalTime() ;
-			return clientLocalDateTime;
+			return DateTime.Parse(dateTime + "+00:00").ToUniversalTime();
 		}
 
 		public static bool GetIsTrueAttributeValue(XmlAttribute a, bool attributeFixedValue)
