@@ -206,10 +206,10 @@ namespace Galrilix.Network.Emails
                 // not descended into. A FlowDocument found in the tree has its blocks hooked too.
                 default:
                     {
-                        int children = System.Windows.Media.VisualTreeHelper.GetChildrenCount(element as System.Windows.DependencyObject);
+                        int children = System.Windows.Media.VisualTreeHelper.GetChildrenCount(element);
                         for (int kk = 0; kk < children; kk++)
                         {
-                            var child = System.Windows.Media.VisualTreeHelper.GetChild(element as System.Windows.DependencyObject, kk);
+                            var child = System.Windows.Media.VisualTreeHelper.GetChild(element, kk);
                             switch (child)
                             {
                                 case UIElement container:

@@ -175,7 +175,7 @@ namespace Galrilix.Network.Emails.Controls
                 }
                 else if (child != null)
                 {
-                    child = (FrameworkElement)FindVisualChild<childItem>(child);
+                    child = FindVisualChild<childItem>(child);
                     if (child != null && child.GetType() == typeof(childItem))
                     {
                         break;

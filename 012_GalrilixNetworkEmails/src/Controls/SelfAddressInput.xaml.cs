@@ -96,7 +96,7 @@ namespace Galrilix.Network.Emails.Controls
         {
             if (Owner != null && !string.IsNullOrEmpty(NameInput.Text))
             {
-                AddressListItem address = Owner.SelectedContact as AddressListItem;
+                AddressListItem address = Owner.SelectedContact;
                 if (Owner.SelectedContact == null)
                 {
                     address = new AddressListItem();

@@ -21,7 +21,7 @@ namespace Galrilix.Network.Emails.ViewModels {
 		#region === Display Properties
 		/// <summary>Max Item on each page</summary>
 		public static readonly DependencyProperty VisibleCountProperty = DependencyProperty.Register("VisibleCount", typeof(int), typeof(PagedViewModel),
-					new UIPropertyMetadata((object)20,
+					new UIPropertyMetadata(20,
 			new PropertyChangedCallback((d, e) => (d as PagedViewModel).VisibleCount = (int)e.NewValue)));
 		public int VisibleCount {
 			get { return (int)GetValue(VisibleCountProperty); }
@@ -33,7 +33,7 @@ namespace Galrilix.Network.Emails.ViewModels {
 		}
 		/// <summary>Max Item on each row</summary>
 		public static readonly DependencyProperty GroupSizeProperty = DependencyProperty.Register("GroupSize", typeof(int), typeof(PagedViewModel),
-					new UIPropertyMetadata((object)20,
+					new UIPropertyMetadata(20,
 			new PropertyChangedCallback((d, e) => (d as PagedViewModel).GroupSize = (int)e.NewValue)));
 		public int GroupSize {
 			get { return (int)GetValue(GroupSizeProperty); }
@@ -76,10 +76,10 @@ namespace Galrilix.Network.Emails.ViewModels {
 		#endregion
 		#region === Display States
 		public static readonly DependencyProperty SelectedCountProperty = DependencyProperty.Register("SelectedCount", typeof(int), typeof(PagedViewModel),
-					new UIPropertyMetadata((object)0));
+					new UIPropertyMetadata(0));
 		public int SelectedCount { get { return (int)GetValue(SelectedCountProperty); } set { SetValue(SelectedCountProperty, value);  } }
 		public static readonly DependencyProperty HighlightedCountProperty = DependencyProperty.Register("HighlightedCount", typeof(int), typeof(PagedViewModel),
-					new UIPropertyMetadata((object)0));
+					new UIPropertyMetadata(0));
 		public int HighlightedCount { get { return (int)GetValue(HighlightedCountProperty); } set { SetValue(HighlightedCountProperty, value); } }
 
 		public ObservableCollection<FolderSlot> VisibleItems {

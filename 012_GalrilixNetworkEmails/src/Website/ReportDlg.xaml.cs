@@ -346,7 +346,7 @@ namespace Galrilix.Network.Emails.Website
 					}
 					else
 					{
-						dynamic element1 = (dynamic)node;
+						dynamic element1 = node;
 						foreach (IHTMLDOMNode innernode in element1.childNodes) ProcessInputTags(innernode);
 					}
 				}
