@@ -150,8 +150,8 @@ namespace Galrilix.Network.Emails
             {
                 skin = new SessionState();
                 skin.Book = this.ViewModelMain;
-                var s1 = s.Substring( s.LastIndexOf( '\\') + 1);
-                skin.Label = s1.Substring(0, s1.LastIndexOf('.'));
+                var fileName = s.Substring( s.LastIndexOf( '\\') + 1);
+                skin.Label = fileName.Substring(0, fileName.LastIndexOf('.'));
                 skins.Add(skin);
             }
 

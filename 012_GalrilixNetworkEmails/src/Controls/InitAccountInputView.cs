@@ -71,11 +71,11 @@ namespace Galrilix.Network.Emails.Controls
                     // matches "imap.x" with "bob".
                     for (int f = 0; f < Account.Mailbox.SmtpSettings.Count; f++)
                     {
-                        var userName1 = string.IsNullOrEmpty(Account.Mailbox.SmtpSettings[f].UserName) ? Account.Mailbox.SmtpSettings[f].ParentViewModel.UserName : Account.Mailbox.SmtpSettings[f].UserName;
-                        var userName2 = string.IsNullOrEmpty(Account.IncomingSettings.UserName) ? Account.IncomingSettings.ParentViewModel.UserName : Account.IncomingSettings.UserName;
+                        var smtpUserName = string.IsNullOrEmpty(Account.Mailbox.SmtpSettings[f].UserName) ? Account.Mailbox.SmtpSettings[f].ParentViewModel.UserName : Account.Mailbox.SmtpSettings[f].UserName;
+                        var incomingUserName = string.IsNullOrEmpty(Account.IncomingSettings.UserName) ? Account.IncomingSettings.ParentViewModel.UserName : Account.IncomingSettings.UserName;
 
                         if (Account.Mailbox.SmtpSettings[f].Host.ToLower() == Account.IncomingSettings.Host.ToLower() &&
-                            userName1.ToLower() == userName2.ToLower())
+                            smtpUserName.ToLower() == incomingUserName.ToLower())
                         {
                             currentIndex = f;
                             break;

@@ -67,14 +67,14 @@ namespace Galrilix.Network.Emails.Controls
             switch (Format)
             {
                 case Galrilix.Network.Emails.ViewModels.SignatureFormat.TextSig:
-                    var bind1 = new Binding("TextSignatures");
-                    bind1.Source = viewModel;
-                    SignatureList.SetBinding(ItemsControl.ItemsSourceProperty, bind1);
+                    var textBinding = new Binding("TextSignatures");
+                    textBinding.Source = viewModel;
+                    SignatureList.SetBinding(ItemsControl.ItemsSourceProperty, textBinding);
                     break;
                 case Galrilix.Network.Emails.ViewModels.SignatureFormat.HtmlSig:
-                    var bind2 = new Binding("HtmlSignatures");
-                    bind2.Source = viewModel;
-                    SignatureList.SetBinding(ItemsControl.ItemsSourceProperty, bind2);
+                    var htmlBinding = new Binding("HtmlSignatures");
+                    htmlBinding.Source = viewModel;
+                    SignatureList.SetBinding(ItemsControl.ItemsSourceProperty, htmlBinding);
                     break;
                 default:
                     // Unknown formats leave the list empty rather than keeping a previous source.

@@ -36,8 +36,8 @@ namespace Galrilix.Network.Emails.Services
             {
                 // XmlLanguage rejects some names by throwing, and the catch below handles that
                 // case.
-                XmlLanguage lt2 = XmlLanguage.GetLanguage(Thread.CurrentThread.CurrentUICulture.Name);
-                return lt2.IetfLanguageTag;
+                XmlLanguage language = XmlLanguage.GetLanguage(Thread.CurrentThread.CurrentUICulture.Name);
+                return language.IetfLanguageTag;
             }
             catch
             {

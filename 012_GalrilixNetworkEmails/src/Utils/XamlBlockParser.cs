@@ -31,9 +31,9 @@ namespace Galrilix.Network.Emails.Utils
 			XmlReader r = XmlReader.Create(
 				new XmlTextReader( xaml, XmlNodeType.Element, context ),
 				settings );
-			Block b2 = XamlReader.Load( r ) as Block;
+			Block block = XamlReader.Load( r ) as Block;
 
-			return b2;
+			return block;
 		}
 	}
 }

@@ -146,8 +146,8 @@ namespace Galrilix.Network.Emails.ViewModels
             if (a != null) DisplayName = a.Value;
 
             System.Xml.XmlNodeList nl = n.SelectNodes("alias");
-            foreach (System.Xml.XmlNode n1 in nl)
-                Aliases.Add(n1.Attributes["value"].Value);
+            foreach (System.Xml.XmlNode aliasNode in nl)
+                Aliases.Add(aliasNode.Attributes["value"].Value);
 
             // The entry came from storage, so it is not new.
             IsNew = false;
@@ -181,14 +181,14 @@ namespace Galrilix.Network.Emails.ViewModels
             a.Value = RefCount.ToString();
             n.Attributes.Append(a);
 
-            System.Xml.XmlNode n1;
+            System.Xml.XmlNode aliasNode;
             foreach (string s in Aliases)
             {
-                n1 = n.OwnerDocument.CreateElement("alias");
+                aliasNode = n.OwnerDocument.CreateElement("alias");
                 a = n.OwnerDocument.CreateAttribute("value");
                 a.Value = s;
-                n1.Attributes.Append(a);
-                n.AppendChild(n1);
+                aliasNode.Attributes.Append(a);
+                n.AppendChild(aliasNode);
             }
         }
 

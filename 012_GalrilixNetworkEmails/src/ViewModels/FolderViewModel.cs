@@ -207,12 +207,12 @@ namespace Galrilix.Network.Emails.ViewModels
             if (Id == id)
                 return this;
 
-            FolderViewModel folder2;
+            FolderViewModel found;
             foreach (FolderViewModel folder in Children)
             {
-                folder2 = folder.FindById(id);
-                if (folder2 != null)
-                    return folder2;
+                found = folder.FindById(id);
+                if (found != null)
+                    return found;
             }
 
             return null;

@@ -337,9 +337,9 @@ namespace Galrilix.Network.Emails.ViewModels
             Account.Mailbox.WaitCursor = Cursors.Wait;
             // Runs on a thread-pool thread through the delegate's BeginInvoke. Only this thread
             // fills results until the callback reads it.
-            scan = (string dir2) =>
+            scan = (string folderPath) =>
             {
-                DirectoryInfo dirInfo = new DirectoryInfo(dir2);
+                DirectoryInfo dirInfo = new DirectoryInfo(folderPath);
                 if (!dirInfo.Exists)
                     return;
 
@@ -399,22 +399,22 @@ namespace Galrilix.Network.Emails.ViewModels
                         // Closes the header text with a blank line and a line holding a single dot
                         // before it is parsed.
                         text += "\r\n.\r\n";
-                        PopMessage msg2 = MailClient.ParseMessage(text);
-                        msg2.IsModified = false;
-                        msg2.FileId = fileName;
-                        msg2.OpenAction = Account.OpenMessage;
+                        PopMessage message = MailClient.ParseMessage(text);
+                        message.IsModified = false;
+                        message.FileId = fileName;
+                        message.OpenAction = Account.OpenMessage;
                         // Reply and forward are wired only when outgoing settings exist.
                         if (Account.OutgoingSettings != null)
                         {
-                            msg2.ReplyAction = Account.OutgoingSettings.ExecuteReply;
-                            msg2.ForwardAction = Account.OutgoingSettings.ExecuteForward;
-                            msg2.CanReply = Account.OutgoingSettings.CanReply;
-                            msg2.CanForward = Account.OutgoingSettings.CanForward;
+                            message.ReplyAction = Account.OutgoingSettings.ExecuteReply;
+                            message.ForwardAction = Account.OutgoingSettings.ExecuteForward;
+                            message.CanReply = Account.OutgoingSettings.CanReply;
+                            message.CanForward = Account.OutgoingSettings.CanForward;
                         }
 
-                        Account.IndexRecipients(msg2);
+                        Account.IndexRecipients(message);
 
-                        results.Add(msg2);
+                        results.Add(message);
                     }
                 }
             };
@@ -428,15 +428,15 @@ namespace Galrilix.Network.Emails.ViewModels
                     {
                         // A message already in SecondaryMessages is reused, so both lists share
                         // one instance per FileId.
-                        PopMessage m2 = SecondaryMessages.Where(d => d.FileId == m.FileId).SingleOrDefault();
-                        if (m2 == null)
+                        PopMessage shared = SecondaryMessages.Where(d => d.FileId == m.FileId).SingleOrDefault();
+                        if (shared == null)
                         {
                             PrimaryMessages.Add(m);
                             SecondaryMessages.Add(m);
                             Account.IndexRecipients(m);
                         }
                         else
-                            PrimaryMessages.Add(m2);
+                            PrimaryMessages.Add(shared);
                     }
 
                     PrimaryPages = new PagedViewModel();

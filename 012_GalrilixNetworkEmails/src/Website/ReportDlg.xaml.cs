@@ -346,8 +346,8 @@ namespace Galrilix.Network.Emails.Website
 					}
 					else
 					{
-						dynamic element1 = node;
-						foreach (IHTMLDOMNode innernode in element1.childNodes) ProcessInputTags(innernode);
+						dynamic dynamicNode = node;
+						foreach (IHTMLDOMNode innernode in dynamicNode.childNodes) ProcessInputTags(innernode);
 					}
 				}
 			} catch (Exception ee) {
