@@ -95,14 +95,14 @@ List<AppendResult> defns;
 
 // The banner is added unconditionally. If the view is never initialized, Items holds just this
 // entry, plus the group marker when that step runs.
-var item3 = new List<AppendResult>(new AppendResult[] {new BannerEntry <ItemType> (false, false, false, false)});
-defns = item3;
+var bannerOnly = new List<AppendResult>(new AppendResult[] {new BannerEntry <ItemType> (false, false, false, false)});
+defns = bannerOnly;
 if (FileSystemSyncView.IsInitialized)
 {
         // ColumnSpec02 is missing from this list on purpose, because a definition does not offer
         // itself. The flag values for each spec match those in the banner's list, so the same
         // column looks the same wherever it is offered.
-        var item4 = new List <AppendResult>(new AppendResult[] {
+        var specGroup = new List <AppendResult>(new AppendResult[] {
         new ColumnSpec03 <ItemType> (true, false, false, true),
         new ColumnSpec04 <ItemType> (true, false, false, false),
         new ColumnSpec05 <ItemType> (true, false, false, false),
@@ -112,12 +112,12 @@ if (FileSystemSyncView.IsInitialized)
         new ColumnSpec09 <ItemType> (true, false, false, true)});
         // Concat followed by ToList makes a new list, and defns is rebound to it. The earlier list
         // object is not modified, and the order is kept: banner first, then this group.
-        var item5 = defns.Concat(item4).ToList();
-defns = item5;
+        var withSpecs = defns.Concat(specGroup).ToList();
+defns = withSpecs;
 }
 if (FileSystemSyncView.IsInitialized)
 {
-        var item6 = new List <AppendResult>(new AppendResult[] {new ButtonEntry <ItemType> (false, false, false, true),
+        var entryGroup = new List <AppendResult>(new AppendResult[] {new ButtonEntry <ItemType> (false, false, false, true),
         new AuthorColumn <ItemType> (false, false, false, true),
         new ColumnSpec12 <ItemType> (true, false, false, true),
         new CheckEntry <ItemType> (true, true, true, false),
@@ -132,14 +132,14 @@ if (FileSystemSyncView.IsInitialized)
         new ColumnSpec17 <ItemType> (true, true, false, false),
         new ColumnSpec18 <ItemType> (true, true, false, false),
         new ColumnSpec19 <ItemType> (true, true, false, true)});
-        var item7 = defns.Concat(item6).ToList();
-defns = item7;
+        var withEntries = defns.Concat(entryGroup).ToList();
+defns = withEntries;
 }
 if (FileSystemSyncView.IsInitialized)
 {
-        var item8 = new List <AppendResult>(new AppendResult[] {new ColumnSpec20 <ItemType> (false, false, false)});
-        var item9 = defns.Concat(item8).ToList();
-defns = item9;
+        var spec20Group = new List <AppendResult>(new AppendResult[] {new ColumnSpec20 <ItemType> (false, false, false)});
+        var withSpec20 = defns.Concat(spec20Group).ToList();
+defns = withSpec20;
 }
 // Same rule as in the banner: the siblings' sort flags are cleared, and the marker is appended,
 // only while this definition's own DisableDefaultSort is false.
@@ -174,23 +174,23 @@ public override AppendResult CreateInstance() { return new ColumnSpec03<ItemType
 protected override void BuildChildren() {
 List<AppendResult> defns;
 
-var item10 = new List<AppendResult>(new AppendResult[] {new BannerEntry <ItemType> (false, false, false, false)});
-defns = item10;
+var bannerOnly = new List<AppendResult>(new AppendResult[] {new BannerEntry <ItemType> (false, false, false, false)});
+defns = bannerOnly;
 if (FileSystemSyncView.IsInitialized)
 {
-        var item11 = new List <AppendResult>(new AppendResult[] {new ColumnSpec02 <ItemType> (true, false, false, true),
+        var specGroup = new List <AppendResult>(new AppendResult[] {new ColumnSpec02 <ItemType> (true, false, false, true),
         new ColumnSpec04 <ItemType> (true, false, false, false),
         new ColumnSpec05 <ItemType> (true, false, false, false),
         new ColumnSpec06 <ItemType> (true, false, false, true),
         new ColumnSpec07 <ItemType> (true, false, false, true),
         new ColumnSpec08 <ItemType> (true, false, false, true),
         new ColumnSpec09 <ItemType> (true, false, false, true)});
-        var item12 = defns.Concat(item11).ToList();
-defns = item12;
+        var withSpecs = defns.Concat(specGroup).ToList();
+defns = withSpecs;
 }
 if (FileSystemSyncView.IsInitialized)
 {
-        var item13 = new List <AppendResult>(new AppendResult[] {new ButtonEntry <ItemType> (false, false, false, true),
+        var entryGroup = new List <AppendResult>(new AppendResult[] {new ButtonEntry <ItemType> (false, false, false, true),
         new AuthorColumn <ItemType> (false, false, false, true),
         new ColumnSpec12 <ItemType> (true, false, false, true),
         new CheckEntry <ItemType> (true, true, true, false),
@@ -205,14 +205,14 @@ if (FileSystemSyncView.IsInitialized)
         new ColumnSpec17 <ItemType> (true, true, false, false),
         new ColumnSpec18 <ItemType> (true, true, false, false),
         new ColumnSpec19 <ItemType> (true, true, false, true)});
-        var item14 = defns.Concat(item13).ToList();
-defns = item14;
+        var withEntries = defns.Concat(entryGroup).ToList();
+defns = withEntries;
 }
 if (FileSystemSyncView.IsInitialized)
 {
-        var item15 = new List <AppendResult>(new AppendResult[] {new ColumnSpec20 <ItemType> (false, false, false)});
-        var item16 = defns.Concat(item15).ToList();
-defns = item16;
+        var spec20Group = new List <AppendResult>(new AppendResult[] {new ColumnSpec20 <ItemType> (false, false, false)});
+        var withSpec20 = defns.Concat(spec20Group).ToList();
+defns = withSpec20;
 }
 if (!DisableDefaultSort) { foreach (var defn1 in defns) { defn1.DisableDefaultSort = false; }
 if (ColumnSource != null) {
@@ -235,23 +235,23 @@ public override AppendResult CreateInstance() { return new ColumnSpec04<ItemType
 protected override void BuildChildren() {
 List<AppendResult> defns;
 
-var item17 = new List<AppendResult>(new AppendResult[] {new BannerEntry <ItemType> (false, false, false, false)});
-defns = item17;
+var bannerOnly = new List<AppendResult>(new AppendResult[] {new BannerEntry <ItemType> (false, false, false, false)});
+defns = bannerOnly;
 if (FileSystemSyncView.IsInitialized)
 {
-        var item18 = new List <AppendResult>(new AppendResult[] {new ColumnSpec02 <ItemType> (true, false, false, true),
+        var specGroup = new List <AppendResult>(new AppendResult[] {new ColumnSpec02 <ItemType> (true, false, false, true),
         new ColumnSpec03 <ItemType> (true, false, false, true),
         new ColumnSpec05 <ItemType> (true, false, false, false),
         new ColumnSpec06 <ItemType> (true, false, false, true),
         new ColumnSpec07 <ItemType> (true, false, false, true),
         new ColumnSpec08 <ItemType> (true, false, false, true),
         new ColumnSpec09 <ItemType> (true, false, false, true)});
-        var item19 = defns.Concat(item18).ToList();
-defns = item19;
+        var withSpecs = defns.Concat(specGroup).ToList();
+defns = withSpecs;
 }
 if (FileSystemSyncView.IsInitialized)
 {
-        var item20 = new List <AppendResult>(new AppendResult[] {new ButtonEntry <ItemType> (false, false, false, true),
+        var entryGroup = new List <AppendResult>(new AppendResult[] {new ButtonEntry <ItemType> (false, false, false, true),
         new AuthorColumn <ItemType> (false, false, false, true),
         new ColumnSpec12 <ItemType> (true, false, false, true),
         new CheckEntry <ItemType> (true, true, true, false),
@@ -266,14 +266,14 @@ if (FileSystemSyncView.IsInitialized)
         new ColumnSpec17 <ItemType> (true, true, false, false),
         new ColumnSpec18 <ItemType> (true, true, false, false),
         new ColumnSpec19 <ItemType> (true, true, false, true)});
-        var item21 = defns.Concat(item20).ToList();
-defns = item21;
+        var withEntries = defns.Concat(entryGroup).ToList();
+defns = withEntries;
 }
 if (FileSystemSyncView.IsInitialized)
 {
-        var item22 = new List <AppendResult>(new AppendResult[] {new ColumnSpec20 <ItemType> (false, false, false)});
-        var item23 = defns.Concat(item22).ToList();
-defns = item23;
+        var spec20Group = new List <AppendResult>(new AppendResult[] {new ColumnSpec20 <ItemType> (false, false, false)});
+        var withSpec20 = defns.Concat(spec20Group).ToList();
+defns = withSpec20;
 }
 if (!DisableDefaultSort) { foreach (var defn1 in defns) { defn1.DisableDefaultSort = false; }
 if (ColumnSource != null) {
@@ -303,25 +303,25 @@ public override AppendResult Clone() { return new ColumnSpec05<ItemType>(); }
 protected override void BuildChildren() {
 List<AppendResult> defns;
 
-var item24 = new List<AppendResult>(new AppendResult[] {new BannerEntry <ItemType> (false, false, false, false)});
-defns = item24;
+var bannerOnly = new List<AppendResult>(new AppendResult[] {new BannerEntry <ItemType> (false, false, false, false)});
+defns = bannerOnly;
 // ColumnSpec05 is left out here. The remaining specs keep their fixed order, with 04 and 05 still
 // created with the last flag false.
 if (FileSystemSyncView.IsInitialized)
 {
-        var item25 = new List <AppendResult>(new AppendResult[] {new ColumnSpec02 <ItemType> (true, false, false, true),
+        var specGroup = new List <AppendResult>(new AppendResult[] {new ColumnSpec02 <ItemType> (true, false, false, true),
         new ColumnSpec03 <ItemType> (true, false, false, true),
         new ColumnSpec04 <ItemType> (true, false, false, false),
         new ColumnSpec06 <ItemType> (true, false, false, true),
         new ColumnSpec07 <ItemType> (true, false, false, true),
         new ColumnSpec08 <ItemType> (true, false, false, true),
         new ColumnSpec09 <ItemType> (true, false, false, true)});
-        var item26 = defns.Concat(item25).ToList();
-defns = item26;
+        var withSpecs = defns.Concat(specGroup).ToList();
+defns = withSpecs;
 }
 if (FileSystemSyncView.IsInitialized)
 {
-        var item27 = new List <AppendResult>(new AppendResult[] {new ButtonEntry <ItemType> (false, false, false, true),
+        var entryGroup = new List <AppendResult>(new AppendResult[] {new ButtonEntry <ItemType> (false, false, false, true),
         new AuthorColumn <ItemType> (false, false, false, true),
         new ColumnSpec12 <ItemType> (true, false, false, true),
         new CheckEntry <ItemType> (true, true, true, false),
@@ -336,14 +336,14 @@ if (FileSystemSyncView.IsInitialized)
         new ColumnSpec17 <ItemType> (true, true, false, false),
         new ColumnSpec18 <ItemType> (true, true, false, false),
         new ColumnSpec19 <ItemType> (true, true, false, true)});
-        var item28 = defns.Concat(item27).ToList();
-defns = item28;
+        var withEntries = defns.Concat(entryGroup).ToList();
+defns = withEntries;
 }
 if (FileSystemSyncView.IsInitialized)
 {
-        var item29 = new List <AppendResult>(new AppendResult[] {new ColumnSpec20 <ItemType> (false, false, false)});
-        var item30 = defns.Concat(item29).ToList();
-defns = item30;
+        var spec20Group = new List <AppendResult>(new AppendResult[] {new ColumnSpec20 <ItemType> (false, false, false)});
+        var withSpec20 = defns.Concat(spec20Group).ToList();
+defns = withSpec20;
 }
 if (!DisableDefaultSort) { foreach (var defn1 in defns) { defn1.DisableDefaultSort = false; }
 if (ColumnSource != null) {
@@ -369,23 +369,23 @@ public override AppendResult Clone() { return new ColumnSpec06<ItemType>(); }
 protected override void BuildChildren() {
 List<AppendResult> defns;
 
-var item31 = new List<AppendResult>(new AppendResult[] {new BannerEntry <ItemType> (false, false, false, false)});
-defns = item31;
+var bannerOnly = new List<AppendResult>(new AppendResult[] {new BannerEntry <ItemType> (false, false, false, false)});
+defns = bannerOnly;
 if (FileSystemSyncView.IsInitialized)
 {
-        var item32 = new List <AppendResult>(new AppendResult[] {new ColumnSpec02 <ItemType> (true, false, false, true),
+        var specGroup = new List <AppendResult>(new AppendResult[] {new ColumnSpec02 <ItemType> (true, false, false, true),
         new ColumnSpec03 <ItemType> (true, false, false, true),
         new ColumnSpec04 <ItemType> (true, false, false, false),
         new ColumnSpec05 <ItemType> (true, false, false, false),
         new ColumnSpec07 <ItemType> (true, false, false, true),
         new ColumnSpec08 <ItemType> (true, false, false, true),
         new ColumnSpec09 <ItemType> (true, false, false, true)});
-        var item33 = defns.Concat(item32).ToList();
-defns = item33;
+        var withSpecs = defns.Concat(specGroup).ToList();
+defns = withSpecs;
 }
 if (FileSystemSyncView.IsInitialized)
 {
-        var item34 = new List <AppendResult>(new AppendResult[] {new ButtonEntry <ItemType> (false, false, false, true),
+        var entryGroup = new List <AppendResult>(new AppendResult[] {new ButtonEntry <ItemType> (false, false, false, true),
         new AuthorColumn <ItemType> (false, false, false, true),
         new ColumnSpec12 <ItemType> (true, false, false, true),
         new CheckEntry <ItemType> (true, true, true, false),
@@ -400,14 +400,14 @@ if (FileSystemSyncView.IsInitialized)
         new ColumnSpec17 <ItemType> (true, true, false, false),
         new ColumnSpec18 <ItemType> (true, true, false, false),
         new ColumnSpec19 <ItemType> (true, true, false, true)});
-        var item35 = defns.Concat(item34).ToList();
-defns = item35;
+        var withEntries = defns.Concat(entryGroup).ToList();
+defns = withEntries;
 }
 if (FileSystemSyncView.IsInitialized)
 {
-        var item36 = new List <AppendResult>(new AppendResult[] {new ColumnSpec20 <ItemType> (false, false, false)});
-        var item37 = defns.Concat(item36).ToList();
-defns = item37;
+        var spec20Group = new List <AppendResult>(new AppendResult[] {new ColumnSpec20 <ItemType> (false, false, false)});
+        var withSpec20 = defns.Concat(spec20Group).ToList();
+defns = withSpec20;
 }
 if (!DisableDefaultSort) { foreach (var defn1 in defns) { defn1.DisableDefaultSort = false; }
 if (ColumnSource != null) {
@@ -438,24 +438,24 @@ public override AppendResult Clone() { return new ColumnSpec07<ItemType>(); }
 protected override void BuildRules() {
 List<AppendResult> defns;
 
-var item38 = new List<AppendResult>(new AppendResult[] {new BannerEntry <ItemType> (false, false, false, false)});
-defns = item38;
+var bannerOnly = new List<AppendResult>(new AppendResult[] {new BannerEntry <ItemType> (false, false, false, false)});
+defns = bannerOnly;
 // ColumnSpec07 is left out of its own list. The other specs keep their usual flags.
 if (FileSystemSyncView.IsInitialized)
 {
-        var item39 = new List <AppendResult>(new AppendResult[] {new ColumnSpec02 <ItemType> (true, false, false, true),
+        var specGroup = new List <AppendResult>(new AppendResult[] {new ColumnSpec02 <ItemType> (true, false, false, true),
         new ColumnSpec03 <ItemType> (true, false, false, true),
         new ColumnSpec04 <ItemType> (true, false, false, false),
         new ColumnSpec05 <ItemType> (true, false, false, false),
         new ColumnSpec06 <ItemType> (true, false, false, true),
         new ColumnSpec08 <ItemType> (true, false, false, true),
         new ColumnSpec09 <ItemType> (true, false, false, true)});
-        var item40 = defns.Concat(item39).ToList();
-defns = item40;
+        var withSpecs = defns.Concat(specGroup).ToList();
+defns = withSpecs;
 }
 if (FileSystemSyncView.IsInitialized)
 {
-        var item41 = new List <AppendResult>(new AppendResult[] {new ButtonEntry <ItemType> (false, false, false, true),
+        var entryGroup = new List <AppendResult>(new AppendResult[] {new ButtonEntry <ItemType> (false, false, false, true),
         new AuthorColumn <ItemType> (false, false, false, true),
         new ColumnSpec12 <ItemType> (true, false, false, true),
         new CheckEntry <ItemType> (true, true, true, false),
@@ -470,14 +470,14 @@ if (FileSystemSyncView.IsInitialized)
         new ColumnSpec17 <ItemType> (true, true, false, false),
         new ColumnSpec18 <ItemType> (true, true, false, false),
         new ColumnSpec19 <ItemType> (true, true, false, true)});
-        var item42 = defns.Concat(item41).ToList();
-defns = item42;
+        var withEntries = defns.Concat(entryGroup).ToList();
+defns = withEntries;
 }
 if (FileSystemSyncView.IsInitialized)
 {
-        var item43 = new List <AppendResult>(new AppendResult[] {new ColumnSpec20 <ItemType> (false, false, false)});
-        var item44 = defns.Concat(item43).ToList();
-defns = item44;
+        var spec20Group = new List <AppendResult>(new AppendResult[] {new ColumnSpec20 <ItemType> (false, false, false)});
+        var withSpec20 = defns.Concat(spec20Group).ToList();
+defns = withSpec20;
 }
 // The siblings' sort flags are cleared, and the marker is taken from ColumnSource, only while this
 // rule set's own DisableDefaultSort is false.
@@ -506,24 +506,24 @@ public override AppendResult Clone() { return new ColumnSpec08<ItemType>(); }
 protected override void BuildRules() {
 List<AppendResult> defns;
 
-var item45 = new List<AppendResult>(new AppendResult[] {new BannerEntry <ItemType> (false, false, false, false)});
-defns = item45;
+var bannerOnly = new List<AppendResult>(new AppendResult[] {new BannerEntry <ItemType> (false, false, false, false)});
+defns = bannerOnly;
 // Banner first, then specs 02 to 07 and 09, in the same order as the other definitions.
 if (FileSystemSyncView.IsInitialized)
 {
-        var item46 = new List <AppendResult>(new AppendResult[] {new ColumnSpec02 <ItemType> (true, false, false, true),
+        var specGroup = new List <AppendResult>(new AppendResult[] {new ColumnSpec02 <ItemType> (true, false, false, true),
         new ColumnSpec03 <ItemType> (true, false, false, true),
         new ColumnSpec04 <ItemType> (true, false, false, false),
         new ColumnSpec05 <ItemType> (true, false, false, false),
         new ColumnSpec06 <ItemType> (true, false, false, true),
         new ColumnSpec07 <ItemType> (true, false, false, true),
         new ColumnSpec09 <ItemType> (true, false, false, true)});
-        var item47 = defns.Concat(item46).ToList();
-defns = item47;
+        var withSpecs = defns.Concat(specGroup).ToList();
+defns = withSpecs;
 }
 if (FileSystemSyncView.IsInitialized)
 {
-        var item48 = new List <AppendResult>(new AppendResult[] {new ButtonEntry <ItemType> (false, false, false, true),
+        var entryGroup = new List <AppendResult>(new AppendResult[] {new ButtonEntry <ItemType> (false, false, false, true),
         new AuthorColumn <ItemType> (false, false, false, true),
         new ColumnSpec12 <ItemType> (true, false, false, true),
         new CheckEntry <ItemType> (true, true, true, false),
@@ -538,14 +538,14 @@ if (FileSystemSyncView.IsInitialized)
         new ColumnSpec17 <ItemType> (true, true, false, false),
         new ColumnSpec18 <ItemType> (true, true, false, false),
         new ColumnSpec19 <ItemType> (true, true, false, true)});
-        var item49 = defns.Concat(item48).ToList();
-defns = item49;
+        var withEntries = defns.Concat(entryGroup).ToList();
+defns = withEntries;
 }
 if (FileSystemSyncView.IsInitialized)
 {
-        var item50 = new List <AppendResult>(new AppendResult[] {new ColumnSpec20 <ItemType> (false, false, false)});
-        var item51 = defns.Concat(item50).ToList();
-defns = item51;
+        var spec20Group = new List <AppendResult>(new AppendResult[] {new ColumnSpec20 <ItemType> (false, false, false)});
+        var withSpec20 = defns.Concat(spec20Group).ToList();
+defns = withSpec20;
 }
 // The same gate as in the other definitions: when this definition has default sorting disabled,
 // the siblings keep their constructor flags and no group marker is appended.
