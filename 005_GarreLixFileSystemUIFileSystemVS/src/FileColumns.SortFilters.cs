@@ -38,20 +38,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					var p = Expression.Parameter(typeof(ItemType), "d");
 					// The getter is looked up on IFileEntry but read through a FileRecord31 cast,
 					// so FileRecord31 must implement IFileEntry, or Expression.Property throws.
-					MethodInfo method1 = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1539410377", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null);
+					MethodInfo getter = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1539410377", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null);
 					// TypeAs gives null for items that are not FileRecord31. A database provider
 					// may turn this into a plain column read, but the in-memory branch
 					// dereferences that null and throws. Every in-memory item must therefore be a
 					// FileRecord31.
-					MemberExpression expr1 = Expression.Property(Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), method1);
+					MemberExpression keyProperty = Expression.Property(Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), getter);
 					// The key type is bool? here, so in memory the default comparer puts null
 					// before false before true when ascending.
-					var expr1lmbda = Expression.Lambda<Func<ItemType, bool?>>(expr1, new ParameterExpression[] { p });
+					var keySelector = Expression.Lambda<Func<ItemType, bool?>>(keyProperty, new ParameterExpression[] { p });
 					
 					// An IQueryable source gets the expression tree, so the sort can run in the
 					// database. Any other source is sorted in memory with the matching delegate.
 					if (source1 != null)
-						e = Queryable.OrderBy(source1.AsQueryable(), expr1lmbda);
+						e = Queryable.OrderBy(source1.AsQueryable(), keySelector);
 					else
 						e = Enumerable.OrderBy(source2, (ItemType d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).__1539410377);
 				}
@@ -60,12 +60,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					var source1 = Source as IQueryable<ItemType>;
 					var source2 = Source;
 					var p = Expression.Parameter(typeof(ItemType), "d");
-					MethodInfo method1 = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1539410377", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null);
-					MemberExpression expr1 = Expression.Property(Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), method1);
-					var expr1lmbda = Expression.Lambda<Func<ItemType, bool?>>(expr1, new ParameterExpression[] { p });
+					MethodInfo getter = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1539410377", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null);
+					MemberExpression keyProperty = Expression.Property(Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), getter);
+					var keySelector = Expression.Lambda<Func<ItemType, bool?>>(keyProperty, new ParameterExpression[] { p });
 					
 					if (source1 != null)
-						e = Queryable.OrderByDescending(source1.AsQueryable(), expr1lmbda);
+						e = Queryable.OrderByDescending(source1.AsQueryable(), keySelector);
 					else
 						e = Enumerable.OrderByDescending(source2, (ItemType d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).__1539410377);
 				}
@@ -202,14 +202,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					var source1 = Source as IQueryable<ItemType>;
 					var source2 = Source;
 					var p = Expression.Parameter(typeof(ItemType), "d");
-					MethodInfo method1 = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1278711427", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null);
-					MemberExpression expr1 = Expression.Property(Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), method1);
+					MethodInfo getter = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1278711427", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null);
+					MemberExpression keyProperty = Expression.Property(Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), getter);
 					// The key is bool, not bool?, so this lambda type must match the property type
 					// exactly, or Expression.Lambda throws.
-					var expr1lmbda = Expression.Lambda<Func<ItemType, bool>>(expr1, new ParameterExpression[] { p });
+					var keySelector = Expression.Lambda<Func<ItemType, bool>>(keyProperty, new ParameterExpression[] { p });
 					
 					if (source1 != null)
-						e = Queryable.OrderBy(source1.AsQueryable(), expr1lmbda);
+						e = Queryable.OrderBy(source1.AsQueryable(), keySelector);
 					else
 						e = Enumerable.OrderBy(source2, (ItemType d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31))._1278711427);
 				}
@@ -218,12 +218,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					var source1 = Source as IQueryable<ItemType>;
 					var source2 = Source;
 					var p = Expression.Parameter(typeof(ItemType), "d");
-					MethodInfo method1 = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1278711427", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null);
-					MemberExpression expr1 = Expression.Property(Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), method1);
-					var expr1lmbda = Expression.Lambda<Func<ItemType, bool>>(expr1, new ParameterExpression[] { p });
+					MethodInfo getter = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1278711427", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null);
+					MemberExpression keyProperty = Expression.Property(Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), getter);
+					var keySelector = Expression.Lambda<Func<ItemType, bool>>(keyProperty, new ParameterExpression[] { p });
 					
 					if (source1 != null)
-						e = Queryable.OrderByDescending(source1.AsQueryable(), expr1lmbda);
+						e = Queryable.OrderByDescending(source1.AsQueryable(), keySelector);
 					else
 						e = Enumerable.OrderByDescending(source2, (ItemType d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31))._1278711427);
 				}
@@ -332,14 +332,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					var source1 = Source as IQueryable<ItemType>;
 					var source2 = Source;
 					var p = Expression.Parameter(typeof(ItemType), "d");
-					MethodInfo method1 = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_IsReadOnly", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null);
+					MethodInfo getter = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_IsReadOnly", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null);
 					// Items that are not FileRecord31 become null here. The in-memory branch would
 					// throw on them, as in the other sorts.
-					MemberExpression expr1 = Expression.Property(Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), method1);
-					var expr1lmbda = Expression.Lambda<Func<ItemType, bool>>(expr1, new ParameterExpression[] { p });
+					MemberExpression keyProperty = Expression.Property(Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), getter);
+					var keySelector = Expression.Lambda<Func<ItemType, bool>>(keyProperty, new ParameterExpression[] { p });
 					
 					if (source1 != null)
-						e = Queryable.OrderBy(source1.AsQueryable(), expr1lmbda);
+						e = Queryable.OrderBy(source1.AsQueryable(), keySelector);
 					else
 						e = Enumerable.OrderBy(source2, (ItemType d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).IsReadOnly);
 				}
@@ -348,12 +348,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					var source1 = Source as IQueryable<ItemType>;
 					var source2 = Source;
 					var p = Expression.Parameter(typeof(ItemType), "d");
-					MethodInfo method1 = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_IsReadOnly", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null);
-					MemberExpression expr1 = Expression.Property(Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), method1);
-					var expr1lmbda = Expression.Lambda<Func<ItemType, bool>>(expr1, new ParameterExpression[] { p });
+					MethodInfo getter = typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get_IsReadOnly", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null);
+					MemberExpression keyProperty = Expression.Property(Expression.TypeAs(p, typeof(GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), getter);
+					var keySelector = Expression.Lambda<Func<ItemType, bool>>(keyProperty, new ParameterExpression[] { p });
 					
 					if (source1 != null)
-						e = Queryable.OrderByDescending(source1.AsQueryable(), expr1lmbda);
+						e = Queryable.OrderByDescending(source1.AsQueryable(), keySelector);
 					else
 						e = Enumerable.OrderByDescending(source2, (ItemType d) => ((GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).IsReadOnly);
 				}

@@ -23,19 +23,19 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // that is not a FileRecord31 yields a null instance for the property access. The
                 // getter is looked up by name on IFileEntry, with public and non-public instance
                 // flags and no parameters.
-                var mbd = Expression.Property(Expression.TypeAs(d, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___446967716", global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, null, new Type[] { }, null));
+                var keyProperty = Expression.Property(Expression.TypeAs(d, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___446967716", global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, null, new Type[] { }, null));
                 // The lambda is built by hand so the ordering stays an expression tree on
                 // IQueryable sources, letting LINQ to SQL translate it rather than pulling rows
                 // into memory. The key type must stay long to match the property.
-                result = query.OrderBy(System.Linq.Expressions.Expression.Lambda<System.Func<T, long>>(mbd, new ParameterExpression[]{d}));
+                result = query.OrderBy(System.Linq.Expressions.Expression.Lambda<System.Func<T, long>>(keyProperty, new ParameterExpression[]{d}));
             }
             else result = Source.OrderBy(d=>((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).__446967716);
         } else {
             if (Source is IQueryable<T>) {
                 var query = (Source as IQueryable<T>).AsQueryable();
                 var d = Expression.Parameter(typeof(T), "d");
-                var mbd = Expression.Property(Expression.TypeAs(d, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___446967716", global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, null, new Type[] { }, null));
-                result = query.OrderByDescending(System.Linq.Expressions.Expression.Lambda<System.Func<T, long>>(mbd, new ParameterExpression[]{d}));
+                var keyProperty = Expression.Property(Expression.TypeAs(d, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___446967716", global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, null, new Type[] { }, null));
+                result = query.OrderByDescending(System.Linq.Expressions.Expression.Lambda<System.Func<T, long>>(keyProperty, new ParameterExpression[]{d}));
             }
             else result = Source.OrderByDescending(d=>((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).__446967716);
         }
@@ -162,17 +162,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                 // This is the same by-name getter lookup as the size sort, but with a different
                 // getter. If the name does not resolve, GetMethod returns null and
                 // Expression.Property throws.
-                var mbd = Expression.Property(Expression.TypeAs(d, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1301504490", global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, null, new Type[] { }, null));
+                var keyProperty = Expression.Property(Expression.TypeAs(d, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1301504490", global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, null, new Type[] { }, null));
                 // The lambda result type must be string to match this getter.
-                result = query.OrderBy(System.Linq.Expressions.Expression.Lambda<System.Func<T, string>>(mbd, new ParameterExpression[]{d}));
+                result = query.OrderBy(System.Linq.Expressions.Expression.Lambda<System.Func<T, string>>(keyProperty, new ParameterExpression[]{d}));
             }
             else result = Source.OrderBy(d=>((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).__1301504490);
         } else {
             if (Source is IQueryable<T>) {
                 var query = (Source as IQueryable<T>).AsQueryable();
                 var d = Expression.Parameter(typeof(T), "d");
-                var mbd = Expression.Property(Expression.TypeAs(d, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1301504490", global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, null, new Type[] { }, null));
-                result = query.OrderByDescending(System.Linq.Expressions.Expression.Lambda<System.Func<T, string>>(mbd, new ParameterExpression[]{d}));
+                var keyProperty = Expression.Property(Expression.TypeAs(d, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get___1301504490", global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, null, new Type[] { }, null));
+                result = query.OrderByDescending(System.Linq.Expressions.Expression.Lambda<System.Func<T, string>>(keyProperty, new ParameterExpression[]{d}));
             }
             else result = Source.OrderByDescending(d=>((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)).__1301504490);
         }
@@ -268,18 +268,18 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if (Source is IQueryable<T>) {
                 var query = (Source as IQueryable<T>).AsQueryable();
                 var d = Expression.Parameter(typeof(T), "d");
-                var mbd = Expression.Property(Expression.TypeAs(d, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1216886533", global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, null, new Type[] { }, null));
+                var keyProperty = Expression.Property(Expression.TypeAs(d, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1216886533", global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, null, new Type[] { }, null));
                 // The lambda type is Nullable<bool> so that null flag values are kept as a
                 // distinct sort key rather than being forced to false.
-                result = query.OrderBy(System.Linq.Expressions.Expression.Lambda<System.Func<T, System.Nullable<bool>>>(mbd, new ParameterExpression[]{d}));
+                result = query.OrderBy(System.Linq.Expressions.Expression.Lambda<System.Func<T, System.Nullable<bool>>>(keyProperty, new ParameterExpression[]{d}));
             }
             else result = Source.OrderBy(d=>((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31))._1216886533);
         } else {
             if (Source is IQueryable<T>) {
                 var query = (Source as IQueryable<T>).AsQueryable();
                 var d = Expression.Parameter(typeof(T), "d");
-                var mbd = Expression.Property(Expression.TypeAs(d, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1216886533", global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, null, new Type[] { }, null));
-                result = query.OrderByDescending(System.Linq.Expressions.Expression.Lambda<System.Func<T, System.Nullable<bool>>>(mbd, new ParameterExpression[]{d}));
+                var keyProperty = Expression.Property(Expression.TypeAs(d, typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31)), typeof(global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry).GetMethod("get__1216886533", global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, null, new Type[] { }, null));
+                result = query.OrderByDescending(System.Linq.Expressions.Expression.Lambda<System.Func<T, System.Nullable<bool>>>(keyProperty, new ParameterExpression[]{d}));
             }
             else result = Source.OrderByDescending(d=>((global::GarreLix.FileSystem.Data.FileSystemVShellDB.IFileEntry)(d as global::GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord31))._1216886533);
         }
