@@ -629,13 +629,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // directly.
                 if (SortContext.CachedMemberSource == null)
                 {
-                    System.Linq.Expressions.MemberExpression v = System.Linq.Expressions.Expression.PropertyOrField(f, "__189434894");
-                    e = System.Linq.Expressions.Expression.Lambda(v, f) as System.Linq.Expressions.Expression<Func<TElement, string>>;
+                    System.Linq.Expressions.MemberExpression key = System.Linq.Expressions.Expression.PropertyOrField(f, "__189434894");
+                    e = System.Linq.Expressions.Expression.Lambda(key, f) as System.Linq.Expressions.Expression<Func<TElement, string>>;
                 }
                 else
                 {
-                    System.Linq.Expressions.MemberExpression x = System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "__189434894");
-                    e = System.Linq.Expressions.Expression.Lambda(x, f) as System.Linq.Expressions.Expression<Func<TElement, string>>;
+                    System.Linq.Expressions.MemberExpression key = System.Linq.Expressions.Expression.PropertyOrField(SortContext.CachedMemberSource, "__189434894");
+                    e = System.Linq.Expressions.Expression.Lambda(key, f) as System.Linq.Expressions.Expression<Func<TElement, string>>;
                 }
                 o = e.Compile();
                 // The checks run from most to least specific. IOrderedQueryable must come before
