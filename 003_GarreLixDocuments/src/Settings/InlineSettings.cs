@@ -395,9 +395,8 @@ namespace GarreLix.Documents.Settings
                 else
                     TextDecorations.Clear();
 
-                // Top is treated as "unset", so a Top that was set on purpose cannot be told apart
-                // from the default and is dropped.
-                if (inline.BaselineAlignment != System.Windows.BaselineAlignment.Top)
+                // Baseline is the WPF default and becomes null.
+                if (inline.BaselineAlignment != System.Windows.BaselineAlignment.Baseline)
                     baselineAlignment = inline.BaselineAlignment;
                 else
                     baselineAlignment = null;
