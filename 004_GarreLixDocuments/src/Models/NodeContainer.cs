@@ -273,7 +273,8 @@ namespace GarreLix.Documents.Models
                     settings.Host = this;
                     ///for: обновим значение в "общих компонентах" из Data, т.е. если ИД документа не задан, то не бросаем исключения при работе с ним,
                     ///а вычисляем его тут "на лету"
-                    DataBinding.DocumentId = value.SourceId;
+                    if (DataBinding != null)
+                        DataBinding.DocumentId = value.SourceId;
                     Content.DocumentId = value.SourceId;
                 }
             }
