@@ -32,14 +32,17 @@ namespace Galrilix.Network.Emails.ViewModels
       return cipher;
     }
 
-    /// <summary>Unsalted SHA-256, upper-case hex; an empty passphrase gives "".</summary>
+    /// <summary>
+    /// SHA-256 of the cipher key, upper-case hex, so that the stored hash is not the key itself; an
+    /// empty passphrase gives "".
+    /// </summary>
     public static string HashPassphrase(string phrase)
     {
       if ( string.IsNullOrEmpty(phrase) )
         return "";
 
       SHA256Managed      sha = new SHA256Managed();
-      byte[] hashBytes = sha.ComputeHash(ASCIIEncoding.ASCII.GetBytes(phrase));
+      byte[] hashBytes = sha.ComputeHash(sha.ComputeHash(ASCIIEncoding.ASCII.GetBytes(phrase)));
 
       string result = "";
       for ( int i=0; i<hashBytes.Length; ++i )
@@ -48,6 +51,12 @@ namespace Galrilix.Network.Emails.ViewModels
         result += val.ToString("X2");
       }
       return result;
+    }
+
+    /// <summary>Whether phrase is the passphrase of a stored hash, also of one kept in the earlier form, the hex of the cipher key.</summary>
+    public static bool MatchesPassphraseHash(string phrase, string hash)
+    {
+      return HashPassphrase(phrase) == hash || ( ! string.IsNullOrEmpty(phrase) && ToHexString(DeriveCipherKey(phrase).Key) == hash );
     }
 
     /// <summary>The stored form of an account password: hex of its UTF-8 cipher text.</summary>

@@ -1155,10 +1155,11 @@ namespace Galrilix.Network.Emails.ViewModels
             string key         = pass_reset_dlg.MasterKey;
             string hash        = HashPassphrase(key);
 
-            if ( hash == PassphraseHash )
+            if ( MailboxCrypto.MatchesPassphraseHash(key, PassphraseHash) )
             {
               AutoKeyUnload     = pass_reset_dlg.RememberKey ;
               passphrase        = key;
+              PassphraseHash    = hash;
               Unlock();
 
               WriteEncryptedConfig(dlg.FileName);
@@ -1537,9 +1538,10 @@ namespace Galrilix.Network.Emails.ViewModels
               string key     = dlg.MasterKey;
               string hash    = HashPassphrase(key);
 
-              if (hash == PassphraseHash)
+              if (MailboxCrypto.MatchesPassphraseHash(key, PassphraseHash))
               {
                 passphrase      = key;
+                PassphraseHash  = hash;
                 AutoKeyUnload   = dlg.RememberKey ;
 
                 Unlock();

@@ -13,9 +13,20 @@ namespace GarreLix.Tests
       [Fact]
       public void PassphraseHashIsUpperHexSha256AndEmptyForNoPassphrase()
       {
-         Assert.Equal("BA7816BF8F01CFEA414140DE5DAE2223B00361A396177A9CB410FF61F20015AD", MailboxCrypto.HashPassphrase("abc"));
+         Assert.Equal("4F8B42C22DD3729B519BA6F68D2DA7CC5B2D606D05DAED5AD5128CC03E6C6358", MailboxCrypto.HashPassphrase("abc"));
          Assert.Equal("", MailboxCrypto.HashPassphrase(""));
          Assert.Equal("", MailboxCrypto.HashPassphrase(null));
+      }
+
+      [Fact]
+      public void StoredPassphraseHashIsNotTheCipherKeyAndTheEarlierFormStillMatches()
+      {
+         string key = MailboxCrypto.ToHexString(MailboxCrypto.DeriveCipherKey("master").Key);
+
+         Assert.NotEqual(key, MailboxCrypto.HashPassphrase("master"));
+         Assert.True(MailboxCrypto.MatchesPassphraseHash("master", MailboxCrypto.HashPassphrase("master")));
+         Assert.True(MailboxCrypto.MatchesPassphraseHash("master", key));
+         Assert.False(MailboxCrypto.MatchesPassphraseHash("other", key));
       }
 
       [Fact]
