@@ -13,6 +13,10 @@ namespace Pop3Downloader.ViewModels
     /// </summary>
     public static class MailboxCrypto
     {
+        /// <summary>
+        /// Upper-case hex of SHA-256 of the cipher key, so that the stored hash is not the key itself; an empty
+        /// passphrase gives "".
+        /// </summary>
         public static String ComputePassphraseHash(string _passphrase_text)
         {
             if (String.IsNullOrEmpty(_passphrase_text))
@@ -20,7 +24,7 @@ namespace Pop3Downloader.ViewModels
 
             SHA256Managed hasher = new SHA256Managed();
 
-            byte[] crptBytesPassphrase = hasher.ComputeHash(Encoding.ASCII.GetBytes(_passphrase_text));
+            byte[] crptBytesPassphrase = hasher.ComputeHash(hasher.ComputeHash(Encoding.ASCII.GetBytes(_passphrase_text)));
 
             string hash = "";
 
@@ -28,6 +32,13 @@ namespace Pop3Downloader.ViewModels
                 hash += __byte.ToString("X2");
 
             return hash;
+        }
+
+        /// <summary>Whether the passphrase matches a stored hash, also one kept in the earlier form, the hex of the cipher key.</summary>
+        public static bool MatchesPassphraseHash(string _passphrase_text, string hash)
+        {
+            return ComputePassphraseHash(_passphrase_text) == hash
+                || (!String.IsNullOrEmpty(_passphrase_text) && ToHex(InitializeCipher(_passphrase_text).Key) == hash);
         }
 
         public static RijndaelManaged InitializeCipher(string _mainPasswordText)

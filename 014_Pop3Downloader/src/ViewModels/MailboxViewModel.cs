@@ -725,9 +725,10 @@ namespace Pop3Downloader.ViewModels
                         string pass = passphraseDialog.MasterKey;
                         var hashed = ComputePassphraseHash(pass);
 
-                        if (hashed == PassphraseHash)
+                        if (MailboxCrypto.MatchesPassphraseHash(pass, PassphraseHash))
                         {
                             _mainPasswordText = pass;
+                            PassphraseHash = hashed;
                             DoPasswordChange();
 
                             SaveEncryptedProcedure(dlg.FileName);
@@ -1116,9 +1117,10 @@ namespace Pop3Downloader.ViewModels
                         string pass = passphraseDialog.MasterKey;
                         var hashed = ComputePassphraseHash(pass);
 
-                        if (hashed == PassphraseHash)
+                        if (MailboxCrypto.MatchesPassphraseHash(pass, PassphraseHash))
                         {
                             _mainPasswordText = pass;
+                            PassphraseHash = hashed;
                             DoPasswordChange();
                         }
                         else

@@ -24,9 +24,20 @@ namespace GarreLix.Tests
       [Fact]
       public void MasterKeyHashIsUpperCaseSha256HexAndEmptyWithoutAKey()
       {
-	 Assert.Equal("BA7816BF8F01CFEA414140DE5DAE2223B00361A396177A9CB410FF61F20015AD", MailboxCrypto.ComputePassphraseHash("abc"));
+	 Assert.Equal("4F8B42C22DD3729B519BA6F68D2DA7CC5B2D606D05DAED5AD5128CC03E6C6358", MailboxCrypto.ComputePassphraseHash("abc"));
 	 Assert.Equal("", MailboxCrypto.ComputePassphraseHash(""));
 	 Assert.Equal("", MailboxCrypto.ComputePassphraseHash(null));
+      }
+
+      [Fact]
+      public void StoredMasterKeyHashIsNotTheCipherKeyAndTheEarlierFormStillMatches()
+      {
+	 string key = BitConverter.ToString(MailboxCrypto.InitializeCipher("master").Key).Replace("-", "");
+
+	 Assert.NotEqual(key, MailboxCrypto.ComputePassphraseHash("master"));
+	 Assert.True(MailboxCrypto.MatchesPassphraseHash("master", MailboxCrypto.ComputePassphraseHash("master")));
+	 Assert.True(MailboxCrypto.MatchesPassphraseHash("master", key));
+	 Assert.False(MailboxCrypto.MatchesPassphraseHash("other", key));
       }
 
       static string TryDecrypt(string key, string stored)
