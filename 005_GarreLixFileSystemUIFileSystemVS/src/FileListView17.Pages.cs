@@ -514,10 +514,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             }
         }
         public void RemoveRecord(EncryptedItem item) {
-            Lookup.AddIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry9);
+            Lookup.RemoveIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry9);
         }
         public void AddRecord(EncryptedItem item) {
-            Lookup.RemoveIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry9);
+            Lookup.AddIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry9);
         }
         public IDocumentEntity[] GetDocuments() {
             if (((sortSource == null) 
