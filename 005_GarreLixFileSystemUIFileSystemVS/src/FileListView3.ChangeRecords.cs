@@ -848,12 +848,12 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void DeleteRecord(ArchiveItem item)
         {
-            this.ItemSourceRoot.AddIfLoaded(item.DataContext as FileEntry13);
+            this.ItemSourceRoot.RemoveIfLoaded(item.DataContext as FileEntry13);
         }
 
         public void AttachRecord(ArchiveItem item)
         {
-            this.ItemSourceRoot.RemoveIfLoaded(item.DataContext as FileEntry13);
+            this.ItemSourceRoot.AddIfLoaded(item.DataContext as FileEntry13);
         }
 
         public IDocumentEntity[] GetChangedRecords()
