@@ -281,11 +281,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         }
         
         public void RemoveItem(ChangeItem item) {
-            this.Resolver.AddToEntitySet((item.Entry as CertificateEntry));
+            this.Resolver.RemoveFromEntitySet((item.Entry as CertificateEntry));
         }
         
         public void AddItem(ChangeItem item) {
-            this.Resolver.RemoveFromEntitySet((item.Entry as CertificateEntry));
+            this.Resolver.AddToEntitySet((item.Entry as CertificateEntry));
         }
         
         /// <summary>
