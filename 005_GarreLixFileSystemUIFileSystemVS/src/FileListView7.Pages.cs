@@ -575,16 +575,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         }
 
         /// <summary>
-        /// Despite their names, DeleteItem calls AddIfLoaded and InsertItem calls RemoveIfLoaded.
+        /// DeleteItem calls RemoveIfLoaded and InsertItem calls AddIfLoaded.
         /// </summary>
         public void DeleteItem(ColumnEntry item)
         {
-            this.Binding.AddIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry3);
+            this.Binding.RemoveIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry3);
         }
 
         public void InsertItem(ColumnEntry item)
         {
-            this.Binding.RemoveIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry3);
+            this.Binding.AddIfLoaded(item.DataContext as Data.FileSystemVShellDB.FileEntry3);
         }
 
         /// <summary>
