@@ -689,11 +689,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public void DeleteItem(FolderListingItem item)
 		{
-            this.DataSource.AddIfLoaded(item.DataContext as FileRecord13);
+            this.DataSource.RemoveIfLoaded(item.DataContext as FileRecord13);
 		}
 		public void InsertItem(FolderListingItem item)
 		{
-			this.DataSource.RemoveIfLoaded(item.DataContext as FileRecord13);
+			this.DataSource.AddIfLoaded(item.DataContext as FileRecord13);
 		}
 		public IDocumentEntity[] GetDocuments()
 		{
