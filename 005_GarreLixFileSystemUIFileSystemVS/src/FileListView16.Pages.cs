@@ -563,7 +563,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void InsertItem(FilterItem item)
 		{
-			DataSource.RemoveIfLoaded(item.DataContext as FileRecord29);
+			DataSource.AddIfLoaded(item.DataContext as FileRecord29);
 		}
 
 		public IDocumentEntity[] GetDocuments()
