@@ -587,18 +587,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 		public void DeleteRecord(FileSystemDataSource item)
 		{
-			// DeleteRecord calls AttachToSet and InsertRecord calls RemoveFromSet; the behaviour
-			// follows the calls, not the method names.
+			// DeleteRecord calls RemoveFromSet and InsertRecord calls AttachToSet.
 			if(!(FileSystemSyncView.IsInitialized))
-				FileSource.AttachToSet((object)item.Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord);
-			else FolderSource.AttachToSet((object)item.Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer);
+				FileSource.RemoveFromSet((object)item.Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord);
+			else FolderSource.RemoveFromSet((object)item.Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer);
 		}
 
 		public void InsertRecord(FileSystemDataSource item)
 		{
 			if(!(FileSystemSyncView.IsInitialized))
-				FileSource.RemoveFromSet((object)item.Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord);
-			else FolderSource.RemoveFromSet((object)item.Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer);
+				FileSource.AttachToSet((object)item.Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ActiveRecord);
+			else FolderSource.AttachToSet((object)item.Data as GarreLix.FileSystem.Data.FileSystemVShellDB.ItemContainer);
 		}
 		public GarreLix.FileSystem.UI.FileSystemVShellDB.IDocumentEntity[] GetDocuments()
 		{
