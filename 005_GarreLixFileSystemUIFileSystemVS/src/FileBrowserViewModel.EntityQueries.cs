@@ -179,14 +179,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         public void DetachItem(ShareEntryChangeRecord item)
         {
-            // DetachItem puts the record into the table's set, and AttachItem takes it out; the
+            // DetachItem takes the record out of the table's set, and AttachItem puts it in; the
             // two calls are the mirror of each other.
-            DataTable.AddToSet(item.Record as FS.FileEntry18);
+            DataTable.RemoveFromSet(item.Record as FS.FileEntry18);
         }
 
         public void AttachItem(ShareEntryChangeRecord item)
         {
-            DataTable.RemoveFromSet(item.Record as FS.FileEntry18);
+            DataTable.AddToSet(item.Record as FS.FileEntry18);
         }
 
         public IDocumentEntity[] GetDocuments()
