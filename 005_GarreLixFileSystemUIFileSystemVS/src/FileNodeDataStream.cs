@@ -871,15 +871,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		#region Item Reference Operations
 		public void DeleteItem(FileEntryViewModel item) {
 			if (!FileSystemSyncView.IsInitialized)
-				NodeDataSource.AddToSet(item.Entity as FileNode2);
-			else
-				StreamDataSource.AddToSet(item.Entity as FileInfoItem);
-		}
-		public void UndeleteItem(FileEntryViewModel item) {
-			if (!FileSystemSyncView.IsInitialized)
 				NodeDataSource.RemoveFromSet(item.Entity as FileNode2);
 			else
 				StreamDataSource.RemoveFromSet(item.Entity as FileInfoItem);
+		}
+		public void UndeleteItem(FileEntryViewModel item) {
+			if (!FileSystemSyncView.IsInitialized)
+				NodeDataSource.AddToSet(item.Entity as FileNode2);
+			else
+				StreamDataSource.AddToSet(item.Entity as FileInfoItem);
 		}
 		#endregion
 		
