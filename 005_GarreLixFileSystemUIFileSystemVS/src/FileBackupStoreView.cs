@@ -375,16 +375,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public void DeleteItem(FileItem8 item)
         {
             if (!FileSystemSyncView.IsInitialized)
-                FileStoreSource.AddToEntitySet(item.Entity as ItemDetail);
+                FileStoreSource.RemoveFromEntitySet(item.Entity as ItemDetail);
             else
-                DbStoreSource.AddToEntitySet(item.Entity as ItemTag);
+                DbStoreSource.RemoveFromEntitySet(item.Entity as ItemTag);
         }
         public void RestoreItem(FileItem8 item)
         {
             if (!FileSystemSyncView.IsInitialized)
-                FileStoreSource.RemoveFromEntitySet(item.Entity as ItemDetail);
+                FileStoreSource.AddToEntitySet(item.Entity as ItemDetail);
             else
-                DbStoreSource.RemoveFromEntitySet(item.Entity as ItemTag);
+                DbStoreSource.AddToEntitySet(item.Entity as ItemTag);
         }
         public IDocumentEntity[] GetDocuments()
         {
