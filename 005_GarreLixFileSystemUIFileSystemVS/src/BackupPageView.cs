@@ -2408,7 +2408,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                         if ((FileSystemSyncView.IsInitialized == false)) {
                             // A null link becomes the literal "null" and is not followed into the
                             // linked source.
-                            if ((((object)entity as Data.FileSystemVShellDB.ItemEntry).__926991476 == null)) {
+                            if ((((object)entity as EntryChangeArgs).__926991476 == null)) {
                                 isField = false;
                                 linkedText = "null";
                             }
@@ -2434,7 +2434,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                             }
                         }
                         else {
-                            if ((((object)entity as EntryChangeArgs).__926991476 == null)) {
+                            if ((((object)entity as Data.FileSystemVShellDB.ItemEntry).__926991476 == null)) {
                                 isField = false;
                                 linkedText = "null";
                             }
