@@ -502,10 +502,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			isValid = true;
 			if (count == 0) return 0;
-			if (count < 0 && !this.Dispatcher.CheckAccess())
-				return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return MovePagesLocked(count, out done); }));
-			// The lock serialises window moves between background loading and UI calls; page
-			// creation and appending are still sent to the dispatcher.
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there
+			// and a caller holding it never waits on the dispatcher.
+			if (!this.Dispatcher.CheckAccess())
+			{
+				bool done = true;
+				int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => MovePagesLocked(count, out done)));
+				isValid = done;
+				return moved;
+			}
 			lock (this)
 			{
 				if (count > 0)
