@@ -192,10 +192,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             available = true;
             if (count == 0) return 0;
-            if (count < 0 && !this.Dispatcher.CheckAccess())
-                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return LoadRange(count, out done); }));
-            // The lock on this keeps concurrent callers from interleaving fetches and window
-            // changes, because page loading can run off the UI thread.
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there
+            // and a caller holding it never waits on the dispatcher.
+            if (!this.Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => LoadRange(count, out done)));
+                available = done;
+                return moved;
+            }
             lock (this)
             {
                 if (count > 0)
@@ -365,8 +370,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private void AppendToWindow(int index, int count)
         {
-            // The window is changed on the dispatcher thread because FetchDbPages runs under the
-            // lock and may be on a worker thread.
+            // The window is bound to the UI, so it is changed on the dispatcher thread.
             if (!this.Dispatcher.CheckAccess())
             {
                 this.Dispatcher.Invoke(new AppendDispatchDelegate(AppendToWindow), index, count);
