@@ -325,6 +325,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             available = true;
             if (count == 0) return 0;
+            // As in LoadRange, the whole call runs on the dispatcher thread.
+            if (!this.Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => LoadWindow(count, out done)));
+                available = done;
+                return moved;
+            }
             lock (this)
             {
                 if (count > 0)
