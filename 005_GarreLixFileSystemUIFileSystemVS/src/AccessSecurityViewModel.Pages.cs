@@ -439,8 +439,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             success = true;
             if (count == 0) 
                 return 0;
-            if (count < 0 && !this.Dispatcher.CheckAccess())
-                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return LoadWindow(count, out done); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!this.Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => LoadWindow(count, out done)));
+                success = done;
+                return moved;
+            }
 
             //Для стабильной работы нужно, чтобы записью в буфер было монополизировано
             lock (this)
