@@ -427,8 +427,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int ShiftWindowLocked(int count, out bool loaded) {
 			loaded = true;
 			if (count == 0)return 0;
-			if (count < 0 && !Dispatcher.CheckAccess())
-				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!Dispatcher.CheckAccess()) {
+				bool done = true;
+				int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftWindowLocked(count, out done)));
+				loaded = done;
+				return moved;
+			}
 			int start;
 			int index;
 			lock (this) {
