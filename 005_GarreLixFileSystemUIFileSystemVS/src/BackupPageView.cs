@@ -1301,16 +1301,20 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
         
         /// <summary>
         /// Same window movement as ScrollVisiblePages, but it runs under a lock on this view and
-        /// uses the deferred FetchNextPages. It may run off the UI thread; the collection changes
-        /// go through the dispatcher.
+        /// uses the deferred FetchNextPages. It may be called off the UI thread; the call then runs
+        /// on the dispatcher.
         /// </summary>
         public int ScrollPagesLocked(int count, out bool ok) {
             ok = true;
             if ((count == 0)) {
                 return 0;
             }
-            if (count < 0 && !this.Dispatcher.CheckAccess()) {
-                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ScrollPagesLocked(count, out done); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!this.Dispatcher.CheckAccess()) {
+                bool done = true;
+                int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => ScrollPagesLocked(count, out done)));
+                ok = done;
+                return moved;
             }
             lock (this) {
                 int start;
