@@ -363,8 +363,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			canContinue = true;
 			if (count == 0)
 				return 0;
-			if (count < 0 && !Dispatcher.CheckAccess())
-				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!Dispatcher.CheckAccess())
+			{
+				bool done = true;
+				int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftWindowLocked(count, out done)));
+				canContinue = done;
+				return moved;
+			}
 
 			lock (this)
 			{
@@ -627,7 +633,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 					int u = 0;
 
 					// Pages are created and added on the dispatcher thread because this can run
-					// under the lock from a worker thread.
+					// on a worker thread.
 					FileListModel page = CreatePage();
 
 					if (!FileSystemSyncView.IsInitialized)
