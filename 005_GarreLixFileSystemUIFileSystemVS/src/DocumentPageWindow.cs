@@ -199,6 +199,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int Shift(int count, out bool loaded)
 		{
 			loaded = true;
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (owner != null && !owner.Dispatcher.CheckAccess())
+			{
+				bool done = true;
+				int moved = (int)owner.Dispatcher.Invoke(new Func<int>(() => Shift(count, out done)));
+				loaded = done;
+				return moved;
+			}
 			lock (this)
 			{
 				if (count == 0) return 0;
