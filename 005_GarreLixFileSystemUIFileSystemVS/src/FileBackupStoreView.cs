@@ -501,8 +501,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public int ShiftPagesLocked(int count, out bool hasMore)
         {
             hasMore = true;
-            if (count < 0 && !Dispatcher.CheckAccess())
-                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesLocked(count, out done); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftPagesLocked(count, out done)));
+                hasMore = done;
+                return moved;
+            }
             if (count == 0)
                 return 0;
             else
