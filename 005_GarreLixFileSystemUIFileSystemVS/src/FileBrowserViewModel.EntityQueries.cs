@@ -344,6 +344,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ok = true;
 
             if (delta == 0) return 0;
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftWindowSynced(delta, out done)));
+                ok = done;
+                return moved;
+            }
             else
             {
                 bool lockTaken = false;
