@@ -707,6 +707,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			success=(true);
 			if(count==0)return 0;
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!Dispatcher.CheckAccess())
+			{
+				bool done = true;
+				int moved = (int)Dispatcher.Invoke(new Func<int>(() => MovePagesSynchronized(count, out done)));
+				success = done;
+				return moved;
+			}
 			bool lockTaken=false;
 			try
 			{
