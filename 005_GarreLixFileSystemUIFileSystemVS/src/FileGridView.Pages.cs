@@ -301,8 +301,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             more = true;
             if (count == 0)
                 return 0;
-            if (count < 0 && !Dispatcher.CheckAccess())
-                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftWindowLocked(count, out done)));
+                more = done;
+                return moved;
+            }
             // The lock serializes window moves and deferred fetches between threads. Collection
             // changes still go through the dispatcher.
             lock (this)
@@ -496,8 +502,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 int count = 0;
                 // Pages are created and registered through the dispatcher because groups and the
-                // page objects are bound to the UI thread, while this method may run under the
-                // lock on another thread.
+                // page objects are bound to the UI thread, while this method may run on another
+                // thread.
                 SortableItemViewModel page = CreatePage();
                 IEnumerable<DataRecord4> result = DataTable.Execute(last, out more);
                 if (!more)
