@@ -538,8 +538,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             success = true;
 
             if (count == 0) return 0;
-            if (count < 0 && !this.Dispatcher.CheckAccess())
-                return (int)this.Dispatcher.Invoke(new System.Func<int>(() => { bool done; return ScrollSynchronized(count, out done); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!this.Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)this.Dispatcher.Invoke(new System.Func<int>(() => ScrollSynchronized(count, out done)));
+                success = done;
+                return moved;
+            }
 
             lock (this)
             {
