@@ -266,6 +266,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			succeeded = true;
 			if (count == 0) return 0;
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!Dispatcher.CheckAccess())
+			{
+				bool done = true;
+				int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftWindowLocked(count, out done)));
+				succeeded = done;
+				return moved;
+			}
 			lock (this)
 			{
 				if (count > 0)
