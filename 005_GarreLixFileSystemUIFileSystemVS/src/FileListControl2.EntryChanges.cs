@@ -719,6 +719,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 			if (count == 0)
 				return 0;
 
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!Dispatcher.CheckAccess()) {
+				bool done = true;
+				int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftPagesLocked(count, out done)));
+				completed = done;
+				return moved;
+			}
 			// This is the locked variant, so it uses TryProbePages. Changes to the window go
 			// through FillWindow on the dispatcher thread.
 			lock (this) {
