@@ -475,8 +475,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public int ScrollPagesSynchronized(int count, out bool succeeded)
         {
             succeeded = true;
-            if (count < 0 && !Dispatcher.CheckAccess())
-                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ScrollPagesSynchronized(count, out done); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)Dispatcher.Invoke(new Func<int>(() => ScrollPagesSynchronized(count, out done)));
+                succeeded = done;
+                return moved;
+            }
 
             // Scrolling is serialized on this instance. Reads and writes of secondaryItems go
             // through the dispatcher, because that collection is observable and bound to views.
