@@ -362,8 +362,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             if (offset == 0)
                 return 0;
-            if (offset < 0 && !this.Dispatcher.CheckAccess())
-                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowSynced(offset, out done); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!this.Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => ShiftWindowSynced(offset, out done)));
+                success = done;
+                return moved;
+            }
 
             // This version locks the view so concurrent callers do not page at the same time.
             // Collection changes go through the dispatcher helpers.
