@@ -489,8 +489,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public int ScrollPagesLocked(int pNumberItems, out bool isListed) {
 			isListed = true;
 			if (pNumberItems == 0) return 0;
-			if (pNumberItems < 0 && !this.Dispatcher.CheckAccess())
-				return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool listed; return ScrollPagesLocked(pNumberItems, out listed); }));
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!this.Dispatcher.CheckAccess())
+			{
+				bool done = true;
+				int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => ScrollPagesLocked(pNumberItems, out done)));
+				isListed = done;
+				return moved;
+			}
 			int start, finish;
 			lock (this)
 			{
