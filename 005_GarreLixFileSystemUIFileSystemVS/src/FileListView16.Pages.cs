@@ -692,8 +692,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			completed = true;
 			if (count == 0) return 0;
-			if (count < 0 && !Dispatcher.CheckAccess())
-				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!Dispatcher.CheckAccess())
+			{
+				bool done = true;
+				int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftWindowLocked(count, out done)));
+				completed = done;
+				return moved;
+			}
 
 			// The lock serializes window shifts, while the page list itself is read and changed on
 			// the dispatcher thread.
