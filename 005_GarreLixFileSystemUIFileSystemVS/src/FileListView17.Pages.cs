@@ -666,6 +666,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((count == 0)) {
                 return 0;
             }
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!Dispatcher.CheckAccess()) {
+                bool done = true;
+                int moved = (int)Dispatcher.Invoke(new Func<int>(() => MovePagesLocked(count, out done)));
+                succeeded = done;
+                return moved;
+            }
             System.Int32 start;
             Int32 shift;
             System.Int32 index;
@@ -679,8 +686,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
                     while (((((start + count) > pages.Count) 
                                 && !exhausted) 
                                 && succeeded)) {
-                        // This loader runs off the UI thread under the lock. UI-bound work is
-                        // marshalled by CreatePage, AddPage and AppendPages.
+                        // This loader runs under the lock. UI-bound work is marshalled by
+                        // CreatePage, AddPage and AppendPages.
                         exhausted = (TryLoadNextPageRecords(out succeeded) == false);
                     }
                     if ((succeeded == false)) {
