@@ -572,8 +572,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			
 			if (count == 0)
 				return 0;
-			if (count < 0 && !base.Dispatcher.CheckAccess())
-				return (int)base.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowSynchronized(count, out done); }));
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!base.Dispatcher.CheckAccess())
+			{
+				bool done = true;
+				int moved = (int)base.Dispatcher.Invoke(new Func<int>(() => ShiftWindowSynchronized(count, out done)));
+				mustContinue = done;
+				return moved;
+			}
 				
 			// Locks the instance so concurrent window shifts do not interleave page loads and
 			// window edits; the collection work itself runs on the dispatcher through
