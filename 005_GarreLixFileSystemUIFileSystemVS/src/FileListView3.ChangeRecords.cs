@@ -1009,9 +1009,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 return 0;
             }
-            if (count < 0 && !this.Dispatcher.CheckAccess())
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!this.Dispatcher.CheckAccess())
             {
-                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(count, out done); }));
+                bool done = true;
+                int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => ShiftWindowLocked(count, out done)));
+                succeeded = done;
+                return moved;
             }
             // Same window logic as ShiftWindow, held under a lock on this instance. Here pages are
             // loaded with TryLoadPages and the window is filled on the dispatcher thread.
