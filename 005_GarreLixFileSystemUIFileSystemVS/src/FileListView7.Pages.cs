@@ -752,6 +752,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// </summary>
         public int MovePagesLocked(int count, out bool succeeded)
         {
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!this.Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => MovePagesLocked(count, out done)));
+                succeeded = done;
+                return moved;
+            }
             FileListView7 lockTarget = null;
             bool lockTaken = false;
             try
