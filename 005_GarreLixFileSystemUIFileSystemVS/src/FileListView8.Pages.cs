@@ -773,9 +773,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ok=true;
 			if(offset == 0) return 0;
 			int start,i;
-			if(offset < 0 && !this.Dispatcher.CheckAccess())
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!this.Dispatcher.CheckAccess())
 			{
-				return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool shiftedOk; return ShiftPageWindow(offset,out shiftedOk); }));
+				bool done = true;
+				int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => ShiftPageWindow(offset, out done)));
+				ok = done;
+				return moved;
 			}
 			// The lock makes concurrent shifts on this instance run one at a time; the list
 			// changes themselves are sent to the UI thread.
