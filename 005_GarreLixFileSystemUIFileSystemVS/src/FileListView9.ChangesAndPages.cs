@@ -581,13 +581,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
 				return 0;
 			}
-			if (count < 0 && !Dispatcher.CheckAccess())
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!Dispatcher.CheckAccess())
 			{
-				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return LoadRange(count, out done); }));
+				bool done = true;
+				int moved = (int)Dispatcher.Invoke(new Func<int>(() => LoadRange(count, out done)));
+				loaded = done;
+				return moved;
 			}
 
-			// Paging state is changed under a lock; helpers marshal to the dispatcher with Invoke,
-			// so the UI thread must not wait on this lock.
+			// Paging state is changed under a lock.
 			lock (this)
 			{
 				if (count > 0)
