@@ -294,8 +294,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
          ok = true;
          if (count == 0)
             return 0;
-         if (count < 0 && !this.Dispatcher.CheckAccess())
-            return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return MoveLoadedWindow(count, out done); }));
+         // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+         if (!this.Dispatcher.CheckAccess())
+         {
+            bool done = true;
+            int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => MoveLoadedWindow(count, out done)));
+            ok = done;
+            return moved;
+         }
          // The lock serialises window moves on this instance. Collection changes still run on the
          // dispatcher through InsertPages.
          lock (this)
