@@ -317,11 +317,15 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             success = true;
             if (offset == 0)
                 return 0;
-            if (offset < 0 && !this.Dispatcher.CheckAccess())
-                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return MoveWindowSynchronized(offset, out done); }));
-            // The lock serialises window moves on this instance, but the dispatcher calls inside
-            // it block until the UI thread runs them, so the UI thread must never wait on this
-            // lock.
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!this.Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => MoveWindowSynchronized(offset, out done)));
+                success = done;
+                return moved;
+            }
+            // The lock serialises window moves on this instance.
             lock (this)
             {
                 if (offset > 0)
