@@ -494,10 +494,16 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             success = true;
             if (offset == 0)
                 return 0;
-            if (offset < 0 && !Dispatcher.CheckAccess())
-                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowSynchronized(offset, out done); }));
-            // The lock serialises window shifts from background threads; the collection changes
-            // themselves are sent to the UI thread through AppendPages.
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftWindowSynchronized(offset, out done)));
+                success = done;
+                return moved;
+            }
+            // The lock serialises window shifts; the collection changes themselves go through
+            // AppendPages.
             lock (this)
             {
                 if (offset > 0)
