@@ -398,8 +398,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             if (count == 0)
                 return 0;
-            if (count < 0 && !Dispatcher.CheckAccess())
-                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesSynchronized(count, out done); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftPagesSynchronized(count, out done)));
+                success = done;
+                return moved;
+            }
 
             int start, index;
 
