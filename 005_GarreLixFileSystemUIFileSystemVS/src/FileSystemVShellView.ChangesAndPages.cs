@@ -1123,8 +1123,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             succeeded = true;
             if(count == 0)
                 return 0;
-            if (count < 0 && !Dispatcher.CheckAccess())
-                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return LoadRange(count, out done); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)Dispatcher.Invoke(new Func<int>(() => LoadRange(count, out done)));
+                succeeded = done;
+                return moved;
+            }
 
             // The lock serializes loading and window changes for callers on different threads. The
             // list updates themselves are sent to the dispatcher.
