@@ -1033,8 +1033,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             ok = true;
             if (count == 0)
                 return 0;
-            if (count < 0 && !Dispatcher.CheckAccess())
-                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowSynchronized(count, out done); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftWindowSynchronized(count, out done)));
+                ok = done;
+                return moved;
+            }
             // Locks so concurrent callers cannot interleave loading and the window update.
             lock (this)
             {
