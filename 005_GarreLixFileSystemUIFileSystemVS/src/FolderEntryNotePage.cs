@@ -1092,8 +1092,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public int ShiftWindowLocked(System.Int32 delta, out System.Boolean success) {
 			success = true;
 			if (delta == 0) return 0;
-			if (delta < 0 && !this.Dispatcher.CheckAccess())
-				return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(delta, out done); }));
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!this.Dispatcher.CheckAccess()) {
+				bool done = true;
+				int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => ShiftWindowLocked(delta, out done)));
+				success = done;
+				return moved;
+			}
 			// The same window move, under a lock on this instance, using stub pages. Work that
 			// touches the observable collections is sent to the dispatcher thread.
 			lock (this) {
