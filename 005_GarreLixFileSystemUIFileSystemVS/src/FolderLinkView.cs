@@ -855,8 +855,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             ok = true;
             if (count == 0) return 0;
-            if (count < 0 && !Dispatcher.CheckAccess())
-                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesLocked(count, out done); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftPagesLocked(count, out done)));
+                ok = done;
+                return moved;
+            }
 
             // Locks on this instance so that concurrent shifts do not interleave. Page creation
             // and appending still run through the Dispatcher.
