@@ -1228,6 +1228,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
             if (offset == 0) return 0;
 
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftPagesLocked(offset, out done)));
+                success = done;
+                return moved;
+            }
             // The lock makes calls that shift the window on this instance run one at a time.
             // Collection changes are still passed to the dispatcher thread by the helpers it
             // calls.
@@ -1278,7 +1286,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             if (!Dispatcher.CheckAccess()) // CheckAccess returns true if you're on the dispatcher thread
             {
                 // Each step that changes the UI collections is sent to the dispatcher thread like
-                // this one. That is what lets ShiftPagesLocked run from a worker thread.
+                // this one. That is what lets the paging run from a worker thread.
                 return (int)Dispatcher.Invoke(new PageIndexGetter(GetNextPageIndex));
             }
 
@@ -1519,8 +1527,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 }
 
                 // AppendPage has to run on the dispatcher thread because it changes the observable
-                // pages collection. This method itself may run on a worker thread, which is why
-                // ShiftPagesLocked uses it.
+                // pages collection. This method itself may run on a worker thread.
                 AppendPage(page);
 
                 page.Options = last;
