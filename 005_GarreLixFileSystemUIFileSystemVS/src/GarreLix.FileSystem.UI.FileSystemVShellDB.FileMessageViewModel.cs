@@ -564,6 +564,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
             if ((count == 0)) {
                 return 0;
             }
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!this.Dispatcher.CheckAccess()) {
+                bool done = true;
+                int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => MovePagesLocked(count, out done)));
+                ok = done;
+                return moved;
+            }
             bool lockTaken = false;
             try {
                 // The ref lockTaken form means Exit runs only if the lock was really taken, even
