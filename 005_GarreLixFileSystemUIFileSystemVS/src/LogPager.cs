@@ -1488,9 +1488,13 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 return 0;
             }
-            if (offset < 0 && !this.Dispatcher.CheckAccess())
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!this.Dispatcher.CheckAccess())
             {
-                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftWindowLocked(offset, out done); }));
+                bool done = true;
+                int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => ShiftWindowLocked(offset, out done)));
+                ok = done;
+                return moved;
             }
 
             lock (this)
