@@ -268,8 +268,13 @@ Moves the cached page window under a lock, creating page placeholders as needed.
 			ok = true;
 			if (count == 0)
 				return 0;
-			if (count < 0 && !Dispatcher.CheckAccess())
-				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesLocked(count, out done); }));
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!Dispatcher.CheckAccess()) {
+				bool done = true;
+				int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftPagesLocked(count, out done)));
+				ok = done;
+				return moved;
+			}
 			// The lock serializes moves of the window. Work that touches the bound collections is
 			// still marshalled to the dispatcher by the helpers.
 			lock (this) {
