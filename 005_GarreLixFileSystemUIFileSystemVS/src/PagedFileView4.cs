@@ -1003,8 +1003,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			ok = true;
 			if (count == 0) return 0;
-			if (count < 0 && !Dispatcher.CheckAccess())
-				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesLocked(count, out done); }));
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!Dispatcher.CheckAccess())
+			{
+				bool done = true;
+				int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftPagesLocked(count, out done)));
+				ok = done;
+				return moved;
+			}
 			lock (this)
 			{
 				if (count > 0)
