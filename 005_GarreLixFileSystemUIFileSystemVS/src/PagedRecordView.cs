@@ -774,8 +774,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             succeeded = true;
             if (count == 0)
                 return 0;
-            if (count < 0 && !Dispatcher.CheckAccess())
-                return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return MovePagesLocked(count, out done); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)Dispatcher.Invoke(new Func<int>(() => MovePagesLocked(count, out done)));
+                succeeded = done;
+                return moved;
+            }
             // Locks on this object for the whole move. The list changes themselves are marshalled
             // to the dispatcher by AppendLoadedPages and RegisterPage.
             lock (this)
