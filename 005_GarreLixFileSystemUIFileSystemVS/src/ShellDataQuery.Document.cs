@@ -618,8 +618,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		{
 			isReady = true;
 			if (count == 0) return 0;
-			if (count < 0 && !Dispatcher.CheckAccess())
-				return (int)Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPages(count, out done); }));
+			// Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+			if (!Dispatcher.CheckAccess())
+			{
+				bool done = true;
+				int moved = (int)Dispatcher.Invoke(new Func<int>(() => ShiftPages(count, out done)));
+				isReady = done;
+				return moved;
+			}
 			lock (this)
 			{
 				if (count > 0)
