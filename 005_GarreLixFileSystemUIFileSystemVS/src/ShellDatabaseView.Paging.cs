@@ -542,8 +542,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         public int ShiftPagesLocked(int count, out bool success)
         {
             success = true;
-            if (count < 0 && !this.Dispatcher.CheckAccess())
-                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool moved; return ShiftPagesLocked(count, out moved); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!this.Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => ShiftPagesLocked(count, out done)));
+                success = done;
+                return moved;
+            }
             // The lock serialises the paging done in GetLoadedPages on this instance. The
             // UI-touching steps still run on the dispatcher through NextPageIndex and
             // AppendVisible.
