@@ -416,11 +416,17 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             succeeded = true;
             if (count == 0) return 0;
-            if (count < 0 && !this.Dispatcher.CheckAccess())
-                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return ShiftPagesLocked(count, out done); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!this.Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => ShiftPagesLocked(count, out done)));
+                succeeded = done;
+                return moved;
+            }
 
-            // This locked form is for callers off the UI thread, and the UI-bound steps are handed
-            // to the dispatcher.
+            // This locked form also serves callers off the UI thread, whose calls run on the
+            // dispatcher.
             lock (this) {
                 int start;
                 if (count > 0) {
