@@ -1134,8 +1134,14 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             succeeded = true;
 
             if (count == 0) return 0;
-            if (count < 0 && !this.Dispatcher.CheckAccess())
-                return (int)this.Dispatcher.Invoke(new Func<int>(() => { bool done; return MovePagesLocked(count, out done); }));
+            // Off the dispatcher thread the whole call runs on it, so the lock is only taken there.
+            if (!this.Dispatcher.CheckAccess())
+            {
+                bool done = true;
+                int moved = (int)this.Dispatcher.Invoke(new Func<int>(() => MovePagesLocked(count, out done)));
+                succeeded = done;
+                return moved;
+            }
 
             lock (this)
             {
