@@ -1769,7 +1769,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
             {
                 int count = 0;
                 // The page is created through the dispatcher because this method can run off the
-                // UI thread under ShiftWindowLocked.
+                // UI thread, from GetAllPages.
                 SortableFileList3 page = CreatePage();
                 if ((FileSystemSyncView.IsInitialized == false))
                 {

@@ -1364,7 +1364,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         /// <summary>
         /// This variant creates pages without items. It stores the page query and the last entity
         /// so AddPage can fill the page later. Page creation and appending go through the
-        /// dispatcher, which allows the method to run under the lock in MovePagesLocked.
+        /// dispatcher, so the method can also run off the UI thread, from GetAllPages.
         /// </summary>
         private bool LoadNextPageStubs(out bool succeeded)
         {
