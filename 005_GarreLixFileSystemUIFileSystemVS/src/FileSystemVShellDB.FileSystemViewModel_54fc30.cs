@@ -929,10 +929,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// again once the load finishes, so it is set only while a load started here is
 				// running.
 				dispatcher = uiDispatcher;
-                // The load runs through Action.BeginInvoke on a thread-pool thread; the callback
-                // receives the IAsyncResult of that delegate, and the caller's state is passed
-                // through unchanged.
-                return new Action(() =>
+                // Action.BeginInvoke starts a thread-pool thread, which hands the whole reset and
+                // load to the UI dispatcher, so they never run beside UI-thread reads of
+                // AccessSecurities or LoadPage; the callback receives the IAsyncResult of that
+                // delegate, and the caller's state is passed through unchanged.
+                return new Action(() => uiDispatcher.Invoke(new Action(() =>
                     {
 				// The cached page model and the source's access-rule list are dropped first, so
 				// the LoadPage call below builds a new model instead of returning early on the old
@@ -949,7 +950,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				// with a null cache LoadPage still loads.
 				LoadPage(pageWindow, itemsPerPage, false);
 				dispatcher = null;
-                    }).BeginInvoke(callback, state);
+                    }))).BeginInvoke(callback, state);
 			}
 		}
 	}
