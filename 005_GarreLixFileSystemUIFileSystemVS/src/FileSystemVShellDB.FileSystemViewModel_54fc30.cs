@@ -525,7 +525,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			{
                 // This uses the same cache rule, keyed by Caption. Parent is also what GetPath
                 // walks.
-                if (parentCache != null && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)parentCache.Source).IsModified)
+                if (parentCache != null && parentCache.Source != null && !((GarreLix.FileSystem.Data.FileSystemVShellDB.RecordBase)parentCache.Source).IsModified)
                     return parentCache;
                 else
                 {
