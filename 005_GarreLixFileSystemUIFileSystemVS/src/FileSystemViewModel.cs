@@ -337,7 +337,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				
 				// Unsubscribe from the old record before swapping, so it stops driving this model.
 				if (entity != null && (value == null || (!FileSystemSyncView.IsInitialized ? value is GarreLix.FileSystem.Data.FileSystemVShellDB.FileRecord25 : value is GarreLix.FileSystem.Data.FileSystemVShellDB.CacheItem))) entity.PropertyChanged -= _delChanged;
-				if (value == null) entity = null;
+				if (value == null) { entity = null; BindEntity(entity); }
 				
 				// Only the record type that matches the sync mode is accepted. Create and
 				// PushToEntity make the same choice and must stay in step with this.

@@ -10,6 +10,19 @@ namespace GarreLix.Tests
    [Collection("data context")]
    public class FileSystemViewModelTests
    {
+      // Releasing the record (Source = null) clears the values the model showed from it.
+      [WpfFact]
+      public void ReleasingTheRecordClearsItsValues()
+      {
+	 FileSystemSyncView.IsInitialized = false;
+	 var model = new FileSystemViewModel(new FileRecord25 { Name = "a" });
+	 Assert.Equal("a", model.Name);
+
+	 model.Source = null;
+	 Assert.Null(model.Source);
+	 Assert.Null(model.Name);
+      }
+
       // A child whose cached parent model has released its record finds its parent again by key
       // (none here) instead of reading the released record.
       [WpfFact]
