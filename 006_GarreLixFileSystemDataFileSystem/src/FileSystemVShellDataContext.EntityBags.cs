@@ -125,6 +125,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					try
 					{
 						System.Threading.Monitor.Enter(FolderLock, ref lockTaken);
+						if (FolderLoaded2) return FolderSiteBag;
 						// The flag is set before loading starts. A read of Folders made during
 						// LoadAttachments on the same thread re-enters the monitor and skips loading a
 						// second time. If loading throws, the flag stays true and no retry happens

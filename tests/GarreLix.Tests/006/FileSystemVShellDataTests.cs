@@ -1,9 +1,12 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Threading;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using Xunit;
 
@@ -161,6 +164,34 @@ namespace GarreLix.Tests
 	 ((IList)Get(role, "FolderEntries")).Add(entry);
 
 	 Assert.Same(role, Get(entry, "RoleRef"));
+      }
+
+      static int loads;
+
+      // Two threads read a lazily loaded bag for the first time together: both pass the loaded check while the
+      // test holds the bag's lock, then the lock is let go. The bag is to be loaded once.
+      static int LoadsOfTwoFirstReaders(string property, string lockField)
+      {
+	 object context = NewContext(new RecordingConnection());
+	 object gate = typeof(FileSystemVShellDataContext).GetField(lockField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(context);
+	 loads = 0;
+	 var readers = new[] { new Thread(() => Get(context, property)), new Thread(() => Get(context, property)) };
+	 lock (gate)
+	 {
+	    foreach (var reader in readers) reader.Start();
+	    Assert.True(SpinWait.SpinUntil(() => readers.All(r => (r.ThreadState & ThreadState.WaitSleepJoin) != 0), 10000));
+	 }
+	 foreach (var reader in readers) Assert.True(reader.Join(10000));
+	 return loads;
+      }
+
+      [Fact]
+      public void FoldersReadByTwoThreadsAtOnceAreLoadedOnce()
+      {
+	 EntityRecord294 count = (ConcurrentBag<RemoteSite> bag, List<RemoteSite> changes, ref HandlingResult state) => Interlocked.Increment(ref loads);
+	 FileSystemVShellDataContext.StreamChanged2 += count;
+	 try { Assert.Equal(1, LoadsOfTwoFirstReaders("Folders", "FolderLock")); }
+	 finally { FileSystemVShellDataContext.StreamChanged2 -= count; }
       }
 
       [Fact]
