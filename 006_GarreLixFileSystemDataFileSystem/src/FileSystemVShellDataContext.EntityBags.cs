@@ -556,6 +556,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
 					try
 					{
 						System.Threading.Monitor.Enter(VolumeLock, ref lockTaken);
+						if (VolumeLoaded) return VolumeBag;
 						VolumeLoaded = true;
 						this.LoadTableRecord04s(VolumeBag);
 					}

@@ -195,6 +195,15 @@ namespace GarreLix.Tests
       }
 
       [Fact]
+      public void VolumesReadByTwoThreadsAtOnceAreLoadedOnce()
+      {
+	 AlertRaisedHandler count = (ConcurrentBag<SecuritySystem2> bag, List<SecuritySystem2> changes, ref HandlingResult state) => Interlocked.Increment(ref loads);
+	 FileSystemVShellDataContext.AlertRaised += count;
+	 try { Assert.Equal(1, LoadsOfTwoFirstReaders("Volumes", "VolumeLock")); }
+	 finally { FileSystemVShellDataContext.AlertRaised -= count; }
+      }
+
+      [Fact]
       public void KeyOfANoteWithoutItsParentLoadedCanBeChangedAgain()
       {
 	 var note = new FileNote();
