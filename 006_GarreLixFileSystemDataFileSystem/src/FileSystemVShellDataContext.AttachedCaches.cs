@@ -159,12 +159,11 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 {
                     lock (userLock)
                     {
+                        if (userLoaded) return userItems;
                         // The flag is set before the load runs. If the load throws, the cache
                         // still reads as loaded and will not retry until a null assignment resets
                         // it.
                         userLoaded = true;
-                        // The flag is tested outside the lock and not re-tested inside it. Two
-                        // first readers can both reach this call and load the same bag twice.
                         LoadGroupRecords(userItems);
                     }
                 }
@@ -808,6 +807,7 @@ namespace GarreLix.FileSystem.Data.FileSystemVShellDB
                 {
                     lock (changeLock)
                     {
+                        if (changeLoaded) return changeItems;
                         changeLoaded = true;
                         // The flag is set first, so a failed load leaves the cache empty but
                         // marked as loaded.

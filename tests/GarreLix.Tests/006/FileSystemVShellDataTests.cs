@@ -204,6 +204,24 @@ namespace GarreLix.Tests
       }
 
       [Fact]
+      public void UserCacheReadByTwoThreadsAtOnceIsLoadedOnce()
+      {
+	 EntityRecord213 count = (ConcurrentBag<FileSystemFolder> bag, List<FileSystemFolder> changes, ref HandlingResult state) => Interlocked.Increment(ref loads);
+	 FileSystemVShellDataContext.SessionEnded3 += count;
+	 try { Assert.Equal(1, LoadsOfTwoFirstReaders("UserCache", "QueryRow41Lock")); }
+	 finally { FileSystemVShellDataContext.SessionEnded3 -= count; }
+      }
+
+      [Fact]
+      public void ChangeCacheReadByTwoThreadsAtOnceIsLoadedOnce()
+      {
+	 EntityRecord276 count = (ConcurrentBag<FolderRoot2> bag, List<FolderRoot2> changes, ref HandlingResult state) => Interlocked.Increment(ref loads);
+	 FileSystemVShellDataContext.FolderChanged2 += count;
+	 try { Assert.Equal(1, LoadsOfTwoFirstReaders("ChangeCache", "ChangeRecordLock")); }
+	 finally { FileSystemVShellDataContext.FolderChanged2 -= count; }
+      }
+
+      [Fact]
       public void KeyOfANoteWithoutItsParentLoadedCanBeChangedAgain()
       {
 	 var note = new FileNote();
