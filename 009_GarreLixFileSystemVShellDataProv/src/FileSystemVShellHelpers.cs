@@ -172,9 +172,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static string Path(this Domain data, string separator)
         {
             var path = data.Name;
-            for (var parent = data.Reference; parent != null; parent = parent.Reference)
+            for (var parent = data._parentDomain; parent != null; parent = parent._parentDomain)
             {
-                // Segments are prepended walking up the References. For example, a domain "c"
+                // Segments are prepended walking up the parent domains. For example, a domain "c"
                 // under "b" under "a" with separator "/" gives "a/b/c".
                 path = parent.Name + separator + path;
             }
@@ -183,11 +183,12 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static DataItem Store(this Domain data)
         {
-            for (var dir = data; dir != null; dir = dir.Reference)
+            for (var dir = data; dir != null; dir = dir._parentDomain)
             {
-                // This returns the StoreXml of the nearest domain, starting with itself, that has
-                // one. It is null if no ancestor has a store.
-                if (dir.StoreXml != null) return dir.StoreXml;
+                // This returns the store of the nearest domain, starting with itself, that has
+                // one (the top domain of a store, as GetOrCreateDomainChain reads it). It is null
+                // if no ancestor has a store.
+                if (dir._store != null) return dir._store;
             }
             return null;
         }

@@ -1,0 +1,49 @@
+using System;
+using System.Xml;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+using GarreLix.FileSystem.VShell;
+using GarreLix.FileSystem.VShell.DataProviders;
+using GarreLix.Resources.Encoders;
+using Xunit;
+
+namespace GarreLix.Tests
+{
+   // An account's password and note are kept encoded in its areas (the data node of each account element of a
+   // security store, as SaveEntries writes it); Synchronize reads them back from the area the account is
+   // authorized through. The area's domain is a subdomain of a store's top domain, as GetOrCreateDomainChain reads
+   // them (the store on the top domain only). The test project does not reference System.Data.Linq: the account's
+   // areas are added by name.
+   [Collection("data context")]
+   public class AccountSyncTests
+   {
+      const string Stored = "<dataroot><usersec password=\"stored secret\"></usersec><note><![CDATA[stored note]]></note></dataroot>";
+      readonly DataItem store = new DataItem { StoreId = Guid.NewGuid().ToString(), Name = "store", IsActive = true, IsEnabled = true };
+      readonly Domain top, sub;
+
+      public AccountSyncTests()
+      {
+         top = new Domain { Id = Guid.NewGuid().ToString(), Name = "top", UserName = "user", _store = store };
+         sub = new Domain { Id = Guid.NewGuid().ToString(), Name = "sub", UserName = "user", _parentDomain = top };
+      }
+
+      AccountEntity Account(string encoding, string data, out XmlNode dataNode)
+      {
+         XmlDocument document = new XmlDocument();
+         document.LoadXml("<account id='a1' refId='acc' available='true'><data>" + data + "</data></account>");
+         AccountRecord area = new AccountRecord { Id = "a1", Owner = encoding, Visible = true, Domain = sub };
+         area.SetXmlNode(document.DocumentElement);
+         AccountEntity account = new AccountEntity { Id = "acc" };
+         object areas = typeof(AccountEntity).GetProperty("AccountRecords").GetValue(account, null);
+         areas.GetType().GetMethod("Add").Invoke(areas, new object[] { area });
+         dataNode = document.DocumentElement.SelectSingleNode("data");
+         return account;
+      }
+
+      [Fact]
+      public void ADomainsStoreIsItsTopDomainsStore()
+      {
+         Assert.Same(store, sub.Store());
+         Assert.Equal("top/sub", sub.Path("/"));
+      }
+   }
+}
