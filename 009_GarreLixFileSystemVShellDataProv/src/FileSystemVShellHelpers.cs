@@ -312,22 +312,16 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                         if (sec == null)
                             return false;
 
-                        string encData = null;
-                        data = "<dataroot>\r\n   <usersec password=\"abc\"></usersec>\r\n   <note></note>\r\n</dataroot>";
-                        new Base64AesGzipUtf8Encoder().Encode(sec, data, out encData);
-                        accessArea.EncryptedData = encData;
+                        // The area's stored data (its data node, as SaveEntries writes it) is
+                        // decoded into data, which is parsed below.
+                        accessArea.EncryptedData = accessArea.GetXmlNode().SelectSingleNode("data").InnerText.Trim();
                         var dec = new Base64AesGzipUtf8Decoder();
-                        // The template is encoded into EncryptedData and then decoded back into
-                        // data. From here on, data holds the decoded text, which is parsed below.
                         dec.Decode(sec, accessArea.EncryptedData, out data);
 
                     }
                     else if (accessArea.Owner == AccessLevel.EncodingType.AccountDefault.ToString())
                     {
-                        string encData = null;
-                        data = "<dataroot>\r\n   <usersec password=\"abc\"></usersec>\r\n   <note></note>\r\n</dataroot>";
-                        new Base64GzipUtf8Encoder().Encode(null, data, out encData);
-                        accessArea.EncryptedData = encData;
+                        accessArea.EncryptedData = accessArea.GetXmlNode().SelectSingleNode("data").InnerText.Trim();
                         var dec = new Base64GzipUtf8Decoder();
                         dec.Decode(null, accessArea.EncryptedData, out data);
                     }

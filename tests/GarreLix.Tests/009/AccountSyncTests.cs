@@ -45,5 +45,20 @@ namespace GarreLix.Tests
          Assert.Same(store, sub.Store());
          Assert.Equal("top/sub", sub.Path("/"));
       }
+
+      [Fact]
+      public void SynchronizeReadsTheStoredPasswordAndNote()
+      {
+         string encoded;
+         new Base64GzipUtf8Encoder().Encode(null, Stored, out encoded);
+         XmlNode data;
+         AccountEntity account = Account(AccessLevel.EncodingType.AccountDefault.ToString(), encoded, out data);
+
+         Assert.True(account.Synchronize());
+         Assert.True(account.IsAuthorized);
+         Assert.Equal("stored secret", account.Password);
+         Assert.Equal("stored note", account.Note);
+         Assert.Equal(encoded, data.InnerText);
+      }
    }
 }
