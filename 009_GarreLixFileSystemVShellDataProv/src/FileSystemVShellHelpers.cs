@@ -304,10 +304,11 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     string data = "";
                     if (accessArea.Owner == AccessLevel.EncodingType.Windows.ToString())
                     {
-                        var dir = root.Domains.Where(r => r.Id == name).Single();
+                        var dir = accessArea.Domain;
                         string psw;
-                        // A Windows-owned area needs a live session for the chosen domain. Without
-                        // one, synchronization fails and the root stays unauthorized.
+                        // A Windows-owned area needs a live session for its domain (the one
+                        // SaveEntries encodes it with). Without one, synchronization fails and the
+                        // root stays unauthorized.
                         var sec = dir.GetSession(out psw);
                         if (sec == null)
                             return false;

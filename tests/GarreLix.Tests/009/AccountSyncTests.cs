@@ -60,5 +60,29 @@ namespace GarreLix.Tests
          Assert.Equal("stored note", account.Note);
          Assert.Equal(encoded, data.InnerText);
       }
+
+      // A Windows-encoded area is decoded with its domain's session (the password the user gives for the domain).
+      [Fact]
+      public void SynchronizeDecodesAWindowsAreaWithItsDomainsSession()
+      {
+         string encoded;
+         new Base64AesGzipUtf8Encoder().Encode(new AuthResult("user", "domain password"), Stored, out encoded);
+         XmlNode data;
+         AccountEntity account = Account(AccessLevel.EncodingType.Windows.ToString(), encoded, out data);
+         AuthenticationRequestHandler oldRequest = FileSystemContextBase.AuthRequest;
+         FileSystemContextBase.AuthRequest = request => { request.Password = "domain password"; request.Status = AuthStatus.AuthSuccess; };
+         try
+         {
+            Assert.True(account.Synchronize());
+            Assert.Equal("stored secret", account.Password);
+            Assert.Equal("stored note", account.Note);
+            Assert.Equal(encoded, data.InnerText);
+         }
+         finally
+         {
+            FileSystemContextBase.AuthRequest = oldRequest;
+            DataContext.CachedDocuments.Remove(sub.Id);
+         }
+      }
    }
 }
