@@ -228,9 +228,10 @@ namespace GarreLix.FileSystem.VShell
         public static Models.ShellCategory RemoteDomainCategory = null;
         public static Models.DispatchedOperation CategoryFolders = null;
 
+        private static Models.ShellCategory defaultNode = null;
         public static Models.ShellCategory DefaultNode
         {
-            get { return DefaultNode; }
+            get { return defaultNode; }
         }
 
         public static Models.ShellItemViewModel ActiveViewModel = null;
