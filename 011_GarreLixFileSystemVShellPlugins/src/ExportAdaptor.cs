@@ -92,10 +92,15 @@ namespace GarreLix.FileSystem.VShell.Plugins
             foreach (var iter in Jobs.OrderBy(d => d.Order))
             {
                 // ProcID must match exactly one probed processor type; SingleOrDefault throws when
-                // there is more than one.
+                // there is more than one, and none stops setup with an error naming the ID.
                 var handler = (from a in HandlerImplAssbs.SelectMany(a => a.Descriptors, (a, t) => new { a, t })
                                where a.t.ID == iter.ProcID && a.t.RemoteInstance is IVShellFileNodeProcessor
                                select a.t.RemoteInstance as IVShellFileNodeProcessor).SingleOrDefault();                
+                if (handler == null)
+                {
+                    ErrorMsg = string.Format(Properties.Resources.ProcessorNotFoundFmt, iter.ProcID);
+                    return false;
+                }
 
                 handler.ID = iter.ProcID;
                 handler.ErrorMsg = null;

@@ -44,6 +44,12 @@ namespace GarreLix.FileSystem.VShell.Plugins.Properties {
             get {
                 return ResourceManager.GetString("ContextExprErrorFmt", resourceCulture);
             }
+        }
+        
+        internal static string ProcessorNotFoundFmt {
+            get {
+                return ResourceManager.GetString("ProcessorNotFoundFmt", resourceCulture);
+            }
         }        
     }
 }

@@ -123,6 +123,20 @@ public class Rejecter : MarshalByRefObject, IVShellFileNodeProcessor
 	 finally { AppDomain.Unload(host); }
       }
 
+      // A job whose processor was not probed (or whose plug-in is gone) stops setup with the processor's ID.
+      [Fact]
+      public void JobForNoProbedProcessorStopsSetupWithItsId()
+      {
+	 AppDomain host; string procId;
+	 ExportAdaptor adaptor = StartAdaptor(out host, out procId);
+	 try
+	 {
+	    Assert.False(adaptor.SetupProcessing(null, "s1", "", Job("no such processor", "")));
+	    Assert.Contains("no such processor", adaptor.ErrorMsg);
+	 }
+	 finally { AppDomain.Unload(host); }
+      }
+
       [Fact]
       public void ThrowingProcessorMarksTheBatchFailedWithTheException()
       {
