@@ -139,7 +139,7 @@ namespace Galrilix.Network.Emails
                                 if (allow.HasValue)
                                 {
                                     if (allow.Value)
-                                        mailbox.SettingsId = mailbox.SettingsId;
+                                        mailbox.SettingsId = mailbox.DomainName;
                                     else
                                         mailbox.SettingsId = null;
                                 }
