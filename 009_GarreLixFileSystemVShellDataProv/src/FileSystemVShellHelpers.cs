@@ -415,7 +415,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static void SaveEntries(this AccountEntity root, string name)
         {
             string psw = null;
-            string header = "<dataroot>\r\n   <usersec password=\"" + SecurityElement.Escape(root.Password) + "\"></usersec>\r\n   <note>" + root.Note + "</note>\r\n</dataroot>";
+            string header = "<dataroot>\r\n   <usersec password=\"" + SecurityElement.Escape(root.Password) + "\"></usersec>\r\n   <note><![CDATA[" + root.Note + "]]></note>\r\n</dataroot>";
             string Data = null;
             foreach (var security_area in root.AccountRecords.Where(d => (name == null || d.Id == name) && d.Visible))
             {

@@ -61,6 +61,34 @@ namespace GarreLix.Tests
          Assert.Equal(encoded, data.InnerText);
       }
 
+      // What SaveEntries writes into an area, Synchronize reads back.
+      [Fact]
+      public void SavedPasswordAndNoteAreReadBack()
+      {
+         XmlNode data;
+         AccountEntity account = Account(AccessLevel.EncodingType.AccountDefault.ToString(), "", out data);
+         ConfigDocuments document = new ConfigDocuments { MainDocument = new XmlDocument() };
+         FileSystemVShellHelpers.SetDocument(store, document);
+         try
+         {
+            account.Password = "saved secret";
+            account.Note = "saved note";
+            account.SaveEntries();
+            Assert.True(document.IsLoaded);
+            account.Password = null;
+            account.Note = null;
+
+            Assert.True(account.Synchronize());
+            Assert.Equal("saved secret", account.Password);
+            Assert.Equal("saved note", account.Note);
+         }
+         finally
+         {
+            ConfigDocuments removed;
+            DataContext.DocumentCache.TryRemove(store.StoreId, out removed);
+         }
+      }
+
       // A Windows-encoded area is decoded with its domain's session (the password the user gives for the domain).
       [Fact]
       public void SynchronizeDecodesAWindowsAreaWithItsDomainsSession()
