@@ -172,9 +172,9 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static string Path(this Domain data, string separator)
         {
             var path = data.Name;
-            for (var parent = data.Reference; parent != null; parent = parent.Reference)
+            for (var parent = data._parentDomain; parent != null; parent = parent._parentDomain)
             {
-                // Segments are prepended walking up the References. For example, a domain "c"
+                // Segments are prepended walking up the parent domains. For example, a domain "c"
                 // under "b" under "a" with separator "/" gives "a/b/c".
                 path = parent.Name + separator + path;
             }
@@ -183,11 +183,12 @@ namespace GarreLix.FileSystem.VShell.DataProviders
 
         public static DataItem Store(this Domain data)
         {
-            for (var dir = data; dir != null; dir = dir.Reference)
+            for (var dir = data; dir != null; dir = dir._parentDomain)
             {
-                // This returns the StoreXml of the nearest domain, starting with itself, that has
-                // one. It is null if no ancestor has a store.
-                if (dir.StoreXml != null) return dir.StoreXml;
+                // This returns the store of the nearest domain, starting with itself, that has
+                // one (the top domain of a store, as GetOrCreateDomainChain reads it). It is null
+                // if no ancestor has a store.
+                if (dir._store != null) return dir._store;
             }
             return null;
         }
@@ -303,30 +304,25 @@ namespace GarreLix.FileSystem.VShell.DataProviders
                     string data = "";
                     if (accessArea.Owner == AccessLevel.EncodingType.Windows.ToString())
                     {
-                        var dir = root.Domains.Where(r => r.Id == name).Single();
+                        var dir = accessArea.Domain;
                         string psw;
-                        // A Windows-owned area needs a live session for the chosen domain. Without
-                        // one, synchronization fails and the root stays unauthorized.
+                        // A Windows-owned area needs a live session for its domain (the one
+                        // SaveEntries encodes it with). Without one, synchronization fails and the
+                        // root stays unauthorized.
                         var sec = dir.GetSession(out psw);
                         if (sec == null)
                             return false;
 
-                        string encData = null;
-                        data = "<dataroot>\r\n   <usersec password=\"abc\"></usersec>\r\n   <note></note>\r\n</dataroot>";
-                        new Base64AesGzipUtf8Encoder().Encode(sec, data, out encData);
-                        accessArea.EncryptedData = encData;
+                        // The area's stored data (its data node, as SaveEntries writes it) is
+                        // decoded into data, which is parsed below.
+                        accessArea.EncryptedData = accessArea.GetXmlNode().SelectSingleNode("data").InnerText.Trim();
                         var dec = new Base64AesGzipUtf8Decoder();
-                        // The template is encoded into EncryptedData and then decoded back into
-                        // data. From here on, data holds the decoded text, which is parsed below.
                         dec.Decode(sec, accessArea.EncryptedData, out data);
 
                     }
                     else if (accessArea.Owner == AccessLevel.EncodingType.AccountDefault.ToString())
                     {
-                        string encData = null;
-                        data = "<dataroot>\r\n   <usersec password=\"abc\"></usersec>\r\n   <note></note>\r\n</dataroot>";
-                        new Base64GzipUtf8Encoder().Encode(null, data, out encData);
-                        accessArea.EncryptedData = encData;
+                        accessArea.EncryptedData = accessArea.GetXmlNode().SelectSingleNode("data").InnerText.Trim();
                         var dec = new Base64GzipUtf8Decoder();
                         dec.Decode(null, accessArea.EncryptedData, out data);
                     }
@@ -419,7 +415,7 @@ namespace GarreLix.FileSystem.VShell.DataProviders
         public static void SaveEntries(this AccountEntity root, string name)
         {
             string psw = null;
-            string header = "<dataroot>\r\n   <usersec password=\"" + SecurityElement.Escape(root.Password) + "\"></usersec>\r\n   <note>" + root.Note + "</note>\r\n</dataroot>";
+            string header = "<dataroot>\r\n   <usersec password=\"" + SecurityElement.Escape(root.Password) + "\"></usersec>\r\n   <note><![CDATA[" + root.Note + "]]></note>\r\n</dataroot>";
             string Data = null;
             foreach (var security_area in root.AccountRecords.Where(d => (name == null || d.Id == name) && d.Visible))
             {
