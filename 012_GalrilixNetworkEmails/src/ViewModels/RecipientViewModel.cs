@@ -301,14 +301,14 @@ namespace Galrilix.Network.Emails.ViewModels
 		}
 
 		/// <summary>
-		/// The selection is cleared before OnSelected runs, so the callback sees no selected
-		/// contact.
+		/// OnSelected runs while the picked contact is still selected; the selection is cleared
+		/// after it.
 		/// </summary>
 		public void Select()
 		{
-			SelectedContact = null;
 			if( OnSelected != null )
 				OnSelected();
+			SelectedContact = null;
 		}
 
 		public System.Windows.Input.ICommand AddToGroupCommand
