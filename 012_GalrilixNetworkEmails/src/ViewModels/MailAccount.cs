@@ -3150,7 +3150,8 @@ namespace Galrilix.Network.Emails.ViewModels
       str += "\r\n" +
              ".\r\n";
 
-      PopMessage message = root.PrimaryMessages.Where(m => m.MessageId == e.Uid).SingleOrDefault();
+      // PrimaryMessages is bound to the UI, so it is searched and changed on the UI thread.
+      PopMessage message = UiDispatcher.Invoke((Func<PopMessage>)(() => root.PrimaryMessages.Where(m => m.MessageId == e.Uid).SingleOrDefault()));
 
       if (message == null)
       {
@@ -3160,7 +3161,7 @@ namespace Galrilix.Network.Emails.ViewModels
         message.MessageId = e.Uid;
       }
       else
-        root.PrimaryMessages.Remove(message);
+        UiDispatcher.Invoke((Action)(() => root.PrimaryMessages.Remove(message)), null);
 
       UiDispatcher.Invoke(
         (Action)(
