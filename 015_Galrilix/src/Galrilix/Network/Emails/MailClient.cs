@@ -646,6 +646,11 @@ namespace Galrilix.Network.Emails
                                 Thread.Sleep(ms);
                             }
                         }
+
+                        // BusyCallback(false) matches the single true raised for the first
+                        // download.
+                        if (actualWork > 0)
+                            BusyCallback?.Invoke(false);
                     }
                 }
 
