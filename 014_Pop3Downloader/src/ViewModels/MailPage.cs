@@ -162,8 +162,11 @@ namespace Pop3Downloader.ViewModels
                                 loCurrentPage.Mails.Add(loFile);
                             }
                         }
-                        // The new pages get their owner from the AllPages setter.
+                        // The new pages get their owner from the AllPages setter. As in SetMails,
+                        // -1 then 0 rebuilds the window from the new pages.
                         this.AllPages = lcPages;
+                        this.FirstVisiblePageIndex = -1;
+                        this.FirstVisiblePageIndex = 0;
                     }
                 }
             }
