@@ -858,8 +858,8 @@ namespace Pop3Downloader.ViewModels
             // force a rescan.
             if (PendingSession != null)
                 return;
-            // canApplyAction stays false when the Inbox folder does not exist, which keeps
-            // ApplyActionCommand disabled.
+            // canApplyAction stays false when the Inbox folder does not exist or no pending file
+            // was added, which keeps ApplyActionCommand disabled while there is no pager.
             canApplyAction = false;
             PendingMessages.Clear();
             string inboxPath = Settings.RootStorePath.TrimEnd('\\') + "\\" + MailboxDir.Trim('\\') + "\\Inbox";
@@ -912,7 +912,7 @@ namespace Pop3Downloader.ViewModels
 
                 PendingSession.VisiblePages[0].IsSelected = true;
             }
-            canApplyAction = true;
+            canApplyAction = PendingSession != null;
         }
 
         /// <summary>
