@@ -239,9 +239,13 @@ namespace GarreLix.Serialization
                             Array arraycreato = Array.CreateInstance(type, vectorIds.Length);
                             for (int i = 0; i < vectorIds.Length; i++)
                             {
-                                ObjectNode node_go = Parent.FindValueNode(vectorIds[i]);
-                                object item;
-                                node_go.ToObject(out item);
+                                // A null id stands for a null entry.
+                                object item = null;
+                                if (vectorIds[i] != null)
+                                {
+                                    ObjectNode node_go = Parent.FindValueNode(vectorIds[i]);
+                                    node_go.ToObject(out item);
+                                }
                                 arraycreato.SetValue(item, i);
                             }
 
@@ -253,9 +257,12 @@ namespace GarreLix.Serialization
                         MethodInfo adder = MemberType.GetMethod("Add");
                         foreach (NodeItem vert in vectorIds)
                         {
-                            ObjectNode no = Parent.FindValueNode(vert);
-                            object item;
-                            no.ToObject(out item);
+                            object item = null;
+                            if (vert != null)
+                            {
+                                ObjectNode no = Parent.FindValueNode(vert);
+                                no.ToObject(out item);
+                            }
 
                             adder.Invoke(obj, new object[] { item });
                         }

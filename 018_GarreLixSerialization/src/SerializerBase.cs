@@ -762,10 +762,11 @@ namespace GarreLix.Serialization
                 WriteItemsBegin(stream);
                 if (Container == ValueKind.Scalar || Container == ValueKind.Vector)
                 {
-                    // isLast follows the array index rather than the last non-null slot.
+                    // isLast follows the array index rather than the last non-null slot. A null
+                    // element has no id and is written as the null id, which reads back as null.
                     for (int i = 0; i < Items.Length; i++)
                         if (Items[i] != null)
-                            WriteItem(stream, Items[i].ID, i == Items.Length - 1);
+                            WriteItem(stream, Items[i].ID ?? CreateObjectId(), i == Items.Length - 1);
                 }
                 else if (Container == ValueKind.SimpleDictionary)
                 {
@@ -935,7 +936,7 @@ namespace GarreLix.Serialization
                 {
                     var values = new object[ids.Count];
                     for (int i = 0; i < ids.Count; i++)
-                        Items[i].ToObject(out values[i]);
+                        if (!ids[i].IsEqualTo(CreateObjectId())) Items[i].ToObject(out values[i]);
 
                     // typeof(Array) is accepted as well as concrete array types. The element type
                     // comes from ValueType, so for example 3 values of a contract type T give a

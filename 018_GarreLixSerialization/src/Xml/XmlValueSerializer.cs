@@ -97,9 +97,10 @@ namespace GarreLix.Serialization.Xml
                         {
                             pXmlReader.MoveToAttribute("e");
                             lReference = Parent.ReadObjectId() as XmlObjectReference;
-                            // uint.Parse throws on a negative or missing id. WriteTo skips null
-                            // references, so every "o" element carries a real id.
-                            lReference.Index = uint.Parse(pXmlReader.Value);
+                            // uint.Parse throws on any other negative or missing id. WriteTo
+                            // writes -1 for a null entry, which is read back as a null entry.
+                            if (pXmlReader.Value != "-1") lReference.Index = uint.Parse(pXmlReader.Value);
+                            else lReference = null;
                             lReferences.Add(lReference);
                             pXmlReader.MoveToElement();
                         } while (pXmlReader.ReadToNextSibling("o"));
@@ -257,15 +258,11 @@ namespace GarreLix.Serialization.Xml
                         foreach (NodeItem lItem in vectorIds)
                         {
                             XmlObjectReference lReference = (XmlObjectReference)lItem;
-                            // Null references produce no "o" element, so the list read back can be
-                            // shorter than vectorIds. For example, 3 ids with one null come back
-                            // as 2.
-                            if (lReference != null)
-                            {
-                                lXmlWriter.WriteStartElement("o");
-                                lXmlWriter.WriteAttributeString("e", lReference.Index.ToString());
-                                lXmlWriter.WriteEndElement();
-                            }
+                            // A null reference is written as -1, so the list read back keeps its
+                            // length and positions.
+                            lXmlWriter.WriteStartElement("o");
+                            lXmlWriter.WriteAttributeString("e", lReference == null ? "-1" : lReference.Index.ToString());
+                            lXmlWriter.WriteEndElement();
                         }
                         break;
 

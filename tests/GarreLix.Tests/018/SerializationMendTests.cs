@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
+using GarreLix.Serialization;
+using GarreLix.Serialization.Xml;
+using Xunit;
+
+namespace GarreLix.Tests.Serialization
+{
+    [DataContract(Name = "SerMendRoute")]
+    public class SerMendRoute
+    {
+        [DataMember] public List<SerTestPlace> Stops { get; set; }
+        [DataMember] public SerTestPlace[] Ends { get; set; }
+        [DataMember] public string Name { get; set; }
+    }
+
+    public class SerializationMendTests
+    {
+        static readonly System.Reflection.Assembly TestTypes = typeof(SerializationMendTests).Assembly;
+
+        static object RoundTrip(object graph)
+        {
+            var ms = new MemoryStream();
+            Assert.Equal(SerializeStatus.OK, new XmlDataSerializer().Serialize(ms, graph));
+            return new XmlDataSerializer { DefaultAssembly = TestTypes }.Deserialize(new MemoryStream(ms.ToArray()));
+        }
+
+        [Fact]
+        public void NullEntriesInObjectListsKeepTheirPlaces()
+        {
+            var b = new SerTestPlace { City = "B" };
+            var back = RoundTrip(new SerMendRoute { Stops = new List<SerTestPlace> { new SerTestPlace { City = "A" }, null, b }, Ends = new[] { null, b }, Name = "r" }) as SerMendRoute;
+            Assert.Equal(3, back.Stops.Count);
+            Assert.Null(back.Stops[1]);
+            Assert.Equal("B", back.Stops[2].City);
+            Assert.Equal(2, back.Ends.Length);
+            Assert.Null(back.Ends[0]);
+            Assert.Same(back.Stops[2], back.Ends[1]);
+            Assert.Equal("r", back.Name);
+
+            var root = RoundTrip(new List<SerTestPlace> { new SerTestPlace { City = "A" }, null }) as List<SerTestPlace>;
+            Assert.Equal(2, root.Count);
+            Assert.Null(root[1]);
+        }
+    }
+}
