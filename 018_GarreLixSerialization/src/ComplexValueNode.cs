@@ -128,7 +128,7 @@ namespace GarreLix.Serialization
                     vectorIds = ids.ToArray();
                     break;
                 case ValueKind.SimpleValueDictionary:
-                    enumerator = MemberType.GetMethod("GetEnumerator").Invoke(obj, null) as IEnumerator;
+                    enumerator = (obj as IEnumerable).GetEnumerator();
                     List<KeyValuePair<object, object>> pairs = new List<KeyValuePair<object, object>>();
                     while (enumerator.MoveNext())
                     {
@@ -141,7 +141,7 @@ namespace GarreLix.Serialization
                     valuePairs = pairs.ToArray();
                     break;
                 case ValueKind.SimpleDictionary:
-                    enumerator = MemberType.GetMethod("GetEnumerator").Invoke(obj, null) as IEnumerator;
+                    enumerator = (obj as IEnumerable).GetEnumerator();
                     List<KeyValuePair<object, NodeItem>> entries = new List<KeyValuePair<object, NodeItem>>();
                     while (enumerator.MoveNext())
                     {
@@ -162,7 +162,7 @@ namespace GarreLix.Serialization
                     dictionaryEntries = entries.ToArray();
                     break;
                 case ValueKind.CompltexDictionary:
-                    enumerator = MemberType.GetMethod("GetEnumerator").Invoke(obj, null) as IEnumerator;
+                    enumerator = (obj as IEnumerable).GetEnumerator();
                     List<KeyValuePair<NodeItem, NodeItem>> complex = new List<KeyValuePair<NodeItem, NodeItem>>();
                     while (enumerator.MoveNext())
                     {
@@ -271,7 +271,7 @@ namespace GarreLix.Serialization
                 case ValueKind.SimpleValueDictionary:
                     if (valuePairs != null)
                     {
-                        obj = Activator.CreateInstance(MemberType);
+                        obj = Activator.CreateInstance(MemberType.IsInterface ? typeof(Dictionary<,>).MakeGenericType(MemberType.GetGenericArguments()) : MemberType);
                         MethodInfo adder = MemberType.GetMethod("Add");
                         foreach (KeyValuePair<object, object> pair in valuePairs)
                         {
@@ -282,7 +282,7 @@ namespace GarreLix.Serialization
                 case ValueKind.SimpleDictionary:
                     if (dictionaryEntries != null)
                     {
-                        obj = Activator.CreateInstance(MemberType);
+                        obj = Activator.CreateInstance(MemberType.IsInterface ? typeof(Dictionary<,>).MakeGenericType(MemberType.GetGenericArguments()) : MemberType);
                         MethodInfo adder = MemberType.GetMethod("Add");
                         foreach (KeyValuePair<object, NodeItem> pair in dictionaryEntries)
                         {
@@ -300,7 +300,7 @@ namespace GarreLix.Serialization
                 case ValueKind.CompltexDictionary:
                     if (complexEntries != null)
                     {
-                        obj = Activator.CreateInstance(MemberType);
+                        obj = Activator.CreateInstance(MemberType.IsInterface ? typeof(Dictionary<,>).MakeGenericType(MemberType.GetGenericArguments()) : MemberType);
                         MethodInfo adder = MemberType.GetMethod("Add");
                         foreach (KeyValuePair<NodeItem, NodeItem> pair in complexEntries)
                         {

@@ -12,6 +12,7 @@ namespace GarreLix.Tests.Serialization
     {
         [DataMember] public List<SerTestPlace> Stops { get; set; }
         [DataMember] public SerTestPlace[] Ends { get; set; }
+        [DataMember] public IDictionary<string, int> Counts { get; set; }
         [DataMember] public string Name { get; set; }
     }
 
@@ -42,6 +43,14 @@ namespace GarreLix.Tests.Serialization
             var root = RoundTrip(new List<SerTestPlace> { new SerTestPlace { City = "A" }, null }) as List<SerTestPlace>;
             Assert.Equal(2, root.Count);
             Assert.Null(root[1]);
+        }
+
+        [Fact]
+        public void MemberDeclaredAsDictionaryInterfaceRoundTrips()
+        {
+            var back = RoundTrip(new SerMendRoute { Counts = new Dictionary<string, int> { { "x", 1 }, { "y", 2 } }, Name = "r" }) as SerMendRoute;
+            Assert.Equal(2, back.Counts["y"]);
+            Assert.Equal("r", back.Name);
         }
     }
 }
