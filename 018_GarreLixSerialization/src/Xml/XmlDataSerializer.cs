@@ -401,7 +401,8 @@ namespace GarreLix.Serialization.Xml
         {
             var writer = Writers[stream];
             writer.WriteStartElement("r");
-            writer.WriteAttributeString("e", entry.Value.ToString());
+            // -1 stands for a null or skipped value, and ReadSimpleEntry maps it back to null.
+            writer.WriteAttributeString("e", entry.Value == null ? "-1" : entry.Value.ToString());
             entry.Key.WriteTo(stream);
             writer.WriteEndElement();
         }
@@ -411,7 +412,7 @@ namespace GarreLix.Serialization.Xml
             var writer = Writers[stream];
             writer.WriteStartElement("r");
             writer.WriteAttributeString("k", entry.Key.ToString());
-            writer.WriteAttributeString("e", entry.Value.ToString());
+            writer.WriteAttributeString("e", entry.Value == null ? "-1" : entry.Value.ToString());
             writer.WriteEndElement();
         }
 

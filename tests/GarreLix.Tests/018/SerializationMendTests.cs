@@ -52,5 +52,15 @@ namespace GarreLix.Tests.Serialization
             Assert.Equal(2, back.Counts["y"]);
             Assert.Equal("r", back.Name);
         }
+
+        [Fact]
+        public void NullValuesInRootDictionariesRoundTrip()
+        {
+            var simple = RoundTrip(new Dictionary<string, SerTestPlace> { { "a", new SerTestPlace { City = "A" } }, { "n", null } }) as Dictionary<string, SerTestPlace>;
+            Assert.Equal("A", simple["a"].City);
+            Assert.Null(simple["n"]);
+            var complex = RoundTrip(new Dictionary<SerTestPlace, SerTestPlace> { { new SerTestPlace { City = "K" }, null } }) as Dictionary<SerTestPlace, SerTestPlace>;
+            Assert.Null(Assert.Single(complex).Value);
+        }
     }
 }
