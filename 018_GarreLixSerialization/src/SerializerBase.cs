@@ -762,11 +762,12 @@ namespace GarreLix.Serialization
                 WriteItemsBegin(stream);
                 if (Container == ValueKind.Scalar || Container == ValueKind.Vector)
                 {
-                    // isLast follows the array index rather than the last non-null slot. A null
-                    // element has no id and is written as the null id, which reads back as null.
+                    // isLast marks the last non-null slot, since WriteItem writes the ids only then.
+                    // A null element has no id and is written as the null id, which reads back as
+                    // null.
                     for (int i = 0; i < Items.Length; i++)
                         if (Items[i] != null)
-                            WriteItem(stream, Items[i].ID ?? CreateObjectId(), i == Items.Length - 1);
+                            WriteItem(stream, Items[i].ID ?? CreateObjectId(), i == Array.FindLastIndex(Items, d => d != null));
                 }
                 else if (Container == ValueKind.SimpleDictionary)
                 {

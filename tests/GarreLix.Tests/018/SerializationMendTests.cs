@@ -16,6 +16,14 @@ namespace GarreLix.Tests.Serialization
         [DataMember] public string Name { get; set; }
     }
 
+    [DataContract(Name = "SerMendOptional")]
+    public class SerMendOptional : IExportOptions
+    {
+        [DataMember] public string City { get; set; }
+        public DataExportMode ExportMode { get; set; }
+        public string ExportFileName { get; set; }
+    }
+
     public class SerializationMendTests
     {
         static readonly System.Reflection.Assembly TestTypes = typeof(SerializationMendTests).Assembly;
@@ -61,6 +69,13 @@ namespace GarreLix.Tests.Serialization
             Assert.Null(simple["n"]);
             var complex = RoundTrip(new Dictionary<SerTestPlace, SerTestPlace> { { new SerTestPlace { City = "K" }, null } }) as Dictionary<SerTestPlace, SerTestPlace>;
             Assert.Null(Assert.Single(complex).Value);
+        }
+
+        [Fact]
+        public void SkippedLastRootElementKeepsTheOthers()
+        {
+            var back = RoundTrip(new List<SerMendOptional> { new SerMendOptional { City = "A" }, new SerMendOptional { City = "S", ExportMode = DataExportMode.Skip } }) as List<SerMendOptional>;
+            Assert.Equal("A", Assert.Single(back).City);
         }
     }
 }
