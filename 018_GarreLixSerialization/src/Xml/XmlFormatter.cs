@@ -472,7 +472,8 @@ namespace GarreLix.Serialization.Xml
             XmlWriter writer = Writers[stream];
 
             writer.WriteStartElement("r");
-            writer.WriteAttributeString("e", pair.Value.ToString());
+            // -1 stands for a null value, and ReadEntry maps it back to null.
+            writer.WriteAttributeString("e", pair.Value == null ? "-1" : pair.Value.ToString());
             pair.Key.WriteTo(stream);
             writer.WriteEndElement();
         }
@@ -483,7 +484,7 @@ namespace GarreLix.Serialization.Xml
 
             writer.WriteStartElement("r");
             writer.WriteAttributeString("k", pair.Key.ToString());
-            writer.WriteAttributeString("e", pair.Value.ToString());
+            writer.WriteAttributeString("e", pair.Value == null ? "-1" : pair.Value.ToString());
             writer.WriteEndElement();
         }
 
