@@ -762,10 +762,12 @@ namespace GarreLix.Serialization
                 WriteItemsBegin(stream);
                 if (Container == ValueKind.Scalar || Container == ValueKind.Vector)
                 {
-                    // isLast follows the array index rather than the last non-null slot.
+                    // isLast marks the last non-null slot, since WriteItem writes the ids only then.
+                    // A null element has no id and is written as the null id, which reads back as
+                    // null.
                     for (int i = 0; i < Items.Length; i++)
                         if (Items[i] != null)
-                            WriteItem(stream, Items[i].ID, i == Items.Length - 1);
+                            WriteItem(stream, Items[i].ID ?? CreateObjectId(), i == Array.FindLastIndex(Items, d => d != null));
                 }
                 else if (Container == ValueKind.SimpleDictionary)
                 {
@@ -935,7 +937,7 @@ namespace GarreLix.Serialization
                 {
                     var values = new object[ids.Count];
                     for (int i = 0; i < ids.Count; i++)
-                        Items[i].ToObject(out values[i]);
+                        if (!ids[i].IsEqualTo(CreateObjectId())) Items[i].ToObject(out values[i]);
 
                     // typeof(Array) is accepted as well as concrete array types. The element type
                     // comes from ValueType, so for example 3 values of a contract type T give a
