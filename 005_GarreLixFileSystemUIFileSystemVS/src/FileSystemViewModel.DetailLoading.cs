@@ -68,7 +68,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			// Refresh is forced to true here because the guard above has already decided a load is
 			// needed. A second Begin call racing with this one still reloads.
 			Action action = new Action( () => RefreshCache( start, length, true ) );
-			AsyncCallback internalCallback = new AsyncCallback( iar => { EndRefresh( iar, callback ); } );
+			AsyncCallback internalCallback = new AsyncCallback( iar => {
+				try { action.EndInvoke( iar ); }
+				// A failed load is raised on the dispatcher thread and no reload follows.
+				catch ( Exception error ) { dispatcher.BeginInvoke( new Action( () => { throw new InvalidOperationException( error.Message, error ); } ) ); return; }
+				EndRefresh( iar, callback ); } );
 			// Delegate BeginInvoke runs the load on a thread-pool thread. internalCallback runs on
 			// that same worker thread once the load finishes.
 			return action.BeginInvoke( internalCallback, state );
@@ -163,7 +167,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			this.dispatcher = dispatcher;
 			Action action = new Action( () => LoadSettings( start, length, true ) );
-			AsyncCallback internalCallback = new AsyncCallback( iar => { EndLoadSettings( iar, callback ); } );
+			AsyncCallback internalCallback = new AsyncCallback( iar => {
+				try { action.EndInvoke( iar ); }
+				// A failed load is raised on the dispatcher thread and no reload follows.
+				catch ( Exception error ) { dispatcher.BeginInvoke( new Action( () => { throw new InvalidOperationException( error.Message, error ); } ) ); return; }
+				EndLoadSettings( iar, callback ); } );
 			return action.BeginInvoke( internalCallback, state );
 		}
 
@@ -245,7 +253,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			this.dispatcher = dispatcher;
 			Action action = new Action( () => LoadCounts( start, length, true ) );
-			AsyncCallback internalCallback = new AsyncCallback( iar => { EndLoadCounts( iar, callback ); } );
+			AsyncCallback internalCallback = new AsyncCallback( iar => {
+				try { action.EndInvoke( iar ); }
+				// A failed load is raised on the dispatcher thread and no reload follows.
+				catch ( Exception error ) { dispatcher.BeginInvoke( new Action( () => { throw new InvalidOperationException( error.Message, error ); } ) ); return; }
+				EndLoadCounts( iar, callback ); } );
 			return action.BeginInvoke( internalCallback, state );
 		}
 
@@ -326,7 +338,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			this.dispatcher = dispatcher;
 			Action action = new Action( () => LoadRecords( start, length, true ) );
-			AsyncCallback internalCallback = new AsyncCallback( iar => { EndLoadRecords( iar, callback ); } );
+			AsyncCallback internalCallback = new AsyncCallback( iar => {
+				try { action.EndInvoke( iar ); }
+				// A failed load is raised on the dispatcher thread and no reload follows.
+				catch ( Exception error ) { dispatcher.BeginInvoke( new Action( () => { throw new InvalidOperationException( error.Message, error ); } ) ); return; }
+				EndLoadRecords( iar, callback ); } );
 			return action.BeginInvoke( internalCallback, state );
 		}
 
@@ -408,7 +424,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			this.dispatcher = dispatcher;
 			Action action = new Action( () => LoadSummary( start, length, true ) );
-			AsyncCallback internalCallback = new AsyncCallback( iar => { EndLoadSummary( iar, callback ); } );
+			AsyncCallback internalCallback = new AsyncCallback( iar => {
+				try { action.EndInvoke( iar ); }
+				// A failed load is raised on the dispatcher thread and no reload follows.
+				catch ( Exception error ) { dispatcher.BeginInvoke( new Action( () => { throw new InvalidOperationException( error.Message, error ); } ) ); return; }
+				EndLoadSummary( iar, callback ); } );
 			return action.BeginInvoke( internalCallback, state );
 		}
 
@@ -485,7 +505,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			this.dispatcher = dispatcher;
 			Action action = new Action( () => LoadDetail( start, length, true ) );
-			AsyncCallback internalCallback = new AsyncCallback( iar => { EndLoadDetail( iar, callback ); } );
+			AsyncCallback internalCallback = new AsyncCallback( iar => {
+				try { action.EndInvoke( iar ); }
+				// A failed load is raised on the dispatcher thread and no reload follows.
+				catch ( Exception error ) { dispatcher.BeginInvoke( new Action( () => { throw new InvalidOperationException( error.Message, error ); } ) ); return; }
+				EndLoadDetail( iar, callback ); } );
 			return action.BeginInvoke( internalCallback, state );
 		}
 
@@ -565,7 +589,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			this.dispatcher = dispatcher;
 			Action action = new Action( () => LoadHistory( start, length, true ) );
-			AsyncCallback internalCallback = new AsyncCallback( iar => { EndLoadHistory( iar, callback ); } );
+			AsyncCallback internalCallback = new AsyncCallback( iar => {
+				try { action.EndInvoke( iar ); }
+				// A failed load is raised on the dispatcher thread and no reload follows.
+				catch ( Exception error ) { dispatcher.BeginInvoke( new Action( () => { throw new InvalidOperationException( error.Message, error ); } ) ); return; }
+				EndLoadHistory( iar, callback ); } );
 			return action.BeginInvoke( internalCallback, state );
 		}
 
@@ -642,7 +670,11 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 			this.dispatcher = dispatcher;
 			Action action = new Action( () => LoadStatus( start, length, true ) );
-			AsyncCallback internalCallback = new AsyncCallback( iar => { EndLoadStatus( iar, callback ); } );
+			AsyncCallback internalCallback = new AsyncCallback( iar => {
+				try { action.EndInvoke( iar ); }
+				// A failed load is raised on the dispatcher thread and no reload follows.
+				catch ( Exception error ) { dispatcher.BeginInvoke( new Action( () => { throw new InvalidOperationException( error.Message, error ); } ) ); return; }
+				EndLoadStatus( iar, callback ); } );
 			return action.BeginInvoke( internalCallback, state );
 		}
 
