@@ -491,7 +491,14 @@ namespace GarreLix.Documents {
             if(!string.IsNullOrEmpty(searchBox.Text.Trim())) {
 
                 searchResults.Clear();
-                Query qo = queryParser.Parse(searchBox.Text);
+                Query qo;
+                try {
+                    qo = queryParser.Parse(searchBox.Text);
+                }
+                catch (ParseException ex) {
+                    MessageBox.Show(ex.Message);
+                    return;
+                }
                 queryTerms = new Hashtable();
                 HashSet<Term> terms = new HashSet<Term>();
                 qo.ExtractTerms(terms);
