@@ -501,7 +501,9 @@ namespace GarreLix.Documents {
                 }
                 queryTerms = new Hashtable();
                 HashSet<Term> terms = new HashSet<Term>();
-                qo.ExtractTerms(terms);
+                // Terms come from the rewritten query: a wildcard, fuzzy or range query such as
+                // "ab*" holds none of its own, and asking it for them throws.
+                indexSearcher.Rewrite(qo).ExtractTerms(terms);
                 foreach (Term term in terms)
                     queryTerms[term] = term;
 
