@@ -132,6 +132,7 @@ namespace GarreLix.Documents.Generators
             DocumentNode current = node;
             switch (current.NodeType.Kind)
             {
+                case NodeKind2.TCELL:
                 case NodeKind2.COL:
                     while (true)
                     {
@@ -139,9 +140,11 @@ namespace GarreLix.Documents.Generators
                         collected.AddRange(blockStyles);
                         if (current != null)
                         {
-                            // A TCELL container is handled by a nested climb, and the walk then
-                            // continues from wherever that climb stopped.
+                            // A TCELL container is handled by a nested climb (the cell's own
+                            // styles and those above it, as for a COL), and the walk then continues
+                            // from wherever that climb stopped, which is null at the top.
                             if (current.Definition.NodeType.Kind == NodeKind2.TCELL) CollectSettingsRecursive(current, collected, out current);
+                            if (current == null) break;
                             if (current.Definition.NodeType.Kind == NodeKind2.BRACKET || current.Definition.NodeType.Kind == NodeKind2.MTB) goto case NodeKind2.BRACKET;
                             if (current.Definition.NodeType.Kind == NodeKind2.MTEXT) goto case NodeKind2.MTEXT;
                             if (current.Definition.NodeType.Kind == NodeKind2.ILIST) goto case NodeKind2.ILIST;
@@ -162,6 +165,7 @@ namespace GarreLix.Documents.Generators
                         if (current != null)
                         {
                             if (current.Definition.NodeType.Kind == NodeKind2.TCELL) CollectSettingsRecursive(current, collected, out current);
+                            if (current == null) break;
                             if (current.Definition.NodeType.Kind == NodeKind2.BRACKET || current.NodeType.Kind == NodeKind2.MTB) goto case NodeKind2.BRACKET;
                             if (current.Definition.NodeType.Kind == NodeKind2.MTEXT) goto case NodeKind2.MTEXT;
                             if (current.Definition.NodeType.Kind == NodeKind2.ILIST) continue;
