@@ -491,10 +491,19 @@ namespace GarreLix.Documents {
             if(!string.IsNullOrEmpty(searchBox.Text.Trim())) {
 
                 searchResults.Clear();
-                Query qo = queryParser.Parse(searchBox.Text);
+                Query qo;
+                try {
+                    qo = queryParser.Parse(searchBox.Text);
+                }
+                catch (ParseException ex) {
+                    MessageBox.Show(ex.Message);
+                    return;
+                }
                 queryTerms = new Hashtable();
                 HashSet<Term> terms = new HashSet<Term>();
-                qo.ExtractTerms(terms);
+                // Terms come from the rewritten query: a wildcard, fuzzy or range query such as
+                // "ab*" holds none of its own, and asking it for them throws.
+                indexSearcher.Rewrite(qo).ExtractTerms(terms);
                 foreach (Term term in terms)
                     queryTerms[term] = term;
 
