@@ -308,7 +308,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public string GetKeyFor(FilterExpression filter)
 		{
 			// Setting the active filter changes shared static state as a side effect of computing
-			// the key.
+			// the key; the summary is cleared first, so the key holds only this filter.
+			FilterSummary = null;
 			ActiveFilter = filter;
 			return FilterSummary;
 		}

@@ -1,0 +1,23 @@
+using System.Linq;
+using GarreLix.FileSystem.Data.FileSystemVShellDB;
+using GarreLix.FileSystem.UI.FileSystemVShellDB;
+using GarreLix.Tests.UIControls;
+using Xunit;
+
+namespace GarreLix.Tests
+{
+   // The views register their properties with PresentationCore metadata, so these run on Windows only.
+   [Collection("data context")]
+   public class PagingMendTests
+   {
+      // A key is made from its own filter, not joined to the summary an earlier key left.
+      [WpfFact]
+      public void AKeyHoldsOnlyItsOwnFilter()
+      {
+	 var view = new FileListView9();
+	 FileListView9.FilterSummary = "FileID == a";
+	 Assert.Equal("", view.GetKeyFor(null));
+	 Assert.Equal("", view.GetKeyFor(null));
+      }
+   }
+}
